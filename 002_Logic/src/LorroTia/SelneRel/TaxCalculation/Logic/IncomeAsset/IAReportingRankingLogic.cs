@@ -1,0 +1,46 @@
+namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset
+{
+    using System;
+    using System.Collections.Generic;
+
+    using SelneRel.BusinessObjects;
+
+    using FiveFramework.Logging;
+
+    using Reporting;
+
+    using SelneRel.Reporting;
+
+    /// <summary>
+    /// Ranking report logic for income and asset tax variants; the only processor it offers is the
+    /// income asset ranking processor.
+    /// </summary>
+    public class IAReportingRankingLogic : ReportingLogic<IList<IncomeVariant>>
+    {
+        /// <summary>
+        /// Fixed identifier that the ReportingLogicId property returns for this logic.
+        /// </summary>
+        private readonly Guid reportingLogicId = new Guid("{55560E1C-7AFC-4F75-B096-52B2CAB3F766}");
+
+        public override Guid ReportingLogicId => reportingLogicId;
+
+        public override string ReportingLogicName => Properties.Resources.IAReportingRankingLogicName;
+
+        /// <summary>
+        /// Loading by dossier id always throws here, so the data for this logic cannot come from
+        /// this method.
+        /// </summary>
+        protected override IList<IncomeVariant> LoadData(int dossierId)
+        {
+            throw new NotImplementedException("TODO: implement for service use");
+        }
+
+        protected override IList<IReportDataProcessor<IList<IncomeVariant>>> GetAvailableDataProcessors()
+        {
+            return new List<IReportDataProcessor<IList<IncomeVariant>>>
+                       {
+                           new IncomeAssetRankingReportProcessor()
+                       };
+        }
+    }
+}

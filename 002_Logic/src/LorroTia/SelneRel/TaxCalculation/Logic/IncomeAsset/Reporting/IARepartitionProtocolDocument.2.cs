@@ -1,0 +1,180 @@
+using System;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Enums;
+using System.Globalization;
+using LorroTia.SelneRel.BusinessObjects;
+using Properties = SelneRel.TaxCalculation.ReportingRessources.Properties;
+using System.Collections.Generic;
+using System.Linq;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Extensions;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Converter;
+
+namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
+{
+    public partial class IARepartitionProtocolDocument : ProtocolDocument
+    {
+        #region Methods
+
+        private void AddRepartitionTaxFactorsBlock(string header, List<IncomeDomicile> domiciles,
+                                                   List<IncomeDomicileResult> domicileResults,
+                                                   IncomeDomicileResult federalResult, IncomeTaxPayer taxPayer,
+                                                   int blockNumber)
+        {
+            // Builds one block with the following columns: row number, label, a spacer, one column
+            // per domicile and a federal total. With three domiciles that is 3 + 3 + 1 = 7
+            // columns, and every row must supply that many cells.
+            ProtocolBlock block = Protocol.AddBlock(header, TableStyleType.LineVertical);
+            ProtocolBlockTableRowColumnTable table = block.AddRow().AddTable(TableStyleType.LineHorizontal);
+
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, true);
+            // This is the third column, which stays blank in every row; header and data rows pass
+            // an empty or null cell for it so the domicile values stay aligned.
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true,
+                            DecimalConverter.CurrentCultureNoDecimalPlaces);
+
+            // One value column per domicile, in the order of the list; domicileResults must follow
+            // the same order and count, or values land under the wrong domicile heading.
+            foreach (IncomeDomicile domicile in domiciles)
+            {
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true,
+                                DecimalConverter.CurrentCultureNoDecimalPlaces);
+            }
+
+            // The last column holds the federal total; rows with no federal figure pass null for
+            // it.
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true,
+                            DecimalConverter.CurrentCultureNoDecimalPlaces);
+
+            List<ProtocolCell> headerCells = new List<ProtocolCell>
+            {
+                new ProtocolCell(text: String.Format(CultureInfo.CurrentCulture,
+                                                     Properties.ReportStrings
+                                                               .IARepartitionProtocolBlockHeaderNumber, blockNumber)),
+                new ProtocolCell(text: String.Format(CultureInfo.CurrentCulture,
+                                                     Properties.ReportStrings
+                                                               .IARepartitionTaxFactorsFromYear, Variant.Year)),
+                new ProtocolCell(ContentAlignmentType.Right, text: string.Empty)
+            };
+
+            // Domicile headings are inserted between the spacer and the federal heading, matching
+            // the column order set up above.
+            headerCells.AddRange(domiciles.Select(CreateDomicileCell));
+
+            headerCells.Add(new ProtocolCell(ContentAlignmentType.Right,
+                                             text: Properties.ReportStrings.IARepartitionTotalFederalColumn));
+
+            table.AddRow(headerCells);
+
+            // Italic group heading; the remaining cells are filled with empty values so the row
+            // spans all columns.
+            table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, Properties.ReportStrings
+                                                                                .IARepartitionTaxFactorsIncome)
+                 .AppendFontStyle(FontStyleType.Italic);
+
+            table.AddRowWithDefaultCellStyle(
+                    null, Properties.ReportStrings.IARepartitionTaxFactorsTaxableIncomeCanton.Indent(2), null,
+                    domicileResults.Extract(x => x.TaxableValueResult.TaxableIncomeCanton),
+                    federalResult.TaxableValueResult.TaxableIncomeFederation);
+
+            // Privileged income exists only per domicile, so the federal cell is left empty.
+            table.AddRowWithDefaultCellStyle(
+                    null, Properties.ReportStrings.IARepartitionTaxFactorsPrivilegedIncomeTotalCanton.Indent(2), null,
+                    domicileResults.Extract(x => x.TaxableValueResult.PrivilegedIncome), null);
+
+            table.AddRowWithDefaultCellStyle(
+                    null, Properties.ReportStrings.IARepartitionTaxFactorsRatedefIncomeCanton.Indent(2), null,
+                    domicileResults.Extract(x => x.TaxableValueResult.RatedefIncomeCanton),
+                    federalResult.TaxableValueResult.RatedefIncomeFederation);
+
+            // Any domicile of the taxpayer using special field type ten adds a whole
+            // special-values group; a domicile without it still gets a cell in that row.
+            if (taxPayer.Domiciles.Any(HasSpecialFieldTypeTen))
+            {
+                table.AddRowWithDefaultCellStyleFillWithEmptyValues(
+                       null, Properties.ReportStrings.IARepartitionTaxFactorsSpecialValues)
+                     .AppendFontStyle(FontStyleType.Italic);
+
+                // Indented by four rather than two, one level deeper than the other value rows.
+                table.AddRowWithDefaultCellStyle(
+                        null,
+                        Properties.ReportStrings.IARepartitionTaxFactorsSpecialValuesMovablePropertyIncome.Indent(4),
+                        null, domicileResults.Extract(x => x.TaxableValueResult.MovablePropertyIncome), null);
+            }
+
+            // Asset rows carry no federal figure, so their last cell is always null.
+            table.AddRowWithDefaultCellStyleFillWithEmptyValues(
+                   null, Properties.ReportStrings.IARepartitionTaxFactorsAssets).AppendFontStyle(FontStyleType.Italic);
+
+            table.AddRowWithDefaultCellStyle(
+                    null, Properties.ReportStrings.IARepartitionTaxFactorsAssetsTaxableAssets.Indent(2), null,
+                    domicileResults.Extract(x => x.TaxableValueResult.TaxableAssetsCanton), null);
+
+            table.AddRowWithDefaultCellStyle(
+                    null, Properties.ReportStrings.IARepartitionTaxFactorsAssetsRatedefAssets.Indent(2), null,
+                    domicileResults.Extract(x => x.TaxableValueResult.RatedefAssetsCanton), null);
+
+            // Each flag is computed once over all of the taxpayer's domiciles, so a special-value
+            // row appears for every domicile column as soon as any one domicile uses that field
+            // type.
+            bool hasInvestmentIncome = taxPayer.Domiciles.Any(HasSpecialFieldTypeOne);
+            bool hasNetIncome = taxPayer.Domiciles.Any(HasSpecialFieldTypeFour);
+            bool hasRebate = taxPayer.Domiciles.Any(HasSpecialFieldTypeFive);
+            bool hasSecondIncome = taxPayer.Domiciles.Any(HasSpecialFieldTypeThree);
+            bool hasSocialDeduction = taxPayer.Domiciles.Any(HasSpecialFieldTypeTwo);
+
+            // The special-values heading is only added when at least one of the rows below will
+            // follow it, so the group never shows a heading without rows.
+            if (hasInvestmentIncome || hasNetIncome || hasRebate || hasSecondIncome || hasSocialDeduction)
+            {
+                table.AddRowWithDefaultCellStyleFillWithEmptyValues(
+                       null, Properties.ReportStrings.IARepartitionTaxFactorsSpecialValues)
+                     .AppendFontStyle(FontStyleType.Italic);
+
+                if (hasInvestmentIncome)
+                {
+                    table.AddRowWithDefaultCellStyle(
+                            null,
+                            Properties.ReportStrings.IARepartitionTaxFactorsSpecialValuesInvestmentIncome.Indent(2),
+                            null,
+                            domicileResults.Extract(x => x.TaxableValueResult.SpecialValueMovableAssetsGrossIncome),
+                            null);
+                }
+
+                if (hasNetIncome)
+                {
+                    table.AddRowWithDefaultCellStyle(
+                            null, Properties.ReportStrings.IARepartitionTaxFactorsSpecialValuesNetIncome.Indent(2),
+                            null, domicileResults.Extract(x => x.TaxableValueResult.SpecialValueNetIncome), null);
+                }
+
+                if (hasRebate)
+                {
+                    table.AddRowWithDefaultCellStyle(
+                            null, Properties.ReportStrings.IARepartitionTaxFactorsSpecialValuesRebateGE.Indent(2),
+                            null, domicileResults.Extract(x => x.TaxableValueResult.RebateCorporation), null);
+                }
+
+                if (hasSecondIncome)
+                {
+                    table.AddRowWithDefaultCellStyle(
+                            null, Properties.ReportStrings.IARepartitionTaxFactorsSpecialValuesSecondIncome.Indent(2),
+                            null, domicileResults.Extract(x => x.TaxableValueResult.SecondIncomeCanton), null);
+                }
+
+                if (hasSocialDeduction)
+                {
+                    table.AddRowWithDefaultCellStyle(
+                            null,
+                            Properties.ReportStrings.IARepartitionTaxFactorsSpecialValuesTotalSocialDeduction
+                                      .Indent(2), null,
+                            domicileResults.Extract(x => x.TaxableValueResult.TotalSocialCapitalDeduction), null);
+                }
+            }
+        }
+
+        #endregion Methods
+    }
+}

@@ -1,0 +1,76 @@
+using FiveFramework.Utilities;
+using LorroTia.SelneRel.BusinessObjects.Localization;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Converter;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Enums;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Extensions;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Localization;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using SelneRel.TaxCalculation.ReportingRessources.Properties;
+
+namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
+{
+    public partial class IARepartitionProtocolDocument : ProtocolDocument
+    {
+        /// <summary>
+        /// Builds one repartition table; incomeDomiciles and domicileResults are read in parallel,
+        /// one column each, so both lists are expected in the same order and of equal length.
+        /// </summary>
+        private void BuildRepartitionBlock(string blockTitle, SelneRel.BusinessObjects.CantonType targetCanton, List<SelneRel.BusinessObjects.IncomeDomicile> incomeDomiciles, List<IncomeDomicileResult> domicileResults, IncomeTaxPayerResult taxPayerResult, int protocolNumber)
+        {
+            List<ProtocolCell> protocolHeaderCells;
+            ProtocolBlockTableRowColumnTable block;
+
+            block = this.Protocol.AddBlock(blockTitle, TableStyleType.TableWithoutBorder)
+                                 .AddRow()
+                                 .AddTable(TableStyleType.WithoutUngroupedCells, true);
+
+            // Column layout must match every row added below: label, description, total, one per
+            // domicile, then federal total; a row with a different cell count would misalign.
+            block.AddColumn(ContentAlignmentType.BottomLeft, FontStyleType.Regular, false);
+            block.AddColumn(ContentAlignmentType.BottomLeft, FontStyleType.Regular, true);
+            block.AddColumn(ContentAlignmentType.MiddleCenter, FontStyleType.Regular, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            foreach (SelneRel.BusinessObjects.IncomeDomicile incomeDomicile in incomeDomiciles)
+            {
+                // Domicile columns belonging to targetCanton are set in bold so the canton this
+                // block is built for stands out among the others.
+                block.AddColumn(ContentAlignmentType.MiddleCenter, incomeDomicile.DomicileData.Canton == targetCanton ? FontStyleType.Bold : FontStyleType.Regular, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            }
+            block.AddColumn(ContentAlignmentType.MiddleCenter, FontStyleType.Regular, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+
+            protocolHeaderCells = new List<ProtocolCell>{new ProtocolCell(ContentAlignmentType.BottomLeft, text: String.Format(CultureInfo.CurrentCulture, ReportStrings.IARepartitionProtocolBlockHeaderNumber, protocolNumber)),
+                                                         new ProtocolCell(ContentAlignmentType.BottomLeft, text: ReportStrings.IARepartitionDomicileDataDomicile),
+                                                         new ProtocolCell(ContentAlignmentType.MiddleCenter, text: ReportStrings.IARepartitionTotalColumn)};
+            // Header cells for domicile columns come from domicileResults, while the columns
+            // themselves were created from incomeDomiciles.
+            protocolHeaderCells.AddRange(domicileResults.Select(domicileResult => new ProtocolCell(ContentAlignmentType.MiddleCenter, text: domicileResult.LocalizedTariffType)));
+            protocolHeaderCells.Add(new ProtocolCell(ContentAlignmentType.MiddleCenter, text: ReportStrings.IARepartitionTotalFederalColumn));
+            block.AddRow(protocolHeaderCells, addTopBorder: true);
+
+            DomicileTypeLocalizer domicileTypeLocalizer = new RepartitionDomicileTypeLocalizer();
+            TariffTypeLocalizer tariffTypeLocalizer = new TariffTypeLocalizer();
+
+            // The label reads "canton/country" only when the domiciles span more than one canton;
+            // with all domiciles in one canton it reads just "canton".
+            String cantonAndCountry = incomeDomiciles.Any(domicile => domicile.DomicileData.Canton != incomeDomiciles.First().DomicileData.Canton) ? String.Format(CultureInfo.CurrentCulture, ReportStrings.IARepartitionCantonCountryDescription, ReportStrings.IARepartitionDomicileDataCanton, ReportStrings.IARepartitionDomicileDataCountry) : ReportStrings.IARepartitionDomicileDataCanton;
+            // Null cells fill the label, total and federal columns so the domicile values line up
+            // under their own headers.
+            block.AddRowWithDefaultCellStyle(null, cantonAndCountry, null, incomeDomiciles.Extract(incomeDomicile => domicileTypeLocalizer.Localize(incomeDomicile.DomicileData.DomicileType)), null);
+            block.AddRowWithDefaultCellStyle(null, ReportStrings.IARepartitionDomicileDataMunicipality, null, incomeDomiciles.Extract(incomeDomicile => incomeDomicile.DomicileData.Municipality), null);
+            block.AddRowWithDefaultCellStyle(null, ReportStrings.IARepartitionTariffCanton, null, domicileResults.Extract(domicileResult => tariffTypeLocalizer.Localize(domicileResult.TariffType)), null);
+            // The test runs over all of the taxpayer's domicile results, not only this block's, so
+            // every block shows this row once any domicile uses it.
+            if(taxPayerResult.DomicileResults.Any(x=>x.ApportionmentMethodIsSpecialDeductions))
+            {
+                // The boolean values are shown as text through the custom converter passed here.
+                block.AddRowWithDefaultCellStyle(null, ReportStrings.IARepartitionDomicileDataRecoveryOfLossesIncurredAbroad,null, domicileResults.Extract(domicileResult => domicileResult.ApportionmentMethodIsSpecialDeductions), null)
+                     .SetCustomConverter(BooleanToStringConverter.Default, 2);
+            }
+        }
+    }
+}

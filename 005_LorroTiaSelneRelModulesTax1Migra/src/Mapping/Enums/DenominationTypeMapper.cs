@@ -1,0 +1,28 @@
+using LorroTia.SelneRel.BusinessObjects;
+
+namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping.Enums
+{
+    internal static class DenominationTypeMapper
+    {
+        /// <summary>
+        /// Several source codes collapse onto Andere, so the mapping cannot be reversed. Null and
+        /// unknown codes give null.
+        /// </summary>
+        public static DenominationType? Map(string denomination)
+        {
+            switch (denomination)
+            {
+                case "pr":
+                    return DenominationType.ReformiertPresbyterianisch;
+                case "rk":
+                    return DenominationType.RomischKatholisch;
+                case "div":
+                case "ck":
+                case "j":
+                    return DenominationType.Andere;
+                default:
+                    return null;
+            }
+        }
+    }
+}

@@ -1,0 +1,387 @@
+using Providence.BusinessObjects;
+using Providence.BusinessObjects.Common;
+using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.BusinessObjects;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Providence.Calculation.Logic.Helper;
+using Providence.Calculation.Logic;
+
+/// <summary>
+/// Builds the benefit list for a household when the insured person dies or becomes disabled. It
+/// combines the first pillar, the person's and the partner's second and third pillar holdings, the
+/// partner's income and both partners' assets.
+/// </summary>
+internal class PensionBenefitAnalysis : BenefitEventCalculator
+{
+    public PensionBenefitAnalysis(EventCategoryType eventCategoryType, EventType eventType, DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, Family family, Person person, ProvidenceSettings providenceSettings) : base(eventCategoryType, eventType, dateTimeCalcFrom, dateTimeCalcTo, family, person, providenceSettings)
+    {
+    }
+
+    /// <summary>
+    /// The order of the steps is the order in which benefits reach the base class. The first pillar
+    /// goes first because its list is also passed on to BenefitCalculator3.
+    /// </summary>
+    protected override void AddBenefitsForEvent(EventType eventType, DateTime dateOfBirth, DateTime yearOfCalculation, Family family, Person person, Person person2)
+    {
+        var firstPillarBenefits = FirstPillarCalculatorPension(dateOfBirth, yearOfCalculation, family, person, person2);
+
+        // Add first pillar event.
+        ApplyPillar(firstPillarBenefits, EventType.Death | EventType.Disability, PillarType.First);
+        AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, dateOfBirth, yearOfCalculation, family, person, person2, firstPillarBenefits, EventCategoryType.FirstPillar, Settings));
+
+        // Partner benefits are only collected when a partner exists. The
+        // AnalysePartnerRegularBenefit setting chooses between the standard and the alternate
+        // collection.
+        if(person2 != null)
+        {
+            var partnerBenefits = Settings.AnalysePartnerRegularBenefit
+                ? BenefitCalculator3.CollectStandardBenefits(eventType, dateOfBirth, yearOfCalculation, family, person2, Settings)
+                : BenefitCalculator3.CollectAlternateBenefits(eventType, dateOfBirth, yearOfCalculation, family, person2, Settings);
+            this.AddValidBenefits(partnerBenefits);
+        }
+
+        // Add second pillar event (Vested Benefit Accounts).
+        foreach (var vestedBenefitAccount in person.Providence.SecondPillar.PensionFund.VestedBenefitAccounts)
+        {
+            foreach (var vestedBenefitAccountBenefit in vestedBenefitAccount.Benefits)
+            {
+                if (!vestedBenefitAccountBenefit.IncludeInAnalysis)
+                    continue;
+                if (!vestedBenefitAccountBenefit.EventType.HasFlag(EventType.Death) && !vestedBenefitAccountBenefit.EventType.HasFlag(EventType.Disability))
+                    continue;
+
+                // & binds tighter than |, so this keeps only the Death and Disability flags of the
+                // benefit. For example, Death | Pension becomes Death, and Death | Disability |
+                // Pension becomes Death | Disability. The account balance is dated from
+                // dateOfBirth with no end date.
+                this.AddBenefit(vestedBenefitAccountBenefit.EventType & EventType.Death | vestedBenefitAccountBenefit.EventType & EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Second, ProviderType.Bank, BenefitType.AccountBalance, vestedBenefitAccount.Description, vestedBenefitAccountBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, true);
+            }
+        }
+
+        // Add second pillar event (Vested Benefit Policies).
+        foreach (var vestedBenefitPolicy in person.Providence.SecondPillar.PensionFund.VestedBenefitPolicies.Where(m => m.IncludeInAnalysis))
+        {
+            foreach (var vestedBenefitPolicyBenefit in vestedBenefitPolicy.VestedBenefitPolicyBenefits)
+            {
+                if (!vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Death) && !vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Disability))
+                    continue;
+
+                // Only capital benefits of vested policies are counted here; pension-type policy
+                // benefits are skipped.
+                if (!vestedBenefitPolicyBenefit.IsCapital)
+                    continue;
+
+                AddBenefit(vestedBenefitPolicyBenefit.EventType & EventType.Death | vestedBenefitPolicyBenefit.EventType & EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Second, ProviderType.Insurance, BenefitType.DeathCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person, true);
+            }
+        }
+
+        // Add third pillar event (Vested Benefit Insurance Policies).
+        AnalyzeInsurance(person, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers);
+
+        // Add third pillarEvent (Vested Benefit Account).
+        AnalyzeBankAccount(person, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, Person);
+
+        // Add partner's retirement assets.
+        if (person2 != null)
+        {
+            // The partner's holdings are read only when Providence is set. Below that,
+            // SecondPillar and PensionFund are dereferenced without checks.
+            if (person2.Providence != null)
+            {
+                // Add second pillar event (Vested Benefit Policies).
+                foreach (VestedBenefitPolicy vestedBenefitPolicy in person2.Providence.SecondPillar.PensionFund.VestedBenefitPolicies.Where(m => m.IncludeInAnalysis))
+                {
+                    foreach (VestedBenefitPolicyBenefit vestedBenefitPolicyBenefit in vestedBenefitPolicy.VestedBenefitPolicyBenefits)
+                    {
+                        // For the partner, benefits flagged Pension are used, not Death or
+                        // Disability. Their retirement capital is counted as available to the
+                        // household on either event of the insured person.
+                        if (!vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Pension)) continue;
+                        if (!vestedBenefitPolicyBenefit.IsCapital) continue;
+
+                        AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Second, ProviderType.Insurance, BenefitType.RetirementCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person2, true);
+                    }
+                }
+
+                // Add second pillar event (Vested Benefit Accounts).
+                foreach (VestedBenefitAccount vestedBenefitAccount in person2.Providence.SecondPillar.PensionFund.VestedBenefitAccounts)
+                {
+                    foreach (VestedBenefitAccountBenefit vestedBenefitAccountBenefit in vestedBenefitAccount.Benefits)
+                    {
+                        if (!vestedBenefitAccountBenefit.IncludeInAnalysis) continue;
+                        if (!vestedBenefitAccountBenefit.EventType.HasFlag(EventType.Pension)) continue;
+
+                        // The partner's account balance starts at its withdrawal date, not at
+                        // dateOfBirth as it does for the person's own accounts.
+                        DateTime dateOfWithdraw = vestedBenefitAccountBenefit.WithdrawalDate;
+                        decimal amount = vestedBenefitAccountBenefit.AmountAtWithdrawalDate;
+                        AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Second, ProviderType.Bank, BenefitType.AccountBalance, vestedBenefitAccount.Description, amount, true, dateOfWithdraw, null, 0, person2, true);
+                    }
+                }
+
+                // Add third pillar event (Vested Benefit Insurance Policies).
+                AnalyzeInsurance(person2, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers);
+
+                // Add third pillarEvent (Vested Benefit Account).
+                AnalyzeBankAccount(person2, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, Person);
+            }
+        }
+
+        // Add partner's income.
+        this.AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.FirstPillar, dateOfBirth, yearOfCalculation, family, person2, Settings));
+
+        // Add assets of the person.
+        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.FirstPillar, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person, Settings, null));
+
+        // Add assets of the partner.
+        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.ThirdPillar, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person2, Settings, EventType.Disability | EventType.Sickness));
+    }
+
+    /// <summary>
+    /// Adds third pillar bank balances. The person's own accounts count for Death and Disability
+    /// separately. A partner's accounts count only through their Pension benefits, which apply to
+    /// both events.
+    /// </summary>
+    private void AnalyzeBankAccount(Person person, DateTime dateOfBirth, DateTime yearOfCalculation, bool analyseIncludingOffers, Family family, Person person2)
+    {
+        if (person is null || person.Providence is null || person.Providence.ThirdPillar is null || person.Providence.ThirdPillar.BankAccounts is null)
+            return;
+
+        // Add third pillar event.
+        foreach (var bankAccount in person.Providence.ThirdPillar.BankAccounts)
+        {
+            // Without offers, only existing accounts are analysed. With offers, the IsExisting
+            // value is still passed on with each benefit.
+            if (!analyseIncludingOffers)
+            {
+                if (!bankAccount.IsExisting)
+                    continue;
+            }
+
+            foreach (var bankBenefit in bankAccount.Benefits)
+            {
+                // Death.
+                if ((EventType.Death & bankBenefit.EventType) == EventType.Death)
+                {
+                    if (bankBenefit.IncludeInAnalysis)
+                    {
+                        if (IsSamePerson(person))
+                        {
+                            this.AddBenefit(EventType.Death, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Bank, BenefitType.AccountBalance, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
+                        }
+                    }
+                }
+
+                // Disability.
+                if ((EventType.Disability & bankBenefit.EventType) == EventType.Disability)
+                {
+                    if (bankBenefit.IncludeInAnalysis)
+                    {
+                        if (IsSamePerson(person))
+                        {
+                            this.AddBenefit(EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Bank, BenefitType.AccountBalance, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
+                        }
+                    }
+                }
+
+                // Pension.
+                if (!IsSamePerson(person) && (EventType.Pension & bankBenefit.EventType) == EventType.Pension)
+                {
+                    DateTime dateOfWithdraw = bankBenefit.WithdrawalDate;
+                    decimal amount = bankBenefit.AmountAtWithdrawalDate;
+
+                    this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Bank, BenefitType.AccountBalance, bankAccount.Description, amount, true, dateOfWithdraw, null, 0, person, bankAccount.IsExisting);
+                }
+            }
+        }
+    }
+
+    protected override DateTime AdjustDate(DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, Family family, Person person)
+    {
+        // The calculation start is used unchanged; dateTimeCalcTo, family and person have no
+        // effect here.
+        return dateTimeCalcFrom;
+    }
+
+    /// <summary>
+    /// Returns the state (OASI) survivor benefits: widow pension, the partner's own retirement
+    /// pension and orphan pensions. Widow and retirement entries exist only when person2 is set.
+    /// The orphan entries at the end are always calculated.
+    /// </summary>
+    public override List<Benefit> FirstPillarCalculatorPension(DateTime dateTimeCalcFrom, DateTime yearOfCalculation, Family family, Person person, Person person2)
+    {
+        List<Benefit> benefits = new List<Benefit>();
+
+        if (person2 != null)
+        {
+            // The partner's OASI retirement date caps the widow pension. The widow pension is
+            // added only if that date falls in a later year than the calculation start.
+            DateTime pensionDate = RetirementDateLogic.GetOasiRetirementDate(person2.Gender, person2.DateOfBirth, dateTimeCalcFrom.Year);
+
+            // Up to 2022 the rule depends on the youngest child and its benefit end date. From
+            // 2023 any child is enough and the pension runs until the retirement date.
+            if (dateTimeCalcFrom.Year <= 2022)
+            {
+                Child child = family.Children?.OrderByDescending(c => c.DateOfBirth)?.FirstOrDefault();
+
+                // && binds tighter than ||, so a regular cohabitation qualifies for either gender.
+                // A regular marriage qualifies here only with a male partner.
+                if (family.Partnership == PartnershipType.MarriageRegular && person2.Gender == GenderType.Male || family.Partnership == PartnershipType.CohabitationRegular)
+                {
+                    if (child != null)
+                    {
+                        if (dateTimeCalcFrom < ChildrenHelper.GetChildBenefitEndDate(child, dateTimeCalcFrom.Year) && pensionDate.Year > dateTimeCalcFrom.Year)
+                        {
+                            DateTime finalDate = ChildrenHelper.GetStandardChildBenefitEndDate(child, dateTimeCalcFrom.Year);
+                            // The pension ends at the earlier of the two dates. If the retirement
+                            // date comes first, it ends the day before it. For example, with a
+                            // child end date of 2030-06-30 and retirement on 2028-03-01, it ends
+                            // on 2028-02-29.
+                            DateTime endDate = pensionDate > finalDate ? finalDate : pensionDate.AddDays(-1);
+
+                            benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.First, ProviderType.Oasi, BenefitType.WidowPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                        }
+                    }
+                }
+            }
+            else
+            {
+                ICollection<Child> children = family.Children;
+
+                if (family.Partnership == PartnershipType.MarriageRegular && person2.Gender == GenderType.Male || family.Partnership == PartnershipType.CohabitationRegular)
+                {
+                    if (children != null)
+                    {
+                        if (children.Count > 0)
+                        {
+                            if (pensionDate.Year > dateTimeCalcFrom.Year)
+                            {
+                                DateTime endDate = pensionDate.AddDays(-1);
+
+                                benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.First, ProviderType.Oasi, BenefitType.WidowPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                            }
+                        }
+                    }
+                }
+            }
+
+            int ageOfLatestChild = ChildrenHelper.GetAgeOfLatestChild(family.Children, dateTimeCalcFrom, true);
+            int ageOfLatestChildOfAll = ChildrenHelper.GetAgeOfLatestChild(family.Children, dateTimeCalcFrom, false);
+
+            // The larger of the two child ages is used as the youngest-child age for the female
+            // widow rule.
+            int ageOfYoungestChild = ageOfLatestChild >= ageOfLatestChildOfAll ? ageOfLatestChild : ageOfLatestChildOfAll;
+
+            if (family.Partnership == PartnershipType.MarriageRegular && person2.Gender == GenderType.Female)
+            {
+                bool hasChildren = family.Children != null && family.Children.Any() && ageOfYoungestChild < 100;
+
+                // Without children, the widow must be at least 45 years old and married for at least five years.
+                if (hasChildren || (AgeLogic.GetAge(dateTimeCalcFrom, person2.DateOfBirth) >= 45 && AgeLogic.GetAge(dateTimeCalcFrom, family.DateOfMarriage.Value) >= 5))
+                {
+                    if (pensionDate.Year > dateTimeCalcFrom.Year)
+                    {
+                        DateTime endDate = pensionDate.AddDays(-1);
+                        benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.First, ProviderType.Oasi, BenefitType.WidowPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                    }
+                }
+            }
+
+            // The partner's own retirement pension starts at their OASI retirement date and has no
+            // end date.
+            benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, person.Providence.FirstPillar.DeathRetirementPensionSpouse, false, pensionDate, null, 0, person2.Id, true));
+            // Orphan pensions from retirement onward start at pensionDate. This complements the
+            // call below, which covers the period before retirement.
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Death | EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.OrphansPension, BenefitType.FullOrphansPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
+        }
+
+        // Orphan pensions before retirement end the day before the partner's retirement date.
+        // Without a partner, the end date is null.
+        DateTime? orphansPensionEndDate = person2 == null
+            ? default(DateTime?)
+            : RetirementDateLogic.GetOasiRetirementDate(person2.Gender, person2.DateOfBirth, dateTimeCalcFrom.Year).AddDays(-1);
+
+        benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Death | EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.OrphansPension, BenefitType.FullOrphansPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, person2?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, person2?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
+
+        return benefits;
+    }
+
+    /// <summary>
+    /// Adds third pillar insurance. For the person's own policies, Death and Disability benefits
+    /// are added as capital or as pension. For a partner's policies, Pension benefits are added as
+    /// retirement capital or as an indexed pension for both events.
+    /// </summary>
+    private void AnalyzeInsurance(Person person, DateTime dateOfBirth, DateTime yearOfCalculation, bool analyseIncludingOffers)
+    {
+        if (person is null || person.Providence is null || person.Providence.ThirdPillar is null || person.Providence.ThirdPillar.Policies is null)
+            return;
+
+        // Add third pillarEvent (Vested Benefit Insurance Policies).
+        foreach (var insurancePolicy in person.Providence.ThirdPillar.Policies)
+        {
+            if (!analyseIncludingOffers)
+            {
+                if (!insurancePolicy.IsExisting)
+                    continue;
+            }
+            foreach (var insuranceBenefit in insurancePolicy.Benefits)
+            {
+                // Partner pension benefits ignore IncludeInAnalysis; the person's own benefits
+                // require it.
+                if (!IsSamePerson(person) && (EventType.Pension & insuranceBenefit.Events) == EventType.Pension)
+                {
+                    if (insuranceBenefit.IsCapital)
+                    {
+                        this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Insurance, BenefitType.RetirementCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
+                    }
+                    else
+                    {
+                        decimal amountRelevant = insuranceBenefit.Amount;
+                        this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Insurance, BenefitType.RetirementPension, insurancePolicy.Description, amountRelevant, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
+                    }
+                }
+                else if (IsSamePerson(person))
+                {
+                    if (((EventType.Death & insuranceBenefit.Events) == EventType.Death) || ((EventType.Disability & insuranceBenefit.Events) == EventType.Disability))
+                    {
+                        if (insuranceBenefit.IncludeInAnalysis)
+                        {
+                            // Collects only the Death and Disability flags, so one entry covers
+                            // every event the benefit names.
+                            EventType analyseDeath = default(EventType);
+                            if (insuranceBenefit.Events.HasFlag(EventType.Death))
+                            {
+                                analyseDeath |= EventType.Death;
+                            }
+                            if (insuranceBenefit.Events.HasFlag(EventType.Disability))
+                            {
+                                analyseDeath |= EventType.Disability;
+                            }
+
+                            if (insuranceBenefit.IsCapital)
+                            {
+                                DateTime startDate = insuranceBenefit.StartDate;
+                                // A capital benefit whose start year lies after dateOfBirth's year
+                                // is skipped entirely for this benefit.
+                                if (startDate.Year > dateOfBirth.Year)
+                                {
+                                    continue;
+                                }
+
+                                this.AddBenefit(analyseDeath, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Insurance, BenefitType.DeathCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
+                            }
+                            else
+                            {
+                                // Non-capital own benefits are recorded as widow pensions, indexed
+                                // by IndexRate, or by 0 when it is unset.
+                                this.AddBenefit(analyseDeath, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Insurance, BenefitType.WidowPension, insurancePolicy.Description, insuranceBenefit.Amount, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+internal static class TaxConstants2
+{
+    /// <summary>
+    /// Age in years from which a person counts as an adult.
+    /// </summary>
+    public const int AdultAge = 18;
+}

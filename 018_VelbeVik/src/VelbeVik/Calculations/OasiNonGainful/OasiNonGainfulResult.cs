@@ -1,0 +1,12 @@
+namespace VelbeVik.Calculations.OasiNonGainful
+{
+    /// <summary>
+    /// PersonSecondResult stays null for a single person.
+    /// </summary>
+    public class OasiNonGainfulResult
+    {
+        public OasiNonGainfulPersonResult PersonLeadingResult { get; set; }
+        
+        public OasiNonGainfulPersonResult PersonSecondResult { get; set; }
+    }
+}

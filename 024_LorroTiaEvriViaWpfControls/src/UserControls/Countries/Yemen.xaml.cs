@@ -1,0 +1,22 @@
+using System.CodeDom.Compiler;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Markup;
+
+namespace LorroTia.EvriVia.WpfControls.UserControls.Countries
+{
+    /// <summary>
+    /// Interaktionslogik für Yemen.xaml
+    /// </summary>
+    public partial class Yemen : UserControl, IComponentConnector
+    {
+        /// <summary>
+        /// InitializeComponent loads this flag's XAML and must run before any named element of the
+        /// control is used.
+        /// </summary>
+        public Yemen()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Globalization;
+using LorroTia.SelneRel.Logic;
+using SelneRel.Modules.KnowledgeCenter.Properties;
+
+namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
+{
+    /// <summary>
+    /// This class represents the second pillar accident insurance of the provision analysis.
+    /// </summary>
+    public class KnowledgePageProvisionAnalysisSecondPillarAccidentInsurance : KnowledgePageProvisionAnalysisBase
+    {
+        /// <summary>
+        /// {0} takes the active language's short name, so each language needs its own accident
+        /// insurance page, for example Providence_SecondPillar_AI_fr.html when the short name is
+        /// "fr".
+        /// </summary>
+        private const string PAGE_NAME = @"Providence_SecondPillar_AI_{0}.html";
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="KnowledgePageProvisionAnalysisSecondPillarAccidentInsurance"/> class.
+        /// </summary>
+        /// <param name="parent">The parent.</param>
+        public KnowledgePageProvisionAnalysisSecondPillarAccidentInsurance(KnowledgeViewModel parent)
+            : base(parent)
+        {
+        }
+
+        /// <summary>
+        /// Gets the title.
+        /// </summary>
+        /// <returns>The title.</returns>
+        public override string Title => Resources.KnowledgeNavigationItemTitleProvisionAnalysisSecondPillarAccidentInsuracne;
+
+        /// <inheritdoc/>
+        protected override string GetContentFilename()
+        {
+            // The language is read each time this is called, so after a language change the page
+            // for the new language is used.
+            return string.Format(CultureInfo.InvariantCulture, PAGE_NAME, ActiveLanguageConfiguration.GetActiveLanguage().ShortName);
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using LorroTia.EvriVia.UtilitiesStandard.Mapping;
+using Providence.BusinessObjects;
+using ModuleBusinessObjectValues = LorroTia.SelneRel.BusinessObjects.Provision.Lob.LobPlanType;
+
+namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
+{
+	/// <summary>
+	/// Translates the three policy kinds shared by LobPlanType and the library's
+	/// PensionFundPolicyType; any other member on either side, including a zero or unnamed value,
+	/// reports false.
+	/// </summary>
+	public class PensionFundPolicyTypeConverter : EnumConverter<PensionFundPolicyType, ModuleBusinessObjectValues>
+	{
+		private PensionFundPolicyTypeConverter()
+		{
+		}
+
+		private static PensionFundPolicyTypeConverter instance;
+
+		/// <summary>
+		/// Lazy creation is not locked, but the converter holds no state, so a duplicate instance
+		/// from a race does no harm.
+		/// </summary>
+		public static PensionFundPolicyTypeConverter Instance => instance ??= new PensionFundPolicyTypeConverter();
+
+		#region Implementation of EnumConverter
+
+		protected override bool TryConvertValue(ModuleBusinessObjectValues value, out PensionFundPolicyType convertedValue)
+		{
+			PensionFundPolicyType? result = value switch
+			{
+				ModuleBusinessObjectValues.GroupPrivateInsurancePlan => PensionFundPolicyType.GroupPrivateInsurancePlan,
+				ModuleBusinessObjectValues.PensionBuyback => PensionFundPolicyType.PensionBuyback,
+				ModuleBusinessObjectValues.PensionBuyout => PensionFundPolicyType.PensionBuyout,
+				_ => (PensionFundPolicyType?)null
+			};
+
+			// On failure this yields the enum default, which may itself be a named policy kind, so
+			// the returned flag must be checked before the value is used.
+			convertedValue = result ?? default;
+			return result.HasValue;
+		}
+
+		/// <summary>
+		/// Mirror of the mapping above, keeping all three kinds round-trippable.
+		/// </summary>
+		protected override bool TryConvertValue(PensionFundPolicyType value, out ModuleBusinessObjectValues convertedValue)
+		{
+			ModuleBusinessObjectValues? result = value switch
+			{
+				PensionFundPolicyType.GroupPrivateInsurancePlan => ModuleBusinessObjectValues.GroupPrivateInsurancePlan,
+				PensionFundPolicyType.PensionBuyback => ModuleBusinessObjectValues.PensionBuyback,
+				PensionFundPolicyType.PensionBuyout => ModuleBusinessObjectValues.PensionBuyout,
+				_ => (ModuleBusinessObjectValues?)null
+			};
+
+			convertedValue = result ?? default;
+			return result.HasValue;
+		}
+
+		#endregion Implementation of EnumConverter
+	}
+}

@@ -1,0 +1,153 @@
+using System;
+using System.Data.Common;
+
+namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
+{
+    /// <summary>
+    /// Class: Migration131.cs<br />
+    /// BuildSelnerelVersion: 10.0.12<br />
+    /// History: 2022-09-16 - KT8.1: Prämienverbilligung. <br />
+    /// </summary>
+    [MigrationVersion(131)]
+    internal class Migration131 : IDbMigration
+    {
+        /// <summary>
+        /// Upgrade the sqlite database
+        /// </summary>
+        /// <param name="commandFactory">database reference</param>
+        public void Up(ICommandFactory commandFactory)
+        {
+            // The command is disposed when this block ends. It relies on the factory for a command
+            // that is already bound to the open database connection.
+            using (DbCommand cmd = commandFactory.CreateCommand())
+            {
+                // IncomeDetailVarious is rebuilt a second time, after the rebuild for version 129.
+                // The new definition must include every column from that earlier version,
+                // TrainingCosts among them, or their data is lost in the copy.
+                cmd.CommandText = @"
+                    --------------------------------------------------------------------------------------------------------
+                    -- Add New field:
+                    --   Training health insurance primes reduction
+                    --------------------------------------------------------------------------------------------------------
+
+                     -- Rename current table
+                    ALTER TABLE IncomeDetailVarious RENAME TO IncomeDetailVariousOld;
+
+                     -- Create new table with correct structure
+                    CREATE TABLE IncomeDetailVarious
+                        ( 
+                          Id INTEGER PRIMARY KEY AUTOINCREMENT NOT NULL,
+                          AlimoniesPayed decimal(18,2) NOT NULL,
+                          AlimoniesReceived decimal(18,2) NOT NULL,
+                          DonationsCharity decimal(18,2) NOT NULL,
+                          DonationsPoliticalParties decimal(18,2) NOT NULL,
+                          HandicapExpenses decimal(18,2) NOT NULL,
+                          HealthExpenses decimal(18,2) NOT NULL,
+                          HealthInsurancePrimes decimal(18,2) NOT NULL,
+                          HealthInsurancePrimesReduction decimal(18,2) NOT NULL,
+                          OtherInsurancePrimes decimal(18,2) NOT NULL,
+                          Payment3ALeading decimal(18,2) NOT NULL,
+                          Payment3ASecond decimal(18,2) NOT NULL,
+                          Payment3BLeading decimal(18,2) NOT NULL,
+                          Payment3BSecond decimal(18,2) NOT NULL,
+                          PaymentLobLeading decimal(18,2) NOT NULL,
+                          PaymentLobSecond decimal(18,2) NOT NULL,
+                          AssistanceReceived decimal(18,2) NOT NULL,
+                          InsuranceDeductionsLumpsum boolean NOT NULL,
+                          AssistancePayed decimal(18,2) NOT NULL,
+                          TrainingCosts decimal(18,2) NOT NULL,
+                          CareOfInfantsCanton decimal(18,2) NOT NULL,
+                          CareOfInfantsFederal decimal(18,2) NOT NULL,
+                          OtherPaymentsCanton decimal(18,2) NOT NULL,
+                          OtherPaymentsFederal decimal(18,2) NOT NULL,
+                          OtherSocialDeductionsFederal decimal(18,2) NOT NULL,
+                          OtherSocialDeductionsCantonal decimal(18,2) NOT NULL,
+                          OtherSocialDeductionsAssets decimal(18,2) NOT NULL,
+                          IncomeDetailId INTEGER NOT NULL,
+                          FOREIGN KEY (IncomeDetailId) REFERENCES IncomeDetails (Id) ON DELETE CASCADE
+                        );                     
+
+                    -- Migrate data
+                    INSERT INTO IncomeDetailVarious 
+                        ( 
+                          Id,
+                          AlimoniesPayed,
+                          AlimoniesReceived,
+                          DonationsCharity,
+                          DonationsPoliticalParties,
+                          HandicapExpenses,
+                          HealthExpenses,
+                          HealthInsurancePrimes,
+                          HealthInsurancePrimesReduction,
+                          OtherInsurancePrimes,
+                          Payment3ALeading,
+                          Payment3ASecond,
+                          Payment3BLeading,
+                          Payment3BSecond,
+                          PaymentLobLeading,
+                          PaymentLobSecond,
+                          AssistanceReceived,
+                          InsuranceDeductionsLumpsum,
+                          AssistancePayed,
+                          TrainingCosts,
+                          CareOfInfantsCanton,
+                          CareOfInfantsFederal,
+                          OtherPaymentsCanton,
+                          OtherPaymentsFederal,
+                          OtherSocialDeductionsFederal,
+                          OtherSocialDeductionsCantonal,
+                          OtherSocialDeductionsAssets,
+                          IncomeDetailId
+                        )
+                    SELECT 
+                         Id,
+                          AlimoniesPayed,
+                          AlimoniesReceived,
+                          DonationsCharity,
+                          DonationsPoliticalParties,
+                          HandicapExpenses,
+                          HealthExpenses,
+                          HealthInsurancePrimes,
+                          0,
+                          OtherInsurancePrimes,
+                          Payment3ALeading,
+                          Payment3ASecond,
+                          Payment3BLeading,
+                          Payment3BSecond,
+                          PaymentLobLeading,
+                          PaymentLobSecond,
+                          AssistanceReceived,
+                          InsuranceDeductionsLumpsum,
+                          AssistancePayed,
+                          TrainingCosts,
+                          CareOfInfantsCanton,
+                          CareOfInfantsFederal,
+                          OtherPaymentsCanton,
+                          OtherPaymentsFederal,
+                          OtherSocialDeductionsFederal,
+                          OtherSocialDeductionsCantonal,
+                          OtherSocialDeductionsAssets,
+                          IncomeDetailId
+                    FROM IncomeDetailVariousOld;
+
+                    -- Drop old table with invalid structure
+                    DROP TABLE IF EXISTS IncomeDetailVariousOld";
+
+                // All four statements run through this single call, in the order written. The old
+                // table is dropped only after the copy has run.
+                cmd.ExecuteNonQuery();
+            }
+        }
+
+        /// <summary>
+        /// Downgrading the sqlite database is not supported
+        /// </summary>
+        /// <param name="commandFactory">database reference</param>
+        public void Down(ICommandFactory commandFactory)
+        {
+            // Stepping back is not supported. After version 131 has been applied, any attempt to
+            // downgrade throws NotSupportedException.
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
+using System.Windows.Data;
+using LorroTia.SelneRel.BusinessObjects;
+using LorroTia.SelneRel.Resources;
+
+namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Converter
+{
+	/// <summary>
+	/// Chooses the family-relation icon from the custody modes of two children; both values are
+	/// required.
+	/// </summary>
+	public class ChildrenResponsibilityToImageConverter : IMultiValueConverter
+	{
+		public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+		{
+			if (values == null)
+			{
+				throw new ArgumentNullException();
+			}
+
+			// Exactly two bound values are expected, in the order child 1, child 2.
+			if (values.Length != 2)
+			{
+				throw new ArgumentException();
+			}
+
+			ChildrenResponsibilityType? child1Mode = values[0] as ChildrenResponsibilityType?;
+
+			if (child1Mode == null)
+			{
+				throw new ArgumentException();
+			}
+
+			ChildrenResponsibilityType? child2Mode = values[1] as ChildrenResponsibilityType?;
+
+			if (child2Mode == null)
+			{
+				throw new ArgumentException();
+			}
+
+			// Normal and Tax are treated alike: both Normal or both Tax gives the normal icon.
+			if (child1Mode == ChildrenResponsibilityType.Normal
+				&& child2Mode == ChildrenResponsibilityType.Normal)
+			{
+				return Icons.IconChildFamilyRelationNormal;
+			}
+
+			if (child1Mode == ChildrenResponsibilityType.Tax
+				&& child2Mode == ChildrenResponsibilityType.Tax)
+			{
+				return Icons.IconChildFamilyRelationNormal;
+			}
+
+			// Child 2 AdditionalDirect with child 1 Normal or Tax gives the leading icon.
+			if (child1Mode == ChildrenResponsibilityType.Normal || 
+				child1Mode == ChildrenResponsibilityType.Tax)
+			{
+				if (child2Mode == ChildrenResponsibilityType.AdditionalDirect)
+				{
+					return Icons.IconChildFamilyRelationLeading;
+				}
+			}
+
+			// The mirrored case, child 1 AdditionalDirect, gives the second icon.
+			if (child2Mode == ChildrenResponsibilityType.Normal || 
+				child2Mode == ChildrenResponsibilityType.Tax)
+			{
+				if (child1Mode == ChildrenResponsibilityType.AdditionalDirect)
+				{
+					return Icons.IconChildFamilyRelationSecond;
+				}
+			}
+
+			if (child1Mode == ChildrenResponsibilityType.AdditionalDirect
+				&& child2Mode == ChildrenResponsibilityType.AdditionalDirect)
+			{
+				return Icons.IconChildFamilyRelationNone;
+			}
+
+			// Reached for mixed Normal/Tax pairs, e.g. child 1 Normal and child 2 Tax, and for any
+			// other mode value.
+			throw new InvalidOperationException();
+		}
+
+		[ExcludeFromCodeCoverage]
+		public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

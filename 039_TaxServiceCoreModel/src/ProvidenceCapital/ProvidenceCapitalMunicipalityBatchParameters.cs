@@ -1,0 +1,5 @@
+namespace TaxService.Core.Model.ProvidenceCapital;
+
+public class ProvidenceCapitalMunicipalityBatchParameters : BatchRequest<ProvidenceCapitalMunicipalityParameters>
+{
+}

@@ -1,0 +1,28 @@
+using System.Xml;
+using Dalronia.Collections;
+using Dalronia.Xml;
+
+namespace Dalronia.Attributes;
+
+/// <summary>
+/// Has no keyword table; it accepts only an attribute list.
+/// </summary>
+internal class DefaultSwitchKind : AttributeParserBase
+{
+    public DefaultSwitchKind()
+    {
+    }
+
+    internal DefaultSwitchKind(Tag elementTag, Tag attributeTag) : base(elementTag, attributeTag)
+    {
+    }
+
+    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    {
+        // Anything that TryParseAttributeList rejects is reported as an unknown value.
+        if (!TryParseAttributeList(context, node))
+        {
+            ReportUnknownValue(context, node, lineInfo, xmlContext);
+        }
+    }
+}

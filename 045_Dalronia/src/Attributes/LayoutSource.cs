@@ -1,0 +1,37 @@
+namespace Dalronia.Attributes {
+    using System.Xml;
+    using Dalronia.Xml;
+    using Dalronia.Collections;
+    using Dalronia.Functions.Access;
+    
+    //Generated code    
+    internal class LayoutSource : AttributeParserBase {
+        /// <summary>
+        /// Codes follow the alphabetical keywords: layout 0, parent 1.
+        /// </summary>
+        public const int Layout = 0;
+        public const int Parent = 1;
+        /// <summary>
+        /// Each code comes before its keyword, matching the constants.
+        /// </summary>
+        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+			0, 
+			"layout", 1, 
+			"parent"});
+
+
+        public LayoutSource() : base() { }
+
+        internal LayoutSource(Tag startTag, Tag parent) : base(startTag, parent) { }
+
+        /// <summary>
+        /// Other sources are reported, not mapped.
+        /// </summary>
+        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+			if (!TryParseKeyword(context, reader, keywords)){
+				
+				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);
+			}
+		}
+    }
+}

@@ -1,0 +1,40 @@
+using System.Xml;
+
+using Dalronia.Collections;
+using Dalronia.Xml;
+
+namespace Dalronia.Attributes
+{
+    /// <summary>
+    /// Two measure keywords: "area" is 0 and the single letter "w" is 1.
+    /// </summary>
+    class MeasureType : AttributeParserBase
+    {
+        public
+        const int Area = 0;
+        public
+        const int W = 1;
+
+        /// <summary>
+        /// The one-letter keyword "w" is a full table entry and maps to W.
+        /// </summary>
+        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "area", 1, "w" });
+
+        public MeasureType() { }
+
+        internal MeasureType(Tag tag, Tag ownerTag)
+            : base(tag, ownerTag)
+        { }
+
+        public
+        override
+        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        {
+            // Any other text goes to the fallback.
+            if (!TryParseKeyword(context, node, keywords))
+            {
+                ReportUnknownValue(context, node, lineInfo, xmlContext);
+            }
+        }
+    }
+}

@@ -1,0 +1,38 @@
+namespace Dalronia.Attributes
+{
+    using Dalronia.Collections;
+    using Dalronia.Xml;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Parses a cell reference style keyword. "A1" is 0 and "R1C1" is 1.
+    /// </summary>
+    internal class ReferenceStyle : AttributeParserBase
+    {
+        public const int A1 = 0;
+        /// <summary>
+        /// Both keywords are upper case. Each code must equal its constant.
+        /// </summary>
+        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "A1", 1, "R1C1" });
+        public const int R1C1 = 1;
+
+        public ReferenceStyle()
+        {
+        }
+
+        internal ReferenceStyle(Tag firstTag, Tag secondTag) : base(firstTag, secondTag)
+        {
+        }
+
+        /// <summary>
+        /// Any value other than the two keywords is reported as unknown.
+        /// </summary>
+        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        {
+            if (!TryParseKeyword(context, node, this.keywords))
+            {
+                ReportUnknownValue(context, node, lineInfo, xmlContext);
+            }
+        }
+    }
+}

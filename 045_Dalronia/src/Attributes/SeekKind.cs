@@ -1,0 +1,38 @@
+using System.Xml;
+using Dalronia.Collections;
+using Dalronia.Xml;
+
+namespace Dalronia.Attributes;
+
+/// <summary>
+/// Maps "none" to 0 and "seek" to 1; other values are reported as unknown.
+/// </summary>
+internal class SeekKind : AttributeParserBase
+{
+    public const int None = 0;
+    public const int Seek = 1;
+
+    /// <summary>
+    /// Table numbers must stay equal to None and Seek, because callers compare against those
+    /// constants.
+    /// </summary>
+    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+        0, "none",
+        1, "seek"
+    ] );
+    public SeekKind()
+    {
+    }
+
+    internal SeekKind(Tag elementTag, Tag attributeTag) : base(elementTag, attributeTag)
+    {
+    }
+
+    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    {
+        if (!TryParseKeyword(context, node, keywords))
+        {
+            ReportUnknownValue(context, node, lineInfo, xmlContext);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Dalronia.Charting.Layout
+{
+    /// <summary>
+    /// Adds nothing to ShapeElement apart from its type.
+    /// </summary>
+    internal class SeriesElement : ShapeElement
+    {
+        public SeriesElement( ChartNode source, PlotContext context )
+            : base( source, context )
+        {
+        }
+    }
+}

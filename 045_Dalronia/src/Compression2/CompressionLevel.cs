@@ -1,0 +1,4 @@
+namespace Dalronia.Compression2
+{
+  internal enum CompressionLevel { Default, Fast, Best }
+}

@@ -1,0 +1,53 @@
+namespace Dalronia.Drawing.Conversion.Effects
+{
+    using System;
+    using Dalronia.Drawing.n0221.n0223;
+
+    /// <summary>
+    /// Contrast change from -100 to +100 percent, applied in ARGB.
+    /// </summary>
+    internal class Contrast : PixelTransform
+    {
+        private readonly int percent;
+
+        public Contrast(int percent) : base(2)
+        {
+            // The range is checked once here. Out-of-range values throw ArgumentException.
+            if (percent < -100 || percent > 100)
+            {
+                throw new ArgumentException("Percent value should be from -100 to +100");
+            }
+            this.percent = percent;
+        }
+
+        public override void Convert(PixelData[] src, int srcIndex, PixelFormatConverter srcFormat, PixelData[] dest, int destIndex, PixelFormatConverter destFormat, int count, PixelData[][] buffers)
+        {
+            // Same routing as Brightness: direct when both sides are ARGB, otherwise through one
+            // or two scratch buffers.
+            PixelFormatConverter argb = Format32bppArgb.Instance;
+            if (ReferenceEquals(srcFormat, argb))
+            {
+                if (ReferenceEquals(destFormat, argb))
+                {
+                    GrayscaleConverter.Instance.AdjustContrast(src, srcIndex, argb, dest, destIndex, count, percent);
+                    return;
+                }
+                EnsureBuffers(1, count, ref buffers);
+                GrayscaleConverter.Instance.AdjustContrast(src, srcIndex, argb, buffers[0], 0, count, percent);
+                destFormat.Converter.FromArgb(buffers[0], 0, argb, dest, destIndex, destFormat, count);
+                return;
+            }
+            if (ReferenceEquals(destFormat, argb))
+            {
+                EnsureBuffers(1, count, ref buffers);
+                srcFormat.Converter.ConvertToArgb(src, srcIndex, srcFormat, buffers[0], 0, argb, count);
+                GrayscaleConverter.Instance.AdjustContrast(buffers[0], 0, argb, dest, destIndex, count, percent);
+                return;
+            }
+            EnsureBuffers(2, count, ref buffers);
+            srcFormat.Converter.ConvertToArgb(src, srcIndex, srcFormat, buffers[0], 0, argb, count);
+            GrayscaleConverter.Instance.AdjustContrast(buffers[0], 0, argb, buffers[1], 0, count, percent);
+            destFormat.Converter.FromArgb(buffers[1], 0, argb, dest, destIndex, destFormat, count);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+
+namespace Dalronia.Drawing.Conversion.Formats
+{
+    /// <summary>
+    /// Reports 24 bits per pixel and reuses the shared ARGB converter; alpha has a fixed 255
+    /// maximum.
+    /// </summary>
+    internal class Format24bppRgbInfo : PixelFormatConverter
+    {
+        internal static readonly Format24bppRgbInfo Instance = new Format24bppRgbInfo();
+        private Format24bppRgbInfo()
+        {
+            this.RedBits = Component11Mask;
+            this.AlphaBits = 255U;
+            this.BitsPerPixel = 24;
+            this.Converter = Format32bppArgbConverter.Instance;
+        }
+
+        public override UInt32 GetMaxComponentBits()
+        {
+            return this.RedBits;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Dalronia.Drawing.WMF.Options {
+    internal class WmfRecord {
+        public virtual void Apply() {
+
+        }
+    }
+}

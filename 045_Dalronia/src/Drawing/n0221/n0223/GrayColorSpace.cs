@@ -1,0 +1,12 @@
+namespace Dalronia.Drawing.n0221.n0223
+{
+    /// <summary>
+    /// A singleton marker for the gray colour space. Instances are reached only through Instance.
+    /// </summary>
+    internal class GrayColorSpace : ColorSpace
+    {
+        internal static readonly GrayColorSpace Instance = new GrayColorSpace();
+
+        private GrayColorSpace() { }
+    }
+}

@@ -1,0 +1,40 @@
+using System.IO;
+
+namespace Dalronia.Fonts
+{
+	/// <summary>
+	/// A placeholder subtable whose only mapping is code 0 to glyph 0.
+	/// </summary>
+	internal class EmptyCmapSubtableC : CmapSubtable
+	{
+		public EmptyCmapSubtableC(Stream stream, int platformId, int encodingId, int offset) : base(stream, platformId, encodingId, offset)
+		{
+		}
+
+		public override void Load()
+		{
+			if (loaded)
+			{
+				return;
+			}
+			Add(0, 0);
+			loaded = true;
+		}
+
+		public override StreamKind Format
+		{
+			get
+			{
+				return StreamKind.EmptyC;
+			}
+		}
+
+		public override bool IsUnicode
+		{
+			get
+			{
+				return false;
+			}
+		}
+	}
+}

@@ -1,0 +1,1070 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Text;
+
+using Dalronia.Collections;
+using Dalronia.Fonts.Layout;
+using Dalronia.Publisher.Configuration;
+using Dalronia.Text;
+
+namespace Dalronia.Fonts
+{
+	/// <summary>
+	/// Base for every loaded font face. Metrics and name attributes are filled lazily, and glyph
+	/// metrics and synthetic style variants are cached per instance.
+	/// </summary>
+	internal abstract class Font : IFontDescriptor, IComparable<Font>, ICloneable<Font>, ICloneable
+	{
+		/// <summary>
+		/// Cache key for synthetic variants. As a struct with default equality, two requests match
+		/// only when weight, style and stretch are all equal.
+		/// </summary>
+		private struct PseudoFontKey
+		{
+			public int Weight;
+
+			public FontStyle Style;
+
+			public double Stretch;
+
+			public PseudoFontKey(int weight, FontStyle fontStyle, double stretch)
+			{
+				Weight = weight;
+				Style = fontStyle;
+				Stretch = stretch;
+			}
+		}
+
+		private FontSignature descriptor;
+
+		protected FontHeaderData MetricTable;
+
+		protected int EmUnits;
+
+		protected double SlantAngle;
+
+		protected int UnderlineOffset;
+
+		protected int UnderlineSize;
+
+		protected CidFontKind KindValue;
+
+		protected int GlyphTotal;
+
+		protected EmbeddingPermissions FlagBits;
+
+		protected FontFeatureSet GenericCache;
+
+		protected string NoticeText;
+
+		protected string VersionText;
+
+		protected URI LocationUri;
+
+		internal FamilyKey NameInfo;
+
+		/// <summary>
+		/// One synthetic variant per distinct weight/style/stretch request, so repeated lookups
+		/// return the same instance.
+		/// </summary>
+		private readonly Dictionary<Font.PseudoFontKey, SyntheticFont> pseudoFonts = new Dictionary<Font.PseudoFontKey, SyntheticFont>();
+
+		/// <summary>
+		/// Character codes queued for the next emission. Once filled, index 0 holds the placeholder
+		/// 0 that MapCode inserts, and a code's index is its mapped value.
+		/// </summary>
+		internal List<int> UsedCodes = new List<int>();
+
+		/// <summary>
+		/// -1 means the font was opened on its own rather than from a collection. Clone and the
+		/// cap/x-height fallbacks depend on this.
+		/// </summary>
+		internal int CollectionIndex = -1;
+
+		protected string BaseName = "";
+
+		protected Rectangle FontBoxRect = new Rectangle(0, 0, 0, 0);
+
+		protected int weight = 400;
+
+		protected string FamilyName = "";
+
+		protected double StretchValue = 100.0;
+
+		protected int ObjectNumberCache = -1;
+
+		private readonly IntDictionary<GlyphMetrics> glyphCache = new IntDictionary<GlyphMetrics>();
+
+		/// <summary>
+		/// -1 marks "not yet computed" for the lazy CapHeight and XHeight getters.
+		/// </summary>
+		private int capHeight = -1;
+
+		private int xHeight = -1;
+
+		public abstract Encoding Encoding { get; }
+
+		public abstract CodeMap Outlines { get; }
+
+		public abstract PlaceholderType Hints { get; }
+
+		public abstract MetricsBase CharMap { get; }
+
+		[MetricAttribute(CharsetKind.FontParser, 13)]
+		public abstract int Ascent { get; }
+
+		[MetricAttribute(CharsetKind.FontParser, 14)]
+		public abstract int Descent { get; }
+
+		internal abstract GlyphOutline GetOutline(int glyphId);
+
+		public abstract int Width(int glyphId);
+
+		public abstract Rectangle BBox(int glyphId);
+
+		public abstract void Save(Stream stream, IFontInfo options);
+
+		/// <summary>
+		/// Reads XHeight and CapHeight before emitting so both lazy values are fixed before any
+		/// output depends on them. The queue is cleared afterwards, so each batch of codes is
+		/// emitted once.
+		/// </summary>
+		public virtual void EmitCodes(IFontInfo options)
+		{
+			if (!IsEmbeddable)
+			{
+				return;
+			}
+			// Discarded reads force the lazy computation.
+			_ = XHeight;
+			_ = CapHeight;
+			if (UsedCodes.Count != 0)
+			{
+				EmitCodes(UsedCodes, options);
+				UsedCodes.Clear();
+			}
+		}
+
+		internal abstract void EmitCodes(List<int> charCodes, IFontInfo options);
+
+		public abstract void Close();
+
+		[MetricAttribute(CharsetKind.FontParser, 2)]
+		public string FontName => BaseName;
+
+		[MetricAttribute(CharsetKind.FontParser, 3)]
+		public string FontFamily => FamilyName;
+
+		[MetricAttribute(CharsetKind.FontParser, 4)]
+		public string Notice
+		{
+			get
+			{
+				// A missing notice is stored as an empty string, so later reads never return null.
+				if (NoticeText == null)
+				{
+					NoticeText = string.Empty;
+				}
+				return NoticeText;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontParser, 5)]
+		public string Version
+		{
+			get
+			{
+				// Default used when the font file supplies no version text.
+				if (VersionText == null)
+				{
+					VersionText = "Version 1.0";
+				}
+				return VersionText;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontParser, 6)]
+		public int Weight
+		{
+			get
+			{
+				// Weight, Style and Stretch all call ParseFalgs first, so name-derived attributes
+				// override defaults on first access.
+				ParseFalgs();
+				return weight;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontParser, 7)]
+		public FontStyle Style
+		{
+			get
+			{
+				ParseFalgs();
+				// Negative slant is treated as italic and positive as backslant, matching the sign
+				// ParseFalgs assigns.
+				if (SlantAngle < 0.0)
+				{
+					return FontStyle.Italic;
+				}
+				if (SlantAngle > 0.0)
+				{
+					return FontStyle.Backslant;
+				}
+				return FontStyle.Normal;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontParser, 8)]
+		public double Stretch
+		{
+			get
+			{
+				ParseFalgs();
+				return StretchValue;
+			}
+		}
+
+		public FontSignature Descriptor
+		{
+			get
+			{
+				if (descriptor == null)
+				{
+					descriptor = new FontSignature(this);
+				}
+				return descriptor;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontParser, 0)]
+		public CidFontKind Kind => KindValue;
+
+		[MetricAttribute(CharsetKind.FontParser, 1)]
+		public URI Location => LocationUri;
+
+		[MetricAttribute(CharsetKind.FontParser, 10)]
+		public Rectangle FontBBox => FontBoxRect;
+
+		[MetricAttribute(CharsetKind.FontParser, 9)]
+		public int GlyphCount => GlyphTotal;
+
+		[MetricAttribute(CharsetKind.FontParser, 18)]
+		public int UnderlinePosition => UnderlineOffset;
+
+		[MetricAttribute(CharsetKind.FontParser, 19)]
+		public int UnderlineThickness => UnderlineSize;
+
+		[MetricAttribute(CharsetKind.FontParser, 20)]
+		public double ItalicAngle => SlantAngle;
+
+		[MetricAttribute(CharsetKind.FontParser, 22)]
+		public int UnitsPerEm => EmUnits;
+
+		public FontFeatureSet Generic
+		{
+			get
+			{
+				if (GenericCache == null)
+				{
+					GenericCache = new FontFeatureSet();
+					if (this is IFontHolder)
+					{
+						// The cast with "as" yields null if the OS/2 table is not a FontHeader.
+						// The following Signature access then throws rather than falling back.
+						FontHeader header = ((IFontHolder)this).Font2.GetTable(CffOperator.OS2) as FontHeader;
+						PanoseData panose = header.Signature;
+						GenericCache = FontFeatureSet.Create(panose, FontName, ItalicAngle);
+					}
+				}
+				return GenericCache;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontParser, 11)]
+		public bool IsFixedPitch => FlagBits.AllowsEmbedding;
+
+		[MetricAttribute(CharsetKind.FontParser, 12)]
+		public virtual bool IsEmbeddable => FlagBits.AllowsSubsetting;
+
+		[MetricAttribute(CharsetKind.FontParser, 17)]
+		public int ObjectNumber
+		{
+			get
+			{
+				// Computed once. Synthetic variants take the value from their parent, so a variant
+				// and its base report the same number.
+				if (ObjectNumberCache == -1)
+				{
+					Font font = this;
+					if (font.Kind == CidFontKind.Synthetic)
+					{
+						font = ((SyntheticFont)font).Parent;
+					}
+					IFontHolder holder = font as IFontHolder;
+					if (holder == null)
+					{
+						// Fonts without an IFontHolder get 0, which also stops the lookup from
+						// repeating.
+						ObjectNumberCache = 0;
+					}
+					else
+					{
+						ObjectNumberCache = holder.Font2.LineGap;
+					}
+				}
+				return ObjectNumberCache;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontParser, 15)]
+		public virtual int CapHeight
+		{
+			get
+			{
+				if (capHeight == -1)
+				{
+					// Measures the glyph for code 88 ('X'). Index 0 or an index past the glyph
+					// count means the glyph is absent.
+					int num = Encoding.GlyphIndexByCode(88);
+					if (num < GlyphTotal && num > 0)
+					{
+						capHeight = BBox(num).Height;
+					}
+					// Standalone fonts fall back to two thirds of the font box height when the
+					// measured value is missing or outside 1/3..7/8 of that height. For example, a
+					// box height of 1200 gives a range of 400..1050 and a fallback of 800.
+					// Collection members keep the measured value, or -1.
+					if (CollectionIndex == -1 && (capHeight == -1 || capHeight > FontBoxRect.Height * 7 / 8 || capHeight < FontBoxRect.Height / 3))
+					{
+						capHeight = FontBoxRect.Height * 2 / 3;
+					}
+				}
+				return capHeight;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontParser, 16)]
+		public virtual int XHeight
+		{
+			get
+			{
+				if (xHeight == -1)
+				{
+					// Same scheme as CapHeight, using code 120 ('x').
+					int num = Encoding.GlyphIndexByCode(120);
+					if (num < GlyphTotal && num > 0)
+					{
+						xHeight = BBox(num).Height;
+					}
+					// Accepted range is 1/6..1/2 of the box height, with a fallback of one third.
+					// For example, a box height of 1200 gives a range of 200..600 and a fallback
+					// of 400.
+					if (CollectionIndex == -1 && (xHeight == -1 || xHeight > FontBoxRect.Height / 2 || xHeight < FontBoxRect.Height / 6))
+					{
+						xHeight = FontBoxRect.Height / 3;
+					}
+				}
+				return xHeight;
+			}
+		}
+
+		public virtual FontHeaderData Metrics => MetricTable;
+
+		[MetricAttribute(CharsetKind.FontParser, 21)]
+		public virtual string PostScriptName => FontName.Replace(" ", "");
+
+		public EmbeddingPermissions Flags => FlagBits;
+
+		public virtual bool IsPseudoFont => false;
+
+		protected Font(URI font)
+		{
+			LocationUri = font;
+		}
+
+		/// <summary>
+		/// Runs once per instance, guarded by NameInfo. Weight and stretch come from the parsed
+		/// name. Italic or oblique names set the slant to -12 degrees and backslant names set it to
+		/// +12, so Style round-trips.
+		/// </summary>
+		private void ParseFalgs()
+		{
+			if (NameInfo == null)
+			{
+				NameInfo = new FamilyKey(FontName);
+				// Starts from Normal so that a name without a style keeps the slant set by the
+				// constructor.
+				FontStyle fs = FontStyle.Normal;
+				FamilyKey.ApplyAttributes(NameInfo, ref weight, ref fs, ref StretchValue);
+				if (fs == FontStyle.Italic || fs == FontStyle.Oblique)
+				{
+					SlantAngle = -12.0;
+				}
+				else if (fs == FontStyle.Backslant)
+				{
+					SlantAngle = 12.0;
+				}
+			}
+		}
+
+		public bool HasCode(int charCode)
+		{
+			// Code 0 always counts as present. Any other code is present only if it maps to a
+			// glyph index other than 0.
+			if (charCode != 0)
+			{
+				return this.Encoding.GlyphIndexByCode(charCode) != 0;
+			}
+			return true;
+		}
+
+		public GlyphMetrics GetGlyph(int glyphId)
+		{
+			// Each GlyphMetrics is built once per glyph id and shared afterwards.
+			if (!glyphCache.TryGetValue(glyphId, out GlyphMetrics value))
+			{
+				glyphCache.Set(glyphId, value = new GlyphMetrics(this, glyphId));
+			}
+			return value;
+		}
+
+		public Font GetVariant(int weight1, FontStyle fs, double stretch, FontsSettings settings)
+		{
+			// Returns this font unchanged when pseudo fonts are disabled or the request already
+			// matches within tolerance. Otherwise a synthetic variant is built once per key and
+			// cached.
+			if (!settings.UsePseudoFonts || MatchesVariant(weight1, fs, stretch))
+			{
+				return this;
+			}
+			PseudoFontKey key = new PseudoFontKey(weight1, fs, stretch);
+			if (!pseudoFonts.TryGetValue(key, out SyntheticFont value))
+			{
+				value = new SyntheticFont(this, weight1, fs, stretch, settings);
+				pseudoFonts[key] = value;
+			}
+			return value;
+		}
+
+		/// <summary>
+		/// Tolerance is 2 for weight and 2.0 for stretch percentage, so 400 matches 402 but not
+		/// 403. Italic and Oblique are treated as interchangeable.
+		/// </summary>
+		internal bool MatchesVariant(int otherWeight, FontStyle otherStyle, double otherStretch)
+		{
+			if (Math.Abs(weight - otherWeight) > 2)
+			{
+				return false;
+			}
+			if (Math.Abs(StretchValue - otherStretch) > 2.0)
+			{
+				return false;
+			}
+			if (Style == otherStyle)
+			{
+				return true;
+			}
+			if ((Style == FontStyle.Italic || Style == FontStyle.Oblique) && (otherStyle == FontStyle.Italic || otherStyle == FontStyle.Oblique))
+			{
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Gives each code a dense index in first-use order. The first new code inserts the
+		/// placeholder 0 at index 0, so real codes start at 1. For example, mapping 65 and then 66
+		/// gives 1 and 2, and mapping 65 again gives 1. IndexOf makes each lookup linear in the
+		/// number of codes used.
+		/// </summary>
+		public virtual int MapCode(int code)
+		{
+			int num = UsedCodes.IndexOf(code);
+			if (num != -1)
+			{
+				return num;
+			}
+			if (UsedCodes.Count == 0)
+			{
+				UsedCodes.Add(0);
+			}
+			UsedCodes.Add(code);
+			return UsedCodes.Count - 1;
+		}
+
+		public void AppendOutline(int glyphId, Dalronia.Drawing.IGeometryWriter<double> writer)
+		{
+			GetOutline(glyphId).ReplayTo(writer);
+		}
+
+		public virtual void DrawText(Dalronia.Publisher.Output.GraphicsContext context, double x, double y, double height, TextSpan text)
+		{
+		}
+
+		/// <summary>
+		/// A non-empty name from the options takes precedence and is returned as-is. Otherwise the
+		/// tag is six random uppercase letters followed by '+', such as "QWERTY+".
+		/// </summary>
+		internal static string CreateSubsetTag(IFontInfo options)
+		{
+			string text;
+			if (options != null)
+			{
+				text = options.GetFontName();
+				if (!string.IsNullOrEmpty(text))
+				{
+					return text;
+				}
+			}
+			Random random = new Random();
+			text = "";
+			for (int i = 0; i < 6; i++)
+			{
+				text = text + (char)(65 + random.Next(26));
+			}
+			return text + '+';
+		}
+
+		public override bool Equals(object obj)
+		{
+			Font font = obj as Font;
+			if (font == null)
+			{
+				return false;
+			}
+			// Standard fonts have no location, so they compare by name. All other fonts compare by
+			// kind plus location path and scheme.
+			if (this.Kind == CidFontKind.Standard && font.Kind == this.Kind)
+			{
+				return FontName == font.FontName;
+			}
+			return font.Kind == this.Kind && font.Location.Path == Location.Path && font.Location.Scheme == Location.Scheme;
+		}
+
+		/// <summary>
+		/// Uses the same split as Equals, with the name for standard fonts and the location
+		/// otherwise, so equal fonts hash alike.
+		/// </summary>
+		public override int GetHashCode()
+		{
+			if (this.Kind == CidFontKind.Standard)
+			{
+				return BaseName.GetHashCode();
+			}
+			return LocationUri.GetHashCode();
+		}
+
+		/// <summary>
+		/// Sniffs up to 17 header bytes against the known signatures, in the same order Create
+		/// uses. Any failure, such as an unreadable location, yields false. Unlike Create, this
+		/// check has no fallback for a first byte of '!' or '/'.
+		/// </summary>
+		public static bool IsRecognizedFile(URI location)
+		{
+			try
+			{
+				Stream stream = location.OpenRead();
+				byte[] array = new byte[17];
+				stream.Read(array, 0, 17);
+				// The stream is closed only when the location owns it. A stream shared with the
+				// caller stays open.
+				if (location.OwnsStream)
+				{
+					stream.Close();
+				}
+				bool flag = true;
+				bool flag2 = true;
+				bool flag3 = true;
+				for (int i = 0; i < 4; i++)
+				{
+					if (array[i] != StandardEncodings.TrueTypeVersionSignature[i])
+					{
+						flag2 = false;
+					}
+					if (array[i] != StandardEncodings.TrueTypeTagSignature[i])
+					{
+						flag = false;
+					}
+					if (array[i] != StandardEncodings.OpenTypeSignature[i])
+					{
+						flag3 = false;
+					}
+				}
+				if (flag3 || flag2 || flag)
+				{
+					return true;
+				}
+				bool flag4 = true;
+				for (int j = 0; j < 2; j++)
+				{
+					if (array[j] != StandardEncodings.CffSignature[j])
+					{
+						flag4 = false;
+					}
+				}
+				if (flag4)
+				{
+					return true;
+				}
+				if (CommonUtilities.BytesToString(array, 0, StandardEncodings.CffTextSignature.Length) == StandardEncodings.CffTextSignature)
+				{
+					return true;
+				}
+				bool flag5 = true;
+				for (int k = 0; k < 2; k++)
+				{
+					if (array[k] != StandardEncodings.PfbSignature[k])
+					{
+						flag5 = false;
+					}
+				}
+				if (flag5)
+				{
+					return true;
+				}
+				if (CommonUtilities.BytesToString(array, 0, StandardEncodings.Type1Signature.Length) == StandardEncodings.Type1Signature)
+				{
+					return true;
+				}
+				if (CommonUtilities.BytesToString(array, 0, StandardEncodings.Type1AltSignature.Length) == StandardEncodings.Type1AltSignature)
+				{
+					return true;
+				}
+			}
+			catch
+			{
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Only local paths are checked. Any read error counts as "not a collection".
+		/// </summary>
+		public static bool IsCollectionFile(URI uri)
+		{
+			try
+			{
+				if (!URI.IsLocalPath(uri))
+				{
+					return false;
+				}
+				Stream stream = uri.OpenRead();
+				byte[] array = new byte[StandardEncodings.CollectionSignature.Length];
+				stream.Read(array, 0, array.Length);
+				for (int i = 0; i < array.Length; i++)
+				{
+					if (array[i] != StandardEncodings.CollectionSignature[i])
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+			catch
+			{
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Returns null for non-local locations, unrecognised headers, or any exception during
+		/// construction.
+		/// </summary>
+		public static Font Create(URI location)
+		{
+			try
+			{
+				if (!URI.IsLocalPath(location))
+				{
+					return null;
+				}
+				Stream stream = location.OpenRead();
+				byte[] array = new byte[17];
+				stream.Read(array, 0, 17);
+				// Rewinds so the chosen parser sees the file from the start of the signature.
+				stream.Seek(-17L, SeekOrigin.Current);
+				bool flag = true;
+				bool flag2 = true;
+				bool flag3 = true;
+				for (int i = 0; i < 4; i++)
+				{
+					if (array[i] != StandardEncodings.TrueTypeVersionSignature[i])
+					{
+						flag2 = false;
+					}
+					if (array[i] != StandardEncodings.TrueTypeTagSignature[i])
+					{
+						flag = false;
+					}
+					if (array[i] != StandardEncodings.OpenTypeSignature[i])
+					{
+						flag3 = false;
+					}
+				}
+				// This branch reads the whole file into a read-only memory buffer instead of using
+				// the opened stream.
+				if (flag3)
+				{
+					byte[] buffer = File.ReadAllBytes(location.path);
+					return new CIDFontType0(new MemoryStream(buffer, 0, buffer.Length, writable: false, publiclyVisible: true), location);
+				}
+				if (flag || flag2)
+				{
+					FontFile fontFile = new FontFile(stream);
+					// A TrueType-signature file that contains a CFF table is loaded as OpenType
+					// CFF, and one without it as TrueType outlines.
+					if (fontFile.GetTable(CffOperator.CFF) == null)
+					{
+						return new CIDFontType2(fontFile, location);
+					}
+					return new OpenTypeCffFont(fontFile, location);
+				}
+				bool flag4 = true;
+				for (int j = 0; j < 2; j++)
+				{
+					if (array[j] != StandardEncodings.CffSignature[j])
+					{
+						flag4 = false;
+					}
+				}
+				if (flag4)
+				{
+					return new CompactFontFormatFont(stream, location);
+				}
+				if (CommonUtilities.BytesToString(array, 0, StandardEncodings.CffTextSignature.Length) == StandardEncodings.CffTextSignature)
+				{
+					return new CffFontParser(stream, location);
+				}
+				bool flag5 = true;
+				for (int k = 0; k < 2; k++)
+				{
+					if (array[k] != StandardEncodings.PfbSignature[k])
+					{
+						flag5 = false;
+					}
+				}
+				if (flag5)
+				{
+					return new Type1Font(stream, location);
+				}
+				if (CommonUtilities.BytesToString(array, 0, StandardEncodings.Type1Signature.Length) == StandardEncodings.Type1Signature)
+				{
+					return new Type1Font(stream, location);
+				}
+				if (CommonUtilities.BytesToString(array, 0, StandardEncodings.Type1AltSignature.Length) == StandardEncodings.Type1AltSignature)
+				{
+					return new Type1Font(stream, location);
+				}
+				// Last resort: text that starts with '!' or '/' is taken as a PFA-style Type 1
+				// font.
+				if (array[0] == 33 || array[0] == 47)
+				{
+					return new Type1PfaFont(stream, location);
+				}
+				return null;
+			}
+			catch (Exception)
+			{
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Builds a catalogue entry from the name, OS/2 and post tables without loading the whole
+		/// font. Returns null when the name or OS/2 table is missing or no usable name record is
+		/// found. Non-sfnt files fall back to a full Load.
+		/// </summary>
+		private static FontEntry CreateFontEntry(Stream stream, URI url, FontCache cache)
+		{
+			FontEntry fontEntry = new FontEntry(cache);
+			fontEntry.LocationUri = url;
+			bool flag = true;
+			bool flag2 = true;
+			bool flag3 = true;
+			byte[] array = new byte[4];
+			stream.Read(array, 0, 4);
+			for (int i = 0; i < 4; i++)
+			{
+				if (array[i] != StandardEncodings.TrueTypeTagSignature[i])
+				{
+					flag = false;
+				}
+				if (array[i] != StandardEncodings.TrueTypeVersionSignature[i])
+				{
+					flag2 = false;
+				}
+				if (array[i] != StandardEncodings.OpenTypeSignature[i])
+				{
+					flag3 = false;
+				}
+			}
+			if (flag || flag2 || flag3)
+			{
+				// The table count follows the 4-byte tag, and 6 bytes are skipped to reach the
+				// 16-byte table records. Each record holds a tag at +0 and an offset at +8.
+				int num = BigEndianReader.ReadUInt16(stream);
+				stream.Seek(6L, SeekOrigin.Current);
+				array = new byte[16 * num];
+				stream.Read(array, 0, 16 * num);
+				int num2 = 0;
+				int num3 = 0;
+				int num4 = 0;
+				for (int j = 0; j < num; j++)
+				{
+					string @string = System.Text.Encoding.ASCII.GetString(array, 16 * j, 4);
+					int num5 = (int)BigEndianReader.ReadUInt32(array, 16 * j + 8);
+					switch (@string)
+					{
+					case "name":
+						num2 = num5;
+						break;
+					case "OS/2":
+						num3 = num5;
+						break;
+					case "post":
+						num4 = num5;
+						break;
+					}
+				}
+				if (num2 == 0 || num3 == 0)
+				{
+					return null;
+				}
+				double num6 = 0.0;
+				if (num4 != 0)
+				{
+					// Reads the post table's italic angle at offset 4. The sign sets the style: 0
+					// means Normal, negative means Italic and positive means Backslant.
+					stream.Seek(num4 + 4, SeekOrigin.Begin);
+					num6 = BigEndianReader.ReadFixed(stream);
+				}
+				if (num6 == 0.0)
+				{
+					fontEntry.StyleValue = FontStyle.Normal;
+				}
+				else if (num6 < 0.0)
+				{
+					fontEntry.StyleValue = FontStyle.Italic;
+				}
+				else
+				{
+					fontEntry.StyleValue = FontStyle.Backslant;
+				}
+				string name = null;
+				// Skips the name-table format field. Next come the record count and the offset to
+				// string storage.
+				stream.Seek(num2 + 2, SeekOrigin.Begin);
+				int num7 = BigEndianReader.ReadUInt16(stream);
+				int num8 = BigEndianReader.ReadUInt16(stream);
+				array = new byte[12];
+				for (int k = 0; k < num7; k++)
+				{
+					stream.Read(array, 0, 12);
+					int num9 = BigEndianReader.ReadUInt16(array);
+					int num10 = BigEndianReader.ReadUInt16(array, 2);
+					int num11 = BigEndianReader.ReadUInt16(array, 4);
+					int num12 = BigEndianReader.ReadUInt16(array, 6);
+					if ((num9 != 3 || num10 != 4 || num11 != 1028) && (num9 != 3 || num11 != 1033) && (num9 != 1 || num10 != 0 || num11 != 0))
+					{
+						continue;
+					}
+					bool flag4 = false;
+					// Name ID 4 (full name) always wins, and a later record overwrites an earlier
+					// one. Name ID 1 (family) is used only while no name has been set.
+					if (num12 == 4 || (num12 == 1 && fontEntry.name == null))
+					{
+						flag4 = true;
+					}
+					if (!flag4)
+					{
+						continue;
+					}
+					int num13 = BigEndianReader.ReadUInt16(array, 8);
+					int num14 = BigEndianReader.ReadUInt16(array, 10);
+					long position = stream.Position;
+					// String offsets are relative to the storage area, which starts at the
+					// name-table offset plus the storage offset.
+					stream.Position = num2 + num8 + num14;
+					byte[] array2 = new byte[num13];
+					stream.Read(array2, 0, num13);
+					if (num9 == 3 && num10 == 4 && num11 == 1028)
+					{
+						System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(950);
+						for (int l = 0; l < num13 / 2; l++)
+						{
+							// Keeps only the odd bytes of each UTF-16BE pair and decodes them with
+							// code page 950. Only the first half of the buffer is used.
+							array2[l] = array2[2 * l + 1];
+						}
+						name = encoding.GetString(array2, 0, num13 / 2);
+					}
+					else if (num9 == 0 || num9 == 3)
+					{
+						System.Text.Encoding unicode = System.Text.Encoding.Unicode;
+						for (int m = 0; m < num13 / 2; m++)
+						{
+							byte b = array2[2 * m];
+							array2[2 * m] = array2[2 * m + 1];
+							array2[2 * m + 1] = b;
+						}
+						name = unicode.GetString(array2);
+					}
+					else
+					{
+						name = CommonUtilities.BytesToString(array2, 0, num13);
+					}
+					// Restores the position so the next 12-byte record is read from the record
+					// list.
+					stream.Position = position;
+				}
+				if (name != null)
+				{
+					fontEntry.name = name;
+				}
+				else
+				{
+					return null;
+				}
+				stream.Seek(num3, SeekOrigin.Begin);
+				array = new byte[32];
+				stream.Read(array, 0, 32);
+				// Within OS/2: weight class at +4, width class at +6 and embedding type at +8. The
+				// 10 panose bytes follow the 32-byte header just read.
+				fontEntry.weight = BigEndianReader.ReadUInt16(array, 4);
+				fontEntry.StretchValue = FontStretch.IndexToPercentage(BigEndianReader.ReadUInt16(array, 6));
+				EmbeddingPermissions permissions = new EmbeddingPermissions(BigEndianReader.ReadInt16(array, 8));
+				fontEntry.EmbedAllowed = permissions.AllowsEmbedding;
+				fontEntry.SubsetAllowed = permissions.AllowsSubsetting;
+				array = new byte[10];
+				stream.Read(array, 0, 10);
+				PanoseData panose = new PanoseData(array);
+				fontEntry.GenericSet = FontFeatureSet.Create(panose, fontEntry.Name, num6);
+				// Name-derived attributes are applied last, so they override the table values.
+				FamilyKey.ApplyAttributes(new FamilyKey(fontEntry.name), ref fontEntry.weight, ref fontEntry.StyleValue, ref fontEntry.StretchValue);
+			}
+			else
+			{
+				fontEntry.Load();
+			}
+			return fontEntry;
+		}
+
+		internal static FontEntry LoadTrueTypeFile(URI location, FontCache cache)
+		{
+			Stream stream = null;
+			try
+			{
+				stream = location.OpenRead();
+				FontEntry result = CreateFontEntry(stream, location, cache);
+				if (location.OwnsStream)
+				{
+					stream.Close();
+				}
+				return result;
+			}
+			catch
+			{
+				if (stream != null && location.OwnsStream)
+				{
+					stream.Close();
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Reads the 12-byte collection header, whose face count is at +8, then one 4-byte offset
+		/// per face. Offsets that are negative or past the end are skipped, so FaceIndex keeps the
+		/// original position j.
+		/// </summary>
+		internal static List<FontEntry> LoadCollection(URI location, FontCache cache)
+		{
+			byte[] array = new byte[12];
+			Stream stream = location.OpenRead();
+			stream.Read(array, 0, array.Length);
+			for (int i = 0; i < StandardEncodings.CollectionSignature.Length; i++)
+			{
+				if (array[i] != StandardEncodings.CollectionSignature[i])
+				{
+					return null;
+				}
+			}
+			List<FontEntry> list = new List<FontEntry>();
+			int num = (int)BigEndianReader.ReadUInt32(array, 8);
+			// Rejects counts whose offset table would not fit in the rest of the stream, which
+			// also guards the array allocation.
+			if (num < 0 || 4L * num > stream.Length - stream.Position)
+			{
+				if (location.OwnsStream)
+				{
+					stream.Close();
+				}
+				return null;
+			}
+			array = new byte[4 * num];
+			stream.Read(array, 0, array.Length);
+			for (int j = 0; j < num; j++)
+			{
+				int num2 = (int)BigEndianReader.ReadUInt32(array, 4 * j);
+				if (num2 < 0 || num2 >= stream.Length)
+				{
+					continue;
+				}
+				stream.Seek(num2, SeekOrigin.Begin);
+				FontEntry fontEntry = CreateFontEntry(stream, location, cache);
+				if (fontEntry != null)
+				{
+					fontEntry.FaceIndex = j;
+					list.Add(fontEntry);
+				}
+			}
+			if (location.OwnsStream)
+			{
+				stream.Close();
+			}
+			return list;
+		}
+
+		/// <summary>
+		/// A synthetic variant counts as standard when its parent is standard.
+		/// </summary>
+		public static bool IsStandardFont(Font font)
+		{
+			if (font.Kind == CidFontKind.Standard)
+			{
+				return true;
+			}
+			if (font is SyntheticFont pseudoFont && pseudoFont.Parent.Kind == CidFontKind.Standard)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Reopens from the source, so the clone has fresh caches and no pseudo-font variants.
+		/// Collection members are reopened by face index.
+		/// </summary>
+		public virtual Font Clone()
+		{
+			if (CollectionIndex == -1)
+			{
+				return Create(LocationUri);
+			}
+			return FontCollectionReader.OpenFont(LocationUri, CollectionIndex);
+		}
+
+		object ICloneable.Clone()
+		{
+			return Clone();
+		}
+
+		public int CompareTo(Font font)
+		{
+			return FlagBits.CompareTo(font.FlagBits);
+		}
+	}
+}

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Text;
+
+namespace Dalronia.Fonts {
+	/// <summary>
+	/// Type 1 font read from PFA text data, with a fixed 256-code encoding and no subsetting.
+	/// </summary>
+	internal class Type1PfaFont : Font, IFontResource {
+		private Type1FontFile fontFile;
+		private PostScriptEncoding encoding;
+		private Dictionary<int, GlyphOutline> glyphCache = new Dictionary<int, GlyphOutline>();
+
+		public Type1PfaFont(Stream stream, URI uri)
+			: base(uri) {
+			fontFile = new Type1FontFile(stream);
+
+			PsArray a;
+			
+			a = (PsArray) fontFile.GetTopDictEntry("FontBBox");
+			INumericObject l = (INumericObject) a[0];
+			INumericObject t = (INumericObject) a[1];
+			INumericObject r = (INumericObject) a[2];
+			INumericObject b = (INumericObject) a[3];
+			// FontBBox is llx lly urx ury, so width is urx minus llx and height is ury minus lly.
+			FontBoxRect = new Rectangle(l.AsInt, t.AsInt, r.AsInt - l.AsInt, b.AsInt - t.AsInt);
+
+			ICloneableFontItem obj = fontFile.GetTopDictEntry("FontName");
+			if (obj != null) {
+				BaseName = ((PsName) obj).Value;
+			}
+			// A missing or empty FontName falls back to FullName and then to FamilyName.
+			if (BaseName == "") {
+				obj = fontFile.GetFontInfoEntry("FullName");
+				if (obj != null) {
+					BaseName = ((PsString) obj).Value;
+				}
+			}
+			FamilyName = BaseName;
+			obj = fontFile.GetFontInfoEntry("FamilyName");
+			if (obj != null) {
+				FamilyName = ((PsString) obj).Value;
+			}
+			if (BaseName == "") {
+				BaseName = FamilyName;
+			}
+			obj = fontFile.GetFontInfoEntry("Weight");
+			if (obj != null) {
+				this.weight = FontWeight.Parse(((PsString) obj).Value);
+			}
+			obj = fontFile.GetFontInfoEntry("ItalicAngle");
+			if (obj != null) {
+				SlantAngle = ((INumericObject) obj).AsDouble;
+			}
+			obj = fontFile.GetFontInfoEntry("FontMatrix");
+			if (obj != null) {
+				PsArray arr = (PsArray) obj;
+				double dx = ((INumericObject) arr[0]).AsDouble;
+				double dy = ((INumericObject) arr[3]).AsDouble;
+				StretchValue = ((dx / dy) * 100.0);
+				// Units per em is the inverse of the horizontal scale, so 0.001 gives 1000;
+				// without FontMatrix, 1000 is assumed.
+				EmUnits = (int) (1 / dx);
+			}
+			else {
+				EmUnits = 1000;
+			}
+			KindValue = Dalronia.Fonts.CidFontKind.Type1Pfa;
+			// Glyphs are addressed by single-byte codes, so the count is fixed at 256 and the
+			// encoding is built without CharStrings.
+			GlyphTotal = 256;
+			encoding = new PostScriptEncoding(fontFile.GetTopDictEntry("Encoding"), null, GlyphTotal);
+			// Embedding permissions are fixed here instead of being read from the file.
+			FlagBits = new EmbeddingPermissions(false, false);
+			NoticeText = fontFile.Notice;
+			VersionText = fontFile.Version;
+		}
+
+        /// <summary>
+        /// Returns the bounding box of the given glyph
+        /// </summary>
+        /// <param name="glyph">Glyph number</param>
+        /// <returns>glyph bounding box</returns>
+        public override Rectangle BBox(int glyph)
+        {
+            return GetOutline(glyph).BBox;
+        }
+
+        public override int Width(int glyph)
+        {
+            return GetOutline(glyph).Width;
+        }
+
+
+		public override CodeMap Outlines {
+		    get { throw new NotSupportedException(); }
+		}
+
+		public override Encoding Encoding {
+		    get { return encoding; }
+		}
+
+	    public override PlaceholderType Hints
+	    {
+	        get { throw new NotSupportedException(); }
+	    }
+
+		public override MetricsBase CharMap {
+			get { throw new NotSupportedException(); }
+		}
+
+        /// <summary>
+        /// Returns charStrings section
+        /// </summary>
+		public PsDictionary CharStrings {
+		    get { return fontFile.TopDict; }
+		}
+
+        internal override GlyphOutline GetOutline(int glyph)
+        {
+            // Each glyph is built once from its code and encoding name, then cached by code.
+            if (!glyphCache.ContainsKey(glyph))
+            {
+                glyphCache[glyph] = fontFile.BuildGlyph(glyph, encoding.GetName(glyph));
+            }
+            return glyphCache[glyph];
+        }
+
+		[MetricAttribute(CharsetKind.FontDescriptor, 13)]
+		public override int Ascent {
+			get {
+				// Ascent and descent are not read from this font kind and are always reported as
+				// zero.
+				return 0;
+			}
+		}
+
+		[MetricAttribute(CharsetKind.FontDescriptor, 14)]
+		public override int Descent {
+			get {
+				return 0;
+			}
+		}
+
+    	public override void Save(Stream stream, IFontInfo info)
+    	{
+			// The whole font is written out under its PostScript name; EmitCodes throws, so this
+			// output is never a subset.
+			fontFile.Save(stream, PostScriptName);
+        }
+
+        /// <summary>
+        /// Subsetting is not supported for this font kind
+        /// </summary>
+        /// <param name="glyphs">Glyph indexes to keep</param>
+        /// <param name="info">Vector of subset handles</param>
+        internal override void EmitCodes(List<int> glyphs, IFontInfo info)
+        {
+            throw new NotSupportedException();
+        }
+
+		public override void Close()
+		{
+			fontFile.Close();
+		}
+	}
+}

@@ -1,0 +1,43 @@
+namespace Dalronia.Formatting.Contents
+{
+    internal enum ContentKind2 : int
+    {
+        Kind0 = 0,
+        Kind1 = 1,
+        Kind2 = 2,
+        /// <summary>
+        /// None is 3 here rather than zero, so a default value is Kind0 and not None.
+        /// </summary>
+        None = 3,
+    }
+
+    internal enum VerticalAlign : int
+    {
+        Baseline = 0,
+        Top = 1,
+        Middle = 2,
+        Bottom = 3,
+    }
+
+    internal enum BorderKind : int
+    {
+        Start = 0,
+        Inner = 1,
+        Outer = 2,
+        Both = 3,
+        All = 4,
+    }
+
+    internal enum SpacingKind : int
+    {
+        Normal = 0,
+        Before = 1,
+        After = 2,
+    }
+
+    internal enum LengthMode : int
+    {
+        Auto = 0,
+        Fixed = 1,
+    }
+}

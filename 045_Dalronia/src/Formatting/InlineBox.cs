@@ -1,0 +1,436 @@
+using Dalronia.Fonts;
+using Dalronia.Formatting.Contents;
+using Dalronia.Formatting.Layout;
+using Dalronia.Formatting.Layout.Nodes;
+using Dalronia.Xml;
+using Dalronia.Xml.Attributes;
+using Dalronia.Xml.Css;
+using Dalronia.Text;
+
+namespace Dalronia.Formatting
+{
+	/// <summary>
+	/// Vertical extents of one inline box relative to its baseline. The Max fields start at
+	/// negative infinity so the first Math.Max always takes the incoming value; a field still at
+	/// negative infinity means nothing of that kind was included.
+	/// </summary>
+	internal class InlineBox
+	{
+		public ScaledFontMetrics Style;
+		public GlyphKind Alignment;
+
+		public double Descent;
+		public double Ascent;
+		public double BaseOffset;
+		public double Offset;
+
+		public OverflowKind Mode;
+		public BreakKind Frame;
+		public AlignKind Container;
+		public FuzzyValue.Scalar Source;
+
+		public double MaxAscent = double.NegativeInfinity;
+		public double MaxAbove = double.NegativeInfinity;
+		public double MaxDescent = double.NegativeInfinity;
+		public double MaxBelow = double.NegativeInfinity;
+		public double Top = double.NegativeInfinity;
+		public double Bottom = double.NegativeInfinity;
+
+		public void Initialize(Dalronia.Fonts.Font font, WritingOrientation orientation, CharWidthTable table, double size)
+		{
+			this.Style = new ScaledFontMetrics(font.CharMap.n2A07(table, orientation.IsVertical), size, orientation, font);
+			this.Alignment = Style.n8097;
+
+			// Font units are scaled to the point size; Descent is negated so both extents come out
+			// as positive distances from the baseline, e.g. descent -200 at 1000 units per em and
+			// size 12 gives 2.4.
+			this.Descent = -font.Descent * size / font.UnitsPerEm;
+			this.Ascent = font.Ascent * size / font.UnitsPerEm;
+		}
+
+		/// <summary>
+		/// Folds boxes aligned to the top or bottom edge into the ascent/descent pair. A
+		/// top-aligned child hangs down from the top, so its overhang counts as descent; a
+		/// bottom-only child pushes ascent up instead.
+		/// </summary>
+		public void UpdateMaxExtents()
+		{
+			if (!double.IsNegativeInfinity(MaxAbove))
+			{
+				// Example: MaxAscent 10, MaxAbove 14, MaxBelow 3 gives descent at least 14 - 10 =
+				// 4.
+				MaxDescent = System.Math.Max(MaxDescent, System.Math.Max(MaxAbove, MaxBelow) - MaxAscent);
+			}
+			else if (!double.IsNegativeInfinity(MaxBelow))
+			{
+				MaxAscent = System.Math.Max(MaxAscent, MaxBelow - MaxDescent);
+			}
+		}
+
+		/// <summary>
+		/// A null child counts as having no base offset. In the n7781 mode child shifts are ignored
+		/// and extents are taken as given.
+		/// </summary>
+		public void ExpandBounds(InlineBox childBBox, double ascentOffset, double descentOffset)
+		{
+			double mb = 0;
+			if (childBBox != null)
+			{
+				mb = childBBox.BaseOffset;
+			}
+
+			if (Mode == OverflowKind.n7781)
+			{
+				mb = 0;
+			}
+
+			Top = System.Math.Max(Top, ascentOffset + mb);
+			Bottom = System.Math.Max(Bottom, descentOffset - mb);
+		}
+
+		/// <summary>
+		/// Top- and bottom-aligned children are tracked apart from baseline-aligned ones so
+		/// UpdateMaxExtents can place them once the line's ascent and descent are known.
+		/// </summary>
+		public void IncludeChild(InlineBox childBBox, double ascentOffset, double descentOffset)
+		{
+			double mb = childBBox.Offset;
+			if (Mode == OverflowKind.n7781)
+			{
+				mb = 0;
+			}
+
+			switch (childBBox.Alignment)
+			{
+				case GlyphKind.Descending:
+					MaxBelow = System.Math.Max(MaxBelow, descentOffset - mb);
+					break;
+				case GlyphKind.Ascending:
+					MaxAbove = System.Math.Max(MaxAbove, ascentOffset + mb);
+					break;
+				default:
+					MaxAscent = System.Math.Max(MaxAscent, ascentOffset + mb);
+					MaxDescent = System.Math.Max(MaxDescent, descentOffset - mb);
+					break;
+			}
+		}
+
+		public virtual void IncludeExtent(double ascentOffset, double descentOffset)
+		{
+			MaxAscent = System.Math.Max(MaxAscent, ascentOffset);
+			MaxDescent = System.Math.Max(MaxDescent, descentOffset);
+		}
+
+		/// <summary>
+		/// Run after the parent's extents are final: edge-aligned boxes are moved by the parent's
+		/// descent or ascent so their offsets become baseline-relative.
+		/// </summary>
+		public void AdjustOffset(InlineBox parent)
+		{
+			switch (Alignment)
+			{
+				case GlyphKind.Descending:
+					Offset -= parent.MaxDescent;
+					BaseOffset -= parent.MaxDescent;
+					break;
+				case GlyphKind.Ascending:
+					Offset += parent.MaxAscent;
+					BaseOffset += parent.MaxAscent;
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Same as CreateBase, then replaces the metrics with the alternate kind built from the
+		/// area.
+		/// </summary>
+		public static InlineBox CreateTight(Area area, InlineBox parent, PropertyTable properties, TextData text)
+		{
+			InlineBox bbox = CreateBase(area, parent, properties, text);
+			bbox.Style = new ScaledFontMetrics.AlternateFontMetrics(area, bbox.Style.n8097);
+			return bbox;
+		}
+
+		public static InlineBox CreateLoose(Area area, InlineBox parent, PropertyTable properties, TextData text)
+		{
+			InlineBox bbox = CreateBase(area, parent, properties, text);
+			bbox.Style = new ScaledFontMetrics.ShiftedFontMetrics(area, bbox.Style.n8097);
+			return bbox;
+		}
+
+		/// <summary>
+		/// Applies the alignment-adjust value to Offset. Type 2 with a usable shift uses that
+		/// shift; otherwise types 1 and 2 fall back to the box's own alignment.
+		/// </summary>
+		public static void ApplyOffsetAttribute(FormattingNode node, ContentElement en, InlineBox box, InlineBox parent, double top, double bottom, double shift, bool flag, PropertyTable properties)
+		{
+			Dalronia.Xml.n012AAttribute adjust = en[properties.AlignmentAdjust];
+			switch (adjust.Type)
+			{
+				case 1:
+				case 2:
+					if (adjust.Type == 2 && !double.IsNaN(shift))
+					{
+						box.Offset -= shift;
+						break;
+					}
+					switch (box.Alignment)
+					{
+						case GlyphKind.Ascending:
+							box.Offset -= top;
+							break;
+						case GlyphKind.Descending:
+							box.Offset += bottom;
+							break;
+						default:
+							box.Offset -= box.Style[box.Alignment];
+							break;
+					}
+					break;
+				case 3:
+				case 13:
+					box.Offset -= top;
+					break;
+				case 4:
+				case 15:
+					box.Offset -= box.Style[GlyphKind.n2612];
+					break;
+				case 5:
+					box.Offset -= box.Style[GlyphKind.n2613];
+					break;
+				case 6:
+					box.Offset -= box.Style[GlyphKind.n25F1];
+					break;
+				case 7:
+				case 14:
+					box.Offset += bottom;
+					break;
+				case 8:
+				case 16:
+					box.Offset -= box.Style[GlyphKind.n2615];
+					break;
+				case 9:
+					box.Offset -= box.Style[GlyphKind.n2616];
+					break;
+				case 10:
+					box.Offset -= box.Style[GlyphKind.n2617];
+					break;
+				case 11:
+					box.Offset -= box.Style[GlyphKind.n2618];
+					break;
+				case 12:
+					box.Offset -= box.Style[GlyphKind.n2619];
+					break;
+				case -1:
+					// Percentages resolve against n26A5; a NaN result leaves the offset unchanged.
+					double length = ((Dalronia.Xml.Attributes.n2587Attribute)adjust).GetLength(AttributeKind.Percent, node, BorderFlags.n26A5);
+					if (!double.IsNaN(length))
+					{
+						box.Offset += length;
+					}
+					break;
+				default:
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Builds a child box from the parent: the baseline shift sets the start Offset, the
+		/// dominant baseline picks the metrics, and the alignment baseline picks Alignment and adds
+		/// the parent's offset for that baseline.
+		/// </summary>
+		public static InlineBox CreateBase(Area area, InlineBox parent, PropertyTable properties, TextData text)
+		{
+			ContentElement en = area.Content;
+			InlineBox bbox = new InlineBox();
+			bbox.Source = parent.Source;
+			WritingOrientation orientation = WritingOrientation.Create(0, area.Edges.Mode);
+			bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.n0173, en.FontSize, properties, text);
+			GlyphKind kind = parent.Style.n8097;
+
+			switch (en[properties.DominantBaseline].Type)
+			{
+				case 1:
+					// The parent's metrics are reused unless the box is shifted and its font size
+					// differs.
+					if (bbox.Offset != 0 && en.FontSize != parent.Style.n03CD)
+					{
+						bbox.Style = new ScaledFontMetrics(parent.Style, en.FontSize);
+					}
+					else
+					{
+						bbox.Style = parent.Style;
+					}
+					break;
+				case 2:
+					Dalronia.Fonts.Font cFont = en.GetFont(text);
+					CharWidthTable lang = en.FontInfo.n2811;
+					// The glyph kind comes from the element's font only when it has both a font
+					// and a width table; otherwise the parent's kind is kept.
+					if (cFont != null && lang != CharWidthTable.n2828)
+					{
+						kind = cFont.CharMap.n2A07(lang, orientation.IsVertical);
+					}
+					bbox.Style = SelectMetrics(en, parent, kind, cFont, orientation);
+					break;
+				case 3:
+					bbox.Style = parent.Style;
+					// This case recomputes the shift against the parent's font size instead of the
+					// element's.
+					bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.n0173, parent.Style.n03CD, properties, text);
+					break;
+				case 4:
+					bbox.Style = en.FontSize != parent.Style.n03CD ? new ScaledFontMetrics(parent.Style, en.FontSize) : parent.Style;
+					break;
+				case 5:
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2616, en.GetFont(text), orientation);
+					break;
+				case 6:
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2617, en.GetFont(text), orientation);
+					break;
+				case 7:
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2618, en.GetFont(text), orientation);
+					break;
+				case 8:
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2619, en.GetFont(text), orientation);
+					break;
+				case 9:
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2613, en.GetFont(text), orientation);
+					break;
+				case 10:
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.n25F1, en.GetFont(text), orientation);
+					break;
+				case 11:
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2615, en.GetFont(text), orientation);
+					break;
+				case 12:
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2612, en.GetFont(text), orientation);
+					break;
+				case 13:
+					bbox.Style = SelectMetrics(en, parent, kind, en.GetFont(text), orientation);
+					break;
+				default:
+					bbox.Style = parent.Style;
+					break;
+			}
+
+			switch (en[properties.AlignmentBaseline].Type)
+			{
+				case 1:
+					Dalronia.Fonts.Font font = en.GetFont(text);
+					// With no width table or no font, the box takes the parent's alignment and
+					// gets no extra offset.
+					if (en.FontInfo.n2811 == CharWidthTable.n2828 || font == null)
+					{
+						bbox.Alignment = parent.Style.n8097;
+						break;
+					}
+					bbox.Alignment = font.CharMap.n2A07(en.FontInfo.n2811, orientation.IsVertical);
+					bbox.Offset += parent.Style[bbox.Alignment];
+					break;
+				case 2:
+					bbox.Alignment = parent.Style.n8097;
+					break;
+				case 3:
+				case 13:
+					bbox.Alignment = GlyphKind.Ascending;
+					break;
+				case 4:
+				case 15:
+					bbox.Alignment = GlyphKind.n2612;
+					bbox.Offset += parent.Style[GlyphKind.n2612];
+					break;
+				case 5:
+					bbox.Alignment = GlyphKind.n2613;
+					bbox.Offset += parent.Style[GlyphKind.n2613];
+					break;
+				case 6:
+					bbox.Alignment = GlyphKind.n25F1;
+					bbox.Offset += parent.Style[GlyphKind.n25F1];
+					break;
+				case 7:
+				case 14:
+					bbox.Alignment = GlyphKind.Descending;
+					break;
+				case 8:
+				case 16:
+					bbox.Alignment = GlyphKind.n2615;
+					bbox.Offset += parent.Style[GlyphKind.n2615];
+					break;
+				case 9:
+					bbox.Alignment = GlyphKind.n2616;
+					bbox.Offset += parent.Style[GlyphKind.n2616];
+					break;
+				case 10:
+					bbox.Alignment = GlyphKind.n2617;
+					bbox.Offset += parent.Style[GlyphKind.n2617];
+					break;
+				case 11:
+					bbox.Alignment = GlyphKind.n2618;
+					bbox.Offset += parent.Style[GlyphKind.n2618];
+					break;
+				case 12:
+					bbox.Alignment = GlyphKind.n2619;
+					bbox.Offset += parent.Style[GlyphKind.n2619];
+					break;
+				default:
+					bbox.Alignment = parent.Style.n8097;
+					break;
+			}
+			return bbox;
+		}
+
+		/// <summary>
+		/// The parent's metrics are shared only when kind, font, size and orientation all match;
+		/// any difference builds new metrics, falling back to the parent's font when cFont is null.
+		/// </summary>
+		private static ScaledFontMetrics SelectMetrics(ContentElement en, InlineBox parent, GlyphKind kind, Dalronia.Fonts.Font cFont, WritingOrientation orientation)
+		{
+			if (kind == parent.Style.n8097)
+			{
+				if (cFont == null || object.ReferenceEquals(cFont, parent.Style.n7858))
+				{
+					if (en.FontSize == parent.Style.n03CD && orientation.IsVertical == parent.Style.n18D4.IsVertical)
+					{
+						return parent.Style;
+					}
+				}
+			}
+			return new ScaledFontMetrics(kind, en.FontSize, orientation, cFont ?? parent.Style.n7858);
+		}
+
+		/// <summary>
+		/// Returns 0 for a null element or an unresolvable length. Types 2 and 3 use the font's
+		/// metrics when a font exists; otherwise they use 30% below or 70% above defaultHeight,
+		/// e.g. 10 gives -3 or 7.
+		/// </summary>
+		private static double GetBaselineShift(ContentElement en, WritingOrientation orientation, double defaultHeight, double fontSize, PropertyTable properties, TextData text)
+		{
+			if (en == null)
+			{
+				return 0;
+			}
+			Dalronia.Xml.n012AAttribute shift = properties.BaselineShift.n25E5((IXmlNode)en);
+			switch (shift.Type)
+			{
+				case 1:
+					return 0;
+				case 2:
+				{
+					Dalronia.Fonts.Font font = en.GetFont(text);
+					return font != null ? -fontSize / font.UnitsPerEm * font.Metrics.n0514 : -defaultHeight * 0.3;
+				}
+				case 3:
+				{
+					Dalronia.Fonts.Font font = en.GetFont(text);
+					return font != null ? fontSize / font.UnitsPerEm * font.Metrics.n0518 : defaultHeight * 0.7;
+				}
+				default:
+					double d = ((Dalronia.Xml.Attributes.n2587Attribute)shift).GetLength(AttributeKind.Percent, null, defaultHeight);
+					if (!double.IsNaN(d))
+						return d;
+					return 0;
+			}
+		}
+	}
+}

@@ -1,0 +1,142 @@
+using Dalronia.Drawing.Colors;
+using Dalronia.Text;
+
+namespace Dalronia.Formatting.Layout
+{
+    internal partial class Area
+    {
+        /// <summary>
+        /// Paints underline, strike-through and overline for one text run; the values computed in
+        /// PaintDecorations are reused by PaintSpan, so PaintSpan must run only after them.
+        /// </summary>
+        private class DecorationPainter
+        {
+            private Area owner;
+            private DecorationStyle options;
+            private double startX;
+            private Tally painter;
+            private double baseY;
+            private ColorValue underlineColor;
+            private double underlineThickness;
+            private double underlineOffset;
+            private BorderStyle underlinePattern;
+            private ColorValue strikeColor;
+            private double strikeThickness;
+            private double strikeOffset;
+            private BorderStyle strikePattern;
+            private ColorValue overlineColor;
+            private double overlineThickness;
+            private double overlineOffset;
+            private BorderStyle overlinePattern;
+
+            public DecorationPainter(Area owner, DecorationStyle options)
+            {
+                this.owner = owner;
+                this.options = options;
+            }
+
+            public void PaintDecorations(TextData text)
+            {
+                baseY = owner.Parent.CurrentLayout.n5FF9;
+
+                var font = owner.Content.n5FD5(text);
+                var fontSize = owner.Content.n29E8;
+
+                var container = owner.GetContainer();
+                painter = container.GetProperty(PropertyKey.Placement, (Tally)null);
+                // Horizontal start of the decorations relative to this area, measured from the
+                // container's begin edge.
+                startX = container.Metrics[container.Edges.Begin] + container.Origin[container.Edges.Begin] - owner.Metrics.n608E[container.Edges.Begin] - owner.Origin[container.Edges.Begin];
+
+                if(options.n6035)
+                {
+                    underlinePattern = options.n0391 ?? BorderStyle.Solid;
+                    underlineThickness = options.n05EF;
+                    // Written as a negated comparison so zero, negative and NaN thicknesses all
+                    // fall back to the font's underline thickness.
+                    if(!(underlineThickness > 0))
+                    {
+                        underlineThickness = underlinePattern.ToOuterWidth(fontSize * font.UnderlineThickness / font.UnitsPerEm);
+                    }
+                    // Font units scale by fontSize / UnitsPerEm; e.g. size 12, position -100, 1000
+                    // units per em gives an offset of -1.2.
+                    underlineOffset = fontSize * font.UnderlinePosition / font.UnitsPerEm;
+                    underlineColor = options.n6046 ?? owner.Output.Dest.n3274.n2CBF;
+
+                    // When this flag is set the underline is drawn once across the full width;
+                    // otherwise PaintSpan draws it span by span.
+                    if(options.n6038)
+                    {
+                        painter.n7F27(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.Begin), baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
+                    }
+                }
+
+                if(options.n6048)
+                {
+                    strikePattern = options.n6049 ?? BorderStyle.Solid;
+                    strikeThickness = options.n8074;
+                    if(!(strikeThickness > 0))
+                    {
+                        // Strike-through has no font thickness of its own and reuses the underline
+                        // thickness.
+                        strikeThickness = strikePattern.ToOuterWidth(fontSize * font.UnderlineThickness / font.UnitsPerEm);
+                    }
+                    // Places the line at half the x-height; e.g. size 10, x-height 500, 1000 units
+                    // per em gives 2.5.
+                    strikeOffset = fontSize * font.XHeight / (2 * font.UnitsPerEm);
+                    strikeColor = options.n8073 ?? owner.Output.Dest.n3274.n2CBF;
+
+                    if(options.n7871)
+                    {
+                        painter.n807B(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.End), baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
+                    }
+                }
+
+                if(options.n807C)
+                {
+                    overlinePattern = options.n8079 ?? BorderStyle.Solid;
+                    overlineThickness = options.n8077;
+                    if(!(overlineThickness > 0))
+                    {
+                        overlineThickness = overlinePattern.ToOuterWidth(fontSize * font.UnderlineThickness / font.UnitsPerEm);
+                    }
+                    // Overline sits at the cap height, scaled the same way as the other offsets.
+                    overlineOffset = fontSize * font.CapHeight / font.UnitsPerEm;
+                    overlineColor = options.n8076 ?? owner.Output.Dest.n3274.n2CBF;
+
+                    if(options.n7870)
+                    {
+                        painter.n807D(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.End), baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
+                    }
+                }
+
+                if(options.n807E())
+                {
+                    owner.EnumerateSpaceWidths(PaintSpan);
+                }
+            }
+
+            /// <summary>
+            /// Draws only decorations not already drawn across the full width, and nothing for
+            /// spans flagged skip; start and end are relative to startX.
+            /// </summary>
+            private void PaintSpan(double start, double end, bool skip)
+            {
+                if(options.n6035 && !options.n6038 && !skip)
+                {
+                    painter.n7F27(startX + start, startX + end, baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
+                }
+
+                if(options.n6048 && !options.n7871 && !skip)
+                {
+                    painter.n807B(startX + start, startX + end, baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
+                }
+
+                if(options.n807C && !options.n7870 && !skip)
+                {
+                    painter.n807D(startX + start, startX + end, baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Dalronia.Formatting.Layout
+{
+    internal partial class Area
+    {
+        /// <summary>
+        /// Computes a position for an area along the given axis from an input position.
+        /// </summary>
+        public delegate LayoutLength PositionDelegate(Area area, LayoutLength position, Axis current);
+    }
+}

@@ -1,0 +1,63 @@
+namespace Dalronia.Formatting.Layout
+{
+	internal partial class ContentBase
+	{
+		protected internal bool breakable;
+		protected internal bool collapsible;
+		protected internal bool Nested;
+		protected internal bool Transparent;
+		protected internal ElementKind type;
+
+		protected internal ContentBase(bool breakable, bool collapsible, ElementKind type)
+		{
+			this.breakable = breakable;
+			this.collapsible = collapsible;
+			this.type = type;
+		}
+
+		/// <summary>
+		/// Text and image content gets the shared empty list, Page a tag collection and Row null.
+		/// Any other kind throws, so a new ElementKind needs a case here.
+		/// </summary>
+		[Dalronia.n1AAF.Inject]
+		protected internal virtual EmptyEnumerable CreateContent([Dalronia.n1AAF.Inject] Area area)
+		{
+			switch (type)
+			{
+				case ElementKind.Text:
+				case ElementKind.Image:
+					return EmptyEnumerable.Empty;
+				case ElementKind.Root2:
+				case ElementKind.Frame:
+				case ElementKind.Body:
+				case ElementKind.Group:
+				case ElementKind.Marker:
+				case ElementKind.Field2:
+				case ElementKind.FieldEnd:
+				case ElementKind.Break:
+					return new ItemList();
+				case ElementKind.Page:
+					return new TagFormatCollection();
+				case ElementKind.Row:
+					return null;
+				default:
+					throw new System.InvalidOperationException("Invalid type.");
+			}
+		}
+
+		public bool Breakable
+		{
+			get { return breakable; }
+		}
+
+		public bool Collapsible
+		{
+			get { return collapsible; }
+		}
+
+		public ElementKind Type
+		{
+			get { return type; }
+		}
+	}
+}

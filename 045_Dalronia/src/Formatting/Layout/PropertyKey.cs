@@ -1,0 +1,143 @@
+namespace Dalronia.Formatting.Layout
+{
+	using System;
+	using System.Collections.Generic;
+	using Dalronia.Xml.Css;
+
+	/// <summary>
+	/// A typed key for area properties. Equality depends only on the runtime type and the id.
+	/// </summary>
+	internal class PropertyKey : IEquatable<PropertyKey>
+	{
+		internal readonly PropertyId name;
+		internal readonly bool IsInherited;
+		internal readonly bool IsCompound;
+
+		private PropertyKey(PropertyId name, bool isInherited, bool isCompound)
+		{
+			this.name = name;
+			this.IsCompound = isCompound;
+			this.IsInherited = isInherited;
+		}
+
+		public bool Equals(PropertyKey other)
+		{
+			// The exact runtime type must match, so keys of different Key<T> types with the same
+			// id are never equal.
+			return other != null && Object.ReferenceEquals(other.GetType(), this.GetType()) && this.name == other.name;
+		}
+
+		public override bool Equals(object obj)
+		{
+			return this.Equals(obj as PropertyKey);
+		}
+
+		public override int GetHashCode()
+		{
+			// The hash uses only the id. That agrees with Equals, because keys that are equal
+			// always share an id.
+			return (int)this.name;
+		}
+
+		/// <summary>
+		/// Dimensions shares PropertyId.Background with Background. Their T types differ, so the
+		/// two keys stay unequal.
+		/// </summary>
+		public static readonly Key<EdgeStateList<EdgeState>> Dimensions = new Key<EdgeStateList<EdgeState>>(PropertyId.Background, true, false);
+
+		public static readonly Key<SideMask> Style = new Key<SideMask>(PropertyId.Style, false, false);
+
+		public static readonly Key<Dalronia.Text.TextData> TextFormat = new Key<Dalronia.Text.TextData>(PropertyId.TextFormat, true, false);
+		public static readonly Key<Area.AnchorInfo> Anchor = new Key<Area.AnchorInfo>(PropertyId.Anchor, true, false);
+
+		
+		public static readonly Key<bool> IsVisible = new Key<bool>(PropertyId.IsVisible, true, false);
+		
+		public static readonly Key<bool> IsDirty = new Key<bool>(PropertyId.IsDirty, false, false);
+		
+		public static readonly Key<double> Clear = new Key<double>(PropertyId.Clear, false, false);
+		
+		public static readonly Key<StageTracker> Margin = new Key<StageTracker>(PropertyId.Margin, false, false);
+		
+		internal static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Padding = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Padding, false, false);
+		internal static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Borders = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Borders, false, false);
+
+		public static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Gutters = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Gutters, false, false);
+
+		public static readonly Key<Dalronia.Collections.IntDictionary<Dalronia.Collections.IntDictionary<Segment>>> Rows = new Key<Dalronia.Collections.IntDictionary<Dalronia.Collections.IntDictionary<Segment>>>(PropertyId.Rows, false, false);
+
+		public static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Heights = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Heights, false, false);
+
+		
+		public static readonly Key<Dalronia.Collections.IntDictionary<double>> Sizes = new Key<Dalronia.Collections.IntDictionary<double>>(PropertyId.Sizes, false, false);
+
+		
+		public static readonly Key<System.Collections.Generic.List<int>> Indexes = new Key<System.Collections.Generic.List<int>>(PropertyId.ColumnIndexes, false, false);
+		
+		public static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Shadows = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Shadows, false, false);
+
+		
+		public static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Outlines = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Outlines, false, false);
+
+		
+		public static readonly Key<bool> IsBreakable = new Key<bool>(PropertyId.IsBreakable, false, false);
+
+		/// <summary>
+		/// Footnotes reuses PropertyId.IsBreakable. It differs from IsBreakable only by its
+		/// Key&lt;T&gt; type.
+		/// </summary>
+		public static readonly Key<Dalronia.Collections.ChainedDictionary<int, System.Collections.Generic.List<Area.ContentPosition>>> Footnotes = new Key<Dalronia.Collections.ChainedDictionary<int, System.Collections.Generic.List<Area.ContentPosition>>>(PropertyId.IsBreakable, false, false);
+
+		
+		public static readonly Key<LayoutLength> Origin = new Key<LayoutLength>(PropertyId.Origin, true, false);
+
+		
+		public static readonly Key<System.Collections.Generic.List<Area>> Children = new Key<System.Collections.Generic.List<Area>>(PropertyId.Children, false, false);
+
+		
+		public static readonly Key<Tally> Placement = new Key<Tally>(PropertyId.Placement, false, false);
+		public static readonly Key<Dalronia.Formatting.Contents.Positions.ContentPosition> Layout = new Key<Dalronia.Formatting.Contents.Positions.ContentPosition>(PropertyId.Layout, false, false);
+
+		
+		public static readonly Key<LayoutResult> Background = new Key<LayoutResult>(PropertyId.Background, false, false);
+
+		
+		public static readonly Key<bool> IsHidden = new Key<bool>(PropertyId.IsHidden, false, false);
+
+		internal static readonly Key<Area.ColumnSet> Decoration = new Key<Area.ColumnSet>(PropertyId.Decoration, true, false);
+
+		
+		public static readonly Key<bool> IsKeepTogether = new Key<bool>(PropertyId.IsKeepTogether, false, false);
+
+		public static readonly Key<Shapes2> LeftEdge = new Key<Shapes2>(PropertyId.LeftEdge, true, false);
+		public static readonly Key<Shapes2> RightEdge = new Key<Shapes2>(PropertyId.RightEdge, true, false);
+
+		public static readonly Key<Dalronia.Text.CharSpan> Justification = new Key<Dalronia.Text.CharSpan>(PropertyId.Justification, true, false);
+
+		internal static readonly Key<Area.TextRange> Selection = new Key<Area.TextRange>(PropertyId.Selection, true, true);
+		internal static readonly Key<PaddingValue> Tooltip = new Key<PaddingValue>(PropertyId.Tooltip, false, false);
+		internal static readonly Key<Area.LineMeasure> Link = new Key<Area.LineMeasure>(PropertyId.Measure, false, false);
+		internal static readonly Key<LayoutLength> Translation = new Key<LayoutLength>(PropertyId.Translation, false, false);
+		internal static readonly Key<LayoutResult> Frame = new Key<LayoutResult>(PropertyId.Frame, false, false);
+		internal static readonly Key<Shapes2> Corner = new Key<Shapes2>(PropertyId.Corner, false, false);
+		internal static readonly Key<int> Priority = new Key<int>(PropertyId.Priority, false, false);
+		internal static readonly Key<Dalronia.Publisher.Number> Counter = new Key<Dalronia.Publisher.Number>(PropertyId.Numbering, true, false);
+		internal static readonly Key<Area.StageState> Alignment = new Key<Area.StageState>(PropertyId.Alignment, false, false);
+		internal static readonly Key<Area> Owner = new Key<Area>(PropertyId.Owner, false, false);
+
+		public static readonly Key<double> Weight = new Key<double>(PropertyId.Weight, true, false);
+		public static readonly Key<double> Scale = new Key<double>(PropertyId.Scale, false, false);
+
+		/// <summary>
+		/// T ties each key to its value type at compile time. The constructor is internal, so keys
+		/// are created only inside this assembly.
+		/// </summary>
+		public class Key<T> : PropertyKey
+		{
+			internal Key(PropertyId name, bool isInherited, bool isCompound): base(name, isInherited, isCompound)
+			{
+
+			}
+		}
+	}
+}

@@ -1,0 +1,69 @@
+#region Using directives
+
+using System.Collections.Generic;
+
+using Dalronia.Collections;
+
+using Dalronia.Publisher.Output;
+using Dalronia.Drawing;
+using Dalronia.Drawing.Colors;
+using Dalronia.Xml;
+
+using Dalronia.Publishing;
+using Dalronia.Packaging;
+using Dalronia.Layout.Formatting;
+using Dalronia.Charting.Layout;
+
+#endregion
+
+namespace Dalronia.Layout
+{
+    /// <summary>
+    /// Renders an embedded chart, which the relationship named in its graphic data points to,
+    /// inside the shape's extent.
+    /// </summary>
+    class DiagramShape : ShapeBase
+    {
+        public DiagramShape(IXmlNode node, ElementRenderer renderer, Stack<TransformState> transforms, ChainedDictionary<ShapeIdentity, ShapeBase> shapes, ChainedDictionary<ShapeIdentity, ShapeBase> layoutShapes) : base(node, renderer, transforms, shapes, layoutShapes)
+        {
+
+        }
+
+        public override void Draw(IOutputContext context, int depth)
+        {
+            if (GraphicData != null)
+            {
+                int state = context.Dest.Save();
+                // The bounding box is not part of the saved graphics state, so it is copied and
+                // put back by hand.
+                BoundingRect oldBBox = new BoundingRect(context.Dest.BBox.Left, context.Dest.BBox.Bottom, context.Dest.BBox.Right, context.Dest.BBox.Top);
+                context.Dest.BBox = new BoundingRect(0, 0, Extent.Width, Extent.Height);
+                context.Dest.ConcatMatrix(AffineMatrix.CreateTranslation(Extent.Left, Extent.Bottom));
+
+                ParseContext info = GraphicData.Info;
+                // Throws if the attribute is missing, because ToString is called before the null
+                // check.
+                string relationId = GraphicData.Attributes.Get(285215287).ToString();
+                if (relationId != null)
+                {
+                    DocumentElement2 chart = (DocumentElement2)((PackagePart)info.UserState).Relationships[relationId].GetTargetPart().XmlContent;
+                    Dictionary<string, ColorValue> colors = Renderer.Context.ColorResolver.NamedColors;
+                    WordContentFormatter formatter = Renderer.Context.Formatter;
+                    if (chart != null && formatter != null)
+                    {
+                        ChartBuilder.Build(chart, formatter.StyleSheet, colors, context.Dest);
+                    }
+                }
+
+                context.Dest.BBox = oldBBox;
+                context.Dest.RestoreTo(state);
+            }
+            Renderer.Context.UpdateMarginProperties(Bounds, depth, Margins);
+        }
+
+        public DocumentElement2 Definition
+        {
+            get { return DefinitionElement; }
+        }
+    }
+}

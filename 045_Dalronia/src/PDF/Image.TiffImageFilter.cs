@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+namespace Dalronia.PDF
+{
+	internal partial class TiffFilters
+	{
+		public TiffFilters ()
+		{
+		}
+
+		/// <summary>
+		/// TIFF to PDF image conversion
+		/// </summary>
+		public class TiffImageFilter
+		{
+
+			private Imaging.Tiff.Codecs.Tiff tifFile;
+			private Imaging.TiffToPdf.TiffToPdfConverter converter = new Imaging.TiffToPdf.TiffToPdfConverter();
+
+
+			public TiffImageFilter(System.IO.Stream stream)
+			{
+				// The TIFF is opened for reading at construction, so the stream must stay readable
+				// until Transcode has run.
+				tifFile = Imaging.Tiff.Codecs.Tiff.ClientOpen("in-memory", "r", stream, new Imaging.Tiff.Codecs.TiffStream());
+			}
+
+
+			public MemoryStream Transcode()
+			{
+                // A fresh output buffer on each call; the converter writes into it through its
+                // stream handler.
+                converter.OutputStream = new MemoryStream();
+                using (Imaging.Tiff.Codecs.Tiff output = Imaging.Tiff.Codecs.Tiff.ClientOpen("in-memory", "w", converter, converter.StreamHandler))
+                {
+                    // If the output handle cannot be opened, the buffer is released and null is
+                    // returned so callers must check the result.
+                    if (output == null)
+                    {
+                        converter.OutputStream.Dispose();
+                        return null;
+                    }
+                    converter.Initialize();
+                    object obj = output.GetClientData();
+                    Imaging.Tiff.Codecs.TiffStream stream = output.GetStream();
+                    // The output is rewound to the start before conversion so the data begins at
+                    // offset zero.
+                    stream.Seek(obj, 0L, SeekOrigin.Begin);
+                    if (!converter.Convert(tifFile, output))
+                    {
+                        return null;
+                    }
+                    // A conversion can report success and still set the error flag; both cases
+                    // yield null.
+                    if (converter.Error)
+                    {
+                        converter.OutputStream.Dispose();
+                        return null;
+                    }
+                }
+                // Flushing happens after the using block, so the output handle is closed before
+                // the buffer is returned.
+                converter.OutputStream.Flush();
+                return converter.OutputStream as MemoryStream;
+            }
+
+
+			/// <summary>
+			/// Only valid after a successful Transcode, since every value comes from the
+			/// converter's state after conversion; always returns true.
+			/// </summary>
+			public bool FillImageDictionary(Dalronia.PDF.PdfContentWriter writer)
+			{
+				writer.Dictionary.AddInteger("/Width", converter.Width);
+				writer.Dictionary.AddInteger("/Height", converter.Height);
+				writer.Dictionary.AddInteger("/BitsPerComponent", converter.BitsPerComponent);
+				writer.Dictionary.AddValue("/ColorSpace", converter.ColorSpace);
+				writer.Dictionary.AddValue("/Filter", converter.Filter);
+				return true;
+			}
+		}
+	}
+}

@@ -1,0 +1,675 @@
+using Dalronia.Publisher.Output;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Security.Cryptography;
+using System.Security.Cryptography.Pkcs;
+using System.Security.Cryptography.X509Certificates;
+using System.Text;
+using Dalronia.Cryptography;
+
+namespace Dalronia.PDF
+{
+	internal class PdfSignature
+	{
+		private readonly PdfSignature.SignatureForm form;
+		private readonly PdfSignature.SignatureField field;
+		private readonly SHA1 digest;
+		private PdfSignature.SignatureSettings settings;
+		private int lengthOffset;
+		private int lengthPadding;
+		private int contentsOffset;
+		private int contentsLength;
+		public PdfSignature()
+		{
+			this.form = new PdfSignature.SignatureForm();
+			this.form.SigFlags = 3;
+			this.form.Fields = new List<PdfSignature.SignatureField>(1);
+			this.field = new PdfSignature.SignatureField(this);
+			PdfSignature.SignatureDictionary dictionary = new PdfSignature.SignatureDictionary(this.field);
+			PdfSignature.SignatureReference reference = new PdfSignature.SignatureReference();
+			PdfSignature.TransformParameters parameters = new PdfSignature.TransformParameters();
+			parameters.Type = "/TransformParams";
+			parameters.PermittedChanges = 1;
+			reference.Type = "/SigRef";
+			reference.TransformMethod = PdfSignature.TransformMethod2.DocMDP;
+			reference.TransformParams = parameters;
+			reference.DigestMethod = PdfSignature.DigestMethod2.MD5;
+			dictionary.Type = "/Sig";
+			dictionary.Filter = "/Adobe.PPKMS";
+			dictionary.SubFilter = "/adbe.pkcs7.sha1";
+			dictionary.SigningTime = DateTime.Now;
+			dictionary.Reference = reference;
+			this.field.FieldType = "/Sig";
+			this.field.FieldName = "Signature" + (this.form.Fields.Count + 1);
+			this.field.Type = "/Annot";
+			this.field.Subtype = "/Widget";
+			this.field.Flags = 132;
+			this.field.Value = dictionary;
+			this.form.Fields.Add(this.field);
+			this.digest = SHA1.Create();
+			this.digest.Initialize();
+			this.settings = new PdfSignature.SignatureSettings(this);
+		}
+		private static byte[] CreateSignature(X509Certificate2 certificate, HashAlgorithm hash)
+		{
+			hash.TransformFinalBlock(new byte[0], 0, 0);
+			ContentInfo contentInfo = new ContentInfo(hash.Hash);
+			SignedCms signedCms = new SignedCms(contentInfo);
+			CmsSigner signer = new CmsSigner(certificate);
+			signedCms.ComputeSignature(signer);
+			AsnEncodedData encoded = new AsnEncodedData(signedCms.Encode());
+			return encoded.RawData;
+		}
+		public void WriteAcroForm(PdfContentWriter writer)
+		{
+			writer.n744C.n7477("/AcroForm");
+			writer.n744C.n744F("/SigFlags", this.form.SigFlags);
+			writer.n744C.n747C("/Fields");
+			int count = this.form.Fields.Count;
+			for (int i = 0; i < count; i++)
+			{
+				writer.n7472(this.form.Fields[i]).Saving += new ObjectWriteHandler(PdfSignature.SignatureField.WriteField);
+				writer.n747D.n744D(this.form.Fields[i]);
+			}
+			writer.n747D.Close();
+			writer.n744C.Close();
+		}
+		public void WritePerms(PdfContentWriter writer)
+		{
+			writer.n744C.n7477("/Perms");
+			writer.n744C.n744D("/DocMDP", this.form.Fields[0]);
+			writer.n744C.Close();
+		}
+		public PDFIndirect CreateFieldReference(PdfContentWriter writer)
+		{
+			PDFIndirect reference = writer.n7472(this.field);
+			reference.Saving += new ObjectWriteHandler(PdfSignature.SignatureField.WriteField);
+			return reference;
+		}
+		public void WriteSignedContents(OutputStream stream)
+		{
+			StreamWriter streamWriter = new StreamWriter(stream)
+			{
+				AutoFlush = true
+			};
+			this.field.Value.ByteRange[3] = (int)stream.Length - this.contentsOffset - this.contentsLength;
+			stream.Seek((long)this.lengthOffset, SeekOrigin.Begin);
+			string length = this.field.Value.ByteRange[3].ToString();
+			streamWriter.Write(' ');
+			streamWriter.Write(length);
+			for (int i = 0; i < this.lengthPadding - 1 - length.Length; i++)
+			{
+				streamWriter.Write(' ');
+			}
+			int streamLength = (int)stream.Length;
+			int prefixLength = "/Contents".Length + 1;
+			stream.Seek((long)this.contentsOffset, SeekOrigin.Begin);
+			streamWriter.Write("/Contents" + ' ');
+			byte[] data = new byte[streamLength - this.contentsOffset - this.contentsLength + prefixLength];
+			stream.Seek((long)this.contentsOffset, SeekOrigin.Begin);
+			stream.Read(data, 0, prefixLength);
+			stream.Seek((long)(this.contentsOffset + this.contentsLength), SeekOrigin.Begin);
+			stream.Read(data, prefixLength, streamLength - this.contentsLength - this.contentsOffset);
+			this.HashData(data, 0, data.Length);
+			stream.Seek((long)this.contentsOffset, SeekOrigin.Begin);
+			this.field.Value.Contents = this.ComputeDigest();
+			StringBuilder builder = new StringBuilder();
+			builder.Append("/Contents");
+			builder.Append(" <");
+			for (int j = 0; j < this.field.Value.Contents.Length; j++)
+			{
+				builder.Append(this.field.Value.Contents[j].ToString("X2"));
+			}
+			builder.Append(">");
+			streamWriter.Write(builder.ToString());
+		}
+		public int SignatureLength
+		{
+			get
+			{
+				return PdfSignature.CreateSignature(this.settings.Certificate, SHA1.Create()).Length;
+			}
+		}
+		public void HashData(byte[] data, int offset, int count)
+		{
+			this.digest.TransformBlock(data, offset, count, null, 0);
+		}
+		public byte[] ComputeDigest()
+		{
+			return PdfSignature.CreateSignature(this.settings.Certificate, this.digest);
+		}
+		public PageView DocumentOutput
+		{
+			get;
+			set;
+		}
+		public PdfSignature.SignatureSettings Settings
+		{
+			get
+			{
+				return this.settings;
+			}
+			set
+			{
+				this.settings = value;
+				this.settings.Parent = this;
+			}
+		}
+		public void SetSignatureData(PdfContentWriter writer, object data)
+		{
+			this.field.Value.Reference.Data = writer.n7472(data);
+		}
+		public bool HasSignature
+		{
+			get
+			{
+				return this.settings.Certificate != null && this.settings.Position != null;
+			}
+		}
+		public class SignatureSettings
+		{
+			private string contactInfo;
+			private string location;
+			private string signerName;
+			private string reason;
+			private BoundingRect position;
+			private PdfSignature parent;
+			private PasswordHolder password = new PasswordHolder(string.Empty);
+			public SignatureSettings()
+			{
+				this.Position = new BoundingRect(0.0, 0.0, 0.0, 0.0);
+				this.CertificationLevel = PdfSignature.CertificationType.DocMDP;
+			}
+			public SignatureSettings(PdfSignature owner) : this()
+			{
+				this.Parent = owner;
+			}
+			public string CertificatePath
+			{
+				get;
+				private set;
+			}
+			public string CertificatePassword
+			{
+				get
+				{
+					return this.password.ToString();
+				}
+			}
+			private static AsymmetricSignatureFormatter CreateSignatureFormatter(AsymmetricAlgorithm key)
+			{
+				AsymmetricSignatureFormatter asymmetricSignatureFormatter;
+				if (key is DSA)
+				{
+					asymmetricSignatureFormatter = new DSASignatureFormatter(key);
+				}
+				else if (key is RSA)
+				{
+					asymmetricSignatureFormatter = new RSAPKCS1SignatureFormatter(key);
+				}
+				else
+				{
+					if (key == null)
+					{
+						throw new InvalidOperationException("certificate doesn't contain private key");
+					}
+					throw new InvalidOperationException("unsupported private key format");
+				}
+				asymmetricSignatureFormatter.SetKey(key);
+				return asymmetricSignatureFormatter;
+			}
+			public bool LoadCertificate(string path, string password)
+			{
+				HashAlgorithm hashAlgorithm = SHA1.Create();
+				hashAlgorithm.Initialize();
+				hashAlgorithm.TransformFinalBlock(new byte[1], 0, 0);
+				try
+				{
+					this.Certificate = new X509Certificate2(path, password);
+				}
+				catch (CryptographicException ex)
+				{
+					throw new CryptographicException("An error with the certificate occurs. Possible reasons:1.the certificate's password is incorrect;2.the certificate is invalid;3.the certificate file does not exist or unavailable.", ex);
+				}
+				try
+				{
+					PdfSignature.SignatureSettings.CreateSignatureFormatter(this.Certificate.PrivateKey).CreateSignature(hashAlgorithm);
+				}
+				catch (InvalidOperationException ex2)
+				{
+					throw new ApplicationException(Path.GetFileName(path) + ": " + ex2.Message, ex2);
+				}
+				this.CertificatePath = path;
+				this.password = new PasswordHolder(password);
+				return true;
+			}
+			public string SignerContactInfo
+			{
+				get
+				{
+					return this.contactInfo;
+				}
+				set
+				{
+					this.contactInfo = value;
+					this.UpdateSignatureField();
+				}
+			}
+			public string SignerLocation
+			{
+				get
+				{
+					return this.location;
+				}
+				set
+				{
+					this.location = value;
+					this.UpdateSignatureField();
+				}
+			}
+			public string SignerName
+			{
+				get
+				{
+					return this.signerName;
+				}
+				set
+				{
+					this.signerName = value;
+					this.UpdateSignatureField();
+				}
+			}
+			public string SigningReason
+			{
+				get
+				{
+					return this.reason;
+				}
+				set
+				{
+					this.reason = value;
+					this.UpdateSignatureField();
+				}
+			}
+			public BoundingRect Position
+			{
+				get
+				{
+					return this.position;
+				}
+				set
+				{
+					this.position = value;
+					this.UpdateSignatureField();
+				}
+			}
+			public PdfSignature Parent
+			{
+				get
+				{
+					return this.parent;
+				}
+				set
+				{
+					this.parent = value;
+					this.UpdateSignatureField();
+				}
+			}
+			public PdfSignature.CertificationType CertificationLevel
+			{
+				get;
+				set;
+			}
+			public X509Certificate2 Certificate
+			{
+				get;
+				private set;
+			}
+			private void UpdateSignatureField()
+			{
+				if (this.parent == null)
+				{
+					return;
+				}
+				if (this.contactInfo != null)
+				{
+					this.parent.field.Value.ContactInfo = this.contactInfo;
+				}
+				if (this.location != null)
+				{
+					this.parent.field.Value.Location = this.location;
+				}
+				if (this.signerName != null)
+				{
+					this.parent.field.Value.Name = this.signerName;
+				}
+				if (this.reason != null)
+				{
+					this.parent.field.Value.Reason = this.reason;
+				}
+				if (this.position != null)
+				{
+					this.parent.field.Rect = this.position;
+				}
+			}
+		}
+		private class SignatureForm
+		{
+			public List<PdfSignature.SignatureField> Fields
+			{
+				get;
+				set;
+			}
+			public int SigFlags
+			{
+				get;
+				set;
+			}
+		}
+		private class SignatureField
+		{
+			public readonly PdfSignature owner;
+			public SignatureField(PdfSignature owner)
+			{
+				this.owner = owner;
+			}
+			public string FieldType
+			{
+				get;
+				set;
+			}
+			public string FieldName
+			{
+				get;
+				set;
+			}
+			public string Type
+			{
+				get;
+				set;
+			}
+			public PdfSignature.SignatureDictionary Value
+			{
+				get;
+				set;
+			}
+			public string Subtype
+			{
+				get;
+				set;
+			}
+			public int Flags
+			{
+				get;
+				set;
+			}
+			public BoundingRect Rect
+			{
+				get;
+				set;
+			}
+			public PageView Page
+			{
+				get;
+				set;
+			}
+			public static void WriteField(PdfContentWriter writer, object target)
+			{
+				PdfSignature.SignatureField signatureField = (PdfSignature.SignatureField)target;
+				writer.n744B();
+				writer.n744C.n059B("/FT", signatureField.FieldType);
+				writer.n744C.AddString("/T", signatureField.FieldName);
+				writer.n744C.n059B("/Type", signatureField.Type);
+				writer.n744C.n059B("/Subtype", signatureField.Subtype);
+				writer.n744C.n744F("/F", signatureField.Flags);
+				writer.n744C.n746A("/Rect", signatureField.Rect);
+				if (signatureField.Value != null)
+				{
+					writer.n75B3 = writer.n7472(signatureField.Value, true);
+					writer.n75B3.Saving += new ObjectWriteHandler(PdfSignature.SignatureDictionary.WriteSignatureDictionary);
+					writer.n75B3.Skipped = true;
+					writer.n744C.n744D("/V", signatureField.Value);
+				}
+				if (signatureField.Page != null)
+				{
+					writer.n744C.n744D("/P", signatureField.Page);
+				}
+				writer.n744C.Close();
+				writer.n744E();
+			}
+		}
+		public enum CertificationType
+		{
+			NotCertified,
+			DocMDP
+		}
+		private class SignatureDictionary
+		{
+			private PdfSignature.SignatureField field;
+			public SignatureDictionary(PdfSignature.SignatureField owner)
+			{
+				this.field = owner;
+				this.SigningTime = DateTime.MinValue;
+			}
+			public string Type
+			{
+				get;
+				set;
+			}
+			public string Filter
+			{
+				get;
+				set;
+			}
+			public string SubFilter
+			{
+				get;
+				set;
+			}
+			public byte[] Contents
+			{
+				get;
+				set;
+			}
+			public int[] ByteRange
+			{
+				get;
+				set;
+			}
+			public string Name
+			{
+				get;
+				set;
+			}
+			public DateTime SigningTime
+			{
+				get;
+				set;
+			}
+			public string Location
+			{
+				get;
+				set;
+			}
+			public string Reason
+			{
+				get;
+				set;
+			}
+			public string ContactInfo
+			{
+				get;
+				set;
+			}
+			public PdfSignature.SignatureReference Reference
+			{
+				get;
+				set;
+			}
+			public static void WriteSignatureDictionary(PdfContentWriter writer, object target)
+			{
+				PdfSignature.SignatureDictionary dictionary = (PdfSignature.SignatureDictionary)target;
+				PdfSignature signature = dictionary.field.owner;
+				writer.n744B();
+				writer.n744C.n059B("/Type", dictionary.Type);
+				writer.n744C.n059B("/Filter", dictionary.Filter);
+				writer.n744C.n059B("/SubFilter", dictionary.SubFilter);
+				if (dictionary.Name != null)
+				{
+					writer.n744C.AddString("/Name", dictionary.Name);
+				}
+				if (dictionary.Location != null)
+				{
+					writer.n744C.AddString("/Location", dictionary.Location);
+				}
+				if (dictionary.Reason != null)
+				{
+					writer.n744C.AddString("/Reason", dictionary.Reason);
+				}
+				if (dictionary.ContactInfo != null)
+				{
+					writer.n744C.AddString("/ContactInfo", dictionary.ContactInfo);
+				}
+				if (dictionary.SigningTime != DateTime.MinValue)
+				{
+					writer.n744C.n758C("/M", dictionary.SigningTime);
+				}
+				if (signature.settings.CertificationLevel == PdfSignature.CertificationType.DocMDP)
+				{
+					writer.n744C.n747C("/Reference");
+					PdfSignature.SignatureReference.WriteSignatureReference(writer, dictionary.Reference);
+					writer.n747D.Close();
+				}
+				OutputStream outputStream = (OutputStream)writer.stream;
+				writer.n75C4();
+				outputStream.n7574();
+				signature.contentsOffset = (int)outputStream.Position + writer.n0120.Length;
+				signature.contentsLength = "/Contents".Length + signature.SignatureLength * 2 + 3;
+				dictionary.ByteRange = new int[4];
+				dictionary.ByteRange[0] = 0;
+				dictionary.ByteRange[1] = signature.contentsOffset + "/Contents ".Length;
+				dictionary.ByteRange[2] = signature.contentsOffset + signature.contentsLength;
+				for (int i = 0; i < signature.contentsLength; i++)
+				{
+					writer.n0120.Append(' ');
+				}
+				writer.n744C.n747C("/ByteRange");
+				for (int j = 0; j < 3; j++)
+				{
+					writer.n747D.n744F(dictionary.ByteRange[j]);
+				}
+				signature.lengthOffset = (int)outputStream.Position + writer.n0120.Length;
+				signature.lengthPadding = 10;
+				for (int k = 0; k < signature.lengthPadding; k++)
+				{
+					writer.n0120.Append(' ');
+				}
+				writer.n747D.Close();
+				writer.n744C.Close();
+				writer.n744E();
+			}
+		}
+		private class TransformParameters
+		{
+			public string Type
+			{
+				get;
+				set;
+			}
+			public int PermittedChanges
+			{
+				get;
+				set;
+			}
+			public static void WriteTransformParams(string name, PdfContentWriter writer, object target)
+			{
+				PdfSignature.TransformParameters parameters = (PdfSignature.TransformParameters)target;
+				writer.n744C.n7477(name);
+				writer.n744C.n059B("/Type", parameters.Type);
+				writer.n744C.n744F("/P", parameters.PermittedChanges);
+				writer.n744C.Close();
+			}
+		}
+		private class SignatureReference
+		{
+			private byte[] digestValue;
+			private int[] digestLocation;
+			public string Type
+			{
+				get;
+				set;
+			}
+			public PdfSignature.TransformMethod2 TransformMethod
+			{
+				get;
+				set;
+			}
+			public PdfSignature.TransformParameters TransformParams
+			{
+				get;
+				set;
+			}
+			public PDFIndirect Data
+			{
+				get;
+				set;
+			}
+			public PdfSignature.DigestMethod2 DigestMethod
+			{
+				get;
+				set;
+			}
+			public static void WriteSignatureReference(PdfContentWriter writer, object target)
+			{
+				PdfSignature.SignatureReference reference = (PdfSignature.SignatureReference)target;
+				writer.n744B();
+				writer.n744C.n059B("/Type", reference.Type);
+				PdfSignature.TransformMethod2 transformMethod = reference.TransformMethod;
+				string value;
+				if (transformMethod != PdfSignature.TransformMethod2.DocMDP)
+				{
+					throw new ApplicationException("Unsupported transform method");
+				}
+				value = "/DocMDP";
+				writer.n744C.n059B("/TransformMethod", value);
+				PdfSignature.TransformParameters.WriteTransformParams("/TransformParams", writer, reference.TransformParams);
+				writer.n744C.n744D("/Data", reference.Data);
+				writer.n744C.n059B("/DigestMethod", (reference.DigestMethod == PdfSignature.DigestMethod2.MD5) ? "/MD5" : "/SHA1");
+				reference.digestLocation = new int[2];
+				reference.digestLocation[0] = (int)writer.stream.Position + writer.n0120.Length;
+				HashAlgorithm hashAlgorithm;
+				if (reference.DigestMethod != PdfSignature.DigestMethod2.MD5)
+				{
+					hashAlgorithm = SHA1.Create();
+				}
+				else
+				{
+					hashAlgorithm = MD5.Create();
+				}
+				HashAlgorithm hashAlgorithm2 = hashAlgorithm;
+				hashAlgorithm2.Initialize();
+				reference.digestValue = hashAlgorithm2.ComputeHash(new byte[1]);
+				writer.n744C.n758E("/DigestValue", reference.digestValue, false);
+				reference.digestLocation[1] = (int)writer.stream.Position + writer.n0120.Length;
+				writer.n744C.n747C("/DigestLocation");
+				writer.n747D.n744F(reference.digestLocation[0]);
+				writer.n747D.n744F(reference.digestLocation[1]);
+				writer.n747D.Close();
+				writer.n744C.Close();
+			}
+		}
+		public enum TransformMethod2
+		{
+			DocMDP,
+			UR,
+			FieldMDP,
+			Identity
+		}
+		public enum DigestMethod2
+		{
+			MD5,
+			SHA1
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace Dalronia.Packaging
+{
+  internal enum ResultCode { Success, Warning, Error }
+}

@@ -1,0 +1,12 @@
+namespace Dalronia.Publisher.Input
+{
+	/// <summary>
+	/// Holds no state.
+	/// </summary>
+	internal class InputContext
+	{
+		public InputContext()
+		{
+		}
+	}
+}

@@ -1,0 +1,1042 @@
+#region Using Directives
+
+using System;
+using System.Collections.Generic;
+using Dalronia.Collections;
+using Dalronia.Drawing;
+using Dalronia.Drawing.Colors;
+using Dalronia.Drawing.Graphics;
+using Dalronia.Fonts;
+using Dalronia.IO;
+using Dalronia.Publisher.Output;
+using Dalronia.Publisher.Output.Graphics;
+using Dalronia.Text;
+using Dalronia.Xml;
+using Font = Dalronia.Fonts.Font;
+
+#endregion //Using Directives
+
+namespace Dalronia.Publisher.Input.Elements
+{
+    internal class CMLParser
+    {
+        #region Private Fields
+
+        private const int DEFAULT_DATA_LENGTH = 1024;
+
+        private SchemaNames xml;
+
+        private OutputContext mainDocument;
+        private GraphicsContext currentDocument;
+
+        private UriResolver baseURI;
+
+        #endregion
+
+        #region Internal Fields
+
+        private Dictionary<string, IRasterImage> _images = new Dictionary<string, IRasterImage>();
+        private Dictionary<string, Font> _fonts = new Dictionary<string, Font>();
+        private Dictionary<string, GraphicsContext> _forms = new Dictionary<string, GraphicsContext>();
+        private Dictionary<String, ColorModel> _colors = new Dictionary<string, ColorModel>();
+        private Dictionary<Font, string> _controldFonts = new Dictionary<Font, string>();
+        #endregion
+
+        #region Constructors
+
+        public CMLParser(SchemaNames xmlNames)
+        {
+            xml = xmlNames;
+        }
+
+        #endregion //Constructors
+
+        #region get attribute
+
+        private string GetAttribute(XmlElementNode node, AttributeDefinition name)
+        {
+            var attribute = node.Attributes[name];
+            if (attribute == null)
+            {
+                return null;
+            }
+            return attribute.ToString();
+        }
+        #endregion
+
+        #region Private Methods
+
+        private void ParseRect(ParseContext value, GraphicsContext form)
+        {
+            string[] bbox = value.Substring(1, value.Length - 2).ToString().Split(new char[] { ';' });
+            BoundingRect rect = null;
+            foreach (string bboxString in bbox)
+            {
+                form.ActiveTarget.RootGroup = _forms[bboxString].ActiveTarget.RootGroup;
+                rect = _forms[bboxString].BBox;
+            }
+            form.BBox = rect;
+        }
+
+
+        private GradientPoint ReadColor(ParseContext data)
+        {
+            int ix = 0;
+            double opacity;
+            data.ReadDouble(ref ix, out opacity);
+
+            double width;
+            data.ReadDouble(ref ix, out width);
+
+            data.SkipWhiteSpace(ref ix);
+            int count2 = data.OffsetToWhiteSpace(ix);
+            string strWidth = data.Substring(ix, count2).ToString();
+            if (!CommonUtilities.ParseBool(strWidth))
+                return new GradientPoint(opacity, width);
+            else
+            {
+                ix += count2;
+                double phase;
+                data.ReadDouble(ref ix, out phase);
+
+                return new GradientPoint(opacity, width, phase);
+            }
+        }
+
+        private ColorValue ReadColorSpace(ParseContext table, double strokeOpacity)
+        {
+            int ix2 = table.IndexOf('(', 0);
+            if (ix2 == -1) { ix2 = table.Length; }
+
+            ColorModel colorSpace = null;
+            if (table[0] == '{')
+            {
+                colorSpace = _colors[table.ToString(1, ix2 - 2)];
+            }
+            else
+            {
+                ColorSpaceKind type;
+                if (!CommonUtilities.TryGetColorSpace(table.ToString(0, ix2), out type))
+                    throw new ArgumentException("Unknown Color Space");
+
+                switch (type)
+                {
+                    case ColorSpaceKind.Lab2:
+                        throw new NotSupportedException();
+                    case ColorSpaceKind.Indexed:
+                        throw new NotSupportedException();
+                    case ColorSpaceKind.CalRgb:
+                        throw new NotSupportedException();
+                    case ColorSpaceKind.IccBased:
+                        colorSpace = SRgbColorSpace.Instance;
+                        break;
+                }
+            }
+            if (colorSpace == null) { throw new ArgumentException("Unknown Color Space"); }
+            List<double> dd = new List<double>();
+            if (ix2 == table.Length)
+                return new ColorValue(strokeOpacity, colorSpace, null);
+            else
+            {
+                ix2++;
+                do
+                {
+                    double r_value;
+                    bool ok = table.ReadDouble(ref ix2, out r_value);
+                    if (!ok) { throw new ArgumentException("Incorrect color component"); }
+                    dd.Add(r_value);
+                }
+                while (table.SkipChar(',', ref ix2));
+                return new ColorValue(strokeOpacity, colorSpace, dd.ToArray());
+            }
+        }
+
+        private StrokeOptions ParseStrokeOptions(XmlElementNode xmlData)
+        {
+            StrokeOptions shape = new StrokeOptions();
+            double strokeOpacity = 1.0;
+            string strOpacity = GetAttribute(xmlData, xml.StrokeOpacity);
+            if (strOpacity != null)
+                strokeOpacity = CommonUtilities.ReadDouble(strOpacity);
+
+            strOpacity = GetAttribute(xmlData, xml.Stroke);
+            if (strOpacity != null)
+                shape.color = ReadColorSpace((ParseContext)strOpacity, strokeOpacity);
+            else
+                return null;
+
+            strOpacity = GetAttribute(xmlData, xml.StrokeCapStyle);
+            if (strOpacity != null)
+                shape.lineCap = (LineCap2)int.Parse(strOpacity);
+
+            strOpacity = GetAttribute(xmlData, xml.StrokeLineJoin);
+            if (strOpacity != null)
+                shape.lineJoin = CommonUtilities.ParseLineJoin(strOpacity);
+
+            strOpacity = GetAttribute(xmlData, xml.StrokeMiterLimit);
+            if (strOpacity != null)
+                shape.MiterLimit2 = CommonUtilities.ReadDouble(strOpacity);
+
+            strOpacity = GetAttribute(xmlData, xml.StrokeLineWidth);
+            if (strOpacity != null)
+                shape.Width3 = CommonUtilities.ReadDouble(strOpacity);
+
+            double v = 0;
+            strOpacity = GetAttribute(xmlData, xml.StrokeDashOffset);
+            if (strOpacity != null)
+            {
+                v = CommonUtilities.ReadDouble(strOpacity);
+            }
+            strOpacity = GetAttribute(xmlData, xml.StrokeDashArray);
+            if (strOpacity != null)
+            {
+                shape.DashStyle2 = new NumberList(CommonUtilities.ParseDoubles(strOpacity), v);
+            }
+
+            return shape;
+        }
+
+        private int ReadTextLength(ParseContext data, ref int ix, out int count)
+        {
+            int length;
+            data.ReadInteger(ref ix, out length);
+            if (ix == data.Length)
+            {
+                count = Int32.MaxValue;
+                return length;
+            }
+            if (data[ix] == ':')
+            {
+                ix++;
+                data.ReadInteger(ref ix, out count);
+            }
+            else
+            {
+                count = 1;
+            }
+            if (data.SkipChar(';', ref ix))
+                return length;
+            throw new Exception("Incorrect data format");
+        }
+
+        private double ReadValue(ParseContext data, ref int ix, out int count)
+        {
+            double value;
+            data.ReadDouble(ref ix, out value);
+            if (ix == data.Length)
+            {
+                count = Int32.MaxValue;
+                return value;
+            }
+            if (data[ix] == ':')
+            {
+                ix++;
+                data.ReadInteger(ref ix, out count);
+            }
+            else
+            {
+                count = 1;
+            }
+            if (data.SkipChar(';', ref ix))
+                return value;
+            throw new Exception("Incorrect data format");
+        }
+
+        private Font ReadFont(ParseContext data, ref int ix, out int count)
+        {
+            int tmp = data.IndexOf('{', ix) + 1;
+            int tmp2 = data.IndexOf('}', tmp);
+            Font font = _fonts[data.Substring(tmp, tmp2 - tmp).ToString()];
+            ix = tmp2 + 1;
+            if (ix == data.Length)
+            {
+                count = Int32.MaxValue;
+                return font;
+            }
+            if (data[ix] == ':')
+            {
+                ix++;
+                data.ReadInteger(ref ix, out count);
+            }
+            else
+            {
+                count = 1;
+            }
+            if (data.SkipChar(';', ref ix))
+                return font;
+            throw new Exception("Incorrect data format");
+        }
+
+        private WritingOrientation ReadBlend(ParseContext data, ref int ix, out int count)
+        {
+            WritingOrientation blend;
+            int tmp = data.IndexOf('{', ix) + 1;
+            int tmp2 = data.IndexOf('}', tmp);
+            int mode, alpha;
+            int pos = data.IndexOf(',', tmp);
+            if (int.TryParse(data.Substring(tmp, pos - tmp).ToString(), out mode)
+                && int.TryParse(data.Substring(pos + 1, tmp2 - pos - 1).ToString(), out alpha))
+            {
+                blend = WritingOrientation.Create(mode, (TextAlignment)alpha);
+            }
+            else
+            {
+                throw new Exception("Incorrect data format");
+            }
+            ix = tmp2 + 1;
+            if (ix == data.Length)
+            {
+                count = Int32.MaxValue;
+                return blend;
+            }
+            if (data[ix] == ':')
+            {
+                ix++;
+                data.ReadInteger(ref ix, out count);
+            }
+            else
+            {
+                count = 1;
+            }
+            if (data.SkipChar(';', ref ix))
+                return blend;
+            throw new Exception("Incorrect data format");
+        }
+
+        private bool ReadBool(ParseContext data, ref int ix)
+        {
+            return ReadDouble(data, ref ix) != 0.0;
+        }
+
+        private double ReadDouble(ParseContext data, ref int ix)
+        {
+            while (data[ix] == ' ' || data[ix] == ',')
+            {
+                ix++;
+            }
+            double res;
+            if (!data.ReadDouble(ref ix, out res))
+            {
+                throw new Exception("Incorrect path data");
+            }
+
+            return res;
+        }
+
+        private PathBuilder<double> ParsePath(ParseContext pathData)
+        {
+            int ix = 0;
+            PathBuilder<double> path = new PathBuilder<double>();
+            Vector2D current = default(Vector2D);
+            while (pathData.SkipWhiteSpace(ref ix))
+            {
+                char c = pathData[ix++];
+                switch (c)
+                {
+                    case 'M':
+                        {
+                            double x = ReadDouble(pathData, ref ix);
+                            double y = ReadDouble(pathData, ref ix);
+                            current.X = x;
+                            current.Y = y;
+
+                            path.MoveTo2(x, y);
+                        }
+                        break;
+                    case 'C':
+                        {
+                            double a = ReadDouble(pathData, ref ix);
+                            double b = ReadDouble(pathData, ref ix);
+                            double c2 = ReadDouble(pathData, ref ix);
+                            double d2 = ReadDouble(pathData, ref ix);
+                            double e2 = ReadDouble(pathData, ref ix);
+                            double f2 = ReadDouble(pathData, ref ix);
+                            current.X = e2;
+                            current.Y = f2;
+
+                            path.CubicCurveTo2(a, b, c2, d2, e2, f2);
+                        }
+                        break;
+                    case 'Q':
+                        {
+                            double a = ReadDouble(pathData, ref ix);
+                            double b = ReadDouble(pathData, ref ix);
+                            double c2 = ReadDouble(pathData, ref ix);
+                            double d2 = ReadDouble(pathData, ref ix);
+                            current.X = c2;
+                            current.Y = d2;
+
+                            path.QuadraticCurveTo2(a, b, c2, d2);
+                        }
+                        break;
+                    case 'F': // <fill rule>
+                        ReadDouble(pathData, ref ix);
+                        path.MakeEvenOdd();
+                        break;
+                    case 'Z':
+                        path.CloseSubPath();
+                        current = default(Vector2D);
+                        break;
+                    case 'L':
+                        {
+                            double x = ReadDouble(pathData, ref ix);
+                            double y = ReadDouble(pathData, ref ix);
+                            current.X = x;
+                            current.Y = y;
+                            path.LineTo2(x, y);
+                        }
+                        break;
+                    case 'H':
+                        double xt = ReadDouble(pathData, ref ix);
+                        current.X = xt;
+                        path.LineTo2(xt, current.Y);
+                        break;
+                    case 'V':
+                        double yv = ReadDouble(pathData, ref ix);
+                        current.Y = yv;
+                        path.LineTo2(current.X, yv);
+                        break;
+                    case 'R':
+                        {
+                            double x = ReadDouble(pathData, ref ix);
+                            double y = ReadDouble(pathData, ref ix);
+                            double radius = ReadDouble(pathData, ref ix);
+                            path.Circle2(x, y, radius);
+                        }
+                        break;
+                    case 'E':
+                        if (pathData[ix] == 'A')
+                        {
+                            ix++;//A
+                            double x = ReadDouble(pathData, ref ix);
+                            double y = ReadDouble(pathData, ref ix);
+                            double radius_x = ReadDouble(pathData, ref ix);
+                            double radius_y = ReadDouble(pathData, ref ix);
+                            double start = ReadDouble(pathData, ref ix);
+                            double sweep = ReadDouble(pathData, ref ix);
+                            bool clockwise = ReadBool(pathData, ref ix);
+                            path.EllipseArc2(x, y, radius_x, radius_y, start, sweep, clockwise);
+
+                        }
+                        else
+                        {
+                            double start = ReadDouble(pathData, ref ix);
+                            double top = ReadDouble(pathData, ref ix);
+                            double left = ReadDouble(pathData, ref ix);
+                            double bottom = ReadDouble(pathData, ref ix);
+                            path.Ellipse2(start, top, left, bottom);
+                        }
+                        break;
+                    case 'A':
+                        {
+                            double radiusX = ReadDouble(pathData, ref ix);
+                            double radiusY = ReadDouble(pathData, ref ix);
+                            double rotation = ReadDouble(pathData, ref ix);
+                            bool largeArc = ReadBool(pathData, ref ix);
+                            bool sweep = ReadBool(pathData, ref ix);
+                            double x = ReadDouble(pathData, ref ix);
+                            double y = ReadDouble(pathData, ref ix);
+                            double startX = current.X;
+                            double startY = current.Y;
+                            current.X = x;
+                            current.Y = y;
+                            path.ArcTo(startX, startY, x, y, radiusX, radiusY, rotation, largeArc, sweep);
+                        }
+                        break;
+                    default:
+                        break;
+                }
+            }
+            return path;
+        }
+
+        private PathGraphic ParsePath(XmlElementNode path)
+        {
+            var xpath = path.Attributes[xml.PathData];
+            if (xpath == null)
+                return null;
+
+            PathBuilder<double> dPath = ParsePath((ParseContext)xpath.ToString());
+
+            StrokeOptions stroke = ParseStrokeOptions(path);
+            FillOptions fill = null;
+            var pop = path.Attributes[xml.FillOpacity];
+            var xfill = path.Attributes[xml.Fill];
+            if (xfill != null)
+            {
+                fill = new FillOptions(
+                    ReadColorSpace((ParseContext)xfill.ToString(), pop == null ? 1.0 : CommonUtilities.ReadDouble(pop.ToString())));
+            }
+            return new PathGraphic(dPath, fill, stroke);
+        }
+
+        private TextGraphic ParseText(XmlElementNode text)
+        {
+            AffineMatrix matrix = new AffineMatrix();
+            string attr = GetAttribute(text, xml.Transform);
+            if (attr != null)
+            {
+                AffineMatrix.TryParse((ParseContext)attr, out matrix);
+            }
+            TextAlignment mode = TextAlignment.Default;
+            string value = GetAttribute(text, xml.WritingMode);
+            if (value != null)
+                mode = (TextAlignment)int.Parse(value);
+
+            FillOptions fill = new FillOptions();
+            var pop = text.Attributes[xml.FillOpacity];
+            var xfill = text.Attributes[xml.Fill];
+            if (xfill != null)
+            {
+                fill.color = ReadColorSpace((ParseContext)xfill.ToString(), pop == null ? 1.0 : CommonUtilities.ReadDouble(pop.ToString()));
+            }
+
+            StrokeOptions stroke = ParseStrokeOptions(text);
+
+            ParseContext unicodes = (ParseContext)GetAttribute(text, xml.Unicodes);
+            ParseContext glyphs = (ParseContext)GetAttribute(text, xml.Glyphs);
+            ParseContext fontRefs = (ParseContext)GetAttribute(text, xml.FontAttribute);
+            ParseContext ems = (ParseContext)GetAttribute(text, xml.Em);
+            ParseContext rises = (ParseContext)GetAttribute(text, xml.Rise);
+            ParseContext kernings = (ParseContext)GetAttribute(text, xml.Kerning);
+            ParseContext wordSpacings = (ParseContext)GetAttribute(text, xml.WordSpacing);
+            ParseContext charSpacings = (ParseContext)GetAttribute(text, xml.CharSpacing);
+            ParseContext bidiLevels = (ParseContext)GetAttribute(text, xml.BidiLevel);
+            ParseContext hScalings = (ParseContext)GetAttribute(text, xml.HScaling);
+            ParseContext glyphModes = (ParseContext)GetAttribute(text, xml.GlyphMode);
+
+            int countAtr = unicodes.Length;
+
+            int ctGlyph = 0;
+            int ixGlyph = 0;
+
+            int ctFont = 0;
+            int ixFont = 0;
+
+            int ctEm = 0;
+            int ixEm = 0;
+
+            int ctRise = 0;
+            int ixRise = 0;
+
+            int ctKerning = 0;
+            int ixKerning = 0;
+
+            int ctWord = 0;
+            int ixWord = 0;
+
+            int ctChar = 0;
+            int ixChar = 0;
+
+            int ctBidi = 0;
+            int ixBidi = 0;
+
+            int ctMode = 0;
+            int ixMode = 0;
+
+            int ctScaling = 0;
+            int ixScaling = 0;
+
+            SlotCollection<double> emList = new SlotCollection<double>();
+            SlotCollection<double> kerningList = new SlotCollection<double>();
+            SlotCollection<double> riseList = new SlotCollection<double>();
+            SlotCollection<double> charSpacingList = new SlotCollection<double>();
+            SlotCollection<double> wordSpacingList = new SlotCollection<double>();
+            SlotCollection<WritingOrientation> modeList = new SlotCollection<WritingOrientation>();
+            SlotCollection<double> scalingList = new SlotCollection<double>();
+            SlotCollection<int> bidiList = new SlotCollection<int>();
+            if (ParseContext.IsNullOrEmpty(glyphs)) { ctGlyph = countAtr; }
+            if (ParseContext.IsNullOrEmpty(rises)) { riseList.Add(0.0); ctRise = countAtr; }
+            if (ParseContext.IsNullOrEmpty(kernings)) { kerningList.Add(0.0); ctKerning = countAtr; }
+            if (ParseContext.IsNullOrEmpty(wordSpacings)) { wordSpacingList.Add(0.0); ctWord = countAtr; }
+            if (ParseContext.IsNullOrEmpty(charSpacings)) { charSpacingList.Add(0.0); ctChar = countAtr; }
+            if (ParseContext.IsNullOrEmpty(glyphModes)) { modeList.Add(WritingOrientation.Default); ctMode = countAtr; }
+            if (ParseContext.IsNullOrEmpty(hScalings)) { scalingList.Add(1.0); ctScaling = countAtr; }
+            if (ParseContext.IsNullOrEmpty(bidiLevels)) { bidiList.Add(0); ctBidi = countAtr; }
+
+            const int FlagEm = 1;
+            const int FlagRise = 2;
+            const int FlagKerning = 4;
+            const int FlagWordSpacing = 8;
+            const int FlagCharSpacing = 16;
+            const int FlagBidi = 32;
+            const int FlagMode = 64;
+            const int FlagScaling = 128;
+
+            SlotCollection<TextData.CharEntry> chars = new SlotCollection<TextData.CharEntry>();
+            int glyph = 0;
+            int mask;
+            Font font = null;
+
+            for (int i = 0; i < countAtr; i++)
+            {
+                mask = 0;
+                int character = unicodes[i];
+                if (ctFont <= 0)
+                {
+                    font = ReadFont(fontRefs, ref ixFont, out ctFont);
+                }
+                ctFont -= 1;
+
+                if (ctGlyph <= 0) glyph = ReadTextLength(glyphs, ref ixGlyph, out ctGlyph);
+                else glyph = font.Encoding.ReadChar(character);
+                ctGlyph -= 1;
+
+                if (ctEm <= 0)
+                {
+                    mask |= FlagEm;
+                    double em = ReadValue(ems, ref ixEm, out ctEm);
+                    emList.Add(em);
+                }
+                ctEm -= 1;
+
+                if (ctRise <= 0)
+                {
+                    mask |= FlagRise;
+                    double rise = ReadValue(rises, ref ixRise, out ctRise);
+                    riseList.Add(rise);
+                }
+                ctRise -= 1;
+
+                if (ctKerning <= 0)
+                {
+                    mask |= FlagKerning;
+                    double kerning = ReadValue(kernings, ref ixKerning, out ctKerning);
+                    kerningList.Add(kerning);
+                }
+                ctKerning -= 1;
+
+                if (ctWord <= 0)
+                {
+                    mask |= FlagWordSpacing;
+                    double word = ReadValue(wordSpacings, ref ixWord, out ctWord);
+                    wordSpacingList.Add(word);
+                }
+                ctWord -= 1;
+
+                if (ctChar <= 0)
+                {
+                    mask |= FlagCharSpacing;
+                    double charSpacing = ReadValue(charSpacings, ref ixChar, out ctChar);
+                    charSpacingList.Add(charSpacing);
+                }
+                ctChar -= 1;
+
+                if (ctMode <= 0)
+                {
+                    mask |= FlagMode;
+                    WritingOrientation orientation = ReadBlend(glyphModes, ref ixMode, out ctMode);
+                    modeList.Add(orientation);
+                }
+                ctMode -= 1;
+
+                if (ctScaling <= 0)
+                {
+                    mask |= FlagScaling;
+                    double scaling = ReadValue(hScalings, ref ixScaling, out ctScaling);
+                    scalingList.Add(scaling);
+                }
+                ctScaling -= 1;
+
+                if (ctBidi <= 0)
+                {
+                    mask |= FlagBidi;
+                    int bidi = ReadTextLength(bidiLevels, ref ixBidi, out ctBidi);
+                    bidiList.Add(bidi);
+                }
+                ctBidi -= 1;
+
+                chars.Add(new TextData.CharEntry(character, new GlyphMetrics(font, glyph), TextFlags.None, mask));
+            }
+            TextData text1 = new TextData(chars, emList, riseList, kerningList, wordSpacingList, charSpacingList, bidiList, modeList, scalingList);
+            TextSpan span = new TextSpan(text1.CreateStartCursor(), text1.CreateEndCursor());
+
+            return new TextGraphic(span, LineOptions.FillFlag, new GraphicsStyle(fill, stroke), mode, matrix);
+        }
+
+        private BitmapGraphic ParseImage(XmlElementNode image)
+        {
+            BoundingRect bbox = null;
+            if (!BoundingRect.TryParse((ParseContext)GetAttribute(image, xml.BBox), out bbox))
+            {
+                throw new Exception("Incorrect bitmap bbox");
+            }
+            string imageId = GetAttribute(image, xml.ImageAttribute);
+            if (imageId == null || !_images.ContainsKey(imageId))
+            {
+                throw new Exception("Incorrect bitmap id");
+            }
+            return new BitmapGraphic(_images[imageId], bbox);
+        }
+
+        private FormGraphic ParseForm(XmlElementNode form)
+        {
+            BoundingRect bbox = null;
+            if (!BoundingRect.TryParse((ParseContext)GetAttribute(form, xml.BBox), out bbox))
+            {
+                throw new Exception("Incorrect form bbox");
+            }
+            string formId = GetAttribute(form, xml.FormLink);
+            if (formId == null)
+            {
+                throw new Exception("Incorrect form id");
+            }
+            formId = formId.Substring(1, formId.Length - 2);
+            return new FormGraphic(_forms[formId].ActiveTarget, bbox);
+        }
+
+        private GraphicsGroup ParseGroup(XmlElementNode group)
+        {
+            GraphicsGroup result = new GraphicsGroup(new GraphicsStyle());
+            AffineMatrix matrix = new AffineMatrix();
+            string box;
+            box = GetAttribute(group, xml.Transform);
+            if (box != null)
+            {
+                AffineMatrix.TryParse((ParseContext)box, out matrix);
+            }
+            result.Transform = matrix;
+
+            box = GetAttribute(group, xml.ClipRegion);
+            if (box != null)
+            {
+                result.Clip = new PathCollection();
+                string[] clipPaths = box.Split(new char[] { ';' });
+                foreach (string clipPath in clipPaths)
+                {
+                    result.Clip.Paths.Add(ParsePath((ParseContext)clipPath));
+                }
+            }
+
+            box = GetAttribute(group, xml.Mask);
+            if (box != null)
+            {
+                result.Mask = mainDocument.Forms.Add(null);
+                ParseRect((ParseContext)box, result.Mask);
+            }
+            foreach (XmlElementNode child in group.Children3)
+            {
+                switch (child.Name.LocalName.Hash)
+                {
+                    case 3972://Path
+                        result.Children.Add(ParsePath(child));
+                        break;
+                    case 5454://Text
+                        result.Children.Add(ParseText(child));
+                        break;
+                    case 473://Image
+                        result.Children.Add(ParseImage(child));
+                        break;
+                    case 2252://Form Reference
+                        result.Children.Add(ParseForm(child));
+                        break;
+                    case 2384://Group
+                        result.Children.Add(ParseGroup(child));
+                        break;
+                    default:
+                        break;
+                }
+            }
+            return result;
+        }
+
+        private void ParseLayer(XmlElementNode layerNode, bool isForm)
+        {
+            LayerPath layer;
+            if (!LayerPath.TryParse((ParseContext)layerNode.Attributes[xml.zIndex].ToString(), out layer))
+            {
+                throw new Exception("Incorrect z-index");
+            }
+            if (isForm)
+            {
+                currentDocument.ActiveTarget = currentDocument.StateCache[layer];
+            }
+            else
+            {
+                currentDocument.SwapState(layer);
+            }
+            if (layerNode.Children3.Count != 1)
+            {
+                throw new Exception("Incorrect root group");
+            }
+            currentDocument.ActiveTarget.RootGroup = ParseGroup(layerNode.Children3[0] as XmlElementNode);
+        }
+
+        #endregion //Private Methods
+
+
+        private void ParseAndLoadFont(string fontData, string uri, string assignedFontKey)
+        {
+            Font font = null;
+            URI fontUri = null;
+
+            if (uri != null)
+            {
+                foreach (KeyValuePair<Font, string> pair in _controldFonts)
+                {
+
+                    if (pair.Value == uri)
+                    {
+                        font = pair.Key;
+                        break;
+                    }
+                }
+
+                fontUri = new URI(baseURI, uri, true, null);
+            }
+            if (font != null)
+            {
+                _fonts[assignedFontKey] = font;
+            }
+            else
+            {
+                byte[] startFont;
+                long fontDataLength;
+                if (fontData != null)
+                {
+                    startFont = System.Convert.FromBase64String(fontData);
+                    fontDataLength = startFont.Length;
+                }
+                else
+                {
+                    //get first 1024 bytes of font
+                    startFont = new byte[DEFAULT_DATA_LENGTH];
+                    fontUri.OpenRead().Read(startFont, 0, DEFAULT_DATA_LENGTH);
+
+                    fontDataLength = new System.IO.FileInfo(uri).Length;
+                }
+
+                //let's iterate through the cache of already opened fonts - try to find
+                //the one that matches the given data
+                foreach (Font f in _controldFonts.Keys)
+                {
+                    if (f.Location.Length == fontDataLength)
+                    {
+                        System.IO.Stream stream = f.Location.OpenRead();
+
+                        //let's read first 1024 bytes from a file
+                        byte[] fontHeader = new byte[DEFAULT_DATA_LENGTH];
+                        stream.Read(fontHeader, 0, DEFAULT_DATA_LENGTH);
+
+                        //if this font has the same first 1024 bytes as opened font apply it
+                        bool equal = true;
+                        for (int i = 0; equal && i < DEFAULT_DATA_LENGTH; i++)
+                        {
+                            equal = (startFont[i] == fontHeader[i]);
+                        }
+
+                        if (equal)
+                        {
+                            font = f;
+                            break;
+                        }
+                    }
+                }
+
+                if (font != null)
+                {
+                    _fonts[assignedFontKey] = font;
+                }
+                else
+                {
+                    if (uri != null)
+                    {
+                        font = Font.Create(fontUri);
+                        _controldFonts.Add(font, uri);
+
+                    }
+                    else//embedded font
+                    {
+                        System.IO.MemoryStream memoryStream = new System.IO.MemoryStream();
+                        memoryStream.Write(startFont, 0, startFont.Length);
+                        memoryStream.Seek(0, System.IO.SeekOrigin.Begin);
+
+                        font = Font.Create(new URI(baseURI, uri, true, memoryStream));
+
+                        _controldFonts.Add(font, null);
+                    }
+                    _fonts[assignedFontKey] = font;
+                }
+            }
+
+        }
+
+        #region Public Methods
+
+        public void ParseResources(XmlElementNode resources, OutputContext document, UriResolver baseURI)
+        {
+            this.baseURI = baseURI;
+            this.mainDocument = document;
+
+            string id;
+            string uri;
+            string data;
+
+            foreach (XmlElementNode res in resources.Children3)
+            {
+                id = res.Attributes[xml.Id].ToString();
+                uri = null;
+                data = null;
+
+                switch (res.Name.LocalName.Hash)
+                {
+                    case 2647: //Image
+                        string str_type = GetAttribute(res, xml.type);
+
+                        uri = GetAttribute(res, xml.uri);
+
+                        if (res.Children3.Count > 0)
+                        {
+                            data = (res.Children3[0] as XmlTextNode).text;
+                        }
+                        if (data == null && uri == null)
+                        {
+                            throw new Exception("Incorrect image");
+                        }
+
+                        IRasterImage tmpImage;
+
+                        if (data == null)
+                        {
+                            tmpImage = new ImageResource(uri, null);
+                        }
+                        else
+                        {
+                            System.IO.MemoryStream mds = new System.IO.MemoryStream();
+                            byte[] buffer = System.Convert.FromBase64String(data);
+                            mds.Write(buffer, 0, buffer.Length);
+                            mds.Seek(0, System.IO.SeekOrigin.Begin);
+
+                            tmpImage = new ImageResource(mds, uri, null);
+                        }
+
+                        _images[id] = tmpImage;
+                        break;
+                    case 2896: //Lab
+                        _colors[id] = new Lab(
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.WhitePoint].ToString()),
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.BlackPoint].ToString()),
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.Range].ToString()));
+                        break;
+                    case 704: //CalGray
+                        _colors[id] = new CalGray(
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.WhitePoint].ToString()),
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.BlackPoint].ToString()),
+                            CommonUtilities.ReadDouble(res.Attributes[xml.Gamma].ToString()));
+                        break;
+                    case 706: //CalRGB
+                        _colors[id] = new CalRGB(
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.WhitePoint].ToString()),
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.BlackPoint].ToString()),
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.Gamma].ToString()),
+                            CommonUtilities.ParseDoubles(res.Attributes[xml.Matrix].ToString()));
+                        break;
+                    case 3980://Pattern
+                        AffineMatrix patternMatrix;
+                        AffineMatrix.TryParse((ParseContext)GetAttribute(res, xml.Transform), out patternMatrix);
+                        PatternColorSpace.PatternPaintType tileMode = CommonUtilities.ParseTileMode(GetAttribute(res, xml.TileMode));
+                        BoundingRect bbox;
+                        BoundingRect.TryParse((ParseContext)GetAttribute(res, xml.BBox), out bbox);
+
+                        GraphicsContext patternCell = new GraphicsContext(mainDocument);
+                        ParseRect((ParseContext)GetAttribute(res, xml.PatternCell), patternCell);
+
+                        PatternColorSpace pattern = new PatternColorSpace(patternCell, bbox, tileMode, patternMatrix);
+                        _colors[id] = pattern;
+                        break;
+                    case 2164://Font
+                        uri = GetAttribute(res, xml.uri);
+                        GetAttribute(res, xml.FontName);
+
+                        if (res.Children3.Count > 0)
+                        {
+                            data = (res.Children3[0] as XmlTextNode).text;
+                        }
+
+                        if (data == null && uri == null)
+                        {
+                            throw new Exception("Incorrect font");
+                        }
+
+                        ParseAndLoadFont(data, uri, id);
+                        break;
+                    case 2252://Form
+                        GraphicsContext current = currentDocument;
+                        BoundingRect bbox1;
+                        BoundingRect.TryParse((ParseContext)GetAttribute(res, xml.BBox), out bbox1);
+
+                        currentDocument = mainDocument.Forms.Add(bbox1);
+
+                        foreach (XmlElementNode node in res.Children3)
+                        {
+                            ParseLayer(node, true);
+                        }
+
+                        _forms[id] = currentDocument;
+                        currentDocument = current;
+                        break;
+                    case 2352://Gradient
+                        AffineMatrix gradientMatrix;
+                        AffineMatrix.TryParse((ParseContext)GetAttribute(res, xml.Transform), out gradientMatrix);
+
+                        GradientColor.SpreadMode spread = CommonUtilities.ParseSpreadMethod(GetAttribute(res, xml.SpreadMode));
+                        CommonUtilities.ParseBool(GetAttribute(res, xml.IsRadial));
+
+                        GradientPoint start = ReadColor((ParseContext)GetAttribute(res, xml.StartColor));
+                        GradientPoint end = ReadColor((ParseContext)GetAttribute(res, xml.EndColor));
+
+                        string[] stops = GetAttribute(res, xml.Stops).Split(new char[] { ';' });
+
+                        List<ColorStop> colorStops = new List<ColorStop>();
+                        foreach (string value in stops)
+                        {
+                            ParseContext subFunction = (ParseContext)value;
+                            int pos = 0;
+                            double offset;
+                            subFunction.ReadDouble(ref pos, out offset);
+                            subFunction.SkipWhiteSpace(ref pos);
+                            string[] colors = subFunction.Substring(pos, subFunction.Length - pos).ToString().Split(new char[] { ' ' });
+                            colorStops.Add(new ColorStop(offset, ReadColorSpace((ParseContext)colors[0], 1), ReadColorSpace((ParseContext)colors[1], 1)));
+                        }
+                        GradientColorSpace gradient = new GradientColorSpace(start, end, spread, colorStops, gradientMatrix);
+                        _colors[id] = gradient;
+                        break;
+                    default:
+                        break;
+                }
+            }
+        }
+
+        public void ParseFormPage(XmlElementNode currentPage, GraphicsContext page)
+        {
+            this.currentDocument = page;
+            XmlElementNode automation = null;
+            foreach (XmlElementNode node in currentPage.Children3)
+            {
+                if (node.Name.LocalName.Hash == 2943)
+                {
+                    automation = node;
+                }
+            }
+            if (automation == null)
+            {
+                return;
+            }
+            foreach (XmlElementNode child in automation.Children3)
+            {
+                ParseLayer(child, false);
+            }
+        }
+
+
+        #endregion //Public Methods
+
+        public void Clear()
+        {
+            _colors.Clear();
+            _fonts.Clear();
+            _forms.Clear();
+            _images.Clear();
+        }
+    }
+}

@@ -1,0 +1,71 @@
+namespace Dalronia.Publisher.Input
+{
+    internal interface IDocumentSource : IInputNode
+    {
+        [Dalronia.n1AAF.Children]
+        Dalronia.Collections.ChainedDictionary<Tag, Tag> Tags { get; }
+
+        [Dalronia.n1AAF.Inject]
+        Dalronia.Xml.ElementDefinition[] Nodes { get; }
+
+        [Dalronia.n1AAF.Children]
+        InputDocument Process(
+            [Dalronia.n1AAF.Inject] Dalronia.Xml.IXmlNode node,
+            [Dalronia.n1AAF.Children] Dalronia.Xml.Css.StyleSheet styleSheet,
+            [Dalronia.n1AAF.Inject] Dalronia.Publisher.Output.IOutputContext output,
+            [Dalronia.n1AAF.Inject] Log log,
+            [Dalronia.n1AAF.Children] BoundingBox bounds);
+    }
+
+    internal interface IStreamSource : IInputNode
+    {
+        string[] SupportedTypes { get; }
+
+        [Dalronia.n1AAF.Children]
+        InputDocument Process(
+            [Dalronia.n1AAF.Inject] Dalronia.IO.InputSource source,
+            [Dalronia.n1AAF.Inject] Dalronia.Publisher.Output.IOutputContext output,
+            [Dalronia.n1AAF.Inject] Log log,
+            [Dalronia.n1AAF.Children] BoundingBox bounds);
+    }
+
+    /// <summary>
+    /// The values match APSourceFormat number for number, so converting between the two types by
+    /// casting relies on both keeping the same numbers.
+    /// </summary>
+    internal enum SourceKind : int
+    {
+        [System.Obsolete("XSLT sources are obsolete. Use Source.ApplyXSLT methods instead.")]
+        XSLT = 0,
+        FO = 1,
+        SVG = 2,
+        SVGZ = 3,
+        XHTML = 4,
+        WordDoc = 5,
+        Word2003Xml = 6,
+        Word2007Xml = 7,
+        Word2007DocX = 8,
+        Excel2007XlsX = 9,
+        PowerPoint2007PptX = 10,
+        ALT = 11,
+        MHT = 12,
+        Unknown = 13,
+    }
+
+    internal interface IInputTarget
+    {
+        Dalronia.Publisher.Output.GraphicsContext Dest { get; set; }
+
+        BoundingBox BBox { get; }
+    }
+
+    internal interface IInputNode
+    {
+        [Dalronia.n1AAF.Inject]
+        string Name { get; }
+
+        bool IsVisible { get; }
+
+        string[] Children { get; }
+    }
+}

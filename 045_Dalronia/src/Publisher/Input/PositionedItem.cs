@@ -1,0 +1,31 @@
+namespace Dalronia.Publisher.Input
+{
+	using Dalronia.Publisher.Output;
+	using Dalronia.Xml;
+
+	/// <summary>
+	/// Pairs an XML node with the box it was laid out in.
+	/// </summary>
+	internal class PositionedItem
+	{
+		BoundingBox bounds;
+		IXmlNode item;
+
+		public PositionedItem(BoundingBox bounds, IXmlNode item)
+		{
+			this.bounds = bounds;
+			this.item = item;
+		}
+
+		public BoundingBox BBox
+		{
+			get { return this.bounds; }
+		}
+
+		public IXmlNode Item
+		{
+			get { return this.item; }
+			set { this.item = value; }
+		}
+	}
+}

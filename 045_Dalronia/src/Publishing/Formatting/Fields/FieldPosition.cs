@@ -1,0 +1,4 @@
+namespace Dalronia.Publishing.Formatting.Fields
+{
+  internal enum FieldPosition { Begin, Evaluated, Updated, Skipped }
+}

@@ -1,0 +1,11 @@
+namespace Dalronia.Publishing.Formatting.Fonts
+{
+  [System.Flags]
+  internal enum FontStyle2
+  {
+    /// <summary>
+    /// BoldItalic equals Bold | Italic (3), so testing either bit works on it.
+    /// </summary>
+    Normal = 0, Bold = 1, Italic = 2, BoldItalic = 3
+  }
+}

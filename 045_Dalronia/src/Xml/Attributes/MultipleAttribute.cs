@@ -1,0 +1,156 @@
+using Dalronia.Drawing;
+using System;
+using System.Collections.Generic;
+
+namespace Dalronia.Xml.Attributes
+	{
+	/// <summary>
+	/// A sequence of values separated by spaces. When the text it was parsed from is kept, that
+	/// text is printed instead of the children.
+	/// </summary>
+	internal class MultipleAttribute : n012AAttribute, IEquatable<n012AAttribute>
+		{
+		private readonly List<n012AAttribute> arguments;
+		private string representation;
+
+		public MultipleAttribute(int capacity)
+			{
+			this.arguments = new List<n012AAttribute>(capacity);
+			}
+
+		public MultipleAttribute(int capacity, ParseBuffer representation)
+			{
+			this.arguments = new List<n012AAttribute>(capacity);
+			this.representation = representation.ToString();
+			}
+
+		/// <summary>
+		/// The list is stored as given, not copied, so later changes by the caller show through
+		/// Children.
+		/// </summary>
+		public MultipleAttribute(List<n012AAttribute> arguments, ParseBuffer representation)
+			{
+			this.arguments = arguments;
+			this.representation = representation.ToString();
+			}
+
+		public MultipleAttribute()
+			: this(8)
+			{
+			}
+
+		/// <summary>
+		/// An empty parameter array gives an empty list.
+		/// </summary>
+		public MultipleAttribute(params n012AAttribute[] arguments)
+			{
+			this.arguments = new List<n012AAttribute>(arguments);
+			}
+
+		public List<n012AAttribute> Children
+			{
+			get { return arguments; }
+			}
+
+		public n2587Attribute this[int index]
+			{
+			// Returns null when the child at index is not a length expression; an index out of
+			// range throws.
+			get { return arguments[index] as n2587Attribute;}
+			}
+
+		public string Text
+			{
+			get { return representation; }
+			set { representation = value; }
+			}
+
+		public int Type
+			{
+			get { return -5; }
+			}
+
+		public void ToString(TextBuilder stream)
+			{
+			// The parsed text, once set, is printed instead of the children, so children changed
+			// afterwards are not reflected in ToString.
+			if (representation != null)
+				{
+				stream.Append(representation);
+				return;
+				}
+
+			bool wasAppended = false;
+
+			// Null children are skipped, with no extra separator, so "a", null, "b" prints as "a
+			// b".
+			for (int i = 0; i < arguments.Count; i++)
+				if (!object.ReferenceEquals(arguments[i], null))
+					{
+					if (wasAppended)
+						stream.Append(' ');
+					else
+						wasAppended = true;
+
+					arguments[i].ToString(stream);
+					}
+			}
+
+		#region Equals/GetHashCode
+
+		/// <summary>
+		/// Equality looks only at the children in order, never at the stored text.
+		/// </summary>
+		public bool Equals(MultipleAttribute other)
+			{
+			if (object.ReferenceEquals(other, null))
+				return false;
+			if (object.ReferenceEquals(other, this))
+				return true;
+			if (other.arguments.Count != arguments.Count)
+				return false;
+
+			for (int i = 0; i < arguments.Count; i++)
+				if (!EqualityHelper.Equals<n012AAttribute>(arguments[i], other.arguments[i]))
+					return false;
+
+			return true;
+			}
+
+		public override bool Equals(object obj)
+			{
+			return Equals(obj as MultipleAttribute);
+			}
+
+		/// <summary>
+		/// XOR ignores order, so the same children in a different order give the same hash.
+		/// </summary>
+		public override int GetHashCode()
+			{
+			int hc = 0;
+
+			foreach (n012AAttribute item in arguments)
+				hc ^= EqualityHelper.GetHashCode(item);
+
+			return hc;
+			}
+
+		#endregion
+
+		public override string ToString()
+			{
+			TextBuilder builder = new TextBuilder();
+			ToString(builder);
+			return builder.ToString();
+			}
+
+		#region IEquatable<n012AAttribute> Members
+
+		public bool Equals(n012AAttribute other)
+			{
+			return Equals(other as MultipleAttribute);
+			}
+
+		#endregion
+		}
+	}

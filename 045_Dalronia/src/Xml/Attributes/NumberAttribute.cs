@@ -1,0 +1,120 @@
+using Dalronia.Drawing;
+using Dalronia.Xml.Collections;
+using System;
+using System.Text;
+
+namespace Dalronia.Xml.Attributes
+	{
+	/// <summary>
+	/// A number together with its unit. Unit.None is used for plain numbers.
+	/// </summary>
+	internal class NumberAttribute : n2587Attribute, System.IEquatable<NumberAttribute>
+		{
+		private readonly double number;
+		private readonly Unit measure;
+
+		public NumberAttribute(double number, Unit measure)
+			{
+			this.number = number;
+			this.measure = measure;
+			}
+
+		public NumberAttribute(double number)
+			{
+			this.number = number;
+			this.measure = Unit.None;
+			}
+
+		public double Number
+			{
+			get { return number; }
+			}
+
+		public Unit Unit
+			{
+			get { return measure; }
+			}
+
+		/// <summary>
+		/// Fixed conversion to pixels that takes no context; for example 2 with a factor of 96
+		/// gives 192.
+		/// </summary>
+		public double ConvertedNumber
+			{
+			get { return number * UnitMath.GetConversion(measure, Unit.Pixel); }
+			}
+
+		public override double GetLength(Unit direction, Context context, object arguments)
+			{
+			return number * UnitMath.Convert(measure, direction, context, arguments);
+			}
+
+		/// <summary>
+		/// A relative unit cannot be carried upward, so it is resolved to pixels here while every
+		/// other unit passes through unchanged.
+		/// </summary>
+		public override double GetNumberAndUnit(out Unit measure, Context context, object arguments)
+			{
+			if (this.measure == Unit.Relative)
+				{
+				measure = Unit.Pixel;
+				return number * UnitMath.Convert(this.measure, measure, context, arguments);
+				}
+
+			measure = this.measure;
+			return number;
+			}
+
+		/// <summary>
+		/// Returns NaN unless the unit matches exactly; no conversion is made.
+		/// </summary>
+		public override double GetUnitLength(Unit measure)
+			{
+			if (this.measure == measure)
+				return number;
+
+			return double.NaN;
+			}
+
+		public override void ToString(TextBuilder stream)
+			{
+			stream.Append(number);
+			stream.Append(UnitMath.ToString(measure));
+			}
+
+		#region Equals/GetHashCode
+
+		public bool Equals(NumberAttribute length)
+			{
+			if (object.ReferenceEquals(length, null))
+				return false;
+
+			// Equal values in different units, such as 1in and 96px, are not equal.
+			return number.Equals(length.number) && measure.Equals(length.measure);
+			}
+
+		public override bool Equals(n2587Attribute other)
+			{
+			return Equals(other as NumberAttribute);
+			}
+
+		public override bool Equals(object obj)
+			{
+			return Equals(obj as NumberAttribute);
+			}
+
+		public override int GetHashCode()
+			{
+			return number.GetHashCode() ^ measure.GetHashCode();
+			}
+
+		#endregion
+
+		public override string ToString()
+			{
+			TextBuilder builder = new TextBuilder();
+			ToString(builder);
+			return builder.ToString();
+			}
+		}
+	}

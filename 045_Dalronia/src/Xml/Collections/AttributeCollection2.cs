@@ -1,0 +1,240 @@
+using Dalronia.Collections;
+using Dalronia.Xml.Attributes;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Dalronia.Xml.Collections
+	{
+	/// <summary>
+	/// Attributes of one node, keyed by definition. The table is created lazily, so an empty
+	/// collection holds no table.
+	/// </summary>
+	internal class AttributeCollection2 : IEnumerable<KeyValuePair<AttributeDefinition, n012AAttribute>>
+		{
+		private const int MinSize = 5;
+		private const double Enlarge = 1.5;
+
+		private AttributeTable dictionary;
+		private readonly IXmlNode node;
+
+		#region Constructors
+
+		public AttributeCollection2(IXmlNode node)
+			{
+			this.node = node;
+			}
+
+		/// <summary>
+		/// Shares the source table rather than copying it; changes through either collection show
+		/// in both until one calls Clone.
+		/// </summary>
+		public AttributeCollection2(AttributeCollection2 src, IXmlNode node)
+			{
+			this.dictionary = src == null ? null : src.dictionary;
+			this.node = node;
+			}
+
+		private AttributeCollection2(AttributeTable dict, IXmlNode node)
+			{
+			this.dictionary = dict;
+			this.node = node;
+			}
+
+		#endregion
+
+		#region Get
+
+		public n012AAttribute Get(Tag enl, Tag enl2)
+			{
+			if (dictionary != null)
+				{
+				n012AAttribute all;
+				// The key is the sum of the two codes, so different pairs with the same sum find
+				// the same entry.
+				if (dictionary.TryGetValue(enl.Code + (enl2 == null ? 0 : enl2.Code), out all))
+					return all;
+				}
+
+			return null;
+			}
+
+		#endregion
+
+		public void EnsureCapacity(int size)
+			{
+			// Only takes effect before the first write and makes the table half as large again as
+			// asked, for example 10 becomes 15.
+			if (dictionary == null)
+				dictionary = new AttributeTable((int)(size * Enlarge));
+			}
+
+		#region Get/Put/Remove/Contains/Clear
+
+		public n012AAttribute Get(int name)
+			{
+			n012AAttribute result;
+			if (dictionary != null)
+				if (dictionary.TryGetValue(name, out result))
+					return result;
+
+			return null;
+			}
+
+		public n012AAttribute Get(AttributeDefinition name)
+			{
+			n012AAttribute result;
+			if (dictionary != null)
+				if (dictionary.TryGetValue(name, out result))
+					return result;
+
+			return null;
+			}
+
+		public n012AAttribute this[AttributeDefinition name]
+			{
+			// Reads through the definition, which may resolve more than the stored entry; the
+			// setter writes the table directly.
+			get { return name.GetAttribute(node); }
+
+			set
+				{
+				if (dictionary == null)
+					dictionary = new AttributeTable(MinSize);
+
+				dictionary[name] = value;
+				}
+			}
+
+		public n012AAttribute this[int index]
+			{
+			get { return Get(index); }
+			}
+
+		public void Remove(AttributeDefinition name)
+			{
+			if (dictionary != null && dictionary.ContainsKey(name))
+				dictionary.Remove(name);
+			}
+
+		public int Count
+			{
+			get
+				{
+				if (dictionary != null)
+					return dictionary.Count;
+
+				return 0;
+				}
+			}
+
+		public bool Contains(AttributeDefinition tagType)
+			{
+			return dictionary != null && dictionary.Keys.Contains(tagType);
+			}
+
+		public void Clear()
+			{
+			if (dictionary != null)
+				dictionary.Clear();
+			}
+
+		#endregion
+
+		#region Clone
+
+		public AttributeCollection2 Clone()
+			{
+			if (dictionary != null)
+				return new AttributeCollection2(dictionary.Clone(), node);
+
+			// A collection with no table clones to a shared empty instance, separate from Empty.
+			// The node is not carried over.
+			return empty;
+			}
+
+		#endregion
+
+		public static readonly AttributeCollection2 Empty = new AttributeCollection2((IXmlNode)null);
+		private static readonly AttributeCollection2 empty = new AttributeCollection2((IXmlNode)null);
+
+		#region Class: AttributeTable
+
+		private class AttributeTable : ChainedDictionary<AttributeDefinition, n012AAttribute>
+			{
+			public AttributeTable(int capacity)
+													: base(capacity)
+				{
+				}
+
+			#region Lookup by code rather than by definition
+
+			/// <summary>
+			/// Matches by the key's hash code instead of the definition itself, so an integer code
+			/// can find an entry without building a definition.
+			/// </summary>
+			internal int FindEntry(int key, int hash)
+				{
+				int i = Buckets[hash % Buckets.Length];
+				while (i >= 0)
+					{
+					if (hash == Entries[i].hashCode && object.Equals(key, Entries[i].key.GetHashCode()))
+						return i;
+
+					i = Entries[i].next;
+					}
+				return -1;
+				}
+
+			public bool TryGetValue(int key, out n012AAttribute value)
+				{
+				// The sign bit is cleared so the bucket index is never negative.
+				int i = FindEntry(key, key & 0x7FFFFFFF);
+				if (i == -1)
+					{
+					value = null;
+					return false;
+					}
+
+				value = Entries[i].value;
+				return true;
+				}
+
+			#endregion
+
+			public AttributeTable Clone()
+				{
+				// Shallow copy: the values are shared and only the table is new.
+				AttributeTable dictionary = new AttributeTable(Count);
+
+				foreach (KeyValuePair<AttributeDefinition, n012AAttribute> item in this)
+					dictionary.Add(item.Key, item.Value);
+
+				return dictionary;
+				}
+			}
+
+		#endregion
+
+		#region IEnumerable<KeyValuePair<AttributeDefinition,n012AAttribute>> Members
+
+		IEnumerator<KeyValuePair<AttributeDefinition, n012AAttribute>> IEnumerable<KeyValuePair<AttributeDefinition, n012AAttribute>>.GetEnumerator()
+			{
+			if (object.ReferenceEquals(dictionary, null))
+				return ChainedDictionary<AttributeDefinition, n012AAttribute>.Empty.GetEnumerator();
+
+			return dictionary.GetEnumerator();
+			}
+
+		#endregion
+
+		#region IEnumerable Members
+
+		IEnumerator IEnumerable.GetEnumerator()
+			{
+			return ((IEnumerable<KeyValuePair<AttributeDefinition, n012AAttribute>>)this).GetEnumerator();
+			}
+
+		#endregion
+		}
+	}

@@ -1,0 +1,4 @@
+namespace Dalronia.Xml.Css
+{
+  internal enum Alignment2 { None, Start, End, Center }
+}

@@ -1,0 +1,28 @@
+using System.Xml;
+using Dalronia.Xml.Attributes;
+using Dalronia.Collections;
+
+namespace Dalronia.Xml.Css.Attributes
+{
+    internal class BlankOrNotBlankAttribute: CssValueAttribute
+	{
+        public const int Inherit = 0;
+        public const int Blank = 1;
+        public const int NotBlank = 2;
+        public const int Any = 3;
+
+        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Blank, "blank", NotBlank, "not-blank", Any, "any" );
+
+        internal BlankOrNotBlankAttribute( Tag nameTag, Tag aliasTag )
+            : base( nameTag, aliasTag )
+		{
+            DefaultValue2 = values["any"];
+		}
+
+        public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+        {
+            if( !TryParseKeyword( text, node, values ) )
+                ReportUnknownValue( text, node, lineInfo, context );
+        }
+	}
+}

@@ -1,0 +1,32 @@
+using System.Xml;
+using Dalronia.Xml.Attributes;
+using Dalronia.Collections;
+
+namespace Dalronia.Xml.Css.Attributes
+{
+    internal class BooleanAttribute: CssValueAttribute
+	{
+        /// <summary>
+        /// The values start at 1 because 0 means inherit when an attribute is resolved.
+        /// </summary>
+        public const int False = 1;
+        public const int True = 2;
+
+        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( False, "false", True, "true" );
+
+		internal BooleanAttribute( Tag nameTag, Tag aliasTag, bool defaultValue, bool inheritByDefault ): base( nameTag, aliasTag )
+		{
+			this.InheritByDefault = inheritByDefault;
+            this.DefaultValue2 = values[ defaultValue ? "true": "false" ];
+		}
+
+		/// <summary>
+		/// Розбір CSS рядка
+		/// </summary>
+		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		{
+            if( !TryParseKeyword( text, node, values ) )
+				ReportUnknownValue( text, node, lineInfo, context );
+		}
+	}
+}

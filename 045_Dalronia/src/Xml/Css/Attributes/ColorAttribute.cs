@@ -1,0 +1,27 @@
+using System.Xml;
+using Dalronia.Xml.Attributes;
+using Dalronia.Collections;
+
+namespace Dalronia.Xml.Css.Attributes
+{
+    /// <summary>
+    /// Colour property that is inherited, with no default set, so an unset colour at the root
+    /// resolves to null.
+    /// </summary>
+    internal class ColorAttribute: CssValueAttribute
+	{
+        public ColorAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
+		{
+			InheritByDefault= true;
+		}
+
+		/// <summary>
+		/// Розбір CSS рядка
+		/// </summary>
+		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		{
+            if( !TryParseColor( text, node, ColorTable.Colors ) )
+				ReportUnknownValue( text, node, lineInfo, context );
+		}
+    }
+}

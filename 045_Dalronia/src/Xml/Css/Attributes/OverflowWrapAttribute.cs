@@ -1,0 +1,42 @@
+using System.Xml;
+using Dalronia.Xml.Attributes;
+using Dalronia.Collections;
+
+namespace Dalronia.Xml.Css.Attributes
+{
+    internal class OverflowWrapAttribute: CssValueAttribute
+	{
+        public const int Inherit = 0;
+        public const int Auto = 1;
+        public const int CharacterByCharacter = 2;
+
+        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", CharacterByCharacter, "character-by-character" );
+
+		internal OverflowWrapAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
+		{
+            DefaultValue2 = values[ "auto" ];
+			InheritByDefault= true;
+		}
+
+		/// <summary>
+		/// Розбір CSS рядка
+		/// </summary>
+		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		{
+            if( !TryParseKeyword( text, node, values ) )
+            {
+				ReportUnknownValue( text, node, lineInfo, context );
+            }
+            else
+            {
+                ApplyFlags( node );
+            }
+		}
+
+        public override void ApplyFlags( ElementNode node )
+        {
+            // Bit value 4 in Depth; it is set only after a successful parse.
+            node.Depth |= 4;
+        }
+	}
+}

@@ -1,0 +1,39 @@
+using Dalronia.Drawing;
+using Dalronia.Xml;
+using Dalronia.Xml.Attributes;
+using Dalronia.Xml.Collections;
+
+namespace Dalronia.Xml.Css.Attributes2
+	{
+	/// <summary>
+	/// Keywords for background attachment; scroll is the default.
+	/// </summary>
+	internal class BackgroundAttachmentAttribute : CssValueParser2
+		{
+		private readonly AttributeTable dictionary = new AttributeTable();
+
+		public BackgroundAttachmentAttribute(Tag resolver, Tag owner)
+			: base(resolver, owner, false, ParseOptions2.Default2)
+			{
+			// The first keyword added is also the default value.
+			ParsedValue = dictionary.Add("scroll", 2);
+
+			dictionary.Add("fixed", 1);
+			dictionary.Add("local", 3);
+			}
+
+		protected internal override bool Read(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+			{
+			// In xslt mode a single keyword is read; otherwise a comma-separated list of keywords
+			// is read.
+			if (xslt)
+				return ReadKeyword(value, ref start, ref length, xslt, out attr, dictionary);
+			return ReadSequence(value, ref start, ref length, xslt, source, out attr, ',');
+			}
+
+		protected override bool ReadItem(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+			{
+			return ReadKeyword(value, ref start, ref length, true, out attr, dictionary);
+			}
+		}
+	}

@@ -1,0 +1,4 @@
+namespace Dalronia.Xml.Css
+{
+  internal enum BorderMode { None, Border, Padding }
+}

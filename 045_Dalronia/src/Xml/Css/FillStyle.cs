@@ -1,0 +1,4 @@
+namespace Dalronia.Xml.Css
+{
+  internal enum FillStyle { None, Solid, Pattern, Background }
+}

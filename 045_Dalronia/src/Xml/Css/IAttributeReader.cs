@@ -1,0 +1,11 @@
+namespace Dalronia.Xml.Css
+{
+  internal interface IAttributeReader
+  {
+    /// <summary>
+    /// Reads one value starting at position. Both position and end are passed by ref, so the reader
+    /// advances the cursor and may narrow the range.
+    /// </summary>
+    AttributeValue Read(ParseBuffer buffer, ref int position, ref int end, IXmlNode node);
+  }
+}

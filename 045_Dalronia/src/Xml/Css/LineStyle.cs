@@ -1,0 +1,4 @@
+namespace Dalronia.Xml.Css
+{
+  internal enum LineStyle { None, Border, Padding, Outline, Margin }
+}

@@ -1,0 +1,4 @@
+namespace Dalronia.Xml.Css
+{
+  internal enum Position { Default2 = 1, First, Left, Right }
+}

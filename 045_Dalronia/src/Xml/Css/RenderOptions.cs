@@ -1,0 +1,15 @@
+namespace Dalronia.Xml.Css
+{
+  [System.Flags]
+  internal enum RenderOptions
+  {
+    /// <summary>
+    /// Bit flags for a property: how it is set (inherited, important, shorthand, computed), range
+    /// limits (positive, non-negative) and the value types it accepts. A single property can
+    /// combine several, for example Length | Percentage = 192.
+    /// </summary>
+    Inherited = 1, Important = 2, Shorthand = 4, Computed = 8, Positive = 16, NonNegative = 32,
+    Percentage = 64, Length = 128, Number = 256, Integer = 512, Color = 1024, Uri = 2048,
+    Keyword = 4096, String = 8192, Angle = 16384, Time = 32768, List = 65536
+  }
+}

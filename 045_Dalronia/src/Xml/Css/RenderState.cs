@@ -1,0 +1,4 @@
+namespace Dalronia.Xml.Css
+{
+  internal enum RenderState { Normal, Hover, Active, Focus }
+}

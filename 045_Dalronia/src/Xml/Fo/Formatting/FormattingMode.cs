@@ -1,0 +1,4 @@
+namespace Dalronia.Xml.Fo.Formatting
+{
+  internal enum FormattingMode { None, Partial, Full, Both }
+}

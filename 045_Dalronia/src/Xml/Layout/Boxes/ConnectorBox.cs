@@ -1,0 +1,111 @@
+namespace Dalronia.Xml.Layout.Boxes
+{
+    using Dalronia.Drawing;
+    using Dalronia.Publisher.Output;
+    using System;
+
+    /// <summary>
+    /// Two stacked children split by a horizontal rule, in fraction style, or laid out landanorly.
+    /// </summary>
+    internal class ConnectorBox : LayoutBox
+    {
+        private LayoutBox upper;
+        private LayoutBox lower;
+        private double lineThickness;
+
+        public ConnectorBox(LayoutElement source, LayoutBox parent, HorizontalRowLayout context)
+            : base(source, parent, context)
+        {
+        }
+
+        public override void Draw(GraphicsContext graphics, Vector2 position)
+        {
+            var total = position + this.offset;
+            upper.Draw(graphics, total);
+            lower.Draw(graphics, total);
+            // The rule is drawn after the children, across the whole width at the baseline.
+            graphics.SetLineWidth(lineThickness);
+            graphics.MoveTo(total);
+            graphics.SetPosition(total.X + this.bounds.GetSpan(BoxSide.Right), total.Y);
+            graphics.PaintPath(LineOptions.StrokeFlag);
+        }
+
+        /// <summary>
+        /// Both children are required, so a connector with fewer than two throws here. A missing
+        /// thickness becomes 0, i.e. no visible rule gap.
+        /// </summary>
+        public override void Format()
+        {
+            this.upper = this.CreateChild(0, true);
+            this.lower = this.CreateChild(1, true);
+            this.lineThickness = this.GetLength(this.context.Settings.n428A);
+            this.lineThickness = double.IsNaN(this.lineThickness) ? 0.0 : this.lineThickness;
+            if (this.context.Settings.n39B4.GetAttribute(this.source).Type == 2)
+            {
+                this.LayoutLandanor();
+            }
+            else
+            {
+                double fillFactor = 1.0;
+                double top = ((this.upper.bounds.GetSpan(BoxSide.Top) * fillFactor) + (this.lineThickness / 2.0));
+                double bottom = (this.lower.bounds.GetSpan(BoxSide.Top) * fillFactor) + (this.lineThickness / 2.0);
+                // Width is 20% wider than the widest child, e.g. widths 10 and 5 give 12.
+                double height = 1.2 * Math.Max(this.upper.bounds.GetSpan(BoxSide.Left), this.lower.bounds.GetSpan(BoxSide.Left));
+                this.bounds = new BoxBounds(0.0, bottom, height, top);
+                this.upper.offset[BoxSide.Top] = top - this.upper.bounds[BoxSide.Top];
+                this.lower.offset[BoxSide.Bottom] = bottom - this.lower.bounds[BoxSide.Bottom];
+                // Alignment codes 2, 3 and 1 put a child at the left, right and centre; any other
+                // code leaves the offset unchanged.
+                switch (this.source.Attributes[this.context.Settings.n4478].Type)
+                {
+                    case 2:
+                        this.upper.offset[BoxSide.Right] = this.upper.bounds[BoxSide.Left];
+                        break;
+
+                    case 3:
+                        this.upper.offset[BoxSide.Right] = this.upper.bounds[BoxSide.Left] + (height - this.upper.bounds.GetSpan(BoxSide.Left));
+                        break;
+
+                    case 1:
+                        this.upper.offset[BoxSide.Right] = this.upper.bounds[BoxSide.Left] + ((height - this.upper.bounds.GetSpan(BoxSide.Left)) / 2.0);
+                        break;
+                }
+                switch (this.source.Attributes[this.context.Settings.n3D1C].Type)
+                {
+                    case 2:
+                        this.lower.offset[BoxSide.Right] = this.lower.bounds[BoxSide.Left];
+                        break;
+
+                    case 3:
+                        this.lower.offset[BoxSide.Right] = this.lower.bounds[BoxSide.Left] + (height - this.lower.bounds.GetSpan(BoxSide.Left));
+                        break;
+
+                    case 1:
+                        this.lower.offset[BoxSide.Right] = this.lower.bounds[BoxSide.Left] + ((height - this.lower.bounds.GetSpan(BoxSide.Left)) / 2.0);
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Landanor form: the split point is the upper child's width, or a share of the lower
+        /// height (height / 3.7) when the lower child is wider; the lower child starts at the
+        /// split.
+        /// </summary>
+        public void LayoutLandanor()
+        {
+            double fillFactor = 3.7;
+            double top = this.upper.bounds.GetSpan(BoxSide.Top) + (this.lineThickness / 2.0);
+            double bottom = this.lower.bounds.GetSpan(BoxSide.Top) + (this.lineThickness / 2.0);
+            double num3 = this.upper.bounds.GetSpan(BoxSide.Left);
+            double num4 = this.lower.bounds.GetSpan(BoxSide.Left);
+            double split = (num3 < num4) ? (this.lower.bounds.GetSpan(BoxSide.Top) / fillFactor) : num3;
+            double right = (num3 < num4) ? (split + num4) : (split + (this.upper.bounds.GetSpan(BoxSide.Top) / fillFactor));
+            this.bounds = new BoxBounds(0.0, bottom, right, top);
+            this.upper.offset[BoxSide.Top] = top - this.upper.bounds[BoxSide.Top];
+            this.lower.offset[BoxSide.Bottom] = bottom - this.lower.bounds[BoxSide.Bottom];
+            this.upper.offset[BoxSide.Right] = split - this.upper.bounds[BoxSide.Right];
+            this.lower.offset[BoxSide.Right] = split + this.lower.bounds[BoxSide.Left];
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Dalronia.Xml.Svg
+{
+  internal delegate ElementNode ElementHandler(ElementBase name, DocumentNode parent, ElementContext context);
+}

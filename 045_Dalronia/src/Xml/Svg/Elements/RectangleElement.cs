@@ -1,0 +1,63 @@
+using Dalronia.Xml.Attributes;
+
+namespace Dalronia.Xml.Svg.Elements
+{
+  /// <summary>
+  /// Rect tag for SVG.
+  /// </summary>
+  internal class RectangleElement : Dalronia.Xml.Dom.Shapes.PathElement
+  {
+    private RectangleElement(ElementDefinition name, IXmlNode parent, ParseContext context)
+        : base(name, parent, context)
+    {
+    }
+
+    internal static ElementNode Create(ElementDefinition name, IXmlNode parent, ParseContext context)
+    {
+      return new RectangleElement(name, parent, context);
+    }
+
+    /// <summary>
+    /// Only the two codes 4554 and 4555 have an opposite; any other code throws.
+    /// </summary>
+    public static n012AAttribute GetOppositeAttribute(IXmlNode node, AttributeDefinition attribute)
+    {
+      switch (attribute.LocalName.Code)
+      {
+        case 4554:
+          return node.Attributes.Get(4555);
+        case 4555:
+          return node.Attributes.Get(4554);
+        default:
+          throw new System.ArgumentException("Unknown tag", "tagA");
+      }
+    }
+
+    public override void ResolvePath()
+    {
+      double left;
+      double top;
+      double right;
+      double bottom;
+
+      left = Get(n002C.n013A);
+      top = Get(n002C.n013B);
+
+      // Right and bottom are the origin plus size, so a zero width or height gives a degenerate
+      // shape.
+      right = Get(n002C.n013A) + Get(n002C.n016A);
+      bottom = Get(n002C.n013B) + Get(n002C.n0342);
+
+      double radiusX = Get(n002C.n1944);
+      double radiusY = Get(n002C.n1945);
+
+      path.Pie(
+          left,
+          top,
+          right,
+          bottom,
+          radiusX,
+          radiusY);
+    }
+  }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Dalronia.n1AAF
+{
+	/// <summary>
+	/// Marker with no data; fits methods, members, parameters and delegates, once each.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Parameter | AttributeTargets.Delegate, AllowMultiple = false, Inherited = true)]
+	class AdobeXmpRdfTypeAttribute : Attribute
+	{
+		public AdobeXmpRdfTypeAttribute()
+		{
+		}
+	}
+}

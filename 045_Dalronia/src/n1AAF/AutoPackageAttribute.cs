@@ -1,0 +1,15 @@
+using System;
+
+namespace Dalronia.n1AAF
+{
+	/// <summary>
+	/// Marker with no data for classes, structs and interfaces.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct | AttributeTargets.Interface, AllowMultiple = false, Inherited = true)]
+	class AutoPackageAttribute : Attribute
+	{
+		public AutoPackageAttribute()
+		{
+		}
+	}
+}

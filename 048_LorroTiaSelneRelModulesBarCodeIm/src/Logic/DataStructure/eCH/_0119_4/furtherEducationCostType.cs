@@ -1,0 +1,44 @@
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4 {
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+    public partial class furtherEducationCostType {
+        
+        private cantonExtensionType cantonExtensionField;
+        
+        private string descriptionField;
+        
+        private partnerAmountType amountField;
+        
+        public cantonExtensionType cantonExtension {
+            get {
+                return this.cantonExtensionField;
+            }
+            set {
+                this.cantonExtensionField = value;
+            }
+        }
+        
+        public string description {
+            get {
+                return this.descriptionField;
+            }
+            set {
+                this.descriptionField = value;
+            }
+        }
+        
+        public partnerAmountType amount {
+            get {
+                return this.amountField;
+            }
+            set {
+                this.amountField = value;
+            }
+        }
+    }
+}

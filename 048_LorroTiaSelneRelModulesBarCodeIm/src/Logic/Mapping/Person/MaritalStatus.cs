@@ -1,0 +1,74 @@
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
+{
+    using System;
+    using DataImport = LorroTia.SelneRel.Modules.DataImport.DataModel;
+
+    using BarCodeImport = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure;
+    using BarCodeImportecH20132 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2;
+    using BarCodeImportecH20153 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3;
+    using BarCodeImportecH20150 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
+
+    /// <summary>
+    /// Shared converter from the barcode marital status code to the partnership state for person
+    /// data; it mirrors the tax mapping version.
+    /// </summary>
+    internal class MaritalStatus
+    {
+        #region fields
+
+        private static readonly Lazy<MaritalStatus> instance = new Lazy<MaritalStatus>(() => new MaritalStatus());
+
+        #endregion
+
+        #region constructors
+
+        private MaritalStatus()
+        {
+        }
+
+        #endregion
+
+        #region properties
+
+        public static MaritalStatus Instance
+        {
+            get
+            {
+                return instance.Value;
+            }
+        }
+
+        #endregion
+
+        #region methods
+
+        /// <summary>
+        /// Only Item2 (Married) and Item6 (Widowed) map to a specific state. Item1, Item3, Item4
+        /// and Item5 all map to Unknown.
+        /// </summary>
+        public DataImport.PartnershipType importmaritalStatus(BarCodeImportecH20150.maritalStatusType maritalStatusData)
+        {
+            switch (maritalStatusData)
+            {
+                case BarCodeImportecH20150.maritalStatusType.Item1:
+                    return DataImport.PartnershipType.Unknown;
+                case BarCodeImportecH20150.maritalStatusType.Item2:
+                    return DataImport.PartnershipType.Married;
+                case BarCodeImportecH20150.maritalStatusType.Item3:
+                    return DataImport.PartnershipType.Unknown;
+                case BarCodeImportecH20150.maritalStatusType.Item4:
+                    return DataImport.PartnershipType.Unknown;
+                case BarCodeImportecH20150.maritalStatusType.Item5:
+                    return DataImport.PartnershipType.Unknown;
+                case BarCodeImportecH20150.maritalStatusType.Item6:
+                    return DataImport.PartnershipType.Widowed;
+            }
+
+            // A value outside Item1 to Item6 returns the enum's default member rather than raising
+            // an error.
+            return default(DataImport.PartnershipType);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,81 @@
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Tax
+{
+    using System;
+    using System.Globalization;
+    using DataImport = LorroTia.SelneRel.Modules.DataImport.DataModel;
+
+    using BarCodeImport = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure;
+    using BarCodeImportecH20132 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2;
+    using BarCodeImportecH20153 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3;
+    using BarCodeImportecH20150 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
+
+    /// <summary>
+    /// Shared converter from a fiscal-period value to a date; it holds no state, so one instance
+    /// serves every caller.
+    /// </summary>
+    internal class TaxFiscalPeriod
+    {
+        #region fields
+
+        /// <summary>
+        /// Lazy&lt;T&gt; with its default constructor builds the instance on first use and only
+        /// once, even when several threads ask at the same time.
+        /// </summary>
+        private static readonly Lazy<TaxFiscalPeriod> instance = new Lazy<TaxFiscalPeriod>(() => new TaxFiscalPeriod());
+
+        #endregion
+
+        #region constructors
+
+        private TaxFiscalPeriod()
+        {
+        }
+
+        #endregion
+
+        #region properties
+
+        public static TaxFiscalPeriod Instance
+        {
+            get
+            {
+                return instance.Value;
+            }
+        }
+
+        #endregion
+
+        #region methods
+
+        /// <summary>
+        /// Returns null only when the input is null; every other input gives a date.
+        /// </summary>
+        public System.Nullable<DateTime> importtaxFiscalPeriod(object taxFiscalPeriod, System.Nullable<BarCodeImportecH20150.ItemChoiceType> taxFiscalPeriodItemElementName)
+        {
+            if (taxFiscalPeriod == null)
+            {
+                return default(System.Nullable<DateTime>);
+            }
+
+            // When parsing fails this keeps its default, so an unparseable value comes back as
+            // DateTime.MinValue, not null.
+            DateTime dateValue;
+            // Parsing uses the current culture, so the same text can give a different date, or
+            // fail, on machines with other regional settings.
+            if (DateTime.TryParse(taxFiscalPeriod.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None, out dateValue) && taxFiscalPeriodItemElementName.HasValue)
+            {
+                switch (taxFiscalPeriodItemElementName.Value)
+                {
+                    case BarCodeImportecH20150.ItemChoiceType.year:
+                    case BarCodeImportecH20150.ItemChoiceType.yearMonth:
+                    case BarCodeImportecH20150.ItemChoiceType.yearMonthDay:
+                        return dateValue;
+                }
+            }
+
+            return dateValue;
+        }
+
+        #endregion
+    }
+}

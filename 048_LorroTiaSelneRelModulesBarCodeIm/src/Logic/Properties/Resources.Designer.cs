@@ -1,0 +1,537 @@
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
+{
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "17.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    internal class Resources
+    {
+        private static global::System.Resources.ResourceManager resourceMan;
+        private static global::System.Globalization.CultureInfo resourceCulture;
+
+        internal Resources()
+        {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager
+        {
+            get
+            {
+                if ((resourceMan == null))
+                {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture
+        {
+            get
+            {
+                return resourceCulture;
+            }
+            set
+            {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static string AssetCashMoney
+        {
+            get
+            {
+                return ResourceManager.GetString("AssetCashMoney", resourceCulture);
+            }
+        }
+        
+        internal static string AssetCommunityOfHeirs
+        {
+            get
+            {
+                return ResourceManager.GetString("AssetCommunityOfHeirs", resourceCulture);
+            }
+        }
+        
+        internal static string AssetCosts
+        {
+            get
+            {
+                return ResourceManager.GetString("AssetCosts", resourceCulture);
+            }
+        }
+        
+        internal static string AssetHeritageLU
+        {
+            get
+            {
+                return ResourceManager.GetString("AssetHeritageLU", resourceCulture);
+            }
+        }
+        
+        internal static string AssetLotteryStakes
+        {
+            get
+            {
+                return ResourceManager.GetString("AssetLotteryStakes", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionAlimoniesPaid
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionAlimoniesPaid", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionAssistancePaid
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionAssistancePaid", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionDonationsCharity
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionDonationsCharity", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionFreeRental
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionFreeRental", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionHandicap
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionHandicap", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionHealthExpenses
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionHealthExpenses", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionOasiDeduction
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionOasiDeduction", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionPayment3A
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionPayment3A", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionDescriptionPoliticalParties
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionDescriptionPoliticalParties", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportCorrectionFederalDeductionFinancialManagement
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportCorrectionFederalDeductionFinancialManagement", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportDeductionFinancialManagement
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportDeductionFinancialManagement", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportDefaultAssetDescription
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportDefaultAssetDescription", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportMovablePropertyCashValueDescription
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportMovablePropertyCashValueDescription", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportSelfEmployedPrimaryIncomeDescriptionBusinessDescription
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportSelfEmployedPrimaryIncomeDescriptionBusinessDescription", resourceCulture);
+            }
+        }
+        
+        internal static string BarcodeImportSelfEmployedSecondaryIncomeDescriptionBusinessDescription
+        {
+            get
+            {
+                return ResourceManager.GetString("BarcodeImportSelfEmployedSecondaryIncomeDescriptionBusinessDescription", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudAssetFraisAdministration
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudAssetFraisAdministration", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudAutresActifs
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudAutresActifs", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudBusinessAccesoire
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudBusinessAccesoire", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudBusinessFortunePlacees
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudBusinessFortunePlacees", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudBusinessPrincipale
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudBusinessPrincipale", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudCashMetals
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudCashMetals", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudCorrectionsAllocation
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudCorrectionsAllocation", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudCorrectionsAutresRevenus
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudCorrectionsAutresRevenus", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudCorrectionsMises
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudCorrectionsMises", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudExploitants
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudExploitants", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudFortuneRevenues
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudFortuneRevenues", resourceCulture);
+            }
+        }
+        
+        internal static string CantonVaudObjetsMobiliers
+        {
+            get
+            {
+                return ResourceManager.GetString("CantonVaudObjetsMobiliers", resourceCulture);
+            }
+        }
+        
+        internal static string CollectiveCompanyLeadingLU
+        {
+            get
+            {
+                return ResourceManager.GetString("CollectiveCompanyLeadingLU", resourceCulture);
+            }
+        }
+        
+        internal static string CollectiveCompanySecondLU
+        {
+            get
+            {
+                return ResourceManager.GetString("CollectiveCompanySecondLU", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionBusinessLossLU
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionBusinessLossLU", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionsOtherIncomeLU
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionsOtherIncomeLU", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionsPermanentBurdenLU
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionsPermanentBurdenLU", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionsRightOfAbodeDeductionLU
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionsRightOfAbodeDeductionLU", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionsRightOfAbodeLU
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionsRightOfAbodeLU", resourceCulture);
+            }
+        }
+        
+        internal static string ExceptionTextEnumInvalid
+        {
+            get
+            {
+                return ResourceManager.GetString("ExceptionTextEnumInvalid", resourceCulture);
+            }
+        }
+        
+        internal static string ExceptionTextNoMapperForCanton
+        {
+            get
+            {
+                return ResourceManager.GetString("ExceptionTextNoMapperForCanton", resourceCulture);
+            }
+        }
+        
+        internal static string HomeOwnership
+        {
+            get
+            {
+                return ResourceManager.GetString("HomeOwnership", resourceCulture);
+            }
+        }
+        
+        internal static string IncomeStatement
+        {
+            get
+            {
+                return ResourceManager.GetString("IncomeStatement", resourceCulture);
+            }
+        }
+        
+        internal static string IncomeStatementFederlCorrection
+        {
+            get
+            {
+                return ResourceManager.GetString("IncomeStatementFederlCorrection", resourceCulture);
+            }
+        }
+        
+        internal static string IncomeVariantDescriptionLU
+        {
+            get
+            {
+                return ResourceManager.GetString("IncomeVariantDescriptionLU", resourceCulture);
+            }
+        }
+        
+        internal static string InfoBe
+        {
+            get
+            {
+                return ResourceManager.GetString("InfoBe", resourceCulture);
+            }
+        }
+        
+        internal static string InfoLu
+        {
+            get
+            {
+                return ResourceManager.GetString("InfoLu", resourceCulture);
+            }
+        }
+        
+        internal static string InfoSo
+        {
+            get
+            {
+                return ResourceManager.GetString("InfoSo", resourceCulture);
+            }
+        }
+        
+        internal static string InfoVD
+        {
+            get
+            {
+                return ResourceManager.GetString("InfoVD", resourceCulture);
+            }
+        }
+        
+        internal static string InfoZh
+        {
+            get
+            {
+                return ResourceManager.GetString("InfoZh", resourceCulture);
+            }
+        }
+        
+        internal static string LifeInsurance
+        {
+            get
+            {
+                return ResourceManager.GetString("LifeInsurance", resourceCulture);
+            }
+        }
+        
+        internal static string Mortgage
+        {
+            get
+            {
+                return ResourceManager.GetString("Mortgage", resourceCulture);
+            }
+        }
+        
+        internal static string MsgCannotReadVersion
+        {
+            get
+            {
+                return ResourceManager.GetString("MsgCannotReadVersion", resourceCulture);
+            }
+        }
+        
+        internal static string MsgNoBarcodesToRead
+        {
+            get
+            {
+                return ResourceManager.GetString("MsgNoBarcodesToRead", resourceCulture);
+            }
+        }
+        
+        internal static string OccupationCost
+        {
+            get
+            {
+                return ResourceManager.GetString("OccupationCost", resourceCulture);
+            }
+        }
+        
+        internal static string OtherAssets
+        {
+            get
+            {
+                return ResourceManager.GetString("OtherAssets", resourceCulture);
+            }
+        }
+        
+        internal static string PayablesToSuppliers
+        {
+            get
+            {
+                return ResourceManager.GetString("PayablesToSuppliers", resourceCulture);
+            }
+        }
+        
+        internal static string RealestateRegister
+        {
+            get
+            {
+                return ResourceManager.GetString("RealestateRegister", resourceCulture);
+            }
+        }
+        
+        internal static string SecuritiesAssets
+        {
+            get
+            {
+                return ResourceManager.GetString("SecuritiesAssets", resourceCulture);
+            }
+        }
+        
+        internal static string TaxableIncomePersonLeading
+        {
+            get
+            {
+                return ResourceManager.GetString("TaxableIncomePersonLeading", resourceCulture);
+            }
+        }
+        
+        internal static string TaxableIncomePersonSecond
+        {
+            get
+            {
+                return ResourceManager.GetString("TaxableIncomePersonSecond", resourceCulture);
+            }
+        }
+        
+        internal static string TaxReturnForCantonBern
+        {
+            get
+            {
+                return ResourceManager.GetString("TaxReturnForCantonBern", resourceCulture);
+            }
+        }
+    }
+}

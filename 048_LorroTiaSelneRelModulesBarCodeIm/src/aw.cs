@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using LorroTia.EvriVia.UtilitiesStandard.Extensions;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
+using LorroTia.SelneRel.Modules.DataImport.DataModel;
+
+internal partial class aw : b<LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax.File>
+{
+    /// <summary>
+    /// Builds one taxpayer for variant.Year; the main domicile always spans 1 January to 31
+    /// December of that year and is always canton VD.
+    /// </summary>
+    private IncomeTaxPayer CreateIncomeTaxPayer(File file, IncomeVariant variant, bool flag)
+    {
+        IncomeTaxPayer incomeTaxPayer = new IncomeTaxPayer();
+        int year = variant.Year;
+        DateTime startDate = new DateTime(year, 1, 1);
+        DateTime endDate = new DateTime(year, 12, 31);
+        CantonType? cantonType = CantonType.VD;
+        fileTax fileTax = file.tax.FirstOrDefault();
+        // When the file has no tax entry, the main domicile is still created, with a null
+        // municipality.
+        string text = fileTax?.city;
+        IncomeDomicile domicile = CreateDomicile(cantonType, startDate, endDate, text, IncomeDomicileType.Main, false);
+
+        fileForm fileForm = file.form.FirstOrDefault(aw.ax.yj.agi);
+        // Stays null when no form matches agi; MapIncomeDetails then adds no real estate and yf is
+        // not called.
+        IEnumerable<fileForm> forms = null;
+        if (fileForm != null)
+        {
+            forms = file.form.Where(aw.ax.yj.agj);
+            forms = yi(forms.ToList());
+        }
+
+        // Must run before yf, which reads the municipality from this main domicile.
+        MapIncomeDetails(domicile, file, forms, flag);
+        incomeTaxPayer.Domiciles.Add(domicile);
+        if (fileForm != null)
+        {
+            yf(forms, domicile.DomicileData.Municipality, incomeTaxPayer, year);
+        }
+
+        yh(file, incomeTaxPayer, startDate, endDate);
+        return incomeTaxPayer;
+    }
+
+    private IncomeDomicile CreateDomicile(CantonType? canton, DateTime startDate, DateTime endDate, string municipality, IncomeDomicileType domicileType, bool isForeignCountry = false)
+    {
+        DomicileData domicileData = new DomicileData
+        {
+            Canton = canton,
+            Municipality = municipality,
+            IsForeignCountry = isForeignCountry
+        };
+        return new IncomeDomicile
+        {
+            StartDate = startDate,
+            EndDate = endDate,
+            IsMainTaxDomicile = domicileType == IncomeDomicileType.Main,
+            DomicileData = domicileData
+        };
+    }
+
+    private void MapIncomeDetails(IncomeDomicile domicile, File file, IEnumerable<fileForm> forms, bool flag)
+    {
+        // A null file leaves IncomeDetails unset on the domicile.
+        if (file == null)
+        {
+            return;
+        }
+
+        IncomeDetail incomeDetail = new IncomeDetail();
+        if (domicile.IsMainTaxDomicile)
+        {
+            // Only the first matching form feeds purchases, various, pensions, corrections and
+            // business; later matches are ignored.
+            List<fileForm> source = file.form.Where(aw.ax.yj.agk).ToList();
+
+            incomeDetail.Purchase = xr(source.FirstOrDefault(), flag);
+            incomeDetail.Various = xs(source.FirstOrDefault(), flag);
+            // xt receives the result of xs, so these two calls must stay in this order.
+            incomeDetail.Various = xt(incomeDetail.Various, file);
+            incomeDetail.Pensions = xu(source.FirstOrDefault(), flag);
+            incomeDetail.Assets.AddRange(xv(file));
+
+            Collection<IncomeDetailCorrection> corrections = xy(source.FirstOrDefault());
+            // xy and ya may return null; a null result adds nothing.
+            if (corrections != null)
+            {
+                incomeDetail.Corrections.AddRange(corrections);
+            }
+
+            Collection<IncomeDetailDebt> debts = ya(file);
+            if (debts != null)
+            {
+                incomeDetail.Debts.AddRange(debts);
+            }
+
+            incomeDetail.Business.AddRange(yb(source.FirstOrDefault(), flag));
+
+            if (forms != null)
+            {
+                incomeDetail.RealEstates.AddRange(yd(forms, domicile));
+            }
+        }
+
+        // Non-main domiciles get an empty IncomeDetail rather than null.
+        domicile.IncomeDetails = incomeDetail;
+    }
+}

@@ -1,0 +1,13 @@
+using VelbeVik.Models.Common;
+
+namespace VelbeVik.Models.MaintenancePayments.V2
+{
+    public class IncomeDeductionResult
+    {
+        public MaintenancePaymentDeductionType DeductionType { get; set; }
+        /// <summary>
+        /// Starts with an empty CantonFederal so that amounts can be added right away.
+        /// </summary>
+        public CantonFederal DeductionResult { get; set; } = new CantonFederal();
+    }
+}

@@ -1,0 +1,18 @@
+namespace ObroVik.XL {
+  using System;
+
+  /// <summary>
+  /// Carries no data and does not derive from EventArgs. Dispose does nothing.
+  /// </summary>
+  public class OBDELIXLeaveEventArgs : IDisposable {
+    internal OBDELIXLeaveEventArgs() {
+    }
+
+    #region IDisposable Members
+
+    void IDisposable.Dispose() {
+    }
+
+    #endregion
+  }
+}
