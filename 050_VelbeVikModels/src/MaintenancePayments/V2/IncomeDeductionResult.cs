@@ -1,4 +1,5 @@
 using VelbeVik.Models.Common;
+using VelbeVik.Models.MaintenancePayments.V2.Enums;
 
 namespace VelbeVik.Models.MaintenancePayments.V2
 {
