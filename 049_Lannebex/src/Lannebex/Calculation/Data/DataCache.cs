@@ -1,8 +1,8 @@
 using System.Collections.Concurrent;
 using System.Linq;
-using Lannebex.Calculation.Data.BusinessObjects;
+using Providence.Calculation.Data.BusinessObjects;
 
-namespace Lannebex.Calculation.Data
+namespace Providence.Calculation.Data
 {
     internal class DataCache
     {
