@@ -1,0 +1,23 @@
+namespace LorroTia.EvriVia.UtilitiesStandard.Mapping
+{
+    /// <summary>
+    /// Copies the values of an object of one type onto an existing object of the other type, in
+    /// both directions.
+    /// </summary>
+    public abstract class Mapper<T1, T2>
+    {
+        public void Map(T1 source, T2 target)
+        {
+            this.Perform(source, target);
+        }
+
+        public void Map(T2 source, T1 target)
+        {
+            this.Perform(source, target);
+        }
+
+        protected abstract void Perform(T1 source, T2 target);
+
+        protected abstract void Perform(T2 source, T1 target);
+    }
+}
