@@ -90,7 +90,7 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.View
                                                                           SharedMenu.SharedOasiCalculatorToolsRibbonGroupKey,
                                                                           SharedMenu.SharedOasiCalculatorToolsRibbonGroupCaption);
             this.moduleMenuPageGroupViewModel = new ModuleMenuViewModel { Module = this };
-            this.menuItem = FiveFramework.WpfControls.Helper.DevExpressControlsHelper.CreateCheckBarButton(Resources.Icons.IconOasiSelfEmployed,
+            this.menuItem = LorroTia.EvriVia.WpfControls.Helper.DevExpressControlsHelper.CreateCheckBarButton(Resources.Icons.IconOasiSelfEmployed,
                                                                                                             Resources.Icons.IconOasiSelfEmployedSmall,
                                                                                                             Properties.Resources.MenuButtonCaption,
                                                                                                             this.moduleMenuPageGroupViewModel.ActivateModuleCommand);

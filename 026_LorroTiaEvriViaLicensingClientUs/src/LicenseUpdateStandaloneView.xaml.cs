@@ -4,7 +4,7 @@ namespace LorroTia.EvriVia.Licensing.Client.UserInterface
     using System.Windows;
     using System.Windows.Controls;
 
-    using FiveFramework.UtilitiesStandard.Reflection;
+    using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 
     /// <summary>
     /// Interaction logic for LicenseUpdateStandaloneView.xaml

@@ -7,7 +7,7 @@ namespace LorroTia.EvriVia.Licensing.Client.UserInterface
 
     using LorroTia.EvriVia.Licensing.Client.UserInterface.ViewModel;
     using LorroTia.EvriVia.WpfControls.Commands;
-    using FiveFramework.UtilitiesStandard.Reflection;
+    using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 
     /// <summary>
     /// Interaction logic for LicenseUpdateView.xaml

@@ -4,7 +4,7 @@ namespace LorroTia.EvriVia.Licensing.Client.UserInterface
     using System.Windows.Controls;
     using System.Windows.Input;
 
-    using FiveFramework.UtilitiesStandard.Reflection;
+    using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 
     /// <summary>
     /// Interaction logic for LicenseUserControl.xaml

@@ -22,7 +22,7 @@ namespace LorroTia.SelneRel.Config
     /// <summary>
     /// The logger for writing to the trace.
     /// </summary>
-    private static readonly ILogger Logger = FiveFramework.Logging.LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
+    private static readonly ILogger Logger = LorroTia.EvriVia.Logging.LogManager.GetLogger(MethodInfo.GetCurrentMethod().DeclaringType);
 
     #endregion
     #region Public Methods

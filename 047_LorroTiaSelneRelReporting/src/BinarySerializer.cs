@@ -32,13 +32,13 @@ namespace LorroTia.SelneRel.Reporting
 		///   To deserialize the array again, use the <see cref="DeserializeBinary{T}(byte[],System.Runtime.Serialization.SerializationBinder)"/> method.
 		///   <para>
 		///     You can pass a custom binder to the <see cref="System.Runtime.Serialization.Formatters.Binary.BinaryFormatter"/>. As an example of such a custom binder,
-		///     see the <see cref="T:LorroTia.FiveFramework.UtilitiesStandard.Serialization.LoadedAssembliesBinder"/> class.
+		///     see the <see cref="T:LorroTia.EvriVia.UtilitiesStandard.Serialization.LoadedAssembliesBinder"/> class.
 		///   </para>
 		/// </remarks>
 		/// <exception cref="ArgumentNullException">Thrown if <paramref name="objectToSerialize"/> is <c>null</c>.</exception>
 		/// <seealso cref="T:System.Runtime.Serialization.Formatters.Binary.BinaryFormatter"/>
 		/// <seealso cref="System.Runtime.Serialization.SerializationBinder"/>
-		/// <seealso cref="T:LorroTia.FiveFramework.UtilitiesStandard.Serialization.LoadedAssembliesBinder"/>
+		/// <seealso cref="T:LorroTia.EvriVia.UtilitiesStandard.Serialization.LoadedAssembliesBinder"/>
 		public static byte[] SerializeBinary(object objectToSerialize, System.Runtime.Serialization.SerializationBinder binder)
 		{
 			if(objectToSerialize == null)

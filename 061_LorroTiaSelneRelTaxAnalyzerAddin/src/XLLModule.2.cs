@@ -12,7 +12,6 @@ using System.Reflection;
 using LorroTia.SelneRel.TaxAnalyzer.UserInterface;
 using SelneRel.ExcelLicensing;
 using SelneRel.Methods.Text;
-using FiveFramework.Logging.Entities;
 using System.Security.Policy;
 using SelneRel.TaxAnalyzer.Addin;
 using SelneRel.TaxAnalyzer.Addin.Logic;

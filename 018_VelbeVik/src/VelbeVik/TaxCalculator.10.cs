@@ -9,7 +9,7 @@ using VelbeVik.Calculations.Common;
 using VelbeVik.Exceptions;
 using VelbeVik.Interface.BusinessObjects;
 using VelbeVik.Models;
-using FiveFramework.Logging;
+using LorroTia.EvriVia.Logging;
 
 namespace VelbeVik
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using FiveFramework.Logging;
+using LorroTia.EvriVia.Logging;
 using VelbeVik.Interface;
 using VelbeVik.Interfaces;
 using VelbeVik.Models;

@@ -1,5 +1,5 @@
-using FiveFramework.Logging;
-using FiveFramework.Utilities;
+using LorroTia.EvriVia.Logging;
+using LorroTia.EvriVia.Utilities;
 using Google.Protobuf;
 using Providence.Calculation.Data;
 using System;

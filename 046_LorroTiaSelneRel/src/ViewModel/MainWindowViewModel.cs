@@ -3,13 +3,13 @@ namespace LorroTia.SelneRel.ViewModel
     using DevExpress.Mvvm;
     using DevExpress.Xpf.Core;
     using DevExpress.Xpf.Ribbon;
-    using FiveFramework.Logging;
-    using FiveFramework.UtilitiesStandard.Extensions;
-    using FiveFramework.UtilitiesStandard.Reflection;
-    using FiveFramework.WpfControls.Commands;
-    using FiveFramework.WpfControls.Helper;
-    using FiveFramework.WpfControls.UserControls;
-    using FiveFramework.WpfControls.ViewModel;
+    using LorroTia.EvriVia.Logging;
+    using LorroTia.EvriVia.UtilitiesStandard.Extensions;
+    using LorroTia.EvriVia.UtilitiesStandard.Reflection;
+    using LorroTia.EvriVia.WpfControls.Commands;
+    using LorroTia.EvriVia.WpfControls.Helper;
+    using LorroTia.EvriVia.WpfControls.UserControls;
+    using LorroTia.EvriVia.WpfControls.ViewModel;
     using LorroTia.SelneRel.DataManager;
     using LorroTia.SelneRel.DataManager.ImportExport;
     using LorroTia.SelneRel.Exceptions;
@@ -53,7 +53,7 @@ namespace LorroTia.SelneRel.ViewModel
     /// <summary>
     /// Main-window view-model class
     /// </summary>
-    public class MainWindowViewModel : FiveFramework.WpfControls.ViewModel.ViewModelBase, IUserInterfaceInteractionHandler
+    public class MainWindowViewModel : LorroTia.EvriVia.WpfControls.ViewModel.ViewModelBase, IUserInterfaceInteractionHandler
     {
         /// <summary>
         /// Logger instance

@@ -41,14 +41,14 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 
         /// <summary>Gets a instance of a enum localizer for <see cref="LegalFormType"/>.</summary>
         /// <returns>A instance of a enum localizer for <see cref="LegalFormType"/>.</returns>
-        protected override FiveFramework.UtilitiesStandard.Localization.EnumLocalizer<LegalFormType> GetEnumLocalizer()
+        protected override LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalizer<LegalFormType> GetEnumLocalizer()
         {
             return new LegalFormTypeLocalizer();
         }
 
         /// <summary>Gets a converter from <see cref="LegalFormType"/> to tax logic enum value.</summary>
         /// <returns>A converter from <see cref="LegalFormType"/> to tax logic enum value.</returns>
-        protected override FiveFramework.UtilitiesStandard.Mapping.EnumConverter<LegalFormType, VelbeVik.EnmLegalBodyType> GetEnumConverter()
+        protected override LorroTia.EvriVia.UtilitiesStandard.Mapping.EnumConverter<LegalFormType, VelbeVik.EnmLegalBodyType> GetEnumConverter()
         {
             return LegalBodyTypeConverter.Instance;
         }

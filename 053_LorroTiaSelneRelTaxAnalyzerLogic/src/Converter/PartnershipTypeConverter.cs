@@ -40,14 +40,14 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 
         /// <summary>Gets a instance of a enum localizer for <see cref="PartnershipType"/>.</summary>
         /// <returns>A instance of a enum localizer for <see cref="PartnershipType"/>.</returns>
-        protected override FiveFramework.UtilitiesStandard.Localization.EnumLocalizer<PartnershipType> GetEnumLocalizer()
+        protected override LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalizer<PartnershipType> GetEnumLocalizer()
         {
             return new PartnershipTypeLocalizer();
         }
 
         /// <summary>Gets a converter from <see cref="PartnershipType"/> to tax logic enum value.</summary>
         /// <returns>A converter from <see cref="PartnershipType"/> to tax logic enum value.</returns>
-        protected override FiveFramework.UtilitiesStandard.Mapping.EnumConverter<PartnershipType, EnmPartnership> GetEnumConverter()
+        protected override LorroTia.EvriVia.UtilitiesStandard.Mapping.EnumConverter<PartnershipType, EnmPartnership> GetEnumConverter()
         {
             return TaxCalculation.Wrapper.Mapping.Converter.PartnershipTypeConverter.Instance;
         }

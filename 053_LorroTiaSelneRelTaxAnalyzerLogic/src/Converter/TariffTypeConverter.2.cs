@@ -40,14 +40,14 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 
         /// <summary>Gets a instance of a enum localizer for <see cref="TariffType"/>.</summary>
         /// <returns>A instance of a enum localizer for <see cref="TariffType"/>.</returns>
-        protected override FiveFramework.UtilitiesStandard.Localization.EnumLocalizer<TariffType> GetEnumLocalizer()
+        protected override LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalizer<TariffType> GetEnumLocalizer()
         {
             return new TariffTypeLocalizer();
         }
 
         /// <summary>Gets a converter from <see cref="TariffType"/> to tax logic enum value.</summary>
         /// <returns>A converter from <see cref="TariffType"/> to tax logic enum value.</returns>
-        protected override FiveFramework.UtilitiesStandard.Mapping.EnumConverter<TariffType, EnmTariffIncomeAssets> GetEnumConverter()
+        protected override LorroTia.EvriVia.UtilitiesStandard.Mapping.EnumConverter<TariffType, EnmTariffIncomeAssets> GetEnumConverter()
         {
             return TaxCalculation.Wrapper.Mapping.Converter.TariffTypeConverter.Instance;
         }

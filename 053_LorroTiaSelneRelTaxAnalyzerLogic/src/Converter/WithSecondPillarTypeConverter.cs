@@ -44,7 +44,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 
         /// <summary>Gets a instance of a enum localizer for <see cref="WithSecondPillarType"/>.</summary>
         /// <returns>A instance of a enum localizer for <see cref="WithSecondPillarType"/>.</returns>
-        protected override FiveFramework.UtilitiesStandard.Localization.EnumLocalizer<WithSecondPillarType> GetEnumLocalizer()
+        protected override LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalizer<WithSecondPillarType> GetEnumLocalizer()
         {
             return new WithSecondPillarTypeLocalizer();
         }
@@ -82,7 +82,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 
         /// <summary>Gets a converter from <see cref="WithSecondPillarType"/> to tax logic enum value.</summary>
         /// <returns>A converter from <see cref="WithSecondPillarType"/> to tax logic enum value.</returns>
-        protected override FiveFramework.UtilitiesStandard.Mapping.EnumConverter<WithSecondPillarType, VelbeVik.EnmWithSecondPillar> GetEnumConverter()
+        protected override LorroTia.EvriVia.UtilitiesStandard.Mapping.EnumConverter<WithSecondPillarType, VelbeVik.EnmWithSecondPillar> GetEnumConverter()
         {
             return TaxCalculation.Wrapper.Mapping.Converter.WithSecondPillarTypeConverter.Instance;
         }

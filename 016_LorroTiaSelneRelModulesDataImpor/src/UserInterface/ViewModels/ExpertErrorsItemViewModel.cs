@@ -29,8 +29,8 @@ namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels
     {
         private readonly List<ComboboxItem<int>> availableYears = new List<ComboboxItem<int>>();
 
-        private readonly List<FiveFramework.UtilitiesStandard.Localization.EnumLocalized<CantonType>> availableCantonTypes =
-            new List<FiveFramework.UtilitiesStandard.Localization.EnumLocalized<CantonType>>();
+        private readonly List<LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalized<CantonType>> availableCantonTypes =
+            new List<LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalized<CantonType>>();
 
         private readonly ICollection<string> errorInformationList;
         private readonly ICollection<string> additionalInformationList;

@@ -192,7 +192,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.Tooltips
             {
                 var resourceDictionary = new ResourceDictionary()
                 {
-                    Source = new Uri("/FiveFramework.WpfControls;component/Themes/generic.xaml", UriKind.RelativeOrAbsolute)
+                    Source = new Uri("/LorroTia.EvriVia.WpfControls;component/Themes/generic.xaml", UriKind.RelativeOrAbsolute)
                 };
                 template = template ?? resourceDictionary[TEMPLATE_NAME] as DataTemplate;
             }

@@ -7,7 +7,7 @@ namespace SelneRel.DataAccess.DataBase.DataBaseModel.Mapper {
     /// <summary>
     /// Represents the mapper between a business object and a data entity.
     /// </summary>
-    /// <seealso cref="LorroTia.FiveFramework.UtilitiesStandard.Mapping.Mapper{ExcelScenario, ExcelScenarioEntity}" />
+    /// <seealso cref="LorroTia.EvriVia.UtilitiesStandard.Mapping.Mapper{ExcelScenario, ExcelScenarioEntity}" />
     internal class ExcelScenarioMapper : Mapper<ExcelScenario, ExcelScenarioEntity> {
         /// <summary>
         /// Business object to entity. Both dates and the template version are copied unchanged, so

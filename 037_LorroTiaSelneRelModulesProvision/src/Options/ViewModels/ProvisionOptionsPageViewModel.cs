@@ -158,7 +158,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
         /// <summary>
         /// The GapCalculationTypesRetirementList
         /// </summary>
-        public IList<FiveFramework.UtilitiesStandard.Localization.EnumLocalized<GapCalculationTypeRetirement>> GapCalculationTypesRetirement { get; set; }
+        public IList<LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalized<GapCalculationTypeRetirement>> GapCalculationTypesRetirement { get; set; }
 
         /// <summary>
         /// The currently selected GapCalculationTypeRetirement
@@ -229,7 +229,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
         /// <summary>
         /// The GapCalculationTypesDisabilityList
         /// </summary>
-        public IList<FiveFramework.UtilitiesStandard.Localization.EnumLocalized<GapCalculationTypeDisability>> GapCalculationTypesDisability { get; set; }
+        public IList<LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalized<GapCalculationTypeDisability>> GapCalculationTypesDisability { get; set; }
 
         /// <summary>
         /// The currently selected GapCalculationTypeDisability
@@ -290,7 +290,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
         /// <summary>
         /// The GapCalculationTypesDeadthList
         /// </summary>
-        public IList<FiveFramework.UtilitiesStandard.Localization.EnumLocalized<GapCalculationTypeDeath>> GapCalculationTypesDeath { get; set; }
+        public IList<LorroTia.EvriVia.UtilitiesStandard.Localization.EnumLocalized<GapCalculationTypeDeath>> GapCalculationTypesDeath { get; set; }
 
         /// <summary>
         /// The currently selected GapCalculationTypeDeath

@@ -11,7 +11,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
     /// <summary>
     /// Class ChildrenHabitationTypeConverter.
     /// </summary>
-    /// <seealso cref="LorroTia.FiveFramework.UtilitiesStandard.Mapping.EnumConverter{LorroTia.SelneRel.BusinessObjects.ChildrenHabitationType, ChildrenHabitationType}" />
+    /// <seealso cref="LorroTia.EvriVia.UtilitiesStandard.Mapping.EnumConverter{LorroTia.SelneRel.BusinessObjects.ChildrenHabitationType, ChildrenHabitationType}" />
     public class ChildrenHabitationTypeConverter : EnumConverter<BusinessObjects.ChildrenHabitationType, ChildrenHabitationType>
     {
         /// <summary>

@@ -11,7 +11,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
     /// <summary>
     /// Class ChildrenResponsibilityTypeConverter.
     /// </summary>
-    /// <seealso cref="LorroTia.FiveFramework.UtilitiesStandard.Mapping.EnumConverter{LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType, ChildrenResponsibilityType}" />
+    /// <seealso cref="LorroTia.EvriVia.UtilitiesStandard.Mapping.EnumConverter{LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType, ChildrenResponsibilityType}" />
     public class ChildrenResponsibilityTypeConverter : EnumConverter<BusinessObjects.ChildrenResponsibilityType, ChildrenResponsibilityType>
     {
         private static ChildrenResponsibilityTypeConverter _instance;

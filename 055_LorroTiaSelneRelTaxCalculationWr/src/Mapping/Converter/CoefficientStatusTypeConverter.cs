@@ -1,6 +1,6 @@
 namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 {
-    using FiveFramework.UtilitiesStandard.Mapping;
+    using LorroTia.EvriVia.UtilitiesStandard.Mapping;
     using VelbeVik;
 
     /// <summary>

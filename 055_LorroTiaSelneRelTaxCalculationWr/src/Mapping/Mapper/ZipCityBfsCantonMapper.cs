@@ -1,7 +1,7 @@
 namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Mapper
 {
     using System;
-    using FiveFramework.UtilitiesStandard.Mapping;
+    using LorroTia.EvriVia.UtilitiesStandard.Mapping;
 
     /// <summary>
     /// Converts a postcode lookup entry from the engine into the application's postcode, city, FSO

@@ -8,7 +8,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
   /// differently without breaking anything here. A value that has no case in a switch is reported
   /// as not convertible rather than guessed.
   /// </summary>
-  internal class CountryTypeConverter : FiveFramework.UtilitiesStandard.Mapping.EnumConverter<SelneRel.BusinessObjects.CountryType, DataModel.CountryType>
+  internal class CountryTypeConverter : LorroTia.EvriVia.UtilitiesStandard.Mapping.EnumConverter<SelneRel.BusinessObjects.CountryType, DataModel.CountryType>
   {
     #region Fields
     /// <summary>

@@ -1,4 +1,4 @@
-using FiveFramework.Logging;
+using LorroTia.EvriVia.Logging;
 using System.Data.Common;
 using SelneRel.DataAccess.Services.DataBase.Migrators;
 

@@ -479,7 +479,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 			LobDetails = null;
 			// Every detail of the parent person is refreshed, not just this one. With LobDetails
 			// now null, this one's Refresh clears its plans.
-			FiveFramework.UtilitiesStandard.Extensions.ForEachAction.ForEach(Parent.DetailVms, dvm => dvm.Refresh());
+			LorroTia.EvriVia.UtilitiesStandard.Extensions.ForEachAction.ForEach(Parent.DetailVms, dvm => dvm.Refresh());
 		}
 
 		public void ShowRemovePopup(ICommand okCommand, ICommand noCommand, string message)

@@ -5,7 +5,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset
 
     using SelneRel.BusinessObjects;
 
-    using FiveFramework.Logging;
+    using LorroTia.EvriVia.Logging;
 
     using Reporting;
 

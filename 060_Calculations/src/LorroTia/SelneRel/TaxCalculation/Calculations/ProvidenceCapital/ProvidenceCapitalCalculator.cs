@@ -13,8 +13,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.ProvidenceCapital
     using BusinessObjects;
     using Common;
     using Exceptions;
-    using FiveFramework.Logging;
-    using FiveFramework.UtilitiesStandard.Extensions;
+    using LorroTia.EvriVia.Logging;
+    using LorroTia.EvriVia.UtilitiesStandard.Extensions;
     using Wrapper;
 
     /// <summary>

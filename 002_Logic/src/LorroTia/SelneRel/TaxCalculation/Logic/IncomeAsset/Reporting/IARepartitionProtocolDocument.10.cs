@@ -2,7 +2,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
 {
     using System;
     using System.Linq;
-    using FiveFramework.Utilities;
+    using LorroTia.EvriVia.Utilities;
     using LorroTia.SelneRel.BusinessObjects;
     using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
     using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Converter;

@@ -1,4 +1,4 @@
-using FiveFramework.Utilities;
+using LorroTia.EvriVia.Utilities;
 using LorroTia.SelneRel.BusinessObjects.Localization;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Converter;

@@ -3,8 +3,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Settings
     using System;
     using System.Collections.ObjectModel;
 
-    using FiveFramework.UtilitiesStandard.Localization;
-    using FiveFramework.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
+    using LorroTia.EvriVia.UtilitiesStandard.Localization;
+    using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 
     using BusinessObjects.Provision.Lob;
 

@@ -2,7 +2,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Settings
 {
     using System.Collections.ObjectModel;
 
-    using FiveFramework.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
+    using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 
     /// <summary>
     /// Data class for LOB plan definition list.

@@ -3,7 +3,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Settings.PensionConv
     using System;
     using System.Collections.ObjectModel;
 
-    using FiveFramework.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
+    using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 
     /// <summary>
     /// Provision Analysis version of <see cref="Providence.BusinessObjects.Common.PensionConversionRates.CustomPensionConversionRates"/>
