@@ -1,0 +1,13 @@
+namespace LorroTia.SelneRel.Config.Enums
+{
+  /// <summary>
+  /// The sections of the third-pillar options that SettingsHelper saves.
+  /// </summary>
+  public enum SettingsType
+  {
+    BankAndInsurance,
+    HouseAndLive,
+    Products,
+    InternalProducts
+  }
+}
