@@ -1,5 +1,5 @@
-// Stand-in for DevExpress.Xpf.Core: DXWindow, DXMessageBox (shown as a plain WPF MessageBox), FloatingMode
-// and Native.LayoutHelper; written from the program's callers.
+// Stand-in for DevExpress.Xpf.Core: DXWindow, DXMessageBox (shown as a plain WPF MessageBox), FloatingMode,
+// the FrameworkElement position and size helpers and Native.LayoutHelper; written from the program's callers.
 using System.Windows;
 using System.Windows.Media;
 
@@ -8,6 +8,18 @@ namespace DevExpress.Xpf.Core
     public enum FloatingMode { Window, Popup, Adorner }
 
     public class DXWindow : Window { }
+
+    public static class FrameworkElementExtensions
+    {
+        /// <summary>The element's top-left corner in the coordinates of its topmost visual.</summary>
+        public static Point GetPosition(this FrameworkElement element)
+        {
+            var root = Native.LayoutHelper.GetRoot(element);
+            return root == null || root == element ? new Point() : element.TransformToAncestor(root).Transform(new Point());
+        }
+
+        public static Size GetSize(this FrameworkElement element) => new Size(element.ActualWidth, element.ActualHeight);
+    }
 
     public static class DXMessageBox
     {

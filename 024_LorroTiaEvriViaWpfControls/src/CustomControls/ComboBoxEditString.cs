@@ -194,7 +194,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                         itemsSource.Clear();
                         break;
                     default:
-                        throw new NotImplementedException(Resources.ExceptionTextComboboxEditStringOperationUnsupported);
+                        throw new NotImplementedException(Properties.Resources.ExceptionTextComboboxEditStringOperationUnsupported);
                 }
             }
         }

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 using LorroTia.EvriVia.WpfControls.CustomControls.Helper;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using DevExpress.Xpf.LayoutControl;
-using LorroTia.EvriVia.WpfControls.Adorners;
 
 namespace LorroTia.EvriVia.WpfControls.CustomControls
 {

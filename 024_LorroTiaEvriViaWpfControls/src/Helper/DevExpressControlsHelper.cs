@@ -25,7 +25,7 @@ public static class DevExpressControlsHelper
 	/// <param name="command">The command associated with the check bar item.</param>
 	/// <param name="commandParameter">The parameter of the command.</param>
 	/// <returns>A new instance of the <see cref="BarCheckItem"/> class.</returns>
-	public static BarCheckItem CreateCheckBarButton(ImageSource largeIcon, ImageSource smallIcon, string caption, ICommand command, object commandParameter)
+	public static BarCheckItem CreateCheckBarButton(ImageSource largeIcon, ImageSource smallIcon, string caption, ICommand command = null, object commandParameter = null)
 	{
 		// AllowUncheckInGroup lets the user clear a checked item that shares a group. IsThreeState
 		// false keeps IsChecked limited to checked or unchecked.

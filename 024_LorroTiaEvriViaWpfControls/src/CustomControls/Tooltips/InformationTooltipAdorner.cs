@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
-using LorroTia.EvriVia.WpfControls.Adorners;
 using LorroTia.EvriVia.WpfControls.Converter;
 
 namespace LorroTia.EvriVia.WpfControls.CustomControls.Tooltips

@@ -4,12 +4,10 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
 using System.Windows.Media;
-using ExpandButton = LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.ExpandButton;
+using ExpandButton = LorroTia.EvriVia.WpfControls.CustomControls.ExpandButton;
 
 namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
 {
-    using LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Configuration;
-
     internal class ControlFactory : IControlFactory
     {
         public ButtonBase CreateDefaultToggleButton(string content, Style style, Binding isExpandedBinding, int categoryLevel, TaxGrid taxGrid, TaxGridSettings settings = null)

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Data;
-using LorroTia.EvriVia.WpfControls.Commons;
 
 // Disable warnings caused by binding static and missing references.
 #pragma warning disable CS8618, CS8600
