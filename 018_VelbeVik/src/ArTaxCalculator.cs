@@ -49,11 +49,11 @@ internal class ArTaxCalculator : CantonTaxBase
         BracketScale scale;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            scale = ScaleData.GetScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true);
         }
         else
         {
-            scale = ScaleData.GetScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
         }
 
         decimal tax = 0.0m;
@@ -221,7 +221,7 @@ internal class ArTaxCalculator : CantonTaxBase
         if (ownershipYears < 4)
         {
             // The surcharge scale is keyed by months, so 3 years and 5 months looks up 41.
-            increment = ScaleData.GetScale(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(ownershipYears * 12 + ownershipMonths);
+            increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(ownershipYears * 12 + ownershipMonths);
         }
         else
         {
@@ -380,7 +380,7 @@ internal class ArTaxCalculator : CantonTaxBase
             return 0.0m;
         }
 
-        decimal tax = ScaleData.GetScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(assets, 1.0m, false);
+        decimal tax = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(assets, 1.0m, false);
 
         if (!returnCoefficient)
         {
@@ -390,7 +390,7 @@ internal class ArTaxCalculator : CantonTaxBase
         return Math.Round(tax / assets, 7, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculatePensionCapitalTax(EnmTariffIncomeAssets tariff, int numOfPersons, decimal pensionCapital, string payoutParameters, bool returnCoefficient = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numOfPersons, decimal pensionCapital, string payoutParameters, bool returnCoefficient = false)
     {
         pensionCapital = ApplyScaleRounding(pensionCapital, EnmScaleType.PensionCapital);
 
@@ -403,11 +403,11 @@ internal class ArTaxCalculator : CantonTaxBase
         BracketScale scale;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            scale = ScaleData.GetScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true);
         }
         else
         {
-            scale = ScaleData.GetScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
         }
 
         if (TaxYear < 2008)
@@ -446,12 +446,12 @@ internal class ArTaxCalculator : CantonTaxBase
             decimal taxableAmount = pensionCapital;
             if (CantonParams.PayoutAdditionMode > 0)
             {
-                taxableAmount += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.Canton, 1);
+                taxableAmount += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.One, 1);
             }
 
             if (numOfPersons == 2 && CantonParams.AddSecondPayout)
             {
-                taxableAmount += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.Canton, 2);
+                taxableAmount += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.One, 2);
             }
 
             tax = scale.CalculateTax(taxableAmount, 1.0m, false) / taxableAmount * pensionCapital;
@@ -465,7 +465,7 @@ internal class ArTaxCalculator : CantonTaxBase
         return Math.Round(tax / pensionCapital, 6, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculateFlatRateTax(EnmTariffIncomeAssets tariff, decimal amount)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal amount)
     {
         return amount * CantonParams.FlatTaxRate;
     }
@@ -554,7 +554,7 @@ internal class ArTaxCalculator : CantonTaxBase
         return text;
     }
 
-    public override decimal GetLegalBodyMultiplier(decimal amount, EnmLegalBodyType legalBodyType)
+    public override decimal ApplyCapitalRate(decimal amount, EnmLegalBodyType legalBodyType)
     {
         return CantonParams.CantonMultiplier;
     }
@@ -592,7 +592,7 @@ internal class ArTaxCalculator : CantonTaxBase
         return CantonParams.CantonMultiplier;
     }
 
-    public override decimal CalculateMinimumLegalBodyTax(TaxesLegalBodiesParams taxesLegalBodiesParams, EnmLegalBodyType legalBodyType, decimal netProfit, decimal capital, decimal netProfitAtSpecialRate = 0m, decimal taxableProfit = 0m, decimal taxableCapital = 0m, decimal specialRateShare = 0m, decimal reducedShare = 0m, int days = -1)
+    public override decimal CalculateLegalBodyTaxD(TaxesLegalBodiesParams taxesLegalBodiesParams, EnmLegalBodyType legalBodyType, decimal netProfit, decimal capital, decimal netProfitAtSpecialRate = 0m, decimal taxableProfit = 0m, decimal taxableCapital = 0m, decimal specialRateShare = 0m, decimal reducedShare = 0m, int days = -1)
     {
         decimal capitalTax = CalculateLegalBodyTaxH(taxesLegalBodiesParams, legalBodyType, netProfit, capital, netProfitAtSpecialRate, taxableProfit, taxableCapital, specialRateShare, reducedShare, days, false);
 

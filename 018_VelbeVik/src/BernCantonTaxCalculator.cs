@@ -54,8 +54,8 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // A Reduced tariff uses the married income scale. Every other tariff uses the unmarried
         // scale.
         var taxRates = tariffId == EnmTariffIncomeAssets.Reduced
-            ? ScaleData.FindScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true)
-            : ScaleData.FindScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            ? ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true)
+            : ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         decimal tax = 0.0M;
 
@@ -223,7 +223,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
     {
         if (propertyGain <= 0.0M) return 0.0M;
 
-        var taxRates = ScaleData.FindScale(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        var taxRates = ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true);
 
         // The scale result is turned into an average rate so that the holding-period increment can
         // multiply it.
@@ -234,7 +234,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // permanent. For example, a rate of 0.10 with an increment of 0.2 becomes 0.12.
         if (yearsSinceAcquisition < 5 && !isMinimumExemptYearsPermanent)
         {
-            dailyRate = ScaleData.FindScale(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsSinceAcquisition);
+            dailyRate = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsSinceAcquisition);
         }
         else
         {
@@ -281,7 +281,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.ManagementCompany:
                 // Holding, domiciliary and management companies use their own capital scale
                 // instead of the flat corporate share rate.
-                taxRate = ScaleData.FindScale(EnmScaleType.CapitalHolding, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(equitygEuroBuilding, 1.0M, false);
+                taxRate = ScaleData.FindScale1(EnmScaleType.CapitalHolding, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(equitygEuroBuilding, 1.0M, false);
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
@@ -357,7 +357,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // With baseOnNull, it then returns a zero rate.
         if (assetsBalance >= (decimal)CantonParams.AssetsTaxThreshold)
         {
-            foreach (var bracket in ScaleData.FindScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+            foreach (var bracket in ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
             {
                 if (assetsValue >= bracket.X && bracket.X > 0.0M)
                 {
@@ -428,7 +428,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         return reduction;
     }
 
-    public override decimal CalculatePensionCapitalTax(EnmTariffIncomeAssets factorValue, int annuitantsQuantity, decimal annuityBalance, string annuityReceivedDate, bool baseInNull = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets factorValue, int annuitantsQuantity, decimal annuityBalance, string annuityReceivedDate, bool baseInNull = false)
     {
         annuityBalance = ApplyScaleRounding(annuityBalance, EnmScaleType.PensionCapital);
         if (annuityBalance <= 0) return 0.0M;
@@ -439,14 +439,14 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // capital. Only annuityBalance itself is taxed at that rate.
         if (CantonParams.TaxableAmountDependent > 0)
         {
-            __annuityAvalue += CantonTaxBase.ParseAuszahlungsParam(annuityReceivedDate, Level.Third, 1);
+            __annuityAvalue += CantonTaxBase.ParseAuszahlungsParam(annuityReceivedDate, Level.Three, 1);
         }
 
         // A second annuitant's payout is included only for exactly two annuitants and when the
         // canton enables it.
         if (annuitantsQuantity == 2 && CantonParams.AddSecondAnnuitant)
         {
-            __annuityAvalue += CantonTaxBase.ParseAuszahlungsParam(annuityReceivedDate, Level.Third, 2);
+            __annuityAvalue += CantonTaxBase.ParseAuszahlungsParam(annuityReceivedDate, Level.Three, 2);
         }
         var annuityAvalue = __annuityAvalue;
         decimal taxAmmount = 0.0M;
@@ -454,8 +454,8 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         if (annuityAvalue >= (decimal)CantonParams.TaxableIncomeLimit)
         {
             var taxRates = factorValue == EnmTariffIncomeAssets.Reduced
-                ? ScaleData.FindScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true)
-                : ScaleData.FindScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+                ? ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true)
+                : ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
             foreach (var r in taxRates.Brackets)
             {
@@ -479,7 +479,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
             return Math.Round((taxAmmount / __annuityAvalue), 6, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculateMonthlyAllowance(EnmTariffIncomeAssets tariffId, decimal noeSemTaxa)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariffId, decimal noeSemTaxa)
     {
         return noeSemTaxa * CantonParams.RatePercentageMonthlyAllowanceCorporate;
     }
@@ -770,7 +770,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
                 var taxableValueWork = taxableValue;
                 // The inheritance scale yields a base amount, which the relationship rate then
                 // multiplies.
-                foreach (var r in ScaleData.FindScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).Brackets)
+                foreach (var r in ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).Brackets)
                 {
                     if (taxableValueWork >= r.X && r.X > 0.0M)
                     {

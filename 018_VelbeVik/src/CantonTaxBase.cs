@@ -376,60 +376,102 @@ internal abstract class CantonTaxBase : ITaxCalculator
             return null;
         }
 
+        // Cases under UNRECONCILED_CANTONS_OUT create calculators whose files are kept out of the
+        // build (see VelbeVik.csproj); those cantons then give null here.
         switch (cantonCode)
         {
+#if !UNRECONCILED_CANTONS_OUT
             case "AG":
                 return new CantonTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "AI":
                 return new PersonalAssetTax(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "AR":
                 return new ArTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "BE":
                 return new BernCantonTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "BL":
                 return new LegalBodyTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "BS":
                 return new CantonalTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "FR":
                 return new FrTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "GE":
                 return new GenevaTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "GL":
                 return new LegalBodyTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "GR":
                 return new GraubundenTaxCalculation(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "JU":
                 return new CantonalTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "LU":
                 return new LucerneTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "NE":
                 return new NeuchatelCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
             case "NW":
                 return new CantonTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "OW":
                 return new LocalTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "SG":
                 return new SpecialGroupTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#if !UNRECONCILED_CANTONS_OUT
             case "SH":
                 return new ShTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "SO":
                 return new TaxTariffCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "SZ":
                 return new SchwyzCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
+#if !UNRECONCILED_CANTONS_OUT
             case "TG":
                 return new StandardTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
             case "TI":
                 return new TaxRuleSet(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#if !UNRECONCILED_CANTONS_OUT
             case "UR":
                 return new ScaleTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
             case "VD":
                 return new VaudCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#if !UNRECONCILED_CANTONS_OUT
             case "VS":
                 return new VsTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
             case "ZG":
                 return new TaxRulesCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#if !UNRECONCILED_CANTONS_OUT
             case "ZH":
                 return new TaxAssessmentCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+#endif
             case "FL":
                 return new FlTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             // "CH" and "BUND" create the same calculator.
@@ -748,7 +790,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
             return null;
         }
 
-        var period = esGemeinde.ChurchFor(municipalityAgencyType).GetPeriod(this.TaxYear, this.IsLegalBody);
+        var period = esGemeinde.ChurchFor(municipalityAgencyType).FindPeriod(this.TaxYear, this.IsLegalBody);
         if (period == null)
         {
             return null;
@@ -843,9 +885,9 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 return municipality.TaxRates.IncomeRate;
             case EnmTaxKind.Asset:
                 // An asset rate of 0 falls back to the income rate.
-                if (municipality.TaxRates.AssetRate > decimal.Zero)
+                if (municipality.TaxRates.Wealth > decimal.Zero)
                 {
-                    return municipality.TaxRates.AssetRate;
+                    return municipality.TaxRates.Wealth;
                 }
 
                 return municipality.TaxRates.IncomeRate;
@@ -987,13 +1029,13 @@ internal abstract class CantonTaxBase : ITaxCalculator
             taxCoeff.MunicipalityIncome.Factor = thisGemeinde.TaxRates.IncomeRate;
             taxCoeff.MunicipalityIncome.IsPercent = percent;
             taxCoeff.MunicipalityIncome.Status = status;
-            taxCoeff.MunicipalityAsset.Factor = thisGemeinde.TaxRates.AssetRate != 0 ? thisGemeinde.TaxRates.AssetRate : thisGemeinde.TaxRates.IncomeRate;
+            taxCoeff.MunicipalityAsset.Factor = thisGemeinde.TaxRates.Wealth != 0 ? thisGemeinde.TaxRates.Wealth : thisGemeinde.TaxRates.IncomeRate;
             taxCoeff.MunicipalityAsset.IsPercent = percent;
             taxCoeff.MunicipalityAsset.Status = status;
 
             if (ortschaftdenomination.HasValue)
             {
-                var orts = thisGemeinde.ChurchFor(ortschaftdenomination.Value).GetPeriod(this.TaxYear, this.IsLegalBody);
+                var orts = thisGemeinde.ChurchFor(ortschaftdenomination.Value).FindPeriod(this.TaxYear, this.IsLegalBody);
                 if (orts != null)
                 {
                     percent = this.CantonParams.ChurchRateInPercent;
@@ -1026,7 +1068,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
 
             if (ortschaftleading.HasValue)
             {
-                var orts = thisGemeinde.ChurchFor(ortschaftleading.Value).GetPeriod(this.TaxYear, this.IsLegalBody);
+                var orts = thisGemeinde.ChurchFor(ortschaftleading.Value).FindPeriod(this.TaxYear, this.IsLegalBody);
                 if (orts != null)
                 {
                     percent = this.CantonParams.ChurchRateInPercent;
@@ -1197,7 +1239,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
 
                 if (ortschaftdenomination.HasValue)
                 {
-                    var orts = thisGemeinde.ChurchFor(ortschaftdenomination.Value).GetPeriod(this.TaxYear, this.IsLegalBody);
+                    var orts = thisGemeinde.ChurchFor(ortschaftdenomination.Value).FindPeriod(this.TaxYear, this.IsLegalBody);
                     if (orts != null)
                     {
                         percent = this.CantonParams.ChurchRateInPercent;
@@ -1402,7 +1444,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         return fixedTax + fixedAmount;
     }
 
-    public virtual decimal CalculateDenominatedAmountForCouple(string municipalityName, int persons, EnmDenomination denomination, string key = null)
+    public virtual decimal CalculateDenominatedAmountB(string municipalityName, int persons, EnmDenomination denomination, string key = null)
     {
         if (persons == 2)
         {
@@ -1746,7 +1788,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
             throw new InvalidMunicipalityException(municipalityName, this.CantonName);
         }
 
-        var period = municipality.ChurchFor(denomination).GetPeriod(this.TaxYear, this.IsLegalBody);
+        var period = municipality.ChurchFor(denomination).FindPeriod(this.TaxYear, this.IsLegalBody);
         if (period != null)
         {
             var entry = this.FindChurchEntry(key, period);
@@ -1775,7 +1817,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
             return null;
         }
 
-        var period = municipality.ChurchFor(denomination).GetPeriod(this.TaxYear, this.IsLegalBody);
+        var period = municipality.ChurchFor(denomination).FindPeriod(this.TaxYear, this.IsLegalBody);
         if (period != null)
         {
             decimal rate = this.CalculateKindedAmount(municipalityName, denomination, key, EnmTaxKind.Income) * factor;
@@ -1893,7 +1935,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         {
             text += DoubleWildcardMark;
         }
-        else if (municipality.TaxRates.ValidToYear < this.TaxYear)
+        else if (municipality.TaxRates.ToYear < this.TaxYear)
         {
             text += WildcardMark;
         }
@@ -2064,15 +2106,15 @@ internal abstract class CantonTaxBase : ITaxCalculator
                     // The occupation deduction is Base + Rate × income, raised to Minimum and then
                     // capped at Maximum. No income gives 0, not the minimum. The second income
                     // counts only for married and registered partners.
-                    firstDeduction = occupation.Base + occupation.Rate * firstIncome;
-                    if (firstDeduction < occupation.Minimum)
+                    firstDeduction = occupation.BaseAmount + occupation.Factor * firstIncome;
+                    if (firstDeduction < occupation.MinAmount)
                     {
-                        firstDeduction = occupation.Minimum;
+                        firstDeduction = occupation.MinAmount;
                     }
 
-                    if (firstDeduction > occupation.Maximum)
+                    if (firstDeduction > occupation.MaxAmount)
                     {
-                        firstDeduction = occupation.Maximum;
+                        firstDeduction = occupation.MaxAmount;
                     }
                 }
                 else
@@ -2083,15 +2125,15 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 decimal secondDeduction;
                 if ((partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership) && secondIncome > decimal.Zero)
                 {
-                    secondDeduction = occupation.Base + occupation.Rate * secondIncome;
-                    if (secondDeduction < occupation.Minimum)
+                    secondDeduction = occupation.BaseAmount + occupation.Factor * secondIncome;
+                    if (secondDeduction < occupation.MinAmount)
                     {
-                        secondDeduction = occupation.Minimum;
+                        secondDeduction = occupation.MinAmount;
                     }
 
-                    if (secondDeduction > occupation.Maximum)
+                    if (secondDeduction > occupation.MaxAmount)
                     {
-                        secondDeduction = occupation.Maximum;
+                        secondDeduction = occupation.MaxAmount;
                     }
                 }
                 else
@@ -2119,17 +2161,17 @@ internal abstract class CantonTaxBase : ITaxCalculator
                     // The income-based part is clamped between IncomeMinimum and IncomeMaximum.
                     // For couples it is skipped when it is limited to singles, and for single
                     // parents or cohabiting persons it needs children.
-                    if (personal.IncomeRate > decimal.Zero && !personal.IncomeRateSingleOnly)
+                    if (personal.VariableRate > decimal.Zero && !personal.VariableSingleParentOnly)
                     {
-                        incomePart = income * personal.IncomeRate;
-                        if (incomePart < personal.IncomeMinimum)
+                        incomePart = income * personal.VariableRate;
+                        if (incomePart < personal.VariableMin)
                         {
-                            incomePart = personal.IncomeMinimum;
+                            incomePart = personal.VariableMin;
                         }
 
-                        if (incomePart > personal.IncomeMaximum)
+                        if (incomePart > personal.VariableMax)
                         {
-                            incomePart = personal.IncomeMaximum;
+                            incomePart = personal.VariableMax;
                         }
                     }
                     else
@@ -2137,21 +2179,21 @@ internal abstract class CantonTaxBase : ITaxCalculator
                         incomePart = 0.0M;
                     }
 
-                    result = incomePart + personal.MarriedBase + personal.MarriedPerChild * children;
+                    result = incomePart + personal.Married + personal.MarriedPerChild * children;
                 }
                 else if (partnership == EnmPartnership.SingleParent || partnership == EnmPartnership.Cohabiting)
                 {
-                    if (personal.IncomeRate > decimal.Zero && children > decimal.Zero)
+                    if (personal.VariableRate > decimal.Zero && children > decimal.Zero)
                     {
-                        incomePart = income * personal.IncomeRate;
-                        if (incomePart < personal.IncomeMinimum)
+                        incomePart = income * personal.VariableRate;
+                        if (incomePart < personal.VariableMin)
                         {
-                            incomePart = personal.IncomeMinimum;
+                            incomePart = personal.VariableMin;
                         }
 
-                        if (incomePart > personal.IncomeMaximum)
+                        if (incomePart > personal.VariableMax)
                         {
-                            incomePart = personal.IncomeMaximum;
+                            incomePart = personal.VariableMax;
                         }
                     }
                     else
@@ -2162,18 +2204,18 @@ internal abstract class CantonTaxBase : ITaxCalculator
                     // Cohabiting persons get the single-parent amounts only when the canton
                     // requires children and children exist. Otherwise only the common Base below
                     // is added.
-                    if (partnership == EnmPartnership.SingleParent || (personal.SingleParentRequiresChildren && children > decimal.Zero))
+                    if (partnership == EnmPartnership.SingleParent || (personal.SingleParentIncludesCohabiting && children > decimal.Zero))
                     {
-                        result = incomePart + personal.SingleParentBase + personal.SingleParentPerChild * children;
+                        result = incomePart + personal.SingleParent + personal.SingleParentPerChild * children;
                     }
                 }
                 else
                 {
-                    result = personal.SingleBase;
+                    result = personal.SingleAdult;
                 }
 
                 // Every partnership status receives the common Base on top.
-                result += personal.Base;
+                result += personal.General;
                 break;
             }
 
@@ -2277,13 +2319,13 @@ internal abstract class CantonTaxBase : ITaxCalculator
             switch (secondPillar)
             {
                 case EnmWithSecondPillar.None:
-                    deduction = insurance.MarriedNoPillar;
+                    deduction = insurance.MarriedWithoutS3;
                     break;
                 case EnmWithSecondPillar.OnePartnerOrSingle:
-                    deduction = insurance.MarriedOnePillar;
+                    deduction = insurance.MarriedHalfS3;
                     break;
                 case EnmWithSecondPillar.TwoPartners:
-                    deduction = insurance.MarriedBothPillar;
+                    deduction = insurance.MarriedWithS3;
                     break;
                 default:
                     deduction = 0.0M;
@@ -2292,11 +2334,11 @@ internal abstract class CantonTaxBase : ITaxCalculator
         }
         else if (secondPillar == EnmWithSecondPillar.None)
         {
-            deduction = insurance.SingleNoPillar;
+            deduction = insurance.SingleWithoutS3;
         }
         else if (secondPillar == EnmWithSecondPillar.OnePartnerOrSingle || secondPillar == EnmWithSecondPillar.TwoPartners)
         {
-            deduction = insurance.SingleWithPillar;
+            deduction = insurance.SingleWithS3;
         }
         else
         {
@@ -2307,25 +2349,25 @@ internal abstract class CantonTaxBase : ITaxCalculator
         {
             // A child supplement of 0 specific to a pillar case falls back to the general
             // ChildSupplement. Single persons with one pillar always use the general one.
-            deduction += dependents * (insurance.ChildSupplementNoPillar == decimal.Zero ? insurance.ChildSupplement : insurance.ChildSupplementNoPillar);
+            deduction += dependents * (insurance.PerChildWithoutS3 == decimal.Zero ? insurance.PerChild : insurance.PerChildWithoutS3);
         }
         else if (secondPillar == EnmWithSecondPillar.OnePartnerOrSingle)
         {
             if (partnership == EnmPartnership.Single)
             {
-                deduction += dependents * insurance.ChildSupplement;
+                deduction += dependents * insurance.PerChild;
             }
             else
             {
-                deduction += dependents * (insurance.ChildSupplementOnePillar == decimal.Zero ? insurance.ChildSupplement : insurance.ChildSupplementOnePillar);
+                deduction += dependents * (insurance.PerChildHalfS3 == decimal.Zero ? insurance.PerChild : insurance.PerChildHalfS3);
             }
         }
         else
         {
-            deduction += dependents * insurance.ChildSupplement;
+            deduction += dependents * insurance.PerChild;
         }
 
-        if (!unlimited && !insurance.IsUnlimited)
+        if (!unlimited && !insurance.IsFlatRate)
         {
             // Unless either side allows unlimited deductions, the flat amount is capped at the
             // premiums actually paid (reduced, but not below 0) plus the three contributions.
@@ -2354,21 +2396,21 @@ internal abstract class CantonTaxBase : ITaxCalculator
         decimal total;
         if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership)
         {
-            total = assetsDeduction.MarriedAllowance;
+            total = assetsDeduction.MarriedAmount;
         }
-        else if (assetsDeduction.SingleParentAllowance > decimal.Zero
+        else if (assetsDeduction.SingleParentAmount > decimal.Zero
             && childrenCount > 0
-            && (childrenInfo == null || !assetsDeduction.RequiresMinorChild || childrenInfo.ChildrenUntil18Count > 0))
+            && (childrenInfo == null || !assetsDeduction.SingleParentUnder18 || childrenInfo.ChildrenUntil18Count > 0))
         {
-            total = assetsDeduction.SingleParentAllowance;
-            if (partnership == EnmPartnership.Cohabiting && !assetsDeduction.CohabitingAsSingleParent)
+            total = assetsDeduction.SingleParentAmount;
+            if (partnership == EnmPartnership.Cohabiting && !assetsDeduction.CohabitingLikeSingleParent)
             {
-                total = assetsDeduction.SingleAllowance;
+                total = assetsDeduction.SingleAmount;
             }
         }
         else
         {
-            total = assetsDeduction.SingleAllowance;
+            total = assetsDeduction.SingleAmount;
         }
 
         if (children != null)
@@ -2419,16 +2461,16 @@ internal abstract class CantonTaxBase : ITaxCalculator
             // age when MinorChildrenOnly is false. The part must be above 0. The age must also
             // fall below at least one age limit, unless AgeLimit1 is 0.
             if (age >= 0
-                && (age < 18 || (age < educationUntilAge && !assetsDeduction.MinorChildrenOnly))
+                && (age < 18 || (age < educationUntilAge && !assetsDeduction.ChildUnder18))
                 && part > decimal.Zero
-                && (childrenDeduction.AgeLimit1 == decimal.Zero
-                    || age < childrenDeduction.AgeLimit1
-                    || age < childrenDeduction.AgeLimit2
-                    || age < childrenDeduction.AgeLimit3
-                    || age < childrenDeduction.AgeLimit4
-                    || age < childrenDeduction.AgeLimit5))
+                && (childrenDeduction.StandardAge == decimal.Zero
+                    || age < childrenDeduction.StandardAge
+                    || age < childrenDeduction.Age1
+                    || age < childrenDeduction.Age2
+                    || age < childrenDeduction.Age3
+                    || age < childrenDeduction.Age4))
             {
-                total += assetsDeduction.PerChildAllowance * part;
+                total += assetsDeduction.PerChildAmount * part;
             }
         }
 
@@ -2497,28 +2539,28 @@ internal abstract class CantonTaxBase : ITaxCalculator
             // A single tier with PerChild applies when there is no Child object or AgeLimit2 is 0.
             // In that case AgeLimit1 of 0 means no age limit. Otherwise the tiers AgeLimit2 to
             // AgeLimit5 are tried in order, and a child at or above AgeLimit5 gets no entry.
-            if (child == null || childrenDeduction.AgeLimit2 == decimal.Zero)
+            if (child == null || childrenDeduction.Age1 == decimal.Zero)
             {
-                if (age < childrenDeduction.AgeLimit1 || childrenDeduction.AgeLimit1 == decimal.Zero)
+                if (age < childrenDeduction.StandardAge || childrenDeduction.StandardAge == decimal.Zero)
                 {
-                    deductionChild = new DeductionChild { SocialDeduction = childrenDeduction.PerChild * part };
+                    deductionChild = new DeductionChild { SocialDeduction = childrenDeduction.Standard * part };
                 }
             }
-            else if (age < childrenDeduction.AgeLimit2)
+            else if (age < childrenDeduction.Age1)
+            {
+                deductionChild = new DeductionChild { SocialDeduction = childrenDeduction.Amount1 * part };
+            }
+            else if (age < childrenDeduction.Age2)
             {
                 deductionChild = new DeductionChild { SocialDeduction = childrenDeduction.Amount2 * part };
             }
-            else if (age < childrenDeduction.AgeLimit3)
+            else if (age < childrenDeduction.Age3)
             {
                 deductionChild = new DeductionChild { SocialDeduction = childrenDeduction.Amount3 * part };
             }
-            else if (age < childrenDeduction.AgeLimit4)
+            else if (age < childrenDeduction.Age4)
             {
                 deductionChild = new DeductionChild { SocialDeduction = childrenDeduction.Amount4 * part };
-            }
-            else if (age < childrenDeduction.AgeLimit5)
-            {
-                deductionChild = new DeductionChild { SocialDeduction = childrenDeduction.Amount5 * part };
             }
 
             if (deductionChild == null)
@@ -2531,33 +2573,33 @@ internal abstract class CantonTaxBase : ITaxCalculator
             // Supplements depend on how many children were already accepted into the list, not on
             // birth order. The second accepted child onward gets SecondChildSupplement, and the
             // third onward also gets ThirdChildSupplement.
-            if (result.DeductionChildList.Count >= 1 && childrenDeduction.SecondChildSupplement > decimal.Zero)
+            if (result.DeductionChildList.Count >= 1 && childrenDeduction.Kind2Deduction > decimal.Zero)
             {
-                deductionChild.SocialDeduction += childrenDeduction.SecondChildSupplement * part;
+                deductionChild.SocialDeduction += childrenDeduction.Kind2Deduction * part;
             }
 
-            if (result.DeductionChildList.Count >= 2 && childrenDeduction.ThirdChildSupplement > decimal.Zero)
+            if (result.DeductionChildList.Count >= 2 && childrenDeduction.Kind3Deduction > decimal.Zero)
             {
-                deductionChild.SocialDeduction += childrenDeduction.ThirdChildSupplement * part;
+                deductionChild.SocialDeduction += childrenDeduction.Kind3Deduction * part;
                 // With ThirdChildAppliesToAll, the first two accepted children receive the
                 // third-child supplement again for every accepted child from the third on. Each of
                 // them is weighted by its own part.
-                if (childrenDeduction.ThirdChildAppliesToAll)
+                if (childrenDeduction.Kind3ForAll)
                 {
-                    result.DeductionChildList[0].SocialDeduction += childrenDeduction.ThirdChildSupplement * result.DeductionChildList[0].DeductionPart;
-                    result.DeductionChildList[1].SocialDeduction += childrenDeduction.ThirdChildSupplement * result.DeductionChildList[1].DeductionPart;
+                    result.DeductionChildList[0].SocialDeduction += childrenDeduction.Kind3Deduction * result.DeductionChildList[0].DeductionPart;
+                    result.DeductionChildList[1].SocialDeduction += childrenDeduction.Kind3Deduction * result.DeductionChildList[1].DeductionPart;
                 }
             }
 
-            if (age < childrenDeduction.CareAgeLimit
-                && (income < childrenDeduction.CareIncomeLimit || childrenDeduction.CareIncomeLimit == decimal.Zero))
+            if (age < childrenDeduction.ChildcareMaxAge
+                && (income < childrenDeduction.IncomeLimit || childrenDeduction.IncomeLimit == decimal.Zero))
             {
-                deductionChild.CareDeduction = childrenDeduction.CareDeduction * part;
+                deductionChild.CareDeduction = childrenDeduction.Childcare * part;
             }
 
             if (habitation == ChildrenHabitationType.External)
             {
-                deductionChild.SocialDeduction += childrenDeduction.ExternalSupplement * part;
+                deductionChild.SocialDeduction += childrenDeduction.ForeignDays * part;
             }
 
             result.DeductionChildList.Add(deductionChild);
@@ -2777,9 +2819,9 @@ internal abstract class CantonTaxBase : ITaxCalculator
     public virtual decimal? GetCareDeduction()
     {
         // A negative maximum means no value, so null is returned.
-        if (this.DeductionData.Children.MaxCareCosts >= decimal.Zero)
+        if (this.DeductionData.Children.ExternalChildcare >= decimal.Zero)
         {
-            return this.DeductionData.Children.MaxCareCosts;
+            return this.DeductionData.Children.ExternalChildcare;
         }
 
         return null;
@@ -2790,7 +2832,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         var careChildren = this.GetChildrenUpTo14(year, children);
         // A maximum of -1 means care costs are not capped, and only the responsibility part is
         // applied.
-        if (this.DeductionData.Children.MaxCareCosts == decimal.MinusOne)
+        if (this.DeductionData.Children.ExternalChildcare == decimal.MinusOne)
         {
             return careChildren.Sum(xp => xp.ThirdPartyCareCosts * xp.ResponsibilityPart);
         }
@@ -2802,7 +2844,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
     {
         // The cap scales with responsibility: a maximum of 10,000 with half responsibility allows
         // 5,000.
-        decimal maximum = this.DeductionData.Children.MaxCareCosts * child.ResponsibilityPart;
+        decimal maximum = this.DeductionData.Children.ExternalChildcare * child.ResponsibilityPart;
         if (child.ThirdPartyCareCosts > maximum)
         {
             return maximum;
@@ -2820,12 +2862,12 @@ internal abstract class CantonTaxBase : ITaxCalculator
 
         // A rate of -1 allows the full costs. Otherwise only costs above income × rate count:
         // income 80,000 with rate 0.1 gives a threshold of 8,000, so costs of 10,000 give 2,000.
-        if (this.DeductionData.Miscellaneous.CareDeductionRate == decimal.MinusOne)
+        if (this.DeductionData.Miscellaneous.HealthCosts == decimal.MinusOne)
         {
             return costs.Value;
         }
 
-        decimal threshold = income * this.DeductionData.Miscellaneous.CareDeductionRate;
+        decimal threshold = income * this.DeductionData.Miscellaneous.HealthCosts;
         if (costs.Value <= threshold)
         {
             return decimal.Zero;
@@ -2899,7 +2941,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
             throw new InvalidMunicipalityException(municipalityName, this.CantonName);
         }
 
-        var period = municipality.ChurchFor(denomination).GetPeriod(this.TaxYear, this.IsLegalBody);
+        var period = municipality.ChurchFor(denomination).FindPeriod(this.TaxYear, this.IsLegalBody);
         if (period != null)
         {
             var entry = this.FindChurchEntry(key, period);
@@ -2980,11 +3022,11 @@ internal abstract class CantonTaxBase : ITaxCalculator
             }
 
             string personValues = values[indexPerson - 1];
-            if (whatParam == Level.Canton)
+            if (whatParam == Level.One)
             {
                 index = 0;
             }
-            else if (whatParam == Level.Municipality)
+            else if (whatParam == Level.Two)
             {
                 index = 1;
             }
@@ -3058,7 +3100,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         {
             text += DoubleWildcardMark;
         }
-        else if (municipality.TaxRates.ValidToYear < year)
+        else if (municipality.TaxRates.ToYear < year)
         {
             text += WildcardMark;
         }

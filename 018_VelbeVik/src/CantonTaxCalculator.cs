@@ -251,7 +251,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         decimal result;
         // The property-gain rate depends only on the holding period in months; the other
         // parameters are ignored here.
-        decimal num = ScaleData.GetScale(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(months);
+        decimal num = ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(months);
         if (rateOnly)
         {
             result = num;
@@ -412,7 +412,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             return new decimal(0, 0, 0, isNegative: false, 1);
         }
 
-        BracketScale list = ScaleData.GetScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale list = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal num2 = valuation;
         // Progressive brackets: each X is a band width taxed at rate Y, and a zero-width bracket
         // takes the whole remainder. Example: bands 100 at 0.001 and 200 at 0.002, with value 250,
@@ -436,7 +436,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         return num;
     }
 
-    public override decimal CalculatePensionCapitalTax(EnmTariffIncomeAssets tariff, int numPersons, decimal capital, string payoutParams, bool round = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal capital, string payoutParams, bool round = false)
     {
         decimal factor;
         // Before 2014 pension capital is taxed at 40% of the income-tax rate, and from 2014 at
@@ -460,12 +460,12 @@ internal class CantonTaxCalculator : CantonTaxBase
         {
             // When the canton adds income to the base, the first person's payout income raises
             // only the rate base; the tax is still charged on the capital alone.
-            rateBase += ParseAuszahlungsParam(payoutParams, Level.Person, 1);
+            rateBase += ParseAuszahlungsParam(payoutParams, Level.Three, 1);
         }
 
         if (numPersons == 2 && CantonParams.AddSpouseIncomeForPensionCapital)
         {
-            rateBase += ParseAuszahlungsParam(payoutParams, Level.Person, 2);
+            rateBase += ParseAuszahlungsParam(payoutParams, Level.Three, 2);
         }
 
         // The rate is the income tax on the enlarged base, times the factor, divided by that base.
@@ -510,7 +510,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         return CalculateAdditionalIncomeC(taxesAdditionalParams, tariff, numPersons, taxableBase, numChildrenHalf, numChildrenFull, false) * ((coefficient + coefficientSpouse) / new decimal(2));
     }
 
-    public override decimal GetPersonalDeduction(int numPersons)
+    public override decimal GetFixedTax(int numPersons)
     {
         decimal deduction = CantonParams.PersonalDeduction;
         if (numPersons == 2 && CantonParams.DoublePersonalDeductionForCouples)
@@ -550,17 +550,17 @@ internal class CantonTaxCalculator : CantonTaxBase
         return text;
     }
 
-    public override decimal CalculatePensionCapitalSourceTax(EnmTariffIncomeAssets tariff, decimal amount)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal amount)
     {
         decimal tax = default;
         BracketScale scale;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            scale = ScaleData.GetScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody);
+            scale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody);
         }
         else
         {
-            scale = ScaleData.GetScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody);
+            scale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody);
         }
 
         if (scale == null)
@@ -612,7 +612,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         if (TaxYear >= 2007)
         {
             // From 2007 the low-income deduction is read from a scale keyed on the taxable base.
-            return ScaleData.GetScale(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(taxableBase);
+            return ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(taxableBase);
         }
 
         return base.CalculatePartnershipAmount(partnership, income, assets, taxableBase, additional, count, 0);
@@ -681,7 +681,7 @@ internal class CantonTaxCalculator : CantonTaxBase
                 decimal preLimit = new decimal(0, 0, 0, isNegative: false, 1);
                 decimal remainder = baseDeductionInheritance;
                 foreach (MultiRateScalePoint element in
-                         ScaleData.GetMultiRateScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody)
+                         ScaleData.FindScale3(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody)
                              .Points)
                 {
                     if (remainder >= element.X && element.X > new decimal(0, 0, 0, isNegative: false, 1))
@@ -835,7 +835,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             return result;
         }
 
-        BracketScale list = ScaleData.GetScale(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale list = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
         // Brackets match where the amount plus the deduction Y crosses bound X. If none match,
         // both ends equal the amount, and the caller then returns no reduction.
         ScalePoint cNulleableData = isUpward

@@ -16,15 +16,15 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
         if (tariff == EnmTariffIncomeAssets.Reduced) {
             // With the reduced tariff the rate is taken from income divided by eju, and later
             // applied to the full income.
-            rateBasis = ApplyScaleRounding(income / CantonParams.eju, EnmScaleType.Income);
+            rateBasis = ApplyScaleRounding(income / CantonParams.SplittingDivisor, EnmScaleType.Income);
 
             if (rateBasis <= 0) {
                 return 0.0M;
             }
         }
 
-        var scale = ScaleData.alu(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
-        decimal tax = scale.alg(rateBasis, 1.0M, false);
+        var scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        decimal tax = scale.CalculateTax(rateBasis, 1.0M, false);
 
         if (tariff == EnmTariffIncomeAssets.Reduced) {
             // Converts the tax on the rate basis into an average rate and applies it to the full
@@ -43,7 +43,7 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
 
     public override decimal CalculateLegalBodyTaxG(TaxesLegalBodiesParams legalParams, EnmLegalBodyType bodyType, decimal profit, decimal capital, decimal determiningProfit, decimal taxableCapital, decimal reductionShare, decimal reliefShare, bool returnRate) {
         decimal tax;
-        Func<decimal> scaledProfit = () => profit * CantonParams.elh;
+        Func<decimal> scaledProfit = () => profit * CantonParams.ProfitTaxRate;
 
         profit = ApplyScaleRounding(profit, EnmScaleType.Profit);
         determiningProfit = ApplyScaleRounding(determiningProfit, EnmScaleType.Profit);
@@ -67,8 +67,8 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
             case EnmLegalBodyType.Foundation:
             // These bodies pay only once determining profit reaches elo, and then at the flat rate
             // ell on the whole profit.
-            case EnmLegalBodyType.OtherLegalBody: tax = determiningProfit >= CantonParams.elo ? profit * CantonParams.ell : 0.0M; break;
-            case EnmLegalBodyType.CollectiveCapitalInvestments: tax = profit * CantonParams.elm; break;
+            case EnmLegalBodyType.OtherLegalBody: tax = determiningProfit >= CantonParams.MinProfitAssociation ? profit * CantonParams.ProfitTaxRateAssociation : 0.0M; break;
+            case EnmLegalBodyType.CollectiveCapitalInvestments: tax = profit * CantonParams.ProfitTaxRateKkdg; break;
             default: tax = 0.0M; break;
         }
 
@@ -90,8 +90,8 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
         if (amount <= 0) { return 0.0M; }
         decimal tax;
 
-        var scale = ScaleData.alu(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
-        tax = scale.alf(year);
+        var scale = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        tax = scale.FindRate(year);
 
         if (!returnRate) {
             return tax * amount;
@@ -113,20 +113,20 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
-                capitalTax = taxableCapital * CantonParams.elq;
-                minTax = legalParams.IdealPurpose ? 0 : CantonParams.eme;
+                capitalTax = taxableCapital * CantonParams.CapitalTaxRate;
+                minTax = legalParams.IdealPurpose ? 0 : CantonParams.MinTaxCompany;
                 break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                capitalTax = taxableCapital * CantonParams.elu;
-                minTax = legalParams.IdealPurpose ? 0 : CantonParams.eme;
+                capitalTax = taxableCapital * CantonParams.CapitalTaxRateHolding;
+                minTax = legalParams.IdealPurpose ? 0 : CantonParams.MinTaxCompany;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                capitalTax = taxableCapital >= CantonParams.emb ? taxableCapital * CantonParams.elq : 0.0M;
+                capitalTax = taxableCapital >= CantonParams.MinCapitalAssociation ? taxableCapital * CantonParams.CapitalTaxRate : 0.0M;
                 minTax = 0.0M;
                 break;
             default:
@@ -169,7 +169,7 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
 
         // When this flag is set, profit tax is credited against capital tax, and the result never
         // goes below zero.
-        if (CantonParams.emc) {
+        if (CantonParams.CreditProfitAgainstCapitalTax) {
             capitalTax -= profitTax;
             if (capitalTax < 0) { capitalTax = 0M; }
         }
@@ -192,7 +192,7 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
         assets = ApplyScaleRounding(assets, EnmScaleType.Assets);
         if (assets <= 0) { return 0.0M; }
 
-        decimal rate = CantonParams.ekb;
+        decimal rate = CantonParams.WealthTaxRateAlt;
 
         if (!returnRate) {
             // Rounds the tax to one decimal.
@@ -201,7 +201,7 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
         return rate;
     }
 
-    public override decimal __nf581dfef8831c1633ffe6f53(EnmTariffIncomeAssets tariff, int numPersons, decimal assets, string payoutParameters, bool returnRate = false) {
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal assets, string payoutParameters, bool returnRate = false) {
         decimal basis = 0M;
         if (assets <= 0) { return 0.0M; }
 
@@ -209,15 +209,15 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
 
         basis = assets;
 
-        if (CantonParams.eio > 0) {
+        if (CantonParams.PensionCumulativeYears > 0) {
             // Adds payout amounts from the parameters to the rate basis; the spouse's amount is
             // added only for two persons and only when eip is set.
-            basis = basis + ParseAuszahlungsParam(payoutParameters, Level.Third, 1);
+            basis = basis + ParseAuszahlungsParam(payoutParameters, Level.Three, 1);
         }
 
         if (numPersons == 2) {
-            if (CantonParams.eip) {
-                basis = basis + ParseAuszahlungsParam(payoutParameters, Level.Third, 2);
+            if (CantonParams.PensionCumulativeCouple) {
+                basis = basis + ParseAuszahlungsParam(payoutParameters, Level.Three, 2);
             }
         }
 
@@ -227,7 +227,7 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
         decimal rateLarger = CalculateAdditionalIncomeC(null, tariff, numPersons, basis, 0, 0, false) / basis * rate;
 
         // eiq is a floor on the rate.
-        if (rateLarger < CantonParams.eiq) { rateLarger = CantonParams.eiq; }
+        if (rateLarger < CantonParams.MinPensionRate) { rateLarger = CantonParams.MinPensionRate; }
 
         if (!returnRate) {
             return Math.Round(assets * rateLarger, 2, MidpointRounding.AwayFromZero);
@@ -240,16 +240,16 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
 
         // The rate is taken from income tax on ekr times the assets, then capped at eku (when
         // positive), floored at ekt, and scaled by ekv (when positive).
-        decimal basis = CantonParams.ekr * assets;
+        decimal basis = CantonParams.LiquidityRateBest * assets;
 
         decimal rate = CalculateAdditionalIncomeC(null, tariff, numPersons, basis, children, 0, true);
-        if (CantonParams.eku > 0) {
-            if (rate > CantonParams.eku) { rate = CantonParams.eku; }
+        if (CantonParams.LiquidityMaxRate > 0) {
+            if (rate > CantonParams.LiquidityMaxRate) { rate = CantonParams.LiquidityMaxRate; }
         }
 
-        if (rate < CantonParams.ekt) { rate = CantonParams.ekt; }
+        if (rate < CantonParams.LiquidityMinRate) { rate = CantonParams.LiquidityMinRate; }
 
-        if (CantonParams.ekv > 0) { rate = CantonParams.ekv * rate; }
+        if (CantonParams.LiquidityRateShare > 0) { rate = CantonParams.LiquidityRateShare * rate; }
 
         if (!returnRate) {
             return Math.Round(rate * assets, 1, MidpointRounding.AwayFromZero);
@@ -257,8 +257,8 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
         return Math.Round(rate, 6, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal __n5f4ccc7f5a249fe3e80d6add(EnmTariffIncomeAssets tariff, decimal amount) {
-        return amount * CantonParams.ekd;
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal amount) {
+        return amount * CantonParams.PensionSourceRate;
     }
 
     public override decimal CalculateIncomeDeduction(TaxesIncomeParams incomeParams, TaxesIncomeResults results, decimal abzug) {
@@ -310,15 +310,15 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
     public override string FormatDefaultText(bool useSecondRate = false) {
         string steueran = null;
         // With ehn set, the rate is shown multiplied by 100.
-        decimal tarif = (useSecondRate ? CantonParams.ehh : CantonParams.ehf) * (CantonParams.ehn ? 100.0M : 1.0M);
+        decimal tarif = (useSecondRate ? CantonParams.LegalPersonRate : CantonParams.NaturalPersonRate) * (CantonParams.RateInPercent ? 100.0M : 1.0M);
 
         steueran = NumberStringExtensions.TrimTrailingZeros(tarif.ToString(CultureInfo.InvariantCulture));
 
         // Adds one or two asterisks as a marker depending on the year parameters ehe, ehb and the
         // flag ehc.
-        if (CantonParams.ehe < TaxYear && (CantonParams.ehb < TaxYear || CantonParams.ehe > 0)) {
+        if (CantonParams.RateValidUntil < TaxYear && (CantonParams.ValidToYear < TaxYear || CantonParams.RateValidUntil > 0)) {
             steueran += "*";
-        } else if (CantonParams.ehc) {
+        } else if (CantonParams.ProvisionRateApplies) {
             steueran += "**";
         }
 
@@ -326,7 +326,7 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
     }
 
     public override decimal GetLegalBodyTaxRate(EnmTaxKindLegal taxKind, EnmLegalBodyType bodyType) {
-        if (TaxYear < 2008) { return CantonParams.ehf; }
+        if (TaxYear < 2008) { return CantonParams.NaturalPersonRate; }
         return 1M;
     }
 
@@ -358,12 +358,12 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
 
         profitTax = CalculateLegalBodyTaxC(legalParams, bodyType, profit, capital, determiningProfit, taxableCapital, 0M, 0M)
             + CalculateLegalBodyTaxE(legalParams, bodyType, profit, capital, municipality, determiningProfit, taxableCapital, 0M, 0M);
-        otherTax = __nddb2ee5d167e3970d20fedf3(legalParams, bodyType, profit, capital, specialProfit, 0M, 0M, 0M, 0M, -1);
+        otherTax = CalculateLegalBodyTaxD(legalParams, bodyType, profit, capital, specialProfit, 0M, 0M, 0M, 0M, -1);
 
         // The 0.0001 added to both capitals keeps the division defined when taxable capital is
         // zero; with equal capitals the factor is 1 and the minimum stays eme.
-        if (lltax + profitTax + otherTax < CantonParams.eme / (taxableCapital + 0.0001M) * (capital + 0.0001M)) { // min taxation
-            lltax = CantonParams.eme / (taxableCapital + 0.0001M) * (capital + 0.0001M) - profitTax - otherTax;
+        if (lltax + profitTax + otherTax < CantonParams.MinTaxCompany / (taxableCapital + 0.0001M) * (capital + 0.0001M)) { // min taxation
+            lltax = CantonParams.MinTaxCompany / (taxableCapital + 0.0001M) * (capital + 0.0001M) - profitTax - otherTax;
         }
 
         return lltax;
@@ -372,12 +372,12 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
     public override decimal CalculatePartnershipAmount(EnmPartnership partnership, decimal income, decimal assets, decimal reductionUnits, decimal capital, decimal additionalAmount = 0M, int days = 0) {
         decimal tarif = 0M;
 
-        if (partnership != EnmPartnership.Ek && partnership != EnmPartnership.Si) {
+        if (partnership != EnmPartnership.ENUM_ERBENGEMEINSCHAFT && partnership != EnmPartnership.ENUM_EINFACHE_GESELLSCHAFT) {
             // Only partnership types other than Ek and Si get an amount, and only with a positive
             // number of days.
             if (days <= 0) { return 0.0M; }
 
-            tarif = DeductionData.ead.ebw;
+            tarif = DeductionData.Personal.Pensioner;
 
             if (!(reductionUnits > 0)) { return tarif; }
 
@@ -440,8 +440,8 @@ internal class CantonTaxCalculator2 : CantonTaxBase {
                     canton = 0.05M;
                     break;
 
-                case EnmDegreeOfRelationship.Relationship32:
-                case EnmDegreeOfRelationship.Relationship33:
+                case EnmDegreeOfRelationship.Uncle:
+                case EnmDegreeOfRelationship.Cousin:
                     canton = 0.1M;
                     break;
 

@@ -52,9 +52,9 @@ internal class CantonalTaxCalculator : CantonTaxBase
         // The Reduced tariff uses the married scale and all other tariffs the unmarried one; the
         // child count and period count are not used here.
         if (taxType == EnmTariffIncomeAssets.Reduced)
-            scale = this.ScaleData.GetScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, this.TaxYear, true);
+            scale = this.ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, this.TaxYear, true);
         else
-            scale = this.ScaleData.GetScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
+            scale = this.ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
 
         // The scale gives simple tax, which is then raised by the canton multiplier.
         var ret = scale.CalculateTax(baseValue, 1.0m, false) * this.CantonParams.CantonTaxMultiplier;
@@ -426,9 +426,9 @@ internal class CantonalTaxCalculator : CantonTaxBase
 
         BracketScale scale;
         if (taxType == EnmTariffIncomeAssets.Reduced)
-            scale = this.ScaleData.GetScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.Married, this.TaxYear, true);
+            scale = this.ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.Married, this.TaxYear, true);
         else
-            scale = this.ScaleData.GetScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
+            scale = this.ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
 
         var ret = scale.CalculateTax(baseValue, 1.0m, false);
 
@@ -550,7 +550,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         return ret;
     }
 
-    public override decimal FormatTariffAssetsMunicipality(EnmTariffIncomeAssets taxType, int index, decimal baseValue, string payoutParam, bool rateOnly = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets taxType, int index, decimal baseValue, string payoutParam, bool rateOnly = false)
     {
         if (baseValue <= 0) return 0;
 
@@ -560,12 +560,12 @@ internal class CantonalTaxCalculator : CantonTaxBase
         // added so that the progressive scale uses the combined amount. The tax is then
         // apportioned back to this payout.
         if (this.CantonParams.PensionCapitalAggregationYears > 0)
-            total += ParseAuszahlungsParam(payoutParam, Level.Third, 1);
+            total += ParseAuszahlungsParam(payoutParam, Level.Three, 1);
 
         if (index == 2 && this.CantonParams.PensionCapitalAggregateSpouse)
-            total += ParseAuszahlungsParam(payoutParam, Level.Third, 2);
+            total += ParseAuszahlungsParam(payoutParam, Level.Three, 2);
 
-        var scale = this.ScaleData.GetScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
+        var scale = this.ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
 
         var remaining = total;
         decimal ret = 0;
@@ -649,7 +649,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         return ret;
     }
 
-    public override decimal FormatTariffAssetsCanton(EnmTariffIncomeAssets taxType, int index, decimal baseValue,
+    public override decimal CalculateIncomeTariffC(EnmTariffIncomeAssets taxType, int index, decimal baseValue,
         string nameMunicipality, int numChildren)
     {
         if (nameMunicipality == this.MainLocation)
@@ -694,7 +694,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         return base.CalculateTariffByText(taxType, index, baseValue, nameMunicipality, payoutParam);
     }
 
-    public override decimal FormatTariffIncomeParish(EnmTariffIncomeAssets taxType, int index, decimal baseValue,
+    public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets taxType, int index, decimal baseValue,
         string nameMunicipality, EnmDenomination denomination, EnmDenomination denominationSpouse, string nameParish,
         string nameParishSpouse = null, string nameParishOther = null)
     {
@@ -726,16 +726,16 @@ internal class CantonalTaxCalculator : CantonTaxBase
                this.CalculateTaxByKind(nameMunicipality, EnmTaxKind.Asset);
     }
 
-    public override decimal FormatTariffAssetsParish(EnmTariffIncomeAssets taxType, int index, decimal baseValue,
+    public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets taxType, int index, decimal baseValue,
         string nameMunicipality, EnmDenomination denomination, EnmDenomination denominationSpouse, int numChildren,
         string nameParish = null, string nameParishSpouse = null)
     {
         return 0;
     }
 
-    public override decimal FormatTariffPensionCapitalSource(EnmTariffIncomeAssets taxType, decimal baseValue)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets taxType, decimal baseValue)
     {
-        return this.ScaleData.GetScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All,
+        return this.ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All,
             this.TaxYear, this.IsLegalBody).CalculateTax(baseValue, 1.0m, false);
     }
 

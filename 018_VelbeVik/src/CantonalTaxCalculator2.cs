@@ -30,9 +30,9 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         // The reduced tariff reads the married scale; every other tariff reads the unmarried
         // scale.
         if (enmTariff == EnmTariffIncomeAssets.Reduced)
-            xTaxBase = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+            xTaxBase = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
         else
-            xTaxBase = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            xTaxBase = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         dblTax = 0.0m;
         foreach (ScalePoint q in xTaxBase.Brackets)
@@ -152,7 +152,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
 
         // The rate is read once from the full gain and then applied to the whole base, not band by
         // band.
-        decimal sngRate = ScaleData.GetScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(sngBase);
+        decimal sngRate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(sngBase);
 
         // Holdings under 10 years get no reduction.
         if (intHoldingYears < 10)
@@ -182,7 +182,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         // A surcharge applies only to holdings under 5 years, read by holding years from its own
         // scale. It never applies between relatives.
         if (intHoldingYears < 5 && !blnRelatives)
-            sngIncrement = ScaleData.GetScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(intHoldingYears);
+            sngIncrement = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(intHoldingYears);
         else
             sngIncrement = 0.0m;
 
@@ -207,7 +207,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         }
         else
         {
-            sngTax = ScaleData.GetScale(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(sngBase, 1.0m, false);
+            sngTax = ScaleData.FindScale1(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(sngBase, 1.0m, false);
         }
 
         decimal sngMinimum = CantonParams.RealEstateTransferMinimum;
@@ -337,7 +337,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         }
         else
         {
-            var xBanding = ScaleData.GetScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            var xBanding = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
             foreach (ScalePoint q in xBanding.Brackets)
             {
                 if (dblEarnings >= q.X && 0 < q.X)
@@ -360,7 +360,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         return Math.Round(sngBaseAfterExemptions / sngBase, 6, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculatePensionCapitalTax(EnmTariffIncomeAssets enmTariff, int intPersons, decimal sngBase, string strPayouts, bool blnReturnRate = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets enmTariff, int intPersons, decimal sngBase, string strPayouts, bool blnReturnRate = false)
     {
         BracketScale xBanding;
 
@@ -371,15 +371,15 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         // Other payouts can be added to find the rate, and a second person's payout only when
         // there are exactly two persons.
         if (CantonParams.PensionCapitalAggregation > 0)
-            dblEarnings += CantonTaxBase.ParseAuszahlungsParam(strPayouts, Level.Municipality, 1);
+            dblEarnings += CantonTaxBase.ParseAuszahlungsParam(strPayouts, Level.Two, 1);
         if (intPersons == 2 && CantonParams.AggregateSecondPayout)
-            dblEarnings += CantonTaxBase.ParseAuszahlungsParam(strPayouts, Level.Municipality, 2);
+            dblEarnings += CantonTaxBase.ParseAuszahlungsParam(strPayouts, Level.Two, 2);
 
         var dblRemaining = dblEarnings;
         if (enmTariff == EnmTariffIncomeAssets.Reduced)
-            xBanding = ScaleData.GetScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+            xBanding = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
         else
-            xBanding = ScaleData.GetScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            xBanding = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         var uq = 0.0m;
         foreach (ScalePoint q in xBanding.Brackets)
@@ -456,7 +456,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
     {
         var eqIndexes = decimal.One;
 
-        BracketScale eqScales = ScaleData.GetScale(EnmScaleType.PropertyGainIndex, string.Empty, EnmScaleMaritalStatus.All, TaxYear, false);
+        BracketScale eqScales = ScaleData.FindScale1(EnmScaleType.PropertyGainIndex, string.Empty, EnmScaleMaritalStatus.All, TaxYear, false);
         if (eqScales != null)
         {
             decimal n = eqScales.FindRate(intPayYear);
@@ -511,7 +511,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         return FormatCoefficientLabel(CantonData.FindByName(strMunicipality), TaxYear);
     }
 
-    public override decimal CalculatePensionCapitalTaxWithDenomination(EnmTariffIncomeAssets enmTariff, int intPersons, decimal sngBase, string strMunicipality, EnmDenomination enmDenomination1, EnmDenomination enmDenomination2, string strPayouts, string strDate1 = null, string strDate2 = null)
+    public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets enmTariff, int intPersons, decimal sngBase, string strMunicipality, EnmDenomination enmDenomination1, EnmDenomination enmDenomination2, string strPayouts, string strDate1 = null, string strDate2 = null)
     {
         // Only the first person's denomination coefficient is used, even when there are two
         // persons.
@@ -520,7 +520,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         return CalculatePensionCapitalTax(enmTariff, intPersons, sngBase, strPayouts, false) * CantonParams.CantonalMultiplier * dblIncome1;
     }
 
-    public override decimal CalculateAssetsTaxWithDenominations(EnmTariffIncomeAssets enmTariff, int intPersons, decimal sngBase, string strMunicipality, EnmDenomination enmDenomination1, EnmDenomination enmDenomination2, int intLocalError, string strDate1 = null, string strDate2 = null)
+    public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets enmTariff, int intPersons, decimal sngBase, string strMunicipality, EnmDenomination enmDenomination1, EnmDenomination enmDenomination2, int intLocalError, string strDate1 = null, string strDate2 = null)
     {
         decimal dblIncome2;
 
@@ -549,7 +549,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         return base.GetLegalBodyRate(strMunicipality, enmTaxKind, enmBody);
     }
 
-    public override decimal CalculatePensionCapitalSourceTax(EnmTariffIncomeAssets enmTariff, decimal sngBase)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets enmTariff, decimal sngBase)
     {
         // Before 2005 there is no source tax scale, and -1 is returned instead of an amount.
         if (TaxYear < 2005)
@@ -557,7 +557,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
             return -1.0m;
         }
 
-        BracketScale xCapitalScale = ScaleData.GetScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale xCapitalScale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
         var n = sngBase;
         var amount = 0.0m;
         foreach (ScalePoint q in xCapitalScale.Brackets)

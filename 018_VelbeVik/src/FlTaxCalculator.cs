@@ -34,8 +34,8 @@ internal class FlTaxCalculator : CantonTaxBase
         // Before 2011 this returns 0.
         if (TaxYear >= 2011)
         {
-            decimal rate = CantonParams.LegalBodyTaxRate;
-            int minimumTax = CantonParams.MinimumLegalBodyTax;
+            decimal rate = CantonParams.LegalPersonRate;
+            int minimumTax = CantonParams.MinTaxCompany;
 
             // The rate is applied directly to the profit, with the minimum tax as a floor; for
             // example a profit of 10000 at rate 0.125 gives 1250, raised to the minimum if the
@@ -69,7 +69,7 @@ internal class FlTaxCalculator : CantonTaxBase
         return 0.0m;
     }
 
-    public override decimal CalculateTariffWithCode(EnmTariffIncomeAssets tariff, int value, decimal amount, string code, bool option = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int value, decimal amount, string code, bool option = false)
     {
         return 0.0m;
     }

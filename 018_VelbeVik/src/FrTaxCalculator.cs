@@ -77,12 +77,12 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateAdditionalIncomeC(TaxesIncomeAdditionalParams parameters, EnmTariffIncomeAssets tariff, int personCount, decimal income, int periodStart, int periodEnd, bool returnRate)
 	{
-		StepScale scale = this.ScaleData.alv(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
+		StepScale scale = this.ScaleData.FindScale2(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
 		decimal rateIncome = income;
 
 		if (tariff == EnmTariffIncomeAssets.Reduced)
 		{
-			rateIncome = this.ApplyScaleRounding(rateIncome * this.CantonParams.ejv, EnmScaleType.Income);
+			rateIncome = this.ApplyScaleRounding(rateIncome * this.CantonParams.SplittingFactor, EnmScaleType.Income);
 			if (rateIncome <= 0.0m)
 			{
 				return 0.0m;
@@ -128,9 +128,9 @@ internal class FrTaxCalculator : CantonTaxBase
 		}
 
 		decimal tax = Math.Round(income * rate, 1, MidpointRounding.AwayFromZero);
-		if (tax < (decimal)this.CantonParams.ejj)
+		if (tax < (decimal)this.CantonParams.MinTax)
 		{
-			tax = (decimal)this.CantonParams.ejj;
+			tax = (decimal)this.CantonParams.MinTax;
 		}
 
 		return tax;
@@ -177,9 +177,9 @@ internal class FrTaxCalculator : CantonTaxBase
 		}
 		else
 		{
-			lowRate = this.CantonParams.elh;
-			middleRate = this.CantonParams.elh;
-			topRate = this.CantonParams.elh;
+			lowRate = this.CantonParams.ProfitTaxRate;
+			middleRate = this.CantonParams.ProfitTaxRate;
+			topRate = this.CantonParams.ProfitTaxRate;
 		}
 
 		decimal tax;
@@ -206,7 +206,7 @@ internal class FrTaxCalculator : CantonTaxBase
 				break;
 
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
-				tax = profit * this.CantonParams.elm;
+				tax = profit * this.CantonParams.ProfitTaxRateKkdg;
 				break;
 
 			default:
@@ -258,7 +258,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			return 0.0m;
 		}
 
-		decimal rate = this.ScaleData.alu(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, this.TaxYear, true).alf((decimal)holdingYears);
+		decimal rate = this.ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, this.TaxYear, true).FindRate((decimal)holdingYears);
 		if (holdingYears < 5 && gain > 400000m)
 		{
 			rate = (400000m * rate + (gain - 400000m) * rate * 1.4m) / gain;
@@ -290,7 +290,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			return 0.0m;
 		}
 
-		return adjustedAmount * municipality.TaxRates.efl * 100m;
+		return adjustedAmount * municipality.TaxRates.MainShare * 100m;
 	}
 
 	#endregion
@@ -332,7 +332,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			case EnmLegalBodyType.CorporateEntity:
 			case EnmLegalBodyType.Cooperative:
 			case EnmLegalBodyType.InvestmentCompany:
-				tax = taxableCapital * this.CantonParams.elq;
+				tax = taxableCapital * this.CantonParams.CapitalTaxRate;
 				minimumTax = 0.0m;
 				break;
 
@@ -348,16 +348,16 @@ internal class FrTaxCalculator : CantonTaxBase
 					tax = taxableCapital * holdingRate;
 				}
 
-				minimumTax = (decimal)this.CantonParams.emf;
+				minimumTax = (decimal)this.CantonParams.MinTaxHolding;
 				break;
 
 			case EnmLegalBodyType.Association:
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
-				if (taxableCapital >= (decimal)this.CantonParams.emb)
+				if (taxableCapital >= (decimal)this.CantonParams.MinCapitalAssociation)
 				{
-					tax = taxableCapital * this.CantonParams.elx;
+					tax = taxableCapital * this.CantonParams.CapitalTaxRateAssociation;
 				}
 				else
 				{
@@ -411,7 +411,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			tax = minimumTax;
 		}
 
-		if (this.CantonParams.emc)
+		if (this.CantonParams.CreditProfitAgainstCapitalTax)
 		{
 			tax -= profitTax;
 			if (tax < decimal.Zero)
@@ -427,7 +427,7 @@ internal class FrTaxCalculator : CantonTaxBase
 	{
 		if (this.TaxYear == 2007 && taxKind == EnmTaxKindLegal.Capital)
 		{
-			return this.CantonParams.ekb;
+			return this.CantonParams.WealthTaxRateAlt;
 		}
 
 		return base.GetLegalBodyTaxRate(taxKind, bodyType);
@@ -439,7 +439,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateTariffWithOption(EnmTariffIncomeAssets tariff, int personCount, decimal amount, int option, bool returnRate = false)
 	{
-		if (tariff == EnmTariffIncomeAssets.Reduced && amount < (decimal)this.CantonParams.eiu)
+		if (tariff == EnmTariffIncomeAssets.Reduced && amount < (decimal)this.CantonParams.WealthExemptionLimit)
 		{
 			return 0.0m;
 		}
@@ -450,7 +450,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			return 0.0m;
 		}
 
-		decimal tax = this.ScaleData.alu(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, this.TaxYear, true).alg(amount, 1.0m, false);
+		decimal tax = this.ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, this.TaxYear, true).CalculateTax(amount, 1.0m, false);
 		if (!returnRate)
 		{
 			return tax;
@@ -459,12 +459,12 @@ internal class FrTaxCalculator : CantonTaxBase
 		return Math.Round(tax / amount, 7, MidpointRounding.AwayFromZero);
 	}
 
-	public override decimal CalculateBaseTariff(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string municipalityName, int option)
+	public override decimal CalculateIncomeTariffC(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string municipalityName, int option)
 	{
-		return this.CalculateTariffWithOption(tariff, personCount, amount, option, false) * this.CantonParams.ekb;
+		return this.CalculateTariffWithOption(tariff, personCount, amount, option, false) * this.CantonParams.WealthTaxRateAlt;
 	}
 
-	public override decimal CalculateTariffWithDenominations(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination partnerDenomination, int option, string churchName = null, string partnerChurchName = null)
+	public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination partnerDenomination, int option, string churchName = null, string partnerChurchName = null)
 	{
 		decimal rate = this.GetDenominationRate(municipalityName, denomination, churchName);
 		if (personCount != 2)
@@ -480,15 +480,15 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	#region Pension capital
 
-	public override decimal CalculateTariffByText(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string payoutParameters, bool returnRate = false)
+	public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string payoutParameters, bool returnRate = false)
 	{
 		decimal total = amount;
-		if (this.CantonParams.eio > 0)
+		if (this.CantonParams.PensionCumulativeYears > 0)
 		{
 			total += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, (Level)3, 1);
 		}
 
-		if (personCount == 2 && this.CantonParams.eip)
+		if (personCount == 2 && this.CantonParams.PensionCumulativeCouple)
 		{
 			total += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, (Level)3, 2);
 		}
@@ -516,7 +516,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 		decimal remaining = total;
 		decimal tax = 0.0m;
-		foreach (ScalePoint point in this.ScaleData.alu(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true).dzu)
+		foreach (ScalePoint point in this.ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true).Brackets)
 		{
 			if (remaining >= point.X && decimal.Zero < point.X)
 			{
@@ -542,13 +542,13 @@ internal class FrTaxCalculator : CantonTaxBase
 		return this.CalculateTariffByText(tariff, personCount, amount, payoutParameters, false);
 	}
 
-	public override decimal CalculateTariffWithDenomination(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination partnerDenomination, string payoutParameters, string churchName = null, string partnerChurchName = null)
+	public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination partnerDenomination, string payoutParameters, string churchName = null, string partnerChurchName = null)
 	{
 		decimal rate = this.CalculateKindedAmount(municipalityName, denomination, churchName, EnmTaxKind.Income);
 		return this.CalculateTariffByText(tariff, personCount, amount, payoutParameters, false) * rate;
 	}
 
-	public override decimal CalculatePensionCapital(EnmTariffIncomeAssets tariff, decimal amount)
+	public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal amount)
 	{
 		if (amount <= 0.0m)
 		{
@@ -562,7 +562,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			taxableAmount = amount - (decimal)allowance;
 		}
 
-		return this.ScaleData.alu(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, this.TaxYear, this.IsLegalBody).alg(taxableAmount, 1.0m, false);
+		return this.ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, this.TaxYear, this.IsLegalBody).CalculateTax(taxableAmount, 1.0m, false);
 	}
 
 	protected override decimal CalculatePensionCapitalFromCantonCh(EnmTariffIncomeAssets tariff, decimal amount)
@@ -589,24 +589,24 @@ internal class FrTaxCalculator : CantonTaxBase
 			return string.Empty;
 		}
 
-		decimal factor = this.CantonParams.ehn ? 100.0m : 1.0m;
+		decimal factor = this.CantonParams.RateInPercent ? 100.0m : 1.0m;
 
 		decimal value;
 		if (alternative)
 		{
-			value = municipality.TaxRates.efb * factor;
+			value = municipality.TaxRates.ProfitRate * factor;
 		}
 		else
 		{
-			value = municipality.TaxRates.eex * factor;
+			value = municipality.TaxRates.IncomeRate * factor;
 		}
 
 		string text = NumberStringExtensions.TrimTrailingZeros(value.ToString(CultureInfo.InvariantCulture));
-		if (municipality.TaxRates.eey)
+		if (municipality.TaxRates.IsProvisional)
 		{
 			text += "**";
 		}
-		else if (municipality.TaxRates.eew < this.TaxYear)
+		else if (municipality.TaxRates.ToYear < this.TaxYear)
 		{
 			text += "*";
 		}
@@ -616,20 +616,20 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override string FormatDefaultText(bool alternative = false)
 	{
-		decimal value = (alternative ? this.CantonParams.ehh : this.CantonParams.ehf) * (this.CantonParams.ehn ? 100.0m : 1.0m);
+		decimal value = (alternative ? this.CantonParams.LegalPersonRate : this.CantonParams.NaturalPersonRate) * (this.CantonParams.RateInPercent ? 100.0m : 1.0m);
 		string text = NumberStringExtensions.TrimTrailingZeros(value.ToString(CultureInfo.InvariantCulture));
 
-		if (this.CantonParams.ehb < this.TaxYear && this.CantonParams.ehe < this.TaxYear)
+		if (this.CantonParams.ValidToYear < this.TaxYear && this.CantonParams.RateValidUntil < this.TaxYear)
 		{
 			return text + "*";
 		}
 
-		if (this.CantonParams.ehe > 0 && this.CantonParams.ehe < this.TaxYear)
+		if (this.CantonParams.RateValidUntil > 0 && this.CantonParams.RateValidUntil < this.TaxYear)
 		{
 			return text + "*";
 		}
 
-		if (this.CantonParams.ehc)
+		if (this.CantonParams.ProvisionRateApplies)
 		{
 			text += "**";
 		}
@@ -645,7 +645,7 @@ internal class FrTaxCalculator : CantonTaxBase
 	{
 		if (deductionKind == EnmDeductionKind.PensionsInsurances)
 		{
-			decimal deduction = this.DeductionData.dzz.ede;
+			decimal deduction = this.DeductionData.Insurance.ChildCareAdult;
 			if (partnership == EnmPartnership.None || partnership == EnmPartnership.City)
 			{
 				deduction *= 2m;
@@ -653,7 +653,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 			if (dependents > decimal.Zero)
 			{
-				deduction += dependents * this.DeductionData.dzz.edc;
+				deduction += dependents * this.DeductionData.Insurance.ChildCareUpTo18;
 			}
 
 			return deduction;
@@ -662,14 +662,14 @@ internal class FrTaxCalculator : CantonTaxBase
 		return base.CalculateDeductionAmount(deductionKind, partnership, childCount, dependents, income, amount, firstExtra, secondExtra);
 	}
 
-	public override DeductionInsurance CalculateDeductionInsurance(EnmPartnership partnership, EnmWithSecondPillar secondPillar, bool unlimitedInterest, decimal primes3B, decimal healthPremiums, decimal otherPremiums, decimal premiumReduction, decimal savingsInterest, decimal secondAdults, decimal adults, decimal children, decimal youngAdults, decimal otherAdults)
+	public override DeductionInsurance CalculateInsuranceDeduction(EnmPartnership partnership, EnmWithSecondPillar secondPillar, bool unlimitedInterest, decimal primes3B, decimal healthPremiums, decimal otherPremiums, decimal premiumReduction, decimal savingsInterest, decimal secondAdults, decimal adults, decimal children, decimal youngAdults, decimal otherAdults)
 	{
 		DeductionInsurance result = new DeductionInsurance();
-		decimal healthDeduction = adults * this.DeductionData.dzz.ede;
-		healthDeduction += secondAdults * this.DeductionData.dzz.ede;
-		healthDeduction += children * this.DeductionData.dzz.edc;
-		healthDeduction += youngAdults * this.DeductionData.dzz.edd;
-		healthDeduction += otherAdults * this.DeductionData.dzz.ede;
+		decimal healthDeduction = adults * this.DeductionData.Insurance.ChildCareAdult;
+		healthDeduction += secondAdults * this.DeductionData.Insurance.ChildCareAdult;
+		healthDeduction += children * this.DeductionData.Insurance.ChildCareUpTo18;
+		healthDeduction += youngAdults * this.DeductionData.Insurance.ChildCareUpTo25;
+		healthDeduction += otherAdults * this.DeductionData.Insurance.ChildCareAdult;
 		if (premiumReduction > decimal.Zero)
 		{
 			healthDeduction -= premiumReduction;
@@ -677,7 +677,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 		result.PrimesHealthInsurance = Math.Max(decimal.Zero, healthDeduction);
 
-		decimal interestDeduction = this.DeductionData.dzz.edg;
+		decimal interestDeduction = this.DeductionData.Insurance.MaxSavingsInterest;
 		if (partnership == EnmPartnership.None || partnership == EnmPartnership.City)
 		{
 			interestDeduction *= 2m;
@@ -690,7 +690,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 		result.InterestsOnSavings = interestDeduction;
 
-		decimal primes3BDeduction = this.DeductionData.dzz.edf;
+		decimal primes3BDeduction = this.DeductionData.Insurance.Max3b;
 		if (partnership == EnmPartnership.None || partnership == EnmPartnership.City)
 		{
 			primes3BDeduction *= 2m;
@@ -881,12 +881,12 @@ internal class FrTaxCalculator : CantonTaxBase
 			return childrenDeduction;
 		}
 
-		if (!(income > this.DeductionData.eac.ebp + (decimal)childCount * this.DeductionData.eac.ebq))
+		if (!(income > this.DeductionData.Children.IncomeLimit + (decimal)childCount * this.DeductionData.Children.IncomeLimitPerChild))
 		{
 			return childrenDeduction;
 		}
 
-		decimal reduction = Math.Ceiling((income - this.DeductionData.eac.ebp - (decimal)childCount * this.DeductionData.eac.ebq + 0.1m) / 1000.0m) * 100.0m;
+		decimal reduction = Math.Ceiling((income - this.DeductionData.Children.IncomeLimit - (decimal)childCount * this.DeductionData.Children.IncomeLimitPerChild + 0.1m) / 1000.0m) * 100.0m;
 		if (reduction > 1500.0m)
 		{
 			reduction = 1500.0m;
@@ -1125,7 +1125,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			if (taxPayee.HasFlag(EnmTaxPayee.Municipality) && isGiftOrHeritage)
 			{
 				Municipality2 municipality = this.CantonData.FindByName(municipalityName);
-				factor += municipality.TaxRates.efm;
+				factor += municipality.TaxRates.EstateTax;
 			}
 
 			if (taxPayee.HasFlag(EnmTaxPayee.Canton) && isGiftOrHeritage)
@@ -1192,7 +1192,7 @@ internal class FrTaxCalculator : CantonTaxBase
 		if (taxPayee.HasFlag(EnmTaxPayee.Municipality) && isGiftOrHeritage)
 		{
 			Municipality2 municipality = this.CantonData.FindByName(municipalityName);
-			factor += municipality.TaxRates.efm * (this.TaxYear == 2008 ? 0.7m : 1.0m);
+			factor += municipality.TaxRates.EstateTax * (this.TaxYear == 2008 ? 0.7m : 1.0m);
 		}
 
 		if (taxPayee.HasFlag(EnmTaxPayee.Canton) && isGiftOrHeritage)

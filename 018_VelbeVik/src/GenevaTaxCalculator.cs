@@ -141,7 +141,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
                     return 0;
                 }
             }
-            BracketScale currentSheet = ScaleData.GetTariffTable(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+            BracketScale currentSheet = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 
             DateTime dt = currentSheet.FromDate;
             if (dt.Year >= 2010)
@@ -210,7 +210,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 if (TaxYear < 2020)
                 {
-                    result = ScaleData.GetTariffTable(EnmScaleType.ProfitAssociation, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).CalculateTax(profitForRate, 10m, false);
+                    result = ScaleData.FindScale1(EnmScaleType.ProfitAssociation, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).CalculateTax(profitForRate, 10m, false);
                     // The tariff is read at profitForRate, and the resulting average rate is
                     // applied to the taxable profit.
                     result = result / profitForRate * profit;
@@ -250,7 +250,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
             return 0;
         }
 
-        decimal dRate = ScaleData.GetTariffTable(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(years);
+        decimal dRate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(years);
 
         if (blnRate)
         {
@@ -298,7 +298,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                dCapitalTax = ScaleData.GetTariffTable(EnmScaleType.CapitalAssociation, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).CalculateTax(capitalForRate, 10m, false);
+                dCapitalTax = ScaleData.FindScale1(EnmScaleType.CapitalAssociation, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).CalculateTax(capitalForRate, 10m, false);
                 dMinimum = 0;
                 break;
 
@@ -401,7 +401,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         }
 
         decimal dTax = 0;
-        BracketScale scale = ScaleData.GetTariffTable(EnmScaleType.Assets, "TarifVermoegen1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Assets, "TarifVermoegen1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
         decimal dRemainder = assets;
         decimal dFactor;
         if (scale.FromDate.Year < 2010)
@@ -438,7 +438,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         return dTax;
     }
 
-    public override decimal CalculateAssetsBaseRate(EnmTariffIncomeAssets sheetModus, int iPayroll, decimal assets, string strCurrency, bool blnRate = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets sheetModus, int iPayroll, decimal assets, string strCurrency, bool blnRate = false)
     {
         if (assets <= 0)
         {
@@ -449,12 +449,12 @@ internal class GenevaTaxCalculator : CantonTaxBase
         // the second amount applies only to two-earner households.
         if (CantonParams.LowerCapitalBound > 0)
         {
-            result += ParseAuszahlungsParam(strCurrency, Level.Canton, 1);
+            result += ParseAuszahlungsParam(strCurrency, Level.One, 1);
         }
 
         if (iPayroll == 2 && CantonParams.CantonTaxScheduleCaps)
         {
-            result += ParseAuszahlungsParam(strCurrency, Level.Canton, 2);
+            result += ParseAuszahlungsParam(strCurrency, Level.One, 2);
         }
 
         decimal dcur;
@@ -649,7 +649,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         return result;
     }
 
-    public override decimal CalculateCapitalTaxWithCredit(TaxesLegalBodiesParams pr, EnmLegalBodyType leg, decimal profit, decimal capital, decimal specialProfit = 0m, decimal profitForRate = 0m, decimal capitalForRate = 0m, decimal reduction = 0m, decimal specialShare = 0m, int days = -1)
+    public override decimal CalculateLegalBodyTaxD(TaxesLegalBodiesParams pr, EnmLegalBodyType leg, decimal profit, decimal capital, decimal specialProfit = 0m, decimal profitForRate = 0m, decimal capitalForRate = 0m, decimal reduction = 0m, decimal specialShare = 0m, int days = -1)
     {
         decimal result = base.CalculateCapitalTaxWithCredit(pr, leg, profit, capital, specialProfit, profitForRate, capitalForRate, reduction, specialShare, days);
 
@@ -824,7 +824,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
                 break;
         }
 
-        BracketScale scale = ScaleData.GetTariffTable(EnmScaleType.Inheritance, strScale, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Inheritance, strScale, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 
         decimal dTax = 0;
         decimal dRemainder = value;
@@ -895,7 +895,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         return CalculateTariffWithOption(tax, iPayroll, assets, iChildren, false) * CalculateTaxByKind(municipalityName, EnmTaxKind.Income);
     }
 
-    public override decimal CalculateAssetsTaxWithSupplement(EnmTariffIncomeAssets tax, int iPayroll, decimal assets, string municipalityName, int iChildren)
+    public override decimal CalculateIncomeTariffC(EnmTariffIncomeAssets tax, int iPayroll, decimal assets, string municipalityName, int iChildren)
     {
         if (assets <= 0)
         {
@@ -904,7 +904,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         return CalculateTariffWithOption(tax, iPayroll, assets, iChildren, false) * CantonParams.AssetsTaxFactor + CalculateAssetsSupplement(tax, assets, iChildren);
     }
 
-    public override decimal CalculateAssetsChurchTax(EnmTariffIncomeAssets tax, int iPayroll, decimal assets, string municipalityName, EnmDenomination den, EnmDenomination denspouse, int iChildren, string mun = null, string alias = null)
+    public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets tax, int iPayroll, decimal assets, string municipalityName, EnmDenomination den, EnmDenomination denspouse, int iChildren, string mun = null, string alias = null)
     {
         if (assets <= 0)
         {
@@ -932,7 +932,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
     /// <summary>
     /// Berechnet die Steuer auf Kapitalleistungen aus Vorsorge
     /// </summary>
-    public override decimal CalculatePensionCapitalTax(EnmTariffIncomeAssets tariff, decimal capital)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal capital)
     {
         decimal dTax;
         decimal dCapital = capital;
@@ -1000,7 +1000,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         return Math.Max(decimal.Zero, dResult);
     }
 
-    public override decimal GetDeductionLimit(int n)
+    public override decimal GetFixedTax(int n)
     {
         return CantonParams.DeductionLimit;
     }
@@ -1014,11 +1014,11 @@ internal class GenevaTaxCalculator : CantonTaxBase
                 BracketScale c;
                 if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership || partnership == EnmPartnership.SingleParent)
                 {
-                    c = ScaleData.GetTariffTable(EnmScaleType.DeductionLowIncomes, (iPers == 1) ? "V1" : "V2", EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody);
+                    c = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, (iPers == 1) ? "V1" : "V2", EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody);
                 }
                 else
                 {
-                    c = ScaleData.GetTariffTable(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody);
+                    c = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody);
                 }
                 decimal dRateBase = dNetIncome;
                 return c.FindRate(dRateBase);
@@ -1027,7 +1027,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         return 0;
     }
 
-    public override DeductionInsurance CalcDeductionPrimesInsurance(EnmPartnership partnership, EnmWithSecondPillar secondPillar, bool blnWithoutLimit, decimal dIncome, decimal dIncomeSpouse, decimal dMaxDeduction, decimal dPaidDeduction, decimal dValue, decimal dYoungAdults, decimal dAdults, decimal dChildren, decimal dYoungAdultsSpouse, decimal dAdultsSpouse)
+    public override DeductionInsurance CalculateInsuranceDeduction(EnmPartnership partnership, EnmWithSecondPillar secondPillar, bool blnWithoutLimit, decimal dIncome, decimal dIncomeSpouse, decimal dMaxDeduction, decimal dPaidDeduction, decimal dValue, decimal dYoungAdults, decimal dAdults, decimal dChildren, decimal dYoungAdultsSpouse, decimal dAdultsSpouse)
     {
         // The base is called with zero limits so the health premium total can be recomputed and
         // capped here against dMaxDeduction minus what has already been paid.
@@ -1121,7 +1121,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
 
     private decimal GetChurchRate(string municipalityName, EnmDenomination denomination, string parishName = "")
     {
-        ReligiousPeriod period = CantonData.FindByName(municipalityName).ChurchFor(denomination).GetPeriod(TaxYear, IsLegalBody);
+        ReligiousPeriod period = CantonData.FindByName(municipalityName).ChurchFor(denomination).FindPeriod(TaxYear, IsLegalBody);
         if (period != null)
         {
             ChurchEntry entry;
@@ -1148,7 +1148,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         }
 
         decimal dTax = 0;
-        BracketScale scale = ScaleData.GetTariffTable(EnmScaleType.Assets, "TarifVermoegen2", EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Assets, "TarifVermoegen2", EnmScaleMaritalStatus.All, TaxYear, true);
         decimal dRemainder = assets;
         decimal dFactor;
         if (scale.FromDate.Year < 2010)

@@ -13,35 +13,35 @@ internal interface ITaxCalculator
     /// <summary>
     /// Read-only state exposed by an implementation; the contract defines no setters.
     /// </summary>
-    decimal Amount { get; }
+    decimal BaseRateValue { get; }
 
-    string Label { get; }
+    string MainLocation { get; }
 
-    int Count { get; }
+    int CantonOrderNumber { get; }
 
-    bool IsEnabled { get; }
+    bool HasSpecialRule { get; }
 
-    bool IsActive { get; }
+    bool HasReducedRate { get; }
 
-    bool IsRequired { get; }
+    bool HasReducedCapitalRate { get; }
 
-    decimal Rate { get; }
+    decimal UpperRateLimit { get; }
 
-    decimal Threshold2 { get; }
+    decimal LowerRateLimit { get; }
 
-    string Code { get; }
+    string ListedCodes { get; }
 
-    bool IsReduced { get; }
+    bool IsPartialTaxation { get; }
 
-    bool IsExempt { get; }
+    bool HasCapitalTax { get; }
 
-    bool IsJoint { get; }
+    bool HasProfitTax { get; }
 
-    bool IsForeign { get; }
+    bool HasWealthTax { get; }
 
-    bool IsSpecial { get; }
+    bool HasSocialTax { get; }
 
-    int Level { get; }
+    int RoundingDigits { get; }
 
     /// <summary>
     /// Formatting members return text built from the given denomination and do not change
@@ -65,11 +65,11 @@ internal interface ITaxCalculator
 
     decimal CalculateTaxByKind(string key, EnmTaxKind taxKind);
 
-    string FormatTaxKindText(EnmTaxKind taxKind, EnmPartnership partnership, int option = 0, string person = "");
+    string technicalLogicSection(EnmTaxKind taxKind, EnmPartnership partnership, int option = 0, string person = "");
 
     decimal CalculateTariffWithFlag(EnmTariffIncomeAssets tariff, int id, decimal income, int cantonId, bool flag = false);
 
-    decimal CalculateIndexedAmount(int id);
+    decimal GetFixedTax(int id);
 
     decimal CalculateLookupAmount(string key, int id);
 
@@ -124,7 +124,7 @@ internal interface ITaxCalculator
 
     string FormatDefaultText(bool flag = false);
 
-    decimal CalculateIncomeTariffWithDenominationsByText(EnmTariffIncomeAssets tariff, int id, decimal income, string deductionIndex, EnmDenomination canton, EnmDenomination commune, string extra, string text1 = null, string text2 = null);
+    decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets tariff, int id, decimal income, string deductionIndex, EnmDenomination canton, EnmDenomination commune, string extra, string text1 = null, string text2 = null);
 
     decimal CalculateAdditionalIncomeB(TaxesIncomeAdditionalParams parameters, EnmTariffIncomeAssets tariff, int id, decimal income, string deductionIndex, int cantonId, int seat, bool flag);
 
@@ -132,7 +132,7 @@ internal interface ITaxCalculator
 
     decimal CalculateIncomeTariffD(EnmTariffIncomeAssets tariff, int id, decimal income, string deductionIndex, int cantonId);
 
-    decimal CalculateIncomeTariffWithDenominationsAlt(EnmTariffIncomeAssets tariff, int id, decimal income, string deductionIndex, EnmDenomination canton, EnmDenomination commune, int extra, string text1 = null, string text2 = null);
+    decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets tariff, int id, decimal income, string deductionIndex, EnmDenomination canton, EnmDenomination commune, int extra, string text1 = null, string text2 = null);
 
     TextSelector CreateTextSelector(EnmTextType textType, List<object> parameters);
 
@@ -145,7 +145,7 @@ internal interface ITaxCalculator
     /// </summary>
     decimal CalculateTariffDifference(EnmTariffIncomeAssets tariff1, EnmTariffIncomeAssets tariff2, decimal income, out bool flag);
 
-    decimal CalculateTariffAmount(EnmTariffIncomeAssets tariff, decimal income);
+    decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal income);
 
     decimal CalculateDeductionAmount(EnmDeductionKind deductionKind, EnmPartnership partnership, int id, decimal amount1, decimal amount2, decimal amount3, decimal amount4, decimal amount5 = 0m);
 
@@ -167,7 +167,7 @@ internal interface ITaxCalculator
 
     decimal CalculateTariffWithOption(EnmTariffIncomeAssets tariff, int id, decimal income, int cantonId, bool flag = false);
 
-    decimal CalculateTariffByTextWithFlag(EnmTariffIncomeAssets tariff, int id, decimal income, string deductionIndex, bool flag = false);
+    decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int id, decimal income, string deductionIndex, bool flag = false);
 
     decimal CalculatePayeeTax(EnmTaxKind taxKind, EnmTaxPayee taxPayee, string taxKey, decimal taxValue, EnmDegreeOfRelationship relationship, decimal amount = 0m);
 

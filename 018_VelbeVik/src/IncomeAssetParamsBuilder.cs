@@ -67,13 +67,13 @@ internal static class IncomeAssetParamsBuilder
         incomeAssetCalculationParams.MiscIncome = incomeAssetCalculationParams.MiscIncome + (person.TaxData.Incomes?.Where(n => n.IncomeType.Equals(MaintenancePaymentIncomeType.Other)).Sum(n => n.Amount) ?? decimal.Zero);
 
         incomeAssetCalculationParams.PersonLeading.OtherOccupationalExpenses = person.TaxData.Deductions?.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.OtherOccupationalExpenses)).Sum(n => n.Amount) ?? decimal.Zero;
-        incomeAssetCalculationParams.DebtInterests = person.TaxData.Deductions?.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.DebtInterests)).Sum(n => n.Amount) ?? decimal.Zero;
+        incomeAssetCalculationParams.DebtInterests = person.TaxData.Deductions?.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.InterestOnDebts)).Sum(n => n.Amount) ?? decimal.Zero;
         // Starts from the value already on the params object rather than overwriting it, so later
         // additions such as alimony paid accumulate on top.
         incomeAssetCalculationParams.ExistingMaintenanceContributions = incomeAssetCalculationParams.ExistingMaintenanceContributions + (person.TaxData.Deductions?.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.LegalDutyAlimonyChildSupport)).Sum(n => n.Amount) ?? decimal.Zero);
         incomeAssetCalculationParams.ExistingMaintenanceContributions = incomeAssetCalculationParams.ExistingMaintenanceContributions + alimonyPayedAmount;
         // Items typed as pension fund contributions feed the third-pillar field.
-        incomeAssetCalculationParams.PersonLeading.ThirdPillarContribution = person.TaxData.Deductions?.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.PensionFundContributions)).Sum(n => n.Amount) ?? decimal.Zero;
+        incomeAssetCalculationParams.PersonLeading.ThirdPillarContribution = person.TaxData.Deductions?.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.Prime3a)).Sum(n => n.Amount) ?? decimal.Zero;
         incomeAssetCalculationParams.PersonLeading.LobContributions = person.TaxData.Deductions?.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.LobContributions)).Sum(n => n.Amount) ?? decimal.Zero;
         incomeAssetCalculationParams.OtherDeductions = incomeAssetCalculationParams.OtherDeductions + (person.TaxData.Deductions?.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.OtherDeductions)).Sum(n => n.Amount) ?? decimal.Zero);
         incomeAssetCalculationParams.Assets = person.TaxData.Assets?.Where(n => !n.AssetType.Equals(MaintenancePaymentAssetType.MovableAssets)).Sum(n => n.Amount) ?? decimal.Zero;

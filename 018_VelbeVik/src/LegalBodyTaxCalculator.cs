@@ -72,8 +72,8 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                 if (
                     input != null && 
                     input.IncomeSecondEarner != null && 
-                    input.IncomeSecondEarner.Value > CantonParams.ekn)
-                    maxIncome -= CantonParams.ekn;
+                    input.IncomeSecondEarner.Value > CantonParams.SecondEarnerLimit)
+                    maxIncome -= CantonParams.SecondEarnerLimit;
                 else if (
                     input != null && 
                     input.IncomeSecondEarner != null && 
@@ -81,7 +81,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     )
                     maxIncome -= input.IncomeSecondEarner.Value;
 
-                partnerForFlatTaxRate = ScaleData.alv(
+                partnerForFlatTaxRate = ScaleData.FindScale2(
                     EnmScaleType.Income,
                     null,
                     EnmScaleMaritalStatus.Married,
@@ -89,7 +89,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     true);
             }
             else
-                partnerForFlatTaxRate = ScaleData.alv(
+                partnerForFlatTaxRate = ScaleData.FindScale2(
                     EnmScaleType.Income,
                     null,
                     EnmScaleMaritalStatus.Unmarried,
@@ -169,7 +169,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             {
                 return 0.0m;
             }
-            var scaleRow = ScaleData.alw(
+            var scaleRow = ScaleData.FindScale3(
                 EnmScaleType.Income,
                 null,
                 EnmScaleMaritalStatus.All,
@@ -222,11 +222,11 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                         / 20.0m;
             // eja is a minimum average rate. Any result below it is replaced by eja times the
             // income, rounded to 0.05.
-            if (incomeTaxAsset / baseTaxableIncome < CantonParams.eja)
+            if (incomeTaxAsset / baseTaxableIncome < CantonParams.MinIncomeRate)
             {
                 incomeTaxAsset =
                         Math.Round(
-                            baseTaxableIncome * CantonParams.eja * 20.0m,
+                            baseTaxableIncome * CantonParams.MinIncomeRate * 20.0m,
                             0,
                             MidpointRounding.AwayFromZero)
                             / 20.0m;
@@ -245,7 +245,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             else
             {
                 // Each child reduces the amount by eji. The result never goes below zero.
-                incomeTaxAsset -= (decimal)(numberOfKids * CantonParams.eji);
+                incomeTaxAsset -= (decimal)(numberOfKids * CantonParams.ChildReduction);
                 if (incomeTaxAsset < 0.0m)
                 {
                     incomeTaxAsset = 0.0m;
@@ -316,8 +316,8 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                 // These bodies pay the flat rate ell on the full amount, but only once the capital
                 // base reaches elo. Below that they owe nothing.
                 calculatedTax = 
-                    capitalBase >= CantonParams.elo
-                    ? taxableAmount * CantonParams.ell
+                    capitalBase >= CantonParams.MinProfitAssociation
+                    ? taxableAmount * CantonParams.ProfitTaxRateAssociation
                     : 0.0m;
 
                 break;
@@ -357,19 +357,19 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
 
         if (TaxYear >= 2008)
         {
-            if (totalCapitalRecordedInBusinessAssets > CantonParams.elj)
+            if (totalCapitalRecordedInBusinessAssets > CantonParams.ProfitTaxLimit)
             {
                 result =
-                    CantonParams.elj * CantonParams.elh
-                    + (totalCapitalRecordedInBusinessAssets - CantonParams.elj)
-                    * CantonParams.eli;
+                    CantonParams.ProfitTaxLimit * CantonParams.ProfitTaxRate
+                    + (totalCapitalRecordedInBusinessAssets - CantonParams.ProfitTaxLimit)
+                    * CantonParams.ProfitTaxRateHigh;
                 result = result / totalCapitalRecordedInBusinessAssets * proportionalCapital;
             }
             else
             {
                 result =
                     proportionalCapital
-                    * CantonParams.elh;
+                    * CantonParams.ProfitTaxRate;
             }
         }
         else
@@ -416,7 +416,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         }
 
         var propertyGainTax = 0.0m;
-        var scaleRow = ScaleData.alv(
+        var scaleRow = ScaleData.FindScale2(
             EnmScaleType.PropertyGain,
             null,
             EnmScaleMaritalStatus.All,
@@ -489,17 +489,17 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                 {
                     // Before 2008 the profit is divided by 1.433 before the rate is applied. From
                     // 2008 the rate applies directly.
-                    calculatedTax = proportionalProfit / 1.433m * CantonParams.elq;
+                    calculatedTax = proportionalProfit / 1.433m * CantonParams.CapitalTaxRate;
                 }
                 else
                 {
-                    calculatedTax = proportionalProfit * CantonParams.elq;
+                    calculatedTax = proportionalProfit * CantonParams.CapitalTaxRate;
                 }
                 if (!_idealPurpose)
                 {
                     // Corporates pay the minimum fee only from 2020. Holding, domiciliary and
                     // management companies always pay it. Ideal-purpose bodies never do.
-                    minimumFee = TaxYear < 2020 ? 0.0m : CantonParams.eme;
+                    minimumFee = TaxYear < 2020 ? 0.0m : CantonParams.MinTaxCompany;
                 }
                 break;
             case EnmLegalBodyType.HoldingCompany:
@@ -507,15 +507,15 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.ManagementCompany:
                 if (type == EnmLegalBodyType.HoldingCompany)
                 {
-                    calculatedTax = proportionalProfit * CantonParams.elu;
+                    calculatedTax = proportionalProfit * CantonParams.CapitalTaxRateHolding;
                 }
                 else
                 {
-                    calculatedTax = proportionalProfit * CantonParams.elv;
+                    calculatedTax = proportionalProfit * CantonParams.CapitalTaxRateDomicile;
                 }
                 if (!_idealPurpose)
                 {
-                    minimumFee = CantonParams.eme;
+                    minimumFee = CantonParams.MinTaxCompany;
                 }
                 break;
             case EnmLegalBodyType.Association:
@@ -523,9 +523,9 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // These bodies are taxed only when proportional profit reaches emb.
-                if (proportionalProfit >= CantonParams.emb)
+                if (proportionalProfit >= CantonParams.MinCapitalAssociation)
                 {
-                    calculatedTax = proportionalProfit * CantonParams.elq;
+                    calculatedTax = proportionalProfit * CantonParams.CapitalTaxRate;
                 }
                 else
                 {
@@ -598,7 +598,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             false);
         // The credit applies only when emc is set and the type is one of those listed. Holding,
         // domiciliary and management companies keep the uncredited tax.
-        if (!CantonParams.emc || !(type == EnmLegalBodyType.CorporateEntity ||
+        if (!CantonParams.CreditProfitAgainstCapitalTax || !(type == EnmLegalBodyType.CorporateEntity ||
                          type == EnmLegalBodyType.Cooperative ||
                          type == EnmLegalBodyType.InvestmentCompany ||
                          type == EnmLegalBodyType.Association ||
@@ -627,7 +627,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             return 0.0m;
         }
         decimal wealthTax = 0.0m;
-        var assetsTaxRow = ScaleData.alu(
+        var assetsTaxRow = ScaleData.FindScale1(
             EnmScaleType.Assets,
             null,
             EnmScaleMaritalStatus.All,
@@ -636,7 +636,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         // From 2023 the scale object computes the tax. Assets below eiu are exempt.
         if (TaxYear >= 2023)
         {
-            if (assetsTax < CantonParams.eiu)
+            if (assetsTax < CantonParams.WealthExemptionLimit)
             {
                 wealthTax = default(decimal);
             }
@@ -645,11 +645,11 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                 wealthTax = assetsTaxRow.CalculateTax(assetsTax, 1.0m, false);
             }
         }
-        else if (assetsTax > CantonParams.eiw)
+        else if (assetsTax > CantonParams.WealthUpperLimit)
         {
-            wealthTax = assetsTax * CantonParams.eix;
+            wealthTax = assetsTax * CantonParams.MaxWealthRate;
         }
-        else if (assetsTax < CantonParams.eiu)
+        else if (assetsTax < CantonParams.WealthExemptionLimit)
         {
             wealthTax = default(decimal);
         }
@@ -689,7 +689,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
     /// Capital payment tax. Before 2014 it is the income-tax rate on a rate-determining income,
     /// with a floor of eiq. From 2014 it comes from the pension-capital scale.
     /// </summary>
-    public override decimal __nf581dfef8831c1633ffe6f53(
+    public override decimal CalculateTariffByCode(
         EnmTariffIncomeAssets tariffType,
         int numberOfIncomePayers,
         decimal taxableIncome,
@@ -709,7 +709,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                 tariffType = EnmTariffIncomeAssets.Normal;
                 numberOfIncomePayers = 1;
             }
-            var baseIncome = PensionDeductionRegistry.FindYear(CantonParams.ehz).cga(
+            var baseIncome = PensionDeductionRegistry.FindYear(CantonParams.PensionRateTable).ComputeDeductionAmount(
                 numberOfIncomePayers,
                 taxableIncome,
                 flatSpecialCantonIds,
@@ -732,9 +732,9 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     0,
                     false) / baseIncome;
 
-            if (incomeTax < CantonParams.eiq)
+            if (incomeTax < CantonParams.MinPensionRate)
             {
-                incomeTax = CantonParams.eiq;
+                incomeTax = CantonParams.MinPensionRate;
             }
             if (!returnRate)
             {
@@ -745,7 +745,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                 return Math.Round(incomeTax, 6, MidpointRounding.AwayFromZero);
             }
         }
-        var capitalTax = ScaleData.alu(
+        var capitalTax = ScaleData.FindScale1(
             EnmScaleType.PensionCapital,
             string.Empty,
             EnmScaleMaritalStatus.All,
@@ -791,13 +791,13 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             decimal profitRate, capitalRate;
             if (TaxYear < 2023)
             {
-                profitRate = canton.TaxRates.efb * (CantonParams.ehn ? 100.0m : 1.0m);
-                capitalRate = canton.TaxRates.efc * (CantonParams.ehn ? 100.0m : 1.0m);
+                profitRate = canton.TaxRates.ProfitRate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
+                capitalRate = canton.TaxRates.CapitalRate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
             }
             else
             {
-                profitRate = GetLegalBodyRate(residenceTaxAllocation, EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * (CantonParams.ehn ? 100.0m : 1.0m);
-                capitalRate = GetLegalBodyRate(residenceTaxAllocation, EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * (CantonParams.ehn ? 100.0m : 1.0m);
+                profitRate = GetLegalBodyRate(residenceTaxAllocation, EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
+                capitalRate = GetLegalBodyRate(residenceTaxAllocation, EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
             }
             // New system: profit and capital rates are joined as "profit/capital". From 2023 they
             // come from GetLegalBodyRate.
@@ -808,23 +808,23 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         else
         {
             text = NumberStringExtensions.TrimTrailingZeros(
-                (canton.TaxRates.eex * (CantonParams.ehn ? 100.0m : 1.0m)).ToString(CultureInfo.InvariantCulture));
+                (canton.TaxRates.IncomeRate * (CantonParams.RateInPercent ? 100.0m : 1.0m)).ToString(CultureInfo.InvariantCulture));
         }
         // "**" marks eey. It also marks new-system labels from 2023 when eew is before 2023. A
         // single "*" marks any other label whose eew is before the tax year. The checks are
         // ordered so that only one marker is ever appended.
-        if (canton.TaxRates.eey)
+        if (canton.TaxRates.IsProvisional)
         {
             text += "**";
         }
-        else if (canton.TaxRates.eew < TaxYear &&
-                 canton.TaxRates.eew < 2023 &&
+        else if (canton.TaxRates.ToYear < TaxYear &&
+                 canton.TaxRates.ToYear < 2023 &&
                  TaxYear >= 2023 &&
                  incomeTaxNewSystem)
         {
             text += "**";
         }
-        else if (canton.TaxRates.eew < TaxYear)
+        else if (canton.TaxRates.ToYear < TaxYear)
         {
             text += "*";
         }
@@ -835,7 +835,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
     /// Christ Catholic and Protestant tax is a fifth of the capital times the rate. Other
     /// denominations pay nothing.
     /// </summary>
-    public override decimal __n3114c4ff5dc468eb97abec67(
+    public override decimal CalculateTariffWithDenominationsByCode(
         EnmTariffIncomeAssets tariffType,
         int numberOfIncomePayers,
         decimal incomeCapital,
@@ -856,7 +856,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             if (denominationResidenceTaxAllocation == EnmDenomination.RomanCatholic)
             {
                 taxableIncome =
-                    __nf581dfef8831c1633ffe6f53(
+                    CalculateTariffByCode(
                         tariffType,
                         numberOfIncomePayers,
                         incomeCapital,
@@ -864,7 +864,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                         false) *
                     flatCantonalRate1;
             }
-            else if (denominationResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+            else if (denominationResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
                 denominationResidenceTaxAllocation == EnmDenomination.Protestant)
             {
                 taxableIncome = incomeCapital / 5m * flatCantonalRate1;
@@ -877,14 +877,14 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         // each Protestant partner.
         if (denominationResidenceTaxAllocation == EnmDenomination.RomanCatholic)
         {
-            inhabitableCantonalRate = __nf581dfef8831c1633ffe6f53(
+            inhabitableCantonalRate = CalculateTariffByCode(
                 tariffType,
                 numberOfIncomePayers,
                 incomeCapital,
                 flatSpecialCantonIds,
                 false) / 2.0m * flatCantonalRate1;
         }
-        else if (denominationResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+        else if (denominationResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
             denominationResidenceTaxAllocation == EnmDenomination.Protestant)
         {
             inhabitableCantonalRate = incomeCapital / 2m / 5m * flatCantonalRate1;
@@ -892,7 +892,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
 
         if (denominationPartnerResidenceTaxAllocation == EnmDenomination.RomanCatholic)
         {
-            partnerCantonalRate = __nf581dfef8831c1633ffe6f53(
+            partnerCantonalRate = CalculateTariffByCode(
                tariffType,
                numberOfIncomePayers,
                incomeCapital,
@@ -900,7 +900,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                false)
                 / 2.0m * flatCantonalRate2;
         }
-        else if (denominationPartnerResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+        else if (denominationPartnerResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
             denominationPartnerResidenceTaxAllocation == EnmDenomination.Protestant)
         {
             partnerCantonalRate = 
@@ -933,13 +933,13 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         var flatCantonalRate1 = CalculateKindedAmount(residenceTaxAllocation1, denominationResidenceTaxAllocation, partnerResidenceTaxAllocation, EnmTaxKind.Income);
         if (numberOfIncomePayers != 2)
         {
-            if (denominationResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+            if (denominationResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
                 denominationResidenceTaxAllocation == EnmDenomination.Protestant)
             {
                 // For one payer the child reduction is a tenth of eji per child. For couples each
                 // partner takes a twentieth, which adds up to the same total. The result is not
                 // clamped at zero.
-                return incomeCapital * flatCantonalRate1 - (decimal)(numberOfKids * CantonParams.eji) / 10.0m;
+                return incomeCapital * flatCantonalRate1 - (decimal)(numberOfKids * CantonParams.ChildReduction) / 10.0m;
             }
             if (denominationResidenceTaxAllocation == EnmDenomination.RomanCatholic)
             {
@@ -957,10 +957,10 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
 
         var flatCantonalRate2 = CalculateKindedAmount(residenceTaxAllocation1, denominationPartnerResidenceTaxAllocation, residenceTaxAllocation2, EnmTaxKind.Income);
         decimal firstTax, secondTax;
-        if (denominationResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+        if (denominationResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
             denominationResidenceTaxAllocation == EnmDenomination.Protestant)
         {
-            firstTax = incomeCapital / 2m * flatCantonalRate1 - (decimal)(numberOfKids * CantonParams.eji) / 20.0m;
+            firstTax = incomeCapital / 2m * flatCantonalRate1 - (decimal)(numberOfKids * CantonParams.ChildReduction) / 20.0m;
         }
         else if (denominationResidenceTaxAllocation == EnmDenomination.RomanCatholic)
         {
@@ -979,10 +979,10 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             firstTax = 0.0m;
         }
 
-        if (denominationPartnerResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+        if (denominationPartnerResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
             denominationPartnerResidenceTaxAllocation == EnmDenomination.Protestant)
         {
-            secondTax = incomeCapital / 2m * flatCantonalRate2 - (decimal)(numberOfKids * CantonParams.eji) / 20.0m;
+            secondTax = incomeCapital / 2m * flatCantonalRate2 - (decimal)(numberOfKids * CantonParams.ChildReduction) / 20.0m;
         }
         else if (denominationPartnerResidenceTaxAllocation == EnmDenomination.RomanCatholic)
         {
@@ -1006,7 +1006,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
     /// Church wealth tax, with the same split as the income case. Roman Catholic tax uses the
     /// cantonal wealth tax. The other two use the wealth itself.
     /// </summary>
-    public override decimal __n1ffad09302ebe76872c58430(
+    public override decimal CalculateIncomeTariffWithDenominationsByOption(
         EnmTariffIncomeAssets tariffType,
         int numberOfIncomePayers,
         decimal wealthTaxCapital,
@@ -1021,7 +1021,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         var wealthTaxRate1 = GetDenominationRate(residenceTaxAllocation1, denominationResidenceTaxAllocation, flatSpecialCantonId);
         if (numberOfIncomePayers != 2)
         {
-            if (denominationResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+            if (denominationResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
                 denominationResidenceTaxAllocation == EnmDenomination.Protestant)
             {
                 return wealthTaxCapital * wealthTaxRate1;
@@ -1040,7 +1040,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
 
         var wealthTaxRate2 = GetDenominationRate(residenceTaxAllocation1, denominationPartnerResidenceTaxAllocation, flatSpecialCantonId);
         decimal wealthTaxAsset1, wealthTaxAsset2;
-        if (denominationResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+        if (denominationResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
             denominationResidenceTaxAllocation == EnmDenomination.Protestant)
         {
             wealthTaxAsset1 = wealthTaxCapital / 2m * wealthTaxRate1;
@@ -1059,7 +1059,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             wealthTaxAsset1 = 0.0m;
         }
 
-        if (denominationPartnerResidenceTaxAllocation == EnmDenomination.ChristCatholic ||
+        if (denominationPartnerResidenceTaxAllocation == EnmDenomination.ChristianCatholic ||
             denominationPartnerResidenceTaxAllocation == EnmDenomination.Protestant)
         {
             wealthTaxAsset2 = wealthTaxCapital / 2.0m * wealthTaxRate2;
@@ -1110,15 +1110,15 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     break;
                 case EnmLegalBodyType.DomiciliaryCompany:
                 case EnmLegalBodyType.ManagementCompany:
-                    flatTaxRate = taxableProfit * cantonalTax.TaxRates.efb;
+                    flatTaxRate = taxableProfit * cantonalTax.TaxRates.ProfitRate;
                     break;
                 case EnmLegalBodyType.Association:
                 case EnmLegalBodyType.Foundation:
                 case EnmLegalBodyType.OtherLegalBody:
                 case EnmLegalBodyType.CollectiveCapitalInvestments:
-                    if (capitalBase >= CantonParams.elo)
+                    if (capitalBase >= CantonParams.MinProfitAssociation)
                     {
-                        flatTaxRate = taxableProfit * cantonalTax.TaxRates.efb;
+                        flatTaxRate = taxableProfit * cantonalTax.TaxRates.ProfitRate;
                     }
                     else
                     {
@@ -1130,7 +1130,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     // baseRateTax reduction.
                     return taxableProfit * 0.00625m;
                 default:
-                    flatTaxRate = taxableProfit * cantonalTax.TaxRates.efb;
+                    flatTaxRate = taxableProfit * cantonalTax.TaxRates.ProfitRate;
                     break;
             }
             // Every other type before 2023 has its amount reduced by baseRateTax.
@@ -1143,7 +1143,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                 // From 2023 special-rate bodies pay the lower of the municipal profit rate and
                 // 0.55 times the cantonal capital tax.
                 flatTaxRate = taxableProfit * 
-                   cantonalTax.TaxRates.efb;
+                   cantonalTax.TaxRates.ProfitRate;
                 return Math.Min(
                     flatTaxRate,
                     0.55m * CalculateLegalBodyTaxG(
@@ -1188,15 +1188,15 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         switch (taxType)
         {
             case EnmTaxKindLegal.Profits:
-                specialCantonalRate = cantonalTax.TaxRates.efb;
-                if (cantonalTax.TaxRates.eew < 2023)
+                specialCantonalRate = cantonalTax.TaxRates.ProfitRate;
+                if (cantonalTax.TaxRates.ToYear < 2023)
                 {
                     specialCantonalRate = 0.55m;
                 }
                 break;
             case EnmTaxKindLegal.Capital:
-                specialCantonalRate = cantonalTax.TaxRates.efc;
-                if (cantonalTax.TaxRates.eew < 2023)
+                specialCantonalRate = cantonalTax.TaxRates.CapitalRate;
+                if (cantonalTax.TaxRates.ToYear < 2023)
                 {
                     specialCantonalRate = 0.55m;
                 }
@@ -1255,7 +1255,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     case EnmLegalBodyType.CollectiveCapitalInvestments:
                         // These bodies owe nothing when capital is below emb.
                         if (capital < 
-                            CantonParams.emb)
+                            CantonParams.MinCapitalAssociation)
                         {
                             return 0m;
                         }
@@ -1266,11 +1266,11 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     // Before 2008 capital is divided by 1.433 and efc is read per mille. For 2008
                     // to 2019 it is efc per mille without the division.
                     tax = capital / 
-                        1.433m * cantonalTax.TaxRates.efc / 10.0m;
+                        1.433m * cantonalTax.TaxRates.CapitalRate / 10.0m;
                 }
                 else if (TaxYear < 2020)
                 {
-                    tax = capital * cantonalTax.TaxRates.efc / 10.0m;
+                    tax = capital * cantonalTax.TaxRates.CapitalRate / 10.0m;
                 }
                 else
                 {
@@ -1335,7 +1335,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
     /// scale depends on the tariff: Reduced uses the married scale, all other tariffs the unmarried
     /// one.
     /// </summary>
-    public override decimal __n5f4ccc7f5a249fe3e80d6add(
+    public override decimal CalculatePensionCapitalSource(
         EnmTariffIncomeAssets tariffType,
         decimal taxable)
     {
@@ -1352,7 +1352,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             }
         }
         var scaleAmount =
-            ScaleData.alu(
+            ScaleData.FindScale1(
                 EnmScaleType.PensionCapitalSource, 
                 string.Empty,
                 rateflat, 
@@ -1360,7 +1360,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
               .CalculateTax(taxable, 1.0m, false);
         var federal = TaxCalculator.GetCantonData(TaxYear, "CH");
         return scaleAmount
-            - federal.__n5f4ccc7f5a249fe3e80d6add(
+            - federal.CalculatePensionCapitalSource(
                   tariffType,
                   taxable);
     }

@@ -76,11 +76,11 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
         {
             // Before 2010 the normal tariff used the unmarried scale. From 2010 a single common
             // scale is used for both tariffs.
-            scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, TaxYear < 2010 ? EnmScaleMaritalStatus.Unmarried : EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, TaxYear < 2010 ? EnmScaleMaritalStatus.Unmarried : EnmScaleMaritalStatus.All, TaxYear, true);
         }
         else if (TaxYear >= 2010)
         {
-            scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
             // From 2010 the reduced tariff is a splitting tariff: the rate comes from income
             // divided by the splitting divisor. Example: divisor 2, income 100,000, rate taken at
             // 50,000. A result that rounds to zero returns zero before any division by it.
@@ -92,7 +92,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
         }
         else
         {
-            scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
         }
 
         decimal tax = scale.CalculateTax(incomePartTaxRated, 1.0m, false);
@@ -206,7 +206,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
 
         // Average rate from the property-gain scale. It is taken before the holding-period
         // adjustments, so both factors scale the rate, not the gain.
-        decimal rate = ScaleData.GetScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0m, false) / gain;
+        decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0m, false) / gain;
 
         decimal reduction;
         // Reduction starts at five years of holding and the increment stops at four, so a holding
@@ -217,13 +217,13 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
         }
         else
         {
-            reduction = ScaleData.GetScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+            reduction = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
         }
 
         decimal increment;
         if (holdingYears < 4)
         {
-            increment = ScaleData.GetScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+            increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
         }
         else
         {
@@ -457,7 +457,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
         return base.CalculateLegalBodyTaxE(taxParams, entityType, incomePreinferiorLoss, incomeSpecialYearIncome, progressType, incomeSpecialYearIncomePPP, incomeSpecialYearIncomePPW, incomeSpecialYearPart, incomeSpecialYearPart3);
     }
 
-    public override decimal CalculatePayoutTariff(EnmTariffIncomeAssets tariff, int numberOfDependents, decimal incomeTaxableAccruals, string payoutKey, bool which = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numberOfDependents, decimal incomeTaxableAccruals, string payoutKey, bool which = false)
     {
         if (incomeTaxableAccruals <= 0m)
         {
@@ -475,12 +475,12 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
             decimal payoutAmount = incomeTaxableAccruals;
             if (CantonParams.PayoutSurchargeParts > 0)
             {
-                payoutAmount += ParseAuszahlungsParam(payoutKey, Level.Third, 1);
+                payoutAmount += ParseAuszahlungsParam(payoutKey, Level.Three, 1);
             }
 
             if (numberOfDependents == 2 && CantonParams.IncludePartnerPayoutPart)
             {
-                payoutAmount += ParseAuszahlungsParam(payoutKey, Level.Third, 2);
+                payoutAmount += ParseAuszahlungsParam(payoutKey, Level.Three, 2);
             }
 
             // Before 2010 the payout (plus configured surcharge parts) is spread over 20 years.
@@ -492,11 +492,11 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
             BracketScale scale;
             if (tariff != EnmTariffIncomeAssets.Reduced)
             {
-                scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+                scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
             }
             else
             {
-                scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
             }
 
             foreach (ScalePoint point in scale.Brackets)
@@ -536,7 +536,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
         return Math.Round(innerResult, 6, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculateFlatTariff(EnmTariffIncomeAssets tariff, decimal incomePartTaxRated)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal incomePartTaxRated)
     {
         // Flat rate on the rated part, with no rounding or zero check.
         return incomePartTaxRated * CantonParams.FlatTariffRate;
@@ -564,7 +564,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
                 return 0.0m;
             }
 
-            return ScaleData.GetScale(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(incomeSpecialYearPart3);
+            return ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(incomeSpecialYearPart3);
         }
 
         if (partners == EnmPartnership.Husband || partners == EnmPartnership.Wife)

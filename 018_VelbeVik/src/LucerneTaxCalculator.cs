@@ -39,11 +39,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		// falls back to the unmarried scale.
 		if (tariff != EnmTariffIncomeAssets.Reduced)
 		{
-			scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+			scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 		}
 		else
 		{
-			scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+			scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 		}
 		decimal tax = 0m;
 		foreach (ScalePoint point in scale.Brackets)
@@ -186,7 +186,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		return rate;
 	}
 
-	public override decimal GetLegalBodyReliefRate(EnmLegalBodyType legalBodyType, bool excluded)
+	public override decimal GetLegalBodyAdjustment(EnmLegalBodyType legalBodyType, bool excluded)
 	{
 		if (excluded)
 		{
@@ -323,7 +323,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		{
 			return 0m;
 		}
-		BracketScale scale = ScaleData.GetScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+		BracketScale scale = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 		decimal remaining = assets;
 		decimal tax = 0m;
 		foreach (ScalePoint point in scale.Brackets)
@@ -356,7 +356,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 	/// spouse's too for two persons), so they raise the rate, but only the current payment is
 	/// charged.
 	/// </summary>
-	public override decimal CalculateCapitalPaymentTax(EnmTariffIncomeAssets tariff, int personCount, decimal capitalPayment, string payoutParams, bool asRate = false)
+	public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int personCount, decimal capitalPayment, string payoutParams, bool asRate = false)
 	{
 		if (capitalPayment <= 0m)
 		{
@@ -365,11 +365,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		decimal basis = capitalPayment;
 		if (CantonParams.PayoutParameterCount > 0)
 		{
-			basis += ParseAuszahlungsParam(payoutParams, Level.Canton, 1);
+			basis += ParseAuszahlungsParam(payoutParams, Level.One, 1);
 		}
 		if (personCount == 2 && CantonParams.IncludeSpousePayout)
 		{
-			basis += ParseAuszahlungsParam(payoutParams, Level.Canton, 2);
+			basis += ParseAuszahlungsParam(payoutParams, Level.One, 2);
 		}
 		// Before 2025: income scale rate on the basis, divided by three, with a minimum rate
 		// applied. From 2025: a dedicated pension-capital scale.
@@ -378,11 +378,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 			BracketScale scale;
 			if (tariff != EnmTariffIncomeAssets.Reduced)
 			{
-				scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+				scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 			}
 			else
 			{
-				scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+				scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 			}
 			decimal rate = 0m;
 			decimal remaining = basis;
@@ -410,7 +410,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 			}
 			return Math.Round(rate, 6, MidpointRounding.AwayFromZero);
 		}
-		BracketScale pensionScale = ScaleData.GetScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, TaxYear, true);
+		BracketScale pensionScale = ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, TaxYear, true);
 		decimal tax = pensionScale.CalculateTax(basis, 1.0m, false) / basis * capitalPayment;
 		if (!asRate)
 		{
@@ -568,7 +568,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		return base.GetLegalBodyRate(municipality, taxKind, legalBodyType);
 	}
 
-	public override decimal CalculateCapitalPaymentShare(EnmTariffIncomeAssets tariff, decimal capitalPayment)
+	public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal capitalPayment)
 	{
 		// Before 2005 returns -1 as a marker instead of an amount.
 		if (TaxYear < 2005)

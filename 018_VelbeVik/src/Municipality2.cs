@@ -228,7 +228,7 @@ internal class Municipality2
         {
             case EnmDenomination.ChristianCatholic:
                 return ChristianCatholicChurch;
-            case EnmDenomination.Reformed:
+            case EnmDenomination.Protestant:
                 return ReformedChurch;
             case EnmDenomination.RomanCatholic:
                 return RomanCatholicChurch;

@@ -3,7 +3,7 @@
 /// </summary>
 internal enum OptionSet
 {
-    Zero = 0,
-    One = 1,
-    Two = 2
+    toearly = 0,
+    toolate = 1,
+    accepted = 2
 }

@@ -30,7 +30,7 @@ class PersonalAssetTax : CantonTaxBase
     public override decimal CalculateAdditionalIncomeC(TaxesIncomeAdditionalParams n, EnmTariffIncomeAssets scaleType, int years, decimal income, int revenueHistoryFromSavings,
         int totalAccountHistoryYears, bool calculatePercentage)
     {
-        var scale = ScaleData.GetScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, true);
         income = ApplyScaleRounding(income, EnmScaleType.Income);
         if (income <= 0.0M)
             return 0.0M;
@@ -161,9 +161,9 @@ class PersonalAssetTax : CantonTaxBase
         // Effective property-gain rate as tax over gain, so the holding-period relief below can
         // scale a rate rather than an amount. The early return keeps input away from a zero
         // divisor.
-        decimal percent = ScaleData.GetScale(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(input, 1.0M, false) / input;
+        decimal percent = ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(input, 1.0M, false) / input;
 
-        var scaleProperty = ScaleData.GetScale(EnmScaleType.PropertyGainReduction, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        var scaleProperty = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, null, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal waterlineMovePercent = scaleProperty.FindRate(yearsInPossession);
         // Only for holdings under three years: each full year held removes 12 points and each
         // totalAccountHistoryYears unit one more, e.g. 1 year and 4 gives (36-12-4)*0.01 = 0.20,
@@ -281,7 +281,7 @@ class PersonalAssetTax : CantonTaxBase
         cost = ApplyScaleRounding(cost, EnmScaleType.Assets);
         if (cost <= 0.0m)
             return 0.0m;
-        var scale = ScaleData.GetScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
         var income = cost;
         decimal tax = 0.0M;
         // Same band walk as the income scale, except that X of 0 is not given a flat-rate meaning:
@@ -302,7 +302,7 @@ class PersonalAssetTax : CantonTaxBase
         return Math.Round(tax / cost, 7, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculateTaxOnPresumptiveIncome(EnmTariffIncomeAssets scaleType, int totalAccountHistoryYears, decimal totalGrossIncome,
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets scaleType, int totalAccountHistoryYears, decimal totalGrossIncome,
         string totalGrossIncomeText, bool calculatePercentage = false)
     {
         if (totalGrossIncome <= 0)
@@ -311,13 +311,13 @@ class PersonalAssetTax : CantonTaxBase
         decimal rate;
         // Without a positive NotUsedInCalculation, capital stays 0. From 2007 that value then
         // becomes a divisor in the rate below.
-        capital = CantonParams.NotUsedInCalculation > 0 ? totalGrossIncome + ParseAuszahlungsParam(totalGrossIncomeText, Level.Third, 1) : 0.0M;
+        capital = CantonParams.NotUsedInCalculation > 0 ? totalGrossIncome + ParseAuszahlungsParam(totalGrossIncomeText, Level.Three, 1) : 0.0M;
         if (TaxYear < 2007)
         {
             // Before 2007 gender and age come from the text. Gender must be 1 (male) or 2 (female)
             // and age at least 1, or no tax is due.
-            int gender = (int)ParseAuszahlungsParam(totalGrossIncomeText, Level.Second, 1);
-            int age = (int)ParseAuszahlungsParam(totalGrossIncomeText, Level.First, 1);
+            int gender = (int)ParseAuszahlungsParam(totalGrossIncomeText, Level.Two, 1);
+            int age = (int)ParseAuszahlungsParam(totalGrossIncomeText, Level.One, 1);
             if (gender < 1 || gender > 2 || age < 1)
                 return 0.0M;
             rate = 0;
@@ -328,7 +328,7 @@ class PersonalAssetTax : CantonTaxBase
             if (amount <= 0)
                 return 0.0M;
             var remaining = amount;
-            foreach (var scaleItem in ScaleData.GetScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+            foreach (var scaleItem in ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
             {
                 if (remaining >= scaleItem.X && scaleItem.X > 0)
                 {
@@ -357,7 +357,7 @@ class PersonalAssetTax : CantonTaxBase
         return Math.Round(rate, 6, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculatePropertyExportTax(EnmTariffIncomeAssets scaleType, decimal cadastralValue)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets scaleType, decimal cadastralValue)
     {
         return cadastralValue * CantonParams.ExportTaxPercentage;
     }

@@ -132,8 +132,8 @@ internal class PensionDeductionYear
     /// <returns>deduction amount</returns>
     public decimal ComputeDeductionAmount(int numberOfPersons, decimal taxableIncome, string personCode, decimal rounding = 100.0m)
     {
-        int gender = (int)CantonTaxBase.ParseAuszahlungsParam(personCode, Level.Second, 1);
-        int age = (int)CantonTaxBase.ParseAuszahlungsParam(personCode, Level.First, 1);
+        int gender = (int)CantonTaxBase.ParseAuszahlungsParam(personCode, Level.Two, 1);
+        int age = (int)CantonTaxBase.ParseAuszahlungsParam(personCode, Level.One, 1);
 
         // A gender code other than 1 or 2 gives no deduction at all, and the second person is then
         // not looked up either.
@@ -150,8 +150,8 @@ internal class PensionDeductionYear
         // Any count other than 2 computes only the first person.
         if (numberOfPersons == 2)
         {
-            gender = (int)CantonTaxBase.ParseAuszahlungsParam(personCode, Level.Second, 2);
-            age = (int)CantonTaxBase.ParseAuszahlungsParam(personCode, Level.First, 2);
+            gender = (int)CantonTaxBase.ParseAuszahlungsParam(personCode, Level.Two, 2);
+            age = (int)CantonTaxBase.ParseAuszahlungsParam(personCode, Level.One, 2);
 
             // The second person counts half, and its gender is not checked; any code other than 1
             // takes the female deduction.

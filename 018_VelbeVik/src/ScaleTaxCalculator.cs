@@ -339,7 +339,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
     /// Tax on pension capital payouts. Before 2009, other payouts passed in p_xIncome are added to
     /// set the rate, but only p_decIncome is taxed at that rate.
     /// </summary>
-    public override decimal CalculatePensionCapitalTax(EnmTariffIncomeAssets p_eOption, int p_intTariffCode, decimal p_decIncome, string p_xIncome, bool p_blnResultByUnitCase = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets p_eOption, int p_intTariffCode, decimal p_decIncome, string p_xIncome, bool p_blnResultByUnitCase = false)
     {
         if (p_decIncome <= 0m)
             return 0.0m;
@@ -351,10 +351,10 @@ internal class ScaleTaxCalculator : CantonTaxBase
             decimal decTotal = p_decIncome;
 
             if (CantonParams.PayoutParameterCount > 0)
-                decTotal += ParseAuszahlungsParam(p_xIncome, Level.Canton, 1);
+                decTotal += ParseAuszahlungsParam(p_xIncome, Level.One, 1);
 
             if (p_intTariffCode == 2 && CantonParams.PayoutParameterForCouples)
-                decTotal += ParseAuszahlungsParam(p_xIncome, Level.Canton, 2);
+                decTotal += ParseAuszahlungsParam(p_xIncome, Level.One, 2);
 
             if (TaxYear < 2007)
             {
@@ -422,7 +422,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
 
         // Reaches into ChurchFor without a null check, so this code expects every denomination of
         // a municipality to return a church object.
-        ReligiousPeriod objPeriod = objMunicipality.ChurchFor(p_eDenomination).GetPeriod(TaxYear, IsLegalBody);
+        ReligiousPeriod objPeriod = objMunicipality.ChurchFor(p_eDenomination).FindPeriod(TaxYear, IsLegalBody);
 
         if (objPeriod != null)
         {
@@ -541,7 +541,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
     /// Only corporations, investment companies, cooperatives, other legal bodies and collective
     /// capital investments owe the minimum tax. Other types get zero.
     /// </summary>
-    public override decimal GetMinimumLegalBodyTax(EnmLegalBodyType p_eTypeEntity, bool p_blnExempt)
+    public override decimal GetLegalBodyAdjustment(EnmLegalBodyType p_eTypeEntity, bool p_blnExempt)
     {
         if (p_blnExempt)
             return decimal.Zero;
@@ -562,7 +562,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
         return decResult;
     }
 
-    public override decimal GetLegalBodyTaxCredit(decimal p_decAmount, EnmLegalBodyType p_eTypeEntity)
+    public override decimal ApplyCapitalRate(decimal p_decAmount, EnmLegalBodyType p_eTypeEntity)
     {
         return 0.0m;
     }
@@ -601,7 +601,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
     /// from the capital base to the capital, and floored at a minimum for holding and similar
     /// companies.
     /// </summary>
-    public override decimal CalculateLegalBodyCapitalTax(TaxesLegalBodiesParams p_objParams, EnmLegalBodyType p_eTypeEntity, decimal p_decMinorAmountCollect,
+    public override decimal CalculateLegalBodyTaxD(TaxesLegalBodiesParams p_objParams, EnmLegalBodyType p_eTypeEntity, decimal p_decMinorAmountCollect,
       decimal p_decCapital, decimal p_decTariffMinorAmount = 0m, decimal p_decIncome = 0m, decimal p_decCapitalBase = 0m, decimal p_decManagementPortion = 0m,
       decimal p_decOwnershipPercentage = 0m, int p_intDays = -1)
     {
@@ -702,7 +702,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
     /// Church tax on pension payouts. From 2009, half of the income is taxed at the church rate.
     /// For couples with tariff code 2, the average of both partners' rates is used.
     /// </summary>
-    public override decimal CalculateChurchTax(EnmTariffIncomeAssets p_eOption, int p_intTariffCode, decimal p_decIncome, string p_strPlace,
+    public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets p_eOption, int p_intTariffCode, decimal p_decIncome, string p_strPlace,
       EnmDenomination p_eDenomination, EnmDenomination p_eDenominationPartner, string p_xIncome, string p_strParish = null, string p_strParishPartner = null)
     {
         decimal decRate = CalculateKindedAmount(p_strPlace, p_eDenomination, p_strParish, EnmTaxKind.Income);
@@ -816,7 +816,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
         return CalculateTariffWithOption(p_eOption, p_intTariffCode, p_decAssets, p_intMembers, false) * CalculateTaxByKind(p_strPlace, EnmTaxKind.Income);
     }
 
-    public override decimal CalculateChurchAssetsTax(EnmTariffIncomeAssets p_eOption, int p_intTariffCode, decimal p_decAssets, string p_strPlace,
+    public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets p_eOption, int p_intTariffCode, decimal p_decAssets, string p_strPlace,
       EnmDenomination p_eDenomination, EnmDenomination p_eDenominationPartner, int p_intMembers, string p_strParish = null, string p_strParishPartner = null)
     {
         decimal decRate = CalculateKindedAmount(p_strPlace, p_eDenomination, p_strParish, EnmTaxKind.Income);
@@ -960,7 +960,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
     /// Total tax on a pension payout at the main location with tariff code 1. Before 2011 it is the
     /// sum of the component taxes. From 2011 it is one flat rate on the payout.
     /// </summary>
-    public override decimal CalculateTotalPensionCapitalTax(EnmTariffIncomeAssets p_eOption, decimal p_decIncome)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets p_eOption, decimal p_decIncome)
     {
         if (TaxYear < 2007)
             return p_decIncome * CalculateTaxByKind(MainLocation, EnmTaxKind.Income) * 2.0m / 5.0m +

@@ -91,11 +91,11 @@ internal class SchwyzCalculator : CantonTaxBase
         // years one scale serves both, so isCantonal has no effect there.
         if (TaxYear >= 2015)
         {
-            scale = ScaleData.GetScale(EnmScaleType.Income, isCantonal ? "Kanton" : "Gemeinde", EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, isCantonal ? "Kanton" : "Gemeinde", EnmScaleMaritalStatus.All, TaxYear, true);
         }
         else
         {
-            scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         }
 
         // Each point is one bracket: X is its width and Y its marginal rate. Full brackets are
@@ -290,7 +290,7 @@ internal class SchwyzCalculator : CantonTaxBase
         }
 
         // Average rate of the scale over the whole gain.
-        decimal rate = ScaleData.GetScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0M, false) / gain;
+        decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0M, false) / gain;
         decimal reduction;
         decimal increment;
 
@@ -302,12 +302,12 @@ internal class SchwyzCalculator : CantonTaxBase
         }
         else
         {
-            reduction = ScaleData.GetScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+            reduction = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
         }
 
         if (holdingYears < 4)
         {
-            increment = ScaleData.GetScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+            increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
         }
         else
         {
@@ -525,7 +525,7 @@ internal class SchwyzCalculator : CantonTaxBase
     /// <param name="payoutParameters">The payout parameters.</param>
     /// <param name="returnRate">Flag to determine if the function should return an amount or rate.</param>
     /// <returns>Returns the tax amount or rate.</returns>
-    public override decimal CalculatePayoutTax(EnmTariffIncomeAssets assetsType, int angleAssetDefined, decimal taxAmount, string payoutParameters, bool returnRate = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets assetsType, int angleAssetDefined, decimal taxAmount, string payoutParameters, bool returnRate = false)
     {
         return CalculateWealthTax(assetsType, angleAssetDefined, taxAmount, payoutParameters, true, returnRate);
     }
@@ -553,14 +553,14 @@ internal class SchwyzCalculator : CantonTaxBase
         // at the end.
         if (CantonParams.PayoutMode > 0)
         {
-            totalPayout += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.Person, 1);
+            totalPayout += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.Three, 1);
         }
 
         // The partner's payouts count only for couples and only when the canton parameters ask for
         // it.
         if (angleAssetDefined == 2 && CantonParams.IncludePartnerPayout)
         {
-            totalPayout += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.Person, 2);
+            totalPayout += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.Three, 2);
         }
 
         // The rate is found on one twenty-fifth of all payouts. A total of 250 000 is rated as 10
@@ -712,7 +712,7 @@ internal class SchwyzCalculator : CantonTaxBase
     /// <param name="firstParameters">The parameters of the first person.</param>
     /// <param name="secondParameters">The parameters of the second person.</param>
     /// <returns>Returns the tax amount.</returns>
-    public override decimal CalculatePayoutTaxByDenomination(EnmTariffIncomeAssets assetsType, int angleAssetDefined, decimal taxAmount, string pension, EnmDenomination denominationFirst, EnmDenomination denominationSecond, string payoutParameters, string firstParameters = null, string secondParameters = null)
+    public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets assetsType, int angleAssetDefined, decimal taxAmount, string pension, EnmDenomination denominationFirst, EnmDenomination denominationSecond, string payoutParameters, string firstParameters = null, string secondParameters = null)
     {
         decimal firstTaxRate = CalculateKindedAmount(pension, denominationFirst, firstParameters, EnmTaxKind.Income);
 
@@ -734,7 +734,7 @@ internal class SchwyzCalculator : CantonTaxBase
     /// <param name="assetsType">The assets type.</param>
     /// <param name="amount">The amount.</param>
     /// <returns>Returns the tax amount.</returns>
-    public override decimal CalculateThousandRoundedTax(EnmTariffIncomeAssets assetsType, decimal amount)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets assetsType, decimal amount)
     {
         // The whole thousands are taxed at the canton's rate. The remainder is taxed as the
         // difference of the federal tax between the full and the floored amount. For 12 345, 12

@@ -59,7 +59,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         // The income brackets are walked in order, each X being a bracket width taxed at rate Y.
         // An entry with X equal to zero is a flat rate for the whole amount and replaces
         // everything summed so far.
-        foreach (var grt in ScaleData.alu(EnmScaleType.Income, "", EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+        foreach (var grt in ScaleData.FindScale1(EnmScaleType.Income, "", EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
         {
             if (tax_minim >= grt.X && 0M < grt.X)
             {
@@ -107,7 +107,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         {
             case EnmLegalBodyType.LegalBodyAtSpecialRate:
                 {
-                    tax_res = CalculateWithPeriodFactor(tax_body_part1, () => tax_body_part1 * CantonParams.elh);
+                    tax_res = CalculateWithPeriodFactor(tax_body_part1, () => tax_body_part1 * CantonParams.ProfitTaxRate);
                 }
                 break;
             case EnmLegalBodyType.CorporateEntity:
@@ -117,7 +117,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.ManagementCompany:
             case EnmLegalBodyType.HoldingRegular:
                 {
-                    tax_res = tax_body_part1 * CantonParams.elh;
+                    tax_res = tax_body_part1 * CantonParams.ProfitTaxRate;
                 }
                 break;
             case EnmLegalBodyType.HoldingCompany:
@@ -135,23 +135,23 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
                     // ell as a minimum rate. From 2019 a flat rate replaces this.
                     if (TaxYear < 2019)
                     {
-                        if (value_ep >= (Decimal)CantonParams.elo)
+                        if (value_ep >= (Decimal)CantonParams.MinProfitAssociation)
                         {
                             tax_res = CalculateAdditionalIncomeC(null, EnmTariffIncomeAssets.Normal, 1, value_ep, 0, 0, false);
                             tax_res = tax_res / value_ep * tax_body_part1;
-                            if (tax_res / tax_body_part1 < CantonParams.ell)
+                            if (tax_res / tax_body_part1 < CantonParams.ProfitTaxRateAssociation)
                             {
-                                tax_res = tax_body_part1 * CantonParams.ell;
+                                tax_res = tax_body_part1 * CantonParams.ProfitTaxRateAssociation;
                             }
                         }
                     }
                     else if (legal_type == EnmLegalBodyType.CollectiveCapitalInvestments)
                     {
-                        tax_res = tax_body_part1 * CantonParams.elm;
+                        tax_res = tax_body_part1 * CantonParams.ProfitTaxRateKkdg;
                     }
-                    else if (value_ep >= (Decimal)CantonParams.elo)
+                    else if (value_ep >= (Decimal)CantonParams.MinProfitAssociation)
                     {
-                        tax_res = tax_body_part1 * CantonParams.ell;
+                        tax_res = tax_body_part1 * CantonParams.ProfitTaxRateAssociation;
                     }
                 }
                 break;
@@ -182,7 +182,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         {
             return 0.0M;
         }
-        var grls = ScaleData.alu(EnmScaleType.PropertyGain, "", EnmScaleMaritalStatus.All, TaxYear, true);
+        var grls = ScaleData.FindScale1(EnmScaleType.PropertyGain, "", EnmScaleMaritalStatus.All, TaxYear, true);
         Decimal min = 500000.0M;
         Decimal rat, rat_max;
         Decimal res = grls.CalculateTax(amt, 1.0M, false);
@@ -289,18 +289,18 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
                 {
-                    tax_res = value_tp * CantonParams.elq;
-                    min_res = addp.IdealPurpose ? 0 : (Decimal)CantonParams.eme;
+                    tax_res = value_tp * CantonParams.CapitalTaxRate;
+                    min_res = addp.IdealPurpose ? 0 : (Decimal)CantonParams.MinTaxCompany;
                 }
                 break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
                 {
-                    tax_res = value_tp * CantonParams.elu;
+                    tax_res = value_tp * CantonParams.CapitalTaxRateHolding;
                     // The minimum tax emf is set on total capital and then scaled to the cantonal
                     // share; the small offsets keep a zero capital from dividing by zero.
-                    min_res = addp.IdealPurpose ? 0M : (Decimal)CantonParams.emf / (value_tp + 0.0001M) * (value_ep + 0.0001M);
+                    min_res = addp.IdealPurpose ? 0M : (Decimal)CantonParams.MinTaxHolding / (value_tp + 0.0001M) * (value_ep + 0.0001M);
                 }
                 break;
             case EnmLegalBodyType.Association:
@@ -308,9 +308,9 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 {
-                    if (value_tp >= (Decimal)CantonParams.emb)
+                    if (value_tp >= (Decimal)CantonParams.MinCapitalAssociation)
                     {
-                        tax_res = value_tp * CantonParams.elq;
+                        tax_res = value_tp * CantonParams.CapitalTaxRate;
                     }
                     else
                     {
@@ -371,7 +371,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         }
         // When emc is set, the profit tax is credited against the capital tax, and the result
         // never drops below zero.
-        if (CantonParams.emc)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             tax_res -= res_sp;
             if (tax_res < 0M)
@@ -392,7 +392,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         Decimal grt_sum = 0.0M;
         // This walk uses the same bracket rules as income, except that a zero-width flat entry
         // continues instead of ending the walk, so later brackets can still add to the sum.
-        foreach (var grt in ScaleData.alu(EnmScaleType.Assets, "", EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+        foreach (var grt in ScaleData.FindScale1(EnmScaleType.Assets, "", EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
         {
             if (act_min >= grt.X && 0M < grt.X)
             {
@@ -415,7 +415,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         // The rate keeps seven decimals because asset rates are small per-mille values.
         return Math.Round(grt_sum / ast, 7, MidpointRounding.AwayFromZero);
     }
-    public override Decimal __nf581dfef8831c1633ffe6f53(EnmTariffIncomeAssets tariff, Int32 ownerCnt, Decimal pot_reg_val, string testatorDOB, bool as_rate = false)
+    public override Decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, Int32 ownerCnt, Decimal pot_reg_val, string testatorDOB, bool as_rate = false)
     {
         if (pot_reg_val <= 0.0M)
         {
@@ -424,13 +424,13 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         Decimal avg_pct, act_reg_pot = pot_reg_val;
         // When eio is set, the further payout from the third parameter is added, so only the rate
         // grows; the tax below is still taken on pot_reg_val alone.
-        if (CantonParams.eio > 0)
+        if (CantonParams.PensionCumulativeYears > 0)
         {
-            act_reg_pot += ParseAuszahlungsParam(testatorDOB, Level.Third, 1);
+            act_reg_pot += ParseAuszahlungsParam(testatorDOB, Level.Three, 1);
         }
         if (TaxYear < 2007)
         {
-            int nTax_sex = (int)ParseAuszahlungsParam(testatorDOB, Level.Second, 1);
+            int nTax_sex = (int)ParseAuszahlungsParam(testatorDOB, Level.Two, 1);
             EnmGender gid;
             switch (nTax_sex)
             {
@@ -444,11 +444,11 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
                     // An unknown gender code gives no tax.
                     return 0.0M;
             }
-            int nTax_Age = (int)ParseAuszahlungsParam(testatorDOB, Level.First, 1);
+            int nTax_Age = (int)ParseAuszahlungsParam(testatorDOB, Level.One, 1);
             // Before 2007 the payout is turned into an annual amount with a table by age and
             // gender. That amount, set to at least 20000, finds the income-scale rate, and the
             // reduced tariff takes three quarters of it.
-            Decimal amt = ApplyScaleRounding(act_reg_pot * PensionDeductionRegistry.FindYear(CantonParams.ehz).cfz(nTax_Age, gid) / 1000, EnmScaleType.Income);
+            Decimal amt = ApplyScaleRounding(act_reg_pot * PensionDeductionRegistry.FindYear(CantonParams.PensionRateTable).GetDeduction(nTax_Age, gid) / 1000, EnmScaleType.Income);
             if (amt < 20000M)
             {
                 amt = 20000.0M;
@@ -498,9 +498,9 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         }
         return Math.Round(avg_pct, 6, MidpointRounding.AwayFromZero);
     }
-    public override Decimal __n5f4ccc7f5a249fe3e80d6add(EnmTariffIncomeAssets tariff, Decimal tax_sum)
+    public override Decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, Decimal tax_sum)
     {
-        return tax_sum * CantonParams.ekd;
+        return tax_sum * CantonParams.PensionSourceRate;
     }
     public override Boolean ShouldUseFlatCoefficients()
     {

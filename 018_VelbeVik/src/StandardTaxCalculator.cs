@@ -41,12 +41,12 @@ internal class StandardTaxCalculator : CantonTaxBase
 		{
 			if (TaxYear < 2005)
 			{
-				list = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 				num = price;
 			}
 			else
 			{
-				list = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 				// From 2005, a reduced-tariff rate is looked up on the price divided by the
 				// splitting divisor. The final result applies that average rate back to the full
 				// price.
@@ -57,11 +57,11 @@ internal class StandardTaxCalculator : CantonTaxBase
 		{
 			if (TaxYear < 2005)
 			{
-				list = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 			}
 			else
 			{
-				list = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 			}
 			num = price;
 		}
@@ -323,7 +323,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		}
 		else
 		{
-			BracketScale source = ScaleData.GetScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+			BracketScale source = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 			decimal num = price;
 			result = 0m;
 			using (List<ScalePoint>.Enumerator enumerator = source.Brackets.GetEnumerator())
@@ -350,7 +350,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		return System.Math.Round(result / price, 7, System.MidpointRounding.AwayFromZero);
 	}
 
-	public override decimal IncomeSimpleCalculation(EnmTariffIncomeAssets tia, int personCount, decimal tariff, string age, bool halfYear = false)
+	public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tia, int personCount, decimal tariff, string age, bool halfYear = false)
 	{
 		decimal num = default(decimal);
 		if (tariff <= 0m)
@@ -363,11 +363,11 @@ internal class StandardTaxCalculator : CantonTaxBase
 			num2 = tariff;
 			if (CantonParams.AdditionalIncomeLevel > 0)
 			{
-				num2 += ParseAuszahlungsParam(age, Level.Third, 1);
+				num2 += ParseAuszahlungsParam(age, Level.Three, 1);
 			}
 			if (personCount == 2 && CantonParams.IncludePartnerIncome)
 			{
-				num2 += ParseAuszahlungsParam(age, Level.Third, 2);
+				num2 += ParseAuszahlungsParam(age, Level.Three, 2);
 			}
 			// Before 2008, the rate is determined on the summed incomes divided by the divisor and
 			// then floored at the tariff's minimum rate. From 2008 the minimum rate is used
@@ -407,7 +407,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		return num;
 	}
 
-	public override decimal sumCalculationTaxForSubjectToApartmentRent(EnmTariffIncomeAssets tia, decimal price)
+	public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tia, decimal price)
 	{
 		return price * CantonParams.ApartmentRentTaxRate;
 	}

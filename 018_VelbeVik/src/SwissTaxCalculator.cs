@@ -41,9 +41,9 @@ internal class SwissTaxCalculator : CantonTaxBase
         BracketScale tariffs;
         // The Reduced tariff uses the married table. Every other tariff uses the unmarried table.
         if (tariffSaving == EnmTariffIncomeAssets.Reduced)
-            tariffs = ScaleData.alu(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true);
+            tariffs = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true);
         else
-            tariffs = ScaleData.alu(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            tariffs = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         var tax = tariffs.CalculateTax(taxPerMonthItem, 1.0M, false);
 
@@ -55,7 +55,7 @@ internal class SwissTaxCalculator : CantonTaxBase
         {
             // A tax below the ejj threshold is dropped entirely. Otherwise it is rounded to one
             // decimal place.
-            if (tax < (decimal)CantonParams.ejj)
+            if (tax < (decimal)CantonParams.MinTax)
                 tax = 0.0M;
             else
                 tax = Math.Round(tax, 1, MidpointRounding.AwayFromZero);
@@ -63,7 +63,7 @@ internal class SwissTaxCalculator : CantonTaxBase
             // The property deduction is subtracted only for the Reduced tariff. The result is then
             // clamped at zero.
             if (tariffSaving == EnmTariffIncomeAssets.Reduced)
-                tax -= (decimal)(propertyDeduction * CantonParams.eji);
+                tax -= (decimal)(propertyDeduction * CantonParams.ChildReduction);
 
             if (tax < 0.0M)
                 tax = 0.0M;
@@ -96,7 +96,7 @@ internal class SwissTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
             case EnmLegalBodyType.HoldingRegular:
-                rate = CantonParams.elh;
+                rate = CantonParams.ProfitTaxRate;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
@@ -104,8 +104,8 @@ internal class SwissTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // These body types are taxed only when the rounded period count reaches elo. Below
                 // that, the rate is zero.
-                if (periodsCount >= (decimal)CantonParams.elo)
-                    rate = CantonParams.ell;
+                if (periodsCount >= (decimal)CantonParams.MinProfitAssociation)
+                    rate = CantonParams.ProfitTaxRateAssociation;
                 else
                     rate = 0.0M;
                 break;
@@ -143,7 +143,7 @@ internal class SwissTaxCalculator : CantonTaxBase
         return 0.0M;
     }
     
-    public override decimal CalculateIncomeTariff(EnmTariffIncomeAssets tariffEgf, int numberOfWorkers, decimal itemWage,
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariffEgf, int numberOfWorkers, decimal itemWage,
         string children, bool countAliquoteTaxation = false)
     {
         var taxBase = 0.0M;
@@ -153,10 +153,10 @@ internal class SwissTaxCalculator : CantonTaxBase
 
         BracketScale tariffs;
         if (tariffEgf == EnmTariffIncomeAssets.Reduced)
-            tariffs = ScaleData.alu(TaxYear < 2012 ? EnmScaleType.Income : EnmScaleType.MonthlyIncomeSmallFarmer, null,
+            tariffs = ScaleData.FindScale1(TaxYear < 2012 ? EnmScaleType.Income : EnmScaleType.MonthlyIncomeSmallFarmer, null,
                 EnmScaleMaritalStatus.Married, TaxYear, true);
         else
-            tariffs = ScaleData.alu(TaxYear < 2012 ? EnmScaleType.Income : EnmScaleType.MonthlyIncomeSmallFarmer, null,
+            tariffs = ScaleData.FindScale1(TaxYear < 2012 ? EnmScaleType.Income : EnmScaleType.MonthlyIncomeSmallFarmer, null,
                 EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         // The wage is floored to a multiple of 100 using the PensionCapital rule, even though this
@@ -164,13 +164,13 @@ internal class SwissTaxCalculator : CantonTaxBase
         itemWage = ApplyScaleRounding(itemWage, EnmScaleType.PensionCapital);
         // taxBase stays zero unless eio is positive. In that case the division guard below sets
         // the tax to zero.
-        if (CantonParams.eio > 0)
-            taxBase = itemWage + (int)(CantonTaxBase.ParseAuszahlungsParam(children, Level.Third, 1) / 100) * 100;
+        if (CantonParams.PensionCumulativeYears > 0)
+            taxBase = itemWage + (int)(CantonTaxBase.ParseAuszahlungsParam(children, Level.Three, 1) / 100) * 100;
 
         // The second value from the children string is added only when there are exactly two
         // workers and the eip flag is set.
-        if (numberOfWorkers == 2 && CantonParams.eip)
-            taxBase += (int)(CantonTaxBase.ParseAuszahlungsParam(children, Level.Third, 2) / 100) * 100;
+        if (numberOfWorkers == 2 && CantonParams.PensionCumulativeCouple)
+            taxBase += (int)(CantonTaxBase.ParseAuszahlungsParam(children, Level.Three, 2) / 100) * 100;
 
         // The scale result is divided by 5, then scaled back to the real wage as tax / taxBase *
         // itemWage. Example: taxBase 60,000, scale tax 3,000, itemWage 50,000 gives 600, then 500.
@@ -254,7 +254,7 @@ internal class SwissTaxCalculator : CantonTaxBase
         return 0.0M;
     }
 
-    public override decimal CalculateIncomeTariffE(EnmTariffIncomeAssets tariffEgf, int numberOfWorkers, decimal itemWage,
+    public override decimal CalculateIncomeTariffC(EnmTariffIncomeAssets tariffEgf, int numberOfWorkers, decimal itemWage,
         string children, int childrenCount)
     {
         return 0.0M;
@@ -272,7 +272,7 @@ internal class SwissTaxCalculator : CantonTaxBase
         return string.Empty;
     }
 
-    public override decimal CalculateDenominatedTariff(EnmTariffIncomeAssets tariffEgf, int numberOfWorkers, decimal itemWage,
+    public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets tariffEgf, int numberOfWorkers, decimal itemWage,
         string children, EnmDenomination denomination, EnmDenomination partnerDenomination, string itemContent,
         string firstText = null, string secondText = null)
     {
@@ -300,14 +300,14 @@ internal class SwissTaxCalculator : CantonTaxBase
         return 0.0M;
     }
 
-    public override decimal CalculateDenominatedTariffByCount(EnmTariffIncomeAssets tariffEgf, int numberOfWorkers, decimal itemWage,
+    public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets tariffEgf, int numberOfWorkers, decimal itemWage,
         string children, EnmDenomination denomination, EnmDenomination partnerDenomination, int childrenCount,
         string firstText = null, string secondText = null)
     {
         return 0.0M;
     }
 
-    public override decimal CalculatePensionCapitalTax(EnmTariffIncomeAssets tariffEgf, decimal itemWage)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariffEgf, decimal itemWage)
     {
         EnmScaleMaritalStatus childCountType = default;
         if (itemWage <= 0.0M)
@@ -340,7 +340,7 @@ internal class SwissTaxCalculator : CantonTaxBase
         // Looks up the pension-capital source scale by year and the chosen marital status. The
         // wage is passed to the scale unrounded, since this method does not call
         // ApplyScaleRounding.
-        return ScaleData.alu(EnmScaleType.PensionCapitalSource, string.Empty, childCountType, TaxYear, IsLegalBody).CalculateTax(itemWage, 1.0M, false);
+        return ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, childCountType, TaxYear, IsLegalBody).CalculateTax(itemWage, 1.0M, false);
     }
 
     protected override decimal CalculatePensionCapitalFromCantonCh(EnmTariffIncomeAssets tariffEgf, decimal itemWage)

@@ -32,7 +32,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
 
         // The scale tax is turned into a rate per unit of income and cut down (not rounded) to
         // five decimals, e.g. 12345 tax on 150000 gives 0.0823 exactly, 0.08230 after truncation.
-        decimal nTaxes = Math.Floor(ScaleData.GetScale(EnmScaleType.Income, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Restricted : EnmScaleMaritalStatus.Married, TaxYear, true)
+        decimal nTaxes = Math.Floor(ScaleData.FindScale1(EnmScaleType.Income, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Restricted : EnmScaleMaritalStatus.Married, TaxYear, true)
                                .CalculateTax(nLiableIncome, 1.0m, false) / nLiableIncome * 1000 * 100) / 1000 / 100;
 
         // When bRoundIncome is false the truncated rate is applied back to the income, so the
@@ -148,14 +148,14 @@ internal class TaxAssessmentCalculator : CantonTaxBase
 
         // The property-gain scale result is first turned into a rate per unit of gain so the
         // holding-period adjustments can scale it.
-        decimal nTax = ScaleData.GetScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
+        decimal nTax = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
                                 .CalculateTax(nTotalProfit, 1.0m, false) / nTotalProfit;
 
         decimal fYearForReduceProfit;
         // A reduction applies only from five years of ownership; below that the rate is untouched.
         if (nYearsOfOwnership >= 5)
         {
-            fYearForReduceProfit = ScaleData.GetScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
+            fYearForReduceProfit = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
                                             .FindRate(nYearsOfOwnership);
         }
         else
@@ -168,7 +168,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // apply together.
         if (nYearsOfOwnership < 2)
         {
-            fIncreasedProfit = ScaleData.GetScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
+            fIncreasedProfit = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
                                         .FindRate(nYearsOfOwnership);
         }
         else
@@ -339,7 +339,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // Same scheme as the income factor but truncated to six decimals, e.g. 0.00123456 becomes
         // 0.001234.
         decimal nFactor = Math.Floor(
-            ScaleData.GetScale(EnmScaleType.Assets, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Restricted : EnmScaleMaritalStatus.Married, TaxYear, true)
+            ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Restricted : EnmScaleMaritalStatus.Married, TaxYear, true)
                   .CalculateTax(nTaxableAmount, 1.0m, false) / nTaxableAmount * 1000 * 1000) / 1000 / 1000;
 
         if (!bCorrectedTaxableAmount)
@@ -353,7 +353,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
     /// </summary>
     /// <param name="nTaxableAmount">Taxable amount to calculate</param>
     /// <returns>Tax</returns>
-    public override decimal SpecificTaxTriplesRealestateGain(EnmTariffIncomeAssets eNotionalRent, int nMaritalStatus, decimal nTaxableAmount, string sPermanently, bool bCorrectedTaxableAmount = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets eNotionalRent, int nMaritalStatus, decimal nTaxableAmount, string sPermanently, bool bCorrectedTaxableAmount = false)
     {
         if (nTaxableAmount <= 0)
             return 0.0m;
@@ -364,14 +364,14 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // primary real-estate part.
         if (CantonParams.RealestateGainPrimaryPart > 0)
         {
-            nRealEstateWealthValue += ParseAuszahlungsParam(sPermanently, Level.Third, 1);
+            nRealEstateWealthValue += ParseAuszahlungsParam(sPermanently, Level.Three, 1);
         }
 
         // For marital status 2 a second amount may also be added, depending on the canton setting.
         if (nMaritalStatus == 2)
         {
             if (CantonParams.AddRealestateGainSecondaryPart)
-                nRealEstateWealthValue += ParseAuszahlungsParam(sPermanently, Level.Third, 2);
+                nRealEstateWealthValue += ParseAuszahlungsParam(sPermanently, Level.Three, 2);
         }
 
         // The wealth value is divided by 10 before 2022 and by 20 from 2022, so 400000 becomes
@@ -397,7 +397,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
     /// Taxes Income exemption calculation
     /// </summary>
     /// <returns></returns>
-    public override decimal SpecificIncomeTaxesExemption(EnmTariffIncomeAssets eTaxesKind, decimal sIncomeTotal)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets eTaxesKind, decimal sIncomeTotal)
     {
         // Income below 1000 has no exemption; above it only whole thousands count, e.g. 2750
         // counts as 2000.
@@ -493,7 +493,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // Calculate scale
         decimal nScaleValue = 0.0m;
         decimal nRemaining = nPartialTotal;
-        BracketScale oScale = ScaleData.GetScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale oScale = ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
         // Brackets are consumed in order: each full width X is taxed at its rate Y until the
         // remainder no longer fills one, which is taxed at its own rate.
         foreach (ScalePoint oRow in oScale.Brackets)

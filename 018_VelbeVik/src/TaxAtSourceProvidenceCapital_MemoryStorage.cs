@@ -9,7 +9,6 @@ using System.Linq;
 using VelbeVik;
 using VelbeVik.Exceptions;
 using VelbeVik.Properties;
-using VelbeVik.TaxAtSourcProvidenceCapital.Data;
 
 internal class WithholdingCalculator
 {

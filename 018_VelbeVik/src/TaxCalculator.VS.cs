@@ -56,7 +56,7 @@ internal class VsTaxCalculator : CantonTaxBase
         string scaleName = isCanton ? "Kanton" : "Gemeinde";
         // The scale names used here are "Kanton" and "Gemeinde", while the profit scale uses
         // "Canton" and "Municipality". The lookup depends on these exact strings.
-        BracketScale scale = ScaleData.GetScale(EnmScaleType.Income, scaleName, EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Income, scaleName, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal tax = 0.0m;
         // Walks the brackets from the second-to-last one downward and stops at the first whose
         // indexed lower bound is below the amount. A bracket with X of zero is never chosen, so an
@@ -147,7 +147,7 @@ internal class VsTaxCalculator : CantonTaxBase
         // Runs the scale on the rate-determining profit and then scales the result to the taxable
         // profit. Example: a tax of 9000 on a rate basis of 100000, with a taxable profit of
         // 60000, gives 5400.
-        decimal tax = ScaleData.GetScale(EnmScaleType.Profit, isCanton ? "Canton" : "Municipality", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(ratedefProfit, 1.0m, false);
+        decimal tax = ScaleData.FindScale1(EnmScaleType.Profit, isCanton ? "Canton" : "Municipality", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(ratedefProfit, 1.0m, false);
         // Guards the division in the next step. The scale lookup above has already run by this
         // point.
         if (ratedefProfit == 0m || taxableProfit == 0m)
@@ -165,14 +165,14 @@ internal class VsTaxCalculator : CantonTaxBase
             return 0.0m;
         }
         decimal rate;
-        BracketScale scale = ScaleData.GetScale(EnmScaleType.PropertyGain, "TarifGGS", EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale scale = ScaleData.FindScale1(EnmScaleType.PropertyGain, "TarifGGS", EnmScaleMaritalStatus.All, TaxYear, true);
         rate = scale.CalculateTax(gain, 1.0m, false) / gain;
         // From 25 years of ownership on, a separate scale replaces the base rate entirely. From 6
         // to 24 years, the base rate drops by 4% for each year above 5. Example: 10 years gives 1
         // - 0.20 = 0.80 of the rate.
         if (yearsOfOwnership >= 25)
         {
-            scale = ScaleData.GetScale(EnmScaleType.PropertyGain, "TarifGGS25", EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.PropertyGain, "TarifGGS25", EnmScaleMaritalStatus.All, TaxYear, true);
             rate = scale.CalculateTax(gain, 1.0m, false) / gain;
         }
         else if (yearsOfOwnership >= 6)
@@ -180,7 +180,7 @@ internal class VsTaxCalculator : CantonTaxBase
             decimal reduction = (yearsOfOwnership - 5) * 0.04m;
             rate *= 1m - reduction;
         }
-        scale = ScaleData.GetScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        scale = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         // A holding-period surcharge from the increment scale applies only for fewer than 5 years.
         // At 5 years and above it is 0.
         decimal increment = yearsOfOwnership < 5 ? scale.FindRate(yearsOfOwnership) : 0.0m;
@@ -200,7 +200,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateAdjustedAmount(decimal price, bool firstOption, bool secondOption)
     {
-        decimal tax = ScaleData.GetScale(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(price, 1.0m, false);
+        decimal tax = ScaleData.FindScale1(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(price, 1.0m, false);
         // When the scale yields no transfer tax, a fixed 20 is charged instead.
         return tax + (tax == 0m ? 20 : 0);
     }
@@ -218,7 +218,7 @@ internal class VsTaxCalculator : CantonTaxBase
         return tax * location.TaxRates.TransferTaxRate / 100m;
     }
 
-    public override decimal CalculateLegalBodyTaxC(TaxesLegalBodiesParams parameters, EnmLegalBodyType legalBodyType, decimal taxableProfit, decimal taxableCapital, decimal specialRateProfit = 0m, decimal ratedefProfit = 0m, decimal ratedefCapital = 0m, decimal participationReduction = 0m, decimal capitalReduction = 0m, int days = -1)
+    public override decimal CalculateLegalBodyTaxD(TaxesLegalBodiesParams parameters, EnmLegalBodyType legalBodyType, decimal taxableProfit, decimal taxableCapital, decimal specialRateProfit = 0m, decimal ratedefProfit = 0m, decimal ratedefCapital = 0m, decimal participationReduction = 0m, decimal capitalReduction = 0m, int days = -1)
     {
         decimal tax = base.CalculateLegalBodyTaxC(parameters, legalBodyType, taxableProfit, taxableCapital, specialRateProfit, ratedefProfit, ratedefCapital, participationReduction, capitalReduction, days);
         decimal minimumTax = 0m;
@@ -352,7 +352,7 @@ internal class VsTaxCalculator : CantonTaxBase
         // Uses the rate of the last bracket point whose X is at or below the assets, which is a
         // stepped rate rather than an interpolated one. With no matching point, FindLast returns
         // null and the next line throws.
-        ScalePoint point = ScaleData.GetScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets.FindLast(p => assets >= p.X);
+        ScalePoint point = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets.FindLast(p => assets >= p.X);
         if (!returnRate)
         {
             return Math.Round(point.Y * assets, 1, MidpointRounding.AwayFromZero);
@@ -360,7 +360,7 @@ internal class VsTaxCalculator : CantonTaxBase
         return point.Y;
     }
 
-    public override decimal CalculatePayoutTariff(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string payoutParams, bool returnRate = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string payoutParams, bool returnRate = false)
     {
         decimal indexFactor = GetIndexationFactor(CantonParams.CantonIndexation);
         return ComputePersonalIncomeTax(tariff, numPersons, amount, payoutParams, true, indexFactor, returnRate);
@@ -374,8 +374,8 @@ internal class VsTaxCalculator : CantonTaxBase
         }
         // The payout parameters carry gender, age and capital amounts, and only gender codes 1 and
         // 2 are accepted. Any other code yields 0 tax.
-        int genderCode = (int)ParseAuszahlungsParam(payoutParams, Level.Gender, 1);
-        int age = (int)ParseAuszahlungsParam(payoutParams, Level.Age, 1);
+        int genderCode = (int)ParseAuszahlungsParam(payoutParams, Level.Two, 1);
+        int age = (int)ParseAuszahlungsParam(payoutParams, Level.One, 1);
         if (genderCode < 1 || genderCode > 2)
         {
             return 0.0m;
@@ -383,11 +383,11 @@ internal class VsTaxCalculator : CantonTaxBase
         EnmGender gender = genderCode == 1 ? EnmGender.Male : EnmGender.Female;
         // Partner 1's capital from the parameters is added to the payout, and partner 2's is added
         // only for two persons.
-        decimal capital = amount + ParseAuszahlungsParam(payoutParams, Level.Amount, 1);
+        decimal capital = amount + ParseAuszahlungsParam(payoutParams, Level.Three, 1);
         decimal conversionRate = PensionDeductionRegistry.FindYear(TaxYear).GetConversionRate(age, gender);
         if (numPersons == 2)
         {
-            capital += ParseAuszahlungsParam(payoutParams, Level.Amount, 2);
+            capital += ParseAuszahlungsParam(payoutParams, Level.Three, 2);
         }
         // The total capital is converted to a notional yearly pension at a conversion rate per
         // mille. Example: 500000 at 68 per mille gives 34000. That pension goes through the income
@@ -489,7 +489,7 @@ internal class VsTaxCalculator : CantonTaxBase
         return ApplyCantonTaxLimits(tariff, numPersons, amount, numChildren, false, indexFactor, false) * ((factor1 + factor2) / 2m);
     }
 
-    public override decimal CalculateAssetsTariffWithDenominations(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, EnmDenomination denomination1, EnmDenomination denomination2, int numChildren, string parish1 = null, string parish2 = null)
+    public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, EnmDenomination denomination1, EnmDenomination denomination2, int numChildren, string parish1 = null, string parish2 = null)
     {
         // The parish factor is looked up with the Income tax kind, even though this is the assets
         // path.
@@ -780,7 +780,7 @@ internal class VsTaxCalculator : CantonTaxBase
         return coefficients;
     }
 
-    public override decimal CalculatePayoutTariffWithDenominations(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, EnmDenomination denomination1, EnmDenomination denomination2, string payoutParams, string parish1 = null, string parish2 = null)
+    public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, EnmDenomination denomination1, EnmDenomination denomination2, string payoutParams, string parish1 = null, string parish2 = null)
     {
         decimal factor1 = CalculateKindedAmount(municipality, denomination1, parish1, EnmTaxKind.Income);
         if (numPersons != 2)
@@ -820,7 +820,7 @@ internal class VsTaxCalculator : CantonTaxBase
         return tax;
     }
 
-    public override decimal CalculateCapitalPayoutSourceTax(EnmTariffIncomeAssets tariff, decimal amount)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal amount)
     {
         if (amount == 0.0m)
         {
@@ -998,7 +998,7 @@ internal class VsTaxCalculator : CantonTaxBase
         // each get their own rate.
         if (!isExempt && usageType != RealEstateUsageType.ForOwnUse)
         {
-            if (entityType != TaxableEntityType.PhysicalPerson)
+            if (entityType != TaxableEntityType.NaturalPerson)
             {
                 return CantonParams.RealEstateRateLegalEntity;
             }
@@ -1007,7 +1007,7 @@ internal class VsTaxCalculator : CantonTaxBase
         return 0m;
     }
 
-    internal override decimal GetRealEstateCorporateRate(TaxableEntityType entityType, RealEstateUsageType usageType, bool isExempt)
+    internal override decimal GetRealEstateRate(TaxableEntityType entityType, RealEstateUsageType usageType, bool isExempt)
     {
         if (!isExempt && entityType == TaxableEntityType.CorporateEntity && usageType != RealEstateUsageType.ForOwnUse)
         {

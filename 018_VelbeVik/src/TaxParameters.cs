@@ -234,6 +234,7 @@ internal class TaxParameters
 
 		this.idealCapitalLimit = AttributeReader.GetDecimalOrDefault (n, "ideellFreigrenzeKapital", new decimal (0, 0, 0, false, 1));
 		this.idealCapitalAllowance = AttributeReader.GetDecimalOrDefault (n, "ideellFreibetragKapital", new decimal (0, 0, 0, false, 1));
+		this.TauxEffectifMaximumEstDependent = AttributeReader.GetBoolOrDefault (n, "tauxEffectifMaxDependant", false);
 	}
 
 	private readonly int validFromYear;
@@ -1389,6 +1390,11 @@ internal class TaxParameters
 			return this.idealCapitalLimit;
 		}
 	}
+	/// <summary>
+	/// Whether the canton's maximum effective rate of legal bodies depends on the minimum tax, so
+	/// the minimum tax is added in full.
+	/// </summary>
+	public bool TauxEffectifMaximumEstDependent { get; }
 	public decimal IdealCapitalAllowance {
 		get {
 			return this.idealCapitalAllowance;

@@ -150,21 +150,21 @@ internal class TaxRates
 
     public int ToYear { get { return toYear; } }
 
-    public decimal NetPrice { get { return netPrice; } }
+    public decimal IncomeRate { get { return netPrice; } }
 
-    public bool IsProvincial { get { return isProvincial; } }
+    public bool IsProvisional { get { return isProvincial; } }
 
     public decimal Wealth { get { return wealth; } }
 
-    public decimal MunicipalIncome { get { return municipalIncome; } }
+    public decimal RealEstateGainRate { get { return municipalIncome; } }
 
-    public decimal ProfitTax { get { return profitTax; } }
+    public decimal ProfitRate { get { return profitTax; } }
 
-    public decimal ProfitCapitalTax { get { return profitCapitalTax; } }
+    public decimal CapitalRate { get { return profitCapitalTax; } }
 
-    public decimal ProfitIncomeTax { get { return profitIncomeTax; } }
+    public decimal ChurchProfitRate { get { return profitIncomeTax; } }
 
-    public decimal ProfitIncomeCapitalTax { get { return profitIncomeCapitalTax; } }
+    public decimal ChurchCapitalRate { get { return profitIncomeCapitalTax; } }
 
     public decimal HoldingTax { get { return holdingTax; } }
 
@@ -174,9 +174,9 @@ internal class TaxRates
 
     public decimal Industry { get { return industry; } }
 
-    public decimal PayrollTax { get { return payrollTax; } }
+    public decimal RealEstateRate { get { return payrollTax; } }
 
-    public decimal PayrollProfitTax { get { return payrollProfitTax; } }
+    public decimal RealEstateRateLegal { get { return payrollProfitTax; } }
 
     public decimal MainShare { get { return mainShare; } }
 

@@ -37,7 +37,7 @@ internal class TaxRuleSet : CantonTaxBase
 		else scaleMaritalStatus = EnmScaleMaritalStatus.Unmarried;
 
 		//Skala holen
-		BracketScale period = ScaleData.alu(EnmScaleType.Income, string.Empty, scaleMaritalStatus, TaxYear, true);
+		BracketScale period = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, scaleMaritalStatus, TaxYear, true);
 		foreach (ScalePoint split in period.Brackets)
 		{
 			// A bracket is used whole while the remainder covers its width. The rest goes at the
@@ -55,7 +55,7 @@ internal class TaxRuleSet : CantonTaxBase
 		}
 
 		//Tarifverlauf
-		decimal taxMin = TaxYear >= 2025 ? CantonParams.ejb : 1;
+		decimal taxMin = TaxYear >= 2025 ? CantonParams.MaxIncomeRate : 1;
 		// Rounded to 6 places, the same precision as the percent output.
 		decimal taxVal = Math.Round(taxableTMP / taxable, 6, MidpointRounding.AwayFromZero);
 		// If the average rate is above the cap, the whole tax becomes taxable times the cap.
@@ -67,7 +67,7 @@ internal class TaxRuleSet : CantonTaxBase
 	public override decimal CalculateLegalBodyTaxG(TaxesLegalBodiesParams conditionParams, EnmLegalBodyType legalBodyType, decimal taxableProfit, decimal taxableCapital,
 	decimal taxableProfitPeriod, decimal taxableCapitalPeriod, decimal shareTaxInvestmentCompanies, decimal reduction, bool calcPercent)
 	{
-		decimal ComputeTaxableAmount() => taxableProfit * CantonParams.elh;
+		decimal ComputeTaxableAmount() => taxableProfit * CantonParams.ProfitTaxRate;
 
 		// Entities within the ideal-purpose limit pay no profit tax. This is checked before
 		// rounding.
@@ -96,12 +96,12 @@ internal class TaxRuleSet : CantonTaxBase
 			case EnmLegalBodyType.Association:
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
-				if (taxableProfitPeriod >= (decimal)CantonParams.elo) profitTax = taxableProfit * CantonParams.ell;
+				if (taxableProfitPeriod >= (decimal)CantonParams.MinProfitAssociation) profitTax = taxableProfit * CantonParams.ProfitTaxRateAssociation;
 				else profitTax = 0.0M;
 				break;
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
 				// Before 2018 this is taxed regardless of the elo threshold.
-				if (taxableProfitPeriod >= (decimal)CantonParams.elo || TaxYear < 2018) profitTax = taxableProfit * CantonParams.elm;
+				if (taxableProfitPeriod >= (decimal)CantonParams.MinProfitAssociation || TaxYear < 2018) profitTax = taxableProfit * CantonParams.ProfitTaxRateKkdg;
 				else profitTax = 0.0M;
 				break;
 			default:
@@ -127,7 +127,7 @@ internal class TaxRuleSet : CantonTaxBase
 	decimal factorCanton = 1m, decimal factorMunicipality = 1m, bool returnRate = false)
 	{
 		if (taxable <= 0) return 0.0M;
-		decimal rate = ScaleData.alu(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+		decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
 		if (!returnRate) return rate * taxable;
 		return rate;
 	}
@@ -136,7 +136,7 @@ internal class TaxRuleSet : CantonTaxBase
 	{
 		if (TaxYear < 2024) return base.CalculateAdjustedAmount(percentlTotal, isOwner, forMunLoss);
 		// From 2024 the transfer rate comes from the scale. Earlier years use the base rule.
-		return ScaleData.alu(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(percentlTotal, 1.0M, false);
+		return ScaleData.FindScale1(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(percentlTotal, 1.0M, false);
 	}
 
 	public override decimal CalculateLegalBodyTaxH(TaxesLegalBodiesParams conditionParams, EnmLegalBodyType legalBodyType, decimal taxableProfit, decimal taxableCapital,
@@ -156,20 +156,20 @@ internal class TaxRuleSet : CantonTaxBase
 			case EnmLegalBodyType.CorporateEntity:
 			case EnmLegalBodyType.Cooperative:
 			case EnmLegalBodyType.InvestmentCompany:
-				capitalTax = taxableCapitalPeriod * CantonParams.elq;
+				capitalTax = taxableCapitalPeriod * CantonParams.CapitalTaxRate;
 				minimumTax = 0.0M;
 				break;
 			case EnmLegalBodyType.HoldingCompany:
 			case EnmLegalBodyType.DomiciliaryCompany:
 			case EnmLegalBodyType.ManagementCompany:
-				capitalTax = taxableCapitalPeriod * CantonParams.elu;
-				minimumTax = (decimal)CantonParams.emf;
+				capitalTax = taxableCapitalPeriod * CantonParams.CapitalTaxRateHolding;
+				minimumTax = (decimal)CantonParams.MinTaxHolding;
 				break;
 			case EnmLegalBodyType.Association:
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
-				if (taxableCapitalPeriod >= (decimal)CantonParams.emb) capitalTax = taxableCapitalPeriod * CantonParams.elx;
+				if (taxableCapitalPeriod >= (decimal)CantonParams.MinCapitalAssociation) capitalTax = taxableCapitalPeriod * CantonParams.CapitalTaxRateAssociation;
 				else capitalTax = 0.0M;
 				minimumTax = 0.0M;
 				break;
@@ -223,7 +223,7 @@ internal class TaxRuleSet : CantonTaxBase
 			capitalTax = minimumTax - Math.Min(profitTax, minimumTax);
 			return capitalTax;
 		}
-		if (CantonParams.emc && legalBodyType != EnmLegalBodyType.HoldingCompany && legalBodyType != EnmLegalBodyType.DomiciliaryCompany && legalBodyType != EnmLegalBodyType.ManagementCompany)
+		if (CantonParams.CreditProfitAgainstCapitalTax && legalBodyType != EnmLegalBodyType.HoldingCompany && legalBodyType != EnmLegalBodyType.DomiciliaryCompany && legalBodyType != EnmLegalBodyType.ManagementCompany)
 		{
 			plusTax = 0.1M;
 			if (TaxYear >= 2025) plusTax = 0.16M;
@@ -244,7 +244,7 @@ internal class TaxRuleSet : CantonTaxBase
 		decimal taxableTMP = 0.0M;
 
 		//Skala holen
-		BracketScale period = ScaleData.alu(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+		BracketScale period = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 		foreach (ScalePoint split in period.Brackets)
 		{
 			if (taxableIter >= split.X && 0 < split.X)
@@ -264,11 +264,11 @@ internal class TaxRuleSet : CantonTaxBase
 		else return Math.Round(taxableTMP / taxable, 7, MidpointRounding.AwayFromZero);   //Auswertung Prozentsätze
 	}
 
-	public override decimal getRealEstateGainTaxValue(EnmTariffIncomeAssets tariff, int numPersons, decimal taxable, string percentGainRule, bool calcPercent = false)
+	public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal taxable, string percentGainRule, bool calcPercent = false)
 	{
 		//Keinen Schritt ausrechnen Formel wie bei Versteuerung Einkommen
 		if (taxable <= 0) return 0.0M;
-		decimal limit = PensionDeductionRegistry.FindYear(CantonParams.ehz).cga(1, taxable, percentGainRule, 100.0M);
+		decimal limit = PensionDeductionRegistry.FindYear(CantonParams.PensionRateTable).ComputeDeductionAmount(1, taxable, percentGainRule, 100.0M);
 		// A zero limit would divide by zero in the next step.
 		if (limit == 0.0M) return 0.0M;
 
@@ -280,13 +280,13 @@ internal class TaxRuleSet : CantonTaxBase
 		taxableTMP /= 1000000;
 		// The rate is held at a floor of eiq. From 2024 it is also capped at eis. The floor is
 		// checked first, so it wins if eiq is above eis.
-		if (taxableTMP < CantonParams.eiq)
+		if (taxableTMP < CantonParams.MinPensionRate)
 		{
-			taxableTMP = CantonParams.eiq;
+			taxableTMP = CantonParams.MinPensionRate;
 		}
-		else if (TaxYear >= 2024 && taxableTMP > CantonParams.eis)
+		else if (TaxYear >= 2024 && taxableTMP > CantonParams.MaxPensionRate)
 		{
-			taxableTMP = CantonParams.eis;
+			taxableTMP = CantonParams.MaxPensionRate;
 		}
 
 		// The rate comes from the limit amount but is applied to the full taxable amount.
@@ -298,20 +298,20 @@ internal class TaxRuleSet : CantonTaxBase
 	{
 		if (taxtype == EnmTaxKindLegal.Profits)
 		{
-			return CantonParams.ehf + CantonParams.ehh;
+			return CantonParams.NaturalPersonRate + CantonParams.LegalPersonRate;
 		}
 		return base.GetLegalBodyTaxRate(taxtype, legalBodyType);
 	}
 
 	public override decimal CalculateTariffByTextAlt(EnmTariffIncomeAssets tariff, int numPersons, decimal taxable, string percentGainRule, string marginalRate)
 	{
-		return getRealEstateGainTaxValue(tariff, numPersons, taxable, marginalRate, false) * CantonParams.ehf * CantonParams.ekm;
+		return CalculateTariffByCode(tariff, numPersons, taxable, marginalRate, false) * CantonParams.NaturalPersonRate * CantonParams.IncomeFactor;
 	}
 
 	public override decimal CalculateAdditionalIncomeA(TaxesIncomeAdditionalParams conditionParams, EnmTariffIncomeAssets tariff, int numPersons, decimal taxable, string marginalRate, 
 	int numChildren, int numPersonWithDisabledChildren, bool calcPercent)
 	{
-		return CalculateAdditionalIncomeC(conditionParams, tariff, numPersons, taxable, numChildren, numPersonWithDisabledChildren, false) * CantonParams.ehf * CantonParams.ekm;
+		return CalculateAdditionalIncomeC(conditionParams, tariff, numPersons, taxable, numChildren, numPersonWithDisabledChildren, false) * CantonParams.NaturalPersonRate * CantonParams.IncomeFactor;
 	}
 
 	public override decimal CalculateAdditionalIncomeB(TaxesIncomeAdditionalParams conditionParams, EnmTariffIncomeAssets tariff, int numPersons, decimal taxable, string marginalRate,
@@ -322,7 +322,7 @@ internal class TaxRuleSet : CantonTaxBase
 		return base.CalculateAdditionalIncomeB(conditionParams, tariff, numPersons, taxable, marginalRate, numChildren, numPersonWithDisabledChildren, false) + (calcPercent ? CalculateLookupAmount(marginalRate, numPersons) : 0);
 	}
 
-	public override decimal getReligiousTaxFactorTotal(int numPersons)
+	public override decimal GetFixedTax(int numPersons)
 	{
 		return 0;
 	}
@@ -332,13 +332,13 @@ internal class TaxRuleSet : CantonTaxBase
 	/// </summary>
 	public override decimal CalculateLookupAmount(string marginalRate, int numPersons)
 	{
-		return base.getReligiousTaxFactorTotal(numPersons);
+		return base.GetFixedTax(numPersons);
 	}
 
-	public override decimal getRealEstateGainReligiousTaxValue(EnmTariffIncomeAssets tariff, decimal taxable)
+	public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal taxable)
 	{
 		// The fixed rule string gives the gain formula used for the pension-capital fallback.
-		return getRealEstateGainTaxValue(tariff, 1, taxable, "65,1,0;65,2,0", false) * (CantonParams.ehf + CantonParams.ekd);
+		return CalculateTariffByCode(tariff, 1, taxable, "65,1,0;65,2,0", false) * (CantonParams.NaturalPersonRate + CantonParams.PensionSourceRate);
 	}
 
 	protected override decimal CalculatePensionCapitalFromCantonCh(EnmTariffIncomeAssets tariff, decimal taxable)
@@ -348,8 +348,8 @@ internal class TaxRuleSet : CantonTaxBase
 		// value.
 		if (taxableNull == null)
 		{
-			decimal taxCh = TaxCalculator.GetCantonData(TaxYear, "CH").getRealEstateGainReligiousTaxValue(tariff, taxable);
-			taxableNull = getRealEstateGainReligiousTaxValue(tariff, taxable);
+			decimal taxCh = TaxCalculator.GetCantonData(TaxYear, "CH").CalculatePensionCapitalSource(tariff, taxable);
+			taxableNull = CalculatePensionCapitalSource(tariff, taxable);
 			taxableNull = taxableNull + taxCh;
 		}
 		return (decimal)taxableNull;
@@ -397,7 +397,7 @@ internal class TaxRuleSet : CantonTaxBase
 				decimal taxableIter = taxable;
 
 				//Skala holen
-				foreach (ScalePoint split in ScaleData.alu(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).Brackets)
+				foreach (ScalePoint split in ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).Brackets)
 				{
 					if (taxableIter >= split.X && split.X > 0.0M)
 					{
@@ -565,9 +565,9 @@ internal class TaxRuleSet : CantonTaxBase
 		decimal assets = conditionParams.TaxableAssets + additionalAssets + CalculateDeductionAmount(EnmDeductionKind.Assets, partnership, 0, conditionParams.NumChildren, 0, 0, 0, 0);
 		// A yield of less than ejh times the assets is raised to that notional yield and added to
 		// income before the cap is tested.
-		if (Math.Max(0, conditionParams.AdditionalParams.InvestmentIncome.Value) < CantonParams.ejh * assets)
+		if (Math.Max(0, conditionParams.AdditionalParams.InvestmentIncome.Value) < CantonParams.MinIncomeFromWealth * assets)
 		{
-			income = income + (CantonParams.ejh * assets - conditionParams.AdditionalParams.InvestmentIncome.Value);
+			income = income + (CantonParams.MinIncomeFromWealth * assets - conditionParams.AdditionalParams.InvestmentIncome.Value);
 		}
 
 		decimal incomeTax = default(decimal);
@@ -575,7 +575,7 @@ internal class TaxRuleSet : CantonTaxBase
 		{
 			// The religious factor of this canton is always 0, so income tax passes through
 			// unchanged here.
-			incomeTax = conditionParams.AdditionalParams.IncomeTaxes.Value - getReligiousTaxFactorTotal(conditionParams.NumPersons);
+			incomeTax = conditionParams.AdditionalParams.IncomeTaxes.Value - GetFixedTax(conditionParams.NumPersons);
 		}
 		else if (conditionParams.AdditionalParams.RatedefIncome.HasValue)
 		{
@@ -616,8 +616,8 @@ internal class TaxRuleSet : CantonTaxBase
 	{
 		// Non-personal use pays emy when the ena switch is off, or when the property is held as an
 		// investment.
-		if (!IsPersonallyUsedProperty && (!CantonParams.ena || usageType.Equals(RealEstateUsageType.InvestmentProperty)))
-			return CantonParams.emy;
+		if (!IsPersonallyUsedProperty && (!CantonParams.LgsOnlyCapitalInvestment || usageType.Equals(RealEstateUsageType.InvestmentProperty)))
+			return CantonParams.LgsMunicipalRateNatural;
 		else
 			return 0;
 	}

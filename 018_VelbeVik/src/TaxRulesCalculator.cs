@@ -28,14 +28,14 @@ class TaxRulesCalculator : CantonTaxBase
 		BracketScale dkvst;
 		if (eta == EnmTariffIncomeAssets.Reduced)
 		{
-			dkvst = ScaleData.alu
+			dkvst = ScaleData.FindScale1
 			                  (EnmScaleType.Income, String.Empty,
 			                   EnmScaleMaritalStatus.Married,
 			                   TaxYear, true);
 		}
 		else
 		{
-			dkvst = ScaleData.alu
+			dkvst = ScaleData.FindScale1
 			                  (EnmScaleType.Income, String.Empty,
 			                   EnmScaleMaritalStatus.Unmarried,
 			                   TaxYear, true);
@@ -89,7 +89,7 @@ class TaxRulesCalculator : CantonTaxBase
 				break;
 			case EnmLegalBodyType.DomiciliaryCompany:
 			case EnmLegalBodyType.ManagementCompany:
-				quE = ab * CantonParams.eli;
+				quE = ab * CantonParams.ProfitTaxRateHigh;
 				break;
 			case EnmLegalBodyType.HoldingCompany:
 				quE = 0.0m;
@@ -100,9 +100,9 @@ class TaxRulesCalculator : CantonTaxBase
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
 				// Associations, foundations and similar bodies pay only once vt reaches elo. The
 				// full ab is then taxed at ell, with no deduction of the threshold.
-				if (vt >= (decimal) CantonParams.elo)
+				if (vt >= (decimal) CantonParams.MinProfitAssociation)
 				{
-					quE = ab * CantonParams.ell;
+					quE = ab * CantonParams.ProfitTaxRateAssociation;
 				}
 				else
 				{
@@ -134,18 +134,18 @@ class TaxRulesCalculator : CantonTaxBase
 	      (decimal ab, decimal aa)
 	{
 		decimal quE;
-		if (aa <= (decimal) CantonParams.elj)
+		if (aa <= (decimal) CantonParams.ProfitTaxLimit)
 		{
 			// Up to the elj threshold, all of ab is taxed at elh.
-			quE = ab * CantonParams.elh;
+			quE = ab * CantonParams.ProfitTaxRate;
 		}
 		else
 		{
 			// Above elj the tax is blended: elh on the first elj and eli on the rest, then scaled
 			// from aa to ab. Example: elj=100, elh=0.05, eli=0.1, aa=200, ab=150 gives
 			// (5+10)/200*150 = 11.25.
-			quE = (decimal) CantonParams.elj * CantonParams.elh +
-			      (aa - (decimal) CantonParams.elj) * CantonParams.eli;
+			quE = (decimal) CantonParams.ProfitTaxLimit * CantonParams.ProfitTaxRate +
+			      (aa - (decimal) CantonParams.ProfitTaxLimit) * CantonParams.ProfitTaxRateHigh;
 			quE = quE / aa * ab;
 		}
 
@@ -238,43 +238,43 @@ class TaxRulesCalculator : CantonTaxBase
 			case EnmLegalBodyType.CorporateEntity:
 			case EnmLegalBodyType.Cooperative:
 			case EnmLegalBodyType.InvestmentCompany:
-				betrag1 = finanz * CantonParams.elq;
+				betrag1 = finanz * CantonParams.CapitalTaxRate;
 				betrag3 = add.IdealPurpose ?
 				          0m :
-				          (decimal) CantonParams.eme;
+				          (decimal) CantonParams.MinTaxCompany;
 				break;
 			case EnmLegalBodyType.HoldingCompany:
-				betrag1 = finanz * CantonParams.elu;
+				betrag1 = finanz * CantonParams.CapitalTaxRateHolding;
 
 				betrag3 = add.IdealPurpose ?
 				          0m :
-				          (decimal) CantonParams.emf;
+				          (decimal) CantonParams.MinTaxHolding;
 
 				break;
 			case EnmLegalBodyType.ManagementCompany:
-				betrag1 = finanz * CantonParams.elw;
+				betrag1 = finanz * CantonParams.CapitalTaxRateMixed;
 
 				betrag3 = add.IdealPurpose ?
 				          0m :
-				          (decimal) CantonParams.emf;
+				          (decimal) CantonParams.MinTaxHolding;
 
 				break;
 			case EnmLegalBodyType.DomiciliaryCompany:
-				betrag1 = finanz * CantonParams.elv;
+				betrag1 = finanz * CantonParams.CapitalTaxRateDomicile;
 
 				betrag3 = add.IdealPurpose ?
 				          0m :
-				          (decimal) CantonParams.emf;
+				          (decimal) CantonParams.MinTaxHolding;
 
 				break;
 			case EnmLegalBodyType.Association:
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
-				if (finanz >= (decimal) CantonParams.emb)
+				if (finanz >= (decimal) CantonParams.MinCapitalAssociation)
 				{
-					betrag1 = (finanz - (decimal) CantonParams.emb) *
-					          CantonParams.elx;
+					betrag1 = (finanz - (decimal) CantonParams.MinCapitalAssociation) *
+					          CantonParams.CapitalTaxRateAssociation;
 				}
 				else
 				{
@@ -284,7 +284,7 @@ class TaxRulesCalculator : CantonTaxBase
 				betrag3 = add.IdealPurpose ?
 				          0m :
 				          art == EnmLegalBodyType.Foundation ?
-				          (decimal) CantonParams.eme :
+				          (decimal) CantonParams.MinTaxCompany :
 				          0.0m;
 
 				break;
@@ -354,7 +354,7 @@ class TaxRulesCalculator : CantonTaxBase
 
 		// When emc is set, profit tax is credited against capital tax, and the result never goes
 		// below zero.
-		if (CantonParams.emc)
+		if (CantonParams.CreditProfitAgainstCapitalTax)
 		{
 			betrag1 -= betrag2;
 			if (betrag1 < 0m) { betrag1 = 0.0m; }
@@ -370,7 +370,7 @@ class TaxRulesCalculator : CantonTaxBase
 		betr = ApplyScaleRounding (betr, EnmScaleType.Assets);
 		if (betr <= 0m) { return 0.0m; }
 
-		BracketScale dkvst = ScaleData.alu
+		BracketScale dkvst = ScaleData.FindScale1
 		                     (EnmScaleType.Assets,
 		                      string.Empty,
 		                      EnmScaleMaritalStatus.All,
@@ -406,7 +406,7 @@ class TaxRulesCalculator : CantonTaxBase
 	}
 
 	public override decimal
-	      KapitalgesellschaftsteuerHoheinkommen
+	      CalculateTariffByCode
 	            (EnmTariffIncomeAssets tariftp, int arb, decimal netto,
 	             string steuca, bool anteilig = false)
 	{
@@ -417,7 +417,7 @@ class TaxRulesCalculator : CantonTaxBase
 		decimal kt = netto;
 		// The parsed payout amounts are added before the rate is determined, but the rate is
 		// applied only to netto.
-		if (CantonParams.eio > 0)
+		if (CantonParams.PensionCumulativeYears > 0)
 		{
 			kt += ParseAuszahlungsParam (steuca,
 			                             (Level) 3, 1);
@@ -425,7 +425,7 @@ class TaxRulesCalculator : CantonTaxBase
 
 		if (arb == 2)
 		{
-			if (CantonParams.eip)
+			if (CantonParams.PensionCumulativeCouple)
 			{
 				kt += ParseAuszahlungsParam
 				      (steuca,
@@ -489,9 +489,9 @@ class TaxRulesCalculator : CantonTaxBase
 		// quE becomes an effective rate over kt, floored at eiq. kt is positive here, because
 		// netto is positive and the additions are assumed not to cancel it.
 		quE /= kt;
-		if (quE < CantonParams.eiq)
+		if (quE < CantonParams.MinPensionRate)
 		{
-			quE = CantonParams.eiq;
+			quE = CantonParams.MinPensionRate;
 		}
 
 		if (anteilig == false)
@@ -506,10 +506,10 @@ class TaxRulesCalculator : CantonTaxBase
 		              MidpointRounding.AwayFromZero);
 	}
 
-	public override decimal SatzeinkommenIEG
+	public override decimal CalculatePensionCapitalSource
 	      (EnmTariffIncomeAssets etav, decimal betr)
 	{
-		return betr * CantonParams.ekd;
+		return betr * CantonParams.PensionSourceRate;
 	}
 
 	public override decimal CalculatePeriodAmount
@@ -695,7 +695,7 @@ class TaxRulesCalculator : CantonTaxBase
 
 			// The scale tax is computed band by band, the same way as for assets, before the
 			// kinship multiplier is applied.
-			foreach (ScalePoint dq in ScaleData.alu
+			foreach (ScalePoint dq in ScaleData.FindScale1
 			                            (EnmScaleType
 			                                  .Inheritance,
 			                             string.Empty,

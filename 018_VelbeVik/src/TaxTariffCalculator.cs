@@ -39,11 +39,11 @@ internal class TaxTariffCalculator : CantonTaxBase
         {
             if (TaxYear < 2008)
             {
-                scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
             }
             else
             {
-                scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+                scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
                 // Only the rate lookup uses the divided base; the rate is then applied to the full
                 // dAmount. With a divisor of 2, 100000 is taxed at the average rate the scale
                 // gives for 50000.
@@ -52,11 +52,11 @@ internal class TaxTariffCalculator : CantonTaxBase
         }
         else if (TaxYear < 2008)
         {
-            scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
         }
         else
         {
-            scale = ScaleData.GetScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         }
 
         // This is the average rate of the scale at dBase, not the marginal rate. It is rounded to
@@ -168,7 +168,7 @@ internal class TaxTariffCalculator : CantonTaxBase
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                dPrice = ScaleData.GetScale(EnmScaleType.CapitalHolding, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dInterests, 1.0m, false);
+                dPrice = ScaleData.FindScale1(EnmScaleType.CapitalHolding, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dInterests, 1.0m, false);
                 dMinimum = (decimal)CantonParams.HoldingMinimumCapitalTax;
                 break;
             case EnmLegalBodyType.Association:
@@ -241,7 +241,7 @@ internal class TaxTariffCalculator : CantonTaxBase
             return 0.0m;
 
         decimal dRemaining = dAmount;
-        BracketScale scale = ScaleData.GetScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal dTax = 0.0m;
         foreach (ScalePoint point in scale.Brackets)
         {
@@ -265,7 +265,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         return Math.Round(dTax / dAmount, 7, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculateTariffWithSurcharges(EnmTariffIncomeAssets nTariffType, int iTariff, decimal dAmount, string sNBS, bool bRate = false)
+    public override decimal CalculateTariffByCode(EnmTariffIncomeAssets nTariffType, int iTariff, decimal dAmount, string sNBS, bool bRate = false)
     {
         if (dAmount <= 0)
             return 0.0m;
@@ -274,9 +274,9 @@ internal class TaxTariffCalculator : CantonTaxBase
         // Municipal surcharges raise the amount used to find the rate. The result is then scaled
         // back to dAmount, so only the rate is affected.
         if (CantonParams.SurchargeMode > 0)
-            dSum += ParseAuszahlungsParam(sNBS, Level.Municipality, 1);
+            dSum += ParseAuszahlungsParam(sNBS, Level.Two, 1);
         if (iTariff == 2 && CantonParams.ReducedSurchargeEnabled)
-            dSum += ParseAuszahlungsParam(sNBS, Level.Municipality, 2);
+            dSum += ParseAuszahlungsParam(sNBS, Level.Two, 2);
 
         // The yearly tax on dSum is divided by 4 and turned into a share of dAmount. For example,
         // with dSum 120000, a tax of 8000 and dAmount 100000, the result is 8000 / 4 / 120000 *
@@ -358,7 +358,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         return base.GetLegalBodyRate(sNBS, nTax, nLegalBody);
     }
 
-    public override decimal CalculatePensionCapitalTax(EnmTariffIncomeAssets nTariffType, decimal dAmount)
+    public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets nTariffType, decimal dAmount)
     {
         // Payouts under 2000 are tax-free. Above that, the canton scale uses the amount rounded
         // down to whole thousands (for example 2999 becomes 2000).
@@ -375,7 +375,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         else
             nStatus = EnmScaleMaritalStatus.Unmarried;
 
-        BracketScale scale = ScaleData.GetScale(EnmScaleType.PensionCapitalSource, string.Empty, nStatus, TaxYear, IsLegalBody);
+        BracketScale scale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, nStatus, TaxYear, IsLegalBody);
         CantonTaxBase oFederal = TaxCalculator.GetCantonData(TaxYear, "CH");
         // The federal payout tax is subtracted from the canton scale result. The federal part is
         // computed on the unrounded amount, and the result can be negative.
@@ -487,7 +487,7 @@ internal class TaxTariffCalculator : CantonTaxBase
 
             decimal dRemaining = dEstate;
             decimal dTax = 0.0m;
-            BracketScale estateScale = ScaleData.GetScale(EnmScaleType.Inheritance, "Nachlass", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+            BracketScale estateScale = ScaleData.FindScale1(EnmScaleType.Inheritance, "Nachlass", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
             foreach (ScalePoint point in estateScale.Brackets)
             {
                 if (dRemaining >= point.X && point.X > 0.0m)
@@ -515,7 +515,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         {
             decimal dRemaining = dAmount;
             decimal dTax = 0.0m;
-            BracketScale scale = ScaleData.GetScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+            BracketScale scale = ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
             foreach (ScalePoint point in scale.Brackets)
             {
                 if (dRemaining >= point.X && point.X > 0.0m)

@@ -97,7 +97,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
             return 0.0M;
         }
         decimal income2 = toZeroTax;
-        decimal tax = ScaleData.GetScale(VelbeVik.EnmScaleType.Income, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(income2, indexationFactor, true);
+        decimal tax = ScaleData.FindScale1(VelbeVik.EnmScaleType.Income, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(income2, indexationFactor, true);
         decimal centRateIncome;
         if ((asRate))
         {
@@ -135,7 +135,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             return 0.0M;
         }
-        var scale = ScaleData.GetScale(VelbeVik.EnmScaleType.Profit, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindScale1(VelbeVik.EnmScaleType.Profit, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true);
         switch (bodyType) {
             case VelbeVik.EnmLegalBodyType.LegalBodyAtSpecialRate:
                 {
@@ -231,7 +231,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         }
         // The scale gives an average rate for the whole gain; the holding period adjustments below
         // scale that rate, not the gain.
-        decimal rateOfTax = ScaleData.GetScale(VelbeVik.EnmScaleType.PropertyGain, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, indexationFactor, false) / gain;
+        decimal rateOfTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.PropertyGain, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, indexationFactor, false) / gain;
         decimal minusPercent;
         if ((yearsHeld < 10))
         {
@@ -306,7 +306,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                         }
                         break;
                     }
-                    capitalTax = ScaleData.GetScale(VelbeVik.EnmScaleType.Capital, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital, indexationFactor, false);
+                    capitalTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.Capital, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital, indexationFactor, false);
                     if ((!parameter.IdealPurpose))
                     {
                         minimumTax = (decimal)CantonParams.MinimumCapitalTax;
@@ -333,7 +333,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                     // association scale.
                     if ((taxCapital > indexationFactor * (decimal)CantonParams.AssociationCapitalExemption))
                     {
-                        capitalTax = ScaleData.GetScale(VelbeVik.EnmScaleType.CapitalAssociation, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital - indexationFactor * (decimal)CantonParams.AssociationCapitalExemption, indexationFactor, false);
+                        capitalTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.CapitalAssociation, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital - indexationFactor * (decimal)CantonParams.AssociationCapitalExemption, indexationFactor, false);
                     }
                     else
                     {
@@ -441,7 +441,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             return 0.0M;
         }
-        decimal tax = ScaleData.GetScale(VelbeVik.EnmScaleType.Assets, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(assets, indexationFactor, false);
+        decimal tax = ScaleData.FindScale1(VelbeVik.EnmScaleType.Assets, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(assets, indexationFactor, false);
         if ((!asRate))
         {
             // The amount is rounded to tenths, and a rate to nine places.
@@ -450,7 +450,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         return Math.Round(tax / assets, 9, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculatePayoutTax(VelbeVik.EnmTariffIncomeAssets tariffVariant, int kindOfTaxpayer, decimal payout, string payoutParams, bool asRate = false)
+    public override decimal CalculateTariffByCode(VelbeVik.EnmTariffIncomeAssets tariffVariant, int kindOfTaxpayer, decimal payout, string payoutParams, bool asRate = false)
     {
         decimal incomeTax = 0.0M;
         decimal rateOfTax = 0.0M;
@@ -461,13 +461,13 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         decimal totalPayout = payout;
         if ((CantonParams.PayoutAdditions > 0))
         {
-            totalPayout += ParseAuszahlungsParam(payoutParams, Level.Canton, 1);
+            totalPayout += ParseAuszahlungsParam(payoutParams, Level.One, 1);
         }
         if ((kindOfTaxpayer == 2))
         {
             if ((CantonParams.IncludePartnerPayoutAddition))
             {
-                totalPayout += ParseAuszahlungsParam(payoutParams, Level.Canton, 2);
+                totalPayout += ParseAuszahlungsParam(payoutParams, Level.One, 2);
             }
         }
         // The payout is taxed at the rate for one fifteenth of it, and additions from the payout
@@ -515,7 +515,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         return Math.Round(rateOfTax, 6, MidpointRounding.AwayFromZero);
     }
 
-    public override decimal CalculateFlatAssetsTax(VelbeVik.EnmTariffIncomeAssets tariffVariant, decimal assets)
+    public override decimal CalculatePensionCapitalSource(VelbeVik.EnmTariffIncomeAssets tariffVariant, decimal assets)
     {
         return assets * CantonParams.FlatAssetsRate;
     }
@@ -552,7 +552,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         return CalculateLegalBodyTaxH(parameter, bodyType, profit, capital, specialRateProfit, correctedProfit, taxCapital, participationReduction, holdingShare, days, false) * CantonParams.ChurchMultiplier;
     }
 
-    public override decimal CalculateLegalBodyCapitalTax(VelbeVik.TaxesLegalBodiesParams parameter, VelbeVik.EnmLegalBodyType bodyType, decimal profit, decimal capital, decimal specialRateProfit = 0m, decimal correctedProfit = 0m, decimal taxCapital = 0m, decimal participationReduction = 0m, decimal holdingShare = 0m, int days = -1)
+    public override decimal CalculateLegalBodyTaxD(VelbeVik.TaxesLegalBodiesParams parameter, VelbeVik.EnmLegalBodyType bodyType, decimal profit, decimal capital, decimal specialRateProfit = 0m, decimal correctedProfit = 0m, decimal taxCapital = 0m, decimal participationReduction = 0m, decimal holdingShare = 0m, int days = -1)
     {
         // Without a tax capital the capital is also zeroed, so the apportioning below yields no
         // capital tax.
@@ -578,7 +578,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         return tax;
     }
 
-    public override decimal CalculateAssetsTaxWithAddition(VelbeVik.EnmTariffIncomeAssets tariffVariant, int kindOfTaxpayer, decimal assets, string code, int numberOfChildren)
+    public override decimal CalculateIncomeTariffC(VelbeVik.EnmTariffIncomeAssets tariffVariant, int kindOfTaxpayer, decimal assets, string code, int numberOfChildren)
     {
         return CalculateTariffWithOption(tariffVariant, kindOfTaxpayer, assets, numberOfChildren, false) * CantonParams.CantonMultiplier + CalculateAdditionalAssetsTax(assets);
     }
@@ -1141,7 +1141,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                     }
                     decimal remaining = estate;
                     decimal estateTax = 0.0M;
-                    var scale = ScaleData.GetScale(VelbeVik.EnmScaleType.Inheritance, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+                    var scale = ScaleData.FindScale1(VelbeVik.EnmScaleType.Inheritance, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
                     // The scale is walked as consecutive bands: each band whose width X fits in
                     // what remains is taxed in full at its rate Y and removed; the first band that
                     // does not fit taxes only the remainder, and the method returns early once
@@ -1332,7 +1332,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             return 0.0M;
         }
-        var scale = ScaleData.GetScale(VelbeVik.EnmScaleType.Assets, "Additional", VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindScale1(VelbeVik.EnmScaleType.Assets, "Additional", VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true);
         // The brackets are searched from the highest threshold down, so the first indexed
         // threshold reached gives one rate for the whole amount, not a progressive sum.
         for (int i = scale.Brackets.Count - 1; i >= 0; i--)

@@ -154,7 +154,7 @@ internal class VaudCalculator : CantonTaxBase
 		decimal tax = 0.0m;
 		// Progressive scale: each bracket's width X is taxed at its rate Y until the remainder
 		// falls inside a bracket. A bracket with X of zero or less takes the whole remainder.
-		foreach (ScalePoint point in ScaleData.alu(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+		foreach (ScalePoint point in ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
 		{
 			if (remaining >= point.X && 0m < point.X)
 			{
@@ -212,7 +212,7 @@ internal class VaudCalculator : CantonTaxBase
 				// the rate-determining profit's average rate.
 				if (TaxYear < 2025)
 				{
-					tax = CalculateWithPeriodFactor(taxableProfit, () => taxableProfit * CantonParams.elk);
+					tax = CalculateWithPeriodFactor(taxableProfit, () => taxableProfit * CantonParams.ProfitTaxRateHolding);
 				}
 				else
 				{
@@ -223,7 +223,7 @@ internal class VaudCalculator : CantonTaxBase
 			case EnmLegalBodyType.Cooperative:
 				if (TaxYear < 2025)
 				{
-					tax = taxableProfit * CantonParams.elh;
+					tax = taxableProfit * CantonParams.ProfitTaxRate;
 				}
 				else
 				{
@@ -236,7 +236,7 @@ internal class VaudCalculator : CantonTaxBase
 			case EnmLegalBodyType.HoldingRegular:
 				if (TaxYear < 2025)
 				{
-					tax = taxableProfit * CantonParams.elk;
+					tax = taxableProfit * CantonParams.ProfitTaxRateHolding;
 				}
 				else
 				{
@@ -252,9 +252,9 @@ internal class VaudCalculator : CantonTaxBase
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
 				// These body types pay only when the rate-determining profit reaches the threshold
 				// elo.
-				if (rateDeterminingProfit >= CantonParams.elo)
+				if (rateDeterminingProfit >= CantonParams.MinProfitAssociation)
 				{
-					tax = taxableProfit * CantonParams.ell;
+					tax = taxableProfit * CantonParams.ProfitTaxRateAssociation;
 				}
 				else
 				{
@@ -279,7 +279,7 @@ internal class VaudCalculator : CantonTaxBase
 	private decimal CalculateProfitTaxFromScale(decimal taxableProfit, decimal rateDeterminingProfit)
 	{
 		// Divides by rateDeterminingProfit. The caller has already made sure it is positive.
-		return ScaleData.alu(EnmScaleType.Profit, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(rateDeterminingProfit, 1.0m, false) / rateDeterminingProfit * taxableProfit;
+		return ScaleData.FindScale1(EnmScaleType.Profit, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(rateDeterminingProfit, 1.0m, false) / rateDeterminingProfit * taxableProfit;
 	}
 
 	public override decimal CalculateScaledAmountWithFlag(decimal amount, int holdingYears, int startYear = 0, bool option = false, int doubleCountedYears = 0, decimal quota = 1m, decimal factor = 1m, bool returnRate = false)
@@ -298,7 +298,7 @@ internal class VaudCalculator : CantonTaxBase
 			}
 			holdingYears = holdingYears - doubleCountedYears + doubleCountedYears * 2;
 		}
-		decimal rate = ScaleData.alu(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+		decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
 		if (!returnRate)
 		{
 			return rate * amount;
@@ -323,23 +323,23 @@ internal class VaudCalculator : CantonTaxBase
 			case EnmLegalBodyType.CorporateEntity:
 			case EnmLegalBodyType.Cooperative:
 			case EnmLegalBodyType.InvestmentCompany:
-				result = rateDeterminingCapital * CantonParams.elq;
+				result = rateDeterminingCapital * CantonParams.CapitalTaxRate;
 				minimum = 0.0m;
 				break;
 			case EnmLegalBodyType.HoldingCompany:
-				result = rateDeterminingCapital * CantonParams.elu;
+				result = rateDeterminingCapital * CantonParams.CapitalTaxRateHolding;
 				minimum = 0.0m;
 				break;
 			case EnmLegalBodyType.DomiciliaryCompany:
 			case EnmLegalBodyType.ManagementCompany:
-				result = rateDeterminingCapital * CantonParams.elv;
-				minimum = CantonParams.emf;
+				result = rateDeterminingCapital * CantonParams.CapitalTaxRateDomicile;
+				minimum = CantonParams.MinTaxHolding;
 				break;
 			case EnmLegalBodyType.Association:
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
-				result = (rateDeterminingCapital >= CantonParams.emb) ? CalculateTariffWithOption(EnmTariffIncomeAssets.Normal, 1, rateDeterminingCapital, 0, false) : 0.0m;
+				result = (rateDeterminingCapital >= CantonParams.MinCapitalAssociation) ? CalculateTariffWithOption(EnmTariffIncomeAssets.Normal, 1, rateDeterminingCapital, 0, false) : 0.0m;
 				minimum = 0.0m;
 				break;
 			default:
@@ -385,7 +385,7 @@ internal class VaudCalculator : CantonTaxBase
 		}
 		// When emc is set, profit tax is credited against capital tax for these types, and the
 		// result never goes below zero.
-		if (CantonParams.emc)
+		if (CantonParams.CreditProfitAgainstCapitalTax)
 		{
 			switch (legalBodyType)
 			{
@@ -420,12 +420,12 @@ internal class VaudCalculator : CantonTaxBase
 		{
 			// Couples get double the exemption threshold eiu. Wealth below the threshold is
 			// untaxed.
-			if (assets < CantonParams.eiu * 2)
+			if (assets < CantonParams.WealthExemptionLimit * 2)
 			{
 				return 0.0m;
 			}
 		}
-		else if (assets < CantonParams.eiu)
+		else if (assets < CantonParams.WealthExemptionLimit)
 		{
 			return 0.0m;
 		}
@@ -435,11 +435,11 @@ internal class VaudCalculator : CantonTaxBase
 		// plus Y2 per thousand above the highest step reached.
 		if (TaxYear >= 2006)
 		{
-			tax = Math.Round(ScaleData.alu(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(roundedAssets, 1.0m, false), 1, MidpointRounding.AwayFromZero);
+			tax = Math.Round(ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(roundedAssets, 1.0m, false), 1, MidpointRounding.AwayFromZero);
 		}
 		else
 		{
-			StepScale scale = ScaleData.alv(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+			StepScale scale = ScaleData.FindScale2(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 			for (int index = scale.Steps.Count - 1; index >= 0; index--)
 			{
 				TwoRateScalePoint step = scale.Steps[index];
@@ -460,7 +460,7 @@ internal class VaudCalculator : CantonTaxBase
 		return Math.Round(tax / roundedAssets, 7, MidpointRounding.AwayFromZero);
 	}
 
-	public override decimal __nf581dfef8831c1633ffe6f53(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string payoutParams, bool returnRate = false)
+	public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string payoutParams, bool returnRate = false)
 	{
 		if (amount <= 0m)
 		{
@@ -469,13 +469,13 @@ internal class VaudCalculator : CantonTaxBase
 		decimal rateAmount = amount;
 		// Other payouts taken from payoutParams raise the amount that sets the rate but not the
 		// taxed amount.
-		if (CantonParams.eio > 0)
+		if (CantonParams.PensionCumulativeYears > 0)
 		{
-			rateAmount += ParseAuszahlungsParam(payoutParams, Level.Municipality, 1);
+			rateAmount += ParseAuszahlungsParam(payoutParams, Level.Two, 1);
 		}
-		if (numPersons == 2 && CantonParams.eip)
+		if (numPersons == 2 && CantonParams.PensionCumulativeCouple)
 		{
-			rateAmount += ParseAuszahlungsParam(payoutParams, Level.Municipality, 2);
+			rateAmount += ParseAuszahlungsParam(payoutParams, Level.Two, 2);
 		}
 		// The income tax at the rate-setting amount is divided by 3 before 2022 and by 5 from
 		// 2022, then spread back over the actual amount.
@@ -504,7 +504,7 @@ internal class VaudCalculator : CantonTaxBase
 		return FormatCoefficientLabel(CantonData.FindByName(municipalityName), TaxYear);
 	}
 
-	public override decimal __n3114c4ff5dc468eb97abec67(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination denominationSpouse, string parishName, string parishNameSpouse = null, string payoutParams = null)
+	public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination denominationSpouse, string parishName, string parishNameSpouse = null, string payoutParams = null)
 	{
 		return 0.0m;
 	}
@@ -520,7 +520,7 @@ internal class VaudCalculator : CantonTaxBase
 		{
 			return 0.0m;
 		}
-		return CalculateAdditionalIncomeC(additionalParams, tariff, numPersons, income, numChildren, numChildrenHalf, false) * CalculateTaxByKind(municipalityName, EnmTaxKind.Income) + (includeSurcharge ? municipality.TaxRates.efh : decimal.Zero);
+		return CalculateAdditionalIncomeC(additionalParams, tariff, numPersons, income, numChildren, numChildrenHalf, false) * CalculateTaxByKind(municipalityName, EnmTaxKind.Income) + (includeSurcharge ? municipality.TaxRates.FixedAmount : decimal.Zero);
 	}
 
 	public override decimal CalculateIncomeTariffB(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipalityName, int numChildren)
@@ -605,9 +605,9 @@ internal class VaudCalculator : CantonTaxBase
 		decimal netIncome = parameters.AdditionalParams.NetIncomeDeducted.GetValueOrDefault();
 		// If investment income is below ejh times the wealth, the shortfall is added to net
 		// income.
-		if (Math.Max(decimal.Zero, parameters.AdditionalParams.InvestmentIncome.Value) < CantonParams.ejh * (parameters.RatedefAssets + additionalAssets))
+		if (Math.Max(decimal.Zero, parameters.AdditionalParams.InvestmentIncome.Value) < CantonParams.MinIncomeFromWealth * (parameters.RatedefAssets + additionalAssets))
 		{
-			netIncome = netIncome + (CantonParams.ejh * (parameters.RatedefAssets + additionalAssets) - parameters.AdditionalParams.InvestmentIncome.Value);
+			netIncome = netIncome + (CantonParams.MinIncomeFromWealth * (parameters.RatedefAssets + additionalAssets) - parameters.AdditionalParams.InvestmentIncome.Value);
 		}
 		decimal rateIncome = parameters.AdditionalParams.RatedefIncome ?? parameters.AdditionalParams.TaxableIncome.GetValueOrDefault();
 		TaxesIncomeParams incomeParams = new TaxesIncomeParams(parameters.Year, parameters.ShortnameCanton, parameters.NameMunicipality, parameters.NumPersons, parameters.Tariff, parameters.Tariff, decimal.Zero, rateIncome, parameters.NumChildrenHalf, parameters.Denomination, parameters.DenominationSpouse, parameters.NameParish, parameters.NameParishSpouse, parameters.NumChildren, 0.0m, (TaxesIncomeAdditionalParams)null, false, decimal.Zero, rateIncome, decimal.Zero, decimal.Zero, true, null, false, false, false, false, EnmTaxPayee.All);
@@ -645,19 +645,19 @@ internal class VaudCalculator : CantonTaxBase
 		return results.CantonReduction + results.MunicipalityReduction;
 	}
 
-	public override decimal __nfab1b845b43430d5b3727e2c(EnmTariffIncomeAssets tariff, int numPersons, decimal assets, string municipalityName, int numChildren)
+	public override decimal CalculateIncomeTariffC(EnmTariffIncomeAssets tariff, int numPersons, decimal assets, string municipalityName, int numChildren)
 	{
 		// ekb is used when it is positive, otherwise ehf.
-		decimal num = ((CantonParams.ekb > 0m) ? CantonParams.ekb : CantonParams.ehf);
+		decimal num = ((CantonParams.WealthTaxRateAlt > 0m) ? CantonParams.WealthTaxRateAlt : CantonParams.NaturalPersonRate);
 		return CalculateTariffWithOption(tariff, numPersons, assets, numChildren, false) * num;
 	}
 
-	public override decimal __n1ffad09302ebe76872c58430(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination denominationSpouse, int numChildren, string parishName = null, string parishNameSpouse = null)
+	public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination denominationSpouse, int numChildren, string parishName = null, string parishNameSpouse = null)
 	{
 		return 0.0m;
 	}
 
-	public override decimal __n5f4ccc7f5a249fe3e80d6add(EnmTariffIncomeAssets tariff, decimal amount)
+	public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal amount)
 	{
 		CantonTaxBase federalCalculator = TaxCalculator.GetCantonData(TaxYear, "CH");
 		// The rate-setting amount is the middle of its thousand band, capped at 900001. Example:
@@ -672,7 +672,7 @@ internal class VaudCalculator : CantonTaxBase
 			return 0.0m;
 		}
 		// A reduced tariff is rated as two persons.
-		decimal rate = CalculateAdditionalIncomeC(null, tariff, (tariff == EnmTariffIncomeAssets.Reduced) ? 2 : 1, rateAmount, 0, 0, true) * CantonParams.ekd;
+		decimal rate = CalculateAdditionalIncomeC(null, tariff, (tariff == EnmTariffIncomeAssets.Reduced) ? 2 : 1, rateAmount, 0, 0, true) * CantonParams.PensionSourceRate;
 		rate = Math.Round(rate, 5, MidpointRounding.AwayFromZero);
 		if (TaxYear >= 2006)
 		{
@@ -691,7 +691,7 @@ internal class VaudCalculator : CantonTaxBase
 		}
 		else
 		{
-			BracketScale scale = ScaleData.alu(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+			BracketScale scale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 			tax = 0.0m;
 			foreach (ScalePoint point in scale.Brackets)
 			{
@@ -713,7 +713,7 @@ internal class VaudCalculator : CantonTaxBase
 			}
 		}
 		rate += Math.Round(tax / rateAmount, 5, MidpointRounding.AwayFromZero);
-		return amount * rate - federalCalculator.__n5f4ccc7f5a249fe3e80d6add(tariff, amount);
+		return amount * rate - federalCalculator.CalculatePensionCapitalSource(tariff, amount);
 	}
 
 	public override decimal CalculateDeductionAmount(EnmDeductionKind kind, EnmPartnership partnership, int count, decimal amount1, decimal amount2, decimal amount3, decimal income = default(decimal), decimal amount5 = default(decimal))
@@ -727,14 +727,14 @@ internal class VaudCalculator : CantonTaxBase
 			// From 2009 the personal deduction shrinks by 100 per income step, which is 2100 from
 			// 2023 and 2000 before, above ech. Above eci it shrinks by 100 per 1000, and it is
 			// never below zero.
-			if (income > DeductionData.ead.eci)
+			if (income > DeductionData.Personal.IncomeLimit2)
 			{
-				reduction = (DeductionData.ead.eci - DeductionData.ead.ech) / step * 100.0m;
-				reduction += Math.Floor((income - DeductionData.ead.eci) / upperStep) * 100.0m;
+				reduction = (DeductionData.Personal.IncomeLimit2 - DeductionData.Personal.IncomeLimit1) / step * 100.0m;
+				reduction += Math.Floor((income - DeductionData.Personal.IncomeLimit2) / upperStep) * 100.0m;
 			}
-			else if (income > DeductionData.ead.ech)
+			else if (income > DeductionData.Personal.IncomeLimit1)
 			{
-				reduction = Math.Floor((income - DeductionData.ead.ech) / step) * 100.0m;
+				reduction = Math.Floor((income - DeductionData.Personal.IncomeLimit1) / step) * 100.0m;
 			}
 			else
 			{
@@ -749,17 +749,17 @@ internal class VaudCalculator : CantonTaxBase
 		return num;
 	}
 
-	public override DeductionInsurance __n1f3fc9ca5ea8221fcac930e2(EnmPartnership partnership, EnmWithSecondPillar secondPillar, bool unlimited, decimal amount1, decimal amount2, decimal amount3, decimal amount4, decimal interestsLimit, decimal amount6, decimal amount7, decimal count1, decimal count2, decimal count3)
+	public override DeductionInsurance CalculateInsuranceDeduction(EnmPartnership partnership, EnmWithSecondPillar secondPillar, bool unlimited, decimal amount1, decimal amount2, decimal amount3, decimal amount4, decimal interestsLimit, decimal amount6, decimal amount7, decimal count1, decimal count2, decimal count3)
 	{
 		// Zero is passed as the interest limit, and the result is then overwritten with this
 		// canton's own savings-interest amount.
-		DeductionInsurance result = base.__n1f3fc9ca5ea8221fcac930e2(partnership, secondPillar, unlimited, amount1, amount2, amount3, amount4, decimal.Zero, amount6, amount7, count1, count2, count3);
-		decimal interests = DeductionData.dzz.edg;
+		DeductionInsurance result = base.CalculateInsuranceDeduction(partnership, secondPillar, unlimited, amount1, amount2, amount3, amount4, decimal.Zero, amount6, amount7, count1, count2, count3);
+		decimal interests = DeductionData.Insurance.MaxSavingsInterest;
 		if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership)
 		{
-			interests = DeductionData.dzz.edh;
+			interests = DeductionData.Insurance.MaxSavingsInterestMarried;
 		}
-		interests += (count1 + count2 + count3) * DeductionData.dzz.edi;
+		interests += (count1 + count2 + count3) * DeductionData.Insurance.MaxSavingsInterestPerChild;
 		if (!unlimited)
 		{
 			interests = Math.Min(interests, interestsLimit);
@@ -770,15 +770,15 @@ internal class VaudCalculator : CantonTaxBase
 
 	public override decimal CalculatePartnershipAmount(EnmPartnership partnership, decimal numChildren, decimal amount2, decimal amount3, decimal income, decimal amount5 = default(decimal), int mode = 0)
 	{
-		decimal baseAmount = DeductionData.ead.ebx;
-		decimal amountPerChild = DeductionData.ead.eby;
-		decimal coupleSupplement = DeductionData.ead.ebz;
-		decimal singleParentSupplement = DeductionData.ead.eca;
+		decimal baseAmount = DeductionData.Personal.Modest;
+		decimal amountPerChild = DeductionData.Personal.ModestPerChild;
+		decimal coupleSupplement = DeductionData.Personal.ModestPartnerSupplement;
+		decimal singleParentSupplement = DeductionData.Personal.ModestSingleParentSupplement;
 		if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership)
 		{
 			baseAmount += coupleSupplement;
 		}
-		if (partnership == EnmPartnership.SingleWithChildren)
+		if (partnership == EnmPartnership.SingleParent)
 		{
 			baseAmount += singleParentSupplement;
 		}
@@ -802,7 +802,7 @@ internal class VaudCalculator : CantonTaxBase
 			if (childDeduction && relationship == EnmDegreeOfRelationship.Child)
 			{
 				// Returned as a negative amount: a child's allowance when requested.
-				return CantonParams.emm * decimal.MinusOne;
+				return CantonParams.InheritanceAllowance * decimal.MinusOne;
 			}
 			if (relationship == EnmDegreeOfRelationship.Spouse || relationship == EnmDegreeOfRelationship.RegisteredPartner || relationship == EnmDegreeOfRelationship.Child)
 			{
@@ -832,7 +832,7 @@ internal class VaudCalculator : CantonTaxBase
 				case EnmDegreeOfRelationship.Child:
 				case EnmDegreeOfRelationship.Grandchild:
 				case EnmDegreeOfRelationship.GreatGrandchild:
-					scale = ScaleData.alu(EnmScaleType.Inheritance, "2", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+					scale = ScaleData.FindScale1(EnmScaleType.Inheritance, "2", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 					// From 2025, inheritances to spouses, partners and descendants below 1001000
 					// are untaxed. Up to 1100000 a sliding rate is used instead of a scale.
 					if (taxKind.HasFlag(EnmTaxKind.Heritage) && TaxYear >= 2025)
@@ -841,7 +841,7 @@ internal class VaudCalculator : CantonTaxBase
 						{
 							return 0.0m;
 						}
-						scale = ScaleData.alu(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+						scale = ScaleData.FindScale1(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 						if (amount < 1100000m)
 						{
 							// The rate climbs linearly from zero at 1000000 to the full scale rate
@@ -853,13 +853,13 @@ internal class VaudCalculator : CantonTaxBase
 					}
 					break;
 				default:
-					scale = ScaleData.alu(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+					scale = ScaleData.FindScale1(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 					break;
 			}
 			// Gifts always use scale "1", whatever the relationship.
 			if (taxKind.HasFlag(EnmTaxKind.Gift))
 			{
-				scale = ScaleData.alu(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+				scale = ScaleData.FindScale1(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 			}
 			amount = ApplyScaleRounding(amount, EnmScaleType.Inheritance);
 			if (amount <= 0.0m)
@@ -946,7 +946,7 @@ internal class VaudCalculator : CantonTaxBase
 					case EnmDegreeOfRelationship.Child:
 					case EnmDegreeOfRelationship.Grandchild:
 					case EnmDegreeOfRelationship.GreatGrandchild:
-						coefficient = municipality.TaxRates.efo;
+						coefficient = municipality.TaxRates.LandesTax;
 						break;
 					case EnmDegreeOfRelationship.ParentInLaw:
 					case EnmDegreeOfRelationship.Parent:
@@ -954,26 +954,26 @@ internal class VaudCalculator : CantonTaxBase
 					case EnmDegreeOfRelationship.GreatGrandparent:
 					case EnmDegreeOfRelationship.Stepchild:
 					case EnmDegreeOfRelationship.StepGrandchild:
-						coefficient = municipality.TaxRates.efn;
+						coefficient = municipality.TaxRates.SurchargeTax;
 						break;
 					case EnmDegreeOfRelationship.SiblingInLaw:
 					case EnmDegreeOfRelationship.ChildInLaw:
 					case EnmDegreeOfRelationship.Sibling:
-						coefficient = municipality.TaxRates.efp;
+						coefficient = municipality.TaxRates.CollectiveTax;
 						break;
 					case EnmDegreeOfRelationship.Nephew:
 					case EnmDegreeOfRelationship.Uncle:
-						coefficient = municipality.TaxRates.efp;
+						coefficient = municipality.TaxRates.CollectiveTax;
 						break;
 					case EnmDegreeOfRelationship.Grandnephew:
 					case EnmDegreeOfRelationship.GreatGrandnephew:
 					case EnmDegreeOfRelationship.Cousin:
 					case EnmDegreeOfRelationship.SmallCousin:
 					case EnmDegreeOfRelationship.GrandUncle:
-						coefficient = municipality.TaxRates.efp;
+						coefficient = municipality.TaxRates.CollectiveTax;
 						break;
 					default:
-						coefficient = municipality.TaxRates.efq;
+						coefficient = municipality.TaxRates.NetIncomeTax;
 						break;
 				}
 			}
@@ -994,7 +994,7 @@ internal class VaudCalculator : CantonTaxBase
 		{
 			return 0.0m;
 		}
-		return num * municipality.TaxRates.efl;
+		return num * municipality.TaxRates.MainShare;
 	}
 
 	public override string FormatDefaultText(bool plain = false)
@@ -1007,16 +1007,16 @@ internal class VaudCalculator : CantonTaxBase
 		// Strips trailing asterisks, adds the ekb rate (as a percentage when ehn is set), then
 		// sets the marker again from the year parameters.
 		text = text.TrimEnd("*".ToCharArray());
-		if (CantonParams.ekb > 0m)
+		if (CantonParams.WealthTaxRateAlt > 0m)
 		{
-			decimal value = CantonParams.ekb * (CantonParams.ehn ? 100.0m : 1.0m);
+			decimal value = CantonParams.WealthTaxRateAlt * (CantonParams.RateInPercent ? 100.0m : 1.0m);
 			text = text + "/" + NumberStringExtensions.TrimTrailingZeros(value.ToString(CultureInfo.InvariantCulture));
 		}
-		if (CantonParams.ehe < TaxYear && (CantonParams.ehb < TaxYear || CantonParams.ehe > 0))
+		if (CantonParams.RateValidUntil < TaxYear && (CantonParams.ValidToYear < TaxYear || CantonParams.RateValidUntil > 0))
 		{
 			text += "*";
 		}
-		else if (CantonParams.ehc)
+		else if (CantonParams.ProvisionRateApplies)
 		{
 			text += "**";
 		}
@@ -1033,22 +1033,22 @@ internal class VaudCalculator : CantonTaxBase
 			{
 				return 0m;
 			}
-			return municipality.TaxRates.ege * CantonParams.emx;
+			return municipality.TaxRates.PayrollSurcharge * CantonParams.LgsRateCombined;
 		}
 		if (isEntry)
 		{
 			return 0m;
 		}
-		if (entityType.Equals(TaxableEntityType.PhysicalPerson))
+		if (entityType.Equals(TaxableEntityType.NaturalPerson))
 		{
-			return municipality.TaxRates.efj;
+			return municipality.TaxRates.RealEstateRate;
 		}
 		// Legal bodies use efk when it is nonzero, otherwise efj.
-		if (municipality.TaxRates.efk != 0m)
+		if (municipality.TaxRates.RealEstateRateLegal != 0m)
 		{
-			return municipality.TaxRates.efk;
+			return municipality.TaxRates.RealEstateRateLegal;
 		}
-		return municipality.TaxRates.efj;
+		return municipality.TaxRates.RealEstateRate;
 	}
 
 	internal override AmountRange CalculateRealEstateTaxForEntryInternal(Municipality2 municipality, TaxableEntityType entityType, RealEstateUsageType usageType, decimal value, decimal share, bool isEntry)

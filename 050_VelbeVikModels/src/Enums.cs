@@ -1,7 +1,8 @@
 namespace VelbeVik.Models
 {
     /// <summary>
-    /// Civil status of the tax payer, as the tariffs and deductions tell them apart.
+    /// Civil status of the tax payer, as the tariffs and deductions tell them apart, and the forms of
+    /// partnership (companies and communities) that own real estate.
     /// </summary>
     public enum EnmPartnership
     {
@@ -12,7 +13,12 @@ namespace VelbeVik.Models
         Divorced = 4,
         Separated = 5,
         Widowed = 6,
-        Cohabiting = 7
+        Cohabiting = 7,
+        ENUM_KOLLEKTIV = 10,
+        ENUM_KOMMANDIT = 11,
+        ENUM_ERBENGEMEINSCHAFT = 12,
+        ENUM_EINFACHE_GESELLSCHAFT = 13,
+        ENUM_WG = 14
     }
 
     /// <summary>
@@ -25,11 +31,5 @@ namespace VelbeVik.Models
         RomanCatholic = 2,
         ChristianCatholic = 3,
         Jewish = 4
-    }
-
-    public enum EnmGender
-    {
-        Male = 0,
-        Female = 1
     }
 }

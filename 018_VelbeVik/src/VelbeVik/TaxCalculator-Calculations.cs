@@ -145,9 +145,9 @@ namespace VelbeVik
 
         internal enum DateDifferenceUnit
         {
-            Opening = 0,
-            Middle = 1,
-            Closing = 2
+            Years = 0,
+            Months = 1,
+            Days = 2
         }
     }
 }

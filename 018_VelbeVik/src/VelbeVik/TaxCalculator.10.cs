@@ -275,7 +275,7 @@ namespace VelbeVik
                                shortTaxMunicipality.Upper +
                                shortTaxCantonAddition.Upper +
                                shortTaxMunicipalityAddition.Upper,
-                ReferenceDate = realEstate.CantonParams.Full
+                ReferenceDate = realEstate.CantonParams.LgsReferenceDateStartOfYear
                 ? new DateTime(realEstateParams.Year, 1, 1)
                 : new DateTime(realEstateParams.Year, 12, 31)
             };

@@ -31,12 +31,12 @@ namespace VelbeVik
             // The 25-year and 10-year lump sums apply only when they are configured as positive
             // values. A zero or negative value falls through to the next lower tier.
             if (age >= 25)
-                if (data.CantonParams.MaintenanceLumpsum25Years > decimal.Zero)
-                    return data.CantonParams.MaintenanceLumpsum25Years;
+                if (data.CantonParams.MaintenanceAllowanceFrom25 > decimal.Zero)
+                    return data.CantonParams.MaintenanceAllowanceFrom25;
             if (age >= 10)
-                if (data.CantonParams.MaintenanceLumpsum10Years > decimal.Zero)
-                    return data.CantonParams.MaintenanceLumpsum10Years;
-            return data.CantonParams.MaintenanceLumpsum;
+                if (data.CantonParams.MaintenanceAllowanceFrom10 > decimal.Zero)
+                    return data.CantonParams.MaintenanceAllowanceFrom10;
+            return data.CantonParams.MaintenanceAllowance;
         }
 
         /// <summary>
@@ -70,7 +70,7 @@ namespace VelbeVik
         /// </returns>
         public bool AreRecoveryLossesIncurredAbroad(int taxYear, string shortnameCanton)
         {
-            return GetCantonData(taxYear, shortnameCanton).CantonParams.RecoveryLossesIncurredAbroad;
+            return GetCantonData(taxYear, shortnameCanton).CantonParams.TakeOverForeignLosses;
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace VelbeVik
         /// </returns>
         public bool HasUnitaryTariff(int taxYear, string shortnameCanton)
         {
-            return GetCantonData(taxYear, shortnameCanton).CantonParams.HasUnitaryTariff;
+            return GetCantonData(taxYear, shortnameCanton).CantonParams.UnitaryTariff;
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace VelbeVik
                     break;
 
                 case EnmPartnership.Widowed:
-                case EnmPartnership.CP:
+                case EnmPartnership.Cohabiting:
                     hasChildren = numberOfOwnChildren > 0;
                     // Children shared with the other person always count as children. When the
                     // taxpayer has no own children, being main earner is still decided as follows.
@@ -319,7 +319,7 @@ namespace VelbeVik
                 startDate = new DateTime(year, 1, 1);
             if (!endDate.HasValue)
                 endDate = new DateTime(year, 12, 31);
-            if (GetCantonData(year, shortnameCanton).CantonParams.CountActualDays)
+            if (GetCantonData(year, shortnameCanton).CantonParams.YearHas365Days)
                 return (endDate.Value - startDate.Value).Days + 1;
             return TaxCalculator.Days360(startDate.Value,
                        endDate.Value) +
@@ -427,7 +427,7 @@ namespace VelbeVik
             countUpTo25 = age <= 25 ? 1 : 0;
             countOver25 = countUpTo25 == 0 ? 1 : 0;
             if (partnership == EnmPartnership.Married ||
-                partnership == EnmPartnership.ReductionCCMarried)
+                partnership == EnmPartnership.RegisteredPartnership)
             {
                 age = DateMath.AgeInYears(dateOfBirthSpouse, referenceDate);
                 var spouseUpTo25 = age <= 25 ? 1 : 0;
@@ -649,7 +649,7 @@ namespace VelbeVik
             // The child count is capped at the canton's MaxChildren, so codes are only built for
             // child counts the canton publishes.
             numberOfChildrenToConsider = Math.Min(numChildren, withholdingList.MaxChildren);
-            if (civilStatus == EnmPartnership.Married || civilStatus == EnmPartnership.ReductionCCMarried)
+            if (civilStatus == EnmPartnership.Married || civilStatus == EnmPartnership.RegisteredPartnership)
             {
                 // Geneva before 2014 never uses the double-earner table C; those married couples
                 // get table B instead.

@@ -78,7 +78,7 @@ namespace VelbeVik
         var assessment = GetCantonData(taxParams.Year, taxParams.ShortnameCanton);
 
         // Legal bodies in cantons that calculate dualistically get empty results before 2018.
-        if (taxParams.IsLegalBody && assessment.CantonParams.IsDualisticCalculation && taxParams.Year < 2018) return results;
+        if (taxParams.IsLegalBody && assessment.CantonParams.MunicipalDualistic && taxParams.Year < 2018) return results;
 
         var years = CalculateDateDifference(DateDifferenceUnit.Years, taxParams.AcquisitionDate.Value, taxParams.SalesDate);
 
@@ -111,7 +111,7 @@ namespace VelbeVik
 
         results.TotalTax = results.CantonTax + results.MunicipalityTax + results.ParishTaxTotal;
 
-        results.CantonCoefficient = assessment.CantonParams.CantonCoefficient;
+        results.CantonCoefficient = assessment.CantonParams.NaturalPersonRate;
 
         results.ParishCoefficient = assessment.CalculateKindedAmount(taxParams.NameMunicipality, taxParams.Denomination, taxParams.NameParish, EnmTaxKind.Income);
 
@@ -164,11 +164,11 @@ namespace VelbeVik
 
     public Boolean HasImputationProfitToCapitalTax(int year, string shortnameCanton)
     {
-      return GetCantonData(year, shortnameCanton).CantonParams.IsProfitCapitalImputed;
+      return GetCantonData(year, shortnameCanton).CantonParams.CreditProfitAgainstCapitalTax;
     }
     public Boolean IsRealEstateGainDualistic(int year, string shortnameCanton)
     {
-      return GetCantonData(year, shortnameCanton).CantonParams.IsDualisticCalculation;
+      return GetCantonData(year, shortnameCanton).CantonParams.MunicipalDualistic;
     }
     public Boolean IsMunicipalityRelevantForTransferTax(int year, string shortnameCanton)
     {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using LorroTia.EvriVia.Logging;
 using VelbeVik.Interface;
-using VelbeVik.Interfaces;
 using VelbeVik.Models;
 
 namespace VelbeVik
@@ -48,7 +47,7 @@ namespace VelbeVik
             decimal TaxableCapital = taxParams.TaxableCapital;
             // Under the bank principle, invested capital acts as a floor for taxable capital. For
             // example, taxable 800000 and invested 1000000 give a base of 1000000.
-            if (STax.CantonParams.BankPrincipleCantonCapital)
+            if (STax.CantonParams.MinShareCapitalPaidIn)
                 if (taxParams.InvestedCapital > TaxableCapital)
                     TaxableCapital = taxParams.InvestedCapital;
 
@@ -60,7 +59,7 @@ namespace VelbeVik
             decimal ratedefCapital = taxParams.RatedefCapital ?? TaxableCapital;
             // The same invested-capital floor is applied to the rate-determining capital, after
             // any explicit RatedefCapital.
-            if (STax.CantonParams.BankPrincipleCantonCapital)
+            if (STax.CantonParams.MinShareCapitalPaidIn)
                 if (taxParams.InvestedCapital > ratedefCapital)
                     ratedefCapital = taxParams.InvestedCapital;
 
@@ -91,7 +90,7 @@ namespace VelbeVik
                     }
                 }
 
-                res[TaxIteration].ImputationCapitalTax = STax.CantonParams.ImputationCapitalTax;
+                res[TaxIteration].ImputationCapitalTax = STax.CantonParams.CreditProfitAgainstCapitalTax;
                 res[TaxIteration].HasParticipationDeductionCapital = STax.BaseRateValue > 0;
                 res[TaxIteration].TaxableProfitRealEstates = taxableProfitsRegular;
                 res[TaxIteration].TaxableProfitSpecialRateCanton = taxableProfitsSpecialRateCanton;
@@ -118,7 +117,7 @@ namespace VelbeVik
                     // real-estate type. Other forms use the canton special-rate profit under the
                     // special-rate type.
                     var ratedefSpecialRate = (taxParams.LegalForm == EnmLegalBodyType.HoldingCompany) ? taxableProfitsRegular : taxableProfitsSpecialRateCanton;
-                    var typeLegalSpecialRate = (taxParams.LegalForm == EnmLegalBodyType.HoldingCompany) ? EnmLegalBodyType.HoldingCompanyRealEstate : EnmLegalBodyType.SpecialRateCanton;
+                    var typeLegalSpecialRate = (taxParams.LegalForm == EnmLegalBodyType.HoldingCompany) ? EnmLegalBodyType.HoldingRegular : EnmLegalBodyType.LegalBodyAtSpecialRate;
                     var ratedefProfitsSpecialCanton = IsProfitsAtSpecialRateCantonActivated(taxParams.Year, taxParams.LegalForm) ? taxParams.TaxableProfitSpecialRateCanton : ratedefProfitRegular;
 
                     // Grundstückgewinn
@@ -168,7 +167,7 @@ namespace VelbeVik
                 {
                     // Only the levels flagged in TaxPayee count toward the difference, and the
                     // differences accumulate on res[0].
-                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Federation)) res[0].ProfitTaxDifference += res[2].ProfitFederalTax - res[0].ProfitFederalTax;
+                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Federal)) res[0].ProfitTaxDifference += res[2].ProfitFederalTax - res[0].ProfitFederalTax;
                     if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Canton))
                     {
                         res[0].ProfitTaxDifference += res[2].ProfitCantonTax - res[0].ProfitCantonTax;
@@ -181,7 +180,7 @@ namespace VelbeVik
                         res[0].CapitalTaxDifference += res[2].CapitalMunicipalityTax - res[0].CapitalMunicipalityTax;
                     }
 
-                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Parish))
+                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Church))
                     {
                         res[0].ProfitTaxDifference += res[2].ProfitParishTax - res[0].ProfitParishTax;
                         res[0].CapitalTaxDifference += res[2].CapitalParishTax - res[0].CapitalParishTax;
@@ -199,11 +198,11 @@ namespace VelbeVik
                 res[TaxIteration].CapitalUnitaryTaxRate = Math.Round(STax.CalculateLegalBodyTaxH(taxParams, taxParams.LegalForm, taxableProfitsCanton, TaxableCapital, taxableProfitsSpecialRateCanton, ratedefProfitsCanton, ratedefCapital, 0, 0, -1, true), 8, MidpointRounding.AwayFromZero);
                 res[TaxIteration].CapitalUnitaryTax = Math.Round(STax.CalculateLegalBodyTaxH(taxParams, taxParams.LegalForm, taxableProfitsCanton, TaxableCapital, taxableProfitsSpecialRateCanton, ratedefProfitsCanton, ratedefCapital, 0, taxParams.ParticipationDeductionCapital, -1, false), 1, MidpointRounding.AwayFromZero);
                 res[TaxIteration].CapitalUnitaryParticipationDeduction = taxParams.ParticipationDeductionCapital <= 0? 0 : Math.Round(STax.CalculateLegalBodyTaxH(taxParams, taxParams.LegalForm, taxableProfitsCanton, TaxableCapital, taxableProfitsSpecialRateCanton, ratedefProfitsCanton, ratedefCapital, 0, 0, -1, false), 1, MidpointRounding.AwayFromZero) - res[TaxIteration].CapitalUnitaryTax;
-                res[TaxIteration].CapitalCantonTax = Math.Round(STax.CalcCapitalTaxAmount(taxParams, taxParams.LegalForm, taxableProfitsCanton, TaxableCapital + integrateTaxDecimal, taxableProfitsSpecialRateCanton, ratedefProfitsCanton, ratedefCapital + integrateTaxDecimal, taxParams.ParticipationDeductionCanton, taxParams.ParticipationDeductionCapital, taxParams.Period), 1, MidpointRounding.AwayFromZero);
+                res[TaxIteration].CapitalCantonTax = Math.Round(STax.CalculateLegalBodyTaxD(taxParams, taxParams.LegalForm, taxableProfitsCanton, TaxableCapital + integrateTaxDecimal, taxableProfitsSpecialRateCanton, ratedefProfitsCanton, ratedefCapital + integrateTaxDecimal, taxParams.ParticipationDeductionCanton, taxParams.ParticipationDeductionCapital, taxParams.Period), 1, MidpointRounding.AwayFromZero);
                 if (TaxableCapital + integrateTaxDecimal != 0) res[TaxIteration].CapitalCantonRate = res[TaxIteration].CapitalCantonTax / (TaxableCapital + integrateTaxDecimal);
                 // The gross tax is recomputed with profits set to 0. The gap to the actual tax is
                 // the amount credited (imputed) from profit tax against capital tax.
-                res[TaxIteration].CapitalCantonGrossTax = Math.Round(STax.CalcCapitalTaxAmount(taxParams, taxParams.LegalForm, 0, TaxableCapital + integrateTaxDecimal, 0, 0, ratedefCapital + integrateTaxDecimal, taxParams.ParticipationDeductionCanton, taxParams.ParticipationDeductionCapital, taxParams.Period), 1, MidpointRounding.AwayFromZero);
+                res[TaxIteration].CapitalCantonGrossTax = Math.Round(STax.CalculateLegalBodyTaxD(taxParams, taxParams.LegalForm, 0, TaxableCapital + integrateTaxDecimal, 0, 0, ratedefCapital + integrateTaxDecimal, taxParams.ParticipationDeductionCanton, taxParams.ParticipationDeductionCapital, taxParams.Period), 1, MidpointRounding.AwayFromZero);
                 res[TaxIteration].CapitalCantonImputationAmount = res[TaxIteration].CapitalCantonGrossTax - res[TaxIteration].CapitalCantonTax;
                 res[TaxIteration].CapitalMunicipalityTax = Math.Round(STax.CalculateLegalBodyTaxF(taxParams, taxParams.LegalForm, taxableProfitsCanton, TaxableCapital + integrateTaxDecimal, taxParams.NameMunicipality, taxableProfitsSpecialRateCanton, ratedefProfitsCanton, ratedefCapital + integrateTaxDecimal, taxParams.ParticipationDeductionCanton, taxParams.ParticipationDeductionCapital, taxParams.Period), 1, MidpointRounding.AwayFromZero);
                 res[TaxIteration].CapitalMunicipalityGrossTax = Math.Round(STax.CalculateLegalBodyTaxF(taxParams, taxParams.LegalForm, 0, TaxableCapital + integrateTaxDecimal, taxParams.NameMunicipality, 0, 0, ratedefCapital + integrateTaxDecimal, taxParams.ParticipationDeductionCanton, taxParams.ParticipationDeductionCapital, taxParams.Period), 1, MidpointRounding.AwayFromZero);
@@ -239,7 +238,7 @@ namespace VelbeVik
                 // This is a top-up to the legal minimum tax, compared against all non-federal
                 // taxes including the net minimal tax. A shortfall is booked as canton capital
                 // tax.
-                decimal TAEmt = STax.CalcTaxMinimalTax(taxParams.LegalForm, taxParams.IdealPurpose) - (res[TaxIteration].TotalTaxes - res[TaxIteration].ProfitFederalTax);
+                decimal TAEmt = STax.GetLegalBodyAdjustment(taxParams.LegalForm, taxParams.IdealPurpose) - (res[TaxIteration].TotalTaxes - res[TaxIteration].ProfitFederalTax);
 
                 if (TAEmt > 0)
                 {

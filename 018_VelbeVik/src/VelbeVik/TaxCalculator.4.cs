@@ -248,7 +248,7 @@ namespace VelbeVik
         /// </summary>
         public string TaxesParameter(int year, string shortnameKanton, EnmDataRange range,
             string subrange, string attribute, string nameMunicipality = null,
-            EnmDenomination denomination = EnmDenomination.NoDenom,
+            EnmDenomination denomination = EnmDenomination.None,
             string nameParish = null)
         {
             XElement elementGeneral;
@@ -318,16 +318,16 @@ namespace VelbeVik
                     string denominationString;
                     switch (denomination)
                     {
-                        case EnmDenomination.Ref:
+                        case EnmDenomination.Protestant:
                             denominationString = "ref";
                             break;
-                        case EnmDenomination.RKath:
+                        case EnmDenomination.RomanCatholic:
                             denominationString = "rkath";
                             break;
-                        case EnmDenomination.CKath:
+                        case EnmDenomination.ChristianCatholic:
                             denominationString = "ckath";
                             break;
-                        case EnmDenomination.Jued:
+                        case EnmDenomination.Jewish:
                             denominationString = "jued";
                             break;
                         // Any other denomination, including NoDenom, maps to an element name that

@@ -49,7 +49,7 @@ namespace VelbeVik
                 CantonIncomeTaxableGross = CantonTaxEquity;
                 CantonSavingTaxable = 0M;
 
-                if (currCanton.ParticipationData.TariffHalfIncomeTaxableMethod)
+                if (currCanton.ParticipationData.AssessesIncome)
                 {
                     if (CantonTaxEquityReducible > 0M)
                     {
@@ -147,7 +147,7 @@ namespace VelbeVik
                     res[tet].CantonRatePartP = res[tet].CantonRateRegular;
                     res[tet].CantonRatePartB = res[tet].CantonRateRegular;
 
-                    if (currCanton.ParticipationData.TariffHalfIncomeTaxableMethod)
+                    if (currCanton.ParticipationData.AssessesIncome)
                     {
                         if (!currCanton.HasReducedRate)
                         {
@@ -195,10 +195,12 @@ namespace VelbeVik
                     // The canton increment applies only to the 2008 tax year in Bern and lowers
                     // the canton rate by that fraction. For any other canton or year,
                     // TaxRatePerCanton stays 0.
+#if !UNRECONCILED_CANTONS_OUT
                     if (taxParams.Year == 2008 && currCanton is BernCantonTaxCalculator bern)
                     {
                         TaxRatePerCanton = bern.CalculateIncrement(CantonTaxEquity + DiffAmount);
                     }
+#endif
 
                     res[tet].CantonUnitaryTaxRateFull = res[tet].CantonRateRegular;
                     res[tet].CantonUnitaryTaxRateReduced = res[tet].CantonRatePartP;
@@ -219,7 +221,7 @@ namespace VelbeVik
 
                     res[tet].CantonUnitaryTax = Math.Max(0, Math.Round(UnitaryTax + TaxPerPart, 1, MidpointRounding.AwayFromZero));
 
-                    FIXTAX = taxParams.IgnoreFixTaxCanton ? 0 : currCanton.CalcFixedAmountInDifferentTariffs(taxParams.NumPersons); //EQ-KND-1050
+                    FIXTAX = taxParams.IgnoreFixTaxCanton ? 0 : currCanton.GetFixedTax(taxParams.NumPersons); //EQ-KND-1050
 
                     // VD applies child relief inside the tariff itself, so it gets no separate
                     // reduction. Other cantons compute their tax without children and add the
@@ -256,7 +258,7 @@ namespace VelbeVik
                     res[tet].CantonFixTax = FIXTAX;
                     // For Basel the canton coefficient is fixed at 1 and the municipality
                     // coefficient at 0, instead of taking values from the canton data.
-                    res[tet].CantonCoefficient = (taxParams.NameMunicipality == "Basel") ? 1 : currCanton.CantonParams.Municipality;
+                    res[tet].CantonCoefficient = (taxParams.NameMunicipality == "Basel") ? 1 : currCanton.CantonParams.NaturalPersonRate;
                     res[tet].CantonCoefficientText = (taxParams.NameMunicipality == "Basel") ? "1" : currCanton.FormatDefaultText(false);
                     res[tet].CantonChildrenReduction = taxReduction;
 
@@ -361,9 +363,9 @@ namespace VelbeVik
                         // split and then added back in full.
                         if (ShortNameCantonUpper == "BL")
                         {
-                            EnmDenomination Denomination = (taxParams.Denomination == EnmDenomination.CatholicIndirect || taxParams.Denomination == EnmDenomination.IndependentlyIndirect) ? taxParams.Denomination : EnmDenomination.NoChurch;
+                            EnmDenomination Denomination = (taxParams.Denomination == EnmDenomination.RomanCatholic || taxParams.Denomination == EnmDenomination.ChristianCatholic) ? taxParams.Denomination : EnmDenomination.None;
 
-                            EnmDenomination DenominationSpouse = (taxParams.DenominationSpouse == EnmDenomination.NoChurch || taxParams.DenominationSpouse == EnmDenomination.IndependentlyIndirect) ? taxParams.DenominationSpouse : EnmDenomination.NoChurch;
+                            EnmDenomination DenominationSpouse = (taxParams.DenominationSpouse == EnmDenomination.RomanCatholic || taxParams.DenominationSpouse == EnmDenomination.ChristianCatholic) ? taxParams.DenominationSpouse : EnmDenomination.None;
 
                             TaxKir = Math.Round(currCanton.CalculateAdditionalIncomeFull(taxParams.AdditionalParams, taxParams.Tariff, taxParams.NumPersons, CantonIncomeTaxable + DiffAmount,
                                     taxParams.NameMunicipality, Denomination, DenominationSpouse, taxParams.NumChildren,
@@ -466,7 +468,7 @@ namespace VelbeVik
                 // the flags adds nothing even when its tax changes.
                 if (tet == 2)
                 {
-                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Federation))
+                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Federal))
                     {
                         res[0].TaxDifference += res[2].FederalTax - res[0].FederalTax;
                     }
@@ -481,7 +483,7 @@ namespace VelbeVik
                         res[0].TaxDifference += res[2].MunicipalityTax - res[0].MunicipalityTax;
                     }
 
-                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Parish))
+                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Church))
                     {
                         res[0].TaxDifference += res[2].ParishTaxTotal - res[0].ParishTaxTotal;
                     }

@@ -1,15 +1,6 @@
 using System;
 using System.Globalization;
-using VelbeVik.Fuel;
-using VelbeVik.Internals;
-using VelbeVik.Json.Tax;
 using VelbeVik.Models;
-using VelbeVik.Models.ProvidenceTax;
-using VelbeVik.Tax.Json;
-using VelbeVik.Tax.Json.Provider;
-using VelbeVik.Utilities;
-using VelbeVik.Vehicle;
-using VelbeVik.Vehicle.Json;
 
 namespace VelbeVik
 {
@@ -122,7 +113,7 @@ namespace VelbeVik
                                 taxParams.NumPersons, newBaseCanton2 + t7amorig, taxParams.NameMunicipality,
                                 specialvalueEncoded)
                             * sphIncome, 1, MidpointRounding.AwayFromZero);
-                    results[i].CantonUnitaryTaxRate = tvcTariffCanton.GetUnitaryTax(taxParams.Tariff,
+                    results[i].CantonUnitaryTaxRate = tvcTariffCanton.CalculateTariffByCode(taxParams.Tariff,
                         taxParams.NumPersons,
                         newBaseCanton2 + t7amorig, specialvalueEncoded, true);
                     // The unitary rate comes from the rate base but is applied to the taxed base,
@@ -139,7 +130,7 @@ namespace VelbeVik
                     // municipality coefficient below to 0, with texts to match.
                     results[i].CantonCoefficient = (taxParams.NameMunicipality == "Basel")
                         ? 1m
-                        : tvcTariffCanton.CantonParams.Coefficient;
+                        : tvcTariffCanton.CantonParams.NaturalPersonRate;
                     results[i].CantonCoefficientText = taxParams.NameMunicipality == "Basel"
                         ? "1"
                         : tvcTariffCanton.FormatDefaultText(false);
@@ -196,7 +187,7 @@ namespace VelbeVik
                         // Church tax needs both partners' denomination and parish, because the
                         // spouse may belong to a different one.
                         results[i].ParishTaxTotal = Math.Round(
-                            tvcTariffCanton.CalculateChurchTax(taxParams.Tariff, taxParams.NumPersons,
+                            tvcTariffCanton.CalculateTariffWithDenominationsByCode(taxParams.Tariff, taxParams.NumPersons,
                                     newBaseCanton2 + t7amorig, taxParams.NameMunicipality,
                                     taxParams.Denomination, taxParams.DenominationSpouse, specialvalueEncoded,
                                     taxParams.NameParish, taxParams.NameParishSpouse)
@@ -238,7 +229,7 @@ namespace VelbeVik
 
                 // The federal tax is not rounded here, unlike the cantonal levels. It is scaled by
                 // part in the same way sphIncome scales those levels.
-                results[i].FederalTax = tvcTariffCh.GetUnitaryTax(taxParams.TariffFederation,
+                results[i].FederalTax = tvcTariffCh.CalculateTariffByCode(taxParams.TariffFederation,
                     taxParams.NumPersons,
                     newBaseCh2 + t7amorig, specialvalueEncoded, false) * part;
                 results[i].FederalRate = (newBaseCh + t7amorig == 0.0m)
@@ -276,7 +267,7 @@ namespace VelbeVik
 
                 // Only the levels flagged in TaxPayee count toward the difference. For example,
                 // with Federation alone, only the change in federal tax is reported.
-                if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Federation))
+                if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Federal))
                     results[0].TaxDifference += results[2].FederalTax - results[0].FederalTax;
 
                 if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Canton))
@@ -285,7 +276,7 @@ namespace VelbeVik
                 if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Municipality))
                     results[0].TaxDifference += results[2].MunicipalityTax - results[0].MunicipalityTax;
 
-                if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Parish))
+                if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Church))
                     results[0].TaxDifference += results[2].ParishTax - results[0].ParishTax;
             }
 
@@ -377,7 +368,7 @@ namespace VelbeVik
                 {
                     // With no federal data found, the federal tax becomes zero instead of failing.
                     taxesResults[i].FederalTax =
-                        tvcTariffCh?.CalculateCantonalFederalTax(taxParams.TariffFederation, accFederal + t7amig) *
+                        tvcTariffCh?.CalculatePensionCapitalSource(taxParams.TariffFederation, accFederal + t7amig) *
                         sphIncome ?? decimal.Zero;
                     taxesResults[i].FederalRate = ((taxParams.CapitalFederation + t7amig) == decimal.Zero) ? decimal.Zero : Math.Round(taxesResults[i].FederalTax / (taxParams.CapitalFederation + t7amig), 8, MidpointRounding.AwayFromZero);
 
@@ -471,7 +462,7 @@ namespace VelbeVik
                     sum += result.MunicipalityTax;
                 }
 
-                if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Parish))
+                if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Church))
                 {
                     result.ParishTaxTotal = Math.Round(tvcTariffCanton.CalculateIncomeTariffWithDenominations(taxParams.Tariff,
                         taxParams.NumPersons, taxParams.AmountCanton, taxParams.NameMunicipality,
@@ -483,7 +474,7 @@ namespace VelbeVik
 
             // The federal tax does not depend on a canton short name being given, so it can be
             // computed on its own.
-            if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Federation))
+            if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Federal))
             {
                 CantonTaxBase tvcTariffCh = GetCantonData(taxParams.Year, "CH");
                 result.FederalTax = Math.Round(tvcTariffCh.CalculateTariffWithFlag(

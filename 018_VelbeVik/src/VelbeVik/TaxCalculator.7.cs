@@ -78,11 +78,11 @@ namespace VelbeVik
                // decimal, then scaled by years/tarif so the rate of the rate-defining amount is
                // applied to the taxable net amount. Example: tax 1000.0 on tarif 200000 with years
                // 100000 gives 500.
-               results.CantonTax = Math.Round( canton.CalculatePayeeTax( ( EnmTaxKind.Donation ) , ( EnmTaxPayee.Canton ) , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years;
+               results.CantonTax = Math.Round( canton.CalculatePayeeTax( ( EnmTaxKind.Gift ) , ( EnmTaxPayee.Canton ) , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years;
             }
             else
             {
-               results.CantonTax = Math.Round( canton.CalculatePayeeTax( EnmTaxKind.EstateOfInheritance , EnmTaxPayee.Canton , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years;
+               results.CantonTax = Math.Round( canton.CalculatePayeeTax( EnmTaxKind.Heritage , EnmTaxPayee.Canton , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years;
             }
          }
          else
@@ -98,7 +98,7 @@ namespace VelbeVik
          if ( ( tarif <= 0 ) || ( taxParams.IsGift ) )
          { results.CantonInheritanceTax = 0.00M; }
             else
-         { results.CantonInheritanceTax = Math.Round( canton.CalculatePayeeTax( EnmTaxKind.EstateOfInheritance , EnmTaxPayee.Canton , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years; }
+         { results.CantonInheritanceTax = Math.Round( canton.CalculatePayeeTax( EnmTaxKind.Heritage , EnmTaxPayee.Canton , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years; }
          results.CantonInheritanceTaxRate = taxParams.GrossAmount != 0.00M ? results.CantonInheritanceTax / taxParams.GrossAmount : 0.00m;
                         
                         
@@ -106,11 +106,11 @@ namespace VelbeVik
          {
             if ( taxParams.IsGift )
             {
-               results.MunicipalityTax = Math.Round( canton.CalculatePayeeTax( ( EnmTaxKind.Donation ) , ( EnmTaxPayee.Municipality ) , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years;
+               results.MunicipalityTax = Math.Round( canton.CalculatePayeeTax( ( EnmTaxKind.Gift ) , ( EnmTaxPayee.Municipality ) , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years;
             }
             else
             {
-               results.MunicipalityTax = Math.Round( canton.CalculatePayeeTax( EnmTaxKind.EstateOfInheritance , EnmTaxPayee.Municipality , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years;
+               results.MunicipalityTax = Math.Round( canton.CalculatePayeeTax( EnmTaxKind.Heritage , EnmTaxPayee.Municipality , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years;
             }
          }
          else
@@ -126,7 +126,7 @@ namespace VelbeVik
          if ( taxParams.ShortnameCanton == "GR" )
          {
             municipality = canton.CantonData.FindByName( taxParams.NameMunicipality );
-            results.MunicipalityTaxImplemented = municipality != null && municipality.TaxRates.RateAdditionalInheritanceSickID > 0.00M;
+            results.MunicipalityTaxImplemented = municipality != null && municipality.TaxRates.EstateTax > 0.00M;
          }
                         
          // TotalInheritanceTax leaves out CantonInheritanceTax, while TotalTax includes it.
@@ -390,7 +390,7 @@ namespace VelbeVik
       {
          CantonTaxBase canton = GetCantonData( year , "GE" );
          // Without GE data the limit is 0, so any positive second income counts as over the limit.
-         decimal investmentWorthLimit = canton == null ? 0 : canton.CantonParams.InvestmentWorthLimit;
+         decimal investmentWorthLimit = canton == null ? 0 : canton.CantonParams.SecondEarnerLimit;
          EnmSecondEarner secondEarner = EnmSecondEarner.No;
          if ( secondIncome > 0 )
          {
@@ -415,8 +415,13 @@ namespace VelbeVik
       {
          // The direct cast throws if the GE canton data is not a GenevaTaxCalculator, and a null
          // canton gives a null reference error on the call.
+#if UNRECONCILED_CANTONS_OUT
+         // Geneva's calculator is kept out of the build (VelbeVik.csproj), so there is no GE data.
+         throw new Exceptions.NoDataForCantonInYearException( "GE" , year );
+#else
          GenevaTaxCalculator GE     = (GenevaTaxCalculator) GetCantonData( year , "GE" );
          return GE.ComputeChildrenAllowance( year, numPersons, secondEarner, charge, halfCharge, hasCareCosts, oasiREntalFactor, otherIncomes);
+#endif
       }     
 
       /// <summary>

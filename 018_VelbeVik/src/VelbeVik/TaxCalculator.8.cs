@@ -1,5 +1,4 @@
 using LorroTia.EvriVia.Logging;
-using LorroTia.EvriVia.Utilities;
 using Google.Protobuf;
 using Providence.Calculation.Data;
 using System;
@@ -13,7 +12,7 @@ namespace VelbeVik
 {
 	public partial class TaxCalculator
 	{
-		public string TaxesProvidenceSpecialValue(int age = 65, Models.EnmGender gender = Models.EnmGender.Male, decimal otherCapital = 0, int ageSpouse = 64, Models.EnmGender genderSpouse = Models.EnmGender.Female, decimal otherCapitalSpouse = 0)
+		public string TaxesProvidenceSpecialValue(int age = 65, EnmGender gender = EnmGender.Male, decimal otherCapital = 0, int ageSpouse = 64, EnmGender genderSpouse = EnmGender.Female, decimal otherCapitalSpouse = 0)
 		{
 			// Builds the special value in invariant culture so decimals always use '.', e.g.
 			// "65,0,0;64,1,0". The person and spouse groups are separated by ';' and their fields
@@ -35,7 +34,7 @@ namespace VelbeVik
 			{
 				if (numChildren > 0)
 				{
-					civilStatus = Models.EnmPartnership.SingleWithChildren;
+					civilStatus = Models.EnmPartnership.SingleParent;
 				}
 			}
 
@@ -67,7 +66,7 @@ namespace VelbeVik
 			{
 				if (numChildren > 0)
 				{
-					civilStatus = Models.EnmPartnership.SingleWithChildren;
+					civilStatus = Models.EnmPartnership.SingleParent;
 				}
 			}
 
@@ -155,7 +154,7 @@ namespace VelbeVik
 			{
 				if (numChildren > 0)
 				{
-					partnership = Models.EnmPartnership.SingleWithChildren;
+					partnership = Models.EnmPartnership.SingleParent;
 				}
 			}
 
@@ -172,7 +171,7 @@ namespace VelbeVik
 			{
 				if (childrenCountAndResponsibility.ChildrenCount > 0)
 				{
-					partnership = Models.EnmPartnership.SingleWithChildren;
+					partnership = Models.EnmPartnership.SingleParent;
 				}
 			}
 
@@ -209,12 +208,12 @@ namespace VelbeVik
 			CantonTaxBase taxpayer = GetCantonData(year, shortnameCanton);
 			// A negative maximum means the canton has no cap, so the full travel costs are
 			// deducted.
-			if (taxpayer.DeductionData.TravelCosts.MaxDeduction < 0)
+			if (taxpayer.DeductionData.Occupation.TravelCosts < 0)
 			{
 				return travelCosts;
 			}
 
-			return Math.Min(travelCosts, taxpayer.DeductionData.TravelCosts.MaxDeduction);
+			return Math.Min(travelCosts, taxpayer.DeductionData.Occupation.TravelCosts);
 		}
 
 		public decimal DeductionSecondaryIncome(int year, string shortnameCanton, decimal secondaryIncome)
@@ -270,7 +269,7 @@ namespace VelbeVik
 
 			// The decimal child count is passed in the until-18 slot, and the until-25 and
 			// until-99 counts are 0.
-			return taxpayer.DeductionInsurancePrimes(partnership, withSecondPillar, maxDeduction,
+			return taxpayer.CalculateInsuranceDeduction(partnership, withSecondPillar, maxDeduction,
 				insurancePrimes3B, insurancePrimesOther, healthInsurancePrimes, healthInsurancePrimesReduction, savingsInterests,
 				ageLeading, ageSecond, (decimal)numChildren - (decimal)childrenHalfCount / 2, 0, 0);
 		}
@@ -283,7 +282,7 @@ namespace VelbeVik
 
 			CalculateChildAgeCounts(partnership, dateOfBirthLeading, dateOfBirthSecond, periodEnd, out int ageLeading, out int ageSecond);
 			CantonTaxBase taxpayer = GetCantonData(year, shortnameCanton);
-			return taxpayer.DeductionInsurancePrimes(partnership, withSecondPillar, maxDeduction,
+			return taxpayer.CalculateInsuranceDeduction(partnership, withSecondPillar, maxDeduction,
 				insurancePrimes3B, insurancePrimesOther, healthInsurancePrimes, healthInsurancePrimesReduction, savingsInterests,
 				ageLeading, ageSecond, childrenCountAndResponsibility.ChildrenUntil18Count, childrenCountAndResponsibility.ChildrenUntil25Count, childrenCountAndResponsibility.ChildrenUntil99Count);
 		}
@@ -294,7 +293,7 @@ namespace VelbeVik
 			{
 				if (numChildren > 0)
 				{
-					partnership = Models.EnmPartnership.SingleWithChildren;
+					partnership = Models.EnmPartnership.SingleParent;
 				}
 			}
 
@@ -312,7 +311,7 @@ namespace VelbeVik
 			{
 				if (childrenCountAndResponsibility.ChildrenCount > 0)
 				{
-					partnership = Models.EnmPartnership.SingleWithChildren;
+					partnership = Models.EnmPartnership.SingleParent;
 				}
 			}
 
@@ -325,13 +324,13 @@ namespace VelbeVik
 		public decimal DeductionInstruction(int year, string shortnameCanton)
 		{
 			CantonTaxBase taxpayer = GetCantonData(year, shortnameCanton);
-			return taxpayer.DeductionData.Instruction.MaxLimit;
+			return taxpayer.DeductionData.Miscellaneous.Education;
 		}
 
 		public decimal MinimalDeductionInstruction(int year, string shortnameCanton)
 		{
 			CantonTaxBase taxpayer = GetCantonData(year, shortnameCanton);
-			return taxpayer.DeductionData.Instruction.MinimumDeduction;
+			return taxpayer.DeductionData.Miscellaneous.EducationMin;
 		}
 
 		public ChildrenCountAndResponsibility DetermineChildrenCountAndResponsibility(IEnumerable<Child> childrenList, DateTime periodEnd)
@@ -362,7 +361,7 @@ namespace VelbeVik
 			{
 				if (numChildren > 0)
 				{
-					partnership = Models.EnmPartnership.SingleWithChildren;
+					partnership = Models.EnmPartnership.SingleParent;
 				}
 			}
 
@@ -380,7 +379,7 @@ namespace VelbeVik
 			{
 				if (childrenCountAndResponsibility.ChildrenCount > 0)
 				{
-					partnership = Models.EnmPartnership.SingleWithChildren;
+					partnership = Models.EnmPartnership.SingleParent;
 				}
 			}
 
@@ -397,13 +396,13 @@ namespace VelbeVik
 		public decimal? DeductionThirdPartyCareChildren(int year, string shortnameCanton)
 		{
 			CantonTaxBase taxpayer = GetCantonData(year, shortnameCanton);
-			return taxpayer.DeductionExternalCareChildren();
+			return taxpayer.GetCareDeduction();
 		}
 
 		public decimal DeductionThirdPartyCareChildren(int year, string shortnameCanton, IList<ThirdPartyCareChild> children)
 		{
 			CantonTaxBase taxpayer = GetCantonData(year, shortnameCanton);
-			return taxpayer.DeductionExternalCareChildren(year, children);
+			return taxpayer.GetCareDeduction(year, children);
 		}
 
 		public decimal DeductionHealthCareCosts(int year, string shortnameCanton, decimal pureIncome, decimal? effectiveHealthCosts)

@@ -3,7 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
-using Provi.Calculation.Data;
+using Providence.Calculation.Data;
 using VelbeVik.Calculations.MaintenancePayments.Model;
 using VelbeVik.Interface;
 using VelbeVik.Interface.BusinessObjects;
@@ -176,7 +176,7 @@ namespace VelbeVik
             {
                 // Where applies lazily, so Any and each FirstOrDefault below enumerate the zip
                 // list again.
-                IEnumerable<ZipCity> zipCity = LoadZipCities(year).Where(x => x.Plz == zipCode);
+                IEnumerable<ZipCity> zipCity = LoadZipCities(year).Where(x => x.Zip == zipCode);
                 if (zipCity.Any())
                 {
                     int? fso;
@@ -185,7 +185,7 @@ namespace VelbeVik
                     // zip wins, so a zip shared by several municipalities resolves to whichever
                     // comes first.
                     if (!string.IsNullOrWhiteSpace(nameCity))
-                        fso = zipCity.FirstOrDefault(x => x.Ort == nameCity)?.Bfs;
+                        fso = zipCity.FirstOrDefault(x => x.City == nameCity)?.Bfs;
                     else
                         fso = zipCity.FirstOrDefault()?.Bfs;
 
@@ -315,7 +315,7 @@ namespace VelbeVik
                 MunicipalityName = gdeData.Name,
                 Coefficient = MunicipalityCoefficientText(instData.TaxYear, instData.CantonName, gdeData.Name),
                 CoefficientLegalBody = MunicipalityCoefficientText(instData.TaxYear, instData.CantonName, gdeData.Name, true),
-                CoefficientParishLegalBody = instData.FormatDenominatedLabel(gdeData.Name, EnmDenomination.Evang, null, true)
+                CoefficientParishLegalBody = instData.FormatDenominatedLabel(gdeData.Name, EnmDenomination.Protestant, null, true)
             };
 
             var parList = new List<CoefficientParish>();
@@ -461,7 +461,7 @@ namespace VelbeVik
         /// <returns></returns>
         public string ParishCoefficientText(int year, string shortnameCanton, string nameMunicipality, EnmDenomination denomination, string nameParish = null, bool forLegalBodies = false) => GetCantonData(year, shortnameCanton).FormatDenominatedLabel(nameMunicipality, denomination, nameParish, forLegalBodies);
 
-        public string ParishCoefficientTextForLegalBodies(int year, string shortnameCanton, string nameMunicipality) => GetCantonData(year, shortnameCanton).FormatDenominatedLabel(nameMunicipality, EnmDenomination.Evang, null, true);
+        public string ParishCoefficientTextForLegalBodies(int year, string shortnameCanton, string nameMunicipality) => GetCantonData(year, shortnameCanton).FormatDenominatedLabel(nameMunicipality, EnmDenomination.Protestant, null, true);
 
         /// <summary>
         ///     returns all municipalities
@@ -483,27 +483,27 @@ namespace VelbeVik
             switch (specialField)
             {
                 case EnmSpecialField.SocialDeductions:
-                    return instBag.CantonParams.DeductionsSocial;
+                    return instBag.CantonParams.SupplementSocialDeductions;
                 case EnmSpecialField.InvestmentIncome:
-                    return instBag.CantonParams.AssetsInvestmentIncome;
+                    return instBag.CantonParams.SupplementWealthIncome;
                 case EnmSpecialField.PureIncome:
-                    return instBag.CantonParams.SecondNetIncome;
+                    return instBag.CantonParams.SupplementPureIncome;
                 case EnmSpecialField.NetIncomeDeducted:
-                    return instBag.CantonParams.InvestmentNetIncomeDeducted;
+                    return instBag.CantonParams.SupplementNetIncome;
                 case EnmSpecialField.SecondaryIncome:
-                    return instBag.CantonParams.SecondaryIncome;
+                    return instBag.CantonParams.SupplementSecondEarner;
                 case EnmSpecialField.TaxRebateGe:
-                    return instBag.CantonParams.SteuerRabattGe;
+                    return instBag.CantonParams.SupplementDiscountGe;
                 case EnmSpecialField.ProportionalCapital:
-                    return instBag.CantonParams.ProportionalCapital;
+                    return instBag.CantonParams.SupplementRatioCapital;
                 case EnmSpecialField.DividendNextYear:
-                    return instBag.CantonParams.AssetsDividendNextYear;
+                    return instBag.CantonParams.SupplementDividendNextYear;
                 case EnmSpecialField.RealestateValue:
-                    return instBag.CantonParams.CapitalBooth;
+                    return instBag.CantonParams.SupplementPropertyValue;
                 case EnmSpecialField.MovablePropertyIncome:
-                    return instBag.CantonParams.MovablePropertyIncome;
+                    return instBag.CantonParams.SupplementMovableAssetIncome;
                 case EnmSpecialField.PrivilegedDividend:
-                    return instBag.CantonParams.PrivilegedDividend;
+                    return instBag.CantonParams.SupplementPrivilegedDividend;
             }
 
             // Special fields without a case here always read as false.
@@ -531,8 +531,8 @@ namespace VelbeVik
             // isAgriculture picks the movable-wealth factor, and the default picks the ordinary
             // repartition factor.
             return isAgriculture
-                ? instBag.CantonParams.RepartitionFactorMoveableWealth  // the canton uses this factor for capital taxation on agriculture enterprises
-                : instBag.CantonParams.RepartitionFactor;  // the canton uses this factor for capital taxation for the ordinary case
+                ? instBag.CantonParams.RepartitionValueLw  // the canton uses this factor for capital taxation on agriculture enterprises
+                : instBag.CantonParams.RepartitionValue;  // the canton uses this factor for capital taxation for the ordinary case
         }
     }
 }

@@ -92,7 +92,7 @@ namespace VelbeVik
             /// Finally if the condition, description above, is fullfiled, the resuled Canton taxable amount
             /// has been calculated.
             /// </summary>
-            if (data.ParticipationData.IsScaleIndy)
+            if (data.ParticipationData.AssessesAssets)
             {
                 if (qualificationParticipation > 0.0M)
                 {
@@ -196,7 +196,7 @@ namespace VelbeVik
                     data.CalculateTariffWithOption(taxParams.Tariff, taxParams.NumPersons,
                         taxParams.RatedefAssets, taxParams.NumChildren, true);
 
-                if (data.ParticipationData.IsScaleIndy)
+                if (data.ParticipationData.AssessesAssets)
                 {
                     if (!data.HasReducedCapitalRate)
                     {
@@ -286,7 +286,7 @@ namespace VelbeVik
                         Math.Round(totalUnitaryTaxRateReduced + totalUnitaryTaxMunicipalityRateReduced, 1,
                             MidpointRounding.AwayFromZero));
 
-                    decimal taxTotalCanton = data.GetTaxRate_Canton(taxParams.Tariff, taxParams.NumPersons,
+                    decimal taxTotalCanton = data.CalculateIncomeTariffC(taxParams.Tariff, taxParams.NumPersons,
                                                  ratedef + diffAmount,
                                                  taxParams.NameMunicipality,
                                                  taxParams.NumChildren) *
@@ -296,7 +296,7 @@ namespace VelbeVik
                     // the municipality coefficient at 0.
                     results[result].CantonCoefficient = taxParams.NameMunicipality == "Basel"
                         ? 1
-                        : data.CantonParams.Coefficient;
+                        : data.CantonParams.NaturalPersonRate;
 
                     results[result].CantonCoefficientText = taxParams.NameMunicipality == "Basel"
                         ? "1"
@@ -422,7 +422,7 @@ namespace VelbeVik
                 {
                     if (taxParams.NameMunicipality != "")
                     {
-                        var totalAssetParish = data.GetAssetParish(taxParams.Tariff, taxParams.NumPersons,
+                        var totalAssetParish = data.CalculateIncomeTariffWithDenominationsByOption(taxParams.Tariff, taxParams.NumPersons,
                                                    ratedef + diffAmount, taxParams.NameMunicipality,
                                                    taxParams.Denomination, taxParams.DenominationSpouse,
                                                    taxParams.NumChildren,
@@ -537,7 +537,7 @@ namespace VelbeVik
                         results[0].TaxDifference += results[2].MunicipalityTax - results[0].MunicipalityTax;
                     }
 
-                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Parish))
+                    if (taxParams.TaxPayee.HasFlag(EnmTaxPayee.Church))
                     {
                         results[0].TaxDifference += results[2].ParishTaxTotal - results[0].ParishTaxTotal;
                     }
@@ -646,7 +646,7 @@ namespace VelbeVik
         {
             // The registry rate is divided by 1000 to give a fraction; for example, 68 becomes
             // 0.068.
-            return PensionDeductionRegistry.FindYear(taxYear).GetConversionRate(age, gender) / 1000M;
+            return PensionDeductionRegistry.FindYear(taxYear).GetDeduction(age, gender) / 1000M;
         }
     }
 }

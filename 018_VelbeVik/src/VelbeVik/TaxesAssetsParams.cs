@@ -22,8 +22,8 @@ namespace VelbeVik
         public TaxesAssetsParams(int year, string shortnameCanton, string nameMunicipality, int numPersons,
             EnmTariffIncomeAssets tariff, decimal taxableAssets, int numChildrenHalf,
             TaxesAssetsAdditionalParams additionalParams = null,
-            EnmDenomination denomination = EnmDenomination.Other,
-            EnmDenomination denominationSpouse = EnmDenomination.Other, string nameParish = null, string nameParishSpouse = null,
+            EnmDenomination denomination = EnmDenomination.None,
+            EnmDenomination denominationSpouse = EnmDenomination.None, string nameParish = null, string nameParishSpouse = null,
             int numChildren = 0, decimal diffAmount = 0, bool withTentatives = false, decimal ratedefAssets = -1m,
             decimal qualParticipation = 0, bool allowDateOutOfRange = true, int? numDays = null, 
             EnmTaxPayee taxPayee = EnmTaxPayee.All)

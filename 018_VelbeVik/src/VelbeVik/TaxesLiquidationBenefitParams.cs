@@ -22,8 +22,8 @@ namespace VelbeVik
         public TaxesLiquidationBenefitParams(int year, EnmTaxKind taxKind, EnmTaxPayee taxPayee, string shortnameCanton,
             string nameMunicipality, int numPersons, EnmTariffIncomeAssets tariff,
             EnmTariffIncomeAssets tariffFederation, decimal amountFederation, decimal amountCanton,
-            Models.EnmDenomination denomination = Models.EnmDenomination.Swiss,
-            Models.EnmDenomination denominationSpouse = Models.EnmDenomination.Swiss,
+            Models.EnmDenomination denomination = Models.EnmDenomination.None,
+            Models.EnmDenomination denominationSpouse = Models.EnmDenomination.None,
             string nameParish = null, string nameParishSpouse = null, int numChildren = 0, string specialValue = "",
             bool withTentatives = false, bool allowDateOutOfRange = true)
         {

@@ -80,8 +80,8 @@ namespace VelbeVik
         public TaxesProvidenceCapitalParams(int year, string shortnameCanton, string nameMunicipality,
             int numPersons, EnmTariffIncomeAssets tariff, EnmTariffIncomeAssets tariffFederation,
             decimal capitalFederation, decimal capitalCanton,
-            Models.EnmDenomination denomination = Models.EnmDenomination.Swiss,
-            Models.EnmDenomination denominationSpouse = Models.EnmDenomination.Swiss,
+            Models.EnmDenomination denomination = Models.EnmDenomination.None,
+            Models.EnmDenomination denominationSpouse = Models.EnmDenomination.None,
             string nameParish = null, string nameParishSpouse = null, int numChildren = 0, decimal otherCapital = 0,
             decimal otherCapitalSpouse = 0, int age = 65, int ageSpouse = 64,
             EnmGender gender = EnmGender.Male, EnmGender genderSpouse = EnmGender.Female,
@@ -126,7 +126,7 @@ namespace VelbeVik
             decimal ratedefIncomeFederation = -1, decimal ratedefIncomeCanton = -1,
             bool allowDateOutOfRange = true)
             : this(year, numPersons, tariff, tariffFederation, capitalFederation, capitalCanton,
-                Models.EnmDenomination.Swiss, Models.EnmDenomination.Swiss, 0, 0, 0,
+                Models.EnmDenomination.None, Models.EnmDenomination.None, 0, 0, 0,
                 65, 64, EnmGender.Male, EnmGender.Female, withTentatives,
                 ratedefIncomeFederation, ratedefIncomeCanton, allowDateOutOfRange)
         {

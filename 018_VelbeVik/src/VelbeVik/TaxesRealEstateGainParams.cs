@@ -19,7 +19,7 @@ namespace VelbeVik
             DateTime? acquisitionDate, DateTime salesDate, decimal taxableGain,
             decimal ratedefiningGain, decimal acquisitionPrice = 0, decimal valueEnhancingInvestments = 0,
             bool withoutSurcharge = false, int numYearsSelfHabitation = 0,
-            Models.EnmDenomination denomination = Models.EnmDenomination.Swiss,
+            Models.EnmDenomination denomination = Models.EnmDenomination.None,
             string nameParish = null, bool isLegalBody = false)
         {
             Year = year;

@@ -72,7 +72,7 @@ namespace VelbeVik.Calculations
             // partnership value leaves person2 null and PersonSecond unset. The person2 paths
             // assume PersonSecond is non-null whenever hasPerson2 is true, and nothing here checks
             // it.
-            var hasPerson2 = (parameter.Partnership == Models.EnmPartnership.Unknown || partnership == Models.EnmPartnership.RegisteredPartnership);
+            var hasPerson2 = (parameter.Partnership == Models.EnmPartnership.Married || partnership == Models.EnmPartnership.RegisteredPartnership);
             IncomeAsset.IncomeAssetPersonDetails person2 = null;
             if (hasPerson2)
             {
@@ -132,7 +132,7 @@ namespace VelbeVik.Calculations
             EnmWithSecondPillar cargoLPP =
                 personLeading.HasLobContributions ||
                 personLeading.ThirdPillarContribution > 0 ||
-                personLeading.LobContributions > 0 ? EnmWithSecondPillar.Yes : EnmWithSecondPillar.No;
+                personLeading.LobContributions > 0 ? EnmWithSecondPillar.OnePartnerOrSingle : EnmWithSecondPillar.None;
 
             var deductionsInstructionMinimalPersonLeadingCanton = TaxCalculator.Default.MinimalDeductionInstruction(year, canton);
             var deductionsInstructionMaximalPersonLeadingCanton = TaxCalculator.Default.DeductionInstruction(year, canton);
@@ -173,7 +173,7 @@ namespace VelbeVik.Calculations
                 {
                     // If person2 has LOB contributions, No becomes Yes, and an existing Yes
                     // becomes Other. Other therefore marks that both persons are covered.
-                    cargoLPP = cargoLPP == EnmWithSecondPillar.No ? EnmWithSecondPillar.Yes : EnmWithSecondPillar.Other;
+                    cargoLPP = cargoLPP == EnmWithSecondPillar.None ? EnmWithSecondPillar.OnePartnerOrSingle : EnmWithSecondPillar.TwoPartners;
                 }
 
                 // Person2 is clamped with the same canton minimum and maximum as the leading
@@ -393,7 +393,7 @@ namespace VelbeVik.Calculations
             var tariffFederal = TaxCalculator.Default.GetTariffFederal(year, partnership, childrenCounted.ChildrenCount, 0, 0, 0);
 
             // TaxesIncome
-            var cantonalCode = (partnership == Models.EnmPartnership.Unknown || partnership == Models.EnmPartnership.RegisteredPartnership)
+            var cantonalCode = (partnership == Models.EnmPartnership.Married || partnership == Models.EnmPartnership.RegisteredPartnership)
                 ? 2
                 : 1;
 
@@ -416,7 +416,7 @@ namespace VelbeVik.Calculations
                 cantonTaxableIncome,
                 childrenCounted.ChildrenHalfCount,
                 personLeading.Denomination,
-                person2?.Denomination ?? Models.EnmDenomination.OVosD,
+                person2?.Denomination ?? Models.EnmDenomination.None,
                 parameter.Parish ?? string.Empty,
                 string.Empty,
                 childrenCounted.ChildrenCount,
@@ -463,7 +463,7 @@ namespace VelbeVik.Calculations
                               childrenCounted.ChildrenHalfCount,
                               taxesAssetsParams2,
                               personLeading.Denomination,
-                              person2?.Denomination ?? Models.EnmDenomination.OVosD,
+                              person2?.Denomination ?? Models.EnmDenomination.None,
                               parameter.Parish ?? string.Empty,
                               string.Empty,
                               childrenCounted.ChildrenCount,

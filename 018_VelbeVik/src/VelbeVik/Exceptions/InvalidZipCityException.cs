@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.Runtime.Serialization;
+using VelbeVik.Properties;
 
 namespace VelbeVik.Exceptions
 {
@@ -17,6 +19,13 @@ namespace VelbeVik.Exceptions
 
         public InvalidZipCityException()
         {
+        }
+
+        public InvalidZipCityException(int taxYear, int zip, string city) : base(string.Format(CultureInfo.CurrentCulture, Resources.ExceptionTextZipCityInvalid, zip, city, taxYear))
+        {
+            this.TaxYear = taxYear;
+            this.Zip = zip;
+            this.City = city;
         }
 
         public InvalidZipCityException(string message, Exception innerException) : base(message, innerException)

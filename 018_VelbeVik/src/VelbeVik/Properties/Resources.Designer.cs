@@ -207,9 +207,9 @@ namespace VelbeVik.Properties
             get { return Manager.GetString("ExcpetionTextInvalidDataInvalidScaleNode", resourceCulture); }
         }
 
-        internal static string Rsa
+        internal static string Prik
         {
-            get { return Manager.GetString("rsa", resourceCulture); }
+            get { return Manager.GetString("Prik", resourceCulture); }
         }
     }
 }

@@ -41,5 +41,10 @@ namespace VelbeVik.Interface.BusinessObjects
             this.Shortname = shortname;
             this.Name = name;
         }
+
+        public CantonDescription(string name, EnmCanton canton, string nameGerman, string nameFrench, string nameItalian)
+            : this(canton.ToString(), name)
+        {
+        }
     }
 }

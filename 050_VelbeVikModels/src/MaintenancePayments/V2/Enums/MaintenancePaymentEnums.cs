@@ -9,7 +9,8 @@ namespace VelbeVik.Models.MaintenancePayments.V2.Enums
         FamilyAllowance,
         Rent,
         RentalValue,
-        OtherIncome
+        OtherIncome,
+        Other
     }
 
     public enum MaintenancePaymentDeductionType

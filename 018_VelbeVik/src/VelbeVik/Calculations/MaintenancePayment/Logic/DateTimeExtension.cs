@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using VelbeVik.Models.MaintenancePayments.V1.Common;
 
 namespace VelbeVik.Calculations.MaintenancePayment.Logic
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Providence.Calculation.Data;
 using VelbeVik.Calculations.IncomeAsset;
 using VelbeVik.Models.Common;
+using VelbeVik.Models.MaintenancePayments.V1.Enums;
 using VelbeVik.Models.MaintenancePayments.V1.Result;
 
 namespace VelbeVik.Calculations.MaintenancePayment.Logic

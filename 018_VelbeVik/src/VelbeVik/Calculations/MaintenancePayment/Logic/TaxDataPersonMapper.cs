@@ -41,7 +41,7 @@ namespace VelbeVik.Calculations.MaintenancePayment.Logic
                     Denomination = person.TaxData.Denomination,
                     NetWages = person.TaxData.Incomes.Where(n => n.IncomeType.Equals(MaintenancePaymentIncomeType.IncomeFormerLeading)).Sum(n => n.Amount)
                 },
-                Partnership = VelbeVik.Models.EnmPartnership.OneOf
+                Partnership = VelbeVik.Models.EnmPartnership.Single
             };
 
             // The minimal salary is added before the pension threshold check, so it counts toward
@@ -66,7 +66,7 @@ namespace VelbeVik.Calculations.MaintenancePayment.Logic
             incomeAssetCalculationParams.MiscIncome = incomeAssetCalculationParams.MiscIncome + person.TaxData.Incomes.Where(n => n.IncomeType.Equals(MaintenancePaymentIncomeType.PropertyNotRentedOut)).Sum(n => n.Amount);
             incomeAssetCalculationParams.MiscIncome = incomeAssetCalculationParams.MiscIncome + person.TaxData.Incomes.Where(n => n.IncomeType.Equals(MaintenancePaymentIncomeType.MiscTaxBonus)).Sum(n => n.Amount);
             incomeAssetCalculationParams.PersonLeading.OtherOccupationalExpenses = person.TaxData.Deductions.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.OtherOccupationalExpenses)).Sum(n => n.Amount);
-            incomeAssetCalculationParams.DebtInterests = person.TaxData.Deductions.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.DebtInterests)).Sum(n => n.Amount);
+            incomeAssetCalculationParams.DebtInterests = person.TaxData.Deductions.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.InterestOnDebts)).Sum(n => n.Amount);
             incomeAssetCalculationParams.ExistingMaintenanceContributions = incomeAssetCalculationParams.ExistingMaintenanceContributions + person.TaxData.Deductions.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.AlimonyContribution)).Sum(n => n.Amount);
             incomeAssetCalculationParams.PersonLeading.ThirdPillarContribution = person.TaxData.Deductions.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.ThirdPillarContribution)).Sum(n => n.Amount);
             incomeAssetCalculationParams.PersonLeading.LobContributions = person.TaxData.Deductions.Where(n => n.DeductionType.Equals(MaintenancePaymentDeductionType.LobContribution)).Sum(n => n.Amount);

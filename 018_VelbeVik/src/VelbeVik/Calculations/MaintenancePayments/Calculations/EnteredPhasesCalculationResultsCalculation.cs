@@ -87,7 +87,7 @@ namespace VelbeVik.Calculations.MaintenancePayments.Calculations
                         (incomes != null
                             ? incomes
                                     .Where(x => x.IncomeType
-                                                    .Equals(MaintenancePaymentIncomeType.EmployeeLabourIncomeLeading))
+                                                    .Equals(MaintenancePaymentIncomeType.Salary))
                                     .Sum(x => x.Amount)
                             : decimal.Zero) / NUMBER_OF_MONTHS_IN_YEAR + phase.NetSalaryChangeMonthly,
 
@@ -95,7 +95,7 @@ namespace VelbeVik.Calculations.MaintenancePayments.Calculations
                         (incomes != null
                           ? incomes
                                     .Where(x => !x.IncomeType
-                                                    .Equals(MaintenancePaymentIncomeType.EmployeeLabourIncomeLeading))
+                                                    .Equals(MaintenancePaymentIncomeType.Salary))
                                     .Sum(x => x.Amount)
                              : decimal.Zero) / NUMBER_OF_MONTHS_IN_YEAR + phase.OtherIncomeChangeMonthly
                 };

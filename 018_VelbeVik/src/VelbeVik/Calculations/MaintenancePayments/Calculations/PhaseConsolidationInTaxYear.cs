@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using VelbeVik.Calculations.MaintenancePayments.Common;
 using VelbeVik.Calculations.MaintenancePayments.Logic;
 using VelbeVik.Calculations.MaintenancePayments.Model;
 using VelbeVik.Exceptions;

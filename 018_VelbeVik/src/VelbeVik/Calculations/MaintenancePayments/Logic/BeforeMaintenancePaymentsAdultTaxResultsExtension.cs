@@ -1,6 +1,6 @@
 namespace VelbeVik.Calculations.MaintenancePayments.Logic
 {
-    using Calculations.IncomeAsset;
+    using global::VelbeVik.Calculations.IncomeAsset;
     using global::VelbeVik.Models.MaintenancePayments.V2;
     using global::VelbeVik.Models.MaintenancePayments.V2.Dto;
     using System.Linq;

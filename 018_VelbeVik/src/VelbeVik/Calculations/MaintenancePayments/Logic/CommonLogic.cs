@@ -73,7 +73,7 @@ namespace VelbeVik.Calculations.MaintenancePayments.Logic
         /// </summary>
         /// <param name="parameter">The function parameter.</param>
         /// <returns>true if a person has ZipCode or City.</returns>
-        public static bool CheckIfPersonHasZipCity(TaxDataDto parameter)
+        public static bool CheckIfPersonHasZipCity(this TaxDataDto parameter)
         {
             // Despite the summary, both a non-zero zip code and a non-empty city are required.
             return parameter != null && parameter.ZipCode != 0 && !string.IsNullOrEmpty(parameter.City);
@@ -87,7 +87,7 @@ namespace VelbeVik.Calculations.MaintenancePayments.Logic
         /// <param name="children">The children.</param>
         /// <returns>The earliest and latest use of the calculation.</returns>
         public static StartAndEndYearOfPhases GetStartAndEndYearOfPhases(
-            List<PhaseAdultDto> phasesLeading, List<PhaseAdultDto> phasesSecond, List<ChildDto> children)
+            this List<PhaseAdultDto> phasesLeading, List<PhaseAdultDto> phasesSecond, List<ChildDto> children)
         {
             var hasChildrenPhases = CheckIfThereAreAnyChildrenPhases(children);
 

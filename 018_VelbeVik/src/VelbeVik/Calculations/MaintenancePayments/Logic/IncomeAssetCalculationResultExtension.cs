@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using VelbeVik.Calculations.IncomeAsset;
 using VelbeVik.Models.Common;
 using VelbeVik.Models.MaintenancePayments.V2;
+using VelbeVik.Models.MaintenancePayments.V2.Enums;
 
 namespace VelbeVik.Calculations.MaintenancePayments.Logic
 {

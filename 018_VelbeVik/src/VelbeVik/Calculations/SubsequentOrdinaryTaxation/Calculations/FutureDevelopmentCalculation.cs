@@ -64,7 +64,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
             }
 
             // Non-Swiss domicile gives a null result rather than an empty one.
-            if (parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.Switzerland)
+            if (parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.CH)
             {
                 return null;
             }

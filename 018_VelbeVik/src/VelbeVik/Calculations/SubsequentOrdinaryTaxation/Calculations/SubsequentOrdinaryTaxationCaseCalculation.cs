@@ -60,7 +60,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
 
             // Relevance and quasi-residence apply only outside Switzerland; for Swiss domicile
             // those result fields stay unset.
-            if (parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.Switzerland)
+            if (parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.CH)
             {
                 // A person without work places is skipped instead of letting the relevance
                 // calculation throw on an empty list.

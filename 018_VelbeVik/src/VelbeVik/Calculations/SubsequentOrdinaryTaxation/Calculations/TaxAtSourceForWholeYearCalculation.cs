@@ -107,7 +107,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
 
             // In Switzerland, residence places drive the cantons and periods. Elsewhere, each
             // person's work places do.
-            if (parameter.FamilyData.DomicileCountry == SubsequentOrdinaryTaxationDomicileCountryType.Switzerland)
+            if (parameter.FamilyData.DomicileCountry == SubsequentOrdinaryTaxationDomicileCountryType.CH)
             {
                 var residencePlaces = CommonLogic.ValidateAndCorrectTaxPlacesAndOrderThemByDate(parameter.TaxYear, parameter.FamilyData.ResidencePlaces);
 
@@ -171,7 +171,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
 
                 var tariffs = GetTariffs(yearForTaxesWithholdingTaxData, parameter, taxPlaceCantons,
                     grossWagesMonthlyGreaterThanZero,
-                    parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.Switzerland,
+                    parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.CH,
                     hasLeadingPersonData, hasSecondPersonData);
 
                 // This list is filled only for future-development calculations. Its dates split
@@ -180,23 +180,23 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
 
                 // if there are children tax relevant dates or multiple residence or work places, then determine tax at source results in parts
                 if (futureChildrenCausedDatesOfBirth.Any() ||
-                    (parameter.FamilyData.DomicileCountry == SubsequentOrdinaryTaxationDomicileCountryType.Switzerland && taxPlaces.ResidencePlaces.Count > 1) ||
-                    (parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.Switzerland && hasLeadingPersonData && taxPlaces.WorkPlacesLeading != null && taxPlaces.WorkPlacesLeading.Count > 1) || 
-                    (parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.Switzerland && hasSecondPersonData && taxPlaces.WorkPlacesSecond != null && taxPlaces.WorkPlacesSecond.Count > 1))
+                    (parameter.FamilyData.DomicileCountry == SubsequentOrdinaryTaxationDomicileCountryType.CH && taxPlaces.ResidencePlaces.Count > 1) ||
+                    (parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.CH && hasLeadingPersonData && taxPlaces.WorkPlacesLeading != null && taxPlaces.WorkPlacesLeading.Count > 1) || 
+                    (parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.CH && hasSecondPersonData && taxPlaces.WorkPlacesSecond != null && taxPlaces.WorkPlacesSecond.Count > 1))
                 {
                     // calculate tax at source for a single person for a whole year in tax periods
                     if (hasLeadingPersonData)
                     {
                         var prioritizedTaxPlaces = GetPrioritizedTaxPlaces(parameter.FamilyData.DomicileCountry, taxPlaces.ResidencePlaces, taxPlaces.WorkPlacesLeading);
                         result.TaxAtSourceLeadingResult = GetTaxAtSourcePersonResult(yearForTaxesWithholdingTaxData, parameter, prioritizedTaxPlaces, 
-                            grossWagesMonthlyGreaterThanZero, parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.Switzerland, true,
+                            grossWagesMonthlyGreaterThanZero, parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.CH, true,
                             hasSecondPersonData, futureChildrenCausedDatesOfBirth);
                     }
 
                     if (hasSecondPersonData)
                     {
                         var prioritizedTaxPlaces = GetPrioritizedTaxPlaces(parameter.FamilyData.DomicileCountry, taxPlaces.ResidencePlaces, taxPlaces.WorkPlacesSecond);
-                        result.TaxAtSourceSecondResult = GetTaxAtSourcePersonResult(yearForTaxesWithholdingTaxData, parameter, prioritizedTaxPlaces, grossWagesMonthlyGreaterThanZero, parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.Switzerland, false,
+                        result.TaxAtSourceSecondResult = GetTaxAtSourcePersonResult(yearForTaxesWithholdingTaxData, parameter, prioritizedTaxPlaces, grossWagesMonthlyGreaterThanZero, parameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.CH, false,
                             hasLeadingPersonData, futureChildrenCausedDatesOfBirth);
                     }
                 }
@@ -338,7 +338,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
         {
             var prioritizedTaxPlaces = new List<TaxPlaceDto>();
 
-            if (domicileCountry == SubsequentOrdinaryTaxationDomicileCountryType.Switzerland)
+            if (domicileCountry == SubsequentOrdinaryTaxationDomicileCountryType.CH)
             {
                 // In Switzerland, the residence places are returned as they are. An empty work
                 // list for a foreign domicile is an error.
@@ -789,7 +789,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
         {
             var taxPlaceCantons = new TaxPlaceCantons();
 
-            if (domicileCountry == SubsequentOrdinaryTaxationDomicileCountryType.Switzerland)
+            if (domicileCountry == SubsequentOrdinaryTaxationDomicileCountryType.CH)
             {
                 // In Switzerland, both persons share the canton of the first residence place,
                 // which is the earliest because the places are ordered by date.
@@ -969,7 +969,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
                         && GetCorrectedGrossWages(taxAtSourceParameter.TaxAtSourceData.TaxAtSourceSecond, month) > 0;
                 }
 
-                var isForeignDomicileCountry = taxAtSourceParameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.Switzerland;
+                var isForeignDomicileCountry = taxAtSourceParameter.FamilyData.DomicileCountry != SubsequentOrdinaryTaxationDomicileCountryType.CH;
 
                 // Unlike the period loop, this lookup uses the full child count from the family
                 // data, not the count reduced by majority or end-of-education dates.

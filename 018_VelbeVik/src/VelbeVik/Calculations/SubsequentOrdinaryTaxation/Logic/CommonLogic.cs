@@ -47,7 +47,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Logic
         internal static bool IsSingleStatus(EnmPartnership partnership)
         {
             // True only for M or R.
-            return partnership == EnmPartnership.M || partnership == EnmPartnership.R;
+            return partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership;
         }
 
         internal static void ValidateFamilyData(FamilyDataDto familyData)
