@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using LorroTia.SelneRel.BusinessObjects.Provision.AccidentInsurance;
-using LorroTia.SelneRel.DataAccess.Provision.AccidentInsurance;
 
 namespace LorroTia.SelneRel.DataAccess.Logging
 {

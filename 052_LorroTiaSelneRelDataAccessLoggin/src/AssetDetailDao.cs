@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using LorroTia.SelneRel.BusinessObjects.Provision.Assets;
-using LorroTia.SelneRel.DataAccess.Provision.Assets;
 
 namespace LorroTia.SelneRel.DataAccess.Logging
 {

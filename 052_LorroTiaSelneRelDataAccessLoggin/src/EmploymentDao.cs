@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using LorroTia.SelneRel.BusinessObjects.Provision.EarnedIncome;
-using LorroTia.SelneRel.DataAccess.Provision.EarnedIncome;
 
 namespace LorroTia.SelneRel.DataAccess.Logging
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
-using LorroTia.SelneRel.DataAccess.FirstPillar;
 
 namespace LorroTia.SelneRel.DataAccess.Logging
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using LorroTia.SelneRel.BusinessObjects.Provision.ThirdPillar;
-using LorroTia.SelneRel.DataAccess.Interfaces;
 
 namespace LorroTia.SelneRel.DataAccess.Logging
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision.Lob;
 using LorroTia.SelneRel.DataAccess;
-using LorroTia.SelneRel.Exceptions;
 using SelneRel.DataAccess.DataBase.DataBaseModel;
 
 namespace SelneRel.DataAccess.DataBase.Dao

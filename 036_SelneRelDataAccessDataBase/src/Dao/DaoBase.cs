@@ -22,6 +22,17 @@ namespace SelneRel.DataAccess.DataBase.Dao
         protected readonly DbConnection DbConnection;
 
         /// <summary>
+        /// The context factory as a member, for the DAOs that call this.DbContextFactory; it hands
+        /// out the same configured contexts as the static DbContextFactory.
+        /// </summary>
+        protected ContextFactory DbContextFactory { get; } = new ContextFactory();
+
+        protected sealed class ContextFactory
+        {
+            public TaxDbContext CreateContext(DbConnection connection) => DataBase.DbContextFactory.CreateContext(connection);
+        }
+
+        /// <summary>
         /// Gets the mapper.
         /// </summary>
         public Mapper<T, TEntity> Mapper { get; private set;}

@@ -2,11 +2,6 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using SelneRel.DataAccess.DataBase.DataBaseModel;
-using SelneRel.DataAccess.DataBase.DataBaseModelMapper;
-using SelneRel.DataAccess.DataBase.Dao.Contracts;
-using SelneRel.DataAccess.DataBase.DatabaseModelHelper;
-using SelneRel.DataAccess.DataBase.EntityFramework;
-using SelneRel.DataAccess.DataBase.Mapping;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.DataAccess;
 

@@ -1,4 +1,3 @@
-using LorroTia.SelneRel.BusinessObjects.Provision.Personal;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using SelneRel.DataAccess.DataBase;

@@ -1,6 +1,5 @@
 using System.Data.Common;
 using LorroTia.EvriVia.Logging;
-using SelneRel.DataAccess.Services.DataBase.Migrators;
 
 namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
 {

@@ -1,6 +1,5 @@
 using LorroTia.EvriVia.Logging;
 using System.Data.Common;
-using SelneRel.DataAccess.Services.DataBase.Migrators;
 
 namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
 {

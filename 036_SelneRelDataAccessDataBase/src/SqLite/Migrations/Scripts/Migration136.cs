@@ -1,6 +1,5 @@
 using System.Data.Common;
 using Devart.Data.SQLite;
-using SelneRel.DataAccess.Migrations;
 
 namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
 {

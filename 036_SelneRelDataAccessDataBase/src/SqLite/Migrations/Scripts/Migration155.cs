@@ -1,5 +1,4 @@
 using System.Data.Common;
-using SelneRel.DataAccess.DataBase.Common.Migrations;
 
 namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Data.Common;
-using SelneRel.DataAccess.DataBase.UoW;
 
 namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
 {

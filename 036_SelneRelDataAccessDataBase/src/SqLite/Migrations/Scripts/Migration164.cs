@@ -1,6 +1,5 @@
 using System;
 using System.Data.Common;
-using SelneRel.DataAccess.DataBase.UoW;
 using SelneRel.DataAccess.DataBase.SqLite.Migrations;
 
 namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts

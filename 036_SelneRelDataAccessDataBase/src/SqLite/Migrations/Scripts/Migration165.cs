@@ -1,7 +1,6 @@
 using System;
 using System.Data.Common;
 using SelneRel.DataAccess.DataBase.SqLite.Migrations;
-using SelneRel.DataAccess.DataBase.UoW;
 
 namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
 {

@@ -1,4 +1,3 @@
-using SelneRel.DataAccess.DataBase.DbTypes.Migrations;
 
 namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
 {

@@ -1,0 +1,21 @@
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace SelneRel.DataAccess.DataBase.DataBaseModel
+{
+    /// <summary>
+    /// A Lob calculator of the dossier.
+    /// </summary>
+    [Table("LobCalculators")]
+    public class LobCalculatorEntity : IEntity
+    {
+        [Key]
+        [DatabaseGenerated(DatabaseGeneratedOption.Identity)]
+        public int Id { get; set; }
+        public bool IsLight { get; set; }
+        public int DossierId { get; set; }
+        public virtual DossierEntity Dossier { get; set; }
+        public int? FamilyId { get; set; }
+        public virtual FamilyEntity Family { get; set; }
+    }
+}
