@@ -40,7 +40,7 @@ namespace LorroTia.SelneRel.BusinessLogic.Persistence
         /// <param name="path">The path.</param>
         public void Save(String path)
         {
-            IArchive archive = ArchiveManager.CreateArchive(ArchiveType.ZIP);
+            IArchive archive = ArchiveManager.CreateArchive(ArchiveType.Tax);
             // The archive is stamped with CURRENT_VERSION, while each entry keeps the version it
             // carries in its own DataObject.
             archive.ContentVersion = TaxxArchive.CURRENT_VERSION;

@@ -1,0 +1,24 @@
+namespace LorroTia.EvriVia.Utilities.Geometry
+{
+    /// <summary>
+    /// ARGB colour of a map feature, independent of any UI toolkit.
+    /// </summary>
+    public struct Color
+    {
+        public Color(int a, int r, int g, int b)
+        {
+            A = a;
+            R = r;
+            G = g;
+            B = b;
+        }
+
+        public int A { get; }
+
+        public int R { get; }
+
+        public int G { get; }
+
+        public int B { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace LorroTia.EvriVia.Utilities.Geometry
+{
+    public interface IPolygon
+    {
+        IList<Coordinate> Coordinates { get; }
+    }
+}
