@@ -135,7 +135,7 @@ internal class ArTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
-                if (taxableProfit >= CantonParams.AssociationProfitThreshold)
+                if (taxableProfit >= CantonParams.MinProfitAssociation)
                 {
                     // From 2019 associations, foundations and others above the threshold pay the
                     // regular profit rate. Earlier years use their own rate.
@@ -145,7 +145,7 @@ internal class ArTaxCalculator : CantonTaxBase
                     }
                     else
                     {
-                        result = netProfit * CantonParams.AssociationProfitTaxRate;
+                        result = netProfit * CantonParams.ProfitTaxRateAssociation;
                     }
                 }
                 else
@@ -165,7 +165,7 @@ internal class ArTaxCalculator : CantonTaxBase
                 }
                 else
                 {
-                    result = netProfit * CantonParams.CollectiveInvestmentProfitTaxRate;
+                    result = netProfit * CantonParams.ProfitTaxRateKkdg;
                 }
                 break;
 
@@ -275,7 +275,7 @@ internal class ArTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (taxableCapital >= CantonParams.AssociationCapitalThreshold)
+                if (taxableCapital >= CantonParams.MinCapitalAssociation)
                 {
                     capitalTax = taxableCapital * CantonParams.CapitalTaxRate;
                 }
@@ -290,7 +290,7 @@ internal class ArTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                capitalTax = taxableCapital * CantonParams.HoldingCapitalTaxRate;
+                capitalTax = taxableCapital * CantonParams.CapitalTaxRateHolding;
                 break;
 
             default:
@@ -303,7 +303,7 @@ internal class ArTaxCalculator : CantonTaxBase
         decimal minimumTax;
         if (TaxYear >= 2024)
         {
-            minimumTax = (decimal)CantonParams.MinimumTax;
+            minimumTax = (decimal)CantonParams.MinTaxCompany;
         }
         else
         {
@@ -359,7 +359,7 @@ internal class ArTaxCalculator : CantonTaxBase
             capitalTax = minimumTax;
         }
 
-        if (CantonParams.CreditProfitTaxToCapitalTax)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             capitalTax -= profitTax;
             if (capitalTax < 0)
@@ -414,7 +414,7 @@ internal class ArTaxCalculator : CantonTaxBase
         {
             // Before 2008 one average rate is worked out on the deduction base from the registry.
             // That rate, rounded to six places, is then applied to the whole pension capital.
-            decimal deductionBase = PensionDeductionRegistry.FindYear(CantonParams.PensionDeductionYear).CalculateDeductionBase(numOfPersons, pensionCapital, payoutParameters, 100.0m);
+            decimal deductionBase = PensionDeductionRegistry.FindYear(CantonParams.PensionRateTable).ComputeDeductionAmount(numOfPersons, pensionCapital, payoutParameters, 100.0m);
             if (deductionBase == 0.0m)
             {
                 return 0.0m;
@@ -444,12 +444,12 @@ internal class ArTaxCalculator : CantonTaxBase
             // tax charged still scales to the pension capital alone. Example: capital 100000 plus
             // a payout of 50000, taxed 6000 on 150000, gives 4000.
             decimal taxableAmount = pensionCapital;
-            if (CantonParams.PayoutAdditionMode > 0)
+            if (CantonParams.PensionCumulativeYears > 0)
             {
                 taxableAmount += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.One, 1);
             }
 
-            if (numOfPersons == 2 && CantonParams.AddSecondPayout)
+            if (numOfPersons == 2 && CantonParams.PensionCumulativeCouple)
             {
                 taxableAmount += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.One, 2);
             }
@@ -467,7 +467,7 @@ internal class ArTaxCalculator : CantonTaxBase
 
     public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal amount)
     {
-        return amount * CantonParams.FlatTaxRate;
+        return amount * CantonParams.PensionTaxRate;
     }
 
     public override decimal CalculateLegalBodyTaxA(TaxesLegalBodiesParams taxesLegalBodiesParams, EnmLegalBodyType legalBodyType, decimal netProfit, decimal capital, string municipality, decimal taxableProfit = 0m, decimal taxableCapital = 0m, decimal specialRateShare = 0m, decimal reducedShare = 0m)
@@ -483,7 +483,7 @@ internal class ArTaxCalculator : CantonTaxBase
     public override decimal CalculateTariffByTextAlt(EnmTariffIncomeAssets tariff, int numOfPersons, decimal pensionCapital, string municipality, string payoutParameters)
     {
         // The cantonal pension tax is the simple tax multiplied by the cantonal multiplier.
-        return CalculatePensionCapitalTax(tariff, numOfPersons, pensionCapital, payoutParameters, false) * CantonParams.CantonMultiplier;
+        return CalculateTariffByCode(tariff, numOfPersons, pensionCapital, payoutParameters, false) * CantonParams.NaturalPersonRate;
     }
 
     public override string FormatDefaultText(bool legalBodies = false)
@@ -493,25 +493,25 @@ internal class ArTaxCalculator : CantonTaxBase
 
         if (legalBodies)
         {
-            value = GetLegalBodyTaxRate(EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * (CantonParams.ShowMultiplierInPercent ? 100.0m : 1.0m);
+            value = GetLegalBodyTaxRate(EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
             string profitText = NumberStringExtensions.TrimTrailingZeros(value.ToString(CultureInfo.InvariantCulture));
             string separator = "/";
-            value = GetLegalBodyTaxRate(EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * (CantonParams.ShowMultiplierInPercent ? 100.0m : 1.0m);
+            value = GetLegalBodyTaxRate(EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
             return profitText + separator + NumberStringExtensions.TrimTrailingZeros(value.ToString(CultureInfo.InvariantCulture));
         }
 
-        value = CantonParams.CantonMultiplier * (CantonParams.ShowMultiplierInPercent ? 100.0m : 1.0m);
+        value = CantonParams.NaturalPersonRate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
         text = NumberStringExtensions.TrimTrailingZeros(value.ToString(CultureInfo.InvariantCulture));
 
         // A single star marks a multiplier taken from an earlier year. It is added when the
         // confirmed year is older than the tax year and either the planned year is also older or a
         // confirmed year exists. Two stars mark a provisional multiplier and only apply when no
         // star was added.
-        if (CantonParams.ConfirmedMultiplierYear < TaxYear && (CantonParams.MultiplierYear < TaxYear || CantonParams.ConfirmedMultiplierYear > 0))
+        if (CantonParams.RateValidUntil < TaxYear && (CantonParams.ValidToYear < TaxYear || CantonParams.RateValidUntil > 0))
         {
             text += "*";
         }
-        else if (CantonParams.IsMultiplierProvisional)
+        else if (CantonParams.ProvisionRateApplies)
         {
             text += "**";
         }
@@ -523,8 +523,8 @@ internal class ArTaxCalculator : CantonTaxBase
     {
         if (legalBodies)
         {
-            decimal profitRate = GetLegalBodyRate(municipality, EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * (CantonParams.ShowMultiplierInPercent ? 100.0m : 1.0m);
-            decimal capitalRate = GetLegalBodyRate(municipality, EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * (CantonParams.ShowMultiplierInPercent ? 100.0m : 1.0m);
+            decimal profitRate = GetLegalBodyRate(municipality, EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
+            decimal capitalRate = GetLegalBodyRate(municipality, EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
             string profitText = NumberStringExtensions.TrimTrailingZeros(profitRate.ToString(CultureInfo.InvariantCulture));
             string capitalText = NumberStringExtensions.TrimTrailingZeros(capitalRate.ToString(CultureInfo.InvariantCulture));
             return profitText + "/" + capitalText;
@@ -537,7 +537,7 @@ internal class ArTaxCalculator : CantonTaxBase
             return string.Empty;
         }
 
-        decimal multiplier = foundMunicipality.TaxRates.Multiplier * (CantonParams.ShowMultiplierInPercent ? 100.0m : 1.0m);
+        decimal multiplier = foundMunicipality.TaxRates.IncomeRate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
         string text = NumberStringExtensions.TrimTrailingZeros(multiplier.ToString(CultureInfo.InvariantCulture));
 
         // For municipalities, provisional takes precedence over an outdated year, which is the
@@ -546,7 +546,7 @@ internal class ArTaxCalculator : CantonTaxBase
         {
             text += "**";
         }
-        else if (foundMunicipality.TaxRates.Year < TaxYear)
+        else if (foundMunicipality.TaxRates.ToYear < TaxYear)
         {
             text += "*";
         }
@@ -556,7 +556,7 @@ internal class ArTaxCalculator : CantonTaxBase
 
     public override decimal ApplyCapitalRate(decimal amount, EnmLegalBodyType legalBodyType)
     {
-        return CantonParams.CantonMultiplier;
+        return CantonParams.NaturalPersonRate;
     }
 
     public override decimal GetDefaultLegalRate(EnmLegalBodyType legalBodyType)
@@ -589,7 +589,7 @@ internal class ArTaxCalculator : CantonTaxBase
             }
         }
 
-        return CantonParams.CantonMultiplier;
+        return CantonParams.NaturalPersonRate;
     }
 
     public override decimal CalculateLegalBodyTaxD(TaxesLegalBodiesParams taxesLegalBodiesParams, EnmLegalBodyType legalBodyType, decimal netProfit, decimal capital, decimal netProfitAtSpecialRate = 0m, decimal taxableProfit = 0m, decimal taxableCapital = 0m, decimal specialRateShare = 0m, decimal reducedShare = 0m, int days = -1)
@@ -602,7 +602,7 @@ internal class ArTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (taxableCapital < CantonParams.AssociationCapitalThreshold)
+                if (taxableCapital < CantonParams.MinCapitalAssociation)
                 {
                     return 0.0m;
                 }
@@ -611,7 +611,7 @@ internal class ArTaxCalculator : CantonTaxBase
 
         // Ideal-purpose bodies have no minimum tax. Here the minimum applies only before 2024,
         // while CalculateLegalBodyTaxH applies it from 2024.
-        decimal minimumTax = taxesLegalBodiesParams.IdealPurpose ? 0.0m : TaxYear < 2024 ? (decimal)CantonParams.MinimumTax : 0m;
+        decimal minimumTax = taxesLegalBodiesParams.IdealPurpose ? 0.0m : TaxYear < 2024 ? (decimal)CantonParams.MinTaxCompany : 0m;
         if (days >= 0)
         {
             minimumTax = minimumTax / GetDaysInFiscalYear() * days;
@@ -630,12 +630,12 @@ internal class ArTaxCalculator : CantonTaxBase
         // For other bodies, the capital tax under both the cantonal and the municipal multiplier
         // is compared with the minimum. If it does not exceed the minimum, the minimum replaces
         // the cantonal share.
-        if (capitalTax * (CantonParams.MunicipalMultiplier + CantonParams.CantonMultiplier) <= minimumTax)
+        if (capitalTax * (CantonParams.LegalPersonMunicipalRate + CantonParams.NaturalPersonRate) <= minimumTax)
         {
             return minimumTax;
         }
 
-        return capitalTax * CantonParams.CantonMultiplier;
+        return capitalTax * CantonParams.NaturalPersonRate;
     }
 
     public override decimal GetProfitRate(string municipality)
@@ -673,7 +673,7 @@ internal class ArTaxCalculator : CantonTaxBase
             }
         }
 
-        return CalculateLegalBodyTaxG(taxesLegalBodiesParams, legalBodyType, netProfit, capital, taxableProfit, taxableCapital, specialRateShare, reducedShare, false) * CantonParams.MunicipalMultiplier;
+        return CalculateLegalBodyTaxG(taxesLegalBodiesParams, legalBodyType, netProfit, capital, taxableProfit, taxableCapital, specialRateShare, reducedShare, false) * CantonParams.LegalPersonMunicipalRate;
     }
 
     public override decimal CalculateLegalBodyTaxF(TaxesLegalBodiesParams taxesLegalBodiesParams, EnmLegalBodyType legalBodyType, decimal netProfit, decimal capital, string municipality, decimal netProfitAtSpecialRate = 0m, decimal taxableProfit = 0m, decimal taxableCapital = 0m, decimal specialRateShare = 0m, decimal reducedShare = 0m, int days = -1)
@@ -686,7 +686,7 @@ internal class ArTaxCalculator : CantonTaxBase
                 return 0;
         }
 
-        decimal minimumTax = taxesLegalBodiesParams.IdealPurpose ? 0.0m : TaxYear < 2024 ? (decimal)CantonParams.MinimumTax : 0m;
+        decimal minimumTax = taxesLegalBodiesParams.IdealPurpose ? 0.0m : TaxYear < 2024 ? (decimal)CantonParams.MinTaxCompany : 0m;
         if (days >= 0)
         {
             minimumTax = minimumTax / GetDaysInFiscalYear() * days;
@@ -694,12 +694,12 @@ internal class ArTaxCalculator : CantonTaxBase
 
         // When the combined capital tax falls below the minimum, the municipal share is zero. In
         // that case the minimum is charged through CalculateMinimumLegalBodyTax.
-        if (CalculateLegalBodyTaxH(taxesLegalBodiesParams, legalBodyType, netProfit, capital, netProfitAtSpecialRate, taxableProfit, taxableCapital, specialRateShare, reducedShare, days, false) * (CantonParams.MunicipalMultiplier + CantonParams.CantonMultiplier) < minimumTax)
+        if (CalculateLegalBodyTaxH(taxesLegalBodiesParams, legalBodyType, netProfit, capital, netProfitAtSpecialRate, taxableProfit, taxableCapital, specialRateShare, reducedShare, days, false) * (CantonParams.LegalPersonMunicipalRate + CantonParams.NaturalPersonRate) < minimumTax)
         {
             return 0.0m;
         }
 
-        return CalculateLegalBodyTaxH(taxesLegalBodiesParams, legalBodyType, netProfit, capital, netProfitAtSpecialRate, taxableProfit, taxableCapital, specialRateShare, reducedShare, days, false) * CantonParams.MunicipalMultiplier;
+        return CalculateLegalBodyTaxH(taxesLegalBodiesParams, legalBodyType, netProfit, capital, netProfitAtSpecialRate, taxableProfit, taxableCapital, specialRateShare, reducedShare, days, false) * CantonParams.LegalPersonMunicipalRate;
     }
 
     public override decimal CalculateRelationshipDeduction(EnmDegreeOfRelationship degreeOfRelationship, bool isShared = false)

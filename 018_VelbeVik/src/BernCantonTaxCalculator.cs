@@ -120,8 +120,8 @@ internal class BernCantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.OtherLegalBody:
                 // Associations, foundations and other bodies pay a single rate on profit, but only
                 // once profitSection2_37 reaches the canton threshold. Below it they pay nothing.
-                if (profitSection2_37 >= (decimal)CantonParams.ProfitTaxCapitalThreshold)
-                    taxLegalBody = profit * CantonParams.ProfitRateOtherLegalBodies;
+                if (profitSection2_37 >= (decimal)CantonParams.MinProfitAssociation)
+                    taxLegalBody = profit * CantonParams.ProfitTaxRateAssociation;
                 else
                     taxLegalBody = 0.0M;
                 break;
@@ -274,7 +274,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
-                taxRate = equitygEuroBuilding * CantonParams.CapitalShareRateCorporate;
+                taxRate = equitygEuroBuilding * CantonParams.CapitalTaxRate;
                 break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
@@ -289,8 +289,8 @@ internal class BernCantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // Collective investments and non-profit types are taxed only from the capital
                 // threshold upward. Below it, the rate is zero.
-                if (equitygEuroBuilding >= (decimal)CantonParams.CapitalTaxThreshold)
-                    taxRate = equitygEuroBuilding * CantonParams.CapitalShareRateCorporate;
+                if (equitygEuroBuilding >= (decimal)CantonParams.CapitalTaxLimit)
+                    taxRate = equitygEuroBuilding * CantonParams.CapitalTaxRate;
                 else
                     taxRate = 0.0M;
                 break;
@@ -332,7 +332,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         taxExpenses += CalculateLegalBodyTaxG(taxLegalParams, EnmLegalBodyType.LegalBodyAtSpecialRate, equityInvestmentCompanies, capitalCV, equityInvestmentCompanies, equitygEuroBuilding, price, investimentTotalCost, false);
         // Holding, domiciliary and management companies never get the profit-tax credit. For other
         // types, the result is floored at zero.
-        if (CantonParams.DeductProfitTaxFromCapitalTax
+        if (CantonParams.CreditProfitAgainstCapitalTax
             && legalBodyType != EnmLegalBodyType.HoldingCompany
             && legalBodyType != EnmLegalBodyType.DomiciliaryCompany
             && legalBodyType != EnmLegalBodyType.ManagementCompany)
@@ -355,7 +355,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
 
         // Below the assets threshold, no tax is due, yet the amount still goes through rounding.
         // With baseOnNull, it then returns a zero rate.
-        if (assetsBalance >= (decimal)CantonParams.AssetsTaxThreshold)
+        if (assetsBalance >= (decimal)CantonParams.WealthExemptionLimit)
         {
             foreach (var bracket in ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
             {
@@ -393,13 +393,13 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         if (__reductionsTotal == 0) return decimal.Zero;
 
         // No reduction applies while the total does not exceed the investment-income cap.
-        if (!(__reductionsTotal > CantonParams.InvestmentIncomeCapRate * taxLegalParams.AdditionalParams.InvestmentIncome.Value)) return reduction;
+        if (!(__reductionsTotal > CantonParams.MaxIncomeRatioRate * taxLegalParams.AdditionalParams.InvestmentIncome.Value)) return reduction;
 
-        decimal __maxReduction = CantonParams.InvestmentIncomeCapRate * taxLegalParams.AdditionalParams.InvestmentIncome.Value;
+        decimal __maxReduction = CantonParams.MaxIncomeRatioRate * taxLegalParams.AdditionalParams.InvestmentIncome.Value;
         // The cap is raised to the assets-based floor when that floor is higher, so the reduction
         // never cuts below AssetsIncomeCapRate times (assets + profit).
-        if (__maxReduction < CantonParams.AssetsIncomeCapRate * (taxLegalParams.TaxableAssets + profit))
-            __maxReduction = CantonParams.AssetsIncomeCapRate * (taxLegalParams.TaxableAssets + profit);
+        if (__maxReduction < CantonParams.MaxWealthRate * (taxLegalParams.TaxableAssets + profit))
+            __maxReduction = CantonParams.MaxWealthRate * (taxLegalParams.TaxableAssets + profit);
 
         if (!(__maxReduction <= __reductionsTotal && __maxReduction > 0)) return decimal.Zero;
 
@@ -437,14 +437,14 @@ internal class BernCantonTaxCalculator : CantonTaxBase
 
         // Further payouts from the date parameter are added so that the rate reflects the combined
         // capital. Only annuityBalance itself is taxed at that rate.
-        if (CantonParams.TaxableAmountDependent > 0)
+        if (CantonParams.PensionCumulativeYears > 0)
         {
             __annuityAvalue += CantonTaxBase.ParseAuszahlungsParam(annuityReceivedDate, Level.Three, 1);
         }
 
         // A second annuitant's payout is included only for exactly two annuitants and when the
         // canton enables it.
-        if (annuitantsQuantity == 2 && CantonParams.AddSecondAnnuitant)
+        if (annuitantsQuantity == 2 && CantonParams.PensionCumulativeCouple)
         {
             __annuityAvalue += CantonTaxBase.ParseAuszahlungsParam(annuityReceivedDate, Level.Three, 2);
         }
@@ -640,7 +640,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         decimal taxable = propertyGain;
         // Gains under the exemption limit are taxed at zero but still reach the division below, so
         // the rate is 0.
-        if (propertyGain < CantonParams.PropertyGainExemptionLimit) taxable = 0.0M;
+        if (propertyGain < CantonParams.MunicipalAllowance) taxable = 0.0M;
 
         taxable = ApplyScaleRounding(taxable, EnmScaleType.PropertyGain);
 

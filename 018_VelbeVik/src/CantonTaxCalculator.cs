@@ -107,7 +107,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             aux = aux / new decimal(2);
         }
 
-        decimal deductione = ScaleData.GetIncomeDeduction(aux, TaxYear, EnmScaleMaritalStatus.All, string.Empty);
+        decimal deductione = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(aux, 1.0m, false);
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
             deductione = deductione / aux * taxableBase;
@@ -166,9 +166,9 @@ internal class CantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             // The exemption is tested against the rate-determining profit but deducted from the
             // taxable profit; the Max keeps the result from going negative.
-            if (ratedefProfit > CantonParams.AssociationExemption)
+            if (ratedefProfit > CantonParams.MinProfitAssociation)
             {
-                result = (taxableProfit - CantonParams.AssociationExemption) * CantonParams.AssociationProfitRate;
+                result = (taxableProfit - CantonParams.MinProfitAssociation) * CantonParams.ProfitTaxRateAssociation;
                 result = Math.Max(result, decimal.Zero);
                 break;
             }
@@ -178,7 +178,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             break;
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-            result = taxableProfit * CantonParams.AssociationProfitRate;
+            result = taxableProfit * CantonParams.ProfitTaxRateAssociation;
             break;
             case EnmLegalBodyType.HoldingCompany:
             result = new decimal(0, 0, 0, isNegative: false, 1);
@@ -222,18 +222,18 @@ internal class CantonTaxCalculator : CantonTaxBase
             limit = new decimal(5, 0, 0, isNegative: false, 2) * capital;
         }
 
-        if (limit < CantonParams.ProfitRateThreshold)
+        if (limit < CantonParams.ProfitTaxLimit)
         {
-            limit = CantonParams.ProfitRateThreshold;
+            limit = CantonParams.ProfitTaxLimit;
         }
 
         if (deductableIncome < limit)
         {
-            tributeBase = income * CantonParams.ProfitRateLow;
+            tributeBase = income * CantonParams.ProfitTaxRate;
             return tributeBase;
         }
 
-        tributeBase = limit * CantonParams.ProfitRateLow + (deductableIncome - limit) * CantonParams.ProfitRateHigh;
+        tributeBase = limit * CantonParams.ProfitTaxRate + (deductableIncome - limit) * CantonParams.ProfitTaxRateHigh;
         // Example: with a limit of 100, low 0.1, high 0.2 and a rate-determining income of 200,
         // the tax is 10+20 = 30. That is a 15% average, so a taxable income of 150 pays 22.5.
         tributeBase = tributeBase / deductableIncome * income;
@@ -294,7 +294,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.InvestmentCompany:
             // The rate is applied to rate-determining capital and rescaled to taxable capital
             // further down; ideal-purpose bodies get no minimum tax.
-            result = ratedefCapital * CantonParams.CapitalRate;
+            result = ratedefCapital * CantonParams.CapitalTaxRate;
             if (taxesLegalBody.IdealPurpose)
             {
                 break;
@@ -302,33 +302,33 @@ internal class CantonTaxCalculator : CantonTaxBase
 
             if (legalBodyType == EnmLegalBodyType.Cooperative)
             {
-                minimumTax = CantonParams.CooperativeMinimumTax;
+                minimumTax = CantonParams.MinTaxCooperative;
                 break;
             }
 
-            minimumTax = CantonParams.MinimumTax;
+            minimumTax = CantonParams.MinTaxCompany;
             break;
 
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
-            if (ratedefCapital > CantonParams.AssociationCapitalExemption)
+            if (ratedefCapital > CantonParams.MinCapitalAssociation)
             {
-                result = ratedefCapital * CantonParams.CapitalRate;
+                result = ratedefCapital * CantonParams.CapitalTaxRate;
             }
 
             break;
 
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-            result = ratedefCapital * CantonParams.CapitalRate;
+            result = ratedefCapital * CantonParams.CapitalTaxRate;
             break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-            result = ratedefCapital * CantonParams.HoldingCapitalRate;
+            result = ratedefCapital * CantonParams.CapitalTaxRateHolding;
             if (!taxesLegalBody.IdealPurpose)
             {
-                minimumTax = CantonParams.MinimumTax;
+                minimumTax = CantonParams.MinTaxCompany;
             }
 
             break;
@@ -379,7 +379,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         // capital tax and count toward the minimum tax.
         decimal profitTax = CalculateLegalBodyTaxG(taxesLegalBody, legalBodyType, taxableProfit, taxableCapital, ratedefProfit, ratedefCapital, paymentsLocal, participation, false);
         profitTax += CalculateLegalBodyTaxG(taxesLegalBody, EnmLegalBodyType.LegalBodyAtSpecialRate, specialRateProfit, taxableCapital, specialRateProfit, ratedefCapital, paymentsLocal, participation, false);
-        if (CantonParams.ReduceCapitalTaxByProfitTax
+        if (CantonParams.CreditProfitAgainstCapitalTax
             && legalBodyType != EnmLegalBodyType.HoldingCompany
             && legalBodyType != EnmLegalBodyType.DomiciliaryCompany
             && legalBodyType != EnmLegalBodyType.ManagementCompany)
@@ -456,14 +456,14 @@ internal class CantonTaxCalculator : CantonTaxBase
         }
 
         decimal rateBase = capital;
-        if (CantonParams.PensionCapitalIncomeFactor > new decimal(0, 0, 0, isNegative: false, 1))
+        if (CantonParams.PensionQuotient > new decimal(0, 0, 0, isNegative: false, 1))
         {
             // When the canton adds income to the base, the first person's payout income raises
             // only the rate base; the tax is still charged on the capital alone.
             rateBase += ParseAuszahlungsParam(payoutParams, Level.Three, 1);
         }
 
-        if (numPersons == 2 && CantonParams.AddSpouseIncomeForPensionCapital)
+        if (numPersons == 2 && CantonParams.PensionCumulativeCouple)
         {
             rateBase += ParseAuszahlungsParam(payoutParams, Level.Three, 2);
         }
@@ -471,9 +471,9 @@ internal class CantonTaxCalculator : CantonTaxBase
         // The rate is the income tax on the enlarged base, times the factor, divided by that base.
         // It is then floored at the canton's minimum rate.
         decimal rate = CalculateAdditionalIncomeC(null, tariff, numPersons, rateBase, 0, 0, false) * factor / rateBase;
-        if (rate < CantonParams.MinimumPensionCapitalRate)
+        if (rate < CantonParams.MinPensionRate)
         {
-            rate = CantonParams.MinimumPensionCapitalRate;
+            rate = CantonParams.MinPensionRate;
         }
 
         if (!round)
@@ -512,8 +512,8 @@ internal class CantonTaxCalculator : CantonTaxBase
 
     public override decimal GetFixedTax(int numPersons)
     {
-        decimal deduction = CantonParams.PersonalDeduction;
-        if (numPersons == 2 && CantonParams.DoublePersonalDeductionForCouples)
+        decimal deduction = CantonParams.FixedTax;
+        if (numPersons == 2 && CantonParams.FixedTaxPerPerson)
         {
             deduction *= new decimal(2);
         }
@@ -525,24 +525,24 @@ internal class CantonTaxCalculator : CantonTaxBase
     {
         // The stored rate is shown scaled by 100 as a percentage or by 1 otherwise; the factors
         // are written with one decimal place.
-        decimal value = (extended ? CantonParams.DefaultRateExtended : CantonParams.DefaultRate)
-            * (CantonParams.DefaultRateIsPercentage ? new decimal(1000, 0, 0, isNegative: false, 1) : new decimal(10, 0, 0, isNegative: false, 1));
+        decimal value = (extended ? CantonParams.LegalPersonRate : CantonParams.NaturalPersonRate)
+            * (CantonParams.RateInPercent ? new decimal(1000, 0, 0, isNegative: false, 1) : new decimal(10, 0, 0, isNegative: false, 1));
         string text = NumberStringExtensions.TrimTrailingZeros(value.ToString(CultureInfo.InvariantCulture));
         // A trailing "*" marks a rate whose validity has ended before the tax year; "**" marks the
         // rate when the canton flags it.
-        if (CantonParams.DefaultRateStartYear < TaxYear && CantonParams.DefaultRateEndYear < TaxYear)
+        if (CantonParams.ValidToYear < TaxYear && CantonParams.RateValidUntil < TaxYear)
         {
             text += "*";
             return text;
         }
 
-        if (CantonParams.DefaultRateEndYear > 0 && CantonParams.DefaultRateEndYear < TaxYear)
+        if (CantonParams.RateValidUntil > 0 && CantonParams.RateValidUntil < TaxYear)
         {
             text += "*";
             return text;
         }
 
-        if (CantonParams.MarkDefaultRate)
+        if (CantonParams.ProvisionRateApplies)
         {
             text += "**";
         }
@@ -604,7 +604,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         CantonTaxBase federal = TaxCalculator.GetCantonData(TaxYear, "CH");
         // The federal source tax on the same amount is subtracted, and the difference cannot go
         // below zero.
-        return Math.Max(decimal.Zero, tax - federal.CalculatePensionCapitalSourceTax(tariff, amount));
+        return Math.Max(decimal.Zero, tax - federal.CalculatePensionCapitalSource(tariff, amount));
     }
 
     public override decimal CalculatePartnershipAmount(EnmPartnership partnership, decimal income, decimal incomeSpouse, decimal assets, decimal taxableBase, decimal additional = 0m, int count = 0)
@@ -622,7 +622,7 @@ internal class CantonTaxCalculator : CantonTaxBase
     {
         if (applies)
         {
-            return CantonParams.RelationshipDeduction;
+            return CantonParams.InheritanceAllowance;
         }
 
         return decimal.Zero;
@@ -682,7 +682,7 @@ internal class CantonTaxCalculator : CantonTaxBase
                 decimal remainder = baseDeductionInheritance;
                 foreach (MultiRateScalePoint element in
                          ScaleData.FindScale3(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody)
-                             .Points)
+                             .Items)
                 {
                     if (remainder >= element.X && element.X > new decimal(0, 0, 0, isNegative: false, 1))
                     {

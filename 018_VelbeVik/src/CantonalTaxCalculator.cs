@@ -57,7 +57,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
             scale = this.ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
 
         // The scale gives simple tax, which is then raised by the canton multiplier.
-        var ret = scale.CalculateTax(baseValue, 1.0m, false) * this.CantonParams.CantonTaxMultiplier;
+        var ret = scale.CalculateTax(baseValue, 1.0m, false) * this.CantonParams.NaturalPersonRate;
 
         if (!rateOnly)
             return Math.Round(ret, 1, MidpointRounding.AwayFromZero);
@@ -120,8 +120,8 @@ internal class CantonalTaxCalculator : CantonTaxBase
                 // / 50,000 × profit.
                 if (this.TaxYear < 2019)
                 {
-                    numPayable = (equity - this.CantonParams.LegalBodiesMinTaxExempt) *
-                                 this.CantonParams.LegalBodiesRateCompanies;
+                    numPayable = (equity - this.CantonParams.MinProfitAssociation) *
+                                 this.CantonParams.ProfitTaxRate;
 
                     numPayable = (numPayable / equity) * taxableProfit;
                 }
@@ -161,9 +161,9 @@ internal class CantonalTaxCalculator : CantonTaxBase
         // Capital up to the threshold is taxed at the company rate and capital above it at the
         // upper-tier rate, and the blended average rate is applied to profit. Before 2019 both
         // tiers use the same rate.
-        var rateCompanies = this.CantonParams.LegalBodiesRateCompanies;
-        var rateUpperTier = this.CantonParams.LegalBodiesRateUpperTier;
-        int thresholdUpperTier = this.CantonParams.LegalBodiesThresholdUpperTier;
+        var rateCompanies = this.CantonParams.ProfitTaxRate;
+        var rateUpperTier = this.CantonParams.ProfitTaxRateHigh;
+        int thresholdUpperTier = this.CantonParams.ProfitTaxLimit;
 
         if (this.TaxYear < 2019)
         {
@@ -181,9 +181,9 @@ internal class CantonalTaxCalculator : CantonTaxBase
 
                 // A ProportionalCapital of 0 always uses the limit rate, which also avoids the
                 // division above.
-                if (rateCompanies > this.CantonParams.LegalBodiesLimitRateCompanies ||
+                if (rateCompanies > this.CantonParams.MaxProfitTaxRate ||
                     param.ProportionalCapital == 0)
-                    rateCompanies = this.CantonParams.LegalBodiesLimitRateCompanies;
+                    rateCompanies = this.CantonParams.MaxProfitTaxRate;
             }
 
             rateUpperTier = rateCompanies;
@@ -339,7 +339,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
 
-                numPayable = totalCapital * this.CantonParams.LegalBodiesCapitalRate;
+                numPayable = totalCapital * this.CantonParams.CapitalTaxRate;
                 minTax = 0;
                 break;
 
@@ -347,8 +347,8 @@ internal class CantonalTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
 
-                numPayable = totalCapital * this.CantonParams.LegalBodiesRateShareRegistrationTax;
-                minTax = this.CantonParams.LegalBodiesMinTaxableFixed;
+                numPayable = totalCapital * this.CantonParams.CapitalTaxRate;
+                minTax = this.CantonParams.MinTaxCompany;
                 break;
 
             case EnmLegalBodyType.Association:
@@ -356,8 +356,8 @@ internal class CantonalTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
 
-                if (totalCapital >= this.CantonParams.LegalBodiesCollectiveCapitalInvestmentsThreshold)
-                    numPayable = totalCapital * this.CantonParams.LegalBodiesCapitalRate;
+                if (totalCapital >= this.CantonParams.CapitalTaxLimit)
+                    numPayable = totalCapital * this.CantonParams.CapitalTaxRate;
                 else
                     numPayable = 0;
 
@@ -401,7 +401,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         profitTax += this.CalculateLegalBodyTaxG(param, EnmLegalBodyType.LegalBodyAtSpecialRate, taxableProfitSpecialRate,
             taxableCapital, taxableProfitSpecialRate, totalCapital, rateLateFiling, participationRate, false);
 
-        if (this.CantonParams.LegalBodiesProfitTaxCredited)
+        if (this.CantonParams.CreditProfitAgainstCapitalTax)
         {
             numPayable -= profitTax;
 
@@ -515,14 +515,14 @@ internal class CantonalTaxCalculator : CantonTaxBase
             false, EnmTaxPayee.All)).CantonMunicipalityParishTaxTotal;
 
         var totalTax = assetsTax + incomeTax;
-        var maxTax = this.CantonParams.AssetsIncomeLimitRate * param.AdditionalParams.InvestmentIncome.Value;
+        var maxTax = this.CantonParams.MaxWealthRate * param.AdditionalParams.InvestmentIncome.Value;
 
         if (totalTax < maxTax) return ret;
 
         // The excess over the cap comes off the asset tax, but never below the minimum asset tax
         // rate.
         var reducedAssetsTax = assetsTax - (totalTax - maxTax);
-        reducedAssetsTax = Math.Max(this.CantonParams.AssetsMinTaxRate * assets, reducedAssetsTax);
+        reducedAssetsTax = Math.Max(this.CantonParams.MinIncomeFromWealth * assets, reducedAssetsTax);
 
         if (reducedAssetsTax > assetsTax) return ret;
 
@@ -559,10 +559,10 @@ internal class CantonalTaxCalculator : CantonTaxBase
         // Earlier payouts from the aggregation period, and for index 2 the spouse's payouts, are
         // added so that the progressive scale uses the combined amount. The tax is then
         // apportioned back to this payout.
-        if (this.CantonParams.PensionCapitalAggregationYears > 0)
+        if (this.CantonParams.PensionCumulativeYears > 0)
             total += ParseAuszahlungsParam(payoutParam, Level.Three, 1);
 
-        if (index == 2 && this.CantonParams.PensionCapitalAggregateSpouse)
+        if (index == 2 && this.CantonParams.PensionCumulativeCouple)
             total += ParseAuszahlungsParam(payoutParam, Level.Three, 2);
 
         var scale = this.ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
@@ -600,14 +600,14 @@ internal class CantonalTaxCalculator : CantonTaxBase
         // The multiplier is shown as a percentage when IndividualIncomeIncludesAutoLimit2013 is
         // set. The suffix "*" or "**" marks the deferred-tax settings.
         var newRate = this.CantonParams.MunicipalityTaxAddOtherMunicipality *
-                      (this.CantonParams.IndividualIncomeIncludesAutoLimit2013 ? 100.0m : 1.0m);
+                      (this.CantonParams.RateInPercent ? 100.0m : 1.0m);
 
         var ret = NumberStringExtensions.TrimTrailingZeros(newRate.ToString(CultureInfo.InvariantCulture));
 
-        if ((this.CantonParams.RateDeferredTaxStartYear < this.TaxYear || this.CantonParams.EnableRateDeferredTax > 0) &&
-            this.CantonParams.EnableRateDeferredTax < this.TaxYear)
+        if ((this.CantonParams.ValidToYear < this.TaxYear || this.CantonParams.RateValidUntil > 0) &&
+            this.CantonParams.RateValidUntil < this.TaxYear)
             ret += "*";
-        else if (this.CantonParams.EnableRateDeferredTax2008)
+        else if (this.CantonParams.ProvisionRateApplies)
             ret += "**";
 
         return ret;
@@ -678,7 +678,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         string nameMunicipality, string payoutParam)
     {
         if (nameMunicipality == this.MainLocation)
-            return this.FormatTariffAssetsMunicipality(taxType, index, baseValue, payoutParam, false);
+            return this.CalculateTariffByCode(taxType, index, baseValue, payoutParam, false);
 
         return base.CalculateTariffByTextAlt(taxType, index, baseValue, nameMunicipality, payoutParam);
     }

@@ -108,7 +108,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
             case EnmLegalBodyType.OtherLegalBody:
                 // For associations, foundations and similar bodies the allowance comes off the
                 // total profit. The tax is then apportioned to this profit by profit / total.
-                dblTax = (sngProfitTotal - (decimal)CantonParams.ProfitTaxAllowance) * CantonParams.ProfitTaxRate;
+                dblTax = (sngProfitTotal - (decimal)CantonParams.MinProfitAssociation) * CantonParams.ProfitTaxRate;
                 dblTax = dblTax / sngProfitTotal * dblProfit;
                 // From 2018 ideal-purpose bodies pay half.
                 if (TaxYear >= 2018 && objCalcData.IdealPurpose)
@@ -117,7 +117,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // Collective capital investments pay one third of the normal rate after the
                 // allowance.
-                dblTax = (sngProfitTotal - (decimal)CantonParams.ProfitTaxAllowance) * CantonParams.ProfitTaxRate / 3;
+                dblTax = (sngProfitTotal - (decimal)CantonParams.MinProfitAssociation) * CantonParams.ProfitTaxRate / 3;
                 dblTax = dblTax / sngProfitTotal * dblProfit;
                 if (TaxYear >= 2018 && objCalcData.IdealPurpose)
                     dblTax /= 2;
@@ -202,7 +202,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
 
         if (isInflationOk)
         {
-            decimal sngRate = CantonParams.RealEstateTransferRate;
+            decimal sngRate = CantonParams.RealEstateRate;
             sngTax = sngBase * sngRate;
         }
         else
@@ -210,7 +210,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
             sngTax = ScaleData.FindScale1(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(sngBase, 1.0m, false);
         }
 
-        decimal sngMinimum = CantonParams.RealEstateTransferMinimum;
+        decimal sngMinimum = CantonParams.RealEstateTaxMin;
         // The transfer tax is never below the configured minimum, whether it comes from the flat
         // rate or from the scale.
         if (sngTax >= sngMinimum)
@@ -253,14 +253,14 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
                 else
                     sngBase = (sngCapitalTotal - sngDeduction) * 0.15m / 1000;
                 if (!objCalcData.IdealPurpose)
-                    sngMinimum = (decimal)CantonParams.MinimumCapitalTax;
+                    sngMinimum = (decimal)CantonParams.MinTaxCompany;
                 break;
 
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                sngBase = Math.Max(0m, sngCapitalTotal - (decimal)CantonParams.CapitalTaxAllowance - sngDeduction) * CantonParams.CapitalTaxRate;
+                sngBase = Math.Max(0m, sngCapitalTotal - (decimal)CantonParams.MinCapitalAssociation - sngDeduction) * CantonParams.CapitalTaxRate;
                 break;
 
             default:
@@ -308,7 +308,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         if (sngBase < sngMinimum)
             sngBase = sngMinimum;
 
-        if (CantonParams.CreditProfitTax)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             sngBase = sngBase - sngProfitTax;
             if (sngBase < 0)
@@ -331,7 +331,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         sngBaseAfterExemptions = 0.0m;
         // Below the threshold no asset tax is due. At or above it the whole base runs through the
         // bands from the first one, not just the part over the threshold.
-        if (sngBase < (decimal)CantonParams.AssetsTaxThreshold)
+        if (sngBase < (decimal)CantonParams.WealthExemptionLimit)
         {
             sngBaseAfterExemptions = 0.0m;
         }
@@ -370,9 +370,9 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         var dblEarnings = sngBase;
         // Other payouts can be added to find the rate, and a second person's payout only when
         // there are exactly two persons.
-        if (CantonParams.PensionCapitalAggregation > 0)
+        if (CantonParams.PensionCumulativeYears > 0)
             dblEarnings += CantonTaxBase.ParseAuszahlungsParam(strPayouts, Level.Two, 1);
-        if (intPersons == 2 && CantonParams.AggregateSecondPayout)
+        if (intPersons == 2 && CantonParams.PensionCumulativeCouple)
             dblEarnings += CantonTaxBase.ParseAuszahlungsParam(strPayouts, Level.Two, 2);
 
         var dblRemaining = dblEarnings;
@@ -416,11 +416,11 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         // For one person only the first coefficient applies. For two persons the mean of both
         // coefficients applies.
         if (intPersons != 2)
-            return CalculateAdditionalIncomeC(objReliefTreatment, enmTariff, intPersons, sngBase, intDisabledKind, intLocalError, false) * CantonParams.CantonalMultiplier * dblIncome1;
+            return CalculateAdditionalIncomeC(objReliefTreatment, enmTariff, intPersons, sngBase, intDisabledKind, intLocalError, false) * CantonParams.NaturalPersonRate * dblIncome1;
 
         dblIncome2 = CalculateKindedAmount(strMunicipality, enmDenomination2, strDate2, EnmTaxKind.Income);
 
-        return CalculateAdditionalIncomeC(objReliefTreatment, enmTariff, intPersons, sngBase, intDisabledKind, intLocalError, false) * CantonParams.CantonalMultiplier * ((dblIncome1 + dblIncome2) / 2);
+        return CalculateAdditionalIncomeC(objReliefTreatment, enmTariff, intPersons, sngBase, intDisabledKind, intLocalError, false) * CantonParams.NaturalPersonRate * ((dblIncome1 + dblIncome2) / 2);
     }
 
     public override decimal CalculateIncomeTariffWithDenominations(EnmTariffIncomeAssets enmTariff, int intPersons, decimal sngBase, string strMunicipality, EnmDenomination enmDenomination1, EnmDenomination enmDenomination2, int intLocalError, string strDate1 = null, string strDate2 = null)
@@ -430,11 +430,11 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         var dblIncome1 = CalculateKindedAmount(strMunicipality, enmDenomination1, strDate1, EnmTaxKind.Income);
 
         if (intPersons != 2)
-            return CalculateTariffWithFlag(enmTariff, intPersons, sngBase, intLocalError, false) * CantonParams.CantonalMultiplier * dblIncome1;
+            return CalculateTariffWithFlag(enmTariff, intPersons, sngBase, intLocalError, false) * CantonParams.NaturalPersonRate * dblIncome1;
 
         dblIncome2 = CalculateKindedAmount(strMunicipality, enmDenomination2, strDate2, EnmTaxKind.Income);
 
-        return CalculateTariffWithFlag(enmTariff, intPersons, sngBase, intLocalError, false) * CantonParams.CantonalMultiplier * ((dblIncome1 + dblIncome2) / 2);
+        return CalculateTariffWithFlag(enmTariff, intPersons, sngBase, intLocalError, false) * CantonParams.NaturalPersonRate * ((dblIncome1 + dblIncome2) / 2);
     }
 
     public override bool ShouldUseFlatCoefficients()
@@ -446,10 +446,10 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
     {
         // Legal bodies use the profit coefficient in place of the income coefficient.
         if (blnLegalBody)
-            return CalculateScaledAmountWithFlag(sngBase, intHoldingYears, intMonths, intIsRelatives, intOwnershipTime, sngPropertyUsageTime, sngLandNonConstruction, false) * CantonParams.CantonalMultiplier * CalculateLegalTaxByKind(strMunicipality, EnmTaxKindLegal.Profits);
+            return CalculateScaledAmountWithFlag(sngBase, intHoldingYears, intMonths, intIsRelatives, intOwnershipTime, sngPropertyUsageTime, sngLandNonConstruction, false) * CantonParams.NaturalPersonRate * CalculateLegalTaxByKind(strMunicipality, EnmTaxKindLegal.Profits);
 
         decimal qlh = CalculateKindedAmount(strMunicipality, enmDenomination, strDate, EnmTaxKind.Income);
-        return CalculateScaledAmountWithFlag(sngBase, intHoldingYears, intMonths, intIsRelatives, intOwnershipTime, sngPropertyUsageTime, sngLandNonConstruction, false) * CantonParams.CantonalMultiplier * qlh;
+        return CalculateScaledAmountWithFlag(sngBase, intHoldingYears, intMonths, intIsRelatives, intOwnershipTime, sngPropertyUsageTime, sngLandNonConstruction, false) * CantonParams.NaturalPersonRate * qlh;
     }
 
     public override decimal CalculateAgeBasedAmount(int intPayYear, bool isInflationOk)
@@ -472,7 +472,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
 
     public override decimal CalculateLegalBodyTaxA(TaxesLegalBodiesParams objCalcData, EnmLegalBodyType enmBody, decimal dblProfit, decimal sngCapital, string strMunicipality, decimal sngProfitTotal = 0m, decimal sngCapitalTotal = 0m, decimal sngExemptShare = 0m, decimal sngReliefShare = 0m)
     {
-        return CalculateLegalBodyTaxG(objCalcData, enmBody, dblProfit, sngCapital, sngProfitTotal, sngCapitalTotal, sngExemptShare, sngReliefShare, false) * CantonParams.CantonalMultiplier * CalculateLegalTaxByKind(strMunicipality, EnmTaxKindLegal.Profits);
+        return CalculateLegalBodyTaxG(objCalcData, enmBody, dblProfit, sngCapital, sngProfitTotal, sngCapitalTotal, sngExemptShare, sngReliefShare, false) * CantonParams.NaturalPersonRate * CalculateLegalTaxByKind(strMunicipality, EnmTaxKindLegal.Profits);
     }
 
     public override decimal CalculateLegalBodyTaxB(TaxesLegalBodiesParams objCalcData, EnmLegalBodyType enmBody, decimal dblProfit, decimal sngCapital, string strMunicipality, decimal sngProfitSpecialRate = 0m, decimal sngProfitTotal = 0m, decimal sngCapitalTotal = 0m, decimal sngExemptShare = 0m, decimal sngReliefShare = 0m, int intDays = -1)
@@ -484,9 +484,9 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
             case EnmLegalBodyType.ManagementCompany:
                 // Holding, domiciliary and management companies skip the cantonal multiplier.
                 // Their coefficient is also fixed at 1 below.
-                return CalculateLegalBodyTaxH(objCalcData, enmBody, dblProfit, sngCapital, sngProfitSpecialRate, sngProfitTotal, sngCapitalTotal, sngExemptShare, sngReliefShare, intDays, false) * CantonParams.LegalBodyCapitalFactor;
+                return CalculateLegalBodyTaxH(objCalcData, enmBody, dblProfit, sngCapital, sngProfitSpecialRate, sngProfitTotal, sngCapitalTotal, sngExemptShare, sngReliefShare, intDays, false) * CantonParams.LegalPersonCapitalRate;
         }
-        return CalculateLegalBodyTaxH(objCalcData, enmBody, dblProfit, sngCapital, sngProfitSpecialRate, sngProfitTotal, sngCapitalTotal, sngExemptShare, sngReliefShare, intDays, false) * CantonParams.CantonalMultiplier * CantonParams.LegalBodyCapitalFactor;
+        return CalculateLegalBodyTaxH(objCalcData, enmBody, dblProfit, sngCapital, sngProfitSpecialRate, sngProfitTotal, sngCapitalTotal, sngExemptShare, sngReliefShare, intDays, false) * CantonParams.NaturalPersonRate * CantonParams.LegalPersonCapitalRate;
     }
 
     public override decimal GetLegalBodyTaxRate(EnmTaxKindLegal enmTaxType, EnmLegalBodyType enmBody)
@@ -517,7 +517,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         // persons.
         decimal dblIncome1 = CalculateKindedAmount(strMunicipality, enmDenomination1, strDate1, EnmTaxKind.Income);
 
-        return CalculatePensionCapitalTax(enmTariff, intPersons, sngBase, strPayouts, false) * CantonParams.CantonalMultiplier * dblIncome1;
+        return CalculateTariffByCode(enmTariff, intPersons, sngBase, strPayouts, false) * CantonParams.NaturalPersonRate * dblIncome1;
     }
 
     public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets enmTariff, int intPersons, decimal sngBase, string strMunicipality, EnmDenomination enmDenomination1, EnmDenomination enmDenomination2, int intLocalError, string strDate1 = null, string strDate2 = null)
@@ -527,11 +527,11 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         var dblIncome1 = CalculateKindedAmount(strMunicipality, enmDenomination1, strDate1, EnmTaxKind.Income);
 
         if (intPersons != 2)
-            return CalculateTariffWithOption(enmTariff, intPersons, sngBase, intLocalError, false) * CantonParams.CantonalMultiplier * dblIncome1;
+            return CalculateTariffWithOption(enmTariff, intPersons, sngBase, intLocalError, false) * CantonParams.NaturalPersonRate * dblIncome1;
 
         dblIncome2 = CalculateKindedAmount(strMunicipality, enmDenomination2, strDate2, EnmTaxKind.Income);
 
-        return CalculateTariffWithOption(enmTariff, intPersons, sngBase, intLocalError, false) * CantonParams.CantonalMultiplier * (dblIncome1 + dblIncome2) / 2.0m;
+        return CalculateTariffWithOption(enmTariff, intPersons, sngBase, intLocalError, false) * CantonParams.NaturalPersonRate * (dblIncome1 + dblIncome2) / 2.0m;
     }
 
     public override decimal GetLegalBodyRate(string strMunicipality, EnmTaxKindLegal enmTaxKind = EnmTaxKindLegal.Profits, EnmLegalBodyType enmBody = EnmLegalBodyType.CorporateEntity)

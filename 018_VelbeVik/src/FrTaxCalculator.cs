@@ -539,13 +539,13 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateTariffByTextAlt(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string municipalityName, string payoutParameters)
 	{
-		return this.CalculateTariffByText(tariff, personCount, amount, payoutParameters, false);
+		return this.CalculateTariffByCode(tariff, personCount, amount, payoutParameters, false);
 	}
 
 	public override decimal CalculateTariffWithDenominationsByCode(EnmTariffIncomeAssets tariff, int personCount, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination partnerDenomination, string payoutParameters, string churchName = null, string partnerChurchName = null)
 	{
 		decimal rate = this.CalculateKindedAmount(municipalityName, denomination, churchName, EnmTaxKind.Income);
-		return this.CalculateTariffByText(tariff, personCount, amount, payoutParameters, false) * rate;
+		return this.CalculateTariffByCode(tariff, personCount, amount, payoutParameters, false) * rate;
 	}
 
 	public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal amount)
@@ -570,8 +570,8 @@ internal class FrTaxCalculator : CantonTaxBase
 		decimal? result = WithholdingCalculator.Instance.CalculateWithholding(this.TaxYear, this.CantonName, tariff, amount);
 		if (!result.HasValue)
 		{
-			decimal federalTax = this.TaxCalculator.GetCantonData(this.TaxYear, "CH").CalculatePensionCapital(tariff, amount);
-			result = this.CalculatePensionCapital(tariff, amount) + federalTax;
+			decimal federalTax = this.TaxCalculator.GetCantonData(this.TaxYear, "CH").CalculatePensionCapitalSource(tariff, amount);
+			result = this.CalculatePensionCapitalSource(tariff, amount) + federalTax;
 		}
 
 		return result.Value;

@@ -148,11 +148,11 @@ internal class GenevaTaxCalculator : CantonTaxBase
             {
                 // The tax at the rate-determining income is turned into an average rate and
                 // multiplied by the full taxable income.
-                result = currentSheet.CalculateTax(dtaxableIncomeSecondParent, CantonParams.CantonTaxSchedule / IndexBaseFrom2010, true) / dtaxableIncomeSecondParent * taxableIncome;
+                result = currentSheet.CalculateTax(dtaxableIncomeSecondParent, CantonParams.Index / IndexBaseFrom2010, true) / dtaxableIncomeSecondParent * taxableIncome;
             }
             else
             {
-                result = currentSheet.CalculateTax(dtaxableIncomeSecondParent, CantonParams.CantonTaxSchedule / IndexBaseBefore2010, true) / dtaxableIncomeSecondParent * taxableIncome;
+                result = currentSheet.CalculateTax(dtaxableIncomeSecondParent, CantonParams.Index / IndexBaseBefore2010, true) / dtaxableIncomeSecondParent * taxableIncome;
             }
         }
         if (!blnRate)
@@ -217,7 +217,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
                 }
                 else
                 {
-                    result = profit * CantonParams.AssociationProfitRate;
+                    result = profit * CantonParams.ProfitTaxRateAssociation;
                 }
                 break;
 
@@ -283,15 +283,15 @@ internal class GenevaTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.InvestmentCompany:
                 // Entities with no profit for rate use the cantonal-municipal capital rate, and
                 // all others use the parish capital rate.
-                dCapitalTax = (profitForRate <= 0) ? capitalForRate * CantonParams.CantonalMunicipalCapitalTax : capitalForRate * CantonParams.CantonParishCapitalTax;
+                dCapitalTax = (profitForRate <= 0) ? capitalForRate * CantonParams.LegalPersonMunicipalRate : capitalForRate * CantonParams.LegalPersonChurchRate;
                 dMinimum = 0;
                 break;
 
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                dCapitalTax = capitalForRate * CantonParams.HoldingCapitalTax;
-                dMinimum = (decimal)CantonParams.HoldingCapitalMinimum;
+                dCapitalTax = capitalForRate * CantonParams.CapitalTaxRateHolding;
+                dMinimum = (decimal)CantonParams.MinTaxHolding;
                 break;
 
             case EnmLegalBodyType.Association:
@@ -355,7 +355,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         // From 2020 the profit tax is credited against capital tax: in 2020 in full up to 8500,
         // and after that with a factor of 0.25, 0.5 and 0.75 for 2021 to 2023 and in full from
         // 2024, never below zero.
-        if (CantonParams.CapitalTaxCreditOnProfit && TaxYear >= 2020)
+        if (CantonParams.CreditProfitAgainstCapitalTax && TaxYear >= 2020)
         {
             decimal dCreditFactor = 1;
             if (TaxYear == 2020)
@@ -406,11 +406,11 @@ internal class GenevaTaxCalculator : CantonTaxBase
         decimal dFactor;
         if (scale.FromDate.Year < 2010)
         {
-            dFactor = CantonParams.CantonTaxSchedule / IndexBaseBefore2010;
+            dFactor = CantonParams.Index / IndexBaseBefore2010;
         }
         else
         {
-            dFactor = CantonParams.CantonTaxSchedule / IndexBaseFrom2010;
+            dFactor = CantonParams.Index / IndexBaseFrom2010;
         }
 
         foreach (ScalePoint point in scale.Brackets)
@@ -502,7 +502,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
 
         // Scales the fixed formula constant by the canton tax schedule relative to the 105.8 base,
         // rounded to a whole number, so a schedule of 105.8 leaves the constant unchanged.
-        double dTaxSchedule = Math.Round(5.482429E7 * ((double)CantonParams.CantonTaxSchedule / 105.8), 0, MidpointRounding.AwayFromZero);
+        double dTaxSchedule = Math.Round(5.482429E7 * ((double)CantonParams.Index / 105.8), 0, MidpointRounding.AwayFromZero);
 
         double dStep = m_dHMax;
 
@@ -602,7 +602,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
 
     public override string FormatText(string typeOfCommunity, bool blnMinMax = false)
     {
-        decimal dfact = CantonParams.IsMultiApplikationActive ? 100.0m : 1.0m;
+        decimal dfact = CantonParams.RateInPercent ? 100.0m : 1.0m;
         if (blnMinMax)
         {
             return NumberStringExtensions.TrimTrailingZeros((GetLegalBodyRate(typeOfCommunity, EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * dfact).ToString(CultureInfo.InvariantCulture));
@@ -612,13 +612,13 @@ internal class GenevaTaxCalculator : CantonTaxBase
         {
             return string.Empty;
         }
-        string result = NumberStringExtensions.TrimTrailingZeros((communityData.TaxRates.Rate * dfact).ToString(CultureInfo.InvariantCulture));
+        string result = NumberStringExtensions.TrimTrailingZeros((communityData.TaxRates.IncomeRate * dfact).ToString(CultureInfo.InvariantCulture));
 
         if (communityData.TaxRates.IsProvisional)
         {
             result += "**";
         }
-        else if (communityData.TaxRates.Year < TaxYear)
+        else if (communityData.TaxRates.ToYear < TaxYear)
         {
             result += "*";
         }
@@ -628,20 +628,20 @@ internal class GenevaTaxCalculator : CantonTaxBase
 
     public override string FormatDefaultText(bool blnMinMax = false)
     {
-        decimal dfact = CantonParams.IsMultiApplikationActive ? 100.0m : 1.0m;
+        decimal dfact = CantonParams.RateInPercent ? 100.0m : 1.0m;
 
         if (blnMinMax)
         {
-            return NumberStringExtensions.TrimTrailingZeros((CantonParams.LowerRateBound * dfact).ToString(CultureInfo.InvariantCulture)) + "/" + NumberStringExtensions.TrimTrailingZeros((CantonParams.UpperRateBound * dfact).ToString(CultureInfo.InvariantCulture));
+            return NumberStringExtensions.TrimTrailingZeros((CantonParams.NaturalPersonRate * dfact).ToString(CultureInfo.InvariantCulture)) + "/" + NumberStringExtensions.TrimTrailingZeros((CantonParams.LegalPersonRate * dfact).ToString(CultureInfo.InvariantCulture));
         }
 
-        string result = NumberStringExtensions.TrimTrailingZeros((CantonParams.CantonalMunicipalFactor * dfact).ToString(CultureInfo.InvariantCulture));
+        string result = NumberStringExtensions.TrimTrailingZeros((CantonParams.NaturalPersonRate * dfact).ToString(CultureInfo.InvariantCulture));
 
-        if (CantonParams.RateValidYear < TaxYear && (CantonParams.RateDecisionYear < TaxYear || CantonParams.RateValidYear > 0))
+        if (CantonParams.RateValidUntil < TaxYear && (CantonParams.ValidToYear < TaxYear || CantonParams.RateValidUntil > 0))
         {
             result += "*";
         }
-        else if (CantonParams.RateProvisional)
+        else if (CantonParams.ProvisionRateApplies)
         {
             result += "**";
         }
@@ -651,11 +651,11 @@ internal class GenevaTaxCalculator : CantonTaxBase
 
     public override decimal CalculateLegalBodyTaxD(TaxesLegalBodiesParams pr, EnmLegalBodyType leg, decimal profit, decimal capital, decimal specialProfit = 0m, decimal profitForRate = 0m, decimal capitalForRate = 0m, decimal reduction = 0m, decimal specialShare = 0m, int days = -1)
     {
-        decimal result = base.CalculateCapitalTaxWithCredit(pr, leg, profit, capital, specialProfit, profitForRate, capitalForRate, reduction, specialShare, days);
+        decimal result = base.CalculateLegalBodyTaxD(pr, leg, profit, capital, specialProfit, profitForRate, capitalForRate, reduction, specialShare, days);
 
         // Before 2020 the credit is the profit tax capped at 8500, scaled by the upper rate bound;
         // years from 2020 are handled in the capital tax itself.
-        if (CantonParams.CapitalTaxCreditOnProfit && TaxYear < 2020)
+        if (CantonParams.CreditProfitAgainstCapitalTax && TaxYear < 2020)
         {
             decimal dProfitTax = CalculateLegalBodyTaxG(pr, leg, profit, capital, profitForRate, capitalForRate, reduction, specialShare, false);
             dProfitTax += CalculateLegalBodyTaxG(pr, EnmLegalBodyType.LegalBodyAtSpecialRate, specialProfit, capital, specialProfit, capitalForRate, reduction, specialShare, false);
@@ -664,7 +664,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
             {
                 dProfitTax = 8500m;
             }
-            dProfitTax *= CantonParams.UpperRateBound;
+            dProfitTax *= CantonParams.LegalPersonRate;
             result -= dProfitTax;
             if (result < 0)
             {
@@ -704,9 +704,9 @@ internal class GenevaTaxCalculator : CantonTaxBase
 
         // Investment income below the standard yield on assets is raised to that yield in the net
         // income; for example, a yield rate of 0.01 on 1000000 with 4000 declared adds 6000.
-        if (Math.Max(decimal.Zero, pr.AdditionalParams.InvestmentIncome.Value) < CantonParams.TaxShieldYieldRate * dAssets)
+        if (Math.Max(decimal.Zero, pr.AdditionalParams.InvestmentIncome.Value) < CantonParams.MaxIncomeRatioRate * dAssets)
         {
-            dNetIncome += CantonParams.TaxShieldYieldRate * dAssets - pr.AdditionalParams.InvestmentIncome.Value;
+            dNetIncome += CantonParams.MaxIncomeRatioRate * dAssets - pr.AdditionalParams.InvestmentIncome.Value;
         }
 
         decimal dIncome = pr.AdditionalParams.RatedefIncome ?? pr.AdditionalParams.TaxableIncome.GetValueOrDefault();
@@ -877,11 +877,11 @@ internal class GenevaTaxCalculator : CantonTaxBase
         // flag set.
         if (dRate > 0 && blnPersonalTax)
         {
-            dResult += CantonParams.PersonalTax;
+            dResult += CantonParams.FixedTax;
         }
         if (dRateSpouse > 0 && blnPersonalTaxSpouse)
         {
-            dResult += CantonParams.PersonalTax;
+            dResult += CantonParams.FixedTax;
         }
         return dResult;
     }
@@ -901,7 +901,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         {
             return 0;
         }
-        return CalculateTariffWithOption(tax, iPayroll, assets, iChildren, false) * CantonParams.AssetsTaxFactor + CalculateAssetsSupplement(tax, assets, iChildren);
+        return CalculateTariffWithOption(tax, iPayroll, assets, iChildren, false) * CantonParams.IncomeFactor + CalculateAssetsSupplement(tax, assets, iChildren);
     }
 
     public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets tax, int iPayroll, decimal assets, string municipalityName, EnmDenomination den, EnmDenomination denspouse, int iChildren, string mun = null, string alias = null)
@@ -926,7 +926,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
     {
         // The legal-body rate weights the municipal income rate at 80 percent and the church rate
         // for legal bodies at 20 percent.
-        return 0.8m * CalculateTaxByKind(nameMunicipality, EnmTaxKind.Income) + 0.2m * CantonParams.ChurchRateLegalBodies;
+        return 0.8m * CalculateTaxByKind(nameMunicipality, EnmTaxKind.Income) + 0.2m * CantonParams.LegalPersonChurchRate;
     }
 
     /// <summary>
@@ -958,17 +958,17 @@ internal class GenevaTaxCalculator : CantonTaxBase
 
         // The rate is a fifth of the income rate, scaled by the combined cantonal-municipal and
         // parish factors.
-        dRate = dRate / 5.0m * (CantonParams.CantonalMunicipalFactor + CantonParams.CantonParishFactor);
+        dRate = dRate / 5.0m * (CantonParams.NaturalPersonRate + CantonParams.LegalPersonChurchRate);
         dRate = Math.Round(dRate, iDecimals, MidpointRounding.AwayFromZero);
         dTax = Math.Round(dRate * dCapital, 0, MidpointRounding.AwayFromZero);
 
         if (capital > 2000000.0m && TaxYear < 2023)
         {
-            dTax = Math.Round(dTax + (capital - 2000000.0m) * CantonParams.CapitalBenefitMaxRate, 0, MidpointRounding.AwayFromZero);
+            dTax = Math.Round(dTax + (capital - 2000000.0m) * CantonParams.MaxPensionSourceRate, 0, MidpointRounding.AwayFromZero);
         }
-        else if (dRate > CantonParams.CapitalBenefitMaxRate && TaxYear >= 2023)
+        else if (dRate > CantonParams.MaxPensionSourceRate && TaxYear >= 2023)
         {
-            dTax = Math.Round(CantonParams.CapitalBenefitMaxRate * dCapital, 0, MidpointRounding.AwayFromZero);
+            dTax = Math.Round(CantonParams.MaxPensionSourceRate * dCapital, 0, MidpointRounding.AwayFromZero);
         }
         return dTax;
     }
@@ -988,10 +988,10 @@ internal class GenevaTaxCalculator : CantonTaxBase
             // on the full amount.
             decimal dHalf = amount / 2;
             CantonTaxBase federal = TaxCalculator.GetCantonData(TaxYear, "CH");
-            decimal dFederalTax = federal.CalculatePensionCapitalTax(EnmTariffIncomeAssets.Normal, dHalf);
+            decimal dFederalTax = federal.CalculatePensionCapitalSource(EnmTariffIncomeAssets.Normal, dHalf);
             decimal? dWithholding = WithholdingCalculator.Instance.CalculateWithholding(TaxYear, CantonName, EnmTariffIncomeAssets.Normal, dHalf);
             decimal dRate = Math.Max(dWithholding.GetValueOrDefault() - dFederalTax, decimal.Zero) / dHalf;
-            dResult = amount * dRate + federal.CalculatePensionCapitalTax(EnmTariffIncomeAssets.Reduced, amount);
+            dResult = amount * dRate + federal.CalculatePensionCapitalSource(EnmTariffIncomeAssets.Reduced, amount);
         }
         else
         {
@@ -1002,7 +1002,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
 
     public override decimal GetFixedTax(int n)
     {
-        return CantonParams.DeductionLimit;
+        return CantonParams.FixedTax;
     }
 
     public override decimal CalculatePartnershipAmount(EnmPartnership partnership, decimal dIncome, decimal dIncomeSpouse, decimal dAssets, decimal dNetIncome, decimal dExtra = 0m, int iPers = 0)
@@ -1031,7 +1031,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
     {
         // The base is called with zero limits so the health premium total can be recomputed and
         // capped here against dMaxDeduction minus what has already been paid.
-        DeductionInsurance deductionInsurance = base.CalcDeductionPrimesInsurance(partnership, secondPillar, blnWithoutLimit, dIncome, dIncomeSpouse, decimal.Zero, decimal.Zero, dValue, dYoungAdults, dAdults, dChildren, dYoungAdultsSpouse, dAdultsSpouse);
+        DeductionInsurance deductionInsurance = base.CalculateInsuranceDeduction(partnership, secondPillar, blnWithoutLimit, dIncome, dIncomeSpouse, decimal.Zero, decimal.Zero, dValue, dYoungAdults, dAdults, dChildren, dYoungAdultsSpouse, dAdultsSpouse);
 
         decimal incomePrimeHealthInsurance = dAdults * DeductionData.HealthInsurance.AdultPremium;
         incomePrimeHealthInsurance += dYoungAdults * DeductionData.HealthInsurance.YoungAdultPremium;
@@ -1062,40 +1062,40 @@ internal class GenevaTaxCalculator : CantonTaxBase
         {
             if (secondEarner == EnmSecondEarner.No)
             {
-                dRebate += CantonParams.RebateCouple;
+                dRebate += CantonParams.DiscountMarried;
             }
             else if (secondEarner == EnmSecondEarner.YesOver50K)
             {
-                dRebate += CantonParams.RebateCoupleSecondEarnerOver50K;
+                dRebate += CantonParams.DiscountTwoParentsUnder50K;
             }
             else
             {
-                dRebate += CantonParams.RebateCoupleSecondEarner;
+                dRebate += CantonParams.DiscountTwoParents;
             }
         }
         else if (iChildren + iChildrenHalf > 0)
         {
-            dRebate += CantonParams.RebateSingleWithChildren;
+            dRebate += CantonParams.DiscountOneParent;
         }
         else
         {
-            dRebate += CantonParams.RebateSingle;
+            dRebate += CantonParams.DiscountSingle;
         }
 
         if (iChildren > 0)
         {
             // The first child gets one full rebate, each further child another, and each half
             // child counts as half.
-            dRebate = dRebate + CantonParams.RebatePerChild + (iChildren - 1) * CantonParams.RebatePerChild + iChildrenHalf * CantonParams.RebatePerChild / 2;
+            dRebate = dRebate + CantonParams.DiscountChildren + (iChildren - 1) * CantonParams.DiscountChildren + iChildrenHalf * CantonParams.DiscountChildren / 2;
         }
         else if (iChildrenHalf > 0)
         {
-            dRebate = dRebate + CantonParams.RebatePerChild / 2 + (iChildrenHalf - 1) * CantonParams.RebatePerChild / 2;
+            dRebate = dRebate + CantonParams.DiscountChildren / 2 + (iChildrenHalf - 1) * CantonParams.DiscountChildren / 2;
         }
 
         if (blnSingleParent && iChildren + iChildrenHalf > 0)
         {
-            dRebate += CantonParams.RebateSingleParent;
+            dRebate += CantonParams.DiscountOneParent;
         }
 
         // The salary-based rebate falls as income rises: 50, 40 or 30 percent of units times
@@ -1153,11 +1153,11 @@ internal class GenevaTaxCalculator : CantonTaxBase
         decimal dFactor;
         if (scale.FromDate.Year < 2010)
         {
-            dFactor = CantonParams.CantonTaxSchedule / IndexBaseLegacy;
+            dFactor = CantonParams.Index / IndexBaseLegacy;
         }
         else
         {
-            dFactor = CantonParams.CantonTaxSchedule / IndexBaseFrom2010;
+            dFactor = CantonParams.Index / IndexBaseFrom2010;
         }
 
         foreach (ScalePoint point in scale.Brackets)

@@ -26,7 +26,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
             }
         }
 
-        return CantonParams.LegalBodyTaxFactor;
+        return CantonParams.LegalPersonRate;
     }
 
     public override decimal GetLegalBodyRate(string taxSubKind, EnmTaxKindLegal taxKind = EnmTaxKindLegal.Profits, EnmLegalBodyType entityType = EnmLegalBodyType.CorporateEntity)
@@ -149,9 +149,9 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
                 // Non-profit bodies pay the flat rate on the whole profit once the
                 // rate-determining profit reaches the limit. Below it they pay nothing, so there
                 // is a step at the limit.
-                if (profitForRate >= (decimal)CantonParams.NonProfitProfitLimit)
+                if (profitForRate >= (decimal)CantonParams.MinProfitAssociation)
                 {
-                    tax = profit * CantonParams.FlatProfitRate;
+                    tax = profit * CantonParams.ProfitTaxRate;
                 }
                 else
                 {
@@ -160,7 +160,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
 
                 break;
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                tax = profit * CantonParams.FlatProfitRate;
+                tax = profit * CantonParams.ProfitTaxRate;
                 break;
             default:
                 tax = 0.0m;
@@ -183,18 +183,18 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
 
     private decimal CalculateProgressiveProfitTax(decimal profit, decimal profitForRate)
     {
-        if (profitForRate > (decimal)CantonParams.ProfitRateLimit)
+        if (profitForRate > (decimal)CantonParams.ProfitTaxLimit)
         {
             // Two-step rate: the part of profitForRate up to ProfitRateLimit at the lower rate,
             // the rest at the upper rate. The resulting average rate is then applied to profit.
             // Example: limit 100,000, rates 5% and 10%, profitForRate 200,000 gives 15,000, an
             // average of 7.5%, so profit 200,000 pays 15,000.
-            decimal tax = (decimal)CantonParams.ProfitRateLimit * CantonParams.LowerProfitRate + (profitForRate - (decimal)CantonParams.ProfitRateLimit) * CantonParams.UpperProfitRate;
+            decimal tax = (decimal)CantonParams.ProfitTaxLimit * CantonParams.ProfitTaxRate + (profitForRate - (decimal)CantonParams.ProfitTaxLimit) * CantonParams.ProfitTaxRateHigh;
 
             return tax / profitForRate * profit;
         }
 
-        return profit * CantonParams.LowerProfitRate;
+        return profit * CantonParams.ProfitTaxRate;
     }
 
     public override decimal CalculateScaledAmountWithFlag(decimal gain, int holdingYears, int holdingMonths = 0, bool isBusinessProperty = false, int ownerCount = 0, decimal ownershipShare = 1m, decimal taxableShare = 1m, bool returnRate = false)
@@ -266,14 +266,14 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                tax = capitalForRate * CantonParams.PrivilegedCapitalTaxRate;
-                minimumTax = (decimal)CantonParams.MinimumCapitalTax;
+                tax = capitalForRate * CantonParams.CapitalTaxRateMixed;
+                minimumTax = (decimal)CantonParams.MinTaxCompany;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (capitalForRate >= (decimal)CantonParams.NonProfitCapitalLimit)
+                if (capitalForRate >= (decimal)CantonParams.MinCapitalAssociation)
                 {
                     tax = capitalForRate * CantonParams.CapitalTaxRate;
                 }
@@ -343,7 +343,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
 
         // The credit is taken after the minimum is applied, so it can bring the tax below the
         // minimum, but never below zero.
-        if (CantonParams.CreditProfitTaxOnCapitalTax)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             tax -= profitTax;
             if (tax < 0m)
@@ -363,7 +363,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
             return 0.0m;
         }
 
-        decimal rate = CantonParams.AssetTaxRate;
+        decimal rate = CantonParams.WealthTaxRateAlt;
         if (!returnRate)
         {
             return Math.Round(assets * rate, 1, MidpointRounding.AwayFromZero);
@@ -410,7 +410,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
 
         // Only ordinary companies are multiplied by the canton factor. Privileged types from 2011
         // and non-profit types return the plain tax computed by CalculateLegalBodyTaxG.
-        return CalculateLegalBodyTaxG(taxParams, entityType, incomePreinferiorLoss, incomeSpecialYearIncome, incomeSpecialYearIncomePPP, incomeSpecialYearIncomePPW, incomeSpecialYearPart, incomeSpecialYearPart3, false) * CantonParams.LegalBodyTaxFactor;
+        return CalculateLegalBodyTaxG(taxParams, entityType, incomePreinferiorLoss, incomeSpecialYearIncome, incomeSpecialYearIncomePPP, incomeSpecialYearIncomePPW, incomeSpecialYearPart, incomeSpecialYearPart3, false) * CantonParams.LegalPersonRate;
     }
 
     public override decimal CalculateLegalBodyTaxA(TaxesLegalBodiesParams taxParams, EnmLegalBodyType entityType, decimal incomePreinferiorLoss, decimal incomeSpecialYearIncome, string progressType, decimal incomeSpecialYearIncomePPP = 0m, decimal incomeSpecialYearIncomePPW = 0m, decimal incomeSpecialYearPart = 0m, decimal incomeSpecialYearPart3 = 0m)
@@ -468,17 +468,17 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
 
         if (TaxYear >= 2010)
         {
-            innerResult = CantonParams.MinimumPayoutRate;
+            innerResult = CantonParams.MinPensionRate;
         }
         else
         {
             decimal payoutAmount = incomeTaxableAccruals;
-            if (CantonParams.PayoutSurchargeParts > 0)
+            if (CantonParams.PensionCumulativeYears > 0)
             {
                 payoutAmount += ParseAuszahlungsParam(payoutKey, Level.Three, 1);
             }
 
-            if (numberOfDependents == 2 && CantonParams.IncludePartnerPayoutPart)
+            if (numberOfDependents == 2 && CantonParams.PensionCumulativeCouple)
             {
                 payoutAmount += ParseAuszahlungsParam(payoutKey, Level.Three, 2);
             }
@@ -520,9 +520,9 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
                 innerResult /= annualAmount;
             }
 
-            if (innerResult < CantonParams.MinimumPayoutRate)
+            if (innerResult < CantonParams.MinPensionRate)
             {
-                innerResult = CantonParams.MinimumPayoutRate;
+                innerResult = CantonParams.MinPensionRate;
             }
         }
 
@@ -539,7 +539,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
     public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariff, decimal incomePartTaxRated)
     {
         // Flat rate on the rated part, with no rounding or zero check.
-        return incomePartTaxRated * CantonParams.FlatTariffRate;
+        return incomePartTaxRated * CantonParams.PensionTaxRate;
     }
 
     public override string FormatText(string taxRateKey, bool isLowerIncome = false)
@@ -612,12 +612,12 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
         // surcharge multiplication keeps the return path uniform.
         if (!taxPayee.HasFlag(EnmTaxPayee.Canton))
         {
-            return tax * (decimal.One + CantonParams.GiftTaxSurcharge);
+            return tax * (decimal.One + CantonParams.InheritanceBaseTax);
         }
 
         if (!taxType.HasFlag(EnmTaxKind.Gift) && !taxType.HasFlag(EnmTaxKind.Heritage))
         {
-            return tax * (decimal.One + CantonParams.GiftTaxSurcharge);
+            return tax * (decimal.One + CantonParams.InheritanceBaseTax);
         }
 
         decimal rate;
@@ -700,6 +700,6 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
 
         tax += donationDeclaredProperty * rate;
         // The cantonal surcharge is applied on top of the relationship tax.
-        return tax * (decimal.One + CantonParams.GiftTaxSurcharge);
+        return tax * (decimal.One + CantonParams.InheritanceBaseTax);
     }
 }

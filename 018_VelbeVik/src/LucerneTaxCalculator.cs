@@ -118,10 +118,10 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		case EnmLegalBodyType.OtherLegalBody:
 			// Associations, foundations and similar bodies pay the ordinary profit rate only once
 			// total profit reaches the threshold; below it they pay nothing.
-			tax = (profit >= (decimal)CantonParams.NonProfitTaxThreshold) ? (amount * CantonParams.ProfitTaxRate) : decimal.Zero;
+			tax = (profit >= (decimal)CantonParams.MinProfitAssociation) ? (amount * CantonParams.ProfitTaxRate) : decimal.Zero;
 			break;
 		case EnmLegalBodyType.CollectiveCapitalInvestments:
-			tax = amount * CantonParams.CollectiveInvestmentRate;
+			tax = amount * CantonParams.ProfitTaxRateKkdg;
 			break;
 		default:
 			tax = decimal.Zero;
@@ -229,22 +229,22 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		case EnmLegalBodyType.InvestmentCompany:
 			// Two-step tariff: the lower rate applies up to the bracket limit and the upper rate
 			// only to the excess.
-			tax = ((capital > (decimal)CantonParams.CapitalTaxBracketLimit) ? ((decimal)CantonParams.CapitalTaxBracketLimit * CantonParams.CapitalTaxLowerRate + (capital - (decimal)CantonParams.CapitalTaxBracketLimit) * CantonParams.CapitalTaxUpperRate) : (capital * CantonParams.CapitalTaxLowerRate));
+			tax = ((capital > (decimal)CantonParams.CapitalTaxLimit) ? ((decimal)CantonParams.CapitalTaxLimit * CantonParams.CapitalTaxRate + (capital - (decimal)CantonParams.CapitalTaxLimit) * CantonParams.CapitalTaxRateHigh) : (capital * CantonParams.CapitalTaxRate));
 			break;
 		case EnmLegalBodyType.DomiciliaryCompany:
 		case EnmLegalBodyType.HoldingCompany:
 		case EnmLegalBodyType.ManagementCompany:
-			tax = capital * CantonParams.SpecialCompanyCapitalRate;
-			minimumTax = (decimal)CantonParams.SpecialCompanyMinimumCapitalTax;
+			tax = capital * CantonParams.CapitalTaxRateMixed;
+			minimumTax = (decimal)CantonParams.MinTaxCompany;
 			break;
 		case EnmLegalBodyType.Association:
 		case EnmLegalBodyType.Foundation:
 		case EnmLegalBodyType.OtherLegalBody:
-			if (capital >= (decimal)CantonParams.NonProfitCapitalThreshold)
+			if (capital >= (decimal)CantonParams.MinCapitalAssociation)
 			{
 				// Unlike the two-step tariff above, non-profit bodies above the limit pay the
 				// upper rate on their whole capital.
-				tax = ((capital > (decimal)CantonParams.CapitalTaxBracketLimit) ? (capital * CantonParams.CapitalTaxUpperRate) : (capital * CantonParams.CapitalTaxLowerRate));
+				tax = ((capital > (decimal)CantonParams.CapitalTaxLimit) ? (capital * CantonParams.CapitalTaxRateHigh) : (capital * CantonParams.CapitalTaxRate));
 			}
 			else
 			{
@@ -300,7 +300,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		{
 			tax = minimumTax;
 		}
-		if (CantonParams.CreditProfitTaxAgainstCapitalTax)
+		if (CantonParams.CreditProfitAgainstCapitalTax)
 		{
 			tax -= profitTax;
 			if (tax < 0m)
@@ -363,11 +363,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 			return 0m;
 		}
 		decimal basis = capitalPayment;
-		if (CantonParams.PayoutParameterCount > 0)
+		if (CantonParams.PensionCumulativeYears > 0)
 		{
 			basis += ParseAuszahlungsParam(payoutParams, Level.One, 1);
 		}
-		if (personCount == 2 && CantonParams.IncludeSpousePayout)
+		if (personCount == 2 && CantonParams.PensionCumulativeCouple)
 		{
 			basis += ParseAuszahlungsParam(payoutParams, Level.One, 2);
 		}
@@ -400,9 +400,9 @@ internal class LucerneTaxCalculator : CantonTaxBase
 			// Example: a scale tax of 9000 on a basis of 100000 gives 0.09 / 3 = 0.03 before the
 			// minimum is applied.
 			rate = rate / basis / 3.0m;
-			if (rate < CantonParams.CapitalPaymentMinimumRate)
+			if (rate < CantonParams.MinPensionRate)
 			{
-				rate = CantonParams.CapitalPaymentMinimumRate;
+				rate = CantonParams.MinPensionRate;
 			}
 			if (!asRate)
 			{
@@ -422,7 +422,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 	public override decimal CalculateScaledAmount(decimal amount, int years, int option = 0, bool noIncrement = false, int index = 0, decimal factor = 1m, decimal secondFactor = 1m)
 	{
 		// Same computation with its amount scaled by the part-savings increase rate.
-		return CalculateScaledAmountWithFlag(amount, years, option, noIncrement, index, factor, secondFactor, false) * CantonParams.PartSavingsIncreaseRate;
+		return CalculateScaledAmountWithFlag(amount, years, option, noIncrement, index, factor, secondFactor, false) * CantonParams.PensionQuotient;
 	}
 
 	public override decimal CalculateLegalBodyTaxB(TaxesLegalBodiesParams parameters, EnmLegalBodyType legalBodyType, decimal taxableProfit, decimal taxableCapital, string municipality, decimal specialRateProfit = 0m, decimal profit = 0m, decimal capital = 0m, decimal reductionFactor = 0m, decimal reliefShare = 0m, int days = -1)
@@ -504,7 +504,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 	/// </summary>
 	public override decimal CalculateIncomeDeduction(TaxesIncomeParams parameters, TaxesIncomeResults results, decimal additionalIncome)
 	{
-		decimal maximumRate = (parameters.Tariff == EnmTariffIncomeAssets.Reduced) ? CantonParams.MaximumIncomeBurdenRateReduced : CantonParams.MaximumIncomeBurdenRateNormal;
+		decimal maximumRate = (parameters.Tariff == EnmTariffIncomeAssets.Reduced) ? CantonParams.MaxIncomeRatioRate : CantonParams.MaxIncomeRate;
 		decimal deduction = default(decimal);
 		decimal totalTax = results.CantonTax - results.CantonFixTax + results.MunicipalityTax - results.MunicipalityFixTax + results.ParishTaxTotal;
 		if (totalTax == 0m)
@@ -543,11 +543,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		{
 			return decimal.Zero;
 		}
-		if (totalTax <= (Math.Max(0m, parameters.TaxableAssets) + additionalAssets) * CantonParams.MaximumAssetsBurdenRate)
+		if (totalTax <= (Math.Max(0m, parameters.TaxableAssets) + additionalAssets) * CantonParams.MaxWealthRate)
 		{
 			return deduction;
 		}
-		deduction = (Math.Max(0m, parameters.TaxableAssets) + additionalAssets) * CantonParams.MaximumAssetsBurdenRate - totalTax;
+		deduction = (Math.Max(0m, parameters.TaxableAssets) + additionalAssets) * CantonParams.MaxWealthRate - totalTax;
 		decimal factor = deduction / totalTax;
 		results.CantonReduction = Math.Round(results.CantonTax * factor, 1, MidpointRounding.AwayFromZero);
 		results.CantonTax += results.CantonReduction;
@@ -575,7 +575,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		{
 			return -1.0m;
 		}
-		return CalculateCapitalPaymentTax(tariff, 1, capitalPayment, string.Empty, false) * CantonParams.CapitalPaymentShareFactor;
+		return CalculateTariffByCode(tariff, 1, capitalPayment, string.Empty, false) * CantonParams.PensionQuotient;
 	}
 
 	/// <summary>

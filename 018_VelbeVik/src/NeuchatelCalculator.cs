@@ -54,7 +54,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		// income is still used below to spread the tax back out.
 		if (tariff == EnmTariffIncomeAssets.Reduced)
 		{
-			taxableIncome *= CantonParams.ReducedTariffFactor;
+			taxableIncome *= CantonParams.SplittingFactor;
 		}
 		taxableIncome = ApplyScaleRounding(taxableIncome, EnmScaleType.Income);
 		if (taxableIncome <= 0m)
@@ -115,7 +115,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 			}
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
 			{
-				tax = profit * CantonParams.CollectiveInvestmentProfitRate;
+				tax = profit * CantonParams.ProfitTaxRateKkdg;
 				break;
 			}
 			default:
@@ -214,12 +214,12 @@ internal class NeuchatelCalculator : CantonTaxBase
 			case EnmLegalBodyType.DomiciliaryCompany:
 			case EnmLegalBodyType.ManagementCompany:
 			{
-				tax = rateDeterminingCapital * CantonParams.HoldingCapitalTaxRate;
+				tax = rateDeterminingCapital * CantonParams.CapitalTaxRateHolding;
 				break;
 			}
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
 			{
-				tax = rateDeterminingCapital * CantonParams.CollectiveInvestmentCapitalTaxRate;
+				tax = rateDeterminingCapital * CantonParams.CapitalTaxRateKkdg;
 				break;
 			}
 			case EnmLegalBodyType.HoldingRegular:
@@ -263,7 +263,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		// Profit tax is credited against the capital tax for every type except holding,
 		// domiciliary, management and collective investment bodies, and the capital tax never
 		// drops below zero from this credit.
-		if (CantonParams.IsProfitTaxCreditedOnCapitalTax && (!(legalBodyType == EnmLegalBodyType.HoldingCompany ||
+		if (CantonParams.CreditProfitAgainstCapitalTax && (!(legalBodyType == EnmLegalBodyType.HoldingCompany ||
 			legalBodyType == EnmLegalBodyType.DomiciliaryCompany ||
 			legalBodyType == EnmLegalBodyType.ManagementCompany ||
 			legalBodyType == EnmLegalBodyType.CollectiveCapitalInvestments)))
@@ -287,7 +287,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		decimal taxableAssets = assets;
 		if (tariff == EnmTariffIncomeAssets.Reduced)
 		{
-			taxableAssets = ApplyScaleRounding(taxableAssets * CantonParams.ReducedTariffFactor, EnmScaleType.Assets);
+			taxableAssets = ApplyScaleRounding(taxableAssets * CantonParams.SplittingFactor, EnmScaleType.Assets);
 		}
 		if (taxableAssets <= 0m)
 		{
@@ -324,11 +324,11 @@ internal class NeuchatelCalculator : CantonTaxBase
 			return 0.0m;
 		}
 		decimal total = amount;
-		if (CantonParams.CapitalPaymentAggregation > 0)
+		if (CantonParams.PensionCumulativeYears > 0)
 		{
 			total += CantonTaxBase.ParseAuszahlungsParam(payouts, (Level)3, 1);
 		}
-		if (maritalStatus == 2 && CantonParams.AggregatePartnerCapitalPayments)
+		if (maritalStatus == 2 && CantonParams.PensionCumulativeCouple)
 		{
 			total += CantonTaxBase.ParseAuszahlungsParam(payouts, (Level)3, 2);
 		}
@@ -337,9 +337,9 @@ internal class NeuchatelCalculator : CantonTaxBase
 		// again.
 		decimal rate = CalculateAdditionalIncomeC(null, (TaxYear < 2016) ? EnmTariffIncomeAssets.Normal : tariff, maritalStatus, total, 0, 0, false) / 4 / total;
 		// The computed rate never falls below the configured minimum rate.
-		if (rate < CantonParams.CapitalPaymentMinimumRate)
+		if (rate < CantonParams.MinPensionRate)
 		{
-			rate = CantonParams.CapitalPaymentMinimumRate;
+			rate = CantonParams.MinPensionRate;
 		}
 		if (returnRate)
 		{
@@ -350,22 +350,22 @@ internal class NeuchatelCalculator : CantonTaxBase
 	public override string FormatDefaultText(bool forLegalBodies = false)
 	{
 		// A multiplier held as a fraction is shown as a percentage.
-		decimal d = ((!forLegalBodies) ? CantonParams.TaxMultiplier : CantonParams.LegalBodyTaxMultiplier) * ((CantonParams.IsTaxMultiplierFraction) ? 100.0m : 1.0m);
+		decimal d = ((!forLegalBodies) ? CantonParams.NaturalPersonRate : CantonParams.LegalPersonRate) * ((CantonParams.RateInPercent) ? 100.0m : 1.0m);
 		string text = NumberStringExtensions.TrimTrailingZeros(d.ToString(CultureInfo.InvariantCulture));
 		// One asterisk marks a multiplier used for a year after its definitive year; such text
 		// never gets the second remark mark.
-		if (CantonParams.TaxMultiplierYear >= TaxYear)
+		if (CantonParams.ValidToYear >= TaxYear)
 		{
-			if (CantonParams.TaxMultiplierDefinitiveYear > 0 && CantonParams.TaxMultiplierDefinitiveYear < TaxYear)
+			if (CantonParams.RateValidUntil > 0 && CantonParams.RateValidUntil < TaxYear)
 			{
 				return text + "*";
 			}
 		}
-		else if (CantonParams.TaxMultiplierDefinitiveYear < TaxYear)
+		else if (CantonParams.RateValidUntil < TaxYear)
 		{
 			return text + "*";
 		}
-		if (CantonParams.HasTaxMultiplierRemark)
+		if (CantonParams.ProvisionRateApplies)
 		{
 			text += "**";
 		}
@@ -382,9 +382,9 @@ internal class NeuchatelCalculator : CantonTaxBase
 	public override decimal CalculateAdditionalIncomeA(TaxesIncomeAdditionalParams additionalParams, EnmTariffIncomeAssets tariff, int maritalStatus, decimal income, string municipality, int children, int supportedPersons, bool includePersonalTax)
 	{
 		decimal simpleTax = CalculateAdditionalIncomeC(additionalParams, tariff, maritalStatus, income, children, supportedPersons, false);
-		decimal multiplier = CantonParams.TaxMultiplier;
+		decimal multiplier = CantonParams.NaturalPersonRate;
 		decimal personalTax = GetPersonalTax(maritalStatus);
-		decimal childReduction = children * CantonParams.TaxReductionPerChild;
+		decimal childReduction = children * CantonParams.ChildReduction;
 		return Math.Max(simpleTax * multiplier + ((!includePersonalTax) ? 0 : personalTax) - childReduction, 0m);
 	}
 	public override decimal CalculateAdditionalIncomeFull(TaxesIncomeAdditionalParams additionalParams, EnmTariffIncomeAssets tariff, int maritalStatus, decimal income, string municipality, EnmDenomination denomination, EnmDenomination partnerDenomination, int children, int supportedPersons, bool includeFixedAmount, bool option, string denominationParams = null, string partnerDenominationParams = null)
@@ -404,7 +404,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		// The fixed church amount is added only when a church rate applies.
 		if (churchRate > 0.0m && includeFixedAmount)
 		{
-			tax += CantonParams.ChurchTaxFixedAmount;
+			tax += CantonParams.FixedChurchTax;
 		}
 		return tax;
 	}
@@ -414,11 +414,11 @@ internal class NeuchatelCalculator : CantonTaxBase
 		CantonTaxBase federal = TaxCalculator.GetCantonData(TaxYear, "CH");
 		if (TaxYear >= 2021)
 		{
-			tax = CalculateCapitalPaymentTax(tariff, 1, amount, string.Empty, false) * CantonParams.CapitalPaymentMultiplier;
+			tax = CalculateTariffByCode(tariff, 1, amount, string.Empty, false) * CantonParams.PensionQuotient;
 		}
 		else
 		{
-			tax = CalculateCapitalPaymentTax(EnmTariffIncomeAssets.Normal, 1, amount, string.Empty, false) * CantonParams.CapitalPaymentMultiplier;
+			tax = CalculateTariffByCode(EnmTariffIncomeAssets.Normal, 1, amount, string.Empty, false) * CantonParams.PensionQuotient;
 		}
 		if (TaxYear < 2006)
 		{
@@ -427,9 +427,9 @@ internal class NeuchatelCalculator : CantonTaxBase
 			// Average of the single and married scale results, divided by five, then halved and
 			// rounded to whole units.
 			decimal averageTax = Math.Round((singleTax + marriedTax) / 5.0m / 2.0m, 0, MidpointRounding.AwayFromZero);
-			tax = tax - federal.CalculateCapitalPaymentTotalTax(tariff, amount) + averageTax;
+			tax = tax - federal.CalculatePensionCapitalSource(tariff, amount) + averageTax;
 		}
-		if (CantonParams.CapitalPaymentFlatRate > 0m)
+		if (CantonParams.PensionTaxRate > 0m)
 		{
 			// At or above the threshold a flat rate replaces the scale tax; from 2021 on the
 			// federal tax is subtracted from it.
@@ -437,10 +437,10 @@ internal class NeuchatelCalculator : CantonTaxBase
 			{
 				if (TaxYear < 2021)
 				{
-					return amount * CantonParams.CapitalPaymentFlatRate;
+					return amount * CantonParams.PensionTaxRate;
 				}
-				decimal federalTax = federal.CalculateCapitalPaymentTotalTax(tariff, amount);
-				return amount * CantonParams.CapitalPaymentFlatRate - federalTax;
+				decimal federalTax = federal.CalculatePensionCapitalSource(tariff, amount);
+				return amount * CantonParams.PensionTaxRate - federalTax;
 			}
 		}
 		return tax;

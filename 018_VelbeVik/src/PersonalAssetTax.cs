@@ -229,7 +229,7 @@ class PersonalAssetTax : CantonTaxBase
 
                 // The minimum tax applies only to these for-profit types and never to
                 // ideal-purpose bodies. It raises result further down, after time-apportioning.
-                reduction = CantonParams.MinimumPropertyTax;
+                reduction = CantonParams.RealEstateTaxMin;
             }
         }
         // At state level only the rate per unit of percentIdealPurposes is returned, before
@@ -311,7 +311,7 @@ class PersonalAssetTax : CantonTaxBase
         decimal rate;
         // Without a positive NotUsedInCalculation, capital stays 0. From 2007 that value then
         // becomes a divisor in the rate below.
-        capital = CantonParams.NotUsedInCalculation > 0 ? totalGrossIncome + ParseAuszahlungsParam(totalGrossIncomeText, Level.Three, 1) : 0.0M;
+        capital = CantonParams.PensionCumulativeYears > 0 ? totalGrossIncome + ParseAuszahlungsParam(totalGrossIncomeText, Level.Three, 1) : 0.0M;
         if (TaxYear < 2007)
         {
             // Before 2007 gender and age come from the text. Gender must be 1 (male) or 2 (female)
@@ -323,7 +323,7 @@ class PersonalAssetTax : CantonTaxBase
             rate = 0;
             // The capital is converted by the per-mille factor for age and gender from the table
             // year, e.g. 100000 at factor 60 gives 6000.
-            var amount = ApplyScaleRounding(capital * PensionDeductionRegistry.FindYear(CantonParams.TableYear).GetFactor(age, gender == 1 ? EnmGender.Male : EnmGender.Female) / 1000,
+            var amount = ApplyScaleRounding(capital * PensionDeductionRegistry.FindYear(CantonParams.PensionRateTable).GetFactor(age, gender == 1 ? EnmGender.Male : EnmGender.Female) / 1000,
                 EnmScaleType.Income);
             if (amount <= 0)
                 return 0.0M;
@@ -340,8 +340,8 @@ class PersonalAssetTax : CantonTaxBase
                 break;
             }
             rate = Math.Round(rate / amount, 6, MidpointRounding.AwayFromZero);
-            if (rate < CantonParams.MinimalPercentRate)
-                rate = CantonParams.MinimalPercentRate;
+            if (rate < CantonParams.MinPensionRate)
+                rate = CantonParams.MinPensionRate;
         }
         else
         {
@@ -349,8 +349,8 @@ class PersonalAssetTax : CantonTaxBase
             // the capital, but never below MinimalPercentRate.
             int divisor = TaxYear < 2011 ? 3 : 4;
             rate = CalculateAdditionalIncomeC(null, scaleType, totalAccountHistoryYears, capital, 0, 0, false) / divisor / capital;
-            if (rate < CantonParams.MinimalPercentRate)
-                rate = CantonParams.MinimalPercentRate;
+            if (rate < CantonParams.MinPensionRate)
+                rate = CantonParams.MinPensionRate;
         }
         if (!calculatePercentage)
             return Math.Round(totalGrossIncome * rate, 2, MidpointRounding.AwayFromZero);
@@ -366,17 +366,17 @@ class PersonalAssetTax : CantonTaxBase
     {
         // Separate living minimums are stored scaled down by 100, so they are multiplied back for
         // display.
-        decimal result = (showUah ? CantonParams.AmountGuaranteedSupport : CantonParams.LivingMinimum) * (CantonParams.IsLivingMinimumSeparate ? 100.0M : 1.0M);
+        decimal result = (showUah ? CantonParams.LegalPersonRate : CantonParams.NaturalPersonRate) * (CantonParams.RateInPercent ? 100.0M : 1.0M);
         string text = NumberStringExtensions.TrimTrailingZeros(result.ToString(CultureInfo.InvariantCulture));
         // One star marks a minimum past its last year of existence. The check returns early, so
         // two stars for a provisional value are never added to it.
-        if (CantonParams.LastYearOfExistenceLivingMinimum < TaxYear &&
-            (CantonParams.ReferenceYear < TaxYear || CantonParams.LastYearOfExistenceLivingMinimum > 0))
+        if (CantonParams.RateValidUntil < TaxYear &&
+            (CantonParams.ValidToYear < TaxYear || CantonParams.RateValidUntil > 0))
         {
             text += "*";
             return text;
         }
-        if (CantonParams.IsLivingMinimumProvisional)
+        if (CantonParams.ProvisionRateApplies)
             text += "**";
         return text;
     }

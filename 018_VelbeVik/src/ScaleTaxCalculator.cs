@@ -74,7 +74,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 objScale = ScaleProvider.LoadScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 
                 if (p_objParams != null && p_objParams.IncomeSecondEarner.HasValue
-                    && p_objParams.IncomeSecondEarner.Value >= (decimal)CantonParams.SecondEarnerIncomeThreshold)
+                    && p_objParams.IncomeSecondEarner.Value >= (decimal)CantonParams.DiscountTwoParentsIncomeLimit)
                     decTaxable -= p_objParams.IncomeSecondEarner.Value * 0.35m;
 
                 // decRemaining must be restarted from the reduced base. Otherwise the bracket walk
@@ -131,7 +131,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             return Math.Round(decTax / decTaxable, 6, MidpointRounding.AwayFromZero);
         }
 
-        return (!blnResultByUnitCase) ? p_decIncome * CantonParams.IncomeFlatRate : CantonParams.IncomeFlatRate;
+        return (!blnResultByUnitCase) ? p_decIncome * CantonParams.PensionTaxRate : CantonParams.PensionTaxRate;
     }
 
     /// <summary>
@@ -186,7 +186,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // Associations and similar bodies get a fixed allowance deducted first. Only the
                 // part above it is taxed.
-                decProfit = decProfit - (decimal)CantonParams.ProfitAllowance;
+                decProfit = decProfit - (decimal)CantonParams.MinProfitAssociation;
 
                 if (decProfit > decimal.Zero)
                 {
@@ -327,7 +327,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             return Math.Round(decTax / p_decAssets, 7, MidpointRounding.AwayFromZero);
         }
 
-        decRate = CantonParams.AssetsFlatRate;
+        decRate = CantonParams.WealthTaxRateAlt;
 
         if (!p_blnResultByUnitCase)
             return Math.Round(p_decAssets * decRate, 1, MidpointRounding.AwayFromZero);
@@ -350,10 +350,10 @@ internal class ScaleTaxCalculator : CantonTaxBase
         {
             decimal decTotal = p_decIncome;
 
-            if (CantonParams.PayoutParameterCount > 0)
+            if (CantonParams.PensionCumulativeYears > 0)
                 decTotal += ParseAuszahlungsParam(p_xIncome, Level.One, 1);
 
-            if (p_intTariffCode == 2 && CantonParams.PayoutParameterForCouples)
+            if (p_intTariffCode == 2 && CantonParams.PensionCumulativeCouple)
                 decTotal += ParseAuszahlungsParam(p_xIncome, Level.One, 2);
 
             if (TaxYear < 2007)
@@ -404,7 +404,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
     public override string FormatDenominatedLabel(string p_strPlace, EnmDenomination p_eDenomination, string p_strParish = null, bool p_blnLongFormat = false)
     {
         string strResult = null;
-        decimal decFactor = CantonParams.ShowLabelRatesInPercent ? 100.0m : 1.0m;
+        decimal decFactor = CantonParams.RateInPercent ? 100.0m : 1.0m;
         decimal decRate;
 
         if (p_blnLongFormat)
@@ -473,7 +473,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                p_decMinorAmountCollect -= (decimal)CantonParams.ProfitAllowance;
+                p_decMinorAmountCollect -= (decimal)CantonParams.MinProfitAssociation;
                 break;
             case EnmLegalBodyType.HoldingCompany:
                 p_decMinorAmountCollect = decimal.Zero;
@@ -485,7 +485,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
 
         // Entities at the special rate always use 0.002. All others use the configured rate and
         // are then reduced by the ownership share.
-        decimal decDiscuss = p_eTypeEntity == EnmLegalBodyType.LegalBodyAtSpecialRate ? 0.002m : CantonParams.LegalBodyProfitRate;
+        decimal decDiscuss = p_eTypeEntity == EnmLegalBodyType.LegalBodyAtSpecialRate ? 0.002m : CantonParams.ProfitTaxRate;
 
         decimal decCollect = p_decMinorAmountCollect * decDiscuss * CalculateLegalTaxByKind(p_strPlace, EnmTaxKindLegal.Profits);
 
@@ -516,10 +516,10 @@ internal class ScaleTaxCalculator : CantonTaxBase
         {
             // Dividing by 3 and by 6 and multiplying by 5 gives 5/18. For example, a pension tax
             // of 1'800 gives 500.
-            return Math.Round(CalculatePensionCapitalTax(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) / 3.0m / 6.0m * 5.0m, 1, MidpointRounding.AwayFromZero);
+            return Math.Round(CalculateTariffByCode(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) / 3.0m / 6.0m * 5.0m, 1, MidpointRounding.AwayFromZero);
         }
 
-        return CalculatePensionCapitalTax(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) * CalculateTaxByKind(p_strPlace, EnmTaxKind.Income);
+        return CalculateTariffByCode(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) * CalculateTaxByKind(p_strPlace, EnmTaxKind.Income);
     }
 
     /// <summary>
@@ -529,12 +529,12 @@ internal class ScaleTaxCalculator : CantonTaxBase
     public override decimal CalculateTariffByTextAlt(EnmTariffIncomeAssets p_eOption, int p_intTariffCode, decimal p_decIncome, string p_strPlace, string p_xIncome)
     {
         if (TaxYear < 2007)
-            return CalculatePensionCapitalTax(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) * CantonParams.StandardRate;
+            return CalculateTariffByCode(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) * CantonParams.NaturalPersonRate;
 
         if (TaxYear < 2009)
-            return Math.Round(CalculatePensionCapitalTax(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) / 3.0m * 2.0m, 1);
+            return Math.Round(CalculateTariffByCode(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) / 3.0m * 2.0m, 1);
 
-        return CalculatePensionCapitalTax(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) * CantonParams.StandardRate;
+        return CalculateTariffByCode(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) * CantonParams.NaturalPersonRate;
     }
 
     /// <summary>
@@ -555,7 +555,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                decResult = (decimal)CantonParams.MinimumLegalBodyTax;
+                decResult = (decimal)CantonParams.MinTaxCompany;
                 break;
         }
 
@@ -579,18 +579,18 @@ internal class ScaleTaxCalculator : CantonTaxBase
 
         if (p_blnLongFormat)
         {
-            decAmount = GetLegalBodyTaxRate(EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * (CantonParams.ShowRatesInPercent ? 100.0m : 1.0m);
+            decAmount = GetLegalBodyTaxRate(EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
             string strProfits = NumberStringExtensions.TrimTrailingZeros(decAmount.ToString(CultureInfo.InvariantCulture));
-            decAmount = GetLegalBodyTaxRate(EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * (CantonParams.ShowRatesInPercent ? 100.0m : 1.0m);
+            decAmount = GetLegalBodyTaxRate(EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
             return strProfits + "/" + NumberStringExtensions.TrimTrailingZeros(decAmount.ToString(CultureInfo.InvariantCulture));
         }
 
-        decAmount = CantonParams.StandardRate * (CantonParams.ShowRatesInPercent ? 100.0m : 1.0m);
+        decAmount = CantonParams.NaturalPersonRate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
         strResult = NumberStringExtensions.TrimTrailingZeros(decAmount.ToString(CultureInfo.InvariantCulture));
 
-        if (CantonParams.StandardRateYear < TaxYear && (CantonParams.StandardRateBaseYear < TaxYear || CantonParams.StandardRateYear > 0))
+        if (CantonParams.RateValidUntil < TaxYear && (CantonParams.ValidToYear < TaxYear || CantonParams.RateValidUntil > 0))
             strResult += "*";
-        else if (CantonParams.StandardRateIsMultiYear)
+        else if (CantonParams.ProvisionRateApplies)
             strResult += "**";
 
         return strResult;
@@ -630,16 +630,16 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                decCollect = p_decCapitalBase * CantonParams.HoldingCapitalRate;
+                decCollect = p_decCapitalBase * CantonParams.CapitalTaxRateHolding;
 
                 if (!p_objParams.IdealPurpose)
-                    decMinimum = (decimal)CantonParams.HoldingMinimumTax;
+                    decMinimum = (decimal)CantonParams.MinTaxHolding;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (p_decCapitalBase >= (decimal)CantonParams.CapitalThreshold && TaxYear < 2009)
+                if (p_decCapitalBase >= (decimal)CantonParams.CapitalTaxLimit && TaxYear < 2009)
                     decCollect = CalculateCapitalTariff(EnmTariffIncomeAssets.Normal, 1, p_decCapitalBase, "", 0);
                 break;
             default:
@@ -674,7 +674,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
     /// </summary>
     public override string FormatText(string p_strPlace, bool p_blnLongFormat = false)
     {
-        decimal decFactor = CantonParams.ShowRatesInPercent ? 100.0m : 1.0m;
+        decimal decFactor = CantonParams.RateInPercent ? 100.0m : 1.0m;
 
         if (p_blnLongFormat)
         {
@@ -687,7 +687,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
         if (objMunicipality == null)
             return string.Empty;
 
-        decimal decAmount = objMunicipality.TaxRates.Rate * (CantonParams.ShowRatesInPercent ? 100.0m : 1.0m);
+        decimal decAmount = objMunicipality.TaxRates.Rate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
         string strResult = NumberStringExtensions.TrimTrailingZeros(decAmount.ToString(CultureInfo.InvariantCulture));
 
         if (objMunicipality.TaxRates.IsMultiYear)
@@ -719,7 +719,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             if (CalculateKindedAmount(p_strPlace, p_eDenomination, p_strParish, EnmTaxKind.Income) > decimal.Zero)
                 decRate = 1.0m;
 
-            return Math.Round(CalculatePensionCapitalTax(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) / 3.0m / 6.0m * decRate, 1, MidpointRounding.AwayFromZero);
+            return Math.Round(CalculateTariffByCode(p_eOption, p_intTariffCode, p_decIncome, p_xIncome, false) / 3.0m / 6.0m * decRate, 1, MidpointRounding.AwayFromZero);
         }
 
         if (TaxYear >= 2009)
@@ -788,7 +788,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
     public override decimal CalculateDenominatedAmountA(string p_strPlace, int p_intTariffCode, EnmDenomination p_eDenomination, string p_strParish)
     {
         decimal decAmount = p_eDenomination == EnmDenomination.RomanCatholic || p_eDenomination == EnmDenomination.ChristianCatholic
-          ? CantonParams.ChurchFlatAmount : 0.0m;
+          ? CantonParams.FixedChurchTax : 0.0m;
         decimal decShare = p_intTariffCode == 2 ? decAmount / 2 : decAmount;
         decimal decLookup = base.CalculateLookupAmount(p_strPlace, p_intTariffCode);
 
@@ -811,7 +811,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
         // Before 2009, one tenth of the assets is multiplied by the local rate and the asset
         // factor, without using the asset tariff.
         if (TaxYear < 2009)
-            return p_decAssets / 10.0m * CalculateTaxByKind(p_strPlace, EnmTaxKind.Income) * CantonParams.AssetsFactor;
+            return p_decAssets / 10.0m * CalculateTaxByKind(p_strPlace, EnmTaxKind.Income) * CantonParams.IncomeFactor;
 
         return CalculateTariffWithOption(p_eOption, p_intTariffCode, p_decAssets, p_intMembers, false) * CalculateTaxByKind(p_strPlace, EnmTaxKind.Income);
     }
@@ -824,11 +824,11 @@ internal class ScaleTaxCalculator : CantonTaxBase
         // The "* 100" shows that the church rate is kept at one hundredth of the scale that
         // AssetsRate expects. Couples use the average of both rates.
         if (p_intTariffCode != 2)
-            return p_decAssets * CantonParams.AssetsRate * decRate * 100;
+            return p_decAssets * CantonParams.WealthTaxRateAlt * decRate * 100;
 
         decimal decRatePartner = CalculateKindedAmount(p_strPlace, p_eDenominationPartner, p_strParishPartner, EnmTaxKind.Income);
 
-        return p_decAssets * CantonParams.AssetsRate * (decRate + decRatePartner) * 100 / 2.0m;
+        return p_decAssets * CantonParams.WealthTaxRateAlt * (decRate + decRatePartner) * 100 / 2.0m;
     }
 
     public override decimal CalculateLegalBodyTaxE(TaxesLegalBodiesParams p_objParams, EnmLegalBodyType p_eTypeEntity, decimal p_decMinorAmountCollect,
@@ -858,7 +858,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.ManagementCompany:
             case EnmLegalBodyType.LegalBodyAtSpecialRate:
                 if (TaxYear < 2009)
-                    return p_decMinorAmountCollect * CantonParams.ProfitFlatRate;
+                    return p_decMinorAmountCollect * CantonParams.ProfitTaxRate;
 
                 // From 2009 the arguments are passed by position into a method with a different
                 // parameter order. p_decCapital lands in the taxable-income slot that
@@ -878,7 +878,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 // Before 2009, associations and similar bodies with profit at or above the
                 // allowance are taxed on the whole amount through the income tariff. The allowance
                 // is not deducted.
-                if (p_decMinorAmountCollect >= (decimal)CantonParams.ProfitAllowance)
+                if (p_decMinorAmountCollect >= (decimal)CantonParams.MinProfitAssociation)
                     return CalculateAdditionalIncomeB(null, EnmTariffIncomeAssets.Normal, 1, p_decMinorAmountCollect, p_strPlace, 0, 0, false);
 
                 return 0.0m;
@@ -934,12 +934,12 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 if (TaxYear < 2009)
                 {
-                    if (p_decCapitalBase >= (decimal)CantonParams.CapitalThreshold)
+                    if (p_decCapitalBase >= (decimal)CantonParams.CapitalTaxLimit)
                         decCollect = CalculateIncomeTariffD(EnmTariffIncomeAssets.Normal, 1, p_decCapital, p_strPlace, 0);
                 }
                 else
                 {
-                    if (p_decCapitalBase >= (decimal)CantonParams.CapitalThreshold)
+                    if (p_decCapitalBase >= (decimal)CantonParams.CapitalTaxLimit)
                         decCollect = p_decCapital * objMunicipality.TaxRates.CapitalRate * 100 * (1.0m - p_decOwnershipPercentage);
                 }
                 break;
@@ -964,16 +964,16 @@ internal class ScaleTaxCalculator : CantonTaxBase
     {
         if (TaxYear < 2007)
             return p_decIncome * CalculateTaxByKind(MainLocation, EnmTaxKind.Income) * 2.0m / 5.0m +
-              CalculatePensionCapitalTax(p_eOption, 1, p_decIncome, string.Empty, false) * CantonParams.StandardRate;
+              CalculateTariffByCode(p_eOption, 1, p_decIncome, string.Empty, false) * CantonParams.NaturalPersonRate;
 
         if (TaxYear < 2011)
         {
             return CalculateTariffByTextAlt(p_eOption, 1, p_decIncome, MainLocation, string.Empty)
               + CalculateTariffByText(p_eOption, 1, p_decIncome, MainLocation, string.Empty)
-              + CalculateChurchTax(p_eOption, 1, p_decIncome, MainLocation, EnmDenomination.ChristianCatholic, EnmDenomination.ChristianCatholic, string.Empty, null, null);
+              + CalculateTariffWithDenominationsByCode(p_eOption, 1, p_decIncome, MainLocation, EnmDenomination.ChristianCatholic, EnmDenomination.ChristianCatholic, string.Empty, null, null);
         }
 
-        return p_decIncome * CantonParams.PensionCapitalFlatRate;
+        return p_decIncome * CantonParams.PensionTaxRate;
     }
 
     public override decimal CalculateSecondEarnerDeduction(EnmPartnership p_ePartnership, decimal p_decIncomeFirst, decimal p_decIncomeSecond, decimal p_decValue3,

@@ -208,9 +208,9 @@ internal class SchwyzCalculator : CantonTaxBase
             case EnmLegalBodyType.OtherLegalBody:
                 // These bodies pay a flat rate on the profit, but only once equity reaches the
                 // level. Below it they pay nothing.
-                if (equity >= CantonParams.CapitalTaxLevel)
+                if (equity >= CantonParams.CapitalTaxLimit)
                 {
-                    finalTax = profit * CantonParams.CapitalLegalBodiesRate;
+                    finalTax = profit * CantonParams.CapitalTaxRate;
                 }
                 else
                 {
@@ -252,18 +252,18 @@ internal class SchwyzCalculator : CantonTaxBase
     {
         decimal tax;
 
-        if (equity > CantonParams.ProfitTaxEquityLimit)
+        if (equity > CantonParams.ProfitTaxLimit)
         {
             // The equity up to the limit is taxed at the low rate and the rest at the high rate.
             // The blended rate over the equity is then applied to the profit. With a limit of 100
             // 000, rates of 0.02 and 0.04 and an equity of 300 000, the rate is 10 000 / 300 000 =
             // 3.33 %, so a profit of 60 000 pays 2 000.
-            tax = (CantonParams.ProfitTaxEquityLimit * CantonParams.ProfitTaxRateLow) + ((equity - CantonParams.ProfitTaxEquityLimit) * CantonParams.ProfitTaxRateHigh);
+            tax = (CantonParams.ProfitTaxLimit * CantonParams.ProfitTaxRate) + ((equity - CantonParams.ProfitTaxLimit) * CantonParams.ProfitTaxRateHigh);
             tax = tax / equity * profit;
         }
         else
         {
-            tax = profit * CantonParams.ProfitTaxRateLow;
+            tax = profit * CantonParams.ProfitTaxRate;
         }
 
         return tax;
@@ -373,19 +373,19 @@ internal class SchwyzCalculator : CantonTaxBase
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                tax = taxableCapital * CantonParams.CapitalTaxRateCorporate;
-                minimumTax = CantonParams.MinimumTaxCorporate;
+                tax = taxableCapital * CantonParams.CapitalTaxRate;
+                minimumTax = CantonParams.MinTaxCompany;
                 break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
                 tax = taxableCapital * CantonParams.CapitalTaxRateHolding;
-                minimumTax = CantonParams.MinimumTaxHolding;
+                minimumTax = CantonParams.MinTaxHolding;
                 break;
             case EnmLegalBodyType.Association:
-                tax = (taxableCapital - CantonParams.CapitalTaxExemption) * CantonParams.CapitalTaxRateAssociation;
+                tax = (taxableCapital - CantonParams.MinCapitalAssociation) * CantonParams.CapitalTaxRateAssociation;
                 // Associations have a minimum tax only before 2018.
-                minimumTax = TaxYear < 2018 ? (decimal)CantonParams.MinimumTaxAssociation : 0.0M;
+                minimumTax = TaxYear < 2018 ? (decimal)CantonParams.MinTaxAssociation : 0.0M;
 
                 // For associations the year decides the rule. Before 2010 the whole capital is
                 // taxed once it reaches the exemption, and nothing below it. From 2010 only the
@@ -395,12 +395,12 @@ internal class SchwyzCalculator : CantonTaxBase
                 {
                     tax = taxableCapital * CantonParams.CapitalTaxRateAssociation;
 
-                    if (taxableCapital < CantonParams.CapitalTaxExemption)
+                    if (taxableCapital < CantonParams.MinCapitalAssociation)
                     {
                         tax = 0.0M;
                     }
                 }
-                else if (TaxYear >= 2020 && taxableCapital < CantonParams.CapitalTaxExemption)
+                else if (TaxYear >= 2020 && taxableCapital < CantonParams.MinCapitalAssociation)
                 {
                     tax = 0.0M;
                 }
@@ -413,7 +413,7 @@ internal class SchwyzCalculator : CantonTaxBase
 
                 // Foundations and other bodies pay nothing below the exemption and on the whole
                 // capital at or above it.
-                if (taxableCapital < CantonParams.CapitalTaxExemption)
+                if (taxableCapital < CantonParams.MinCapitalAssociation)
                 {
                     tax = 0.0M;
                 }
@@ -475,7 +475,7 @@ internal class SchwyzCalculator : CantonTaxBase
             tax = minimumTax;
         }
 
-        if (CantonParams.OffsetProfitTaxAgainstCapitalTax)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             tax -= profitTax;
 
@@ -510,10 +510,10 @@ internal class SchwyzCalculator : CantonTaxBase
         {
             // Flat rate; the amount is rounded to one decimal. The returned rate does not depend
             // on the amount once it is positive.
-            return Math.Round(taxAmount * CantonParams.AssetsTaxRate, 1, MidpointRounding.AwayFromZero);
+            return Math.Round(taxAmount * CantonParams.WealthTaxRateAlt, 1, MidpointRounding.AwayFromZero);
         }
 
-        return CantonParams.AssetsTaxRate;
+        return CantonParams.WealthTaxRateAlt;
     }
 
     /// <summary>
@@ -551,14 +551,14 @@ internal class SchwyzCalculator : CantonTaxBase
 
         // Further payouts from the parameter string only raise the rate. Only taxAmount is taxed
         // at the end.
-        if (CantonParams.PayoutMode > 0)
+        if (CantonParams.PensionCumulativeYears > 0)
         {
             totalPayout += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.Three, 1);
         }
 
         // The partner's payouts count only for couples and only when the canton parameters ask for
         // it.
-        if (angleAssetDefined == 2 && CantonParams.IncludePartnerPayout)
+        if (angleAssetDefined == 2 && CantonParams.PensionCumulativeCouple)
         {
             totalPayout += CantonTaxBase.ParseAuszahlungsParam(payoutParameters, Level.Three, 2);
         }
@@ -578,9 +578,9 @@ internal class SchwyzCalculator : CantonTaxBase
         decimal rate = CalculateProgressiveIncomeTax(assetsType, angleAssetDefined, rateDeterminingAmount, 0, isCantonal, false) / rateDeterminingAmount;
 
         // The rate is capped, not the amount.
-        if (rate > CantonParams.MaxPayoutRate)
+        if (rate > CantonParams.MaxPensionRate)
         {
-            rate = CantonParams.MaxPayoutRate;
+            rate = CantonParams.MaxPensionRate;
         }
 
         if (!returnRate)
@@ -631,8 +631,8 @@ internal class SchwyzCalculator : CantonTaxBase
         // The simple tax on the cantonal scale is rounded to whole units and multiplied by the
         // cantonal tariff. The supplement is added only when isRareValues is set.
         decimal canton = Math.Round(CalculateProgressiveIncomeTax(assetsType, angleAssetDefined, taxAmount, taxType, true, false), 0, MidpointRounding.AwayFromZero);
-        decimal taxRate = CantonParams.TariffCantonal;
-        decimal supplement = CalculateSupplement(angleAssetDefined);
+        decimal taxRate = CantonParams.NaturalPersonRate;
+        decimal supplement = GetFixedTax(angleAssetDefined);
 
         return (canton * taxRate) + (isRareValues ? supplement : decimal.Zero);
     }
@@ -682,7 +682,7 @@ internal class SchwyzCalculator : CantonTaxBase
     /// <returns>Returns the tax amount.</returns>
     public override decimal CalculateTariffByTextAlt(EnmTariffIncomeAssets assetsType, int angleAssetDefined, decimal taxAmount, string pension, string payoutParameters)
     {
-        return CalculateWealthTax(assetsType, angleAssetDefined, taxAmount, payoutParameters, true, false) * CantonParams.TariffCantonal;
+        return CalculateWealthTax(assetsType, angleAssetDefined, taxAmount, payoutParameters, true, false) * CantonParams.NaturalPersonRate;
     }
 
     /// <summary>
@@ -741,9 +741,9 @@ internal class SchwyzCalculator : CantonTaxBase
         // 000 is taxed at the thousands rate, plus federal(12 345) − federal(12 000).
         decimal roundedAmount = Math.Floor(amount / 1000M) * 1000M;
         CantonTaxBase federalCalculator = TaxCalculator.GetCantonData(TaxYear, "CH");
-        decimal remainderTax = federalCalculator.CalculateThousandRoundedTax(assetsType, amount) - federalCalculator.CalculateThousandRoundedTax(assetsType, roundedAmount);
+        decimal remainderTax = federalCalculator.CalculatePensionCapitalSource(assetsType, amount) - federalCalculator.CalculatePensionCapitalSource(assetsType, roundedAmount);
 
-        return (roundedAmount * CantonParams.ThousandsRate) + remainderTax;
+        return (roundedAmount * CantonParams.WealthTaxRateAlt) + remainderTax;
     }
 
     /// <summary>
@@ -761,16 +761,16 @@ internal class SchwyzCalculator : CantonTaxBase
             return string.Empty;
         }
 
-        decimal factor = CantonParams.ShowRatesAsPercent ? 100.0M : 1.0M;
+        decimal factor = CantonParams.RateInPercent ? 100.0M : 1.0M;
         decimal rate;
 
         if (useSecondaryRate)
         {
-            rate = municipality.TaxRates.SecondaryRate * factor;
+            rate = municipality.TaxRates.ProfitRate * factor;
         }
         else
         {
-            rate = municipality.TaxRates.PrimaryRate * factor;
+            rate = municipality.TaxRates.IncomeRate * factor;
         }
 
         // The invariant culture keeps the decimal point independent of the machine's settings.
@@ -782,7 +782,7 @@ internal class SchwyzCalculator : CantonTaxBase
         {
             text += "**";
         }
-        else if (municipality.TaxRates.Year < TaxYear)
+        else if (municipality.TaxRates.ToYear < TaxYear)
         {
             text += "*";
         }

@@ -38,9 +38,9 @@ class ShTaxCalculator : CantonTaxBase
                 // From 2006 on, low incomes in the reduced tariff set their rate on the base
                 // divided by LowIncomeDivisor. The rate is still applied to the full, undivided
                 // base.
-                if (dValTaxBase <= CantonParams.LowIncomeLimit)
+                if (dValTaxBase <= CantonParams.SplittingLimit)
                 {
-                    dBase = ApplyScaleRounding(dValTaxBase / CantonParams.LowIncomeDivisor, EnmScaleType.Income);
+                    dBase = ApplyScaleRounding(dValTaxBase / CantonParams.SplittingDivisor, EnmScaleType.Income);
                 }
             }
             else
@@ -104,12 +104,12 @@ class ShTaxCalculator : CantonTaxBase
                 // The allowance is taken from the rate-setting total, and the result is then
                 // spread over the taxable share. A total below the allowance gives zero instead of
                 // a negative tax.
-                dValTariffOutPureApple = (dValTaxBaseTotal - CantonParams.AssociationProfitAllowance) * CantonParams.AssociationProfitRate;
+                dValTariffOutPureApple = (dValTaxBaseTotal - CantonParams.MinProfitAssociation) * CantonParams.ProfitTaxRateAssociation;
                 dValTariffOutPureApple = dValTariffOutPureApple / dValTaxBaseTotal * dValTaxBase;
                 if (dValTariffOutPureApple < 0) { dValTariffOutPureApple = 0; }
                 break;
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                dValTariffOutPureApple = dValTaxBase * CantonParams.CollectiveInvestmentProfitRate;
+                dValTariffOutPureApple = dValTaxBase * CantonParams.ProfitTaxRateKkdg;
                 break;
             default:
                 dValTariffOutPureApple = 0.0M;
@@ -157,36 +157,36 @@ class ShTaxCalculator : CantonTaxBase
         {
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.InvestmentCompany:
-                dValBase = dValCapital * CantonParams.CorporateCapitalRate;
+                dValBase = dValCapital * CantonParams.CapitalTaxRate;
                 if (!valAdditionalPars.IdealPurpose)
                 {
-                    dInflationRemission = CantonParams.CorporateMinimumTax;
+                    dInflationRemission = CantonParams.MinTaxCompany;
                 }
                 break;
             case EnmLegalBodyType.Cooperative:
-                dValBase = dValCapital * CantonParams.CorporateCapitalRate;
+                dValBase = dValCapital * CantonParams.CapitalTaxRate;
                 if (!valAdditionalPars.IdealPurpose)
                 {
-                    dInflationRemission = CantonParams.CooperativeMinimumTax;
+                    dInflationRemission = CantonParams.MinTaxCooperative;
                 }
                 break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                dValBase = dValCapital * CantonParams.HoldingCapitalRate;
+                dValBase = dValCapital * CantonParams.CapitalTaxRateHolding;
                 if (!valAdditionalPars.IdealPurpose)
                 {
-                    dInflationRemission = CantonParams.HoldingMinimumTax;
+                    dInflationRemission = CantonParams.MinTaxHolding;
                 }
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
-                dValBase = (dValCapital - CantonParams.AssociationCapitalAllowance) * CantonParams.AssociationCapitalRate;
+                dValBase = (dValCapital - CantonParams.MinCapitalAssociation) * CantonParams.CapitalTaxRateAssociation;
                 if (dValBase < 0) { dValBase = 0.0m; }
                 break;
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                dValBase = dValCapital * CantonParams.CollectiveInvestmentCapitalRate;
+                dValBase = dValCapital * CantonParams.CapitalTaxRateKkdg;
                 break;
             default:
                 dValBase = 0.0m;
@@ -234,7 +234,7 @@ class ShTaxCalculator : CantonTaxBase
         if ((dValBase + dIncomeTariff) < dInflationRemission) { dValBase = dInflationRemission - dIncomeTariff; }
         // When offsetting is on, profit tax is taken off capital tax after the minimum step, and
         // the result never goes below zero.
-        if (CantonParams.OffsetProfitTaxAgainstCapitalTax) { dValBase -= dIncomeTariff; if (dValBase < 0) { dValBase = 0.0m; } }
+        if (CantonParams.CreditProfitAgainstCapitalTax) { dValBase -= dIncomeTariff; if (dValBase < 0) { dValBase = 0.0m; } }
         return dValBase;
     }
 
@@ -242,7 +242,7 @@ class ShTaxCalculator : CantonTaxBase
     {
         decimal dTax = base.CalculateAdditionalIncomeA(valAdditionalPars, valIncomeAssetsScale, ntValMaritalStatus, dValTaxBase, strValIdentNo, ntValNumberOfChildren, ntValTotalTaxBase, bValIsSurtax);
         // Child credits are taken off after the base tariff, and the tax never goes below zero.
-        dTax -= ntValNumberOfChildren * CantonParams.ChildTaxCredit; // Tax credit per child
+        dTax -= ntValNumberOfChildren * CantonParams.ChildReduction; // Tax credit per child
         if (dTax < 0) { dTax = 0.0m; }
         return dTax;
     }
@@ -275,7 +275,7 @@ class ShTaxCalculator : CantonTaxBase
         if (dValTaxBase <= 0) { return 0.0m; }
 
         decimal dBase = dValTaxBase; // Base for gauging a tariff
-        if (CantonParams.PayoutDeductionMode > 0)
+        if (CantonParams.PensionCumulativeYears > 0)
         {
             // The payout deductions only raise the base that sets the rate. The final tax is still
             // applied to the undeducted dValTaxBase.
@@ -283,7 +283,7 @@ class ShTaxCalculator : CantonTaxBase
         }
         if (ntValMaritalStatus == 2)
         {
-            if (CantonParams.PayoutSpouseDeduction)
+            if (CantonParams.PensionCumulativeCouple)
             {
                 dBase += ParseAuszahlungsParam(identity, Level.Three, 2);
             }
@@ -365,7 +365,7 @@ class ShTaxCalculator : CantonTaxBase
 
         // Rates are shown in percent when RatesInPercent is set. TrimTrailingZeros keeps the
         // output free of trailing decimals.
-        decimal dFactor = CantonParams.RatesInPercent ? 100.0m : 1.0m;
+        decimal dFactor = CantonParams.RateInPercent ? 100.0m : 1.0m;
         if (bValUseAlternativeRate)
         {
             dRate = municipality.TaxRates.AlternativeRate * dFactor;
@@ -394,7 +394,7 @@ class ShTaxCalculator : CantonTaxBase
         CantonTaxBase taCant = TaxCalculator.GetCantonData(TaxYear, "CH");
         // The amount is the cantonal flat rate minus the federal property income tax on the same
         // base, and it is not floored at zero.
-        return dValTaxBase * CantonParams.PropertyIncomeRate - taCant.CalculatePropertyIncomeTax(valIncomeAssetsScale, dValTaxBase);
+        return dValTaxBase * CantonParams.PropertyIncomeRate - taCant.CalculatePensionCapitalSource(valIncomeAssetsScale, dValTaxBase);
     }
 
     public override decimal CalculatePartnershipAmount(EnmPartnership valPartnership, decimal dValTaxBase, decimal dValSocContribution, decimal dValIncome, decimal dValPensionContribution, decimal dValRelief = 0m, int ntValNumberOfChildren = 0)

@@ -143,7 +143,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		case EnmLegalBodyType.CollectiveCapitalInvestments:
 			// The exemption threshold is tested on investitionalCost, but the rate applies to
 			// price.
-			result = ((investitionalCost < (decimal)CantonParams.AssociationProfitLimit) ? 0m : (price * CantonParams.AssociationProfitTaxRate));
+			result = ((investitionalCost < (decimal)CantonParams.MinProfitAssociation) ? 0m : (price * CantonParams.ProfitTaxRateAssociation));
 			break;
 		default:
 			result = 0m;
@@ -226,20 +226,20 @@ internal class StandardTaxCalculator : CantonTaxBase
 		case EnmLegalBodyType.CorporateEntity:
 		case EnmLegalBodyType.Cooperative:
 		case EnmLegalBodyType.InvestmentCompany:
-			num = costs * CantonParams.CorporateCapitalTaxRate;
-			num2 = ((!ttlb.IdealPurpose) ? CantonParams.CorporateMinimumTax : 0);
+			num = costs * CantonParams.CapitalTaxRate;
+			num2 = ((!ttlb.IdealPurpose) ? CantonParams.MinTaxCompany : 0);
 			break;
 		case EnmLegalBodyType.HoldingCompany:
 		case EnmLegalBodyType.DomiciliaryCompany:
 		case EnmLegalBodyType.ManagementCompany:
-			num = costs * CantonParams.HoldingCapitalTaxRate;
-			num2 = ((!ttlb.IdealPurpose) ? CantonParams.HoldingMinimumTax : 0);
+			num = costs * CantonParams.CapitalTaxRateHolding;
+			num2 = ((!ttlb.IdealPurpose) ? CantonParams.MinTaxHolding : 0);
 			break;
 		case EnmLegalBodyType.Association:
 		case EnmLegalBodyType.Foundation:
 		case EnmLegalBodyType.OtherLegalBody:
 		case EnmLegalBodyType.CollectiveCapitalInvestments:
-			num = ((costs < (decimal)CantonParams.AssociationCapitalLimit) ? 0m : (costs * CantonParams.AssociationCapitalTaxRate));
+			num = ((costs < (decimal)CantonParams.MinCapitalAssociation) ? 0m : (costs * CantonParams.CapitalTaxRateAssociation));
 			num2 = 0m;
 			break;
 		case EnmLegalBodyType.HoldingRegular:
@@ -290,7 +290,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		}
 		// Profit tax, both regular and at special rate, is offset against the capital or minimum
 		// tax, and the result is clamped at zero.
-		if (CantonParams.DeductProfitTaxFromMinimumTax)
+		if (CantonParams.CreditProfitAgainstCapitalTax)
 		{
 			num -= num4;
 			if (num < 0m)
@@ -317,9 +317,9 @@ internal class StandardTaxCalculator : CantonTaxBase
 		}
 		// Before 2008, assets above the limit skip the scale entirely and take one flat rate on
 		// the whole amount.
-		if (price > (decimal)CantonParams.AssetsFlatRateLimit && TaxYear < 2008)
+		if (price > (decimal)CantonParams.WealthExemptionLimit && TaxYear < 2008)
 		{
-			result = price * CantonParams.AssetsFlatRate;
+			result = price * CantonParams.WealthTaxRateAlt;
 		}
 		else
 		{
@@ -361,32 +361,32 @@ internal class StandardTaxCalculator : CantonTaxBase
 		if (TaxYear < 2008)
 		{
 			num2 = tariff;
-			if (CantonParams.AdditionalIncomeLevel > 0)
+			if (CantonParams.PensionCumulativeYears > 0)
 			{
 				num2 += ParseAuszahlungsParam(age, Level.Three, 1);
 			}
-			if (personCount == 2 && CantonParams.IncludePartnerIncome)
+			if (personCount == 2 && CantonParams.PensionCumulativeCouple)
 			{
 				num2 += ParseAuszahlungsParam(age, Level.Three, 2);
 			}
 			// Before 2008, the rate is determined on the summed incomes divided by the divisor and
 			// then floored at the tariff's minimum rate. From 2008 the minimum rate is used
 			// directly.
-			num = ApplyScaleRounding(num2 / CantonParams.RateDeterminationDivisor, EnmScaleType.Income);
+			num = ApplyScaleRounding(num2 / CantonParams.SplittingDivisor, EnmScaleType.Income);
 			// A zero base would divide by zero, so it yields a zero rate.
 			num = ((num > 0m) ? (CalculateAdditionalIncomeC(null, tia, personCount, num, 0, 0, false) / num) : 0m);
-			if (tia == EnmTariffIncomeAssets.Reduced && num < CantonParams.ReducedMinimumRate)
+			if (tia == EnmTariffIncomeAssets.Reduced && num < CantonParams.MinPensionRate)
 			{
-				num = CantonParams.ReducedMinimumRate;
+				num = CantonParams.MinPensionRate;
 			}
-			if (tia == EnmTariffIncomeAssets.Regular && num < CantonParams.RegularMinimumRate)
+			if (tia == EnmTariffIncomeAssets.Normal && num < CantonParams.MinPensionRateSingle)
 			{
-				num = CantonParams.RegularMinimumRate;
+				num = CantonParams.MinPensionRateSingle;
 			}
 		}
 		else
 		{
-			num = ((tia == EnmTariffIncomeAssets.Reduced) ? CantonParams.ReducedMinimumRate : CantonParams.RegularMinimumRate);
+			num = ((tia == EnmTariffIncomeAssets.Reduced) ? CantonParams.MinPensionRate : CantonParams.MinPensionRateSingle);
 		}
 		if (!halfYear)
 		{
@@ -399,7 +399,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 	{
 		decimal num = base.CalculateAdditionalIncomeA(itp, tia, month, price, tariffType, noOfChildren, noOfPersons, isHalfYearDivide);
 		// A fixed reduction per child is subtracted. The result never goes below zero.
-		num -= (decimal)(noOfChildren * CantonParams.ChildTaxReduction);
+		num -= (decimal)(noOfChildren * CantonParams.ChildReduction);
 		if (num < 0m)
 		{
 			num = 0m;
@@ -409,7 +409,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 
 	public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tia, decimal price)
 	{
-		return price * CantonParams.ApartmentRentTaxRate;
+		return price * CantonParams.PensionTaxRate;
 	}
 
 	public override string FormatText(string methodKey, bool hasDedications = false)

@@ -56,7 +56,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // company types.
         decimal fncLegalBodyAtSpecialRate()
         {
-            return nLiableProfit * CantonParams.ProfitRate;
+            return nLiableProfit * CantonParams.ProfitTaxRate;
         }
 
         // Limit input data
@@ -100,9 +100,9 @@ internal class TaxAssessmentCalculator : CantonTaxBase
                 {
                     // Associations, foundations and other bodies are taxed only once liable
                     // capital reaches the association limit; below it the tax is zero.
-                    if (nLiableCapital >= CantonParams.AssociationProfitLimit)
+                    if (nLiableCapital >= CantonParams.MinProfitAssociation)
                     {
-                        nTaxes = nLiableProfit * CantonParams.AssociationProfitRate;
+                        nTaxes = nLiableProfit * CantonParams.ProfitTaxRateAssociation;
                     }
                     else
                     {
@@ -111,7 +111,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
                 } break;
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 {
-                    nTaxes = nLiableProfit * CantonParams.CollectiveInvestmentProfitRate;
+                    nTaxes = nLiableProfit * CantonParams.ProfitTaxRateKkdg;
                 } break;
             default:
                 {
@@ -197,12 +197,12 @@ internal class TaxAssessmentCalculator : CantonTaxBase
     {
         decimal fncCorporateEntityCooperativeInvestmentCompany()
         {
-            return nLiableCapital * CantonParams.CapitalRate;
+            return nLiableCapital * CantonParams.CapitalTaxRate;
         }
 
         decimal fncHoldingCompanyDomiciliaryCompanyManagementCompany()
         {
-            return nLiableCapital * CantonParams.HoldingCapitalRate;
+            return nLiableCapital * CantonParams.CapitalTaxRateHolding;
         }
 
         nTotalCapital = ApplyScaleRounding(nTotalCapital, EnmScaleType.Capital);
@@ -238,7 +238,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
                 {
                     // The smaller bodies and collective investments pay the ordinary capital rate
                     // only from the association capital limit upward.
-                    if (nLiableCapital >= CantonParams.AssociationCapitalLimit)
+                    if (nLiableCapital >= CantonParams.MinCapitalAssociation)
                     {
                         nNormLiableCapital = fncCorporateEntityCooperativeInvestmentCompany();
                     }

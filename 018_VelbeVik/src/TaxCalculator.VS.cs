@@ -41,7 +41,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateAdditionalIncomeC(TaxesIncomeAdditionalParams additionalParams, EnmTariffIncomeAssets tariff, int numPersons, decimal amount, int numChildren, int numChildrenHalf, bool returnRate)
     {
-        decimal indexFactor = GetIndexationFactor(CantonParams.CantonIndexation);
+        decimal indexFactor = GetIndexationFactor(CantonParams.Index);
         // The additional income path always uses the canton scale, with the canton indexation.
         return ComputeBracketedTax(tariff, numPersons, amount, numChildren, true, indexFactor, returnRate);
     }
@@ -123,9 +123,9 @@ internal class VsTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // These body types pay a flat rate on the taxable profit, and only once the
                 // rate-determining profit reaches the minimum. Below that the tax stays 0.
-                if (ratedefProfit >= (decimal)CantonParams.AssociationMinimumProfit)
+                if (ratedefProfit >= (decimal)CantonParams.MinProfitAssociation)
                 {
-                    tax = taxableProfit * CantonParams.AssociationProfitRate;
+                    tax = taxableProfit * CantonParams.ProfitTaxRateAssociation;
                 }
                 break;
         }
@@ -220,7 +220,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateLegalBodyTaxD(TaxesLegalBodiesParams parameters, EnmLegalBodyType legalBodyType, decimal taxableProfit, decimal taxableCapital, decimal specialRateProfit = 0m, decimal ratedefProfit = 0m, decimal ratedefCapital = 0m, decimal participationReduction = 0m, decimal capitalReduction = 0m, int days = -1)
     {
-        decimal tax = base.CalculateLegalBodyTaxC(parameters, legalBodyType, taxableProfit, taxableCapital, specialRateProfit, ratedefProfit, ratedefCapital, participationReduction, capitalReduction, days);
+        decimal tax = base.CalculateLegalBodyTaxD(parameters, legalBodyType, taxableProfit, taxableCapital, specialRateProfit, ratedefProfit, ratedefCapital, participationReduction, capitalReduction, days);
         decimal minimumTax = 0m;
         // The minimum tax applies only to the listed profit-seeking body types. Bodies with an
         // ideal purpose never get a minimum.
@@ -228,7 +228,7 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             if (legalBodyType == EnmLegalBodyType.Cooperative || legalBodyType == EnmLegalBodyType.CorporateEntity || legalBodyType == EnmLegalBodyType.DomiciliaryCompany || legalBodyType == EnmLegalBodyType.HoldingCompany || legalBodyType == EnmLegalBodyType.InvestmentCompany || legalBodyType == EnmLegalBodyType.ManagementCompany)
             {
-                minimumTax = (decimal)CantonParams.MinimumLegalBodyTax;
+                minimumTax = (decimal)CantonParams.MinTaxCompany;
             }
         }
         return Math.Max(tax, minimumTax);
@@ -259,28 +259,28 @@ internal class VsTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
-                if (ratedefCapital > (decimal)CantonParams.CapitalTaxThreshold)
+                if (ratedefCapital > (decimal)CantonParams.CapitalTaxLimit)
                 {
                     // Two-step capital rate: the lower rate up to the threshold and the upper rate
                     // on the excess. Example: threshold 1,000,000, lower rate 0.001, upper rate
                     // 0.002 and a capital of 1,500,000 give 1000 + 1000 = 2000.
-                    tax = (decimal)CantonParams.CapitalTaxThreshold * CantonParams.CapitalTaxRateLower + (ratedefCapital - (decimal)CantonParams.CapitalTaxThreshold) * CantonParams.CapitalTaxRateUpper;
+                    tax = (decimal)CantonParams.CapitalTaxLimit * CantonParams.CapitalTaxRate + (ratedefCapital - (decimal)CantonParams.CapitalTaxLimit) * CantonParams.CapitalTaxRateHigh;
                 }
                 else
                 {
-                    tax = ratedefCapital * CantonParams.CapitalTaxRateLower;
+                    tax = ratedefCapital * CantonParams.CapitalTaxRate;
                 }
                 break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                tax = ratedefCapital * CantonParams.HoldingCapitalTaxRate;
+                tax = ratedefCapital * CantonParams.CapitalTaxRateHolding;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (ratedefCapital >= (decimal)CantonParams.AssociationCapitalExemption)
+                if (ratedefCapital >= (decimal)CantonParams.MinCapitalAssociation)
                 {
                     // Associations and similar bodies at or above the exemption are taxed on the
                     // assets scale as one person with no children.
@@ -318,7 +318,7 @@ internal class VsTaxCalculator : CantonTaxBase
         profitTax += CalculateLegalBodyTaxG(parameters, EnmLegalBodyType.LegalBodyAtSpecialRate, specialRateProfit, taxableCapital, specialRateProfit, ratedefCapital, participationReduction, capitalReduction, false);
         // When the canton credits profit tax against capital tax, the capital tax is reduced by
         // the profit tax and never goes below 0.
-        if (CantonParams.IsProfitTaxCreditedOnCapitalTax)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             tax -= profitTax;
             if (tax < 0.0m)
@@ -362,7 +362,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string payoutParams, bool returnRate = false)
     {
-        decimal indexFactor = GetIndexationFactor(CantonParams.CantonIndexation);
+        decimal indexFactor = GetIndexationFactor(CantonParams.Index);
         return ComputePersonalIncomeTax(tariff, numPersons, amount, payoutParams, true, indexFactor, returnRate);
     }
 
@@ -408,9 +408,9 @@ internal class VsTaxCalculator : CantonTaxBase
         }
         // The minimum payout rate is checked first. If the minimum is higher than the cap, the
         // minimum wins.
-        if (rate < CantonParams.MinimumPayoutRate)
+        if (rate < CantonParams.MinPensionRate)
         {
-            rate = CantonParams.MinimumPayoutRate;
+            rate = CantonParams.MinPensionRate;
         }
         else if (rate > maximumRate)
         {
@@ -425,7 +425,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateTariffWithFlag(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, int numChildren, bool returnRate = false)
     {
-        decimal indexFactor = GetIndexationFactor(CantonParams.CantonIndexation);
+        decimal indexFactor = GetIndexationFactor(CantonParams.Index);
         return ApplyCantonTaxLimits(tariff, numPersons, amount, numChildren, true, indexFactor, returnRate);
     }
 
@@ -434,16 +434,16 @@ internal class VsTaxCalculator : CantonTaxBase
         // Works on the rate, so the cap, floor and multiplier all act before the amount is
         // applied. The result is then rounded to tenths.
         decimal rate = ComputeBracketedTax(tariff, numPersons, amount, numChildren, isCanton, indexFactor, true);
-        if (CantonParams.MaximumRate > 0m)
+        if (CantonParams.MaxPensionRate > 0m)
         {
-            if (rate > CantonParams.MaximumRate)
+            if (rate > CantonParams.MaxPensionRate)
             {
-                rate = CantonParams.MaximumRate;
+                rate = CantonParams.MaxPensionRate;
             }
         }
-        if (rate < CantonParams.MinimumRate)
+        if (rate < CantonParams.MinPensionRate)
         {
-            rate = CantonParams.MinimumRate;
+            rate = CantonParams.MinPensionRate;
         }
         // A multiplier of 0 or less means the rate is used unchanged.
         if (CantonParams.RateMultiplier > 0m)
@@ -459,7 +459,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateIncomeTariffB(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, int numChildren)
     {
-        decimal indexFactor = GetIndexationFactor(CantonParams.CantonIndexation);
+        decimal indexFactor = GetIndexationFactor(CantonParams.Index);
         return ApplyCantonTaxLimits(tariff, numPersons, amount, numChildren, true, indexFactor, false);
     }
 
@@ -511,29 +511,29 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateAdditionalIncomeA(TaxesIncomeAdditionalParams additionalParams, EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, int numChildren, int numChildrenHalf, bool option)
     {
-        decimal indexFactor = GetIndexationFactor(CantonParams.CantonIndexation);
+        decimal indexFactor = GetIndexationFactor(CantonParams.Index);
         decimal tax = ComputeBracketedTax(tariff, numPersons, amount, numChildren, true, indexFactor, false);
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
             // Reduced tariff: when the proportional reduction would fall below the minimum, the
             // minimum is deducted instead; when it would exceed the maximum, the maximum is
             // deducted.
-            if (tax * CantonParams.ReductionRate < (decimal)CantonParams.MinimumReduction)
+            if (tax * CantonParams.DiscountRate < (decimal)CantonParams.DiscountMin)
             {
-                tax -= (decimal)CantonParams.MinimumReduction;
+                tax -= (decimal)CantonParams.DiscountMin;
             }
-            else if (tax * CantonParams.ReductionRate > (decimal)CantonParams.MaximumReduction)
+            else if (tax * CantonParams.DiscountRate > (decimal)CantonParams.DiscountMax)
             {
-                tax -= (decimal)CantonParams.MaximumReduction;
+                tax -= (decimal)CantonParams.DiscountMax;
             }
             else
             {
-                tax *= 1m - CantonParams.ReductionRate;
+                tax *= 1m - CantonParams.DiscountRate;
             }
         }
         // Child credits come off after the reduction, and the result is then raised to at least
         // the minimum income tax.
-        tax -= (decimal)(numChildren * CantonParams.ChildTaxCredit);
+        tax -= (decimal)(numChildren * CantonParams.ChildReduction);
         tax = Math.Max(tax, (decimal)CantonParams.MinimumIncomeTax);
         return tax;
     }
@@ -549,17 +549,17 @@ internal class VsTaxCalculator : CantonTaxBase
         decimal tax = ComputeBracketedTax(tariff, numPersons, amount, numChildren, false, indexFactor, false) * location.TaxRates.Coefficient;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            if (tax * CantonParams.ReductionRate < (decimal)CantonParams.MinimumReduction)
+            if (tax * CantonParams.DiscountRate < (decimal)CantonParams.DiscountMin)
             {
-                tax -= (decimal)CantonParams.MinimumReduction;
+                tax -= (decimal)CantonParams.DiscountMin;
             }
-            else if (tax * CantonParams.ReductionRate > (decimal)CantonParams.MaximumReduction)
+            else if (tax * CantonParams.DiscountRate > (decimal)CantonParams.DiscountMax)
             {
-                tax -= (decimal)CantonParams.MaximumReduction;
+                tax -= (decimal)CantonParams.DiscountMax;
             }
             else
             {
-                tax *= 1.0m - CantonParams.ReductionRate;
+                tax *= 1.0m - CantonParams.DiscountRate;
             }
         }
         // Municipal variant: it has no child credit, but it has the same floor at the minimum
@@ -587,17 +587,17 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             return "1";
         }
-        decimal coefficient = CantonParams.CantonCoefficient * (CantonParams.IsCoefficientInPercent ? 100.0m : 1.0m);
+        decimal coefficient = CantonParams.NaturalPersonRate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
         // Shows coefficient/indexation%. The coefficient is scaled by 100 when it is kept in
         // percent, and trailing zeros are trimmed.
-        string text = NumberStringExtensions.TrimTrailingZeros(coefficient.ToString(CultureInfo.InvariantCulture)) + "/" + NumberStringExtensions.TrimTrailingZeros(CantonParams.CantonIndexation.ToString(CultureInfo.InvariantCulture)) + "%";
+        string text = NumberStringExtensions.TrimTrailingZeros(coefficient.ToString(CultureInfo.InvariantCulture)) + "/" + NumberStringExtensions.TrimTrailingZeros(CantonParams.Index.ToString(CultureInfo.InvariantCulture)) + "%";
         // A single "*" marks a coefficient that has expired for this year. A double "**" marks
         // provisional coefficients, and is shown only when the "*" case does not apply.
-        if (CantonParams.CoefficientValidUntilYear < TaxYear && (CantonParams.ScaleValidUntilYear < TaxYear || CantonParams.CoefficientValidUntilYear > 0))
+        if (CantonParams.RateValidUntil < TaxYear && (CantonParams.ValidToYear < TaxYear || CantonParams.RateValidUntil > 0))
         {
             text += "*";
         }
-        else if (CantonParams.HasProvisionalCoefficients)
+        else if (CantonParams.ProvisionRateApplies)
         {
             text += "**";
         }
@@ -710,8 +710,8 @@ internal class VsTaxCalculator : CantonTaxBase
         // real municipality.
         if (municipality == "DurchschnittQuellensteuer")
         {
-            decimal averageFactor = GetIndexationFactor(CantonParams.SourceTaxAverageIndexation);
-            tax = ComputePersonalIncomeTax(tariff, numPersons, amount, payoutParams, false, averageFactor, false) * CantonParams.SourceTaxAverageCoefficient;
+            decimal averageFactor = GetIndexationFactor(CantonParams.Index);
+            tax = ComputePersonalIncomeTax(tariff, numPersons, amount, payoutParams, false, averageFactor, false) * CantonParams.PensionSourceRate;
         }
         else
         {
@@ -725,14 +725,14 @@ internal class VsTaxCalculator : CantonTaxBase
         }
         // The tax is capped at the maximum payout rate. Then, from 2016 on, the reduced tariff
         // takes off 2% of the tax, up to half the maximum reduction.
-        if (tax / amount > CantonParams.MaximumPayoutRate)
+        if (tax / amount > CantonParams.MaxPensionRate)
         {
-            tax = amount * CantonParams.MaximumPayoutRate;
+            tax = amount * CantonParams.MaxPensionRate;
         }
         decimal reduction = 0m;
         if (tariff == EnmTariffIncomeAssets.Reduced && TaxYear >= 2016)
         {
-            reduction = Math.Min(tax * 0.02m, (decimal)(CantonParams.MaximumReduction / 2));
+            reduction = Math.Min(tax * 0.02m, (decimal)(CantonParams.DiscountMax / 2));
         }
         return tax - reduction;
     }
@@ -743,16 +743,16 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             return 0.0m;
         }
-        decimal indexFactor = GetIndexationFactor(CantonParams.CantonIndexation);
+        decimal indexFactor = GetIndexationFactor(CantonParams.Index);
         decimal tax = ComputePersonalIncomeTax(tariff, numPersons, amount, payoutParams, true, indexFactor, false);
-        if (tax / amount > CantonParams.MaximumPayoutRate)
+        if (tax / amount > CantonParams.MaxPensionRate)
         {
-            tax = amount * CantonParams.MaximumPayoutRate;
+            tax = amount * CantonParams.MaxPensionRate;
         }
         decimal reduction = 0m;
         if (tariff == EnmTariffIncomeAssets.Reduced && TaxYear >= 2016)
         {
-            reduction = Math.Min(tax * 0.02m, (decimal)(CantonParams.MaximumReduction / 2));
+            reduction = Math.Min(tax * 0.02m, (decimal)(CantonParams.DiscountMax / 2));
         }
         return tax - reduction;
     }
@@ -769,7 +769,7 @@ internal class VsTaxCalculator : CantonTaxBase
     public override TaxCoefficientsIncomeAsset BuildIncomeAssetCoefficients(string municipality, EnmDenomination? denomination1 = null, EnmDenomination? denomination2 = null, string parish1 = "", string parish2 = "")
     {
         TaxCoefficientsIncomeAsset coefficients = base.BuildIncomeAssetCoefficients(municipality, denomination1, denomination2, parish1, parish2);
-        coefficients.CantonIndex.Factor = CantonParams.CantonIndexation / 100m;
+        coefficients.CantonIndex.Factor = CantonParams.Index / 100m;
         coefficients.CantonIndex.IsPercent = true;
         coefficients.CantonIndex.Status = coefficients.CantonIncome.Status;
         coefficients.MunicipalityIndex.Factor = GetMunicipalityIndex(municipality) / 100m;
@@ -785,10 +785,10 @@ internal class VsTaxCalculator : CantonTaxBase
         decimal factor1 = CalculateKindedAmount(municipality, denomination1, parish1, EnmTaxKind.Income);
         if (numPersons != 2)
         {
-            return CalculatePayoutTariff(tariff, numPersons, amount, payoutParams, false) * factor1;
+            return CalculateTariffByCode(tariff, numPersons, amount, payoutParams, false) * factor1;
         }
         decimal factor2 = CalculateKindedAmount(municipality, denomination2, parish2, EnmTaxKind.Income);
-        return CalculatePayoutTariff(tariff, numPersons, amount, payoutParams, false) * (factor1 + factor2) / 2.0m;
+        return CalculateTariffByCode(tariff, numPersons, amount, payoutParams, false) * (factor1 + factor2) / 2.0m;
     }
 
     public override decimal CalculateAdditionalIncomeFull(TaxesIncomeAdditionalParams additionalParams, EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, EnmDenomination denomination1, EnmDenomination denomination2, int numChildren, int numChildrenHalf, bool firstOption, bool secondOption, string parish1 = null, string parish2 = null)
@@ -808,13 +808,13 @@ internal class VsTaxCalculator : CantonTaxBase
         // CalculateAdditionalIncomeB, and with no minimum-reduction branch.
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            if (tax * CantonParams.ReductionRate > (decimal)CantonParams.MaximumReduction)
+            if (tax * CantonParams.DiscountRate > (decimal)CantonParams.DiscountMax)
             {
-                tax -= (decimal)CantonParams.MaximumReduction;
+                tax -= (decimal)CantonParams.DiscountMax;
             }
             else
             {
-                tax *= 1.0m - CantonParams.ReductionRate;
+                tax *= 1.0m - CantonParams.DiscountRate;
             }
         }
         return tax;
@@ -834,7 +834,7 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             bracketAmount = 25000m;
         }
-        decimal federalTax = federal.CalculateCapitalPayoutSourceTax(tariff, bracketAmount);
+        decimal federalTax = federal.CalculatePensionCapitalSource(tariff, bracketAmount);
         EnmTariffIncomeAssets cantonTariff = TaxYear < 2021 ? EnmTariffIncomeAssets.Normal : tariff;
         // "65,1" passes age 65 and gender code 1 to the payout parser.
         decimal cantonTax = Math.Round(CalculateTariffByTextAlt(cantonTariff, 1, bracketAmount, MainLocation, "65,1"), 2, MidpointRounding.AwayFromZero);
@@ -844,7 +844,7 @@ internal class VsTaxCalculator : CantonTaxBase
         // on a midpoint upward before rounding to 4 places. The federal tax on the actual amount
         // is then subtracted.
         rate = Math.Round(rate + 0.000001m, 4, MidpointRounding.AwayFromZero);
-        return Math.Round(amount * rate - federal.CalculateCapitalPayoutSourceTax(tariff, amount), 0, MidpointRounding.AwayFromZero);
+        return Math.Round(amount * rate - federal.CalculatePensionCapitalSource(tariff, amount), 0, MidpointRounding.AwayFromZero);
     }
 
     public override decimal CalculatePartnershipAmount(EnmPartnership partnership, decimal firstIncome, decimal secondIncome, decimal taxableIncome, decimal netIncome, decimal otherAmount = 0m, int option = 0)
@@ -942,7 +942,7 @@ internal class VsTaxCalculator : CantonTaxBase
         decimal totalTax = assetsTax + incomeTax;
         // No reduction is given while the combined assets and investment-income tax stays under
         // the cap rate times the taxable income.
-        decimal limit = CantonParams.AssetsTaxCapRate * taxableIncome;
+        decimal limit = CantonParams.MaxWealthRate * taxableIncome;
         if (totalTax < limit)
         {
             return reduction;
@@ -950,7 +950,7 @@ internal class VsTaxCalculator : CantonTaxBase
         decimal cappedTax = assetsTax - (totalTax - 0.5m * investmentIncome);
         // The capped tax never drops below the minimum share of the assets tax. Both terms are
         // scaled back to the taxable assets.
-        cappedTax = Math.Max(CantonParams.AssetsTaxMinimumShare * assetsTax / ratedefAssets * (parameters.TaxableAssets + additionalAssets), cappedTax / ratedefAssets * (parameters.TaxableAssets + additionalAssets));
+        cappedTax = Math.Max(CantonParams.MinIncomeFromWealth * assetsTax / ratedefAssets * (parameters.TaxableAssets + additionalAssets), cappedTax / ratedefAssets * (parameters.TaxableAssets + additionalAssets));
         reduction = cappedTax - assetsTax / ratedefAssets * (parameters.TaxableAssets + additionalAssets);
         // A positive result means there is no reduction, so 0 is returned. Reductions are kept as
         // negative numbers.
@@ -1000,9 +1000,9 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             if (entityType != TaxableEntityType.NaturalPerson)
             {
-                return CantonParams.RealEstateRateLegalEntity;
+                return CantonParams.LgsRateLegal;
             }
-            return CantonParams.RealEstateRatePerson;
+            return CantonParams.LgsRateNatural;
         }
         return 0m;
     }
@@ -1011,7 +1011,7 @@ internal class VsTaxCalculator : CantonTaxBase
     {
         if (!isExempt && entityType == TaxableEntityType.CorporateEntity && usageType != RealEstateUsageType.ForOwnUse)
         {
-            return CantonParams.CorporateRealEstateRate;
+            return CantonParams.LgsRateLegal;
         }
         return 0m;
     }

@@ -47,7 +47,7 @@ internal class TaxTariffCalculator : CantonTaxBase
                 // Only the rate lookup uses the divided base; the rate is then applied to the full
                 // dAmount. With a divisor of 2, 100000 is taxed at the average rate the scale
                 // gives for 50000.
-                dBase = dAmount / CantonParams.ReducedTariffDivisor;
+                dBase = dAmount / CantonParams.SplittingDivisor;
             }
         }
         else if (TaxYear < 2008)
@@ -71,7 +71,7 @@ internal class TaxTariffCalculator : CantonTaxBase
     {
         // Used both by the special-rate branch, through the period factor, and directly by the
         // holding and domiciliary types.
-        decimal ComputeRateAmount() => dProfit * CantonParams.SpecialProfitRate;
+        decimal ComputeRateAmount() => dProfit * CantonParams.ProfitTaxSpecialRate;
 
         // Entities under the ideal-purpose limit pay no profit tax at all, even in rate mode.
         if (IsWithinLimit(oParams.IdealPurpose, dBase))
@@ -92,16 +92,16 @@ internal class TaxTariffCalculator : CantonTaxBase
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
-                if (dBase > (decimal)CantonParams.ProfitRateThreshold)
+                if (dBase > (decimal)CantonParams.ProfitTaxLimit)
                 {
                     // Two-tier blended rate. The part of dBase up to the threshold is taxed at the
                     // lower rate and the rest at the higher rate. Line 87 then applies the
                     // resulting average rate to dProfit, which can differ from dBase.
-                    dValue = (decimal)CantonParams.ProfitRateThreshold * CantonParams.LowerProfitRate + (dBase - (decimal)CantonParams.ProfitRateThreshold) * CantonParams.HigherProfitRate;
+                    dValue = (decimal)CantonParams.ProfitTaxLimit * CantonParams.ProfitTaxRate + (dBase - (decimal)CantonParams.ProfitTaxLimit) * CantonParams.ProfitTaxRateHigh;
                     dValue = dValue / dBase * dProfit;
                 }
                 else
-                    dValue = dProfit * CantonParams.LowerProfitRate;
+                    dValue = dProfit * CantonParams.ProfitTaxRate;
                 break;
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
@@ -115,8 +115,8 @@ internal class TaxTariffCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (dBase >= (decimal)CantonParams.OtherLegalBodyProfitThreshold)
-                    dValue = dProfit * CantonParams.OtherLegalBodyProfitRate;
+                if (dBase >= (decimal)CantonParams.MinProfitAssociation)
+                    dValue = dProfit * CantonParams.ProfitTaxRateAssociation;
                 else
                     dValue = 0.0m;
                 break;
@@ -162,21 +162,21 @@ internal class TaxTariffCalculator : CantonTaxBase
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
-                dPrice = dInterests * CantonParams.CorporateCapitalRate;
-                dMinimum = (decimal)CantonParams.CorporateMinimumCapitalTax;
+                dPrice = dInterests * CantonParams.CapitalTaxRate;
+                dMinimum = (decimal)CantonParams.MinTaxCompany;
                 break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
                 dPrice = ScaleData.FindScale1(EnmScaleType.CapitalHolding, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dInterests, 1.0m, false);
-                dMinimum = (decimal)CantonParams.HoldingMinimumCapitalTax;
+                dMinimum = (decimal)CantonParams.MinTaxHolding;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (dInterests >= (decimal)CantonParams.OtherLegalBodyCapitalThreshold)
-                    dPrice = dInterests * CantonParams.OtherLegalBodyCapitalRate;
+                if (dInterests >= (decimal)CantonParams.MinCapitalAssociation)
+                    dPrice = dInterests * CantonParams.CapitalTaxRateAssociation;
                 else
                     dPrice = 0.0m;
                 dMinimum = 0.0m;
@@ -226,7 +226,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         if (dPrice < dMinimum)
             dPrice = dMinimum;
 
-        if (CantonParams.DeductProfitTaxFromCapitalTax)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             dPrice -= dProfitTax;
             if (dPrice < 0)
@@ -273,7 +273,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         decimal dSum = dAmount;
         // Municipal surcharges raise the amount used to find the rate. The result is then scaled
         // back to dAmount, so only the rate is affected.
-        if (CantonParams.SurchargeMode > 0)
+        if (CantonParams.PensionCumulativeYears > 0)
             dSum += ParseAuszahlungsParam(sNBS, Level.Two, 1);
         if (iTariff == 2 && CantonParams.ReducedSurchargeEnabled)
             dSum += ParseAuszahlungsParam(sNBS, Level.Two, 2);
@@ -290,14 +290,14 @@ internal class TaxTariffCalculator : CantonTaxBase
     public override string FormatDefaultText(bool bAlternative = false)
     {
         // With high precision the stored fraction is shown in percent, so 0.95 displays as 95.
-        decimal result = (bAlternative ? CantonParams.AlternativeAllowanceAmount : CantonParams.AllowanceAmount) * (CantonParams.UseHighPrecisionScale ? 100.0m : 1.0m);
+        decimal result = (bAlternative ? CantonParams.LegalPersonRate : CantonParams.NaturalPersonRate) * (CantonParams.RateInPercent ? 100.0m : 1.0m);
         string sResult = NumberStringExtensions.TrimTrailingZeros(result.ToString(CultureInfo.InvariantCulture));
 
         // "*" marks an allowance carried over from an earlier year. "**" marks a provisional one,
         // and only when no "*" applies.
-        if ((CantonParams.AllowanceBaseYear < TaxYear || CantonParams.AllowanceYear > 0) && CantonParams.AllowanceYear < TaxYear)
+        if ((CantonParams.ValidToYear < TaxYear || CantonParams.RateValidUntil > 0) && CantonParams.RateValidUntil < TaxYear)
             sResult += "*";
-        else if (CantonParams.AllowanceProvisional)
+        else if (CantonParams.ProvisionRateApplies)
             sResult += "**";
 
         return sResult;
@@ -309,7 +309,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         if (oMunicipality == null)
             return string.Empty;
 
-        decimal dFactor = CantonParams.UseHighPrecisionScale ? 100.0m : 1.0m;
+        decimal dFactor = CantonParams.RateInPercent ? 100.0m : 1.0m;
         decimal dValue;
         if (bAlternative)
             dValue = oMunicipality.TaxRates.AlternativeAmount * dFactor;
@@ -379,7 +379,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         CantonTaxBase oFederal = TaxCalculator.GetCantonData(TaxYear, "CH");
         // The federal payout tax is subtracted from the canton scale result. The federal part is
         // computed on the unrounded amount, and the result can be negative.
-        return scale.CalculateTax(dRounded, 1.0m, false) - oFederal.CalculatePensionCapitalTax(nTariffType, dAmount);
+        return scale.CalculateTax(dRounded, 1.0m, false) - oFederal.CalculatePensionCapitalSource(nTariffType, dAmount);
     }
 
     public override decimal CalculateChildrenDeductionTotal(DateTime dtDate, EnmPartnership nPartnership, int iChildren, decimal dAmount, IList<Child> oChildren, decimal dIncome, decimal dNetIncome)

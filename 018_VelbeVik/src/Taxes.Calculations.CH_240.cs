@@ -15,8 +15,8 @@ internal class GraubundenTaxCalculation : CantonTaxBase
     public GraubundenTaxCalculation(int tariffYear, System.Xml.Linq.XElement tariffData, bool preliminary, VelbeVik.TaxCalculator launch) :
             base("GR", tariffYear, tariffData, preliminary, launch)
     {
-        indexationFactor = CantonParams.IndexationFactor;
-        reducedTariffDivisor = CantonParams.ReducedTariffDivisor;
+        indexationFactor = CantonParams.Index;
+        reducedTariffDivisor = CantonParams.SplittingDivisor;
     }
 
     public override decimal ApplyScaleRounding(decimal capital, VelbeVik.EnmScaleType scaleType)
@@ -109,12 +109,12 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             // The rate is rounded at the canton multiplier's scale and then divided back, so
             // rounding matches the published canton tax rate.
-            centRateIncome = (Math.Round((tax / toZeroTax * CantonParams.CantonMultiplier), 6, MidpointRounding.AwayFromZero) / CantonParams.CantonMultiplier * income);
+            centRateIncome = (Math.Round((tax / toZeroTax * CantonParams.NaturalPersonRate), 6, MidpointRounding.AwayFromZero) / CantonParams.NaturalPersonRate * income);
             // The tax is capped at the maximum rate in percent of the income above the zero limit
             // plus 100; with no limit, 50000 at 13 percent caps at 6513.
-            if ((centRateIncome > ((income - UpperLimitZeroTax + 100M) / 100M * ((decimal)(CantonParams.MaximumTaxRate)))))
+            if ((centRateIncome > ((income - UpperLimitZeroTax + 100M) / 100M * ((decimal)(CantonParams.MaxIncomeRate)))))
             {
-                centRateIncome = ((income - UpperLimitZeroTax + 100M) / 100M * ((decimal)(CantonParams.MaximumTaxRate)));
+                centRateIncome = ((income - UpperLimitZeroTax + 100M) / 100M * ((decimal)(CantonParams.MaxIncomeRate)));
             }
         }
         return centRateIncome;
@@ -161,7 +161,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                 {
                     // Bodies in this group under the indexed exemption limit pay no profit tax;
                     // above it the whole profit is taxed.
-                    if ((correctedProfit >= (indexationFactor * (decimal)CantonParams.ProfitTaxExemptionLimit)))
+                    if ((correctedProfit >= (indexationFactor * (decimal)CantonParams.MinProfitAssociation)))
                     {
                         if ((TaxYear < 2010))
                         {
@@ -299,17 +299,17 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                     // form.
                     if ((parameter.LegalFormLegacy == VelbeVik.EnmLegalBodyType.DomiciliaryCompany && TaxYear >= 2021))
                     {
-                        capitalTax = taxCapital * CantonParams.DomiciliaryCapitalTaxRate;
+                        capitalTax = taxCapital * CantonParams.CapitalTaxRateDomicile;
                         if ((!parameter.IdealPurpose))
                         {
-                            minimumTax = (decimal)CantonParams.SpecialStatusMinimumCapitalTax;
+                            minimumTax = (decimal)CantonParams.MinTaxCompany;
                         }
                         break;
                     }
                     capitalTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.Capital, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital, indexationFactor, false);
                     if ((!parameter.IdealPurpose))
                     {
-                        minimumTax = (decimal)CantonParams.MinimumCapitalTax;
+                        minimumTax = (decimal)CantonParams.MinTaxCompany;
                     }
                     break;
                 }
@@ -317,10 +317,10 @@ internal class GraubundenTaxCalculation : CantonTaxBase
             case VelbeVik.EnmLegalBodyType.DomiciliaryCompany:
             case VelbeVik.EnmLegalBodyType.ManagementCompany:
                 {
-                    capitalTax = taxCapital * CantonParams.SpecialStatusCapitalTaxRate;
+                    capitalTax = taxCapital * CantonParams.CapitalTaxRateMixed;
                     if ((!parameter.IdealPurpose))
                     {
-                        minimumTax = (decimal)CantonParams.SpecialStatusMinimumCapitalTax;
+                        minimumTax = (decimal)CantonParams.MinTaxCompany;
                     }
                     break;
                 }
@@ -331,9 +331,9 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                 {
                     // Only the part of the capital above the indexed exemption is taxed on the
                     // association scale.
-                    if ((taxCapital > indexationFactor * (decimal)CantonParams.AssociationCapitalExemption))
+                    if ((taxCapital > indexationFactor * (decimal)CantonParams.MinCapitalAssociation))
                     {
-                        capitalTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.CapitalAssociation, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital - indexationFactor * (decimal)CantonParams.AssociationCapitalExemption, indexationFactor, false);
+                        capitalTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.CapitalAssociation, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital - indexationFactor * (decimal)CantonParams.MinCapitalAssociation, indexationFactor, false);
                     }
                     else
                     {
@@ -406,7 +406,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                 capitalTax = minimumTax;
             }
         }
-        if ((CantonParams.CreditProfitTaxAgainstCapitalTax))
+        if ((CantonParams.CreditProfitAgainstCapitalTax))
         {
             // When enabled, profit tax is credited against capital tax, which does not go below
             // zero.
@@ -459,13 +459,13 @@ internal class GraubundenTaxCalculation : CantonTaxBase
             return 0.0M;
         }
         decimal totalPayout = payout;
-        if ((CantonParams.PayoutAdditions > 0))
+        if ((CantonParams.PensionCumulativeYears > 0))
         {
             totalPayout += ParseAuszahlungsParam(payoutParams, Level.One, 1);
         }
         if ((kindOfTaxpayer == 2))
         {
-            if ((CantonParams.IncludePartnerPayoutAddition))
+            if ((CantonParams.PensionCumulativeCouple))
             {
                 totalPayout += ParseAuszahlungsParam(payoutParams, Level.One, 2);
             }
@@ -482,24 +482,24 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         // The rate from the tariff is clamped to the canton's minimum and maximum payout rates.
         if ((tariffVariant == VelbeVik.EnmTariffIncomeAssets.Reduced))
         {
-            if ((rateOfTax < CantonParams.ReducedPayoutMinimumRate))
+            if ((rateOfTax < CantonParams.MinPensionRate))
             {
-                rateOfTax = CantonParams.ReducedPayoutMinimumRate;
+                rateOfTax = CantonParams.MinPensionRate;
             }
-            else if ((rateOfTax > CantonParams.ReducedPayoutMaximumRate))
+            else if ((rateOfTax > CantonParams.MaxPensionRate))
             {
-                rateOfTax = CantonParams.ReducedPayoutMaximumRate;
+                rateOfTax = CantonParams.MaxPensionRate;
             }
         }
         else
         {
-            if ((rateOfTax < CantonParams.PayoutMinimumRate))
+            if ((rateOfTax < CantonParams.MinPensionRateSingle))
             {
-                rateOfTax = CantonParams.PayoutMinimumRate;
+                rateOfTax = CantonParams.MinPensionRateSingle;
             }
-            else if ((rateOfTax > CantonParams.PayoutMaximumRate))
+            else if ((rateOfTax > CantonParams.MaxPensionRateSingle))
             {
-                rateOfTax = CantonParams.PayoutMaximumRate;
+                rateOfTax = CantonParams.MaxPensionRateSingle;
             }
         }
         if ((!asRate))
@@ -517,7 +517,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
 
     public override decimal CalculatePensionCapitalSource(VelbeVik.EnmTariffIncomeAssets tariffVariant, decimal assets)
     {
-        return assets * CantonParams.FlatAssetsRate;
+        return assets * CantonParams.WealthTaxRateAlt;
     }
 
     public override decimal CalculatePeriodAmount(string code, decimal gain, int yearsHeld, int monthsHeld = 0, bool reinvestment = false, int kind = 0, decimal shareFactor = 1m, decimal ownershipFactor = 1m)
@@ -549,7 +549,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         }
         // Special status companies owe no church tax; the others get the simple capital tax times
         // the church multiplier.
-        return CalculateLegalBodyTaxH(parameter, bodyType, profit, capital, specialRateProfit, correctedProfit, taxCapital, participationReduction, holdingShare, days, false) * CantonParams.ChurchMultiplier;
+        return CalculateLegalBodyTaxH(parameter, bodyType, profit, capital, specialRateProfit, correctedProfit, taxCapital, participationReduction, holdingShare, days, false) * CantonParams.LegalPersonChurchRate;
     }
 
     public override decimal CalculateLegalBodyTaxD(VelbeVik.TaxesLegalBodiesParams parameter, VelbeVik.EnmLegalBodyType bodyType, decimal profit, decimal capital, decimal specialRateProfit = 0m, decimal correctedProfit = 0m, decimal taxCapital = 0m, decimal participationReduction = 0m, decimal holdingShare = 0m, int days = -1)
@@ -568,19 +568,19 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         }
         // The simple capital tax is multiplied by the municipal multiplier; special status
         // companies skip this and get the simple value.
-        decimal tax = CalculateLegalBodyTaxH(parameter, bodyType, profit, capital, specialRateProfit, correctedProfit, taxCapital, participationReduction, holdingShare, days, false) * CantonParams.MunicipalityMultiplier;
+        decimal tax = CalculateLegalBodyTaxH(parameter, bodyType, profit, capital, specialRateProfit, correctedProfit, taxCapital, participationReduction, holdingShare, days, false) * CantonParams.LegalPersonMunicipalRate;
         if ((TaxYear < 2008))
         {
             // The 0.0001 added to both divisor and multiplier avoids division by zero when
             // taxCapital is zero and leaves the ratio near capital / taxCapital otherwise.
-            tax += CalculateAdditionalAssetsTax(taxCapital - indexationFactor * (decimal)CantonParams.AssociationCapitalExemption) / (taxCapital + 0.0001M) * (capital + 0.0001M);
+            tax += CalculateAdditionalAssetsTax(taxCapital - indexationFactor * (decimal)CantonParams.MinCapitalAssociation) / (taxCapital + 0.0001M) * (capital + 0.0001M);
         }
         return tax;
     }
 
     public override decimal CalculateIncomeTariffC(VelbeVik.EnmTariffIncomeAssets tariffVariant, int kindOfTaxpayer, decimal assets, string code, int numberOfChildren)
     {
-        return CalculateTariffWithOption(tariffVariant, kindOfTaxpayer, assets, numberOfChildren, false) * CantonParams.CantonMultiplier + CalculateAdditionalAssetsTax(assets);
+        return CalculateTariffWithOption(tariffVariant, kindOfTaxpayer, assets, numberOfChildren, false) * CantonParams.NaturalPersonRate + CalculateAdditionalAssetsTax(assets);
     }
 
     public override string FormatText(string code, bool asCoefficient = false)
@@ -589,7 +589,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             // Coefficient shown as a percentage without trailing zeros, in the invariant culture
             // so the decimal mark does not depend on the locale.
-            return NumberStringExtensions.TrimTrailingZeros((CantonParams.CantonCoefficient * 100M).ToString(CultureInfo.InvariantCulture));
+            return NumberStringExtensions.TrimTrailingZeros((CantonParams.NaturalPersonRate * 100M).ToString(CultureInfo.InvariantCulture));
         }
         return FormatCoefficientLabel(CantonData.FindByName(code), TaxYear);
     }
