@@ -451,7 +451,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         var annuityAvalue = __annuityAvalue;
         decimal taxAmmount = 0.0M;
         // Combined amounts below the taxable limit give zero tax, and therefore a zero rate.
-        if (annuityAvalue >= (decimal)CantonParams.TaxableIncomeLimit)
+        if (annuityAvalue >= (decimal)CantonParams.CapitalExemptionLimit)
         {
             var taxRates = factorValue == EnmTariffIncomeAssets.Reduced
                 ? ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true)
@@ -481,14 +481,14 @@ internal class BernCantonTaxCalculator : CantonTaxBase
 
     public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tariffId, decimal noeSemTaxa)
     {
-        return noeSemTaxa * CantonParams.RatePercentageMonthlyAllowanceCorporate;
+        return noeSemTaxa * CantonParams.PensionTaxRate;
     }
     public decimal CalculateIncrement(decimal taxableAmount)
     {
         // An increment exists only for tax year 2008. All other years return zero.
         if (TaxYear != 2008) return 0.0M;
 
-        return ScaleData.FindScaleExhaustive(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, false).ExhaustiveCalculateScale(taxableAmount);
+        return ScaleData.FindScale2(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, false).CalculateProgressiveAmount(taxableAmount);
     }
 
     public override bool ShouldUseFlatCoefficients() => true;
@@ -572,7 +572,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
     {
         decimal amount = default;
 
-        if (partnerType == VelbeVik.Models.EnmPartnership.IndividualSociety || partnerType == VelbeVik.Models.EnmPartnership.Partnership)
+        if (partnerType == VelbeVik.Models.EnmPartnership.RegisteredPartnership || partnerType == VelbeVik.Models.EnmPartnership.Married)
         {
             // A breakable block. Each break leaves amount at its value at that point: zero on the
             // first break, and the accepted deduction on the second.
@@ -667,7 +667,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // Only 10% of the partial capital part counts toward income.
         decimal income = section2_46CapitalPart + 0.1M * section2_46CapitalPartPartial;
 
-        bool partialPartnershipsType = (partnerType == VelbeVik.Models.EnmPartnership.Partnership || partnerType == VelbeVik.Models.EnmPartnership.IndividualSociety);
+        bool partialPartnershipsType = (partnerType == VelbeVik.Models.EnmPartnership.Married || partnerType == VelbeVik.Models.EnmPartnership.RegisteredPartnership);
 
         decimal baseAmount;
         decimal amountPerChild;
@@ -676,7 +676,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         decimal reductionPerStep;
         // Amounts are higher from 2024. Partnerships and individual societies get twice the base
         // and the reduction step of the other types.
-        if (Year < 2024)
+        if (TaxYear < 2024)
         {
             if (partialPartnershipsType)
             {

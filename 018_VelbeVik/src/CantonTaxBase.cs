@@ -380,22 +380,16 @@ internal abstract class CantonTaxBase : ITaxCalculator
         // build (see VelbeVik.csproj); those cantons then give null here.
         switch (cantonCode)
         {
-#if !UNRECONCILED_CANTONS_OUT
             case "AG":
                 return new CantonTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
 #if !UNRECONCILED_CANTONS_OUT
             case "AI":
                 return new PersonalAssetTax(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #endif
-#if !UNRECONCILED_CANTONS_OUT
             case "AR":
                 return new ArTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
-#if !UNRECONCILED_CANTONS_OUT
             case "BE":
                 return new BernCantonTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
 #if !UNRECONCILED_CANTONS_OUT
             case "BL":
                 return new LegalBodyTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
@@ -420,10 +414,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
             case "GR":
                 return new GraubundenTaxCalculation(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #endif
-#if !UNRECONCILED_CANTONS_OUT
             case "JU":
                 return new CantonalTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
 #if !UNRECONCILED_CANTONS_OUT
             case "LU":
                 return new LucerneTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
@@ -446,14 +438,10 @@ internal abstract class CantonTaxBase : ITaxCalculator
             case "SO":
                 return new TaxTariffCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #endif
-#if !UNRECONCILED_CANTONS_OUT
             case "SZ":
                 return new SchwyzCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
-#if !UNRECONCILED_CANTONS_OUT
             case "TG":
                 return new StandardTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "TI":
                 return new TaxRuleSet(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #if !UNRECONCILED_CANTONS_OUT

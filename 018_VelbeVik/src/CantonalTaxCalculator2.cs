@@ -587,7 +587,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         insuranceDeductionCalc.CombinedDeduction += (x2ndEmployerEmpl + xAdditionalInsurance) * DeductionData.Insurance.ExtraRate;
         if (!blnSkipLimit)
         {
-            if (!DeductionData.Insurance.NoCap)
+            if (!DeductionData.Insurance.IsFlatRate)
             {
                 // The cap is the sum of the premium-related inputs, minus the third-pillar
                 // insurance.
@@ -610,11 +610,11 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
         t = 0.0m;
         income = sngIncome;
 
-        bool blnCouple = entityType == EnmPartnership.MarriedTogether || entityType == EnmPartnership.WidowerBased;
+        bool blnCouple = entityType == EnmPartnership.Married || entityType == EnmPartnership.RegisteredPartnership;
 
         if (TaxYear >= 2016)
         {
-            decimal sngSecondEarnerLimit = blnCouple ? DeductionData.SecondEarner.CoupleLimit : DeductionData.SecondEarner.SingleLimit;
+            decimal sngSecondEarnerLimit = blnCouple ? DeductionData.SecondEarner.Maximum : DeductionData.SecondEarner.Minimum;
             // From 2016, 3 % of the second income above twice the second-earner limit is added to
             // the income that is tested.
             income += 0.03m * Math.Max(0m, sngSecondIncome - sngSecondEarnerLimit * 2);

@@ -133,6 +133,11 @@ internal class SavingsInterestRates
         private set { m_isProvisional = value; }
     }
 
+    /// <summary>
+    /// Share at which employer contributions and additional insurance count towards the deduction.
+    /// </summary>
+    public decimal ExtraRate { get; private set; }
+
     public SavingsInterestRates(XElement xSavingsInterestRates)
     {
         // The required reads come first, so a file lacking any of these six attributes fails here
@@ -164,5 +169,6 @@ internal class SavingsInterestRates
         MaxSavingsInterestMarried = AttributeReader.GetDecimalOrDefault(xSavingsInterestRates, "maxSparzinsVerheiratet", 0.0m);
         MaxSavingsInterestPerChild = AttributeReader.GetDecimalOrDefault(xSavingsInterestRates, "maxSparzinsProKind", 0.0m);
         IsProvisional = AttributeReader.GetBoolOrDefault(xSavingsInterestRates, "prov", false);
+        ExtraRate = AttributeReader.GetDecimalOrDefault(xSavingsInterestRates, "satzZusatz", 0.0m);
     }
 }

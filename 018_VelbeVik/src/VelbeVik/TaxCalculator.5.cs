@@ -195,12 +195,10 @@ namespace VelbeVik
                     // The canton increment applies only to the 2008 tax year in Bern and lowers
                     // the canton rate by that fraction. For any other canton or year,
                     // TaxRatePerCanton stays 0.
-#if !UNRECONCILED_CANTONS_OUT
                     if (taxParams.Year == 2008 && currCanton is BernCantonTaxCalculator bern)
                     {
                         TaxRatePerCanton = bern.CalculateIncrement(CantonTaxEquity + DiffAmount);
                     }
-#endif
 
                     res[tet].CantonUnitaryTaxRateFull = res[tet].CantonRateRegular;
                     res[tet].CantonUnitaryTaxRateReduced = res[tet].CantonRatePartP;
