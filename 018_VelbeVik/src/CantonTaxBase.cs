@@ -406,10 +406,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
             case "GE":
                 return new GenevaTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #endif
-#if !UNRECONCILED_CANTONS_OUT
             case "GL":
                 return new LegalBodyTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
 #if !UNRECONCILED_CANTONS_OUT
             case "GR":
                 return new GraubundenTaxCalculation(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
@@ -420,10 +418,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
             case "LU":
                 return new LucerneTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #endif
-#if !UNRECONCILED_CANTONS_OUT
             case "NE":
                 return new NeuchatelCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "NW":
                 return new CantonTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "OW":
@@ -456,10 +452,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
 #endif
             case "ZG":
                 return new TaxRulesCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "ZH":
                 return new TaxAssessmentCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "FL":
                 return new FlTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             // "CH" and "BUND" create the same calculator.

@@ -554,7 +554,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
             // Before 2005 the deduction comes from the low-income scale. It is refused for husband
             // or wife entries, or for non-positive gains, unless months is positive. Income over
             // 300,000 also rules it out.
-            if ((partners == EnmPartnership.Husband || partners == EnmPartnership.Wife || incomeRealizationGains <= decimal.Zero) && months <= 0)
+            if ((partners == EnmPartnership.Married || partners == EnmPartnership.RegisteredPartnership || incomeRealizationGains <= decimal.Zero) && months <= 0)
             {
                 return 0.0m;
             }
@@ -567,7 +567,7 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
             return ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(incomeSpecialYearPart3);
         }
 
-        if (partners == EnmPartnership.Husband || partners == EnmPartnership.Wife)
+        if (partners == EnmPartnership.Married || partners == EnmPartnership.RegisteredPartnership)
         {
             return 0.0m;
         }
@@ -662,22 +662,13 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
             case EnmDegreeOfRelationship.Cousin:
                 rate = 0.09m;
                 break;
-            case EnmDegreeOfRelationship.Relationship5:
-            case EnmDegreeOfRelationship.Relationship6:
-            case EnmDegreeOfRelationship.Relationship7:
-            case EnmDegreeOfRelationship.Relationship10:
             case EnmDegreeOfRelationship.Relationship14:
             case EnmDegreeOfRelationship.Relationship15:
             case EnmDegreeOfRelationship.Relationship16:
             case EnmDegreeOfRelationship.Relationship17:
             case EnmDegreeOfRelationship.Relationship18:
-            case EnmDegreeOfRelationship.Relationship19:
-            case EnmDegreeOfRelationship.Relationship20:
             case EnmDegreeOfRelationship.Stepsibling:
             case EnmDegreeOfRelationship.StepGrandchild:
-            case EnmDegreeOfRelationship.Relationship67:
-            case EnmDegreeOfRelationship.Relationship68:
-            case EnmDegreeOfRelationship.Relationship70:
             default:
                 rate = 0.1m;
                 break;

@@ -160,14 +160,14 @@ internal class NeuchatelCalculator : CantonTaxBase
 		}
 		else
 		{
-			reduction = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).GetRate(yearsOfOwnership);
+			reduction = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsOfOwnership);
 		}
 		decimal increment;
 		// The increment applies only for ownership of under four years, so a holding of four years
 		// gets neither an increment nor a reduction.
 		if (yearsOfOwnership < 4)
 		{
-			increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).GetRate(yearsOfOwnership);
+			increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsOfOwnership);
 		}
 		else
 		{
@@ -298,7 +298,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		// Each scale point holds a band width in X and a rate in Y; full bands are taxed in turn
 		// and the rest falls into the first band that is not fully used, or into a band whose
 		// width is zero or less.
-		foreach (ScalePoint point in ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).Points)
+		foreach (ScalePoint point in ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
 		{
 			if (remaining >= point.X && 0m < point.X)
 			{
@@ -383,7 +383,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 	{
 		decimal simpleTax = CalculateAdditionalIncomeC(additionalParams, tariff, maritalStatus, income, children, supportedPersons, false);
 		decimal multiplier = CantonParams.NaturalPersonRate;
-		decimal personalTax = GetPersonalTax(maritalStatus);
+		decimal personalTax = GetFixedTax(maritalStatus);
 		decimal childReduction = children * CantonParams.ChildReduction;
 		return Math.Max(simpleTax * multiplier + ((!includePersonalTax) ? 0 : personalTax) - childReduction, 0m);
 	}
@@ -422,8 +422,8 @@ internal class NeuchatelCalculator : CantonTaxBase
 		}
 		if (TaxYear < 2006)
 		{
-			decimal singleTax = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody).Evaluate(amount);
-			decimal marriedTax = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody).Evaluate(amount);
+			decimal singleTax = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody).CalculateTax(amount);
+			decimal marriedTax = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody).CalculateTax(amount);
 			// Average of the single and married scale results, divided by five, then halved and
 			// rounded to whole units.
 			decimal averageTax = Math.Round((singleTax + marriedTax) / 5.0m / 2.0m, 0, MidpointRounding.AwayFromZero);
@@ -433,7 +433,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		{
 			// At or above the threshold a flat rate replaces the scale tax; from 2021 on the
 			// federal tax is subtracted from it.
-			if (amount >= CantonParams.CapitalPaymentFlatRateThreshold)
+			if (amount >= CantonParams.MaxPensionSourceRateFrom)
 			{
 				if (TaxYear < 2021)
 				{
@@ -492,7 +492,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		if (TaxYear >= 2008)
 		{
 			step = 200.0m;
-			if (partnership == 0 || partnership == EnmPartnership.MunicipalityAndTheeBordercanton || partnership == EnmPartnership.allLegalEntities)
+			if (partnership == 0 || partnership == EnmPartnership.Divorced || partnership == EnmPartnership.Widowed)
 			{
 				baseDeduction = 3600.0m;
 				limit = 48000.0m;
@@ -506,7 +506,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		else
 		{
 			step = 100.0m;
-			if (partnership == 0 || partnership == EnmPartnership.MunicipalityAndTheeBordercanton || partnership == EnmPartnership.allLegalEntities)
+			if (partnership == 0 || partnership == EnmPartnership.Divorced || partnership == EnmPartnership.Widowed)
 			{
 				baseDeduction = 2500.0m;
 				limit = 40000.0m;

@@ -32,7 +32,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
 
         // The scale tax is turned into a rate per unit of income and cut down (not rounded) to
         // five decimals, e.g. 12345 tax on 150000 gives 0.0823 exactly, 0.08230 after truncation.
-        decimal nTaxes = Math.Floor(ScaleData.FindScale1(EnmScaleType.Income, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Restricted : EnmScaleMaritalStatus.Married, TaxYear, true)
+        decimal nTaxes = Math.Floor(ScaleData.FindScale1(EnmScaleType.Income, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Married : EnmScaleMaritalStatus.Unmarried, TaxYear, true)
                                .CalculateTax(nLiableIncome, 1.0m, false) / nLiableIncome * 1000 * 100) / 1000 / 100;
 
         // When bRoundIncome is false the truncated rate is applied back to the income, so the
@@ -303,7 +303,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
 
         // When the canton subtracts special-rate tax, the capital tax is reduced by the profit
         // taxes and never goes below zero.
-        if (CantonParams.SubtractSpecialRateTax)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             nNormLiableCapital -= nNormLiableCapitalClosure;
 
@@ -339,7 +339,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // Same scheme as the income factor but truncated to six decimals, e.g. 0.00123456 becomes
         // 0.001234.
         decimal nFactor = Math.Floor(
-            ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Restricted : EnmScaleMaritalStatus.Married, TaxYear, true)
+            ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Married : EnmScaleMaritalStatus.Unmarried, TaxYear, true)
                   .CalculateTax(nTaxableAmount, 1.0m, false) / nTaxableAmount * 1000 * 1000) / 1000 / 1000;
 
         if (!bCorrectedTaxableAmount)
@@ -362,7 +362,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
 
         // The first additional amount from sPermanently is added only when the canton has a
         // primary real-estate part.
-        if (CantonParams.RealestateGainPrimaryPart > 0)
+        if (CantonParams.PensionCumulativeYears > 0)
         {
             nRealEstateWealthValue += ParseAuszahlungsParam(sPermanently, Level.Three, 1);
         }
@@ -370,7 +370,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // For marital status 2 a second amount may also be added, depending on the canton setting.
         if (nMaritalStatus == 2)
         {
-            if (CantonParams.AddRealestateGainSecondaryPart)
+            if (CantonParams.PensionCumulativeCouple)
                 nRealEstateWealthValue += ParseAuszahlungsParam(sPermanently, Level.Three, 2);
         }
 
@@ -382,8 +382,8 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         decimal nFactor = CalculateAdditionalIncomeC(null, eNotionalRent, nMaritalStatus, nRealEstateWealthValue / nMultiplier, 0, 0, true);
 
         // The factor never falls below the canton minimum.
-        if (nFactor < CantonParams.MinimumRealestateGainFactor)
-            nFactor = CantonParams.MinimumRealestateGainFactor;
+        if (nFactor < CantonParams.MinPensionRate)
+            nFactor = CantonParams.MinPensionRate;
 
         if (!bCorrectedTaxableAmount)
             return Math.Floor(nTaxableAmount * nFactor);
@@ -402,7 +402,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // Income below 1000 has no exemption; above it only whole thousands count, e.g. 2750
         // counts as 2000.
         return sIncomeTotal >= 1000
-            ? DateMath.FloorToMultiple(sIncomeTotal, 1000) * CantonParams.IncomeExemptionRate
+            ? DateMath.FloorToMultiple(sIncomeTotal, 1000) * CantonParams.PensionTaxRate
             : 0;
     }
 
@@ -460,8 +460,6 @@ internal class TaxAssessmentCalculator : CantonTaxBase
             case EnmDegreeOfRelationship.Stepchild:
             case EnmDegreeOfRelationship.HalfSibling:
             case EnmDegreeOfRelationship.FosterChild:
-            case EnmDegreeOfRelationship.Relative:
-            case EnmDegreeOfRelationship.Other:
                 return 15000.0m;
         }
 
