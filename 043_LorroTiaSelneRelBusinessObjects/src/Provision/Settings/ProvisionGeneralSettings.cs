@@ -1,6 +1,5 @@
 using System;
 using LorroTia.EvriVia.UtilitiesStandard.Exceptions;
-using LorroTia.EvriVia.UtilitiesStandard.Wrapper;
 using LorroTia.SelneRel.BusinessObjects.Export;
 
 namespace LorroTia.SelneRel.BusinessObjects.Provision.Settings
