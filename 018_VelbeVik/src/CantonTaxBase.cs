@@ -382,10 +382,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
         {
             case "AG":
                 return new CantonTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "AI":
                 return new PersonalAssetTax(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "AR":
                 return new ArTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "BE":
@@ -430,20 +428,16 @@ internal abstract class CantonTaxBase : ITaxCalculator
             case "SH":
                 return new ShTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #endif
-#if !UNRECONCILED_CANTONS_OUT
             case "SO":
                 return new TaxTariffCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "SZ":
                 return new SchwyzCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "TG":
                 return new StandardTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "TI":
                 return new TaxRuleSet(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "UR":
                 return new ScaleTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "VD":
                 return new VaudCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #if !UNRECONCILED_CANTONS_OUT

@@ -108,10 +108,10 @@ class PersonalAssetTax : CantonTaxBase
 
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
-                int deduct = TaxYear < 2017 ? CantonParams.TaxFreeAmountIdealPurpose : 0;
+                int deduct = TaxYear < 2017 ? CantonParams.MinProfitAssociation : 0;
                 // Associations and foundations: before 2017 the tax-free amount is taken off
                 // dividends, and the resulting share of dividends is applied to totalRevenues.
-                result = (dividends - deduct) * CantonParams.CorporateProfitPercentage / dividends * totalRevenues;
+                result = (dividends - deduct) * CantonParams.ProfitTaxRate / dividends * totalRevenues;
                 break;
             case EnmLegalBodyType.HoldingCompany:
                 result = 0M;
@@ -141,14 +141,14 @@ class PersonalAssetTax : CantonTaxBase
     {
         // Profit kept in the company is taxed at the full rate. Distributed profit is taxed at
         // half that rate before 2020 and at three quarters from 2020 on.
-        decimal result = (profit - divident) * CantonParams.CorporateProfitPercentage;
+        decimal result = (profit - divident) * CantonParams.ProfitTaxRate;
         if (TaxYear >= 2020)
         {
-            result += divident * CantonParams.CorporateProfitPercentage * 0.75M;
+            result += divident * CantonParams.ProfitTaxRate * 0.75M;
         }
         else
         {
-            result += divident * CantonParams.CorporateProfitPercentage * 0.5M;
+            result += divident * CantonParams.ProfitTaxRate * 0.5M;
         }
         return result;
     }
@@ -195,20 +195,20 @@ class PersonalAssetTax : CantonTaxBase
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
-                result = percentIdealPurposes * CantonParams.ProfitCorporationPropertyPercent;
+                result = percentIdealPurposes * CantonParams.CapitalTaxRate;
                 break;
 
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                result = percentIdealPurposes * CantonParams.ProfitOffShoreCompanyPropertyPercent;
+                result = percentIdealPurposes * CantonParams.CapitalTaxRateDomicile;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (percentIdealPurposes >= CantonParams.AmountIdealPropertyTax)
-                    result = percentIdealPurposes * CantonParams.ProfitCorporationPropertyPercent;
+                if (percentIdealPurposes >= CantonParams.MinCapitalAssociation)
+                    result = percentIdealPurposes * CantonParams.CapitalTaxRate;
                 else
                     result = 0.0M;
                 break;
@@ -263,7 +263,7 @@ class PersonalAssetTax : CantonTaxBase
         if (result < reduction)
             result = reduction;
 
-        if (CantonParams.CorrectMinimalPropertyTax)
+        if (CantonParams.CreditProfitAgainstCapitalTax)
         {
             // With the correction set, the profit tax is credited against the capital tax, floored
             // at zero.
@@ -323,7 +323,7 @@ class PersonalAssetTax : CantonTaxBase
             rate = 0;
             // The capital is converted by the per-mille factor for age and gender from the table
             // year, e.g. 100000 at factor 60 gives 6000.
-            var amount = ApplyScaleRounding(capital * PensionDeductionRegistry.FindYear(CantonParams.PensionRateTable).GetFactor(age, gender == 1 ? EnmGender.Male : EnmGender.Female) / 1000,
+            var amount = ApplyScaleRounding(capital * PensionDeductionRegistry.FindYear(CantonParams.PensionRateTable).GetDeduction(age, gender == 1 ? EnmGender.Male : EnmGender.Female) / 1000,
                 EnmScaleType.Income);
             if (amount <= 0)
                 return 0.0M;
@@ -359,7 +359,7 @@ class PersonalAssetTax : CantonTaxBase
 
     public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets scaleType, decimal cadastralValue)
     {
-        return cadastralValue * CantonParams.ExportTaxPercentage;
+        return cadastralValue * CantonParams.PensionTaxRate;
     }
 
     public override string FormatDefaultText(bool showUah = false)

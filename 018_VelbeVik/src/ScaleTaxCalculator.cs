@@ -71,7 +71,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             // threshold removes 7'000.
             if (p_eOption == EnmTariffIncomeAssets.Reduced)
             {
-                objScale = ScaleProvider.LoadScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                objScale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 
                 if (p_objParams != null && p_objParams.IncomeSecondEarner.HasValue
                     && p_objParams.IncomeSecondEarner.Value >= (decimal)CantonParams.DiscountTwoParentsIncomeLimit)
@@ -82,7 +82,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 decRemaining = decTaxable;
             }
             else
-                objScale = ScaleProvider.LoadScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+                objScale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
             // A large second-earner deduction can push the base to zero or below. Returning here
             // also prevents a division by zero further down.
@@ -235,7 +235,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
         // divisor further down.
         p_decAssets = ApplyScaleRounding(p_decAssets, EnmScaleType.PropertyGain);
 
-        BracketScale objScale = ScaleProvider.LoadScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale objScale = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 
         if (TaxYear >= 2011)
         {
@@ -255,7 +255,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 decReduction = 0.0m;
             else
             {
-                objScale = ScaleProvider.LoadScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+                objScale = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
                 decReduction = objScale.FindRate(p_intTariff);
             }
 
@@ -263,7 +263,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
 
             if (p_intTariff < 5)
             {
-                objScale = ScaleProvider.LoadScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+                objScale = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
                 decRefactor = objScale.FindRate(p_intTariff);
             }
             else
@@ -301,7 +301,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
 
         if (TaxYear < 2009)
         {
-            BracketScale objScale = ScaleProvider.LoadScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            BracketScale objScale = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
             decimal decRemaining = p_decAssets;
             decimal decTax = 0.0m;
 
@@ -368,9 +368,9 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 BracketScale objScale;
 
                 if (p_eOption == EnmTariffIncomeAssets.Reduced)
-                    objScale = ScaleProvider.LoadScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                    objScale = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
                 else
-                    objScale = ScaleProvider.LoadScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+                    objScale = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
                 // From 2007 to 2008 a dedicated pension scale is used, married for Reduced and
                 // unmarried otherwise, with the same proportioning to this payout.
@@ -640,7 +640,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 if (p_decCapitalBase >= (decimal)CantonParams.CapitalTaxLimit && TaxYear < 2009)
-                    decCollect = CalculateCapitalTariff(EnmTariffIncomeAssets.Normal, 1, p_decCapitalBase, "", 0);
+                    decCollect = CalculateIncomeTariffC(EnmTariffIncomeAssets.Normal, 1, p_decCapitalBase, "", 0);
                 break;
             default:
                 decCollect = 0.0m;
@@ -687,12 +687,12 @@ internal class ScaleTaxCalculator : CantonTaxBase
         if (objMunicipality == null)
             return string.Empty;
 
-        decimal decAmount = objMunicipality.TaxRates.Rate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
+        decimal decAmount = objMunicipality.TaxRates.IncomeRate * (CantonParams.RateInPercent ? 100.0m : 1.0m);
         string strResult = NumberStringExtensions.TrimTrailingZeros(decAmount.ToString(CultureInfo.InvariantCulture));
 
-        if (objMunicipality.TaxRates.IsMultiYear)
+        if (objMunicipality.TaxRates.IsProvisional)
             strResult += "**";
-        else if (objMunicipality.TaxRates.Year < TaxYear)
+        else if (objMunicipality.TaxRates.ToYear < TaxYear)
             strResult += "*";
 
         return strResult;
@@ -1064,7 +1064,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
         else
         {
             decimal decRemaining = p_decAmount;
-            BracketScale objScale = ScaleProvider.LoadScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+            BracketScale objScale = ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 
             // The slice walk as above, but here the last bracket, rather than X = 0, applies its
             // rate to the whole amount and replaces the accumulated total.

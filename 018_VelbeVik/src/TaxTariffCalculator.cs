@@ -275,7 +275,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         // back to dAmount, so only the rate is affected.
         if (CantonParams.PensionCumulativeYears > 0)
             dSum += ParseAuszahlungsParam(sNBS, Level.Two, 1);
-        if (iTariff == 2 && CantonParams.ReducedSurchargeEnabled)
+        if (iTariff == 2 && CantonParams.PensionCumulativeCouple)
             dSum += ParseAuszahlungsParam(sNBS, Level.Two, 2);
 
         // The yearly tax on dSum is divided by 4 and turned into a share of dAmount. For example,
@@ -305,22 +305,22 @@ internal class TaxTariffCalculator : CantonTaxBase
 
     public override string FormatText(string sNBS, bool bAlternative = false)
     {
-        Municipality2 oMunicipality = CantonData.GetMunicipality(sNBS);
+        Municipality2 oMunicipality = CantonData.FindByName(sNBS);
         if (oMunicipality == null)
             return string.Empty;
 
         decimal dFactor = CantonParams.RateInPercent ? 100.0m : 1.0m;
         decimal dValue;
         if (bAlternative)
-            dValue = oMunicipality.TaxRates.AlternativeAmount * dFactor;
+            dValue = oMunicipality.TaxRates.ProfitRate * dFactor;
         else
-            dValue = oMunicipality.TaxRates.Amount * dFactor;
+            dValue = oMunicipality.TaxRates.IncomeRate * dFactor;
         string sResult = NumberStringExtensions.TrimTrailingZeros(dValue.ToString(CultureInfo.InvariantCulture));
 
         // Here "**" takes priority over "*", which is the reverse of the canton-wide text.
         if (oMunicipality.TaxRates.IsProvisional)
             sResult += "**";
-        else if (oMunicipality.TaxRates.Year < TaxYear)
+        else if (oMunicipality.TaxRates.ToYear < TaxYear)
             sResult += "*";
 
         return sResult;
@@ -333,8 +333,8 @@ internal class TaxTariffCalculator : CantonTaxBase
     {
         decimal result = CalculateAdditionalIncomeC(oParams, nTariffType, iYear, dAmount, iPeriodBegin, iPeriodEnd, false);
         decimal dFactor = CalculateTaxByKind(sNBS, EnmTaxKind.Income);
-        Municipality2 oMunicipality = CantonData.GetMunicipality(sNBS);
-        decimal dSurcharge = oMunicipality == null ? 0.0m : oMunicipality.TaxRates.Surcharge;
+        Municipality2 oMunicipality = CantonData.FindByName(sNBS);
+        decimal dSurcharge = oMunicipality == null ? 0.0m : oMunicipality.TaxRates.FixedAmount;
         // The surcharge is added as a fixed amount after the municipal factor, not multiplied by
         // it.
         return result * dFactor + (bAddSurcharge ? dSurcharge : decimal.Zero);
@@ -342,19 +342,19 @@ internal class TaxTariffCalculator : CantonTaxBase
 
     public override decimal CalculateLookupAmount(string sNBS, int iTariff)
     {
-        Municipality2 oMunicipality = CantonData.GetMunicipality(sNBS);
+        Municipality2 oMunicipality = CantonData.FindByName(sNBS);
         if (oMunicipality == null)
             return decimal.Zero;
         // From 2017 on, tariff 2 doubles the municipal surcharge.
         if (TaxYear < 2017)
-            return oMunicipality.TaxRates.Surcharge;
-        return oMunicipality.TaxRates.Surcharge * (iTariff == 2 ? 2.0m : 1.0m);
+            return oMunicipality.TaxRates.FixedAmount;
+        return oMunicipality.TaxRates.FixedAmount * (iTariff == 2 ? 2.0m : 1.0m);
     }
 
     public override decimal GetLegalBodyRate(string sNBS, EnmTaxKindLegal nTax = EnmTaxKindLegal.Profits, EnmLegalBodyType nLegalBody = EnmLegalBodyType.CorporateEntity)
     {
         if (nLegalBody == EnmLegalBodyType.HoldingCompany || nLegalBody == EnmLegalBodyType.DomiciliaryCompany || nLegalBody == EnmLegalBodyType.ManagementCompany)
-            return CantonData.GetMunicipality(sNBS).TaxRates.LegalBodyRate;
+            return CantonData.FindByName(sNBS).TaxRates.HoldingTax;
         return base.GetLegalBodyRate(sNBS, nTax, nLegalBody);
     }
 
@@ -438,12 +438,12 @@ internal class TaxTariffCalculator : CantonTaxBase
             return 0.0m;
 
         decimal dLimit;
-        if (nPartnership == EnmPartnership.Married || nPartnership == EnmPartnership.RegisteredPartnership || nPartnership == EnmPartnership.JointHousehold)
+        if (nPartnership == EnmPartnership.Married || nPartnership == EnmPartnership.RegisteredPartnership || nPartnership == EnmPartnership.Cohabiting)
             dLimit = 32000.0m;
         else
             dLimit = 24000.0m;
 
-        decimal result = DeductionData.Partnership.BaseAmount + dChildren * 0.0m;
+        decimal result = DeductionData.Occupation.BaseAmount + dChildren * 0.0m;
         if (dIncome > dLimit)
         {
             // The deduction drops by 1 for each started unit above the limit. For example, income
