@@ -440,10 +440,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 return new ScaleTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "VD":
                 return new VaudCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "VS":
                 return new VsTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "ZG":
                 return new TaxRulesCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "ZH":

@@ -215,7 +215,7 @@ internal class VsTaxCalculator : CantonTaxBase
         }
         // The municipal transfer tax rate is a percentage of the canton amount. An unknown
         // municipality yields 0 here instead of throwing.
-        return tax * location.TaxRates.TransferTaxRate / 100m;
+        return tax * location.TaxRates.MainShare / 100m;
     }
 
     public override decimal CalculateLegalBodyTaxD(TaxesLegalBodiesParams parameters, EnmLegalBodyType legalBodyType, decimal taxableProfit, decimal taxableCapital, decimal specialRateProfit = 0m, decimal ratedefProfit = 0m, decimal ratedefCapital = 0m, decimal participationReduction = 0m, decimal capitalReduction = 0m, int days = -1)
@@ -384,7 +384,7 @@ internal class VsTaxCalculator : CantonTaxBase
         // Partner 1's capital from the parameters is added to the payout, and partner 2's is added
         // only for two persons.
         decimal capital = amount + ParseAuszahlungsParam(payoutParams, Level.Three, 1);
-        decimal conversionRate = PensionDeductionRegistry.FindYear(TaxYear).GetConversionRate(age, gender);
+        decimal conversionRate = PensionDeductionRegistry.FindYear(TaxYear).GetDeduction(age, gender);
         if (numPersons == 2)
         {
             capital += ParseAuszahlungsParam(payoutParams, Level.Three, 2);
@@ -446,9 +446,9 @@ internal class VsTaxCalculator : CantonTaxBase
             rate = CantonParams.MinPensionRate;
         }
         // A multiplier of 0 or less means the rate is used unchanged.
-        if (CantonParams.RateMultiplier > 0m)
+        if (CantonParams.PensionQuotient > 0m)
         {
-            rate *= CantonParams.RateMultiplier;
+            rate *= CantonParams.PensionQuotient;
         }
         if (returnRate)
         {
@@ -473,7 +473,7 @@ internal class VsTaxCalculator : CantonTaxBase
         }
         // The municipal tax uses the municipal scale and the municipal indexation, and is then
         // multiplied by the municipality coefficient.
-        return ApplyCantonTaxLimits(tariff, numPersons, amount, numChildren, false, indexFactor, false) * location.TaxRates.Coefficient;
+        return ApplyCantonTaxLimits(tariff, numPersons, amount, numChildren, false, indexFactor, false) * location.TaxRates.IncomeRate;
     }
 
     public override decimal CalculateIncomeTariffWithDenominations(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, EnmDenomination denomination1, EnmDenomination denomination2, int numChildren, string parish1 = null, string parish2 = null)
@@ -534,7 +534,7 @@ internal class VsTaxCalculator : CantonTaxBase
         // Child credits come off after the reduction, and the result is then raised to at least
         // the minimum income tax.
         tax -= (decimal)(numChildren * CantonParams.ChildReduction);
-        tax = Math.Max(tax, (decimal)CantonParams.MinimumIncomeTax);
+        tax = Math.Max(tax, (decimal)CantonParams.MinTax);
         return tax;
     }
 
@@ -545,8 +545,8 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             throw new InvalidMunicipalityException(municipality, "VS");
         }
-        decimal indexFactor = GetIndexationFactor(location.TaxRates.Indexation);
-        decimal tax = ComputeBracketedTax(tariff, numPersons, amount, numChildren, false, indexFactor, false) * location.TaxRates.Coefficient;
+        decimal indexFactor = GetIndexationFactor(location.TaxRates.Industry);
+        decimal tax = ComputeBracketedTax(tariff, numPersons, amount, numChildren, false, indexFactor, false) * location.TaxRates.IncomeRate;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
             if (tax * CantonParams.DiscountRate < (decimal)CantonParams.DiscountMin)
@@ -564,9 +564,9 @@ internal class VsTaxCalculator : CantonTaxBase
         }
         // Municipal variant: it has no child credit, but it has the same floor at the minimum
         // income tax.
-        if (tax < (decimal)CantonParams.MinimumIncomeTax)
+        if (tax < (decimal)CantonParams.MinTax)
         {
-            tax = (decimal)CantonParams.MinimumIncomeTax;
+            tax = (decimal)CantonParams.MinTax;
         }
         return tax;
     }
@@ -578,7 +578,7 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             throw new InvalidMunicipalityException(municipality, "VS");
         }
-        return CalculateTariffWithOption(tariff, numPersons, amount, numChildren, false) * location.TaxRates.Coefficient;
+        return CalculateTariffWithOption(tariff, numPersons, amount, numChildren, false) * location.TaxRates.IncomeRate;
     }
 
     public override string FormatDefaultText(bool isSimple = false)
@@ -720,7 +720,7 @@ internal class VsTaxCalculator : CantonTaxBase
             {
                 throw new InvalidMunicipalityException(municipality, "VS");
             }
-            decimal indexFactor = GetIndexationFactor(location.TaxRates.Indexation);
+            decimal indexFactor = GetIndexationFactor(location.TaxRates.Industry);
             tax = ComputePersonalIncomeTax(tariff, numPersons, amount, payoutParams, false, indexFactor, false) * CalculateTaxByKind(municipality, EnmTaxKind.Income);
         }
         // The tax is capped at the maximum payout rate. Then, from 2016 on, the reduced tariff
@@ -849,11 +849,11 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculatePartnershipAmount(EnmPartnership partnership, decimal firstIncome, decimal secondIncome, decimal taxableIncome, decimal netIncome, decimal otherAmount = 0m, int option = 0)
     {
-        if (partnership == EnmPartnership.None || partnership == EnmPartnership.SingleEarner || partnership == EnmPartnership.Separated)
+        if (partnership == EnmPartnership.Single || partnership == EnmPartnership.SingleParent || partnership == EnmPartnership.Separated)
         {
             return 0.0m;
         }
-        decimal maximumDeduction = DeductionData.SecondEarner.MaximumDeduction;
+        decimal maximumDeduction = DeductionData.SecondEarner.Maximum;
         decimal threshold = maximumDeduction;
         decimal step;
         if (TaxYear >= 2023)
@@ -1030,7 +1030,7 @@ internal class VsTaxCalculator : CantonTaxBase
         Municipality2 location = CantonData.FindByName(municipality);
         if (location != null)
         {
-            return location.TaxRates.Indexation;
+            return location.TaxRates.Industry;
         }
         // An unknown municipality gives index 0. With that index, GetIndexationFactor returns a
         // factor below 1 rather than throwing.
