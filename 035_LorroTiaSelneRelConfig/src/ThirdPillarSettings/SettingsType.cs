@@ -1,4 +1,4 @@
-namespace LorroTia.SelneRel.Config.Enums
+namespace LorroTia.SelneRel.Config.ThirdPillarSettings
 {
   /// <summary>
   /// The sections of the third-pillar options that SettingsHelper saves.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Xml.Serialization;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 
 namespace LorroTia.SelneRel.ReportingInterfaces.Definition
@@ -34,6 +35,10 @@ namespace LorroTia.SelneRel.ReportingInterfaces.Definition
 
         public object CurrentValue { get; set; }
 
+        /// <summary>
+        /// Filled by the module before the report dialog shows; not part of the stored header.
+        /// </summary>
+        [XmlIgnore]
         public IList<KeyValuePair<string, object>> AvailableListObjects { get; set; } = new List<KeyValuePair<string, object>>();
     }
 }
