@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.BusinessObjects.Interfaces;
 using LorroTia.SelneRel.DataAccess;
 using LorroTia.EvriVia.Logging;
 

@@ -165,17 +165,17 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
           if (first != null && second != null)
           {
             incomeVariant.TaxPayerLeading =
-              first.AssignedPersons == AssignedPersonsType.LEADING ||
-              first.AssignedPersons == AssignedPersonsType.BOTH_PERSONS
+              first.AssignedPersons == AssignedPersonsType.Leading ||
+              first.AssignedPersons == AssignedPersonsType.Both
                 ? first
-                : second.AssignedPersons == AssignedPersonsType.LEADING ||
-                  second.AssignedPersons == AssignedPersonsType.BOTH_PERSONS
+                : second.AssignedPersons == AssignedPersonsType.Leading ||
+                  second.AssignedPersons == AssignedPersonsType.Both
                   ? second
                   : null;
             incomeVariant.TaxPayerSecond =
-              first.AssignedPersons == AssignedPersonsType.COHABITANT
+              first.AssignedPersons == AssignedPersonsType.Second
                 ? first
-                : second.AssignedPersons == AssignedPersonsType.COHABITANT
+                : second.AssignedPersons == AssignedPersonsType.Second
                   ? second
                   : null;
           }

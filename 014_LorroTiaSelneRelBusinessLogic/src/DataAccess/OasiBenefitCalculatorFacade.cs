@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LorroTia.SelneRel.BusinessObjects;
+using LorroTia.SelneRel.DataAccess;
 
 namespace LorroTia.SelneRel.BusinessLogic.DataAccess {
     /// <summary>

@@ -108,10 +108,10 @@ internal class ProvidencecapitalVariantManager : ManagerBase
                     // we should get back what was written to MDB
                     variant.TaxPayerLeading = 
                         providencecapitalTaxPayer1.AssignedPersons == AssignedPersonsType.Leading 
-                        || providencecapitalTaxPayer1.AssignedPersons == AssignedPersonsType.Alle 
+                        || providencecapitalTaxPayer1.AssignedPersons == AssignedPersonsType.Both 
                         ? providencecapitalTaxPayer1 
                         : providencecapitalTaxPayer2.AssignedPersons == AssignedPersonsType.Leading 
-                          || providencecapitalTaxPayer2.AssignedPersons == AssignedPersonsType.Alle 
+                          || providencecapitalTaxPayer2.AssignedPersons == AssignedPersonsType.Both 
                             ? providencecapitalTaxPayer2 
                             : null; // shouldn't happen in VBA
 

@@ -716,7 +716,7 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
             {
                 lobPlanRetirementBenefits.Remove(lobPlan.RetirementBenefitsAtFirstDesiredRetirementAge.Id);
                 lobPlan.RetirementBenefitsAtFirstDesiredRetirementAge.LobPlanId = lobPlan.Id;
-                lobPlan.RetirementBenefitsAtFirstDesiredRetirementAge.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.FirstDesiredRetirementAge;
+                lobPlan.RetirementBenefitsAtFirstDesiredRetirementAge.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.FirstDesiredRetirement;
                 benefitsDao.SaveItem(lobPlan.RetirementBenefitsAtFirstDesiredRetirementAge);
             }
 
@@ -724,7 +724,7 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
             {
                 lobPlanRetirementBenefits.Remove(lobPlan.RetirementBenefitsAtFinalDesiredRetirementAge.Id);
                 lobPlan.RetirementBenefitsAtFinalDesiredRetirementAge.LobPlanId = lobPlan.Id;
-                lobPlan.RetirementBenefitsAtFinalDesiredRetirementAge.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.FinalDesiredRetirementAge;
+                lobPlan.RetirementBenefitsAtFinalDesiredRetirementAge.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.FinalDesiredRetirement;
                 benefitsDao.SaveItem(lobPlan.RetirementBenefitsAtFinalDesiredRetirementAge);
             }
 
@@ -1373,8 +1373,8 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
             // At most one row per type is allowed, since SingleOrDefault throws on two. A slot
             // with no row is left null.
             lobPlan.RetirementBenefitsAtRegularRetirement = lobPlanRetirementBenefits.SingleOrDefault(item => item.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.RegularRetirement);
-            lobPlan.RetirementBenefitsAtFirstDesiredRetirementAge = lobPlanRetirementBenefits.SingleOrDefault(item => item.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.FirstDesiredRetirementAge);
-            lobPlan.RetirementBenefitsAtFinalDesiredRetirementAge = lobPlanRetirementBenefits.SingleOrDefault(item => item.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.FinalDesiredRetirementAge);
+            lobPlan.RetirementBenefitsAtFirstDesiredRetirementAge = lobPlanRetirementBenefits.SingleOrDefault(item => item.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.FirstDesiredRetirement);
+            lobPlan.RetirementBenefitsAtFinalDesiredRetirementAge = lobPlanRetirementBenefits.SingleOrDefault(item => item.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.FinalDesiredRetirement);
         }
 
         private void LoadFirstPillarDetails(Provision provision)
