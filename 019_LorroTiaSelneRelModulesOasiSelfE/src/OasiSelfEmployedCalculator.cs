@@ -1,7 +1,7 @@
 using System;
 using LorroTia.SelneRel.BusinessObjects;
 using Providence.Calculation.Logic;
-using Providence.BusinessObjects.Result.OasiSelfEmployed;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.OasiSelfEmployed;
 
 namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic
 {

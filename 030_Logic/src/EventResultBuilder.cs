@@ -8,8 +8,8 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Events;
 
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 
 /// <summary>
 /// Turns calculated life events into result records, splitting death and disability into an illness

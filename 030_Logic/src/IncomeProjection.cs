@@ -3,7 +3,7 @@ using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision.EarnedIncome;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.EarnedIncome;
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic;
 using Providence.Calculation.Logic.Logic;
@@ -11,6 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Employment = LorroTia.SelneRel.BusinessObjects.Provision.EarnedIncome.Employment;
+using Person = LorroTia.SelneRel.BusinessObjects.Person;
 
 internal static class IncomeProjection
 {

@@ -24,7 +24,7 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Assets;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.EarnedIncome;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Lob;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.ThirdPillar;
-using PV = Providence.BusinessObjects;
+using PV = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 
 /// <summary>
 /// Builds the calculation scenario of a provision variant

@@ -30,13 +30,13 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence
         /// Counts as a child of the leading parent only for full responsibility or responsibility
         /// by agreement; any other ChildrenResponsibilityType value yields false.
         /// </summary>
-        public bool IsChildOfLeading => ParentLeadingPart == ChildrenResponsibilityType.Full || ParentLeadingPart == ChildrenResponsibilityType.AccordingAgreement;
+        public bool IsChildOfLeading => ParentLeadingPart == ChildrenResponsibilityType.Full || ParentLeadingPart == ChildrenResponsibilityType.Mixed;
 
         /// <summary>
         /// Same rule as IsChildOfLeading, applied to ParentSecondPart; a child can count for both
         /// parents at once.
         /// </summary>
-        public bool IsChildOfSecond => ParentSecondPart == ChildrenResponsibilityType.Full || ParentSecondPart == ChildrenResponsibilityType.AccordingAgreement;
+        public bool IsChildOfSecond => ParentSecondPart == ChildrenResponsibilityType.Full || ParentSecondPart == ChildrenResponsibilityType.Mixed;
 
         public ChildrenResponsibilityType ParentLeadingPart { get;set; }
 

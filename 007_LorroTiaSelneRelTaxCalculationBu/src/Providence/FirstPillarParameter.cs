@@ -52,6 +52,13 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence
 
         public int AgeOfRetirementOasi { get; set; }
 
+        /// <summary>
+        /// Desired retirement age and month; null means the regular OASI retirement age.
+        /// </summary>
+        public int? DesiredAgeOfRetirement { get; set; }
+
+        public int? DesiredMonthOfRetirement { get; set; }
+
         public Collection<IndividualAccount> IndividualAccounts { get; private set; }
 
         #endregion

@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using System.Collections.Generic;
 
 #endregion
 
@@ -118,6 +119,20 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence
         public decimal? RetirementBothRelevantIncome { get; set; }
 
         public decimal? RetirementBothRelevantIncomeSpouse { get; set; }
+
+        /// <summary>
+        /// Desired retirement age and month; null means the regular OASI retirement age.
+        /// </summary>
+        public int? DesiredAgeOfRetirement { get; set; }
+
+        public int? DesiredMonthOfRetirement { get; set; }
+
+        /// <summary>
+        /// Retirement and children's pensions period by period, for the person and the spouse.
+        /// </summary>
+        public List<RetirementPension> RetirementPensions { get; set; } = new List<RetirementPension>();
+
+        public List<RetirementChildPension> RetirementChildrenPensions { get; set; } = new List<RetirementChildPension>();
         #endregion
     }
 }

@@ -53,6 +53,7 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence
         public Collection<Need> YearlyNeedDeath { get;  } = new Collection<Need>();
 
         public Collection<Need> YearlyNeedDisability { get;  } = new Collection<Need>();
+        public Collection<Need> YearlyNeedDisabilityShortTerm { get;  } = new Collection<Need>();
 
         /// <summary>
         /// Pillar setters are public, so a caller can set them to null after construction.

@@ -1,6 +1,7 @@
 #region Using Directives
 
 using System;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 
 #endregion
 
@@ -22,6 +23,11 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence
         public DateTime? EndDate { get; set; }
 
         public EventType EventType { get; set; }
+
+        /// <summary>
+        /// Null when the policy does not say which benefit it is.
+        /// </summary>
+        public BenefitType? BenefitType { get; set; }
 
         public decimal Amount { get; set; }
 

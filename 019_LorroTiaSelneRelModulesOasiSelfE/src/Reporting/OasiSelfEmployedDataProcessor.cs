@@ -10,7 +10,6 @@ using LorroTia.SelneRel.ReportingInterfaces.Parameter;
 using LorroTia.EvriVia.Logging;
 using LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Extension;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
-using Providence.BusinessObjects.Result.OasiSelfEmployed;
 
 namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Reporting
 {

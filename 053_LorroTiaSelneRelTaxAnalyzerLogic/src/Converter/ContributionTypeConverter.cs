@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using Providence.BusinessObjects.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
 
 namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 {

@@ -1,7 +1,7 @@
 using LorroTia.SelneRel.BusinessObjects.Localization;
 using LorroTia.SelneRel.TaxAnalyzer.Logic.ConverterLogic;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter;
-using Providence.BusinessObjects.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
 using System;
 using System.Globalization;
 

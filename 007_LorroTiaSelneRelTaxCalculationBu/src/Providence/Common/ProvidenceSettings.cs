@@ -36,6 +36,11 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common
 
         public bool AnalyseIncludingShortTermDisability { get; set; }
 
+        /// <summary>
+        /// True when the partner's regular benefits are analysed instead of the alternate ones.
+        /// </summary>
+        public bool AnalysePartnerRegularBenefit { get; set; }
+
         public decimal InflationIndex { get; set; }
 
         public bool LobBenefitsWithInterest { get; set; }

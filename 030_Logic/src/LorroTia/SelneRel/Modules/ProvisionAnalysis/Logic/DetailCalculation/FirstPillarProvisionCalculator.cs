@@ -12,8 +12,8 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation.Mapper
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Exceptions;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result.DetailCalculations.FirstPillar;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.DetailCalculations.FirstPillar;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic;
 using FirstPillarDetailResult = LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar.FirstPillarDetailResult;
@@ -24,6 +24,9 @@ using ProvisionBusinessObject = LorroTia.SelneRel.BusinessObjects.Provision.Prov
 using RetirementChildPension = LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar.RetirementChildPension;
 using RetirementPension = LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar.RetirementPension;
 using RetirementPensionType = LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar.RetirementPensionType;
+using Child = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Child;
+using Family = LorroTia.SelneRel.BusinessObjects.Family;
+using Person = LorroTia.SelneRel.BusinessObjects.Person;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
 {

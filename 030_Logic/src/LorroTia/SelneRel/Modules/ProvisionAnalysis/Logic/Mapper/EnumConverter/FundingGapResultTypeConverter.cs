@@ -1,5 +1,5 @@
 using LorroTia.EvriVia.UtilitiesStandard.Mapping;
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using ModuleBusinessObjectValues = LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel.FundingGapResultType;
 

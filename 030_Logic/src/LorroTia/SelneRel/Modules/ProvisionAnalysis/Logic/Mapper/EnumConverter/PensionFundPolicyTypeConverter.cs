@@ -1,5 +1,5 @@
 using LorroTia.EvriVia.UtilitiesStandard.Mapping;
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using ModuleBusinessObjectValues = LorroTia.SelneRel.BusinessObjects.Provision.Lob.LobPlanType;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter

@@ -1,5 +1,5 @@
 using LorroTia.EvriVia.UtilitiesStandard.Mapping;
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using ModuleBusinessObjectValue = LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel.PillarType;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
