@@ -1,5 +1,5 @@
 // Stands in for Devart.Data.SQLite.SQLiteDump of Devart dotConnect for SQLite (not served).
-// Backup writes the schema (from sqlite_master) and every row as SQL text; Restore runs that text.
+// Backup writes the schema (from sqlite_master), then every row, as SQL text; Restore runs that text.
 // Foreign key checks are deferred to the end of the restoring transaction, so row order is free.
 using System;
 using System.Collections.Generic;
@@ -37,12 +37,13 @@ namespace Devart.Data.SQLite
                     dump.Append("DROP ").Append(o[0].ToUpperInvariant()).Append(" IF EXISTS ").Append(Quote(o[1])).Append(";\n");
                 }
                 dump.Append(o[2]).Append(";\n");
-                if (o[0] == "table")
-                {
-                    var columns = Read("PRAGMA table_info(" + Quote(o[1]) + ")", r => "quote(" + Quote(r.GetString(1)) + ")");
-                    var insert = "SELECT 'INSERT INTO " + Quote(o[1]).Replace("'", "''") + " VALUES(' || " + string.Join(" || ',' || ", columns) + " || ');' FROM " + Quote(o[1]);
-                    Read(insert, r => dump.Append(r.GetString(0)).Append('\n'));
-                }
+            }
+            // rows come after every table exists, since an insert needs the tables its foreign keys name
+            foreach (var o in objects.Where(o => o[0] == "table"))
+            {
+                var columns = Read("PRAGMA table_info(" + Quote(o[1]) + ")", r => "quote(" + Quote(r.GetString(1)) + ")");
+                var insert = "SELECT 'INSERT INTO " + Quote(o[1]).Replace("'", "''") + " VALUES(' || " + string.Join(" || ',' || ", columns) + " || ');' FROM " + Quote(o[1]);
+                Read(insert, r => dump.Append(r.GetString(0)).Append('\n'));
             }
             DumpText = dump.ToString();
         }
