@@ -202,7 +202,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
 
         /// <exception cref="GeneralWrapperException">Determining the text for the tax text revision failed</exception>
         public string GetSpecialFieldTooltipText(int year, CantonType canton, SpecialFieldType specialField,
-            Language language)
+            BusinessObjects.Language language)
         {
             var cantonText = CantonMapper.Instance.Map(canton);
 

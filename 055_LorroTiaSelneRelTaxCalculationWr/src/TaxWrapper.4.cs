@@ -108,7 +108,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
     /// <param name="children">Kinder</param>
     /// <param name="periodEnd">Betrachtungszeitraum</param>
     /// <returns>Datenstruktur mit dem berechnenden Abzug für Versicherungsprämien.</returns>
-    public DeductionInsurance DeductionInsurance(int year, CantonType? canton, PartnershipType partnership, WithSecondPillarType withSecondPillar, bool maxDeduction, decimal insurancePrimes3B, decimal insurancePrimesOther, decimal healtInsurancePrimes, decimal healtInsurancePrimesReduction, decimal savingInterests, DateTime? dateOfBirthLeading, DateTime? dateOfBirthSecond, IEnumerable<ChildParameter> children, DateTime periodEnd)
+    public ExchangeObjects.DeductionInsurance DeductionInsurance(int year, CantonType? canton, PartnershipType partnership, WithSecondPillarType withSecondPillar, bool maxDeduction, decimal insurancePrimes3B, decimal insurancePrimesOther, decimal healtInsurancePrimes, decimal healtInsurancePrimesReduction, decimal savingInterests, DateTime? dateOfBirthLeading, DateTime? dateOfBirthSecond, IEnumerable<ChildParameter> children, DateTime periodEnd)
     {
       var dbPartnership = PartnershipTypeConverter.Instance.Convert(partnership);
       var cantonMap = CantonMapper.Instance.Map(canton);
@@ -152,7 +152,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
     /// <param name="childrenHalfCount">Anzahl halb Kinder.</param>
     /// <param name="periodEnd">Betrachtungszeitraum</param>
     /// <returns>Datenstruktur mit dem berechnenden Abzug für Versicherungsprämien.</returns>
-    public DeductionInsurance DeductionInsurance(int year, CantonType? canton, PartnershipType partnership, WithSecondPillarType withSecondPillar, bool maxDeduction, decimal insurancePrimes3B, decimal insurancePrimesOther, decimal healtInsurancePrimes, decimal healtInsurancePrimesReduction, decimal savingInterests, DateTime? dateOfBirthLeading, DateTime? dateOfBirthSecond, int numChildren, int childrenHalfCount, DateTime periodEnd)
+    public ExchangeObjects.DeductionInsurance DeductionInsurance(int year, CantonType? canton, PartnershipType partnership, WithSecondPillarType withSecondPillar, bool maxDeduction, decimal insurancePrimes3B, decimal insurancePrimesOther, decimal healtInsurancePrimes, decimal healtInsurancePrimesReduction, decimal savingInterests, DateTime? dateOfBirthLeading, DateTime? dateOfBirthSecond, int numChildren, int childrenHalfCount, DateTime periodEnd)
     {
       var dbPartnership = PartnershipTypeConverter.Instance.Convert(partnership);
       var cantonMap = CantonMapper.Instance.Map(canton);
@@ -462,7 +462,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
     /// <param name="canton">The canton in question</param>
     /// <param name="language">The language which is requested</param>
     /// <returns>Der Text des Property "TaxableValues", bzw. <c>null</c>, wenn der Text nicht vorhanden ist.</returns>
-    public string GetProvidenceCapitalTaxableValuesTooltipText(int year, CantonType canton, Language language)
+    public string GetProvidenceCapitalTaxableValuesTooltipText(int year, CantonType canton, BusinessObjects.Language language)
     {
       // This method has no try/catch, unlike its siblings. Mapping or lookup failures reach the
       // caller as the raw exception, with no log entry.

@@ -103,8 +103,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             // logging or GeneralWrapperException, as in the other members.
             string cantonShortName = CantonMapper.Instance.Map(canton);
             var tariffLeading = TariffTypeConverter.Instance.Convert(tariff);
-            // The federation tariff is passed to the engine's spouse tariff slot, so the spouse's
-            // tariff always comes from the federal tariff argument.
+            // The federation tariff goes to the engine's federal tariff slot.
             var tariffSecond = TariffTypeConverter.Instance.Convert(tariffFederation);
             var denomLeading = DenominationTypeConverter.Instance.Convert(denominationLeading);
             var denomSecond = DenominationTypeConverter.Instance.Convert(denominationSecond);
@@ -113,32 +112,28 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
 
             try
             {
-                // Dual-care employee counts and the pension payout are always zero and partial
-                // exemption is always off. Callers cannot influence these engine inputs.
+                // The engine takes no dual-care employee counts, pension payout or partial
+                // exemption, so callers cannot influence these inputs.
                 var taxesParams = new TaxesProvidenceCapitalParams(
-                    taxYear: year,
-                    cantonShortName: cantonShortName,
+                    year: year,
+                    shortnameCanton: cantonShortName,
                     nameMunicipality: nameMunicipality,
-                    numberOfPersons: numPersons,
+                    numPersons: numPersons,
                     tariff: tariffLeading,
-                    tariffSpouse: tariffSecond,
-                    taxableFederal: taxableFederal,
-                    taxableCanton: taxableCanton,
+                    tariffFederation: tariffSecond,
+                    capitalFederation: taxableFederal,
+                    capitalCanton: taxableCanton,
                     denomination: denomLeading,
                     denominationSpouse: denomSecond,
                     nameParish: nameParishLeading,
                     nameParishSpouse: nameParishSecond,
-                    numberOfChildrenAllowedAllowance: numberOfChildrenAllowedAllowance,
-                    numberOfDualCareEmployeeF: decimal.Zero,
-                    numberOfDualCareEmployeeC: decimal.Zero,
+                    numChildren: numberOfChildrenAllowedAllowance,
                     age: ageLeading,
                     ageSpouse: ageSecond,
                     gender: genderL,
                     genderSpouse: genderS,
-                    pensionPayout: decimal.Zero,
-                    isPartialyExempt: false,
-                    ratedefFederal: ratedDefFederal,
-                    ratedefCanton: ratedDefCanton);
+                    ratedefIncomeFederation: ratedDefFederal,
+                    ratedefIncomeCanton: ratedDefCanton);
 
                 // This is the regular engine call. GetTaxesProvidenceCapitalTas builds identical
                 // parameters but calls the Tas variant.
@@ -206,34 +201,30 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             try
             {
                 ProgressionStepResult result;
-                // IncomeFactor uses the Tas engine call and always passes zero children. The other
+                // ProvidenceCapitalAtSource uses the Tas engine call and always passes zero children. The other
                 // progression types go through the regular call with the caller's children count.
-                if (taxType == ProgressionTaxType.IncomeFactor)
+                if (taxType == ProgressionTaxType.ProvidenceCapitalAtSource)
                 {
                     var taxesParams = new TaxesProvidenceCapitalParams(
-                        taxYear: year,
-                        cantonShortName: cantonShortName,
+                        year: year,
+                        shortnameCanton: cantonShortName,
                         nameMunicipality: municipality,
-                        numberOfPersons: numPersons,
+                        numPersons: numPersons,
                         tariff: tariffLeading,
-                        tariffSpouse: tariffS,
-                        taxableFederal: capital,
-                        taxableCanton: capital,
+                        tariffFederation: tariffS,
+                        capitalFederation: capital,
+                        capitalCanton: capital,
                         denomination: denomLeading,
                         denominationSpouse: denomSecond,
                         nameParish: parishLeading,
                         nameParishSpouse: parishSecond,
-                        numberOfChildrenAllowedAllowance: 0,
-                        numberOfDualCareEmployeeF: decimal.Zero,
-                        numberOfDualCareEmployeeC: decimal.Zero,
+                        numChildren: 0,
                         age: ageLeading ?? 0,
                         ageSpouse: ageSecond ?? 0,
                         gender: genderL,
                         genderSpouse: genderS,
-                        pensionPayout: decimal.Zero,
-                        isPartialyExempt: false,
-                        ratedefFederal: capital,
-                        ratedefCanton: capital);
+                        ratedefIncomeFederation: capital,
+                        ratedefIncomeCanton: capital);
 
                     TaxesProvidenceCapitalResults taxesProvidenceCapitalResults = TaxLogic.Instance.TaxesProvidenceCapitalTas(taxesParams);
 
@@ -241,39 +232,35 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
                     return result;
                 }
 
-                // Any tax type other than IncomeFactor takes this path. It uses the non-Tas engine
+                // Any tax type other than ProvidenceCapitalAtSource takes this path. It uses the non-Tas engine
                 // call and the caller's children count.
                 var taxesParamsProgression = new TaxesProvidenceCapitalParams(
-                    taxYear: year,
-                    cantonShortName: cantonShortName,
+                    year: year,
+                    shortnameCanton: cantonShortName,
                     nameMunicipality: municipality,
-                    numberOfPersons: numPersons,
+                    numPersons: numPersons,
                     tariff: tariffLeading,
-                    tariffSpouse: tariffS,
-                    taxableFederal: capital,
-                    taxableCanton: capital,
+                    tariffFederation: tariffS,
+                    capitalFederation: capital,
+                    capitalCanton: capital,
                     denomination: denomLeading,
                     denominationSpouse: denomSecond,
                     nameParish: parishLeading,
                     nameParishSpouse: parishSecond,
-                    numberOfChildrenAllowedAllowance: childrenCount,
-                    numberOfDualCareEmployeeF: decimal.Zero,
-                    numberOfDualCareEmployeeC: decimal.Zero,
+                    numChildren: childrenCount,
                     age: 65,
                     ageSpouse: 64,
-                    gender: EnmGender.masculine,
-                    genderSpouse: EnmGender.feminine,
-                    pensionPayout: decimal.Zero,
-                    isPartialyExempt: false,
-                    ratedefFederal: decimal.MinusOne,
-                    ratedefCanton: decimal.MinusOne)
+                    gender: EnmGender.Male,
+                    genderSpouse: EnmGender.Female,
+                    ratedefIncomeFederation: decimal.MinusOne,
+                    ratedefIncomeCanton: decimal.MinusOne)
                 {
                     Gender = genderL,
                     GenderSpouse = genderS
                 };
 
                 // A null age keeps the constructor default (65 or 64) instead of falling back to
-                // zero as the IncomeFactor branch does. For example, ageLeading = null with
+                // zero as the ProvidenceCapitalAtSource branch does. For example, ageLeading = null with
                 // ageSecond = 58 sends Age 65 and AgeSpouse 58.
                 if (ageLeading.HasValue)
                 {
@@ -353,29 +340,25 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             try
             {
                 var taxesParams = new TaxesProvidenceCapitalParams(
-                    taxYear: year,
-                    cantonShortName: cantonShortName,
+                    year: year,
+                    shortnameCanton: cantonShortName,
                     nameMunicipality: nameMunicipality,
-                    numberOfPersons: numPersons,
+                    numPersons: numPersons,
                     tariff: tariffLeading,
-                    tariffSpouse: tariffSecond,
-                    taxableFederal: taxableFederal,
-                    taxableCanton: taxableCanton,
+                    tariffFederation: tariffSecond,
+                    capitalFederation: taxableFederal,
+                    capitalCanton: taxableCanton,
                     denomination: denomLeading,
                     denominationSpouse: denomSecond,
                     nameParish: nameParishLeading,
                     nameParishSpouse: nameParishSecond,
-                    numberOfChildrenAllowedAllowance: numberOfChildrenAllowedAllowance,
-                    numberOfDualCareEmployeeF: decimal.Zero,
-                    numberOfDualCareEmployeeC: decimal.Zero,
+                    numChildren: numberOfChildrenAllowedAllowance,
                     age: ageLeading,
                     ageSpouse: ageSecond,
                     gender: genderL,
                     genderSpouse: genderS,
-                    pensionPayout: decimal.Zero,
-                    isPartialyExempt: false,
-                    ratedefFederal: ratedDefFederal,
-                    ratedefCanton: ratedDefCanton);
+                    ratedefIncomeFederation: ratedDefFederal,
+                    ratedefIncomeCanton: ratedDefCanton);
 
                 // This is the Tas engine variant. On failure it reuses the same error text as the
                 // non-Tas method, so the log message does not say which variant failed.
@@ -555,18 +538,18 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             try
             {
                 var taxesParams = new TaxesRealEstateGainParams(
-                    taxYear: year,
-                    cantonShortName: cantonShortName,
+                    year: year,
+                    shortnameCanton: cantonShortName,
                     nameMunicipality: nameMunicipality,
                     acquisitionDate: acquisitionDate,
                     salesDate: salesDate,
                     taxableGain: taxableGain,
-                    reatedefiningGain: reatedefiningGain,
+                    ratedefiningGain: reatedefiningGain,
                     acquisitionPrice: acquisitionPrice,
                     valueEnhancingInvestments: valueEnhancingInvestments,
                     withoutSurcharge: withoutSurcharge,
                     numYearsSelfHabitation: numYearsSelfHabitation ?? 0,
-                    denominationLeading: tariffDenomination,
+                    denomination: tariffDenomination,
                     nameParish: nameParishLeading,
                     isLegalBody: isLegalBody);
 
@@ -628,12 +611,12 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             try
             {
                 var taxesParams = new TaxesRealEstateTransferParams(
-                    taxYear: year,
-                    cantonShortName: cantonShortName,
+                    year: year,
+                    shortnameCanton: cantonShortName,
                     nameMunicipality: nameMunicipality,
                     taxableValue: taxableValue,
                     isReduced: isReduced,
-                    isSelfhabitated: isSelfhabitated);
+                    isSelfInhabited: isSelfhabitated);
 
                 TaxesRealEstateTransferResults taxesRealEstateTransferResults = TaxLogic.Instance.TaxesRealEstateTransfer(taxesParams);
 
@@ -662,7 +645,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <param name="canton">The canton</param>
         /// <param name="language">The language</param>
         /// <returns>The cantonText <see cref="string"/></returns>
-        public string GetRealestateGainSurchargeTooltipText(int year, CantonType canton, Language language)
+        public string GetRealestateGainSurchargeTooltipText(int year, CantonType canton, BusinessObjects.Language language)
         {
             string cantonShortName = CantonMapper.Instance.Map(canton);
             var lang = LanguageTypeConverter.Instance.Convert(language);
@@ -739,9 +722,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             // directly rather than mapped from CantonType, and the fraction argument is never
             // forwarded.
             var taxesRealEstateParams = new TaxesRealEstateParams(
-                cantonShortName: shortnameCanton,
-                nameMunicipality: nameMunicipality,
-                zipCode: zipCode,
+                shortnameCanton: shortnameCanton,
+                municipality: nameMunicipality,
+                zip: zipCode,
                 city: city,
                 fso: fso,
                 taxableEntity: taxableEntity,

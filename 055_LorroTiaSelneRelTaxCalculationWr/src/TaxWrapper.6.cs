@@ -8,7 +8,6 @@ using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Exceptions;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.InheritanceGift;
-using LorroTia.SelneRel.TaxCalculation.BusinessObjects.PrivateTaxCalculation;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProfitCapital;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProfitCapital.Ranking;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.ExchangeObjects;
@@ -98,9 +97,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             string mapped = CantonMapper.Instance.Map(canton);
             try
             {
-                // The exemption is always requested for a natural body as tax payee, and the final
+                // The exemption is always requested for all tax payees, and the final
                 // false argument is fixed for every call.
-                return WrappedObjects.TaxLogic.Instance.ExemptionGiftHeritage(year, EnmTaxPayee.NaturalBody, mapped, relationship, isGift, false);
+                return WrappedObjects.TaxLogic.Instance.ExemptionGiftHeritage(year, EnmTaxPayee.All, mapped, relationship, isGift, false);
             }
             catch (Exception ex)
             {
@@ -606,7 +605,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
                     grossIncomeFabrication,
                     grossIncomeMisc,
                     investedCapital,
-                    EnmTaxPayee.NaturalBody);
+                    EnmTaxPayee.All);
 
                 var results = WrappedObjects.TaxLogic.Instance.TaxesLegalBodiesAfterTaxes(taxesLegalBodies);
                 return ProfitCapitalTaxesResultsMapper.Instance.Map(results);

@@ -20,7 +20,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
     /// <summary>
     /// Schnittstelle zu Selnerel
     /// </summary>
-    public class TaxWrapper
+    public partial class TaxWrapper
     {
         #region Properties
 
@@ -37,11 +37,6 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// threads read Instance at the same time on first use.
         /// </summary>
         private static readonly Lazy<TaxWrapper> LazyWrapper = new Lazy<TaxWrapper>(() => new TaxWrapper(), System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
-
-        /// <summary>
-        /// Instanz der TaxWrapper-Schnittstelle
-        /// </summary>
-        public static TaxWrapper Instance { get { return LazyWrapper.Value; } }
 
         #endregion Instance
 

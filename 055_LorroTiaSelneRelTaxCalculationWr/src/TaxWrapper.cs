@@ -5,13 +5,9 @@ using System.Globalization;
 using System.Linq;
 using LorroTia.EvriVia.Logging;
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Addresses;
-using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Children;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Common;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
-using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Municipalities;
-using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Parishs;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.ExchangeObjects;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Exceptions;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping;
@@ -77,7 +73,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             {
                 // This conversion sits inside the try, so a gender value the converter cannot
                 // handle is also logged and wrapped.
-                var genderSelneRel = Converter.GenderTypeConverter.Instance.Convert(gender);
+                var genderSelneRel = Mapping.Converter.GenderTypeConverter.Instance.Convert(gender);
                 var result = TaxLogic.Instance.GetRangeOfExpirationAge(genderSelneRel, taxYear, dateOfBirth);
                 // The result is copied into the wrapper's own MinMaxValue, so callers never
                 // receive the engine's result type.
@@ -102,7 +98,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             // The canton is mapped outside the try, so a mapping failure reaches the caller
             // unlogged and unwrapped. The same applies to every method below that maps its canton
             // before the try.
-            string canton = Mapper.CantonMapper.Instance.Map(cantonType);
+            string canton = Mapping.Mapper.CantonMapper.Instance.Map(cantonType);
               
             try
             {
@@ -129,7 +125,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             {
                 // ToList forces every short name to be mapped here, inside the try, rather than
                 // later while the caller enumerates.
-                var result = cantons.Select(canton => Mapper.CantonMapper.Instance.Map(canton)).ToList();
+                var result = cantons.Select(canton => Mapping.Mapper.CantonMapper.Instance.Map(canton)).ToList();
                 return result;
             }
             catch (Exception ex)
@@ -147,7 +143,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <returns>List with municipalities</returns>
         public IList<string> GetAvailableMunicipalitiesInCanton(CantonType canton, int year)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(canton);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 // The engine's list is returned as is, without a copy.
@@ -173,7 +169,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <returns>The principal city</returns>
         public string GetPrincipalCity(CantonType canton, int year)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(canton);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 var principalCity = TaxLogic.Instance.Principal(year, tax);
@@ -199,7 +195,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         public string GetTargetMunicipality(int sourceYear, CantonType sourceCanton, string sourceMunicipality,
             int targetYear)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(sourceCanton);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(sourceCanton);
             try
             {
                 // Translates a municipality name from sourceYear into its equivalent name in
@@ -234,7 +230,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
                 // Select is lazy, so each city is mapped only when the caller enumerates the
                 // result. By then this try has already exited, so mapping failures reach the
                 // caller unwrapped.
-                var result = cities.Select(s => Mapper.ZipCityBfsCantonMapper.Instance.Map(s));
+                var result = cities.Select(s => Mapping.Mapper.ZipCityBfsCantonMapper.Instance.Map(s));
                 return result;
             }
             catch (Exception ex)
@@ -256,7 +252,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         {
             // There is no try here, so any exception from mapping or from the engine reaches the
             // caller unlogged and unwrapped.
-            var tax = Mapper.CantonMapper.Instance.Map(canton);
+            var tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             return TaxLogic.Instance.FsoNumber(taxYear, tax, municipality);
         }
 
@@ -305,7 +301,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             var canon = TaxLogic.Instance.CantonFromZip(year, zip, city);
             try
             {
-                var result = Mapper.CantonMapper.Instance.Map(canon);
+                var result = Mapping.Mapper.CantonMapper.Instance.Map(canon);
                 return result;
             }
             catch (Exception ex)
@@ -349,9 +345,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <returns>The ParishList Entrys</returns>
         public IEnumerable<string> GetAvailableParishs(CantonType canton, int year, string municipality, DenominationType denomination)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(canton);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             // Both conversions happen before the try, so a failure in either is not wrapped.
-            EnmDenomination tw = Converter.DenominationTypeConverter.Instance.Convert(denomination);
+            EnmDenomination tw = Mapping.Converter.DenominationTypeConverter.Instance.Convert(denomination);
             try
             {
                 var parishList = TaxLogic.Instance.ParishList(year, tax, municipality, tw);
@@ -386,7 +382,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <returns>Canton coefficient as text</returns>
         public string CantonCoefficientText(CantonType canton, int year, bool forLegalBodies = false)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(canton);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 var text = TaxLogic.Instance.CantonCoefficientText(year, tax, forLegalBodies);
@@ -411,7 +407,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <returns>Municipality coefficient as text</returns>
         public string MunicipalityCoefficientText(CantonType canton, int year, string municipality, bool forLegalBodies = false)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(canton);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 var text = TaxLogic.Instance.MunicipalityCoefficientText(year, tax, municipality, forLegalBodies);
@@ -438,8 +434,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         public string ParishCoefficientText(CantonType canton, int year, string municipality, DenominationType denomination,
             string parish)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(canton);
-            EnmDenomination tw = Converter.DenominationTypeConverter.Instance.Convert(denomination);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
+            EnmDenomination tw = Mapping.Converter.DenominationTypeConverter.Instance.Convert(denomination);
             try
             {
                 // The final false selects the coefficient for natural persons. Legal bodies use
@@ -465,7 +461,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <returns>Parish coefficient as text</returns>
         public string ParishCoefficientTextForLegalBodies(CantonType canton, int year, string municipality)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(canton);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 var text = TaxLogic.Instance.ParishCoefficientTextForLegalBodies(year, tax, municipality);
@@ -493,13 +489,13 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             // ToList maps every child here, outside the try, so mapping failures surface unwrapped
             // before the engine is called. A null childrenList makes Select throw
             // ArgumentNullException here.
-            var children = childrenList.Select(p => Mapper.ChildMapper.Instance.Map(p)).ToList();
+            var children = childrenList.Select(p => Mapping.Mapper.ChildMapper.Instance.Map(p)).ToList();
             try
             {
                 // The engine takes the children first and the period end second, the reverse of
                 // this method's parameter order.
                 var childrenCountAndResponsibility = TaxLogic.Instance.DetermineChildrenCountAndResponsibility(children, periodEnd);
-                return Mapper.ChildrenCountAndResponsibilityMapper.Instance.Map(childrenCountAndResponsibility);
+                return Mapping.Mapper.ChildrenCountAndResponsibilityMapper.Instance.Map(childrenCountAndResponsibility);
             }
             catch (Exception ex)
             {
@@ -519,7 +515,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <returns>The number of days</returns>
         public int NumDays(int year, CantonType canton, DateTime? startDate, DateTime? endDate)
         {
-            string tax = Mapper.CantonMapper.Instance.Map(canton);
+            string tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 // Null start or end dates are passed through unchanged to the engine.
@@ -538,7 +534,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// Reads and returns the currently loaded version of the tax data
         /// </summary>
         /// <returns>Loaded version of tax data</returns>
-        public Version GetDataVersion()
+        public System.Version GetDataVersion()
         {
             try
             {
@@ -582,7 +578,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
                 var taxDataLocation = TaxLogic.Instance.GetUsedTaxDataLocation();
                 // This conversion is inside the try, so an unknown location value is also logged
                 // and wrapped.
-                return Converter.TaxDataLocationTypeConverter.Instance.Convert(taxDataLocation);
+                return Mapping.Converter.TaxDataLocationTypeConverter.Instance.Convert(taxDataLocation);
             }
             catch (Exception ex)
             {
@@ -601,7 +597,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         {
             // The canton here is nullable and is passed to the mapper as is. There is no try, so
             // any failure reaches the caller unlogged and unwrapped.
-            string taxCanton = Mapper.CantonMapper.Instance.Map(canton);
+            string taxCanton = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             return TaxLogic.Instance.PrivParticipationOnlyCh(taxYear, taxCanton);
         }
 
@@ -615,7 +611,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         public decimal DeductionTravelCosts(int taxYear, CantonType? canton, decimal inputTranvelCosts)
         {
             // A nullable canton is mapped before the try, so a mapping failure is not wrapped.
-            string taxCanton = Mapper.CantonMapper.Instance.Map(canton);
+            string taxCanton = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 return TaxLogic.Instance.DeductionTravelCosts(taxYear, taxCanton, inputTranvelCosts);
@@ -636,7 +632,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <returns></returns>
         public decimal DeductionSecondaryIncome(int taxYear, CantonType? canton, decimal secondaryIncome)
         {
-            string taxCanton = Mapper.CantonMapper.Instance.Map(canton);
+            string taxCanton = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 return TaxLogic.Instance.DeductionSecondaryIncome(taxYear, taxCanton, secondaryIncome);
@@ -669,22 +665,22 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             EnmDenomination? denominationLeadingConverted = null;
             if (denominationLeading.HasValue)
             {
-                denominationLeadingConverted = Converter.DenominationTypeConverter.Instance.Convert(denominationLeading.Value);
+                denominationLeadingConverted = Mapping.Converter.DenominationTypeConverter.Instance.Convert(denominationLeading.Value);
             }
             
             EnmDenomination? denominationSecondConverted = null;
             if (denominationSecond.HasValue)
             {
-                denominationSecondConverted = Converter.DenominationTypeConverter.Instance.Convert(denominationSecond.Value);
+                denominationSecondConverted = Mapping.Converter.DenominationTypeConverter.Instance.Convert(denominationSecond.Value);
             }
 
             // Parish names default to empty strings, not null, and are passed on in that form.
-            var tax = Mapper.CantonMapper.Instance.Map(canton);
+            var tax = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 var taxCoefficientsIncomeAsset = TaxLogic.Instance.GetTaxCoefficientsIncomeAsset(year, tax, nameMunicipality, denominationLeadingConverted,
                     denominationSecondConverted, nameParishLeading, nameParishSecond);
-                return Mapper.TaxCoefficientsIncomeAssetMapper.Instance.Map(taxCoefficientsIncomeAsset);
+                return Mapping.Mapper.TaxCoefficientsIncomeAssetMapper.Instance.Map(taxCoefficientsIncomeAsset);
             }
             catch (Exception ex)
             {
@@ -699,10 +695,10 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <param name="canton">The canton</param>
         /// <param name="year">The tax year</param>
         /// <param name="language">The language</param>
-        public string GetIncomeAssetTariffTooltipText(CantonType canton, int year, Language language)
+        public string GetIncomeAssetTariffTooltipText(CantonType canton, int year, BusinessObjects.Language language)
         {
-            var cantonMapped = Mapper.CantonMapper.Instance.Map(canton);
-            var languageConverted = Converter.LanguageTypeConverter.Instance.Convert(language);
+            var cantonMapped = Mapping.Mapper.CantonMapper.Instance.Map(canton);
+            var languageConverted = Mapping.Converter.LanguageTypeConverter.Instance.Convert(language);
             try
             {
                 // This tooltip text takes no format arguments, so an empty argument list is
@@ -728,7 +724,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
         /// <param name="year">The tax year</param>
         public bool HasAssetIncomeReducedTaxation(CantonType canton, int year)
         {
-            var cantonMapped = Mapper.CantonMapper.Instance.Map(canton);
+            var cantonMapped = Mapping.Mapper.CantonMapper.Instance.Map(canton);
             try
             {
                 var result = TaxLogic.Instance.HasAssetIncomeReducedTaxation(year, cantonMapped);
@@ -754,7 +750,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
             {
                 // Unlike most methods here, the canton is mapped inside the try, so a mapping
                 // failure is also logged and wrapped.
-                var cantonMapped = Mapper.CantonMapper.Instance.Map(canton);
+                var cantonMapped = Mapping.Mapper.CantonMapper.Instance.Map(canton);
                 var hasUnitaryTariff = TaxLogic.Instance.HasUnitaryTariff(taxYear, cantonMapped);
                 return hasUnitaryTariff;
             }

@@ -16,6 +16,32 @@ namespace LorroTia.EvriVia.UtilitiesStandard.Mapping
             this.Perform(source, target);
         }
 
+        /// <summary>Maps onto a new object; a null source gives null.</summary>
+        public T2 Map(T1 source)
+        {
+            if (source == null)
+            {
+                return default(T2);
+            }
+
+            var target = System.Activator.CreateInstance<T2>();
+            this.Perform(source, target);
+            return target;
+        }
+
+        /// <summary>Maps onto a new object; a null source gives null.</summary>
+        public T1 Map(T2 source)
+        {
+            if (source == null)
+            {
+                return default(T1);
+            }
+
+            var target = System.Activator.CreateInstance<T1>();
+            this.Perform(source, target);
+            return target;
+        }
+
         protected abstract void Perform(T1 source, T2 target);
 
         protected abstract void Perform(T2 source, T1 target);

@@ -30,53 +30,42 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 
         public static ChildrenHabitationTypeConverter Instance => _instance ?? (_instance = new ChildrenHabitationTypeConverter());
 
-        /// <summary>
-        /// Tries the convert value.
-        /// </summary>
-        /// <param name="value">The value.</param>
-        /// <param name="convertedValue">The converted value.</param>
-        /// <returns>bool.</returns>
         protected override bool TryConvertValue(ChildrenHabitationType value, out BusinessObjects.ChildrenHabitationType convertedValue)
         {
-            // Only WithApprovedRelative and InPayment are supported. Any other value returns false
-            // and sets convertedValue to the type's default, so a member added to either enum must
-            // be added in both switches.
+            BusinessObjects.ChildrenHabitationType? result = null;
+
             switch (value)
             {
-                case ChildrenHabitationType.WithApprovedRelative:
-                    convertedValue = BusinessObjects.ChildrenHabitationType.WithApprovedRelative;
-                    return true;
-                case ChildrenHabitationType.InPayment:
-                    convertedValue = BusinessObjects.ChildrenHabitationType.InPayment;
-                    return true;
-                default:
-                    convertedValue = default(BusinessObjects.ChildrenHabitationType);
-                    return false;
+                case ChildrenHabitationType.Home:
+                    result = BusinessObjects.ChildrenHabitationType.Home;
+                    break;
+                case ChildrenHabitationType.External:
+                    result = BusinessObjects.ChildrenHabitationType.External;
+                    break;
             }
+
+            convertedValue = result ?? default(BusinessObjects.ChildrenHabitationType);
+
+            return result.HasValue;
         }
 
-        /// <summary>
-        /// Tries the convert value.
-        /// </summary>
-        /// <param name="value">The value.</param>
-        /// <param name="convertedValue">The converted value.</param>
-        /// <returns>bool.</returns>
         protected override bool TryConvertValue(BusinessObjects.ChildrenHabitationType value, out ChildrenHabitationType convertedValue)
         {
-            // The reverse direction must stay symmetric with the switch above so that a value
-            // survives a round trip unchanged.
+            ChildrenHabitationType? result = null;
+
             switch (value)
             {
-                case BusinessObjects.ChildrenHabitationType.WithApprovedRelative:
-                    convertedValue = ChildrenHabitationType.WithApprovedRelative;
-                    return true;
-                case BusinessObjects.ChildrenHabitationType.InPayment:
-                    convertedValue = ChildrenHabitationType.InPayment;
-                    return true;
-                default:
-                    convertedValue = default(ChildrenHabitationType);
-                    return false;
+                case BusinessObjects.ChildrenHabitationType.Home:
+                    result = ChildrenHabitationType.Home;
+                    break;
+                case BusinessObjects.ChildrenHabitationType.External:
+                    result = ChildrenHabitationType.External;
+                    break;
             }
+
+            convertedValue = result ?? default(ChildrenHabitationType);
+
+            return result.HasValue;
         }
     }
 }

@@ -25,65 +25,54 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 
         public static ChildrenResponsibilityTypeConverter Instance => _instance ?? (_instance = new ChildrenResponsibilityTypeConverter());
 
-        /// <summary>
-        /// Tries the convert value.
-        /// </summary>
-        /// <param name="value">The value.</param>
-        /// <param name="convertedValue">The converted value.</param>
-        /// <returns>bool.</returns>
         protected override bool TryConvertValue(ChildrenResponsibilityType value, out BusinessObjects.ChildrenResponsibilityType convertedValue)
         {
-            // Four members are supported: OnlyTemporary, OnlySpouse, OnlyMotherStatutory and Full.
-            // An unknown value returns false with the default, and the handling of that false
-            // result is left to the EnumConverter base.
+            BusinessObjects.ChildrenResponsibilityType? result = null;
+
             switch (value)
             {
-                case ChildrenResponsibilityType.OnlyTemporary:
-                    convertedValue = BusinessObjects.ChildrenResponsibilityType.OnlyTemporary;
-                    return true;
-                case ChildrenResponsibilityType.OnlySpouse:
-                    convertedValue = BusinessObjects.ChildrenResponsibilityType.OnlySpouse;
-                    return true;
-                case ChildrenResponsibilityType.OnlyMotherStatutory:
-                    convertedValue = BusinessObjects.ChildrenResponsibilityType.OnlyMotherStatutory;
-                    return true;
+                case ChildrenResponsibilityType.None:
+                    result = BusinessObjects.ChildrenResponsibilityType.None;
+                    break;
                 case ChildrenResponsibilityType.Full:
-                    convertedValue = BusinessObjects.ChildrenResponsibilityType.Full;
-                    return true;
-                default:
-                    convertedValue = default(BusinessObjects.ChildrenResponsibilityType);
-                    return false;
+                    result = BusinessObjects.ChildrenResponsibilityType.Full;
+                    break;
+                case ChildrenResponsibilityType.Half:
+                    result = BusinessObjects.ChildrenResponsibilityType.Half;
+                    break;
+                case ChildrenResponsibilityType.Mixed:
+                    result = BusinessObjects.ChildrenResponsibilityType.Mixed;
+                    break;
             }
+
+            convertedValue = result ?? default(BusinessObjects.ChildrenResponsibilityType);
+
+            return result.HasValue;
         }
 
-        /// <summary>
-        /// Tries the convert value.
-        /// </summary>
-        /// <param name="value">The value.</param>
-        /// <param name="convertedValue">The converted value.</param>
-        /// <returns>bool.</returns>
         protected override bool TryConvertValue(BusinessObjects.ChildrenResponsibilityType value, out ChildrenResponsibilityType convertedValue)
         {
-            // The reverse mapping lists the same four members. Keeping both lists equal makes sure
-            // a round trip neither loses nor alters a value.
+            ChildrenResponsibilityType? result = null;
+
             switch (value)
             {
-                case BusinessObjects.ChildrenResponsibilityType.OnlyTemporary:
-                    convertedValue = ChildrenResponsibilityType.OnlyTemporary;
-                    return true;
-                case BusinessObjects.ChildrenResponsibilityType.OnlySpouse:
-                    convertedValue = ChildrenResponsibilityType.OnlySpouse;
-                    return true;
-                case BusinessObjects.ChildrenResponsibilityType.OnlyMotherStatutory:
-                    convertedValue = ChildrenResponsibilityType.OnlyMotherStatutory;
-                    return true;
+                case BusinessObjects.ChildrenResponsibilityType.None:
+                    result = ChildrenResponsibilityType.None;
+                    break;
                 case BusinessObjects.ChildrenResponsibilityType.Full:
-                    convertedValue = ChildrenResponsibilityType.Full;
-                    return true;
-                default:
-                    convertedValue = default(ChildrenResponsibilityType);
-                    return false;
+                    result = ChildrenResponsibilityType.Full;
+                    break;
+                case BusinessObjects.ChildrenResponsibilityType.Half:
+                    result = ChildrenResponsibilityType.Half;
+                    break;
+                case BusinessObjects.ChildrenResponsibilityType.Mixed:
+                    result = ChildrenResponsibilityType.Mixed;
+                    break;
             }
+
+            convertedValue = result ?? default(ChildrenResponsibilityType);
+
+            return result.HasValue;
         }
     }
 }

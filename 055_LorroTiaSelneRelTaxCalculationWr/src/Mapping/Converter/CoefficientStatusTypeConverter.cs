@@ -4,9 +4,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
     using VelbeVik;
 
     /// <summary>
-    /// Converts the coefficient status between the engine and the application. Unknown is a real
-    /// member that maps successfully, so it is different from the false result returned for an
-    /// unlisted value.
+    /// Converts the coefficient status between the engine and the application; both sides name
+    /// the same three states (actual, provisional, previous year).
     /// </summary>
     public class CoefficientStatusTypeConverter : EnumConverter<TaxCalculation.BusinessObjects.Common.CoefficientStatusType, EnmCoefficientStatus>
     {
@@ -20,49 +19,46 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 
         protected override bool TryConvertValue(EnmCoefficientStatus value, out TaxCalculation.BusinessObjects.Common.CoefficientStatusType convertedValue)
         {
-            // Generic, Individual and Unknown are mapped one to one. Any other value returns false
-            // with the default.
+            TaxCalculation.BusinessObjects.Common.CoefficientStatusType? result = null;
+
             switch (value)
             {
-                case EnmCoefficientStatus.Generic:
-                    convertedValue = TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Generic;
-                    return true;
-
-                case EnmCoefficientStatus.Individual:
-                    convertedValue = TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Individual;
-                    return true;
-
-                case EnmCoefficientStatus.Unknown:
-                    convertedValue = TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Unknown;
-                    return true;
-
-                default:
-                    convertedValue = default(TaxCalculation.BusinessObjects.Common.CoefficientStatusType);
-                    return false;
+                case EnmCoefficientStatus.Actual:
+                    result = TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Actual;
+                    break;
+                case EnmCoefficientStatus.Provisional:
+                    result = TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Provisional;
+                    break;
+                case EnmCoefficientStatus.PreviousYear:
+                    result = TaxCalculation.BusinessObjects.Common.CoefficientStatusType.PreviousYear;
+                    break;
             }
+
+            convertedValue = result ?? default(TaxCalculation.BusinessObjects.Common.CoefficientStatusType);
+
+            return result.HasValue;
         }
 
         protected override bool TryConvertValue(TaxCalculation.BusinessObjects.Common.CoefficientStatusType value, out EnmCoefficientStatus convertedValue)
         {
-            // The mirror of the switch above. A new status needs a case in both switches.
+            EnmCoefficientStatus? result = null;
+
             switch (value)
             {
-                case TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Generic:
-                    convertedValue = EnmCoefficientStatus.Generic;
-                    return true;
-
-                case TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Individual:
-                    convertedValue = EnmCoefficientStatus.Individual;
-                    return true;
-
-                case TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Unknown:
-                    convertedValue = EnmCoefficientStatus.Unknown;
-                    return true;
-
-                default:
-                    convertedValue = default(EnmCoefficientStatus);
-                    return false;
+                case TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Actual:
+                    result = EnmCoefficientStatus.Actual;
+                    break;
+                case TaxCalculation.BusinessObjects.Common.CoefficientStatusType.Provisional:
+                    result = EnmCoefficientStatus.Provisional;
+                    break;
+                case TaxCalculation.BusinessObjects.Common.CoefficientStatusType.PreviousYear:
+                    result = EnmCoefficientStatus.PreviousYear;
+                    break;
             }
+
+            convertedValue = result ?? default(EnmCoefficientStatus);
+
+            return result.HasValue;
         }
     }
 }

@@ -29,117 +29,79 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
             get { return _instance ?? (_instance = new ContributionTypeConverter()); }
         }
 
-        /// <summary>
-        ///     Converts the SelneRel value to the BusinessObject value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The SelneRel value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted BusinessObject value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
-        protected override bool TryConvertValue(
-            VelbeVik.BusinessLogic.ContributionType value,
-            out ContributionType convertedValue)
+        protected override bool TryConvertValue(VelbeVik.BusinessLogic.ContributionType value, out ContributionType convertedValue)
         {
-            // Stays null unless a case matches, so any value outside the listed cases is reported
-            // as not convertible rather than mapped.
-            ContributionType? result = null;
+            // Flags: each set contribution is converted on its own, so combinations convert too.
+            ContributionType result = ContributionType.NotSet;
+            VelbeVik.BusinessLogic.ContributionType rest = value;
 
-            switch (value)
+            if (value.HasFlag(VelbeVik.BusinessLogic.ContributionType.AHV))
             {
-                case VelbeVik.BusinessLogic.ContributionType.NotSet:
-                    result = ContributionType.NotSet;
-                    break;
-
-                case VelbeVik.BusinessLogic.ContributionType.AccidentDeath:
-                    result = ContributionType.AccidentDeath;
-                    break;
-
-                case VelbeVik.BusinessLogic.ContributionType.ChildCare:
-                    result = ContributionType.ChildCare;
-                    break;
-
-                case VelbeVik.BusinessLogic.ContributionType.Disability:
-                    result = ContributionType.Disability;
-                    break;
-
-                case VelbeVik.BusinessLogic.ContributionType.HospitalSurgical:
-                    result = ContributionType.HospitalSurgical;
-                    break;
-
-                case VelbeVik.BusinessLogic.ContributionType.Pension:
-                    result = ContributionType.Pension;
-                    break;
-
-                case VelbeVik.BusinessLogic.ContributionType.Unemployment:
-                    result = ContributionType.Unemployment;
-                    break;
+                result |= ContributionType.OASI_Balance;
+                rest &= ~VelbeVik.BusinessLogic.ContributionType.AHV;
             }
 
-            // On failure the out value is NotSet, which is indistinguishable from a real NotSet
-            // mapping; callers must check the return value.
-            convertedValue = result ?? ContributionType.NotSet;
+            if (value.HasFlag(VelbeVik.BusinessLogic.ContributionType.IV))
+            {
+                result |= ContributionType.CI;
+                rest &= ~VelbeVik.BusinessLogic.ContributionType.IV;
+            }
 
-            // True only when one of the explicit cases matched.
-            return result.HasValue;
+            if (value.HasFlag(VelbeVik.BusinessLogic.ContributionType.EO))
+            {
+                result |= ContributionType.UVG_normal;
+                rest &= ~VelbeVik.BusinessLogic.ContributionType.EO;
+            }
+
+            if (value.HasFlag(VelbeVik.BusinessLogic.ContributionType.ALV))
+            {
+                result |= ContributionType.NBU;
+                rest &= ~VelbeVik.BusinessLogic.ContributionType.ALV;
+            }
+
+            convertedValue = result;
+
+            // Bits with no counterpart make the value unconvertible.
+            return rest == VelbeVik.BusinessLogic.ContributionType.NotSet;
         }
 
         /// <summary>
-        ///     Converts the BusinessObject value to the SelneRel value, or indicates a value cannot be converted.
+        /// OASI balance, CI, UVG and NBU are the engine's AHV, IV, EO and ALV flags (the same bits).
         /// </summary>
-        /// <param name="value">The BusinessObject value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted SelneRel value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
-        protected override bool TryConvertValue(
-            ContributionType value,
-            out VelbeVik.BusinessLogic.ContributionType convertedValue)
+        protected override bool TryConvertValue(ContributionType value, out VelbeVik.BusinessLogic.ContributionType convertedValue)
         {
-            // Null here means no mapping found; it may be set by the flag check below before the
-            // switch runs.
-            VelbeVik.BusinessLogic.ContributionType? result = null;
+            // Flags: each set contribution is converted on its own, so combinations convert too.
+            VelbeVik.BusinessLogic.ContributionType result = VelbeVik.BusinessLogic.ContributionType.NotSet;
+            ContributionType rest = value;
 
-            // Only one entry if doing this.
-            if (value.HasFlag(ContributionType.NotSet))
+            if (value.HasFlag(ContributionType.OASI_Balance))
             {
-                result = VelbeVik.BusinessLogic.ContributionType.NotSet;
+                result |= VelbeVik.BusinessLogic.ContributionType.AHV;
+                rest &= ~ContributionType.OASI_Balance;
             }
 
-            // The switch matches only single exact values. A combined value skips every case, so
-            // result keeps whatever the flag check set, and the method returns true with NotSet.
-            switch (value)
+            if (value.HasFlag(ContributionType.CI))
             {
-                case ContributionType.NotSet:
-                    result = VelbeVik.BusinessLogic.ContributionType.NotSet;
-                    break;
-
-                case ContributionType.AccidentDeath:
-                    result = VelbeVik.BusinessLogic.ContributionType.AccidentDeath;
-                    break;
-
-                case ContributionType.ChildCare:
-                    result = VelbeVik.BusinessLogic.ContributionType.ChildCare;
-                    break;
-
-                case ContributionType.Disability:
-                    result = VelbeVik.BusinessLogic.ContributionType.Disability;
-                    break;
-
-                case ContributionType.HospitalSurgical:
-                    result = VelbeVik.BusinessLogic.ContributionType.HospitalSurgical;
-                    break;
-
-                case ContributionType.Pension:
-                    result = VelbeVik.BusinessLogic.ContributionType.Pension;
-                    break;
-
-                case ContributionType.Unemployment:
-                    result = VelbeVik.BusinessLogic.ContributionType.Unemployment;
-                    break;
+                result |= VelbeVik.BusinessLogic.ContributionType.IV;
+                rest &= ~ContributionType.CI;
             }
 
-            // A failed conversion also yields NotSet, so the return value is the only way to tell
-            // failure from a real NotSet.
-            convertedValue = result ?? VelbeVik.BusinessLogic.ContributionType.NotSet;
+            if (value.HasFlag(ContributionType.UVG_normal))
+            {
+                result |= VelbeVik.BusinessLogic.ContributionType.EO;
+                rest &= ~ContributionType.UVG_normal;
+            }
 
-            return result.HasValue;
+            if (value.HasFlag(ContributionType.NBU))
+            {
+                result |= VelbeVik.BusinessLogic.ContributionType.ALV;
+                rest &= ~ContributionType.NBU;
+            }
+
+            convertedValue = result;
+
+            // Bits with no counterpart make the value unconvertible.
+            return rest == ContributionType.NotSet;
         }
     }
 }

@@ -35,70 +35,48 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
             get { return _instance ?? (_instance = new CumulationPeriodTypeConverter()); }
         }
 
-        /// <summary>
-        ///     Converts the SelneRel value to the BusinessObject value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The SelneRel value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted BusinessObject value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
         protected override bool TryConvertValue(EnmCumulationPeriod value, out CumulationPeriodType convertedValue)
         {
-            // Only Annual, Monthly and PayPeriod are mapped; every other value leaves this null
-            // and fails.
             CumulationPeriodType? result = null;
 
             switch (value)
             {
-                case EnmCumulationPeriod.Annual:
-                    result = CumulationPeriodType.Annual;
+                case EnmCumulationPeriod.None:
+                    result = CumulationPeriodType.None;
                     break;
-
-                case EnmCumulationPeriod.Monthly:
-                    result = CumulationPeriodType.Monthly;
+                case EnmCumulationPeriod.Year:
+                    result = CumulationPeriodType.Anniversary;
                     break;
-
-                case EnmCumulationPeriod.PayPeriod:
-                    result = CumulationPeriodType.PayPeriod;
+                case EnmCumulationPeriod.CalendarYear:
+                    result = CumulationPeriodType.Calendar;
                     break;
             }
 
-            // The zero value is returned on failure whether or not it names a member, so check the
-            // return value.
             convertedValue = result ?? default(CumulationPeriodType);
 
-            return result != null;
+            return result.HasValue;
         }
 
-        /// <summary>
-        ///     Converts the BusinessObject value to the SelneRel value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The BusinessObject value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted SelneRel value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
         protected override bool TryConvertValue(CumulationPeriodType value, out EnmCumulationPeriod convertedValue)
         {
-            // Null marks a period with no library equivalent.
             EnmCumulationPeriod? result = null;
 
             switch (value)
             {
-                case CumulationPeriodType.Annual:
-                    result = EnmCumulationPeriod.Annual;
+                case CumulationPeriodType.None:
+                    result = EnmCumulationPeriod.None;
                     break;
-
-                case CumulationPeriodType.Monthly:
-                    result = EnmCumulationPeriod.Monthly;
+                case CumulationPeriodType.Anniversary:
+                    result = EnmCumulationPeriod.Year;
                     break;
-
-                case CumulationPeriodType.PayPeriod:
-                    result = EnmCumulationPeriod.PayPeriod;
+                case CumulationPeriodType.Calendar:
+                    result = EnmCumulationPeriod.CalendarYear;
                     break;
             }
 
-            // The literal 0 converts implicitly to the enum, giving its zero value on failure.
-            convertedValue = result ?? 0;
+            convertedValue = result ?? default(EnmCumulationPeriod);
 
-            return result != null;
+            return result.HasValue;
         }
     }
 }

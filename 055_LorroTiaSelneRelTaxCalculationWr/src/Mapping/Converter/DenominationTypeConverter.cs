@@ -29,83 +29,57 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
             get { return _instance ?? (_instance = new DenominationTypeConverter()); }
         }
 
-        /// <summary>
-        ///     Converts the SelneRel value to the BusinessObject value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The SelneRel value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted BusinessObject value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
         protected override bool TryConvertValue(EnmDenomination value, out DenominationType convertedValue)
         {
-            // Stays null for any denomination outside the five listed, causing a false return.
             DenominationType? result = null;
 
             switch (value)
             {
-                case EnmDenomination.Cent:
-                    result = DenominationType.Cent;
+                case EnmDenomination.None:
+                    result = DenominationType.Other;
                     break;
-
-                case EnmDenomination.Dollar:
-                    result = DenominationType.Dollar;
+                case EnmDenomination.Protestant:
+                    result = DenominationType.Evangelical;
                     break;
-
-                case EnmDenomination.Euro:
-                    result = DenominationType.Euro;
+                case EnmDenomination.RomanCatholic:
+                    result = DenominationType.RomanCatholic;
                     break;
-
-                case EnmDenomination.GreatBritainPound:
-                    result = DenominationType.GreatBritainPound;
+                case EnmDenomination.ChristianCatholic:
+                    result = DenominationType.ChristianCatholic;
                     break;
-
-                case EnmDenomination.TenthCent:
-                    result = DenominationType.TenthCent;
+                case EnmDenomination.Jewish:
+                    result = DenominationType.Jewish;
                     break;
             }
 
-            // Unlike the other direction, which falls back to the enum's zero value, an unmapped
-            // value here falls back to Dollar, so the out value alone cannot show failure.
-            convertedValue = result ?? DenominationType.Dollar;
+            convertedValue = result ?? default(DenominationType);
 
             return result.HasValue;
         }
 
-        /// <summary>
-        ///     Converts the BusinessObject value to the SelneRel value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The BusinessObject value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted SelneRel value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
         protected override bool TryConvertValue(DenominationType value, out EnmDenomination convertedValue)
         {
-            // Null marks a denomination with no library equivalent.
             EnmDenomination? result = null;
 
             switch (value)
             {
-                case DenominationType.Cent:
-                    result = EnmDenomination.Cent;
+                case DenominationType.Other:
+                    result = EnmDenomination.None;
                     break;
-
-                case DenominationType.Dollar:
-                    result = EnmDenomination.Dollar;
+                case DenominationType.Evangelical:
+                    result = EnmDenomination.Protestant;
                     break;
-
-                case DenominationType.Euro:
-                    result = EnmDenomination.Euro;
+                case DenominationType.RomanCatholic:
+                    result = EnmDenomination.RomanCatholic;
                     break;
-
-                case DenominationType.GreatBritainPound:
-                    result = EnmDenomination.GreatBritainPound;
+                case DenominationType.ChristianCatholic:
+                    result = EnmDenomination.ChristianCatholic;
                     break;
-
-                case DenominationType.TenthCent:
-                    result = EnmDenomination.TenthCent;
+                case DenominationType.Jewish:
+                    result = EnmDenomination.Jewish;
                     break;
             }
 
-            // Falls back to the library enum's zero value when unmapped; use the return value to
-            // detect failure.
             convertedValue = result ?? default(EnmDenomination);
 
             return result.HasValue;

@@ -33,15 +33,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
             get { return _instance ?? (_instance = new GenderTypeConverter()); }
         }
 
-        /// <summary>
-        ///     Converts the SelneRel value to the BusinessObject value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The SelneRel value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted BusinessObject value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
         protected override bool TryConvertValue(EnmGender value, out GenderType convertedValue)
         {
-            // Only Male and Female are mapped; any other value, including an unset one, fails.
             GenderType? result = null;
 
             switch (value)
@@ -49,28 +42,18 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
                 case EnmGender.Male:
                     result = GenderType.Male;
                     break;
-
                 case EnmGender.Female:
                     result = GenderType.Female;
                     break;
             }
 
-            // Returns the zero value on failure, so check the return value to tell it from a real
-            // mapping.
             convertedValue = result ?? default(GenderType);
 
-            return result != null;
+            return result.HasValue;
         }
 
-        /// <summary>
-        ///     Converts the BusinessObject value to the SelneRel value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The BusinessObject value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted SelneRel value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
         protected override bool TryConvertValue(GenderType value, out EnmGender convertedValue)
         {
-            // Null means the gender has no library equivalent.
             EnmGender? result = null;
 
             switch (value)
@@ -78,16 +61,14 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
                 case GenderType.Male:
                     result = EnmGender.Male;
                     break;
-
                 case GenderType.Female:
                     result = EnmGender.Female;
                     break;
             }
 
-            // The literal 0 converts implicitly to the enum, giving its zero value on failure.
-            convertedValue = result ?? 0;
+            convertedValue = result ?? default(EnmGender);
 
-            return result != null;
+            return result.HasValue;
         }
     }
 }

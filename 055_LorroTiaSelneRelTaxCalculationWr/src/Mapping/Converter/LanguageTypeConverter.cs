@@ -33,16 +33,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
             get { return _instance ?? (_instance = new LanguageTypeConverter()); }
         }
 
-        /// <summary>
-        ///     Converts the SelneRel value to the BusinessObject value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The SelneRel value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted BusinessObject value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
         protected override bool TryConvertValue(EnmLanguage value, out Language convertedValue)
         {
-            // NotSet is an explicit case, so an unset language converts successfully; only
-            // unlisted values fail.
             Language? result = null;
 
             switch (value)
@@ -50,35 +42,27 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
                 case EnmLanguage.NotSet:
                     result = Language.NotSet;
                     break;
-
-                case EnmLanguage.English:
-                    result = Language.English;
+                case EnmLanguage.German:
+                    result = Language.German;
                     break;
-
                 case EnmLanguage.French:
                     result = Language.French;
                     break;
-
-                case EnmLanguage.Spanish:
-                    result = Language.Spanish;
+                case EnmLanguage.Italian:
+                    result = Language.Italian;
+                    break;
+                case EnmLanguage.English:
+                    result = Language.English;
                     break;
             }
 
-            // Yields the zero value on failure, which may equal NotSet; rely on the return value.
             convertedValue = result ?? default(Language);
 
-            return result != null;
+            return result.HasValue;
         }
 
-        /// <summary>
-        ///     Converts the BusinessObject value to the SelneRel value, or indicates a value cannot be converted.
-        /// </summary>
-        /// <param name="value">The BusinessObject value.</param>
-        /// <param name="convertedValue">Out parameter containing the converted SelneRel value.</param>
-        /// <returns>Returns true if the conversion is possible, false otherwise.</returns>
         protected override bool TryConvertValue(Language value, out EnmLanguage convertedValue)
         {
-            // Null means the language has no library equivalent.
             EnmLanguage? result = null;
 
             switch (value)
@@ -86,24 +70,23 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
                 case Language.NotSet:
                     result = EnmLanguage.NotSet;
                     break;
-
-                case Language.English:
-                    result = EnmLanguage.English;
+                case Language.German:
+                    result = EnmLanguage.German;
                     break;
-
                 case Language.French:
                     result = EnmLanguage.French;
                     break;
-
-                case Language.Spanish:
-                    result = EnmLanguage.Spanish;
+                case Language.Italian:
+                    result = EnmLanguage.Italian;
+                    break;
+                case Language.English:
+                    result = EnmLanguage.English;
                     break;
             }
 
-            // Falls back to the library enum's zero value when unmapped.
             convertedValue = result ?? default(EnmLanguage);
 
-            return result != null;
+            return result.HasValue;
         }
     }
 }

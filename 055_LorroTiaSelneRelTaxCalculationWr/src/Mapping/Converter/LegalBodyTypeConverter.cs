@@ -34,102 +34,93 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 
 		#region EnumConverter Members
 
+		/// <summary>
+		/// HoldingRegular and LegalBodyAtSpecialRate are the engine's own kinds with no legal form; they return false.
+		/// </summary>
 		protected override bool TryConvertValue(EnmLegalBodyType value, out LegalFormType convertedValue)
 		{
-			LegalFormType? convertedValueNullable;
+			LegalFormType? result = null;
 
-			// A value added to the library enum lands in default and is reported as unmapped until
-			// a case is added here and in the reverse switch.
 			switch (value)
 			{
-				case EnmLegalBodyType.CH_NON_PROFIT_ORG:
-					convertedValueNullable = LegalFormType.CHNonProfitOrg;
+				case EnmLegalBodyType.CorporateEntity:
+					result = LegalFormType.CorporateEntity;
 					break;
-				case EnmLegalBodyType.ENUM_LH_COMPANY:
-					convertedValueNullable = LegalFormType.LhCompany;
+				case EnmLegalBodyType.Cooperative:
+					result = LegalFormType.Cooperative;
 					break;
-				case EnmLegalBodyType.ENUM_LP_COMPANY:
-					convertedValueNullable = LegalFormType.LpCompany;
+				case EnmLegalBodyType.InvestmentCompany:
+					result = LegalFormType.InvestmentCompany;
 					break;
-				case EnmLegalBodyType.INDIVIDUAL:
-					convertedValueNullable = LegalFormType.Individual;
+				case EnmLegalBodyType.HoldingCompany:
+					result = LegalFormType.HoldingCompany;
 					break;
-				case EnmLegalBodyType.NON_PROFIT_ORG:
-					convertedValueNullable = LegalFormType.NonProfitOrg;
+				case EnmLegalBodyType.DomiciliaryCompany:
+					result = LegalFormType.DomiciliaryCompany;
 					break;
-				case EnmLegalBodyType.NO_LEGAL_ENTITY:
-					convertedValueNullable = LegalFormType.NoLegalEntity;
+				case EnmLegalBodyType.ManagementCompany:
+					result = LegalFormType.ManagementCompany;
 					break;
-				case EnmLegalBodyType.PARTNERSHIP:
-					convertedValueNullable = LegalFormType.Partnership;
+				case EnmLegalBodyType.Association:
+					result = LegalFormType.Association;
 					break;
-				case EnmLegalBodyType.PUBLIC_BODY:
-					convertedValueNullable = LegalFormType.PublicBody;
+				case EnmLegalBodyType.Foundation:
+					result = LegalFormType.Foundation;
 					break;
-				case EnmLegalBodyType.TRUST:
-					convertedValueNullable = LegalFormType.Trust;
+				case EnmLegalBodyType.OtherLegalBody:
+					result = LegalFormType.OtherLegalEntity;
 					break;
-				case EnmLegalBodyType.PERPETUAL_TRUST:
-					convertedValueNullable = LegalFormType.PerpetualTrust;
-					break;
-				default:
-					convertedValueNullable = null;
+				case EnmLegalBodyType.CollectiveCapitalInvestments:
+					result = LegalFormType.CollectiveCapitalInvestments;
 					break;
 			}
 
-			// An unmapped value still has to assign the out parameter, so it receives the enum's
-			// zero value. Callers must rely on the return value, not on this fallback.
-			convertedValue = convertedValueNullable ?? (LegalFormType)0;
+			convertedValue = result ?? default(LegalFormType);
 
-			return convertedValueNullable != null;
+			return result.HasValue;
 		}
 
 		protected override bool TryConvertValue(LegalFormType value, out EnmLegalBodyType convertedValue)
 		{
-			EnmLegalBodyType? convertedValueNullable;
+			EnmLegalBodyType? result = null;
 
-			// Any new LegalFormType member needs a case here as well as in the switch above, or
-			// the two directions stop mirroring each other.
 			switch (value)
 			{
-				case LegalFormType.CHNonProfitOrg:
-					convertedValueNullable = EnmLegalBodyType.CH_NON_PROFIT_ORG;
+				case LegalFormType.CorporateEntity:
+					result = EnmLegalBodyType.CorporateEntity;
 					break;
-				case LegalFormType.LhCompany:
-					convertedValueNullable = EnmLegalBodyType.ENUM_LH_COMPANY;
+				case LegalFormType.Cooperative:
+					result = EnmLegalBodyType.Cooperative;
 					break;
-				case LegalFormType.LpCompany:
-					convertedValueNullable = EnmLegalBodyType.ENUM_LP_COMPANY;
+				case LegalFormType.InvestmentCompany:
+					result = EnmLegalBodyType.InvestmentCompany;
 					break;
-				case LegalFormType.Individual:
-					convertedValueNullable = EnmLegalBodyType.INDIVIDUAL;
+				case LegalFormType.HoldingCompany:
+					result = EnmLegalBodyType.HoldingCompany;
 					break;
-				case LegalFormType.NonProfitOrg:
-					convertedValueNullable = EnmLegalBodyType.NON_PROFIT_ORG;
+				case LegalFormType.DomiciliaryCompany:
+					result = EnmLegalBodyType.DomiciliaryCompany;
 					break;
-				case LegalFormType.NoLegalEntity:
-					convertedValueNullable = EnmLegalBodyType.NO_LEGAL_ENTITY;
+				case LegalFormType.ManagementCompany:
+					result = EnmLegalBodyType.ManagementCompany;
 					break;
-				case LegalFormType.Partnership:
-					convertedValueNullable = EnmLegalBodyType.PARTNERSHIP;
+				case LegalFormType.Association:
+					result = EnmLegalBodyType.Association;
 					break;
-				case LegalFormType.PublicBody:
-					convertedValueNullable = EnmLegalBodyType.PUBLIC_BODY;
+				case LegalFormType.Foundation:
+					result = EnmLegalBodyType.Foundation;
 					break;
-				case LegalFormType.Trust:
-					convertedValueNullable = EnmLegalBodyType.TRUST;
+				case LegalFormType.OtherLegalEntity:
+					result = EnmLegalBodyType.OtherLegalBody;
 					break;
-				case LegalFormType.PerpetualTrust:
-					convertedValueNullable = EnmLegalBodyType.PERPETUAL_TRUST;
-					break;
-				default:
-					convertedValueNullable = null;
+				case LegalFormType.CollectiveCapitalInvestments:
+					result = EnmLegalBodyType.CollectiveCapitalInvestments;
 					break;
 			}
 
-			convertedValue = convertedValueNullable ?? (EnmLegalBodyType)0;
+			convertedValue = result ?? default(EnmLegalBodyType);
 
-			return convertedValueNullable != null;
+			return result.HasValue;
 		}
 
 		#endregion

@@ -31,71 +31,64 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 
 		#region EnumConverter Members
 
+		/// <summary>
+		/// The engine's other states (single parent, divorced, widowed, the partnerships of companies) have no
+		/// application counterpart and return false.
+		/// </summary>
 		protected override bool TryConvertValue(EnmPartnership value, out PartnershipType convertedValue)
 		{
-			PartnershipType? convertedValueNullable;
+			PartnershipType? result = null;
 
 			switch (value)
 			{
-				case EnmPartnership.ENUM_KOLLEKTIV:
-					convertedValueNullable = PartnershipType.KollektivGesellschaft;
+				case EnmPartnership.Single:
+					result = PartnershipType.Single;
 					break;
-				case EnmPartnership.ENUM_KOMMANDIT:
-					convertedValueNullable = PartnershipType.Kommanditgesellschaft;
+				case EnmPartnership.Married:
+					result = PartnershipType.Marriage;
 					break;
-				case EnmPartnership.ENUM_ERBENGEMEINSCHAFT:
-					convertedValueNullable = PartnershipType.ErbenGemeinschaft;
+				case EnmPartnership.RegisteredPartnership:
+					result = PartnershipType.Registered;
 					break;
-				case EnmPartnership.ENUM_EINFACHE_GESELLSCHAFT:
-					convertedValueNullable = PartnershipType.EinfacheGesellschaft;
+				case EnmPartnership.Cohabiting:
+					result = PartnershipType.Concubinage;
 					break;
-				case EnmPartnership.ENUM_WG:
-					convertedValueNullable = PartnershipType.Wertegemeinschaft;
-					break;
-				default:
-					convertedValueNullable = null;
+				case EnmPartnership.Separated:
+					result = PartnershipType.Separated;
 					break;
 			}
 
-			// The zero value is assigned only so the out parameter is set. The false return is
-			// what signals a failed mapping.
-			convertedValue = convertedValueNullable ?? (PartnershipType)0;
+			convertedValue = result ?? default(PartnershipType);
 
-			// HasValue is equivalent to the != null test used in the other methods.
-			return convertedValueNullable.HasValue;
+			return result.HasValue;
 		}
 
 		protected override bool TryConvertValue(PartnershipType value, out EnmPartnership convertedValue)
 		{
-			EnmPartnership? convertedValueNullable;
+			EnmPartnership? result = null;
 
-			// This must stay the exact inverse of the switch above, so a value converted out and
-			// back keeps its identity.
 			switch (value)
 			{
-				case PartnershipType.KollektivGesellschaft:
-					convertedValueNullable = EnmPartnership.ENUM_KOLLEKTIV;
+				case PartnershipType.Single:
+					result = EnmPartnership.Single;
 					break;
-				case PartnershipType.Kommanditgesellschaft:
-					convertedValueNullable = EnmPartnership.ENUM_KOMMANDIT;
+				case PartnershipType.Marriage:
+					result = EnmPartnership.Married;
 					break;
-				case PartnershipType.ErbenGemeinschaft:
-					convertedValueNullable = EnmPartnership.ENUM_ERBENGEMEINSCHAFT;
+				case PartnershipType.Registered:
+					result = EnmPartnership.RegisteredPartnership;
 					break;
-				case PartnershipType.EinfacheGesellschaft:
-					convertedValueNullable = EnmPartnership.ENUM_EINFACHE_GESELLSCHAFT;
+				case PartnershipType.Concubinage:
+					result = EnmPartnership.Cohabiting;
 					break;
-				case PartnershipType.Wertegemeinschaft:
-					convertedValueNullable = EnmPartnership.ENUM_WG;
-					break;
-				default:
-					convertedValueNullable = null;
+				case PartnershipType.Separated:
+					result = EnmPartnership.Separated;
 					break;
 			}
 
-			convertedValue = convertedValueNullable ?? (EnmPartnership)0;
+			convertedValue = result ?? default(EnmPartnership);
 
-			return convertedValueNullable != null;
+			return result.HasValue;
 		}
 
 		#endregion

@@ -29,77 +29,66 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 		#region EnumConverter Members
 
 		/// <summary>
-		/// This direction never produces KollektivGesellschaftMitEinerJuristischenPerson, because
-		/// no PartnershipType leads to it.
+		/// A married couple selling separately (MarriageSeparate) is a marriage for the family; converting it
+		/// back therefore yields Marriage, not the original value.
 		/// </summary>
-		protected override bool TryConvertValue(PartnershipType value, out RealEstatePartnershipType convertedValue)
-		{
-			RealEstatePartnershipType? convertedValueNullable;
-
-			switch (value)
-			{
-				case PartnershipType.KollektivGesellschaft:
-					convertedValueNullable = RealEstatePartnershipType.KollektivGesellschaft;
-					break;
-				case PartnershipType.Kommanditgesellschaft:
-					convertedValueNullable = RealEstatePartnershipType.Kommanditgesellschaft;
-					break;
-				case PartnershipType.EinfacheGesellschaft:
-					convertedValueNullable = RealEstatePartnershipType.EinfacheGesellschaft;
-					break;
-				case PartnershipType.ErbenGemeinschaft:
-					convertedValueNullable = RealEstatePartnershipType.ErbenGemeinschaft;
-					break;
-				case PartnershipType.Wertegemeinschaft:
-					convertedValueNullable = RealEstatePartnershipType.Wertegemeinschaft;
-					break;
-				default:
-					convertedValueNullable = null;
-					break;
-			}
-
-			convertedValue = convertedValueNullable ?? (RealEstatePartnershipType)0;
-
-			return convertedValueNullable != null;
-		}
-
 		protected override bool TryConvertValue(RealEstatePartnershipType value, out PartnershipType convertedValue)
 		{
-			PartnershipType? convertedValueNullable;
+			PartnershipType? result = null;
 
 			switch (value)
 			{
-				// This direction is not one-to-one. Two real-estate kinds collapse onto
-				// Kommanditgesellschaft.
-				case RealEstatePartnershipType.KollektivGesellschaft:
-					convertedValueNullable = PartnershipType.KollektivGesellschaft;
+				case RealEstatePartnershipType.Single:
+					result = PartnershipType.Single;
 					break;
-				case RealEstatePartnershipType.Kommanditgesellschaft:
-				// KollektivGesellschaftMitEinerJuristischenPerson is treated as a
-				// Kommanditgesellschaft. Converting it back therefore yields
-				// RealEstatePartnershipType.Kommanditgesellschaft, not the original value.
-				case RealEstatePartnershipType.KollektivGesellschaftMitEinerJuristischenPerson:
-					convertedValueNullable = PartnershipType.Kommanditgesellschaft;
+				case RealEstatePartnershipType.Marriage:
+					result = PartnershipType.Marriage;
 					break;
-				case RealEstatePartnershipType.EinfacheGesellschaft:
-					convertedValueNullable = PartnershipType.EinfacheGesellschaft;
+				case RealEstatePartnershipType.Registered:
+					result = PartnershipType.Registered;
 					break;
-				case RealEstatePartnershipType.ErbenGemeinschaft:
-					convertedValueNullable = PartnershipType.ErbenGemeinschaft;
+				case RealEstatePartnershipType.Concubinage:
+					result = PartnershipType.Concubinage;
 					break;
-				case RealEstatePartnershipType.Wertegemeinschaft:
-					convertedValueNullable = PartnershipType.Wertegemeinschaft;
+				case RealEstatePartnershipType.Separated:
+					result = PartnershipType.Separated;
 					break;
-				default:
-					convertedValueNullable = null;
+				case RealEstatePartnershipType.MarriageSeparate:
+					result = PartnershipType.Marriage;
 					break;
 			}
 
-			// Values with no case, including any new real-estate kind, get zero here and a false
-			// return.
-			convertedValue = convertedValueNullable ?? (PartnershipType)0;
+			convertedValue = result ?? default(PartnershipType);
 
-			return convertedValueNullable != null;
+			return result.HasValue;
+		}
+
+		protected override bool TryConvertValue(PartnershipType value, out RealEstatePartnershipType convertedValue)
+		{
+			RealEstatePartnershipType? result = null;
+
+			switch (value)
+			{
+				case PartnershipType.Single:
+					result = RealEstatePartnershipType.Single;
+					break;
+				case PartnershipType.Marriage:
+					result = RealEstatePartnershipType.Marriage;
+					break;
+				case PartnershipType.Registered:
+					result = RealEstatePartnershipType.Registered;
+					break;
+				case PartnershipType.Concubinage:
+					result = RealEstatePartnershipType.Concubinage;
+					break;
+				case PartnershipType.Separated:
+					result = RealEstatePartnershipType.Separated;
+					break;
+			}
+
+			convertedValue = result ?? default(RealEstatePartnershipType);
+
+			return result.HasValue;
 		}
 
 		#endregion

@@ -23,304 +23,232 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
         }
 
         /// <summary>
-        /// Returns true only for the beneficiary types listed in the switch. For any other value,
-        /// including an undefined number cast to the enum, it returns false and the output is the
-        /// zero value.
+        /// Matched by name: the in-laws carry other numbers on each side (ParentInLaw is 51 here, 2 in the engine),
+        /// so a cast by value would be wrong.
         /// </summary>
         protected override bool TryConvertValue(BO.BeneficiaryType value, out EnmDegreeOfRelationship convertedValue)
         {
-            // A nullable result is used so that "no case matched" can be told apart from a match
-            // whose enum value happens to be zero.
             EnmDegreeOfRelationship? result = null;
 
             switch (value)
             {
-                case BO.BeneficiaryType.ADOPTED_CHILD:
-                    result = EnmDegreeOfRelationship.ADOPTED_CHILD;
-                    break;
-
-                // The business type names the relative from the deceased's side ("of deceased").
-                // The engine uses the plain name for this and the "in law" name for the spouse's
-                // side.
-                case BO.BeneficiaryType.AUNT_OF_DECEASED:
-                    result = EnmDegreeOfRelationship.AUNT;
-                    break;
-
-                // The business types ending in "of spouse" map to the engine's "in law" members.
-                // Aunts, uncles and brothers follow this rule.
-                case BO.BeneficiaryType.AUNT_OF_SPOUSE:
-                    result = EnmDegreeOfRelationship.AUNT_IN_LAW;
-                    break;
-
-                case BO.BeneficiaryType.BROTHER_OF_SPOUSE:
-                    result = EnmDegreeOfRelationship.BROTHER_IN_LAW;
-                    break;
-
-                case BO.BeneficiaryType.BROTHER_STEP:
-                    result = EnmDegreeOfRelationship.STEPBROTHER;
-                    break;
-
-                case BO.BeneficiaryType.CHILD:
-                    result = EnmDegreeOfRelationship.CHILD;
-                    break;
-
-                case BO.BeneficiaryType.CHILD_STEP:
-                    result = EnmDegreeOfRelationship.STEPCHILD;
-                    break;
-
-                case BO.BeneficiaryType.DAUGHTER_IN_LAW:
-                    result = EnmDegreeOfRelationship.DAUGHTER_IN_LAW;
-                    break;
-
-                case BO.BeneficiaryType.GRANDCHILD:
-                    result = EnmDegreeOfRelationship.GrandChild;
-                    break;
-
-                case BO.BeneficiaryType.GRANDPARENT:
-                    result = EnmDegreeOfRelationship.GrandParent;
-                    break;
-
-                case BO.BeneficiaryType.GREAT_GRANDCHILD:
-                    result = EnmDegreeOfRelationship.GreatGrandchildren;
-                    break;
-
-                case BO.BeneficiaryType.GREAT_GRANDPARENT:
-                    result = EnmDegreeOfRelationship.GreatGrandParent;
-                    break;
-
-                case BO.BeneficiaryType.GRAND_AUNT:
-                    result = EnmDegreeOfRelationship.GRAND_AUNT;
-                    break;
-
-                case BO.BeneficiaryType.GRAND_UNCLE:
-                    result = EnmDegreeOfRelationship.GRAND_UNCLE;
-                    break;
-
-                case BO.BeneficiaryType.LEGAL_GUARDIAN:
-                    result = EnmDegreeOfRelationship.LEGAL_GUARDIAN;
-                    break;
-
-                case BO.BeneficiaryType.MOTHER:
-                    result = EnmDegreeOfRelationship.MOTHER;
-                    break;
-
-                case BO.BeneficiaryType.MOTHER_IN_LAW:
-                    result = EnmDegreeOfRelationship.MOTHER_IN_LAW;
-                    break;
-
-                case BO.BeneficiaryType.NIECE:
-                    result = EnmDegreeOfRelationship.NIECE;
-                    break;
-
-                case BO.BeneficiaryType.PARENT:
-                    result = EnmDegreeOfRelationship.Parent;
-                    break;
-
-                case BO.BeneficiaryType.FATHER_STEP:
-                    result = EnmDegreeOfRelationship.STEPFATHER;
-                    break;
-
-                case BO.BeneficiaryType.GRANDPARENT_STEP:
-                    result = EnmDegreeOfRelationship.STEPGRANDPARENT;
-                    break;
-
-                case BO.BeneficiaryType.LEGAL_GUARDIAN_STEP:
-                    result = EnmDegreeOfRelationship.STEPLEGAL_GUARDIAN;
-                    break;
-
-                case BO.BeneficiaryType.MOTHER_STEP:
-                    result = EnmDegreeOfRelationship.STEPMOTHER;
-                    break;
-
-                case BO.BeneficiaryType.SISTER_STEP:
-                    result = EnmDegreeOfRelationship.STEPSISTER;
-                    break;
-
-                case BO.BeneficiaryType.SON_IN_LAW:
-                    result = EnmDegreeOfRelationship.SON_IN_LAW;
-                    break;
-
-                case BO.BeneficiaryType.NIECE_STEP:
-                    result = EnmDegreeOfRelationship.StepNiece;
-                    break;
-
-                case BO.BeneficiaryType.SPOUSE:
+                case BO.BeneficiaryType.Spouse:
                     result = EnmDegreeOfRelationship.Spouse;
                     break;
-
-                // Sister of spouse and sister-in-law-spouse are separate business types. They go
-                // to two different engine members, so merging them would make one of them fail to
-                // round-trip.
-                case BO.BeneficiaryType.SISTER_OF_SPOUSE:
-                    result = EnmDegreeOfRelationship.SisterInLaw;
+                case BO.BeneficiaryType.RegisteredPartner:
+                    result = EnmDegreeOfRelationship.RegisteredPartner;
                     break;
-
-                case BO.BeneficiaryType.UNCLE:
-                    result = EnmDegreeOfRelationship.UNCLE;
+                case BO.BeneficiaryType.LifePartner:
+                    result = EnmDegreeOfRelationship.LifePartner;
                     break;
-
-                case BO.BeneficiaryType.UNCLE_OF_SPOUSE:
-                    result = EnmDegreeOfRelationship.UNCLE_IN_LAW;
+                case BO.BeneficiaryType.Child:
+                    result = EnmDegreeOfRelationship.Child;
                     break;
-
-                case BO.BeneficiaryType.SISTER_IN_LAW_SPOUSE:
-                    result = EnmDegreeOfRelationship.WifeSSister;
+                case BO.BeneficiaryType.Grandchild:
+                    result = EnmDegreeOfRelationship.Grandchild;
                     break;
-                case BO.BeneficiaryType.SIBLING_SPOUSE:
-                    result = EnmDegreeOfRelationship.SIBLING_SPOUSE;
+                case BO.BeneficiaryType.GreatGrandchild:
+                    result = EnmDegreeOfRelationship.GreatGrandchild;
                     break;
-                case BO.BeneficiaryType.TRUE_STRANGER:
-                    result = EnmDegreeOfRelationship.TRUE_STRANGER;
+                case BO.BeneficiaryType.Parent:
+                    result = EnmDegreeOfRelationship.Parent;
+                    break;
+                case BO.BeneficiaryType.Sibling:
+                    result = EnmDegreeOfRelationship.Sibling;
+                    break;
+                case BO.BeneficiaryType.Nephew:
+                    result = EnmDegreeOfRelationship.Nephew;
+                    break;
+                case BO.BeneficiaryType.Grandnephew:
+                    result = EnmDegreeOfRelationship.Grandnephew;
+                    break;
+                case BO.BeneficiaryType.GreatGrandnephew:
+                    result = EnmDegreeOfRelationship.GreatGrandnephew;
+                    break;
+                case BO.BeneficiaryType.Grandparent:
+                    result = EnmDegreeOfRelationship.Grandparent;
+                    break;
+                case BO.BeneficiaryType.Uncle:
+                    result = EnmDegreeOfRelationship.Uncle;
+                    break;
+                case BO.BeneficiaryType.Cousin:
+                    result = EnmDegreeOfRelationship.Cousin;
+                    break;
+                case BO.BeneficiaryType.SmallCousin:
+                    result = EnmDegreeOfRelationship.SmallCousin;
+                    break;
+                case BO.BeneficiaryType.GreatGrandparent:
+                    result = EnmDegreeOfRelationship.GreatGrandparent;
+                    break;
+                case BO.BeneficiaryType.GrandUncle:
+                    result = EnmDegreeOfRelationship.GrandUncle;
+                    break;
+                case BO.BeneficiaryType.SecondCousin:
+                    result = EnmDegreeOfRelationship.SecondCousin;
+                    break;
+                case BO.BeneficiaryType.ParentInLaw:
+                    result = EnmDegreeOfRelationship.ParentInLaw;
+                    break;
+                case BO.BeneficiaryType.SiblingInLaw:
+                    result = EnmDegreeOfRelationship.SiblingInLaw;
+                    break;
+                case BO.BeneficiaryType.ChildInLaw:
+                    result = EnmDegreeOfRelationship.ChildInLaw;
+                    break;
+                case BO.BeneficiaryType.Stepchild:
+                    result = EnmDegreeOfRelationship.Stepchild;
+                    break;
+                case BO.BeneficiaryType.Stepparent:
+                    result = EnmDegreeOfRelationship.Stepparent;
+                    break;
+                case BO.BeneficiaryType.Stepsibling:
+                    result = EnmDegreeOfRelationship.Stepsibling;
+                    break;
+                case BO.BeneficiaryType.StepUncle:
+                    result = EnmDegreeOfRelationship.StepUncle;
+                    break;
+                case BO.BeneficiaryType.StepNephew:
+                    result = EnmDegreeOfRelationship.StepNephew;
+                    break;
+                case BO.BeneficiaryType.StepGrandchild:
+                    result = EnmDegreeOfRelationship.StepGrandchild;
+                    break;
+                case BO.BeneficiaryType.HalfSibling:
+                    result = EnmDegreeOfRelationship.HalfSibling;
+                    break;
+                case BO.BeneficiaryType.FosterChild:
+                    result = EnmDegreeOfRelationship.FosterChild;
+                    break;
+                case BO.BeneficiaryType.FosterParent:
+                    result = EnmDegreeOfRelationship.FosterParent;
+                    break;
+                case BO.BeneficiaryType.Employee:
+                    result = EnmDegreeOfRelationship.Employee;
+                    break;
+                case BO.BeneficiaryType.Godchild:
+                    result = EnmDegreeOfRelationship.Godchild;
+                    break;
+                case BO.BeneficiaryType.Unrelated:
+                    result = EnmDegreeOfRelationship.Unrelated;
                     break;
             }
-            // The zero value is only a placeholder for the out parameter. It may not be a named
-            // member of the enum, so callers must check the return value before using it.
-            convertedValue = result.HasValue ? result.Value : (EnmDegreeOfRelationship)0;
+
+            convertedValue = result ?? default(EnmDegreeOfRelationship);
 
             return result.HasValue;
         }
 
         /// <summary>
-        /// This is the reverse mapping, from engine member to business type. It returns false, with
-        /// a zero output, for any engine member not listed below.
+        /// The engine's unnamed codes (Relationship14 ...) have no beneficiary type and return false.
         /// </summary>
-        protected override bool TryConvertValue(EnmDegreeOfRelationship value,
-            out BO.BeneficiaryType convertedValue)
+        protected override bool TryConvertValue(EnmDegreeOfRelationship value, out BO.BeneficiaryType convertedValue)
         {
             BO.BeneficiaryType? result = null;
 
             switch (value)
             {
-                case EnmDegreeOfRelationship.ADOPTED_CHILD:
-                    result = BO.BeneficiaryType.ADOPTED_CHILD;
-                    break;
-
-                case EnmDegreeOfRelationship.AUNT:
-                    result = BO.BeneficiaryType.AUNT_OF_DECEASED;
-                    break;
-
-                case EnmDegreeOfRelationship.AUNT_IN_LAW:
-                    result = BO.BeneficiaryType.AUNT_OF_SPOUSE;
-                    break;
-
-                case EnmDegreeOfRelationship.BROTHER_IN_LAW:
-                    result = BO.BeneficiaryType.BROTHER_OF_SPOUSE;
-                    break;
-
-                case EnmDegreeOfRelationship.STEPBROTHER:
-                    result = BO.BeneficiaryType.BROTHER_STEP;
-                    break;
-
-                case EnmDegreeOfRelationship.CHILD:
-                    result = BO.BeneficiaryType.CHILD;
-                    break;
-
-                case EnmDegreeOfRelationship.STEPCHILD:
-                    result = BO.BeneficiaryType.CHILD_STEP;
-                    break;
-
-                case EnmDegreeOfRelationship.DAUGHTER_IN_LAW:
-                    result = BO.BeneficiaryType.DAUGHTER_IN_LAW;
-                    break;
-
-                case EnmDegreeOfRelationship.GrandChild:
-                    result = BO.BeneficiaryType.GRANDCHILD;
-                    break;
-
-                case EnmDegreeOfRelationship.GrandParent:
-                    result = BO.BeneficiaryType.GRANDPARENT;
-                    break;
-
-                case EnmDegreeOfRelationship.GreatGrandchildren:
-                    result = BO.BeneficiaryType.GREAT_GRANDCHILD;
-                    break;
-
-                case EnmDegreeOfRelationship.GreatGrandParent:
-                    result = BO.BeneficiaryType.GREAT_GRANDPARENT;
-                    break;
-
-                case EnmDegreeOfRelationship.GRAND_AUNT:
-                    result = BO.BeneficiaryType.GRAND_AUNT;
-                    break;
-
-                case EnmDegreeOfRelationship.GRAND_UNCLE:
-                    result = BO.BeneficiaryType.GRAND_UNCLE;
-                    break;
-
-                case EnmDegreeOfRelationship.LEGAL_GUARDIAN:
-                    result = BO.BeneficiaryType.LEGAL_GUARDIAN;
-                    break;
-
-                case EnmDegreeOfRelationship.MOTHER:
-                    result = BO.BeneficiaryType.MOTHER;
-                    break;
-
-                case EnmDegreeOfRelationship.MOTHER_IN_LAW:
-                    result = BO.BeneficiaryType.MOTHER_IN_LAW;
-                    break;
-
-                case EnmDegreeOfRelationship.NIECE:
-                    result = BO.BeneficiaryType.NIECE;
-                    break;
-
-                case EnmDegreeOfRelationship.Parent:
-                    result = BO.BeneficiaryType.PARENT;
-                    break;
-
-                case EnmDegreeOfRelationship.STEPFATHER:
-                    result = BO.BeneficiaryType.FATHER_STEP;
-                    break;
-
-                case EnmDegreeOfRelationship.STEPGRANDPARENT:
-                    result = BO.BeneficiaryType.GRANDPARENT_STEP;
-                    break;
-
-                case EnmDegreeOfRelationship.STEPLEGAL_GUARDIAN:
-                    result = BO.BeneficiaryType.LEGAL_GUARDIAN_STEP;
-                    break;
-
-                case EnmDegreeOfRelationship.STEPMOTHER:
-                    result = BO.BeneficiaryType.MOTHER_STEP;
-                    break;
-
-                case EnmDegreeOfRelationship.STEPSISTER:
-                    result = BO.BeneficiaryType.SISTER_STEP;
-                    break;
-
-                case EnmDegreeOfRelationship.SON_IN_LAW:
-                    result = BO.BeneficiaryType.SON_IN_LAW;
-                    break;
-
-                case EnmDegreeOfRelationship.StepNiece:
-                    result = BO.BeneficiaryType.NIECE_STEP;
-                    break;
-
                 case EnmDegreeOfRelationship.Spouse:
-                    result = BO.BeneficiaryType.SPOUSE;
+                    result = BO.BeneficiaryType.Spouse;
                     break;
-
-                case EnmDegreeOfRelationship.SisterInLaw:
-                    result = BO.BeneficiaryType.SISTER_OF_SPOUSE;
+                case EnmDegreeOfRelationship.RegisteredPartner:
+                    result = BO.BeneficiaryType.RegisteredPartner;
                     break;
-
-                case EnmDegreeOfRelationship.UNCLE:
-                    result = BO.BeneficiaryType.UNCLE;
+                case EnmDegreeOfRelationship.LifePartner:
+                    result = BO.BeneficiaryType.LifePartner;
                     break;
-
-                case EnmDegreeOfRelationship.UNCLE_IN_LAW:
-                    result = BO.BeneficiaryType.UNCLE_OF_SPOUSE;
+                case EnmDegreeOfRelationship.Child:
+                    result = BO.BeneficiaryType.Child;
                     break;
-
-                case EnmDegreeOfRelationship.WifeSSister:
-                    result = BO.BeneficiaryType.SISTER_IN_LAW_SPOUSE;
+                case EnmDegreeOfRelationship.Grandchild:
+                    result = BO.BeneficiaryType.Grandchild;
                     break;
-                case EnmDegreeOfRelationship.TRUE_STRANGER:
-                    result = BO.BeneficiaryType.TRUE_STRANGER;
+                case EnmDegreeOfRelationship.GreatGrandchild:
+                    result = BO.BeneficiaryType.GreatGrandchild;
+                    break;
+                case EnmDegreeOfRelationship.Parent:
+                    result = BO.BeneficiaryType.Parent;
+                    break;
+                case EnmDegreeOfRelationship.Sibling:
+                    result = BO.BeneficiaryType.Sibling;
+                    break;
+                case EnmDegreeOfRelationship.Nephew:
+                    result = BO.BeneficiaryType.Nephew;
+                    break;
+                case EnmDegreeOfRelationship.Grandnephew:
+                    result = BO.BeneficiaryType.Grandnephew;
+                    break;
+                case EnmDegreeOfRelationship.GreatGrandnephew:
+                    result = BO.BeneficiaryType.GreatGrandnephew;
+                    break;
+                case EnmDegreeOfRelationship.Grandparent:
+                    result = BO.BeneficiaryType.Grandparent;
+                    break;
+                case EnmDegreeOfRelationship.Uncle:
+                    result = BO.BeneficiaryType.Uncle;
+                    break;
+                case EnmDegreeOfRelationship.Cousin:
+                    result = BO.BeneficiaryType.Cousin;
+                    break;
+                case EnmDegreeOfRelationship.SmallCousin:
+                    result = BO.BeneficiaryType.SmallCousin;
+                    break;
+                case EnmDegreeOfRelationship.GreatGrandparent:
+                    result = BO.BeneficiaryType.GreatGrandparent;
+                    break;
+                case EnmDegreeOfRelationship.GrandUncle:
+                    result = BO.BeneficiaryType.GrandUncle;
+                    break;
+                case EnmDegreeOfRelationship.SecondCousin:
+                    result = BO.BeneficiaryType.SecondCousin;
+                    break;
+                case EnmDegreeOfRelationship.ParentInLaw:
+                    result = BO.BeneficiaryType.ParentInLaw;
+                    break;
+                case EnmDegreeOfRelationship.SiblingInLaw:
+                    result = BO.BeneficiaryType.SiblingInLaw;
+                    break;
+                case EnmDegreeOfRelationship.ChildInLaw:
+                    result = BO.BeneficiaryType.ChildInLaw;
+                    break;
+                case EnmDegreeOfRelationship.Stepchild:
+                    result = BO.BeneficiaryType.Stepchild;
+                    break;
+                case EnmDegreeOfRelationship.Stepparent:
+                    result = BO.BeneficiaryType.Stepparent;
+                    break;
+                case EnmDegreeOfRelationship.Stepsibling:
+                    result = BO.BeneficiaryType.Stepsibling;
+                    break;
+                case EnmDegreeOfRelationship.StepUncle:
+                    result = BO.BeneficiaryType.StepUncle;
+                    break;
+                case EnmDegreeOfRelationship.StepNephew:
+                    result = BO.BeneficiaryType.StepNephew;
+                    break;
+                case EnmDegreeOfRelationship.StepGrandchild:
+                    result = BO.BeneficiaryType.StepGrandchild;
+                    break;
+                case EnmDegreeOfRelationship.HalfSibling:
+                    result = BO.BeneficiaryType.HalfSibling;
+                    break;
+                case EnmDegreeOfRelationship.FosterChild:
+                    result = BO.BeneficiaryType.FosterChild;
+                    break;
+                case EnmDegreeOfRelationship.FosterParent:
+                    result = BO.BeneficiaryType.FosterParent;
+                    break;
+                case EnmDegreeOfRelationship.Employee:
+                    result = BO.BeneficiaryType.Employee;
+                    break;
+                case EnmDegreeOfRelationship.Godchild:
+                    result = BO.BeneficiaryType.Godchild;
+                    break;
+                case EnmDegreeOfRelationship.Unrelated:
+                    result = BO.BeneficiaryType.Unrelated;
                     break;
             }
-            // The same zero placeholder is used as in the other direction. The output is
-            // meaningful only when the method returns true.
-            convertedValue = result.HasValue ? result.Value : (BO.BeneficiaryType)0;
+
+            convertedValue = result ?? default(BO.BeneficiaryType);
 
             return result.HasValue;
         }

@@ -1,4 +1,3 @@
-using TaxCalculation = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums;
 using VelbeVik;
 using LorroTia.EvriVia.UtilitiesStandard.Mapping;
 
@@ -8,7 +7,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
     /// Maps the engine's special input fields to the calculation's field types. Several pairs have
     /// different names on each side, so the mapping cannot be done by matching names.
     /// </summary>
-    internal class SpecialFieldTypeConverter : EnumConverter<TaxCalculation.SpecialFieldType, EnmSpecialField>
+    internal class SpecialFieldTypeConverter : EnumConverter<TaxCalculation.BusinessObjects.Enums.SpecialFieldType, EnmSpecialField>
     {
         static SpecialFieldTypeConverter instance;
 
@@ -21,63 +20,88 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
             get { return SpecialFieldTypeConverter.instance ?? (SpecialFieldTypeConverter.instance = new SpecialFieldTypeConverter()); }
         }
 
-        /// <summary>
-        /// Returns false, and the zero value from GetValueOrDefault, for any engine field that has
-        /// no case below.
-        /// </summary>
-        protected override bool TryConvertValue(EnmSpecialField value, out TaxCalculation.SpecialFieldType convertedValue)
+        protected override bool TryConvertValue(EnmSpecialField value, out TaxCalculation.BusinessObjects.Enums.SpecialFieldType convertedValue)
         {
-            TaxCalculation.SpecialFieldType? result = null;
+            TaxCalculation.BusinessObjects.Enums.SpecialFieldType? result = null;
 
             switch (value)
             {
-                case EnmSpecialField.CitizenDateOfBirth: result = TaxCalculation.SpecialFieldType.CitizenDateOfBirth; break;
-                case EnmSpecialField.CitizenStateDomicile: result = TaxCalculation.SpecialFieldType.CitizenStateDomicile; break;
-                // The engine's citizen "state of principal residence" field corresponds to the
-                // shorter CitizenState type. The reverse method maps it back the same way.
-                case EnmSpecialField.CitizenStateOfPrincipalResidence: result = TaxCalculation.SpecialFieldType.CitizenState; break;
-                case EnmSpecialField.DateOfDeath: result = TaxCalculation.SpecialFieldType.DateOfDeath; break;
-                case EnmSpecialField.SpouseDateOfBirth: result = TaxCalculation.SpecialFieldType.SpouseDateOfBirth; break;
-                // The engine's spouse date of death is the predeceased spouse's date of death on
-                // the calculation side. The reverse method has the matching case.
-                case EnmSpecialField.SpouseDateOfDeath: result = TaxCalculation.SpecialFieldType.DateOfDeathOfPredeceasedSpouse; break;
-                case EnmSpecialField.SpouseStateDomicile: result = TaxCalculation.SpecialFieldType.SpouseStateOfDomicile; break;
-                case EnmSpecialField.StateOfDomicile: result = TaxCalculation.SpecialFieldType.StateOfDomicile; break;
-                case EnmSpecialField.StateOfPrincipalResidence: result = TaxCalculation.SpecialFieldType.StateOfPrincipalResidence; break;
-                case EnmSpecialField.TaxPaymentDate: result = TaxCalculation.SpecialFieldType.TaxPaymentDate; break;
-                case EnmSpecialField.CitizenSpecialCircumstance: result = TaxCalculation.SpecialFieldType.CitizenSpecialCircumstance; break;
+                case EnmSpecialField.DividendNextYear:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.Dividendnextyear;
+                    break;
+                case EnmSpecialField.ProportionalCapital:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.Proportionalcapital;
+                    break;
+                case EnmSpecialField.RealestateValue:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.Realestate;
+                    break;
+                case EnmSpecialField.InvestmentIncome:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.InvestmentIncome;
+                    break;
+                case EnmSpecialField.MovablePropertyIncome:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.MovablePropertyIncome;
+                    break;
+                case EnmSpecialField.PureIncome:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.PureIncome;
+                    break;
+                case EnmSpecialField.TaxRebateGe:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.RebateGe;
+                    break;
+                case EnmSpecialField.SecondaryIncome:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.SecondaryIncome;
+                    break;
+                case EnmSpecialField.SocialDeductions:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.SocialDeductions;
+                    break;
+                case EnmSpecialField.PrivilegedDividend:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.TaxPrivilegedDividend;
+                    break;
             }
-            // GetValueOrDefault gives the enum's zero value when nothing matched. That value is
-            // meaningful only when the method returns true.
-            convertedValue = result.GetValueOrDefault();
+
+            convertedValue = result ?? default(TaxCalculation.BusinessObjects.Enums.SpecialFieldType);
 
             return result.HasValue;
         }
 
-        /// <summary>
-        /// This is the inverse of the method above. Each case must pair the same two members so
-        /// that a value survives a round trip.
-        /// </summary>
-        protected override bool TryConvertValue(TaxCalculation.SpecialFieldType value,
-            out EnmSpecialField convertedValue)
+        protected override bool TryConvertValue(TaxCalculation.BusinessObjects.Enums.SpecialFieldType value, out EnmSpecialField convertedValue)
         {
             EnmSpecialField? result = null;
 
             switch (value)
             {
-                case TaxCalculation.SpecialFieldType.CitizenDateOfBirth: result = EnmSpecialField.CitizenDateOfBirth; break;
-                case TaxCalculation.SpecialFieldType.CitizenState: result = EnmSpecialField.CitizenStateOfPrincipalResidence; break;
-                case TaxCalculation.SpecialFieldType.CitizenStateDomicile: result = EnmSpecialField.CitizenStateDomicile; break;
-                case TaxCalculation.SpecialFieldType.DateOfDeath: result = EnmSpecialField.DateOfDeath; break;
-                case TaxCalculation.SpecialFieldType.DateOfDeathOfPredeceasedSpouse: result = EnmSpecialField.SpouseDateOfDeath; break;
-                case TaxCalculation.SpecialFieldType.SpouseDateOfBirth: result = EnmSpecialField.SpouseDateOfBirth; break;
-                case TaxCalculation.SpecialFieldType.SpouseStateOfDomicile: result = EnmSpecialField.SpouseStateDomicile; break;
-                case TaxCalculation.SpecialFieldType.StateOfDomicile: result = EnmSpecialField.StateOfDomicile; break;
-                case TaxCalculation.SpecialFieldType.StateOfPrincipalResidence: result = EnmSpecialField.StateOfPrincipalResidence; break;
-                case TaxCalculation.SpecialFieldType.TaxPaymentDate: result = EnmSpecialField.TaxPaymentDate; break;
-                case TaxCalculation.SpecialFieldType.CitizenSpecialCircumstance: result = EnmSpecialField.CitizenSpecialCircumstance; break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.Dividendnextyear:
+                    result = EnmSpecialField.DividendNextYear;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.Proportionalcapital:
+                    result = EnmSpecialField.ProportionalCapital;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.Realestate:
+                    result = EnmSpecialField.RealestateValue;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.InvestmentIncome:
+                    result = EnmSpecialField.InvestmentIncome;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.MovablePropertyIncome:
+                    result = EnmSpecialField.MovablePropertyIncome;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.PureIncome:
+                    result = EnmSpecialField.PureIncome;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.RebateGe:
+                    result = EnmSpecialField.TaxRebateGe;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.SecondaryIncome:
+                    result = EnmSpecialField.SecondaryIncome;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.SocialDeductions:
+                    result = EnmSpecialField.SocialDeductions;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.TaxPrivilegedDividend:
+                    result = EnmSpecialField.PrivilegedDividend;
+                    break;
             }
-            convertedValue = result.GetValueOrDefault();
+
+            convertedValue = result ?? default(EnmSpecialField);
 
             return result.HasValue;
         }

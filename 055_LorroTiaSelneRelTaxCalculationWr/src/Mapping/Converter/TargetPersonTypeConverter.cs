@@ -1,4 +1,3 @@
-using TaxCalculation = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums;
 using VelbeVik;
 using LorroTia.EvriVia.UtilitiesStandard.Mapping;
 
@@ -6,9 +5,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 {
     /// <summary>
     /// Maps the person a calculation is for, in either direction, between the calculation's type
-    /// and the engine's member. There are three matching names on each side.
+    /// and the engine's member: the leading and second person are the engine's Person1 and Person2.
     /// </summary>
-    internal class TargetPersonTypeConverter : EnumConverter<TaxCalculation.TargetPersonType, EnmTargetPerson>
+    internal class TargetPersonTypeConverter : EnumConverter<TaxCalculation.BusinessObjects.Enums.TargetPersonType, EnmTargetPerson>
     {
         static TargetPersonTypeConverter instance;
 
@@ -21,38 +20,43 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
             get { return TargetPersonTypeConverter.instance ?? (TargetPersonTypeConverter.instance = new TargetPersonTypeConverter()); }
         }
         
-        protected override bool TryConvertValue(EnmTargetPerson value, out TaxCalculation.TargetPersonType convertedValue)
+        /// <summary>
+        /// BothPersons has no single target person and returns false.
+        /// </summary>
+        protected override bool TryConvertValue(EnmTargetPerson value, out TaxCalculation.BusinessObjects.Enums.TargetPersonType convertedValue)
         {
-            TaxCalculation.TargetPersonType? result = null;
+            TaxCalculation.BusinessObjects.Enums.TargetPersonType? result = null;
 
             switch (value)
             {
-                case EnmTargetPerson.Citizen: result = TaxCalculation.TargetPersonType.Citizen; break;
-                case EnmTargetPerson.Decedent: result = TaxCalculation.TargetPersonType.Decedent; break;
-                case EnmTargetPerson.Spouse: result = TaxCalculation.TargetPersonType.Spouse; break;
+                case EnmTargetPerson.Person1:
+                    result = TaxCalculation.BusinessObjects.Enums.TargetPersonType.Leading;
+                    break;
+                case EnmTargetPerson.Person2:
+                    result = TaxCalculation.BusinessObjects.Enums.TargetPersonType.Second;
+                    break;
             }
-            // An unmatched value gives the zero value and a return of false. Callers must check
-            // the return value rather than the output.
-            convertedValue = result.HasValue ? result.Value : (TaxCalculation.TargetPersonType)0;
+
+            convertedValue = result ?? default(TaxCalculation.BusinessObjects.Enums.TargetPersonType);
 
             return result.HasValue;
         }
 
-        /// <summary>
-        /// Only Citizen, Decedent and Spouse convert. Any other value returns false.
-        /// </summary>
-        protected override bool TryConvertValue(TaxCalculation.TargetPersonType value,
-            out EnmTargetPerson convertedValue)
+        protected override bool TryConvertValue(TaxCalculation.BusinessObjects.Enums.TargetPersonType value, out EnmTargetPerson convertedValue)
         {
             EnmTargetPerson? result = null;
 
             switch (value)
             {
-                case TaxCalculation.TargetPersonType.Citizen: result = EnmTargetPerson.Citizen; break;
-                case TaxCalculation.TargetPersonType.Decedent: result = EnmTargetPerson.Decedent; break;
-                case TaxCalculation.TargetPersonType.Spouse: result = EnmTargetPerson.Spouse; break;
+                case TaxCalculation.BusinessObjects.Enums.TargetPersonType.Leading:
+                    result = EnmTargetPerson.Person1;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.TargetPersonType.Second:
+                    result = EnmTargetPerson.Person2;
+                    break;
             }
-            convertedValue = result.HasValue ? result.Value : (EnmTargetPerson)0;
+
+            convertedValue = result ?? default(EnmTargetPerson);
 
             return result.HasValue;
         }

@@ -5,8 +5,8 @@ using LorroTia.EvriVia.UtilitiesStandard.Mapping;
 namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 {
     /// <summary>
-    /// Maps whether a tariff applies to assets or income. The business enum uses upper-case names
-    /// and the engine enum uses Pascal case.
+    /// Maps the income tax tariff: the business enum's I is the engine's normal tariff, Reduced is
+    /// reduced on both sides.
     /// </summary>
     public class TariffTypeConverter : EnumConverter<BO.TariffType, EnmTariffIncomeAssets>
     {
@@ -27,39 +27,34 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
 
             switch (value)
             {
-                case EnmTariffIncomeAssets.Assets:
-                    result = BO.TariffType.ASSETS;
+                case EnmTariffIncomeAssets.Normal:
+                    result = BO.TariffType.I;
                     break;
-                case EnmTariffIncomeAssets.Income:
-                    result = BO.TariffType.INCOME;
+                case EnmTariffIncomeAssets.Reduced:
+                    result = BO.TariffType.Reduced;
                     break;
             }
-            // When neither Assets nor Income matched, the output is the zero value and the method
-            // returns false. The output must not be used in that case.
-            convertedValue = result.HasValue ? result.Value : (BO.TariffType)0;
+
+            convertedValue = result ?? default(BO.TariffType);
 
             return result.HasValue;
         }
 
-        /// <summary>
-        /// The reverse direction covers only ASSETS and INCOME. Any other business value returns
-        /// false.
-        /// </summary>
-        protected override bool TryConvertValue(BO.TariffType value,
-            out EnmTariffIncomeAssets convertedValue)
+        protected override bool TryConvertValue(BO.TariffType value, out EnmTariffIncomeAssets convertedValue)
         {
             EnmTariffIncomeAssets? result = null;
 
             switch (value)
             {
-                case BO.TariffType.ASSETS:
-                    result = EnmTariffIncomeAssets.Assets;
+                case BO.TariffType.I:
+                    result = EnmTariffIncomeAssets.Normal;
                     break;
-                case BO.TariffType.INCOME:
-                    result = EnmTariffIncomeAssets.Income;
+                case BO.TariffType.Reduced:
+                    result = EnmTariffIncomeAssets.Reduced;
                     break;
             }
-            convertedValue = result.HasValue ? result.Value : (EnmTariffIncomeAssets)0;
+
+            convertedValue = result ?? default(EnmTariffIncomeAssets);
 
             return result.HasValue;
         }
