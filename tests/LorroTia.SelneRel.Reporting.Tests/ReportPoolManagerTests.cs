@@ -25,7 +25,10 @@ namespace LorroTia.SelneRel.Reporting.Tests
         [Fact]
         public void PoolListsTheArchivesOfTheReportsFolderAndSkipsOtherFiles()
         {
-            // The pool scans the Reports folder beside the program once, on first use.
+            // The pool keeps its list of archives in the user's local application data; a folder of
+            // the test's own keeps another run's list out. The pool scans the Reports folder beside
+            // the program once, on first use.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
             var reportsPath = Path.Combine(AssemblyHelper.GetStartupPath(), "Reports");
             Directory.CreateDirectory(reportsPath);
             var summary = Definition("Summary", 1);
