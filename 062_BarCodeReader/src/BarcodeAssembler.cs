@@ -48,7 +48,7 @@ internal class BarcodeAssembler
                            currentPackageInformation.Count);
         // The parts are reordered by index before joining, so the input order of barcodes does not
         // matter.
-        IList<string> sortedList = BarcodeGrouper.fd(currentPackageInformation, 0);
+        IList<string> sortedList = BarcodeGrouper.GroupBarcodes(currentPackageInformation, 0);
         logger.DebugFormat("Extracted and combined all barcodes, found {0} barcodes", sortedList.Count);
         byte[] combinedBytes = BarcodeByteConverter.ListToBytes(sortedList);
         return new BarcodeResult(combinedBytes, externalBarcodesIds);

@@ -51,7 +51,7 @@ internal static class BarcodeParser
         }
         logger.DebugFormat("Extracted all {0} barcodes, now try to combine them",
                            currentPackageInformation.Count);
-        IList<string> zrossStrings = BarcodeGrouper.fd(currentPackageInformation, 0);
+        IList<string> zrossStrings = BarcodeGrouper.GroupBarcodes(currentPackageInformation, 0);
         if (zrossStrings.Count > 0)
         {
             // A zip archive begins with "PK"; if the first part does not, its first two chars are
