@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using Providence.Calculation.Logic;
 
@@ -35,8 +35,8 @@ internal class AssetBenefitCalculator : BenefitCalculatorBase {
 
             BenefitType benefitType =
                benefit.IsCapital ?
-                  BenefitType.CapitalGain :
-                  BenefitType.Interest;
+                  BenefitType.Asset :
+                  BenefitType.AssetIncome;
 
             // A benefit whose end date is on or before dateNow has already run out and is skipped
             // for every category.
@@ -52,18 +52,18 @@ internal class AssetBenefitCalculator : BenefitCalculatorBase {
                      throw new InvalidOperationException("targetTypeRetirement is null");
                   }
 
-                  benefits.Add(CreateBenefit(targetTypeRetirement.Value, dateNow, effectiveDate, PillarType.Pillar3, provider, benefitType, financialAsset.Description, benefit.Amount, benefit.IsCapital, benefit.StartDate, benefit.EndDate, decimal.Zero, person.Id, true));
+                  benefits.Add(CreateBenefit(targetTypeRetirement.Value, dateNow, effectiveDate, PillarType.Finance, provider, benefitType, financialAsset.Description, benefit.Amount, benefit.IsCapital, benefit.StartDate, benefit.EndDate, decimal.Zero, person.Id, true));
                }
 
             }
 
-            if (eventCategoryType == EventCategoryType.Marriage) {
+            if (eventCategoryType == EventCategoryType.Death) {
                // Only the survivor and disability flags are carried over, so other flags on the
                // benefit never reach a marriage result.
                benefitEvent = EventType.None;
 
-               if (benefit.Events.HasFlag(EventType.Survivor)) {
-                  benefitEvent |= EventType.Survivor;
+               if (benefit.Events.HasFlag(EventType.Death)) {
+                  benefitEvent |= EventType.Death;
                }
 
                if (benefit.Events.HasFlag(EventType.Disability)) {
@@ -71,19 +71,19 @@ internal class AssetBenefitCalculator : BenefitCalculatorBase {
                }
 
                if (benefitEvent != EventType.None) {
-                  benefits.Add(CreateBenefit(benefitEvent, dateNow, effectiveDate, PillarType.Pillar3, provider, benefitType, financialAsset.Description, benefit.Amount, benefit.IsCapital, benefit.StartDate, benefit.EndDate, decimal.Zero, person.Id, true));
+                  benefits.Add(CreateBenefit(benefitEvent, dateNow, effectiveDate, PillarType.Finance, provider, benefitType, financialAsset.Description, benefit.Amount, benefit.IsCapital, benefit.StartDate, benefit.EndDate, decimal.Zero, person.Id, true));
                }
 
             }
 
-            if (eventCategoryType == EventCategoryType.Divorce) {
+            if (eventCategoryType == EventCategoryType.Disability) {
 
                benefitEvent = EventType.None;
-               if (benefit.Events.HasFlag(EventType.AuxiliaryMale)) {
-                  benefitEvent |= EventType.AuxiliaryMale;
+               if (benefit.Events.HasFlag(EventType.DisabilityIllness)) {
+                  benefitEvent |= EventType.DisabilityIllness;
                }
-               if (benefit.Events.HasFlag(EventType.AuxiliaryFemale)) {
-                  benefitEvent |= EventType.AuxiliaryFemale;
+               if (benefit.Events.HasFlag(EventType.DisabilityAccident)) {
+                  benefitEvent |= EventType.DisabilityAccident;
                }
 
                if (benefitEvent != EventType.None) {
@@ -102,7 +102,7 @@ internal class AssetBenefitCalculator : BenefitCalculatorBase {
                      startDate = benefit.StartDate;
                   }
 
-                  benefits.Add(CreateBenefit(benefitEvent, dateNow, effectiveDate, PillarType.Pillar3, provider, benefitType, financialAsset.Description, benefit.Amount, benefit.IsCapital, startDate, benefit.EndDate, decimal.Zero, person.Id, true));
+                  benefits.Add(CreateBenefit(benefitEvent, dateNow, effectiveDate, PillarType.Finance, provider, benefitType, financialAsset.Description, benefit.Amount, benefit.IsCapital, startDate, benefit.EndDate, decimal.Zero, person.Id, true));
 
                }
 
@@ -120,14 +120,14 @@ internal class AssetBenefitCalculator : BenefitCalculatorBase {
    private static ProviderType GetProviderForFinancialAsset(FinancialAsset financialAsset) {
       ProviderType providerType;
       switch (financialAsset.FinancialAssetType) {
-         case FinancialAssetType.Pillar3a:
-            providerType = ProviderType.LifeInsurancePillar3a;
+         case FinancialAssetType.MaxAvailable:
+            providerType = ProviderType.FinanceMisc;
             break;
-         case FinancialAssetType.Securities:
-            providerType = ProviderType.Securities;
+         case FinancialAssetType.Investment:
+            providerType = ProviderType.FinanceSecurity;
             break;
-         case FinancialAssetType.Property:
-            providerType = ProviderType.RealEstate;
+         case FinancialAssetType.RealEstate:
+            providerType = ProviderType.FinanceRealEstate;
             break;
          default:
             throw new NotImplementedException("missing asset type");

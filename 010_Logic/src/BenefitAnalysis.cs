@@ -4,9 +4,11 @@ using System.Linq;
 
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using Family = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Family;
+using Person = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Person;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Logic;
 using Providence.Calculation.Logic.Helper;
 
@@ -32,7 +34,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
         List<Benefit> firstPillarBenefits = GetBenefits(eventDate, planDate, family, person, spouse);
         // The first-pillar benefits are marked as disability and first pillar before being handed
         // to the derived calculation, which takes them as input.
-        ApplyPillar(firstPillarBenefits, EventType.Disability, PillarType.First);
+        ApplyPillar(firstPillarBenefits, EventType.Disability, PillarType.FirstPillar);
 
         List<Benefit> benefits = BenefitCalculator3.CalculateBenefits(eventType, eventDate, planDate, family, person, spouse, firstPillarBenefits, EventCategoryType.Disability, Settings);
         AddValidBenefits(benefits);
@@ -79,7 +81,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 if (accident)
                     benefitEventType |= EventType.DisabilityAccident;
 
-                AddBenefit(benefitEventType, eventDate, planDate, PillarType.Second, ProviderType.Insurance, BenefitType.DisabilityPension, policy.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, Settings.InflationIndex, person, true);
+                AddBenefit(benefitEventType, eventDate, planDate, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DisabilityPension, policy.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, Settings.InflationIndex, person, true);
             }
         }
 
@@ -96,7 +98,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 // Masking keeps only the illness and accident bits. For example, illness, accident
                 // and retirement together become illness and accident.
                 EventType benefitEventType = benefit.EventType & (EventType.DisabilityIllness | EventType.DisabilityAccident);
-                AddBenefit(benefitEventType, eventDate, planDate, PillarType.Second, ProviderType.Bank, BenefitType.Capital, account.Description, benefit.AmountAtWithdrawalDate, true, benefit.WithdrawalDate, null, decimal.Zero, person, true);
+                AddBenefit(benefitEventType, eventDate, planDate, PillarType.SecondPillar, ProviderType.Bank, BenefitType.DisabilityCapital, account.Description, benefit.AmountAtWithdrawalDate, true, benefit.WithdrawalDate, null, decimal.Zero, person, true);
             }
         }
 
@@ -116,7 +118,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
         // The person's assets are assessed against retirement, and the partner's against
         // disability.
         AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Disability, eventDate, planDate, Settings.AnalyseIncludingOffers, family, person, Settings, EventType.Retirement));
-        AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.DisabilityPartner, eventDate, planDate, Settings.AnalyseIncludingOffers, family, spouse, Settings, EventType.Disability));
+        AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Disability, eventDate, planDate, Settings.AnalyseIncludingOffers, family, spouse, Settings, EventType.Disability));
     }
 
     private void AddThirdPillarBankBenefits(Person person, DateTime eventDate, DateTime planDate, bool includeOffers)
@@ -141,19 +143,19 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 // event type, and only for the disabled person.
                 if ((benefit.EventType & EventType.DisabilityAccident) == EventType.DisabilityAccident && benefit.IncludeInAnalysis && IsSamePerson(person))
                 {
-                    AddBenefit(EventType.DisabilityAccident, eventDate, planDate, PillarType.Third, ProviderType.Bank, BenefitType.Capital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, account.IsExisting);
+                    AddBenefit(EventType.DisabilityAccident, eventDate, planDate, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.DisabilityCapital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, account.IsExisting);
                 }
 
                 if ((benefit.EventType & EventType.DisabilityIllness) == EventType.DisabilityIllness && benefit.IncludeInAnalysis && IsSamePerson(person))
                 {
-                    AddBenefit(EventType.DisabilityIllness, eventDate, planDate, PillarType.Third, ProviderType.Bank, BenefitType.Capital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, account.IsExisting);
+                    AddBenefit(EventType.DisabilityIllness, eventDate, planDate, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.DisabilityCapital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, account.IsExisting);
                 }
 
                 // For the partner, benefits meant for retirement are counted as disability income,
                 // and this does not depend on IncludeInAnalysis.
                 if (!IsSamePerson(person) && (benefit.EventType & EventType.Retirement) == EventType.Retirement)
                 {
-                    AddBenefit(EventType.Disability, eventDate, planDate, PillarType.Third, ProviderType.Bank, BenefitType.Capital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, account.IsExisting);
+                    AddBenefit(EventType.Disability, eventDate, planDate, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.DisabilityCapital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, account.IsExisting);
                 }
             }
         }
@@ -178,14 +180,14 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 if (benefit.EventType.HasFlag(EventType.DisabilityIllness) && benefit.IsCapital)
                 {
                     // A missing benefit type is treated as a lump sum.
-                    BenefitType benefitType = benefit.BenefitType.GetValueOrDefault(BenefitType.LumpSum);
-                    AddBenefit(EventType.DisabilityIllness, eventDate, planDate, PillarType.Second, ProviderType.Insurance, benefitType, policy.Description, benefit.Amount, true, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
+                    BenefitType benefitType = benefit.BenefitType.GetValueOrDefault(BenefitType.DisabilityCapital);
+                    AddBenefit(EventType.DisabilityIllness, eventDate, planDate, PillarType.SecondPillar, ProviderType.Policy, benefitType, policy.Description, benefit.Amount, true, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
                 }
 
                 if (benefit.EventType.HasFlag(EventType.DisabilityAccident) && benefit.IsCapital)
                 {
-                    BenefitType benefitType = benefit.BenefitType.GetValueOrDefault(BenefitType.LumpSum);
-                    AddBenefit(EventType.DisabilityAccident, eventDate, planDate, PillarType.Second, ProviderType.Insurance, benefitType, policy.Description, benefit.Amount, true, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
+                    BenefitType benefitType = benefit.BenefitType.GetValueOrDefault(BenefitType.DisabilityCapital);
+                    AddBenefit(EventType.DisabilityAccident, eventDate, planDate, PillarType.SecondPillar, ProviderType.Policy, benefitType, policy.Description, benefit.Amount, true, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
                 }
             }
         }
@@ -206,7 +208,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
                     continue;
 
                 EventType benefitEventType = benefit.EventType & (EventType.DisabilityIllness | EventType.DisabilityAccident);
-                AddBenefit(benefitEventType, eventDate, planDate, PillarType.Second, ProviderType.Bank, BenefitType.Capital, account.Description, benefit.AmountAtWithdrawalDate, true, benefit.WithdrawalDate, null, decimal.Zero, person, true);
+                AddBenefit(benefitEventType, eventDate, planDate, PillarType.SecondPillar, ProviderType.Bank, BenefitType.DisabilityCapital, account.Description, benefit.AmountAtWithdrawalDate, true, benefit.WithdrawalDate, null, decimal.Zero, person, true);
             }
         }
     }
@@ -215,7 +217,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
     /// The calculation date is the date disability benefits begin, derived from the event date and
     /// the settings. The plan date, family and person do not affect it.
     /// </summary>
-    protected override DateTime GetCalculationDateTime(DateTime eventDate, DateTime planDate, Family family, Person person)
+    protected override DateTime GetBenefitStartDate(DateTime eventDate, DateTime planDate, Family family, Person person)
     {
         return CommonHelper.GetEventBenefitStartDate(EventCategoryType.Disability, eventDate, this.Settings);
     }
@@ -249,7 +251,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
         var firstPillar = person.Providence.FirstPillar;
         // Only married and registered partners count as a couple here. Cohabitation is handled
         // apart, with single-style pensions for each person.
-        bool isCouple = family.Partnership == PartnershipType.Married || family.Partnership == PartnershipType.RegisteredPartnership;
+        bool isCouple = family.Partnership == PartnershipType.Marriage || family.Partnership == PartnershipType.Registered;
 
         List<Benefit> benefits = new List<Benefit>();
 
@@ -262,38 +264,38 @@ internal class BenefitAnalysis : BenefitEventCalculator
             // retirement.
             DateTime disabilityEndDate = isCouple ? firstRetirementDate.AddDays(-1) : retirementDate.AddDays(-1);
 
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.DisabilityPension, string.Empty, firstPillar.DisabilityPension, false, disabilityStartDate, disabilityEndDate, decimal.Zero, person.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityPension, string.Empty, firstPillar.DisabilityPension, false, disabilityStartDate, disabilityEndDate, decimal.Zero, person.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.DisabilityChildPension, BenefitType.ChildPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityChildrenPension, decimal.Zero, disabilityStartDate, firstRetirementDate.AddDays(-1), firstPillar.RiskRelevantIncome, decimal.Zero, decimal.Zero, decimal.Zero, null, null, false));
         }
 
         // retirement pension
 
-        if (family.Partnership == PartnershipType.Single || family.Partnership == PartnershipType.Cohabitation)
+        if (family.Partnership == PartnershipType.Single || family.Partnership == PartnershipType.Concubinage)
         {
             // Singles and cohabiting persons receive an individual retirement pension from their
             // own retirement date, with no end.
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPension, false, retirementDate, null, decimal.Zero, person.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPension, false, retirementDate, null, decimal.Zero, person.Id, true));
 
             if (family.Partnership == PartnershipType.Single)
             {
-                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.ChildPension, null, eventDate, planDate, family, person, null, false, false,
+                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, null, eventDate, planDate, family, person, null, false, false,
                     firstPillar.DisabilityRetirementChildrenPension, decimal.Zero, retirementDate, null, firstPillar.DisabilityRetirementRelevantIncome, decimal.Zero, decimal.Zero, decimal.Zero, null, null, false));
             }
         }
 
-        if (family.Partnership == PartnershipType.Cohabitation)
+        if (family.Partnership == PartnershipType.Concubinage)
         {
             // The same spouse retirement date is worked out again here without a null check, so
             // this branch needs a spouse to be present when the partnership is cohabitation.
             DateTime spouseStartDate = RetirementDateLogic.GetOasiRetirementDate(spouse.Gender, spouse.DateOfBirth, eventDate.Year);
 
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPensionSpouse, false, spouseStartDate, null, decimal.Zero, spouse.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPensionSpouse, false, spouseStartDate, null, decimal.Zero, spouse.Id, true));
 
             if (spouseRetirementDate.HasValue && spouseRetirementDate.Value < retirementDate)
             {
-                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.ChildPension, BenefitType.DisabilityChildPension, eventDate, planDate, family, spouse, person, false, false,
+                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.DisabilityChildrenPension, eventDate, planDate, family, spouse, person, false, false,
                     firstPillar.DisabilityRetirementChildrenPensionSpouse, firstPillar.DisabilityChildrenPension, spouseStartDate, retirementDate.AddDays(-1), firstPillar.DisabilityRetirementRelevantIncomeSpouse, decimal.Zero, firstPillar.DisabilityRetirementPensionSpouse, decimal.Zero, null, null, false));
 
                 // After the spouse-first phase ends the day before the person's retirement, the
@@ -306,23 +308,23 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 // This else branch reads spouseRetirementDate.Value, so it also needs a spouse. It
                 // covers the person retiring first or on the same day, from the person's
                 // retirement up to the day before the spouse's.
-                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.ChildPension, null, eventDate, planDate, family, person, null, false, false,
+                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, null, eventDate, planDate, family, person, null, false, false,
                     firstPillar.DisabilityRetirementChildrenPension, decimal.Zero, retirementDate, spouseRetirementDate.Value.AddDays(-1), firstPillar.DisabilityRetirementRelevantIncome, decimal.Zero, decimal.Zero, decimal.Zero, null, null, false));
             }
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.ChildPension, BenefitType.ChildPension, eventDate, planDate, family, spouse, person, false, false,
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, spouse, person, false, false,
                 firstPillar.DisabilityRetirementChildrenPensionSpouse, firstPillar.DisabilityRetirementChildrenPension, spouseStartDate, null, firstPillar.DisabilityRetirementRelevantIncomeSpouse, decimal.Zero, firstPillar.DisabilityRetirementPensionSpouse, decimal.Zero, null, null, false));
         }
         else if (isCouple && spouse != null && retirementDate == spouseRetirementDate.Value)
         {
             // both reach the retirement age at the same time
 
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPension, false, retirementDate, null, decimal.Zero, person.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPension, false, retirementDate, null, decimal.Zero, person.Id, true));
             // When both retire on the same day, each person receives a couple-share pension, and
             // the children's pensions start on that same shared date.
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, spouseRetirementDate.Value, null, decimal.Zero, spouse.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, spouseRetirementDate.Value, null, decimal.Zero, spouse.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.ChildPension, BenefitType.ChildPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementBothChildrenPension, firstPillar.DisabilityRetirementBothChildrenPensionSpouse, spouseRetirementDate.Value, null,
                 firstPillar.DisabilityRetirementRelevantIncome, firstPillar.DisabilityRetirementRelevantIncomeSpouse, firstPillar.DisabilityRetirementBothPension, firstPillar.DisabilityRetirementBothPensionSpouse, null, null, false));
         }
@@ -334,9 +336,9 @@ internal class BenefitAnalysis : BenefitEventCalculator
 
             // While only the person has retired, the single pension applies until the day before
             // the spouse retires. After that, the two couple shares replace it.
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPension, false, retirementDate, singlePhaseEndDate, decimal.Zero, person.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPension, false, retirementDate, singlePhaseEndDate, decimal.Zero, person.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.ChildPension, BenefitType.ChildPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementChildrenPension, decimal.Zero, retirementDate, singlePhaseEndDate,
                 firstPillar.DisabilityRetirementRelevantIncome, firstPillar.DisabilityRetirementRelevantIncomeSpouse, firstPillar.DisabilityPension, decimal.Zero, null, null, false));
 
@@ -344,10 +346,10 @@ internal class BenefitAnalysis : BenefitEventCalculator
             // single phase ends.
             DateTime coupleStartDate = spouseRetirementDate.Value;
 
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPension, false, coupleStartDate, null, decimal.Zero, person.Id, true));
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, coupleStartDate, null, decimal.Zero, spouse.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPension, false, coupleStartDate, null, decimal.Zero, person.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, coupleStartDate, null, decimal.Zero, spouse.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.ChildPension, BenefitType.ChildPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementBothChildrenPension, firstPillar.DisabilityRetirementBothChildrenPensionSpouse, coupleStartDate, null,
                 firstPillar.DisabilityRetirementBothRelevantIncome, firstPillar.DisabilityRetirementBothRelevantIncomeSpouse, firstPillar.DisabilityPension, firstPillar.DisabilityRetirementBothPensionSpouse, null, null, false));
         }
@@ -361,12 +363,12 @@ internal class BenefitAnalysis : BenefitEventCalculator
             // empty, no benefit is added.
             if (retirementDate > pensionStartDate)
             {
-                benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.DisabilityPension, string.Empty, firstPillar.DisabilityRetirementPension, false, pensionStartDate, retirementDate.AddDays(-1), decimal.Zero, person.Id, true));
+                benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityPension, string.Empty, firstPillar.DisabilityRetirementPension, false, pensionStartDate, retirementDate.AddDays(-1), decimal.Zero, person.Id, true));
             }
 
             DateTime singlePhaseEndDate = retirementDate.AddDays(-1);
 
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPensionSpouse, false, spouseRetirementDate.Value, singlePhaseEndDate, decimal.Zero, spouse.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPensionSpouse, false, spouseRetirementDate.Value, singlePhaseEndDate, decimal.Zero, spouse.Id, true));
 
             DateTime childrenStartDate = spouseRetirementDate.Value;
             // Only when the spouse retires before the disability pension starts: this covers the
@@ -374,7 +376,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
             // child amounts passed for both persons.
             if (spouseRetirementDate.Value < disabilityStartDate)
             {
-                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.DisabilityChildPension, BenefitType.ChildPension, eventDate, planDate, family, person, spouse, false, false,
+                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                     decimal.Zero, decimal.Zero, childrenStartDate, disabilityStartDate.AddDays(-1),
                     firstPillar.DisabilityRetirementRelevantIncome, firstPillar.DisabilityRetirementRelevantIncomeSpouse, firstPillar.DisabilityRetirementPension, firstPillar.DisabilityRetirementPensionSpouse, null, null, false));
 
@@ -383,15 +385,15 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 childrenStartDate = disabilityStartDate;
             }
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.DisabilityChildPension, BenefitType.ChildPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementChildrenPension, firstPillar.DisabilityRetirementChildrenPensionSpouse, childrenStartDate, singlePhaseEndDate,
                 firstPillar.DisabilityRetirementBothRelevantIncome, firstPillar.DisabilityRetirementBothRelevantIncomeSpouse, firstPillar.DisabilityRetirementPension, firstPillar.DisabilityRetirementPensionSpouse, null, null, false));
 
             // Once the person also retires, both switch to couple-share pensions from that date.
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPension, false, retirementDate, null, decimal.Zero, person.Id, true));
-            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, retirementDate, null, decimal.Zero, spouse.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPension, false, retirementDate, null, decimal.Zero, person.Id, true));
+            benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, retirementDate, null, decimal.Zero, spouse.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.ChildPension, BenefitType.ChildPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementBothChildrenPension, firstPillar.DisabilityRetirementBothChildrenPensionSpouse, retirementDate, null,
                 firstPillar.DisabilityRetirementBothRelevantIncome, firstPillar.DisabilityRetirementBothRelevantIncomeSpouse, firstPillar.DisabilityRetirementBothPension, firstPillar.DisabilityRetirementBothPensionSpouse, null, null, false));
         }
@@ -434,7 +436,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
 
                     if (benefit.IsCapital)
                     {
-                        AddBenefit(benefitEventType, eventDate, planDate, PillarType.Third, ProviderType.Insurance, benefit.BenefitType, description, benefit.Amount, true, benefit.StartDate, null, decimal.Zero, person, policy.IsExisting);
+                        AddBenefit(benefitEventType, eventDate, planDate, PillarType.ThirdPillar, ProviderType.Policy, benefit.BenefitType, description, benefit.Amount, true, benefit.StartDate, null, decimal.Zero, person, policy.IsExisting);
                     }
                     else
                     {
@@ -449,7 +451,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
                             endDate = DateTimeHelper.Min(benefit.EndDate.Value, benefitStartDate.AddDays(-1));
                         }
 
-                        AddBenefit(benefitEventType, eventDate, planDate, PillarType.Third, ProviderType.Insurance, benefit.BenefitType, description, benefit.Amount, false, benefit.StartDate, endDate, benefit.IndexRate.GetValueOrDefault(), person, policy.IsExisting);
+                        AddBenefit(benefitEventType, eventDate, planDate, PillarType.ThirdPillar, ProviderType.Policy, benefit.BenefitType, description, benefit.Amount, false, benefit.StartDate, endDate, benefit.IndexRate.GetValueOrDefault(), person, policy.IsExisting);
                     }
                 }
 
@@ -457,7 +459,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 // their capital flag and index rate.
                 if (benefit.Events.HasFlag(EventType.Retirement) && !IsSamePerson(person))
                 {
-                    AddBenefit(EventType.Disability, eventDate, planDate, PillarType.Third, ProviderType.Insurance, benefit.BenefitType, policy.Description, benefit.Amount, benefit.IsCapital, benefit.StartDate, benefit.EndDate, benefit.IndexRate.GetValueOrDefault(), person, policy.IsExisting);
+                    AddBenefit(EventType.Disability, eventDate, planDate, PillarType.ThirdPillar, ProviderType.Policy, benefit.BenefitType, policy.Description, benefit.Amount, benefit.IsCapital, benefit.StartDate, benefit.EndDate, benefit.IndexRate.GetValueOrDefault(), person, policy.IsExisting);
                 }
             }
         }

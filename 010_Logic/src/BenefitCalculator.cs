@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Logic;
 
 /// <summary>
@@ -17,10 +17,10 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 		// First-pillar incomes are computed once and handed to both calls below, so the person and
 		// the partner see the same shared partnership incomes.
 		List<Benefit> benefits;
-		List<Benefit> partnershipIncomes = __n54f6c2c8befae0d0c8ac7725(from, to, family, person, partner);
+		List<Benefit> partnershipIncomes = GetBenefits(from, to, family, person, partner);
 		// These incomes are tagged as first pillar before they are passed on, so they reach the
 		// per-person calculation already classified.
-		ApplyPillar(partnershipIncomes, EventType.Projection, PillarType.First);
+		ApplyPillar(partnershipIncomes, EventType.Projection, PillarType.FirstPillar);
 		benefits = BenefitCalculator3.CalculateBenefits(eventType, from, to, family, person, partner, partnershipIncomes, EventCategoryType.Projection, Settings);
 		AddValidBenefits(benefits);
 		if (partner != null)
@@ -71,7 +71,7 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 					decimal amount = benefit.AmountAtWithdrawalDate;
 					// A withdrawal is a one-off capital payment on the withdrawal date, so no end
 					// date or index rate is passed.
-					AddBenefit(EventType.Projection, from, to, PillarType.Third, ProviderType.Bank, BenefitType.Withdrawal, bankAccount.Description, amount, true, withdrawalDate, null, decimal.Zero, person, bankAccount.IsExisting);
+					AddBenefit(EventType.Projection, from, to, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.RetirementCapital, bankAccount.Description, amount, true, withdrawalDate, null, decimal.Zero, person, bankAccount.IsExisting);
 				}
 			}
 		}
@@ -93,7 +93,7 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 				{
 					// Vested benefits are always passed as existing, because offers never apply to
 					// the second pillar here.
-					AddBenefit(EventType.Projection, from, to, PillarType.Second, ProviderType.Insurance, BenefitType.Capital, policy.Description, benefit.Amount, true, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
+					AddBenefit(EventType.Projection, from, to, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DisabilityCapital, policy.Description, benefit.Amount, true, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
 				}
 			}
 		}
@@ -113,7 +113,7 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 				{
 					DateTime withdrawalDate = benefit.WithdrawalDate;
 					decimal amount = benefit.AmountAtWithdrawalDate;
-					AddBenefit(EventType.Projection, from, to, PillarType.Second, ProviderType.Bank, BenefitType.Withdrawal, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, true);
+					AddBenefit(EventType.Projection, from, to, PillarType.SecondPillar, ProviderType.Bank, BenefitType.RetirementCapital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, true);
 				}
 			}
 		}
@@ -133,25 +133,25 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 			{
 				if (benefit.EventType.HasFlag(EventType.Projection))
 				{
-					AddBenefit(EventType.Projection, from, to, PillarType.Second, ProviderType.BridgingPension, BenefitType.Bridging, bridgingPension.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
+					AddBenefit(EventType.Projection, from, to, PillarType.SecondPillar, ProviderType.BridgingPension, BenefitType.BridgingPension, bridgingPension.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
 				}
 			}
 		}
 	}
 
-	protected override DateTime __n8b9794607bbcacfe485db95b(DateTime from, DateTime to, Family family, Person person)
+	protected override DateTime GetBenefitStartDate(DateTime from, DateTime to, Family family, Person person)
 	{
 		return RetirementDateLogic.GetDesiredOasiRetirementDate(person.Gender, person.DateOfBirth, from.Year, person.Providence.FirstPillar.DesiredAgeOfRetirement, person.Providence.FirstPillar.DesiredMonthOfRetirement);
 	}
 
-	public override List<Benefit> __n54f6c2c8befae0d0c8ac7725(DateTime from, DateTime to, Family family, Person person, Person partner)
+	public override List<Benefit> GetBenefits(DateTime from, DateTime to, Family family, Person person, Person partner)
 	{
 		List<Benefit> benefitList = new List<Benefit>();
 		// A pension marked ForSpouse is assigned to the partner's id, so a ForSpouse entry needs a
 		// non-null partner.
 		foreach (var retirementPension in person.Providence.FirstPillar?.RetirementPensions)
 		{
-			benefitList.Add(__n5af0acca57065538ce20fc86(EventType.Projection, from, to, PillarType.First, ProviderType.Canton, BenefitType.Pension, string.Empty, retirementPension.Pension, false, retirementPension.StartDate, retirementPension.EndDate, decimal.Zero, new Guid?(retirementPension.ForSpouse ? partner.Id : person.Id), true));
+			benefitList.Add(CreateBenefit(EventType.Projection, from, to, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, retirementPension.Pension, false, retirementPension.StartDate, retirementPension.EndDate, decimal.Zero, new Guid?(retirementPension.ForSpouse ? partner.Id : person.Id), true));
 		}
 		// Children's pensions are grouped by start date so that the own and spouse parts starting
 		// together go into one calculation. SingleOrDefault throws if a date has two own or two
@@ -172,7 +172,7 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 			decimal spouseIncome = spousePension != null ? spousePension.RelevantIncome : decimal.Zero;
 			// Without a partner or a risk base pension this falls back to 0.
 			decimal partnerRiskBasePension = (partner?.Providence?.FirstPillar?.RiskBasePension).GetValueOrDefault();
-			benefitList.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Projection, PillarType.First, ProviderType.Canton, BenefitType.ChildPension, new BenefitType?(BenefitType.ChildPension), from, to, family, person, partner, false, false, ownAmount, spouseAmount, startDate, endDate, new decimal?(ownIncome), new decimal?(spouseIncome), person.Providence.FirstPillar.RiskBasePension, partnerRiskBasePension, null, null, false));
+			benefitList.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Projection, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, new BenefitType?(BenefitType.RetirementChildrenPension), from, to, family, person, partner, false, false, ownAmount, spouseAmount, startDate, endDate, new decimal?(ownIncome), new decimal?(spouseIncome), person.Providence.FirstPillar.RiskBasePension, partnerRiskBasePension, null, null, false));
 		}
 		return benefitList;
 	}
@@ -197,11 +197,11 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 					// and is indexed at IndexRate, or 0 when that is unset.
 					if (benefit.IsCapital)
 					{
-						AddBenefit(EventType.Projection, from, to, PillarType.Third, ProviderType.Insurance, BenefitType.Capital, policy.Description, benefit.Amount, true, benefit.StartDate, null, decimal.Zero, person, policy.IsExisting);
+						AddBenefit(EventType.Projection, from, to, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.DisabilityCapital, policy.Description, benefit.Amount, true, benefit.StartDate, null, decimal.Zero, person, policy.IsExisting);
 					}
 					else
 					{
-						AddBenefit(EventType.Projection, from, to, PillarType.Third, ProviderType.Insurance, BenefitType.Pension, policy.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, benefit.IndexRate ?? 0m, person, policy.IsExisting);
+						AddBenefit(EventType.Projection, from, to, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementPension, policy.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, benefit.IndexRate ?? 0m, person, policy.IsExisting);
 					}
 				}
 			}

@@ -1,5 +1,5 @@
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic.Helper;
 using System;
@@ -109,11 +109,11 @@ internal class BenefitCalculator2 : BenefitCalculatorBase
         }
         var rateForFamily = default(decimal);
         var childrenProcessed = default(int);
-        bool useFlatRate = (benefitType == BenefitType.SurvivorPensionSpecific
-                && (eventType.HasFlag(EventType.Accident) || eventType.HasFlag(EventType.Illness))
-                && providerType == ProviderType.AdministrativeSeatEmployeeSubsidy)
-            || (pillarType == PillarType.SecondPillar && benefitType == BenefitType.SurvivorPensionSpecific
-                && eventType.HasFlag(EventType.Accident) && providerType == ProviderType.Employer && useArt9_5);
+        bool useFlatRate = (benefitType == BenefitType.SurvivorPension
+                && (eventType.HasFlag(EventType.DisabilityAccident) || eventType.HasFlag(EventType.DisabilityIllness))
+                && providerType == ProviderType.AccidentInsurance)
+            || (pillarType == PillarType.SecondPillar && benefitType == BenefitType.SurvivorPension
+                && eventType.HasFlag(EventType.DisabilityAccident) && providerType == ProviderType.LobCadre && useArt9_5);
 
         // Children are visited in order of benefit end date. Those whose benefit ended before the
         // interval start add nothing and are not counted.
@@ -132,8 +132,8 @@ internal class BenefitCalculator2 : BenefitCalculatorBase
             // An educational flat-rate child under the flat-rate rules gets percentage in place of
             // indexRate; percentage defaults to zero when null.
             if (useFlatRate && (isChildLeadingParent
-                ? person.ParentLeadingPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.EducationalFlatRate
-                : person.ParentSecondPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.EducationalFlatRate))
+                ? person.ParentLeadingPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.Mixed
+                : person.ParentSecondPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.Mixed))
             {
                 rateLeading = percentage.GetValueOrDefault();
             }

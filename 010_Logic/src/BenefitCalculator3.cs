@@ -3,14 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.BusinessObjects;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using Child = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Child;
+using Employment = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Employment;
+using Family = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Family;
+using Person = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Person;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic;
 using Providence.Calculation.Logic.Helper;
-using BenefitType = Providence.BusinessObjects.Result.BenefitType;
-using ProviderType = Providence.BusinessObjects.Result.ProviderType;
+using BenefitType = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType;
+using ProviderType = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType;
 
 internal static class BenefitCalculator3
 {
@@ -66,7 +70,7 @@ internal static class BenefitCalculator3
         }
         // Collects the non-capital first-pillar accident insurance pensions from all employments
         // so the family-level step sees them together, after every employment has been processed.
-        var selfEmployed = result.Where(r => !r.Benefit.IsCapital && r.Benefit.PillarType == PillarType.First && r.Benefit.ProviderType == ProviderType.AccidentInsurance).ToList();
+        var selfEmployed = result.Where(r => !r.Benefit.IsCapital && r.Benefit.PillarType == PillarType.FirstPillar && r.Benefit.ProviderType == ProviderType.AccidentInsurance).ToList();
         var selfEmployedWages = person.Employments.Where(emp => emp.AccidentInsurance != null).Select(emp => GetMultiplierFactor(eventDate, emp)).ToList();
         // Each salary is already capped, and the sum is capped again so several insured jobs
         // cannot exceed one maximal insured salary; with no insured employment the fixed base is
@@ -145,7 +149,7 @@ internal static class BenefitCalculator3
         if (multiplierFactor <= 0) return result;
         if (eventCategoryType == EventCategoryType.Disability)
         {
-            if (event_type.HasFlag(EventType.DisabilityPension))
+            if (event_type.HasFlag(EventType.Disability))
             {
                 // The daily allowance starts three days after the event and runs until the day
                 // before the pension starts.
@@ -158,18 +162,18 @@ internal static class BenefitCalculator3
                 // the analysis; the pension itself is always added.
                 if (analysisSettings.AnalyseIncludingShortTermDisability)
                 {
-                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityPension, eventDate, expirationDate, PillarType.First,
-                                                           ProviderType.AccidentInsurance, BenefitType.DailyAllowanceSick, string.Empty, baseWage, false,
+                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                                                           ProviderType.AccidentInsurance, BenefitType.DailyAllowance, string.Empty, baseWage, false,
                                                            dailyAllowanceStart, expirationDatePension, decimal.Zero, person.Id, true);
                 }
-                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityPension, eventDate, expirationDate, PillarType.First,
-                                                       ProviderType.AccidentInsurance, BenefitType.PensionDisability, string.Empty, baseWage, false,
+                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                                                       ProviderType.AccidentInsurance, BenefitType.DisabilityPension, string.Empty, baseWage, false,
                                                        benefitStartDate, null, decimal.Zero, person.Id, true);
             }
         }
         if (eventCategoryType == EventCategoryType.Death)
         {
-            if (event_type.HasFlag(EventType.DeathPension))
+            if (event_type.HasFlag(EventType.Death))
             {
                 if (survivor != null)
                 {
@@ -181,15 +185,15 @@ internal static class BenefitCalculator3
                     if (IsEligibleForRorphransLogic(eventDate, family.Partnership, family.Children, survivor.Gender, survivor.DateOfBirth, isOwner))
                     {
                         var baseWage = multiplierFactor * ProvidenceDataProvider.Instance.GetAccidentInsuranceSurvivorPensionMultiplier(eventDate.Year);
-                        BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathPension, eventDate, expirationDate, PillarType.First,
-                                                               ProviderType.AccidentInsurance, BenefitType.PensionSurvivors, string.Empty, baseWage,
+                        BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                                                               ProviderType.AccidentInsurance, BenefitType.SurvivorPension, string.Empty, baseWage,
                                                                false, eventDate, null, decimal.Zero, person.Id, true);
                     }
                     else
                     {
                         // The lump sum is only paid to a female married or registered partner who
                         // does not qualify for a pension.
-                        if (family.Partnership == PartnershipType.Married || family.Partnership == PartnershipType.RegPartner)
+                        if (family.Partnership == PartnershipType.Marriage || family.Partnership == PartnershipType.Registered)
                         {
                             if (survivor.Gender == GenderType.Female)
                             {
@@ -202,8 +206,8 @@ internal static class BenefitCalculator3
                                 // the multiplier looked up for the years of marriage; it is
                                 // flagged as capital.
                                 var baseWage = multiplierFactor * ProvidenceDataProvider.Instance.GetAccidentInsuranceSurvivorPensionMultiplier(eventDate.Year)*amount;
-                                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathPension, eventDate, expirationDate, PillarType.First,
-                                                                       ProviderType.AccidentInsurance, BenefitType.LumpSumSurvivors, string.Empty, baseWage,
+                                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                                                                       ProviderType.AccidentInsurance, BenefitType.SurvivorIndemnification, string.Empty, baseWage,
                                                                        true, eventDate, null, decimal.Zero, person.Id, true);
                             }
                         }
@@ -218,8 +222,8 @@ internal static class BenefitCalculator3
                 decimal baseWagePartner = default(decimal);
                 var earnedWage = 0;
                 var quota = 0;
-                var orphanBenefits = new BenefitCalculator2().CalculateBenefits(EventType.DeathPension, PillarType.First, ProviderType.AccidentInsurance,
-                                                                                BenefitType.PensionOrphans, BenefitType.PensionChildrenPayiance,
+                var orphanBenefits = new BenefitCalculator2().CalculateBenefits(EventType.Death, PillarType.FirstPillar, ProviderType.AccidentInsurance,
+                                                                                BenefitType.OrphanPension, BenefitType.OrphanPension,
                                                                                 eventDate, expirationDate, family, person, survivor, true, false,
                                                                                 baseWageChildren, baseWagePartner, eventDate, null, earnedWage, quota,
                                                                                 decimal.Zero, decimal.Zero, baseWageChildrenDouble, null, true);
@@ -270,9 +274,9 @@ internal static class BenefitCalculator3
             // the long-term benefit starts.
             var benefitEnd = benefitDurationEnd.AddDays(-1);
             benefitEnd = DateTimeHelper.Min(expirationDateWage, benefitEnd);
-            var benefitTypeFixingProceeds = wageContinuation.IsDaiyAllowance ? BenefitType.DailyAllowanceSick : BenefitType.SicknessBenefit;
+            var benefitTypeFixingProceeds = wageContinuation.IsDaiyAllowance ? BenefitType.DailyAllowance : BenefitType.WageContinuation;
             // Amount is base wage times insured part, e.g. 80,000 at 0.8 gives 64,000.
-            var benefit = BenefitExtensions.CreateBenefit(wageContinuation.Events, eventDate, expirationDate, PillarType.First, ProviderType.WorkInjuryInsurance, benefitTypeFixingProceeds, wageContinuation.Description, wageContinuation.BaseWage * wageContinuation.InsuredPart, false, benefitStart, benefitEnd, analysisSettings.InflationIndex, person.Id, true);
+            var benefit = BenefitExtensions.CreateBenefit(wageContinuation.Events, eventDate, expirationDate, PillarType.FirstPillar, ProviderType.AccidentInsurance, benefitTypeFixingProceeds, wageContinuation.Description, wageContinuation.BaseWage * wageContinuation.InsuredPart, false, benefitStart, benefitEnd, analysisSettings.InflationIndex, person.Id, true);
             if (wageContinuation.IsDaiyAllowance)
             {
                 BenefitExtensions.AddEmploymentItem(forWages, employment, benefit);
@@ -299,7 +303,7 @@ internal static class BenefitCalculator3
         if (employment.AdditionalAccidentInsurance == null) return (result, resultLow);
         if (eventCategoryType == EventCategoryType.Disability)
         {
-            if (event_type.HasFlag(EventType.DisabilityPension))
+            if (event_type.HasFlag(EventType.Disability))
             {
                 if (analysisSettings.AnalyseIncludingShortTermDisability)
                 {
@@ -307,13 +311,13 @@ internal static class BenefitCalculator3
                     // own waiting period, not three days.
                     var dailyAllowanceStart = eventDate.AddDays(employment.AdditionalAccidentInsurance.WaitingPeriod);
                     var dailyAllowanceEnd = benefitStartDate.AddDays(-1);
-                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityPension, eventDate, expirationDate, PillarType.First,
-                                                           ProviderType.ABIOperationLowerPayment, BenefitType.DailyAllowanceSick,
+                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                                                           ProviderType.AdditionalAccidentInsurance, BenefitType.DailyAllowance,
                                                            employment.AdditionalAccidentInsurance.Description,
                                                            employment.AdditionalAccidentInsurance.DailyAllowanceLow, false,
                                                            dailyAllowanceStart, dailyAllowanceEnd, analysisSettings.InflationIndex, person.Id, true);
-                    BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DisabilityPension, eventDate, expirationDate, PillarType.First,
-                                                           ProviderType.ABIOperationLowerPaymentWithMaxSalay, BenefitType.DailyAllowanceSick,
+                    BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                                                           ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.DailyAllowance,
                                                            employment.AdditionalAccidentInsurance.Description,
                                                            employment.AdditionalAccidentInsurance.DailyAllowanceHigh, false,
                                                            dailyAllowanceStart, dailyAllowanceEnd, analysisSettings.InflationIndex, person.Id, true);
@@ -324,23 +328,23 @@ internal static class BenefitCalculator3
                                              employment.AdditionalAccidentInsurance.DisabilityPensionLow);
                 decimal disabilityPension;
                 disabilityPension = Math.Max(0, insuredSalary);
-                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityPension, eventDate, expirationDate, PillarType.First,
-                                                       ProviderType.ABIOperationLowerPayment, BenefitType.PensionDisability,
+                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                                                       ProviderType.AdditionalAccidentInsurance, BenefitType.DisabilityPension,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        disabilityPension, false,
                                                        benefitStartDate, null, analysisSettings.InflationIndex, person.Id, true);
-                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DisabilityPension, eventDate, expirationDate, PillarType.First,
-                                                       ProviderType.ABIOperationLowerPaymentWithMaxSalay, BenefitType.PensionDisability,
+                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                                                       ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.DisabilityPension,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DisabilityPensionHigh, false,
                                                        benefitStartDate, null, analysisSettings.InflationIndex, person.Id, true);
-                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityPension, eventDate, expirationDate, PillarType.First,
-                                                       ProviderType.ABIOperationLowerPayment, BenefitType.CapitalDisability,
+                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                                                       ProviderType.AdditionalAccidentInsurance, BenefitType.DisabilityCapital,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DisabilityCapitalLow, true,
                                                        benefitStartDate, null, analysisSettings.InflationIndex, person.Id, true);
-                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DisabilityPension, eventDate, expirationDate, PillarType.First,
-                                                       ProviderType.ABIOperationLowerPaymentWithMaxSalay, BenefitType.CapitalDisability,
+                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                                                       ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.DisabilityCapital,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DisabilityCapitalHigh, true,
                                                        benefitStartDate, null, analysisSettings.InflationIndex, person.Id, true);
@@ -348,29 +352,29 @@ internal static class BenefitCalculator3
         }
         if (eventCategoryType == EventCategoryType.Death)
         {
-            if (event_type.HasFlag(EventType.DeathPension))
+            if (event_type.HasFlag(EventType.Death))
             {
                 // Survivor pensions need a survivor, while death capital is paid either way.
                 if (survivor != null)
                 {
-                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathPension, eventDate, expirationDate, PillarType.First,
-                                                           ProviderType.ABIOperationLowerPayment, BenefitType.PensionSurvivors,
+                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                                                           ProviderType.AdditionalAccidentInsurance, BenefitType.SurvivorPension,
                                                            employment.AdditionalAccidentInsurance.Description,
                                                            employment.AdditionalAccidentInsurance.DeathPensionLow, false,
                                                            eventDate, null, analysisSettings.InflationIndex, person.Id, true);
-                    BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DeathPension, eventDate, expirationDate, PillarType.First,
-                                                           ProviderType.ABIOperationLowerPaymentWithMaxSalay, BenefitType.PensionSurvivors,
+                    BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                                                           ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.SurvivorPension,
                                                            employment.AdditionalAccidentInsurance.Description,
                                                            employment.AdditionalAccidentInsurance.DeathPensionHigh, false,
                                                            eventDate, null, analysisSettings.InflationIndex, person.Id, true);
                 }
-                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathPension, eventDate, expirationDate, PillarType.First,
-                                                       ProviderType.ABIOperationLowerPayment, BenefitType.CapitalSurvivors,
+                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                                                       ProviderType.AdditionalAccidentInsurance, BenefitType.DeathCapital,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DeathCapitalLow, true,
                                                        eventDate, null, analysisSettings.InflationIndex, person.Id, true);
-                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DeathPension, eventDate, expirationDate, PillarType.First,
-                                                       ProviderType.ABIOperationLowerPaymentWithMaxSalay, BenefitType.CapitalSurvivors,
+                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                                                       ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.DeathCapital,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DeathCapitalHigh, true,
                                                        eventDate, null, analysisSettings.InflationIndex, person.Id, true);
@@ -392,7 +396,7 @@ internal static class BenefitCalculator3
         var latestChildBenefitEnd = ChildrenHelper.GetLatestChildBenefitEndDate(children, isOwner, date.Year, false);
         var orphans = ChildrenHelper.ChildrenOf(children, isOwner);
         var minimalSurvivalPensionAge = ProvidenceDataProvider.Instance.GetAccidenceInsuranceMinAgeSurvivorPensionForChildlessWidows(date.Year);
-        if (partnership != PartnershipType.Married && partnership != PartnershipType.RegPartner)
+        if (partnership != PartnershipType.Marriage && partnership != PartnershipType.Registered)
         {
             return false;
         }
@@ -402,7 +406,7 @@ internal static class BenefitCalculator3
         }
         // Age and children give a pension only to a married female survivor; registered partners
         // qualify only through a running child benefit.
-        if (partnership != PartnershipType.Married || gender != GenderType.Female)
+        if (partnership != PartnershipType.Marriage || gender != GenderType.Female)
         {
             return false;
         }

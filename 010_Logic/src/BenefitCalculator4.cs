@@ -3,16 +3,18 @@ using System.Collections.Generic;
 using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.BusinessObjects;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using Employment = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Employment;
+using Family = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Family;
+using Person = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Person;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic;
-using Providence.Calculation.Logic.BenefitGenerators;
 using Providence.Calculation.Logic.Helper;
-using Benefit = Providence.BusinessObjects.Result.Benefit;
-using EventCategoryType = Providence.BusinessObjects.EventCategoryType;
-using EventType = Providence.BusinessObjects.EventType;
+using Benefit = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.Benefit;
+using EventCategoryType = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.EventCategoryType;
+using EventType = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.EventType;
 
 // ReSharper disable TooManyDependencies
 
@@ -41,7 +43,7 @@ internal static class BenefitCalculator4
         // leaves the list empty.
         var benefits = new List<EmploymentBenefit>();
 
-        if (eventCategoryType == EventCategoryType.Pension)
+        if (eventCategoryType == EventCategoryType.Retirement)
         {
             // The event path uses the desired retirement ages, whereas GetPensionBenefits uses the
             // regular OASI retirement date.
@@ -165,9 +167,9 @@ internal static class BenefitCalculator4
                 eventType,
                 fromDate,
                 toDate,
-                PillarType.Second,
+                PillarType.SecondPillar,
                 providerType,
-                BenefitType.RegularOldAgePensionMonthly,
+                BenefitType.RetirementPension,
                 pensionFundPolicy.Description,
                 retirementMonthlyPension,
                 false,
@@ -187,9 +189,9 @@ internal static class BenefitCalculator4
                 eventType,
                 fromDate,
                 toDate,
-                PillarType.Second,
+                PillarType.SecondPillar,
                 providerType,
-                BenefitType.RegularOldAgePensionCapital,
+                BenefitType.RetirementCapital,
                 pensionFundPolicy.Description,
                 retirementCapital,
                 true,
@@ -249,9 +251,9 @@ internal static class BenefitCalculator4
                     eventType,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.RegularOldAgePensionChildrenMonthly,
+                    BenefitType.RetirementChildrenPension,
                     pensionFundPolicy.Description,
                     monthlyPension.RegularRetirement * period.Value,
                     false,
@@ -311,9 +313,9 @@ internal static class BenefitCalculator4
                     eventType,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.RegularOldAgePensionMonthly,
+                    BenefitType.RetirementPension,
                     pensionFundPolicy.Description,
                     retirementMonthlyPensionMin,
                     false,
@@ -332,9 +334,9 @@ internal static class BenefitCalculator4
                     eventType,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.RegularOldAgePensionCapital,
+                    BenefitType.RetirementCapital,
                     pensionFundPolicy.Description,
                     retirementCapitalMin,
                     true,
@@ -355,9 +357,9 @@ internal static class BenefitCalculator4
                 eventType,
                 fromDate,
                 toDate,
-                PillarType.Second,
+                PillarType.SecondPillar,
                 providerType,
-                BenefitType.RegularOldAgePensionMonthly,
+                BenefitType.RetirementPension,
                 pensionFundPolicy.Description,
                 retirementMonthlyPension,
                 false,
@@ -377,9 +379,9 @@ internal static class BenefitCalculator4
                 eventType,
                 fromDate,
                 toDate,
-                PillarType.Second,
+                PillarType.SecondPillar,
                 providerType,
-                BenefitType.RegularOldAgePensionCapital,
+                BenefitType.RetirementCapital,
                 pensionFundPolicy.Description,
                 retirementCapital,
                 true,
@@ -456,9 +458,9 @@ internal static class BenefitCalculator4
                             eventType,
                             fromDate,
                             toDate,
-                            PillarType.Second,
+                            PillarType.SecondPillar,
                             providerType,
-                            BenefitType.RegularOldAgePensionChildrenMonthly,
+                            BenefitType.RetirementChildrenPension,
                             pensionFundPolicy.Description,
                             monthlyPension.FirstDesiredRetirement * period.Value,
                             false,
@@ -480,9 +482,9 @@ internal static class BenefitCalculator4
                         eventType,
                         fromDate,
                         toDate,
-                        PillarType.Second,
+                        PillarType.SecondPillar,
                         providerType,
-                        BenefitType.RegularOldAgePensionChildrenMonthly,
+                        BenefitType.RetirementChildrenPension,
                         pensionFundPolicy.Description,
                         monthlyPension.FinalDesiredRetirement * period.Value,
                         false,
@@ -537,9 +539,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.DisabilityPensionMonthly,
+                    BenefitType.DisabilityPension,
                     SecondPillarDisabilityAccidentIllnessDescriptionGenerator.CompleteDescription(pensionFundPolicy.Description, true),
                     pensionFundPolicy.DisabilityPension.AccidentMandatory,
                     false,
@@ -553,9 +555,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.DisabilityPensionMonthly,
+                    BenefitType.DisabilityPension,
                     SecondPillarDisabilityAccidentIllnessDescriptionGenerator.CompleteDescription(pensionFundPolicy.Description, false),
                     pensionFundPolicy.DisabilityPension.AccidentSupplementary,
                     false,
@@ -581,9 +583,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.DisabilityPensionMonthly,
+                    BenefitType.DisabilityPension,
                     SecondPillarDisabilityAccidentIllnessDescriptionGenerator.CompleteDescription(pensionFundPolicy.Description, true),
                     pensionFundPolicy.DisabilityPension.IllnessMandatory,
                     false,
@@ -597,9 +599,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.DisabilityPensionMonthly,
+                    BenefitType.DisabilityPension,
                     SecondPillarDisabilityAccidentIllnessDescriptionGenerator.CompleteDescription(pensionFundPolicy.Description, false),
                     pensionFundPolicy.DisabilityPension.IllnessSupplementary,
                     false,
@@ -672,9 +674,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.RegularOldAgePensionMonthly,
+                    BenefitType.RetirementPension,
                     pensionFundPolicy.Description,
                     retirementMonthlyPension,
                     false,
@@ -695,9 +697,9 @@ internal static class BenefitCalculator4
                 EventType.DisabilityIllness,
                 fromDate,
                 toDate,
-                PillarType.Second,
+                PillarType.SecondPillar,
                 providerType,
-                BenefitType.RegularOldAgePensionCapital,
+                BenefitType.RetirementCapital,
                 pensionFundPolicy.Description,
                 retirementCapital,
                 true,
@@ -757,9 +759,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.DisabilityOldAgeChildrenMonthly,
+                    BenefitType.DisabilityChildrenPension,
                     pensionFundPolicy.Description,
                     pensionFundPolicy.DisabilityChildrenPension.IllnessMandatory * period.Value,
                     false,
@@ -773,9 +775,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.DisabilityOldAgeChildrenMonthly,
+                    BenefitType.DisabilityChildrenPension,
                     pensionFundPolicy.Description,
                     pensionFundPolicy.DisabilityChildrenPension.IllnessSupplementary * period.Value,
                     false,
@@ -793,7 +795,7 @@ internal static class BenefitCalculator4
                 // mandatory and supplementary entries below are skipped for this period.
                 if (pensionFundPolicy.DisabilityChildrenPension.AccidentMandatory +
                     pensionFundPolicy.DisabilityChildrenPension.AccidentSupplementary == 0m
-                    && pensionFundPolicy.PensionFundPolicyType != PensionFundPolicyType.OBB
+                    && pensionFundPolicy.PensionFundPolicyType != PensionFundPolicyType.Regular
                     && pensionFundPolicy.GrossSalary >
                     ProvidenceDataProvider.Instance.GetAccidentInsuranceMaximalInsuredSalary(fromDate.Year)
                     && BenefitCalculator3.SumCappedIncome(fromDate, personLeading) > 0m)
@@ -816,9 +818,9 @@ internal static class BenefitCalculator4
                         EventType.DisabilityAccident,
                         fromDate,
                         toDate,
-                        PillarType.Second,
+                        PillarType.SecondPillar,
                         providerType,
-                        BenefitType.DisabilityOldAgeChildrenMonthly,
+                        BenefitType.DisabilityChildrenPension,
                         pensionFundPolicy.Description,
                         capitalBenefitValue,
                         false,
@@ -835,9 +837,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.DisabilityOldAgeChildrenMonthly,
+                    BenefitType.DisabilityChildrenPension,
                     pensionFundPolicy.Description,
                     pensionFundPolicy.DisabilityChildrenPension.AccidentMandatory * period.Value,
                     false,
@@ -851,9 +853,9 @@ internal static class BenefitCalculator4
                     EventType.DisabilityAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.DisabilityOldAgeChildrenMonthly,
+                    BenefitType.DisabilityChildrenPension,
                     pensionFundPolicy.Description,
                     pensionFundPolicy.DisabilityChildrenPension.AccidentSupplementary * period.Value,
                     false,
@@ -913,9 +915,9 @@ internal static class BenefitCalculator4
                         EventType.DisabilityAccident,
                         fromDate,
                         toDate,
-                        PillarType.Second,
+                        PillarType.SecondPillar,
                         providerType,
-                        BenefitType.RegularOldAgePensionChildrenMonthly,
+                        BenefitType.RetirementChildrenPension,
                         pensionFundPolicy.Description,
                         monthlyPension.RegularRetirementAfterDisabilityAccident * period.Value,
                         false,
@@ -932,9 +934,9 @@ internal static class BenefitCalculator4
                         EventType.DisabilityIllness,
                         fromDate,
                         toDate,
-                        PillarType.Second,
+                        PillarType.SecondPillar,
                         providerType,
-                        BenefitType.RegularOldAgePensionChildrenMonthly,
+                        BenefitType.RetirementChildrenPension,
                         pensionFundPolicy.Description,
                         monthlyPension.RegularRetirementAfterDisabilityIllness * period.Value,
                         false,
@@ -967,7 +969,7 @@ internal static class BenefitCalculator4
                 EventType.DeathIllness,
                 fromDate,
                 toDate,
-                PillarType.Second,
+                PillarType.SecondPillar,
                 providerType,
                 BenefitType.DeathCapital,
                 pensionFundPolicy.Description,
@@ -983,7 +985,7 @@ internal static class BenefitCalculator4
                 EventType.DeathAccident,
                 fromDate,
                 toDate,
-                PillarType.Second,
+                PillarType.SecondPillar,
                 providerType,
                 BenefitType.DeathCapital,
                 pensionFundPolicy.Description,
@@ -1005,10 +1007,10 @@ internal static class BenefitCalculator4
             // Married and registered partners always qualify. Cohabiting partners qualify only
             // when the policy covers the partner on death. Any other partnership gets no survivor
             // benefit.
-            if (family.Partnership != PartnershipType.Married
-                && family.Partnership != PartnershipType.RegisteredPartnership
+            if (family.Partnership != PartnershipType.Marriage
+                && family.Partnership != PartnershipType.Registered
                 && (!pensionFundPolicy.BenefitingPartnerInTheEventOfDeath
-                    || family.Partnership != PartnershipType.Cohabitation))
+                    || family.Partnership != PartnershipType.Concubinage))
             {
                 // The survivor is neither married nor in a registered partnership nor a cohabiting partner covered by the policy
                 continue;
@@ -1040,9 +1042,9 @@ internal static class BenefitCalculator4
                     EventType.DeathIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.SurvivorCapitalSettlement,
+                    BenefitType.DeathCapital,
                     pensionFundPolicy.Description,
                     illnessCapital,
                     true,
@@ -1056,9 +1058,9 @@ internal static class BenefitCalculator4
                     EventType.DeathAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.SurvivorCapitalSettlement,
+                    BenefitType.DeathCapital,
                     pensionFundPolicy.Description,
                     accidentCapital,
                     true,
@@ -1074,7 +1076,7 @@ internal static class BenefitCalculator4
                     EventType.DeathIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
                     BenefitType.SurvivorPension,
                     pensionFundPolicy.Description,
@@ -1090,7 +1092,7 @@ internal static class BenefitCalculator4
                     EventType.DeathIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
                     BenefitType.SurvivorPension,
                     pensionFundPolicy.Description,
@@ -1106,7 +1108,7 @@ internal static class BenefitCalculator4
                     EventType.DeathAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
                     BenefitType.SurvivorPension,
                     pensionFundPolicy.Description,
@@ -1122,7 +1124,7 @@ internal static class BenefitCalculator4
                     EventType.DeathAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
                     BenefitType.SurvivorPension,
                     pensionFundPolicy.Description,
@@ -1176,9 +1178,9 @@ internal static class BenefitCalculator4
                     EventType.DeathIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.SurvivorOrphansPensionEveryMonth,
+                    BenefitType.OrphanPension,
                     pensionFundPolicy.Description,
                     illnessMandatory,
                     false,
@@ -1192,9 +1194,9 @@ internal static class BenefitCalculator4
                     EventType.DeathIllness,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.SurvivorOrphansPensionEveryMonth,
+                    BenefitType.OrphanPension,
                     pensionFundPolicy.Description,
                     illnessSupplementary,
                     false,
@@ -1208,9 +1210,9 @@ internal static class BenefitCalculator4
                     EventType.DeathAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.SurvivorOrphansPensionEveryMonth,
+                    BenefitType.OrphanPension,
                     pensionFundPolicy.Description,
                     accidentMandatory,
                     false,
@@ -1224,9 +1226,9 @@ internal static class BenefitCalculator4
                     EventType.DeathAccident,
                     fromDate,
                     toDate,
-                    PillarType.Second,
+                    PillarType.SecondPillar,
                     providerType,
-                    BenefitType.SurvivorOrphansPensionEveryMonth,
+                    BenefitType.OrphanPension,
                     pensionFundPolicy.Description,
                     accidentSupplementary,
                     false,

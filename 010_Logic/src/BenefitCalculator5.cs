@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic;
 using Providence.Calculation.Logic.Helper;
@@ -42,7 +42,7 @@ static class BenefitCalculator5
 		var periods = BenefitCalculator6.BuildPeriods(person, rehabilitationBenefits, dateOfEvent, retirementDate, startDate);
 
 		// Occupational events return the claims unchanged, with no limits applied.
-		if (eventCategoryType == EventCategoryType.Occupational)
+		if (eventCategoryType == EventCategoryType.Projection)
 		{
 			return economicBenefits.Union(temporalPension).ToList();
 		}
@@ -79,7 +79,7 @@ static class BenefitCalculator5
 		var periods = BenefitCalculator6.BuildPeriods(person, rehabilitationBenefits, dateOfEvent, retirementDate, startDate);
 
 		// Occupational events return only the pension claims, unsplit.
-		if (eventCategoryType == EventCategoryType.Occupational)
+		if (eventCategoryType == EventCategoryType.Projection)
 		{
 			return pensionClaims;
 		}
@@ -208,7 +208,7 @@ static class BenefitCalculator5
 		decimal childPensionLimit = incomeBeforeEvent * ProvidenceDataProvider.Instance.GetAccidentInsuranceChildrenPensionMultiplier(dateOfEvent.Year);
 		decimal childDoublePensionLimit = incomeBeforeEvent * ProvidenceDataProvider.Instance.GetAccidentInsuranceChildrenDoublePensionMultiplier(dateOfEvent.Year);
 
-		var spouseClaims = survivorPensionClaims.Where(e => e.Benefit.BenefitType == BenefitType.SpousePension).ToList();
+		var spouseClaims = survivorPensionClaims.Where(e => e.Benefit.BenefitType == BenefitType.SurvivorPension).ToList();
 		var orphanClaims = survivorPensionClaims.Where(e => e.Benefit.BenefitType == BenefitType.OrphanPension).ToList();
 		var result = new Dictionary<int, PeriodLimits>();
 
@@ -264,7 +264,7 @@ static class BenefitCalculator5
 				claimRate *= survivorRate;
 			}
 
-			if (eventType.HasFlag(EventType.Accident) && claimAmount > 0)
+			if (eventType.HasFlag(EventType.DisabilityAccident) && claimAmount > 0)
 			{
 				// The disability cap is worked out from the amount already reduced by the survivor
 				// cap.
@@ -340,7 +340,7 @@ static class BenefitCalculator5
 
 			// The age reduction applies only to RateDefault, only in the accident pass of an
 			// accident event, and only for periods that start on or after the retirement date.
-			if (eventType.HasFlag(EventType.Accident) & accident)
+			if (eventType.HasFlag(EventType.DisabilityAccident) & accident)
 			{
 				if (period.PeriodStart >= lobRetirementDate)
 				{
@@ -381,8 +381,8 @@ static class BenefitCalculator5
 	{
 		// Pension claims with any other provider type get no rate of their own.
 		var lobClaims = pensionClaims.Where(e => e.Benefit.ProviderType == ProviderType.Lob).ToList();
-		var executivePlanClaims = pensionClaims.Where(e => e.Benefit.ProviderType == ProviderType.ExecutivePlan).ToList();
-		var executivePlanSupplementClaims = pensionClaims.Where(e => e.Benefit.ProviderType == ProviderType.ExecutivePlanSupplement).ToList();
+		var executivePlanClaims = pensionClaims.Where(e => e.Benefit.ProviderType == ProviderType.LobCadre).ToList();
+		var executivePlanSupplementClaims = pensionClaims.Where(e => e.Benefit.ProviderType == ProviderType.LobEnclosing).ToList();
 		var result = new Dictionary<int, PeriodLimits>();
 
 		foreach (var period in periods.NumberedPeriods)

@@ -1,6 +1,6 @@
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Logic;
 using Providence.Calculation.Logic.Logic;
 using System;

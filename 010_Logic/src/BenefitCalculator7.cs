@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.General.Common;
-using Providence.BusinessObjects.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Logic;
 using Providence.Calculation.Data;
-using Providence.BusinessObjects.Common.Justificatif;
-using Providence.BusinessObjects.FilterClasses;
-using Providence.BusinessObjects.CalculationRules;
 using Providence.Calculation.Logic.Logic;
 
 internal static class BenefitCalculator7
@@ -37,7 +33,7 @@ internal static class BenefitCalculator7
 
 		// For a work accident without short-term disability, the annuities start from the accident
 		// date itself.
-		if (benefitType == EventCategoryType.WorkAccident)
+		if (benefitType == EventCategoryType.Disability)
 		{
 			if (!settings.AnalyseIncludingShortTermDisability)
 			{
@@ -59,7 +55,7 @@ internal static class BenefitCalculator7
 
 		// Monthly entries are only built when short-term disability is analysed, and only for the
 		// part of a pension that starts before the yearly periods do.
-		if (benefitType == EventCategoryType.WorkAccident && settings.AnalyseIncludingShortTermDisability)
+		if (benefitType == EventCategoryType.Disability && settings.AnalyseIncludingShortTermDisability)
 		{
 			foreach (PensionBenefitRecord detail in details)
 			{

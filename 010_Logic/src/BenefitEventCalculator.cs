@@ -1,7 +1,7 @@
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic.Logic;
 using System;
@@ -44,7 +44,7 @@ abstract class BenefitEventCalculator : BenefitCalculatorBase
         List<Benefit> toRemove = this.collectedBenefits.Where(x => x.Amount <= 0).ToList();
         this.collectedBenefits.RemoveRange(toRemove);
 
-        if (eventCategoryType == EventCategoryType.Workmandisability)
+        if (eventCategoryType == EventCategoryType.Disability)
         {
             toRemove.Clear();
 
@@ -52,7 +52,7 @@ abstract class BenefitEventCalculator : BenefitCalculatorBase
             // They are grouped by equal Amount and AmountIllness, so periods are joined only when
             // the payments match.
             var accidentMix = this.collectedBenefits.Where(x => x.Amount > 0
-                    && x.PillarType == PillarType.Auto
+                    && x.PillarType == PillarType.FirstPillar
                     && x.ProviderType == ProviderType.AccidentInsurance
                     && x.BenefitType == BenefitType.DisabilityPension
                     && x.AmountIllness > 0)
@@ -200,7 +200,7 @@ abstract class BenefitEventCalculator : BenefitCalculatorBase
 
     protected void AddBenefit(EventType eventType, DateTime startDate, DateTime endDate, PillarType pillarType, ProviderType providerType, BenefitType benefitType, string description, decimal amount, bool shouldIndex, DateTime startDateBenefit, DateTime? endDateBenefit, decimal benefitRatio, Person ownerId, bool isCapital)
     {
-        var benefit = this.__n5af0acca57065538ce20fc86(eventType, startDate, endDate, pillarType, providerType
+        var benefit = this.CreateBenefit(eventType, startDate, endDate, pillarType, providerType
             , benefitType, description, amount, shouldIndex, startDateBenefit, endDateBenefit
             , benefitRatio, ownerId.Id, isCapital);
 

@@ -1,5 +1,5 @@
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -115,9 +115,9 @@ internal static class BenefitExtensions
 
         // eventType is a flag set, so one event can fill both AmountIllness and AmountAccident
         // with the full rounded amount; an event with neither flag leaves both at zero.
-        benefit.AmountIllness = (((eventType & EventType.Illness) == EventType.Illness) || ((eventType & EventType.LongDurationIllness) == EventType.LongDurationIllness))
+        benefit.AmountIllness = (((eventType & EventType.DisabilityIllness) == EventType.DisabilityIllness) || ((eventType & EventType.DeathIllness) == EventType.DeathIllness))
             ? benefit.Amount : decimal.Zero;
-        benefit.AmountAccident = (((eventType & EventType.Accident) == EventType.Accident) || ((eventType & EventType.OccupationalDisease) == EventType.OccupationalDisease))
+        benefit.AmountAccident = (((eventType & EventType.DisabilityAccident) == EventType.DisabilityAccident) || ((eventType & EventType.DeathAccident) == EventType.DeathAccident))
             ? benefit.Amount : decimal.Zero;
 
         return benefit;

@@ -1,4 +1,4 @@
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic;
 
@@ -6,7 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Child = Providence.BusinessObjects.Child;
+using Child = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Child;
 using ChildrenResponsibilityType = LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType;
 
 /// <summary>
@@ -130,8 +130,8 @@ internal static class ChildAgeFactorCalculator
 			bool isParentOfAliveOfInsured = isInsured ? child.ParentLeadingPart == ChildrenResponsibilityType.Full && child.ParentSecondPart == ChildrenResponsibilityType.None :
 												child.ParentLeadingPart == ChildrenResponsibilityType.None && child.ParentSecondPart == ChildrenResponsibilityType.Full;
 
-			bool isParentOfDeathOfInsured = isInsured ? child.ParentLeadingPart == ChildrenResponsibilityType.Shared && child.ParentSecondPart == ChildrenResponsibilityType.None :
-											child.ParentLeadingPart == ChildrenResponsibilityType.None && child.ParentSecondPart == ChildrenResponsibilityType.Shared;
+			bool isParentOfDeathOfInsured = isInsured ? child.ParentLeadingPart == ChildrenResponsibilityType.Half && child.ParentSecondPart == ChildrenResponsibilityType.None :
+											child.ParentLeadingPart == ChildrenResponsibilityType.None && child.ParentSecondPart == ChildrenResponsibilityType.Half;
 
 			// In a death case that is not an income case, a common child gives the full share from
 			// the request year on.

@@ -1,5 +1,5 @@
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 
 /// <summary>
 /// Represents a mapping between <see cref="Employment"/> and <see cref="Benefit"/>

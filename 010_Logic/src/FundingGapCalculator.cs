@@ -2,17 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Logic;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Logic;
 using Providence.Calculation.Logic.Helper;
 using Providence.Calculation.Logic.Logic;
 
 internal static class FundingGapCalculator
 {
-    public static Providence.BusinessObjects.Result.FundingGap? CalculateFundingGap(
+    public static LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.FundingGap? CalculateFundingGap(
         DateTime dateOfAnalysis,
         DateTime endOfInsurance,
         ProvidenceSettings settings,
@@ -25,24 +24,24 @@ internal static class FundingGapCalculator
     {
         // When the gap type is NoFundingGap this default object is kept. Its default start and end
         // dates match no year, so every amount is 0 and no gap is flagged.
-        var gap = new Providence.BusinessObjects.Result.FundingGap();
+        var gap = new LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.FundingGap();
         if (eventCategoryType == EventCategoryType.Disability)
         {
-            if (insuredPerson.Providence.FundingGapTypeDisability != FundingGapType.NoFundingGap)
+            if (insuredPerson.Providence.FundingGapTypeDisability != FundingGapType.None)
             {
                 gap = CalculateFundingGapOfDisabilityCase(dateOfAnalysis, endOfInsurance, family, insuredPerson, spouse, settings);
             }
         }
         else if (eventCategoryType == EventCategoryType.Death)
         {
-            if (insuredPerson.Providence.FundingGapTypeDeath != FundingGapType.NoFundingGap)
+            if (insuredPerson.Providence.FundingGapTypeDeath != FundingGapType.None)
             {
                 gap = CalculateFundingGapOfDeathCase(dateOfAnalysis, family, insuredPerson, spouse);
             }
         }
         else if (eventCategoryType == EventCategoryType.Retirement)
         {
-            if (insuredPerson.Providence.FundingGapTypeRetirement != FundingGapType.NoFundingGap)
+            if (insuredPerson.Providence.FundingGapTypeRetirement != FundingGapType.None)
             {
                 gap = CalculateFundingGapOfRetirementCase(
                     endOfInsurance,
@@ -110,9 +109,9 @@ internal static class FundingGapCalculator
                 // to 30 June of the next year adds two whole years of need.
                 if (startDate <= period.PeriodEnd && endDate >= period.PeriodStart)
                 {
-                    var yearlyCoveredCapital = yearlyCoverage.FirstAmount;
-                    coveredCapitalAccident = yearlyCoverage.SecondAmount;
-                    coveredCapitalIllness = yearlyCoverage.ThirdAmount;
+                    var yearlyCoveredCapital = yearlyCoverage.AmountPensionRetirement;
+                    coveredCapitalAccident = yearlyCoverage.AmountPensionAccident;
+                    coveredCapitalIllness = yearlyCoverage.AmountPensionIllness;
 
                     // This indexer throws KeyNotFoundException if a year has a coverage entry but
                     // no need entry. Both dictionaries must share year keys.
@@ -160,13 +159,13 @@ internal static class FundingGapCalculator
         return res;
     }
 
-    private static Providence.BusinessObjects.Result.FundingGap CalculateFundingGapOfDeathCase(DateTime dateOfAnalysis, Family family, Person insuredPerson, Person? spouse)
+    private static LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.FundingGap CalculateFundingGapOfDeathCase(DateTime dateOfAnalysis, Family family, Person insuredPerson, Person? spouse)
     {
-        var res = new Providence.BusinessObjects.Result.FundingGap { FundingGapType = insuredPerson.Providence.FundingGapTypeDeath };
+        var res = new LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.FundingGap { FundingGapType = insuredPerson.Providence.FundingGapTypeDeath };
 
         switch (insuredPerson.Providence.FundingGapTypeDeath)
         {
-            case FundingGapType.PeriodAfterRetirement:
+            case FundingGapType.AfterRetirement:
                 // Only types with a meaning for death are accepted. The others throw instead of
                 // giving an empty gap.
                 throw new ArgumentException("FundingGapType.AfterRetirement is not a valid type for event of death");
@@ -198,7 +197,7 @@ internal static class FundingGapCalculator
                 }
             case FundingGapType.UntilCertainAge:
                 throw new ArgumentException("FundingGapType.UntilCertainAge is not a valid type for event of death");
-            case FundingGapType.UntilCertainAgePartner:
+            case FundingGapType.UntilCertainAgeOfSpouse:
                 if (spouse == null)
                 {
                     return null;
@@ -216,13 +215,13 @@ internal static class FundingGapCalculator
         return res;
     }
 
-    private static Providence.BusinessObjects.Result.FundingGap CalculateFundingGapOfDisabilityCase(DateTime dateOfAnalysis, DateTime endOfInsurance, Family family, Person insuredPerson, Person? spouse, ProvidenceSettings settings)
+    private static LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.FundingGap CalculateFundingGapOfDisabilityCase(DateTime dateOfAnalysis, DateTime endOfInsurance, Family family, Person insuredPerson, Person? spouse, ProvidenceSettings settings)
     {
-        var res = new Providence.BusinessObjects.Result.FundingGap { FundingGapType = insuredPerson.Providence.FundingGapTypeDisability };
+        var res = new LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.FundingGap { FundingGapType = insuredPerson.Providence.FundingGapTypeDisability };
 
         switch (insuredPerson.Providence.FundingGapTypeDisability)
         {
-            case FundingGapType.PeriodAfterRetirement:
+            case FundingGapType.AfterRetirement:
                 // The window starts on the retirement date itself, not the day before. It picks up
                 // where UntilRetirement stops.
                 res.StartDate = RetirementDateLogic.GetOasiRetirementDate(insuredPerson.Gender, insuredPerson.DateOfBirth, dateOfAnalysis.Year);
@@ -259,7 +258,7 @@ internal static class FundingGapCalculator
                 // of 15 March 1970, that is 14 March 2030.
                 res.EndDate = insuredPerson.DateOfBirth.AddYears(insuredPerson.Providence.FundingGapDisabilityUntilAge).AddDays(-1);
                 break;
-            case FundingGapType.UntilCertainAgePartner:
+            case FundingGapType.UntilCertainAgeOfSpouse:
                 if (spouse == null)
                 {
                     return null;
@@ -275,14 +274,14 @@ internal static class FundingGapCalculator
         return res;
     }
 
-    private static Providence.BusinessObjects.Result.FundingGap CalculateFundingGapOfRetirementCase(DateTime endOfInsurance, Person insuredPerson, Person? spouse, bool analyseIncludingSpouseBenefits, DateTime dateOfAnalysis)
+    private static LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.FundingGap CalculateFundingGapOfRetirementCase(DateTime endOfInsurance, Person insuredPerson, Person? spouse, bool analyseIncludingSpouseBenefits, DateTime dateOfAnalysis)
     {
         // The start comes from GetStartDate. It can be earlier than the insured person's own
         // retirement when spouse benefits are included.
-        var res = new Providence.BusinessObjects.Result.FundingGap { FundingGapType = insuredPerson.Providence.FundingGapTypeRetirement, StartDate = GetStartDate(insuredPerson, spouse, analyseIncludingSpouseBenefits, dateOfAnalysis) };
+        var res = new LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.FundingGap { FundingGapType = insuredPerson.Providence.FundingGapTypeRetirement, StartDate = GetStartDate(insuredPerson, spouse, analyseIncludingSpouseBenefits, dateOfAnalysis) };
         switch (insuredPerson.Providence.FundingGapTypeRetirement)
         {
-            case FundingGapType.PeriodAfterRetirement:
+            case FundingGapType.AfterRetirement:
                 res.EndDate = endOfInsurance;
                 break;
             case FundingGapType.UntilRetirement:
@@ -296,7 +295,7 @@ internal static class FundingGapCalculator
                 // outside the usual retirement range is still accepted.
                 res.EndDate = RetirementDateLogic.GetRetirementDateWithoutValidation(insuredPerson.Gender, insuredPerson.DateOfBirth, insuredPerson.Providence.FundingGapRetirementUntilAge, null, dateOfAnalysis.Year).AddDays(-1);
                 break;
-            case FundingGapType.UntilCertainAgePartner:
+            case FundingGapType.UntilCertainAgeOfSpouse:
                 if (spouse == null)
                 {
                     return null;

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 
 using Providence.Calculation.Logic;
-using Providence.BusinessObjects.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
 
 internal class IncomeBenefitCalculator : BenefitCalculatorBase {
 
@@ -31,12 +31,12 @@ internal class IncomeBenefitCalculator : BenefitCalculatorBase {
       EventType eventType = EventType.Retirement;
 
       switch (eventCategoryType) {
-         case EventCategoryType.Divorce:
-            eventType |= EventType.AuxiliaryMale;
-            eventType |= EventType.AuxiliaryFemale;
+         case EventCategoryType.Disability:
+            eventType |= EventType.DisabilityIllness;
+            eventType |= EventType.DisabilityAccident;
             break;
-         case EventCategoryType.Marriage:
-            eventType |= EventType.Survivor;
+         case EventCategoryType.Death:
+            eventType |= EventType.Death;
             eventType |= EventType.Disability;
             break;
          case EventCategoryType.Retirement:
@@ -55,7 +55,7 @@ internal class IncomeBenefitCalculator : BenefitCalculatorBase {
             benefitStartDate = startDate.GetValueOrDefault(dateNow);
             endDate = AgeLogic.GetBenefitEndDateNullable(income.EndDate);
 
-            benefits.Add(CreateBenefit(eventType, dateNow, effectiveDate, PillarType.Pillar1, ProviderType.ThirdPartyProvider, BenefitType.Income, employment.Description, income.YearlyNetIncome, false, benefitStartDate, endDate, settings.InflationIndex, person.Id, true));
+            benefits.Add(CreateBenefit(eventType, dateNow, effectiveDate, PillarType.Income, ProviderType.Income, BenefitType.Income, employment.Description, income.YearlyNetIncome, false, benefitStartDate, endDate, settings.InflationIndex, person.Id, true));
          }
       }
 

@@ -1,6 +1,6 @@
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using System;
 using System.Collections.Generic;
 
@@ -67,31 +67,31 @@ class PeriodLimits
     /// </summary>
     public decimal GetRate(PillarType pillarType, ProviderType providerType, BenefitType benefitType)
     {
-        if(pillarType == PillarType.Pillar2 && benefitType == BenefitType.HomecareRights)
+        if(pillarType == PillarType.FirstPillar && benefitType == BenefitType.WageContinuation)
             return RatePillar2Type10;
 
-        if (pillarType == PillarType.Pillar2 && benefitType == BenefitType.OccupationDisability && providerType == ProviderType.NurseLiving)
+        if (pillarType == PillarType.FirstPillar && benefitType == BenefitType.DailyAllowance && providerType == ProviderType.AccidentInsurance)
             return RatePillar2Type20;
 
-        if (pillarType == PillarType.Pillar2 && benefitType == BenefitType.Etotal && providerType == ProviderType.WiaSupplement)
+        if (pillarType == PillarType.FirstPillar && benefitType == BenefitType.OrphanPension && providerType == ProviderType.AccidentInsurance)
             return RateBenefitEight;
 
-        if (pillarType == PillarType.Pillar2 && benefitType == BenefitType.PartialOccupationDisabilityOld && providerType == ProviderType.WiaSupplement)
+        if (pillarType == PillarType.FirstPillar && benefitType == BenefitType.SurvivorPension && providerType == ProviderType.AccidentInsurance)
             return RateLumpSum;
 
-        if (providerType == ProviderType.WiaSupplement)
+        if (providerType == ProviderType.AccidentInsurance)
             return RateDefault;
-        if (providerType == ProviderType.Private)
+        if (providerType == ProviderType.AdditionalAccidentInsurance)
             return RateProvider30;
-        if (providerType == ProviderType.NurseCaregiver)
+        if (providerType == ProviderType.Lob)
             return RateProvider40;
-        if (providerType == ProviderType.Employer)
+        if (providerType == ProviderType.LobCadre)
             return RateProvider50;
-        if (providerType == ProviderType.Municipality)
+        if (providerType == ProviderType.LobEnclosing)
             return RateProvider130;
         // The PensionFund rate applies only under Pillar2, and only when no provider check above
         // it has matched.
-        if (pillarType == PillarType.Pillar2 && providerType == ProviderType.PensionFund)
+        if (pillarType == PillarType.FirstPillar && providerType == ProviderType.Bank)
             return RatePillar2Provider200;
         // Combinations with no match are left unscaled.
         return 1;

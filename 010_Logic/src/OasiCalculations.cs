@@ -2,7 +2,7 @@ using System;
 
 using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
 
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using Providence.Calculation.Data;
 
 static class OasiCalculations
@@ -106,11 +106,11 @@ static class OasiCalculations
     {
         if (p_objProvisionOasiFirstParameter == null)
             return decimal.Zero;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.OasiPseudorente)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.MaximalIncome)
             return ProvidenceDataProvider.Instance.GetOasiMaximalRelevantIncome(p_dtmCalcDate.Year) * 4; 
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.AdjustingOasi)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.MinimalIncome)
             return decimal.Zero;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.EffectiveValues)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.IndividualAccount)
             return p_objCalculator.GetFirstTotal();
         else return p_objProvisionOasiFirstParameter.IncomeBeforeMarriage;
     }
@@ -118,11 +118,11 @@ static class OasiCalculations
     {
         if (p_objProvisionOasiFirstParameter == null)
             return decimal.Zero;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.OasiPseudorente)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.MaximalIncome)
             return ProvidenceDataProvider.Instance.GetOasiMaximalRelevantIncome(p_dtmCalcDate.Year) * 4;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.AdjustingOasi)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.MinimalIncome)
             return decimal.Zero;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.EffectiveValues)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.IndividualAccount)
             return p_objCalculator.GetSecondTotal();
         else return p_objProvisionOasiFirstParameter.IncomeDuringMarriage;
     }
@@ -130,11 +130,11 @@ static class OasiCalculations
     {
         if (p_objProvisionOasiFirstParameter == null)
             return decimal.Zero;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.OasiPseudorente)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.MaximalIncome)
             return ProvidenceDataProvider.Instance.GetOasiMaximalRelevantIncome(p_dtmCalcDate.Year) * 4;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.AdjustingOasi)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.MinimalIncome)
             return decimal.Zero;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.EffectiveValues)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.IndividualAccount)
             return p_objCalculator.GetThirdTotal();
         else return p_objProvisionOasiFirstParameter.IncomeUntilRetirement;
     }
@@ -144,7 +144,7 @@ static class OasiCalculations
     /// </summary>
     private static decimal  maximalRelevantDeath(OasiBenefitCalculator p_objCalculator, DateTime p_dtmCalcDate, FirstPillarParameter p_objProvisionOasiFirstParameter)
     {
-        if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.EffectiveValues)
+        if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.IndividualAccount)
             return p_objCalculator.GetFourthTotal();
         else return maximalRelevantInvalid(p_objCalculator, p_dtmCalcDate, p_objProvisionOasiFirstParameter);
     }
@@ -156,7 +156,7 @@ static class OasiCalculations
     {
         if (p_objProvisionOasiFirstParameter == null)
             return 0;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.EffectiveValues)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.IndividualAccount)
             return p_objCalculator.GetEarlyCount(p_bolAntrittsalter);
         else return p_objProvisionOasiFirstParameter.MissingBefore1979;
     }
@@ -164,7 +164,7 @@ static class OasiCalculations
     {
         if (p_objProvisionOasiFirstParameter == null)
             return 0;
-        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.EffectiveValues)
+        else if (p_objProvisionOasiFirstParameter.OasiCalculation == ProvisionOasiCalculationMethodType.IndividualAccount)
             return p_objCalculator.GetLateCount(p_bolAntrittsalter);
         else return p_objProvisionOasiFirstParameter.MissingSince1979;
     }

@@ -4,7 +4,8 @@ using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using Child = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Child;
 using Providence.Calculation.Data;
 using Providence.Calculation.Data.BusinessObjects;
 using Providence.Calculation.Logic;
@@ -27,7 +28,7 @@ internal static class OasiPensionCalculations
 
         // Only women of the transitional cohort who draw early get the income-graded transition
         // rates. Incomes up to four times and up to five times the minimal pension form the two
-        // graded bands. A missing income, or one above five times, stays Unknown.
+        // graded bands. A missing income stays Unknown; a higher one takes the high band.
         if (IsTransitionalCohort(baseDate, insuredGender, dateOfBirth) && desiredOasiRetirementDate < oasiRetirementDate)
         {
             decimal minimalPension = ProvidenceDataProvider.Instance.GetOasiMinimalPension(baseDate.Year);
@@ -35,9 +36,11 @@ internal static class OasiPensionCalculations
             if (relevantIncomeForRetirementPension.HasValue)
             {
                 if (relevantIncomeForRetirementPension.Value <= minimalPension * 4)
-                    pensionShortageRateHeightType = PensionShortageRateHeightType.NotHigherThanFourTimesOasiMinimalPensionGuaranteed;
+                    pensionShortageRateHeightType = PensionShortageRateHeightType.LowIncomeRate;
                 else if (relevantIncomeForRetirementPension.Value <= minimalPension * 5)
-                    pensionShortageRateHeightType = PensionShortageRateHeightType.NotHigherThanFiveTimesOasiMinimalPensionGuaranteed;
+                    pensionShortageRateHeightType = PensionShortageRateHeightType.MiddleIncomeRate;
+                else
+                    pensionShortageRateHeightType = PensionShortageRateHeightType.HighIncomeRate;
             }
 
             // With standardRate set, the cohort gets the ordinary early-retirement rate instead of
@@ -122,7 +125,7 @@ internal static class OasiPensionCalculations
 
         // Unmarried persons keep their own incomes. Marriage and registered partnership split the
         // incomes earned during the marriage half and half between both partners.
-        if (partnershipType != PartnershipType.Marriage && partnershipType != PartnershipType.RegisteredPartnership)
+        if (partnershipType != PartnershipType.Marriage && partnershipType != PartnershipType.Registered)
         {
             educationalCredits = (GetEducationalCredits(policyBeginDate, policyBeginDate.Year + yearsUntilOasiRetirement, firstCalculator, desiredRetirementDate, partnerDesiredRetirementDate, firstPillarParameter, secondPillarParameter, dateOfBirth, partnerDateOfBirth2, children, retrievalOasiBonuses, true) + additionalCreditItems) * educationalCreditValue;
             oasiIncomes.DisabilityRetirementRelevantIncome =
@@ -247,7 +250,7 @@ internal static class OasiPensionCalculations
             // The final true marks the credits as the death variant for the partner's survivor
             // retirement income.
             educationalCredits = (GetEducationalCredits(policyBeginDate, policyBeginDate.Year + partnerYearsUntilOasiRetirement, secondCalculator, partnerDesiredRetirementDate.Value, desiredRetirementDate, secondPillarParameter, firstPillarParameter, partnerDateOfBirth2, dateOfBirth, children, !retrievalOasiBonuses, false, true) + partnerAdditionalCreditItems) * educationalCreditValue;
-            if (partnershipType == PartnershipType.Marriage || partnershipType == PartnershipType.RegisteredPartnership)
+            if (partnershipType == PartnershipType.Marriage || partnershipType == PartnershipType.Registered)
             {
                 oasiIncomes.DeathRetirementRelevantIncomeSecond =
                     (partner.RelevantIncomeBeforeMarriage * partner.GapYears * partnerAppreciation
@@ -334,7 +337,7 @@ internal static class OasiPensionCalculations
                 + educationalCredits;
             oasiIncomes.RetirementRelevantIncomeSecond /= EnsurePositiveYears(partner.GapYears + partner.CoveredYears + partnerOasiContributionYears);
 
-            if (partnershipType == PartnershipType.Marriage || partnershipType == PartnershipType.RegisteredPartnership)
+            if (partnershipType == PartnershipType.Marriage || partnershipType == PartnershipType.Registered)
             {
                 educationalCredits = (GetEducationalCredits(policyBeginDate, policyBeginDate.Year + yearsUntilOasiRetirement, firstCalculator, desiredRetirementDate, partnerDesiredRetirementDate, firstPillarParameter, secondPillarParameter, dateOfBirth, partnerDateOfBirth2, children, retrievalOasiBonuses, true) + additionalCreditItems) * educationalCreditValue;
                 // Contribution years that overlap are split half and half between the partners.
@@ -441,9 +444,11 @@ internal static class OasiPensionCalculations
             if (relevantIncomeForRetirementPension.HasValue)
             {
                 if (relevantIncomeForRetirementPension.Value <= minimalPension * 4)
-                    basicAdditionHeightType = BasicAdditionHeightType.NotHigherThanFourTimesOasiMinimalPensionGuaranteed;
+                    basicAdditionHeightType = BasicAdditionHeightType.LowIncomeAddition;
                 else if (relevantIncomeForRetirementPension.Value <= minimalPension * 5)
-                    basicAdditionHeightType = BasicAdditionHeightType.NotHigherThanFiveTimesOasiMinimalPensionGuaranteed;
+                    basicAdditionHeightType = BasicAdditionHeightType.MiddleIncomeAddition;
+                else
+                    basicAdditionHeightType = BasicAdditionHeightType.HighIncomeAddition;
             }
 
             // Both lookups are read with .Value and throw if the table has no entry for the band
@@ -522,7 +527,7 @@ internal static class OasiPensionCalculations
         decimal partnerDisabilityBothIncome = oasiIncomes.DisabilityRetirementBothRelevantIncomeSecond.GetValueOrDefault();
         decimal disabilityPension = decimal.Zero;
         decimal childrenPensionRate = ProvidenceDataProvider.Instance.GetOasiChildrenPensionRate(calculationDate.Year);
-        bool couple = partnershipType == PartnershipType.Marriage || partnershipType == PartnershipType.RegisteredPartnership;
+        bool couple = partnershipType == PartnershipType.Marriage || partnershipType == PartnershipType.Registered;
 
         // The immediate disability pension applies only if disability starts no later than
         // retirement. For couples, the earlier of the two regular dates counts; for others, the
@@ -536,7 +541,7 @@ internal static class OasiPensionCalculations
             firstPillar.RiskRelevantIncome = riskRelevantIncome;
         }
 
-        if (partnershipType == PartnershipType.Single || partnershipType == PartnershipType.Partnership)
+        if (partnershipType == PartnershipType.Single || partnershipType == PartnershipType.Concubinage)
         {
             // If the insured is already retired when disability would begin, the disability
             // pension gives no floor to the retirement pension.
@@ -553,7 +558,7 @@ internal static class OasiPensionCalculations
 
         // Unmarried partners have no couple ceiling and get separate pensions, so the method
         // returns here.
-        if (partnershipType == PartnershipType.Partnership)
+        if (partnershipType == PartnershipType.Concubinage)
         {
             firstPillar.DisabilityRetirementPensionSpouse = Math.Round(GetPensionWithThirteenth(calculationDate, partnerDisabilityIncome, partnerOasiRetirementDate, partnerDateOfBirth, partner.MissingBefore1979Second, partner.MissingSince1979Second, partner.StartYear), 0);
             firstPillar.DisabilityRetirementChildrenPensionSpouse = Math.Round(CalculatePension(calculationDate, partnerDisabilityIncome, partnerOasiRetirementDate, partnerDateOfBirth, partner.MissingBefore1979Second, partner.MissingSince1979Second, partner.StartYear) * childrenPensionRate, 0);
@@ -817,9 +822,9 @@ internal static class OasiPensionCalculations
 
             // From 2024, the couple pension begins only once both partners have reached the
             // regular age. Under the legacy rules it begins once both draw their pension.
-            bool couplePension = partnered && partnershipType != PartnershipType.Partnership && startDate >= DateTimeHelper.Max(oasiRetirementDate, partnerOasiRetirementDate);
+            bool couplePension = partnered && partnershipType != PartnershipType.Concubinage && startDate >= DateTimeHelper.Max(oasiRetirementDate, partnerOasiRetirementDate);
             if (legacyRules)
-                couplePension = partnered && partnershipType != PartnershipType.Partnership && startDate >= desiredRetirementDate && startDate >= partnerDesiredRetirementDate.Value;
+                couplePension = partnered && partnershipType != PartnershipType.Concubinage && startDate >= desiredRetirementDate && startDate >= partnerDesiredRetirementDate.Value;
 
             decimal relevantIncome = (couplePension ? oasiIncomes.RetirementBothRelevantIncome : insuredEarly ? oasiIncomes.EarlyRetirementRelevantIncome : oasiIncomes.RetirementRelevantIncome).GetValueOrDefault();
             decimal partnerRelevantIncome = (couplePension ? oasiIncomes.RetirementBothRelevantIncomeSecond : partnerEarly ? oasiIncomes.EarlyRetirementRelevantIncomeSecond : oasiIncomes.RetirementRelevantIncomeSecond).GetValueOrDefault();
@@ -852,7 +857,7 @@ internal static class OasiPensionCalculations
             decimal partnerChildPension = Math.Round(partnerChildBasePension * childrenPensionRate, 0);
 
             // Plafonierung der Ehepaarrente
-            bool applyCoupleCeiling = partnered && partnershipType != PartnershipType.Partnership && insuredRetired && partnerRetired;
+            bool applyCoupleCeiling = partnered && partnershipType != PartnershipType.Concubinage && insuredRetired && partnerRetired;
             if (legacyRules)
                 applyCoupleCeiling = couplePension;
 
@@ -993,7 +998,7 @@ internal static class OasiPensionCalculations
         {
             int partnerAge = AgeLogic.GetAge(calculationDate, partnerDateOfBirth);
             bool widowerRules = partnershipType == PartnershipType.Marriage && partnerGender == GenderType.Male
-                || partnershipType == PartnershipType.RegisteredPartnership;
+                || partnershipType == PartnershipType.Registered;
 
             if (calculationDate.Year <= 2022)
             {
@@ -1042,7 +1047,7 @@ internal static class OasiPensionCalculations
         if (partnered)
         {
             decimal partnerPension = GetPensionWithThirteenth(calculationDate, oasiIncomes.DeathRetirementRelevantIncomeSecond.GetValueOrDefault(), partnerOasiRetirementDate, partnerDateOfBirth, partner.MissingBefore1979Second, partner.MissingSince1979Second, partner.StartYear);
-            if (partnershipType == PartnershipType.Marriage || partnershipType == PartnershipType.RegisteredPartnership)
+            if (partnershipType == PartnershipType.Marriage || partnershipType == PartnershipType.Registered)
             {
                 // A surviving spouse's own retirement pension is raised by the supplement. It is
                 // capped at the maximum pension for six times the minimal pension, but never falls

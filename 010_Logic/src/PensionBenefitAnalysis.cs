@@ -1,6 +1,9 @@
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using Child = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Child;
+using Family = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Family;
+using Person = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Person;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using LorroTia.SelneRel.BusinessObjects;
 using System;
 using System.Collections.Generic;
@@ -25,10 +28,10 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
     /// </summary>
     protected override void AddBenefitsForEvent(EventType eventType, DateTime dateOfBirth, DateTime yearOfCalculation, Family family, Person person, Person person2)
     {
-        var firstPillarBenefits = FirstPillarCalculatorPension(dateOfBirth, yearOfCalculation, family, person, person2);
+        var firstPillarBenefits = GetBenefits(dateOfBirth, yearOfCalculation, family, person, person2);
 
         // Add first pillar event.
-        ApplyPillar(firstPillarBenefits, EventType.Death | EventType.Disability, PillarType.First);
+        ApplyPillar(firstPillarBenefits, EventType.Death | EventType.Disability, PillarType.FirstPillar);
         AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, dateOfBirth, yearOfCalculation, family, person, person2, firstPillarBenefits, EventCategoryType.FirstPillar, Settings));
 
         // Partner benefits are only collected when a partner exists. The
@@ -56,7 +59,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                 // benefit. For example, Death | Pension becomes Death, and Death | Disability |
                 // Pension becomes Death | Disability. The account balance is dated from
                 // dateOfBirth with no end date.
-                this.AddBenefit(vestedBenefitAccountBenefit.EventType & EventType.Death | vestedBenefitAccountBenefit.EventType & EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Second, ProviderType.Bank, BenefitType.AccountBalance, vestedBenefitAccount.Description, vestedBenefitAccountBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, true);
+                this.AddBenefit(vestedBenefitAccountBenefit.EventType & EventType.Death | vestedBenefitAccountBenefit.EventType & EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, vestedBenefitAccountBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, true);
             }
         }
 
@@ -73,7 +76,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                 if (!vestedBenefitPolicyBenefit.IsCapital)
                     continue;
 
-                AddBenefit(vestedBenefitPolicyBenefit.EventType & EventType.Death | vestedBenefitPolicyBenefit.EventType & EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Second, ProviderType.Insurance, BenefitType.DeathCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person, true);
+                AddBenefit(vestedBenefitPolicyBenefit.EventType & EventType.Death | vestedBenefitPolicyBenefit.EventType & EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DeathCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person, true);
             }
         }
 
@@ -98,10 +101,10 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                         // For the partner, benefits flagged Pension are used, not Death or
                         // Disability. Their retirement capital is counted as available to the
                         // household on either event of the insured person.
-                        if (!vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Pension)) continue;
+                        if (!vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Retirement)) continue;
                         if (!vestedBenefitPolicyBenefit.IsCapital) continue;
 
-                        AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Second, ProviderType.Insurance, BenefitType.RetirementCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person2, true);
+                        AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Policy, BenefitType.RetirementCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person2, true);
                     }
                 }
 
@@ -111,13 +114,13 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     foreach (VestedBenefitAccountBenefit vestedBenefitAccountBenefit in vestedBenefitAccount.Benefits)
                     {
                         if (!vestedBenefitAccountBenefit.IncludeInAnalysis) continue;
-                        if (!vestedBenefitAccountBenefit.EventType.HasFlag(EventType.Pension)) continue;
+                        if (!vestedBenefitAccountBenefit.EventType.HasFlag(EventType.Retirement)) continue;
 
                         // The partner's account balance starts at its withdrawal date, not at
                         // dateOfBirth as it does for the person's own accounts.
                         DateTime dateOfWithdraw = vestedBenefitAccountBenefit.WithdrawalDate;
                         decimal amount = vestedBenefitAccountBenefit.AmountAtWithdrawalDate;
-                        AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Second, ProviderType.Bank, BenefitType.AccountBalance, vestedBenefitAccount.Description, amount, true, dateOfWithdraw, null, 0, person2, true);
+                        AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, amount, true, dateOfWithdraw, null, 0, person2, true);
                     }
                 }
 
@@ -136,7 +139,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
         this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.FirstPillar, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person, Settings, null));
 
         // Add assets of the partner.
-        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.ThirdPillar, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person2, Settings, EventType.Disability | EventType.Sickness));
+        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.ThirdPillar, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person2, Settings, EventType.Disability | EventType.DisabilityIllness));
     }
 
     /// <summary>
@@ -169,7 +172,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     {
                         if (IsSamePerson(person))
                         {
-                            this.AddBenefit(EventType.Death, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Bank, BenefitType.AccountBalance, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
+                            this.AddBenefit(EventType.Death, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
                         }
                     }
                 }
@@ -181,24 +184,24 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     {
                         if (IsSamePerson(person))
                         {
-                            this.AddBenefit(EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Bank, BenefitType.AccountBalance, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
+                            this.AddBenefit(EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
                         }
                     }
                 }
 
                 // Pension.
-                if (!IsSamePerson(person) && (EventType.Pension & bankBenefit.EventType) == EventType.Pension)
+                if (!IsSamePerson(person) && (EventType.Retirement & bankBenefit.EventType) == EventType.Retirement)
                 {
                     DateTime dateOfWithdraw = bankBenefit.WithdrawalDate;
                     decimal amount = bankBenefit.AmountAtWithdrawalDate;
 
-                    this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Bank, BenefitType.AccountBalance, bankAccount.Description, amount, true, dateOfWithdraw, null, 0, person, bankAccount.IsExisting);
+                    this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, amount, true, dateOfWithdraw, null, 0, person, bankAccount.IsExisting);
                 }
             }
         }
     }
 
-    protected override DateTime AdjustDate(DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, Family family, Person person)
+    protected override DateTime GetBenefitStartDate(DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, Family family, Person person)
     {
         // The calculation start is used unchanged; dateTimeCalcTo, family and person have no
         // effect here.
@@ -210,7 +213,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
     /// pension and orphan pensions. Widow and retirement entries exist only when person2 is set.
     /// The orphan entries at the end are always calculated.
     /// </summary>
-    public override List<Benefit> FirstPillarCalculatorPension(DateTime dateTimeCalcFrom, DateTime yearOfCalculation, Family family, Person person, Person person2)
+    public override List<Benefit> GetBenefits(DateTime dateTimeCalcFrom, DateTime yearOfCalculation, Family family, Person person, Person person2)
     {
         List<Benefit> benefits = new List<Benefit>();
 
@@ -228,7 +231,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
 
                 // && binds tighter than ||, so a regular cohabitation qualifies for either gender.
                 // A regular marriage qualifies here only with a male partner.
-                if (family.Partnership == PartnershipType.MarriageRegular && person2.Gender == GenderType.Male || family.Partnership == PartnershipType.CohabitationRegular)
+                if (family.Partnership == PartnershipType.Marriage && person2.Gender == GenderType.Male || family.Partnership == PartnershipType.Concubinage)
                 {
                     if (child != null)
                     {
@@ -241,7 +244,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                             // on 2028-02-29.
                             DateTime endDate = pensionDate > finalDate ? finalDate : pensionDate.AddDays(-1);
 
-                            benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.First, ProviderType.Oasi, BenefitType.WidowPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                            benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                         }
                     }
                 }
@@ -250,7 +253,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             {
                 ICollection<Child> children = family.Children;
 
-                if (family.Partnership == PartnershipType.MarriageRegular && person2.Gender == GenderType.Male || family.Partnership == PartnershipType.CohabitationRegular)
+                if (family.Partnership == PartnershipType.Marriage && person2.Gender == GenderType.Male || family.Partnership == PartnershipType.Concubinage)
                 {
                     if (children != null)
                     {
@@ -260,7 +263,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                             {
                                 DateTime endDate = pensionDate.AddDays(-1);
 
-                                benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.First, ProviderType.Oasi, BenefitType.WidowPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                                benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                             }
                         }
                     }
@@ -274,7 +277,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             // widow rule.
             int ageOfYoungestChild = ageOfLatestChild >= ageOfLatestChildOfAll ? ageOfLatestChild : ageOfLatestChildOfAll;
 
-            if (family.Partnership == PartnershipType.MarriageRegular && person2.Gender == GenderType.Female)
+            if (family.Partnership == PartnershipType.Marriage && person2.Gender == GenderType.Female)
             {
                 bool hasChildren = family.Children != null && family.Children.Any() && ageOfYoungestChild < 100;
 
@@ -284,17 +287,17 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     if (pensionDate.Year > dateTimeCalcFrom.Year)
                     {
                         DateTime endDate = pensionDate.AddDays(-1);
-                        benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.First, ProviderType.Oasi, BenefitType.WidowPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                        benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                     }
                 }
             }
 
             // The partner's own retirement pension starts at their OASI retirement date and has no
             // end date.
-            benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.First, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, person.Providence.FirstPillar.DeathRetirementPensionSpouse, false, pensionDate, null, 0, person2.Id, true));
+            benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, person.Providence.FirstPillar.DeathRetirementPensionSpouse, false, pensionDate, null, 0, person2.Id, true));
             // Orphan pensions from retirement onward start at pensionDate. This complements the
             // call below, which covers the period before retirement.
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Death | EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.OrphansPension, BenefitType.FullOrphansPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Death | EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
         }
 
         // Orphan pensions before retirement end the day before the partner's retirement date.
@@ -303,7 +306,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             ? default(DateTime?)
             : RetirementDateLogic.GetOasiRetirementDate(person2.Gender, person2.DateOfBirth, dateTimeCalcFrom.Year).AddDays(-1);
 
-        benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Death | EventType.Disability, PillarType.First, ProviderType.Oasi, BenefitType.OrphansPension, BenefitType.FullOrphansPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, person2?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, person2?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
+        benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Death | EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, person2?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, person2?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
 
         return benefits;
     }
@@ -330,16 +333,16 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             {
                 // Partner pension benefits ignore IncludeInAnalysis; the person's own benefits
                 // require it.
-                if (!IsSamePerson(person) && (EventType.Pension & insuranceBenefit.Events) == EventType.Pension)
+                if (!IsSamePerson(person) && (EventType.Retirement & insuranceBenefit.Events) == EventType.Retirement)
                 {
                     if (insuranceBenefit.IsCapital)
                     {
-                        this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Insurance, BenefitType.RetirementCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
+                        this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
                     }
                     else
                     {
                         decimal amountRelevant = insuranceBenefit.Amount;
-                        this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Insurance, BenefitType.RetirementPension, insurancePolicy.Description, amountRelevant, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
+                        this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementPension, insurancePolicy.Description, amountRelevant, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
                     }
                 }
                 else if (IsSamePerson(person))
@@ -370,13 +373,13 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                                     continue;
                                 }
 
-                                this.AddBenefit(analyseDeath, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Insurance, BenefitType.DeathCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
+                                this.AddBenefit(analyseDeath, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.DeathCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
                             }
                             else
                             {
                                 // Non-capital own benefits are recorded as widow pensions, indexed
                                 // by IndexRate, or by 0 when it is unset.
-                                this.AddBenefit(analyseDeath, dateOfBirth, yearOfCalculation, PillarType.Third, ProviderType.Insurance, BenefitType.WidowPension, insurancePolicy.Description, insuranceBenefit.Amount, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
+                                this.AddBenefit(analyseDeath, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.SurvivorPension, insurancePolicy.Description, insuranceBenefit.Amount, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
                             }
                         }
                     }

@@ -1,7 +1,7 @@
 using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.Wrapper;
-using Providence.BusinessObjects.Common.PensionConversionRates;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common.PensionConversionRates;
 
  
 internal class PensionRateCalculator

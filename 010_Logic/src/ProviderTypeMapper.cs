@@ -1,5 +1,5 @@
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 
 using System;
 
@@ -9,12 +9,12 @@ internal static class ProviderTypeMapper
 	{
 		switch (type)
 		{
-			case PensionFundPolicyType.Normal:
-				return ProviderType.PensionFundNormalCalculation;
-			case PensionFundPolicyType.Partnership:
-				return ProviderType.PensionFundPartnershipCalculation;
-			case PensionFundPolicyType.Youth:
-				return ProviderType.PensionFundYouthCalculation;
+			case PensionFundPolicyType.Regular:
+				return ProviderType.Lob;
+			case PensionFundPolicyType.Supplementary:
+				return ProviderType.LobCadre;
+			case PensionFundPolicyType.Enclosing:
+				return ProviderType.LobEnclosing;
 			default:
 				// Any policy type other than the three listed throws.
 				throw new NotImplementedException("Lob type is missing");

@@ -1,6 +1,6 @@
 using System;
 using LorroTia.SelneRel.BusinessObjects;
-using Providence.BusinessObjects.Result.OasiSelfEmployed;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.OasiSelfEmployed;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic;
 

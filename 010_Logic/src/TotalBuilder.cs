@@ -1,6 +1,6 @@
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Logic;
 using Providence.Calculation.Logic.Helper;
 using System;

@@ -118,7 +118,7 @@ namespace Providence.Calculation.Logic
         /// </summary>
         /// <param name="endDate">occurred / event end date</param>
         /// <returns>last day of the month</returns>
-        public static DateTime GetBenefitEndDate(DateTime endDate)
+        public static DateTime GetBenefitEndDate(this DateTime endDate)
         {
             // Step to the first of the next month and back one day, so the result is the month's
             // last day whatever its length or a leap year. Example: 10.2.2024 gives 29.2.2024.

@@ -1,6 +1,6 @@
 using System;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
 using Providence.Calculation.Logic.Helper;
 
 namespace Providence.Calculation.Logic

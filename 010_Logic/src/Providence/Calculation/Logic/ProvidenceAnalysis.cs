@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.BusinessObjects;
-using Providence.BusinessObjects;
-using Providence.BusinessObjects.Common;
-using Providence.BusinessObjects.Result;
-using Providence.BusinessObjects.Result.DetailCalculations.FirstPillar;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
+using Child = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Child;
+using Family = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Family;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.DetailCalculations.FirstPillar;
 using Providence.Calculation.Logic.Helper;
 using Providence.Calculation.Logic.Logic.Oasi;
 
@@ -197,10 +199,10 @@ namespace Providence.Calculation.Logic
             }
 
             bool isMarriage = scenario.Family.Partnership == PartnershipType.Marriage ||
-                              scenario.Family.Partnership == PartnershipType.MarriageOver20Years;
+                              scenario.Family.Partnership == PartnershipType.Marriage;
             // Marriage or civil union requires the second person to be analysed; either of these
             // or AnalyseSecond then requires PersonSecond and its Providence data.
-            if (isMarriage || scenario.Family.Partnership == PartnershipType.Civilunion || settings.AnalyseSecond)
+            if (isMarriage || scenario.Family.Partnership == PartnershipType.Registered || settings.AnalyseSecond)
             {
                 if (!settings.AnalyseSecond)
                 {

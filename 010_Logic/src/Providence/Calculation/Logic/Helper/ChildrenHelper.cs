@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using Providence.Calculation.Logic.Logic;
 using Providence.Calculation.Data;
 
@@ -228,12 +228,12 @@ namespace Providence.Calculation.Logic.Helper
         {
             // Only children whose benefit has not ended by elapsingDate are counted. A null
             // collection makes the null-conditional yield null, which turns into 0 below.
-            int? benefitChildrenCount = possibleChildren?.Where(x => leadingPensioner ? x.ParentLeadingPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.Yes : x.ParentSecondPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.Yes)
+            int? benefitChildrenCount = possibleChildren?.Where(x => leadingPensioner ? x.ParentLeadingPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.Full : x.ParentSecondPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.Full)
                 .Where(x => x.GetChildBenefitEndDate(year) >= elapsingDate).ToList().Count;
 
             // Responsibility No is counted separately from Yes; other responsibility values fall
             // into neither count.
-            int? creditChildrenCount = possibleChildren?.Where(x => leadingPensioner ? x.ParentLeadingPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.No : x.ParentSecondPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.No)
+            int? creditChildrenCount = possibleChildren?.Where(x => leadingPensioner ? x.ParentLeadingPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.None : x.ParentSecondPart == LorroTia.SelneRel.BusinessObjects.ChildrenResponsibilityType.None)
                 .Where(x => x.GetChildBenefitEndDate(year) >= elapsingDate).ToList().Count;
             return (benefitChildrenCount.GetValueOrDefault(), creditChildrenCount.GetValueOrDefault());
         }

@@ -1,4 +1,4 @@
-using Providence.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using Providence.Calculation.Logic;
 
 using System;

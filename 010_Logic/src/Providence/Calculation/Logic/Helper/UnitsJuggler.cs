@@ -16,7 +16,7 @@ namespace Providence.Calculation.Logic.Helper
 		/// </summary>
 		/// <param name="days">number of days</param>
 		/// <returns>the months and the remaining days</returns>
-		public static (int months, int days) FromDayToMonthsAndDays(int days)
+		public static (int months, int days) FromDayToMonthsAndDays(this int days)
 		{
 			// Negative day counts round toward minus infinity here while the remainder keeps the
 			// sign, e.g. -1 gives (-1, -1).
