@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using LorroTia.EvriVia.Utilities.Geometry;
+
+namespace LorroTia.SelneRel.SwissMap.DataModel
+{
+    /// <summary>
+    /// A layer of map features; it shows no tool tip of its own.
+    /// </summary>
+    public class SwissMapLayer : IMapLayer
+    {
+        public int ZIndex { get; set; }
+
+        public ICollection<IMapFeature> Features { get; } = new Collection<IMapFeature>();
+
+        public object ToolTipControl => null;
+    }
+}
