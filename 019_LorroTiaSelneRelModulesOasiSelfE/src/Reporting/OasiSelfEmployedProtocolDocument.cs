@@ -19,12 +19,12 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Reporting
 	/// </summary>
 	internal class OasiSelfEmployedProtocolDocument : ProtocolDocument
 	{
-		private readonly OasiSelfEmployed variant;
+		private readonly BusinessObjects.OasiSelfEmployed variant;
 		private readonly OasiSelfEmployedResult variantResult;
 
 		public OasiSelfEmployedProtocolDocument(
 			GeneralReportParameters generalReportParameters,
-			OasiSelfEmployed variant,
+			BusinessObjects.OasiSelfEmployed variant,
 			OasiSelfEmployedResult variantResult)
 			: base(generalReportParameters)
 		{
@@ -66,21 +66,21 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Reporting
 		private void CreatePersonBlock()
 		{
 			// 4 columns
-			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.WithoutGrid)
+			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.LongList)
 				.AddRow()
-				.AddTable();
+				.AddTable(TableStyleType.Partial, true);
 
-			table.AddColumn();
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 			// showZeroAsEmpty leaves zero values blank, so unused items print as empty cells
 			// instead of 0.
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true);
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(ObjectConverter.Default));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(ObjectConverter.Default));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(ObjectConverter.Default));
 
 			// creates header row
 			var headerCells = new List<ProtocolCell>
 			{
-				new ProtocolCell(caption: string.Format(CultureInfo.CurrentCulture, Resources.PersonBlockHeaderDescription)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Resources.PersonBlockHeaderDescription)),
 				new ProtocolCell(),
 				new ProtocolCell(),
 				new ProtocolCell(),
@@ -108,19 +108,19 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Reporting
 		private void CreateParameterBlock()
 		{
 			// 4 columns
-			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.WithoutGrid)
+			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.LongList)
 				.AddRow()
-				.AddTable();
+				.AddTable(TableStyleType.Partial, true);
 
-			table.AddColumn();
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true);
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(ObjectConverter.Default));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(ObjectConverter.Default));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(ObjectConverter.Default));
 
 			// creates header row
 			var headerCells = new List<ProtocolCell>
 			{
-				new ProtocolCell(caption: string.Format(CultureInfo.CurrentCulture, Resources.ParameterBlockHeaderDescription)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Resources.ParameterBlockHeaderDescription)),
 				new ProtocolCell(),
 				new ProtocolCell(),
 				new ProtocolCell(),
@@ -141,21 +141,21 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Reporting
 		private void CreateIncomeDeterminingBlock()
 		{
 			// 4 columns
-			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.WithoutGrid)
+			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.LongList)
 				.AddRow()
-				.AddTable();
+				.AddTable(TableStyleType.Partial, true);
 
-			table.AddColumn();
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 			// Income amounts print with no decimal places, so a rounded cell can differ from a
 			// stored value that has cents.
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCultureNoDecimalPlaces));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCultureNoDecimalPlaces));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCultureNoDecimalPlaces));
 
 			// creates header row
 			var headerCells = new List<ProtocolCell>
 			{
-				new ProtocolCell(caption: string.Format(CultureInfo.CurrentCulture, Resources.IncomeDeterminingBlockHeaderDescription)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Resources.IncomeDeterminingBlockHeaderDescription)),
 				new ProtocolCell(),
 				new ProtocolCell(),
 				new ProtocolCell(),
@@ -188,19 +188,19 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Reporting
 		private void CreateEquityCapitalBlock()
 		{
 			// 4 columns
-			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.WithoutGrid)
+			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.LongList)
 				.AddRow()
-				.AddTable();
+				.AddTable(TableStyleType.Partial, true);
 
-			table.AddColumn();
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCultureNoDecimalPlaces));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCultureNoDecimalPlaces));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCultureNoDecimalPlaces));
 
 			// creates header row
 			var headerCells = new List<ProtocolCell>
 			{
-				new ProtocolCell(caption: string.Format(CultureInfo.CurrentCulture, Resources.EquityCapitalBlockHeaderDescription)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Resources.EquityCapitalBlockHeaderDescription)),
 				new ProtocolCell(),
 				new ProtocolCell(),
 				new ProtocolCell(),
@@ -224,25 +224,25 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Reporting
 		private void CreateResultBlock()
 		{
 			// 4 columns
-			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.WithoutGrid)
+			var table = this.Protocol.AddBlock(Guid.NewGuid().ToString(), TableStyleType.LongList)
 				.AddRow()
-				.AddTable();
+				.AddTable(TableStyleType.Partial, true);
 
-			table.AddColumn();
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCultureNoDecimalPlaces));
 			// The rate column uses a percent converter with three decimals, while base and amount
 			// are shown as whole numbers. Rates must therefore be passed in the form that
 			// converter expects, not pre-scaled for display.
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCulturePercentThreeDecimals);
-			table.AddColumn(halign: ContentAlignmentType.BottomRight, showZeroAsEmpty: true, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCulturePercentThreeDecimals));
+			table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, new ZeroAsEmptyConverter(DecimalConverter.CurrentCultureNoDecimalPlaces));
 
 			// creates header row
 			var headerCells = new List<ProtocolCell>
 			{
-				new ProtocolCell(caption: string.Format(CultureInfo.CurrentCulture, Resources.ResultBlockHeaderResult)),
-				new ProtocolCell(halign: ContentAlignmentType.BottomRight, caption: string.Format(CultureInfo.CurrentCulture, Resources.ResultBlockHeaderBasic)),
-				new ProtocolCell(halign: ContentAlignmentType.BottomRight, caption: string.Format(CultureInfo.CurrentCulture, Resources.ResultBlockHeaderRate)),
-				new ProtocolCell(halign: ContentAlignmentType.BottomRight, caption: string.Format(CultureInfo.CurrentCulture, Resources.ResultBlockHeaderAmount)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Resources.ResultBlockHeaderResult)),
+				new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Resources.ResultBlockHeaderBasic)),
+				new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Resources.ResultBlockHeaderRate)),
+				new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Resources.ResultBlockHeaderAmount)),
 			};
 			table.AddRow(headerCells, true);
 

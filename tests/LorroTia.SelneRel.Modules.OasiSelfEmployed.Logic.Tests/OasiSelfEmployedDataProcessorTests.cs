@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using LorroTia.SelneRel.BusinessObjects;
+using LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Reporting;
+using LorroTia.SelneRel.ReportingInterfaces.Parameter;
+using Xunit;
+
+namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Tests
+{
+    public class OasiSelfEmployedDataProcessorTests
+    {
+        private static ReportParameterContainer SelectVariant(int id) => new ReportParameterContainer
+        {
+            GeneralParameters = new GeneralReportParameters { Language = "en-US" },
+            CustomParameters = { new CustomReportParameterValue { ParameterKey = "Variant", ParameterValue = id } }
+        };
+
+        private static BusinessObjects.OasiSelfEmployed Variant(int year)
+        {
+            var variant = new BusinessObjects.OasiSelfEmployed { Id = 7, Name = "Anna Muster", Year = year, DateOfBirth = new DateTime(1970, 5, 1) };
+            variant.RelevantIncome.NetProfit = 80000M;
+            return variant;
+        }
+
+        [Fact]
+        public void SelectedVariantIsCalculatedIntoProtocolXml()
+        {
+            var data = new List<BusinessObjects.OasiSelfEmployed> { Variant(2024) };
+
+            string xml = new OasiSelfEmployedDataProcessor().BuildDataContainer(SelectVariant(7), data).ReportData;
+
+            Assert.Contains("Anna Muster", xml);
+            Assert.Contains(">80,000<", xml);
+        }
+
+        [Fact]
+        public void UnknownVariantGivesEmptyContainer()
+        {
+            var data = new List<BusinessObjects.OasiSelfEmployed> { Variant(2024) };
+
+            Assert.Null(new OasiSelfEmployedDataProcessor().BuildDataContainer(SelectVariant(8), data).ReportData);
+        }
+
+        [Fact]
+        public void YearsBefore2015AreRejected()
+        {
+            Assert.False(OasiSelfEmployedCalculator.IsObjectValid(Variant(2014)));
+            Assert.Throws<InvalidOperationException>(() => OasiSelfEmployedCalculator.Calculate(Variant(2014)));
+        }
+    }
+}
