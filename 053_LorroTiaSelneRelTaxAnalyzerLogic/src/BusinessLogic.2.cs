@@ -1,5 +1,4 @@
 using LorroTia.SelneRel.TaxAnalyzer.Logic.Converter;
-using LorroTia.SelneRel.TaxCalculation.Logic;
 using VelbeVik;
 
 namespace LorroTia.SelneRel.TaxAnalyzer.Logic
@@ -62,7 +61,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             // Liquidation gains are passed with the fixed kind ActivityGoodwill. The taxpayer
             // value travels inside the parameters and is also used below to pick which results to
             // add.
-            var taxesActiveLogicParams = new TaxesLiquidationBenefitParams(year, EnmTaxKind.ActivityGoodwill, taxpayer, 
+            var taxesActiveLogicParams = new TaxesLiquidationBenefitParams(year, EnmTaxKind.LiquidationBenefit, taxpayer, 
                 canton, municipality, numberPersons, tariffCanton, tariffFederal, taxableAmountFederal, taxableAmountCanton, 
                 denomination1, denomination2, kirchgemeinde1, kirchgemeinde2, kidsCount, spezial, withTentativeTariff, true);
 

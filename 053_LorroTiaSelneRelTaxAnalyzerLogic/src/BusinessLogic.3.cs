@@ -6,7 +6,6 @@ using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.TaxAnalyzer.Logic.ConverterLogic;
 using LorroTia.SelneRel.TaxAnalyzer.Logic.Converter;
 using LorroTia.SelneRel.TaxAnalyzer.Logic.Enums;
-using LorroTia.SelneRel.TaxCalculation.Logic;
 using Providence.Calculation.Logic;
 using VelbeVik;
 using VelbeVik.Calculations.OasiNonGainful;
@@ -154,14 +153,14 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             // The "4" branch returns before the rate and difference checks. For a taxpayer value
             // that is exactly Federal it gives the federal tax; for every other value, including
             // combinations that contain Federal, it gives the cantonal unitary tax.
-            EnmTaxKind calcKind = EnmTaxKind.IncomeTax;
+            EnmTaxKind calcKind = EnmTaxKind.Income;
             if (berechnung == "1") // Prozentsatz
             {
-                calcKind |= EnmTaxKind.QualifiedIncomeRate;
+                calcKind |= EnmTaxKind.MarginalTaxRate;
             }
             else if (berechnung == "2") // Steuerdifferenz
             {
-                calcKind |= EnmTaxKind.TaxIncomeDifference;
+                calcKind |= EnmTaxKind.TaxDifference;
             }
             else if (berechnung == "4") // Einheitssteuer
             {
@@ -176,7 +175,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
 
             // The rate sum covers the four levels independently. For example, Federal|Church adds
             // FederalMarginalRate and ParishMarginalRate.
-            if (calcKind.HasFlag(EnmTaxKind.QualifiedIncomeRate))
+            if (calcKind.HasFlag(EnmTaxKind.MarginalTaxRate))
             {
                 if (taxpayer.HasFlag(EnmTaxPayee.Federal))
                 {
@@ -196,7 +195,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
                 }
                 return result;
             }
-            if (calcKind.HasFlag(EnmTaxKind.TaxIncomeDifference))
+            if (calcKind.HasFlag(EnmTaxKind.TaxDifference))
             {
                 return results.TaxDifference;
             }
@@ -295,14 +294,14 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             TaxesAssetsResults results = TaxCalculator.Instance.TaxesAssets(taxesAssetsParams);
 
             // Resultat
-            EnmTaxKind calcKind = EnmTaxKind.AssetsTax;
+            EnmTaxKind calcKind = EnmTaxKind.Asset;
             if (berechnung == "1") // Prozentsatz
             {
-                calcKind |= EnmTaxKind.QualifiedIncomeRate;
+                calcKind |= EnmTaxKind.MarginalTaxRate;
             }
             else if (berechnung == "2") // Steuerdifferenz
             {
-                calcKind |= EnmTaxKind.TaxIncomeDifference;
+                calcKind |= EnmTaxKind.TaxDifference;
             }
             else if (berechnung == "4") // Einheitssteuer
             {
@@ -318,7 +317,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             decimal result = 0;
             // The Federal flag is ignored throughout the asset result, because only canton,
             // municipality and church parts are read.
-            if (calcKind.HasFlag(EnmTaxKind.QualifiedIncomeRate))
+            if (calcKind.HasFlag(EnmTaxKind.MarginalTaxRate))
             {
                 if (taxpayer.HasFlag(EnmTaxPayee.Canton))
                 {
@@ -334,7 +333,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
                 }
                 return result;
             }
-            if (calcKind.HasFlag(EnmTaxKind.TaxIncomeDifference))
+            if (calcKind.HasFlag(EnmTaxKind.TaxDifference))
             {
                 return results.TaxDifference;
             }
@@ -526,7 +525,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             // The target person is fixed to MaleBfsRevision and the boolean flag to false; callers
             // cannot change either through this method.
             return TaxCalculator.Instance.DeductionIncomeAssets(year, canton, kind, partnership, withPillar2, kidsCount, netIncome1,
-                netIncome2, spezial, false, EnmTargetPerson.MaleBfsRevision);
+                netIncome2, spezial, false, EnmTargetPerson.Person1);
         }
 
         /// <summary>
@@ -636,7 +635,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             // The two flags together make the helper add the canton and municipality taxes and
             // also the cantonal inheritance tax, when the canton is a taxed level.
             return SteuerbetragErbschaftSchenkung(
-                EnmTaxKind.HeritageGiftTax | EnmTaxKind.HeritageTax,
+                EnmTaxKind.EstateOfInheritance | EnmTaxKind.Heritage,
                 steuerjahr, steuernehmer, kanton, gemeinde, empfaenger, betragBrutto, betragNetto, nachlassTotal, withTentatives, decimalSeparator);
         }
 
@@ -658,7 +657,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             // Gifts have no estate total, so the constant "0" is passed for it; that makes the
             // estate total always 0 for gift tax.
             return SteuerbetragErbschaftSchenkung(
-                EnmTaxKind.GiftTax,
+                EnmTaxKind.Gift,
                 steuerjahr, steuernehmer, kanton, gemeinde, empfaenger, betragBrutto, betragNetto, "0", withTentatives, decimalSeparator);
         }
 
@@ -686,7 +685,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
 
             var taxesGiftHeritageParams = new TaxesGiftHeritageParams(year, canton, municipality,
                 targetperson, taxableAmount, deductibleAmount,
-                null, taxKind.HasFlag(EnmTaxKind.GiftTax), totalAmount,
+                null, taxKind.HasFlag(EnmTaxKind.Gift), totalAmount,
                 withTentativeTariff);
 
             // Berechnung
@@ -696,7 +695,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             decimal result = 0;
             // Church and federal levels never contribute here; only canton and municipality taxes
             // are read.
-            if (taxKind.HasFlag(EnmTaxKind.HeritageTax) || taxKind.HasFlag(EnmTaxKind.GiftTax))
+            if (taxKind.HasFlag(EnmTaxKind.Heritage) || taxKind.HasFlag(EnmTaxKind.Gift))
             {
                 if (taxpayer.HasFlag(EnmTaxPayee.Canton))
                 {
@@ -710,7 +709,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             // The cantonal inheritance tax is added on top of CantonTax only when the
             // HeritageGiftTax flag is set. That is the case for inheritance calls only, and only
             // when the Canton flag is present.
-            if (taxKind.HasFlag(EnmTaxKind.HeritageGiftTax) && taxpayer.HasFlag(EnmTaxPayee.Canton))
+            if (taxKind.HasFlag(EnmTaxKind.EstateOfInheritance) && taxpayer.HasFlag(EnmTaxPayee.Canton))
             {
                 result += results.CantonInheritanceTax;
             }
@@ -941,7 +940,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
                 return 0m;
             }
 
-            EnmTaxKindLegal calcKindLegal = EnmTaxKindLegal.ProfitTax;
+            EnmTaxKindLegal calcKindLegal = EnmTaxKindLegal.Profits;
             // "berechnung" is read as a bit mask: 1 = recapture, 2 = land value increment, 4 =
             // current-period canton/municipality, 8 = fixed rate. For example, "5" adds recapture
             // and current period.
@@ -1013,7 +1012,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
                 return 0m;
             }
 
-            EnmTaxKindLegal calcKindLegal = EnmTaxKindLegal.CapitalTax;
+            EnmTaxKindLegal calcKindLegal = EnmTaxKindLegal.Capital;
             // This uses the same bit mapping as the profit method, but it starts from CapitalTax.
             var calcKind = IntegerConverter.Instance.Convert(berechnung);
             if ((calcKind & 0x1) != 0)
@@ -1165,7 +1164,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
 
             // For married couples, assets and pensions are halved, and the same half goes to each
             // spouse below. For example, assets of 800000 become 400000 per person.
-            if (partnership == EnmPartnership.Married || partnership == EnmPartnership.MarriedJustIncome)
+            if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership)
             {
                 assets = assets / 2;
                 pensions = pensions / 2;
@@ -1415,12 +1414,12 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
 
             // "target" is the number of days in the period and defaults to the canton's count; an
             // explicit "periode" overrides it. "actual" always stays the canton's count.
-            var target = TaxCalculator.Instance.NumDays(year, canton);
+            var target = TaxCalculator.Instance.NumDays(year, canton, null, null);
             if (!string.IsNullOrEmpty(periode))
             {
                 target = IntegerConverter.Instance.Convert(periode);
             }
-            var actual = TaxCalculator.Instance.NumDays(year, canton);
+            var actual = TaxCalculator.Instance.NumDays(year, canton, null, null);
             var factor = 0m;
             // The guard avoids dividing by zero. With a target of 0 the factor stays 0, and every
             // extrapolated rate-determining amount becomes 0.
@@ -1546,7 +1545,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
                 // Within each kind the flags choose the result family: current period plus
                 // recapture gives effective rates, current period alone gives rates, and otherwise
                 // tax amounts. Fixed rate switches to unitary values in each case.
-                if (taxKindLegal.HasFlag(EnmTaxKindLegal.ProfitTax))
+                if (taxKindLegal.HasFlag(EnmTaxKindLegal.Profits))
                 {
                     if (taxKindLegal.HasFlag(EnmTaxKindLegal.TaxCantonMunCurPeriod))
                     {
@@ -1656,7 +1655,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
 
                 // Capital tax has no federal part, so the Federal flag adds nothing in any of
                 // these branches.
-                if (taxKindLegal.HasFlag(EnmTaxKindLegal.CapitalTax))  
+                if (taxKindLegal.HasFlag(EnmTaxKindLegal.Capital))  
                 {
                     if (taxKindLegal.HasFlag(EnmTaxKindLegal.TaxCantonMunCurPeriod))
                     {

@@ -1,10 +1,8 @@
 using LorroTia.SelneRel.TaxAnalyzer.Logic.Converter;
-using LorroTia.SelneRel.TaxCalculation.Logic;
 using System;
 using System.Text;
 using TaxProvidenceCapitalResults = VelbeVik.TaxesProvidenceCapitalResults;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums;
-using Providence.Calculation.Logic;
 using VelbeVik;
 using VelbeVik.Models;
 using LorroTia.SelneRel.TaxAnalyzer.Logic.ConverterLogic;
@@ -93,17 +91,17 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             TaxProvidenceCapitalResults results = TaxCalculator.Instance.TaxesProvidenceCapital(taxesProvidenceCapitalParams);
 
             // Resultat
-            EnmTaxKind calcKind = EnmTaxKind.Amount;
+            EnmTaxKind calcKind = EnmTaxKind.Providence;
             // Only the exact strings "1" and "2" select a rate or a difference. Any other value,
             // including null or empty, leaves the plain amount flag and yields the summed tax
             // amount.
             if (berechnung == "1") // Prozentsatz
             {
-                calcKind |= EnmTaxKind.QualifiedIncomeRate;
+                calcKind |= EnmTaxKind.MarginalTaxRate;
             }
             else if (berechnung == "2") // Steuerdifferenz
             {
-                calcKind |= EnmTaxKind.TaxIncomeDifference;
+                calcKind |= EnmTaxKind.TaxDifference;
             }
 
             // The total starts at zero, so a taxpayer value that carries none of the four level
@@ -112,7 +110,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
 
             // The rate branch is checked before the difference branch. Because "1" and "2" are
             // mutually exclusive, at most one of the two flags is ever set here.
-            if (calcKind.HasFlag(EnmTaxKind.QualifiedIncomeRate))
+            if (calcKind.HasFlag(EnmTaxKind.MarginalTaxRate))
             {
                 // The marginal rate of each tax level selected in the taxpayer flags is added. For
                 // example, Canton plus Municipality returns CantonMarginalRate +
@@ -136,7 +134,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
 
                 return result;
             }
-            else if (calcKind.HasFlag(EnmTaxKind.TaxIncomeDifference))
+            else if (calcKind.HasFlag(EnmTaxKind.TaxDifference))
             {
                 // The tax difference is returned as one value, independent of which taxpayer
                 // levels are selected.

@@ -1,5 +1,6 @@
 using System.Reflection;
 using LorroTia.EvriVia.Logging;
+using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.TaxAnalyzer.Logic.ConverterLogic;
 using LorroTia.SelneRel.TaxAnalyzer.Logic.Converter;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums;

@@ -44,7 +44,8 @@ namespace VelbeVik
         Heritage = 32,
         EstateOfInheritance = 64,
         MarginalTaxRate = 128,
-        UnitaryRate = 256
+        UnitaryRate = 256,
+        TaxDifference = 512
     }
 
     /// <summary>

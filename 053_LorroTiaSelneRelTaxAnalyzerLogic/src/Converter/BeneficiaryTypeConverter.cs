@@ -74,94 +74,85 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             switch (code)
             {
                 case 1:
-                    value = BeneficiaryType.Employee;
-                    break;
-                case 2:
-                    value = BeneficiaryType.Partner;
-                    break;
-                case 3:
-                    value = BeneficiaryType.Director;
-                    break;
-                case 4:
-                    value = BeneficiaryType.FamilyMemberOfCompanyGroup;
+                    value = BeneficiaryType.Spouse;
                     break;
                 case 8:
-                    value = BeneficiaryType.Pensioner;
+                    value = BeneficiaryType.RegisteredPartner;
                     break;
                 case 9:
-                    value = BeneficiaryType.FormerEmployee;
+                    value = BeneficiaryType.LifePartner;
                     break;
                 case 11:
-                    value = BeneficiaryType.Actor;
+                    value = BeneficiaryType.Child;
                     break;
                 case 12:
-                    value = BeneficiaryType.Athlete;
+                    value = BeneficiaryType.Grandchild;
                     break;
                 case 13:
-                    value = BeneficiaryType.SpouseOfActorOrAthlete;
+                    value = BeneficiaryType.GreatGrandchild;
                     break;
                 case 21:
-                    value = BeneficiaryType.SurvivingSpouse;
+                    value = BeneficiaryType.Parent;
                     break;
                 case 22:
-                    value = BeneficiaryType.DivorcedSpouse;
+                    value = BeneficiaryType.Sibling;
                     break;
                 case 23:
-                    value = BeneficiaryType.RetainedSpouse;
+                    value = BeneficiaryType.HalfSibling;
                     break;
                 case 24:
-                    value = BeneficiaryType.DeclaredVoluntaryUnion;
+                    value = BeneficiaryType.Grandnephew;
                     break;
                 case 31:
-                    value = BeneficiaryType.SonOrStepSon;
+                    value = BeneficiaryType.Grandparent;
                     break;
                 case 32:
-                    value = BeneficiaryType.DoughterOrStepDaughter;
+                    value = BeneficiaryType.FosterChild;
                     break;
                 case 33:
-                    value = BeneficiaryType.Grandson;
+                    value = BeneficiaryType.Cousin;
                     break;
                 case 41:
-                    value = BeneficiaryType.Father;
+                    value = BeneficiaryType.GreatGrandparent;
                     break;
                 case 42:
-                    value = BeneficiaryType.Mather;
+                    value = BeneficiaryType.GrandUncle;
                     break;
                 case 43:
-                    value = BeneficiaryType.Grandfather;
+                    value = BeneficiaryType.SecondCousin;
                     break;
                 case 61:
-                    value = BeneficiaryType.Brother;
+                    value = BeneficiaryType.Stepchild;
                     break;
                 case 62:
-                    value = BeneficiaryType.Sister;
+                    value = BeneficiaryType.Stepparent;
                     break;
                 case 63:
-                    value = BeneficiaryType.BrotherInLaw;
+                    value = BeneficiaryType.Stepsibling;
                     break;
                 case 64:
-                    value = BeneficiaryType.SisterInLaw;
+                    value = BeneficiaryType.StepUncle;
                     break;
                 case 65:
-                    value = BeneficiaryType.StepBrother;
+                    value = BeneficiaryType.StepNephew;
                     break;
                 case 66:
-                    value = BeneficiaryType.StepSister;
+                    value = BeneficiaryType.StepGrandchild;
                     break;
                 case 69:
-                    value = BeneficiaryType.Nephew;
+                    value = BeneficiaryType.HalfSibling;
                     break;
                 case 71:
-                    value = BeneficiaryType.Uncle;
+                    value = BeneficiaryType.FosterChild;
                     break;
                 case 72:
-                    value = BeneficiaryType.Aunt;
+                    value = BeneficiaryType.FosterParent;
                     break;
                 case 91:
-                    value = BeneficiaryType.IndividualAsStatedInContract;
+                    value = BeneficiaryType.Employee;
                     break;
                 case 99:
-                    value = BeneficiaryType.Others;
+                    value = BeneficiaryType.Unrelated;
                     break;
             }
 

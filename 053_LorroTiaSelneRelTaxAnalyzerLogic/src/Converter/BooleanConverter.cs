@@ -62,7 +62,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             else if (!bool.TryParse(value, out converted))
             {
                 Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(bool));
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(bool)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), typeof(bool)));
             }
 
             Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, converted);

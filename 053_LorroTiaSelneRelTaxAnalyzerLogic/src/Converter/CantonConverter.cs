@@ -73,7 +73,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 			if (string.IsNullOrWhiteSpace(converted))
 			{
 				Logger.DebugFormat("Can not convert value from '{0}' to type a canton string", value);
-				throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, "Canton string"));
+				throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), "Canton string"));
 			}
 
 			// Any casing of "bund" is mapped to "CH". Every other non-blank text is returned

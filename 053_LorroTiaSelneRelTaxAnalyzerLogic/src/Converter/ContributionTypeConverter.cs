@@ -53,7 +53,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             {
                 Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(ContributionType));
                 // Null is replaced by an empty string so the message can still be formatted.
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(ContributionType)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(string), typeof(ContributionType)));
             }
 
             return result;

@@ -56,15 +56,15 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 
             switch (converted)
             {
-                case EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginGermany:
+                case EnmCrossBorderCummuterOrigin.Germany:
                     return "DE";
-                case EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginItaly:
+                case EnmCrossBorderCummuterOrigin.Italy:
                     return "IT";
-                case EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginFrance:
+                case EnmCrossBorderCummuterOrigin.France:
                     return "FR";
-                case EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginAustria:
+                case EnmCrossBorderCummuterOrigin.Austria:
                     return "AT";
-                case EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginLiechtenstein:
+                case EnmCrossBorderCummuterOrigin.Liechtenstein:
                     return "LI";
                 // The None member and any unknown value also give an empty string. This is the
                 // same text that an empty cell reads back as None.
@@ -85,19 +85,19 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             switch (value.ToUpperInvariant())
             {
                 case "DE":
-                    return EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginGermany;
+                    return EnmCrossBorderCummuterOrigin.Germany;
                 case "IT":
-                    return EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginItaly;
+                    return EnmCrossBorderCummuterOrigin.Italy;
                 case "FR":
-                    return EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginFrance;
+                    return EnmCrossBorderCummuterOrigin.France;
                 case "AT":
-                    return EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginAustria;
+                    return EnmCrossBorderCummuterOrigin.Austria;
                 case "LI":
-                    return EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginLiechtenstein;
+                    return EnmCrossBorderCummuterOrigin.Liechtenstein;
                 // Unknown or empty codes give None instead of failing, so a typo is silently read
                 // as no cross-border origin.
                 default:
-                    return EnmCrossBorderCummuterOrigin.EnmCrossBorderCummuterOriginNone;
+                    return EnmCrossBorderCummuterOrigin.NotDefined;
             }
         }
         #endregion

@@ -71,7 +71,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
                 else
                 {
                     Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(DateTime));
-                    throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(DateTime)));
+                    throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), typeof(DateTime)));
                 }
             }
 

@@ -75,7 +75,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
                     if (oldMoney > 7.922816251426434e+28 || oldMoney < -7.922816251426434e+28)
                     {
                         Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(decimal));
-                        throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(decimal)));
+                        throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), typeof(decimal)));
                     }
 
                     // This cast rounds to decimal's precision, so very small doubles become 0.
@@ -84,7 +84,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
                 else
                 {
                     Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(decimal));
-                    throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(decimal)));
+                    throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), typeof(decimal)));
                 }
             }
 

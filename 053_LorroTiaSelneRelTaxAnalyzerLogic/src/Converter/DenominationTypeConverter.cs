@@ -73,19 +73,19 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             switch (code)
             {
                 case 0:
-                  value = DenominationType.None;
+                  value = DenominationType.Other;
                   break;
                 case 1:
-                  value = DenominationType.Protestant;
+                  value = DenominationType.Evangelical;
                   break;
                 case 2:
-                  value = DenominationType.Roman_Catholic;
+                  value = DenominationType.RomanCatholic;
                   break;
                 case 3:
-                  value = DenominationType.Christian_Catholic;
+                  value = DenominationType.ChristianCatholic;
                   break;
                 case 4:
-                  value = DenominationType.IdealDenomination;
+                  value = DenominationType.Jewish;
                   break;
             }
 

@@ -48,7 +48,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             if (!Enum.TryParse(value, out EnmDataRange result))
             {
                 Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(EnmDataRange));
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(EnmDataRange)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(string), typeof(EnmDataRange)));
             }
 
             Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

@@ -49,7 +49,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             {
                 Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(EnmTaxPayee));
                 // Null is formatted as an empty string so the message can still be built.
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(EnmTaxPayee)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(string), typeof(EnmTaxPayee)));
             }
 
             Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

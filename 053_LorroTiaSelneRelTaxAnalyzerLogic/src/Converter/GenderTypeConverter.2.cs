@@ -69,10 +69,10 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             switch (code)
             {
                 case 1:
-                    value = GenderType.M;
+                    value = GenderType.Male;
                     break;
                 case 2:
-                    value = GenderType.F;
+                    value = GenderType.Female;
                     break;
             }
 

@@ -69,7 +69,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
                 // The failure is logged before throwing so the offending cell text appears in the
                 // debug log even if the caller swallows the exception.
                 this.Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(int));
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(int)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), typeof(int)));
             }
 
             this.Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

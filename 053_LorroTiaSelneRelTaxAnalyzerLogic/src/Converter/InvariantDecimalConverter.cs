@@ -68,7 +68,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
                 // Logged before throwing so the rejected text is recorded alongside the target
                 // type.
                 this.Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(decimal));
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(decimal)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), typeof(decimal)));
             }
 
             this.Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

@@ -55,7 +55,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 
         /// <summary>Tries to convert the code of the tax logic value to the enum value of type <see cref="LegalFormType"/>.</summary>
         /// <param name="code">The code value of the tax logic enum value.</param>
-        /// <param name="result">When this method returns, contains the enum value given the specified code value, if the conversion succeeded. When the conversion fails, contains <see cref="LegalFormType.NaturalPerson"/>. This parameter is passed uninitialized.</param>
+        /// <param name="result">When this method returns, contains the enum value given the specified code value, if the conversion succeeded. When the conversion fails, contains <see cref="LegalFormType.CorporateEntity"/>. This parameter is passed uninitialized.</param>
         /// <returns><b>true</b> if code was converted successfully; otherwise, <b>false</b>.</returns>
         protected override bool TryConvertFromCode(int code, out LegalFormType result)
         {
@@ -66,50 +66,47 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             switch (code)
             {
                 case 1:
-                    legalFormType = LegalFormType.NaturalPerson;
+                    legalFormType = LegalFormType.CorporateEntity;
                     break;
 
                 case 2:
-                    legalFormType = LegalFormType.Corporation;
-                    break;
-
-                case 3:
                     legalFormType = LegalFormType.Cooperative;
                     break;
 
+                case 3:
+                    legalFormType = LegalFormType.InvestmentCompany;
+                    break;
+
                 case 4:
-                    legalFormType = LegalFormType.AssociationFoundation;
+                    legalFormType = LegalFormType.HoldingCompany;
                     break;
 
                 case 5:
-                    legalFormType = LegalFormType.LimitedInvestmentCorporation;
+                    legalFormType = LegalFormType.DomiciliaryCompany;
                     break;
 
                 case 6:
-                    legalFormType = LegalFormType.Insurance;
+                    legalFormType = LegalFormType.ManagementCompany;
                     break;
 
                 case 7:
-                    legalFormType = LegalFormType.PensionInstitution;
+                    legalFormType = LegalFormType.Association;
                     break;
 
                 case 8:
-                    legalFormType = LegalFormType.VocationalPension;
+                    legalFormType = LegalFormType.Foundation;
                     break;
 
                 case 9:
-                    legalFormType = LegalFormType.OtherInstitution;
+                    legalFormType = LegalFormType.OtherLegalEntity;
                     break;
 
                 // Code 10 has no case, so it fails like any other unknown code.
-                case 11:
-                    legalFormType = LegalFormType.IndependantSelfEmployment;
-                    break;
             }
 
             // On failure the out value is still set to NaturalPerson to satisfy the out contract;
             // callers must check the return value rather than the result.
-            result = legalFormType ?? LegalFormType.NaturalPerson;
+            result = legalFormType ?? LegalFormType.CorporateEntity;
             return legalFormType != null;
         }
 

@@ -65,30 +65,22 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             switch (code)
             {
                 case 1:
-                    partnershipType = PartnershipType.JointOwnership;
+                    partnershipType = PartnershipType.Marriage;
                     break;
 
                 case 2:
-                    partnershipType = PartnershipType.SimpleCompany;
+                    partnershipType = PartnershipType.Single;
                     break;
 
                 case 3:
-                    partnershipType = PartnershipType.GeneralPartnership;
+                    partnershipType = PartnershipType.Registered;
                     break;
 
-                // Code 4 has no case and is reported as not convertible.
-                case 5:
-                    partnershipType = PartnershipType.LimitedPartnershipPerShares;
-                    break;
-
-                case 6:
-                    partnershipType = PartnershipType.LimitedPartnershipCollective;
-                    break;
             }
 
             // SimpleCompany is only a placeholder for the out parameter on failure; the boolean
             // result is what signals success.
-            result = partnershipType ?? PartnershipType.SimpleCompany;
+            result = partnershipType ?? PartnershipType.Single;
             return partnershipType != null;
         }
 

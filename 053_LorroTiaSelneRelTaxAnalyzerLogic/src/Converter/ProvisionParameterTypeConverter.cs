@@ -64,7 +64,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
                 this.Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(ProvisionParameterType));
                 // Null is replaced by an empty string so the message formats cleanly when the cell
                 // was null.
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(ProvisionParameterType)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(string), typeof(ProvisionParameterType)));
             }
 
             return result;

@@ -46,7 +46,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             {
                 this.Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(RealEstateCalculationType));
                 // Null is shown as an empty string in the exception message.
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(RealEstateCalculationType)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(string), typeof(RealEstateCalculationType)));
             }
 
             this.Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

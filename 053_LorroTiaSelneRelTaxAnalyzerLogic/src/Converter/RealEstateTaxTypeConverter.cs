@@ -47,7 +47,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
                 this.Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(RealEstateTaxType));
                 // Null input is substituted with an empty string so the formatted message stays
                 // readable.
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(RealEstateTaxType)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(string), typeof(RealEstateTaxType)));
             }
 
             this.Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

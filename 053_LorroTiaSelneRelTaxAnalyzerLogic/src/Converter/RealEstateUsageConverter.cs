@@ -46,7 +46,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             {
                 this.Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(RealEstateUsageType));
                 // A null cell becomes an empty string in the message text.
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(RealEstateUsageType)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(string), typeof(RealEstateUsageType)));
             }
 
             this.Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

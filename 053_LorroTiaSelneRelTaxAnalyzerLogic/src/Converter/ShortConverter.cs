@@ -65,7 +65,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             if (!short.TryParse(value, out result))
             {
                 this.Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(short));
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(short)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), typeof(short)));
             }
 
             this.Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

@@ -65,17 +65,17 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             switch (code)
             {
                 case 1:
-                    tariffType = TariffType.Tariff;
+                    tariffType = TariffType.I;
                     break;
 
                 case 2:
-                    tariffType = TariffType.Factor;
+                    tariffType = TariffType.Reduced;
                     break;
             }
 
             // Tariff is only the out-parameter placeholder on failure; callers must rely on the
             // return value.
-            result = tariffType ?? TariffType.Tariff;
+            result = tariffType ?? TariffType.I;
             return tariffType != null;
         }
 

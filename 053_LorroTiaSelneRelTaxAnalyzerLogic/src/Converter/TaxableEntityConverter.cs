@@ -45,7 +45,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             {
                 this.Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(TaxableEntityType));
                 // A null value is written as an empty string in the exception text.
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(TaxableEntityType)));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value ?? string.Empty, typeof(string), typeof(TaxableEntityType)));
             }
 
             this.Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, result);

@@ -51,7 +51,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
 
         /// <summary>Tries to convert the code of the tax logic value to the enum value of type <see cref="WithSecondPillarType"/>.</summary>
         /// <param name="code">The code value of the tax logic enum value.</param>
-        /// <param name="result">When this method returns, contains the enum value given the specified code value, if the conversion succeeded. When the conversion fails, contains <see cref="WithSecondPillarType.ApproximateBasedOnPreviousYear"/>. This parameter is passed uninitialized.</param>
+        /// <param name="result">When this method returns, contains the enum value given the specified code value, if the conversion succeeded. When the conversion fails, contains <see cref="WithSecondPillarType.None"/>. This parameter is passed uninitialized.</param>
         /// <returns><b>true</b> if code was converted successfully; otherwise, <b>false</b>.</returns>
         protected override bool TryConvertFromCode(int code, out WithSecondPillarType result)
         {
@@ -62,21 +62,21 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
                 // Code 0 is a valid value here, so zero cannot double as a "not set" marker for
                 // this type.
                 case 0:
-                    withSecondPillarType = WithSecondPillarType.ApproximateBasedOnPreviousYear;
+                    withSecondPillarType = WithSecondPillarType.None;
                     break;
 
                 case 1:
-                    withSecondPillarType = WithSecondPillarType.No;
+                    withSecondPillarType = WithSecondPillarType.OnePartnerOrSingle;
                     break;
 
                 case 2:
-                    withSecondPillarType = WithSecondPillarType.Yes;
+                    withSecondPillarType = WithSecondPillarType.TwoPartners;
                     break;
             }
 
             // The fallback equals the code-0 result, so only the return value distinguishes code 0
             // from an unknown code.
-            result = withSecondPillarType ?? WithSecondPillarType.ApproximateBasedOnPreviousYear;
+            result = withSecondPillarType ?? WithSecondPillarType.None;
             return withSecondPillarType != null;
         }
 

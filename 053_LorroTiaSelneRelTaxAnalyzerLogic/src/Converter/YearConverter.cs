@@ -67,7 +67,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             {
                 this.Logger.DebugFormat("Can not convert value from '{0}' to a year", value);
                 // The target type is named "Year" in the message rather than Int32.
-                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, "Year"));
+                throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), "Year"));
             }
 
             this.Logger.DebugFormat("Converted value from '{0}' to '{1}'", value, year);

@@ -18,7 +18,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.ConverterLogic
         /// <summary>Converts the passed enum value to a framework standart type <see cref="T:System.String" />.</summary>
         /// <param name="value">The String representation of the enum that should be converted.</param>
         /// <returns>A framework standart type of type <see cref="T:System.String" />.</returns>
-        protected abstract string DoConvert(TSelneRel value);
+        protected virtual string DoConvert(TSelneRel value) => throw new System.NotImplementedException();
 
         /// <summary>Converts the passed string to a enum value.</summary>
         /// <param name="value">The String representation of the enum that should be converted.</param>
