@@ -1,0 +1,38 @@
+// Stand-in for ObroVik.MSO: the Excel application events of the COM add-in module, as the add-in
+// subscribes to them. The Raise methods play the host's part.
+using System;
+using System.ComponentModel;
+
+namespace ObroVik.MSO
+{
+    public delegate void OBDELIXExcelSheet_EventHandler(object sender, object sheet, object range);
+
+    public delegate void OBDELIXHostActiveObject_EventHandler(object sender, object hostObj);
+
+    public delegate void OBDELIXHostBeforeSave_EventHandler(object sender, OBDELIXHostBeforeSaveEventArgs e);
+
+    public class OBDELIXHostBeforeSaveEventArgs : EventArgs
+    {
+        public OBDELIXHostBeforeSaveEventArgs(object hostObject, bool saveAsUI) { HostObject = hostObject; SaveAsUI = saveAsUI; }
+
+        public object HostObject { get; }
+        public bool SaveAsUI { get; }
+        public bool Cancel { get; set; }
+    }
+
+    public class OBDELIXExcelAppEvents : Component
+    {
+        public OBDELIXExcelAppEvents() { }
+        public OBDELIXExcelAppEvents(IContainer container) { container?.Add(this); }
+
+        public event OBDELIXExcelSheet_EventHandler SheetChange;
+        public event OBDELIXHostActiveObject_EventHandler WorkbookOpen;
+        public event OBDELIXHostActiveObject_EventHandler WorkbookActivate;
+        public event OBDELIXHostBeforeSave_EventHandler WorkbookBeforeSave;
+
+        public void RaiseSheetChange(object sheet, object range) => SheetChange?.Invoke(this, sheet, range);
+        public void RaiseWorkbookOpen(object workbook) => WorkbookOpen?.Invoke(this, workbook);
+        public void RaiseWorkbookActivate(object workbook) => WorkbookActivate?.Invoke(this, workbook);
+        public void RaiseWorkbookBeforeSave(object workbook) => WorkbookBeforeSave?.Invoke(this, new OBDELIXHostBeforeSaveEventArgs(workbook, false));
+    }
+}
