@@ -9,7 +9,6 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
 
     using LorroTia.EvriVia.Logging;
     using LorroTia.SelneRel.BusinessObjects;
-    using LorroTia.SelneRel.Exceptions.BusinessObjects;
     using LorroTia.SelneRel.Modules.Tax1Migration.BusinessObjects;
     using LorroTia.SelneRel.Modules.Tax1Migration.Exceptions;
     using LorroTia.SelneRel.Modules.Tax1Migration.Logic;
@@ -438,12 +437,12 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
                 // of that year. An empty year leaves it null.
                 family.PartnershipSince = !string.IsNullOrEmpty(leadingTaxpayer.Heiratsjahr) ? new DateTime(int.Parse(leadingTaxpayer.Heiratsjahr, CultureInfo.InvariantCulture), 1, 1) : (DateTime?)null;
                 // "0" marks an owner. Any other value, including an empty one, counts as renter.
-                family.ResidenceType = leadingTaxpayer.Mieter == "0" ? ResidenceType.Owner : ResidenceType.Renter;
+                family.ResidenceType = leadingTaxpayer.Mieter == "0" ? ResidenceType.Owner : ResidenceType.Tenant;
 
                 this.MapPerson(leadingTaxpayer, family.PersonLeading, civilState, DenominationTypeMapper.Map(this.steuerdaten[steuerdatenKey].Konfession));
                 // A second person is mapped for a registered partnership, or for a marriage when a
                 // second person record exists.
-                if (civilState == CivilStateType.Partner || (civilState == CivilStateType.Married && this.familie.Person[1] != null))
+                if (civilState == CivilStateType.Regpartnership || (civilState == CivilStateType.Married && this.familie.Person[1] != null))
                 {
                     this.MapPerson(this.familie.Person[1], family.PersonSecond, civilState, DenominationTypeMapper.Map(this.steuerdaten[steuerdatenKey].KonfessionPartner));
                 }
@@ -880,14 +879,14 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
 
                 // A partnership of type Partner is always stored as PartnerSonstige for property
                 // sales, whether it comes from the file or from the family.
-                if (variant.RealEstatePartnership == RealEstatePartnershipType.Partner || (this.HasFamily && variant.Family.Partnership == PartnershipType.Partner))
+                if (variant.RealEstatePartnership == RealEstatePartnershipType.Registered || (this.HasFamily && variant.Family.Partnership == PartnershipType.Registered))
                 {
-                    variant.RealEstatePartnership = RealEstatePartnershipType.PartnerSonstige;
+                    variant.RealEstatePartnership = RealEstatePartnershipType.Concubinage;
                 }
 
                 // The property sale is always assigned to the leading family person, who is marked
                 // as the leading taxpayer.
-                variant.TaxPayerLeading.AssignedPersons = AssignedPersonsType.FamilyLeading;
+                variant.TaxPayerLeading.AssignedPersons = AssignedPersonsType.Leading;
                 if (!this.HasFamily)
                 {
                     variant.TaxPayerLeading.DenominationLeading = DenominationTypeMapper.Map(steuerData.Konfession);
@@ -1459,7 +1458,7 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
         private void MapIAAssets(SelneRelDataSteuererklaerung erklaerung, IncomeDetailAsset asset)
         {
             Logger.Debug("MapIAAssets");
-            asset.AssetType = AssetType.Common;
+            asset.AssetType = AssetType.Misc;
             asset.Income = this.GetDecimalValue(erklaerung.Vermoegensertrag);
             asset.Value = this.GetDecimalValue(erklaerung.Vermoegen);
         }
@@ -1474,7 +1473,7 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
             Logger.Debug("MapIADebt");
             debt.Amount = this.GetDecimalValue(erklaerung.Schulden);
             debt.Interests = this.GetDecimalValue(erklaerung.Schuldzinsen);
-            debt.DebtType = DebtType.UNDEFINED;
+            debt.DebtType = DebtType.Misc;
         }
 
         /// <summary>
@@ -1520,7 +1519,7 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
             foreach (SelneRelDataSteuererklaerungBeteiligungenBeteiligung beteiligung in beteiligungen)
             {
                 IncomeDetailAsset asset = assets[datasetsCount];
-                asset.AssetType = AssetType.QualifiedInvolvement;
+                asset.AssetType = AssetType.Participation;
                 asset.Description = beteiligung.Text;
                 asset.Income = this.GetDecimalValue(beteiligung.Dividende);
                 asset.IsBusinessAsset = beteiligung.GeschaeftsVermoegen == "1";
@@ -1641,7 +1640,7 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
 
             payment.Amount = this.GetDecimalValue(kapitalbetrag);
             payment.OnlyRatedefining = onlyRateDef;
-            payment.ProvidencecapitalType = ProvidenceCapitalType.CAPITALWITHTAXATONDEFAULT;
+            payment.ProvidencecapitalType = ProvidenceCapitalType.Retirement;
         }
 
         /// <summary>

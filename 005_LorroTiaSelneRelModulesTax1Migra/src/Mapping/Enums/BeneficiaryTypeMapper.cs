@@ -17,65 +17,65 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping.Enums
             switch (relationId)
             {
                 case "1":
-                    return BeneficiaryType.KinderOhneEigeneAnspruechePersonenzaehlungBVG;
+                    return BeneficiaryType.Spouse;
                 case "100":
-                    return BeneficiaryType.Lebenspartner;
+                    return BeneficiaryType.LifePartner;
                 case "9":
-                    return BeneficiaryType.NachgewieseneUnterstuetzung;
+                    return BeneficiaryType.LifePartner;
                 case "11":
-                    return BeneficiaryType.Witwe;
+                    return BeneficiaryType.Child;
                 case "12":
-                    return BeneficiaryType.WitweMitKinderrente;
+                    return BeneficiaryType.Grandchild;
                 case "13":
-                    return BeneficiaryType.Witwer;
+                    return BeneficiaryType.GreatGrandchild;
                 case "21":
-                    return BeneficiaryType.Wit_erTeilerwerbsunfaehig;
+                    return BeneficiaryType.Parent;
                 case "22":
-                    return BeneficiaryType.Wit_erTeilerwerbsunfaehigMitKinderrente;
+                    return BeneficiaryType.Sibling;
                 case "23":
-                    return BeneficiaryType.Geschiedener;
+                    return BeneficiaryType.Nephew;
                 case "24":
-                    return BeneficiaryType.Geschiedene;
+                    return BeneficiaryType.Grandnephew;
                 case "31":
-                    return BeneficiaryType.AlterWit_erGeschiedenerMitEinemKind;
+                    return BeneficiaryType.Grandparent;
                 case "32":
-                    return BeneficiaryType.AlterWit_erGeschiedenerMitMehrerenKindern;
+                    return BeneficiaryType.Uncle;
                 case "33":
-                    return BeneficiaryType.Kinder_oderGeschiedenenrenteBeiWiederverheiratung;
+                    return BeneficiaryType.Cousin;
                 case "41":
-                    return BeneficiaryType.InvaliderWitwerWitwe;
+                    return BeneficiaryType.GreatGrandparent;
                 case "42":
-                    return BeneficiaryType.InvaliderWitwerWitweMitKindern;
+                    return BeneficiaryType.GrandUncle;
                 case "43":
-                    return BeneficiaryType.InvalideGeschiedene;
+                    return BeneficiaryType.SecondCousin;
                 case "2":
-                    return BeneficiaryType.Ausbildungskinder;
+                    return BeneficiaryType.Child;
                 case "3":
-                    return BeneficiaryType.InvalideKinder;
+                    return BeneficiaryType.Child;
                 case "4":
-                    return BeneficiaryType.Scheidungskinder;
+                    return BeneficiaryType.Child;
                 case "61":
-                    return BeneficiaryType.AltrenteBetagte;
+                    return BeneficiaryType.Stepchild;
                 case "62":
-                    return BeneficiaryType.AltrenteWitwenWitwer;
+                    return BeneficiaryType.Stepparent;
                 case "63":
-                    return BeneficiaryType.AltrenteInvaliditaet;
+                    return BeneficiaryType.Stepsibling;
                 case "64":
-                    return BeneficiaryType.AltrenteGeschiedene;
+                    return BeneficiaryType.StepUncle;
                 case "65":
-                    return BeneficiaryType.Jahresrente_Kinderrente;
+                    return BeneficiaryType.StepNephew;
                 case "66":
-                    return BeneficiaryType.Jahresrente_BasisKinderrente;
+                    return BeneficiaryType.StepGrandchild;
                 case "69":
-                    return BeneficiaryType.Jahresrente_KinderOhneEigeneAnspruechePersonenzaehlungBVG;
+                    return BeneficiaryType.HalfSibling;
                 case "71":
-                    return BeneficiaryType.AeltererWit_er;
+                    return BeneficiaryType.FosterChild;
                 case "72":
-                    return BeneficiaryType.AeltereGeschiedene;
+                    return BeneficiaryType.FosterParent;
                 case "91":
-                    return BeneficiaryType.LeistungDer_Us;
+                    return BeneficiaryType.Employee;
                 default:
-                    return BeneficiaryType.Unknown;
+                    return BeneficiaryType.Unrelated;
             }
         }
     }

@@ -19,13 +19,13 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping.Enums
             switch (state)
             {
                 case "v":
-                    return CivilStateType.Verheiratet;
+                    return CivilStateType.Married;
 
                 case "p":
-                    return CivilStateType.Partnerschaft;
+                    return CivilStateType.Regpartnership;
 
                 case "u":
-                    return CivilStateType.Ledig;
+                    return CivilStateType.Single;
 
                 default:
                     return null;

@@ -13,13 +13,13 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping.Enums
             switch (denomination)
             {
                 case "pr":
-                    return DenominationType.ReformiertPresbyterianisch;
+                    return DenominationType.Evangelical;
                 case "rk":
-                    return DenominationType.RomischKatholisch;
+                    return DenominationType.RomanCatholic;
                 case "div":
                 case "ck":
                 case "j":
-                    return DenominationType.Andere;
+                    return DenominationType.Other;
                 default:
                     return null;
             }

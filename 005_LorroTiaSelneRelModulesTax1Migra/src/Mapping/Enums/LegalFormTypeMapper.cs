@@ -13,23 +13,23 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping.Enums
             switch (legalForm)
             {
                 case 1:
-                    return LegalFormType.ParatischeLandeskirche;
+                    return LegalFormType.OtherLegalEntity;
                 case 2:
-                    return LegalFormType.Stiftung;
+                    return LegalFormType.Foundation;
                 case 3:
-                    return LegalFormType.Verein;
+                    return LegalFormType.Association;
                 case 4:
-                    return LegalFormType.AnstaltAnderOeffentlRechtlicheKperschaft;
+                    return LegalFormType.OtherLegalEntity;
                 case 5:
-                    return LegalFormType.KirchGemeGoeGem;
+                    return LegalFormType.OtherLegalEntity;
                 case 6:
-                    return LegalFormType.Staat;
+                    return LegalFormType.OtherLegalEntity;
                 case 7:
-                    return LegalFormType.TeilDerStaatlOrganisation;
+                    return LegalFormType.OtherLegalEntity;
                 case 8:
-                    return LegalFormType.Bistum;
+                    return LegalFormType.OtherLegalEntity;
                 default:
-                    return LegalFormType.BistumArt56BuchstChealtR54AbsGgemaess51AbsIR41AltR52AbsIR118GenOertlKorporKircheGemEinrichtung;
+                    return LegalFormType.OtherLegalEntity;
             }
         }
     }

@@ -17,11 +17,11 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping.Enums
             switch (zivilstand)
             {
                 case "u":
-                    return PartnershipType.Ledig;
+                    return PartnershipType.Single;
                 case "p":
-                    return PartnershipType.InPartnerschaftLebend;
+                    return PartnershipType.Registered;
                 case "v":
-                    return PartnershipType.Verheiratet;
+                    return PartnershipType.Marriage;
                 default:
                     return null;
             }
@@ -41,15 +41,15 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping.Enums
 
             switch (family.Partnership)
             {
-                case PartnershipType.GetrenntLebend:
+                case PartnershipType.Separated:
                     return "u";
-                case PartnershipType.Verheiratet:
+                case PartnershipType.Marriage:
                     return "v";
-                case PartnershipType.InPartnerschaftLebend:
+                case PartnershipType.Registered:
                     return "p";
-                case PartnershipType.GeschiedenInPartnerschaft:
+                case PartnershipType.Concubinage:
                     return "v";
-                case PartnershipType.Ledig:
+                case PartnershipType.Single:
                     return "u";
 
 

@@ -19,11 +19,11 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping.Enums
             // result is Hauptteil.
             if (zivilstand == "v" || zivilstand == "p" || kinderZahl > 0)
             {
-                return TariffType.Zweiteilig;
+                return TariffType.Reduced;
             }
             else
             {
-                return TariffType.Hauptteil;
+                return TariffType.I;
             }
         }
     }
