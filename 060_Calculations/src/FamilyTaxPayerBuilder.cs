@@ -25,11 +25,11 @@ internal class FamilyTaxPayerBuilder
         var providenceCapital = new ProvidenceCapitalTaxPayerResult
         {
             TaxPayerId = parameter.TaxPayer.Id,
-            DenominationLeading = FamilyCalculator.GetNumberDenominationPersons(
+            DenominationLeading = FamilyCalculator.GetDenominationFromAssignedPerson(
                 parameter.TaxPayer.AssignedPersons,
                 parameter.TaxPayer.DenominationLeading,
                 parameter.TaxPayer.DenominationSecond, parameter.Family, true),
-            DenominationSecond = FamilyCalculator.GetNumberDenominationPersons(
+            DenominationSecond = FamilyCalculator.GetDenominationFromAssignedPerson(
                 parameter.TaxPayer.AssignedPersons,
                 parameter.TaxPayer.DenominationLeading,
                 parameter.TaxPayer.DenominationSecond, parameter.Family, false)
@@ -63,30 +63,30 @@ internal class FamilyTaxPayerBuilder
         // Defaults to Mr with no person when the assignment type matches no case, or for the
         // second partner when only the second person is assigned.
         Person person = null;
-        GenderType? majorPersonGender = GenderType.Mr;
-        gender = gender ?? GenderType.Mr;
+        GenderType? majorPersonGender = GenderType.Male;
+        gender = gender ?? GenderType.Male;
         // A null reference gender counts as Mr, so otherGender is then Mrs.
-        var otherGender = gender == GenderType.Mr ? GenderType.Mrs : GenderType.Mr;
+        var otherGender = gender == GenderType.Male ? GenderType.Female : GenderType.Male;
         switch (parameter.TaxPayer.AssignedPersons)
         {
-            case AssignedPersonsType.PersonLeading:
-            case AssignedPersonsType.MultiplePersons:
+            case AssignedPersonsType.Leading:
+            case AssignedPersonsType.Both:
             {
                 if (leading)
                 {
                     person = parameter.Family?.PersonLeading;
-                    majorPersonGender = GenderType.Mr;
+                    majorPersonGender = GenderType.Male;
                 }
                 else
                 {
                     person = parameter.Family?.PersonSecond;
                     // In a major-part partnership the second partner defaults to the same gender
                     // as the leading one; otherwise to the opposite.
-                    majorPersonGender = partnership == PartnershipType.MajorPart ? gender : otherGender;
+                    majorPersonGender = partnership == PartnershipType.Registered ? gender : otherGender;
                 }
             }
                 break;
-            case AssignedPersonsType.PersonSecond:
+            case AssignedPersonsType.Second:
             {
                 if (leading)
                 {

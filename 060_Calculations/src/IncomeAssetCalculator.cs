@@ -54,11 +54,10 @@ internal class IncomeAssetCalculator
         var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(detailNotUsed.Ordinal, detailNotUsed.Canton);
 
         // For a participation, this flag is true only below the canton minimum part, so a
-        // qualifying participation never also gets this reduction. Commercial and life insurance
-        // assets never get it.
+        // qualifying participation never also gets this reduction. Life insurance assets never
+        // get it.
         result.AssetIncomeReducedTaxation =
             isReducedTaxationPossible &&
-            detailNotUsed.Detail.AssetType != AssetType.Commercial &&
             detailNotUsed.Detail.AssetType != AssetType.LifeInsurance &&
             (detailNotUsed.Detail.AssetType != AssetType.Participation ||
                 detailNotUsed.Detail.ParticipationPart < qualParticipationMinPart);
@@ -93,8 +92,8 @@ internal class IncomeAssetCalculator
         // give zero.
         switch (detailNotUsed.Detail.AssetType)
         {
-            case AssetType.SavingsAccount:
-            case AssetType.OtherForeignMoney:
+            case AssetType.Savings:
+            case AssetType.Account:
                 return detailNotUsed.Detail.Income;
             default:
                 return decimal.Zero;

@@ -13,7 +13,7 @@ internal class ThirdPartyChildCareCalculator
 {
     public DetailThirdPartyChildCareResult CalculateThirdPartyChildCare(ChildParameterBase<IncomeDetailThirdPartyChildCare> taxableIncomeDataIntern)
     {
-        decimal responsibilityPart = Converter.ChildrenResponsibilityConverter.Convert(taxableIncomeDataIntern.Responsibility);
+        decimal responsibilityPart = LorroTia.SelneRel.BusinessObjects.Converter.ChildrenResponsibilityConverter.Convert(taxableIncomeDataIntern.Responsibility);
         ThirdPartyCareChild thirdPartyCareChild = new ThirdPartyCareChild
         {
             DateOfBirth = taxableIncomeDataIntern.BirthDate,

@@ -405,7 +405,7 @@ internal class IncomeCalculator
             BirthDate = birthDate ?? DateTime.Today,
             Canton = domicile.DomicileData.Canton,
             ChildAmount = detail.EffectiveCosts,
-            Responsibility = detail.Responsibility.GetValueOrDefault(ChildrenResponsibilityType.Both)
+            Responsibility = detail.Responsibility.GetValueOrDefault(ChildrenResponsibilityType.Full)
         };
         return new ThirdPartyChildCareCalculator().CalculateThirdPartyChildCare(parameter);
     }

@@ -294,14 +294,14 @@ internal static class IncomeTaxCalculator
         // returned.
         if (isSecondPillarLeading && isSecondPillarSecond)
         {
-            return WithSecondPillarType.BothLoB;
+            return WithSecondPillarType.TwoPartners;
         }
 
         if (isSecondPillarLeading || isSecondPillarSecond)
         {
-            return WithSecondPillarType.OneLoB;
+            return WithSecondPillarType.OnePartnerOrSingle;
         }
 
-        return WithSecondPillarType.WithoutLoB;
+        return WithSecondPillarType.None;
     }
 }

@@ -142,14 +142,13 @@ internal class IncomeTaxableValueCalculator
         decimal decRateParticipationMin = TaxWrapper.Instance.QualParticipationMinPart(calcData.AssetYear, calcData.Canton);
 
         // If the domicile or its income details are null, this yields null and the method returns
-        // null. Lottery winnings and life insurance are never counted. A stock is counted only
+        // null. Life insurance is never counted. A stock is counted only
         // while its participation part is below the cantonal minimum for a qualified
         // participation; for example, with a minimum of 10, a 5 part counts and a 10 part does
         // not.
         IEnumerable<int> assetIds = calcData.Domicile?.IncomeDetails?.Assets
-            .Where(x => x.AssetType != AssetType.LotteryWinnings
-                        && x.AssetType != AssetType.LifeInsurance
-                        && (x.AssetType != AssetType.Stock || x.ParticipationPart < decRateParticipationMin))
+            .Where(x => x.AssetType != AssetType.LifeInsurance
+                        && (x.AssetType != AssetType.Participation || x.ParticipationPart < decRateParticipationMin))
             .Select(x => x.Id);
 
         if (assetIds == null)
@@ -260,7 +259,7 @@ internal class IncomeTaxableValueCalculator
 
     private decimal GetParticipationIncome(TaxPayerCalculationState calcData, bool isBusiness)
     {
-        return calcData.AssetDetails.Where(x => x.Key.IsBusinessAsset == isBusiness && x.Key.AssetType == AssetType.Stock).Sum(x => x.Key.Income);
+        return calcData.AssetDetails.Where(x => x.Key.IsBusinessAsset == isBusiness && x.Key.AssetType == AssetType.Participation).Sum(x => x.Key.Income);
     }
 
     private decimal GetPrivilegedIncomeCanton(TaxPayerCalculationState calcData, bool isBusiness)
@@ -280,12 +279,12 @@ internal class IncomeTaxableValueCalculator
 
     private decimal GetParticipationIncomeCanton(TaxPayerCalculationState calcData, bool isBusiness)
     {
-        return calcData.AssetDetails.Where(x => x.Key.IsBusinessAsset == isBusiness && x.Key.AssetType == AssetType.Stock).Sum(x => x.Value.IncomeCanton);
+        return calcData.AssetDetails.Where(x => x.Key.IsBusinessAsset == isBusiness && x.Key.AssetType == AssetType.Participation).Sum(x => x.Value.IncomeCanton);
     }
 
     private decimal GetParticipationIncomeFederal(TaxPayerCalculationState calcData, bool isBusiness)
     {
-        return calcData.AssetDetails.Where(x => x.Key.IsBusinessAsset == isBusiness && x.Key.AssetType == AssetType.Stock).Sum(x => x.Value.IncomeFederal);
+        return calcData.AssetDetails.Where(x => x.Key.IsBusinessAsset == isBusiness && x.Key.AssetType == AssetType.Participation).Sum(x => x.Value.IncomeFederal);
     }
 
     private decimal? CalculateSecondIncome(TaxPayerCalculationState calcData)
@@ -303,10 +302,10 @@ internal class IncomeTaxableValueCalculator
         Collection<IncomeDetailBusiness> businessDetails = new Collection<IncomeDetailBusiness>();
         // Business details from every domicile are pooled, so the business profit of each person
         // covers all domiciles, while the purchase figures come from the main domicile only.
-        ForEachAction.ForEach(calcData.TaxPayer.Domiciles, domicile => AddRangToList.AddRange(businessDetails, domicile.IncomeDetails.Business));
+        ForEachAction.ForEach(calcData.TaxPayer.Domiciles, domicile => CollectionExtensions.AddRange(businessDetails, domicile.IncomeDetails.Business));
 
-        decimal decBusinessProfitLeading = IncomeTaxCalculator.SumBusinessProfit(TargetPersonType.MainPerson, businessDetails);
-        decimal decBusinessProfitSecond = IncomeTaxCalculator.SumBusinessProfit(TargetPersonType.SecondPerson, businessDetails);
+        decimal decBusinessProfitLeading = IncomeTaxCalculator.SumBusinessProfit(TargetPersonType.Leading, businessDetails);
+        decimal decBusinessProfitSecond = IncomeTaxCalculator.SumBusinessProfit(TargetPersonType.Second, businessDetails);
 
         decimal decLeadIncome = IncomeTaxCalculator.SumNonNegativeTotal(purchaseResult.NetIncomeLeading, purchaseResult.OccupationalExpensesTotalCantonLeading, decBusinessProfitLeading, mainDomicile.IncomeDetails.Purchase.OtherIncomeLeading);
         decimal decSecondIncome = IncomeTaxCalculator.SumNonNegativeTotal(purchaseResult.NetIncomeSecond, purchaseResult.OccupationalExpensesTotalCantonSecond, decBusinessProfitSecond, mainDomicile.IncomeDetails.Purchase.OtherIncomeSecond);
@@ -386,13 +385,13 @@ internal class IncomeTaxableValueCalculator
 
         // For Luzern, only domiciles located in Luzern count; every other canton counts all
         // domiciles.
-        if (calcData.Canton != CantonType.LUZERN)
+        if (calcData.Canton != CantonType.LU)
         {
             relevantDomicileIds = calcData.TaxPayer.Domiciles.Select(x => x.Id);
         }
         else
         {
-            relevantDomicileIds = calcData.TaxPayer.Domiciles.Where(x => x.DomicileData.Canton == CantonType.LUZERN).Select(x => x.Id);
+            relevantDomicileIds = calcData.TaxPayer.Domiciles.Where(x => x.DomicileData.Canton == CantonType.LU).Select(x => x.Id);
         }
 
         domicileIds.AddRange(relevantDomicileIds);

@@ -130,7 +130,7 @@ class IncomeVariantDetailCalculator
             tariffType = CalculateTariffFederal(family, isLeadingTaxPayer, partnershipType, month,
                                                 taxPayerResult.ChildrenCount, taxPayerResult.ChildrenResponsibility,
                                                 otherTaxPayerResult?.ChildrenCount ?? 0,
-                                                otherTaxPayerResult?.ChildrenResponsibility ?? ChildrenResponsibilityType.TaxPayer2,
+                                                otherTaxPayerResult?.ChildrenResponsibility ?? ChildrenResponsibilityType.None,
                                                 netIncomeSum, otherTaxPayernetIncomeSum);
 
          // A tariff set on the tax payer wins over the calculated federal tariff.
@@ -155,7 +155,7 @@ class IncomeVariantDetailCalculator
                                         taxPayerResult.ChildrenCount,
                                         taxPayerResult.ChildrenResponsibility,
                                         otherTaxPayerResult?.ChildrenCount ?? 0,
-                                        otherTaxPayerResult?.ChildrenResponsibility ?? ChildrenResponsibilityType.TaxPayer2,
+                                        otherTaxPayerResult?.ChildrenResponsibility ?? ChildrenResponsibilityType.None,
                                         netIncomeSum, otherTaxPayernetIncomeSum);
 
                // A tariff set on the domicile wins over the calculated cantonal tariff.

@@ -135,12 +135,12 @@ internal class InheritanceGiftCalculator
         // An explicitly given inherited amount takes precedence over the computed one for the
         // transfer tax base.
         var value = domicile.TaxableValue.InheritedAmount.HasValue ? domicile.TaxableValue.InheritedAmount.Value : domicileResult.TaxableValueResult.InheritedAmount;
-        if (!domicile.IsRealEstate || domicile.RealestateTransferTaxType == RealestateSaleTransferTaxTariffType.NoRealestateTax)
+        if (!domicile.IsRealEstate || domicile.RealestateTransferTaxType == RealestateSaleTransferTaxTariffType.NoTax)
         {
             return new RealestateSaleTransferTaxesResult();
         }
 
-        var isCapitalGainsTax = (domicile.RealestateTransferTaxType == RealestateSaleTransferTaxTariffType.CapitalGainsTax);
+        var isCapitalGainsTax = (domicile.RealestateTransferTaxType == RealestateSaleTransferTaxTariffType.ReducedTax);
         return TaxWrapper.Instance.GetTaxesRealestateTransfer(domicileResult.Canton, variant.Year, domicileResult.Municipality, value, isCapitalGainsTax, domicile.IsSelfHabitated);
     }
 

@@ -120,8 +120,8 @@ internal class InheritanceGiftTaxableValueCalculator
         // The exemption is looked up per year, canton, relationship type and gift flag; the
         // domicile canton overrides the variant canton when set.
         int year = variant.Year;
-        int canton = domicile.Canton.HasValue ? domicile.Canton.Value : variant.Canton;
-        int relationshipType = taxPayer.RelationshipType;
+        CantonType canton = domicile.Canton.HasValue ? domicile.Canton.Value : variant.Canton;
+        BeneficiaryType relationshipType = taxPayer.RelationshipType;
         bool isHeritage = variant.IsGift;
         decimal allowance = TaxWrapper.Instance.ExcemptionGiftHeritage(year, canton, relationshipType, isHeritage);
 

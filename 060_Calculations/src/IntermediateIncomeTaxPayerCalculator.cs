@@ -24,20 +24,20 @@ class IntermediateIncomeTaxPayerCalculator
 
       IntermediateIncomeTaxPayerResult result = new IntermediateIncomeTaxPayerResult();
 
-      // Both denominations come from the same FamilyCalculator.GetDenominationLeading call, and
+      // Both denominations come from the same FamilyCalculator.GetDenominationFromAssignedPerson call, and
       // only the isLeading flag differs: true gives the leading denomination, false the second.
       IncomeTaxPayerResult incomeTaxPayerResult = new IncomeTaxPayerResult
                                             {
                                                TaxPayerId = parameter.TaxPayer.Id,
                                                DenominationLeading =
-                                                  FamilyCalculator.GetDenominationLeading(
+                                                  FamilyCalculator.GetDenominationFromAssignedPerson(
                                                      parameter.TaxPayer.AssignedPersons,
                                                      parameter.TaxPayer.DenominationLeading,
                                                      parameter.TaxPayer.DenominationSecond, 
                                                      parameter.Family,
                                                      isLeading: true),
                                                DenominationSecond =
-                                                  FamilyCalculator.GetDenominationLeading(
+                                                  FamilyCalculator.GetDenominationFromAssignedPerson(
                                                      parameter.TaxPayer.AssignedPersons,
                                                      parameter.TaxPayer.DenominationLeading,
                                                      parameter.TaxPayer.DenominationSecond,

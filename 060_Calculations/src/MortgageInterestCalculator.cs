@@ -34,8 +34,8 @@ class MortgageInterestCalculator
       // person is assigned, that person's year goes into the leading slot.
       switch (assignedPersons)
       {
-         case AssignedPersonsType.PersonLeading:
-         case AssignedPersonsType.PersonLeadingPersonSecond:
+         case AssignedPersonsType.Leading:
+         case AssignedPersonsType.Both:
             if (family == null)
             {
                // Without a family both years are null, and the wrapper is still called with null.
@@ -43,7 +43,7 @@ class MortgageInterestCalculator
             }
 
             return GetDateLeadingPerson(family);
-         case AssignedPersonsType.PersonSecond:
+         case AssignedPersonsType.Second:
 
             int? dateLeadingPerson = default;
             if (family != null

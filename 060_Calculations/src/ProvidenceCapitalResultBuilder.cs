@@ -192,7 +192,7 @@ internal class ProvidenceCapitalResultBuilder
         result.DomicileResult = domicileResult;
 
 
-        FamilyCalculator.CalculateFamilyParameter(domicile.Year, taxPayer.TaxPayer.AssignedPersons, domicile.ChildrenCount,
+        FamilyCalculator.CalculateChildCountChildrenResponsibilityTypeAndChildParameters(domicile.Year, taxPayer.TaxPayer.AssignedPersons, domicile.ChildrenCount,
             domicile.ChildrenResponsibility, family, out int childrenCount, out _, out _, out var childrenResponsibility, 
             out _);
         domicileResult.ChildrenCount = childrenCount;

@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.RealestateGain;
-using LorroTia.SelneRel.TaxCalculation.BusinessObjects.RealestateGain.TaxableValue;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using LorroTia.SelneRel.TaxCalculation.Wrapper;
@@ -386,12 +385,12 @@ internal class RealestateSaleGainCalculator
 	private RealestateSaleTransferTaxesResult GetTaxeRealestateTransfer(RealestateSaleDomicile realestateSaleDomicile)
 	{
 		// Exempt sales get an empty result with no lookup of transfer tax.
-		if (realestateSaleDomicile.TaxableValue.TransferTaxTariff == RealestateSaleTransferTaxTariffType.Exempted)
+		if (realestateSaleDomicile.TaxableValue.TransferTaxTariff == RealestateSaleTransferTaxTariffType.NoTax)
 		{
 			return new RealestateSaleTransferTaxesResult();
 		}
 
-		bool extended = (realestateSaleDomicile.TaxableValue.TransferTaxTariff == RealestateSaleTransferTaxTariffType.Extended);
+		bool extended = (realestateSaleDomicile.TaxableValue.TransferTaxTariff == RealestateSaleTransferTaxTariffType.ReducedTax);
 
 	    var transferTax = TaxWrapper.Instance.GetTaxesRealestateTransfer(realestateSaleDomicile.DomicileData.Canton, realestateSaleDomicile.SaleDate.Year,
 	        realestateSaleDomicile.DomicileData.Municipality, realestateSaleDomicile.TaxableValue.SalePrice, extended,

@@ -313,7 +313,7 @@ internal class RepartitionCalculator
         domicileData.DetailResult.RepartitionAssets.RepartitionDifference = domicileData.DetailResult.RepartitionAssets.TaxableValuePerspectiveOfCanton - domicileData.DetailResult.RepartitionAssets.RepartitionValueTwo;
         incomeTaxPayerResult.RepartitionAssets.RepartitionDifference += domicileData.DetailResult.RepartitionAssets.RepartitionDifference;
 
-        var separateAssetsBusinessIds = domicile.IncomeDetails.Business.Where(b => b.BusinessType == BusinessType.BusinessExploitationH1Plus).Select(b => b.Id);
+        var separateAssetsBusinessIds = domicile.IncomeDetails.Business.Where(b => b.BusinessType == BusinessType.CollectiveCompany).Select(b => b.Id);
         domicileData.DetailResult.RepartitionAssets.SeparateAssetsCollective = domicileData.DetailResult.BusinessResults.Where(b => separateAssetsBusinessIds.Contains(b.Id)).Sum(b => b.Assets);
 
         incomeTaxPayerResult.RepartitionAssets.SeparateAssetsCollective += domicileData.DetailResult.RepartitionAssets.SeparateAssetsCollective;
@@ -491,15 +491,15 @@ internal class RepartitionCalculator
     {
         if (isMainTaxDomicile)
         {
-            return RepartitionDomicileType.MainTaxDomicile;
+            return RepartitionDomicileType.Main;
         }
 
         if (!incomeDomicileResult.DetailResult.BusinessResults.Any())
         {
-            return RepartitionDomicileType.RealEstateLocation;
+            return RepartitionDomicileType.RealEstate;
         }
 
-        return RepartitionDomicileType.BusinessLocation;
+        return RepartitionDomicileType.Business;
     }
 
     /// <summary>
@@ -613,7 +613,7 @@ internal class RepartitionCalculator
         // if its value meets the minimum value when that value is positive; a zero minimum value
         // disables the value test.
         var movablePropertyQualifiedParticipations = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.Securities && a.IsBusinessAsset == false && (a.ParticipationPart >= qualifiedParticipationMin || (a.Value >= qualifiedParticipationMinValue && qualifiedParticipationMinValue > 0))).Sum(a => a.Value);
-        var movablePropertySecuritiesWithoutQualifiedParticipations = incomeDomicile.IncomeDetails.Assets.Where(a => (a.AssetType == AssetType.OptionsDerivates || a.AssetType == AssetType.Securities) && a.IsBusinessAsset == false).Sum(a => a.Value) -
+        var movablePropertySecuritiesWithoutQualifiedParticipations = incomeDomicile.IncomeDetails.Assets.Where(a => (a.AssetType == AssetType.Securities || a.AssetType == AssetType.Securities) && a.IsBusinessAsset == false).Sum(a => a.Value) -
                                                                       movablePropertyQualifiedParticipations;
 
         // Non-main domiciles count only securities and business assets; accounts, insurance,
@@ -636,11 +636,11 @@ internal class RepartitionCalculator
             return;
         }
 
-        var movablePropertyAccounts = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.Account || a.AssetType == AssetType.Cash).Sum(a => a.Value);
+        var movablePropertyAccounts = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.Account || a.AssetType == AssetType.Account).Sum(a => a.Value);
         var movablePropertyLifeInsurance = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.LifeInsurance).Sum(a => a.Value);
-        var movablePropertyVehicles = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.Movable).Sum(a => a.Value);
-        var movablePropertyUndistributedInheritances = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.UndistribuedInheritance).Sum(a => a.Value);
-        var movablePropertyOtherAssets = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.Other).Sum(a => a.Value);
+        var movablePropertyVehicles = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.Vehicles).Sum(a => a.Value);
+        var movablePropertyUndistributedInheritances = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.UndistributedInheritance).Sum(a => a.Value);
+        var movablePropertyOtherAssets = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.Misc).Sum(a => a.Value);
 
         incomeDomicileResult.DetailResult.RepartitionAssets.MovablePropertyLifeInsurance = movablePropertyLifeInsurance;
 
@@ -683,7 +683,7 @@ internal class RepartitionCalculator
         decimal qualifiedParticipationMinValue = TaxWrapper.Instance.QualParticipationMinValue(taxYear, incomeDomicile.DomicileData.Canton);
 
         var businessQualifiedParticipations = incomeDomicile.IncomeDetails.Assets.Where(a => a.AssetType == AssetType.Securities && a.IsBusinessAsset && (a.ParticipationPart >= qualifiedParticipationMin || (a.Value >= qualifiedParticipationMinValue && qualifiedParticipationMinValue > 0))).Sum(a => a.Value);
-        var businessSecuritiesWithoutQualifiedParticipations = incomeDomicile.IncomeDetails.Assets.Where(a => (a.AssetType == AssetType.OptionsDerivates || a.AssetType == AssetType.Securities) && a.IsBusinessAsset).Sum(a => a.Value) -
+        var businessSecuritiesWithoutQualifiedParticipations = incomeDomicile.IncomeDetails.Assets.Where(a => (a.AssetType == AssetType.Securities || a.AssetType == AssetType.Securities) && a.IsBusinessAsset).Sum(a => a.Value) -
                                                                businessQualifiedParticipations;
 
         incomeDomicileResult.DetailResult.RepartitionAssets.MovablePropertyQualifiedParticipationsBusinessAssets = businessQualifiedParticipations;
@@ -693,7 +693,7 @@ internal class RepartitionCalculator
 
         // Only the HEV business type counts toward business assets at this step; other business
         // types are left out of BusinessTotal here.
-        var hevBusinesses = incomeDomicile.IncomeDetails.Business.Where(b => b.BusinessType == BusinessType.BusinessExploitationHEV);
+        var hevBusinesses = incomeDomicile.IncomeDetails.Business.Where(b => b.BusinessType == BusinessType.SoleProprietorship);
 
         incomeDomicileResult.DetailResult.RepartitionAssets.BusinessTotal = incomeDomicileResult.DetailResult.BusinessResults
                                                                                .Where(b => hevBusinesses.Select(h => h.Id).Contains(b.Id))
@@ -712,7 +712,7 @@ internal class RepartitionCalculator
         foreach (var detailBusinessResult in incomeDomicileResult.DetailResult.BusinessResults) {
             var businessDetails = incomeDomicile.IncomeDetails.Business.Single(b => b.Id == detailBusinessResult.Id);
 
-            detailBusinessResult.RepartitionAssets.BusinessAssets = businessDetails.BusinessType == BusinessType.BusinessExploitationHEV ? detailBusinessResult.Assets : 0;
+            detailBusinessResult.RepartitionAssets.BusinessAssets = businessDetails.BusinessType == BusinessType.SoleProprietorship ? detailBusinessResult.Assets : 0;
 
             if (!incomeDomicile.IsMainTaxDomicile) {
                 detailBusinessResult.RepartitionAssets.OpeningBalance = businessDetails.OpeningBalance.GetValueOrDefault();

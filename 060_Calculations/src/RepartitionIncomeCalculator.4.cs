@@ -43,7 +43,7 @@ internal partial class RepartitionIncomeCalculator
 
         // Age, child parameters and the partnership-denominator flag are worked out once here and
         // shared by every domicile, so each domicile uses the same family situation.
-        FamilyCalculator.CalculateFromCountChidren( liveYear, incomeTaxPayer.AssignedPersons
+        FamilyCalculator.CalculateChildCountChildrenResponsibilityTypeAndChildParameters( liveYear, incomeTaxPayer.AssignedPersons
                                                   , incomeTaxPayer.ChildrenCount
                                                   , incomeTaxPayer.ChildrenResponsibility
                                                   , family

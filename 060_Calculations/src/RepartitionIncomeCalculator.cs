@@ -4,7 +4,6 @@ using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Exceptions;
 using LorroTia.SelneRel.TaxCalculation.Wrapper;
-using LorroTia.SelneRel.BusinessObjects.AddressAsset;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
 
 internal partial class RepartitionIncomeCalculator

@@ -62,7 +62,7 @@ internal class TaxPayerResultBuilder
         var result = new RealestateSaleTaxPayerResult()
         {
             TaxPayerId = taxPayer.Id,
-            DenominationLeading = FamilyCalculator.CalculateDenomination( taxPayer.AssignedPersons, taxPayer.DenominationLeading, taxPayer.DenominationLeading, variant.Family, true)
+            DenominationLeading = FamilyCalculator.GetDenominationFromAssignedPerson( taxPayer.AssignedPersons, taxPayer.DenominationLeading, taxPayer.DenominationLeading, variant.Family, true)
         };
 
         return result;

@@ -24,12 +24,12 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Common
         #region Public Methods
 
         /// <summary>
-        /// With no family the default is NotSet; an overridden value, when given, is resolved
+        /// With no family the default is Single; an overridden value, when given, is resolved
         /// against that default by the utility.
         /// </summary>
         public static PartnershipType GetPartnership(Family family, PartnershipType? overridden)
         {
-            var defaultValue = family == null ? PartnershipType.NotSet : family.Partnership;
+            var defaultValue = family == null ? PartnershipType.Single : family.Partnership;
             return Utilities.GetValueFromOverriddenOrDefaultValue(overridden, defaultValue);
         }
 
@@ -44,21 +44,21 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Common
                 partnership = family.Partnership;
 
             if (!partnership.HasValue)
-                return AssignedPersonsType.LeadingTaxPayer;
+                return AssignedPersonsType.Leading;
 
-            // Only the two non-separate taxing kinds assign the person to the second taxpayer;
-            // every other value assigns the leading one.
-            return partnership.Value == PartnershipType.Not_Seperate_Taxing_With_Tax_Reduction_For_Second || partnership.Value == PartnershipType.Not_Seperate_Taxing_Without_Tax_Reduction_For_Second ? AssignedPersonsType.SecondTaxPayer : AssignedPersonsType.LeadingTaxPayer;
+            // Only the two jointly taxed kinds give the leading taxpayer both persons; every other
+            // value assigns the leading one alone.
+            return partnership.Value == PartnershipType.Marriage || partnership.Value == PartnershipType.Registered ? AssignedPersonsType.Both : AssignedPersonsType.Leading;
         }
 
         /// <summary>
         /// True for non-separate taxing, where the second person is counted within the leading
         /// taxpayer's calculation.
         /// </summary>
-        public static bool IsSecondPersonActive(PartnershipType partnership)
+        public static bool IsSecondPersonActive(this PartnershipType partnership)
         {
-            return partnership == PartnershipType.Not_Seperate_Taxing_With_Tax_Reduction_For_Second ||
-                   partnership == PartnershipType.Not_Seperate_Taxing_Without_Tax_Reduction_For_Second;
+            return partnership == PartnershipType.Marriage ||
+                   partnership == PartnershipType.Registered;
         }
 
         /// <summary>
@@ -67,8 +67,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Common
         /// </summary>
         public static bool IsSecondTaxPayerActive(PartnershipType partnershipType)
         {
-            return (partnershipType == PartnershipType.Seperate_Taxing_With_Tax_Reduction_For_Second ||
-                    partnershipType == PartnershipType.Seperate_Taxing_Without_Tax_Reduction_For_Second);
+            return (partnershipType == PartnershipType.Concubinage ||
+                    partnershipType == PartnershipType.Separated);
         }
 
         public static void SetChildDefaultValuesForFamily(Family family, Child child)

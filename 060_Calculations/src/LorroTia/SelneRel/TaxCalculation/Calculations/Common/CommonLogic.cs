@@ -185,7 +185,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Common
             return TaxWrapper.Instance.TaxesGiftHeritageWithMunicipality(canton, year);
         }
 
-        public static Version GetDataVersion()
+        public static System.Version GetDataVersion()
         {
             return TaxWrapper.Instance.GetDataVersion();
         }

@@ -22,7 +22,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
         /// </summary>
         /// <param name="variant">The variant to check.</param>
         /// <returns>true if the leading taxpayer or the active second taxpayer has domicile and detail informations</returns>
-        public static bool HasDomicileDetails(this BusinessObjects.IncomeVariant variant)
+        public static bool HasDomicileDetails(this LorroTia.SelneRel.BusinessObjects.IncomeVariant variant)
         {
             // Is there income for the second person?
             bool isIncomeForSecondPerson = CommonHelper.IsSecondTaxPayerActive(CommonHelper.GetPartnership(variant.Family, variant.Partnership));
@@ -44,7 +44,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
         /// </summary>
         /// <param name="taxPayer">The taxpayer.</param>
         /// <returns>true if and only if the taxpayer has domicile and detail informations</returns>
-        public static bool HasDomicileDetails(this BusinessObjects.IncomeTaxPayer taxPayer)
+        public static bool HasDomicileDetails(this LorroTia.SelneRel.BusinessObjects.IncomeTaxPayer taxPayer)
         {
             // A taxpayer with no domiciles yields false.
             return taxPayer.Domiciles.Any(aDomicile => aDomicile.HasDomicileDetails());
@@ -55,7 +55,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
         /// </summary>
         /// <param name="domicile">The domicile.</param>
         /// <returns>true if and only if the detail income informations existing.</returns>
-        public static bool HasDomicileDetails(this BusinessObjects.IncomeDomicile domicile)
+        public static bool HasDomicileDetails(this LorroTia.SelneRel.BusinessObjects.IncomeDomicile domicile)
         {
             return domicile.IncomeDetails != null;
         }
@@ -66,7 +66,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
         /// </summary>
         /// <param name="target">The target.</param>
         /// <param name="source">The source.</param>
-        public static void MergeIncomeTaxPayer(BusinessObjects.IncomeTaxPayer target, BusinessObjects.IncomeTaxPayer source)
+        public static void MergeIncomeTaxPayer(LorroTia.SelneRel.BusinessObjects.IncomeTaxPayer target, LorroTia.SelneRel.BusinessObjects.IncomeTaxPayer source)
         {
             if (target == null)
             {
@@ -89,7 +89,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
         /// </summary>
         /// <param name="personSecond">The second person income detail.</param>
         /// <param name="personLeading">The leading person income detail.</param>
-        public static void SplitIncomeDetails(BusinessObjects.IncomeDomicile personSecond, BusinessObjects.IncomeDomicile personLeading)
+        public static void SplitIncomeDetails(LorroTia.SelneRel.BusinessObjects.IncomeDomicile personSecond, LorroTia.SelneRel.BusinessObjects.IncomeDomicile personLeading)
         {
             if (personSecond == null)
             {
@@ -113,7 +113,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
                 // A fresh detail object lets the moved values land somewhere. Its Pensions,
                 // Purchase and Various must already be non-null, because MoveDetail writes into
                 // them.
-                personLeading.IncomeDetails = new BusinessObjects.IncomeDetail();
+                personLeading.IncomeDetails = new LorroTia.SelneRel.BusinessObjects.IncomeDetail();
             }
 
             // The second person's details come first and the leading person's details second.
@@ -126,7 +126,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
         /// </summary>
         /// <param name="target">The target.</param>
         /// <param name="secondPerson">The second person.</param>
-        public static void MergeIncomeDomicile(BusinessObjects.IncomeDomicile target, BusinessObjects.IncomeDomicile secondPerson)
+        public static void MergeIncomeDomicile(LorroTia.SelneRel.BusinessObjects.IncomeDomicile target, LorroTia.SelneRel.BusinessObjects.IncomeDomicile secondPerson)
         {
             if (target == null)
             {
@@ -152,7 +152,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             {
                 // A target without details gets an empty object, so the second person's values
                 // have somewhere to go.
-                target.IncomeDetails = new BusinessObjects.IncomeDetail();
+                target.IncomeDetails = new LorroTia.SelneRel.BusinessObjects.IncomeDetail();
             }
 
             // The target's details are the first argument, so they receive the values, and the
@@ -169,7 +169,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
         /// Resets only the second person's fields and business entries. Shared amounts and the
         /// leading person's values stay.
         /// </summary>
-        public static void ClearIncomeDetails(BusinessObjects.IncomeDomicile personSecond)
+        public static void ClearIncomeDetails(LorroTia.SelneRel.BusinessObjects.IncomeDomicile personSecond)
         {
             if (personSecond == null)
             {
@@ -187,7 +187,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             ClearIncomeDetail(detailSecond);
         }
 
-        private static void ClearIncomeDetail(BusinessObjects.IncomeDetail detailSecond)
+        private static void ClearIncomeDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetail detailSecond)
         {
             if (detailSecond.Pensions != null)
             {
@@ -206,7 +206,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
 
             // Entries are gathered first and removed afterwards. Removing from Business while
             // enumerating it would invalidate the enumerator.
-            var toRemove = new Collection<BusinessObjects.IncomeDetailBusiness>();
+            var toRemove = new Collection<LorroTia.SelneRel.BusinessObjects.IncomeDetailBusiness>();
             foreach (var aBusiness in detailSecond.Business)
             {
                 // Entries not flagged IsLeading belong to the second person and are the ones
@@ -229,7 +229,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
         /// Turns the second person into the leading person. Business entries that were not leading
         /// are re-flagged and moved. The leading side's own business entries are discarded first.
         /// </summary>
-        private static void MergeIncomeDetail(BusinessObjects.IncomeDetail detailSecond, BusinessObjects.IncomeDetail detailLeading)
+        private static void MergeIncomeDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetail detailSecond, LorroTia.SelneRel.BusinessObjects.IncomeDetail detailLeading)
         {
             // Existing leading entries are dropped, so after the loop the leading list holds only
             // the moved entries.
@@ -308,7 +308,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
     /// and shared Various amounts are added. Business, asset, correction, debt and real-estate
     /// entries are moved, and the second argument's lists are emptied.
     /// </summary>
-    private static void SplitIncomeDetail(BusinessObjects.IncomeDetail detailSecond, BusinessObjects.IncomeDetail detailLeading)
+    private static void SplitIncomeDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetail detailSecond, LorroTia.SelneRel.BusinessObjects.IncomeDetail detailLeading)
         {
             MergeDetail(detailSecond.Pensions, detailLeading.Pensions);
             MergeDetail(detailSecond.Purchase, detailLeading.Purchase);
@@ -326,11 +326,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailLeading.RealEstates.Clear();
         }
 
-        private static void MergeIncomeDetailBusiness(this BusinessObjects.IncomeDetail detailSecond, BusinessObjects.IncomeDetail detailLeading)
+        private static void MergeIncomeDetailBusiness(this LorroTia.SelneRel.BusinessObjects.IncomeDetail detailSecond, LorroTia.SelneRel.BusinessObjects.IncomeDetail detailLeading)
         {
             // The moved entries are flagged as not leading, which marks them as the second
             // person's on the receiving side.
-            foreach (BusinessObjects.IncomeDetailBusiness aBusiness in detailLeading.Business)	
+            foreach (LorroTia.SelneRel.BusinessObjects.IncomeDetailBusiness aBusiness in detailLeading.Business)	
             {	
                 aBusiness.IsLeading = false;	
                 detailSecond.Business.Add(aBusiness);	
@@ -341,7 +341,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailLeading.Business.Clear();
         }
 
-        private static void ClearDetail(BusinessObjects.IncomeDetailPension detailSecond)
+        private static void ClearDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailPension detailSecond)
         {
             // Only the Second fields are reset. The leading pensions stay.
             detailSecond.LifeAnnuitiesSecond = 0m;
@@ -351,7 +351,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailSecond.OtherPensionSecond = 0m;
         }
 
-        private static void MoveDetail(BusinessObjects.IncomeDetailPension detailSecond, BusinessObjects.IncomeDetailPension detailLeading)
+        private static void MoveDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailPension detailSecond, LorroTia.SelneRel.BusinessObjects.IncomeDetailPension detailLeading)
         {
             // Values are read from the source before any zeroing. If both arguments were the same
             // object, zeroing first would lose them.
@@ -374,7 +374,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailLeading.OtherPensionSecond = 0m;
         }
 
-        private static void MergeDetail(BusinessObjects.IncomeDetailPension detailSecond, BusinessObjects.IncomeDetailPension detailLeading)
+        private static void MergeDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailPension detailSecond, LorroTia.SelneRel.BusinessObjects.IncomeDetailPension detailLeading)
         {
             // Only the Second fields of the first argument are written. Its Leading fields keep
             // their values, for example a LobPensionLeading of 1000 with a source
@@ -386,7 +386,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailSecond.OtherPensionSecond = detailLeading.OtherPensionLeading;
         }
 
-        private static void ClearDetail(BusinessObjects.IncomeDetailPurchase detailSecond)
+        private static void ClearDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailPurchase detailSecond)
         {
             detailSecond.EmploymentGrossSecond = 0m;
             detailSecond.EmploymentNetSecond = 0m;
@@ -407,7 +407,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailSecond.OasiContributionsNonGainfulSecond = 0m;
         }
 
-        private static void MoveDetail(BusinessObjects.IncomeDetailPurchase detailSecond, BusinessObjects.IncomeDetailPurchase detailLeading)
+        private static void MoveDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailPurchase detailSecond, LorroTia.SelneRel.BusinessObjects.IncomeDetailPurchase detailLeading)
         {
             // All leading purchase values are overwritten by the second person's values, including
             // the flags.
@@ -460,7 +460,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailLeading.OccupationalExpensesCorrectionFederalSecond = 0m;
         }
 
-        private static void MergeDetail(BusinessObjects.IncomeDetailPurchase detailSecond,BusinessObjects.IncomeDetailPurchase detailLeading)
+        private static void MergeDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailPurchase detailSecond,LorroTia.SelneRel.BusinessObjects.IncomeDetailPurchase detailLeading)
         {
             // Fields are overwritten, not added. The first argument's previous Second values are
             // lost.
@@ -481,14 +481,14 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailSecond.OccupationalExpensesCorrectionFederalSecond = detailLeading.OccupationalExpensesCorrectionFederalLeading;
         }
 
-        private static void ClearDetail(BusinessObjects.IncomeDetailVarious detailSecond)
+        private static void ClearDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailVarious detailSecond)
         {
             detailSecond.Payment3ASecond = 0m;
             detailSecond.Payment3BSecond = 0m;
             detailSecond.PaymentLobSecond = 0m;
         }
 
-        private static void MoveDetail(BusinessObjects.IncomeDetailVarious detailSecond, BusinessObjects.IncomeDetailVarious detailLeading)
+        private static void MoveDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailVarious detailSecond, LorroTia.SelneRel.BusinessObjects.IncomeDetailVarious detailLeading)
         {
             // These household-wide amounts are zeroed on the leading side, not moved. The second
             // side keeps its own copy of them.
@@ -521,7 +521,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             detailLeading.PaymentLobSecond = 0m;
         }
 
-        private static void MergeDetail(BusinessObjects.IncomeDetailVarious detailSecond, BusinessObjects.IncomeDetailVarious detailLeading)
+        private static void MergeDetail(LorroTia.SelneRel.BusinessObjects.IncomeDetailVarious detailSecond, LorroTia.SelneRel.BusinessObjects.IncomeDetailVarious detailLeading)
         {
             // Shared amounts are summed, not overwritten. For example, AlimoniesPayed of 300 and
             // 200 gives 500 on the first argument. Running this twice on the same pair would count

@@ -402,7 +402,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Providence3aRoi
       }
       else
       {
-        var expectedYieldRate3B = (genderType == GenderType.Man
+        var expectedYieldRate3B = (genderType == GenderType.Male
           ? selectedContract.ProductB.YieldMan
           : selectedContract.ProductB.YieldWomen);
         return expectedYieldRate3B;
@@ -496,7 +496,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Providence3aRoi
       // Payout taxes are computed for the expiry year when known, otherwise for the income year.
       var year = contractResult.ExpiryYear.HasValue ? contractResult.ExpiryYear.GetValueOrDefault() : incomeVariant.Year;
 
-      FamilyCalculator.GetFamilyParameters(
+      FamilyCalculator.CalculateChildCountChildrenResponsibilityTypeAndChildParameters(
         year,
         incomeTaxPayer.AssignedPersons,
         incomeTaxPayer.ChildrenCount,
@@ -518,14 +518,14 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Providence3aRoi
       }
 
       var isLeadingTarif = incomeVariant.TaxPayerLeading.Id == incomeTaxPayer.Id;
-      FamilyCalculator.GetFamilyData(
+      FamilyCalculator.ChildrenAssignment(
         incomeVariant.Family,
         isLeadingTarif,
         incomeVariantResult.Partnership,
         childrenCount,
         childResponsibilityType,
         casePersonLeading?.ChildrenCount ?? 0,
-        casePersonLeading?.ChildrenResponsibility ?? ChildrenResponsibilityType.AllOfTheKids,
+        casePersonLeading?.ChildrenResponsibility ?? ChildrenResponsibilityType.Full,
         0m,
         0m,
         out int taxDisplacementAmount,
@@ -572,7 +572,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Providence3aRoi
         taxPayerResult.DenominationLeading,
         taxPayerResult.DenominationSecond,
         gender.Value,
-        GenderType.Man,
+        GenderType.Male,
         expirationAge.Value,
         0,
         ratedefiningCapitalFederal.Value,
@@ -632,7 +632,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Providence3aRoi
         // gender and birth year.
         if (!expirationAge.HasValue || expirationAge.Value <= 0)
         {
-          var retirementAge = ProvidenceDataProvider.Instance.GetBenefitRetirementAge(personResult.Gender == GenderType.Man, personResult.DateOfBirth.Value.Year, incomeVariant.Year);
+          var retirementAge = ProvidenceDataProvider.Instance.GetBenefitRetirementAge(personResult.Gender == GenderType.Male, personResult.DateOfBirth.Value.Year, incomeVariant.Year);
           expirationAge = retirementAge.Year;
         }
         contractResult.ExpirationAge = expirationAge;
@@ -660,7 +660,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Providence3aRoi
         }
         else
         {
-          contractResult.ExpectedYieldRate = personResult.Gender == GenderType.Man
+          contractResult.ExpectedYieldRate = personResult.Gender == GenderType.Male
             ? contract.ProductA.YieldMan
             : contract.ProductA.YieldWomen;
         }
@@ -717,27 +717,27 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Providence3aRoi
       // missing gender defaults to Man. Other assignment types leave both unset.
       if (family != null && incomeTaxPayer != null)
       {
-        if (incomeTaxPayer.AssignedPersons == AssignedPersonsType.WithSpouse)
+        if (incomeTaxPayer.AssignedPersons == AssignedPersonsType.Both)
         {
           if (isLeading)
           {
-            result.Gender = family.PersonLeading.Gender.HasValue ? family.PersonLeading.Gender.Value : GenderType.Man;
+            result.Gender = family.PersonLeading.Gender.HasValue ? family.PersonLeading.Gender.Value : GenderType.Male;
             result.DateOfBirth = family.PersonLeading.DateOfBirth.HasValue ? family.PersonLeading.DateOfBirth.Value : person.DateOfBirth;
           }
           else
           {
-            result.Gender = family.PersonSecond.Gender.HasValue ? family.PersonSecond.Gender.Value : GenderType.Man;
+            result.Gender = family.PersonSecond.Gender.HasValue ? family.PersonSecond.Gender.Value : GenderType.Male;
             result.DateOfBirth = family.PersonSecond.DateOfBirth.HasValue ? family.PersonSecond.DateOfBirth.Value : person.DateOfBirth;
           }
         }
-        else if (incomeTaxPayer.AssignedPersons == AssignedPersonsType.Single)
+        else if (incomeTaxPayer.AssignedPersons == AssignedPersonsType.Leading)
         {
-          result.Gender = family.PersonLeading.Gender.HasValue ? family.PersonLeading.Gender.Value : GenderType.Man;
+          result.Gender = family.PersonLeading.Gender.HasValue ? family.PersonLeading.Gender.Value : GenderType.Male;
           result.DateOfBirth = family.PersonLeading.DateOfBirth.HasValue ? family.PersonLeading.DateOfBirth.Value : person.DateOfBirth;
         }
-        else if (incomeTaxPayer.AssignedPersons == AssignedPersonsType.Divorced)
+        else if (incomeTaxPayer.AssignedPersons == AssignedPersonsType.Second)
         {
-          result.Gender = family.PersonSecond.Gender.HasValue ? family.PersonSecond.Gender.Value : GenderType.Man;
+          result.Gender = family.PersonSecond.Gender.HasValue ? family.PersonSecond.Gender.Value : GenderType.Male;
           result.DateOfBirth = family.PersonSecond.DateOfBirth.HasValue ? family.PersonSecond.DateOfBirth.Value : person.DateOfBirth;
         }
       }
@@ -747,11 +747,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Providence3aRoi
         result.DateOfBirth = person.DateOfBirth;
         if (isLeading)
         {
-          result.Gender = person.Gender.HasValue ? person.Gender.Value : GenderType.Man;
+          result.Gender = person.Gender.HasValue ? person.Gender.Value : GenderType.Male;
         }
         else
         {
-          result.Gender = person.Gender.HasValue ? person.Gender.Value : GenderType.Woman;
+          result.Gender = person.Gender.HasValue ? person.Gender.Value : GenderType.Female;
         }
       }
       return result;

@@ -260,14 +260,14 @@ internal class TariffAssigner
 
                 // The partnership and responsibility factors come from both taxpayers' children at
                 // this domicile. They drive both the federal and the canton tariff lookup.
-                FamilyCalculator.CalculateAdditionalDescendant(
+                FamilyCalculator.ChildrenAssignment(
                     variant.Family,
                     isLeading,
                     variantResult.Partnership,
                     domicileResult.ChildrenCount,
                     domicileResult.ChildrenResponsibility,
                     secondDomicileResult?.ChildrenCount ?? 0,
-                    secondDomicileResult?.ChildrenResponsibility ?? ChildrenResponsibilityType.Null,
+                    secondDomicileResult?.ChildrenResponsibility ?? ChildrenResponsibilityType.None,
                     0,
                     0,
                     out var factorPartnership,

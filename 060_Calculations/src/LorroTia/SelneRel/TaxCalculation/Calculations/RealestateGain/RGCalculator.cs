@@ -120,16 +120,16 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.RealestateGain
         {
             switch (partnershipType)
             {
-                case RealEstatePartnershipType.RealEstatePartnershipCivilLaw:
-                case RealEstatePartnershipType.RealEstatePartnershipComercialLaw:
-                case RealEstatePartnershipType.RealEstatePartnershipOther:
-                case RealEstatePartnershipType.RealEstatePartnershipRelated:
-                case RealEstatePartnershipType.RealEstatePartnershipSpouse:
+                case RealEstatePartnershipType.Marriage:
+                case RealEstatePartnershipType.Registered:
+                case RealEstatePartnershipType.Concubinage:
+                case RealEstatePartnershipType.Separated:
+                case RealEstatePartnershipType.MarriageSeparate:
 
                     return true;
 
-                // RealEstatePartnershipNone and any unlisted value both mean a single taxpayer.
-                case RealEstatePartnershipType.RealEstatePartnershipNone:
+                // Single and any unlisted value both mean a single taxpayer.
+                case RealEstatePartnershipType.Single:
                 default:
 
                     return false;
@@ -144,10 +144,10 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.RealestateGain
         /// <returns>The value from overridden or family parameter, depending on overridden parameter value.</returns>
         public static RealEstatePartnershipType GetPartnership(Family family, RealEstatePartnershipType? overridden)
         {
-            // Without a family the partnership is RealEstatePartnershipNone, so a second taxpayer
+            // Without a family the partnership is Single, so a second taxpayer
             // is inactive unless an override says otherwise.
             RealEstatePartnershipType partnership = family == null
-                ? RealEstatePartnershipType.RealEstatePartnershipNone
+                ? RealEstatePartnershipType.Single
                 : RealEstatePartnershipTypeConverter.Instance.Convert(family.Partnership);
 
             // A non-null override takes precedence over the value taken from the family.
