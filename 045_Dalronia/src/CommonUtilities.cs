@@ -293,8 +293,8 @@ namespace Dalronia
             return obj.Clone();
         }
 
-        [Annotations.Children]
-        public static ChainedDictionary<K, V> Clone<K, V>([Annotations.Children] ChainedDictionary<K, V> src) where V : ICloneable
+        [Dalronia.n1AAF.Children]
+        public static ChainedDictionary<K, V> Clone<K, V>([Dalronia.n1AAF.Children] ChainedDictionary<K, V> src) where V : ICloneable
         {
             if (src == null)
                 return null;
@@ -306,8 +306,8 @@ namespace Dalronia
             return dst;
         }
 
-        [Annotations.Children]
-        public static Dalronia.Collections.Set<T> Clone<T>([Annotations.Children] Dalronia.Collections.Set<T> src)
+        [Dalronia.n1AAF.Children]
+        public static Dalronia.Collections.Set<T> Clone<T>([Dalronia.n1AAF.Children] Dalronia.Collections.Set<T> src)
         {
             if (src == null)
                 return null;

@@ -206,7 +206,7 @@ namespace Dalronia.Attributes
         /// Each entry pairs a number with the exact keyword text, in that order, and keeps the same
         /// spelling and case as the document value.
         /// </summary>
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 AccentBorderCallout1, "accentBorderCallout1",
                 AccentBorderCallout2, "accentBorderCallout2",
@@ -435,7 +435,7 @@ namespace Dalronia.Attributes
         /// Each entry is a number followed by its keyword; the table is built once per parser
         /// instance and is read-only afterwards.
         /// </summary>
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Inner, "inner",
                 Outer, "outer" });
@@ -478,7 +478,7 @@ namespace Dalronia.Attributes
         /// Only these three abbreviations are accepted; a spelled-out form such as "center" is not
         /// in the table and is reported as unknown.
         /// </summary>
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Center, "ctr",
                 Left, "l",
@@ -519,7 +519,7 @@ namespace Dalronia.Attributes
         public const int Top = 3;
         public const int TopRight = 4;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Bottom, "b",
                 Left, "l",
@@ -560,7 +560,7 @@ namespace Dalronia.Attributes
         public const int Space = 1;
         public const int Tab = 2;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Nothing, "nothing",
                 Space, "space",
@@ -604,7 +604,7 @@ namespace Dalronia.Attributes
         public const int TopLeft = 6;
         public const int TopRight = 7;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Bottom, "b",
                 BottomLeft, "bl",
@@ -676,7 +676,7 @@ namespace Dalronia.Attributes
         /// The last two keywords are abbreviated and do not match their constant names, so a lookup
         /// must use "threePt" and "twoPt" exactly.
         /// </summary>
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Balanced, "balanced",
                 BrightRoom, "brightRoom",
@@ -734,7 +734,7 @@ namespace Dalronia.Attributes
         public const int SubSup = 0;
         public const int UndOvr = 1;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 SubSup, "subSup",
                 UndOvr, "undOvr" });
@@ -772,7 +772,7 @@ namespace Dalronia.Attributes
         public const int Round = 1;
         public const int Square = 2;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Flat, "flat",
                 Round, "rnd",
@@ -811,7 +811,7 @@ namespace Dalronia.Attributes
         public const int Medium = 1;
         public const int Small = 2;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Large, "lg",
                 Medium, "med",
@@ -853,7 +853,7 @@ namespace Dalronia.Attributes
         public const int Stealth = 4;
         public const int Triangle = 5;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Arrow, "arrow",
                 Diamond, "diamond",
@@ -891,7 +891,7 @@ namespace Dalronia.Attributes
         public const int Medium = 1;
         public const int Small = 2;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Large, "lg",
                 Medium, "med",
@@ -926,7 +926,7 @@ namespace Dalronia.Attributes
         public const int NewPage = 1;
         public const int NewSection = 2;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Continuous, "continuous",
                 NewPage, "newPage",
@@ -965,7 +965,7 @@ namespace Dalronia.Attributes
         public const int Auto = 2;
         public const int Exact = 3;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 AtLeast, "atLeast",
                 Auto, "auto",
@@ -1006,7 +1006,7 @@ namespace Dalronia.Attributes
         public const int SdtLocked = 2;
         public const int Unlocked = 3;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 ContentLocked, "contentLocked",
                 SdtContentLocked, "sdtContentLocked",
@@ -1045,7 +1045,7 @@ namespace Dalronia.Attributes
         public const int Spreadsheet = 4;
         public const int TextFile = 5;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Database, "database",
                 Native, "native",
@@ -1091,7 +1091,7 @@ namespace Dalronia.Attributes
         public const int NewDocument = 2;
         public const int Printer = 3;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Email, "email",
                 Fax, "fax",
@@ -1130,7 +1130,7 @@ namespace Dalronia.Attributes
         public const int FormLetters = 4;
         public const int MailingLabels = 5;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Catalog, "catalog",
                 Email, "email",
@@ -1170,7 +1170,7 @@ namespace Dalronia.Attributes
         public const int DbColumn = 0;
         public const int Null = 1;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 DbColumn, "dbColumn",
                 Null, "null" });
@@ -1215,7 +1215,7 @@ namespace Dalronia.Attributes
         public const int Native = 7;
         public const int Text = 8;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 AddressBook, "addressBook",
                 Database, "database",
@@ -1268,7 +1268,7 @@ namespace Dalronia.Attributes
         public const int Triangle = 9;
         public const int X = 10;
 
-        private readonly Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Circle, "circle",
                 Dash, "dash",

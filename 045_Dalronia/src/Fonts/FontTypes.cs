@@ -356,22 +356,4 @@ namespace Dalronia.Fonts
         Option11 = 11,
     }
 
-    internal enum ColorSpaceKind : int
-    {
-        /// <summary>
-        /// Unknown is zero, so an unset color space reads as Unknown and not as DeviceRGB.
-        /// </summary>
-        Unknown = 0,
-        DeviceRGB = 1,
-        DeviceCMYK = 2,
-        DeviceGray = 3,
-        CalGray = 4,
-        CalRGB = 5,
-        Lab = 6,
-        ICCBased = 7,
-        Separation = 8,
-        DeviceN = 9,
-        Indexed = 10,
-        Pattern = 11,
-    }
 }

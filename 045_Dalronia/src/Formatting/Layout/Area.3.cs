@@ -17,7 +17,7 @@ namespace Dalronia.Formatting.Layout
         /// parent (collapsible, nested, or with a different Under edge) are broken in their own
         /// tracker and then sized; the rest flow straight into the parent's state.
         /// </summary>
-        public FormatResult Layout([Annotations.Inject] CellState state, [Annotations.Inject] SequentialPosition start, [Annotations.Children] SequentialPosition end)
+        public FormatResult Layout([Dalronia.n1AAF.Inject] CellState state, [Dalronia.n1AAF.Inject] SequentialPosition start, [Dalronia.n1AAF.Children] SequentialPosition end)
         {
             // Row heights stored on the enclosing Field2 area are keyed by content id, so a
             // re-laid-out area picks up the heights recorded the last time it was laid out.
@@ -300,7 +300,7 @@ namespace Dalronia.Formatting.Layout
             return new Area(this);
         }
 
-        [Annotations.Inject]
+        [Dalronia.n1AAF.Inject]
         internal BorderSet<bool> BreakFlags = new BorderSet<bool>();
 
         protected double LengthTolerance = -1f;
@@ -310,7 +310,7 @@ namespace Dalronia.Formatting.Layout
         private readonly BorderSet<BorderDrawing.BorderSegment> EmptyResult = new BorderSet<BorderDrawing.BorderSegment>();
 
         /// <summary>Clone method used when a new area must be created</summary>
-        protected internal Area([Annotations.Inject] Area src)
+        protected internal Area([Dalronia.n1AAF.Inject] Area src)
         {
             this.Definition = src.Definition;
             this.Context = src.Context;
@@ -346,7 +346,7 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Constructor</summary>
-        protected internal Area([Annotations.Inject] Dalronia.Formatting.Contents.FlowContentBuilder context, [Annotations.Inject] ContentBase definition, [Annotations.Children] Area parent, [Annotations.Inject] Dalronia.Formatting.Contents.ContentElement content, [Annotations.Inject] Dalronia.Xml.IXmlNode source, [Annotations.Inject] WritingOrientation edges, [Annotations.Inject] CellState state)
+        protected internal Area([Dalronia.n1AAF.Inject] Dalronia.Formatting.Contents.FlowContentBuilder context, [Dalronia.n1AAF.Inject] ContentBase definition, [Dalronia.n1AAF.Children] Area parent, [Dalronia.n1AAF.Inject] Dalronia.Formatting.Contents.ContentElement content, [Dalronia.n1AAF.Inject] Dalronia.Xml.IXmlNode source, [Dalronia.n1AAF.Inject] WritingOrientation edges, [Dalronia.n1AAF.Inject] CellState state)
         {
             this.Context = context;
             this.Definition = definition;
@@ -425,10 +425,10 @@ namespace Dalronia.Formatting.Layout
             return false;
         }
 
-        [Annotations.Inject]
+        [Dalronia.n1AAF.Inject]
         public ChildList Kids => Children;
 
-        [Annotations.Inject]
+        [Dalronia.n1AAF.Inject]
         public Area Owner => GetParent(ElementKind.Page);
 
         /// <summary>
@@ -531,7 +531,7 @@ namespace Dalronia.Formatting.Layout
             return position;
         }
 
-        protected void ClearProperty([Annotations.Inject] PropertyKey key)
+        protected void ClearProperty([Dalronia.n1AAF.Inject] PropertyKey key)
         {
             // Clearing sets the value to null instead of removing the entry, so later lookups
             // return the caller's default.
@@ -544,8 +544,8 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Method that gets access to all the local variables of the object. In case the requested type is invalid, the code crashes, but this calls for redesign</summary>
-        [Annotations.Children]
-        public T GetProperty<T>([Annotations.Inject] PropertyKey.Key<T> key, [Annotations.Children] T defaultValue)
+        [Dalronia.n1AAF.Children]
+        public T GetProperty<T>([Dalronia.n1AAF.Inject] PropertyKey.Key<T> key, [Dalronia.n1AAF.Children] T defaultValue)
         {
             {
                 int hash = this.PropertyStore.GetHashCode(key);
@@ -564,8 +564,8 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Method that gets access to all the local variables of the object. In case the requested type is invalid, the code crashes, but this calls for redesign</summary>
-        [Annotations.Children]
-        protected System.Nullable<T> GetNullableProperty<T>([Annotations.Inject] PropertyKey.Key<T> key) where T : struct
+        [Dalronia.n1AAF.Children]
+        protected System.Nullable<T> GetNullableProperty<T>([Dalronia.n1AAF.Inject] PropertyKey.Key<T> key) where T : struct
         {
             {
                 int hash = this.PropertyStore.GetHashCode(key);
@@ -584,7 +584,7 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Method that sets access to all the local variables of the object. In case the requested type is invalid, the code crashes, but this calls for redesign</summary>
-        public void SetProperty<T>([Annotations.Inject] PropertyKey.Key<T> key, [Annotations.Children] T value)
+        public void SetProperty<T>([Dalronia.n1AAF.Inject] PropertyKey.Key<T> key, [Dalronia.n1AAF.Children] T value)
         {
             int hash = this.PropertyStore.GetHashCode(key);
             int index = this.PropertyStore.FindEntry(key, hash);
@@ -599,7 +599,7 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Method that sets access to all the local variables of the object. In case the requested type is invalid, the code crashes, but this calls for redesign</summary>
-        protected void SetNullableProperty<T>([Annotations.Inject] PropertyKey.Key<T> key, [Annotations.Children] System.Nullable<T> value) where T : struct
+        protected void SetNullableProperty<T>([Dalronia.n1AAF.Inject] PropertyKey.Key<T> key, [Dalronia.n1AAF.Children] System.Nullable<T> value) where T : struct
         {
             int hash = this.PropertyStore.GetHashCode(key);
             int index = this.PropertyStore.FindEntry(key, hash);
@@ -634,7 +634,7 @@ namespace Dalronia.Formatting.Layout
             dict[index] = value;
         }
 
-        [Annotations.Inject]
+        [Dalronia.n1AAF.Inject]
         public virtual ISideTable<FuzzyNumber> BorderLines
         {
             get

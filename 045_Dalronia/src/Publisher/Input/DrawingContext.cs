@@ -13,12 +13,12 @@ namespace Dalronia.Publisher.Input
 		GraphicsContext target;
 
 		InputDocument document;
-		BoundingBox bounds;
+		BoundingRect bounds;
 
-		BoundingBox renderBounds;
+		BoundingRect renderBounds;
 		object state;
 
-		BoundingBox outputBounds;
+		BoundingRect outputBounds;
 
 		/// <summary>
 		/// Positioned child items of this page; the list is public and changed directly.
@@ -27,13 +27,13 @@ namespace Dalronia.Publisher.Input
 
 		#region DrawingContext Members
 
-		public DrawingContext(InputDocument document, BoundingBox bounds)
+		public DrawingContext(InputDocument document, BoundingRect bounds)
 		{
 			this.document = document;
 			this.bounds = bounds;
 		}
 
-		public DrawingContext(InputDocument document, BoundingBox bounds, BoundingBox renderBounds, object state)
+		public DrawingContext(InputDocument document, BoundingRect bounds, BoundingRect renderBounds, object state)
 		{
 			this.document = document;
 			this.bounds = bounds;
@@ -41,7 +41,7 @@ namespace Dalronia.Publisher.Input
 			this.state = state;
 		}
 
-		public BoundingBox RenderBounds
+		public BoundingRect RenderBounds
 		{
 			set { this.renderBounds = value; }
 			// Without separate render bounds, the page bounds serve as render bounds.
@@ -51,7 +51,7 @@ namespace Dalronia.Publisher.Input
 		/// <summary>
 		/// Set by image input to the pixel size, apart from the page bounds.
 		/// </summary>
-		public BoundingBox OutputBounds
+		public BoundingRect OutputBounds
 		{
 			get { return outputBounds; }
 			set { outputBounds = value; }
@@ -66,7 +66,7 @@ namespace Dalronia.Publisher.Input
 			set { target = value; }
 		}
 
-		public BoundingBox BBox
+		public BoundingRect BBox
 		{
 			get { return bounds; }
 			set { bounds = value; }

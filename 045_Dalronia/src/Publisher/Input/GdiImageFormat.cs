@@ -76,7 +76,7 @@ namespace Dalronia.Publisher.Input
 			get { return mimeTypes; }
 		}
 
-		public InputDocument Process(InputSource source, IOutputContext output, Log log, BoundingBox bounds)
+		public InputDocument Process(InputSource source, IOutputContext output, Log log, BoundingRect bounds)
 		{
 			InputDocument document = new InputDocument(source);
 
@@ -117,11 +117,11 @@ namespace Dalronia.Publisher.Input
 			}
 
 			// The page takes the image's own size; the incoming bounds are ignored.
-			bounds = new BoundingBox(0, 0, image.Width, image.Height);
+			bounds = new BoundingRect(0, 0, image.Width, image.Height);
 
 			DrawingContext context = new DrawingContext(document, bounds);
 			// Output bounds stay in pixels while the page bounds use the image's Width and Height.
-			context.OutputBounds = new BoundingBox(0, 0, image.PixelWidth, image.PixelHeight);
+			context.OutputBounds = new BoundingRect(0, 0, image.PixelWidth, image.PixelHeight);
 
 			int index = output.BeginElement(bounds, context);
 

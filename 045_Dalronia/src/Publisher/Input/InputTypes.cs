@@ -14,7 +14,7 @@ namespace Dalronia.Publisher.Input
             [Dalronia.n1AAF.Children] Dalronia.Xml.Css.StyleSheet styleSheet,
             [Dalronia.n1AAF.Inject] Dalronia.Publisher.Output.IOutputContext output,
             [Dalronia.n1AAF.Inject] Log log,
-            [Dalronia.n1AAF.Children] BoundingBox bounds);
+            [Dalronia.n1AAF.Children] BoundingRect bounds);
     }
 
     internal interface IStreamSource : IInputNode
@@ -26,7 +26,7 @@ namespace Dalronia.Publisher.Input
             [Dalronia.n1AAF.Inject] Dalronia.IO.InputSource source,
             [Dalronia.n1AAF.Inject] Dalronia.Publisher.Output.IOutputContext output,
             [Dalronia.n1AAF.Inject] Log log,
-            [Dalronia.n1AAF.Children] BoundingBox bounds);
+            [Dalronia.n1AAF.Children] BoundingRect bounds);
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ namespace Dalronia.Publisher.Input
     {
         Dalronia.Publisher.Output.GraphicsContext Dest { get; set; }
 
-        BoundingBox BBox { get; }
+        BoundingRect BBox { get; }
     }
 
     internal interface IInputNode

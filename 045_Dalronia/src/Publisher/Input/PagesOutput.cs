@@ -7,7 +7,7 @@ namespace Dalronia.Publisher.Input
 	/// </summary>
 	internal class PagesOutput : IOutputContext
 	{
-		BoundingBox defaultBounds;
+		BoundingRect defaultBounds;
 		OutputContext context;
 		PageView page;
 
@@ -15,7 +15,7 @@ namespace Dalronia.Publisher.Input
 
 		InputDocument parent;
 
-		public PagesOutput(BoundingBox defaultBounds, OutputContext context, Log log)
+		public PagesOutput(BoundingRect defaultBounds, OutputContext context, Log log)
 		{
 			this.defaultBounds = defaultBounds;
 			this.context = context;
@@ -24,7 +24,7 @@ namespace Dalronia.Publisher.Input
 
 		#region IOutputContext Members
 
-		int IOutputContext.BeginElement(BoundingBox bounds, IInputTarget target)
+		int IOutputContext.BeginElement(BoundingRect bounds, IInputTarget target)
 		{
 			if (bounds == null)
 			{

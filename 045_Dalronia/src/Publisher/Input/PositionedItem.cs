@@ -8,16 +8,16 @@ namespace Dalronia.Publisher.Input
 	/// </summary>
 	internal class PositionedItem
 	{
-		BoundingBox bounds;
+		BoundingRect bounds;
 		IXmlNode item;
 
-		public PositionedItem(BoundingBox bounds, IXmlNode item)
+		public PositionedItem(BoundingRect bounds, IXmlNode item)
 		{
 			this.bounds = bounds;
 			this.item = item;
 		}
 
-		public BoundingBox BBox
+		public BoundingRect BBox
 		{
 			get { return this.bounds; }
 		}

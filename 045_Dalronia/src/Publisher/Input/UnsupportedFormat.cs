@@ -38,7 +38,7 @@ namespace Dalronia.Publisher.Input
 			get { throw new InvalidOperationException(); }
 		}
 
-		public InputDocument Process(InputSource source, IOutputContext output, Log log, BoundingBox bounds)
+		public InputDocument Process(InputSource source, IOutputContext output, Log log, BoundingRect bounds)
 		{
 			// Any other output fails with an exception instead of drawing a placeholder.
 			if (!(output is SinglePageOutput))
@@ -51,7 +51,7 @@ namespace Dalronia.Publisher.Input
 			if (bounds == null)
 			{
 				// With no bounds given, the placeholder is 100 by 100.
-				bounds = new BoundingBox(0, 0, 100, 100);
+				bounds = new BoundingRect(0, 0, 100, 100);
 			}
 
 			DrawingContext context = new DrawingContext(document, bounds);
@@ -115,7 +115,7 @@ namespace Dalronia.Publisher.Input
 			get { throw new InvalidOperationException(); }
 		}
 
-		public InputDocument Process(Dalronia.Xml.IXmlNode node, StyleSheet styles, IOutputContext output, Log log, BoundingBox bounds)
+		public InputDocument Process(Dalronia.Xml.IXmlNode node, StyleSheet styles, IOutputContext output, Log log, BoundingRect bounds)
 		{
 			if (!(output is SinglePageOutput))
 			{

@@ -25,7 +25,7 @@ namespace Dalronia.Publisher.Input
             return stream2;
         }
 
-        public InputDocument Process(Dalronia.IO.InputSource source, Publisher.Output.IOutputContext output, Log log, BoundingBox options)
+        public InputDocument Process(Dalronia.IO.InputSource source, Publisher.Output.IOutputContext output, Log log, BoundingRect options)
         {
             Dalronia.IO.InputSource sourceDoc = null;
             Stream stream = null;

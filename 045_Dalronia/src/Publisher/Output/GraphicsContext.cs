@@ -16,7 +16,7 @@ namespace Dalronia.Publisher.Output
 	internal class GraphicsContext: PathBuilder 
 	{
 		private readonly OutputContext context;
-		private BoundingBox bbox;
+		private BoundingRect bbox;
 		private Dalronia.Publisher.Output.Collections.LayerCollection stateCache;
 		private Dalronia.Publisher.Output.Graphics.GraphicsStyle graphicsState;
 		private PathRecorder activeTarget;
@@ -34,7 +34,7 @@ namespace Dalronia.Publisher.Output
 		/// <summary>
 		/// The starting target is the layer for ZIndex.Empty.
 		/// </summary>
-		internal GraphicsContext(OutputContext context, BoundingBox bbox, Dalronia.Publisher.Output.Graphics.GraphicsStyle style)
+		internal GraphicsContext(OutputContext context, BoundingRect bbox, Dalronia.Publisher.Output.Graphics.GraphicsStyle style)
 		{
 			this.context = context;
 			this.bbox = bbox;
@@ -66,7 +66,7 @@ namespace Dalronia.Publisher.Output
 			get { return context.resourceManager; }
 		}
 
-		public BoundingBox BBox
+		public BoundingRect BBox
 		{
 			get { return bbox; }
 			set { bbox = value; }
@@ -198,7 +198,7 @@ namespace Dalronia.Publisher.Output
 			activeTarget.Rect(x1, y1, x2, y2);
 		}
 
-		public void Rect(BoundingBox box)
+		public void Rect(BoundingRect box)
 		{
 			Rect(box.Left, box.Bottom, box.Right, box.Top);
 		}
@@ -305,17 +305,17 @@ namespace Dalronia.Publisher.Output
 			set { activeTarget.Bottom = value; }
 		}
 
-		public virtual void DrawImage(IRasterImage image, BoundingBox bounds)
+		public virtual void DrawImage(IRasterImage image, BoundingRect bounds)
 		{
 			activeTarget.DrawImage(image, bounds);
 		}
 
-		public virtual void DrawImageStream(Stream stream, BoundingBox bounds)
+		public virtual void DrawImageStream(Stream stream, BoundingRect bounds)
 		{
 			activeTarget.DrawStreamContent(stream, bounds);
 		}
 
-		public virtual void DrawForm(PathRecorder form, BoundingBox bounds)
+		public virtual void DrawForm(PathRecorder form, BoundingRect bounds)
 		{
 			activeTarget.DrawChildGraphics(form, bounds);
 		}
@@ -325,7 +325,7 @@ namespace Dalronia.Publisher.Output
 		/// depth key with that layer's key. The current key is saved first and restored at the end,
 		/// because SwapState moves the active target on every pass.
 		/// </summary>
-		public virtual void AppendContext(GraphicsContext other, BoundingBox bounds)
+		public virtual void AppendContext(GraphicsContext other, BoundingRect bounds)
 		{
 			var saved = activeTarget.DepthKey;
 			foreach (var e1 in other.stateCache)

@@ -105,7 +105,7 @@ namespace Dalronia.Publisher.Output
 	    /// Runs formatting as one logged stage of weight 1; on failure the stage is closed with the
 	    /// error before the exception is rethrown, so the log never keeps an open stage.
 	    /// </summary>
-	    public InputDocument Append(InputSource source,Log log,BoundingBox paperSize)
+	    public InputDocument Append(InputSource source,Log log,BoundingRect paperSize)
 	    {
 	        InputDocument document;
 	        var index=log.StartStage("Formatting",1);
@@ -126,7 +126,7 @@ namespace Dalronia.Publisher.Output
 	    /// Same as the other Append, with the stage named after the url and given the caller's
 	    /// weight.
 	    /// </summary>
-	    public InputDocument Append(InputSource source,string url,Log log,double weight,BoundingBox paperSize)
+	    public InputDocument Append(InputSource source,string url,Log log,double weight,BoundingRect paperSize)
 	    {
 	        var pagesOutput=new PagesOutput(paperSize,this,log);
 	        InputDocument document;

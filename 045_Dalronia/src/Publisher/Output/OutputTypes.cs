@@ -18,7 +18,7 @@ namespace Dalronia.Publisher.Output
         /// <summary>
         /// Returns a page index that is later passed to EndElement or Discard for the same target.
         /// </summary>
-        int BeginElement(BoundingBox bounds, Dalronia.Publisher.Input.IInputTarget target);
+        int BeginElement(BoundingRect bounds, Dalronia.Publisher.Input.IInputTarget target);
 
         void EndElement(int pageIndex, Dalronia.Publisher.Input.IInputTarget target);
 

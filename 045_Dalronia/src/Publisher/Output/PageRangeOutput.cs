@@ -10,7 +10,7 @@ namespace Dalronia.Publisher.Output
 	/// </summary>
 	internal class PageRangeOutput : IOutputContext
 	{
-		BoundingBox defaultBounds;
+		BoundingRect defaultBounds;
 		OutputContext context;
 		List<GraphicsContext> forms;
 
@@ -25,7 +25,7 @@ namespace Dalronia.Publisher.Output
 
 		double zIndex;
 
-		public PageRangeOutput(BoundingBox defaultBounds, OutputContext context, Log log, int firstPage, int lastPage, bool singleForm, double zIndex)
+		public PageRangeOutput(BoundingRect defaultBounds, OutputContext context, Log log, int firstPage, int lastPage, bool singleForm, double zIndex)
 		{
 			if (singleForm)
 			{
@@ -48,7 +48,7 @@ namespace Dalronia.Publisher.Output
 		}
 
 		#region IOutputContext.BeginElement(BoundingBox, IInputTarget)
-		int IOutputContext.BeginElement(BoundingBox bounds, IInputTarget target)
+		int IOutputContext.BeginElement(BoundingRect bounds, IInputTarget target)
 		{
 			// New forms are created only while fewer than formCount exist; later elements get no
 			// form and Dest returns null.

@@ -24,7 +24,7 @@ namespace Dalronia.Publisher.Output
         private int serial;
         bool footerDrawn = false, pageViewFitted = false;
 
-        internal PageView(OutputContext info, BoundingBox bbox, GraphicsStyle atoms, int pageNumber)
+        internal PageView(OutputContext info, BoundingRect bbox, GraphicsStyle atoms, int pageNumber)
             : base(info, bbox, atoms)
         {
             // The page number is held as a decimal-style Number so that the numbering style can be
@@ -358,7 +358,7 @@ namespace Dalronia.Publisher.Output
             RestoreTo(logoState);
 
             // produced by url
-            BoundingBox logoBounds = new BoundingBox(213.04785, 417.52783, 453.6001, 324.50391);
+            BoundingRect logoBounds = new BoundingRect(213.04785, 417.52783, 453.6001, 324.50391);
             // The link area is computed from the logo bounds in path units through the same logo
             // matrix, so the clickable area matches where the logo was drawn. Links are stored in
             // page coordinates, outside the saved drawing state.
@@ -411,7 +411,7 @@ namespace Dalronia.Publisher.Output
 
             // The layout is built after both spans are shown, using the default resource context.
             shaper.BuildLayout(0, false, Resources.DefaultContext);
-            BoundingBox linkBounds = new BoundingBox(linkLeft, linkBottom, linkLeft + underlineWidth, linkBottom + linkHeight);
+            BoundingRect linkBounds = new BoundingRect(linkLeft, linkBottom, linkLeft + underlineWidth, linkBottom + linkHeight);
             Link messageLink = new Link(linkBounds, null, Document.Registry.CreateUriAction("http://www.vendor.example/", null, true, null), null);
             Paths.Add(messageLink);
 
@@ -457,7 +457,7 @@ namespace Dalronia.Publisher.Output
             double cxt = (0.8 * BBox.Width - watermark.Parent.BBox.Width * hScale) / 2 + BBox.Width / 10;
             double cyt = (0.8 * BBox.Height - watermark.Parent.BBox.Height * hScale) / 2  + BBox.Height / 10;
 
-            atom.DrawChildGraphics(watermark, new BoundingBox(BBox.Left + cxt, BBox.Bottom + cyt, BBox.Right - cxt, BBox.Top - cyt));
+            atom.DrawChildGraphics(watermark, new BoundingRect(BBox.Left + cxt, BBox.Bottom + cyt, BBox.Right - cxt, BBox.Top - cyt));
 
             pageViewFitted = true;
         }

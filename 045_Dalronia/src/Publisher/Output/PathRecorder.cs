@@ -253,18 +253,18 @@ namespace Dalronia.Publisher.Output
 			FlushPath(LineOptions.NoPaint);
 		}
 
-		public void DrawImage(IRasterImage img,BoundingBox bounds)
+		public void DrawImage(IRasterImage img,BoundingRect bounds)
 		{
 			PushState();
 			currentState.Children.Add(new Publisher.Output.Graphics.BitmapGraphic(img,bounds));
 		}
 
-	    public void DrawStreamContent(Stream content,BoundingBox bounds)
+	    public void DrawStreamContent(Stream content,BoundingRect bounds)
 		{
 			PushState();
 			currentState.Children.Add(new Publisher.Output.Graphics.SwfGraphics(content,bounds));
 		}
-		public void DrawChildGraphics(PathRecorder child,BoundingBox bounds)
+		public void DrawChildGraphics(PathRecorder child,BoundingRect bounds)
 		{
 			PushState();
 			currentState.Children.Add(new Publisher.Output.Graphics.FormGraphic(child,bounds));

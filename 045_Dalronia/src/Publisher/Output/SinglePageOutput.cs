@@ -7,7 +7,7 @@ namespace Dalronia.Publisher.Output
 	/// </summary>
 	internal class SinglePageOutput : IOutputContext
 	{
-		BoundingBox defaultBounds;
+		BoundingRect defaultBounds;
 		OutputContext context;
 		GraphicsContext form;
 
@@ -17,7 +17,7 @@ namespace Dalronia.Publisher.Output
 
 		InputDocument parent;
 
-		public SinglePageOutput(BoundingBox defaultBounds, OutputContext context, Log log)
+		public SinglePageOutput(BoundingRect defaultBounds, OutputContext context, Log log)
 		{
 			this.defaultBounds = defaultBounds;
 			this.context = context;
@@ -26,7 +26,7 @@ namespace Dalronia.Publisher.Output
 
 		#region IOutputContext Members
 
-		int IOutputContext.BeginElement(BoundingBox bounds, IInputTarget target)
+		int IOutputContext.BeginElement(BoundingRect bounds, IInputTarget target)
 		{
 			// Only the first call creates a form; after that form is cleared, so Dest returns
 			// null.

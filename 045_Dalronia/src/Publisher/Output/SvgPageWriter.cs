@@ -798,12 +798,12 @@ namespace Dalronia.Publisher.Output
 
 		protected abstract int GetFontId(TextData textData);
 		
-		protected virtual string GetFormOptions(PathRecorder form, BoundingBox bounds)
+		protected virtual string GetFormOptions(PathRecorder form, BoundingRect bounds)
 		{
 			return null;
 		}
 
-		protected virtual void WriteForm(XmlWriter writer, PathRecorder form, BoundingBox bounds)
+		protected virtual void WriteForm(XmlWriter writer, PathRecorder form, BoundingRect bounds)
 		{
 			WriteStartElement(writer, OutputItemKind.Form);
 			WriteAttribute(writer, OutputItemKind.FormName, GetFormName(form));
@@ -815,7 +815,7 @@ namespace Dalronia.Publisher.Output
 
 		protected abstract string GetFormName(PathRecorder form);
 		
-		protected abstract string GetFormLabel(PathRecorder form, BoundingBox bounds);
+		protected abstract string GetFormLabel(PathRecorder form, BoundingRect bounds);
 
 		/// <summary>
 		/// Caps the effective resolution at Dpi in each direction separately. For example, 1000 px

@@ -54,7 +54,7 @@ namespace Dalronia.Xml.Svg
 
         ChainedDictionary<Tag, Tag> IDocumentSource.Tags { get { return namespaces; } }
 
-        public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Log log, BoundingBox bounds)
+        public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds)
         {
             var parser = new CssParser(tagTable, propertyTable.Entries);
             var cascade = new CssCascade(node.Info.TextState, StyleResolver.Style, parser);
@@ -70,7 +70,7 @@ namespace Dalronia.Xml.Svg
             {
                 var pageSettings = (PageSettings)output.Resources.Settings[SettingsSection.PageSettings];
 
-                bounds = new BoundingBox(pageSettings.CropLeft, pageSettings.CropTop, (pageSettings.Width - pageSettings.CropLeft - pageSettings.CropRight), (pageSettings.Height - pageSettings.CropTop - pageSettings.CropBottom));
+                bounds = new BoundingRect(pageSettings.CropLeft, pageSettings.CropTop, (pageSettings.Width - pageSettings.CropLeft - pageSettings.CropRight), (pageSettings.Height - pageSettings.CropTop - pageSettings.CropBottom));
             }
 
             var document = new InputDocument(node.Info.Source);

@@ -73,7 +73,7 @@ namespace Dalronia.Xml.Svg
 		/// Returns null on any failure. The exception is swallowed, and the streams created here
 		/// are disposed.
 		/// </summary>
-		public InputDocument Process(InputSource source, IOutputContext context, Log log, BoundingBox bounds)
+		public InputDocument Process(InputSource source, IOutputContext context, Log log, BoundingRect bounds)
 		{
 			InputSource svgSource = null;
 			Stream stream = null;

@@ -92,7 +92,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         public const int TopCenterBaseline = 10;
         public const int BottomCenterBaseline = 11;
 
-        private readonly Collections.StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
             Top, "top",
             Middle, "middle",
             Bottom, "bottom",
@@ -127,7 +127,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         public const int Tightening = 2;
         public const int Tracking = 3;
 
-        private readonly Collections.StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
             Tightening, "tightening",
             Tracking, "tracking" });
 

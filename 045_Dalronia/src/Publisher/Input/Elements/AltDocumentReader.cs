@@ -39,7 +39,7 @@ namespace Dalronia.Publisher.Input.Elements
       }
     }
 
-    public InputDocument Process(IXmlNode Source, StyleSheet Styles, IOutputContext Output, Log log, BoundingBox Bounds)
+    public InputDocument Process(IXmlNode Source, StyleSheet Styles, IOutputContext Output, Log log, BoundingRect Bounds)
     {
       InputDocument Document = new InputDocument(Source.Info.TagSet);
       XmlElementNode xmlDocumentElement = null;
@@ -65,9 +65,9 @@ namespace Dalronia.Publisher.Input.Elements
       // Resources are parsed before any page because page content refers to them by id.
       resourceSet.Parse(xmlResourcesElement, Output.Resources, _ConstantsHolder.Settings.Streams);
       foreach (XmlElementNode node in xmlDocumentElement.Children3) {
-        BoundingBox pageBounds;
+        BoundingRect pageBounds;
         // Every page must carry a bbox that parses, or loading stops with an exception.
-        if (!BoundingBox.TryParse((NumberReader) node.Attributes[_ConstantsHolder.BBox].ToString(), out pageBounds))
+        if (!BoundingRect.TryParse((NumberReader) node.Attributes[_ConstantsHolder.BBox].ToString(), out pageBounds))
           throw new Exception("Incorrect page bbox");
         string label = node.Attributes[_ConstantsHolder.Label].ToString();
         DrawingContext page = new DrawingContext(Document, pageBounds);

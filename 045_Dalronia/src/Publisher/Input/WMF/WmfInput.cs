@@ -36,7 +36,7 @@ namespace Dalronia.Publisher.Input.WMF
             }
         }
 
-        public InputDocument Process(Dalronia.IO.InputSource source, IOutputContext output, Log log, BoundingBox options)
+        public InputDocument Process(Dalronia.IO.InputSource source, IOutputContext output, Log log, BoundingRect options)
         {
             // When RasterWMF is set, the whole image goes through the raster format and the vector
             // parser is never reached.
@@ -47,7 +47,7 @@ namespace Dalronia.Publisher.Input.WMF
             InputDocument document = new InputDocument(source);
             // The page starts with an empty box. Its real box is copied from the output's
             // destination once drawing is finished.
-            DrawingContext page = new DrawingContext(document, new BoundingBox(0d, 0d, 0d, 0d));
+            DrawingContext page = new DrawingContext(document, new BoundingRect(0d, 0d, 0d, 0d));
             int element = output.BeginElement(options, page);
             if (output.Dest != null)
             {

@@ -15,7 +15,7 @@ namespace Dalronia.Publisher.Output.Collections
 	    private readonly List<GraphicsContext> forms=new List<GraphicsContext>();
 	    private readonly OutputContext owner;
 
-	    public GraphicsContext Add(BoundingBox bounds)
+	    public GraphicsContext Add(BoundingRect bounds)
 		{
 		    var form=new GraphicsContext(owner,bounds,owner.CreateGraphicsState());
 			forms.Add(form);
@@ -26,7 +26,7 @@ namespace Dalronia.Publisher.Output.Collections
 		/// </summary>
 		public GraphicsContext Add(double width,double height)
 		{
-			return Add(new BoundingBox(0,0,width,height));
+			return Add(new BoundingRect(0,0,width,height));
 		}
 
 		public IEnumerator<GraphicsContext> GetEnumerator()

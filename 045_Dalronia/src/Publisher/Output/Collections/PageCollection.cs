@@ -16,7 +16,7 @@ namespace Dalronia.Publisher.Output.Collections
 			pages=new List<PageView>();
 		}
 
-		public PageView Add(BoundingBox bounds)
+		public PageView Add(BoundingRect bounds)
 		{
 			// The page number passed in is the count before adding, so the first page gets 0.
 			var page=new PageView(owner,bounds,owner.CreateGraphicsState(),pages.Count);
@@ -25,7 +25,7 @@ namespace Dalronia.Publisher.Output.Collections
 		}
 		public PageView Add(double width,double height)
 		{
-			return Add(new BoundingBox(0,0,width,height));
+			return Add(new BoundingRect(0,0,width,height));
 		}
 	    public PageView this[int pageNr]
 	    {

@@ -9,9 +9,9 @@ namespace Dalronia.Publisher.Output.Graphics
     internal class BitmapGraphic : GraphicsElement
     {
         private IRasterImage bitmap;
-        private readonly BoundingBox position;
+        private readonly BoundingRect position;
 
-        internal BitmapGraphic(IRasterImage bitmap, BoundingBox position)
+        internal BitmapGraphic(IRasterImage bitmap, BoundingRect position)
         {
             this.bitmap = bitmap;
             // The bitmap must not be null, because AddRef is called on it directly.
@@ -29,7 +29,7 @@ namespace Dalronia.Publisher.Output.Graphics
             }
         }
 
-        public BoundingBox Position
+        public BoundingRect Position
         {
             get
             {

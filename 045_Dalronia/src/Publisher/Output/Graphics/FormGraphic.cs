@@ -8,9 +8,9 @@ namespace Dalronia.Publisher.Output.Graphics
     internal class FormGraphic : GraphicsElement
     {
         private PathRecorder form;
-        private readonly BoundingBox position;
+        private readonly BoundingRect position;
 
-        internal FormGraphic(PathRecorder form, BoundingBox position)
+        internal FormGraphic(PathRecorder form, BoundingRect position)
         {
             this.form = form;
             CommonUtilities.AddReference(form.owner);
@@ -27,7 +27,7 @@ namespace Dalronia.Publisher.Output.Graphics
             }
         }
 
-        public BoundingBox Position
+        public BoundingRect Position
         {
             get 
             {

@@ -9,9 +9,9 @@ namespace Dalronia.Publisher.Output.Graphics
     internal class SwfGraphics: GraphicsElement
     {
         private Stream    stream;
-        private readonly BoundingBox position;
+        private readonly BoundingRect position;
 
-        internal SwfGraphics( Stream stream, BoundingBox position )
+        internal SwfGraphics( Stream stream, BoundingRect position )
         {
             this.stream = stream;
             this.position = position;
@@ -28,7 +28,7 @@ namespace Dalronia.Publisher.Output.Graphics
             }
         }
 
-        public BoundingBox Position
+        public BoundingRect Position
         {
             get
             {

@@ -110,7 +110,7 @@ namespace Dalronia.Publisher.Output.SVG
             writer.WriteEndElement();
         }
 
-        protected override void WriteForm(XmlWriter writer, PathRecorder form, BoundingBox bounds)
+        protected override void WriteForm(XmlWriter writer, PathRecorder form, BoundingRect bounds)
         {
             writer.WriteStartElement("use");
             writer.WriteAttributeString("xlink:href", this.GetFormName(form));
@@ -189,7 +189,7 @@ namespace Dalronia.Publisher.Output.SVG
             return 0xb2;
         }
 
-        protected override string GetFormLabel(PathRecorder form, BoundingBox bounds)
+        protected override string GetFormLabel(PathRecorder form, BoundingRect bounds)
         {
             return null;
         }
@@ -204,12 +204,12 @@ namespace Dalronia.Publisher.Output.SVG
             return ("matrix(" + CommonUtilities.FormatDoubles(values, ",", this.Precision) + ")");
         }
 
-        protected override string GetFormOptions(PathRecorder form, BoundingBox bounds)
+        protected override string GetFormOptions(PathRecorder form, BoundingRect bounds)
         {
             // The offset comes from the form bounds transformed by the current matrix. The scale
             // is the placed size divided by the form's own size, so a form 100 wide placed 50 wide
             // gets 0.5.
-            BoundingBox rect = this.CurrentMatrix.Transform((IQuadrilateral) bounds) as BoundingBox;
+            BoundingRect rect = this.CurrentMatrix.Transform((IQuadrilateral) bounds) as BoundingRect;
             // A zero-width or zero-height form bounding box gives an infinite or NaN scale.
             return this.FormatTransform(new double[] { bounds.Width / form.owner.BBox.Width, 0.0, 0.0, bounds.Height / form.owner.BBox.Height, rect.Left, rect.Bottom });
         }
@@ -345,7 +345,7 @@ namespace Dalronia.Publisher.Output.SVG
                 }
                 foreach (KeyValuePair<PathRecorder, string> form in this.UsedFormNames)
                 {
-                    BoundingBox box = form.Key.owner.BBox;
+                    BoundingRect box = form.Key.owner.BBox;
                     writer.WriteStartElement("svg");
                     writer.WriteAttributeString("id", form.Value);
                     writer.WriteAttributeString("height", CommonUtilities.FormatDouble(box.Height, this.Precision));

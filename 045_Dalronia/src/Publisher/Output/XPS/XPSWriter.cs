@@ -466,7 +466,7 @@ namespace Dalronia.Publisher.Output.XPS
             foreach (OutlineAnchor anchor in context.NamedRegistry.Anchors)
             {
                 PageView page;
-                BoundingBox bounds;
+                BoundingRect bounds;
                 if (anchor.TryGetTopmost(out page, out bounds))
                 {
                     if (!linkTargetPages.ContainsKey(page))

@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// Only "auto" is registered, under code 2, matching Auto. No entry exists for NamedSpace
         /// or Fit, so those words are reported as unknown.
         /// </summary>
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           2, "auto");
 
         public AutoFitAttribute()
@@ -82,7 +82,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// The codes must match False and True above, because callers compare parsed values against
         /// those constants.
         /// </summary>
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "false",
           2, "true");
 
@@ -117,7 +117,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// The codes 1 to 4 mirror the constants above. The hyphenated forms are separate keywords,
         /// so "open-closed" is not read as two words.
         /// </summary>
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "open",
           2, "closed",
           3, "open-closed",
@@ -153,7 +153,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The codes must stay in step with Center, Left and Right above.
         /// </summary>
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "center",
           2, "left",
           3, "right");
@@ -181,7 +181,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Left = 2;
         public const int Right = 3;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "center",
           2, "left",
           3, "right");
@@ -223,7 +223,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Solid = 2;
         public const int Dashed = 3;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "none",
           2, "solid",
           3, "dashed");
@@ -260,7 +260,7 @@ namespace Dalronia.Xml.Alignment.Attributes
     {
         public const int NamedSpace = 1;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
 
         /// <summary>
         /// The default is 0.8em, built as one number rather than a list.
@@ -336,7 +336,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Auto = 2;
         public const int Fit = 3;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "namedspace",
           2, "auto",
           3, "fit");
@@ -387,7 +387,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Block = 1;
         public const int Inline = 2;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "block",
           2, "inline");
 
@@ -417,7 +417,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int False = 1;
         public const int True = 2;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "false",
           2, "true");
 
@@ -471,7 +471,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Left = 1;
         public const int Right = 2;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "left",
           2, "right");
 
@@ -502,7 +502,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Infix = 2;
         public const int Postfix = 2;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "prefix",
           2, "infix",
           2, "postfix");
@@ -529,7 +529,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Solid = 2;
         public const int Dashed = 3;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "none",
           2, "solid",
           3, "dashed");
@@ -562,7 +562,7 @@ namespace Dalronia.Xml.Alignment.Attributes
 
         private readonly Xml.Attributes.ListAttribute defaultValue;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
         public LengthPairAttribute()
         {
         }
@@ -617,7 +617,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Center = 3;
         public const int DecimalPoint = 4;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "left",
           2, "right",
           3, "center",
@@ -653,7 +653,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Center = 3;
         public const int DecimalPoint = 4;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "left",
           2, "right",
           3, "center",
@@ -758,7 +758,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The codes 1 to 6 mirror the constants above and are passed as one array.
         /// </summary>
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
           1, "auto",
           2, "newline",
           3, "indentingnewline",
@@ -798,7 +798,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// </summary>
         private Xml.Attributes.NumberAttribute defaultValue = new Xml.Attributes.NumberAttribute(1.0, Xml.Attributes.AttributeKind.Percent);
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "thin",
           2, "medium",
           3, "thick");
@@ -828,7 +828,7 @@ namespace Dalronia.Xml.Alignment.Attributes
     {
         public const int NamedSpace = 1;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
 
         public NamedSpaceAttribute()
         {
@@ -854,7 +854,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Normal = 2;
         public const int Big = 3;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "small",
           2, "normal",
           3, "big");
@@ -898,7 +898,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// The codes 1 to 14 must mirror the constants above; the multi-word variants are single
         /// hyphenated keywords.
         /// </summary>
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
           1, "normal",
           2, "bold",
           3, "italic",
@@ -937,7 +937,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int NamedSpace = 1;
         public const int Infinity = 1;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "namedspace",
           1, "infinity");
 
@@ -965,7 +965,7 @@ namespace Dalronia.Xml.Alignment.Attributes
     {
         public const int NamedSpace = 1;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
 
         private readonly Xml.Attributes.NumberAttribute defaultValue;
 
@@ -994,7 +994,7 @@ namespace Dalronia.Xml.Alignment.Attributes
     {
         public const int NamedSpace = 1;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
 
         public NamedSpaceOnlyAttribute()
         {
@@ -1018,7 +1018,7 @@ namespace Dalronia.Xml.Alignment.Attributes
     {
         public const int Nary = 1;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "nary");
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "nary");
 
         public NaryAttribute()
         {
@@ -1072,7 +1072,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Infix = 1;
         public const int FunctionModel = 1;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "prefix",
           1, "infix",
           1, "function-model");
@@ -1100,7 +1100,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Lexicographic = 1;
         public const int Numeric = 2;
 
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
           1, "lexicographic",
           2, "numeric");
 
@@ -1136,7 +1136,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The codes 1 to 5 mirror Top through Axis above.
         /// </summary>
-        private readonly Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
           1, "top",
           2, "bottom",
           3, "center",

@@ -15,7 +15,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Center = 3;
         public const int After = 4;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Auto, "auto", Before, "before", Center, "center", After, "after" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Auto, "auto", Before, "before", Center, "center", After, "after" );
 
         internal AlignmentAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )

@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Css.Attributes
     internal class AutoLengthAttribute: CssValueAttribute
 	{
         public const int Auto = 1;
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Auto, "auto" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Auto, "auto" );
 
 		internal AutoLengthAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

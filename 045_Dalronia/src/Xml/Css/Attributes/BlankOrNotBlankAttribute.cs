@@ -11,7 +11,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int NotBlank = 2;
         public const int Any = 3;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Blank, "blank", NotBlank, "not-blank", Any, "any" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Blank, "blank", NotBlank, "not-blank", Any, "any" );
 
         internal BlankOrNotBlankAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )

@@ -12,7 +12,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int False = 1;
         public const int True = 2;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( False, "false", True, "true" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( False, "false", True, "true" );
 
 		internal BooleanAttribute( Tag nameTag, Tag aliasTag, bool defaultValue, bool inheritByDefault ): base( nameTag, aliasTag )
 		{

@@ -11,7 +11,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int CollapseWithPrecedence = 2;
         public const int Separate = 3;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Collapse, "collapse", CollapseWithPrecedence, "collapse-with-precedence", Separate, "separate" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Collapse, "collapse", CollapseWithPrecedence, "collapse-with-precedence", Separate, "separate" );
 
 		internal BorderCollapseAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

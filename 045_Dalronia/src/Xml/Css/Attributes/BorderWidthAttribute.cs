@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Medium = 2;
         public const int Thick = 3;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Thin, "thin", Medium, "medium", Thick, "thick" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Thin, "thin", Medium, "medium", Thick, "thick" );
 
 		internal BorderWidthAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Both = 7;
         public const int None = 8;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", Both, "both", None, "none" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", Both, "both", None, "none" );
 
         internal DividerAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

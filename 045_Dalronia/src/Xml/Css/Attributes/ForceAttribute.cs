@@ -9,7 +9,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Inherit = 0;
         public const int Force = 1;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Force, "force" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Force, "force" );
 
 		internal ForceAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

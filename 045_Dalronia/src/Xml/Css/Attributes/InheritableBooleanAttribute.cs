@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int False = 1;
         public const int True = 2;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", False, "false", True, "true" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", False, "false", True, "true" );
 
         internal InheritableBooleanAttribute( Tag nameTag, Tag aliasTag, bool defaultValue, bool inheritByDefault )
 			: base( nameTag, aliasTag )

@@ -9,7 +9,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Inherit = 0;
         public const int Any = 1;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Any, "any");
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Any, "any");
 
 		internal ListAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

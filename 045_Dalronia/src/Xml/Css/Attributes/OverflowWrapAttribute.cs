@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Auto = 1;
         public const int CharacterByCharacter = 2;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", CharacterByCharacter, "character-by-character" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", CharacterByCharacter, "character-by-character" );
 
 		internal OverflowWrapAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

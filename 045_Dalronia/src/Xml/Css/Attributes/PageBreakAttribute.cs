@@ -17,7 +17,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int EvenPage = 4;
         public const int OddPage = 5;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Auto, "auto", Column, "column", Page, "page", EvenPage, "even-page", OddPage, "odd-page" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Auto, "auto", Column, "column", Page, "page", EvenPage, "even-page", OddPage, "odd-page" );
 
         internal PageBreakAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )

@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Outside = 7;
         public const int None = 8;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Before, "before", Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", None, "none" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Before, "before", Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", None, "none" );
 
         internal PageSideAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

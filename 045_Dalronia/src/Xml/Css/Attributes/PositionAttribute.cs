@@ -11,7 +11,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Absolute = 2;
         public const int Fixed = 3;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", Absolute, "absolute", Fixed, "fixed" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", Absolute, "absolute", Fixed, "fixed" );
 
         internal PositionAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )

@@ -17,7 +17,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Hover = 4;
         public const int Focus = 5;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Link, "link", Visited, "visited", Active, "active", Hover, "hover", Focus, "focus" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Link, "link", Visited, "visited", Active, "active", Hover, "hover", Focus, "focus" );
 
 		internal PseudoClassAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

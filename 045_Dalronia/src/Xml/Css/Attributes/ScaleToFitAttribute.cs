@@ -15,7 +15,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int ScaleDownToFit = 3;
         public const int ScaleUpToFit = 4;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", ScaleToFit, "scale-to-fit", ScaleDownToFit, "scale-down-to-fit", ScaleUpToFit, "scale-up-to-fit" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", ScaleToFit, "scale-to-fit", ScaleDownToFit, "scale-down-to-fit", ScaleUpToFit, "scale-up-to-fit" );
 
         internal ScaleToFitAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )

@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Left = 7;
         public const int Right = 8;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Before, "before", After, "after", Start, "start", End, "end", Top, "top", Bottom, "bottom", Left, "left", Right, "right" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Before, "before", After, "after", Start, "start", End, "end", Top, "top", Bottom, "bottom", Left, "left", Right, "right" );
 
 		internal SideAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

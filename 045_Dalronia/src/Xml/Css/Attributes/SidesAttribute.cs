@@ -18,7 +18,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Outside = 6;
         public const int Alternate = 7;
 
-        readonly Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", Alternate, "alternate" );
+        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", Alternate, "alternate" );
 
         internal SidesAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{

@@ -15,7 +15,7 @@ namespace Dalronia.Xml.Svg.Elements
     private double refY;
     private double orientation;
 
-    private BoundingBox viewport;
+    private BoundingRect viewport;
 
     internal MarkerElement(ElementDefinition name, IXmlNode parent, ParseContext context)
         : base(name, parent, context)
@@ -46,7 +46,7 @@ namespace Dalronia.Xml.Svg.Elements
 
       double width = ((n2587Attribute)Attributes[renderer.attributeNames.n4328]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
       double height = ((n2587Attribute)Attributes[renderer.attributeNames.n4323]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Height);
-      viewport = new BoundingBox(0, 0, width * scale, height * scale);
+      viewport = new BoundingRect(0, 0, width * scale, height * scale);
 
       double x, y, width1, height1;
 

@@ -31,7 +31,7 @@ namespace Dalronia.Xml.Svg.Elements
       n2587Attribute attrHeight = parent.Attributes.Get(renderer.attributeNames.n0342) as n2587Attribute;
       // Width and height come from the referring use element, falling back to the current viewport
       // size.
-      BoundingBox viewBox = new BoundingBox(0, 0,
+      BoundingRect viewBox = new BoundingRect(0, 0,
           attrWidth != null ? attrWidth.GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width) : renderer.CurrentViewport.Width,
           attrHeight != null ? attrHeight.GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Height) : renderer.CurrentViewport.Height);
 

@@ -1,0 +1,12 @@
+using System;
+
+namespace Dalronia.n1AAF
+{
+	/// <summary>
+	/// Marker with no data; fits methods, members, parameters and delegates.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Parameter | AttributeTargets.Delegate, AllowMultiple = false, Inherited = true)]
+	class ChildrenAttribute : Attribute
+	{
+	}
+}
