@@ -498,7 +498,7 @@ public class Parameter
 
         // The cell name is read while the creator's culture is active, so the reference is
         // produced in the language the workbook was built with.
-        using (new Localization.TemporaryLanguageSwitcher(LanguageHandler.Instance.CreatorCultureInfo))
+        using (new LorroTia.EvriVia.UtilitiesStandard.Localization.TemporaryLanguageSwitcher(LanguageHandler.Instance.CreatorCultureInfo))
         {
             return control.CellName;
         }

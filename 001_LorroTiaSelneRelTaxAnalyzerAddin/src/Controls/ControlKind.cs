@@ -1,0 +1,39 @@
+namespace LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Controls
+{
+    /// <summary>What a variant's combo box stands for; the Migration kinds are the controls of old templates.</summary>
+    public enum ControlKind
+    {
+        Year,
+        YearLegalBody,
+        YearMigration,
+        Canton,
+        CantonMigration,
+        CantonLegalBodyMigration,
+        Municipality,
+        MunicipalityLegalBody,
+        MunicipalityMigration,
+        MunicipalityLegalBodyMigration,
+        PartnershipType,
+        PartnershipTypeMigration,
+        DenominationTypeLeading,
+        DenominationTypeLeadingMigration,
+        DenominationTypeSecond,
+        DenominationTypeSecondMigration,
+        ParishLeading,
+        ParishLeadingMigration,
+        ParishSecond,
+        ParishSecondMigration,
+        ChildrenCount,
+        ChildrenCountMigration,
+        WithSecondPillar,
+        WithSecondPillarMigration,
+        GenderLeading,
+        GenderLeadingMigration,
+        GenderSecond,
+        GenderSecondMigration,
+        DegreeOfRelationship,
+        DegreeOfRelationshipMigration,
+        LegalForm,
+        LegalFormMigration
+    }
+}
