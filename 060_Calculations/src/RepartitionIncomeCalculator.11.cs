@@ -45,16 +45,15 @@ internal partial class RepartitionIncomeCalculator
 		}
 
 		/// <summary>
-		/// True only for private (non-business) assets whose type is RealEstate or
-		/// RealEstateIndependentOwnership; any business asset returns false whatever its type.
+		/// True only for private (non-business) participations and securities; any business asset returns false whatever its type.
 		/// </summary>
 		internal bool IsNonBusinessPrimaryAsset(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
 		{
 			if (!asset.Key.IsBusinessAsset)
 			{
-				if (asset.Key.AssetType != AssetType.RealEstate)
+				if (asset.Key.AssetType != AssetType.Participation)
 				{
-					return asset.Key.AssetType == AssetType.RealEstateIndependentOwnership;
+					return asset.Key.AssetType == AssetType.Securities;
 				}
 				return true;
 			}
@@ -63,7 +62,7 @@ internal partial class RepartitionIncomeCalculator
 
 		internal bool IsAssetTypeOne(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
 		{
-			return asset.Key.AssetType == AssetType.RealEstate;
+			return asset.Key.AssetType == AssetType.Participation;
 		}
 
 		internal decimal GetAssetIncome(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
@@ -100,7 +99,7 @@ internal partial class RepartitionIncomeCalculator
 
 		internal bool IsAssetTypeSix(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
 		{
-			return asset.Key.AssetType == AssetType.NetAssetShare;
+			return asset.Key.AssetType == AssetType.UndistributedInheritance;
 		}
 
 		internal decimal GetAssetIncomeCanton(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
@@ -110,7 +109,7 @@ internal partial class RepartitionIncomeCalculator
 
 		internal bool IsAssetTypeSixCheck(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
 		{
-			return asset.Key.AssetType == AssetType.NetAssetShare;
+			return asset.Key.AssetType == AssetType.UndistributedInheritance;
 		}
 
 		internal decimal GetAssetIncomeFederalForSum(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
@@ -119,20 +118,20 @@ internal partial class RepartitionIncomeCalculator
 		}
 
 		/// <summary>
-		/// Matches five participation and forest or land consortium types; every other asset type,
-		/// including NetAssetShare, returns false.
+		/// Matches the other yielding asset types (misc, accounts, savings, life insurance, usufruct);
+		/// participations, securities, undistributed inheritances and vehicles return false.
 		/// </summary>
 		internal bool IsExcludedAssetKind(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
 		{
-			if (asset.Key.AssetType != AssetType.NotQualifiedParticipation)
+			if (asset.Key.AssetType != AssetType.Misc)
 			{
-				if (asset.Key.AssetType != AssetType.ParticipatingInterests)
+				if (asset.Key.AssetType != AssetType.Account)
 				{
-					if (asset.Key.AssetType != AssetType.ForestOrganizationShare)
+					if (asset.Key.AssetType != AssetType.Savings)
 					{
-						if (asset.Key.AssetType != AssetType.QualifiedParticipation)
+						if (asset.Key.AssetType != AssetType.LifeInsurance)
 						{
-							return asset.Key.AssetType == AssetType.InternalForestAndLandConsortiumRight;
+							return asset.Key.AssetType == AssetType.Usufruct;
 						}
 						return true;
 					}
@@ -314,7 +313,7 @@ internal partial class RepartitionIncomeCalculator
 		{
 			if (!asset.IsBusinessAsset)
 			{
-				return asset.AssetType == AssetType.RealEstate;
+				return asset.AssetType == AssetType.Participation;
 			}
 			return false;
 		}

@@ -182,7 +182,7 @@ partial class RepartitionIncomeCalculator
             {
                 equalizationFlag = 1;
             }
-            repartitionIncome.PureIncomeEqualizationBusinessPositiveDomiciles = (decimal?)(equalizationFlag == 0 && entry.Value.DetailResult.RepartitionAssets.DomicileType == RepartitionDomicileType.Switzerland ? entry.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationBusinessSwitzerland : decimal.Zero);
+            repartitionIncome.PureIncomeEqualizationBusinessPositiveDomiciles = (decimal?)(equalizationFlag == 0 && entry.Value.DetailResult.RepartitionAssets.DomicileType == RepartitionDomicileType.Business ? entry.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationBusinessSwitzerland : decimal.Zero);
         }
 
         internal bool IsNotReferenceDomicileForBusiness(KeyValuePair<IncomeDomicile, IncomeDomicileResult> entry)

@@ -27,7 +27,7 @@ internal partial class RepartitionIncomeCalculator
             // Foreign real-estate and earned income are removed from the Swiss base by negating
             // them together with the domicile's correction results.
             decimal foreignCountry = (informationIncomeDomicileResultPerDomicile.DetailResult.RepartitionIncome.RealEstateIncomeNet + informationIncomeDomicileResultPerDomicile.DetailResult.RepartitionIncome.EarnedIncomeTotal);
-            informationRepartitionIncome.CorrectionForeignCountry = -(foreignCountry + informationIncomeDomicileResultPerDomicile.DetailResult.CorrectionResults.Sum(n => n.Value));
+            informationRepartitionIncome.CorrectionForeignCountry = -(foreignCountry + informationIncomeDomicileResultPerDomicile.DetailResult.CorrectionResults.Sum(n => n.IncomeCanton));
         }
         // Sums over every domicile, but domestic ones never receive a correction above, so only
         // foreign corrections accrue; += keeps whatever federal correction was already set.
@@ -61,14 +61,14 @@ internal partial class RepartitionIncomeCalculator
     {
         // Single throws unless exactly one domicile is marked as the main domicile, and again
         // below unless every result matches exactly one domicile.
-        IncomeDomicile mainDomicile = incomeTaxPayer.Domiciles.Single(n => n.IsDomicile);
-        decimal DeductionInsurancePrimesCanton = tmpIncomeTaxPayerResult.DomicileResults.Single(n => Equals(n.DomicileData, mainDomicile.DomicileData)).DetailResult.DeductionInsurancePrimesCanton;
+        IncomeDomicile mainDomicile = incomeTaxPayer.Domiciles.Single(n => n.IsMainTaxDomicile);
+        decimal DeductionInsurancePrimesCanton = tmpIncomeTaxPayerResult.DomicileResults.Single(n => n.DomicileId == mainDomicile.Id).DetailResult.DeductionInsurancePrimesCanton;
         // One cantonal taxable income is shared by all domestic domiciles; only the main
         // domicile's insurance-premium deduction enters it.
         decimal TaxableIncomeCanton = tmpIncomeTaxPayerResult.RepartitionIncome.PureIncomeAfterEqualizationCantonal + tmpIncomeTaxPayerResult.RepartitionIncome.OtherDeductionsTotalCantonal + DeductionInsurancePrimesCanton;
         foreach (var cur in tmpIncomeTaxPayerResult.DomicileResults)
         {
-            IncomeDomicile informationDomicileCheckNull = incomeTaxPayer.Domiciles.Single(n => Equals(n.DomicileData, cur.DomicileData));
+            IncomeDomicile informationDomicileCheckNull = incomeTaxPayer.Domiciles.Single(n => n.Id == cur.DomicileId);
             if (!informationDomicileCheckNull.DomicileData.Country.HasValue)
             {
                 // A value overridden on the domicile takes precedence over the computed cantonal

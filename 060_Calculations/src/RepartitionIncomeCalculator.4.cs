@@ -34,11 +34,11 @@ internal partial class RepartitionIncomeCalculator
         ChildrenResponsibilityType childrenResponsibility;
 
         KeyValuePair<IncomeDomicile, IncomeDomicileResult> keyValuePairIncomeDomicileCanton =
-                                    listIncomeDomicileResults.Single( keyValuePair => keyValuePair.Key.Cantonal );
+                                    listIncomeDomicileResults.Single( keyValuePair => keyValuePair.Key.IsMainTaxDomicile );
         IncomeDomicile incomeDomicileCanton = keyValuePairIncomeDomicileCanton.Key;
 
         KeyValuePair<IncomeDomicile, IncomeDomicileResult> keyValuePairIncomeDomicileResultCanton =
-                                    listIncomeDomicileResults.Single( keyValuePair => keyValuePair.Key.Cantonal );
+                                    listIncomeDomicileResults.Single( keyValuePair => keyValuePair.Key.IsMainTaxDomicile );
         incomeDomicileResultCanton = keyValuePairIncomeDomicileResultCanton.Value;
 
         // Age, child parameters and the partnership-denominator flag are worked out once here and
@@ -58,7 +58,7 @@ internal partial class RepartitionIncomeCalculator
         ApplyDomicileDeductions( liveYear, partnershipType, childParams, age, isPartnershipDenominatorOneHalf, incomeDomicileCanton, incomeDomicileCanton, incomeDomicileResultCanton, incomeDomicileResultCanton, family );
 
         foreach ( KeyValuePair<IncomeDomicile, IncomeDomicileResult> keyValuePairIncomeDomicile in listIncomeDomicileResults
-                                                                        .Where( keyValuePair => !keyValuePair.Key.Cantonal ) )
+                                                                        .Where( keyValuePair => !keyValuePair.Key.IsMainTaxDomicile ) )
         {
             IncomeDomicile incomeDomicile = keyValuePairIncomeDomicile.Key;
             IncomeDomicileResult incomeDomicileResult = keyValuePairIncomeDomicile.Value;
@@ -70,7 +70,7 @@ internal partial class RepartitionIncomeCalculator
         // The taxpayer's own domicile is the first domestic entry whose canton matches the
         // taxpayer's canton. It may or may not be the cantonal entry.
         KeyValuePair< IncomeDomicile, IncomeDomicileResult > keyValuePairIncomeDomicileTaxPayer = listIncomeDomicileResults.First(
-            keyValuePair => keyValuePair.Key.DomicileData.Canton == incomeTaxPayer.Canton && !keyValuePair.Key.DomicileData.Country.HasValue );
+            keyValuePair => keyValuePair.Key.DomicileData.Canton == incomeDomicileCanton.DomicileData.Canton && !keyValuePair.Key.DomicileData.Country.HasValue );
 
         IncomeDomicile incomeDomicileTaxPayer = keyValuePairIncomeDomicileTaxPayer.Key;
         IncomeDomicileResult incomeDomicileResultTaxPayer = keyValuePairIncomeDomicileTaxPayer.Value;

@@ -26,40 +26,39 @@ internal partial class RepartitionIncomeCalculator
         Logic.SetLossAdjustmentInCantonAndMainDomicile(domiciles.Where(context.IsSelectedDomicile), context.ReferenceDomicile.Id);
 
         /// Beginning of acquainting tax authorities (Cantonal and municipal)
-        context.ReferenceDomicileResult.DetailResult.RepartitionIncome.LossAdjustmentMainDomicile = -domiciles.Where(context.IsNotReferenceDomicile).Sum(a => a.Value.LossAdjustmentCantonal);
-        context.TaxPayerResult.RepartitionIncome.LossAdjustmentMainDomicileCantonal = domiciles.Sum(a => a.Value.LossAdjustmentCantonalCanton);
-        context.TaxPayerResult.RepartitionIncome.ManualAllocationPureIncomeCantonal = domiciles.Sum(a => a.Value.ManualAllocationPureIncomeCantonal);
+        context.ReferenceDomicileResult.DetailResult.RepartitionIncome.LossAdjustmentMainDomicile = -domiciles.Where(context.IsNotReferenceDomicile).Sum(a => a.Value.DetailResult.RepartitionIncome.LossAdjustmentMainDomicile);
+        context.TaxPayerResult.RepartitionIncome.LossAdjustmentMainDomicileCantonal = domiciles.Sum(a => a.Value.DetailResult.RepartitionIncome.LossAdjustmentMainDomicile);
+        context.TaxPayerResult.RepartitionIncome.ManualAllocationPureIncomeCantonal = domiciles.Sum(a => a.Key.IncomeDetails.RepartitionIncome.ManualAllocationPureIncome);
 
-        // The community share is what is left of the cantonal manual allocation after the canton
-        // share. For example, 1000 minus 600 gives 400.
-        domiciles.ForEach(a => a.Value.ManualAllocationPureIncomeCantonalCommunity = a.Value.ManualAllocationPureIncomeCantonal - a.Value.ManualAllocationPureIncomeCantonalCanton);
+        // Pure income after the loss adjustments and the manual allocation of the domicile.
+        domiciles.ForEach(a => a.Value.DetailResult.RepartitionIncome.PureIncomeAfterManualAllocation = a.Value.DetailResult.RepartitionIncome.PureIncome + a.Value.DetailResult.RepartitionIncome.LossAdjustmentInCanton + a.Value.DetailResult.RepartitionIncome.LossAdjustmentMainDomicile + a.Key.IncomeDetails.RepartitionIncome.ManualAllocationPureIncome);
 
-        context.TaxPayerResult.RepartitionIncome.PureIncomeAfterManualAllocationCantonal = domiciles.Sum(a => a.Value.PureIncomeCantonalAfterManualAllocation);
+        context.TaxPayerResult.RepartitionIncome.PureIncomeAfterManualAllocationCantonal = domiciles.Sum(a => a.Value.DetailResult.RepartitionIncome.PureIncomeAfterManualAllocation);
         // Business equalization values must be set here, before the minimum and sum below read
         // them.
         domiciles.Where(context.IsSelectedDomicileAlternate)
-          .ForEach(DelegateCache.Instance.SetBusinessEqualizationSwitzerland);
+          .ForEach(a => a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationBusinessSwitzerland = a.Value.DetailResult.RepartitionIncome.PureIncomeAfterManualAllocation);
 
         // This is the size of the most negative business value, or zero when none is negative. For
         // example, values -300 and 500 give 300. Min throws on an empty sequence, so domiciles
         // must not be empty.
-        decimal businessEqualizationNegative = decimal.Abs(decimal.Min(decimal.Zero, domiciles.Min(DelegateCache.Instance.GetBusinessEqualizationSwitzerland)));
-        decimal businessEqualizationPositive = domiciles.Where(DelegateCache.Instance.IsDomicileTypeOne)
-                                                  .Sum(DelegateCache.Instance.GetBusinessEqualizationSwitzerlandValue);
+        decimal businessEqualizationNegative = System.Math.Abs(System.Math.Min(decimal.Zero, domiciles.Min(a => a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationBusinessSwitzerland)));
+        decimal businessEqualizationPositive = domiciles.Where(a => a.Value.DetailResult.RepartitionAssets.DomicileType == RepartitionDomicileType.Business)
+                                                  .Sum(a => System.Math.Max(decimal.Zero, a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationBusinessSwitzerland));
 
         // The amount balanced can never be more than what the positive domiciles hold. For
         // example, 300 negative and 200 positive give 200.
-        context.ReferenceDomicileResult.DetailResult.RepartitionIncome.PureIncomeEqualizationBusiness = decimal.Min(businessEqualizationNegative, businessEqualizationPositive);
+        context.ReferenceDomicileResult.DetailResult.RepartitionIncome.PureIncomeEqualizationBusiness = System.Math.Min(businessEqualizationNegative, businessEqualizationPositive);
 
         domiciles.Where(context.IsOtherSelectedDomicile)
           .ForEach(context.AssignBusinessPositiveDomicileIncome);
 
-        context.TaxPayerResult.RepartitionIncome.PureIncomeEqualizationBusinessPositiveDomicilesCantonal = domiciles.Where(context.IsNotReferenceDomicileForBusiness).Sum(DelegateCache.Instance.GetBusinessPositiveDomicilesOrZero);
+        context.TaxPayerResult.RepartitionIncome.PureIncomeEqualizationBusinessPositiveDomicilesCantonal = domiciles.Where(context.IsNotReferenceDomicileForBusiness).Sum(a => a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationBusinessPositiveDomiciles.GetValueOrDefault());
 
         domiciles.Where(context.IsNotReferenceDomicileForPositive)
           .ForEach(context.AssignBusinessQuota);
 
-        context.TaxPayerResult.RepartitionIncome.PureIncomeQuotaBusinessCantonal = domiciles.Sum(DelegateCache.Instance.GetQuotaBusinessOrZero);
+        context.TaxPayerResult.RepartitionIncome.PureIncomeQuotaBusinessCantonal = domiciles.Sum(a => a.Value.DetailResult.RepartitionIncome.PureIncomeQuotaBusiness.GetValueOrDefault());
 
         // Business equalization is only spread when there is something to balance. Otherwise the
         // per-domicile values keep what was set before.
@@ -70,37 +69,39 @@ internal partial class RepartitionIncomeCalculator
         }
 
         // This sum is taken after the business equalization is spread, so it includes that result.
-        context.TaxPayerResult.RepartitionIncome.PureIncomeEqualizationBusinessCantonal = domiciles.Sum(a => a.Value.PureIncomeEqualizationBusinessCanton);
-        context.TaxPayerResult.RepartitionIncome.ManualAllocationPureIncomeBusinessCantonal = domiciles.Sum(DelegateCache.Instance.GetManualPureIncomeBusiness);
+        context.TaxPayerResult.RepartitionIncome.PureIncomeEqualizationBusinessCantonal = domiciles.Sum(a => a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationBusiness);
+        context.TaxPayerResult.RepartitionIncome.ManualAllocationPureIncomeBusinessCantonal = domiciles.Sum(a => a.Key.IncomeDetails.RepartitionIncome.ManualAllocationPureIncomeBusiness);
 
-        domiciles.ForEach(DelegateCache.Instance.SetPureIncomeAfterBusinessEqualization);
+        domiciles.ForEach(a => a.Value.DetailResult.RepartitionIncome.PureIncomeAfterEqualizationBusiness = a.Value.DetailResult.RepartitionIncome.PureIncomeAfterManualAllocation + a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationBusiness + a.Key.IncomeDetails.RepartitionIncome.ManualAllocationPureIncomeBusiness);
 
-        context.TaxPayerResult.RepartitionIncome.PureIncomeAfterEqualizationBusinessCantonal = domiciles.Sum(a => a.Value.PureIncomeAfterEqualizationBusinessCanton);
+        context.TaxPayerResult.RepartitionIncome.PureIncomeAfterEqualizationBusinessCantonal = domiciles.Sum(a => a.Value.DetailResult.RepartitionIncome.PureIncomeAfterEqualizationBusiness);
 
         // The federal total is copied over unchanged, because business equalization here applies
         // only at the cantonal level.
         context.TaxPayerResult.RepartitionIncome.PureIncomeAfterEqualizationBusinessFederal = context.TaxPayerResult.RepartitionIncome.PureIncomeFederal;
 
-        domiciles.Where(DelegateCache.Instance.HasNoCountry)
-          .ForEach(DelegateCache.Instance.SetRealEstateEqualizationSwitzerland);
+        domiciles.Where(a => a.Key.DomicileData.Country == null)
+          .ForEach(a => a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstateSwitzerland = a.Value.DetailResult.RepartitionIncome.PureIncomeAfterEqualizationBusiness);
 
         // This does the same as the business step, but reads the real-estate equalization values
         // set just above. An empty domiciles list throws here too.
-        decimal amountBusinessIncomesNegative = decimal.Abs(decimal.Min(decimal.Zero, domiciles.Min(DelegateCache.Instance.GetRealEstateEqualizationSwitzerland)));
-        decimal amountBusinessIncomesPositive = domiciles.Where(DelegateCache.Instance.IsDomicileTypeTwo)
-                                                  .Sum(a => a.Value.PureIncomeEqualizationRealEstateCanton);
+        decimal amountBusinessIncomesNegative = System.Math.Abs(System.Math.Min(decimal.Zero, domiciles.Min(a => a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstateSwitzerland)));
+        decimal amountBusinessIncomesPositive = domiciles.Where(a => a.Value.DetailResult.RepartitionAssets.DomicileType == RepartitionDomicileType.RealEstate)
+                                                  .Sum(a => System.Math.Max(decimal.Zero, a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstateSwitzerland));
 
         // The real-estate amount is capped at the smaller of the negative and positive totals, in
         // the same way as business.
-        context.ReferenceDomicileResult.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstate = decimal.Min(amountBusinessIncomesNegative, amountBusinessIncomesPositive);
+        context.ReferenceDomicileResult.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstate = System.Math.Min(amountBusinessIncomesNegative, amountBusinessIncomesPositive);
 
-        domiciles.Where(context.IsOtherPositiveSelectedDomicile).ForEach(DelegateCache.Instance.SetRealEstatePositiveDomiciles);
-        context.TaxPayerResult.RepartitionIncome.PureIncomeEqualizationRealEstatePositiveDomicilesCantonal = domiciles.Where(context.IsNotReferenceDomicileForRealEstate).Sum(DelegateCache.Instance.GetRealEstatePositiveDomicilesOrZero);
+        domiciles.Where(context.IsOtherPositiveSelectedDomicile).ForEach(a => a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstatePositiveDomiciles =
+            context.ReferenceDomicileResult.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstate > decimal.Zero && a.Value.DetailResult.RepartitionAssets.DomicileType == RepartitionDomicileType.RealEstate
+                ? a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstateSwitzerland : decimal.Zero);
+        context.TaxPayerResult.RepartitionIncome.PureIncomeEqualizationRealEstatePositiveDomicilesCantonal = domiciles.Where(context.IsNotReferenceDomicileForRealEstate).Sum(a => a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstatePositiveDomiciles.GetValueOrDefault());
 
         domiciles.Where(context.IsNotReferenceDomicileForRealEstateQuota)
           .ForEach(context.AssignRealEstateQuota);
 
-        context.TaxPayerResult.RepartitionIncome.PureIncomeQuotaRealEstateCantonal = domiciles.Sum(DelegateCache.Instance.GetQuotaRealEstateOrZero);
+        context.TaxPayerResult.RepartitionIncome.PureIncomeQuotaRealEstateCantonal = domiciles.Sum(a => a.Value.DetailResult.RepartitionIncome.PureIncomeQuotaRealEstate.GetValueOrDefault());
 
         // Real-estate equalization is only spread when the capped amount is above zero.
         if (context.ReferenceDomicileResult.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstate > decimal.Zero)
@@ -109,13 +110,11 @@ internal partial class RepartitionIncomeCalculator
               .ForEach(context.AssignRealEstateEqualization);
         }
 
-        context.TaxPayerResult.RepartitionIncome.ManualAllocationPureIncomeRealEstateCantonal = domiciles.Sum(a => a.Value.ManualAllocationPureIncomeRealEstateCantonal);
+        context.TaxPayerResult.RepartitionIncome.ManualAllocationPureIncomeRealEstateCantonal = domiciles.Sum(a => a.Key.IncomeDetails.RepartitionIncome.ManualAllocationPureIncomeRealestate);
 
-        // The community share of the real-estate manual allocation is the cantonal amount minus
-        // the canton share.
-        domiciles.ForEach(a => a.Value.ManualAllocationPureIncomeRealEstateCantonalCommunity = a.Value.ManualAllocationPureIncomeRealEstateCantonal - a.Value.ManualAllocationPureIncomeRealEstateCantonalCanton);
+        domiciles.ForEach(a => a.Value.DetailResult.RepartitionIncome.PureIncomeAfterEqualization = a.Value.DetailResult.RepartitionIncome.PureIncomeAfterEqualizationBusiness + a.Value.DetailResult.RepartitionIncome.PureIncomeEqualizationRealEstate + a.Key.IncomeDetails.RepartitionIncome.ManualAllocationPureIncomeRealestate);
 
-        context.TaxPayerResult.RepartitionIncome.PureIncomeAfterEqualizationCantonal = domiciles.Sum(a => a.Value.PureIncomeAfterEqualizationCantonal);
+        context.TaxPayerResult.RepartitionIncome.PureIncomeAfterEqualizationCantonal = domiciles.Sum(a => a.Value.DetailResult.RepartitionIncome.PureIncomeAfterEqualization);
 
         // The federal result carries over from the business step unchanged, since real-estate
         // balancing here is cantonal only.

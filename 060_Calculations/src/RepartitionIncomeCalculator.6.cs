@@ -8,22 +8,22 @@ internal partial class RepartitionIncomeCalculator
 {
     private void ApplyRepartition(IncomeTaxPayerResult taxPayerResult, List<KeyValuePair<IncomeDomicile, IncomeDomicileResult>> incomeDomicileResults, IncomeDomicile incomeDomicile, int calculationYear, Dictionary<int, bool> countryResidentFederalTax)
     {
-        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.InterestsDebtQuotaCantonal = m.Value.DetailResult.RepartitionIncome.InterestsDebtQuota.CAN);
-        taxPayerResult.RepartitionIncome.FirstRepartitionInterestsOnDebtQuotaCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.InterestsDebtQuota.CAN);
-        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.InterestsDebtCantonal = m.Value.DetailResult.RepartitionIncome.InterestsDebt.CAN);
+        taxPayerResult.RepartitionIncome.FirstRepartitionInterestsOnDebtQuotaCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.FirstRepartitionInterestsOnDebtQuota);
+        // Debt and mortgage interests are stored as negative amounts.
+        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.InterestsOnDebt = m.Value.DetailResult.TotalDebtIncomeCanton + m.Value.DetailResult.TotalRealestateMortgagesInterestsCanton);
 
-        taxPayerResult.RepartitionIncome.InterestsOnDebtCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.InterestsDebt.CAN);
+        taxPayerResult.RepartitionIncome.InterestsOnDebtCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.InterestsOnDebt);
 
-        var assetsAndRealEstatesTotal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.AssetsAndRealEstatesTotal);
+        var assetsAndRealEstatesTotal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.NetYieldAssetsOne);
         // This throws if no domicile is marked as the main one. The debt surcharge is booked only
         // on that domicile.
-        var detailResult = incomeDomicileResults.First(m => m.Key.IsMainDomicile).Value.DetailResult;
+        var detailResult = incomeDomicileResults.First(m => m.Key.IsMainTaxDomicile).Value.DetailResult;
         detailResult.RepartitionIncome.SurchargeOnDebts = IncomeTaxCalculator.CalculateUnusedDebtInterest(assetsAndRealEstatesTotal, taxPayerResult.RepartitionIncome.InterestsOnDebtCantonal, calculationYear);
         taxPayerResult.RepartitionIncome.SurchargeOnDebtsCantonal = detailResult.RepartitionIncome.SurchargeOnDebts;
 
         // This uses the same rule as the surcharge above, but it is based only on real estate
         // quotas. The result feeds only the federal first repartition.
-        var surchargeEquityCapital = IncomeTaxCalculator.CalculateUnusedDebtInterest(incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.RealEstateQuotaTotal), taxPayerResult.RepartitionIncome.InterestsOnDebtCantonal, calculationYear);
+        var surchargeEquityCapital = IncomeTaxCalculator.CalculateUnusedDebtInterest(incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.RealEstateIncomeNet), taxPayerResult.RepartitionIncome.InterestsOnDebtCantonal, calculationYear);
 
         List<IncomeDetailBusiness> incomeDetailBusinesses;
         foreach (var incomeDomicileResult in incomeDomicileResults)
@@ -32,34 +32,34 @@ internal partial class RepartitionIncomeCalculator
             var incomeDomicileResultTemp = incomeDomicileResult.Value;
             // Only business details whose date range overlaps the domicile's period are counted. A
             // domicile with none keeps its earlier InterestsBusinesses value.
-            incomeDetailBusinesses = currentIncomeDomicile.IncomeDetails.Business.Where(m => m.DateFrom <= currentIncomeDomicile.DateTo && m.DateTo >= currentIncomeDomicile.DateFrom).ToList();
+            incomeDetailBusinesses = currentIncomeDomicile.IncomeDetails.Business.Where(m => LorroTia.SelneRel.TaxCalculation.Calculations.Common.CommonLogic.IsInPeriod(currentIncomeDomicile.StartDate, currentIncomeDomicile.EndDate, m.StartDate, m.EndDate)).ToList();
             if (!incomeDetailBusinesses.Any())
             {
                 continue;
             }
 
             var incomeDomicileRepartitionIncome = incomeDomicileResultTemp.DetailResult.RepartitionIncome;
-            // Net interest is negated, and a missing value counts as 0.
-            incomeDomicileRepartitionIncome.InterestsBusinesses = -incomeDetailBusinesses.Sum(m => m.InterestsNet.HasValue ? m.InterestsNet.Value : 0M);
+            // The interests on the business debts are negated.
+            incomeDomicileRepartitionIncome.InterestsBusinesses = -incomeDetailBusinesses.Sum(m => m.InterestsOnDebts);
         }
 
         taxPayerResult.RepartitionIncome.InterestsBusinessesCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.InterestsBusinesses);
         taxPayerResult.RepartitionIncome.FirstRepartitionInterestsOnDebtCantonal = taxPayerResult.RepartitionIncome.InterestsOnDebtCantonal + taxPayerResult.RepartitionIncome.SurchargeOnDebtsCantonal + taxPayerResult.RepartitionIncome.InterestsBusinessesCantonal;
         // Domiciles without a Country form the federal share of the cantonal debt quota. This
         // share scales the cantonal interests for the federal figure.
-        var totalFederalTax = incomeDomicileResults.Where(m => m.Key.Country == null).Sum(m => m.Value.DetailResult.RepartitionIncome.InterestsDebtQuota.CAN);
+        var totalFederalTax = incomeDomicileResults.Where(m => m.Key.DomicileData.Country == null).Sum(m => m.Value.DetailResult.RepartitionIncome.FirstRepartitionInterestsOnDebtQuota);
         taxPayerResult.RepartitionIncome.FirstRepartitionInterestsOnDebtFederal = ((taxPayerResult.RepartitionIncome.InterestsOnDebtCantonal + taxPayerResult.RepartitionIncome.InterestsBusinessesCantonal) * totalFederalTax) + surchargeEquityCapital;
 
         // The cantonal total is split by each domicile's cantonal debt quota. The quotas are
         // expected to sum to 1, so the parts add back up to the total.
-        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.FirstRepartitionInterestsOnDebt = taxPayerResult.RepartitionIncome.FirstRepartitionInterestsOnDebtCantonal * m.Value.DetailResult.RepartitionIncome.InterestsDebtQuota.CAN);
+        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.FirstRepartitionInterestsOnDebt = taxPayerResult.RepartitionIncome.FirstRepartitionInterestsOnDebtCantonal * m.Value.DetailResult.RepartitionIncome.FirstRepartitionInterestsOnDebtQuota);
         incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.NetYieldAssetsTwo = m.Value.DetailResult.RepartitionIncome.YieldAssetsTotal + m.Value.DetailResult.RepartitionIncome.FirstRepartitionInterestsOnDebt);
 
         taxPayerResult.RepartitionIncome.NetYieldAssetsTwoCantonal = taxPayerResult.RepartitionIncome.YieldAssetsTotalCantonal + taxPayerResult.RepartitionIncome.FirstRepartitionInterestsOnDebtCantonal;
         taxPayerResult.RepartitionIncome.NetYieldAssetsTwoFederal = taxPayerResult.RepartitionIncome.YieldAssetsTotalFederal + taxPayerResult.RepartitionIncome.FirstRepartitionInterestsOnDebtFederal;
 
-        taxPayerResult.RepartitionIncome.ManualAllocationFirstRepartitionInterestsOnDebtCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.ManualAllocation.FirstRepartitionInterestsDebtQuota.CAN);
-        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.NetYieldAssetsTwoAfterManualAllocation = m.Value.DetailResult.RepartitionIncome.NetYieldAssetsTwo + m.Value.DetailResult.RepartitionIncome.ManualAllocation.NetYieldAsstesTwo.CAN);
+        taxPayerResult.RepartitionIncome.ManualAllocationFirstRepartitionInterestsOnDebtCantonal = incomeDomicileResults.Sum(m => m.Key.IncomeDetails.RepartitionIncome.ManualAllocationFirstRepartitionInterestsOnDebt);
+        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.NetYieldAssetsTwoAfterManualAllocation = m.Value.DetailResult.RepartitionIncome.NetYieldAssetsTwo + m.Key.IncomeDetails.RepartitionIncome.ManualAllocationNetYieldAssetsTwo);
 
         taxPayerResult.RepartitionIncome.NetYieldAssetsTwoAfterManualAllocationCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.NetYieldAssetsTwoAfterManualAllocation);
         // ToDictionary throws if two domiciles share an Id. The whole repartition depends on Ids
@@ -137,7 +137,7 @@ internal partial class RepartitionIncomeCalculator
                 }
                 else
                 {
-                    incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.DebtInterestsSurplusRepartitionsCantonal.Add(surplusRepartitionsById[m.Key.Id]));
+                    incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.DebtInterestsSurplusRepartitions.Add(surplusRepartitionsById[m.Key.Id]));
                     taxPayerResult.RepartitionIncome.DebtInterestsSurplusRepartitionsCantonal.Add(debtInterestsSurplusRepartition);
 
                     // The next pass starts from this pass's results. countResult numbers each
@@ -149,12 +149,11 @@ internal partial class RepartitionIncomeCalculator
             countResult++;
         } while (hasInterestsSurplus);
 
-        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.AdjustmentEquityCapitalInterestCantonal = m.Value.DetailResult.RepartitionIncome.AdjustmentEquityCapitalInterest.CAN);
-        taxPayerResult.RepartitionIncome.AdjustmentEquityCapitalInterestCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.AdjustmentEquityCapitalInterest.CAN);
+        taxPayerResult.RepartitionIncome.AdjustmentEquityCapitalInterestCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.AdjustmentEquityCapitalInterest);
 
-        incomeDomicileResults.ForEach(m => m.Value.DetailResult.RepartitionIncome.ProductionCostsSurplusOffset.CAN = -m.Value.DetailResult.RepartitionIncome.ProductionCostsSurplus.CAN);
-        taxPayerResult.RepartitionIncome.ProductionCostsSurplusOffsetCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.ProductionCostsSurplusOffset.CAN);
-        taxPayerResult.RepartitionIncome.ManualAllocationNetYieldAsstesTwoCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.ManualAllocation.NetYieldAsstesTwo.CAN);
+        incomeDomicileResults.ForEach(DelegateCache.Instance.NegateProductionCostsSurplus);
+        taxPayerResult.RepartitionIncome.ProductionCostsSurplusOffsetCantonal = incomeDomicileResults.Sum(m => m.Value.DetailResult.RepartitionIncome.ProductionCostsSurplusOffset);
+        taxPayerResult.RepartitionIncome.ManualAllocationNetYieldAsstesTwoCantonal = incomeDomicileResults.Sum(m => m.Key.IncomeDetails.RepartitionIncome.ManualAllocationNetYieldAssetsTwo);
 
         // After the loop, yieldAssetsById holds the last changed yields. If no surplus existed, it
         // holds the values after manual allocation.

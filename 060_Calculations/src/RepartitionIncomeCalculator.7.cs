@@ -15,7 +15,7 @@ internal partial class RepartitionIncomeCalculator
 		foreach (IncomeDetailAsset asset in domicile.IncomeDetails.Assets)
 		{
 			// Single throws unless exactly one result matches each asset ID.
-			DetailAssetsResult AssetsResult = domicileResult.DetailResult.AssetsResults.Single((DetailAssetsResult f) => f.Details.ID == asset.ID);
+			DetailAssetsResult AssetsResult = domicileResult.DetailResult.AssetsResults.Single((DetailAssetsResult f) => f.Id == asset.Id);
 			AssetsResults.Add(new KeyValuePair<IncomeDetailAsset, DetailAssetsResult>(asset, AssetsResult));
 		}
 		participation.ParticipationPartThreshold = TaxWrapper.Instance.QualParticipationMinPart(taxYear, domicile.DomicileData.Canton);
@@ -23,17 +23,17 @@ internal partial class RepartitionIncomeCalculator
 		// line above gives the canton's own threshold.
 		participation.ParticipationMinimum = TaxWrapper.Instance.QualParticipationMinPart(taxYear, null);
 		participation.ValueThreshold = TaxWrapper.Instance.QualParticipationMinValue(taxYear, domicile.DomicileData.Canton);
-		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> collection = AssetsResults.Where(IsNonBusinessPrimaryAsset).ToList();
+		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> collection = AssetsResults.Where(DelegateCache.Instance.IsNonBusinessPrimaryAsset).ToList();
 
-		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> collection2 = collection.Where(IsAssetTypeOne).ToList();
+		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> collection2 = collection.Where(DelegateCache.Instance.IsAssetTypeOne).ToList();
 		// Cantonal privilege requires an asset to pass every participation threshold. Only
 		// type-one assets qualify.
 		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> priviledgedAssets = collection2.Where(participation.IsAboveThresholds).ToList();
-		domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends = priviledgedAssets.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetIncome(_));
+		domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends = priviledgedAssets.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncome(_));
 		result.RepartitionIncome.PriviledgedDividendsCantonal = domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends.Value;
 		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> priviledgedAssetsFederal = collection2.Where(participation.IsParticipationAtLeastMinimum).ToList();
-		result.RepartitionIncome.PriviledgedDividendsFederal = priviledgedAssetsFederal.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetIncomeForSum(_));
-		decimal num = collection.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetIncomeForTotal(_));
+		result.RepartitionIncome.PriviledgedDividendsFederal = priviledgedAssetsFederal.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeForSum(_));
+		decimal num = collection.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeForTotal(_));
 		// Cantonal securities yield is the total of non-business primary assets minus the
 		// privileged dividends. Example: a total of 10000 with 3000 privileged leaves 7000.
 		domicileResult.DetailResult.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividends = num - domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends;
@@ -45,19 +45,19 @@ internal partial class RepartitionIncomeCalculator
 		// which rests on the looser minimum-participation test rather than the cantonal
 		// thresholds.
 		result.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividendsFederal = num - result.RepartitionIncome.PriviledgedDividendsFederal;
-		domicileResult.DetailResult.RepartitionIncome.AssetManagementCosts = AssetsResults.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetCostsCanton(_));
+		domicileResult.DetailResult.RepartitionIncome.AssetManagementCosts = AssetsResults.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetCostsCanton(_));
 		result.RepartitionIncome.AssetManagementCostsCantonal = domicileResult.DetailResult.RepartitionIncome.AssetManagementCosts.Value;
-		result.RepartitionIncome.AssetManagementCostsFederal = AssetsResults.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetCostsFederalOrZero(_));
-		domicileResult.DetailResult.RepartitionIncome.UndistributedInheritances = AssetsResults.Where(IsAssetTypeSix).Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetIncomeCanton(_));
+		result.RepartitionIncome.AssetManagementCostsFederal = AssetsResults.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetCostsFederalOrZero(_));
+		domicileResult.DetailResult.RepartitionIncome.UndistributedInheritances = AssetsResults.Where(DelegateCache.Instance.IsAssetTypeSix).Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeCanton(_));
 		result.RepartitionIncome.UndistributedInheritancesCantonal = domicileResult.DetailResult.RepartitionIncome.UndistributedInheritances.Value;
-		result.RepartitionIncome.UndistributedInheritancesFederal = AssetsResults.Where(IsAssetTypeSixCheck).Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetIncomeFederalForSum(_));
-		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> list = AssetsResults.Where(IsExcludedAssetKind).ToList();
-		domicileResult.DetailResult.RepartitionIncome.OtherYieldAssets = list.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetIncomeCantonAmount(_));
+		result.RepartitionIncome.UndistributedInheritancesFederal = AssetsResults.Where(DelegateCache.Instance.IsAssetTypeSixCheck).Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeFederalForSum(_));
+		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> list = AssetsResults.Where(DelegateCache.Instance.IsExcludedAssetKind).ToList();
+		domicileResult.DetailResult.RepartitionIncome.OtherYieldAssets = list.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeCantonAmount(_));
 		result.RepartitionIncome.OtherYieldAssetsCantonal = domicileResult.DetailResult.RepartitionIncome.OtherYieldAssets.Value;
-		result.RepartitionIncome.OtherYieldAssetsFederal = list.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => GetAssetIncomeFederalForTotal(_));
-		nonResidentDomiciles.ForEach(ApplyFurtherDeductions);
-		result.RepartitionIncome.FurtherObjectRelatedDeductionsCantonal = nonResidentDomiciles.Sum((KeyValuePair<IncomeDomicile, IncomeDomicileResult> _) => GetFurtherDeductions(_));
-		result.RepartitionIncome.FurtherObjectRelatedDeductionsFederal = nonResidentDomiciles.Sum((KeyValuePair<IncomeDomicile, IncomeDomicileResult> _) => SumNegativeFederalCorrections(_));
+		result.RepartitionIncome.OtherYieldAssetsFederal = list.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeFederalForTotal(_));
+		nonResidentDomiciles.ForEach(DelegateCache.Instance.ApplyFurtherDeductions);
+		result.RepartitionIncome.FurtherObjectRelatedDeductionsCantonal = nonResidentDomiciles.Sum((KeyValuePair<IncomeDomicile, IncomeDomicileResult> _) => DelegateCache.Instance.GetFurtherDeductions(_));
+		result.RepartitionIncome.FurtherObjectRelatedDeductionsFederal = nonResidentDomiciles.Sum((KeyValuePair<IncomeDomicile, IncomeDomicileResult> _) => DelegateCache.Instance.SumNegativeFederalCorrections(_));
 		foreach (KeyValuePair<IncomeDomicile, IncomeDomicileResult> nonResidentDomicile in nonResidentDomiciles)
 		{
 			IncomeDomicile key = nonResidentDomicile.Key;
@@ -65,7 +65,7 @@ internal partial class RepartitionIncomeCalculator
 			foreach (IncomeDetailBusiness business in key.IncomeDetails.Business)
 			{
 				// Single throws unless exactly one business result matches the ID.
-				DetailBusinessResult businessResult = value.DetailResult.BusinessResults.Single((DetailBusinessResult _) => _.ID == business.ID);
+				DetailBusinessResult businessResult = value.DetailResult.BusinessResults.Single((DetailBusinessResult _) => _.Id == business.Id);
 				// A business whose cantonal profit is negative adds no return on equity.
 				if (businessResult.ProfitCanton < 0m)
 				{

@@ -24,36 +24,35 @@ internal partial class RepartitionIncomeCalculator
             IncomeDomicileRepartitionIncomeResult incomeDomicileRepartitionIncomeResult = incomeDomicileResultAmounts.DetailResult.RepartitionIncome;
             // Sum over an empty RealEstateResults gives 0, so a domicile without real estate gets
             // zero amounts and adds nothing to the totals.
-            incomeDomicileRepartitionIncomeResult.RealEstateNotionalRentalValue = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.NotionalRentalValue);
-            // The cantonal and federal totals get the same per-domicile sum here. Both are
+            incomeDomicileRepartitionIncomeResult.RealEstateNotionalRentalValue = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.NotionalRentalValueCanton);
+            // The cantonal and federal totals get the cantonal and the federal sums. Both are
             // accumulated with +=, so any amounts already on the taxpayer result are kept and
             // added to.
             incomeTaxPayerResult.RepartitionIncome.RealEstateNotionalRentalValueCantonal += incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateNotionalRentalValue;
             IncomeTaxPayerRepartitionIncomeResult repartitionIncome = incomeTaxPayerResult.RepartitionIncome;
             decimal realEstateNotionalRentalValueFederal = repartitionIncome.RealEstateNotionalRentalValueFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
-            Func<DetailRealEstateResult, decimal> selector = v => v.NotionalRentalValue;
+            Func<DetailRealEstateResult, decimal> selector = v => v.NotionalRentalValueFederal.GetValueOrDefault();
             decimal num1 = realEstateResults.Sum(selector);
             repartitionIncome.RealEstateNotionalRentalValueFederal = realEstateNotionalRentalValueFederal + num1;
-            incomeDomicileRepartitionIncomeResult.RealEstateRentalIncome = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.RentalIncomeShared);
+            incomeDomicileRepartitionIncomeResult.RealEstateRentalIncome = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.RentalIncomeCanton);
             incomeTaxPayerResult.RepartitionIncome.RealEstateRentalIncomeCantonal += incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateRentalIncome;
             IncomeTaxPayerRepartitionIncomeResult repartitionIncome1 = incomeTaxPayerResult.RepartitionIncome;
             decimal rentalIncomeFederal = repartitionIncome1.RealEstateRentalIncomeFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults1 = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
-            Func<DetailRealEstateResult, decimal> func1 = v => v.RentalIncomeShared;
+            Func<DetailRealEstateResult, decimal> func1 = v => v.RentalIncomeFederal.GetValueOrDefault();
             decimal num2 = realEstateResults1.Sum(func1);
             repartitionIncome1.RealEstateRentalIncomeFederal = rentalIncomeFederal + num2;
-            incomeDomicileRepartitionIncomeResult.RealEstateMaintenance = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.Maintenance);
+            incomeDomicileRepartitionIncomeResult.RealEstateMaintenance = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.ExpensesCanton);
             incomeTaxPayerResult.RepartitionIncome.RealEstateMaintenanceCantonal += incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateMaintenance;
             IncomeTaxPayerRepartitionIncomeResult repartitionIncome2 = incomeTaxPayerResult.RepartitionIncome;
             decimal maintenanceFederal = repartitionIncome2.RealEstateMaintenanceFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults2 = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
-            Func<DetailRealEstateResult, decimal> func2 = v => v.Maintenance;
+            Func<DetailRealEstateResult, decimal> func2 = v => v.ExpensesFederal.GetValueOrDefault();
             decimal num3 = realEstateResults2.Sum(func2);
             repartitionIncome2.RealEstateMaintenanceFederal = maintenanceFederal + num3;
-            // Maintenance is added, not subtracted, so the net only comes out lower when the
-            // maintenance figures are negative. Example: 12000 notional value, 6000 rent and -3000
-            // maintenance give 15000.
+            // Maintenance is added, not subtracted: the expenses are stored as negative amounts. Example:
+            // 12000 notional value, 6000 rent and -3000 maintenance give 15000.
             incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateIncomeNet = incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateNotionalRentalValue + incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateRentalIncome + incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateMaintenance;
         }
         // This runs after the loop, so the net totals cover every domicile. It follows the same

@@ -26,14 +26,12 @@ internal partial class RepartitionIncomeCalculator
             throw new InvalidRepartitionDataException("Income repartition data has not been set in taxpayer");
         }
 
-        // Single throws unless exactly one domicile qualifies. The First call also throws for any
-        // domicile whose type does not match and that has no PersonalData address asset.
-        IncomeDomicile incomeTaxPayerPrimaryDomicile = incomeTaxPayer.Domiciles.Single(x => x.Type == DomicileType.PrimaryDomicileAndFiscalDomicileInAnotherCanton ||
-                                                                                        x.AddressAssets.OfType<PersonalData>().First().IsFiscalDomicile);
+        // Single throws unless exactly one domicile is the main tax domicile.
+        IncomeDomicile incomeTaxPayerPrimaryDomicile = incomeTaxPayer.Domiciles.Single(x => x.IsMainTaxDomicile);
 
          // The primary domicile must have exactly one matching result, or Single throws.
          IncomeDomicileResult incomeTaxPayerPrimaryIncomeDomicileResult = 
-            incomeResult.DomicileResults.Single(x => x.IdIncomeDomicile == incomeTaxPayerPrimaryDomicile.Id);
+            incomeResult.DomicileResults.Single(x => x.DomicileId == incomeTaxPayerPrimaryDomicile.Id);
 
         List<KeyValuePair<IncomeDomicile, IncomeDomicileResult>> incomeDomicileAndResults = new List<KeyValuePair<IncomeDomicile, IncomeDomicileResult>>();
         foreach (IncomeDomicile incomeDomicile in incomeTaxPayer.Domiciles)
@@ -47,7 +45,7 @@ internal partial class RepartitionIncomeCalculator
             }
 
             IncomeDomicileResult incomeDomicileResult = 
-                incomeResult.DomicileResults.Single(x => x.IdIncomeDomicile == incomeDomicile.Id);
+                incomeResult.DomicileResults.Single(x => x.DomicileId == incomeDomicile.Id);
 
             incomeDomicileAndResults.Add(new KeyValuePair<IncomeDomicile, IncomeDomicileResult>(incomeDomicile, incomeDomicileResult));
         }
@@ -86,9 +84,9 @@ internal partial class RepartitionIncomeCalculator
             DistributeAssetIncome(taxYear, incomeTaxPayer, incomeResult, incomeTaxPayerPrimaryDomicile, incomeTaxPayerPrimaryIncomeDomicileResult,
                                   incomeDomicileAndResults);
 
-            // The per-domicile asset repartition reads the real estate, income and asset yield
-            // values distributed above, so it has to come after those three steps.
-            incomeDomicileAndResults.ForEach(x => x.Value.CalculateRepartitionForAssets());
+            // Debt interests are shared out by the domiciles' quota of the assets (from the asset
+            // repartition, which IACalculator runs before this).
+            incomeDomicileAndResults.ForEach(x => x.Value.DetailResult.RepartitionIncome.FirstRepartitionInterestsOnDebtQuota = x.Value.DetailResult.RepartitionAssets.AssetsQuotaInterCantonal);
 
             incomeResult.RepartitionIncome.NetYieldAssetsOneCantonal = 
                 incomeResult.RepartitionIncome.RealEstateIncomeNetCantonal + incomeResult.RepartitionIncome.NetYieldMovableAssetsCantonal;
@@ -98,17 +96,20 @@ internal partial class RepartitionIncomeCalculator
 
             // Prorated cantonal income is computed after the federal and cantonal net yield totals
             // have been set.
-            incomeDomicileAndResults.ForEach(x => x.Value.CalculateIncomeProratedCantonal());
+            // Per domicile likewise; a negative net yield (production costs above the yield) is
+            // eliminated there and offset later.
+            incomeDomicileAndResults.ForEach(x => x.Value.DetailResult.RepartitionIncome.NetYieldAssetsOne = x.Value.DetailResult.RepartitionIncome.RealEstateIncomeNet + x.Value.DetailResult.RepartitionIncome.NetYieldMovableAssets);
+            incomeDomicileAndResults.ForEach(x => x.Value.DetailResult.RepartitionIncome.EliminationOfProductionsCostsSurplus = Math.Max(decimal.Zero, -x.Value.DetailResult.RepartitionIncome.NetYieldAssetsOne));
 
-            incomeResult.RepartitionIncome.EliminationOfProductionsCostsSurplusCantonal = incomeDomicileAndResults.Sum(x => x.Value.EliminationOfProductionsCostsSurplusCantonal);
-            incomeResult.RepartitionIncome.ManualAllocationNetYieldAssetsOneCantonal = incomeDomicileAndResults.Sum(x => x.Value.ManualAllocationNetYieldAssetsOneCantonal);
+            incomeResult.RepartitionIncome.EliminationOfProductionsCostsSurplusCantonal = incomeDomicileAndResults.Sum(x => x.Value.DetailResult.RepartitionIncome.EliminationOfProductionsCostsSurplus);
+            incomeResult.RepartitionIncome.ManualAllocationNetYieldAssetsOneCantonal = incomeDomicileAndResults.Sum(x => x.Key.IncomeDetails.RepartitionIncome.ManualAllocationNetYieldAssetsOne);
             
             // The cantonal asset prorata runs after the elimination and manual allocation totals
             // are summed, and the cantonal yield total is then summed from its per-domicile
             // results.
-            incomeDomicileAndResults.ForEach(x => x.Value.CalculateProrataAssetsCantonal());
+            incomeDomicileAndResults.ForEach(x => x.Value.DetailResult.RepartitionIncome.YieldAssetsTotal = x.Value.DetailResult.RepartitionIncome.NetYieldAssetsOne + x.Value.DetailResult.RepartitionIncome.EliminationOfProductionsCostsSurplus + x.Key.IncomeDetails.RepartitionIncome.ManualAllocationNetYieldAssetsOne);
             
-            incomeResult.RepartitionIncome.YieldAssetsTotalCantonal = incomeDomicileAndResults.Sum(x => x.Value.YieldAssetsTotalCantonal);
+            incomeResult.RepartitionIncome.YieldAssetsTotalCantonal = incomeDomicileAndResults.Sum(x => x.Value.DetailResult.RepartitionIncome.YieldAssetsTotal);
             // Federal figures are not summed per domicile. They are built from taxpayer totals
             // plus the taxpayer's manual allocation.
             incomeResult.RepartitionIncome.YieldAssetsTotalFederal = incomeResult.RepartitionIncome.NetYieldAssetsOneFederal +
@@ -116,17 +117,24 @@ internal partial class RepartitionIncomeCalculator
 
             ApplyRepartition(incomeResult, incomeDomicileAndResults, incomeTaxPayerPrimaryDomicile, taxYear, hasDomicilePositiveRecoveredLosses);
 
-            incomeDomicileAndResults.ForEach(x => x.Value.CalculateRepartitionOfAdditionalIncome());
+            incomeDomicileAndResults.ForEach(x => x.Value.DetailResult.RepartitionIncome.AdditionalIncome = x.Value.DetailResult.RepartitionIncome.PensionsTotal.GetValueOrDefault() + x.Value.DetailResult.RepartitionIncome.Alimony.GetValueOrDefault() + x.Value.DetailResult.RepartitionIncome.OtherIncome.GetValueOrDefault() +
+                                                  x.Value.DetailResult.RepartitionIncome.ProfitBusinessDebtInterestsExcludedWithParticipations + x.Value.DetailResult.RepartitionIncome.PropertyValueGainIncrease +
+                                                  x.Value.DetailResult.RepartitionIncome.DividendsOnBusinessAssetPriviledged + x.Value.DetailResult.RepartitionIncome.DividendsOnBusinessAssetNonPriviledged +
+                                                  x.Value.DetailResult.RepartitionIncome.SecondPillarBuyIn + x.Value.DetailResult.RepartitionIncome.ThirdPillarContribution);
 
-            incomeResult.RepartitionIncome.AdditionalIncomeCantonal = incomeDomicileAndResults.Sum(x => x.Value.AdditionalIncomeCantonal);
-            incomeResult.RepartitionIncome.AdditionalIncomeFederal = incomeDomicileAndResults.Sum(x => x.Value.AdditionalIncomeFederal);
+            incomeResult.RepartitionIncome.AdditionalIncomeCantonal = incomeDomicileAndResults.Sum(x => x.Value.DetailResult.RepartitionIncome.AdditionalIncome);
+            IncomeTaxPayerRepartitionIncomeResult totals = incomeResult.RepartitionIncome;
+            totals.AdditionalIncomeFederal = totals.PensionsTotalFederal + totals.AlimonyFederal + totals.OtherIncomeFederal + totals.ProfitBusinessDebtInterestsExcludedWithParticipationsFederal +
+                                             totals.DividendsOnBusinessAssetPriviledgedFederal + totals.DividendsOnBusinessAssetNonPriviledgedFederal + totals.SecondPillarBuyInFederal + totals.ThirdPillarContributionFederal;
             
             incomeResult.RepartitionIncome.ManualAllocationEarnedIncomeCantonal = 
-                incomeDomicileAndResults.Sum(x => x.Value.ManualAllocationEarnedIncomeCantonal);
+                incomeDomicileAndResults.Sum(x => x.Key.IncomeDetails.RepartitionIncome.ManualAllocationEarnedIncome);
             
-            incomeDomicileAndResults.ForEach(x => x.Value.CalculatePureIncomeCantonal());
+            // As the federal figure below, per domicile.
+            incomeDomicileAndResults.ForEach(x => x.Value.DetailResult.RepartitionIncome.PureIncome = x.Value.DetailResult.RepartitionIncome.YieldAssetsAfterRepartition + x.Value.DetailResult.RepartitionIncome.EarnedIncomeTotal + x.Value.DetailResult.RepartitionIncome.AdditionalIncome +
+                                                  x.Key.IncomeDetails.RepartitionIncome.ManualAllocationEarnedIncome);
             
-            incomeResult.RepartitionIncome.PureIncomeCantonal = incomeDomicileAndResults.Sum(x => x.Value.PureIncomeCantonal);
+            incomeResult.RepartitionIncome.PureIncomeCantonal = incomeDomicileAndResults.Sum(x => x.Value.DetailResult.RepartitionIncome.PureIncome);
             incomeResult.RepartitionIncome.PureIncomeFederal = incomeResult.RepartitionIncome.YieldAssetsAfterRepartitionFederal +
                                                                incomeResult.RepartitionIncome.EarnedIncomeTotalFederal +
                                                                incomeResult.RepartitionIncome.AdditionalIncomeFederal +
@@ -147,7 +155,7 @@ internal partial class RepartitionIncomeCalculator
             // This uses += and not =, so the total keeps whatever was already on the new
             // RepartitionIncome object before the per-domicile sum is added.
             incomeResult.RepartitionIncome.ManualAllocationSocialDeductionsCantonal += 
-                incomeDomicileAndResults.Sum(x => x.Value.ManualAllocationSocialDeductionsCantonal);
+                incomeDomicileAndResults.Sum(x => x.Key.IncomeDetails.RepartitionIncome.ManualAllocationSocialDeductions);
 
             ApplyPrivilegedDividendReductions(taxYear, incomeTaxPayer, incomeResult, incomeDomicileAndResults);
         }
