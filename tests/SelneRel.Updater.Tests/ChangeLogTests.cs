@@ -16,6 +16,5 @@ namespace SelneRel.Updater.Tests
             Assert.Contains("Première version.", html);
             Assert.DoesNotContain("First release.", html);
         }
-
     }
 }
