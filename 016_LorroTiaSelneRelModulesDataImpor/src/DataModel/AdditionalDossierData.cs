@@ -1,4 +1,3 @@
-using LorroTia.EvriVia.UtilitiesStandard.ComponentModel;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 using LorroTia.SelneRel.Modules.DataImport.Properties;
 

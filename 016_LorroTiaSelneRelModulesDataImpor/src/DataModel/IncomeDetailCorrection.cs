@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using LorroTia.EvriVia.UtilitiesStandard.ComponentModel;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 
 namespace LorroTia.SelneRel.Modules.DataImport.DataModel

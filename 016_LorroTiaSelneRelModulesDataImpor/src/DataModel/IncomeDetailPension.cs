@@ -1,4 +1,3 @@
-using LorroTia.EvriVia.UtilitiesStandard.ComponentModel;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 
 namespace LorroTia.SelneRel.Modules.DataImport.DataModel

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using LorroTia.EvriVia.UtilitiesStandard.ComponentModel;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 
 namespace LorroTia.SelneRel.Modules.DataImport.DataModel

@@ -45,7 +45,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping
 
             // A foreign-country flag is stored as a country value, and a domestic one as null. The
             // reverse map reads any non-null country back as foreign.
-            target.Country = source.IsForeignCountry ? BusinessObjects.CountryType.Swiss : (BusinessObjects.CountryType?)null;
+            target.Country = source.IsForeignCountry ? BusinessObjects.CountryType.Che : (BusinessObjects.CountryType?)null;
             // Canton and municipality are written only when the import gives a canton. Otherwise
             // the target keeps whatever values it already had.
             if (source.Canton != null)

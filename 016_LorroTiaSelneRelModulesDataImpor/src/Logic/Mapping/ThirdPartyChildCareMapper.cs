@@ -66,7 +66,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping
             target.EffectiveCosts = source.EffectiveCosts;
             // A missing business responsibility is exported as LeadingSpouse, not None, so a round
             // trip starting from null does not return null.
-            target.Responsibility = ChildrenResponsibilityTypeConverter.Instance.Convert(source.Responsibility == null ? BusinessObjects.ChildrenResponsibilityType.LeadingSpouse : source.Responsibility.Value);
+            target.Responsibility = ChildrenResponsibilityTypeConverter.Instance.Convert(source.Responsibility == null ? BusinessObjects.ChildrenResponsibilityType.Full : source.Responsibility.Value);
         }
     }
 }

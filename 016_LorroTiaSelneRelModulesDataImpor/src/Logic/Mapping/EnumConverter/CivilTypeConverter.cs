@@ -33,7 +33,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
                     convert = CivilStateType.Married;
                     break;
                 case SelneRel.Modules.DataImport.DataModel.CivilStateType.Regpartnership:
-                    convert = CivilStateType.RegPartnership;
+                    convert = CivilStateType.Regpartnership;
                     break;
                 case SelneRel.Modules.DataImport.DataModel.CivilStateType.Single:
                     convert = CivilStateType.Single;
@@ -58,7 +58,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
                 case CivilStateType.Married:
                     convert = SelneRel.Modules.DataImport.DataModel.CivilStateType.Married;
                     break;
-                case CivilStateType.RegPartnership:
+                case CivilStateType.Regpartnership:
                     convert = SelneRel.Modules.DataImport.DataModel.CivilStateType.Regpartnership;
                     break;
                 case CivilStateType.Single:

@@ -36,7 +36,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
                 // ChristianCatholic in the import model corresponds to Christian in the core; the
                 // reverse method must keep this pairing so a round trip returns the same value.
                 case DM.DenominationType.ChristianCatholic:
-                    result = BO.DenominationType.Christian;
+                    result = BO.DenominationType.ChristianCatholic;
                     break;
                 case DM.DenominationType.Other:
                     result = BO.DenominationType.Other;
@@ -44,7 +44,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
                 // RomanCatholic in the import model corresponds to Catholic in the core; the
                 // reverse method undoes this.
                 case DM.DenominationType.RomanCatholic:
-                    result = BO.DenominationType.Catholic;
+                    result = BO.DenominationType.RomanCatholic;
                     break;
 
             }
@@ -66,13 +66,13 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
                 case BO.DenominationType.Jewish:
                     result = DM.DenominationType.Jewish;
                     break;
-                case BO.DenominationType.Christian:
+                case BO.DenominationType.ChristianCatholic:
                     result = DM.DenominationType.ChristianCatholic;
                     break;
                 case BO.DenominationType.Other:
                     result = DM.DenominationType.Other;
                     break;
-                case BO.DenominationType.Catholic:
+                case BO.DenominationType.RomanCatholic:
                     result = DM.DenominationType.RomanCatholic;
                     break;
 

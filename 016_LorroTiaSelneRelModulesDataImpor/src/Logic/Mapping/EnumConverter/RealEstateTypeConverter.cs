@@ -47,7 +47,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
                 // Usufructuary in the import model corresponds to Usufruct in the core; the
                 // reverse method must keep the same pair so a round trip is lossless.
                 case DM.RealEstateType.Usufructuary:
-                    result = BO.RealEstateType.Usufruct;
+                    result = BO.RealEstateType.Usufructuary;
                     break;
 
             }
@@ -82,7 +82,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
                     result = DM.RealEstateType.Misc;
                     break;
                 // Reverse of the usufruct renaming; changing either side alone breaks round trips.
-                case BO.RealEstateType.Usufruct:
+                case BO.RealEstateType.Usufructuary:
                     result = DM.RealEstateType.Usufructuary;
                     break;
 

@@ -27,7 +27,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
             switch (value)
             {
                 case DM.TariffType.Normal:
-                    result = BO.TariffType.Normal;
+                    result = BO.TariffType.I;
                     break;
                 case DM.TariffType.Reduced:
                     result = BO.TariffType.Reduced;
@@ -44,7 +44,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter
             DM.TariffType? result = null;
             switch (value)
             {
-                case BO.TariffType.Normal:
+                case BO.TariffType.I:
                     result = DM.TariffType.Normal;
                     break;
                 case BO.TariffType.Reduced:

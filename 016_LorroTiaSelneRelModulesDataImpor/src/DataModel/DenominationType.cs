@@ -1,0 +1,17 @@
+using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
+
+namespace LorroTia.SelneRel.Modules.DataImport.DataModel
+{
+    /// <summary>
+    /// The denomination of a person in the import file; the members are written by name.
+    /// </summary>
+    [DataModelEnum]
+    public enum DenominationType
+    {
+        Other,
+        Evangelical,
+        RomanCatholic,
+        ChristianCatholic,
+        Jewish
+    }
+}

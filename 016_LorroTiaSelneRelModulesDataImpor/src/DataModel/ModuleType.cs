@@ -1,0 +1,12 @@
+namespace LorroTia.SelneRel.Modules.DataImport.DataModel
+{
+    /// <summary>
+    /// The module the program opens after an import in the import file; the members are written by name.
+    /// </summary>
+    public enum ModuleType
+    {
+        None,
+        IncomeAssetModule,
+        ProvisionAnalysisModule
+    }
+}
