@@ -134,7 +134,7 @@ internal class IncomeTaxableValueCalculator
 
     private decimal? CalculateMovablePropertyIncome(TaxPayerCalculationState calcData)
     {
-        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.AssetPropRateAssetDisp) == false)
+        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.MovablePropertyIncome) == false)
         {
             return null;
         }
@@ -202,7 +202,7 @@ internal class IncomeTaxableValueCalculator
 
         // The totals above are already set before this early return. Only PrivilegedDividend is
         // cleared to null when the canton has no such field.
-        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.ReducedInvestmentInc) == false)
+        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.TaxPrivilegedDividend) == false)
         {
             taxableIAResult.PrivilegedDividend = null;
             return;
@@ -289,7 +289,7 @@ internal class IncomeTaxableValueCalculator
 
     private decimal? CalculateSecondIncome(TaxPayerCalculationState calcData)
     {
-        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.RepPureProfitTestIncome) == false)
+        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.SecondaryIncome) == false)
         {
             return null;
         }
@@ -318,7 +318,7 @@ internal class IncomeTaxableValueCalculator
 
     private decimal? CalculateNetIncome(TaxPayerCalculationState calcData)
     {
-        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.NetProfitTotalIA) == false)
+        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.PureIncome) == false)
         {
             return null;
         }
@@ -329,7 +329,7 @@ internal class IncomeTaxableValueCalculator
 
     private decimal? CalculateRebateGe(TaxPayerCalculationState calcData, decimal? decSecondIncome)
     {
-        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.HalfTaxRateAssetAlimony) == false)
+        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.RebateGe) == false)
         {
             return null;
         }
@@ -374,7 +374,7 @@ internal class IncomeTaxableValueCalculator
 
     private void CalculateInvestmentIncome(IncomeTaxableValueResult taxableIAResult, TaxPayerCalculationState calcData)
     {
-        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.YieldShareCalcPrivatePart) == false)
+        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.InvestmentIncome) == false)
         {
             return;
         }
@@ -453,7 +453,7 @@ internal class IncomeTaxableValueCalculator
 
     private decimal? CalculateSocialDeductions(TaxPayerCalculationState calcData)
     {
-        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.BelowMinComputed) == false)
+        if (TaxWrapper.Instance.HasSpecialField(calcData.AssetYear, calcData.Canton, SpecialFieldType.SocialDeductions) == false)
         {
             return null;
         }

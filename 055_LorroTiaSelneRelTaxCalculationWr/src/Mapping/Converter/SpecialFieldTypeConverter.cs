@@ -56,6 +56,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
                 case EnmSpecialField.PrivilegedDividend:
                     result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.TaxPrivilegedDividend;
                     break;
+                case EnmSpecialField.NetIncomeDeducted:
+                    result = TaxCalculation.BusinessObjects.Enums.SpecialFieldType.NetProfitReducedType;
+                    break;
             }
 
             convertedValue = result ?? default(TaxCalculation.BusinessObjects.Enums.SpecialFieldType);
@@ -63,6 +66,10 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
             return result.HasValue;
         }
 
+        /// <summary>
+        /// NetProfitReducedType is the field the net income after deductions is asked under (the income taxable
+        /// value calculation); the engine calls it NetIncomeDeducted.
+        /// </summary>
         protected override bool TryConvertValue(TaxCalculation.BusinessObjects.Enums.SpecialFieldType value, out EnmSpecialField convertedValue)
         {
             EnmSpecialField? result = null;
@@ -98,6 +105,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter
                     break;
                 case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.TaxPrivilegedDividend:
                     result = EnmSpecialField.PrivilegedDividend;
+                    break;
+                case TaxCalculation.BusinessObjects.Enums.SpecialFieldType.NetProfitReducedType:
+                    result = EnmSpecialField.NetIncomeDeducted;
                     break;
             }
 
