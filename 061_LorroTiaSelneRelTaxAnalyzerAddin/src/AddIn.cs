@@ -13,7 +13,6 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Addin
     using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Functions;
     using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Language;
     using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Licensing;
-    using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Migration;
     using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Variants;
     using LorroTia.SelneRel.TaxAnalyzer.Addin.Properties;
     using LorroTia.SelneRel.TaxAnalyzer.Addin.UserInterface;

@@ -16,7 +16,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Addin
     /// </summary>
     public static class ExceptionHelper
     {
-        public static void LogException(Exception exception, ILogger logger, bool logAsFatal = false)
+        public static void LogException(this Exception exception, ILogger logger, bool logAsFatal = false)
         {
             if (exception == null)
             {

@@ -1,5 +1,4 @@
 namespace LorroTia.SelneRel.TaxAnalyzer.Addin {
-    using ObroVik.XL;
     using System;
     
     

@@ -1,20 +1,13 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using Microsoft.Office.Core;
 using Excel = NetOffice.ExcelApi;
 using ObroVik.MSO;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 
-using LorroTia.Methods;
 using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic;
 using System.Reflection;
-using LorroTia.SelneRel.TaxAnalyzer.UserInterface;
-using SelneRel.ExcelLicensing;
-using SelneRel.Methods.Text;
 using System.Security.Policy;
-using SelneRel.TaxAnalyzer.Addin;
-using SelneRel.TaxAnalyzer.Addin.Logic;
 
 namespace LorroTia.SelneRel.TaxAnalyzer.Addin {
 	/// <summary>

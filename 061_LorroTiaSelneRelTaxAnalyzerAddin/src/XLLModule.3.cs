@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Runtime.ExceptionServices;
 using ObroVik.MSO;
-using Microsoft.Office.Core;
 
 namespace LorroTia.SelneRel.TaxAnalyzer.Addin
 {

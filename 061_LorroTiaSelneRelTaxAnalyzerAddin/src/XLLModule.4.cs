@@ -1,7 +1,5 @@
 namespace LorroTia.SelneRel.TaxAnalyzer.Addin {
-    using ExcelApi;
     using ObroVik.MSO;
-    using SelneRel.TaxAnalyzer.Addin.Logic.Versioning;
     using SelneRel.TaxAnalyzer.Logic;
     using System.Windows;
     using LorroTia.SelneRel.TaxAnalyzer.Addin.UserInterface;

@@ -57,7 +57,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Addin
 
             // The creator language, not the user's current culture, chooses which set of functions
             // Excel shows.
-            bool _isDefaultFrLg = LanguageHandler.Instance.CreatorLanguage == Language.LanguageType.LanguageFr;
+            bool _isDefaultFrLg = LanguageHandler.Instance.CreatorLanguage == Logic.Language.LanguageType.French;
 
             //Hide functions
             foreach (OBDELIXExcelFunctionDescriptor _function in this.TaxAnalyzer.FunctionDescriptors)
