@@ -12,7 +12,6 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProfitCapital;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProfitCapital.Ranking;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.ExchangeObjects;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Exceptions;
-using LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Converter;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping.Mapper;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Properties;

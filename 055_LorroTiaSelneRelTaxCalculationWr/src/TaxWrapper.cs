@@ -10,7 +10,6 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.ExchangeObjects;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Exceptions;
-using LorroTia.SelneRel.TaxCalculation.Wrapper.Mapping;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.Properties;
 using LorroTia.SelneRel.TaxCalculation.Wrapper.WrappedObjects;
 using Providence.Calculation.Data;
