@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 
-using LorroTia.SelneRel.BusinessObjects.CommonTypes;
-using LorroTia.SelneRel.BusinessObjects.Configuration.ConfigurationType;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.BusinessObjects.Provision.AccidentInsurance;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.AccidentInsurance;

@@ -8,8 +8,6 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.EarnedIncome;
 using Providence.Calculation.Data;
 using Providence.Calculation.Data.BusinessObjects;
 using Providence.Calculation.Logic;
-using Providence.Calculation.Logic.DetailCalculation;
-using Providence.Calculation.Logic.Result.Registration;
 
 internal static class EarnedIncomeResultBuilder
 {
@@ -162,7 +160,7 @@ internal static class EarnedIncomeResultBuilder
         if ((employmentTypes != null) && (employmentTypes.Count > 1))
         {
             // Mixed employment types are shown as this combined flag value.
-            employmentType = EmploymentType.WorkForHimself | EmploymentType.LaidOff;
+            employmentType = EmploymentType.Mixed;
         }
         else if ((employmentTypes != null) && (employmentTypes.Count == 1))
         {
@@ -188,13 +186,13 @@ internal static class EarnedIncomeResultBuilder
             switch (scaleWageContinuationType.Value)
             {
                 case WageContinuationScaleType.I:
-                    return ScaleWageContinuationType.III;
+                    return ScaleWageContinuationType.ContinuationBasel;
                 case WageContinuationScaleType.II:
-                    return ScaleWageContinuationType.II;
+                    return ScaleWageContinuationType.ContinuationBern;
                 default:
-                    return ScaleWageContinuationType.I;
+                    return ScaleWageContinuationType.ContinuationZurich;
             }
-        return ScaleWageContinuationType.I;
+        return ScaleWageContinuationType.ContinuationZurich;
     }
 
     private static Providence.Calculation.Data.BusinessObjects.WageContinuationScaleType GetWageContinuationScaleType(ScaleWageContinuationType? scaleWageContinuationType)
@@ -202,10 +200,10 @@ internal static class EarnedIncomeResultBuilder
         if (scaleWageContinuationType != null)
             switch (scaleWageContinuationType.Value)
             {
-                case ScaleWageContinuationType.III:
+                case ScaleWageContinuationType.ContinuationBasel:
                     return Providence.Calculation.Data.BusinessObjects.WageContinuationScaleType.
                         I;
-                case ScaleWageContinuationType.II:
+                case ScaleWageContinuationType.ContinuationBern:
                     return Providence.Calculation.Data.BusinessObjects.
                         WageContinuationScaleType.II;
                 default:

@@ -10,6 +10,7 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Events;
 
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
+using EventType = LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel.EventType;
 
 /// <summary>
 /// Turns calculated life events into result records, splitting death and disability into an illness
@@ -189,7 +190,7 @@ internal static class EventResultBuilder
                                                                   Period = periodicBenefit.Period,
                                                                   AmountCapital = GetAmount(type, periodicBenefit, true),
                                                                   AmountPension = GetAmount(type, periodicBenefit, false),
-                                                                  PeriodicBenefitType = periodicBenefit.Periodicity == PeriodicityType.Financial ? PeriodicBenefitType.Year : PeriodicBenefitType.Month
+                                                                  PeriodicBenefitType = periodicBenefit.Periodicity == PeriodicityType.Yearly ? PeriodicBenefitType.Year : PeriodicBenefitType.Month
                                                               };
 
             periodicBenefitResults.Add(periodicBenefitResult);

@@ -602,7 +602,7 @@ internal static class LobCalculations
             // all.
             foreach (var employment in provision.EarnedIncomeDetails.Employments)
             {
-                if(employment.EmploymentType != EmploymentType.Employee)
+                if(employment.EmploymentType != EmploymentType.Employed)
                     continue;
                 var employmentResult = CalculateLobPlanResult(provisionVariant, provision, existingCapitalTotal, client, maxPermittedAge, employment.GrossIncome, dateOfBirth, gender, mandatoryLobPlanDefinition, employment.Id);
                 lobResult.LobPlanResults.Add(employmentResult);
@@ -612,7 +612,7 @@ internal static class LobCalculations
         {
             // A missing employment type is treated as an employee. A missing income counts as
             // zero, and the plan uses employment id 1.
-            if (!provision.EmploymentType.HasValue || provision.EmploymentType.Value == EmploymentType.Employee)
+            if (!provision.EmploymentType.HasValue || provision.EmploymentType.Value == EmploymentType.Employed)
             {
                 var employmentResult = CalculateLobPlanResult(provisionVariant, provision, existingCapitalTotal,
                     client, maxPermittedAge, provision.GrossIncomeTotal.GetValueOrDefault(), dateOfBirth, gender,

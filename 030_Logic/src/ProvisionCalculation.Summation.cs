@@ -243,10 +243,10 @@ internal static partial class ProvisionBenefitCalculator
 
         // Death replaces the disability type; accident and illness stay separate, so each call
         // checks exactly one flag.
-        var liquidationType = securitiesAreAccidental ? LiquidationType.Accident : LiquidationType.Illness;
+        var liquidationType = securitiesAreAccidental ? LiquidationType.WithAccidentDisability : LiquidationType.WithIllness;
         if (calculateDeath)
         {
-            liquidationType = securitiesAreAccidental ? LiquidationType.AccidentDeath : LiquidationType.IllnessDeath;
+            liquidationType = securitiesAreAccidental ? LiquidationType.WithAccidentDeath : LiquidationType.WithDeath;
         }
 
         // HasFlag means a property may be marked for several events at once and counts as capital
@@ -302,10 +302,10 @@ internal static partial class ProvisionBenefitCalculator
             return null;
         }
 
-        var liquidationType = securitiesAreAccidental ? LiquidationType.Accident : LiquidationType.Illness;
+        var liquidationType = securitiesAreAccidental ? LiquidationType.WithAccidentDisability : LiquidationType.WithIllness;
         if (calculateDeath)
         {
-            liquidationType = securitiesAreAccidental ? LiquidationType.AccidentDeath : LiquidationType.IllnessDeath;
+            liquidationType = securitiesAreAccidental ? LiquidationType.WithAccidentDeath : LiquidationType.WithDeath;
         }
 
         // Property not liquidated for this event keeps earning net rent, for example 24,000 rent

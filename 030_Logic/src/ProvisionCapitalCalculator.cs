@@ -91,7 +91,7 @@ internal static class ProvisionCapitalCalculator
         // SwapPersons is set only when the payments belong to the second person.
         var options = (isPersonSecond ? ProvisionFlags.SwapPersons : ProvisionFlags.None);
 
-        if (variant.Family.Partnership == PartnershipType.Alternative)
+        if (variant.Family.Partnership == PartnershipType.Concubinage)
         {
             options |= ProvisionFlags.Partnership;
         }
@@ -206,7 +206,7 @@ internal static class ProvisionCapitalCalculator
                 // withInterest selects exactly one of each with-interest and without-interest
                 // pair. The capital is taxed only when UseRetirementCapitalAndNotPension chooses
                 // the capital over the pension.
-                void UpdateForRetirement(RetirementResult retResult)
+                void UpdateForRetirement(LobPlanRetirementBenefitsResultDesired retResult)
                 {
                     if (withInterest && LobPlanCalculator.UseRetirementCapitalAndNotPension(retResult.RetirementPensionMandatoryWithInterests, retResult.DrawedRetirementCapitalMandatoryWithInterests.Capital))
                     {
@@ -622,15 +622,15 @@ internal static class ProvisionCapitalCalculator
             Family = variant.Family.Clone(),
             TaxPayerLeading = new ProvidenceCapitalTaxPayer
             {
-                AssignedPersons = CommonHelper.GetAssignedPersonForLeadingTaxPayer(variant.Family, variant.Family.Partnership),
+                AssignedPersons = LorroTia.SelneRel.TaxCalculation.Calculations.Common.CommonHelper.GetAssignedPersonForLeadingTaxPayer(variant.Family, variant.Family.Partnership),
             }
         };
 
-        if (variant.Family.Partnership == PartnershipType.Alternative)
+        if (variant.Family.Partnership == PartnershipType.Concubinage)
         {
             providenceCapitalVariant.TaxPayerSecond = new ProvidenceCapitalTaxPayer
             {
-                AssignedPersons = AssignedPersonsType.Partner
+                AssignedPersons = AssignedPersonsType.Second
             };
         }
 
@@ -639,7 +639,7 @@ internal static class ProvisionCapitalCalculator
         if (options.HasFlag(ProvisionFlags.Children))
         {
             providenceCapitalVariant.Partnership = PartnershipType.Single;
-            providenceCapitalVariant.TaxPayerLeading.AssignedPersons = AssignedPersonsType.Person;
+            providenceCapitalVariant.TaxPayerLeading.AssignedPersons = AssignedPersonsType.Leading;
 
             // Pillar is set only on the death calls for the leading provision. So the swap happens
             // only when those calls run with SwapPersons. The second person then takes the leading

@@ -52,12 +52,12 @@ internal static class ProvisionScenarioBuilder
 
         // All five event kinds are analysed together. Benefits built below tag themselves with
         // these same flags, so any flag left out here would drop those benefits from the analysis.
-        scenario.EventsToAnalyse = PV.EventType.Retirement | PV.EventType.DeathAccident | PV.EventType.Death | PV.EventType.Accident | PV.EventType.Disability;
+        scenario.EventsToAnalyse = PV.EventType.Retirement | PV.EventType.DeathAccident | PV.EventType.DeathIllness | PV.EventType.DisabilityAccident | PV.EventType.DisabilityIllness;
         scenario.Family.Partnership = variant.Family.Partnership;
 
         // A marriage date only applies to married or registered partnerships. For other
         // partnership types, DateOfMarriage keeps the value the scenario gives it.
-        if (scenario.Family.Partnership == PartnershipType.Registered || scenario.Family.Partnership == PartnershipType.Married)
+        if (scenario.Family.Partnership == PartnershipType.Registered || scenario.Family.Partnership == PartnershipType.Marriage)
         {
             scenario.Family.DateOfMarriage = variant.Family.PartnershipSince;
         }
@@ -264,7 +264,7 @@ internal static class ProvisionScenarioBuilder
                         }
                     }
                 }
-                else if (employment.EmploymentType == EmploymentType.PartTime)
+                else if (employment.EmploymentType == EmploymentType.Employed)
                 {
                     calculatorEmployment.AccidentInsurance = new PV.AccidentInsurance();
                     isAccordingToLaw = true;
@@ -341,7 +341,7 @@ internal static class ProvisionScenarioBuilder
 
             // For part-time work in the total-only case, the whole gross income is treated as the
             // insured salary for accident cover, and there is no supplementary cover.
-            if (provisionResult.EarnedIncomeTotalResult.EmploymentType == EmploymentType.PartTime)
+            if (provisionResult.EarnedIncomeTotalResult.EmploymentType == EmploymentType.Employed)
             {
                 calculatorEmployment.AdditionalAccidentInsurance = null;
                 calculatorEmployment.AccidentInsurance = new PV.AccidentInsurance()
@@ -525,7 +525,7 @@ internal static class ProvisionScenarioBuilder
         if (input.DailyAllowanceYearlyAmountIllness != null)
         {
             var benefitIllness = CreateBenefit(
-                PV.EventType.Disability,
+                PV.EventType.DisabilityIllness,
                 input,
                 PV.Result.BenefitType.DailyAllowance,
                 startDateDailyAllowance,
@@ -538,7 +538,7 @@ internal static class ProvisionScenarioBuilder
         if (input.DailyAllowanceYearlyAmountAccident != null)
         {
             var benefitAccident = CreateBenefit(
-                PV.EventType.Accident,
+                PV.EventType.DisabilityAccident,
                 input,
                 PV.Result.BenefitType.DailyAllowance,
                 startDateDailyAllowance,
@@ -566,9 +566,9 @@ internal static class ProvisionScenarioBuilder
         if (input.DisabilityPensionYearlyAmountIllness != null)
         {
             var benefitIllness = CreateBenefit(
-                PV.EventType.Disability,
+                PV.EventType.DisabilityIllness,
                 input,
-                PV.Result.BenefitType.PensionOrRent,
+                PV.Result.BenefitType.DisabilityPension,
                 startDate,
                 lastDay,
                 input.DisabilityPensionYearlyAmountIllness.Value,
@@ -581,9 +581,9 @@ internal static class ProvisionScenarioBuilder
         if (input.DisabilityPensionYearlyAmountAccident != null)
         {
             var benefitAccident = CreateBenefit(
-                PV.EventType.Accident,
+                PV.EventType.DisabilityAccident,
                 input,
-                PV.Result.BenefitType.PensionOrRent,
+                PV.Result.BenefitType.DisabilityPension,
                 startDate,
                 lastDay,
                 input.DisabilityPensionYearlyAmountAccident.Value,
@@ -604,12 +604,12 @@ internal static class ProvisionScenarioBuilder
         // an accident amount is given as input, so it can be added with a zero net value.
         if (result.DisabilityCapitalIllness.NetCapital > decimal.Zero)
         {
-            benefits.Add(CreateBenefit(PV.EventType.Disability, input, PV.Result.BenefitType.Capital, result.DisabilityCapitalIllness.ExpirationDate, null, result.DisabilityCapitalIllness.NetCapital, true));
+            benefits.Add(CreateBenefit(PV.EventType.DisabilityIllness, input, PV.Result.BenefitType.DisabilityCapital, result.DisabilityCapitalIllness.ExpirationDate, null, result.DisabilityCapitalIllness.NetCapital, true));
         }
 
         if (input.DisabilityCapitalYearlyAmountAccident != null)
         {
-            benefits.Add(CreateBenefit(PV.EventType.Accident, input, PV.Result.BenefitType.Capital, result.DisabilityCapitalAccident.ExpirationDate, null, result.DisabilityCapitalAccident.NetCapital, true));
+            benefits.Add(CreateBenefit(PV.EventType.DisabilityAccident, input, PV.Result.BenefitType.DisabilityCapital, result.DisabilityCapitalAccident.ExpirationDate, null, result.DisabilityCapitalAccident.NetCapital, true));
         }
 
         return benefits;
@@ -630,9 +630,9 @@ internal static class ProvisionScenarioBuilder
         if (input.SurvivorPensionIllness != null)
         {
             var benefitIllness = CreateBenefit(
-                PV.EventType.Death,
+                PV.EventType.DeathIllness,
                 input,
-                PV.Result.BenefitType.PensionAfterDeath,
+                PV.Result.BenefitType.SurvivorPension,
                 startDate,
                 lastDay,
                 input.SurvivorPensionIllness.Value,
@@ -645,7 +645,7 @@ internal static class ProvisionScenarioBuilder
             var benefitAccident = CreateBenefit(
                 PV.EventType.DeathAccident,
                 input,
-                PV.Result.BenefitType.PensionAfterDeath,
+                PV.Result.BenefitType.SurvivorPension,
                 startDate,
                 lastDay,
                 input.SurvivorPensionAccident.Value,
@@ -662,12 +662,12 @@ internal static class ProvisionScenarioBuilder
 
         if (result.DeathCapitalIllness.NetCapital > decimal.Zero)
         {
-            benefits.Add(CreateBenefit(PV.EventType.Death, input, PV.Result.BenefitType.PaymentToSurviving, result.DeathCapitalIllness.ExpirationDate, null, result.DeathCapitalIllness.NetCapital, true));
+            benefits.Add(CreateBenefit(PV.EventType.DeathIllness, input, PV.Result.BenefitType.DeathCapital, result.DeathCapitalIllness.ExpirationDate, null, result.DeathCapitalIllness.NetCapital, true));
         }
 
         if (result.DeathCapitalAccident.NetCapital > decimal.Zero)
         {
-            benefits.Add(CreateBenefit(PV.EventType.DeathAccident, input, PV.Result.BenefitType.PaymentToSurviving, result.DeathCapitalAccident.ExpirationDate, null, result.DeathCapitalAccident.NetCapital, true));
+            benefits.Add(CreateBenefit(PV.EventType.DeathAccident, input, PV.Result.BenefitType.DeathCapital, result.DeathCapitalAccident.ExpirationDate, null, result.DeathCapitalAccident.NetCapital, true));
         }
 
         return benefits;
@@ -693,8 +693,8 @@ internal static class ProvisionScenarioBuilder
         // pension also counts for disability and accident events.
         if (input.PremiumWaiver)
         {
-            benefits.Add(CreateBenefit(PV.EventType.Disability, input, PV.Result.BenefitType.RetirementPension, result.RetirementCapital.ExpirationDate, null, retirementPensionAmount, false));
-            benefits.Add(CreateBenefit(PV.EventType.Accident, input, PV.Result.BenefitType.RetirementPension, result.RetirementCapital.ExpirationDate, null, retirementPensionAmount, false));
+            benefits.Add(CreateBenefit(PV.EventType.DisabilityIllness, input, PV.Result.BenefitType.RetirementPension, result.RetirementCapital.ExpirationDate, null, retirementPensionAmount, false));
+            benefits.Add(CreateBenefit(PV.EventType.DisabilityAccident, input, PV.Result.BenefitType.RetirementPension, result.RetirementCapital.ExpirationDate, null, retirementPensionAmount, false));
         }
 
         return benefits;
@@ -713,12 +713,12 @@ internal static class ProvisionScenarioBuilder
         // expiration date and net value. A zero amount adds nothing.
         if (result.RetirementCapitalAfterDisabilityAccident.NetCapital > decimal.Zero)
         {
-            benefits.Add(CreateBenefit(PV.EventType.Accident, input, PV.Result.BenefitType.RetirementCapital, result.RetirementCapitalAfterDisabilityAccident.ExpirationDate, null, result.RetirementCapitalAfterDisabilityAccident.NetCapital, true));
+            benefits.Add(CreateBenefit(PV.EventType.DisabilityAccident, input, PV.Result.BenefitType.RetirementCapital, result.RetirementCapitalAfterDisabilityAccident.ExpirationDate, null, result.RetirementCapitalAfterDisabilityAccident.NetCapital, true));
         }
 
         if (result.RetirementCapitalAfterDisabilityIllness.NetCapital > decimal.Zero)
         {
-            benefits.Add(CreateBenefit(PV.EventType.Disability, input, PV.Result.BenefitType.RetirementCapital, result.RetirementCapitalAfterDisabilityIllness.ExpirationDate, null, result.RetirementCapitalAfterDisabilityIllness.NetCapital, true));
+            benefits.Add(CreateBenefit(PV.EventType.DisabilityIllness, input, PV.Result.BenefitType.RetirementCapital, result.RetirementCapitalAfterDisabilityIllness.ExpirationDate, null, result.RetirementCapitalAfterDisabilityIllness.NetCapital, true));
         }
 
         return benefits;
@@ -730,12 +730,12 @@ internal static class ProvisionScenarioBuilder
 
         if (result.SurrenderCapitalAccident.NetCapital > decimal.Zero)
         {
-            benefits.Add(CreateBenefit(PV.EventType.Accident, input, PV.Result.BenefitType.SurrenderCapital, result.SurrenderCapitalAccident.ExpirationDate, null, result.SurrenderCapitalAccident.NetCapital, true));
+            benefits.Add(CreateBenefit(PV.EventType.DisabilityAccident, input, PV.Result.BenefitType.SurrenderValue, result.SurrenderCapitalAccident.ExpirationDate, null, result.SurrenderCapitalAccident.NetCapital, true));
         }
 
         if (result.SurrenderCapitalIllness.NetCapital > decimal.Zero)
         {
-            benefits.Add(CreateBenefit(PV.EventType.Disability, input, PV.Result.BenefitType.SurrenderCapital, result.SurrenderCapitalIllness.ExpirationDate, null, result.SurrenderCapitalIllness.NetCapital, true));
+            benefits.Add(CreateBenefit(PV.EventType.DisabilityIllness, input, PV.Result.BenefitType.SurrenderValue, result.SurrenderCapitalIllness.ExpirationDate, null, result.SurrenderCapitalIllness.NetCapital, true));
         }
 
         return benefits;
@@ -801,7 +801,7 @@ internal static class ProvisionScenarioBuilder
                     AmountAtWithdrawalDate = accountResult.DisabilityCapitalAccident.NetCapital,
                     WithdrawalDate = accountResult.DisabilityCapitalAccident.ExpirationDate,
                     Description = GetThirdPillarAccountDescription(account),
-                    EventType = PV.EventType.Accident,
+                    EventType = PV.EventType.DisabilityAccident,
                     IncludeInAnalysis = true
                 });
 
@@ -810,7 +810,7 @@ internal static class ProvisionScenarioBuilder
                     AmountAtWithdrawalDate = accountResult.DisabilityCapitalIllness.NetCapital,
                     WithdrawalDate = accountResult.DisabilityCapitalIllness.ExpirationDate,
                     Description = GetThirdPillarAccountDescription(account),
-                    EventType = PV.EventType.Disability,
+                    EventType = PV.EventType.DisabilityIllness,
                     IncludeInAnalysis = true
                 });
 
@@ -828,7 +828,7 @@ internal static class ProvisionScenarioBuilder
                     AmountAtWithdrawalDate = accountResult.DeathCapitalIllness.NetCapital,
                     WithdrawalDate = accountResult.DeathCapitalIllness.ExpirationDate,
                     Description = GetThirdPillarAccountDescription(account),
-                    EventType = PV.EventType.Death,
+                    EventType = PV.EventType.DeathIllness,
                     IncludeInAnalysis = true
                 });
 
@@ -852,7 +852,7 @@ internal static class ProvisionScenarioBuilder
         {
             var illness = new PV.WageContinuation()
             {
-                Events = PV.EventType.Disability,
+                Events = PV.EventType.DisabilityIllness,
                 IncludeInAnalysis = true,
                 IsDaiyAllowance = true,
                 BaseWage = employment.GrossIncome,
@@ -872,7 +872,7 @@ internal static class ProvisionScenarioBuilder
         {
             var accident = new PV.WageContinuation()
             {
-                Events = PV.EventType.Accident,
+                Events = PV.EventType.DisabilityAccident,
                 IncludeInAnalysis = true,
                 IsDaiyAllowance = true,
                 BaseWage = employment.GrossIncome,
@@ -913,7 +913,7 @@ internal static class ProvisionScenarioBuilder
 
         var wageContinuationIllness = new PV.WageContinuation
         {
-            Events = PV.EventType.Disability,
+            Events = PV.EventType.DisabilityIllness,
             IncludeInAnalysis = true,
             IsDaiyAllowance = false,
             BaseWage = grossIncome,
@@ -925,7 +925,7 @@ internal static class ProvisionScenarioBuilder
 
         var wageContinuationAccident = new PV.WageContinuation
         {
-            Events = PV.EventType.Accident,
+            Events = PV.EventType.DisabilityAccident,
             IncludeInAnalysis = true,
             IsDaiyAllowance = false,
             BaseWage = grossIncome,
@@ -1010,7 +1010,7 @@ internal static class ProvisionScenarioBuilder
                         Amount = policy.DisabilityPensionIllness.Value,
                         StartDate = waitingPeriodStartDateIllness,
                         EndDate = result.DisabilityExpirationDate.AddDays(-1),
-                        EventType = PV.EventType.Disability,
+                        EventType = PV.EventType.DisabilityIllness,
                         IsCapital = false
                     });
                 }
@@ -1021,7 +1021,7 @@ internal static class ProvisionScenarioBuilder
                     {
                         Amount = result.RetirementCapitalAfterDisabilityIllness.NetCapital,
                         StartDate = result.RetirementCapitalAfterDisabilityIllness.ExpirationDate,
-                        EventType = PV.EventType.Disability,
+                        EventType = PV.EventType.DisabilityIllness,
                         IsCapital = true
                     });
                 }
@@ -1032,9 +1032,9 @@ internal static class ProvisionScenarioBuilder
                     {
                         Amount = policy.DisabilityCapitalIllness.Value,
                         StartDate = waitingPeriodStartDateIllness,
-                        EventType = PV.EventType.Disability,
+                        EventType = PV.EventType.DisabilityIllness,
                         IsCapital = true,
-                        BenefitType = PV.Result.BenefitType.Capital
+                        BenefitType = PV.Result.BenefitType.DisabilityCapital
                     });
                 }
 
@@ -1045,7 +1045,7 @@ internal static class ProvisionScenarioBuilder
                         Amount = policy.DisabilityPensionAccident.Value,
                         StartDate = waitingPeriodStartDateIllness,
                         EndDate = result.DisabilityExpirationDate.AddDays(-1),
-                        EventType = PV.EventType.Accident,
+                        EventType = PV.EventType.DisabilityAccident,
                         IsCapital = false
                     });
                 }
@@ -1056,7 +1056,7 @@ internal static class ProvisionScenarioBuilder
                     {
                         Amount = result.RetirementCapitalAfterDisabilityAccident.NetCapital,
                         StartDate = result.RetirementCapitalAfterDisabilityAccident.ExpirationDate,
-                        EventType = PV.EventType.Accident,
+                        EventType = PV.EventType.DisabilityAccident,
                         IsCapital = true
                     });
                 }
@@ -1067,9 +1067,9 @@ internal static class ProvisionScenarioBuilder
                     {
                         Amount = policy.DisabilityCapitalAccident.Value,
                         StartDate = waitingPeriodStartDateIllness,
-                        EventType = PV.EventType.Accident,
+                        EventType = PV.EventType.DisabilityAccident,
                         IsCapital = true,
-                        BenefitType = PV.Result.BenefitType.Capital
+                        BenefitType = PV.Result.BenefitType.DisabilityCapital
                     });
                 }
 
@@ -1079,7 +1079,7 @@ internal static class ProvisionScenarioBuilder
                     {
                         Amount = result.DeathCapitalIllness.NetCapital,
                         StartDate = result.DeathCapitalIllness.ExpirationDate,
-                        EventType = PV.EventType.Death,
+                        EventType = PV.EventType.DeathIllness,
                         IsCapital = true
                     });
                 }
@@ -1180,7 +1180,7 @@ internal static class ProvisionScenarioBuilder
                 AmountAtWithdrawalDate = accountResult.RetirementCapitalAfterDisabilityAccident.NetCapital,
                 WithdrawalDate = accountResult.RetirementCapitalAfterDisabilityAccident.ExpirationDate,
                 IncludeInAnalysis = true,
-                EventType = PV.EventType.Accident
+                EventType = PV.EventType.DisabilityAccident
             });
 
             accountProvidence.Benefits.Add(new PV.VestedBenefitAccountBenefit()
@@ -1188,7 +1188,7 @@ internal static class ProvisionScenarioBuilder
                 AmountAtWithdrawalDate = accountResult.RetirementCapitalAfterDisabilityIllness.NetCapital,
                 WithdrawalDate = accountResult.RetirementCapitalAfterDisabilityIllness.ExpirationDate,
                 IncludeInAnalysis = true,
-                EventType = PV.EventType.Disability
+                EventType = PV.EventType.DisabilityIllness
             });
 
             accountProvidence.Benefits.Add(new PV.VestedBenefitAccountBenefit()
@@ -1204,7 +1204,7 @@ internal static class ProvisionScenarioBuilder
                 AmountAtWithdrawalDate = accountResult.DeathCapitalIllness.NetCapital,
                 WithdrawalDate = accountResult.DeathCapitalIllness.ExpirationDate,
                 IncludeInAnalysis = true,
-                EventType = PV.EventType.Death
+                EventType = PV.EventType.DeathIllness
             });
 
             account.Add(accountProvidence);
@@ -1542,17 +1542,17 @@ internal static class ProvisionScenarioBuilder
 
         if (input.HasFlag(LiquidationType.WithIllness))
         {
-            eventType |= PV.EventType.Disability;
+            eventType |= PV.EventType.DisabilityIllness;
         }
 
         if (input.HasFlag(LiquidationType.WithAccidentDisability))
         {
-            eventType |= PV.EventType.Accident;
+            eventType |= PV.EventType.DisabilityAccident;
         }
 
         if (input.HasFlag(LiquidationType.WithDeath))
         {
-            eventType |= PV.EventType.Death;
+            eventType |= PV.EventType.DeathIllness;
         }
 
         if (input.HasFlag(LiquidationType.WithAccidentDeath))
@@ -1573,17 +1573,17 @@ internal static class ProvisionScenarioBuilder
 
         if (!input.HasFlag(LiquidationType.WithIllness))
         {
-            capitalEventType |= PV.EventType.Disability;
+            capitalEventType |= PV.EventType.DisabilityIllness;
         }
 
         if (!input.HasFlag(LiquidationType.WithAccidentDisability))
         {
-            capitalEventType |= PV.EventType.Accident;
+            capitalEventType |= PV.EventType.DisabilityAccident;
         }
 
         if (!input.HasFlag(LiquidationType.WithDeath))
         {
-            capitalEventType |= PV.EventType.Death;
+            capitalEventType |= PV.EventType.DeathIllness;
         }
 
         if (!input.HasFlag(LiquidationType.WithAccidentDeath))
@@ -1660,7 +1660,7 @@ internal static class ProvisionScenarioBuilder
             if (assetMiscellaneous.DisablilityCapitalAccident != null)
             {
                 var capital = assetMiscellaneous.DisablilityCapitalAccident.Value;
-                var events = PV.EventType.Accident;
+                var events = PV.EventType.DisabilityAccident;
                 DateTime? liquidateDate = null;
                 benefit = CreateFinancialAssetBenefit(capital, events, beginBenefitDate, liquidateDate, true);
                 financialAsset.Benefits.Add(benefit);
@@ -1669,7 +1669,7 @@ internal static class ProvisionScenarioBuilder
             if (assetMiscellaneous.DisablilityCapitaIllness != null)
             {
                 var capital = assetMiscellaneous.DisablilityCapitaIllness.Value;
-                var events = PV.EventType.Disability;
+                var events = PV.EventType.DisabilityIllness;
                 DateTime? liquidateDate = null;
                 benefit = CreateFinancialAssetBenefit(capital, events, beginBenefitDate, liquidateDate, true);
                 financialAsset.Benefits.Add(benefit);
@@ -1687,7 +1687,7 @@ internal static class ProvisionScenarioBuilder
             if (assetMiscellaneous.DeathCapitalIllness != null)
             {
                 var capital = assetMiscellaneous.DeathCapitalIllness.Value;
-                var events = PV.EventType.Death;
+                var events = PV.EventType.DeathIllness;
                 DateTime? liquidateDate = null;
                 benefit = CreateFinancialAssetBenefit(capital, events, deathDate, liquidateDate, true);
                 financialAsset.Benefits.Add(benefit);
@@ -1704,13 +1704,13 @@ internal static class ProvisionScenarioBuilder
                 if (assetMiscellaneous.RetirementBenefitsAvailableInCaseOfDisability)
                 {
                     capital = assetMiscellaneous.RetirementCapital.Value;
-                    events = PV.EventType.Disability;
+                    events = PV.EventType.DisabilityIllness;
                     liquidateDate = null;
                     benefit = CreateFinancialAssetBenefit(capital, events, retirementDate, liquidateDate, true);
                     financialAsset.Benefits.Add(benefit);
 
                     capital = assetMiscellaneous.RetirementCapital.Value;
-                    events = PV.EventType.Accident;
+                    events = PV.EventType.DisabilityAccident;
                     liquidateDate = null;
                     benefit = CreateFinancialAssetBenefit(capital, events, retirementDate, liquidateDate, true);
                     financialAsset.Benefits.Add(benefit);
@@ -1731,7 +1731,7 @@ internal static class ProvisionScenarioBuilder
                 }
 
                 var until = assetMiscellaneous.DisablilityPensionUntilDateAccident;
-                var events = PV.EventType.Accident;
+                var events = PV.EventType.DisabilityAccident;
                 benefit = CreateFinancialAssetBenefit(capital, events, from, until, false);
 
                 financialAsset.Benefits.Add(benefit);
@@ -1748,7 +1748,7 @@ internal static class ProvisionScenarioBuilder
                 }
 
                 var until = assetMiscellaneous.DisablilityPensionUntilDateIllness;
-                var events = PV.EventType.Disability;
+                var events = PV.EventType.DisabilityIllness;
                 benefit = CreateFinancialAssetBenefit(capital, events, from, until, false);
 
                 financialAsset.Benefits.Add(benefit);
@@ -1773,7 +1773,7 @@ internal static class ProvisionScenarioBuilder
                 // When retirement benefits are also available on disability, the death pension
                 // from illness ends at the retirement date instead of at its own end date.
                 var untilWithRestrictions = assetMiscellaneous.RetirementBenefitsAvailableInCaseOfDisability ? new DateTime?(retirementDate) : until;
-                var events = PV.EventType.Death;
+                var events = PV.EventType.DeathIllness;
                 benefit = CreateFinancialAssetBenefit(capital, events, from, untilWithRestrictions, false);
 
                 financialAsset.Benefits.Add(benefit);
@@ -1794,13 +1794,13 @@ internal static class ProvisionScenarioBuilder
                 if (assetMiscellaneous.RetirementBenefitsAvailableInCaseOfDisability)
                 {
                     capital = assetMiscellaneous.RetirementPension.Value;
-                    events = PV.EventType.Disability;
+                    events = PV.EventType.DisabilityIllness;
                     benefit = CreateFinancialAssetBenefit(capital, events, from, until, false);
 
                     financialAsset.Benefits.Add(benefit);
 
                     capital = assetMiscellaneous.RetirementPension.Value;
-                    events = PV.EventType.Accident;
+                    events = PV.EventType.DisabilityAccident;
                     benefit = CreateFinancialAssetBenefit(capital, events, from, until, false);
 
                     financialAsset.Benefits.Add(benefit);

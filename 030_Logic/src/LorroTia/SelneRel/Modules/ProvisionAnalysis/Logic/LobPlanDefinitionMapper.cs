@@ -60,13 +60,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
 			// An amount is kept only when the type is FreeDefinedAmount; for any other type the
 			// stored amount is dropped to null. For example, an item with MaximalInsuredSalary and
 			// an amount of 50000 maps to a null SalaryDefinitionAge.
-			businessObject.SalaryDefinitionAge = businessObject.SalaryDefinitionTypeAge == SalaryDefinitionType.FreeDefinedAmount
+			businessObject.SalaryDefinitionAge = businessObject.SalaryDefinitionTypeAge == SalaryDefinitionType.IndividualSalaryLimit
 													 ? item.SalaryDefinitionAge
 													 : null;
 
 			businessObject.SalaryDefinitionTypeRisk = item.SalaryDefinitionTypeRisk;
 			// Same rule as the age salary: the risk amount survives only for FreeDefinedAmount.
-			businessObject.SalaryDefinitionRisk = businessObject.SalaryDefinitionTypeRisk == SalaryDefinitionType.FreeDefinedAmount
+			businessObject.SalaryDefinitionRisk = businessObject.SalaryDefinitionTypeRisk == SalaryDefinitionType.IndividualSalaryLimit
 													  ? item.SalaryDefinitionRisk
 													  : null;
 

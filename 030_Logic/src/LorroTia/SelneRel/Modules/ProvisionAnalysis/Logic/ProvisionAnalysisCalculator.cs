@@ -30,6 +30,7 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common;
 using Providence.Calculation.Data;
 using Providence.Calculation.Data.BusinessObjects;
 using Providence.Calculation.Logic;
+using PersonDescriptionGenerator = LorroTia.SelneRel.BusinessObjects.Helper.PersonDescriptionGenerator;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
 {
@@ -98,7 +99,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
             // First-pillar details are skipped for SonneberechnungDurchUeberschuss. In that case
             // both persons' FirstPillarDetailResult stay unset, and the decision depends only on
             // the leading provision's method type.
-            if (variant.ProvisionLeading.OasiCalculationMethodType != ProvisionOasiCalculationMethodType.SonneberechnungDurchUeberschuss)
+            if (variant.ProvisionLeading.OasiCalculationMethodType != ProvisionOasiCalculationMethodType.None)
             {
                 var firstPillarDetailResult = FirstPillarProvisionCalculator.CalculateFirstPillarDetails(variant, endDateOfAnalysis, isSecondPersonRequired, providenceSettings.WaitingPeriodInDays);
                 result.ProvisionLeadingResult.FirstPillarDetailResult = firstPillarDetailResult.Item1;
@@ -258,7 +259,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
 
                 // Cohabiting couples have no partnership-since requirement, so validation ends
                 // successfully here without the marriage-age check.
-                if (variant.Family.Partnership == PartnershipType.Lebensgemeinschaft)
+                if (variant.Family.Partnership == PartnershipType.Concubinage)
                 {
                     return ProvisionAnalysisValidationStatusCode.Ok;
                 }
@@ -383,7 +384,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
         {
             // Only these three partnership types bring a second person into validation and
             // analysis. Every other type analyses the leading person alone.
-            return partnership == PartnershipType.Lebensgemeinschaft || partnership == PartnershipType.Ehe || partnership == PartnershipType.PartnerschaftsgesetzIch;
+            return partnership == PartnershipType.Concubinage || partnership == PartnershipType.Marriage || partnership == PartnershipType.Registered;
         }
 
         /// <summary>
@@ -797,7 +798,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
         {
             // Self-employed persons without Lob details are treated as having no Lob coverage for
             // the insured-salary total.
-            return x.LobDetails == null && EarnedIncomeResultBuilder.GetEmploymentType(x) == EmploymentType.Selbstaendiger;
+            return x.LobDetails == null && EarnedIncomeResultBuilder.GetEmploymentType(x) == EmploymentType.SelfEmployed;
         }
 
         private static decimal? SetNullOrZeroIfBridgingPensionFundsLeading(bool isPartnershipWithNoOasiBenefits,
@@ -860,7 +861,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
             // Self-employed persons without accident details are flagged, and the flag is passed
             // to the insured-salary sum.
             var accidentInsuranceIsOnlyBasedOnIncomeFromEmployment = (provision.AccidentInsuranceDetails == null
-                && EarnedIncomeResultBuilder.GetEmploymentType(provision) == EmploymentType.Selbstaendiger);
+                && EarnedIncomeResultBuilder.GetEmploymentType(provision) == EmploymentType.SelfEmployed);
 
             // With earned-income details present, only non-self-employed gross incomes are summed,
             // and null employments give 0. The gross total is used only when the details are null.
@@ -870,7 +871,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
                 if (provision.EarnedIncomeDetails.Employments != null)
                 {
                     var employmentSelected = (from t in provision.EarnedIncomeDetails.Employments
-                                              where t.EmploymentType != EmploymentType.Selbstaendiger
+                                              where t.EmploymentType != EmploymentType.SelfEmployed
                                               select t.GrossIncome).Sum();
 
                     earnedIncome = employmentSelected;

@@ -41,7 +41,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
         /// <param name="provisionVariant">The provision variant.</param>
         /// <param name="calculationResult">The calculation result.</param>
         /// <param name="dateOfAnalysis">The date of analysis.</param>
-        public static (Providence.BusinessObjects.FirstPillar Leading, Providence.BusinessObjects.FirstPillar Second) CalculateFirstPillars(
+        public static (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.FirstPillar Leading, LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.FirstPillar Second) CalculateFirstPillars(
             LorroTia.SelneRel.BusinessObjects.Provision.ProvisionVariant provisionVariant,
             Result.ProvisionVariantResult calculationResult,
             DateTime dateOfAnalysis,
@@ -289,7 +289,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
                         EndDate = x.EndDate,
                         ForSpouse = x.ForSpouse,
                         Pension = x.Pension,
-                        PensionType = x.PensionType == Providence.BusinessObjects.RetirementPensionType.Old ? RetirementPensionType.Old : RetirementPensionType.New,
+                        PensionType = x.PensionType == LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.RetirementPensionType.Old ? RetirementPensionType.Old : RetirementPensionType.New,
                         StartDate = x.StartDate
                     }).ToList(),
                     RetirementChildrenPensions = firstPillar.RetirementChildrenPensions.Select(x => new RetirementChildPension()
@@ -307,9 +307,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
                 // method is logged and rejected.
                 switch (oasiCalculationMethodType)
                 {
-                    case OasiCalculationMethodType.Society:
-                    case OasiCalculationMethodType.SocietyNoFct:
-                    case OasiCalculationMethodType.Manually:
+                    case OasiCalculationMethodType.AverageIncome:
+                    case OasiCalculationMethodType.MinimalIncome:
+                    case OasiCalculationMethodType.MaximalIncome:
                         firstPillarDetailResult.OasiSimplifiedResult =
                             CalculateOasiSimplifiedResult(provision, person.DateOfBirth.Value, provisionVariant.DateOfAnalysis.Year);
                         break;
@@ -376,9 +376,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
 
                 // These three methods read SimplifiedData, which must be set when
                 // FirstPillarDetails is set.
-                if (oasiCalculationMethod == OasiCalculationMethodType.Society ||
-                    oasiCalculationMethod == OasiCalculationMethodType.SocietyNoFct ||
-                    oasiCalculationMethod == OasiCalculationMethodType.Manually)
+                if (oasiCalculationMethod == OasiCalculationMethodType.AverageIncome ||
+                    oasiCalculationMethod == OasiCalculationMethodType.MinimalIncome ||
+                    oasiCalculationMethod == OasiCalculationMethodType.MaximalIncome)
                 {
                     OasiSimplified simplifiedData = provision.FirstPillarDetails.SimplifiedData;
                     // A missing effective admission year becomes 0.
@@ -674,7 +674,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
             {
                 ikItemMarkType = IKItemMarkType.Youth;
             }
-            else if (partnershipType != PartnershipType.Married && partnershipType != PartnershipType.Partnership)
+            else if (partnershipType != PartnershipType.Marriage && partnershipType != PartnershipType.Registered)
             {
                 ikItemMarkType = IKItemMarkType.Single;
             }

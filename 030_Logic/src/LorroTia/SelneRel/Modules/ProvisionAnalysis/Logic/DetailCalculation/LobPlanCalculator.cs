@@ -46,7 +46,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
         public LobPlanResult CalculateLobPlanBenefits(LobPlan lobPlan, Employment employment, EmploymentResult employmentResult, decimal? lobRetirementCapitalTotal, DateTime dateOfAnalysis, Person person, int disabilityWaitingPeriodInDays)
         {
             LobPlanResult lobPlanResult;
-            if (lobPlan.LobRegistrationType == LobRegistrationType.LobPlan)
+            if (lobPlan.LobRegistrationType == LobRegistrationType.PlanDefinition)
             {
                 lobPlanResult = this.CalculateLobPlanBenefitsByDefinition(dateOfAnalysis, lobPlan, employment, employmentResult, person, lobRetirementCapitalTotal, disabilityWaitingPeriodInDays);
             }
@@ -197,7 +197,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
             lobPlanResult.DrawingRetirementBenefitsFinalDesiredRate = drawingRetirementBenefitsFinalDesiredRate;
             lobPlanResult.HasPremiumWaiver = lobPlan.PlanDefinition.HasPremiumWaiver;
 
-            bool isOnlyMandatory = lobPlan.LobPlanType == LobPlanType.OnlyMandatory;
+            bool isOnlyMandatory = lobPlan.LobPlanType == LobPlanType.Mandatory;
             lobPlanResult.DisabilityPensionWaitingPeriodInDays = lobPlan.PlanDefinition.DisabilityPensionWaitingPeriodInDays ?? disabilityWaitingPeriodInDays;
 
             ICollection<IncomeFromAge> incomeFromAgeBeforeRetirementMandatory = LobHelper.GetInsuredSalariesAccordingToMandatoryLob(dateOfBirth, incomesMandatory, true, dateOfAnalysis);
@@ -318,7 +318,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
             LobPlanDefinitionItem currentYearMandatoryLobPlan = MandatoryLobPlanDefinitionManager.Instance.GetDefaultLobPlan(dateOfAnalysis);
 
             // Disability
-            decimal disabilityPensionAmount = (definition.DisabilityPensionRateIllness ?? 0) * (lobPlan.PlanDefinition.DisabilityPensionBenefitBase == RiskBenefitBaseType.PensionForMandatory ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
+            decimal disabilityPensionAmount = (definition.DisabilityPensionRateIllness ?? 0) * (lobPlan.PlanDefinition.DisabilityPensionBenefitBase == RiskBenefitBaseType.RetirementCapital ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
             lobPlanResult.DisabilityPensionIllnessTotal = disabilityPensionAmount;
             // The mandatory share always uses the statutory rate for the current year applied to
             // the mandatory risk capital. The supplementary share is the difference and can become
@@ -328,40 +328,40 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
 
             // Accident rates come straight from the plan definition. CalculatePlanDefinition does
             // not resolve them against the statutory defaults, unlike the illness rates.
-            decimal disabilityPensionAccidentAmount = lobPlan.PlanDefinition.DisabilityPensionRateAccident * (lobPlan.PlanDefinition.DisabilityPensionBenefitBase == RiskBenefitBaseType.PensionForMandatory ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
+            decimal disabilityPensionAccidentAmount = lobPlan.PlanDefinition.DisabilityPensionRateAccident * (lobPlan.PlanDefinition.DisabilityPensionBenefitBase == RiskBenefitBaseType.RetirementCapital ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
             lobPlanResult.DisabilityPensionAccidentTotal = disabilityPensionAccidentAmount;
             lobPlanResult.DisabilityPensionAccidentMandatory = currentYearMandatoryLobPlan.DisabilityPensionRateAccident * lobRetirementCapitalForRisk;
             lobPlanResult.DisabilityPensionAccidentSupplementary = lobPlanResult.DisabilityPensionAccidentTotal - lobPlanResult.DisabilityPensionAccidentMandatory;
 
             // Disability children
-            decimal disabilityChildrenPensionIllnessAmount = (definition.DisabilityChildrenPensionRateIllness ?? 0) * (lobPlan.PlanDefinition.DisabilityChildrenPensionBenefitBase == RiskBenefitBaseType.PensionForMandatory ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
+            decimal disabilityChildrenPensionIllnessAmount = (definition.DisabilityChildrenPensionRateIllness ?? 0) * (lobPlan.PlanDefinition.DisabilityChildrenPensionBenefitBase == RiskBenefitBaseType.RetirementCapital ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
             lobPlanResult.DisabilityChildrenPensionIllnessTotal = disabilityChildrenPensionIllnessAmount;
             lobPlanResult.DisabilityChildrenPensionIllnessMandatory = (currentYearMandatoryLobPlan.DisabilityChildrenPensionRateIllness ?? 0) * lobRetirementCapitalForRisk;
             lobPlanResult.DisabilityChildrenPensionIllnessSupplementary = lobPlanResult.DisabilityChildrenPensionIllnessTotal - lobPlanResult.DisabilityChildrenPensionIllnessMandatory;
 
-            decimal disabilityChildrenPensionAccidentAmount = lobPlan.PlanDefinition.DisabilityChildrenPensionRateAccident * (lobPlan.PlanDefinition.DisabilityChildrenPensionBenefitBase == RiskBenefitBaseType.PensionForMandatory ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
+            decimal disabilityChildrenPensionAccidentAmount = lobPlan.PlanDefinition.DisabilityChildrenPensionRateAccident * (lobPlan.PlanDefinition.DisabilityChildrenPensionBenefitBase == RiskBenefitBaseType.RetirementCapital ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
             lobPlanResult.DisabilityChildrenPensionAccidentTotal = disabilityChildrenPensionAccidentAmount;
             lobPlanResult.DisabilityChildrenPensionAccidentMandatory = currentYearMandatoryLobPlan.DisabilityChildrenPensionRateAccident * lobRetirementCapitalForRisk;
             lobPlanResult.DisabilityChildrenPensionAccidentSupplementary = lobPlanResult.DisabilityChildrenPensionAccidentTotal - lobPlanResult.DisabilityChildrenPensionAccidentMandatory;
 
             // Survivors
-            decimal survivorsPensionIllnessAmount = (definition.SurvivorsPensionRateIllness ?? 0) * (lobPlan.PlanDefinition.SurvivorsPensionBenefitBase == RiskBenefitBaseType.PensionForMandatory ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
+            decimal survivorsPensionIllnessAmount = (definition.SurvivorsPensionRateIllness ?? 0) * (lobPlan.PlanDefinition.SurvivorsPensionBenefitBase == RiskBenefitBaseType.RetirementCapital ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
             lobPlanResult.SurvivorsPensionIllnessTotal = survivorsPensionIllnessAmount;
             lobPlanResult.SurvivorsPensionIllnessMandatory = (currentYearMandatoryLobPlan.SurvivorsPensionRateIllness ?? 0) * lobRetirementCapitalForRisk;
             lobPlanResult.SurvivorsPensionIllnessSupplementary = lobPlanResult.SurvivorsPensionIllnessTotal - lobPlanResult.SurvivorsPensionIllnessMandatory;
 
-            decimal survivorsPensionAccidentAmount = lobPlan.PlanDefinition.SurvivorsPensionRateAccident * (lobPlan.PlanDefinition.SurvivorsPensionBenefitBase == RiskBenefitBaseType.PensionForMandatory ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
+            decimal survivorsPensionAccidentAmount = lobPlan.PlanDefinition.SurvivorsPensionRateAccident * (lobPlan.PlanDefinition.SurvivorsPensionBenefitBase == RiskBenefitBaseType.RetirementCapital ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
             lobPlanResult.SurvivorsPensionAccidentTotal = survivorsPensionAccidentAmount;
             lobPlanResult.SurvivorsPensionAccidentMandatory = currentYearMandatoryLobPlan.SurvivorsPensionRateAccident * lobRetirementCapitalForRisk;
             lobPlanResult.SurvivorsPensionAccidentSupplementary = lobPlanResult.SurvivorsPensionAccidentTotal - lobPlanResult.SurvivorsPensionAccidentMandatory;
 
             // Orphans
-            decimal orphansPensionIllnessAmount = (definition.OrphansPensionRateIllness ?? 0) * (lobPlan.PlanDefinition.OrphansPensionBenefitBase == RiskBenefitBaseType.PensionForMandatory ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
+            decimal orphansPensionIllnessAmount = (definition.OrphansPensionRateIllness ?? 0) * (lobPlan.PlanDefinition.OrphansPensionBenefitBase == RiskBenefitBaseType.RetirementCapital ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
             lobPlanResult.OrphansPensionIllnessTotal = orphansPensionIllnessAmount;
             lobPlanResult.OrphansPensionIllnessMandatory = (currentYearMandatoryLobPlan.OrphansPensionRateIllness ?? 0) * lobRetirementCapitalForRisk;
             lobPlanResult.OrphansPensionIllnessSupplementary = lobPlanResult.OrphansPensionIllnessTotal - lobPlanResult.OrphansPensionIllnessMandatory;
 
-            decimal orphansPensionAccidentAmount = lobPlan.PlanDefinition.OrphansPensionRateAccident * (lobPlan.PlanDefinition.OrphansPensionBenefitBase == RiskBenefitBaseType.PensionForMandatory ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
+            decimal orphansPensionAccidentAmount = lobPlan.PlanDefinition.OrphansPensionRateAccident * (lobPlan.PlanDefinition.OrphansPensionBenefitBase == RiskBenefitBaseType.RetirementCapital ? lobRetirementCapitalForRiskTotal : insuredSalaryRisk);
             lobPlanResult.OrphansPensionAccidentTotal = orphansPensionAccidentAmount;
             lobPlanResult.OrphansPensionAccidentMandatory = currentYearMandatoryLobPlan.OrphansPensionRateAccident * lobRetirementCapitalForRisk;
             lobPlanResult.OrphansPensionAccidentSupplementary = lobPlanResult.OrphansPensionAccidentTotal - lobPlanResult.OrphansPensionAccidentMandatory;
@@ -391,7 +391,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
         {
             TLobPlanRestirementBenefits result = new TLobPlanRestirementBenefits();
 
-            bool isOnlyMandatory = lobPlan.LobPlanType == LobPlanType.OnlyMandatory;
+            bool isOnlyMandatory = lobPlan.LobPlanType == LobPlanType.Mandatory;
 
             // Without interests
             (decimal mandatory, decimal supplementary, decimal total) mandatoryWithoutInterests = LobHelper.CalculateLobRetirementCapital(date, gender, dateOfBirth, reportingDate, retirementDateDesired, finalEmploymentDate, incomeFromAgeBeforeRetirementMandatory, incomeFromAgeBeforeRetirementMandatory, existingCapitalMandatory, 0, savingContributionsProjected, 0, 0, true);
@@ -789,7 +789,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
                 PlanDefinition = modified,
                 ExistingCapitalMandatory = Math.Round(lobPlan.ExistingCapitalMandatory),
                 ReportingDate = lobPlan.ReportingDate,
-                LobPlanType = LobPlanType.Standard,
+                LobPlanType = LobPlanType.Mandatory,
             };
             return this.CalculateLobPlanBenefitsByDefinition(dateOfAnalysis, fake, lobPlan.Employment, employmentResult, person, lobRetirementCapitalTotal, disabilityWaitingPeriodInDays);
         }
@@ -926,18 +926,18 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
             // uses the plan's own amount when one is given and otherwise keeps the statutory one.
             switch (lobPlanDefinition.SalaryDefinitionTypeRisk)
             {
-                case SalaryDefinitionType.IncomeCoordinated:
-                case SalaryDefinitionType.Income:
+                case SalaryDefinitionType.WithoutSalaryLimitWithCoordinationDeduction:
+                case SalaryDefinitionType.WithoutSalaryLimitWithoutCoordinationDeduction:
                     salaryDefinitionRisk = null;
                     break;
             }
 
-            if (lobPlanDefinition.SalaryDefinitionTypeRisk == SalaryDefinitionType.InsurancyIncomeMaximal)
+            if (lobPlanDefinition.SalaryDefinitionTypeRisk == SalaryDefinitionType.SalaryLimitAccidentInsuranceWithCoordinationDeduction)
             {
                 salaryDefinitionRisk = ProvidenceDataProvider.Instance.GetAccidentInsuranceMaximalInsuredSalary(yearOfAnalysis);
             }
 
-            if (lobPlanDefinition.SalaryDefinitionTypeRisk == SalaryDefinitionType.InsuryanceIncomeValue)
+            if (lobPlanDefinition.SalaryDefinitionTypeRisk == SalaryDefinitionType.IndividualSalaryLimit)
             {
                 if (lobPlanDefinition.SalaryDefinitionRisk.HasValue)
                 {
@@ -957,18 +957,18 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
 
             switch (salaryDefinitionType)
             {
-                case SalaryDefinitionType.IncomeCoordinated:
-                case SalaryDefinitionType.Income:
+                case SalaryDefinitionType.WithoutSalaryLimitWithCoordinationDeduction:
+                case SalaryDefinitionType.WithoutSalaryLimitWithoutCoordinationDeduction:
                     salaryDefinitionAge = null;
                     break;
             }
 
-            if (salaryDefinitionType == SalaryDefinitionType.InsurancyIncomeMaximal)
+            if (salaryDefinitionType == SalaryDefinitionType.SalaryLimitAccidentInsuranceWithCoordinationDeduction)
             {
                 salaryDefinitionAge = ProvidenceDataProvider.Instance.GetAccidentInsuranceMaximalInsuredSalary(yearOfAnalysis);
             }
 
-            if (salaryDefinitionType == SalaryDefinitionType.InsuryanceIncomeValue)
+            if (salaryDefinitionType == SalaryDefinitionType.IndividualSalaryLimit)
             {
                 if (salaryDefinitionAgeValue.HasValue)
                 {
@@ -1044,22 +1044,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
             decimal insuredSalary;
             switch (salaryDefinitionType)
             {
-                case SalaryDefinitionType.MandatoryLob:
+                case SalaryDefinitionType.AccordingToLob:
                     // A missing salary definition counts as zero, which caps the income at zero
                     // for the limited types before the deduction.
                     insuredSalary = ClampInsuredSalary(date, income, salaryDefinition.GetValueOrDefault(), coordinationDeduction);
                     break;
-                case SalaryDefinitionType.IncomeLimited:
+                case SalaryDefinitionType.WithoutCoordinationDeduction:
                     insuredSalary = Math.Min(income, salaryDefinition.GetValueOrDefault());
                     break;
-                case SalaryDefinitionType.IncomeCoordinated:
+                case SalaryDefinitionType.WithoutSalaryLimitWithCoordinationDeduction:
                     insuredSalary = income - coordinationDeduction;
                     break;
-                case SalaryDefinitionType.Income:
+                case SalaryDefinitionType.WithoutSalaryLimitWithoutCoordinationDeduction:
                     insuredSalary = income;
                     break;
-                case SalaryDefinitionType.InsurancyIncomeMaximal:
-                case SalaryDefinitionType.InsuryanceIncomeValue:
+                case SalaryDefinitionType.SalaryLimitAccidentInsuranceWithCoordinationDeduction:
+                case SalaryDefinitionType.IndividualSalaryLimit:
                     insuredSalary = Math.Min(income, salaryDefinition.GetValueOrDefault()) - coordinationDeduction;
                     break;
                 default:

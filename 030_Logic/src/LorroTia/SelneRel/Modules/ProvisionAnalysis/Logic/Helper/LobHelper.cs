@@ -104,11 +104,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper
             var benefitStartDateMax = GetBenefitStartDate(reportingDate);
             // The projection never starts before 1 January of the year the person reaches
             // startAge.
-            benefitStartDateMax = Max(benefitStartDateMax, dateOfAnalysisWithAge);
+            benefitStartDateMax = benefitStartDateMax.Max(dateOfAnalysisWithAge);
             var lobRetirementCapital = existingCapitalLob;
             var lobRetirementCapitalSupplementary = existingCapitalLobSupplementary;
             var dateOfStartOfBenefitYear = new DateTime(benefitStartDateMax.Year, 1, 1);
-            var retirementDateMax = GetLobRetirementDate(gender, birthDate, dateOfAnalysis.Year);
+            var retirementDateMax = GetLobRetirementDate(gender, birthDate, dateOfAnalysis.Year, null);
             // The yearly periods run up to the day before desiredRetirementDate. The statutory
             // retirement date minus one day is passed separately as the regular end used in the
             // final year.
@@ -186,7 +186,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper
             // mandatory salary by MandatoryPart.
             var contributionShareLobMax = GetContributionRateShare(gender, birthDate, ageForContributionRate, contributionRates, dateOfAnalysis.Year, true);
 
-            var prorata = CalculateProrata(period.PeriodDateOfAnalysisStart, period.PeriodDateOfAnalysisEnd, benefitStart, benefitEnd);
+            var prorata = CalculateProrata(period.PeriodDateOfAnalysisStart, period.PeriodDateOfAnalysisEnd, benefitStart, benefitEnd, 1M);
             // If the end is before the start, for example when work ended before this period,
             // nothing is saved this year, whatever CalculateProrata returned.
             if (benefitStart > benefitEnd)
@@ -204,12 +204,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper
                 // PeriodEnd, so working past the regular date still earns contributions.
                 if (period.PeriodDateOfAnalysisStart.Year == regularWorkUntilDate.Year || period.PeriodDateOfAnalysisStart.Year == employmentWorkUntilDate.Year)
                 {
-                    var benefitEndAgeLast = Min(period.PeriodEnd, desiredWorkUntilDate);
+                    var benefitEndAgeLast = period.PeriodEnd.Min(desiredWorkUntilDate);
                     if (benefitEndAgeLast > benefitEnd)
                     {
                         var contributionShareMaxLast = GetContributionRateShare(gender, birthDate, age, contributionRates, dateOfAnalysis.Year);
                         var contributionShareLobMaxLast = GetContributionRateShare(gender, birthDate, age, contributionRates, dateOfAnalysis.Year, true);
-                        var prorataLast = CalculateProrata(period.PeriodDateOfAnalysisStart, period.PeriodDateOfAnalysisEnd, benefitEnd.AddDays(1), benefitEndAgeLast);
+                        var prorataLast = CalculateProrata(period.PeriodDateOfAnalysisStart, period.PeriodDateOfAnalysisEnd, benefitEnd.AddDays(1), benefitEndAgeLast, 1M);
                         (decimal yearlyLobCapitalMaxLast, decimal yearlyLobCapitalMaxLastSupplementary) = GetMandatoryAndSupplementaryIncome(birthDate, period.PeriodEnd, insuredSalaryLob, insuredSalaryAccordingToCurrentPlan);
                         var yearlyLobCapitalLast = yearlyLobCapitalMaxLast * contributionShareMaxLast * prorataLast;
                         yearlyLobCapital += yearlyLobCapitalLast;
@@ -232,7 +232,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper
             DateTime regularWorkUntilDate,
             DateTime employmentWorkUntilDate)
         {
-            var benefitEnd = Min(period.PeriodEnd, desiredWorkUntilDate);
+            var benefitEnd = period.PeriodEnd.Min(desiredWorkUntilDate);
             switch (period.PeriodDateOfAnalysisStart.Year)
             {
                 // When the flag is off, every year uses PeriodEnd as the income date and no age
@@ -246,11 +246,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper
                     {
                         if (period.PeriodDateOfAnalysisStart.Year == regularWorkUntilDate.Year)
                         {
-                            benefitEnd = Min(benefitEnd, regularWorkUntilDate);
+                            benefitEnd = benefitEnd.Min(regularWorkUntilDate);
                         }
                         if (period.PeriodDateOfAnalysisStart.Year == employmentWorkUntilDate.Year)
                         {
-                            benefitEnd = Min(benefitEnd, employmentWorkUntilDate);
+                            benefitEnd = benefitEnd.Min(employmentWorkUntilDate);
                         }
 
                         return (period.PeriodStart, benefitEnd, -1);
@@ -259,6 +259,26 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper
                     {
                         return (period.PeriodEnd, benefitEnd, 0);
                     }
+            }
+        }
+
+        /// <summary>
+        /// Retirement pension of a plan: the drawn capital without or with interest, as the kind
+        /// says, times the conversion rate. Any other kind is logged and then thrown.
+        /// </summary>
+        internal static decimal GetLobPlanRetirementPension(PensionKind pensionKind, decimal capitalWithoutInterests, decimal capitalWithInterests, decimal conversionRate, int year)
+        {
+            switch (pensionKind)
+            {
+                case PensionKind.WithoutInterests:
+                    return capitalWithoutInterests * conversionRate;
+
+                case PensionKind.WithInterests:
+                    return capitalWithInterests * conversionRate;
+
+                default:
+                    Logger.ErrorFormat("Cannot calculate lob retirement pension for {0}, pension type '{1}' is invalid", year, pensionKind);
+                    throw new InvalidProvisionAnalysisCalculationException(Resources.ExceptionTextInvalidPensionType);
             }
         }
 

@@ -4,7 +4,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 
     using LorroTia.EvriVia.UtilitiesStandard.Mapping;
 
-    public class BenefitTypeConverter : EnumConverter<Providence.BusinessObjects.Result.BenefitType, DataModel.BenefitType>
+    public class BenefitTypeConverter : EnumConverter<LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType, DataModel.BenefitType>
     {
         /// <summary>
         /// Created lazily without locking, so concurrent first calls may build more than one
@@ -25,7 +25,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
         /// Maps each calculated benefit type to the module's benefit type of the same name. It
         /// returns false for an unmapped value and then sets the output to NotSet.
         /// </summary>
-        protected override bool TryConvertValue(Providence.BusinessObjects.Result.BenefitType value, out DataModel.BenefitType convertedValue)
+        protected override bool TryConvertValue(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType value, out DataModel.BenefitType convertedValue)
         {
             // Null marks "no case matched", which keeps an unmapped input apart from an explicit
             // NotSet.
@@ -33,83 +33,83 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 
             switch (value)
             {
-                case Providence.BusinessObjects.Result.BenefitType.NotSet:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.NotSet:
                     type = DataModel.BenefitType.NotSet;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.Asset:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.Asset:
                     type = DataModel.BenefitType.Asset;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.BankAccount:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.BankAccount:
                     type = DataModel.BenefitType.BankAccount;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.DisabilityPension:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.DisabilityPension:
                     type = DataModel.BenefitType.DisabilityPension;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.DisabilityChildrenPension:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.DisabilityChildrenPension:
                     type = DataModel.BenefitType.DisabilityChildrenPension;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.DeathCapital:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.DeathCapital:
                     type = DataModel.BenefitType.DeathCapital;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.DisabilityCapital:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.DisabilityCapital:
                     type = DataModel.BenefitType.DisabilityCapital;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.Income:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.Income:
                     type = DataModel.BenefitType.Income;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.LobMinimalPension:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.LobMinimalPension:
                     type = DataModel.BenefitType.LobMinimalPension;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.OrphanPension:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.OrphanPension:
                     type = DataModel.BenefitType.OrphanPension;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.RetirementCapital:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.RetirementCapital:
                     type = DataModel.BenefitType.RetirementCapital;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.RetirementChildrenPension:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.RetirementChildrenPension:
                     type = DataModel.BenefitType.RetirementChildrenPension;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.RetirementPension:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.RetirementPension:
                     type = DataModel.BenefitType.RetirementPension;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.SurvivorIndemnification:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.SurvivorIndemnification:
                     type = DataModel.BenefitType.SurvivorIndemnification;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.SurvivorPension:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.SurvivorPension:
                     type = DataModel.BenefitType.SurvivorPension;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.WageContinuation:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.WageContinuation:
                     type = DataModel.BenefitType.WageContinuation;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.DailyAllowance:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.DailyAllowance:
                     type = DataModel.BenefitType.DailyAllowance;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.AssetIncome:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.AssetIncome:
                     type = DataModel.BenefitType.AssetIncome;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.SurrenderValue:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.SurrenderValue:
                     type = DataModel.BenefitType.SurrenderValue;
                     break;
 
-                case Providence.BusinessObjects.Result.BenefitType.BridgingPension:
+                case LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType.BridgingPension:
                     type = DataModel.BenefitType.BridgingPension;
                     break;
             }
@@ -119,6 +119,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
             convertedValue = type ?? DataModel.BenefitType.NotSet;
 
             return type.HasValue;
+        }
+
+        /// <summary>
+        /// The analysis only converts towards its own types; the way back has no counterpart.
+        /// </summary>
+        protected override bool TryConvertValue(DataModel.BenefitType value, out LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType convertedValue)
+        {
+            convertedValue = default(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType);
+            return false;
         }
     }
 }

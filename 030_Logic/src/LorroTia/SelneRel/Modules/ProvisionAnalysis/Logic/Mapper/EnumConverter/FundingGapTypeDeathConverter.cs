@@ -25,9 +25,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 			FundingGapType? result = value switch
 			{
 				ModuleBusinessObjectValues.None => FundingGapType.None,
-				ModuleBusinessObjectValues.UntilAgeRetirement => FundingGapType.UntilCertainAgeOfSpouse,
-				ModuleBusinessObjectValues.UntilEndOfChildInEducational => FundingGapType.UntilEndOfChildrenPension,
-				ModuleBusinessObjectValues.UntilSpouseRetirement => FundingGapType.UntilRetirementOfSpouse,
+				ModuleBusinessObjectValues.UntilCertainAgeOfSpouse => FundingGapType.UntilCertainAgeOfSpouse,
+				ModuleBusinessObjectValues.UntilEndOfChildrenPension => FundingGapType.UntilEndOfChildrenPension,
+				ModuleBusinessObjectValues.UntilRetirementOfSpouse => FundingGapType.UntilRetirementOfSpouse,
 				_ => (FundingGapType?)null
 			};
 
@@ -42,9 +42,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 			ModuleBusinessObjectValues? result = value switch
 			{
 				FundingGapType.None => ModuleBusinessObjectValues.None,
-				FundingGapType.UntilCertainAgeOfSpouse => ModuleBusinessObjectValues.UntilAgeRetirement,
-				FundingGapType.UntilEndOfChildrenPension => ModuleBusinessObjectValues.UntilEndOfChildInEducational,
-				FundingGapType.UntilRetirementOfSpouse => ModuleBusinessObjectValues.UntilSpouseRetirement,
+				FundingGapType.UntilCertainAgeOfSpouse => ModuleBusinessObjectValues.UntilCertainAgeOfSpouse,
+				FundingGapType.UntilEndOfChildrenPension => ModuleBusinessObjectValues.UntilEndOfChildrenPension,
+				FundingGapType.UntilRetirementOfSpouse => ModuleBusinessObjectValues.UntilRetirementOfSpouse,
 				_ => (ModuleBusinessObjectValues?)null
 			};
 

@@ -25,10 +25,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 			FundingGapType? result = value switch
 			{
 				ModuleBusinessObjectValues.None => FundingGapType.None,
-				ModuleBusinessObjectValues.UntilAgeRetirement => FundingGapType.UntilCertainAge,
-				ModuleBusinessObjectValues.UntilEndOfChildInEducational => FundingGapType.UntilEndOfChildrenPension,
+				ModuleBusinessObjectValues.UntilCertainAge => FundingGapType.UntilCertainAge,
+				ModuleBusinessObjectValues.UntilEndOfChildrenPension => FundingGapType.UntilEndOfChildrenPension,
 				ModuleBusinessObjectValues.UntilRetirement => FundingGapType.UntilRetirement,
-				ModuleBusinessObjectValues.UntilSpouseRetirement => FundingGapType.UntilRetirementOfSpouse,
+				ModuleBusinessObjectValues.UntilRetirementOfSpouse => FundingGapType.UntilRetirementOfSpouse,
 				_ => (FundingGapType?)null
 			};
 
@@ -47,10 +47,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 			ModuleBusinessObjectValues? result = value switch
 			{
 				FundingGapType.None => ModuleBusinessObjectValues.None,
-				FundingGapType.UntilCertainAge => ModuleBusinessObjectValues.UntilAgeRetirement,
-				FundingGapType.UntilEndOfChildrenPension => ModuleBusinessObjectValues.UntilEndOfChildInEducational,
+				FundingGapType.UntilCertainAge => ModuleBusinessObjectValues.UntilCertainAge,
+				FundingGapType.UntilEndOfChildrenPension => ModuleBusinessObjectValues.UntilEndOfChildrenPension,
 				FundingGapType.UntilRetirement => ModuleBusinessObjectValues.UntilRetirement,
-				FundingGapType.UntilRetirementOfSpouse => ModuleBusinessObjectValues.UntilSpouseRetirement,
+				FundingGapType.UntilRetirementOfSpouse => ModuleBusinessObjectValues.UntilRetirementOfSpouse,
 				_ => (ModuleBusinessObjectValues?)null
 			};
 

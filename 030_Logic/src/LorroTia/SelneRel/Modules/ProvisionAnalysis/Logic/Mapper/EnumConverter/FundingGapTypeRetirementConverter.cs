@@ -25,9 +25,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 			FundingGapType? result = value switch
 			{
 				ModuleBusinessObjectValues.None => FundingGapType.None,
-				ModuleBusinessObjectValues.UntilAgeRetirement => FundingGapType.UntilCertainAge,
-				ModuleBusinessObjectValues.LifetimeRetirement => FundingGapType.AfterRetirement,
-				ModuleBusinessObjectValues.UntilSpouseAgeRetirement => FundingGapType.UntilCertainAgeOfSpouse,
+				ModuleBusinessObjectValues.UntilCertainAge => FundingGapType.UntilCertainAge,
+				ModuleBusinessObjectValues.AfterRetirement => FundingGapType.AfterRetirement,
+				ModuleBusinessObjectValues.UntilCertainAgeOfSpouse => FundingGapType.UntilCertainAgeOfSpouse,
 				_ => (FundingGapType?)null
 			};
 
@@ -41,9 +41,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 			ModuleBusinessObjectValues? result = value switch
 			{
 				FundingGapType.None => ModuleBusinessObjectValues.None,
-				FundingGapType.UntilCertainAge => ModuleBusinessObjectValues.UntilAgeRetirement,
-				FundingGapType.AfterRetirement => ModuleBusinessObjectValues.LifetimeRetirement,
-				FundingGapType.UntilCertainAgeOfSpouse => ModuleBusinessObjectValues.UntilSpouseAgeRetirement,
+				FundingGapType.UntilCertainAge => ModuleBusinessObjectValues.UntilCertainAge,
+				FundingGapType.AfterRetirement => ModuleBusinessObjectValues.AfterRetirement,
+				FundingGapType.UntilCertainAgeOfSpouse => ModuleBusinessObjectValues.UntilCertainAgeOfSpouse,
 				_ => (ModuleBusinessObjectValues?)null
 			};
 

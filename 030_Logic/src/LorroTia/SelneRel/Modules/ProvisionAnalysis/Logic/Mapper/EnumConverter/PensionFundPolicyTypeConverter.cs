@@ -29,9 +29,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 		{
 			PensionFundPolicyType? result = value switch
 			{
-				ModuleBusinessObjectValues.GroupPrivateInsurancePlan => PensionFundPolicyType.GroupPrivateInsurancePlan,
-				ModuleBusinessObjectValues.PensionBuyback => PensionFundPolicyType.PensionBuyback,
-				ModuleBusinessObjectValues.PensionBuyout => PensionFundPolicyType.PensionBuyout,
+				ModuleBusinessObjectValues.Mandatory => PensionFundPolicyType.Regular,
+				ModuleBusinessObjectValues.Supplementary => PensionFundPolicyType.Supplementary,
+				ModuleBusinessObjectValues.Enclosing => PensionFundPolicyType.Enclosing,
 				_ => (PensionFundPolicyType?)null
 			};
 
@@ -48,9 +48,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 		{
 			ModuleBusinessObjectValues? result = value switch
 			{
-				PensionFundPolicyType.GroupPrivateInsurancePlan => ModuleBusinessObjectValues.GroupPrivateInsurancePlan,
-				PensionFundPolicyType.PensionBuyback => ModuleBusinessObjectValues.PensionBuyback,
-				PensionFundPolicyType.PensionBuyout => ModuleBusinessObjectValues.PensionBuyout,
+				PensionFundPolicyType.Regular => ModuleBusinessObjectValues.Mandatory,
+				PensionFundPolicyType.Supplementary => ModuleBusinessObjectValues.Supplementary,
+				PensionFundPolicyType.Enclosing => ModuleBusinessObjectValues.Enclosing,
 				_ => (ModuleBusinessObjectValues?)null
 			};
 

@@ -7,7 +7,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
     /// Maps pension-provider categories from the calculation result onto the analysis's own
     /// ProviderType; codes not listed here are rejected instead of guessed.
     /// </summary>
-    public class ProviderTypeConverter : EnumConverter<Providence.BusinessObjects.Result.ProviderType, ProviderType>
+    public class ProviderTypeConverter : EnumConverter<LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType, ProviderType>
     {
         private static ProviderTypeConverter instance;
 
@@ -39,53 +39,53 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
         /// Returns false with the default ProviderType for any code not matched, so callers must
         /// check the result rather than rely on the out value.
         /// </summary>
-        protected override bool TryConvertValue(Providence.BusinessObjects.Result.ProviderType value, out ProviderType convertedValue)
+        protected override bool TryConvertValue(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType value, out ProviderType convertedValue)
         {
             switch (value)
             {
-                case (Providence.BusinessObjects.Result.ProviderType)0:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)0:
                     convertedValue = ProviderType.NotSet;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)10:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)10:
                     convertedValue = ProviderType.Oasi;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)20:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)20:
                     convertedValue = ProviderType.AccidentInsurance;
                     return true;
                 // Both source codes 30 and 31 collapse into a single analysis category, so this
                 // mapping cannot be reversed one to one.
-                case (Providence.BusinessObjects.Result.ProviderType)30:
-                case (Providence.BusinessObjects.Result.ProviderType)31:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)30:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)31:
                     convertedValue = ProviderType.AdditionalAccidentInsurance;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)40:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)40:
                     convertedValue = ProviderType.Lob;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)50:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)50:
                     convertedValue = ProviderType.LobCadre;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)80:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)80:
                     convertedValue = ProviderType.Income;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)130:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)130:
                     convertedValue = ProviderType.LobEnclosing;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)160:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)160:
                     convertedValue = ProviderType.FinanceRealEstate;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)170:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)170:
                     convertedValue = ProviderType.FinanceSecurity;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)180:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)180:
                     convertedValue = ProviderType.FinanceMisc;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)200:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)200:
                     convertedValue = ProviderType.Bank;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)190:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)190:
                     convertedValue = ProviderType.Policy;
                     return true;
-                case (Providence.BusinessObjects.Result.ProviderType)210:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType)210:
                     convertedValue = ProviderType.BridgingPension;
                     return true;
                 // Any unlisted code, including ones added to the source enum later, ends up here
@@ -94,6 +94,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
                     convertedValue = default(ProviderType);
                     return false;
             }
+        }
+
+        /// <summary>
+        /// The analysis only converts towards its own types; the way back has no counterpart.
+        /// </summary>
+        protected override bool TryConvertValue(ProviderType value, out LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType convertedValue)
+        {
+            convertedValue = default(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType);
+            return false;
         }
     }
 }

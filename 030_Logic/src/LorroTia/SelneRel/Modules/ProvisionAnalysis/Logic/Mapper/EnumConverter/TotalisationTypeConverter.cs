@@ -7,7 +7,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
     /// Converts the calculation's total-period types into the analysis's TotalisationType; only
     /// codes 1 to 4 are accepted.
     /// </summary>
-    public class TotalisationTypeConverter : EnumConverter<TotalisationType, Providence.BusinessObjects.Result.TotalType>
+    public class TotalisationTypeConverter : EnumConverter<TotalisationType, LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType>
     {
         private static TotalisationTypeConverter instance;
 
@@ -32,20 +32,20 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
         /// Code 0 is not listed, so an unset total type fails the conversion rather than mapping to
         /// a default period.
         /// </summary>
-        protected override bool TryConvertValue(Providence.BusinessObjects.Result.TotalType value, out TotalisationType convertedValue)
+        protected override bool TryConvertValue(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType value, out TotalisationType convertedValue)
         {
             switch (value)
             {
-                case (Providence.BusinessObjects.Result.TotalType)1:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType)1:
                     convertedValue = TotalisationType.Today;
                     return true;
-                case (Providence.BusinessObjects.Result.TotalType)2:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType)2:
                     convertedValue = TotalisationType.AfterChildren;
                     return true;
-                case (Providence.BusinessObjects.Result.TotalType)3:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType)3:
                     convertedValue = TotalisationType.Retirement;
                     return true;
-                case (Providence.BusinessObjects.Result.TotalType)4:
+                case (LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType)4:
                     convertedValue = TotalisationType.RetirementBoth;
                     return true;
                 // Unknown codes yield false with the default TotalisationType, which the caller
@@ -54,6 +54,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
                     convertedValue = default(TotalisationType);
                     return false;
             }
+        }
+
+        /// <summary>
+        /// The analysis only converts towards its own types; the way back has no counterpart.
+        /// </summary>
+        protected override bool TryConvertValue(TotalisationType value, out LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType convertedValue)
+        {
+            convertedValue = default(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType);
+            return false;
         }
     }
 }

@@ -5,7 +5,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Settings.PensionConv
     using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 
     /// <summary>
-    /// Provision Analysis version of <see cref="Providence.BusinessObjects.Common.PensionConversionRates.PensionConversionItem"/>.
+    /// Provision Analysis version of <see cref="LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common.PensionConversionRates.PensionConversionItem"/>.
     /// </summary>
     [Serializable]
     [DataModelClass]

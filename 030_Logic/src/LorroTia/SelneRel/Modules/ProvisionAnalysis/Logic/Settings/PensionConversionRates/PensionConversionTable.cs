@@ -6,7 +6,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Settings.PensionConv
     using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
 
     /// <summary>
-    /// Provision Analysis version of <see cref="Providence.BusinessObjects.Common.PensionConversionRates.PensionConversionTable"/>
+    /// Provision Analysis version of <see cref="LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Common.PensionConversionRates.PensionConversionTable"/>
     /// </summary>
     [Serializable]
     [DataModelClass]
