@@ -6,6 +6,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.DataModel
     public enum ModuleType
     {
         None,
+        Dossier,
         IncomeAssetModule,
         ProvisionAnalysisModule
     }

@@ -1,0 +1,1481 @@
+// Types of the eCH-0119 (version 4) tax return and of the eCH base standards it uses (eCH-0010,
+// eCH-0011, eCH-0044, eCH-0097) that the generated classes of this folder refer to. Where the
+// version 3 or 2015 classes of this part have the same type, its shape is taken from there.
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// A person of the tax return as the mappers read it.
+    /// </summary>
+    public interface IPartnerBase
+    {
+        IPartnerIdentificationType Identification { get; }
+        addressType AddressInformation { get; }
+        string Employer { get; }
+        string PlaceOfWork { get; }
+        string PrivatePhoneNumber { get; }
+        string BusinessPhoneNumber { get; }
+        string Religion { get; }
+    }
+
+    /// <summary>
+    /// The identification of a person of the tax return as the mappers read it.
+    /// </summary>
+    public interface IPartnerIdentificationType
+    {
+        string FirstName { get; }
+        string LastName { get; }
+        ulong Vn { get; }
+        sexType Sex { get; }
+        datePartiallyKnownType DateOfBirth { get; }
+    }
+
+    /// <summary>
+    /// Canton-specific content of an element: kept as raw XML and read by the canton's mapper.
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    public class cantonExtensionType
+    {
+        [XmlAnyElement]
+        public System.Xml.XmlElement Any { get; set; }
+    }
+
+    /// <summary>
+    /// The root of an eCH-0119 (version 4) tax return: its content.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    [XmlRoot(Namespace = "http://www.ech.ch/xmlns/eCH-0119/4", IsNullable = false)]
+    public class message
+    {
+        public contentType content { get; set; }
+
+        [XmlAttribute]
+        public string minorVersion { get; set; }
+    }
+
+    /// <summary>
+    /// Identification of a person: names, sex, date of birth and social security number (eCH-0044).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
+    public class personIdentificationType : IPartnerIdentificationType
+    {
+        public ulong vn { get; set; }
+        public namedPersonIdType localPersonId { get; set; }
+        [XmlElement("otherPersonId")]
+        public namedPersonIdType[] otherPersonId { get; set; }
+        public string officialName { get; set; }
+        public string firstName { get; set; }
+        public string originalName { get; set; }
+        public sexType sex { get; set; }
+        public datePartiallyKnownType dateOfBirth { get; set; }
+
+        [XmlIgnore]
+        public string FirstName => this.firstName;
+
+        [XmlIgnore]
+        public string LastName => this.officialName;
+
+        [XmlIgnore]
+        public ulong Vn => this.vn;
+
+        [XmlIgnore]
+        public sexType Sex => this.sex;
+
+        [XmlIgnore]
+        public datePartiallyKnownType DateOfBirth => this.dateOfBirth;
+    }
+
+    /// <summary>
+    /// A person id of a register (eCH-0044).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
+    public class namedPersonIdType
+    {
+        public string personIdCategory { get; set; }
+        public string personId { get; set; }
+    }
+
+    /// <summary>
+    /// A date of which only the year, or the year and month, may be known (eCH-0044).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
+    public class datePartiallyKnownType
+    {
+        [XmlElement("yearMonthDay", typeof(System.DateTime), DataType = "date")]
+        [XmlElement("yearMonth", typeof(string), DataType = "gYearMonth")]
+        [XmlElement("year", typeof(string), DataType = "gYear")]
+        [XmlChoiceIdentifier("ItemElementName")]
+        public object Item { get; set; }
+
+        [XmlIgnore]
+        public ItemChoiceType ItemElementName { get; set; }
+    }
+
+    /// <summary>
+    /// Which element of <see cref="datePartiallyKnownType"/> holds the date.
+    /// </summary>
+    [XmlType(IncludeInSchema = false)]
+    public enum ItemChoiceType
+    {
+        year,
+        yearMonth,
+        yearMonthDay
+    }
+
+    /// <summary>
+    /// Sex of a person: 1 male, 2 female, 3 unknown (eCH-0044).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
+    public enum sexType
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2,
+        [XmlEnum("3")] Item3
+    }
+
+    /// <summary>
+    /// A postal address (eCH-0010): the person or organisation and where it lives.
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
+    public class addressType
+    {
+        public postalAddressType postalAddress { get; set; }
+    }
+
+    /// <summary>
+    /// The addressee and the address information of a postal address (eCH-0010).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
+    public class postalAddressType
+    {
+        public addressInformationType addressInformation { get; set; }
+    }
+
+    /// <summary>
+    /// Street, house number, zip code, town and country of an address (eCH-0010).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
+    public class addressInformationType
+    {
+        public string addressLine1 { get; set; }
+        public string street { get; set; }
+        public string houseNumber { get; set; }
+        public string postOfficeBoxText { get; set; }
+        public string town { get; set; }
+        public string swissZipCode { get; set; }
+        public string foreignZipCode { get; set; }
+        public string country { get; set; }
+    }
+
+    /// <summary>
+    /// Category of a business identification number (eCH-0097).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0097/2")]
+    public enum uidOrganisationIdCategorieType
+    {
+        CHE,
+        ADM
+    }
+
+    /// <summary>
+    /// Kind of a separation: 1 voluntary, 2 by court (eCH-0011).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
+    public enum separationType
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2
+    }
+
+    /// <summary>
+    /// Reason a registered partnership ended (eCH-0011).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
+    public enum partnershipAbolitionType
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2,
+        [XmlEnum("3")] Item3,
+        [XmlEnum("4")] Item4,
+        [XmlEnum("9")] Item9
+    }
+
+    /// <summary>
+    /// Code of a security in the list of securities.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    public enum securityEntryTypeCode
+    {
+        [XmlEnum("00")] Item00,
+        [XmlEnum("01")] Item01,
+        [XmlEnum("02")] Item02,
+        [XmlEnum("03")] Item03,
+        [XmlEnum("04")] Item04
+    }
+
+    /// <summary>
+    /// Where the rest of a benefit comes from.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    public enum restBenefitTypeRestSource
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2
+    }
+
+    /// <summary>
+    /// Kind of a change recorded in the mutation journal.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    public enum mutationJournalEntryTypeMutationType
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2,
+        [XmlEnum("3")] Item3
+    }
+
+    /// <summary>
+    /// Who made a change recorded in the mutation journal.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    public enum mutationJournalEntryTypeMutationDescription
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2
+    }
+
+    /// <summary>
+    /// Reason for using a private motor vehicle to get to work.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    public enum jobExpensesTypeReasonPrivateMotorvehicle
+    {
+        [XmlEnum("00")] Item00,
+        [XmlEnum("01")] Item01,
+        [XmlEnum("02")] Item02,
+        [XmlEnum("03")] Item03
+    }
+
+    /// <summary>
+    /// Marital data that allows only the status and date of a partner (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedMaritalStatusPartnerType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of the end of a registered partnership (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedUndoPartnershipType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of the end of a marriage (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedUndoMarriedType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of a divorce (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedDivorceType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of a registered partnership (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedPartnershipType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of a marriage (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedMarriageType : maritalDataType
+    {
+    }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        public class attachedFormsType {
+            
+            private cantonExtensionType cantonExtensionField;
+            
+            private bool attachedPcTaxDeclarationField;
+            
+            private bool attachedPcTaxDeclarationFieldSpecified;
+            
+            private bool attachedListOfAssetsField;
+            
+            private bool attachedListOfAssetsFieldSpecified;
+            
+            private bool attachedWageStatementField;
+            
+            private bool attachedWageStatementFieldSpecified;
+            
+            private bool attachedColumn3aField;
+            
+            private bool attachedColumn3aFieldSpecified;
+            
+            private bool attachedBalanceField;
+            
+            private bool attachedBalanceFieldSpecified;
+            
+            private bool attachedQuestionnaireField;
+            
+            private bool attachedQuestionnaireFieldSpecified;
+            
+            private string attachedQuestionnaireTextField;
+            
+            private bool attachedExpensesField;
+            
+            private bool attachedExpensesFieldSpecified;
+            
+            private bool attachedFreeTextCheckboxField;
+            
+            private bool attachedFreeTextCheckboxFieldSpecified;
+            
+            private string attachedFreeTextField;
+            
+            private string locationAndDateField;
+            
+            /// <remarks/>
+            public cantonExtensionType cantonExtension {
+                get {
+                    return this.cantonExtensionField;
+                }
+                set {
+                    this.cantonExtensionField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public bool attachedPcTaxDeclaration {
+                get {
+                    return this.attachedPcTaxDeclarationField;
+                }
+                set {
+                    this.attachedPcTaxDeclarationField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool attachedPcTaxDeclarationSpecified {
+                get {
+                    return this.attachedPcTaxDeclarationFieldSpecified;
+                }
+                set {
+                    this.attachedPcTaxDeclarationFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            public bool attachedListOfAssets {
+                get {
+                    return this.attachedListOfAssetsField;
+                }
+                set {
+                    this.attachedListOfAssetsField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool attachedListOfAssetsSpecified {
+                get {
+                    return this.attachedListOfAssetsFieldSpecified;
+                }
+                set {
+                    this.attachedListOfAssetsFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            public bool attachedWageStatement {
+                get {
+                    return this.attachedWageStatementField;
+                }
+                set {
+                    this.attachedWageStatementField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool attachedWageStatementSpecified {
+                get {
+                    return this.attachedWageStatementFieldSpecified;
+                }
+                set {
+                    this.attachedWageStatementFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            public bool attachedColumn3a {
+                get {
+                    return this.attachedColumn3aField;
+                }
+                set {
+                    this.attachedColumn3aField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool attachedColumn3aSpecified {
+                get {
+                    return this.attachedColumn3aFieldSpecified;
+                }
+                set {
+                    this.attachedColumn3aFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            public bool attachedBalance {
+                get {
+                    return this.attachedBalanceField;
+                }
+                set {
+                    this.attachedBalanceField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool attachedBalanceSpecified {
+                get {
+                    return this.attachedBalanceFieldSpecified;
+                }
+                set {
+                    this.attachedBalanceFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            public bool attachedQuestionnaire {
+                get {
+                    return this.attachedQuestionnaireField;
+                }
+                set {
+                    this.attachedQuestionnaireField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool attachedQuestionnaireSpecified {
+                get {
+                    return this.attachedQuestionnaireFieldSpecified;
+                }
+                set {
+                    this.attachedQuestionnaireFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            public string attachedQuestionnaireText {
+                get {
+                    return this.attachedQuestionnaireTextField;
+                }
+                set {
+                    this.attachedQuestionnaireTextField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public bool attachedExpenses {
+                get {
+                    return this.attachedExpensesField;
+                }
+                set {
+                    this.attachedExpensesField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool attachedExpensesSpecified {
+                get {
+                    return this.attachedExpensesFieldSpecified;
+                }
+                set {
+                    this.attachedExpensesFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            public bool attachedFreeTextCheckbox {
+                get {
+                    return this.attachedFreeTextCheckboxField;
+                }
+                set {
+                    this.attachedFreeTextCheckboxField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool attachedFreeTextCheckboxSpecified {
+                get {
+                    return this.attachedFreeTextCheckboxFieldSpecified;
+                }
+                set {
+                    this.attachedFreeTextCheckboxFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            public string attachedFreeText {
+                get {
+                    return this.attachedFreeTextField;
+                }
+                set {
+                    this.attachedFreeTextField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public string locationAndDate {
+                get {
+                    return this.locationAndDateField;
+                }
+                set {
+                    this.locationAndDateField = value;
+                }
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        public class benefitType {
+            
+            private paymentType[] paymentField;
+            
+            private restBenefitType restBenefitPaymentReceivedField;
+            
+            private restBenefitType restBenefitPaidOutField;
+            
+            private cantonExtensionType cantonExtensionField;
+            
+            private string benefitNoteField;
+            
+            private string paymentAmountTotalField;
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute("payment")]
+            public paymentType[] payment {
+                get {
+                    return this.paymentField;
+                }
+                set {
+                    this.paymentField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public restBenefitType restBenefitPaymentReceived {
+                get {
+                    return this.restBenefitPaymentReceivedField;
+                }
+                set {
+                    this.restBenefitPaymentReceivedField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public restBenefitType restBenefitPaidOut {
+                get {
+                    return this.restBenefitPaidOutField;
+                }
+                set {
+                    this.restBenefitPaidOutField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public cantonExtensionType cantonExtension {
+                get {
+                    return this.cantonExtensionField;
+                }
+                set {
+                    this.cantonExtensionField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public string benefitNote {
+                get {
+                    return this.benefitNoteField;
+                }
+                set {
+                    this.benefitNoteField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string paymentAmountTotal {
+                get {
+                    return this.paymentAmountTotalField;
+                }
+                set {
+                    this.paymentAmountTotalField = value;
+                }
+            }
+        }
+
+        /// <remarks/>
+        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0007/3")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum cantonAbbreviationType
+        {
+            /// <remarks/>
+            ZH,
+
+            /// <remarks/>
+            BE,
+
+            /// <remarks/>
+            LU,
+
+            /// <remarks/>
+            UR,
+
+            /// <remarks/>
+            SZ,
+
+            /// <remarks/>
+            OW,
+
+            /// <remarks/>
+            NW,
+
+            /// <remarks/>
+            GL,
+
+            /// <remarks/>
+            ZG,
+
+            /// <remarks/>
+            FR,
+
+            /// <remarks/>
+            SO,
+
+            /// <remarks/>
+            BS,
+
+            /// <remarks/>
+            BL,
+
+            /// <remarks/>
+            SH,
+
+            /// <remarks/>
+            AR,
+
+            /// <remarks/>
+            AI,
+
+            /// <remarks/>
+            SG,
+
+            /// <remarks/>
+            GR,
+
+            /// <remarks/>
+            AG,
+
+            /// <remarks/>
+            TG,
+
+            /// <remarks/>
+            TI,
+
+            /// <remarks/>
+            VD,
+
+            /// <remarks/>
+            VS,
+
+            /// <remarks/>
+            NE,
+
+            /// <remarks/>
+            GE,
+
+            /// <remarks/>
+            JU
+        }
+
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+        public class concernedPersonType {
+            
+            private cantonExtensionType cantonExtensionField;
+            
+            private string officialNameField;
+            
+            private string firstNameField;
+            
+            private string locationField;
+            
+            public cantonExtensionType cantonExtension {
+                get {
+                    return this.cantonExtensionField;
+                }
+                set {
+                    this.cantonExtensionField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+            public string officialName {
+                get {
+                    return this.officialNameField;
+                }
+                set {
+                    this.officialNameField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+            public string firstName {
+                get {
+                    return this.firstNameField;
+                }
+                set {
+                    this.firstNameField = value;
+                }
+            }
+            
+            public string location {
+                get {
+                    return this.locationField;
+                }
+                set {
+                    this.locationField = value;
+                }
+            }
+        }
+
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+        public class handicapExpensesType {
+            
+            private handicapConcernedPersonHandicapType[] concernedPersonHandicapField;
+            
+            private cantonExtensionType cantonExtensionField;
+            
+            private string expenseIVAllowancesField;
+            
+            private string expenseReliefStayField;
+            
+            private string expenseFreeTextField;
+            
+            private string expenseFreeTextAmountField;
+            
+            private string expenseTotalAmount1Field;
+            
+            private string allowanceInsuranceField;
+            
+            private string allowanceHelplessCompensationField;
+            
+            private string allowanceCostOfLivingField;
+            
+            private string allowanceFreeTextField;
+            
+            private string allowanceFreeTextAmountField;
+            
+            private string allowanceTotalAmount1Field;
+            
+            private string expenseTotalAmount2Field;
+            
+            private string allowanceTotalAmount2Field;
+            
+            private string totalAmountDeductionField;
+            
+            private string totalAmountDeductionFlatrateField;
+            
+            private string totalAmountDeductionFlatrateDescriptionField;
+            
+            [System.Xml.Serialization.XmlElementAttribute("concernedPersonHandicap")]
+            public handicapConcernedPersonHandicapType[] concernedPersonHandicap {
+                get {
+                    return this.concernedPersonHandicapField;
+                }
+                set {
+                    this.concernedPersonHandicapField = value;
+                }
+            }
+            
+            public cantonExtensionType cantonExtension {
+                get {
+                    return this.cantonExtensionField;
+                }
+                set {
+                    this.cantonExtensionField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string expenseIVAllowances {
+                get {
+                    return this.expenseIVAllowancesField;
+                }
+                set {
+                    this.expenseIVAllowancesField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string expenseReliefStay {
+                get {
+                    return this.expenseReliefStayField;
+                }
+                set {
+                    this.expenseReliefStayField = value;
+                }
+            }
+            
+            public string expenseFreeText {
+                get {
+                    return this.expenseFreeTextField;
+                }
+                set {
+                    this.expenseFreeTextField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string expenseFreeTextAmount {
+                get {
+                    return this.expenseFreeTextAmountField;
+                }
+                set {
+                    this.expenseFreeTextAmountField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string expenseTotalAmount1 {
+                get {
+                    return this.expenseTotalAmount1Field;
+                }
+                set {
+                    this.expenseTotalAmount1Field = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string allowanceInsurance {
+                get {
+                    return this.allowanceInsuranceField;
+                }
+                set {
+                    this.allowanceInsuranceField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string allowanceHelplessCompensation {
+                get {
+                    return this.allowanceHelplessCompensationField;
+                }
+                set {
+                    this.allowanceHelplessCompensationField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string allowanceCostOfLiving {
+                get {
+                    return this.allowanceCostOfLivingField;
+                }
+                set {
+                    this.allowanceCostOfLivingField = value;
+                }
+            }
+            
+            public string allowanceFreeText {
+                get {
+                    return this.allowanceFreeTextField;
+                }
+                set {
+                    this.allowanceFreeTextField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string allowanceFreeTextAmount {
+                get {
+                    return this.allowanceFreeTextAmountField;
+                }
+                set {
+                    this.allowanceFreeTextAmountField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string allowanceTotalAmount1 {
+                get {
+                    return this.allowanceTotalAmount1Field;
+                }
+                set {
+                    this.allowanceTotalAmount1Field = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string expenseTotalAmount2 {
+                get {
+                    return this.expenseTotalAmount2Field;
+                }
+                set {
+                    this.expenseTotalAmount2Field = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string allowanceTotalAmount2 {
+                get {
+                    return this.allowanceTotalAmount2Field;
+                }
+                set {
+                    this.allowanceTotalAmount2Field = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string totalAmountDeduction {
+                get {
+                    return this.totalAmountDeductionField;
+                }
+                set {
+                    this.totalAmountDeductionField = value;
+                }
+            }
+            
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string totalAmountDeductionFlatrate {
+                get {
+                    return this.totalAmountDeductionFlatrateField;
+                }
+                set {
+                    this.totalAmountDeductionFlatrateField = value;
+                }
+            }
+            
+            public string totalAmountDeductionFlatrateDescription {
+                get {
+                    return this.totalAmountDeductionFlatrateDescriptionField;
+                }
+                set {
+                    this.totalAmountDeductionFlatrateDescriptionField = value;
+                }
+            }
+        }
+
+        /// <remarks/>
+        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum insurance100TypePartner1Insurance
+        {
+            /// <remarks/>
+            [XmlEnum("0")]
+            Item0,
+
+            /// <remarks/>
+            [XmlEnum("1")]
+            Item1
+        }
+
+        /// <remarks/>
+        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum insurance100TypePartner2Insurance
+        {
+            /// <remarks/>
+            [XmlEnum("0")]
+            Item0,
+
+            /// <remarks/>
+            [XmlEnum("1")]
+            Item1
+        }
+
+        /// <remarks/>
+        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/3")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum maritalStatusType
+        {
+            /// <remarks/>
+            [XmlEnum("1")]
+            Item1,
+
+            /// <remarks/>
+            [XmlEnum("2")]
+            Item2,
+
+            /// <remarks/>
+            [XmlEnum("3")]
+            Item3,
+
+            /// <remarks/>
+            [XmlEnum("4")]
+            Item4,
+
+            /// <remarks/>
+            [XmlEnum("5")]
+            Item5,
+
+            /// <remarks/>
+            [XmlEnum("6")]
+            Item6,
+
+            /// <remarks/>
+            [XmlEnum("7")]
+            Item7
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        public class moveablePropertyLifeInsuranceType {
+            
+            private cantonExtensionType cantonExtensionField;
+            
+            private string lifeInsuranceCompanyField;
+            
+            private string lifeInsuranceFixtureYearField;
+            
+            private string lifeInsuranceExpirationYearField;
+            
+            private string lifeInsuranceFiscalValueField;
+            
+            /// <remarks/>
+            public cantonExtensionType cantonExtension {
+                get {
+                    return this.cantonExtensionField;
+                }
+                set {
+                    this.cantonExtensionField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public string lifeInsuranceCompany {
+                get {
+                    return this.lifeInsuranceCompanyField;
+                }
+                set {
+                    this.lifeInsuranceCompanyField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="gYear")]
+            public string lifeInsuranceFixtureYear {
+                get {
+                    return this.lifeInsuranceFixtureYearField;
+                }
+                set {
+                    this.lifeInsuranceFixtureYearField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="gYear")]
+            public string lifeInsuranceExpirationYear {
+                get {
+                    return this.lifeInsuranceExpirationYearField;
+                }
+                set {
+                    this.lifeInsuranceExpirationYearField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string lifeInsuranceFiscalValue {
+                get {
+                    return this.lifeInsuranceFiscalValueField;
+                }
+                set {
+                    this.lifeInsuranceFiscalValueField = value;
+                }
+            }
+        }
+
+        /// <remarks/>
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+        public class privateBusinessType {
+            
+            private cantonExtensionType cantonExtensionField;
+            
+            private string fiscalValueField;
+            
+            private string businessPortionField;
+            
+            /// <remarks/>
+            public cantonExtensionType cantonExtension {
+                get {
+                    return this.cantonExtensionField;
+                }
+                set {
+                    this.cantonExtensionField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string fiscalValue {
+                get {
+                    return this.fiscalValueField;
+                }
+                set {
+                    this.fiscalValueField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string businessPortion {
+                get {
+                    return this.businessPortionField;
+                }
+                set {
+                    this.businessPortionField = value;
+                }
+            }
+        }
+        /// <remarks/>
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        public class paymentType {
+            
+            private cantonExtensionType cantonExtensionField;
+            
+            private paymentTypePaymentReason[] paymentReasonField;
+            
+            private System.DateTime paymentDateField;
+            
+            private bool paymentDateFieldSpecified;
+            
+            private string paymentAmountField;
+            
+            /// <remarks/>
+            public cantonExtensionType cantonExtension {
+                get {
+                    return this.cantonExtensionField;
+                }
+                set {
+                    this.cantonExtensionField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute("paymentReason")]
+            public paymentTypePaymentReason[] paymentReason {
+                get {
+                    return this.paymentReasonField;
+                }
+                set {
+                    this.paymentReasonField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+            public System.DateTime paymentDate {
+                get {
+                    return this.paymentDateField;
+                }
+                set {
+                    this.paymentDateField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool paymentDateSpecified {
+                get {
+                    return this.paymentDateFieldSpecified;
+                }
+                set {
+                    this.paymentDateFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string paymentAmount {
+                get {
+                    return this.paymentAmountField;
+                }
+                set {
+                    this.paymentAmountField = value;
+                }
+            }
+        }
+
+        /// <remarks/>
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        public class restBenefitType {
+            
+            private personIdentificationType personidentificationField;
+            
+            private addressType adressField;
+            
+            private cantonExtensionType cantonExtensionField;
+            
+            private string relationField;
+            
+            private restBenefitTypeRestSource restSourceField;
+            
+            private bool restSourceFieldSpecified;
+            
+            private string dateField;
+            
+            private string amountField;
+            
+            /// <remarks/>
+            public personIdentificationType personidentification {
+                get {
+                    return this.personidentificationField;
+                }
+                set {
+                    this.personidentificationField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public addressType adress {
+                get {
+                    return this.adressField;
+                }
+                set {
+                    this.adressField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public cantonExtensionType cantonExtension {
+                get {
+                    return this.cantonExtensionField;
+                }
+                set {
+                    this.cantonExtensionField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public string relation {
+                get {
+                    return this.relationField;
+                }
+                set {
+                    this.relationField = value;
+                }
+            }
+            
+            /// <remarks/>
+            public restBenefitTypeRestSource restSource {
+                get {
+                    return this.restSourceField;
+                }
+                set {
+                    this.restSourceField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlIgnoreAttribute()]
+            public bool restSourceSpecified {
+                get {
+                    return this.restSourceFieldSpecified;
+                }
+                set {
+                    this.restSourceFieldSpecified = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="gMonthDay")]
+            public string date {
+                get {
+                    return this.dateField;
+                }
+                set {
+                    this.dateField = value;
+                }
+            }
+            
+            /// <remarks/>
+            [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+            public string amount {
+                get {
+                    return this.amountField;
+                }
+                set {
+                    this.amountField = value;
+                }
+            }
+        }
+
+        /// <remarks/>
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+        public class handicapConcernedPersonHandicapType
+        {
+            private cantonExtensionType cantonExtensionField;
+
+            private string officialNameField;
+
+            private string firstNameField;
+
+            private string locationField;
+
+            private string handicapField;
+
+            /// <remarks/>
+            public cantonExtensionType cantonExtension
+            {
+                get
+                {
+                    return this.cantonExtensionField;
+                }
+                set
+                {
+                    this.cantonExtensionField = value;
+                }
+            }
+
+            /// <remarks/>
+            public string officialName
+            {
+                get
+                {
+                    return this.officialNameField;
+                }
+                set
+                {
+                    this.officialNameField = value;
+                }
+            }
+
+            /// <remarks/>
+            public string firstName
+            {
+                get
+                {
+                    return this.firstNameField;
+                }
+                set
+                {
+                    this.firstNameField = value;
+                }
+            }
+
+            /// <remarks/>
+            public string location
+            {
+                get
+                {
+                    return this.locationField;
+                }
+                set
+                {
+                    this.locationField = value;
+                }
+            }
+
+            /// <remarks/>
+            public string handicap
+            {
+                get
+                {
+                    return this.handicapField;
+                }
+                set
+                {
+                    this.handicapField = value;
+                }
+            }
+        }
+
+        /// <remarks/>
+        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum paymentTypePaymentReason
+        {
+            /// <remarks/>
+            [XmlEnum("1")]
+            Item1,
+
+            /// <remarks/>
+            [XmlEnum("2")]
+            Item2,
+
+            /// <remarks/>
+            [XmlEnum("3")]
+            Item3,
+
+            /// <remarks/>
+            [XmlEnum("4")]
+            Item4,
+
+            /// <remarks/>
+            [XmlEnum("5")]
+            Item5,
+
+            /// <remarks/>
+            [XmlEnum("6")]
+            Item6
+        }
+}
