@@ -54,7 +54,7 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
     return ProvidenceCapitalCalculator.Calculate(variant);
   }
 
-  protected override ReportDataContainer BuildReportDataContainer(ProvidenceCapitalVariant variant, ProvidenceCapitalVariantResult variantResult, int selection)
+  protected override ReportDataContainer CreateItemDataContainer(ProvidenceCapitalVariant variant, ProvidenceCapitalVariantResult variantResult, int selection)
   {
     if (variant == null)
       throw new ArgumentNullException(nameof (variant));
@@ -115,13 +115,13 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
     };
   }
 
-  protected override IEnumerable<ReportGraphicData> GetGraphicData(
+  protected override IEnumerable<ReportGraphicData> CreateGraphicData(
     ProvidenceCapitalVariant variant,
     ProvidenceCapitalVariantResult variantResult,
     int selection)
   {
     DomicileReportProcessor.log.DebugFormat("Get graphics data for the domicile {0}", (object) selection);
-    return ProvidenceCapitalVariantRepository.Instance.ConvertGraphicData("providenceCapitalGraphicData", new List<GraphicData>()
+    return ProvidenceCapitalVariantRepository.Instance.SetGraphicData("providenceCapitalGraphicData", new List<GraphicData>()
     {
       (GraphicData) DomicileReportProcessor.BuildSingleDomicileGraphicData(variant, variantResult, selection)
     });
@@ -134,7 +134,7 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
   {
     PrCSingleDomicileGraphicData domicileGraphicData = new PrCSingleDomicileGraphicData();
     // This works on a clone, so the lookup here sees both taxpayers even if
-    // BuildReportDataContainer has already trimmed the caller's variant.
+    // CreateItemDataContainer has already trimmed the caller's variant.
     ProvidenceCapitalVariant providenceCapitalVariant = variant.Clone<ProvidenceCapitalVariant>();
     ProvidenceCapitalTaxPayer taxPayer = providenceCapitalVariant.TaxPayerLeading.Domiciles.Any<ProvidenceCapitalDomicile>((Func<ProvidenceCapitalDomicile, bool>) (d => d.Id == selection)) ? providenceCapitalVariant.TaxPayerLeading : providenceCapitalVariant.TaxPayerSecond;
     ProvidenceCapitalDomicile providenceCapitalDomicile = taxPayer.Domiciles.FirstOrDefault<ProvidenceCapitalDomicile>((Func<ProvidenceCapitalDomicile, bool>) (d => d.Id == selection));

@@ -50,7 +50,7 @@ internal class IncomeAssetProgressionProcessor : ProgressionReportProcessorBase<
     /// from the chosen graphic styles, and the default palette is used where a style colour
     /// converts to null.
     /// </summary>
-    protected override PlotModel CalculateProgressionPlot(ReportParameterContainer parameters, ProgressionResult progression, Language language, ProgressionColorPalette defaultColorPalette)
+    protected override PlotModel BuildPlotModel(ReportParameterContainer parameters, ProgressionResult progression, Language language, ProgressionColorPalette defaultColorPalette)
     {
         logger.Debug("calculate progression plot for income asset");
 

@@ -87,7 +87,7 @@ internal class IncomeAssetRepartitionDataProcessor :
       return container;
    }
 
-   protected override void HandleReportParameterContainer(ReportParameterContainer container)
+   protected override void ApplyReportParameters(ReportParameterContainer container)
    {
       // Selections are reset first so values from an earlier report run never carry over when a
       // parameter is absent.

@@ -1,7 +1,6 @@
 using LorroTia.EvriVia.Logging;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Export;
-using LorroTia.SelneRel.ReportingInterfaces.DataProcessor;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
 using LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset;
@@ -60,7 +59,7 @@ class IncomeVariantCompareDataProcessor : ReportVariantProcessor<IncomeVariant, 
     /// </summary>
     /// <param name="variants">The variants.</param>
     /// <returns></returns>
-    protected override IList<KeyValuePair<string, object>> GetVariantIdAndDescriptionPairs(IList<IncomeVariant> variants)
+    protected override IList<KeyValuePair<string, object>> GetObjectForReportParameter(IList<IncomeVariant> variants)
     {
         Log.DebugFormat("Get list of key value pairs for variant selection");
         // Description is the key and the id is the value, so the selection list shows

@@ -87,7 +87,7 @@ internal class InheritanceGiftSingleDomicileProcessor
         return IGCalculator.Calculate(variant);
     }
 
-    protected override ReportDataContainer GetDataContainer(
+    protected override ReportDataContainer CreateItemDataContainer(
         InheritanceGiftVariant variant,
         InheritanceGiftVariantResult variantResult,
         int domicileId)
@@ -169,11 +169,11 @@ internal class InheritanceGiftSingleDomicileProcessor
         // report.
         return new InheritanceGiftVariantContainer
                {
-                   ReportData = InheritanceGiftVariantLogic.Instance.GetDataContainer(infos, results)
+                   ReportData = InheritanceGiftVariantLogic.Instance.BuildDataContainer(infos, results)
                };
     }
 
-	protected override IEnumerable<ReportGraphicData> GetGraphics(
+	protected override IEnumerable<ReportGraphicData> CreateGraphicData(
 		InheritanceGiftVariant variant,
         InheritanceGiftVariantResult variantResult,
         int domicileId)
@@ -182,7 +182,7 @@ internal class InheritanceGiftSingleDomicileProcessor
             "Get graphics data for the domicile {0}", domicileId);
         var graphicData = GetGraphicData(variant, variantResult, domicileId);
         // The key names the data set that the report definition reads for the chart.
-        return InheritanceGiftVariantLogic.Instance.GetReportGraphicData(
+        return InheritanceGiftVariantLogic.Instance.SetGraphicData(
             "inheritanceGiftGraphicData",
             new List<GraphicData> { graphicData });
     }

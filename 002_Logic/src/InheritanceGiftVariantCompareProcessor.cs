@@ -76,7 +76,7 @@ internal class InheritanceGiftVariantCompareProcessor :
     /// </summary>
     /// <param name="variants">The variants.</param>
     /// <returns>A list of key value pairs.</returns>
-    protected override IList<KeyValuePair<string, object>> GetVariantParameterList(
+    protected override IList<KeyValuePair<string, object>> GetObjectForReportParameter(
         IList<InheritanceGiftVariant> variants)
     {
         logger.DebugFormat("Get list of key value pairs for variant selection");

@@ -51,7 +51,7 @@ internal class InheritanceGiftVariantLogic : ProcessorDataSource<WrappedBusiness
    /// Processes the specified variant.
    /// </summary>
    /// <param name="variant">The wrapped variant.</param>
-   protected override void ProcessVariant(WrappedBusinessObject<InheritanceGiftVariant> variant)
+   protected override void ClearInactiveSecondTaxPayer(WrappedBusinessObject<InheritanceGiftVariant> variant)
    {
    }
 

@@ -14,7 +14,6 @@ using LorroTia.SelneRel.TaxCalculation.Logic.Common.Reporting;
 using LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting;
 using LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital.Reporting;
 using LorroTia.SelneRel.TaxCalculation.Logic.Properties;
-using LorroTia.SelneRel.TaxCalculation.Wrapper.ProfitCapital;
 
 internal class PcSingleDomicileDataProcessor : DomicileReportDataProcessor<ProfitCapitalVariant, ProfitCapitalVariantResult>
 {
@@ -52,12 +51,12 @@ internal class PcSingleDomicileDataProcessor : DomicileReportDataProcessor<Profi
     {
         if (variant == null) throw new ArgumentNullException("variant");
         Logger.DebugFormat("calulate result for variant {0} with id {1}", variant.Description, variant.Id);
-        // The result is calculated from the variant before it is trimmed. BuildReportDataContainer
+        // The result is calculated from the variant before it is trimmed. CreateItemDataContainer
         // later receives both objects and trims them together.
         return PCCalculator.Calculate(variant);
     }
 
-    protected override ReportDataContainer BuildReportDataContainer(ProfitCapitalVariant variant, ProfitCapitalVariantResult variantResult, int domicileId)
+    protected override ReportDataContainer CreateItemDataContainer(ProfitCapitalVariant variant, ProfitCapitalVariantResult variantResult, int domicileId)
     {
         if (variant == null) throw new ArgumentNullException("variant");
         if (variantResult == null) throw new ArgumentNullException("variantResult");
@@ -111,18 +110,18 @@ internal class PcSingleDomicileDataProcessor : DomicileReportDataProcessor<Profi
 
         return new IncomeAssetVariantContainer
         {
-            ReportData = ProfitCapitalVariantRepository.Instance.BuildProfitCapitalReportData(variantData, variants)
+            ReportData = ProfitCapitalVariantRepository.Instance.BuildDataContainer(variantData, variants)
         };
     }
 
-    protected override IEnumerable<ReportGraphicData> BuildReportGraphicData(ProfitCapitalVariant variant, ProfitCapitalVariantResult variantResult, int domicileId)
+    protected override IEnumerable<ReportGraphicData> CreateGraphicData(ProfitCapitalVariant variant, ProfitCapitalVariantResult variantResult, int domicileId)
     {
         Logger.DebugFormat("Get graphics data for the domicile {0}", domicileId);
         var pcSingleDomicileGraphicData = PcSingleDomicileDataProcessor.PrepareData(variant, variantResult, domicileId);
 
         // The data set name is passed to the report engine as it stands and must match the name
         // the report definition expects.
-        return ProfitCapitalVariantRepository.Instance.BuildGraphicReportData("inheritanceGiftGraphicData", new List<GraphicData>
+        return ProfitCapitalVariantRepository.Instance.SetGraphicData("inheritanceGiftGraphicData", new List<GraphicData>
         {
             pcSingleDomicileGraphicData
         });
@@ -189,7 +188,7 @@ internal class PcSingleDomicileDataProcessor : DomicileReportDataProcessor<Profi
     private static PCSingleDomicileGraphicData PrepareData(ProfitCapitalVariant variant, ProfitCapitalVariantResult variantResult, int domicileId)
     {
         PCSingleDomicileGraphicData pcSingleDomicileGraphicData = new PCSingleDomicileGraphicData();
-        // The charting works on a clone. BuildReportDataContainer trims the same variant in place,
+        // The charting works on a clone. CreateItemDataContainer trims the same variant in place,
         // and the clone keeps this method from depending on which of the two runs first.
         ProfitCapitalVariant variantClone = variant.Clone();
         var taxPayer = variantClone.TaxPayers.SingleOrDefault(tp => tp.Domiciles.Any(d => d.Id == domicileId));

@@ -43,12 +43,12 @@ internal static class PersonNameFormatter
             // the leading default.
             switch (actualPartnership)
             {
-                case PartnershipType.Married:
-                case PartnershipType.MarriedIncludingChildren:
+                case PartnershipType.Marriage:
+                case PartnershipType.Registered:
                     name = GetPlacehoderName(priority, isDescriptionAllowed);
                     break;
-                case PartnershipType.UnmarriedSwitzerland:
-                case PartnershipType.UnmarriedSwitzerlandIncludingChildren:
+                case PartnershipType.Concubinage:
+                case PartnershipType.Separated:
                     name = GetTextOfAssignedPersonsType(priority);
                     break;
                 default:
@@ -123,8 +123,8 @@ internal static class PersonNameFormatter
         // build the one person selected by priority.
         switch (partnership)
         {
-            case PartnershipType.Married:
-            case PartnershipType.MarriedIncludingChildren:
+            case PartnershipType.Marriage:
+            case PartnershipType.Registered:
                 {
                     var leadingName = GetDisplayNameByPerson(family.PersonLeading, partnership, Resources.TaxPayerLeadingDefaultName, isDescription);
                     var secondName = GetDisplayNameByPerson(family.PersonSecond, partnership, Resources.TaxPayerSecondDefaultName, isDescription);
@@ -132,8 +132,8 @@ internal static class PersonNameFormatter
                     break;
                 }
 
-            case PartnershipType.UnmarriedSwitzerland:
-            case PartnershipType.UnmarriedSwitzerlandIncludingChildren:
+            case PartnershipType.Concubinage:
+            case PartnershipType.Separated:
                 {
                     if (priority == AssignedPersonsType.Second)
                     {
@@ -186,8 +186,8 @@ internal static class PersonNameFormatter
 
             // Married persons omit the first name unless a description is requested, so the shared
             // display reads as a family name; all other partnerships always add it.
-            if ((partnershipType != PartnershipType.Married &&
-                partnershipType != PartnershipType.MarriedIncludingChildren)
+            if ((partnershipType != PartnershipType.Marriage &&
+                partnershipType != PartnershipType.Registered)
                 || isDescription)
             {
                 firstName = person.FirstName;

@@ -34,7 +34,7 @@ internal class PrCVariantCompareDataProcessor : ReportVariantProcessor<Providenc
         return base.BuildReportDataContainer(mainVariant, allVariants, generalParameters);
     }
 
-    protected override IList<KeyValuePair<string, object>> GetVariantKeyValueItemList(IList<ProvidenceCapitalVariant> allVariants)
+    protected override IList<KeyValuePair<string, object>> GetObjectForReportParameter(IList<ProvidenceCapitalVariant> allVariants)
     {
         Logger.DebugFormat("Get list of key value pairs for variant selection");
         // The selection list shows each description and carries the Id, which TryGetVariant reads

@@ -43,7 +43,7 @@ internal class ProfitCapitalVariantRepository
 	/// Applies the defaults to the given variant.
 	/// </summary>
 	/// <param name="variant">The wrapped variant.</param>
-	protected override void ApplyVariantDefaults(WrappedBusinessObject<ProfitCapitalVariant> variant)
+	protected override void ClearInactiveSecondTaxPayer(WrappedBusinessObject<ProfitCapitalVariant> variant)
 	{
 	}
 }

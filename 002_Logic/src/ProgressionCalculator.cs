@@ -81,7 +81,7 @@ internal class ProgressionCalculator : ProgressionCalculatorBase<ProgressionCalc
 
 				break;
 
-			case ProgressionTaxType.Assets:
+			case ProgressionTaxType.Asset:
 				progressionStepResult = TaxWrapper.Instance.CalculateAssetsProgression(
 					parameter.TaxYear,
 					parameter.Canton,

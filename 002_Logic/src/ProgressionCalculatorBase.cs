@@ -94,22 +94,22 @@ internal abstract class ProgressionCalculatorBase<T>
 
         // Each tax is added only when its flag is set in IncludedTaxesType, so several flags can
         // combine; with no flags set the sum is zero.
-        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.InheritedFederalTax))
+        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.Federal))
         {
             value += progressionStepResult.TaxFederation;
         }
 
-        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.CantonalTax))
+        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.Canton))
         {
             value += progressionStepResult.TaxCanton;
         }
 
-        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.MunicipalityTax))
+        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.Municipality))
         {
             value += progressionStepResult.TaxMunicipality;
         }
 
-        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.ParishTax))
+        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.Parish))
         {
             value += progressionStepResult.TaxParish;
         }
@@ -146,22 +146,22 @@ internal abstract class ProgressionCalculatorBase<T>
 
         // The flags used here are the same as in SumIncludedTaxes, so the summed marginal rates
         // match the summed tax amounts.
-        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.InheritedFederalTax))
+        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.Federal))
         {
             value += progressionStepResult.FederalMarginalRate;
         }
 
-        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.CantonalTax))
+        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.Canton))
         {
             value += progressionStepResult.CantonMarginalRate;
         }
 
-        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.MunicipalityTax))
+        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.Municipality))
         {
             value += progressionStepResult.MunicipalityMarginalRate;
         }
 
-        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.ParishTax))
+        if (parameter.IncludedTaxesType.HasFlag(IncludedTaxesType.Parish))
         {
             value += progressionStepResult.ParishMarginalRate;
         }

@@ -44,9 +44,9 @@ abstract class ProgressionPlotBuilder
         // Series find their axes through the Key strings set here ("AxisYAmount", "AxisXCategory",
         // "AxisXLinear", "AxisYTaxRate"). A key renamed on one side only leaves that series
         // without its axis.
-        AddRangToList.AddRange(verticalProgressionPlot.Axes, GetVerticalPlotAxis(result, culture));
+        CollectionExtensions.AddRange(verticalProgressionPlot.Axes, GetVerticalPlotAxis(result, culture));
         var series = CreateSeries(result, culture, colorPalette);
-        AddRangToList.AddRange(verticalProgressionPlot.Series, series);
+        CollectionExtensions.AddRange(verticalProgressionPlot.Series, series);
         verticalProgressionPlot.TransposeBarSeries();
         AddLegend(verticalProgressionPlot);
 

@@ -1,5 +1,3 @@
-using LorroTia.SelneRel.BusinessObjects.Annexes;
-using LorroTia.SelneRel.BusinessObjects.Annexes.ProgressiveAnnexes;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Common;
@@ -7,7 +5,6 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Progression;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common.DataExport;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common.Progression;
-using LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital.Progression;
 using OxyPlot;
 using System;
 using System.Collections.Generic;
@@ -24,7 +21,7 @@ using LorroTia.SelneRel.ReportingInterfaces.Parameter;
 /// name. This class reads the pre-phase parameters, exports the result as report data and attaches
 /// one SVG chart.
 /// </summary>
-internal abstract class ProgressionReportProcessorBase<TAnnex> : LorroTia.SelneRel.Reporting.IReportDataProcessor<IList<TAnnex>>, IReportDataProcessorDescriptor
+internal abstract class ProgressionReportProcessorBase<TAnnex> : LorroTia.SelneRel.ReportingInterfaces.Logic.IReportDataProcessor<IList<TAnnex>>, IReportDataProcessorDescriptor
 {
     private const string UNKNOWN_REFERENCE_VALUE = "_1";
 

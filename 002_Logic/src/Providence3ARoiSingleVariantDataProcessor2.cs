@@ -53,7 +53,7 @@ internal class Providence3ARoiSingleVariantDataProcessor2
         get { return "Providence3ARoiSingleVariantDataProcessor"; }
     }
 
-    protected override IList<KeyValuePair<string, object>> GetKeyValuePairCollectionForSelection(
+    protected override IList<KeyValuePair<string, object>> GetObjectForReportParameter(
         IList<Providence3ARoiVariant> variants)
     {
         _log.DebugFormat(

@@ -70,7 +70,7 @@ class ProvidenceCapitalProgressionProcessor : ProgressionReportProcessorBase<Pro
     /// <param name="language">the language</param>
     /// <param name="colorPalette">the color palette for graphic</param>
     /// <returns>the plot</returns>
-    protected override OxyPlot.PlotModel CalculatePlot(
+    protected override OxyPlot.PlotModel BuildPlotModel(
         ReportParameterContainer parameterContainer,
         ProgressionResult progression,
         Language language,

@@ -198,7 +198,7 @@ internal class RGSingleDomicileDataProcessor : DomicileReportDataProcessor<Reale
     /// <returns>
     /// The report data container for the given selected report parameter and calculation result
     /// </returns>
-    protected override ReportDataContainer GetReportDataContainer(RealestateSaleVariant variant, RealestateSaleVariantResult variantResult, int selectedReportParameter)
+    protected override ReportDataContainer CreateItemDataContainer(RealestateSaleVariant variant, RealestateSaleVariantResult variantResult, int selectedReportParameter)
     {
         if (variant == null)
         {
@@ -251,7 +251,7 @@ internal class RGSingleDomicileDataProcessor : DomicileReportDataProcessor<Reale
 
         return new RealestateGainVariantContainer
         {
-            ReportData = RGVariantContainerHandler.Instance.CreateReportData(variants, variantResults)
+            ReportData = RGVariantContainerHandler.Instance.BuildDataContainer(variants, variantResults)
         };
     }
 
@@ -264,12 +264,12 @@ internal class RGSingleDomicileDataProcessor : DomicileReportDataProcessor<Reale
     /// <returns>
     /// The report graphic data
     /// </returns>
-    protected override IEnumerable<ReportGraphicData> GetReportGraphicData(RealestateSaleVariant variant, RealestateSaleVariantResult variantResult, int selectedReportParameter)
+    protected override IEnumerable<ReportGraphicData> CreateGraphicData(RealestateSaleVariant variant, RealestateSaleVariantResult variantResult, int selectedReportParameter)
     {
         Logger.DebugFormat("Get graphics data for the domicile {0}", selectedReportParameter);
         var graphicData = BuildGraphicDataContainer(variant, variantResult, selectedReportParameter);
 
-        return RGVariantContainerHandler.Instance.CreateReportGraphicData("realestateGainGraphicData", new List<LorroTia.SelneRel.TaxCalculation.Logic.Common.Reporting.GraphicData> { graphicData });
+        return RGVariantContainerHandler.Instance.SetGraphicData("realestateGainGraphicData", new List<LorroTia.SelneRel.TaxCalculation.Logic.Common.Reporting.GraphicData> { graphicData });
     }
 
     /// <summary>

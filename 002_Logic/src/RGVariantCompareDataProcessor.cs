@@ -32,7 +32,7 @@ internal class RGVariantCompareDataProcessor : ReportVariantProcessor<Realestate
 
    public override string DataProcessorName => Resources.RGVariantCompareDataProcessorName;
 
-   protected override IList<KeyValuePair<string,object>> GetVariantSelection(
+   protected override IList<KeyValuePair<string,object>> GetObjectForReportParameter(
       IList<RealestateSaleVariant> variants)
    {
       __log.DebugFormat("Get list of key value pairs for variant selection");

@@ -43,7 +43,7 @@ class RGVariantContainerHandler : ProcessorDataSource<WrappedBusinessObject<Real
    /// removes the second taxpayer of the wrapped variant when it is not active
    /// </summary>
    /// <param name="container">the wrapped variant</param>
-   protected override void RemoveInactiveSecondTaxPayer(WrappedBusinessObject<RealestateSaleVariant> container)
+   protected override void ClearInactiveSecondTaxPayer(WrappedBusinessObject<RealestateSaleVariant> container)
    {
       if (container == null)
       {

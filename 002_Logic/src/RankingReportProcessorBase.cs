@@ -1,6 +1,4 @@
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
-using LorroTia.SelneRel.BusinessObjects.Annexes;
-using LorroTia.SelneRel.BusinessObjects.Annexes.ProgressiveAnnexes;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Ranking;
@@ -18,7 +16,7 @@ using LorroTia.SelneRel.ReportingInterfaces.Parameter;
 using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
 internal abstract partial class RankingReportProcessorBase<TAnnex, T,
-    TRankingRowResult, TRankingParameter, TColorPalette, TRankingResult, TExport> : LorroTia.SelneRel.Reporting.IReportDataProcessor<IList<TAnnex>>, IReportDataProcessorDescriptor
+    TRankingRowResult, TRankingParameter, TColorPalette, TRankingResult, TExport> : LorroTia.SelneRel.ReportingInterfaces.Logic.IReportDataProcessor<IList<TAnnex>>, IReportDataProcessorDescriptor
     where TRankingRowResult : RankingRowResult
     where TRankingParameter : RankingParameter
     where TColorPalette : class
@@ -78,16 +76,16 @@ internal abstract partial class RankingReportProcessorBase<TAnnex, T,
         {
             // Display text comes from the localizer and the value is the enum. Entries are
             // appended, so a second call lists each option twice.
-            customGraphicTypeParameter.AvailableListObjects.Add(new KeyValuePair<string, object>(rankingGraphicTypeLocalizer.GetLocalizedString(RankingGraphicType.Absolute), RankingGraphicType.Absolute));
-            customGraphicTypeParameter.AvailableListObjects.Add(new KeyValuePair<string, object>(rankingGraphicTypeLocalizer.GetLocalizedString(RankingGraphicType.Relative), RankingGraphicType.Relative));
+            customGraphicTypeParameter.AvailableListObjects.Add(new KeyValuePair<string, object>(rankingGraphicTypeLocalizer.GetLocalizedString(RankingGraphicType.BarChart), RankingGraphicType.BarChart));
+            customGraphicTypeParameter.AvailableListObjects.Add(new KeyValuePair<string, object>(rankingGraphicTypeLocalizer.GetLocalizedString(RankingGraphicType.HeatMap), RankingGraphicType.HeatMap));
 
             var customColorPaletteParameter = dynamicParameters.SingleOrDefault(x => x.ParameterKey == "GraphicTypeColorPalette");
             if (customColorPaletteParameter != null)
             {
-                KeyValuePair<string, object> trafficLightVariant = new KeyValuePair<string, object>(rankingGraphicColorPaletteTypeLocalizer.GetLocalizedString(RankingGraphicColorPaletteType.TrafficLight), RankingGraphicColorPaletteType.TrafficLight);                    
+                KeyValuePair<string, object> trafficLightVariant = new KeyValuePair<string, object>(rankingGraphicColorPaletteTypeLocalizer.GetLocalizedString(RankingGraphicColorPaletteType.Alternative), RankingGraphicColorPaletteType.Alternative);                    
 
-                // Shade is listed before TrafficLight.
-                customColorPaletteParameter.AvailableListObjects.Add(new KeyValuePair<string, object>(rankingGraphicColorPaletteTypeLocalizer.GetLocalizedString(RankingGraphicColorPaletteType.Shade), RankingGraphicColorPaletteType.Shade));
+                // Default is listed before Alternative.
+                customColorPaletteParameter.AvailableListObjects.Add(new KeyValuePair<string, object>(rankingGraphicColorPaletteTypeLocalizer.GetLocalizedString(RankingGraphicColorPaletteType.Default), RankingGraphicColorPaletteType.Default));
                 customColorPaletteParameter.AvailableListObjects.Add(trafficLightVariant);
             }
         }

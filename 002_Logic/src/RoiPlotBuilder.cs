@@ -15,7 +15,6 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence3aRoi;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.Properties;
-using LorroTia.SelneRel.TaxCalculation.Wrapper.Infrastructure;
 using SelneRel.TaxCalculation.ReportingRessources.Properties;
 
 internal class RoiPlotBuilder

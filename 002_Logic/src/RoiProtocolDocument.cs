@@ -79,7 +79,7 @@ internal class RoiProtocolDocument : ProtocolDocument
 
     protected override ProtocolFormatType GetProtocolFormat()
     {
-        return ProtocolFormatType.One;
+        return ProtocolFormatType.None;
     }
 
     public override bool GetIsLandscape(PageSizeType pageSizeType)
@@ -208,31 +208,31 @@ internal class RoiProtocolDocument : ProtocolDocument
     private void CreateFundamentalsBlock(string guid, List<RoiContractRow> columns, int blockNumber)
     {
         var table = Protocol
-            .AddBlock(guid, TableStyleType.ZeroOne)
+            .AddBlock(guid, TableStyleType.LongList)
             .AddRow()
-            .AddTable(TableStyleType.OneOne);
+            .AddTable(TableStyleType.Partial, true);
 
-        table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, false);
-        table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, true);
+        table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+        table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
         for (var index = 0; index < columns.Count; index++)
         {
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
         }
 
         var customHeader = new List<ProtocolCell>
         {
-            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIProtocolBlockHeaderNumber, blockNumber)),
-            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, ReportStrings.ROIFundametals)
+            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIProtocolBlockHeaderNumber, blockNumber)),
+            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROIFundametals)
         };
 
         // Dummy columns and columns that are not selected get empty headers, so padding columns
         // stay blank.
-        customHeader.AddRange(columns.Select(c => new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, c.IsDummy || !c.IsSelected
+        customHeader.AddRange(columns.Select(c => new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, c.IsDummy || !c.IsSelected
             ? string.Empty
             : c.Variant.Description)));
 
-        table.AddRow(customHeader, true, RowStyleType.Standard, null);
+        table.AddRow(customHeader, true, RowStyleType.Neutral, null);
 
         table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIPartnership, columns.ExtractWithDummy(s => PartnershipColumnCaption(s)));
 
@@ -266,29 +266,29 @@ internal class RoiProtocolDocument : ProtocolDocument
     private void CreateValueOfSavingsBlock(string guid, List<RoiContractRow> leadingColumns, List<RoiContractRow> secondColumns, int blockNumber)
     {
         var table = Protocol
-            .AddBlock(guid, TableStyleType.ZeroOne)
+            .AddBlock(guid, TableStyleType.LongList)
             .AddRow()
-            .AddTable(TableStyleType.OneOne);
+            .AddTable(TableStyleType.Partial, true);
 
-        table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, false);
-        table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, true);
+        table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+        table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
         for (var index = 0; index < leadingColumns.Count; index++)
         {
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
         }
 
         var customHeader = new List<ProtocolCell>
         {
-            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIProtocolBlockHeaderNumber, blockNumber)),
-            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, ReportStrings.ROISavingData)
+            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIProtocolBlockHeaderNumber, blockNumber)),
+            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROISavingData)
         };
 
-        customHeader.AddRange(leadingColumns.Select(c => new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, c.IsDummy || !c.IsSelected
+        customHeader.AddRange(leadingColumns.Select(c => new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, c.IsDummy || !c.IsSelected
             ? string.Empty
             : c.Variant.Description)));
 
-        table.AddRow(customHeader, true, RowStyleType.Standard, null);
+        table.AddRow(customHeader, true, RowStyleType.Neutral, null);
 
         WriteValueOfSavingsTableBody(leadingColumns, ReportStrings.ROIPersonLeading, table, true);
         WriteValueOfSavingsTableBody(secondColumns, ReportStrings.ROIPersonSecond, table, false);
@@ -355,22 +355,22 @@ internal class RoiProtocolDocument : ProtocolDocument
     private void CreateCalculationModelBlock(string guid, List<RoiContractRow> leadingColumns, List<RoiContractRow> secondColumns, int blockNumber)
     {
         var table = Protocol
-            .AddBlock(guid, TableStyleType.ZeroOne)
+            .AddBlock(guid, TableStyleType.LongList)
             .AddRow()
-            .AddTable(TableStyleType.OneOne);
+            .AddTable(TableStyleType.Partial, true);
 
-        table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, false);
-        table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, true);
+        table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+        table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
         for (var index = 0; index < leadingColumns.Count; index++)
         {
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
         }
 
-        var customHeader = new List<ProtocolCell> { new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIProtocolBlockHeaderNumber, blockNumber)), new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, ReportStrings.ROIModelCalculation) };
-        customHeader.AddRange(leadingColumns.Select(c => new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, c.IsDummy || !c.IsSelected ? null : c.Variant.Description)));
+        var customHeader = new List<ProtocolCell> { new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIProtocolBlockHeaderNumber, blockNumber)), new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROIModelCalculation) };
+        customHeader.AddRange(leadingColumns.Select(c => new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, c.IsDummy || !c.IsSelected ? null : c.Variant.Description)));
 
-        table.AddRow(customHeader, true, RowStyleType.Standard, null);
+        table.AddRow(customHeader, true, RowStyleType.Neutral, null);
 
         WriteCalculationModelTableBody(leadingColumns, ReportStrings.ROIPersonLeading, table);
 
@@ -448,20 +448,20 @@ internal class RoiProtocolDocument : ProtocolDocument
     private void CreateIdSvgBlock(string guid)
     {
         var table = Protocol
-            .AddBlock(guid, TableStyleType.ZeroOne)
+            .AddBlock(guid, TableStyleType.LongList)
             .AddRow()
-            .AddTable(TableStyleType.OneOne);
+            .AddTable(TableStyleType.Partial, true);
 
-        table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, false);
-        table.AddColumn(ContentAlignmentType.Left, FontStyleType.Normal, true);
+        table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+        table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
         var row = new List<ProtocolCell>
         {
-            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIProtocolBlockHeaderNumber, 4)),
-            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, ReportStrings.ROIProtocolGraphicBlockTitle)
+            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIProtocolBlockHeaderNumber, 4)),
+            new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROIProtocolGraphicBlockTitle)
         };
 
-        table.AddRow(row, true, RowStyleType.Standard, null);
+        table.AddRow(row, true, RowStyleType.Neutral, null);
 
         // Cell ids 0 and 1 match the two width entries set up in CreateAdditionalDataBlock. The
         // second cell is marked to hold the graphic.
@@ -481,7 +481,7 @@ internal class RoiProtocolDocument : ProtocolDocument
             Name = guid
         };
 
-        protocolParameterCssBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.One);
+        protocolParameterCssBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
 
         var mainWidth = GetMainTableWidth();
         var captionWidth = ProtocolHelper.GetMeasurementString(new decimal(5));
@@ -532,7 +532,7 @@ internal class RoiProtocolDocument : ProtocolDocument
             Name = guid
         };
 
-        protocolParameterAdditionalDataBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.One);
+        protocolParameterAdditionalDataBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
 
         var mainWidth = GetMainTableWidth();
 

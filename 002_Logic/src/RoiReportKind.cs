@@ -22,7 +22,7 @@ internal class RoiReportKind : ProcessorDataSource<WrappedBusinessObject<Provide
     /// <summary>
     /// Does nothing after variants load, so the base data is used unchanged.
     /// </summary>
-    protected override void OnVariantsLoaded(WrappedBusinessObject<Providence3ARoiVariant> export)
+    protected override void ClearInactiveSecondTaxPayer(WrappedBusinessObject<Providence3ARoiVariant> export)
     {
     }
 

@@ -81,7 +81,7 @@ internal class SingleDomicileDataProcessor : DomicileReportDataProcessor<IncomeV
     /// <summary>
     ///     Builds the data container.
     /// </summary>
-    protected override ReportDataContainer Build(IncomeVariant variant, IncomeVariantResult variantResult, int choice)
+    protected override ReportDataContainer CreateItemDataContainer(IncomeVariant variant, IncomeVariantResult variantResult, int choice)
     {
         if (variant == null)
         {
@@ -131,7 +131,7 @@ internal class SingleDomicileDataProcessor : DomicileReportDataProcessor<IncomeV
         Collection<VariantResultWrapper<IncomeVariantResult>> variantResults = new Collection<VariantResultWrapper<IncomeVariantResult>> { new VariantResultWrapper<IncomeVariantResult> { Variant = variantResult } };
         IncomeAssetVariantContainer container = new IncomeAssetVariantContainer
         {
-            ReportData = IncomeVariantTable.Instance.buu(variants, variantResults)
+            ReportData = IncomeVariantTable.Instance.BuildDataContainer(variants, variantResults)
         };
         return container;
     }
@@ -139,13 +139,13 @@ internal class SingleDomicileDataProcessor : DomicileReportDataProcessor<IncomeV
     /// <summary>
     ///     Gets the graphic data for the domicile.
     /// </summary>
-    protected override IEnumerable<ReportGraphicData> GetGraphicData(IncomeVariant variant, IncomeVariantResult result, int domicileId)
+    protected override IEnumerable<ReportGraphicData> CreateGraphicData(IncomeVariant variant, IncomeVariantResult result, int domicileId)
     {
         mLogger.DebugFormat("Get graphics data for the domicile {0}", domicileId);
 
         IASingleDomicileGraphicData singleDomicileGraphic = GenerateGraphicData(variant, result, domicileId);
 
-        var graphicDatas = IncomeVariantTable.Instance.buw("incomeGraphicData", new List<GraphicData> {singleDomicileGraphic});
+        var graphicDatas = IncomeVariantTable.Instance.SetGraphicData("incomeGraphicData", new List<GraphicData> {singleDomicileGraphic});
 
         return graphicDatas;
     }

@@ -1,4 +1,5 @@
 using LorroTia.EvriVia.Logging;
+using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Reporting;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;

@@ -35,7 +35,7 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Common
 
         public string Prefix { get; private set; }
 
-        public string Suffix { get; private set; }
+        public string Suffix { get; set; }
 
         /// <summary>
         /// True for entries of the first variant (or first list item), which are also exported

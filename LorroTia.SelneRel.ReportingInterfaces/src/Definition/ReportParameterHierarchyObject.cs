@@ -29,6 +29,6 @@ namespace LorroTia.SelneRel.ReportingInterfaces.Definition
 
         public List<ReportParameterHierarchyObject> Children { get; set; } = new List<ReportParameterHierarchyObject>();
 
-        public List<object> DependantValues { get; set; } = new List<object>();
+        public List<KeyValuePair<string, object>> DependantValues { get; set; } = new List<KeyValuePair<string, object>>();
     }
 }

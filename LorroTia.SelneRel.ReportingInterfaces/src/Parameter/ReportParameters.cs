@@ -22,6 +22,8 @@ namespace LorroTia.SelneRel.ReportingInterfaces.Parameter
         public string ParameterKey { get; set; }
 
         public object ParameterValue { get; set; }
+
+        public LorroTia.SelneRel.ReportingInterfaces.Definition.ReportParameterProcessingStepType ProcessingStep { get; set; }
     }
 
     /// <summary>

@@ -10,6 +10,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset
     using Reporting;
 
     using SelneRel.Reporting;
+    using LorroTia.SelneRel.ReportingInterfaces.Logic;
 
     /// <summary>
     /// Ranking report logic for income and asset tax variants; the only processor it offers is the

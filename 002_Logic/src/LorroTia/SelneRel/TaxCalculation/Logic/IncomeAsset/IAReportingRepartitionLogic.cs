@@ -10,6 +10,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset
     using Reporting;
 
     using SelneRel.Reporting;
+    using LorroTia.SelneRel.ReportingInterfaces.Logic;
 
     /// <summary>
     /// Repartition report logic for income and asset tax variants; the only processor it offers is

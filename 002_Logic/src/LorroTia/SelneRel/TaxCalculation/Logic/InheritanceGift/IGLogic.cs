@@ -131,7 +131,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.InheritanceGift
 			// caller's variant objects.
 			inputClones.AddRange(variants.Select(v => new WrappedBusinessObject<InheritanceGiftVariant> { Variant = v.Clone() }));
 
-			return InheritanceGiftVariantLogic.Instance.CreateExportData(inputClones, resultData);
+			return InheritanceGiftVariantLogic.Instance.GetExportData(inputClones, resultData);
 		}
 
 		/// <summary>

@@ -5,6 +5,7 @@ using OxyPlot;
 
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Reporting;
+using LorroTia.SelneRel.ReportingInterfaces.Logic;
 using LorroTia.SelneRel.TaxCalculation.Logic.InheritanceGift.Ranking;
 
 namespace LorroTia.SelneRel.TaxCalculation.Logic.InheritanceGift

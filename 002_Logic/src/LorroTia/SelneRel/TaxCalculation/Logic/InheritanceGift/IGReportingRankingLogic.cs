@@ -5,6 +5,7 @@ using OxyPlot;
 
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Reporting;
+using LorroTia.SelneRel.ReportingInterfaces.Logic;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.InheritanceGift;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Ranking;
 using LorroTia.SelneRel.TaxCalculation.Calculations.InheritanceGift;
@@ -44,6 +45,14 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.InheritanceGift
 		{
 			// The name is read from the resources in the current UI culture.
 			get { return Properties.Resources.IGReportingRankingLogicName; }
+		}
+
+		/// <summary>
+		/// Loads no variants by dossier, as the inheritance and gift reporting logic does.
+		/// </summary>
+		protected override IList<InheritanceGiftVariant> LoadData(int dossierId)
+		{
+			return null;
 		}
 
 		/// <summary>

@@ -127,7 +127,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital
             source.AddRange(variants.Select(v => new WrappedBusinessObject<ProfitCapitalVariant> { Variant = v.Clone() }));
 
             // An empty collection yields empty source and result lists; no calculation runs.
-            return ProfitCapitalVariantRepository.Instance.CreateExportData(source, result);
+            return ProfitCapitalVariantRepository.Instance.GetExportData(source, result);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital
         /// <returns>List of supported keywords.</returns>
         public static ICollection<string> GetAvailableExportKeywords()
         {
-            return ProfitCapitalVariantRepository.Instance.GetSupportedExportKeywords();
+            return ProfitCapitalVariantRepository.Instance.GetAvailableExportKeywords();
         }
 
         /// <summary>

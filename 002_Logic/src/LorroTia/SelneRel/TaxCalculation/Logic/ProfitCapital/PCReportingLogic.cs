@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using LorroTia.SelneRel.Reporting;
+using LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital.Reporting;
+using LorroTia.SelneRel.ReportingInterfaces.Logic;
 using LorroTia.SelneRel.BusinessObjects;
 
 namespace LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital

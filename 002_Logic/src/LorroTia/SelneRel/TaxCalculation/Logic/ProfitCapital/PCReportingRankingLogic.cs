@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using LorroTia.SelneRel.Reporting;
+using LorroTia.SelneRel.ReportingInterfaces.Logic;
 using LorroTia.SelneRel.BusinessObjects;
 
 namespace LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital

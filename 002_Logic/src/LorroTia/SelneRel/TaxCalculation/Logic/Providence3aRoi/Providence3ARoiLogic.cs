@@ -70,11 +70,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi
             {
                 // The leading person counts as Single only when the income taxpayer is the
                 // variant's leading taxpayer; otherwise the description refers to both partners.
-                assignedPersonStatus = variant.TaxPayerLeading.Id == taxPayer.Id ? AssignedPersonsType.Single : AssignedPersonsType.Multiple;
+                assignedPersonStatus = variant.TaxPayerLeading.Id == taxPayer.Id ? AssignedPersonsType.Leading : AssignedPersonsType.Both;
             }
             else if (roiPerson != null && roiVariant.PersonSecond.Id == roiPerson.Id)
             {
-                assignedPersonStatus = AssignedPersonsType.Multiple;
+                assignedPersonStatus = AssignedPersonsType.Both;
             }
 
             if (assignedPersonStatus != null)

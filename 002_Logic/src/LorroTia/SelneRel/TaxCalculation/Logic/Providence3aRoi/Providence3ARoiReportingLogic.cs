@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Reporting;
+using LorroTia.SelneRel.ReportingInterfaces.Logic;
 using LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting;
 
 namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi {

@@ -6,6 +6,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.ProvidenceCapital
    using LorroTia.SelneRel.BusinessObjects;
 
    using LorroTia.SelneRel.Reporting;
+   using LorroTia.SelneRel.ReportingInterfaces.Logic;
    using LorroTia.SelneRel.TaxCalculation.Logic.Properties;
 
    /// <summary>

@@ -194,7 +194,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.ProvidenceCapital {
         /// <returns>The <see cref="ReportDefinition"/>.</returns>
         public static ReportDefinition GetReportDefinition(Guid archiveId) {
             // Pure pass-through; an unknown archive id is handled by the report manager, not here.
-            return Reporting.ReportManager.GetReportDefintion(archiveId);
+            return LorroTia.SelneRel.Reporting.ReportManager.GetReportDefintion(archiveId);
         }
 
         /// <summary>

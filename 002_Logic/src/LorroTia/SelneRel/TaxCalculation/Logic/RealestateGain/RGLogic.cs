@@ -81,7 +81,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.RealestateGain
             }
             // Each export row pairs a clone of the input variant with its computed result, so the
             // export holds a snapshot that later edits to the variant objects do not change.
-            return RGVariantContainerHandler.Instance.CreateCsvCandidate(variants.Select(variant => new WrappedBusinessObject<RealestateSaleVariant> { Variant = Cloneable.Clone(variant) }).ToList(),
+            return RGVariantContainerHandler.Instance.GetExportData(variants.Select(variant => new WrappedBusinessObject<RealestateSaleVariant> { Variant = Cloneable.Clone(variant) }).ToList(),
                                                  results);
         }
 
@@ -112,8 +112,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.RealestateGain
         /// <returns>The AssignedPersonsType to be used for the main tax payer of a real estate gain tax calc.</returns>
         public static AssignedPersonsType GetAssignedPersonForLeadingTaxPayer()
         {
-            // The leading taxpayer is always given None here, whatever the family state.
-            return AssignedPersonsType.None;
+            // The leading taxpayer is always given Leading here, whatever the family state.
+            return AssignedPersonsType.Leading;
         }
 
         /// <summary>
@@ -139,11 +139,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.RealestateGain
         /// </returns>
         public static string GetTaxpayerDescriptionFromFamily(Family family, RealEstatePartnershipType? partnership, string taxpayerDescription, AssignedPersonsType assignedPerson)
         {
-            // FurtherPartner is mapped to SelnerelFurtherPartner before the cast to
-            // PartnershipType, so the formatter receives the SelneRel variant of the further
-            // partner.
-            if (partnership == RealEstatePartnershipType.FurtherPartner)
-                partnership = RealEstatePartnershipType.SelnerelFurtherPartner;
+            // MarriageSeparate is mapped to Marriage before the cast to
+            // PartnershipType, which has no separate-property marriage, so the formatter
+            // receives a marriage.
+            if (partnership == RealEstatePartnershipType.MarriageSeparate)
+                partnership = RealEstatePartnershipType.Marriage;
 
             // The cast keeps the numeric value of the enum, so it relies on the two partnership
             // enums sharing values for the members that are passed through; a null partnership

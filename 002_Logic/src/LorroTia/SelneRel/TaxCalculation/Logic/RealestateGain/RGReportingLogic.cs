@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Reporting;
+using LorroTia.SelneRel.ReportingInterfaces.Logic;
 using System;
-using LorroTia.SelneRel.ReportingInterfaces.Configuration;
 using LorroTia.SelneRel.ReportingInterfaces.Engine;
 using LorroTia.SelneRel.TaxCalculation.Logic.Properties;
 using LorroTia.EvriVia.Utilities;

@@ -20,7 +20,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Common.Ranking
         /// </summary>
         /// <param name="stepResults">The stepResults.</param>
         /// <typeparam name="TStepResult">type of step result</typeparam>
-        public static void SetLowestAndMostExpensiveMunicipality<TStepResult>(ICollection<TStepResult> stepResults)
+        public static void SetLowestAndMostExpensiveMunicipality<TStepResult>(this ICollection<TStepResult> stepResults)
             where TStepResult : RankingRowResult
         {
             // Ranks start at 1 and are unique. OrderBy is a stable sort, so rows with equal
@@ -54,7 +54,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Common.Ranking
         /// <typeparam name="TStepResult">type of step result</typeparam>
         /// <returns> List</returns>
         public static List<List<TStepResult>> GroupByCantonAndOrderByCapitalTotalTax<TStepResult>(
-            IEnumerable<TStepResult> stepResults) where TStepResult : RankingRowResult
+            this IEnumerable<TStepResult> stepResults) where TStepResult : RankingRowResult
         {
             // A canton with a capital is ordered by the capital's TotalTax; without one, its first
             // row's TotalTax is used. Cantons with equal keys keep the order in which each canton
@@ -70,7 +70,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Common.Ranking
         /// <param name="stepResults">rankign sollection</param>
         /// <typeparam name="TStepResult">type of step result</typeparam>
         /// <returns>order by tax collection</returns>
-        public static List<TStepResult> OrderByTotalTax<TStepResult>(IEnumerable<TStepResult> stepResults)
+        public static List<TStepResult> OrderByTotalTax<TStepResult>(this IEnumerable<TStepResult> stepResults)
             where TStepResult : RankingRowResult
         {
             // Stable sort, so rows with equal TotalTax stay in input order.
@@ -96,7 +96,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Common.Ranking
                 // Capitals are always shown. Other rows are shown only if
                 // SetLowestAndMostExpensiveMunicipality has already flagged them, so that must run
                 // first.
-                case RankingShowType.CapitalAndReferenceMunicipality:
+                case RankingShowType.BenchmarkData:
                     if (!item.IsCapital)
                     {
                         show = item.IsLowestPriceMunicipalityInCanton || item.IsMostExpensiveMunicipalityInCanton;
@@ -104,7 +104,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Common.Ranking
 
                     break;
                 // Shows capitals only; the cheapest and most expensive flags are ignored here.
-                case RankingShowType.Capital:
+                case RankingShowType.MainLocations:
                     show = item.IsCapital;
                     break;
             }

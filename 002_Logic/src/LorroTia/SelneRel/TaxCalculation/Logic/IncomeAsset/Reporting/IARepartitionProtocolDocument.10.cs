@@ -8,7 +8,6 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
     using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Converter;
     using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
     using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Enums;
-    using LorroTia.SelneRel.ReportingInterfaces.DataSource;
     using LorroTia.SelneRel.ReportingInterfaces.Parameter;
     using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
     using TaxableValueResult = SelneRel.TaxCalculation.BusinessObjects.IncomeAsset.IncomeTaxableValueResult;
@@ -184,7 +183,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             /// </summary>
             internal ProtocolCell CreateHeaderCell(IncomeDomicile domicile)
             {
-                return new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, false, string.Empty, (IConverter)null, BorderStyleType.None);
+                return new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, false, string.Empty, (IConverter)null, BorderStyleType.None);
             }
 
             /// <summary>
@@ -370,7 +369,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             /// </summary>
             internal ProtocolCell CreateValueCell(IncomeDomicile domicile)
             {
-                return new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, true, string.Empty, (IConverter)null, BorderStyleType.None);
+                return new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty, (IConverter)null, BorderStyleType.None);
             }
 
             /// <summary>

@@ -64,7 +64,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             internal ProtocolCell CreateCell(IncomeDomicileResult result)
             {
                 return new ProtocolCell(ContentAlignmentType.Center,
-                                        FontStyleType.Normal,
+                                        FontStyleType.None,
                                         true,
                                         RepartitionTypeLocalizer.GetLocalizedString(result.DetailResult.RepartitionAssets.DomicileType),
                                         null,

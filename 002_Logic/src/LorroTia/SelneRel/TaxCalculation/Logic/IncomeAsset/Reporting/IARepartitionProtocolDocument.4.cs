@@ -21,23 +21,23 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private void AddPartnershipBlock(string title, CantonType canton, List<IncomeDomicile> domiciles, int blockNumber)
         {
-            ProtocolBlockTableRowColumnTable table = base.Protocol.AddBlock(title, TableStyleType.DefaultDocumentFrame).AddRow().AddTable(TableStyleType.DefaultTableFrame, true, null);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, false, null, BorderStyleType.NoBorder);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, true, null, BorderStyleType.NoBorder);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces, BorderStyleType.NoBorder);
+            ProtocolBlockTableRowColumnTable table = base.Protocol.AddBlock(title, TableStyleType.LongList).AddRow().AddTable(TableStyleType.Partial, true, null);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false, null, BorderStyleType.None);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces, BorderStyleType.None);
             foreach (IncomeDomicile domicile in domiciles)
             {
                 // Only domicile columns whose canton equals the chosen canton are bold, so the
                 // chosen canton stands out. Several domiciles in the same canton are all bold.
-                table.AddColumn(ContentAlignmentType.Left, domicile.DomicileData.Canton == canton ? FontStyleType.Bold : FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces, BorderStyleType.NoBorder);
+                table.AddColumn(ContentAlignmentType.Left, domicile.DomicileData.Canton == canton ? FontStyleType.Bold : FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces, BorderStyleType.None);
             }
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, true, null, BorderStyleType.NoBorder);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
 
             List<ProtocolCell> headerCells = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.IARepartitionProtocolBlockHeaderNumber, blockNumber), null, BorderStyleType.NoBorder),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, ReportStrings.IARepartitionFundametals, null, BorderStyleType.NoBorder),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, string.Empty, null, BorderStyleType.NoBorder)
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.IARepartitionProtocolBlockHeaderNumber, blockNumber), null, BorderStyleType.None),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.IARepartitionFundametals, null, BorderStyleType.None),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Empty, null, BorderStyleType.None)
             };
 
             // The header needs one empty cell per domicile column, plus the trailing column below,
@@ -45,10 +45,10 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             // + 3 + 1 = 7 cells.
             for (int index = 0; index < domiciles.Count; ++index)
             {
-                headerCells.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, string.Empty, null, BorderStyleType.NoBorder));
+                headerCells.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Empty, null, BorderStyleType.None));
             }
-            headerCells.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, string.Empty, null, BorderStyleType.NoBorder));
-            table.AddRow(headerCells, true, RowStyleType.Default, null);
+            headerCells.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Empty, null, BorderStyleType.None));
+            table.AddRow(headerCells, true, RowStyleType.Neutral, null);
             // Rows give only the first three values. The method name suggests the remaining
             // domicile and trailing columns are filled with empty values.
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.IARepartitionFundametalsVersion, this.Variant.Description });
@@ -58,34 +58,34 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
 
         private void AddTaxPayerBlock(string title, List<IncomeDomicile> domiciles, IncomeTaxPayer taxPayer, IncomeTaxPayerResult taxPayerResult, int blockNumber)
         {
-            ProtocolBlockTableRowColumnTable table = base.Protocol.AddBlock(title, TableStyleType.DefaultDocumentFrame).AddRow().AddTable(TableStyleType.DefaultTableFrame, true, null);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, false, null, BorderStyleType.NoBorder);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, true, null, BorderStyleType.NoBorder);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces, BorderStyleType.NoBorder);
+            ProtocolBlockTableRowColumnTable table = base.Protocol.AddBlock(title, TableStyleType.LongList).AddRow().AddTable(TableStyleType.Partial, true, null);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false, null, BorderStyleType.None);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces, BorderStyleType.None);
             // Domicile columns here are never bold and have no number formatting, unlike the
             // partnership block. The header filling below must still give one cell per domicile.
             for (int index = 0; index < domiciles.Count; ++index)
             {
-                table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, true, null, BorderStyleType.NoBorder);
+                table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
             }
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Default, true, null, BorderStyleType.NoBorder);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
 
             List<ProtocolCell> headerCells = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.IARepartitionProtocolBlockHeaderNumber, blockNumber), null, BorderStyleType.NoBorder),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, ReportStrings.IARepartitionTaxPayer, null, BorderStyleType.NoBorder),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, taxPayer.Description, null, BorderStyleType.NoBorder)
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.IARepartitionProtocolBlockHeaderNumber, blockNumber), null, BorderStyleType.None),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.IARepartitionTaxPayer, null, BorderStyleType.None),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, taxPayer.Description, null, BorderStyleType.None)
             };
 
             for (int index = 0; index < domiciles.Count; ++index)
             {
-                headerCells.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, string.Empty, null, BorderStyleType.NoBorder));
+                headerCells.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Empty, null, BorderStyleType.None));
             }
-            headerCells.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, string.Empty, null, BorderStyleType.NoBorder));
+            headerCells.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Empty, null, BorderStyleType.None));
             // The taxpayer description in the third cell spans two columns. This joins the value
             // column with the first domicile column, so a long description is not clipped. With no
             // domiciles it spans the value column and the trailing column.
-            table.AddRow(headerCells, true, RowStyleType.Default, null).SetColSpan(2, 2);
+            table.AddRow(headerCells, true, RowStyleType.Neutral, null).SetColSpan(2, 2);
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.IARepartitionTaxPayerChildrenCount, taxPayerResult.ChildrenCount });
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.IARepartitionTaxPayerTariff, new TariffTypeLocalizer().GetLocalizedString(taxPayerResult.TariffFederation) });
             DenominationTypeLocalizer denominationLocalizer = new DenominationTypeLocalizer();

@@ -21,23 +21,23 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             // The block is skipped only when the taxpayer has no credits and every domicile owes
             // zero tax before source tax. If either is non-zero, the table is built.
             if (taxPayerResult.TaxPayerTotalCredits == decimal.Zero &&
-                taxPayerResult.DomicileResults.All(x => x.TotalDueTaxBeforeSourceTax == decimal.Zero))
+                taxPayerResult.DomicileResults.All(x => x.DueTaxes == decimal.Zero))
             {
                 // default: kein Repartitionsprotokoll
                 return;
             }
 
             ProtocolBlockTableRowColumnTable table = Protocol
-                .AddBlock(title, TableStyleType.Grid)
+                .AddBlock(title, TableStyleType.LongList)
                 .AddRow()
-                .AddTable(TableStyleType.Simple, true, null);
+                .AddTable(TableStyleType.Partial, true, null);
 
             // Tabelle erstellen
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Regular,
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None,
                             false, null);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Regular,
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None,
                             true, DateTimeToStringConverter.ShortDate);
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Regular,
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None,
                             true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 
             // There is one amount column per domicile, in list order. Each data row's middle cells
@@ -49,13 +49,13 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
                 table.AddColumn(ContentAlignmentType.Right,
                                 md.DomicileData.Canton == canton
                                     ? FontStyleType.Italic
-                                    : FontStyleType.Regular,
+                                    : FontStyleType.None,
                                 true,
                                 DecimalConverter.CurrentCultureNoDecimalPlaces);
             }
 
             // Total column
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Regular,
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None,
                             true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 
             // Kopfzeile
@@ -63,7 +63,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
                                   {
                                       new ProtocolCell(
                                           ContentAlignmentType.Left,
-                                          FontStyleType.Regular,
+                                          FontStyleType.None,
                                           true,
                                           string.Format(
                                               System.Globalization.CultureInfo.CurrentCulture,
@@ -71,12 +71,12 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
                                               blockNumber)),
                                       new ProtocolCell(
                                           ContentAlignmentType.Left,
-                                          FontStyleType.Regular,
+                                          FontStyleType.None,
                                           true,
                                           ReportStrings.IARepartitionTitleCredits),
                                       new ProtocolCell(
                                           ContentAlignmentType.Right,
-                                          FontStyleType.Regular,
+                                          FontStyleType.None,
                                           true,
                                           ReportStrings.IARepartitionTotalColumn)
                                   };
@@ -86,13 +86,13 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
 
             headerCells.Add(new ProtocolCell(
                                 ContentAlignmentType.Right,
-                                FontStyleType.Regular,
+                                FontStyleType.None,
                                 true,
                                 ReportStrings.IARepartitionTotalFederalColumn));
 
             // The header row needs one cell per column added above, so the number of domiciles
             // fixes its length.
-            table.AddRow(headerCells);
+            table.AddRow(headerCells, true);
 
             // Credits in Protokoll übertragen
             // 1. alle vorhandenen Zahlungen aufbauen
@@ -111,14 +111,13 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
                     null,
                     creditType,
                     cre.TotalPaymentsWithoutFederal + cre.FederalPayments,
-                    domicileResults.Extract(x => x.IncomeRepartitionAssets
-                                      .PaymentResults.First(y => y.CreditType == cre.CreditType)
+                    domicileResults.Extract(x => x.CreditPaymentResults.First(y => y.CreditType == cre.CreditType)
                                       .TotalPaymentsWithoutFederal),
                     cre.FederalPayments);
             }
 
             // 2. Totalzeile
-            var totalCredits = taxPayerResult.DomicileResults.Sum(x => x.TotalPaymentsWithoutFederal);
+            var totalCredits = taxPayerResult.DomicileResults.Sum(x => x.CreditPaymentResults.Sum(y => y.TotalPaymentsWithoutFederal));
             // The overall total comes from TaxPayerTotalCredits, while the last cell is the sum
             // over taxPayerResult.DomicileResults, which can differ from the domicileResults list
             // passed in.
@@ -126,12 +125,12 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
                 null,
                 ReportStrings.IARepartitionTotalCredits,
                 taxPayerResult.TaxPayerTotalCredits,
-                domicileResults.Extract(x => x.TotalPaymentsWithoutFederal),
+                domicileResults.Extract(x => x.CreditPaymentResults.Sum(y => y.TotalPaymentsWithoutFederal)),
                 totalCredits)
                .AppendFontStyle(FontStyleType.Bold);
 
             // 3. remaining rest
-            var remainingAmount = taxPayerResult.DomicileResults.Sum(x => x.TotalDueTaxBeforeSourceTax);
+            var remainingAmount = taxPayerResult.DomicileResults.Sum(x => x.DueTaxes);
             // This row mirrors the credits total for the remaining tax before source tax. The
             // taxpayer figure is in the total column and the summed domicile figures are in the
             // last column.
@@ -139,7 +138,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
                 null,
                 ReportStrings.IARepartitionRemainingAmount,
                 taxPayerResult.TaxPayerTotalDueTax,
-                domicileResults.Extract(x => x.TotalDueTaxBeforeSourceTax),
+                domicileResults.Extract(x => x.DueTaxes),
                 remainingAmount)
                .AppendFontStyle(FontStyleType.Bold);
         }
@@ -147,24 +146,24 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         {
             // Lookup is by page size and flag. First throws for any combination that
             // InitializeColumnCounts did not add, so it must run before this.
-            var item = columnCountsByPageSize.First(x => x.PageSizeType == pst && x.ForProtocol == isLandscape);
+            var item = columnCountsByPageSize.First(x => x.PageSize == pst && x.IsLandscape == isLandscape);
             return item.MaxColumns;
         }
         private bool ExceedsMaxColumns(PageSizeType pst, int columnCount)
         {
             // Only the entries with the flag false are checked here. A4Landscape allows 4 columns
             // and A4Portrait allows 6, so 5 columns exceed the landscape limit only.
-            var columnCountByPageSize = columnCountsByPageSize.First(x => x.PageSizeType == pst && x.ForProtocol == false);
+            var columnCountByPageSize = columnCountsByPageSize.First(x => x.PageSize == pst && x.IsLandscape == false);
             return columnCount > columnCountByPageSize.MaxColumns;
         }
         private void InitializeColumnCounts()
         {
             // Each page size has exactly one entry per flag value. A second entry with the same
             // key would be ignored, because lookups take the first match.
-            columnCountsByPageSize.Add(new ColumnCountByPageSize(PageSizeType.A4Landscape, false, 4));
-            columnCountsByPageSize.Add(new ColumnCountByPageSize(PageSizeType.A4Portrait, false, 6));
-            columnCountsByPageSize.Add(new ColumnCountByPageSize(PageSizeType.A4Landscape, true, 6));
-            columnCountsByPageSize.Add(new ColumnCountByPageSize(PageSizeType.A4Portrait, true, 8));
+            columnCountsByPageSize.Add(new ColumnCountByPageSize(PageSizeType.A4, false, 4));
+            columnCountsByPageSize.Add(new ColumnCountByPageSize(PageSizeType.A3, false, 6));
+            columnCountsByPageSize.Add(new ColumnCountByPageSize(PageSizeType.A4, true, 6));
+            columnCountsByPageSize.Add(new ColumnCountByPageSize(PageSizeType.A3, true, 8));
         }
         private ProtocolCell CreateDomicileCell(IncomeDomicile md)
         {
@@ -172,7 +171,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             // to the canton enum name.
             return new ProtocolCell(
                 ContentAlignmentType.Right,
-                FontStyleType.Regular,
+                FontStyleType.None,
                 true,
                 md.DomicileData.Country.HasValue
                     ? countryTypeLocalizer.GetLocalizedString(md.DomicileData.Country.Value)

@@ -16,7 +16,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         {
             // Country wins over canton whenever it has a value, so a domicile with both set shows
             // only the localized country name; the canton is used only when Country is null.
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private ProtocolCell CreateDomicileLabelCell(IncomeDomicile domicile)
         {
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         /// <summary>
@@ -34,7 +34,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private ProtocolCell CreateDomicileValueCell(IncomeDomicile domicile)
         {
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         /// <summary>
@@ -43,7 +43,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private ProtocolCell CreateDomicileTextCell(IncomeDomicile domicile)
         {
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private ProtocolCell CreateDomicileInfoCell(IncomeDomicile domicile)
         {
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private ProtocolCell CreateDomicileNoteCell(IncomeDomicile domicile)
         {
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private ProtocolCell CreateDomicileEntryCell(IncomeDomicile domicile)
         {
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         /// <summary>
@@ -78,7 +78,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private ProtocolCell CreateDomicileSummaryCell(IncomeDomicile domicile)
         {
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         /// <summary>
@@ -87,7 +87,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// </summary>
         private ProtocolCell CreateDomicileDetailCell(IncomeDomicile domicile)
         {
-            return new ProtocolCell(ContentAlignmentType.MiddleCenter, FontStyleType.Normal, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Thin);
+            return new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, domicile.DomicileData.Country != null ? countryTypeLocalizer.GetLocalizedString(domicile.DomicileData.Country.Value) : domicile.DomicileData.Canton.ToString(), null, BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom);
         }
 
         #endregion

@@ -36,13 +36,13 @@ public partial class IARepartitionProtocolDocument : ProtocolDocument
             this.VariantResult = variantResult;
             // This is set on the caller's report definition, so the change is visible outside this
             // document.
-            report.OmitFirstTransformation = new bool?(true);
+            report.OmitFirstTransformation = true;
             this.parameterContainer = reportParameterContainer;
             this.InitializeColumnCounts();
         }
         protected override ProtocolFormatType GetProtocolFormat()
         {
-            return ProtocolFormatType.OfficeOpenXml;
+            return ProtocolFormatType.None;
         }
         public override bool GetIsLandscape(PageSizeType pageSize)
         {
@@ -92,15 +92,15 @@ public partial class IARepartitionProtocolDocument : ProtocolDocument
             // including the remarks and disclaimer.
             if (objIncomeTaxPayer != null && IACalculator.HasRepartition(objIncomeTaxPayer))
             {
-                IncomeTaxPayerResult objTaxPayer = this.VariantResult.TaxPayerResults.First((IncomeTaxPayerResult p) => p.IncomeTaxPayer.Id == objIncomeTaxPayer.Id);
-                List<IncomeDomicile> list = new List<IncomeDomicile>(objIncomeTaxPayer.Domiciles).OrderBy((IncomeDomicile p) => p.OrderIndex).ToList();
+                IncomeTaxPayerResult objTaxPayer = this.VariantResult.TaxPayerResults.First((IncomeTaxPayerResult p) => p.TaxPayerId == objIncomeTaxPayer.Id);
+                List<IncomeDomicile> list = new List<IncomeDomicile>(objIncomeTaxPayer.Domiciles).OrderBy((IncomeDomicile p) => p.Sequence).ToList();
                 // One result per domicile, in the same OrderIndex order as the domicile list;
                 // First throws if a domicile has no result.
-                List<IncomeDomicileResult> objDomicileResults = list.Select((IncomeDomicile p) => this.VariantResult.DomicileResults.First((IncomeDomicileResult q) => q.DomicileId == p.Id)).ToList();
+                List<IncomeDomicileResult> objDomicileResults = list.Select((IncomeDomicile p) => objTaxPayer.DomicileResults.First((IncomeDomicileResult q) => q.DomicileId == p.Id)).ToList();
                 // Tax factors on every page are based on the main domicile's result, so the
                 // leading taxpayer must have exactly one domicile flagged as main, or First
                 // throws.
-                int domicileId = list.First((IncomeDomicile p) => p.IsMainDomicile).Id;
+                int domicileId = list.First((IncomeDomicile p) => p.IsMainTaxDomicile).Id;
                 IncomeDomicileResult objDomicileResult = objDomicileResults.First((IncomeDomicileResult q) => q.DomicileId == domicileId);
                 PageSizeType pageSizeType = this.GetPageSize();
                 bool isLandscape = this.GetIsLandscape(pageSizeType);
@@ -157,7 +157,7 @@ public partial class IARepartitionProtocolDocument : ProtocolDocument
         {
             ProtocolParametersBlock objParameterBlock = new ProtocolParametersBlock{Name = groupId};
             int index = 0;
-            objParameterBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.OfficeOpenXml);
+            objParameterBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
             decimal mainTableWidth = this.GetMainTableWidth();
             // The first 35% of the table width holds the labels, split into a fixed 5-unit column
             // and the rest. For example, a width of 180 gives 5 and 58.

@@ -1,7 +1,5 @@
 using System;
 using LorroTia.SelneRel.BusinessObjects.Export;
-using LorroTia.SelneRel.ReportingInterfaces.Reporting;
-using LorroTia.SelneRel.ReportingInterfaces.Entity;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common.Reporting;
 

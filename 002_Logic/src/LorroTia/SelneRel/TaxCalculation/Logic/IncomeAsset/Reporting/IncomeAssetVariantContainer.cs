@@ -1,7 +1,6 @@
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Export;
 using LorroTia.SelneRel.ReportingInterfaces.Engine;
-using LorroTia.SelneRel.ReportingInterfaces.Entity;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
 using System;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using LorroTia.SelneRel.BusinessObjects.Export;
-using LorroTia.SelneRel.ReportingInterfaces.Reporting;
 
 namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
 {

@@ -137,8 +137,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.InheritanceGift.Ranking
                 Municipality = municipalityName,
                 TaxYear = variant.Year,
                 IsInitialMunicipality = variantCanton,
-                CalculateTransferTax = references.Domicile.IsRealEstate && references.Domicile.RealestateTransferTaxType != RealestateSaleTransferTaxTariffType.Exempt,
-                HasReducedTransferTax = references.Domicile.RealestateTransferTaxType == RealestateSaleTransferTaxTariffType.Reduced
+                CalculateTransferTax = references.Domicile.IsRealEstate && references.Domicile.RealestateTransferTaxType != RealestateSaleTransferTaxTariffType.NoTax,
+                HasReducedTransferTax = references.Domicile.RealestateTransferTaxType == RealestateSaleTransferTaxTariffType.ReducedTax
             };
 
             return calculationParameter;

@@ -49,9 +49,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.InheritanceGift.Reporting
                 return;
             }
 
-            // This report never has denominations, so both are exported as Undefined.
-            DenominationLeading = DenominationType.Undefined;
-            DenominationSecond = DenominationType.Undefined;
+            // This report never has denominations, so both are exported as Other.
+            DenominationLeading = DenominationType.Other;
+            DenominationSecond = DenominationType.Other;
             Beneficiary = taxPayer.RelationshipType;
             TaxPayerDescription = taxPayer.Description;
             Canton = domicileResult.Canton;

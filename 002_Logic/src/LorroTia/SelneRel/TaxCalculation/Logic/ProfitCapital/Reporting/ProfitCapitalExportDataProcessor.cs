@@ -1,9 +1,7 @@
 using LorroTia.EvriVia.Logging;
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.ReportingInterfaces.Common.DataProcessor;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProfitCapital;
-using LorroTia.SelneRel.TaxCalculation.Calculations.IncomeTax;
 using LorroTia.SelneRel.TaxCalculation.Calculations.ProfitCapital;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common.Reporting;
 using LorroTia.SelneRel.TaxCalculation.Logic.Properties;
@@ -67,7 +65,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital.Reporting
         /// <summary>
         /// Gets a list of KeyValuePairs to select the variants
         /// </summary>
-        protected override IList<KeyValuePair<string, object>> GetKeyValuePairsForVariantSelection(IList<ProfitCapitalVariant> variants)
+        protected override IList<KeyValuePair<string, object>> GetObjectForReportParameter(IList<ProfitCapitalVariant> variants)
         {
             logger.DebugFormat("Get list of key value pairs for variant selection");
 

@@ -69,7 +69,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 		/// <returns>Protocol format</returns>
 		protected override ProtocolFormatType GetProtocolFormat()
 		{
-			return ProtocolFormatType.Fix;
+			return ProtocolFormatType.None;
 		}
 
 		/// <summary>
@@ -97,7 +97,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 		{
 			// Only A4 portrait is registered, with at most four value columns per page.
 			// GetMaxColumns uses First, so any other page size or landscape setting throws.
-			ColumnCountByPageSize item = new ColumnCountByPageSize(PageSizeType.DIN_A4, false, 4);
+			ColumnCountByPageSize item = new ColumnCountByPageSize(PageSizeType.A4, false, 4);
 			this.columnCountByPageSizes.Add(item);
 		}
 
@@ -235,26 +235,26 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 		{
 			// The first two columns hold the block number and the row labels. One value column
 			// follows per row in the chunk, placeholder included.
-			var blockProtocol = this.Protocol.AddBlock(blockName, TableStyleType.T950_4_7);
-			var blockTable = blockProtocol.AddRow().AddTable(TableStyleType.T240_4_4_B);
+			var blockProtocol = this.Protocol.AddBlock(blockName, TableStyleType.LongList);
+			var blockTable = blockProtocol.AddRow().AddTable(TableStyleType.Partial, true);
 
-			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, false);
-			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, true);
+			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 			int i = 0;
 			while (i < columns.Count)
 			{
-				blockTable.AddColumn(ContentAlignmentType.Right, FontStyleType.Standard, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+				blockTable.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 				i++;
 			}
 
 			var rowContent = new List<ProtocolCell>()
 			{
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, ReportStrings.ROIFundametals),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROIFundametals),
 			};
 
 			rowContent.AddRange(columns.Select(this.CreatePersonCell));
-			blockTable.AddRow(rowContent, true, RowStyleType.D);
+			blockTable.AddRow(rowContent, true, RowStyleType.Neutral);
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIPartnership, columns.ExtractWithDummy(this.GetPartnership));
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIDomicile, columns.ExtractWithDummy(this.GetDomicile));
 			// Person-level values are filled only on rows flagged IsSecondary; the other rows stay
@@ -271,26 +271,26 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 		/// <param name="sectionNumber">Current section number</param>
 		private void CreateProvidenceModelBlock(string blockName, List<RoiPersonRow> columns, int sectionNumber)
 		{
-			var blockProtocol = this.Protocol.AddBlock(blockName, TableStyleType.T950_4_7);
-			var blockTable = blockProtocol.AddRow().AddTable(TableStyleType.T240_4_4_B);
+			var blockProtocol = this.Protocol.AddBlock(blockName, TableStyleType.LongList);
+			var blockTable = blockProtocol.AddRow().AddTable(TableStyleType.Partial, true);
 
-			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, false);
-			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, true);
+			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 			int i = 0;
 			while (i < columns.Count)
 			{
-				blockTable.AddColumn(ContentAlignmentType.Right, FontStyleType.Standard, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+				blockTable.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 				i++;
 			}
 
 			var rowContent = new List<ProtocolCell>()
 			{
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, ReportStrings.ROITitleProvidenceModel),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROITitleProvidenceModel),
 			};
 
 			rowContent.AddRange(columns.Select(this.CreatePensionCell));
-			blockTable.AddRow(rowContent, true, RowStyleType.D);
+			blockTable.AddRow(rowContent, true, RowStyleType.Neutral);
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROITotalYearlyPayments, columns.ExtractWithDummy(a => !a.IsSecondary ? null : a.PersonResult.Payment3ANew));
 			// Sums the starting capital of all the person's contracts, including those
 			// GetPersonRows left out.
@@ -306,26 +306,26 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 		/// <param name="cultureInfo">Culture info. Language</param>
 		private void CreateOfferBlock(string blockName, List<RoiPersonRow> columns, int sectionNumber, string cultureInfo)
 		{
-			var blockProtocol = this.Protocol.AddBlock(blockName, TableStyleType.T950_4_7);
-			var blockTable = blockProtocol.AddRow().AddTable(TableStyleType.T240_4_4_B);
+			var blockProtocol = this.Protocol.AddBlock(blockName, TableStyleType.LongList);
+			var blockTable = blockProtocol.AddRow().AddTable(TableStyleType.Partial, true);
 
-			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, false);
-			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, true);
+			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 			int i = 0;
 			while (i < columns.Count)
 			{
-				blockTable.AddColumn(ContentAlignmentType.Right, FontStyleType.Standard, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+				blockTable.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 				i++;
 			}
 
 			var rowContent = new List<ProtocolCell>()
 			{
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, ReportStrings.ROITitleOurOffer),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROITitleOurOffer),
 			};
 
 			rowContent.AddRange(columns.Select(this.CreatePersonCell));
-			blockTable.AddRow(rowContent, true, RowStyleType.D);
+			blockTable.AddRow(rowContent, true, RowStyleType.Neutral);
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIContract, columns.ExtractWithDummy(a => a.Contract.Description)).AppendFontStyle(FontStyleType.Bold);
 			// An empty text is shown when there is no contract, for example on the placeholder
 			// column.
@@ -346,7 +346,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			// This note row has only a label. It is widened below to cover the whole table width,
 			// counted from the label column.
 			var newRow = blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIYearlyTaxesReductionInformation); 
-			newRow.AppendFontStyle(FontStyleType.BoldItalic);
+			newRow.AppendFontStyle(FontStyleType.Bold | FontStyleType.Italic);
 
 			// The header row has one cell per column, so its cell count is the full width of the
 			// table.
@@ -363,26 +363,26 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 		/// <param name="cultureInfo">Culture info. Language</param>
 		private void CreateReinvestmentBlock(string blockName, List<RoiPersonRow> columns, int sectionNumber, string cultureInfo)
 		{
-			var blockProtocol = this.Protocol.AddBlock(blockName, TableStyleType.T950_4_7);
-			var blockTable = blockProtocol.AddRow().AddTable(TableStyleType.T240_4_4_B);
+			var blockProtocol = this.Protocol.AddBlock(blockName, TableStyleType.LongList);
+			var blockTable = blockProtocol.AddRow().AddTable(TableStyleType.Partial, true);
 
-			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, false);
-			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, true);
+			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+			blockTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 			int i = 0;
 			while (i < columns.Count)
 			{
-				blockTable.AddColumn(ContentAlignmentType.Right, FontStyleType.Standard, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+				blockTable.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 				i++;
 			}
 
 			var rowContent = new List<ProtocolCell>()
 			{
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, ReportStrings.ROIReinvestment),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROIReinvestment),
 			};
 
 			rowContent.AddRange(columns.Select(this.CreatePersonCell));
-			blockTable.AddRow(rowContent, true, RowStyleType.D);
+			blockTable.AddRow(rowContent, true, RowStyleType.Neutral);
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROISavingModelReinvestment, columns.ExtractWithDummy(a => a.Contract == null ? string.Empty : this.GetProductDescription(a.Contract.ProductB, cultureInfo)));
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROITotalCapitalInclReinvestment, columns.ExtractWithDummy(a => a.ContractResult?.TotalCapitalInclReinvestment));
 			// Returns after reinvestment are formatted with three decimal places, as the
@@ -402,33 +402,33 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			// front of them is left blank. Example: 4 columns give 2 blank cells.
 			int columnCount = taxPayerCount - 2;
 
-			var protocol = this.Protocol.AddBlock(blockName, TableStyleType.T950_4_7);
-			var table = protocol.AddRow().AddTable(TableStyleType.T240_4_4_B);
-			table.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, false);
-			table.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, true);
+			var protocol = this.Protocol.AddBlock(blockName, TableStyleType.LongList);
+			var table = protocol.AddRow().AddTable(TableStyleType.Partial, true);
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 			int i = 0;
 			while (i < taxPayerCount)
 			{
-				table.AddColumn(ContentAlignmentType.Right, FontStyleType.Standard, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+				table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 				i++;
 			}
 
 			var rowContent = new List<ProtocolCell>() 
 			{
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, ReportStrings.ROITitleTaxData),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROITitleTaxData),
 			};
 
 			int j = 0;
 			while (j < columnCount)
 			{
-				rowContent.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true));
+				rowContent.Add(new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, null));
 				j++;
 			}
 
-			rowContent.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Standard, true, ReportStrings.ROITaxesBefore));
-			rowContent.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Standard, true, ReportStrings.ROITaxesAfter));
-			table.AddRow(rowContent, true, RowStyleType.D);
+			rowContent.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, ReportStrings.ROITaxesBefore));
+			rowContent.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, ReportStrings.ROITaxesAfter));
+			table.AddRow(rowContent, true, RowStyleType.Neutral);
 			// "Before" shows only the existing payments; "after" adds the new payments to them.
 			// Missing values count as zero.
 			table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIYearlyPayments, RowHelper.GetDummyValues(columnCount), this.variantResult.TaxPayerResults.Sum(a => a.Payment3AExisting.GetValueOrDefault()), this.variantResult.TaxPayerResults.Sum(a => a.Payment3ANew.GetValueOrDefault() + a.Payment3AExisting.GetValueOrDefault()));
@@ -455,33 +455,33 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			// cells in front of it.
 			int columnCount = taxPayerCount - 1;
 
-			var protocol = this.Protocol.AddBlock(blockName, TableStyleType.T950_4_7);
-			var table = protocol.AddRow().AddTable(TableStyleType.T240_4_4_B);
-			table.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, false);
-			table.AddColumn(ContentAlignmentType.Left, FontStyleType.Standard, true);
+			var protocol = this.Protocol.AddBlock(blockName, TableStyleType.LongList);
+			var table = protocol.AddRow().AddTable(TableStyleType.Partial, true);
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+			table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 			int i = 0;
 			while (i < taxPayerCount)
 			{
-				table.AddColumn(ContentAlignmentType.Right, FontStyleType.Standard, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+				table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 				i++;
 			}
 
 			var rowContent = new List<ProtocolCell>()
 			{
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
-				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, ReportStrings.ROITitleReturnOfInvestmentCalculation),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIBlockHeaderNumber, sectionNumber)),
+				new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ROITitleReturnOfInvestmentCalculation),
 			};
 
 			var counter = 0;
 			while (counter < columnCount)
 			{
-				var item = new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Standard, true, null);
+				var item = new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, null);
 				rowContent.Add(item);
 				counter++;
 			}
 
-			rowContent.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Standard, true));
-			table.AddRow(rowContent, true, RowStyleType.D);
+			rowContent.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, null));
+			table.AddRow(rowContent, true, RowStyleType.Neutral);
 			// Explanation texts span the label column plus all blank columns, so each value lands
 			// in the last column. Example: 4 columns give a span of 4.
 			int columnCountPlusOne = columnCount + 1;
@@ -560,7 +560,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 				}
 			}
 
-			protocolParametersBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.Fix);
+			protocolParametersBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
 			this.Protocol.Parameters.Blocks.Add(protocolParametersBlock);
 		}
 
@@ -686,7 +686,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 		private ProtocolCell CreatePersonCell(RoiPersonRow person)
 		{
 			var alignment = ContentAlignmentType.Right;
-			var styleType = FontStyleType.Standard;
+			var styleType = FontStyleType.None;
 			var value = true;
 			// Placeholder rows and rows not flagged IsSecondary get an empty header cell.
 			var data = !person.IsSecondary || person.IsDummy ? null : Providence3ARoiLogic.GetRoiPersonDescription(this.variant, person.Person);
@@ -743,7 +743,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 		private ProtocolCell CreatePensionCell(RoiPersonRow person)
 		{
 			var alignment = ContentAlignmentType.Right;
-			var styleType = FontStyleType.Standard;
+			var styleType = FontStyleType.None;
 			var value = true;
 			var data = !person.IsSecondary || person.IsDummy ? null : Providence3ARoiLogic.GetRoiPersonDescription(this.variant, person.Person);
 			return new ProtocolCell(alignment, styleType, value, data);
