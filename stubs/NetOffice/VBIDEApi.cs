@@ -13,8 +13,6 @@ namespace NetOffice.VBIDEApi
     {
         private readonly List<VBComponent> items = new List<VBComponent>();
 
-        public VBComponent Add(VBComponent component) { items.Add(component); return component; }
-
         public IEnumerator<VBComponent> GetEnumerator() => items.GetEnumerator();
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
     }

@@ -1,5 +1,5 @@
 // Stand-in for ObroVik.MSO: the Excel application events of the COM add-in module, as the add-in
-// subscribes to them. The Raise methods play the host's part.
+// subscribes to them.
 using System;
 using System.ComponentModel;
 
@@ -29,10 +29,5 @@ namespace ObroVik.MSO
         public event OBDELIXHostActiveObject_EventHandler WorkbookOpen;
         public event OBDELIXHostActiveObject_EventHandler WorkbookActivate;
         public event OBDELIXHostBeforeSave_EventHandler WorkbookBeforeSave;
-
-        public void RaiseSheetChange(object sheet, object range) => SheetChange?.Invoke(this, sheet, range);
-        public void RaiseWorkbookOpen(object workbook) => WorkbookOpen?.Invoke(this, workbook);
-        public void RaiseWorkbookActivate(object workbook) => WorkbookActivate?.Invoke(this, workbook);
-        public void RaiseWorkbookBeforeSave(object workbook) => WorkbookBeforeSave?.Invoke(this, new OBDELIXHostBeforeSaveEventArgs(workbook, false));
     }
 }

@@ -31,14 +31,6 @@ namespace ObroVik.MSO
 
         /// <summary>The container of the module's designer components.</summary>
         public virtual IContainer GetContainer() => null;
-
-        /// <summary>Hands an exception to the error handlers; true when one of them handled it.</summary>
-        public bool RaiseError(Exception error)
-        {
-            var args = new OBDELIXErrorEventArgs(error);
-            OnError?.Invoke(args);
-            return args.Handled;
-        }
     }
 
     /// <summary>The XLL module: its worksheet function categories are registered with Excel by the native loader.</summary>
@@ -47,9 +39,6 @@ namespace ObroVik.MSO
         public string HelpFile { get; set; }
 
         public event EventHandler OnInitialize;
-
-        /// <summary>Called once the module is loaded; raises <see cref="OnInitialize"/>.</summary>
-        public void Initialize() => OnInitialize?.Invoke(this, EventArgs.Empty);
 
         /// <summary>COM registration of the module's type: nothing to do without Office.</summary>
         public static void RegisterXLLInternal(Type t) { }
@@ -61,27 +50,13 @@ namespace ObroVik.MSO
     public abstract class OBDELIXAddinModule : OBDELIXModuleBase
     {
         /// <summary>The host's application object (Excel's Application), given when the host connects.</summary>
-        public object HostApplication { get; private set; }
+        public object HostApplication { get; }
 
         public OBDELIXOfficeHostApp SupportedApps { get; set; }
 
         public event OBDELIXEvents_EventHandler AddinInitialize;
 
         public event OBDELIXEvents_EventHandler AddinFinalize;
-
-        /// <summary>The host connects: raises <see cref="AddinInitialize"/>.</summary>
-        public void Connect(object hostApplication)
-        {
-            HostApplication = hostApplication;
-            AddinInitialize?.Invoke(this, EventArgs.Empty);
-        }
-
-        /// <summary>The host disconnects: raises <see cref="AddinFinalize"/>.</summary>
-        public void Disconnect()
-        {
-            AddinFinalize?.Invoke(this, EventArgs.Empty);
-            HostApplication = null;
-        }
 
         /// <summary>COM registration of the add-in: nothing to do without Office.</summary>
         public static void OBDELIXRegister(Type t) { }

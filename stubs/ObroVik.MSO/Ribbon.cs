@@ -1,5 +1,5 @@
 // Stand-in for ObroVik.MSO: the ribbon controls of the COM add-in module, as the add-in's designer code
-// sets them. Nothing is shown; a click is raised with PerformClick.
+// sets them. Nothing is shown.
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -75,8 +75,6 @@ namespace ObroVik.MSO
         public OBDELIXRibbonXControlSize Size { get; set; }
 
         public event OBDELIXRibbonOnAction_EventHandler OnClick;
-
-        public void PerformClick() => OnClick?.Invoke(this, this, false);
     }
 
     public class OBDELIXRibbonItem : OBDELIXRibbonComponent
@@ -97,11 +95,5 @@ namespace ObroVik.MSO
         public int SelectedItemIndex { get; set; }
 
         public event OBDELIXRibbonOnActionSelected_EventHandler OnAction;
-
-        public void Select(int index)
-        {
-            SelectedItemIndex = index;
-            OnAction?.Invoke(this, this, Items[index].Id, index);
-        }
     }
 }
