@@ -403,8 +403,8 @@ public static class OasiNonGainfulCalculator
     public static bool IsSecondPersonRequired(PartnershipType partnership)
     {
         if (partnership == PartnershipType.Marriage
-            || partnership == PartnershipType.Partnership
-            || partnership == PartnershipType.PartnershipUnregistered)
+            || partnership == PartnershipType.Registered
+            || partnership == PartnershipType.Concubinage)
         {
             return true;
         }

@@ -393,7 +393,7 @@ namespace VelbeVik
 
             // The second person's parameters are required exactly for the partnerships that
             // produce a second result.
-            if ((param.Partnership == EnmPartnership.Single || param.Partnership == EnmPartnership.SingleParent)
+            if ((param.Partnership == EnmPartnership.Married || param.Partnership == EnmPartnership.RegisteredPartnership)
                 && param.PersonSecondParams == null)
             {
                 throw new ArgumentNullException(nameof(param.PersonSecondParams));
@@ -405,8 +405,8 @@ namespace VelbeVik
                     OasiNonGainfulCalculator.CalculateOasiNonGainfulPerson(param.YearOfAnalyse, param.Partnership,
                         param.PersonLeadingParams, param.PersonSecondParams),
                 PersonSecondResult =
-                    (param.Partnership == EnmPartnership.Single ||
-                     param.Partnership == EnmPartnership.SingleParent)
+                    (param.Partnership == EnmPartnership.Married ||
+                     param.Partnership == EnmPartnership.RegisteredPartnership)
                         ? OasiNonGainfulCalculator.CalculateOasiNonGainfulPerson(param.YearOfAnalyse, param.Partnership,
                             param.PersonSecondParams, param.PersonLeadingParams)
                         : null

@@ -8,6 +8,8 @@ using LorroTia.SelneRel.Modules.OasiNonGainful.Logic.BusinessObjects.Result;
 
 namespace LorroTia.SelneRel.Modules.OasiNonGainful.Logic.Calculation
 {
+    using OasiNonGainful = LorroTia.SelneRel.BusinessObjects.OasiNonGainful;
+
     /// <summary>
     /// Turns asset statements into dated asset results and weighs them into the relevant asset for
     /// full and half periods.
@@ -125,7 +127,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.Logic.Calculation
             DateTime? dateOfRetirement,
             DateTime? deceaseDateSpouse,
             bool hasDomicileOutsideCh,
-            bool calculateAsWidowed)
+            bool calculateAsWidowed = false)
         {
             if (assetResults == null || !assetResults.Any())
             {

@@ -8,6 +8,8 @@ using Period = LorroTia.SelneRel.Modules.OasiNonGainful.Logic.BusinessObjects.Pe
 
 namespace LorroTia.SelneRel.Modules.OasiNonGainful.Logic.Calculation
 {
+    using OasiNonGainful = LorroTia.SelneRel.BusinessObjects.OasiNonGainful;
+
     internal static class DetailCalculation
     {
         /// <summary>

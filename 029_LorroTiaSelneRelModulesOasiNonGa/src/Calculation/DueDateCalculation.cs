@@ -57,7 +57,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.Logic.Calculation
         /// Latest start and earliest end win. Returns null for a domicile outside Switzerland or
         /// when start is not before end, so a one-day period also gives null.
         /// </summary>
-        public static Period CalculateCountablePeriod(int yearOfAnalyse, DateTime? arrivalChDate, DateTime? departureChDate, DateTime? deceaseDate, DateTime? dateOfRetirement, bool hasDomicileOutsideCh, bool useRetirementAsStartDate)
+        public static Period CalculateCountablePeriod(int yearOfAnalyse, DateTime? arrivalChDate, DateTime? departureChDate, DateTime? deceaseDate, DateTime? dateOfRetirement, bool hasDomicileOutsideCh, bool useRetirementAsStartDate = false)
         {
             if (hasDomicileOutsideCh)
                 return null;
@@ -92,7 +92,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.Logic.Calculation
         /// Same month rounding as CalculatePeriodOfAnalysisForPensions, then the countable period
         /// is worked out from the rounded dates.
         /// </summary>
-        public static Period CalculateCountablePeriodForPensions(int yearOfAnalyse, DateTime? arrivalChDate, DateTime? departureChDate, DateTime? deceaseDate, DateTime? dateOfRetirement, bool hasDomicileOutsideCh, bool useRetirementAsStartDate)
+        public static Period CalculateCountablePeriodForPensions(int yearOfAnalyse, DateTime? arrivalChDate, DateTime? departureChDate, DateTime? deceaseDate, DateTime? dateOfRetirement, bool hasDomicileOutsideCh, bool useRetirementAsStartDate = false)
         {
             // for edge cases between two month, pensions are calculated by the following month
             var arrivalChDateForPension = arrivalChDate == null ? (DateTime?)null : GetNextValidMonth(arrivalChDate.Value);
@@ -107,7 +107,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.Logic.Calculation
         /// Returns the part counted in full (single, or after the spouse's death) and the part
         /// shared as a couple, which is counted half. At most one of the two is set.
         /// </summary>
-        public static (Period periodFull, Period periodHalf) SplitPeriod(Period countablePeriod, DateTime? deceaseDateSpouse, bool hasSpouse, bool calculateAsWidowed)
+        public static (Period periodFull, Period periodHalf) SplitPeriod(Period countablePeriod, DateTime? deceaseDateSpouse, bool hasSpouse, bool calculateAsWidowed = false)
         {
             if (countablePeriod == null)
                 return (null, null);

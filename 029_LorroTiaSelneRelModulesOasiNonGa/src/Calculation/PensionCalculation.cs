@@ -112,7 +112,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.Logic.Calculation
         /// Sums the results that lie fully inside each counted part, scales each sum to twelve
         /// months, halves the couple part and rounds to a whole amount.
         /// </summary>
-        public static decimal CalculateRelevantPension(ICollection<OasiNonGainfulPensionResult> pensionResults, bool hasSpouse, int yearOfAnalyse, DateTime? arrivalChDate, DateTime? departureChDate, DateTime? deceaseDate, DateTime? dateOfRetirement, DateTime? deceaseDateSpouse, bool hasDomicileOutsideCh, bool calculateAsWidowed)
+        public static decimal CalculateRelevantPension(ICollection<OasiNonGainfulPensionResult> pensionResults, bool hasSpouse, int yearOfAnalyse, DateTime? arrivalChDate, DateTime? departureChDate, DateTime? deceaseDate, DateTime? dateOfRetirement, DateTime? deceaseDateSpouse, bool hasDomicileOutsideCh, bool calculateAsWidowed = false)
         {
             if (pensionResults == null || !pensionResults.Any())
                 return 0;
