@@ -28,11 +28,11 @@ namespace Dalronia {
 	        double left, bottom, width, height;
 	        // Expects exactly four numbers, left, bottom, width and height, with nothing after
 	        // them; e.g. "10 20 30 40" gives right 40 and top 60.
-	        if (reader.MoveToNext(ref pos) && reader.TryReadDouble(ref pos, out left) &&
-	            reader.MoveToNext(ref pos) && reader.TryReadDouble(ref pos, out bottom) &&
-	            reader.MoveToNext(ref pos) && reader.TryReadDouble(ref pos, out width) &&
-	            reader.MoveToNext(ref pos) && reader.TryReadDouble(ref pos, out height) &&
-	            !reader.MoveToNext(ref pos))
+	        if (reader.SkipWhitespace(ref pos) && reader.TryParseDouble(ref pos, out left) &&
+	            reader.SkipWhitespace(ref pos) && reader.TryParseDouble(ref pos, out bottom) &&
+	            reader.SkipWhitespace(ref pos) && reader.TryParseDouble(ref pos, out width) &&
+	            reader.SkipWhitespace(ref pos) && reader.TryParseDouble(ref pos, out height) &&
+	            !reader.SkipWhitespace(ref pos))
 	        {
 	            result = new BoundingRect(left, bottom, left + width, bottom + height);
 		        return true;

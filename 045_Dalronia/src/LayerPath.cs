@@ -61,12 +61,12 @@ namespace Dalronia {
         public static Boolean TryParse(NumberReader reader, out LayerPath result) {
             var position = 0;
             Double first;
-            if (reader.SkipSeparator(ref position) && reader.TryReadNumber(ref position, out first)) {
-                if (reader.SkipSeparator(ref position)) {
+            if (reader.TrySkipOptional(',', ref position) && reader.TryParseDouble(ref position, out first)) {
+                if (reader.TrySkipOptional(',', ref position)) {
                     Double value;
                     var indices = new List<Double>();
                     while (true) {
-                        if (!reader.TryReadNumber(ref position, out value)) {
+                        if (!reader.TryParseDouble(ref position, out value)) {
                             result = null;
                             return false;
                         }
@@ -79,7 +79,7 @@ namespace Dalronia {
                             // Stops at the first number with no separator after it. Because this
                             // check runs only for non-zero values, a zero must be followed by
                             // another number or parsing fails.
-                            if (!reader.SkipSeparator(ref position)) { break; }
+                            if (!reader.TrySkipOptional(',', ref position)) { break; }
                         }
                     }
                     result = new LayerPath(first, indices);

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for an aggregate function name. Eleven words map to codes 0 to 10.
     /// </summary>
-    internal class AggregateFunction : AttributeParserBase
+    internal class AggregateFunction : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Average = 0;
         public const int Count = 1;
@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
         /// Each code must match its constant. For example, "stdDevp" gives 7 and "varp" gives 10.
         /// Pairs such as "stdDev" and "stdDevp" differ by one letter, and each has its own entry.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "average", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "average", 
 			1, "count", 
 			2, "countNums", 
 			3, "max", 
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word not found in the table is reported as an unknown value.

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes;
 /// Maps the five aggregate keywords to 0 through 4, in the same alphabetical order as the
 /// constants.
 /// </summary>
-internal class AggregateKind : AttributeParserBase
+internal class AggregateKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Base = 0;
     public const int Mult = 1;
@@ -20,7 +20,7 @@ internal class AggregateKind : AttributeParserBase
     /// Each table number must equal the constant of the same name, because callers compare parsed
     /// values against these constants.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "base",
         1, "mult",
         2, "none",
@@ -35,7 +35,7 @@ internal class AggregateKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

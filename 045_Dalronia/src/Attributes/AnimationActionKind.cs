@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps six animation action keywords to 0 through 5; any other value is reported as unknown.
 /// </summary>
-internal class AnimationActionKind : AttributeParserBase
+internal class AnimationActionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Emph = 0;
     public const int Entr = 1;
@@ -20,7 +20,7 @@ internal class AnimationActionKind : AttributeParserBase
     /// The table keyword is the lower-case "mediacall", while the constant is named MediaCall, so
     /// only that lower-case spelling appears here.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "emph",
         1, "entr",
         2, "exit",
@@ -36,7 +36,7 @@ internal class AnimationActionKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

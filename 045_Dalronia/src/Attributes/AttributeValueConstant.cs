@@ -12,7 +12,7 @@ namespace Dalronia.Attributes
 	/// Turns a keyword attribute value into one of the integer codes below. The parameterless
 	/// constructor exists alongside the one that takes the two tags passed to the base class.
 	/// </summary>
-	internal class ShapeTypeAttribute: AttributeParserBase
+	internal class ShapeTypeAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public ShapeTypeAttribute() {}
 
@@ -26,7 +26,7 @@ namespace Dalronia.Attributes
 		/// Looks the attribute's text up in the keyword table. When no keyword matches, the value
 		/// is reported with its line information and nothing else is done.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -38,7 +38,7 @@ namespace Dalronia.Attributes
 		/// The table is built once per parser instance. Any code added here needs a matching public
 		/// constant so that callers can compare against it.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "circle",
 			1, "rect",
 			2, "shape"
@@ -49,7 +49,7 @@ namespace Dalronia.Attributes
 
 	#region PatternFillAttribute
 
-	internal class PatternFillAttribute: AttributeParserBase
+	internal class PatternFillAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public PatternFillAttribute() {}
 
@@ -83,7 +83,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Same flow as the other parsers: a keyword lookup, and an unknown value is reported.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -96,7 +96,7 @@ namespace Dalronia.Attributes
 		/// with the same meaning, because other code compares parsed values against those
 		/// constants. darkDown stays at 19 so that darkGray through solid keep codes 1 to 18.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			19, "darkDown",
 			1, "darkGray",
 			2, "darkGrid",
@@ -126,7 +126,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for anchor mode keywords. Only "ctr" and "in" are recognised.
 	/// </summary>
-	internal class AnchorModeAttribute: AttributeParserBase
+	internal class AnchorModeAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public AnchorModeAttribute() {}
 
@@ -135,7 +135,7 @@ namespace Dalronia.Attributes
 		public const int Center = 0;
 		public const int In = 1;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -146,7 +146,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// The keyword for Center is the short form "ctr", not "center".
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "ctr",
 			1, "in"
 		});
@@ -159,7 +159,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for justification keywords. Codes follow the alphabetical order of the keywords.
 	/// </summary>
-	internal class JustificationAttribute: AttributeParserBase
+	internal class JustificationAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public JustificationAttribute() {}
 
@@ -170,7 +170,7 @@ namespace Dalronia.Attributes
 		public const int Left = 2;
 		public const int NoControl = 3;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -178,7 +178,7 @@ namespace Dalronia.Attributes
 			}
 		}
 
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "center",
 			1, "distributed",
 			2, "left",
@@ -193,7 +193,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for kana conversion keywords. Codes 0 to 3.
 	/// </summary>
-	internal class KanaConversionAttribute: AttributeParserBase
+	internal class KanaConversionAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public KanaConversionAttribute() {}
 
@@ -204,7 +204,7 @@ namespace Dalronia.Attributes
 		public const int Hiragana = 2;
 		public const int NoConversion = 3;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -216,7 +216,7 @@ namespace Dalronia.Attributes
 		/// "Hiragana" is written here with a capital H, while the other keywords in this table
 		/// start in lowercase.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "fullwidthKatakana",
 			1, "halfwidthKatakana",
 			2, "Hiragana",
@@ -232,7 +232,7 @@ namespace Dalronia.Attributes
 	/// Parser for frame styles. The code is the style number minus one, so "frameStyle1" becomes 0
 	/// and "frameStyle7" becomes 6.
 	/// </summary>
-	internal class FrameStyleAttribute: AttributeParserBase
+	internal class FrameStyleAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public FrameStyleAttribute() {}
 
@@ -246,7 +246,7 @@ namespace Dalronia.Attributes
 		public const int FrameStyle6 = 5;
 		public const int FrameStyle7 = 6;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -254,7 +254,7 @@ namespace Dalronia.Attributes
 			}
 		}
 
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "frameStyle1",
 			1, "frameStyle2",
 			2, "frameStyle3",
@@ -269,7 +269,7 @@ namespace Dalronia.Attributes
 
 	#region PictureLayoutAttribute
 
-	internal class PictureLayoutAttribute: AttributeParserBase
+	internal class PictureLayoutAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public PictureLayoutAttribute() {}
 
@@ -287,7 +287,7 @@ namespace Dalronia.Attributes
 		public const int FourPicTitle = 5;
 		public const int FitToSlide = 6;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -299,7 +299,7 @@ namespace Dalronia.Attributes
 		/// The keywords start with digits, such as "1pic" and "4picTitle". They have to stay
 		/// strings, because they are not identifiers and cannot be parsed as numbers.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "1pic",
 			1, "1picTitle",
 			2, "2pic",
@@ -317,7 +317,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for stretch mode keywords. Codes 0 to 2.
 	/// </summary>
-	internal class StretchModeAttribute: AttributeParserBase
+	internal class StretchModeAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public StretchModeAttribute() {}
 
@@ -327,7 +327,7 @@ namespace Dalronia.Attributes
 		public const int StackScale = 1;
 		public const int Stretch = 2;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -335,7 +335,7 @@ namespace Dalronia.Attributes
 			}
 		}
 
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "stack",
 			1, "stackScale",
 			2, "stretch"
@@ -349,7 +349,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for table layout keywords. "default" maps to 0.
 	/// </summary>
-	internal class TableLayoutAttribute: AttributeParserBase
+	internal class TableLayoutAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public TableLayoutAttribute() {}
 
@@ -359,7 +359,7 @@ namespace Dalronia.Attributes
 		public const int Fixed = 1;
 		public const int Variable = 2;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -367,7 +367,7 @@ namespace Dalronia.Attributes
 			}
 		}
 
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "default",
 			1, "fixed",
 			2, "variable"
@@ -382,7 +382,7 @@ namespace Dalronia.Attributes
 	/// Parser for object display keywords. Codes follow the alphabetical order of the keywords, so
 	/// None is 3, not 0.
 	/// </summary>
-	internal class ObjectDisplayAttribute: AttributeParserBase
+	internal class ObjectDisplayAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public ObjectDisplayAttribute() {}
 
@@ -396,7 +396,7 @@ namespace Dalronia.Attributes
 		public const int Origin = 5;
 		public const int TopRight = 6;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -404,7 +404,7 @@ namespace Dalronia.Attributes
 			}
 		}
 
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "all",
 			1, "button",
 			2, "data",
@@ -422,7 +422,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for filter kinds, with 66 codes from 0 to 65.
 	/// </summary>
-	internal class FilterTypeAttribute: AttributeParserBase
+	internal class FilterTypeAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public FilterTypeAttribute() {}
 
@@ -504,7 +504,7 @@ namespace Dalronia.Attributes
 		public const int YearToDate = 64;
 		public const int Yesterday = 65;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -517,7 +517,7 @@ namespace Dalronia.Attributes
 		/// keywords "M1" to "M12" and "Q1" to "Q4" start with capital letters, unlike the other
 		/// keywords.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "captionBeginsWith",
 			1, "captionBetween",
 			2, "captionContains",
@@ -594,7 +594,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for fraction keywords: full, half and quarter, coded 0 to 2.
 	/// </summary>
-	internal class FractionAttribute: AttributeParserBase
+	internal class FractionAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public FractionAttribute() {}
 
@@ -604,7 +604,7 @@ namespace Dalronia.Attributes
 		public const int Half = 1;
 		public const int Quarter = 2;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -612,7 +612,7 @@ namespace Dalronia.Attributes
 			}
 		}
 
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "full",
 			1, "half",
 			2, "quarter"
@@ -623,7 +623,7 @@ namespace Dalronia.Attributes
 
 	#region PlaceholderTypeAttribute
 
-	internal class PlaceholderTypeAttribute: AttributeParserBase
+	internal class PlaceholderTypeAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public PlaceholderTypeAttribute() {}
 
@@ -651,7 +651,7 @@ namespace Dalronia.Attributes
 		public const int Table = 14;
 		public const int Title = 15;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -664,7 +664,7 @@ namespace Dalronia.Attributes
 		/// "sldImg", "sldNum" and "tbl". Each one maps to the constant declared with the same code
 		/// above.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			16, "body",
 			1, "chart",
 			2, "clipArt",
@@ -691,7 +691,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for camera presets, with 62 codes from 0 to 61 in alphabetical order of the keywords.
 	/// </summary>
-	internal class CameraPresetAttribute: AttributeParserBase
+	internal class CameraPresetAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public CameraPresetAttribute() {}
 
@@ -760,7 +760,7 @@ namespace Dalronia.Attributes
 		public const int PerspectiveRelaxedModerately = 60;
 		public const int PerspectiveRight = 61;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -768,7 +768,7 @@ namespace Dalronia.Attributes
 			}
 		}
 
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "isometricBottomDown",
 			1, "isometricBottomUp",
 			2, "isometricLeftDown",
@@ -841,7 +841,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parser for named colours. It also turns the Black and White codes into colour objects.
 	/// </summary>
-	internal class ColorNameAttribute: AttributeParserBase
+	internal class ColorNameAttribute: Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public ColorNameAttribute() {}
 
@@ -988,7 +988,7 @@ namespace Dalronia.Attributes
 		public const int Yellow = 138;
 		public const int YellowGreen = 139;
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, keywords))
 			{
@@ -1001,7 +1001,7 @@ namespace Dalronia.Attributes
 		/// prefixes are part of the keywords themselves. Black (7) and White (136) must match the
 		/// cases in CreateColor.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, "aliceBlue",
 			1, "antiqueWhite",
 			2, "aqua",

@@ -5,7 +5,7 @@ using Dalronia.Xml;
 
 namespace Dalronia.Attributes
 {
-    internal class GuideNames : AttributeParserBase
+    internal class GuideNames : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int AlignOff = 0;
         public const int Bottom = 1;
@@ -77,7 +77,7 @@ namespace Dalronia.Attributes
         /// as "b", "l", "r", "t", "h" and "w" are matched against Bottom, L, Right, Top, H and
         /// Width.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "alignOff",
             1, "b",
             2, "begMarg",
@@ -147,7 +147,7 @@ namespace Dalronia.Attributes
         public GuideNames() { }
         internal GuideNames(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             // A value missing from the table is reported, not stored.
             if (!TryParseKeyword(context, node, keywords))
@@ -157,7 +157,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ChangeScope : AttributeParserBase
+    internal class ChangeScope : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int All = 0;
         public const int Asst = 1;
@@ -173,7 +173,7 @@ namespace Dalronia.Attributes
         public ChangeScope() { }
         internal ChangeScope(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, ChangeScopeNames))
             {
@@ -185,7 +185,7 @@ namespace Dalronia.Attributes
         /// Public and static so ChangeScopeParser can read the same keyword set as a list; the
         /// numbers must stay in step with the constants above.
         /// </summary>
-        public static readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> ChangeScopeNames = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        public static readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> ChangeScopeNames = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "all",
             1, "asst",
             2, "doc",
@@ -199,12 +199,12 @@ namespace Dalronia.Attributes
         );
     }
 
-    internal class ChangeScopeParser : AttributeParserBase
+    internal class ChangeScopeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public ChangeScopeParser() { }
         internal ChangeScopeParser(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             // Reads the value as a list of ChangeScope keywords rather than a single keyword,
             // using the table shared with ChangeScope.
@@ -215,7 +215,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ViewMode : AttributeParserBase
+    internal class ViewMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int BackwardCompatible = 0;
         public const int Edit = 1;
@@ -224,7 +224,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only these three keywords are accepted; the numbers match the constants above.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "backwardCompatible",
             1, "edit",
             2, "view"
@@ -233,7 +233,7 @@ namespace Dalronia.Attributes
         public ViewMode() { }
         internal ViewMode(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -242,12 +242,12 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ReferenceParser : AttributeParserBase
+    internal class ReferenceParser : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public ReferenceParser() { }
         internal ReferenceParser(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             // The value is accepted only as hex; anything else is reported.
             if (!TryParseHex(context, node))
@@ -257,7 +257,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class Alignment2 : AttributeParserBase
+    internal class Alignment2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Center = 0;
         public const int Left = 1;
@@ -266,7 +266,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only "center", "left" and "right" are accepted; the numbers match the constants above.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "center",
             1, "left",
             2, "right"
@@ -275,7 +275,7 @@ namespace Dalronia.Attributes
         public Alignment2() { }
         internal Alignment2(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -284,7 +284,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BookmarkParser : AttributeParserBase
+    internal class BookmarkParser : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public BookmarkParser() { }
         internal BookmarkParser(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
@@ -293,7 +293,7 @@ namespace Dalronia.Attributes
         /// This parser never calls ReportUnknownValue; a value that fails to read is dropped
         /// without a report.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             // ReadProfileName moves position forward as it reads, so after the call position marks
             // the first unread character.
@@ -315,7 +315,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class AutoMode : AttributeParserBase
+    internal class AutoMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Auto = 0;
         public const int Custom = 1;
@@ -323,7 +323,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only "auto" and "custom" are accepted.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "auto",
             1, "custom"
         );
@@ -331,7 +331,7 @@ namespace Dalronia.Attributes
         public AutoMode() { }
         internal AutoMode(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -340,12 +340,12 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class RelationParser : AttributeParserBase
+    internal class RelationParser : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public RelationParser() { }
         internal RelationParser(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             // Any value TryParseAttributeList does not accept is reported.
             if (!TryParseAttributeList(context, node))
@@ -355,7 +355,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ScreenSize : AttributeParserBase
+    internal class ScreenSize : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// Constant names give width by height; each number must match its entry in the table
@@ -372,7 +372,7 @@ namespace Dalronia.Attributes
         /// These keywords are the literal width,height text with a comma and no spaces, so "1024,
         /// 768" does not match this table.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "1024,768",
             1, "1152,862",
             2, "544,376",
@@ -384,7 +384,7 @@ namespace Dalronia.Attributes
         public ScreenSize() { }
         internal ScreenSize(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -393,7 +393,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ConnectorDirection : AttributeParserBase
+    internal class ConnectorDirection : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// Every direction constant here is 0, the same value each keyword below maps to, so after
@@ -412,7 +412,7 @@ namespace Dalronia.Attributes
         /// All eight keywords share the value 0, matching the constants above; giving one a
         /// distinct number means changing both the constant and its entry here together.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "l",
             0, "u",
             0, "r",
@@ -426,7 +426,7 @@ namespace Dalronia.Attributes
         public ConnectorDirection() { }
         internal ConnectorDirection(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             // Keywords are tried first and a hex reading only when no keyword matches, so a value
             // such as "d", which is also a hex digit, is taken as the keyword.
@@ -438,12 +438,12 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class MeasureParser : AttributeParserBase
+    internal class MeasureParser : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public MeasureParser() { }
         internal MeasureParser(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             // A unitless number is tried before a plain string, so text that reads as a number is
             // stored as one and any other text falls back to a string.
@@ -455,12 +455,12 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class SizeParser : AttributeParserBase
+    internal class SizeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public SizeParser() { }
         internal SizeParser(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             // Same order as MeasureParser: a number first, then any string.
             if (!TryParseUnitless(context, node)
@@ -471,21 +471,21 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class HashType : AttributeParserBase
+    internal class HashType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Hash = 0;
 
         /// <summary>
         /// A table with one keyword, so "hash" is the only accepted value.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "hash"
         );
 
         public HashType() { }
         internal HashType(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -494,7 +494,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class LayoutType : AttributeParserBase
+    internal class LayoutType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Composite = 0;
         public const int Conn = 1;
@@ -511,7 +511,7 @@ namespace Dalronia.Attributes
         /// "sp" maps to Spacing and "tx" to Text, so the keyword does not always equal the constant
         /// name in lower case.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "composite",
             1, "conn",
             2, "cycle",
@@ -527,7 +527,7 @@ namespace Dalronia.Attributes
         public LayoutType() { }
         internal LayoutType(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -536,21 +536,21 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class TypeAnyKind : AttributeParserBase
+    internal class TypeAnyKind : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int TypeAny = 0;
 
         /// <summary>
         /// "typeAny" is the only accepted value.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "typeAny"
         );
 
         public TypeAnyKind() { }
         internal TypeAnyKind(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -559,7 +559,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class RotationAngle : AttributeParserBase
+    internal class RotationAngle : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Deg30 = 0;
         public const int Deg45 = 1;
@@ -572,7 +572,7 @@ namespace Dalronia.Attributes
         /// The angle keywords are the digit strings themselves; 30 maps to 0, 45 to 1, 60 to 2 and
         /// 90 to 3, so the stored value is an index, not the angle.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "30",
             1, "45",
             2, "60",
@@ -584,7 +584,7 @@ namespace Dalronia.Attributes
         public RotationAngle() { }
         internal RotationAngle(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -593,7 +593,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ChartBuildType : AttributeParserBase
+    internal class ChartBuildType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Series = 0;
         public const int Category = 1;
@@ -604,7 +604,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// "allAtOnce" is 4 here but 3 in BuildLevel, since each table numbers its own constants.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "series",
             1, "category",
             2, "seriesEl",
@@ -615,7 +615,7 @@ namespace Dalronia.Attributes
         public ChartBuildType() { }
         internal ChartBuildType(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -624,7 +624,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BuildLevel : AttributeParserBase
+    internal class BuildLevel : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int One = 0;
         public const int LvlOne = 1;
@@ -634,7 +634,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// The numbers follow the order of the constants; "one" is 0 and "allAtOnce" is 3.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "one",
             1, "lvlOne",
             2, "lvlAtOnce",
@@ -644,7 +644,7 @@ namespace Dalronia.Attributes
         public BuildLevel() { }
         internal BuildLevel(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -653,7 +653,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class LevelKind : AttributeParserBase
+    internal class LevelKind : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Ctr = 0;
         public const int Lvl = 1;
@@ -662,7 +662,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// "ctr", "lvl" and "none" map to 0, 1 and 2.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "ctr",
             1, "lvl",
             2, "none"
@@ -671,7 +671,7 @@ namespace Dalronia.Attributes
         public LevelKind() { }
         internal LevelKind(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -680,7 +680,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BranchKind : AttributeParserBase
+    internal class BranchKind : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Branch = 0;
         public const int None = 1;
@@ -690,7 +690,7 @@ namespace Dalronia.Attributes
         /// "none" is 1 here, while LevelKind gives it 2 and GuideNames 21; the same word maps to
         /// different values in each table.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "branch",
             1, "none",
             2, "one"
@@ -699,7 +699,7 @@ namespace Dalronia.Attributes
         public BranchKind() { }
         internal BranchKind(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -708,7 +708,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class VariantType : AttributeParserBase
+    internal class VariantType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Bool = 0;
         public const int BStr = 1;
@@ -731,7 +731,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Keywords are lower case; "bstr" maps to BStr and "uint" to UInt.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "bool",
             1, "bstr",
             2, "cy",
@@ -754,7 +754,7 @@ namespace Dalronia.Attributes
         public VariantType() { }
         internal VariantType(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -763,7 +763,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class AxisKind : AttributeParserBase
+    internal class AxisKind : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int AxisCol = 0;
         public const int AxisPage = 1;
@@ -773,7 +773,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Four axis keywords from 0 to 3, matching the constants above.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "axisCol",
             1, "axisPage",
             2, "axisRow",
@@ -783,7 +783,7 @@ namespace Dalronia.Attributes
         public AxisKind() { }
         internal AxisKind(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -792,7 +792,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BorderSide : AttributeParserBase
+    internal class BorderSide : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Bottom = 0;
         public const int Left = 1;
@@ -803,7 +803,7 @@ namespace Dalronia.Attributes
         /// The same single letters as in GuideNames, but with different numbers, since each table
         /// numbers its own constants from 0.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "b",
             1, "l",
             2, "r",
@@ -813,7 +813,7 @@ namespace Dalronia.Attributes
         public BorderSide() { }
         internal BorderSide(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -822,7 +822,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BarDirection : AttributeParserBase
+    internal class BarDirection : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Bar = 0;
         public const int Col = 1;
@@ -830,7 +830,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only "bar" and "col" are accepted.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "bar",
             1, "col"
         );
@@ -838,7 +838,7 @@ namespace Dalronia.Attributes
         public BarDirection() { }
         internal BarDirection(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -847,7 +847,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BarGrouping : AttributeParserBase
+    internal class BarGrouping : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Clustered = 0;
         public const int PercentStacked = 1;
@@ -857,7 +857,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// The numbers follow alphabetical order of the keywords, as do the constants.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "clustered",
             1, "percentStacked",
             2, "stacked",
@@ -867,7 +867,7 @@ namespace Dalronia.Attributes
         public BarGrouping() { }
         internal BarGrouping(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -876,7 +876,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BevelStyle : AttributeParserBase
+    internal class BevelStyle : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Angle = 0;
         public const int ArtDeco = 1;
@@ -894,7 +894,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Twelve bevel keywords from 0 to 11, in the same order as the constants.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "angle",
             1, "artDeco",
             2, "circle",
@@ -912,7 +912,7 @@ namespace Dalronia.Attributes
         public BevelStyle() { }
         internal BevelStyle(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -921,7 +921,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ColorPattern : AttributeParserBase
+    internal class ColorPattern : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Auto = 0;
         public const int Black = 1;
@@ -938,7 +938,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Eleven keywords from 0 to 10, each matching the constant above in the same order.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "auto",
             1, "black",
             2, "blackGray",
@@ -955,7 +955,7 @@ namespace Dalronia.Attributes
         public ColorPattern() { }
         internal ColorPattern(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -964,7 +964,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BlendMode : AttributeParserBase
+    internal class BlendMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Darken = 0;
         public const int Lighten = 1;
@@ -975,7 +975,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// The keyword "mult" maps to Mult, numbered 2.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "darken",
             1, "lighten",
             2, "mult",
@@ -986,7 +986,7 @@ namespace Dalronia.Attributes
         public BlendMode() { }
         internal BlendMode(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -995,7 +995,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class OutputTarget : AttributeParserBase
+    internal class OutputTarget : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Email = 0;
         public const int HqPrint = 1;
@@ -1006,7 +1006,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// The keyword is "hqprint" in lower case, while the constant is HqPrint.
         /// </summary>
-        private readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "email",
             1, "hqprint",
             2, "none",
@@ -1017,7 +1017,7 @@ namespace Dalronia.Attributes
         public OutputTarget() { }
         internal OutputTarget(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, keywords))
             {
@@ -1026,7 +1026,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class BooleanValue : AttributeParserBase
+    internal class BooleanValue : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// False is 2 and True is 1, not 0 and 1; code that tests the parsed value must compare
@@ -1035,14 +1035,14 @@ namespace Dalronia.Attributes
         public const int False = 2;
         public const int True = 1;
 
-        private readonly Dalronia.Xml.ValueAttribute defaultValue;
+        private readonly Dalronia.Xml.Attributes.IAttributeValue defaultValue;
 
         public BooleanValue() { }
         internal BooleanValue(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
         /// <summary>
         /// Only this constructor sets defaultValue, which AttributeValue then hands back.
         /// </summary>
-        internal BooleanValue(Tag nameTag, Tag namespaceTag, Dalronia.Xml.ValueAttribute defaultValue) : base(nameTag, namespaceTag)
+        internal BooleanValue(Tag nameTag, Tag namespaceTag, Dalronia.Xml.Attributes.IAttributeValue defaultValue) : base(nameTag, namespaceTag)
         {
             this.defaultValue = defaultValue;
         }
@@ -1051,7 +1051,7 @@ namespace Dalronia.Attributes
         /// Returns the value passed to the three-argument constructor; the other two constructors
         /// leave it at its default, null for this reference type.
         /// </summary>
-        protected override Dalronia.Xml.ValueAttribute AttributeValue
+        protected override Dalronia.Xml.Attributes.IAttributeValue AttributeValue
         {
             get
             {
@@ -1059,7 +1059,7 @@ namespace Dalronia.Attributes
             }
         }
 
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext documentContext)
         {
             if (!TryParseKeyword(context, node, BooleanNames))
             {
@@ -1072,7 +1072,7 @@ namespace Dalronia.Attributes
         /// "true", "t", "on", "1" and "yes" all give 1. Adding a spelling means adding a pair with
         /// the matching number.
         /// </summary>
-        public static readonly StringSegmentTable<Dalronia.Xml.ValueAttribute> BooleanNames = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
+        public static readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> BooleanNames = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             2, "false",
             2, "off",
             2, "f",

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents a value given as "auto" or as a colour.
   /// </summary>
-  internal class AutoFitKind : AttributeParserBase
+  internal class AutoFitKind : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -20,7 +20,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Automatic values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable((Int32) Auto, "auto");
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable((Int32) Auto, "auto");
 
     #endregion enum(s)
 
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
     /// table had such a name. Any other text falls through to the colour table.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (
            !TryParseKeyword(context, node, valueTable)

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class AutoNumberScheme : AttributeParserBase {
+    internal class AutoNumberScheme : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Each code here must equal the number just before its keyword in the table below.
         /// alphaLcParenBoth takes 41 rather than 0, so codes run 1 to 41 with no zero.
@@ -56,7 +56,7 @@ namespace Dalronia.Attributes {
         /// "alphaLcParenBoth", then 1 with "alphaLcParenR", up to 40 with "thaiNumPeriod". Adding a
         /// keyword needs both a table pair and a matching constant.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			41,
 			"alphaLcParenBoth", 1, 
 			"alphaLcParenR", 2, 
@@ -115,7 +115,7 @@ namespace Dalronia.Attributes {
         /// A value absent from the table is handed on for reporting, not converted, so no code is
         /// produced for it.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

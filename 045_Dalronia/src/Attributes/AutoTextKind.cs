@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents whether text is automatic or given.
   /// </summary>
-  internal class AutoTextKind : AttributeParserBase
+  internal class AutoTextKind : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Text kind values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) AutoText, "autoText",
       (Int32) Text, "text"
     );
@@ -53,7 +53,7 @@ namespace Dalronia.Attributes
     /// read as "text".
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -24,7 +24,7 @@ namespace Dalronia.Attributes
 		public const int Root=11;
 		public const int None=12;
 
-		readonly StringSegmentTable<AttributeValueBase> keywords=AttributeDefinition.CreateLooseValueTable
+		readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=AttributeDefinition.CreateLooseValueTable
 		(new object[]{
 			0, "self",
 			1, "ch",
@@ -53,7 +53,7 @@ namespace Dalronia.Attributes
 		/// Accepts a list of axis keywords, and the whole text must parse; otherwise the value is
 		/// reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
+		public override void Parse(NumberReader value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
 		{
 			if(!TryReadAttributeList(value, node, keywords))
 			{

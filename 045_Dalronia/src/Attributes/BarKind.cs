@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents a bar kind attribute value.
   /// </summary>
-  internal class BarKind : AttributeParserBase
+  internal class BarKind : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -35,7 +35,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Bar kind values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Bar, "bar",
       (Int32) Line, "lin",
       (Int32) NoBar, "noBar",
@@ -66,7 +66,7 @@ namespace Dalronia.Attributes
     /// different letter case if the table compares exactly, is reported and not stored.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -17,7 +17,7 @@ namespace Dalronia.Attributes
 		/// Stores the value as a base-2 number, or reports it as unknown if any character is not 0
 		/// or 1.
 		/// </summary>
-		public override void Parse(ParseContext value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
+		public override void Parse(NumberReader value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
 		{
 			if(!TryParseBinary(value, node))
 			{

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for how blank cells are handled: "gap", "span" or "zero".
     /// </summary>
-    internal class BlankCellMode : AttributeParserBase
+    internal class BlankCellMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Gap = 0;
         public const int Span = 1;
@@ -17,7 +17,7 @@ namespace Dalronia.Attributes
         /// The codes must match the constants above. For example, "zero" gives 2, which is Zero.
         /// The word "zero" is distinct from the code 0, which means Gap.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "gap", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "gap", 
 			1, "span", 
 			2, "zero"});
         public BlankCellMode()
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word missing from the table is reported as an unknown value.

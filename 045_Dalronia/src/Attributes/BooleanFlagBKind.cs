@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Unlike BooleanFlagAKind, each of the four spellings here has its own value from 0 to 3.
 /// </summary>
-internal class BooleanFlagBKind : AttributeParserBase
+internal class BooleanFlagBKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int F = 0;
     public const int False = 1;
@@ -18,7 +18,7 @@ internal class BooleanFlagBKind : AttributeParserBase
     /// Because "f" gives 0 and "false" gives 1, code reading this value must treat both 0 and 1 as
     /// false, and both 2 and 3 as true.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "f",
         1, "false",
         2, "t",
@@ -32,7 +32,7 @@ internal class BooleanFlagBKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class BorderDisplayMode : AttributeParserBase {
+    internal class BorderDisplayMode : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes 0 to 4 follow the alphabetical keyword order, so the constants and the table must
         /// be edited together.
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword: 0 "allLines" up to 4 "none".
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"allLines", 1, 
 			"firstAndLastLine", 2, 
@@ -34,7 +34,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// An unmatched keyword is reported and produces no code.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class BorderEffect : AttributeParserBase {
+    internal class BorderEffect : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes 0 to 6 follow the alphabetical keywords, from antsBlack up to sparkle.
         /// </summary>
@@ -19,7 +19,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword. Keep these pairs in step with the constants above.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"antsBlack", 1, 
 			"antsRed", 2, 
@@ -37,7 +37,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Effects missing from the table are reported and leave no code.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

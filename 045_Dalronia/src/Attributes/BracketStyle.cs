@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a bracket style keyword. Its five words map to codes 0 to 4.
     /// </summary>
-    internal class BracketStyle : AttributeParserBase
+    internal class BracketStyle : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Angle = 0;
         public const int Curly = 1;
@@ -19,7 +19,7 @@ namespace Dalronia.Attributes
         /// The codes must match the constants above. For example, "none" gives 2, which is None.
         /// "none" is an accepted word here, not a missing value.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "angle", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "angle", 
 			1, "curly", 
 			2, "none", 
 			3, "round", 
@@ -33,7 +33,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word not found in the table is reported as an unknown value.

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "allAtOnce", "cust", "p" and "whole" to 0 through 3; anything else is reported.
 /// </summary>
-internal class BuildKind : AttributeParserBase
+internal class BuildKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int AllAtOnce = 0;
     public const int Cust = 1;
@@ -18,7 +18,7 @@ internal class BuildKind : AttributeParserBase
     /// The table numbers must match the constants, since callers compare the parsed value with
     /// them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "allAtOnce",
         1, "cust",
         2, "p",
@@ -32,7 +32,7 @@ internal class BuildKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "call", "evt" and "verb" to 0, 1 and 2; any other value is reported.
 /// </summary>
-internal class CallEventKind : AttributeParserBase
+internal class CallEventKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Call = 0;
     public const int Evt = 1;
@@ -17,7 +17,7 @@ internal class CallEventKind : AttributeParserBase
     /// The numbers here must match Call, Evt and Verb, because callers compare against those
     /// constants.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "call",
         1, "evt",
         2, "verb"
@@ -30,7 +30,7 @@ internal class CallEventKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class CategoryDataType : AttributeParserBase {
+    internal class CategoryDataType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes follow the alphabetical keywords: clr 0, num 1, str 2.
         /// </summary>
@@ -15,7 +15,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword, matching the constants.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"clr", 1, 
 			"num", 2, 
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Other data types are reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

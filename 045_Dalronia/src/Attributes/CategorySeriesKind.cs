@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps the five category and series keywords to 0 through 4, matching the constants above.
 /// </summary>
-internal class CategorySeriesKind : AttributeParserBase
+internal class CategorySeriesKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int AllAtOnce = 0;
     public const int Category = 1;
@@ -19,7 +19,7 @@ internal class CategorySeriesKind : AttributeParserBase
     /// "category" and "categoryEl" are separate keywords with separate values, 1 and 2, and must
     /// stay distinct.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "allAtOnce",
         1, "category",
         2, "categoryEl",
@@ -34,7 +34,7 @@ internal class CategorySeriesKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a cell data type given as short codes such as "b", "n" and "str".
     /// </summary>
-    internal class CellDataType2 : AttributeParserBase
+    internal class CellDataType2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Boolean = 0;
         public const int Error = 1;
@@ -19,7 +19,7 @@ namespace Dalronia.Attributes
         /// The constant names are longer than the words: "str" gives 4, which is Text, and "e"
         /// gives 1, which is Error. Only these exact short forms are accepted.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "b", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "b", 
 			1, "e", 
 			2, "n", 
 			3, "nil", 
@@ -33,7 +33,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word missing from the table is reported as an unknown value.

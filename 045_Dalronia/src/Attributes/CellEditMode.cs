@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents how cells are updated when rows or columns change.
   /// </summary>
-  internal class CellEditMode : AttributeParserBase
+  internal class CellEditMode : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Cell edit mode values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) InsertClear, "insertClear",
       (Int32) InsertDelete, "insertDelete",
       (Int32) OverwriteClear, "overwriteClear"
@@ -59,7 +59,7 @@ namespace Dalronia.Attributes
     /// values.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

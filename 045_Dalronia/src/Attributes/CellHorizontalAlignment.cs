@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the type of horizontal alignment for the cell.
   /// </summary>
-  internal class CellHorizontalAlignment : AttributeParserBase
+  internal class CellHorizontalAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -58,7 +58,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Table alignment values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Center, "center",
       (Int32) CenterContinuous, "centerContinuous",
       (Int32) Distributed, "distributed",
@@ -94,7 +94,7 @@ namespace Dalronia.Attributes
     /// JustificationMode for the same words, so "left" gives 6 here but 2 and 4 there.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

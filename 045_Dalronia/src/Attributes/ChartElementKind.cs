@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps the five chart element keywords to 0 through 4, matching the constants declared above.
 /// </summary>
-internal class ChartElementKind : AttributeParserBase
+internal class ChartElementKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Category = 0;
     public const int GridLegend = 1;
@@ -18,7 +18,7 @@ internal class ChartElementKind : AttributeParserBase
     /// <summary>
     /// Adding a keyword means adding both a table entry and a constant with the same number.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "category",
         1, "gridLegend",
         2, "ptInCategory",
@@ -33,7 +33,7 @@ internal class ChartElementKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the available configurations for stacked and 100% stacked charts.
   /// </summary>
-  internal class ChartGroupingKind : AttributeParserBase
+  internal class ChartGroupingKind : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Chart grouping values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) PercentStacked, "percentStacked",
       (Int32) Stacked, "stacked",
       (Int32) Standard, "standard"
@@ -59,7 +59,7 @@ namespace Dalronia.Attributes
     /// Callers must compare against the constants rather than assume 0 is the default.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

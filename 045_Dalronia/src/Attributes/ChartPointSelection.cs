@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Parser for the chart point selection keyword. Its six words map to codes 0 to 5, and any
     /// other word is reported as an unknown value.
     /// </summary>
-    internal class ChartPointSelection : AttributeParserBase
+    internal class ChartPointSelection : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int AllPts = 0;
         public const int Category = 1;
@@ -22,7 +22,7 @@ namespace Dalronia.Attributes
         /// "ptInSeries" gives 4, which is PtInSeries. The constants follow the alphabetical order
         /// of the words.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "allPts", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "allPts", 
 			1, "category", 
 			2, "gridLegend", 
 			3, "ptInCategory", 
@@ -37,7 +37,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Only a failed lookup leads to the unknown-value report.

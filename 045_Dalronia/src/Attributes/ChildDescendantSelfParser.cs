@@ -14,7 +14,7 @@ namespace Dalronia.Attributes
 		public const int Descendant=1;
 		public const int Self=2;
 
-		readonly StringSegmentTable<AttributeValueBase> keywords=AttributeDefinition.CreateLooseValueTable
+		readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=AttributeDefinition.CreateLooseValueTable
 		(new object[]{
 			0, "ch",
 			1, "des",
@@ -32,7 +32,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Accepts a single keyword, not a list.
 		/// </summary>
-		public override void Parse(ParseContext value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
+		public override void Parse(NumberReader value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
 		{
 			if(!TryParseKeyword(value, node, keywords))
 			{

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "childStyle" to 0 and "normal" to 1; anything else is reported as unknown.
 /// </summary>
-internal class ChildStyleKind : AttributeParserBase
+internal class ChildStyleKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int ChildStyle = 0;
     public const int Normal = 1;
@@ -16,7 +16,7 @@ internal class ChildStyleKind : AttributeParserBase
     /// The keywords are camel-cased, so changing their spelling changes which attribute values
     /// match.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "childStyle",
         1, "normal"
     ] );
@@ -28,7 +28,7 @@ internal class ChildStyleKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "lastClick", "nextClick" and "sameClick" to 0, 1 and 2; other values are reported.
 /// </summary>
-internal class ClickTargetKind : AttributeParserBase
+internal class ClickTargetKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int LastClick = 0;
     public const int NextClick = 1;
@@ -17,7 +17,7 @@ internal class ClickTargetKind : AttributeParserBase
     /// The numbers must stay equal to the constants, because callers compare the parsed value
     /// against them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "lastClick",
         1, "nextClick",
         2, "sameClick"
@@ -30,7 +30,7 @@ internal class ClickTargetKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
   /// Represents the HTML color names supported by most major HTML user agents (browsers,
   /// mail clients, etc). Colors and their exact color values are defined on http://www.w3.org/TR/REC-html40/types.html#h-6.5.2
   /// </summary>
-  internal class ColorName : AttributeParserBase
+  internal class ColorName : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -101,7 +101,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Colour values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Black, "black",
       (Int32) Blue, "blue",
       (Int32) Cyan, "cyan",
@@ -147,7 +147,7 @@ namespace Dalronia.Attributes
     /// accepted; hexadecimal colour values are not read by this parser and are reported as unknown.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

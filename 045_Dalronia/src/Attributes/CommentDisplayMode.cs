@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Parser for how comments are shown. The accepted words carry a "comm" prefix and map to codes
     /// 0 to 2.
     /// </summary>
-    internal class CommentDisplayMode : AttributeParserBase
+    internal class CommentDisplayMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int CommentIndAndComment = 0;
         public const int CommentIndicator = 1;
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes
         /// Only the prefixed spellings are accepted, so "commNone" gives 2 but "none" is reported
         /// as unknown.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "commIndAndComment", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "commIndAndComment", 
 			1, "commIndicator", 
 			2, "commNone"});
         public CommentDisplayMode()
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // The unknown-value report runs only when the lookup fails.

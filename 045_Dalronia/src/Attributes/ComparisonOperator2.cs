@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a numeric comparison operator. Eight words map to codes 0 to 7.
     /// </summary>
-    internal class ComparisonOperator2 : AttributeParserBase
+    internal class ComparisonOperator2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Between = 0;
         public const int Equal = 1;
@@ -23,7 +23,7 @@ namespace Dalronia.Attributes
         /// ConditionOperator, and "equal" gives 1 here but 4 there. Always read the result with
         /// this class's constants.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "between", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "between", 
 			1, "equal", 
 			2, "greaterThan", 
 			3, "greaterThanOrEqual", 
@@ -40,7 +40,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word outside the table is reported as an unknown value.

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents a comparison operator.
   /// </summary>
-  internal class ComparisonOperator4 : AttributeParserBase
+  internal class ComparisonOperator4 : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Comparison values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Equal, "equ",
       (Int32) GreaterThan, "gt",
       (Int32) GreaterThanOrEqual, "gte",
@@ -78,7 +78,7 @@ namespace Dalronia.Attributes
     /// comparison result.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

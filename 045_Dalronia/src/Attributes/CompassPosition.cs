@@ -7,7 +7,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parses a position keyword into codes 0 to 8. Any other value is reported as unknown.
     /// </summary>
-    internal class CompassPosition : AttributeParserBase
+    internal class CompassPosition : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int B = 0;
         /// <summary>
@@ -15,7 +15,7 @@ namespace Dalronia.Attributes
         /// "b", "r" and "t" keep the single-letter names B, R and T. Each code must equal its
         /// constant.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "b", 1, "bl", 2, "br", 3, "ctr", 4, "l", 5, "r", 6, "t", 7, "tl", 8, "tr" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "b", 1, "bl", 2, "br", 3, "ctr", 4, "l", 5, "r", 6, "t", 7, "tl", 8, "tr" });
         public const int BottomLeft = 1;
         public const int BottomRight = 2;
         public const int Center = 3;
@@ -36,7 +36,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Keywords are matched with their mixed case as written, such as "thickBetweenThin".
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "single", 1, "thickBetweenThin", 2, "thickThin", 3, "thinThick", 4, "thinThin"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "single", 1, "thickBetweenThin", 2, "thickThin", 3, "thinThick", 4, "thinThin"});
 		
 		public CompoundLineAttribute()
 		{
@@ -41,7 +41,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

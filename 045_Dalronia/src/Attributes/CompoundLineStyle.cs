@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a compound line style, given as short words such as "dbl" and "sng".
     /// </summary>
-    internal class CompoundLineStyle : AttributeParserBase
+    internal class CompoundLineStyle : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Dbl = 0;
         public const int Sng = 1;
@@ -19,7 +19,7 @@ namespace Dalronia.Attributes
         /// Each code must match its constant. For example, "thinThick" gives 3, which is ThinThick.
         /// Only these exact short spellings are listed in the table.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "dbl", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "dbl", 
 			1, "sng", 
 			2, "thickThin", 
 			3, "thinThick", 
@@ -33,7 +33,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word not found in the table is reported as an unknown value.

@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Parser for a compression mode keyword. Its three words map to codes 0 to 2, and any other
     /// word is reported as an unknown value.
     /// </summary>
-    internal class CompressionMode : AttributeParserBase
+    internal class CompressionMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int CompressPunctuation = 0;
         public const int CompressPunctuationAndJapaneseKana = 1;
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes
         /// The table lists each code followed by its word. The codes must stay equal to the
         /// constants above, so "doNotCompress" gives 2, which is DoNotCompress.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "compressPunctuation", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "compressPunctuation", 
 			1, "compressPunctuationAndJapaneseKana", 
 			2, "doNotCompress"});
         public CompressionMode()
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A value is reported as unknown only when the lookup finds no entry.

@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Parser for a condition operator. It covers text tests and numeric comparisons, mapping
     /// twelve words to codes 0 to 11.
     /// </summary>
-    internal class ConditionOperator : AttributeParserBase
+    internal class ConditionOperator : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int BeginsWith = 0;
         public const int Between = 1;
@@ -28,7 +28,7 @@ namespace Dalronia.Attributes
         /// numbers differ from ComparisonOperator2, where "between" is 0 and "equal" is 1, so a
         /// code from one class cannot be read with the other's constants.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "beginsWith", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "beginsWith", 
 			1, "between", 
 			2, "containsText", 
 			3, "endsWith", 
@@ -49,7 +49,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word outside the table is reported as an unknown value.

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Keywords for what a conditional format acts on, coded 0 to 3 alphabetically.
     /// </summary>
-    class ConditionalFormatType : AttributeParserBase
+    class ConditionalFormatType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int CellColor = 0;
@@ -22,7 +22,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Each number here must match its constant, e.g. "value" with 3.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "cellColor", 1, "fontColor", 2, "icon", 3, "value" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "cellColor", 1, "fontColor", 2, "icon", 3, "value" });
 
         public ConditionalFormatType() { }
 
@@ -32,7 +32,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Text outside the four keywords is passed to the common fallback.
             if (!TryParseKeyword(context, node, keywords))

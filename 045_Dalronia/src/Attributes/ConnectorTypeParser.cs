@@ -14,7 +14,7 @@ namespace Dalronia.Attributes
 		public const int None=2;
 		public const int Straight=3;
 
-		readonly StringSegmentTable<AttributeValueBase> keywords=AttributeDefinition.CreateLooseValueTable
+		readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=AttributeDefinition.CreateLooseValueTable
 		(new object[]{
 			0, "curved",
 			1, "elbow",
@@ -33,7 +33,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Accepts a single connector keyword, otherwise reports it as unknown.
 		/// </summary>
-		public override void Parse(ParseContext value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
+		public override void Parse(NumberReader value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
 		{
 			if(!TryParseKeyword(value, node, keywords))
 			{

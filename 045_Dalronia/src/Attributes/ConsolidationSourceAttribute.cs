@@ -23,7 +23,7 @@ namespace Dalronia.Attributes
 		/// Each number pairs with the keyword after it, and each must stay equal to its constant
 		/// above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "consolidation", 1, "external", 2, "scenario", 3, "worksheet"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "consolidation", 1, "external", 2, "scenario", 3, "worksheet"});
 		
 		public ConsolidationSourceAttribute()
 		{
@@ -39,7 +39,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Text outside the four keywords is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents which content is copied.
   /// </summary>
-  internal class ContentCopyMode : AttributeParserBase
+  internal class ContentCopyMode : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Content copy mode values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) All, "all",
       (Int32) None, "none",
       (Int32) Rtf, "rtf"
@@ -58,7 +58,7 @@ namespace Dalronia.Attributes
     /// "all" stores 0 and "none" stores 1, so a zero value means all content is copied, not none.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a content part type: "content", "p" or "pg".
     /// </summary>
-    internal class ContentPartType : AttributeParserBase
+    internal class ContentPartType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Content = 0;
         public const int Paragraph = 1;
@@ -17,7 +17,7 @@ namespace Dalronia.Attributes
         /// The short words map to the longer constant names: "p" gives 1, which is Paragraph, and
         /// "pg" gives 2, which is PageGroup. The codes must stay in step with the constants.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "content", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "content", 
 			1, "p", 
 			2, "pg"});
         public ContentPartType()
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word not found in the table is reported as an unknown value.

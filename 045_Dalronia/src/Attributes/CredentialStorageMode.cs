@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a credential storage mode keyword. Its four words map to codes 0 to 3.
     /// </summary>
-    internal class CredentialStorageMode : AttributeParserBase
+    internal class CredentialStorageMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Integrated = 0;
         public const int None = 1;
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes
         /// Each code must match its constant. For example, "prompt" gives 2, which is Prompt.
         /// "none" is an accepted word that gives 1.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "integrated", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "integrated", 
 			1, "none", 
 			2, "prompt", 
 			3, "stored"});
@@ -31,7 +31,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Only a word missing from the table is reported as an unknown value.

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Dash takes 18 rather than 0, and no keyword maps to 0.
 /// </summary>
-internal class DashStyleKind : AttributeParserBase
+internal class DashStyleKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Dash = 18;
     public const int DashDotDotHeavy = 1;
@@ -35,7 +35,7 @@ internal class DashStyleKind : AttributeParserBase
     /// hyphenated form, so adding another hyphenated alias needs its own entry with the same
     /// number.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         18, "dash",
         1, "dashDotDotHeavy",
         1, "dash-dot-dot-heavy",
@@ -66,7 +66,7 @@ internal class DashStyleKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a data validation type keyword. Eight words map to codes 0 to 7.
     /// </summary>
-    internal class DataValidationType : AttributeParserBase
+    internal class DataValidationType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Custom = 0;
         public const int Date = 1;
@@ -22,7 +22,7 @@ namespace Dalronia.Attributes
         /// Each code must match its constant. For example, "textLength" gives 5 and "whole" gives
         /// 7. "none" is an accepted word that gives 4, so it is not treated as a missing value.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "custom", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "custom", 
 			1, "date", 
 			2, "decimal", 
 			3, "list", 
@@ -39,7 +39,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Only a failed lookup is reported as an unknown value.

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class DateRangeFilter : AttributeParserBase {
+    internal class DateRangeFilter : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes 0 to 9 follow the alphabetical keywords, not time order. For example, today is 7
         /// and yesterday is 9.
@@ -23,7 +23,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword: 0 "last7Days" up to 9 "yesterday".
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"last7Days", 1, 
 			"lastMonth", 2, 
@@ -44,7 +44,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Filters outside the table are reported and produce no code.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

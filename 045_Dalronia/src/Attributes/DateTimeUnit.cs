@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents a date and time unit.
   /// </summary>
-  internal class DateTimeUnit : AttributeParserBase
+  internal class DateTimeUnit : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -55,7 +55,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Date and time unit values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Days, "days",
       (Int32) Hours, "hours",
       (Int32) Minutes, "minutes",
@@ -90,7 +90,7 @@ namespace Dalronia.Attributes
     /// says nothing about unit size.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -10,7 +10,7 @@ namespace Dalronia.Attributes
     /// Parses a date value type keyword into Date, DateTime or Text. The codes are used by number,
     /// so they must stay equal to those paired in the table.
     /// </summary>
-    class DateValueType : AttributeParserBase
+    class DateValueType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Date = 0;
@@ -23,7 +23,7 @@ namespace Dalronia.Attributes
         /// Pairs are code then keyword. The keyword "dateTime" keeps its inner capital, and 1 here
         /// must equal DateTime.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "date", 1, "dateTime", 2, "text" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "date", 1, "dateTime", 2, "text" });
 
         public DateValueType() { }
 
@@ -33,7 +33,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Unmatched text goes to the shared fallback instead of being given a code.
             if (!TryParseKeyword(context, node, keywords))

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Has no keyword table; it accepts only an attribute list.
 /// </summary>
-internal class DefaultSwitchKind : AttributeParserBase
+internal class DefaultSwitchKind : AttributeDefinition
 {
     public DefaultSwitchKind()
     {
@@ -17,7 +17,7 @@ internal class DefaultSwitchKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         // Anything that TryParseAttributeList rejects is reported as an unknown value.
         if (!TryParseAttributeList(context, node))

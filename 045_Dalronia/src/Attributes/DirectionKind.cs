@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps the single letters "d", "l", "r" and "u" to 0 through 3; anything else is reported.
 /// </summary>
-internal class DirectionKind : AttributeParserBase
+internal class DirectionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int D = 0;
     public const int L = 1;
@@ -18,7 +18,7 @@ internal class DirectionKind : AttributeParserBase
     /// Table numbers must equal D, L, R and U, since callers compare the parsed value with those
     /// constants.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "d",
         1, "l",
         2, "r",
@@ -32,7 +32,7 @@ internal class DirectionKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

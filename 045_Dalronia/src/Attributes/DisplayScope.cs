@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class DisplayScope : AttributeParserBase {
+    internal class DisplayScope : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes follow the alphabetical keyword order: 0 all, 1 none, 2 small.
         /// </summary>
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes {
         /// Each code comes before its keyword, so adding an entry means adding a code, a keyword
         /// and a constant.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"all", 1, 
 			"none", 2, 
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Values outside the three keywords are reported, not mapped.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -8,14 +8,14 @@ namespace Dalronia.Attributes
     /// Parses an alignment keyword, including the distributed forms, into codes 0 to 5. Any other
     /// value is reported as unknown.
     /// </summary>
-    internal class DistributionAlignment : AttributeParserBase
+    internal class DistributionAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Center = 0;
         /// <summary>
         /// Codes follow keyword order, so "center" is 0 and "rightVertical" is 5. Each code must
         /// equal its constant.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "center", 1, "distributeLetter", 2, "distributeSpace", 3, "left", 4, "right", 5, "rightVertical" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "center", 1, "distributeLetter", 2, "distributeSpace", 3, "left", 4, "right", 5, "rightVertical" });
         public const int DistributeLetter = 1;
         public const int DistributeSpace = 2;
         public const int Left = 3;
@@ -33,7 +33,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a gallery name. Thirty-eight abbreviated words map to codes 0 to 37.
     /// </summary>
-    internal class DocPartGallery : AttributeParserBase
+    internal class DocPartGallery : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Any = 0;
         public const int AutoText = 1;
@@ -57,7 +57,7 @@ namespace Dalronia.Attributes
         /// every later code, so the constants must be renumbered with it or callers will read the
         /// wrong gallery. Only these exact spellings are accepted.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "any", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "any", 
 			1, "autoTxt", 
 			2, "bib", 
 			3, "coverPg", 
@@ -104,7 +104,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word missing from the table, including a spelled-out name such as "tables", is

@@ -12,7 +12,7 @@ namespace Dalronia.Attributes
 	/// must stay distinct, or two keywords would parse to the same value. A keyword missing from
 	/// the table is reported through ReportUnknownValue rather than thrown, and parsing goes on.
 	/// </summary>
-	class ReferenceFrame : AttributeParserBase
+	class ReferenceFrame : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Margin = 3;
 		public const int Page = 1;
@@ -22,7 +22,7 @@ namespace Dalronia.Attributes
 		/// The table alternates constant and keyword pairs. An odd-length array or a swapped pair
 		/// would misalign every entry after it.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Margin, "margin", Page, "page", Text, "text" }
 		);
 
@@ -36,7 +36,7 @@ namespace Dalronia.Attributes
 		/// The parsed value is stored only on success. An unknown keyword is reported, and the
 		/// attribute is left as parsing found it.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class VariantType2 : AttributeParserBase
+	class VariantType2 : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		/// <summary>
 		/// Summary description for bool type.
@@ -61,7 +61,7 @@ namespace Dalronia.Attributes
 		/// The table uses constants declared further down. This is valid because they are
 		/// compile-time constants and their declaration order does not matter.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Bool, "bool", BStr, "bstr", ClipFormat, "cf", ClassId, "clsid", Currency, "cy", Date, "date", Error, "error", FileTime, "filetime", Int1, "i1", Int2, "i2", Int4, "i4", Int8, "i8", LpStr, "lpstr", LpWStr, "lpwstr", Real4, "r4", Real8, "r8", UInt1, "ui1", UInt2, "ui2", UInt4, "ui4", UInt8, "ui8", Variant, "variant" }
 		);
 
@@ -166,7 +166,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -179,7 +179,7 @@ namespace Dalronia.Attributes
   /// The values start at 1 and Bottom takes 5, so 0 is not produced by any keyword of this
   /// attribute.
   /// </summary>
-  class TextVerticalAlignment : AttributeParserBase
+  class TextVerticalAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for bottom type.
@@ -206,7 +206,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Top = 4;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Bottom, "bottom", Center, "center", Distributed, "distributed", Justify, "justify", Top, "top" }
 		);
 
@@ -216,7 +216,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -225,7 +225,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class VerticalAlign : AttributeParserBase
+	class VerticalAlign : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for baseline type.
@@ -247,7 +247,7 @@ namespace Dalronia.Attributes
 		/// others use CreateLooseValueTable with an object array. Keep the same factory if entries
 		/// are added, so that matching behaviour is unchanged.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
 			Baseline, "baseline", Subscript, "subscript", Superscript, "superscript"
 		);
 
@@ -257,7 +257,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -266,7 +266,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-  class DrawingRelation : AttributeParserBase
+  class DrawingRelation : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for line type.
@@ -288,7 +288,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Text = 3;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Line, "line", Margin, "margin", Page, "page", Text, "text" }
 		);
 
@@ -298,7 +298,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -310,7 +310,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Both takes 4 and the rest count from 1. No keyword yields 0.
     /// </summary>
-    class FrameVerticalAlignment : AttributeParserBase
+    class FrameVerticalAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
     /// <summary>
     /// Summary description for both type.
@@ -332,7 +332,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Top = 3;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Both, "both", Bottom, "bottom", Center, "center", Top, "top" }
 		);
 
@@ -342,7 +342,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -351,7 +351,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class ViewType2 : AttributeParserBase
+	class ViewType2 : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for masterPages type.
@@ -383,7 +383,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Web = 5;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { MasterPages, "masterPages", None, "none", Normal, "normal", Outline, "outline", Print, "print", Web, "web" }
 		);
 
@@ -393,7 +393,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -402,7 +402,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class PresentationViewType : AttributeParserBase
+	class PresentationViewType : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for handoutView type.
@@ -444,7 +444,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int SldView = 7;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { HandoutView, "handoutView", NotesMasterView, "notesMasterView", NotesView, "notesView", OutlineView, "outlineView", SldMasterView, "sldMasterView", SldSorterView, "sldSorterView", SldThumbnailView, "sldThumbnailView", SldView, "sldView" }
 		);
 
@@ -454,7 +454,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -463,7 +463,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class SheetVisibility : AttributeParserBase
+	class SheetVisibility : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for hidden type.
@@ -480,7 +480,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Visible = 2;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Hidden, "hidden", VeryHidden, "veryHidden", Visible, "visible" }
 		);
 
@@ -490,7 +490,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -499,7 +499,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class DataFeature : AttributeParserBase
+	class DataFeature : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for olapFunctions type.
@@ -511,7 +511,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int RealTimeData = 1;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { OlapFunctions, "olapFunctions", RealTimeData, "realTimeData" }
 		);
 
@@ -521,7 +521,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -533,7 +533,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// The keywords are the single letters "b", "e", "n" and "s". Matching is on the exact letter.
     /// </summary>
-    class EdgeDirection : AttributeParserBase
+    class EdgeDirection : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
     /// <summary>
     /// Summary description for b type.
@@ -555,7 +555,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int South = 3;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Bottom, "b", East, "e", North, "n", South, "s" }
 		);
 
@@ -565,7 +565,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -574,7 +574,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class ColorMode2 : AttributeParserBase
+	class ColorMode2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
     /// <summary>
     /// Summary description for blackTextOnWhite type.
@@ -606,7 +606,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int WhiteTextOnBlack = 5;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { BlackTextOnWhite, "blackTextOnWhite", Browser, "browser", None, "none", PresentationAccent, "presentationAccent", PresentationText, "presentationText", WhiteTextOnBlack, "whiteTextOnBlack" }
 		);
 
@@ -616,7 +616,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -631,7 +631,7 @@ namespace Dalronia.Attributes
 	/// example, "544x376" is 7 while "1024x768" is 0, so the values cannot be compared to rank
 	/// resolutions.
 	/// </summary>
-	class ScreenResolution : AttributeParserBase
+	class ScreenResolution : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for 1024x768 type.
@@ -692,7 +692,7 @@ namespace Dalronia.Attributes
 		/// The keywords contain digits and the letter x only. Any other separator or spacing in the
 		/// input is reported as unknown.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Res1024x768, "1024x768", Res1152x882, "1152x882", Res1152x900, "1152x900", Res1280x1024, "1280x1024", Res1600x1200, "1600x1200", Res1800x1400, "1800x1400", Res1920x1200, "1920x1200", Res544x376, "544x376", Res640x480, "640x480", Res720x512, "720x512", Res800x600, "800x600" }
 		);
 
@@ -702,7 +702,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -711,7 +711,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class DefinedNameKind : AttributeParserBase
+	class DefinedNameKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int AutoFilter = 0;
 		public const int Chart = 1;
@@ -733,7 +733,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Sheet = 7;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { AutoFilter, "autoFilter", Chart, "chart", Label, "label", PivotTable, "pivotTable", PrintArea, "printArea", Query, "query", Range, "range", Sheet, "sheet" }
 		);
 
@@ -743,7 +743,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -752,7 +752,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class TextWrapping : AttributeParserBase
+	class TextWrapping : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for around type.
@@ -784,7 +784,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Tight = 5;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Around, "around", Auto, "auto", None, "none", NotBeside, "notBeside", Through, "through", Tight, "tight" }
 		);
 
@@ -794,7 +794,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -803,7 +803,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class FloatSide : AttributeParserBase
+	class FloatSide : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for both type.
@@ -825,7 +825,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Right = 3;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Both, "both", Largest, "largest", Left, "left", Right, "right" }
 		);
 
@@ -835,7 +835,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -844,7 +844,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class FloatSideWithBothSides : AttributeParserBase
+	class FloatSideWithBothSides : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for bothSides type.
@@ -866,7 +866,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Right = 3;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { BothSides, "bothSides", Largest, "largest", Left, "left", Right, "right" }
 		);
 
@@ -876,7 +876,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -888,7 +888,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// None is 5 rather than 0, and the other wrap types count from 1.
 	/// </summary>
-	class WrapType : AttributeParserBase
+	class WrapType : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for none type.
@@ -915,7 +915,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int TopAndBottom = 4;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { None, "none", Square, "square", Through, "through", Tight, "tight", TopAndBottom, "topAndBottom" }
 		);
 
@@ -925,7 +925,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -937,7 +937,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Center takes 5 and the rest count from 1, so no keyword yields 0.
 	/// </summary>
-	class PageAlignment : AttributeParserBase
+	class PageAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for center type.
@@ -964,7 +964,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Right = 4;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Center, "center", Inside, "inside", Left, "left", Outside, "outside", Right, "right" }
 		);
 
@@ -974,7 +974,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -988,7 +988,7 @@ namespace Dalronia.Attributes
     /// example "ENTITIES", "IDREF" and "NCName". Constants follow the alphabetical order of those
     /// names.
     /// </summary>
-    class XsdDataType : AttributeParserBase
+    class XsdDataType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
     /// <summary>
     /// Summary description for anyType type.
@@ -1219,7 +1219,7 @@ namespace Dalronia.Attributes
 		/// The table has 45 pairs for the constants 0 to 44. Each new type needs both a constant
 		/// and a pair here.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { AnyType, "anyType", AnyUri, "anyURI", Base64Binary, "base64Binary", Boolean, "boolean", Byte, "byte", Date, "date", DateTime, "dateTime", Decimal, "decimal", Double, "double", Duration, "duration", Entities, "ENTITIES", Entity, "ENTITY", Float, "float", GDay, "gDay", GMonth, "gMonth", GMonthDay, "gMonthDay", GYear, "gYear", GYearMonth, "gYearMonth", HexBinary, "hexBinary", ID, "ID", IdRef, "IDREF", IdRefs, "IDREFS", Int, "int", Integer, "integer", Language, "language", Long, "long", Name, "Name", NcName, "NCName", NegativeInteger, "negativeInteger", NmToken, "NMTOKEN", NmTokens, "NMTOKENS", NonNegativeInteger, "nonNegativeInteger", NonPositiveInteger, "nonPositiveInteger", NormalizedString, "normalizedString", Notation, "NOTATION", PositiveInteger, "positiveInteger", QName, "QName", Short, "short", String, "string", Time, "time", Token, "token", UnsignedByte, "unsignedByte", UnsignedInt, "unsignedInt", UnsignedLong, "unsignedLong", UnsignedShort, "unsignedShort" }
 		);
 
@@ -1229,7 +1229,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -1241,7 +1241,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Bottom is 6 and the others run from 1 to 5, so no keyword yields 0.
 	/// </summary>
-	class ElementPosition : AttributeParserBase
+	class ElementPosition : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for bottom type.
@@ -1273,7 +1273,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int Top = 5;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { Bottom, "bottom", Center, "center", Inline, "inline", Inside, "inside", Outside, "outside", Top, "top" }
 		);
 
@@ -1283,7 +1283,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -1292,7 +1292,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-	class AutoFitMode : AttributeParserBase
+	class AutoFitMode : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
     /// <summary>
     /// Summary description for bestFit type.
@@ -1314,7 +1314,7 @@ namespace Dalronia.Attributes
     /// </summary>
     public const int TextFit = 3;
 
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			new object[] { BestFit, "bestFit", FullPage, "fullPage", None, "none", TextFit, "textFit" }
 		);
 
@@ -1324,7 +1324,7 @@ namespace Dalronia.Attributes
 
 		#region Parsing
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -1333,7 +1333,7 @@ namespace Dalronia.Attributes
 		#endregion // Parsing
 	}
 
-    class WhitespaceHandling2 : AttributeParserBase
+    class WhitespaceHandling2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
     /// <summary>
     /// Summary description for default type.
@@ -1349,7 +1349,7 @@ namespace Dalronia.Attributes
 	/// Maps the keywords "default" and "preserve" to 1 and 2. No keyword maps to 0, and 0 is the
 	/// Type that ResolveAttribute treats as unset.
 	/// </summary>
-	private readonly Dalronia.Collections.StringSegmentTable<AttributeValue> values = AttributeDefinition.CreateLooseValueTable(
+	private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 		new object[] {
 		Default, "default",
 		Preserve, "preserve" }
@@ -1373,7 +1373,7 @@ namespace Dalronia.Attributes
 			}
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
 			if (!TryParseKeyword(context, node, values)) {
 				ReportUnknownValue(context, node, lineInfo, xmlContext);
 			}
@@ -1386,7 +1386,7 @@ namespace Dalronia.Attributes
 		/// value, or a node without attributes ends the chain, DefaultValue is returned instead of
 		/// null.
 		/// </summary>
-		public override AttributeValue ResolveAttribute(IXmlNode node)
+		public override IAttributeValue ResolveAttribute(IXmlNode node)
 		{
 			AttributeCollection2 attributes;
 			// Read once before the loop. Inherited always returns true in this class, so goUp
@@ -1398,7 +1398,7 @@ namespace Dalronia.Attributes
 				attributes = node.Attributes;
 				// A node with no attribute collection is treated like a node without the
 				// attribute. The walk continues upward instead of failing.
-				AttributeValue a = attributes == null ? null : attributes.Get(this);
+				IAttributeValue a = attributes == null ? null : attributes.Get(this);
 				bool goUp = inherited;
 				if (a != null)
 				{

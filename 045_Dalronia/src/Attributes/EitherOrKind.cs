@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Has no keyword table; it accepts either a unitless number or a string.
 /// </summary>
-internal class EitherOrKind : AttributeParserBase
+internal class EitherOrKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public EitherOrKind()
     {
@@ -17,7 +17,7 @@ internal class EitherOrKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         // The unitless number is tried before the string, so numeric text is taken as a number.
         if (!TryParseUnitless(context, node) && !TryParseString(context, node))

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes {
     /// <summary>
     /// Keyword parser for comparison operator values.
     /// </summary>
-    internal class ComparisonOperator : AttributeParserBase {
+    internal class ComparisonOperator : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// equ.
         public const int Equal = 0;
         /// gte.
@@ -17,7 +17,7 @@ namespace Dalronia.Attributes {
         /// None.
         public const int None = 3;
         /// <summary>Keyword table of the comparison operator values.</summary>
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { Equal, "equ", GreaterOrEqual, "gte", LessOrEqual, "lte", None, "none"      });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { Equal, "equ", GreaterOrEqual, "gte", LessOrEqual, "lte", None, "none"      });
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -36,7 +36,7 @@ namespace Dalronia.Attributes {
         /// <param name="node">Tag attribute object.</param>        
         /// <param name="lineInfo">Line information.</param>        
         /// <param name="context">Parse context.</param>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             // The keyword table holds "equ" as 0, "gte" as 1, "lte" as 2 and "none" as 3. Any
             // other operator text, such as "lt" or "gt", fails the lookup and is reported as
             // unknown.
@@ -46,7 +46,7 @@ namespace Dalronia.Attributes {
     /// <summary>
     /// Keyword parser for page border art values.
     /// </summary>
-    internal class PageBorderArt : AttributeParserBase {
+    internal class PageBorderArt : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// apples.
         public const int Apples = 191;
         /// archedScallops.
@@ -430,7 +430,7 @@ namespace Dalronia.Attributes {
         /// zigZagStitch.
         public const int ZigZagStitch = 190;
         /// Keyword table of the page border art values.
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { Apples, "apples", ArchedScallops, "archedScallops", BabyPacifier, "babyPacifier", BabyRattle, "babyRattle", Balloons3Colors, "balloons3Colors", BalloonsHotAir, "balloonsHotAir", BasicBlackDashes, "basicBlackDashes", BasicBlackDots, "basicBlackDots", BasicBlackSquares, "basicBlackSquares", BasicThinLines, "basicThinLines", BasicWhiteDashes, "basicWhiteDashes", BasicWhiteDots, "basicWhiteDots", BasicWhiteSquares, "basicWhiteSquares", BasicWideInline, "basicWideInline", BasicWideMidline, "basicWideMidline", BasicWideOutline, "basicWideOutline", Bats, "bats", Birds, "birds", BirdsFlight, "birdsFlight", Cabins, "cabins", CakeSlice, "cakeSlice", CandyCorn, "candyCorn", CelticKnotwork, "celticKnotwork", CertificateBanner, "certificateBanner", ChainLink, "chainLink", ChampagneBottle, "champagneBottle", CheckedBarBlack, "checkedBarBlack", CheckedBarColor, "checkedBarColor", Checkered, "checkered", ChristmasTree, "christmasTree", CirclesLines, "circlesLines", CirclesRectangles, "circlesRectangles", ClassicalWave, "classicalWave", Clocks, "clocks", Compass, "compass", Confetti, "confetti", ConfettiGrays, "confettiGrays", ConfettiOutline, "confettiOutline", ConfettiStreamers, "confettiStreamers", ConfettiWhite, "confettiWhite", CornerTriangles, "cornerTriangles", CouponCutoutDashes, "couponCutoutDashes", CouponCutoutDots, "couponCutoutDots", CrazyMaze, "crazyMaze", CreaturesButterfly, "creaturesButterfly", CreaturesFish, "creaturesFish", CreaturesInsects, "creaturesInsects", CreaturesLadyBug, "creaturesLadyBug", CrossStitch, "crossStitch", Cup, "cup", DashDotStroked, "dashDotStroked", Dashed, "dashed", DashSmallGap, "dashSmallGap", DecoArch, "decoArch", DecoArchColor, "decoArchColor", DecoBlocks, "decoBlocks", DiamondsGray, "diamondsGray", DotDash, "dotDash", DotDotDash, "dotDotDash", Dotted, "dotted", Dotted, "dot", Double, "double", DoubleD, "doubleD", DoubleDiamonds, "doubleDiamonds", DoubleWave, "doubleWave", Earth1, "earth1", Earth2, "earth2", EclipsingSquares1, "eclipsingSquares1", EclipsingSquares2, "eclipsingSquares2", EggsBlack, "eggsBlack", Fans, "fans", Film, "film", Firecrackers, "firecrackers", FlowersBlockPrint, "flowersBlockPrint", FlowersDaisies, "flowersDaisies", FlowersModern1, "flowersModern1", FlowersModern2, "flowersModern2", FlowersPansy, "flowersPansy", FlowersRedRose, "flowersRedRose", FlowersRoses, "flowersRoses", FlowersTeacup, "flowersTeacup", FlowersTiny, "flowersTiny", Gems, "gems", GingerbreadMan, "gingerbreadMan", Gradient, "gradient", Handmade1, "handmade1", Handmade2, "handmade2", HeartBalloon, "heartBalloon", HeartGray, "heartGray", Hearts, "hearts", HeebieJeebies, "heebieJeebies", Holly, "holly", HouseFunky, "houseFunky", Hypnotic, "hypnotic", IceCreamCones, "iceCreamCones", Inset, "inset", LightBulb, "lightBulb", Lightning1, "lightning1", Lightning2, "lightning2", MapleLeaf, "mapleLeaf", MapleMuffins, "mapleMuffins", MapPins, "mapPins", Marquee, "marquee", MarqueeToothed, "marqueeToothed", Moons, "moons", Mosaic, "mosaic", MusicNotes, "musicNotes", Nil, "nil", None, "none", Northwest, "northwest", Outset, "outset", Ovals, "ovals", Packages, "packages", PalmsBlack, "palmsBlack", PalmsColor, "palmsColor", PaperClips, "paperClips", Papyrus, "papyrus", PartyFavor, "partyFavor", PartyGlass, "partyGlass", Pencils, "pencils", People, "people", PeopleHats, "peopleHats", PeopleWaving, "peopleWaving", Poinsettias, "poinsettias", PostageStamp, "postageStamp", Pumpkin1, "pumpkin1", PushPinNote1, "pushPinNote1", PushPinNote2, "pushPinNote2", Pyramids, "pyramids", PyramidsAbove, "pyramidsAbove", Quadrants, "quadrants", Rings, "rings", Safari, "safari", Sawtooth, "sawtooth", SawtoothGray, "sawtoothGray", ScaredCat, "scaredCat", Seattle, "seattle", ShadowedSquares, "shadowedSquares", SharksTeeth, "sharksTeeth", ShorebirdTracks, "shorebirdTracks", Single, "single", Skyrocket, "skyrocket", SnowflakeFancy, "snowflakeFancy", Snowflakes, "snowflakes", Sombrero, "sombrero", Southwest, "southwest", Stars, "stars", Stars3d, "stars3d", StarsBlack, "starsBlack", StarsShadowed, "starsShadowed", StarsTop, "starsTop", Sun, "sun", Swirligig, "swirligig", Thick, "thick", ThickThinLargeGap, "thickThinLargeGap", ThickThinMediumGap, "thickThinMediumGap", ThickThinSmallGap, "thickThinSmallGap", ThinThickLargeGap, "thinThickLargeGap", ThinThickMediumGap, "thinThickMediumGap", ThinThickSmallGap, "thinThickSmallGap", ThinThickThinLargeGap, "thinThickThinLargeGap", ThinThickThinMediumGap, "thinThickThinMediumGap", ThinThickThinSmallGap, "thinThickThinSmallGap", ThreeDEmboss, "threeDEmboss", ThreeDEngrave, "threeDEngrave", TornPaper, "tornPaper", TornPaperBlack, "tornPaperBlack", Trees, "trees", TriangleParty, "triangleParty", Triangles, "triangles", Tribal1, "tribal1", Tribal2, "tribal2", Tribal3, "tribal3", Tribal4, "tribal4", Tribal5, "tribal5", Tribal6, "tribal6", Triple, "triple", TwistedLines1, "twistedLines1", TwistedLines2, "twistedLines2", Vine, "vine", Wave, "wave", Waveline, "waveline", WeavingAngles, "weavingAngles", WeavingBraid, "weavingBraid", WeavingRibbon, "weavingRibbon", WeavingStrips, "weavingStrips", WhiteFlowers, "whiteFlowers", Woodwork, "woodwork", XIllusions, "xIllusions", ZanyTriangles, "zanyTriangles", ZigZag, "zigZag", ZigZagStitch, "zigZagStitch"       });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { Apples, "apples", ArchedScallops, "archedScallops", BabyPacifier, "babyPacifier", BabyRattle, "babyRattle", Balloons3Colors, "balloons3Colors", BalloonsHotAir, "balloonsHotAir", BasicBlackDashes, "basicBlackDashes", BasicBlackDots, "basicBlackDots", BasicBlackSquares, "basicBlackSquares", BasicThinLines, "basicThinLines", BasicWhiteDashes, "basicWhiteDashes", BasicWhiteDots, "basicWhiteDots", BasicWhiteSquares, "basicWhiteSquares", BasicWideInline, "basicWideInline", BasicWideMidline, "basicWideMidline", BasicWideOutline, "basicWideOutline", Bats, "bats", Birds, "birds", BirdsFlight, "birdsFlight", Cabins, "cabins", CakeSlice, "cakeSlice", CandyCorn, "candyCorn", CelticKnotwork, "celticKnotwork", CertificateBanner, "certificateBanner", ChainLink, "chainLink", ChampagneBottle, "champagneBottle", CheckedBarBlack, "checkedBarBlack", CheckedBarColor, "checkedBarColor", Checkered, "checkered", ChristmasTree, "christmasTree", CirclesLines, "circlesLines", CirclesRectangles, "circlesRectangles", ClassicalWave, "classicalWave", Clocks, "clocks", Compass, "compass", Confetti, "confetti", ConfettiGrays, "confettiGrays", ConfettiOutline, "confettiOutline", ConfettiStreamers, "confettiStreamers", ConfettiWhite, "confettiWhite", CornerTriangles, "cornerTriangles", CouponCutoutDashes, "couponCutoutDashes", CouponCutoutDots, "couponCutoutDots", CrazyMaze, "crazyMaze", CreaturesButterfly, "creaturesButterfly", CreaturesFish, "creaturesFish", CreaturesInsects, "creaturesInsects", CreaturesLadyBug, "creaturesLadyBug", CrossStitch, "crossStitch", Cup, "cup", DashDotStroked, "dashDotStroked", Dashed, "dashed", DashSmallGap, "dashSmallGap", DecoArch, "decoArch", DecoArchColor, "decoArchColor", DecoBlocks, "decoBlocks", DiamondsGray, "diamondsGray", DotDash, "dotDash", DotDotDash, "dotDotDash", Dotted, "dotted", Dotted, "dot", Double, "double", DoubleD, "doubleD", DoubleDiamonds, "doubleDiamonds", DoubleWave, "doubleWave", Earth1, "earth1", Earth2, "earth2", EclipsingSquares1, "eclipsingSquares1", EclipsingSquares2, "eclipsingSquares2", EggsBlack, "eggsBlack", Fans, "fans", Film, "film", Firecrackers, "firecrackers", FlowersBlockPrint, "flowersBlockPrint", FlowersDaisies, "flowersDaisies", FlowersModern1, "flowersModern1", FlowersModern2, "flowersModern2", FlowersPansy, "flowersPansy", FlowersRedRose, "flowersRedRose", FlowersRoses, "flowersRoses", FlowersTeacup, "flowersTeacup", FlowersTiny, "flowersTiny", Gems, "gems", GingerbreadMan, "gingerbreadMan", Gradient, "gradient", Handmade1, "handmade1", Handmade2, "handmade2", HeartBalloon, "heartBalloon", HeartGray, "heartGray", Hearts, "hearts", HeebieJeebies, "heebieJeebies", Holly, "holly", HouseFunky, "houseFunky", Hypnotic, "hypnotic", IceCreamCones, "iceCreamCones", Inset, "inset", LightBulb, "lightBulb", Lightning1, "lightning1", Lightning2, "lightning2", MapleLeaf, "mapleLeaf", MapleMuffins, "mapleMuffins", MapPins, "mapPins", Marquee, "marquee", MarqueeToothed, "marqueeToothed", Moons, "moons", Mosaic, "mosaic", MusicNotes, "musicNotes", Nil, "nil", None, "none", Northwest, "northwest", Outset, "outset", Ovals, "ovals", Packages, "packages", PalmsBlack, "palmsBlack", PalmsColor, "palmsColor", PaperClips, "paperClips", Papyrus, "papyrus", PartyFavor, "partyFavor", PartyGlass, "partyGlass", Pencils, "pencils", People, "people", PeopleHats, "peopleHats", PeopleWaving, "peopleWaving", Poinsettias, "poinsettias", PostageStamp, "postageStamp", Pumpkin1, "pumpkin1", PushPinNote1, "pushPinNote1", PushPinNote2, "pushPinNote2", Pyramids, "pyramids", PyramidsAbove, "pyramidsAbove", Quadrants, "quadrants", Rings, "rings", Safari, "safari", Sawtooth, "sawtooth", SawtoothGray, "sawtoothGray", ScaredCat, "scaredCat", Seattle, "seattle", ShadowedSquares, "shadowedSquares", SharksTeeth, "sharksTeeth", ShorebirdTracks, "shorebirdTracks", Single, "single", Skyrocket, "skyrocket", SnowflakeFancy, "snowflakeFancy", Snowflakes, "snowflakes", Sombrero, "sombrero", Southwest, "southwest", Stars, "stars", Stars3d, "stars3d", StarsBlack, "starsBlack", StarsShadowed, "starsShadowed", StarsTop, "starsTop", Sun, "sun", Swirligig, "swirligig", Thick, "thick", ThickThinLargeGap, "thickThinLargeGap", ThickThinMediumGap, "thickThinMediumGap", ThickThinSmallGap, "thickThinSmallGap", ThinThickLargeGap, "thinThickLargeGap", ThinThickMediumGap, "thinThickMediumGap", ThinThickSmallGap, "thinThickSmallGap", ThinThickThinLargeGap, "thinThickThinLargeGap", ThinThickThinMediumGap, "thinThickThinMediumGap", ThinThickThinSmallGap, "thinThickThinSmallGap", ThreeDEmboss, "threeDEmboss", ThreeDEngrave, "threeDEngrave", TornPaper, "tornPaper", TornPaperBlack, "tornPaperBlack", Trees, "trees", TriangleParty, "triangleParty", Triangles, "triangles", Tribal1, "tribal1", Tribal2, "tribal2", Tribal3, "tribal3", Tribal4, "tribal4", Tribal5, "tribal5", Tribal6, "tribal6", Triple, "triple", TwistedLines1, "twistedLines1", TwistedLines2, "twistedLines2", Vine, "vine", Wave, "wave", Waveline, "waveline", WeavingAngles, "weavingAngles", WeavingBraid, "weavingBraid", WeavingRibbon, "weavingRibbon", WeavingStrips, "weavingStrips", WhiteFlowers, "whiteFlowers", Woodwork, "woodwork", XIllusions, "xIllusions", ZanyTriangles, "zanyTriangles", ZigZag, "zigZag", ZigZagStitch, "zigZagStitch"       });
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -449,7 +449,7 @@ namespace Dalronia.Attributes {
         /// <param name="node">Tag attribute object.</param>        
         /// <param name="lineInfo">Line information.</param>        
         /// <param name="context">Parse context.</param>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             // In the PageBorderArt table, "apples" maps to 191, above every other code (1 to 190).
             // "dotted" and "dot" both give Dotted (59). "nil" (106) and "none" (107) stay separate
             // codes here, unlike in the border line style table.
@@ -459,7 +459,7 @@ namespace Dalronia.Attributes {
     /// <summary>
     /// Keyword parser for string boolean values.
     /// </summary>
-    internal class BooleanValue2 : AttributeParserBase {
+    internal class BooleanValue2 : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// f.
         public const int ShortFalse = 0;
         /// false.
@@ -469,7 +469,7 @@ namespace Dalronia.Attributes {
         /// true.
         public const int True = 3;
         /// Keyword table of the string boolean values.
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { ShortFalse, "f", False, "false", ShortTrue, "t", True, "true"            });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { ShortFalse, "f", False, "false", ShortTrue, "t", True, "true"            });
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -488,7 +488,7 @@ namespace Dalronia.Attributes {
         /// <param name="node">Tag attribute object.</param>        
         /// <param name="lineInfo">Line information.</param>        
         /// <param name="context">Parse context.</param>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             // In BooleanValue2, "f" gives 0, "false" gives 1, "t" gives 2 and "true" gives 3.
             // Short and long forms keep distinct codes, so a consumer must treat 0 and 1 as false
             // and 2 and 3 as true rather than testing against a single value.
@@ -498,7 +498,7 @@ namespace Dalronia.Attributes {
     /// <summary>
     /// Keyword parser for cell border style values.
     /// </summary>
-    internal class CellBorderStyle : AttributeParserBase {
+    internal class CellBorderStyle : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// dashDot.
         public const int DashDot = 0;
         /// dashDotDot.
@@ -528,7 +528,7 @@ namespace Dalronia.Attributes {
         /// thin.
         public const int Thin = 13;
         /// Keyword table of the cell border style values.
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { DashDot, "dashDot", DashDotDot, "dashDotDot", Dashed, "dashed", Dotted, "dotted", Double, "double", Hair, "hair", Medium, "medium", MediumDashDot, "mediumDashDot", MediumDashDotDot, "mediumDashDotDot", MediumDashed, "mediumDashed", None, "none", SlantDashDot, "slantDashDot", Thick, "thick", Thin, "thin"      });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { DashDot, "dashDot", DashDotDot, "dashDotDot", Dashed, "dashed", Dotted, "dotted", Double, "double", Hair, "hair", Medium, "medium", MediumDashDot, "mediumDashDot", MediumDashDotDot, "mediumDashDotDot", MediumDashed, "mediumDashed", None, "none", SlantDashDot, "slantDashDot", Thick, "thick", Thin, "thin"      });
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -547,7 +547,7 @@ namespace Dalronia.Attributes {
         /// <param name="node">Tag attribute object.</param>        
         /// <param name="lineInfo">Line information.</param>        
         /// <param name="context">Parse context.</param>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             // The cell border style codes run from 0 ("dashDot") to 13 ("thin") in the
             // alphabetical order of their keywords. "none" is 10, not 0.
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
@@ -556,7 +556,7 @@ namespace Dalronia.Attributes {
     /// <summary>
     /// Keyword parser for border line style values.
     /// </summary>
-    internal class BorderLineStyle : AttributeParserBase {
+    internal class BorderLineStyle : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// dash.
         public const int Dash = 27;
         /// dashDotDot.
@@ -612,7 +612,7 @@ namespace Dalronia.Attributes {
         /// wave.
         public const int Wave = 26;
         /// Keyword table of the border line style values.
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { Dash, "dash", DashDotDot, "dashDotDot", DashDotStroked, "dashDotStroked", DashedSmall, "dashedSmall", Dot, "dot", DotDash, "dotDash", Double, "double", DoubleWave, "doubleWave", Hairline, "hairline", HtmlInset, "HTMLInset", HtmlOutset, "HTMLOutset", None, "none",        None, "nil", Single, "single", Thick, "thick", ThickBetweenThin, "thickBetweenThin", ThickBetweenThinLarge, "thickBetweenThinLarge", ThickBetweenThinSmall, "thickBetweenThinSmall", ThickThin, "thickThin", ThickThinLarge, "thickThinLarge", ThickThinSmall, "thickThinSmall", ThinThick, "thinThick", ThinThickLarge, "thinThickLarge", ThinThickSmall, "thinThickSmall", ThreeDEmboss, "threeDEmboss", ThreeDEngrave, "threeDEngrave", Triple, "triple", Wave, "wave"      });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { Dash, "dash", DashDotDot, "dashDotDot", DashDotStroked, "dashDotStroked", DashedSmall, "dashedSmall", Dot, "dot", DotDash, "dotDash", Double, "double", DoubleWave, "doubleWave", Hairline, "hairline", HtmlInset, "HTMLInset", HtmlOutset, "HTMLOutset", None, "none",        None, "nil", Single, "single", Thick, "thick", ThickBetweenThin, "thickBetweenThin", ThickBetweenThinLarge, "thickBetweenThinLarge", ThickBetweenThinSmall, "thickBetweenThinSmall", ThickThin, "thickThin", ThickThinLarge, "thickThinLarge", ThickThinSmall, "thickThinSmall", ThinThick, "thinThick", ThinThickLarge, "thinThickLarge", ThinThickSmall, "thinThickSmall", ThreeDEmboss, "threeDEmboss", ThreeDEngrave, "threeDEngrave", Triple, "triple", Wave, "wave"      });
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -631,7 +631,7 @@ namespace Dalronia.Attributes {
         /// <param name="node">Tag attribute object.</param>        
         /// <param name="lineInfo">Line information.</param>        
         /// <param name="context">Parse context.</param>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             // In the BorderLineStyle table, "dash" maps to 27 and the other keywords run from 1 to
             // 26. "none" and "nil" both give None (11), so the two inputs cannot be told apart
             // after parsing. "HTMLInset" and "HTMLOutset" keep their upper-case spelling in the
@@ -642,7 +642,7 @@ namespace Dalronia.Attributes {
     /// <summary>
     /// Keyword parser for border display scope values.
     /// </summary>
-    internal class BorderDisplayScope : AttributeParserBase {
+    internal class BorderDisplayScope : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// all.
         public const int All = 4;
         /// left.
@@ -652,7 +652,7 @@ namespace Dalronia.Attributes {
         /// right.
         public const int Right = 3;
         /// Keyword table of the border display scope values.
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { All, "all", Left, "left", None, "none", Right, "right"       });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { All, "all", Left, "left", None, "none", Right, "right"       });
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -671,7 +671,7 @@ namespace Dalronia.Attributes {
         /// <param name="node">Tag attribute object.</param>        
         /// <param name="lineInfo">Line information.</param>        
         /// <param name="context">Parse context.</param>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             // In BorderDisplayScope, All is 4 while left, none and right use 1 to 3. The range is
             // 1 to 4, and no keyword in that table yields 0.
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
@@ -680,7 +680,7 @@ namespace Dalronia.Attributes {
     /// <summary>
     /// Keyword parser for relative position values.
     /// </summary>
-    internal class RelativePosition : AttributeParserBase {
+    internal class RelativePosition : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// after.
         public const int After = 0;
         /// before.
@@ -688,7 +688,7 @@ namespace Dalronia.Attributes {
         /// repeat.
         public const int Repeat = 2;
         /// Keyword table of the relative position values.
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { After, "after", Before, "before", Repeat, "repeat"               });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { After, "after", Before, "before", Repeat, "repeat"               });
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -707,7 +707,7 @@ namespace Dalronia.Attributes {
         /// <param name="node">Tag attribute object.</param>        
         /// <param name="lineInfo">Line information.</param>        
         /// <param name="context">Parse context.</param>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             // The relative position codes are 0 for "after", 1 for "before" and 2 for "repeat".
             // Any other text is reported as unknown.
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
@@ -718,7 +718,7 @@ namespace Dalronia.Attributes {
     /// rather than letters. "--", "-+" and "+-" are the only accepted spellings; any other sign
     /// pair is reported as unknown.
     /// </summary>
-    internal class SignCombination : AttributeParserBase {
+    internal class SignCombination : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Code 0 stands for the keyword "--".
         /// </summary>
@@ -729,7 +729,7 @@ namespace Dalronia.Attributes {
         /// The array alternates a code and its keyword. A code without its keyword, or a keyword
         /// without its code, would shift every later pair out of step.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{DoubleMinus, "--", MinusPlus, "-+", PlusMinus, "+-"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{DoubleMinus, "--", MinusPlus, "-+", PlusMinus, "+-"});
         public SignCombination() {
         }
         internal SignCombination(Tag target, Tag parent) : base(target, parent) {
@@ -738,7 +738,7 @@ namespace Dalronia.Attributes {
         /// When the value is not one of the three sign pairs, it goes to ReportUnknownValue
         /// together with the line information.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
@@ -746,7 +746,7 @@ namespace Dalronia.Attributes {
     /// The codes start at 1, not 0. Page is 1, text wrapping is 2 and column is 3, so no keyword
     /// here yields 0.
     /// </summary>
-    internal class BreakType : AttributeParserBase {
+    internal class BreakType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int Column = 3;
         public const int Page = 1;
         public const int TextWrapping = 2;
@@ -754,7 +754,7 @@ namespace Dalronia.Attributes {
         /// "textWrapping" and "text-wrapping" both map to TextWrapping. A consumer therefore sees
         /// code 2 for either spelling and cannot tell which one the markup used.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Column, "column", Page, "page", TextWrapping, "textWrapping", TextWrapping, "text-wrapping"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Column, "column", Page, "page", TextWrapping, "textWrapping", TextWrapping, "text-wrapping"});
         public BreakType() {
         }
         internal BreakType(Tag target, Tag parent) : base(target, parent) {
@@ -763,7 +763,7 @@ namespace Dalronia.Attributes {
         /// When the keyword lookup fails, the value is reported as unknown instead of being left
         /// unset.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
@@ -772,7 +772,7 @@ namespace Dalronia.Attributes {
     /// Billions is 0 and Trillions is 8, but Hundreds is 2 and Thousands is 7. Codes must not be
     /// compared to rank magnitudes.
     /// </summary>
-    internal class NumberScale : AttributeParserBase {
+    internal class NumberScale : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int Billions = 0;
         public const int HundredMillions = 1;
         public const int Hundreds = 2;
@@ -785,7 +785,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// The table has nine pairs, covering codes 0 to 8 with exactly one keyword each.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Billions, "billions", HundredMillions, "hundredMillions", Hundreds, "hundreds", HundredThousands, "hundredThousands", Millions, "millions", TenMillions, "tenMillions", TenThousands, "tenThousands", Thousands, "thousands", Trillions, "trillions"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Billions, "billions", HundredMillions, "hundredMillions", Hundreds, "hundreds", HundredThousands, "hundredThousands", Millions, "millions", TenMillions, "tenMillions", TenThousands, "tenThousands", Thousands, "thousands", Trillions, "trillions"});
         public NumberScale() {
         }
         internal NumberScale(Tag target, Tag parent) : base(target, parent) {
@@ -793,18 +793,18 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// An unlisted scale, such as "tens", is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
     /// <summary>
     /// The codes are 0 for "auto", 1 for "autoNoTable" and 2 for "manual".
     /// </summary>
-    internal class AutoFitBehavior : AttributeParserBase {
+    internal class AutoFitBehavior : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int Auto = 0;
         public const int AutoNoTable = 1;
         public const int Manual = 2;
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Auto, "auto", AutoNoTable, "autoNoTable", Manual, "manual"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Auto, "auto", AutoNoTable, "autoNoTable", Manual, "manual"});
         public AutoFitBehavior() {
         }
         internal AutoFitBehavior(Tag target, Tag parent) : base(target, parent) {
@@ -812,7 +812,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Any other autofit keyword is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
@@ -820,7 +820,7 @@ namespace Dalronia.Attributes {
     /// The codes are alphabetical by keyword, from 0 ("gregorian") to 12 ("thai"). "none" is 10, so
     /// it is not the zero value.
     /// </summary>
-    internal class CalendarType : AttributeParserBase {
+    internal class CalendarType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int Gregorian = 0;
         public const int GregorianArabic = 1;
         public const int GregorianMeFrench = 2;
@@ -837,7 +837,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each calendar has exactly one keyword; no alternate spelling is accepted.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Gregorian, "gregorian", GregorianArabic, "gregorianArabic", GregorianMeFrench, "gregorianMeFrench", GregorianUs, "gregorianUs", GregorianXlitEnglish, "gregorianXlitEnglish", GregorianXlitFrench, "gregorianXlitFrench", Hebrew, "hebrew", Hijri, "hijri", Japan, "japan", Korea, "korea", None, "none", Taiwan, "taiwan", Thai, "thai"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Gregorian, "gregorian", GregorianArabic, "gregorianArabic", GregorianMeFrench, "gregorianMeFrench", GregorianUs, "gregorianUs", GregorianXlitEnglish, "gregorianXlitEnglish", GregorianXlitFrench, "gregorianXlitFrench", Hebrew, "hebrew", Hijri, "hijri", Japan, "japan", Korea, "korea", None, "none", Taiwan, "taiwan", Thai, "thai"});
         public CalendarType() {
         }
         internal CalendarType(Tag target, Tag parent) : base(target, parent) {
@@ -845,19 +845,19 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// An unlisted calendar name is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
     /// <summary>
     /// The codes are 0 for "above", 1 for "below", 2 for "left" and 3 for "right".
     /// </summary>
-    internal class LabelPosition : AttributeParserBase {
+    internal class LabelPosition : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int Above = 0;
         public const int Below = 1;
         public const int Left = 2;
         public const int Right = 3;
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Above, "above", Below, "below", Left, "left", Right, "right"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Above, "above", Below, "below", Left, "left", Right, "right"});
         public LabelPosition() {
         }
         internal LabelPosition(Tag target, Tag parent) : base(target, parent) {
@@ -865,18 +865,18 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Any other position keyword is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
     /// <summary>
     /// The codes are 0 for "asDisplayed", 1 for "atEnd" and 2 for "none".
     /// </summary>
-    internal class NotePlacement : AttributeParserBase {
+    internal class NotePlacement : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int AsDisplayed = 0;
         public const int AtEnd = 1;
         public const int None = 2;
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{AsDisplayed, "asDisplayed", AtEnd, "atEnd", None, "none"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{AsDisplayed, "asDisplayed", AtEnd, "atEnd", None, "none"});
         public NotePlacement() {
         }
         internal NotePlacement(Tag target, Tag parent) : base(target, parent) {
@@ -884,7 +884,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// An unlisted placement is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
@@ -892,12 +892,12 @@ namespace Dalronia.Attributes {
     /// The codes are 0 for "array", 1 for "dataTable", 2 for "normal" and 3 for "shared". "normal"
     /// is 2, not 0.
     /// </summary>
-    internal class FormulaKind : AttributeParserBase {
+    internal class FormulaKind : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int Array = 0;
         public const int DataTable = 1;
         public const int Normal = 2;
         public const int Shared = 3;
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Array, "array", DataTable, "dataTable", Normal, "normal", Shared, "shared"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Array, "array", DataTable, "dataTable", Normal, "normal", Shared, "shared"});
         public FormulaKind() {
         }
         internal FormulaKind(Tag target, Tag parent) : base(target, parent) {
@@ -905,7 +905,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Any other formula kind is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
@@ -914,7 +914,7 @@ namespace Dalronia.Attributes {
     /// that compares these values must use the constants, not assume alphabetical or zero-based
     /// order.
     /// </summary>
-    internal class CellDataType : AttributeParserBase {
+    internal class CellDataType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int Boolean = 6;
         public const int Error = 1;
         public const int InlineString = 2;
@@ -926,7 +926,7 @@ namespace Dalronia.Attributes {
         /// "inlineStr" is spelled out in full. A value like "boolean" or "number" is therefore
         /// reported as unknown.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Boolean, "b", Error, "e", InlineString, "inlineStr", Number, "n", SharedString, "s", Text, "str"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Boolean, "b", Error, "e", InlineString, "inlineStr", Number, "n", SharedString, "s", Text, "str"});
         public CellDataType() {
         }
         internal CellDataType(Tag target, Tag parent) : base(target, parent) {
@@ -934,7 +934,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// A cell type outside the six short keywords is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
@@ -942,7 +942,7 @@ namespace Dalronia.Attributes {
     /// The eighteen rule codes run from 0 to 17 in alphabetical order of their keywords, with one
     /// keyword per code.
     /// </summary>
-    internal class ConditionalFormatRule : AttributeParserBase {
+    internal class ConditionalFormatRule : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int AboveAverage = 0;
         public const int BeginsWith = 1;
         public const int CellIs = 2;
@@ -965,7 +965,7 @@ namespace Dalronia.Attributes {
         /// The "not" variants take their own codes (12 to 14) rather than being paired with their
         /// positive forms. For example, ContainsText is 6 and NotContainsText is 14.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{AboveAverage, "aboveAverage", BeginsWith, "beginsWith", CellIs, "cellIs", ColorScale, "colorScale", ContainsBlanks, "containsBlanks", ContainsErrors, "containsErrors", ContainsText, "containsText", DataBar, "dataBar", DuplicateValues, "duplicateValues", EndsWith, "endsWith", Expression, "expression", IconSet, "iconSet", NotContainsBlanks, "notContainsBlanks", NotContainsErrors, "notContainsErrors", NotContainsText, "notContainsText", TimePeriod, "timePeriod", Top10, "top10", UniqueValues, "uniqueValues"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{AboveAverage, "aboveAverage", BeginsWith, "beginsWith", CellIs, "cellIs", ColorScale, "colorScale", ContainsBlanks, "containsBlanks", ContainsErrors, "containsErrors", ContainsText, "containsText", DataBar, "dataBar", DuplicateValues, "duplicateValues", EndsWith, "endsWith", Expression, "expression", IconSet, "iconSet", NotContainsBlanks, "notContainsBlanks", NotContainsErrors, "notContainsErrors", NotContainsText, "notContainsText", TimePeriod, "timePeriod", Top10, "top10", UniqueValues, "uniqueValues"});
         public ConditionalFormatRule() {
         }
         internal ConditionalFormatRule(Tag target, Tag parent) : base(target, parent) {
@@ -973,7 +973,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// An unlisted rule type is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }
@@ -981,7 +981,7 @@ namespace Dalronia.Attributes {
     /// The codes run from 0 ("formula") to 5 ("percentile") in alphabetical order of their
     /// keywords.
     /// </summary>
-    internal class ConditionalValueType : AttributeParserBase {
+    internal class ConditionalValueType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         public const int Formula = 0;
         public const int Max = 1;
         public const int Min = 2;
@@ -991,7 +991,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// "percent" (4) and "percentile" (5) are separate entries with separate codes.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Formula, "formula", Max, "max", Min, "min", Num, "num", Percent, "percent", Percentile, "percentile"});
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[]{Formula, "formula", Max, "max", Min, "min", Num, "num", Percent, "percent", Percentile, "percentile"});
         public ConditionalValueType() {
         }
         internal ConditionalValueType(Tag target, Tag parent) : base(target, parent) {
@@ -999,7 +999,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Any other value type is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
+        public override void Parse(NumberReader state, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context) {
             if (!TryParseKeyword(state, node, keywords)) ReportUnknownValue(state, node, lineInfo, context);
         }
     }

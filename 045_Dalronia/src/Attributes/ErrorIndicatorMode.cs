@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Error indicator keywords. "noIndicator" (1) and "none" (2) are separate keywords with
     /// separate codes.
     /// </summary>
-    class ErrorIndicatorMode : AttributeParserBase
+    class ErrorIndicatorMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int All = 0;
@@ -21,7 +21,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Pairs are code then keyword, and each code must equal its constant.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "all", 1, "noIndicator", 2, "none" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "all", 1, "noIndicator", 2, "none" });
 
         public ErrorIndicatorMode() { }
 
@@ -31,7 +31,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Other text goes to ReportUnknownValue.
             if (!TryParseKeyword(context, node, keywords))

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "freeze", "hold", "remove" and "transition" to 0 through 3; anything else is reported.
 /// </summary>
-internal class FillBehaviorKind : AttributeParserBase
+internal class FillBehaviorKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Freeze = 0;
     public const int Hold = 1;
@@ -18,7 +18,7 @@ internal class FillBehaviorKind : AttributeParserBase
     /// Table numbers must equal the constants of the same name, since callers compare the parsed
     /// value with them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "freeze",
         1, "hold",
         2, "remove",
@@ -32,7 +32,7 @@ internal class FillBehaviorKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

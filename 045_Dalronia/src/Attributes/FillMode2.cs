@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a fill mode keyword. "cycle", "repeat" and "span" map to codes 0, 1 and 2.
     /// </summary>
-    internal class FillMode2 : AttributeParserBase
+    internal class FillMode2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Cycle = 0;
         public const int Repeat = 1;
@@ -17,7 +17,7 @@ namespace Dalronia.Attributes
         /// The codes here must stay in step with the constants above. For example, "span" gives 2,
         /// which is Span.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "cycle", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "cycle", 
 			1, "repeat", 
 			2, "span"});
         public FillMode2()
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word missing from the table is reported as an unknown value.

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the script kinds a font can be selected for.
   /// </summary>
-  internal class FontScriptKind : AttributeParserBase
+  internal class FontScriptKind : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Font script values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Cs, "cs",
       (Int32) Default, "default",
       (Int32) EastAsia, "eastAsia"
@@ -59,7 +59,7 @@ namespace Dalronia.Attributes
     /// against the constants.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class FrameWrapMode : AttributeParserBase {
+    internal class FrameWrapMode : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Two values: 0 none, 1 square.
         /// </summary>
@@ -14,7 +14,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword, matching the constants.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"none", 1, 
 			"square"});
@@ -27,7 +27,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Wrap modes outside the table are reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

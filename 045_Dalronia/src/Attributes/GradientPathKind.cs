@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the kind of a gradient path.
   /// </summary>
-  internal class GradientPathKind : AttributeParserBase
+  internal class GradientPathKind : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Gradient path values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Linear, "linear",
       (Int32) Path, "path"
     );
@@ -52,7 +52,7 @@ namespace Dalronia.Attributes
     /// Accepts only "linear" (0) and "path" (1); any other gradient name is reported as unknown.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

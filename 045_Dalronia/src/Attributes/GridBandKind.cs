@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "all", "column", "none" and "row" to 0 through 3; anything else is reported.
 /// </summary>
-internal class GridBandKind : AttributeParserBase
+internal class GridBandKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int All = 0;
     public const int Column = 1;
@@ -17,7 +17,7 @@ internal class GridBandKind : AttributeParserBase
     /// <summary>
     /// Table numbers must equal the constants, since callers compare the parsed value against them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "all",
         1, "column",
         2, "none",
@@ -31,7 +31,7 @@ internal class GridBandKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a grid snap mode. Its four words map to codes 0 to 3.
     /// </summary>
-    internal class GridSnapMode : AttributeParserBase
+    internal class GridSnapMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Default = 0;
         public const int Lines = 1;
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes
         /// Each code must match its constant. For example, "linesAndChars" gives 2 and
         /// "snapToChars" gives 3. "default" is an accepted word that gives 0.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "default", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "default", 
 			1, "lines", 
 			2, "linesAndChars", 
 			3, "snapToChars"});
@@ -31,7 +31,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word missing from the table is reported as an unknown value.

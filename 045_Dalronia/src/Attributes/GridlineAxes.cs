@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class GridlineAxes : AttributeParserBase {
+    internal class GridlineAxes : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes follow the alphabetical keywords, so "xy" (2) sits between "x" (1) and "y" (3).
         /// </summary>
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword, and the constants must match.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"none", 1, 
 			"x", 2, 
@@ -31,7 +31,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Other axis values are reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

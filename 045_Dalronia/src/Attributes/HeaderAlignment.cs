@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Header alignment keywords, with two codes: Centered 0 and Match 1.
     /// </summary>
-    class HeaderAlignment : AttributeParserBase
+    class HeaderAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Centered = 0;
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Pairs are code then keyword, and the numbers must match the constants above.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "centered", 1, "match" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "centered", 1, "match" });
 
         public HeaderAlignment() { }
 
@@ -28,7 +28,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A value that is neither keyword is handed to ReportUnknownValue.
             if (!TryParseKeyword(context, node, keywords))

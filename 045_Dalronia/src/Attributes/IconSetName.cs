@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the icon style of a conditional format.
   /// </summary>
-  internal class IconSetName : AttributeParserBase
+  internal class IconSetName : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -100,7 +100,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Icon set values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) ThreeArrows, "3Arrows",
       (Int32) ThreeArrowsGray, "3ArrowsGray",
       (Int32) ThreeFlags, "3Flags",
@@ -147,7 +147,7 @@ namespace Dalronia.Attributes
     /// "3TrafficLights1" must be spelled with their digit; "3TrafficLights" alone is unknown.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -23,7 +23,7 @@ namespace Dalronia.Attributes
 		public const int Undrawn=10;
 		public const int White=11;
 
-		readonly StringSegmentTable<AttributeValueBase> keywords=AttributeDefinition.CreateLooseValueTable
+		readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=AttributeDefinition.CreateLooseValueTable
 		(new object[]{
 			0, "auto",
 			1, "black",
@@ -50,7 +50,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Accepts exactly one keyword from the table, unlike the list parsers.
 		/// </summary>
-		public override void Parse(ParseContext value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
+		public override void Parse(NumberReader value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
 		{
 			if(!TryParseKeyword(value, node, keywords))
 			{

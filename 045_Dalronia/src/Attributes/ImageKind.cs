@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "img" to 0 and "pt" to 1; other values are reported as unknown.
 /// </summary>
-internal class ImageKind : AttributeParserBase
+internal class ImageKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Img = 0;
     public const int Pt = 1;
@@ -16,7 +16,7 @@ internal class ImageKind : AttributeParserBase
     /// Table numbers must stay equal to Img and Pt, since callers test the parsed value against
     /// them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "img",
         1, "pt"
     ] );
@@ -28,7 +28,7 @@ internal class ImageKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -20,7 +20,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Each code must match its constant above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "queryTable", 1, "worksheet", 2, "xml"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "queryTable", 1, "worksheet", 2, "xml"});
 		
 		public ImportSourceAttribute()
 		{
@@ -36,7 +36,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

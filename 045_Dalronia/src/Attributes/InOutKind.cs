@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "in" to 0 and "out" to 1; other values are reported as unknown.
 /// </summary>
-internal class InOutKind : AttributeParserBase
+internal class InOutKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int In = 0;
     public const int Out = 1;
@@ -15,7 +15,7 @@ internal class InOutKind : AttributeParserBase
     /// <summary>
     /// The table numbers must match In and Out, which callers compare the parsed value against.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "in",
         1, "out"
     ] );
@@ -27,7 +27,7 @@ internal class InOutKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

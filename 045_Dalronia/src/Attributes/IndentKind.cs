@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents an indent kind.
   /// </summary>
-  internal class IndentKind : AttributeParserBase
+  internal class IndentKind : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -40,7 +40,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Indent values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Hang, "hang",
       (Int32) Init, "init",
       (Int32) Left, "l",
@@ -72,7 +72,7 @@ namespace Dalronia.Attributes
     /// interchangeable. Single letters "l" and "r" are the only left and right spellings accepted.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

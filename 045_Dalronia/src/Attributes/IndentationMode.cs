@@ -7,13 +7,13 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parses an indentation mode keyword. "indent" is 2 and "margin" is 1.
     /// </summary>
-    internal class IndentationMode : AttributeParserBase
+    internal class IndentationMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Indent = 2;
         /// <summary>
         /// Code 0 is not used. Each code must equal its constant.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 2, "indent", 1, "margin" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 2, "indent", 1, "margin" });
         public const int Margin = 1;
 
         public IndentationMode()
@@ -27,7 +27,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Any value other than the two keywords is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

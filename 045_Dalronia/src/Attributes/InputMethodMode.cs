@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for an input method mode. Eleven words map to codes 0 to 10.
     /// </summary>
-    internal class InputMethodMode : AttributeParserBase
+    internal class InputMethodMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Disabled = 0;
         public const int FullAlpha = 1;
@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
         /// Each code must match its constant. For example, "halfKatakana" gives 6 and "on" gives
         /// 10. "off" and "on" are separate entries, 9 and 10, rather than a flag.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "disabled", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "disabled", 
 			1, "fullAlpha", 
 			2, "fullHangul", 
 			3, "fullKatakana", 
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word not found in the table is reported as an unknown value.

@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
   /// Represents the available paragraph alignment options, which rule how text aligns
   /// between the document's margins.
   /// </summary>
-  internal class JustificationMode : AttributeParserBase
+  internal class JustificationMode : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -73,7 +73,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Paragraph justification values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Both, "both",
       (Int32) Center, "center",
       (Int32) Distribute, "distribute",
@@ -112,7 +112,7 @@ namespace Dalronia.Attributes
     /// in TextAnchorAlignment.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

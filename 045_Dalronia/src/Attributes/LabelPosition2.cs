@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a label position. Short letters and longer words are mixed in one table.
     /// </summary>
-    internal class LabelPosition2 : AttributeParserBase
+    internal class LabelPosition2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Bottom = 0;
         public const int BestFit = 1;
@@ -24,7 +24,7 @@ namespace Dalronia.Attributes
         /// gives 8. "ctr" gives 2, which is Center. The spelled-out side names are not listed, so
         /// they are reported as unknown.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "b", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "b", 
 			1, "bestFit", 
 			2, "ctr", 
 			3, "inBase", 
@@ -42,7 +42,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word not found in the table is reported as an unknown value.

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "ld", "lu", "rd" and "ru" to 0 through 3; anything else is reported.
 /// </summary>
-internal class LandanorDirectionKind : AttributeParserBase
+internal class LandanorDirectionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Ld = 0;
     public const int Lu = 1;
@@ -18,7 +18,7 @@ internal class LandanorDirectionKind : AttributeParserBase
     /// Table numbers must equal the constants, because callers compare the parsed value against
     /// them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable([0, "ld", 1, "lu", 2, "rd", 3, "ru"]);
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable([0, "ld", 1, "lu", 2, "rd", 3, "ru"]);
     public LandanorDirectionKind()
     {
     }
@@ -27,7 +27,7 @@ internal class LandanorDirectionKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

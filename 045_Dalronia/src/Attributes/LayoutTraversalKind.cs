@@ -8,7 +8,7 @@ namespace Dalronia.Attributes;
 /// Maps seventeen traversal keywords to 0 through 16, kept in the same alphabetical order as the
 /// constants.
 /// </summary>
-internal class LayoutTraversalKind : AttributeParserBase
+internal class LayoutTraversalKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int AllAtOnce = 0;
     public const int BreadthByLvl = 1;
@@ -33,7 +33,7 @@ internal class LayoutTraversalKind : AttributeParserBase
     /// would shift every later value and break callers that compare against the constants, so new
     /// keywords should take the next free number, 17.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "allAtOnce",
         1, "breadthByLvl",
         2, "breadthByNode",
@@ -60,7 +60,7 @@ internal class LayoutTraversalKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -20,7 +20,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Round is 1 here but 2 in LineJoinAttribute, so the two codes do not compare.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "flat", 1, "round", 2, "square"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "flat", 1, "round", 2, "square"});
 		
 		public LineCapAttribute()
 		{
@@ -36,7 +36,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

@@ -20,7 +20,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Round is 2 here but 1 in LineCapAttribute.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "bevel", 1, "miter", 2, "round"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "bevel", 1, "miter", 2, "round"});
 		
 		public LineJoinAttribute()
 		{
@@ -36,7 +36,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

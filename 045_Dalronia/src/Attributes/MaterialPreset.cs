@@ -7,7 +7,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parses a material preset keyword into codes 0 to 14. Any other value is reported as unknown.
     /// </summary>
-    internal class MaterialPreset : AttributeParserBase
+    internal class MaterialPreset : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Clear = 0;
         /// <summary>
@@ -15,7 +15,7 @@ namespace Dalronia.Attributes
         /// SoftMetal is "softmetal", all lower case, unlike its neighbours. Keep each code equal to
         /// its constant below.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 
             0, "clear", 1, "dkEdge", 2, "flat", 3, "legacyMatte", 4, "legacyMetal", 5, "legacyPlastic", 6, "legacyWireframe", 7, "matte", 8, "metal", 9, "plastic", 
             10, "powder", 11, "softEdge", 12, "softmetal", 13, "translucentPowder", 14, "warmMatte"
          });
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Tries the keyword table first. Only an unmatched value is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

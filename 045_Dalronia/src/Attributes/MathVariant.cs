@@ -10,7 +10,7 @@ namespace Dalronia.Attributes
     /// and the keyword table must agree: each constant equals the number paired with its keyword in
     /// the table.
     /// </summary>
-    class MathVariant : AttributeParserBase
+    class MathVariant : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int DoubleStruck = 0;
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
         /// The array holds alternating pairs of code and keyword, so "fraktur" yields 1 (Fraktur).
         /// Adding a keyword needs both a pair here and a matching constant above.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "double-struck", 1, "fraktur", 2, "monospace", 3, "roman", 4, "sans-serif", 5, "script" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "double-struck", 1, "fraktur", 2, "monospace", 3, "roman", 4, "sans-serif", 5, "script" });
 
         public MathVariant() { }
 
@@ -39,7 +39,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Text that matches no keyword is handed to the common fallback rather than producing
             // a code here.

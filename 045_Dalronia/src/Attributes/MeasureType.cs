@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Two measure keywords: "area" is 0 and the single letter "w" is 1.
     /// </summary>
-    class MeasureType : AttributeParserBase
+    class MeasureType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Area = 0;
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// The one-letter keyword "w" is a full table entry and maps to W.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "area", 1, "w" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "area", 1, "w" });
 
         public MeasureType() { }
 
@@ -28,7 +28,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Any other text goes to the fallback.
             if (!TryParseKeyword(context, node, keywords))

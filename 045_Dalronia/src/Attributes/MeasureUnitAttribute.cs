@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Each code must match its constant above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "auto", 1, "cust", 2, "percent", 3, "pos", 4, "val"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "auto", 1, "cust", 2, "percent", 3, "pos", 4, "val"});
 		
 		public MeasureUnitAttribute()
 		{
@@ -41,7 +41,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Text outside the five keywords is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// Parses how missing values are shown into codes 0 to 3. Any other value is reported as
     /// unknown.
     /// </summary>
-    internal class MissingValueDisplay : AttributeParserBase
+    internal class MissingValueDisplay : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Blank = 0;
         public const int Dash = 1;
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes
         /// The keyword "NA" is upper case while the others are lower case. Codes 0 to 3 must equal
         /// the constants around the table.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "blank", 1, "dash", 2, "displayed", 3, "NA" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "blank", 1, "dash", 2, "displayed", 3, "NA" });
         public const int Displayed = 2;
         public const int NotApplicable = 3;
 
@@ -31,7 +31,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

@@ -16,7 +16,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Accepts a list of the boolean names; any leftover text reports the value as unknown.
 		/// </summary>
-		public override void Parse(ParseContext value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
+		public override void Parse(NumberReader value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
 		{
 			if(!TryReadAttributeList(value, node, BooleanValue.BooleanNames))
 			{

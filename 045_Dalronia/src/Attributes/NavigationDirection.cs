@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a navigation direction: "next" or "prev".
     /// </summary>
-    internal class NavigationDirection : AttributeParserBase
+    internal class NavigationDirection : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Next = 0;
         public const int Prev = 1;
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes
         /// The codes must equal Next = 0 and Prev = 1. Only the short "prev" is accepted, so
         /// "previous" is reported as unknown.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "next", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "next", 
 			1, "prev"});
         public NavigationDirection()
         {
@@ -27,7 +27,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // The unknown-value report runs only when the lookup fails.

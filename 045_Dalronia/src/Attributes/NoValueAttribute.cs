@@ -6,7 +6,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents an attribute value given as a hexadecimal number or as a string.
   /// </summary>
-  internal class NoValueAttribute : AttributeParserBase
+  internal class NoValueAttribute : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region Constructor(s)
 
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
     /// other text falls back to a string.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (
            !

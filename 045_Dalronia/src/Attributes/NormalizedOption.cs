@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents an option given as a number or as a keyword.
   /// </summary>
-  internal class NormalizedOption : AttributeParserBase
+  internal class NormalizedOption : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -95,7 +95,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Option values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Norm, "norm",
       (Int32) Rev, "rev",
       (Int32) Left, "l",
@@ -139,7 +139,7 @@ namespace Dalronia.Attributes
     /// "true", "t", "on", "1" and "yes" all store 14.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       // Order matters. A plain number is tried first, so text such as "0" or "1" is taken as a
       // unitless number before the keyword table is reached, and the table's "0" and "1" entries

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents an org chart option.
   /// </summary>
-  internal class OrgChartOption : AttributeParserBase
+  internal class OrgChartOption : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -65,7 +65,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Organization chart values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) None, "none",
       (Int32) OrgChart, "orgChart",
       (Int32) MaxChildren, "chMax",
@@ -101,7 +101,7 @@ namespace Dalronia.Attributes
     /// here needs its own unused number to stay distinguishable.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

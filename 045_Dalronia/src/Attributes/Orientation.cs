@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for an orientation given as "horz" or "vert".
     /// </summary>
-    internal class Orientation : AttributeParserBase
+    internal class Orientation : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Horizontal = 0;
         public const int Vertical = 1;
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes
         /// Only these abbreviations are accepted, so "horizontal" is reported as unknown. The codes
         /// must equal Horizontal = 0 and Vertical = 1.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "horz", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "horz", 
 			1, "vert"});
         public Orientation()
         {
@@ -27,7 +27,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word not found in the table is reported as an unknown value.

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class OverflowMode : AttributeParserBase {
+    internal class OverflowMode : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Two values only: 0 clip, 1 overflow.
         /// </summary>
@@ -14,7 +14,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword, matching the constants above.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"clip", 1, 
 			"overflow"});
@@ -27,7 +27,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Anything other than the two keywords is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Paper and slide size keywords, coded 0 to 15. The keyword for code 0 starts with a digit, so
     /// the constant is spelled out as ThirtyFiveMm.
     /// </summary>
-    class PaperSize : AttributeParserBase
+    class PaperSize : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// Its keyword is "35mm", which is not a valid C# identifier, hence the spelled-out name.
@@ -54,7 +54,7 @@ namespace Dalronia.Attributes
         /// The keywords keep their own capitals ("A3", "B4ISO", "B5JIS") next to lower-case ones
         /// such as "banner". Each number must match its constant above.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "35mm", 1, "A3", 2, "A4", 3, "B4ISO", 4, "B4JIS", 5, "B5ISO", 6, "B5JIS", 7, "banner", 8, "custom", 9, "hagakiCard", 10, "ledger", 11, "letter", 12, "overhead", 13, "screen16x10", 14, "screen16x9", 15, "screen4x3" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "35mm", 1, "A3", 2, "A4", 3, "B4ISO", 4, "B4JIS", 5, "B5ISO", 6, "B5JIS", 7, "banner", 8, "custom", 9, "hagakiCard", 10, "ledger", 11, "letter", 12, "overhead", 13, "screen16x10", 14, "screen16x9", 15, "screen4x3" });
 
         public PaperSize() { }
 
@@ -64,7 +64,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Sizes outside the list fall through to the fallback.
             if (!TryParseKeyword(context, node, keywords))

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// Parses a fill pattern preset keyword into codes 0 to 53. Any value not in the table is
     /// reported as unknown.
     /// </summary>
-    internal class PatternPreset : AttributeParserBase
+    internal class PatternPreset : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Cross = 0;
         /// <summary>
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes
         /// Every code must equal the constant with the matching name below. Inserting a keyword
         /// shifts every later code unless the constants are renumbered too.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 
             0, "cross", 1, "dashDnDiag", 2, "dashHorz", 3, "dashUpDiag", 4, "dashVert", 5, "diagBrick", 6, "diagCross", 7, "divot", 8, "dkDnDiag", 9, "dkHorz", 
             10, "dkUpDiag", 11, "dkVert", 12, "dnDiag", 13, "dotDmnd", 14, "dotGrid", 15, "horz", 0x10, "horzBrick", 0x11, "lgCheck", 0x12, "lgConfetti", 0x13, "lgGrid", 
             20, "ltDnDiag", 0x15, "ltHorz", 0x16, "ltUpDiag", 0x17, "ltVert", 0x18, "narHorz", 0x19, "narVert", 0x1a, "openDmnd", 0x1b, "pct10", 0x1c, "pct20", 0x1d, "pct25", 
@@ -91,7 +91,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Tries the keyword table first. Only an unmatched value is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

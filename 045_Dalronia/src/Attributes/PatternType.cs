@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Fill pattern keywords. Codes run 1 to 38 and none is 0. Clear, though first alphabetically,
     /// is 38 rather than 0, while every other code follows alphabetical order from 1.
     /// </summary>
-    class PatternType : AttributeParserBase
+    class PatternType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// 38 is one past VertStripe at 37, so Clear does not collide with any other pattern.
@@ -107,7 +107,7 @@ namespace Dalronia.Attributes
         /// Pairs are code then keyword, and "clear" appears first with 38. The code must keep
         /// matching Clear above, or the parsed value and the constant will diverge.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 38, "clear", 1, "diagCross", 2, "diagStripe", 3, "horzCross", 4, "horzStripe", 5, "nil", 6, "pct10", 7, "pct12", 8, "pct15", 9, "pct20", 10, "pct25", 11, "pct30", 12, "pct35", 13, "pct37", 14, "pct40", 15, "pct45", 16, "pct5", 17, "pct50", 18, "pct55", 19, "pct60", 20, "pct62", 21, "pct65", 22, "pct70", 23, "pct75", 24, "pct80", 25, "pct85", 26, "pct87", 27, "pct90", 28, "pct95", 29, "reverseDiagStripe", 30, "solid", 31, "thinDiagCross", 32, "thinDiagStripe", 33, "thinHorzCross", 34, "thinHorzStripe", 35, "thinReverseDiagStripe", 36, "thinVertStripe", 37, "vertStripe" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 38, "clear", 1, "diagCross", 2, "diagStripe", 3, "horzCross", 4, "horzStripe", 5, "nil", 6, "pct10", 7, "pct12", 8, "pct15", 9, "pct20", 10, "pct25", 11, "pct30", 12, "pct35", 13, "pct37", 14, "pct40", 15, "pct45", 16, "pct5", 17, "pct50", 18, "pct55", 19, "pct60", 20, "pct62", 21, "pct65", 22, "pct70", 23, "pct75", 24, "pct80", 25, "pct85", 26, "pct87", 27, "pct90", 28, "pct95", 29, "reverseDiagStripe", 30, "solid", 31, "thinDiagCross", 32, "thinDiagStripe", 33, "thinHorzCross", 34, "thinHorzStripe", 35, "thinReverseDiagStripe", 36, "thinVertStripe", 37, "vertStripe" });
 
         public PatternType() { }
 
@@ -117,7 +117,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Unlisted pattern keywords are passed to ReportUnknownValue.
             if (!TryParseKeyword(context, node, keywords))

@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Phonetic guide keywords. None is 0 here, as an ordinary keyword "none" with its own table
     /// entry.
     /// </summary>
-    class PhoneticGuideType : AttributeParserBase
+    class PhoneticGuideType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int None = 0;
@@ -21,7 +21,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// "pinYin" keeps its inner capital. Each code must equal its constant.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "none", 1, "pinYin", 2, "stroke" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "none", 1, "pinYin", 2, "stroke" });
 
         public PhoneticGuideType() { }
 
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // An unlisted guide type goes to ReportUnknownValue.
             if (!TryParseKeyword(context, node, keywords))

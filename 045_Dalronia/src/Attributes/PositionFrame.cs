@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the frame that text is aligned relative to.
   /// </summary>
-  internal class PositionFrame : AttributeParserBase
+  internal class PositionFrame : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -34,7 +34,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Text alignment values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Margin, "margin",
       (Int32) Page, "page",
       (Int32) Text, "text"
@@ -64,7 +64,7 @@ namespace Dalronia.Attributes
     /// keywords, so values from the two parsers must not be mixed.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the frame that text is aligned relative to, including character extents.
   /// </summary>
-  internal class PositionFrameExtended : AttributeParserBase
+  internal class PositionFrameExtended : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -35,7 +35,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Position frame values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Char, "char",
       (Int32) Margin, "margin",
       (Int32) Page, "page",
@@ -66,7 +66,7 @@ namespace Dalronia.Attributes
     /// the parser that produced it.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents a position or count function kind.
   /// </summary>
-  internal class PositionKind : AttributeParserBase
+  internal class PositionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -55,7 +55,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Position kind values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Count, "cnt",
       (Int32) Depth, "depth",
       (Int32) MaxDepth, "maxDepth",
@@ -90,7 +90,7 @@ namespace Dalronia.Attributes
     /// not "count".
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

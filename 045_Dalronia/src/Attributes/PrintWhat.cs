@@ -7,14 +7,14 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parses a print content keyword into codes 0 to 8. Any other value is reported as unknown.
     /// </summary>
-    internal class PrintWhat : AttributeParserBase
+    internal class PrintWhat : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Handouts1 = 0;
         /// <summary>
         /// There are no keywords for 5, 7 or 8 handouts. "handouts6" is code 4 and "handouts9" is
         /// code 5. Each code must equal its constant.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "handouts1", 1, "handouts2", 2, "handouts3", 3, "handouts4", 4, "handouts6", 5, "handouts9", 6, "notes", 7, "outline", 8, "slides" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "handouts1", 1, "handouts2", 2, "handouts3", 3, "handouts4", 4, "handouts6", 5, "handouts9", 6, "notes", 7, "outline", 8, "slides" });
         public const int Handouts2 = 1;
         public const int Handouts3 = 2;
         public const int Handouts4 = 3;
@@ -35,7 +35,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

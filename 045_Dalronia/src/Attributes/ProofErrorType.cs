@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// Parses the start and end marks of grammar and spelling errors into codes 0 to 3. Any other
     /// value is reported as unknown.
     /// </summary>
-    internal class ProofErrorType : AttributeParserBase
+    internal class ProofErrorType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int GrammarEnd = 0;
         public const int GrammarStart = 1;
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes
         /// Codes follow keyword order, with the end marks before the start marks, so "gramEnd" is
         /// 0. Keep the constants equal to these codes.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "gramEnd", 1, "gramStart", 2, "spellEnd", 3, "spellStart" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "gramEnd", 1, "gramStart", 2, "spellEnd", 3, "spellStart" });
         public const int SpellEnd = 2;
         public const int SpellStart = 3;
 
@@ -31,7 +31,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

@@ -8,13 +8,13 @@ namespace Dalronia.Attributes
     /// Parses a proofing state keyword. "clean" is 0 and "dirty" is 1, and any other value is
     /// reported as unknown.
     /// </summary>
-    internal class ProofState : AttributeParserBase
+    internal class ProofState : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Clean = 0;
         /// <summary>
         /// Each code must equal the constant with the matching name.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "clean", 1, "dirty" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "clean", 1, "dirty" });
         public const int Dirty = 1;
 
         public ProofState()
@@ -28,7 +28,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

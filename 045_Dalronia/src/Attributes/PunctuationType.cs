@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Parser for a punctuation keyword attribute. Each accepted word maps to one of the codes
     /// below, and any other word is reported as an unknown value.
     /// </summary>
-    internal class PunctuationType : AttributeParserBase
+    internal class PunctuationType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Colon = 0;
         public const int EmDash = 1;
@@ -20,7 +20,7 @@ namespace Dalronia.Attributes
         /// Each code here must match its constant above, for example "hyphen" gives 3, which is
         /// Hyphen. Reordering or renumbering one side without the other changes what callers read.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "colon", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "colon", 
 			1, "emDash", 
 			2, "enDash", 
 			3, "hyphen", 
@@ -34,7 +34,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Unknown values are reported only when the keyword lookup fails.

@@ -7,14 +7,14 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parses a quote style keyword into codes 0 to 2. Any other value is reported as unknown.
     /// </summary>
-    internal class QuoteStyle : AttributeParserBase
+    internal class QuoteStyle : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int DoubleQuote = 0;
         /// <summary>
         /// "doubleQuote" is 0, "none" is 1 and "singleQuote" is 2. Each code must equal its
         /// constant.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "doubleQuote", 1, "none", 2, "singleQuote" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "doubleQuote", 1, "none", 2, "singleQuote" });
         public const int None = 1;
         public const int SingleQuote = 2;
 
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

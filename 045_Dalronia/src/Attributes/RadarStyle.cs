@@ -8,13 +8,13 @@ namespace Dalronia.Attributes
     /// Parses a radar chart style keyword into codes 0 to 2. Any other value is reported as
     /// unknown.
     /// </summary>
-    internal class RadarStyle : AttributeParserBase
+    internal class RadarStyle : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Filled = 0;
         /// <summary>
         /// "filled" is 0, "marker" is 1 and "standard" is 2. Each code must equal its constant.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "filled", 1, "marker", 2, "standard" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "filled", 1, "marker", 2, "standard" });
         public const int Marker = 1;
         public const int Standard = 2;
 
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a relationship kind keyword. Its four words map to codes 0 to 3.
     /// </summary>
-    internal class RelationshipKind : AttributeParserBase
+    internal class RelationshipKind : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int ParOf = 0;
         public const int PresOf = 1;
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes
         /// "unknownRelationship" is an accepted word that gives 3. It is not the same as a value
         /// that fails to parse, which goes to the unknown-value report instead.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "parOf", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "parOf", 
 			1, "presOf", 
 			2, "presParOf", 
 			3, "unknownRelationship"});
@@ -31,7 +31,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Only words missing from the table are reported as unknown.

@@ -7,11 +7,11 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Accepts the keyword "infinite" as 0, or otherwise a hexadecimal value.
 /// </summary>
-internal class RepeatCountKind : AttributeParserBase
+internal class RepeatCountKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Infinite = 0;
 
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "infinite"
     ] );
     public RepeatCountKind()
@@ -22,7 +22,7 @@ internal class RepeatCountKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         // The keyword is tried before hex, so "infinite" is never read as hex; the value is
         // reported only when both attempts fail.

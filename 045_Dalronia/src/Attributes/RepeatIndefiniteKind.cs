@@ -7,11 +7,11 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Accepts the keyword "infinite" as 0, or otherwise a hexadecimal value.
 /// </summary>
-internal class RepeatIndefiniteKind : AttributeParserBase
+internal class RepeatIndefiniteKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Infinite = 0;
 
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable([0, "infinite"]);
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable([0, "infinite"]);
     public RepeatIndefiniteKind()
     {
     }
@@ -20,7 +20,7 @@ internal class RepeatIndefiniteKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         // The keyword is tried first, and the value is reported only when both the keyword and the
         // hex parse fail.

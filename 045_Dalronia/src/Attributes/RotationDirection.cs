@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents a rotation direction.
   /// </summary>
-  internal class RotationDirection : AttributeParserBase
+  internal class RotationDirection : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Rotation direction values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) CounterClockwise, "ccw",
       (Int32) Clockwise, "cw"
     );
@@ -52,7 +52,7 @@ namespace Dalronia.Attributes
     /// Counter-clockwise "ccw" is 0 and clockwise "cw" is 1; only these abbreviations are accepted.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

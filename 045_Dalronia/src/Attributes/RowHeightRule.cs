@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the rule on how the height of a row is specified.
   /// </summary>
-  internal class RowHeightRule : AttributeParserBase
+  internal class RowHeightRule : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Table row height values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) AtLeast, "atLeast",
       (Int32) Auto, "auto",
       (Int32) Exact, "exact"
@@ -59,7 +59,7 @@ namespace Dalronia.Attributes
     /// "atLeast" gives 1, "auto" 2 and "exact" 3.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

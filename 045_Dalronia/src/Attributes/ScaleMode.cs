@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents how a value is scaled.
   /// </summary>
-  internal class ScaleMode : AttributeParserBase
+  internal class ScaleMode : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s) & constant(s)
 
@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Scale mode values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Edge, "edge",
       (Int32) Factor, "factor"
     );
@@ -53,7 +53,7 @@ namespace Dalronia.Attributes
     /// parser.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class ScalingType : AttributeParserBase {
+    internal class ScalingType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes follow the alphabetical keywords: discrete 0, fmla 1, lin 2.
         /// </summary>
@@ -15,7 +15,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword, and "fmla" is kept as written.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"discrete", 1, 
 			"fmla", 2, 
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Unlisted scaling kinds are reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Preset shape definitions
     /// </summary>
-    internal class ShapeGeometry : AttributeParserBase
+    internal class ShapeGeometry : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// The numbers are dense indexes from 0 to 188 in keyword order, with None and Conn
@@ -206,7 +206,7 @@ namespace Dalronia.Attributes
         /// Each entry pairs a number with the exact keyword text, in that order, and keeps the same
         /// spelling and case as the document value.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 AccentBorderCallout1, "accentBorderCallout1",
                 AccentBorderCallout2, "accentBorderCallout2",
@@ -410,7 +410,7 @@ namespace Dalronia.Attributes
         /// Reads the shape kind. A hex form is tried first, then a plain string form, and the value
         /// is reported as unknown only when both fail.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // The && short-circuits, so when the hex form succeeds the string form is never tried
             // and nothing is reported.
@@ -426,7 +426,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Maps an attribute that names the inner or outer position to 0 or 1.
     /// </summary>
-    internal class InnerOuterPosition : AttributeParserBase
+    internal class InnerOuterPosition : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Inner = 0;
         public const int Outer = 1;
@@ -435,7 +435,7 @@ namespace Dalronia.Attributes
         /// Each entry is a number followed by its keyword; the table is built once per parser
         /// instance and is read-only afterwards.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Inner, "inner",
                 Outer, "outer" });
@@ -452,7 +452,7 @@ namespace Dalronia.Attributes
         /// Looks the attribute text up in the keyword table. Any text not listed, including an
         /// empty value, goes to the unknown-value report instead of getting a default.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -464,7 +464,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Horizontal alignment given as the short keywords "ctr", "l" and "r".
     /// </summary>
-    internal class HorizontalAlignment : AttributeParserBase
+    internal class HorizontalAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// Left and Right share the numbers 1 and 2 with EdgeSide, but Center has no counterpart
@@ -478,7 +478,7 @@ namespace Dalronia.Attributes
         /// Only these three abbreviations are accepted; a spelled-out form such as "center" is not
         /// in the table and is reported as unknown.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Center, "ctr",
                 Left, "l",
@@ -495,7 +495,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the alignment keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -507,7 +507,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Side of an edge, including the combined "tr" side.
     /// </summary>
-    internal class EdgeSide : AttributeParserBase
+    internal class EdgeSide : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// The same letters as in CompassDirection map to different numbers here (Left is 1 here
@@ -519,7 +519,7 @@ namespace Dalronia.Attributes
         public const int Top = 3;
         public const int TopRight = 4;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Bottom, "b",
                 Left, "l",
@@ -538,7 +538,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the side keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -550,7 +550,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// How whitespace is handled, as one of three keywords.
     /// </summary>
-    internal class WhitespaceHandling : AttributeParserBase
+    internal class WhitespaceHandling : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// The numbers start at 1, so 0 matches no keyword. Nothing is declared first but holds the
@@ -560,7 +560,7 @@ namespace Dalronia.Attributes
         public const int Space = 1;
         public const int Tab = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Nothing, "nothing",
                 Space, "space",
@@ -577,7 +577,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the whitespace keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -589,7 +589,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Eight compass points given as one- or two-letter keywords.
     /// </summary>
-    internal class CompassDirection : AttributeParserBase
+    internal class CompassDirection : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// The numbers follow the alphabetical order of the keywords: b=0, bl=1, br=2, l=3, r=4,
@@ -604,7 +604,7 @@ namespace Dalronia.Attributes
         public const int TopLeft = 6;
         public const int TopRight = 7;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Bottom, "b",
                 BottomLeft, "bl",
@@ -626,7 +626,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the direction keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -638,7 +638,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Lighting preset rigs
     /// </summary>
-    internal class LightRigPreset : AttributeParserBase
+    internal class LightRigPreset : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// The numbers follow the alphabetical order of the constant names, from 0 to 26;
@@ -676,7 +676,7 @@ namespace Dalronia.Attributes
         /// The last two keywords are abbreviated and do not match their constant names, so a lookup
         /// must use "threePt" and "twoPt" exactly.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Balanced, "balanced",
                 BrightRoom, "brightRoom",
@@ -717,7 +717,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the light rig keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -729,12 +729,12 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Chooses between the "subSup" and "undOvr" keywords, stored as 0 and 1.
     /// </summary>
-    internal class OverlapMode : AttributeParserBase
+    internal class OverlapMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int SubSup = 0;
         public const int UndOvr = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 SubSup, "subSup",
                 UndOvr, "undOvr" });
@@ -750,7 +750,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the overlap keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -762,7 +762,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Different end caps for the line
     /// </summary>
-    internal class LineCap2 : AttributeParserBase
+    internal class LineCap2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// Only "flat" is spelled out; round and square are stored under the keywords "rnd" and
@@ -772,7 +772,7 @@ namespace Dalronia.Attributes
         public const int Round = 1;
         public const int Square = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Flat, "flat",
                 Round, "rnd",
@@ -789,7 +789,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the cap keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -801,7 +801,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Length of a line-end marker as the size keywords "lg", "med" and "sm".
     /// </summary>
-    internal class ArrowLength : AttributeParserBase
+    internal class ArrowLength : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// ArrowWidth uses the same keywords and the same numbers, so one size value compares equal
@@ -811,7 +811,7 @@ namespace Dalronia.Attributes
         public const int Medium = 1;
         public const int Small = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Large, "lg",
                 Medium, "med",
@@ -828,7 +828,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the length keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -840,7 +840,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Shape drawn at the end of a line.
     /// </summary>
-    internal class LineEndType : AttributeParserBase
+    internal class LineEndType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Arrow = 0;
         public const int Diamond = 1;
@@ -853,7 +853,7 @@ namespace Dalronia.Attributes
         public const int Stealth = 4;
         public const int Triangle = 5;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Arrow, "arrow",
                 Diamond, "diamond",
@@ -873,7 +873,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the line end keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -885,13 +885,13 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Width of a line-end marker, using the same keyword-to-number mapping as ArrowLength.
     /// </summary>
-    internal class ArrowWidth : AttributeParserBase
+    internal class ArrowWidth : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Large = 0;
         public const int Medium = 1;
         public const int Small = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Large, "lg",
                 Medium, "med",
@@ -908,7 +908,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the width keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -920,13 +920,13 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Section Breaks
     /// </summary>
-    internal class SectionBreakType : AttributeParserBase
+    internal class SectionBreakType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Continuous = 0;
         public const int NewPage = 1;
         public const int NewSection = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Continuous, "continuous",
                 NewPage, "newPage",
@@ -943,7 +943,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the section break keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -955,7 +955,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Line spacing rule
     /// </summary>
-    internal class LineSpacingRule : AttributeParserBase
+    internal class LineSpacingRule : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// The numbers start at 1, so 0 matches no rule and can be told apart from any parsed
@@ -965,7 +965,7 @@ namespace Dalronia.Attributes
         public const int Auto = 2;
         public const int Exact = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 AtLeast, "atLeast",
                 Auto, "auto",
@@ -983,7 +983,7 @@ namespace Dalronia.Attributes
         /// Parses the line spacing keyword and reports any value not in the table. An attribute
         /// with no value is reported too; it does not fall back to "auto".
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -995,7 +995,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Content control locking
     /// </summary>
-    internal class LockMode : AttributeParserBase
+    internal class LockMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// Unlocked holds the highest number, 3, so 0 is a locked state rather than the unlocked
@@ -1006,7 +1006,7 @@ namespace Dalronia.Attributes
         public const int SdtLocked = 2;
         public const int Unlocked = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 ContentLocked, "contentLocked",
                 SdtContentLocked, "sdtContentLocked",
@@ -1024,7 +1024,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the locking keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -1036,7 +1036,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Source of the Data for the mail merge recipient list
     /// </summary>
-    internal class DataSourceType : AttributeParserBase
+    internal class DataSourceType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Database = 0;
         public const int Native = 1;
@@ -1045,7 +1045,7 @@ namespace Dalronia.Attributes
         public const int Spreadsheet = 4;
         public const int TextFile = 5;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Database, "database",
                 Native, "native",
@@ -1068,7 +1068,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the data source keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -1080,7 +1080,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Where the output of a mail merge is sent.
     /// </summary>
-    internal class MailDestination : AttributeParserBase
+    internal class MailDestination : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// Email and Fax are 0 and 1 here but 1 and 3 in MailMergeType, although the keywords are
@@ -1091,7 +1091,7 @@ namespace Dalronia.Attributes
         public const int NewDocument = 2;
         public const int Printer = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Email, "email",
                 Fax, "fax",
@@ -1109,7 +1109,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the destination keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -1121,7 +1121,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Mail merge document type
     /// </summary>
-    internal class MailMergeType : AttributeParserBase
+    internal class MailMergeType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Catalog = 0;
         public const int Email = 1;
@@ -1130,7 +1130,7 @@ namespace Dalronia.Attributes
         public const int FormLetters = 4;
         public const int MailingLabels = 5;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Catalog, "catalog",
                 Email, "email",
@@ -1150,7 +1150,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the merge type keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -1162,7 +1162,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Field mapping type used in a Mail Merge
     /// </summary>
-    internal class MailMergeDataType : AttributeParserBase
+    internal class MailMergeDataType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// "null" is a keyword stored as 1; it is not a missing value.
@@ -1170,7 +1170,7 @@ namespace Dalronia.Attributes
         public const int DbColumn = 0;
         public const int Null = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 DbColumn, "dbColumn",
                 Null, "null" });
@@ -1186,7 +1186,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the mapping keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -1198,7 +1198,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Kind of recipient data, as one of nine keywords.
     /// </summary>
-    internal class RecipientDataType : AttributeParserBase
+    internal class RecipientDataType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         /// <summary>
         /// The numbers follow the alphabetical order of the keywords, from 0 to 8; "database",
@@ -1215,7 +1215,7 @@ namespace Dalronia.Attributes
         public const int Native = 7;
         public const int Text = 8;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 AddressBook, "addressBook",
                 Database, "database",
@@ -1238,7 +1238,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the recipient data keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {
@@ -1250,7 +1250,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Symbol drawn at a data point.
     /// </summary>
-    internal class MarkerSymbol : AttributeParserBase
+    internal class MarkerSymbol : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Circle = 0;
         public const int Dash = 1;
@@ -1268,7 +1268,7 @@ namespace Dalronia.Attributes
         public const int Triangle = 9;
         public const int X = 10;
 
-        private readonly Dalronia.Collections.StringSegmentTable<Xml.KeywordValueAttribute> _values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> _values =
             Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
                 Circle, "circle",
                 Dash, "dash",
@@ -1293,7 +1293,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Parses the marker keyword and reports any value not in the table.
         /// </summary>
-        public override void Parse(ParseContext context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, _values))
             {

@@ -37,7 +37,7 @@ namespace Dalronia.Attributes
 		/// Codes follow the text order of the keywords, not pixel size, so "1024x768" is 0 and
 		/// "800x600" is 10. Keywords start with digits and are matched as written.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "1024x768", 1, "1152x882", 2, "1152x900", 3, "1280x1024", 4, "1600x1200", 5, "1800x1440", 6, "1920x1200", 7, "544x376", 8, "640x480", 9, "720x512", 10, "800x600"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "1024x768", 1, "1152x882", 2, "1152x900", 3, "1280x1024", 4, "1600x1200", 5, "1800x1440", 6, "1920x1200", 7, "544x376", 8, "640x480", 9, "720x512", 10, "800x600"});
 		
 		public ScreenResolutionAttribute()
 		{
@@ -53,7 +53,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

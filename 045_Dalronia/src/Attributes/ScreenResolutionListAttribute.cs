@@ -36,7 +36,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Must stay the same as the ScreenResolutionAttribute table so the two give equal codes.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "1024x768", 1, "1152x882", 2, "1152x900", 3, "1280x1024", 4, "1600x1200", 5, "1800x1440", 6, "1920x1200", 7, "544x376", 8, "640x480", 9, "720x512", 10, "800x600"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "1024x768", 1, "1152x882", 2, "1152x900", 3, "1280x1024", 4, "1600x1200", 5, "1800x1440", 6, "1920x1200", 7, "544x376", 8, "640x480", 9, "720x512", 10, "800x600"});
 		
 		public ScreenResolutionListAttribute()
 		{
@@ -52,7 +52,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// A space-separated list of resolutions is not a keyword in this table.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Section break keywords. The codes run 1 to 5 and none is 0: Continuous is 5, not the first
     /// number. Code that tests a parsed value for 0 will never see it from this table.
     /// </summary>
-    class SectionBreakType2 : AttributeParserBase
+    class SectionBreakType2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Continuous = 5;
@@ -26,7 +26,7 @@ namespace Dalronia.Attributes
         /// Each number here must match its constant above. "continuous" is paired with 5 at the
         /// front of the list, so list order is not code order.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 5, "continuous", 1, "evenPage", 2, "nextColumn", 3, "nextPage", 4, "oddPage" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 5, "continuous", 1, "evenPage", 2, "nextColumn", 3, "nextPage", 4, "oddPage" });
 
         public SectionBreakType2() { }
 
@@ -36,7 +36,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Keywords outside the five listed fall through to ReportUnknownValue.
             if (!TryParseKeyword(context, node, keywords))

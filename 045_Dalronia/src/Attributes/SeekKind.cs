@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "none" to 0 and "seek" to 1; other values are reported as unknown.
 /// </summary>
-internal class SeekKind : AttributeParserBase
+internal class SeekKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int None = 0;
     public const int Seek = 1;
@@ -16,7 +16,7 @@ internal class SeekKind : AttributeParserBase
     /// Table numbers must stay equal to None and Seek, because callers compare against those
     /// constants.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "none",
         1, "seek"
     ] );
@@ -28,7 +28,7 @@ internal class SeekKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "all", "first" and "last" to 0, 1 and 2; other values are reported.
 /// </summary>
-internal class SelectionKind : AttributeParserBase
+internal class SelectionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int All = 0;
     public const int First = 1;
@@ -17,7 +17,7 @@ internal class SelectionKind : AttributeParserBase
     /// The table numbers must match the constants, since callers compare the parsed value against
     /// them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "all",
         1, "first",
         2, "last"
@@ -30,7 +30,7 @@ internal class SelectionKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

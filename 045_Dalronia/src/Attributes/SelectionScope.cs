@@ -7,7 +7,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parses a selection scope keyword into codes 0 to 2. Any other value is reported as unknown.
     /// </summary>
-    internal class SelectionScope : AttributeParserBase
+    internal class SelectionScope : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Data = 0;
         public const int Field = 1;
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes
         /// "data" is 0, "field" is 1 and "selection" is 2. Each code must equal the constant
         /// declared above it.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "data", 1, "field", 2, "selection" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "data", 1, "field", 2, "selection" });
 
         public SelectionScope()
         {
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

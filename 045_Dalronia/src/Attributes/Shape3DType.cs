@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// 3D shape keywords, coded 0 to 5 in alphabetical order. "coneToMax" and "pyramidToMax" are
     /// separate keywords from "cone" and "pyramid", each with its own code.
     /// </summary>
-    class Shape3DType : AttributeParserBase
+    class Shape3DType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Box = 0;
@@ -28,7 +28,7 @@ namespace Dalronia.Attributes
         /// Each constant above must equal the number paired with its keyword here, e.g.
         /// "pyramidToMax" with 5.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "box", 1, "cone", 2, "coneToMax", 3, "cylinder", 4, "pyramid", 5, "pyramidToMax" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "box", 1, "cone", 2, "coneToMax", 3, "cylinder", 4, "pyramid", 5, "pyramidToMax" });
 
         public Shape3DType() { }
 
@@ -38,7 +38,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Text outside these six keywords goes to ReportUnknownValue.
             if (!TryParseKeyword(context, node, keywords))

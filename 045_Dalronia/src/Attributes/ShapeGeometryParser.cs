@@ -14,7 +14,7 @@ namespace Dalronia.Attributes
 		public const int Rect=2;
 		public const int Segments=3;
 
-		readonly StringSegmentTable<AttributeValueBase> keywords=AttributeDefinition.CreateLooseValueTable
+		readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=AttributeDefinition.CreateLooseValueTable
 		(new object[]{
 			0, "custom",
 			1, "none",
@@ -33,7 +33,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Accepts a single geometry keyword, otherwise reports it as unknown.
 		/// </summary>
-		public override void Parse(ParseContext value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
+		public override void Parse(NumberReader value, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
 		{
 			if(!TryParseKeyword(value, node, keywords))
 			{

@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Sheet visibility keywords. Visible is 2, not 0, so 0 means Hidden. A caller that reads a
     /// zero code as the ordinary case gets the hidden sheet instead.
     /// </summary>
-    class SheetVisibility2 : AttributeParserBase
+    class SheetVisibility2 : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Hidden = 0;
@@ -22,7 +22,7 @@ namespace Dalronia.Attributes
         /// "veryHidden" is a keyword separate from "hidden", with code 1. The two must not be
         /// merged.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "hidden", 1, "veryHidden", 2, "visible" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "hidden", 1, "veryHidden", 2, "visible" });
 
         public SheetVisibility2() { }
 
@@ -32,7 +32,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Other visibility text falls through to the fallback.
             if (!TryParseKeyword(context, node, keywords))

@@ -10,7 +10,7 @@ namespace Dalronia.Attributes
     /// Keywords for how data values are shown, coded 0 to 8 alphabetically. Normal is 2, not 0, so
     /// a zero code means Difference.
     /// </summary>
-    class ShowDataAs : AttributeParserBase
+    class ShowDataAs : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Difference = 0;
@@ -35,7 +35,7 @@ namespace Dalronia.Attributes
         /// "percent" and the longer "percentDiff", "percentOfCol" and so on are distinct keywords
         /// with distinct codes. Each number must match its constant.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "difference", 1, "index", 2, "normal", 3, "percent", 4, "percentDiff", 5, "percentOfCol", 6, "percentOfRow", 7, "percentOfTotal", 8, "runTotal" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "difference", 1, "index", 2, "normal", 3, "percent", 4, "percentDiff", 5, "percentOfCol", 6, "percentOfRow", 7, "percentOfTotal", 8, "runTotal" });
 
         public ShowDataAs() { }
 
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Anything else goes to the common fallback.
             if (!TryParseKeyword(context, node, keywords))

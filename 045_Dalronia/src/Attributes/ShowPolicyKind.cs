@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "always", "never" and "userSet" to 0, 1 and 2; other values are reported.
 /// </summary>
-internal class ShowPolicyKind : AttributeParserBase
+internal class ShowPolicyKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Always = 0;
     public const int Never = 1;
@@ -17,7 +17,7 @@ internal class ShowPolicyKind : AttributeParserBase
     /// The table numbers must match the constants, since callers compare the parsed value against
     /// them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "always",
         1, "never",
         2, "userSet"
@@ -30,7 +30,7 @@ internal class ShowPolicyKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

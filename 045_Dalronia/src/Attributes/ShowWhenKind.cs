@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "always", "never" and "whenNotActive" to 0, 1 and 2; anything else is reported.
 /// </summary>
-internal class ShowWhenKind : AttributeParserBase
+internal class ShowWhenKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Always = 0;
     public const int Never = 1;
@@ -17,7 +17,7 @@ internal class ShowWhenKind : AttributeParserBase
     /// Table numbers must stay equal to the constants, because callers compare the parsed value
     /// against them.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "always",
         1, "never",
         2, "whenNotActive"
@@ -30,7 +30,7 @@ internal class ShowWhenKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -7,13 +7,13 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parses a size mode keyword. "exact" is 0 and "rel" is 1.
     /// </summary>
-    internal class SizeMode : AttributeParserBase
+    internal class SizeMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Exact = 0;
         /// <summary>
         /// The keyword "rel" maps to the constant Relative. Each code must equal its constant.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "exact", 1, "rel" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "exact", 1, "rel" });
         public const int Relative = 1;
 
         public SizeMode()
@@ -27,7 +27,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Any value other than the two keywords is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

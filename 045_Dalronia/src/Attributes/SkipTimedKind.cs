@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "none" to 0 and "skipTimed" to 1; other values are reported as unknown.
 /// </summary>
-internal class SkipTimedKind : AttributeParserBase
+internal class SkipTimedKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int None = 0;
     public const int SkipTimed = 1;
@@ -16,7 +16,7 @@ internal class SkipTimedKind : AttributeParserBase
     /// Table numbers must stay equal to None and SkipTimed, because callers compare against those
     /// constants.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable([0, "none", 1, "skipTimed"]);
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable([0, "none", 1, "skipTimed"]);
     public SkipTimedKind()
     {
     }
@@ -25,7 +25,7 @@ internal class SkipTimedKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

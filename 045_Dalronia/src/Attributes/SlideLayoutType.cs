@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// Slide layout keywords, coded 0 to 35 in alphabetical order of the abbreviated keywords, so
     /// Blank is 0 and Title is 18.
     /// </summary>
-    class SlideLayoutType : AttributeParserBase
+    class SlideLayoutType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Blank = 0;
@@ -96,7 +96,7 @@ namespace Dalronia.Attributes
         /// would shift every later code, and the public const values compiled into callers would
         /// then disagree.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "blank", 1, "chart", 2, "chartAndTx", 3, "clipArtAndTx", 4, "clipArtAndVertTx", 5, "cust", 6, "dgm", 7, "fourObj", 8, "mediaAndTx", 9, "obj", 10, "objAndTwoObj", 11, "objAndTx", 12, "objOnly", 13, "objOverTx", 14, "objTx", 15, "picTx", 16, "secHead", 17, "tbl", 18, "title", 19, "titleOnly", 20, "twoColTx", 21, "twoObj", 22, "twoObjAndObj", 23, "twoObjAndTx", 24, "twoObjOverTx", 25, "twoTxTwoObj", 26, "tx", 27, "txAndChart", 28, "txAndClipArt", 29, "txAndMedia", 30, "txAndObj", 31, "txAndTwoObj", 32, "txOverObj", 33, "vertTitleAndTx", 34, "vertTitleAndTxOverChart", 35, "vertTx" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "blank", 1, "chart", 2, "chartAndTx", 3, "clipArtAndTx", 4, "clipArtAndVertTx", 5, "cust", 6, "dgm", 7, "fourObj", 8, "mediaAndTx", 9, "obj", 10, "objAndTwoObj", 11, "objAndTx", 12, "objOnly", 13, "objOverTx", 14, "objTx", 15, "picTx", 16, "secHead", 17, "tbl", 18, "title", 19, "titleOnly", 20, "twoColTx", 21, "twoObj", 22, "twoObjAndObj", 23, "twoObjAndTx", 24, "twoObjOverTx", 25, "twoTxTwoObj", 26, "tx", 27, "txAndChart", 28, "txAndClipArt", 29, "txAndMedia", 30, "txAndObj", 31, "txAndTwoObj", 32, "txOverObj", 33, "vertTitleAndTx", 34, "vertTitleAndTxOverChart", 35, "vertTx" });
 
         public SlideLayoutType() { }
 
@@ -106,7 +106,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Layout text not in the table goes to ReportUnknownValue.
             if (!TryParseKeyword(context, node, keywords))

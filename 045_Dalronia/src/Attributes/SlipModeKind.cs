@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "canSlip" to 0 and "locked" to 1; other values are reported as unknown.
 /// </summary>
-internal class SlipModeKind : AttributeParserBase
+internal class SlipModeKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int CanSlip = 0;
     public const int Locked = 1;
@@ -16,7 +16,7 @@ internal class SlipModeKind : AttributeParserBase
     /// The table numbers must match CanSlip and Locked, which callers compare the parsed value
     /// against.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "canSlip",
         1, "locked"
     ] );
@@ -28,7 +28,7 @@ internal class SlipModeKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

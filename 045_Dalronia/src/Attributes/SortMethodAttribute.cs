@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
 		/// The codes must equal the constants above, since the table pairs each code with its
 		/// keyword in order.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "ascending", 1, "ascendingAlpha", 2, "ascendingNatural", 3, "descending", 4, "descendingAlpha", 5, "descendingNatural", 6, "none"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "ascending", 1, "ascendingAlpha", 2, "ascendingNatural", 3, "descending", 4, "descendingAlpha", 5, "descendingNatural", 6, "none"});
 		
 		public SortMethodAttribute()
 		{
@@ -46,7 +46,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// A keyword missing from the table is reported through ReportUnknownValue.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

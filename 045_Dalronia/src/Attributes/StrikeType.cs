@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class StrikeType : AttributeParserBase {
+    internal class StrikeType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes are 0 dblStrike, 1 noStrike, 2 sngStrike, in alphabetical order.
         /// </summary>
@@ -15,7 +15,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword, and the codes must match the constants.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"dblStrike", 1, 
 			"noStrike", 2, 
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Other strike values are reported, not mapped.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -22,7 +22,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Both "numbering" and "list" give 3, so a code does not always lead back to one keyword.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{1, "character", 3, "numbering", 3, "list", 2, "paragraph", 4, "table"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{1, "character", 3, "numbering", 3, "list", 2, "paragraph", 4, "table"});
 		
 		public StyleTypeAttribute()
 		{
@@ -38,7 +38,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

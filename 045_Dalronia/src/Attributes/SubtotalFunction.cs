@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the types of consolidations which may be performed on data ranges.
   /// </summary>
-  internal class SubtotalFunction : AttributeParserBase
+  internal class SubtotalFunction : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -90,7 +90,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Function values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Average, "avg",
       (Int32) Blank, "blank",
       (Int32) Count, "count",
@@ -134,7 +134,7 @@ namespace Dalronia.Attributes
     /// calculation, so callers that compute totals must handle them separately.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

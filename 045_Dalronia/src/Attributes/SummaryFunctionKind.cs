@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps ten summary function keywords to 0 through 9, matching the constants above.
 /// </summary>
-internal class SummaryFunctionKind : AttributeParserBase
+internal class SummaryFunctionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Average = 0;
     public const int Count = 1;
@@ -24,7 +24,7 @@ internal class SummaryFunctionKind : AttributeParserBase
     /// "count" and "countNums" are separate keywords with values 1 and 2. Every number must equal
     /// the constant of the same name, and a new keyword should take the next free number, 10.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "average",
         1, "count",
         2, "countNums",
@@ -44,7 +44,7 @@ internal class SummaryFunctionKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -79,7 +79,7 @@ namespace Dalronia.Attributes
 		/// "3dDkShadow" and "3dLight" start with a digit, and the names keep their mixed case, such
 		/// as "btnFace" and "infoBk". Each code must match its constant above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{30, "3dDkShadow", 1, "3dLight", 2, "activeBorder", 3, "activeCaption", 4, "appWorkspace", 5, "background", 6, "btnFace", 7, "btnHighlight", 8, "btnShadow", 9, "btnText", 10, "captionText", 11, "gradientActiveCaption", 12, "gradientInactiveCaption", 13, "grayText", 14, "highlight", 15, "highlightText", 16, "hotLight", 17, "inactiveBorder", 18, "inactiveCaption", 19, "inactiveCaptionText", 20, "infoBk", 21, "infoText", 22, "menu", 23, "menuBar", 24, "menuHighlight", 25, "menuText", 26, "scrollBar", 27, "window", 28, "windowFrame", 29, "windowText"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{30, "3dDkShadow", 1, "3dLight", 2, "activeBorder", 3, "activeCaption", 4, "appWorkspace", 5, "background", 6, "btnFace", 7, "btnHighlight", 8, "btnShadow", 9, "btnText", 10, "captionText", 11, "gradientActiveCaption", 12, "gradientInactiveCaption", 13, "grayText", 14, "highlight", 15, "highlightText", 16, "hotLight", 17, "inactiveBorder", 18, "inactiveCaption", 19, "inactiveCaptionText", 20, "infoBk", 21, "infoText", 22, "menu", 23, "menuBar", 24, "menuHighlight", 25, "menuText", 26, "scrollBar", 27, "window", 28, "windowFrame", 29, "windowText"});
 		
 		public SystemColorAttribute()
 		{
@@ -95,7 +95,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

@@ -7,13 +7,13 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parses a tab alignment keyword. "center" is 3, "left" is 1 and "right" is 2.
     /// </summary>
-    internal class TabAlignment : AttributeParserBase
+    internal class TabAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Center = 3;
         /// <summary>
         /// Code 0 is not used by this table. Each code must equal its constant.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 3, "center", 1, "left", 2, "right" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 3, "center", 1, "left", 2, "right" });
         public const int Left = 1;
         public const int Right = 2;
 
@@ -28,7 +28,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Any value outside the three keywords is reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class TabAlignment2 : AttributeParserBase {
+    internal class TabAlignment2 : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// The one-letter "l" and "r" map to 2 and 3. Codes follow the alphabetical order of the
         /// keywords.
@@ -17,7 +17,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword: 0 "ctr" up to 3 "r".
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"ctr", 1, 
 			"dec", 2, 
@@ -32,7 +32,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Unknown tab alignments are reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
 		/// Codes start at 1, one above the alphabetical position. Each code must match its constant
 		/// above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{1, "bar", 2, "center", 3, "clear", 4, "decimal", 5, "left", 6, "num", 7, "right"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{1, "bar", 2, "center", 3, "clear", 4, "decimal", 5, "left", 6, "num", 7, "right"});
 		
 		public TabJustificationAttribute()
 		{
@@ -46,7 +46,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

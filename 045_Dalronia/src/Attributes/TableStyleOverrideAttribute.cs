@@ -73,7 +73,7 @@ namespace Dalronia.Attributes
 		/// in order would move every later code unless the codes are set by hand, and each must
 		/// still match its constant above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "blankRow", 1, "firstColumn", 2, "firstColumnStripe", 3, "firstColumnSubheading", 4, "firstHeaderCell", 5, "firstRowStripe", 6, "firstRowSubheading", 7, "firstSubtotalColumn", 8, "firstSubtotalRow", 9, "firstTotalCell", 10, "headerRow", 11, "lastColumn", 12, "lastHeaderCell", 13, "lastTotalCell", 14, "pageFieldLabels", 15, "pageFieldValues", 16, "secondColumnStripe", 17, "secondColumnSubheading", 18, "secondRowStripe", 19, "secondRowSubheading", 20, "secondSubtotalColumn", 21, "secondSubtotalRow", 22, "thirdColumnSubheading", 23, "thirdRowSubheading", 24, "thirdSubtotalColumn", 25, "thirdSubtotalRow", 26, "totalRow", 27, "wholeTable"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "blankRow", 1, "firstColumn", 2, "firstColumnStripe", 3, "firstColumnSubheading", 4, "firstHeaderCell", 5, "firstRowStripe", 6, "firstRowSubheading", 7, "firstSubtotalColumn", 8, "firstSubtotalRow", 9, "firstTotalCell", 10, "headerRow", 11, "lastColumn", 12, "lastHeaderCell", 13, "lastTotalCell", 14, "pageFieldLabels", 15, "pageFieldValues", 16, "secondColumnStripe", 17, "secondColumnSubheading", 18, "secondRowStripe", 19, "secondRowSubheading", 20, "secondSubtotalColumn", 21, "secondSubtotalRow", 22, "thirdColumnSubheading", 23, "thirdRowSubheading", 24, "thirdSubtotalColumn", 25, "thirdSubtotalRow", 26, "totalRow", 27, "wholeTable"});
 		
 		public TableStyleOverrideAttribute()
 		{
@@ -89,7 +89,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

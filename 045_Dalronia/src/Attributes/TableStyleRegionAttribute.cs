@@ -42,7 +42,7 @@ namespace Dalronia.Attributes
 		/// Entries are in alphabetical order, but the codes are not: "band1Horz" is 7 and
 		/// "firstRow" is 1. Each code must match its constant above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{7, "band1Horz", 5, "band1Vert", 8, "band2Horz", 6, "band2Vert", 3, "firstCol", 1, "firstRow", 4, "lastCol", 2, "lastRow", 9, "neCell", 10, "nwCell", 11, "seCell", 12, "swCell", 13, "wholeTable"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{7, "band1Horz", 5, "band1Vert", 8, "band2Horz", 6, "band2Vert", 3, "firstCol", 1, "firstRow", 4, "lastCol", 2, "lastRow", 9, "neCell", 10, "nwCell", 11, "seCell", 12, "swCell", 13, "wholeTable"});
 		
 		public TableStyleRegionAttribute()
 		{
@@ -58,7 +58,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

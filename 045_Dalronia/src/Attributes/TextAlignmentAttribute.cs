@@ -29,7 +29,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// "l" and "r" are single letters. Each code must match its constant above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{7, "ctr", 1, "dist", 2, "just", 3, "justLow", 4, "l", 5, "r", 6, "thaiDist"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{7, "ctr", 1, "dist", 2, "just", 3, "justLow", 4, "l", 5, "r", 6, "thaiDist"});
 		
 		public TextAlignmentAttribute()
 		{
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

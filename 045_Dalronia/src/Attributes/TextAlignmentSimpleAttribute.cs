@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// These codes differ from those in TextAlignmentAttribute: "ctr" is 1 here and 7 there.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{5, "b", 1, "ctr", 2, "dist", 3, "just", 4, "t"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{5, "b", 1, "ctr", 2, "dist", 3, "just", 4, "t"});
 		
 		public TextAlignmentSimpleAttribute()
 		{
@@ -41,7 +41,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

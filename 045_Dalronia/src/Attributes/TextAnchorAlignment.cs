@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents the alignment of an object.
   /// </summary>
-  internal class TextAnchorAlignment : AttributeParserBase
+  internal class TextAnchorAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser
   {
     #region enum(s)
 
@@ -45,7 +45,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Alignment values.
     /// </summary>
-    private readonly StringSegmentTable<KeywordValueAttribute> valueTable = AttributeDefinition.CreateLooseValueTable(
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateLooseValueTable(
       (Int32) Bottom, "bottom",
       (Int32) Center, "center",
       (Int32) Left, "left",
@@ -78,7 +78,7 @@ namespace Dalronia.Attributes
     /// they do not group into horizontal and vertical ranges.
     /// </summary>
     public override void Parse(
-      ParseContext context, IXmlNode node,
+      NumberReader context, IXmlNode node,
       IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext) {
       if (!TryParseKeyword(context, node, valueTable))
       {

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class TextDirection : AttributeParserBase {
+    internal class TextDirection : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Numbering starts at 1, so 0 never comes from this table. btLr is 1 and tbRlV is 6.
         /// </summary>
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword, and the first code is 1 to match BtLr.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			1, 
 			"btLr", 2, 
 			"lrTb", 3, 
@@ -35,7 +35,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Any direction not listed is passed to the unknown-value report.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

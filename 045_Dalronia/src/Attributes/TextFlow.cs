@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class TextFlow : AttributeParserBase {
+    internal class TextFlow : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes 0 to 6 follow the alphabetical keywords, so "horz" is 1.
         /// </summary>
@@ -19,7 +19,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword, and "vert270" has its own code, 4.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"eaVert", 1, 
 			"horz", 2, 
@@ -37,7 +37,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Flows not in the table are reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class TextOverflow : AttributeParserBase {
+    internal class TextOverflow : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes follow the alphabetical order of the keywords: 0 clip, 1 ellipsis, 2 overflow.
         /// </summary>
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes {
         /// Each code comes before its keyword. These codes differ from OverflowMode, where overflow
         /// is 1.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"clip", 1, 
 			"ellipsis", 2, 
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Other values are reported, not mapped.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

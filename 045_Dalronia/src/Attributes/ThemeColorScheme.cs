@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a theme color slot. Long names and their short aliases are both accepted.
     /// </summary>
-    internal class ThemeColorScheme : AttributeParserBase
+    internal class ThemeColorScheme : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Accent1 = 0;
         public const int Accent2 = 1;
@@ -27,7 +27,7 @@ namespace Dalronia.Attributes
         /// Dark1. The accent entries have no alias. When adding a slot, give every spelling the
         /// same code as its constant, or the two forms will diverge.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "accent1", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "accent1", 
 			1, "accent2", 
 			2, "accent3", 
 			3, "accent4", 
@@ -54,7 +54,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Either spelling parses. Only a word matching neither is reported as an unknown

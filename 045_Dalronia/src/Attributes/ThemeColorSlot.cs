@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// Parses a theme colour slot keyword into codes 1 to 17. Any other value is reported as
     /// unknown.
     /// </summary>
-    internal class ThemeColorSlot : AttributeParserBase
+    internal class ThemeColorSlot : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Accent1 = 0x11;
         /// <summary>
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes
         /// "accent2" as 1 to "tx2" as 0x10 (16). Code 0 is not used. "phClr" is 14 and maps to
         /// PlaceholderColor. Each code must equal its constant below.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 
             0x11, "accent1", 1, "accent2", 2, "accent3", 3, "accent4", 4, "accent5", 5, "accent6", 6, "bg1", 7, "bg2", 8, "dk1", 9, "dk2", 
             10, "folHlink", 11, "hlink", 12, "lt1", 13, "lt2", 14, "phClr", 15, "tx1", 0x10, "tx2"
          });
@@ -48,7 +48,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Only a value the table does not match is reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        public override void Parse(NumberReader context, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             if (!TryParseKeyword(context, node, this.keywords))
             {

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class ThemeColorSlot2 : AttributeParserBase {
+    internal class ThemeColorSlot2 : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes 0 to 16 follow the alphabetical keywords, so "none" is 14, not 0.
         /// </summary>
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes {
         /// Each code comes before its keyword: 0 "accent1" up to 16 "text2". That is 17 pairs, kept
         /// equal to the constants.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"accent1", 1, 
 			"accent2", 2, 
@@ -58,7 +58,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Colour names outside the table go to the unknown-value report.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class ThemeFontSlot : AttributeParserBase {
+    internal class ThemeFontSlot : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// majorAscii takes 8 rather than 0. The others run 1 to 7 in alphabetical order, so no
         /// slot maps to 0.
@@ -22,7 +22,7 @@ namespace Dalronia.Attributes {
         /// Each code comes before its keyword: 8 goes with "majorAscii", then 1 "majorBidi" up to 7
         /// "minorHAnsi".
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			8, 
 			"majorAscii", 1, 
 			"majorBidi", 2, 
@@ -41,7 +41,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Unlisted font slots are reported and produce no code.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

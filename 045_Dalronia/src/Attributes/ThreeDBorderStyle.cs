@@ -9,7 +9,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Keywords for a 3D border style, coded 0 to 3 in alphabetical order of the keywords.
     /// </summary>
-    class ThreeDBorderStyle : AttributeParserBase
+    class ThreeDBorderStyle : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Double = 0;
@@ -24,7 +24,7 @@ namespace Dalronia.Attributes
         /// The pairs are code then keyword. Changing a number here without changing its constant
         /// makes the parsed code disagree with the named constant.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "double", 1, "emboss", 2, "perspective", 3, "single" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "double", 1, "emboss", 2, "perspective", 3, "single" });
 
         public ThreeDBorderStyle() { }
 
@@ -34,7 +34,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Anything other than the four keywords is passed to the fallback.
             if (!TryParseKeyword(context, node, keywords))

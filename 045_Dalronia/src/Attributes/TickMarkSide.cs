@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class TickMarkSide : AttributeParserBase {
+    internal class TickMarkSide : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes follow the alphabetical keywords: in 0, none 1, out 2.
         /// </summary>
@@ -15,7 +15,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword. There is no "cross" entry, unlike TickMarkType.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"in", 1, 
 			"none", 2, 
@@ -29,7 +29,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Unlisted sides are reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

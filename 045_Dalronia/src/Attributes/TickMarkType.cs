@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class TickMarkType : AttributeParserBase {
+    internal class TickMarkType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes follow the alphabetical keywords: cross 0, in 1, none 2, out 3.
         /// </summary>
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword. These codes differ from TickMarkSide, where in is 0.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"cross", 1, 
 			"in", 2, 
@@ -31,7 +31,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Tick types not listed are reported.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a time unit keyword, from "day" through "year".
     /// </summary>
-    internal class TimeUnit : AttributeParserBase
+    internal class TimeUnit : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Day = 0;
         public const int Hour = 1;
@@ -21,7 +21,7 @@ namespace Dalronia.Attributes
         /// example, "month" gives 3 while "second" gives 4. The codes must match the constants
         /// above.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "day", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "day", 
 			1, "hour", 
 			2, "minute", 
 			3, "month", 
@@ -36,7 +36,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // A word not in the table is reported as an unknown value.

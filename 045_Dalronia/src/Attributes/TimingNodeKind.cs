@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps nine timing node keywords to 0 through 8, in the same alphabetical order as the constants.
 /// </summary>
-internal class TimingNodeKind : AttributeParserBase
+internal class TimingNodeKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int AfterEffect = 0;
     public const int AfterGroup = 1;
@@ -24,7 +24,7 @@ internal class TimingNodeKind : AttributeParserBase
     /// free number, 9, rather than being inserted in order, so that existing values keep their
     /// meaning.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "afterEffect",
         1, "afterGroup",
         2, "clickEffect",
@@ -43,7 +43,7 @@ internal class TimingNodeKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

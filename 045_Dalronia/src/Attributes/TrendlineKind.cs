@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps six trendline keywords to 0 through 5; anything else is reported as unknown.
 /// </summary>
-internal class TrendlineKind : AttributeParserBase
+internal class TrendlineKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Exp = 0;
     public const int Linear = 1;
@@ -20,7 +20,7 @@ internal class TrendlineKind : AttributeParserBase
     /// Each number must equal the constant of the same name, and a new keyword should take the next
     /// free number, 6.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "exp",
         1, "linear",
         2, "log",
@@ -36,7 +36,7 @@ internal class TrendlineKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps eleven trigger keywords to 0 through 10; anything else is reported as unknown.
 /// </summary>
-internal class TriggerEventKind : AttributeParserBase
+internal class TriggerEventKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Begin = 0;
     public const int End = 1;
@@ -26,7 +26,7 @@ internal class TriggerEventKind : AttributeParserBase
     /// values. Each number must equal the constant of the same name, because callers compare the
     /// parsed value against those constants.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         0, "begin",
         1, "end",
         2, "onBegin",
@@ -47,7 +47,7 @@ internal class TriggerEventKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Double takes 5 rather than 0, and no keyword maps to 0.
 /// </summary>
-internal class UnderlineKind : AttributeParserBase
+internal class UnderlineKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Double = 5;
     public const int DoubleAccounting = 1;
@@ -19,7 +19,7 @@ internal class UnderlineKind : AttributeParserBase
     /// Each number must equal the constant of the same name. A new keyword should take the next
     /// free number, 6.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable( [
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable( [
         5, "double",
         1, "doubleAccounting",
         2, "none",
@@ -34,7 +34,7 @@ internal class UnderlineKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

@@ -26,7 +26,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Codes start at 1, so 0 is left free. Each code must match its constant above.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{1, "dot", 2, "heavy", 3, "hyphen", 4, "middleDot", 5, "none", 6, "underscore"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{1, "dot", 2, "heavy", 3, "hyphen", 4, "middleDot", 5, "none", 6, "underscore"});
 		
 		public UnderlineStyleAttribute()
 		{
@@ -42,7 +42,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class UnderlineType : AttributeParserBase {
+    internal class UnderlineType : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes 0 to 17 follow the alphabetical keywords, so "none" is 12, not 0. A caller cannot
         /// treat 0 as meaning no underline.
@@ -32,7 +32,7 @@ namespace Dalronia.Attributes {
         /// Each code comes before its keyword: 0 "dash" up to 17 "words". There are 18 pairs, which
         /// must stay aligned with the constants.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"dash", 1, 
 			"dashHeavy", 2, 
@@ -61,7 +61,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Underline styles not listed are reported and give no code.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

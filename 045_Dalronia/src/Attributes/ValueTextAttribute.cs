@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// The value is reported as unknown only when TryParseTokenList fails.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseTokenList(context, node))
 			{

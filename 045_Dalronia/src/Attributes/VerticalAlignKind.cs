@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "bot" to 0 and "top" to 1; other values are reported as unknown.
 /// </summary>
-internal class VerticalAlignKind : AttributeParserBase
+internal class VerticalAlignKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Bot = 0;
     public const int Top = 1;
@@ -16,7 +16,7 @@ internal class VerticalAlignKind : AttributeParserBase
     /// Table numbers must stay equal to Bot and Top, because callers compare against those
     /// constants.
     /// </summary>
-    private readonly StringSegmentTable<KeywordAttribute> keywords = AttributeDefinition.CreateLooseValueTable([0, "bot", 1, "top"]);
+    private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable([0, "bot", 1, "top"]);
     public VerticalAlignKind()
     {
     }
@@ -25,7 +25,7 @@ internal class VerticalAlignKind : AttributeParserBase
     {
     }
 
-    public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+    public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
     {
         if (!TryParseKeyword(context, node, keywords))
         {

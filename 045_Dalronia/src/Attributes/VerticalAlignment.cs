@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class VerticalAlignment : AttributeParserBase {
+    internal class VerticalAlignment : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// The one-letter keywords "b" and "t" map to 1 and 4. Codes follow the alphabetical order
         /// of the keywords.
@@ -18,7 +18,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Each code comes before its keyword: 0 "auto" up to 4 "t".
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"auto", 1, 
 			"b", 2, 
@@ -34,7 +34,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Unlisted alignments are reported as unknown.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

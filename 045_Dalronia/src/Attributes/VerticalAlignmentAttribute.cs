@@ -25,7 +25,7 @@ namespace Dalronia.Attributes
 		/// Uses CreateValueTable, not CreateLooseValueTable like the other classes, so matching may
 		/// follow other rules here.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateValueTable(new object[]{1, "auto", 2, "baseline", 3, "bottom", 4, "center", 5, "top"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateValueTable(new object[]{1, "auto", 2, "baseline", 3, "bottom", 4, "center", 5, "top"});
 		
 		public VerticalAlignmentAttribute()
 		{
@@ -41,7 +41,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other text is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a vertical edge given as a one-letter keyword: "b" for bottom and "t" for top.
     /// </summary>
-    internal class VerticalEdge : AttributeParserBase
+    internal class VerticalEdge : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Bottom = 0;
         public const int Top = 1;
@@ -16,7 +16,7 @@ namespace Dalronia.Attributes
         /// Only the short letters are accepted, so "bottom" or "top" spelled out is reported as
         /// unknown. The codes must match Bottom = 0 and Top = 1.
         /// </summary>
-        private readonly StringSegmentTable<Xml.KeywordAttribute> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "b", 
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "b", 
 			1, "t"});
         public VerticalEdge()
         {
@@ -27,7 +27,7 @@ namespace Dalronia.Attributes
         {
         }
 
-        public override void Parse(ParseContext context, IXmlNode node,
+        public override void Parse(NumberReader context, IXmlNode node,
             IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // Anything the table lacks is reported as unknown.

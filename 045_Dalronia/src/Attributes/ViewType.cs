@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Sheet view keywords, coded 0 to 2 alphabetically. Normal happens to be 0.
     /// </summary>
-    class ViewType : AttributeParserBase
+    class ViewType : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public
         const int Normal = 0;
@@ -20,7 +20,7 @@ namespace Dalronia.Attributes
         /// <summary>
         /// Each number must equal its constant, e.g. "pageLayout" with 2.
         /// </summary>
-        readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "normal", 1, "pageBreakPreview", 2, "pageLayout" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] { 0, "normal", 1, "pageBreakPreview", 2, "pageLayout" });
 
         public ViewType() { }
 
@@ -30,7 +30,7 @@ namespace Dalronia.Attributes
 
         public
         override
-        void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+        void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
             // View text outside the three keywords is sent to ReportUnknownValue.
             if (!TryParseKeyword(context, node, keywords))

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
 	/// Maps one-letter keywords to codes 0 to 6, each table entry giving the same number as the
 	/// constant of that letter.
 	/// </summary>
-	internal class LetterCodeParser : AttributeParserBase
+	internal class LetterCodeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		/// <summary>
 		/// The 'new' modifier hides an inherited member of the same name, so LetterC and LetterK
@@ -28,7 +28,7 @@ namespace Dalronia.Attributes
 		/// The numbers in this table are the codes callers compare with the constants above, so a
 		/// constant and its table entry must change together.
 		/// </summary>
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "c",
 			1, "k",
 			2, "m",
@@ -48,7 +48,7 @@ namespace Dalronia.Attributes
 		/// Any value not in the table goes to the parse context as unknown rather than throwing, so
 		/// parsing goes on past a bad attribute.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -58,7 +58,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps one-letter keywords to codes 0 to 5, in alphabetical order of the letters.
 	/// </summary>
-	internal class ShortCodeParser : AttributeParserBase
+	internal class ShortCodeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int G = 0;
 		public const int M = 1;
@@ -71,7 +71,7 @@ namespace Dalronia.Attributes
 		/// Each number here must equal the constant of the same letter, because callers test the
 		/// parsed code against those constants.
 		/// </summary>
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "g",
 			1, "m",
 			2, "s",
@@ -86,7 +86,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -97,7 +97,7 @@ namespace Dalronia.Attributes
 	/// Maps short arrangement keywords to codes 0 to 6, with one- and two-letter forms sorted
 	/// together alphabetically.
 	/// </summary>
-	internal class ArrangeModeParser : AttributeParserBase
+	internal class ArrangeModeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int A = 0;
 		public const int AA = 1;
@@ -111,7 +111,7 @@ namespace Dalronia.Attributes
 		/// Two-letter keywords such as "aa" and "ad" are separate entries, so each gets its own
 		/// code and not the code of "a".
 		/// </summary>
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "a",
 			1, "aa",
 			2, "ad",
@@ -128,7 +128,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -138,12 +138,12 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps "continue" to 0 and "restart" to 1; any other text is reported as unknown.
 	/// </summary>
-	internal class LoopControlParser : AttributeParserBase
+	internal class LoopControlParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Continue = 0; // continue
 		public const int Restart = 1; // restart
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "continue",
 			1, "restart"
 		);
@@ -155,7 +155,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -165,13 +165,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps the three list level kinds to codes 0 to 2 in alphabetical order of their keywords.
 	/// </summary>
-	internal class MultilevelTypeParser : AttributeParserBase
+	internal class MultilevelTypeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int HybridMultilevel = 0;
 		public const int Multilevel = 1;
 		public const int SingleLevel = 2;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "hybridMultilevel",
 			1, "multilevel",
 			2, "singleLevel"
@@ -184,7 +184,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -194,7 +194,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Holds no keyword table and reads the value as a number instead.
 	/// </summary>
-	internal class AlternateContentParser : AttributeParserBase
+	internal class AlternateContentParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public AlternateContentParser()
 		{
@@ -208,7 +208,7 @@ namespace Dalronia.Attributes
 		/// Only when that fails is it read as hex, which accepts a value such as "1A". It is
 		/// reported as unknown only if both readings fail.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseUnitless(context, node))
 				if (!TryParseHex(context, node))

@@ -21,7 +21,7 @@ namespace Dalronia.Attributes
 		/// Codes follow alphabetical keyword order, so adding a keyword in the middle would
 		/// renumber the ones after it unless the codes are set by hand.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<AttributeKeyword> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "maximized", 1, "minimized", 2, "restored"});
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{0, "maximized", 1, "minimized", 2, "restored"});
 		
 		public WindowStateAttribute()
 		{
@@ -37,7 +37,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Any other value is reported as unknown.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!TryParseKeyword(context, node, valueTable))
 			{

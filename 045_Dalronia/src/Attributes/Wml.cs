@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps numbering format keywords to codes. The codes run 1 to 60 and no keyword yields 0.
 	/// </summary>
-	internal class NumberingFormatParser : AttributeParserBase
+	internal class NumberingFormatParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		/// <summary>
 		/// Aiueo takes 60 and not 0, while every other format keeps its alphabetical position from
@@ -80,7 +80,7 @@ namespace Dalronia.Attributes
 		/// must stay equal to its constant, or a keyword would parse to a code that no caller tests
 		/// for.
 		/// </summary>
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			60, "aiueo",
 			1, "aiueoFullWidth",
 			2, "arabicAbjad",
@@ -154,7 +154,7 @@ namespace Dalronia.Attributes
 		/// An unlisted format keyword is reported to the parse context; no fallback format is
 		/// chosen here.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -164,14 +164,14 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps "all", "none" and "placeholders" to codes 0 to 2.
 	/// </summary>
-	internal class ShowObjectsParser : AttributeParserBase
+	internal class ShowObjectsParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int All = 0;
 
 		public const int None = 1;
 		public const int Placeholders = 2;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "all",
 			1, "none",
 			2, "placeholders"
@@ -184,7 +184,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -194,7 +194,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps control shape keywords to codes 0 to 18 in alphabetical order of the keywords.
 	/// </summary>
-	internal class ShapeTypeParser : AttributeParserBase
+	internal class ShapeTypeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Button = 0;
 		public const int Checkbox = 1;
@@ -220,7 +220,7 @@ namespace Dalronia.Attributes
 		/// Keywords here start with a capital letter, unlike most other tables in this file, and
 		/// each entry keeps the exact spelling listed.
 		/// </summary>
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "Button",
 			1, "Checkbox",
 			2, "Dialog",
@@ -250,7 +250,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -260,12 +260,12 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps "bar" to 0 and "pie" to 1.
 	/// </summary>
-	internal class ChartTypeParser : AttributeParserBase
+	internal class ChartTypeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Bar = 0; // bar
 		public const int Pie = 1; // pie
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "bar",
 			1, "pie");
 
@@ -276,7 +276,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -286,12 +286,12 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps "Content" to 0 and "Icon" to 1, with the capitalised spelling shown in the table.
 	/// </summary>
-	internal class ObjectDisplayParser : AttributeParserBase
+	internal class ObjectDisplayParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Content = 0;
 		public const int Icon = 1;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "Content",
 			1, "Icon");
 
@@ -303,7 +303,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -313,13 +313,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps the three shading display keywords to codes 0 to 2.
 	/// </summary>
-	internal class ShadingDisplayParser : AttributeParserBase
+	internal class ShadingDisplayParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Full = 0;
 		public const int None = 1;
 		public const int TextAndBackground = 2;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "full",
 			1, "none",
 			2, "textAndBackground");
@@ -332,7 +332,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -342,12 +342,12 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps "Embed" to 0 and "Link" to 1.
 	/// </summary>
-	internal class ObjectLinkParser : AttributeParserBase
+	internal class ObjectLinkParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Embed = 0;
 		public const int Link = 1;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "Embed",
 			1, "Link");
 
@@ -359,7 +359,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -370,12 +370,12 @@ namespace Dalronia.Attributes
 	/// Takes the upper-case keywords with underscores, giving the same 0 and 1 codes as
 	/// UpdateModeParser gives for its mixed-case keywords.
 	/// </summary>
-	internal class OleUpdateParser : AttributeParserBase
+	internal class OleUpdateParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int OleUpdateAlways = 0;
 		public const int OleUpdateOnCall = 1;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "OLEUPDATE_ALWAYS",
 			1, "OLEUPDATE_ONCALL");
 
@@ -387,7 +387,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -398,12 +398,12 @@ namespace Dalronia.Attributes
 	/// Mixed-case form of the update mode, with Always as 0 and OnCall as 1, the same codes
 	/// OleUpdateParser gives.
 	/// </summary>
-	internal class UpdateModeParser : AttributeParserBase
+	internal class UpdateModeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Always = 0;
 		public const int OnCall = 1;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "Always",
 			1, "OnCall");
 
@@ -415,7 +415,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -427,7 +427,7 @@ namespace Dalronia.Attributes
 	/// "true" all give 4. The codes start at 3, so a caller must test against Off and On and not
 	/// against 0 and 1.
 	/// </summary>
-	internal class BooleanValueParser : AttributeParserBase
+	internal class BooleanValueParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Off = 3; // off
 		public const int On = 4; // on
@@ -436,7 +436,7 @@ namespace Dalronia.Attributes
 		/// Entries are listed in alphabetical order of the keyword, so codes 3 and 4 alternate and
 		/// appear more than once.
 		/// </summary>
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			3, "0",
 			4, "1",
 			3, "false",
@@ -453,7 +453,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -464,14 +464,14 @@ namespace Dalronia.Attributes
 	/// Keeps "def" as its own code 0, apart from off (1) and on (2), so an explicit default can be
 	/// told apart from an explicit off.
 	/// </summary>
-	internal class ToggleValueParser : AttributeParserBase
+	internal class ToggleValueParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Def = 0;
 
 		public const int Off = 1; // off
 		public const int On = 2; // on
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "def",
 			1, "off",
 			2, "on"
@@ -485,7 +485,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -495,13 +495,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps "default" to 0, "landscape" to 1 and "portrait" to 2.
 	/// </summary>
-	internal class PageOrientationParser : AttributeParserBase
+	internal class PageOrientationParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Default = 0;
 		public const int Landscape = 1; // landscape
 		public const int Portrait = 2; // portrait
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "default",
 			1, "landscape",
 			2, "portrait"
@@ -515,7 +515,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -525,13 +525,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps which pages a header applies to onto codes 0 to 2.
 	/// </summary>
-	internal class HeaderPagesParser : AttributeParserBase
+	internal class HeaderPagesParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int AllPages = 0;
 		public const int FirstPage = 1;
 		public const int NotFirstPage = 2;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "allPages",
 			1, "firstPage",
 			2, "notFirstPage"
@@ -545,7 +545,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -556,12 +556,12 @@ namespace Dalronia.Attributes
 	/// Gives "page" code 2 and "text" code 1, and no keyword yields 0. Callers must use the
 	/// constants and not assume codes start at 0.
 	/// </summary>
-	internal class ContentKindParser : AttributeParserBase
+	internal class ContentKindParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Page = 2;
 		public const int Text = 1;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			2, "page",
 			1, "text"
 		);
@@ -574,7 +574,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -584,12 +584,12 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps "back" to 0 and "front" to 1.
 	/// </summary>
-	internal class ZOrderParser : AttributeParserBase
+	internal class ZOrderParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Back = 0;
 		public const int Front = 1;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "back",
 			1, "front"
 		);
@@ -601,7 +601,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -611,12 +611,12 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps the two click orders to 0 and 1.
 	/// </summary>
-	internal class ClickOrderParser : AttributeParserBase
+	internal class ClickOrderParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int DownThenOver = 0;
 		public const int OverThenDown = 1;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "downThenOver",
 			1, "overThenDown"
 		);
@@ -629,7 +629,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -641,12 +641,12 @@ namespace Dalronia.Attributes
 	/// PageOrientationParser and SectionOrientationParser, where 0 means default, so the codes of
 	/// one parser must not be compared with those of another.
 	/// </summary>
-	internal class OrientationParser : AttributeParserBase
+	internal class OrientationParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Landscape = 0;
 		public const int Portrait = 1;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "landscape",
 			1, "portrait"
 		);
@@ -658,7 +658,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -668,13 +668,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Uses the same numbering as PageOrientationParser: default 0, landscape 1, portrait 2.
 	/// </summary>
-	internal class SectionOrientationParser : AttributeParserBase
+	internal class SectionOrientationParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Default = 0;
 		public const int Landscape = 1;
 		public const int Portrait = 2;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "default",
 			1, "landscape",
 			2, "portrait"
@@ -688,7 +688,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -698,14 +698,14 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps the four corner keywords to codes 0 to 3 in alphabetical order.
 	/// </summary>
-	internal class CornerParser : AttributeParserBase
+	internal class CornerParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int BottomLeft = 0;
 		public const int BottomRight = 1;
 		public const int TopLeft = 2;
 		public const int TopRight = 3;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "bottomLeft",
 			1, "bottomRight",
 			2, "topLeft",
@@ -720,7 +720,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -730,13 +730,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps the three pane states to codes 0 to 2.
 	/// </summary>
-	internal class PaneStateParser : AttributeParserBase
+	internal class PaneStateParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Frozen = 0;
 		public const int FrozenSplit = 1;
 		public const int Split = 2;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "frozen",
 			1, "frozenSplit",
 			2, "split"
@@ -750,7 +750,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -761,7 +761,7 @@ namespace Dalronia.Attributes
 	/// Maps diagram attribute keywords to codes 0 to 54 in the alphabetical order the table lists
 	/// them.
 	/// </summary>
-	internal class DiagramAttributeParser : AttributeParserBase
+	internal class DiagramAttributeParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int AlignTx = 0; // alignTx
 		public const int Ar = 1; // ar
@@ -823,7 +823,7 @@ namespace Dalronia.Attributes
 		/// Case differs between keywords such as "parTxLTRAlign" and the constant ParTxLtrAlign.
 		/// The table spelling is what gets matched, and the constant only names the code.
 		/// </summary>
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "alignTx",
 			1, "ar",
 			2, "autoTxRot",
@@ -889,7 +889,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -900,13 +900,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Maps "cell", "prompt" and "value" to codes 0 to 2.
 	/// </summary>
-	internal class DataValidationParser : AttributeParserBase
+	internal class DataValidationParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Cell = 0;
 		public const int Prompt = 1;
 		public const int Value = 2;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "cell",
 			1, "prompt",
 			2, "value"
@@ -920,7 +920,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);
@@ -931,7 +931,7 @@ namespace Dalronia.Attributes
 	/// Maps image effect keywords to codes 0 to 5 and also carries a default value for the base
 	/// class.
 	/// </summary>
-	internal class ImageEffectParser : AttributeParserBase
+	internal class ImageEffectParser : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Darken = 0;
 		public const int DarkenLess = 1;
@@ -944,9 +944,9 @@ namespace Dalronia.Attributes
 		/// Left unset by the parameterless constructor, so in that case DefaultValue returns
 		/// whatever value the field holds uninitialised.
 		/// </summary>
-		private KeywordValue defaultValue;
+		private Dalronia.Xml.Attributes.IAttributeValue defaultValue;
 
-		private readonly StringSegmentTable<KeywordValue> values = AttributeDefinition.CreateLooseValueTable(
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = AttributeDefinition.CreateLooseValueTable(
 			0, "darken",
 			1, "darkenLess",
 			2, "lighten",
@@ -972,7 +972,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Lets a caller give a different default in place of "norm".
 		/// </summary>
-		internal ImageEffectParser(Tag tag, Tag parentTag, KeywordValue defaultValue) : base(tag, parentTag)
+		internal ImageEffectParser(Tag tag, Tag parentTag, Dalronia.Xml.Attributes.IAttributeValue defaultValue) : base(tag, parentTag)
 		{
 			this.defaultValue = defaultValue;
 		}
@@ -980,12 +980,12 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// Overrides the base default so that this parser supplies its own chosen keyword value.
 		/// </summary>
-		protected override KeywordValue DefaultValue
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue
 		{
 			get { return defaultValue; }
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
+		public override void Parse(NumberReader context, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
 		{
 			if (!TryParseKeyword(context, node, values))
 				ReportUnknownValue(context, node, lineInfo, parseContext);

@@ -5,7 +5,7 @@ namespace Dalronia.Attributes {
     using Dalronia.Functions.Access;
     
     //Generated code    
-    internal class WordArtShape : AttributeParserBase {
+    internal class WordArtShape : Dalronia.Xml.Css.Attributes2.CssValueParser {
         /// <summary>
         /// Codes 0 to 40 follow the alphabetical order of the keywords. Inserting a shape in the
         /// middle shifts every later code, so existing codes would change meaning.
@@ -55,7 +55,7 @@ namespace Dalronia.Attributes {
         /// Each code comes before its keyword: 0 "textArchDown" up to 40 "textWave4". There must be
         /// 41 pairs, with no code repeated.
         /// </summary>
-        private readonly StringSegmentTable<KeywordValueAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
 			0, 
 			"textArchDown", 1, 
 			"textArchDownPour", 2, 
@@ -110,7 +110,7 @@ namespace Dalronia.Attributes {
         /// <summary>
         /// Shape names not in the table go to the unknown-value report.
         /// </summary>
-        public override void Parse(ParseContext context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
+        public override void Parse(NumberReader context, IXmlNode reader, IXmlLineInfo xmlLineInfo, Dalronia.Xml.ParseContext xsiNil) {
 			if (!TryParseKeyword(context, reader, keywords)){
 				
 				ReportUnknownValue(context, reader, xmlLineInfo, xsiNil);

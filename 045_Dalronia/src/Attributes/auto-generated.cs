@@ -10,7 +10,7 @@ namespace Dalronia.Attributes
 	/// Parses a view-hint keyword into a code from 0 to 6. The constants are the codes the keyword
 	/// table yields.
 	/// </summary>
-	internal class ViewHintKind : AttributeParserBase
+	internal class ViewHintKind : AttributeDefinition
 	{
 		public const int AutoExpand=0;
 		public const int BbPlaceholder=1;
@@ -24,7 +24,7 @@ namespace Dalronia.Attributes
 		/// Each integer in this array is paired with the keyword string that follows it. The
 		/// constants above must stay equal to these numbers.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "autoExp", ((int)1), "bbPlcHdr", ((int)2), "formFld", ((int)3), "none", ((int)4), "normal", ((int)5), "speller", ((int)6), "toolbar"});
 
 		/// <summary>
@@ -46,7 +46,7 @@ namespace Dalronia.Attributes
 		/// Looks the attribute text up in the keyword table. When no entry matches, the value is
 		/// reported as unknown instead of being accepted.
 		/// </summary>
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -56,7 +56,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a document-protection keyword into a code from 0 to 4.
 	/// </summary>
-	internal class ProtectionKind : AttributeParserBase
+	internal class ProtectionKind : AttributeDefinition
 	{
 		public const int Comments=0;
 		public const int Forms=1;
@@ -64,7 +64,7 @@ namespace Dalronia.Attributes
 		public const int ReadOnly=3;
 		public const int TrackedChanges=4;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "comments", ((int)1), "forms", ((int)2), "none", ((int)3), "readOnly", ((int)4), "trackedChanges"});
 
 		public ProtectionKind()
@@ -76,7 +76,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -87,13 +87,13 @@ namespace Dalronia.Attributes
 	/// Parses a recipient-type keyword. "notSpecified" is an explicit keyword with code 2, not the
 	/// absence of a value.
 	/// </summary>
-	internal class RecipientType : AttributeParserBase
+	internal class RecipientType : AttributeDefinition
 	{
 		public const int EMail=0;
 		public const int Letter=1;
 		public const int NotSpecified=2;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "eMail", ((int)1), "letter", ((int)2), "notSpecified"});
 
 		public RecipientType()
@@ -105,14 +105,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class DropCapKind : AttributeParserBase
+	internal class DropCapKind : AttributeDefinition
 	{
 		/// <summary>
 		/// Drop is 3 while Margin is 1 and None is 2, and no keyword maps to 0. A zero left by
@@ -127,7 +127,7 @@ namespace Dalronia.Attributes
 		/// pairs, not from the position in the list, so reordering the pairs keeps each code as
 		/// long as the numbers move with their strings.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)3), "drop", ((int)1), "margin", ((int)2), "none"});
 
 		public DropCapKind()
@@ -139,7 +139,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -149,12 +149,12 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses an OLE display-aspect keyword: content gives 0 and icon gives 1.
 	/// </summary>
-	internal class OleDisplayAspect : AttributeParserBase
+	internal class OleDisplayAspect : AttributeDefinition
 	{
 		public const int Content=0;
 		public const int Icon=1;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "DVASPECT_CONTENT", ((int)1), "DVASPECT_ICON"});
 
 		public OleDisplayAspect()
@@ -166,7 +166,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -177,7 +177,7 @@ namespace Dalronia.Attributes
 	/// Parses a date-filter keyword into a code from 0 to 34. "null" is an ordinary keyword that
 	/// maps to Null (22).
 	/// </summary>
-	internal class DateFilterPeriod : AttributeParserBase
+	internal class DateFilterPeriod : AttributeDefinition
 	{
 		public const int AboveAverage=0;
 		public const int BelowAverage=1;
@@ -227,7 +227,7 @@ namespace Dalronia.Attributes
 		/// above must equal the number paired with its keyword, so adding a keyword means adding
 		/// both the pair and a matching constant.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "aboveAverage", ((int)1), "belowAverage", ((int)2), "lastMonth", ((int)3), "lastQuarter", ((int)4), "lastWeek", ((int)5), "lastYear", ((int)6), "M1", ((int)7), "M10", ((int)8), "M11", ((int)9), "M12", ((int)10), "M2", ((int)11), "M3", ((int)12), "M4", ((int)13), "M5", ((int)14), "M6", ((int)15), "M7", ((int)16), "M8", ((int)17), "M9", ((int)18), "nextMonth", ((int)19), "nextQuarter", ((int)20), "nextWeek", ((int)21), "nextYear", ((int)22), "null", ((int)23), "Q1", ((int)24), "Q2", ((int)25), "Q3", ((int)26), "Q4", ((int)27), "thisMonth", ((int)28), "thisQuarter", ((int)29), "thisWeek", ((int)30), "thisYear", ((int)31), "today", ((int)32), "tomorrow", ((int)33), "yearToDate", ((int)34), "yesterday"});
 
 		public DateFilterPeriod()
@@ -239,14 +239,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class DiagramLayoutKind : AttributeParserBase
+	internal class DiagramLayoutKind : AttributeDefinition
 	{
 		/// <summary>
 		/// Bullseye is 7 and sits first, while the other codes run from 1. No keyword maps to 0, so
@@ -267,7 +267,7 @@ namespace Dalronia.Attributes
 		/// The table pairs 7 with "bullseye" ahead of 1 with "canvas". The constants above depend
 		/// on these numbers, not on the order of the entries.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)7), "bullseye", ((int)1), "canvas", ((int)2), "cycle", ((int)3), "orgchart", ((int)4), "radial", ((int)5), "stacked", ((int)6), "venn", ((int)8), "absolute", ((int)9), "oneCell", ((int)10), "twoCell"});
 
 		public DiagramLayoutKind()
@@ -279,14 +279,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class NoteEndKind : AttributeParserBase
+	internal class NoteEndKind : AttributeDefinition
 	{
 		/// <summary>
 		/// DocEnd is 2 and SectionEnd is 1, and 0 is unused. NotePositionKind reads the same
@@ -296,7 +296,7 @@ namespace Dalronia.Attributes
 		public const int DocEnd=2;
 		public const int SectionEnd=1;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)2), "docEnd", ((int)1), "sectEnd"});
 
 		public NoteEndKind()
@@ -308,7 +308,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -319,12 +319,12 @@ namespace Dalronia.Attributes
 	/// Parses an organisation-chart layout keyword. "sib" gives Sibling (0) and "tree" gives Tree
 	/// (1).
 	/// </summary>
-	internal class OrgChartKind : AttributeParserBase
+	internal class OrgChartKind : AttributeDefinition
 	{
 		public const int Sibling=0;
 		public const int Tree=1;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "sib", ((int)1), "tree"});
 
 		public OrgChartKind()
@@ -336,14 +336,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class EmphasisMarkKind : AttributeParserBase
+	internal class EmphasisMarkKind : AttributeDefinition
 	{
 		public const int Circle=0;
 		public const int Comma=1;
@@ -351,7 +351,7 @@ namespace Dalronia.Attributes
 		public const int None=3;
 		public const int UnderDot=4;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "circle", ((int)1), "comma", ((int)2), "dot", ((int)3), "none", ((int)4), "underDot"});
 
 		public EmphasisMarkKind()
@@ -363,20 +363,20 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class ErrorBarDirection : AttributeParserBase
+	internal class ErrorBarDirection : AttributeDefinition
 	{
 		public const int Both=0;
 		public const int Minus=1;
 		public const int Plus=2;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "both", ((int)1), "minus", ((int)2), "plus"});
 
 		public ErrorBarDirection()
@@ -388,7 +388,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -398,12 +398,12 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses an axis keyword that accepts only "x" (0) or "y" (1).
 	/// </summary>
-	internal class AxisKind2 : AttributeParserBase
+	internal class AxisKind2 : AttributeDefinition
 	{
 		public const int X=0;
 		public const int Y=1;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "x", ((int)1), "y"});
 
 		public AxisKind2()
@@ -415,7 +415,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -426,7 +426,7 @@ namespace Dalronia.Attributes
 	/// Parses an error-bar type keyword. The short forms "cust", "fixedVal", "stdDev" and "stdErr"
 	/// are the only spellings accepted for those codes.
 	/// </summary>
-	internal class ErrorBarType : AttributeParserBase
+	internal class ErrorBarType : AttributeDefinition
 	{
 		public const int Custom=0;
 		public const int FixedValue=1;
@@ -434,7 +434,7 @@ namespace Dalronia.Attributes
 		public const int StandardDeviation=3;
 		public const int StandardError=4;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "cust", ((int)1), "fixedVal", ((int)2), "percentage", ((int)3), "stdDev", ((int)4), "stdErr"});
 
 		public ErrorBarType()
@@ -446,14 +446,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class DateOrderKind : AttributeParserBase
+	internal class DateOrderKind : AttributeDefinition
 	{
 		public const int DayMonthYear=0;
 		public const int DayYearMonth=1;
@@ -466,7 +466,7 @@ namespace Dalronia.Attributes
 		public const int YearDayMonth=8;
 		public const int YearMonthDay=9;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "DMY", ((int)1), "DYM", ((int)2), "EMD", ((int)3), "general", ((int)4), "MDY", ((int)5), "MYD", ((int)6), "skip", ((int)7), "text", ((int)8), "YDM", ((int)9), "YMD"});
 
 		public DateOrderKind()
@@ -478,7 +478,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -488,13 +488,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a coordinate-plane keyword: "XY" gives 0, "YZ" gives 1 and "ZX" gives 2.
 	/// </summary>
-	internal class CoordinatePlaneKind : AttributeParserBase
+	internal class CoordinatePlaneKind : AttributeDefinition
 	{
 		public const int XYPlane=0;
 		public const int YZPlane=1;
 		public const int ZXPlane=2;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "XY", ((int)1), "YZ", ((int)2), "ZX"});
 
 		public CoordinatePlaneKind()
@@ -506,20 +506,20 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class SurfaceRenderKind : AttributeParserBase
+	internal class SurfaceRenderKind : AttributeDefinition
 	{
 		public const int BoundingCube=0;
 		public const int Solid=1;
 		public const int WireFrame=2;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "boundingCube", ((int)1), "solid", ((int)2), "wireFrame"});
 
 		public SurfaceRenderKind()
@@ -531,19 +531,19 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class ProjectionKind : AttributeParserBase
+	internal class ProjectionKind : AttributeDefinition
 	{
 		public const int Parallel=0;
 		public const int Perspective=1;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "parallel", ((int)1), "perspective"});
 
 		public ProjectionKind()
@@ -555,14 +555,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class CellValueKind : AttributeParserBase
+	internal class CellValueKind : AttributeDefinition
 	{
 		public const int Calculated=0;
 		public const int CurrentDate=1;
@@ -571,7 +571,7 @@ namespace Dalronia.Attributes
 		public const int Number=4;
 		public const int Regular=5;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "calculated", ((int)1), "currentDate", ((int)2), "currentTime", ((int)3), "date", ((int)4), "number", ((int)5), "regular"});
 
 		public CellValueKind()
@@ -583,20 +583,20 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class SortOrderKind : AttributeParserBase
+	internal class SortOrderKind : AttributeDefinition
 	{
 		public const int Ascending=0;
 		public const int Descending=1;
 		public const int Manual=2;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "ascending", ((int)1), "descending", ((int)2), "manual"});
 
 		public SortOrderKind()
@@ -608,7 +608,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -618,13 +618,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a line-break platform keyword. "win" is the keyword for Windows (2).
 	/// </summary>
-	internal class LineBreakPlatform : AttributeParserBase
+	internal class LineBreakPlatform : AttributeDefinition
 	{
 		public const int Dos=0;
 		public const int Mac=1;
 		public const int Windows=2;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "dos", ((int)1), "mac", ((int)2), "win"});
 
 		public LineBreakPlatform()
@@ -636,7 +636,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -646,7 +646,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a regression keyword into a code from 0 to 4.
 	/// </summary>
-	internal class RegressionKind : AttributeParserBase
+	internal class RegressionKind : AttributeDefinition
 	{
 		public const int Any=0;
 		public const int Linear=1;
@@ -654,7 +654,7 @@ namespace Dalronia.Attributes
 		public const int None=3;
 		public const int Sigma=4;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "any", ((int)1), "linear", ((int)2), "linear sigma", ((int)3), "none", ((int)4), "sigma"});
 
 		public RegressionKind()
@@ -666,14 +666,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class FillKind : AttributeParserBase
+	internal class FillKind : AttributeDefinition
 	{
 		public const int Frame=0;
 		public const int Gradient=1;
@@ -682,7 +682,7 @@ namespace Dalronia.Attributes
 		public const int Solid=4;
 		public const int Tile=5;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "frame", ((int)1), "gradient", ((int)2), "gradientRadial", ((int)3), "pattern", ((int)4), "solid", ((int)5), "tile"});
 
 		public FillKind()
@@ -694,7 +694,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -704,7 +704,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a comparison-operator keyword into a code from 0 to 5.
 	/// </summary>
-	internal class ComparisonOperator3 : AttributeParserBase
+	internal class ComparisonOperator3 : AttributeDefinition
 	{
 		public const int Equal=0;
 		public const int GreaterThan=1;
@@ -713,7 +713,7 @@ namespace Dalronia.Attributes
 		public const int LessThanOrEqual=4;
 		public const int NotEqual=5;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "equal", ((int)1), "greaterThan", ((int)2), "greaterThanOrEqual", ((int)3), "lessThan", ((int)4), "lessThanOrEqual", ((int)5), "notEqual"});
 
 		public ComparisonOperator3()
@@ -725,14 +725,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class FieldCharType : AttributeParserBase
+	internal class FieldCharType : AttributeDefinition
 	{
 		/// <summary>
 		/// Codes start at 1: Begin is 1, End is 2 and Separate is 3. No keyword maps to 0.
@@ -741,7 +741,7 @@ namespace Dalronia.Attributes
 		public const int End=2;
 		public const int Separate=3;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)1), "begin", ((int)2), "end", ((int)3), "separate"});
 
 		public FieldCharType()
@@ -753,14 +753,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class TickMarkKind : AttributeParserBase
+	internal class TickMarkKind : AttributeDefinition
 	{
 		public const int Major=0;
 		public const int Minor=1;
@@ -770,7 +770,7 @@ namespace Dalronia.Attributes
 		/// This table has the same keywords and codes as GridlineKind, but the two parsers are
 		/// separate. Changing one table does not change the other.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "major", ((int)1), "minor", ((int)2), "none"});
 
 		public TickMarkKind()
@@ -782,14 +782,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class FontFamilyKind : AttributeParserBase
+	internal class FontFamilyKind : AttributeDefinition
 	{
 		public const int Auto=0;
 		public const int Decorative=1;
@@ -798,7 +798,7 @@ namespace Dalronia.Attributes
 		public const int Script=4;
 		public const int Swiss=5;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "auto", ((int)1), "decorative", ((int)2), "modern", ((int)3), "roman", ((int)4), "script", ((int)5), "swiss"});
 
 		public FontFamilyKind()
@@ -810,14 +810,14 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class GridlineKind : AttributeParserBase
+	internal class GridlineKind : AttributeDefinition
 	{
 		public const int Major=0;
 		public const int Minor=1;
@@ -826,7 +826,7 @@ namespace Dalronia.Attributes
 		/// <summary>
 		/// This has the same mapping as TickMarkKind: "major" is 0, "minor" is 1 and "none" is 2.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "major", ((int)1), "minor", ((int)2), "none"});
 
 		public GridlineKind()
@@ -838,21 +838,21 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
 		}
 	}
 
-	internal class PivotActionKind : AttributeParserBase
+	internal class PivotActionKind : AttributeDefinition
 	{
 		public const int Blank=0;
 		public const int Drill=1;
 		public const int Formatting=2;
 		public const int Formula=3;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "blank", ((int)1), "drill", ((int)2), "formatting", ((int)3), "formula"});
 
 		public PivotActionKind()
@@ -864,7 +864,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -875,7 +875,7 @@ namespace Dalronia.Attributes
 	/// Parses a reference keyword. "ref" and "refError" are the keywords for Reference (3) and
 	/// ReferenceError (4).
 	/// </summary>
-	internal class ReferenceKind : AttributeParserBase
+	internal class ReferenceKind : AttributeDefinition
 	{
 		public const int Area=0;
 		public const int AreaError=1;
@@ -883,7 +883,7 @@ namespace Dalronia.Attributes
 		public const int Reference=3;
 		public const int ReferenceError=4;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "area", ((int)1), "areaError", ((int)2), "computedArea", ((int)3), "ref", ((int)4), "refError"});
 
 		public ReferenceKind()
@@ -895,7 +895,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -905,13 +905,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a grid orientation keyword. "cols" gives Columns (0) and "rows" gives Rows (2).
 	/// </summary>
-	internal class GridOrientation : AttributeParserBase
+	internal class GridOrientation : AttributeDefinition
 	{
 		public const int Columns=0;
 		public const int None=1;
 		public const int Rows=2;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "cols", ((int)1), "none", ((int)2), "rows"});
 
 		public GridOrientation()
@@ -923,7 +923,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -933,13 +933,13 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a three-state switch keyword. "auto" is 0, so auto is the zero code, not off.
 	/// </summary>
-	internal class ToggleState : AttributeParserBase
+	internal class ToggleState : AttributeDefinition
 	{
 		public const int Auto=0;
 		public const int Off=1;
 		public const int On=2;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "auto", ((int)1), "off", ((int)2), "on"});
 
 		public ToggleState()
@@ -951,7 +951,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -961,14 +961,14 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a separator keyword into a code from 0 to 3.
 	/// </summary>
-	internal class SeparatorKind : AttributeParserBase
+	internal class SeparatorKind : AttributeDefinition
 	{
 		public const int ContinuationNotice=0;
 		public const int ContinuationSeparator=1;
 		public const int Normal=2;
 		public const int Separator=3;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "continuationNotice", ((int)1), "continuationSeparator", ((int)2), "normal", ((int)3), "separator"});
 
 		public SeparatorKind()
@@ -980,7 +980,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);
@@ -990,7 +990,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a note-position keyword into a code from 0 to 3.
 	/// </summary>
-	internal class NotePositionKind : AttributeParserBase
+	internal class NotePositionKind : AttributeDefinition
 	{
 		public const int BeneathText=0;
 		/// <summary>
@@ -1001,7 +1001,7 @@ namespace Dalronia.Attributes
 		public const int PageBottom=2;
 		public const int SectionEnd=3;
 
-		private readonly StringSegmentTable<n012AAttribute> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
+		private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords=Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[]{
 			((int)0), "beneathText", ((int)1), "docEnd", ((int)2), "pageBottom", ((int)3), "sectEnd"});
 
 		public NotePositionKind()
@@ -1013,7 +1013,7 @@ namespace Dalronia.Attributes
 		{
 		}
 
-		public override void Parse(ParseContext context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
+		public override void Parse(NumberReader context, IXmlNode node, global::System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
 		{
 			if (!this.TryParseKeyword(context, node, this.keywords))
 				this.ReportUnknownValue(context, node, lineInfo, xmlContext);

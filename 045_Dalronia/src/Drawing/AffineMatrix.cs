@@ -292,13 +292,13 @@ namespace Dalronia.Drawing {
         public static Boolean TryParse(NumberReader reader, out AffineMatrix result) {
             var position = 0;
             Double M00, M10, M01, M11, OffsetX, OffsetY;
-            if (reader.SkipSeparator(ref position) && reader.TryReadNumber(ref position, out M00)
-                && reader.SkipSeparator(ref position) && reader.TryReadNumber(ref position, out M10)
-                && reader.SkipSeparator(ref position) && reader.TryReadNumber(ref position, out M01)
-                && reader.SkipSeparator(ref position) && reader.TryReadNumber(ref position, out M11)
-                && reader.SkipSeparator(ref position) && reader.TryReadNumber(ref position, out OffsetX)
-                && reader.SkipSeparator(ref position) && reader.TryReadNumber(ref position, out OffsetY)
-                && !reader.SkipSeparator(ref position)) {
+            if (reader.TrySkipOptional(',', ref position) && reader.TryParseDouble(ref position, out M00)
+                && reader.TrySkipOptional(',', ref position) && reader.TryParseDouble(ref position, out M10)
+                && reader.TrySkipOptional(',', ref position) && reader.TryParseDouble(ref position, out M01)
+                && reader.TrySkipOptional(',', ref position) && reader.TryParseDouble(ref position, out M11)
+                && reader.TrySkipOptional(',', ref position) && reader.TryParseDouble(ref position, out OffsetX)
+                && reader.TrySkipOptional(',', ref position) && reader.TryParseDouble(ref position, out OffsetY)
+                && !reader.TrySkipOptional(',', ref position)) {
                 result = new AffineMatrix(M00, M10, M01, M11, OffsetX, OffsetY);
                 return true;
             }

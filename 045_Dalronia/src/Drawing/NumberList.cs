@@ -66,7 +66,7 @@ namespace Dalronia.Drawing
 			int pos = 0;
 			System.Collections.Generic.List<double> sl = new System.Collections.Generic.List<double>();
 			double v;
-			while (parser.TryParseNumber(ref pos, out v))
+			while (parser.TryParseDouble(ref pos, out v))
 			{
 				sl.Add(v);
 			}

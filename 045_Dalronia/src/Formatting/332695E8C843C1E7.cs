@@ -161,11 +161,11 @@ namespace Dalronia.Formatting {
 
     class LinePosition2 {
     public class LinePositionBuilder {
-            public AttributeValue LeadAttribute;
-            public AttributeValue FontAttribute;
-            public AttributeValue StyleAttribute;
-            public AttributeValue Attribute;
-            public AttributeValue ExtraAttribute;
+            public Dalronia.Xml.Attributes.IAttributeValue LeadAttribute;
+            public Dalronia.Xml.Attributes.IAttributeValue FontAttribute;
+            public Dalronia.Xml.Attributes.IAttributeValue StyleAttribute;
+            public Dalronia.Xml.Attributes.IAttributeValue Attribute;
+            public Dalronia.Xml.Attributes.IAttributeValue ExtraAttribute;
             public double Position;
             public WritingOrientation Range;
             public double Offset;
@@ -193,9 +193,9 @@ namespace Dalronia.Formatting {
 
         private readonly ScaledFontMetrics metrics;
         private readonly GlyphKind direction;
-        private readonly AttributeValue attribute;
+        private readonly Dalronia.Xml.Attributes.IAttributeValue attribute;
         private double position;
-        public LinePosition2(GlyphKind direction, double position, ScaledFontMetrics metrics, AttributeValue attribute) {
+        public LinePosition2(GlyphKind direction, double position, ScaledFontMetrics metrics, Dalronia.Xml.Attributes.IAttributeValue attribute) {
             this.direction = direction;
             this.position = position;
             this.metrics = metrics;
@@ -225,7 +225,7 @@ namespace Dalronia.Formatting {
             get { return direction; }
         }
 
-        public AttributeValue Attribute {
+        public Dalronia.Xml.Attributes.IAttributeValue Attribute {
             get { return attribute; }
         }
 

@@ -439,7 +439,7 @@ namespace Dalronia.Formatting
 				this.context = ctx;
 				if (element != null && element.Attributes != null)
 				{
-					foreach (KeyValuePair<AttributeDefinition, AttributeValue> item in element.Attributes)
+					foreach (KeyValuePair<AttributeDefinition, IAttributeValue> item in element.Attributes)
 					{
 						switch (item.Key.Hash)
 						{
@@ -593,7 +593,7 @@ namespace Dalronia.Formatting
 										Builders[Side.Right].Create(),
 										Builders[Side.Top].Create());
 			}
-			private void ParseD(KeyValuePair<AttributeDefinition, AttributeValue> pair, Side axis, int priority)
+			private void ParseD(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side axis, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(this.el, pair.Value);
 				if (attribute == null)
@@ -634,7 +634,7 @@ namespace Dalronia.Formatting
 				}
 				context.ValidateAttribute(attribute, pair.Key, this.el);
 			}
-			private void ParseSpace(KeyValuePair<AttributeDefinition, AttributeValue> pair, Side axis, int priority)
+			private void ParseSpace(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side axis, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(this.el, pair.Value);
 				if (attribute != null)
@@ -653,7 +653,7 @@ namespace Dalronia.Formatting
 					context.ValidateAttribute(attribute, pair.Key, el);
 				}
 			}
-			private void ParseC(KeyValuePair<AttributeDefinition, AttributeValue> pair, Side axis, int priority)
+			private void ParseC(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side axis, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(this.el, pair.Value);
 				if (attribute != null)
@@ -669,7 +669,7 @@ namespace Dalronia.Formatting
 					context.ValidateAttribute(attribute, pair.Key, el);
 				}
 			}
-			private void ParseS(KeyValuePair<AttributeDefinition, AttributeValue> pair, Side axis, int priority)
+			private void ParseS(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side axis, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(this.el, pair.Value);
 				if (attribute != null)
@@ -718,7 +718,7 @@ namespace Dalronia.Formatting
 					context.ValidateAttribute(attribute, pair.Key, el);
 				}
 			}
-			private void ParseAll(KeyValuePair<AttributeDefinition, AttributeValue> pair, Side axis, int priority)
+			private void ParseAll(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side axis, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(el, pair.Value);
 				if (attribute != null)
@@ -729,9 +729,9 @@ namespace Dalronia.Formatting
 							var info = (ListAttribute)attribute;
 							// Assumes children 0, 1 and 2 hold width, style and colour in that
 							// order. Each sub-parse validates its own child.
-							ParseD(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[0]), axis, priority);
-							ParseS(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[1]), axis, priority);
-							ParseC(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[2]), axis, priority);
+							ParseD(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[0]), axis, priority);
+							ParseS(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[1]), axis, priority);
+							ParseC(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[2]), axis, priority);
 							return;
 						default:
 							break;
@@ -739,7 +739,7 @@ namespace Dalronia.Formatting
 					context.ValidateAttribute(attribute, pair.Key, el);
 				}
 			}
-			private void ParseD(KeyValuePair<AttributeDefinition, AttributeValue> pair, int priority)
+			private void ParseD(KeyValuePair<AttributeDefinition, IAttributeValue> pair, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(el, pair.Value);
 				if (attribute != null)
@@ -755,12 +755,12 @@ namespace Dalronia.Formatting
 							// bottom, left. For example, with n = 2, Left takes child 1 and Bottom
 							// takes child 0.
 							while (n < 4 && info.Children[n] != null) { n++; }
-							ParseD(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[0]), context.Edges.Top, priority);
-							ParseD(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[n > 1 ? 1 : 0]), context.Edges.Right, priority);
-							ParseD(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[n > 2 ? 2 : 0]), context.Edges.Bottom, priority);
+							ParseD(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[0]), context.Edges.Top, priority);
+							ParseD(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[n > 1 ? 1 : 0]), context.Edges.Right, priority);
+							ParseD(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[n > 2 ? 2 : 0]), context.Edges.Bottom, priority);
 							// Left reuses child 1 (the Right value) when fewer than four values
 							// are given, and child 0 when only one is given.
-							ParseD(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[n > 3 ? 3 : n > 1 ? 1 : 0]), context.Edges.Left, priority);
+							ParseD(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[n > 3 ? 3 : n > 1 ? 1 : 0]), context.Edges.Left, priority);
 							return;
 						default:
 							break;
@@ -768,7 +768,7 @@ namespace Dalronia.Formatting
 					context.ValidateAttribute(attribute, pair.Key, el);
 				}
 			}
-			private void ParseC(KeyValuePair<AttributeDefinition, AttributeValue> pair, int priority)
+			private void ParseC(KeyValuePair<AttributeDefinition, IAttributeValue> pair, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(el, pair.Value);
 				if (attribute != null)
@@ -782,10 +782,10 @@ namespace Dalronia.Formatting
 							// Same one-to-four value expansion as the width shorthand, here
 							// applied to colours.
 							while (t < 4 && info.Children[t] != null) { t++; }
-							ParseC(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[0]), context.Edges.Top, priority);
-							ParseC(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[t > 1 ? 1 : 0]), context.Edges.Right, priority);
-							ParseC(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[t > 2 ? 2 : 0]), context.Edges.Bottom, priority);
-							ParseC(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[t > 3 ? 3 : t > 1 ? 1 : 0]), context.Edges.Left, priority);
+							ParseC(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[0]), context.Edges.Top, priority);
+							ParseC(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[t > 1 ? 1 : 0]), context.Edges.Right, priority);
+							ParseC(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[t > 2 ? 2 : 0]), context.Edges.Bottom, priority);
+							ParseC(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[t > 3 ? 3 : t > 1 ? 1 : 0]), context.Edges.Left, priority);
 							return;
 						default:
 							break;
@@ -793,7 +793,7 @@ namespace Dalronia.Formatting
 					context.ValidateAttribute(attribute, pair.Key, el);
 				}
 			}
-			private void ParseS(KeyValuePair<AttributeDefinition, AttributeValue> pair, int priority)
+			private void ParseS(KeyValuePair<AttributeDefinition, IAttributeValue> pair, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(el, pair.Value);
 				if (attribute != null)
@@ -807,10 +807,10 @@ namespace Dalronia.Formatting
 							// Same one-to-four value expansion as the width shorthand, here
 							// applied to styles.
 							while (size < 4 && info.Children[size] != null) { size++; }
-							ParseS(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[0]), context.Edges.Top, priority);
-							ParseS(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[size > 1 ? 1 : 0]), context.Edges.Right, priority);
-							ParseS(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[size > 2 ? 2 : 0]), context.Edges.Bottom, priority);
-							ParseS(new KeyValuePair<AttributeDefinition, AttributeValue>(pair.Key, info.Children[size > 3 ? 3 : size > 1 ? 1 : 0]), context.Edges.Left, priority);
+							ParseS(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[0]), context.Edges.Top, priority);
+							ParseS(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[size > 1 ? 1 : 0]), context.Edges.Right, priority);
+							ParseS(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[size > 2 ? 2 : 0]), context.Edges.Bottom, priority);
+							ParseS(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, info.Children[size > 3 ? 3 : size > 1 ? 1 : 0]), context.Edges.Left, priority);
 							return;
 						default:
 							break;
@@ -818,7 +818,7 @@ namespace Dalronia.Formatting
 					context.ValidateAttribute(attribute, pair.Key, el);
 				}
 			}
-			private void ParseAll(KeyValuePair<AttributeDefinition, AttributeValue> pair, int priority)
+			private void ParseAll(KeyValuePair<AttributeDefinition, IAttributeValue> pair, int priority)
 			{
 				var attribute = pair.Key.GetAttribute(el, pair.Value);
 				if (attribute != null)

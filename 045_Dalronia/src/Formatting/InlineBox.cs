@@ -164,7 +164,7 @@ namespace Dalronia.Formatting
 		/// </summary>
 		public static void ApplyOffsetAttribute(FormattingNode node, ContentElement en, InlineBox box, InlineBox parent, double top, double bottom, double shift, bool flag, PropertyTable properties)
 		{
-			Dalronia.Xml.n012AAttribute adjust = en[properties.AlignmentAdjust];
+			IAttributeValue adjust = en[properties.AlignmentAdjust];
 			switch (adjust.Type)
 			{
 				case 1:
@@ -223,7 +223,7 @@ namespace Dalronia.Formatting
 					break;
 				case -1:
 					// Percentages resolve against n26A5; a NaN result leaves the offset unchanged.
-					double length = ((Dalronia.Xml.Attributes.n2587Attribute)adjust).GetLength(AttributeKind.Percent, node, BorderFlags.n26A5);
+					double length = ((LengthAttribute)adjust).GetLength(AttributeKind.Percent, node, BorderFlags.n26A5);
 					if (!double.IsNaN(length))
 					{
 						box.Offset += length;
@@ -410,7 +410,7 @@ namespace Dalronia.Formatting
 			{
 				return 0;
 			}
-			Dalronia.Xml.n012AAttribute shift = properties.BaselineShift.n25E5((IXmlNode)en);
+			IAttributeValue shift = properties.BaselineShift.n25E5((IXmlNode)en);
 			switch (shift.Type)
 			{
 				case 1:
@@ -426,7 +426,7 @@ namespace Dalronia.Formatting
 					return font != null ? fontSize / font.UnitsPerEm * font.Metrics.n0518 : defaultHeight * 0.7;
 				}
 				default:
-					double d = ((Dalronia.Xml.Attributes.n2587Attribute)shift).GetLength(AttributeKind.Percent, null, defaultHeight);
+					double d = ((LengthAttribute)shift).GetLength(AttributeKind.Percent, null, defaultHeight);
 					if (!double.IsNaN(d))
 						return d;
 					return 0;

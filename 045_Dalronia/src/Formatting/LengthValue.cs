@@ -143,7 +143,7 @@ namespace Dalronia.Formatting {
 				// Each attribute is applied as it is met. Among settings of equal priority on the
 				// same side, the later one in this enumeration wins, so the attribute order
 				// matters.
-				foreach (var item in (IEnumerable<KeyValuePair<AttributeDefinition, n012AAttribute>>)(node.Attributes)) {
+				foreach (var item in (IEnumerable<KeyValuePair<AttributeDefinition, IAttributeValue>>)(node.Attributes)) {
 					switch (item.Key.Hash) {
 						// Physical-edge settings use priority 0 here and 6 for the per-edge cases
 						// below, with the shorthand at 2; a higher number overrides a lower one no
@@ -264,15 +264,15 @@ namespace Dalronia.Formatting {
 			/// Writes the plain value path (SetValue) rather than scalar data, so Create can turn
 			/// it into a star length when its priority is strictly highest.
 			/// </summary>
-			private void ApplyValue(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, bool ignore, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyValue(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (ignore) {
 						this.formattingNode.ResetAttribute(attr, pair.Key, this.node);
 						return;
 					}
 					if (attr.Type == -1) {
-						double length = ((n2587Attribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1024 | (int)side);
+						double length = ((LengthAttribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1024 | (int)side);
 						// A NaN length means the attribute could not be turned into a length. A
 						// bare numeric zero is still accepted as 0, and any other value falls
 						// through to validation.
@@ -288,8 +288,8 @@ namespace Dalronia.Formatting {
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
 				}
 			}
-			private void ApplyShorthand(KeyValuePair<AttributeDefinition, n012AAttribute> pair, WritingOrientation orientation, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyShorthand(KeyValuePair<AttributeDefinition, IAttributeValue> pair, WritingOrientation orientation, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (attr.Type == -6) {
 						ListAttribute list = (ListAttribute)attr;
@@ -302,10 +302,10 @@ namespace Dalronia.Formatting {
 						// value all sides are equal, 2 gives top/bottom and right/left, 3 gives
 						// top, right/left and bottom, and 4 gives top, right, bottom and left in
 						// that order.
-						this.ApplyEdge(new KeyValuePair<AttributeDefinition, n012AAttribute>(pair.Key, list.Children[0]), orientation.Top, orientation, priority);
-						this.ApplyEdge(new KeyValuePair<AttributeDefinition, n012AAttribute>(pair.Key, list.Children[count > 1 ? 1 : 0]), orientation.Right, orientation, priority);
-						this.ApplyEdge(new KeyValuePair<AttributeDefinition, n012AAttribute>(pair.Key, list.Children[count > 2 ? 2 : 0]), orientation.Bottom, orientation, priority);
-						this.ApplyEdge(new KeyValuePair<AttributeDefinition, n012AAttribute>(pair.Key, list.Children[count > 3 ? 3 : (count > 1 ? 1 : 0)]), orientation.Left, orientation, priority);
+						this.ApplyEdge(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, list.Children[0]), orientation.Top, orientation, priority);
+						this.ApplyEdge(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, list.Children[count > 1 ? 1 : 0]), orientation.Right, orientation, priority);
+						this.ApplyEdge(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, list.Children[count > 2 ? 2 : 0]), orientation.Bottom, orientation, priority);
+						this.ApplyEdge(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, list.Children[count > 3 ? 3 : (count > 1 ? 1 : 0)]), orientation.Left, orientation, priority);
 						return;
 					}
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
@@ -315,8 +315,8 @@ namespace Dalronia.Formatting {
 			/// Physical-edge settings go through SetFixed or SetAuto, so they feed the scalar data,
 			/// not the plain value.
 			/// </summary>
-			public void ApplyEdge(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, WritingOrientation orientation, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			public void ApplyEdge(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, WritingOrientation orientation, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					switch (attr.Type) {
 						// Type 1 is handled as auto here, in ApplyInteger as int.MaxValue, and in
@@ -325,7 +325,7 @@ namespace Dalronia.Formatting {
 							this.builders[side].SetAuto(priority);
 							return;
 						case -1:
-							double length = ((n2587Attribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 256 | (int)side);
+							double length = ((LengthAttribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 256 | (int)side);
 							if (!double.IsNaN(length)) {
 								this.builders[side].SetFixed(length, priority);
 								return;
@@ -339,8 +339,8 @@ namespace Dalronia.Formatting {
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
 				}
 			}
-			private void ApplyExact(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, bool ignore, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyExact(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (ignore) {
 						this.formattingNode.ResetAttribute(attr, pair.Key, this.node);
@@ -350,7 +350,7 @@ namespace Dalronia.Formatting {
 						// The context flag 1280 (1024|256) differs from ApplyValue (1024) and
 						// ApplyEdge (256). It is passed through to GetLength together with the
 						// side.
-						double length = ((n2587Attribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1280 | (int)side);
+						double length = ((LengthAttribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1280 | (int)side);
 						if (!double.IsNaN(length)) {
 							this.builders[side].SetExact(length, priority);
 							return;
@@ -359,15 +359,15 @@ namespace Dalronia.Formatting {
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
 				}
 			}
-			private void ApplyWeighted(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, bool ignore, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyWeighted(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (ignore) {
 						this.formattingNode.ResetAttribute(attr, pair.Key, this.node);
 						return;
 					}
 					if (attr.Type == -1) {
-						double length = ((n2587Attribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1280 | (int)side);
+						double length = ((LengthAttribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1280 | (int)side);
 						if (!double.IsNaN(length)) {
 							this.builders[side].SetWeighted(length, priority);
 							return;
@@ -376,15 +376,15 @@ namespace Dalronia.Formatting {
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
 				}
 			}
-			private void ApplyProportional(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, bool ignore, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyProportional(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (ignore) {
 						this.formattingNode.ResetAttribute(attr, pair.Key, this.node);
 						return;
 					}
 					if (attr.Type == -1) {
-						double length = ((n2587Attribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1280 | (int)side);
+						double length = ((LengthAttribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1280 | (int)side);
 						if (!double.IsNaN(length)) {
 							this.builders[side].SetProportional(length, priority);
 							return;
@@ -393,15 +393,15 @@ namespace Dalronia.Formatting {
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
 				}
 			}
-			private void ApplyRelative(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, bool ignore, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyRelative(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (ignore) {
 						this.formattingNode.ResetAttribute(attr, pair.Key, this.node);
 						return;
 					}
 					if (attr.Type == -1) {
-						double length = ((n2587Attribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1280 | (int)side);
+						double length = ((LengthAttribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 1280 | (int)side);
 						if (!double.IsNaN(length)) {
 							this.builders[side].SetRelative(length, priority);
 							return;
@@ -410,8 +410,8 @@ namespace Dalronia.Formatting {
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
 				}
 			}
-			private void ApplyInteger(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, bool ignore, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyInteger(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (ignore) {
 						this.formattingNode.ResetAttribute(attr, pair.Key, this.node);
@@ -430,8 +430,8 @@ namespace Dalronia.Formatting {
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
 				}
 			}
-			private void ApplyFlag(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, bool ignore, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyFlag(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (ignore) {
 						this.formattingNode.ResetAttribute(attr, pair.Key, this.node);
@@ -657,7 +657,7 @@ namespace Dalronia.Formatting {
 				{
 					this.node = node;
 					this.formattingNode = formattingNode;
-					foreach (var item in (IEnumerable<KeyValuePair<AttributeDefinition, n012AAttribute>>)(node.Attributes)) {
+					foreach (var item in (IEnumerable<KeyValuePair<AttributeDefinition, IAttributeValue>>)(node.Attributes)) {
 						switch (item.Key.Hash) {
 							case 3887:
 								// Physical edges use priority 5, logical edges use 4 for the base
@@ -729,12 +729,12 @@ namespace Dalronia.Formatting {
 				// The shared empty table is returned and the builders are left untouched.
 				return BoxProperties.EmptyCorners;
 			}
-			private void ApplyLength(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyLength(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					switch (attr.Type) {
 						case -1:
-							double result = ((n2587Attribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 512 | (int)side);
+							double result = ((LengthAttribute)attr).GetLength(AttributeKind.Percent, this.formattingNode, 512 | (int)side);
 							if (!double.IsNaN(result)) {
 								this.builders[side].SetLength(result, priority);
 								return;
@@ -752,8 +752,8 @@ namespace Dalronia.Formatting {
 					}
 				}
 			}
-			private void ApplyEmpty(KeyValuePair<AttributeDefinition, n012AAttribute> pair, Side side, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyEmpty(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					switch (attr.Type) {
 						case 1:
@@ -768,8 +768,8 @@ namespace Dalronia.Formatting {
 					}
 				}
 			}
-			private void ApplyShorthand(KeyValuePair<AttributeDefinition, n012AAttribute> pair, int priority) {
-				n012AAttribute attr = pair.Key.GetAttribute(this.node, pair.Value);
+			private void ApplyShorthand(KeyValuePair<AttributeDefinition, IAttributeValue> pair, int priority) {
+				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					switch (attr.Type) {
 						case -6:
@@ -777,10 +777,10 @@ namespace Dalronia.Formatting {
 							int count = 0;
 							for (; count < 4 && list.Children[count] != null; count++) {
 							}
-							this.ApplyLength(new KeyValuePair<AttributeDefinition, n012AAttribute>(pair.Key, list.Children[0]), formattingNode.Edges.Top, priority);
-							this.ApplyLength(new KeyValuePair<AttributeDefinition, n012AAttribute>(pair.Key, list.Children[count > 1 ? 1 : 0]), formattingNode.Edges.Right, priority);
-							this.ApplyLength(new KeyValuePair<AttributeDefinition, n012AAttribute>(pair.Key, list.Children[count > 2 ? 2 : 0]), formattingNode.Edges.Bottom, priority);
-							this.ApplyLength(new KeyValuePair<AttributeDefinition, n012AAttribute>(pair.Key, list.Children[count > 3 ? 3 : (count > 1 ? 1 : 0)]), formattingNode.Edges.Left, priority);
+							this.ApplyLength(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, list.Children[0]), formattingNode.Edges.Top, priority);
+							this.ApplyLength(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, list.Children[count > 1 ? 1 : 0]), formattingNode.Edges.Right, priority);
+							this.ApplyLength(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, list.Children[count > 2 ? 2 : 0]), formattingNode.Edges.Bottom, priority);
+							this.ApplyLength(new KeyValuePair<AttributeDefinition, IAttributeValue>(pair.Key, list.Children[count > 3 ? 3 : (count > 1 ? 1 : 0)]), formattingNode.Edges.Left, priority);
 							break;
 						default:
 							this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);

@@ -30,7 +30,7 @@ namespace Dalronia.Layout
         /// </summary>
         public void Render(IOutputContext output, BoundingRect bounds, int pageIndex)
         {
-            DocumentElement2 content = (DocumentElement2)Source.XmlContent;
+            Dalronia.Publishing.DocumentElement2 content = (Dalronia.Publishing.DocumentElement2)Source.XmlContent;
             bool fillStrokedAreaWithBgColor = true;
             if (content.Attributes[4832] != null && ((Dalronia.Xml.Attributes.IdentifierAttribute)content.Attributes[4832]).ToString().Equals("0"))
                 fillStrokedAreaWithBgColor = false;

@@ -20,7 +20,7 @@ namespace Dalronia.Layout
     /// </summary>
     class ElementRenderer
     {
-        internal DocumentElement2 RootNode;
+        internal Dalronia.Publishing.DocumentElement2 RootNode;
         private PackagePart part;
         private GroupShape renderer;
         private PresentationReader context;
@@ -37,17 +37,17 @@ namespace Dalronia.Layout
         /// </summary>
         internal void Initialize(Stack<TransformState> transforms, ChainedDictionary<ShapeIdentity, ShapeBase> shapes, ChainedDictionary<ShapeIdentity, ShapeBase> masterShapes)
         {          
-            RootNode = (part.XmlContent as DocumentElement2).FindChild(536872098);
+            RootNode = (part.XmlContent as Dalronia.Publishing.DocumentElement2).FindChild(536872098);
             // When the wrapper child is absent, the part's root element itself is searched.
-            RootNode = RootNode ?? (part.XmlContent as DocumentElement2);
-            DocumentElement2 shapeTree = RootNode.FindChild(536875979);
+            RootNode = RootNode ?? (part.XmlContent as Dalronia.Publishing.DocumentElement2);
+            Dalronia.Publishing.DocumentElement2 shapeTree = RootNode.FindChild(536875979);
             if (shapeTree == null)
             {
                 // Fallback scan by local-name hash; if several children match, the last one wins.
                 foreach (IXmlNode child in RootNode.Children3)
                 {
                     if (child.Name.LocalName.Hash == 5067)
-                        shapeTree = child as DocumentElement2;
+                        shapeTree = child as Dalronia.Publishing.DocumentElement2;
                 }
             }
             ShapeHelper.FixPresentationNamespace(shapeTree);
@@ -116,13 +116,13 @@ namespace Dalronia.Layout
         /// Returns null when there is no colour child or when the attribute is exactly "0" or
         /// "1000".
         /// </summary>
-        internal ColorValue ResolveColor(DocumentElement2 fillNode)
+        internal ColorValue ResolveColor(Dalronia.Publishing.DocumentElement2 fillNode)
         {
             if (fillNode == null)
                 return null;
 
             // Child lookups run in a fixed priority order, and the first one found is used.
-            DocumentElement2 color = fillNode.FindChild(620762067);
+            Dalronia.Publishing.DocumentElement2 color = fillNode.FindChild(620762067);
             
             if (color == null)
                 color = fillNode.FindChild(620761607);
@@ -144,7 +144,7 @@ namespace Dalronia.Layout
         /// Builds a linear gradient over bounds and returns it through color; leaves color
         /// untouched when the node has no gradient fill.
         /// </summary>
-        internal void ApplyGradient(ref ColorValue color, DocumentElement2 fillNode, BoundingRect bounds) 
+        internal void ApplyGradient(ref ColorValue color, Dalronia.Publishing.DocumentElement2 fillNode, BoundingRect bounds) 
         {                     
             // A zero width or height would make the rect mapping degenerate, so the colour is
             // dropped instead.
@@ -154,11 +154,11 @@ namespace Dalronia.Layout
                 color = null;
                 return;
             }
-            DocumentElement2 gradientFill = fillNode.Name.LocalNameHash == 2351 ? fillNode : fillNode.FindChild(620759343);         
+            Dalronia.Publishing.DocumentElement2 gradientFill = fillNode.Name.LocalNameHash == 2351 ? fillNode : fillNode.FindChild(620759343);         
             if (gradientFill == null)
                 return;
-            DocumentElement2 stopList = gradientFill.FindChild(620759404);
-            DocumentElement2 linear = gradientFill.FindChild(620760036);
+            Dalronia.Publishing.DocumentElement2 stopList = gradientFill.FindChild(620759404);
+            Dalronia.Publishing.DocumentElement2 linear = gradientFill.FindChild(620760036);
             double angle = 0;
             // The angle is stored in 60000ths of a degree, so 5400000 becomes -90 degrees, or
             // -PI/2 radians.
@@ -188,7 +188,7 @@ namespace Dalronia.Layout
                 color = null;
                 return;
             }
-            foreach (DocumentElement2 stop in stopList.Children3)
+            foreach (Dalronia.Publishing.DocumentElement2 stop in stopList.Children3)
             {
                 // Offsets are stored out of 100000, so 50000 becomes 0.5.
                 double offs = ((NumberAttribute)stop.Attributes[4085]).Number / 100000.0f;
@@ -210,13 +210,13 @@ namespace Dalronia.Layout
         /// Returns null when there is no fill or the relationship target is missing; a fill without
         /// an image reference is not guarded.
         /// </summary>
-        internal InputSource ResolveImage(DocumentElement2 node)
+        internal InputSource ResolveImage(Dalronia.Publishing.DocumentElement2 node)
         {
-            DocumentElement2 fill = node.FindChild(536871406);
+            Dalronia.Publishing.DocumentElement2 fill = node.FindChild(536871406);
             if (fill == null) fill = node.FindChild(620757486);
             if (fill == null)
                 return null;
-            DocumentElement2 imageRef = fill.FindChild(620757485);
+            Dalronia.Publishing.DocumentElement2 imageRef = fill.FindChild(620757485);
             String imageId = imageRef.Attributes[285214448].ToString();
             PackageRelationship relationship = Source.Relationships[imageId];
             PackagePart target = relationship.GetTargetPart();

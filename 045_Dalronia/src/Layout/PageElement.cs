@@ -25,7 +25,7 @@ namespace Dalronia.Layout
         public PageElement(PackagePart part, PresentationReader context)
             : base(part, context)
         {
-            DocumentElement2 content = (DocumentElement2)part.XmlContent;
+            Dalronia.Publishing.DocumentElement2 content = (Dalronia.Publishing.DocumentElement2)part.XmlContent;
             content.FindChild(536875822);
             // Colours must load before styles, since style reading may resolve colours through
             // this page's palette.
@@ -46,7 +46,7 @@ namespace Dalronia.Layout
         {
             // Starts from the theme colours, then the page's mapping table renames entries to
             // theme keys; a value missing from the theme throws.
-            var colorTable = ((DocumentElement2)Source.XmlContent).FindChild(536871801);
+            var colorTable = ((Dalronia.Publishing.DocumentElement2)Source.XmlContent).FindChild(536871801);
             foreach (var kv in Context.Theme.Colors)
                 NamedColors[kv.Key] = kv.Value;
             if (colorTable != null)
@@ -54,12 +54,12 @@ namespace Dalronia.Layout
                     NamedColors[kv.Key.ToString()] = Context.Theme.Colors[kv.Value.ToString()];
         }
 
-        private void LoadStyles(DocumentElement2 styleList) 
+        private void LoadStyles(Dalronia.Publishing.DocumentElement2 styleList) 
         {
             // The style reader resolves against this page, so it is pointed here before any sheet
             // is read.
             Context.Builder.StyleReader.CurrentPage = this;
-            foreach (DocumentElement2 child in styleList.Children3)
+            foreach (Dalronia.Publishing.DocumentElement2 child in styleList.Children3)
             {
                 var sheetStyles = Context.Builder.StyleReader.ReadStyles(child);
                 switch (child.Name.LocalNameHash)

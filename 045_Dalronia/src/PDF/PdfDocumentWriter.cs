@@ -22,6 +22,9 @@ using Dalronia.Publisher.Output;
 using Dalronia.Publisher.Output.Collections;
 using Dalronia.Publisher.Output.Graphics;
 using Dalronia.Text;
+using Encoding = System.Text.Encoding;
+using ColorSpaceKind = Dalronia.Drawing.Colors.ColorSpaceKind;
+using TextStyle = Dalronia.Drawing.Links.TextStyle;
 
 namespace Dalronia.PDF{
     /// <summary>

@@ -19,6 +19,7 @@ using Dalronia.Collections;
 using Imaging.Core;
 using Font = Dalronia.Fonts.Font;
 using Color = System.Drawing.Color;
+using ColorSpaceKind = Dalronia.Drawing.Colors.ColorSpaceKind;
 
 namespace Dalronia.PDF
 {

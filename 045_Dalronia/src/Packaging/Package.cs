@@ -414,7 +414,7 @@ namespace Dalronia.Packaging
 		internal void Save(string path)
 		{
 			FileStream fileStream = new FileStream(path, FileMode.Create);
-			PackageWriter writer = new PackageWriter(fileStream);
+			App.Packaging.Writing.PackageWriter writer = new App.Packaging.Writing.PackageWriter(fileStream);
 			writer.SetLevel(5);
 			writer.IsStreamOwner = false;
 
@@ -435,7 +435,7 @@ namespace Dalronia.Packaging
 				if (entryName.StartsWith("/"))
 					entryName = entryName.Substring(1);
 				PartName header = new PartName(entryName);
-				header.CompressionMethod = CompressionMethod.Deflated;
+				header.CompressionMethod = Dalronia.Compression.Options.CompressionMethod.Deflated;
 				writer.PutNextEntry(header);
 				MemoryStream stream = new MemoryStream();
 				((PackagePart)pair.Value).Save(stream, d);

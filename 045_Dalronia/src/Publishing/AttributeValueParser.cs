@@ -90,7 +90,7 @@ namespace Dalronia.Publishing
 		{
 			char[] separator={' '};
 			string[] slices=text.ToString().Split(separator);
-			System.Collections.Generic.List<AttributeValueBase> attributes=new System.Collections.Generic.List<AttributeValueBase>();
+			System.Collections.Generic.List<IAttributeValue> attributes=new System.Collections.Generic.List<IAttributeValue>();
 			foreach(string slice in slices)
 			{
 				attributes.Add(new StringAttribute(slice));
@@ -103,7 +103,7 @@ namespace Dalronia.Publishing
 		/// Succeeds only when the list consumes the entire text; trailing unparsed characters
 		/// reject the value.
 		/// </summary>
-		protected bool TryReadAttributeList(ParseContext text, IXmlNode node, StringSegmentTable<AttributeValueBase> keywords)
+		protected bool TryReadAttributeList(ParseContext text, IXmlNode node, StringSegmentTable<IAttributeValue> keywords)
 		{
 			int i=0;
 			ValueListAttribute a=ReadAttributeList(text, ref i, node, keywords);
@@ -131,7 +131,7 @@ namespace Dalronia.Publishing
 		/// Accepts an optional '#', then three hex digits as short form (each /15), or six as full
 		/// form (pairs /255). Fewer than three digits restores position and returns null.
 		/// </summary>
-		protected override AttributeValueBase ReadColor(ParseContext text, ref int position, ref int end, IXmlNode node, StringSegmentTable<ColorValue> colors)
+		protected override IAttributeValue ReadColor(ParseContext text, ref int position, ref int end, IXmlNode node, StringSegmentTable<ColorValue> colors)
 		{
 			int pos=position;
 			if(!text.SkipWhitespace(ref position))
@@ -254,10 +254,10 @@ namespace Dalronia.Publishing
 			return AttributeKind.None;
 		}
 
-		public override AttributeValueBase ResolveAttribute(IXmlNode node)
+		public override IAttributeValue ResolveAttribute(IXmlNode node)
 		{
 			AttributeCollection2 attributes=node.Attributes;
-			AttributeValueBase value=attributes!=null ? attributes.Get(this) : null;
+			IAttributeValue value=attributes!=null ? attributes.Get(this) : null;
 			// Falls back to DefaultValue when the node has no attribute collection or no value for
 			// this parser.
 			return value ?? DefaultValue;

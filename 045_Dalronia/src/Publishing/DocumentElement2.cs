@@ -144,7 +144,7 @@ namespace Dalronia.Publishing {
                         str = "";
                     }
                     xml.WriteStartElement(str, this.name.LocalName.Name, (this.name.Namespace == null) ? null : this.name.Namespace.Name);
-                    foreach (KeyValuePair<AttributeDefinition, AttributeValue> pair in this.attributes) {
+                    foreach (KeyValuePair<AttributeDefinition, IAttributeValue> pair in this.attributes) {
                         builder = new TextBuilder();
                         pair.Value.ToString(builder);
                         // Attributes named "nullTagA" are skipped.
@@ -206,7 +206,7 @@ namespace Dalronia.Publishing {
             }
         }
 
-        public AttributeValue this[AttributeValueParser parser] {
+        public IAttributeValue this[AttributeValueParser parser] {
             get {
                 return parser.ResolveAttribute(this);
             }
@@ -324,12 +324,12 @@ namespace Dalronia.Publishing {
         /// <summary>
         /// Walks up through owners looking for attribute 0x100137E whose Type is not zero.
         /// </summary>
-        public AttributeValue FindInheritedAttribute() {
+        public IAttributeValue FindInheritedAttribute() {
             bool flag = true;
             IXmlNode node = this;
             do {
                 AttributeCollection2 collection = node.Attributes;
-                AttributeValue attribute = (collection == null) ? null : collection.Get(0x100137E);
+                IAttributeValue attribute = (collection == null) ? null : collection.Get(0x100137E);
                 if (attribute == null) {
                     // flag is never cleared, so this break never runs and the walk continues to
                     // the root.

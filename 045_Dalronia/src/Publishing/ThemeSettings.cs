@@ -69,7 +69,7 @@ namespace Dalronia.Publishing {
         /// to "hlink".
         /// </summary>
         private void ReadColorMap(IXmlNode element) {
-            foreach (KeyValuePair<AttributeDefinition, AttributeValue> pair in element.Attributes) {
+            foreach (KeyValuePair<AttributeDefinition, IAttributeValue> pair in element.Attributes) {
                 string key = pair.Key.LocalName.Name;
                 string str2 = pair.Value.ToString();
                 // Pairs with an empty key or value are skipped; later duplicates overwrite earlier

@@ -422,9 +422,9 @@ namespace Dalronia.Text
                 // line-height range default is not applied.
                 if (node == null || (node.Depth & 4) == 0) return;
 
-                n012AAttribute Width_dependent_nested_style = null;
-                n012AAttribute Height_dependent_nested_style = null;
-                n012AAttribute max = null;
+                IAttributeValue Width_dependent_nested_style = null;
+                IAttributeValue Height_dependent_nested_style = null;
+                IAttributeValue max = null;
                 AttributeDefinition srct = null;
 
                 foreach (var i in node.Attributes) {
@@ -538,10 +538,10 @@ namespace Dalronia.Text
             /// <summary>
             /// Processing the shorthand font attribute.</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            public void ApplyAttributeGroup(n012AAttribute attribute, 
-                        ref n012AAttribute min,
-                        ref n012AAttribute mid,
-                        ref n012AAttribute max)
+            public void ApplyAttributeGroup(IAttributeValue attribute, 
+                        ref IAttributeValue min,
+                        ref IAttributeValue mid,
+                        ref IAttributeValue max)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -562,24 +562,24 @@ namespace Dalronia.Text
                     // order style, variant, weight, size, line-height, family.
                     case -5:
                         CopyFontSettings(_defaultValues);
-                        ApplyFontStyle(((n2588Attribute) attribute).Children[0]);
-                        ApplyFontVariant(((n2588Attribute) attribute).Children[1]);
-                        ApplyFontWeight(((n2588Attribute) attribute).Children[2]);
-                        ApplyFontSize(((n2588Attribute) attribute).Children[3]);
+                        ApplyFontStyle(((MultipleAttribute) attribute).Children[0]);
+                        ApplyFontVariant(((MultipleAttribute) attribute).Children[1]);
+                        ApplyFontWeight(((MultipleAttribute) attribute).Children[2]);
+                        ApplyFontSize(((MultipleAttribute) attribute).Children[3]);
                         min = mid = max
-                            = ((n2588Attribute) attribute).Children[4];
-                        ApplyFontFamilies(((n2588Attribute) attribute).Children[5]);
+                            = ((MultipleAttribute) attribute).Children[4];
+                        ApplyFontFamilies(((MultipleAttribute) attribute).Children[5]);
                         break;
                 }
             }
 
-            public void ApplyFlags(n012AAttribute attribute)
+            public void ApplyFlags(IAttributeValue attribute)
             {
                 // Only a group of values is processed. Each child adds or removes one flag, in
                 // order, so a later child overrides an earlier one. Type 1 clears all four flags.
                 if (attribute != null && attribute.Type == -5) {
-                    n2588Attribute attr = (n2588Attribute) attribute;
-                    foreach (n012AAttribute a in attr.Children) {
+                    MultipleAttribute attr = (MultipleAttribute) attribute;
+                    foreach (IAttributeValue a in attr.Children) {
                         switch (a.Type) {
                             case 1: Flags &= ~(LineFlags.Flag1 | LineFlags.Flag2 | LineFlags.Flag3 | LineFlags.Flag4); break;
                             case 2: Flags |= LineFlags.Flag1; break;
@@ -598,7 +598,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling attribute "font-size".</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            public void ApplyFontSize(n012AAttribute attribute)
+            public void ApplyFontSize(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -648,7 +648,7 @@ namespace Dalronia.Text
                     case -1: {
                         // Percent and em units resolve against Parent. Pixels and unitless values
                         // scale by _fontSizeCoeif through LengthResolver.
-                        double value = ((n2587Attribute) attribute).GetLength(
+                        double value = ((LengthAttribute) attribute).GetLength(
                             AttributeKind.Percent, 
                             new LengthResolver(_fontSizeCoeif, _resolver), 
                             Parent);
@@ -663,7 +663,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling attribute "font-style".</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            public void ApplyFontStyle(n012AAttribute attribute)
+            public void ApplyFontStyle(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -688,7 +688,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling attribute "font-variant".</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            public void ApplyFontVariant(n012AAttribute attribute)
+            public void ApplyFontVariant(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -707,7 +707,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling attribute "font-weight".</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            public void ApplyFontWeight(n012AAttribute attribute)
+            public void ApplyFontWeight(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -742,7 +742,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling attribute "font-family".</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            public void ApplyFontFamilies(n012AAttribute attribute)
+            public void ApplyFontFamilies(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -750,8 +750,8 @@ namespace Dalronia.Text
                         // The list of families is cleared first, so the group replaces the
                         // inherited families instead of adding to them.
                         FontDescriptor.Families.Reset();
-                        n2588Attribute group = (n2588Attribute) attribute;
-                        foreach (n012AAttribute a in group.Children) {
+                        MultipleAttribute group = (MultipleAttribute) attribute;
+                        foreach (IAttributeValue a in group.Children) {
                             switch (a.Type) {
                                 case 3
                                     : FontDescriptor.Families.Add(FontFlags.Serif); break;
@@ -787,9 +787,9 @@ namespace Dalronia.Text
 
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
             private void ApplyLineHeightRange
-                (n012AAttribute min,
-                 n012AAttribute mid,
-                 n012AAttribute max, 
+                (IAttributeValue min,
+                 IAttributeValue mid,
+                 IAttributeValue max, 
                  IXmlNode node, AttributeDefinition definition)
             {
                 // When the node gives no line-height at all, min, mid and max all fall back to
@@ -820,7 +820,7 @@ namespace Dalronia.Text
                             // Convert. Em, None and Percent2 then scale by the font size already
                             // parsed for this node, so font-size must be applied before this
                             // method runs.
-                            double minValue = ((n2587Attribute)min).GetLength(AttributeKind.Percent,  this, LengthContext.Self);
+                            double minValue = ((LengthAttribute)min).GetLength(AttributeKind.Percent,  this, LengthContext.Self);
                             if (!Double.IsNaN(minValue))
                                 Data.Data.SetMin(minValue, 1);
                             break;
@@ -838,7 +838,7 @@ namespace Dalronia.Text
                             break;
 
                         case -1:
-                            double defaultValue = ((n2587Attribute) mid).GetLength(AttributeKind.Percent, 
+                            double defaultValue = ((LengthAttribute) mid).GetLength(AttributeKind.Percent, 
                                 this, LengthContext.Self);
                             if (!Double.IsNaN(defaultValue))
                                 Data.Data.SetMid(defaultValue, 1);
@@ -857,7 +857,7 @@ namespace Dalronia.Text
                             break;
 
                         case -1:
-                            double maxValue = ((n2587Attribute) max).GetLength(AttributeKind.Percent, 
+                            double maxValue = ((LengthAttribute) max).GetLength(AttributeKind.Percent, 
                                 this, LengthContext.Self);
                             if (!Double.IsNaN(maxValue))
                                 Data.Data.SetMax(maxValue, 1);
@@ -873,7 +873,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling the attribute line-height.</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            private void ApplyLineHeight(n012AAttribute attribute)
+            private void ApplyLineHeight(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -886,7 +886,7 @@ namespace Dalronia.Text
                     case -1:
                         // The length is converted with no resolver or context, so relative units
                         // are not resolved here.
-                        LineHeight = ((n2587Attribute) attribute).GetLength(AttributeKind.None, null, null);
+                        LineHeight = ((LengthAttribute) attribute).GetLength(AttributeKind.None, null, null);
                         break;
                 }
             }
@@ -894,7 +894,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling attribute "font-stretch".</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            private void ApplyFontStretch(n012AAttribute attribute)
+            private void ApplyFontStretch(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -943,7 +943,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling attribute "direction".</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            private void ApplyDirection(n012AAttribute attribute)
+            private void ApplyDirection(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -976,7 +976,7 @@ namespace Dalronia.Text
             /// <summary>
             /// Handling attribute "baseline-shift".</summary>
             [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-            private void ApplyBaselineShift(n012AAttribute attribute)
+            private void ApplyBaselineShift(IAttributeValue attribute)
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
@@ -1043,7 +1043,7 @@ namespace Dalronia.Text
             }
 
 
-            n012AAttribute IAttributeResolver.ResolveFunction(n012AAttribute[] arguments,
+            IAttributeValue IAttributeResolver.ResolveFunction(IAttributeValue[] arguments,
                 Tag name, object context)
             {
                 // This returns null for every function, so functions are not evaluated in
@@ -1093,7 +1093,7 @@ namespace Dalronia.Text
                                    _resolver, null);
                 }
 
-                public n012AAttribute ResolveFunction(n012AAttribute[] arguments, Tag name,
+                public IAttributeValue ResolveFunction(IAttributeValue[] arguments, Tag name,
                     object context)
                 {
                     return UnitMath.EvaluateFunction(arguments, name, this, context);
@@ -1103,7 +1103,7 @@ namespace Dalronia.Text
 
             /// <summary>
             /// Handler for parse the XML attributes.</summary>
-            public delegate void AttributeHandler(TextStyleBuilder builder, KeyValuePair<AttributeDefinition, n012AAttribute> attribute, IXmlNode node);
+            public delegate void AttributeHandler(TextStyleBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, IXmlNode node);
         }
     }
 }

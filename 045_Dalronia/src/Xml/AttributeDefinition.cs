@@ -63,7 +63,7 @@ namespace Dalronia.Xml
             return localNameTag.ToString();
         }
 
-        public virtual n012AAttribute GetAttribute(IXmlNode node)
+        public virtual Dalronia.Xml.Attributes.IAttributeValue GetAttribute(IXmlNode node)
         {
             return node.Attributes.Get(localNameTag, namespaceTag);
         }
@@ -71,12 +71,12 @@ namespace Dalronia.Xml
         /// <summary>
         /// defaultValue is not used here; the result is the same as the one-argument overload.
         /// </summary>
-        public virtual n012AAttribute GetAttribute(IXmlNode node, n012AAttribute defaultValue)
+        public virtual Dalronia.Xml.Attributes.IAttributeValue GetAttribute(IXmlNode node, Dalronia.Xml.Attributes.IAttributeValue defaultValue)
         {
             return node.Attributes.Get(localNameTag, namespaceTag);
         }
 
-        protected void ReportUnknownValue(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
+        protected void ReportUnknownValue(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
         {
             context.Log.n14CF(node.UnknownAttribute, "Unknown attribute value", node, lineInfo, buffer, this);
         }
@@ -87,7 +87,7 @@ namespace Dalronia.Xml
         /// so the buffer must return something for those indexes. On no match the position is
         /// unchanged and None is returned.
         /// </summary>
-        protected virtual Dalronia.Xml.Attributes.AttributeKind ParseAngleUnit(ParseBuffer buffer, ref int position)
+        protected virtual Dalronia.Xml.Attributes.AttributeKind ParseAngleUnit(NumberReader buffer, ref int position)
         {
             switch (buffer[position])
             {
@@ -125,9 +125,9 @@ namespace Dalronia.Xml
         /// 1) parses its right side with a minimum of 1, so the '*' (precedence 2) binds first and
         /// the result is 1+(2*3). It returns null when no operand is found.
         /// </summary>
-        protected Dalronia.Xml.Attributes.n2587Attribute ParseExpression(ParseBuffer buffer, ref int position, int minPrecedence, bool allowSign, bool whitespaceSensitive, bool signedOperands)
+        protected Dalronia.Xml.Attributes.LengthAttribute ParseExpression(NumberReader buffer, ref int position, int minPrecedence, bool allowSign, bool whitespaceSensitive, bool signedOperands)
         {
-            if (!buffer.n1926(ref position))
+            if (!buffer.SkipWhitespace(ref position))
                 return null;
 
             int current = position;
@@ -152,7 +152,7 @@ namespace Dalronia.Xml
                 }
             }
 
-            Dalronia.Xml.Attributes.n2587Attribute result;
+            Dalronia.Xml.Attributes.LengthAttribute result;
 
             switch (buffer[current])
             {
@@ -178,7 +178,7 @@ namespace Dalronia.Xml
                     if (plus)
                         return null;
                     current++;
-                    if ((result = this.ParseExpression(buffer, ref current, 0, true, false, signedOperands)) == null || !buffer.n1926(ref current) || buffer[current++] != ')')
+                    if ((result = this.ParseExpression(buffer, ref current, 0, true, false, signedOperands)) == null || !buffer.SkipWhitespace(ref current) || buffer[current++] != ')')
                         return null;
                     break;
                 default:
@@ -213,7 +213,7 @@ namespace Dalronia.Xml
                 if (precedence <= minPrecedence)
                     return result;
 
-                Dalronia.Xml.Attributes.n2587Attribute right = ParseExpression(buffer, ref current, precedence, false, whitespaceSensitive, signedOperands);
+                Dalronia.Xml.Attributes.LengthAttribute right = ParseExpression(buffer, ref current, precedence, false, whitespaceSensitive, signedOperands);
                 if (right != null)
                     result = new Dalronia.Xml.Attributes.BinaryOperationAttribute(result, op, right);
                 else
@@ -225,32 +225,32 @@ namespace Dalronia.Xml
         /// Parses name(arg, ...). With nameLength &lt; 0, the length of the name is measured from
         /// the buffer. Each argument is a full expression that may be signed.
         /// </summary>
-        protected virtual Dalronia.Xml.Attributes.n2587Attribute ParseFunction(ParseBuffer buffer, ref int position, int nameLength)
+        protected virtual Dalronia.Xml.Attributes.LengthAttribute ParseFunction(NumberReader buffer, ref int position, int nameLength)
         {
-            if (!buffer.n1926(ref position))
+            if (!buffer.SkipWhitespace(ref position))
                 return null;
 
             if (nameLength < 0)
-                nameLength = buffer.n1927(position);
+                nameLength = buffer.CountIdentifierChars(position);
 
             int start = position;
             position += nameLength;
-            buffer.n1926(ref position);
+            buffer.SkipWhitespace(ref position);
 
-            Dalronia.Xml.Attributes.n2587Attribute argument;
-            Dalronia.Xml.Attributes.n2588Attribute arguments = new Dalronia.Xml.Attributes.n2588Attribute();
+            Dalronia.Xml.Attributes.LengthAttribute argument;
+            Dalronia.Xml.Attributes.MultipleAttribute arguments = new Dalronia.Xml.Attributes.MultipleAttribute();
 
             if (buffer[position] == '(')
             {
                 position++;
-                while ((buffer.n1926(ref position) && ((argument = ParseExpression(buffer, ref position, 0, true, false, true)) != null)))
+                while ((buffer.SkipWhitespace(ref position) && ((argument = ParseExpression(buffer, ref position, 0, true, false, true)) != null)))
                 {
-                    arguments.Children.Add((n012AAttribute)argument);
-                    if (!(buffer.n1930(',', ref position)))
+                    arguments.Children.Add((Dalronia.Xml.Attributes.IAttributeValue)argument);
+                    if (!(buffer.TryExpectChar(',', ref position)))
                         break;
                 }
 
-                if ((buffer.n1926(ref position) && buffer[position] == ')'))
+                if ((buffer.SkipWhitespace(ref position) && buffer[position] == ')'))
                 {
                     position++;
                     // Every function call becomes a ProportionalColumnWidthAttribute. Its kind is
@@ -265,13 +265,13 @@ namespace Dalronia.Xml
             return null;
         }
 
-        protected virtual bool ParseOperator(ParseBuffer buffer, ref int position, out ArithmeticOperator op, out int precedence, bool whitespaceSensitive)
+        protected virtual bool ParseOperator(NumberReader buffer, ref int position, out ArithmeticOperator op, out int precedence, bool whitespaceSensitive)
         {
             // In whitespace-sensitive mode, '+' or '-' after a space is not taken as an operator,
             // so "1 -2" stops after 1. The caller can then treat -2 as a separate value. '*', mod
             // and div are not affected by the space.
             bool spaced = whitespaceSensitive && char.IsWhiteSpace(buffer[position]);
-            buffer.n1926(ref position);
+            buffer.SkipWhitespace(ref position);
             switch (buffer[position])
             {
                 case '+':
@@ -321,15 +321,15 @@ namespace Dalronia.Xml
         /// <summary>
         /// The base type reads no unit. Subclasses override this to read units after a number.
         /// </summary>
-        protected virtual Dalronia.Xml.Attributes.AttributeKind ParseNumberUnit(ParseBuffer buffer, ref int position)
+        protected virtual Dalronia.Xml.Attributes.AttributeKind ParseNumberUnit(NumberReader buffer, ref int position)
         {
             return Dalronia.Xml.Attributes.AttributeKind.None;
         }
 
-        protected Dalronia.Xml.Attributes.NumberAttribute ParseNumber(ParseBuffer buffer, ref int position)
+        protected Dalronia.Xml.Attributes.NumberAttribute ParseNumber(NumberReader buffer, ref int position)
         {
             double value;
-            if (buffer.n1925(ref position, out value))
+            if (buffer.TryParseDouble(ref position, out value))
                 return new Dalronia.Xml.Attributes.NumberAttribute(value, ParseNumberUnit(buffer, ref position));
             else
                 return null;
@@ -338,7 +338,7 @@ namespace Dalronia.Xml
         /// <summary>
         /// By default the whole raw value is stored as a string attribute, with no checking.
         /// </summary>
-        public virtual void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
+        public virtual void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
         {
             node.Attributes[this] = new Dalronia.Xml.Attributes.StringAttribute(buffer.ToString());
         }
@@ -347,61 +347,61 @@ namespace Dalronia.Xml
         {
         }
 
-        public static Dalronia.Collections.StringSegmentTable<n012AAttribute> CreateValueTable(int code1, string name1)
+        public static Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> CreateValueTable(int code1, string name1)
         {
             // Builds a keyword table where each name maps to an IdentifierAttribute holding its
             // code and name. The true flag is passed to StringSegmentTable; CreateLooseValueTable
             // passes false.
-            return new Dalronia.Collections.StringSegmentTable<n012AAttribute>(true, new Dalronia.Collections.NamedValue<n012AAttribute>[] {
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name1, new Dalronia.Xml.Attributes.IdentifierAttribute(code1, name1)) });
+            return new Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue>(true, new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>[] {
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name1, new Dalronia.Xml.Attributes.IdentifierAttribute(code1, name1)) });
         }
-        public static Dalronia.Collections.StringSegmentTable<n012AAttribute> CreateValueTable(int code1, string name1, int code2, string name2)
+        public static Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> CreateValueTable(int code1, string name1, int code2, string name2)
         {
-            return new Dalronia.Collections.StringSegmentTable<n012AAttribute>(true, new Dalronia.Collections.NamedValue<n012AAttribute>[] {
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name1, new Dalronia.Xml.Attributes.IdentifierAttribute(code1, name1)),
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name2, new Dalronia.Xml.Attributes.IdentifierAttribute(code2, name2)) });
+            return new Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue>(true, new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>[] {
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name1, new Dalronia.Xml.Attributes.IdentifierAttribute(code1, name1)),
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name2, new Dalronia.Xml.Attributes.IdentifierAttribute(code2, name2)) });
         }
-        public static Dalronia.Collections.StringSegmentTable<n012AAttribute> CreateValueTable(int code1, string name1, int code2, string name2, int code3, string name3)
+        public static Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> CreateValueTable(int code1, string name1, int code2, string name2, int code3, string name3)
         {
-            return new Dalronia.Collections.StringSegmentTable<n012AAttribute>(true, new Dalronia.Collections.NamedValue<n012AAttribute>[] {
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name1, new Dalronia.Xml.Attributes.IdentifierAttribute(code1, name1)),
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name2, new Dalronia.Xml.Attributes.IdentifierAttribute(code2, name2)),
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name3, new Dalronia.Xml.Attributes.IdentifierAttribute(code3, name3)) });
+            return new Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue>(true, new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>[] {
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name1, new Dalronia.Xml.Attributes.IdentifierAttribute(code1, name1)),
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name2, new Dalronia.Xml.Attributes.IdentifierAttribute(code2, name2)),
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name3, new Dalronia.Xml.Attributes.IdentifierAttribute(code3, name3)) });
         }
-        public static Dalronia.Collections.StringSegmentTable<n012AAttribute> CreateValueTable(int code1, string name1, int code2, string name2, int code3, string name3, int code4, string name4)
+        public static Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> CreateValueTable(int code1, string name1, int code2, string name2, int code3, string name3, int code4, string name4)
         {
-            return new Dalronia.Collections.StringSegmentTable<n012AAttribute>(true, new Dalronia.Collections.NamedValue<n012AAttribute>[] {
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name1, new Dalronia.Xml.Attributes.IdentifierAttribute(code1, name1)),
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name2, new Dalronia.Xml.Attributes.IdentifierAttribute(code2, name2)),
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name3, new Dalronia.Xml.Attributes.IdentifierAttribute(code3, name3)),
-                new Dalronia.Collections.NamedValue<n012AAttribute>(name4, new Dalronia.Xml.Attributes.IdentifierAttribute(code4, name4)) });
+            return new Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue>(true, new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>[] {
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name1, new Dalronia.Xml.Attributes.IdentifierAttribute(code1, name1)),
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name2, new Dalronia.Xml.Attributes.IdentifierAttribute(code2, name2)),
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name3, new Dalronia.Xml.Attributes.IdentifierAttribute(code3, name3)),
+                new Dalronia.Collections.NamedValue<Dalronia.Xml.Attributes.IAttributeValue>(name4, new Dalronia.Xml.Attributes.IdentifierAttribute(code4, name4)) });
         }
         /// <summary>
         /// Takes pairs of (code or attribute, name). An int first item makes an
         /// IdentifierAttribute; anything else must already be an n012AAttribute. An odd count
         /// throws when the last name is read.
         /// </summary>
-        public static Dalronia.Collections.StringSegmentTable<n012AAttribute> CreateValueTable(params object[] values)
+        public static Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> CreateValueTable(params object[] values)
         {
-            Dalronia.Collections.StringSegmentTable<n012AAttribute> table = new Dalronia.Collections.StringSegmentTable<n012AAttribute>(values.Length / 2, true);
+            Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> table = new Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue>(values.Length / 2, true);
             for (int i = 0; i < values.Length; i += 2)
             {
                 if (values[i] is int)
                     table.Add((string)values[i + 1], new Dalronia.Xml.Attributes.IdentifierAttribute((int)values[i], (string)values[i + 1]));
                 else
-                    table.Add((string)values[i + 1], (n012AAttribute)values[i]);
+                    table.Add((string)values[i + 1], (Dalronia.Xml.Attributes.IAttributeValue)values[i]);
             }
             return table;
         }
-        public static Dalronia.Collections.StringSegmentTable<n012AAttribute> CreateLooseValueTable(params object[] values)
+        public static Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> CreateLooseValueTable(params object[] values)
         {
-            Dalronia.Collections.StringSegmentTable<n012AAttribute> table = new Dalronia.Collections.StringSegmentTable<n012AAttribute>(values.Length / 2, false);
+            Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> table = new Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue>(values.Length / 2, false);
             for (int i = 0; i < values.Length; i += 2)
             {
                 if (values[i] is int)
                     table.Add((string)values[i + 1], new Dalronia.Xml.Attributes.IdentifierAttribute((int)values[i], (string)values[i + 1]));
                 else
-                    table.Add((string)values[i + 1], (n012AAttribute)values[i]);
+                    table.Add((string)values[i + 1], (Dalronia.Xml.Attributes.IAttributeValue)values[i]);
             }
             return table;
         }

@@ -104,7 +104,7 @@ namespace Dalronia.Xml {
       xml.WriteStartElement(prefix, name.LocalName.Name, name.Namespace == null ? null : name.Namespace.Name);
       
       TextBuilder aw;
-      foreach (KeyValuePair<AttributeDefinition, AttributeValue> a in attributeList) {
+      foreach (KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> a in attributeList) {
         aw = new TextBuilder();
         a.Value.ToString(aw);
         // A namespaced attribute is written only when its namespace has a prefix mapping, and is

@@ -280,7 +280,7 @@ namespace Dalronia.Diagrams.Import
                 {
                     if (child.Name.LocalName.Code == 4212)
                     {
-                        AttributeValue attr = child.Attributes.Get(5695);
+                        IAttributeValue attr = child.Attributes.Get(5695);
                         if (attr == null)
                         {
                             xmlNodes.Add(child.Attributes[3450].ToString(), child);
@@ -342,7 +342,7 @@ namespace Dalronia.Diagrams.Import
                             mxnode = mxnode.Children3[0] as DocumentElement2;
                             continue;
                         }
-                        AttributeValue nodeType = mxnode.Attributes[2302];
+                        IAttributeValue nodeType = mxnode.Attributes[2302];
                         if (nodeType == null)
                             break;
                         switch (nodeType.Type)
@@ -446,7 +446,7 @@ namespace Dalronia.Diagrams.Import
                     // element or no type attribute, it falls back to "ellipse".
                     if ((arrowType = nmXmlMetroTemplate.FindChild(436209864).FindChild(436210580).FindChild(436212353)) != null)
                     {
-                        AttributeValue attr;
+                        IAttributeValue attr;
                         if ((attr = arrowType.Attributes[5695]) != null)
                             builder.NodeType = attr.ToString();
                         else
@@ -471,7 +471,7 @@ namespace Dalronia.Diagrams.Import
                         DocumentElement2 rootShape = rtesProp.FindChild(436208361);
                         rootShape = rootShape.FindChild(436208354);
                         ColorValue boxColor = null;
-                        AttributeValue borderNameAttr;
+                        IAttributeValue borderNameAttr;
                         // The fallback fill color is looked up by name in the style sheet's named
                         // colors. An unknown name leaves it null.
                         if ((borderNameAttr = rootShape.Attributes[5695]) != null)
@@ -495,7 +495,7 @@ namespace Dalronia.Diagrams.Import
             if ((content = style.FindChild(436212675)) != null)
                 if ((content = content.FindChild(620761939)) != null)
                     boxColor = GetGradientColor(content, 0, type);
-            AttributeValue nodeId = node.FindChild(436211818).Attributes[4137];
+            IAttributeValue nodeId = node.FindChild(436211818).Attributes[4137];
             if (nodeId != null)
                 if ((content = nodeShape.ElementsByName[nodeId.ToString()]) != null)
                     boxColor = boxColor ?? GetGradientColor(content.FindChild(436209646), index, type);
@@ -526,7 +526,7 @@ namespace Dalronia.Diagrams.Import
                         boxColor = GetGradientColor(content, 0, type);
                 }
             }
-            AttributeValue nodeId = node.FindChild(436211818).Attributes[4137];
+            IAttributeValue nodeId = node.FindChild(436211818).Attributes[4137];
             if (nodeId != null)
                 if ((content = nodeShape.ElementsByName[nodeId.ToString()]) != null)
                     boxColor = boxColor ?? GetGradientColor(content.FindChild(436210661), index, type);
@@ -583,7 +583,7 @@ namespace Dalronia.Diagrams.Import
         public void RenderPicture(DocumentElement2 picture, AffineMatrix transform)
         {
             ParseContext store = currentNode.Info;
-            AttributeValue _id;
+            IAttributeValue _id;
             if ((_id = picture.Attributes.Get(285214448)) != null ||
                 (_id = picture.Attributes.Get(285215751)) != null)
             {
@@ -805,7 +805,7 @@ namespace Dalronia.Diagrams.Import
         /// Attribute functions are not supported here. Any function met while resolving a length
         /// throws NotSupportedException.
         /// </summary>
-        public AttributeValue ResolveFunction(AttributeValue[] arguments, Tag name, object state)
+        public IAttributeValue ResolveFunction(IAttributeValue[] arguments, Tag name, object state)
         {
             throw new NotSupportedException();
         }

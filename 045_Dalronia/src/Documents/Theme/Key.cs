@@ -282,7 +282,7 @@ namespace Dalronia.Documents.Theme
         public static Key<bool> IsSpecial = new Key<bool>();
         public static Key<int> Ordinal = new Key<int>();
         public static Key<int> Rank = new Key<int>();
-        public static Key<n2587Attribute> ElementAttribute = new Key<n2587Attribute>();
+        public static Key<LengthAttribute> ElementAttribute = new Key<LengthAttribute>();
         public static Key<bool> IsDefaulted = new Key<bool>(false);
         public static Key<BorderSpec> TopBorderWidth = new Key<BorderSpec>();
         public static Key<BorderSpec> RightBorderWidth = new Key<BorderSpec>();
@@ -342,7 +342,7 @@ namespace Dalronia.Documents.Theme
         public static Key<double> LeftMargin = new Key<double>(double.NaN);
         public static Key<double> RightMargin = new Key<double>(double.NaN);
         public static Key<bool> FitText = new Key<bool>();
-        public static Key<n2587Attribute> NameAttribute = new Key<n2587Attribute>();
+        public static Key<LengthAttribute> NameAttribute = new Key<LengthAttribute>();
         public static Key<VerticalAlign> Vertical = new Key<VerticalAlign>(VerticalAlign.Top);
         public static Key<bool> IsRemovable = new Key<bool>();
         public static Key<CellPadding> Overflow = new Key<CellPadding>(CellPadding.n35AF);

@@ -341,7 +341,7 @@ namespace Dalronia.Documents.Theme
 
                     case 5445:
                     {
-                        style.Set<MeasureAttribute>(Keys.NameAttribute, ReadMeasure(child));
+                        style.Set<Dalronia.Xml.Css.Attributes.MeasureAttribute>(Keys.NameAttribute, ReadMeasure(child));
                         break;
                     }
 
@@ -609,7 +609,7 @@ namespace Dalronia.Documents.Theme
 
                     case 5434:
                         {
-                            style.Set<MeasureAttribute>(Keys.ElementAttribute, ReadMeasure(classatrr));
+                            style.Set<Dalronia.Xml.Css.Attributes.MeasureAttribute>(Keys.ElementAttribute, ReadMeasure(classatrr));
                             break;
                         }
 
@@ -1798,7 +1798,7 @@ namespace Dalronia.Documents.Theme
         /// Theme values 4 and 7 take the minor font, and 3 and 8 take the major font. Other values
         /// and a null attribute leave the key unchanged. Call this only when listLabels is set.
         /// </summary>
-        private void SetThemeFont(Style style, AttributeBase themeAttribute, Key<String> key)
+        private void SetThemeFont(Style style, IAttributeValue themeAttribute, Key<String> key)
         {
             if (themeAttribute != null)
             {

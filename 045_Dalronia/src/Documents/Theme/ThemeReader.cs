@@ -67,7 +67,7 @@ namespace Dalronia.Documents.Theme
                                 switch (child.NameId)
                                 {
                                     case 5075:
-                                        Dalronia.Xml.AttributeValue valueAttribute = child.Attributes[5856];
+                                        Dalronia.Xml.Attributes.IAttributeValue valueAttribute = child.Attributes[5856];
                                         // The cast is taken only when the type tag marks a colour
                                         // attribute.
                                         if (valueAttribute.Type == -4)
@@ -78,7 +78,7 @@ namespace Dalronia.Documents.Theme
                                         break;
 
                                     case 5296:
-                                        Dalronia.Xml.AttributeValue systemAttribute = child.Attributes[5856];
+                                        Dalronia.Xml.Attributes.IAttributeValue systemAttribute = child.Attributes[5856];
                                         // For a system colour the keyword is tried first. When the
                                         // keyword is present, the last-colour attribute is never
                                         // read, even if the keyword is not one of the two handled
@@ -101,7 +101,7 @@ namespace Dalronia.Documents.Theme
                                             break;
                                         }
 
-                                        Dalronia.Xml.AttributeValue lastColorAttribute = child.Attributes[2917];
+                                        Dalronia.Xml.Attributes.IAttributeValue lastColorAttribute = child.Attributes[2917];
                                         if (lastColorAttribute.Type == -4)
                                         {
                                             color = ((Dalronia.Xml.Attributes.ColorAttribute)lastColorAttribute).Color;

@@ -9,6 +9,7 @@ using System.Drawing.Text;
 using Font = Dalronia.Fonts.Font;
 using FontStyle = System.Drawing.FontStyle;
 using Dalronia.Drawing.Text;
+using FontFamily = System.Drawing.FontFamily;
 
 namespace Dalronia.Drawing.Gdi
 {

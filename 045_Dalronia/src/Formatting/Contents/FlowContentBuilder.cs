@@ -17,6 +17,7 @@ using Dalronia.Text;
 using Dalronia.Text.Unicode;
 using Dalronia.Xml;
 using Dalronia.Xml.Css;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
 
 namespace Dalronia.Formatting.Contents
 {
@@ -111,7 +112,7 @@ namespace Dalronia.Formatting.Contents
 
         protected readonly List<PagedContent> QueuedPages = new List<PagedContent>();
 
-        internal HyphenationWork CharWriter = new HyphenationWork();
+        internal Dalronia.Text.Unicode.HyphenationWork CharWriter = new Dalronia.Text.Unicode.HyphenationWork();
 
         protected readonly List<PagedContent> PageQueue = new List<PagedContent>();
 
@@ -504,9 +505,9 @@ namespace Dalronia.Formatting.Contents
             var attributes = element.Attributes;
             if (attributes != null && element.Kind != ElementKind.Plain)
             {
-                n012AAttribute value;
+                Dalronia.Xml.Attributes.IAttributeValue value;
                 TextBuilder text;
-                foreach (KeyValuePair<AttributeDefinition, n012AAttribute> kvp in attributes)
+                foreach (KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> kvp in attributes)
                 {
                     value = kvp.Key.GetAttribute(element, kvp.Value);
                     text = new TextBuilder();

@@ -1162,9 +1162,9 @@ namespace Dalronia.Formatting.Contents {
             private BorderSet<Border> m_b;
             private double m_height;
             private double m_minHeight;
-            private SizeMode m_heightMode = SizeMode.Auto;
-            private SizeMode m_minHeightMode = SizeMode.Auto;
-            private SizeMode m_maxHeightMode = SizeMode.Auto;
+            private Dalronia.Attributes.SizeMode m_heightMode = Dalronia.Attributes.SizeMode.Auto;
+            private Dalronia.Attributes.SizeMode m_minHeightMode = Dalronia.Attributes.SizeMode.Auto;
+            private Dalronia.Attributes.SizeMode m_maxHeightMode = Dalronia.Attributes.SizeMode.Auto;
 
             public RowSize()
             {
@@ -1236,7 +1236,7 @@ namespace Dalronia.Formatting.Contents {
                 return null;
             }
 
-            public SizeMode HeightMode
+            public Dalronia.Attributes.SizeMode HeightMode
             {
                 get
                 {
@@ -1248,7 +1248,7 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
-            public SizeMode MinHeightMode
+            public Dalronia.Attributes.SizeMode MinHeightMode
             {
                 get
                 {
@@ -1260,7 +1260,7 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
-            public SizeMode MaxHeightMode
+            public Dalronia.Attributes.SizeMode MaxHeightMode
             {
                 get
                 {

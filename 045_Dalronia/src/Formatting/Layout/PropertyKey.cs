@@ -59,14 +59,14 @@ namespace Dalronia.Formatting.Layout
 		
 		public static readonly Key<StageTracker> Margin = new Key<StageTracker>(PropertyId.Margin, false, false);
 		
-		internal static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Padding = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Padding, false, false);
-		internal static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Borders = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Borders, false, false);
+		internal static readonly Key<Dalronia.Collections.IntDictionary<Thickness>> Padding = new Key<Dalronia.Collections.IntDictionary<Thickness>>(PropertyId.Padding, false, false);
+		internal static readonly Key<Dalronia.Collections.IntDictionary<Thickness>> Borders = new Key<Dalronia.Collections.IntDictionary<Thickness>>(PropertyId.Borders, false, false);
 
-		public static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Gutters = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Gutters, false, false);
+		public static readonly Key<Dalronia.Collections.IntDictionary<Thickness>> Gutters = new Key<Dalronia.Collections.IntDictionary<Thickness>>(PropertyId.Gutters, false, false);
 
-		public static readonly Key<Dalronia.Collections.IntDictionary<Dalronia.Collections.IntDictionary<Segment>>> Rows = new Key<Dalronia.Collections.IntDictionary<Dalronia.Collections.IntDictionary<Segment>>>(PropertyId.Rows, false, false);
+		public static readonly Key<Dalronia.Collections.IntDictionary<Dalronia.Collections.IntDictionary<Thickness>>> Rows = new Key<Dalronia.Collections.IntDictionary<Dalronia.Collections.IntDictionary<Thickness>>>(PropertyId.Rows, false, false);
 
-		public static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Heights = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Heights, false, false);
+		public static readonly Key<Dalronia.Collections.IntDictionary<Thickness>> Heights = new Key<Dalronia.Collections.IntDictionary<Thickness>>(PropertyId.Heights, false, false);
 
 		
 		public static readonly Key<Dalronia.Collections.IntDictionary<double>> Sizes = new Key<Dalronia.Collections.IntDictionary<double>>(PropertyId.Sizes, false, false);
@@ -74,10 +74,10 @@ namespace Dalronia.Formatting.Layout
 		
 		public static readonly Key<System.Collections.Generic.List<int>> Indexes = new Key<System.Collections.Generic.List<int>>(PropertyId.ColumnIndexes, false, false);
 		
-		public static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Shadows = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Shadows, false, false);
+		public static readonly Key<Dalronia.Collections.IntDictionary<Thickness>> Shadows = new Key<Dalronia.Collections.IntDictionary<Thickness>>(PropertyId.Shadows, false, false);
 
 		
-		public static readonly Key<Dalronia.Collections.IntDictionary<Segment>> Outlines = new Key<Dalronia.Collections.IntDictionary<Segment>>(PropertyId.Outlines, false, false);
+		public static readonly Key<Dalronia.Collections.IntDictionary<Thickness>> Outlines = new Key<Dalronia.Collections.IntDictionary<Thickness>>(PropertyId.Outlines, false, false);
 
 		
 		public static readonly Key<bool> IsBreakable = new Key<bool>(PropertyId.IsBreakable, false, false);

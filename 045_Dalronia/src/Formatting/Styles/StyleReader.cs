@@ -59,7 +59,7 @@ namespace Dalronia.Formatting.Styles
 		}
 		public void ApplyRunProperties(DocumentElement2 element,Style style)
 		{
-			foreach(KeyValuePair<AttributeDefinition,AttributeValue>pair in element.Attributes)
+			foreach(KeyValuePair<AttributeDefinition,IAttributeValue>pair in element.Attributes)
 			{
 				int hash=pair.Key.LocalNameHash;
 				switch(hash)
@@ -165,7 +165,7 @@ namespace Dalronia.Formatting.Styles
 			DocumentElement2 systemNode=colorNode.SelectSingleNode(new int[]{620762288});
 			if(systemNode!=null)
 			{
-				AttributeValue systemValue=systemNode.Attributes[5856];
+				IAttributeValue systemValue=systemNode.Attributes[5856];
 				if(systemValue!=null)
 				{
 					switch(systemValue.Type)
@@ -180,7 +180,7 @@ namespace Dalronia.Formatting.Styles
 				}
 				else
 				{
-					AttributeValue srgbClr=systemNode.Attributes[2917];
+					IAttributeValue srgbClr=systemNode.Attributes[2917];
 					// Only an attribute of type -4 is read as a color; any other type leaves the
 					// color from the RGB branch in place. A missing attribute gives a null srgbClr
 					// and throws here.
@@ -421,7 +421,7 @@ namespace Dalronia.Formatting.Styles
 		}
 		public void ParseTextProperties(DocumentElement2 properties,Style style)
 		{
-			foreach(KeyValuePair<AttributeDefinition,AttributeValue>pair in properties.Attributes)
+			foreach(KeyValuePair<AttributeDefinition,IAttributeValue>pair in properties.Attributes)
 			{
 				switch(pair.Key.LocalName.Hash)
 				{
@@ -506,7 +506,7 @@ namespace Dalronia.Formatting.Styles
 		private void ParseAutoNumber(DocumentElement2 node,Style style)
 		{
 			ColumnInfo info=new ColumnInfo();
-			foreach(KeyValuePair<AttributeDefinition,AttributeValue>pair in node.Attributes)
+			foreach(KeyValuePair<AttributeDefinition,IAttributeValue>pair in node.Attributes)
 			{
 				switch(pair.Key.LocalNameHash)
 				{
@@ -522,7 +522,7 @@ namespace Dalronia.Formatting.Styles
 		}
 		public void ParseSpacing(DocumentElement2 body,Style style)
 		{
-			foreach(KeyValuePair<AttributeDefinition,AttributeValue>pair in body.Attributes)
+			foreach(KeyValuePair<AttributeDefinition,IAttributeValue>pair in body.Attributes)
 			{
 				switch(pair.Key.LocalNameHash)
 				{
@@ -565,7 +565,7 @@ namespace Dalronia.Formatting.Styles
 		}
 		private void ParseAutoFit(DocumentElement2 node,Style style)
 		{
-			foreach(KeyValuePair<AttributeDefinition,AttributeValue>pair in node.Attributes)
+			foreach(KeyValuePair<AttributeDefinition,IAttributeValue>pair in node.Attributes)
 			{
 				switch(pair.Key.LocalNameHash)
 				{
@@ -612,7 +612,7 @@ namespace Dalronia.Formatting.Styles
 				}
 			}
 		}
-		private double ToPoints(AttributeValue value)
+		private double ToPoints(IAttributeValue value)
 		{
 			// A value that is not numeric is treated as 0 rather than throwing an exception.
 			if(!(value is NumberAttribute))
@@ -648,7 +648,7 @@ namespace Dalronia.Formatting.Styles
 			// Each flag that is present with type 1 ORs its bit or bits into the mask. The last
 			// two set two bits each: 192 is 128|64 and 48 is 32|16.
 			int borders=0;
-			AttributeValue border;
+			IAttributeValue border;
 			if((border=table.Attributes[2091])!=null)
 			{
 				borders|=(border.Type==1)?2048:0;
@@ -742,7 +742,7 @@ namespace Dalronia.Formatting.Styles
 					DocumentElement2 dash=border.FindChild(620761197);
 					if(dash!=null)
 					{
-						AttributeValue lineAtt=dash.Attributes[5856];
+						IAttributeValue lineAtt=dash.Attributes[5856];
 						// Dash kinds that are not listed leave Type null, and the solid single
 						// default below then applies.
 						switch(lineAtt.Type)

@@ -268,11 +268,11 @@ namespace Dalronia.Layout.Formatting
                             // Loading is skipped only for name 4305 when attribute 520096256 is of
                             // type 2. Within that, it is skipped if the resolved length is exactly
                             // zero or if attribute 520096264 is present.
-                            n012AAttribute heightAttribute = node.Attributes[520096256];
+                            IAttributeValue heightAttribute = node.Attributes[520096256];
                             if (heightAttribute != null && heightAttribute.Type == 2)
                             {
-                                n012AAttribute length = PublisherSettings.n1841.n016A.n25E5(node);
-                                if (((n2587Attribute)length).GetLength(AttributeKind.None, null, null) == 0d)
+                                IAttributeValue length = PublisherSettings.n1841.n016A.n25E5(node);
+                                if (((LengthAttribute)length).GetLength(AttributeKind.None, null, null) == 0d)
                                 {
                                     skipLoad = true;
                                 }
@@ -847,7 +847,7 @@ namespace Dalronia.Layout.Formatting
             {
                 columnsNode = u;
                 {
-                    n012AAttribute attr = columnsNode.Attributes[486545166];
+                    IAttributeValue attr = columnsNode.Attributes[486545166];
                     NumberAttribute attr2 = columnsNode.Attributes[486544688] as NumberAttribute;
                     NumberAttribute attr3 = columnsNode.Attributes[486544690] as NumberAttribute;
 

@@ -18,6 +18,7 @@ using Dalronia.Xml.Attributes;
 using Dalronia.IO;
 using System.IO;
 using System.Reflection;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
 
 namespace Dalronia.Layout.Formatting
 {
@@ -30,7 +31,7 @@ namespace Dalronia.Layout.Formatting
         /// </summary>
         private void ProcessField(IXmlNode node)
         {
-            n012AAttribute oDataAtt = node.Attributes[285215287];
+            IAttributeValue oDataAtt = node.Attributes[285215287];
 
             // A cached node is attached only when this field does not already hold it. That keeps
             // a second call from adding the same node twice.
@@ -573,7 +574,7 @@ namespace Dalronia.Layout.Formatting
                 case 5283:
                     // This hash emits a single character whose code is the attribute's length
                     // value, cast to char.
-                    return new String((char)(int)((n2587Attribute)source.source.Attributes[486540073]).GetLength(AttributeKind.None, null, null), 1);
+                    return new String((char)(int)((LengthAttribute)source.source.Attributes[486540073]).GetLength(AttributeKind.None, null, null), 1);
                 case 1829:
                 case 1830:
                     return entryNames[source];

@@ -10,6 +10,7 @@ using Dalronia.Publishing;
 using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
 using Dalronia.Xml.Css;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
 
 namespace Dalronia.Layout.Formatting
 {
@@ -65,7 +66,7 @@ namespace Dalronia.Layout.Formatting
 				if (ElementsMatch(first.Children3[i], second.Children3[i])) return true;
 
 			if (first.Attributes.Count != second.Attributes.Count) return true;
-			foreach (KeyValuePair<AttributeDefinition, AttributeValue> d in first.Attributes)
+			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> d in first.Attributes)
 			{
 				if (!second.Attributes.Contains(d.Key))
 					return true;
@@ -76,7 +77,7 @@ namespace Dalronia.Layout.Formatting
 			return false;
 		}
 
-		private bool AttributeValueChanged(AttributeValue first, AttributeValue second)
+		private bool AttributeValueChanged(IAttributeValue first, IAttributeValue second)
 		{
 			// Values of different types are reported as unchanged. Only values of the same type
 			// are compared with Equals.

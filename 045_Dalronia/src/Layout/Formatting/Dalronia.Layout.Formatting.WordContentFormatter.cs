@@ -26,6 +26,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using Theme = Dalronia.Documents.Theme;
+using VerticalAlign = Dalronia.Formatting.Contents.VerticalAlign;
+using TextStyle = Dalronia.Text.TextStyle;
 
 namespace Dalronia.Layout.Formatting
 {

@@ -17,7 +17,7 @@ namespace Dalronia.Layout.Formatting
         private ContentFormatter converter;
         private int startNumber;
         private int numberSincePosition;
-        private NumberStyle numberGenerator;
+        private Dalronia.Publisher.Number.NumberStyle numberGenerator;
         private bool suppressCount;
         public StringTable Style = StringTable.LowerRoman;
         public FontSize Kind = FontSize.Document2;
@@ -57,19 +57,19 @@ namespace Dalronia.Layout.Formatting
                 case StringTable.Plain:
                     // Every generator gets an offset of 1 - StartNumber, e.g. start 5 gives -4.
                     // Zero is the default start, giving offset 1.
-                    numberGenerator = new DecimalStyle(-StartNumber + 1, "", "");
+                    numberGenerator = new Dalronia.Publisher.Number.DecimalStyle(-StartNumber + 1, "", "");
                     break;
                 case StringTable.UpperRoman:
-                    numberGenerator = new RomanStyle(-StartNumber + 1, "", "", true);
+                    numberGenerator = new Dalronia.Publisher.Number.RomanStyle(-StartNumber + 1, "", "", true);
                     break;
                 case StringTable.LowerRoman:
-                    numberGenerator = new RomanStyle(-StartNumber + 1, "", "", false);
+                    numberGenerator = new Dalronia.Publisher.Number.RomanStyle(-StartNumber + 1, "", "", false);
                     break;
                 case StringTable.LowerLetter:
-                    numberGenerator = new LetterStyle(-StartNumber + 1, "", "", "abcdefghijklmnopqrstuvwxyz");
+                    numberGenerator = new Dalronia.Publisher.Number.LetterStyle(-StartNumber + 1, "", "", "abcdefghijklmnopqrstuvwxyz");
                     break;
                 case StringTable.UpperLetter:
-                    numberGenerator = new LetterStyle(-StartNumber + 1, "", "", "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
+                    numberGenerator = new Dalronia.Publisher.Number.LetterStyle(-StartNumber + 1, "", "", "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
                     break;
                 case StringTable.Unspecified:
                 case StringTable.None:

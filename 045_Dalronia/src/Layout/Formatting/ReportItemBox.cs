@@ -24,6 +24,10 @@ using Dalronia.Publishing;
 using Dalronia.Documents.Theme;
 using Dalronia.Documents.Formatting.Attributes;
 using Dalronia.n1AAF;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
+using GlyphKind = Dalronia.Fonts.GlyphKind;
+using BorderStyle = Dalronia.Formatting.BorderStyle;
+using VerticalAlign = Dalronia.Documents.Theme.VerticalAlign;
 
 namespace Dalronia.Layout.Formatting
 {
@@ -222,7 +226,7 @@ namespace Dalronia.Layout.Formatting
                 {
                     if (child.NameId == 528)
                     {
-                        n012AAttribute name = child.Attributes[486542801];
+                        IAttributeValue name = child.Attributes[486542801];
                         if (name != null && !this.Context.IsSecondPass)
                         {
                             if (found == false)
@@ -369,14 +373,14 @@ namespace Dalronia.Layout.Formatting
                                 switch (Source2.Parent.Name.LocalName.Hash)
                                 {
                                     case 2588:
-                                        n012AAttribute relationId = Source2.Parent.Attributes[285215287];
+                                        IAttributeValue relationId = Source2.Parent.Attributes[285215287];
 
                                         if (relationId != null && !this.Context.IsSecondPass)
                                         {
                                             AddRelationshipLink(current, relationId.ToString());
                                         }
 
-                                        n012AAttribute anchorName = Content.source.Parent.Attributes[486545120];
+                                        IAttributeValue anchorName = Content.source.Parent.Attributes[486545120];
                                         if (anchorName != null && !this.Context.IsSecondPass)
                                         {
                                             String anchorText = anchorName.ToString();
@@ -394,7 +398,7 @@ namespace Dalronia.Layout.Formatting
                                             Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.n0004, Output.Dest.Document.n19D3.n257D(anchorText, null, true, Content.Context), null));
                                         }
 
-                                        n012AAttribute bookmarkName = Content.source.Parent.Attributes[486539426];
+                                        IAttributeValue bookmarkName = Content.source.Parent.Attributes[486539426];
 
                                         if (bookmarkName != null && !this.Context.IsSecondPass)
                                         {
@@ -411,7 +415,7 @@ namespace Dalronia.Layout.Formatting
                                         }
                                         return;
                                     case 2527:
-                                        n012AAttribute pageLink = Source2.Parent.Attributes[486539426];
+                                        IAttributeValue pageLink = Source2.Parent.Attributes[486539426];
                                         if (pageLink != null && !this.Context.IsSecondPass)
                                         {
                                             String linkText = pageLink.ToString();
@@ -437,7 +441,7 @@ namespace Dalronia.Layout.Formatting
                     // duplicates keep the first page.
                     if (Source2 != null && Source2.Name.LocalNameHash == 528)
                     {
-                        n012AAttribute flowName = Source2.Attributes[486542801];
+                        IAttributeValue flowName = Source2.Attributes[486542801];
                         if (flowName != null)
                         {
                             String name = flowName.ToString();
@@ -461,7 +465,7 @@ namespace Dalronia.Layout.Formatting
                 {
                     if (child.NameId == 528)
                     {
-                        n012AAttribute name = child.Attributes[486542801];
+                        IAttributeValue name = child.Attributes[486542801];
                         if (name != null && !this.Context.IsSecondPass)
                         {
                             PageView view = this.Context.Output.Dest as PageView;
@@ -1887,7 +1891,7 @@ namespace Dalronia.Layout.Formatting
                         Boolean fitShape = false;
                         if (element.source != null && element.source.Parent != null)
                         {
-                            n012AAttribute fit = Context.PublisherSettings.n1841.MsoFitShapeToText.GetAttribute(element.source.Parent);
+                            IAttributeValue fit = Context.PublisherSettings.n1841.MsoFitShapeToText.GetAttribute(element.source.Parent);
                             if (fit != null && fit.Type == 1)
                             {
                                 fitShape = true;
@@ -1967,18 +1971,18 @@ namespace Dalronia.Layout.Formatting
             {
                 if (node.Name.LocalName.Hash == 4305)
                 {
-                    n012AAttribute relative = node.Attributes[520096256];
+                    IAttributeValue relative = node.Attributes[520096256];
                     if (relative != null && relative.Type == 2)
                     {
-                        n012AAttribute width = Context.PublisherSettings.n1841.Width.GetAttribute(node);
-                        n2587Attribute percent = (n2587Attribute)node.Attributes[520096264];
+                        IAttributeValue width = Context.PublisherSettings.n1841.Width.GetAttribute(node);
+                        LengthAttribute percent = (LengthAttribute)node.Attributes[520096264];
                         if (percent != null)
                         {
                             // A relative percent width is stored in thousandths: width 600 and
                             // value 500 gives 300.
                             node.Attributes[(AttributeDefinition)Context.PublisherSettings.n1841.WidthReal] = new NumberAttribute(GetParent(ElementKind.Root2).Metrics.edges.GetSpan(Edges.End) * percent.GetLength(AttributeKind.None, null, null) / 1000d, AttributeKind.Percent);
                         }
-                        else if (((n2587Attribute)width).GetLength(AttributeKind.None, null, null) == 0d)
+                        else if (((LengthAttribute)width).GetLength(AttributeKind.None, null, null) == 0d)
                         {
                             node.Attributes[(AttributeDefinition)Context.PublisherSettings.n1841.WidthReal] = new NumberAttribute(GetParent(ElementKind.Root2).Metrics.edges.GetSpan(Edges.End), AttributeKind.Percent);
                         }
@@ -2017,7 +2021,7 @@ namespace Dalronia.Layout.Formatting
             return set;
         }
 
-        private Double GetLengthValue(n2587Attribute attribute)
+        private Double GetLengthValue(LengthAttribute attribute)
         {
             if (attribute is NumberAttribute && ((NumberAttribute)attribute).Unit == AttributeKind.None)
             {
@@ -2054,25 +2058,25 @@ namespace Dalronia.Layout.Formatting
                 {
                     if (properties.MarginLeft.GetAttribute(Source2) != null)
                     {
-                        offsets[Side.Left] = GetLengthValue((n2587Attribute)properties.MarginLeft.GetAttribute(Source2));
+                        offsets[Side.Left] = GetLengthValue((LengthAttribute)properties.MarginLeft.GetAttribute(Source2));
                     }
                     if (properties.MarginRight.GetAttribute(Source2) != null)
                     {
-                        offsets[Side.Right] = GetLengthValue((n2587Attribute)properties.MarginRight.GetAttribute(Source2));
+                        offsets[Side.Right] = GetLengthValue((LengthAttribute)properties.MarginRight.GetAttribute(Source2));
                     }
                     if (properties.MarginTop.GetAttribute(Source2) != null)
                     {
-                        offsets[Side.Top] = GetLengthValue((n2587Attribute)properties.MarginTop.GetAttribute(Source2));
+                        offsets[Side.Top] = GetLengthValue((LengthAttribute)properties.MarginTop.GetAttribute(Source2));
                     }
                     if (properties.MarginBottom.GetAttribute(Source2) != null)
                     {
-                        offsets[Side.Bottom] = GetLengthValue((n2587Attribute)properties.MarginBottom.GetAttribute(Source2));
+                        offsets[Side.Bottom] = GetLengthValue((LengthAttribute)properties.MarginBottom.GetAttribute(Source2));
                     }
 
                     horizontal = GetParent(ElementKind.Page);
                     vertical = GetParent(ElementKind.Page);
 
-                    n012AAttribute horizontalRelative = properties.MsoPositionHorizontalRelative.GetAttribute(Source2);
+                    IAttributeValue horizontalRelative = properties.MsoPositionHorizontalRelative.GetAttribute(Source2);
                     if (horizontalRelative != null)
                     {
                         switch (horizontalRelative.Type)
@@ -2163,12 +2167,12 @@ namespace Dalronia.Layout.Formatting
 
                     // A positive percent value overrides the offset; the stored value is in
                     // thousandths of the span. Example: span 500 and value 250 gives 125.
-                    if (properties.MsoLeftPercent.GetAttribute(Source2) != null && ((n2587Attribute)properties.MsoLeftPercent.GetAttribute(Source2)).GetLength(AttributeKind.None, null, null) > 0d)
+                    if (properties.MsoLeftPercent.GetAttribute(Source2) != null && ((LengthAttribute)properties.MsoLeftPercent.GetAttribute(Source2)).GetLength(AttributeKind.None, null, null) > 0d)
                     {
-                        offsets[Side.Left] = bounds.GetSpan(Side.Left) / 1000d * ((n2587Attribute)properties.MsoLeftPercent.GetAttribute(Source2)).GetLength(AttributeKind.None, null, null);
+                        offsets[Side.Left] = bounds.GetSpan(Side.Left) / 1000d * ((LengthAttribute)properties.MsoLeftPercent.GetAttribute(Source2)).GetLength(AttributeKind.None, null, null);
                     }
 
-                    n012AAttribute verticalRelative = properties.MsoPositionVerticalRelative.GetAttribute(Source2);
+                    IAttributeValue verticalRelative = properties.MsoPositionVerticalRelative.GetAttribute(Source2);
                     if (verticalRelative != null)
                     {
                         switch (verticalRelative.Type)
@@ -2282,9 +2286,9 @@ namespace Dalronia.Layout.Formatting
                     }
 
                     // Same thousandths rule vertically: span 700 and value 100 gives 70.
-                    if (properties.MsoTopPercent.GetAttribute(Source2) != null && ((n2587Attribute)properties.MsoTopPercent.GetAttribute(Source2)).GetLength(AttributeKind.None, null, null) > 0d)
+                    if (properties.MsoTopPercent.GetAttribute(Source2) != null && ((LengthAttribute)properties.MsoTopPercent.GetAttribute(Source2)).GetLength(AttributeKind.None, null, null) > 0d)
                     {
-                        offsets[Side.Top] = bounds.GetSpan(Side.Top) / 1000d * ((n2587Attribute)properties.MsoTopPercent.GetAttribute(Source2)).GetLength(AttributeKind.None, null, null);
+                        offsets[Side.Top] = bounds.GetSpan(Side.Top) / 1000d * ((LengthAttribute)properties.MsoTopPercent.GetAttribute(Source2)).GetLength(AttributeKind.None, null, null);
                     }
 
                     // For 3046 elements the start and end points override the offsets: the
@@ -2991,10 +2995,10 @@ namespace Dalronia.Layout.Formatting
                     case 4305:
                     case 4482:
                     case 4737:
-                        n2587Attribute wrapLeft = (n2587Attribute)Source2.Attributes[(AttributeDefinition)properties.MsoWrapDistanceLeft];
-                        n2587Attribute wrapRight = (n2587Attribute)Source2.Attributes[(AttributeDefinition)properties.MsoWrapDistanceRight];
-                        n2587Attribute wrapTop = (n2587Attribute)Source2.Attributes[(AttributeDefinition)properties.MsoWrapDistanceTop];
-                        n2587Attribute wrapBottom = (n2587Attribute)Source2.Attributes[(AttributeDefinition)properties.MsoWrapDistanceBottom];
+                        LengthAttribute wrapLeft = (LengthAttribute)Source2.Attributes[(AttributeDefinition)properties.MsoWrapDistanceLeft];
+                        LengthAttribute wrapRight = (LengthAttribute)Source2.Attributes[(AttributeDefinition)properties.MsoWrapDistanceRight];
+                        LengthAttribute wrapTop = (LengthAttribute)Source2.Attributes[(AttributeDefinition)properties.MsoWrapDistanceTop];
+                        LengthAttribute wrapBottom = (LengthAttribute)Source2.Attributes[(AttributeDefinition)properties.MsoWrapDistanceBottom];
 
                         left = wrapLeft == null ? Double.NaN : wrapLeft.GetLength(AttributeKind.Percent, null, null);
                         right = wrapRight == null ? Double.NaN : wrapRight.GetLength(AttributeKind.Percent, null, null);
@@ -3069,7 +3073,7 @@ namespace Dalronia.Layout.Formatting
                     case 4305:
                     case 4482:
                     case 4737:
-                        n012AAttribute zIndex = properties.ZIndex.GetAttribute(Source2);
+                        IAttributeValue zIndex = properties.ZIndex.GetAttribute(Source2);
                         if (zIndex != null && zIndex.Type == -3)
                         {
                             // Z order is normalised by dividing by Int32.MaxValue; items behind
@@ -3080,7 +3084,7 @@ namespace Dalronia.Layout.Formatting
                     case 1700:
                         if (Source2.SelectSingleNode(new int[] { 268435618 }) != null)
                         {
-                            n012AAttribute relativeHeight = Source2.SelectSingleNode(new int[] { 268435618 }).Attributes[4372];
+                            IAttributeValue relativeHeight = Source2.SelectSingleNode(new int[] { 268435618 }).Attributes[4372];
                             if (Source2.SelectSingleNode(new int[] { 268435618 }).Attributes[434] != null)
                             {
                                 if (Source2.SelectSingleNode(new int[] { 268435618 }).Attributes[434].Type == 4)
@@ -3091,7 +3095,7 @@ namespace Dalronia.Layout.Formatting
 
                             if (relativeHeight != null)
                             {
-                                return LayerPath.Create(((n2587Attribute)relativeHeight).GetLength(AttributeKind.None, null, null) / 2147483647d + offset);
+                                return LayerPath.Create(((LengthAttribute)relativeHeight).GetLength(AttributeKind.None, null, null) / 2147483647d + offset);
                             }
                         }
                         break;
@@ -3160,7 +3164,7 @@ namespace Dalronia.Layout.Formatting
                             case 6041:
                             case 6044:
                             case 6045:
-                                n012AAttribute wrapText = child.Attributes[6042];
+                                IAttributeValue wrapText = child.Attributes[6042];
                                 switch (wrapText.Type)
                                 {
                                     case 1:
@@ -3277,7 +3281,7 @@ namespace Dalronia.Layout.Formatting
                     {
                         Border hidden = new Border(0d, new ColorValue(SRgbColorSpace.Instance, new Double[] { 1d, 1d, 1d }), BorderStyle.Nil, false);
                         table.CellBorders[row, column] = new TableCollection.CellBorder(new BorderSet<Border>(hidden, hidden));
-                        cell.Width = cellStyle.Get<n2587Attribute>(Keys.NameAttribute);
+                        cell.Width = cellStyle.Get<LengthAttribute>(Keys.NameAttribute);
                     }
                     else
                     {
@@ -3395,7 +3399,7 @@ namespace Dalronia.Layout.Formatting
                                                      startBorder ?? Border.Empty, endBorder ?? Border.Empty);
                         table.CellBorders[row, column] = new TableCollection.CellBorder(borders);
 
-                        cell.Width = cellStyle.Get<n2587Attribute>(Keys.NameAttribute) as NumberAttribute;
+                        cell.Width = cellStyle.Get<LengthAttribute>(Keys.NameAttribute) as NumberAttribute;
                         cell.Format = Context4.ToContentPosition(cellStyle.Get<VerticalAlign>(Keys.Vertical));
 
                         FrameStyleReader reader = new FrameStyleReader(cell.Element2.source);
@@ -3438,23 +3442,23 @@ namespace Dalronia.Layout.Formatting
             if (((ReportItemBox)this.GetParent(ElementKind.Marker)).VerticalAlignment == Dalronia.Anchor.Start)
                 paddingScale = 0.5;
 
-            if (style.Get<n2587Attribute>(Keys.ElementAttribute) != null)
+            if (style.Get<LengthAttribute>(Keys.ElementAttribute) != null)
             {
-                if (((NumberAttribute)style.Get<n2587Attribute>(Keys.ElementAttribute)).Unit == AttributeKind.Percent2)
+                if (((NumberAttribute)style.Get<LengthAttribute>(Keys.ElementAttribute)).Unit == AttributeKind.Percent2)
                 {
                     if (bounds.GetSpan(Edges.End) > 0d)
                     {
-                        table.Width2 = new NumberAttribute(style.Get<n2587Attribute>(Keys.ElementAttribute).GetLength(AttributeKind.Percent2, null,
+                        table.Width2 = new NumberAttribute(style.Get<LengthAttribute>(Keys.ElementAttribute).GetLength(AttributeKind.Percent2, null,
                                                         bounds.GetSpan(Edges.End) + style.Get<Double>(Keys.PaddingTop) * paddingScale +
                                                         style.Get<Double>(Keys.PaddingRight) * paddingScale), AttributeKind.Percent);
                     }
                     else
                     {
-                        table.Width2 = style.Get<n2587Attribute>(Keys.ElementAttribute);
+                        table.Width2 = style.Get<LengthAttribute>(Keys.ElementAttribute);
                     }
                 }
                 else
-                    table.Width2 = style.Get<n2587Attribute>(Keys.ElementAttribute);
+                    table.Width2 = style.Get<LengthAttribute>(Keys.ElementAttribute);
             }
             else
                 table.Width2 = new NumberAttribute(100d, AttributeKind.Percent2);

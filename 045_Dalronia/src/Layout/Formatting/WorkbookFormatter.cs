@@ -32,6 +32,10 @@ using SheetFont = Dalronia.Rendering.Styles.Font;
 using Style = Dalronia.Documents.Theme.Style;
 using Keys = Dalronia.Documents.Theme.Keys;
 using TableLayout = Dalronia.Charting.Formatting.TableLayout;
+using RenderOptions = Dalronia.Rendering.Styles.RenderOptions;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
+using BorderStyle = Dalronia.Formatting.BorderStyle;
+using VerticalAlign = Dalronia.Documents.Theme.VerticalAlign;
 
 namespace Dalronia.Layout.Formatting
 {

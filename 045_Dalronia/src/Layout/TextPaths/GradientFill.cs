@@ -36,9 +36,9 @@ namespace Dalronia.Layout.TextPaths
                 this.OpacityValue = Style2.ReadDoubleWithoutUnits(fill, 3815);
                 this.FillPaint = Style2.ReadColor(fill, 940);
                 this.StrokePaint = Style2.ReadColor(fill, 941);
-                this.Geometry = fill.Attributes.Get(956) as n2588Attribute;
+                this.Geometry = fill.Attributes.Get(956) as MultipleAttribute;
                 this.AmountPercent = Style2.ReadDoubleWithoutUnits(fill, 2155);
-                n2587Attribute angle = fill.Attributes.Get(174) as n2587Attribute;
+                LengthAttribute angle = fill.Attributes.Get(174) as LengthAttribute;
                 if ((angle != null))
                 {
                     this.Margin = angle.GetLength(AttributeKind.Radian, context, LengthConverter.ShapeAxis.FullTurn);
@@ -110,14 +110,14 @@ namespace Dalronia.Layout.TextPaths
             }
             if ((this.Geometry == null))
             {
-                this.Geometry = new n2588Attribute();
+                this.Geometry = new MultipleAttribute();
             }
             // Each call inserts 0/fill at the front and 1/stroke at the end of the stored Geometry
             // list, so the list grows every time a gradient is built from the same style.
             this.Geometry.Children.Insert(0, new NumberAttribute(0));
-            this.Geometry.Children.Insert(1, new n25E2Attribute(this.FillColor, null));
+            this.Geometry.Children.Insert(1, new ColorAttribute(this.FillColor, null));
             this.Geometry.Children.Add(new NumberAttribute(1));
-            this.Geometry.Children.Add(new n25E2Attribute(this.StrokeColor, null));
+            this.Geometry.Children.Add(new ColorAttribute(this.StrokeColor, null));
             this.AddStops(space, amount, reversed, this.Geometry, context);
             GradientColor gradient = new GradientColor(space, 1);
             return gradient.Apply(context.Output.GraphicsState.n3276.Transform((IQuadrilateral)bounds), new GradientColor.ColorTransform(KeepColor));
@@ -127,7 +127,7 @@ namespace Dalronia.Layout.TextPaths
         /// The stop list alternates position and color. Stops that land on the same key are
         /// grouped, and each key becomes one stop from the first to the last color gathered there.
         /// </summary>
-        private void AddStops(GradientColorSpace space, double amount, bool reversed, n2588Attribute stopList, ElementRenderer context)
+        private void AddStops(GradientColorSpace space, double amount, bool reversed, MultipleAttribute stopList, ElementRenderer context)
         {
             // An amount of exactly 1 would put every key on the first pass at 0, so it is treated
             // as 0 with the direction flipped.
@@ -166,7 +166,7 @@ namespace Dalronia.Layout.TextPaths
                 {
                     colors = stops[key];
                 }
-                colors.Add((stopList.Children[((2 * i) + 1)] as n25E2Attribute).Color);
+                colors.Add((stopList.Children[((2 * i) + 1)] as ColorAttribute).Color);
                 if (((amount != 0) 
                             && ((2 * i) != stopList.Children.Count)))
                 {
@@ -182,7 +182,7 @@ namespace Dalronia.Layout.TextPaths
                     {
                         colors = stops[key];
                     }
-                    colors.Add((stopList.Children[((2 * i) + 1)] as n25E2Attribute).Color);
+                    colors.Add((stopList.Children[((2 * i) + 1)] as ColorAttribute).Color);
                 }
             }
             foreach (KeyValuePair<double, List<ColorValue>> stop in stops)

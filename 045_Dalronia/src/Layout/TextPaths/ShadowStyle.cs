@@ -33,9 +33,9 @@ namespace Dalronia.Layout.TextPaths
         
         protected AttributePair OriginAttribute;
         
-        protected n2588Attribute MatrixAttribute;
+        protected MultipleAttribute MatrixAttribute;
         
-        protected n25E2Attribute SecondaryColorAttribute;
+        protected ColorAttribute SecondaryColorAttribute;
         
         protected Nullable<int> type;
         
@@ -127,8 +127,8 @@ namespace Dalronia.Layout.TextPaths
                 this.AltOffsetAttribute = (shadow.Attributes.Get(3737) as AttributePair);
                 this.OriginAttribute = (shadow.Attributes.Get(3836) as AttributePair);
                 this.PrimaryColorValue = ShadowStyle.ReadColor(shadow, 940);
-                this.SecondaryColorAttribute = (shadow.Attributes.Get(941) as n25E2Attribute);
-                this.MatrixAttribute = (shadow.Attributes.Get(3300) as n2588Attribute);
+                this.SecondaryColorAttribute = (shadow.Attributes.Get(941) as ColorAttribute);
+                this.MatrixAttribute = (shadow.Attributes.Get(3300) as MultipleAttribute);
             }
         }
         
@@ -341,7 +341,7 @@ namespace Dalronia.Layout.TextPaths
             {
                 return default(Nullable<double>);
             }
-            n2587Attribute length = element.Attributes.Get(attribute) as n2587Attribute;
+            LengthAttribute length = element.Attributes.Get(attribute) as LengthAttribute;
             if ((length != null))
             {
                 double value = length.GetLength(AttributeKind.None, null, 1d);
@@ -360,7 +360,7 @@ namespace Dalronia.Layout.TextPaths
             {
                 return null;
             }
-            n25E2Attribute color = element.Attributes[attribute] as n25E2Attribute;
+            ColorAttribute color = element.Attributes[attribute] as ColorAttribute;
             if ((color != null))
             {
                 return color.Color;

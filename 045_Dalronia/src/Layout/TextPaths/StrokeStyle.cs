@@ -22,7 +22,7 @@ namespace Dalronia.Layout.TextPaths
     internal class StrokeStyle : Style2
     {
         
-        protected n2588Attribute DashArray;
+        protected MultipleAttribute DashArray;
         
         protected Nullable<int> LineJoinValue;
         
@@ -135,13 +135,13 @@ namespace Dalronia.Layout.TextPaths
                 this.LineJoinValue = Style2.ReadInt(stroke, 2840);
                 this.PatternValue = Style2.ReadInt(stroke, 3074);
                 this.LineCapValue = Style2.ReadInt(stroke, 1812);
-                this.DashArray = stroke.Attributes.Get(1286) as n2588Attribute;
+                this.DashArray = stroke.Attributes.Get(1286) as MultipleAttribute;
                 this.type = Style2.ReadInt(stroke, 5695);
                 this.OpacityValue = Style2.ReadDoubleWithoutUnits(stroke, 3815);
                 this.FillPaint = Style2.ReadColor(stroke, 940);
                 this.StrokePaint = Style2.ReadColor(stroke, 941);
-                this.Geometry = stroke.Attributes.Get(956) as n2588Attribute;
-                n2587Attribute angle = stroke.Attributes.Get(174) as n2587Attribute;
+                this.Geometry = stroke.Attributes.Get(956) as MultipleAttribute;
+                LengthAttribute angle = stroke.Attributes.Get(174) as LengthAttribute;
                 if ((angle != null))
                 {
                     this.Margin = angle.GetLength(AttributeKind.Radian, context, LengthConverter.ShapeAxis.FullTurn);

@@ -24,19 +24,19 @@ namespace Dalronia.Layout.TextPaths
         protected internal ShadowStyle Effects;
         protected internal TextPathElement TextFrame;
 
-        protected internal n2588Attribute path;
+        protected internal MultipleAttribute path;
         protected bool Loaded;
 
         protected internal double?[] Adjustments;
 
         protected internal AttributePair Limits;
         protected internal Rect Bounds;
-        protected internal n2588Attribute ExtraPath;
+        protected internal MultipleAttribute ExtraPath;
 
         public double PixelWidth;
 
         public double PixelHeight;
-        private n2588Attribute guides;
+        private MultipleAttribute guides;
         public Stack<int> GuardStack;
 
         public ShapeElement(ElementDefinition name, IXmlNode parent, Xml.ParseContext parseContext)
@@ -48,7 +48,7 @@ namespace Dalronia.Layout.TextPaths
             PixelWidth = 100.0;
             PixelHeight = 100.0;
 
-            guides = new n2588Attribute();
+            guides = new MultipleAttribute();
             GuardStack = new Stack<int>();
 
             Fill = new GradientFill();
@@ -90,7 +90,7 @@ namespace Dalronia.Layout.TextPaths
         {
             return new ShapeElement(name, parent, parseContext);
         }
-        protected double GetRadius(n2587Attribute value, ElementRenderer context)
+        protected double GetRadius(LengthAttribute value, ElementRenderer context)
         {
             return value.GetLength(AttributeKind.Percent, context, Drawing.LengthConverter.ShapeAxis.R);
         }
@@ -116,7 +116,7 @@ namespace Dalronia.Layout.TextPaths
             else if (size != null)
                 Bounds = new Rect(0.0, 0.0, size.ResolveWidth(context), size.ResolveHeight(context));
 
-            var args = Attributes.Get(61) as n2588Attribute;
+            var args = Attributes.Get(61) as MultipleAttribute;
             if (args != null)
             {
                 for (int i = 0; i < args.Children.Count; i++)
@@ -157,12 +157,12 @@ namespace Dalronia.Layout.TextPaths
             if (child != null)
             {
                 Limits = child.Attributes.Get(3041) as AttributePair;
-                path = child.Attributes.Get(5854) as n2588Attribute;
-                ExtraPath = child.Attributes.Get(5470) as n2588Attribute;
+                path = child.Attributes.Get(5854) as MultipleAttribute;
+                ExtraPath = child.Attributes.Get(5470) as MultipleAttribute;
             }
             // The path on the geometry child wins. The element's own path attribute is only the
             // fallback.
-            path = path ?? Attributes.Get(3972) as n2588Attribute;
+            path = path ?? Attributes.Get(3972) as MultipleAttribute;
         }
 
         public virtual Rect GetBounds(ElementRenderer context)
@@ -175,7 +175,7 @@ namespace Dalronia.Layout.TextPaths
         {
         }
 
-        public n2588Attribute Guides
+        public MultipleAttribute Guides
         {
             get { return guides; }
             set { guides = value; }
@@ -370,7 +370,7 @@ namespace Dalronia.Shapes.Presets
 
         protected override void LoadGeometry(ElementRenderer context)
         {
-            var arcPath = new PathBuilder<n2587Attribute>();
+            var arcPath = new PathBuilder<LengthAttribute>();
             // Each offset is the sum of two lengths. Each one defaults to 0 when absent.
             double dx = context.GetLength(context.geometry.n114F, 0.0) + context.GetLength(context.geometry.n35D6, 0.0);
             double dy = context.GetLength(context.geometry.n04F3, 0.0) + context.GetLength(context.geometry.n363C, 0.0);
@@ -388,12 +388,12 @@ namespace Dalronia.Shapes.Presets
                 origin.Y + 0.5 * size.Y,
                 0.5 * size.X,
                 0.5 * size.Y,
-                (Attributes.Get(5091) as n2587Attribute) ?? new NumberAttribute(0, AttributeKind.Degree),
-                (Attributes.Get(5091) as n2587Attribute) ?? new NumberAttribute(90, AttributeKind.Degree),
+                (Attributes.Get(5091) as LengthAttribute) ?? new NumberAttribute(0, AttributeKind.Degree),
+                (Attributes.Get(5091) as LengthAttribute) ?? new NumberAttribute(90, AttributeKind.Degree),
                 true);
 
             // The arc becomes the shape's only path, marked not to be painted.
-            path = new n2588Attribute(new n012AAttribute[] { new VmlPathAttribute(arcPath, LineOptions.NoPaint) });
+            path = new MultipleAttribute(new IAttributeValue[] { new VmlPathAttribute(arcPath, LineOptions.NoPaint) });
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace Dalronia.OpenXml.Utilities
     /// </summary>
     public static double GetAttributeLength(ElementNode element, int index)
     {
-      Dalronia.Xml.AttributeValue attribute = element.Attributes[index];
+      Dalronia.Xml.Attributes.IAttributeValue attribute = element.Attributes[index];
       if (attribute is Dalronia.Xml.Attributes.LengthAttribute)
       {
         // Uses AttributeKind.None and no context objects, so any length that depends on a

@@ -741,7 +741,7 @@ namespace Dalronia.Publisher.Configuration
 				NumberReader reader = (NumberReader)text;
 				int position = 0;
 				double number;
-				if (reader.SkipWhiteSpace(ref position) && reader.ReadDouble(ref position, out number))
+				if (reader.SkipWhitespace(ref position) && reader.TryParseDouble(ref position, out number))
 				{
 					AttributeKind kind = AttributeKind.None;
 					// Requires a unit after the number; a bare number ends up as None and is
@@ -786,7 +786,7 @@ namespace Dalronia.Publisher.Configuration
 							break;
 					}
 					// The unit must be followed by nothing but whitespace, so "10 mm x" fails.
-					if (reader.SkipWhiteSpace(ref position) == false && kind != AttributeKind.None)
+					if (reader.SkipWhitespace(ref position) == false && kind != AttributeKind.None)
 					{
 						value = new NumberAttribute(number, kind);
 						return null;
@@ -868,7 +868,7 @@ namespace Dalronia.Publisher.Configuration
 				int position = 0;
 				// Leading whitespace is skipped, the number is read, and the remainder must be
 				// only whitespace or the text is rejected.
-				if (reader.SkipWhiteSpace(ref position) && reader.ReadDouble(ref position, out value) && reader.SkipWhiteSpace(ref position) == false)
+				if (reader.SkipWhitespace(ref position) && reader.TryParseDouble(ref position, out value) && reader.SkipWhitespace(ref position) == false)
 				{
 					return null;
 				}

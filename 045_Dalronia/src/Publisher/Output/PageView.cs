@@ -14,6 +14,7 @@ using Dalronia.Vector;
 using Dalronia.Vector.Shapes;
 using Dalronia.Drawing.Links;
 using Dalronia.Sets;
+using TextStyle = Dalronia.Text.TextStyle;
 
 namespace Dalronia.Publisher.Output
 {

@@ -16,6 +16,7 @@ using Dalronia.Publisher.Output.Collections;
 using Dalronia.Drawing.Colors;
 using Dalronia.Drawing.Graphics;
 using Dalronia.Drawing.OptionalContent;
+using ColorSpaceKind = Dalronia.Drawing.Colors.ColorSpaceKind;
 
 namespace Dalronia.Publisher.Output
 {

@@ -63,7 +63,7 @@ namespace Dalronia.Rendering.Styles
 		private void ReadNumberFormat(DocumentElement2 element, int index, Dictionary<int, object> items)
 		{
 			NumberFormat numberFormat = new NumberFormat();
-			foreach (KeyValuePair<AttributeDefinition, AttributeBase> attribute in element.Attributes)
+			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in element.Attributes)
 			{
 				int localName = attribute.Key.LocalNameHash;
 				switch (localName)
@@ -579,7 +579,7 @@ namespace Dalronia.Rendering.Styles
 		{
 			RenderOptions options = new RenderOptions();
 
-			foreach (KeyValuePair<AttributeDefinition, AttributeBase> attribute in element.Attributes)
+			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in element.Attributes)
 			{
 				int localName = attribute.Key.LocalName.Hash;
 				switch (localName)
@@ -636,7 +636,7 @@ namespace Dalronia.Rendering.Styles
 		private Alignment2 ReadAlignment(DocumentElement2 element)
 		{
 			Alignment2 alignment = new Alignment2();
-			foreach (KeyValuePair<AttributeDefinition, AttributeBase> item in element.Attributes)
+			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> item in element.Attributes)
 			{
 				switch (item.Key.LocalName.Hash)
 				{

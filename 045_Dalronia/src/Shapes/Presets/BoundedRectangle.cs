@@ -101,7 +101,7 @@ namespace Dalronia.Shapes.Presets
             p.MoveTo2(new NumberAttribute(left, AttributeKind.Percent), new NumberAttribute(top, AttributeKind.Percent));
             p.LineTo2(new NumberAttribute(left + width, AttributeKind.Percent), new NumberAttribute(top + height, AttributeKind.Percent));
 
-            path = new ListAttribute(new BaseAttribute[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

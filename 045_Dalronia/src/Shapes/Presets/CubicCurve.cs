@@ -60,7 +60,7 @@ namespace Dalronia.Shapes.Presets
             p.MoveTo2(start.X, start.Y);
             p.CubicCurveTo2(control1.X, control1.Y, control2.X, control2.Y, end.X, end.Y);
 
-            path = new ListAttribute(new BaseAttribute[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

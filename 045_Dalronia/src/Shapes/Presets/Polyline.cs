@@ -66,7 +66,7 @@ namespace Dalronia.Shapes.Presets
                 p.LineTo2(vertex.X, vertex.Y);
             }
 
-            path = new ListAttribute(new BaseAttribute[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

@@ -69,7 +69,7 @@ namespace Dalronia.Shapes.Presets
             // edges that DrawGeometry uses.
             p.RoundRect(origin.X, origin.Y, size.X + origin.X, size.Y + origin.Y, radius, radius);
 
-            path = new ListAttribute(new BaseAttribute[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

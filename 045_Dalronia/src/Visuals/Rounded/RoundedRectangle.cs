@@ -73,7 +73,7 @@ namespace Dalronia.Visuals.Rounded
             // Both corner radii are passed as 0, so the outline is drawn with square corners.
             p.RoundRect(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y, new NumberAttribute(0d), new NumberAttribute(0d));
 
-            path = new ListAttribute(new BaseAttribute[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

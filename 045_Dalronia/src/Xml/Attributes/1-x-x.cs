@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Attributes
     /// through target.
     /// </summary>
     double ResolveLengthWithFallback(AttributeKind left, AttributeKind right, BinaryOperator op, out AttributeKind target, object context);
-    AttributeValue ResolveFunction(AttributeValue[] args, Tag name, object context);
+    IAttributeValue ResolveFunction(IAttributeValue[] args, Tag name, object context);
   }
   /// <summary>
   /// Negative sentinels that mark a value category instead of a byte size. Any size of zero or more

@@ -8,13 +8,13 @@ namespace Dalronia.Xml.Attributes
 	/// Arithmetic node of a length expression. A null left operand is allowed only for Add and
 	/// Subtract, where it means unary plus or minus.
 	/// </summary>
-	internal class BinaryOperationAttribute : n2587Attribute
+	internal class BinaryOperationAttribute : LengthAttribute
 		{
 		private readonly ArithmeticOperator op;
-		private readonly n2587Attribute left;
-		private readonly n2587Attribute right;
+		private readonly LengthAttribute left;
+		private readonly LengthAttribute right;
 
-		public BinaryOperationAttribute(n2587Attribute left, ArithmeticOperator op, n2587Attribute right)
+		public BinaryOperationAttribute(LengthAttribute left, ArithmeticOperator op, LengthAttribute right)
 			{
 			// Every other operator needs both operands, so a null left operand is rejected here
 			// rather than failing later during evaluation.
@@ -36,7 +36,7 @@ namespace Dalronia.Xml.Attributes
 			this.right = right;
 			}
 
-		public override double GetLength(Unit direction, Context context, object arguments)
+		public override double GetLength(AttributeKind direction, IAttributeResolver context, object arguments)
 			{
 			switch (op)
 				{
@@ -58,13 +58,13 @@ namespace Dalronia.Xml.Attributes
 				// to the requested direction.
 				case ArithmeticOperator.Multiply2:
 					{
-					Unit lm, rm, rrm;
+					AttributeKind lm, rm, rrm;
 					return left.GetNumberAndUnit(out lm, context, arguments) * right.GetNumberAndUnit(out rm, context, arguments) * UnitMath.Convert(lm, rm, op, out rrm, context, arguments) * UnitMath.Convert(rrm, direction, context, arguments);
 					}
 
 				case ArithmeticOperator.Divide:
 					{
-					Unit lm, rm, rrm;
+					AttributeKind lm, rm, rrm;
 					return left.GetNumberAndUnit(out lm, context, arguments) / right.GetNumberAndUnit(out rm, context, arguments) * UnitMath.Convert(lm, rm, op, out rrm, context, arguments) * UnitMath.Convert(rrm, direction, context, arguments);
 					}
 
@@ -74,7 +74,7 @@ namespace Dalronia.Xml.Attributes
 				}
 			}
 
-		public override double GetNumberAndUnit(out Unit measure, Context context, object arguments)
+		public override double GetNumberAndUnit(out AttributeKind measure, IAttributeResolver context, object arguments)
 			{
 			switch (op)
 				{
@@ -91,7 +91,7 @@ namespace Dalronia.Xml.Attributes
 
 				case ArithmeticOperator.Multiply2:
 					{
-					Unit lm, rm;
+					AttributeKind lm, rm;
 					// The combined unit comes from the two operand units and the operator, not
 					// from either operand alone.
 					return left.GetNumberAndUnit(out lm, context, arguments) * right.GetNumberAndUnit(out rm, context, arguments) * UnitMath.Convert(lm, rm, op, out measure, context, arguments);
@@ -99,12 +99,12 @@ namespace Dalronia.Xml.Attributes
 
 				case ArithmeticOperator.Divide:
 					{
-					Unit lm, rm;
+					AttributeKind lm, rm;
 					return left.GetNumberAndUnit(out lm, context, arguments) / right.GetNumberAndUnit(out rm, context, arguments) * UnitMath.Convert(lm, rm, op, out measure, context, arguments);
 					}
 
 				default:
-					measure = Unit.None;
+					measure = AttributeKind.None;
 					return double.NaN;
 				}
 			}
@@ -114,7 +114,7 @@ namespace Dalronia.Xml.Attributes
 		/// under Subtract is negated. The operator is otherwise ignored, so for products and
 		/// quotients this is not the product's part.
 		/// </summary>
-		public override double GetUnitLength(Unit measure)
+		public override double GetUnitLength(AttributeKind measure)
 			{
 			double value;
 
@@ -189,10 +189,10 @@ namespace Dalronia.Xml.Attributes
 
 			// The left operand may be null, so it is compared through the helper; the right
 			// operand is never null.
-			return EqualityHelper.Equals<n012AAttribute>(left, other.left) && op.Equals(other.op) && right.Equals(other.right);
+			return EqualityHelper.Equals<IAttributeValue>(left, other.left) && op.Equals(other.op) && right.Equals(other.right);
 			}
 
-		public override bool Equals(n2587Attribute other)
+		public override bool Equals(LengthAttribute other)
 			{
 			return Equals(other as BinaryOperationAttribute);
 			}

@@ -7,7 +7,7 @@ namespace Dalronia.Xml.Attributes
 	/// <summary>
 	/// A parsed colour together with the text it was written as, so it prints back as written.
 	/// </summary>
-	internal class ColorAttribute : n012AAttribute, IEquatable<n012AAttribute>
+	internal class ColorAttribute : IAttributeValue, IEquatable<IAttributeValue>
 		{
 		private readonly ColorValue value;
 		private readonly string representation; 
@@ -45,7 +45,7 @@ namespace Dalronia.Xml.Attributes
 			return value.Equals(color.value) && representation.Equals(color.representation);
 			}
 
-		public bool Equals(n012AAttribute other)
+		public bool Equals(IAttributeValue other)
 			{
 			return Equals(other as ColorAttribute);
 			}

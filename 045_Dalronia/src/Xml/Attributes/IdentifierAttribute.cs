@@ -7,7 +7,7 @@ namespace Dalronia.Xml.Attributes
 	/// <summary>
 	/// A keyword value; the type number is supplied by the caller and takes part in equality.
 	/// </summary>
-	internal class IdentifierAttribute : n012AAttribute, System.IEquatable<n012AAttribute>, System.IEquatable<IdentifierAttribute>
+	internal class IdentifierAttribute : IAttributeValue, System.IEquatable<IAttributeValue>, System.IEquatable<IdentifierAttribute>
 		{
 		private readonly int type;
 		private readonly string name;
@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Attributes
 			stream.Append(name);
 			}
 
-		public bool Equals(n012AAttribute other)
+		public bool Equals(IAttributeValue other)
 			{
 			return Equals(other as IdentifierAttribute);
 			}

@@ -5,7 +5,7 @@ namespace Dalronia.Xml.Attributes
 	/// <summary>
 	/// An integer value with fixed type code -3.
 	/// </summary>
-	internal class IntegerAttribute : n012AAttribute, IEquatable<n012AAttribute>, IEquatable<IntegerAttribute>
+	internal class IntegerAttribute : IAttributeValue, IEquatable<IAttributeValue>, IEquatable<IntegerAttribute>
 		{
 		private readonly int value;
 
@@ -29,7 +29,7 @@ namespace Dalronia.Xml.Attributes
 			stream.Append(value);
 			}
 
-		public bool Equals(n012AAttribute other)
+		public bool Equals(IAttributeValue other)
 			{
 			return Equals(other as IntegerAttribute);
 			}

@@ -7,26 +7,26 @@ namespace Dalronia.Xml.Attributes
 	/// Comma-list counterpart of MultipleAttribute with type code -6; it is printed from the stored
 	/// text when present.
 	/// </summary>
-	internal class ListAttribute : n012AAttribute, IEquatable<n012AAttribute>
+	internal class ListAttribute : IAttributeValue, IEquatable<IAttributeValue>
 		{
-		private readonly List<n012AAttribute> arguments;
+		private readonly List<IAttributeValue> arguments;
 		private string representation;
 
 		public ListAttribute(int capacity)
 			{
-			this.arguments = new List<n012AAttribute>(capacity);
+			this.arguments = new List<IAttributeValue>(capacity);
 			}
 
-		public ListAttribute(int capacity, ParseBuffer representation)
+		public ListAttribute(int capacity, NumberReader representation)
 			{
-			this.arguments = new List<n012AAttribute>(capacity);
+			this.arguments = new List<IAttributeValue>(capacity);
 			this.representation = representation.ToString();
 			}
 
 		/// <summary>
 		/// The list is stored as given, not copied.
 		/// </summary>
-		public ListAttribute(List<n012AAttribute> arguments, ParseBuffer representation)
+		public ListAttribute(List<IAttributeValue> arguments, NumberReader representation)
 			{
 			this.arguments = arguments;
 			this.representation = representation.ToString();
@@ -37,12 +37,12 @@ namespace Dalronia.Xml.Attributes
 			{
 			}
 
-		public ListAttribute(params n012AAttribute[] arguments)
+		public ListAttribute(params IAttributeValue[] arguments)
 			{
-			this.arguments = new List<n012AAttribute>(arguments);
+			this.arguments = new List<IAttributeValue>(arguments);
 			}
 
-		public List<n012AAttribute> Children
+		public List<IAttributeValue> Children
 			{
 			get { return arguments; }
 			}
@@ -97,7 +97,7 @@ namespace Dalronia.Xml.Attributes
 				return false;
 
 			for (int i = 0; i < arguments.Count; i++)
-				if (!EqualityHelper.Equals<n012AAttribute>(arguments[i], other.arguments[i]))
+				if (!EqualityHelper.Equals<IAttributeValue>(arguments[i], other.arguments[i]))
 					return false;
 
 			return true;
@@ -115,7 +115,7 @@ namespace Dalronia.Xml.Attributes
 			{
 			int hc = 0;
 
-			foreach (n012AAttribute item in arguments)
+			foreach (IAttributeValue item in arguments)
 				hc ^= EqualityHelper.GetHashCode(item);
 
 			return hc;
@@ -130,7 +130,7 @@ namespace Dalronia.Xml.Attributes
 			return builder.ToString();
 			}
 
-		public bool Equals(n012AAttribute other)
+		public bool Equals(IAttributeValue other)
 			{
 			return Equals(other as ListAttribute);
 			}

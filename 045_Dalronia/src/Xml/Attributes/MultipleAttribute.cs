@@ -8,19 +8,19 @@ namespace Dalronia.Xml.Attributes
 	/// A sequence of values separated by spaces. When the text it was parsed from is kept, that
 	/// text is printed instead of the children.
 	/// </summary>
-	internal class MultipleAttribute : n012AAttribute, IEquatable<n012AAttribute>
+	internal class MultipleAttribute : IAttributeValue, IEquatable<IAttributeValue>
 		{
-		private readonly List<n012AAttribute> arguments;
+		private readonly List<IAttributeValue> arguments;
 		private string representation;
 
 		public MultipleAttribute(int capacity)
 			{
-			this.arguments = new List<n012AAttribute>(capacity);
+			this.arguments = new List<IAttributeValue>(capacity);
 			}
 
-		public MultipleAttribute(int capacity, ParseBuffer representation)
+		public MultipleAttribute(int capacity, NumberReader representation)
 			{
-			this.arguments = new List<n012AAttribute>(capacity);
+			this.arguments = new List<IAttributeValue>(capacity);
 			this.representation = representation.ToString();
 			}
 
@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Attributes
 		/// The list is stored as given, not copied, so later changes by the caller show through
 		/// Children.
 		/// </summary>
-		public MultipleAttribute(List<n012AAttribute> arguments, ParseBuffer representation)
+		public MultipleAttribute(List<IAttributeValue> arguments, NumberReader representation)
 			{
 			this.arguments = arguments;
 			this.representation = representation.ToString();
@@ -42,21 +42,21 @@ namespace Dalronia.Xml.Attributes
 		/// <summary>
 		/// An empty parameter array gives an empty list.
 		/// </summary>
-		public MultipleAttribute(params n012AAttribute[] arguments)
+		public MultipleAttribute(params IAttributeValue[] arguments)
 			{
-			this.arguments = new List<n012AAttribute>(arguments);
+			this.arguments = new List<IAttributeValue>(arguments);
 			}
 
-		public List<n012AAttribute> Children
+		public List<IAttributeValue> Children
 			{
 			get { return arguments; }
 			}
 
-		public n2587Attribute this[int index]
+		public LengthAttribute this[int index]
 			{
 			// Returns null when the child at index is not a length expression; an index out of
 			// range throws.
-			get { return arguments[index] as n2587Attribute;}
+			get { return arguments[index] as LengthAttribute;}
 			}
 
 		public string Text
@@ -111,7 +111,7 @@ namespace Dalronia.Xml.Attributes
 				return false;
 
 			for (int i = 0; i < arguments.Count; i++)
-				if (!EqualityHelper.Equals<n012AAttribute>(arguments[i], other.arguments[i]))
+				if (!EqualityHelper.Equals<IAttributeValue>(arguments[i], other.arguments[i]))
 					return false;
 
 			return true;
@@ -129,7 +129,7 @@ namespace Dalronia.Xml.Attributes
 			{
 			int hc = 0;
 
-			foreach (n012AAttribute item in arguments)
+			foreach (IAttributeValue item in arguments)
 				hc ^= EqualityHelper.GetHashCode(item);
 
 			return hc;
@@ -146,7 +146,7 @@ namespace Dalronia.Xml.Attributes
 
 		#region IEquatable<n012AAttribute> Members
 
-		public bool Equals(n012AAttribute other)
+		public bool Equals(IAttributeValue other)
 			{
 			return Equals(other as MultipleAttribute);
 			}

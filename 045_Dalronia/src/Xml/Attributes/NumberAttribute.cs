@@ -8,12 +8,12 @@ namespace Dalronia.Xml.Attributes
 	/// <summary>
 	/// A number together with its unit. Unit.None is used for plain numbers.
 	/// </summary>
-	internal class NumberAttribute : n2587Attribute, System.IEquatable<NumberAttribute>
+	internal class NumberAttribute : LengthAttribute, System.IEquatable<NumberAttribute>
 		{
 		private readonly double number;
-		private readonly Unit measure;
+		private readonly AttributeKind measure;
 
-		public NumberAttribute(double number, Unit measure)
+		public NumberAttribute(double number, AttributeKind measure)
 			{
 			this.number = number;
 			this.measure = measure;
@@ -30,7 +30,7 @@ namespace Dalronia.Xml.Attributes
 			get { return number; }
 			}
 
-		public Unit Unit
+		public AttributeKind Unit
 			{
 			get { return measure; }
 			}
@@ -44,7 +44,7 @@ namespace Dalronia.Xml.Attributes
 			get { return number * UnitMath.GetConversion(measure, Unit.Pixel); }
 			}
 
-		public override double GetLength(Unit direction, Context context, object arguments)
+		public override double GetLength(AttributeKind direction, IAttributeResolver context, object arguments)
 			{
 			return number * UnitMath.Convert(measure, direction, context, arguments);
 			}
@@ -53,7 +53,7 @@ namespace Dalronia.Xml.Attributes
 		/// A relative unit cannot be carried upward, so it is resolved to pixels here while every
 		/// other unit passes through unchanged.
 		/// </summary>
-		public override double GetNumberAndUnit(out Unit measure, Context context, object arguments)
+		public override double GetNumberAndUnit(out AttributeKind measure, IAttributeResolver context, object arguments)
 			{
 			if (this.measure == Unit.Relative)
 				{
@@ -68,7 +68,7 @@ namespace Dalronia.Xml.Attributes
 		/// <summary>
 		/// Returns NaN unless the unit matches exactly; no conversion is made.
 		/// </summary>
-		public override double GetUnitLength(Unit measure)
+		public override double GetUnitLength(AttributeKind measure)
 			{
 			if (this.measure == measure)
 				return number;
@@ -93,7 +93,7 @@ namespace Dalronia.Xml.Attributes
 			return number.Equals(length.number) && measure.Equals(length.measure);
 			}
 
-		public override bool Equals(n2587Attribute other)
+		public override bool Equals(LengthAttribute other)
 			{
 			return Equals(other as NumberAttribute);
 			}

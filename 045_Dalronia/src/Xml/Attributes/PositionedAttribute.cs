@@ -7,7 +7,7 @@ namespace Dalronia.Xml.Attributes
   /// <summary>
   /// Text attribute value that remembers the line and column it was read from, for use in messages.
   /// </summary>
-  internal class PositionedAttribute : ValueAttribute, System.IEquatable<ValueAttribute>, System.IEquatable<PositionedAttribute>
+  internal class PositionedAttribute : IAttributeValue, System.IEquatable<IAttributeValue>, System.IEquatable<PositionedAttribute>
   {
     private readonly string value;
     private readonly int lineNumber;
@@ -49,7 +49,7 @@ namespace Dalronia.Xml.Attributes
       writer.Append(value);
     }
 
-    public bool Equals(ValueAttribute other)
+    public bool Equals(IAttributeValue other)
     {
       return Equals(other as PositionedAttribute);
     }

@@ -6,7 +6,7 @@ namespace Dalronia.Xml.Attributes
 	/// <summary>
 	/// A quoted or free text value with fixed type code -2.
 	/// </summary>
-	internal class StringAttribute : n012AAttribute, IEquatable<n012AAttribute>, IEquatable<StringAttribute>
+	internal class StringAttribute : IAttributeValue, IEquatable<IAttributeValue>, IEquatable<StringAttribute>
 		{
 		private readonly string value;
 
@@ -30,7 +30,7 @@ namespace Dalronia.Xml.Attributes
 			stream.Append(value);
 			}
 
-		public bool Equals(n012AAttribute other)
+		public bool Equals(IAttributeValue other)
 			{
 			return Equals(other as StringAttribute);
 			}

@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Collections
 	/// Attributes of one node, keyed by definition. The table is created lazily, so an empty
 	/// collection holds no table.
 	/// </summary>
-	internal class AttributeCollection2 : IEnumerable<KeyValuePair<AttributeDefinition, n012AAttribute>>
+	internal class AttributeCollection2 : IEnumerable<KeyValuePair<AttributeDefinition, IAttributeValue>>
 		{
 		private const int MinSize = 5;
 		private const double Enlarge = 1.5;
@@ -45,11 +45,11 @@ namespace Dalronia.Xml.Collections
 
 		#region Get
 
-		public n012AAttribute Get(Tag enl, Tag enl2)
+		public IAttributeValue Get(Tag enl, Tag enl2)
 			{
 			if (dictionary != null)
 				{
-				n012AAttribute all;
+				IAttributeValue all;
 				// The key is the sum of the two codes, so different pairs with the same sum find
 				// the same entry.
 				if (dictionary.TryGetValue(enl.Code + (enl2 == null ? 0 : enl2.Code), out all))
@@ -71,9 +71,9 @@ namespace Dalronia.Xml.Collections
 
 		#region Get/Put/Remove/Contains/Clear
 
-		public n012AAttribute Get(int name)
+		public IAttributeValue Get(int name)
 			{
-			n012AAttribute result;
+			IAttributeValue result;
 			if (dictionary != null)
 				if (dictionary.TryGetValue(name, out result))
 					return result;
@@ -81,9 +81,9 @@ namespace Dalronia.Xml.Collections
 			return null;
 			}
 
-		public n012AAttribute Get(AttributeDefinition name)
+		public IAttributeValue Get(AttributeDefinition name)
 			{
-			n012AAttribute result;
+			IAttributeValue result;
 			if (dictionary != null)
 				if (dictionary.TryGetValue(name, out result))
 					return result;
@@ -91,7 +91,7 @@ namespace Dalronia.Xml.Collections
 			return null;
 			}
 
-		public n012AAttribute this[AttributeDefinition name]
+		public IAttributeValue this[AttributeDefinition name]
 			{
 			// Reads through the definition, which may resolve more than the stored entry; the
 			// setter writes the table directly.
@@ -106,7 +106,7 @@ namespace Dalronia.Xml.Collections
 				}
 			}
 
-		public n012AAttribute this[int index]
+		public IAttributeValue this[int index]
 			{
 			get { return Get(index); }
 			}
@@ -160,7 +160,7 @@ namespace Dalronia.Xml.Collections
 
 		#region Class: AttributeTable
 
-		private class AttributeTable : ChainedDictionary<AttributeDefinition, n012AAttribute>
+		private class AttributeTable : ChainedDictionary<AttributeDefinition, IAttributeValue>
 			{
 			public AttributeTable(int capacity)
 													: base(capacity)
@@ -186,7 +186,7 @@ namespace Dalronia.Xml.Collections
 				return -1;
 				}
 
-			public bool TryGetValue(int key, out n012AAttribute value)
+			public bool TryGetValue(int key, out IAttributeValue value)
 				{
 				// The sign bit is cleared so the bucket index is never negative.
 				int i = FindEntry(key, key & 0x7FFFFFFF);
@@ -207,7 +207,7 @@ namespace Dalronia.Xml.Collections
 				// Shallow copy: the values are shared and only the table is new.
 				AttributeTable dictionary = new AttributeTable(Count);
 
-				foreach (KeyValuePair<AttributeDefinition, n012AAttribute> item in this)
+				foreach (KeyValuePair<AttributeDefinition, IAttributeValue> item in this)
 					dictionary.Add(item.Key, item.Value);
 
 				return dictionary;
@@ -218,10 +218,10 @@ namespace Dalronia.Xml.Collections
 
 		#region IEnumerable<KeyValuePair<AttributeDefinition,n012AAttribute>> Members
 
-		IEnumerator<KeyValuePair<AttributeDefinition, n012AAttribute>> IEnumerable<KeyValuePair<AttributeDefinition, n012AAttribute>>.GetEnumerator()
+		IEnumerator<KeyValuePair<AttributeDefinition, IAttributeValue>> IEnumerable<KeyValuePair<AttributeDefinition, IAttributeValue>>.GetEnumerator()
 			{
 			if (object.ReferenceEquals(dictionary, null))
-				return ChainedDictionary<AttributeDefinition, n012AAttribute>.Empty.GetEnumerator();
+				return ChainedDictionary<AttributeDefinition, IAttributeValue>.Empty.GetEnumerator();
 
 			return dictionary.GetEnumerator();
 			}
@@ -232,7 +232,7 @@ namespace Dalronia.Xml.Collections
 
 		IEnumerator IEnumerable.GetEnumerator()
 			{
-			return ((IEnumerable<KeyValuePair<AttributeDefinition, n012AAttribute>>)this).GetEnumerator();
+			return ((IEnumerable<KeyValuePair<AttributeDefinition, IAttributeValue>>)this).GetEnumerator();
 			}
 
 		#endregion

@@ -1,4 +1,4 @@
 namespace Dalronia.Xml.Css
 {
-  internal delegate void AttributeWriter(IXmlNode node, PropertyEntry property, AttributeValue value);
+  internal delegate void AttributeWriter(IXmlNode node, AttributeDefinition property, Dalronia.Xml.Attributes.IAttributeValue value);
 }

@@ -95,7 +95,7 @@ namespace Dalronia.Xml.Css
         /// Accepts only "rgb(r,g,b)"; each channel is divided by 255, so "rgb(255,128,0)" gives
         /// 1.0, about 0.502, 0.0.
         /// </summary>
-        static ColorValue ParseColor(ParseBuffer value)
+        static ColorValue ParseColor(NumberReader value)
         {
             int pos = 0;
             // looking for special colors
@@ -104,8 +104,8 @@ namespace Dalronia.Xml.Css
                 pos += "rgb(".Length;
                 int red, green, blue;
                 if (value.TryParseInt(ref pos, out red)
-                 && value.TryParse(',', ref pos) && value.TryParseInt(ref pos, out green)
-                 && value.TryParse(',', ref pos) && value.TryParseInt(ref pos, out blue)
+                 && value.TryExpectChar(',', ref pos) && value.TryParseInt(ref pos, out green)
+                 && value.TryExpectChar(',', ref pos) && value.TryParseInt(ref pos, out blue)
                  && value[pos] == ')')
                 {
                     return new ColorValue(SRgbColorSpace.Instance, new double[] 

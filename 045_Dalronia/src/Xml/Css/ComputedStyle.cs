@@ -286,7 +286,7 @@ namespace Dalronia.Xml.Css
                     return false;
                 }
                 node = nd;
-                foreach (KeyValuePair<AttributeDefinition, AttributeBase> attribute in nd.Attributes)
+                foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in nd.Attributes)
                 {
                     // The attribute field is kept while the switch runs so OnHandleBadAttribute
                     // can report which attribute held the rejected value. Unlisted hashes are
@@ -470,7 +470,7 @@ namespace Dalronia.Xml.Css
                 return true;
             }
 
-            private void OnHandleBadAttribute(AttributeBase attrValue)
+            private void OnHandleBadAttribute(IAttributeValue attrValue)
             {
                 if (handleBadAttribute != null)
                 {
@@ -500,7 +500,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadColor(AttributeBase attrValue, int priority)
+            private void ReadColor(IAttributeValue attrValue, int priority)
             {
                 if (attrValue != null)
                 {
@@ -522,7 +522,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadImage(AttributeBase attrValue, int index, int priority)
+            private void ReadImage(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -565,7 +565,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadRepeat(AttributeBase attrValue, int index, int priority)
+            private void ReadRepeat(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -641,7 +641,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadBorderStyle(AttributeBase attrValue, int index, int priority)
+            private void ReadBorderStyle(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -670,7 +670,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadPosition(AttributeBase attrValue, int index, int priority)
+            private void ReadPosition(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -709,7 +709,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadPositionX(AttributeBase attrValue, int index, int priority)
+            private void ReadPositionX(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -740,7 +740,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadPositionY(AttributeBase attrValue, int index, int priority)
+            private void ReadPositionY(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -769,7 +769,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadClip(AttributeBase attrValue, int index, int priority)
+            private void ReadClip(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -796,7 +796,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadLineStyle(AttributeBase attrValue, int index, int priority)
+            private void ReadLineStyle(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -823,7 +823,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadSize(AttributeBase attrValue, int index, int priority)
+            private void ReadSize(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {
@@ -917,7 +917,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadDisplay(AttributeBase attrValue, int priority)
+            private void ReadDisplay(IAttributeValue attrValue, int priority)
             {
                 if (attrValue != null)
                 {
@@ -937,7 +937,7 @@ namespace Dalronia.Xml.Css
                 }
             }
 
-            private void ReadAll(AttributeBase attrValue, int index, int priority)
+            private void ReadAll(IAttributeValue attrValue, int index, int priority)
             {
                 if (attrValue != null)
                 {

@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Css
     {
         private const string DefaultNamespaceKey = "#default";
         internal readonly TagTable nameTable;
-        private readonly ChainedDictionary<int, PropertyEntry> properties;
+        private readonly ChainedDictionary<int, AttributeDefinition> properties;
         private readonly CssXmlElement element;
         private readonly UriResolver uriResolver;
         private int lineNumber;
@@ -23,11 +23,11 @@ namespace Dalronia.Xml.Css
         private int offset;
         private readonly List<IContentMatcher> selectorParts;
         private ParseBuffer.TextBuffer buffer;
-        private ParseBuffer importUri;
+        private NumberReader importUri;
         private PrintFlags media;
         private bool important;
         private MatchFlags matchFlags;
-        private ParseBuffer propertyValue;
+        private NumberReader propertyValue;
         private Tag propertyTag;
         private readonly TagTable pseudoNames;
         private readonly TagTable mediaNames;
@@ -45,7 +45,7 @@ namespace Dalronia.Xml.Css
             None,
             Invalid
         }
-        public CssParser(TagTable nameTable, ChainedDictionary<int, PropertyEntry> properties)
+        public CssParser(TagTable nameTable, ChainedDictionary<int, AttributeDefinition> properties)
         {
             this.nameTable = nameTable;
             this.properties = properties;
@@ -188,7 +188,7 @@ namespace Dalronia.Xml.Css
                         this.element.Reset();
                         while (this.MoveToNextAttribute()) {
                             this.element.UseSecondary = this.important;
-                            PropertyEntry property;
+                            AttributeDefinition property;
                             if (this.properties.TryGetValue(this.propertyTag.Code, out property)) {
                                 property.Parse(this.propertyValue, this.element, null, tree);
                             }
@@ -264,7 +264,7 @@ namespace Dalronia.Xml.Css
             this.media = savedMedia;
             this.mediaStack = savedMediaStack;
             this.important = false;
-            this.importUri = (ParseBuffer) string.Empty;
+            this.importUri = (NumberReader) string.Empty;
         }
 
         internal StyleSheet ParseInlineStyle(StyleAttribute attribute, ParsedDocument tree)
@@ -292,7 +292,7 @@ namespace Dalronia.Xml.Css
                             this.element.Reset();
                             while (this.MoveToNextAttribute()) {
                                 this.element.UseSecondary = this.important;
-                                PropertyEntry next;
+                                AttributeDefinition next;
                                 if (this.properties.TryGetValue(this.propertyTag.Code, out next))
                                     next.Parse(this.propertyValue, this.element, null, tree);
                             }
@@ -318,7 +318,7 @@ namespace Dalronia.Xml.Css
                 this.element.Reset();
                 while (this.MoveToNextAttribute()) {
                     this.element.UseSecondary = this.important;
-                    PropertyEntry next;
+                    AttributeDefinition next;
                     if (this.properties.TryGetValue(this.propertyTag.Code, out next))
                         next.Parse(this.propertyValue, this.element, null, tree);
                 }
@@ -710,7 +710,7 @@ namespace Dalronia.Xml.Css
                 while (this.buffer[this.offset] != '}' && this.offset < this.buffer.Length) {
                     if (this.buffer[this.offset] == '@') {
                         ColorIndex box;
-                        ChainedDictionary<PropertyEntry, CssAttribute> boxProperties;
+                        ChainedDictionary<AttributeDefinition, CssAttribute> boxProperties;
                         if (!this.ParseMarginBox(out box, out boxProperties)) {
                             this.SkipBlock(ref this.offset);
                             return;
@@ -724,7 +724,7 @@ namespace Dalronia.Xml.Css
                         this.element.Reset();
                         this.element.UseSecondary = false;
                         while (this.MoveToNextAttribute()) {
-                            PropertyEntry next;
+                            AttributeDefinition next;
                             if (this.properties.TryGetValue(this.propertyTag.Code, out next))
                                 next.Parse(this.propertyValue, this.element, null, this.element.Info);
                         }
@@ -739,7 +739,7 @@ namespace Dalronia.Xml.Css
             }
         }
 
-        private bool ParseMarginBox(out ColorIndex box, out ChainedDictionary<PropertyEntry, CssAttribute> boxProperties)
+        private bool ParseMarginBox(out ColorIndex box, out ChainedDictionary<AttributeDefinition, CssAttribute> boxProperties)
         {
             box = (ColorIndex) (-1);
             boxProperties = null;
@@ -770,12 +770,12 @@ namespace Dalronia.Xml.Css
             this.element.Reset();
             this.element.UseSecondary = false;
             while (this.MoveToNextAttribute()) {
-                PropertyEntry next;
+                AttributeDefinition next;
                 if (this.properties.TryGetValue(this.propertyTag.Code, out next))
                     next.Parse(this.propertyValue, this.element, null, this.element.Info);
             }
-            boxProperties = new ChainedDictionary<PropertyEntry, CssAttribute>(this.element.Attributes.Count);
-            foreach (var keyValuePair in (IEnumerable<KeyValuePair<PropertyEntry, CssAttribute>>) this.element.Attributes)
+            boxProperties = new ChainedDictionary<AttributeDefinition, CssAttribute>(this.element.Attributes.Count);
+            foreach (var keyValuePair in (IEnumerable<KeyValuePair<AttributeDefinition, CssAttribute>>) this.element.Attributes)
                 boxProperties.Add(keyValuePair.Key, keyValuePair.Value);
             return true;
         }
@@ -856,15 +856,15 @@ namespace Dalronia.Xml.Css
             }
         }
 
-        public PrintFlags ParseMediaTypes(ParseBuffer value)
+        public PrintFlags ParseMediaTypes(NumberReader value)
         {
             var index = 0;
             if (!value.SkipWhitespace(ref index))
                 return PrintFlags.All;
             PrintFlags flags = 0;
             int length;
-            while ((length = value.GetNameLength(index)) > 0) {
-                switch (this.mediaNames.LookupTag(value.GetSegment(index, length)).Code) {
+            while ((length = value.CountIdentifierChars(index)) > 0) {
+                switch (this.mediaNames.LookupTag(value.Substring(index, length)).Code) {
                     case 1:
                         flags |= PrintFlags.Aural;
                         break;
@@ -914,7 +914,7 @@ namespace Dalronia.Xml.Css
             return PrintFlags.All;
         }
 
-        private bool ApplyMediaList(ParseBuffer value)
+        private bool ApplyMediaList(NumberReader value)
         {
             var index = 0;
             if (!value.SkipWhitespace(ref index)) {
@@ -924,8 +924,8 @@ namespace Dalronia.Xml.Css
                     this.SkipComment(ref index);
                 PrintFlags flags = 0;
                 int length;
-                while ((length = value.GetNameLength(index)) > 0) {
-                    switch (this.mediaNames.LookupTag(value.GetSegment(index, length)).Code) {
+                while ((length = value.CountIdentifierChars(index)) > 0) {
+                    switch (this.mediaNames.LookupTag(value.Substring(index, length)).Code) {
                         case 1:
                             flags |= PrintFlags.Aural;
                             break;
@@ -975,7 +975,7 @@ namespace Dalronia.Xml.Css
             return true;
         }
 
-        private bool ParseNamespace(ParseBuffer text, ref int index)
+        private bool ParseNamespace(NumberReader text, ref int index)
         {
             if (!text.SkipWhitespace(ref index))
                 return false;
@@ -986,10 +986,10 @@ namespace Dalronia.Xml.Css
                     return false;
             }
             if (text[index] == '"') {
-                var end = text.FindOrEnd('"', index + 1);
+                var end = text.IndexOfOrLast('"', index + 1);
                 var uri = text.Substring(index + 1, end - index - 1);
                 if (uri.Length > 0) {
-                    this.namespaces[name] = uri.LookupTag(this.nameTable, 0, uri.Length);
+                    this.namespaces[name] = uri.ToTag(this.nameTable, 0, uri.Length);
                     if (text[end + 1] == ';') {
                         index = end + 2;
                         return true;
@@ -1004,10 +1004,10 @@ namespace Dalronia.Xml.Css
                 if (text.ToString(index, 4) != "url(")
                     return false;
                 index = index + 4;
-                var end = text.FindOrEnd(')', index);
+                var end = text.IndexOfOrLast(')', index);
                 var uri = text.Substring(index, end - index);
                 if (uri.Length > 0) {
-                    this.namespaces[name] = uri.LookupTag(this.nameTable, 0, uri.Length);
+                    this.namespaces[name] = uri.ToTag(this.nameTable, 0, uri.Length);
                     if (text[end + 1] == ';') {
                         index = end + 2;
                         return true;

@@ -6,6 +6,6 @@ namespace Dalronia.Xml.Css
     /// Reads one value starting at position. Both position and end are passed by ref, so the reader
     /// advances the cursor and may narrow the range.
     /// </summary>
-    AttributeValue Read(ParseBuffer buffer, ref int position, ref int end, IXmlNode node);
+    Dalronia.Xml.Attributes.IAttributeValue Read(NumberReader buffer, ref int position, ref int end, IXmlNode node);
   }
 }

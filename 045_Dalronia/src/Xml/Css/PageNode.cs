@@ -8,8 +8,8 @@ namespace Dalronia.Xml.Css
   using Dalronia.Collections;
   using Dalronia.Xml.Collections;
 
-  using PropertyMap = Dalronia.Collections.ChainedDictionary<PropertyEntry, ValueAttribute>;
-  using SelectorMap = Dalronia.Collections.ChainedDictionary<ColorIndex, Dalronia.Collections.ChainedDictionary<PropertyEntry, ValueAttribute>>;
+  using PropertyMap = Dalronia.Collections.ChainedDictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>;
+  using SelectorMap = Dalronia.Collections.ChainedDictionary<ColorIndex, Dalronia.Collections.ChainedDictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>>;
 
   /// <summary>
   /// Page-level node that collects property values and per-selector rule maps. The maps are created
@@ -58,7 +58,7 @@ namespace Dalronia.Xml.Css
     /// </summary>
     public void AddValues(AttributeCollection2 values)
     {
-      foreach (System.Collections.Generic.KeyValuePair<PropertyEntry, ValueAttribute> entry in values)
+      foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> entry in values)
       {
         propertyValues.Add(entry.Key, entry.Value);
       }

@@ -6,7 +6,7 @@ namespace Dalronia.Xml.Css {
     /// same object is also stored in the entries dictionary.
     /// </summary>
     internal class PropertyTable {
-        private readonly Dalronia.Collections.IntDictionary<PropertyEntry> entries;
+        private readonly Dalronia.Collections.IntDictionary<AttributeDefinition> entries;
         public readonly CssValueParser Float;
         public readonly CssValueParser Azimuth;
         public readonly DominantBaselineAttribute AlignmentBaseline;
@@ -126,7 +126,7 @@ namespace Dalronia.Xml.Css {
         public readonly CssValueParser FontEmphasizePosition;
         public readonly CssValueParser FontEmphasizeStyle;
         public readonly FontFamilyProperty FontFamily;
-        public readonly FontSizeAttribute FontSize;
+        public readonly Dalronia.Xml.Css.Attributes.FontSizeAttribute FontSize;
         public readonly CssValueParser FontSizeAdjust;
         public readonly CssValueParser FontSmooth;
         public readonly CssValueParser FontStretch;
@@ -299,7 +299,7 @@ namespace Dalronia.Xml.Css {
         /// Entries are keyed by the entry's own GetHashCode, not by name, so two entries reporting
         /// the same code would share a key in this dictionary.
         /// </summary>
-        private void Add(PropertyEntry entry) {
+        private void Add(AttributeDefinition entry) {
             entries.Add(entry.GetHashCode(), entry);
         }
         /// <summary>
@@ -311,7 +311,7 @@ namespace Dalronia.Xml.Css {
         public PropertyTable(Dalronia.Collections.TagTable tags) {
             // 211 is only the starting capacity. The constructor adds more entries than that, so
             // the dictionary has to grow past it.
-            entries = new Dalronia.Collections.IntDictionary<PropertyEntry>(211);
+            entries = new Dalronia.Collections.IntDictionary<AttributeDefinition>(211);
             Float = new PageSideProperty(null, tags.RegisterTag("float", 2120));
             Add(Float);
             // The (Tag)null cast selects the constructor overload whose first parameter is a Tag.
@@ -321,7 +321,7 @@ namespace Dalronia.Xml.Css {
             Add(DominantBaseline);
             AlignmentBaseline = new DominantBaselineAttribute(null, tags.RegisterTag("alignment-baseline", 94));
             Add(AlignmentBaseline);
-            AlignmentAdjust = new AlignmentBaselineAttribute(null, tags.RegisterTag("alignment-adjust", 93));
+            AlignmentAdjust = new Dalronia.Xml.Css.Attributes.AlignmentBaselineAttribute(null, tags.RegisterTag("alignment-adjust", 93));
             Add(AlignmentAdjust);
             BaselineShift = new BaselineShiftAttribute(null, tags.RegisterTag("baseline-shift", 412));
             Add(BaselineShift);
@@ -503,7 +503,7 @@ namespace Dalronia.Xml.Css {
             Add(PaddingEndConditionality);
             // padding takes the table and is built only after all the padding-* fields above are
             // set.
-            Padding = new MarginAttribute(null, tags.RegisterTag("padding", 3876), this);
+            Padding = new Dalronia.Xml.Css.Attributes.MarginAttribute(null, tags.RegisterTag("padding", 3876), this);
             Add(Padding);
             MarginLeft = new ZIndexAttribute(null, tags.RegisterTag("margin-left", 3246));
             Add(MarginLeft);
@@ -525,13 +525,13 @@ namespace Dalronia.Xml.Css {
             Add(StartIndent);
             EndIndent = new LengthAttribute(null, tags.RegisterTag("end-indent", 1822));
             Add(EndIndent);
-            SpaceBefore = new OffsetAttribute(null, tags.RegisterTag("space-before", 4997));
+            SpaceBefore = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-before", 4997));
             Add(SpaceBefore);
-            SpaceBeforeMinimum = new OffsetAttribute(null, tags.RegisterTag("space-before.minimum", 5000));
+            SpaceBeforeMinimum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-before.minimum", 5000));
             Add(SpaceBeforeMinimum);
-            SpaceBeforeOptimum = new OffsetAttribute(null, tags.RegisterTag("space-before.optimum", 5001));
+            SpaceBeforeOptimum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-before.optimum", 5001));
             Add(SpaceBeforeOptimum);
-            SpaceBeforeMaximum = new OffsetAttribute(null, tags.RegisterTag("space-before.maximum", 4999));
+            SpaceBeforeMaximum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-before.maximum", 4999));
             Add(SpaceBeforeMaximum);
             SpaceBeforePrecedence = new ForceAttribute(null, tags.RegisterTag("space-before.precedence", 5002));
             Add(SpaceBeforePrecedence);
@@ -539,37 +539,37 @@ namespace Dalronia.Xml.Css {
             // the one used for the border-width components.
             SpaceBeforeConditionality = new DiscardAttribute(null, tags.RegisterTag("space-before.conditionality", 4998), false, RenderOptions.n260C);
             Add(SpaceBeforeConditionality);
-            SpaceAfter = new OffsetAttribute(null, tags.RegisterTag("space-after", 4991));
+            SpaceAfter = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-after", 4991));
             Add(SpaceAfter);
-            SpaceAfterMinimum = new OffsetAttribute(null, tags.RegisterTag("space-after.minimum", 4994));
+            SpaceAfterMinimum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-after.minimum", 4994));
             Add(SpaceAfterMinimum);
-            SpaceAfterOptimum = new OffsetAttribute(null, tags.RegisterTag("space-after.optimum", 4995));
+            SpaceAfterOptimum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-after.optimum", 4995));
             Add(SpaceAfterOptimum);
-            SpaceAfterMaximum = new OffsetAttribute(null, tags.RegisterTag("space-after.maximum", 4993));
+            SpaceAfterMaximum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-after.maximum", 4993));
             Add(SpaceAfterMaximum);
             SpaceAfterPrecedence = new ForceAttribute(null, tags.RegisterTag("space-after.precedence", 4996));
             Add(SpaceAfterPrecedence);
             SpaceAfterConditionality = new DiscardAttribute(null, tags.RegisterTag("space-after.conditionality", 4992), false, RenderOptions.n260C);
             Add(SpaceAfterConditionality);
-            SpaceStart = new OffsetAttribute(null, tags.RegisterTag("space-start", 5010));
+            SpaceStart = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-start", 5010));
             Add(SpaceStart);
-            SpaceStartMinimum = new OffsetAttribute(null, tags.RegisterTag("space-start.minimum", 5013));
+            SpaceStartMinimum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-start.minimum", 5013));
             Add(SpaceStartMinimum);
-            SpaceStartOptimum = new OffsetAttribute(null, tags.RegisterTag("space-start.optimum", 5014));
+            SpaceStartOptimum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-start.optimum", 5014));
             Add(SpaceStartOptimum);
-            SpaceStartMaximum = new OffsetAttribute(null, tags.RegisterTag("space-start.maximum", 5012));
+            SpaceStartMaximum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-start.maximum", 5012));
             Add(SpaceStartMaximum);
             SpaceStartPrecedence = new ForceAttribute(null, tags.RegisterTag("space-start.precedence", 5015));
             Add(SpaceStartPrecedence);
             SpaceStartConditionality = new DiscardAttribute(null, tags.RegisterTag("space-start.conditionality", 5011), false, RenderOptions.n260C);
             Add(SpaceStartConditionality);
-            SpaceEnd = new OffsetAttribute(null, tags.RegisterTag("space-end", 5003));
+            SpaceEnd = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-end", 5003));
             Add(SpaceEnd);
-            SpaceEndMinimum = new OffsetAttribute(null, tags.RegisterTag("space-end.minimum", 5006));
+            SpaceEndMinimum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-end.minimum", 5006));
             Add(SpaceEndMinimum);
-            SpaceEndOptimum = new OffsetAttribute(null, tags.RegisterTag("space-end.optimum", 5007));
+            SpaceEndOptimum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-end.optimum", 5007));
             Add(SpaceEndOptimum);
-            SpaceEndMaximum = new OffsetAttribute(null, tags.RegisterTag("space-end.maximum", 5005));
+            SpaceEndMaximum = new Dalronia.Xml.Css.Attributes.OffsetAttribute(null, tags.RegisterTag("space-end.maximum", 5005));
             Add(SpaceEndMaximum);
             SpaceEndPrecedence = new ForceAttribute(null, tags.RegisterTag("space-end.precedence", 5008));
             Add(SpaceEndPrecedence);
@@ -648,11 +648,11 @@ namespace Dalronia.Xml.Css {
             Add(DisplayRole);
             Elevation = new CssValueParser((Tag)null, tags.RegisterTag("elevation", 1772));
             Add(Elevation);
-            EmptyCells = new VisibilityAttribute(null, tags.RegisterTag("empty-cells", 1793));
+            EmptyCells = new Dalronia.Xml.Css.Attributes.VisibilityAttribute(null, tags.RegisterTag("empty-cells", 1793));
             Add(EmptyCells);
             // This passes a black value and the color parser; fill depends on color being assigned
             // above.
-            Fill = new PaintAttribute(null, tags.RegisterTag("fill", 2029), new Dalronia.Xml.Attributes.n25E2Attribute(ColorTable.Colors["black"], "black"), color);
+            Fill = new PaintAttribute(null, tags.RegisterTag("fill", 2029), new Dalronia.Xml.Attributes.ColorAttribute(ColorTable.Colors["black"], "black"), color);
             Add(Fill);
             FillOpacity = new OpacityProperty(null, tags.RegisterTag("fill-opacity", 2048));
             Add(FillOpacity);
@@ -680,7 +680,7 @@ namespace Dalronia.Xml.Css {
             Add(FontEmphasizeStyle);
             FontFamily = new FontFamilyProperty((Tag)null, tags.RegisterTag("font-family", 2181));
             Add(FontFamily);
-            FontSize = new FontSizeAttribute((Tag)null, tags.RegisterTag("font-size", 2203));
+            FontSize = new Dalronia.Xml.Css.Attributes.FontSizeAttribute((Tag)null, tags.RegisterTag("font-size", 2203));
             Add(FontSize);
             FontSizeAdjust = new TextDecorationSkipAttribute(null, tags.RegisterTag("font-size-adjust", 2204));
             Add(FontSizeAdjust);
@@ -768,13 +768,13 @@ namespace Dalronia.Xml.Css {
             Add(MsoLeftPercent);
             MsoTopPercent = new OpacityProperty(null, tags.RegisterTag("mso-top-percent", 3501));
             Add(MsoTopPercent);
-            MsoPositionHorizontal = new ReferenceAreaAttribute(null, tags.RegisterTag("mso-position-horizontal", 3496));
+            MsoPositionHorizontal = new Dalronia.Xml.Css.Attributes.ReferenceAreaAttribute(null, tags.RegisterTag("mso-position-horizontal", 3496));
             Add(MsoPositionHorizontal);
-            MsoPositionVertical = new ReferenceAreaAttribute(null, tags.RegisterTag("mso-position-vertical", 3498));
+            MsoPositionVertical = new Dalronia.Xml.Css.Attributes.ReferenceAreaAttribute(null, tags.RegisterTag("mso-position-vertical", 3498));
             Add(MsoPositionVertical);
-            MsoPositionHorizontalRelative = new ReferenceAreaAttribute(null, tags.RegisterTag("mso-position-horizontal-relative", 3497));
+            MsoPositionHorizontalRelative = new Dalronia.Xml.Css.Attributes.ReferenceAreaAttribute(null, tags.RegisterTag("mso-position-horizontal-relative", 3497));
             Add(MsoPositionHorizontalRelative);
-            MsoPositionVerticalRelative = new ReferenceAreaAttribute(null, tags.RegisterTag("mso-position-vertical-relative", 3499));
+            MsoPositionVerticalRelative = new Dalronia.Xml.Css.Attributes.ReferenceAreaAttribute(null, tags.RegisterTag("mso-position-vertical-relative", 3499));
             Add(MsoPositionVerticalRelative);
             MsoWrapDistanceTop = new ClearAttribute(null, tags.RegisterTag("mso-wrap-distance-top", 3505));
             Add(MsoWrapDistanceTop);
@@ -806,9 +806,9 @@ namespace Dalronia.Xml.Css {
             Add(OverflowY);
             Page = new PageProperty(null, tags.RegisterTag("page", 3893));
             Add(Page);
-            PageBreakAfter = new BreakBeforeAttribute(null, tags.RegisterTag("page-break-after", 3896));
+            PageBreakAfter = new Dalronia.Xml.Css.Attributes.BreakBeforeAttribute(null, tags.RegisterTag("page-break-after", 3896));
             Add(PageBreakAfter);
-            PageBreakBefore = new BreakBeforeAttribute(null, tags.RegisterTag("page-break-before", 3897));
+            PageBreakBefore = new Dalronia.Xml.Css.Attributes.BreakBeforeAttribute(null, tags.RegisterTag("page-break-before", 3897));
             Add(PageBreakBefore);
             PageBreakInside = new BreakInsideAttribute2(null, tags.RegisterTag("page-break-inside", 3899));
             Add(PageBreakInside);
@@ -826,7 +826,7 @@ namespace Dalronia.Xml.Css {
             Add(PlayDuring);
             PointerEvents = new CssValueParser((Tag)null, tags.RegisterTag("pointer-events", 4076));
             Add(PointerEvents);
-            Position = new PositionAttribute2(null, tags.RegisterTag("position", 4086));
+            Position = new Dalronia.Xml.Css.Attributes.PositionAttribute2(null, tags.RegisterTag("position", 4086));
             Add(Position);
             PunctuationTrim = new PunctuationTrimProperty(null, tags.RegisterTag("punctuation-trim", 4227));
             Add(PunctuationTrim);
@@ -864,7 +864,7 @@ namespace Dalronia.Xml.Css {
             Add(Stress);
             // Like fill, stroke is given a black value and the color parser, both of which must
             // already exist here.
-            Stroke = new PaintAttribute(null, tags.RegisterTag("stroke", 5176), new Dalronia.Xml.Attributes.n25E2Attribute(ColorTable.Colors["black"], "black"), color);
+            Stroke = new PaintAttribute(null, tags.RegisterTag("stroke", 5176), new Dalronia.Xml.Attributes.ColorAttribute(ColorTable.Colors["black"], "black"), color);
             Add(Stroke);
             StrokeDasharray = new DashArrayProperty(null, tags.RegisterTag("stroke-dasharray", 5182));
             Add(StrokeDasharray);
@@ -888,7 +888,7 @@ namespace Dalronia.Xml.Css {
             Add(TextAlignLast);
             TextAnchor = new TextAnchorAttribute(null, tags.RegisterTag("text-anchor", 5460));
             Add(TextAnchor);
-            TextDecoration = new TextDecorationAttribute(null, tags.RegisterTag("text-decoration", 5478));
+            TextDecoration = new Dalronia.Xml.Css.Attributes.TextDecorationAttribute(null, tags.RegisterTag("text-decoration", 5478));
             Add(TextDecoration);
             TextEmphasis = new ListStyleTypeAttribute(null, tags.RegisterTag("text-emphasis", 5481));
             Add(TextEmphasis);
@@ -904,13 +904,13 @@ namespace Dalronia.Xml.Css {
             Add(TextShadow);
             TextTransform = new TextTransformAttribute(null, tags.RegisterTag("text-transform", 5527));
             Add(TextTransform);
-            TextWrap = new ContentAttribute(null, tags.RegisterTag("text-wrap", 5540));
+            TextWrap = new Dalronia.Xml.Css.Attributes.ContentAttribute(null, tags.RegisterTag("text-wrap", 5540));
             Add(TextWrap);
             Top = new ClearAttribute(null, tags.RegisterTag("top", 5613));
             Add(Top);
             UnicodeBidi = new UnicodeBidiAttribute(null, tags.RegisterTag("unicode-bidi", 5736));
             Add(UnicodeBidi);
-            VTextAnchor = new VerticalAlignAttribute2(null, tags.RegisterTag("v-text-anchor", 5968));
+            VTextAnchor = new Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute2(null, tags.RegisterTag("v-text-anchor", 5968));
             Add(VTextAnchor);
             Visibility = new VisibilityProperty(null, tags.RegisterTag("visibility", 5935));
             Add(Visibility);
@@ -943,7 +943,7 @@ namespace Dalronia.Xml.Css {
         /// This returns the live dictionary that the constructor filled, so any change made through
         /// it affects this table.
         /// </summary>
-        public Dalronia.Collections.IntDictionary<PropertyEntry> Entries {
+        public Dalronia.Collections.IntDictionary<AttributeDefinition> Entries {
             get {
                 return entries;
             }

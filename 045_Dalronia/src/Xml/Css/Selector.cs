@@ -451,7 +451,7 @@ namespace Dalronia.Xml.Css
 			if (node == null)
 				return false;
 
-			AttributeValue aValue = node.Attributes.Get(name.Code);
+			Dalronia.Xml.Attributes.IAttributeValue aValue = node.Attributes.Get(name.Code);
 			if (aValue == null)
 				return false;
 
@@ -618,7 +618,7 @@ namespace Dalronia.Xml.Css
             if (node == null)
 				return false;
 
-			AttributeValue aValue = node.Attributes.Get(classTag, null);
+			Dalronia.Xml.Attributes.IAttributeValue aValue = node.Attributes.Get(classTag, null);
 			if (aValue != null)
 			{
 				string s = aValue.ToString();
@@ -677,7 +677,7 @@ namespace Dalronia.Xml.Css
 			if (node == null)
 				return false;
 
-			AttributeValue aValue = node.Attributes.Get(idTag, null);
+			Dalronia.Xml.Attributes.IAttributeValue aValue = node.Attributes.Get(idTag, null);
 			if (aValue != null)
 			{
 				string v1 = aValue.ToString();
@@ -1269,7 +1269,7 @@ namespace Dalronia.Xml.Css
 
 			// Only the first attribute with this local-name code is examined. The method returns
 			// from inside the loop.
-			foreach(System.Collections.Generic.KeyValuePair<AttributeDefinition, AttributeValue> kv in node.Attributes)
+			foreach(System.Collections.Generic.KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> kv in node.Attributes)
 			{
 				if(kv.Key.LocalName.Code == 2909)
 				{
@@ -1339,20 +1339,20 @@ namespace Dalronia.Xml.Css
 	{
 		private int priority;
 
-		private readonly System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> attributes;
-		private System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> pendingAttributes; 
-		private System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> beforeAttributes;
-		private System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> afterAttributes;
-		private System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> firstLineAttributes;
-		private System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> pendingBeforeAttributes; 
-		private System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> pendingAfterAttributes;
-		private System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> pendingFirstLineAttributes;
+		private readonly System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> attributes;
+		private System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> pendingAttributes; 
+		private System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> beforeAttributes;
+		private System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> afterAttributes;
+		private System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> firstLineAttributes;
+		private System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> pendingBeforeAttributes; 
+		private System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> pendingAfterAttributes;
+		private System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> pendingFirstLineAttributes;
 
 		private bool isEmpty = true;
 
 		public AttributeSet()
 		{
-			attributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
+			attributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
 			priority = 0;
 		}
 
@@ -1364,21 +1364,21 @@ namespace Dalronia.Xml.Css
 		{
 			isEmpty = src.isEmpty;
 			if (!object.ReferenceEquals(src.attributes, null))
-				attributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>(src.attributes);
+				attributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>(src.attributes);
 
 			if (!object.ReferenceEquals(src.afterAttributes, null))
-				afterAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>(src.afterAttributes);
+				afterAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>(src.afterAttributes);
 
 			if (!object.ReferenceEquals(src.beforeAttributes, null))
-				beforeAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>(src.beforeAttributes);
+				beforeAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>(src.beforeAttributes);
 			
 			if (! object.ReferenceEquals(src.firstLineAttributes, null))
-				firstLineAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>(src.firstLineAttributes);
+				firstLineAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>(src.firstLineAttributes);
 			
 			priority = src.priority;
 		}
 
-		internal void AddToTarget(AttributeDefinition definition, AttributeValue value, MatchFlags targets)
+		internal void AddToTarget(AttributeDefinition definition, Dalronia.Xml.Attributes.IAttributeValue value, MatchFlags targets)
 		{
 			isEmpty = false;
 			// The MatchFlags.None bit takes precedence. When it is set, the value goes to the
@@ -1393,33 +1393,33 @@ namespace Dalronia.Xml.Css
 			if ((targets & MatchFlags.After) != 0)
 			{
 				if (object.ReferenceEquals(afterAttributes, null))
-					afterAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
+					afterAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
 
                 afterAttributes[definition] = value;
 			}
 			if ((targets & MatchFlags.Before) != 0)
 			{
 				if (object.ReferenceEquals(beforeAttributes, null))
-					beforeAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
+					beforeAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
 
                 beforeAttributes[definition] = value;
 			}
 			if ((targets & MatchFlags.FirstLine) != 0)
 			{
 				if (object.ReferenceEquals(firstLineAttributes, null))
-					firstLineAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
+					firstLineAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
 
                 firstLineAttributes[definition] = value;
 			}
 		}
 
-		internal void AddPendingAttribute(AttributeDefinition definition, AttributeValue value, MatchFlags targets)
+		internal void AddPendingAttribute(AttributeDefinition definition, Dalronia.Xml.Attributes.IAttributeValue value, MatchFlags targets)
 		{
 			isEmpty = false;
 			if ((targets & MatchFlags.None) != 0)
 			{
 				if (object.ReferenceEquals(pendingAttributes, null))
-						pendingAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
+						pendingAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
 
                 pendingAttributes[definition] = value;
 				return;
@@ -1428,21 +1428,21 @@ namespace Dalronia.Xml.Css
 			if ((targets & MatchFlags.After) != 0)
 			{
 				if (object.ReferenceEquals(pendingAfterAttributes, null))
-					pendingAfterAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
+					pendingAfterAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
 
                 pendingAfterAttributes[definition] = value;
 			}
 			if ((targets & MatchFlags.Before) != 0)
 			{
 				if (object.ReferenceEquals(pendingBeforeAttributes, null))
-					pendingBeforeAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
+					pendingBeforeAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
 
                 pendingBeforeAttributes[definition] = value;
 			}
 			if ((targets & MatchFlags.FirstLine) != 0)
 			{
 				if (object.ReferenceEquals(pendingFirstLineAttributes, null))
-						pendingFirstLineAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
+						pendingFirstLineAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
 
                 pendingFirstLineAttributes[definition] = value;
 			}
@@ -1462,36 +1462,36 @@ namespace Dalronia.Xml.Css
 		{
 			if (!object.ReferenceEquals(pendingAttributes, null))
 			{
-				foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, AttributeValue> kv in pendingAttributes)
+				foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> kv in pendingAttributes)
 					attributes[kv.Key] = kv.Value;
 			}
 
 			if (!object.ReferenceEquals(pendingAfterAttributes, null))
 			{
 				if (object.ReferenceEquals(afterAttributes, null))
-					afterAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
-				foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, AttributeValue> kv in pendingAfterAttributes)
+					afterAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
+				foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> kv in pendingAfterAttributes)
 					afterAttributes[kv.Key] = kv.Value;
 			}
 
 			if (!object.ReferenceEquals(pendingBeforeAttributes, null))
 			{
 				if (object.ReferenceEquals(beforeAttributes, null))
-					beforeAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
-				foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, AttributeValue> kv in pendingBeforeAttributes)
+					beforeAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
+				foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> kv in pendingBeforeAttributes)
 					beforeAttributes[kv.Key] = kv.Value;
 			}
 
 			if (!object.ReferenceEquals(pendingFirstLineAttributes, null))
 			{
 				if (object.ReferenceEquals(firstLineAttributes, null))
-					firstLineAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue>();
-				foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, AttributeValue> kv in pendingFirstLineAttributes)
+					firstLineAttributes = new System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue>();
+				foreach (System.Collections.Generic.KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> kv in pendingFirstLineAttributes)
 					firstLineAttributes[kv.Key] = kv.Value;
 			}
 		}
 
-		internal System.Collections.Generic.Dictionary<AttributeDefinition, AttributeValue> Attributes
+		internal System.Collections.Generic.Dictionary<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> Attributes
 		{
 			get { return attributes; }
 		}

@@ -17,13 +17,13 @@ namespace Dalronia.Xml.Css
     private Brush paint;
     private FillStyle width;
     private FillStyle height;
-    private ContentAttribute startMarker;
-    private ContentAttribute endMarker;
+    private Dalronia.Xml.Css.Attributes.ContentAttribute startMarker;
+    private Dalronia.Xml.Css.Attributes.ContentAttribute endMarker;
     private BorderStyle font;
     private BorderMode clip;
     private LineStyle border;
-    private ContentAttribute prefix;
-    private ContentAttribute suffix;
+    private Dalronia.Xml.Css.Attributes.ContentAttribute prefix;
+    private Dalronia.Xml.Css.Attributes.ContentAttribute suffix;
     private bool visible;
 
     /// <summary>
@@ -60,13 +60,13 @@ namespace Dalronia.Xml.Css
         SetWidth(width, priority);
         SetHeight(height, priority);
       }
-      public void SetStartMarker(ContentAttribute startMarker, int priority) { if (priority >= StartMarkerPriority) { this.startMarker = startMarker; StartMarkerPriority = priority; } }
-      public void SetEndMarker(ContentAttribute endMarker, int priority) { if (priority >= EndMarkerPriority) { this.endMarker = endMarker; EndMarkerPriority = priority; } }
+      public void SetStartMarker(Dalronia.Xml.Css.Attributes.ContentAttribute startMarker, int priority) { if (priority >= StartMarkerPriority) { this.startMarker = startMarker; StartMarkerPriority = priority; } }
+      public void SetEndMarker(Dalronia.Xml.Css.Attributes.ContentAttribute endMarker, int priority) { if (priority >= EndMarkerPriority) { this.endMarker = endMarker; EndMarkerPriority = priority; } }
       public void SetFont(BorderStyle font, int priority)   { if (priority >= FontPriority) { this.font = font; FontPriority = priority; } }
       public void SetClip(BorderMode clip, int priority)   { if (priority >= ClipPriority) { this.clip = clip; ClipPriority = priority; } }
       public void SetBorder(LineStyle border, int priority)   { if (priority >= BorderPriority) { this.border = border; BorderPriority = priority; } }
-      public void SetPrefix(ContentAttribute prefix, int priority) { if (priority >= PrefixPriority) { this.prefix = prefix; PrefixPriority = priority; } }
-      public void SetSuffix(ContentAttribute suffix, int priority) { if (priority >= SuffixPriority) { this.suffix = suffix; SuffixPriority = priority; } }
+      public void SetPrefix(Dalronia.Xml.Css.Attributes.ContentAttribute prefix, int priority) { if (priority >= PrefixPriority) { this.prefix = prefix; PrefixPriority = priority; } }
+      public void SetSuffix(Dalronia.Xml.Css.Attributes.ContentAttribute suffix, int priority) { if (priority >= SuffixPriority) { this.suffix = suffix; SuffixPriority = priority; } }
       public void SetVisible(bool visible, int priority)    { if (priority >= visiblePriority) { this.visible = visible; visiblePriority = priority; } }
 
       /// <summary>
@@ -184,7 +184,7 @@ namespace Dalronia.Xml.Css
       }
     }
 
-    public ContentAttribute StartMarker
+    public Dalronia.Xml.Css.Attributes.ContentAttribute StartMarker
     {
       get
       {
@@ -192,7 +192,7 @@ namespace Dalronia.Xml.Css
       }
     }
 
-    public ContentAttribute EndMarker
+    public Dalronia.Xml.Css.Attributes.ContentAttribute EndMarker
     {
       get
       {
@@ -224,7 +224,7 @@ namespace Dalronia.Xml.Css
       }
     }
 
-    public ContentAttribute Prefix
+    public Dalronia.Xml.Css.Attributes.ContentAttribute Prefix
     {
       get
       {
@@ -232,7 +232,7 @@ namespace Dalronia.Xml.Css
       }
     }
 
-    public ContentAttribute Suffix
+    public Dalronia.Xml.Css.Attributes.ContentAttribute Suffix
     {
       get
       {
@@ -282,13 +282,13 @@ namespace Dalronia.Xml.Css
       return other != null
              && width == other.width
              && height == other.height
-             && EqualityHelper.Equals<ValueAttribute>(startMarker, other.startMarker)
-             && EqualityHelper.Equals<ValueAttribute>(endMarker, other.endMarker)
+             && EqualityHelper.Equals<IAttributeValue>(startMarker, other.startMarker)
+             && EqualityHelper.Equals<IAttributeValue>(endMarker, other.endMarker)
              && font == other.font
              && clip == other.clip
              && border == other.border
-             && EqualityHelper.Equals<ValueAttribute>(prefix, other.prefix)
-             && EqualityHelper.Equals<ValueAttribute>(suffix, other.suffix)
+             && EqualityHelper.Equals<IAttributeValue>(prefix, other.prefix)
+             && EqualityHelper.Equals<IAttributeValue>(suffix, other.suffix)
              && visible == other.visible;
     }
 

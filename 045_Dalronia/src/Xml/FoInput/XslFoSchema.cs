@@ -34,7 +34,7 @@ namespace Dalronia.Xml.FoInput {
 
         internal readonly Dalronia.Xml.Css.Attributes.OverflowWrapAttribute FontSelectionStrategy;
 
-        internal readonly FontSizeAttribute FontSize;
+        internal readonly Dalronia.Xml.Css.Attributes.FontSizeAttribute FontSize;
 
         internal readonly FontStretchAttribute FontStretch;
 
@@ -98,13 +98,13 @@ namespace Dalronia.Xml.FoInput {
             Add(AbsolutePosition);
             RelativePosition = new Dalronia.Xml.Css.Attributes.PositionAttribute2(null, tags.RegisterTag("relative-position", 4375));
             Add(RelativePosition);
-            Top = new Dalronia.Xml.Css.Attributes2.ContentAttribute(null, tags.RegisterTag("top", 5613));
+            Top = new Dalronia.Xml.Css.Attributes.ContentAttribute(null, tags.RegisterTag("top", 5613));
             Add(Top);
-            Right = new Dalronia.Xml.Css.Attributes2.ContentAttribute(null, tags.RegisterTag("right", 4455));
+            Right = new Dalronia.Xml.Css.Attributes.ContentAttribute(null, tags.RegisterTag("right", 4455));
             Add(Right);
-            Bottom = new Dalronia.Xml.Css.Attributes2.ContentAttribute(null, tags.RegisterTag("bottom", 618));
+            Bottom = new Dalronia.Xml.Css.Attributes.ContentAttribute(null, tags.RegisterTag("bottom", 618));
             Add(Bottom);
-            Left = new Dalronia.Xml.Css.Attributes2.ContentAttribute(null, tags.RegisterTag("left", 2990));
+            Left = new Dalronia.Xml.Css.Attributes.ContentAttribute(null, tags.RegisterTag("left", 2990));
             Add(Left);
             Azimuth = new CssValueParser((Tag)null, tags.RegisterTag("azimuth", 360));
             Add(Azimuth);
@@ -257,7 +257,7 @@ namespace Dalronia.Xml.FoInput {
             FontSelectionStrategy = new Dalronia.Xml.Css.Attributes.OverflowWrapAttribute(null, tags.RegisterTag("font-selection-strategy", 2201));
             Add(FontSelectionStrategy);
 
-            FontSize = new Dalronia.Xml.Css.Attributes2.FontSizeAttribute((Tag)null, tags.RegisterTag("font-size", 2203));
+            FontSize = new Dalronia.Xml.Css.Attributes.FontSizeAttribute((Tag)null, tags.RegisterTag("font-size", 2203));
             Add(FontSize);
 
             FontStretch = new Dalronia.Xml.Css.Attributes2.FontStretchAttribute(null, tags.RegisterTag("font-stretch", 2211));
@@ -448,7 +448,7 @@ namespace Dalronia.Xml.FoInput {
             SuppressAtLineBreak = new Dalronia.Xml.Css.Attributes.RetainSuppressAttribute(null, tags.RegisterTag("suppress-at-line-break", 5258));
             Add(SuppressAtLineBreak);
 
-            TextDecoration = new Dalronia.Xml.Css.Attributes2.TextDecorationAttribute(null, tags.RegisterTag("text-decoration", 5478));
+            TextDecoration = new Dalronia.Xml.Css.Attributes.TextDecorationAttribute(null, tags.RegisterTag("text-decoration", 5478));
             Add(TextDecoration);
 
             TextShadow = new Dalronia.Xml.Css.Attributes2.QuotesAttribute2(null, tags.RegisterTag("text-shadow", 5524));
@@ -773,7 +773,7 @@ namespace Dalronia.Xml.FoInput {
             ColumnWidth = new Dalronia.Xml.Css.Attributes.LengthAttribute(null, tags.RegisterTag("column-width", 988));
             Add(ColumnWidth);
 
-            EmptyCells = new Dalronia.Xml.Css.Attributes2.VisibilityAttribute(null, tags.RegisterTag("empty-cells", 1793));
+            EmptyCells = new Dalronia.Xml.Css.Attributes.VisibilityAttribute(null, tags.RegisterTag("empty-cells", 1793));
             Add(EmptyCells);
 
             EndsRow = new Dalronia.Xml.Css.Attributes.BooleanAttribute(null, tags.RegisterTag("ends-row", 1840), false, false);
@@ -887,10 +887,10 @@ namespace Dalronia.Xml.FoInput {
             Font = new Dalronia.Xml.Css.Attributes2.SystemFontProperty(null, fontTag, new IAttributeReader[] {FontStyle, FontVariant, FontWeight, FontSize, FontFamily});
             Add(Font);
 
-            PageBreakAfter = new Dalronia.Xml.Css.Attributes2.BreakBeforeAttribute(null, tags.RegisterTag("page-break-after", 3896));
+            PageBreakAfter = new Dalronia.Xml.Css.Attributes.BreakBeforeAttribute(null, tags.RegisterTag("page-break-after", 3896));
             Add(PageBreakAfter);
 
-            PageBreakBefore = new Dalronia.Xml.Css.Attributes2.BreakBeforeAttribute(null, tags.RegisterTag("page-break-before", 3897));
+            PageBreakBefore = new Dalronia.Xml.Css.Attributes.BreakBeforeAttribute(null, tags.RegisterTag("page-break-before", 3897));
             Add(PageBreakBefore);
 
             PageBreakInside = new Dalronia.Xml.Css.Attributes2.BreakInsideAttribute2(null, tags.RegisterTag("page-break-inside", 3899));
@@ -899,7 +899,7 @@ namespace Dalronia.Xml.FoInput {
             Pause = new CssValueParser((Tag)null, tags.RegisterTag("pause", 3988));
             Add(Pause);
 
-            Position = new Dalronia.Xml.Css.Attributes2.PositionAttribute2(null, tags.RegisterTag("position", 4086));
+            Position = new Dalronia.Xml.Css.Attributes.PositionAttribute2(null, tags.RegisterTag("position", 4086));
             Add(Position);
 
             Size = new Dalronia.Xml.Css.Attributes2.PageSizeAttribute(null, tags.RegisterTag("size", 4897));

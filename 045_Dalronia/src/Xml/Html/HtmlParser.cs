@@ -417,16 +417,16 @@ namespace Dalronia.Xml.Html {
             // lowercased for comparison; href keeps its case.
             switch (attrObj.GetHashCode()) {
             case 0x1109:
-              relValue = AttributeValue.ToLowerString();
+              relValue = AttributeValue.ToLowerCase();
               break;
             case 0x163F:
-              typeValue = AttributeValue.ToLowerString();
+              typeValue = AttributeValue.ToLowerCase();
               break;
             case 0x0A03:
               hrefValue = AttributeValue.ToString();
               break;
             case 0x0D14:
-              mediaValue = AttributeValue.ToLowerString();
+              mediaValue = AttributeValue.ToLowerCase();
               break;
             }
           }
@@ -459,7 +459,7 @@ namespace Dalronia.Xml.Html {
         }
 
         if (externalCSSStorage != null) {
-          PrintFlags parseMode = cssParser.ParseMediaTypes((ParseBuffer)mediaValue);
+          PrintFlags parseMode = cssParser.ParseMediaTypes((NumberReader)mediaValue);
           cssParser.Parse(styleSheet, externalCSSStorage, context, parseMode);
         }
       }
@@ -485,10 +485,10 @@ namespace Dalronia.Xml.Html {
             attr.Parse(AttributeValue, metaTag, lineInfo, context);
             switch (attr.GetHashCode()) {
             case 0x043A:
-              charsetValue = AttributeValue.ToLowerString();
+              charsetValue = AttributeValue.ToLowerCase();
               break;
             case 0x0A17:
-              if (AttributeValue.ToLowerString() == "content-type") { httpEquivValue = "content-type"; }
+              if (AttributeValue.ToLowerCase() == "content-type") { httpEquivValue = "content-type"; }
               break;
             }
           }
@@ -959,7 +959,7 @@ namespace Dalronia.Xml.Html {
     /// The same Segment is reused on every call, so a returned value is valid only until the next
     /// call.
     /// </summary>
-    private ParseBuffer AttributeValue {
+    private NumberReader AttributeValue {
       get {
         if (attributeIndex == -1) {
           throw new InvalidOperationException("AttributeValue: firstly move to first attribute.");

@@ -14,6 +14,7 @@ using Dalronia.Xml.Css;
 
 using Dalronia.Collections;
 using Dalronia.IO;
+using ElementNode = Dalronia.Xml.Forms.Elements.ElementNode;
 
 namespace Dalronia.Xml.Html {
 	internal class Resolver : IStreamSource, IDocumentSource, IInputNode {
@@ -143,7 +144,7 @@ namespace Dalronia.Xml.Html {
 			var settings = (HtmlInputSettings)output.Resources.Settings[Configuration.SettingsSection.HtmlInputSettings];
 
 			// The media setting picks which @media rules apply during the cascade.
-			var conditions = cssParser.ParseMediaTypes(ParseBuffer.Create(settings.Media));
+			var conditions = cssParser.ParseMediaTypes(NumberReader.Create(settings.Media));
 
 			cascade.ApplyStylesRecursive(root, conditions, true);
 			// Stage 3. Application of formatters

@@ -138,7 +138,7 @@ namespace Dalronia.Xml.Layout {
 						Builder.Parent = null;
 					}
 					Builder.InheritFrom(this);
-					foreach (KeyValuePair<AttributeDefinition, n012AAttribute> pair in this.Attributes) {
+					foreach (KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> pair in this.Attributes) {
 						// The switch uses attribute hash codes. Two different hashes both map to
 						// font size, and unlisted hashes are skipped here and left to
 						// ApplyAttributes.
@@ -165,7 +165,7 @@ namespace Dalronia.Xml.Layout {
 							break;
 
 							case 3296:
-							n012AAttribute part1 = null, part2 = null, part3 = null;
+							Dalronia.Xml.Attributes.IAttributeValue part1 = null, part2 = null, part3 = null;
 							// The three parts are discarded after the call, so only the effect on
 							// the builder remains.
 							Builder.ApplyAttributeGroup(pair.Value, ref part1, ref part2, ref part3);
@@ -269,7 +269,7 @@ namespace Dalronia.Xml.Layout {
 			xml.WriteStartElement(prefix, this.name.LocalName.Name, this.name.Namespace == null ? null : this.name.Namespace.Name);
 
 			TextBuilder value;
-			foreach (KeyValuePair<AttributeDefinition, n012AAttribute> pair in this.attributes) {
+			foreach (KeyValuePair<AttributeDefinition, Dalronia.Xml.Attributes.IAttributeValue> pair in this.attributes) {
 				value = new TextBuilder();
 				pair.Value.ToString(value);
 				// A namespaced attribute whose namespace has no registered prefix is dropped

@@ -575,7 +575,7 @@ namespace Dalronia.Xml.Layout
             EqualRows = new BooleanAttribute(noNamespace, tags.RegisterTag("equalrows", 1860));
             Fence = new BooleanAttribute(noNamespace, tags.RegisterTag("fence", 1992));
             FontFamily = new FontFamilyProperty(noNamespace, tags.RegisterTag("fontfamily", 2180));
-            FontSize = new FontSizeAttribute(noNamespace, tags.RegisterTag("fontsize", 2202));
+            FontSize = new Dalronia.Xml.Css.Attributes.FontSizeAttribute(noNamespace, tags.RegisterTag("fontsize", 2202));
             FontStyle = new FontStyleProperty(noNamespace, tags.RegisterTag("fontstyle", 2212));
             FontWeight = new FontWeightProperty(noNamespace, tags.RegisterTag("fontweight", 2221));
             Form = new OperatorFormAttribute(noNamespace, tags.RegisterTag("form", 2252));

@@ -195,7 +195,7 @@ namespace Dalronia.Xml.Svg
 
 			xml.WriteStartElement(lnNamespace, name.LocalName.Name, name.Namespace != null ? name.Namespace.Name : null);
 
-			foreach (KeyValuePair<AttributeDefinition, n012AAttribute> attribute in attributes)
+			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in attributes)
 			{
 				TextBuilder text = new TextBuilder();
 

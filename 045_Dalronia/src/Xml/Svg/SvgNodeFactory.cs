@@ -351,7 +351,7 @@ namespace Dalronia.Xml.Svg
                 return;
 
             var decorations = Attributes[(AttributeKey)renderer.attributeNames.TextDecoration] as ListAttribute;
-            foreach (ValueAttribute decoration in decorations.Children)
+            foreach (IAttributeValue decoration in decorations.Children)
             {
                 if (cursor.Entry.Font == null)
                     continue;
@@ -406,7 +406,7 @@ namespace Dalronia.Xml.Svg
             return result;
         }
 
-        private Double GetBaselineShift(SvgRenderer renderer, ValueAttribute shift, TextNavigator cursor)
+        private Double GetBaselineShift(SvgRenderer renderer, IAttributeValue shift, TextNavigator cursor)
         {
             var reference = GetReferenceCursor(cursor);
             var font = reference.Entry.Font.Font;
@@ -429,7 +429,7 @@ namespace Dalronia.Xml.Svg
             }
         }
 
-        private Double GetBaselineOffset(ValueAttribute baseline, TextNavigator cursor)
+        private Double GetBaselineOffset(IAttributeValue baseline, TextNavigator cursor)
         {
             var reference = GetReferenceCursor(cursor);
             var metrics = reference.Entry.Font.Font.Metrics;

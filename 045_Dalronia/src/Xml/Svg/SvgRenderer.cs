@@ -186,7 +186,7 @@ namespace Dalronia.Xml.Svg
         /// definitions. Returns null for type 1 (none), when there is no root, or when the
         /// reference type is not -2 or -7.
         /// </summary>
-        public ElementNode ResolveReference(AttributeValue reference)
+        public ElementNode ResolveReference(IAttributeValue reference)
         {
             if (reference.Type == 1)
                 return null;
@@ -447,7 +447,7 @@ namespace Dalronia.Xml.Svg
         /// the overridden MoveTo, SetPosition and SetEndPoint record or measure it. The mapper is
         /// swapped and always restored.
         /// </summary>
-        public void RenderWithPaint(IPathSource<ValueAttribute> path, Drawing.LineOptions options)
+        public void RenderWithPaint(IPathSource<IAttributeValue> path, Drawing.LineOptions options)
         {
             switch (this.mode)
             {
@@ -483,24 +483,24 @@ namespace Dalronia.Xml.Svg
 
         double GetNumber(AttributeDefinition name, double defaultValue)
         {
-            return ((ValueAttribute)this[name]).GetLength(AttributeKind.None, null, defaultValue);
+            return ((IAttributeValue)this[name]).GetLength(AttributeKind.None, null, defaultValue);
         }
 
         /// <summary>
         /// Values with a unit other than none or Percent2 are rescaled by the ratio of the viewport
         /// width to the output box width.
         /// </summary>
-        double GetLengthX(AttributeValue attribute)
+        double GetLengthX(IAttributeValue attribute)
         {
-            double res = ((ValueAttribute)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
+            double res = ((IAttributeValue)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
             if (attribute is NumberAttribute && (attribute as NumberAttribute).Unit != AttributeKind.None && (attribute as NumberAttribute).Unit != AttributeKind.Percent2)
                 return res * this.CurrentViewport.Width / this.output.BBox.Width;
             return res;
         }
 
-        double GetLengthY(AttributeValue attribute)
+        double GetLengthY(IAttributeValue attribute)
         {
-            double res = ((ValueAttribute)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Height);
+            double res = ((IAttributeValue)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Height);
             if (attribute is NumberAttribute && (attribute as NumberAttribute).Unit != AttributeKind.None && (attribute as NumberAttribute).Unit != AttributeKind.Percent2)
                 return res * this.CurrentViewport.Height / this.output.BBox.Height;
             return res;
@@ -508,21 +508,21 @@ namespace Dalronia.Xml.Svg
 
         public double GetLength(AttributeDefinition name, double percentBase, double defaultValue)
         {
-            AttributeValue attribute;
+            IAttributeValue attribute;
             if ((attribute = current.Element.Attributes.Get(name)) != null)
             {
                 // Percent2 values resolve against percentBase instead of the viewport, so 50% with
                 // a base of 1 gives 0.5.
                 if (attribute is NumberAttribute && ((NumberAttribute)attribute).Unit == AttributeKind.Percent2)
-                    return ((ValueAttribute)attribute).GetLength(AttributeKind.None, null, percentBase);
+                    return ((IAttributeValue)attribute).GetLength(AttributeKind.None, null, percentBase);
                 else
-                    return ((ValueAttribute)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
+                    return ((IAttributeValue)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
             }
             else
                 return defaultValue;
         }
 
-        public double GetLength(ValueAttribute attribute, double percentBase, double defaultValue)
+        public double GetLength(IAttributeValue attribute, double percentBase, double defaultValue)
         {
             if (attribute != null)
             {
@@ -537,25 +537,25 @@ namespace Dalronia.Xml.Svg
 
         public double GetXValue(AttributeDefinition name)
         {
-            return TransformX((ValueAttribute)this[name]);
+            return TransformX((IAttributeValue)this[name]);
         }
 
         public double GetYValue(AttributeDefinition name)
         {
-            return TransformY((ValueAttribute)this[name]);
+            return TransformY((IAttributeValue)this[name]);
         }
 
         public double GetWidthValue(AttributeDefinition name)
         {
-            return TransformWidth((ValueAttribute)this[name]);
+            return TransformWidth((IAttributeValue)this[name]);
         }
         public double GetHeightValue(AttributeDefinition name)
         {
-            return TransformHeight((ValueAttribute)this[name]);
+            return TransformHeight((IAttributeValue)this[name]);
         }
         public double GetStrokeWidth(AttributeDefinition name)
         {
-            return TransformRadius((ValueAttribute)this[name]);
+            return TransformRadius((IAttributeValue)this[name]);
         }
 
         public Vector2D ToUserPoint(double x, double y)
@@ -568,7 +568,7 @@ namespace Dalronia.Xml.Svg
             return userSpace.TransformPoint(rect);
         }
 
-        AttributeValue this[AttributeDefinition name]
+        IAttributeValue this[AttributeDefinition name]
         {
             get { return current.Element.Attributes[name]; }
         }
@@ -660,10 +660,10 @@ namespace Dalronia.Xml.Svg
             // returns NaN.
             output.SetMiterLimit(System.Math.Min(this.GetNumber(attributeNames.StrokeMiterlimit, double.NaN), 20));
 
-            AttributeValue dlist = this[attributeNames.StrokeDasharray];
+            IAttributeValue dlist = this[attributeNames.StrokeDasharray];
             if (dlist.Type != 1)
             {
-                AttributeValue[] dl = ((ListAttribute)dlist).Children.ToArray();
+                IAttributeValue[] dl = ((ListAttribute)dlist).Children.ToArray();
                 // The array has one extra slot: after the dash lengths, the last element carries
                 // the dash offset. With "5 3" and an offset of 2, the array is {5, 3, 2}.
                 double[] dlv = new double[dl.Length + 1];
@@ -712,7 +712,7 @@ namespace Dalronia.Xml.Svg
         /// </summary>
         private Dalronia.Drawing.Colors.ColorValue ResolvePaint(AttributeDefinition paintName, AttributeDefinition opacityName)
         {
-            AttributeValue paint = this[paintName];
+            IAttributeValue paint = this[paintName];
             if (paint == null || paint.Type == 1)
                 return null;
 
@@ -828,7 +828,7 @@ namespace Dalronia.Xml.Svg
                         case 3048:
                         case 4263:
 
-                            foreach (KeyValuePair<AttributeDefinition, AttributeValue> attribute in linked.Attributes)
+                            foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in linked.Attributes)
                             {
                                 if (attribute.Key != attributeNames.Id && element.Attributes.Get(attribute.Key) == null)
                                     element.Attributes[attribute.Key] = attribute.Value;
@@ -1258,7 +1258,7 @@ namespace Dalronia.Xml.Svg
             }
         }
 
-        public AffineMatrix ParseTransform(AttributeValue attribute)
+        public AffineMatrix ParseTransform(IAttributeValue attribute)
         {
             ListAttribute functions = attribute as ListAttribute;
             AffineMatrix result = AffineMatrix.Identity;

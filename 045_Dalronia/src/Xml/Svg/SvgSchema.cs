@@ -612,7 +612,7 @@ namespace Dalronia.Xml.Svg {
             FloodColor = new ColorAttribute(null, tags.RegisterTag("flood-color", 2125), color);
             FloodOpacity = new ScalarAttribute(null, tags.RegisterTag("flood-opacity", 2126));
             FontFamily = new FontFamilyProperty(null, tags.RegisterTag("font-family", 2181));
-            FontSize = new FontSizeAttribute(null, tags.RegisterTag("font-size", 2203));
+            FontSize = new Dalronia.Xml.Css.Attributes.FontSizeAttribute(null, tags.RegisterTag("font-size", 2203));
             FontSizeAdjust = new TextDecorationSkipAttribute(null, tags.RegisterTag("font-size-adjust", 2204));
             FontStretch = new FontStretchAttribute(null, tags.RegisterTag("font-stretch", 2211));
             FontStyle = new FontStyleProperty(null, tags.RegisterTag("font-style", 2213));
@@ -783,7 +783,7 @@ namespace Dalronia.Xml.Svg {
             TargetX = new CssValueParser(null, tags.RegisterTag("targetX", 5403));
             TargetY = new CssValueParser(null, tags.RegisterTag("targetY", 5404));
             TextAnchor = new TextAnchorAttribute(null, tags.RegisterTag("text-anchor", 5460));
-            TextDecoration = new TextDecorationAttribute(null, tags.RegisterTag("text-decoration", 5478));
+            TextDecoration = new Dalronia.Xml.Css.Attributes.TextDecorationAttribute(null, tags.RegisterTag("text-decoration", 5478));
             // textLength takes a null default, so it has no value unless it is set.
             TextLength = new DefaultedAttribute(null, tags.RegisterTag("textLength", 5491), null);
             TextRendering = new CssValueParser(null, tags.RegisterTag("text-rendering", 5518));

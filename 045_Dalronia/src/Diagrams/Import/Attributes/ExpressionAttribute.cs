@@ -9,7 +9,7 @@ namespace Dalronia.Diagrams.Import.Attributes
     /// One node of a preset-shape guide formula: an operator code plus up to three operands,
     /// evaluated on demand.
     /// </summary>
-    class ExpressionAttribute : IAttribute
+    class ExpressionAttribute : LengthAttribute
     {
         
         #region Consts
@@ -41,7 +41,7 @@ namespace Dalronia.Diagrams.Import.Attributes
         #region Сonstructors
 
         //---------------------------------------------------------------------
-        public ExpressionAttribute(IAttribute function, IAttribute x, IAttribute y, int type)
+        public ExpressionAttribute(LengthAttribute function, LengthAttribute x, LengthAttribute y, int type)
         {
             this.function = function;
             this.x = x;
@@ -54,9 +54,9 @@ namespace Dalronia.Diagrams.Import.Attributes
         #region Fields
 
         public static TagTable StringMapping = CreateStringMapping();
-        private readonly IAttribute function;
-        private readonly IAttribute x;
-        private readonly IAttribute y;
+        private readonly LengthAttribute function;
+        private readonly LengthAttribute x;
+        private readonly LengthAttribute y;
         private readonly int type;
 
         #endregion
@@ -187,7 +187,7 @@ namespace Dalronia.Diagrams.Import.Attributes
             return GetLength(currentType, context, parameters);
         }
         //---------------------------------------------------------------------
-        public override bool Equals(IAttribute obj)
+        public override bool Equals(LengthAttribute obj)
         {
             ExpressionAttribute other = obj as ExpressionAttribute;
             if (other == null)

@@ -144,7 +144,7 @@ namespace Dalronia.Diagrams.Import.Attributes
 
             // Operand counts must match what ExpressionAttribute.GetLength reads for each code, or
             // evaluation dereferences a null operand.
-            IAttribute function, x, y;
+            LengthAttribute function, x, y;
             switch (type)
             {
                 case ExpressionAttribute.Val:

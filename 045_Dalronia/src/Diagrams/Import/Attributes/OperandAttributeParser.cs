@@ -17,7 +17,7 @@ namespace Dalronia.Diagrams.Import.Attributes
         public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext parseContext)
         {
             int index = 0;
-            IAttribute operand = WWSVariableAttribute.ReadFunctionComponent(value, ref index);
+            LengthAttribute operand = WWSVariableAttribute.ReadFunctionComponent(value, ref index);
             // Trailing text after the single operand is rejected and reported, not ignored.
             if (operand != null && index == value.Length)
             {

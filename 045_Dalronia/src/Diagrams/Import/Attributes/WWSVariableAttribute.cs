@@ -10,7 +10,7 @@ namespace Dalronia.Diagrams.Import.Attributes
     /// A formula operand that is either a built-in guide name or a named value looked up at
     /// evaluation time.
     /// </summary>
-    class WWSVariableAttribute : IAttribute
+    class WWSVariableAttribute : LengthAttribute
     {
         #region Consts
         
@@ -262,14 +262,14 @@ namespace Dalronia.Diagrams.Import.Attributes
             }
         }
         //---------------------------------------------------------------------
-        internal static IAttribute ReadFunctionComponent(NumberReader value, ref int index)
+        internal static LengthAttribute ReadFunctionComponent(NumberReader value, ref int index)
         {
             // A token is a number, a name, or digits followed by name characters; a token ends at
             // a space or at the end of the input.
-            value.SkipWhiteSpaces(ref index);
+            value.SkipWhitespace(ref index);
             int start = index;
             double tmp;
-            if (value.ReadNumber(ref index, out tmp))
+            if (value.TryParseDouble(ref index, out tmp))
             {
                 // A number counts as an operand only when a space or the end of input follows;
                 // otherwise its digits are reread as part of a name.
@@ -279,7 +279,7 @@ namespace Dalronia.Diagrams.Import.Attributes
             int length = 0;
             if (!Double.IsNaN(tmp))
                 length = tmp.ToString().Length;
-            length += value.GetIdentifierLength(index);
+            length += value.CountIdentifierChars(index);
             if (length > 0)
             {
                 string variable = value.ToString(start, length);

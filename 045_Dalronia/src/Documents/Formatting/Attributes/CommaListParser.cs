@@ -25,12 +25,12 @@ namespace Dalronia.Documents.Formatting.Attributes
 
             // The loop stops when only spaces remain. A token that is neither a number nor a comma
             // ends the loop early.
-            while (value.SkipSpaces(ref index))
+            while (value.SkipWhitespace(ref index))
             {
                 Dalronia.Xml.Attributes.NumberAttribute number;
                 if ((number = ParseNumber(value, ref index)) == null)
                 {
-                    if (!value.TryConsume(',', ref index))
+                    if (!value.TryExpectChar(',', ref index))
                     {
                         break;
                     }
@@ -38,7 +38,7 @@ namespace Dalronia.Documents.Formatting.Attributes
                 }
                 else
                 {
-                    value.SkipSeparator(',', ref index);
+                    value.TryExpectChar(',', ref index);
                 }
 
                 list.Children.Add(number);

@@ -19,7 +19,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         public const int LongDashDot = 56;
         public const int LongDashDotDot = 57;
 
-        private readonly StringSegmentTable<Dalronia.Xml.AttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateValueTable(new object[] {
             Solid,
             "solid",
             Dot,
@@ -47,7 +47,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         public override void Parse(NumberReader value, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext context)
         {
             int index = 0;
-            Dalronia.Xml.AttributeValue keyword = Dalronia.Xml.Css.Attributes2.CssValueParser.ReadTableValue(value, ref index, node, keywords);
+            Dalronia.Xml.Attributes.IAttributeValue keyword = Dalronia.Xml.Css.Attributes2.CssValueParser.ReadTableValue(value, ref index, node, keywords);
 
             Dalronia.Xml.Attributes.ListAttribute dashes = new Dalronia.Xml.Attributes.ListAttribute();
 
@@ -100,7 +100,7 @@ namespace Dalronia.Documents.Formatting.Attributes
                 Dalronia.Xml.Attributes.LengthAttribute length;
                 // A custom pattern ends at the first token that is not a length, and the
                 // leftover-text check below then rejects the value.
-                while (value.SkipSeparator(',', ref index))
+                while (value.TryExpectChar(',', ref index))
                 {
                     if ((length = ReadNumber(value, ref index, node)) == null)
                     {
@@ -110,7 +110,7 @@ namespace Dalronia.Documents.Formatting.Attributes
                 }
             }
 
-            if (!value.SkipSpaces(ref index))
+            if (!value.SkipWhitespace(ref index))
             {
                 node.Attributes[this] = dashes;
                 return;

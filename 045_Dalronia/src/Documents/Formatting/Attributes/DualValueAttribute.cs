@@ -2,8 +2,8 @@ using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
 using Dalronia.Publishing;
 using System.Xml;
-namespace Dalronia.Documents.Formatting.Attributes{class DualValueAttribute:AttributeValueParser{protected Dalronia.Xml.Attributes.ValueAttribute defaultValue;public DualValueAttribute():base()
+namespace Dalronia.Documents.Formatting.Attributes{class DualValueAttribute:AttributeValueParser{protected IAttributeValue defaultValue;public DualValueAttribute():base()
 {defaultValue=new Dalronia.Xml.Attributes.NumberAttribute(0d);}internal DualValueAttribute(Tag localName,Tag namespaceName):base(localName,namespaceName){defaultValue=new Dalronia.Xml.Attributes.NumberAttribute(0d);}private AttributePair ParsePair(NumberReader reader,ref int position)
-{int cachedPosition=position;ValueAttribute width=ParseNumber(reader,ref position);if(width==null){width=defaultValue;}reader.SkipChar(',',ref position);ValueAttribute height=ParseNumber(reader,ref position);if(height==null&&!reader.HasMore(ref position)){height=defaultValue;}
-else if(reader.HasMore(ref position)){position=cachedPosition;return null;}return new AttributePair(width,height);}public override void Parse(NumberReader reader,IXmlNode node,IXmlLineInfo lineInfo,Dalronia.Xml.ParseContext context)
+{int cachedPosition=position;IAttributeValue width=ParseNumber(reader,ref position);if(width==null){width=defaultValue;}reader.TryExpectChar(',',ref position);IAttributeValue height=ParseNumber(reader,ref position);if(height==null&&!reader.SkipWhitespace(ref position)){height=defaultValue;}
+else if(reader.SkipWhitespace(ref position)){position=cachedPosition;return null;}return new AttributePair(width,height);}public override void Parse(NumberReader reader,IXmlNode node,IXmlLineInfo lineInfo,Dalronia.Xml.ParseContext context)
 {int position=0;AttributePair pair=ParsePair(reader,ref position);if(pair==null){ReportUnknownValue(reader,node,lineInfo,context);return;}node.Attributes[this]=pair;}}}

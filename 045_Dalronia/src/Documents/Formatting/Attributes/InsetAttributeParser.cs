@@ -13,25 +13,25 @@ namespace Dalronia.Documents.Formatting.Attributes
 		internal InsetAttributeParser(Tag firstTag, Tag secondTag) : base(firstTag, secondTag)
 		{
 		}
-		protected override n012AAttribute DefaultValue
+		protected override IAttributeValue DefaultValue
 		{
 			get { return DefaultInsets; }
 		}
 		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			int position = 0;
-			n2588Attribute insets = new n2588Attribute();
+			MultipleAttribute insets = new MultipleAttribute();
 			// An empty slot between commas takes the default inset at the same index; any other
 			// non-number ends reading.
-			while (text.n1926(ref position))
+			while (text.SkipWhitespace(ref position))
 			{
-				n2587Attribute value;
+				LengthAttribute value;
 				if ((value = ReadNumberValue(text, ref position)) != null)
 				{
 					insets.Children.Add(value);
-					text.n2165(',', ref position);
+					text.TryExpectChar(',', ref position);
 				}
-				else if (!text.n2165(',', ref position))
+				else if (!text.TryExpectChar(',', ref position))
 				{
 					break;
 				}
@@ -52,7 +52,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 		/// The defaults are 0.254 cm on the left and right and 0.127 cm on the top and bottom, in
 		/// that order.
 		/// </summary>
-		internal static n2588Attribute DefaultInsets = new n2588Attribute(new n012AAttribute[] { new NumberAttribute(254/1000d, AttributeKind.Centimeter), new NumberAttribute(127/1000d, AttributeKind.Centimeter), new NumberAttribute(254/1000d, AttributeKind.Centimeter), new NumberAttribute(127/1000d, AttributeKind.Centimeter) });
+		internal static MultipleAttribute DefaultInsets = new MultipleAttribute(new IAttributeValue[] { new NumberAttribute(254/1000d, AttributeKind.Centimeter), new NumberAttribute(127/1000d, AttributeKind.Centimeter), new NumberAttribute(254/1000d, AttributeKind.Centimeter), new NumberAttribute(127/1000d, AttributeKind.Centimeter) });
 	}
 }
 namespace Dalronia.Documents.Formatting.Attributes
@@ -76,7 +76,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 		{
 			int position = 0;
 			int end = -1;
-			n012AAttribute color = ReadColorValue(text, ref position, ref end, node, ColorTable.Colors);
+			IAttributeValue color = ReadColorValue(text, ref position, ref end, node, ColorTable.Colors);
 			if (color != null)
 			{
 				node.Attributes[this] = color;
@@ -89,11 +89,11 @@ namespace Dalronia.Documents.Formatting.Attributes
 				NumberAttribute level = ParseNumber(text, ref position);
 				// The value must be followed directly by ')' with nothing after it; otherwise it
 				// is reported as unknown.
-				if (level != null && text[position++] == ')' && !text.n1926(ref position))
+				if (level != null && text[position++] == ')' && !text.SkipWhitespace(ref position))
 				{
 					// The level becomes a grey sRGB colour with the same value in all three
 					// channels. The original text is kept.
-					node.Attributes[this] = new n25E2Attribute(new ColorValue(SRgbColorSpace.Instance, new double[] { level.Number, level.Number, level.Number }), text.ToString());
+					node.Attributes[this] = new ColorAttribute(new ColorValue(SRgbColorSpace.Instance, new double[] { level.Number, level.Number, level.Number }), text.ToString());
 					return;
 				}
 			}
@@ -121,7 +121,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 			double number;
 			int position = 0;
 			NumberAttribute value = null;
-			if (text.n1925(ref position, out number))
+			if (text.TryParseDouble(ref position, out number))
 			{
 				// The suffix 'f' marks a 16.16 fixed value, so 65536f is 1. The suffix '%' divides
 				// by 100, so 50% is 0.5.
@@ -142,7 +142,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 			}
 			// Trailing text, or text with no number at all, is reported as unknown. An empty value
 			// stores null.
-			if (text.n1926(ref position))
+			if (text.SkipWhitespace(ref position))
 			{
 				ReportUnknownValue(text, node, lineInfo, context);
 				return;
@@ -162,7 +162,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 	/// A formula node with up to three operand attributes and a type code; operands not used by the
 	/// type may be null and are never read.
 	/// </summary>
-	internal class FormulaAttribute : n2587Attribute
+	internal class FormulaAttribute : LengthAttribute
 	{
 		public const int Value = 2;
 		public const int Sum = 3;
@@ -182,9 +182,9 @@ namespace Dalronia.Documents.Formatting.Attributes
 		public const int SumAngle = 17;
 		public const int Ellipse = 18;
 		public const int Tan = 19;
-		private readonly n2587Attribute first;
-		private readonly n2587Attribute second;
-		private readonly n2587Attribute third;
+		private readonly LengthAttribute first;
+		private readonly LengthAttribute second;
+		private readonly LengthAttribute third;
 		private readonly int type;
 		public static TagTable Names;
 		/// <summary>
@@ -196,7 +196,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 		public FormulaAttribute()
 		{
 		}
-		public FormulaAttribute(n2587Attribute first, n2587Attribute second, n2587Attribute third, int type)
+		public FormulaAttribute(LengthAttribute first, LengthAttribute second, LengthAttribute third, int type)
 		{
 			this.first = first;
 			this.second = second;
@@ -309,7 +309,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 		/// <summary>
 		/// Two formulas are equal only when the type and all three operands match.
 		/// </summary>
-		public override bool Equals(n2587Attribute other)
+		public override bool Equals(LengthAttribute other)
 		{
 			FormulaAttribute r = other as FormulaAttribute;
 			if (r == null)
@@ -328,20 +328,20 @@ namespace Dalronia.Documents.Formatting.Attributes
 	using Dalronia.Xml;
 	using Dalronia.Xml.Attributes;
 	using System;
-	internal class VmlPathAttribute : n012AAttribute, IEquatable<n012AAttribute>
+	internal class VmlPathAttribute : IAttributeValue, IEquatable<IAttributeValue>
 	{
 		private const double CurveFactor = 0.552;
-		private readonly PathBuilder<n2587Attribute> path;
+		private readonly PathBuilder<LengthAttribute> path;
 		private readonly LineOptions options;
 		public VmlPathAttribute()
 		{
 		}
-		internal VmlPathAttribute(PathBuilder<n2587Attribute> path, LineOptions options)
+		internal VmlPathAttribute(PathBuilder<LengthAttribute> path, LineOptions options)
 		{
 			this.path = path;
 			this.options = options;
 		}
-		public PathBuilder<n2587Attribute> Path
+		public PathBuilder<LengthAttribute> Path
 		{
 			get { return path; }
 		}
@@ -359,22 +359,22 @@ namespace Dalronia.Documents.Formatting.Attributes
 		/// short read; a short read of the first group of a command sets error, which makes the
 		/// whole path fail.
 		/// </summary>
-		private static bool ReadArguments(NumberReader text, ref int position , int count, n2587Attribute[] arguments , ref bool firstArgument, ref bool error)
+		private static bool ReadArguments(NumberReader text, ref int position , int count, LengthAttribute[] arguments , ref bool firstArgument, ref bool error)
 		{
-			text.n1926(ref position);
+			text.SkipWhitespace(ref position);
 			int i = 0;
 			for (; i < count; i++)
 			{
 				if ((arguments[i] = ShapeLengthAttribute.ParseSimpleLength(text, ref position)) == null)
 				{
-					if (!text.n1930(',', ref position)
+					if (!text.TryExpectChar(',', ref position)
 						&& !(Char.IsLetter(text[position]) && i == count - 1))
 						break;
 					arguments[i] = new NumberAttribute(0);
 				}
 				else
 				{
-					text.n2165(',', ref position);
+					text.TryExpectChar(',', ref position);
 				}
 			}
 			if (firstArgument && i != count )
@@ -383,23 +383,23 @@ namespace Dalronia.Documents.Formatting.Attributes
 			return i == count ? true : false;
 		}
 
-		public static n2588Attribute Parse(NumberReader text, ref int position)
+		public static MultipleAttribute Parse(NumberReader text, ref int position)
 		{
 			bool error = false;
 			int start = position;
-			n2587Attribute[] arguments = new n2587Attribute[9];
-			n2588Attribute result = new n2588Attribute();
-			PathBuilder<n2587Attribute> builder = new PathBuilder<n2587Attribute>();
-			n2587Attribute startX = new NumberAttribute(0);
-			n2587Attribute startY = new NumberAttribute(0);
-			n2587Attribute x = new NumberAttribute(0);
-			n2587Attribute y = new NumberAttribute(0);
+			LengthAttribute[] arguments = new LengthAttribute[9];
+			MultipleAttribute result = new MultipleAttribute();
+			PathBuilder<LengthAttribute> builder = new PathBuilder<LengthAttribute>();
+			LengthAttribute startX = new NumberAttribute(0);
+			LengthAttribute startY = new NumberAttribute(0);
+			LengthAttribute x = new NumberAttribute(0);
+			LengthAttribute y = new NumberAttribute(0);
 			LineOptions lineOptions = LineOptions.NoPaint;
 			int segmentCount = 0;
 			bool closed = false;
 			// Commands are single letters, some followed by a second letter. Any unknown letter
 			// makes the whole string fail, restoring position to start and returning null.
-			while (text.n1926(ref position))
+			while (text.SkipWhitespace(ref position))
 			{
 				bool firstArgument = true;
 				bool newFigure = true;
@@ -453,7 +453,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 						// 'e' ends one shape; each shape becomes its own child, and the builder
 						// and paint options restart for the next one.
 						result.Children.Add(new VmlPathAttribute(builder, lineOptions));
-						builder = new PathBuilder<n2587Attribute>();
+						builder = new PathBuilder<LengthAttribute>();
 						lineOptions = LineOptions.NoPaint;
 						break;
 					case 't':
@@ -564,8 +564,8 @@ namespace Dalronia.Documents.Formatting.Attributes
 							case 'b':
 								if (ReadArguments(text, ref position, 4, arguments, ref firstArgument, ref error) && ++segmentCount > 0)
 								{
-									n2587Attribute controlX;
-									n2587Attribute controlY;
+									LengthAttribute controlX;
+									LengthAttribute controlY;
 									// Each later 'qb' point reflects the previous control point
 									// through the current end point, as a smooth quadratic
 									// continuation.
@@ -618,20 +618,20 @@ namespace Dalronia.Documents.Formatting.Attributes
 		/// onto the ellipse. E.g. box 0,0 to 200,100 with start point 300,50 starts the arc at
 		/// 200,50.
 		/// </summary>
-		private static void AddBoxArc(n2587Attribute[] arguments, PathBuilder<n2587Attribute> builder, out n2587Attribute endX, out n2587Attribute endY, bool connect, bool clockwise, ref bool newFigure)
+		private static void AddBoxArc(LengthAttribute[] arguments, PathBuilder<LengthAttribute> builder, out LengthAttribute endX, out LengthAttribute endY, bool connect, bool clockwise, ref bool newFigure)
 		{
-			n2587Attribute width = arguments[2] - arguments[0];
-			n2587Attribute height = arguments[3] - arguments[1];
-			n2587Attribute centerX = 0.5 * (arguments[0] + arguments[2]);
-			n2587Attribute centerY = 0.5 * (arguments[1] + arguments[3]);
-			n2587Attribute startDirectionX = 2d * (arguments[4] - centerX) / width;
-			n2587Attribute startDirectionY = 2d * (arguments[5] - centerY) / height;
-			n2587Attribute endDirectionX = 2d * (arguments[6] - centerX) / width;
-			n2587Attribute endDirectionY = 2d * (arguments[7] - centerY) / height;
-			n2587Attribute startRadius = UnitMath.CreateLength(startDirectionX, startDirectionY);
-			n2587Attribute endRadius = UnitMath.CreateLength(endDirectionX, endDirectionY);
-			n2587Attribute startX = 0.5 * (startDirectionX / startRadius) * width + centerX;
-			n2587Attribute startY = 0.5 * (startDirectionY / startRadius) * height + centerY;
+			LengthAttribute width = arguments[2] - arguments[0];
+			LengthAttribute height = arguments[3] - arguments[1];
+			LengthAttribute centerX = 0.5 * (arguments[0] + arguments[2]);
+			LengthAttribute centerY = 0.5 * (arguments[1] + arguments[3]);
+			LengthAttribute startDirectionX = 2d * (arguments[4] - centerX) / width;
+			LengthAttribute startDirectionY = 2d * (arguments[5] - centerY) / height;
+			LengthAttribute endDirectionX = 2d * (arguments[6] - centerX) / width;
+			LengthAttribute endDirectionY = 2d * (arguments[7] - centerY) / height;
+			LengthAttribute startRadius = UnitMath.CreateLength(startDirectionX, startDirectionY);
+			LengthAttribute endRadius = UnitMath.CreateLength(endDirectionX, endDirectionY);
+			LengthAttribute startX = 0.5 * (startDirectionX / startRadius) * width + centerX;
+			LengthAttribute startY = 0.5 * (startDirectionY / startRadius) * height + centerY;
 			// A line to the start point is drawn when connect is set, or after an earlier arc in
 			// the same command; otherwise the pen moves there.
 			if (!connect && newFigure)
@@ -647,18 +647,18 @@ namespace Dalronia.Documents.Formatting.Attributes
 			endY = 0.5 * (endDirectionY / endRadius) * height + centerY;
 			newFigure = false;
 		}
-		private static void AddAngleArc(n2587Attribute[] arguments, PathBuilder<n2587Attribute> builder, out n2587Attribute endX, out n2587Attribute endY, bool connect, ref bool newFigure)
+		private static void AddAngleArc(LengthAttribute[] arguments, PathBuilder<LengthAttribute> builder, out LengthAttribute endX, out LengthAttribute endY, bool connect, ref bool newFigure)
 		{
-			n2587Attribute centerX = arguments[0];
-			n2587Attribute centerY = arguments[1];
-			n2587Attribute width = arguments[2];
-			n2587Attribute height = arguments[3];
+			LengthAttribute centerX = arguments[0];
+			LengthAttribute centerY = arguments[1];
+			LengthAttribute width = arguments[2];
+			LengthAttribute height = arguments[3];
 			// Angles arrive in 1/65536 units and are negated, flipping their direction. The end
 			// angle is start plus sweep.
-			n2587Attribute startAngle = -1d / 65536 * arguments[4];
-			n2587Attribute endAngle = -1d / 65536 * arguments[5] + startAngle;
-			n2587Attribute startX = centerX + 0.5 * UnitMath.Cos(startAngle) * width;
-			n2587Attribute startY = 0.5 * UnitMath.Sin(startAngle) * height + centerY;
+			LengthAttribute startAngle = -1d / 65536 * arguments[4];
+			LengthAttribute endAngle = -1d / 65536 * arguments[5] + startAngle;
+			LengthAttribute startX = centerX + 0.5 * UnitMath.Cos(startAngle) * width;
+			LengthAttribute startY = 0.5 * UnitMath.Sin(startAngle) * height + centerY;
 			if (!connect && newFigure)
 			{
 				builder.MoveTo2(startX, startY);
@@ -677,20 +677,20 @@ namespace Dalronia.Documents.Formatting.Attributes
 		/// along each axis, close to the usual circle approximation. Successive points alternate
 		/// between horizontal-first and vertical-first tangents.
 		/// </summary>
-		private static void AddQuarterEllipse(n2587Attribute[] arguments, PathBuilder<n2587Attribute> builder, ref n2587Attribute x, ref n2587Attribute y, ref bool horizontalFirst)
+		private static void AddQuarterEllipse(LengthAttribute[] arguments, PathBuilder<LengthAttribute> builder, ref LengthAttribute x, ref LengthAttribute y, ref bool horizontalFirst)
 		{
-			n2587Attribute targetX = arguments[0];
-			n2587Attribute targetY = arguments[1];
+			LengthAttribute targetX = arguments[0];
+			LengthAttribute targetY = arguments[1];
 			if (horizontalFirst)
 			{
-				n2587Attribute deltaX = targetX - x;
-				n2587Attribute deltaY = y - targetY;
+				LengthAttribute deltaX = targetX - x;
+				LengthAttribute deltaY = y - targetY;
 				builder.CubicCurveTo2(x + CurveFactor * deltaX, y, targetX, targetY + CurveFactor * deltaY, x = targetX, y = targetY);
 			}
 			else
 			{
-				n2587Attribute deltaX = x - targetX;
-				n2587Attribute deltaY = targetY - y;
+				LengthAttribute deltaX = x - targetX;
+				LengthAttribute deltaY = targetY - y;
 				builder.CubicCurveTo2(x, y + CurveFactor * deltaY, targetX + CurveFactor * deltaX, targetY, x = targetX, y = targetY);
 			}
 			horizontalFirst = !horizontalFirst;
@@ -700,7 +700,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 			builder.Append(string.Concat("vml:v", options));
 			if (path != null)
 			{
-				foreach (IPathBuilder<n2587Attribute> command in path.Commands)
+				foreach (IPathBuilder<LengthAttribute> command in path.Commands)
 				{
 					builder.Append(command.ToString());
 				}
@@ -734,7 +734,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 			}
 			// The comma between the numbers is optional. On failure the position goes back to
 			// where the pair began.
-			text.n2165(',', ref position);
+			text.TryExpectChar(',', ref position);
 			NumberAttribute second = ParseNumber(text, ref position);
 			if (second == null)
 			{

@@ -12,7 +12,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         public const int AtMost = 1;
         public const int Ignore = 2;
 
-        private readonly StringSegmentTable<Dalronia.Xml.AttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {
             AtLeast,
             "atLeast",
             AtMost,

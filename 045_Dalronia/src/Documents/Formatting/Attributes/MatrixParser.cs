@@ -30,7 +30,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 
             while (count < 6)
             {
-                if (trimmed.TryReadDouble(ref position, out number))
+                if (trimmed.TryParseDouble(ref position, out number))
                 {
                     // trimmed[position] is read right after a number, including one at the very
                     // end of the text.
@@ -61,12 +61,12 @@ namespace Dalronia.Documents.Formatting.Attributes
                 {
                     break;
                 }
-                trimmed.SkipSeparator(',', ref position);
+                trimmed.TryExpectChar(',', ref position);
                 count = matrix.Children.Count;
             }
 
             // Text left over after six values, or an unparsable token, rejects the whole matrix.
-            if (trimmed.SkipSpaces(ref position))
+            if (trimmed.SkipWhitespace(ref position))
             {
                 ReportUnknownValue(value, node, lineInfo, context);
                 return;

@@ -26,7 +26,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 
             Dalronia.Xml.Attributes.ListAttribute pairs = new Dalronia.Xml.Attributes.ListAttribute();
 
-            while (value.SkipSeparator(',', ref index))
+            while (value.TryExpectChar(',', ref index))
             {
                 position = ParseNumber(value, ref index);
                 if (position == null)
@@ -44,11 +44,11 @@ namespace Dalronia.Documents.Formatting.Attributes
                 }
                 pairs.Children.Add(color);
 
-                value.SkipSeparator(';', ref index);
+                value.TryExpectChar(';', ref index);
             }
 
             // The result is stored only when nothing but spaces remains after the last pair.
-            if (!value.SkipSpaces(ref index))
+            if (!value.SkipWhitespace(ref index))
             {
                 node.Attributes[this] = pairs;
                 return;

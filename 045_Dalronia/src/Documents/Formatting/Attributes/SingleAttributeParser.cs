@@ -23,7 +23,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         {
             int index = 0,
                 start = -1;
-            Dalronia.Xml.AttributeValue color = ReadColorValue(value, ref index, ref start, node, Dalronia.Xml.Css.ColorTable.Colors);
+            Dalronia.Xml.Attributes.IAttributeValue color = ReadColorValue(value, ref index, ref start, node, Dalronia.Xml.Css.ColorTable.Colors);
             if (color != null)
             {
                 node.Attributes[this] = color;

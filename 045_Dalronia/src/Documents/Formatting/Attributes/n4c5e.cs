@@ -34,7 +34,7 @@ namespace Dalronia.Documents.Formatting.Attributes
                 position = pos;
                 return null;
             }
-            reader.n2165(',', ref position);
+            reader.TryExpectChar(',', ref position);
             var y = ParseNumber(reader, ref position);
             if (y == null)
             {
@@ -51,10 +51,10 @@ namespace Dalronia.Documents.Formatting.Attributes
             // The whole attribute text is scanned from the start, one pair per loop pass.
             int pos = 0;
             AttributePair point;
-            var p = new n2588Attribute();
+            var p = new MultipleAttribute();
             // The loop runs while the separator call returns true and stops at the first pair that
             // fails to parse. Pairs read before that point are kept.
-            while (reader.n2165(',', ref pos))
+            while (reader.TryExpectChar(',', ref pos))
             {
                 if ((point = ParsePair(reader, ref pos)) == null)
                     break;
@@ -92,7 +92,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         public const int TopCenterBaseline = 10;
         public const int BottomCenterBaseline = 11;
 
-        private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
             Top, "top",
             Middle, "middle",
             Bottom, "bottom",
@@ -127,7 +127,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         public const int Tightening = 2;
         public const int Tracking = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable(new object[] {
             Tightening, "tightening",
             Tracking, "tracking" });
 
@@ -149,7 +149,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 
 namespace Dalronia.Documents.Formatting.Attributes
 {
-    internal class ShapeLengthAttribute : n2587Attribute
+    internal class ShapeLengthAttribute : LengthAttribute
     {
         public const int IndexRef = 1;
         public const int EmuHeight = 2;
@@ -313,7 +313,7 @@ namespace Dalronia.Documents.Formatting.Attributes
             }
         }
 
-        private static n2587Attribute ParseIndexRef(NumberReader reader, ref int position)
+        private static LengthAttribute ParseIndexRef(NumberReader reader, ref int position)
         {
             // On "#" with no integer after it, the position steps back over the "#", so later
             // parsers see the original character.
@@ -321,7 +321,7 @@ namespace Dalronia.Documents.Formatting.Attributes
             {
                 position++;
                 int res;
-                if (reader.n193D(ref position, out res))
+                if (reader.TryParseInt(ref position, out res))
                     return new ShapeLengthAttribute(IndexRef, res);
                 else
                     position--;
@@ -329,14 +329,14 @@ namespace Dalronia.Documents.Formatting.Attributes
             return null;
         }
 
-        private static n2587Attribute ParseGuideRef(NumberReader reader, ref int position)
+        private static LengthAttribute ParseGuideRef(NumberReader reader, ref int position)
         {
             // Same rollback as the index form, for "@".
             if (reader[position] == '@')
             {
                 position++;
                 int res;
-                if (reader.n193D(ref position, out res))
+                if (reader.TryParseInt(ref position, out res))
                     return new ShapeLengthAttribute(GuideRef, res);
                 else
                     position--;
@@ -349,10 +349,10 @@ namespace Dalronia.Documents.Formatting.Attributes
         /// is advanced even when the word is not in the table, so callers that must retry restore
         /// the position themselves.
         /// </summary>
-        private static n2587Attribute ParseKeyword(NumberReader reader, ref int position, TagTable table, int index)
+        private static LengthAttribute ParseKeyword(NumberReader reader, ref int position, TagTable table, int index)
         {
             int len;
-            var buf = new System.Text.StringBuilder(reader.ToString(position, len = reader.n1927(position)));
+            var buf = new System.Text.StringBuilder(reader.ToString(position, len = reader.CountIdentifierChars(position)));
             if (buf != null)
             {
                 position += len;
@@ -363,15 +363,15 @@ namespace Dalronia.Documents.Formatting.Attributes
             return null;
         }
 
-        internal static n2587Attribute ParseLength(NumberReader reader, ref int position)
+        internal static LengthAttribute ParseLength(NumberReader reader, ref int position)
         {
-            reader.n1926(ref position);
+            reader.SkipWhitespace(ref position);
 
             double value;
-            if (reader.n1925(ref position, out value))
+            if (reader.TryParseDouble(ref position, out value))
                 return new NumberAttribute(value);
 
-            n2587Attribute a;
+            LengthAttribute a;
             if ((a = ParseIndexRef(reader, ref position)) != null)
                 return a;
 
@@ -388,15 +388,15 @@ namespace Dalronia.Documents.Formatting.Attributes
         /// Only a plain number or a guide reference is accepted. Adjustments and keywords are not
         /// allowed here.
         /// </summary>
-        internal static n2587Attribute ParseSimpleLength(NumberReader reader, ref int position)
+        internal static LengthAttribute ParseSimpleLength(NumberReader reader, ref int position)
         {
-            reader.n1926(ref position);
+            reader.SkipWhitespace(ref position);
 
             double value;
-            if (reader.n1925(ref position, out value))
+            if (reader.TryParseDouble(ref position, out value))
                 return new NumberAttribute(value);
 
-            n2587Attribute a;
+            LengthAttribute a;
             if ((a = ParseGuideRef(reader, ref position)) != null)
                 return a;
 
@@ -407,15 +407,15 @@ namespace Dalronia.Documents.Formatting.Attributes
         /// Like ParseLength, but uses the corner keywords. The given index records whether this is
         /// the x (0) or y (1) half.
         /// </summary>
-        private static n2587Attribute ParseCornerLength(NumberReader reader, ref int position, int index)
+        private static LengthAttribute ParseCornerLength(NumberReader reader, ref int position, int index)
         {
-            reader.n1926(ref position);
+            reader.SkipWhitespace(ref position);
 
             double value;
-            if (reader.n1925(ref position, out value))
+            if (reader.TryParseDouble(ref position, out value))
                 return new NumberAttribute(value);
 
-            n2587Attribute a;
+            LengthAttribute a;
             if ((a = ParseIndexRef(reader, ref position)) != null)
                 return a;
 
@@ -433,12 +433,12 @@ namespace Dalronia.Documents.Formatting.Attributes
         {
             // Saved start. Any failure returns null with the position restored.
             int len = position;
-            n2587Attribute a;
-            n2587Attribute d = null;
+            LengthAttribute a;
+            LengthAttribute d = null;
             a = ParseCornerLength(reader, ref position, 0);
             if (a != null)
             {
-                if (reader.n2165(',', ref position))
+                if (reader.TryExpectChar(',', ref position))
                     d = ParseCornerLength(reader, ref position, 1);
                 // If a corner keyword has no second half, the same keyword is reused for y. For
                 // example, "center" alone becomes center/index 0 and center/index 1. A lone number
@@ -457,7 +457,7 @@ namespace Dalronia.Documents.Formatting.Attributes
             return null;
         }
 
-        public override bool Equals(n2587Attribute other)
+        public override bool Equals(LengthAttribute other)
         {
             var length = other as ShapeLengthAttribute;
             // Both the kind and the index must match, so "#1" and "@1" are different.
@@ -469,16 +469,16 @@ namespace Dalronia.Documents.Formatting.Attributes
     /// Two lengths, one per axis. The Resolve methods choose the axis, and the values are read as
     /// percent-based lengths.
     /// </summary>
-    internal class AttributePair : n012AAttribute, IEquatable<n012AAttribute>
+    internal class AttributePair : IAttributeValue, IEquatable<IAttributeValue>
     {
-        public readonly n2587Attribute X;
-        public readonly n2587Attribute Y;
+        public readonly LengthAttribute X;
+        public readonly LengthAttribute Y;
 
         public AttributePair()
         {
         }
 
-        public AttributePair(n2587Attribute x, n2587Attribute y)
+        public AttributePair(LengthAttribute x, LengthAttribute y)
         {
             X = x;
             Y = y;
@@ -519,7 +519,7 @@ namespace Dalronia.Documents.Formatting.Attributes
             builder.Append(Y.ToString());
         }
 
-        public bool Equals(n012AAttribute value)
+        public bool Equals(IAttributeValue value)
         {
             var other = value as AttributePair;
             if (other == null)

@@ -47,9 +47,9 @@ namespace Dalronia.Formatting.Layout.Nodes {
             }
         }
 
-        public void ValidateAttribute(AttributeValue attribute, AttributeDefinition definition, IXmlNode node) { }
+        public void ValidateAttribute(IAttributeValue attribute, AttributeDefinition definition, IXmlNode node) { }
 
-        public void ResetAttribute(AttributeValue attribute, AttributeDefinition definition, IXmlNode node) { }
+        public void ResetAttribute(IAttributeValue attribute, AttributeDefinition definition, IXmlNode node) { }
 
         protected FormattingNode FindPageAncestor() {
             FormattingNode srcRect = (FormattingNode) Parent;

@@ -152,7 +152,7 @@ namespace Dalronia.OpenXml.Docx.Formatting
             }
             public Stream BuildPackageStream() {
                 MemoryStream ms = new MemoryStream();
-                Core.Packaging.PackageWriter w = new Core.Packaging.PackageWriter(ms);
+                App.Packaging.Writing.PackageWriter w = new App.Packaging.Writing.PackageWriter(ms);
                 foreach (KeyValuePair<string, MemoryStream> r in partStreams) {
                     // Stored paths start with a slash; the slash is removed before the path
                     // becomes a part name.

@@ -13,6 +13,7 @@ using Dalronia.Publisher.Output.Graphics;
 using Dalronia.Text;
 using Dalronia.Xml;
 using Font = Dalronia.Fonts.Font;
+using ColorSpaceKind = Dalronia.Drawing.Colors.ColorSpaceKind;
 
 #endregion //Using Directives
 

@@ -14,6 +14,7 @@ namespace Dalronia.Publisher.Output.SVG
     using System.IO;
     using System.Text;
     using System.Xml;
+    using ColorSpaceKind = Dalronia.Drawing.Colors.ColorSpaceKind;
 
     /// <summary>
     /// Writes pages as SVG. The page matrix flips the y axis, so page coordinates, which grow

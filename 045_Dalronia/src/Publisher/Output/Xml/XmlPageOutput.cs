@@ -13,6 +13,7 @@ using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Configuration;
 using Dalronia.Publisher.Output.Graphics;
 using Dalronia.Text;
+using ColorSpaceKind = Dalronia.Drawing.Colors.ColorSpaceKind;
 
 namespace Dalronia.Publisher.Output.Xml
 {

@@ -262,7 +262,7 @@ namespace Dalronia.Publishing.Expressions.Operators
         protected static IExpressionNode ReadNumber(NumberReader input, ref int index, TableLayout layout, EvaluationContext context)
         {
             double value;
-            if (input.TryReadNumber(ref index, out value))
+            if (input.TryParseDouble(ref index, out value))
             {
                 // In HasRightRule mode numbers are typed Literal rather than Number.
                 return new ConstantNode(new CellValue(layout.HasRightRule ? CellType.Literal : CellType.Number, value), context);
@@ -489,10 +489,10 @@ namespace Dalronia.Publishing.Expressions.Operators
                 while (input.SkipWhitespace(ref index) && (expression = ParseExpression(input, ref index, layout, format, context, 0, true, false, true)) != null)
                 {
                     list.Add(expression);
-                    if (!input.SkipChar(',', ref index))
+                    if (!input.TryExpectChar(',', ref index))
                         break;
 
-                    while (input.SkipChar(',', ref index))
+                    while (input.TryExpectChar(',', ref index))
                     {
                         list.Add(new ConstantNode(new CellValue(CellType.Empty, 0), context));
                     }

@@ -12,7 +12,7 @@ namespace Dalronia.Xml.Alignment.Attributes
 		/// <summary>
 		/// .Set of available table named values
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> namedValues =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> namedValues =
 			AttributeDefinition.CreateValueTable
 			(
 				1, "false",
@@ -41,14 +41,14 @@ namespace Dalronia.Xml.Alignment.Attributes
 		/// Accepts a list of false and true keywords. If the list does not match, or anything
 		/// follows it, the value is reported as unknown and nothing is stored.
 		/// </summary>
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext parseContext)
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext parseContext)
 		{
 			int position = 0;
-			Dalronia.Xml.Attributes.n2588Attribute foundedAttribute = ReadAttributeList(buffer, ref position, node, namedValues);
+			Dalronia.Xml.Attributes.MultipleAttribute foundedAttribute = ReadAttributeList(buffer, ref position, node, namedValues);
 
 			if (foundedAttribute != null)
 			{
-				if (!buffer.n1926(ref position))
+				if (!buffer.SkipWhitespace(ref position))
 				{
 					node.Attributes[this] = foundedAttribute;
 

@@ -30,11 +30,11 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <param name="node">Контекст.</param>
         /// <param name="lineInfo">За каким XML-элементом следует.</param>
         /// <param name="context">Описание атрибута.</param>
-        public override void Parse(ParseBuffer values, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader values, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
         {
             int position = 0;
             // Numbers are gathered here and stored only if the whole input passes the check below.
-            n2588Attribute value = new n2588Attribute(10);
+            MultipleAttribute value = new MultipleAttribute(10);
             while (position < values.Length)
             {
                 // Цикл по всем значениям сложного параметра.
@@ -50,7 +50,7 @@ namespace Dalronia.Xml.Alignment.Attributes
             }
             // With empty input the loop never runs and position stays 0, so the result depends
             // only on n1926 at the start.
-            if (values.n1926(ref position))
+            if (values.SkipWhitespace(ref position))
             {
                 // Параметр есть, но значение сложное.
                 ReportUnknownValue(values, node, lineInfo, context);

@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// Таблица имен параметра.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> valueTable =
+        private readonly StringSegmentTable<IAttributeValue> valueTable =
             AttributeDefinition.CreateValueTable(Left, "left", Right,
                                                  "right",
                                                  LeftOverlap, "leftoverlap",
@@ -49,7 +49,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <param name="node">Контекст.</param>
         /// <param name="lineInfo">За каким XML-элементом следует.</param>
         /// <param name="context">Описание атрибута.</param>
-        public override void Parse(ParseBuffer values, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader values, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
         {
             // Keywords are matched against the table below. A value that is not in the table, such
             // as "center", fails here and is reported as unknown.
@@ -62,7 +62,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// Значение по умолчанию.
         /// </summary>
-        protected override n012AAttribute DefaultValue
+        protected override IAttributeValue DefaultValue
         {
             // The default is found by its keyword string, so it must match the "left" entry in the
             // table. Renaming the keyword without changing this string breaks the default.

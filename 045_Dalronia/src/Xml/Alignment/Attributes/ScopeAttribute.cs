@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// Таблица имен параметра.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> valueTable =
+        private readonly StringSegmentTable<IAttributeValue> valueTable =
             AttributeDefinition.CreateValueTable(Local, "local", Global,
                                                  "global");
 
@@ -45,7 +45,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <param name="node">Контекст.</param>
         /// <param name="lineInfo">За каким XML-элементом следует.</param>
         /// <param name="context">Описание атрибута.</param>
-        public override void Parse(ParseBuffer values, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader values, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
         {
             // TryParseKeyword is given the node and does the lookup and store itself. Here only a
             // failed lookup is handled. This class does not override DefaultValue, unlike the two

@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// Only "auto" is registered, under code 2, matching Auto. No entry exists for NamedSpace
         /// or Fit, so those words are reported as unknown.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           2, "auto");
 
         public AutoFitAttribute()
@@ -32,7 +32,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // A number is tried before the keyword table, so numeric text never reaches the table
             // and is never reported as an unknown keyword.
@@ -44,7 +44,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is the "auto" entry from the table, so it carries code 2.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["auto"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
     }
 
     internal class SpacingAttribute : CssValueParser
@@ -52,7 +52,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default spacing is the integer 10.
         /// </summary>
-        private readonly ValueAttribute defaultValue = new IntegerAttribute(10);
+        private readonly IAttributeValue defaultValue = new IntegerAttribute(10);
 
         public SpacingAttribute()
         {
@@ -63,14 +63,14 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // Only integers are accepted; keywords and units are reported as unknown.
             if (!base.TryParseInteger(buffer, node))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class BooleanAttribute : CssValueParser
@@ -82,7 +82,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// The codes must match False and True above, because callers compare parsed values against
         /// those constants.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "false",
           2, "true");
 
@@ -94,7 +94,7 @@ namespace Dalronia.Xml.Alignment.Attributes
             : base(Tag, parentTag)
         {
         }
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -103,7 +103,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// A missing attribute reads as "false", code 1.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["false"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["false"]; } }
     }
 
     internal class OpenClosedAttribute : CssValueParser
@@ -117,7 +117,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// The codes 1 to 4 mirror the constants above. The hyphenated forms are separate keywords,
         /// so "open-closed" is not read as two words.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "open",
           2, "closed",
           3, "open-closed",
@@ -132,7 +132,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -141,7 +141,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "closed", code 2.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["closed"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["closed"]; } }
     }
 
     internal class HorizontalAlignAttribute : CssValueParser
@@ -153,7 +153,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The codes must stay in step with Center, Left and Right above.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "center",
           2, "left",
           3, "right");
@@ -163,7 +163,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -172,7 +172,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "center", code 1.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["center"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["center"]; } }
     }
 
     internal class HorizontalAlignListAttribute : CssValueParser
@@ -181,7 +181,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Left = 2;
         public const int Right = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "center",
           2, "left",
           3, "right");
@@ -195,7 +195,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             int position = 0;
 
@@ -214,7 +214,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is a single "center" keyword, not a list.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["center"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["center"]; } }
     }
 
     internal class BorderStyleAttribute : CssValueParser
@@ -223,7 +223,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Solid = 2;
         public const int Dashed = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "none",
           2, "solid",
           3, "dashed");
@@ -237,7 +237,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             int position = 0;
 
@@ -253,14 +253,14 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "none", code 1.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["none"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["none"]; } }
     }
 
     internal class SpaceListAttribute : CssValueParser
     {
         public const int NamedSpace = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(1, "namedspace");
 
         /// <summary>
         /// The default is 0.8em, built as one number rather than a list.
@@ -276,7 +276,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             int i = 0;
             // The capacity of 10 is only an initial size; the loop can add more items.
@@ -287,7 +287,7 @@ namespace Dalronia.Xml.Alignment.Attributes
             // position, so a token that parses as a number never reaches the table.
             while (i < buffer.Length)
             {
-                ValueAttribute value = ParseNumber(buffer, ref i) ??
+                IAttributeValue value = ParseNumber(buffer, ref i) ??
                   CssValueParser.ReadTableValue(buffer, ref i, node, values);
 
                 if (value == null)
@@ -305,7 +305,7 @@ namespace Dalronia.Xml.Alignment.Attributes
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class SingleLengthAttribute : CssValueParser
@@ -313,21 +313,21 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default length is the integer 1.
         /// </summary>
-        private readonly ValueAttribute defaultValue = new IntegerAttribute(1);
+        private readonly IAttributeValue defaultValue = new IntegerAttribute(1);
 
         internal SingleLengthAttribute(Tag Tag, Tag parentTag)
             : base(Tag, parentTag)
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // Only an integer is accepted here; a value with a unit is reported as unknown.
             if (!TryParseInteger(buffer, node))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class SizeListAttribute : CssValueParser
@@ -336,7 +336,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Auto = 2;
         public const int Fit = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "namedspace",
           2, "auto",
           3, "fit");
@@ -350,7 +350,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             int i = 0;
             Xml.Attributes.ListAttribute result = new Xml.Attributes.ListAttribute(10);
@@ -359,7 +359,7 @@ namespace Dalronia.Xml.Alignment.Attributes
             // as a keyword, and it stops at the first failure.
             while (i < buffer.Length)
             {
-                ValueAttribute value = ParseNumber(buffer, ref i) ??
+                IAttributeValue value = ParseNumber(buffer, ref i) ??
                   CssValueParser.ReadTableValue(buffer, ref i, node, values);
 
                 if (value == null)
@@ -379,7 +379,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is the "auto" keyword, code 2.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["auto"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
     }
 
     internal class DisplayStyleAttribute : CssValueParser
@@ -387,7 +387,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Block = 1;
         public const int Inline = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "block",
           2, "inline");
 
@@ -400,7 +400,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -409,7 +409,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "inline", code 2.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["inline"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["inline"]; } }
     }
 
     internal class InheritedBooleanAttribute : CssValueParser
@@ -417,7 +417,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int False = 1;
         public const int True = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "false",
           2, "true");
 
@@ -430,7 +430,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -456,14 +456,14 @@ namespace Dalronia.Xml.Alignment.Attributes
             this.defaultValue = defaultValue;
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // Only unitless numbers are accepted.
             if (!base.TryParseUnitless(buffer, node))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class SideAttribute : CssValueParser
@@ -471,7 +471,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Left = 1;
         public const int Right = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "left",
           2, "right");
 
@@ -484,7 +484,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -493,7 +493,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "left", code 1.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["left"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["left"]; } }
     }
 
     internal class OperatorFormAttribute : CssValueParser
@@ -502,7 +502,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Infix = 2;
         public const int Postfix = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "prefix",
           2, "infix",
           2, "postfix");
@@ -516,7 +516,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -529,7 +529,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Solid = 2;
         public const int Dashed = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "none",
           2, "solid",
           3, "dashed");
@@ -543,7 +543,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // Only a single keyword is accepted here, unlike the list-valued border style.
             if (!TryParseKeyword(buffer, node, values))
@@ -553,7 +553,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "none", code 1.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["none"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["none"]; } }
     }
 
     internal class LengthPairAttribute : CssValueParser
@@ -562,7 +562,7 @@ namespace Dalronia.Xml.Alignment.Attributes
 
         private readonly Xml.Attributes.ListAttribute defaultValue;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(1, "namedspace");
         public LengthPairAttribute()
         {
         }
@@ -578,7 +578,7 @@ namespace Dalronia.Xml.Alignment.Attributes
             defaultValue.Children.Add(new Xml.Attributes.NumberAttribute(.5, Xml.Attributes.AttributeKind.Em));
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             int i = 0;
             Xml.Attributes.ListAttribute result = new Xml.Attributes.ListAttribute(2);
@@ -587,7 +587,7 @@ namespace Dalronia.Xml.Alignment.Attributes
             // keyword. If either item fails, the value is reported at once and nothing is stored.
             for (int j = 0; j < 2; j++)
             {
-                ValueAttribute value = ParseNumber(buffer, ref i) ??
+                IAttributeValue value = ParseNumber(buffer, ref i) ??
                   CssValueParser.ReadTableValue(buffer, ref i, node, values);
 
                 if (value == null)
@@ -607,7 +607,7 @@ namespace Dalronia.Xml.Alignment.Attributes
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class AlignmentWithPointAttribute : CssValueParser
@@ -617,7 +617,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Center = 3;
         public const int DecimalPoint = 4;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "left",
           2, "right",
           3, "center",
@@ -632,7 +632,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // Only one keyword is accepted; the grouped form in braces is handled by the grouped
             // alignment attribute.
@@ -643,7 +643,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "left", code 1.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["left"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["left"]; } }
     }
 
     internal class GroupedAlignmentAttribute : CssValueParser
@@ -653,7 +653,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Center = 3;
         public const int DecimalPoint = 4;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "left",
           2, "right",
           3, "center",
@@ -674,7 +674,7 @@ namespace Dalronia.Xml.Alignment.Attributes
             defaultValue.Children.Add(values["left"]);
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             int i = 0; buffer.SkipWhitespace(ref i);
 
@@ -712,7 +712,7 @@ namespace Dalronia.Xml.Alignment.Attributes
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class SpacingValueAttribute : CssValueParser
@@ -732,13 +732,13 @@ namespace Dalronia.Xml.Alignment.Attributes
             this.defaultValue = defaultValue;
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseInteger(buffer, node))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class LineBreakAttribute : CssValueParser
@@ -758,7 +758,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The codes 1 to 6 mirror the constants above and are passed as one array.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(new object[] {
           1, "auto",
           2, "newline",
           3, "indentingnewline",
@@ -775,7 +775,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -784,7 +784,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "auto", code 1.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["auto"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
     }
 
     internal class LineThicknessAttribute : CssValueParser
@@ -798,7 +798,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// </summary>
         private Xml.Attributes.NumberAttribute defaultValue = new Xml.Attributes.NumberAttribute(1.0, Xml.Attributes.AttributeKind.Percent);
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "thin",
           2, "medium",
           3, "thick");
@@ -808,7 +808,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             int i = 0;
             Xml.Attributes.NumberAttribute result = ParseNumber(buffer, ref i);
@@ -821,14 +821,14 @@ namespace Dalronia.Xml.Alignment.Attributes
                     ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class NamedSpaceAttribute : CssValueParser
     {
         public const int NamedSpace = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(1, "namedspace");
 
         public NamedSpaceAttribute()
         {
@@ -839,7 +839,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // A number is tried first; "namedspace" is the only keyword accepted.
             if (!base.TryParseNumber(buffer, node))
@@ -854,7 +854,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Normal = 2;
         public const int Big = 3;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "small",
           2, "normal",
           3, "big");
@@ -868,7 +868,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // A number is tried before the keywords "small", "normal" and "big".
             if (!base.TryParseNumber(buffer, node))
@@ -898,7 +898,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// The codes 1 to 14 must mirror the constants above; the multi-word variants are single
         /// hyphenated keywords.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(new object[] {
           1, "normal",
           2, "bold",
           3, "italic",
@@ -923,13 +923,13 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return values["false"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["false"]; } }
     }
 
     internal class InfinityAttribute : CssValueParser
@@ -937,7 +937,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int NamedSpace = 1;
         public const int Infinity = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "namedspace",
           1, "infinity");
 
@@ -950,7 +950,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // A number is tried first, then the keyword table.
             if (!TryParseNumber(buffer, node))
@@ -958,14 +958,14 @@ namespace Dalronia.Xml.Alignment.Attributes
                     ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return values["infinity"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["infinity"]; } }
     }
 
     internal class ScriptSizeMultiplierAttribute : CssValueParser
     {
         public const int NamedSpace = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(1, "namedspace");
 
         private readonly Xml.Attributes.NumberAttribute defaultValue;
 
@@ -980,21 +980,21 @@ namespace Dalronia.Xml.Alignment.Attributes
             defaultValue = new Xml.Attributes.NumberAttribute(.8, Xml.Attributes.AttributeKind.Em);
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!base.TryParseNumber(buffer, node))
                 if (!TryParseKeyword(buffer, node, values))
                     ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class NamedSpaceOnlyAttribute : CssValueParser
     {
         public const int NamedSpace = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "namedspace");
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(1, "namedspace");
 
         public NamedSpaceOnlyAttribute()
         {
@@ -1005,7 +1005,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // A number is tried first; only "namedspace" is accepted as a keyword.
             if (!base.TryParseNumber(buffer, node))
@@ -1018,7 +1018,7 @@ namespace Dalronia.Xml.Alignment.Attributes
     {
         public const int Nary = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(1, "nary");
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(1, "nary");
 
         public NaryAttribute()
         {
@@ -1029,7 +1029,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // An integer is tried before the "nary" keyword, so a value with a unit such as "2em"
             // is reported as unknown.
@@ -1056,14 +1056,14 @@ namespace Dalronia.Xml.Alignment.Attributes
             this.defaultValue = defaultValue;
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // Only numbers are accepted; keywords are reported as unknown.
             if (!base.TryParseNumber(buffer, node))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
     }
 
     internal class FunctionModelAttribute : CssValueParser
@@ -1072,7 +1072,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Infix = 1;
         public const int FunctionModel = 1;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "prefix",
           1, "infix",
           1, "function-model");
@@ -1086,13 +1086,13 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override ValueAttribute DefaultValue { get { return values["function-model"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["function-model"]; } }
     }
 
     internal class OrderingAttribute : CssValueParser
@@ -1100,7 +1100,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         public const int Lexicographic = 1;
         public const int Numeric = 2;
 
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
           1, "lexicographic",
           2, "numeric");
 
@@ -1113,7 +1113,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -1122,7 +1122,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "numeric", code 2.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["numeric"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["numeric"]; } }
     }
 
     internal class VerticalAlignAttribute2 : CssValueParser
@@ -1136,7 +1136,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The codes 1 to 5 mirror Top through Axis above.
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<ValueAttribute> values = AttributeDefinition.CreateValueTable(new object[] {
+        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(new object[] {
           1, "top",
           2, "bottom",
           3, "center",
@@ -1148,7 +1148,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(buffer, node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -1157,6 +1157,6 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// The default is "baseline", code 4.
         /// </summary>
-        protected override ValueAttribute DefaultValue { get { return values["baseline"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["baseline"]; } }
     }
 }

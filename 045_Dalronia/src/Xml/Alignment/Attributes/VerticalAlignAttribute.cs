@@ -18,7 +18,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// .Set of available table named values
         /// </summary>
-        private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> namedValues =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> namedValues =
             AttributeDefinition.CreateValueTable
             (
                 new object[]
@@ -49,7 +49,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// .default attribute value
         /// </summary>
-        protected override n012AAttribute DefaultValue
+        protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue
         {
             get
             {
@@ -58,10 +58,10 @@ namespace Dalronia.Xml.Alignment.Attributes
             }
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext parseContext)
+        public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext parseContext)
         {
             int position = 0;
-            n012AAttribute foundedAttribute = Dalronia.Xml.Css.Attributes2.CssValueParser.ReadTableValue(buffer, ref position, node, namedValues);
+            Dalronia.Xml.Attributes.IAttributeValue foundedAttribute = Dalronia.Xml.Css.Attributes2.CssValueParser.ReadTableValue(buffer, ref position, node, namedValues);
 
             if (foundedAttribute == null) {
                 ReportUnknownValue(buffer, node, lineInfo, parseContext);
@@ -71,17 +71,17 @@ namespace Dalronia.Xml.Alignment.Attributes
 
             // A keyword on its own is stored as a single value. Only a second item turns it into a
             // group.
-            if (!buffer.n1926(ref position)) {
+            if (!buffer.SkipWhitespace(ref position)) {
                 node.Attributes[this] = foundedAttribute;
 
                 return;
             }
 
-            Dalronia.Xml.Attributes.n2588Attribute group = new Dalronia.Xml.Attributes.n2588Attribute(2);
+            Dalronia.Xml.Attributes.MultipleAttribute group = new Dalronia.Xml.Attributes.MultipleAttribute(2);
 
             group.Children.Add(foundedAttribute);
 
-            n012AAttribute foundedAttribute2 = ReadInteger(buffer, ref position, node);
+            Dalronia.Xml.Attributes.IAttributeValue foundedAttribute2 = ReadInteger(buffer, ref position, node);
 
             if (foundedAttribute2 == null) {
                 ReportUnknownValue(buffer, node, lineInfo, parseContext);
@@ -91,7 +91,7 @@ namespace Dalronia.Xml.Alignment.Attributes
 
             group.Children.Add(foundedAttribute2);
 
-            if (!buffer.n1926(ref position)) {
+            if (!buffer.SkipWhitespace(ref position)) {
                 node.Attributes[this] = group;
 
                 return;

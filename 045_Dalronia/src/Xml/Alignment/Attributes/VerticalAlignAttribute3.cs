@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// Таблица имен параметра.
         /// </summary>
-        private readonly StringSegmentTable<n012AAttribute> valueTable =
+        private readonly StringSegmentTable<IAttributeValue> valueTable =
             AttributeDefinition.CreateValueTable(new object[] { Top, "top",
                                                                 Bottom, "bottom",
                                                                 Center, "center",
@@ -50,15 +50,15 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <param name="node">Контекст.</param>
         /// <param name="lineInfo">За каким XML-элементом следует.</param>
         /// <param name="context">Описание атрибута.</param>
-        public override void Parse(ParseBuffer values, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader values, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
         {
             int position = 0;
             // The list is read from position 0, and position is left where reading stopped. The
             // check below continues from that point.
-            n2588Attribute value = this.ReadAttributeList(values, ref position, node, valueTable);
+            MultipleAttribute value = this.ReadAttributeList(values, ref position, node, valueTable);
             // If values.n1926 is true after the read, the attribute is reported as unknown and
             // nothing is stored on the node. A partly valid value is dropped, not kept.
-            if (values.n1926(ref position))
+            if (values.SkipWhitespace(ref position))
             {
                 // Параметр есть, но значение сложное.
                 ReportUnknownValue(values, node, lineInfo, context);
@@ -73,7 +73,7 @@ namespace Dalronia.Xml.Alignment.Attributes
         /// <summary>
         /// Значение по умолчанию.
         /// </summary>
-        protected override n012AAttribute DefaultValue
+        protected override IAttributeValue DefaultValue
         {
             // The default is looked up by keyword, so this string must match the "baseline" entry
             // in the table exactly.

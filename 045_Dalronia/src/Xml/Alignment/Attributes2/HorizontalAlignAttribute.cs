@@ -17,7 +17,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
         public const int Left = 5;
         public const int Right = 6;
 
-        private readonly StringSegmentTable<n012AAttribute> valueTable = AttributeDefinition.CreateValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateValueTable(
             Center, "center",
             Justify, "justify",
             Left, "left",
@@ -28,12 +28,12 @@ namespace Dalronia.Xml.Alignment.Attributes2
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // Two attempts are made: first on the raw buffer, then on a new buffer built from
             // buffer.n2150(). Only when both fail is the original buffer reported as unknown.
             if (!TryParseKeyword(buffer, node, valueTable) &&
-                !TryParseKeyword(ParseBuffer.Create(buffer.n2150()), node, valueTable))
+                !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, valueTable))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
     }

@@ -22,11 +22,11 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			// The raw text is tried first, then a lowercase copy, so values match
 			// case-insensitively. The same pattern is used by the keyword parsers below.
-			if (!TryParseColor(buffer, node, ColorTable.Colors) && !TryParseColor(ParseBuffer.Create(buffer.ToLowerInvariant()), node, ColorTable.Colors))
+			if (!TryParseColor(buffer, node, ColorTable.Colors) && !TryParseColor(NumberReader.Create(buffer.ToLowerCase()), node, ColorTable.Colors))
 				ReportUnknownValue(buffer, node, lineInfo, context);
 		}
 	}
@@ -49,9 +49,9 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
-			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(ParseBuffer.Create(buffer.ToLowerInvariant()), node, values))
+			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, values))
 				ReportUnknownValue(buffer, node, lineInfo, context);
 		}
 	}
@@ -76,9 +76,9 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
-			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(ParseBuffer.Create(buffer.ToLowerInvariant()), node, values))
+			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, values))
 				ReportUnknownValue(buffer, node, lineInfo, context);
 		}
 	}
@@ -105,9 +105,9 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
-			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(ParseBuffer.Create(buffer.ToLowerInvariant()), node, values))
+			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, values))
 				ReportUnknownValue(buffer, node, lineInfo, context);
 		}
 	}
@@ -144,7 +144,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 			this.lengthFlag = lengthFlag;
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			Int32 position = 0;
 			// This also writes the node's flag bits, but only when a number was parsed.
@@ -160,7 +160,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		}
 
 		//raw attribute parsing function
-		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(ParseBuffer buffer, ref Int32 position)
+		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(NumberReader buffer, ref Int32 position)
 		{
 			// Both '%' and '*' give Percent2, and any other suffix gives Pixel. The rest of the
 			// buffer is consumed either way, so trailing text after the unit is ignored.
@@ -193,9 +193,9 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
-            Dalronia.Xml.Attributes.CompositeAttribute attr = new Dalronia.Xml.Attributes.CompositeAttribute();
+            Dalronia.Xml.Alignment.Attributes.CompositeAttribute attr = new Dalronia.Xml.Alignment.Attributes.CompositeAttribute();
 
 			Int32 position = 0;
 			// The first child records whether an explicit '+' or '-' is present (1) or absent (0).
@@ -253,9 +253,9 @@ namespace Dalronia.Xml.Alignment.Attributes2
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
-            if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(ParseBuffer.Create(buffer.ToLowerInvariant()), node, values))
+            if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
     }
@@ -293,9 +293,9 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
-			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(ParseBuffer.Create(buffer.ToLowerInvariant()), node, values))
+			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, values))
 				ReportUnknownValue(buffer, node, lineInfo, context);
 		}
 	}
@@ -323,9 +323,9 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
-			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(ParseBuffer.Create(buffer.ToLowerInvariant()), node, values))
+			if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, values))
 				ReportUnknownValue(buffer, node, lineInfo, context);
 		}
 	}
@@ -401,9 +401,9 @@ namespace Dalronia.Xml.Alignment.Attributes2
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
-            if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(ParseBuffer.Create(buffer.ToLowerInvariant()), node, values))
+            if (!TryParseKeyword(buffer, node, values) && !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, values))
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
     }
@@ -419,7 +419,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
             this.defaultValue = defaultValue;
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseInteger(buffer, node))
                 ReportUnknownValue(buffer, node, lineInfo, context);
@@ -444,7 +444,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 			this.lengthFlag = lengthFlag;
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			Int32 position = 0;
             Dalronia.Xml.Attributes.NumberAttribute value = ParseNumber(buffer, ref position);
@@ -459,7 +459,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		}
 
 		//raw attribute parsing function
-		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(ParseBuffer buffer, ref Int32 position)
+		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(NumberReader buffer, ref Int32 position)
 		{
 			// Unlike LengthFlagAttribute, '*' is not a percent here: anything other than '%' reads
 			// as Pixel, and trailing text is consumed.
@@ -486,7 +486,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			Int32 position = 0;
 			// This parses a list of numbers, and the value is rejected unless the list covers the
@@ -502,7 +502,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		}
 
 		//raw attribute parsing function
-		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(ParseBuffer buffer, ref Int32 position)
+		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(NumberReader buffer, ref Int32 position)
 		{
 			if (buffer[position] == '%')
 			{
@@ -515,7 +515,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 			return Dalronia.Xml.Attributes.AttributeKind.Pixel;
 		}
 
-		protected override IAttributeValue ParseListItem(ParseBuffer buffer, ref Int32 position)
+		protected override IAttributeValue ParseListItem(NumberReader buffer, ref Int32 position)
 		{
 			return ParseNumber(buffer, ref position);
 		}
@@ -529,7 +529,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		}
 
 		//raw attribute parsing function
-		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(ParseBuffer buffer, ref Int32 position)
+		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(NumberReader buffer, ref Int32 position)
 		{
 			// Any suffix at all is taken as pixels and the rest of the buffer is consumed, so "%"
 			// is never a percentage here.

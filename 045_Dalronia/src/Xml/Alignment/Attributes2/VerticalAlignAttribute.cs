@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
         public const int Top = 7;
         public const int Bottom = 8;
 
-        private readonly StringSegmentTable<n012AAttribute> valueTable = AttributeDefinition.CreateValueTable(
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> valueTable = AttributeDefinition.CreateValueTable(
             Baseline, "baseline",
             Middle, "middle",
             Top, "top",
@@ -24,12 +24,12 @@ namespace Dalronia.Xml.Alignment.Attributes2
         {
         }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // The same two-step match is used as in the horizontal parser. Any other keyword makes
             // the second attempt run before reporting.
             if (!TryParseKeyword(buffer, node, valueTable) &&
-                !TryParseKeyword(ParseBuffer.Create(buffer.n2150()), node, valueTable))
+                !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, valueTable))
             {
                 // The early return keeps unknown values from marking the node.
                 ReportUnknownValue(buffer, node, lineInfo, context);

@@ -7,16 +7,16 @@ namespace Dalronia.Xml.Attributes.Functions
 	/// Wraps one length expression and yields its absolute value; the sign is dropped after the
 	/// inner value is resolved, so units are converted first.
 	/// </summary>
-	internal class Abs : n2587Attribute
+	internal class Abs : LengthAttribute
 		{
-		private readonly n2587Attribute length;
+		private readonly LengthAttribute length;
 
-		public Abs(n2587Attribute length)
+		public Abs(LengthAttribute length)
 			{
 			this.length = length;
 			}
 
-		public override double GetLength(Unit direction, Context context, object arguments)
+		public override double GetLength(AttributeKind direction, IAttributeResolver context, object arguments)
 			{
 			return Math.Abs(length.GetLength(direction, context, arguments));
 			}
@@ -25,7 +25,7 @@ namespace Dalronia.Xml.Attributes.Functions
 		/// The unit reported is the inner expression's unit, since taking the absolute value does
 		/// not change it.
 		/// </summary>
-		public override double GetNumberAndUnit(out Unit measure, Context context, object arguments)
+		public override double GetNumberAndUnit(out AttributeKind measure, IAttributeResolver context, object arguments)
 			{
 			return Math.Abs(length.GetNumberAndUnit(out measure, context, arguments));
 			}
@@ -52,7 +52,7 @@ namespace Dalronia.Xml.Attributes.Functions
 			return Equals(obj as Abs);
 			}
 
-		public override bool Equals(n2587Attribute other)
+		public override bool Equals(LengthAttribute other)
 			{
 			return Equals(other as Abs);
 			}

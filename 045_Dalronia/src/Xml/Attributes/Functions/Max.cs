@@ -6,18 +6,18 @@ namespace Dalronia.Xml.Attributes.Functions
 	/// <summary>
 	/// Larger of two length expressions, compared after both are resolved to the same unit.
 	/// </summary>
-	internal class Max : n2587Attribute
+	internal class Max : LengthAttribute
 		{
-		private readonly n2587Attribute first;
-		private readonly n2587Attribute second;
+		private readonly LengthAttribute first;
+		private readonly LengthAttribute second;
 
-		public Max(n2587Attribute first, n2587Attribute second)
+		public Max(LengthAttribute first, LengthAttribute second)
 			{
 			this.first = first;
 			this.second = second;
 			}
 	
-		public override double GetLength(Unit direction, Context context, object arguments)
+		public override double GetLength(AttributeKind direction, IAttributeResolver context, object arguments)
 			{
 			return Math.Max(first.GetLength(direction, context, arguments), second.GetLength(direction, context, arguments));
 			}
@@ -26,7 +26,7 @@ namespace Dalronia.Xml.Attributes.Functions
 		/// The second operand is converted into the unit reported by the first, so both numbers are
 		/// in one unit before comparing; for example max(1in, 50px) compares in inches.
 		/// </summary>
-		public override double GetNumberAndUnit(out Unit measure, Context context, object arguments)
+		public override double GetNumberAndUnit(out AttributeKind measure, IAttributeResolver context, object arguments)
 			{
 			return Math.Max(first.GetNumberAndUnit(out measure, context, arguments), second.GetLength(measure, context, arguments));
 			}
@@ -48,7 +48,7 @@ namespace Dalronia.Xml.Attributes.Functions
 			return first.Equals(Max.first) && second.Equals(Max.second);
 			}
 
-		public override bool Equals(n2587Attribute other)
+		public override bool Equals(LengthAttribute other)
 			{
 			return Equals(other as Max);
 			}

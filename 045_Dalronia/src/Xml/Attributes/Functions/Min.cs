@@ -6,18 +6,18 @@ namespace Dalronia.Xml.Attributes.Functions
 	/// <summary>
 	/// Smaller of two length expressions, compared after both are resolved to the same unit.
 	/// </summary>
-	internal class Min : n2587Attribute
+	internal class Min : LengthAttribute
 		{
-		private readonly n2587Attribute first;
-		private readonly n2587Attribute second;
+		private readonly LengthAttribute first;
+		private readonly LengthAttribute second;
 
-		public Min(n2587Attribute first, n2587Attribute second)
+		public Min(LengthAttribute first, LengthAttribute second)
 			{
 			this.first = first;
 			this.second = second;
 			}
 
-		public override double GetLength(Unit direction, Context context, object arguments)
+		public override double GetLength(AttributeKind direction, IAttributeResolver context, object arguments)
 			{
 			return Math.Min(first.GetLength(direction, context, arguments), second.GetLength(direction, context, arguments));
 			}
@@ -26,7 +26,7 @@ namespace Dalronia.Xml.Attributes.Functions
 		/// The second operand is converted into the unit reported by the first, so the comparison
 		/// is made in one unit.
 		/// </summary>
-		public override double GetNumberAndUnit(out Unit measure, Context context, object arguments)
+		public override double GetNumberAndUnit(out AttributeKind measure, IAttributeResolver context, object arguments)
 			{
 			return Math.Min(first.GetNumberAndUnit(out measure, context, arguments), second.GetLength(measure, context, arguments));
 			}
@@ -48,7 +48,7 @@ namespace Dalronia.Xml.Attributes.Functions
 			return first.Equals(min.first) && second.Equals(min.second);
 			}
 
-		public override bool Equals(n2587Attribute other)
+		public override bool Equals(LengthAttribute other)
 			{
 			return Equals(other as Min);
 			}

@@ -8,14 +8,14 @@ namespace Dalronia.Xml.Attributes.Functions
 	/// Applies a named numeric function to a unitless argument; the name is used for printing and
 	/// for equality.
 	/// </summary>
-	internal class UnaryFunctionAttribute : n2587Attribute
+	internal class UnaryFunctionAttribute : LengthAttribute
 		{
-		private readonly n2587Attribute argument;
+		private readonly LengthAttribute argument;
 		private readonly NumericFunction fun;
 		private readonly string name;
 		private readonly object arguments;
 
-		public UnaryFunctionAttribute(n2587Attribute argument, NumericFunction fun, string name, object arguments)
+		public UnaryFunctionAttribute(LengthAttribute argument, NumericFunction fun, string name, object arguments)
 			{
 			this.argument = argument;
 			this.fun = fun;
@@ -23,20 +23,20 @@ namespace Dalronia.Xml.Attributes.Functions
 			this.arguments = arguments;
 			}
 
-		public override double GetLength(Unit direction, Context context, object arguments)
+		public override double GetLength(AttributeKind direction, IAttributeResolver context, object arguments)
 			{
 			// The argument is evaluated without a unit and with the arguments stored in this
 			// instance, not the ones passed in; the result is then converted from no unit to the
 			// requested direction.
-			return fun(argument.GetLength(Unit.None, context, this.arguments)) * UnitMath.Convert(Unit.None, direction, context, arguments);
+			return fun(argument.GetLength(AttributeKind.None, context, this.arguments)) * UnitMath.Convert(AttributeKind.None, direction, context, arguments);
 			}
 
 		/// <summary>
 		/// The result always has no unit.
 		/// </summary>
-		public override double GetNumberAndUnit(out Unit measure, Context context, object arguments)
+		public override double GetNumberAndUnit(out AttributeKind measure, IAttributeResolver context, object arguments)
 			{
-			measure = Unit.None;
+			measure = AttributeKind.None;
 			return fun(argument.GetLength(measure, context, arguments));
 			}
 
@@ -67,7 +67,7 @@ namespace Dalronia.Xml.Attributes.Functions
 			return Equals(obj as UnaryFunctionAttribute);
 			}
 
-		public override bool Equals(n2587Attribute other)
+		public override bool Equals(LengthAttribute other)
 			{
 			return Equals(other as UnaryFunctionAttribute);
 			}

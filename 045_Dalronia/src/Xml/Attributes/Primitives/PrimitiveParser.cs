@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Attributes.Primitives
         {
         }
 
-        protected internal override bool Read(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
+        protected internal override bool Read(NumberReader text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
             out IAttributeValue value)
         {
             return ReadPrimitive(text, ref pos, ref tokenLength, inList, out value, node);

@@ -15,7 +15,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Center = 3;
         public const int After = 4;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Auto, "auto", Before, "before", Center, "center", After, "after" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(Inherit, "inherit", Auto, "auto", Before, "before", Center, "center", After, "after" );
 
         internal AlignmentAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )
@@ -27,7 +27,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
 				ReportUnknownValue( text, node, lineInfo, context );

@@ -27,7 +27,7 @@ namespace Dalronia.Xml.Css.Attributes
 
 		#region Methods
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			// Trimming first means an id of only whitespace counts as empty and is silently
 			// skipped, with no error and no entry.
@@ -72,7 +72,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			// Percentage is tried before inherit, so a value that both parsers could read is taken
 			// as a percentage.
@@ -92,7 +92,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Auto = 1;
 		public const int Always = 2;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", Auto, "auto", Always, "always");
 
 		public KeepTogetherAttribute(Tag tagBeforeName, Tag tagAfterName)
@@ -101,7 +101,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			// Numbers are tried before keywords. The flag is set only when a value was stored, so
 			// elements with unreadable values are skipped later by ResolveKeep.
@@ -131,7 +131,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// </summary>
 		private static float Value(IXmlNode correspondingElement, AttributeDefinition attribute)
 		{
-			AttributeValue value = attribute.GetAttribute(correspondingElement);
+			IAttributeValue value = attribute.GetAttribute(correspondingElement);
 			if (value != null)
 			{
 				switch (value.Type)
@@ -173,7 +173,7 @@ namespace Dalronia.Xml.Css.Attributes
 
 			if (leadingAttribute != null)
 			{
-				AttributeValue value = leadingAttribute.GetAttribute(correspondingElement);
+				IAttributeValue value = leadingAttribute.GetAttribute(correspondingElement);
 				// GetAttribute is assumed to return a value here, because value.Type is read with
 				// no null check, unlike in Value.
 				switch (value.Type)
@@ -198,7 +198,7 @@ namespace Dalronia.Xml.Css.Attributes
 			}
 			if (trailingAttribute != null)
 			{
-				AttributeValue value = trailingAttribute.GetAttribute(correspondingElement);
+				IAttributeValue value = trailingAttribute.GetAttribute(correspondingElement);
 				switch (value.Type)
 				{
 					case 2:
@@ -235,7 +235,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseInherit(value, correspondingElement) &&
 				!TryParseLength(value, correspondingElement))
@@ -254,7 +254,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseToken(value, correspondingElement))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -273,7 +273,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseUnitless(value, correspondingElement))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -291,7 +291,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseLength(value, correspondingElement)
 				&& !TryParseInherit(value, correspondingElement))
@@ -310,7 +310,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseLength(value, correspondingElement)
 				&& !TryParseInherit(value, correspondingElement))
@@ -326,7 +326,7 @@ namespace Dalronia.Xml.Css.Attributes
 	{
 		public const int Inherit = 0;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(new object[] {
 				Inherit, "inherit",
 				new IntegerAttribute(0), "0",
@@ -345,7 +345,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -363,7 +363,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseNumber(value, correspondingElement))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -378,7 +378,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			// As with the other Depth-marking properties, the bit is set only after a value was
 			// stored.
@@ -408,7 +408,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseInherit(value, correspondingElement)
 				&& !TryParseLength(value, correspondingElement))
@@ -434,7 +434,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			// Accepts inherit or a URI, not a length.
 			if (!TryParseInherit(value, correspondingElement)
@@ -455,7 +455,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseInherit(value, correspondingElement)
 				&& !TryParseLength(value, correspondingElement))
@@ -472,7 +472,7 @@ namespace Dalronia.Xml.Css.Attributes
 			correspondingElement.Depth |= 8;
 		}
 
-		public override AttributeValue ResolveAttribute(IXmlNode correspondingElement, AttributeValue value)
+		public override IAttributeValue ResolveAttribute(IXmlNode correspondingElement, IAttributeValue value)
 		{
 			// A value of type 0 resolves to null, so callers must treat this property as possibly
 			// absent.
@@ -490,7 +490,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseString(value, correspondingElement))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -516,7 +516,7 @@ namespace Dalronia.Xml.Css.Attributes
 			/// </summary>
 			private readonly CssValueParser containingInfo;
 
-			private readonly StringSegmentTable<AttributeValue> attributeOptions
+			private readonly StringSegmentTable<IAttributeValue> attributeOptions
 				= CreateValueTable(Discard, "discard", Retain, "retain");
 
 			internal ConditionalityAttribute(Tag tagBeforeName, Tag tagAfterName,
@@ -527,7 +527,7 @@ namespace Dalronia.Xml.Css.Attributes
 			}
 
 			public override void Parse(
-				ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+				NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 			{
 				if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				{
@@ -559,7 +559,7 @@ namespace Dalronia.Xml.Css.Attributes
 			}
 
 			public override void Parse(
-				ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+				NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 			{
 				if (!TryParseLength(value, correspondingElement))
 				{
@@ -586,7 +586,7 @@ namespace Dalronia.Xml.Css.Attributes
 
 			private readonly CssValueParser containingInfo;
 
-			private readonly StringSegmentTable<AttributeValue> attributeOptions
+			private readonly StringSegmentTable<IAttributeValue> attributeOptions
 				= CreateValueTable(Forced, "force");
 
 			internal ForceAttribute(Tag tagBeforeName, Tag tagAfterName,
@@ -597,7 +597,7 @@ namespace Dalronia.Xml.Css.Attributes
 			}
 
 			public override void Parse(
-				ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+				NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 			{
 				if (!TryParseInteger(value, correspondingElement)
 					&& !TryParseKeyword(value, correspondingElement, attributeOptions))

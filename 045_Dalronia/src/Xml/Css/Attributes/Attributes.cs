@@ -18,7 +18,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int ConsiderShifts = 1;
 		public const int DisregardShifts = 2;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(
 				Inherit, "inherit",
 				ConsiderShifts, "consider-shifts",
@@ -32,7 +32,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -49,7 +49,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int FontHeight = 2;
 		public const int MaxHeight = 3;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit",
 				LineHeight, "line-height",
 				FontHeight, "font-height",
@@ -63,7 +63,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -79,7 +79,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Inherit = 0;
 		public const int NoLimit = 1;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", NoLimit, "no-limit");
 
 		internal LimitLengthAttribute(Tag tagBeforeName, Tag tagAfterName)
@@ -89,7 +89,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions)
 				&& !TryParseInteger(value, correspondingElement))
@@ -107,7 +107,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int BoundedInOneDimension = 3;
 		public const int Unbounded = 4;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Auto, "auto", Paginate, "paginate",
 				BoundedInOneDimension, "bounded-in-one-dimension", Unbounded, "unbounded");
 
@@ -118,7 +118,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -133,7 +133,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Merge = 1;
 		public const int LeaveSeparate = 2;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Merge, "merge", LeaveSeparate, "leave-separate");
 
 		internal BorderMergeAttribute(Tag tagBeforeName, Tag tagAfterName)
@@ -144,7 +144,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -161,7 +161,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Even = 2;
 		public const int Any = 3;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", Odd, "odd",
 				Even, "even", Any, "any");
 
@@ -172,7 +172,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -192,7 +192,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Repeat = 5;
 		public const int Auto = 6;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(new object[] {
 				Inherit, "inherit",
 				Visible, "visible",
@@ -209,7 +209,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -226,7 +226,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Normal = 2;
 		public const int NonBlank = 3;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", All, "all",
 				Normal, "normal", NonBlank, "non-blank");
 
@@ -237,7 +237,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -252,7 +252,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Link = 1;
 		public const int NoLink = 2;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Link, "link", NoLink, "no-link");
 
 		internal LinkAttribute(Tag tagBeforeName, Tag tagAfterName)
@@ -263,7 +263,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -282,7 +282,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Rest = 4;
 		public const int Any = 5;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(new object[] {
 				Inherit, "inherit",
 				Only, "only",
@@ -298,7 +298,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -314,7 +314,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Auto = 1;
 		public const int Indefinite = 2;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", Auto, "auto", Indefinite, "indefinite");
 
 		internal ContentLengthAttribute(Tag tagBeforeName, Tag tagAfterName)
@@ -324,7 +324,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			// Numbers are tried before keywords.
 			if (!TryParseNumber(value, correspondingElement)
@@ -346,7 +346,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int XslRegionBefore = 4;
 		public const int XslRegionAfter = 5;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(new object[] {
 				Inherit, "inherit",
 				XslRegionBody, "xsl-region-body",
@@ -361,7 +361,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			// Keywords are tried first, so a predefined name is stored as the shared table value
 			// and not as a plain token.
@@ -374,7 +374,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// The default depends on which element the property sits on, selected by the numeric code
 		/// of its local name.
 		/// </summary>
-		protected override AttributeValue GetDefault(IXmlNode correspondingElement)
+		protected override IAttributeValue GetDefault(IXmlNode correspondingElement)
 		{
 			switch (correspondingElement.Name.LocalName.Code)
 			{

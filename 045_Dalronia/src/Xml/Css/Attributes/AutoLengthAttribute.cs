@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Css.Attributes
     internal class AutoLengthAttribute: CssValueAttribute
 	{
         public const int Auto = 1;
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Auto, "auto" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Auto, "auto" );
 
 		internal AutoLengthAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{
@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// Розбір CSS рядка
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) && !TryParseString( text, node ) )
 				ReportUnknownValue( text, node, lineInfo, context );

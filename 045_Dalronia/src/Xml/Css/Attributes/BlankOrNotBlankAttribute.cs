@@ -11,7 +11,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int NotBlank = 2;
         public const int Any = 3;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Blank, "blank", NotBlank, "not-blank", Any, "any" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Inherit, "inherit", Blank, "blank", NotBlank, "not-blank", Any, "any" );
 
         internal BlankOrNotBlankAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )
@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Css.Attributes
             DefaultValue2 = values["any"];
 		}
 
-        public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+        public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
         {
             if( !TryParseKeyword( text, node, values ) )
                 ReportUnknownValue( text, node, lineInfo, context );

@@ -12,7 +12,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int False = 1;
         public const int True = 2;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( False, "false", True, "true" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( False, "false", True, "true" );
 
 		internal BooleanAttribute( Tag nameTag, Tag aliasTag, bool defaultValue, bool inheritByDefault ): base( nameTag, aliasTag )
 		{
@@ -23,7 +23,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// Розбір CSS рядка
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
 				ReportUnknownValue( text, node, lineInfo, context );

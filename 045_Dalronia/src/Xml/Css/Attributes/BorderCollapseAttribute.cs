@@ -11,7 +11,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int CollapseWithPrecedence = 2;
         public const int Separate = 3;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Collapse, "collapse", CollapseWithPrecedence, "collapse-with-precedence", Separate, "separate" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Inherit, "inherit", Collapse, "collapse", CollapseWithPrecedence, "collapse-with-precedence", Separate, "separate" );
 
 		internal BorderCollapseAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{
@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
 				ReportUnknownValue( text, node, lineInfo, context );

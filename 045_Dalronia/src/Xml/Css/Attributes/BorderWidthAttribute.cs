@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Medium = 2;
         public const int Thick = 3;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Thin, "thin", Medium, "medium", Thick, "thick" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Thin, "thin", Medium, "medium", Thick, "thick" );
 
 		internal BorderWidthAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{
@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// Розбір CSS рядка
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             // A number is tried before the thin, medium and thick keywords.
             if( !TryParseNumber( text, node ) && !TryParseKeyword( text, node, values ) )

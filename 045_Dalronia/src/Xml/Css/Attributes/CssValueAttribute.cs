@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Css.Attributes
     /// </summary>
     internal class CssValueAttribute: CssValueParser
     {
-        public n012AAttribute DefaultValue2;
+        public IAttributeValue DefaultValue2;
         protected bool InheritByDefault;
 
         protected CssValueAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
@@ -24,10 +24,10 @@ namespace Dalronia.Xml.Css.Attributes
         /// Values that begin with url( or a quote go through ReadValue; anything else is stored
         /// whole as a string. Text that is empty throws on the first character check.
         /// </summary>
-        protected bool TryParseValue( StringSegment text, ElementNode node )
+        protected bool TryParseValue( NumberReader text, IXmlNode node )
         {
             int index = 0;
-            n012AAttribute value;
+            IAttributeValue value;
 
             if( text.StartsWith( "url(", index ) || text[index] == '\'' || text[index] == '"' )
             {
@@ -46,7 +46,7 @@ namespace Dalronia.Xml.Css.Attributes
         }
 
         // Визначає кінець значення, що представля URL
-        protected static n012AAttribute ReadValue( StringSegment text, ref int index, ElementNode node )
+        protected static IAttributeValue ReadValue( NumberReader text, ref int index, IXmlNode node )
         {
             text.SkipWhitespace( ref index );
             int start = index;
@@ -128,7 +128,7 @@ namespace Dalronia.Xml.Css.Attributes
         /// </summary>
         /// <param name="node">DOM-елемент</param>
         /// <returns>Атрибут DOM-елемента або значення за замовчуванням</returns>
-        public override n012AAttribute ResolveAttribute( ElementNode node )
+        public override IAttributeValue ResolveAttribute( IXmlNode node )
 		{
             // Walks from the node toward the root. A value whose Type is 0 (inherit) is always
             // skipped. A missing value is skipped only when the property inherits by default.
@@ -136,7 +136,7 @@ namespace Dalronia.Xml.Css.Attributes
             {
                 if( node.Attributes != null )
                 {
-                    n012AAttribute ret = node.Attributes.Get( this );
+                    IAttributeValue ret = node.Attributes.Get( this );
                     if( ret != null )
                     {
                         if( ret.Type != 0 )
@@ -176,7 +176,7 @@ namespace Dalronia.Xml.Css.Attributes
         /// <param name="node">DOM-елемент</param>
         /// <param name="attribute">Вже знайдений атрибут елемента або null</param>
         /// <returns>Атрибут DOM-елемента або значення за замовчуванням</returns>
-        public override n012AAttribute ResolveAttribute( ElementNode node, n012AAttribute attribute )
+        public override IAttributeValue ResolveAttribute( IXmlNode node, IAttributeValue attribute )
 		{
             // Works like the other overload but uses an attribute the caller has already found for
             // the first node; for parent nodes it is cleared and looked up again. Here Attributes
@@ -210,7 +210,7 @@ namespace Dalronia.Xml.Css.Attributes
         /// </summary>
         /// <param name="node">DOM-елемент</param>
         /// <returns>Значення за замовчуванням</returns>
-        protected virtual n012AAttribute GetDefault( ElementNode node )
+        protected virtual IAttributeValue GetDefault( IXmlNode node )
         {
             return DefaultValue2;
         }

@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Both = 7;
         public const int None = 8;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", Both, "both", None, "none" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Inherit, "inherit", Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", Both, "both", None, "none" );
 
         internal DividerAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{
@@ -29,7 +29,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
 				ReportUnknownValue( text, node, lineInfo, context );

@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int EndOnOdd = 5;
 		public const int NoForce = 6;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(new object[] {
 				Inherit, "inherit",
 				Auto, "auto",
@@ -41,7 +41,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -57,7 +57,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Inherit = 0;
 		public const int NoLimit = 1;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", NoLimit, "no-limit");
 
 		internal LimitAttribute(Tag tagBeforeName, Tag tagAfterName)
@@ -69,7 +69,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions)
 				&& !TryParseUnitless(value, correspondingElement))
@@ -88,7 +88,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Column = 2;
 		public const int Page = 3;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", Auto, "auto",
 				Column, "column", Page, "page");
 
@@ -100,7 +100,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -118,7 +118,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int AutoOdd = 2;
 		public const int AutoEven = 3;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", Auto, "auto",
 				AutoOdd, "auto-odd", AutoEven, "auto-even");
 
@@ -129,7 +129,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions)
 				&& !TryParseInteger(value, correspondingElement))
@@ -149,7 +149,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Indent = 4;
 		public const int Block = 5;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(new object[] {
 				Inherit, "inherit", Auto, "auto",
 				None, "none", Line, "line",
@@ -163,7 +163,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -180,7 +180,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int ReferenceArea = 2;
 		public const int Page = 3;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", None, "none",
 				ReferenceArea, "reference-area", Page, "page");
 
@@ -192,7 +192,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -210,7 +210,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Dots = 3;
 		public const int UseContent = 4;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(new object[] {
 				Inherit, "inherit",
 				Space, "space",
@@ -226,7 +226,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -242,7 +242,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Inherit = 0;
 		public const int UseFontMetrics = 1;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Inherit, "inherit", UseFontMetrics, "use-font-metrics");
 
 		internal AlignmentAttribute2(Tag tagBeforeName, Tag tagAfterName)
@@ -253,7 +253,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseLength(value, correspondingElement)
 				&& !TryParseKeyword(value, correspondingElement, attributeOptions))
@@ -270,7 +270,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int Alphabetic = 2;
 		public const int Traditional = 3;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(Auto, "auto", Alphabetic, "alphabetic",
 				Traditional, "traditional");
 
@@ -281,7 +281,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			if (!TryParseKeyword(value, correspondingElement, attributeOptions))
 				ReportUnknownValue(value, correspondingElement, lineInfo, treeBuilder);
@@ -299,7 +299,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public const int TreatAsSpace = 3;
 		public const int TreatAsZeroWidthSpace = 4;
 
-		private readonly StringSegmentTable<AttributeValue> attributeOptions
+		private readonly StringSegmentTable<IAttributeValue> attributeOptions
 			= CreateValueTable(new object[] {
 				Inherit, "inherit",
 				Ignore, "ignore",
@@ -315,7 +315,7 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		public override void Parse(
-			ParseBuffer value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
+			NumberReader value, IXmlNode correspondingElement, IXmlLineInfo lineInfo, ParseContext treeBuilder)
 		{
 			// The element is marked with Depth bit 4 only after a keyword was stored; an explicit
 			// inherit marks it as well.

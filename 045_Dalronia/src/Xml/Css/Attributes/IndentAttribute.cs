@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 解析CSS文本
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             // Accepts only a unitless value, and there is no default.
             if( !TryParseUnitless( text, node ) )

@@ -16,7 +16,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( TryParseNumber( text, node ) || TryParseInherit( text, node ) )
             {
@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Css.Attributes
             }
 		}
 
-        public override void ApplyFlags( ElementNode node )
+        public override void ApplyFlags( IXmlNode node )
         {
             // Bit value 2 in Depth. Other properties use 4, 32 and 64, so each flag needs its own
             // bit.

@@ -9,7 +9,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Inherit = 0;
         public const int Any = 1;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Any, "any");
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(Any, "any");
 
 		internal ListAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{
@@ -21,17 +21,17 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( TryParseInherit( text, node ) )
                 return;
 
-            Xml.Attributes.n2588Attribute list = new Xml.Attributes.n2588Attribute();
+            MultipleAttribute list = new MultipleAttribute();
 
             int index = 0;
             while( index < text.Length )
             {
-                n012AAttribute o = ReadPercentage( text, ref index, node );
+                IAttributeValue o = ReadPercentage( text, ref index, node );
                 if( o == null )
                     o = ReadTableValue( text, ref index, node, values );
 

@@ -16,7 +16,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// Розбір CSS рядка
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseInherit( text, node ) && !TryParseString( text, node ) )
 				ReportUnknownValue( text, node, lineInfo, context );

@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Auto = 1;
         public const int CharacterByCharacter = 2;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", CharacterByCharacter, "character-by-character" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", CharacterByCharacter, "character-by-character" );
 
 		internal OverflowWrapAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{
@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// Розбір CSS рядка
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
             {
@@ -33,7 +33,7 @@ namespace Dalronia.Xml.Css.Attributes
             }
 		}
 
-        public override void ApplyFlags( ElementNode node )
+        public override void ApplyFlags( IXmlNode node )
         {
             // Bit value 4 in Depth; it is set only after a successful parse.
             node.Depth |= 4;

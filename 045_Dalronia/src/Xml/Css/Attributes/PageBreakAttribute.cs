@@ -17,7 +17,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int EvenPage = 4;
         public const int OddPage = 5;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Auto, "auto", Column, "column", Page, "page", EvenPage, "even-page", OddPage, "odd-page" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(Inherit, "inherit", Auto, "auto", Column, "column", Page, "page", EvenPage, "even-page", OddPage, "odd-page" );
 
         internal PageBreakAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )
@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
             {
@@ -40,7 +40,7 @@ namespace Dalronia.Xml.Css.Attributes
             ApplyFlags( node );
 		}
 
-        public override void ApplyFlags( ElementNode node )
+        public override void ApplyFlags( IXmlNode node )
         {
             // Bit value 32 in Depth.
             node.Depth |= 32;

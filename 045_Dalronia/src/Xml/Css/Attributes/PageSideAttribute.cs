@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Outside = 7;
         public const int None = 8;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable(Inherit, "inherit", Before, "before", Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", None, "none" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(Inherit, "inherit", Before, "before", Start, "start", End, "end", Left, "left", Right, "right", Inside, "inside", Outside, "outside", None, "none" );
 
         internal PageSideAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{
@@ -29,7 +29,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// Розбір CSS рядка
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
 				ReportUnknownValue( text, node, lineInfo, context );

@@ -11,7 +11,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Absolute = 2;
         public const int Fixed = 3;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", Absolute, "absolute", Fixed, "fixed" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", Absolute, "absolute", Fixed, "fixed" );
 
         internal PositionAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )
@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
             {
@@ -34,7 +34,7 @@ namespace Dalronia.Xml.Css.Attributes
             }
 		}
 
-        public override void ApplyFlags( ElementNode node )
+        public override void ApplyFlags( IXmlNode node )
         {
             // Bit value 64 in Depth; it is set only after a successful parse.
             node.Depth |= 64;

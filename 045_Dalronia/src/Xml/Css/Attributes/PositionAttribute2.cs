@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		/// Maps each accepted keyword to its code; any text not in this table is reported as an
 		/// unknown value.
 		/// </summary>
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit,   "inherit",
 			Static, "static",
 			Relative, "relative"
@@ -43,7 +43,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		/// Only a recognised keyword sets the node flag; an unknown value is reported and leaves
 		/// the node's Depth untouched.
 		/// </summary>
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords)) {
 				ReportUnknownValue(value, node, lineInfo, context);
 				return;
@@ -69,7 +69,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Before = 1;
 		public const int Baseline = 2;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit,   "inherit",
 			Before, "before",
 			Baseline, "baseline"
@@ -82,7 +82,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			InheritByDefault = true;
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -108,7 +108,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		/// Six pairs are passed as one object array; the codes must stay in the same order as the
 		/// constants above.
 		/// </summary>
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
 			Inherit, 	"inherit",
 			Auto, 	"auto",
 			Perceptual, 	"perceptual",
@@ -122,7 +122,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["auto"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -136,7 +136,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int PageSequence = 2;
 		public const int Document = 3;
 		
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Page, "page",
 			PageSequence, "page-sequence",
 			Document, "document"
@@ -147,7 +147,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["page-sequence"];
 		}
 		
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -168,7 +168,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int TableFragment = 2;
 		public const int Page = 3;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Table, "table",
 			TableFragment, "table-fragment",
 			Page, "page"
@@ -178,7 +178,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["table"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -193,7 +193,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int LastStartingWithinPage = 3;
 		public const int LastEndingWithinPage = 4;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			FirstStartingWithinPage, "first-starting-within-page",
 			FirstIncludingCarryover, "first-including-carryover",
 			LastStartingWithinPage, "last-starting-within-page",
@@ -204,7 +204,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["first-starting-within-page"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -219,7 +219,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int LastStarting = 3;
 		public const int LastEnding = 4;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			FirstStarting, "first-starting",
 			FirstIncludingCarryover, "first-including-carryover",
 			LastStarting, "last-starting",
@@ -230,7 +230,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["first-starting"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -244,7 +244,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Inherit = 0;
 		public const int None = 1;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit, "inherit",
 			None, "none"
 			);
@@ -253,7 +253,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["none"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			// The order matters: keyword first, then TryParseValue, then TryParseString. The value
 			// is reported only when all three fail.
 			if (!TryParseKeyword(value, node, keywords) && !TryParseValue(value, node) && !TryParseString(value, node))
@@ -281,7 +281,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Groove = 6;
 		public const int Ridge = 7;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
 			Inherit, 	"inherit",
 			None, 	"none",
 			Dotted, 	"dotted",
@@ -298,7 +298,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			InheritByDefault = true;
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -312,7 +312,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Width = 1;
 		public const int Height = 2;
 		
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit,  	"inherit",
 			Width, 	"width",
 			Height, 	"height"
@@ -322,7 +322,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["width"];
 		}
 		
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -341,7 +341,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int IntegerPixels = 2;
 		public const int ResampleAnyMethod = 3;
 		
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit, 		"inherit",
 			Auto, 		"auto",
 			IntegerPixels, 	"integer-pixels",
@@ -352,7 +352,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["auto"];
 		}
 		
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -372,7 +372,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Replace = 1;
 		public const int New = 2;
 					
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Replace,    "replace",
 			New, 	   "new"
 			);
@@ -381,7 +381,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["replace"];
 		}
 		
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -395,7 +395,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Inherit = 0;
 		public const int None = 1;
 		
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit, 	"inherit",
 			None, 	"none"
 			);
@@ -404,13 +404,13 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["none"];
 		}
 		
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			// Reads items until the input ends or ReadValue returns null; the loop never runs on
 			// empty input.
 			if (!TryParseKeyword(value, node, keywords)) {
 				ListAttribute attr = new ListAttribute();
 				int next = 0;
-				AttributeValue item;
+				IAttributeValue item;
 				while (next < value.Length && (item=ReadValue(value, ref next, node))!=null)
 					attr.Children.Add(item);
 				
@@ -440,7 +440,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int None = 1;
 		public const int All = 2;
 		
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit, 	"inherit",
 			None, 	"none",
 			All, 	"all"
@@ -450,7 +450,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["none"];
 		}
 		
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -463,7 +463,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Show = 1;
 		public const int Hide = 2;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Show,   "show",
 			Hide, 	"hide"
 			);
@@ -472,7 +472,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["show"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -495,7 +495,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Suppress = 2;
 		public const int Retain = 3;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit,  		"inherit",
 			Auto, 		"auto",
 			Suppress, 	"suppress",
@@ -506,7 +506,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["auto"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -527,7 +527,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int XslFollowing = 2;
 		public const int XslAny = 3;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			XslPreceding,  "xsl-preceding",
 			XslFollowing, "xsl-following",
 			XslAny, "xsl-any"
@@ -537,13 +537,13 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["xsl-any"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			// If the text is not a keyword, it is read as a sequence of profile names using the
 			// same consume-all rule as ForeignAttributesAttribute.
 			if (!TryParseKeyword(value, node, keywords)) {
 				ListAttribute attr = new ListAttribute();
 				int next = 0;
-				AttributeValue by;
+				IAttributeValue by;
 				while (next < value.Length && (by = CssValueParser.ReadProfileName(value, ref next, node))!=null)
 					attr.Children.Add(by);
 
@@ -563,7 +563,7 @@ namespace Dalronia.Xml.Css.Attributes {
 	/// </summary>
 	internal class UseTargetContextAttribute: CssValueAttribute {
 		public const int UseTargetProcessingContext = 1;
-		private readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			UseTargetProcessingContext, "use-target-processing-context"
 			);
 
@@ -571,7 +571,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["use-target-processing-context"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords) && !TryParseValue(value, node))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -582,7 +582,7 @@ namespace Dalronia.Xml.Css.Attributes {
 	/// </summary>
 	internal class DocumentRootAttribute: CssValueAttribute {
 		public const int DocumentRoot = 1;
-		private readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			DocumentRoot, "document-root"
 			);
 
@@ -590,7 +590,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["document-root"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords) && !TryParseValue(value, node))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -601,7 +601,7 @@ namespace Dalronia.Xml.Css.Attributes {
 	/// </summary>
 	internal class UseNormalStylesheetAttribute: CssValueAttribute {
 		public const int UseNormalStylesheet = 1;
-		private readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			UseNormalStylesheet, "use-normal-stylesheet"
 			);
 
@@ -609,7 +609,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["use-normal-stylesheet"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords) && !TryParseValue(value, node))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -638,7 +638,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		/// Nine pairs; each code must equal the constant of the same name, because ResolveAlignment
 		/// switches on the stored Type.
 		/// </summary>
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
 			Inherit, 	"inherit",
 			Start, 	"start",
 			Center, 	"center",
@@ -655,7 +655,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			InheritByDefault = true;
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			// A non-keyword value is kept as a string, so ResolveAlignment can receive a Type that
 			// matches none of its cases.
 			if (!TryParseKeyword(value, node, keywords) && !TryParseString(value, node))
@@ -667,7 +667,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		/// Right maps to End. Any other Type, including Justify and Inherit, returns -1, so callers
 		/// must handle -1.
 		/// </summary>
-		public static int ResolveAlignment(AttributeValue value, Dalronia.Formatting.Layout.Area area) {
+		public static int ResolveAlignment(IAttributeValue value, Dalronia.Formatting.Layout.Area area) {
 			switch (value.Type) {
 			case Start:
 			case Left:
@@ -724,7 +724,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Left = 8;
 		public const int Right = 9;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
 			Inherit, 	"inherit",
 			Relative, 	"relative",
 			Start, 	"start",
@@ -742,7 +742,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			InheritByDefault = true;
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords)) {
 				ReportUnknownValue(value, node, lineInfo, context);
 			}
@@ -757,7 +757,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Inherit = 0;
 		public const int UseFontMetrics = 1;
 		
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit, 	"inherit",
 			UseFontMetrics, 	"use-font-metrics"
 			);
@@ -766,7 +766,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["use-font-metrics"];
 		}
 		
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseLength(value, node) && !TryParseKeyword(value, node, keywords)){
 				ReportUnknownValue(value, node, lineInfo, context);
 			}
@@ -790,7 +790,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int True = 2;
 		public const int False = 3;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit,   "inherit",
 			Auto, 	"auto",
 			True,	"true",
@@ -801,7 +801,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["auto"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords)) {
 				ReportUnknownValue(value, node, lineInfo, context);
 			}
@@ -834,7 +834,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int False = 1;
 		public const int True = 2;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit,   "inherit",
 			False,	"false",
 			True,	"true"
@@ -846,7 +846,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			InheritByDefault = true;
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords)) {
 				ReportUnknownValue(value, node, lineInfo, context);
 				return;
@@ -887,7 +887,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int IgnoreIfAfterLinefeed = 4;
 		public const int IgnoreIfSurroundingLinefeed = 5;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
 			Inherit,	"inherit",
 			Ignore,	"ignore",
 			Preserve,	"preserve",
@@ -903,7 +903,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			InheritByDefault = true;
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords)) {
 				ReportUnknownValue(value, node, lineInfo, context);
 				return;
@@ -926,7 +926,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int NoWrap = 1;
 		public const int Wrap = 2;
 		
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit, 	"inherit",
 			NoWrap,	"no-wrap",
 			Wrap,	"wrap"
@@ -937,7 +937,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			InheritByDefault = true;
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords)) {
 				ReportUnknownValue(value, node, lineInfo, context);
 				return;
@@ -965,7 +965,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		public const int Uniform = 1;
 		public const int NonUniform = 2;
 
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(
 			Inherit,	"inherit",
 			Uniform,	"uniform",
 			NonUniform,	"non-uniform"
@@ -978,7 +978,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			DefaultValue2 = keywords["uniform"];
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}
@@ -1016,7 +1016,7 @@ namespace Dalronia.Xml.Css.Attributes {
 		/// Seventeen pairs; the three short forms "lr", "rl" and "tb" are separate codes, not
 		/// aliases of the longer modes.
 		/// </summary>
-		readonly StringSegmentTable<AttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
+		readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] {
 			Inherit,	"inherit",
 			LrTb,	"lr-tb",
 			RlTb,	"rl-tb",
@@ -1042,7 +1042,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			InheritByDefault = true;
 		}
 
-		public override void Parse(ParseBuffer value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader value, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(value, node, keywords))
 				ReportUnknownValue(value, node, lineInfo, context);
 		}

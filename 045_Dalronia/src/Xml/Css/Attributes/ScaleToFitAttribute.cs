@@ -15,7 +15,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int ScaleDownToFit = 3;
         public const int ScaleUpToFit = 4;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", ScaleToFit, "scale-to-fit", ScaleDownToFit, "scale-down-to-fit", ScaleUpToFit, "scale-up-to-fit" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Inherit, "inherit", Auto, "auto", ScaleToFit, "scale-to-fit", ScaleDownToFit, "scale-down-to-fit", ScaleUpToFit, "scale-up-to-fit" );
 
         internal ScaleToFitAttribute( Tag nameTag, Tag aliasTag )
             : base( nameTag, aliasTag )
@@ -26,7 +26,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseLength( text, node ) && !TryParseKeyword( text, node, values ) )
 				ReportUnknownValue( text, node, lineInfo, context );

@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Css.Attributes
         public const int Left = 7;
         public const int Right = 8;
 
-        readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> values = PropertyDefinition.CreateValueTable( Inherit, "inherit", Before, "before", After, "after", Start, "start", End, "end", Top, "top", Bottom, "bottom", Left, "left", Right, "right" );
+        readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable( Inherit, "inherit", Before, "before", After, "after", Start, "start", End, "end", Top, "top", Bottom, "bottom", Left, "left", Right, "right" );
 
 		internal SideAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
 		{
@@ -30,7 +30,7 @@ namespace Dalronia.Xml.Css.Attributes
 		/// <summary>
 		/// 문자열 파싱
 		/// </summary>
-		public override void Parse( StringSegment text, ElementNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
             if( !TryParseKeyword( text, node, values ) )
 				ReportUnknownValue( text, node, lineInfo, context );

@@ -15,7 +15,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
 
         
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseLength(text, node) && !TryParseInherit(text, node))
             {
@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// first within each letter. Any other text gives None, so the caller treats it as having
         /// no angle unit.
         /// </summary>
-        protected override AttributeKind ReadUnit(ParseBuffer text, ref int pos)
+        protected override AttributeKind ReadUnit(NumberReader text, ref int pos)
         {
             switch (text[pos])
             {

@@ -5,7 +5,7 @@ namespace Dalronia.Xml.Css.Attributes2
     /// <summary>
     /// Reference to a named attribute of the element. Equality compares the name only.
     /// </summary>
-    internal class AttrValue : IAttributeValue, IEquatable<IAttributeValue>
+    internal class AttrValue : Dalronia.Xml.Attributes.IAttributeValue, IEquatable<Dalronia.Xml.Attributes.IAttributeValue>
     {
         private readonly string attributeName;
         internal AttrValue(string attributeName)
@@ -14,7 +14,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
 
 
-        public bool Equals(IAttributeValue other)
+        public bool Equals(Dalronia.Xml.Attributes.IAttributeValue other)
         {
             AttrValue value = other as AttrValue;
             if (value == null)

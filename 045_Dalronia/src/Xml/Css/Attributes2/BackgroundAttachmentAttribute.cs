@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			dictionary.Add("local", 3);
 			}
 
-		protected internal override bool Read(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+		protected internal override bool Read(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr)
 			{
 			// In xslt mode a single keyword is read; otherwise a comma-separated list of keywords
 			// is read.
@@ -31,7 +31,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadSequence(value, ref start, ref length, xslt, source, out attr, ',');
 			}
 
-		protected override bool ReadItem(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+		protected override bool ReadItem(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr)
 			{
 			return ReadKeyword(value, ref start, ref length, true, out attr, dictionary);
 			}

@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			dictionary.Add("padding", 2);
 			}
 
-		protected internal override bool Read(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+		protected internal override bool Read(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr)
 			{
 			// Reads a single keyword in xslt mode, otherwise a comma list.
 			if (xslt)
@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadSequence(value, ref start, ref length, xslt, source, out attr, ',');
 			}
 
-		protected override bool ReadItem(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+		protected override bool ReadItem(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr)
 			{
 			return ReadKeyword(value, ref start, ref length, true, out attr, dictionary);
 			}

@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			dictionary.Add("each-box", 2);
 			}
 
-		protected internal override bool Read(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+		protected internal override bool Read(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr)
 			{
 			return ReadKeyword(value, ref start, ref length, xslt, out attr, dictionary);
 			}

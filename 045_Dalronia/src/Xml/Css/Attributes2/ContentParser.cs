@@ -55,14 +55,14 @@ namespace Dalronia.Xml.Css.Attributes2
         }
 
         
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             SequenceAttribute items = new SequenceAttribute();
             System.String position = System.String.Format("#{0}#{1}", node.Info.LineNumber, node.Info.LinePosition);
             int pos = 0;
             while (pos < text.Length)
             {
-                if (!text.SkipWhiteSpace(ref pos))
+                if (!text.SkipWhitespace(ref pos))
                 {
                     break;
                 }
@@ -138,15 +138,15 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Accepts attr(name) with a single identifier and optional whitespace; anything else
         /// returns null.
         /// </summary>
-        private IAttributeValue ReadAttr(ParseBuffer text, ref int pos, IXmlNode node)
+        private IAttributeValue ReadAttr(NumberReader text, ref int pos, IXmlNode node)
         {
             pos += 5;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return null;
             }
 
-            int length = text.GetIdentifierLength(pos);
+            int length = text.CountIdentifierChars(pos);
             if (length < 1)
             {
                 return null;
@@ -154,7 +154,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
             System.String attributeName = text.ToString(pos, length);
             pos += length;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return null;
             }
@@ -171,15 +171,15 @@ namespace Dalronia.Xml.Css.Attributes2
         /// <summary>
         /// Reads counters(name, "separator"[, style]). A missing style gives decimal.
         /// </summary>
-        private IAttributeValue ReadCounters(ParseBuffer text, ref int pos)
+        private IAttributeValue ReadCounters(NumberReader text, ref int pos)
         {
             pos += 9;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return null;
             }
 
-            int length = text.GetIdentifierLength(pos);
+            int length = text.CountIdentifierChars(pos);
 
             System.String identifier;
             if (length > 0)
@@ -192,7 +192,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
 
             pos += length;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return null;
             }
@@ -203,7 +203,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
 
             ++pos;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return null;
             }
@@ -231,7 +231,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
             ++pos;
 
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 // Text ending right after the separator is accepted without a closing ')'.
                 return new CounterAttribute(identifier, buffer.ToString(), ValueKind.Decimal);
@@ -250,19 +250,19 @@ namespace Dalronia.Xml.Css.Attributes2
 
             ++pos;
 
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return null;
             }
 
-            int styleLength = text.GetIdentifierLength(pos);
+            int styleLength = text.CountIdentifierChars(pos);
             if (styleLength < 1)
             {
                 return null;
             }
 
             int hash = text.GetHashCode(listStyles, pos, styleLength);
-            int index = text.FindIndex(listStyles, pos, styleLength, hash);
+            int index = text.SearchWith(listStyles, pos, styleLength, hash);
 
             pos += styleLength;
             ValueKind style;
@@ -276,7 +276,7 @@ namespace Dalronia.Xml.Css.Attributes2
                 return null;
             }
 
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return new CounterAttribute(identifier, buffer.ToString(), style);
             }
@@ -294,15 +294,15 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Reads counter(name[, style]). A missing style gives decimal, and text that ends before
         /// ')' is still accepted.
         /// </summary>
-        private IAttributeValue ReadCounter(ParseBuffer text, ref int pos)
+        private IAttributeValue ReadCounter(NumberReader text, ref int pos)
         {
             pos += 8;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return null;
             }
 
-            int length = text.GetIdentifierLength(pos);
+            int length = text.CountIdentifierChars(pos);
 
             System.String identifier;
             if (length > 0)
@@ -315,7 +315,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
 
             pos += length;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return new CounterValue(identifier, ValueKind.Decimal);
             }
@@ -333,19 +333,19 @@ namespace Dalronia.Xml.Css.Attributes2
 
             ++pos;
 
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return null;
             }
 
-            int styleLength = text.GetIdentifierLength(pos);
+            int styleLength = text.CountIdentifierChars(pos);
             if (styleLength < 1)
             {
                 return null;
             }
 
             int hash = text.GetHashCode(listStyles, pos, styleLength);
-            int index = text.FindIndex(listStyles, pos, styleLength, hash);
+            int index = text.SearchWith(listStyles, pos, styleLength, hash);
 
             ValueKind style;
             if (index != -1)
@@ -358,7 +358,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
 
             pos += styleLength;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return new CounterValue(identifier, style);
             }

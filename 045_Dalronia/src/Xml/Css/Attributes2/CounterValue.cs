@@ -6,7 +6,7 @@ namespace Dalronia.Xml.Css.Attributes2
     /// Counter reference with a list style. Equality needs both the identifier and the style to
     /// match.
     /// </summary>
-    internal class CounterValue : IAttributeValue, IEquatable<IAttributeValue>
+    internal class CounterValue : Dalronia.Xml.Attributes.IAttributeValue, IEquatable<Dalronia.Xml.Attributes.IAttributeValue>
     {
         private readonly string identifier;
         private readonly ValueKind type;
@@ -17,7 +17,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
 
 
-        public bool Equals(IAttributeValue other)
+        public bool Equals(Dalronia.Xml.Attributes.IAttributeValue other)
         {
             CounterValue value = other as CounterValue;
             if (value == null)

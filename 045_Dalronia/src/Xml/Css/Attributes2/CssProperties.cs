@@ -47,7 +47,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
         }
 
-        public override void Parse(SourceText propValue, ElementNode styleSheet, System.Xml.IXmlLineInfo xml, FallbackHandler styleId)
+        public override void Parse(NumberReader propValue, IXmlNode styleSheet, System.Xml.IXmlLineInfo xml, ParseContext styleId)
         {
             // deal with predefined property values
             if (TryParseKeyword(propValue, styleSheet, value)) return;
@@ -79,7 +79,7 @@ namespace Dalronia.Xml.Css.Attributes2
             this.normalValue = value["normal"];
         }
 
-        public override void Parse(SourceText propValue, ElementNode styleSheet, System.Xml.IXmlLineInfo xml, FallbackHandler styleId)
+        public override void Parse(NumberReader propValue, IXmlNode styleSheet, System.Xml.IXmlLineInfo xml, ParseContext styleId)
         {
             // deal with predefined property values
             if (TryParseKeyword(propValue, styleSheet, value))
@@ -92,7 +92,7 @@ namespace Dalronia.Xml.Css.Attributes2
             ReportUnknownValue(propValue, styleSheet, xml, styleId);
         }
 
-        public override void SetWhiteSpaceFlags(ElementNode styleSheet)
+        public override void SetWhiteSpaceFlags(IXmlNode styleSheet)
         {
             // Bit 4 is ORed in, so flags already set on the node are kept.
             styleSheet.NoWrapLines |= 4;
@@ -129,7 +129,7 @@ namespace Dalronia.Xml.Css.Attributes2
             get { return defaultValue; }
         }
 
-        public override void Parse(SourceText propValue, ElementNode styleSheet, System.Xml.IXmlLineInfo xml, FallbackHandler styleId)
+        public override void Parse(NumberReader propValue, IXmlNode styleSheet, System.Xml.IXmlLineInfo xml, ParseContext styleId)
         {
             // deal with predefined property values
             if (TryParseKeyword(propValue, styleSheet, value)) return;

@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // The keywords are tried before numbers, so "inherit" and "auto" never reach the
             // number parser.
@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Css.Attributes2
                 ReportUnknownValue(text, node, lineInfo, context);
         }
 
-        public IAttributeValue Read(ParseBuffer text, ref int position, ref int state, IXmlNode node)
+        public IAttributeValue Read(NumberReader text, ref int position, ref int state, IXmlNode node)
         {
             IAttributeValue value =
                 CssValueParser.ReadTableValue(text, ref position, ref state, node, this.keywords);
@@ -55,7 +55,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
         {
             // The keywords are checked before the list, so "none" alone is never read as a name.
             if (TryParseKeyword(text, node, keywords))
@@ -91,11 +91,11 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Returns null when no name starts at the position. `position` still moves past any
         /// leading whitespace.
         /// </summary>
-        private static StringAttribute ReadName(ParseBuffer text, ref int position)
+        private static StringAttribute ReadName(NumberReader text, ref int position)
         {
             text.SkipWhitespace(ref position);
             int length =
-                text.GetNameLength(position);
+                text.CountIdentifierChars(position);
             int start = position;
             position =
                 position + length;
@@ -157,7 +157,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (TryParseKeyword(text, node, keywords))
             {
@@ -187,7 +187,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
@@ -246,7 +246,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
@@ -280,7 +280,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
@@ -311,7 +311,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
@@ -341,7 +341,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
             {
@@ -360,7 +360,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
         }
 
-        public IAttributeValue Read(ParseBuffer text, ref int position, ref int state, IXmlNode node)
+        public IAttributeValue Read(NumberReader text, ref int position, ref int state, IXmlNode node)
         {
             // Collects at most two components, each a percentage or a position keyword. After the
             // loop `code` packs each component's Type + 2 into three bits, first component in the
@@ -484,7 +484,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
@@ -515,7 +515,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
@@ -559,7 +559,7 @@ namespace Dalronia.Xml.Css.Attributes2
                 return true;
             }
         }
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
             {
@@ -649,7 +649,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
@@ -666,7 +666,7 @@ namespace Dalronia.Xml.Css.Attributes2
             this.readers = readers;
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (TryParseInherit(text, node))
                 return;
@@ -713,13 +713,13 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
         }
 
-        public IAttributeValue Read(ParseBuffer text, ref int position, ref int state, IXmlNode node)
+        public IAttributeValue Read(NumberReader text, ref int position, ref int state, IXmlNode node)
         {
             return
                 CssValueParser.ReadTableValue(text, ref position, ref state, node, this.keywords);
@@ -752,13 +752,13 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
         }
 
-        public IAttributeValue Read(ParseBuffer text, ref int position, ref int state, IXmlNode node)
+        public IAttributeValue Read(NumberReader text, ref int position, ref int state, IXmlNode node)
         {
             return
                 CssValueParser.ReadTableValue(text, ref position, ref state, node, this.keywords);
@@ -806,7 +806,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // On success the value is stored and OnAttach is called. Unlike the keyword-only
             // properties, it is stored here rather than by TryParseKeyword.
@@ -830,7 +830,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Reads a comma-separated list of family names to the end of the text. If any single name
         /// fails, the whole list is rejected with null.
         /// </summary>
-        public IAttributeValue Read(ParseBuffer text, ref int position, ref int state, IXmlNode node)
+        public IAttributeValue Read(NumberReader text, ref int position, ref int state, IXmlNode node)
         {
             int length =
                 text.Length;
@@ -843,7 +843,7 @@ namespace Dalronia.Xml.Css.Attributes2
                 families.Children.Add(value);
                 // The comma is optional, so names separated only by whitespace are read here as
                 // one unquoted name.
-                text.SkipChar(',', ref position);
+                text.TryExpectChar(',', ref position);
             }
             if (families.Children.Count == 0)
                 return null;
@@ -855,7 +855,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// the end, and when no closing quote is found. In each failing case `position` is reset to
         /// `start`.
         /// </summary>
-        private IAttributeValue ReadFamilyName(ParseBuffer text, ref int position)
+        private IAttributeValue ReadFamilyName(NumberReader text, ref int position)
         {
             if (!text.SkipWhitespace(ref position))
                 return null;
@@ -892,7 +892,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// is dropped, so "Times   New Roman " becomes "Times New Roman". Leading whitespace was
         /// already skipped by the caller.
         /// </summary>
-        private IAttributeValue ReadUnquotedName(ParseBuffer text, ref int position, StringBuilder builder, int start)
+        private IAttributeValue ReadUnquotedName(NumberReader text, ref int position, StringBuilder builder, int start)
         {
             bool lastWasSpace = false;
             int length = text.Length;
@@ -953,7 +953,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // The number is tried before the keywords. Any numeric value is accepted as is, with
             // no range check here.
@@ -1003,7 +1003,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// </summary>
         protected override IAttributeValue DefaultValue { get { return keywords["normal"]; } }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
             {
@@ -1014,7 +1014,7 @@ namespace Dalronia.Xml.Css.Attributes2
             OnAttach(node);
         }
 
-        public IAttributeValue Read(ParseBuffer text, ref int position, ref int state, IXmlNode node)
+        public IAttributeValue Read(NumberReader text, ref int position, ref int state, IXmlNode node)
         {
             return
                 CssValueParser.ReadTableValue(text, ref position, ref state, node, this.keywords);
@@ -1070,7 +1070,7 @@ namespace Dalronia.Xml.Css.Attributes2
             }
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
             {
@@ -1081,7 +1081,7 @@ namespace Dalronia.Xml.Css.Attributes2
             OnAttach(node);
         }
 
-        public IAttributeValue Read(ParseBuffer text, ref int position, ref int state, IXmlNode node)
+        public IAttributeValue Read(NumberReader text, ref int position, ref int state, IXmlNode node)
         {
             return
                 CssValueParser.ReadTableValue(text, ref position, ref state, node, this.keywords);
@@ -1102,7 +1102,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // The number is tried before "inherit"; no other keyword is accepted.
             if (!TryParseNumber(text, node) && !TryParseInherit(text, node))
@@ -1137,7 +1137,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// </summary>
         protected override IAttributeValue DefaultValue { get { return keywords["auto"]; } }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseNumber(text, node) && !TryParseKeyword(text, node, keywords))
                 ReportUnknownValue(text, node, lineInfo, context);
@@ -1163,7 +1163,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords))
             {
@@ -1239,7 +1239,7 @@ namespace Dalronia.Xml.Css.Attributes2
             
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, keywords) && !TryParseNumber(text, node))
                 ReportUnknownValue(text, node, lineInfo, context);

@@ -26,29 +26,29 @@ namespace Dalronia.Xml.Css.Attributes2
 
 		#region Static Parse
 
-		protected static ValueAttribute ReadTableValue( ParseBuffer text, ref int position, IXmlNode node, StringSegmentTable<ValueAttribute> table )
+		protected static IAttributeValue ReadTableValue( NumberReader text, ref int position, IXmlNode node, StringSegmentTable<IAttributeValue> table )
 		{
 			int n = -1;
 			return ReadTableValue( text, ref position, ref n, node, table );
 		}
 
-		protected static ValueAttribute ReadTableValue( ParseBuffer text, ref int position, ref int length,
-			IXmlNode node, StringSegmentTable<ValueAttribute> table )
+		protected static IAttributeValue ReadTableValue( NumberReader text, ref int position, ref int length,
+			IXmlNode node, StringSegmentTable<IAttributeValue> table )
 		{
-			if( !text.SkipWhiteSpace( ref position ) )
+			if( !text.SkipWhitespace( ref position ) )
 				return null;
 
 			// A negative length means the caller has not measured the word yet; a measured length
 			// can be passed in to reuse it.
 			if( length < 0 )
-				length = text.GetWordLength( position );
+				length = text.CountIdentifierChars( position );
 
 			int index = position;
 			position += length;
 
 			int n = text.GetHashCode( table, index, length );
 
-			int nItem = text.FindIndex( table, index, length, n );
+			int nItem = text.SearchWith( table, index, length, n );
 			if( nItem != -1 )
 			{
 				// Resetting length to -1 tells the next reader sharing this variable to measure
@@ -64,23 +64,23 @@ namespace Dalronia.Xml.Css.Attributes2
 			}
 		}
 
-		private static ColorAttribute ReadNamedColor( ParseBuffer text, ref int position, ref int length, StringSegmentTable<ColorValue> table )
+		private static ColorAttribute ReadNamedColor( NumberReader text, ref int position, ref int length, StringSegmentTable<ColorValue> table )
 		{
 			if( table == null )
 				return null;
 
-			if( !text.SkipWhiteSpace( ref position ) )
+			if( !text.SkipWhitespace( ref position ) )
 				return null;
 
 			if( length < 0 )
-				length = text.GetWordLength( position );
+				length = text.CountIdentifierChars( position );
 
 			int index = position;
 			position += length;
 
 			int n = text.GetHashCode( table, index, length );
 
-			int nItem = text.FindIndex( table, index, length, n );
+			int nItem = text.SearchWith( table, index, length, n );
 			if( nItem != -1 )
 			{
 				length = -1;
@@ -94,14 +94,14 @@ namespace Dalronia.Xml.Css.Attributes2
 			}
 		}
 
-		protected ValueAttribute ReadColorWithIcc( ParseBuffer text, ref int position, IXmlNode node )
+		protected IAttributeValue ReadColorWithIcc( NumberReader text, ref int position, IXmlNode node )
 		{
-			ValueAttribute attr = ReadColor( text, ref position, node, ColorTable.Colors );
+			IAttributeValue attr = ReadColor( text, ref position, node, ColorTable.Colors );
 			if( attr == null )
 				return null;
 			// Without a following "icc-color(" the plain color is returned; position stays after
 			// any whitespace skipped.
-			if( !text.SkipWhiteSpace( ref position ) || !text.StartsWith( "icc-color(", position ) )
+			if( !text.SkipWhitespace( ref position ) || !text.StartsWith( "icc-color(", position ) )
 				return attr;
 			int prevPoz = position;
 			// Skips the ten characters of "icc-color(".
@@ -112,7 +112,7 @@ namespace Dalronia.Xml.Css.Attributes2
 				position = prevPoz;
 				return attr;
 			}
-			if( text.SkipWhiteSpace( ref position ) )
+			if( text.SkipWhitespace( ref position ) )
 			{
 				ListAttribute iccColor = new ListAttribute( 2 );
 				iccColor.Children.Add( attr );
@@ -121,7 +121,7 @@ namespace Dalronia.Xml.Css.Attributes2
 				if( text[ position ] == ')' )
 				{
 					position++;
-					text.SkipWhiteSpace( ref position );
+					text.SkipWhitespace( ref position );
 					iccColor.Children.Add( new NumericListValue( value, null ) );
 					return iccColor;
 				}
@@ -129,9 +129,9 @@ namespace Dalronia.Xml.Css.Attributes2
 				{
 					double number;
 					List<double> components = new List<double>();
-					while( text.SkipDelimiter( ',', ref position ) )
+					while( text.TryExpectChar( ',', ref position ) )
 					{
-						text.ReadDouble( ref position, out number );
+						text.TryParseDouble( ref position, out number );
 						if( double.IsNaN( number ) )
 						{
 							break;
@@ -143,7 +143,7 @@ namespace Dalronia.Xml.Css.Attributes2
 					if( components.Count > 0 && text[ position ] == ')' )
 					{
 						position++;
-						text.SkipWhiteSpace( ref position );
+						text.SkipWhitespace( ref position );
 						iccColor.Children.Add( new NumericListValue( value, components ) );
 						return iccColor;
 					}
@@ -153,25 +153,25 @@ namespace Dalronia.Xml.Css.Attributes2
 			return attr;
 		}
 
-		protected ValueAttribute ReadInteger( ParseBuffer text, ref int position, IXmlNode node )
+		protected IAttributeValue ReadInteger( NumberReader text, ref int position, IXmlNode node )
 		{
 			int n;
-			if( text.ReadInt32( ref position, out n ) )
+			if( text.TryParseInt( ref position, out n ) )
 				return new IntegerAttribute( n );
 			return null;
 		}
 
-		protected LengthAttribute ReadNumber( ParseBuffer text, ref int position, IXmlNode node )
+		protected LengthAttribute ReadNumber( NumberReader text, ref int position, IXmlNode node )
 		{
 			return ParseExpression( text, ref position, 0, true, false, false );
 		}
 
-		protected ListAttribute ReadNumberList( ParseBuffer text, ref int position, IXmlNode node )
+		protected ListAttribute ReadNumberList( NumberReader text, ref int position, IXmlNode node )
 		{
-			text.SkipWhiteSpace( ref position );
+			text.SkipWhitespace( ref position );
 			int n = position;
 			ListAttribute v = new ListAttribute();
-			while( text.SkipSeparator( ',', ref position ) )
+			while( text.TryExpectChar( ',', ref position ) )
 			{
 				NumberAttribute v2;
 				if( ( v2 = ParseNumber( text, ref position ) ) == null )
@@ -184,15 +184,15 @@ namespace Dalronia.Xml.Css.Attributes2
 			return null;
 		}
 
-		protected ListAttribute ReadAttributeList( ParseBuffer text, ref int position, IXmlNode node,
-			StringSegmentTable<ValueAttribute> table )
+		protected ListAttribute ReadAttributeList( NumberReader text, ref int position, IXmlNode node,
+			StringSegmentTable<IAttributeValue> table )
 		{
-			text.SkipWhiteSpace( ref position );
+			text.SkipWhitespace( ref position );
 			int n = position;
 			ListAttribute v = new ListAttribute();
-			while( text.SkipSeparator( ',', ref position ) )
+			while( text.TryExpectChar( ',', ref position ) )
 			{
-				ValueAttribute v2;
+				IAttributeValue v2;
 				if( ( v2 = ReadTableValue( text, ref position, node, table ) ) == null )
 					break;
 				v.Children.Add( v2 );
@@ -203,12 +203,12 @@ namespace Dalronia.Xml.Css.Attributes2
 			return null;
 		}
 
-		protected bool TryReadAttributeList( ParseBuffer text, IXmlNode node, StringSegmentTable<ValueAttribute> table )
+		protected bool TryReadAttributeList( NumberReader text, IXmlNode node, StringSegmentTable<IAttributeValue> table )
 		{
 			int n = 0;
-			ValueAttribute v;
+			IAttributeValue v;
 			if( ( v = ReadAttributeList( text, ref n, node, table ) ) != null &&
-				!text.SkipWhiteSpace( ref n ) )
+				!text.SkipWhitespace( ref n ) )
 			{
 				node.Attributes[this] = v;
 				return true;
@@ -216,11 +216,11 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected static ValueAttribute ReadPercentage( ParseBuffer text, ref int position, IXmlNode node )
+		protected static IAttributeValue ReadPercentage( NumberReader text, ref int position, IXmlNode node )
 		{
 			double v;
 			int n = position;
-			if( text.ReadDouble( ref position, out v ) && text[ position ] == '%' )
+			if( text.TryParseDouble( ref position, out v ) && text[ position ] == '%' )
 			{
 				position++;
 				return new NumberAttribute( v, AttributeKind.Percent2 );
@@ -229,23 +229,23 @@ namespace Dalronia.Xml.Css.Attributes2
 			return null;
 		}
 
-		protected LengthAttribute ReadNumberValue( ParseBuffer text, ref int position )
+		protected LengthAttribute ReadNumberValue( NumberReader text, ref int position )
 		{
 			return ParseExpression( text, ref position, 0, true, false, false );
 		}
 
-		protected ValueAttribute ReadColor( ParseBuffer text, ref int position, IXmlNode node, StringSegmentTable<ColorValue> table )
+		protected IAttributeValue ReadColor( NumberReader text, ref int position, IXmlNode node, StringSegmentTable<ColorValue> table )
 		{
 			int n = -1;
 			return ReadColor( text, ref position, ref n, node, table );
 		}
 
-		protected ValueAttribute ReadUriOrToken( ParseBuffer text, ref int position, bool stopAtWhiteSpace, string terminators, IXmlNode node )
+		protected IAttributeValue ReadUriOrToken( NumberReader text, ref int position, bool stopAtWhiteSpace, string terminators, IXmlNode node )
 		{
 			// The location key has the form "#line#column" from the node's line info, so a value
 			// parsed at line 12 column 5 gets "#12#5".
 			string url = string.Format( "#{0}#{1}", node.Info.LineNumber, node.Info.LinePosition );
-			text.SkipWhiteSpace( ref position );
+			text.SkipWhitespace( ref position );
 			int index = position;
 			char nCh = text[ position ];
 			switch( nCh )
@@ -270,7 +270,7 @@ namespace Dalronia.Xml.Css.Attributes2
 					if( text.StartsWith( "url(", position ) )
 					{
 						position += 4;
-						text.SkipWhiteSpace( ref position );
+						text.SkipWhitespace( ref position );
 
 						int n2 = position;
 						int n3;
@@ -289,7 +289,7 @@ namespace Dalronia.Xml.Css.Attributes2
 								// Quoted forms drop the opening quote from the result by moving
 								// the start past it; n3 marks the closing quote.
 								n2++;
-								text.SkipWhiteSpace( ref position );
+								text.SkipWhitespace( ref position );
 								break;
 							case '\'':
 								do
@@ -301,7 +301,7 @@ namespace Dalronia.Xml.Css.Attributes2
 								position++;
 
 								n2++;
-								text.SkipWhiteSpace( ref position );
+								text.SkipWhitespace( ref position );
 								break;
 							default:
 								while( position < text.Length && text[ position ] != ')' )
@@ -316,7 +316,7 @@ namespace Dalronia.Xml.Css.Attributes2
 						if( text[ position ] == ')' )
 						{
 							position++;
-							text.SkipWhiteSpace( ref position );
+							text.SkipWhitespace( ref position );
 							return new PrimitiveAttribute( text.ToString( n2, n3 - n2 ), node.Info.Source.Source, url );
 						}
 						position = index;
@@ -350,16 +350,16 @@ namespace Dalronia.Xml.Css.Attributes2
 			return null;
 		}
 
-		protected ValueAttribute ReadUrl( ParseBuffer text, ref int position, string baseUri, string location )
+		protected IAttributeValue ReadUrl( NumberReader text, ref int position, string baseUri, string location )
 		{
-			text.SkipWhiteSpace( ref position );
+			text.SkipWhitespace( ref position );
 			int n = position;
 			if( text.StartsWith( "url(", position ) )
 			{
 				position += 4;
 				int nStart = position;
 
-				text.SkipWhiteSpace( ref position );
+				text.SkipWhitespace( ref position );
 				char nCh = text[ position ];
 				switch( nCh )
 				{
@@ -370,7 +370,7 @@ namespace Dalronia.Xml.Css.Attributes2
 						}
 						while( position < text.Length && text[ position ] != '"' );
 						position++;
-						text.SkipWhiteSpace( ref position );
+						text.SkipWhitespace( ref position );
 						break;
 					case '\'':
 						do
@@ -379,7 +379,7 @@ namespace Dalronia.Xml.Css.Attributes2
 						}
 						while( position < text.Length && text[ position ] != '\'' );
 						position++;
-						text.SkipWhiteSpace( ref position );
+						text.SkipWhitespace( ref position );
 						break;
 					default:
 						while( position < text.Length && text[ position ] != ')' )
@@ -391,7 +391,7 @@ namespace Dalronia.Xml.Css.Attributes2
 				if( text[ position ] == ')' )
 				{
 					position++;
-					text.SkipWhiteSpace( ref position );
+					text.SkipWhitespace( ref position );
 					// The text from after "url(" up to the character before the final position is
 					// kept, so quotes and trailing spaces inside the parentheses are part of the
 					// value.
@@ -404,16 +404,16 @@ namespace Dalronia.Xml.Css.Attributes2
 			return null;
 		}
 
-		protected virtual ValueAttribute ReadColor( ParseBuffer text, ref int position, ref int length,
+		protected virtual IAttributeValue ReadColor( NumberReader text, ref int position, ref int length,
 			IXmlNode node, StringSegmentTable<ColorValue> table )
 		{
 			return ReadColorValue( text, ref position, ref length, node, table );
 		}
 
-		protected ValueAttribute ReadColorValue( ParseBuffer text, ref int position, ref int length, IXmlNode node, StringSegmentTable<ColorValue> table )
+		protected IAttributeValue ReadColorValue( NumberReader text, ref int position, ref int length, IXmlNode node, StringSegmentTable<ColorValue> table )
 		{
 			int n = position;
-			if( !text.SkipWhiteSpace( ref position ) )
+			if( !text.SkipWhitespace( ref position ) )
 				return null;
 
 			int r, g, b;
@@ -445,12 +445,12 @@ namespace Dalronia.Xml.Css.Attributes2
 			{
 				position += 4;
 				LengthAttribute v;
-				if( ( v = ReadNumber( text, ref position, node ) ) != null && text.SkipSeparator( ',', ref position ) )
+				if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TryExpectChar( ',', ref position ) )
 				{
 					// Each channel is cast to int after GetLength with 255 as the base, which
 					// truncates fractions and lets percentage components scale against 255.
 					r = ( int ) v.GetLength( AttributeKind.None, null, 255.0 );
-					if( ( v = ReadNumber( text, ref position, node ) ) != null && text.SkipSeparator( ',', ref position ) )
+					if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TryExpectChar( ',', ref position ) )
 					{
 						g = ( int ) v.GetLength( AttributeKind.None, null, 255.0 );
 						if( ( v = ReadNumber( text, ref position, node ) ) != null
@@ -469,10 +469,10 @@ namespace Dalronia.Xml.Css.Attributes2
 			{
 				position += 8;
 				LengthAttribute v;
-				if( ( v = ReadNumber( text, ref position, node ) ) != null && text.SkipSeparator( ',', ref position ) )
+				if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TryExpectChar( ',', ref position ) )
 				{
 					r = ( int ) v.GetLength( AttributeKind.None, null, 255.0 );
-					if( ( v = ReadNumber( text, ref position, node ) ) != null && text.SkipSeparator( ',', ref position ) )
+					if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TryExpectChar( ',', ref position ) )
 					{
 						g = ( int ) v.GetLength( AttributeKind.None, null, 255.0 );
 						if( ( v = ReadNumber( text, ref position, node ) ) != null )
@@ -486,7 +486,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 							ColorValue color = new ColorValue( SRgbColorSpace.Instance,
 									r / 255.0, g / 255.0, b / 255.0 );
-							if( text.SkipSeparator( ',', ref position ) )
+							if( text.TryExpectChar( ',', ref position ) )
 							{
 								double tintValue = 0;
 								StringAttribute name = null;
@@ -498,12 +498,12 @@ namespace Dalronia.Xml.Css.Attributes2
 								{
 									useName = true;
 									position += 10;
-									if( text.SkipSeparator( ',', ref position ) )
+									if( text.TryExpectChar( ',', ref position ) )
 									{
 										if( ( name = ReadString( text, ref position ) ) != null )
 										{
-											text.SkipSeparator( ',', ref position );
-											if( !text.ReadDouble( ref position, out tintValue ) )
+											text.TryExpectChar( ',', ref position );
+											if( !text.TryParseDouble( ref position, out tintValue ) )
 												tintValue = 1;
 										}
 									}
@@ -516,8 +516,8 @@ namespace Dalronia.Xml.Css.Attributes2
 								// components are percentages, so 50 is stored as 0.5; without it
 								// the fallback description is "#RGB" with the sRGB channels as
 								// 0..1 components.
-								if( text.SkipSeparator( ',', ref position ) && text[ position ] == '#' &&
-									( length = text.GetWordLength( position + 1 ) ) > 0 )
+								if( text.TryExpectChar( ',', ref position ) && text[ position ] == '#' &&
+									( length = text.CountIdentifierChars( position + 1 ) ) > 0 )
 								{
 									double compValue;
 									if( !useName )
@@ -537,7 +537,7 @@ namespace Dalronia.Xml.Css.Attributes2
 									length = -1;
 									componenets = new List<double>();
 
-									while( text.SkipSeparator( ',', ref position ) && text.ReadDouble( ref position, out compValue ) )
+									while( text.TryExpectChar( ',', ref position ) && text.TryParseDouble( ref position, out compValue ) )
 									{
 										componenets.Add( compValue / 100 );
 									}
@@ -581,10 +581,10 @@ namespace Dalronia.Xml.Css.Attributes2
 			return null;
 		}
 
-		protected static StringAttribute ReadProfileName( ParseBuffer text, ref int position, IXmlNode node )
+		protected static StringAttribute ReadProfileName( NumberReader text, ref int position, IXmlNode node )
 		{
-			text.SkipWhiteSpace( ref position );
-			int i = text.GetWordLength( position );
+			text.SkipWhitespace( ref position );
+			int i = text.CountIdentifierChars( position );
 			int nB = position;
 			position += i;
 			if( i > 0 )
@@ -592,7 +592,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return null;
 		}
 
-		protected StringAttribute ReadString( ParseBuffer text, ref int position )
+		protected StringAttribute ReadString( NumberReader text, ref int position )
 		{
 			// The first character is taken as the quote to match; an unterminated string runs to
 			// the end of the text.
@@ -619,7 +619,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return new StringAttribute( buffer.ToString() );
 		}
 
-		private static char ReadEscape( ParseBuffer text, ref int position )
+		private static char ReadEscape( NumberReader text, ref int position )
 		{
 			position++; //Bypass \
 			int n = 0;
@@ -647,24 +647,24 @@ namespace Dalronia.Xml.Css.Attributes2
 		/// Readers may match in any order, and each slot is filled at most once; the first reader
 		/// that matches at the current position wins. "inherit" replaces the whole sequence.
 		/// </summary>
-		protected bool ReadSequence( ParseBuffer text, IAttributeReader[] readers, IXmlNode node )
+		protected bool ReadSequence( NumberReader text, IAttributeReader[] readers, IXmlNode node )
 		{
 			if( !TryParseInherit( text, node ) )
 			{
-				List<ValueAttribute> list = new List<ValueAttribute>( readers.Length );
+				List<IAttributeValue> list = new List<IAttributeValue>( readers.Length );
 				int n;
 				for( n = 0; n < readers.Length; n++ )
 					list.Add( null );
 				int nPoz = 0;
 				int nLen = -1;
 				bool hasAttributes = false;
-				while( text.SkipWhiteSpace( ref nPoz ) )
+				while( text.SkipWhitespace( ref nPoz ) )
 				{
 					for( n = 0; n < readers.Length; n++ )
 					{
 						if( list[ n ] == null )
 						{
-							ValueAttribute attr = readers[ n ].Read( text, ref nPoz, ref nLen, node );
+							IAttributeValue attr = readers[ n ].Read( text, ref nPoz, ref nLen, node );
 							if( attr != null )
 							{
 								list[ n ] = attr;
@@ -691,11 +691,11 @@ namespace Dalronia.Xml.Css.Attributes2
 			return true;
 		}
 
-		protected bool TryParseKeyword( ParseBuffer text, IXmlNode node, StringSegmentTable<ValueAttribute> table )
+		protected bool TryParseKeyword( NumberReader text, IXmlNode node, StringSegmentTable<IAttributeValue> table )
 		{
 			text = text.Trim();
 			int n = text.GetHashCode( table, 0, text.Length );
-			int nItem = text.FindIndex( table, 0, text.Length, n );
+			int nItem = text.SearchWith( table, 0, text.Length, n );
 			if( nItem != -1 )
 			{
 				node.Attributes[this] = table.Entries[nItem].value;
@@ -704,11 +704,11 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseInteger( ParseBuffer text, IXmlNode node )
+		protected bool TryParseInteger( NumberReader text, IXmlNode node )
 		{
 			int n = 0;
 			int v;
-			if( text.ReadInt32( ref n, out v ) && !text.SkipWhiteSpace( ref n ) )
+			if( text.TryParseInt( ref n, out v ) && !text.SkipWhitespace( ref n ) )
 			{
 				node.Attributes[this] = new IntegerAttribute( v );
 				return true;
@@ -723,7 +723,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		/// AttributeKind.Percent as written, and an unknown unit gives None without moving
 		/// position.
 		/// </summary>
-		protected override AttributeKind ParseNumberUnit( ParseBuffer text, ref int position )
+		protected override AttributeKind ParseNumberUnit( NumberReader text, ref int position )
 		{
 			switch( text[ position ] )
 			{
@@ -774,15 +774,15 @@ namespace Dalronia.Xml.Css.Attributes2
 			return AttributeKind.None;
 		}
 
-		protected bool TryParsePercentage( ParseBuffer text, IXmlNode node )
+		protected bool TryParsePercentage( NumberReader text, IXmlNode node )
 		{
 			double v;
 			int n = 0;
-			if( text.ReadDouble( ref n, out v ) )
+			if( text.TryParseDouble( ref n, out v ) )
 			{
 				// Like the other TryParse methods, this accepts only when nothing but whitespace
 				// follows the value.
-				if( text[ n++ ] == '%' && !text.SkipWhiteSpace( ref n ) )
+				if( text[ n++ ] == '%' && !text.SkipWhitespace( ref n ) )
 				{
 					node.Attributes[this] = new NumberAttribute( v, AttributeKind.Percent2 );
 					return true;
@@ -791,10 +791,10 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseColor( ParseBuffer text, IXmlNode node, StringSegmentTable<ColorValue> table )
+		protected bool TryParseColor( NumberReader text, IXmlNode node, StringSegmentTable<ColorValue> table )
 		{
 			int n = 0;
-			ValueAttribute v = ReadColor( text, ref n, node, table );
+			IAttributeValue v = ReadColor( text, ref n, node, table );
 			// The color must use the whole text; trailing whitespace is only consumed if the color
 			// reader consumed it.
 			if( n == text.Length && v != null )
@@ -805,14 +805,14 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseNumber( ParseBuffer text, IXmlNode node )
+		protected bool TryParseNumber( NumberReader text, IXmlNode node )
 		{
 			int n = 0;
-			if( text.SkipWhiteSpace( ref n ) )
+			if( text.SkipWhitespace( ref n ) )
 			{
 				LengthAttribute v2 = ParseExpression( text, ref n, 0, true, false, false );
-				ValueAttribute v = v2;
-				if( v2 != null && !text.SkipWhiteSpace( ref n ) )
+				IAttributeValue v = v2;
+				if( v2 != null && !text.SkipWhitespace( ref n ) )
 				{
 					node.Attributes[this] = v;
 					return true;
@@ -821,14 +821,14 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseLength( ParseBuffer text, IXmlNode node )
+		protected bool TryParseLength( NumberReader text, IXmlNode node )
 		{
 			int n = 0;
-			if( text.SkipWhiteSpace( ref n ) )
+			if( text.SkipWhitespace( ref n ) )
 			{
 				LengthAttribute v2 = ParseExpression( text, ref n, 0, true, false, false );
-				ValueAttribute v = v2;
-				if( v2 != null && !text.SkipWhiteSpace( ref n ) )
+				IAttributeValue v = v2;
+				if( v2 != null && !text.SkipWhitespace( ref n ) )
 				{
 					node.Attributes[this] = v;
 					return true;
@@ -837,11 +837,11 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseUnitless( ParseBuffer text, IXmlNode node )
+		protected bool TryParseUnitless( NumberReader text, IXmlNode node )
 		{
 			double v;
 			int n = 0;
-			if( text.ReadDouble( ref n, out v ) && !text.SkipWhiteSpace( ref n ) )
+			if( text.TryParseDouble( ref n, out v ) && !text.SkipWhitespace( ref n ) )
 			{
 				node.Attributes[this] = new NumberAttribute( v, AttributeKind.None );
 				return true;
@@ -849,21 +849,21 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseNumberList( ParseBuffer text, IXmlNode node )
+		protected bool TryParseNumberList( NumberReader text, IXmlNode node )
 		{
 			int n = 0;
-			text.SkipWhiteSpace( ref n );
+			text.SkipWhitespace( ref n );
 			ListAttribute arr = new ListAttribute();
 
-			while( text.SkipSeparator( ',', ref n ) )
+			while( text.TryExpectChar( ',', ref n ) )
 			{
 				double v;
-				if( !text.ReadDouble( ref n, out v ) )
+				if( !text.TryParseDouble( ref n, out v ) )
 					break;
 
 				arr.Children.Add( new NumberAttribute( v ) );
 			}
-			if( arr.Children.Count > 0 && !text.SkipWhiteSpace( ref n ) )
+			if( arr.Children.Count > 0 && !text.SkipWhitespace( ref n ) )
 			{
 				node.Attributes[this] = arr;
 				return true;
@@ -871,7 +871,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseSingleToken( ParseBuffer text, IXmlNode node )
+		protected bool TryParseSingleToken( NumberReader text, IXmlNode node )
 		{
 			if( text.Length == 1 )
 			{
@@ -881,20 +881,20 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseString( ParseBuffer text, IXmlNode node )
+		protected bool TryParseString( NumberReader text, IXmlNode node )
 		{
 			node.Attributes[this] = new StringAttribute( text.ToString() );
 			return true;
 		}
 
-		protected bool TryParseToken( ParseBuffer text, IXmlNode node )
+		protected bool TryParseToken( NumberReader text, IXmlNode node )
 		{
 			int n = 0;
-			text.SkipWhiteSpace( ref n );
-			int nLen = text.GetWordLength( n );
+			text.SkipWhitespace( ref n );
+			int nLen = text.CountIdentifierChars( n );
 			int nIndex = n;
 			n += nLen;
-			if( nLen > 0 && !text.SkipWhiteSpace( ref n ) )
+			if( nLen > 0 && !text.SkipWhitespace( ref n ) )
 			{
 				node.Attributes[this] = new StringAttribute( text.ToString( nIndex, nLen ) );
 				return true;
@@ -902,7 +902,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseUri( ParseBuffer text, IXmlNode node )
+		protected bool TryParseUri( NumberReader text, IXmlNode node )
 		{
 			int n = 0;
 			if( text.StartsWith( "data:", n ) )
@@ -911,8 +911,8 @@ namespace Dalronia.Xml.Css.Attributes2
 				node.Attributes[this] = new PrimitiveAttribute( text.ToString(), node.Info.Source.Source, url );
 				return true;
 			}
-			ValueAttribute n3 = ReadUriOrToken( text, ref n, false, null, node );
-			if( n3 != null && !text.SkipWhiteSpace( ref n ) )
+			IAttributeValue n3 = ReadUriOrToken( text, ref n, false, null, node );
+			if( n3 != null && !text.SkipWhitespace( ref n ) )
 			{
 				node.Attributes[this] = n3;
 				return true;
@@ -920,14 +920,14 @@ namespace Dalronia.Xml.Css.Attributes2
 			return false;
 		}
 
-		protected bool TryParseInherit( ParseBuffer text, IXmlNode node )
+		protected bool TryParseInherit( NumberReader text, IXmlNode node )
 		{
 			int n = 0;
 			// "inherit" must be the only word, apart from surrounding whitespace.
-			if( text.SkipWhiteSpace( ref n ) && text.StartsWith( "inherit", n ) )
+			if( text.SkipWhitespace( ref n ) && text.StartsWith( "inherit", n ) )
 			{
 				n += 7;
-				if( !text.SkipWhiteSpace( ref n ) )
+				if( !text.SkipWhitespace( ref n ) )
 				{
 					node.Attributes[this] = InheritValue;
 					return true;
@@ -950,7 +950,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			}
 		}
 
-		protected virtual ValueAttribute DefaultValue
+		protected virtual IAttributeValue DefaultValue
 		{
 			get
 			{
@@ -963,14 +963,14 @@ namespace Dalronia.Xml.Css.Attributes2
 		/// moves to the parent, and a missing value moves up only for inherited properties.
 		/// DefaultValue is returned when the chain ends.
 		/// </summary>
-		public override ValueAttribute GetAttribute( IXmlNode node )
+		public override IAttributeValue GetAttribute( IXmlNode node )
 		{
 			bool b = Inherited;
 			AttributeCollection2 attributes;
 			do
 			{
 				attributes = node.Attributes;
-				ValueAttribute attr = attributes == null ? null : attributes.Get( this );
+				IAttributeValue attr = attributes == null ? null : attributes.Get( this );
 				bool goUp;
 				if( attr != null )
 				{
@@ -992,7 +992,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return DefaultValue;
 		}
 
-		public override void Parse( ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
+		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
 			node.Attributes[this] = new StringAttribute( text.ToString() );
 		}
@@ -1001,7 +1001,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		/// Same lookup as above but along Parent, starting from a given attribute when one is
 		/// supplied; it is cleared before each parent is read.
 		/// </summary>
-		public override ValueAttribute GetAttribute( IXmlNode node, ValueAttribute attribute )
+		public override IAttributeValue GetAttribute( IXmlNode node, IAttributeValue attribute )
 		{
 			for( ; ; )
 			{
@@ -1025,11 +1025,11 @@ namespace Dalronia.Xml.Css.Attributes2
 			return DefaultValue;
 		}
 
-		protected bool TryParseList( ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
+		protected bool TryParseList( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )
 		{
 			int n = 0;
-			ValueAttribute n3;
-			if( ( n3 = ParseList( text, ref n ) ) != null && !text.SkipWhiteSpace( ref n ) )
+			IAttributeValue n3;
+			if( ( n3 = ParseList( text, ref n ) ) != null && !text.SkipWhitespace( ref n ) )
 			{
 				node.Attributes[this] = n3;
 				return true;
@@ -1041,10 +1041,10 @@ namespace Dalronia.Xml.Css.Attributes2
 		/// The list ends before any trailing separator, since position returns to the end of the
 		/// last item parsed.
 		/// </summary>
-		protected ValueAttribute ParseList( ParseBuffer text, ref int position )
+		protected IAttributeValue ParseList( NumberReader text, ref int position )
 		{
-			List<ValueAttribute> lst = new List<ValueAttribute>();
-			ValueAttribute n3;
+			List<IAttributeValue> lst = new List<IAttributeValue>();
+			IAttributeValue n3;
 			int start = position;
 			int n2 = position;
 			while( ( n3 = ParseListItem( text, ref position ) ) != null )
@@ -1067,14 +1067,14 @@ namespace Dalronia.Xml.Css.Attributes2
 		/// Returning null makes ParseList yield null, so list parsing needs an override of this
 		/// method.
 		/// </summary>
-		protected virtual ValueAttribute ParseListItem( ParseBuffer text, ref int position )
+		protected virtual IAttributeValue ParseListItem( NumberReader text, ref int position )
 		{
 			return null;
 		}
 
-		protected virtual bool TryParseSeparator( ParseBuffer text, ref int position )
+		protected virtual bool TryParseSeparator( NumberReader text, ref int position )
 		{
-			return text.SkipDelimiter( ',', ref position );
+			return text.TryExpectChar( ',', ref position );
 		}
 
 

@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
 
 
-        public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             int i = 0;
             IAttributeValue parsed;
@@ -51,30 +51,30 @@ namespace Dalronia.Xml.Css.Attributes2
         /// On success pos moves past the value. tokenLength is a cached identifier length at pos,
         /// or -1 when unknown.
         /// </summary>
-        protected internal abstract bool Read(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
+        protected internal abstract bool Read(NumberReader text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
             out IAttributeValue value);
 
         /// <summary>
         /// A '\0' separator means items are separated by whitespace only.
         /// </summary>
-        protected bool SkipSeparator(ParseBuffer text, ref int pos, char separator)
+        protected bool SkipSeparator(NumberReader text, ref int pos, char separator)
         {
             if (separator == '\0')
             {
-                return text.SkipWhiteSpace(ref pos);
+                return text.SkipWhitespace(ref pos);
             }
-            return text.SkipSeparator(separator, ref pos);
+            return text.TryExpectChar(separator, ref pos);
         }
 
         /// <summary>
         /// Reads one or more items joined by the separator, and accepts an item wrapped in one pair
         /// of parentheses. On failure pos and tokenLength are restored.
         /// </summary>
-        protected bool ReadSequence(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
+        protected bool ReadSequence(NumberReader text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
             out IAttributeValue value, char separator)
         {
             value = null;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return false;
             }
@@ -95,7 +95,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
                     pos++;
                     if (!ReadItem(text, ref pos, ref tokenLength, inList, node, out item)
-                        || !text.SkipWhiteSpace(ref pos) || text[pos++] != ')')
+                        || !text.SkipWhitespace(ref pos) || text[pos++] != ')')
                     {
                         break;
                     }
@@ -123,7 +123,7 @@ namespace Dalronia.Xml.Css.Attributes2
             if (text[pos] == '(')
             {
                 pos++;
-                if (ReadSequence(text, ref pos, ref tokenLength, inList, node, out value, separator) && text.SkipWhiteSpace(ref pos) &&
+                if (ReadSequence(text, ref pos, ref tokenLength, inList, node, out value, separator) && text.SkipWhitespace(ref pos) &&
                     text[pos++] == ')')
                 {
                     return true;
@@ -136,7 +136,7 @@ namespace Dalronia.Xml.Css.Attributes2
             return false;
         }
 
-        protected virtual bool ReadItem(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
+        protected virtual bool ReadItem(NumberReader text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
             out IAttributeValue value)
         {
             throw new System.InvalidOperationException();
@@ -146,24 +146,24 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Matches an identifier against the table. The cached tokenLength is reused when present
         /// and reset to -1 after a match, because the position then changes.
         /// </summary>
-        protected bool ReadKeyword(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value,
+        protected bool ReadKeyword(NumberReader text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value,
             AttributeTable table)
         {
             value = null;
-            if (!text.SkipWhiteSpace(ref pos))
+            if (!text.SkipWhitespace(ref pos))
             {
                 return false;
             }
 
             if (tokenLength < 0)
             {
-                tokenLength = text.GetIdentifierLength(pos);
+                tokenLength = text.CountIdentifierChars(pos);
             }
 
             if (tokenLength > 0)
             {
                 int hash = text.GetHashCode(table, pos, tokenLength);
-                int index = text.FindIndex(table, pos, tokenLength, hash);
+                int index = text.SearchWith(table, pos, tokenLength, hash);
                 if (index != -1)
                 {
                     pos += tokenLength;
@@ -176,12 +176,12 @@ namespace Dalronia.Xml.Css.Attributes2
             return false;
         }
 
-        protected bool ReadDefaultValue(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value)
+        protected bool ReadDefaultValue(NumberReader text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value)
         {
             return (value = ReadColor(text, ref pos, ref tokenLength, null, ColorTable.Colors)) != null;
         }
 
-        protected bool ReadLength(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value)
+        protected bool ReadLength(NumberReader text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value)
         {
             // Outside a list the expression may run to the end of the text; the flag passed is
             // !inList.
@@ -194,7 +194,7 @@ namespace Dalronia.Xml.Css.Attributes2
             return false;
         }
 
-        protected bool ReadTypedValue(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value)
+        protected bool ReadTypedValue(NumberReader text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value)
         {
             if ((value = ReadInteger(text, ref pos, null)) != null)
             {
@@ -209,10 +209,10 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Reads a raw token, a quoted string or a url(...) and keeps its text along with the base
         /// URI and a "#line#column" position for later resolution.
         /// </summary>
-        protected bool ReadPrimitive(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value, IXmlNode node)
+        protected bool ReadPrimitive(NumberReader text, ref int pos, ref int tokenLength, bool inList, out IAttributeValue value, IXmlNode node)
         {
             System.String position = System.String.Format("#{0}#{1}", node.Info.LineNumber, node.Info.LinePosition);
-            text.SkipWhiteSpace(ref pos);
+            text.SkipWhitespace(ref pos);
             int start = pos;
             switch (text[pos])
             {
@@ -238,7 +238,7 @@ namespace Dalronia.Xml.Css.Attributes2
                     if (text.StartsWith("url(", pos))
                     {
                         pos += 4;
-                        text.SkipWhiteSpace(ref pos);
+                        text.SkipWhitespace(ref pos);
                         int urlStart = pos;
                         int urlEnd;
                         switch (text[pos])
@@ -253,7 +253,7 @@ namespace Dalronia.Xml.Css.Attributes2
                                 pos++;
                                 // For quoted URLs the quotes are dropped from the stored value.
                                 urlStart++;
-                                text.SkipWhiteSpace(ref pos);
+                                text.SkipWhitespace(ref pos);
                                 break;
                             case '\'':
                                 do
@@ -264,7 +264,7 @@ namespace Dalronia.Xml.Css.Attributes2
                                 urlEnd = pos;
                                 pos++;
                                 urlStart++;
-                                text.SkipWhiteSpace(ref pos);
+                                text.SkipWhitespace(ref pos);
                                 break;
                             default:
                                 while (pos < text.Length && text[pos] != ')')
@@ -280,7 +280,7 @@ namespace Dalronia.Xml.Css.Attributes2
                         if (text[pos] == ')')
                         {
                             pos++;
-                            text.SkipWhiteSpace(ref pos);
+                            text.SkipWhitespace(ref pos);
                             value = new PrimitiveAttribute(text.ToString(urlStart, urlEnd - urlStart), node.Info.Source.BaseUri, position);
                             tokenLength = -1;
                             return true;
@@ -316,7 +316,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// In a list a token stops at whitespace, ',' or ')'. Outside a list it takes the rest of
         /// the text.
         /// </summary>
-        private static void SkipToken(ParseBuffer text, ref int pos, bool inList)
+        private static void SkipToken(NumberReader text, ref int pos, bool inList)
         {
             if (inList)
             {
@@ -344,7 +344,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Fills up to count slots in any order, each slot at most once, as in shorthand values.
         /// Unfilled slots stay null in the resulting list.
         /// </summary>
-        protected bool ReadSlots(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
+        protected bool ReadSlots(NumberReader text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
             out IAttributeValue value, int count)
         {
             int start = pos, savedTokenLength = tokenLength;
@@ -376,7 +376,7 @@ namespace Dalronia.Xml.Css.Attributes2
                         {
                             pos++;
                             if (ReadSlot(text, ref pos, ref tokenLength, true, node, out value, i) &&
-                                text.SkipWhiteSpace(ref pos) && text[pos++] == ')')
+                                text.SkipWhitespace(ref pos) && text[pos++] == ')')
                             {
                                 slots[i] = value;
                                 matched = true;
@@ -412,7 +412,7 @@ namespace Dalronia.Xml.Css.Attributes2
             return false;
         }
 
-        protected virtual bool ReadSlot(ParseBuffer text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
+        protected virtual bool ReadSlot(NumberReader text, ref int pos, ref int tokenLength, bool inList, IXmlNode node,
             out IAttributeValue value, int index)
         {
             throw new System.InvalidOperationException();

@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// The numbers given here are the public constants above. Code that compares a stored value
         /// against a constant relies on them matching.
         /// </summary>
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
             0, "inherit",
             1, "none",
             2, "margin-edge",
@@ -28,17 +28,17 @@ namespace Dalronia.Xml.Css.Attributes2
             4, "padding-edge",
             5, "content-edge");
         internal IndentEdgeResetProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler) { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler) { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class SpacingAttribute : CssValueParser
     {
         public const int Inherit = 0;
         public const int Normal = 1;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "normal");
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "normal");
         public SpacingAttribute(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        protected override n012AAttribute DefaultValue { get { return values["normal"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["normal"]; } }
         public override bool Inherited { get { return true; } }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         {
             // A number is tried before the keywords.
             if (TryParseNumber(text, node) || TryParseKeyword(text, node, values))
@@ -49,7 +49,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Sets bit 256 of Depth after any accepted value, whether number or keyword. A rejected
         /// value leaves Depth unchanged.
         /// </summary>
-        public override void ApplyFlag(ElementNode node)
+        public override void ApplyFlag(IXmlNode node)
         {
             node.Depth |= 256;
         }
@@ -58,9 +58,9 @@ namespace Dalronia.Xml.Css.Attributes2
     {
         public const int Inherit = 0;
         public const int Normal = 1;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "normal");
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "normal");
         public LineHeightProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         {
             // A length is tried before the keywords.
             if (TryParseLength(text, node) || TryParseKeyword(text, node, values))
@@ -71,7 +71,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Sets bit 4 of Depth after any accepted length or keyword. SpacingAttribute uses bit 256
         /// for its own flag.
         /// </summary>
-        public override void ApplyFlag(ElementNode node)
+        public override void ApplyFlag(IXmlNode node)
         {
             node.Depth |= 4;
         }
@@ -87,25 +87,25 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             this.readers = readers;
         }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler) { if (!ReadSequence(text, readers, node)) ReportUnknownValue(text, node, lineInfo, handler); }
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler) { if (!ReadSequence(text, readers, node)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class ListStyleImageProperty : CssValueParser, IValueReader
     {
         public const int Inherit = 0;
         public const int None = 1;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "none");
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "none");
         internal ListStyleImageProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         /// <summary>
         /// Keywords are tried before a URI, so "none" is stored as a keyword and never read as a
         /// URI.
         /// </summary>
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values) && !TryParseUri(text, node)) ReportUnknownValue(text, node, lineInfo, handler); }
         /// <summary>
         /// Used when this property appears inside a shorthand. A keyword from the table wins, and
         /// otherwise a URI or token is read.
         /// </summary>
-        public n012AAttribute Read(SourceText text, ref int pos, ref int state, ElementNode node)
+        public IAttributeValue Read(NumberReader text, ref int pos, ref int state, IXmlNode node)
         {
             return ReadTableValue(text, ref pos, ref state, node, values) ??
                 ReadUriOrToken(text, ref pos, false, null, node);
@@ -116,15 +116,15 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Inherit = 0;
         public const int Outside = 1;
         public const int Inside = 2;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "outside", 2, "inside");
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "outside", 2, "inside");
         internal ListStylePositionProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
         /// <summary>
         /// Reads only this property's keywords from within a shorthand, leaving pos and state to
         /// the caller.
         /// </summary>
-        public n012AAttribute Read(SourceText text, ref int pos, ref int state, ElementNode node)
+        public IAttributeValue Read(NumberReader text, ref int pos, ref int state, IXmlNode node)
         {
             return ReadTableValue(text, ref pos, ref state, node, values);
         }
@@ -239,7 +239,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int FilledCircledDecimal = 101;
         public const int ParenthesisedDecimal = 102;
         public const int ParenthesisedLowerLatin = 103;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
             0, "inherit",
             1, "normal",
             2, "none",
@@ -345,13 +345,13 @@ namespace Dalronia.Xml.Css.Attributes2
             102, "parenthesised-decimal",
             103, "parenthesised-lower-latin");
         internal ListStyleTypeProperty2(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
         /// <summary>
         /// Reads only this property's keywords from within a shorthand, leaving pos and state to
         /// the caller.
         /// </summary>
-        public n012AAttribute Read(SourceText text, ref int pos, ref int state, ElementNode node)
+        public IAttributeValue Read(NumberReader text, ref int pos, ref int state, IXmlNode node)
         {
             return ReadTableValue(text, ref pos, ref state, node, values);
         }
@@ -378,8 +378,8 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int UpperLatin = 14;
         public const int UpperAlpha = 15;
         public const int LowerGreek = 16;
-        readonly n012AAttribute discValue;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(
+        readonly IAttributeValue discValue;
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
             0, "inherit",
             2, "none",
             4, "circle",
@@ -404,14 +404,14 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             discValue = values["disc"];
         }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
-        protected override n012AAttribute DefaultValue { get { return discValue; } }
+        protected override IAttributeValue DefaultValue { get { return discValue; } }
         /// <summary>
         /// Reads only this property's keywords from within a shorthand, leaving pos and state to
         /// the caller.
         /// </summary>
-        public n012AAttribute Read(SourceText text, ref int pos, ref int state, ElementNode node)
+        public IAttributeValue Read(NumberReader text, ref int pos, ref int state, IXmlNode node)
         {
             return ReadTableValue(text, ref pos, ref state, node, values);
         }
@@ -427,8 +427,8 @@ namespace Dalronia.Xml.Css.Attributes2
         readonly IntegerAttribute defaultValue = new IntegerAttribute(2);
         public OrphansProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         public override bool Inherited { get { return true; } }
-        protected override n012AAttribute DefaultValue { get { return defaultValue; } }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseInteger(text, node) && !TryParseInherit(text, node)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     /// <summary>
@@ -441,14 +441,14 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Hidden = 2;
         public const int Scroll = 3;
         public const int Auto = 4;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
             0, "inherit",
             1, "visible",
             2, "hidden",
             3, "scroll",
             4, "auto");
         public OverflowAttribute(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     /// <summary>
@@ -457,20 +457,20 @@ namespace Dalronia.Xml.Css.Attributes2
     internal class OpacityProperty : CssValueParser
     {
         internal OpacityProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseInherit(text, node) && !TryParseUnitless(text, node)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class OverflowClipProperty : CssValueParser
     {
         public const int Inherit = 0;
         public const int Auto = 1;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "auto");
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "auto");
         public OverflowClipProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         /// <summary>
         /// Parses either a keyword alone or a "rect(" / "inset-rect(" shape with four edges.
         /// Anything else is reported.
         /// </summary>
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         {
             // Keywords go first so a bare "auto" or "inherit" is stored as a keyword and never
             // treated as a shape.
@@ -485,7 +485,7 @@ namespace Dalronia.Xml.Css.Attributes2
                 return;
             }
 
-            n2588Attribute attr = new n2588Attribute(5, text);
+            MultipleAttribute attr = new MultipleAttribute(5, text);
             if (text.StartsWith("rect(", pos))
             {
                 // Five is the length of "rect(".
@@ -505,7 +505,7 @@ namespace Dalronia.Xml.Css.Attributes2
                 return;
             }
 
-            n012AAttribute sattr;
+            IAttributeValue sattr;
             // <top> || <right> || <bottom> || <left>
             while (pos < text.Length)
             {
@@ -549,11 +549,11 @@ namespace Dalronia.Xml.Css.Attributes2
     internal class PageProperty : CssValueParser
     {
         public const int Auto = 1;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(1, "auto");
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(1, "auto");
         internal PageProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        protected override n012AAttribute DefaultValue { get { return values["auto"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
         public override bool Inherited { get { return true; } }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values) && !TryParseToken(text, node)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class PaintAttribute : CssValueParser
@@ -562,16 +562,16 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int None = 1;
         public const int CurrentColor = 2;
         KeywordTableBuilder colorProperty;
-        readonly StringSegmentTable<n012AAttribute> values =
+        readonly StringSegmentTable<IAttributeValue> values =
             KeywordTableBuilder.CreateValueTable(
                 0, "inherit",
                 1, "none",
                 2, "currentColor");
-        readonly n012AAttribute defaultValue;
+        readonly IAttributeValue defaultValue;
         /// <summary>
         /// A null default falls back to the "none" keyword, so DefaultValue never returns null.
         /// </summary>
-        public PaintAttribute(Tag namespaceTag, Tag localName, n012AAttribute defaultValue, KeywordTableBuilder colorProperty) : base(namespaceTag, localName)
+        public PaintAttribute(Tag namespaceTag, Tag localName, IAttributeValue defaultValue, KeywordTableBuilder colorProperty) : base(namespaceTag, localName)
         {
             if (defaultValue == null)
                 this.defaultValue = values["none"];
@@ -580,18 +580,18 @@ namespace Dalronia.Xml.Css.Attributes2
             this.colorProperty = colorProperty;
         }
         public override bool Inherited { get { return true; } }
-        protected override n012AAttribute DefaultValue { get { return defaultValue; } }
+        protected override IAttributeValue DefaultValue { get { return defaultValue; } }
         /// <summary>
         /// Resolves the effective paint by walking up the owner chain. An explicit "inherit" (type
         /// 0) moves on to the owner. "currentColor" (type 2) returns the value stored under
         /// colorProperty on the node where the keyword was found, not on the element that asked.
         /// Any other value is returned as it stands.
         /// </summary>
-        public override n012AAttribute ResolveAttribute(ElementNode node)
+        public override IAttributeValue ResolveAttribute(IXmlNode node)
         {
             do
             {
-                n012AAttribute s = node.Attributes.Get(this);
+                IAttributeValue s = node.Attributes.Get(this);
                 bool b;
                 if (s != null)
                 {
@@ -600,7 +600,7 @@ namespace Dalronia.Xml.Css.Attributes2
                     if (s.Type == 0)
                         b = true;
                     else if (s.Type == 2)
-                        return (n012AAttribute)node.Attributes[colorProperty];
+                        return (IAttributeValue)node.Attributes[colorProperty];
                     else return s;
                 }
                 else b = Inherited;
@@ -613,13 +613,13 @@ namespace Dalronia.Xml.Css.Attributes2
 
             return DefaultValue;
         }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         {
             if (TryParseKeyword(text, node, values)) return;
             int pos = 0;
             // A colour, with or without an ICC part, must be the whole value. Trailing text after
             // it skips the URI branch and ends in ReportUnknownValue.
-            n012AAttribute x = ReadColorWithIcc(text, ref pos, node);
+            IAttributeValue x = ReadColorWithIcc(text, ref pos, node);
             if (x != null)
             {
                 if (!text.SkipWhitespace(ref pos))
@@ -638,7 +638,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
                 // The fallback form stores the URI or token as the first child and the fallback as
                 // the second.
-                n2588Attribute a = new n2588Attribute(2, text);
+                MultipleAttribute a = new MultipleAttribute(2, text);
                 a.Children.Add(x);
                 // This adds an empty second slot so the fallback can be written by index. If
                 // neither fallback form succeeds, the list is dropped and the value is reported.
@@ -664,12 +664,12 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Inherit = 0;
         public const int None = 1;
         public const int Start = 2;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
             0, "inherit",
             1, "none",
             2, "start");
         internal PunctuationTrimProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     /// <summary>
@@ -683,7 +683,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int RelativeColorimetric = 3;
         public const int Saturation = 4;
         public const int AbsoluteColorimetric = 5;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
             0, "inherit",
             1, "auto",
             2, "perceptual",
@@ -691,7 +691,7 @@ namespace Dalronia.Xml.Css.Attributes2
             4, "saturation",
             5, "absolute-colorimetric");
         public RenderingIntentAttribute(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     /// <summary>
@@ -701,23 +701,23 @@ namespace Dalronia.Xml.Css.Attributes2
     {
         public const int Inherit = 0;
         public const int None = 1;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "none");
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "none");
         public DashArrayProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
-        protected override n012AAttribute DefaultValue { get { return values["none"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["none"]; } }
         public override bool Inherited { get { return true; } }
         /// <summary>
         /// Stores "inherit" and "none" as keywords. Otherwise the value is read as a list of
         /// numbers joined by commas.
         /// </summary>
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         {
             if (TryParseKeyword(text, node, values))
                 return;
 
-            n2588Attribute a = new n2588Attribute();
+            MultipleAttribute a = new MultipleAttribute();
             int pos = 0;
 
-            n012AAttribute larg = ReadNumberValue(text, ref pos);
+            IAttributeValue larg = ReadNumberValue(text, ref pos);
             if (larg != null)
                 a.Children.Add(larg);
 
@@ -725,7 +725,7 @@ namespace Dalronia.Xml.Css.Attributes2
             // number. Any text still left then fails the whitespace check below.
             while (text.TrySkipOptional(',', ref pos))
             {
-                n2587Attribute carg;
+                LengthAttribute carg;
                 if ((carg = ReadNumberValue(text, ref pos)) != null)
                     a.Children.Add(carg);
                 else break;
@@ -754,9 +754,9 @@ namespace Dalronia.Xml.Css.Attributes2
         /// A new NumberAttribute is created on every read, so callers never share the default
         /// object.
         /// </summary>
-        protected override n012AAttribute DefaultValue { get { return new NumberAttribute(0d); } }
+        protected override IAttributeValue DefaultValue { get { return new NumberAttribute(0d); } }
         public override bool Inherited { get { return true; } }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseInherit(text, node) && !TryParseNumber(text, node)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class LineCapProperty : CssValueParser
@@ -765,7 +765,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Butt = 1;
         public const int Round = 2;
         public const int Square = 3;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
             0, "inherit",
             1, "butt",
             2, "round",
@@ -774,9 +774,9 @@ namespace Dalronia.Xml.Css.Attributes2
         /// <summary>
         /// Defaults to "butt" and is inherited.
         /// </summary>
-        protected override n012AAttribute DefaultValue { get { return values["butt"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["butt"]; } }
         public override bool Inherited { get { return true; } }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class LineJoinProperty : CssValueParser
@@ -785,7 +785,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Miter = 1;
         public const int Round = 2;
         public const int Bevel = 3;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
             0, "inherit",
             1, "miter",
             2, "round",
@@ -794,9 +794,9 @@ namespace Dalronia.Xml.Css.Attributes2
         /// <summary>
         /// Defaults to "miter" and is inherited.
         /// </summary>
-        protected override n012AAttribute DefaultValue { get { return values["miter"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["miter"]; } }
         public override bool Inherited { get { return true; } }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class MiterLimitProperty : CssValueParser
@@ -806,9 +806,9 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Defaults to 4, a new instance on each read. Only "inherit" or a unitless number is
         /// accepted.
         /// </summary>
-        protected override n012AAttribute DefaultValue { get { return new NumberAttribute(4d); } }
+        protected override IAttributeValue DefaultValue { get { return new NumberAttribute(4d); } }
         public override bool Inherited { get { return true; } }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseInherit(text, node) && !TryParseUnitless(text, node)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class StrokeWidthAttribute : CssValueParser
@@ -817,9 +817,9 @@ namespace Dalronia.Xml.Css.Attributes2
         /// <summary>
         /// Defaults to 1, a new instance on each read. A number is tried before "inherit".
         /// </summary>
-        protected override n012AAttribute DefaultValue { get { return new NumberAttribute(1d); } }
+        protected override IAttributeValue DefaultValue { get { return new NumberAttribute(1d); } }
         public override bool Inherited { get { return true; } }
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseNumber(text, node) && !TryParseInherit(text, node)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
     internal class TextAlignProperty : CssValueParser
@@ -831,13 +831,13 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Justify = 4;
         public const int Left = 5;
         public const int Right = 6;
-        readonly StringSegmentTable<n012AAttribute> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "start", 2, "center", 3, "end", 4, "justify", 5, "left", 6, "right");
+        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "start", 2, "center", 3, "end", 4, "justify", 5, "left", 6, "right");
         internal TextAlignProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         /// <summary>
         /// Accepts a string as well as the keywords, for example a character to align on. The
         /// keywords are checked first.
         /// </summary>
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values) && !TryParseString(text, node)) ReportUnknownValue(text, node, lineInfo, handler); }
         public override bool Inherited { get { return true; } }
     }
@@ -850,13 +850,13 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Center = 4;
         public const int Justify = 5;
         public const int Size = 6;
-        readonly StringSegmentTable<n012AAttribute> values =
+        readonly StringSegmentTable<IAttributeValue> values =
             KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "relative", 2, "start", 3, "end", 4, "center", 5, "justify", 6, "size");
         internal TextAlignLastProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         /// <summary>
         /// Accepts keywords only, unlike TextAlignProperty, and is not marked as inherited.
         /// </summary>
-        public override void Parse(SourceText text, ElementNode node, System.Xml.IXmlLineInfo lineInfo, FallbackHandler handler)
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
 }

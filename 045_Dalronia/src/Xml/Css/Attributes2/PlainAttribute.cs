@@ -14,7 +14,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			{
 			}
 
-		protected internal override bool Read(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+		protected internal override bool Read(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr)
 			{
 			return ReadDefaultValue(value, ref start, ref length, xslt, out attr);
 			}

@@ -29,18 +29,18 @@ namespace Dalronia.Xml.Css.Attributes2
 				};
 			}
 
-		protected internal override bool Read(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+		protected internal override bool Read(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr)
 			{
 			return ReadSequence(value, ref start, ref length, xslt, source, out attr, ',');
 			}
 
-		protected override bool ReadItem(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr)
+		protected override bool ReadItem(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr)
 			{
 			// Always passes true for xslt, whatever the caller passed.
 			return ReadSlots(value, ref start, ref length, true, source, out attr, 8);
 			}
 
-		protected override bool ReadSlot(ParseBuffer value, ref int start, ref int length, bool xslt, IXmlNode source, out n012AAttribute attr, int index)
+		protected override bool ReadSlot(NumberReader value, ref int start, ref int length, bool xslt, IXmlNode source, out IAttributeValue attr, int index)
 			{
 			return parsers[index].Read(value, ref start, ref length, xslt, source, out attr);
 			}

@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
             ParsedValue = keywords.Add("none", None);
 		}
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (single)
 			{
@@ -30,7 +30,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadKeyword(text, ref position, ref state, single, out value, keywords) || ReadSequence(text, ref position, ref state, single, node,
 				out value, ',');
 		}
-		protected override Boolean ReadItem(ParseBuffer text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected override Boolean ReadItem(NumberReader text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			return ReadPrimitive(text, ref position, ref state, true, out value, node);
 		}
@@ -49,7 +49,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			ParsedValue = keywords.Add("padding", 2);
 			keywords.Add("content", 3);
 		}
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (single)
 			{
@@ -58,7 +58,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 			return ReadSequence(text, ref position, ref state, single, node, out value, ',');
 		}
-		protected override Boolean ReadItem(ParseBuffer text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected override Boolean ReadItem(NumberReader text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			return ReadKeyword(text, ref position, ref state, true, out value, keywords);
 		}
@@ -81,7 +81,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			vertical = (DisplayAlignAttribute)properties.BackgroundPositionVertical;
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (single)
 			{
@@ -91,7 +91,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadSequence(text, ref position, ref state, single, node, out value, ',');
 		}
 
-		protected override Boolean ReadItem(ParseBuffer text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected override Boolean ReadItem(NumberReader text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			// Position at entry, kept so the raw text of the pair can be cut out and so a failed
 			// read can rewind to it.
@@ -100,7 +100,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			// for both axes, so it is stored in both slots.
 			if (horizontal.Read(text, ref position, ref state, true, node, out value))
 			{
-				List<ValueAttribute> values = new List<ValueAttribute>();
+				List<IAttributeValue> values = new List<IAttributeValue>();
 				values.Add(value);
 				values.Add(value);
 
@@ -138,7 +138,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			// keywords.
 			if (vertical.Read(text, ref position, ref state, true, node, out value))
 			{
-				List<ValueAttribute> values = new List<ValueAttribute>();
+				List<IAttributeValue> values = new List<IAttributeValue>();
 				values.Add(horizontal.ParsedValue);
 				values.Add(value);
 
@@ -188,7 +188,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			keywords.Add("repeat-y", RepeatY);
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (single)
 			{
@@ -198,7 +198,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadSequence(text, ref position, ref state, single, node, out value, ',');
 		}
 
-		protected override Boolean ReadItem(ParseBuffer text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected override Boolean ReadItem(NumberReader text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			Int32 prevPos = position;
 			if (ReadKeyword(text, ref position, ref state, true, out value, keywords))
@@ -211,7 +211,7 @@ namespace Dalronia.Xml.Css.Attributes2
 					default:
 						// A lone keyword is duplicated, so "space" reads as the pair (space,
 						// space). A following pair keyword replaces the second slot.
-						List<ValueAttribute> values = new List<ValueAttribute>();
+						List<IAttributeValue> values = new List<IAttributeValue>();
 						values.Add(value);
 						values.Add(value);
 
@@ -252,7 +252,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			roundKeywords.Add("round", Round);
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (single)
 			{
@@ -262,7 +262,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadSequence(text, ref position, ref state, single, node, out value, ',');
 		}
 
-		protected override Boolean ReadSlot(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value,
+		protected override Boolean ReadSlot(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value,
 			Int32 index)
 		{
 			// The slot index picks the grammar for that slot. An index above 2 cannot come from
@@ -279,7 +279,7 @@ namespace Dalronia.Xml.Css.Attributes2
 					throw new InvalidOperationException();
 			}
 		}
-		protected override Boolean ReadItem(ParseBuffer text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected override Boolean ReadItem(NumberReader text, ref int position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			return ReadSlots(text, ref position, ref state, true, node, out value, 3);
 		}
@@ -302,12 +302,12 @@ namespace Dalronia.Xml.Css.Attributes2
 			parts = new CssValueParser2[] {(CssValueParser2)properties.BorderLeftWidth, (CssValueParser2)properties.BorderLeftStyle, (CssValueParser2)properties.BorderLeftColor};
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			return ReadSlots(text, ref position, ref state, single, node, out value, 3);
 		}
 
-		protected override Boolean ReadSlot(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value,
+		protected override Boolean ReadSlot(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value,
 			Int32 index)
 		{
 			return parts[index].Read(text, ref position, ref state, true, node, out value);
@@ -353,7 +353,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			keywords.Add("inset", Inset);
 			keywords.Add("outset", Outset);
 		}
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			return ReadKeyword(text, ref position, ref state, single, out value, keywords);
 		}
@@ -366,7 +366,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			return ReadDefaultValue(text, ref position, ref state, single, out value);
 		}
@@ -392,7 +392,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			keywords.Add("thick", Thick);
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			return ReadLength(text, ref position, ref state, single, out value) || ReadKeyword(text, ref position, ref state, single, out value, keywords);
 		}
@@ -407,8 +407,8 @@ namespace Dalronia.Xml.Css.Attributes2
 		public const Int32 Collapse = 1;
 		public const Int32 Separate = 2;
 
-		private readonly ValueAttribute separateValue;
-		private readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "collapse", 2, "separate");
+		private readonly IAttributeValue separateValue;
+		private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "collapse", 2, "separate");
 
 		internal BorderCollapseAttribute(Tag tag, Tag alternateTag)
 			: base(tag, alternateTag)
@@ -416,7 +416,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			separateValue = keywords["separate"];
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords))
 			{
@@ -425,7 +425,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 			ReportUnknownValue(text, node, lineInfo, context);
 		}
-		protected override ValueAttribute DefaultValue
+		protected override IAttributeValue DefaultValue
 		{
 			get { return separateValue; }
 		}
@@ -449,7 +449,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			itemParser = (LengthAttribute2) properties.BorderLeftColor;
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (single)
 			{
@@ -459,7 +459,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadSlots(text, ref position, ref state, single, node, out value, 4);
 		}
 
-		protected override Boolean ReadSlot(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value,
+		protected override Boolean ReadSlot(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value,
 			Int32 index)
 
 		{
@@ -493,7 +493,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			widthParser = (BorderWidthAttribute) properties.BorderLeftWidth;
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (ReadKeyword(text, ref position, ref state, single, out value, keywords))
 			{
@@ -501,13 +501,13 @@ namespace Dalronia.Xml.Css.Attributes2
 			}
 
 			Int32 prevPos = position;
-			List<ValueAttribute> values = new List<ValueAttribute>();
+			List<IAttributeValue> values = new List<IAttributeValue>();
 			if (ReadPrimitive(text, ref position, ref state, true, out value, node))
 			{
 				values.Add(value);
 
 				//edges
-				List<ValueAttribute> borderAttr = new List<ValueAttribute>();
+				List<IAttributeValue> borderAttr = new List<IAttributeValue>();
 				Int32 borderPos = position;
 				// All four edge lengths are required. A shortfall rewinds to the start of the
 				// primitive and rejects the whole value.
@@ -526,12 +526,12 @@ namespace Dalronia.Xml.Css.Attributes2
 					}
 				}
 
-				values.Add(new CompositeAttribute(borderAttr, text.Substring(borderPos, position - borderPos)));
+				values.Add(new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(borderAttr, text.Substring(borderPos, position - borderPos)));
 
-				List<ValueAttribute> radiusAttr = new List<ValueAttribute>();
+				List<IAttributeValue> radiusAttr = new List<IAttributeValue>();
 				// The "/" section is optional. When it is missing, no radii element is added, so
 				// the null placeholder falls to index 2 instead of 3.
-				if (text.TrySkip('/', ref position))
+				if (text.TryExpectChar('/', ref position))
 				{
 					borderPos = position;
 					for (Int32 i = 0; i < 4; ++i)
@@ -549,13 +549,13 @@ namespace Dalronia.Xml.Css.Attributes2
 						}
 					}
 
-					values.Add(new CompositeAttribute(radiusAttr, text.Substring(borderPos, position - borderPos)));
+					values.Add(new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(radiusAttr, text.Substring(borderPos, position - borderPos)));
 				}
 
 				// A null placeholder is always inserted before the repeat keywords, so consumers
 				// must not expect every list element to be non-null.
 				values.Add(null);
-				List<ValueAttribute> bgAttr = new List<ValueAttribute>();
+				List<IAttributeValue> bgAttr = new List<IAttributeValue>();
 				borderPos = position;
 
 				// Zero, one or two repeat keywords are accepted. A missing keyword is skipped
@@ -568,7 +568,7 @@ namespace Dalronia.Xml.Css.Attributes2
 					}
 				}
 
-				values.Add(new CompositeAttribute(bgAttr, text.Substring(borderPos, position - borderPos)));
+				values.Add(new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(bgAttr, text.Substring(borderPos, position - borderPos)));
 
 				value = new ListAttribute(values, text.Substring(prevPos, position - prevPos));
 
@@ -591,12 +591,12 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			return ReadSlots(text, ref position, ref state, single, node, out value, 2);
 		}
 
-		protected override Boolean ReadSlot(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value,
+		protected override Boolean ReadSlot(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value,
 			Int32 index)
 		{
 			return ReadLength(text, ref position, ref state, true, out value);
@@ -614,18 +614,18 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseInherit(text, node))
 			{
 				return;
 			}
 
-			CompositeAttribute composite = new CompositeAttribute();
+			Dalronia.Xml.Alignment.Attributes.CompositeAttribute composite = new Dalronia.Xml.Alignment.Attributes.CompositeAttribute();
 			Int32 pos = 0;
 			// Reading stops at the end of the text or at the first token that is not a number. The
 			// check that pos reached the end then rejects any leftover text.
-			for (ValueAttribute attribute; pos < text.Length && (attribute = ReadNumber(text, ref pos, node)) != null;)
+			for (IAttributeValue attribute; pos < text.Length && (attribute = ReadNumber(text, ref pos, node)) != null;)
 			{
 				composite.Children.Add(attribute);
 			}
@@ -655,7 +655,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			styleParser = (BorderStyleAttribute) properties.BorderLeftStyle;
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (single)
 			{
@@ -665,7 +665,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadSlots(text, ref position, ref state, single, node, out value, 4);
 		}
 
-		protected override Boolean ReadSlot(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value,
+		protected override Boolean ReadSlot(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value,
 			Int32 index)
 
 		{
@@ -688,7 +688,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			widthParser = (BorderWidthAttribute) properties.BorderLeftWidth;
 		}
 
-		protected internal override Boolean Read(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value)
+		protected internal override Boolean Read(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value)
 		{
 			if (single)
 			{
@@ -698,7 +698,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			return ReadSlots(text, ref position, ref state, single, node, out value, 4);
 		}
 
-		protected override Boolean ReadSlot(ParseBuffer text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out ValueAttribute value,
+		protected override Boolean ReadSlot(NumberReader text, ref Int32 position, ref Int32 state, Boolean single, IXmlNode node, out IAttributeValue value,
 			Int32 index)
 
 		{
@@ -712,14 +712,14 @@ namespace Dalronia.Xml.Css.Attributes2
 		public const Int32 ContentBox = 1;
 		public const Int32 BorderBox = 2;
 
-        private readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "content-box", 2, "border-box");
+        private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "content-box", 2, "border-box");
 
 		internal BoxSizingAttribute(Tag tag, Tag alternateTag)
 			: base(tag, alternateTag)
 		{
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords))
 			{
@@ -738,7 +738,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		public const Int32 Left = 3;
 		public const Int32 Right = 4;
 
-		private readonly StringSegmentTable<ValueAttribute> keywords =
+		private readonly StringSegmentTable<IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(new object[] {0, "inherit", 1, "top", 2, "bottom", 3, "left", 4, "right"});
 
 		internal SideAttribute(Tag tag, Tag alternateTag)
@@ -746,7 +746,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords))
 			{
@@ -768,8 +768,8 @@ namespace Dalronia.Xml.Css.Attributes2
 		public const Int32 Both = 3;
 		public const Int32 None = 4;
 
-		private readonly ValueAttribute noneValue;
-		private readonly StringSegmentTable<ValueAttribute> keywords =
+		private readonly IAttributeValue noneValue;
+		private readonly StringSegmentTable<IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(new object[] {0, "inherit", 1, "left", 2, "right", 3, "both", 4, "none"});
 
 		internal FloatAttribute(Tag tag, Tag alternateTag)
@@ -778,7 +778,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			noneValue = keywords["none"];
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords))
 			{
@@ -787,7 +787,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 			ReportUnknownValue(text, node, lineInfo, context);
 		}
-		protected override ValueAttribute DefaultValue
+		protected override IAttributeValue DefaultValue
 		{
 			get { return noneValue; }
 		}
@@ -807,7 +807,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		public const Int32 End = 9;
 		public const Int32 Both = 10;
 
-		private readonly StringSegmentTable<ValueAttribute> keywords =
+		private readonly StringSegmentTable<IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(new object[] {
 				0, "inherit", 1, "none", 2, "left", 3, "top", 4, "right", 5, "bottom", 6, "inside", 7, "outside", 8, "start", 9,
 				"end", 10, "both"});
@@ -816,7 +816,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords))
 			{
@@ -836,8 +836,8 @@ namespace Dalronia.Xml.Css.Attributes2
 		public const Int32 Inherit = 0;
 		public const Int32 Auto = 1;
 
-		private ValueAttribute autoValue;
-		private readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
+		private IAttributeValue autoValue;
+		private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
 
 		public ClipAttribute(Tag tag, Tag alternateTag)
 			: base(tag, alternateTag)
@@ -845,12 +845,12 @@ namespace Dalronia.Xml.Css.Attributes2
 			autoValue = keywords["auto"];
 		}
 
-		protected override ValueAttribute DefaultValue
+		protected override IAttributeValue DefaultValue
 		{
 			get { return autoValue; }
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (!TryParseKeyword(text, node, keywords))
 			{
@@ -864,18 +864,18 @@ namespace Dalronia.Xml.Css.Attributes2
 
 				// Skips the five characters of "rect(".
 				pos += 5;
-				CompositeAttribute rectangle = new CompositeAttribute(4, text);
+				Dalronia.Xml.Alignment.Attributes.CompositeAttribute rectangle = new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(4, text);
 
 				while (pos < text.Length)
 				{
 					// Every edge after the first must be preceded by a comma. A missing comma ends
 					// the loop, and the count check below then reports the value.
-					if (rectangle.Children.Count > 0 && !text.TrySkip(',', ref pos))
+					if (rectangle.Children.Count > 0 && !text.TryExpectChar(',', ref pos))
 					{
 						break;
 					}
 
-					ValueAttribute edge;
+					IAttributeValue edge;
 					if ((edge = ReadNumber(text, ref pos, node)) == null)
 					{
 						edge = ReadTableValue(text, ref pos, node, keywords);
@@ -917,7 +917,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		public const Int32 Inherit = 0;
 		public const Int32 None = 1;
 
-		private readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "none");
+		private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "none");
 
 		public NoneAttribute()
 		{
@@ -932,7 +932,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 			get { return true; }
 		}
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords) || TryParseColor(text, node, ColorTable.Colors))
 			{
@@ -949,7 +949,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		public const Int32 Auto = 1;
 		public const Int32 SRgb = 2;
 
-		private readonly StringSegmentTable<ValueAttribute> keywords =
+		private readonly StringSegmentTable<IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto", 2, "sRGB");
 
 		internal ColorSpaceAttribute(Tag tag, Tag alternateTag)
@@ -957,7 +957,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 		}
         
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			// Keywords are tried first, so "auto" and "sRGB" are not taken as tokens. A URI is
 			// then tried before a plain token.
@@ -984,7 +984,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			this.readers = readers;
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseInherit(text, node))
 			{
@@ -994,10 +994,10 @@ namespace Dalronia.Xml.Css.Attributes2
 			Int32 start = 0;
 			// The -1 state is passed to every reader call.
 			Int32 pos = -1;
-			CompositeAttribute pair = new CompositeAttribute(2, text);
+			Dalronia.Xml.Alignment.Attributes.CompositeAttribute pair = new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(2, text);
 			// The second reader runs straight after the first, whether the first succeeded or not.
-			ValueAttribute firstValue = readers[0].Read(text, ref start, ref pos, node);
-			ValueAttribute secValue = readers[1].Read(text, ref start, ref pos, node);
+			IAttributeValue firstValue = readers[0].Read(text, ref start, ref pos, node);
+			IAttributeValue secValue = readers[1].Read(text, ref start, ref pos, node);
 
 			// If the first reader failed at the start, it gets one more try after the second
 			// value. This handles input where the second reader's value comes first.
@@ -1043,7 +1043,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 		public const Int32 Always = 2;
 
-		private readonly StringSegmentTable<ValueAttribute> keywords =
+		private readonly StringSegmentTable<IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto", 2, "always");
 		
 		internal PageBreakAttribute(Tag tag, Tag alternateTag)
@@ -1051,7 +1051,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 		}
 		
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords))
 			{
@@ -1068,7 +1068,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 		public const Int32 Avoid = 2;
         
-		private readonly StringSegmentTable<ValueAttribute> keywords =
+		private readonly StringSegmentTable<IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto", 2, "avoid");
         
 		internal BreakInsideAttribute(Tag tag, Tag alternateTag)
@@ -1076,7 +1076,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		{
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords))
 			{
@@ -1097,14 +1097,14 @@ namespace Dalronia.Xml.Css.Attributes2
 
 		public const Int32 Auto = 1;
 
-		private readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
+		private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
 
 		internal AutoOrNumberAttribute(Tag tag, Tag alternateTag)
 			: base(tag, alternateTag)
 		{
 		}
 
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords) || TryParseInteger(text, node))
 			{
@@ -1118,16 +1118,16 @@ namespace Dalronia.Xml.Css.Attributes2
 		/// Reader form used by composite parsers. It tries the keyword table, then an integer, and
 		/// returns null when neither matches.
 		/// </summary>
-		public ValueAttribute Read(ParseBuffer text, ref Int32 position, ref Int32 state, IXmlNode node)
+		public IAttributeValue Read(NumberReader text, ref Int32 position, ref Int32 state, IXmlNode node)
 		{
-			ValueAttribute result = ReadTableValue(text, ref position, ref state, node, keywords);
+			IAttributeValue result = ReadTableValue(text, ref position, ref state, node, keywords);
 			if (result != null)
 			{
 				return result;
 			}
 
 			Int32 number;
-			if (text.TryReadInteger(ref position, out number))
+			if (text.TryParseInt(ref position, out number))
 			{
 				return new IntegerAttribute(number);
 			}
@@ -1142,7 +1142,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 		public const Int32 Normal = 1;
 
-		private readonly StringSegmentTable<ValueAttribute> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "normal");
+		private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(0, "inherit", 1, "normal");
 
 		internal FontVariantAttribute2(Tag tag, Tag alternateTag)
 			: base(tag, alternateTag)
@@ -1152,7 +1152,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		/// <summary>
 		/// The keyword is tried before any number, so "normal" is never read as a number.
 		/// </summary>
-		public override void Parse(ParseBuffer text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (TryParseKeyword(text, node, keywords) || TryParseNumber(text, node))
 			{

@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Dom.Shapes
 	#region PathElement
 	internal abstract class PathElement : GraphicElement
 	{
-		public PathBuilder<n2587Attribute> path;
+		public PathBuilder<LengthAttribute> path;
 
 		#region Fields
 		protected LineOptions lineOptions = LineOptions.NoPaint;
@@ -24,15 +24,15 @@ namespace Dalronia.Xml.Dom.Shapes
 		#endregion
 
 		#region Attributes
-		public n2587Attribute Get(AttributeDefinition key)
+		public LengthAttribute Get(AttributeDefinition key)
 		{
-			return (n2587Attribute) key.GetAttribute(this);
+			return (LengthAttribute) key.GetAttribute(this);
 		}
 		#endregion
 
 		public override void Render(SvgRenderer renderer)
 		{
-			n012AAttribute ln;
+			IAttributeValue ln;
 
 			// In these two modes an element whose display attribute has type 17 draws nothing and
 			// reports no progress.
@@ -45,7 +45,7 @@ namespace Dalronia.Xml.Dom.Shapes
 			// The path is built on first render and reused afterwards.
 			if(path == null)
 			{
-				path = new PathBuilder<n2587Attribute>();
+				path = new PathBuilder<LengthAttribute>();
 				ResolvePath();
 
 				if(Attributes[renderer.attributeNames.FillRule].Type == 2)

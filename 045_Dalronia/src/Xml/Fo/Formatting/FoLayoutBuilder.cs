@@ -27,6 +27,8 @@ using Dalronia.Xml.Css;
 using Dalronia.Xml.Css.Attributes;
 using Dalronia.Xml.FoInput;
 using Dalronia.Xml.Formatting.Elements;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
+using LengthAttribute = Dalronia.Xml.Attributes.LengthAttribute;
 
 namespace Dalronia.Xml.Fo.Formatting
 {
@@ -1880,7 +1882,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		private NumberStyle CreateNumberStyle(IXmlNode node)
+		private Dalronia.Publisher.Number.NumberStyle CreateNumberStyle(IXmlNode node)
 		{
 			string sNumberFormat = "1";
 			string sNumberGroupingSeparator = "";
@@ -1944,20 +1946,20 @@ namespace Dalronia.Xml.Fo.Formatting
 					// Zero-padded tokens keep their width; e.g. "001" gives decimal with minimum 3
 					// digits.
 					if (sNumberFormat.TrimStart('0') == "1")
-						return new DecimalStyle(1, sNumberPrefix, sNumberSuffix, numberGroupingSize, sNumberGroupingSeparator, sNumberFormat.Length);
+						return new Dalronia.Publisher.Number.DecimalStyle(1, sNumberPrefix, sNumberSuffix, numberGroupingSize, sNumberGroupingSeparator, sNumberFormat.Length);
 					break;
 				case 'I':
 					if (sNumberFormat.Length == 1)
-						return new RomanStyle(1, sNumberPrefix, sNumberSuffix, true);
+						return new Dalronia.Publisher.Number.RomanStyle(1, sNumberPrefix, sNumberSuffix, true);
 					break;
 				case 'i':
 					if (sNumberFormat.Length == 1)
-						return new RomanStyle(1, sNumberPrefix, sNumberSuffix, false);
+						return new Dalronia.Publisher.Number.RomanStyle(1, sNumberPrefix, sNumberSuffix, false);
 					break;
 			}
 
 			// Any other token falls back to plain decimal with the parsed prefix and suffix.
-			return new DecimalStyle(1, sNumberPrefix, sNumberSuffix);
+			return new Dalronia.Publisher.Number.DecimalStyle(1, sNumberPrefix, sNumberSuffix);
 		}
 
 		protected void BuildPageSequence(FormattingElement sequence, ContentElement parent, ChainedDictionary<Tag, RangeMap<ContentLayout.Reference>> sequenceMasters, ChainedDictionary<Tag, List<KeyValuePair<List<Tag>, List<Tag>>>> flowMaps)
@@ -2825,20 +2827,20 @@ namespace Dalronia.Xml.Fo.Formatting
 			{
 				// Characters in both lists end up with the "after" mode, since that loop runs
 				// last.
-				shaper.Exceptions = new ChainedDictionary<int, BreakMode>();
+				shaper.Exceptions = new ChainedDictionary<int, Dalronia.Text.Unicode.BreakMode>();
 			}
 			if (!string.IsNullOrEmpty(cantBreakBefore))
 			{
 				foreach (char c in cantBreakBefore)
 				{
-					shaper.Exceptions[c] = BreakMode.Allow;
+					shaper.Exceptions[c] = Dalronia.Text.Unicode.BreakMode.Allow;
 				}
 			}
 			if (!string.IsNullOrEmpty(cantBreakAfter))
 			{
 				foreach (char c in cantBreakAfter)
 				{
-					shaper.Exceptions[c] = BreakMode.Ignore;
+					shaper.Exceptions[c] = Dalronia.Text.Unicode.BreakMode.Ignore;
 				}
 			}
 			return shaper;

@@ -20,6 +20,12 @@ using Dalronia.Xml.Css.Attributes;
 using Dalronia.Xml.Css.Attributes2;
 using Dalronia.Xml.Formatting.Elements;
 using Dalronia.Xml.FoInput;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
+using BorderStyle = Dalronia.Formatting.BorderStyle;
+using LengthAttribute = Dalronia.Xml.Attributes.LengthAttribute;
+using ListAttribute = Dalronia.Xml.Attributes.ListAttribute;
+using NumberAttribute = Dalronia.Xml.Attributes.NumberAttribute;
+using ColorAttribute = Dalronia.Xml.Attributes.ColorAttribute;
 
 namespace Dalronia.Xml.Fo.Formatting
 {
@@ -100,7 +106,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			FormattingElement move = SourceElement;
 			if (((move != null) 
 						&& (move.LocalNameLength == 2974))) {
-				ValueAttribute attribute;
+				IAttributeValue attribute;
 				FoLayoutBuilder grammar = ((FoLayoutBuilder)(Context));
 				StageState result = new StageState();
 				result.Alignment = Edge.Trailing;
@@ -176,7 +182,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				spacing.min = 0d;
 				spacing.Middle = 12d;
 				spacing.max = GetParent(ElementKind.Root2).Metrics.edges.GetSpan(Edges.End);
-				foreach (KeyValuePair<AttributeDefinition, ValueAttribute> item in move.Attributes) {
+				foreach (KeyValuePair<AttributeDefinition, IAttributeValue> item in move.Attributes) {
 					switch (item.Key.LocalNameHash) {
 						case 2978:
 							attribute = item.Key.GetAttribute((IXmlNode)Content, item.Value);
@@ -243,7 +249,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 			Dalronia.Drawing.Graphics.PathBuilder<double> page;
 			BoundingRect a;
-			ValueAttribute clip;
+			IAttributeValue clip;
 			Thickness bounds;
 			Side side;
 			double length;
@@ -267,7 +273,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (((clip = Names.Clip.ResolveAttribute((IXmlNode)elem)).Type == -5)) {
 				bounds = Metrics.Edges;
 				side = Side.Top;
-				foreach (ValueAttribute n in ((ListAttribute)(clip)).Children) {
+				foreach (IAttributeValue n in ((ListAttribute)(clip)).Children) {
 					if ((n.Type != 1)) {
 						length = ((LengthAttribute)(n)).GetLength(AttributeKind.Percent, null, null);
 						if ((length >= 0d)) {
@@ -896,7 +902,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if ((Content != null)) {
 				XslFoSchema names = Names;
 				KeepTogetherAttribute.ResolveKeep(Content, null, null, names.KeepTogether, names.KeepTogetherWithinLine, names.KeepTogetherWithinPage, names.KeepTogetherWithinColumn, ref spec);
-				ValueAttribute pageBreak = Context.PublisherSettings.Schema.PageBreakInside.ResolveAttribute((IXmlNode)Content);
+				IAttributeValue pageBreak = Context.PublisherSettings.Schema.PageBreakInside.ResolveAttribute((IXmlNode)Content);
 				if ((pageBreak != null)) {
 					switch (pageBreak.Type) {
 						case 2:
@@ -915,7 +921,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			string text = null;
 			if ((Content != null)) {
-				ValueAttribute idAttribute = Names.Id.ResolveAttribute((IXmlNode)Content);
+				IAttributeValue idAttribute = Names.Id.ResolveAttribute((IXmlNode)Content);
 				if ((idAttribute != null)) {
 					text = idAttribute.ToString();
 				}
@@ -959,7 +965,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				PageView dest = (Context.Output.Dest as PageView);
 				if ((dest != null)) {
 					IElementHolder target = null;
-					ValueAttribute destination = Names.ExternalDestination.ResolveAttribute((IXmlNode)Content);
+					IAttributeValue destination = Names.ExternalDestination.ResolveAttribute((IXmlNode)Content);
 					if ((destination != null)) {
 						// An external destination takes precedence. An internal one is used only
 						// when no external destination resolves, and without either the link has
@@ -1041,7 +1047,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			Dalronia.Formatting.Border.BorderReader borders = ((FoLayoutBuilder)(Context)).borders;
 			double inlineSpacing = double.NaN;
 			double blockSpacing = double.NaN;
-			ValueAttribute collapse = tb.Attributes[names.BorderCollapse];
+			IAttributeValue collapse = tb.Attributes[names.BorderCollapse];
 			// Separation only applies in this border mode. The shorthand sets both directions,
 			// otherwise each direction is read on its own.
 			if ((collapse.Type == 3)) {
@@ -1096,7 +1102,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				switch (col.Name.LocalName.Code) {
 					case 5319: {
 						SideMap<Dalronia.Formatting.Border> columnBorders = borders.Read(col, this, false);
-						ValueAttribute value = col.Attributes[names.NumberColumnsSpanned];
+						IAttributeValue value = col.Attributes[names.NumberColumnsSpanned];
 						int spanned;
 						if ((value.Type == (-1))) {
 							// Spans and repeats are rounded to whole numbers, and any result below
@@ -1251,7 +1257,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						cell.OffsetX = double.NaN;
 						cell.Width = null;
 						ContentElement cellElement = cell.Element2;
-						ValueAttribute align = names.DisplayAlign.ResolveAttribute(cellElement.source);
+						IAttributeValue align = names.DisplayAlign.ResolveAttribute(cellElement.source);
 						// display-align decides the vertical placement when set. Otherwise
 						// relative-align chooses between baseline and top.
 						if ((align.Type != 1)) {
@@ -1408,11 +1414,11 @@ namespace Dalronia.Xml.Fo.Formatting
 				FormattingElement element = ((FormattingElement)(Content.source));
 				if ((element != null)) {
 					bool relative = false;
-					ValueAttribute relativePosition = element.Attributes[Names.RelativePosition];
+					IAttributeValue relativePosition = element.Attributes[Names.RelativePosition];
 					// relative-position wins when present. Otherwise the position property makes
 					// the node relative only when its type is 2.
 					if ((relativePosition == null)) {
-						ValueAttribute position = element.Attributes[Names.Position];
+						IAttributeValue position = element.Attributes[Names.Position];
 						if (((position != null) 
 									&& (position.Type == 2)))
 						{
@@ -1425,19 +1431,19 @@ namespace Dalronia.Xml.Fo.Formatting
 					if (relative) {
 						// NaN marks a side as unset, so only explicit lengths move the origin.
 						Thickness offsets = new Thickness(double.NaN, double.NaN, double.NaN, double.NaN);
-						ValueAttribute left = Names.Left.ResolveAttribute((IXmlNode)Content);
+						IAttributeValue left = Names.Left.ResolveAttribute((IXmlNode)Content);
 						if ((left.Type == (-1))) {
 							offsets[current.Left] = ((LengthAttribute)(left)).GetLength(AttributeKind.Percent, this, 1793);
 						}
-						ValueAttribute bottom = Names.Bottom.ResolveAttribute((IXmlNode)Content);
+						IAttributeValue bottom = Names.Bottom.ResolveAttribute((IXmlNode)Content);
 						if ((bottom.Type == (-1))) {
 							offsets[current.Bottom] = ((LengthAttribute)(bottom)).GetLength(AttributeKind.Percent, this, 1794);
 						}
-						ValueAttribute right = Names.Right.ResolveAttribute((IXmlNode)Content);
+						IAttributeValue right = Names.Right.ResolveAttribute((IXmlNode)Content);
 						if ((right.Type == (-1))) {
 							offsets[current.Right] = ((LengthAttribute)(right)).GetLength(AttributeKind.Percent, this, 1796);
 						}
-						ValueAttribute top = Names.Top.ResolveAttribute((IXmlNode)Content);
+						IAttributeValue top = Names.Top.ResolveAttribute((IXmlNode)Content);
 						if ((top.Type == (-1))) {
 							offsets[current.Top] = ((LengthAttribute)(top)).GetLength(AttributeKind.Percent, this, 1800);
 						}
@@ -1479,7 +1485,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 		
-		private ColorValue ResolveColor(ValueAttribute attribute)
+		private ColorValue ResolveColor(IAttributeValue attribute)
 		{
 			if ((attribute == null)) {
 				return null;
@@ -1534,7 +1540,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			return node;
 		}
 		
-		public override ValueAttribute ResolveFunction(ValueAttribute[] arguments, Tag name, object context)
+		public override IAttributeValue ResolveFunction(IAttributeValue[] arguments, Tag name, object context)
 		{
 			return UnitMath.EvaluateFunction(arguments, name, this, context);
 		}
@@ -1593,9 +1599,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			result.IsLocked = (element.Attributes[Names.ScalingMethod].Type == 2);
 			result.IsFixed = (element.Attributes[Names.Scaling].Type == 1);
 			if ((element.Name == Names.ExternalGraphic)) {
-				ValueAttribute src = element.Attributes[Names.src];
+				IAttributeValue src = element.Attributes[Names.src];
 				if ((src != null)) {
-					ValueAttribute contentType = element.Attributes[Names.ContentType];
+					IAttributeValue contentType = element.Attributes[Names.ContentType];
 					// The element's line and position are passed along, so a load failure can be
 					// logged against its place in the source.
 					InputSource input = InputSource.CreateOrLog(src.ToString(), ((contentType.Type == 1)
@@ -1682,7 +1688,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		
 		private void ResolveScale(ColumnSet sizer, FormattingElement element, SideMap<FuzzyNumber> sizes, CssValueParser attributeName, Side side)
 		{
-			ValueAttribute attribute = element.Attributes[attributeName];
+			IAttributeValue attribute = element.Attributes[attributeName];
 			FuzzyNumber scale = new FuzzyNumber(double.NaN);
 			int type = attribute.Type;
 			if (((type == 2) 
@@ -1766,7 +1772,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		
 		private void ResolveAllowedScales(ColumnSet sizer, FormattingElement element, CssValueParser attributeName, Side side)
 		{
-			ValueAttribute attribute = element.Attributes[attributeName];
+			IAttributeValue attribute = element.Attributes[attributeName];
 			int type = attribute.Type;
 			if ((type != (-5))) {
 				if ((type != 1)) {
@@ -1776,7 +1782,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				return;
 			}
 			List<double> scales = new List<double>();
-			foreach (ValueAttribute item in ((ListAttribute)(attribute)).Children) {
+			foreach (IAttributeValue item in ((ListAttribute)(attribute)).Children) {
 				switch (item.Type) {
 					case 1:
 						sizer.Columns[side].IsStar = true;
@@ -1848,7 +1854,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					pattern = Content.Style.Hyphenation;
 					remain = (((IntegerAttribute)(Names.HyphenationRemainCharacterCount.ResolveAttribute((IXmlNode)Content))).Value);
 					push = (((IntegerAttribute)(Names.HyphenationPushCharacterCount.ResolveAttribute((IXmlNode)Content))).Value);
-					ValueAttribute character = Names.HyphenationCharacter.ResolveAttribute((IXmlNode)Content);
+					IAttributeValue character = Names.HyphenationCharacter.ResolveAttribute((IXmlNode)Content);
 					if (((character != null) 
 								&& (character.Type == (-2)))) {
 						// Only the first character of the hyphenation character is used.
@@ -1895,7 +1901,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (((element != null) && (element.LocalNameLength == 5316))) {
 				FormattingElement parent = ((FormattingElement)(element.Parent));
 				if (((parent.LocalNameLength == 5356) && ((parent.Depth & 4096) != 0))) {
-					foreach (KeyValuePair<AttributeDefinition, ValueAttribute> pair in parent.Attributes) {
+					foreach (KeyValuePair<AttributeDefinition, IAttributeValue> pair in parent.Attributes) {
 						switch (pair.Key.Hash) {
 							case 2486:
 								ApplyConstraint(pair, element, result[flow.Top], true, true, true, 3, flow.Top);
@@ -1930,7 +1936,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				}
 			}
 			if (((element != null) && (element.LocalNameLength == 3103))) {
-				foreach (KeyValuePair<AttributeDefinition, ValueAttribute> pair in element.Attributes) {
+				foreach (KeyValuePair<AttributeDefinition, IAttributeValue> pair in element.Attributes) {
 					if ((pair.Key.Hash == 1822)) {
 						ApplyConstraint(pair, element, result[flow.Left], true, true, true, 3, flow.Left);
 						sizeWasSet = true;
@@ -1959,7 +1965,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				}
 				if (sized) {
 					sizeWasSet = true;
-					foreach (KeyValuePair<AttributeDefinition, ValueAttribute> pair in element.Attributes) {
+					foreach (KeyValuePair<AttributeDefinition, IAttributeValue> pair in element.Attributes) {
 						switch (pair.Key.Hash) {
 							case 5996:
 								ApplyConstraint(pair, element, result[flow.Left], true, true, true, 3, flow.Left);
@@ -2016,9 +2022,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 		
-		public void ApplyConstraint(KeyValuePair<AttributeDefinition, ValueAttribute> pair, FormattingElement element, FuzzyNumber.Builder builder, bool min, bool middle, bool max, int priority, Side side)
+		public void ApplyConstraint(KeyValuePair<AttributeDefinition, IAttributeValue> pair, FormattingElement element, FuzzyNumber.Builder builder, bool min, bool middle, bool max, int priority, Side side)
 		{
-			ValueAttribute value = pair.Key.GetAttribute((IXmlNode)element, pair.Value);
+			IAttributeValue value = pair.Key.GetAttribute((IXmlNode)element, pair.Value);
 			if ((value != null)) {
 				switch (value.Type) {
 					case 2:
@@ -2037,7 +2043,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			FormattingElement element = Content == null ? null : Content.source as FormattingElement;
 			if ((element != null)) {
-				ValueAttribute zIndex = Names.ZIndex.ResolveAttribute((IXmlNode)element);
+				IAttributeValue zIndex = Names.ZIndex.ResolveAttribute((IXmlNode)element);
 				switch (zIndex.Type) {
 					case (-3):
 						// Only an integer z-index makes a layer path. Every other value leaves the
@@ -2101,7 +2107,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			origin = holder.Origin;
 			offsets = new Thickness(double.NaN);
 			if ((edges != null)) {
-				foreach (KeyValuePair<AttributeDefinition, ValueAttribute> item in element.Attributes) {
+				foreach (KeyValuePair<AttributeDefinition, IAttributeValue> item in element.Attributes) {
 					switch (item.Key.Hash) {
 						case 2990:
 							ApplyOffset(element, edges, item, offsets, flow.Left);
@@ -2121,9 +2127,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			return edges;
 		}
 		
-		private static void ApplyOffset(IXmlNode element, Thickness edges, KeyValuePair<AttributeDefinition, ValueAttribute> pair, Thickness offsets, Side side)
+		private static void ApplyOffset(IXmlNode element, Thickness edges, KeyValuePair<AttributeDefinition, IAttributeValue> pair, Thickness offsets, Side side)
 		{
-			ValueAttribute value = pair.Key.GetAttribute(element, pair.Value);
+			IAttributeValue value = pair.Key.GetAttribute(element, pair.Value);
 			if ((value.Type == (-1))) {
 				// Percentages resolve against the holder's span on that side.
 				offsets[side] = ((LengthAttribute)(value)).GetLength(AttributeKind.Percent, null, edges.GetSpan(side));
@@ -2132,7 +2138,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		
 		protected override double GetIndent()
 		{
-			ValueAttribute indent = Names.TextIndent.ResolveAttribute((IXmlNode)SourceElement);
+			IAttributeValue indent = Names.TextIndent.ResolveAttribute((IXmlNode)SourceElement);
 			if ((indent != null)) {
 				double length = ((LengthAttribute)(indent)).GetLength(AttributeKind.Percent, this, 2048);
 				if ((double.IsNaN(length) == false)) {

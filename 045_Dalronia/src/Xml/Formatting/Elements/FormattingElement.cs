@@ -36,7 +36,7 @@ namespace Dalronia.Xml.Formatting.Elements {
 			xml.WriteStartElement(prefix, name.LocalName.Name, name.Namespace==null ? null : name.Namespace.Name);
 			
 			TextBuilder vw;
-			foreach (KeyValuePair<AttributeDefinition, AttributeValue> item in attributeList) {
+			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> item in attributeList) {
 				vw = new TextBuilder();
 				item.Value.ToString(vw);
 				// Attributes with a namespace code above 0 are written with a prefix, and are

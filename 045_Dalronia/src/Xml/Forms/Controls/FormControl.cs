@@ -128,13 +128,13 @@ namespace Dalronia.Xml.Forms.Controls
         private void ReadAttributes(IXmlNode node)
         {
             this.elementCode = node.Name.LocalName.Code;
-            n012AAttribute obj2 = node.Attributes.Get(0x163f);
+            IAttributeValue obj2 = node.Attributes.Get(0x163f);
             // With no type attribute the control is treated as type 10, which the rest of the
             // class handles as a plain text box.
             this.type = (obj2 != null) ? obj2.Type : 10;
-            n012AAttribute attribute2 = node.Attributes.Get(0x341);
+            IAttributeValue attribute2 = node.Attributes.Get(0x341);
             this.isChecked = attribute2 != null;
-            n012AAttribute attribute3 = node.Attributes.Get(0x1321);
+            IAttributeValue attribute3 = node.Attributes.Get(0x1321);
             if ((attribute3 != null) && (attribute3 is NumberAttribute))
             {
                 this.size = (int)(attribute3 as NumberAttribute).Number;
@@ -144,17 +144,17 @@ namespace Dalronia.Xml.Forms.Controls
                 // int.Parse throws on a non-numeric size text, which aborts building the control.
                 this.size = (attribute3 != null) ? int.Parse(attribute3.ToString()) : -1;
             }
-            n012AAttribute attribute4 = node.Attributes.Get(0x176c);
+            IAttributeValue attribute4 = node.Attributes.Get(0x176c);
             if ((attribute4 != null) && (attribute4 is NumberAttribute))
             {
                 this.width = (attribute4 as NumberAttribute).ConvertedNumber;
             }
-            n012AAttribute attribute5 = node.Attributes.Get(0x9b6);
+            IAttributeValue attribute5 = node.Attributes.Get(0x9b6);
             if ((attribute5 != null) && (attribute5 is NumberAttribute))
             {
                 this.height = (attribute5 as NumberAttribute).ConvertedNumber;
             }
-            n012AAttribute attribute6 = node.Attributes.Get(0x16ea);
+            IAttributeValue attribute6 = node.Attributes.Get(0x16ea);
             this.value = (attribute6 != null) ? attribute6.ToString() : null;
             if ((this.elementCode == 0xaac) && (this.type == 5))
             {

@@ -171,12 +171,12 @@ namespace Dalronia.Xml.Forms.Controls
                     {
                         this.labelText = node.Children3[0].ToString();
                     }
-                    n012AAttribute attribute = node.Attributes.Get(0x1234);
+                    IAttributeValue attribute = node.Attributes.Get(0x1234);
                     this.isDisabled = attribute != null;
                 }
                 if (node.Name.LocalName.Code == 0xeee)
                 {
-                    n012AAttribute obj2 = node.Attributes.Get(0xb51);
+                    IAttributeValue obj2 = node.Attributes.Get(0xb51);
                     if (obj2 != null)
                     {
                         // Throws if the label attribute is not a string attribute.

@@ -227,7 +227,7 @@ namespace Dalronia.Xml.Forms.Elements {
 				}
 				parentElement.counters["#item"]++;
 				IXmlNode node = parent;
-				ValueAttribute listStyleType = null, listStyle = null;
+				IAttributeValue listStyleType = null, listStyle = null;
 				// The marker type comes from the nearest ancestor with a non-default
 				// list-style-type, or else with a non-default list-style shorthand. When neither
 				// is found, the list uses a disc.
@@ -269,7 +269,7 @@ namespace Dalronia.Xml.Forms.Elements {
 							break;
 					}
 
-					ValueAttribute position = null;
+					IAttributeValue position = null;
 					IXmlNode current = this;
 					while (current != null) {
 						position = current.Attributes.Get(3124);
@@ -569,7 +569,7 @@ namespace Dalronia.Xml.Forms.Elements {
 				}
 			}
 
-			ValueAttribute attr = node.Attributes.Get(1552);
+			IAttributeValue attr = node.Attributes.Get(1552);
 			// Value type 17 of attribute 1552 stops processing after the resets, so no increments
 			// are applied.
 			if (attr != null && attr.Type == 17) {

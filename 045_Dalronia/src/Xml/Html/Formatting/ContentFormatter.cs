@@ -21,6 +21,7 @@ namespace Dalronia.Xml.Html.Formatting
 	using Dalronia.Xml.Forms.Elements;
 	using System;
 	using System.Collections.Generic;
+	using ElementKind = Dalronia.Formatting.Layout.ElementKind;
 
 	internal class ContentFormatter : FlowContentBuilder
 	{
@@ -299,7 +300,7 @@ namespace Dalronia.Xml.Html.Formatting
 								// Generic face types map to the built-in families. Type -2 is a
 								// named family taken from the string. Families are added in the
 								// order listed, so earlier ones come first in the chain.
-								foreach (AttributeValue face in faces.Children)
+								foreach (IAttributeValue face in faces.Children)
 								{
 									switch (face.Type)
 									{
@@ -722,7 +723,7 @@ namespace Dalronia.Xml.Html.Formatting
 				element.Attributes.Remove(properties.DefaultMarginTop);
 			}
 
-			AttributeValue display = null, marker = null;
+			IAttributeValue display = null, marker = null;
 			if (element != null && element.Attributes != null)
 			{
 				display = properties.Display.GetAttribute(element);
@@ -1217,7 +1218,7 @@ namespace Dalronia.Xml.Html.Formatting
 						InputDocument document = null;
 						var path = Dalronia.IO.InputSource.ResolveUri(reference.Value, reference.Source).OriginalString;
 						var mimeType = string.Empty;
-						AttributeValue typeAttribute = node.Attributes.Get(5695);
+						IAttributeValue typeAttribute = node.Attributes.Get(5695);
 						if (typeAttribute != null)
 						{
 							mimeType = typeAttribute.ToString();
@@ -1533,7 +1534,7 @@ namespace Dalronia.Xml.Html.Formatting
 						{
 							path = Dalronia.IO.InputSource.ResolveUri(reference.Value, reference.Source).OriginalString;
 							var mimeType = string.Empty;
-							AttributeValue typeAttribute = (isData ? node.Attributes.Get(5695) : node.Attributes.Get(920));
+							IAttributeValue typeAttribute = (isData ? node.Attributes.Get(5695) : node.Attributes.Get(920));
 							if (typeAttribute != null)
 							{
 								mimeType = typeAttribute.ToString();

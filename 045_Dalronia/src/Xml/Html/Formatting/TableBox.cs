@@ -17,6 +17,8 @@ using Dalronia.Xml.Alignment.Attributes2;
 using Dalronia.Xml.Attributes;
 using Dalronia.Xml.Css;
 using Dalronia.Xml.Forms.Elements;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
+using BorderStyle = Dalronia.Formatting.BorderStyle;
 
 namespace Dalronia.Xml.Html.Formatting {
 
@@ -106,7 +108,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 return ctxt.stylesheet.Create();
             }
 
-            AttributeValue fcList = null;
+            IAttributeValue fcList = null;
             if (this.Source != null && this.Source.Attributes != null) {
                 fcList = this.Source.Attributes.Get(445);
             }
@@ -120,7 +122,7 @@ namespace Dalronia.Xml.Html.Formatting {
 
         protected internal override void FillBlack() {
             IXmlNode src1 = SourceDocument;
-            AttributeValue fc = src1.Attributes[Keys.color];
+            IAttributeValue fc = src1.Attributes[Keys.color];
             ColorAttribute fc1 =
                 fc as ColorAttribute;
             if (fc1 != null)
@@ -131,7 +133,7 @@ namespace Dalronia.Xml.Html.Formatting {
 
         protected override LayerPath GetTemplate() {
             if (this.Content != null) {
-                AttributeValue v = Keys.ZIndex.GetAttribute(SourceDocument);
+                IAttributeValue v = Keys.ZIndex.GetAttribute(SourceDocument);
 
                 switch (v.Type) {
                 case -3:
@@ -149,7 +151,7 @@ namespace Dalronia.Xml.Html.Formatting {
         public override void Render(Vector2D origin, WritingOrientation current) {
             string n = null;
             if (Content != null && Content.Attributes != null) {
-                AttributeValue a = Content.Attributes.Get(2615);
+                IAttributeValue a = Content.Attributes.Get(2615);
                 if (a != null) {
                     n = a.ToString();
                 }
@@ -168,7 +170,7 @@ namespace Dalronia.Xml.Html.Formatting {
             bool localDestination = false;
             if (Content != null && Content.source != null &&
                 Content.source.Name.Id == 2) {
-                AttributeValue href_ = Content.source.Attributes.Get(2563);
+                IAttributeValue href_ = Content.source.Attributes.Get(2563);
                 if (href_ != null) {
                     href = href_.ToString();
 
@@ -206,7 +208,7 @@ namespace Dalronia.Xml.Html.Formatting {
         protected override bool IsVisible {
             get {
                 if (this.Content != null && this.Content.source != null) {
-                    AttributeValue nd = Keys.Visibility.GetAttribute(this.Content.source);
+                    IAttributeValue nd = Keys.Visibility.GetAttribute(this.Content.source);
 
                     if (nd != null &&
                         nd.Type == 2) {
@@ -222,7 +224,7 @@ namespace Dalronia.Xml.Html.Formatting {
 
             if (Content == null) return;
 
-            AttributeValue wrap = Keys.PageBreakInside.GetAttribute(Content);
+            IAttributeValue wrap = Keys.PageBreakInside.GetAttribute(Content);
             if ((wrap == null) || (wrap.Type != 2))
                 return;
 
@@ -249,7 +251,7 @@ namespace Dalronia.Xml.Html.Formatting {
 		/// </summary>
 		private void ApplyPageBreak(IXmlNode node, AttributeDefinition key,
 			ref SizeSpec spec) {
-			AttributeValue overflow = key.GetAttribute(node);
+			IAttributeValue overflow = key.GetAttribute(node);
             switch (overflow.Type) {
             default:
                 return;
@@ -549,7 +551,7 @@ namespace Dalronia.Xml.Html.Formatting {
             }
             r.Box = block;
 
-            AttributeValue va = Keys.Float.GetAttribute(this.Content) ??
+            IAttributeValue va = Keys.Float.GetAttribute(this.Content) ??
                 this.Content.Attributes.Get(90);
 
             if (va != null) {
@@ -617,7 +619,7 @@ namespace Dalronia.Xml.Html.Formatting {
             offsets = new Thickness(Double.NaN);
 
             if(r != null) {
-                foreach(KeyValuePair<AttributeDefinition, AttributeValue> attr in src1.Attributes) {
+                foreach(KeyValuePair<AttributeDefinition, IAttributeValue> attr in src1.Attributes) {
                     switch(attr.Key.Hash) {
                     case 2990:
                         ApplyOffset(src1, r, attr, offsets, wrapper.Left);
@@ -639,9 +641,9 @@ namespace Dalronia.Xml.Html.Formatting {
         }
 
         void ApplyOffset(IXmlNode node, Thickness bounds,
-            KeyValuePair<AttributeDefinition, AttributeValue> attribute,
+            KeyValuePair<AttributeDefinition, IAttributeValue> attribute,
             Thickness offsets, Side side) {
-            AttributeValue value = attribute.Key.GetAttribute(node, attribute.Value);
+            IAttributeValue value = attribute.Key.GetAttribute(node, attribute.Value);
 
             // Only plain lengths set an offset; other values leave NaN. Percentages are taken
             // against the containing span on that side.
@@ -657,7 +659,7 @@ namespace Dalronia.Xml.Html.Formatting {
             IXmlNode tableNode = Content.source;
 
             double defRowHeight = Double.NaN, minRowHeight = Double.NaN;
-            AttributeValue layout = Keys.BorderCollapse.GetAttribute(tableNode);
+            IAttributeValue layout = Keys.BorderCollapse.GetAttribute(tableNode);
             // Row heights are derived only for this border-collapse type. Both stay NaN otherwise,
             // which the RowSize entries then receive.
             if(layout.Type == 2) {
@@ -718,7 +720,7 @@ namespace Dalronia.Xml.Html.Formatting {
             // This attribute overrides any row height found above: both heights are reset to NaN,
             // so CreateTableBorders then gets hasRowHeight false. doubleBorderMode must be set
             // before that call.
-            AttributeValue heightconstraint = tableNode.Attributes.Get(4549);
+            IAttributeValue heightconstraint = tableNode.Attributes.Get(4549);
             // Reset on each render because the field persists on this instance between calls.
             doubleBorderMode = doubleBorder_Default;
             if (heightconstraint != null) {
@@ -750,7 +752,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 cont.Width2 = cont.Width2.ResolveWidth(this, null, false);
             }
 
-            AttributeValue widths = tableNode.Attributes[
+            IAttributeValue widths = tableNode.Attributes[
                 Keys.TableLayout];
             switch(widths.Type) {
             case 2:
@@ -779,7 +781,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 cont.RowSizes[rnr] = new TableCollection.RowSize(border, defRowHeight,
                     minRowHeight, cont.Elements[rnr]);
 
-                KeyValuePair<AttributeDefinition, AttributeValue>[] attributes =
+                KeyValuePair<AttributeDefinition, IAttributeValue>[] attributes =
                     CollectAlignment(cont.Elements[rnr]);
 
                 if(attributes != null)
@@ -858,7 +860,7 @@ namespace Dalronia.Xml.Html.Formatting {
                     continue;
                 }
 
-                KeyValuePair<AttributeDefinition, AttributeValue>[] attributes =
+                KeyValuePair<AttributeDefinition, IAttributeValue>[] attributes =
                     CollectAlignment(colEntry.Element);
 
                 if(attributes != null) {
@@ -879,7 +881,7 @@ namespace Dalronia.Xml.Html.Formatting {
                     continue;
                 }
 
-                KeyValuePair<AttributeDefinition, AttributeValue>[] attributes =
+                KeyValuePair<AttributeDefinition, IAttributeValue>[] attributes =
                     CollectAlignment(colEntry.Element);
 
                 if(attributes != null) {
@@ -929,7 +931,7 @@ namespace Dalronia.Xml.Html.Formatting {
                                 null, false);
                         }
 
-                        AttributeValue _align = cell.source.Attributes.Get(5908) ??
+                        IAttributeValue _align = cell.source.Attributes.Get(5908) ??
                                                 FindInherited(cell.source, 5863);
                         // When neither the cell nor an ancestor gives a vertical alignment, the
                         // cell is centered. Unknown values map to Top.
@@ -983,7 +985,7 @@ namespace Dalronia.Xml.Html.Formatting {
                     table.Spans[rowIndex + i] = entry;
                 }
 
-                KeyValuePair<AttributeDefinition, AttributeValue>[] attributes =
+                KeyValuePair<AttributeDefinition, IAttributeValue>[] attributes =
                     CollectAlignment(group);
 
                 if(attributes != null) {
@@ -1091,12 +1093,12 @@ namespace Dalronia.Xml.Html.Formatting {
         /// Gathers up to four alignment attributes in fixed slots. Only the first two make the
         /// result non-null; the last two are carried along only with slot 1.
         /// </summary>
-        private static KeyValuePair<AttributeDefinition, AttributeValue>[] CollectAlignment(IXmlNode node) {
-            KeyValuePair<AttributeDefinition, AttributeValue>[] r =
-                new KeyValuePair<AttributeDefinition, AttributeValue>[4];
+        private static KeyValuePair<AttributeDefinition, IAttributeValue>[] CollectAlignment(IXmlNode node) {
+            KeyValuePair<AttributeDefinition, IAttributeValue>[] r =
+                new KeyValuePair<AttributeDefinition, IAttributeValue>[4];
             bool any = false;
 
-            foreach(KeyValuePair<AttributeDefinition, AttributeValue> attribute in node.Attributes) {
+            foreach(KeyValuePair<AttributeDefinition, IAttributeValue> attribute in node.Attributes) {
                 switch(attribute.Key.LocalNameHash) {
                 case 5863:
                     any = true;
@@ -1121,7 +1123,7 @@ namespace Dalronia.Xml.Html.Formatting {
         }
 
         private static void PropagateAttributes(TableCollection table,
-			KeyValuePair<AttributeDefinition, AttributeValue>[] attributes, int firstRow, int rowCount,
+			KeyValuePair<AttributeDefinition, IAttributeValue>[] attributes, int firstRow, int rowCount,
 			int firstColumn, int columnCount) {
 			for (int r = firstRow; r < firstRow + rowCount; r++) {
 				for (int a = firstColumn; a < firstColumn + columnCount; a++) {
@@ -1183,7 +1185,7 @@ namespace Dalronia.Xml.Html.Formatting {
             NumberAttribute wAttr = table.Attributes[
                 Schema.BorderAttribute] as NumberAttribute;
 
-            AttributeValue b_pc = table.Attributes.Get(2280);
+            IAttributeValue b_pc = table.Attributes.Get(2280);
 
             double length = Double.NaN;
             // otherLength is the size of one pixel in layout units, and inner rules are always one
@@ -1597,7 +1599,7 @@ namespace Dalronia.Xml.Html.Formatting {
                         builders[Side.Top].Create()
                     );
                 } else {
-                    foreach(KeyValuePair<AttributeDefinition, AttributeValue
+                    foreach(KeyValuePair<AttributeDefinition, IAttributeValue
                         > attr in src1.Attributes) {
                         switch(attr.Key.Hash) {
                         case 5996:
@@ -1660,10 +1662,10 @@ namespace Dalronia.Xml.Html.Formatting {
 
 
         public void SetDimensionConstraint(
-			KeyValuePair<AttributeDefinition, AttributeValue> entry, 
+			KeyValuePair<AttributeDefinition, IAttributeValue> entry, 
 			IXmlNode node,
 			FuzzyNumber.Builder builder, bool min, bool middle, bool max, int unit, Side side) {
-            AttributeValue attr =
+            IAttributeValue attr =
                 entry.Key.GetAttribute(node, entry.Value);
             if(attr != null) {
                 switch(attr.Type) {
@@ -1699,7 +1701,7 @@ namespace Dalronia.Xml.Html.Formatting {
             IXmlNode node = Content.source;
             if(node == null) return 0;
 
-            AttributeValue attr0;
+            IAttributeValue attr0;
 
             switch(node.Name.Id) {
             case 5446:
@@ -1724,7 +1726,7 @@ namespace Dalronia.Xml.Html.Formatting {
         }
 
         protected override double GetIndent() {
-            AttributeValue r = Keys.TextIndent.GetAttribute(SourceDocument);
+            IAttributeValue r = Keys.TextIndent.GetAttribute(SourceDocument);
             if (r != null) {
                 double maxWidth = ((LengthAttribute)r).GetLength
                     (AttributeKind.Percent, this, 2048);
@@ -1744,7 +1746,7 @@ namespace Dalronia.Xml.Html.Formatting {
         internal override int GetLayoutPass(bool isFirst, bool isMiddle, bool isLast) {
             IXmlNode contentSourceElem = SourceDocument;
 
-            AttributeValue alignProp = Keys.TextAlign.GetAttribute(contentSourceElem);
+            IAttributeValue alignProp = Keys.TextAlign.GetAttribute(contentSourceElem);
 
             if (alignProp == null) {
                 switch (contentSourceElem.Name.Id) {
@@ -1811,14 +1813,14 @@ namespace Dalronia.Xml.Html.Formatting {
         /// <param name="src1">the element to start with</param>
         /// <param name="key">the attribute key</param>
         /// <returns>the attribute found or null</returns>
-        private AttributeValue FindInherited(IXmlNode src1, int key) {
+        private IAttributeValue FindInherited(IXmlNode src1, int key) {
             while (true) {
                 // The lookup stops at this element id, so ancestors above it are never consulted.
                 if (src1 == null || src1.Name.Id == 5310) {
                     return null;
                 }
 
-                AttributeValue div = src1.Attributes.Get(key);
+                IAttributeValue div = src1.Attributes.Get(key);
                 if (div != null) {
                     return div;
                 }
@@ -1851,11 +1853,11 @@ namespace Dalronia.Xml.Html.Formatting {
                 return;
             }
 
-            AttributeValue align =
+            IAttributeValue align =
                 Keys.TextAlign.GetAttribute(src1.Parent);
-            AttributeValue valign =
+            IAttributeValue valign =
                 src1.Attributes.Get(90);
-            AttributeValue valign1 =
+            IAttributeValue valign1 =
                 Keys.Float.GetAttribute(src1);
 
             // Float takes precedence, then the element's own attribute, then the parent's text

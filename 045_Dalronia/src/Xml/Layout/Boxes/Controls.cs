@@ -549,13 +549,13 @@ namespace Dalronia.Xml.Layout.Boxes
             double bottom = 0;
             double rightChildLength = 0;
 
-            n012AAttribute type = context.Settings.Align.ResolveAttribute(source);
+            Dalronia.Xml.Attributes.IAttributeValue type = context.Settings.Align.ResolveAttribute(source);
 
             // Type -5 is the two-part align value from VerticalAlignAttribute: a keyword followed
             // by a row number. The rows before that row go above the baseline and the rows after
             // it go below.
             if (type.Type == -5) {
-                heightOffset = (int)(type as Dalronia.Xml.Attributes.n2588Attribute)[1].GetLength(Dalronia.Xml.Attributes.AttributeKind.None, null, null);
+                heightOffset = (int)(type as Dalronia.Xml.Attributes.MultipleAttribute)[1].GetLength(Dalronia.Xml.Attributes.AttributeKind.None, null, null);
 
                 // The widest row is recorded on each pass. Because the update sits in the loop
                 // header, it also covers iterations that take the first branch.
@@ -563,7 +563,7 @@ namespace Dalronia.Xml.Layout.Boxes
                     if (i < heightOffset)
                         top += rows[i - 1].bounds.GetSpan(BoxSide.Top);
                     else if (i == heightOffset) {
-                        int t = ((Dalronia.Xml.Attributes.n2588Attribute)type).Children[0].Type;
+                        int t = ((Dalronia.Xml.Attributes.MultipleAttribute)type).Children[0].Type;
 
                         if (t == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Baseline || t == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Axis) {
                             top += rows[i - 1].bounds[BoxSide.Top];

@@ -176,8 +176,8 @@ namespace Dalronia.Xml.Layout.Boxes
         /// </summary>
         public double GetLength(AttributeDefinition name)
         {
-            n2587Attribute attribute;
-            if ((attribute = this.source.Attributes[name] as n2587Attribute) == null)
+            LengthAttribute attribute;
+            if ((attribute = this.source.Attributes[name] as LengthAttribute) == null)
             {
                 return double.NaN;
             }

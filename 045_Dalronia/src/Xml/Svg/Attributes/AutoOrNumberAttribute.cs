@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             get { return defaultValue; }
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             // Numbers are tried first, so "auto" only matches text that is not numeric.
             if (!TryParseNumber(text, node) && !TryParseKeyword(text, node, keywords)) {
                 ReportUnknownValue(text, node, lineInfo, context);

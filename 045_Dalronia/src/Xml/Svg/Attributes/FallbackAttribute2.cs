@@ -8,7 +8,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             : base(tag, alternateTag)
         { }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             if (!TryParseUnitless(text, node) && !TryParsePercentage(text, node)) {
                 ReportUnknownValue(text, node, lineInfo, context);
             }

@@ -41,7 +41,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             return DefaultValue;
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             // The inherit keyword is tried before a unitless number so the literal is never
             // misread.
             if (!TryParseInherit(text, node) && !TryParseUnitless(text, node)) {

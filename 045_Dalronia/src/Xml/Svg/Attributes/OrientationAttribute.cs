@@ -10,13 +10,13 @@ namespace Dalronia.Xml.Svg.Attributes {
         public const int Horizontal = 1;
         public const int V = 2;
 
-        private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(1, "h", 2, "v");
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateValueTable(1, "h", 2, "v");
 
         internal OrientationAttribute(Tag tag, Tag alternateTag)
             : base(tag, alternateTag)
         { }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             if (!TryParseKeyword(text, node, keywords)) {
                 ReportUnknownValue(text, node, lineInfo, context);
             }

@@ -4,13 +4,13 @@ using Dalronia.Xml.Attributes;
 
 namespace Dalronia.Xml.Svg.Attributes {
     internal partial class PathDataAttribute : IAttributeValue, System.IEquatable<IAttributeValue> {
-        private readonly PathBuilder<MeasureAttribute> path;
+        private readonly PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute> path;
 
-        private PathDataAttribute(PathBuilder<MeasureAttribute> path) {
+        private PathDataAttribute(PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute> path) {
             this.path = path;
         }
 
-        public PathBuilder<MeasureAttribute> Path {
+        public PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute> Path {
             get { return path; }
         }
 
@@ -19,20 +19,20 @@ namespace Dalronia.Xml.Svg.Attributes {
         /// group after a command letter a short read marks the whole path as failed; on later
         /// groups it just ends the repetition.
         /// </summary>
-        private static bool ReadArguments(ParseBuffer text, ref int position, int count, double[] values, ref bool first, ref bool failed) {
+        private static bool ReadArguments(NumberReader text, ref int position, int count, double[] values, ref bool first, ref bool failed) {
             if (first) {
                 // Before the first group a comma is skipped as well as whitespace; later groups
                 // only skip whitespace.
-                text.SkipSeparator(',', ref position);
+                text.TryExpectChar(',', ref position);
             } else {
                 text.SkipWhitespace(ref position);
             }
             int read = 0;
             for (; read < count; read++) {
-                if (!text.TryReadNumber(ref position, out values[read])) {
+                if (!text.TryParseDouble(ref position, out values[read])) {
                     break;
                 }
-                text.SkipSeparator(',', ref position);
+                text.TryExpectChar(',', ref position);
             }
             // Only the first group is mandatory; a partial later group returns false without
             // setting failed, and the next letter is then read from where reading stopped.
@@ -50,11 +50,11 @@ namespace Dalronia.Xml.Svg.Attributes {
         /// Parses path data into a builder. On any bad command or short first argument group,
         /// position is restored to its start and null is returned.
         /// </summary>
-        public static PathDataAttribute Parse(ParseBuffer text, ref int position) {
+        public static PathDataAttribute Parse(NumberReader text, ref int position) {
             bool failed = false;
             // Seven slots cover the largest group, the arc command.
             double[] args = new double[7];
-            PathBuilder<MeasureAttribute> builder = new PathBuilder<MeasureAttribute>();
+            PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute> builder = new PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute>();
             double startX = 0.0d;
             double startY = 0.0d;
             double x = 0.0d;

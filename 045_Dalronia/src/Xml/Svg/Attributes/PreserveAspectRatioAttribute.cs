@@ -53,7 +53,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             defaultValue.Children.Add(meetOrSliceKeywords["meet"]);
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             int position = 0;
             ListAttribute list = new ListAttribute(3, text);
             for (int i = 0; i < list.Children.Capacity; i++) {

@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             get { return new NumberAttribute(1.0d); }
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             if (!TryParseInherit(text, node) && !TryParseNumber(text, node)) {
                 ReportUnknownValue(text, node, lineInfo, context);
             }

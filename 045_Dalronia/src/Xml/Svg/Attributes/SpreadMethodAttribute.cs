@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             get { return keywords["pad"]; }
         }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             if (!TryParseKeyword(text, node, keywords)) {
                 ReportUnknownValue(text, node, lineInfo, context);
             }

@@ -16,13 +16,13 @@ namespace Dalronia.Xml.Svg.Attributes {
         /// Keyword codes must match the constants above, because consumers compare against those
         /// constants.
         /// </summary>
-        private readonly StringSegmentTable<IAttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] { 0, "inherit", 1, "auto", 2, "optimizeSpeed", 3, "optimizeLegibility", 4, "geometricPrecision" });
+        private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateValueTable(new object[] { 0, "inherit", 1, "auto", 2, "optimizeSpeed", 3, "optimizeLegibility", 4, "geometricPrecision" });
 
         internal TextRenderingAttribute2(Tag tag, Tag alternateTag)
             : base(tag, alternateTag)
         { }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             if (!TryParseKeyword(text, node, keywords)) {
                 ReportUnknownValue(text, node, lineInfo, context);
             }

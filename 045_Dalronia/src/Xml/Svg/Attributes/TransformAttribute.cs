@@ -25,7 +25,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             : base(tag, alternateTag)
         { }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             int position = 0;
             ListAttribute list = ParseTransformList(text, ref position, node);
             // The whole text must be consumed; a valid list followed by leftover text is still
@@ -41,7 +41,7 @@ namespace Dalronia.Xml.Svg.Attributes {
         /// Unit suffixes are matched by hand from the current character. "pt" maps to Percent,
         /// which is a separate kind from "%".
         /// </summary>
-        protected override AttributeKind ReadUnit(ParseBuffer buffer, ref int position) {
+        protected override AttributeKind ReadUnit(NumberReader buffer, ref int position) {
             char first = buffer[position];
             switch (first) {
             case 'p':
@@ -123,12 +123,12 @@ namespace Dalronia.Xml.Svg.Attributes {
         /// Reads functions separated by commas or whitespace until one fails; what was read so far
         /// is kept. If nothing was read, position is restored and null is returned.
         /// </summary>
-        public ListAttribute ParseTransformList(ParseBuffer text, ref int position, IXmlNode node) {
+        public ListAttribute ParseTransformList(NumberReader text, ref int position, IXmlNode node) {
             ListAttribute list = new ListAttribute(10, text);
             int start = position;
-            while (text.SkipSeparator(',', ref position)) {
+            while (text.TryExpectChar(',', ref position)) {
                 IAttributeValue name = CssValueParser.ReadTableValue(text, ref position, node, functionNames);
-                if (name == null || !text.TrySkipChar('(', ref position)) {
+                if (name == null || !text.TryExpectChar('(', ref position)) {
                     break;
                 }
                 ListAttribute arguments = ReadNumberList(text, ref position, node);

@@ -12,13 +12,13 @@ namespace Dalronia.Xml.Svg.Attributes {
             : base(tag, alternateTag)
         { }
 
-        public override void Parse(ParseBuffer text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             int position = 0;
             text.SkipWhitespace(ref position);
             ListAttribute list = new ListAttribute();
-            while (text.SkipSeparator(',', ref position)) {
+            while (text.TryExpectChar(',', ref position)) {
                 double value;
-                if (!text.TryReadNumber(ref position, out value)) {
+                if (!text.TryParseDouble(ref position, out value)) {
                     break;
                 }
                 list.Children.Add(new NumberAttribute(value));

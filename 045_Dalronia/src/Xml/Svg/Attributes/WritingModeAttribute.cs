@@ -17,7 +17,7 @@ namespace Dalronia.Xml.Svg.Attributes
 		/// The table pairs each keyword with the matching constant above, so a parsed value
 		/// compares equal to LrTb, RlTb and the rest.
 		/// </summary>
-		private readonly StringSegmentTable<n012AAttribute> modes = AttributeDefinition.CreateValueTable
+		private readonly StringSegmentTable<IAttributeValue> modes = AttributeDefinition.CreateValueTable
 		(
 			new Object[]
 			{
@@ -39,7 +39,7 @@ namespace Dalronia.Xml.Svg.Attributes
 		/// An unrecognised keyword is reported rather than thrown, so one bad value does not stop
 		/// the document from parsing.
 		/// </summary>
-		public override void Parse(ParseBuffer buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
 			if (!TryParseKeyword(buffer, node, modes))
 			{

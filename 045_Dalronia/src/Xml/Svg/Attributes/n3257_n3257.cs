@@ -12,13 +12,13 @@ namespace Dalronia.Xml.Svg.Attributes {
 		/// Reads comma-separated numbers until one is NaN. If none are read, it restores position
 		/// and returns null so another parser can try.
 		/// </summary>
-		protected static n012AAttribute ParseNumbers(ParseBuffer buffer, ref int position, IXmlNode node) {
-			buffer.n1926(ref position);
+		protected static Dalronia.Xml.Attributes.IAttributeValue ParseNumbers(NumberReader buffer, ref int position, IXmlNode node) {
+			buffer.SkipWhitespace(ref position);
 			int start = position;
-            Dalronia.Xml.Attributes.n2588Attribute result = new Dalronia.Xml.Attributes.n2588Attribute();
+            Dalronia.Xml.Attributes.MultipleAttribute result = new Dalronia.Xml.Attributes.MultipleAttribute();
 			double value;
-			while (buffer.n2165(',', ref position)) {
-				buffer.n1925(ref position, out value);
+			while (buffer.TryExpectChar(',', ref position)) {
+				buffer.TryParseDouble(ref position, out value);
 				if (double.IsNaN(value)) {
 					break;
 				}
@@ -34,12 +34,12 @@ namespace Dalronia.Xml.Svg.Attributes {
 		/// <summary>
 		/// Same rollback rule as ParseNumbers, but for profile names.
 		/// </summary>
-		protected static n012AAttribute ParseValueList(ParseBuffer buffer, ref int position, IXmlNode node) {
-			buffer.n1926(ref position);
+		protected static Dalronia.Xml.Attributes.IAttributeValue ParseValueList(NumberReader buffer, ref int position, IXmlNode node) {
+			buffer.SkipWhitespace(ref position);
 			int start = position;
-            Dalronia.Xml.Attributes.n2588Attribute result = new Dalronia.Xml.Attributes.n2588Attribute();
-			n012AAttribute item;
-			while (buffer.n2165(',', ref position)) {
+            Dalronia.Xml.Attributes.MultipleAttribute result = new Dalronia.Xml.Attributes.MultipleAttribute();
+			Dalronia.Xml.Attributes.IAttributeValue item;
+			while (buffer.TryExpectChar(',', ref position)) {
 				item = CssValueParser.ReadProfileName(buffer, ref position, node);
 				if (item == null) {
 					break;
@@ -53,7 +53,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 			return null;
 		}
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			node.Attributes[this] = new Dalronia.Xml.Attributes.StringAttribute(buffer.ToString());
 		}
 	}
@@ -61,7 +61,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 	internal class FallbackAttribute : PresentationAttribute {
         internal FallbackAttribute(Tag ns, Tag localName) : base(ns, localName) { }
 
-        public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+        public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseNumber(buffer, node)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -71,7 +71,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 	internal class IdAttribute : PresentationAttribute {
 		internal IdAttribute(Tag ns, Tag localName) : base(ns, localName) {}
 		
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
             Dalronia.Xml.Attributes.StringAttribute value = new Dalronia.Xml.Attributes.StringAttribute(buffer.ToString());
 			node.Attributes[this] = value;
 			
@@ -86,12 +86,12 @@ namespace Dalronia.Xml.Svg.Attributes {
 	}
 
 	internal class DefaultedAttribute : PresentationAttribute {
-		protected readonly n012AAttribute defaultValue;
-		internal DefaultedAttribute(Tag ns, Tag localName, n012AAttribute defaultValue):base(ns, localName) {
+		protected readonly Dalronia.Xml.Attributes.IAttributeValue defaultValue;
+		internal DefaultedAttribute(Tag ns, Tag localName, Dalronia.Xml.Attributes.IAttributeValue defaultValue):base(ns, localName) {
 			this.defaultValue = defaultValue;
 		}
 		
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseLength(buffer, node)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -101,8 +101,8 @@ namespace Dalronia.Xml.Svg.Attributes {
 		/// Some attribute and element code pairs get fixed percentage defaults of 100 or 120;
 		/// everything else falls back to defaultValue.
 		/// </summary>
-		public override n012AAttribute ResolveAttribute(IXmlNode node) {
-			n012AAttribute result = node.Attributes.Get(this);
+		public override Dalronia.Xml.Attributes.IAttributeValue ResolveAttribute(IXmlNode node) {
+			Dalronia.Xml.Attributes.IAttributeValue result = node.Attributes.Get(this);
 			if (result == null) {
 				if (LocalName.Code == 5996 || LocalName.Code == 2486) {
 					if (node.Name.LocalName.Code == 5274) {
@@ -122,13 +122,13 @@ namespace Dalronia.Xml.Svg.Attributes {
 
     internal class ComputedDefaultAttribute : DefaultedAttribute {
         private readonly DefaultAttribute compute;
-        internal ComputedDefaultAttribute(Tag ns, Tag localName, n012AAttribute defaultValue, DefaultAttribute compute):
+        internal ComputedDefaultAttribute(Tag ns, Tag localName, Dalronia.Xml.Attributes.IAttributeValue defaultValue, DefaultAttribute compute):
             base(ns, localName, defaultValue) {
             this.compute = compute;
         }
 
-        public override n012AAttribute ResolveAttribute(IXmlNode node) {
-            n012AAttribute result = node.Attributes.Get(this);
+        public override Dalronia.Xml.Attributes.IAttributeValue ResolveAttribute(IXmlNode node) {
+            Dalronia.Xml.Attributes.IAttributeValue result = node.Attributes.Get(this);
             // The computed default applies only to rectangle elements.
             if (result == null && node is Dalronia.Xml.Svg.Elements.RectangleElement) {
                 result = compute(node, this);
@@ -141,24 +141,24 @@ namespace Dalronia.Xml.Svg.Attributes {
     }
 
     internal class OptionalValueAttribute : PresentationAttribute {
-		private readonly n012AAttribute defaultValue;
-		internal OptionalValueAttribute(Tag ns, Tag localName, n012AAttribute defaultValue):
+		private readonly Dalronia.Xml.Attributes.IAttributeValue defaultValue;
+		internal OptionalValueAttribute(Tag ns, Tag localName, Dalronia.Xml.Attributes.IAttributeValue defaultValue):
 			base(ns, localName) {
 			this.defaultValue = defaultValue;
 		}
 		
-		protected override n012AAttribute DefaultValue {
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue {
 			get {
 				return defaultValue;
 			}
 		}
 
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			int pos = 0;
-			n012AAttribute result = ReadNumberList(buffer, ref pos, node);
+			Dalronia.Xml.Attributes.IAttributeValue result = ReadNumberList(buffer, ref pos, node);
 			// The value is accepted only if nothing but trailing whitespace remains after the
 			// number list.
-			if (result != null && !buffer.n1926(ref pos)) {
+			if (result != null && !buffer.SkipWhitespace(ref pos)) {
 				node.Attributes[this] = result;
 			}
 			else {
@@ -169,7 +169,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 	
 	internal class ArabicFormAttribute : PresentationAttribute {
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(1, "initial", 2, "medial", 3, "terminal", 4, "isolated");
 		#region Public Identities
 		public const int Initial = 1;
@@ -182,7 +182,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		#endregion
 
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -196,7 +196,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public const int None = 1;
 		#endregion
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "none");
 
 		#region  Constructors and Destructor
@@ -204,7 +204,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		#endregion
 
 		#region Protected Properties
-		protected override n012AAttribute DefaultValue {
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue {
 			get {
 				return keywords["none"];
 			}
@@ -212,7 +212,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		#endregion
 
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			// A URI is tried before the keywords, so inherit or none is reached only when the
 			// value is not a URI.
 			if (!TryParseUri(buffer, node)) {
@@ -226,7 +226,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 
 	internal class FillRuleAttribute : PresentationAttribute {
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "nonzero", 2, "evenodd");
 		#region Public Identities
 		public const int Inherit = 0;
@@ -237,7 +237,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		internal FillRuleAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Protected Properties
-		protected override n012AAttribute DefaultValue {
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue {
 			get {
 				return keywords["nonzero"];
 			}
@@ -251,7 +251,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -273,7 +273,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		#endregion
 		
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			// A colour is tried first, then inherit; any other keyword is reported as unknown.
 			if (!TryParseColor(buffer, node, SvgColorTable.NamedColors)) {
 				if (!TryParseInherit(buffer, node)) {
@@ -290,7 +290,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		/// The keyword codes match the constants below; the same applies to every table in this
 		/// file.
 		/// </summary>
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto", 2, "sRGB", 3, "linearRGB");
 		#region Public Identities
 		public const int Inherit = 0;
@@ -302,7 +302,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		internal ColorInterpolationAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -312,7 +312,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 
 	internal class ColorRenderingAttribute : PresentationAttribute {
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto", 2, "sRGB", 3, "linearRGB");
 		#region Public Identities
 		public const int Inherit = 0;
@@ -324,7 +324,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		internal ColorRenderingAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -334,7 +334,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 
 	internal class ColorProfileAttribute : PresentationAttribute {
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto", 2, "sRGB");
 		#region Public Identities
 		public const int Inherit = 0;
@@ -345,7 +345,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		internal ColorProfileAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				// Keywords are tried first, then a URI, then any bare token, so only empty or
 				// malformed input is reported.
@@ -361,7 +361,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 
 	internal class TextRenderingAttribute : PresentationAttribute {
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto", 2, "optimizeSpeed", 3, "optimizeQuality");
 		#region Public Identities
 		public const int Inherit = 0;
@@ -373,7 +373,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		internal TextRenderingAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -386,7 +386,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public NumberSequenceAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			int pos = 0;
 			// An unparsable value leaves the attribute unset and logs nothing.
 			PathDataAttribute transform = PathDataAttribute.Parse(buffer, ref pos);
@@ -402,7 +402,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		internal PaintServerAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseInherit(buffer, node)) {
 				if (!TryParseUnitless(buffer, node)) {
 					ReportUnknownValue(buffer, node, lineInfo, context);
@@ -418,19 +418,19 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public const int ObjectBoundingBox = 2;
 		#endregion
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(1, "userSpaceOnUse", 2, "objectBoundingBox");
-		private readonly n012AAttribute defaultValue;
+		private readonly Dalronia.Xml.Attributes.IAttributeValue defaultValue;
 
 		#region Constructors and Destructor
-		internal ContentUnitsAttribute(Tag ns, Tag localName, n012AAttribute defaultValue):base(ns, localName) {
+		internal ContentUnitsAttribute(Tag ns, Tag localName, Dalronia.Xml.Attributes.IAttributeValue defaultValue):base(ns, localName) {
 			// If no default is passed, objectBoundingBox is used.
 			this.defaultValue = defaultValue ?? keywords["objectBoundingBox"];
 		}
 		#endregion
 
 		#region Protected Properties
-		protected override n012AAttribute DefaultValue {
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue {
 			get {
 				return defaultValue;
 			}
@@ -438,7 +438,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		#endregion
 
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -448,7 +448,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 
 	internal class ShapeRenderingAttribute : PresentationAttribute {
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(1, "auto", 2, "optimizeQuality", 3, "optimizeSpeed");
 		#region Public Identities
 		public const int Auto = 1;
@@ -459,7 +459,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		internal ShapeRenderingAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -473,14 +473,14 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public const int Auto = 1;
 		#endregion
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
 
 		#region  Constructors and Destructor
 		internal InheritAutoAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			// A number is tried before the keywords.
 			if (!TryParseNumber(buffer, node)) {
 				if (!TryParseKeyword(buffer, node, keywords)) {
@@ -497,21 +497,21 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public const int SpacingAndGlyphs = 2;
 		#endregion
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(1, "spacing", 2, "spacingAndGlyphs");
 
 		#region  Constructors and Destructor
 		internal LengthAdjustAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Protected Properties
-		protected override n012AAttribute DefaultValue {
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue {
 			get {
 				return keywords["spacing"];
 			}
 		}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -525,14 +525,14 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public const int None = 1;
 		#endregion
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "none");
 
 		#region  Constructors and Destructor
 		internal ClipAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Protected Properties
-		protected override n012AAttribute DefaultValue {
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue {
 			get {
 				return keywords["none"];
 			}
@@ -546,7 +546,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseUri(buffer, node)) {
 				if (!TryParseKeyword(buffer, node, keywords)) {
 					ReportUnknownValue(buffer, node, lineInfo, context);
@@ -562,21 +562,21 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public const int UserSpaceOnUseValue = 2;
 		#endregion
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(1, "strokeWidth", 2, "userSpaceOnUse");
 
 		#region  Constructors and Destructor
 		internal VectorEffectAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Protected Properties
-		protected override n012AAttribute DefaultValue {
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue {
 			get {
 				return keywords["strokeWidth"];
 			}
 		}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}
@@ -590,21 +590,21 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public const int None = 1;
 		#endregion
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(0, "inherit", 1, "none");
 
 		#region  Constructors and Destructor
 		internal MaskAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Protected Properties
-		protected override n012AAttribute DefaultValue {
+		protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue {
 			get {
 				return keywords["none"];
 			}
 		}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseUri(buffer, node)) {
 				if (!TryParseKeyword(buffer, node, keywords)) {
 					ReportUnknownValue(buffer, node, lineInfo, context);
@@ -620,14 +620,14 @@ namespace Dalronia.Xml.Svg.Attributes {
 		public const int StretchValue = 2;
 		#endregion
 
-		private readonly Dalronia.Collections.StringSegmentTable<n012AAttribute> keywords =
+		private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords =
 			AttributeDefinition.CreateValueTable(1, "align", 2, "stretch");
 
 		#region  Constructors and Destructor
 		internal StretchAttribute(Tag ns, Tag localName):base(ns, localName) {}
 		#endregion
 		#region Public Members
-		public override void Parse(ParseBuffer buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
+		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context) {
 			if (!TryParseKeyword(buffer, node, keywords)) {
 				ReportUnknownValue(buffer, node, lineInfo, context);
 			}

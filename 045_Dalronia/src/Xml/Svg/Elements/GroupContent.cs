@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Svg.Elements
 		#region Rendering
 		public override void Render(SvgRenderer renderer)
 		{
-			n012AAttribute ln;
+			IAttributeValue ln;
 
 			// Hidden groups skip their whole subtree in draw and bounding-box modes.
 			if((renderer.CurrentRenderMode == SvgRenderer.RenderMode.n0179) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox))

@@ -41,17 +41,17 @@ namespace Dalronia.Xml.Svg.Elements
       // the R axis relative to one percent unit.
       if (this.Attributes[renderer.attributeNames.n4327].Type == 1)
       {
-        scale = ((n2587Attribute)renderer.CurrentElement.Attributes[renderer.attributeNames.n36C5]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.R) / renderer.Convert(AttributeKind.None, AttributeKind.Percent, LengthConverter.ShapeAxis.R);
+        scale = ((LengthAttribute)renderer.CurrentElement.Attributes[renderer.attributeNames.n36C5]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.R) / renderer.Convert(AttributeKind.None, AttributeKind.Percent, LengthConverter.ShapeAxis.R);
       }
 
-      double width = ((n2587Attribute)Attributes[renderer.attributeNames.n4328]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
-      double height = ((n2587Attribute)Attributes[renderer.attributeNames.n4323]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Height);
+      double width = ((LengthAttribute)Attributes[renderer.attributeNames.n4328]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
+      double height = ((LengthAttribute)Attributes[renderer.attributeNames.n4323]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Height);
       viewport = new BoundingRect(0, 0, width * scale, height * scale);
 
       double x, y, width1, height1;
 
-      n2588Attribute viewBox =
-          (n2588Attribute)Attributes[renderer.attributeNames.n2515];
+      MultipleAttribute viewBox =
+          (MultipleAttribute)Attributes[renderer.attributeNames.n2515];
       // With no viewBox the content space equals the viewport, so the transform below reduces to
       // the identity scaled by one.
       if (null == viewBox)
@@ -68,8 +68,8 @@ namespace Dalronia.Xml.Svg.Elements
         height1 = ((NumberAttribute)viewBox.Children[3]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Height);
       }
 
-      n2588Attribute preserveAspectRatio =
-          (n2588Attribute)Attributes[renderer.attributeNames.n45EC];
+      MultipleAttribute preserveAspectRatio =
+          (MultipleAttribute)Attributes[renderer.attributeNames.n45EC];
       // Type 1 stretches each axis on its own; width1 or height1 of zero gives an infinite scale
       // here.
       if (preserveAspectRatio.Children[1].Type == 1)
@@ -134,13 +134,13 @@ namespace Dalronia.Xml.Svg.Elements
         }
       }
 
-      refX = ((n2587Attribute)Attributes[renderer.attributeNames.n46B4]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.X);
-      refY = ((n2587Attribute)Attributes[renderer.attributeNames.n46B5]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Y);
+      refX = ((LengthAttribute)Attributes[renderer.attributeNames.n46B4]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.X);
+      refY = ((LengthAttribute)Attributes[renderer.attributeNames.n46B5]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Y);
       // The reference point is converted into viewport space so Render can subtract it from the
       // vertex position.
       transform.Transform(ref refX, ref refY);
 
-      n2587Attribute att = Attributes[renderer.attributeNames.n4515] as n2587Attribute;
+      LengthAttribute att = Attributes[renderer.attributeNames.n4515] as LengthAttribute;
       if (att != null)
       {
         orientation = att.GetLength(AttributeKind.Radian, renderer, LengthConverter.ShapeAxis.FullTurn);

@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Svg.Elements
     /// </summary>
     public override void ResolvePath()
     {
-      n2588Attribute attr = (n2588Attribute)Attributes[n002C.n03E6];
+      MultipleAttribute attr = (MultipleAttribute)Attributes[n002C.n03E6];
       if (null == attr) return;
       int count = attr.Children.Count / 2;
 
@@ -32,14 +32,14 @@ namespace Dalronia.Xml.Svg.Elements
       }
 
       path.MoveTo(
-          (n2587Attribute)attr.Children[0],
-          (n2587Attribute)attr.Children[1]);
+          (LengthAttribute)attr.Children[0],
+          (LengthAttribute)attr.Children[1]);
 
       for (int i = 1; i < count; ++i)
       {
         path.SetPosition(
-            (n2587Attribute)attr.Children[2 * i],
-            (n2587Attribute)attr.Children[2 * i + 1]);
+            (LengthAttribute)attr.Children[2 * i],
+            (LengthAttribute)attr.Children[2 * i + 1]);
       }
 
       // Starting a new path here keeps the last and first lines from being joined.

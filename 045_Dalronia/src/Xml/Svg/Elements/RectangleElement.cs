@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Svg.Elements
     /// <summary>
     /// Only the two codes 4554 and 4555 have an opposite; any other code throws.
     /// </summary>
-    public static n012AAttribute GetOppositeAttribute(IXmlNode node, AttributeDefinition attribute)
+    public static IAttributeValue GetOppositeAttribute(IXmlNode node, AttributeDefinition attribute)
     {
       switch (attribute.LocalName.Code)
       {

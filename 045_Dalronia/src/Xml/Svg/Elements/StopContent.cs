@@ -20,22 +20,22 @@ namespace Dalronia.Xml.Svg.Elements
 
 		public Double GetOffset()
 		{
-			return ((n2587Attribute) Attributes[Schema.Offset]).GetLength(AttributeKind.None, null, 1d);
+			return ((LengthAttribute) Attributes[Schema.Offset]).GetLength(AttributeKind.None, null, 1d);
 		}
 
 		public ColorValue GetColor()
 		{
 			// Stop-opacity takes priority; the general opacity is used only when stop-opacity is
 			// exactly 1.
-			Double opacity = ((n2587Attribute) Attributes[Schema.StopOpacity]).GetLength(AttributeKind.None, null, 1d);
+			Double opacity = ((LengthAttribute) Attributes[Schema.StopOpacity]).GetLength(AttributeKind.None, null, 1d);
 
 			if(opacity == 1)
 			{
-				opacity = ((n2587Attribute) Attributes[Schema.Opacity]).GetLength(AttributeKind.None, null, 1d);
+				opacity = ((LengthAttribute) Attributes[Schema.Opacity]).GetLength(AttributeKind.None, null, 1d);
 			}
 
 			// The chosen opacity becomes the alpha of the stop colour.
-			return ((n25E2Attribute) Attributes[Schema.StopColor]).Color.WithAlpha(opacity);
+			return ((ColorAttribute) Attributes[Schema.StopColor]).Color.WithAlpha(opacity);
 		}
 	}
 }

@@ -32,9 +32,9 @@ namespace Dalronia.Xml.Svg.Elements
 		#endregion
 
 		#region Attributes
-		public static Double Get(n012AAttribute value, SvgRenderer renderer, Object axis)
+		public static Double Get(IAttributeValue value, SvgRenderer renderer, Object axis)
 		{
-			return ((n2587Attribute) value).GetLength(AttributeKind.Percent, renderer, axis);
+			return ((LengthAttribute) value).GetLength(AttributeKind.Percent, renderer, axis);
 		}
 		#endregion
 
@@ -44,7 +44,7 @@ namespace Dalronia.Xml.Svg.Elements
 			// stopping at end or when the list runs out.
 			TextNavigator navigator = new TextNavigator(start);
 
-			n2588Attribute ln1 = Attributes[Schema.XList] as n2588Attribute;
+			MultipleAttribute ln1 = Attributes[Schema.XList] as MultipleAttribute;
 
 			Int32 index = 0;
 
@@ -65,7 +65,7 @@ namespace Dalronia.Xml.Svg.Elements
 				}
 			}
 
-			ln1 = Attributes[Schema.YList] as n2588Attribute;
+			ln1 = Attributes[Schema.YList] as MultipleAttribute;
 
 			if(ln1 != null)
 			{
@@ -85,7 +85,7 @@ namespace Dalronia.Xml.Svg.Elements
 				}
 			}
 
-			ln1 = Attributes[Schema.Dx] as n2588Attribute;
+			ln1 = Attributes[Schema.Dx] as MultipleAttribute;
 
 			if(ln1 != null)
 			{
@@ -105,7 +105,7 @@ namespace Dalronia.Xml.Svg.Elements
 				}
 			}
 
-			ln1 = Attributes[Schema.Dy] as n2588Attribute;
+			ln1 = Attributes[Schema.Dy] as MultipleAttribute;
 
 			if(ln1 != null)
 			{
@@ -125,7 +125,7 @@ namespace Dalronia.Xml.Svg.Elements
 				}
 			}
 
-			ln1 = Attributes[Schema.Rotate] as n2588Attribute;
+			ln1 = Attributes[Schema.Rotate] as MultipleAttribute;
 
 			if(ln1 != null)
 			{
@@ -139,7 +139,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 					if(entry.IsPlain)
 					{
-						layout[navigator.Index].Rotate = ((n2587Attribute) ln1.Children[index]).GetLength(AttributeKind.Radian, renderer, LengthConverter.ShapeAxis.FullTurn);
+						layout[navigator.Index].Rotate = ((LengthAttribute) ln1.Children[index]).GetLength(AttributeKind.Radian, renderer, LengthConverter.ShapeAxis.FullTurn);
 
 						// A single rotate value applies to every character; with a longer list the
 						// last value holds no special meaning, and walking stops when the list
@@ -169,26 +169,26 @@ namespace Dalronia.Xml.Svg.Elements
 
 		protected Double GetWordSpacing(SvgRenderer renderer)
 		{
-			n012AAttribute value = Attributes[Schema.WordSpacing];
+			IAttributeValue value = Attributes[Schema.WordSpacing];
 
 			if((value == null) || (value.Type == 1))
 			{
 				return 0;
 			}
 
-			return ((n2587Attribute) value).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
+			return ((LengthAttribute) value).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
 		}
 
 		protected Double GetLetterSpacing(SvgRenderer renderer)
 		{
-			n012AAttribute value = Attributes[Schema.LetterSpacing];
+			IAttributeValue value = Attributes[Schema.LetterSpacing];
 
 			if((value == null) || (value.Type == 1))
 			{
 				return 0;
 			}
 
-			return ((n2587Attribute) value).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
+			return ((LengthAttribute) value).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
 		}
 
 		/// <summary>
@@ -197,13 +197,13 @@ namespace Dalronia.Xml.Svg.Elements
 		/// </summary>
 		protected virtual void MeasureSize(ref Double spacing, ref Double glyphs, ref Double fixedLength, SvgRenderer renderer)
 		{
-			n2588Attribute offsets = Attributes[Schema.Dx] as n2588Attribute;
+			MultipleAttribute offsets = Attributes[Schema.Dx] as MultipleAttribute;
 
 			if(offsets != null)
 			{
 				for(Int32 i = 0; i < offsets.Children.Count; i++)
 				{
-					fixedLength += ((n2587Attribute) offsets.Children[i]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
+					fixedLength += ((LengthAttribute) offsets.Children[i]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
 				}
 			}
 
@@ -215,7 +215,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 					if(textChild != null)
 					{
-						n2587Attribute textLength = child.Attributes[Schema.TextLength] as n2587Attribute;
+						LengthAttribute textLength = child.Attributes[Schema.TextLength] as LengthAttribute;
 
 						if(textLength == null)
 						{
@@ -273,7 +273,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 		protected virtual void ApplyScale(Double glyphFactor, Double spacingFactor, SvgRenderer renderer)
 		{
-			n2587Attribute textLength = Attributes[Schema.TextLength] as n2587Attribute;
+			LengthAttribute textLength = Attributes[Schema.TextLength] as LengthAttribute;
 
 			// Without its own textLength, an element inherits the parent's factors; with one, it
 			// refits its subtree to its own target.

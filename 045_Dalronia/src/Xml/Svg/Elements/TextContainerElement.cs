@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Svg.Elements
       // Actual if this when exist tag has display='none'
       if (((int)renderer.CurrentRenderMode == 0) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox))
       {
-        n012AAttribute disparr = Attributes[renderer.attributeNames.n134C];
+        Dalronia.Xml.Attributes.IAttributeValue disparr = Attributes[renderer.attributeNames.n134C];
         if (null != disparr && disparr.Type == 17)
         {
           return;
@@ -140,14 +140,14 @@ namespace Dalronia.Xml.Svg.Elements
       double y = 0;
       TextAlignment alignment = TextAlignment.n1953;
 
-      n012AAttribute anchor = renderer.attributeNames.n0117.GetAttribute(this);
+      Dalronia.Xml.Attributes.IAttributeValue anchor = renderer.attributeNames.n0117.GetAttribute(this);
 
       if (null != anchor && anchor.Type == 2)
       {
         alignment = TextAlignment.n1AF1;
       }
 
-      n012AAttribute direction = renderer.attributeNames.n18C1.GetAttribute(this);
+      Dalronia.Xml.Attributes.IAttributeValue direction = renderer.attributeNames.n18C1.GetAttribute(this);
 
       if (direction != null)
       {

@@ -114,7 +114,7 @@ namespace Dalronia.Xml.Svg.Elements
 			if(renderer.CurrentRenderMode == SvgRenderer.RenderMode.n0179)
 			{
 				String lnHRef = null;
-				n012AAttribute ln = Attributes.Get(renderer.attributeNames.Href);
+				IAttributeValue ln = Attributes.Get(renderer.attributeNames.Href);
 
 				if(ln != null)
 				{

@@ -71,7 +71,7 @@ namespace Dalronia.Xml.Svg.Elements
     {
       if (((int)renderer.CurrentRenderMode == 0) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox))
       {
-        n012AAttribute disparr = Attributes[renderer.attributeNames.n134C];
+        IAttributeValue disparr = Attributes[renderer.attributeNames.n134C];
         if (null != disparr && disparr.Type == 17)
         {
           return;

@@ -27,8 +27,8 @@ namespace Dalronia.Xml.Svg.Elements
         return;
       }
 
-      n2587Attribute attrWidth = parent.Attributes.Get(renderer.attributeNames.n016A) as n2587Attribute;
-      n2587Attribute attrHeight = parent.Attributes.Get(renderer.attributeNames.n0342) as n2587Attribute;
+      LengthAttribute attrWidth = parent.Attributes.Get(renderer.attributeNames.n016A) as LengthAttribute;
+      LengthAttribute attrHeight = parent.Attributes.Get(renderer.attributeNames.n0342) as LengthAttribute;
       // Width and height come from the referring use element, falling back to the current viewport
       // size.
       BoundingRect viewBox = new BoundingRect(0, 0,

@@ -31,13 +31,13 @@ namespace Dalronia.Xml.SVG.Paths
 			#endregion
 			
 			#region Constructors
-			public PathBuilder(IPathSource<n2587Attribute> path, SvgRenderer renderer)
+			public PathBuilder(IPathSource<LengthAttribute> path, SvgRenderer renderer)
 			{
 				this.renderer = renderer;
 
 				segments = new List<PathSegment>();
 
-				foreach (IPathBuilder<n2587Attribute> segment in path.Segments)
+				foreach (IPathBuilder<LengthAttribute> segment in path.Segments)
 				{
 					segment.n23E5<Double>(this, renderer);
 				}

@@ -21,6 +21,8 @@ using Dalronia.Publishing;
 using Dalronia.Packaging;
 using Dalronia.Layout;
 using Dalronia.Formatting.Styles;
+using ElementKind = Dalronia.Formatting.Layout.ElementKind;
+using StyleReader = Dalronia.Formatting.Styles.StyleReader;
 
 namespace Dalronia.n007A.n56D0.Formatting
 {
@@ -168,7 +170,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             {
                 winWidth += columnWidths[table.CurrentColumn + i];
             }
-            ((DocumentElement2)cell).ElementStyle.Set<ValueAttribute>(Keys.NameAttribute, new NumberAttribute(winWidth, AttributeKind.Percent));
+            ((DocumentElement2)cell).ElementStyle.Set<IAttributeValue>(Keys.NameAttribute, new NumberAttribute(winWidth, AttributeKind.Percent));
 
             // The cell has to be added last, because AddCell advances the table position that the
             // marker and width steps above depend on.
@@ -667,9 +669,9 @@ namespace Dalronia.n007A.n56D0.Formatting
             DocumentElement2 node = (DocumentElement2)element.source;
             if (node != null && node.NameId == 5436)
             {
-                if (node.ElementStyle.ContainsKey<ValueAttribute>(Keys.NameAttribute))
+                if (node.ElementStyle.ContainsKey<IAttributeValue>(Keys.NameAttribute))
                 {
-                    ret[Side.Left].Middle = ((NumberAttribute)node.ElementStyle.Get<ValueAttribute>(Keys.NameAttribute)).Number;
+                    ret[Side.Left].Middle = ((NumberAttribute)node.ElementStyle.Get<IAttributeValue>(Keys.NameAttribute)).Number;
                 }
                 // The loop climbs to the enclosing row so that the explicit height stored there
                 // can be used.
@@ -982,20 +984,20 @@ namespace Dalronia.n007A.n56D0.Formatting
         /// <summary>
         /// Types that are not listed return null, and no number is generated for them.
         /// </summary>
-        NumberStyle CreateNumberStyle(ColumnInfo numbering)
+        Dalronia.Publisher.Number.NumberStyle CreateNumberStyle(ColumnInfo numbering)
         {
             switch (numbering.Type.Type)
             {
                 case 12:
-                    return new DecimalStyle(numbering.Count, "", ".");
+                    return new Dalronia.Publisher.Number.DecimalStyle(numbering.Count, "", ".");
                 case 34:
-                    return new RomanStyle(numbering.Count, "", ".", true);
+                    return new Dalronia.Publisher.Number.RomanStyle(numbering.Count, "", ".", true);
                 case 31:
-                    return new RomanStyle(numbering.Count, "", ".", true);
+                    return new Dalronia.Publisher.Number.RomanStyle(numbering.Count, "", ".", true);
                 case 5:
-                    return new LetterStyle(numbering.Count, "", ".", "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
+                    return new Dalronia.Publisher.Number.LetterStyle(numbering.Count, "", ".", "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
                 case 2:
-                    return new LetterStyle(numbering.Count, "", ".", "abcdefghijklmnopqrstuvwxyz");
+                    return new Dalronia.Publisher.Number.LetterStyle(numbering.Count, "", ".", "abcdefghijklmnopqrstuvwxyz");
                 default:
                     return null;
             }

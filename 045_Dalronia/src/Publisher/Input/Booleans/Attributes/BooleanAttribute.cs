@@ -8,7 +8,7 @@ namespace Dalronia.Publisher.Input.Booleans.Attributes
     {
         public const int TrueFlag = 1;
         public const int False = 2;
-        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.n012AAttribute> values =
+        private readonly Dalronia.Collections.StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values =
             Dalronia.Xml.AttributeDefinition.CreateValueTable(TrueFlag, "true", False, "false", TrueFlag, "t", False, "f");
         internal BooleanAttribute(Tag tag, Tag parentTag) : base(tag, parentTag)
         {
