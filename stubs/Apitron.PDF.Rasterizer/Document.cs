@@ -1,5 +1,5 @@
 // Stand-in for Apitron.PDF.Rasterizer's Document, Page, Resolution and render settings: only the
-// members 062's PdfPageCounter and PdfPageRenderer call. Pages are rendered by PDFium through
+// members 062's PdfPageCounter and PdfPageRenderer and the program's print preview (046) call. Pages are rendered by PDFium through
 // Docnet.Core onto a white background; the render settings are kept and not applied.
 namespace Apitron.PDF.Rasterizer
 {
@@ -68,6 +68,12 @@ namespace Apitron.PDF.Rasterizer
         {
             this.document = document;
             this.index = index;
+        }
+
+        /// <summary>Renders the page at its own size (72 dpi).</summary>
+        public Bitmap Render(RenderingSettings settings, object progress)
+        {
+            return this.Render(new Resolution(72, 72), settings, progress);
         }
 
         /// <summary>Renders the page at the given resolution (PDF space is 72 dpi).</summary>

@@ -73,6 +73,63 @@ public class TaxImportBarCodeReaderTests : IDisposable
         Assert.Equal(Xml, data.Data);
     }
 
+    /// <summary>Writes a one-page PDF that shows the PNG (uncompressed grey image over the whole page).</summary>
+    internal static string WritePdf(string png, string pdf)
+    {
+        int w, h;
+        byte[] grey;
+        using (var image = new System.Drawing.Bitmap(png))
+        {
+            w = image.Width;
+            h = image.Height;
+            grey = new byte[w * h];
+            for (int y = 0; y < h; y++)
+                for (int x = 0; x < w; x++)
+                    grey[y * w + x] = image.GetPixel(x, y).R;
+        }
+
+        var objects = new List<byte[]>();
+        objects.Add(Latin1.GetBytes("<< /Type /Catalog /Pages 2 0 R >>"));
+        objects.Add(Latin1.GetBytes("<< /Type /Pages /Kids [3 0 R] /Count 1 >>"));
+        objects.Add(Latin1.GetBytes($"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 {w / 2} {h / 2}] /Resources << /XObject << /Im1 4 0 R >> >> /Contents 5 0 R >>"));
+        objects.Add(Latin1.GetBytes($"<< /Type /XObject /Subtype /Image /Width {w} /Height {h} /ColorSpace /DeviceGray /BitsPerComponent 8 /Length {grey.Length} >>\nstream\n").Concat(grey).Concat(Latin1.GetBytes("\nendstream")).ToArray());
+        string content = $"q {w / 2} 0 0 {h / 2} 0 0 cm /Im1 Do Q";
+        objects.Add(Latin1.GetBytes($"<< /Length {content.Length} >>\nstream\n{content}\nendstream"));
+
+        using (var file = new FileStream(pdf, FileMode.Create))
+        {
+            var offsets = new List<long>();
+            void Write(byte[] bytes) => file.Write(bytes, 0, bytes.Length);
+            Write(Latin1.GetBytes("%PDF-1.4\n"));
+            for (int i = 0; i < objects.Count; i++)
+            {
+                offsets.Add(file.Position);
+                Write(Latin1.GetBytes($"{i + 1} 0 obj\n"));
+                Write(objects[i]);
+                Write(Latin1.GetBytes("\nendobj\n"));
+            }
+            long xref = file.Position;
+            Write(Latin1.GetBytes($"xref\n0 {objects.Count + 1}\n0000000000 65535 f \n"));
+            foreach (long offset in offsets)
+                Write(Latin1.GetBytes(offset.ToString("0000000000") + " 00000 n \n"));
+            Write(Latin1.GetBytes($"trailer\n<< /Size {objects.Count + 1} /Root 1 0 R >>\nstartxref\n{xref}\n%%EOF\n"));
+        }
+        return pdf;
+    }
+
+    [Fact]
+    public void ReadsTheBarcodesOfAScannedPdf()
+    {
+        const string Xml = "<message><taxPeriod>2022</taxPeriod></message>";
+        List<string> pngs = WriteZurichBarcodes(dir, 2022, Xml, 1);
+        string pdf = WritePdf(pngs[0], Path.Combine(dir, "scan.PDF"));
+
+        BarcodeData data = new TaxImportBarCodeReader().ReadBarcode(new List<string> { pdf }, CantonType.ZH);
+
+        Assert.Equal(2022, data.TaxYear);
+        Assert.Equal(Xml, data.Data);
+    }
+
     [Fact]
     public void AMissingPartIsReported()
     {
