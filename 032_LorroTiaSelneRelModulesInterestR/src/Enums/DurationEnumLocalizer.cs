@@ -9,11 +9,11 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.View.Enums {
     internal class DurationEnumLocalizer : EnumLocalizer<Duration> {
         protected override string GetLocalizedEnumString(Duration value) {
             switch (value) {
-            case Duration.Monthly:
+            case Duration.Month:
                 return Resources.DurationEnumMonth;
-            case Duration.Quarterly:
+            case Duration.Quarter:
                 return Resources.DurationEnumQuarter;
-            case Duration.Yearly:
+            case Duration.Year:
                 return Resources.DurationEnumYear;
             default:
                 // Unlisted values return null, leaving the base localizer to handle an

@@ -192,11 +192,11 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.View.ViewModel {
         public string SelectedDurationText {
             get {
                 switch (SelectedDurationInterestRate) {
-                case DurationType.Monthly:
+                case DurationType.Month:
                     return Resources.DurationMonths;
-                case DurationType.Quarterly:
+                case DurationType.Quarter:
                     return Resources.DurationQuarters;
-                case DurationType.Yearly:
+                case DurationType.Year:
                     return Resources.DurationYears;
                 default:
                     // Only the three term values have a label; any other value throws here.
@@ -249,9 +249,9 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.View.ViewModel {
         public void SetDefaultValueOfPeriodicPayment() {
             // Monthly and quarterly terms select the matching frequency; every other term,
             // including yearly, selects Yearly.
-            SelectedPeriodicPayment = SelectedDurationInterestRate == DurationType.Monthly 
+            SelectedPeriodicPayment = SelectedDurationInterestRate == DurationType.Month 
                 ? PeriodicPayments.Monthly 
-                : SelectedDurationInterestRate == DurationType.Quarterly 
+                : SelectedDurationInterestRate == DurationType.Quarter 
                     ? PeriodicPayments.Quarterly 
                     : PeriodicPayments.Yearly;
         }
@@ -295,9 +295,9 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.View.ViewModel {
             try {
                 // && binds tighter than ||, so each term is tested with its own mask and a yearly
                 // term accepts every item.
-                return SelectedDurationInterestRate == DurationType.Monthly && PERIODIC_PAYMENT_FILTER_MONTH.HasFlag(periodicPayment) 
-                       || SelectedDurationInterestRate == DurationType.Quarterly && PERIODIC_PAYMENT_FILTER_QUARTER.HasFlag(periodicPayment) 
-                       || SelectedDurationInterestRate == DurationType.Yearly;
+                return SelectedDurationInterestRate == DurationType.Month && PERIODIC_PAYMENT_FILTER_MONTH.HasFlag(periodicPayment) 
+                       || SelectedDurationInterestRate == DurationType.Quarter && PERIODIC_PAYMENT_FILTER_QUARTER.HasFlag(periodicPayment) 
+                       || SelectedDurationInterestRate == DurationType.Year;
             }
             catch (NullReferenceException) {}
             // Any item that makes the filter throw a NullReferenceException is shown instead of
@@ -348,7 +348,7 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.View.ViewModel {
         /// </summary>
         private InterestRateCalculatorModel CreateNewModel() {
             return new InterestRateCalculatorModel {
-                                                       SelectedDurationInterestRate = DurationType.Yearly,
+                                                       SelectedDurationInterestRate = DurationType.Year,
                                                        SelectedPeriodicPayment = PeriodicPayments.Yearly,
                                                        SelectedPaymentMethod = PaymentMethod.InArrear,
                                                        InterestRate = 0.01m,
