@@ -24,7 +24,7 @@ namespace ObroVik.XL {
 
 		#region IDisposable Members
 
-		void IDisposable.Dispose() {
+		public void Dispose() {
 		}
 
 		#endregion
