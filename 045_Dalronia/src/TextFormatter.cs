@@ -17,11 +17,11 @@ namespace Dalronia {
 			return sf.ToString();
 		}
 		/// <summary>
-		/// Same shape as Format, but it goes through TextBuilder.FormatCuriously instead of Append.
+		/// Same shape as Format, but it goes through TextBuilder.AppendFormatted instead of Append.
 		/// </summary>
 		public static string FormatCuriously<A>(string format, A arg0) {
 			TextBuilder sf = new TextBuilder();
-			sf.FormatCuriously(format, arg0);
+			sf.AppendFormatted(format, arg0);
 			return sf.ToString();
 		}
 		public static string Format<A, B>(string format, A arg0, B arg1) {
@@ -31,7 +31,7 @@ namespace Dalronia {
 		}
 		public static string FormatCuriously<A, B>(string format, A arg0, B arg1) {
 			TextBuilder sf = new TextBuilder();
-			sf.FormatCuriously(format, arg0, arg1);
+			sf.AppendFormatted(format, arg0, arg1);
 			return sf.ToString();
 		}
 		public static string Format<A, B, C>(string format, A arg0, B arg1, C arg2) {
@@ -41,7 +41,7 @@ namespace Dalronia {
 		}
 		public static string FormatCuriously<A, B, C>(string format, A arg0, B arg1, C arg2) {
 			TextBuilder sf = new TextBuilder();
-			sf.FormatCuriously(format, arg0, arg1, arg2);
+			sf.AppendFormatted(format, arg0, arg1, arg2);
 			return sf.ToString();
 		}
 		public static string Format<A, B, C, D>(string format, A arg0, B arg1, C arg2, D arg3) {
@@ -51,7 +51,7 @@ namespace Dalronia {
 		}
 		public static string FormatCuriously<A, B, C, D>(string format, A arg0, B arg1, C arg2, D arg3) {
 			TextBuilder sf = new TextBuilder();
-			sf.FormatCuriously(format, arg0, arg1, arg2, arg3);
+			sf.AppendFormatted(format, arg0, arg1, arg2, arg3);
 			return sf.ToString();
 		}
 	}

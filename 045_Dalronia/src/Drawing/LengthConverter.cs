@@ -177,7 +177,7 @@ namespace Dalronia.Drawing
 			return double.NaN;
 		}
 
-		public double ResolveLengthWithFallback(AttributeKind srcUnitType, AttributeKind dstUnitType, AttributeContext visual, out AttributeKind unit, object helper)
+		public double ResolveLengthWithFallback(AttributeKind srcUnitType, AttributeKind dstUnitType, Dalronia.Xml.ArithmeticOperator visual, out AttributeKind unit, object helper)
 		{
 			return Dalronia.Xml.UnitMath.Convert(srcUnitType, dstUnitType, visual, out unit, null, helper);
 		}

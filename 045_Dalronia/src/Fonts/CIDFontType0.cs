@@ -17,7 +17,7 @@ namespace Dalronia.Fonts {
             Initialize();
         }
         private void Initialize() {
-            SubsetTable table = (SubsetTable)fontFile.GetTable(CffOperator.Cff);
+            SubsetTable table = (SubsetTable)fontFile.GetTable(CffOperator.CFF);
             cffFont = table.Subset;
             FontBoxRect = cffFont.FontBBox;
             // A zero-width CFF bounding box counts as absent, so the outer file's box is used
@@ -88,7 +88,7 @@ namespace Dalronia.Fonts {
             fontFile.Subset(glyphs, info);
             // Subsetting replaces the CFF table, so the cached CffFont must be fetched again or it
             // would point at the pre-subset data.
-            cffFont = (fontFile.GetTable(CffOperator.Cff) as SubsetTable).Subset;
+            cffFont = (fontFile.GetTable(CffOperator.CFF) as SubsetTable).Subset;
             FontBoxRect = fontFile.FontBBox;
             BaseName = fontFile.FullName;
             GlyphTotal = fontFile.GlyphCount;

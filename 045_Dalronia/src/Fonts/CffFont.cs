@@ -110,7 +110,7 @@ namespace Dalronia.Fonts
                 ReadInt(dict, CffConstants.DictKey.CidFontType, ref cidFontType);
                 ReadInt(dict, CffConstants.DictKey.CidCount, ref cidCount);
                 ReadInt(dict, CffConstants.DictKey.UidBase, ref uidBase);
-                ReadInt(dict, CffConstants.DictKey.FdArray, ref fdArrayOffset);
+                ReadInt(dict, CffConstants.DictKey.FDArray, ref fdArrayOffset);
                 ReadInt(dict, CffConstants.DictKey.FdSelect, ref fdSelectOffset);
                 ReadInt(dict, CffConstants.DictKey.FontName, ref fontNameSid);
                 ReadDouble(dict, CffConstants.DictKey.ItalicAngle, ref italicAngle);
@@ -1141,7 +1141,7 @@ namespace Dalronia.Fonts
             CffWriter writer = new CffWriter(stream);
             foreach (CffDictionary dict in topDicts)
             {
-                dict.Remove(CffConstants.DictKey.FdArray);
+                dict.Remove(CffConstants.DictKey.FDArray);
                 dict.Remove(CffConstants.DictKey.FdSelect);
             }
             fdArrayOffset = 0;

@@ -274,7 +274,7 @@ namespace Dalronia.Fonts
 					{
 						// The cast with "as" yields null if the OS/2 table is not a FontHeader.
 						// The following Signature access then throws rather than falling back.
-						FontHeader header = ((IFontHolder)this).Font2.GetTable(CffOperator.OS2) as FontHeader;
+						FontHeader header = ((IFontHolder)this).Font2.GetTable(CffOperator.Os_2) as FontHeader;
 						PanoseData panose = header.Signature;
 						GenericCache = FontFeatureSet.Create(panose, FontName, ItalicAngle);
 					}

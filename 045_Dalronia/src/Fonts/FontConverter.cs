@@ -329,9 +329,9 @@ namespace Dalronia.Fonts
                     tables[i] = tables[front];
                     tables[front] = CffOperator.Glyf;
                     ++front;
-                } else if (tables[i] == CffOperator.Hmtx) {
+                } else if (tables[i] == CffOperator.HMTX) {
                     tables[i] = tables[front];
-                    tables[front] = CffOperator.Hmtx;
+                    tables[front] = CffOperator.HMTX;
                     ++front;
                 }
             }
@@ -359,15 +359,15 @@ namespace Dalronia.Fonts
                             table = BuildHeadTable(font);
                             break;
                         }
-                    case CffOperator.Hmtx: {
+                    case CffOperator.HMTX: {
                             table = BuildMetricsTable(font, ref maxAdvance, ref minLeftBearing, ref minRightBearing, ref maxExtent);
                             break;
                         }
-                    case CffOperator.Hhea: {
+                    case CffOperator.HHEA: {
                             table = BuildHorizontalHeader(font, maxAdvance, minLeftBearing, minRightBearing, maxExtent);
                             break;
                         }
-                    case CffOperator.OS2: {
+                    case CffOperator.Os_2: {
                             table = BuildFontHeader(font);
                             break;
                         }
@@ -397,7 +397,7 @@ namespace Dalronia.Fonts
                         FontFile created = new FontFile();
                         // Type 1 and multiple-master fonts get a full set of tables built from the
                         // parsed font.
-                        BuildTables(created, font, CffOperator.Cmap, CffOperator.Head, CffOperator.Hhea, CffOperator.Hmtx, CffOperator.Maxp, CffOperator.Name, CffOperator.OS2, CffOperator.Post, CffOperator.Glyf, CffOperator.Loca);
+                        BuildTables(created, font, CffOperator.Cmap, CffOperator.Head, CffOperator.HHEA, CffOperator.HMTX, CffOperator.Maxp, CffOperator.Name, CffOperator.Os_2, CffOperator.Post, CffOperator.Glyf, CffOperator.Loca);
                         file = created;
                         break;
                     }
@@ -409,7 +409,7 @@ namespace Dalronia.Fonts
                         file = source.Font2;
                         // Drops these tables before rebuilding glyf, loca, maxp and post from the
                         // font.
-                        RemoveTables(file, CffOperator.Maxp, CffOperator.Post, CffOperator.Cvt, CffOperator.Fpgm, CffOperator.Prep, CffOperator.Hdmx);
+                        RemoveTables(file, CffOperator.Maxp, CffOperator.Post, CffOperator.Cvt, CffOperator.Fpgm, CffOperator.Prep, CffOperator.HDMX);
                         BuildTables(file, font, CffOperator.Glyf, CffOperator.Loca, CffOperator.Maxp, CffOperator.Post);
                         // The source stream is closed once its tables have been taken over.
                         source.CffFont.Close();

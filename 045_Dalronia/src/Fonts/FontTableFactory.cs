@@ -8,47 +8,47 @@ namespace Dalronia.Fonts {
         }
         public static IFontWriter CreateTable(CffOperator name, Stream stream) {
             switch (name) {
-                case CffOperator.Subset:
+                case CffOperator.CFF:
                     return new SubsetTable(stream);
                 case CffOperator.Cmap:
                     return new CmapTable(stream);
-                case CffOperator.Int16Array:
+                case CffOperator.Cvt:
                     return new Int16ArrayTable(stream);
-                case CffOperator.DigitalSignature:
+                case CffOperator.DSIG:
                     return new DigitalSignatureTable(stream);
-                case CffOperator.Cff:
+                case CffOperator.Fpgm:
                     return new CffTable(stream);
-                case CffOperator.Range:
+                case CffOperator.Gasp:
                     return new RangeTable(stream);
-                case CffOperator.Layout:
+                case CffOperator.GSUB:
                     return new LayoutTable(stream);
                 case CffOperator.Head:
                     return new HeadTable(stream);
-                case CffOperator.HorizontalHeader:
+                case CffOperator.HHEA:
                     return new HorizontalHeader(stream);
-                case CffOperator.Metrics2:
+                case CffOperator.Fmtx:
                     return new MetricsTable2(stream);
-                case CffOperator.Kerning:
+                case CffOperator.Kern:
                     return new KerningTable(stream);
-                case CffOperator.LinearThreshold:
+                case CffOperator.LTSH:
                     return new LinearThresholdTable(stream);
-                case CffOperator.MaxProfile:
+                case CffOperator.Maxp:
                     return new MaxProfileTable(stream);
-                case CffOperator.Resource:
+                case CffOperator.Bdat:
                     return new ResourceTable(stream);
                 case CffOperator.Name:
                     return new NameTable2(stream);
-                case CffOperator.FontHeader:
+                case CffOperator.Os_2:
                     return new FontHeader(stream);
-                case CffOperator.Pfm:
+                case CffOperator.PCLT:
                     return new PfmHeader(stream);
                 case CffOperator.Post:
                     return new PostTable(stream);
-                case CffOperator.CffFont:
+                case CffOperator.Prep:
                     return new CffFontTable(stream);
-                case CffOperator.Kerning2:
+                case CffOperator.VDMX:
                     return new KerningTable2(stream);
-                case CffOperator.VerticalHeader:
+                case CffOperator.VHEA:
                     return new VerticalHeader(stream);
                 default:
                     return new RawFontTable(stream);
@@ -56,27 +56,27 @@ namespace Dalronia.Fonts {
         }
         public static MetricsTableBase CreateTableWithRange(CffOperator name, Stream stream, int metricsCount, int glyphCount) {
             switch (name) {
-                case CffOperator.Metrics:
+                case CffOperator.HMTX:
                     return new MetricsTable(stream, metricsCount, glyphCount);
-                case CffOperator.Glyph2:
+                case CffOperator.VMTX:
                     return new GlyphTable2(stream, metricsCount, glyphCount);
             }
             throw new Exception("Unknown font table type");
         }
         public static HdmxTable CreateSizedTable(CffOperator name, Stream stream, int glyphCount) {
-            if (name == CffOperator.Hdmx) {
+            if (name == CffOperator.HDMX) {
                 return new HdmxTable(stream, glyphCount);
             }
             throw new Exception("Unknown font table type");
         }
         public static LocationTable CreateBasicTable(CffOperator name, Stream stream, int glyphCount, int indexFormat) {
-            if (name == CffOperator.Location) {
+            if (name == CffOperator.Loca) {
                 return new LocationTable(stream, glyphCount, indexFormat);
             }
             throw new Exception("Unknown font table type");
         }
         public static GlyphTable CreateGlyphTable(CffOperator name, Stream stream, List<int> offsets) {
-            if (name == CffOperator.Glyph) {
+            if (name == CffOperator.Glyf) {
                 return new GlyphTable(stream, offsets);
             }
             throw new Exception("Unknown font table type");

@@ -63,9 +63,9 @@ namespace Dalronia.Fonts {
             if (standardEncodingReady) {
                 return;
             }
-            standardEncoding = new PsArray(StandardEncodings.StandardEncoding.Length, false);
-            for (int index = 0; index < StandardEncodings.StandardEncoding.Length; index++) {
-                standardEncoding[index] = new PsName(StandardEncodings.StandardEncoding[index], true);
+            standardEncoding = new PsArray(StandardEncodings.Standard.Length, false);
+            for (int index = 0; index < StandardEncodings.Standard.Length; index++) {
+                standardEncoding[index] = new PsName(StandardEncodings.Standard[index], true);
             }
             standardEncodingReady = true;
          }

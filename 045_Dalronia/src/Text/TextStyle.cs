@@ -1036,7 +1036,7 @@ namespace Dalronia.Text
             }
 
             double IAttributeResolver.ResolveLengthWithFallback(AttributeKind source,
-                AttributeKind fallback, AttributeContext attributeContext, out AttributeKind target,
+                AttributeKind fallback, Dalronia.Xml.ArithmeticOperator attributeContext, out AttributeKind target,
                 object context)
             {
                 return UnitMath.ResolveConversion(source, fallback, attributeContext, out target, this, context);
@@ -1086,7 +1086,7 @@ namespace Dalronia.Text
                 }
 
                 public double ResolveLengthWithFallback(AttributeKind source,
-                    AttributeKind fallback, AttributeContext attributeContext, out AttributeKind target,
+                    AttributeKind fallback, Dalronia.Xml.ArithmeticOperator attributeContext, out AttributeKind target,
                     object context)
                 {
                     return UnitMath.Convert(source, fallback, attributeContext, out target,

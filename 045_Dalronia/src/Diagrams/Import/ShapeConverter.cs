@@ -796,7 +796,7 @@ namespace Dalronia.Diagrams.Import
             return UnitMath.GetConversion(src, target);
         }
 
-        public double ResolveLengthWithFallback(AttributeKind from, AttributeKind to, AttributeContext attributeContext, out AttributeKind target, object state)
+        public double ResolveLengthWithFallback(AttributeKind from, AttributeKind to, Dalronia.Xml.ArithmeticOperator attributeContext, out AttributeKind target, object state)
         {
             return UnitMath.Convert(from, to, attributeContext, out target, null, state);
         }

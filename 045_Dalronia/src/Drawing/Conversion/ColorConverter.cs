@@ -13,12 +13,28 @@ namespace Dalronia.Drawing.Conversion
             this.type = type;
         }
 
-        public abstract void ConvertPixels(PixelData[] source, int sourceIndex, PixelFormatConverter sourceFormat, PixelData[] target, int targetIndex, PixelFormatConverter targetFormat, int count);
+        public virtual void ConvertPixels(PixelData[] source, int sourceIndex, PixelFormatConverter sourceFormat, PixelData[] target, int targetIndex, PixelFormatConverter targetFormat, int count)
+        {
+            // Each converter implements only the directions its colour model supports.
+            throw new System.NotSupportedException();
+        }
 
-        public abstract void ConvertPixelsReverse(PixelData[] target, int targetIndex, PixelFormatConverter sourceFormat, PixelData[] source, int sourceIndex, PixelFormatConverter targetFormat, int count);
+        public virtual void ConvertPixelsReverse(PixelData[] target, int targetIndex, PixelFormatConverter sourceFormat, PixelData[] source, int sourceIndex, PixelFormatConverter targetFormat, int count)
+        {
+            // Each converter implements only the directions its colour model supports.
+            throw new System.NotSupportedException();
+        }
 
-        public abstract void ConvertToArgb(PixelData[] source, int sourceIndex, PixelFormatConverter sourceFormat, PixelData[] argb, int argbIndex, PixelFormatConverter argbFormat, int count);
+        public virtual void ConvertToArgb(PixelData[] source, int sourceIndex, PixelFormatConverter sourceFormat, PixelData[] argb, int argbIndex, PixelFormatConverter argbFormat, int count)
+        {
+            // Each converter implements only the directions its colour model supports.
+            throw new System.NotSupportedException();
+        }
 
-        public abstract void FromArgb(PixelData[] argb, int argbIndex, PixelFormatConverter argbFormat, PixelData[] source, int sourceIndex, PixelFormatConverter sourceFormat, int count);
+        public virtual void FromArgb(PixelData[] argb, int argbIndex, PixelFormatConverter argbFormat, PixelData[] source, int sourceIndex, PixelFormatConverter sourceFormat, int count)
+        {
+            // Each converter implements only the directions its colour model supports.
+            throw new System.NotSupportedException();
+        }
     }
 }

@@ -33,6 +33,8 @@ namespace Dalronia.Drawing.Conversion {
 		/// Referencies to another color space
 		/// </summary>
 		Indexed = 6,
+		Hsl = 7,
+		Hsv = 8,
 	}
 }
 namespace Dalronia.Drawing.Conversion {

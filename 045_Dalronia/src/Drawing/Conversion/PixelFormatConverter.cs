@@ -40,9 +40,17 @@ namespace Dalronia.Drawing.Conversion
         {
         }
 
-        public abstract void ReadPixel(uint[] data, ref int bitOffset, PixelData pixel);
+        public virtual void ReadPixel(uint[] data, ref int bitOffset, PixelData pixel)
+        {
+            // Colour-space descriptors (BitsPerPixel -1) have no stored pixel layout.
+            throw new System.NotSupportedException();
+        }
 
-        public abstract void WritePixel(uint[] data, ref int bitOffset, PixelData pixel);
+        public virtual void WritePixel(uint[] data, ref int bitOffset, PixelData pixel)
+        {
+            // Colour-space descriptors (BitsPerPixel -1) have no stored pixel layout.
+            throw new System.NotSupportedException();
+        }
 
         /// <summary>
         /// Each row starts at a multiple of stride bytes, so padding at the end of a row is

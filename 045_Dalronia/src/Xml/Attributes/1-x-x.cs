@@ -18,7 +18,7 @@ namespace Dalronia.Xml.Attributes
     /// Combines two operands that may carry different units. The unit of the result is returned
     /// through target.
     /// </summary>
-    double ResolveLengthWithFallback(AttributeKind left, AttributeKind right, BinaryOperator op, out AttributeKind target, object context);
+    double ResolveLengthWithFallback(AttributeKind left, AttributeKind right, ArithmeticOperator op, out AttributeKind target, object context);
     IAttributeValue ResolveFunction(IAttributeValue[] args, Tag name, object context);
   }
   /// <summary>

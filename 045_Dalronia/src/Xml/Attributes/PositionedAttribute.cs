@@ -44,7 +44,7 @@ namespace Dalronia.Xml.Attributes
       get { return 1; }
     }
 
-    public void ToString(CssWriter writer)
+    public void ToString(TextBuilder writer)
     {
       writer.Append(value);
     }

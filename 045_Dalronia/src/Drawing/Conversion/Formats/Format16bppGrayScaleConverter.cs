@@ -10,7 +10,7 @@ namespace Dalronia.Drawing.Conversion.Formats
     {
         internal static Format16bppGrayScaleConverter Instance = new Format16bppGrayScaleConverter();
         private Format16bppGrayScaleConverter()
-            : base(SampleFormat.Gray)
+            : base(SampleFormat.Gray8)
         { }
 
         public override void ConvertPixels(PixelData[] src, Int32 srcOffset, PixelFormatConverter srcFormat, PixelData[] dest, Int32 destOffset, PixelFormatConverter destFormat, Int32 count)

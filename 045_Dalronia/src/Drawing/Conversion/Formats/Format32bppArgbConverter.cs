@@ -9,7 +9,7 @@ namespace Dalronia.Drawing.Conversion.Formats
     internal class Format32bppArgbConverter : ColorConverter
     {
         private Format32bppArgbConverter()
-            : base(SampleFormat.Rgb)
+            : base(SampleFormat.Rgb8)
         {
         }
 

@@ -26,7 +26,7 @@ namespace Dalronia.Drawing.Conversion.Pipelines
                     dst.Brightness = source.Brightness;
                     dst.Auxiliary = source.Auxiliary;
                 }
-            } else if (((srcFormat.Converter == GrayscaleConverter2.Instance) || (srcFormat.Converter == GrayscaleConverter.Instance)) && ((destFormat.Converter == GrayscaleConverter2.Instance) || (destFormat.Converter == GrayscaleConverter.Instance))) {
+            } else if (((srcFormat.Converter == GrayscaleConverter.Instance) || (srcFormat.Converter == GrayscaleConverter.Instance)) && ((destFormat.Converter == GrayscaleConverter.Instance) || (destFormat.Converter == GrayscaleConverter.Instance))) {
                 for (Int32 i = 0; i < count; i++) {
                     PixelData dst = dest[destOffset + i];
                     PixelData source = src[srcOffset + i];

@@ -187,7 +187,7 @@ namespace Dalronia.Drawing.n0221.n0223
                 16;
 
             Converter =
-                GrayscaleConverter2.Instance;
+                GrayscaleConverter.Instance;
         }
 
         //-------------------------------------------------------------------
@@ -330,7 +330,7 @@ namespace Dalronia.Drawing.n0221.n0223
                 16;
 
             Converter =
-                GrayscaleConverter2.Instance;
+                GrayscaleConverter.Instance;
         }
 
         //-------------------------------------------------------------------
@@ -463,7 +463,7 @@ namespace Dalronia.Drawing.n0221.n0223
                 24;
 
             Converter =
-                GrayscaleConverter2.Instance;
+                GrayscaleConverter.Instance;
         }
 
         //-------------------------------------------------------------------
@@ -786,7 +786,7 @@ namespace Dalronia.Drawing.n0221.n0223
             BitsPerPixel = 32;
 
             Converter =
-                GrayscaleConverter2.Instance;
+                GrayscaleConverter.Instance;
         }
 
         //-------------------------------------------------------------------

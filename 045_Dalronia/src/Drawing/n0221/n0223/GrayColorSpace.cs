@@ -3,7 +3,7 @@ namespace Dalronia.Drawing.n0221.n0223
     /// <summary>
     /// A singleton marker for the gray colour space. Instances are reached only through Instance.
     /// </summary>
-    internal class GrayColorSpace : ColorSpace
+    internal class GrayColorSpace : Dalronia.Drawing.Conversion.ColorSpace
     {
         internal static readonly GrayColorSpace Instance = new GrayColorSpace();
 

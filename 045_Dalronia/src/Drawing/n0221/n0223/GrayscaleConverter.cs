@@ -10,7 +10,7 @@ namespace Dalronia.Drawing.n0221.n0223
 
         //-------------------------------------------------------------------
         private GrayscaleConverter()
-            : base(SampleFormat.MaxGray)
+            : base(SampleFormat.Gray8)
         {
         }
 

@@ -10,7 +10,7 @@ namespace Dalronia.Drawing.n0221.n0223
 
         //-------------------------------------------------------------------
         private PremultipliedConverter()
-            : base(SampleFormat.MaxPArgb)
+            : base(SampleFormat.Rgba8)
         {
         }
 

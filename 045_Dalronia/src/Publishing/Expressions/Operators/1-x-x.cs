@@ -2,8 +2,8 @@ using System.Collections.Generic;
 
 namespace Dalronia.Publishing.Expressions.Operators
 {
-  internal enum CellType { Number, String, Boolean, Error, Array, Empty }
-  internal enum OperandKind { Value, Reference, Range, Name, Function }
+  internal enum CellType { Number, String, Boolean, Error, Array, Empty, Formula, Reference, Literal }
+  internal enum OperandKind { Value, Reference, Range, Name, Function, ValueError, ReferenceError, NumericDataError, DevizionByZeroError, NotApplicabeError }
   internal interface IExpressionNode
   {
     IList<IExpressionNode> Arguments { get; }

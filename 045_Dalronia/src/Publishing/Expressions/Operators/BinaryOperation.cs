@@ -122,7 +122,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                     // Concatenation uses ToString, so error operands join as text codes such as
                     // "#DIV/0!" instead of spreading as errors.
                     case BinaryOperator.Con:
-                        return new CellValue(CellType.StringData, 
+                        return new CellValue(CellType.String, 
                             this.left.Result.ToString() + 
                             this.right.Result.ToString());
                     default:

@@ -88,7 +88,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             get
             {
                 return this.dataType == CellType.Boolean || 
-                    this.dataType == CellType.Numeric;
+                    this.dataType == CellType.Number;
             }
         }
 
@@ -104,7 +104,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                 {
                     case CellType.Boolean:
                         return 16;
-                    case CellType.StringData:
+                    case CellType.String:
                         return 8;
                     default:
                         return 0;
@@ -165,7 +165,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             if (left.DataTypeIsAccepted
                 && right.DataTypeIsAccepted)
             {
-                return new CellValue(CellType.Numeric, 
+                return new CellValue(CellType.Number, 
                     left.ToDouble() + right.ToDouble());
             }
 
@@ -196,7 +196,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             if (left.DataTypeIsAccepted
                 && right.DataTypeIsAccepted)
             {
-                return new CellValue(CellType.Numeric, 
+                return new CellValue(CellType.Number, 
                     left.ToDouble() - right.ToDouble());
             }
 
@@ -227,7 +227,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             if (left.DataTypeIsAccepted
                 && right.DataTypeIsAccepted)
             {
-                return new CellValue(CellType.Numeric, 
+                return new CellValue(CellType.Number, 
                     left.ToDouble() * right.ToDouble());
             }
 
@@ -258,7 +258,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             if (left.DataTypeIsAccepted
                 && right.DataTypeIsAccepted)
             {
-                return new CellValue(CellType.Numeric, 
+                return new CellValue(CellType.Number, 
                     Math.Pow(left.ToDouble(), right.ToDouble()));
             }
 
@@ -296,7 +296,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                     return new CellValue(CellType.Error, OperandKind.DevizionByZeroError);
                 }
 
-                return new CellValue(CellType.Numeric, 
+                return new CellValue(CellType.Number, 
                     left.ToDouble() / right.ToDouble());
             }
 
@@ -328,7 +328,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             // value, everything else by culture-aware string comparison.
             if (left.Type == right.Type)
             {
-                if (left.Type == CellType.Numeric
+                if (left.Type == CellType.Number
                     || left.Type == CellType.Boolean)
                 {
                     return new CellValue(CellType.Boolean,
@@ -369,7 +369,7 @@ namespace Dalronia.Publishing.Expressions.Operators
 
             if (left.Type == right.Type)
             {
-                if (left.Type == CellType.Numeric
+                if (left.Type == CellType.Number
                     || left.Type == CellType.Boolean)
                 {
                     return new CellValue(CellType.Boolean,
@@ -469,7 +469,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             else
             {
                 // Here every type except text compares by its double, including Empty and Error.
-                if (left.Type != CellType.StringData)
+                if (left.Type != CellType.String)
                 {
                     return new CellValue(CellType.Boolean, 
                         left.ToDouble() == right.ToDouble());
@@ -519,7 +519,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             {
                 case CellType.Boolean:
                     return (bool)this.data;
-                case CellType.Numeric:
+                case CellType.Number:
                     // Only booleans and non-zero numbers are true. Text is always false, even text
                     // such as "TRUE".
                     return (double)this.data != 0.0;
@@ -536,7 +536,7 @@ namespace Dalronia.Publishing.Expressions.Operators
         {
             switch (this.dataType)
             {
-                case CellType.Numeric:
+                case CellType.Number:
                     return (double)this.data;
                 case CellType.Boolean:
                     return (bool)this.data ? 1.0 : 0.0;
@@ -615,7 +615,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             { 
                 // A new instance is returned on each read, so callers cannot share or change one
                 // value.
-                return new CellValue(CellType.Numeric, 0.0); 
+                return new CellValue(CellType.Number, 0.0); 
             }
         }
         
@@ -631,10 +631,10 @@ namespace Dalronia.Publishing.Expressions.Operators
             // 1234.5 whatever the current culture is.
             if (double.TryParse(value, NumberStyle, Culture, out number))
             {
-                return new CellValue(CellType.Numeric, number);
+                return new CellValue(CellType.Number, number);
             }
 
-            return new CellValue(CellType.StringData, value);
+            return new CellValue(CellType.String, value);
         }
 
         /// <summary>

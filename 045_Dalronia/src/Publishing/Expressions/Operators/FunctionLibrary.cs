@@ -199,8 +199,8 @@ namespace Dalronia.Publishing.Expressions.Operators
             // Every collected argument counts towards the divisor, text and booleans included, and
             // each is added with the + operator. A single non-numeric argument therefore makes the
             // sum a #VALUE! error, and that error passes through the division.
-            CellValue sum = new CellValue(CellType.Numeric, 0.0);
-            CellValue count = new CellValue(CellType.Numeric, (double)param.Arguments.Count);
+            CellValue sum = new CellValue(CellType.Number, 0.0);
+            CellValue count = new CellValue(CellType.Number, (double)param.Arguments.Count);
             foreach (IExpressionNode exp in param.Arguments)
             {
                 sum += exp.Result;
@@ -225,7 +225,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             {
                 // Numbers count wherever they come from, whether typed directly or expanded from a
                 // range.
-                if (exp.Result.Type == CellType.Numeric)
+                if (exp.Result.Type == CellType.Number)
                 {
                     result++;
                 }
@@ -240,7 +240,7 @@ namespace Dalronia.Publishing.Expressions.Operators
 
                 // Text counts only when typed directly and only when it parses as a number. The
                 // parse uses the current culture, unlike CellValue.Create, which fixes en-GB.
-                if (exp.Result.Type == CellType.StringData &&
+                if (exp.Result.Type == CellType.String &&
                     param.RawArguments.Contains(exp))
                 {
                     double value;
@@ -251,7 +251,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                 }
             }
 
-            return new CellValue(CellType.Numeric, (double) result);
+            return new CellValue(CellType.Number, (double) result);
         }
 
         /// <summary>
@@ -266,7 +266,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             // Every collected value is counted, whatever its type, including values expanded from
             // a range.
             int result = param.Arguments.Count;
-            return new CellValue(CellType.Numeric, (double)result);
+            return new CellValue(CellType.Number, (double)result);
         }
 
         /// <summary>
@@ -283,7 +283,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             // The last raw argument is the rank k. It is read before ranges are expanded, so a
             // range placed last makes the lookup read the RangeReference's own result.
             CellValue pos = param.RawArguments[param.RawArguments.Count - 1].Result;
-            if (pos.Type != CellType.Numeric)
+            if (pos.Type != CellType.Number)
             {
                 throw new FormulaException("Invalid argument for LARGE function.", OperandKind.NumericDataError);
             }
@@ -296,7 +296,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             foreach (IExpressionNode exp in param.Arguments)
             {
                 CellValue temp = exp.Result;
-                if (temp.Type == CellType.Numeric)
+                if (temp.Type == CellType.Number)
                 {
                     nums.Add(temp.ToDouble());
                 }
@@ -312,7 +312,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             // After an ascending sort, the k-th largest sits at index Count-1-(k-1). For example,
             // {2,5,9} with k=2 gives index 1, the value 5.
             nums.Sort();
-            return new CellValue(CellType.Numeric, nums[nums.Count - 1 - posVal]);
+            return new CellValue(CellType.Number, nums[nums.Count - 1 - posVal]);
         }
 
         /// <summary>
@@ -330,7 +330,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                 CellValue temp = exp.Result;
                 // Numbers always add. Booleans and text add only when typed directly, and values
                 // of those types that came from a range are ignored.
-                if (temp.Type == CellType.Numeric)
+                if (temp.Type == CellType.Number)
                 {
                     sum += temp.ToDouble();
                 }
@@ -341,7 +341,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                         sum += temp.ToDouble();
                     }
                 }
-                else if (temp.Type == CellType.StringData)
+                else if (temp.Type == CellType.String)
                 {
                     // Text typed directly must parse as a number or SUM fails with #VALUE!. The
                     // parse uses the current culture.
@@ -360,7 +360,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                 }
             }
 
-            return new CellValue(CellType.Numeric, sum);
+            return new CellValue(CellType.Number, sum);
         }
 
         /// <summary>
@@ -484,7 +484,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             }
 
             return new CellValue(
-                CellType.StringData, result.ToString());
+                CellType.String, result.ToString());
         }
 
         /// <summary>
@@ -518,7 +518,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             // Empty text sought matches at the start position itself and returns it 1-based.
             if (string.IsNullOrEmpty(findString))
             {
-                return new CellValue(CellType.Numeric, startString + 1.0);
+                return new CellValue(CellType.Number, startString + 1.0);
             }
 
             double result = 0;
@@ -538,7 +538,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                 throw new FormulaException("Unable to FIND matching text.", OperandKind.ValueError);
             }
 
-            return new CellValue(CellType.Numeric, result);
+            return new CellValue(CellType.Number, result);
         }
 
         /// <summary>
@@ -555,7 +555,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             {
                 // Length cannot throw here, so this handler is never reached. A null Value would
                 // already have thrown on the ToString line above.
-                return new CellValue(CellType.Numeric, (double)value.Length);
+                return new CellValue(CellType.Number, (double)value.Length);
             }
             catch (Exception)
             {
@@ -580,7 +580,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             if(param.Count == 2)
             {
                 CellValue charNumArgument = param.Arguments[1].Result;
-                if (charNumArgument.Type == CellType.Numeric)
+                if (charNumArgument.Type == CellType.Number)
                 {
                     charNum = (int)charNumArgument.ToDouble();
                 }
@@ -598,7 +598,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                 charNum = value.Length;
             }
 
-            return new CellValue(CellType.StringData, value.Substring(0, charNum));
+            return new CellValue(CellType.String, value.Substring(0, charNum));
         }
 
         /// <summary>
@@ -623,7 +623,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             // A start past the end gives empty text rather than an error.
             if (start >= value.Length)
             {
-                return new CellValue(CellType.StringData, string.Empty);
+                return new CellValue(CellType.String, string.Empty);
             }
 
             // The count is clipped so the slice ends at the end of the text. For example, "abc"
@@ -637,7 +637,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             {
                 // A start below 1 or a negative count makes Substring throw, and that becomes
                 // #VALUE!.
-                return new CellValue(CellType.StringData, value.Substring(start, cnt));
+                return new CellValue(CellType.String, value.Substring(start, cnt));
             }
             catch (Exception)
             {
@@ -662,7 +662,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             if (param.Count == 2)
             {
                 CellValue charNumArgument = param.Arguments[1].Result;
-                if (charNumArgument.Type == CellType.Numeric)
+                if (charNumArgument.Type == CellType.Number)
                 {
                     charNum = (int)charNumArgument.ToDouble();
                 }
@@ -679,7 +679,7 @@ namespace Dalronia.Publishing.Expressions.Operators
 
             // This takes the last charNum characters. For example, "abcdef" with 2 gives start
             // index 4, which is "ef".
-            return new CellValue(CellType.StringData, 
+            return new CellValue(CellType.String, 
                 value.Substring(value.Length - charNum, charNum));
         }
 
@@ -694,7 +694,7 @@ namespace Dalronia.Publishing.Expressions.Operators
         {
             // The upper-casing follows the current culture.
             string value = param.Arguments[0].Result.Value.ToString().ToUpper();
-            return new CellValue(CellType.StringData, value);
+            return new CellValue(CellType.String, value);
         }
         #endregion
 
