@@ -10,11 +10,8 @@ namespace Microsoft.Vbe.Interop.Forms
     public interface IMdcCombo
     {
         string Text { get; set; }
-        int ListIndex { get; set; }
-        int ListCount { get; }
         string FontName { get; set; }
         decimal FontSize { get; set; }
-        object get_List(object row, object column);
         void AddItem(object pvargItem, object pvargIndex);
         void Clear();
     }

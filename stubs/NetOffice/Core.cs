@@ -12,22 +12,13 @@ namespace NetOffice
 
         public COMObject() { }
 
-        public COMObject(COMObject parentObject, object comProxy)
-        {
-            ParentObject = parentObject;
-            UnderlyingObject = comProxy;
-        }
-
-        public COMObject ParentObject { get; }
-
-        public object UnderlyingObject { get; }
-
-        public bool IsDisposed { get; private set; }
+        /// <summary>Wraps a COM object of the host (kept by nothing here).</summary>
+        public COMObject(COMObject parentObject, object comProxy) { }
 
         /// <summary>Late-bound properties (read by <see cref="Invoker"/>).</summary>
         public IDictionary<string, object> LateBoundProperties => properties;
 
-        public virtual void Dispose() => IsDisposed = true;
+        public virtual void Dispose() { }
     }
 
     /// <summary>Late-bound access to members of a wrapper.</summary>

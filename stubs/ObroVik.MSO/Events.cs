@@ -11,13 +11,9 @@ namespace ObroVik.MSO
 
     public delegate void OBDELIXHostBeforeSave_EventHandler(object sender, OBDELIXHostBeforeSaveEventArgs e);
 
+    /// <summary>Before the host saves a workbook.</summary>
     public class OBDELIXHostBeforeSaveEventArgs : EventArgs
     {
-        public OBDELIXHostBeforeSaveEventArgs(object hostObject, bool saveAsUI) { HostObject = hostObject; SaveAsUI = saveAsUI; }
-
-        public object HostObject { get; }
-        public bool SaveAsUI { get; }
-        public bool Cancel { get; set; }
     }
 
     public class OBDELIXExcelAppEvents : Component

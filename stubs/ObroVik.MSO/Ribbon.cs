@@ -15,8 +15,6 @@ namespace ObroVik.MSO
     public interface IRibbonControl
     {
         string Id { get; }
-        object Context { get; }
-        string Tag { get; }
     }
 
     public enum OBDELIXRibbons
@@ -39,14 +37,9 @@ namespace ObroVik.MSO
 
         public string Id { get; set; }
         public string Caption { get; set; }
-        public string ScreenTip { get; set; }
-        public string SuperTip { get; set; }
         public bool Visible { get; set; } = true;
-        public bool Enabled { get; set; } = true;
         public OBDELIXRibbons Ribbons { get; set; }
         public Color ImageTransparentColor { get; set; }
-        public object Context => null;
-        string IRibbonControl.Tag => null;
     }
 
     public class OBDELIXRibbonTab : OBDELIXRibbonComponent
