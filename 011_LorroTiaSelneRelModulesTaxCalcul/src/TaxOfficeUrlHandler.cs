@@ -68,7 +68,7 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators {
                 var shortLanguageName = ActiveLanguageConfiguration.GetActiveLanguage().ShortName;
                 var result = await KnowledgeServiceInstance.Default.GetCantonTaxOfficeUrlsAsync(shortLanguageName);
 
-                if (result.StatusCode == StatusCode.OK) {
+                if (result.StatusCode == StatusCode.Success) {
                     return result.LinkSearchResponseItems;
                 }
             } catch (Exception ex) {

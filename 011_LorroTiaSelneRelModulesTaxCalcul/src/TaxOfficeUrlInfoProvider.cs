@@ -9,7 +9,6 @@ using DevExpress.Xpf.Core;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.CantonFlag;
 using LorroTia.SelneRel.Resources;
-using LorroTia.SelneRel.TaxCalculation.Logic.Configuration;
 using LorroTia.SelneRel.Modules.TaxCalculators.Properties;
 
 namespace LorroTia.SelneRel.Modules.TaxCalculators {

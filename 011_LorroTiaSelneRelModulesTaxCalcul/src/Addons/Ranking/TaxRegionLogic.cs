@@ -8,7 +8,7 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking
     using LorroTia.SelneRel.BusinessObjects;
     using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel;
 
-    using SelneRel.Modules.Utilities.Ranking;
+    using global::SelneRel.Modules.Utilities.Ranking;
 
     /// <summary>
     /// Singleton that maps a ranking region to the cantons it covers and ticks those cantons in a

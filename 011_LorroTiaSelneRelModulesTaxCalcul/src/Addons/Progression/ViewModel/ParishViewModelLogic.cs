@@ -42,7 +42,7 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.ViewModel
             // Clearing comes before the None check, so with no denomination the list ends up
             // empty.
             parishList.Clear();
-            if (denominationType == DenominationType.None)
+            if (denominationType == DenominationType.Other)
             {
                 return;
             }

@@ -37,6 +37,7 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.ViewModel
     using System.Windows.Data;
     using global::SelneRel.Modules.Utilities.Calculation;
     using global::SelneRel.Modules.Utilities.Ranking;
+    using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
     /// <summary>
     /// Shared view model for progression screens. Derived classes supply the tax type list and the
@@ -275,7 +276,7 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.ViewModel
         public IList<EnumLocalized<DenominationType>> AvailableDenominations { get; private set; }
 
         [PropertyChangedGroup(ProgressionViewModelBase<TCalcResult>.PROGRESSION_GROUP)]
-        public bool HasNoSecond => this.Partnership == PartnershipType.None;
+        public bool HasNoSecond => this.Partnership == PartnershipType.Single;
 
         [PropertyChangedGroup(ProgressionViewModelBase<TCalcResult>.PROGRESSION_GROUP)]
         public bool FederalTaxIsEnabled => this.GetIsFederalAndMarginalTaxRateEnabled();

@@ -1,7 +1,7 @@
 using DevExpress.Mvvm;
 using DevExpress.Xpf.Editors.Settings;
 using DevExpress.Xpf.Grid;
-using DevExpress.Xpf.Ribbon.Customization;
+using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.Interface;
