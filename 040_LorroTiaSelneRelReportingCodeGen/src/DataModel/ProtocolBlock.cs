@@ -151,7 +151,7 @@ namespace LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel
         /// ids 1 and 4 give 5; an empty column starts at 1. An explicit id is not checked for
         /// duplicates.
         /// </summary>
-        public ProtocolBlockTableRowColumnTable AddTable(TableStyleType tableStyleType, bool isHead, int? tableId = null)
+        public ProtocolBlockTableRowColumnTable AddTable(TableStyleType tableStyleType, bool isHead = true, int? tableId = null)
         {
             int actualTableId;
             if (tableId != null)
