@@ -3,15 +3,15 @@ using System;
 namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums
 {
     /// <summary>
-    /// Who pays a social security contribution.
+    /// Who pays a social security contribution; numbered as the engine's contributor type, so
+    /// employee and employer together (1 | 2) are Other.
     /// </summary>
     [Serializable]
-    [Flags]
     public enum ContributorType
     {
         NotSet = 0,
         Employee = 1,
         Employer = 2,
-        Other = 4
+        Other = 3
     }
 }
