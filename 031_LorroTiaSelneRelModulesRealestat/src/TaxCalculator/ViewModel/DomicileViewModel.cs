@@ -20,7 +20,6 @@ using LorroTia.SelneRel.BusinessObjects.Localization;
 using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.ModuleHandler;
 using LorroTia.SelneRel.Modules.RealestateSale.View.Properties;
-using LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.Converter;
 using LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.Logic;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.ViewModel;
 using LorroTia.SelneRel.Modules.TaxCalculators.ViewModel;
@@ -30,7 +29,6 @@ using LorroTia.SelneRel.Standard.Notification.Helper;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.RealestateGain;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.RealestateGain;
-using LorroTia.SelneRel.TaxCalculation.Logic.Resources;
 using SelneRel.Modules.Utilities.Calculation;
 
 namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel

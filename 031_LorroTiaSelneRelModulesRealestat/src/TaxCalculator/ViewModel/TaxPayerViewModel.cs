@@ -15,7 +15,6 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.RealestateGain;
 using LorroTia.SelneRel.TaxCalculation.Logic.RealestateGain;
 using LorroTia.SelneRel.Modules.RealestateSale.View;
 using SelneRel.Modules.Utilities.Calculation;
-using SelneRel.Resources;
 
 
 namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel

@@ -26,6 +26,7 @@ using LorroTia.SelneRel.TaxCalculation.Calculations.RealestateGain;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.RealestateGain;
 using SelneRel.Modules.Utilities.Calculation;
+using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
 namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
 {
