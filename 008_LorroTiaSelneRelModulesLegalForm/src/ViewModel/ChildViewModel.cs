@@ -229,7 +229,7 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel {
 			// The TwentyFive share is not offered here; the loop breaks right after removing it,
 			// because going on would enumerate a collection that has just changed.
 			foreach(var el in this.AvailableResponsibilities) {
-				if(el.Value == ChildrenResponsibilityType.TwentyFive) {
+				if(el.Value == ChildrenResponsibilityType.Mixed) {
 					this.AvailableResponsibilities.Remove(el);
 					break;
 				}

@@ -149,7 +149,7 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel
             get
             {
                 // Every partnership type except Unmarried shows a start date.
-                return SelectedPartnership != PartnershipType.Unmarried;
+                return SelectedPartnership != PartnershipType.Single;
             }
         }
 
@@ -251,10 +251,9 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel
             // keeps the person data in Family.
             switch (selectedPartnership)
             {
-                case PartnershipType.Married:
-                case PartnershipType.UnmarriedMutualChildren:
-                case PartnershipType.RegisteredPartnershipSameSex:
-                case PartnershipType.RegisteredPartnershipDifferentSex:
+                case PartnershipType.Marriage:
+                case PartnershipType.Concubinage:
+                case PartnershipType.Registered:
                     if (Family.PersonSecond == null)
                     {
                         throw new InvalidOperationException();
@@ -303,8 +302,8 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel
                 Family.PersonSecond.LastName = Family.PersonLeading.LastName;
             }
 
-            if (SelectedPartnership == PartnershipType.Married || SelectedPartnership == PartnershipType.UnmarriedMutualChildren
-                || SelectedPartnership == PartnershipType.RegisteredPartnershipDifferentSex)
+            if (SelectedPartnership == PartnershipType.Marriage || SelectedPartnership == PartnershipType.Concubinage
+                || SelectedPartnership == PartnershipType.Registered)
             {
                 if (string.IsNullOrEmpty(Family.PersonSecond.Street))
                 {
@@ -380,9 +379,9 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel
         {
             // Only these three partnership types link the two genders; any other type leaves the
             // partner's gender untouched.
-            if (SelectedPartnership != PartnershipType.Married &&
-                SelectedPartnership != PartnershipType.UnmarriedMutualChildren &&
-                SelectedPartnership != PartnershipType.RegisteredPartnershipSameSex)
+            if (SelectedPartnership != PartnershipType.Marriage &&
+                SelectedPartnership != PartnershipType.Concubinage &&
+                SelectedPartnership != PartnershipType.Registered)
             {
                 return;
             }
@@ -418,8 +417,8 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel
 
             switch (SelectedPartnership)
             {
-                case PartnershipType.Married:
-                case PartnershipType.RegisteredPartnershipSameSex:
+                case PartnershipType.Marriage:
+                case PartnershipType.Registered:
                     // Once one side has been set, or the partner already has a gender, the flag is
                     // set and the method returns without changing the partner, which keeps two
                     // partners from flipping each other's gender back and forth.
@@ -443,7 +442,7 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel
                     suppressGenderChange = otherPersonViewModel.SelectedGender != null;
                     break;
 
-                case PartnershipType.UnmarriedMutualChildren:
+                case PartnershipType.Concubinage:
                     // With mutual children the partner's gender is copied as it is, null included,
                     // and the flag is reset.
                     otherPersonViewModel.SelectedGender = selectedGender;

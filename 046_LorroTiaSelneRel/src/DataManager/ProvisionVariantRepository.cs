@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
-using LorroTia.SelneRel.BusinessLogic.Provision.Helper;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.BusinessObjects.Provision.AccidentInsurance;
@@ -12,7 +11,6 @@ using LorroTia.SelneRel.BusinessObjects.Provision.Lob;
 using LorroTia.SelneRel.BusinessObjects.Provision.Settings;
 using LorroTia.SelneRel.BusinessObjects.Provision.ThirdPillar;
 using FirstPillarProvisionOasiCalculationMethodType=LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar.ProvisionOasiCalculationMethodType;
-using LorroTia.SelneRel.DataManager.PensionPlanHelper;
 
 
 namespace LorroTia.SelneRel.DataManager
@@ -135,7 +133,7 @@ namespace LorroTia.SelneRel.DataManager
             var result = new Provision
             {
                 Id = IdGenerator.Instance.GetNewId(),            
-                OasiCalculationMethodType=FirstPillarProvisionOasiCalculationMethodType.OasiSimplified
+                OasiCalculationMethodType=FirstPillarProvisionOasiCalculationMethodType.AverageIncome
             };            
             return result;
         }

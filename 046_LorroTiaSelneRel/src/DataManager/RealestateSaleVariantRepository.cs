@@ -28,7 +28,7 @@ namespace LorroTia.SelneRel.DataManager
         {
             var newVariant = new RealestateSaleVariant { Id = IdGenerator.Instance.GetNewId() };
             var newRealestateSaleTaxpayer = CreateRealestateSaleTaxpayer();
-            newRealestateSaleTaxpayer.AssignedPersons = AssignedPersonsType.FirstTaxpayer;
+            newRealestateSaleTaxpayer.AssignedPersons = AssignedPersonsType.Leading;
             newVariant.TaxPayerLeading = newRealestateSaleTaxpayer;
             newVariant.Family = family;
             return newVariant;
@@ -251,7 +251,7 @@ namespace LorroTia.SelneRel.DataManager
             taxpayer.Domiciles.Add(mainDomicile);
             // Defaults to SecondTaxpayer so SetSecondTaxpayerToVariant can use the result as it
             // is; CreateRealestatSaleVariant overrides it for the leading taxpayer.
-            taxpayer.AssignedPersons = AssignedPersonsType.SecondTaxpayer;
+            taxpayer.AssignedPersons = AssignedPersonsType.Second;
             return taxpayer;
         }
 

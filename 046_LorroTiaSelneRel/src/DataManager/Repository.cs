@@ -7,10 +7,11 @@ using LorroTia.EvriVia.UtilitiesStandard.Serialization;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.DataManager.ImportExport;
 using LorroTia.SelneRel.Exceptions;
-using LorroTia.SelneRel.Properties;
 
 namespace LorroTia.SelneRel.DataManager
 {
+    using LorroTia.SelneRel.Properties;
+
     /// <summary>
     ///     The data exchange hub for the application drivers.
     /// </summary>

@@ -43,7 +43,7 @@ namespace LorroTia.SelneRel.DataManager
 			
 			// The leading taxpayer comes with one main domicile from CreateTaxPayer.
 			var taxPayer = CreateTaxPayer();
-			taxPayer.AssignedPersons = AssignedPersonsType.LeadingPerson;
+			taxPayer.AssignedPersons = AssignedPersonsType.Leading;
 			result.TaxPayerLeading = taxPayer;
 
 			// The year is taken from the local clock at creation time.
@@ -469,7 +469,7 @@ namespace LorroTia.SelneRel.DataManager
 			domicile.IsMainTaxDomicile = true;
 			result.Domiciles.Add(domicile);
 
-			result.AssignedPersons = AssignedPersonsType.None;
+			result.AssignedPersons = AssignedPersonsType.Second;
 
 			return result;
 		}

@@ -191,7 +191,7 @@ namespace LorroTia.SelneRel.DataManager
             };
             var domicile = CreateInheritanceGiftDomicile();
             // NoPerson is the starting relationship until the user chooses a beneficiary.
-            result.RelationshipType = BeneficiaryType.NoPerson;
+            result.RelationshipType = BeneficiaryType.Unrelated;
             result.Domiciles.Add(domicile);
 
             return result;

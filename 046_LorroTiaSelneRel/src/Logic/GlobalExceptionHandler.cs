@@ -7,7 +7,6 @@ namespace LorroTia.SelneRel.Logic
 {
     using LorroTia.EvriVia.Logging.Appender;
     using LorroTia.EvriVia.Statistics.Client;
-    using LorroTia.SelneRel.Common;
     using LorroTia.SelneRel.ViewModel.Feedback;
 
     public static class GlobalExceptionHandler

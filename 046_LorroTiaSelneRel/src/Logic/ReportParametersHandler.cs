@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using DevExpress.Xpf.Editors.Helpers;
 using LorroTia.EvriVia.Logging;
+using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization;
 
 namespace LorroTia.SelneRel.Logic

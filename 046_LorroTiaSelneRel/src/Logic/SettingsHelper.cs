@@ -38,7 +38,7 @@ namespace LorroTia.SelneRel.Logic
 
                 // The default value is cast straight to string; the type check above has already
                 // passed.
-                return GenericParser.TryParse((string)property.DefaultValue, ref value);
+                return GenericParser.TryParse((string)property.DefaultValue, out value);
             }
 
             Logger.WarnFormat("Setting '{0}' not found", selector.Body);

@@ -72,7 +72,7 @@ namespace LorroTia.SelneRel.Notification
         /// <param name="moduleId">The module id for which the notification should be active.</param>
         public void ShowMessage(LocalizableString message, Guid? moduleId)
         {
-            ShowMessage(NotificationType.Temporary, AlertType.Info, message, moduleId, false);
+            ShowMessage(NotificationType.Temporary, AlertType.Information, message, moduleId, false);
         }
 
         /// <summary>

@@ -10,12 +10,13 @@ using LorroTia.EvriVia.WpfControls.Commands;
 using LorroTia.EvriVia.WpfControls.UserControls;
 using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.SelneRel.Helpers;
-using LorroTia.SelneRel.Properties;
 using LorroTia.SelneRel.Views;
 using SelneRel.Updater;
 
 namespace LorroTia.SelneRel.ViewModel
 {
+    using LorroTia.SelneRel.Properties;
+
 #nullable enable
     /// <summary>
     /// View model for the about page. It mirrors the state of the shared update controller into
@@ -265,7 +266,7 @@ namespace LorroTia.SelneRel.ViewModel
             this.CanCheckForUpdates = !this.updater.IsBusy;
             // Applying needs all three conditions: an update is ready, the updater is idle, and a
             // manual update is allowed.
-            this.CanApplyUpdates = this.updater.State.UpdaterState == UpdaterState.ReadyToPerformUpdate && !this.updater.IsBusy && this.updater.CanPerformUpdateManually;
+            this.CanApplyUpdates = this.updater.State.UpdaterState == UpdaterState.UpdateAvailable && !this.updater.IsBusy && this.updater.CanPerformUpdateManually;
             this.CurrentVersion = this.updater.CurrentVersion;
             // Stays empty when the updater has no error text, so the failure messages show an
             // empty placeholder instead of null.
@@ -278,7 +279,7 @@ namespace LorroTia.SelneRel.ViewModel
 
             switch (this.updater.State.UpdaterState)
             {
-                case UpdaterState.None:
+                case UpdaterState.NoCheckPerformed:
                     this.CurrentUpdateState = Resources.CurrentUpdateStateNoCheckPerformed;
                     break;
                 case UpdaterState.ApplyingUpdate:
@@ -299,7 +300,7 @@ namespace LorroTia.SelneRel.ViewModel
                 case UpdaterState.NoUpdateAvailable:
                     this.CurrentUpdateState = Resources.CurrentUpdateStateNotAvailable;
                     break;
-                case UpdaterState.ReadyToPerformUpdate:
+                case UpdaterState.UpdateAvailable:
                     this.CurrentUpdateState = string.Format(CultureInfo.CurrentCulture, Resources.CurrentUpdateStateAvailableVersion, this.updater.UpdateVersion);
                     break;
                 case UpdaterState.ApplyingUpdateFailed:

@@ -17,11 +17,6 @@ namespace LorroTia.SelneRel.ViewModel
     using LorroTia.SelneRel.Logic;
     using LorroTia.SelneRel.Logic.SideBar;
     using LorroTia.SelneRel.Messaging;
-    using LorroTia.SelneRel.Messaging.MessageBox;
-    using LorroTia.SelneRel.Model;
-    using LorroTia.SelneRel.Model.Dossier;
-    using LorroTia.SelneRel.Model.EvalResult;
-    using LorroTia.SelneRel.Model.Sides;
     using LorroTia.SelneRel.ModuleHandler;
     using LorroTia.SelneRel.ModuleHandler.Events;
     using LorroTia.SelneRel.Notification;
@@ -649,7 +644,7 @@ namespace LorroTia.SelneRel.ViewModel
         /// </summary>
         public ICommand OpenIntroCommand
         {
-            get { return this.openIntroCommand ??= new RelayCommand(this.OpenIntro); }
+            get { return this.openIntroCommand ??= new RelayCommand(OpenIntro); }
         }
 
         /// <summary>
@@ -841,7 +836,7 @@ namespace LorroTia.SelneRel.ViewModel
         {
             // Only NewVersionAvailable opens the notification. Every other state clears
             // availability but leaves the notification's open state as it is.
-            if (e.UpdaterState.UpdaterState == UpdaterState.NewVersionAvailable)
+            if (e.UpdaterState.UpdaterState == UpdaterState.UpdateAvailable)
             {
                 this.IsUpdateAvailable = true;
                 this.IsUpdateNotificationOpen = true;
@@ -920,7 +915,7 @@ namespace LorroTia.SelneRel.ViewModel
 
             // An update already found before the handler was attached marks the update as
             // available. In that case the notification is not opened.
-            if (ApplicationUpdateController.Instance.State.UpdaterState == UpdaterState.NewVersionAvailable)
+            if (ApplicationUpdateController.Instance.State.UpdaterState == UpdaterState.UpdateAvailable)
             {
                 this.IsUpdateAvailable = true;
             }

@@ -143,7 +143,7 @@ namespace LorroTia.SelneRel.ViewModel
       // Clear existing list and re-add the layout files
       ProtocolStyles.Clear();
       foreach (var item in
-          ReportSettings.Instance.GetLayoutFiles(isGraphicStyle: false
+          ReportSettings.Instance.GetLayoutFiles(graphics: false
                                                 , useCustomFolder: useCustomFolder
                                                 , customFolder: customFolder).OrderBy(lp => lp))
       {
@@ -158,7 +158,7 @@ namespace LorroTia.SelneRel.ViewModel
       }
 
       // Get the matched instance of the default layout
-      string defaultProtocolStyle = ReportSettings.Instance.GetDefaultLayoutFileFullPath(isGraphicStyle: false);
+      string defaultProtocolStyle = ReportSettings.Instance.GetDefaultLayoutFileFullPath(graphics: false);
       // Paths are matched ignoring case, so a default stored in different letter case still
       // matches its file.
       var selectedProtocolStyle = ProtocolStyles.FirstOrDefault(ps => string.Equals(ps.FilePath, defaultProtocolStyle, StringComparison.InvariantCultureIgnoreCase));
@@ -175,7 +175,7 @@ namespace LorroTia.SelneRel.ViewModel
       // Clear existing list and re-add the layout files
       GraphicStyles.Clear();
       foreach (var item in
-          ReportSettings.Instance.GetLayoutFiles(isGraphicStyle: true
+          ReportSettings.Instance.GetLayoutFiles(graphics: true
                                                 , useCustomFolder: useCustomFolder
                                                 , customFolder: customFolder).OrderBy(gl => gl))
       {
@@ -190,7 +190,7 @@ namespace LorroTia.SelneRel.ViewModel
       }
 
       // Get the matched instance of the default layout
-      string defaultGraphicsStyle = ReportSettings.Instance.GetDefaultLayoutFileFullPath(isGraphicStyle: true);
+      string defaultGraphicsStyle = ReportSettings.Instance.GetDefaultLayoutFileFullPath(graphics: true);
       var selectedGraphicsStyle = GraphicStyles.FirstOrDefault(ps => string.Equals(ps.FilePath, defaultGraphicsStyle, StringComparison.InvariantCultureIgnoreCase));
       SelectedGraphicStyle = selectedGraphicsStyle != null
           ? selectedGraphicsStyle
@@ -236,11 +236,11 @@ namespace LorroTia.SelneRel.ViewModel
       Footers.Clear();
       // read-only
       this.Footers.AddRange(ReportSettings.Instance.FootersReadOnly
-        .Select(footer => new Options.ReportingFooterViewModel(footer, isEditable: true, this))
+        .Select(footer => new Options.ReportingFooterViewModel(footer, isReadOnly: true, this))
         .OrderBy(vm => vm.FooterLine));
       // editable
       this.Footers.AddRange(ReportSettings.Instance.Footers
-        .Select(footer => new Options.ReportingFooterViewModel(footer, isEditable: false, this))
+        .Select(footer => new Options.ReportingFooterViewModel(footer, isReadOnly: false, this))
         .OrderBy(vm => vm.FooterLine));
 
       // With no footers the selection is left unchanged and no handlers are attached.
@@ -317,7 +317,7 @@ namespace LorroTia.SelneRel.ViewModel
       {
         FooterLine = string.Empty
       };
-      Options.ReportingFooterViewModel newReportFooterViewModel = new Options.ReportingFooterViewModel(newFooter, isEditable: false, model: this);
+      Options.ReportingFooterViewModel newReportFooterViewModel = new Options.ReportingFooterViewModel(newFooter, isReadOnly: false, parent: this);
       // Subscribing keeps the one-default rule in force for footers added after loading.
       newReportFooterViewModel.PropertyChanged += this.OnReportingFooterViewModelPropertyChanged;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using LorroTia.EvriVia.Utilities.Geometry;
 using LorroTia.EvriVia.WpfControls.CustomControls.SwissMapControl.DataStructure;
 using LorroTia.SelneRel.Controls.SwissMapControl.DataModel;
@@ -33,6 +34,14 @@ namespace LorroTia.SelneRel.Controls.SwissMapControl
         public override SwissMapData BuildMapDataStructure(int year)
         {
             return BuildMapStructure<SwissMapData>(year);
+        }
+
+        /// <summary>
+        /// The plain map of the given year, with texts in the given culture.
+        /// </summary>
+        public override Map BuildMapDataStructure(int year, CultureInfo cultureInfo)
+        {
+            return BuildMapStructure<Map>(year, cultureInfo);
         }
 
         protected override SwissMapMunicipalityLayer GetMunicipalityLayer(ICollection<Feature> mapFeaturesMunicipality)

@@ -1,4 +1,3 @@
-using Five.Services.Knowledge.Client;
 using Five.Services.Knowledge.Core.Model.V1.Video;
 using LorroTia.EvriVia.Logging;
 using LorroTia.SelneRel.Helpers;
@@ -45,7 +44,7 @@ namespace LorroTia.SelneRel.Logic.SideBar
                 // calling thread blocks until the service answers; any failure arrives wrapped and
                 // is logged below.
                 var response = Task.Run(async () => await KnowledgeServiceInstance.Default.GetVideoChannelUrl()).Result;
-                if (response.StatusCode == Five.Services.Knowledge.Core.Model.V1.StatusCode.Ok)
+                if (response.StatusCode == Five.Services.Knowledge.Core.Model.V1.StatusCode.Success)
                 {
                     return response.ChannelUrl;
                 }
@@ -74,7 +73,7 @@ namespace LorroTia.SelneRel.Logic.SideBar
                     UILanguage = ActiveLanguageConfiguration.GetActiveLanguage().GetKnowledgeServiceLanguage()
                 };
                 var videoSearchResponse = await KnowledgeServiceInstance.Default.GetVideosAsync(request);
-                if (videoSearchResponse.StatusCode == Five.Services.Knowledge.Core.Model.V1.StatusCode.Ok)
+                if (videoSearchResponse.StatusCode == Five.Services.Knowledge.Core.Model.V1.StatusCode.Success)
                 {
                     foreach (var video in videoSearchResponse.Videos)
                     {

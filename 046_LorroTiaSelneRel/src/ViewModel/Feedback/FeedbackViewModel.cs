@@ -20,10 +20,11 @@ using LorroTia.EvriVia.WpfControls.UserControls;
 using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.EvriVia.WpfControls.Validation;
 using LorroTia.SelneRel.Config;
-using LorroTia.SelneRel.Properties;
 
 namespace LorroTia.SelneRel.ViewModel.Feedback
 {
+    using LorroTia.SelneRel.Properties;
+
     /// <summary>
     /// Viewmodel that is used by the view with which the user can send feedback and suggestions.
     /// </summary>

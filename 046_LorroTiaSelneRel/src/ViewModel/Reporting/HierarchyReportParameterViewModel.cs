@@ -101,10 +101,9 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
 		public override CustomReportParameterValue GetParameterValue()
 		{
 			// Reads SelectedValue.Tag directly, so a value must be selected before calling.
-			return new CustomReportParameterValue(
-				Parameter.ParameterKey, SelectedValue.Tag,
-				Parameter.ProcessingStep,
-				Parameter.ParameterType == ReportParameterType.Required);
+			return new CustomReportParameterValue {
+				ParameterKey = Parameter.ParameterKey, ParameterValue = SelectedValue.Tag,
+				ProcessingStep = Parameter.ProcessingStep };
 		}
 
 		#endregion

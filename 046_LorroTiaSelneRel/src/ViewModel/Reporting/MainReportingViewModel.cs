@@ -28,7 +28,6 @@ using LorroTia.SelneRel.Exceptions;
 using LorroTia.SelneRel.Logic;
 using LorroTia.SelneRel.Messaging;
 using LorroTia.SelneRel.ModuleHandler;
-using LorroTia.SelneRel.Properties;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;
 using LorroTia.SelneRel.ReportingInterfaces.Engine;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
@@ -40,6 +39,8 @@ using Apitron.PDF.Rasterizer.Configuration;
 
 namespace LorroTia.SelneRel.ViewModel.Reporting
 {
+    using LorroTia.SelneRel.Properties;
+
     public class MainReportingViewModel : ReportingOptionsViewModelBase
     {
         #region Constants and Fields

@@ -3,7 +3,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using LorroTia.EvriVia.UtilitiesStandard.Diagnostics;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.SelneRel.Exceptions;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;

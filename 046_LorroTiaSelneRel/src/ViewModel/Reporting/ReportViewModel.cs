@@ -98,7 +98,7 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
         {
             List<CustomReportParameterValue> parameters = new List<CustomReportParameterValue>();
             parameters.AddRange(this.ReportParameters.Select(param => param.GetParameterValue()).ToList());
-            parameters.AddRange(this.hiddenParameters.Select(param => new CustomReportParameterValue(param.ParameterKey, param.CurrentValue, param.ProcessingStep, param.IsRequired)));
+            parameters.AddRange(this.hiddenParameters.Select(param => new CustomReportParameterValue { ParameterKey = param.ParameterKey, ParameterValue = param.CurrentValue, ProcessingStep = param.ProcessingStep }));
             return parameters;
         }
 

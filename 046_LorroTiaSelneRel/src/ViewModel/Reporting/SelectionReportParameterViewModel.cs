@@ -83,9 +83,8 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
 
         public override CustomReportParameterValue GetParameterValue()
         {
-            return new CustomReportParameterValue(this.Parameter.ParameterKey, Value,
-                                                  this.Parameter.ProcessingStep,
-                                                  Parameter.ParameterType == ReportParameterType.Normal);
+            return new CustomReportParameterValue { ParameterKey = this.Parameter.ParameterKey, ParameterValue = Value,
+                                                  ProcessingStep = this.Parameter.ProcessingStep };
         }
 
         /// <summary>

@@ -59,8 +59,7 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
         {
             // Only Normal parameters are flagged as required in the submitted value, regardless of
             // IsRequired.
-            return new CustomReportParameterValue(Parameter.ParameterKey, Value, Parameter.ProcessingStep,
-                                                  Parameter.ParameterType == ReportParameterType.Normal);
+            return new CustomReportParameterValue { ParameterKey = Parameter.ParameterKey, ParameterValue = Value, ProcessingStep = Parameter.ProcessingStep };
         }
 
         #endregion

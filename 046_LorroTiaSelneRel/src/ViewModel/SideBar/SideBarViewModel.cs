@@ -16,15 +16,15 @@ using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.WpfControls.Commands;
 using LorroTia.EvriVia.WpfControls.Helper;
 using LorroTia.EvriVia.WpfControls.ViewModel;
-using LorroTia.SelneRel.Exceptions.Exceptions;
 using LorroTia.SelneRel.Logic;
 using LorroTia.SelneRel.Logic.SideBar;
 using LorroTia.SelneRel.ModuleHandler;
 using LorroTia.SelneRel.ModuleHandler.Events;
 using Settings = LorroTia.SelneRel.Properties.Settings;
-using Resources = LorroTia.SelneRel.Properties.Resources;
 
 namespace LorroTia.SelneRel.ViewModel.SideBar;
+
+using Resources = LorroTia.SelneRel.Properties.Resources;
 
 /// <summary>
 ///     The side bar view model

@@ -13,10 +13,11 @@ using DevExpress.Xpf.Core;
 using LorroTia.SelneRel.Logic.SideBar;
 using Settings = LorroTia.SelneRel.Properties.Settings;
 using Application = System.Windows.Application;
-using Resources = LorroTia.SelneRel.Properties.Resources;
 
 namespace LorroTia.SelneRel.ViewModel.SideBar
 {
+    using Resources = LorroTia.SelneRel.Properties.Resources;
+
     public class VideoItemViewModel:VideoBaseItemViewModel
     {
         public IList<string> Categories

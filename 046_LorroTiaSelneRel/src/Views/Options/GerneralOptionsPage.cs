@@ -1,4 +1,3 @@
-using LorroTia.SelneRel.Config.Extend;
 using LorroTia.SelneRel.ModuleHandler;
 using LorroTia.SelneRel.ViewModel.Options;
 using LorroTia.EvriVia.Utilities;

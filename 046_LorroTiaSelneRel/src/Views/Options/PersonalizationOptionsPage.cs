@@ -1,5 +1,4 @@
 using LorroTia.SelneRel.ModuleHandler;
-using LorroTia.SelneRel.ViewModel.Interfaces;
 using LorroTia.SelneRel.ViewModel.Options;
 using System.Windows;
 

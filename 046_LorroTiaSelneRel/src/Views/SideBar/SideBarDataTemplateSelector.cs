@@ -1,4 +1,3 @@
-using LorroTia.SelneRel.Config.Extend;
 using LorroTia.SelneRel.ViewModel.SideBar;
 using Five.Services.Knowledge.Core.Model;
 using System.Windows.Controls;
