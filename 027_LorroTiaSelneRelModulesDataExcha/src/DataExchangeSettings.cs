@@ -23,7 +23,7 @@ namespace LorroTia.SelneRel.Modules.DataExchange
                 // Whitespace counts as unset, so the shared value shows through. TryGetSetting
                 // leaves the value untouched if the shared setting is missing.
                 if (string.IsNullOrWhiteSpace(value))
-                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_CANTON, ref value);
+                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_CANTON, out value);
                 return value;
             }
             set
@@ -42,7 +42,7 @@ namespace LorroTia.SelneRel.Modules.DataExchange
             {
                 string value = Properties.Settings.Default.DefaultDenomination;
                 if (string.IsNullOrWhiteSpace(value))
-                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_DENOMINATION, ref value);
+                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_DENOMINATION, out value);
                 return value;
             }
             set
@@ -60,7 +60,7 @@ namespace LorroTia.SelneRel.Modules.DataExchange
             {
                 string value = Properties.Settings.Default.DefaultMunicipality;
                 if (string.IsNullOrWhiteSpace(value))
-                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_MUNICIPALITY, ref value);
+                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_MUNICIPALITY, out value);
                 return value;
             }
             set
@@ -78,7 +78,7 @@ namespace LorroTia.SelneRel.Modules.DataExchange
             {
                 string value = Properties.Settings.Default.DefaultParish;
                 if (string.IsNullOrWhiteSpace(value))
-                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_PARISH, ref value);
+                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_PARISH, out value);
                 return value;
             }
             set
@@ -96,7 +96,7 @@ namespace LorroTia.SelneRel.Modules.DataExchange
             {
                 string value = Properties.Settings.Default.DefaultYear;
                 if (string.IsNullOrWhiteSpace(value))
-                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_YEAR, ref value);
+                    CustomerSettingsManager.SharedSetting.TryGetSetting(DEFAULT_YEAR, out value);
                 return value;
             }
             set
