@@ -388,10 +388,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 return new ArTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "BE":
                 return new BernCantonTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "BL":
                 return new LegalBodyTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
 #if !UNRECONCILED_CANTONS_OUT
             case "BS":
                 return new CantonalTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);

@@ -1422,9 +1422,9 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             return 0.0m;
         }
 
-        if (ownershipType == EnmPartnership.SingleByInheritance ||
-                            ownershipType == EnmPartnership.SharedByInheritance ||
-                            ownershipType == EnmPartnership.ByPension)
+        if (ownershipType == EnmPartnership.Married ||
+                            ownershipType == EnmPartnership.RegisteredPartnership ||
+                            ownershipType == EnmPartnership.Cohabiting)
         {
             if (numberOfEarningPersons < 2)
             {
@@ -1441,9 +1441,9 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         if (TaxYear < 2014)
         {
             if (
-                ownershipType == EnmPartnership.SingleByInheritance ||
-                ownershipType == EnmPartnership.SharedByInheritance ||
-                ownershipType == EnmPartnership.ByPension)
+                ownershipType == EnmPartnership.Married ||
+                ownershipType == EnmPartnership.RegisteredPartnership ||
+                ownershipType == EnmPartnership.Cohabiting)
             {
                     incomeAdjust = 45000m;
                     additionalFactor = 1000m;
@@ -1479,8 +1479,8 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             if (taxableIncome == 0m)
             {
                 if (
-                    ownershipType != EnmPartnership.SingleByInheritance &&
-                    ownershipType != EnmPartnership.SharedByInheritance)
+                    ownershipType != EnmPartnership.Married &&
+                    ownershipType != EnmPartnership.RegisteredPartnership)
                 {
                     if (grossIncome <= 32500m)
                     {
@@ -1493,9 +1493,9 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         {
             decimal priorityWithoutSharingAssistance;
             if (ownershipType == 
-                EnmPartnership.SingleByInheritance ||
+                EnmPartnership.Married ||
                 ownershipType == 
-                EnmPartnership.SharedByInheritance)
+                EnmPartnership.RegisteredPartnership)
             {
                 incomeAdjust = TaxCalculator.GetFixValue(
                     FixValueType.OasiPensionMaxCouple, TaxYear);
@@ -1719,7 +1719,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         var generatedRate = CantonData
             .FindByName(residenceTaxAllocation)
             .ChurchFor(residenceTaxAllocationDenominationType)
-            .bjl(TaxYear, IsLegalBody);
+            .FindPeriod(TaxYear, IsLegalBody);
         if (generatedRate != null)
         {
             ChurchEntry progressionRate;
@@ -1731,7 +1731,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     generatedRate.Entries.First();
             else
                 progressionRate =
-                    generatedRate.Entries.biv(flatSpecialCantonId, residenceTaxAllocation);
+                    generatedRate.Entries.FindEntry(flatSpecialCantonId, residenceTaxAllocation);
             // Roman Catholic reads the entry's Income field; every other denomination reads its
             // Wealth field.
             if (residenceTaxAllocationDenominationType != EnmDenomination.RomanCatholic)
