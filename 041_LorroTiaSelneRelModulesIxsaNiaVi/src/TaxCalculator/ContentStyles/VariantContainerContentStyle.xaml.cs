@@ -9,7 +9,7 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ContentStyles
     /// <summary>
     /// Interaction logic for the VariantContainerContentStyle ResourceDictionary
     /// </summary>
-    public class VariantContainerContentStyle : System.Windows.ResourceDictionary
+    public partial class VariantContainerContentStyle : System.Windows.ResourceDictionary
     {
         #region Public Constructors
 

@@ -5,7 +5,7 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ContentStyles
     /// <summary>
     /// Interaction logic for the VariantContentStyle ResourceDictionary
     /// </summary>
-    public class VariantContentStyle : System.Windows.ResourceDictionary
+    public partial class VariantContentStyle : System.Windows.ResourceDictionary
     {
         #region Public Constructors
 

@@ -5,7 +5,7 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ContentStyles.Edi
     /// <summary>
     /// Interaction logic for the EditCapitalPaymentContentStyle ResourceDictionary
     /// </summary>
-    public class EditCapitalPaymentContentStyle : System.Windows.ResourceDictionary
+    public partial class EditCapitalPaymentContentStyle : System.Windows.ResourceDictionary
     {
         #region Public Constructors
 
