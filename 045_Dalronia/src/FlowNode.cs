@@ -10,7 +10,7 @@ namespace Dalronia
 	{
 		readonly FlowNode parent;
 
-		public readonly BorderSet<FlowNode.Arc> arcs;
+		public readonly SideSet<FlowNode.Arc> arcs;
 
 		readonly int depth;
 
@@ -21,8 +21,8 @@ namespace Dalronia
 			// have a null parent.
 			depth = parent == null ? 0 : parent.depth + 1;
 
-			arcs = new BorderSet<Arc>();
-			arcs.SetSidePair(side, new Arc(first, firstCapacity), new Arc(second, secondCapacity));
+			arcs = new SideSet<Arc>();
+			arcs.SetPair(side, new Arc(first, firstCapacity), new Arc(second, secondCapacity));
 		}
 
 		double CollectFlow(Side side)
@@ -39,7 +39,7 @@ namespace Dalronia
 
 		public void PushFlow(double amount, Side side)
 		{
-			var opposite = SideHelper.GetOpposite(side);
+			var opposite = DockingHelper.Opposite(side);
 			var forward = this;
 			var backward = this;
 			var running = true;

@@ -43,7 +43,7 @@ namespace Dalronia.Collections
 				if (pageSide == _PageSide)
 					return _List[index];
 
-				if (SideHelper.IsOtherSide(_PageSide, pageSide) == true)
+				if (DockingHelper.IsOpposite(_PageSide, pageSide) == true)
 					return _List[this.Count - index - 1];
 
 				// Raised when pageSide is neither the stored side nor its opposite according to
@@ -58,7 +58,7 @@ namespace Dalronia.Collections
 					return;
 				}
 
-				if (SideHelper.IsOtherSide(_PageSide, pageSide) == true)
+				if (DockingHelper.IsOpposite(_PageSide, pageSide) == true)
 				{
 					_List[this.Count - index - 1] = value;
 					return;

@@ -120,7 +120,7 @@ namespace Dalronia.Fonts
 			FlagBits = fontReader.Panose;
 			// The type1Font FsType replaces the Panose flags only when both IsFixedPitch and
 			// IsEmbeddable are set.
-			if (FlagBits.IsFixedPitch && FlagBits.IsEmbeddable)
+			if (FlagBits.AllowsEmbedding && FlagBits.AllowsSubsetting)
 				FlagBits = type1Font.FsType;
 
 			if ((font = type1Font.GetFontInfoEntry("ItalicAngle")) != null)

@@ -99,7 +99,7 @@ namespace Dalronia.Formatting {
                 Visited = false;
                 // The node's links are keyed by sides, with the side after the node's position
                 // side passed as the orientation.
-                Links = new SideFlags<NodeLink>(null, null, SideHelper.Next(position.Side));
+                Links = new SideFlags<NodeLink>(null, null, DockingHelper.RotateClockwise(position.Side));
             }
         }
 
@@ -128,15 +128,15 @@ namespace Dalronia.Formatting {
             /// opposite.
             /// </summary>
             public Vector2D GetPoint(CornerNode node, double alongFactor, double acrossFactor, Side axis, Side normal, Side measureSide, bool mirror) {
-                Vector2D point = SideHelper.ToVector(axis, node.Position[axis] + alongFactor * node.Width);
+                Vector2D point = DockingHelper.GetOffset(axis, node.Position[axis] + alongFactor * node.Width);
                 if (LinkedNode == null) {
-                    point += SideHelper.ToVector(normal, Offset[measureSide]);
+                    point += DockingHelper.GetOffset(normal, Offset[measureSide]);
                 }
                 else if (LinkedSide == axis) {
-                    point += SideHelper.ToVector(normal, LinkedNode.Position[measureSide] + acrossFactor * LinkedNode.Width);
+                    point += DockingHelper.GetOffset(normal, LinkedNode.Position[measureSide] + acrossFactor * LinkedNode.Width);
                 }
-                else if (SideHelper.AreOpposite(axis, LinkedSide)) {
-                    point += SideHelper.ToVector(normal, LinkedNode.Position[measureSide] + (mirror ? -acrossFactor * LinkedNode.Width : acrossFactor * LinkedNode.Width));
+                else if (DockingHelper.IsOpposite(axis, LinkedSide)) {
+                    point += DockingHelper.GetOffset(normal, LinkedNode.Position[measureSide] + (mirror ? -acrossFactor * LinkedNode.Width : acrossFactor * LinkedNode.Width));
                 }
                 else {
                     throw new InvalidOperationException();
@@ -153,8 +153,8 @@ namespace Dalronia.Formatting {
         public static void DrawLine(GraphicsContext context, double width, ColorValue color, BorderStyle style, Vector2D start, Vector2D end, WritingOrientation orientation) {
             EdgeResolver[,] grid = new EdgeResolver[1, 2];
             BorderSegment segment = new BorderDrawing.BorderSegment(new Border(width, color, style, false), 0, orientation.Over, orientation, orientation.Over);
-            grid[0, 0] = new EdgeResolver(start, BorderSet<BorderSegment>.CreateInner(orientation, null, null, null, segment));
-            grid[0, 1] = new EdgeResolver(end, BorderSet<BorderSegment>.CreateInner(orientation, null, null, segment, null));
+            grid[0, 0] = new EdgeResolver(start, SideSet<BorderSegment>.FromPairs(orientation, null, null, null, segment));
+            grid[0, 1] = new EdgeResolver(end, SideSet<BorderSegment>.FromPairs(orientation, null, null, segment, null));
             EdgeResolver.ResolveGrid(grid, orientation, context);
         }
     }

@@ -414,14 +414,14 @@ namespace Dalronia.Formatting
 			public double ThickLength = 10;
 			public double MediumLength = 5;
 			public double ThinLength = 1;
-			public BorderReader(BorderSet<BorderBuilder> builders)
+			public BorderReader(SideSet<BorderBuilder> builders)
 			{
 				Builders = builders;
 			}
 
-			public BorderSet<Border.BorderBuilder> Builders { get; private set; }
+			public SideSet<Border.BorderBuilder> Builders { get; private set; }
 
-			public ISideTable<Border> Read(IXmlNode element, FormattingNode ctx, bool present)
+			public SideMap<Border> Read(IXmlNode element, FormattingNode ctx, bool present)
 			{
 				// An element with no readable border attributes returns the shared empty table
 				// only when present is false; otherwise it falls through so the builders still
@@ -588,7 +588,7 @@ namespace Dalronia.Formatting
 				this.context = null;
 				// Create also resets each builder, so this read consumes the accumulated settings
 				// and leaves the builders ready for the next element.
-				return new BorderSet<Border>(Builders[Side.Left].Create(),
+				return new SideSet<Border>(Builders[Side.Left].Create(),
 										Builders[Side.Bottom].Create(),
 										Builders[Side.Right].Create(),
 										Builders[Side.Top].Create());
@@ -827,7 +827,7 @@ namespace Dalronia.Formatting
 					{
 						case -6:
 							// Applies the same list to every side at the same priority.
-							foreach (Side i in SideHelper.Sides)
+							foreach (Side i in DockingHelper.ClockwiseSides)
 							{
 								ParseAll(pair, i, priority);
 							}

@@ -24,12 +24,12 @@ namespace Dalronia.Formatting
 			// The inner rect sits inside the edges by the inner border widths on each side, and
 			// the outer rect sits inside that by the outer border widths.
 			Thickness temp = new Thickness();
-			foreach (Side side in SideHelper.Sides)
+			foreach (Side side in DockingHelper.ClockwiseSides)
 				temp[side] = innerBorders[side].Length;
 			innerEdges = new ShiftedRect(edges, temp);
 
 			temp = new Thickness();
-			foreach (Side side in SideHelper.Sides)
+			foreach (Side side in DockingHelper.ClockwiseSides)
 				temp[side] = borders[side].Length;
 			outerEdges = new ShiftedRect(innerEdges, temp);
 		}
@@ -197,10 +197,10 @@ namespace Dalronia.Formatting
 			return _size;
 		}
 
-		public override void ApplyVisibility(BorderSet<bool> breakFlags)
+		public override void ApplyVisibility(SideSet<bool> breakFlags)
 		{
 			bool free;
-			foreach (Side side in SideHelper.Sides)
+			foreach (Side side in DockingHelper.ClockwiseSides)
 			{
 				free = owner.IsFreeEdge(side);
 
@@ -253,7 +253,7 @@ namespace Dalronia.Formatting
 				if (ReferenceEquals(borders, EmptyBorders))
 					return true;
 
-				foreach (Side side in SideHelper.Sides)
+				foreach (Side side in DockingHelper.ClockwiseSides)
 					if (!Border.IsNullOrEmpty(borders[side]))
 						return false;
 

@@ -9,13 +9,13 @@ namespace Dalronia.Formatting
 	/// The spacing of a box around its content, plus per-side decoration lengths. The base class
 	/// draws no borders or corners.
 	/// </summary>
-	internal class BoxProperties : ISideTable<double>, IReadOnlySideTable<double>
+	internal class BoxProperties : SideMap<double>, IIndexedValue<double>
 	{
 		internal readonly Thickness edges;
-		internal ISideTable<LengthValue> decorations;
+		internal SideMap<LengthValue> decorations;
 		internal readonly Dalronia.Formatting.Layout.Area owner;
 
-		public BoxProperties(Dalronia.Formatting.Layout.Area owner, Thickness edges, ISideTable<LengthValue> decorations)
+		public BoxProperties(Dalronia.Formatting.Layout.Area owner, Thickness edges, SideMap<LengthValue> decorations)
 		{
 			this.owner = owner;
 			this.edges = edges;
@@ -47,7 +47,7 @@ namespace Dalronia.Formatting
 			{
 				Thickness result = new Thickness();
 				LengthValue value;
-				foreach (Side side in SideHelper.Sides)
+				foreach (Side side in DockingHelper.ClockwiseSides)
 				{
 					value = Decorations[side];
 					if (value is FixedLength && !((FixedLength)value).IsStar)
@@ -67,7 +67,7 @@ namespace Dalronia.Formatting
 			}
 		}
 
-		public virtual IEdgeValues DefaultEdges
+		public virtual BoundsBase DefaultEdges
 		{
 			get
 			{
@@ -75,7 +75,7 @@ namespace Dalronia.Formatting
 			}
 		}
 
-		public virtual void ApplyVisibility(BorderSet<bool> visibility)
+		public virtual void ApplyVisibility(SideSet<bool> visibility)
 		{
 		}
 
@@ -87,7 +87,7 @@ namespace Dalronia.Formatting
 			}
 		}
 
-		public virtual IEdgeValues BorderEdges
+		public virtual BoundsBase BorderEdges
 		{
 			get
 			{
@@ -95,7 +95,7 @@ namespace Dalronia.Formatting
 			}
 		}
 
-		public IEdgeValues GetEdges(LineStyle style)
+		public BoundsBase GetEdges(LineStyle style)
 		{
 			LineStyle s = style;
 			switch (s)
@@ -121,7 +121,7 @@ namespace Dalronia.Formatting
 			return Border.Empty;
 		}
 
-		public ISideTable<LengthValue> Decorations
+		public SideMap<LengthValue> Decorations
 		{
 			get
 			{
@@ -163,7 +163,7 @@ namespace Dalronia.Formatting
 			return box;
 		}
 
-		ISideTable<double> ISideTable<double>.Clone(bool deep)
+		SideMap<double> SideMap<double>.Clone(bool deep)
 		{
 			throw new InvalidOperationException();
 		}
@@ -219,7 +219,7 @@ namespace Dalronia.Formatting
 			}
 		}
 
-		public static readonly ISideTable<Border2> EmptyCorners = new UniformValue<Border2>(Border2.Empty);
-		public static readonly ISideTable<Border> EmptyBorders = new UniformValue<Border>(Border.Empty);
+		public static readonly SideMap<Border2> EmptyCorners = new UniformValue<Border2>(Border2.Empty);
+		public static readonly SideMap<Border> EmptyBorders = new UniformValue<Border>(Border.Empty);
 	}
 }

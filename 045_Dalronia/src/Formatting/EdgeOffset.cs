@@ -19,7 +19,7 @@ namespace Dalronia.Formatting {
                     return amount;
                 }
 
-                if (SideHelper.AreOpposite(side, Side)) {
+                if (DockingHelper.IsOpposite(side, Side)) {
                     return -amount;
                 }
 
@@ -30,7 +30,7 @@ namespace Dalronia.Formatting {
                 if (side == Side) {
                     amount = value;
                 }
-                else if (SideHelper.AreOpposite(side, Side)) {
+                else if (DockingHelper.IsOpposite(side, Side)) {
                     amount = -value;
                 }
                 else {
@@ -46,7 +46,7 @@ namespace Dalronia.Formatting {
 
             // Offsets from opposite sides combine by subtracting, so 3 from Left plus 1 from Right
             // gives 2 from Left.
-            if (SideHelper.AreOpposite(left.Side, right.Side)) {
+            if (DockingHelper.IsOpposite(left.Side, right.Side)) {
                 return new EdgeOffset(left.amount - right.amount, left.Side);
             }
 

@@ -37,7 +37,7 @@ namespace Dalronia.Formatting {
             winners.Add(Side.Left);
             Side current = Side.Left;
             SideFlags present = SideFlags.None;
-            for (int i = 0; i < 4; current = SideHelper.Next(current), i++) {
+            for (int i = 0; i < 4; current = DockingHelper.RotateClockwise(current), i++) {
                 // A winner slot holding null is replaced by the first non-null side, so an empty
                 // Left never beats a real border.
                 if (winners[0] != current && resolved[current] != null) {
@@ -50,7 +50,7 @@ namespace Dalronia.Formatting {
                             // A stronger side clears all earlier winners only when there is a
                             // single winner or it ties with the next side; otherwise it is dropped
                             // itself.
-                            if (winners.Count < 2 || resolved[current].CompareTo(resolved[SideHelper.Next(current)]) == 0) {
+                            if (winners.Count < 2 || resolved[current].CompareTo(resolved[DockingHelper.RotateClockwise(current)]) == 0) {
                                 foreach (Side loser in winners) {
                                     resolved[loser] = null;
                                 }
@@ -73,7 +73,7 @@ namespace Dalronia.Formatting {
                     }
                 }
             }
-            foreach (Side flagSide in SideHelper.Sides) {
+            foreach (Side flagSide in DockingHelper.ClockwiseSides) {
                 if (resolved[flagSide] != null) {
                     // This cast relies on each Side value doubling as its SideFlags bit.
                     present |= (SideFlags) flagSide;
@@ -130,10 +130,10 @@ namespace Dalronia.Formatting {
                     break;
             }
 
-            foreach (Side edge in SideHelper.Sides) {
-                Side opposite = SideHelper.Opposite(edge);
-                Side next = SideHelper.Next(edge);
-                Side previous = SideHelper.Opposite(next);
+            foreach (Side edge in DockingHelper.ClockwiseSides) {
+                Side opposite = DockingHelper.Opposite(edge);
+                Side next = DockingHelper.RotateClockwise(edge);
+                Side previous = DockingHelper.Opposite(next);
                 BorderDrawing.BorderSegment original = borders[edge];
                 // A segment that lost but still has a non-zero priority is cut short where the
                 // surviving perpendicular borders end, so it stops at their outer edge.
@@ -171,9 +171,9 @@ namespace Dalronia.Formatting {
         /// neighbours' near edges.
         /// </summary>
         private void ExtendSingle(Side side) {
-            Side opposite = SideHelper.Opposite(side);
-            Side next = SideHelper.Next(side);
-            Side previous = SideHelper.Opposite(next);
+            Side opposite = DockingHelper.Opposite(side);
+            Side next = DockingHelper.RotateClockwise(side);
+            Side previous = DockingHelper.Opposite(next);
             if (borders[opposite] == null) {
                 // Only when the opposite side is absent and exactly one perpendicular exists with
                 // a matching line count is the dropped neighbour restored and linked.
@@ -216,8 +216,8 @@ namespace Dalronia.Formatting {
         /// both segments must have the same node count.
         /// </summary>
         private void LinkOpposite(Side side) {
-            Side next = SideHelper.Next(side);
-            Side opposite = SideHelper.Opposite(side);
+            Side next = DockingHelper.RotateClockwise(side);
+            Side opposite = DockingHelper.Opposite(side);
             for (int i = 0; i < resolved[side].Nodes.Count; i++) {
                 Link(resolved[side].Nodes[i, next], resolved[opposite].Nodes[i, next], side, opposite);
             }
@@ -227,7 +227,7 @@ namespace Dalronia.Formatting {
         /// Links node i of one side to node i of the next side, forming a turned corner.
         /// </summary>
         private void LinkCorner(Side side) {
-            Side next = SideHelper.Next(side);
+            Side next = DockingHelper.RotateClockwise(side);
             for (int i = 0; i < resolved[side].Nodes.Count; i++) {
                 Link(resolved[side].Nodes[i, next], resolved[next].Nodes[i, side], side, next);
             }
@@ -238,9 +238,9 @@ namespace Dalronia.Formatting {
         /// opposite side, and the outer lines turn the corner.
         /// </summary>
         private void LinkThree(Side side) {
-            Side next = SideHelper.Next(side);
-            Side opposite = SideHelper.Opposite(side);
-            Side previous = SideHelper.Opposite(next);
+            Side next = DockingHelper.RotateClockwise(side);
+            Side opposite = DockingHelper.Opposite(side);
+            Side previous = DockingHelper.Opposite(next);
             Side axis = next;
             Side cross = side;
             int count = resolved[side].Nodes.Count;
@@ -265,9 +265,9 @@ namespace Dalronia.Formatting {
         /// turns at its corner going round all four sides.
         /// </summary>
         private void LinkAll(Side side) {
-            Side next = SideHelper.Next(side);
-            Side opposite = SideHelper.Opposite(side);
-            Side previous = SideHelper.Opposite(next);
+            Side next = DockingHelper.RotateClockwise(side);
+            Side opposite = DockingHelper.Opposite(side);
+            Side previous = DockingHelper.Opposite(next);
             Side axis = next;
             Side cross = side;
             int count = resolved[side].Nodes.Count;
@@ -281,7 +281,7 @@ namespace Dalronia.Formatting {
                 // Each pass links the last node of one side to the last node of the next side,
                 // rotating round once.
                 for (int i = 0; i < 4; i++) {
-                    axis = SideHelper.Next(cross);
+                    axis = DockingHelper.RotateClockwise(cross);
                     Link(resolved[cross].Nodes.Last(axis), resolved[axis].Nodes.Last(cross), cross, axis);
                     cross = axis;
                 }
@@ -293,8 +293,8 @@ namespace Dalronia.Formatting {
         /// be walked from either end.
         /// </summary>
         private void Link(BorderDrawing.CornerNode first, BorderDrawing.CornerNode second, Side firstSide, Side secondSide) {
-            Side firstOpposite = SideHelper.Opposite(firstSide);
-            Side secondOpposite = SideHelper.Opposite(secondSide);
+            Side firstOpposite = DockingHelper.Opposite(firstSide);
+            Side secondOpposite = DockingHelper.Opposite(secondSide);
             first.Links[firstOpposite] = new BorderDrawing.NodeLink(second, secondSide, firstSide);
             second.Links[secondOpposite] = new BorderDrawing.NodeLink(first, firstSide, secondSide);
         }
@@ -368,8 +368,8 @@ namespace Dalronia.Formatting {
             BorderDrawing.CornerNode last = node;
             Vector2D firstOrigin = grid[startRow, startColumn].origin;
             Vector2D lastOrigin = grid[row, column].origin;
-            Side opposite = SideHelper.Opposite(side);
-            SideHelper.Opposite(along);
+            Side opposite = DockingHelper.Opposite(side);
+            DockingHelper.Opposite(along);
             bool firstDiffers = first.Links[opposite].LinkedNode != null && !first.Links[opposite].LinkedNode.color.Equals(first.color);
             bool lastDiffers = last.Links[side].LinkedNode != null && !last.Links[side].LinkedNode.color.Equals(last.color);
             // When a joined end meets a node of another colour, a filled outline is drawn so the

@@ -116,18 +116,18 @@ namespace Dalronia.Formatting {
 		protected LengthValue() {
 		}
 		public class MarginParser {
-			private readonly BorderSet<LengthBuilder> builders;
+			private readonly SideSet<LengthBuilder> builders;
 			private FormattingNode formattingNode;
 			private IXmlNode node;
-			public MarginParser(BorderSet<LengthBuilder> builders) {
+			public MarginParser(SideSet<LengthBuilder> builders) {
 				this.builders = builders;
 			}
-			public BorderSet<LengthBuilder> Builders { get { return this.builders; } }
+			public SideSet<LengthBuilder> Builders { get { return this.builders; } }
 			/// <summary>
 			/// Returns one LengthValue per logical side (over, under, begin, end). Over/under use
 			/// overUnderStackable and begin/end use beginEndStackable when the results are built.
 			/// </summary>
-			public BorderSet<LengthValue> Parse(IXmlNode node, FormattingNode formattingNode, WritingOrientation orientation, bool overUnderStackable, bool beginEndStackable, bool create) {
+			public SideSet<LengthValue> Parse(IXmlNode node, FormattingNode formattingNode, WritingOrientation orientation, bool overUnderStackable, bool beginEndStackable, bool create) {
 				// Bit 0x08 of Depth gates margin parsing. Without it no attributes are read. When
 				// create is false the builders are bypassed; when it is true they still run, so
 				// any settings already placed on them are consumed and reset.
@@ -135,7 +135,7 @@ namespace Dalronia.Formatting {
 					if (!create) {
 						return CreateDefault(overUnderStackable, orientation, beginEndStackable);
 					}
-					return BorderSet<LengthValue>.n1AC0(orientation, this.builders[orientation.Over].Create(overUnderStackable), this.builders[orientation.Under].Create(overUnderStackable),
+					return SideSet<LengthValue>.FromPairs(orientation, this.builders[orientation.Over].Create(overUnderStackable), this.builders[orientation.Under].Create(overUnderStackable),
 							this.builders[orientation.Begin].Create(beginEndStackable), this.builders[orientation.End].Create(beginEndStackable));
 				}
 				this.node = node;
@@ -257,7 +257,7 @@ namespace Dalronia.Formatting {
 				// helpers rely on these fields being set only during Parse.
 				this.node = null;
 				this.formattingNode = null;
-				return BorderSet<LengthValue>.n1AC0(orientation, this.builders[orientation.Over].Create(overUnderStackable), this.builders[orientation.Under].Create(overUnderStackable),
+				return SideSet<LengthValue>.FromPairs(orientation, this.builders[orientation.Over].Create(overUnderStackable), this.builders[orientation.Under].Create(overUnderStackable),
 						this.builders[orientation.Begin].Create(beginEndStackable), this.builders[orientation.End].Create(beginEndStackable));
 			}
 			/// <summary>
@@ -452,7 +452,7 @@ namespace Dalronia.Formatting {
 			/// Builds the per-side result without touching the builders. Stackable sides get empty
 			/// content, and fixed sides get zero marked auto.
 			/// </summary>
-			public BorderSet<LengthValue> CreateDefault(bool overUnderStackable, WritingOrientation orientation, bool beginEndStackable) {
+			public SideSet<LengthValue> CreateDefault(bool overUnderStackable, WritingOrientation orientation, bool beginEndStackable) {
 				LengthValue over, under, begin, end;
 				if (overUnderStackable) {
 					over = new StackableLength(FuzzyValue.Empty);
@@ -468,7 +468,7 @@ namespace Dalronia.Formatting {
 					begin = new FixedLength(0.0, false, true);
 					end = new FixedLength(0.0, false, true);
 				}
-				return BorderSet<LengthValue>.n1AC0(orientation, over, under, begin, end);
+				return SideSet<LengthValue>.FromPairs(orientation, over, under, begin, end);
 			}
 		}
 	}
@@ -646,12 +646,12 @@ namespace Dalronia.Formatting {
 		public class BorderParser {
 			private IXmlNode node;
 			private FormattingNode formattingNode;
-			private readonly BorderSet<Border2.BorderBuilder> builders;
-			public BorderParser(BorderSet<Border2.BorderBuilder> builders) {
+			private readonly SideSet<Border2.BorderBuilder> builders;
+			public BorderParser(SideSet<Border2.BorderBuilder> builders) {
 				this.builders = builders;
 			}
-			public BorderSet<Border2.BorderBuilder> Builders { get { return this.builders; } }
-			public ISideTable<Border2> Parse(IXmlNode node, FormattingNode formattingNode, bool create) {
+			public SideSet<Border2.BorderBuilder> Builders { get { return this.builders; } }
+			public SideMap<Border2> Parse(IXmlNode node, FormattingNode formattingNode, bool create) {
 				// Bit 0x10 of Depth gates border parsing, in the same way 0x08 does for margins.
 				if (node != null && node.Attributes != null && (node.Depth & 0x10) != 0)
 				{
@@ -719,11 +719,11 @@ namespace Dalronia.Formatting {
 					this.formattingNode = null;
 					// The result is always built in the order left, bottom, right, top, which
 					// matches this BorderSet constructor's parameter order.
-					return new BorderSet<Border2>(this.builders[Side.Left].Create(), this.builders[Side.Bottom].Create(), this.builders[Side.Right].Create(),
+					return new SideSet<Border2>(this.builders[Side.Left].Create(), this.builders[Side.Bottom].Create(), this.builders[Side.Right].Create(),
 							 this.builders[Side.Top].Create());
 				}
 				if (create) {
-					return new BorderSet<Border2>(this.builders[Side.Left].Create(), this.builders[Side.Bottom].Create(),
+					return new SideSet<Border2>(this.builders[Side.Left].Create(), this.builders[Side.Bottom].Create(),
 											this.builders[Side.Right].Create(), this.builders[Side.Top].Create());
 				}
 				// The shared empty table is returned and the builders are left untouched.

@@ -35,16 +35,16 @@ namespace Dalronia.Formatting
 		{
 			if ((primary != null) && (primary.Count > 0)) {
 				foreach (RuleSegment segment in primary) {
-					Vector2D from = origin + SideHelper.n2127(orientation.End, segment.start) + SideHelper.n2127(orientation.Over, segment.shift);
-					Vector2D to = from + SideHelper.n2127(orientation.End, segment.end - segment.start);
+					Vector2D from = origin + DockingHelper.GetOffset(orientation.End, segment.start) + DockingHelper.GetOffset(orientation.Over, segment.shift);
+					Vector2D to = from + DockingHelper.GetOffset(orientation.End, segment.end - segment.start);
 					BorderDrawing.DrawLine(graphics, segment.thickness, segment.color, segment.style, from, to, orientation);
 				}
 			}
 			
 			if ((secondary != null) && (secondary.Count > 0)) {
 				foreach (RuleSegment segment in secondary) {
-					Vector2D from = origin + SideHelper.n2127(orientation.End, segment.start) + SideHelper.n2127(orientation.Over, segment.shift);
-					Vector2D to = from + SideHelper.n2127(orientation.End, segment.end - segment.start);
+					Vector2D from = origin + DockingHelper.GetOffset(orientation.End, segment.start) + DockingHelper.GetOffset(orientation.Over, segment.shift);
+					Vector2D to = from + DockingHelper.GetOffset(orientation.End, segment.end - segment.start);
 					
 					BorderDrawing.DrawLine(graphics, segment.thickness, segment.color, segment.style, from, to, orientation);
 				}
@@ -52,8 +52,8 @@ namespace Dalronia.Formatting
 			
 			if ((tertiary != null) && (tertiary.Count > 0)) {
 				foreach (RuleSegment segment in tertiary) {
-					Vector2D from = origin + SideHelper.n2127(orientation.End, segment.start) + SideHelper.n2127(orientation.Over, segment.shift);
-					Vector2D to = from + SideHelper.n2127(orientation.End, segment.end - segment.start);
+					Vector2D from = origin + DockingHelper.GetOffset(orientation.End, segment.start) + DockingHelper.GetOffset(orientation.Over, segment.shift);
+					Vector2D to = from + DockingHelper.GetOffset(orientation.End, segment.end - segment.start);
 					
 					BorderDrawing.DrawLine(graphics, segment.thickness, segment.color, segment.style, from, to, orientation);
 				}

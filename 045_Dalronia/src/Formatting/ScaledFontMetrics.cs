@@ -147,7 +147,7 @@ namespace Dalronia.Formatting
 				{
 					// Over values are positive and Under values are negated, so descent comes out
 					// as a positive distance below the baseline.
-					IEdgeValues bounds = area.Metrics.n34CE;
+					BoundsBase bounds = area.Metrics.n34CE;
 					WritingOrientation orientation = area.Parent.Edges;
 					switch (kind)
 					{
@@ -200,7 +200,7 @@ namespace Dalronia.Formatting
 			{
 				get
 				{
-					IEdgeValues bounds = area.Metrics.n34CE;
+					BoundsBase bounds = area.Metrics.n34CE;
 					WritingOrientation orientation = area.Parent.Edges;
 					switch (kind)
 					{

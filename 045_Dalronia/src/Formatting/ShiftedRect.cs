@@ -5,12 +5,12 @@ namespace Dalronia.Formatting
 	/// <summary>
 	/// A read-only view whose edges are the base edges plus offsets. It never modifies baseEdges.
 	/// </summary>
-	internal class ShiftedRect : IEdgeValues, IReadOnlySideTable<double>
+	internal class ShiftedRect : BoundsBase, IIndexedValue<double>
 	{
-		internal IEdgeValues baseEdges;
+		internal BoundsBase baseEdges;
 		internal Thickness offsets;
 
-		public ShiftedRect(IEdgeValues baseEdges, Thickness offsets)
+		public ShiftedRect(BoundsBase baseEdges, Thickness offsets)
 		{
 			this.baseEdges = baseEdges;
 			this.offsets = offsets;
@@ -24,13 +24,13 @@ namespace Dalronia.Formatting
 		{
 			get
 			{
-				Side other = SideHelper.n2126(side);
-				return SideHelper.n2127(side, this.baseEdges[side] + factor * this.offsets[side]) +
-					SideHelper.n2127(other, this.baseEdges[other] + otherFactor * this.offsets[other]);
+				Side other = DockingHelper.RotateClockwise(side);
+				return DockingHelper.GetOffset(side, this.baseEdges[side] + factor * this.offsets[side]) +
+					DockingHelper.GetOffset(other, this.baseEdges[other] + otherFactor * this.offsets[other]);
 			}
 		}
 		/// <summary>Наборы отступов</summary>
-		public IEdgeValues BaseEdges
+		public BoundsBase BaseEdges
 		{
 			get
 			{
@@ -54,12 +54,12 @@ namespace Dalronia.Formatting
 			}
 		}
 
-		public double GetSize(Side side)
+		public double GetSpan(Side side)
 		{
-			return this.baseEdges.GetSize(side) + this.offsets.GetSpan(side);
+			return this.baseEdges.GetSpan(side) + this.offsets.GetSpan(side);
 		}
 
-		public BoundingRect GetRect(Vector2D origin, WritingOrientation flow)
+		public BoundingRect InflateRect(Vector2D origin, WritingOrientation flow)
 		{
 			// Every side grows outward from origin by its base edge plus its offset.
 			return new BoundingRect(
@@ -73,10 +73,10 @@ namespace Dalronia.Formatting
 		/// A snapshot copy. Later changes to the base edges or the offsets do not reach the
 		/// returned Thickness.
 		/// </summary>
-		public Thickness Flatten()
+		public Thickness Duplicate()
 		{
 			Thickness result = new Thickness();
-			foreach (Side side in SideHelper.Sides) result[side] = this[side];
+			foreach (Side side in DockingHelper.ClockwiseSides) result[side] = this[side];
 			return result;
 		}
 

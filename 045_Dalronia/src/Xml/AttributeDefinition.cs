@@ -45,7 +45,7 @@ namespace Dalronia.Xml
         {
             if (object.ReferenceEquals(other, null))
                 return false;
-            return localNameTag.Equals(other.localNameTag) && EqualityHelper.Equals(namespaceTag, other.namespaceTag);
+            return localNameTag.Equals(other.localNameTag) && CommonUtilities.Equals(namespaceTag, other.namespaceTag);
         }
 
         public override bool Equals(object obj)
@@ -55,7 +55,7 @@ namespace Dalronia.Xml
 
         public override int GetHashCode()
         {
-            return EqualityHelper.GetHashCode(namespaceTag) ^ localNameTag.GetHashCode();
+            return CommonUtilities.GetHashCode(namespaceTag) ^ localNameTag.GetHashCode();
         }
 
         public override string ToString()

@@ -45,7 +45,7 @@ namespace Dalronia.Xml
                 return false;
             // Two definitions are equal when their local names are equal and their namespaces
             // match; EqualityHelper is used for the namespace because it may be null.
-            return localNameTag.Equals(other.localNameTag) && EqualityHelper.Equals(namespaceTag, other.namespaceTag);
+            return localNameTag.Equals(other.localNameTag) && CommonUtilities.Equals(namespaceTag, other.namespaceTag);
         }
 
         public override bool Equals(object obj)
@@ -55,7 +55,7 @@ namespace Dalronia.Xml
 
         public override int GetHashCode()
         {
-            return EqualityHelper.GetHashCode(namespaceTag) ^ localNameTag.GetHashCode();
+            return CommonUtilities.GetHashCode(namespaceTag) ^ localNameTag.GetHashCode();
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace Dalronia.Xml
         /// </summary>
         public int HashKey
         {
-            get { return EqualityHelper.GetHashCode(namespaceTag) ^ localNameTag.GetHashCode(); }
+            get { return CommonUtilities.GetHashCode(namespaceTag) ^ localNameTag.GetHashCode(); }
         }
         public int LocalNameHash
         {
@@ -72,12 +72,12 @@ namespace Dalronia.Xml
 
         public static bool operator ==(ElementDefinition a, ElementDefinition b)
         {
-            return EqualityHelper.Equals(a, b);
+            return CommonUtilities.Equals(a, b);
         }
 
         public static bool operator !=(ElementDefinition a, ElementDefinition b)
         {
-            return !EqualityHelper.Equals(a, b);
+            return !CommonUtilities.Equals(a, b);
         }
 
         public override string ToString()

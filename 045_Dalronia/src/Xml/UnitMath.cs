@@ -230,7 +230,7 @@ namespace Dalronia.Xml
 			public override bool Equals(Dalronia.Xml.Css.Attributes.MeasureAttribute other)
 			{
 				UnaryFunctionAttribute a=other as UnaryFunctionAttribute;
-				return a!=null && EqualityHelper.Equals(name, a.name) && EqualityHelper.Equals(argument, a.argument);
+				return a!=null && CommonUtilities.Equals(name, a.name) && CommonUtilities.Equals(argument, a.argument);
 			}
 		}
 
@@ -285,7 +285,7 @@ namespace Dalronia.Xml
 			public override bool Equals(Dalronia.Xml.Css.Attributes.MeasureAttribute other)
 			{
 				BinaryFunctionAttribute a=other as BinaryFunctionAttribute;
-				return a!=null && EqualityHelper.Equals(name, a.name) && EqualityHelper.Equals(first, a.first) && EqualityHelper.Equals(second, a.second);
+				return a!=null && CommonUtilities.Equals(name, a.name) && CommonUtilities.Equals(first, a.first) && CommonUtilities.Equals(second, a.second);
 			}
 		}
 

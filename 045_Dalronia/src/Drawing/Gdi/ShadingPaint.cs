@@ -160,8 +160,8 @@ namespace Dalronia.Drawing.Gdi
                 var stops = colorSpace.MergeStops();
 
                 var path = new GraphicsPath();
-                var center = new Point2(end.X, end.Y);
-                var focus = matrix.Transform(new Point2(colorSpace.Start.X, colorSpace.Start.Y));
+                var center = new Vector2D(end.X, end.Y);
+                var focus = matrix.Transform(new Vector2D(colorSpace.Start.X, colorSpace.Start.Y));
 
                 // The circle is drawn in gradient space, then every point is transformed, so a
                 // non-uniform transform yields an ellipse.
@@ -171,7 +171,7 @@ namespace Dalronia.Drawing.Gdi
                 var pathData = path.PathData;
                 for (var i = 0; i < path.PathPoints.Length; i++)
                 {
-                    var point = new Point2(pathData.Points[i].X, pathData.Points[i].Y);
+                    var point = new Vector2D(pathData.Points[i].X, pathData.Points[i].Y);
 
                     point = matrix.Transform(point);
 
@@ -188,8 +188,8 @@ namespace Dalronia.Drawing.Gdi
             }
 
             {
-                var startPoint = matrix.Transform(new Point2(colorSpace.Start.X, colorSpace.Start.Y));
-                var endPoint = matrix.Transform(new Point2(colorSpace.End.X, colorSpace.End.Y));
+                var startPoint = matrix.Transform(new Vector2D(colorSpace.Start.X, colorSpace.Start.Y));
+                var endPoint = matrix.Transform(new Vector2D(colorSpace.End.X, colorSpace.End.Y));
 
                 var colorBlend = BuildBlend(colorSpace.MergeStops(), false);
 

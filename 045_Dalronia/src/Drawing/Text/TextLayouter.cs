@@ -359,7 +359,7 @@ namespace Dalronia.Drawing.Text
             bool shiftFirst = side == Side.Left;
             if (shiftFirst)
             {
-                Point2 shift = SideHelper.GetOffset(side, run.pendingOffset);
+                Vector2D shift = DockingHelper.GetOffset(side, run.pendingOffset);
                 transform = transform.Multiply(1d, 0d, 0d, 1d, shift.X, shift.Y);
             }
 
@@ -392,13 +392,13 @@ namespace Dalronia.Drawing.Text
 
             if (!shiftFirst)
             {
-                Point2 shift = SideHelper.GetOffset(side, run.pendingOffset);
+                Vector2D shift = DockingHelper.GetOffset(side, run.pendingOffset);
                 transform = transform.Multiply(1d, 0d, 0d, 1d, shift.X, shift.Y);
             }
 
             if (run.trailingOffset != 0d)
             {
-                Point2 trailing = SideHelper.GetOffset(side, run.trailingOffset);
+                Vector2D trailing = DockingHelper.GetOffset(side, run.trailingOffset);
                 transform = transform.Multiply(1d, 0d, 0d, 1d, trailing.X, trailing.Y);
             }
 

@@ -245,7 +245,7 @@ namespace Dalronia.Formatting.Contents
 		public Thickness ComputeEndDelta(Thickness offsets)
 		{
 			Thickness result = offsets.Clone();
-			foreach (Side r in SideHelper.Sides)
+			foreach (Side r in DockingHelper.ClockwiseSides)
 			{
 				result[r] -= endOffsets[r];
 			}

@@ -12,7 +12,7 @@ namespace Dalronia.Formatting.Contents
 	/// </summary>
 	internal class ContentRegion : ICloneable<ContentRegion>, System.ICloneable
 	{
-		public ContentRegion([Inject] Tag name, [Inject] Thickness offsets, SideMask dockingMode)
+		public ContentRegion([Inject] Tag name, [Inject] Thickness offsets, Anchor dockingMode)
 		{   
 			this.name = name;
 			this.offsets = offsets;
@@ -36,7 +36,7 @@ namespace Dalronia.Formatting.Contents
 		private readonly Tag name;
 		[Inject]
 		private readonly Thickness offsets;
-		private readonly SideMask dockingMode;
+		private readonly Anchor dockingMode;
 		private IXmlNode xmlSource;
 		[Children]
 		private Set<ContentRegion> alternatives;
@@ -51,13 +51,13 @@ namespace Dalronia.Formatting.Contents
 		public Thickness ComputeOffsets(Thickness bounds)
 		{
 			Thickness result = bounds.Clone();
-			foreach (Side r in SideHelper.Sides)
+			foreach (Side r in DockingHelper.ClockwiseSides)
 			{
 				// A side counts as the docking side when its value XOR 15 equals the docking mask.
 				if(((int)r ^ 15) != (int)dockingMode)
 					result[r] -= offsets[r];
 				else
-					result[r] = -offsets[r] - bounds[SideHelper.n1C95(r)];
+					result[r] = -offsets[r] - bounds[DockingHelper.Opposite(r)];
 				
 			}
 			return result;
@@ -82,7 +82,7 @@ namespace Dalronia.Formatting.Contents
 			get { return offsets; }
 		}
 
-		public SideMask DockingModeProperty
+		public Anchor DockingModeProperty
 		{
 			get { return dockingMode; }
 		}

@@ -1052,7 +1052,7 @@ namespace Dalronia.Formatting.Contents
             {
                 ActiveBox = CreateBoxFor(box, region);
                 var offsets = region.ComputeOffsets(box.Metrics.n58EB);
-                foreach (var side in SideHelper.Sides)
+                foreach (var side in DockingHelper.ClockwiseSides)
                 {
                     ActiveBox.Metrics[side] = offsets[side] - ((LengthValue)ActiveBox.Metrics.n5800[side]).Length
                                         - ActiveBox.Metrics.n5A05(side).Length - ActiveBox.Metrics.n7E36(side).Length;

@@ -975,7 +975,7 @@ namespace Dalronia.Formatting.Layout
 			}
 			// The stage's current span is already filled when splitting is not allowed, so the
 			// text measured so far is still kept.
-			if (!state.Parent.Stage.CanSplit) return false;
+			if (!state.Parent.Context.CanSplit) return false;
 			// The line is first broken at a hyphenation point, then at the last committed break.
 			// If neither works, the run is marked done and inactive.
 			if (TryFinishLine(state)) return true;
@@ -1088,22 +1088,22 @@ namespace Dalronia.Formatting.Layout
 		
 		internal protected FormatResult ComputeStep([Inject] LineBreakState state)
 		{
-			state.Parent.Stage.current.current = new QuadSpan();
+			state.Parent.Context.current.current = new QuadSpan();
 			if (state.Pending != null)
 			{
 				var pendingRange = new TextRange(state.WorkingPosition, state.Marker ?? state.WorkingPosition);
 				pendingRange.Metrics = new QuadSpan(state.Pending, false);
-				state.Parent.Stage.Begin(pendingRange, Edges.End);
-				state.Parent.Stage.Current.Prepend(state.Pending, false);
-				state.Parent.Stage.End(pendingRange);
+				state.Parent.Context.Begin(pendingRange, Edges.End);
+				state.Parent.Context.Current.Prepend(state.Pending, false);
+				state.Parent.Context.End(pendingRange);
 			}
 			if (state.current != null)
 			{
 				var currentRange = new TextRange(state.Marker ?? state.WorkingPosition, state.StartPosition.Clone());
 				currentRange.Metrics = new QuadSpan(state.current, false);
-				state.Parent.Stage.Begin(currentRange, Edges.End);
-				state.Parent.Stage.Current.Prepend(state.current, false);
-				state.Parent.Stage.End(currentRange);
+				state.Parent.Context.Begin(currentRange, Edges.End);
+				state.Parent.Context.Current.Prepend(state.current, false);
+				state.Parent.Context.End(currentRange);
 			}
 			var range = new TextRange(state.WorkingPosition, state.StartPosition.Clone());
 			range.Metrics = new QuadSpan();
@@ -1128,7 +1128,7 @@ namespace Dalronia.Formatting.Layout
 				(state.StartPosition.Entry.Flags & TextFlags.HardBreak) == 0
 				)
 			{
-				return FormatResult.Complete | FormatResult.Handled;
+				return FormatResult.Completed | FormatResult.Placed;
 			}
 			else
 			{
@@ -1136,9 +1136,9 @@ namespace Dalronia.Formatting.Layout
 					&&
 					(state.StartPosition.Entry.Flags & TextFlags.HardBreak) != 0)
 				{
-					state.Parent.Stage.ForcedBreak = true;
+					state.Parent.Context.ForcedBreak = true;
 				}
-				return FormatResult.Continue | FormatResult.Handled;
+				return FormatResult.None | FormatResult.Placed;
 			}
 		}
 		
@@ -1152,9 +1152,9 @@ namespace Dalronia.Formatting.Layout
 			if (state.current != null)
 			{
 				var range = new TextRange(state.Marker ?? state.WorkingPosition, state.StartPosition);
-				state.Parent.Stage.Begin(range, Edges.End);
-				state.Parent.Stage.Current.Prepend(state.current, false);
-				state.Parent.Stage.End(range);
+				state.Parent.Context.Begin(range, Edges.End);
+				state.Parent.Context.Current.Prepend(state.current, false);
+				state.Parent.Context.End(range);
 			}
 			state.current = null;
 		}

@@ -5,7 +5,7 @@ namespace Dalronia.Formatting.Layout {
 			// block is reported finished.
 			if (state.referenceMode != FormatOption.Format) {
 				start.RetreatTo(end);
-				return FormatResult.Finished;
+				return FormatResult.Completed;
 			}
 			StageTracker tracker = state.Context;
 			Area.AnchorInfo anchor = CreateOptions(state);
@@ -68,7 +68,7 @@ namespace Dalronia.Formatting.Layout {
 						Owner.SetProperty<bool>(PropertyKey.IsBreakable, true);
 					}
 				}
-				result = FormatResult.Finished | FormatResult.Placed;
+				result = FormatResult.Completed | FormatResult.Placed;
 			} else {
 				Thickness reference = Parent.Definition.breakable ? Parent.Metrics.edges.Clone() : anchor.Box.Metrics.edges.Clone();
 				anchor.Extent = GetLeadingSpace(state);
@@ -176,7 +176,7 @@ namespace Dalronia.Formatting.Layout {
 			Side side = state.Context.RootStage.side;
 			// The stage follows the root stage's side only when that side is neither End nor
 			// parallel to it; otherwise it uses End.
-			SplitStage stage = state.Context.Begin(this, Edges.End != side && SideHelper.AreParallel(Edges.End, side) == false ? side : Edges.End);
+			SplitStage stage = state.Context.Begin(this, Edges.End != side && DockingHelper.IsSameAxis(Edges.End, side) == false ? side : Edges.End);
 			PrepareFormat(state);
 			bool closed = state.Context.Closed;
 			SideMap<FuzzyNumber> limits = BorderLines;
@@ -184,7 +184,7 @@ namespace Dalronia.Formatting.Layout {
 			// Vertical alignment applies only when this side has a fixed limit, the stage runs
 			// along the End edge or a side parallel to it, and GetRoleFlag returns a role. The -1
 			// returned by the base class turns it off.
-			if (limits[side].IsNaN || (Edges.End != side && SideHelper.AreParallel(Edges.End, side) == false) || displayAlign == -1) {
+			if (limits[side].IsNaN || (Edges.End != side && DockingHelper.IsSameAxis(Edges.End, side) == false) || displayAlign == -1) {
 				limits = null;
 			}
 			if (limits != null) {
@@ -193,8 +193,8 @@ namespace Dalronia.Formatting.Layout {
 				state.Context.Closed = true;
 				stage.GetForWrite(side, true).Shift(0, false);
 				stage.GetForWrite(side, false).Shift(0, false);
-				stage.GetForWrite(SideHelper.Opposite(side), true).Shift(0, false);
-				stage.GetForWrite(SideHelper.Opposite(side), false).Shift(0, false);
+				stage.GetForWrite(DockingHelper.Opposite(side), true).Shift(0, false);
+				stage.GetForWrite(DockingHelper.Opposite(side), false).Shift(0, false);
 			}
 			FormatResult result = FormatContent(state, start, end);
 			HasTrailingSpace = start.IsEmpty;
@@ -394,7 +394,7 @@ namespace Dalronia.Formatting.Layout {
 					start.RetreatTo(initial);
 					ChildFrames.items.Clear();
 				}
-				result = FormatResult.Finished | FormatResult.Placed;
+				result = FormatResult.Completed | FormatResult.Placed;
 				for (int column = 0; column < measure.Spans.Count; column++) {
 					if (!start.IsBefore(end)) {
 						break;
@@ -544,7 +544,7 @@ namespace Dalronia.Formatting.Layout {
 						measure.Width = System.Math.Max(measure.Width, columnState.Context.RootStage.mergedValue[true, true].GetLength(-1));
 					}
 					// Finished content leaves the remaining columns empty.
-					if ((columnResult & FormatResult.Finished) != 0) {
+					if ((columnResult & FormatResult.Completed) != 0) {
 						break;
 					}
 				}

@@ -53,7 +53,7 @@ namespace Dalronia.Formatting.Layout
                         // Moving start to end marks the whole range as consumed, so the caller's
                         // loop ends.
                         start.RetreatTo(end);
-                        return FormatResult.Complete | FormatResult.Processed;
+                        return FormatResult.Completed | FormatResult.Placed;
                     }
                 }
                 else
@@ -63,9 +63,9 @@ namespace Dalronia.Formatting.Layout
                     if (Definition.Nested && state.Context.RootStage != null)
                     {
                         start.RetreatTo(end);
-                        return FormatResult.Complete | FormatResult.Processed;
+                        return FormatResult.Completed | FormatResult.Placed;
                     }
-                    ISideTable<FuzzyNumber> limits = BorderLines;
+                    SideMap<FuzzyNumber> limits = BorderLines;
                     if (!double.IsNaN(limits[Parent.Edges.End].Middle))
                     {
                         // If an End arc is present the fixed End size is pushed along End;
@@ -95,7 +95,7 @@ namespace Dalronia.Formatting.Layout
                     else
                     {
                         start.RetreatTo(end);
-                        return FormatResult.Complete | FormatResult.Processed;
+                        return FormatResult.Completed | FormatResult.Placed;
                     }
                 }
             }
@@ -108,7 +108,7 @@ namespace Dalronia.Formatting.Layout
                 // overridden by a fixed middle value or capped by the max limit.
                 var limits = BorderLines;
                 {
-                    foreach (var side in SideHelper.Sides)
+                    foreach (var side in DockingHelper.ClockwiseSides)
                     {
                         Metrics[side] = state.Current[side];
                     }
@@ -119,19 +119,19 @@ namespace Dalronia.Formatting.Layout
                     {
                         if (state.referenceMode != ElementKind.Default)
                         {
-                            state.Current.PushFlow(limits[edge].Middle - Metrics[SideHelper.Opposite(edge)], Edges.End);
+                            state.Current.PushFlow(limits[edge].Middle - Metrics[DockingHelper.Opposite(edge)], Edges.End);
                         }
                         // The End metric is stored relative to the opposite edge. For example, a
                         // limit of 100 with an opposite offset of 20 gives 80.
-                        Metrics[edge] = limits[edge].Middle - Metrics[SideHelper.Opposite(edge)];
+                        Metrics[edge] = limits[edge].Middle - Metrics[DockingHelper.Opposite(edge)];
                     }
                     else if (limits[edge].max < Metrics.edges.GetSpan(edge))
                     {
                         if (state.referenceMode != ElementKind.Default)
                         {
-                            state.Current.PushFlow(limits[edge].max - Metrics[SideHelper.Opposite(edge)], Edges.End);
+                            state.Current.PushFlow(limits[edge].max - Metrics[DockingHelper.Opposite(edge)], Edges.End);
                         }
-                        Metrics[edge] = limits[edge].max - Metrics[SideHelper.Opposite(edge)];
+                        Metrics[edge] = limits[edge].max - Metrics[DockingHelper.Opposite(edge)];
                     }
                 }
 
@@ -228,10 +228,10 @@ namespace Dalronia.Formatting.Layout
                                 state.Context.current.current.Prepend(Metrics.edges.GetSpan(state.Context.RootStage.side), false);
                                 if (state.Context.NeedsRelayout)
                                 {
-                                    return FormatResult.Incomplete | FormatResult.Processed;
+                                    return FormatResult.None | FormatResult.Placed;
                                 }
                             }
-                            return FormatResult.Complete | FormatResult.Processed;
+                            return FormatResult.Completed | FormatResult.Placed;
                         }
                     }
                 }
@@ -271,7 +271,7 @@ namespace Dalronia.Formatting.Layout
         /// parent. The minimum comes from standard measuring and the maximum from max-width
         /// measuring, raised to at least any existing End min.
         /// </summary>
-        private void ClampEdgeLimits(ISideTable<FuzzyNumber> limits)
+        private void ClampEdgeLimits(SideMap<FuzzyNumber> limits)
         {
             if (Definition.collapsible || Edges.Under != Parent.Edges.Under || Definition.Nested)
             {
@@ -301,13 +301,13 @@ namespace Dalronia.Formatting.Layout
         }
 
         [Dalronia.n1AAF.Inject]
-        internal BorderSet<bool> BreakFlags = new BorderSet<bool>();
+        internal SideSet<bool> BreakFlags = new SideSet<bool>();
 
         protected double LengthTolerance = -1f;
 
         protected internal Vector2D Origin = Vector2D.NaN;
 
-        private readonly BorderSet<BorderDrawing.BorderSegment> EmptyResult = new BorderSet<BorderDrawing.BorderSegment>();
+        private readonly SideSet<BorderDrawing.BorderSegment> EmptyResult = new SideSet<BorderDrawing.BorderSegment>();
 
         /// <summary>Clone method used when a new area must be created</summary>
         protected internal Area([Dalronia.n1AAF.Inject] Area src)
@@ -635,13 +635,13 @@ namespace Dalronia.Formatting.Layout
         }
 
         [Dalronia.n1AAF.Inject]
-        public virtual ISideTable<FuzzyNumber> BorderLines
+        public virtual SideMap<FuzzyNumber> BorderLines
         {
             get
             {
                 // Limits are created lazily with NaN min and max on every side, and stored so that
                 // later edits persist.
-                ISideTable<FuzzyNumber> limits = GetProperty(PropertyKey.Dimensions, null);
+                SideMap<FuzzyNumber> limits = GetProperty(PropertyKey.Dimensions, null);
                 if (limits == null)
                 {
                     this.SetProperty(PropertyKey.Dimensions, limits = CreateEdgeStates());
@@ -654,9 +654,9 @@ namespace Dalronia.Formatting.Layout
             }
         }
 
-        public virtual ISideTable<FuzzyNumber> CreateEdgeStates()
+        public virtual SideMap<FuzzyNumber> CreateEdgeStates()
         {
-            return new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
+            return new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
         }
 
         public virtual Nullable<Vector2D> ExplicitAnchor
@@ -739,7 +739,7 @@ namespace Dalronia.Formatting.Layout
                     break;
                 case ElementKind.Row:
                     Shift = position;
-                    Metrics[SideHelper.Opposite(side)] = start;
+                    Metrics[DockingHelper.Opposite(side)] = start;
                     Metrics[side] = end;
                     {
                         double offset = 0f;
@@ -817,7 +817,7 @@ namespace Dalronia.Formatting.Layout
                     /// entangle common origin width and height from context defaults
                     if (Edges.Under == side || Parent.Definition.type == ElementKind.Row)
                     {
-                        Metrics[SideHelper.Opposite(side)] = start;
+                        Metrics[DockingHelper.Opposite(side)] = start;
                         Metrics[side] = end;
                     }
 
@@ -825,13 +825,13 @@ namespace Dalronia.Formatting.Layout
                     // offset.
                     if (Edges.Under != side)
                     {
-                        Shift += Metrics[SideHelper.Opposite(side)];
+                        Shift += Metrics[DockingHelper.Opposite(side)];
                     }
                     break;
                 case ElementKind.FieldEnd:
                     Shift = position;
                     /// entangle common origin width and height from context defaults
-                    Metrics[SideHelper.Opposite(side)] = start;
+                    Metrics[DockingHelper.Opposite(side)] = start;
                     Metrics[side] = end;
 
                     /// update child area positions
@@ -849,7 +849,7 @@ namespace Dalronia.Formatting.Layout
                     /// do not pass the scroll position to children
                     Shift = position;
                     /// entangle common origin width and height from context defaults
-                    Metrics[SideHelper.Opposite(side)] = start;
+                    Metrics[DockingHelper.Opposite(side)] = start;
                     Metrics[side] = end;
                     break;
             }

@@ -153,7 +153,7 @@ namespace Dalronia.Formatting.Layout
 		/// period 3.5/3 of the tile. Round was already handled by resizing the tile.
 		/// </summary>
 		private void AlignAxis(FillStyle position, Thickness first, Thickness second, Side side) {
-			Side otherPoints = SideHelper.Opposite(side);
+			Side otherPoints = DockingHelper.Opposite(side);
 			switch (position) {
 				case FillStyle.NoRepeat:
 					first[side] = Math.Min(second[side], first[side]);
@@ -436,11 +436,11 @@ namespace Dalronia.Formatting.Layout
 		{
 			// With UsesEdgeCenters set, the End and Under borders are built against the opposite
 			// side.
-			BorderSet<BorderDrawing.BorderSegment> borders = new BorderSet<BorderDrawing.BorderSegment>();
-			foreach (Side side in SideHelper.Sides) {
+			SideSet<BorderDrawing.BorderSegment> borders = new SideSet<BorderDrawing.BorderSegment>();
+			foreach (Side side in DockingHelper.ClockwiseSides) {
 				if (!Border.IsNullOrEmpty(Metrics.GetBorder(side))) {
 					if (side == Edges.End || side == Edges.Under)
-						borders[side] = new BorderDrawing.BorderSegment(Metrics.GetBorder(side), 0, UsesEdgeCenters ? SideHelper.Opposite(side) : side, Edges, side);
+						borders[side] = new BorderDrawing.BorderSegment(Metrics.GetBorder(side), 0, UsesEdgeCenters ? DockingHelper.Opposite(side) : side, Edges, side);
 					else
 						borders[side] = new BorderDrawing.BorderSegment(Metrics.GetBorder(side), 0, side, Edges, side);
 				}
@@ -450,16 +450,16 @@ namespace Dalronia.Formatting.Layout
 
 			EdgeResolver[,] resolvers = new EdgeResolver[2, 2];
 
-			foreach (Side c1 in SideHelper.Sides) {
+			foreach (Side c1 in DockingHelper.ClockwiseSides) {
 				Side c2 = Edges.NextSide(c1);
 				// The corner point lies halfway through each border's offset, which is the border
 				// centre line, so adjoining segments meet in the middle.
 				Vector2D ps = position
-				           + SideHelper.ToVector(c1, second.baseEdges[c1] + 0.5 * second.offsets[c1])
-				           + SideHelper.ToVector(c2, second.baseEdges[c2] + 0.5 * second.offsets[c2]);
-				BorderSet<BorderDrawing.BorderSegment> ds = new BorderSet<BorderDrawing.BorderSegment>();
-				ds[SideHelper.Opposite(c1)] = borders[c2];
-				ds[SideHelper.Opposite(c2)] = borders[c1];
+				           + DockingHelper.GetOffset(c1, second.baseEdges[c1] + 0.5 * second.offsets[c1])
+				           + DockingHelper.GetOffset(c2, second.baseEdges[c2] + 0.5 * second.offsets[c2]);
+				SideSet<BorderDrawing.BorderSegment> ds = new SideSet<BorderDrawing.BorderSegment>();
+				ds[DockingHelper.Opposite(c1)] = borders[c2];
+				ds[DockingHelper.Opposite(c2)] = borders[c1];
 
 				// The resolver grid is indexed by corner: [0,0] Over, [0,1] End, [1,0] Begin,
 				// [1,1] Under. Any other side is rejected.
@@ -489,10 +489,10 @@ namespace Dalronia.Formatting.Layout
 			Vector2D result = position;
 			if (Definition.collapsible)
 			{
-				result += SideHelper.ToVector(current.End, Shift + ExtraSpace - Parent.Metrics[parentEdges.Begin]);
+				result += DockingHelper.GetOffset(current.End, Shift + ExtraSpace - Parent.Metrics[parentEdges.Begin]);
 				var lw = CurrentLayout;
 				if (lw != null) {
-					result += SideHelper.ToVector(current.Over, lw.Offset);
+					result += DockingHelper.GetOffset(current.Over, lw.Offset);
 				}
 			}
 			if (Definition.Transparent) {
@@ -503,7 +503,7 @@ namespace Dalronia.Formatting.Layout
 			}
 			if (Definition.breakable)
 			{
-				result += SideHelper.ToVector(current.Under, this.Shift + ExtraSpace - Parent.Metrics[parentEdges.Over]);
+				result += DockingHelper.GetOffset(current.Under, this.Shift + ExtraSpace - Parent.Metrics[parentEdges.Over]);
 			}
 			return result;
 		}
@@ -692,11 +692,11 @@ namespace Dalronia.Formatting.Layout
 					index--;
 				if (index >= 0) {
 					Area previous = siblings.items[index];
-					return previous.Origin + SideHelper.ToVector(previous.Edges.End, previous.Metrics[previous.Edges.End]) + SideHelper.ToVector(container.Edges.Over, container.Metrics[container.Edges.Over]);
+					return previous.Origin + DockingHelper.GetOffset(previous.Edges.End, previous.Metrics[previous.Edges.End]) + DockingHelper.GetOffset(container.Edges.Over, container.Metrics[container.Edges.Over]);
 				}
 				area = area.Parent;
 			}
-			return area.Origin + SideHelper.ToVector(area.Edges.Begin, area.Metrics[area.Edges.Begin]) + SideHelper.ToVector(container.Edges.Over, container.Metrics[container.Edges.Over]);
+			return area.Origin + DockingHelper.GetOffset(area.Edges.Begin, area.Metrics[area.Edges.Begin]) + DockingHelper.GetOffset(container.Edges.Over, container.Metrics[container.Edges.Over]);
 		}
 
 		/// <summary>
@@ -705,7 +705,7 @@ namespace Dalronia.Formatting.Layout
 		/// </summary>
 		private void EnsureGridBounds(SideMap<FuzzyNumber> sizes, CellState state) {
 			if (Definition.Nested) {
-				SideMap<FuzzyNumber> bounds = new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
+				SideMap<FuzzyNumber> bounds = new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
 				var pos = CreateSizer(bounds);
 				ComputeSizes(pos, bounds);
 				if (double.IsNaN(sizes[Edges.Left].Middle)) {

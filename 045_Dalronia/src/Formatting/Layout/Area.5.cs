@@ -778,7 +778,7 @@ namespace Dalronia.Formatting.Layout
             {
                 return FormatResult.Completed | FormatResult.Placed;
             }
-            return FormatResult.Continued | FormatResult.Placed;
+            return FormatResult.None | FormatResult.Placed;
         }
         public virtual FormatResult ApplyFormatAction([Dalronia.n1AAF.InjectAttribute] CellState context, [Dalronia.n1AAF.InjectAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition start, [Dalronia.n1AAF.ChildrenAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition end)
         {
@@ -816,7 +816,7 @@ namespace Dalronia.Formatting.Layout
             }
             if (!Context.IsSecondPass)
             {
-                renderer.Render(Output.Dest, Origin + SideHelper.ToVector(Edges.Begin, Metrics[Edges.Begin]), Edges);
+                renderer.Render(Output.Dest, Origin + DockingHelper.GetOffset(Edges.Begin, Metrics[Edges.Begin]), Edges);
             }
         }
         [Dalronia.n1AAF.InjectAttribute]

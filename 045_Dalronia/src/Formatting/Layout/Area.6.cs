@@ -72,7 +72,7 @@ namespace Dalronia.Formatting.Layout
 			return new SplitOptions ( ) ;
 		}
 
-		public virtual FormatResult LayoutLines ( [ Inject ] LayoutContext context, [ Inject ] LineContentPosition start, [ Children ] LineContentPosition end )
+		public virtual FormatResult LayoutLines ( [ Inject ] CellState context, [ Inject ] LineContentPosition start, [ Children ] LineContentPosition end )
 		{
 			SplitOptions options = SplitInfo ;
 			// Records the last split point that exists before any line is added. ApplySplitMarks
@@ -88,11 +88,11 @@ namespace Dalronia.Formatting.Layout
 					var line = Content.Context.ResolveBox ( null, this, context, start, ElementKind.Root2 ) ;
 					var lineContext = context.Clone ( false ) ;
 					var result = line.Render ( lineContext, start, end ) ;
-					if ( ( result & FormatResult.n78C9 ) != 0 && context.referenceMode == 0 )
+					if ( ( result & FormatResult.Placed ) != 0 && context.referenceMode == 0 )
 					{
 						ChildFrames.Add ( line ) ;
 					}
-					if ( ( result & FormatResult.n7E13 ) != 0 )
+					if ( ( result & FormatResult.Relayout ) != 0 )
 					{
 						lineCount ++ ;
 						// Stops once enough lines exist to satisfy both widow and orphan limits,
@@ -100,14 +100,14 @@ namespace Dalronia.Formatting.Layout
 						// it returns after the 3rd line.
 						if ( options.TrailingLines + options.LeadingLines - 2 < lineCount || !start.IsBefore ( end ) )
 						{
-							return result | FormatResult.n78C9 ;
+							return result | FormatResult.Placed ;
 						}
 					}
 					// A line that reports this flag ends the paragraph at once, and the remaining
 					// content is left for the next pass.
-					if ( ( result & FormatResult.n2687 ) != 0 )
+					if ( ( result & FormatResult.ForcedBreak ) != 0 )
 					{
-						return result | FormatResult.n78C9 ;
+						return result | FormatResult.Placed ;
 					}
 				}
 				while ( start.IsBefore ( end ) ) ;
@@ -121,10 +121,10 @@ namespace Dalronia.Formatting.Layout
 					start.RetreatTo ( end ) ;
 				}
 			}
-			return FormatResult.n1A4E | FormatResult.n78C9 ;
+			return FormatResult.Completed | FormatResult.Placed ;
 		}
 
-		protected bool ApplySplitMarks ( [ Inject ] SplitStage paragraphStage, [ Inject ] LayoutContext context )
+		protected bool ApplySplitMarks ( [ Inject ] SplitStage paragraphStage, [ Inject ] CellState context )
 		{
 			if ( Definition.type != ElementKind.Frame )
 			{
@@ -158,7 +158,7 @@ namespace Dalronia.Formatting.Layout
 
 		public StageState AlignmentInfo { get { return GetProperty<StageState> ( PropertyKey.Alignment, default(StageState) ) ; } set { SetProperty ( PropertyKey.Alignment, value ) ; } }
 
-		protected virtual StageState CreateAlignmentInfo ( LayoutContext context )
+		protected virtual StageState CreateAlignmentInfo ( CellState context )
 		{
 			throw new InvalidOperationException ( ) ;
 		}
@@ -182,7 +182,7 @@ namespace Dalronia.Formatting.Layout
 			return GetParent ( ElementKind.Root2 ) ;
 		}
 
-		protected virtual FormatResult ArrangeAligned ( LayoutContext context, LeafPosition start, LeafPosition end )
+		protected virtual FormatResult ArrangeAligned ( CellState context, LeafPosition start, LeafPosition end )
 		{
 			if ( start.IsBefore ( end ) )
 			{
@@ -229,17 +229,17 @@ namespace Dalronia.Formatting.Layout
 				// A pending relayout is reported with the n7E13 flag instead of plain completion.
 				if ( context.Context.NeedsRelayout )
 				{
-					return FormatResult.n7E13 | FormatResult.n78C9 ;
+					return FormatResult.Relayout | FormatResult.Placed ;
 				}
-				return FormatResult.n1A4E | FormatResult.n78C9 ;
+				return FormatResult.Completed | FormatResult.Placed ;
 			}
 			else
 			{
-				return FormatResult.n1A4E ;
+				return FormatResult.Completed ;
 			}
 		}
 
-		protected virtual void AlignContent ( LayoutContext context )
+		protected virtual void AlignContent ( CellState context )
 		{
 			double offset ;
 			switch ( AlignmentInfo.Alignment )
@@ -270,7 +270,7 @@ namespace Dalronia.Formatting.Layout
 			while ( stage.parent != null && stage.isFinalized )
 			{
 				stage.mergedValue = new EdgeSize ( stage.current, !( stage.side == stage.parent.side ) ) ;
-				stage.mergedValue.Append ( stage.Get ( SideHelper.n1C95 ( stage.parent.side ), false ), true ) ;
+				stage.mergedValue.Append ( stage.Get ( DockingHelper.Opposite ( stage.parent.side ), false ), true ) ;
 				stage.mergedValue.Prepend ( stage.Get ( stage.parent.side, false ), false ) ;
 				var total = new EdgeSize ( stage.leadingValue, false ) ;
 				total.Prepend ( stage.mergedValue, false ) ;
@@ -327,7 +327,7 @@ namespace Dalronia.Formatting.Layout
 					if ( ChildFrames.Count == 1 && ChildFrames [ 0 ].Definition.type == 0 && ChildFrames [ 0 ].Leader.ToString ( ).Length == 1 )
 					{
 						char symbol = ChildFrames [ 0 ].Leader.ToString ( ) [ 0 ] ;
-						LayoutLength location = Origin + SideHelper.n2127 ( Edges.Begin, Metrics [ Edges.Begin ] - ( position - start ) ) ;
+						LayoutLength location = Origin + DockingHelper.GetOffset ( Edges.Begin, Metrics [ Edges.Begin ] - ( position - start ) ) ;
 						var text = new System.Text.StringBuilder ( ) ;
 						for ( ; position + step - start < Metrics.edges.n1AB2 ( Edges.End ) ; position += step )
 						{
@@ -374,10 +374,10 @@ namespace Dalronia.Formatting.Layout
 				// sharing one border segment.
 				var rule = new EdgeResolver [ 1, 2 ] ;
 				var segment = new BorderDrawing.BorderSegment ( new Border ( info.Height4, info.Color, info.Fill, false ), 0.0d, Edges.Over, Edges, Edges.Over ) ;
-				var ruleStart = Origin + SideHelper.n2127 ( Edges.Begin, Metrics [ Edges.Begin ] ) ;
-				rule [ 0, 0 ] = new EdgeResolver ( ruleStart, BorderSet<BorderDrawing.BorderSegment>.n1AC0 ( Edges, null, null, null, segment ) ) ;
-				var ruleEnd = Origin + SideHelper.n2127 ( Edges.End, Metrics [ Edges.End ] ) ;
-				rule [ 0, 1 ] = new EdgeResolver ( ruleEnd, BorderSet<BorderDrawing.BorderSegment>.n1AC0 ( Edges, null, null, segment, null ) ) ;
+				var ruleStart = Origin + DockingHelper.GetOffset ( Edges.Begin, Metrics [ Edges.Begin ] ) ;
+				rule [ 0, 0 ] = new EdgeResolver ( ruleStart, SideSet<BorderDrawing.BorderSegment>.FromPairs ( Edges, null, null, null, segment ) ) ;
+				var ruleEnd = Origin + DockingHelper.GetOffset ( Edges.End, Metrics [ Edges.End ] ) ;
+				rule [ 0, 1 ] = new EdgeResolver ( ruleEnd, SideSet<BorderDrawing.BorderSegment>.FromPairs ( Edges, null, null, segment, null ) ) ;
 				EdgeResolver.ResolveGrid ( rule, Edges, Output.Dest ) ;
 				break ;
 			}
@@ -432,7 +432,7 @@ namespace Dalronia.Formatting.Layout
 			var rowCount = table.HeadRows + grid.ColumnCount + table.FootRows ;
 			var points = new EdgeResolver [ rowCount + 1, table.ColumnCount + 1 ] ;
 			var axis = Axis.Create ( 0, Edges.Mode ) ;
-			var topLeft = origin + SideHelper.n2127 ( axis.Begin, Metrics.Edges [ Edges.Begin ] ) + SideHelper.n2127 ( axis.Over, Metrics.Edges [ Edges.Over ] ) + SideHelper.n2127 ( axis.Over, CellGrid.Left ) ;
+			var topLeft = origin + DockingHelper.GetOffset ( axis.Begin, Metrics.Edges [ Edges.Begin ] ) + DockingHelper.GetOffset ( axis.Over, Metrics.Edges [ Edges.Over ] ) + DockingHelper.GetOffset ( axis.Over, CellGrid.Left ) ;
 			var columnCount = table.ColumnCount ;
 			// sourceRows maps each segment row to its row index in the whole table. Head and foot
 			// rows are repeated on every segment.

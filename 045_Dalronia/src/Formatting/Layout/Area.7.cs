@@ -82,10 +82,10 @@ namespace Dalronia.Formatting.Layout {
                 // that do not touch it. Corner [0,1] is placed at the top of topLeft and the end
                 // of bottomRight, and corner [1,0] mirrors that. A null segment means no line runs
                 // along that side.
-                corners[0, 0] = new EdgeResolver(topLeft, BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, null, startSegment, null, topSegment));
-                corners[0, 1] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Over, bottomRight, Edges.End), BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, null, endSegment, topSegment, null));
-                corners[1, 0] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Begin, bottomRight, Edges.Under), BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, startSegment, null, null, bottomSegment));
-                corners[1, 1] = new EdgeResolver(bottomRight, BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, endSegment, null, bottomSegment, null));
+                corners[0, 0] = new EdgeResolver(topLeft, SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, null, startSegment, null, topSegment));
+                corners[0, 1] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Over, bottomRight, Edges.End), SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, null, endSegment, topSegment, null));
+                corners[1, 0] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Begin, bottomRight, Edges.Under), SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, startSegment, null, null, bottomSegment));
+                corners[1, 1] = new EdgeResolver(bottomRight, SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, endSegment, null, bottomSegment, null));
                 EdgeResolver.ResolveGrid(corners, Edges, Output.Dest);
             } else {
                 // For a multi-row cell, the first and last rows may fall on different pages or be
@@ -129,12 +129,12 @@ namespace Dalronia.Formatting.Layout {
                         bottomRight.Move(Edges.Begin, endBorder.Length / 2);
                         endSegment = new BorderDrawing.BorderSegment(endBorder, 0, Edges.End, Edges, Edges.End);
                     }
-                    spanCorners[0, 0] = new EdgeResolver(topLeft, BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, null, startSegment, null, topSegment));
-                    spanCorners[0, 1] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Over, bottomRight, Edges.End), BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, null, endSegment, topSegment, null));
+                    spanCorners[0, 0] = new EdgeResolver(topLeft, SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, null, startSegment, null, topSegment));
+                    spanCorners[0, 1] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Over, bottomRight, Edges.End), SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, null, endSegment, topSegment, null));
                     // The upper part's lower corners carry no bottom segment, so the cell's bottom
                     // line is drawn only by the lower part.
-                    spanCorners[1, 0] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Begin, bottomRight, Edges.Under), BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, startSegment, null, null, null));
-                    spanCorners[1, 1] = new EdgeResolver(bottomRight, BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, endSegment, null, null, null));
+                    spanCorners[1, 0] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Begin, bottomRight, Edges.Under), SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, startSegment, null, null, null));
+                    spanCorners[1, 1] = new EdgeResolver(bottomRight, SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, endSegment, null, null, null));
                     EdgeResolver.ResolveGrid(spanCorners, Edges, Output.Dest);
                 }
                 // The lower part is tested with the flag of the span's last row, not the first.
@@ -184,10 +184,10 @@ namespace Dalronia.Formatting.Layout {
                     }
                     // The lower part's upper corners carry no top segment, because the upper part
                     // already drew the top line.
-                    spanCorners[0, 0] = new EdgeResolver(topLeft, BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, null, startSegment, null, null));
-                    spanCorners[0, 1] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Over, bottomRight, Edges.End), BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, null, endSegment, null, null));
-                    spanCorners[1, 0] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Begin, bottomRight, Edges.Under), BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, startSegment, null, null, bottomSegment));
-                    spanCorners[1, 1] = new EdgeResolver(bottomRight, BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, endSegment, null, bottomSegment, null));
+                    spanCorners[0, 0] = new EdgeResolver(topLeft, SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, null, startSegment, null, null));
+                    spanCorners[0, 1] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Over, bottomRight, Edges.End), SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, null, endSegment, null, null));
+                    spanCorners[1, 0] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Begin, bottomRight, Edges.Under), SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, startSegment, null, null, bottomSegment));
+                    spanCorners[1, 1] = new EdgeResolver(bottomRight, SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, endSegment, null, bottomSegment, null));
                     EdgeResolver.ResolveGrid(spanCorners, Edges, Output.Dest);
                 }
             }
@@ -246,10 +246,10 @@ namespace Dalronia.Formatting.Layout {
                 bottomRight.Move(Edges.Begin, endBorder.Length / 2);
                 endSegment = new BorderDrawing.BorderSegment(endBorder, 0, Edges.End, Edges, Edges.End);
             }
-            spanCorners[0, 0] = new EdgeResolver(topLeft, BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, null, startSegment, null, topSegment));
-            spanCorners[0, 1] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Over, bottomRight, Edges.End), BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, null, endSegment, topSegment, null));
-            spanCorners[1, 0] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Begin, bottomRight, Edges.Under), BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, startSegment, null, null, bottomSegment));
-            spanCorners[1, 1] = new EdgeResolver(bottomRight, BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, endSegment, null, bottomSegment, null));
+            spanCorners[0, 0] = new EdgeResolver(topLeft, SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, null, startSegment, null, topSegment));
+            spanCorners[0, 1] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Over, bottomRight, Edges.End), SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, null, endSegment, topSegment, null));
+            spanCorners[1, 0] = new EdgeResolver(Vector2D.Combine(topLeft, Edges.Begin, bottomRight, Edges.Under), SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, startSegment, null, null, bottomSegment));
+            spanCorners[1, 1] = new EdgeResolver(bottomRight, SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, endSegment, null, bottomSegment, null));
             EdgeResolver.ResolveGrid(spanCorners, Edges, Output.Dest);
         }
 
@@ -259,7 +259,7 @@ namespace Dalronia.Formatting.Layout {
         /// selects EndBorder. Any other kind, or a null choice, leaves no cross segment. It returns
         /// EmptyResult only when all four segments are absent.
         /// </summary>
-        private BorderSet<BorderDrawing.BorderSegment> BuildSideBorderLayout(BorderDrawing.BorderSegment beforeCross, BorderDrawing.BorderSegment beforeMain, Bounds afterMain, Bounds afterCross, int kind) {
+        private SideSet<BorderDrawing.BorderSegment> BuildSideBorderLayout(BorderDrawing.BorderSegment beforeCross, BorderDrawing.BorderSegment beforeMain, Bounds afterMain, Bounds afterCross, int kind) {
             BorderDrawing.BorderSegment crossSegment = null;
             if(afterCross != null)
                 switch(kind) {
@@ -285,7 +285,7 @@ namespace Dalronia.Formatting.Layout {
             if(afterMain != null && afterMain.Border != null)
                 mainSegment = new BorderDrawing.BorderSegment(afterMain.Border, 0, afterMain.Side, Edges, afterMain.Side);
             if(beforeCross != null || mainSegment != null || crossSegment != null || beforeMain != null)
-                return BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, beforeMain, mainSegment, beforeCross, crossSegment);
+                return SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, beforeMain, mainSegment, beforeCross, crossSegment);
             else
                 return EmptyResult;
         }
@@ -294,7 +294,7 @@ namespace Dalronia.Formatting.Layout {
         /// Same as BuildSideBorderLayout, except the cross segment is always created with offset 0
         /// instead of half its length.
         /// </summary>
-        private BorderSet<BorderDrawing.BorderSegment> BuildSideBorderLayoutNoOffset(BorderDrawing.BorderSegment beforeCross, BorderDrawing.BorderSegment beforeMain, Bounds afterMain, Bounds afterCross, int kind) {
+        private SideSet<BorderDrawing.BorderSegment> BuildSideBorderLayoutNoOffset(BorderDrawing.BorderSegment beforeCross, BorderDrawing.BorderSegment beforeMain, Bounds afterMain, Bounds afterCross, int kind) {
             BorderDrawing.BorderSegment crossSegment = null;
             if(afterCross != null)
                 switch(kind) {
@@ -315,7 +315,7 @@ namespace Dalronia.Formatting.Layout {
             if(afterMain != null && afterMain.Border != null)
                 mainSegment = new BorderDrawing.BorderSegment(afterMain.Border, 0, afterMain.Side, Edges, afterMain.Side);
             if(beforeCross != null || mainSegment != null || crossSegment != null || beforeMain != null)
-                return BorderSet<BorderDrawing.BorderSegment>.n1AC0(Edges, beforeMain, mainSegment, beforeCross, crossSegment);
+                return SideSet<BorderDrawing.BorderSegment>.FromPairs(Edges, beforeMain, mainSegment, beforeCross, crossSegment);
             else
                 return EmptyResult;
         }

@@ -13,7 +13,7 @@ namespace Dalronia.Formatting.Layout
 		/// baselines, fixes each row height and, when breaks are allowed, records the split points
 		/// between rows and inside rows with the tracker.
 		/// </summary>
-		public FormatResult ArrangeCells([Dalronia.n1AAF.Inject] LayoutContext context, TablePosition startPosition, TablePosition endPosition)
+		public FormatResult ArrangeCells([Dalronia.n1AAF.Inject] CellState context, TablePosition startPosition, TablePosition endPosition)
 		{
 			int firstRow = startPosition.RowIndex;
 			int lastRow = startPosition.RowIndex;
@@ -31,7 +31,7 @@ namespace Dalronia.Formatting.Layout
 			DynamicArray2D<GridCell<CellPlacement>> cells = new DynamicArray2D<GridCell<CellPlacement>>(startPosition.RowsVisited, cols, false);
 
 			int headRows = startPosition.Table.HeadRows;
-			LayoutContext childParentBlock;
+			CellState childParentBlock;
 			double childLeft, childWidth, collapsedBottomWidth, leftInset, rightInset;
 			Border borderLeft, xborderLeft, xborderLeft2, borderRight, xborderRight;
 			double borderLeftLength, borderRightLength, extraAboveLength, extraBelowLength;
@@ -245,23 +245,23 @@ namespace Dalronia.Formatting.Layout
 				}
 				// The extent is cloned before being changed so the context it was copied from
 				// keeps its own extent.
-				childParentBlock.Extent = childParentBlock.Extent.Clone();
-				childParentBlock.Extent[Edges.Begin] -= childLeft;
+				childParentBlock.Current = childParentBlock.Current.Clone();
+				childParentBlock.Current[Edges.Begin] -= childLeft;
 				// Extents are relative to the cell: Begin is moved left by childLeft, and End is
 				// set so that End minus Begin equals childWidth.
-				childParentBlock.Extent[Edges.End] = childWidth - childParentBlock.Extent[Edges.Begin];
+				childParentBlock.Current[Edges.End] = childWidth - childParentBlock.Current[Edges.Begin];
 
-				childParentBlock.Reference = childParentBlock.Extent.Clone();
-				childParentBlock.Limits = childParentBlock.Extent.Clone();
+				childParentBlock.Reference = childParentBlock.Current.Clone();
+				childParentBlock.Limit = childParentBlock.Current.Clone();
 
 				double childMaxHeight = Double.PositiveInfinity;
 				// An open tracker limits each cell to its tolerance. A closed tracker lets the
 				// cell grow without bound.
-				if (!context.Tracker.Closed)
+				if (!context.Context.Closed)
 				{
-					childMaxHeight = context.Tracker.Tolerance;
+					childMaxHeight = context.Context.Tolerance;
 				}
-				childParentBlock.Tracker = new StageTracker(childMaxHeight, false);
+				childParentBlock.Context = new StageTracker(childMaxHeight, false);
 
 				var childStart = cell.Position2;
 				var childEnd = cell.ContextPosition;
@@ -319,16 +319,16 @@ namespace Dalronia.Formatting.Layout
 					}
 				// Limits are reduced by the vertical border space only while ApplyFormat runs.
 				// They are restored before Render, so rendering sees the full cell box.
-				childParentBlock.Limits[Edges.After] -= childWidth;
-				childParentBlock.Limits[Edges.Before] -= childLeft;
+				childParentBlock.Limit[Edges.After] -= childWidth;
+				childParentBlock.Limit[Edges.Before] -= childLeft;
 
 				child = childStart.ApplyFormat(this, childParentBlock);
 
-				child.SetProperty(PropertyKey.Margin, childParentBlock.Tracker);
+				child.SetProperty(PropertyKey.Margin, childParentBlock.Context);
 				child.SetOffsets(leftInset, rightInset, childLeft, childWidth);
 
-				childParentBlock.Limits[Edges.After] += childWidth;
-				childParentBlock.Limits[Edges.Before] += childLeft;
+				childParentBlock.Limit[Edges.After] += childWidth;
+				childParentBlock.Limit[Edges.Before] += childLeft;
 
 				child.Render(childParentBlock, childStart, childEnd);
 
@@ -336,7 +336,7 @@ namespace Dalronia.Formatting.Layout
 				// length is taken from the tracker's root stage minus the Before metric.
 				if (child.Edges.After == child.Parent.Edges.After && Double.IsNaN(child.Metrics[child.Edges.After]))
 				{
-					child.Metrics[child.Edges.After] = childParentBlock.Tracker.RootStage.current[false, false].GetLength() - child.Metrics[child.Edges.Before];
+					child.Metrics[child.Edges.After] = childParentBlock.Context.RootStage.current[false, false].GetLength() - child.Metrics[child.Edges.Before];
 				}
 
 				if (cell.Cell.Alignment == CellAlignment.Baseline)
@@ -458,7 +458,7 @@ namespace Dalronia.Formatting.Layout
 				{
 					k = i + firstRow;
 					gridCell = CellGrid[k, j];
-					if (gridCell != null && SideHelper.Matches(Edges.After, gridCell.Content.Edges.After))
+					if (gridCell != null && Edges.After == gridCell.Content.Edges.After)
 					{
 						gridCell.Alignment = startPosition.Table[i + firstRow, j].Alignment;
 					}
@@ -605,8 +605,8 @@ namespace Dalronia.Formatting.Layout
 							{
 								// An unbounded tolerance falls back to the finite height of the
 								// context, so a minimum break height never exceeds one page.
-								double maxHeight = context.Tracker.Tolerance;
-								double availableHeight = context.Extent[Edges.After] - context.Extent[Edges.Before];
+								double maxHeight = context.Context.Tolerance;
+								double availableHeight = context.Current[Edges.After] - context.Current[Edges.Before];
 								if (Double.IsInfinity(maxHeight) && !Double.IsNaN(availableHeight) && !Double.IsInfinity(availableHeight))
 								{
 									maxHeight = availableHeight;
@@ -704,11 +704,11 @@ namespace Dalronia.Formatting.Layout
 						}
 
 
-						context.Tracker.Begin(tallSegment, Edges.After);
+						context.Context.Begin(tallSegment, Edges.After);
 						// The tracker is advanced only by the height not yet emitted, so consumed
 						// and emitted stay in step after each segment.
-						context.Tracker.current.current.Advance((consumed - emitted), false);
-						context.Tracker.End(tallSegment);
+						context.Context.current.current.Advance((consumed - emitted), false);
+						context.Context.End(tallSegment);
 						emitted = consumed;
 						continue;
 					}
@@ -815,9 +815,9 @@ namespace Dalronia.Formatting.Layout
 								rowDataCell.Stages[j] = columnsData[j].Request;
 							}
 
-							context.Tracker.Begin(rowDataCell, Edges.After);
-							context.Tracker.current.current.Advance((splitEnd - emitted), false);
-							context.Tracker.End(rowDataCell);
+							context.Context.Begin(rowDataCell, Edges.After);
+							context.Context.current.current.Advance((splitEnd - emitted), false);
+							context.Context.End(rowDataCell);
 
 							emitted = splitEnd;
 						}
@@ -852,22 +852,22 @@ namespace Dalronia.Formatting.Layout
 						}
 						rowSegment.Stages[j] = columnsData[j].Request;
 					}
-					context.Tracker.Begin(rowSegment, Edges.After);
-					context.Tracker.current.current.Advance((consumed - emitted), false);
-					context.Tracker.End(rowSegment);
+					context.Context.Begin(rowSegment, Edges.After);
+					context.Context.current.current.Advance((consumed - emitted), false);
+					context.Context.End(rowSegment);
 					emitted = consumed;
 				} //for
 			}
 
 			// A tracker that asks for relayout makes the caller repeat the layout. Either way the
 			// band is marked as arranged.
-			if (context.Tracker.NeedsRelayout)
+			if (context.Context.NeedsRelayout)
 			{
-				return FormatResult.Relayout | FormatResult.Arranged;
+				return FormatResult.Relayout | FormatResult.Placed;
 			}
 			else
 			{
-				return FormatResult.Complete | FormatResult.Arranged;
+				return FormatResult.Completed | FormatResult.Placed;
 			}
 		}
     }

@@ -26,7 +26,7 @@ namespace Dalronia.Formatting.Layout
             public bool HasSpace;
             public bool AtLineStart;
             public bool AtLineEnd;
-            [Inject] public LayoutContext Parent;
+            [Inject] public CellState Parent;
             public TextCursor Marker;
             public bool IsDone;
             public Axis State;
@@ -36,7 +36,7 @@ namespace Dalronia.Formatting.Layout
             public bool IsActive = true;
             public double Scale = 1;
 
-            public LineBreakState([Inject] Area area, [Inject] LayoutContext parent, [Inject] TextPosition startPosition, [Children] TextPosition endPosition)
+            public LineBreakState([Inject] Area area, [Inject] CellState parent, [Inject] TextPosition startPosition, [Children] TextPosition endPosition)
             {
                 this.Parent = parent;
                 this.StartPosition = startPosition.Cursor;

@@ -6,6 +6,6 @@ namespace Dalronia.Formatting.Layout
         /// Combines two adjacent border segments and their bounds into a border set for the given
         /// index.
         /// </summary>
-        private delegate BorderSet<BorderDrawing.BorderSegment> SegmentInterpolator(BorderDrawing.BorderSegment first, BorderDrawing.BorderSegment second, Bounds firstBounds, Bounds secondBounds, int index);
+        private delegate SideSet<BorderDrawing.BorderSegment> SegmentInterpolator(BorderDrawing.BorderSegment first, BorderDrawing.BorderSegment second, Bounds firstBounds, Bounds secondBounds, int index);
     }
 }

@@ -137,7 +137,7 @@ namespace Dalronia.Formatting.Layout {
 			var coordsStart = leading ? Edges.Under : Edges.End;
 			if(tracker.RootStage == null ||
 				coordsStart == tracker.RootStage.side ||
-				SideHelper.n011D(coordsStart, tracker.RootStage.side)) {
+				DockingHelper.IsOpposite(coordsStart, tracker.RootStage.side)) {
 				return coordsStart;
 			}
 			return tracker.current.side;
@@ -224,7 +224,7 @@ namespace Dalronia.Formatting.Layout {
 				displayAlignment = GetDisplayAlign();
 				// Apply display-align attribute
 				if(newPoints[coordsOfParentBlock].IsNaN ||
-					coordsOfParentBlock != Edges.Under && !SideHelper.n011D(Edges.Under, coordsOfParentBlock) ||
+					coordsOfParentBlock != Edges.Under && !DockingHelper.IsOpposite(Edges.Under, coordsOfParentBlock) ||
 					displayAlignment == -1) {
 					newPoints = null;
 				}
@@ -237,8 +237,8 @@ namespace Dalronia.Formatting.Layout {
 					// so the measured length covers only this area's content.
 					oldParent.GetForWrite(coordsOfParentBlock, true).n1AD7(0, false);
 					oldParent.GetForWrite(coordsOfParentBlock, false).n1AD7(0, false);
-					oldParent.GetForWrite(SideHelper.n1C95(coordsOfParentBlock), true).n1AD7(0, false);
-					oldParent.GetForWrite(SideHelper.n1C95(coordsOfParentBlock), false).n1AD7(0, false);
+					oldParent.GetForWrite(DockingHelper.Opposite(coordsOfParentBlock), true).n1AD7(0, false);
+					oldParent.GetForWrite(DockingHelper.Opposite(coordsOfParentBlock), false).n1AD7(0, false);
 				}
 			} else {
 				if(state.Current.GetSpan(Edges.End) < 0)
@@ -349,7 +349,7 @@ namespace Dalronia.Formatting.Layout {
 					// Begin and End stay paired on this early exit too.
 					if(state.Context.NeedsRelayout) {
 						state.Context.End(this);
-						return FormatResult.n7E13 | FormatResult.n78C9;
+						return FormatResult.Relayout | FormatResult.Placed;
 					}
 				}
 				state.Context.End(this);
@@ -482,7 +482,7 @@ namespace Dalronia.Formatting.Layout {
 			if(!Definition.Nested) throw new InvalidOperationException();
 
 			from.RetreatTo(to);
-			return FormatResult.n1A4E | FormatResult.n78C9;
+			return FormatResult.Completed | FormatResult.Placed;
 		}
 
 		internal virtual Thickness ResolveBounds(out Thickness margins, out Vector2D origin, CellState state) {
@@ -531,7 +531,7 @@ namespace Dalronia.Formatting.Layout {
 			dim.Current = dim.previous.Clone();
 			dim.referenceMode = FormatOption.Format;
 			dim.Context = new StageTracker(double.PositiveInfinity, false);
-			foreach(var direction in SideHelper.Sides) {
+			foreach(var direction in DockingHelper.ClockwiseSides) {
 				var size = double.IsNaN(margins[direction]) ? 0 : margins[direction];
 				var sizeConstraint = (FixedLength) Metrics.decorations[direction];
 				// Star constraints are measured from the reference box; others also subtract
@@ -546,7 +546,7 @@ namespace Dalronia.Formatting.Layout {
 			if(Definition.type == ElementKind.Row)
 				LayoutTable(immediateCoords, dim);
 
-			foreach(var side in SideHelper.Sides) {
+			foreach(var side in DockingHelper.ClockwiseSides) {
 				Metrics[side] = dim.Current[side];
 			}
 
@@ -565,15 +565,15 @@ namespace Dalronia.Formatting.Layout {
 			// A fixed end-side size sets the edge at fox from the opposite edge; otherwise the
 			// span is clamped to min and max.
 			if(!double.IsNaN(immediateCoords[Edges.End].Middle)) {
-				Metrics[fox] = immediateCoords[Edges.End].Middle - Metrics[SideHelper.n1C95(fox)];
-				dim.Current[fox] = immediateCoords[Edges.End].Middle - dim.Current[SideHelper.n1C95(fox)];
+				Metrics[fox] = immediateCoords[Edges.End].Middle - Metrics[DockingHelper.Opposite(fox)];
+				dim.Current[fox] = immediateCoords[Edges.End].Middle - dim.Current[DockingHelper.Opposite(fox)];
 			} else {
 				if(Metrics.edges.GetSpan(fox) > immediateCoords[Edges.End].max) {
-					Metrics[fox] = immediateCoords[Edges.End].max - Metrics[SideHelper.n1C95(fox)];
-					dim.Current[fox] = immediateCoords[Edges.End].max - dim.Current[SideHelper.n1C95(fox)];
+					Metrics[fox] = immediateCoords[Edges.End].max - Metrics[DockingHelper.Opposite(fox)];
+					dim.Current[fox] = immediateCoords[Edges.End].max - dim.Current[DockingHelper.Opposite(fox)];
 				} else if(Metrics.edges.GetSpan(fox) < immediateCoords[Edges.End].min) {
-					Metrics[fox] = immediateCoords[Edges.End].min - Metrics[SideHelper.n1C95(fox)];
-					dim.Current[fox] = immediateCoords[Edges.End].min - dim.Current[SideHelper.n1C95(fox)];
+					Metrics[fox] = immediateCoords[Edges.End].min - Metrics[DockingHelper.Opposite(fox)];
+					dim.Current[fox] = immediateCoords[Edges.End].min - dim.Current[DockingHelper.Opposite(fox)];
 				}
 			}
 

@@ -26,7 +26,7 @@ namespace Dalronia.Formatting.Layout
 		private CellGrid next;
 		private double left;
 		private double right;
-		private LayoutContext layout;
+		private CellState layout;
 		private DynamicArray2D<GridCell<Area.CellPlacement>> topEdges;
 		private DynamicArray2D<GridCell<Area.CellPlacement>> bottomEdges;
 
@@ -199,7 +199,7 @@ namespace Dalronia.Formatting.Layout
 			}
 		}
 
-		internal LayoutContext Layout
+		internal CellState Layout
 		{
 			get
 			{

@@ -535,7 +535,7 @@ namespace Dalronia.Formatting.Layout {
             // shortfall of a spanning cell evenly. For example, a span of 2 that needs 30 over
             // columns totalling 20 adds 5 to each.
             if (context.referenceMode != FormatOption.None) {
-                if (SideHelper.IsSameAxis(Edges.Under, Parent.Edges.Under)) {
+                if (DockingHelper.IsSameAxis(Edges.Under, Parent.Edges.Under)) {
                     double[] intrWidths = new double[start.Table.ColumnCount];
                     for (int column = 0; column < intrWidths.Length; column++) {
                         intrWidths[column] = 0;
@@ -626,7 +626,7 @@ namespace Dalronia.Formatting.Layout {
                 start.RetreatTo(end);
                 BorderLines = null;
                 start.Table.pageStyle.Offsets = null;
-                return FormatResult.Done;
+                return FormatResult.Completed;
             } else {
                 Children = new CellGridInfo(start);
                 if (start.Table.HeadRows > 0 || start.Table.FootRows > 0) {
@@ -681,10 +681,10 @@ namespace Dalronia.Formatting.Layout {
                 // rectangle is stored.
                 double extra = top + bottom + CellGrid.Left + CellGrid.Right;
                 if (start.Table.BodyRows == 0) {
-                    return FormatResult.Retry | FormatResult.Arranged;
+                    return FormatResult.Retry | FormatResult.Placed;
                 } else if (!start.IsRowValid(end)) {
                     start.RetreatTo(end);
-                    return FormatResult.Retry | FormatResult.Arranged;
+                    return FormatResult.Retry | FormatResult.Placed;
                 } else {
                     bool isNaNHeight = HasTypedAncestor();
                     FormatResult result;
@@ -704,17 +704,17 @@ namespace Dalronia.Formatting.Layout {
                         // placed, so the table makes progress.
                         if (!isNaNHeight || start.RowIndex >= 3) {
                             if ((result & FormatResult.Overflow) != 0) {
-                                return FormatResult.Retry | FormatResult.Arranged;
+                                return FormatResult.Retry | FormatResult.Placed;
                             }
                         }
                     } while (start.NextRowGroup2(end));
                     StoreCellRect(context.Context, extra);
-                    FormatResult flags = FormatResult.Done | FormatResult.Arranged;
+                    FormatResult flags = FormatResult.Completed | FormatResult.Placed;
                     if (start.Table.ExcelMode) {
                         flags |= FormatResult.ExcelStyle;
                     }
                     if (context.Context.NeedsRelayout) {
-                        return (FormatResult.Retry | FormatResult.Arranged);
+                        return (FormatResult.Retry | FormatResult.Placed);
                     }
                     return flags;
                 }

@@ -334,13 +334,13 @@ namespace Dalronia.Formatting.Layout
 						side = Side.Left;
 						break;
 					}
-					var origin = this.Origin + SideHelper.ToVector(side, Metrics[Edges.Begin]);
+					var origin = this.Origin + DockingHelper.GetOffset(side, Metrics[Edges.Begin]);
 					var width = Metrics.edges.GetSpan(Edges.End);
 					// Once text has been written to the destination, the left link is always
 					// applied without inspecting the leading characters.
 					if (Context.Output.Dest.TextWritten)
 					{
-						origin += SideHelper.ToVector(side, (range.Metrics[false, false].leftLink ?? FuzzyValue.EmptyData).GetLength(LengthTolerance));
+						origin += DockingHelper.GetOffset(side, (range.Metrics[false, false].leftLink ?? FuzzyValue.EmptyData).GetLength(LengthTolerance));
 						width += (range.Metrics[false, false].leftLink ?? FuzzyValue.EmptyData).GetLength(LengthTolerance);
 					}
 					else
@@ -360,7 +360,7 @@ namespace Dalronia.Formatting.Layout
 							if (leftEdge != null && !ReferenceEquals(leftEdge[true, false], FuzzyValue.EmptyData))
 							{
 								first.MovePrevious(null, 65535);
-								origin += SideHelper.ToVector(WritingOrientation.Create(0, Edges.Mode).Begin,
+								origin += DockingHelper.GetOffset(WritingOrientation.Create(0, Edges.Mode).Begin,
 															 (range.Metrics[false, false].leftLink ?? FuzzyValue.EmptyData).GetLength(LengthTolerance));
 								width += (range.Metrics[false, false].leftLink ?? FuzzyValue.EmptyData).GetLength(LengthTolerance);
 								break;

@@ -71,7 +71,7 @@ namespace Dalronia.Formatting.Layout {
 					}
 					// The parent's own edges are added around the span on every level climbed, so
 					// borders of all enclosing stages are counted.
-					firstSpan.Append(first.parent.Get(SideHelper.Opposite(this.RootStage.side), true), true);
+					firstSpan.Append(first.parent.Get(DockingHelper.Opposite(this.RootStage.side), true), true);
 					firstSpan.Prepend(first.parent.Get(this.RootStage.side, false), false);
 					first = first.parent;
 				}
@@ -79,7 +79,7 @@ namespace Dalronia.Formatting.Layout {
 				// path.
 				if ((second.depth >= (first.depth + 1))) {
 					secondSpan.Append(second.leadingValue, (second.parent.side != this.RootStage.side));
-					secondSpan.Append(second.parent.Get(SideHelper.Opposite(this.RootStage.side), false), true);
+					secondSpan.Append(second.parent.Get(DockingHelper.Opposite(this.RootStage.side), false), true);
 					secondSpan.Prepend(second.parent.Get(this.RootStage.side, false), false);
 					second = second.parent;
 				}
@@ -116,7 +116,7 @@ namespace Dalronia.Formatting.Layout {
 					}
 					firstSpan.Append(secondSpan, false);
 				}
-				firstSpan.Append(first.parent.Get(SideHelper.Opposite(this.RootStage.side), true), true);
+				firstSpan.Append(first.parent.Get(DockingHelper.Opposite(this.RootStage.side), true), true);
 				firstSpan.Prepend(first.parent.Get(this.RootStage.side, true), false);
 				result = firstSpan;
 				top = first.parent;
@@ -126,7 +126,7 @@ namespace Dalronia.Formatting.Layout {
 			// measured from the root.
 			while (top.parent != null) {
 				top = top.parent;
-				result.Append(top.Get(SideHelper.Opposite(this.RootStage.side), true), true);
+				result.Append(top.Get(DockingHelper.Opposite(this.RootStage.side), true), true);
 				result.Prepend(top.Get(this.RootStage.side, true), false);
 			}
 
@@ -167,7 +167,7 @@ namespace Dalronia.Formatting.Layout {
 					}
 					else {
 						span.Prepend(stage.current, true);
-						span.Append(stage.Get(SideHelper.Opposite(side), true), true);
+						span.Append(stage.Get(DockingHelper.Opposite(side), true), true);
 					}
 				}
 				return span.GetLength(offset);
@@ -206,7 +206,7 @@ namespace Dalronia.Formatting.Layout {
 						if ((stage.owner != area)) {
 							span.Prepend(stage.current, true);
 						}
-						span.Append(stage.Get(SideHelper.Opposite(side), true), true);
+						span.Append(stage.Get(DockingHelper.Opposite(side), true), true);
 					}
 
 					stage = stage.parent;
@@ -232,7 +232,7 @@ namespace Dalronia.Formatting.Layout {
 					}
 					else {
 						span.Prepend(stage.current, true);
-						span.Append(stage.Get(SideHelper.Opposite(side), true), true);
+						span.Append(stage.Get(DockingHelper.Opposite(side), true), true);
 					}
 				}
 				return span;
@@ -261,7 +261,7 @@ namespace Dalronia.Formatting.Layout {
 					else {
 						span.Prepend(stage.current, true);
 						span.Prepend(stage.mergedValue, true);
-						span.Append(stage.Get(SideHelper.Opposite(side), true), true);
+						span.Append(stage.Get(DockingHelper.Opposite(side), true), true);
 					}
 					stage = stage.parent;
 				}
@@ -290,7 +290,7 @@ namespace Dalronia.Formatting.Layout {
 					else {
 						span.Prepend(stage.current, true);
 						span.Prepend(stage.mergedValue, true);
-						span.Append(stage.Get(SideHelper.Opposite(side), true), true);
+						span.Append(stage.Get(DockingHelper.Opposite(side), true), true);
 					}
 					stage = stage.parent;
 				}
@@ -312,7 +312,7 @@ namespace Dalronia.Formatting.Layout {
 				// A child stage must run along the root direction or opposite to it; any other
 				// side is rejected.
 				if (((side != this.RootStage.side) 
-							&& !SideHelper.IsOpposite(side, this.RootStage.side))) {
+							&& !DockingHelper.IsOpposite(side, this.RootStage.side))) {
 					throw new System.InvalidOperationException("Invalid stage direction");
 				}
 				SplitStage parent = this.current;
@@ -646,7 +646,7 @@ namespace Dalronia.Formatting.Layout {
 				}
 				else {
 					span.Prepend(stage.leadingValue, true);
-					span.Append(stage.parent.Get(SideHelper.Opposite(this.RootStage.side), true), true);
+					span.Append(stage.parent.Get(DockingHelper.Opposite(this.RootStage.side), true), true);
 				}
 				stage = stage.parent;
 			}
@@ -664,7 +664,7 @@ namespace Dalronia.Formatting.Layout {
 			if ((side == this.RootStage.side)) {
 				return this.Stages[(this.Stages.Count - 1)].Spec;
 			}
-			if (SideHelper.IsOpposite(side, this.RootStage.side)) {
+			if (DockingHelper.IsOpposite(side, this.RootStage.side)) {
 				return this.Stages[(this.Stages.Count - 1)].Spec;
 			}
 			throw new System.ArgumentException("Invalid side - is not parallel to stackDir", "getAt");

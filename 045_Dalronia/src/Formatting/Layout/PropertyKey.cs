@@ -45,7 +45,7 @@ namespace Dalronia.Formatting.Layout
 		/// </summary>
 		public static readonly Key<EdgeStateList<EdgeState>> Dimensions = new Key<EdgeStateList<EdgeState>>(PropertyId.Background, true, false);
 
-		public static readonly Key<SideMask> Style = new Key<SideMask>(PropertyId.Style, false, false);
+		public static readonly Key<Anchor> Style = new Key<Anchor>(PropertyId.Style, false, false);
 
 		public static readonly Key<Dalronia.Text.TextData> TextFormat = new Key<Dalronia.Text.TextData>(PropertyId.TextFormat, true, false);
 		public static readonly Key<Area.AnchorInfo> Anchor = new Key<Area.AnchorInfo>(PropertyId.Anchor, true, false);

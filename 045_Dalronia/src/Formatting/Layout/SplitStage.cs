@@ -40,7 +40,7 @@ namespace Dalronia.Formatting.Layout
             mergedValue = new QuadSpan();
             // The merged value starts from the opposite-side span, so FinishMerge only adds the
             // body and the same side.
-            mergedValue.Prepend(Get(SideHelper.Opposite(side), false), true);
+            mergedValue.Prepend(Get(DockingHelper.Opposite(side), false), true);
             if (parent == null)
             {
                 leadingValue = new QuadSpan();
@@ -64,7 +64,7 @@ namespace Dalronia.Formatting.Layout
                 }
                 return GetForWrite(side, wrapped, ref sameSide);
             }
-            if (SideHelper.IsOpposite(side, this.side))
+            if (DockingHelper.IsOpposite(side, this.side))
             {
                 if (wrapped)
                 {
@@ -85,7 +85,7 @@ namespace Dalronia.Formatting.Layout
                 }
                 return Get(side, wrapped, ref sameSide);
             }
-            if (SideHelper.IsOpposite(side, this.side))
+            if (DockingHelper.IsOpposite(side, this.side))
             {
                 if (wrapped)
                 {
@@ -204,7 +204,7 @@ namespace Dalronia.Formatting.Layout
         {
             if (parent != null)
             {
-                Side parentOpposite = SideHelper.Opposite(parent.side);
+                Side parentOpposite = DockingHelper.Opposite(parent.side);
                 QuadSpan opposite = Get(parentOpposite, false);
                 QuadSpan same = Get(parent.side, false);
                 // Each piece is read with flags telling whether its edges touch the break; an edge
@@ -280,7 +280,7 @@ namespace Dalronia.Formatting.Layout
                 if (area != null)
                 {
                     area.BreakFlags[side] = flags[side] & area.Metrics.Borders[side].Value.Inverted;
-                    area.BreakFlags[SideHelper.Opposite(side)] = flags[SideHelper.Opposite(side)] & area.Metrics.Borders[SideHelper.Opposite(side)].Value.Inverted;
+                    area.BreakFlags[DockingHelper.Opposite(side)] = flags[DockingHelper.Opposite(side)] & area.Metrics.Borders[DockingHelper.Opposite(side)].Value.Inverted;
                     area.ApplyOffsets();
                 }
                 flags[parentOpposite] &= opposite.IsInnerEmpty;
@@ -318,7 +318,7 @@ namespace Dalronia.Formatting.Layout
                         }
                     }
                 }
-                SideFlags<bool> childFlags = new SideFlags<bool>(false, flags[SideHelper.Opposite(side)], side);
+                SideFlags<bool> childFlags = new SideFlags<bool>(false, flags[DockingHelper.Opposite(side)], side);
                 for (int i = 0; i < children.Count; i++)
                 {
                     if (i == lastFilledIndex)
@@ -345,7 +345,7 @@ namespace Dalronia.Formatting.Layout
                 mergedValue = new QuadSpan();
                 // The root uses its own side as the base; the other nodes use the parent's side.
                 Side baseSide = (parent ?? this).side;
-                mergedValue.Prepend(Get(SideHelper.Opposite(baseSide), false), true);
+                mergedValue.Prepend(Get(DockingHelper.Opposite(baseSide), false), true);
                 mergedValue.Prepend(current, side != baseSide);
                 mergedValue.Prepend(Get(baseSide, false), false);
             }
@@ -378,8 +378,8 @@ namespace Dalronia.Formatting.Layout
             current.Collapse(tolerance, originalStart, originalEnd);
             Get(side, true).Collapse(tolerance, originalStart, originalEnd);
             Get(side, false).Collapse(tolerance, originalStart, originalEnd);
-            Get(SideHelper.Opposite(side), true).Collapse(tolerance, originalStart, originalEnd);
-            Get(SideHelper.Opposite(side), false).Collapse(tolerance, originalStart, originalEnd);
+            Get(DockingHelper.Opposite(side), true).Collapse(tolerance, originalStart, originalEnd);
+            Get(DockingHelper.Opposite(side), false).Collapse(tolerance, originalStart, originalEnd);
             // The owner is scaled after all spans; a stage with no owner throws here.
             owner.ApplyScale(tolerance);
         }

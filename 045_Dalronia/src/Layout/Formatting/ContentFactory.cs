@@ -30,7 +30,7 @@ namespace Dalronia.Layout.Formatting
 					return new BoxProperties(area, new Thickness(), new UniformValue<LengthValue>(new FixedLength(0d, false, true)));
 				case ElementKind.Field2:
 				case ElementKind.FieldEnd:
-					return new BoxProperties(area, new Thickness(), BorderSet<LengthValue>.CreateInner(area.Edges, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0d, false, true), new FixedLength(0d, false, true)));
+					return new BoxProperties(area, new Thickness(), SideSet<LengthValue>.FromPairs(area.Edges, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0d, false, true), new FixedLength(0d, false, true)));
 				case ElementKind.Row:
 					return formatter.CreateLayout(source, (ReportItemBox)area, breakable, collapsible, true, false, false, state);
 				case ElementKind.Body:
@@ -48,7 +48,7 @@ namespace Dalronia.Layout.Formatting
 					}
 					if (collapsible)
 					{
-						return new BoxProperties(area, new Thickness(), BorderSet<LengthValue>.CreateInner(area.Parent.Edges, new FixedLength(0d, false, true), new FixedLength(0d, false, true), new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty)));
+						return new BoxProperties(area, new Thickness(), SideSet<LengthValue>.FromPairs(area.Parent.Edges, new FixedLength(0d, false, true), new FixedLength(0d, false, true), new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty)));
 					}
 					return new BoxProperties(area, new Thickness(), new UniformValue<LengthValue>(new FixedLength(0d, false, true)));
 			}

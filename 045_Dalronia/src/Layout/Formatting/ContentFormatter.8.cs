@@ -18,7 +18,7 @@ namespace Dalronia.Layout.Formatting
 		/// useSource is set, the box is not Root2 and a source node exists. Otherwise the defaults
 		/// below apply.
 		/// </summary>
-		internal BorderSet<LengthValue> ComputePosition(ContentElement element, ReportItemBox box, bool isBlockDirection, bool isInlineDirection, bool useSource, CellState state)
+		internal SideSet<LengthValue> ComputePosition(ContentElement element, ReportItemBox box, bool isBlockDirection, bool isInlineDirection, bool useSource, CellState state)
 		{
 			// Root2 boxes and elements without a source node never take the per-element routes,
 			// even when useSource is true.
@@ -48,31 +48,31 @@ namespace Dalronia.Layout.Formatting
 			// so it wins when both apply.
 			if (box.Definition.IsAbsolute)
 			{
-				return BorderSet<LengthValue>.Create(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
+				return SideSet<LengthValue>.FromPairs(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
 			}
 			// The block direction wins over the inline direction when both flags are set.
 			if (isBlockDirection)
 			{
-				return BorderSet<LengthValue>.Create(orientation, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
+				return SideSet<LengthValue>.FromPairs(orientation, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
 			}
 			if (isInlineDirection)
 			{
-				return BorderSet<LengthValue>.Create(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty));
+				return SideSet<LengthValue>.FromPairs(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty));
 			}
-			return BorderSet<LengthValue>.Create(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
+			return SideSet<LengthValue>.FromPairs(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
 		}
 
-		private BorderSet<LengthValue> ComputeFloatPosition(ContentElement element, ReportItemBox box, CellState state)
+		private SideSet<LengthValue> ComputeFloatPosition(ContentElement element, ReportItemBox box, CellState state)
 		{
 			bool flag = (state == null || state.referenceMode == FormatOption.Standard) && ((DocumentElement2)element.source).ElementStyle.Get<bool>(Keys.IsDefaulted);
 			WritingOrientation edges = box.Parent.Edges;
-			return BorderSet<LengthValue>.Create(edges, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0.0, flag, true), new FixedLength(0.0, flag, true));
+			return SideSet<LengthValue>.FromPairs(edges, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0.0, flag, true), new FixedLength(0.0, flag, true));
 		}
 
-		private BorderSet<LengthValue> ComputeInlinePosition(ContentElement element, ReportItemBox box)
+		private SideSet<LengthValue> ComputeInlinePosition(ContentElement element, ReportItemBox box)
 		{
 			WritingOrientation edges = box.Parent.Edges;
-			return BorderSet<LengthValue>.Create(edges, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
+			return SideSet<LengthValue>.FromPairs(edges, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
 		}
 
 		private DocumentElement2 FindColumnsElement(IXmlNode parent)
@@ -103,7 +103,7 @@ namespace Dalronia.Layout.Formatting
 		/// padding, which applies only outside a Body. num3 and num4 start as their negatives, so
 		/// the padding is cancelled before any alignment shift is added.
 		/// </summary>
-		private BorderSet<LengthValue> ComputeOffsetPosition(ContentElement element, ReportItemBox box)
+		private SideSet<LengthValue> ComputeOffsetPosition(ContentElement element, ReportItemBox box)
 		{
 			double num = 0.0;
 			double num2 = 0.0;
@@ -226,10 +226,10 @@ namespace Dalronia.Layout.Formatting
 			if (box.Definition.IsInline)
 			{
 				WritingOrientation edges = box.Parent.Edges;
-				return BorderSet<LengthValue>.Create(edges, new FixedLength(0.0, true, true), new FixedLength(0.0, true, true), new FixedLength(num3, false, true), new FixedLength(num4, false, true));
+				return SideSet<LengthValue>.FromPairs(edges, new FixedLength(0.0, true, true), new FixedLength(0.0, true, true), new FixedLength(num3, false, true), new FixedLength(num4, false, true));
 			}
 			WritingOrientation edges2 = box.Parent.Edges;
-			return BorderSet<LengthValue>.Create(edges2, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(num3, false, true), new FixedLength(num4, false, true));
+			return SideSet<LengthValue>.FromPairs(edges2, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(num3, false, true), new FixedLength(num4, false, true));
 		}
 
 		/// <summary>
@@ -301,7 +301,7 @@ namespace Dalronia.Layout.Formatting
 		/// either child or an attribute is missing, that value stays 0, or the whole result is the
 		/// default set. Each length is divided by 12700 before use.
 		/// </summary>
-		private BorderSet<LengthValue> ComputeSizedPosition(ContentElement element, ReportItemBox box)
+		private SideSet<LengthValue> ComputeSizedPosition(ContentElement element, ReportItemBox box)
 		{
 			double num = 0.0;
 			double num2 = 0.0;
@@ -359,32 +359,32 @@ namespace Dalronia.Layout.Formatting
 			}
 			if (box.Definition.IsAbsolute)
 			{
-				return BorderSet<LengthValue>.Create(edges, new FixedLength(num3, false, true), new FixedLength(num4, false, true), new FixedLength(num, false, true), new FixedLength(num2, false, true));
+				return SideSet<LengthValue>.FromPairs(edges, new FixedLength(num3, false, true), new FixedLength(num4, false, true), new FixedLength(num, false, true), new FixedLength(num2, false, true));
 			}
 			if (box.Definition.IsInline)
 			{
 				// Inline boxes make the block-side values stackable at int.MaxValue and keep the
 				// other pair fixed. Non-inline boxes swap which pair stacks.
-				return BorderSet<LengthValue>.Create(edges, new StackableLength(FuzzyValue.Create(num3, int.MaxValue, false)), new StackableLength(FuzzyValue.Create(num4, int.MaxValue, false)), new FixedLength(num, false, true), new FixedLength(num2, false, true));
+				return SideSet<LengthValue>.FromPairs(edges, new StackableLength(FuzzyValue.Create(num3, int.MaxValue, false)), new StackableLength(FuzzyValue.Create(num4, int.MaxValue, false)), new FixedLength(num, false, true), new FixedLength(num2, false, true));
 			}
-			return BorderSet<LengthValue>.Create(edges, new FixedLength(num3, false, true), new FixedLength(num4, false, true), new StackableLength(FuzzyValue.Create(num, int.MaxValue, false)), new StackableLength(FuzzyValue.Create(num2, int.MaxValue, false)));
+			return SideSet<LengthValue>.FromPairs(edges, new FixedLength(num3, false, true), new FixedLength(num4, false, true), new StackableLength(FuzzyValue.Create(num, int.MaxValue, false)), new StackableLength(FuzzyValue.Create(num2, int.MaxValue, false)));
 		}
 
 		/// <summary>
 		/// Default sets mirror ComputePosition's fallbacks. An absolute box is all fixed zero.
 		/// Inline and block boxes each get empty stackable values on one pair.
 		/// </summary>
-		private BorderSet<LengthValue> CreateDefaultPosition(bool isAbsolute, bool isInline, WritingOrientation orientation)
+		private SideSet<LengthValue> CreateDefaultPosition(bool isAbsolute, bool isInline, WritingOrientation orientation)
 		{
 			if (isAbsolute)
 			{
-				return BorderSet<LengthValue>.Create(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
+				return SideSet<LengthValue>.FromPairs(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
 			}
 			if (isInline)
 			{
-				return BorderSet<LengthValue>.Create(orientation, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
+				return SideSet<LengthValue>.FromPairs(orientation, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0.0, false, true), new FixedLength(0.0, false, true));
 			}
-			return BorderSet<LengthValue>.Create(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty));
+			return SideSet<LengthValue>.FromPairs(orientation, new FixedLength(0.0, false, true), new FixedLength(0.0, false, true), new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty));
 		}
 
 		/// <summary>
@@ -403,7 +403,7 @@ namespace Dalronia.Layout.Formatting
 		/// Builds the spacing around a paragraph-like element. An early marker path returns before
 		/// any sibling lookups are made.
 		/// </summary>
-		private BorderSet<LengthValue> ComputeBorderPosition(ContentElement element, ReportItemBox box, CellState state)
+		private SideSet<LengthValue> ComputeBorderPosition(ContentElement element, ReportItemBox box, CellState state)
 		{
 			Style style = ((DocumentElement2)element.source).ElementStyle;
 			bool flag = false;
@@ -413,7 +413,7 @@ namespace Dalronia.Layout.Formatting
 				486543918
 			}) != null)
 			{
-				return BorderSet<LengthValue>.Create(box.Edges, new StackableLength(FuzzyValue.Create(0.0, 1, false)), new StackableLength(FuzzyValue.Create(0.0, 1, false)), new FixedLength(0.0, true, false), new FixedLength(0.0, true, false));
+				return SideSet<LengthValue>.FromPairs(box.Edges, new StackableLength(FuzzyValue.Create(0.0, 1, false)), new StackableLength(FuzzyValue.Create(0.0, 1, false)), new FixedLength(0.0, true, false), new FixedLength(0.0, true, false));
 			}
 			if (this.IsSingleWrapper(element.source) && element.source.Parent.Name.Id == 486544700)
 			{
@@ -527,7 +527,7 @@ namespace Dalronia.Layout.Formatting
 			{
 				trailing = FuzzyValue.Create(0.0, 1, flag5);
 			}
-			return BorderSet<LengthValue>.Create(box.Edges, new StackableLength(leading), new StackableLength(trailing), before, after);
+			return SideSet<LengthValue>.FromPairs(box.Edges, new StackableLength(leading), new StackableLength(trailing), before, after);
 		}
 
 		private bool IsLastChild(IXmlNode element)
@@ -690,7 +690,7 @@ namespace Dalronia.Layout.Formatting
 		{
 			Border2 border = new Border2(2.5, false);
 			WritingOrientation edges = box.Edges;
-			return BorderSet<Border2>.Create(edges, border, border, Border2.Empty, Border2.Empty);
+			return SideSet<Border2>.FromPairs(edges, border, border, Border2.Empty, Border2.Empty);
 		}
 
 		private SideMap<Border2> ComputeMargins(ContentElement element, ReportItemBox box)
@@ -710,7 +710,7 @@ namespace Dalronia.Layout.Formatting
 			Border2 leftBorder = new Border2(left, false);
 			Border2 rightBorder = new Border2(right, false);
 			Border2 topBorder = new Border2(top, false);
-			return BorderSet<Border2>.Create(edges, leftBorder, rightBorder, topBorder, new Border2(bottom, false));
+			return SideSet<Border2>.FromPairs(edges, leftBorder, rightBorder, topBorder, new Border2(bottom, false));
 		}
 
 		/// <summary>

@@ -28,7 +28,7 @@ spec=contentBuilder.ReadBorderSide(side);left=left-spec.Spacing-spec.Width;break
 spec=contentBuilder.ReadBorderSide(side);right=right-spec.Spacing-spec.Width;break;}}}
 // Sides with no matching border child keep padding 0. An element with no source or no borders
 // child gets the empty corner set.
-return new BorderSet<Border2>(new Border2(left,false),new Border2(bottom,false),new Border2(right,false),new Border2(top,false));}}return BoxProperties.EmptyCorners;}
+return new SideSet<Border2>(new Border2(left,false),new Border2(bottom,false),new Border2(right,false),new Border2(top,false));}}return BoxProperties.EmptyCorners;}
 internal SideMap<Border2> ResolveSpacing(ContentElement element,ReportItemBox box,bool enabled)
 {
 // Spacing applies only when enabled and the parent is a group or has no source.
@@ -47,7 +47,7 @@ if(box.Definition.Type==ElementKind.Body&&box.Parent.Definition.Type==ElementKin
 // text too.
 WritingOrientation location=box.Parent.Edges;Border before=new Border(state.previous[location.Over]-state.Current[location.Over],borderColor,BorderStyle.FineDotted,false);
 double afterWidth=state.previous[location.Under]-state.Current[location.Under];Border after=new Border(!double.IsNaN(afterWidth)?afterWidth:0d,borderColor,BorderStyle.FineDotted,false);
-return BorderSet<Border>.CreateOriented(location,before,after,Border.Empty,Border.Empty);}
+return SideSet<Border>.FromPairs(location,before,after,Border.Empty,Border.Empty);}
 // Checks run in order, so image, wrapper-group and page borders take precedence over the
 // name-based choices below.
 if(enabled&&box.Definition.Type!=ElementKind.Root2&&element.source!=null){switch(((IXmlNode)element).Name.LocalName.Code){case 3874:return ResolveStyleBorders(element,box);
@@ -60,7 +60,7 @@ private SideMap<Border> CreateDefaultBorders(ContentElement element,ReportItemBo
 {double thickness=1d;SRgbColorSpace space=SRgbColorSpace.Instance;double[] black=new double[3];
 Border top=new Border(thickness,new ColorValue(space,black),BorderStyle.Single,false);
 Border other=new Border(0d,new ColorValue(SRgbColorSpace.Instance,new double[]{1d,1d,1d}),BorderStyle.Single,false);
-return new BorderSet<Border>(other,other,other,top);}
+return new SideSet<Border>(other,other,other,top);}
 private SideMap<Border> ResolveImageBorders(ContentElement element,ReportItemBox box)
 {if(element.source.Name.LocalNameHash==4737){return ParseBorderElement(element.source,box);}return BoxProperties.EmptyBorders;}
 private SideMap<Border> ParseBorderElement(IXmlNode node,ReportItemBox box)
@@ -75,7 +75,7 @@ case 575:left=ParseBorder(child);break;case 588:right=ParseBorder(child);break;}
 // ParseBorder set.
 foreach(KeyValuePair<AttributeDefinition,XmlAttributeValue> entry in node.Attributes){switch(entry.Key.LocalNameHash){case 613:top.Color=((ColorAttribute)entry.Value).Color;break;
 case 557:bottom.Color=((ColorAttribute)entry.Value).Color;break;case 590:right.Color=((ColorAttribute)entry.Value).Color;break;case 577:left.Color=((ColorAttribute)entry.Value).Color;break;}}
-return new BorderSet<Border>(left,bottom,right,top);}
+return new SideSet<Border>(left,bottom,right,top);}
 /// <summary>
 /// Thickness is stored in eighths, so 12 becomes 1.5. A missing style attribute gives None, and an
 /// unrecognised style code gives Single.
@@ -94,13 +94,13 @@ private SideMap<Border> ResolvePageBorders(ContentElement element,ReportItemBox 
 foreach(IXmlNode side in borders.Children3){switch(side.Name.LocalName.Code){case 5613:top=(Border)contentBuilder.ReadBorderSide(side);break;
 case 618:bottom=(Border)contentBuilder.ReadBorderSide(side);break;case 2990:left=(Border)contentBuilder.ReadBorderSide(side);break;case 4455:right=(Border)contentBuilder.ReadBorderSide(side);break;}}
 // Missing sides become Border.Empty rather than null.
-return new BorderSet<Border>(left??Border.Empty,bottom??Border.Empty,right??Border.Empty,top??Border.Empty);}}return BoxProperties.EmptyBorders;}
+return new SideSet<Border>(left??Border.Empty,bottom??Border.Empty,right??Border.Empty,top??Border.Empty);}}return BoxProperties.EmptyBorders;}
 private SideMap<Border> ResolveGroupBorders(ContentElement element,ReportItemBox box){Style style=null;if(element.Children4==null){return BoxProperties.EmptyBorders;}
 // The first child with a style supplies the borders for the whole wrapper group.
 foreach(ContentElement child in element.Children4){style=((DocumentElement2)child.source).ElementStyle;if(style!=null){break;}}if(style==null||style.Get<EdgeStyles>(Keys.Borders)==null){
 return BoxProperties.EmptyBorders;}
 EdgeStyles borders=style.Get<EdgeStyles>(Keys.Borders);Border top=(Border)borders.Top;Border bottom=(Border)borders.Bottom;Border right=(Border)borders.Right;Border left=(Border)borders.Left;
-return new BorderSet<Border>(left,bottom,right,top);}
+return new SideSet<Border>(left,bottom,right,top);}
 internal SideMap<Border> ResolveGroupSpacing(ContentElement element,ReportItemBox box,bool enabled)
 {if(!enabled||element.ParentElement2.Kind!=ElementKind.Group||element.ParentElement2.source!=null){return null;}
 if(enabled&&box.Definition.Type!=ElementKind.Root2&&element.source!=null){switch(((IXmlNode)element).Name.LocalName.Code){case 3874:if(!box.Definition.SuppressItemBorders){
@@ -110,28 +110,28 @@ internal SideMap<Border2> ResolveMargins(ContentElement element,ReportItemBox bo
 EdgeStyles margins=style.Get<EdgeStyles>(Keys.Margins);
 Border2 top=new Border2(margins.Top==null?0:margins.Top.Spacing,false);Border2 bottom=new Border2(margins.Bottom==null?0:margins.Bottom.Spacing,false);
 Border2 right=new Border2(margins.Right==null?0:margins.Right.Spacing,false);Border2 left=new Border2(margins.Left==null?0:margins.Left.Spacing,false);
-return new BorderSet<Border2>(left,bottom,right,top);}
+return new SideSet<Border2>(left,bottom,right,top);}
 /// <summary>
 /// Spacing applies only when a between-margin exists with a nonzero width, and it is placed on the
 /// bottom side only.
 /// </summary>
 internal SideMap<Border2> ResolveVerticalSpacing(ContentElement element,ReportItemBox box){Style style=((DocumentElement2)element.source).ElementStyle;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null||style.Get<EdgeStyles>(Keys.Margins).Between==null||style.Get<EdgeStyles>(Keys.Margins).Between.Width==0){
 return BoxProperties.EmptyCorners;}
-Border2 spacing=new Border2(style.Get<EdgeStyles>(Keys.Margins).Between.Spacing,false);return new BorderSet<Border2>(null,spacing,null,Border2.Empty);}
+Border2 spacing=new Border2(style.Get<EdgeStyles>(Keys.Margins).Between.Spacing,false);return new SideSet<Border2>(null,spacing,null,Border2.Empty);}
 internal SideMap<Border> ResolveStyleBorders(ContentElement element,ReportItemBox box)
 {Style style=((DocumentElement2)element.source).ElementStyle;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null){return BoxProperties.EmptyBorders;}
 EdgeStyles margins=style.Get<EdgeStyles>(Keys.Margins);
 Border top=margins.Top==null?Border.Empty:(Border)margins.Top;Border bottom=margins.Bottom==null?Border.Empty:(Border)margins.Bottom;Border right=margins.Right==null?Border.Empty:(Border)margins.Right;
-Border left=margins.Left==null?Border.Empty:(Border)margins.Left;return new BorderSet<Border>(left,bottom,right,top);}
+Border left=margins.Left==null?Border.Empty:(Border)margins.Left;return new SideSet<Border>(left,bottom,right,top);}
 /// <summary>
 /// Without a usable between line, the first item keeps its before edge and the last keeps its after
 /// edge, both as null, while inner edges are set to Border.Empty.
 /// </summary>
 internal SideMap<Border> ResolveGroupItemBorders(ContentElement element,ReportItemBox box){Style style=((DocumentElement2)element.source).ElementStyle;int index;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null||style.Get<EdgeStyles>(Keys.Margins).Between==null||style.Get<EdgeStyles>(Keys.Margins).Between.Width==0){
 index=element.ParentElement2.Children4.IndexOf(element);
-return BorderSet<Border>.CreateOriented(box.Edges,index==0?null:Border.Empty,index==(element.ParentElement2.Children4.Count-1)?null:Border.Empty,null,null);}
+return SideSet<Border>.FromPairs(box.Edges,index==0?null:Border.Empty,index==(element.ParentElement2.Children4.Count-1)?null:Border.Empty,null,null);}
 // A between line is drawn as a single border on the after side.
-Border line=new Border(style.Get<EdgeStyles>(Keys.Margins).Between.Width,style.Get<EdgeStyles>(Keys.Margins).Between.Color,BorderStyle.Single,false);return BorderSet<Border>.CreateOrientedAfter(box.Edges,null,line,null,box.Parent.Kids.Count==0?null:Border.Empty);}
+Border line=new Border(style.Get<EdgeStyles>(Keys.Margins).Between.Width,style.Get<EdgeStyles>(Keys.Margins).Between.Color,BorderStyle.Single,false);return SideSet<Border>.FromPairs(box.Edges,null,line,null,box.Parent.Kids.Count==0?null:Border.Empty);}
 /// <summary>
 /// Items directly inside a sourceless wrapper group get no borders of their own, because
 /// ResolveGroupBorders draws them on the wrapper.
@@ -140,7 +140,7 @@ internal SideMap<Border> ResolveStyleEdgeBorders(ContentElement element,ReportIt
 return BoxProperties.EmptyBorders;}
 Style style=((DocumentElement2)element.source).ElementStyle;if(style==null||style.Get<EdgeStyles>(Keys.Borders)==null){return BoxProperties.EmptyBorders;}
 EdgeStyles borders=style.Get<EdgeStyles>(Keys.Borders);Border top=(Border)borders.Top;Border bottom=(Border)borders.Bottom;Border right=(Border)borders.Right;Border left=(Border)borders.Left;
-return new BorderSet<Border>(left,bottom,right,top);}public override Dalronia.Xml.Css.ComputedStyle.StyleBuilder GetStyleSheet(){return xmlLayoutState;}
+return new SideSet<Border>(left,bottom,right,top);}public override Dalronia.Xml.Css.ComputedStyle.StyleBuilder GetStyleSheet(){return xmlLayoutState;}
 /// <summary>
 /// Only elements with name code 2230 are wrapped.
 /// </summary>

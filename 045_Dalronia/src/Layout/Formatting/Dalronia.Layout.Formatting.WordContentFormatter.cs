@@ -396,12 +396,12 @@ namespace Dalronia.Layout.Formatting
             bool first, bool last,
             CellState cellState)
         {
-            BorderSet<LengthValue> spacing = CreateSpacingTable((ContentElement)node, box, stretchBefore, stretchAfter, nested);
+            SideSet<LengthValue> spacing = CreateSpacingTable((ContentElement)node, box, stretchBefore, stretchAfter, nested);
             return new BoxProperties(box, new Thickness(), spacing);
         }
 
 
-        internal BorderSet<LengthValue> CreateSpacingTable(ContentElement element,
+        internal SideSet<LengthValue> CreateSpacingTable(ContentElement element,
             ReportItemBox box,
             bool stretchBefore, bool stretchAfter, bool nested)
         {
@@ -412,7 +412,7 @@ namespace Dalronia.Layout.Formatting
             // Precedence is nested, then stretchBefore, then stretchAfter. If both stretch flags
             // are true, only the before side is made stackable.
             if (box.Definition.Nested)
-                return BorderSet<LengthValue>.CreateInner(style,
+                return SideSet<LengthValue>.FromPairs(style,
                     new FixedLength(0d, false, true),
                     new FixedLength(0d, false, true),
                     new FixedLength(0d, false, true),
@@ -421,18 +421,18 @@ namespace Dalronia.Layout.Formatting
             // With stretchBefore, the first two sides get stackable empty lengths and the other
             // two are fixed at zero; stretchAfter uses the opposite pairing.
             if (stretchBefore)
-                return BorderSet<LengthValue>.CreateInner(style,
+                return SideSet<LengthValue>.FromPairs(style,
                     new StackableLength(FuzzyValue.Empty),
                     new StackableLength(FuzzyValue.Empty),
                     new FixedLength(0d, false, true), new FixedLength(0d, false, true));
 
             if (stretchAfter)
-                return BorderSet<LengthValue>.CreateInner(style,
+                return SideSet<LengthValue>.FromPairs(style,
                     new FixedLength(0d, false, true), new FixedLength(0d, false, true),
                     new StackableLength(FuzzyValue.Empty),
                     new StackableLength(FuzzyValue.Empty));
 
-            return BorderSet<LengthValue>.CreateInner(style,
+            return SideSet<LengthValue>.FromPairs(style,
                 new FixedLength(0d, false, true),
                 new FixedLength(0d, false, true),
                 new FixedLength(0d, false, true),
@@ -513,9 +513,9 @@ namespace Dalronia.Layout.Formatting
                 state.Element, contentLayout.XmlSource, contentLayout.Span,
                 null);
 
-            box.Metrics.decorations = new BorderSet<LengthValue>();
+            box.Metrics.decorations = new SideSet<LengthValue>();
             foreach (Side side in
-                SideHelper.AllSides)
+                DockingHelper.ClockwiseSides)
             {
                 // Each side's decoration is set from the matching end offset of the layout, so all
                 // four sides are always assigned.
@@ -656,7 +656,7 @@ namespace Dalronia.Layout.Formatting
         internal virtual SideMap<FuzzyNumber> CreateBoundsRange(ContentElement element)
         {
             // Both bounds start as NaN, meaning no range is set; subclasses supply real bounds.
-            BorderSet<FuzzyNumber> bounds = new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN),
+            SideSet<FuzzyNumber> bounds = new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN),
                                                     new FuzzyNumber(double.NaN));
 
             return bounds;

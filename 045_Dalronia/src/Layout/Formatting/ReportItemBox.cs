@@ -516,9 +516,9 @@ namespace Dalronia.Layout.Formatting
             {
                 Int32 count = ChildFrames.Count;
                 Vector2D[,] corners = new Vector2D[count + 1, 2];
-                BorderSet<BorderDrawing.BorderSegment>[,] segments = new BorderSet<BorderDrawing.BorderSegment>[count + 1, 2];
-                segments[0, 0] = new BorderSet<BorderDrawing.BorderSegment>();
-                segments[0, 1] = new BorderSet<BorderDrawing.BorderSegment>();
+                SideSet<BorderDrawing.BorderSegment>[,] segments = new SideSet<BorderDrawing.BorderSegment>[count + 1, 2];
+                segments[0, 0] = new SideSet<BorderDrawing.BorderSegment>();
+                segments[0, 1] = new SideSet<BorderDrawing.BorderSegment>();
 
                 for (Int32 i = 0; i < count; i++)
                 {
@@ -529,8 +529,8 @@ namespace Dalronia.Layout.Formatting
                         return;
                     }
 
-                    BorderSet<BorderDrawing.BorderSegment> borders = new BorderSet<BorderDrawing.BorderSegment>();
-                    foreach (Side side in SideHelper.n211F)
+                    SideSet<BorderDrawing.BorderSegment> borders = new SideSet<BorderDrawing.BorderSegment>();
+                    foreach (Side side in DockingHelper.ClockwiseSides)
                     {
                         if (!Border.IsNullOrEmpty(child.Metrics.GetBorder(side)))
                         {
@@ -538,16 +538,16 @@ namespace Dalronia.Layout.Formatting
                         }
                     }
 
-                    segments[i + 1, 0] = new BorderSet<BorderDrawing.BorderSegment>();
-                    segments[i + 1, 1] = new BorderSet<BorderDrawing.BorderSegment>();
+                    segments[i + 1, 0] = new SideSet<BorderDrawing.BorderSegment>();
+                    segments[i + 1, 1] = new SideSet<BorderDrawing.BorderSegment>();
 
                     Vector2D childOrigin = child.ResolveOrigin(origin, WritingOrientation.Create(0, Edges.Mode), Edges);
-                    foreach (Side side in SideHelper.n211F)
+                    foreach (Side side in DockingHelper.ClockwiseSides)
                     {
-                        Side next = SideHelper.n2125(side);
+                        Side next = DockingHelper.RotateClockwise(side);
                         // The corner is taken at the midpoint of each border's offset, so borders
                         // meet at their centre lines.
-                        Vector2D corner = childOrigin + SideHelper.n2127(side, rect.BaseEdges[side] + 0.5 * rect.Offsets[side]) + SideHelper.n2127(next, rect.BaseEdges[next] + 0.5 * rect.Offsets[next]);
+                        Vector2D corner = childOrigin + DockingHelper.GetOffset(side, rect.BaseEdges[side] + 0.5 * rect.Offsets[side]) + DockingHelper.GetOffset(next, rect.BaseEdges[next] + 0.5 * rect.Offsets[next]);
 
                         if (side == Edges.Right)
                         {
@@ -1965,7 +1965,7 @@ namespace Dalronia.Layout.Formatting
         private ColumnSet CreateColumnSet(IXmlNode node)
         {
             ColumnSet set = new ColumnSet();
-            set.Columns = new BorderSet<ColumnSet.ColumnDefinition>(new ColumnSet.ColumnDefinition(), new ColumnSet.ColumnDefinition());
+            set.Columns = new SideSet<ColumnSet.ColumnDefinition>(new ColumnSet.ColumnDefinition(), new ColumnSet.ColumnDefinition());
 
             if (node != null && node.Name.LocalName.Hash != 3724)
             {
@@ -2312,7 +2312,7 @@ namespace Dalronia.Layout.Formatting
                         {
                             if (Definition.Transparent)
                             {
-                                foreach (Side side in SideHelper.n211F)
+                                foreach (Side side in DockingHelper.ClockwiseSides)
                                 {
                                     if (offsets[side] < 0d)
                                     {
@@ -3242,7 +3242,7 @@ namespace Dalronia.Layout.Formatting
 
             Style style = Source2.ElementStyle;
 
-            BorderSet<Border> noBorders = new BorderSet<Border>((Border)null, (Border)null);
+            SideSet<Border> noBorders = new SideSet<Border>((Border)null, (Border)null);
 
             // A row height of 0 means unset and becomes NaN; borderless rows get infinite maximum
             // height.
@@ -3280,7 +3280,7 @@ namespace Dalronia.Layout.Formatting
                     if (((DocumentElement2)cell.Element2.source).Attributes[6032] != null)
                     {
                         Border hidden = new Border(0d, new ColorValue(SRgbColorSpace.Instance, new Double[] { 1d, 1d, 1d }), BorderStyle.Nil, false);
-                        table.CellBorders[row, column] = new TableCollection.CellBorder(new BorderSet<Border>(hidden, hidden));
+                        table.CellBorders[row, column] = new TableCollection.CellBorder(new SideSet<Border>(hidden, hidden));
                         cell.Width = cellStyle.Get<LengthAttribute>(Keys.NameAttribute);
                     }
                     else
@@ -3395,7 +3395,7 @@ namespace Dalronia.Layout.Formatting
                                                             : Keys.BorderEnd);
                         }
 
-                        BorderSet<Border> borders = BorderSet<Border>.n1AC0(Edges, topBorder ?? Border.Empty, bottomBorder ?? Border.Empty,
+                        SideSet<Border> borders = SideSet<Border>.FromPairs(Edges, topBorder ?? Border.Empty, bottomBorder ?? Border.Empty,
                                                      startBorder ?? Border.Empty, endBorder ?? Border.Empty);
                         table.CellBorders[row, column] = new TableCollection.CellBorder(borders);
 
@@ -3431,7 +3431,7 @@ namespace Dalronia.Layout.Formatting
             BorderSpec bottomSpec = style.Get<BorderSpec>(Keys.BorderBottom);
             BorderSpec rightSpec = style.Get<BorderSpec>(Keys.BorderRight);
 
-            table.Borders = BorderSet<Border>.n1AC0(Edges,
+            table.Borders = SideSet<Border>.FromPairs(Edges,
                 topSpec == null ? Border.Empty : (Border)topSpec,
                 leftSpec == null ? Border.Empty : (Border)leftSpec,
                 bottomSpec == null ? Border.Empty : (Border)bottomSpec,

@@ -621,7 +621,7 @@ namespace Dalronia.Layout.Formatting
         /// </summary>
         SideMap<FuzzyNumber> GetImageBounds(ElementBounds bounds)
         {
-            var region = new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
+            var region = new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
             region[Side.Right].Middle = bounds.Width;
             region[Side.Bottom].Middle = bounds.Height;
             return region;
@@ -659,7 +659,7 @@ namespace Dalronia.Layout.Formatting
                     var cell = table[dy, dx];
                     if (cell == null)
                     {
-                        table.CellBorders[dy, dx] = new TableCollection.CellBorder(new BorderSet<Border>(zerostyle, zerostyle));
+                        table.CellBorders[dy, dx] = new TableCollection.CellBorder(new SideSet<Border>(zerostyle, zerostyle));
                     }
                     else
                     {
@@ -674,7 +674,7 @@ namespace Dalronia.Layout.Formatting
                         border_right = border_right ?? zerostyle;
                         border_bottom = border_bottom ?? zerostyle;
                         border_top = border_top ?? zerostyle;
-                        var border = new BorderSet<Border>(border_left, border_right, border_bottom, border_top);
+                        var border = new SideSet<Border>(border_left, border_right, border_bottom, border_top);
                         table.CellBorders[dy, dx] = new TableCollection.CellBorder(border);
                     }
                 }
@@ -708,7 +708,7 @@ namespace Dalronia.Layout.Formatting
             ColorModel blackColorSpace = SRgbColorSpace.Instance;
             var zerostyle = new Border(lineWidth_zero, new ColorValue(blackColorSpace, 0, 0, 0), BorderStyle.NoBorder, false);
 
-            var zerostyle_order = new BorderSet<Border>(zerostyle, zerostyle);
+            var zerostyle_order = new SideSet<Border>(zerostyle, zerostyle);
 
             // In these loops, dx runs over rows and dy over columns.
             for (int dx = 0; dx < table.BodyRows; dx++)
@@ -798,12 +798,12 @@ namespace Dalronia.Layout.Formatting
             {
                 return GetCellBounds(element);
             }
-            return new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
+            return new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
         }
 
         SideMap<FuzzyNumber> GetCellBounds(ContentElement element)
         {
-            var region = new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
+            var region = new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
 
             Style cellStyle = ((DocumentElement2)element.source).ElementStyle;
             double width = cellStyle.Get<double>(Keys.ExplicitWidth);
@@ -1583,7 +1583,7 @@ namespace Dalronia.Layout.Formatting
         BoxProperties CreateImageLayout(IXmlNode node, ReportItemBox box, bool isFirst, bool isLast, bool keepTogether, bool keepWithNext, bool keepWithPrevious, CellState state)
         {
             LengthValue margin = new FixedLength(0, false, false);
-            SideMap<LengthValue> margins = new BorderSet<LengthValue>(margin, margin);
+            SideMap<LengthValue> margins = new SideSet<LengthValue>(margin, margin);
             SideMap<Border> borders = BoxProperties.EmptyBorders;
             SideMap<Border2> widths = null;
 
@@ -1595,7 +1595,7 @@ namespace Dalronia.Layout.Formatting
                 standard_picture_width / documentWidth_mm,
                 false);
 
-            widths = new BorderSet<Border2>(singleWidth, singleWidth);
+            widths = new SideSet<Border2>(singleWidth, singleWidth);
 
             BoxProperties img = new BorderedCellLayout(box, new Thickness(), margins, borders, widths);
 

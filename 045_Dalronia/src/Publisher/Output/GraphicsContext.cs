@@ -40,7 +40,7 @@ namespace Dalronia.Publisher.Output
 			this.bbox = bbox;
 			graphicsState = style;
 			stateCache = new Dalronia.Publisher.Output.Collections.LayerCollection(this);
-			activeTarget = stateCache[ZIndex.Empty];
+			activeTarget = stateCache[LayerPath.Empty];
 		}
 
 		/// <summary>
@@ -128,7 +128,7 @@ namespace Dalronia.Publisher.Output
 		/// Returns the previous target's depth key, so callers can switch back by passing it in
 		/// again.
 		/// </summary>
-		public virtual ZIndex SwapState(ZIndex zIndex)
+		public virtual LayerPath SwapState(LayerPath zIndex)
 		{
 			if (ReferenceEquals(zIndex, null)) { throw new ArgumentNullException(); }
 			var retVal = activeTarget.DepthKey;
@@ -136,26 +136,26 @@ namespace Dalronia.Publisher.Output
 			return retVal;
 		}
 
-		public ZIndex SwapState(double zIndex)
+		public LayerPath SwapState(double zIndex)
 		{
-			return SwapState(ZIndex.Create(zIndex));
+			return SwapState(LayerPath.Create(zIndex));
 		}
 
 		/// <summary>
 		/// Like SwapState, but the new key is built from the current key and the given one, so it
 		/// nests under the active layer.
 		/// </summary>
-		public virtual ZIndex MultiplyState(ZIndex zIndex)
+		public virtual LayerPath MultiplyState(LayerPath zIndex)
 		{
 			if (ReferenceEquals(zIndex, null)) { throw new ArgumentNullException(); }
 			var retVal = activeTarget.DepthKey;
-			activeTarget = stateCache[ZIndex.Create(retVal, zIndex)];
+			activeTarget = stateCache[LayerPath.Create(retVal, zIndex)];
 			return retVal;
 		}
 
-		public ZIndex MultiplyState(double zIndex)
+		public LayerPath MultiplyState(double zIndex)
 		{
-			return MultiplyState(ZIndex.Create(zIndex));
+			return MultiplyState(LayerPath.Create(zIndex));
 		}
 
 		public override void Pie(double x1, double y1, double x2, double y2, double rx, double ry)
@@ -330,7 +330,7 @@ namespace Dalronia.Publisher.Output
 			var saved = activeTarget.DepthKey;
 			foreach (var e1 in other.stateCache)
 			{
-				SwapState(ZIndex.Create(activeTarget.DepthKey, e1.DepthKey));
+				SwapState(LayerPath.Create(activeTarget.DepthKey, e1.DepthKey));
 				activeTarget.DrawChildGraphics(e1, bounds);
 			}
 			SwapState(saved);

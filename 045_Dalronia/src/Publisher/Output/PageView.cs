@@ -95,7 +95,7 @@ namespace Dalronia.Publisher.Output
 
             this.footerDrawn = true;
 
-            ZIndex lastKey = null;
+            LayerPath lastKey = null;
 
             foreach(PathRecorder atom in StateCache)
             {
@@ -104,7 +104,7 @@ namespace Dalronia.Publisher.Output
 
             // Switches drawing to the last cached layer so the footer paints over the page
             // content; with an empty cache it falls back to layer 0.
-            SwapState(lastKey ?? new ZIndex(0));
+            SwapState(lastKey ?? new LayerPath(0));
 
             // Produced by logo
             double sThird = 14, s = sThird * 2.5, cx = BBox.Left, cy = BBox.Bottom;
@@ -446,7 +446,7 @@ namespace Dalronia.Publisher.Output
                 atom = a;
             }
 
-            if (atom == null) atom = StateCache[new ZIndex(1)];
+            if (atom == null) atom = StateCache[new LayerPath(1)];
 
             // The watermark is taken from the first page of the loaded document.
             PathRecorder watermark = Document.inputSource.Pages[0].Dest.ActiveTarget;

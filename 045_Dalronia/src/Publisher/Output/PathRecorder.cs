@@ -14,7 +14,7 @@ namespace Dalronia.Publisher.Output
 	internal class PathRecorder:Dalronia.Drawing.PathBuilder
 	{
 	    internal GraphicsGroup activeState;
-	    internal PathRecorder(GraphicsContext owner,ZIndex zIndex)
+	    internal PathRecorder(GraphicsContext owner,LayerPath zIndex)
 		{
 			this.owner=owner;
 		    this.zIndex = zIndex;
@@ -37,9 +37,9 @@ namespace Dalronia.Publisher.Output
 	            return activeState;
 	        }
 	    }
-	    private readonly ZIndex zIndex;
+	    private readonly LayerPath zIndex;
 		internal Dalronia.Drawing.Graphics.PathBuilder<double> currentPath=new Dalronia.Drawing.Graphics.PathBuilder<double>();
-		public ZIndex DepthKey
+		public LayerPath DepthKey
 		{
 			get { return zIndex; }
 		}

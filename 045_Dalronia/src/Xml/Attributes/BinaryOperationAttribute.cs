@@ -189,7 +189,7 @@ namespace Dalronia.Xml.Attributes
 
 			// The left operand may be null, so it is compared through the helper; the right
 			// operand is never null.
-			return EqualityHelper.Equals<IAttributeValue>(left, other.left) && op.Equals(other.op) && right.Equals(other.right);
+			return CommonUtilities.Equals<IAttributeValue>(left, other.left) && op.Equals(other.op) && right.Equals(other.right);
 			}
 
 		public override bool Equals(LengthAttribute other)
@@ -204,7 +204,7 @@ namespace Dalronia.Xml.Attributes
 
 		public override int GetHashCode()
 			{
-			return EqualityHelper.GetHashCode(left) ^ op.GetHashCode() ^ right.GetHashCode();
+			return CommonUtilities.GetHashCode(left) ^ op.GetHashCode() ^ right.GetHashCode();
 			}
 
 		#endregion

@@ -97,7 +97,7 @@ namespace Dalronia.Xml.Attributes
 				return false;
 
 			for (int i = 0; i < arguments.Count; i++)
-				if (!EqualityHelper.Equals<IAttributeValue>(arguments[i], other.arguments[i]))
+				if (!CommonUtilities.Equals<IAttributeValue>(arguments[i], other.arguments[i]))
 					return false;
 
 			return true;
@@ -116,7 +116,7 @@ namespace Dalronia.Xml.Attributes
 			int hc = 0;
 
 			foreach (IAttributeValue item in arguments)
-				hc ^= EqualityHelper.GetHashCode(item);
+				hc ^= CommonUtilities.GetHashCode(item);
 
 			return hc;
 			}

@@ -103,7 +103,7 @@ namespace Dalronia.Xml.Css
         {
             // Layer hashes are summed, so order does not affect the hash; Equals still compares
             // the lists, so the order difference is caught there.
-            return ((((359 * EqualityHelper.GetHashCode(color) + display.GetHashCode()) * 359 + border.GetHashCode()) + GetRulesHashCode()));
+            return ((((359 * CommonUtilities.GetHashCode(color) + display.GetHashCode()) * 359 + border.GetHashCode()) + GetRulesHashCode()));
         }
 
         private int GetRulesHashCode()
@@ -125,10 +125,10 @@ namespace Dalronia.Xml.Css
             // Priorities and builder bookkeeping are not compared, so a builder equals any
             // finished style with the same values; Create depends on this.
             return other != null
-                && EqualityHelper.Equals<ColorValue>(color, other.color)
+                && CommonUtilities.Equals<ColorValue>(color, other.color)
                 && display == other.display
                 && border == other.border
-                && EqualityHelper.Equals<StyleRule>(rules, other.rules);
+                && CommonUtilities.Equals<StyleRule>(rules, other.rules);
         }
 
         public class StyleBuilder : ComputedStyle

@@ -778,7 +778,7 @@ namespace Dalronia.Xml.Css
 				// if it is that child.
 				foreach(IXmlNode child in node.Parent.Children3)
 				{
-					if(EqualityHelper.Equals<ElementDefinition>(child.Name, node.Name))
+					if(CommonUtilities.Equals<ElementDefinition>(child.Name, node.Name))
 					{
 						if(object.ReferenceEquals(child, node))
 							return true;

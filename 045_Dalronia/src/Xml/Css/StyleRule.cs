@@ -260,18 +260,18 @@ namespace Dalronia.Xml.Css
     /// </summary>
     public override int GetHashCode()
     {
-      int hash = EqualityHelper.GetHashCode(image);
+      int hash = CommonUtilities.GetHashCode(image);
 
-      hash = (359 * hash) + EqualityHelper.GetHashCode(paint);
+      hash = (359 * hash) + CommonUtilities.GetHashCode(paint);
       hash = (359 * hash) + width.GetHashCode();
       hash = (359 * hash) + height.GetHashCode();
-      hash = (359 * hash) + EqualityHelper.GetHashCode(startMarker);
-      hash = (359 * hash) + EqualityHelper.GetHashCode(endMarker);
+      hash = (359 * hash) + CommonUtilities.GetHashCode(startMarker);
+      hash = (359 * hash) + CommonUtilities.GetHashCode(endMarker);
       hash = (359 * hash) + font.GetHashCode();
       hash = (359 * hash) + clip.GetHashCode();
       hash = (359 * hash) + border.GetHashCode();
-      hash = (359 * hash) + EqualityHelper.GetHashCode(prefix);
-      hash = (359 * hash) + EqualityHelper.GetHashCode(suffix);
+      hash = (359 * hash) + CommonUtilities.GetHashCode(prefix);
+      hash = (359 * hash) + CommonUtilities.GetHashCode(suffix);
       hash = (359 * hash) + visible.GetHashCode();
 
       return hash;
@@ -282,13 +282,13 @@ namespace Dalronia.Xml.Css
       return other != null
              && width == other.width
              && height == other.height
-             && EqualityHelper.Equals<IAttributeValue>(startMarker, other.startMarker)
-             && EqualityHelper.Equals<IAttributeValue>(endMarker, other.endMarker)
+             && CommonUtilities.Equals<IAttributeValue>(startMarker, other.startMarker)
+             && CommonUtilities.Equals<IAttributeValue>(endMarker, other.endMarker)
              && font == other.font
              && clip == other.clip
              && border == other.border
-             && EqualityHelper.Equals<IAttributeValue>(prefix, other.prefix)
-             && EqualityHelper.Equals<IAttributeValue>(suffix, other.suffix)
+             && CommonUtilities.Equals<IAttributeValue>(prefix, other.prefix)
+             && CommonUtilities.Equals<IAttributeValue>(suffix, other.suffix)
              && visible == other.visible;
     }
 

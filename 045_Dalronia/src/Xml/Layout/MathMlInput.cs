@@ -120,7 +120,7 @@ namespace Dalronia.Xml.Layout {
 				output.Dest.BBox = new Rect(-render.bounds[BoxSide.Left], render.bounds[BoxSide.Top], 
 					render.bounds[BoxSide.Right], -render.bounds[BoxSide.Bottom]);
 				page.BBox = output.Dest.BBox;
-				render.Draw(output.Dest, new Vector2(0, 0));				
+				render.Draw(output.Dest, new Vector2D(0, 0));				
 			}
 
 			output.Discard(mark);

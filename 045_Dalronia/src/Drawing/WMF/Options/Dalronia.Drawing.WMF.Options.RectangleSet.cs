@@ -13,7 +13,7 @@ namespace Dalronia.Drawing.WMF.Options
 
         private double bottom;
 
-        private List<Point2> spans;
+        private List<Vector2D> spans;
 
         private int trailingCount;
 
@@ -27,7 +27,7 @@ namespace Dalronia.Drawing.WMF.Options
             // The count is the number of x values; every two of them form one span.
             count = reader.Reader.ReadInt16();
             byteLength += 2;
-            spans = new List<Point2>(count / 2);
+            spans = new List<Vector2D>(count / 2);
             top = reader.ToY(reader.Reader.ReadInt16());
             bottom = reader.ToY(reader.Reader.ReadInt16());
             byteLength += 4;
@@ -35,7 +35,7 @@ namespace Dalronia.Drawing.WMF.Options
             // An odd count leaves its last value unread; for example, a count of 5 reads two spans
             // (8 bytes).
             for (int i = 0; i < count/2; i++) {
-                spans.Add(new Point2(reader.ToX(reader.Reader.ReadInt16()),reader.ToX(reader.Reader.ReadInt16())));
+                spans.Add(new Vector2D(reader.ToX(reader.Reader.ReadInt16()),reader.ToX(reader.Reader.ReadInt16())));
             }
             trailingCount = reader.Reader.ReadInt16();
             // Counts the 2-byte trailing count plus 4 bytes per span; for example, a count of 4

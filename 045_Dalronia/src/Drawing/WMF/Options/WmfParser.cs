@@ -203,8 +203,8 @@ namespace Dalronia.Drawing.WMF.Options {
             Reader.ReadUInt32();
             Reader.ReadUInt16();
 
-            Point2 tmp = ToPoint(BBox_Left, BBox_Bottom);
-            Point2 tmp1 = ToPoint(BBox_Right, BBox_Top);
+            Vector2D tmp = ToPoint(BBox_Left, BBox_Bottom);
+            Vector2D tmp1 = ToPoint(BBox_Right, BBox_Top);
             Canvas.BBox = new PointValue(tmp.X, tmp.Y, tmp1.X, tmp1.Y);
         }
         #endregion
@@ -590,7 +590,7 @@ namespace Dalronia.Drawing.WMF.Options {
             if (count < 1)
                 throw new Exception(@"WMF parse error");
             EnsureInRecord(count * 4L);
-            Point2[] points = new Point2[count];
+            Vector2D[] points = new Vector2D[count];
             for (int j = 0; j < count; j++) {
                 points[j] = ToPointFFromWords(Reader.ReadInt16(), Reader.ReadInt16());
             }
@@ -610,7 +610,7 @@ namespace Dalronia.Drawing.WMF.Options {
             if (count < 1)
                 throw new Exception(@"WMF parse error");
             EnsureInRecord(count * 4L);
-            Point2[] points = new Point2[count];
+            Vector2D[] points = new Vector2D[count];
             for (int j = 0; j < count; j++) {
                 points[j] = ToPointFFromWords(Reader.ReadInt16(), Reader.ReadInt16());
             }
@@ -637,9 +637,9 @@ namespace Dalronia.Drawing.WMF.Options {
                 totalPoints += counts[i];
             }
             EnsureInRecord(totalPoints * 4);
-            Point2[][] points = new Point2[polygonCount][];
+            Vector2D[][] points = new Vector2D[polygonCount][];
             for (int i = 0; i < points.Length; i++) {
-                points[i] = new Point2[counts[i]];
+                points[i] = new Vector2D[counts[i]];
             }
             for (int i = 0; i < points.Length; i++) {
                 for (int j = 0; j < points[i].Length; j++) {
@@ -998,14 +998,14 @@ namespace Dalronia.Drawing.WMF.Options {
         #endregion
 
         #region ToPoint
-        private Point2 ToPoint(int x, int y) {
-            return new Point2(UnitConverter.ToPoints(x, LogicalInch), UnitConverter.ToPoints(y, LogicalInch));
+        private Vector2D ToPoint(int x, int y) {
+            return new Vector2D(UnitConverter.ToPoints(x, LogicalInch), UnitConverter.ToPoints(y, LogicalInch));
         }
         #endregion
 
         #region ToPointFFromWords
-        public Point2 ToPointFFromWords(int a, int b) {
-            return new Point2(ToX(a), ToY(b));
+        public Vector2D ToPointFFromWords(int a, int b) {
+            return new Vector2D(ToX(a), ToY(b));
         }
         #endregion
 

@@ -16,14 +16,14 @@ namespace Dalronia.Publisher.Output.Collections
 	    }
 	    internal bool isReadOnly;
 	    private readonly GraphicsContext owner;
-	    readonly SortedList<ZIndex,PathRecorder> layers=new SortedList<ZIndex,PathRecorder>();
+	    readonly SortedList<LayerPath,PathRecorder> layers=new SortedList<LayerPath,PathRecorder>();
 		
 		
 		/// <summary>
 		/// Missing layers are created on first access unless the collection is read only; a null
 		/// key always throws.
 		/// </summary>
-		public PathRecorder this[ZIndex zIndex]
+		public PathRecorder this[LayerPath zIndex]
 		{
 			get
 			{

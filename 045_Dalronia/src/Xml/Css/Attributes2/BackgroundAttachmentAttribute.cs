@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		private readonly AttributeTable dictionary = new AttributeTable();
 
 		public BackgroundAttachmentAttribute(Tag resolver, Tag owner)
-			: base(resolver, owner, false, ParseOptions2.Default2)
+			: base(resolver, owner, false, 0)
 			{
 			// The first keyword added is also the default value.
 			ParsedValue = dictionary.Add("scroll", 2);

@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		private readonly AttributeTable dictionary = new AttributeTable();
 
 		internal BoxDecorationBreakAttribute(Tag resolver, Tag owner)
-			: base(resolver, owner, false, ParseOptions2.Default2)
+			: base(resolver, owner, false, 0)
 			{
 			ParsedValue = dictionary.Add("continuous", 3);
 

@@ -21,7 +21,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Each code is paired with its keyword in order; "inherit" is code 0 in every property
         /// here.
         /// </summary>
-        readonly StringSegmentTable<CssValue> value = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "visible", 2, "hidden", 3, "collapse");
+        readonly StringSegmentTable<CssValue> value = AttributeDefinition.CreateValueTable(0, "inherit", 1, "visible", 2, "hidden", 3, "collapse");
         CssValue defaultValue;
 
         public VisibilityProperty(Tag propertyStyleTag, Tag parentStyleTag) : base(propertyStyleTag, parentStyleTag)
@@ -72,7 +72,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// <summary>
         /// Codes 1 to 5 follow the order of the public constants above.
         /// </summary>
-        readonly StringSegmentTable<CssValue> value = KeywordTableBuilder.CreateValueTable(new object[] { 0, "inherit", 1, "normal", 2, "pre", 3, "nowrap", 4, "pre-wrap", 5, "pre-line" });
+        readonly StringSegmentTable<CssValue> value = AttributeDefinition.CreateValueTable(new object[] { 0, "inherit", 1, "normal", 2, "pre", 3, "nowrap", 4, "pre-wrap", 5, "pre-line" });
 
         public WhiteSpaceProperty(Tag propertyStyleTag, Tag parentStyleTag) : base(propertyStyleTag, parentStyleTag)
         {
@@ -116,7 +116,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Auto = 1;
 
         readonly CssValue defaultValue;
-        readonly StringSegmentTable<CssValue> value = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "auto");
+        readonly StringSegmentTable<CssValue> value = AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
 
         public AutoValueProperty(Tag propertyStyleTag, Tag parentStyleTag)
             : base(propertyStyleTag, parentStyleTag)

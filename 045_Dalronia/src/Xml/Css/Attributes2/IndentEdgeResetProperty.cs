@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// The numbers given here are the public constants above. Code that compares a stored value
         /// against a constant relies on them matching.
         /// </summary>
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
             0, "inherit",
             1, "none",
             2, "margin-edge",
@@ -34,7 +34,7 @@ namespace Dalronia.Xml.Css.Attributes2
     {
         public const int Inherit = 0;
         public const int Normal = 1;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "normal");
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(0, "inherit", 1, "normal");
         public SpacingAttribute(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         protected override IAttributeValue DefaultValue { get { return values["normal"]; } }
         public override bool Inherited { get { return true; } }
@@ -58,7 +58,7 @@ namespace Dalronia.Xml.Css.Attributes2
     {
         public const int Inherit = 0;
         public const int Normal = 1;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "normal");
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(0, "inherit", 1, "normal");
         public LineHeightProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         {
@@ -93,7 +93,7 @@ namespace Dalronia.Xml.Css.Attributes2
     {
         public const int Inherit = 0;
         public const int None = 1;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "none");
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(0, "inherit", 1, "none");
         internal ListStyleImageProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         /// <summary>
         /// Keywords are tried before a URI, so "none" is stored as a keyword and never read as a
@@ -116,7 +116,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Inherit = 0;
         public const int Outside = 1;
         public const int Inside = 2;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "outside", 2, "inside");
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(0, "inherit", 1, "outside", 2, "inside");
         internal ListStylePositionProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler)
         { if (!TryParseKeyword(text, node, values)) ReportUnknownValue(text, node, lineInfo, handler); }
@@ -239,7 +239,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int FilledCircledDecimal = 101;
         public const int ParenthesisedDecimal = 102;
         public const int ParenthesisedLowerLatin = 103;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
             0, "inherit",
             1, "normal",
             2, "none",
@@ -379,7 +379,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int UpperAlpha = 15;
         public const int LowerGreek = 16;
         readonly IAttributeValue discValue;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
             0, "inherit",
             2, "none",
             4, "circle",
@@ -441,7 +441,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Hidden = 2;
         public const int Scroll = 3;
         public const int Auto = 4;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
             0, "inherit",
             1, "visible",
             2, "hidden",
@@ -464,7 +464,7 @@ namespace Dalronia.Xml.Css.Attributes2
     {
         public const int Inherit = 0;
         public const int Auto = 1;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "auto");
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
         public OverflowClipProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         /// <summary>
         /// Parses either a keyword alone or a "rect(" / "inset-rect(" shape with four edges.
@@ -549,7 +549,7 @@ namespace Dalronia.Xml.Css.Attributes2
     internal class PageProperty : CssValueParser
     {
         public const int Auto = 1;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(1, "auto");
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(1, "auto");
         internal PageProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
         public override bool Inherited { get { return true; } }
@@ -561,9 +561,9 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Inherit = 0;
         public const int None = 1;
         public const int CurrentColor = 2;
-        KeywordTableBuilder colorProperty;
+        AttributeDefinition colorProperty;
         readonly StringSegmentTable<IAttributeValue> values =
-            KeywordTableBuilder.CreateValueTable(
+            AttributeDefinition.CreateValueTable(
                 0, "inherit",
                 1, "none",
                 2, "currentColor");
@@ -571,7 +571,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// <summary>
         /// A null default falls back to the "none" keyword, so DefaultValue never returns null.
         /// </summary>
-        public PaintAttribute(Tag namespaceTag, Tag localName, IAttributeValue defaultValue, KeywordTableBuilder colorProperty) : base(namespaceTag, localName)
+        public PaintAttribute(Tag namespaceTag, Tag localName, IAttributeValue defaultValue, AttributeDefinition colorProperty) : base(namespaceTag, localName)
         {
             if (defaultValue == null)
                 this.defaultValue = values["none"];
@@ -664,7 +664,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Inherit = 0;
         public const int None = 1;
         public const int Start = 2;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
             0, "inherit",
             1, "none",
             2, "start");
@@ -683,7 +683,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int RelativeColorimetric = 3;
         public const int Saturation = 4;
         public const int AbsoluteColorimetric = 5;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
             0, "inherit",
             1, "auto",
             2, "perceptual",
@@ -701,7 +701,7 @@ namespace Dalronia.Xml.Css.Attributes2
     {
         public const int Inherit = 0;
         public const int None = 1;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "none");
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(0, "inherit", 1, "none");
         public DashArrayProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         protected override IAttributeValue DefaultValue { get { return values["none"]; } }
         public override bool Inherited { get { return true; } }
@@ -765,7 +765,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Butt = 1;
         public const int Round = 2;
         public const int Square = 3;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
             0, "inherit",
             1, "butt",
             2, "round",
@@ -785,7 +785,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Miter = 1;
         public const int Round = 2;
         public const int Bevel = 3;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(
             0, "inherit",
             1, "miter",
             2, "round",
@@ -831,7 +831,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Justify = 4;
         public const int Left = 5;
         public const int Right = 6;
-        readonly StringSegmentTable<IAttributeValue> values = KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "start", 2, "center", 3, "end", 4, "justify", 5, "left", 6, "right");
+        readonly StringSegmentTable<IAttributeValue> values = AttributeDefinition.CreateValueTable(0, "inherit", 1, "start", 2, "center", 3, "end", 4, "justify", 5, "left", 6, "right");
         internal TextAlignProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         /// <summary>
         /// Accepts a string as well as the keywords, for example a character to align on. The
@@ -851,7 +851,7 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Justify = 5;
         public const int Size = 6;
         readonly StringSegmentTable<IAttributeValue> values =
-            KeywordTableBuilder.CreateValueTable(0, "inherit", 1, "relative", 2, "start", 3, "end", 4, "center", 5, "justify", 6, "size");
+            AttributeDefinition.CreateValueTable(0, "inherit", 1, "relative", 2, "start", 3, "end", 4, "center", 5, "justify", 6, "size");
         internal TextAlignLastProperty(Tag namespaceTag, Tag localName) : base(namespaceTag, localName) { }
         /// <summary>
         /// Accepts keywords only, unlike TextAlignProperty, and is not marked as inherited.

@@ -10,7 +10,7 @@ namespace Dalronia.Xml.Css.Attributes2
 	internal class PlainAttribute : CssValueParser2
 		{
 		public PlainAttribute(Tag resolver, Tag owner)
-			: base(resolver, owner, false, ParseOptions2.Default2)
+			: base(resolver, owner, false, 0)
 			{
 			}
 

@@ -13,7 +13,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		private readonly CssValueParser2[] parsers;
 
 		public ShorthandAttribute(Tag resolver, Tag owner, PropertyTable properties)
-			: base(resolver, owner, false, ParseOptions2.Default2)
+			: base(resolver, owner, false, 0)
 			{
 			// The order fixes which slot index goes to which parser; ReadSlot indexes this array.
 			parsers = new CssValueParser2[]

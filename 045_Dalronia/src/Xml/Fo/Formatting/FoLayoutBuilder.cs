@@ -394,9 +394,9 @@ namespace Dalronia.Xml.Fo.Formatting
 				FormatNode page = new FormatNode(this, ElementFormatter.Page, null, null, null, WritingOrientation.Default, null);
 				page.Metrics.Edges = pageSize;
 				FormattingNode content = new FormatNode(this, ElementFormatter.Page, page, null, null, WritingOrientation.Default, null);
-				BorderSet<LengthValue> values = marginParser.Parse(master, content, WritingOrientation.Default, false, false, false);
+				SideSet<LengthValue> values = marginParser.Parse(master, content, WritingOrientation.Default, false, false, false);
 				result = new Thickness();
-				foreach (Side side in SideHelper.AllSides)
+				foreach (Side side in DockingHelper.ClockwiseSides)
 				{
 					result[side] = ((FixedLength)values[side]).Length;
 				}
@@ -414,7 +414,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (extent == null)
 				return 0d;
 
-			double value = extent.GetLength(AttributeKind.Percent, null, pageSize.GetSpan(SideHelper.ToSide(side)));
+			double value = extent.GetLength(AttributeKind.Percent, null, pageSize.GetSpan(DockingHelper.ToSide(side)));
 			if (double.IsNaN(value))
 			{
 				AttributeError(region, nameTable.Extent, "Invalid value", "Ignore attribute");
@@ -432,7 +432,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (side != Anchor.Start)
 			{
 				extent = GetRegionExtent(region, layout.StartOffsets, side);
-				offsets[SideHelper.Opposite(SideHelper.ToSide(side))] = -extent;
+				offsets[DockingHelper.Opposite(DockingHelper.ToSide(side))] = -extent;
 			}
 
 			Tag regionName;
@@ -672,7 +672,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				marginParser.Builders[node.Parent.Edges.End].SetValue(-padding[node.Parent.Edges.End].Length - borderSides[node.Parent.Edges.End].Length, 0);
 			}
 
-			BorderSet<LengthValue> marginValues = marginParser.Parse(element, node, node.Parent.Edges, isFirst, isLast, adjusted);
+			SideSet<LengthValue> marginValues = marginParser.Parse(element, node, node.Parent.Edges, isFirst, isLast, adjusted);
 			// A plain box is returned only when both border and padding are the shared empty
 			// instances, so the comparison is by reference.
 			if (ReferenceEquals(borderSides, BoxProperties.EmptyBorders) && ReferenceEquals(padding, BoxProperties.EmptyCorners))
@@ -703,7 +703,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				}
 			}
 
-			BorderSet<LengthValue> marginValues = applyMargins
+			SideSet<LengthValue> marginValues = applyMargins
 				? marginParser.Parse(element, node, node.Parent != null ? node.Parent.Edges : null, isFirst, isLast, adjusted)
 				: marginParser.CreateDefault(isFirst, node.Parent != null ? node.Parent.Edges : null, isLast);
 
@@ -1305,16 +1305,16 @@ namespace Dalronia.Xml.Fo.Formatting
 									AddRegion(pageLayout, region, Anchor.Start, "xsl-region-body");
 									break;
 								case 4342:
-									AddRegion(pageLayout, region, SideHelper.ToAnchor(orientation.Over), "xsl-region-before");
+									AddRegion(pageLayout, region, DockingHelper.ToDockMode(orientation.Over), "xsl-region-before");
 									break;
 								case 4341:
-									AddRegion(pageLayout, region, SideHelper.ToAnchor(orientation.Under), "xsl-region-after");
+									AddRegion(pageLayout, region, DockingHelper.ToDockMode(orientation.Under), "xsl-region-after");
 									break;
 								case 4351:
-									AddRegion(pageLayout, region, SideHelper.ToAnchor(orientation.Begin), "xsl-region-start");
+									AddRegion(pageLayout, region, DockingHelper.ToDockMode(orientation.Begin), "xsl-region-start");
 									break;
 								case 4345:
-									AddRegion(pageLayout, region, SideHelper.ToAnchor(orientation.End), "xsl-region-end");
+									AddRegion(pageLayout, region, DockingHelper.ToDockMode(orientation.End), "xsl-region-end");
 									break;
 							}
 						}
@@ -1515,28 +1515,28 @@ namespace Dalronia.Xml.Fo.Formatting
 				{
 					// Offsets of edge regions hold the negated extent on the opposite side, so
 					// subtracting it adds the extent to the neighbour's inset.
-					start.Offsets[SideHelper.ToSide(region.DockingModeProperty)] -=
-						region.Offsets[SideHelper.Opposite(SideHelper.ToSide(region.DockingModeProperty))];
+					start.Offsets[DockingHelper.ToSide(region.DockingModeProperty)] -=
+						region.Offsets[DockingHelper.Opposite(DockingHelper.ToSide(region.DockingModeProperty))];
 				}
 
 				if (end != null)
 				{
-					end.Offsets[SideHelper.ToSide(region.DockingModeProperty)] -=
-						region.Offsets[SideHelper.Opposite(SideHelper.ToSide(region.DockingModeProperty))];
+					end.Offsets[DockingHelper.ToSide(region.DockingModeProperty)] -=
+						region.Offsets[DockingHelper.Opposite(DockingHelper.ToSide(region.DockingModeProperty))];
 				}
 			}
 			else
 			{
 				if (start != null)
 				{
-					region.Offsets[SideHelper.ToSide(start.DockingModeProperty)] -=
-						start.Offsets[SideHelper.Opposite(SideHelper.ToSide(start.DockingModeProperty))];
+					region.Offsets[DockingHelper.ToSide(start.DockingModeProperty)] -=
+						start.Offsets[DockingHelper.Opposite(DockingHelper.ToSide(start.DockingModeProperty))];
 				}
 
 				if (end != null)
 				{
-					region.Offsets[SideHelper.ToSide(end.DockingModeProperty)] -=
-						end.Offsets[SideHelper.Opposite(SideHelper.ToSide(end.DockingModeProperty))];
+					region.Offsets[DockingHelper.ToSide(end.DockingModeProperty)] -=
+						end.Offsets[DockingHelper.Opposite(DockingHelper.ToSide(end.DockingModeProperty))];
 				}
 			}
 		}
@@ -2781,7 +2781,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			FuzzyValue.Data zeroData = FuzzyValue.EmptyData;
 			FuzzyValue.Scalar zeroScalar = (FuzzyValue.Scalar)FuzzyValue.Empty;
 
-			marginParser = new LengthValue.MarginParser(new BorderSet<LengthValue.LengthBuilder>(
+			marginParser = new LengthValue.MarginParser(new SideSet<LengthValue.LengthBuilder>(
 				new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, zeroData), scalars, zeroScalar)),
 				new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, zeroData), scalars, zeroScalar)),
 				new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, zeroData), scalars, zeroScalar)),
@@ -2789,7 +2789,7 @@ namespace Dalronia.Xml.Fo.Formatting
 
 			Set<Border2> spacingSet = new Set<Border2>();
 			spacingSet.Add(Border2.Empty);
-			BorderSet<Border2.BorderBuilder> spacingBuilders = new BorderSet<Border2.BorderBuilder>(
+			SideSet<Border2.BorderBuilder> spacingBuilders = new SideSet<Border2.BorderBuilder>(
 				new Border2.BorderBuilder(spacingSet),
 				new Border2.BorderBuilder(spacingSet),
 				new Border2.BorderBuilder(spacingSet),
@@ -2800,7 +2800,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			borderSet.Add(Border.Empty);
 
 			double width = inputSettings.BorderMedium;
-			BorderSet<Border.BorderBuilder> borderBuilders = new BorderSet<Border.BorderBuilder>(
+			SideSet<Border.BorderBuilder> borderBuilders = new SideSet<Border.BorderBuilder>(
 				new Border.BorderBuilder(borderSet, width),
 				new Border.BorderBuilder(borderSet, width),
 				new Border.BorderBuilder(borderSet, width),

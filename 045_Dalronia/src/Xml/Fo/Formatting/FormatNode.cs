@@ -280,7 +280,7 @@ namespace Dalronia.Xml.Fo.Formatting
 							bounds[side] += length;
 						}
 					}
-					side = SideHelper.Next(side);
+					side = DockingHelper.RotateClockwise(side);
 				}
 				clipPath = new Dalronia.Drawing.Graphics.PathBuilder<double>();
 				clipRect = bounds.InflateRect(origin, WritingOrientation.Create(0, Edges.Mode));
@@ -795,7 +795,7 @@ namespace Dalronia.Xml.Fo.Formatting
 								page = GetParent(ElementKind.Page);
 								// On the page's own axis, the side depends on page parity. Across
 								// axes every float counts.
-								if (SideHelper.IsSameAxis(owner.Edges.End, page.Edges.End)) {
+								if (DockingHelper.IsSameAxis(owner.Edges.End, page.Edges.End)) {
 									affected = ((((int)kid.Anchor.Stream) & ((int)(page.IsOddPage ? page.Edges.Begin : page.Edges.End))) != 0);
 								}
 								else {
@@ -804,7 +804,7 @@ namespace Dalronia.Xml.Fo.Formatting
 								break;
 							case 6:
 								page = GetParent(ElementKind.Page);
-								if (SideHelper.IsSameAxis(owner.Edges.End, page.Edges.End)) {
+								if (DockingHelper.IsSameAxis(owner.Edges.End, page.Edges.End)) {
 									affected = ((((int)kid.Anchor.Stream) & ((int)(page.IsOddPage ? page.Edges.End : page.Edges.Begin))) != 0);
 								}
 								else {
@@ -860,7 +860,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						page = GetParent(ElementKind.Page);
 						// Parity-based floats use the page's sides only when the page and the box
 						// share an axis. Otherwise they fall back to the box's begin or end side.
-						if (SideHelper.IsSameAxis(page.Edges.Begin, box.Edges.Begin)) {
+						if (DockingHelper.IsSameAxis(page.Edges.Begin, box.Edges.Begin)) {
 							result.Stream = (LengthUnit)(15 ^ (int)(page.IsOddPage ? page.Edges.Begin : page.Edges.End));
 						}
 						else {
@@ -869,7 +869,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						break;
 					case 7:
 						page = GetParent(ElementKind.Page);
-						if (SideHelper.IsSameAxis(page.Edges.Begin, box.Edges.Begin)) {
+						if (DockingHelper.IsSameAxis(page.Edges.Begin, box.Edges.Begin)) {
 							result.Stream = (LengthUnit)(15 ^ (int)(page.IsOddPage ? page.Edges.End : page.Edges.Begin));
 						}
 						else {
@@ -1450,16 +1450,16 @@ namespace Dalronia.Xml.Fo.Formatting
 						// Left takes precedence over right, and top over bottom. Each offset moves
 						// the origin against its side's vector.
 						if ((double.IsNaN(offsets[current.Left]) == false)) {
-							result -= SideHelper.ToVector(current.Left, offsets[current.Left]);
+							result -= DockingHelper.GetOffset(current.Left, offsets[current.Left]);
 						}
 						else if ((double.IsNaN(offsets[current.Right]) == false)) {
-							result -= SideHelper.ToVector(current.Right, offsets[current.Right]);
+							result -= DockingHelper.GetOffset(current.Right, offsets[current.Right]);
 						}
 						if ((double.IsNaN(offsets[current.Top]) == false)) {
-							result -= SideHelper.ToVector(current.Top, offsets[current.Top]);
+							result -= DockingHelper.GetOffset(current.Top, offsets[current.Top]);
 						}
 						else if ((double.IsNaN(offsets[current.Bottom]) == false)) {
-							result -= SideHelper.ToVector(current.Bottom, offsets[current.Bottom]);
+							result -= DockingHelper.GetOffset(current.Bottom, offsets[current.Bottom]);
 						}
 					}
 				}
@@ -1577,7 +1577,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				case BorderFlags.PageExtent:
 					FormattingNode ancestor = FindPageAncestor();
 					if (((ancestor != null) 
-								&& SideHelper.IsSameAxis((Side)(unit), ancestor.Edges.Begin))) {
+								&& DockingHelper.IsSameAxis((Side)(unit), ancestor.Edges.Begin))) {
 						return ancestor.Metrics.Edges.GetSpan((Side)(unit));
 					}
 					return double.NaN;
@@ -1629,7 +1629,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if ((result.Input == null)) {
 				result.Input = Output.Document.Resources.Load(((InputSource)(null)), Output.Log, ((BoundingRect)null)).Pages[0];
 			}
-			result.Columns = new BorderSet<ColumnSet.ColumnDefinition>(new ColumnSet.ColumnDefinition(), new ColumnSet.ColumnDefinition());
+			result.Columns = new SideSet<ColumnSet.ColumnDefinition>(new ColumnSet.ColumnDefinition(), new ColumnSet.ColumnDefinition());
 			result.Columns[Edges.Left].Size = result.Input.BBox.Width;
 			ResolveScale(result, element, sizes, Names.ContentWidth, Edges.Left);
 			ResolveAllowedScales(result, element, Names.AllowedWidthScale, Edges.Left);
@@ -1747,7 +1747,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		
 		private double GetMarginSum(Side side)
 		{
-			Side opposite = SideHelper.Opposite(side);
+			Side opposite = DockingHelper.Opposite(side);
 			Area area = this;
 			double result = 0.0;
 			for (; ((area != null) 
@@ -1893,7 +1893,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		public override SideMap<FuzzyNumber> CreateEdgeStates()
 		{
 			FormattingElement element = ((Content == null) ? null : ((FormattingElement)(Content.source)));
-			SideMap<FuzzyNumber.Builder> result = new BorderSet<FuzzyNumber.Builder>(
+			SideMap<FuzzyNumber.Builder> result = new SideSet<FuzzyNumber.Builder>(
 				new FuzzyNumber.Builder(double.NaN), new FuzzyNumber.Builder(double.NaN));
 			// Sides come from the parent's writing mode, or from the node's own mode at the root.
 			WritingOrientation flow = (Parent ?? this).Edges;
@@ -2016,9 +2016,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			// With no size attribute applied, both axes return NaN so that layout sizes them
 			// itself.
 			if (!sizeWasSet) {
-				return new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
+				return new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
 			} else {
-				return new BorderSet<FuzzyNumber>(result[Side.Left].Create(), result[Side.Top].Create());
+				return new SideSet<FuzzyNumber>(result[Side.Left].Create(), result[Side.Top].Create());
 			}
 		}
 		

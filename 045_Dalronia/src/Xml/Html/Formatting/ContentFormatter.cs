@@ -83,13 +83,13 @@ namespace Dalronia.Xml.Html.Formatting
 			FuzzyValue.Scalar emptyScalar = (FuzzyValue.Scalar)FuzzyValue.Empty;
 			// Four margin builders, one per side. The second is locked, so it behaves differently
 			// from the other three during parsing.
-			marginParser = new LengthValue.MarginParser(new BorderSet<LengthValue.LengthBuilder>(new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, emptyData), scalars, emptyScalar)), new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, emptyData), scalars, emptyScalar)) { isLocked = true }, new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, emptyData), scalars, emptyScalar)), new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, emptyData), scalars, emptyScalar))));
+			marginParser = new LengthValue.MarginParser(new SideSet<LengthValue.LengthBuilder>(new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, emptyData), scalars, emptyScalar)), new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, emptyData), scalars, emptyScalar)) { isLocked = true }, new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, emptyData), scalars, emptyScalar)), new LengthValue.LengthBuilder(new FuzzyValue.Scalar.ScalarBuilder(new FuzzyValue.Data.DataBuilder(data, emptyData), scalars, emptyScalar))));
 			Set<Border2> corners = new Set<Border2> { Border2.Empty };
-			cornerParser = new Border2.BorderParser(new BorderSet<Border2.BorderBuilder>(new Border2.BorderBuilder(corners), new Border2.BorderBuilder(corners), new Border2.BorderBuilder(corners), new Border2.BorderBuilder(corners)));
+			cornerParser = new Border2.BorderParser(new SideSet<Border2.BorderBuilder>(new Border2.BorderBuilder(corners), new Border2.BorderBuilder(corners), new Border2.BorderBuilder(corners), new Border2.BorderBuilder(corners)));
 			Set<Border> borders = new Set<Border>();
 			borders.Add(Border.Empty);
 			double mediumWidth = settings.BorderMedium;
-			borderStyles = new Border.BorderReader(new BorderSet<Border.BorderBuilder>(new Border.BorderBuilder(borders, mediumWidth), new Border.BorderBuilder(borders, mediumWidth), new Border.BorderBuilder(borders, mediumWidth), new Border.BorderBuilder(borders, mediumWidth)));
+			borderStyles = new Border.BorderReader(new SideSet<Border.BorderBuilder>(new Border.BorderBuilder(borders, mediumWidth), new Border.BorderBuilder(borders, mediumWidth), new Border.BorderBuilder(borders, mediumWidth), new Border.BorderBuilder(borders, mediumWidth)));
 			stylesheet = new ComputedStyle.StyleBuilder(null, null, null, null);
 			// The stylesheet's parent is a default style created from itself, so lookups that
 			// climb to the parent always end on a real style.
@@ -106,7 +106,7 @@ namespace Dalronia.Xml.Html.Formatting
 			// Presentational attributes are given in pixels. For example, hspace 10 at 96 pixels
 			// per inch gives a 7.5 point margin.
 			double scale = 72d / GeneralSettings.PixelsPerInch;
-			BorderSet<LengthValue> margins;
+			SideSet<LengthValue> margins;
 			if (applyMargins)
 			{
 				bool hasSpacing = false;

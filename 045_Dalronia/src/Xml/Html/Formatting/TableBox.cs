@@ -1221,36 +1221,36 @@ namespace Dalronia.Xml.Html.Formatting {
                 // Without a frame value, the synthesized border goes on all sides. The
                 // two-argument BorderSet is used the same way for cases 8 and 9.
                 if(object.ReferenceEquals(b_pc, null)) {
-                    r = new BorderSet<Border>(b1, b1);
+                    r = new SideSet<Border>(b1, b1);
                 } else {
                     switch (b_pc.Type) {
                     case 2:
-                        r = new BorderSet<Border>(
+                        r = new SideSet<Border>(
                             Border.Empty, Border.Empty,
                             Border.Empty, b1);
                         break;
 
                     case 3:
-                        r = new BorderSet<Border>(Border.Empty,
+                        r = new SideSet<Border>(Border.Empty,
                             b1, Border.Empty, Border.Empty);
                         break;
 
                     case 8:
                     case 9:
-                        r = new BorderSet<Border>(b1, b1); break;
+                        r = new SideSet<Border>(b1, b1); break;
 
                     case 4:
-                        r = new BorderSet<Border>(
+                        r = new SideSet<Border>(
                             Border.Empty, b1, Border.Empty, b1);
                         break;
 
                     case 6:
-                        r = new BorderSet<Border>(
+                        r = new SideSet<Border>(
                             b1, Border.Empty, Border.Empty, Border.Empty);
                         break;
 
                     case 7:
-                        r = new BorderSet<Border>(Border.Empty,
+                        r = new SideSet<Border>(Border.Empty,
                             Border.Empty, b1, Border.Empty);
                         break;
 
@@ -1261,7 +1261,7 @@ namespace Dalronia.Xml.Html.Formatting {
                         break;
 
                     case 5:
-                        r = new BorderSet<Border>(b1, Border.Empty, b1, Border.Empty);
+                        r = new SideSet<Border>(b1, Border.Empty, b1, Border.Empty);
                         break;
 
                     default:
@@ -1289,21 +1289,21 @@ namespace Dalronia.Xml.Html.Formatting {
                 break;
             case doubleBorder_Before:
             case doubleBorder_BeforeAndAfter:
-                rowBorders = new BorderSet<Border>(Border.Empty, innerBorder, Border.Empty, innerBorder);
-                columnBorders = new BorderSet<Border>(innerBorder, Border.Empty, innerBorder, Border.Empty);
+                rowBorders = new SideSet<Border>(Border.Empty, innerBorder, Border.Empty, innerBorder);
+                columnBorders = new SideSet<Border>(innerBorder, Border.Empty, innerBorder, Border.Empty);
                 break;
             case doubleBorder_After:
-                columnBorders = new BorderSet<Border>(innerBorder, Border.Empty, innerBorder, Border.Empty);
+                columnBorders = new SideSet<Border>(innerBorder, Border.Empty, innerBorder, Border.Empty);
                 break;
             case doubleBorder_Between:
-                rowBorders = new BorderSet<Border>(Border.Empty, innerBorder, Border.Empty, innerBorder);
+                rowBorders = new SideSet<Border>(Border.Empty, innerBorder, Border.Empty, innerBorder);
                 break;
             default: 
                 // With no double-border mode, cells get inner rules only when a positive border
                 // width attribute exists. A frame value alone, with no width, leaves the cells
                 // without borders.
                 if (wAttr != null && length > 0) {
-                    cellBorders = new BorderSet<Border>(innerBorder, innerBorder);
+                    cellBorders = new SideSet<Border>(innerBorder, innerBorder);
                 } else  { 
                     cellBorders = new UniformValue<Border>(Border.Empty);
                 }
@@ -1480,7 +1480,7 @@ namespace Dalronia.Xml.Html.Formatting {
 
             // special case: copy image BBox
             r.Columns =
-                new BorderSet<Area.ColumnSet.ColumnDefinition>(new Area.ColumnSet.ColumnDefinition(),
+                new SideSet<Area.ColumnSet.ColumnDefinition>(new Area.ColumnSet.ColumnDefinition(),
                     new Area.ColumnSet.ColumnDefinition());
 
             BoundingRect imageBB = r.Input.BBox;
@@ -1583,7 +1583,7 @@ namespace Dalronia.Xml.Html.Formatting {
             // is NaN.
             if (src1 != null && (src1.Depth & 4096) != 0) {
                 SideMap<FuzzyNumber.Builder> builders =
-                    new BorderSet<FuzzyNumber.Builder>(
+                    new SideSet<FuzzyNumber.Builder>(
                         new FuzzyNumber.Builder(double.NaN),
                         new FuzzyNumber.Builder(double.NaN)
                     );
@@ -1594,7 +1594,7 @@ namespace Dalronia.Xml.Html.Formatting {
                         3,
                         true, true, true
                     );
-                    return new BorderSet<FuzzyNumber>(
+                    return new SideSet<FuzzyNumber>(
                         builders[Side.Left].Create(),
                         builders[Side.Top].Create()
                     );
@@ -1651,12 +1651,12 @@ namespace Dalronia.Xml.Html.Formatting {
                         }
                     }
 
-                    return new BorderSet<FuzzyNumber>(builders[Side.Left].Create(),
+                    return new SideSet<FuzzyNumber>(builders[Side.Left].Create(),
                                                 builders[Side.Top].Create());
                 }
             }
 
-            return new BorderSet<FuzzyNumber>(new FuzzyNumber(Double.NaN),
+            return new SideSet<FuzzyNumber>(new FuzzyNumber(Double.NaN),
                 new FuzzyNumber(Double.NaN));
         }
 

@@ -51,9 +51,9 @@ namespace Dalronia.Xml.Layout.Boxes
             }
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
 
             foreach (LayoutBox child in children)
                 child.Draw(graphics, currentPosition);
@@ -147,7 +147,7 @@ namespace Dalronia.Xml.Layout.Boxes
         public WrapperLayout(LayoutElement source, LayoutBox parent, HorizontalRowLayout context) : base(source, parent, context)
         {
         }
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
             content.Draw(graphics, origin + offset);
         }
@@ -188,9 +188,9 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
 
             foreach (LayoutBox child in children)
                 child.Draw(graphics, currentPosition);
@@ -280,9 +280,9 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
 
             foreach (LayoutBox child in children)
                 child.Draw(graphics, currentPosition);
@@ -341,9 +341,9 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
             baseBox.Draw(graphics, currentPosition);
 
             if (!superscriptOnly) subscriptBox.Draw(graphics, currentPosition);
@@ -405,9 +405,9 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
 
             foreach (LayoutBox child in rows)
                 child.Draw(graphics, currentPosition);
@@ -642,9 +642,9 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
 
             foreach (LayoutBox child in children)
                 child.Draw(graphics, currentPosition);
@@ -685,7 +685,7 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
             TextNode textUnit = source as TextNode;
 
@@ -696,7 +696,7 @@ namespace Dalronia.Xml.Layout.Boxes
                 return;
             
             Dalronia.Text.TextSpan text = textUnit.Span;
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
 
             graphics.ShowTextAt(text, currentPosition.X, currentPosition.Y, TextAlignment.n1953);
         }
@@ -711,7 +711,7 @@ namespace Dalronia.Xml.Layout.Boxes
             // An element with no text gets a zero box, so parent layouts treat it as empty.
             if (textUnit == null) {
                 bounds = new BoxBounds(0, 0, 0, 0);
-                offset = new Vector2(0, 0);
+                offset = new Vector2D(0, 0);
                 return;
             }
 
@@ -764,9 +764,9 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
 
             foreach (LayoutBox child in Children)
                 child.Draw(graphics, currentPosition);
@@ -792,9 +792,9 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2 origin)
+        public override void Draw(Dalronia.Publisher.Output.GraphicsContext graphics, Vector2D origin)
         {
-            Vector2 currentPosition = origin + offset;
+            Vector2D currentPosition = origin + offset;
             baseBox.Draw(graphics, currentPosition);
 
             if (!overOnly) underBox.Draw(graphics, currentPosition);

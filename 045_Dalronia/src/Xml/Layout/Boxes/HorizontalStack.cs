@@ -18,7 +18,7 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public override void Draw(GraphicsContext graphics, Vector2 position)
+        public override void Draw(GraphicsContext graphics, Vector2D position)
         {
             var total = position + this.offset;
             var fontSize = this.source.Builder.LineHeightNormal;

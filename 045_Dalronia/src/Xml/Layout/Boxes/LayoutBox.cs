@@ -12,7 +12,7 @@ namespace Dalronia.Xml.Layout.Boxes
         protected internal LayoutElement source;
         protected internal HorizontalRowLayout context;
         internal BoxBounds bounds;
-        internal Vector2 offset;
+        internal Vector2D offset;
 
         public LayoutBox(LayoutElement source, LayoutBox parent, HorizontalRowLayout context)
         {
@@ -153,7 +153,7 @@ namespace Dalronia.Xml.Layout.Boxes
         {
         }
 
-        public virtual void Draw(GraphicsContext graphics, Vector2 position)
+        public virtual void Draw(GraphicsContext graphics, Vector2D position)
         {
             var total = position + this.offset;
         }

@@ -31,7 +31,7 @@ namespace Dalronia.Xml.Svg.Elements
         : base(name, parent, context)
     {
       if (parent != null &&
-          EqualityHelper.Equals<Tag>(parent.Name.Namespace, name.Namespace))
+          CommonUtilities.Equals<Tag>(parent.Name.Namespace, name.Namespace))
       {
         this.definitions = FindRootElement(parent).definitions;
       }

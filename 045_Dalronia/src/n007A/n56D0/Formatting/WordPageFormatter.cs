@@ -298,7 +298,7 @@ namespace Dalronia.n007A.n56D0.Formatting
         {
             LengthValue left = new FixedLength(0, false, false);
             LengthValue top = new StackableLength(FuzzyValue.Create(0, 1, false));
-            var margins = new BorderSet<LengthValue>(left, top);
+            var margins = new SideSet<LengthValue>(left, top);
 
             return new BoxProperties(box, new Thickness(), margins);
         }
@@ -306,7 +306,7 @@ namespace Dalronia.n007A.n56D0.Formatting
         {
             LengthValue left = new FixedLength(0, false, false);
             LengthValue top = new StackableLength(FuzzyValue.Create(0, 1, false));
-            var margins = new BorderSet<LengthValue>(left, top);
+            var margins = new SideSet<LengthValue>(left, top);
 
             BorderedCellLayout layout = new BorderedCellLayout((Area)box, new Thickness(), margins, BoxProperties.EmptyBorders, GetCellBorders(element, box));
 
@@ -337,7 +337,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             t = double.IsNaN(t) ? 0 : t;
             b = double.IsNaN(b) ? 0 : b;
 
-            return BorderSet<Border2>.CreateInner(box.Parent.Edges,
+            return SideSet<Border2>.FromPairs(box.Parent.Edges,
                 new Border2(l, true),
                 new Border2(r, false),
                 new Border2(b, true),
@@ -357,7 +357,7 @@ namespace Dalronia.n007A.n56D0.Formatting
         /// </summary>
         private SideMap<LengthValue> GetFrameMargins(ContentElement element, ReportItemBox box, bool first, bool last, bool breakBefore, bool breakAfter, bool repeated, CellState state)
         {
-            var margins = new BorderSet<LengthValue>();
+            var margins = new SideSet<LengthValue>();
 
             var style = ((DocumentElement2)element.source).ElementStyle;
 
@@ -664,7 +664,7 @@ namespace Dalronia.n007A.n56D0.Formatting
         {
             // NaN marks a bound that is not set. Only cells fill in a width from their stored
             // percentage and a row height from the enclosing row.
-            BorderSet<FuzzyNumber> ret = new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
+            SideSet<FuzzyNumber> ret = new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
 
             DocumentElement2 node = (DocumentElement2)element.source;
             if (node != null && node.NameId == 5436)
@@ -1019,7 +1019,7 @@ namespace Dalronia.n007A.n56D0.Formatting
         /// </summary>
         SideMap<FuzzyNumber> CreateSizeRange(BoundsRect bounds)
         {
-            var ret = new BorderSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
+            var ret = new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
             ret[Side.Left].Middle = bounds.Width;
             ret[Side.Bottom].min = bounds.Height;
             return ret;

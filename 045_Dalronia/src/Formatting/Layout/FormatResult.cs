@@ -1,0 +1,30 @@
+using System;
+
+namespace Dalronia.Formatting.Layout
+{
+    /// <summary>
+    /// Outcome of laying out a range of content: how the range ended, plus Placed when the area
+    /// produced output that the caller keeps.
+    /// </summary>
+    [Flags]
+    internal enum FormatResult
+    {
+        None = 0,
+        /// <summary>The whole range was laid out.</summary>
+        Completed = 1,
+        /// <summary>The content did not fit; the rest goes to the next column or page.</summary>
+        Overflow = 2,
+        /// <summary>The caller must lay the range out again with the state set up by this pass.</summary>
+        Retry = 4,
+        /// <summary>A break ended the range early; the rest is left for the next pass.</summary>
+        ForcedBreak = 8,
+        /// <summary>The range was laid out but a tracker asked for a new layout of it.</summary>
+        Relayout = 16,
+        /// <summary>Spreadsheet content, which the caller lays out with workbook rules.</summary>
+        ExcelStyle = 32,
+        /// <summary>The area produced output.</summary>
+        Placed = 64,
+        /// <summary>Any outcome that ends a measuring loop.</summary>
+        Stop = Completed | Overflow | Retry | ForcedBreak | Relayout,
+    }
+}
