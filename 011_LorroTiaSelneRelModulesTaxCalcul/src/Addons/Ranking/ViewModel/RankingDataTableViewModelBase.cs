@@ -19,6 +19,8 @@ using LorroTia.SelneRel.TaxCalculation.Logic.Common.Ranking;
 
 namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.TaxCalculators.Properties.Resources;
+
     /// <summary>
     /// Base for the ranking grid. It builds a fixed set of base columns once, then the columns from
     /// the subclass, and filters rows by the display mode stored in TemporarySavedRankingData.
