@@ -164,7 +164,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.TestSupport
                 errorMessages.Add(GetErrorString("No benefits found for specified 'due date', 'pillar', 'isExisting', 'iscapital' and 'description type' but we found benefits for specified 'due date' , 'pillar' , 'isExisting' and 'capital'", testCase, benefitResultTest));
                 return;
             }
-            if (benefitResultTest.BenefitType != ProviderType.None)
+            if (benefitResultTest.BenefitType != ProviderType.NotSet)
             {
                 benefitResults = benefitResults.Where(b => b.ProviderType == benefitResultTest.BenefitType).ToList();
                 if (benefitResults.Count == 0 & nonexistentTest)

@@ -886,7 +886,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
             {
                 AccidentInsuranceInsuredSalaryTotal = AccidentInsuranceCalculator.SumInsuredSalary(provision, accidentInsuranceDetailResult, earnedIncome,
                     accidentInsuranceIsOnlyBasedOnIncomeFromEmployment, yearOfAnalysis),
-                AccidentInsuranceSupplementaryInsuredSalaryTotal = AccidentInsuranceCalculator.SumSupplementaryInsuredSalary(provision)
+                AccidentInsuranceSupplementaryInsuredSalaryTotal = AccidentInsuranceCalculator.SumSupplementaryInsuredSalary(provision),
+                AccidentInsuranceSupplementaryDeathCapital = SumAccidentInsurances(accidentInsuranceDetailResult, x => x.DeathCapitalAccidentInsuranceSupplementaryValueBelowMax + x.DeathCapitalAccidentInsuranceSupplementaryValueOverMax),
+                AccidentInsuranceSupplementarySurvivorsPension = SumAccidentInsurances(accidentInsuranceDetailResult, x => x.SurvivorsPensionAccidentInsuranceSupplementaryValueBelowMax + x.SurvivorsPensionAccidentInsuranceSupplementaryValueOverMax),
+                AccidentInsuranceDisabilityCapital = SumAccidentInsurances(accidentInsuranceDetailResult, x => x.DisabilityCapitalAccidentInsuranceSupplementaryValueBelowMax + x.DisabilityCapitalAccidentInsuranceSupplementaryValueOverMax),
+                AccidentInsuranceDisabilityPension = SumAccidentInsurances(accidentInsuranceDetailResult, x => x.DisabilityPensionAccidentInsuranceSupplementaryValueBelowMax + x.DisabilityPensionAccidentInsuranceSupplementaryValueOverMax)
             };
 
             return accidentInsuranceTotalResult;
@@ -927,6 +931,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
                     LobCalculations.GetSurvivorsPensionIllness(provision, lobDetailResult),
                 LobDisabilityPensionIllnessTotal =
                     LobCalculations.GetDisabilityPensionIllness(provision, lobDetailResult),
+                LobDisabilityChildrenPensionTotal = SumLobPlans(lobDetailResult, x => x.DisabilityChildrenPensionIllnessTotal),
+                LobOrphansPensionIllnessTotal = SumLobPlans(lobDetailResult, x => x.OrphansPensionIllnessTotal),
+                LobSurvivorsPensionAccidentTotal = SumLobPlans(lobDetailResult, x => x.SurvivorsPensionAccidentTotal),
+                LobOrphansPensionAccidentTotal = SumLobPlans(lobDetailResult, x => x.OrphansPensionAccidentTotal),
                 LobDisabilityCapitalIllnessTotal =
                     LobCalculations.SumVestedDisabilityIllnessCapital(lobDetailResult),
                 LobDisabilityCapitalAccidentTotal =
@@ -938,6 +946,23 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
             };
 
             return lobTotalResult;
+        }
+
+        /// <summary>
+        /// A figure summed over the plans; null when there are no plans, so it reads as missing
+        /// rather than zero.
+        /// </summary>
+        private static decimal? SumLobPlans(LobDetailResult lobDetailResult, Func<LobPlanResult, decimal> value)
+        {
+            return lobDetailResult != null && lobDetailResult.LobPlanResults.Any() ? lobDetailResult.LobPlanResults.Sum(value) : (decimal?)null;
+        }
+
+        /// <summary>
+        /// A supplementary benefit summed over the accident insurances; null without any.
+        /// </summary>
+        private static decimal? SumAccidentInsurances(AccidentInsuranceDetailResult detailResult, Func<AccidentInsuranceResult, decimal> value)
+        {
+            return detailResult?.AccidentInsuranceResults != null && detailResult.AccidentInsuranceResults.Any() ? detailResult.AccidentInsuranceResults.Sum(value) : (decimal?)null;
         }
 
         /// <summary>

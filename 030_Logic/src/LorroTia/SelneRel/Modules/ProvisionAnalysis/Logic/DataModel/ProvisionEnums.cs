@@ -17,7 +17,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel
     }
 
     /// <summary>
-    /// Kind of a benefit as the analysis shows it; mirrors the calculation's BenefitType.
+    /// Kind of a benefit as the analysis shows it; mirrors the calculation's BenefitType. The
+    /// members after BridgingPension are the kinds the reports filter on; the calculation gives none.
     /// </summary>
     [Serializable]
     public enum BenefitType
@@ -41,12 +42,18 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel
         DailyAllowance,
         AssetIncome,
         SurrenderValue,
-        BridgingPension
+        BridgingPension,
+        Pension,
+        CompanyInsurance,
+        RetirementCredits,
+        Participation,
+        AdditionalIncome
     }
 
     /// <summary>
     /// Provider of a benefit; the calculation's additional accident insurance with and without
-    /// maximal salary both become AdditionalAccidentInsurance.
+    /// maximal salary both become AdditionalAccidentInsurance. FamilyMember is named by the test
+    /// support only.
     /// </summary>
     [Serializable]
     public enum ProviderType
@@ -64,20 +71,27 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel
         FinanceMisc,
         Policy,
         Bank,
-        BridgingPension
+        BridgingPension,
+        FamilyMember
     }
 
     /// <summary>
-    /// Event an analysis result belongs to: death and disability are split into illness and accident.
+    /// Event an analysis result belongs to: death and disability are split into illness and
+    /// accident, and so is the short-term disability before the long-term benefits start.
+    /// Establishment is named by the test support only; the analysis produces no such event.
     /// </summary>
     [Serializable]
     public enum EventType
     {
+        None,
         Retirement,
         DisabilityIllness,
         DisabilityAccident,
         DeathIllness,
-        DeathAccident
+        DeathAccident,
+        ShortTermDisabilityIllness,
+        ShortTermDisabilityAccident,
+        Establishment
     }
 
     /// <summary>
@@ -138,5 +152,16 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel
     public enum SpecialEventType
     {
         None
+    }
+
+    /// <summary>
+    /// Whose figures a report shows: the leading person, the second person or both.
+    /// </summary>
+    [Serializable]
+    public enum PersonSelectionType
+    {
+        Leading,
+        Second,
+        Both
     }
 }

@@ -154,5 +154,330 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Properties
         /// Looks up a localized string similar to {0} {1}
         /// </summary>
         internal static string ZipCityDescription => ResourceManager.GetString("ZipCityDescription", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Not set
+        /// </summary>
+        internal static string PillarTypeNotSet => ResourceManager.GetString("PillarTypeNotSet", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to 1st pillar
+        /// </summary>
+        internal static string PillarTypeFirstPillar => ResourceManager.GetString("PillarTypeFirstPillar", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to 2nd pillar
+        /// </summary>
+        internal static string PillarTypeSecondPillar => ResourceManager.GetString("PillarTypeSecondPillar", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to 3rd pillar
+        /// </summary>
+        internal static string PillarTypeThirdPillar => ResourceManager.GetString("PillarTypeThirdPillar", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Assets
+        /// </summary>
+        internal static string PillarTypeFinance => ResourceManager.GetString("PillarTypeFinance", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Income
+        /// </summary>
+        internal static string PillarTypeIncome => ResourceManager.GetString("PillarTypeIncome", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Not set
+        /// </summary>
+        internal static string BenefitTypeNotSet => ResourceManager.GetString("BenefitTypeNotSet", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Asset
+        /// </summary>
+        internal static string BenefitTypeAsset => ResourceManager.GetString("BenefitTypeAsset", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Bank account
+        /// </summary>
+        internal static string BenefitTypeBankAccount => ResourceManager.GetString("BenefitTypeBankAccount", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Disability pension
+        /// </summary>
+        internal static string BenefitTypeDisabilityPension => ResourceManager.GetString("BenefitTypeDisabilityPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Disability children's pension
+        /// </summary>
+        internal static string BenefitTypeDisabilityChildrenPension => ResourceManager.GetString("BenefitTypeDisabilityChildrenPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Death capital
+        /// </summary>
+        internal static string BenefitTypeDeathCapital => ResourceManager.GetString("BenefitTypeDeathCapital", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Disability capital
+        /// </summary>
+        internal static string BenefitTypeDisabilityCapital => ResourceManager.GetString("BenefitTypeDisabilityCapital", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Income
+        /// </summary>
+        internal static string BenefitTypeIncome => ResourceManager.GetString("BenefitTypeIncome", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Minimal pension fund pension
+        /// </summary>
+        internal static string BenefitTypeLobMinimalPension => ResourceManager.GetString("BenefitTypeLobMinimalPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Orphan's pension
+        /// </summary>
+        internal static string BenefitTypeOrphanPension => ResourceManager.GetString("BenefitTypeOrphanPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Retirement capital
+        /// </summary>
+        internal static string BenefitTypeRetirementCapital => ResourceManager.GetString("BenefitTypeRetirementCapital", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Retirement children's pension
+        /// </summary>
+        internal static string BenefitTypeRetirementChildrenPension => ResourceManager.GetString("BenefitTypeRetirementChildrenPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Retirement pension
+        /// </summary>
+        internal static string BenefitTypeRetirementPension => ResourceManager.GetString("BenefitTypeRetirementPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Survivor indemnification
+        /// </summary>
+        internal static string BenefitTypeSurvivorIndemnification => ResourceManager.GetString("BenefitTypeSurvivorIndemnification", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Survivor's pension
+        /// </summary>
+        internal static string BenefitTypeSurvivorPension => ResourceManager.GetString("BenefitTypeSurvivorPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Wage continuation
+        /// </summary>
+        internal static string BenefitTypeWageContinuation => ResourceManager.GetString("BenefitTypeWageContinuation", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Daily allowance
+        /// </summary>
+        internal static string BenefitTypeDailyAllowance => ResourceManager.GetString("BenefitTypeDailyAllowance", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Income from assets
+        /// </summary>
+        internal static string BenefitTypeAssetIncome => ResourceManager.GetString("BenefitTypeAssetIncome", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Surrender value
+        /// </summary>
+        internal static string BenefitTypeSurrenderValue => ResourceManager.GetString("BenefitTypeSurrenderValue", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Bridging pension
+        /// </summary>
+        internal static string BenefitTypeBridgingPension => ResourceManager.GetString("BenefitTypeBridgingPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Not set
+        /// </summary>
+        internal static string ProviderTypeNotSet => ResourceManager.GetString("ProviderTypeNotSet", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to OASI/DI
+        /// </summary>
+        internal static string ProviderTypeOasi => ResourceManager.GetString("ProviderTypeOasi", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Accident insurance
+        /// </summary>
+        internal static string ProviderTypeAccidentInsurance => ResourceManager.GetString("ProviderTypeAccidentInsurance", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Supplementary accident insurance
+        /// </summary>
+        internal static string ProviderTypeAdditionalAccidentInsurance => ResourceManager.GetString("ProviderTypeAdditionalAccidentInsurance", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Pension fund
+        /// </summary>
+        internal static string ProviderTypeLob => ResourceManager.GetString("ProviderTypeLob", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Executive pension fund
+        /// </summary>
+        internal static string ProviderTypeLobCadre => ResourceManager.GetString("ProviderTypeLobCadre", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Income
+        /// </summary>
+        internal static string ProviderTypeIncome => ResourceManager.GetString("ProviderTypeIncome", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Pension fund (enclosing)
+        /// </summary>
+        internal static string ProviderTypeLobEnclosing => ResourceManager.GetString("ProviderTypeLobEnclosing", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Real estate
+        /// </summary>
+        internal static string ProviderTypeFinanceRealEstate => ResourceManager.GetString("ProviderTypeFinanceRealEstate", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Securities
+        /// </summary>
+        internal static string ProviderTypeFinanceSecurity => ResourceManager.GetString("ProviderTypeFinanceSecurity", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Other assets
+        /// </summary>
+        internal static string ProviderTypeFinanceMisc => ResourceManager.GetString("ProviderTypeFinanceMisc", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Policy
+        /// </summary>
+        internal static string ProviderTypePolicy => ResourceManager.GetString("ProviderTypePolicy", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Bank account
+        /// </summary>
+        internal static string ProviderTypeBank => ResourceManager.GetString("ProviderTypeBank", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Bridging pension
+        /// </summary>
+        internal static string ProviderTypeBridgingPension => ResourceManager.GetString("ProviderTypeBridgingPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Leading person
+        /// </summary>
+        internal static string PersonSelectionTypeLeading => ResourceManager.GetString("PersonSelectionTypeLeading", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Second person
+        /// </summary>
+        internal static string PersonSelectionTypeSecond => ResourceManager.GetString("PersonSelectionTypeSecond", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Both persons
+        /// </summary>
+        internal static string PersonSelectionTypeBoth => ResourceManager.GetString("PersonSelectionTypeBoth", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Vested benefits account
+        /// </summary>
+        internal static string ProviderTypeBankSecondPillar => ResourceManager.GetString("ProviderTypeBankSecondPillar", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Pillar 3a account
+        /// </summary>
+        internal static string ProviderTypeBankThirdPillar => ResourceManager.GetString("ProviderTypeBankThirdPillar", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Vested benefits policy
+        /// </summary>
+        internal static string ProviderTypePolicySecondPillar => ResourceManager.GetString("ProviderTypePolicySecondPillar", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Pillar 3 policy
+        /// </summary>
+        internal static string ProviderTypePolicyThirdPillar => ResourceManager.GetString("ProviderTypePolicyThirdPillar", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to No event
+        /// </summary>
+        internal static string EventTypeNone => ResourceManager.GetString("EventTypeNone", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Retirement
+        /// </summary>
+        internal static string EventTypeRetirement => ResourceManager.GetString("EventTypeRetirement", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Disability due to illness
+        /// </summary>
+        internal static string EventTypeDisabilityIllness => ResourceManager.GetString("EventTypeDisabilityIllness", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Disability due to accident
+        /// </summary>
+        internal static string EventTypeDisabilityAccident => ResourceManager.GetString("EventTypeDisabilityAccident", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Death due to illness
+        /// </summary>
+        internal static string EventTypeDeathIllness => ResourceManager.GetString("EventTypeDeathIllness", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Death due to accident
+        /// </summary>
+        internal static string EventTypeDeathAccident => ResourceManager.GetString("EventTypeDeathAccident", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Short-term disability due to illness
+        /// </summary>
+        internal static string EventTypeShortTermDisabilityIllness => ResourceManager.GetString("EventTypeShortTermDisabilityIllness", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Short-term disability due to accident
+        /// </summary>
+        internal static string EventTypeShortTermDisabilityAccident => ResourceManager.GetString("EventTypeShortTermDisabilityAccident", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Today
+        /// </summary>
+        internal static string TotalisationTypeToday => ResourceManager.GetString("TotalisationTypeToday", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to After the children's pensions end
+        /// </summary>
+        internal static string TotalisationTypeAfterChildren => ResourceManager.GetString("TotalisationTypeAfterChildren", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to At retirement
+        /// </summary>
+        internal static string TotalisationTypeRetirement => ResourceManager.GetString("TotalisationTypeRetirement", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to At retirement of both persons
+        /// </summary>
+        internal static string TotalisationTypeRetirementBoth => ResourceManager.GetString("TotalisationTypeRetirementBoth", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Until retirement
+        /// </summary>
+        internal static string FundingGapUntilRetirement => ResourceManager.GetString("FundingGapUntilRetirement", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Until the spouse's retirement
+        /// </summary>
+        internal static string FundingGapUntilRetirementOfSpouse => ResourceManager.GetString("FundingGapUntilRetirementOfSpouse", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Until age {0}
+        /// </summary>
+        internal static string FundingGapUntilCertainAge => ResourceManager.GetString("FundingGapUntilCertainAge", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Until the spouse reaches age {0}
+        /// </summary>
+        internal static string FundingGapUntilCertainAgeOfSpouse => ResourceManager.GetString("FundingGapUntilCertainAgeOfSpouse", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Until the children's pensions end
+        /// </summary>
+        internal static string FundingGapUntilEndOfChildrenPension => ResourceManager.GetString("FundingGapUntilEndOfChildrenPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Lifelong after retirement
+        /// </summary>
+        internal static string FundingGapAfterRetirement => ResourceManager.GetString("FundingGapAfterRetirement", Culture);
     }
 }

@@ -38,6 +38,18 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Lob
         [ExportableValue("lobDisabilityPensionIllnessTotal")]
         public Decimal? LobDisabilityPensionIllnessTotal { get; set; }
 
+        [ExportableValue("lobDisabilityChildrenPensionTotal")]
+        public Decimal? LobDisabilityChildrenPensionTotal { get; set; }
+
+        [ExportableValue("lobOrphansPensionIllnessTotal")]
+        public Decimal? LobOrphansPensionIllnessTotal { get; set; }
+
+        [ExportableValue("lobSurvivorsPensionAccidentTotal")]
+        public Decimal? LobSurvivorsPensionAccidentTotal { get; set; }
+
+        [ExportableValue("lobOrphansPensionAccidentTotal")]
+        public Decimal? LobOrphansPensionAccidentTotal { get; set; }
+
         [ExportableValue("lobDisabilityCapitalIllnessTotal")]
         public Decimal? LobDisabilityCapitalIllnessTotal { get; set; }
 
