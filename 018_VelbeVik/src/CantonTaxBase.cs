@@ -390,10 +390,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 return new BernCantonTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "BL":
                 return new LegalBodyTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "BS":
                 return new CantonalTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
 #if !UNRECONCILED_CANTONS_OUT
             case "FR":
                 return new FrTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);

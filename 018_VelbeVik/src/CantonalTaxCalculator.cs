@@ -621,7 +621,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         // The municipality's part of the real-estate gain tax is the gain tax times its add rate,
         // and the canton part in CalculateScaledAmount is the remainder (1 − rate).
         return this.CalculateScaledAmountWithFlag(param, numYears, numMonths, minToTax, numChildrenFromFirst, numPersons,
-            numAllChildren, false) * municipality.TaxRates.MunicipalityTaxAddRate;
+            numAllChildren, false) * municipality.TaxRates.RealEstateGainRate;
     }
 
     public override decimal CalculateScaledAmount(decimal param, int numYears, int numMonths = 0, bool minToTax = false,
@@ -630,7 +630,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         var municipality = this.CantonData.FindByName(this.MainLocation);
 
         return this.CalculateScaledAmountWithFlag(param, numYears, numMonths, minToTax, numChildrenFromFirst,
-            numPersons, numAllChildren, false) * (1 - municipality.TaxRates.MunicipalityTaxAddRate);
+            numPersons, numAllChildren, false) * (1 - municipality.TaxRates.RealEstateGainRate);
     }
 
     public override TaxCoefficientsRealestateGain BuildRealestateGainCoefficients(string nameMunicipality,
@@ -642,8 +642,8 @@ internal class CantonalTaxCalculator : CantonTaxBase
         if (municipality != null)
         {
             // Canton and municipality factors are taken from the main location and add up to 1.
-            ret.Canton.Factor = 1 - municipality.TaxRates.MunicipalityTaxAddRate;
-            ret.Municipality.Factor = municipality.TaxRates.MunicipalityTaxAddRate;
+            ret.Canton.Factor = 1 - municipality.TaxRates.RealEstateGainRate;
+            ret.Municipality.Factor = municipality.TaxRates.RealEstateGainRate;
         }
 
         return ret;
@@ -671,7 +671,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
                   this.CantonParams.MunicipalityTaxAddOtherMunicipality;
 
         // The personal tax is added to the canton income tax.
-        return ret + this.PersonalTax(index);
+        return ret + this.GetFixedTax(index);
     }
 
     public override decimal CalculateTariffByTextAlt(EnmTariffIncomeAssets taxType, int index, decimal baseValue,
@@ -806,9 +806,9 @@ internal class CantonalTaxCalculator : CantonTaxBase
         decimal contributionOwner, decimal contributionPublic, decimal minTaxableBasePublic = 0,
         int moneyValue = 0)
     {
-        // Usufruct and bare ownership get no amount, and neither does a moneyValue of zero or
-        // less; otherwise a fixed amount by year is returned.
-        if (precondition == EnmPartnership.Usufruct || precondition == EnmPartnership.Bare)
+        // Communities of heirs and simple partnerships get no amount, and neither does a moneyValue
+        // of zero or less; otherwise a fixed amount by year is returned.
+        if (precondition == EnmPartnership.ENUM_ERBENGEMEINSCHAFT || precondition == EnmPartnership.ENUM_EINFACHE_GESELLSCHAFT)
             return 0;
 
         if (moneyValue <= 0)
@@ -882,9 +882,9 @@ internal class CantonalTaxCalculator : CantonTaxBase
             case EnmDegreeOfRelationship.Grandnephew:
             case EnmDegreeOfRelationship.Cousin:
             case EnmDegreeOfRelationship.StepNephew:
-            case EnmDegreeOfRelationship.Relationship41:
-            case EnmDegreeOfRelationship.Relationship42:
-            case EnmDegreeOfRelationship.Relationship43:
+            case EnmDegreeOfRelationship.GreatGrandparent:
+            case EnmDegreeOfRelationship.GrandUncle:
+            case EnmDegreeOfRelationship.SecondCousin:
                 rate = 0.14m;
                 break;
 

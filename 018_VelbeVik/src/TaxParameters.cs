@@ -235,6 +235,7 @@ internal class TaxParameters
 		this.idealCapitalLimit = AttributeReader.GetDecimalOrDefault (n, "ideellFreigrenzeKapital", new decimal (0, 0, 0, false, 1));
 		this.idealCapitalAllowance = AttributeReader.GetDecimalOrDefault (n, "ideellFreibetragKapital", new decimal (0, 0, 0, false, 1));
 		this.TauxEffectifMaximumEstDependent = AttributeReader.GetBoolOrDefault (n, "tauxEffectifMaxDependant", false);
+		this.MunicipalityTaxAddOtherMunicipality = AttributeReader.GetDecimalOrDefault (n, "satzAndereGemeinden", new decimal (0, 0, 0, false, 1)) * rateFactor;
 	}
 
 	private readonly int validFromYear;
@@ -1395,6 +1396,11 @@ internal class TaxParameters
 	/// the minimum tax is added in full.
 	/// </summary>
 	public bool TauxEffectifMaximumEstDependent { get; }
+	/// <summary>
+	/// Share of the canton tax levied in municipalities other than the main town (scaled like
+	/// satzNP).
+	/// </summary>
+	public decimal MunicipalityTaxAddOtherMunicipality { get; }
 	public decimal IdealCapitalAllowance {
 		get {
 			return this.idealCapitalAllowance;
