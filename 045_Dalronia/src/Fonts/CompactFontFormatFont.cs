@@ -24,7 +24,7 @@ namespace Dalronia.Fonts {
 			SlantAngle = cffFont.ItalicAngleRaw;
 			BaseName = cffFont.FullNameText;
 			FamilyName = cffFont.FontFamily;
-			KindValue = Dalronia.Fonts.CidFontKind.CompactFontFormat;
+			KindValue = Dalronia.Fonts.CidFontKind.CompactFontFormatFont;
 			GlyphTotal = cffFont.GlyphCountValue;
 			// A bare CFF carries no embedding flags, so default permissions are used.
 			FlagBits = new EmbeddingPermissions();

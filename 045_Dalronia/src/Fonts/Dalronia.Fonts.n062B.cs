@@ -10,24 +10,24 @@ namespace Dalronia.Fonts
         {
             switch (kind)
             {
-                case EncodingKind.n0600:
-                case EncodingKind.n0605:
+                case EncodingKind.Courier:
+                case EncodingKind.HelveticaBold:
                     return GetOrCreate(ref firstMap, firstRanges);
 
-                case EncodingKind.n0603:
-                case EncodingKind.n0604:
+                case EncodingKind.CourierOblique:
+                case EncodingKind.Helvetica:
                     return GetOrCreate(ref secondMap, secondRanges);
 
-                case EncodingKind.n0611:
+                case EncodingKind.SansItalic:
                     return GetOrCreate(ref thirdMap, thirdRanges);
 
-                case EncodingKind.n060C:
+                case EncodingKind.TimesRoman:
                     return GetOrCreate(ref fourthMap, fourthRanges);
 
-                case EncodingKind.n0610:
+                case EncodingKind.SansBoldItalic:
                     return GetOrCreate(ref fifthMap, fifthRanges);
 
-                case EncodingKind.n060F:
+                case EncodingKind.SansBold:
                     return GetOrCreate(ref sixthMap, sixthRanges);
             }
             // The empty map is built once and shared by every unlisted kind.

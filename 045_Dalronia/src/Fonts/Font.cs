@@ -211,7 +211,7 @@ namespace Dalronia.Fonts
 				}
 				if (SlantAngle > 0.0)
 				{
-					return FontStyle.Backslant;
+					return FontStyle.ReverseOblique;
 				}
 				return FontStyle.Normal;
 			}
@@ -299,7 +299,7 @@ namespace Dalronia.Fonts
 				if (ObjectNumberCache == -1)
 				{
 					Font font = this;
-					if (font.Kind == CidFontKind.Synthetic)
+					if (font.Kind == CidFontKind.SyntheticFont)
 					{
 						font = ((SyntheticFont)font).Parent;
 					}
@@ -403,7 +403,7 @@ namespace Dalronia.Fonts
 				{
 					SlantAngle = -12.0;
 				}
-				else if (fs == FontStyle.Backslant)
+				else if (fs == FontStyle.ReverseOblique)
 				{
 					SlantAngle = 12.0;
 				}
@@ -537,7 +537,7 @@ namespace Dalronia.Fonts
 			}
 			// Standard fonts have no location, so they compare by name. All other fonts compare by
 			// kind plus location path and scheme.
-			if (this.Kind == CidFontKind.Standard && font.Kind == this.Kind)
+			if (this.Kind == CidFontKind.StandardFont && font.Kind == this.Kind)
 			{
 				return FontName == font.FontName;
 			}
@@ -550,7 +550,7 @@ namespace Dalronia.Fonts
 		/// </summary>
 		public override int GetHashCode()
 		{
-			if (this.Kind == CidFontKind.Standard)
+			if (this.Kind == CidFontKind.StandardFont)
 			{
 				return BaseName.GetHashCode();
 			}
@@ -851,7 +851,7 @@ namespace Dalronia.Fonts
 				}
 				else
 				{
-					fontEntry.StyleValue = FontStyle.Backslant;
+					fontEntry.StyleValue = FontStyle.ReverseOblique;
 				}
 				string name = null;
 				// Skips the name-table format field. Next come the record count and the offset to
@@ -1033,11 +1033,11 @@ namespace Dalronia.Fonts
 		/// </summary>
 		public static bool IsStandardFont(Font font)
 		{
-			if (font.Kind == CidFontKind.Standard)
+			if (font.Kind == CidFontKind.StandardFont)
 			{
 				return true;
 			}
-			if (font is SyntheticFont pseudoFont && pseudoFont.Parent.Kind == CidFontKind.Standard)
+			if (font is SyntheticFont pseudoFont && pseudoFont.Parent.Kind == CidFontKind.StandardFont)
 			{
 				return true;
 			}

@@ -392,8 +392,8 @@ namespace Dalronia.Fonts
         public static OpenTypeCffFont Convert(Font font) {
             FontFile file = null;
             switch (font.Kind) {
-                case CidFontKind.Type1:
-                case CidFontKind.MultipleMaster: {
+                case CidFontKind.Type1Font:
+                case CidFontKind.PSMultipleMasterFont: {
                         FontFile created = new FontFile();
                         // Type 1 and multiple-master fonts get a full set of tables built from the
                         // parsed font.
@@ -401,10 +401,10 @@ namespace Dalronia.Fonts
                         file = created;
                         break;
                     }
-                case CidFontKind.Type3: {
+                case CidFontKind.Type3Font: {
                         throw new Exception("Can not convert Type3 Fonts");
                     }
-                case CidFontKind.TrueType: {
+                case CidFontKind.TrueTypeFont: {
                         CIDFontType0 source = new CIDFontType0(font.Location.OpenRead(), font.Location);
                         file = source.Font2;
                         // Drops these tables before rebuilding glyf, loca, maxp and post from the
@@ -415,15 +415,15 @@ namespace Dalronia.Fonts
                         source.CffFont.Close();
                         break;
                     }
-                case CidFontKind.OpenTypeTT: {
+                case CidFontKind.TrueTypeFont: {
                         CffFontParser parser = new CffFontParser(font.Location.OpenRead(), font.Location);
                         file = parser.Font2;
                         break;
                     }
-                case CidFontKind.Pseudo: {
+                case CidFontKind.SyntheticFont: {
                         throw new Exception("Can not convert Pseudo Fonts");
                     }
-                case CidFontKind.OpenType: {
+                case CidFontKind.OpenTypeFont: {
                         // Returned directly; this returns null if the object is not an
                         // OpenTypeCffFont, and UsedCodes is left unset.
                         return font as OpenTypeCffFont;

@@ -64,7 +64,7 @@ namespace Dalronia.Fonts
 			kindNames[CidFontKind.OpenTypeFont] = "OpenTypeFont";
 			kindNames[CidFontKind.OriginalCompositeFont] = "OriginalCompositeFont";
 			kindNames[CidFontKind.PSMultipleMasterFont] = "PSMultipleMasterFont";
-			kindNames[CidFontKind.TrueTypeCollection] = "TrueTypeCollection";
+			kindNames[CidFontKind.FontCollectionReader] = "TrueTypeCollection";
 			kindNames[CidFontKind.TrueTypeFont] = "TrueTypeFont";
 			kindNames[CidFontKind.Type0Font] = "Type0Font";
 			kindNames[CidFontKind.Type14Font] = "Type14Font";

@@ -10,6 +10,8 @@ namespace Dalronia.Fonts
         Italic = 1,
         Bold = 2,
         BoldItalic = 3,
+        Oblique = 4,
+        ReverseOblique = 8,
     }
 
     internal enum Hinting : int
@@ -122,56 +124,67 @@ namespace Dalronia.Fonts
         Type1Font = 1,
         CompactFontFormatFont = 2,
         Type1PfaFont = 3,
-        Kind4 = 4,
-        Kind5 = 5,
+        TrueTypeFont = 4,
+        OpenTypeFont = 5,
         CIDFontType0 = 6,
-        Kind7 = 7,
+        Type3Font = 7,
         CIDFontType2 = 8,
-        Kind9 = 9,
-        Kind10 = 10,
+        Type42Font = 9,
+        Type2Font = 10,
         CffFontParser = 11,
-        Kind12 = 12,
-        Kind13 = 13,
+        PSMultipleMasterFont = 12,
+        CFFMultipleMasterFont = 13,
         OpenTypeCffFont = 14,
         CidType0Cff = 15,
         FontCollectionReader = 16,
-        Kind17 = 17,
-        Kind18 = 18,
-        Kind19 = 19,
+        CFFFontCollection = 17,
+        Type0Font = 18,
+        OriginalCompositeFont = 19,
         SyntheticFont = 20,
         StandardFont = 21,
+        CIDFontType1 = 22,
+        CIDFontType4 = 23,
+        Type14Font = 24,
+        Type4Font = 25,
+        Type5Font = 26,
     }
 
     internal enum EncodingKind : int
     {
-        Encoding0 = 0,
-        Encoding1 = 1,
-        Encoding2 = 2,
-        Encoding3 = 3,
-        Encoding4 = 4,
-        Encoding5 = 5,
-        Encoding6 = 6,
-        Encoding7 = 7,
-        Encoding8 = 8,
-        Encoding9 = 9,
-        Encoding10 = 10,
-        Encoding11 = 11,
-        Encoding12 = 12,
-        Encoding13 = 13,
+        // The standard PDF fonts, then the standard sans faces.
+        Courier = 0,
+        CourierBold = 1,
+        CourierBoldOblique = 2,
+        CourierOblique = 3,
+        Helvetica = 4,
+        HelveticaBold = 5,
+        HelveticaBoldOblique = 6,
+        HelveticaOblique = 7,
+        Symbol = 8,
+        TimesBold = 9,
+        TimesBoldItalic = 10,
+        TimesItalic = 11,
+        TimesRoman = 12,
+        ZapfDingbats = 13,
+        SansRegular = 14,
+        SansBold = 15,
+        SansBoldItalic = 16,
+        SansItalic = 17
     }
 
     /// <summary>
-    /// Although the names suggest flags, the values run 1 to 5 and 3 equals Option1 and Option2
-    /// combined, so bit tests on them are not meaningful.
+    /// Generic font families (and italic) a font is known to fit. Although the names could suggest
+    /// flags, the values run 1 to 6, so bit tests on them are not meaningful.
     /// </summary>
     internal enum FontFlags : int
     {
         None = 0,
-        Option1 = 1,
-        Option2 = 2,
-        Option3 = 3,
-        Option4 = 4,
-        Option5 = 5,
+        Serif = 1,
+        SansSerif = 2,
+        Cursive = 3,
+        Fantasy = 4,
+        Monospace = 5,
+        Italic = 6,
     }
 
     internal interface IFontInfo
@@ -229,6 +242,14 @@ namespace Dalronia.Fonts
         CharStrings = 2,
         CodeMap = 3,
         Other = 4,
+        // Groups of the metric fields that MetricAttribute marks on the font classes.
+        FontDescriptor = 5,
+        FontParser = 6,
+        FontInfo = 7,
+        Inherited = 8,
+        Glyphs = 9,
+        Kerning = 10,
+        Dump = 11,
     }
 
     /// <summary>

@@ -41,7 +41,7 @@ namespace Dalronia.Fonts
 				
 			// For a collection, the font data is taken from Font2 of the CffFontParser rather than
 			// from the font itself.
-			if (f.Kind == CidFontKind.TrueTypeCollection)//TTC font
+			if (f.Kind == CidFontKind.FontCollectionReader)//TTC font
 			 {
 			CffFontParser ttc = f as CffFontParser;
 			 ttc.Font2.Save(stream, w.writer);
@@ -51,28 +51,28 @@ namespace Dalronia.Fonts
 
 			switch (f.Kind)
 			{
-				case CidFontKind.Type1:
+				case CidFontKind.Type1Font:
 					Type1Font pf = (Type1Font)f;
 					w.CurrentDictionary.AddNumber("/Length1", pf.Length1);
 					w.CurrentDictionary.AddNumber("/Length2", pf.Length2);
 					w.CurrentDictionary.AddNumber("/Length3", pf.Length3);
 					break;
-				case CidFontKind.TrueTypeCollection:
+				case CidFontKind.FontCollectionReader:
 					// /Length1 is the font program length before filtering, taken from the buffer
 					// that Save just filled.
 					w.CurrentDictionary.AddNumber("/Length1", stream.Length);
 					break;
-				case CidFontKind.TrueType:
+				case CidFontKind.TrueTypeFont:
 					w.CurrentDictionary.AddNumber("/Length1", stream.Length);
 					break;
-				case CidFontKind.Type1C:
+				case CidFontKind.CompactFontFormatFont:
 					w.CurrentDictionary.AddName("/Subtype", "/Type1C");
 					break;
 				case CidFontKind.CIDFontType2:
 					w.CurrentDictionary.AddNumber("/Length1", stream.Length);
 					w.CurrentDictionary.AddName("/Subtype", "/OpenType");
 					break;
-				case CidFontKind.OpenTypeCff:
+				case CidFontKind.OpenTypeCffFont:
 					w.CurrentDictionary.AddNumber("/Length1", stream.Length);
 					w.CurrentDictionary.AddName("/Subtype", "/OpenType");
 					break;
@@ -130,7 +130,7 @@ namespace Dalronia.Fonts
 			
 				// ANSI TrueType fonts use single-byte codes, so every code from 0 to 255 maps to
 				// the same Unicode value.
-				if (w.outputSettings.UseAnsiEncoding && f.Kind == CidFontKind.TrueType)
+				if (w.outputSettings.UseAnsiEncoding && f.Kind == CidFontKind.TrueTypeFont)
 				{
 					//For ANSI encoded fonts we will send ANSI encoding data.
 					//ANSI encoded fonts added to PDF as bit-per-byte in ANSI encoding (CP 1252), CMAP also must be specified for 
@@ -266,11 +266,11 @@ namespace Dalronia.Fonts
 					}
 
 					w.CurrentDictionary.AddString("/CharSet", charSet);
-				}else if ((f.Kind == CidFontKind.Type1C) == false)
+				}else if ((f.Kind == CidFontKind.CompactFontFormatFont) == false)
 				{
 					// A CIDSet is only written for fonts that WriteFont sends to WriteType0Font:
 					// not Type1, not Type1C, and not ANSI TrueType.
-					if (f.Kind != CidFontKind.TrueType || !w.outputSettings.UseAnsiEncoding)
+					if (f.Kind != CidFontKind.TrueTypeFont || !w.outputSettings.UseAnsiEncoding)
 					{
 						bCid = true;
 
@@ -303,13 +303,13 @@ namespace Dalronia.Fonts
 				string fontFileName = "/FontFile3";
 				switch (f.Kind)
 				{
-					case CidFontKind.Type1:
+					case CidFontKind.Type1Font:
 						fontFileName = "/FontFile";
 						break;
-					case CidFontKind.TrueTypeCollection:
+					case CidFontKind.FontCollectionReader:
 						fontFileName = "/FontFile2";
 						break;
-					case CidFontKind.TrueType:
+					case CidFontKind.TrueTypeFont:
 						fontFileName = "/FontFile2";
 						break;
 				}
@@ -435,7 +435,7 @@ namespace Dalronia.Fonts
 		private static void WriteSimpleFont(Dalronia.PDF.PdfContentWriter w, Font font, int charCount)
 		{
 			w.CurrentDictionary.AddName("/Type", "/Font");
-			w.CurrentDictionary.AddName("/Name", '/' + (font.Kind == CidFontKind.TrueType ? font.PostScriptName : font.FontName));
+			w.CurrentDictionary.AddName("/Name", '/' + (font.Kind == CidFontKind.TrueTypeFont ? font.PostScriptName : font.FontName));
 			
 			w.CurrentDictionary.AddName("/BaseFont", '/' + font.PostScriptName);
 
@@ -633,7 +633,7 @@ namespace Dalronia.Fonts
 			string descendantFontName = "/CIDFontType2";
 
 			// CFF outlines need CIDFontType0; TrueType outlines use CIDFontType2.
-			if (font.Kind == CidFontKind.OpenTypeCff)
+			if (font.Kind == CidFontKind.OpenTypeCffFont)
 				descendantFontName = "/CIDFontType0";
 
 			w.CurrentDictionary.AddName("/Subtype", descendantFontName);
@@ -689,11 +689,11 @@ namespace Dalronia.Fonts
 			}
 			switch (font.Kind)
 			{
-				case CidFontKind.Type1:
-				case CidFontKind.Type1C:
+				case CidFontKind.Type1Font:
+				case CidFontKind.CompactFontFormatFont:
 					WriteType1Font(font, w);
 					break;
-				case CidFontKind.TrueType:
+				case CidFontKind.TrueTypeFont:
 					if (w.outputSettings.UseAnsiEncoding)
 					{
 						WriteAnsiTrueTypeFont(font, w);
@@ -704,15 +704,15 @@ namespace Dalronia.Fonts
 					}
 					break;
 				case CidFontKind.CIDFontType2:
-				case CidFontKind.TrueTypeCollection:
+				case CidFontKind.FontCollectionReader:
 					WriteType0Font(font, w);
 					break;
-				case CidFontKind.OpenTypeCff:
+				case CidFontKind.OpenTypeCffFont:
 					WriteType0Font(font, w);
 					break;
 				// Type3 and unknown fonts get no object here.
-				case CidFontKind.Type3:
-				case CidFontKind.Unknown:
+				case CidFontKind.Type3Font:
+				case CidFontKind.None:
 					break;
 				default: break;
 			}

@@ -17,6 +17,15 @@ namespace Dalronia.Fonts
         Start = 0x0006,
         End = 0x0007,
         Ascending = 0x0008,
-        Descending = 0x0009
+        Descending = 0x0009,
+        // Font lines that MetricsBase measures for baseline alignment.
+        BaseLine = 0x000A,
+        AscendLine = 0x000B,
+        DescendLine = 0x000C,
+        MiddleLine = 0x000D,
+        StrikeoutLine = 0x000E,
+        SubscriptLine = 0x000F,
+        SuperscriptLine = 0x0010,
+        CapHeightLine = 0x0011
     }
 }

@@ -21,7 +21,7 @@ namespace Dalronia.Fonts {
             StretchValue = fontFile.Stretch;
             BaseName = fontFile.FullName;
             FamilyName = fontFile.FontFamily;
-            KindValue = Dalronia.Fonts.CidFontKind.OpenTypeCff;
+            KindValue = Dalronia.Fonts.CidFontKind.OpenTypeCffFont;
             GlyphTotal = fontFile.GlyphCount;
             FlagBits = fontFile.Panose;
             UnderlineOffset = fontFile.UnderlinePosition;

@@ -71,7 +71,7 @@ namespace Dalronia.Fonts
 				SlantAngle = 0.0 - settings.ItalicParameters.ItalicAngle;
 			}
 			EmUnits = parent.UnitsPerEm;
-			KindValue = Dalronia.Fonts.CidFontKind.Synthetic;
+			KindValue = Dalronia.Fonts.CidFontKind.SyntheticFont;
 			GlyphTotal = parent.GlyphCount;
 			FlagBits = new EmbeddingPermissions(parent.IsFixedPitch, parent.IsEmbeddable);
 			GenericCache = parent.Generic.Clone();

@@ -44,7 +44,7 @@ namespace Dalronia.Fonts
 			: base((URI)null)
 		{
 			standardId = id;
-			KindValue = CidFontKind.Standard;
+			KindValue = CidFontKind.StandardFont;
 			EmUnits = 1000;
 			UnderlineOffset = -100;
 			UnderlineSize = 50;

@@ -104,7 +104,7 @@ namespace Dalronia.Fonts {
 			}
             subrs = (PsArray)fontFile.GetPrivateEntry("Subrs");
 
-			KindValue = Dalronia.Fonts.CidFontKind.Type1;
+			KindValue = Dalronia.Fonts.CidFontKind.Type1Font;
 			GlyphTotal = fontFile.GlyphCount;
 			encoding = new PostScriptEncoding(fontFile.GetTopDictEntry("Encoding"), fontFile.GetTopDictEntry("CharStrings") as PsDictionary, GlyphTotal);
 

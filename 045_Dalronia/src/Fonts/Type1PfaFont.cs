@@ -67,7 +67,7 @@ namespace Dalronia.Fonts {
 			else {
 				EmUnits = 1000;
 			}
-			KindValue = Dalronia.Fonts.CidFontKind.Type1Pfa;
+			KindValue = Dalronia.Fonts.CidFontKind.Type1PfaFont;
 			// Glyphs are addressed by single-byte codes, so the count is fixed at 256 and the
 			// encoding is built without CharStrings.
 			GlyphTotal = 256;

@@ -193,13 +193,13 @@ namespace Dalronia.Formatting
 					break;
 				case 4:
 				case 15:
-					box.Offset -= box.Style[GlyphKind.n2612];
+					box.Offset -= box.Style[GlyphKind.AscendLine];
 					break;
 				case 5:
-					box.Offset -= box.Style[GlyphKind.n2613];
+					box.Offset -= box.Style[GlyphKind.CapHeightLine];
 					break;
 				case 6:
-					box.Offset -= box.Style[GlyphKind.n25F1];
+					box.Offset -= box.Style[GlyphKind.MiddleLine];
 					break;
 				case 7:
 				case 14:
@@ -207,19 +207,19 @@ namespace Dalronia.Formatting
 					break;
 				case 8:
 				case 16:
-					box.Offset -= box.Style[GlyphKind.n2615];
+					box.Offset -= box.Style[GlyphKind.DescendLine];
 					break;
 				case 9:
-					box.Offset -= box.Style[GlyphKind.n2616];
+					box.Offset -= box.Style[GlyphKind.DescendLine];
 					break;
 				case 10:
-					box.Offset -= box.Style[GlyphKind.n2617];
+					box.Offset -= box.Style[GlyphKind.BaseLine];
 					break;
 				case 11:
-					box.Offset -= box.Style[GlyphKind.n2618];
+					box.Offset -= box.Style[GlyphKind.AscendLine];
 					break;
 				case 12:
-					box.Offset -= box.Style[GlyphKind.n2619];
+					box.Offset -= box.Style[GlyphKind.StrikeoutLine];
 					break;
 				case -1:
 					// Percentages resolve against n26A5; a NaN result leaves the offset unchanged.
@@ -267,7 +267,7 @@ namespace Dalronia.Formatting
 					CharWidthTable lang = en.FontInfo.n2811;
 					// The glyph kind comes from the element's font only when it has both a font
 					// and a width table; otherwise the parent's kind is kept.
-					if (cFont != null && lang != CharWidthTable.n2828)
+					if (cFont != null && lang != CharWidthTable.Zzzz)
 					{
 						kind = cFont.CharMap.n2A07(lang, orientation.IsVertical);
 					}
@@ -283,28 +283,28 @@ namespace Dalronia.Formatting
 					bbox.Style = en.FontSize != parent.Style.n03CD ? new ScaledFontMetrics(parent.Style, en.FontSize) : parent.Style;
 					break;
 				case 5:
-					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2616, en.GetFont(text), orientation);
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.DescendLine, en.GetFont(text), orientation);
 					break;
 				case 6:
-					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2617, en.GetFont(text), orientation);
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.BaseLine, en.GetFont(text), orientation);
 					break;
 				case 7:
-					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2618, en.GetFont(text), orientation);
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.AscendLine, en.GetFont(text), orientation);
 					break;
 				case 8:
-					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2619, en.GetFont(text), orientation);
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.StrikeoutLine, en.GetFont(text), orientation);
 					break;
 				case 9:
-					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2613, en.GetFont(text), orientation);
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.CapHeightLine, en.GetFont(text), orientation);
 					break;
 				case 10:
-					bbox.Style = SelectMetrics(en, parent, GlyphKind.n25F1, en.GetFont(text), orientation);
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.MiddleLine, en.GetFont(text), orientation);
 					break;
 				case 11:
-					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2615, en.GetFont(text), orientation);
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.DescendLine, en.GetFont(text), orientation);
 					break;
 				case 12:
-					bbox.Style = SelectMetrics(en, parent, GlyphKind.n2612, en.GetFont(text), orientation);
+					bbox.Style = SelectMetrics(en, parent, GlyphKind.AscendLine, en.GetFont(text), orientation);
 					break;
 				case 13:
 					bbox.Style = SelectMetrics(en, parent, kind, en.GetFont(text), orientation);
@@ -320,7 +320,7 @@ namespace Dalronia.Formatting
 					Dalronia.Fonts.Font font = en.GetFont(text);
 					// With no width table or no font, the box takes the parent's alignment and
 					// gets no extra offset.
-					if (en.FontInfo.n2811 == CharWidthTable.n2828 || font == null)
+					if (en.FontInfo.n2811 == CharWidthTable.Zzzz || font == null)
 					{
 						bbox.Alignment = parent.Style.n8097;
 						break;
@@ -337,16 +337,16 @@ namespace Dalronia.Formatting
 					break;
 				case 4:
 				case 15:
-					bbox.Alignment = GlyphKind.n2612;
-					bbox.Offset += parent.Style[GlyphKind.n2612];
+					bbox.Alignment = GlyphKind.AscendLine;
+					bbox.Offset += parent.Style[GlyphKind.AscendLine];
 					break;
 				case 5:
-					bbox.Alignment = GlyphKind.n2613;
-					bbox.Offset += parent.Style[GlyphKind.n2613];
+					bbox.Alignment = GlyphKind.CapHeightLine;
+					bbox.Offset += parent.Style[GlyphKind.CapHeightLine];
 					break;
 				case 6:
-					bbox.Alignment = GlyphKind.n25F1;
-					bbox.Offset += parent.Style[GlyphKind.n25F1];
+					bbox.Alignment = GlyphKind.MiddleLine;
+					bbox.Offset += parent.Style[GlyphKind.MiddleLine];
 					break;
 				case 7:
 				case 14:
@@ -354,24 +354,24 @@ namespace Dalronia.Formatting
 					break;
 				case 8:
 				case 16:
-					bbox.Alignment = GlyphKind.n2615;
-					bbox.Offset += parent.Style[GlyphKind.n2615];
+					bbox.Alignment = GlyphKind.DescendLine;
+					bbox.Offset += parent.Style[GlyphKind.DescendLine];
 					break;
 				case 9:
-					bbox.Alignment = GlyphKind.n2616;
-					bbox.Offset += parent.Style[GlyphKind.n2616];
+					bbox.Alignment = GlyphKind.DescendLine;
+					bbox.Offset += parent.Style[GlyphKind.DescendLine];
 					break;
 				case 10:
-					bbox.Alignment = GlyphKind.n2617;
-					bbox.Offset += parent.Style[GlyphKind.n2617];
+					bbox.Alignment = GlyphKind.BaseLine;
+					bbox.Offset += parent.Style[GlyphKind.BaseLine];
 					break;
 				case 11:
-					bbox.Alignment = GlyphKind.n2618;
-					bbox.Offset += parent.Style[GlyphKind.n2618];
+					bbox.Alignment = GlyphKind.AscendLine;
+					bbox.Offset += parent.Style[GlyphKind.AscendLine];
 					break;
 				case 12:
-					bbox.Alignment = GlyphKind.n2619;
-					bbox.Offset += parent.Style[GlyphKind.n2619];
+					bbox.Alignment = GlyphKind.StrikeoutLine;
+					bbox.Offset += parent.Style[GlyphKind.StrikeoutLine];
 					break;
 				default:
 					bbox.Alignment = parent.Style.n8097;

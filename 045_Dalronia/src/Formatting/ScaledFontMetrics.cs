@@ -153,25 +153,25 @@ namespace Dalronia.Formatting
 					{
 						case GlyphKind.Ascending:
 							return bounds[orientation.Over];
-						case GlyphKind.n2612:
+						case GlyphKind.AscendLine:
 							return area.Metrics.n34CD[orientation.Over];
-						case GlyphKind.n25F1:
+						case GlyphKind.MiddleLine:
 							// Half of the over-minus-under distance, for example over 10 and under
 							// -4 gives 7.
 							return 0.5 * (bounds[orientation.Over] - bounds[orientation.Under]);
 						case GlyphKind.Descending:
 							return -bounds[orientation.Under];
-						case GlyphKind.n2615:
+						case GlyphKind.DescendLine:
 							return -area.Metrics.n34CD[orientation.Under];
-						case GlyphKind.n2616:
+						case GlyphKind.DescendLine:
 							// A weighted blend of over and under, for example over 10 and under -4
 							// gives 3 + 2.8 = 5.8.
 							return 0.3 * bounds[orientation.Over] - 0.7 * bounds[orientation.Under];
-						case GlyphKind.n2617:
+						case GlyphKind.BaseLine:
 							return 0.4 * bounds[orientation.Over] - 0.6 * bounds[orientation.Under];
-						case GlyphKind.n2618:
+						case GlyphKind.AscendLine:
 							return 0.8 * bounds[orientation.Over] - 0.2 * bounds[orientation.Under];
-						case GlyphKind.n2619:
+						case GlyphKind.StrikeoutLine:
 							return 0.5 * bounds[orientation.Over] - 0.5 * bounds[orientation.Under];
 						// Any kind not listed falls back to the descent value.
 						default:
@@ -206,16 +206,16 @@ namespace Dalronia.Formatting
 					{
 						case GlyphKind.Ascending:
 							return bounds[orientation.Over];
-						case GlyphKind.n2612:
+						case GlyphKind.AscendLine:
 							return area.Metrics.n34CD[orientation.Over];
-						case GlyphKind.n25F1:
+						case GlyphKind.MiddleLine:
 							return 0.5 * (bounds[orientation.Over] - bounds[orientation.Under]);
 						case GlyphKind.Descending:
 							return -bounds[orientation.Under];
-						case GlyphKind.n2615:
+						case GlyphKind.DescendLine:
 							return -area.Metrics.n34CD[orientation.Under];							
-						case GlyphKind.n2619:
-						case GlyphKind.n2613:
+						case GlyphKind.StrikeoutLine:
+						case GlyphKind.CapHeightLine:
 							return 0.5 * bounds[orientation.Over] - 0.5 * bounds[orientation.Under];
 						default:
 							return -bounds[orientation.Under];

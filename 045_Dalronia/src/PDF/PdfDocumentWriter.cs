@@ -1716,18 +1716,18 @@ namespace Dalronia.PDF{
         private void WriteRunText(TextLayouter.RunState text, int start, int end)
         {
             CidFontKind type = text.Glyphs[0].Font.Kind;
-            if (type == CidFontKind.Synthetic) type = (text.Glyphs[0].Font as SyntheticFont).Parent.Kind;
+            if (type == CidFontKind.SyntheticFont) type = (text.Glyphs[0].Font as SyntheticFont).Parent.Kind;
             if (end > start)
             {
                 bool literal;
                 switch (type)
                 {
-                    case CidFontKind.Type1:
-                    case CidFontKind.Type1C:
-                    case CidFontKind.Standard:
+                    case CidFontKind.Type1Font:
+                    case CidFontKind.CompactFontFormatFont:
+                    case CidFontKind.StandardFont:
                         literal = true;
                         break;
-                    case CidFontKind.TrueType:
+                    case CidFontKind.TrueTypeFont:
                         literal = GR.Settings.UseAnsiEncoding;
                         break;
                     default:

@@ -82,7 +82,7 @@ namespace Dalronia.Text {
 			ReadNames(reader, names);
 			CharWidthTable script;
 			if (!CommonUtilities.TryGetScriptCode(reader.GetAttribute("script"), out script))
-				script = CharWidthTable.Unknown;
+				script = CharWidthTable.Zzzz;
 
 			bool reading = true;
 			while (reading && reader.Read()) {
@@ -342,7 +342,7 @@ namespace Dalronia.Text {
 			if (pattern == null)
 				return null;
 			HyphenationPattern variant;
-			if (script != CharWidthTable.Unknown && pattern.ScriptPatterns != null && pattern.ScriptPatterns.TryGetValue(script, out variant))
+			if (script != CharWidthTable.Zzzz && pattern.ScriptPatterns != null && pattern.ScriptPatterns.TryGetValue(script, out variant))
 				pattern = variant;
 			if (!string.IsNullOrEmpty(country) && pattern.SubPatterns != null && pattern.SubPatterns.TryGetValue(country, out variant))
 				pattern = variant;

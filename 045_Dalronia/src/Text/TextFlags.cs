@@ -4,76 +4,43 @@ using Dalronia.Fonts;
 namespace Dalronia.Text
 {
     /// <summary>
-    /// Flags used in ANSIEncoding
+    /// Flags of one character entry of a text run. The low three bits hold the kind of break
+    /// after the character (read with BreakMask); the other bits are independent marks.
     /// </summary>
     [Flags]
     internal enum TextFlags
     {
-        /// <summary>
-        /// Fast encoding procedures are not activated
-        /// </summary>
         None = 0,
-
-        /// <summary>
-        /// Single-byte character encoding starts
-        /// </summary>
-        SingleByte = 1,
-
-        /// <summary>
-        /// Single-byte DefautHash is used for unicode characters in 0x0000-0x00FF range
-        /// </summary>
-        DefaultHash = 2,
-
-        /// <summary>
-        /// CharSet indexes are used for encoding
-        /// </summary>
-        CharSetIndexes = 4,
-
-        /// <summary>
-        /// Multi-byte character encoding starts.
-        /// </summary>
-        MultiByte = 8,
-
-        /// <summary>
-        /// High-preceison indexes are used instead of low-precision indexes
-        /// </summary>
-        HighPrecision = 16,
-
-        /// <summary>
-        /// UnicodeIndex is used for 0x0000-0x00FF range
-        /// </summary>
-        UnicodeIndex = 32,
-
-        /// <summary>
-        /// Combined flag for high-level index.
-        /// </summary>
-        HighLevelIndex = 120,
-
-        /// <summary>
-        /// Multi-byte encoding starts
-        /// </summary>
-        MultiByteStart = 128,
-
-        /// <summary>
-        /// Prefix #0 is used
-        /// </summary>
-        Prefix0 = 64,
-
-        /// <summary>
-        /// Prefix #1 is used
-        /// </summary>
-        Prefix1 = 512,
-
-        /// <summary>
-        /// The prefix flags are single bits, but Prefix0 is 64 and the rest start at 512, so bit
-        /// 256 is left unused.
-        /// </summary>
-        Prefix2 = 1024,
-
-        Prefix3 = 2048,
-
-        Prefix4 = 4096,
-
-        Prefix5 = 8192
+        LineBreak = 1,
+        WordBreak = 2,
+        HyphenBreak = 3,
+        MandatoryBreak = 4,
+        HardBreak = 5,
+        BreakAllowed = 6,
+        BreakMask = 7,
+        Skipped = 1 << 3,
+        Deleted = 1 << 4,
+        WordStart = 1 << 5,
+        WordEnd = 1 << 6,
+        Generated = 1 << 7,
+        Attached = 1 << 8,
+        SoftHyphen = 1 << 9,
+        Hyphen = 1 << 10,
+        Hyphenated = 1 << 11,
+        SmallCaps = 1 << 12,
+        Symbolic = 1 << 13,
+        Preset = 1 << 14,
+        Placeholder = 1 << 15,
+        Hidden = 1 << 16,
+        Continued = 1 << 17,
+        BreakClassOverride = 1 << 18,
+        n3357 = 1 << 19,
+        n3358 = 1 << 20,
+        n335A = 1 << 21,
+        n335B = 1 << 22,
+        n335C = 1 << 23,
+        n335D = 1 << 24,
+        n335E = 1 << 25,
+        n335F = 1 << 26,
     }
 }

@@ -677,7 +677,7 @@ namespace Dalronia.Text
                         FontDescriptor.Style = Fonts.FontStyle.Italic;
                         break;
                     case 4:
-                        FontDescriptor.Style = Fonts.FontStyle.Back;
+                        FontDescriptor.Style = Fonts.FontStyle.ReverseOblique;
                         break;
                     case 0:
                         FontDescriptor.Style = Parent.FontDescriptor.Style;

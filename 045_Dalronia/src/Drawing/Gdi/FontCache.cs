@@ -46,12 +46,12 @@ namespace Dalronia.Drawing.Gdi
 			get
 			{
 				// A synthetic font shares its parent's family, so the parent is loaded instead.
-				if (font.Kind == CidFontKind.Synthetic)
+				if (font.Kind == CidFontKind.SyntheticFont)
 					font = (font as SyntheticFont).Parent;
 
 				if (!families.ContainsKey(font))
 				{
-					if (font.Kind == CidFontKind.TrueType)
+					if (font.Kind == CidFontKind.TrueTypeFont)
 					{
 						if (!string.IsNullOrEmpty(font.Location.Path))
 							fontCollection.AddFontFile(font.Location.Path);

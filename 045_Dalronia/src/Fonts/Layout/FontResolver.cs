@@ -64,7 +64,7 @@ namespace Dalronia.Fonts.Layout
 				{
 					// Only non-standard fonts are cloned, so standard font objects are shared;
 					// each entry is cached once, guarded by the lock on this.
-					value = ((match.Font.Kind != CidFontKind.Standard) ? match.Font.Clone() : match.Font);
+					value = ((match.Font.Kind != CidFontKind.StandardFont) ? match.Font.Clone() : match.Font);
 					fonts.Add(match.Entry, value);
 				}
 				return value.GetVariant(weight, style, stretch, Settings);
@@ -105,7 +105,7 @@ namespace Dalronia.Fonts.Layout
 				{
 					dictionary[item2.Entry] = item2.Score;
 					FontEntry entry = item2.Entry;
-					if (item2.Font == null || (!Settings.UsePostScriptFonts && !(item2.Font.Kind != CidFontKind.Type1 && item2.Font.Kind != CidFontKind.Type1Cff && item2.Font.Kind != CidFontKind.Standard)))
+					if (item2.Font == null || (!Settings.UsePostScriptFonts && !(item2.Font.Kind != CidFontKind.Type1Font && item2.Font.Kind != CidFontKind.CffFontParser && item2.Font.Kind != CidFontKind.StandardFont)))
 					{
 						continue;
 					}
@@ -156,7 +156,7 @@ namespace Dalronia.Fonts.Layout
 				}
 				foreach (FontEntry item4 in cache.Fonts)
 				{
-					if (!Settings.UsePostScriptFonts && !(item4.Font.Kind != CidFontKind.Type1 && item4.Font.Kind != CidFontKind.Cff && item4.Font.Kind != CidFontKind.Standard))
+					if (!Settings.UsePostScriptFonts && !(item4.Font.Kind != CidFontKind.Type1Font && item4.Font.Kind != CidFontKind.CffFontParser && item4.Font.Kind != CidFontKind.StandardFont))
 					{
 						continue;
 					}
@@ -195,7 +195,7 @@ namespace Dalronia.Fonts.Layout
 				count = 0;
 				foreach (FontEntry item5 in cache.Fonts)
 				{
-					if (Settings.UsePostScriptFonts || (item5.Font.Kind != CidFontKind.Type1 && item5.Font.Kind != CidFontKind.Type1Cff && item5.Font.Kind != CidFontKind.Standard))
+					if (Settings.UsePostScriptFonts || (item5.Font.Kind != CidFontKind.Type1Font && item5.Font.Kind != CidFontKind.CffFontParser && item5.Font.Kind != CidFontKind.StandardFont))
 					{
 						double value = 10.0 * item5.Generic[fontFamily.Generic] - (double)offset;
 						FontMatch match;
@@ -253,9 +253,9 @@ namespace Dalronia.Fonts.Layout
 		{
 			switch (font.Kind)
 			{
-			case CidFontKind.Type1:
-			case CidFontKind.TrueType:
-			case CidFontKind.Standard:
+			case CidFontKind.Type1Font:
+			case CidFontKind.TrueTypeFont:
+			case CidFontKind.StandardFont:
 				return font.IsFixedPitch;
 			default:
 				return false;
@@ -264,7 +264,7 @@ namespace Dalronia.Fonts.Layout
 
 		public static bool IsStandardOrEmbedded(Font font)
 		{
-			if (font.Kind != CidFontKind.Standard)
+			if (font.Kind != CidFontKind.StandardFont)
 			{
 				return font.IsFixedPitch;
 			}
@@ -273,7 +273,7 @@ namespace Dalronia.Fonts.Layout
 
 		public static bool CanUseStandardOrEmbedded(Font font)
 		{
-			if (font.Kind != CidFontKind.Standard)
+			if (font.Kind != CidFontKind.StandardFont)
 			{
 				return font.IsFixedPitch;
 			}
@@ -282,7 +282,7 @@ namespace Dalronia.Fonts.Layout
 
 		public static bool IsStandardKind(Font font)
 		{
-			return font.Kind == CidFontKind.Standard;
+			return font.Kind == CidFontKind.StandardFont;
 		}
 
 		/// <summary>

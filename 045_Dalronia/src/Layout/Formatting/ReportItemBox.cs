@@ -667,9 +667,9 @@ namespace Dalronia.Layout.Formatting
             ContentElement parentContent = Parent.Content;
             InlineBox box = new LayoutState();
             Font font = parentContent.GetFont(text);
-            box.Initialize(font, WritingOrientation.Default, CharWidthTable.n289A, parentContent.FontSize);
+            box.Initialize(font, WritingOrientation.Default, CharWidthTable.Zyyy, parentContent.FontSize);
             WritingOrientation orientation = WritingOrientation.Create(0, Edges.Mode);
-            box.Alignment = font.CharMap.n2A07(CharWidthTable.n289A, orientation.IsVertical);
+            box.Alignment = font.CharMap.n2A07(CharWidthTable.Zyyy, orientation.IsVertical);
             box.Style = new ScaledFontMetrics(box.Alignment, parentContent.FontSize, orientation, font);
             box.Descent = -font.Descent * parentContent.FontSize / font.UnitsPerEm;
             box.Ascent = font.Ascent * parentContent.FontSize / font.UnitsPerEm;
@@ -832,7 +832,7 @@ namespace Dalronia.Layout.Formatting
                         switch (Style.Get<Dalronia.Documents.Theme.Anchor>(Keys.Metrics))
                         {
                             case Dalronia.Documents.Theme.Anchor.n062E:
-                                state.Alignment = GlyphKind.n2617;
+                                state.Alignment = GlyphKind.BaseLine;
                                 break;
                             case Dalronia.Documents.Theme.Anchor.Bottom:
                                 state.Alignment = GlyphKind.Descending;
@@ -841,10 +841,10 @@ namespace Dalronia.Layout.Formatting
                                 state.Alignment = GlyphKind.Ascending;
                                 break;
                             case Dalronia.Documents.Theme.Anchor.n24F6:
-                                state.Alignment = GlyphKind.n2613;
+                                state.Alignment = GlyphKind.CapHeightLine;
                                 break;
                             case Dalronia.Documents.Theme.Anchor.Auto:
-                                state.Alignment = GlyphKind.n2617;
+                                state.Alignment = GlyphKind.BaseLine;
                                 break;
                         }
                         state.Style = container.Style;
@@ -1074,7 +1074,7 @@ namespace Dalronia.Layout.Formatting
                             layout.BaseOffset += layout.MaxDescent;
                             layout.AdjustOffset(container);
                             break;
-                        case GlyphKind.n2613:
+                        case GlyphKind.CapHeightLine:
                             layout.Offset -= (layout.MaxAscent - layout.MaxDescent) / 2d - (container.MaxAscent - container.MaxDescent) / 2d;
                             layout.BaseOffset -= (layout.MaxAscent - layout.MaxDescent) / 2d - (container.MaxAscent - container.MaxDescent) / 2d;
                             break;
@@ -1116,7 +1116,7 @@ namespace Dalronia.Layout.Formatting
                             layout.BaseOffset += layout.MaxDescent;
                             layout.AdjustOffset(container);
                             break;
-                        case GlyphKind.n2613:
+                        case GlyphKind.CapHeightLine:
                             layout.Offset -= (layout.MaxAscent - layout.MaxDescent) / 2d - (container.MaxAscent - container.MaxDescent) / 2d;
                             layout.BaseOffset -= (layout.MaxAscent - layout.MaxDescent) / 2d - (container.MaxAscent - container.MaxDescent) / 2d;
                             break;

@@ -437,35 +437,35 @@ namespace Dalronia.Xml.Svg
             switch (baseline.Type)
             {
                 case 6:
-                    num = metrics[GlyphKind.Alphabetic, true];
+                    num = metrics[GlyphKind.BaseLine, true];
                     break;
 
                 case 12:
-                    num = metrics[GlyphKind.TextBeforeEdge, true];
+                    num = metrics[GlyphKind.AscendLine, true];
                     break;
 
                 case 11:
-                    num = metrics[GlyphKind.TextAfterEdge, true];
+                    num = metrics[GlyphKind.DescendLine, true];
                     break;
 
                 case 9:
-                    num = metrics[GlyphKind.Central, true];
+                    num = metrics[GlyphKind.MiddleLine, true];
                     break;
 
                 case 7:
-                    num = metrics[GlyphKind.Hanging, true];
+                    num = metrics[GlyphKind.AscendLine, true];
                     break;
 
                 case 5:
-                    num = metrics[GlyphKind.Ideographic, true];
+                    num = metrics[GlyphKind.DescendLine, true];
                     break;
 
                 case 8:
-                    num = metrics[GlyphKind.Mathematical, true];
+                    num = metrics[GlyphKind.StrikeoutLine, true];
                     break;
 
                 case 10:
-                    num = metrics[GlyphKind.Middle, true];
+                    num = metrics[GlyphKind.CapHeightLine, true];
                     break;
 
                 default:

@@ -134,12 +134,12 @@ namespace Dalronia.Publisher.Output.XPS
             
             // A synthetic font saves its parent's data; the bold and italic simulation is stated
             // on each Glyphs element instead.
-            if (font.Kind == CidFontKind.Synthetic)
+            if (font.Kind == CidFontKind.SyntheticFont)
             {
                 font = ((SyntheticFont)font).Parent;
             }
             // Fonts of any other kind are converted to TrueType before they are embedded.
-            if (font.Kind != CidFontKind.TrueType)
+            if (font.Kind != CidFontKind.TrueTypeFont)
             {
                 font = FontConverter.Convert(font);
             }
@@ -243,7 +243,7 @@ namespace Dalronia.Publisher.Output.XPS
             WriteFill(_glyphsWriter, currentFill);
             Font font = group.CurrentFont;
             _glyphsWriter.WriteAttributeString("FontUri", this[font]);
-            if (font.Kind == CidFontKind.Synthetic)
+            if (font.Kind == CidFontKind.SyntheticFont)
             {
                 SyntheticFont synthetic = (SyntheticFont)font;
                 if (synthetic.IsEmboldened)

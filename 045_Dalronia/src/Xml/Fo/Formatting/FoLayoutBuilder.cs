@@ -1012,7 +1012,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		/// </summary>
 		public double GetDescentRatio(Font font)
 		{
-			if (legacyFontMetrics && font.Kind == CidFontKind.Standard)
+			if (legacyFontMetrics && font.Kind == CidFontKind.StandardFont)
 			{
 				switch (((StandardFont)font).StandardId)
 				{
@@ -1030,7 +1030,7 @@ namespace Dalronia.Xml.Fo.Formatting
 
 		public double GetAscentRatio(Font font)
 		{
-			if (legacyFontMetrics && font.Kind == CidFontKind.Standard)
+			if (legacyFontMetrics && font.Kind == CidFontKind.StandardFont)
 			{
 				switch (((StandardFont)font).StandardId)
 				{
@@ -1046,7 +1046,7 @@ namespace Dalronia.Xml.Fo.Formatting
 
 		public double GetXHeightRatio(Font font)
 		{
-			if (legacyFontMetrics && font.Kind == CidFontKind.Standard)
+			if (legacyFontMetrics && font.Kind == CidFontKind.StandardFont)
 			{
 				switch (((StandardFont)font).StandardId)
 				{
@@ -2756,7 +2756,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			else
 				ContentBuilder.FontDescriptor.Families.Add(inputSettings.Fonts.DefaultFont);
 
-			ContentBuilder.Shadow = nameTable.Publisher.Hyphenation.GetPattern("en", CharWidthTable.Latin, "US");
+			ContentBuilder.Shadow = nameTable.Publisher.Hyphenation.GetPattern("en", CharWidthTable.Latn, "US");
 			ContentBuilder.FontSize = inputSettings.Fonts.DefaultFontSize;
 			ContentBuilder.LineHeight = double.NaN;
 			ContentBuilder.FontDescriptor.Stretch = 100d;

@@ -496,7 +496,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 			// The baseline glyph metric is negated to give the box's vertical offset. Both offsets
 			// start equal.
-			result.BaseOffset = (result.Offset = (-result.Style[Dalronia.Fonts.GlyphKind.Baseline]));
+			result.BaseOffset = (result.Offset = (-result.Style[Dalronia.Fonts.GlyphKind.BaseLine]));
 			return result;
 		}
 		

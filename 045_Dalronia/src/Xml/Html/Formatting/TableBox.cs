@@ -327,7 +327,7 @@ namespace Dalronia.Xml.Html.Formatting {
             rat.Container = AlignKind.Baseline;
             rat.Mode = OverflowKind.Visible;
 
-            rat.BaseOffset = rat.Offset = -rat.Style[GlyphKind.Superscript];
+            rat.BaseOffset = rat.Offset = -rat.Style[GlyphKind.SuperscriptLine];
 
             return rat;
         }

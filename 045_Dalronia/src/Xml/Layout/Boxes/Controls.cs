@@ -739,8 +739,8 @@ namespace Dalronia.Xml.Layout.Boxes
             // the units value.
             double heightBBoxTop = -fontBBox.Y * enumerator.Size / last.Font.Font.n0549;
             double heightBBoxBottom = fontBBox.Bottom * enumerator.Size / last.Font.Font.n0549;
-            double styleBBoxDown = last.Font.Font.n062F[Dalronia.Fonts.GlyphKind.n2613, true];
-            double styleBBoxUp = last.Font.Font.n062F[Dalronia.Fonts.GlyphKind.n2617, true];
+            double styleBBoxDown = last.Font.Font.n062F[Dalronia.Fonts.GlyphKind.CapHeightLine, true];
+            double styleBBoxUp = last.Font.Font.n062F[Dalronia.Fonts.GlyphKind.BaseLine, true];
 
             // The vertical shift comes from two per-font values taken from n062F and scaled by the
             // font box bottom. The same shift is added to top and subtracted from bottom.
