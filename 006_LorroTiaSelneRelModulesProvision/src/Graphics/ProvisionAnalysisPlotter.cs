@@ -22,6 +22,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Linq;
+using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 {
@@ -155,7 +156,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
             var needLegendEntry = new LegendEntry
             {
-                PillarType = PillarType.None,
+                PillarType = PillarType.NotSet,
                 Title = Properties.Resources.ProvisionAnalysisLegendNeed,
                 Color = colorPalette.Need,
                 LineStyle = LineStyle.Solid
@@ -253,7 +254,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
         }
 
         private static System.Collections.Generic.IEnumerable<PillarType> GetAvailablePillars()
-            => SequenceAttribute.GetEnumOrderedBySequence<PillarType>(new[] { PillarType.None });
+            => SequenceAttribute.GetEnumOrderedBySequence<PillarType>(new[] { PillarType.NotSet });
 
         private Dictionary<PillarType, BarSeries> CreateSeriesForPillars(ColorPalette colorPalette, StylePalette stylePalette,
             bool leading)
@@ -262,7 +263,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
             foreach (var pillar in GetAvailablePillars())
             {
-                var serie = CreateBarSeries(pillar, BenefitType.None, colorPalette, stylePalette, true, leading);
+                var serie = CreateBarSeries(pillar, BenefitType.NotSet, colorPalette, stylePalette, true, leading);
                 pillarSeries.Add(pillar, serie);
             }
 
@@ -371,7 +372,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
                 Amount = currentPillarTotalAmount,
                 TotalAmount = total,
                 Title = pillarTypeLocalizer.GetLocalizedString(pillar),
-                Color = PillarToColorConverter.GetColorForPillar(colorPalette, pillar, BenefitType.None, true, isLeading),
+                Color = PillarToColorConverter.GetColorForPillar(colorPalette, pillar, BenefitType.NotSet, true, isLeading),
                 AllBenefitsAtPointOfTime = allIncomesForPillar,
                 Need = specificNeed,
                 GapOverage = gapOverage
@@ -452,8 +453,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
             var dummyAgeDelta = 0.0;
 
-            var useShortTerm = showShortTerm && provisionVariant.GeneralSettings.WithShortTermDisability && (eventSelected.EventType == EventType.ShortTermDisabilityWithoutRetirementAge ||
-                                eventSelected.EventType == EventType.ShortTermDisabilityWithRetirementAge);
+            var useShortTerm = showShortTerm && provisionVariant.GeneralSettings.WithShortTermDisability && (eventSelected.EventType == EventType.ShortTermDisabilityAccident ||
+                                eventSelected.EventType == EventType.ShortTermDisabilityIllness);
             var shortTerm = useShortTerm;
 
             var needMultiplier = 0.0m;
@@ -477,7 +478,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
                 //Use min and max!
                 var periodicBenefits = eventSelected.BenefitDefinitionResults
-                    .SelectMany(bd => bd.PeriodicBenefits.Where(pb => pb.PeriodicBenefitType == PeriodicBenefitType.Annuity))
+                    .SelectMany(bd => bd.PeriodicBenefits.Where(pb => pb.PeriodicBenefitType == PeriodicBenefitType.Year))
                     .ToList();
 
                 //Falls NUrBeschrAnuität mit ZeitVertrag gelichzeitig bezogen werden, muss auch diese beachtet werden!
@@ -577,7 +578,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
                 var pillarResult = CreateDetailGraphicsSeries(colorPalette, stylePalette, eventSelected, dateOfBirth,
                     provisionVariant.GeneralSettings.UseCapitalAsPension, avyXAxis, dummyAgeAxis,
-                    PeriodicBenefitType.Annuity,
+                    PeriodicBenefitType.Year,
                     legendEntryHashLeading, legendEntryHashSecond, legendEntryLines, legendEntryStacked,
                     b => b.DueDate.Month,
                     GetDummyAgeOutFromMonat,
@@ -604,7 +605,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
             // When a fixed end age is set, the chart ends at that age or at retirement age,
             // whichever is later. It never ends before retirement.
-            if (provisionVariant.GeneralSettings.GapCalculationTypeRetirement == GapCalculationTypeRetirement.GapCalculationDateRetirement)
+            if (provisionVariant.GeneralSettings.GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAge)
             {
                 if (provisionVariant.GeneralSettings.GapCalculationRetirementUntilAge != null)
                 {
@@ -614,7 +615,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
                 }
             }
 
-            if (provisionVariant.GeneralSettings.GapCalculationTypeRetirement == GapCalculationTypeRetirement.GapCalculationDateRetirementLeadingSecondPerson)
+            if (provisionVariant.GeneralSettings.GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAgeOfSpouse)
             {
                 if (provisionVariant.GeneralSettings.GapCalculationRetirementUntilAge != null && dateOfBirthSecond != null)
                 {
@@ -638,7 +639,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
             var periodicBenefitsLS =
                 eventSelected.BenefitDefinitionResults
-                    .SelectMany(bd => bd.PeriodicBenefits.Where(pb => pb.PeriodicBenefitType == PeriodicBenefitType.Pension))
+                    .SelectMany(bd => bd.PeriodicBenefits.Where(pb => pb.PeriodicBenefitType == PeriodicBenefitType.Month))
                     .ToList();
 
             //Falls NUrBeschrAnuität mit ZeitVertrag gelichzeitig bezogen werden, muss auch diese beachtet werden!
@@ -713,7 +714,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
             var pillarResultLS = CreateDetailGraphicsSeries(colorPalette, stylePalette, eventSelected,
                 dateOfBirth, provisionVariant.GeneralSettings.UseCapitalAsPension,
                 xAxisLS, yAxisLS,
-                PeriodicBenefitType.Pension,
+                PeriodicBenefitType.Month,
                 legendEntryHashLeading, legendEntryHashSecond, legendEntryLines, legendEntryStacked,
                 b => null,
                 GetDummyAgeOutFromYears,
@@ -770,8 +771,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
             // Retirement is not shown for disability or death, since benefits there do not depend
             // on it.
-            if (eventSelected.EventType != EventType.Disability &&
-                eventSelected.EventType != EventType.Death)
+            if (eventSelected.EventType == EventType.Retirement)
             {
                 #region RetirementLines
 
@@ -817,7 +817,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
             // the leading person's legend.
             legendEntryAll.Add(new LegendEntry
             {
-                PillarType = PillarType.None,
+                PillarType = PillarType.NotSet,
                 Title = Properties.Resources.ProvisionAnalysisLegendNeed,
                 Color = colorPalette.Need,
                 LineStyle = LineStyle.Solid
@@ -848,7 +848,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
         {
             var legendEntry = new LegendEntry
             {
-                PillarType = PillarType.None,
+                PillarType = PillarType.NotSet,
                 Title = Properties.Resources.ProvisionAnalysisLegendRetirementLinesText,
                 LineStyle = LineStyle.Dot,
                 Color = color
@@ -1168,12 +1168,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
             var needs = (IEnumerable<NeedResult>)eventSelected.Need;
 
-            if (eventSelected.EventType == EventType.OldAgePension)
+            if (eventSelected.EventType == EventType.Retirement)
             {
                 needs = eventSelected.Need.Where(need => need.StartDate.Year >= earlierRetirementDate.Year);
             }
-            else if (eventSelected.EventType == EventType.ShortTermDisabilityWithRetirementAge ||
-                     eventSelected.EventType == EventType.ShortTermDisabilityWithoutRetirementAge)
+            else if (eventSelected.EventType == EventType.ShortTermDisabilityIllness ||
+                     eventSelected.EventType == EventType.ShortTermDisabilityAccident)
             {
                 // The short-term view keeps all needs, while the long-term view drops needs that
                 // start before the benefit year.

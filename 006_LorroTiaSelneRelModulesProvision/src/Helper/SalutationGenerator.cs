@@ -47,7 +47,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper
             string salutation;
             // Three shapes: a single person, a couple without children, or a family when a second
             // person is required and at least one child exists.
-            if (!variant.Family.Partnership.IsSecondPersonRequired())
+            if (!ProvisionAnalysisCalculator.IsSecondPersonRequired(variant.Family.Partnership))
             {
                 //single
                 salutation = string.Format(
@@ -55,7 +55,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper
                     ReportStrings.ProvisionAnalysisSalutationTemplate,
                     GetSalutationSingle(
                         variant.Family.PersonLeading.Gender),
-                    PersonDescriptionGenerator
+                    BusinessObjects.Helper.PersonDescriptionGenerator
                         .GenerateShortPersonDescription(variant.Family.PersonLeading, variant.Family.Name, true, false));
             }
             else if ((variant.Family.Children?.Count ?? 0) == 0)
@@ -66,7 +66,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper
                     ReportStrings.ProvisionAnalysisSalutationTemplate,
                     GetSalutationSingle(
                         variant.Family.PersonLeading.Gender),
-                    PersonDescriptionGenerator
+                    BusinessObjects.Helper.PersonDescriptionGenerator
                         .GenerateShortPersonDescription(variant.Family.PersonLeading, variant.Family.Name, true, false));
                 // Only the leading person is described with the family name flag set, so the
                 // second person's description differs in that argument.
@@ -75,7 +75,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper
                     ReportStrings.ProvisionAnalysisSalutationTemplate,
                     GetSalutationSingle(
                         variant.Family.PersonSecond.Gender),
-                    PersonDescriptionGenerator
+                    BusinessObjects.Helper.PersonDescriptionGenerator
                         .GenerateShortPersonDescription(variant.Family.PersonSecond, variant.Family.Name, false, false));
                 salutation = string.Format(
                     CultureInfo.CurrentCulture,
@@ -90,7 +90,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper
                     CultureInfo.CurrentCulture,
                     ReportStrings.ProvisionAnalysisSalutationTemplate,
                     ReportStrings.ProvisionAnalysisSalutationFamily,
-                    FamilyDescriptionGenerator.GenerateFamilyDescription(variant, false));
+                    Logic.Helper.FamilyDescriptionGenerator.GenerateFamilyDescription(variant, false));
             }
 
             return salutation;

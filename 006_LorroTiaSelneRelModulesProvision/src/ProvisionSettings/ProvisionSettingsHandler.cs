@@ -5,6 +5,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.ProvisionSet
     using LorroTia.EvriVia.Logging;
     using LorroTia.EvriVia.UtilitiesStandard.Localization;
     using LorroTia.EvriVia.UtilitiesStandard.Serialization;
+    using FaultTolerantXmlSerializer = LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer;
     using LorroTia.SelneRel.Config;
     using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Setting;
     using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;

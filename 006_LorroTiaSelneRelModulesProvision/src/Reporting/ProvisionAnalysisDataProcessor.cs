@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 
 using LorroTia.EvriVia.Logging;
+using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 
 using LorroTia.SelneRel.BusinessObjects.Provision;
@@ -78,7 +79,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // one key.
             foreach (
                 CustomReportParameterDefinition reportParameter in
-                reportDefinition.ReportParameter.Where(par => par.PreparingType == ReportParameterPreparingType.ModulePreared)
+                reportDefinition.ReportParameter.Where(par => par.PreparingType == ReportParameterPreparingType.ModulePrepared)
                 )
             {
 
@@ -165,7 +166,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
                     Collection<KeyValuePair<string, object>> tmpPersons = new Collection<KeyValuePair<string, object>>();
 
-                    EnumLocalized<PersonSelectionType> claimant = personSelectionPossibilities.Single(item => item.Value == PersonSelectionType.Claimant);
+                    EnumLocalized<PersonSelectionType> claimant = personSelectionPossibilities.Single(item => item.Value == PersonSelectionType.Leading);
                     // With one person the list holds only the claimant. When a second person is
                     // required the inserts give the order: second person, claimant, both; the
                     // second person becomes the default through FirstOrDefault below.
@@ -173,7 +174,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
                     if (ProvisionAnalysisCalculator.IsSecondPersonRequired(provisionVariant.Family.Partnership))
                     {
-                        EnumLocalized<PersonSelectionType> secondPerson = personSelectionPossibilities.Single(item => item.Value == PersonSelectionType.SecondPerson);
+                        EnumLocalized<PersonSelectionType> secondPerson = personSelectionPossibilities.Single(item => item.Value == PersonSelectionType.Second);
                         tmpPersons.Insert(0, new KeyValuePair<string, object>(secondPerson.Description, secondPerson));
 
                         EnumLocalized<PersonSelectionType> both = personSelectionPossibilities.Single(item => item.Value == PersonSelectionType.Both);

@@ -10,11 +10,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
     using LorroTia.SelneRel.BusinessObjects.Provision;
     using LorroTia.SelneRel.BusinessObjects.Provision.Lob;
     using LorroTia.SelneRel.BusinessObjects.Provision.Localization;
-    using LorroTia.SelneRel.BusinessObjects.Provision.Query;
     using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
     using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
     using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper;
-    using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Query;
     using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Lob;
     using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
     using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Converter;
@@ -28,7 +26,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
     using Providence.Calculation.Logic;
     using Providence.Calculation.Data;
     using Providence.Calculation.Data.BusinessObjects;
-    using Providence.Calculation.Data.Query;
+    using SavingContribution = LorroTia.SelneRel.BusinessObjects.Provision.Lob.SavingContribution;
 
     /// <summary>
     /// Report document for one occupational pension plan of one person in a variant. It writes
@@ -94,7 +92,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
         protected override ProtocolFormatType GetProtocolFormat()
         {
-            return ProtocolFormatType.Default;
+            return ProtocolFormatType.None;
         }
 
         /// <summary>
@@ -117,7 +115,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             CreateBasicBlock();
             // Plan rates are only entered for externally registered plans, so the plan definition
             // block is shown only then. Block numbers after it shift by one when it is left out.
-            if (lobPlan.LobRegistrationType == LobRegistrationType.ExternalRegistration)
+            if (lobPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
             {
                 CreatePlanDefinitionBlock(forLeading);
             }
@@ -152,13 +150,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             // AddBlock runs before the heading is built, so Protocol.Blocks.Count already includes
             // this block and yields its 1-based position as the number.
-            var table = Protocol.AddBlock(block).AddRow().AddTable(TableStyleType.FullWith, true);
-            var emptyStyleLeft = table.AddColumn(ContentAlignmentType.Left);
-            var emptyStyleMiddle = table.AddColumn(ContentAlignmentType.Left);
-            var leftAligned = table.AddColumn(ContentAlignmentType.Right);
-            var middleAligned = table.AddColumn(ContentAlignmentType.Right);
-            var rightAligned = table.AddColumn(ContentAlignmentType.Right);
-            var rightAligned2 = table.AddColumn(ContentAlignmentType.Right);
+            var table = Protocol.AddBlock(block, TableStyleType.Main).AddRow().AddTable(TableStyleType.Main, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
 
             // The same forLeading choice is used for every person field, so the heading and data
             // always describe one person.
@@ -166,14 +164,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             List<ProtocolCell> personCells = new List<ProtocolCell>
             {
-               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
-               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, ReportStrings.LobProtocolInsuredPerson),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, LorroTia.SelneRel.BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(person, variant.Family.Name, forLeading, false)),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
+               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.LobProtocolInsuredPerson),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, LorroTia.SelneRel.BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(person, variant.Family.Name, forLeading, false)),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
             };
-            table.AddRow(personCells);
+            table.AddRow(personCells, true);
 
             // The converter is applied to column LEVEL_ONE (2) only, where the birth date sits;
             // the other columns keep their defaults.
@@ -194,19 +192,19 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // A child is listed if this person carries responsibility alone or together with
             // another person; any other responsibility type leaves the child out. With no matching
             // children, the whole children section, including its header, is skipped.
-            List<Child> children = variant.Family.Children.Where(c => forLeading ? c.ParentLeadingPart == ChildrenResponsibilityType.Alone || c.ParentLeadingPart == ChildrenResponsibilityType.ChildAndOtherPerson : c.ParentSecondPart == ChildrenResponsibilityType.Alone || c.ParentSecondPart == ChildrenResponsibilityType.ChildAndOtherPerson).ToList();
+            List<Child> children = variant.Family.Children.Where(c => forLeading ? c.ParentLeadingPart == ChildrenResponsibilityType.Full || c.ParentLeadingPart == ChildrenResponsibilityType.Mixed : c.ParentSecondPart == ChildrenResponsibilityType.Full || c.ParentSecondPart == ChildrenResponsibilityType.Mixed).ToList();
 
             if (children.Any())
             {
                 // An empty header-styled row serves as a visual separator before each sub-section.
-                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolHeaderChildren, ReportStrings.LobProtocolHeaderDateOfBirth, String.Empty, ReportStrings.LobProtocolHeaderChildrenPensionUntil, ReportStrings.LobProtocolHeaderBelongsTo).AppendFontStyle(FontStyleType.Bold);
 
                 foreach (Child child in children)
                 {
                     // The birth date goes into column 2, so the ShortDate converter is set on that
                     // column only. Column 3 stays empty to line up with the header row.
-                    table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, child.Firstname, child.DateOfBirth, null, child.EducationUntilAge, FamilyDescriptionGenerator.GetChildrenResponsibility(child, variant))
+                    table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, child.Firstname, child.DateOfBirth, null, child.EducationUntilAge, Logic.Helper.FamilyDescriptionGenerator.GetChildrenResponsibility(child, variant))
                         .SetCustomConverter(DateTimeToStringConverter.ShortDate, LEVEL_ONE, LEVEL_ONE);
                 }
             }
@@ -222,26 +220,26 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         private void CreateBasicBlock()
         {
             var block = Guid.NewGuid().ToString();
-            var table = Protocol.AddBlock(block).AddRow().AddTable(TableStyleType.FullWith, true);
-            var emptyStyleLeft = table.AddColumn(ContentAlignmentType.Left);
-            var emptyStyleMiddle = table.AddColumn(ContentAlignmentType.Left);
+            var table = Protocol.AddBlock(block, TableStyleType.Main).AddRow().AddTable(TableStyleType.Main, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             // The four value columns format decimals without decimal places, so amounts are shown
             // rounded to whole units.
-            var leftAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var middleAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var rightAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var rightAligned2 = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 
             List<ProtocolCell> infoCells = new List<ProtocolCell>
             {
-               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
-               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, ReportStrings.LobProtocolBaseData),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
+               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.LobProtocolBaseData),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
             };
-            table.AddRow(infoCells);
+            table.AddRow(infoCells, true);
 
             // No employment with the plan's id gives a null description and an empty cell. More
             // than one with the same id makes SingleOrDefault throw.
@@ -255,7 +253,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolInsurer, lobPlan.Insurer)
                 .SetColSpan(2, 2);
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
             // Income
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolIncome, null, ReportStrings.LobProtocolAmount, ReportStrings.LobProtocolAge, ReportStrings.LobProtocolRisk)
                 .AppendFontStyle(FontStyleType.Bold);
@@ -265,7 +263,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolInsuredSalary.Indent(LEVEL_ONE), null, null, lobPlanResult.InsuredSalaryAge, lobPlanResult.InsuredSalaryRisk);
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
             // Pension capital
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolExistingRetirementCapital, null, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary, ReportStrings.LobProtocolTotal)
                 .AppendFontStyle(FontStyleType.Bold);
@@ -290,27 +288,27 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         private void CreatePlanDefinitionBlock(bool forLeading)
         {
             var block = Guid.NewGuid().ToString();
-            var table = Protocol.AddBlock(block).AddRow().AddTable(TableStyleType.FullWith, true);
-            var emptyStyleLeft = table.AddColumn(ContentAlignmentType.Left);
-            var emptyStyleMiddle = table.AddColumn(ContentAlignmentType.Left);
-            var leftAligned = table.AddColumn(ContentAlignmentType.Right);
-            var middleAligned = table.AddColumn(ContentAlignmentType.Right);
+            var table = Protocol.AddBlock(block, TableStyleType.Main).AddRow().AddTable(TableStyleType.Main, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
             // The last two columns default to percent with three decimals. Rows holding amounts in
             // those columns override this with their own converter.
-            var rightAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCulturePercentThreeDecimals);
-            var rightAligned2 = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCulturePercentThreeDecimals);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCulturePercentThreeDecimals);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCulturePercentThreeDecimals);
 
             List<ProtocolCell> definitionCells = new List<ProtocolCell>
             {
-                   new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
-                   new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, ReportStrings.LobProtocolPlandefinition),
-                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, string.Empty),
-                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, string.Empty),
-                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, string.Empty),
-                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, string.Empty),
+                   new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
+                   new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.LobProtocolPlandefinition),
+                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty),
+                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty),
+                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty),
+                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty),
 
             };
-            table.AddRow(definitionCells);
+            table.AddRow(definitionCells, true);
             var planDefinitionResult = lobPlanResult.PlanDefinitionResult;
             var planDefinition = lobPlan.PlanDefinition;
 
@@ -330,7 +328,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             salaryRiskRow.SetColSpan(2, 2);
             salaryRiskRow.SetCustomConverter(DecimalConverter.CurrentCultureNoDecimalPlaces, LEVEL_TWO, LEVEL_TWO);
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolSavingContributions, ReportStrings.LobProtocolFrom, ReportStrings.LobProtocolTo, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary).AppendFontStyle(FontStyleType.Bold);
             int count;
             // Rows are printed in ascending start age, and each one needs a matching result with
@@ -369,12 +367,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 table.AddRowWithDefaultCellStyle(null, String.Format(CultureInfo.CurrentCulture, ReportStrings.LobProtocolAgeGroup, count).Indent(LEVEL_ONE), fromAge, toAge, savingContribution.MandatoryPart, savingContribution.SupplementaryPart);
             }
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolRetirementPensions, null, null, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary).AppendFontStyle(FontStyleType.Bold);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolInterests.Indent(LEVEL_ONE), null, null, planDefinitionResult.InterestRateMandatory, planDefinitionResult.InterestRateSupplementary);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolConversionRate.Indent(LEVEL_ONE), null, null, planDefinitionResult.ConversionRateMandatory, planDefinitionResult.ConversionRateSupplementary);
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolRiskBenefits, ReportStrings.LobProtocolWaitingPeriod, ReportStrings.LobProtocolBase, ReportStrings.LobProtocolIllness, ReportStrings.LobProtocolAccident).AppendFontStyle(FontStyleType.Bold);
             RiskBenefitBaseTypeLocalizer localizer = new RiskBenefitBaseTypeLocalizer();
             // The illness rate comes from the computed plan definition result, while the accident
@@ -398,31 +396,31 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         private void CreateCurrentSituationBlock()
         {
             var block = Guid.NewGuid().ToString();
-            var table = Protocol.AddBlock(block).AddRow().AddTable(TableStyleType.FullWith, true);
-            var emptyStyleLeft = table.AddColumn(ContentAlignmentType.Left);
-            var emptyStyleMiddle = table.AddColumn(ContentAlignmentType.Left);
-            var leftAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var middleAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var rightAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var rightAligned2 = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            var table = Protocol.AddBlock(block, TableStyleType.Main).AddRow().AddTable(TableStyleType.Main, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 
             List<ProtocolCell> infoCells = new List<ProtocolCell>
             {
-               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
-               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, ReportStrings.LobProtocolCurrentSituation),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
+               new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.LobProtocolCurrentSituation),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+               new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
             };
-            table.AddRow(infoCells);
+            table.AddRow(infoCells, true);
 
             // Income
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolIncome, ReportStrings.LobProtocolAmount, null, ReportStrings.LobProtocolAge, ReportStrings.LobProtocolRisk).AppendFontStyle(FontStyleType.Bold);
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolGrossIncome.Indent(LEVEL_ONE), lobPlan.Employment?.GrossIncome);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolInsuredSalary.Indent(LEVEL_ONE), null, null, lobPlanResult.InsuredSalaryAge, lobPlanResult.InsuredSalaryRisk);
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
             // Pension capital
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolExistingRetirementCapital, null, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary, ReportStrings.LobProtocolTotal).AppendFontStyle(FontStyleType.Bold);
             string date = DateTimeToStringConverter.ShortDate.Convert(lobPlan.ReportingDate);
@@ -440,24 +438,24 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         private void CreateBenefitsBlock(bool forLeading)
         {
             var block = Guid.NewGuid().ToString();
-            var table = Protocol.AddBlock(block).AddRow().AddTable(TableStyleType.FullWith, true);
-            var emptyStyleLeft = table.AddColumn(ContentAlignmentType.Left);
-            var emptyStyleMiddle = table.AddColumn(ContentAlignmentType.Left);
-            var leftAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var middleAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var rightAligned = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-            var rightAligned2 = table.AddColumn(ContentAlignmentType.Right, FontStyleType.Default, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            var table = Protocol.AddBlock(block, TableStyleType.Main).AddRow().AddTable(TableStyleType.Main, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 
             List<ProtocolCell> resultCells = new List<ProtocolCell>
             {
-                   new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
-                   new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Default, true, ReportStrings.LobProtocolBenefits),
-                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
-                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Default, true, String.Empty),
+                   new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, String.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, Protocol.Blocks.Count)),
+                   new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.LobProtocolBenefits),
+                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
+                   new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, String.Empty),
             };
-            table.AddRow(resultCells);
+            table.AddRow(resultCells, true);
 
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolRetirementBenefitsAtRegularRetirement, ReportStrings.LobProtocolAge, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary, ReportStrings.LobProtocolTotal)
                 .AppendFontStyle(FontStyleType.Bold);
@@ -473,7 +471,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // Conversion rates are only known for externally registered plans, so the row is left
             // out otherwise. The percent converter with three decimals is applied to all columns
             // of that row.
-            if (lobPlan.LobRegistrationType == LobRegistrationType.ExternalRegistration)
+            if (lobPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
             {
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolConversionRate.Indent(LEVEL_ONE), null, lobPlanResult.PensionConversionRateMandatoryAtRegularRetirement, lobPlanResult.PensionConversionRateSupplementaryAtRegularRetirement)
                 .SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, null, null);
@@ -510,14 +508,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // included, is skipped.
             if (lobPlanResult.RetirementBenefitsAtFirstDesiredRetirement != null)
             {
-                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolRetirementBenefitsADesiredPartialRetirement, ReportStrings.LobProtocolAge, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary, ReportStrings.LobProtocolTotal).AppendFontStyle(FontStyleType.Bold);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolRetirementAgeAndYear.Indent(LEVEL_ONE), lobPlanResult.RetirementFirstDesiredAge);
                 // The drawn share is a fraction formatted as a percent.
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolRetirementBenefitsPart.Indent(LEVEL_ONE), lobPlanResult.DrawingRetirementBenefitsFirstDesiredRate)
                     .SetCustomConverter(DecimalConverter.CurrentCulturePercent, null, null);
 
-                if (lobPlan.LobRegistrationType == LobRegistrationType.ExternalRegistration)
+                if (lobPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
                 {
                     table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolConversionRate.Indent(LEVEL_ONE), null, lobPlanResult.PensionConversionRateMandatoryAtRegularRetirement, lobPlanResult.PensionConversionRateSupplementaryAtRegularRetirement)
                     .SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, null, null);
@@ -546,11 +544,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // A null result means no final desired retirement age, and that section is skipped.
             if (lobPlanResult.RetirementBenefitsAtFinalDesiredRetirementAge != null)
             {
-                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolRetirementBenefitsAtFinalDesiredRetirement, ReportStrings.LobProtocolAge, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary, ReportStrings.LobProtocolTotal).AppendFontStyle(FontStyleType.Bold);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolRetirementAgeAndYear.Indent(LEVEL_ONE), lobPlanResult.RetirementFinalDesiredAge);
 
-                if (lobPlan.LobRegistrationType == LobRegistrationType.ExternalRegistration)
+                if (lobPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
                 {
                     table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolConversionRate.Indent(LEVEL_ONE), null, lobPlanResult.PensionConversionRateMandatoryAtRegularRetirement, lobPlanResult.PensionConversionRateSupplementaryAtRegularRetirement)
                     .SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, null, null);
@@ -578,7 +576,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             // Illness and accident sections share the layout: waiting period, then mandatory,
             // supplementary and total.
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolIllness, ReportStrings.LobProtocolWaitingPeriod, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary, ReportStrings.LobProtocolTotal).AppendFontStyle(FontStyleType.Bold);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolDisabilityPension.Indent(LEVEL_ONE), FromDayToMonthsAndDays(lobPlanResult.DisabilityPensionWaitingPeriodInDays), lobPlanResult.DisabilityPensionIllnessMandatory, lobPlanResult.DisabilityPensionIllnessSupplementary, lobPlanResult.DisabilityPensionIllnessTotal);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolDisabilityChildrenPension.Indent(LEVEL_ONE), null, lobPlanResult.DisabilityChildrenPensionIllnessMandatory, lobPlanResult.DisabilityChildrenPensionIllnessSupplementary, lobPlanResult.DisabilityChildrenPensionIllnessTotal);
@@ -592,7 +590,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 null, 
                 lobPlanResult.DeathCapitalIllnessTotal.Capital);
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolAccident, ReportStrings.LobProtocolWaitingPeriod, ReportStrings.LobProtocolMandatory, ReportStrings.LobProtocolSupplementary, ReportStrings.LobProtocolTotal).AppendFontStyle(FontStyleType.Bold);
             // The accident row uses the same waiting period as the illness row.
             table.AddRowWithDefaultCellStyle(null, ReportStrings.LobProtocolDisabilityPension.Indent(LEVEL_ONE), FromDayToMonthsAndDays(lobPlanResult.DisabilityPensionWaitingPeriodInDays), lobPlanResult.DisabilityPensionAccidentMandatory, lobPlanResult.DisabilityPensionAccidentSupplementary, lobPlanResult.DisabilityPensionAccidentTotal);
@@ -618,7 +616,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         {
             ProtocolParametersBlock blockLayout = new ProtocolParametersBlock { Name = blockname };
             // Every block uses the default format type, the same as GetProtocolFormat returns.
-            blockLayout.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.Default);
+            blockLayout.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
 
             decimal mainTableWidth = GetMainTableWidth();
 

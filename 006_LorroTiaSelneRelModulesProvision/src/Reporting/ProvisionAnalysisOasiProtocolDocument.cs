@@ -3,7 +3,6 @@ using LorroTia.SelneRel.BusinessObjects.Helper;
 using LorroTia.SelneRel.BusinessObjects.Localization;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
-using LorroTia.SelneRel.BusinessObjects.Provision.Housing;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic;
@@ -15,12 +14,9 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Converter;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
-using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Engine.Helper;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Enums;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Extensions;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Helper;
-using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Headers;
-using LorroTia.SelneRel.ReportingInterfaces.DataModel;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;
 using LorroTia.SelneRel.ReportingInterfaces.Engine;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
@@ -57,7 +53,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
         protected override ProtocolFormatType GetProtocolFormat()
         {
-            return ProtocolFormatType.Portrait;
+            return ProtocolFormatType.None;
         }
 
         public override bool GetIsLandscape(PageSizeType pageSize)
@@ -115,7 +111,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // The separate account listing is only shown when calculation details are requested
             // and the leading provision uses the individual account balance method. The listing
             // reads the account data of both persons.
-            if (this.reportParameterContainer.GeneralParameters.ShowCalculationDetails && this.variant.ProvisionLeading.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.IkAccountBalance)
+            if (this.reportParameterContainer.GeneralParameters.ShowCalculationDetails && this.variant.ProvisionLeading.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.IndividualAccount)
             {
                 this.Protocol.AddPageBreak();
                 var fourthBlockName = Guid.NewGuid().ToString();
@@ -142,25 +138,25 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         {
             var columns = new List<(ProtocolBlockTableRowColumnTableColumn Column, string Description)>
             {
-                (new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Left), string.Empty),
-                (new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), ReportStrings.OasiProtocolYear),
-                (new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), string.Empty)
+                (new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Left, FontStyleType.None, null), string.Empty),
+                (new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), ReportStrings.OasiProtocolYear),
+                (new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), string.Empty)
             };
 
             for (int index = 0; index < personCount; index++)
             {
                 if (index == 1)
                 {
-                    columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), string.Empty));
+                    columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), string.Empty));
                 }
 
-                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), ReportStrings.OasiProtocolAge));
-                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), string.Empty));
-                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.Regular, null, DecimalConverter.CurrentCultureNoDecimalPlaces), ReportStrings.OasiProtocolIncome));
-                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), string.Empty));
-                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), ReportStrings.OasiProtocolEducationalCredits));
-                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), string.Empty));
-                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right), ReportStrings.OasiProtocolRemarks));
+                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), ReportStrings.OasiProtocolAge));
+                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), string.Empty));
+                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null, DecimalConverter.CurrentCultureNoDecimalPlaces), ReportStrings.OasiProtocolIncome));
+                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), string.Empty));
+                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), ReportStrings.OasiProtocolEducationalCredits));
+                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), string.Empty));
+                columns.Add((new ProtocolBlockTableRowColumnTableColumn(ContentAlignmentType.Right, FontStyleType.None, null), ReportStrings.OasiProtocolRemarks));
             }
 
             return columns;
@@ -168,15 +164,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
         private void CreateIndividualAccountListHeaderBlock(string blockName, List<KeyValuePair<Provision, ProvisionResult>> data, List<Person> persons, bool isSecondPersonRequired)
         {
-            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Table);
+            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Main);
 
-            var headerTable = protocolBlock.AddRow().AddTable(TableStyleType.Default);
+            var headerTable = protocolBlock.AddRow().AddTable(TableStyleType.Main);
 
             var columns = this.CreateIkEntryItemColumns(persons.Count);
 
             foreach (var col in columns)
             {
-                headerTable.AddColumn(col.Column);
+                headerTable.AddColumn(col.Column, true);
             }
 
             // Blocks.Count - 1 is used because the block was already added, so this gives its
@@ -184,11 +180,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // drift if the block-adding order changes.
             var headerRowData = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count - 1)),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, ReportStrings.OasiProtocolIExcerptIndividualAccount),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count - 1)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.OasiProtocolIExcerptIndividualAccount),
             };
 
-            var headerRow = headerTable.AddRow(headerRowData);
+            var headerRow = headerTable.AddRow(headerRowData, true);
 
             if (isSecondPersonRequired)
             {
@@ -201,15 +197,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 headerRow.SetColSpan(9, 1);
             }
 
-            _ = headerTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.None);
+            _ = headerTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Neutral);
             ProtocolBlockTableRowColumnTableRow personNamesHeaderRow = null;
             if (!isSecondPersonRequired)
             {
-                personNamesHeaderRow = headerTable.AddRowWithDefaultCellStyleCustomStyle(false, RowStyleType.Header, new object[] { null, null, null, persons[0] != null ? PersonDescriptionGenerator.GenerateShortPersonDescription(persons[0], this.variant.Family.Name, true, false) : null });
+                personNamesHeaderRow = headerTable.AddRowWithDefaultCellStyleCustomStyle(false, RowStyleType.TableHead, new object[] { null, null, null, persons[0] != null ? BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(persons[0], this.variant.Family.Name, true, false) : null });
             }
             else
             {
-                personNamesHeaderRow = headerTable.AddRowWithDefaultCellStyleCustomStyle(false, RowStyleType.Header, new object[] { null, null, null, persons[0] != null ? PersonDescriptionGenerator.GenerateShortPersonDescription(persons[0], this.variant.Family.Name, true, false) : null, null, persons[1] != null ? PersonDescriptionGenerator.GenerateShortPersonDescription(persons[1], this.variant.Family.Name, false, false) : null });
+                personNamesHeaderRow = headerTable.AddRowWithDefaultCellStyleCustomStyle(false, RowStyleType.TableHead, new object[] { null, null, null, persons[0] != null ? BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(persons[0], this.variant.Family.Name, true, false) : null, null, persons[1] != null ? BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(persons[1], this.variant.Family.Name, false, false) : null });
             }
 
             personNamesHeaderRow.GetCell(3).ContentAlignment = ContentAlignmentType.Center;  // Leading person name should be centered
@@ -225,28 +221,28 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 personNamesHeaderRow.SetColSpan(7, 5);
             }
 
-            var itemTable = protocolBlock.AddRow().AddTable(TableStyleType.Default);
+            var itemTable = protocolBlock.AddRow().AddTable(TableStyleType.Main);
 
             foreach (var col in columns)
             {
-                itemTable.AddColumn(col.Column);
+                itemTable.AddColumn(col.Column, true);
             }
 
             var headerRowRemarkData = new List<ProtocolCell>();
             foreach (var column in columns)
             {
-                headerRowRemarkData.Add(new ProtocolCell(column.Column.DefaultContentAlignmentType, FontStyleType.Regular, true, column.Description, borderStyleType: BorderStyleType.OutsideValue));
+                headerRowRemarkData.Add(new ProtocolCell(column.Column.DefaultContentAlignmentType, FontStyleType.None, true, column.Description, borderStyleType: (BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom)));
             }
 
-            ProtocolBlockTableRowColumnTableRow itemHeaders = itemTable.AddRow(headerRowRemarkData, true, RowStyleType.Header);
+            ProtocolBlockTableRowColumnTableRow itemHeaders = itemTable.AddRow(headerRowRemarkData, true, RowStyleType.TableHead);
 
             // Boxes the year header at column 2 and the second person's separator at column 10, so
             // the layout stays visible above the entries.
-            itemHeaders.AppendBorderStyle(BorderStyleType.OutsideBorder, 2, 2);
+            itemHeaders.AppendBorderStyle((BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom), 2, 2);
 
             if (isSecondPersonRequired)
             {
-                itemHeaders.AppendBorderStyle(BorderStyleType.OutsideBorder, 10, 10);
+                itemHeaders.AppendBorderStyle((BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom), 10, 10);
             }
 
             // The Select(i => i).ToList() calls produce lists the helper methods can work on. The
@@ -272,15 +268,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // least one entry result is marked as future.
             if (yearsForFuture.Any())
             {
-                itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
-                itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
-                var futureRows = itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header, ReportStrings.OasiProtocolFutureValues);
+                itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
+                itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
+                var futureRows = itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead, ReportStrings.OasiProtocolFutureValues);
                 // The future heading spans 18 cells starting at cell 0, which is the full width of
                 // the two-person table.
                 futureRows.SetColSpan(18, 0);
-                futureRows.AppendBorderStyle(BorderStyleType.OutsideValue, 0, 0);
-                itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
-                itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Header);
+                futureRows.AppendBorderStyle((BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom), 0, 0);
+                itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
+                itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
                 this.AddIndividualAccountItemsRows(yearsForFuture, itemTable, isSecondPersonRequired, leadingEntries, secondEntries, leadingEntriesResult, secondEntriesResult);
             }
 
@@ -347,7 +343,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 row.Add(itemAtYearSecond?.Remarks);
             }
 
-            var tableRow = table.AddRowWithDefaultCellStyleCustomStyle(false, RowStyleType.Header, row.Extract(i => i));
+            var tableRow = table.AddRowWithDefaultCellStyleCustomStyle(false, RowStyleType.TableHead, row.Extract(i => i));
 
             // The indexes are value cells that get an outside border. For the leading person they
             // are age 3, income 5, credits 7 and remarks 9. For the second person they are age 11,
@@ -376,7 +372,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             foreach (var column in columns)
             {
-                tableRow.AppendBorderStyle(BorderStyleType.OutsideValue, column, column);
+                tableRow.AppendBorderStyle((BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom), column, column);
             }
         }
 
@@ -384,44 +380,44 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
         private void CreateRiskBlock(List<KeyValuePair<Provision, ProvisionResult>> data, List<Person> persons, string blockName, bool isSecondPersonRequired, bool isDisability)
         {
-            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Table);
+            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Main);
 
-            var table = protocolBlock.AddRow().AddTable(TableStyleType.Default);
+            var table = protocolBlock.AddRow().AddTable(TableStyleType.Main);
 
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Regular, false);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Regular, true, DateTimeToStringConverter.ShortDate);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, DateTimeToStringConverter.ShortDate);
 
             for (int i = 0; i < data.Count; i++)
             {
-                table.AddColumn(ContentAlignmentType.Right, FontStyleType.Regular, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-                table.AddColumn(ContentAlignmentType.Right, FontStyleType.Regular, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
             }
 
             var rowData = new List<ProtocolCell>
             {
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count)),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, isDisability ? ReportStrings.OasiProtocolDisabilityPension : ReportStrings.OasiProtocolDeathPension)
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, isDisability ? ReportStrings.OasiProtocolDisabilityPension : ReportStrings.OasiProtocolDeathPension)
             };
 
             for (int i = 0; i < persons.Count; i++)
             {
-                rowData.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, true, string.Empty));
-                rowData.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, true, string.Empty));
+                rowData.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty));
+                rowData.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty));
             }
 
-            table.AddRow(rowData);
+            table.AddRow(rowData, true);
 
             ProtocolBlockTableRowColumnTableRow tableRowAgeRow;
 
             if (isSecondPersonRequired)
             {
-                tableRowAgeRow = table.AddRowWithDefaultCellStyle(new object[] { null, isDisability ? ReportStrings.OasiProtocolInTheEventOfInvalidityBy : ReportStrings.OasiProtocolInTheDeathOf, PersonDescriptionGenerator.GenerateShortPersonDescription(persons[0], this.variant.Family.Name, true, false), PersonDescriptionGenerator.GenerateShortPersonDescription(persons[1], this.variant.Family.Name, false, false) });
+                tableRowAgeRow = table.AddRowWithDefaultCellStyle(new object[] { null, isDisability ? ReportStrings.OasiProtocolInTheEventOfInvalidityBy : ReportStrings.OasiProtocolInTheDeathOf, BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(persons[0], this.variant.Family.Name, true, false), BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(persons[1], this.variant.Family.Name, false, false) });
                 tableRowAgeRow.GetCell(3).AppendFontStyle(FontStyleType.Bold);
                 tableRowAgeRow.SetColSpan(2, 3);
             }
             else
             {
-                tableRowAgeRow = table.AddRowWithDefaultCellStyle(new object[] { null, isDisability ? ReportStrings.OasiProtocolInTheEventOfInvalidityBy : ReportStrings.OasiProtocolInTheDeathOf, PersonDescriptionGenerator.GenerateShortPersonDescription(persons[0], this.variant.Family.Name, true, false), null });
+                tableRowAgeRow = table.AddRowWithDefaultCellStyle(new object[] { null, isDisability ? ReportStrings.OasiProtocolInTheEventOfInvalidityBy : ReportStrings.OasiProtocolInTheDeathOf, BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(persons[0], this.variant.Family.Name, true, false), null });
             }
 
             tableRowAgeRow.GetCell(2).AppendFontStyle(FontStyleType.Bold);
@@ -436,7 +432,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.OasiProtocolPensionFrom, ReportStrings.OasiProtocolPension, ReportStrings.OasiProtocolThereOfChildren });
             }
 
-            this.AddPensionRows(table, isSecondPersonRequired, data, isDisability ? EventType.OasiPensionDisabilityForBaseCalculation : EventType.OasiPensionSurvivingDependantForBaseCalculation);
+            this.AddPensionRows(table, isSecondPersonRequired, data, isDisability ? EventType.DisabilityIllness : EventType.DeathIllness);
         }
         #endregion
 
@@ -444,31 +440,31 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
         private void CreateRetirementPensionBlock(List<KeyValuePair<Provision, ProvisionResult>> data, List<Person> persons, string blockName, bool isSecondPersonRequired)
         {
-            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Table);
+            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Main);
 
-            var table = protocolBlock.AddRow().AddTable(TableStyleType.Default);
+            var table = protocolBlock.AddRow().AddTable(TableStyleType.Main);
 
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Regular, false);
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Regular, true, DateTimeToStringConverter.ShortDate);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, DateTimeToStringConverter.ShortDate);
 
             for (int i = 0; i < data.Count; i++)
             {
-                table.AddColumn(ContentAlignmentType.Right, FontStyleType.Regular, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
-                table.AddColumn(ContentAlignmentType.Right, FontStyleType.Regular, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
             }
 
             var rowData = new List<ProtocolCell>
             {
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count)),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, ReportStrings.OasiProtocolRetirementPension),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.OasiProtocolRetirementPension),
             };
 
             for (int i = 0; i < persons.Count; i++)
             {
-                rowData.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, true, PersonDescriptionGenerator.GenerateShortPersonDescription(persons[i], this.variant.Family.Name, i == 0, false)));
+                rowData.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(persons[i], this.variant.Family.Name, i == 0, false)));
             }
 
-            var headline = table.AddRow(rowData);
+            var headline = table.AddRow(rowData, true);
 
             headline.SetColSpan(2, 2);
 
@@ -482,7 +478,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.OasiProtocolPensionFrom, ReportStrings.OasiProtocolPension, ReportStrings.OasiProtocolThereOfChildren });
             }
 
-            this.AddPensionRows(table, isSecondPersonRequired, data, EventType.Pension);
+            this.AddPensionRows(table, isSecondPersonRequired, data, EventType.Retirement);
         }
 
         private void AddPensionRows(ProtocolBlockTableRowColumnTable table, bool isSecondPersonRequired, List<KeyValuePair<Provision, ProvisionResult>> data, EventType eventType)
@@ -549,7 +545,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 while (currentDate < endDateOfAnalysis)
                 {
                     List<BenefitDefinitionResult> list;
-                    if (eventType == EventType.Pension)
+                    if (eventType == EventType.Retirement)
                     {
                         // The retirement pension is filtered to the given owner. Disability and
                         // survivor events are not filtered by owner, so each event list is taken
@@ -565,7 +561,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
                     if (baseAmount != lastBaseAmount)
                     {
-                        definitionResults.Add((currentDate, list.Sum(item => item.BaseAmount), list.Where(item => item.BenefitType == BenefitType.Participation || item.BenefitType == BenefitType.AdditionalIncome || item.BenefitType == BenefitType.AdditiveIncome).Sum(item => item.BaseAmount)));
+                        definitionResults.Add((currentDate, list.Sum(item => item.BaseAmount), list.Where(item => item.BenefitType == BenefitType.Participation || item.BenefitType == BenefitType.AdditionalIncome || item.BenefitType == BenefitType.AdditionalIncome).Sum(item => item.BaseAmount)));
                         lastBaseAmount = baseAmount;
                     }
 
@@ -580,33 +576,33 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         #region child
         private void CreateChildrenBlock(string blockName)
         {
-            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Table);
+            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Main);
 
-            var table = protocolBlock.AddRow().AddTable(TableStyleType.Default);
+            var table = protocolBlock.AddRow().AddTable(TableStyleType.Main);
 
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Regular, false);
-            table.AddColumn(ContentAlignmentType.Left);
-            table.AddColumn(ContentAlignmentType.Right);
-            table.AddColumn(ContentAlignmentType.Right);
-            table.AddColumn(ContentAlignmentType.Right);
-            table.AddColumn(ContentAlignmentType.Right);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
 
             var rowData = new List<ProtocolCell>
             {
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count)),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, ReportStrings.ProvisionAnalysisBasicDataChildren),
-                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, true, ReportStrings.ProvisionAnalysisBasicDataBirthDate),
-                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, true, ReportStrings.ProvisionAnalysisBasicDataChildrenPensionUntilAge),
-                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, true, ReportStrings.ProvisionAnalysisBasicDataChildrenBelongsTo)
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ProvisionAnalysisBasicDataChildren),
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, ReportStrings.ProvisionAnalysisBasicDataBirthDate),
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, ReportStrings.ProvisionAnalysisBasicDataChildrenPensionUntilAge),
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, ReportStrings.ProvisionAnalysisBasicDataChildrenBelongsTo)
             };
 
-            _ = table.AddRow(rowData).SetColSpan(2, 3);
+            table.AddRow(rowData, true).SetColSpan(2, 3);
 
             if (this.variant.Family.Children.Any())
             {
                 foreach (var child in this.variant.Family.Children)
                 {
-                    _ = table.AddRowWithDefaultCellStyle(new object[] { null, child.Firstname, child.DateOfBirth?.ToShortDateString(), null, child.EducationUntilAge, FamilyDescriptionGenerator.GetChildrenResponsibility(child, this.variant) });
+                    _ = table.AddRowWithDefaultCellStyle(new object[] { null, child.Firstname, child.DateOfBirth?.ToShortDateString(), null, child.EducationUntilAge, Logic.Helper.FamilyDescriptionGenerator.GetChildrenResponsibility(child, this.variant) });
                 }
             }
             else
@@ -619,30 +615,30 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         #region Basic Data
         private void CreateBasicBlock(List<KeyValuePair<Provision, ProvisionResult>> data, List<Person> persons, string blockName)
         {
-            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Table);
+            var protocolBlock = this.Protocol.AddBlock(blockName, TableStyleType.Main);
 
-            var table = protocolBlock.AddRow().AddTable(TableStyleType.Default);
+            var table = protocolBlock.AddRow().AddTable(TableStyleType.Main);
 
-            table.AddColumn(ContentAlignmentType.Left, FontStyleType.Regular, false);
-            table.AddColumn(ContentAlignmentType.Left);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             for (int i = 0; i < data.Count; i++)
             {
-                table.AddColumn(ContentAlignmentType.Right);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
             }
 
             var rowData = new List<ProtocolCell>
             {
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count)),
-                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Regular, true, ReportStrings.OasiProtocolBasiData)
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, ReportStrings.Numbering, this.Protocol.Blocks.Count)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.OasiProtocolBasiData)
             };
 
             for (int i = 0; i < persons.Count; i++)
             {
-                rowData.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Regular, true, PersonDescriptionGenerator.GenerateShortPersonDescription(persons[i], this.variant.Family.Name, i == 0, false)));
+                rowData.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(persons[i], this.variant.Family.Name, i == 0, false)));
             }
 
-            table.AddRow(rowData);
+            table.AddRow(rowData, true);
 
             var partnershipLocalizer = new PartnershipTypeLocalizer();
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.OasiProtocolPartnership, partnershipLocalizer.GetLocalizedString(this.variant.Family.Partnership) });
@@ -656,11 +652,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             // The entry year comes from the data of the matching calculation method. An effective
             // value the user entered takes precedence over the calculated one.
-            table.AddRowWithDefaultCellStyle(new object[] { null, ReportStrings.OasiProtocolEntryYear, data.Extract(pair => pair.Key.OasiCalculationMethodType != ProvisionOasiCalculationMethodType.IkAccountBalance ? pair.Key.FirstPillarDetails?.SimplifiedData?.AdmissionYearEffective ?? pair.Value.FirstPillarDetailResult?.OasiSimplifiedResult?.AdmissionYear : pair.Key.FirstPillarDetails?.IndividualAccountData?.AdmissionYearEffective ?? pair.Value.FirstPillarDetailResult?.OasiIndividualAccountResult?.AdmissionYear) });
+            table.AddRowWithDefaultCellStyle(new object[] { null, ReportStrings.OasiProtocolEntryYear, data.Extract(pair => pair.Key.OasiCalculationMethodType != ProvisionOasiCalculationMethodType.IndividualAccount ? pair.Key.FirstPillarDetails?.SimplifiedData?.AdmissionYearEffective ?? pair.Value.FirstPillarDetailResult?.OasiSimplifiedResult?.AdmissionYear : pair.Key.FirstPillarDetails?.IndividualAccountData?.AdmissionYearEffective ?? pair.Value.FirstPillarDetailResult?.OasiIndividualAccountResult?.AdmissionYear) });
 
             table.AddRowWithDefaultCellStyle(new object[] { null, ReportStrings.OasiProtocolMissingYears, data.Extract(pair =>
             {
-                var years = pair.Key.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.IkAccountBalance
+                var years = pair.Key.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.IndividualAccount
                     ? pair.Value.FirstPillarDetailResult?.OasiIndividualAccountResult?.MissingYears
                     : pair.Key.FirstPillarDetails?.SimplifiedData?.MissingYearsAfter1979;
                 // Zero or missing years show a hyphen. A count of exactly 1 uses the lower-cased
@@ -699,30 +695,30 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // The average income rows appear only when every person uses the individual method.
             // The account rows further down likewise need every person to use the account balance
             // method. The minimal and maximal notes appear if any person uses that method.
-            if (calculationMethodTypes.All(m => m.Equals(ProvisionOasiCalculationMethodType.Individual)))
+            if (calculationMethodTypes.All(m => m.Equals(ProvisionOasiCalculationMethodType.AverageIncome)))
             {
-                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.None);
+                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Neutral);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.OasiProtocolAverageIncome });
                 table.AddRowWithDefaultCellStyle(new object[] { null, ReportStrings.OasiProtocolBeforeMarriage.Indent(2), data.Extract(o => o.Value.FirstPillarTotalResult.OasiIncomeBeforeMarriage) }).SetCustomConverter(DecimalConverter.CurrentCultureNoDecimalPlaces, 2);
                 table.AddRowWithDefaultCellStyle(new object[] { null, ReportStrings.OasiProtocolDuringMarriage.Indent(2), data.Extract(o => o.Value.FirstPillarTotalResult.OasiIncomeDuringMarriage) }).SetCustomConverter(DecimalConverter.CurrentCultureNoDecimalPlaces, 2);
                 table.AddRowWithDefaultCellStyle(new object[] { null, ReportStrings.OasiProtocolExpectedUntilRetirement.Indent(2), data.Extract(o => o.Value.FirstPillarTotalResult.OasiIncomeUntilRetirement) }).SetCustomConverter(DecimalConverter.CurrentCultureNoDecimalPlaces, 2);
             }
 
-            if (calculationMethodTypes.Contains(ProvisionOasiCalculationMethodType.MinimalCalculation))
+            if (calculationMethodTypes.Contains(ProvisionOasiCalculationMethodType.MinimalIncome))
             {
-                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.None);
+                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Neutral);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.OasiProtocolCalcualtionWithMinimalIncome });
             }
 
-            if (calculationMethodTypes.Contains(ProvisionOasiCalculationMethodType.MaximalCalculation))
+            if (calculationMethodTypes.Contains(ProvisionOasiCalculationMethodType.MaximalIncome))
             {
-                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.None);
+                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Neutral);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.OasiProtocolCalculationWithMaximalIncome });
             }
 
-            if (calculationMethodTypes.All(m => m.Equals(ProvisionOasiCalculationMethodType.IkAccountBalance)))
+            if (calculationMethodTypes.All(m => m.Equals(ProvisionOasiCalculationMethodType.IndividualAccount)))
             {
-                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.None);
+                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Neutral);
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.OasiProtocolIK });
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.OasiProtocolAccordingToSeparateList.Indent(2) });
                 table.AddRowWithDefaultCellStyle(new object[] { null, ReportStrings.OasiProtocolDeterminingIncomeToday.Indent(2), data.Extract(o => o.Value.FirstPillarDetailResult?.OasiIndividualAccountResult?.RiskRelevantIncome) }).SetCustomConverter(DecimalConverter.CurrentCultureNoDecimalPlaces, 2);
@@ -738,7 +734,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 Name = blockname
             };
 
-            block.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.Portrait);
+            block.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
 
             decimal mainTableWidth = this.GetMainTableWidth();
 
@@ -771,7 +767,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 Name = blockname
             };
 
-            block.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.Portrait);
+            block.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
 
             decimal mainTableWidth = this.GetMainTableWidth();
 

@@ -3,7 +3,6 @@ using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.SelneRel.BusinessObjects.Helper;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.BusinessObjects.Provision.Settings;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Analysis;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Section;
@@ -12,7 +11,6 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Tools;
 using LorroTia.SelneRel.Reporting;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
@@ -32,6 +30,7 @@ using System.Xml.Linq;
 using FGraphicsHelper = LorroTia.SelneRel.Reporting.CodeGeneratedReports.GraphicsHelper;
 using FamilyDescriptionGenerator = LorroTia.SelneRel.BusinessObjects.Helper.FamilyDescriptionGenerator;
 using ProvisionFamilyDescriptionGenerator = LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper.FamilyDescriptionGenerator;
+using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 {
@@ -109,7 +108,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             // Charts and legends are always produced in German, whatever the general parameters
             // say.
-            reportLanguage = Language.DE;
+            reportLanguage = Language.German;
             // This flag is set on the passed report definition, so the caller's object is changed
             // by constructing this document.
             report.OmitFirstTransformation = true;
@@ -121,7 +120,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
         protected override ProtocolFormatType GetProtocolFormat()
         {
-            return ProtocolFormatType.A4Landscape;
+            return ProtocolFormatType.None;
         }
 
         public override bool GetIsLandscape(PageSizeType pageSize)
@@ -236,7 +235,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             {
                 if (reportLayoutItem.GetHasPersonOverview())
                 {
-                    var leadingPersonDescription = PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading, FamilyDescriptionGenerator.GenerateFamilyDescription(variant.Family, true), true, false);
+                    var leadingPersonDescription = BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading, FamilyDescriptionGenerator.GenerateFamilyDescription(variant.Family, true), true, false);
                     AddPersonOverviewPage(leadingPersonDescription, true);
                 }
 
@@ -252,7 +251,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             {
                 if (reportLayoutItem.GetHasPersonOverview())
                 {
-                    var secondPersonDescription = PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, FamilyDescriptionGenerator.GenerateFamilyDescription(variant.Family, true), false, false);
+                    var secondPersonDescription = BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, FamilyDescriptionGenerator.GenerateFamilyDescription(variant.Family, true), false, false);
                     AddPersonOverviewPage(secondPersonDescription, false);
                 }
 
@@ -303,13 +302,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             {
                 // The image block shares titleBlockName with the title text blocks, so the address
                 // layout registered below also applies to it.
-                var titleImageProtocolBlock = new ProtocolBlock(titleBlockName, TableStyleType.Custom)
+                var titleImageProtocolBlock = new ProtocolBlock(titleBlockName, TableStyleType.Main)
                 {
                     Id = Guid.NewGuid().ToString()
                 };
 
-                var imageTable = titleImageProtocolBlock.AddRow().AddTable(TableStyleType.Standard);
-                imageTable.AddColumn(ContentAlignmentType.Left);
+                var imageTable = titleImageProtocolBlock.AddRow().AddTable(TableStyleType.Main);
+                imageTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
                 // The image takes the full main table width.
                 var absoluteImageWidth = ProtocolHelper.GetMeasurementString(GetMainTableWidth());
@@ -324,7 +323,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 };
 
                 // hasHeader marks this row as table header in the protocol model.
-                imageTable.AddRow(imageRowCells, false, hasHeader: true);
+                imageTable.AddRow(imageRowCells, false);
                 Protocol.AddBlock(titleImageProtocolBlock);
                 titleImageBlockId = titleImageProtocolBlock.Id;
             }
@@ -351,7 +350,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             ProtocolParametersBlock protocolParameterBlock = new ProtocolParametersBlock()
             {
                 Name = blockName,
-                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.Portrait) }
+                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None) }
             };
 
             var mainTableWidth = GetMainTableWidth();
@@ -385,17 +384,17 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         private void AddContentPage()
         {
             var contentBlockName = Guid.NewGuid().ToString();
-            var contentProtocolBlock = Protocol.AddBlock(contentBlockName, TableStyleType.NoBorder);
+            var contentProtocolBlock = Protocol.AddBlock(contentBlockName, TableStyleType.Main);
             contentProtocolBlock.AddRow(false, false, false, ReportStrings.ProvisionAnalysisContentTitle, ROW_TYPE_HEADER);
 
             var tableRow = contentProtocolBlock.AddRow();
             // Two columns: description on the left, block reference on the right.
-            contentTable = tableRow.AddTable(TableStyleType.Standard, false);
-            contentTable.AddColumn(ContentAlignmentType.Left);
-            contentTable.AddColumn(ContentAlignmentType.Right);
+            contentTable = tableRow.AddTable(TableStyleType.Main, false);
+            contentTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            contentTable.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
 
             // An empty line row separates the heading from the first entry.
-            contentTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Row_Line);
+            contentTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
             AddContenBlockLayout(contentBlockName);
 
             Protocol.AddPageBreak();
@@ -410,7 +409,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             var contentBlockParameter = new ProtocolParametersBlock()
             {
                 Name = contentBlockName,
-                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.Portrait) }
+                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None) }
             };
 
             var mainTableWidth = GetMainTableWidth();
@@ -471,8 +470,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             var retirementBlockId = Guid.NewGuid().ToString();
 
             var personNameLeading = leading
-                ? PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading, variant.Family.Name, true, false)
-                : PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, variant.Family.Name, false, false);
+                ? BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading, variant.Family.Name, true, false)
+                : BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, variant.Family.Name, false, false);
 
             var onePageOverviewHeader = ProvisionAnalysisOnePageOverviewDataBlock.CreateHeaderBlock(personNameLeading);
             Protocol.Blocks.Add(onePageOverviewHeader);
@@ -637,14 +636,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             if (ReportHelper.AddLeading(personSelectionType))
             {
-                var personNameLeading = PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading,
+                var personNameLeading = BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading,
                     variant.Family.Name, true, false);
                 AddOverviewGraphic(personNameLeading, true, totalOverviewPageBlock);
             }
 
             if (ReportHelper.AddSecond(personSelectionType, variant.Family.Partnership))
             {
-                var personNameSecond = PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond,
+                var personNameSecond = BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond,
                     variant.Family.Name, false, false);
                 AddOverviewGraphic(personNameSecond, false, totalOverviewPageBlock);
             }
@@ -720,9 +719,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 ReportStrings.ProvisionAnalysisPersonOverviewAccident, ReportStrings.ProvisionAnalysisPersonOverviewIllness);
             Protocol.AddBlock(emptyLineDeath);
 
-            var legendBlock = new ProtocolBlock(personOverviewBlock.Name, TableStyleType.Custom);
-            var legendTable = legendBlock.AddRow().AddTable(TableStyleType.Standard);
-            legendTable.AddColumn(ContentAlignmentType.Left);
+            var legendBlock = new ProtocolBlock(personOverviewBlock.Name, TableStyleType.Main);
+            var legendTable = legendBlock.AddRow().AddTable(TableStyleType.Main);
+            legendTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             legendTable.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisPersonOverviewLegend);
 
             var legendId = Guid.NewGuid().ToString();
@@ -734,16 +733,16 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                     Svg = "true"
                 }
             };
-            legendTable.AddRow(legendImageRow, false, hasHeader: true);
+            legendTable.AddRow(legendImageRow, false);
             var additionalLegendNoteText = variant.GeneralSettings.UseCapitalAsPension
                 ? ReportStrings.ProvisionAnalysisAdditionLegendNoteLifetimePension
                 : ReportStrings.ProvisionAnalysisAdditionLegendNoteNeedFilling;
             legendTable.AddRowWithCustomCellStyle(
                 false,
-                RowStyleType.Row_EmptyLine_Right,
+                RowStyleType.Neutral,
                 ContentAlignmentType.Left,
-                FontStyleType.Normal,
-                BorderStyleType.NoLine,
+                FontStyleType.None,
+                BorderStyleType.None,
                 additionalLegendNoteText);
 
             Protocol.AddBlock(legendBlock);
@@ -862,7 +861,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             if (string.IsNullOrWhiteSpace(personName))
             {
-                personName = PersonDescriptionGenerator.GenerateShortPersonDescription(
+                personName = BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(
                     person, variant.Family.Name,
                     isLeading, false);
             }
@@ -893,7 +892,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         {
             // isLeading is always passed as true here, so the short description for the second
             // person is also built in the leading form.
-            var personName = PersonDescriptionGenerator.GenerateShortPersonDescription(forLeading ? variant.Family.PersonLeading : variant.Family.PersonSecond, variant.Family.Name, true, false);
+            var personName = BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(forLeading ? variant.Family.PersonLeading : variant.Family.PersonSecond, variant.Family.Name, true, false);
 
             // disability accident
             var graphicIdDA = Guid.NewGuid().ToString();
@@ -977,7 +976,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             var basicDataBlockParameter = new ProtocolParametersBlock()
             {
                 Name = blockName,
-                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.A4Landscape) }
+                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None) }
             };
 
             var mainTableWidth = GetMainTableWidth();
@@ -1014,7 +1013,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             var basicDataBlockParameter = new ProtocolParametersBlock()
             {
                 Name = blockName,
-                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.A4Landscape) }
+                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None) }
             };
 
             // Five equal columns covering the full width. Example: 1000 gives 200 each.
@@ -1041,7 +1040,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             var detailBlockParameter = new ProtocolParametersBlock()
             {
                 Name = blockName,
-                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.Portrait) }
+                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None) }
             };
 
             var mainTableWidth = GetMainTableWidth();
@@ -1069,7 +1068,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             var detailBlockParameterTotal = new ProtocolParametersBlock()
             {
                 Name = blockName + TOTAL_LAYOUT_NAME_ADDITION,
-                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.A4Landscape) }
+                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None) }
             };
 
             var labelCellWidthTotal = mainTableWidth * DETAIL_LABEL_AREA_WIDTH_IN_PERCENT;
@@ -1098,7 +1097,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             var detailBlockParameterFundingGap = new ProtocolParametersBlock()
             {
                 Name = blockName + FUNDING_GAP_LAYOUT_NAME_ADDITION,
-                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.A4Landscape) }
+                Type = { Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None) }
             };
 
             var labelCellWidthFundingGap = mainTableWidth * DETAIL_LABEL_AREA_WIDTH_IN_PERCENT;
@@ -1126,13 +1125,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
         /// </summary>
         internal static ProtocolBlock CreateGraphicBlock(string blockName, string graphicTitle, string graphicId)
         {
-            var part3ProtocolBlock = new ProtocolBlock(blockName, TableStyleType.Custom)
+            var part3ProtocolBlock = new ProtocolBlock(blockName, TableStyleType.Main)
             {
                 Id = Guid.NewGuid().ToString()
             };
 
-            var graphicTable = part3ProtocolBlock.AddRow().AddTable(TableStyleType.Standard);
-            graphicTable.AddColumn(ContentAlignmentType.Left);
+            var graphicTable = part3ProtocolBlock.AddRow().AddTable(TableStyleType.Main);
+            graphicTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             // Without a title, only the image row is added, and the caller reads it as the last
             // row.
@@ -1140,9 +1139,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             {
                 List<ProtocolCell> titleCells = new List<ProtocolCell>
                 {
-                    new ProtocolCell(ContentAlignmentType.Left, FontStyleType.Normal, true, graphicTitle)
+                    new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, graphicTitle)
                 };
-                graphicTable.AddRow(titleCells, true, RowStyleType.Row_Header);
+                graphicTable.AddRow(titleCells, true, RowStyleType.TableHead);
             }
 
             List<ProtocolCell> rowCellsPart3 = new List<ProtocolCell>
@@ -1153,7 +1152,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                     Svg = "true"
                 }
             };
-            graphicTable.AddRow(rowCellsPart3, false, hasHeader: true);
+            graphicTable.AddRow(rowCellsPart3, false);
 
             return part3ProtocolBlock;
         }
@@ -1173,17 +1172,17 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                     Svg = "true"
                 }
             };
-            legendTableProtocolRow.AddRow(legendRowCells, false, hasHeader: true);
+            legendTableProtocolRow.AddRow(legendRowCells, false);
 
             // The note row is added only for non-empty text.
             if (!string.IsNullOrEmpty(additionalLegendText))
             {
                 legendTableProtocolRow.AddRowWithCustomCellStyle(
                 false,
-                RowStyleType.Row_EmptyLine_Right,
+                RowStyleType.Neutral,
                 ContentAlignmentType.Left,
-                FontStyleType.Normal,
-                BorderStyleType.NoLine,
+                FontStyleType.None,
+                BorderStyleType.None,
                 additionalLegendText);
             }
 
@@ -1573,25 +1572,25 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             var row = new List<ProtocolCell>();
 
-            var contentDescriptionCell = new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, false, contentDescription)
+            var contentDescriptionCell = new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, false, contentDescription)
             {
                 Type = indented ? CELL_TYPE_INDENTED : CELL_TYPE_LEFT
             };
             row.Add(contentDescriptionCell);
 
-            var contentReferenceCell = new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, false, contentReference)
+            var contentReferenceCell = new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, false, contentReference)
             {
                 Type = CELL_TYPE_CITATION
             };
             row.Add(contentReferenceCell);
 
-            contentTable.AddRow(row);
+            contentTable.AddRow(row, false);
         }
 
         private void AddTableOfContentSeparator()
         {
             // Like the rows, the separator is skipped when there is no content page.
-            contentTable?.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Row_Line);
+            contentTable?.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
         }
 
         /// <summary>

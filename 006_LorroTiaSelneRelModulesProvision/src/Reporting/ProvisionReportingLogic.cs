@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using LorroTia.SelneRel.Interface;
-using LorroTia.SelneRel.Interfaces;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Reporting;
+using LorroTia.SelneRel.ReportingInterfaces.Logic;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 {

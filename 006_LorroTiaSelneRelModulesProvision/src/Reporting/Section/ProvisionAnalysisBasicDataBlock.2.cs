@@ -28,7 +28,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                                                           IEnumerable<string> headerDescriptions,
                                                           PersonSelectionType personSelectionType)
         {
-            var mainBlock = new ProtocolBlock(blockname, TableStyleType.LeftAligned);
+            var mainBlock = new ProtocolBlock(blockname, TableStyleType.Main);
             var table = CreateProtocolBlockTable(mainBlock, blockname, ReportStrings.ProvisionAnalysisBasicDataFirstPillarIncome, headerDescriptions, ContentAlignmentType.Right);
 
             // The second tuple may be entirely null when there is no second person, so every
@@ -55,7 +55,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataCalculationMethod,
                                              reportModels.Extract(item => OasiCalculationMethodTypeLocalizer.GetLocalizedString(item.Item1.OasiCalculationMethodType)));
 
-            if (oasiCalculationMethodType == ProvisionOasiCalculationMethodType.SimplifiedWithIndividualCalculation)
+            if (oasiCalculationMethodType == ProvisionOasiCalculationMethodType.IndividualAccount)
             {
                 // An effective entry year entered in the individual account data takes precedence
                 // over the year computed in the result.
@@ -84,7 +84,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
                 // Income rows appear only for the plain simplified method; other non-individual
                 // methods show just the entry year and missing years.
-                if (oasiCalculationMethodType == ProvisionOasiCalculationMethodType.Simplified)
+                if (oasiCalculationMethodType == ProvisionOasiCalculationMethodType.AverageIncome)
                 {
                     table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataOasiIncomeBeforeMarriage,
                                                      reportModels.Extract(item => item.Item4?.OasiIncomeBeforeMarriage));

@@ -21,30 +21,30 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             ICollection<string> personDescriptions, PersonSelectionType personSelectionType,
             System.DateTime dateOfAnalysis, bool forIllness)
         {
-            ProtocolBlock block = new ProtocolBlock(blockname, TableStyleType.Primary);
+            ProtocolBlock block = new ProtocolBlock(blockname, TableStyleType.Main);
             string title = forIllness ? ReportStrings.ProvisionAnalysisBasicDataDisabilityIllnessShortTerm :
                                             ReportStrings.ProvisionAnalysisBasicDataDisabilityAccidentShortTerm;
-            EventType eventType = forIllness ? EventType.Illness : EventType.Accident;
+            EventType eventType = forIllness ? EventType.DisabilityIllness : EventType.DisabilityAccident;
 
 
-            var table = block.AddRow().AddTable(TableStyleType.Secondary, true);
-            table.AddColumn(ContentAlignmentType.Left);
+            var table = block.AddRow().AddTable(TableStyleType.Main, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             // Each person takes two columns, an amount without decimals and a second right-aligned
             // value, which is why each header cell spans two columns.
             for (int i = 0; i < personDescriptions.Count; i++)
             {
-                table.AddColumn(ContentAlignmentType.Right, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-                table.AddColumn(ContentAlignmentType.Right);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
             }
 
 
             var headerRow = new List<ProtocolCell>()
                 {
-                  new ProtocolCell(ContentAlignmentType.Left, content:title)
+                  new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, title)
             };
-            headerRow.AddRange(personDescriptions.Select(headerDescription => new ProtocolCell(ContentAlignmentType.Right, content: headerDescription) { HeaderColSpan = "2" }));
+            headerRow.AddRange(personDescriptions.Select(headerDescription => new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, headerDescription) { HeaderColSpan = "2" }));
 
-            table.AddRow(headerRow, true, RowStyleType.Sum);
+            table.AddRow(headerRow, true, RowStyleType.Neutral);
 
             // A missing leading result gives null lists rather than empty ones, and the checks
             // below treat those two cases differently.
@@ -123,7 +123,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // tolerate any number of matches.
             var wageContinuationResults = eventResults?.Single(eventResult => eventResult.EventType == eventType).
                                             BenefitDefinitionResults?.
-                                                Where(benefitDefinitionResult => benefitDefinitionResult.BenefitType == BenefitType.ContinuedWages)
+                                                Where(benefitDefinitionResult => benefitDefinitionResult.BenefitType == BenefitType.WageContinuation)
                                                     .OrderBy(b => b.StartDate).ToList();
             // Daily allowances with no periodic benefits are dropped, so they neither produce rows
             // nor keep the block from being treated as empty.

@@ -9,7 +9,6 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.AccidentInsurance
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Enums;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Extensions;
-using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Resources;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Section
 {
@@ -54,7 +53,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             }
             // The table columns follow personNames, so the data passed in must match their number
             // and order.
-            ProtocolBlock block = new ProtocolBlock(blockname, TableStyleType.RowColumnTable);
+            ProtocolBlock block = new ProtocolBlock(blockname, TableStyleType.Main);
             ProtocolBlockTableRowColumnTable table = ProvisionAnalysisBasicDataBlock.CreateProtocolBlockTable(block, blockname, ReportStrings.ProvisionAnalysisBasicDataAccidentInsurance, personNames, ContentAlignmentType.Right);
             var data = ReportHelper.GetData((leadingTotalResult, leadingDetailResult), (secondTotalResult, secondDetailResult), personSelectionType, partnership);
             // The insured income row is always written, even when every value is zero, because
@@ -66,13 +65,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataAccidentInsuranceSupplementaryInsuredIncome, data.Extract(item => item.Item1.AccidentInsuranceSupplementaryInsuredSalaryTotal));
             // Each optional row is added only if at least one variant has a value, so a variant
             // without one still gets its cell beside the others.
-            if (data.Any(item => item.Item1.AccidentInsuranceSupplementaryDeathCapital.IsNotNull()))
+            if (data.Any(item => item.Item1.AccidentInsuranceSupplementaryDeathCapital != null))
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataAccidentInsuranceSupplementaryDeathCapital, data.Extract(item => item.Item1.AccidentInsuranceSupplementaryDeathCapital));
-            if (data.Any(item => item.Item1.AccidentInsuranceSupplementarySurvivorsPension.IsNotNull()))
+            if (data.Any(item => item.Item1.AccidentInsuranceSupplementarySurvivorsPension != null))
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataAccidentInsuranceSupplementarySurvivorsPension, data.Extract(item => item.Item1.AccidentInsuranceSupplementarySurvivorsPension));
-            if (data.Any(item => item.Item1.AccidentInsuranceDisabilityCapital.IsNotNull()))
+            if (data.Any(item => item.Item1.AccidentInsuranceDisabilityCapital != null))
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataAccidentInsuranceDisabilityCapital, data.Extract(item => item.Item1.AccidentInsuranceDisabilityCapital));
-            if (data.Any(item => item.Item1.AccidentInsuranceDisabilityPension.IsNotNull()))
+            if (data.Any(item => item.Item1.AccidentInsuranceDisabilityPension != null))
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataAccidentInsuranceDisabilityPension, data.Extract(item => item.Item1.AccidentInsuranceDisabilityPension));
             return block;
         }

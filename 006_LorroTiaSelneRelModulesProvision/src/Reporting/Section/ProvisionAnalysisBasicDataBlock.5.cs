@@ -1,9 +1,7 @@
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Section;
 
-using Extensions;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision;
-using LorroTia.SelneRel.Common.Extensions;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result;
@@ -27,7 +25,7 @@ internal static partial class ProvisionAnalysisBasicDataBlock
     // is never dereferenced here.
     if (result.ProvisionLeadingResult.LobDetailResult == null && result.ProvisionLeadingResult.LobTotalResult.LobExistingCapitalTotal == null && result.ProvisionLeadingResult.LobTotalResult.LobDisabilityPensionIllnessTotal == null && result.ProvisionLeadingResult.LobTotalResult.LobGrossIncome == null && result.ProvisionLeadingResult.LobTotalResult.LobRetirementCapitalTotal == null && result.ProvisionLeadingResult.LobTotalResult.LobRetirementPensionTotal == null && result.ProvisionLeadingResult.LobTotalResult.LobSurvivorsPensionIllnessTotal == null && result.ProvisionLeadingResult.LobTotalResult.LobVestedBenefitsTotal == null && (personNames.Count == 1 || (result.ProvisionSecondResult.LobDetailResult == null && result.ProvisionSecondResult.LobTotalResult.LobExistingCapitalTotal == null && result.ProvisionSecondResult.LobTotalResult.LobDisabilityPensionIllnessTotal == null && result.ProvisionSecondResult.LobTotalResult.LobGrossIncome == null && result.ProvisionSecondResult.LobTotalResult.LobRetirementCapitalTotal == null && result.ProvisionSecondResult.LobTotalResult.LobRetirementPensionTotal == null && result.ProvisionSecondResult.LobTotalResult.LobSurvivorsPensionIllnessTotal == null && result.ProvisionSecondResult.LobTotalResult.LobVestedBenefitsTotal == null)))
       return null;
-    ProtocolBlock protocolBlock = new(blockname, TableStyleType.Protocol);
+    ProtocolBlock protocolBlock = new(blockname, TableStyleType.Main);
     ProtocolBlockTableRowColumnTable table = CreateProtocolBlockTable(protocolBlock, blockname, ReportStrings.ProvisionAnalysisBasicDataLob, personNames, ContentAlignmentType.Right);
     bool withIntrest = variant.GeneralSettings.WithIntrest;
     var data = ReportHelper.GetData((result.ProvisionLeadingResult.LobTotalResult, result.ProvisionLeadingResult.LobDetailResult, variant.ProvisionLeading.LobDetails), (result.ProvisionSecondResult?.LobTotalResult, result.ProvisionSecondResult?.LobDetailResult, variant.ProvisionSecond?.LobDetails), personSelection, partnership);
@@ -135,7 +133,7 @@ internal static partial class ProvisionAnalysisBasicDataBlock
       }
 
       // Empty separator row with top and bottom borders before the illness group.
-      table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.BorderTopAndBottom);
+      table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
       table.AddRowWithDefaultCellStyle(
         ReportStrings.ProvisionAnalysisBasicDataLobIllness,
@@ -173,7 +171,7 @@ internal static partial class ProvisionAnalysisBasicDataBlock
       }
 
       // Same separator before the accident group as before the illness group.
-      table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.BorderTopAndBottom);
+      table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
       table.AddRowWithDefaultCellStyle(
         ReportStrings.ProvisionAnalysisBasicDataLobAccident,

@@ -1,7 +1,6 @@
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.BusinessObjects.Provision.ThirdPillar;
-using LorroTia.SelneRel.Logic.TaxCalculation;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result;
@@ -9,7 +8,6 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Capital;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.ThirdPillar;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Enums;
-using LorroTia.SelneRel.Reporting.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,10 +53,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
          }
 
 
-         var block = new ProtocolBlock(blockname, TableStyleType.ValueNameDynamicTwoColumns);
+         var block = new ProtocolBlock(blockname, TableStyleType.Main);
          var blockHeader = existing ? ReportStrings.ProvisionAnalysisBasicDataThirdPillarExisting : ReportStrings.ProvisionAnalysisBasicDataThirdPillarOffered;
 
-         var table = block.CreateProtocolBlockTable(blockname, blockHeader, personNames, ContentAlignmentType.Right);
+         var table = CreateProtocolBlockTable(block, blockname, blockHeader, personNames, ContentAlignmentType.Right);
 
          // Keeps only the results whose Id belongs to an account that passed the existing/offered
          // filter, so existing and offered products are never mixed in one block. Results with no
@@ -187,7 +185,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // An empty spacer row goes before each group header. The illness and accident groups
             // then repeat the same pension, capital and tax rows, using the illness or accident
             // fields respectively.
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.FormatTypeTable);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
             // The group header only labels the rows below it, so each column gets an empty string.
             table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataThirdPillarIllness, summedResults.Extract( item => string.Empty)).AppendFontStyle(FontStyleType.Bold);
@@ -232,7 +230,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
 
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.FormatTypeTable);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
             table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataThirdPillarAccident, summedResults.Extract(item => string.Empty)).AppendFontStyle(FontStyleType.Bold);
 
@@ -275,7 +273,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
             }
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.FormatTypeTable);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
             table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataThirdPillarPremiumWaiver,
                summedResults.Extract(item => item.Item2 == accountsLeading ? premiumWaiverLeading : premiumWaiverSecond));

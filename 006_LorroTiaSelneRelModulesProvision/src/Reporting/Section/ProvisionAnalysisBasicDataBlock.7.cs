@@ -43,9 +43,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
             // The block is created only after the early exit, so an empty report section is never
             // produced for clients without asset data.
-            var block = new ProtocolBlock(blockname, TableStyleType.ProtocolBlockStandardTable);
+            var block = new ProtocolBlock(blockname, TableStyleType.Main);
 
-            var table = CreateProtocolBlockTable(block, blockname, ReportStrings.ProvisionAnalysisBasicDataAssets, personNames, ContentAlignmentType.MiddleRight);
+            var table = CreateProtocolBlockTable(block, blockname, ReportStrings.ProvisionAnalysisBasicDataAssets, personNames, ContentAlignmentType.Right);
 
             // One entry per shown person, ordered as in personNames, so each Extract call yields
             // one cell per person column. The selection and partnership decide whether the second
@@ -100,31 +100,31 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         {
             // Read before the table is built because it only picks the label of the last row.
             bool withIntrest = variant.GeneralSettings.WithIntrest;
-            var block = new ProtocolBlock(blockname, TableStyleType.ProtocolBlockStandardTable);
+            var block = new ProtocolBlock(blockname, TableStyleType.Main);
             // The settings table lays out two label and value pairs per row: label, value, spacer,
             // label, value.
-            var table = block.AddRow().AddTable(TableStyleType.UnstyledBorders, true);
+            var table = block.AddRow().AddTable(TableStyleType.Main, true);
 
-            table.AddColumn(ContentAlignmentType.MiddleLeft);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             // The value columns default to whole numbers in the current culture. The inflation row
             // overrides column 1 with a percentage format.
-            table.AddColumn(ContentAlignmentType.MiddleRight, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-            table.AddColumn(ContentAlignmentType.MiddleLeft);
-            table.AddColumn(ContentAlignmentType.MiddleLeft);
-            table.AddColumn(ContentAlignmentType.MiddleRight, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 
             var headers = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.MiddleLeft, content: ReportStrings.ProvisionAnalysisBasicDataSetting),
-                new ProtocolCell(ContentAlignmentType.MiddleRight, content: string.Empty),
-                new ProtocolCell(ContentAlignmentType.MiddleRight, content: string.Empty),
-                new ProtocolCell(ContentAlignmentType.MiddleRight, content: string.Empty),
-                new ProtocolCell(ContentAlignmentType.MiddleRight, content: string.Empty),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, ReportStrings.ProvisionAnalysisBasicDataSetting),
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty),
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty),
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty),
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, string.Empty),
             };
 
             // Only the first header cell carries text. The other four stay empty so the header row
             // spans all five columns.
-            _ = table.AddRow(headers);
+            _ = table.AddRow(headers, true);
 
             decimal inflation = variant.GeneralSettings.InflationRate;
             decimal interestOnCapital = variant.GeneralSettings.InterestOnCapitalRate;
@@ -150,7 +150,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // The interest flag is shown as one sentence instead of a yes or no value. It spans
             // three columns starting at column 0 so the longer text is not cut off in the label
             // column.
-            _ = table.AddRowWithDefaultCellStyle(withIntrest ? ReportStrings.ProvisionAnalysisBasicDataWithInterests : ReportStrings.ProvisionAnalysisBasicDataWithoutInterests)
+            table.AddRowWithDefaultCellStyle(withIntrest ? ReportStrings.ProvisionAnalysisBasicDataWithInterests : ReportStrings.ProvisionAnalysisBasicDataWithoutInterests)
                 .SetColSpan(3, 0);
 
             return block;

@@ -7,10 +7,8 @@ using LorroTia.SelneRel.BusinessObjects.Localization;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.BusinessObjects.Provision.Lob;
 using LorroTia.SelneRel.BusinessObjects.Provision.Localization;
-using LorroTia.SelneRel.BusinessObjects.TaxCalculation;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Events;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Events;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Lob;
@@ -150,13 +148,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
             // A provider with a description keeps it. The UVG and UVGZ labels are used only when
             // the description is null, empty or whitespace.
-            if (string.IsNullOrWhiteSpace(description) && benefitDefinition.ProviderType == ProviderType.Uvg)
+            if (string.IsNullOrWhiteSpace(description) && benefitDefinition.ProviderType == ProviderType.AccidentInsurance)
             {
                 // Display as 'UVG' the title instead of the description
                 description = ReportStrings.UVG;
             }
 
-            if (string.IsNullOrWhiteSpace(description) && benefitDefinition.ProviderType == ProviderType.Uvgz)
+            if (string.IsNullOrWhiteSpace(description) && benefitDefinition.ProviderType == ProviderType.AdditionalAccidentInsurance)
             {
                 // Display as 'UVGZ' the title instead of the description
                 description = ReportStrings.UVGZ;
@@ -310,25 +308,25 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // defined by AddTable.
             ProtocolBlockTableRowColumnTable dataProviderTable =
                 protocolBlock.AddRow()
-                             .AddTable(TableStyleType.Category1, true);
+                             .AddTable(TableStyleType.Main, true);
 
             // The first column holds the row labels and is always left-aligned, whatever
             // contentAlignment says for the person columns.
-            dataProviderTable.AddColumn(ContentAlignmentType.Left);
+            dataProviderTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             List<ProtocolCell> headers = new List<ProtocolCell>
                                          {
-                                             new ProtocolCell(ContentAlignmentType.Left, isHeader: true, data: title)
+                                             new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, title)
                                          };
             foreach (string personName in personNames)
             {
                 // Each person column formats decimals in the current culture with no decimal
                 // places. The header row is added only after all columns exist.
-                dataProviderTable.AddColumn(contentAlignment, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-                headers.Add(new ProtocolCell(contentAlignment, isHeader: true, data: personName));
+                dataProviderTable.AddColumn(contentAlignment, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+                headers.Add(new ProtocolCell(contentAlignment, FontStyleType.None, true, personName));
             }
             // The header row is the first row of the table. Callers add data rows after it, with
             // one value per person column.
-            dataProviderTable.AddRow(headers);
+            dataProviderTable.AddRow(headers, true);
 
             return dataProviderTable;
         }

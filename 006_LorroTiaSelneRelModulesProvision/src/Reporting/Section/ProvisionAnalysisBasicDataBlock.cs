@@ -31,7 +31,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // Create data model
             var protocolBlock = new ProtocolBlock(
                 Guid.NewGuid().ToString(),
-                TableStyleType.None)
+                TableStyleType.Main)
             {
                 Id = Guid.NewGuid().ToString(),
             };
@@ -53,11 +53,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         /// </summary>
         public static ProtocolBlock CreatePersonalDataBlock(string blockname, ProvisionVariant variant, ProvisionVariantResult result, PersonSelectionType personSelectionType)
         {
-            var protocolBlock = new ProtocolBlock(blockname);
+            var protocolBlock = new ProtocolBlock(blockname, TableStyleType.Main);
             var persons = new List<string>();
             var data = new List<(string BirthDate, int? Age)>();
 
-            persons.Add(PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading, variant.Family.Name, true));
+            persons.Add(BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading, variant.Family.Name, true));
             data.Add((variant.Family.PersonLeading.DateOfBirth?.ToShortDateString(), result.ProvisionLeadingResult.ProvisionPersonalSettingsResult.RetirementAge));
 
             // One column per person: the second column appears only when the partnership calls for
@@ -70,7 +70,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 // a missing second person shows as an empty column instead of shifting the values.
                 persons.Add(variant.Family.PersonSecond is null
                     ? null
-                    : PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, variant.Family.Name, false));
+                    : BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, variant.Family.Name, false));
                 // The null-conditional chain tolerates both a missing second person and a missing
                 // second result, giving a null date and age rather than throwing.
                 data.Add((variant.Family.PersonSecond?.DateOfBirth?.ToShortDateString(), result.ProvisionSecondResult?.ProvisionPersonalSettingsResult.RetirementAge));
@@ -98,11 +98,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         /// </summary>
         public static ProtocolBlock CreateTaxDataBlock(string blockname, ProvisionVariant variant, PersonSelectionType personSelectionType)
         {
-            var protocolBlock = new ProtocolBlock(blockname);
+            var protocolBlock = new ProtocolBlock(blockname, TableStyleType.Main);
             var persons = new List<string>();
             var data = new List<(Person Person, DomicileData)>();
 
-            persons.Add(PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading, variant.Family.Name, true));
+            persons.Add(BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonLeading, variant.Family.Name, true));
             data.Add((variant.Family.PersonLeading, variant.DomicileData));
 
             var needsSecondPersond = ProvisionAnalysisCalculator.IsSecondPersonRequired(variant.Family.Partnership);
@@ -113,7 +113,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 // data when the second person is missing.
                 persons.Add(variant.Family.PersonSecond is null
                     ? null
-                    : PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, variant.Family.Name, false));
+                    : BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, variant.Family.Name, false));
                 // The second person is added even when null; the Id comparisons and Denomination
                 // access in the rows below then dereference it.
                 data.Add((variant.Family.PersonSecond, variant.DomicileData));
@@ -162,17 +162,17 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // With no children the column headers stay blank and a single "no children" row is
             // written instead of child rows.
             var hasChildren = children.Any();
-            var protocolBlock = new ProtocolBlock(blockname);
+            var protocolBlock = new ProtocolBlock(blockname, TableStyleType.Main);
 
             // Create table for children
             var table = protocolBlock.AddRow().AddTable(
-                TableStyleType.Standard,
+                TableStyleType.Main,
                 true);
 
-            table.AddColumn(ContentAlignmentType.Left);
-            table.AddColumn(ContentAlignmentType.Right);
-            table.AddColumn(ContentAlignmentType.Right);
-            table.AddColumn(ContentAlignmentType.Right);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true);
 
             // Four header cells must match the four columns added above, one left-aligned name
             // column and three right-aligned value columns.
@@ -184,7 +184,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 new (ContentAlignmentType.Right, FontStyleType.Italic, true, hasChildren ? ReportStrings.ProvisionAnalysisBasicDataChildrenBelongsTo : string.Empty),
             };
 
-            table.AddRow(cells, true, RowStyleType.Bold);
+            table.AddRow(cells, true, RowStyleType.Neutral);
 
             if (!hasChildren)
             {
@@ -197,7 +197,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                     // Children without a first name get a placeholder so the row label is never
                     // empty.
                     var firstName = string.IsNullOrEmpty(child.Firstname) ? ReportStrings.ProvisionAnalysisBasicDataChildrenWithoutName : child.Firstname;
-                    table.AddRowWithDefaultCellStyle(firstName, child.DateOfBirth?.ToShortDateString(), child.EducationUntilAge, FamilyDescriptionGenerator.GetChildrenResponsibility(child, variant));
+                    table.AddRowWithDefaultCellStyle(firstName, child.DateOfBirth?.ToShortDateString(), child.EducationUntilAge, Logic.Helper.FamilyDescriptionGenerator.GetChildrenResponsibility(child, variant));
                 }
             }
 
@@ -206,7 +206,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
         public static ProtocolBlock CreateNeedsBlock(string blockname, ProvisionVariantResult result, IEnumerable<string> headerDescriptions, PersonSelectionType personSelectionType, PartnershipType partnership)
         {
-            var protocolBlock = new ProtocolBlock(blockname);
+            var protocolBlock = new ProtocolBlock(blockname, TableStyleType.Main);
 
             var table = CreateProtocolBlockTable(
                 protocolBlock,

@@ -87,7 +87,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
         private static ProtocolBlock CreateHeaderBlock(string blockname, string pageTitle, string name)
         {
-            var protocolBlock = new ProtocolBlock(blockname, TableStyleType.None)
+            var protocolBlock = new ProtocolBlock(blockname, TableStyleType.Main)
             {
                 Id = Guid.NewGuid().ToString()
             };
@@ -107,15 +107,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             ProvisionResult provisionResult, EventType eventType)
         {
             var eventResult = CommonFunctions.GetEventResult(provisionResult, eventType);
-            bool isStt = eventType == EventType.ShortTerm_Accident || eventType == EventType.ShortTerm_Disease;
+            bool isStt = eventType == EventType.ShortTermDisabilityAccident || eventType == EventType.ShortTermDisabilityIllness;
             // Capital benefits are listed only for the short-term events. All other events pass
             // hideCapitals = true to every pillar list below.
             bool hideCapitals = !isStt;
-            var firstPillarList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.First, null, hideCapitals);
-            var secondPillarList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.Second, null, hideCapitals);
-            var thirdPillarList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.Third, true, hideCapitals);
-            var thirdPillarListPlaned = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.Third, false, hideCapitals);
-            var assetList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.Asset, null, hideCapitals);
+            var firstPillarList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.FirstPillar, null, hideCapitals);
+            var secondPillarList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.SecondPillar, null, hideCapitals);
+            var thirdPillarList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.ThirdPillar, true, hideCapitals);
+            var thirdPillarListPlaned = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.ThirdPillar, false, hideCapitals);
+            var assetList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.Finance, null, hideCapitals);
             // eventResult can be null. Totals and the funding gap then become null, and their
             // blocks are dropped or left empty.
             var totalisationResults = eventResult?.Totals;
@@ -142,7 +142,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             var protokolBlockPensionFirstPillar = AddAllBenefitEntriesToProtokolBlock(blockname, firstPillarList, endOfAnalysis,
                 Properties.ReportStrings.ProvisionAnalysisDetailPensionFirstPillar, family, provisionGeneralSettings.WithIntrest, false);
             var protokolBlockPensionSecondPillar = AddAllBenefitEntriesToProtokolBlock(blockname, secondPillarList, endOfAnalysis,
-                Properties.ReportStrings.ProvisionAnalysisDetailPensionSecondPillar, family, provisionGeneralSettings.WithIntrest, eventType == EventType.Invalidity);
+                Properties.ReportStrings.ProvisionAnalysisDetailPensionSecondPillar, family, provisionGeneralSettings.WithIntrest, eventType is EventType.DisabilityIllness or EventType.DisabilityAccident);
 
             var protokolBlockPensionThirdPillar = AddAllBenefitEntriesToProtokolBlock(blockname, thirdPillarList, endOfAnalysis,
                 Properties.ReportStrings.ProvisionAnalysisDetailPensionThirdPillar, family, provisionGeneralSettings.WithIntrest, false);
@@ -185,7 +185,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 return (null, null);
             }
 
-            var protokolBlockShorttime = new ProtocolBlock(blockname, TableStyleType.None);
+            var protokolBlockShorttime = new ProtocolBlock(blockname, TableStyleType.Main);
 
             var table = CreateTableInDataBlockWithHeaderForDetails(protokolBlockShorttime,
                 Properties.ReportStrings.ProvisionAnalysisDetailBlockTitleShortTerm,
@@ -226,15 +226,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
             // The footer text depends on the cause. Both accident event types use the accident
             // wording, and all others use the illness wording.
-            var rowColSpanDescription = eventType is EventType.ShortTerm_Accident or EventType.Accident
+            var rowColSpanDescription = eventType is EventType.ShortTermDisabilityAccident or EventType.DisabilityAccident
                 ? Properties.ReportStrings.ShortTermAccidenctRowFootLineFirstDay
                 : Properties.ReportStrings.ShortTermIllnessRowFootLineFirstDay;
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Strong, rowColSpanDescription).SetColSpan(5, 0);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Neutral, rowColSpanDescription).SetColSpan(5, 0);
 
             // The suffix gives the total table its own layout name, separate from the detail table
             // of the same block.
-            var protokolBlock = new ProtocolBlock(blockname + TOTAL_LAYOUT_NAME_ADDITION, TableStyleType.None);
-            var tableTotal = protokolBlock.AddRow().AddTable(TableStyleType.Light, true);
+            var protokolBlock = new ProtocolBlock(blockname + TOTAL_LAYOUT_NAME_ADDITION, TableStyleType.Main);
+            var tableTotal = protokolBlock.AddRow().AddTable(TableStyleType.Main, true);
             tableTotal.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
             tableTotal.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
             tableTotal.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces, BorderStyleType.None);
@@ -250,10 +250,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 new(ContentAlignmentType.Right, FontStyleType.None, true, Properties.ReportStrings.ShortTermTotalBlockPercentageOfNeed)
             };
 
-            tableTotal.AddRow(headerForTotalBlock, true, RowStyleType.Normal);
+            tableTotal.AddRow(headerForTotalBlock, true, RowStyleType.Neutral);
             // The sum covers the listed benefits from the analysis date up to the event start. The
             // need and the coverage ratio are derived from that sum.
-            var sum = ShortTermBenefitCalculator.CalculateTotalBenefits(benefitResults, eventStartDate, dateOfAnalysis);
+            var sum = ShortTermBenefitCalculator.CalculateTotalBenefits(benefitResults, eventStartDate, dateOfAnalysis, false);
             var (need, coverageRatio) = ShortTermBenefitCalculator.GetNeedAndCoverage(needResults, sum, dateOfAnalysis);
 
             tableTotal.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[]
@@ -279,7 +279,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 return null;
             }
 
-            var protokolBlockPensionFirstPillar = new ProtocolBlock(blockname, TableStyleType.None);
+            var protokolBlockPensionFirstPillar = new ProtocolBlock(blockname, TableStyleType.Main);
 
             if (benefitResults.Any())
             {
@@ -359,7 +359,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 return null;
             }
 
-            var protokolBlockTotal = new ProtocolBlock(blockname + TOTAL_LAYOUT_NAME_ADDITION, TableStyleType.None);
+            var protokolBlockTotal = new ProtocolBlock(blockname + TOTAL_LAYOUT_NAME_ADDITION, TableStyleType.Main);
 
             var table = CreateTableInDataBlockWithHeaderForTotalDetails(protokolBlockTotal);
 
@@ -393,12 +393,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         private static ProtocolBlock AddFundingGapEntriesToProtokolBlock(string blockname, FundingGapResult fundingGapResult, EventType eventType,
             ProvisionPersonalSettings provisionPersonalSettings, ProvisionGeneralSettings provisionGeneralSettings)
         {
-            var protokolBlockFundingGap = new ProtocolBlock(blockname + FUNDING_GAP_LAYOUT_NAME_ADDITION, TableStyleType.None);
+            var protokolBlockFundingGap = new ProtocolBlock(blockname + FUNDING_GAP_LAYOUT_NAME_ADDITION, TableStyleType.Main);
 
             // The gap table is only built for a non-null result whose type is not
             // NoNeedAfterDeterminationDates. Otherwise the block comes back with no rows, never as
             // null, unlike the other sections.
-            if (fundingGapResult is { FundingGapResultType: not FundingGapResultType.NoNeedAfterDeterminationDates })
+            if (fundingGapResult is { FundingGapResultType: not FundingGapResultType.None })
             {
                 // Which gap is shown depends on the same UseCapitalAsPension setting that selects
                 // the legend note for the chart. Capitals are either converted to a pension or
@@ -444,7 +444,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         {
             // Every detail table shares this four-column shape: description, two text columns, and
             // a right-aligned amount without decimals.
-            var table = protocolBlock.AddRow().AddTable(TableStyleType.Light, true);
+            var table = protocolBlock.AddRow().AddTable(TableStyleType.Main, true);
             table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
             table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
             table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
@@ -458,7 +458,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 new(ContentAlignmentType.Right, FontStyleType.None, true, Properties.ReportStrings.ProvisionAnalysisDetailColumnTitleAmount)
             };
 
-            table.AddRow(headerBlock, true, RowStyleType.Normal);
+            table.AddRow(headerBlock, true, RowStyleType.Neutral);
 
             return table;
         }
@@ -468,7 +468,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         {
             // In the total table only the last column, the percentage already converted to text,
             // is right-aligned. Need and benefits use the no-decimal converter.
-            var table = protocolBlock.AddRow().AddTable(TableStyleType.Light, true);
+            var table = protocolBlock.AddRow().AddTable(TableStyleType.Main, true);
             table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
             table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, null, BorderStyleType.None);
             table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces, BorderStyleType.None);
@@ -484,7 +484,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 new(ContentAlignmentType.Right, FontStyleType.None, true, Properties.ReportStrings.ProvisionAnalysisDetailColumnTitlePercentOfNeed)
             };
 
-            table.AddRow(headerBlock, true, RowStyleType.Normal);
+            table.AddRow(headerBlock, true, RowStyleType.Neutral);
 
             return table;
         }

@@ -22,20 +22,20 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // first block
             var introduction = Guid.NewGuid().ToString();
             // Only the title block gets its own Id; the other two blocks are built without one.
-            var block = new ProtocolBlock(introduction, TableStyleType.NoGridLines) {
+            var block = new ProtocolBlock(introduction, TableStyleType.Main) {
                 Id = Guid.NewGuid().ToString()
             };
             block.AddRow(false, false, false, ReportStrings.ProvisionAnalysisIntroductionTitle, "header");
             sections.Add(block);
 
             // second block
-            var theBusiness = new ProtocolBlock(introduction, TableStyleType.NoGridLines);
+            var theBusiness = new ProtocolBlock(introduction, TableStyleType.Main);
             theBusiness.AddRow(false, false, false, salutation, string.Empty);
             theBusiness.AddRow(false, false, false, introductionText, string.Empty);
             sections.Add(theBusiness);
 
             // last-block
-            var signature = new ProtocolBlock(introduction, TableStyleType.NoGridLines);
+            var signature = new ProtocolBlock(introduction, TableStyleType.Main);
             // Trim drops the separators the format adds when title or first name is blank, so a
             // fully blank name becomes empty and its row is skipped.
             string fullTitle = string.Format(CultureInfo.CurrentCulture, ReportStrings.ProvisionAnalysisTitleFirstnameLastname,

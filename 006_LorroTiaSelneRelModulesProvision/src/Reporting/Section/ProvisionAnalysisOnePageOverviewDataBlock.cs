@@ -31,7 +31,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         public static ProtocolBlock CreateHeaderBlock(string personName)
         {
             // The block name and the Id are separate new GUIDs.
-            var headerBlock = new ProtocolBlock(Guid.NewGuid().ToString(), TableStyleType.MainReportHeader)
+            var headerBlock = new ProtocolBlock(Guid.NewGuid().ToString(), TableStyleType.Main)
             {
                 Id = Guid.NewGuid().ToString(),
             };
@@ -66,33 +66,33 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             }
 
             var provisionResult = leading ? result.ProvisionLeadingResult : result.ProvisionSecondResult;
-            var eventResultAccident = CommonFunctions.GetEventResult(provisionResult, EventType.Disability);
-            var eventResultIllness = CommonFunctions.GetEventResult(provisionResult, EventType.DisabilityByIllness);
+            var eventResultAccident = CommonFunctions.GetEventResult(provisionResult, EventType.DisabilityAccident);
+            var eventResultIllness = CommonFunctions.GetEventResult(provisionResult, EventType.DisabilityIllness);
 
-            var block = new ProtocolBlock(blockname, TableStyleType.MainReportContent);
+            var block = new ProtocolBlock(blockname, TableStyleType.Main);
 
-            var table = block.AddRow().AddTable(TableStyleType.ProvisionAnalysis, useDefaultCellStyle: true);
+            var table = block.AddRow().AddTable(TableStyleType.Main, true);
 
-            table.AddColumn(align: ContentAlignmentType.Left);
-            table.AddColumn(align: ContentAlignmentType.Center);
-            table.AddColumn(align: ContentAlignmentType.Center, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-            table.AddColumn(align: ContentAlignmentType.Center);
-            table.AddColumn(align: ContentAlignmentType.Center, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Center, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Center, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Center, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Center, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 
             // Each cause header spans two columns: the day label column and the amount column
             // beneath it.
-            var headerColumn2 = new ProtocolCell(align: ContentAlignmentType.Center, value: ReportStrings.OnePageOverviewColumnTitleCausedByAccident);
+            var headerColumn2 = new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, ReportStrings.OnePageOverviewColumnTitleCausedByAccident);
             headerColumn2.SetColSpan(2);
-            var headerColumn3 = new ProtocolCell(align: ContentAlignmentType.Center, value: ReportStrings.OnePageOverviewColumnTitleCausedByIllness);
+            var headerColumn3 = new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, ReportStrings.OnePageOverviewColumnTitleCausedByIllness);
             headerColumn3.SetColSpan(2);
 
             var columns = new List<ProtocolCell>
     {
-        new (align: ContentAlignmentType.Left, bold: true, value: ReportStrings.OnePageOverviewBlockTitleDisabilityShortTerm),
+        new (ContentAlignmentType.Left, FontStyleType.Bold, true, ReportStrings.OnePageOverviewBlockTitleDisabilityShortTerm),
         headerColumn2,
         headerColumn3,
     };
-            table.AddRow(columns);
+            table.AddRow(columns, true);
 
             // Only non-pension, non-capital benefits that start before the long-term benefit start
             // date belong to the short-term phase; ordering by start date lets the payout lookup
@@ -174,12 +174,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             var gapMonthlyIllness = ShortTermBenefitCalculator.GetMonthlyGap(eventResultIllness.Need, totalShortTermBenefits, variant.DateOfAnalysis);
             var gapMonthlyAccident = ShortTermBenefitCalculator.GetMonthlyGap(eventResultAccident.Need, totalShortTermBenefitsAccident, variant.DateOfAnalysis);
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.ParentLine);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
             table.AddRowWithDefaultCellStyle(ReportStrings.OnePageOverviewMonthlyAverageBenefits, null, totalShortTermBenefitsAccident, null, totalShortTermBenefits);
             table.AddRowWithDefaultCellStyle(ReportStrings.OnePageOverviewMonthlyAverageFundingGap, null, gapMonthlyAccident, null, gapMonthlyIllness);
             // The footnote row spans all five columns so the note about the first day sits across
             // the whole table width.
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.ParentLine, ReportStrings.OnePageOverviewShortTermRowFootLineFirstDay).SetColSpan(5);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator, ReportStrings.OnePageOverviewShortTermRowFootLineFirstDay).SetColSpan(5);
 
             return block;
         }
@@ -203,10 +203,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             var provisionResult = leading ? result.ProvisionLeadingResult : result.ProvisionSecondResult;
             // The same layout serves disability and death; the flag only selects the event types
             // and row titles.
-            var eventResultAccident = CommonFunctions.GetEventResult(provisionResult, disabilityLongTerm ? EventType.Disability : EventType.Death);
-            var eventResultIllness = CommonFunctions.GetEventResult(provisionResult, disabilityLongTerm ? EventType.DisabilityByIllness : EventType.DeathByIllness);
+            var eventResultAccident = CommonFunctions.GetEventResult(provisionResult, disabilityLongTerm ? EventType.DisabilityAccident : EventType.DeathAccident);
+            var eventResultIllness = CommonFunctions.GetEventResult(provisionResult, disabilityLongTerm ? EventType.DisabilityIllness : EventType.DeathIllness);
 
-            var block = new ProtocolBlock(blockname, TableStyleType.MainReportContent);
+            var block = new ProtocolBlock(blockname, TableStyleType.Main);
 
             var title = disabilityLongTerm
                 ? ReportStrings.OnePageOverviewBlockTitleDisabilityLongTerm
@@ -335,7 +335,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // capital rows.
             var previousAdded1 = table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(
                 false,
-                RowStyleType.ParentLine);
+                RowStyleType.Separator);
 
             var rowCapitals2 = table.AddRowWithDefaultCellStyleFillWithEmptyValues(ReportStrings.OnePageOverviewRowTitleCapitals);
             rowCapitals2.AppendFontStyle(FontStyleType.Bold);
@@ -431,7 +431,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 table.Rows.Remove(previousAdded1);
             }
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.ParentLine);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
             // The gap is shown per cause; a null or non-positive gap is printed as covered instead
             // of a number.
@@ -468,9 +468,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             var spouse = !leading ? variant.Family.PersonLeading : variant.Family.PersonSecond;
             var provisionResult = leading ? result.ProvisionLeadingResult : result.ProvisionSecondResult;
             var provisionResultPartner = !leading ? result.ProvisionLeadingResult : result.ProvisionSecondResult;
-            var eventResult = CommonFunctions.GetEventResult(provisionResult, EventType.RetirementPension);
+            var eventResult = CommonFunctions.GetEventResult(provisionResult, EventType.Retirement);
 
-            var block = new ProtocolBlock(blockname, TableStyleType.MainReportContent);
+            var block = new ProtocolBlock(blockname, TableStyleType.Main);
 
             var destinationDates = GetRelevantRetirementDates(
                 person,
@@ -484,15 +484,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             numberOfVariableColumns = destinationDates.Count;
 
             var blockRow = block.AddRow();
-            var table = blockRow.AddTable(TableStyleType.ProvisionAnalysis, useDefaultCellStyle: true);
+            var table = blockRow.AddTable(TableStyleType.Main, true);
 
-            table.AddColumn(align: ContentAlignmentType.Left);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             // One amount column is added per retirement date, after the title column.
-            destinationDates.ForEach(d => table.AddColumn(align: ContentAlignmentType.Center, converter: DecimalConverter.CurrentCultureNoDecimalPlaces));
+            destinationDates.ForEach(d => table.AddColumn(ContentAlignmentType.Center, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces));
 
             var columns = new List<ProtocolCell>
     {
-        new (align: ContentAlignmentType.Left, bold: true, value: ReportStrings.OnePageOverviewBlockTitleRetirement),
+        new (ContentAlignmentType.Left, FontStyleType.Bold, true, ReportStrings.OnePageOverviewBlockTitleRetirement),
     };
 
             foreach (var destinationDate in destinationDates)
@@ -519,11 +519,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                                      destinationDate.Year,
                                      age);
 
-                var col = new ProtocolCell(align: ContentAlignmentType.Center, value: header);
+                var col = new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, true, header);
                 columns.Add(col);
             }
 
-            table.AddRow(columns);
+            table.AddRow(columns, true);
 
             // The need for each date is the sum of all need entries starting in the same calendar
             // year, so a mid-year date picks up the whole year's entries.
@@ -607,7 +607,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
             var previousAdded1 = table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(
                 false,
-                RowStyleType.ParentLine);
+                RowStyleType.Separator);
 
             var rowCapitals2 = table.AddRowWithDefaultCellStyleFillWithEmptyValues(ReportStrings.OnePageOverviewRowTitleCapitals);
             rowCapitals2.AppendFontStyle(FontStyleType.Bold);
@@ -680,7 +680,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 table.Rows.Remove(previousAdded1);
             }
 
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.ParentLine);
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
             // The gap does not depend on the date, so every column shows the same value.
             var foundingGapPension = destinationDates.Select(
@@ -851,7 +851,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         {
             // A null benefit list yields null, which the caller shows as an empty cell; an empty
             // list yields 0.
-            var benefits = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, pillar, existing, valuesOnly: true);
+            var benefits = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, pillar, existing);
             if (benefits == null)
             {
                 return null;
@@ -886,20 +886,20 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         {
             // The table has a left title column and two amount columns that format numbers without
             // decimals; the header row is added before any data rows.
-            var table = protocolBlock.AddRow().AddTable(TableStyleType.ProvisionAnalysis, useDefaultCellStyle: true);
+            var table = protocolBlock.AddRow().AddTable(TableStyleType.Main, true);
 
-            table.AddColumn(align: ContentAlignmentType.Left);
-            table.AddColumn(align: contentAlignment, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
-            table.AddColumn(align: contentAlignment, converter: DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(contentAlignment, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(contentAlignment, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
 
             var columns = new List<ProtocolCell>
     {
-        new (align: ContentAlignmentType.Left, bold: true, value: title),
-        new (align: contentAlignment, bold: true, value: titleDataColumn1),
-        new (align: contentAlignment, bold: true, value: titleDataColumn2),
+        new (ContentAlignmentType.Left, FontStyleType.Bold, true, title),
+        new (contentAlignment, FontStyleType.Bold, true, titleDataColumn1),
+        new (contentAlignment, FontStyleType.Bold, true, titleDataColumn2),
     };
 
-            table.AddRow(columns);
+            table.AddRow(columns, true);
             return table;
         }
     }

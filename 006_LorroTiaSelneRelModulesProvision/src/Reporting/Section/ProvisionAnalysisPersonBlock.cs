@@ -1,12 +1,7 @@
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.BusinessObjects.Extension;
 using LorroTia.SelneRel.BusinessObjects.Provision;
-using LorroTia.SelneRel.BusinessObjectsInterfaces;
 using LorroTia.SelneRel.Config;
-using LorroTia.SelneRel.Dashboard.Model;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Data;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Entity;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Enums;
@@ -27,7 +22,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         public static ProtocolBlock CreatePersonHeaderBlock(string subTitle) {
             // Both the block name and the Id are fresh GUIDs, so every call yields a block that
             // never collides with another by name or Id, even for equal subtitles.
-            var block = new ProtocolBlock(Guid.NewGuid().ToString(), TableStyleType.SingleLineBorder) {Id = Guid.NewGuid().ToString()};
+            var block = new ProtocolBlock(Guid.NewGuid().ToString(), TableStyleType.Main) {Id = Guid.NewGuid().ToString()};
 
             block.AddRow(false, false, false, ReportStrings.ProvisionAnalysisPersonOverviewTitle, "header");
             block.AddRow(false, false, false, subTitle, "subheader");
@@ -48,22 +43,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         public static ProtocolBlock CreateDualGraphicBlock(string blockName, string graphicTitle, string graphicOneId, string graphicTwoId, string subTitleGraphicOne = "", string subTitleGraphicTwo = "") {
             // blockName is used as given; callers must keep it unique if blocks are looked up by
             // name.
-            var block = new ProtocolBlock(blockName, TableStyleType.SingleLine);
+            var block = new ProtocolBlock(blockName, TableStyleType.Main);
 
             // All content goes into one nested table with exactly two columns, one per graphic, so
             // each row below must supply exactly two cells.
-            var personProtocolBlockTableRowColumnTable = block.AddRow().AddTable(TableStyleType.NoFontSettings, true);
+            var personProtocolBlockTableRowColumnTable = block.AddRow().AddTable(TableStyleType.Main, true);
 
-            personProtocolBlockTableRowColumnTable.AddColumn();
-            personProtocolBlockTableRowColumnTable.AddColumn();
+            personProtocolBlockTableRowColumnTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            personProtocolBlockTableRowColumnTable.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             // The second cell stays empty so the title occupies the left column only.
             var elementsRow1 = new List<ProtocolCell>() {
-                new ProtocolCell( value: graphicTitle),
-                new ProtocolCell( value: string.Empty) 
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, graphicTitle),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Empty) 
             };
 
-            personProtocolBlockTableRowColumnTable.AddRow(elementsRow1, true, RowStyleType.Default);
+            personProtocolBlockTableRowColumnTable.AddRow(elementsRow1, true, RowStyleType.Neutral);
 
             // Cells carry only the graphic Ids with Svg set; the charts themselves are placed into
             // these cells later by Id.
@@ -72,18 +67,18 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 new ProtocolCell() { Id = graphicTwoId, Svg = "true"}
             };
 
-            personProtocolBlockTableRowColumnTable.AddRow(elementsRow2, addEmptyRow: true);
+            personProtocolBlockTableRowColumnTable.AddRow(elementsRow2, false);
 
             // Insert sub-titles, if they are provided. //
             if (!string.IsNullOrEmpty(subTitleGraphicOne) || !string.IsNullOrEmpty(subTitleGraphicTwo)) {
                 // Both subtitle cells are added even if only one is given, keeping each subtitle
                 // centred under its own graphic; an empty one leaves its column blank.
                 var subTitleElementsRow = new List<ProtocolCell>() {
-                    new ProtocolCell(ContentAlignmentType.Centered, FontStyleType.Normal, false, subTitleGraphicOne),
-                    new ProtocolCell(ContentAlignmentType.Centered, FontStyleType.Normal, false, subTitleGraphicTwo)
+                    new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, false, subTitleGraphicOne),
+                    new ProtocolCell(ContentAlignmentType.Center, FontStyleType.None, false, subTitleGraphicTwo)
                 };
 
-                personProtocolBlockTableRowColumnTable.AddRow(subTitleElementsRow, addEmptyRow: true);
+                personProtocolBlockTableRowColumnTable.AddRow(subTitleElementsRow, false);
             }
 
             return block;

@@ -1,5 +1,4 @@
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.BusinessObjectsInterfaces;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.Config;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
@@ -46,32 +45,32 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // Returns three blocks in order: title and subtitle, an empty spacer block, and the
             // family and consultant table.
             var result = new List<ProtocolBlock>();
-            var protocolBlock1 = new ProtocolBlock(blockname, TableStyleType.SingleLineBorder);
+            var protocolBlock1 = new ProtocolBlock(blockname, TableStyleType.Main);
             protocolBlock1.AddRow(false, false, false, title, ROW_TYPE_FRONT_TITLE);
             protocolBlock1.AddRow(false, false, false, subTitle,
                                   ROW_TYPE_TITLE);
             result.Add(protocolBlock1);
 
-            var protocolBlock2 = new ProtocolBlock(blockname, TableStyleType.SingleLineBorder);
+            var protocolBlock2 = new ProtocolBlock(blockname, TableStyleType.Main);
             protocolBlock2.AddRow(false, false, false, string.Empty, string.Empty);
             result.Add(protocolBlock2);
 
-            var protocolBlock3 = new ProtocolBlock(blockname, TableStyleType.SingleLineBorder);
+            var protocolBlock3 = new ProtocolBlock(blockname, TableStyleType.Main);
 
             // Inner table has five columns; rows either span all five or split into two spans of
             // two with an empty middle column between them.
-            var td = protocolBlock3.AddRow(false, false, false, string.Empty).AddTable(TableStyleType.NoFontSettings);
-            td.AddColumn();
-            td.AddColumn();
-            td.AddColumn();
-            td.AddColumn();
-            td.AddColumn();
+            var td = protocolBlock3.AddRow(false, false, false, string.Empty, string.Empty).AddTable(TableStyleType.Main);
+            td.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            td.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            td.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            td.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            td.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             // The family heading appears only when there is a second person and at least one
             // child.
             if (hasSecond && variant.Family.Children.Any())
             {
-                var rowFamily = td.AddRowWithDefaultCellStyleCustomStyle(false, RowStyleType.Font2, ReportStrings.ProvisionAnalysisFamilyTitle);
+                var rowFamily = td.AddRowWithDefaultCellStyleCustomStyle(false, RowStyleType.Neutral, ReportStrings.ProvisionAnalysisFamilyTitle);
                 rowFamily.AppendFontStyle(FontStyleType.Bold);
                 rowFamily.SetColSpan(5);
             }
@@ -91,7 +90,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 // person in columns 3–4, one row each for name, street and zip/city.
                 td.AddRowWithDefaultCellStyleCustomStyle(
                     false,
-                    RowStyleType.Font2,
+                    RowStyleType.Neutral,
                     leadingPersonDescription,
                     null,
                     secondPersonDescription).SetColSpan(2).SetColSpan(2, 2);
@@ -99,13 +98,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 // while the other person's address still shows.
                 td.AddRowWithDefaultCellStyleCustomStyle(
                     false,
-                    RowStyleType.Font2,
+                    RowStyleType.Neutral,
                     leadingHasValidAddress ? variant.Family.PersonLeading.Street : null,
                     null,
                     secondHasValidAddress ? variant.Family.PersonSecond.Street : null).SetColSpan(2).SetColSpan(2, 2);
                 td.AddRowWithDefaultCellStyleCustomStyle(
                     false,
-                    RowStyleType.Font2,
+                    RowStyleType.Neutral,
                     leadingHasValidAddress ? PersonDescriptionGenerator.GetZipCity(variant.Family.PersonLeading) : null,
                     null,
                     secondHasValidAddress ? PersonDescriptionGenerator.GetZipCity(variant.Family.PersonSecond) : null).SetColSpan(2).SetColSpan(2, 2);
@@ -118,7 +117,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 {
                     td.AddRowWithDefaultCellStyleCustomStyle(
                         false,
-                        RowStyleType.Font2,
+                        RowStyleType.Neutral,
                         familyDescription).SetColSpan(5);
                 }
 
@@ -129,19 +128,19 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                     // Both persons have the same address and only one will be displayed. //
                     td.AddRowWithDefaultCellStyleCustomStyle(
                         false,
-                        RowStyleType.Font2,
+                        RowStyleType.Neutral,
                         variant.Family.PersonLeading.Street).SetColSpan(5);
 
                     td.AddRowWithDefaultCellStyleCustomStyle(
                         false,
-                        RowStyleType.Font2,
+                        RowStyleType.Neutral,
                         PersonDescriptionGenerator.GetZipCity(variant.Family.PersonLeading)).SetColSpan(5);
                 }
             }
 
             // Two separator rows divide the family section from the consultant section.
-            td.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.SeperatorLine).SetColSpan(5);
-            td.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.SeperatorLine).SetColSpan(5);
+            td.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator).SetColSpan(5);
+            td.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator).SetColSpan(5);
 
             // Person.
             var leadingFullName =
@@ -167,7 +166,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
             var td3 = td.AddRowWithDefaultCellStyleCustomStyle(
                 false,
-                RowStyleType.Font2,
+                RowStyleType.Neutral,
                 ReportStrings.ProvisionAnalysisYourConsultant);
             td3.AppendFontStyle(FontStyleType.Bold);
             td3.SetColSpan(5);
@@ -308,7 +307,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
                 var tr = td.AddRowWithDefaultCellStyleCustomStyle(
                     false,
-                    RowStyleType.Font2,
+                    RowStyleType.Neutral,
                     toAdd);
 
                 // Column spans depend on the cell count. Example: name + null + company is 3

@@ -1,10 +1,5 @@
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.BusinessObjectsInterfaces;
-using LorroTia.SelneRel.Dashboard.Model;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Data;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Enums;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Entity;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Enums;
 using System;
@@ -21,7 +16,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
         /// <returns>Returns a <see cref="ProtocolBlock"/> containing the header block.</returns>
         public static ProtocolBlock CreateHeaderBlock() {
             // Name and Id are fresh GUIDs, so each call yields a distinct block.
-            var block = new ProtocolBlock(Guid.NewGuid().ToString(), TableStyleType.SingleLineBorder) { Id = Guid.NewGuid().ToString() };
+            var block = new ProtocolBlock(Guid.NewGuid().ToString(), TableStyleType.Main) { Id = Guid.NewGuid().ToString() };
 
             block.AddRow(false, false, false, ReportStrings.ProvisionAnalysisTotalOverviewTitle, "header");
 
