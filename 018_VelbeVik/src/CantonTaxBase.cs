@@ -392,10 +392,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 return new LegalBodyTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "BS":
                 return new CantonalTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "FR":
                 return new FrTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
 #if !UNRECONCILED_CANTONS_OUT
             case "GE":
                 return new GenevaTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);

@@ -643,10 +643,10 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateDeductionAmount(EnmDeductionKind deductionKind, EnmPartnership partnership, int childCount, decimal dependents, decimal income, decimal amount, decimal firstExtra = 0m, decimal secondExtra = 0m)
 	{
-		if (deductionKind == EnmDeductionKind.PensionsInsurances)
+		if (deductionKind == EnmDeductionKind.InsurancePrimes)
 		{
 			decimal deduction = this.DeductionData.Insurance.ChildCareAdult;
-			if (partnership == EnmPartnership.None || partnership == EnmPartnership.City)
+			if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership)
 			{
 				deduction *= 2m;
 			}
@@ -678,7 +678,7 @@ internal class FrTaxCalculator : CantonTaxBase
 		result.PrimesHealthInsurance = Math.Max(decimal.Zero, healthDeduction);
 
 		decimal interestDeduction = this.DeductionData.Insurance.MaxSavingsInterest;
-		if (partnership == EnmPartnership.None || partnership == EnmPartnership.City)
+		if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership)
 		{
 			interestDeduction *= 2m;
 		}
@@ -691,7 +691,7 @@ internal class FrTaxCalculator : CantonTaxBase
 		result.InterestsOnSavings = interestDeduction;
 
 		decimal primes3BDeduction = this.DeductionData.Insurance.Max3b;
-		if (partnership == EnmPartnership.None || partnership == EnmPartnership.City)
+		if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership)
 		{
 			primes3BDeduction *= 2m;
 		}
@@ -707,7 +707,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateChildrenDeductionTotal(DateTime date, EnmPartnership partnership, int childCount, decimal amount, IList<Child> children, decimal deduction, decimal income)
 	{
-		bool isJointTariff = partnership == EnmPartnership.None || partnership == EnmPartnership.City || childCount > 0;
+		bool isJointTariff = partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership || childCount > 0;
 
 		if (this.TaxYear < 2009)
 		{
@@ -907,7 +907,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override decimal CalculatePartnershipAmount(EnmPartnership partnership, decimal amount, decimal firstValue, decimal secondValue, decimal income, decimal extra = 0m, int childCount = 0)
 	{
-		bool isJointTariff = partnership == EnmPartnership.None || partnership == EnmPartnership.City || partnership == EnmPartnership.HourlyEmployment;
+		bool isJointTariff = partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership || partnership == EnmPartnership.SingleParent;
 		decimal baseAmount;
 		decimal incomeLimit;
 		decimal step;
@@ -1209,7 +1209,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	private decimal GetDenominationRate(string municipalityName, EnmDenomination denomination, string churchName)
 	{
-		ReligiousPeriod period = this.CantonData.FindByName(municipalityName).ChurchFor(denomination).bjl(this.TaxYear, this.IsLegalBody);
+		ReligiousPeriod period = this.CantonData.FindByName(municipalityName).ChurchFor(denomination).FindPeriod(this.TaxYear, this.IsLegalBody);
 		if (period == null)
 		{
 			return 0.0m;
@@ -1222,7 +1222,7 @@ internal class FrTaxCalculator : CantonTaxBase
 		}
 		else
 		{
-			entry = period.Entries.biv(churchName, municipalityName);
+			entry = period.Entries.FindEntry(churchName, municipalityName);
 		}
 
 		return entry.Wealth;
