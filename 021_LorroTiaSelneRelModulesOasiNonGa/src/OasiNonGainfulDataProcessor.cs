@@ -38,7 +38,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
         private ReportDataContainer BuildVariantContainer(LorroTia.SelneRel.BusinessObjects.OasiNonGainful variant, ReportParameterContainer reportParameterContainer)
         {
             var result = GetVariantResult(variant);
-            OasiNonGainfulProtocolDocumentCreator oasiNonGainfulProtocolDocumentCreator = new OasiNonGainfulProtocolDocumentCreator(variant, result, definition, reportParameterContainer);
+            OasiNonGainfulProtocolDocument oasiNonGainfulProtocolDocumentCreator = new OasiNonGainfulProtocolDocument(variant, result, definition, reportParameterContainer);
             var xml = oasiNonGainfulProtocolDocumentCreator.CreateXmlString();
 
             return new ReportDataContainer { ReportData = xml };

@@ -120,28 +120,28 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
         /// </summary>
         private void CreatePersonDetailsBlock(string blockName, OasiNonGainfulResult oasiNonGainfulResult, bool isSecondPersonRequired)
         {
-            ProtocolBlockTableRowColumnTable table = Protocol.AddBlock(blockName, TableStyleType.Item2)
+            ProtocolBlockTableRowColumnTable table = Protocol.AddBlock(blockName, TableStyleType.LongList)
                  .AddRow()
-                 .AddTable(TableStyleType.Item1);
+                 .AddTable(TableStyleType.Partial);
 
             // number
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
 
             // field name
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             // variable columns
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             // Two variable columns: the first is for the leading person, the second is for the
             // second person, who may be absent.
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             List<ProtocolCell> headerRow = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, string.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, 1)),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, Properties.Resources.PersonBlockHeaderBasics),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, variant.NameLeading ?? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, true)), // first value
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, isSecondPersonRequired ? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, false) : null) // second value
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, 1)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, Properties.Resources.PersonBlockHeaderBasics),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, variant.NameLeading ?? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, true)), // first value
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, isSecondPersonRequired ? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, false) : null) // second value
             };
             table.AddRow(headerRow);
 
@@ -173,26 +173,26 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
         /// </summary>
         private void CreateParameterBlock(BusinessObjects.OasiNonGainful oasiNonGainful, OasiNonGainfulResult oasiNonGainfulResult, string blockName, bool isSecondPersonRequired)
         {
-            ProtocolBlockTableRowColumnTable table = Protocol.AddBlock(blockName, TableStyleType.Item2)
+            ProtocolBlockTableRowColumnTable table = Protocol.AddBlock(blockName, TableStyleType.LongList)
                  .AddRow()
-                 .AddTable(TableStyleType.Item1);
+                 .AddTable(TableStyleType.Partial);
 
             // number
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
 
             // field name
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             // variable columns
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             List<ProtocolCell> headerRow = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, string.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, 2)),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, Properties.Resources.CalculationParameterBlockHeaderTitle),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, variant.NameLeading ?? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, true)), // first value
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, isSecondPersonRequired ? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, false) : null) // second value
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, 2)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, Properties.Resources.CalculationParameterBlockHeaderTitle),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, variant.NameLeading ?? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, true)), // first value
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, isSecondPersonRequired ? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, false) : null) // second value
             };
             table.AddRow(headerRow);
 
@@ -228,7 +228,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
                null,
                Properties.Resources.CalculationParameterBlockGrossIncome,
                oasiNonGainful.GrossIncomeLeading, // first value
-               isSecondPersonRequired ? oasiNonGainful.GrossIncomeSecond : null) // second value
+               isSecondPersonRequired ? oasiNonGainful.GrossIncomeSecond : (decimal?)null) // second value
                 .SetCustomConverter(DecimalConverter.CurrentCultureTwoDecimalPlaces, 2);
 
             // The allowance row is shown only if some displayed person has a non-zero value. The
@@ -240,7 +240,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
                     null,
                     Properties.Resources.CalculationParameterBlockAllowanceRetried,
                     oasiNonGainfulResult.CalculationParameterResult.AllowanceRetiredLeading, // first value
-                    isSecondPersonRequired ? oasiNonGainfulResult.CalculationParameterResult.AllowanceRetiredSecond : null) // second value
+                    isSecondPersonRequired ? oasiNonGainfulResult.CalculationParameterResult.AllowanceRetiredSecond : (decimal?)null) // second value
                     .SetCustomConverter(DecimalConverter.CurrentCultureTwoDecimalPlaces, 2);
             }
 
@@ -248,7 +248,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
                 null,
                 Properties.Resources.CalculationParameterBlockOasiContributionsEmployment,
                 oasiNonGainfulResult.CalculationParameterResult.OasiContributionEmploymentLeading, // first value
-                isSecondPersonRequired ? oasiNonGainfulResult.CalculationParameterResult.OasiContributionEmploymentSecond : null) // second value
+                isSecondPersonRequired ? oasiNonGainfulResult.CalculationParameterResult.OasiContributionEmploymentSecond : (decimal?)null) // second value
                 .SetCustomConverter(DecimalConverter.CurrentCultureTwoDecimalPlaces, 2);
 
             // The arrival, departure and decease rows each appear only when at least one displayed
@@ -321,7 +321,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
 
         private void CreateAssetsDetailsBlock(string blockName, int blockNumber, BusinessObjects.OasiNonGainful oasiNonGainful, OasiNonGainfulResult oasiNonGainfulResult)
         {
-            ProtocolBlockTableRow row = Protocol.AddBlock(blockName, TableStyleType.Item2)
+            ProtocolBlockTableRow row = Protocol.AddBlock(blockName, TableStyleType.LongList)
                 .AddRow();
 
             bool useOneAssetColumn = UseOneAssetColumn(oasiNonGainful, oasiNonGainfulResult);
@@ -330,41 +330,41 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
             // combines the checks in the same way.
             bool useOneColumn = useOneAssetColumn && UseOnePensionColumn(oasiNonGainful, oasiNonGainfulResult);
 
-            ProtocolBlockTableRowColumnTable table = row.AddTable(TableStyleType.Item1);
+            ProtocolBlockTableRowColumnTable table = row.AddTable(TableStyleType.Partial);
 
             // number
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
 
             // field name
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             // variable columns
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true, DateTimeToStringConverter.ShortDate);
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, DateTimeToStringConverter.ShortDate);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
             // The extra column holds the breakdown amounts. The total then moves to the last
             // column.
             if (!useOneColumn)
             {
-                table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
             }
 
             List<ProtocolCell> headerRow = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, String.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, blockNumber)),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, Properties.Resources.AssetBlockHeaderAssets),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, Properties.Resources.AssetBlockHeaderDueDate)
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, String.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, blockNumber)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, Properties.Resources.AssetBlockHeaderAssets),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, Properties.Resources.AssetBlockHeaderDueDate)
             };
             if (useOneColumn)
             {
-                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, Properties.Resources.HeaderTotal));
+                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, Properties.Resources.HeaderTotal));
             }
             else
             {
                 // If the assets themselves need no breakdown, and the extra column exists only for
                 // the pension block, the amount header is left blank.
                 string headerText = useOneAssetColumn ? string.Empty : Properties.Resources.HeaderAmount;
-                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, headerText));
-                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, Properties.Resources.HeaderTotal));
+                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, headerText));
+                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, Properties.Resources.HeaderTotal));
             }
 
             table.AddRow(headerRow);
@@ -413,7 +413,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
 
         private void CreatePensionDetailsBlock(string blockName, int blockNumber, BusinessObjects.OasiNonGainful oasiNonGainful, OasiNonGainfulResult oasiNonGainfulResult)
         {
-            ProtocolBlockTableRow row = Protocol.AddBlock(blockName, TableStyleType.Item2)
+            ProtocolBlockTableRow row = Protocol.AddBlock(blockName, TableStyleType.LongList)
                 .AddRow();
 
             bool useOnePensionColumn = UseOnePensionColumn(oasiNonGainful, oasiNonGainfulResult);
@@ -421,38 +421,38 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
             // the two checks.
             bool useOneColumn = useOnePensionColumn && UseOneAssetColumn(oasiNonGainful, oasiNonGainfulResult);
 
-            ProtocolBlockTableRowColumnTable table = row.AddTable(TableStyleType.Item1);
+            ProtocolBlockTableRowColumnTable table = row.AddTable(TableStyleType.Partial);
 
             // number
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
 
             // field name
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             // variable columns
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true, DateTimeToStringConverter.ShortDate);
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true, DateTimeToStringConverter.ShortDate);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
             if (!useOneColumn)
             {
-                table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
+                table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureNoDecimalPlaces);
             }
 
             List<ProtocolCell> headerRow = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, string.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, blockNumber)),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, Properties.Resources.PensionsBlockHeaderPension),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, Properties.Resources.PensionsBlockHeaderPeriod)
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, blockNumber)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, Properties.Resources.PensionsBlockHeaderPension),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, Properties.Resources.PensionsBlockHeaderPeriod)
             };
             if (useOneColumn)
             {
-                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, Properties.Resources.HeaderTotal));
+                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, Properties.Resources.HeaderTotal));
             }
             else
             {
                 // The amount header is blank when only the asset block needs the breakdown column.
                 string headerText = useOnePensionColumn ? string.Empty : Properties.Resources.HeaderAmount;
-                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, headerText));
-                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, Properties.Resources.HeaderTotal));
+                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, headerText));
+                headerRow.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, Properties.Resources.HeaderTotal));
             }
 
             table.AddRow(headerRow);
@@ -535,26 +535,26 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
             // This block is added under personDetailsBlockName. Its widths therefore come from the
             // layout created at the end of CreateProtocolDocumentContent, not from a layout of its
             // own.
-            ProtocolBlockTableRowColumnTable table = Protocol.AddBlock(blockName, TableStyleType.Item0)
+            ProtocolBlockTableRowColumnTable table = Protocol.AddBlock(blockName, TableStyleType.Main)
                  .AddRow()
-                 .AddTable(TableStyleType.Item1);
+                 .AddTable(TableStyleType.Partial);
 
             // number
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
 
             // field name
-            table.AddColumn(ContentAlignmentType.Top, FontStyleType.Normal, true);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
 
             // variable columns
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureTwoDecimalPlaces);
-            table.AddColumn(ContentAlignmentType.Right, FontStyleType.Normal, true, DecimalConverter.CurrentCultureTwoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureTwoDecimalPlaces);
+            table.AddColumn(ContentAlignmentType.Right, FontStyleType.None, true, DecimalConverter.CurrentCultureTwoDecimalPlaces);
 
             List<ProtocolCell> headerRow = new List<ProtocolCell>()
             {
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, string.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, blockNumber)),
-                new ProtocolCell(ContentAlignmentType.Top, FontStyleType.Normal, true, Properties.Resources.ContributionsBlockHeaderTitle),
-                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, variant.NameLeading ?? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, true)), // first value
-                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.Normal, true, isSecondPersonRequired ? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, false) : null) // second value
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, string.Format(CultureInfo.CurrentCulture, Properties.Resources.Numbering, blockNumber)),
+                new ProtocolCell(ContentAlignmentType.Left, FontStyleType.None, true, Properties.Resources.ContributionsBlockHeaderTitle),
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, variant.NameLeading ?? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, true)), // first value
+                new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, isSecondPersonRequired ? PersonDescriptionGenerator.GenerateShortPersonDescription(variant, false) : null) // second value
             };
             table.AddRow(headerRow);
 
@@ -588,8 +588,8 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
                 isSecondPersonRequired ? oasiNonGainfulResult.RelevantAmountResult.MandatoryContributionSecond : null)
                 .AppendFontStyle(FontStyleType.Bold);
 
-            // This is an empty separator row styled with RowStyleType.Item1.
-            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Item1);
+            // This is an empty separator row styled with RowStyleType.Separator.
+            table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
             // The widowed calculation base and a combined mandatory total are added only when
             // IsWidowed holds for the variant.
@@ -622,7 +622,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
                     isSecondPersonRequired ? oasiNonGainfulResult.RelevantAmountWidowedResult.MandatoryContributionSecond : null)
                     .AppendFontStyle(FontStyleType.Bold);
 
-                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Item1);
+                table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Separator);
 
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(
                     null,
@@ -708,7 +708,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
             };
 
             // Every layout block uses landscape A4, regardless of the column count.
-            layoutBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.LandscapeA4);
+            layoutBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
 
             decimal mainTableWidth = GetMainTableWidth();
 

@@ -27,7 +27,17 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Tests
         {
             var data = new List<BusinessObjects.OasiSelfEmployed> { Variant(2024) };
 
-            string xml = new OasiSelfEmployedDataProcessor().BuildDataContainer(SelectVariant(7), data).ReportData;
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
+            string xml;
+            try
+            {
+                xml = new OasiSelfEmployedDataProcessor().BuildDataContainer(SelectVariant(7), data).ReportData;
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Assert.Contains("Anna Muster", xml);
             Assert.Contains(">80,000<", xml);
