@@ -1,5 +1,11 @@
 namespace Dalronia.Xml.Css {
     using Dalronia.Xml.Css.Attributes2;
+    using LengthAttribute = Dalronia.Xml.Css.Attributes.LengthAttribute;
+    using ForceAttribute = Dalronia.Xml.Css.Attributes.ForceAttribute;
+    using VerticalAlignAttribute = Dalronia.Xml.Alignment.Attributes2.VerticalAlignAttribute;
+    using TextAlignAttribute = Dalronia.Xml.Css.Attributes.TextAlignAttribute;
+    using ColorAttribute = Dalronia.Xml.Css.Attributes.ColorAttribute;
+    using WritingModeAttribute = Dalronia.Xml.Css.Attributes.WritingModeAttribute;
 
     /// <summary>
     /// The table of style properties. Each public field holds the parser for one property, and the
@@ -503,7 +509,7 @@ namespace Dalronia.Xml.Css {
             Add(PaddingEndConditionality);
             // padding takes the table and is built only after all the padding-* fields above are
             // set.
-            Padding = new Dalronia.Xml.Css.Attributes.MarginAttribute(null, tags.RegisterTag("padding", 3876), this);
+            Padding = new BorderSpacingAttribute(null, tags.RegisterTag("padding", 3876), this);
             Add(Padding);
             MarginLeft = new ZIndexAttribute(null, tags.RegisterTag("margin-left", 3246));
             Add(MarginLeft);

@@ -10,6 +10,13 @@ namespace Dalronia.Xml.Css
     /// </summary>
     Inherited = 1, Important = 2, Shorthand = 4, Computed = 8, Positive = 16, NonNegative = 32,
     Percentage = 64, Length = 128, Number = 256, Integer = 512, Color = 1024, Uri = 2048,
-    Keyword = 4096, String = 8192, Angle = 16384, Time = 32768, List = 65536
+    Keyword = 4096, String = 8192, Angle = 16384, Time = 32768, List = 65536,
+    None = 0,
+    /// <summary>Proportional lengths such as "2*" are accepted.</summary>
+    Proportional = 131072,
+    /// <summary>Conditionality of a border width, which is discarded by default.</summary>
+    n34AC = 262144,
+    /// <summary>Conditionality of a space, which is discarded by default.</summary>
+    n260C = 524288
   }
 }

@@ -16,6 +16,14 @@ namespace Dalronia.Xml.Css.Attributes
 		}
 
 		/// <summary>
+		/// A colour property built beside the color property it follows (stop-color); the colour
+		/// value is parsed the same way.
+		/// </summary>
+		public ColorAttribute( Tag nameTag, Tag aliasTag, Attributes2.CssValueParser colorProperty ): this( nameTag, aliasTag )
+		{
+		}
+
+		/// <summary>
 		/// Розбір CSS рядка
 		/// </summary>
 		public override void Parse( NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context )

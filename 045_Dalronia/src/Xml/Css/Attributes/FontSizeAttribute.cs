@@ -4,7 +4,7 @@ using Dalronia.Collections;
 
 namespace Dalronia.Xml.Css.Attributes
 {
-    internal class FontSizeAttribute: CssValueAttribute
+    internal class FontSizeAttribute: CssValueAttribute, IAttributeReader
 	{
         public FontSizeAttribute( Tag nameTag, Tag aliasTag ): base( nameTag, aliasTag )
         {
@@ -19,6 +19,14 @@ namespace Dalronia.Xml.Css.Attributes
 		{
             if( !TryParseLength( text, node ) && !TryParseInherit( text, node ) )
 				ReportUnknownValue( text, node, lineInfo, context );
+		}
+
+		/// <summary>
+		/// Reads the size as one part of the font shorthand.
+		/// </summary>
+		public IAttributeValue Read( NumberReader text, ref int position, ref int state, IXmlNode node )
+		{
+			return ReadNumber( text, ref position, node );
 		}
 	}
 }

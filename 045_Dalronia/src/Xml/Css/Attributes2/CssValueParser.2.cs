@@ -6,7 +6,7 @@ using System.Xml;
 
 namespace Dalronia.Xml.Css.Attributes2
 {
-    internal class InheritOrAutoProperty : CssValueParser, IValueReader
+    internal class InheritOrAutoProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int Auto = 1;
@@ -544,9 +544,9 @@ namespace Dalronia.Xml.Css.Attributes2
                 6, "status-bar"
             });
 
-        private IValueReader[] readers;
+        private IAttributeReader[] readers;
 
-        public SystemFontProperty(Tag tag, Tag parentTag, params IValueReader[] readers)
+        public SystemFontProperty(Tag tag, Tag parentTag, params IAttributeReader[] readers)
             : base(tag, parentTag)
         {
             this.readers = readers;
@@ -658,9 +658,9 @@ namespace Dalronia.Xml.Css.Attributes2
 
     internal class ValuePairProperty : CssValueParser
     {
-        private readonly IValueReader[] readers;
+        private readonly IAttributeReader[] readers;
 
-        internal ValuePairProperty(Tag tag, Tag parentTag, params IValueReader[] readers)
+        internal ValuePairProperty(Tag tag, Tag parentTag, params IAttributeReader[] readers)
             : base(tag, parentTag)
         {
             this.readers = readers;
@@ -698,7 +698,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
     }
 
-    internal class PlacementProperty : CssValueParser, IValueReader
+    internal class PlacementProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int Before = 1;
@@ -726,7 +726,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
     }
 
-    internal class TextEmphasisMarkProperty : CssValueParser, IValueReader
+    internal class TextEmphasisMarkProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int None = 1;
@@ -765,7 +765,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
     }
 
-    internal class FontFamilyProperty : CssValueParser, IValueReader
+    internal class FontFamilyProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int Serif = 1;
@@ -962,7 +962,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
     }
 
-    internal class FontStyleProperty : CssValueParser, IValueReader
+    internal class FontStyleProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int Normal = 1;
@@ -1027,7 +1027,7 @@ namespace Dalronia.Xml.Css.Attributes2
         }
     }
 
-    internal class FontWeightProperty : CssValueParser, IValueReader
+    internal class FontWeightProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int Normal = 1;

@@ -82,14 +82,14 @@ namespace Dalronia.Xml.Css.Attributes2
     /// </summary>
     internal class ListStyleShorthandProperty : CssValueParser
     {
-        readonly IValueReader[] readers;
-        internal ListStyleShorthandProperty(Tag namespaceTag, Tag localName, params IValueReader[] readers) : base(namespaceTag, localName)
+        readonly IAttributeReader[] readers;
+        internal ListStyleShorthandProperty(Tag namespaceTag, Tag localName, params IAttributeReader[] readers) : base(namespaceTag, localName)
         {
             this.readers = readers;
         }
         public override void Parse(NumberReader text, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext handler) { if (!ReadSequence(text, readers, node)) ReportUnknownValue(text, node, lineInfo, handler); }
     }
-    internal class ListStyleImageProperty : CssValueParser, IValueReader
+    internal class ListStyleImageProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int None = 1;
@@ -111,7 +111,7 @@ namespace Dalronia.Xml.Css.Attributes2
                 ReadUriOrToken(text, ref pos, false, null, node);
         }
     }
-    internal class ListStylePositionProperty : CssValueParser, IValueReader
+    internal class ListStylePositionProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int Outside = 1;
@@ -133,7 +133,7 @@ namespace Dalronia.Xml.Css.Attributes2
     /// Each constant equals the number its keyword gets in the table below. Keep the two lists in
     /// step when adding a style.
     /// </summary>
-    internal class ListStyleTypeProperty2 : CssValueParser, IValueReader
+    internal class ListStyleTypeProperty2 : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int Normal = 1;
@@ -360,7 +360,7 @@ namespace Dalronia.Xml.Css.Attributes2
     /// The keyword numbers here are the constants above, listed in a different order. No keyword
     /// maps to 1.
     /// </summary>
-    internal class ListStyleTypeProperty : CssValueParser, IValueReader
+    internal class ListStyleTypeProperty : CssValueParser, IAttributeReader
     {
         public const int Inherit = 0;
         public const int None = 2;
