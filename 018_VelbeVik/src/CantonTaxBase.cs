@@ -400,10 +400,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
 #endif
             case "GL":
                 return new LegalBodyTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "GR":
                 return new GraubundenTaxCalculation(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "JU":
                 return new CantonalTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
 #if !UNRECONCILED_CANTONS_OUT

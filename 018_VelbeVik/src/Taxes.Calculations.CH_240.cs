@@ -506,7 +506,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             // The tax-free limit is checked on the payout including additions, but the tax is
             // charged on the payout alone.
-            if ((totalPayout >= (decimal)CantonParams.PayoutTaxFreeLimit))
+            if ((totalPayout >= (decimal)CantonParams.CapitalExemptionLimit))
             {
                 return Math.Round(payout * rateOfTax, 2, MidpointRounding.AwayFromZero);
             }
@@ -994,7 +994,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                     {
                         // From 2021 the municipal exemption and the life partner and parent rates
                         // are zero; other kinship rates still come from the municipality's table.
-                        exemption = TaxYear < 2021 ? municipality.TaxRates.ExemptAmount : 0;
+                        exemption = TaxYear < 2021 ? municipality.TaxRates.ForeignOtherTax : 0;
                         switch (relationship)
                         {
                             case VelbeVik.EnmDegreeOfRelationship.Spouse:
@@ -1008,13 +1008,13 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                                 rate = 0.0M;
                                 break;
                             case VelbeVik.EnmDegreeOfRelationship.LifePartner:
-                                rate = TaxYear < 2021 ? municipality.TaxRates.LifePartnerRate : 0;
+                                rate = TaxYear < 2021 ? municipality.TaxRates.EstateConsumptionTax : 0;
                                 break;
                             case VelbeVik.EnmDegreeOfRelationship.Parent:
                             case VelbeVik.EnmDegreeOfRelationship.Stepparent:
                             case VelbeVik.EnmDegreeOfRelationship.FosterParent:
-                                rate = TaxYear < 2021 ? municipality.TaxRates.ParentRate : 0;
-                                exemption = TaxYear < 2021 ? municipality.TaxRates.ParentExemptAmount : 0;
+                                rate = TaxYear < 2021 ? municipality.TaxRates.EstateIncomeTax : 0;
+                                exemption = TaxYear < 2021 ? municipality.TaxRates.ForeignEarningsTax : 0;
                                 break;
                             case VelbeVik.EnmDegreeOfRelationship.Sibling:
                             case VelbeVik.EnmDegreeOfRelationship.Nephew:
@@ -1026,10 +1026,10 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                             case VelbeVik.EnmDegreeOfRelationship.Stepsibling:
                             case VelbeVik.EnmDegreeOfRelationship.StepNephew:
                             case VelbeVik.EnmDegreeOfRelationship.HalfSibling:
-                                rate = municipality.TaxRates.SiblingRate;
+                                rate = municipality.TaxRates.EstateIncomeSurcharge;
                                 break;
                             case VelbeVik.EnmDegreeOfRelationship.Grandparent:
-                                rate = municipality.TaxRates.GrandparentRate;
+                                rate = municipality.TaxRates.EstateGiftTax;
                                 break;
                             case VelbeVik.EnmDegreeOfRelationship.Uncle:
                             case VelbeVik.EnmDegreeOfRelationship.Cousin:
@@ -1038,10 +1038,10 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                             case VelbeVik.EnmDegreeOfRelationship.Relationship36:
                             case VelbeVik.EnmDegreeOfRelationship.Relationship37:
                             case VelbeVik.EnmDegreeOfRelationship.Relationship38:
-                                rate = municipality.TaxRates.UncleRate;
+                                rate = municipality.TaxRates.EstateGiftSurcharge;
                                 break;
                             case VelbeVik.EnmDegreeOfRelationship.GreatGrandparent:
-                                rate = municipality.TaxRates.GreatGrandparentRate;
+                                rate = municipality.TaxRates.EstateUnityTax;
                                 break;
                             case VelbeVik.EnmDegreeOfRelationship.GrandUncle:
                             case VelbeVik.EnmDegreeOfRelationship.SecondCousin:
@@ -1050,17 +1050,17 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                             case VelbeVik.EnmDegreeOfRelationship.Relationship46:
                             case VelbeVik.EnmDegreeOfRelationship.Relationship47:
                             case VelbeVik.EnmDegreeOfRelationship.Relationship48:
-                                rate = municipality.TaxRates.GrandUncleRate;
+                                rate = municipality.TaxRates.EstateUnitySurcharge;
                                 break;
                             default:
-                                rate = municipality.TaxRates.OtherRate;
+                                rate = municipality.TaxRates.EstateOtherTax;
                                 break;
                         }
                         if ((code == "Trimmis"))
                         {
                             if ((TaxYear < 2021 && (relationship == VelbeVik.EnmDegreeOfRelationship.ParentInLaw || relationship == VelbeVik.EnmDegreeOfRelationship.ChildInLaw)))
                             {
-                                rate = municipality.TaxRates.UncleRate;
+                                rate = municipality.TaxRates.EstateGiftSurcharge;
                             }
                         }
                         else if ((code == "Jenaz"))
@@ -1093,7 +1093,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                         }
                         // An indexed exemption is rounded up to the next 100; for example 50000
                         // with a factor of 1.013 becomes 50700.
-                        if ((municipality.TaxRates.IndexExemptAmount))
+                        if ((municipality.TaxRates.IsForeignIncluded))
                         {
                             exemption = Math.Ceiling(exemption * indexationFactor / 100M) * 100M;
                         }
