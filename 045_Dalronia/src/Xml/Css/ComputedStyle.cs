@@ -11,7 +11,7 @@ namespace Dalronia.Xml.Css
     {
         private List<StyleRule> rules;
         private ColorValue color;
-        private Alignment2 display = Alignment2.Default;
+        private Alignment2 display = Alignment2.None;
         private LineStyle border = LineStyle.Border;
 
         private ComputedStyle(ComputedStyle src)
@@ -541,7 +541,7 @@ namespace Dalronia.Xml.Css
                             // is reported as bad.
                             if (index == -1)
                             {
-                                MultiValueAttribute values = (MultiValueAttribute)attrValue;
+                                MultipleAttribute values = (MultipleAttribute)attrValue;
                                 for (int i = 0; i < values.Children.Count; i++)
                                 {
                                     ReadImage(values.Children[i], i, priority);
@@ -624,7 +624,7 @@ namespace Dalronia.Xml.Css
                                 OnHandleBadAttribute(attrValue);
                                 return;
                             }
-                            MultiValueAttribute values = (MultiValueAttribute)attrValue;
+                            MultipleAttribute values = (MultipleAttribute)attrValue;
                             for (int i = 0; i < values.Children.Count; i++)
                             {
                                 ReadRepeat(values.Children[i], i, priority);
@@ -647,7 +647,7 @@ namespace Dalronia.Xml.Css
                 {
                     if (attrValue.Type == -5 && index == -1)
                     {
-                        MultiValueAttribute values = (MultiValueAttribute)attrValue;
+                        MultipleAttribute values = (MultipleAttribute)attrValue;
                         for (int i = 0; i < values.Children.Count; i++)
                         {
                             ReadBorderStyle(values.Children[i], i, priority);
@@ -666,7 +666,7 @@ namespace Dalronia.Xml.Css
                 }
                 else
                 {
-                    this[index].SetBorderStyle(BorderStyle.Default, priority);
+                    this[index].SetBorderStyle(BorderStyle.None, priority);
                 }
             }
 
@@ -690,7 +690,7 @@ namespace Dalronia.Xml.Css
                         case -5:
                             if (index == -1)
                             {
-                                MultiValueAttribute values = (MultiValueAttribute)attrValue;
+                                MultipleAttribute values = (MultipleAttribute)attrValue;
                                 for (int i = 0; i < values.Children.Count; i++)
                                 {
                                     ReadPosition(values.Children[i], i, priority);
@@ -727,7 +727,7 @@ namespace Dalronia.Xml.Css
                             this[index].SetPositionX(new NumberAttribute(100d, AttributeKind.Percent2), priority);
                             return;
                         case -1:
-                            this[index].SetPositionX((UnitAttribute)attrValue, priority);
+                            this[index].SetPositionX((LengthAttribute)attrValue, priority);
                             return;
                         default:
                             OnHandleBadAttribute(attrValue);
@@ -756,7 +756,7 @@ namespace Dalronia.Xml.Css
                             this[index].SetPositionY(new NumberAttribute(100d, AttributeKind.Percent2), priority);
                             return;
                         case -1:
-                            this[index].SetPositionY((UnitAttribute)attrValue, priority);
+                            this[index].SetPositionY((LengthAttribute)attrValue, priority);
                             return;
                         default:
                             OnHandleBadAttribute(attrValue);
@@ -775,7 +775,7 @@ namespace Dalronia.Xml.Css
                 {
                     if (attrValue.Type == -5 && index == -1)
                     {
-                        MultiValueAttribute values = (MultiValueAttribute)attrValue;
+                        MultipleAttribute values = (MultipleAttribute)attrValue;
                         for (int i = 0; i < values.Children.Count; i++)
                         {
                             ReadClip(values.Children[i], i, priority);
@@ -802,7 +802,7 @@ namespace Dalronia.Xml.Css
                 {
                     if (attrValue.Type == -5 && index == -1)
                     {
-                        MultiValueAttribute values = (MultiValueAttribute)attrValue;
+                        MultipleAttribute values = (MultipleAttribute)attrValue;
                         for (int i = 0; i < values.Children.Count; i++)
                         {
                             ReadLineStyle(values.Children[i], i, priority);
@@ -844,7 +844,7 @@ namespace Dalronia.Xml.Css
                                             this[index].SetSizeX(null, priority);
                                             break;
                                         case -1:
-                                            this[index].SetSizeX((UnitAttribute)list.Children[0], priority);
+                                            this[index].SetSizeX((LengthAttribute)list.Children[0], priority);
                                             break;
                                         default:
                                             // A bad part is reported with the whole attribute, and
@@ -865,7 +865,7 @@ namespace Dalronia.Xml.Css
                                             this[index].SetSizeY(null, priority);
                                             break;
                                         case -1:
-                                            this[index].SetSizeY((UnitAttribute)list.Children[1], priority);
+                                            this[index].SetSizeY((LengthAttribute)list.Children[1], priority);
                                             break;
                                         default:
                                             OnHandleBadAttribute(attrValue);
@@ -897,7 +897,7 @@ namespace Dalronia.Xml.Css
                         case -5:
                             if (index == -1)
                             {
-                                MultiValueAttribute values = (MultiValueAttribute)attrValue;
+                                MultipleAttribute values = (MultipleAttribute)attrValue;
                                 for (int i = 0; i < values.Children.Count; i++)
                                 {
                                     ReadSize(values.Children[i], i, priority);
@@ -963,7 +963,7 @@ namespace Dalronia.Xml.Css
                         case -5:
                             if (index == -1)
                             {
-                                MultiValueAttribute values = (MultiValueAttribute)attrValue;
+                                MultipleAttribute values = (MultipleAttribute)attrValue;
                                 for (int i = 0; i < values.Children.Count; i++)
                                 {
                                     ReadAll(values.Children[i], i, priority);

@@ -1,4 +1,7 @@
 namespace Dalronia.Xml.Css
 {
-  internal enum FillStyle { None, Solid, Pattern, Background }
+  /// <summary>
+  /// How a background image repeats along one axis (background-repeat).
+  /// </summary>
+  internal enum FillStyle { NoRepeat, Repeat, Round, Space }
 }

@@ -14,17 +14,17 @@ namespace Dalronia.Xml.Css
   internal class StyleRule : System.IEquatable<StyleRule>
   {
     private string image;
-    private Brush paint;
-    private FillStyle width;
-    private FillStyle height;
-    private Dalronia.Xml.Css.Attributes.ContentAttribute startMarker;
-    private Dalronia.Xml.Css.Attributes.ContentAttribute endMarker;
-    private BorderStyle font;
+    private Dalronia.Drawing.Colors.ColorValue paint;
+    private FillStyle repeatX;
+    private FillStyle repeatY;
+    private Dalronia.Xml.Attributes.IAttributeValue positionX;
+    private Dalronia.Xml.Attributes.IAttributeValue positionY;
+    private BorderStyle borderStyle;
     private BorderMode clip;
-    private LineStyle border;
-    private Dalronia.Xml.Css.Attributes.ContentAttribute prefix;
-    private Dalronia.Xml.Css.Attributes.ContentAttribute suffix;
-    private bool visible;
+    private LineStyle lineStyle;
+    private Dalronia.Xml.Attributes.IAttributeValue sizeX;
+    private Dalronia.Xml.Attributes.IAttributeValue sizeY;
+    private bool keepRatio;
 
     /// <summary>
     /// Builder that resolves competing declarations. Each property keeps the priority of the value
@@ -48,26 +48,26 @@ namespace Dalronia.Xml.Css
       /// SetImage("a", 2) then SetImage("b", 2) leaves "b".
       /// </summary>
       public void SetImage(string image, int priority)  { if (priority >= ImagePriority) { this.image = image; ImagePriority = priority; } }
-      public void SetPaint(Brush paint, int priority)   { if (priority >= PaintPriority) { this.paint = paint; PaintPriority = priority; } }
-      public void SetWidth(FillStyle width, int priority)   { if (priority >= WidthPriority) { this.width = width; WidthPriority = priority; } }
-      public void SetHeight(FillStyle height, int priority)   { if (priority >= HeightPriority) { this.height = height; HeightPriority = priority; } }
+      public void SetPaint(Dalronia.Drawing.Colors.ColorValue paint, int priority)   { if (priority >= PaintPriority) { this.paint = paint; PaintPriority = priority; } }
+      public void SetRepeatX(FillStyle repeatX, int priority)   { if (priority >= RepeatXPriority) { this.repeatX = repeatX; RepeatXPriority = priority; } }
+      public void SetRepeatY(FillStyle repeatY, int priority)   { if (priority >= RepeatYPriority) { this.repeatY = repeatY; RepeatYPriority = priority; } }
       /// <summary>
-      /// Width and height are checked separately against their own priorities. If WidthPriority is
-      /// 5 and HeightPriority is 0, SetSize(w, h, 3) changes only the height.
+      /// The two repeats are checked separately against their own priorities. If RepeatXPriority is
+      /// 5 and RepeatYPriority is 0, SetRepeat(x, y, 3) changes only the vertical repeat.
       /// </summary>
-      public void SetSize(FillStyle width, FillStyle height, int priority)
+      public void SetRepeat(FillStyle repeatX, FillStyle repeatY, int priority)
       {
-        SetWidth(width, priority);
-        SetHeight(height, priority);
+        SetRepeatX(repeatX, priority);
+        SetRepeatY(repeatY, priority);
       }
-      public void SetStartMarker(Dalronia.Xml.Css.Attributes.ContentAttribute startMarker, int priority) { if (priority >= StartMarkerPriority) { this.startMarker = startMarker; StartMarkerPriority = priority; } }
-      public void SetEndMarker(Dalronia.Xml.Css.Attributes.ContentAttribute endMarker, int priority) { if (priority >= EndMarkerPriority) { this.endMarker = endMarker; EndMarkerPriority = priority; } }
-      public void SetFont(BorderStyle font, int priority)   { if (priority >= FontPriority) { this.font = font; FontPriority = priority; } }
+      public void SetPositionX(Dalronia.Xml.Attributes.IAttributeValue positionX, int priority) { if (priority >= PositionXPriority) { this.positionX = positionX; PositionXPriority = priority; } }
+      public void SetPositionY(Dalronia.Xml.Attributes.IAttributeValue positionY, int priority) { if (priority >= PositionYPriority) { this.positionY = positionY; PositionYPriority = priority; } }
+      public void SetBorderStyle(BorderStyle borderStyle, int priority)   { if (priority >= BorderStylePriority) { this.borderStyle = borderStyle; BorderStylePriority = priority; } }
       public void SetClip(BorderMode clip, int priority)   { if (priority >= ClipPriority) { this.clip = clip; ClipPriority = priority; } }
-      public void SetBorder(LineStyle border, int priority)   { if (priority >= BorderPriority) { this.border = border; BorderPriority = priority; } }
-      public void SetPrefix(Dalronia.Xml.Css.Attributes.ContentAttribute prefix, int priority) { if (priority >= PrefixPriority) { this.prefix = prefix; PrefixPriority = priority; } }
-      public void SetSuffix(Dalronia.Xml.Css.Attributes.ContentAttribute suffix, int priority) { if (priority >= SuffixPriority) { this.suffix = suffix; SuffixPriority = priority; } }
-      public void SetVisible(bool visible, int priority)    { if (priority >= visiblePriority) { this.visible = visible; visiblePriority = priority; } }
+      public void SetLineStyle(LineStyle lineStyle, int priority)   { if (priority >= LineStylePriority) { this.lineStyle = lineStyle; LineStylePriority = priority; } }
+      public void SetSizeX(Dalronia.Xml.Attributes.IAttributeValue sizeX, int priority) { if (priority >= SizeXPriority) { this.sizeX = sizeX; SizeXPriority = priority; } }
+      public void SetSizeY(Dalronia.Xml.Attributes.IAttributeValue sizeY, int priority) { if (priority >= SizeYPriority) { this.sizeY = sizeY; SizeYPriority = priority; } }
+      public void SetKeepRatio(bool keepRatio, int priority)    { if (priority >= KeepRatioPriority) { this.keepRatio = keepRatio; KeepRatioPriority = priority; } }
 
       /// <summary>
       /// Restores the default values and drops all priorities back to 0, so the builder can be
@@ -80,16 +80,16 @@ namespace Dalronia.Xml.Css
 
         ImagePriority = 0;
         PaintPriority = 0;
-        WidthPriority = 0;
-        HeightPriority = 0;
-        StartMarkerPriority = 0;
-        EndMarkerPriority = 0;
-        FontPriority = 0;
+        RepeatXPriority = 0;
+        RepeatYPriority = 0;
+        PositionXPriority = 0;
+        PositionYPriority = 0;
+        BorderStylePriority = 0;
         ClipPriority = 0;
-        BorderPriority = 0;
-        PrefixPriority = 0;
-        SuffixPriority = 0;
-        visiblePriority = 0;
+        LineStylePriority = 0;
+        SizeXPriority = 0;
+        SizeYPriority = 0;
+        KeepRatioPriority = 0;
       }
 
       /// <summary>
@@ -106,16 +106,16 @@ namespace Dalronia.Xml.Css
 
       internal int ImagePriority;
       internal int PaintPriority;
-      internal int WidthPriority;
-      internal int HeightPriority;
-      internal int StartMarkerPriority;
-      internal int EndMarkerPriority;
-      internal int FontPriority;
+      internal int RepeatXPriority;
+      internal int RepeatYPriority;
+      internal int PositionXPriority;
+      internal int PositionYPriority;
+      internal int BorderStylePriority;
       internal int ClipPriority;
-      internal int BorderPriority;
-      internal int PrefixPriority;
-      internal int SuffixPriority;
-      private int visiblePriority;
+      internal int LineStylePriority;
+      internal int SizeXPriority;
+      internal int SizeYPriority;
+      private int KeepRatioPriority;
     }
 
 
@@ -138,16 +138,16 @@ namespace Dalronia.Xml.Css
 
       paint = src.paint;
       image = src.image;
-      width = src.width;
-      height = src.height;
-      startMarker = src.startMarker;
-      endMarker = src.endMarker;
-      font = src.font;
+      repeatX = src.repeatX;
+      repeatY = src.repeatY;
+      positionX = src.positionX;
+      positionY = src.positionY;
+      borderStyle = src.borderStyle;
       clip = src.clip;
-      border = src.border;
-      prefix = src.prefix;
-      suffix = src.suffix;
-      visible = src.visible;
+      lineStyle = src.lineStyle;
+      sizeX = src.sizeX;
+      sizeY = src.sizeY;
+      keepRatio = src.keepRatio;
     }
 
 
@@ -160,7 +160,7 @@ namespace Dalronia.Xml.Css
       }
     }
 
-    public Brush Paint
+    public Dalronia.Drawing.Colors.ColorValue Paint
     {
       get
       {
@@ -168,43 +168,43 @@ namespace Dalronia.Xml.Css
       }
     }
 
-    public FillStyle Width
+    public FillStyle RepeatX
     {
       get
       {
-        return width;
+        return repeatX;
       }
     }
 
-    public FillStyle Height
+    public FillStyle RepeatY
     {
       get
       {
-        return height;
+        return repeatY;
       }
     }
 
-    public Dalronia.Xml.Css.Attributes.ContentAttribute StartMarker
+    public Dalronia.Xml.Attributes.IAttributeValue PositionX
     {
       get
       {
-        return startMarker;
+        return positionX;
       }
     }
 
-    public Dalronia.Xml.Css.Attributes.ContentAttribute EndMarker
+    public Dalronia.Xml.Attributes.IAttributeValue PositionY
     {
       get
       {
-        return endMarker;
+        return positionY;
       }
     }
 
-    public BorderStyle Font
+    public BorderStyle BorderStyle
     {
       get
       {
-        return font;
+        return borderStyle;
       }
     }
 
@@ -216,35 +216,35 @@ namespace Dalronia.Xml.Css
       }
     }
 
-    public LineStyle Border
+    public LineStyle LineStyle
     {
       get
       {
-        return border;
+        return lineStyle;
       }
     }
 
-    public Dalronia.Xml.Css.Attributes.ContentAttribute Prefix
+    public Dalronia.Xml.Attributes.IAttributeValue SizeX
     {
       get
       {
-        return prefix;
+        return sizeX;
       }
     }
 
-    public Dalronia.Xml.Css.Attributes.ContentAttribute Suffix
+    public Dalronia.Xml.Attributes.IAttributeValue SizeY
     {
       get
       {
-        return suffix;
+        return sizeY;
       }
     }
 
-    public bool Visible
+    public bool KeepRatio
     {
       get
       {
-        return visible;
+        return keepRatio;
       }
     }
 
@@ -263,16 +263,16 @@ namespace Dalronia.Xml.Css
       int hash = CommonUtilities.GetHashCode(image);
 
       hash = (359 * hash) + CommonUtilities.GetHashCode(paint);
-      hash = (359 * hash) + width.GetHashCode();
-      hash = (359 * hash) + height.GetHashCode();
-      hash = (359 * hash) + CommonUtilities.GetHashCode(startMarker);
-      hash = (359 * hash) + CommonUtilities.GetHashCode(endMarker);
-      hash = (359 * hash) + font.GetHashCode();
+      hash = (359 * hash) + repeatX.GetHashCode();
+      hash = (359 * hash) + repeatY.GetHashCode();
+      hash = (359 * hash) + CommonUtilities.GetHashCode(positionX);
+      hash = (359 * hash) + CommonUtilities.GetHashCode(positionY);
+      hash = (359 * hash) + borderStyle.GetHashCode();
       hash = (359 * hash) + clip.GetHashCode();
-      hash = (359 * hash) + border.GetHashCode();
-      hash = (359 * hash) + CommonUtilities.GetHashCode(prefix);
-      hash = (359 * hash) + CommonUtilities.GetHashCode(suffix);
-      hash = (359 * hash) + visible.GetHashCode();
+      hash = (359 * hash) + lineStyle.GetHashCode();
+      hash = (359 * hash) + CommonUtilities.GetHashCode(sizeX);
+      hash = (359 * hash) + CommonUtilities.GetHashCode(sizeY);
+      hash = (359 * hash) + keepRatio.GetHashCode();
 
       return hash;
     }
@@ -280,16 +280,16 @@ namespace Dalronia.Xml.Css
     public bool Equals(StyleRule other)
     {
       return other != null
-             && width == other.width
-             && height == other.height
-             && CommonUtilities.Equals<IAttributeValue>(startMarker, other.startMarker)
-             && CommonUtilities.Equals<IAttributeValue>(endMarker, other.endMarker)
-             && font == other.font
+             && repeatX == other.repeatX
+             && repeatY == other.repeatY
+             && CommonUtilities.Equals<IAttributeValue>(positionX, other.positionX)
+             && CommonUtilities.Equals<IAttributeValue>(positionY, other.positionY)
+             && borderStyle == other.borderStyle
              && clip == other.clip
-             && border == other.border
-             && CommonUtilities.Equals<IAttributeValue>(prefix, other.prefix)
-             && CommonUtilities.Equals<IAttributeValue>(suffix, other.suffix)
-             && visible == other.visible;
+             && lineStyle == other.lineStyle
+             && CommonUtilities.Equals<IAttributeValue>(sizeX, other.sizeX)
+             && CommonUtilities.Equals<IAttributeValue>(sizeY, other.sizeY)
+             && keepRatio == other.keepRatio;
     }
 
   }
