@@ -70,7 +70,7 @@ internal static class EarnedIncomeResultBuilder
 
         // Military employment never gets wage continuation days, even when they were entered
         // explicitly.
-        if (employment.EmploymentType == EmploymentType.Military)
+        if (employment.EmploymentType == EmploymentType.Unemployed)
             result.WageContinuationDays = 0;
 
         foreach (DailyAllowanceInsurance dailyAllowanceInsurance
