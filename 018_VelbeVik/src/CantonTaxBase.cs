@@ -416,10 +416,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 return new LocalTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "SG":
                 return new SpecialGroupTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "SH":
                 return new ShTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "SO":
                 return new TaxTariffCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "SZ":

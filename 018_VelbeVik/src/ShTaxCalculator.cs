@@ -251,7 +251,7 @@ class ShTaxCalculator : CantonTaxBase
     {
         decimal dTax = CalculateAdditionalIncomeC(valAdditionalPars, valIncomeAssetsScale, ntValMaritalStatus, dValTaxBase, ntValNumberOfChildren, ntValTotalTaxBase, false);
         decimal dMultiplier = CalculateTaxByKind(strValIdentNo, EnmTaxKind.Income);
-        decimal dPersonalTax = GetPersonalTax(ntValMaritalStatus);
+        decimal dPersonalTax = GetFixedTax(ntValMaritalStatus);
         return dTax * dMultiplier + (bValWithPersonalTax ? dPersonalTax : decimal.Zero);
     }
 
@@ -340,7 +340,7 @@ class ShTaxCalculator : CantonTaxBase
 
     public override decimal CalculateLookupAmount(string strValKID, int ntValMaritalStatus)
     {
-        return GetPersonalTax(ntValMaritalStatus);
+        return GetFixedTax(ntValMaritalStatus);
     }
 
     public override decimal CalculateLegalBodyAmount(decimal dValTaxBase, string strValKID, EnmLegalBodyType valLegalBodyType)
@@ -368,11 +368,11 @@ class ShTaxCalculator : CantonTaxBase
         decimal dFactor = CantonParams.RateInPercent ? 100.0m : 1.0m;
         if (bValUseAlternativeRate)
         {
-            dRate = municipality.TaxRates.AlternativeRate * dFactor;
+            dRate = municipality.TaxRates.ProfitRate * dFactor;
         }
         else
         {
-            dRate = municipality.TaxRates.Rate * dFactor;
+            dRate = municipality.TaxRates.IncomeRate * dFactor;
         }
         sOut = NumberStringExtensions.TrimTrailingZeros(dRate.ToString(CultureInfo.InvariantCulture));
 
@@ -382,7 +382,7 @@ class ShTaxCalculator : CantonTaxBase
         {
             sOut += "**";
         }
-        else if (municipality.TaxRates.RateYear < TaxYear)
+        else if (municipality.TaxRates.ToYear < TaxYear)
         {
             sOut += "*";
         }
@@ -394,7 +394,7 @@ class ShTaxCalculator : CantonTaxBase
         CantonTaxBase taCant = TaxCalculator.GetCantonData(TaxYear, "CH");
         // The amount is the cantonal flat rate minus the federal property income tax on the same
         // base, and it is not floored at zero.
-        return dValTaxBase * CantonParams.PropertyIncomeRate - taCant.CalculatePensionCapitalSource(valIncomeAssetsScale, dValTaxBase);
+        return dValTaxBase * CantonParams.PensionTaxRate - taCant.CalculatePensionCapitalSource(valIncomeAssetsScale, dValTaxBase);
     }
 
     public override decimal CalculatePartnershipAmount(EnmPartnership valPartnership, decimal dValTaxBase, decimal dValSocContribution, decimal dValIncome, decimal dValPensionContribution, decimal dValRelief = 0m, int ntValNumberOfChildren = 0)
@@ -404,15 +404,15 @@ class ShTaxCalculator : CantonTaxBase
         decimal restDeduction;
 
         // Each year band sets three numbers: the step size per 800 of income, the starting
-        // deduction, and the income limit. Inside a band, TUnknown and Tcom get the higher
-        // deduction, and before 2010 also the higher limit, while every other partnership gets
-        // half the deduction.
+        // deduction, and the income limit. Inside a band, couples (married or registered
+        // partners) get the higher deduction, and before 2010 also the higher limit, while every
+        // other partnership gets half the deduction.
         if (TaxYear < 2010)
         {
             if (ntValNumberOfChildren > 0)
             {
                 dValPsPCS = 200.0m;
-                if (valPartnership == EnmPartnership.TUnknown || valPartnership == EnmPartnership.Tcom)
+                if (valPartnership == EnmPartnership.Married || valPartnership == EnmPartnership.RegisteredPartnership)
                 {
                     restDeduction = 9000.0m;
                     dValBaseLimit = 24000.0m;
@@ -426,7 +426,7 @@ class ShTaxCalculator : CantonTaxBase
             else
             {
                 dValPsPCS = 100.0m;
-                if (valPartnership == EnmPartnership.TUnknown || valPartnership == EnmPartnership.Tcom)
+                if (valPartnership == EnmPartnership.Married || valPartnership == EnmPartnership.RegisteredPartnership)
                 {
                     restDeduction = 4500.0m;
                     dValBaseLimit = 24000.0m;
@@ -447,7 +447,7 @@ class ShTaxCalculator : CantonTaxBase
                     dValPsPCS = 300.0m;
                     restDeduction = 14100.0m;
                     dValBaseLimit = 25200.0m;
-                    if (valPartnership != EnmPartnership.TUnknown && valPartnership != EnmPartnership.Tcom)
+                    if (valPartnership != EnmPartnership.Married && valPartnership != EnmPartnership.RegisteredPartnership)
                     {
                         restDeduction = 7050.0m;
                         dValBaseLimit = 16800.0m;
@@ -459,7 +459,7 @@ class ShTaxCalculator : CantonTaxBase
                     restDeduction = 7050.0m;
                     dValBaseLimit = 25200.0m;
 
-                    if (valPartnership != EnmPartnership.TUnknown && valPartnership != EnmPartnership.Tcom)
+                    if (valPartnership != EnmPartnership.Married && valPartnership != EnmPartnership.RegisteredPartnership)
                     {
                         restDeduction = 3525.0m;
                         dValBaseLimit = 16800.0m;
@@ -474,7 +474,7 @@ class ShTaxCalculator : CantonTaxBase
                     dValPsPCS = 200.0m;
                     restDeduction = 9400.0m;
                     dValBaseLimit = 25200.0m;
-                    if (valPartnership != EnmPartnership.TUnknown && valPartnership != EnmPartnership.Tcom)
+                    if (valPartnership != EnmPartnership.Married && valPartnership != EnmPartnership.RegisteredPartnership)
                     {
                         restDeduction = 4700.0m;
                         dValBaseLimit = 16800.0m;
@@ -485,7 +485,7 @@ class ShTaxCalculator : CantonTaxBase
                     dValPsPCS = 100.0m;
                     restDeduction = 4700.0m;
                     dValBaseLimit = 25200.0m;
-                    if (valPartnership != EnmPartnership.TUnknown && valPartnership != EnmPartnership.Tcom)
+                    if (valPartnership != EnmPartnership.Married && valPartnership != EnmPartnership.RegisteredPartnership)
                     {
                         restDeduction = 2350.0m;
                         dValBaseLimit = 16800.0m;
