@@ -2,7 +2,6 @@ namespace Dalronia.Attributes {
     using System.Xml;
     using Dalronia.Xml;
     using Dalronia.Collections;
-    using Dalronia.Functions.Access;
     
     //Generated code    
     internal class DateRangeFilter : Dalronia.Xml.Css.Attributes2.CssValueParser {

@@ -1386,7 +1386,7 @@ namespace Dalronia.Attributes
 		/// value, or a node without attributes ends the chain, DefaultValue is returned instead of
 		/// null.
 		/// </summary>
-		public override IAttributeValue ResolveAttribute(IXmlNode node)
+		public override IAttributeValue GetAttribute(IXmlNode node)
 		{
 			AttributeCollection2 attributes;
 			// Read once before the loop. Inherited always returns true in this class, so goUp

@@ -1,7 +1,6 @@
 namespace Dalronia.Formatting
 {
 	using System;
-	using Dalronia.Xml.Elements;
 	using Dalronia.Xml.Css;
 	using Dalronia.Formatting.Layout;
 

@@ -177,7 +177,7 @@ namespace Dalronia.Formatting {
 							ApplyInteger(item, orientation.Over, beginEndStackable, 4);
 							break;
 						case 4998:
-							ApplyFlag(item, orientation.Over, beginEndStackable, 4);
+							OnAttach(item, orientation.Over, beginEndStackable, 4);
 							break;
 						case 4991:
 							ApplyExact(item, orientation.Under, beginEndStackable, 3);
@@ -195,7 +195,7 @@ namespace Dalronia.Formatting {
 							ApplyInteger(item, orientation.Under, beginEndStackable, 4);
 							break;
 						case 4992:
-							ApplyFlag(item, orientation.Under, beginEndStackable, 4);
+							OnAttach(item, orientation.Under, beginEndStackable, 4);
 							break;
 						case 5010:
 							ApplyExact(item, orientation.Begin, overUnderStackable, 3);
@@ -213,7 +213,7 @@ namespace Dalronia.Formatting {
 							ApplyInteger(item, orientation.Begin, overUnderStackable, 4);
 							break;
 						case 5011:
-							ApplyFlag(item, orientation.Begin, overUnderStackable, 4);
+							OnAttach(item, orientation.Begin, overUnderStackable, 4);
 							break;
 						case 5003:
 							ApplyExact(item, orientation.End, overUnderStackable, 3);
@@ -231,7 +231,7 @@ namespace Dalronia.Formatting {
 							ApplyInteger(item, orientation.End, overUnderStackable, 4);
 							break;
 						case 5004:
-							ApplyFlag(item, orientation.End, overUnderStackable, 4);
+							OnAttach(item, orientation.End, overUnderStackable, 4);
 							break;
 						case 3248:
 							ApplyEdge(item, orientation.Top, orientation, 6);
@@ -430,7 +430,7 @@ namespace Dalronia.Formatting {
 					this.formattingNode.ValidateAttribute(attr, pair.Key, this.node);
 				}
 			}
-			private void ApplyFlag(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
+			private void OnAttach(KeyValuePair<AttributeDefinition, IAttributeValue> pair, Side side, bool ignore, int priority) {
 				IAttributeValue attr = pair.Key.GetAttribute(this.node, pair.Value);
 				if (attr != null) {
 					if (ignore) {

@@ -9,7 +9,6 @@ using System.Threading;
 
 using Dalronia.Publisher.Logs;
 
-using Dalronia.Reflection;
 using System.Xml.Schema;
 
 namespace Dalronia.IO

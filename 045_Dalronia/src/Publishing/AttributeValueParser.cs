@@ -254,7 +254,7 @@ namespace Dalronia.Publishing
 			return AttributeKind.None;
 		}
 
-		public override IAttributeValue ResolveAttribute(IXmlNode node)
+		public override IAttributeValue GetAttribute(IXmlNode node)
 		{
 			AttributeCollection2 attributes=node.Attributes;
 			IAttributeValue value=attributes!=null ? attributes.Get(this) : null;

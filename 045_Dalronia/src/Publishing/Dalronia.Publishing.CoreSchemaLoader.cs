@@ -4,7 +4,6 @@ using Dalronia.Xml;
 using Dalronia.Layout.TextPaths;
 using Dalronia.Documents.Formatting.Attributes;
 using Dalronia.Elements.Names;
-using Dalronia.Elements.Names.Attributes;
 using Dalronia.Attributes;
 using Dalronia.Diagrams.Import.Attributes;
 using Dalronia.Xml.Html;

@@ -208,7 +208,7 @@ namespace Dalronia.Publishing {
 
         public IAttributeValue this[AttributeValueParser parser] {
             get {
-                return parser.ResolveAttribute(this);
+                return parser.GetAttribute(this);
             }
         }
 

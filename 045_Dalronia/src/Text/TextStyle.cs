@@ -447,7 +447,7 @@ namespace Dalronia.Text
                         case 3058: Height_dependent_nested_style = i.Value; srct = i.Key; break;
                         case 3056: max = i.Value; srct = i.Key; break;
 
-                        case 5478: ApplyFlags(i.Value); break; // parameter "FLAGS"
+                        case 5478: OnAttach(i.Value); break; // parameter "FLAGS"
                         case 2213: ApplyFontStyle(i.Value); break; //параметр "font-style"
                         case 2220: ApplyFontVariant(i.Value); break; //параметр "font-variant"
                         case 2222: ApplyFontWeight(i.Value); break; //параметр "font-weight"
@@ -573,7 +573,7 @@ namespace Dalronia.Text
                 }
             }
 
-            public void ApplyFlags(IAttributeValue attribute)
+            public void OnAttach(IAttributeValue attribute)
             {
                 // Only a group of values is processed. Each child adds or removes one flag, in
                 // order, so a later child overrides an earlier one. Type 1 clears all four flags.

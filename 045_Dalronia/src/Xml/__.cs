@@ -166,7 +166,7 @@ namespace Dalronia.Xml {
     private readonly bool parseStyles;
     
     private readonly InputFormatRegistry inputFormats;
-    private readonly global::ParseContext.TextBuffer valueBuffer = new global::ParseContext.TextBuffer();
+    private readonly NumberReader.FormatIndexParser valueBuffer = new NumberReader.FormatIndexParser();
 
     public XmlTreeParser(IEnumerable<ElementDefinition> rootTags, TagTable tags, InputFormatRegistry inputFormats, ChainedDictionary<Tag, Tag> defaultNamespaces, ChainedDictionary<int, AttributeDefinition> properties)
     {

@@ -11,7 +11,6 @@ using Dalronia.Publisher.Output;
 using Dalronia.Xml;
 using Dalronia.Xml.Css;
 using Dalronia.Xml.Attributes;
-using Dalronia.Xml.Styles;
 using System;
 using System.Collections.Generic;
 using System.Linq;

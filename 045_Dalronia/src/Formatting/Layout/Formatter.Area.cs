@@ -3,7 +3,6 @@ using Dalronia.n1AAF;
 using Dalronia.Collections;
 using Dalronia.Formatting.Contents;
 using Dalronia.Formatting.Contents.Positions;
-using Dalronia.n04EE;
 
 namespace Dalronia.Formatting.Layout {
     internal partial class Area : SplitStage.IStageOwner {

@@ -11,7 +11,6 @@ namespace Dalronia.Layout.TextPaths
     using Dalronia.Publisher.Output;
     using Dalronia.Publishing;
     using Dalronia.Xml;
-    using Dalronia.Xml.Data;
     
     
     /// <summary>

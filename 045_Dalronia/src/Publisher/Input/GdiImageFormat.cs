@@ -7,7 +7,6 @@ namespace Dalronia.Publisher.Input
 	using Dalronia.Publisher.Output;
 	using Dalronia.IO;
 	using Dalronia.Drawing.Graphics;
-	using Dalronia.Drawing.Geometry;
 
 	/// <summary>
 	/// Input format backed by the GDI+ image decoders installed on the machine; each readable image

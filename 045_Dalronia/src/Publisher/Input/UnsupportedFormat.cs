@@ -7,7 +7,6 @@ namespace Dalronia.Publisher.Input
 	using Dalronia.Xml.Css;
 	using Dalronia.Xml;
 	using Dalronia.Collections;
-	using Dalronia.Drawing.Geometry;
 	using Dalronia.Drawing.Colors;
 
 	/// <summary>

@@ -1,19 +1,12 @@
 using System;
 using System.IO;
 using Dalronia.Publisher.Output.Graphics;
-using Dalronia.Xml.Schema;
 using Dalronia.IO;
 using Dalronia.Drawing;
 using Dalronia.Drawing.Colors;
-using Dalronia.Drawing.Filters;
-using Dalronia.Drawing.Images;
-using Dalronia.Drawing.Images.ImageXObjects;
 using Dalronia.Fonts;
 using Dalronia.Text;
-using Dalronia.Vector;
-using Dalronia.Vector.Shapes;
 using Dalronia.Drawing.Links;
-using Dalronia.Sets;
 using TextStyle = Dalronia.Text.TextStyle;
 
 namespace Dalronia.Publisher.Output

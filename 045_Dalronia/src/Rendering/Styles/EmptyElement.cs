@@ -1,4 +1,3 @@
-using Dalronia.Xml.Serializable;
 using Dalronia.Xml.Attributes;
 
 namespace Dalronia.Rendering.Styles

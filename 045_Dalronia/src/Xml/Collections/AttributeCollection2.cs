@@ -178,7 +178,7 @@ namespace Dalronia.Xml.Collections
 				int i = Buckets[hash % Buckets.Length];
 				while (i >= 0)
 					{
-					if (hash == Entries[i].hashCode && object.Equals(key, Entries[i].key.GetHashCode()))
+					if (hash == Entries[i].hashCode && object.Equals(key, Entries[i].Key.GetHashCode()))
 						return i;
 
 					i = Entries[i].next;

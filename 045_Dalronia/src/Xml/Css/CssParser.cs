@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Css
         private ParserState state;
         private int offset;
         private readonly List<IContentMatcher> selectorParts;
-        private ParseBuffer.TextBuffer buffer;
+        private NumberReader.FormatIndexParser buffer;
         private NumberReader importUri;
         private PrintFlags media;
         private bool important;
@@ -116,7 +116,7 @@ namespace Dalronia.Xml.Css
             this.important = false;
         }
 
-        public void Parse(StyleSheet cssData, string css, ParsedDocument tree, PrintFlags mediaFlags)
+        public void Parse(StyleSheet cssData, string css, ParseContext tree, PrintFlags mediaFlags)
         {
             if (ReferenceEquals(cssData, null))
                 throw new ArgumentNullException("cssData");
@@ -128,14 +128,14 @@ namespace Dalronia.Xml.Css
             this.linePosition = tree.LinePosition;
             var handler = tree.LineInfo;
             tree.LineInfo = this;
-            this.buffer = new ParseBuffer.TextBuffer(css);
+            this.buffer = new NumberReader.FormatIndexParser(css);
             this.element.Info = tree;
             this.offset = 0;
             this.SkipCommentMarkers(ref this.offset);
             this.Parse(cssData, tree, mediaFlags);
             tree.LineInfo = handler;
         }
-        public void Parse(StyleSheet cssData, InputSource source, ParsedDocument tree, PrintFlags mediaFlags)
+        public void Parse(StyleSheet cssData, InputSource source, ParseContext tree, PrintFlags mediaFlags)
         {
             if (ReferenceEquals(cssData, null))
                 throw new ArgumentNullException("cssData");
@@ -152,7 +152,7 @@ namespace Dalronia.Xml.Css
             tree.LineInfo = this;
             try {
                 var reader = new StreamReader(source.GetStream(), System.Text.Encoding.UTF8);
-                this.buffer = new ParseBuffer.TextBuffer(reader.ReadToEnd());
+                this.buffer = new NumberReader.FormatIndexParser(reader.ReadToEnd());
             }
             catch {
                 tree.LineInfo = handler;
@@ -168,7 +168,7 @@ namespace Dalronia.Xml.Css
             tree.Source = previousSource;
         }
 
-        private void Parse(StyleSheet cssData, ParsedDocument tree, PrintFlags mediaFlags)
+        private void Parse(StyleSheet cssData, ParseContext tree, PrintFlags mediaFlags)
         {
             var first = cssData.RuleCount;
             var last = first;
@@ -225,7 +225,7 @@ namespace Dalronia.Xml.Css
             }
         }
 
-        private void ParseImport(StyleSheet cssData, string uri, ParsedDocument tree, PrintFlags mediaFlags)
+        private void ParseImport(StyleSheet cssData, string uri, ParseContext tree, PrintFlags mediaFlags)
         {
             var savedNamespaces = namespaces;
             var savedBuffer = buffer;
@@ -243,7 +243,7 @@ namespace Dalronia.Xml.Css
                 if (input == null)
                     return;
                 var reader = new StreamReader(input.GetStream(), System.Text.Encoding.UTF8);
-                this.buffer = new ParseBuffer.TextBuffer(reader.ReadToEnd());
+                this.buffer = new NumberReader.FormatIndexParser(reader.ReadToEnd());
                 reader.Close();
             }
             catch {
@@ -267,13 +267,13 @@ namespace Dalronia.Xml.Css
             this.importUri = (NumberReader) string.Empty;
         }
 
-        internal StyleSheet ParseInlineStyle(StyleAttribute attribute, ParsedDocument tree)
+        internal StyleSheet ParseInlineStyle(StyleAttribute attribute, ParseContext tree)
         {
             if (attribute == null)
                 return null;
             var result = new StyleSheet();
             this.offset = 0;
-            this.buffer = new ParseBuffer.TextBuffer(attribute.Value);
+            this.buffer = new NumberReader.FormatIndexParser(attribute.Value);
             this.lineNumber = attribute.LineNumber;
             this.linePosition = attribute.LinePosition;
             var owner = tree.LineInfo;
@@ -350,7 +350,7 @@ namespace Dalronia.Xml.Css
                         if (ReferenceEquals(this.namespaces, null))
                             this.namespaces = new Dictionary<string, Tag>();
                         if (!this.ParseNamespace(this.buffer, ref this.offset))
-                            this.offset = this.buffer.FindOrEnd(';', this.offset) + 1;
+                            this.offset = this.buffer.IndexOfOrLast(';', this.offset) + 1;
                     } else if (keyword == "import") {
                         if (!this.buffer.SkipWhitespace(ref this.offset))
                             continue;
@@ -362,23 +362,23 @@ namespace Dalronia.Xml.Css
                                 var quote = this.buffer[this.offset];
                                 ++this.offset;
                                 start = this.offset;
-                                var end = this.buffer.FindOrEnd(quote, start);
+                                var end = this.buffer.IndexOfOrLast(quote, start);
                                 if (this.buffer[end] != quote) {
-                                    this.offset = this.buffer.FindOrEnd(';', this.offset) + 1;
+                                    this.offset = this.buffer.IndexOfOrLast(';', this.offset) + 1;
                                     continue;
                                 }
                                 length = end - start;
                                 this.offset = end + 1;
                                 if (this.buffer.SkipWhitespace(ref this.offset)) {
                                     if (this.buffer[this.offset] != ')') {
-                                        this.offset = this.buffer.FindOrEnd(';', this.offset) + 1;
+                                        this.offset = this.buffer.IndexOfOrLast(';', this.offset) + 1;
                                         continue;
                                     }
                                     ++this.offset;
                                 }
                             } else {
                                 start = this.offset;
-                                var end = this.buffer.FindOrEnd(')', this.offset);
+                                var end = this.buffer.IndexOfOrLast(')', this.offset);
                                 length = end - start;
                                 this.offset = end + 1;
                             }
@@ -387,21 +387,21 @@ namespace Dalronia.Xml.Css
                             var quote = this.buffer[this.offset];
                             ++this.offset;
                             start = this.offset;
-                            var end = this.buffer.FindOrEnd(quote, start);
+                            var end = this.buffer.IndexOfOrLast(quote, start);
                             if (this.buffer[end] != quote) {
-                                this.offset = this.buffer.FindOrEnd(';', this.offset) + 1;
+                                this.offset = this.buffer.IndexOfOrLast(';', this.offset) + 1;
                                 continue;
                             }
                             this.importUri = this.buffer.Substring(start, end - start);
                             this.offset = end + 1;
                         } else {
-                            this.offset = this.buffer.FindOrEnd(';', this.offset) + 1;
+                            this.offset = this.buffer.IndexOfOrLast(';', this.offset) + 1;
                             continue;
                         }
-                        var semicolon = this.buffer.FindOrEnd(';', this.offset);
+                        var semicolon = this.buffer.IndexOfOrLast(';', this.offset);
                         var mediaEnd = this.buffer[semicolon] != ';' ? semicolon + 1 : semicolon;
                         if (!this.ApplyMediaList(this.buffer.Substring(this.offset, mediaEnd - this.offset))) {
-                            this.offset = this.buffer.FindOrEnd(';', this.offset) + 1;
+                            this.offset = this.buffer.IndexOfOrLast(';', this.offset) + 1;
                             continue;
                         }
                         this.offset = mediaEnd + 1;
@@ -409,7 +409,7 @@ namespace Dalronia.Xml.Css
                         return true;
                     } else if (keyword == "media") {
                         this.buffer.SkipWhitespace(ref this.offset);
-                        var length = this.buffer.FindOrEnd('{', this.offset) - this.offset;
+                        var length = this.buffer.IndexOfOrLast('{', this.offset) - this.offset;
                         if (!this.ApplyMediaList(this.buffer.Substring(this.offset, length)))
                             this.SkipBlock(ref this.offset);
                         else
@@ -426,7 +426,7 @@ namespace Dalronia.Xml.Css
                             this.state = ParserState.Rule;
                             return true;
                         }
-                        this.offset = this.buffer.FindOrEnd('}', this.offset) + 1;
+                        this.offset = this.buffer.IndexOfOrLast('}', this.offset) + 1;
                         this.state = ParserState.Invalid;
                         return true;
                     }
@@ -470,24 +470,24 @@ namespace Dalronia.Xml.Css
             if (!this.buffer.SkipWhitespace(ref this.offset))
                 return false;
             while (true) {
-                var length = this.buffer.GetNameLength(this.offset);
+                var length = this.buffer.CountIdentifierChars(this.offset);
                 if (length == 0) {
                     if (!this.SkipComment(ref this.offset)) {
-                        var semicolon = this.buffer.FindOrEnd(';', this.offset);
-                        var brace = this.buffer.FindOrEnd('}', this.offset);
+                        var semicolon = this.buffer.IndexOfOrLast(';', this.offset);
+                        var brace = this.buffer.IndexOfOrLast('}', this.offset);
                         if (semicolon < brace)
                             this.offset = semicolon + 1;
                         else
                             this.offset = brace;
                     }
                 } else {
-                    this.propertyTag = this.nameTable.LookupTag(this.buffer.GetSegment(this.offset, length));
+                    this.propertyTag = this.nameTable.LookupTag(this.buffer.Substring(this.offset, length));
                     this.offset += length;
                     if (!this.buffer.SkipWhitespace(ref this.offset))
                         return false;
                     if (this.buffer[this.offset] != ':') {
-                        var semicolon = this.buffer.FindOrEnd(';', this.offset);
-                        var brace = this.buffer.FindOrEnd('}', this.offset);
+                        var semicolon = this.buffer.IndexOfOrLast(';', this.offset);
+                        var brace = this.buffer.IndexOfOrLast('}', this.offset);
                         if (semicolon >= brace) {
                             this.offset = brace + 1;
                             break;
@@ -523,7 +523,7 @@ namespace Dalronia.Xml.Css
                     case '/':
                         if (index + 1 < this.buffer.Length && this.buffer[index + 1] == '*') {
                             var commentEnd = index + 1;
-                            while ((commentEnd = this.buffer.FindOrEnd('*', commentEnd + 1)) < this.buffer.Length - 1) {
+                            while ((commentEnd = this.buffer.IndexOfOrLast('*', commentEnd + 1)) < this.buffer.Length - 1) {
                                 if (commentEnd + 1 < this.buffer.Length && this.buffer[commentEnd + 1] == '/') {
                                     ++commentEnd;
                                     break;
@@ -561,8 +561,8 @@ namespace Dalronia.Xml.Css
                                 if (this.buffer[this.offset] == '}') {
                                     --index;
                                 } else if (this.buffer[index] != ';') {
-                                    var semicolon = this.buffer.FindOrEnd(';', this.offset);
-                                    var other = this.buffer.FindOrEnd(';', this.offset);
+                                    var semicolon = this.buffer.IndexOfOrLast(';', this.offset);
+                                    var other = this.buffer.IndexOfOrLast(';', this.offset);
                                     if (other < semicolon)
                                         index = other - 1;
                                     else
@@ -689,12 +689,12 @@ namespace Dalronia.Xml.Css
                         this.SkipBlock(ref this.offset);
                         return;
                     }
-                    var length = this.buffer.GetNameLength(this.offset);
+                    var length = this.buffer.CountIdentifierChars(this.offset);
                     if (length == 0) {
                         this.SkipBlock(ref this.offset);
                         return;
                     }
-                    pageName = this.buffer.LookupTag(this.nameTable, this.offset, length);
+                    pageName = this.buffer.ToTag(this.nameTable, this.offset, length);
                     this.offset += length;
                 }
                 if (!this.buffer.SkipWhitespace(ref this.offset))
@@ -746,12 +746,12 @@ namespace Dalronia.Xml.Css
             if (this.buffer[this.offset] != '@')
                 return false;
             ++this.offset;
-            var length = this.buffer.GetNameLength(this.offset);
+            var length = this.buffer.CountIdentifierChars(this.offset);
             if (length == 0) {
                 this.SkipBlock(ref this.offset);
                 return false;
             }
-            var code = this.buffer.LookupTag(this.marginBoxNames, this.offset, length).Code;
+            var code = this.buffer.ToTag(this.marginBoxNames, this.offset, length).Code;
             if (code == 0) {
                 this.SkipBlock(ref this.offset);
                 return false;
@@ -799,24 +799,24 @@ namespace Dalronia.Xml.Css
 
         private void SkipBlock(ref int index)
         {
-            var semicolon = this.buffer.FindOrEnd(';', index);
-            var open = this.buffer.FindOrEnd('{', index);
+            var semicolon = this.buffer.IndexOfOrLast(';', index);
+            var open = this.buffer.IndexOfOrLast('{', index);
             if (open > semicolon) {
                 index = semicolon + 1;
             } else {
                 index = open + 1;
-                open = this.buffer.FindOrEnd('{', index);
-                var close = this.buffer.FindOrEnd('}', index);
+                open = this.buffer.IndexOfOrLast('{', index);
+                var close = this.buffer.IndexOfOrLast('}', index);
                 var depth = 1;
                 while (depth != 0) {
                     if (open < close) {
                         ++depth;
                         index = open + 1;
-                        open = this.buffer.FindOrEnd('{', index);
+                        open = this.buffer.IndexOfOrLast('{', index);
                     } else if (open > close) {
                         --depth;
                         index = close + 1;
-                        close = this.buffer.FindOrEnd('}', index);
+                        close = this.buffer.IndexOfOrLast('}', index);
                     } else {
                         break;
                     }
@@ -847,8 +847,8 @@ namespace Dalronia.Xml.Css
 
         private void SkipToNextSelector(ref int index)
         {
-            var comma = this.buffer.FindOrEnd(',', index);
-            var open = this.buffer.FindOrEnd('{', index);
+            var comma = this.buffer.IndexOfOrLast(',', index);
+            var open = this.buffer.IndexOfOrLast('{', index);
             if (comma < open) {
                 index = comma + 1;
             } else {
@@ -1036,8 +1036,8 @@ namespace Dalronia.Xml.Css
                 }
                 if (part.Kind == TokenKind.PseudoElement) {
                     if (hasPseudoElement) {
-                        var comma = this.buffer.FindOrEnd(',', index);
-                        if (comma < this.buffer.FindOrEnd('{', index)) {
+                        var comma = this.buffer.IndexOfOrLast(',', index);
+                        if (comma < this.buffer.IndexOfOrLast('{', index)) {
                             index = comma + 1;
                             this.selectorParts.Clear();
                             continue;
@@ -1109,7 +1109,7 @@ namespace Dalronia.Xml.Css
                         break;
                     return this.ParseTypeSelector(ref index);
             }
-            index = Math.Min(this.buffer.FindOrEnd(',', index), this.buffer.FindOrEnd('{', index)) + 1;
+            index = Math.Min(this.buffer.IndexOfOrLast(',', index), this.buffer.IndexOfOrLast('{', index)) + 1;
             return null;
         }
 
@@ -1268,13 +1268,13 @@ namespace Dalronia.Xml.Css
             StringMatch match;
             int length;
             if (char.IsLetter(this.buffer[index]) || this.buffer[index] == '_') {
-                length = this.buffer.GetNameLength(index);
+                length = this.buffer.CountIdentifierChars(index);
             } else {
                 return null;
             }
             if (length == 0)
                 return null;
-            var attributeName = this.nameTable.LookupTag(this.buffer.GetSegment(index, length));
+            var attributeName = this.nameTable.LookupTag(this.buffer.Substring(index, length));
             index = index + length;
             switch (this.buffer[index]) {
                 case '$':
@@ -1325,7 +1325,7 @@ namespace Dalronia.Xml.Css
             var quote = this.buffer[index];
             if (quote == '"' || quote == '\'') {
                 ++index;
-                var close = quote == '"' ? this.buffer.FindOrEnd('"', index) : this.buffer.FindOrEnd('\'', index);
+                var close = quote == '"' ? this.buffer.IndexOfOrLast('"', index) : this.buffer.IndexOfOrLast('\'', index);
                 if (quote != this.buffer[close])
                     return null;
                 var quoted = this.buffer.Substring(index, close - index).ToString();
@@ -1336,7 +1336,7 @@ namespace Dalronia.Xml.Css
                 }
                 return null;
             }
-            length = this.buffer.GetNameLength(index);
+            length = this.buffer.CountIdentifierChars(index);
             var value = this.buffer.Substring(index, length).ToString();
             index = index + length;
             if (this.buffer[index] == ']') {
@@ -1545,7 +1545,7 @@ namespace Dalronia.Xml.Css
             step = 0;
             start = 0;
             if (char.IsDigit(this.buffer[index]) || this.buffer[index] == '-' || this.buffer[index] == '+') {
-                if (!this.buffer.ReadInteger(ref index, out step))
+                if (!this.buffer.TryParseInt(ref index, out step))
                     return false;
             } else {
                 var keyword = this.ReadLowerName(ref index);
@@ -1576,7 +1576,7 @@ namespace Dalronia.Xml.Css
                     return false;
             }
             if (char.IsDigit(this.buffer[index]) || this.buffer[index] == '-') {
-                if (!this.buffer.ReadInteger(ref index, out start))
+                if (!this.buffer.TryParseInt(ref index, out start))
                     return false;
                 return true;
             }

@@ -3,7 +3,7 @@ namespace Dalronia.Xml.Css {
     using LengthAttribute = Dalronia.Xml.Css.Attributes.LengthAttribute;
     using ForceAttribute = Dalronia.Xml.Css.Attributes.ForceAttribute;
     using VerticalAlignAttribute = Dalronia.Xml.Alignment.Attributes2.VerticalAlignAttribute;
-    using TextAlignAttribute = Dalronia.Xml.Css.Attributes.TextAlignAttribute;
+    using TextAlignAttribute = Dalronia.Xml.Css.Attributes2.TextAlignAttribute;
     using ColorAttribute = Dalronia.Xml.Css.Attributes.ColorAttribute;
     using WritingModeAttribute = Dalronia.Xml.Css.Attributes.WritingModeAttribute;
 
@@ -21,17 +21,17 @@ namespace Dalronia.Xml.Css {
         public readonly BaselineShiftAttribute BaselineShift;
         public readonly VerticalAlignAttribute VerticalAlign;
         public readonly CssValueParser Background;
-        public readonly CssValueParser BackgroundAttachment;
+        public readonly CssValueParser2 BackgroundAttachment;
         public readonly CssValueParser BackgroundBreak;
-        public readonly CssValueParser BackgroundClip;
-        public readonly CssValueParser BackgroundColor;
-        public readonly CssValueParser BackgroundImage;
-        public readonly CssValueParser BackgroundOrigin;
-        public readonly CssValueParser BackgroundPosition;
-        public readonly CssValueParser BackgroundPositionHorizontal;
-        public readonly CssValueParser BackgroundPositionVertical;
-        public readonly CssValueParser BackgroundRepeat;
-        public readonly CssValueParser BackgroundSize;
+        public readonly CssValueParser2 BackgroundClip;
+        public readonly CssValueParser2 BackgroundColor;
+        public readonly CssValueParser2 BackgroundImage;
+        public readonly CssValueParser2 BackgroundOrigin;
+        public readonly CssValueParser2 BackgroundPosition;
+        public readonly CssValueParser2 BackgroundPositionHorizontal;
+        public readonly CssValueParser2 BackgroundPositionVertical;
+        public readonly CssValueParser2 BackgroundRepeat;
+        public readonly CssValueParser2 BackgroundSize;
         public readonly CssValueParser BlockProgression;
         public readonly CssValueParser BorderBefore;
         public readonly CssValueParser BorderBeforeColor;

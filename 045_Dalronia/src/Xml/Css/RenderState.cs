@@ -1,4 +1,4 @@
 namespace Dalronia.Xml.Css
 {
-  internal enum RenderState { Normal, Hover, Active, Focus }
+  internal enum RenderState { Normal, Hover, Active, Focus, Descendant, Child, AdjacentSibling, GeneralSibling }
 }

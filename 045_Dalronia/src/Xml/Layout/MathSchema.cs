@@ -3,7 +3,6 @@ using Dalronia.Xml.Attributes;
 using Dalronia.Xml.Alignment.Attributes;
 using Dalronia.Xml.Css;
 using Dalronia.Xml.Css.Attributes2;
-using Dalronia.Xml.Xlink.Attributes;
 
 namespace Dalronia.Xml.Layout
 {

@@ -2,7 +2,6 @@ namespace Dalronia.Xml.Svg
 {
 	using System;
 	using Dalronia.Xml.Attributes;
-	using Dalronia.Xml.Elements;
 
 
 	/// <summary>

@@ -4,9 +4,7 @@ namespace Dalronia.Xml.Svg
 	using Dalronia.IO;
 	using Dalronia.Publisher.Input;
 	using Dalronia.Publisher.Output;
-	using Dalronia.Resources;
 	using Dalronia.Xml;
-	using Dalronia.Xml.Elements;
 
 	/*
 		Svgz input plug-in

@@ -12,7 +12,6 @@ using Dalronia.Drawing.Colors;
 using Dalronia.Drawing.Graphics;
 using Dalronia.Drawing.Text;
 using Dalronia.Publisher.Output.Graphics;
-using Dalronia.Publisher.Output.Text;
 using Dalronia.Publisher.Output.XPS;
 using Dalronia.Text;
 

@@ -152,7 +152,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 			if (value != null)
 			{
 				node.Attributes[this] = value;
-				ApplyFlag(node);
+				OnAttach(node);
 				return;
 			}
 
@@ -178,7 +178,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 			return Dalronia.Xml.Attributes.AttributeKind.Pixel;
 		}
 
-		public override void ApplyFlag(IXmlNode node)
+		public override void OnAttach(IXmlNode node)
 		{
 			// The flag is OR-ed into Depth, so flags from several attributes accumulate and are
 			// never cleared here.
@@ -195,7 +195,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 
 		public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
 		{
-            Dalronia.Xml.Alignment.Attributes.CompositeAttribute attr = new Dalronia.Xml.Alignment.Attributes.CompositeAttribute();
+            Dalronia.Xml.Attributes.MultipleAttribute attr = new Dalronia.Xml.Attributes.MultipleAttribute();
 
 			Int32 position = 0;
 			// The first child records whether an explicit '+' or '-' is present (1) or absent (0).
@@ -451,7 +451,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 			if (value != null)
 			{
 				node.Attributes[this] = value;
-				ApplyFlag(node);
+				OnAttach(node);
 				return;
 			}
 
@@ -473,7 +473,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 			return Dalronia.Xml.Attributes.AttributeKind.Pixel;
 		}
 
-		public override void ApplyFlag(IXmlNode node)
+		public override void OnAttach(IXmlNode node)
 		{
 			node.Depth |= (Int32)lengthFlag;
 		}

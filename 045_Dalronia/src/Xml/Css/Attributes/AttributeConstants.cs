@@ -67,7 +67,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public PercentageLengthAttribute(Tag tagBeforeName, Tag tagAfterName)
 			: base(tagBeforeName, tagAfterName)
 		{
-			DefaultValue2 = new NumberAttribute(100d, AttributeKind.Percent2);
+			DefaultValue2 = new Dalronia.Xml.Attributes.NumberAttribute(100d, AttributeKind.Percent2);
 			InheritByDefault = true;
 		}
 
@@ -139,7 +139,7 @@ namespace Dalronia.Xml.Css.Attributes
 					case Auto: return float.NegativeInfinity;
 					case Always: return float.PositiveInfinity;
 					case -1:
-						return (float)((LengthAttribute)value).GetLength(
+						return (float)((Dalronia.Xml.Attributes.LengthAttribute)value).GetLength(
 							AttributeKind.None, null, null);
 				}
 			}
@@ -269,7 +269,7 @@ namespace Dalronia.Xml.Css.Attributes
 		public MinimumLinesAttribute(Tag tagBeforeName, Tag tagAfterName)
 			: base(tagBeforeName, tagAfterName)
 		{
-			DefaultValue2 = new NumberAttribute(1d);
+			DefaultValue2 = new Dalronia.Xml.Attributes.NumberAttribute(1d);
 		}
 
 		public override void Parse(
@@ -286,7 +286,7 @@ namespace Dalronia.Xml.Css.Attributes
 			: base(tagBeforeName, tagAfterName)
 		{
 			// The default is 24 of kind Percent, and the property inherits when unset.
-			DefaultValue2 = new NumberAttribute(24d, AttributeKind.Percent);
+			DefaultValue2 = new Dalronia.Xml.Attributes.NumberAttribute(24d, AttributeKind.Percent);
 			InheritByDefault = true;
 		}
 
@@ -305,7 +305,7 @@ namespace Dalronia.Xml.Css.Attributes
 			: base(tagBeforeName, tagAfterName)
 		{
 			// The default is 6 of kind Percent, and the property inherits when unset.
-			DefaultValue2 = new NumberAttribute(6d, AttributeKind.Percent);
+			DefaultValue2 = new Dalronia.Xml.Attributes.NumberAttribute(6d, AttributeKind.Percent);
 			InheritByDefault = true;
 		}
 
@@ -358,7 +358,7 @@ namespace Dalronia.Xml.Css.Attributes
 			: base(tagBeforeName, tagAfterName)
 		{
 			// The default is 1 of kind Percent, yet Parse accepts only a plain number.
-			DefaultValue2 = new NumberAttribute(1d, AttributeKind.Percent);
+			DefaultValue2 = new Dalronia.Xml.Attributes.NumberAttribute(1d, AttributeKind.Percent);
 			InheritByDefault = true;
 		}
 
@@ -450,7 +450,7 @@ namespace Dalronia.Xml.Css.Attributes
 		{
 			// The default is 0 percent and it is inherited; a stored value of type 0 is turned
 			// into null when resolved.
-			DefaultValue2 = new NumberAttribute(0d, AttributeKind.Percent);
+			DefaultValue2 = new Dalronia.Xml.Attributes.NumberAttribute(0d, AttributeKind.Percent);
 			InheritByDefault = true;
 		}
 
@@ -472,7 +472,7 @@ namespace Dalronia.Xml.Css.Attributes
 			correspondingElement.Depth |= 8;
 		}
 
-		public override IAttributeValue ResolveAttribute(IXmlNode correspondingElement, IAttributeValue value)
+		public override IAttributeValue GetAttribute(IXmlNode correspondingElement, IAttributeValue value)
 		{
 			// A value of type 0 resolves to null, so callers must treat this property as possibly
 			// absent.

@@ -1,7 +1,5 @@
 using System;
-using Dalronia.Xml.DOM;
 using Dalronia.Xml.Attributes;
-using Dalronia.Xml.Elements;
 using Dalronia.Xml.Css.Attributes2;
 using Dalronia.Collections;
 
@@ -128,7 +126,7 @@ namespace Dalronia.Xml.Css.Attributes
         /// </summary>
         /// <param name="node">DOM-елемент</param>
         /// <returns>Атрибут DOM-елемента або значення за замовчуванням</returns>
-        public override IAttributeValue ResolveAttribute( IXmlNode node )
+        public override IAttributeValue GetAttribute( IXmlNode node )
 		{
             // Walks from the node toward the root. A value whose Type is 0 (inherit) is always
             // skipped. A missing value is skipped only when the property inherits by default.
@@ -176,7 +174,7 @@ namespace Dalronia.Xml.Css.Attributes
         /// <param name="node">DOM-елемент</param>
         /// <param name="attribute">Вже знайдений атрибут елемента або null</param>
         /// <returns>Атрибут DOM-елемента або значення за замовчуванням</returns>
-        public override IAttributeValue ResolveAttribute( IXmlNode node, IAttributeValue attribute )
+        public override IAttributeValue GetAttribute( IXmlNode node, IAttributeValue attribute )
 		{
             // Works like the other overload but uses an attribute the caller has already found for
             // the first node; for parent nodes it is cleared and looked up again. Here Attributes

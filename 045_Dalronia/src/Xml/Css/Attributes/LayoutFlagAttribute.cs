@@ -20,7 +20,7 @@ namespace Dalronia.Xml.Css.Attributes
 		{
             if( TryParseNumber( text, node ) || TryParseInherit( text, node ) )
             {
-                ApplyFlags( node );
+                OnAttach( node );
             }
             else
             {
@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Css.Attributes
             }
 		}
 
-        public override void ApplyFlags( IXmlNode node )
+        public override void OnAttach( IXmlNode node )
         {
             // Bit value 2 in Depth. Other properties use 4, 32 and 64, so each flag needs its own
             // bit.

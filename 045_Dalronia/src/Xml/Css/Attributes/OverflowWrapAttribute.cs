@@ -29,11 +29,11 @@ namespace Dalronia.Xml.Css.Attributes
             }
             else
             {
-                ApplyFlags( node );
+                OnAttach( node );
             }
 		}
 
-        public override void ApplyFlags( IXmlNode node )
+        public override void OnAttach( IXmlNode node )
         {
             // Bit value 4 in Depth; it is set only after a successful parse.
             node.Depth |= 4;

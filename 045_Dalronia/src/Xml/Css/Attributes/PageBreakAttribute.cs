@@ -37,10 +37,10 @@ namespace Dalronia.Xml.Css.Attributes
             }
 
             // Runs only after a successful parse, so an invalid value leaves Depth unchanged.
-            ApplyFlags( node );
+            OnAttach( node );
 		}
 
-        public override void ApplyFlags( IXmlNode node )
+        public override void OnAttach( IXmlNode node )
         {
             // Bit value 32 in Depth.
             node.Depth |= 32;

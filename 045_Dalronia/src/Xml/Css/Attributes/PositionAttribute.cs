@@ -30,11 +30,11 @@ namespace Dalronia.Xml.Css.Attributes
             }
             else
             {
-                ApplyFlags( node );
+                OnAttach( node );
             }
 		}
 
-        public override void ApplyFlags( IXmlNode node )
+        public override void OnAttach( IXmlNode node )
         {
             // Bit value 64 in Depth; it is set only after a successful parse.
             node.Depth |= 64;

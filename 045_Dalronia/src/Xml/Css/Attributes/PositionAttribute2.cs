@@ -49,10 +49,10 @@ namespace Dalronia.Xml.Css.Attributes {
 				return;
 			}
 
-			ApplyFlags(node);
+			OnAttach(node);
 		}
 
-		public override void ApplyFlags(IXmlNode node) {
+		public override void OnAttach(IXmlNode node) {
 			// Sets bit 0x0040 of Depth on top of whatever bits are already there, so calling it
 			// again changes nothing.
 			node.Depth |= 0x0040;
@@ -408,7 +408,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			// Reads items until the input ends or ReadValue returns null; the loop never runs on
 			// empty input.
 			if (!TryParseKeyword(value, node, keywords)) {
-				ListAttribute attr = new ListAttribute();
+				Dalronia.Xml.Attributes.ListAttribute attr = new Dalronia.Xml.Attributes.ListAttribute();
 				int next = 0;
 				IAttributeValue item;
 				while (next < value.Length && (item=ReadValue(value, ref next, node))!=null)
@@ -541,7 +541,7 @@ namespace Dalronia.Xml.Css.Attributes {
 			// If the text is not a keyword, it is read as a sequence of profile names using the
 			// same consume-all rule as ForeignAttributesAttribute.
 			if (!TryParseKeyword(value, node, keywords)) {
-				ListAttribute attr = new ListAttribute();
+				Dalronia.Xml.Attributes.ListAttribute attr = new Dalronia.Xml.Attributes.ListAttribute();
 				int next = 0;
 				IAttributeValue by;
 				while (next < value.Length && (by = CssValueParser.ReadProfileName(value, ref next, node))!=null)
@@ -852,10 +852,10 @@ namespace Dalronia.Xml.Css.Attributes {
 				return;
 			}
 
-			ApplyFlags(node);
+			OnAttach(node);
 		}
 
-		public override void ApplyFlags(IXmlNode node) {
+		public override void OnAttach(IXmlNode node) {
 			// The same bit 0x0004 is set by the white-space and wrap-option attributes, so the
 			// flag cannot tell which of them was present.
 			node.Depth |= 0x0004;
@@ -909,10 +909,10 @@ namespace Dalronia.Xml.Css.Attributes {
 				return;
 			}
 
-			ApplyFlags(node);
+			OnAttach(node);
 		}
 
-		public override void ApplyFlags(IXmlNode node) {
+		public override void OnAttach(IXmlNode node) {
 			// This is the same 0x0004 bit that BooleanFlagAttribute and WrapOptionAttribute2 set.
 			node.Depth |= 0x0004;
 		}
@@ -943,10 +943,10 @@ namespace Dalronia.Xml.Css.Attributes {
 				return;
 			}
 
-			ApplyFlags(node);
+			OnAttach(node);
 		}
 
-		public override void ApplyFlags(IXmlNode node) {
+		public override void OnAttach(IXmlNode node) {
 			// Sets the shared 0x0004 Depth bit only after a successful keyword parse.
 			node.Depth |= 0x0004;
 		}

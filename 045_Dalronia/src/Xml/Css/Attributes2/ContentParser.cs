@@ -87,7 +87,7 @@ namespace Dalronia.Xml.Css.Attributes2
                 }
                 else if (first == 'u' && text.StartsWith("url(", pos))
                 {
-                    item = ReadUrl(text, ref pos, context.Source.BaseUri, position);
+                    item = ReadUrl(text, ref pos, context.Source.Location, position);
                 }
                 else
                 {

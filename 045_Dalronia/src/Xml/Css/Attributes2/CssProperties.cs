@@ -86,13 +86,13 @@ namespace Dalronia.Xml.Css.Attributes2
             {
                 // The flags are set only after a keyword was accepted; an unknown value leaves
                 // them untouched.
-                SetWhiteSpaceFlags(styleSheet);
+                OnAttach(styleSheet);
                 return;
             }
             ReportUnknownValue(propValue, styleSheet, xml, styleId);
         }
 
-        public override void SetWhiteSpaceFlags(IXmlNode styleSheet)
+        public override void OnAttach(IXmlNode styleSheet)
         {
             // Bit 4 is ORed in, so flags already set on the node are kept.
             styleSheet.NoWrapLines |= 4;

@@ -2,11 +2,9 @@ using System;
 using Dalronia.Xml.Attributes;
 using Dalronia.Xml.Collections;
 using Dalronia.Collections;
-using Dalronia.Xml.Serialization;
 using System.Xml;
 using System.Collections.Generic;
 using Dalronia.Drawing.Colors;
-using Dalronia.Xml2Pdf.Fonts;
 using System.Text;
 
 namespace Dalronia.Xml.Css.Attributes2
@@ -85,7 +83,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			{
 				length = -1;
 				return new ColorAttribute( table.Entries[nItem].value,
-					table.Entries[nItem].key );
+					table.Entries[nItem].Key );
 			}
 			else
 			{
@@ -317,7 +315,7 @@ namespace Dalronia.Xml.Css.Attributes2
 						{
 							position++;
 							text.SkipWhitespace( ref position );
-							return new PrimitiveAttribute( text.ToString( n2, n3 - n2 ), node.Info.Source.Source, url );
+							return new PrimitiveAttribute( text.ToString( n2, n3 - n2 ), node.Info.Source.Location, url );
 						}
 						position = index;
 						return null;
@@ -345,7 +343,7 @@ namespace Dalronia.Xml.Css.Attributes2
 					break;
 			}
 			if( position > index && position <= text.Length )
-				return new PrimitiveAttribute( text.ToString( index, position - index ), node.Info.Source.Source, url );
+				return new PrimitiveAttribute( text.ToString( index, position - index ), node.Info.Source.Location, url );
 			position = index;
 			return null;
 		}
@@ -908,7 +906,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			if( text.StartsWith( "data:", n ) )
 			{
 				string url = string.Format( "#{0}#{1}", node.Info.LineNumber, node.Info.LinePosition );
-				node.Attributes[this] = new PrimitiveAttribute( text.ToString(), node.Info.Source.Source, url );
+				node.Attributes[this] = new PrimitiveAttribute( text.ToString(), node.Info.Source.Location, url );
 				return true;
 			}
 			IAttributeValue n3 = ReadUriOrToken( text, ref n, false, null, node );

@@ -281,7 +281,7 @@ namespace Dalronia.Xml.Css.Attributes2
                         {
                             pos++;
                             text.SkipWhitespace(ref pos);
-                            value = new PrimitiveAttribute(text.ToString(urlStart, urlEnd - urlStart), node.Info.Source.BaseUri, position);
+                            value = new PrimitiveAttribute(text.ToString(urlStart, urlEnd - urlStart), node.Info.Source.Location, position);
                             tokenLength = -1;
                             return true;
                         }
@@ -302,7 +302,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
             if (pos > start && pos <= text.Length)
             {
-                value = new PrimitiveAttribute(text.ToString(start, pos - start), node.Info.Source.BaseUri, position);
+                value = new PrimitiveAttribute(text.ToString(start, pos - start), node.Info.Source.Location, position);
                 tokenLength = -1;
                 return true;
             }

@@ -42,14 +42,14 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             // A number is tried before the keywords.
             if (TryParseNumber(text, node) || TryParseKeyword(text, node, values))
-                ApplyFlag(node);
+                OnAttach(node);
             else ReportUnknownValue(text, node, lineInfo, handler);
         }
         /// <summary>
         /// Sets bit 256 of Depth after any accepted value, whether number or keyword. A rejected
         /// value leaves Depth unchanged.
         /// </summary>
-        public override void ApplyFlag(IXmlNode node)
+        public override void OnAttach(IXmlNode node)
         {
             node.Depth |= 256;
         }
@@ -64,14 +64,14 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             // A length is tried before the keywords.
             if (TryParseLength(text, node) || TryParseKeyword(text, node, values))
-                ApplyFlag(node);
+                OnAttach(node);
             else ReportUnknownValue(text, node, lineInfo, handler);
         }
         /// <summary>
         /// Sets bit 4 of Depth after any accepted length or keyword. SpacingAttribute uses bit 256
         /// for its own flag.
         /// </summary>
-        public override void ApplyFlag(IXmlNode node)
+        public override void OnAttach(IXmlNode node)
         {
             node.Depth |= 4;
         }
@@ -587,7 +587,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// colorProperty on the node where the keyword was found, not on the element that asked.
         /// Any other value is returned as it stands.
         /// </summary>
-        public override IAttributeValue ResolveAttribute(IXmlNode node)
+        public override IAttributeValue GetAttribute(IXmlNode node)
         {
             do
             {

@@ -475,23 +475,50 @@ namespace Dalronia.Xml.Css.Attributes2
     }
 
     /// <summary>
-    /// Parser of background-position-vertical: "top", "center", "bottom" or a length or percentage. Every keyword also accepts "inherit".
+    /// Parser of background-position-vertical: "top", "center", "bottom" or a length or percentage.
     /// </summary>
-    internal class DisplayAlignAttribute : CssValueParser
+    internal class DisplayAlignAttribute : CssValueParser2
     {
         public const int Top = 1;
         public const int Center = 2;
         public const int Bottom = 3;
-        private readonly Dalronia.Collections.StringSegmentTable<IAttributeValue> values = CreateValueTable(Top, "top", Center, "center", Bottom, "bottom");
+        private readonly Dalronia.Xml.Collections.AttributeTable values = new Dalronia.Xml.Collections.AttributeTable();
 
-        public DisplayAlignAttribute(Tag tag, Tag altTag) : base(tag, altTag)
+        public DisplayAlignAttribute(Tag tag, Tag altTag) : base(tag, altTag, false, 0)
         {
+            // The middle keyword is the value an absent axis takes.
+            values.Add("top", Top);
+            ParsedValue = values.Add("center", Center);
+            values.Add("bottom", Bottom);
         }
 
-        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        protected internal override bool Read(NumberReader text, ref int pos, ref int tokenLength, bool inList, IXmlNode node, out IAttributeValue value)
         {
-            if (!TryParseKeyword(text, node, values) && !TryParseLength(text, node) && !TryParseInherit(text, node))
-                ReportUnknownValue(text, node, lineInfo, context);
+            return ReadKeyword(text, ref pos, ref tokenLength, inList, out value, values) || ReadLength(text, ref pos, ref tokenLength, inList, out value);
+        }
+    }
+
+    /// <summary>
+    /// Parser of background-position-horizontal: "left", "center", "right" or a length or percentage.
+    /// </summary>
+    internal class TextAlignAttribute : CssValueParser2
+    {
+        public const int Left = 1;
+        public const int Center = 2;
+        public const int Right = 3;
+        private readonly Dalronia.Xml.Collections.AttributeTable values = new Dalronia.Xml.Collections.AttributeTable();
+
+        public TextAlignAttribute(Tag tag, Tag altTag) : base(tag, altTag, false, 0)
+        {
+            // The middle keyword is the value an absent axis takes.
+            values.Add("left", Left);
+            ParsedValue = values.Add("center", Center);
+            values.Add("right", Right);
+        }
+
+        protected internal override bool Read(NumberReader text, ref int pos, ref int tokenLength, bool inList, IXmlNode node, out IAttributeValue value)
+        {
+            return ReadKeyword(text, ref pos, ref tokenLength, inList, out value, values) || ReadLength(text, ref pos, ref tokenLength, inList, out value);
         }
     }
 

@@ -526,7 +526,7 @@ namespace Dalronia.Xml.Css.Attributes2
 					}
 				}
 
-				values.Add(new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(borderAttr, text.Substring(borderPos, position - borderPos)));
+				values.Add(new MultipleAttribute(borderAttr, text.Substring(borderPos, position - borderPos)));
 
 				List<IAttributeValue> radiusAttr = new List<IAttributeValue>();
 				// The "/" section is optional. When it is missing, no radii element is added, so
@@ -549,7 +549,7 @@ namespace Dalronia.Xml.Css.Attributes2
 						}
 					}
 
-					values.Add(new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(radiusAttr, text.Substring(borderPos, position - borderPos)));
+					values.Add(new MultipleAttribute(radiusAttr, text.Substring(borderPos, position - borderPos)));
 				}
 
 				// A null placeholder is always inserted before the repeat keywords, so consumers
@@ -568,7 +568,7 @@ namespace Dalronia.Xml.Css.Attributes2
 					}
 				}
 
-				values.Add(new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(bgAttr, text.Substring(borderPos, position - borderPos)));
+				values.Add(new MultipleAttribute(bgAttr, text.Substring(borderPos, position - borderPos)));
 
 				value = new ListAttribute(values, text.Substring(prevPos, position - prevPos));
 
@@ -621,7 +621,7 @@ namespace Dalronia.Xml.Css.Attributes2
 				return;
 			}
 
-			Dalronia.Xml.Alignment.Attributes.CompositeAttribute composite = new Dalronia.Xml.Alignment.Attributes.CompositeAttribute();
+			MultipleAttribute composite = new MultipleAttribute();
 			Int32 pos = 0;
 			// Reading stops at the end of the text or at the first token that is not a number. The
 			// check that pos reached the end then rejects any leftover text.
@@ -864,7 +864,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 				// Skips the five characters of "rect(".
 				pos += 5;
-				Dalronia.Xml.Alignment.Attributes.CompositeAttribute rectangle = new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(4, text);
+				MultipleAttribute rectangle = new MultipleAttribute(4, text);
 
 				while (pos < text.Length)
 				{
@@ -994,7 +994,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			Int32 start = 0;
 			// The -1 state is passed to every reader call.
 			Int32 pos = -1;
-			Dalronia.Xml.Alignment.Attributes.CompositeAttribute pair = new Dalronia.Xml.Alignment.Attributes.CompositeAttribute(2, text);
+			MultipleAttribute pair = new MultipleAttribute(2, text);
 			// The second reader runs straight after the first, whether the first succeeded or not.
 			IAttributeValue firstValue = readers[0].Read(text, ref start, ref pos, node);
 			IAttributeValue secValue = readers[1].Read(text, ref start, ref pos, node);

@@ -113,13 +113,13 @@ namespace Dalronia.Xml.Fo.Formatting
 				double thickness;
 				ColorValue color;
 				double length;
-				switch (grammar.Names.LeaderPattern.ResolveAttribute((IXmlNode)Content).Type) {
+				switch (grammar.Names.LeaderPattern.GetAttribute((IXmlNode)Content).Type) {
 					case 3:
 						result.Mode = Anchor2.Middle;
 						break;
 					case 2:
 						result.Mode = Anchor2.Finish;
-						switch (grammar.Names.RuleStyle.ResolveAttribute((IXmlNode)Content).Type) {
+						switch (grammar.Names.RuleStyle.GetAttribute((IXmlNode)Content).Type) {
 							case 3:
 								result.Fill = BorderStyle.Dashed;
 								break;
@@ -142,13 +142,13 @@ namespace Dalronia.Xml.Fo.Formatting
 								result.Fill = BorderStyle.Solid;
 								break;
 						}
-						attribute = grammar.Names.RuleThickness.ResolveAttribute((IXmlNode)Content);
+						attribute = grammar.Names.RuleThickness.GetAttribute((IXmlNode)Content);
 						thickness = ((LengthAttribute)(attribute)).GetLength(AttributeKind.Percent, null, null);
 						// A negative thickness falls back to 1.
 						result.Height4 = ((thickness >= 0d) 
 									? thickness
 									: 1d);
-						color = ResolveColor(grammar.Names.color.ResolveAttribute((IXmlNode)Content));
+						color = ResolveColor(grammar.Names.color.GetAttribute((IXmlNode)Content));
 						result.Color = ((color != null) 
 									? color
 									: new ColorValue((ColorModel)SRgbColorSpace.Instance, new double[3]));
@@ -157,7 +157,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						result.Mode = Anchor2.Middle;
 						break;
 				}
-				attribute = grammar.Names.LeaderPatternWidth.ResolveAttribute((IXmlNode)Content);
+				attribute = grammar.Names.LeaderPatternWidth.GetAttribute((IXmlNode)Content);
 				if ((attribute != null)) {
 					switch (attribute.Type) {
 						case 1:
@@ -255,7 +255,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			double length;
 			Dalronia.Drawing.Graphics.PathBuilder<double> clipPath;
 			BoundingRect clipRect;
-			int type = Names.Overflow.ResolveAttribute((IXmlNode)elem).Type;
+			int type = Names.Overflow.GetAttribute((IXmlNode)elem).Type;
 			switch (type) {
 				// These overflow types clip to the node's own rectangle. A clip rectangle, if any,
 				// is added as a second path.
@@ -270,7 +270,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 			// Clip lengths are applied to the sides in order starting at Top. Skipped and negative
 			// values still move on to the next side.
-			if (((clip = Names.Clip.ResolveAttribute((IXmlNode)elem)).Type == -5)) {
+			if (((clip = Names.Clip.GetAttribute((IXmlNode)elem)).Type == -5)) {
 				bounds = Metrics.Edges;
 				side = Side.Top;
 				foreach (IAttributeValue n in ((ListAttribute)(clip)).Children) {
@@ -320,7 +320,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			bool lastIsStart = false;
 			if (lastLine) {
 				if (explicitLast) {
-					int type = Names.TextAlignLast.ResolveAttribute((IXmlNode)SourceElement).Type;
+					int type = Names.TextAlignLast.GetAttribute((IXmlNode)SourceElement).Type;
 					switch (type) {
 						case 8:
 							return (KindChecks.IsOpaqueKind(Edges.Mode)
@@ -353,7 +353,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					}
 				}
 			}
-			int alignType = Names.TextAlign.ResolveAttribute((IXmlNode)SourceElement).Type;
+			int alignType = Names.TextAlign.GetAttribute((IXmlNode)SourceElement).Type;
 			switch (alignType) {
 				case 7:
 					return (KindChecks.IsOpaqueKind(Edges.Mode)
@@ -640,7 +640,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			DecorationStyle result = base.CreateListStyle();
 			if ((result != null)) {
-				switch (Names.ScoreSpaces.ResolveAttribute((IXmlNode)ContentOwner).Type) {
+				switch (Names.ScoreSpaces.GetAttribute((IXmlNode)ContentOwner).Type) {
 					case 1:
 						result.UnderlineSpaces = false;
 						result.OverlineSpaces = false;
@@ -770,7 +770,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			Area owner = state.Context.Box.owner as Area;
 			if (((owner != null) 
 						&& (owner.Children2 != null))) {
-				int clear = Names.Clear.ResolveAttribute((IXmlNode)Content).Type;
+				int clear = Names.Clear.GetAttribute((IXmlNode)Content).Type;
 				bool affected;
 				Area page;
 				foreach (Area kid in owner.Children2) {
@@ -845,7 +845,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 			else {
 				Area page;
-				switch (Names.Float.ResolveAttribute((IXmlNode)Content).Type) {
+				switch (Names.Float.GetAttribute((IXmlNode)Content).Type) {
 					case 2:
 					case 4:
 						// XOR with 15 flips the low four bits, clearing the float side's bit and
@@ -902,7 +902,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if ((Content != null)) {
 				XslFoSchema names = Names;
 				KeepTogetherAttribute.ResolveKeep(Content, null, null, names.KeepTogether, names.KeepTogetherWithinLine, names.KeepTogetherWithinPage, names.KeepTogetherWithinColumn, ref spec);
-				IAttributeValue pageBreak = Context.PublisherSettings.Schema.PageBreakInside.ResolveAttribute((IXmlNode)Content);
+				IAttributeValue pageBreak = Context.PublisherSettings.Schema.PageBreakInside.GetAttribute((IXmlNode)Content);
 				if ((pageBreak != null)) {
 					switch (pageBreak.Type) {
 						case 2:
@@ -921,7 +921,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			string text = null;
 			if ((Content != null)) {
-				IAttributeValue idAttribute = Names.Id.ResolveAttribute((IXmlNode)Content);
+				IAttributeValue idAttribute = Names.Id.GetAttribute((IXmlNode)Content);
 				if ((idAttribute != null)) {
 					text = idAttribute.ToString();
 				}
@@ -965,14 +965,14 @@ namespace Dalronia.Xml.Fo.Formatting
 				PageView dest = (Context.Output.Dest as PageView);
 				if ((dest != null)) {
 					IElementHolder target = null;
-					IAttributeValue destination = Names.ExternalDestination.ResolveAttribute((IXmlNode)Content);
+					IAttributeValue destination = Names.ExternalDestination.GetAttribute((IXmlNode)Content);
 					if ((destination != null)) {
 						// An external destination takes precedence. An internal one is used only
 						// when no external destination resolves, and without either the link has
 						// no action.
 						target = Context.Output.Document.Actions.CreateUriAction(destination.ToString(), null, true, Context);
 					}
-					else if ((null != (destination = Names.InternalDestination.ResolveAttribute((IXmlNode)Content)))) {
+					else if ((null != (destination = Names.InternalDestination.GetAttribute((IXmlNode)Content)))) {
 						target = Context.Output.Document.Actions.CreateGoToAction(destination.ToString(), (InputDocument)Context);
 					}
 					Link link = new Link(dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, target, null);
@@ -1085,7 +1085,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				}
 			}
 			table.Borders = borders.Read(tb, this, false);
-			table.Alignment = ((names.TableLayout.ResolveAttribute(tb).Type == 2)
+			table.Alignment = ((names.TableLayout.GetAttribute(tb).Type == 2)
 						? LengthMode.Fixed
 						: LengthMode.Auto);
 			table.Width2 = tb.Attributes[names.Width] as LengthAttribute;
@@ -1257,7 +1257,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						cell.OffsetX = double.NaN;
 						cell.Width = null;
 						ContentElement cellElement = cell.Element2;
-						IAttributeValue align = names.DisplayAlign.ResolveAttribute(cellElement.source);
+						IAttributeValue align = names.DisplayAlign.GetAttribute(cellElement.source);
 						// display-align decides the vertical placement when set. Otherwise
 						// relative-align chooses between baseline and top.
 						if ((align.Type != 1)) {
@@ -1277,7 +1277,7 @@ namespace Dalronia.Xml.Fo.Formatting
 							}
 						}
 						else {
-							align = names.RelativeAlign.ResolveAttribute(cellElement.source);
+							align = names.RelativeAlign.GetAttribute(cellElement.source);
 							switch (align.Type) {
 								case 2:
 									cell.Format = VerticalAlign.Baseline;
@@ -1332,7 +1332,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			SideMap<Border2> spacing = ((FoLayoutBuilder)(Context)).spacings.Read(Content, this, false);
 			// The label column's width is the provisional distance between starts plus the
 			// begin-side spacing. Every row's first cell uses this value.
-			double startWidth = (((LengthAttribute)(builder.Names.ProvisionalDistanceBetweenStarts.ResolveAttribute((IXmlNode)Content))).GetLength(AttributeKind.Percent, this, (2560 | (int)Edges.End)) + spacing[Edges.Begin].Length);
+			double startWidth = (((LengthAttribute)(builder.Names.ProvisionalDistanceBetweenStarts.GetAttribute((IXmlNode)Content))).GetLength(AttributeKind.Percent, this, (2560 | (int)Edges.End)) + spacing[Edges.Begin].Length);
 			XslFoSchema names = ((FoLayoutBuilder)(Context)).Names;
 			for (int i = 0; i < table.Elements.Count; i++) {
 				table.RowSizes[i] = new TableCollection.RowSize(borders.Read(table.Elements[i], this, false), double.NaN, double.NaN, table.Elements[i]);
@@ -1431,19 +1431,19 @@ namespace Dalronia.Xml.Fo.Formatting
 					if (relative) {
 						// NaN marks a side as unset, so only explicit lengths move the origin.
 						Thickness offsets = new Thickness(double.NaN, double.NaN, double.NaN, double.NaN);
-						IAttributeValue left = Names.Left.ResolveAttribute((IXmlNode)Content);
+						IAttributeValue left = Names.Left.GetAttribute((IXmlNode)Content);
 						if ((left.Type == (-1))) {
 							offsets[current.Left] = ((LengthAttribute)(left)).GetLength(AttributeKind.Percent, this, 1793);
 						}
-						IAttributeValue bottom = Names.Bottom.ResolveAttribute((IXmlNode)Content);
+						IAttributeValue bottom = Names.Bottom.GetAttribute((IXmlNode)Content);
 						if ((bottom.Type == (-1))) {
 							offsets[current.Bottom] = ((LengthAttribute)(bottom)).GetLength(AttributeKind.Percent, this, 1794);
 						}
-						IAttributeValue right = Names.Right.ResolveAttribute((IXmlNode)Content);
+						IAttributeValue right = Names.Right.GetAttribute((IXmlNode)Content);
 						if ((right.Type == (-1))) {
 							offsets[current.Right] = ((LengthAttribute)(right)).GetLength(AttributeKind.Percent, this, 1796);
 						}
-						IAttributeValue top = Names.Top.ResolveAttribute((IXmlNode)Content);
+						IAttributeValue top = Names.Top.GetAttribute((IXmlNode)Content);
 						if ((top.Type == (-1))) {
 							offsets[current.Top] = ((LengthAttribute)(top)).GetLength(AttributeKind.Percent, this, 1800);
 						}
@@ -1829,7 +1829,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if ((element == null)) {
 				return -1;
 			}
-			switch (Names.DisplayAlign.ResolveAttribute((IXmlNode)element).Type) {
+			switch (Names.DisplayAlign.GetAttribute((IXmlNode)element).Type) {
 				case 1:
 				case 2:
 					return 0;
@@ -1850,11 +1850,11 @@ namespace Dalronia.Xml.Fo.Formatting
 				int remain = 2;
 				int push = 2;
 				char separator = '-';
-				if ((Names.Hyphenate.ResolveAttribute((IXmlNode)Content).Type == 2)) {
+				if ((Names.Hyphenate.GetAttribute((IXmlNode)Content).Type == 2)) {
 					pattern = Content.Style.Hyphenation;
-					remain = (((IntegerAttribute)(Names.HyphenationRemainCharacterCount.ResolveAttribute((IXmlNode)Content))).Value);
-					push = (((IntegerAttribute)(Names.HyphenationPushCharacterCount.ResolveAttribute((IXmlNode)Content))).Value);
-					IAttributeValue character = Names.HyphenationCharacter.ResolveAttribute((IXmlNode)Content);
+					remain = (((IntegerAttribute)(Names.HyphenationRemainCharacterCount.GetAttribute((IXmlNode)Content))).Value);
+					push = (((IntegerAttribute)(Names.HyphenationPushCharacterCount.GetAttribute((IXmlNode)Content))).Value);
+					IAttributeValue character = Names.HyphenationCharacter.GetAttribute((IXmlNode)Content);
 					if (((character != null) 
 								&& (character.Type == (-2)))) {
 						// Only the first character of the hyphenation character is used.
@@ -2043,7 +2043,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			FormattingElement element = Content == null ? null : Content.source as FormattingElement;
 			if ((element != null)) {
-				IAttributeValue zIndex = Names.ZIndex.ResolveAttribute((IXmlNode)element);
+				IAttributeValue zIndex = Names.ZIndex.GetAttribute((IXmlNode)element);
 				switch (zIndex.Type) {
 					case (-3):
 						// Only an integer z-index makes a layer path. Every other value leaves the
@@ -2138,7 +2138,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		
 		protected override double GetIndent()
 		{
-			IAttributeValue indent = Names.TextIndent.ResolveAttribute((IXmlNode)SourceElement);
+			IAttributeValue indent = Names.TextIndent.GetAttribute((IXmlNode)SourceElement);
 			if ((indent != null)) {
 				double length = ((LengthAttribute)(indent)).GetLength(AttributeKind.Percent, this, 2048);
 				if ((double.IsNaN(length) == false)) {

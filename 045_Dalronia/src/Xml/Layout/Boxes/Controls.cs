@@ -549,7 +549,7 @@ namespace Dalronia.Xml.Layout.Boxes
             double bottom = 0;
             double rightChildLength = 0;
 
-            Dalronia.Xml.Attributes.IAttributeValue type = context.Settings.Align.ResolveAttribute(source);
+            Dalronia.Xml.Attributes.IAttributeValue type = context.Settings.Align.GetAttribute(source);
 
             // Type -5 is the two-part align value from VerticalAlignAttribute: a keyword followed
             // by a row number. The rows before that row go above the baseline and the rows after
@@ -624,10 +624,10 @@ namespace Dalronia.Xml.Layout.Boxes
                 this.Child = child;
                 // Spans lower than 1, including 0 and negative values, are treated as 1. The casts
                 // assume the resolved attribute is an IntegerAttribute.
-                RowSpan = Math.Max(1, ((Dalronia.Xml.Attributes.IntegerAttribute)(object)child.context.Settings.RowSpan.ResolveAttribute((IXmlNode)child.source)).Value);
-                ColumnSpan = Math.Max(1, ((Dalronia.Xml.Attributes.IntegerAttribute)(object)child.context.Settings.ColumnSpan.ResolveAttribute((IXmlNode)child.source)).Value);
-                RowAlign = child.context.Settings.RowAlign.ResolveAttribute((IXmlNode)child.source).Type;
-                ColumnAlign = child.context.Settings.ColumnAlign.ResolveAttribute((IXmlNode)child.source).Type;
+                RowSpan = Math.Max(1, ((Dalronia.Xml.Attributes.IntegerAttribute)(object)child.context.Settings.RowSpan.GetAttribute((IXmlNode)child.source)).Value);
+                ColumnSpan = Math.Max(1, ((Dalronia.Xml.Attributes.IntegerAttribute)(object)child.context.Settings.ColumnSpan.GetAttribute((IXmlNode)child.source)).Value);
+                RowAlign = child.context.Settings.RowAlign.GetAttribute((IXmlNode)child.source).Type;
+                ColumnAlign = child.context.Settings.ColumnAlign.GetAttribute((IXmlNode)child.source).Type;
                 Row = row;
                 Column = column;
             }

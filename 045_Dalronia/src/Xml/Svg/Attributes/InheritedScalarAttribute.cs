@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Svg.Attributes {
         /// Walks up through owners while the value is "inherit" (type 1) or absent, returning the
         /// first concrete value found or 1.0 when the chain ends.
         /// </summary>
-        public override IAttributeValue ResolveAttribute(IXmlNode node) {
+        public override IAttributeValue GetAttribute(IXmlNode node) {
             do {
                 IAttributeValue value = node.Attributes.Get(this);
                 bool inherit;

@@ -87,7 +87,7 @@ namespace Dalronia.Xml.Svg.Attributes {
         /// Not inherited: an unset value goes straight to the default, without looking at owner
         /// nodes.
         /// </summary>
-        public override IAttributeValue ResolveAttribute(IXmlNode node) {
+        public override IAttributeValue GetAttribute(IXmlNode node) {
             IAttributeValue value = node.Attributes.Get(this);
             if (value == null) {
                 value = defaultValue;

@@ -101,7 +101,7 @@ namespace Dalronia.Xml.Svg.Attributes {
 		/// Some attribute and element code pairs get fixed percentage defaults of 100 or 120;
 		/// everything else falls back to defaultValue.
 		/// </summary>
-		public override Dalronia.Xml.Attributes.IAttributeValue ResolveAttribute(IXmlNode node) {
+		public override Dalronia.Xml.Attributes.IAttributeValue GetAttribute(IXmlNode node) {
 			Dalronia.Xml.Attributes.IAttributeValue result = node.Attributes.Get(this);
 			if (result == null) {
 				if (LocalName.Code == 5996 || LocalName.Code == 2486) {
@@ -127,7 +127,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             this.compute = compute;
         }
 
-        public override Dalronia.Xml.Attributes.IAttributeValue ResolveAttribute(IXmlNode node) {
+        public override Dalronia.Xml.Attributes.IAttributeValue GetAttribute(IXmlNode node) {
             Dalronia.Xml.Attributes.IAttributeValue result = node.Attributes.Get(this);
             // The computed default applies only to rectangle elements.
             if (result == null && node is Dalronia.Xml.Svg.Elements.RectangleElement) {
