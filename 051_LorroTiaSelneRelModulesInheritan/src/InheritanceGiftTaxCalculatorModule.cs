@@ -253,7 +253,7 @@ namespace LorroTia.SelneRel.Modules.InheritanceGift.View
                 },
                 new KnowledgeEnumFilterValue
                 {
-                    Key = KnowledgeFilterType.TaxCalculatorType,
+                    Key = KnowledgeFilterType.Calculator,
                     Value = TaxCalculatorType.InheritanceGift
                 }
             };

@@ -10,6 +10,8 @@ using System.Windows;
 
 namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.Ranking
 {
+    using Resources = LorroTia.SelneRel.Modules.InheritanceGift.View.Properties.Resources;
+
 	/// <summary>
 	/// Tooltip data for one ranked municipality, compared against a reference municipality; every
 	/// amount is null until a row result has been set.

@@ -17,6 +17,8 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Ranking;
 
 namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.Ranking
 {
+    using Resources = LorroTia.SelneRel.Modules.InheritanceGift.View.Properties.Resources;
+
     /// <summary>
     /// Ranking grid view model for inheritance and gift tax results: it orders rows by total tax
     /// and arranges the shared columns around the inheritance-specific ones.

@@ -192,7 +192,7 @@ namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.ViewModel
                 // With no text, null is returned and no tooltip is shown.
                 if (!string.IsNullOrEmpty(tooltipText))
                 {
-                    tooltip = InfoTooltipObject.CreateTooltip(InfoTooltipStateType.Information, Resources.ToolTipTitleInformation, tooltipText);
+                    tooltip = InfoTooltipObject.CreateTooltip(InfoTooltipStateType.Info, Resources.ToolTipTitleInformation, tooltipText);
                 }
 
                 return tooltip;

@@ -28,9 +28,12 @@ using LorroTia.SelneRel.TaxCalculation.Logic.Common;
 using SelneRel.Modules.Utilities.Calculation;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.InheritanceGift;
 using LorroTia.SelneRel.Modules.InheritanceGift.View.Properties;
+using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
 namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.InheritanceGift.View.Properties.Resources;
+
     /// <summary>
     /// View model for one scenario: it wraps an InheritanceGiftVariant, owns its calculation logic
     /// and keeps cantons, municipalities and heirs in step with the variant's inputs.
@@ -599,7 +602,7 @@ namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.ViewModel
             if (!AvailableCantons.Contains(Variant.Canton))
             {
                 // Falls back to the first available canton, or to Zürich when none is available.
-                Variant.Canton = AvailableCantons.Count > 0 ? AvailableCantons[0] : CantonType.Zürich;
+                Variant.Canton = AvailableCantons.Count > 0 ? AvailableCantons[0] : CantonType.ZH;
             }
 
             // A municipality that still exists is kept. Otherwise the code tries the mapped target
