@@ -404,10 +404,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 return new GraubundenTaxCalculation(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "JU":
                 return new CantonalTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "LU":
                 return new LucerneTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "NE":
                 return new NeuchatelCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "NW":

@@ -195,11 +195,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		decimal result = 0m;
 		if (legalBodyType == EnmLegalBodyType.CorporateEntity || legalBodyType == EnmLegalBodyType.InvestmentCompany)
 		{
-			result = (decimal)CantonParams.LegalBodyReliefRate;
+			result = (decimal)CantonParams.MinTaxCompany;
 		}
 		if (legalBodyType == EnmLegalBodyType.Cooperative)
 		{
-			result = (decimal)CantonParams.CooperativeReliefRate;
+			result = (decimal)CantonParams.MinTaxCooperative;
 		}
 		return result;
 	}
@@ -642,7 +642,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 				if (isDescendant)
 				{
 					// Throws if the municipality is not found in the canton data.
-					decimal descendantRate = CantonData.FindByName(municipality).HeritageTax.DescendantRate;
+					decimal descendantRate = CantonData.FindByName(municipality).TaxRates.EstateTax;
 					if (descendantRate >= decimal.Zero)
 					{
 						rate = descendantRate;
@@ -860,35 +860,35 @@ internal class LucerneTaxCalculator : CantonTaxBase
 			{
 				// Without age tiers, or without child data, the base deduction is used, subject
 				// only to its own age limit; a zero limit means no limit.
-				if (DeductionData.Children.FirstAgeLimit == decimal.Zero || child == null)
+				if (DeductionData.Children.Age1 == decimal.Zero || child == null)
 				{
-					if (years < DeductionData.Children.BaseDeductionAgeLimit || DeductionData.Children.BaseDeductionAgeLimit == decimal.Zero)
+					if (years < DeductionData.Children.StandardAge || DeductionData.Children.StandardAge == decimal.Zero)
 					{
 						deductionChild = new DeductionChild
 						{
-							SocialDeduction = DeductionData.Children.BaseDeduction * part
+							SocialDeduction = DeductionData.Children.Standard * part
 						};
 					}
 				}
-				else if (years < DeductionData.Children.FirstAgeLimit)
+				else if (years < DeductionData.Children.Age1)
 				{
 					deductionChild = new DeductionChild
 					{
-						SocialDeduction = DeductionData.Children.FirstAgeDeduction * part
+						SocialDeduction = DeductionData.Children.Amount1 * part
 					};
 				}
-				else if (years < DeductionData.Children.SecondAgeLimit)
+				else if (years < DeductionData.Children.Age2)
 				{
 					deductionChild = new DeductionChild
 					{
-						SocialDeduction = DeductionData.Children.SecondAgeDeduction * part
+						SocialDeduction = DeductionData.Children.Amount2 * part
 					};
 				}
-				else if (years < DeductionData.Children.ThirdAgeLimit)
+				else if (years < DeductionData.Children.Age3)
 				{
 					deductionChild = new DeductionChild
 					{
-						SocialDeduction = DeductionData.Children.ThirdAgeDeduction * part
+						SocialDeduction = DeductionData.Children.Amount3 * part
 					};
 				}
 				if (deductionChild != null)
@@ -899,31 +899,31 @@ internal class LucerneTaxCalculator : CantonTaxBase
 					{
 						// External children get a fixed deduction that replaces the tier amount
 						// and receives no supplements.
-						deductionChild.SocialDeduction = DeductionData.Children.ExternalChildDeduction * part;
+						deductionChild.SocialDeduction = DeductionData.Children.ForeignDays * part;
 					}
 					else
 					{
 						// Supplements depend on how many children were already added, so list
 						// order matters. In the for-all mode, the third child also adds the
 						// further supplement retroactively to the first two.
-						if (childrenDeduction.DeductionChildList.Count >= 1 && DeductionData.Children.AdditionalChildSupplement > decimal.Zero)
+						if (childrenDeduction.DeductionChildList.Count >= 1 && DeductionData.Children.Kind2Deduction > decimal.Zero)
 						{
-							deductionChild.SocialDeduction += DeductionData.Children.AdditionalChildSupplement * part;
+							deductionChild.SocialDeduction += DeductionData.Children.Kind2Deduction * part;
 						}
-						if (childrenDeduction.DeductionChildList.Count >= 2 && DeductionData.Children.FurtherChildSupplement > decimal.Zero)
+						if (childrenDeduction.DeductionChildList.Count >= 2 && DeductionData.Children.Kind3Deduction > decimal.Zero)
 						{
-							deductionChild.SocialDeduction += DeductionData.Children.FurtherChildSupplement * part;
-							if (DeductionData.Children.FurtherChildSupplementForAll)
+							deductionChild.SocialDeduction += DeductionData.Children.Kind3Deduction * part;
+							if (DeductionData.Children.Kind3ForAll)
 							{
-								childrenDeduction.DeductionChildList[0].SocialDeduction += DeductionData.Children.FurtherChildSupplement * childrenDeduction.DeductionChildList[0].DeductionPart;
-								childrenDeduction.DeductionChildList[1].SocialDeduction += DeductionData.Children.FurtherChildSupplement * childrenDeduction.DeductionChildList[1].DeductionPart;
+								childrenDeduction.DeductionChildList[0].SocialDeduction += DeductionData.Children.Kind3Deduction * childrenDeduction.DeductionChildList[0].DeductionPart;
+								childrenDeduction.DeductionChildList[1].SocialDeduction += DeductionData.Children.Kind3Deduction * childrenDeduction.DeductionChildList[1].DeductionPart;
 							}
 						}
 					}
 					// A zero income limit means the care deduction ignores income.
-					if (years < DeductionData.Children.CareAgeLimit && (income < DeductionData.Children.CareIncomeLimit || DeductionData.Children.CareIncomeLimit == decimal.Zero))
+					if (years < DeductionData.Children.ChildcareMaxAge && (income < DeductionData.Children.IncomeLimit || DeductionData.Children.IncomeLimit == decimal.Zero))
 					{
-						deductionChild.CareDeduction = DeductionData.Children.CareDeduction * part;
+						deductionChild.CareDeduction = DeductionData.Children.Childcare * part;
 					}
 					childrenDeduction.DeductionChildList.Add(deductionChild);
 				}
@@ -943,7 +943,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		{
 			return decimal.Zero;
 		}
-		bool isPartnershipType = partnership == EnmPartnership.Comanditate || partnership == EnmPartnership.Simple;
+		bool isPartnershipType = partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership;
 		decimal threshold;
 		switch (TaxYear)
 		{
