@@ -161,7 +161,7 @@ namespace Dalronia.Publishing
 		/// Reads ahead up to position+3 without a bounds check, so the ParseContext indexer must
 		/// tolerate reads past the end. Returns None without moving position when nothing matches.
 		/// </summary>
-		protected override AttributeKind ReadUnit(ParseContext text, ref int position)
+		protected override AttributeKind ParseNumberUnit(ParseContext text, ref int position)
 		{
 			switch(text[position])
 			{

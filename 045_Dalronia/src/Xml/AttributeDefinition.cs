@@ -78,7 +78,7 @@ namespace Dalronia.Xml
 
         protected void ReportUnknownValue(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext context)
         {
-            context.Log.n14CF(node.UnknownAttribute, "Unknown attribute value", node, lineInfo, buffer, this);
+            context.Log.WarningInXml(node.UnknownAttribute, "Unknown attribute value", node, lineInfo, buffer, this);
         }
 
         /// <summary>

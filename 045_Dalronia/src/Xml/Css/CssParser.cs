@@ -267,7 +267,7 @@ namespace Dalronia.Xml.Css
             this.importUri = (NumberReader) string.Empty;
         }
 
-        internal StyleSheet ParseInlineStyle(StyleAttribute attribute, ParseContext tree)
+        internal StyleSheet ParseInlineStyle(PositionedAttribute attribute, ParseContext tree)
         {
             if (attribute == null)
                 return null;
@@ -481,7 +481,7 @@ namespace Dalronia.Xml.Css
                             this.offset = brace;
                     }
                 } else {
-                    this.propertyTag = this.nameTable.LookupTag(this.buffer.Substring(this.offset, length));
+                    this.propertyTag = this.nameTable.LookupTag(this.buffer.ToString(this.offset, length));
                     this.offset += length;
                     if (!this.buffer.SkipWhitespace(ref this.offset))
                         return false;
@@ -656,7 +656,7 @@ namespace Dalronia.Xml.Css
             if (this.buffer[index] == '\n' && this.buffer.SkipWhitespace(ref index) && this.buffer[index] == ';')
                 ++index;
             if (builder != null) {
-                this.propertyValue = new ParseBuffer.BuilderSegment(builder, 0, builder.Length);
+                this.propertyValue = new NumberReader.BuilderSlice(builder, 0, builder.Length);
                 return true;
             }
             if (end == -2)
@@ -710,12 +710,12 @@ namespace Dalronia.Xml.Css
                 while (this.buffer[this.offset] != '}' && this.offset < this.buffer.Length) {
                     if (this.buffer[this.offset] == '@') {
                         ColorIndex box;
-                        ChainedDictionary<AttributeDefinition, CssAttribute> boxProperties;
+                        ChainedDictionary<AttributeDefinition, IAttributeValue> boxProperties;
                         if (!this.ParseMarginBox(out box, out boxProperties)) {
                             this.SkipBlock(ref this.offset);
                             return;
                         }
-                        page.MarginBoxes[box] = boxProperties;
+                        page.RulesBySelector[box] = boxProperties;
                     } else {
                         if (!char.IsLetter(this.buffer[this.offset]) && this.buffer[this.offset] != '_') {
                             this.SkipBlock(ref this.offset);
@@ -728,7 +728,7 @@ namespace Dalronia.Xml.Css
                             if (this.properties.TryGetValue(this.propertyTag.Code, out next))
                                 next.Parse(this.propertyValue, this.element, null, this.element.Info);
                         }
-                        page.AddProperties(this.element.Attributes);
+                        page.AddValues(this.element.Attributes);
                     }
                     if (!this.buffer.SkipWhitespace(ref this.offset))
                         break;
@@ -739,7 +739,7 @@ namespace Dalronia.Xml.Css
             }
         }
 
-        private bool ParseMarginBox(out ColorIndex box, out ChainedDictionary<AttributeDefinition, CssAttribute> boxProperties)
+        private bool ParseMarginBox(out ColorIndex box, out ChainedDictionary<AttributeDefinition, IAttributeValue> boxProperties)
         {
             box = (ColorIndex) (-1);
             boxProperties = null;
@@ -774,8 +774,8 @@ namespace Dalronia.Xml.Css
                 if (this.properties.TryGetValue(this.propertyTag.Code, out next))
                     next.Parse(this.propertyValue, this.element, null, this.element.Info);
             }
-            boxProperties = new ChainedDictionary<AttributeDefinition, CssAttribute>(this.element.Attributes.Count);
-            foreach (var keyValuePair in (IEnumerable<KeyValuePair<AttributeDefinition, CssAttribute>>) this.element.Attributes)
+            boxProperties = new ChainedDictionary<AttributeDefinition, IAttributeValue>(this.element.Attributes.Count);
+            foreach (var keyValuePair in (IEnumerable<KeyValuePair<AttributeDefinition, IAttributeValue>>) this.element.Attributes)
                 boxProperties.Add(keyValuePair.Key, keyValuePair.Value);
             return true;
         }
@@ -864,7 +864,7 @@ namespace Dalronia.Xml.Css
             PrintFlags flags = 0;
             int length;
             while ((length = value.CountIdentifierChars(index)) > 0) {
-                switch (this.mediaNames.LookupTag(value.Substring(index, length)).Code) {
+                switch (this.mediaNames.LookupTag(value.ToString(index, length)).Code) {
                     case 1:
                         flags |= PrintFlags.Aural;
                         break;
@@ -925,7 +925,7 @@ namespace Dalronia.Xml.Css
                 PrintFlags flags = 0;
                 int length;
                 while ((length = value.CountIdentifierChars(index)) > 0) {
-                    switch (this.mediaNames.LookupTag(value.Substring(index, length)).Code) {
+                    switch (this.mediaNames.LookupTag(value.ToString(index, length)).Code) {
                         case 1:
                             flags |= PrintFlags.Aural;
                             break;
@@ -1274,7 +1274,7 @@ namespace Dalronia.Xml.Css
             }
             if (length == 0)
                 return null;
-            var attributeName = this.nameTable.LookupTag(this.buffer.Substring(index, length));
+            var attributeName = this.nameTable.LookupTag(this.buffer.ToString(index, length));
             index = index + length;
             switch (this.buffer[index]) {
                 case '$':

@@ -108,6 +108,15 @@ namespace Dalronia.Xml.Css
 			this.targets = (targets == 0) ? MatchFlags.None : targets;
 		}
 
+		/// <summary>
+		/// The media the selector applies to (the origin it was created with).
+		/// </summary>
+		public PrintFlags Media
+		{
+			get { return origin; }
+			set { origin = value; }
+		}
+
 		public override string ToString()
 		{
 			System.Text.StringBuilder builder = new System.Text.StringBuilder();
@@ -146,7 +155,7 @@ namespace Dalronia.Xml.Css
                             weight.Types++;
 							break;
 
-					case TokenKind.Not:
+					case TokenKind.Negation:
 						switch(((NotSelector) item).InnerKind)
 						{
 						case TokenKind.Id:
@@ -1200,7 +1209,7 @@ namespace Dalronia.Xml.Css
 			{
 				case TokenKind.Combinator:
 				case TokenKind.PseudoElement:
-				case TokenKind.Not:
+				case TokenKind.Negation:
 					throw new System.ArgumentException("selector has invalid ItemType");
 
 				default:
@@ -1216,7 +1225,7 @@ namespace Dalronia.Xml.Css
 
 		public TokenKind Kind
 		{
-			get { return TokenKind.Not; }
+			get { return TokenKind.Negation; }
 		}
 
 		public TokenKind InnerKind
@@ -1503,7 +1512,7 @@ namespace Dalronia.Xml.Css
 		/// <summary>
 		/// Reports true whenever a first-line map exists, including one that is empty.
 		/// </summary>
-		public bool HasOtherAttributes(StyleSet styles)
+		public bool HasOtherAttributes(StyleSheet styles)
 		{
 			if (firstLineAttributes == null)
 				return false;

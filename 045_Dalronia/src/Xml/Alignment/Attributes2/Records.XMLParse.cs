@@ -160,7 +160,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		}
 
 		//raw attribute parsing function
-		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(NumberReader buffer, ref Int32 position)
+		protected override Dalronia.Xml.Attributes.AttributeKind ParseNumberUnit(NumberReader buffer, ref Int32 position)
 		{
 			// Both '%' and '*' give Percent2, and any other suffix gives Pixel. The rest of the
 			// buffer is consumed either way, so trailing text after the unit is ignored.
@@ -459,7 +459,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		}
 
 		//raw attribute parsing function
-		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(NumberReader buffer, ref Int32 position)
+		protected override Dalronia.Xml.Attributes.AttributeKind ParseNumberUnit(NumberReader buffer, ref Int32 position)
 		{
 			// Unlike LengthFlagAttribute, '*' is not a percent here: anything other than '%' reads
 			// as Pixel, and trailing text is consumed.
@@ -502,7 +502,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		}
 
 		//raw attribute parsing function
-		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(NumberReader buffer, ref Int32 position)
+		protected override Dalronia.Xml.Attributes.AttributeKind ParseNumberUnit(NumberReader buffer, ref Int32 position)
 		{
 			if (buffer[position] == '%')
 			{
@@ -529,7 +529,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
 		}
 
 		//raw attribute parsing function
-		protected override Dalronia.Xml.Attributes.AttributeKind ReadUnit(NumberReader buffer, ref Int32 position)
+		protected override Dalronia.Xml.Attributes.AttributeKind ParseNumberUnit(NumberReader buffer, ref Int32 position)
 		{
 			// Any suffix at all is taken as pixels and the rest of the buffer is consumed, so "%"
 			// is never a percentage here.

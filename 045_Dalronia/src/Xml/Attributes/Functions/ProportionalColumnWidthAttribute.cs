@@ -10,9 +10,9 @@ namespace Dalronia.Xml.Attributes.Functions
     internal class ProportionalColumnWidthAttribute : LengthAttribute
     {
         public static TagTable Functions;
-        private readonly SequenceAttribute arguments;
+        private readonly MultipleAttribute arguments;
         private readonly Tag name;
-        public ProportionalColumnWidthAttribute(SequenceAttribute arguments, Tag name)
+        public ProportionalColumnWidthAttribute(MultipleAttribute arguments, Tag name)
         {
             this.arguments = arguments;
             this.name = name;

@@ -39,7 +39,7 @@ namespace Dalronia.Xml.Css.Attributes
 				// keeps it and the later one gets no id attribute.
 				if (treeBuilder.NodesByName.ContainsKey(id))
 				{
-					treeBuilder.Log.Write(
+					treeBuilder.Log.WarningInXml(
 						correspondingElement.UnknownAttribute,
 						"Element with given id already exists.",
 						correspondingElement,

@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Css.Attributes2
         /// first within each letter. Any other text gives None, so the caller treats it as having
         /// no angle unit.
         /// </summary>
-        protected override AttributeKind ReadUnit(NumberReader text, ref int pos)
+        protected override AttributeKind ParseNumberUnit(NumberReader text, ref int pos)
         {
             switch (text[pos])
             {
@@ -60,7 +60,7 @@ namespace Dalronia.Xml.Css.Attributes2
                     if (text[pos + 1] == 'd')
                     {
                         pos += 2;
-                        return AttributeKind.Fd;
+                        return AttributeKind.F;
                     }
 
                     break;

@@ -57,7 +57,7 @@ namespace Dalronia.Xml.Css.Attributes2
         
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
-            SequenceAttribute items = new SequenceAttribute();
+            MultipleAttribute items = new MultipleAttribute();
             System.String position = System.String.Format("#{0}#{1}", node.Info.LineNumber, node.Info.LinePosition);
             int pos = 0;
             while (pos < text.Length)

@@ -21,8 +21,8 @@ namespace Dalronia.Xml.Css.Attributes2
         /// Each code is paired with its keyword in order; "inherit" is code 0 in every property
         /// here.
         /// </summary>
-        readonly StringSegmentTable<CssValue> value = AttributeDefinition.CreateValueTable(0, "inherit", 1, "visible", 2, "hidden", 3, "collapse");
-        CssValue defaultValue;
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> value = AttributeDefinition.CreateValueTable(0, "inherit", 1, "visible", 2, "hidden", 3, "collapse");
+        Dalronia.Xml.Attributes.IAttributeValue defaultValue;
 
         public VisibilityProperty(Tag propertyStyleTag, Tag parentStyleTag) : base(propertyStyleTag, parentStyleTag)
         {
@@ -39,7 +39,7 @@ namespace Dalronia.Xml.Css.Attributes2
             get { return true; }
         }
 
-        protected override CssValue DefaultValue
+        protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue
         {
             get
             {
@@ -68,11 +68,11 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int PreWrap = 4;
         public const int PreLine = 5;
 
-        readonly CssValue normalValue;
+        readonly Dalronia.Xml.Attributes.IAttributeValue normalValue;
         /// <summary>
         /// Codes 1 to 5 follow the order of the public constants above.
         /// </summary>
-        readonly StringSegmentTable<CssValue> value = AttributeDefinition.CreateValueTable(new object[] { 0, "inherit", 1, "normal", 2, "pre", 3, "nowrap", 4, "pre-wrap", 5, "pre-line" });
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> value = AttributeDefinition.CreateValueTable(new object[] { 0, "inherit", 1, "normal", 2, "pre", 3, "nowrap", 4, "pre-wrap", 5, "pre-line" });
 
         public WhiteSpaceProperty(Tag propertyStyleTag, Tag parentStyleTag) : base(propertyStyleTag, parentStyleTag)
         {
@@ -95,10 +95,10 @@ namespace Dalronia.Xml.Css.Attributes2
         public override void OnAttach(IXmlNode styleSheet)
         {
             // Bit 4 is ORed in, so flags already set on the node are kept.
-            styleSheet.NoWrapLines |= 4;
+            styleSheet.Depth |= 4;
         }
 
-        protected override CssValue DefaultValue
+        protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue
         {
             get
             {
@@ -115,8 +115,8 @@ namespace Dalronia.Xml.Css.Attributes2
         public const int Inherit = 0;
         public const int Auto = 1;
 
-        readonly CssValue defaultValue;
-        readonly StringSegmentTable<CssValue> value = AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
+        readonly Dalronia.Xml.Attributes.IAttributeValue defaultValue;
+        readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> value = AttributeDefinition.CreateValueTable(0, "inherit", 1, "auto");
 
         public AutoValueProperty(Tag propertyStyleTag, Tag parentStyleTag)
             : base(propertyStyleTag, parentStyleTag)
@@ -124,7 +124,7 @@ namespace Dalronia.Xml.Css.Attributes2
             defaultValue = value["auto"];
         }
 
-        protected override CssValue DefaultValue
+        protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue
         {
             get { return defaultValue; }
         }

@@ -112,7 +112,7 @@ namespace Dalronia.Xml.Css.Attributes2
             {
                 // The raw text covers everything up to pos, which may include a trailing separator
                 // already skipped.
-                value = new SequenceAttribute(items, text.Substring(start, pos - start));
+                value = new MultipleAttribute(items, text.Substring(start, pos - start));
                 return true;
             }
 

@@ -41,7 +41,7 @@ namespace Dalronia.Xml.Svg.Attributes {
         /// Unit suffixes are matched by hand from the current character. "pt" maps to Percent,
         /// which is a separate kind from "%".
         /// </summary>
-        protected override AttributeKind ReadUnit(NumberReader buffer, ref int position) {
+        protected override AttributeKind ParseNumberUnit(NumberReader buffer, ref int position) {
             char first = buffer[position];
             switch (first) {
             case 'p':
