@@ -16,10 +16,10 @@ namespace LorroTia.SelneRel.Reporting.Engine
 	}
 
 	/// <summary>
-	/// Holds the report engine that the program registers at start.
+	/// Holds the report engine: the PDF engine unless the program registers another.
 	/// </summary>
 	public static class ReportEngineFactory
 	{
-		public static IReportEngine Instance { get; set; }
+		public static IReportEngine Instance { get; set; } = new PdfReportEngine();
 	}
 }
