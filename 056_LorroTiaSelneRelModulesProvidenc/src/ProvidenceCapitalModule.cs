@@ -25,8 +25,6 @@ using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.View;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.Helper;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.View;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel;
-using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel.AfterRankingActionMenu;
-using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel.AfterRankingActionMenu.Export;
 using LorroTia.SelneRel.Modules.TaxCalculators.Knowledge;
 using LorroTia.SelneRel.Modules.TaxCalculators.ViewModel;
 using LorroTia.SelneRel.ModuleHandler;
@@ -43,7 +41,6 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Progression;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProvidenceCapital.Ranking;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Ranking;
 using LorroTia.SelneRel.TaxCalculation.Logic.ProvidenceCapital;
-using LorroTia.SelneRel.TaxCalculation.Logic.ProvidenceCapital.ProvidenceCapitalReportProcessing;
 using SelneRel.Modules.Utilities.Calculation;
 
 namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View
@@ -446,12 +443,12 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View
                 if (this.moduleMenuViewModel.ActivationMode == ActivationMode.RankingList)
                 {
                     var rankingView = this.GetRankingView();
-                    viewModel.StartCommonEditMode(rankingView, Properties.Resources.EditModeTitleRanking, LayoutMode.AdditionalData);
+                    viewModel.StartCommonEditMode(rankingView, Properties.Resources.EditModeTitleRanking, LayoutMode.AdditionalData, false);
                 }
                 else if (this.moduleMenuViewModel.ActivationMode == ActivationMode.Progression)
                 {
                     ProgressionView progressionView = this.GetProgressionView();
-                    viewModel.StartCommonEditMode(progressionView, Properties.Resources.EditModeTitleProgression, LayoutMode.AdditionalData);
+                    viewModel.StartCommonEditMode(progressionView, Properties.Resources.EditModeTitleProgression, LayoutMode.AdditionalData, false);
                 }
             }
 
@@ -550,8 +547,8 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View
             var taxpayerDomicile = this.GetCurrentVariant().TaxPayerLeading.Domiciles.First();
 
             progressionParameter.TaxType = taxpayerDomicile.TaxAtSource
-                ? ProgressionTaxType.TaxAtSource
-                : ProgressionTaxType.MunicipalityTax;
+                ? ProgressionTaxType.ProvidenceCapitalAtSource
+                : ProgressionTaxType.ProvidenceCapital;
 
             var progressionViewModel = new ProgressionViewModel(
                 new ProgressionLogic(progressionParameter),

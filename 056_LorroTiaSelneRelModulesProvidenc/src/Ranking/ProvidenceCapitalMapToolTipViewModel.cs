@@ -15,6 +15,8 @@ using OxyPlot;
 
 namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.Ranking
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvidenceCapital.View.Properties.Resources;
+
     /// <summary>
     /// Contains the information for the data which has to be shown in the providence capital tooltip.
     /// Also contains the <see cref="PlotModel"/> with the historical multiplier factors.

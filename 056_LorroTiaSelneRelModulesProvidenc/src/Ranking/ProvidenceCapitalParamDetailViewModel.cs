@@ -7,7 +7,6 @@ using System.Windows;
 using DevExpress.Mvvm;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.BusinessObjects.Extensions;
 using LorroTia.SelneRel.BusinessObjects.Localization;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.Messages;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel;
@@ -186,7 +185,7 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.Ranking
         /// <value>
         /// <c>true</c> if no second declarant exists for the selected domicile; otherwise, <c>false</c>.
         /// </value>
-        public bool HasNoSecond => this.SelectedPartnershipType == PartnershipType.I;
+        public bool HasNoSecond => this.SelectedPartnershipType == PartnershipType.Single;
 
         /// <summary>
         /// Represents the condition whether the selected domicile is tax at the source.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DevExpress.Mvvm;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.BusinessObjects.Extensions;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.Messages;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ToggleTree;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel;

@@ -18,6 +18,8 @@ using System.Text;
 
 namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.Ranking
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvidenceCapital.View.Properties.Resources;
+
     /// <summary>
     /// View model for the ranking grid of lump-sum capital payouts: it builds the rows, the tax
     /// columns and the text header for the Excel export.

@@ -16,7 +16,6 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
     using LorroTia.EvriVia.UtilitiesStandard.Extensions;
     using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
     using global::SelneRel.Modules.Utilities.Calculation;
-    using LorroTia.EvriVia.WpfControls.Utils;
     using LorroTia.EvriVia.Statistics.Client.WPF;
     using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.ViewModel;
     using LorroTia.SelneRel.Modules.TaxCalculators.ViewModel;
@@ -28,7 +27,6 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
     using LorroTia.EvriVia.UtilitiesStandard;
     using LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.Logic;
     using LorroTia.SelneRel.Modules.ToolTips;
-    using global::SelneRel.Resources;
     using global::SelneRel.Modules.Utilities;
 
     internal class DomicileViewModel : ViewModelBase, IDisposable
@@ -312,7 +310,7 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
         #region ChildrenResponsibility / ChildrenResponsibilityOverridden / IsChildrenResponsibilityOverridden
 
         public ChildrenResponsibilityType ChildrenResponsibility =>
-            this.Result?.ChildrenResponsibility ?? ChildrenResponsibilityType.Both;
+            this.Result?.ChildrenResponsibility ?? ChildrenResponsibilityType.Full;
 
         public ChildrenResponsibilityType? ChildrenResponsibilityOverridden
         {

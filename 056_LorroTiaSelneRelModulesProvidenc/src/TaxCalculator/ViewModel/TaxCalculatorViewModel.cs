@@ -20,6 +20,8 @@ using LorroTia.SelneRel.TaxCalculation.Calculations.ProvidenceCapital;
 
 namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvidenceCapital.View.Properties.Resources;
+
 	internal class TaxCalculatorViewModel : ViewModelBase
 	{
 		#region Data & Dependency Properties

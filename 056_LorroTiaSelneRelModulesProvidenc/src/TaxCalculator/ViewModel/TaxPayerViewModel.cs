@@ -85,7 +85,7 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
                 }
                 // Without a result the effective denomination falls back to Roman, and gender
                 // below to Male.
-                return DenominationType.Roman;
+                return DenominationType.RomanCatholic;
             }
         }
 
@@ -120,7 +120,7 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
                 {
                     return Result.DenominationSecond;
                 }
-                return DenominationType.Roman;
+                return DenominationType.RomanCatholic;
             }
         }
 

@@ -24,9 +24,12 @@ using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.ProvidenceCapital;
 using SelneRel.Modules.Utilities.Calculation;
+using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
 namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvidenceCapital.View.Properties.Resources;
+
     /// <summary>
     /// View model for one variant: owns its calculation logic and keeps the list of taxpayer view
     /// models in step with the partnership, holding the leading taxpayer and, for couples, a second
@@ -207,17 +210,17 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
 
             // Only couple partnerships keep a second taxpayer; it starts as a clone of the leading
             // one and receives the split values of the second person.
-            if ( partnership == PartnershipType.CoupleJointly || partnership == PartnershipType.CoupleHousehold )
+            if ( partnership == PartnershipType.Concubinage || partnership == PartnershipType.Separated )
             {
                 if ( Variant.TaxPayerSecond == null )
                 {
                     Variant.TaxPayerSecond                = Repository.Instance.ProvidenceCapitalVariants.CloneProvidencecapitalTaxPayer( Variant.TaxPayerLeading );
-                    Variant.TaxPayerSecond.AssignedPersons = AssignedPersonsType.SecondPerson;
+                    Variant.TaxPayerSecond.AssignedPersons = AssignedPersonsType.Second;
                     SplitValueToSecondTaxPayer();
                 }
             }
-            else if ( Variant.TaxPayerSecond != null && partnership != PartnershipType.CoupleJointly &&
-                      partnership != PartnershipType.CoupleHousehold )
+            else if ( Variant.TaxPayerSecond != null && partnership != PartnershipType.Concubinage &&
+                      partnership != PartnershipType.Separated )
             {
                 MergeSecondTaxPayerToLeading();
             }
@@ -455,7 +458,7 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
 
                 // Cleared so the clone does not carry the leading taxpayer's description.
                 Variant.TaxPayerSecond.Description     = null;
-                Variant.TaxPayerSecond.AssignedPersons = AssignedPersonsType.SecondPerson;
+                Variant.TaxPayerSecond.AssignedPersons = AssignedPersonsType.Second;
                 SplitValueToSecondTaxPayer();
             }
             else if ( !secondTaxPayerActive && Variant.TaxPayerSecond != null )
