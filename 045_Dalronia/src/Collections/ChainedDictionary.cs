@@ -124,7 +124,7 @@ namespace Dalronia.Collections
             // Array.Resize keeps existing entries at the same indices; only the tail past
             // UsedCount is reset to empty markers.
             Array.Resize<ChainedDictionary<TKey, TValue>.Entry>(ref this.Entries, newCapacity);
-            CommonUtilities.FillRange<ChainedDictionary<TKey, TValue>.Entry>(this.Entries, this.UsedCount, newCapacity, new ChainedDictionary<TKey, TValue>.Entry(-1, -1));
+            CommonUtilities.Fill<ChainedDictionary<TKey, TValue>.Entry>(this.Entries, this.UsedCount, newCapacity, new ChainedDictionary<TKey, TValue>.Entry(-1, -1));
             this.Rehash();
         }
         /// <summary>

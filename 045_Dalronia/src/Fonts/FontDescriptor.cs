@@ -181,7 +181,7 @@ namespace Dalronia.Fonts {
 		public override int GetHashCode() {
 			// Overflow is fine, just wrap
 			unchecked {
-				int result = ByteConverter.GetHashCode(families);
+				int result = CommonUtilities.GetHashCode(families);
 				result = (result * 397) ^ weight;
 				result = (result * 397) ^ (int)style;
 				result = (result * 397) ^ stretch.GetHashCode();

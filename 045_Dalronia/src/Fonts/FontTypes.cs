@@ -233,6 +233,7 @@ namespace Dalronia.Fonts
         Quad = 4,
         Arc = 5,
         Close = 6,
+        Flex = 7,
     }
 
     internal enum CharsetKind : int
@@ -265,6 +266,8 @@ namespace Dalronia.Fonts
         Flag10 = 10,
         Flag12 = 12,
         Flag20 = 20,
+        Ascii = 21,
+        All = 22,
     }
 
     internal interface ICloneableFontItem
@@ -276,14 +279,14 @@ namespace Dalronia.Fonts
 
     internal enum StreamKind : int
     {
-        Kind0 = 0,
-        Kind1 = 1,
-        Kind2 = 2,
-        Kind3 = 3,
-        Kind4 = 4,
-        Kind5 = 5,
-        Kind6 = 6,
-        Kind7 = 7,
+        ByteEncoding = 0,
+        EmptyA = 1,
+        HighbyteMapping = 2,
+        EmptyB = 3,
+        Format4 = 4,
+        EmptyC = 5,
+        Format6 = 6,
+        EmptyD = 7,
     }
 
     /// <summary>
@@ -302,6 +305,8 @@ namespace Dalronia.Fonts
         Stream = 8,
         Comment = 9,
         Reference = 10,
+        Mark = 11,
+        EndOfFile = 12,
     }
 
     internal interface INumericObject : ICloneableFontItem

@@ -494,7 +494,7 @@ namespace Dalronia.Fonts
 							writer.SetPosition(segment[1].X, segment[1].Y);
 						writer.BeginPath();
 						break;
-					case PathCommandKind.Bezier:
+					case PathCommandKind.Curve:
 						currentPoint = MoveIfNeeded(writer, currentPoint, segment[0]);
 						writer.SetEndPoint(segment[1].X, segment[1].Y, segment[2].X, segment[2].Y, segment[3].X, segment[3].Y);
 						currentPoint = segment[3];
@@ -504,7 +504,7 @@ namespace Dalronia.Fonts
 						writer.SetPosition(segment[1].X, segment[1].Y);
 						currentPoint = segment[1];
 						break;
-					case PathCommandKind.Quadratic:
+					case PathCommandKind.Quad:
 						currentPoint = MoveIfNeeded(writer, currentPoint, segment[0]);
 						
 						if (keepCubic)

@@ -25,7 +25,7 @@ namespace Dalronia.Fonts
 		public PathCommand()
 		{
 			this.points = new Point[0];
-			this.type = PathCommandKind.ClosePath;
+			this.type = PathCommandKind.Close;
 		}
 
 		public PathCommand(Point p1, Point p2)

@@ -213,7 +213,7 @@ namespace Dalronia.Fonts {
                         break;
 
                     case PathCommandKind.Line:
-                    case PathCommandKind.ClosePath:
+                    case PathCommandKind.Close:
                         // A line or close path with no points has nothing to test, so it is
                         // skipped.
                         if (segment.Count > 0 &&
@@ -222,8 +222,8 @@ namespace Dalronia.Fonts {
 
                         break;
 
-                    case PathCommandKind.CubicCurve:
-                    case PathCommandKind.QuadCurve:
+                    case PathCommandKind.Curve:
+                    case PathCommandKind.Quad:
                         List<Point> curve = new List<Point>();
                         // Both cubic and quad curves are read as four points, 0 to 3, which form
                         // the Bezier passed to the nearest-point search.
@@ -406,7 +406,7 @@ namespace Dalronia.Fonts {
                     break;
 
                 case PathCommandKind.Line:
-                case PathCommandKind.ClosePath:
+                case PathCommandKind.Close:
                     // Close paths may hold no points, and nothing is drawn for them.
                     if (segment.Count == 0)
                         break;
@@ -414,7 +414,7 @@ namespace Dalronia.Fonts {
                     graphics.DrawLine(pen, segment[0], segment[1]);
                     break;
 
-                case PathCommandKind.QuadCurve:
+                case PathCommandKind.Quad:
                     if (drawControls) {
                         // Quad curves take their control-line points from indices 4 to 6, while
                         // the curve itself is drawn from points 0 to 3.
@@ -425,7 +425,7 @@ namespace Dalronia.Fonts {
                         segment[2], segment[3]);
                     break;
 
-                case PathCommandKind.CubicCurve:
+                case PathCommandKind.Curve:
                     List<Point> curve = new List<Point>();
                     for (int i = 0; i < 4; i++)
                         curve.Add(segment[i]);

@@ -512,7 +512,7 @@ namespace Dalronia.IO
 
 		public override int GetHashCode()
 		{
-			return HashHelper.GetHashCode(_id);
+			return CommonUtilities.GetHashCode(_id);
 		}
 	}
 }

@@ -57,14 +57,14 @@ namespace Dalronia.Drawing.Colors
 			{
 				return true;
 			}
-			return ArrayHelper.Equals<double>(whitePoint, gray.whitePoint) && ArrayHelper.Equals<double>(blackPoint, gray.blackPoint) && ArrayHelper.Equals<double>(gamma, gray.gamma);
+			return CommonUtilities.Equals<double>(whitePoint, gray.whitePoint) && CommonUtilities.Equals<double>(blackPoint, gray.blackPoint) && CommonUtilities.Equals<double>(gamma, gray.gamma);
 		}
 		/// <summary>
 		/// XOR of the same parts that Equals compares.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return ArrayHelper.GetHashCode<double>(whitePoint) ^ ArrayHelper.GetHashCode<double>(blackPoint) ^ ArrayHelper.GetHashCode(gamma);
+			return CommonUtilities.GetHashCode<double>(whitePoint) ^ CommonUtilities.GetHashCode<double>(blackPoint) ^ CommonUtilities.GetHashCode(gamma);
 		}
 		public double[] WhitePoint
 		{

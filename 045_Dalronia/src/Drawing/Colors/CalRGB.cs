@@ -63,7 +63,7 @@ namespace Dalronia.Drawing.Colors
 			{
 				return true;
 			}
-			return ArrayHelper.Equals<double>(whitePoint, rgb.whitePoint) && ArrayHelper.Equals<double>(blackPoint, rgb.blackPoint) && ArrayHelper.Equals<double>(gamma, rgb.gamma) && ArrayHelper.Equals<double>(matrix, rgb.matrix);
+			return CommonUtilities.Equals<double>(whitePoint, rgb.whitePoint) && CommonUtilities.Equals<double>(blackPoint, rgb.blackPoint) && CommonUtilities.Equals<double>(gamma, rgb.gamma) && CommonUtilities.Equals<double>(matrix, rgb.matrix);
 		}
 		/// <summary>
 		/// XOR of the four arrays that Equals compares, so equal instances hash alike only when
@@ -71,7 +71,7 @@ namespace Dalronia.Drawing.Colors
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return ArrayHelper.GetHashCode<double>(whitePoint) ^ ArrayHelper.GetHashCode<double>(blackPoint) ^ ArrayHelper.GetHashCode<double>(gamma) ^ ArrayHelper.GetHashCode<double>(matrix);
+			return CommonUtilities.GetHashCode<double>(whitePoint) ^ CommonUtilities.GetHashCode<double>(blackPoint) ^ CommonUtilities.GetHashCode<double>(gamma) ^ CommonUtilities.GetHashCode<double>(matrix);
 		}
 		public double[] WhitePoint
 		{

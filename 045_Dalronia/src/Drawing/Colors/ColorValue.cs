@@ -151,7 +151,7 @@ namespace Dalronia.Drawing.Colors {
                 return true;
             }
 
-            return alpha == color.alpha && colorSpace.Equals(color.colorSpace) && ArrayHelper.Equals(components, color.components);
+            return alpha == color.alpha && colorSpace.Equals(color.colorSpace) && CommonUtilities.Equals(components, color.components);
         }
         public override bool Equals(object obj) {
             return Equals(obj as ColorValue);

@@ -81,13 +81,13 @@ namespace Dalronia.Drawing.Colors
 				return true;
 			}
 			// Equal only when both the base space and every palette value match.
-			return ArrayHelper.Equals<ColorModel>(baseSpace, instance.baseSpace) &&
-				ArrayHelper.Equals<double>(palette, instance.palette);
+			return CommonUtilities.Equals<ColorModel>(baseSpace, instance.baseSpace) &&
+				CommonUtilities.Equals<double>(palette, instance.palette);
 		}
 
 		public override int GetHashCode()
 		{
-			return baseSpace.GetHashCode() ^ ArrayHelper.GetHashCode<double>(palette);
+			return baseSpace.GetHashCode() ^ CommonUtilities.GetHashCode<double>(palette);
 		}
 	}
 }

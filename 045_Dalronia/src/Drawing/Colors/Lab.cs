@@ -57,16 +57,16 @@ namespace Dalronia.Drawing.Colors
 				return true;
 			}
 			// All three arrays take part in equality, matching the hash below.
-			return ArrayHelper.Equals<double>(range, instance.range) &&
-				ArrayHelper.Equals<double>(whitePoint, instance.whitePoint) &&
-				ArrayHelper.Equals<double>(blackPoint, instance.blackPoint);
+			return CommonUtilities.Equals<double>(range, instance.range) &&
+				CommonUtilities.Equals<double>(whitePoint, instance.whitePoint) &&
+				CommonUtilities.Equals<double>(blackPoint, instance.blackPoint);
 		}
 
 		public override int GetHashCode()
 		{
-			return ArrayHelper.GetHashCode<double>(whitePoint) ^
-				ArrayHelper.GetHashCode<double>(blackPoint) ^
-				ArrayHelper.GetHashCode<double>(range);
+			return CommonUtilities.GetHashCode<double>(whitePoint) ^
+				CommonUtilities.GetHashCode<double>(blackPoint) ^
+				CommonUtilities.GetHashCode<double>(range);
 		}
 
 		public double[] WhitePoint

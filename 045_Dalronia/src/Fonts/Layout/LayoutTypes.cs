@@ -12,5 +12,7 @@ namespace Dalronia.Fonts.Layout
     {
         OnDemand = 0,
         Full = 1,
+        Default = 2,
+        Strict = 3,
     }
 }

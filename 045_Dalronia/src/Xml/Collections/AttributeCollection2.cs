@@ -178,10 +178,10 @@ namespace Dalronia.Xml.Collections
 				int i = Buckets[hash % Buckets.Length];
 				while (i >= 0)
 					{
-					if (hash == Entries[i].hashCode && object.Equals(key, Entries[i].Key.GetHashCode()))
+					if (hash == Entries[i].HashCode && object.Equals(key, Entries[i].Key.GetHashCode()))
 						return i;
 
-					i = Entries[i].next;
+					i = Entries[i].Next;
 					}
 				return -1;
 				}

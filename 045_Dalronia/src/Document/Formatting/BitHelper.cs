@@ -1,0 +1,27 @@
+namespace Document.Formatting
+{
+    /// <summary>
+    /// Bit tests on the packed flag words of the binary Word records.
+    /// </summary>
+    internal static class BitHelper
+    {
+        public static bool HasBit(int value, int bit)
+        {
+            return (value & (1 << bit)) != 0;
+        }
+
+        /// <summary>
+        /// Reads the bits as a little-endian number: bit 0 is the lowest.
+        /// </summary>
+        public static int BitsToInt(System.Collections.BitArray bits)
+        {
+            int result = 0;
+            for (int i = 0; i < bits.Count && i < 32; i++)
+            {
+                if (bits[i])
+                    result |= 1 << i;
+            }
+            return result;
+        }
+    }
+}
