@@ -28,6 +28,8 @@ using LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi;
 #endregion
 namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.IxsaNia.View.Properties.Resources;
+
     public class ContractViewModel : ViewModelBasePropertyChangedGroup, IDisposable
     {
         #region Fields
@@ -488,7 +490,7 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
 
             // Find pillar 3a and 3b products
             Products3A = new ObservableCollection<ProductItemViewModel>();
-            foreach (var product in products.Where(p => p.PillarType == ThirdPillarType.Pillar3A))
+            foreach (var product in products.Where(p => p.PillarType == ThirdPillarType.ThirdPillarA))
             {
                 Products3A.Add(new ProductItemViewModel(product));
             }
@@ -505,7 +507,7 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
             }
 
             Products3B = new ObservableCollection<ProductItemViewModel>();
-            foreach (var product in products.Where(p => p.PillarType == ThirdPillarType.Pillar3B))
+            foreach (var product in products.Where(p => p.PillarType == ThirdPillarType.ThirdPillarB))
             {
                 Products3B.Add(new ProductItemViewModel(product));
             }

@@ -24,6 +24,8 @@ using LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset;
 
 namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.IxsaNia.View.Properties.Resources;
+
     public class PersonViewModel : ViewModelBasePropertyChangedGroup, IDisposable
     {
         #region private Membervariables
@@ -394,7 +396,7 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
                             // Cohabiting and registered partners only count business profit
                             // flagged as leading. Otherwise all business profit is added to the
                             // leading person.
-                            if (partnership == PartnershipType.Cohabitation || partnership == PartnershipType.RegisteredPartnership)
+                            if (partnership == PartnershipType.Concubinage || partnership == PartnershipType.Registered)
                             {
                                 value += allIncomeDomiciles.Where(dom => dom.IncomeDetails != null).Sum(dom => dom.IncomeDetails.Business.Where(bu => bu.IsLeading)
                                             .Sum(bu => bu.Profit));

@@ -13,6 +13,8 @@ using LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels.Edit;
 using LorroTia.SelneRel.DataManager;
 namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.IxsaNia.View.Properties.Resources;
+
     public class TaxCalculatorViewModel : ViewModelBase
     {
         private ICommand _cancelEditCommand;

@@ -27,6 +27,8 @@ using SelneRel.Modules.Utilities.Calculation;
 
 namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.IxsaNia.View.Properties.Resources;
+
     /// <summary>
     /// View model for one retirement-savings variant: binds the chosen income taxpayer, the persons
     /// with their contracts, and the recalculated result; must be disposed to unhook the
