@@ -26,8 +26,8 @@ internal class IncomeBenefitCalculator : BenefitCalculatorBase {
          return benefits;
       }
 
-      // The Retirement flag stays in the event type for divorce and marriage and is replaced only
-      // in the retirement case.
+      // The Retirement flag stays in the event type for disability and death and is replaced in
+      // the retirement and projection cases.
       EventType eventType = EventType.Retirement;
 
       switch (eventCategoryType) {
@@ -41,6 +41,9 @@ internal class IncomeBenefitCalculator : BenefitCalculatorBase {
             break;
          case EventCategoryType.Retirement:
             eventType = EventType.Retirement;
+            break;
+         case EventCategoryType.Projection:
+            eventType = EventType.Projection;
             break;
          default:
             // An unknown category throws before any benefit is built, even when there are no
