@@ -31,6 +31,8 @@ using DomicileLogic = SelneRel.Modules.Utilities.Calculation.DomicileLogic;
 
 namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculator.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.Properties.Resources;
+
     /// <summary>
     /// View model for one company location (domicile) of a taxpayer. It captures that location's
     /// entries, lets the user override the computed taxable values and rates, and shows the results
@@ -1371,7 +1373,7 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
 
             if (!CantonCollection.Contains(Domicile.DomicileData.Canton)) {
                 // Falls back to AppenzellerInnerhoden only when no cantons are available at all.
-                Domicile.DomicileData.Canton = CantonCollection.Count > 0 ? CantonCollection[0] : CantonType.AppenzellerInnerhoden;
+                Domicile.DomicileData.Canton = CantonCollection.Count > 0 ? CantonCollection[0] : CantonType.AI;
             }
             if (MunicipalityCollection.Contains(selectedMunicipality)) {
                 Domicile.DomicileData.Municipality = selectedMunicipality;

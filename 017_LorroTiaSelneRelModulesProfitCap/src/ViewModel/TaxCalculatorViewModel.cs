@@ -18,6 +18,8 @@ using LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculator.Lo
 
 namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculator.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.Properties.Resources;
+
     /// <summary>
     /// Class TaxCalculatorViewModel
     /// </summary>

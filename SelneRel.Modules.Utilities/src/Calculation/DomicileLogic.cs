@@ -51,5 +51,19 @@ namespace SelneRel.Modules.Utilities.Calculation
         public CantonType GetCantonFromZip(int zip, int year, string city) => CommonLogic.GetCantonFromZip((short)zip, year, city);
 
         public string GetMunicipalFromZip(int zip, int year, string city) => CommonLogic.GetMunicipalFromZip((short)zip, year, city);
+
+        public string CantonCoefficientText(CantonType canton, int year, bool forLegalBodies) => CommonLogic.GetCantonCoefficientText(canton, year, forLegalBodies);
+
+        public string MunicipalityCoefficientText(CantonType canton, int year, string municipality, bool forLegalBodies)
+            => CommonLogic.GetMunicipalityCoefficientText(canton, year, municipality, forLegalBodies);
+
+        public string ParishCoefficientTextForLegalBodies(CantonType canton, int year, string municipality)
+            => CommonLogic.GetParishCoefficientTextForLegalBodies(canton, year, municipality);
+
+        public bool IsMunicipalityRelevantForInheritanceTax(int year, CantonType canton) => CommonLogic.IsMunicipalityRelevantForInheritanceTax(canton, year);
+
+        public bool IsMunicipalityRelevantForTransferTax(int year, CantonType canton) => CommonLogic.IsMunicipalityRelevantForTransferTaxes(canton, year);
+
+        public IList<string> GetInheitanceGiftRelevantMunicipalities(CantonType canton, int year) => CommonLogic.GetInheitanceGiftRelevantMunicipalities(canton, year);
     }
 }

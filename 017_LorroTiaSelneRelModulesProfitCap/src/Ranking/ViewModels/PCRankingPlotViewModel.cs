@@ -9,6 +9,8 @@ using DefaultPlotColors = SelneRel.Modules.Utilities.Ranking.DefaultPlotColors;
 
 namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculator.Ranking.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.Properties.Resources;
+
   /// <summary>
   /// Supplies the profit and capital tax parts to the generic municipality map plot: the tax year,
   /// the plot, the title and the reference municipality.

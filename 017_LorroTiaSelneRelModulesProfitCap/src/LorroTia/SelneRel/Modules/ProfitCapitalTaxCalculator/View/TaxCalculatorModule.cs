@@ -34,7 +34,6 @@ using LorroTia.SelneRel.Resources;
 using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProfitCapital.Ranking;
-using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProfitCapital.Ranking.ParamDetail;
 using LorroTia.SelneRel.TaxCalculation.Logic.ProfitCapital;
 using JetBrains.Annotations;
 using SelneRel.Modules.Utilities.Calculation;
@@ -88,7 +87,7 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View
                     {
                         new KnowledgeEnumFilterValue
                         {
-                            Key = KnowledgeFilterType.TaxCalculatorType,
+                            Key = KnowledgeFilterType.Calculator,
                             Value = TaxCalculatorType.ProfitCapital
                         }
                     }
