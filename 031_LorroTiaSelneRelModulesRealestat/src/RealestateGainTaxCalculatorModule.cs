@@ -258,7 +258,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View
                         new KnowledgeEnumFilterValue()
                         {
                             Key = KnowledgeFilterType.Calculator,
-                            Value = TaxCalculatorType.RealestateGainTaxPayer,
+                            Value = TaxCalculatorType.Realestate,
                         },
                     },
                 });

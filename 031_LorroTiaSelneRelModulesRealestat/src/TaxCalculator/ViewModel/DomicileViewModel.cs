@@ -985,7 +985,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
       if (SelectedMunicipality != null)
       {
         var denominationLeading = CommonHelper.GetDenominationFromAssignedPerson(TaxPayerViewModel.TaxPayer.AssignedPersons,
-          TaxPayerViewModel.TaxPayer.DenominationLeading, DenominationType.LeadingHusband, VariantViewModel.Family, true);
+          TaxPayerViewModel.TaxPayer.DenominationLeading, DenominationType.Other, VariantViewModel.Family, true);
         SelectedParishLeading = ParishViewModelLogic.Instance.ReloadsParishesAndGetSelectedParish(AvailableParishsLeading,
           denominationLeading, SelectedCanton, Domicile.SaleDate.Year, SelectedMunicipality, Domicile.DomicileData.ParishLeading);
       }
@@ -1208,7 +1208,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
       {
         // The canton is forced to an available one. Luzern is the hard default only when no
         // cantons were loaded at all.
-        Domicile.DomicileData.Canton = AvailableCantons.Count > 0 ? AvailableCantons[0] : CantonType.Luzern;
+        Domicile.DomicileData.Canton = AvailableCantons.Count > 0 ? AvailableCantons[0] : CantonType.LU;
       }
       if (AvailableMunicipalities.Contains(municipality))
       {

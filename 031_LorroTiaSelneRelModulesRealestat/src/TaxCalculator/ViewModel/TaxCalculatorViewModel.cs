@@ -56,7 +56,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
 		/// Changing this value pushes the new perspective to every variant and refreshes both
 		/// header texts.
 		/// </summary>
-		public static readonly DependencyProperty SelectedRealestateTransferTaxPayerTypeProperty = DependencyProperty.Register(PropertyHelper<TaxCalculatorViewModel>.GetPropertyName(p => p.SelectedRealestateTransferTaxPayerType), typeof(RealestateTransferTaxPayerType), typeof(TaxCalculatorViewModel), new FrameworkPropertyMetadata(RealestateTransferTaxPayerType.LeadingTaxPayer, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, SelectedRealestateTransferTaxPayerTypeChanged));
+		public static readonly DependencyProperty SelectedRealestateTransferTaxPayerTypeProperty = DependencyProperty.Register(PropertyHelper<TaxCalculatorViewModel>.GetPropertyName(p => p.SelectedRealestateTransferTaxPayerType), typeof(RealestateTransferTaxPayerType), typeof(TaxCalculatorViewModel), new FrameworkPropertyMetadata(RealestateTransferTaxPayerType.Default, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, SelectedRealestateTransferTaxPayerTypeChanged));
 		/// <summary>
 		/// The default collection in the metadata is one shared instance for every
 		/// TaxCalculatorViewModel unless Variants is set.
@@ -506,7 +506,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
 				RealestateSaleTaxPayer taxPayerSecond = Repository.Instance.RealestateSaleVariants.CloneRealestateSaleTaxPayer(variant.TaxPayerLeading);
 				variant.TaxPayerSecond = taxPayerSecond;
 				taxPayerSecond.Description = null;
-				taxPayerSecond.AssignedPersons = AssignedPersonsType.LeadingPerson;
+				taxPayerSecond.AssignedPersons = AssignedPersonsType.Leading;
 			}
 		}
 	}

@@ -71,7 +71,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
 		{
 			// Falls back to NotSet while no result exists; the overridden value is read from the
 			// taxpayer separately.
-			get { return Result != null ? Result.DenominationLeading : DenominationType.NotSet; }
+			get { return Result != null ? Result.DenominationLeading : DenominationType.Other; }
 		}
 
 		public DenominationType? DenominationLeadingOverridden

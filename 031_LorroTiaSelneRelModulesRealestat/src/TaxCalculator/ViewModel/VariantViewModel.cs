@@ -30,6 +30,8 @@ using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
 namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.RealestateSale.View.Properties.Resources;
+
     /// <summary>
     /// Provides bindable properties and commands for variant item view
     /// </summary>
@@ -123,16 +125,16 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
             foreach (var partnership in partnerships)
             {
                 // StateEntrepreneur is skipped at its own position so it is not listed twice.
-                if (partnership.Value == RealEstatePartnershipType.StateEntrepreneur)
+                if (partnership.Value == RealEstatePartnershipType.MarriageSeparate)
                 {
                     continue;
                 }
 
-                if (partnership.Value == RealEstatePartnershipType.SharedOwnership)
+                if (partnership.Value == RealEstatePartnershipType.Marriage)
                 {
                     // First throws if the localizer returns no StateEntrepreneur entry while
                     // SharedOwnership is present.
-                    AvailablePartnerships.Add(partnerships.First(a => a.Value == RealEstatePartnershipType.StateEntrepreneur));
+                    AvailablePartnerships.Add(partnerships.First(a => a.Value == RealEstatePartnershipType.MarriageSeparate));
                 }
 
                 AvailablePartnerships.Add(partnership);
@@ -719,7 +721,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
                     // The second tax payer starts as a copy of the leading one, marked as partner,
                     // with no description and empty taxable values for every domicile.
                     Variant.TaxPayerSecond = Repository.Instance.RealestateSaleVariants.CloneRealestateSaleTaxPayer(Variant.TaxPayerLeading);
-                    Variant.TaxPayerSecond.AssignedPersons = AssignedPersonsType.Partner;
+                    Variant.TaxPayerSecond.AssignedPersons = AssignedPersonsType.Second;
                     Variant.TaxPayerSecond.Description = null;
 
                     foreach (var domicile in Variant.TaxPayerSecond.Domiciles)
