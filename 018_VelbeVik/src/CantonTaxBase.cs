@@ -376,8 +376,6 @@ internal abstract class CantonTaxBase : ITaxCalculator
             return null;
         }
 
-        // Cases under UNRECONCILED_CANTONS_OUT create calculators whose files are kept out of the
-        // build (see VelbeVik.csproj); those cantons then give null here.
         switch (cantonCode)
         {
             case "AG":
@@ -394,10 +392,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
                 return new CantonalTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "FR":
                 return new FrTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#if !UNRECONCILED_CANTONS_OUT
             case "GE":
                 return new GenevaTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
-#endif
             case "GL":
                 return new LegalBodyTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "GR":

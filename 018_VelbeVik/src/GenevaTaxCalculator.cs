@@ -131,9 +131,9 @@ internal class GenevaTaxCalculator : CantonTaxBase
             // For the reduced tariff the rate is taken at income divided by the splitting divisor,
             // then applied to the full income; for example, 100000 with a divisor of 2 uses the
             // rate at 50000.
-            if (sheetModus == EnmTariffIncomeAssets.Reduced && CantonParams.CantonTaxScheduleTwo > 0)
+            if (sheetModus == EnmTariffIncomeAssets.Reduced && CantonParams.SplittingDivisor > 0)
             {
-                dtaxableIncomeSecondParent = Math.Floor(taxableIncome / CantonParams.CantonTaxScheduleTwo);
+                dtaxableIncomeSecondParent = Math.Floor(taxableIncome / CantonParams.SplittingDivisor);
                 // A divided income of zero would make the rate division below divide by zero, so
                 // it returns zero here.
                 if (dtaxableIncomeSecondParent <= 0)
@@ -445,14 +445,14 @@ internal class GenevaTaxCalculator : CantonTaxBase
             return 0;
         }
         decimal result = assets;
-        // Configured canton amounts are added to the assets to find the rate-determining base, and
-        // the second amount applies only to two-earner households.
-        if (CantonParams.LowerCapitalBound > 0)
+        // Earlier payouts of the cumulation years, and for couples the spouse's payouts, are added
+        // to the assets to find the rate-determining base.
+        if (CantonParams.PensionCumulativeYears > 0)
         {
             result += ParseAuszahlungsParam(strCurrency, Level.One, 1);
         }
 
-        if (iPayroll == 2 && CantonParams.CantonTaxScheduleCaps)
+        if (iPayroll == 2 && CantonParams.PensionCumulativeCouple)
         {
             result += ParseAuszahlungsParam(strCurrency, Level.One, 2);
         }
@@ -1033,11 +1033,11 @@ internal class GenevaTaxCalculator : CantonTaxBase
         // capped here against dMaxDeduction minus what has already been paid.
         DeductionInsurance deductionInsurance = base.CalculateInsuranceDeduction(partnership, secondPillar, blnWithoutLimit, dIncome, dIncomeSpouse, decimal.Zero, decimal.Zero, dValue, dYoungAdults, dAdults, dChildren, dYoungAdultsSpouse, dAdultsSpouse);
 
-        decimal incomePrimeHealthInsurance = dAdults * DeductionData.HealthInsurance.AdultPremium;
-        incomePrimeHealthInsurance += dYoungAdults * DeductionData.HealthInsurance.YoungAdultPremium;
-        incomePrimeHealthInsurance += dChildren * DeductionData.HealthInsurance.ChildPremium;
-        incomePrimeHealthInsurance += dYoungAdultsSpouse * DeductionData.HealthInsurance.YoungAdultPremium;
-        incomePrimeHealthInsurance += dAdultsSpouse * DeductionData.HealthInsurance.AdultPremium;
+        decimal incomePrimeHealthInsurance = dAdults * DeductionData.Insurance.ChildCareAdult;
+        incomePrimeHealthInsurance += dYoungAdults * DeductionData.Insurance.ChildCareUpTo25;
+        incomePrimeHealthInsurance += dChildren * DeductionData.Insurance.ChildCareUpTo18;
+        incomePrimeHealthInsurance += dYoungAdultsSpouse * DeductionData.Insurance.ChildCareUpTo25;
+        incomePrimeHealthInsurance += dAdultsSpouse * DeductionData.Insurance.ChildCareAdult;
 
         if (!blnWithoutLimit)
         {

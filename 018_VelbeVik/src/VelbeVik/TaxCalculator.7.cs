@@ -415,13 +415,8 @@ namespace VelbeVik
       {
          // The direct cast throws if the GE canton data is not a GenevaTaxCalculator, and a null
          // canton gives a null reference error on the call.
-#if UNRECONCILED_CANTONS_OUT
-         // Geneva's calculator is kept out of the build (VelbeVik.csproj), so there is no GE data.
-         throw new Exceptions.NoDataForCantonInYearException( "GE" , year );
-#else
          GenevaTaxCalculator GE     = (GenevaTaxCalculator) GetCantonData( year , "GE" );
          return GE.ComputeChildrenAllowance( year, numPersons, secondEarner, charge, halfCharge, hasCareCosts, oasiREntalFactor, otherIncomes);
-#endif
       }     
 
       /// <summary>
