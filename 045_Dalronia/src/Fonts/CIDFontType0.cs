@@ -114,7 +114,7 @@ namespace Dalronia.Fonts {
                 return encoding;
             }
         }
-        public override PlaceholderType Hints {
+        public override object Hints {
             get {
                 throw new System.NotSupportedException();
             }

@@ -68,7 +68,7 @@ namespace Dalronia.Fonts {
                 return encoding;
             }
         }
-        public override PlaceholderType Hints {
+        public override object Hints {
             get {
                 // Hints are not available for this font kind, so any caller must avoid this
                 // property.

@@ -98,7 +98,7 @@ namespace Dalronia.Fonts {
 			}
 		}
 
-		public override PlaceholderType Hints {
+		public override Object Hints {
 			get {
 				throw new Exception("The method or operation is not implemented.");
 			}

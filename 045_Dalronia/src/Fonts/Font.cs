@@ -108,7 +108,7 @@ namespace Dalronia.Fonts
 
 		public abstract CodeMap Outlines { get; }
 
-		public abstract PlaceholderType Hints { get; }
+		public abstract Object Hints { get; }
 
 		public abstract MetricsBase CharMap { get; }
 

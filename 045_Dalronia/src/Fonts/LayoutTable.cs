@@ -10,7 +10,7 @@ namespace Dalronia.Fonts
         private double version;
 
         private byte[] buffer;
-        private PlaceholderType gsub;
+        private Object gsub;
         private string[] featureTag;
         private int[] lookups;
         private Dictionary<string, List<int>> ht_Features = new Dictionary<string, List<int>>();
@@ -140,7 +140,7 @@ namespace Dalronia.Fonts
             }
         }
 
-        public PlaceholderType Tables
+        public Object Tables
         {
             get => this.gsub;
             set => this.gsub = value;

@@ -60,7 +60,7 @@ namespace Dalronia.Fonts {
                 return fontFile.Encoding;
             }
         }
-        public override PlaceholderType Hints {
+        public override object Hints {
             get {
                 throw new System.NotSupportedException();
             }

@@ -176,7 +176,7 @@ namespace Dalronia.Fonts
 
 		public override CodeMap Outlines => parent.Outlines;
 
-		public override PlaceholderType Hints => parent.Hints;
+		public override Object Hints => parent.Hints;
 
 		public override MetricsBase CharMap => parent.CharMap;
 

@@ -417,7 +417,7 @@ namespace Dalronia.Fonts {
         /// <summary>
         /// Not supported for Type1 fonts
         /// </summary>
-        public override PlaceholderType Hints
+        public override Object Hints
         {
             get { throw new NotSupportedException(); }
         }

@@ -102,7 +102,7 @@ namespace Dalronia.Fonts {
 		    get { return encoding; }
 		}
 
-	    public override PlaceholderType Hints
+	    public override Object Hints
 	    {
 	        get { throw new NotSupportedException(); }
 	    }

@@ -28,9 +28,19 @@ namespace Dalronia.Drawing.Colors
 
         public abstract int ChannelCount { get; }
 
-        public abstract ColorValue ToRgb(ColorValue color);
+        /// <summary>
+        /// Models that have no RGB equivalent of their own (calibrated, indexed, separation and
+        /// DeviceN spaces) do not convert.
+        /// </summary>
+        public virtual ColorValue ToRgb(ColorValue color)
+        {
+            throw new NotSupportedException();
+        }
 
-        public abstract ColorValue FromRgb(ColorValue color);
+        public virtual ColorValue FromRgb(ColorValue color)
+        {
+            throw new NotSupportedException();
+        }
 
         public abstract bool IsEmpty { get; }
 
@@ -62,6 +72,10 @@ namespace Dalronia.Drawing.Colors
 
     internal partial class ColorDefinition : ColorModel
     {
+        public override int ChannelCount { get { return values == null ? 0 : values.Length; } }
+
+        public override bool IsEmpty { get { return false; } }
+
         /// <summary>
         /// Named multi-ink colours report themselves as DeviceN.
         /// </summary>

@@ -3,7 +3,7 @@ namespace Dalronia.Drawing.Colors
 	/// <summary>
 	/// Subclasses pass ColorModel one lower and upper bound pair per channel.
 	/// </summary>
-	internal class ColorSpaceBase : ColorModel
+	internal abstract class ColorSpaceBase : ColorModel
 	{
 		public ColorSpaceBase(params double[] components)
 		: base(components)

@@ -69,5 +69,28 @@ namespace Dalronia.Drawing.Colors
 		{
 			return 5456451;
 		}
+	
+		/// <summary>
+		/// Each RGB channel is what its ink and black leave: r = (1 - c)(1 - k).
+		/// </summary>
+		public override ColorValue ToRgb(ColorValue color)
+		{
+			double[] c = color.Components;
+			double white = 1 - c[3];
+			return new ColorValue(color.Alpha, SRgbColorSpace.Instance, (1 - c[0]) * white, (1 - c[1]) * white, (1 - c[2]) * white);
+		}
+
+		/// <summary>
+		/// Black takes the common part of the three channels, k = 1 - max(r, g, b); pure black
+		/// gives (0, 0, 0, 1).
+		/// </summary>
+		public override ColorValue FromRgb(ColorValue color)
+		{
+			double[] c = color.Components;
+			double white = Math.Max(c[0], Math.Max(c[1], c[2]));
+			if (white <= 0)
+				return new ColorValue(color.Alpha, this, 0, 0, 0, 1);
+			return new ColorValue(color.Alpha, this, (white - c[0]) / white, (white - c[1]) / white, (white - c[2]) / white, 1 - white);
+		}
 	}
 }

@@ -63,5 +63,23 @@ namespace Dalronia.Drawing.Colors
 		{
 			return 6710886;
 		}
+	
+		/// <summary>
+		/// A grey level g is the RGB colour (g, g, g).
+		/// </summary>
+		public override ColorValue ToRgb(ColorValue color)
+		{
+			double g = color.Components[0];
+			return new ColorValue(color.Alpha, SRgbColorSpace.Instance, g, g, g);
+		}
+
+		/// <summary>
+		/// The grey level of an RGB colour is its luma, 0.299 r + 0.587 g + 0.114 b.
+		/// </summary>
+		public override ColorValue FromRgb(ColorValue color)
+		{
+			double[] c = color.Components;
+			return new ColorValue(color.Alpha, this, 0.299 * c[0] + 0.587 * c[1] + 0.114 * c[2]);
+		}
 	}
 }

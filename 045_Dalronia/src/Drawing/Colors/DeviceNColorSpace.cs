@@ -12,5 +12,29 @@ namespace Dalronia.Drawing.Colors
 				return false;
 			}
 		}
+	
+		public override ColorSpaceKind Type
+		{
+			get { return ColorSpaceKind.DeviceN; }
+		}
+
+		/// <summary>
+		/// One channel per colorant, as given by the default components.
+		/// </summary>
+		public override int ChannelCount
+		{
+			get { return Components == null ? 0 : Components.Length; }
+		}
+
+		public override bool Equals(ColorModel other)
+		{
+			DeviceNColorSpace space = other as DeviceNColorSpace;
+			return space != null && CommonUtilities.Equals<double>(Components, space.Components);
+		}
+
+		public override int GetHashCode()
+		{
+			return CommonUtilities.GetHashCode<double>(Components);
+		}
 	}
 }

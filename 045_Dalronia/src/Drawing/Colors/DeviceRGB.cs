@@ -67,5 +67,18 @@ namespace Dalronia.Drawing.Colors
 		{
 			return 54670646;
 		}
+	
+		/// <summary>
+		/// Device RGB is taken as sRGB, so the channels carry over unchanged.
+		/// </summary>
+		public override ColorValue ToRgb(ColorValue color)
+		{
+			return new ColorValue(color.Alpha, SRgbColorSpace.Instance, color.Components);
+		}
+
+		public override ColorValue FromRgb(ColorValue color)
+		{
+			return new ColorValue(color.Alpha, this, color.Components);
+		}
 	}
 }

@@ -94,10 +94,10 @@ namespace Dalronia.Drawing.Colors {
             // Only the endpoints are hashed, so gradients that differ only in stops share a hash.
             return gradient.Start.GetHashCode() ^ gradient.End.GetHashCode();
         }
-        public GradientColor Apply(Quadrilateral shape, ColorTransform colorConverter) {
+        public GradientColor Apply(IQuadrilateral shape, ColorTransform colorConverter) {
             return calculator.Apply(shape, colorConverter);
         }
-        public GradientColor Apply(Bounds shape, ColorTransform colorConverter, out Blend blend) {
+        public GradientColor Apply(BoundingRect shape, ColorTransform colorConverter, out Blend blend) {
             return calculator.Apply(shape, colorConverter, out blend);
         }
         /// <summary>
@@ -111,10 +111,10 @@ namespace Dalronia.Drawing.Colors {
             /// </summary>
             private readonly double Alpha;
             private readonly GradientColorSpace gradient;
-            private Bounds bounds;
+            private BoundingRect bounds;
             private GradientPoint start, end;
             private double startExtent, endExtent, maxPosition, minPosition, range;
-            private Quadrilateral area;
+            private IQuadrilateral area;
             private ColorTransform converter;
             private readonly List<float> factors = new List<float>();
             private readonly List<float> positions = new List<float>();
@@ -125,7 +125,7 @@ namespace Dalronia.Drawing.Colors {
                 Alpha = alpha;
             }
 
-            public GradientColor Apply(Quadrilateral shape, ColorTransform colorConverter) {
+            public GradientColor Apply(IQuadrilateral shape, ColorTransform colorConverter) {
                 stops.Clear();
                 converter = colorConverter;
                 // The shape goes into gradient space by the inverse transform, so coverage tests
@@ -372,14 +372,14 @@ namespace Dalronia.Drawing.Colors {
                     }
                 }
             }
-            public GradientColor Apply(Bounds shape, ColorTransform colorConverter, out Blend blend) {
+            public GradientColor Apply(BoundingRect shape, ColorTransform colorConverter, out Blend blend) {
                 stops.Clear();
                 factors.Clear();
                 positions.Clear();
                 converter = colorConverter;
                 // Apply for GDI+ also fills a Blend whose positions run along the refitted axis
                 // and whose factors give the mix of the first and last stop colors.
-                area = gradient.Transform.Invert().Transform((Quadrilateral)shape);
+                area = gradient.Transform.Invert().Transform((IQuadrilateral)shape);
                 bounds = area.BBox;
                 ComputeRange();
 
@@ -598,7 +598,7 @@ namespace Dalronia.Drawing.Colors {
         /// <summary>
         /// Tells whether the stepped end point "to" reaches past the area as seen from "from".
         /// </summary>
-        static private bool Covers(GradientPoint from, GradientPoint to, Quadrilateral area, Bounds bounds) {
+        static private bool Covers(GradientPoint from, GradientPoint to, IQuadrilateral area, BoundingRect bounds) {
 
             var fromRadius = 0.0;
             if (from.IsRadial) {

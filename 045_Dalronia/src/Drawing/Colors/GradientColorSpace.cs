@@ -13,22 +13,22 @@ namespace Dalronia.Drawing.Colors {
         /// </summary>
         private readonly SortedList<double, ColorStop> stops;
         private GradientPoint start;
-        private AffineTransform transform;
+        private AffineMatrix transform;
 
-        public GradientColorSpace(GradientPoint start, ColorValue startColor, GradientPoint end, ColorValue endColor, GradientColor.SpreadMode spread, AffineTransform transform)
+        public GradientColorSpace(GradientPoint start, ColorValue startColor, GradientPoint end, ColorValue endColor, GradientColor.SpreadMode spread, AffineMatrix transform)
             : base(new double[0]) {
             this.start = start;
             this.end = end;
             // This constructor stores an identity transform for null; the list constructor stores
             // null as it is.
-            this.transform = transform ?? new AffineTransform();
+            this.transform = transform ?? new AffineMatrix();
             this.spread = spread;
             stops = new SortedList<double, ColorStop>();
             AddStop(0.0, null, startColor);
             AddStop(1.0, endColor, null);
         }
 
-        public GradientColorSpace(GradientPoint start, GradientPoint end, GradientColor.SpreadMode spread, IEnumerable<ColorStop> stops, AffineTransform transform)
+        public GradientColorSpace(GradientPoint start, GradientPoint end, GradientColor.SpreadMode spread, IEnumerable<ColorStop> stops, AffineMatrix transform)
             : base(new double[0]) {
             this.start = start;
             this.end = end;
@@ -44,7 +44,7 @@ namespace Dalronia.Drawing.Colors {
             this.transform = transform;
         }
 
-        public AffineTransform Transform {
+        public AffineMatrix Transform {
             get {
                 return transform;
             }

@@ -19,7 +19,7 @@ namespace Dalronia.Drawing.Colors {
             isRadial = true;
         }
 
-        public GradientPoint(Point2D point) : this(point.X, point.Y) {
+        public GradientPoint(Vector2D point) : this(point.X, point.Y) {
         }
 
         public bool IsRadial {

@@ -7,7 +7,7 @@ namespace Dalronia.Drawing.Colors
 	/// A colour space defined by an embedded profile; the channel count is given by the caller, not
 	/// read from the profile.
 	/// </summary>
-	internal class ICCBased : ComponentColorSpace
+	internal class ICCBased : ColorSpaceBase
 	{
 		private readonly InputSource profile;
 		private readonly int channelCount;
@@ -40,6 +40,11 @@ namespace Dalronia.Drawing.Colors
 			{
 				return profile;
 			}
+		}
+
+		public override bool IsEmpty
+		{
+			get { return false; }
 		}
 
 		public override bool Equals(ColorModel other)

@@ -6,7 +6,7 @@ namespace Dalronia.Drawing.Colors
 	/// Lab colour space; the ranges passed to the base are L from 0 to 100 and a, b from -100 to
 	/// 100.
 	/// </summary>
-	internal class Lab : ComponentColorSpace
+	internal class Lab : ColorSpaceBase
 	{
 		private readonly double[] whitePoint;
 		private readonly double[] blackPoint;

@@ -18,11 +18,11 @@ namespace Dalronia.Drawing.Colors
 		}
 
 		private readonly GraphicsContext document;
-		private readonly Bounds resources;
+		private readonly BoundingRect resources;
 		private readonly PatternColorSpace.PatternPaintType paintType;
-		private readonly AffineTransform transform;
+		private readonly AffineMatrix transform;
 
-		public PatternColorSpace(GraphicsContext document, Bounds resources, PatternColorSpace.PatternPaintType paintType, AffineTransform transform)
+		public PatternColorSpace(GraphicsContext document, BoundingRect resources, PatternColorSpace.PatternPaintType paintType, AffineMatrix transform)
 			: base(new double[0])
 		{
 			this.document = document;
@@ -39,7 +39,7 @@ namespace Dalronia.Drawing.Colors
 			}
 		}
 
-		public Bounds Resources
+		public BoundingRect Resources
 		{
 			get
 			{
@@ -70,7 +70,7 @@ namespace Dalronia.Drawing.Colors
 			}
 		}
 
-		public AffineTransform Transform
+		public AffineMatrix Transform
 		{
 			get
 			{
@@ -95,6 +95,24 @@ namespace Dalronia.Drawing.Colors
 		{
 			// Mixes the three compared fields with multiplier 359 so it agrees with Equals.
 			return ((document.GetHashCode() * 359) + resources.GetHashCode()) * 359 + (int)paintType;
+		}
+	
+		public override bool IsEmpty
+		{
+			get { return false; }
+		}
+
+		/// <summary>
+		/// A pattern paints with its own content and has no single RGB colour.
+		/// </summary>
+		public override ColorValue ToRgb(ColorValue color)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		public override ColorValue FromRgb(ColorValue color)
+		{
+			throw new System.NotSupportedException();
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace Dalronia.Formatting.Contents
         }
 
         [Dalronia.n1AAF.InjectAttribute]
-        public Dalronia.Formatting.Contents.Positions.ContentPosition CreatePosition(Dalronia.Formatting.Contents.Positions.ContentPosition previous, FlowContext flowContext)
+        public Dalronia.Formatting.Contents.Positions.ContentPosition CreatePosition(Dalronia.Formatting.Contents.Positions.ContentPosition previous, CellState flowContext)
         {
             switch (this.Kind)
             {

@@ -91,7 +91,7 @@ namespace Dalronia.Formatting.Contents
         protected internal abstract void EnsureBuilder();
 
         [Inject]
-        public abstract Area ResolveBox(ContentElement element, Area parent, FlowContext context, ContentPosition position, ElementKind type);
+        public abstract Area ResolveBox(ContentElement element, Area parent, CellState context, ContentPosition position, ElementKind type);
 
         internal IntDictionary<object> ObjectStack = new IntDictionary<object>();
 

@@ -9,9 +9,9 @@ namespace Dalronia.Formatting.Layout
         internal SplitStage.IStageOwner axis;
         internal SplitStage start;
         internal SplitStage end;
-        internal PaddingValue sizeMode;
+        internal SizeSpec sizeMode;
 
-        public CellRange(SplitStage.IStageOwner axis, SplitStage start, SplitStage end, PaddingValue sizeMode)
+        public CellRange(SplitStage.IStageOwner axis, SplitStage start, SplitStage end, SizeSpec sizeMode)
         {
             this.axis = axis;
             this.end = end;

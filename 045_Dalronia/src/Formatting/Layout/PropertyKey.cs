@@ -115,7 +115,7 @@ namespace Dalronia.Formatting.Layout
 		public static readonly Key<Dalronia.Text.CharSpan> Justification = new Key<Dalronia.Text.CharSpan>(PropertyId.Justification, true, false);
 
 		internal static readonly Key<Area.TextRange> Selection = new Key<Area.TextRange>(PropertyId.Selection, true, true);
-		internal static readonly Key<PaddingValue> Tooltip = new Key<PaddingValue>(PropertyId.Tooltip, false, false);
+		internal static readonly Key<SizeSpec> Tooltip = new Key<SizeSpec>(PropertyId.Tooltip, false, false);
 		internal static readonly Key<Area.LineMeasure> Link = new Key<Area.LineMeasure>(PropertyId.Measure, false, false);
 		internal static readonly Key<LayoutLength> Translation = new Key<LayoutLength>(PropertyId.Translation, false, false);
 		internal static readonly Key<LayoutResult> Frame = new Key<LayoutResult>(PropertyId.Frame, false, false);

@@ -17,7 +17,7 @@ namespace Dalronia.Formatting.Layout
         [Dalronia.n1AAF.Children]
         internal List<SplitStage> children;
 
-        internal Nullable<PaddingValue> resolvedMode;
+        internal Nullable<SizeSpec> resolvedMode;
 
         internal QuadSpan mergedValue;
         internal QuadSpan current;
@@ -154,13 +154,13 @@ namespace Dalronia.Formatting.Layout
             }
         }
 
-        public PaddingValue Mode
+        public SizeSpec Mode
         {
             get
             {
                 if (!resolvedMode.HasValue)
                 {
-                    PaddingValue mode = parent == null ? PaddingValue.Auto : parent.Mode;
+                    SizeSpec mode = parent == null ? SizeSpec.Auto : parent.Mode;
                     // Mode inherits from the parent chain, starting from Auto at the root, and is
                     // cached; later owner changes are not seen. Needs a non-null owner.
                     owner.ResolveMode(ref mode);
@@ -410,9 +410,9 @@ namespace Dalronia.Formatting.Layout
         public interface IStageOwner
         {
             QuadSpan GetCell(Side side, bool wrapped);
-            void ResolveMode(ref PaddingValue mode);
-            void Normalize(ref PaddingValue mode);
-            void Refine(ref PaddingValue mode);
+            void ResolveMode(ref SizeSpec mode);
+            void Normalize(ref SizeSpec mode);
+            void Refine(ref SizeSpec mode);
             void ApplyScale(double tolerance);
         }
     }

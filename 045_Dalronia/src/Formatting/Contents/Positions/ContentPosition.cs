@@ -35,7 +35,7 @@ namespace Dalronia.Formatting.Contents.Positions
 		/// <summary>
 		/// Default formatting asks the element's context to resolve the box for this position.
 		/// </summary>
-		public virtual Area ApplyFormat(Area parent, ContextInfo context)
+		public virtual Area ApplyFormat(Area parent, CellState context)
 		{
 			return element.Context.ResolveBox(element, parent, context, this, element.Kind);
 		}
@@ -43,7 +43,7 @@ namespace Dalronia.Formatting.Contents.Positions
 		/// <summary>
 		/// Returns the next piece up to other and passes the rest out through remainder.
 		/// </summary>
-		public abstract ContentPosition Next(ContentPosition other, out ContentPosition remainder, ContextInfo context);
+		public abstract ContentPosition Next(ContentPosition other, out ContentPosition remainder, CellState context);
 		#endregion
 		#region Properties
 		public double Offset

@@ -52,7 +52,7 @@ namespace Dalronia.Formatting.Contents.Positions
             }
         }
 
-        public override ContentPosition Next(ContentPosition other, out ContentPosition child, Dalronia.Formatting.Contents.Positions.ContextInfo context)
+        public override ContentPosition Next(ContentPosition other, out ContentPosition child, CellState context)
         {
             throw new InvalidOperationException("Leaf elements can not iterate children.");
         }

@@ -166,7 +166,7 @@ namespace Dalronia.Formatting.Contents.Positions
         }
 
         /// <inheritdoc />
-        public override ContentPosition Next(ContentPosition limit, out ContentPosition childLimit, FlowContext context)
+        public override ContentPosition Next(ContentPosition limit, out ContentPosition childLimit, CellState context)
         {
             throw new InvalidOperationException();
         }

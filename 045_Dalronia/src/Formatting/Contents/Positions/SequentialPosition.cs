@@ -149,7 +149,7 @@ namespace Dalronia.Formatting.Contents.Positions
 		}
 
 		/// <inheritdoc />
-		public override ContentPosition Next(ContentPosition limit, out ContentPosition childLimit, FlowContext context)
+		public override ContentPosition Next(ContentPosition limit, out ContentPosition childLimit, CellState context)
 		{
 			// A finished child is dropped and the index moves on before a new child may be created
 			// for the next element.

@@ -331,7 +331,7 @@ namespace Dalronia.Formatting.Contents.Positions
             return false;
         }
         /// <inheritdoc />
-        public override ContentPosition Next(ContentPosition limit, out ContentPosition childLimit, FlowContext context)
+        public override ContentPosition Next(ContentPosition limit, out ContentPosition childLimit, CellState context)
         {
             throw new InvalidOperationException("Unsupported operation in table context.");
         }

@@ -73,7 +73,7 @@ namespace Dalronia.Formatting.Contents.Positions
 		}
 
 		/// <inheritdoc />
-		public override ContentPosition Next(ContentPosition limit, out ContentPosition childLimit, FlowContext context)
+		public override ContentPosition Next(ContentPosition limit, out ContentPosition childLimit, CellState context)
 		{
 			throw new InvalidOperationException();
 		}
