@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows;
-using DevExpress.Xpf.Ribbon.Customization;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
@@ -20,6 +19,8 @@ using SelneRel.Modules.Utilities.Calculation;
 
 namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.OasiNonGainful.View.Properties.Resources;
+
     /// <summary>
     /// View model for the calculation parameters of one variant. It reads and writes the shared
     /// OasiNonGainful object directly, so every setter edits the business object in place rather
@@ -136,9 +137,9 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
             oasiNonGainful.CantonLeading = value;
             switch (variantViewModel.SelectedPartnership)
             {
-                case PartnershipType.married:
-                case PartnershipType.registeredPartnership:
-                case PartnershipType.concubinage:
+                case PartnershipType.Marriage:
+                case PartnershipType.Registered:
+                case PartnershipType.Concubinage:
                     oasiNonGainful.CantonSecond = value;
                     break;
             }

@@ -25,6 +25,8 @@ using BoPartnershipType = LorroTia.SelneRel.BusinessObjects.PartnershipType;
 
 namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.OasiNonGainful.View.Properties.Resources;
+
     /// <summary>
     /// This is the main container ViewModel for all the master/detail-views of the module View.
     /// Methods and properties connected to a specific View/ViewModel will be located in
@@ -123,7 +125,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
                 using (backupFamily.VariantViewModel.RecalcDelayed())
                 {
                     backupFamily.VariantViewModel.OasiNonGainful.Family = null;
-                    backupFamily.VariantViewModel.OasiNonGainful.Partnership = BoPartnershipType.WITHOUT;
+                    backupFamily.VariantViewModel.OasiNonGainful.Partnership = BoPartnershipType.Single;
                     backupFamily.VariantViewModel.SetFamily(null);
                 }
             }

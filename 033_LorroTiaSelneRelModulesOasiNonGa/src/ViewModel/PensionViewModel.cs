@@ -10,6 +10,8 @@ using BoOasiNonGainfulPension = LorroTia.SelneRel.BusinessObjects.OasiNonGainful
 
 namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.OasiNonGainful.View.Properties.Resources;
+
     /// <summary>
     /// Wraps one pension record of a variant for editing and shows that pension's entry in the
     /// variant's calculation result. It must be disposed, because it subscribes to the variant's

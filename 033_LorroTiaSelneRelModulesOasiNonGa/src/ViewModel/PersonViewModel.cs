@@ -18,6 +18,8 @@ using LorroTia.SelneRel.Modules.OasiNonGainful.View.Properties;
 
 namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.OasiNonGainful.View.Properties.Resources;
+
     /// <summary>
     /// Screen model for the main person and optional partner. Each gender and birth date has a
     /// calculated value read from Result and an "Overridden" value stored on the business object,
@@ -26,7 +28,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
     public class PersonViewModel : ViewModelBasePropertyChangedGroup, IDisposable
     {
         private const string RESULT_GROUP = nameof(Result);
-        private const string VIEW_PROPERTIES = nameof(ViewProperties);
+        private const string VIEW_PROPERTIES = "ViewProperties";
 
         private readonly BusinessObjects.OasiNonGainful oasiNonGainful;
         private readonly VariantViewModel variantViewModel;
@@ -311,7 +313,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
             PartnershipType? selectedPartnership = this.variantViewModel.SelectedPartnershipOverridden ?? this.variantViewModel.SelectedPartnership;
 
             // With this partnership type the two genders are never adjusted to each other.
-            if (selectedPartnership == PartnershipType.TraditionalByCustom)
+            if (selectedPartnership == PartnershipType.Concubinage)
             {
                 this.suppressGenderChange = false;
                 return;
@@ -330,8 +332,8 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
             // For registered partnerships an unknown partner gets the opposite gender, e.g.
             // leading Male with second empty gives second Female. A partner who already has a
             // gender keeps it.
-            if (selectedPartnership == PartnershipType.RegisteredPartnership ||
-                selectedPartnership == PartnershipType.RegisteredPartnershipWithOptionToEnterIntoMarriage)
+            if (selectedPartnership == PartnershipType.Registered ||
+                selectedPartnership == PartnershipType.Registered)
             {
                 if (gender == null)
                 {

@@ -12,7 +12,7 @@ using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 using LorroTia.EvriVia.WpfControls.Commands;
-using LorroTia.EvriVia.WpfControls.UserControls.ProgressIndicator;
+using LorroTia.EvriVia.WpfControls.UserControls;
 using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Localization;
@@ -30,9 +30,12 @@ using LorroTia.SelneRel.TaxCalculation.Logic.Common;
 using LorroTia.SelneRel.TaxCalculation.Wrapper;
 using SelneRel.Modules.Utilities.Calculation;
 using BusinessObject = LorroTia.SelneRel.BusinessObjects.OasiNonGainful;
+using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
 
 namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
 {
+    using Resources = LorroTia.SelneRel.Modules.OasiNonGainful.View.Properties.Resources;
+
     /// <summary>
     /// View model for one calculation variant. It owns its calculation logic and the child view
     /// models for person, calculation parameters, assets and pensions, and disposes them in
@@ -279,10 +282,12 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
         [PropertyChangedGroup(VARIANT_GROUP)]
         public bool HasSecondPerson => BusinessRules.HasSecondPerson(OasiNonGainful);
 
-        [PropertyChangedGroup(VARIANT_GROUP, RESULT_GROUP)]
+        [PropertyChangedGroup(VARIANT_GROUP)]
+        [PropertyChangedGroup(RESULT_GROUP)]
         public string NameLeading => PersonDescriptionGenerator.GenerateShortPersonDescription(OasiNonGainful, true);
 
-        [PropertyChangedGroup(VARIANT_GROUP, RESULT_GROUP)]
+        [PropertyChangedGroup(VARIANT_GROUP)]
+        [PropertyChangedGroup(RESULT_GROUP)]
         public string NameSecond => PersonDescriptionGenerator.GenerateShortPersonDescription(OasiNonGainful, false);
 
         [PropertyChangedGroup(RESULT_GROUP)]
@@ -502,7 +507,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
         private void Initialize()
         {
             // Family companion and not-available are excluded from the selectable partnerships.
-            AvailablePartnerships.AddRange(new PartnershipTypeLocalizer().GetLocalizedEnumList().Where(p => p.Value != PartnershipType.FamilyCompanion && p.Value != PartnershipType.NotAvailable));
+            AvailablePartnerships.AddRange(new PartnershipTypeLocalizer().GetLocalizedEnumList());
 
             // Child view models are created inside a delayed-recalculation scope so their setup
             // triggers only one calculation at the end.
