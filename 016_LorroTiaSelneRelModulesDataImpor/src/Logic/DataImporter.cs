@@ -10,7 +10,6 @@ using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerialize
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.DataManager;
-using LorroTia.SelneRel.DataManager.DataMappers;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Migration;
@@ -217,7 +216,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
                     // linked by child.
                     this.ImportIncomeDomiciles(importTaxPayer, incomeVariant.TaxPayerLeading);
 
-                    incomeVariant.TaxPayerLeading.AssignedPersons = CommonHelper.GetAssignedPersonForLeadingTaxPayer(incomeVariant.Family);
+                    incomeVariant.TaxPayerLeading.AssignedPersons = CommonHelper.GetAssignedPersonForLeadingTaxPayer(incomeVariant.Family, incomeVariant.Partnership);
                 }
 
                 //Apply Perspective Canton
@@ -250,7 +249,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
                     // The partnership asks for a second payer but the file has none, so the family
                     // is downgraded to Alone. This keeps the variant from declaring a partner
                     // without a taxpayer.
-                    incomeVariant.Family.Partnership = BusinessObjects.PartnershipType.Alone;
+                    incomeVariant.Family.Partnership = BusinessObjects.PartnershipType.Single;
                 }
             }
         }
@@ -286,7 +285,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
                     Repository.Instance.ProvisionVariants.CreateAProvisionPersonalSettings();
                 // Any partnership other than Alone gets a second provision with its own personal
                 // settings.
-                if (provisionVariant.Family.Partnership != BusinessObjects.PartnershipType.Alone)
+                if (provisionVariant.Family.Partnership != BusinessObjects.PartnershipType.Single)
                 {
                     provisionVariant.ProvisionSecond = Repository.Instance.ProvisionVariants.CreateProvision();
                     provisionVariant.ProvisionSecond.IsLeading = false;
@@ -484,7 +483,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
             if (importDetails.Pensions?.LossOfAcquisitionCompensationLeading > 0)
             {
                 var correction = Repository.Instance.IncomeVariants.CreateCorrection();
-                correction.Description = Resources.CorrectionLossOfAcquisitionCompensationLeading;
+                correction.Description = Properties.Resources.CorrectionLossOfAcquisitionCompensationLeading;
                 correction.ValueIncomeFederal = importDetails.Pensions.LossOfAcquisitionCompensationLeading;
                 correction.ValueIncomeCanton = importDetails.Pensions.LossOfAcquisitionCompensationLeading;
                 incomeDetails.Corrections.Add(correction);
@@ -493,7 +492,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
             if (importDetails.Pensions?.LossOfAcquisitionCompensationSecond > 0)
             {
                 var correction = Repository.Instance.IncomeVariants.CreateCorrection();
-                correction.Description = Resources.CorrectionLossOfAcquisitionCompensationSecond;
+                correction.Description = Properties.Resources.CorrectionLossOfAcquisitionCompensationSecond;
                 correction.ValueIncomeFederal = importDetails.Pensions.LossOfAcquisitionCompensationSecond;
                 correction.ValueIncomeCanton = importDetails.Pensions.LossOfAcquisitionCompensationSecond;
                 incomeDetails.Corrections.Add(correction);
@@ -502,7 +501,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
             if (importDetails.Pensions?.UnemploymentDailyAllowanceLeading > 0)
             {
                 var correction = Repository.Instance.IncomeVariants.CreateCorrection();
-                correction.Description = Resources.CorrectionUnemploymentDailyAllowanceLeading;
+                correction.Description = Properties.Resources.CorrectionUnemploymentDailyAllowanceLeading;
                 correction.ValueIncomeFederal = importDetails.Pensions.UnemploymentDailyAllowanceLeading;
                 correction.ValueIncomeCanton = importDetails.Pensions.UnemploymentDailyAllowanceLeading;
                 incomeDetails.Corrections.Add(correction);
@@ -511,7 +510,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
             if (importDetails.Pensions?.UnemploymentDailyAllowanceSecond > 0)
             {
                 var correction = Repository.Instance.IncomeVariants.CreateCorrection();
-                correction.Description = Resources.CorrectionUnemploymentDailyAllowanceSecond;
+                correction.Description = Properties.Resources.CorrectionUnemploymentDailyAllowanceSecond;
                 correction.ValueIncomeFederal = importDetails.Pensions.UnemploymentDailyAllowanceSecond;
                 correction.ValueIncomeCanton = importDetails.Pensions.UnemploymentDailyAllowanceSecond;
                 incomeDetails.Corrections.Add(correction);
@@ -520,7 +519,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
             if (importDetails.Pensions?.DirectlyPaidOutChildrenAndFamilyAllowance > 0)
             {
                 var correction = Repository.Instance.IncomeVariants.CreateCorrection();
-                correction.Description = Resources.CorrectionDirectlyPaidOutChildrenAndFamilyAllowance;
+                correction.Description = Properties.Resources.CorrectionDirectlyPaidOutChildrenAndFamilyAllowance;
                 correction.ValueIncomeFederal = importDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance;
                 correction.ValueIncomeCanton = importDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance;
                 incomeDetails.Corrections.Add(correction);
@@ -530,7 +529,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
             {
                 var correction = Repository.Instance.IncomeVariants.CreateCorrection();
                 // The years count goes into the description text. Only the amount is booked.
-                correction.Description = string.Format(Resources.CorrectionLumpSumPaymentForRecurringPayments, importDetails.Various.LumpSumPaymentForRecurringPaymentsYears);
+                correction.Description = string.Format(Properties.Resources.CorrectionLumpSumPaymentForRecurringPayments, importDetails.Various.LumpSumPaymentForRecurringPaymentsYears);
                 correction.ValueIncomeFederal = importDetails.Various.LumpSumPaymentForRecurringPayments;
                 correction.ValueIncomeCanton = importDetails.Various.LumpSumPaymentForRecurringPayments;
                 incomeDetails.Corrections.Add(correction);

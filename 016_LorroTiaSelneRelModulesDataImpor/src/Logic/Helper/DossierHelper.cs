@@ -33,7 +33,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Helper
                 targetDomicile.IncomeDetails.Business.Insert(0, businessToMove);
                 return;
             }
-            throw new InvalidOperationException(Resources.ExceptionTextCannotMoveBusiness);
+            throw new InvalidOperationException(Properties.Resources.ExceptionTextCannotMoveBusiness);
         }
 
         public static void MoveCorrection(IncomeDetailCorrection correctionToMove, IncomeDomicile sourceDomicile,
@@ -57,7 +57,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Helper
                 targetDomicile.IncomeDetails.Corrections.Insert(0, correctionToMove);
                 return;
             }
-            throw new InvalidOperationException(Resources.ExceptionTextCannotMoveCorrection);
+            throw new InvalidOperationException(Properties.Resources.ExceptionTextCannotMoveCorrection);
         }
 
         public static void MoveRealestate(IncomeDetailRealEstate realestateToMove, IncomeDomicile sourceDomicile,
@@ -80,7 +80,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Helper
                 targetDomicile.IncomeDetails.RealEstates.Insert(0, realestateToMove);
                 return;
             }
-            throw new InvalidOperationException(Resources.ExceptionTextCannotMoveRealestate);
+            throw new InvalidOperationException(Properties.Resources.ExceptionTextCannotMoveRealestate);
         }
 
         public static void RemoveEmptyDomiciles(Dossier dossier)

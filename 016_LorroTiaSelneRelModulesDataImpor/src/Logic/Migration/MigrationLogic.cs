@@ -95,7 +95,19 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Migration
 
       // Only this assembly is scanned; each step must be a concrete class with a public
       // parameterless constructor.
-      foreach (var type in GetType().Assembly.GetTypes())
+      // Where the wizard's WPF types cannot load (Mono has no WPF), the steps are among the
+      // types that do.
+      Type[] types;
+      try
+      {
+        types = GetType().Assembly.GetTypes();
+      }
+      catch (ReflectionTypeLoadException ex)
+      {
+        types = ex.Types.Where(t => t != null).ToArray();
+      }
+
+      foreach (var type in types)
       {
         if (type.IsClass && !type.IsAbstract && typeof(IMigrationStep).IsAssignableFrom(type))
         {
@@ -107,7 +119,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Migration
 
             // A step without a version attribute stops loading completely instead of being
             // skipped.
-            throw new MigrationLoadException(string.Format(CultureInfo.CurrentCulture, Resources.MigrationNoVersionAttribute, type.Name));
+            throw new MigrationLoadException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.MigrationNoVersionAttribute, type.Name));
           }
 
           var migration = (IMigrationStep)Activator.CreateInstance(type);

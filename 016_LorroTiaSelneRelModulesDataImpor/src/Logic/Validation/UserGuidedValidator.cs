@@ -4,7 +4,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
-using LorroTia.EvriVia.UtilitiesStandard.Serialization;
+using FaultTolerantXmlSerializer = LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Validation.BusinessValidator;
 using LorroTia.SelneRel.Modules.DataImport.Properties;

@@ -13,7 +13,6 @@ namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels
 
     using TaxCalculators.ViewModel;
 
-    using SelneRel.BusinessObjects;
     using SelneRel.BusinessObjects.Localization;
 
     using global::SelneRel.Modules.Utilities.Calculation;
@@ -274,7 +273,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels
                 if (!AvailableCantons.Contains((CantonType)SelectedCanton))
                 {
                     // Writes only the data model canton; the selected canton stays as it was.
-                    Canton = (DataModel.CantonType)(AvailableCantons.Count > 0 ? AvailableCantons[0] : CantonType.Aargau);
+                    Canton = (DataModel.CantonType)(AvailableCantons.Count > 0 ? AvailableCantons[0] : CantonType.AG);
                 }
             }
 

@@ -59,7 +59,7 @@ using CantonType = LorroTia.SelneRel.BusinessObjects.CantonType;
             domicile.DomicileData.IsForeignCountry = false;
 
             // try switzerland, use default if there is no canton
-            var canton = domicile.DomicileData?.Canton != null ? (CantonType)domicile.DomicileData.Canton.Value : CantonType.None;
+            var canton = domicile.DomicileData?.Canton != null ? (CantonType)domicile.DomicileData.Canton.Value : CantonType.AG;
 
             domicile.DomicileData.Canton = CantonTypeConverter.Instance.Convert(canton);
 

@@ -7,6 +7,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Validation.BusinessValidato
     using System.Linq;
 
     using LorroTia.SelneRel.Modules.DataImport.DataModel;
+    using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter;
     using LorroTia.SelneRel.Modules.DataImport.Properties;
     using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Common;
 
@@ -51,7 +52,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Validation.BusinessValidato
             // are then cleared, so the municipality alone carries the location.
             if (value.Canton.HasValue && !string.IsNullOrWhiteSpace(value.Municipality))
             {
-                var municipalities = DomicileLogic.Instance.GetAvailableMunicipalitiesInCanton(value.Canton.Value, value.TaxYear).ToList();
+                var municipalities = DomicileLogic.Instance.GetAvailableMunicipalitiesInCanton(CantonTypeConverter.Instance.Convert(value.Canton.Value), value.TaxYear).ToList();
                 if (municipalities.Contains(value.Municipality))
                 {
                     value.City = null;
@@ -69,7 +70,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Validation.BusinessValidato
 
             if (value.Canton.HasValue)
             {
-                possibleValues = possibleValues.Where(zipCity => zipCity.Canton == value.Canton.Value).ToList();
+                possibleValues = possibleValues.Where(zipCity => zipCity.Canton == CantonTypeConverter.Instance.Convert(value.Canton.Value)).ToList();
             }
 
             if (value.ZipCode.HasValue)
@@ -108,7 +109,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Validation.BusinessValidato
                 // With a single candidate every field is overwritten from it, and the municipality
                 // is looked up from zip and city.
                 var solution = possibleValues.Single();
-                value.Canton = solution.Canton;
+                value.Canton = CantonTypeConverter.Instance.Convert(solution.Canton);
                 value.Municipality = DomicileLogic.Instance.GetMunicipalFromZip(solution.Zip, value.TaxYear, solution.City);
                 value.City = solution.City;
                 value.ZipCode = solution.Zip;
@@ -161,7 +162,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Validation.BusinessValidato
             // The guessed location is still written back, although the method returns false.
             value.ZipCode = zipTownCantonMunicipality.Zip;
             value.City = zipTownCantonMunicipality.City;
-            value.Canton = zipTownCantonMunicipality.Canton;
+            value.Canton = CantonTypeConverter.Instance.Convert(zipTownCantonMunicipality.Canton);
             value.Municipality = DomicileLogic.Instance.GetMunicipalFromZip(zipTownCantonMunicipality.Zip, value.TaxYear, zipTownCantonMunicipality.City);
             return false;
         }

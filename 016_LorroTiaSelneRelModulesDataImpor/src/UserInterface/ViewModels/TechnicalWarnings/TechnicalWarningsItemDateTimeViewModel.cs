@@ -1,7 +1,7 @@
 namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels.TechnicalWarnings
 {
 	using System;
-	using LorroTia.EvriVia.UtilitiesStandard.Serialization;
+	using FaultTolerantXmlSerializer = LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer;
 
 	/// <summary>
 	/// Correction entry for a date; the value is read from and written to the warned property by

@@ -4,7 +4,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels.Technica
 	using System.Collections.ObjectModel;
 	using LorroTia.EvriVia.UtilitiesStandard.Localization;
 	using LorroTia.EvriVia.UtilitiesStandard.Mapping;
-	using LorroTia.EvriVia.UtilitiesStandard.Serialization;
+	using FaultTolerantXmlSerializer = LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer;
 	using LorroTia.SelneRel.BusinessObjects;
 	using LorroTia.SelneRel.BusinessObjects.Localization;
 

@@ -1,6 +1,6 @@
 namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels.TechnicalWarnings
 {
-	using LorroTia.EvriVia.UtilitiesStandard.Serialization;
+	using FaultTolerantXmlSerializer = LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer;
 	using LorroTia.SelneRel.BusinessObjects;
 	using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter;
 

@@ -1,6 +1,6 @@
 namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels.TechnicalWarnings
 {
-	using LorroTia.EvriVia.UtilitiesStandard.Serialization;
+	using FaultTolerantXmlSerializer = LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer;
 
 	/// <summary>
 	/// Correction entry for an integer, written straight into the warned property by reflection.
