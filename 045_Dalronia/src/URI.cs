@@ -88,6 +88,14 @@ namespace Dalronia
             return uri != null && uri.CanRead;
         }
 
+        /// <summary>
+        /// True for a location given by a file path rather than by an open stream.
+        /// </summary>
+        public static bool IsLocalPath(URI uri)
+        {
+            return uri != null && uri.stream == null && uri.path != null;
+        }
+
         public XmlReader CreateXmlReader()
         {
             XmlTextReader reader = new XmlTextReader(OpenRead());

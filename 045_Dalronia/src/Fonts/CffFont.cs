@@ -952,7 +952,7 @@ namespace Dalronia.Fonts
             stream.Read(buf, 0, (int)stream.Length);
             return buf;
         }
-        public CharStringInterpreter GetLocalSubr(int subrNumber, int glyphIndex, CharStringInterpreter parent)
+        public CharStringInterpreter GetSubroutine(int subrNumber, int glyphIndex, CharStringInterpreter parent)
         {
             int bias = 0x8000;
             LoadLocalSubrs();
@@ -969,7 +969,7 @@ namespace Dalronia.Fonts
                 bias = 0x46b;
             return CharStringInterpreter.Create(charstringType, ReadSubrData(subrNumber + bias, glyphIndex), glyphIndex, parent);
         }
-        public CharStringInterpreter GetLocalSubr(int subrNumber)
+        public CharStringInterpreter GetSubroutine(int subrNumber)
         {
             return CharStringInterpreter.Create(charstringType, ReadSubrData(subrNumber, 0), 0, this);
         }
@@ -1019,7 +1019,7 @@ namespace Dalronia.Fonts
             return data;
         }
 
-        public CharStringInterpreter GetGlobalSubr(int subrNumber, CharStringInterpreter parent)
+        public CharStringInterpreter GetGlobalSubroutine(int subrNumber, CharStringInterpreter parent)
         {
             int bias = 0x8000;
             int subrCount = globalSubrs.Count;
@@ -1030,7 +1030,7 @@ namespace Dalronia.Fonts
 
             return CharStringInterpreter.Create(WeightClass.Type2, ReadGlobalSubrData(subrNumber + bias), 0, parent);
         }
-        public CharStringInterpreter GetGlobalSubr(int subrNumber)
+        public CharStringInterpreter GetGlobalSubroutine(int subrNumber)
         {
             return CharStringInterpreter.Create(WeightClass.Type2, ReadGlobalSubrData(subrNumber), 0, this);
         }

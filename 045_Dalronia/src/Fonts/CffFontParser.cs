@@ -217,6 +217,11 @@ namespace Dalronia.Fonts
 		/// <returns>A reference to the glyph.</returns>
 		internal override GlyphOutline GetOutline(int glyphId) { return fontReader.GetGlyphInfo(glyphId); }
 
+		public override object Hints
+		{
+			get { throw new NotSupportedException(); }
+		}
+
 		#endregion
 
 		#region Properties

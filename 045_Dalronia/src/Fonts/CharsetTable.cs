@@ -68,7 +68,7 @@ namespace Dalronia.Fonts {
 						byte[] data = new byte[(glyphCount - 1) * 2];
 						stream.Read(data, 0, (glyphCount - 1) * 2);
 						for (int i = 1; i < glyphCount; i++) {
-							Add(i, BigEndianReader.ReadUInt16(data, (i - 1) * 2));
+							Add(i, (int)BigEndianReader.ReadUInt16(data, (i - 1) * 2));
 						}
 					}
 					break;

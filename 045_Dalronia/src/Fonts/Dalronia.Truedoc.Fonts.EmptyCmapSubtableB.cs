@@ -11,6 +11,14 @@ namespace Dalronia.Fonts
 		{
 		}
 
+		/// <summary>
+		/// CmapTable writes Unicode subtables only, so this non-Unicode subtable is never saved.
+		/// </summary>
+		public override void Save(Stream stream)
+		{
+			throw new System.NotSupportedException();
+		}
+
 		public override void Load()
 		{
 			if (loaded)

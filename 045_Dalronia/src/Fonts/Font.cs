@@ -541,7 +541,7 @@ namespace Dalronia.Fonts
 			{
 				return FontName == font.FontName;
 			}
-			return font.Kind == this.Kind && font.Location.Path == Location.Path && font.Location.Scheme == Location.Scheme;
+			return font.Kind == this.Kind && font.Location.Path == Location.Path && font.Location.Storage == Location.Storage;
 		}
 
 		/// <summary>
@@ -571,7 +571,7 @@ namespace Dalronia.Fonts
 				stream.Read(array, 0, 17);
 				// The stream is closed only when the location owns it. A stream shared with the
 				// caller stays open.
-				if (location.OwnsStream)
+				if (location.TakesOwnership)
 				{
 					stream.Close();
 				}
@@ -805,7 +805,7 @@ namespace Dalronia.Fonts
 			{
 				// The table count follows the 4-byte tag, and 6 bytes are skipped to reach the
 				// 16-byte table records. Each record holds a tag at +0 and an offset at +8.
-				int num = BigEndianReader.ReadUInt16(stream);
+				int num = (int)BigEndianReader.ReadUInt16(stream);
 				stream.Seek(6L, SeekOrigin.Current);
 				array = new byte[16 * num];
 				stream.Read(array, 0, 16 * num);
@@ -857,16 +857,16 @@ namespace Dalronia.Fonts
 				// Skips the name-table format field. Next come the record count and the offset to
 				// string storage.
 				stream.Seek(num2 + 2, SeekOrigin.Begin);
-				int num7 = BigEndianReader.ReadUInt16(stream);
-				int num8 = BigEndianReader.ReadUInt16(stream);
+				int num7 = (int)BigEndianReader.ReadUInt16(stream);
+				int num8 = (int)BigEndianReader.ReadUInt16(stream);
 				array = new byte[12];
 				for (int k = 0; k < num7; k++)
 				{
 					stream.Read(array, 0, 12);
-					int num9 = BigEndianReader.ReadUInt16(array);
-					int num10 = BigEndianReader.ReadUInt16(array, 2);
-					int num11 = BigEndianReader.ReadUInt16(array, 4);
-					int num12 = BigEndianReader.ReadUInt16(array, 6);
+					int num9 = (int)BigEndianReader.ReadUInt16(array);
+					int num10 = (int)BigEndianReader.ReadUInt16(array, 2);
+					int num11 = (int)BigEndianReader.ReadUInt16(array, 4);
+					int num12 = (int)BigEndianReader.ReadUInt16(array, 6);
 					if ((num9 != 3 || num10 != 4 || num11 != 1028) && (num9 != 3 || num11 != 1033) && (num9 != 1 || num10 != 0 || num11 != 0))
 					{
 						continue;
@@ -882,8 +882,8 @@ namespace Dalronia.Fonts
 					{
 						continue;
 					}
-					int num13 = BigEndianReader.ReadUInt16(array, 8);
-					int num14 = BigEndianReader.ReadUInt16(array, 10);
+					int num13 = (int)BigEndianReader.ReadUInt16(array, 8);
+					int num14 = (int)BigEndianReader.ReadUInt16(array, 10);
 					long position = stream.Position;
 					// String offsets are relative to the storage area, which starts at the
 					// name-table offset plus the storage offset.
@@ -933,8 +933,8 @@ namespace Dalronia.Fonts
 				stream.Read(array, 0, 32);
 				// Within OS/2: weight class at +4, width class at +6 and embedding type at +8. The
 				// 10 panose bytes follow the 32-byte header just read.
-				fontEntry.weight = BigEndianReader.ReadUInt16(array, 4);
-				fontEntry.StretchValue = FontStretch.IndexToPercentage(BigEndianReader.ReadUInt16(array, 6));
+				fontEntry.weight = (int)BigEndianReader.ReadUInt16(array, 4);
+				fontEntry.StretchValue = FontStretch.IndexToPercentage((int)BigEndianReader.ReadUInt16(array, 6));
 				EmbeddingPermissions permissions = new EmbeddingPermissions(BigEndianReader.ReadInt16(array, 8));
 				fontEntry.EmbedAllowed = permissions.AllowsEmbedding;
 				fontEntry.SubsetAllowed = permissions.AllowsSubsetting;
@@ -959,7 +959,7 @@ namespace Dalronia.Fonts
 			{
 				stream = location.OpenRead();
 				FontEntry result = CreateFontEntry(stream, location, cache);
-				if (location.OwnsStream)
+				if (location.TakesOwnership)
 				{
 					stream.Close();
 				}
@@ -967,7 +967,7 @@ namespace Dalronia.Fonts
 			}
 			catch
 			{
-				if (stream != null && location.OwnsStream)
+				if (stream != null && location.TakesOwnership)
 				{
 					stream.Close();
 				}
@@ -998,7 +998,7 @@ namespace Dalronia.Fonts
 			// also guards the array allocation.
 			if (num < 0 || 4L * num > stream.Length - stream.Position)
 			{
-				if (location.OwnsStream)
+				if (location.TakesOwnership)
 				{
 					stream.Close();
 				}
@@ -1021,7 +1021,7 @@ namespace Dalronia.Fonts
 					list.Add(fontEntry);
 				}
 			}
-			if (location.OwnsStream)
+			if (location.TakesOwnership)
 			{
 				stream.Close();
 			}

@@ -23,7 +23,7 @@ namespace Dalronia.Fonts
 
         private bool Load()
         {
-            if (!URI.Exists(uri))
+            if (!URI.IsReadable(uri))
             {
                 return false;
             }

@@ -134,7 +134,7 @@ namespace Dalronia.Fonts {
 
       stream.Read(sfntVersion, 0, 4);
 
-      tableCount = BigEndianReader.ReadUInt16(stream);
+      tableCount = (int)BigEndianReader.ReadUInt16(stream);
 
       // Пропускаем неиспользуемые поля
       stream.Seek(6, SeekOrigin.Current);

@@ -18,6 +18,9 @@ namespace Dalronia.Fonts
     {
         Normal = 0,
         Strong = 1,
+        Enabled = 2,
+        SmallCaps = 3,
+        Full = 4,
     }
 
     internal enum Smoothing : int
@@ -25,6 +28,10 @@ namespace Dalronia.Fonts
         Normal = 0,
         Light = 1,
         Full = 2,
+        Enabled = 3,
+        Disabled = 4,
+        Superscript = 5,
+        Subscript = 6,
     }
 
     internal struct FontHeaderData
@@ -199,8 +206,8 @@ namespace Dalronia.Fonts
     /// </summary>
     internal enum WeightClass : int
     {
-        Normal = 1,
-        Bold = 2,
+        Type1 = 1,
+        Type2 = 2,
     }
 
     /// <summary>
@@ -209,13 +216,13 @@ namespace Dalronia.Fonts
     /// </summary>
     internal interface IStemMetrics
     {
-        CharStringInterpreter GetCharString(int index, int level, CharStringInterpreter parent);
-
-        CharStringInterpreter GetCharString(int index);
-
-        CharStringInterpreter GetSubroutine(int index, CharStringInterpreter parent);
+        CharStringInterpreter GetSubroutine(int index, int level, CharStringInterpreter parent);
 
         CharStringInterpreter GetSubroutine(int index);
+
+        CharStringInterpreter GetGlobalSubroutine(int index, CharStringInterpreter parent);
+
+        CharStringInterpreter GetGlobalSubroutine(int index);
 
         double StemH { get; }
 
@@ -354,6 +361,10 @@ namespace Dalronia.Fonts
         FdPrivateDicts = 10,
         FdSelectMap = 11,
         None = 12,
+        NameIndex = 13,
+        StringIndex = 14,
+        FdArray = 15,
+        FdSelect = 16,
     }
 
     /// <summary>

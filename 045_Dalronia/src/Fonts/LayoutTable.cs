@@ -30,7 +30,7 @@ namespace Dalronia.Fonts
             int scriptCount = (int)BigEndianReader.ReadUInt16(this.buffer, offset);
             for (int i = 0; i < scriptCount; i++)
             {
-                string positionTag = Encoding.ASCII.GetString(this.buffer, offset + 2 + (6 * i), 4);
+                string positionTag = System.Text.Encoding.ASCII.GetString(this.buffer, offset + 2 + (6 * i), 4);
                 List<int> item = new List<int>();
                 int scriptOffset = offset + (int)BigEndianReader.ReadUInt16(this.buffer, offset + (6 * (i + 1)));
                 int defaultLangSysOffset = (int)BigEndianReader.ReadUInt16(this.buffer, scriptOffset);
@@ -54,7 +54,7 @@ namespace Dalronia.Fonts
                 int langSysIndex = 0;
                 for (; langSysIndex < langSysCount; langSysIndex++)
                 {
-                    var strField = Encoding.ASCII.GetString(this.buffer, scriptOffset + 4 + (6 * langSysIndex), 4);
+                    var strField = System.Text.Encoding.ASCII.GetString(this.buffer, scriptOffset + 4 + (6 * langSysIndex), 4);
                     int langSysOffset = scriptOffset + (int)BigEndianReader.ReadUInt16(this.buffer, scriptOffset + 2 + (6 * (langSysIndex + 1)));
                     int langRequiredFeature = (int)BigEndianReader.ReadUInt16(this.buffer, langSysOffset + 2);
                     int langFeatureCount = (int)BigEndianReader.ReadUInt16(this.buffer, langSysOffset + 4);
@@ -80,7 +80,7 @@ namespace Dalronia.Fonts
             this.featureTag = new string[featureCount];
             for (int k = 0; k < featureCount; k++)
             {
-                this.featureTag[k] = Encoding.ASCII.GetString(this.buffer, featureListOffset + 2 + (6 * k), 4);
+                this.featureTag[k] = System.Text.Encoding.ASCII.GetString(this.buffer, featureListOffset + 2 + (6 * k), 4);
                 List<int> lookupIndexes = new List<int>();
                 int featureOffset = featureListOffset + (int)BigEndianReader.ReadUInt16(this.buffer, featureListOffset + (6 * (k + 1)));
                 int lookupIndexCount = (int)BigEndianReader.ReadUInt16(this.buffer, featureOffset + 2);

@@ -29,7 +29,7 @@ namespace Dalronia.Fonts
             storageOffset = (int)BigEndianReader.ReadUInt16(stream);
             int num2, nLength, nOffset;
             byte[] us = new byte[12];
-            var encoding = Encoding.Unicode;
+            var encoding = System.Text.Encoding.Unicode;
             for (int i = 0; i < num; i++)
             {
                 NameRecord record = new NameRecord();
@@ -57,7 +57,7 @@ namespace Dalronia.Fonts
                 {
                     // Keeps every second byte of the stored data and decodes those as code page
                     // 950; an odd final byte is dropped.
-                    Encoding enc = Encoding.GetEncoding(950);
+                    System.Text.Encoding enc = System.Text.Encoding.GetEncoding(950);
                     for (int j = 0; j < nLength / 2; j++)
                         buf[j] = buf[2 * j + 1];
 
@@ -283,7 +283,7 @@ namespace Dalronia.Fonts
                 array[m] = -1;
             }
 
-            Encoding encoding = Encoding.Unicode;
+            System.Text.Encoding encoding = System.Text.Encoding.Unicode;
             byte[] buf = null;
             int k, length;
             for (k = 0; k < num; k++)

@@ -178,6 +178,11 @@ namespace Dalronia.Fonts
 
 		public override Object Hints => parent.Hints;
 
+		internal override GlyphOutline GetOutline(int glyphId)
+		{
+			return parent.GetOutline(glyphId);
+		}
+
 		public override MetricsBase CharMap => parent.CharMap;
 
 		public override System.Drawing.Rectangle BBox(int glyph)

@@ -301,6 +301,26 @@ namespace Dalronia.Fonts
 			}
 		}
 
+		/// <summary>
+		/// A base font has no font program: nothing is embedded, so saving writes nothing.
+		/// </summary>
+		public override void Save(System.IO.Stream stream, IFontInfo info)
+		{
+		}
+
+		/// <summary>
+		/// The outlines of a base font are the viewer's own; none are available here.
+		/// </summary>
+		internal override GlyphOutline GetOutline(int glyphId)
+		{
+			throw new System.NotSupportedException();
+		}
+
+		public override object Hints
+		{
+			get { throw new System.NotSupportedException(); }
+		}
+
 		public override CodeMap Outlines => RangeMaps.GetRangeMap(standardId);
 
 		public override MetricsBase CharMap

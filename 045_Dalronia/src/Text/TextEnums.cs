@@ -12,6 +12,12 @@ namespace Dalronia.Text
         Flag8 = 8,
         Flag16 = 16,
         Combined = 30,
+        Flag3 = Flag1 | Flag2,
+        Decorated = 32,
+        Underline = 64,
+        Overline = 128,
+        LineThrough = 256,
+        CharacterByCharacter = 512,
     }
 
     internal enum BreakClass : byte
@@ -22,6 +28,21 @@ namespace Dalronia.Text
         Class3 = 3,
         Class4 = 4,
         Class5 = 5,
+        Normal = 6,
+        Auto = 7,
+        Strict = 8,
+        Open = 9,
+        Close = 10,
+        Prefix = 11,
+        RightLeft = 12,
+        TopBottom = 13,
+        Preserve = 14,
+        Ignore = 15,
+        IgnoreIfAfterLinefeed = 16,
+        IgnoreIfBeforeLinefeed = 17,
+        IgnoreIfSurroundingLinefeed = 18,
+        n25F4 = 19,
+        n33C9 = 20,
     }
 
     internal enum ScriptClass : byte
@@ -30,6 +51,17 @@ namespace Dalronia.Text
         Secondary = 1,
         Mixed = 2,
         Other = 3,
+        Normal = 4,
+        Auto = 5,
+        Left = 6,
+        LeftRight = 7,
+        TopBottom = 8,
+        Preserve = 9,
+        Ignore = 10,
+        TreatAsSpace = 11,
+        TreatAsZeroWidthSpace = 12,
+        n0FF4 = 13,
+        n0171 = 14,
     }
 
     internal enum CaseMode : byte
@@ -38,5 +70,9 @@ namespace Dalronia.Text
         Uppercase = 1,
         Lowercase = 2,
         Capitalize = 3,
+        Alternate = 4,
+        Sub = 5,
+        Super = 6,
+        Baseline = 7,
     }
 }

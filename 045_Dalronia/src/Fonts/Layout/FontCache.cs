@@ -188,14 +188,14 @@ namespace Dalronia.Fonts.Layout
 
 	    public static FontCache Create(URI location)
 	    {
-            var reader = location.OpenXmlReader();
+            var reader = location.CreateXmlReader();
 		    try
 		    {
-			    return Create(reader, location.Resolver);
+			    return Create(reader, location.Storage);
 		    }
 		    finally
 		    {
-			    if (location.ShouldClose)
+			    if (location.TakesOwnership)
 				    reader.Close();			    
 		    }		    
 	    }
@@ -287,7 +287,7 @@ namespace Dalronia.Fonts.Layout
 
 	    public void Save(string fileName)
 	    {
-            using (var writer = new System.Xml.XmlTextWriter(fileName, Encoding.UTF8))
+            using (var writer = new System.Xml.XmlTextWriter(fileName, System.Text.Encoding.UTF8))
                 Save(writer);
 	    }
 

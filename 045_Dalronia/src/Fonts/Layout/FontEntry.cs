@@ -50,7 +50,7 @@ namespace Dalronia.Fonts.Layout
                 if (IsLoaded)
                     return;
                 IsLoaded = true;
-                if (!URI.IsValid(LocationUri))
+                if (!URI.IsReadable(LocationUri))
                     return;
 
                 if (FaceIndex == -1)
@@ -136,7 +136,7 @@ namespace Dalronia.Fonts.Layout
             reader.MoveToElement();
             reader.Read();
 
-            if (!URI.IsValid(font.LocationUri))
+            if (!URI.IsReadable(font.LocationUri))
                 return null;
 
             return font;

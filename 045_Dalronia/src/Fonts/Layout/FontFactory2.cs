@@ -71,7 +71,7 @@ namespace Dalronia.Fonts.Layout
 			foreach (string item in keys)
 			{
 				URI uri = resolver.Create(item);
-				if (!URI.IsValid(uri))
+				if (!URI.IsReadable(uri))
 				{
 					continue;
 				}
@@ -183,7 +183,7 @@ namespace Dalronia.Fonts.Layout
 			foreach (URI item in resolver.GetFiles(directory))
 			{
 				List<FontEntry> list;
-				if (!URI.IsValid(item))
+				if (!URI.IsReadable(item))
 				{
 					continue;
 				}
