@@ -462,7 +462,7 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel
                 case KnowledgePageLawLinksVm lawLinksPage:
                     if (lawLinksPage.IsFederal)
                     {
-                        if (lawLinksPage.AreaType == Five.Services.Knowledge.Core.Model.V1.Enums.AreaType.Vorsorge)
+                        if (lawLinksPage.AreaType == Five.Services.Knowledge.Core.Model.V1.Enums.AreaType.Providence)
                         {
                             StatisticsManager.Instance.LogStatistic(8085, Properties.Resources.StatisticProvisionLawLinkPage);
                         }

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Threading.Tasks;
 using LorroTia.EvriVia.Logging;
-using SelneRel.Config.Properties;
 
 namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages
 {

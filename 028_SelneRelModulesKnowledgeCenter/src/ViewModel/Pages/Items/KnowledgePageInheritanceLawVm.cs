@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Five.Services.Knowledge.Core.Model.V1.Document;
 using Five.Services.Knowledge.Core.Model.V1.Enums;
 using Five.Services.Knowledge.Core.Model.V1.Link;
-using Logic.Knowledge.Common;
 using SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Filter;
 using SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items.Details;
 
@@ -33,7 +32,7 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
 
             // Documents are added before links, so with equal priority documents come first in
             // each category.
-            IList<DocumentSearchResponseItem> docs = await Service.KnowledgeService.Instance.GetDocumentLinksAsync(null, false, DocumentType.Document_Types_Inheritance_law, null, languages);
+            IList<DocumentSearchResponseItem> docs = await Service.KnowledgeService.Instance.GetDocumentLinksAsync(null, false, DocumentType.InheritanceLaw, null, languages);
 
             items.AddItemsAsDocumentLinkVms(docs);
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Five.Services.Knowledge.Core.Model.V1.Document;
 using Five.Services.Knowledge.Core.Model.V1.Enums;
 using Five.Services.Knowledge.Core.Model.V1.Link;
-using Logic.Knowledge.Common;
 using SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Filter;
 using SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items.Details;
 
@@ -32,7 +31,7 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
 
             // Unlike the inheritance law page, this passes true as the second argument for both
             // the document and the link query.
-            IList<DocumentSearchResponseItem> docs = await Service.KnowledgeService.Instance.GetDocumentLinksAsync(null, true, DocumentType.Document_Types_Instructions,
+            IList<DocumentSearchResponseItem> docs = await Service.KnowledgeService.Instance.GetDocumentLinksAsync(null, true, DocumentType.Instructions,
                                                                                                                    null, languages);
 
             items.AddItemsAsDocumentLinkVms(docs);

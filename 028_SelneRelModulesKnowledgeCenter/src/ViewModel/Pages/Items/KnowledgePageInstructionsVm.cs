@@ -90,7 +90,7 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
             {
                 this.realestate = value;
                 this.RaisePropertyChanged(nameof(this.Realestate));
-                this.taxKinds = this.taxKinds.SetFlagValue(TaxKindType.Realstate, value);
+                this.taxKinds = this.taxKinds.SetFlagValue(TaxKindType.RealEstate, value);
                 this.Refresh();
             }
         }
@@ -187,7 +187,7 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
             this.year = taxYear;
             // Each calculator-type flag is mapped onto its own checkbox; kinds not in the filter
             // end up unchecked.
-            if (filters?.SingleOrDefault(f => f.Key == KnowledgeFilterType.TaxCalculatorType) is KnowledgeEnumFilterValue taxCalculatorFilter)
+            if (filters?.SingleOrDefault(f => f.Key == KnowledgeFilterType.Calculator) is KnowledgeEnumFilterValue taxCalculatorFilter)
             {
                 this.IncomeAsset = taxCalculatorFilter.Value.HasFlag(TaxCalculatorType.IncomeAsset);
                 this.ProfitCapital = taxCalculatorFilter.Value.HasFlag(TaxCalculatorType.ProfitCapital);

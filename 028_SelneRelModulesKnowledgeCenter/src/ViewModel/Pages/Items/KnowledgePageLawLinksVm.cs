@@ -96,7 +96,7 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
             set
             {
                 this._realEstate = value;
-                this.taxKinds = this.taxKinds.SetFlagValue(TaxKindType.Realstate, value);
+                this.taxKinds = this.taxKinds.SetFlagValue(TaxKindType.RealEstate, value);
                 this.Refresh();
                 this.RaisePropertyChanged(nameof(this.RealEstate));
             }
@@ -159,7 +159,7 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
             {
                 // SingleOrDefault throws if more than one calculator-type filter is present;
                 // without one, every kind stays unchecked.
-                if (this.filters?.SingleOrDefault(f => f.Key == KnowledgeFilterType.TaxCalculatorType) is KnowledgeEnumFilterValue taxCalculatorFilter)
+                if (this.filters?.SingleOrDefault(f => f.Key == KnowledgeFilterType.Calculator) is KnowledgeEnumFilterValue taxCalculatorFilter)
                 {
                     this.IncomeAsset = taxCalculatorFilter.Value.HasFlag(TaxCalculatorType.IncomeAsset);
                     this.ProfitCapital = taxCalculatorFilter.Value.HasFlag(TaxCalculatorType.ProfitCapital);

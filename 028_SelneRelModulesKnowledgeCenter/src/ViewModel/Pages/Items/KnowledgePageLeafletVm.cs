@@ -191,7 +191,7 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
                 this.IncomeAsset = enumFilterValue.Value.HasFlag(TaxCalculatorType.IncomeAsset);
                 this.ProfitCapital = enumFilterValue.Value.HasFlag(TaxCalculatorType.ProfitCapital);
                 this.InheritanceGift = enumFilterValue.Value.HasFlag(TaxCalculatorType.InheritanceGift);
-                this.RealEstate = enumFilterValue.Value.HasFlag(TaxCalculatorType.RealEstate);
+                this.RealEstate = enumFilterValue.Value.HasFlag(TaxCalculatorType.Realestate);
                 this.ProvidenceCapital = enumFilterValue.Value.HasFlag(TaxCalculatorType.ProvidenceCapital);
             }
 

@@ -9,7 +9,6 @@ using LorroTia.SelneRel.TaxCalculation.Logic.TaxCoefficient;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq.Expressions;
-using DevExpress.Internal;
 using SelneRel.Modules.KnowledgeCenter.Properties;
 using SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Filter;
 using SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items.Details;
@@ -194,9 +193,9 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
             // The parish name comes from the first entry. For each denomination the first match is
             // used, and a missing denomination is passed as null.
             var parishName = parishInMunicipality.FirstOrDefault()?.ParishName;
-            var parishCoefficientPrivateCatholic = parishInMunicipality.FirstOrDefault(c => c.Denomination == DenominationType.ChristCatholic);
+            var parishCoefficientPrivateCatholic = parishInMunicipality.FirstOrDefault(c => c.Denomination == DenominationType.ChristianCatholic);
             var parishCoefficientPrivateRoman = parishInMunicipality.FirstOrDefault(c => c.Denomination == DenominationType.RomanCatholic);
-            var parishCoefficientPrivateEvangelic = parishInMunicipality.FirstOrDefault(c => c.Denomination == DenominationType.Evangelic);
+            var parishCoefficientPrivateEvangelic = parishInMunicipality.FirstOrDefault(c => c.Denomination == DenominationType.Evangelical);
             row.SetData(municipality, parishName, parishCoefficientPrivateEvangelic, parishCoefficientPrivateCatholic, parishCoefficientPrivateRoman);
             
             // A new row is added only after SetData, so it never appears empty.

@@ -33,19 +33,19 @@ namespace SelneRel.Modules.KnowledgeCenter.ViewModel.Pages.Items
             var languages = LanguageExtension.GetOrderedLanguages(Parent.LanguageVms);
 
             var documents = await KnowledgeService.Instance.GetDocumentLinksAsync(
-                cantonType: null,
-                activeOnly: false,
+                canton: null,
+                filterForFederalOnly: false,
                 documentType: DocumentType.TaxEducationMaterial,
-                taxKindType: null,
-                languages: languages);
+                taxKinds: null,
+                orderedContentLanguages: languages);
 
             items.AddItemsAsDocumentLinkVms(documents);
 
             var links = await KnowledgeService.Instance.GetLinksAsync(
-                cantonType: null,
-                activeOnly: false,
+                canton: null,
+                filterForFederalOnly: false,
                 linkType: LinkType.KnowledgeTaxes,
-                languages: languages);
+                orderedContentLanguages: languages);
 
             items.AddItemsAsLinkVms(links);
 
