@@ -1,3 +1,4 @@
+extern alias SelneRelIcons;
 namespace LorroTia.SelneRel.Modules.IncomeAsset.View
 {
   using System;
@@ -21,7 +22,6 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View
   using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator;
   using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic;
   using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel;
-  using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel.ItemViewModels;
   using LorroTia.SelneRel.Modules.TaxCalculators;
   using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.Common;
   using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.View;
@@ -29,7 +29,6 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View
   using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ToggleTree;
   using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.View;
   using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel;
-  using LorroTia.SelneRel.Modules.TaxCalculators.Helper;
   using LorroTia.SelneRel.Modules.TaxCalculators.Knowledge;
   using LorroTia.SelneRel.Modules.TaxCalculators.ViewModel;
   using LorroTia.SelneRel.ModuleHandler;
@@ -39,7 +38,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View
   using LorroTia.SelneRel.ReportingInterfaces.Logic;
   using LorroTia.SelneRel.ReportingInterfaces.Parameter;
   using LorroTia.SelneRel.Reporting;
-  using LorroTia.SelneRel.Resources;
+  using SelneRelIcons::LorroTia.SelneRel.Resources;
   using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Common;
   using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset.Ranking;
   using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Progression;
@@ -109,8 +108,8 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View
 
         new KnowledgeEnumFilterValue()
         {
-          Key = KnowledgeFilterType.TaxCalculatorType,
-          Value = TaxCalculatorType.IncomeAndAssets
+          Key = KnowledgeFilterType.Calculator,
+          Value = TaxCalculatorType.IncomeAsset
         }
       };
 

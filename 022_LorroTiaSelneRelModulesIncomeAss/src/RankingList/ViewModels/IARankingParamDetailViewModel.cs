@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using DevExpress.Mvvm;
-using DevExpress.Mvvm.DataAnnotations;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.EvriVia.WpfControls.UserControls;

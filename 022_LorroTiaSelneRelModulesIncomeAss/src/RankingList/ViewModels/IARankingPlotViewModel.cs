@@ -12,12 +12,12 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Ranking;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset;
 using OxyPlot;
-using SelneRel.Modules.DataExchange.Logic;
 using SelneRel.Modules.Utilities.Ranking;
-using SelneRel.Modules.Utilities.Tooltips.Common;
 
 namespace LorroTia.SelneRel.Modules.IncomeAsset.View.RankingList.ViewModels
 {
+    using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
+
     /// <summary>
     /// Plot view model for the income and wealth ranking; tax year, plot and reference municipality
     /// come from IALogic.

@@ -13,7 +13,6 @@ using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset;
 using OxyPlot;
 using SelneRel.Modules.Utilities.Calculation;
-using SelneRel.Modules.Utilities.Tooltips.Common;
 
 namespace LorroTia.SelneRel.Modules.IncomeAsset.View.RankingList.ViewModels
 {

@@ -1,5 +1,4 @@
 using LorroTia.SelneRel.BusinessObjects;
-using LorroTia.SelneRel.Modules.IncomeAsset.View.RankingList.Data.Plot.ViewModel;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset.Ranking;
 using SelneRel.Modules.Utilities.Calculation;

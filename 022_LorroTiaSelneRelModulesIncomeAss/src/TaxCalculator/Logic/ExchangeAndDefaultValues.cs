@@ -116,7 +116,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic
                     secondTaxPayer.DenominationLeading = variant.TaxPayerLeading.DenominationSecond;
                     secondTaxPayer.DenominationSecond = null;
 
-                    var secondTaxPayerDom = variant.TaxPayerSecond.Domiciles.FirstOrDefault(d => d.DomicileType == IncomeDomicileType.Backrest);
+                    var secondTaxPayerDom = variant.TaxPayerSecond.Domiciles.FirstOrDefault(d => d.DomicileType == IncomeDomicileType.Main);
                     if (secondTaxPayerDom != null && secondTaxPayerDom.IncomeDetails != null)
                     {
                         // Income details copied from the leading taxpayer are emptied so amounts

@@ -6,6 +6,7 @@ using System.Globalization;
 using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 using LorroTia.SelneRel.BusinessObjects;
+using SelneRel.Modules.Utilities.Calculation;
 using LorroTia.SelneRel.Modules.IncomeAsset.View.Properties;
 using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic;
 using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic.Enums;
@@ -68,7 +69,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
             // equity, overwriting the stored type.
             if (!parent.IsMainTaxDomicile)
             {
-                SelectedAssetType = AssetType.CorporateEquity;
+                SelectedAssetType = AssetType.Participation;
                 IsBusinessAsset = true;
             }
         }
@@ -106,7 +107,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
                 {
                     DetailObject.AssetType = value;
                     //enable or disable Participation % Field
-                    IsParticipationPartEnabled = DetailObject.AssetType == AssetType.CorporateEquity;
+                    IsParticipationPartEnabled = DetailObject.AssetType == AssetType.Participation;
                     RaisePropertyChanged(() => IsParticipationPartEnabled);
                     RaisePropertyChanged(() => HeaderDescription);
                 }
@@ -264,7 +265,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
             get
             {
                 object result = null;
-                if (SelectedAssetType == AssetType.CorporateEquity)
+                if (SelectedAssetType == AssetType.Participation)
                 {
                     var participationRange = IALogic.GetQualifiedParticipationsConditionsTooltipText(parent.VariantViewModel.Year, parent.SelectedCanton);
 

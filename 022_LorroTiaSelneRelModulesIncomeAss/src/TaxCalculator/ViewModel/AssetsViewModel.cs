@@ -4,7 +4,6 @@ using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic;
 using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic.Enums;
 using LorroTia.SelneRel.Modules.ToolTips;
-using LorroTia.SelneRel.Modules.Utilities.Converter;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 using LorroTia.EvriVia.WpfControls.Commands;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;

@@ -101,7 +101,7 @@ namespace  LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
         {
             // Read on every access, so it is re-raised together with the results because the
             // assignment of persons can change outside this row.
-            get { return parent.TaxPayerViewModel.TaxPayer.AssignedPersons == AssignedPersonsType.OneForBothSpouses; }
+            get { return parent.TaxPayerViewModel.TaxPayer.AssignedPersons == AssignedPersonsType.Both; }
         }
 
         /// <summary>

@@ -718,7 +718,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
                 var personType = TaxPayerViewModel.TaxPayer.AssignedPersons;
                 // The business goes to the leading person when the tax payer is the leading person
                 // or both persons evenly. Otherwise it goes to the second person.
-                businessItem.IsLeading = personType == AssignedPersonsType.LeadingPerson || personType == AssignedPersonsType.LeadingAndSecondPersonEven;
+                businessItem.IsLeading = personType == AssignedPersonsType.Leading || personType == AssignedPersonsType.Both;
 
                 // The detail is added to the model before the view model is created, so the model
                 // and the collection never disagree for a later Rearrange.

@@ -23,7 +23,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
             // One row per assigned credit type, in enum order, whether or not the domicile holds
             // an entry for it. Missing types get an empty new entry so every level always shows a
             // row.
-            foreach (var creditType in Enum.GetValues(typeof(CreditType)).Cast<CreditType>().Where(ct => ct != CreditType.NotAssigned))
+            foreach (var creditType in Enum.GetValues(typeof(CreditType)).Cast<CreditType>().Where(ct => ct != CreditType.Other))
             {
                 if (EditDomicile.Domicile.CreditsPayments.Any(cp => cp.CreditType == creditType))
                 {
@@ -39,7 +39,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
 
             // Unassigned entries may occur any number of times and are appended after the fixed
             // rows, keeping their stored order.
-            foreach (var creditsPayment in EditDomicile.Domicile.CreditsPayments.Where(cp => cp.CreditType == CreditType.NotAssigned))
+            foreach (var creditsPayment in EditDomicile.Domicile.CreditsPayments.Where(cp => cp.CreditType == CreditType.Other))
             {
                 CreditsPayments.Add(CreateCreditPaymentEditViewModel(creditsPayment));
             }
@@ -86,7 +86,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
             // toward TotalNotAllocated.
             CreditsPayments.Add(new CreditPaymentEditViewModel(this, new IncomeCreditsPayments()
             {
-                CreditType = CreditType.NotAssigned
+                CreditType = CreditType.Other
             }));
         }
 

@@ -11,6 +11,7 @@ using LorroTia.EvriVia.WpfControls.Commands;
 using LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid;
 using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.SelneRel.BusinessObjects;
+using SelneRel.Modules.Utilities.Calculation;
 using LorroTia.SelneRel.BusinessObjects.Localization;
 using LorroTia.SelneRel.Modules.IncomeAsset.View.Properties;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;

@@ -70,7 +70,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
             // The Both entry is kept aside and only offered while the calculated result itself
             // reports Both, so users cannot pick the mixed responsibility directly; Single throws
             // if the localizer does not yield exactly one Both entry.
-            mixedChildrenResponsibility = AvailableChildrenResponsibilities.Single(p => p.Value == ChildrenResponsibilityType.Both);
+            mixedChildrenResponsibility = AvailableChildrenResponsibilities.Single(p => p.Value == ChildrenResponsibilityType.Mixed);
             AvailableChildrenResponsibilities.Remove(mixedChildrenResponsibility);
         }
 
@@ -131,7 +131,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
                         return TaxPayer.DenominationLeading.Value;
                 }
 
-                return DenominationType.Canton;
+                return DenominationType.Other;
             }
         }
 
@@ -174,7 +174,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
                         return TaxPayer.DenominationSecond.Value;
                 }
 
-                return DenominationType.Canton;
+                return DenominationType.Other;
             }
         }
 
@@ -248,7 +248,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
             {
                 if (TaxPayerResult != null) return TaxPayerResult.ChildrenResponsibility;
 
-                return ChildrenResponsibilityType.Unknown;
+                return ChildrenResponsibilityType.None;
             }
         }
 
@@ -373,11 +373,11 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
                 // the user override is not rewritten by a list refresh.
                 updatingChildrenResponsibility = true;
 
-                if (ChildrenResponsibility == ChildrenResponsibilityType.Both && !AvailableChildrenResponsibilities.Contains(mixedChildrenResponsibility))
+                if (ChildrenResponsibility == ChildrenResponsibilityType.Mixed && !AvailableChildrenResponsibilities.Contains(mixedChildrenResponsibility))
                 {
                     AvailableChildrenResponsibilities.Add(mixedChildrenResponsibility);
                 }
-                else if (ChildrenResponsibility != ChildrenResponsibilityType.Both)
+                else if (ChildrenResponsibility != ChildrenResponsibilityType.Mixed)
                 {
                     AvailableChildrenResponsibilities.Remove(mixedChildrenResponsibility);
                 }

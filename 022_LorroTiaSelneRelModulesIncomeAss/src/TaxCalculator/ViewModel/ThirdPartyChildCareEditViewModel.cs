@@ -194,7 +194,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
 
             // ParentsTogether is left out of the choices offered for this entry.
             AvailableResponsibilities = new Collection<EnumLocalized<ChildrenResponsibilityType>>(
-                localizer.GetLocalizedEnumList().Where(cr => cr.Value != ChildrenResponsibilityType.ParentsTogether).ToList());
+                localizer.GetLocalizedEnumList().Where(cr => cr.Value != ChildrenResponsibilityType.Mixed).ToList());
 
             var availableChildren = parent.GetAvailableFamilyChildrenForThirdPartyChildCare(Id);
 

@@ -19,7 +19,6 @@ using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Localization;
 using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic;
-using LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Window;
 using LorroTia.SelneRel.ModuleHandler;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
@@ -33,6 +32,8 @@ using SelneRel.Modules.Utilities.Calculation;
 
 namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
 {
+    using Language = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Language;
+
 	public class VariantViewModel : ViewModelBase
 	{
 		#region dependency properties
@@ -333,7 +334,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
 				// denomination.
 				Variant.TaxPayerSecond.DenominationLeading = Variant.TaxPayerLeading.DenominationSecond;
 				Variant.TaxPayerSecond.DenominationSecond = null;
-				var domicile = Variant.TaxPayerSecond.Domiciles.FirstOrDefault(d => d.DomicileType == IncomeDomicileType.MainTaxDomicile);
+				var domicile = Variant.TaxPayerSecond.Domiciles.FirstOrDefault(d => d.DomicileType == IncomeDomicileType.Main);
 				// The clone starts with empty asset, business, correction, debt and real estate
 				// lists in its main domicile, so the copied values are not counted for both
 				// taxpayers.
@@ -354,7 +355,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
 			// was active before and neither a second person nor a second taxpayer is active now.
 			if ((!secondTaxPayerActive && !secondPersonActive) && (secondPersonActiveOld))
 			{
-				IAHelper.ClearIncomeDetails(Variant.TaxPayerLeading.Domiciles.FirstOrDefault(d => d.DomicileType == IncomeDomicileType.MainTaxDomicile));
+				IAHelper.ClearIncomeDetails(Variant.TaxPayerLeading.Domiciles.FirstOrDefault(d => d.DomicileType == IncomeDomicileType.Main));
 			}
 		}
 

@@ -1,0 +1,17 @@
+using System;
+using LorroTia.SelneRel.Exceptions;
+
+namespace LorroTia.SelneRel.Modules.IncomeAsset.View.Exceptions
+{
+    /// <summary>
+    /// Thrown when the calculator's view models and the objects they show no longer match.
+    /// </summary>
+    [Serializable]
+    public class DomicileViewModelException : SelneRelException
+    {
+        public DomicileViewModelException(string message)
+            : base(message)
+        {
+        }
+    }
+}
