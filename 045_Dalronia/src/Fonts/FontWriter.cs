@@ -66,22 +66,22 @@ namespace Dalronia.Fonts
 					w.CurrentDictionary.AddNumber("/Length1", stream.Length);
 					break;
 				case CidFontKind.CompactFontFormatFont:
-					w.CurrentDictionary.AddName("/Subtype", "/Type1C");
+					w.CurrentDictionary.AddRawEntry("/Subtype", "/Type1C");
 					break;
 				case CidFontKind.CIDFontType2:
 					w.CurrentDictionary.AddNumber("/Length1", stream.Length);
-					w.CurrentDictionary.AddName("/Subtype", "/OpenType");
+					w.CurrentDictionary.AddRawEntry("/Subtype", "/OpenType");
 					break;
 				case CidFontKind.OpenTypeCffFont:
 					w.CurrentDictionary.AddNumber("/Length1", stream.Length);
-					w.CurrentDictionary.AddName("/Subtype", "/OpenType");
+					w.CurrentDictionary.AddRawEntry("/Subtype", "/OpenType");
 					break;
 			}
 
 			// This object only serves as the key of the length object that is filled in after the
 			// stream.
 			object lenobj = new object();
-			w.CurrentDictionary.AddIndirect("/Length", lenobj);
+			w.CurrentDictionary.AddReference("/Length", lenobj);
 			w.Emit(Dalronia.PDF.PdfSourceKind.File);
 			w.WriteFilters();
 
@@ -175,7 +175,7 @@ namespace Dalronia.Fonts
 			w.BeginDictionary();
 			w.Emit(Dalronia.PDF.PdfSourceKind.Compressed);
 			w.WriteFilters();
-			w.CurrentDictionary.AddIndirect("/Length", oLength);
+			w.CurrentDictionary.AddReference("/Length", oLength);
 			w.CurrentDictionary.Close();
 			long lenB = w.WriteEmbeddedStream(memStrm, false, true);
 			w.EndObject();
@@ -217,10 +217,10 @@ namespace Dalronia.Fonts
 				FontDescriptor fd = (FontDescriptor)state;
 				Font f = fd.font;
 				w.BeginDictionary();
-				w.CurrentDictionary.AddName("/Type", "/FontDescriptor");
-				w.CurrentDictionary.AddName("/FontName", '/' + f.PostScriptName);
+				w.CurrentDictionary.AddRawEntry("/Type", "/FontDescriptor");
+				w.CurrentDictionary.AddRawEntry("/FontName", '/' + f.PostScriptName);
 				w.CurrentDictionary.AddString("/FontFamily", f.FontFamily);
-				w.CurrentDictionary.AddName("/FontStretch", '/' + FontStretch.ToString(f.Stretch));
+				w.CurrentDictionary.AddRawEntry("/FontStretch", '/' + FontStretch.ToString(f.Stretch));
 				w.CurrentDictionary.AddNumber("/FontWeight", f.Weight);
 				// Flags is always 4, the Symbolic bit, whatever the font.
 				w.CurrentDictionary.AddNumber("/Flags", 4);
@@ -291,7 +291,7 @@ namespace Dalronia.Fonts
 						}
 						cidSet.Seek(0, System.IO.SeekOrigin.Begin);
 						// The memory stream itself is the key of the CIDSet object written below.
-						w.CurrentDictionary.AddIndirect("/CIDSet", cidSet);
+						w.CurrentDictionary.AddReference("/CIDSet", cidSet);
 
 					}
 				}
@@ -322,7 +322,7 @@ namespace Dalronia.Fonts
 						FontFile fontFile = new FontFile(f);
 						Dalronia.PDF.PDFIndirect indf = w.GetIndirect(fontFile);
 						indf.Saving += FontFile.Save;
-						w.CurrentDictionary.AddIndirect(fontFileName, fontFile);
+						w.CurrentDictionary.AddReference(fontFileName, fontFile);
 					 }
 
 					w.CurrentDictionary.Close();
@@ -336,7 +336,7 @@ namespace Dalronia.Fonts
 
 							w.BeginDictionary();
 							object o = new object();
-							w.CurrentDictionary.AddIndirect("/Length", o);
+							w.CurrentDictionary.AddReference("/Length", o);
 							w.Emit(Dalronia.PDF.PdfSourceKind.File);
 							w.WriteFilters();
 
@@ -410,16 +410,16 @@ namespace Dalronia.Fonts
 				sw.Flush();
 				sm.Seek(0, System.IO.SeekOrigin.Begin);
 				w.BeginDictionary();
-				w.CurrentDictionary.AddName("/Type", "/CMap");
-				w.CurrentDictionary.AddName("/CMapName", "/TempCMap");
-				w.CurrentDictionary.AddStartDictionary("/CIDSystemInfo");
+				w.CurrentDictionary.AddRawEntry("/Type", "/CMap");
+				w.CurrentDictionary.AddRawEntry("/CMapName", "/TempCMap");
+				w.CurrentDictionary.BeginDictionaryEntry("/CIDSystemInfo");
 				w.CurrentDictionary.AddString("/Registry", "/Adobe");
 				w.CurrentDictionary.AddString("/Ordering", "/Identity");
 				w.CurrentDictionary.AddNumber("/Supplement", 0);
 				w.CurrentDictionary.Close();
 				w.CurrentDictionary.AddNumber("/WMode", 0);
 				object o = new object();
-				w.CurrentDictionary.AddIndirect("/Length", o);
+				w.CurrentDictionary.AddReference("/Length", o);
 				w.CurrentDictionary.Close();
 				long v29 = w.WriteEmbeddedStream(sm, false, true);
 				w.EndObject();
@@ -434,10 +434,10 @@ namespace Dalronia.Fonts
 		#region Private methods
 		private static void WriteSimpleFont(Dalronia.PDF.PdfContentWriter w, Font font, int charCount)
 		{
-			w.CurrentDictionary.AddName("/Type", "/Font");
-			w.CurrentDictionary.AddName("/Name", '/' + (font.Kind == CidFontKind.TrueTypeFont ? font.PostScriptName : font.FontName));
+			w.CurrentDictionary.AddRawEntry("/Type", "/Font");
+			w.CurrentDictionary.AddRawEntry("/Name", '/' + (font.Kind == CidFontKind.TrueTypeFont ? font.PostScriptName : font.FontName));
 			
-			w.CurrentDictionary.AddName("/BaseFont", '/' + font.PostScriptName);
+			w.CurrentDictionary.AddRawEntry("/BaseFont", '/' + font.PostScriptName);
 
 			
 			// FirstChar and LastChar are the smallest and largest mapped codes below 256. If none
@@ -463,7 +463,7 @@ namespace Dalronia.Fonts
 			w.CurrentDictionary.AddNumber("/FirstChar", firstChar);
 			w.CurrentDictionary.AddNumber("/LastChar", lastChar);
 
-			w.CurrentDictionary.AddStartArray("/Widths");
+			w.CurrentDictionary.BeginArrayEntry("/Widths");
 
 			int xMax = 0;
 			double avgWidth = 0;
@@ -485,12 +485,12 @@ namespace Dalronia.Fonts
 			FontDescriptor fd = new FontDescriptor(font, avgWidth, xMax);
 			Dalronia.PDF.PDFIndirect indf = w.GetIndirect(fd);
 			indf.Saving += FontDescriptor.Save;
-			w.CurrentDictionary.AddIndirect("/FontDescriptor", fd);
+			w.CurrentDictionary.AddReference("/FontDescriptor", fd);
 
 			ToUnicode tu = new ToUnicode(font);
 			indf = w.GetIndirect(tu);
 			indf.Saving += ToUnicode.Save;
-			w.CurrentDictionary.AddIndirect("/ToUnicode", tu);
+			w.CurrentDictionary.AddReference("/ToUnicode", tu);
 		}
 
 		private static void WriteType1Font(Font font, Dalronia.PDF.PdfContentWriter w)
@@ -498,7 +498,7 @@ namespace Dalronia.Fonts
 			w.BeginDictionary();
 
 			WriteSimpleFont(w, font, 256);
-			w.CurrentDictionary.AddName("/Subtype", "/Type1");
+			w.CurrentDictionary.AddRawEntry("/Subtype", "/Type1");
 
 			w.CurrentDictionary.Close();
 			w.EndObject();
@@ -509,8 +509,8 @@ namespace Dalronia.Fonts
 			w.BeginDictionary();
 
 			WriteSimpleFont(w, font, 256);
-			w.CurrentDictionary.AddName("/Subtype", "/TrueType");
-			w.CurrentDictionary.AddName("/Encoding", "/WinAnsiEncoding");
+			w.CurrentDictionary.AddRawEntry("/Subtype", "/TrueType");
+			w.CurrentDictionary.AddRawEntry("/Encoding", "/WinAnsiEncoding");
 			w.CurrentDictionary.Close();
 			w.EndObject();
 		}
@@ -553,7 +553,7 @@ namespace Dalronia.Fonts
 				avgWidth /= count;
 			}
 
-			w.CurrentDictionary.AddStartArray("/W");
+			w.CurrentDictionary.BeginArrayEntry("/W");
 			i = 0;
 
 			bool hasStartedInterval = false;
@@ -589,7 +589,7 @@ namespace Dalronia.Fonts
 					{
 						hasStartedInterval = true;
 						w.CurrentArray.AddNumber(i);
-						w.CurrentArray.AddStartArray();
+						w.CurrentArray.BeginNestedArray();
 					}
 					w.CurrentArray.AddNumber(widths[i]);
 				}
@@ -605,8 +605,8 @@ namespace Dalronia.Fonts
 		private static void WriteType0Font(Font font, Dalronia.PDF.PdfContentWriter w)
 		{
 			w.BeginDictionary();
-			w.CurrentDictionary.AddName("/Type", "/Font");
-			w.CurrentDictionary.AddName("/Subtype", "/Type0");
+			w.CurrentDictionary.AddRawEntry("/Type", "/Font");
+			w.CurrentDictionary.AddRawEntry("/Subtype", "/Type0");
 
 			// The embedded CMap needs both EmbedFonts and EmbedCMAP; otherwise the predefined
 			// Identity-H is named.
@@ -617,18 +617,18 @@ namespace Dalronia.Fonts
 
 				indf1.Saving += IdentityCMap.Save;
 
-				w.CurrentDictionary.AddIndirect("/Encoding", glyph_map);
+				w.CurrentDictionary.AddReference("/Encoding", glyph_map);
 			}
 			else //if Identity-H
 			{
-				w.CurrentDictionary.AddName("/Encoding", "/Identity-H");
+				w.CurrentDictionary.AddRawEntry("/Encoding", "/Identity-H");
 			}
-			w.CurrentDictionary.AddName("/BaseFont", '/' + font.PostScriptName);
+			w.CurrentDictionary.AddRawEntry("/BaseFont", '/' + font.PostScriptName);
 
-			w.CurrentDictionary.AddStartArray("/DescendantFonts");
-			w.CurrentArray.AddStartDictionary();
+			w.CurrentDictionary.BeginArrayEntry("/DescendantFonts");
+			w.CurrentArray.BeginDictionary();
 
-			w.CurrentDictionary.AddName("/Type", "/Font");
+			w.CurrentDictionary.AddRawEntry("/Type", "/Font");
 
 			string descendantFontName = "/CIDFontType2";
 
@@ -636,10 +636,10 @@ namespace Dalronia.Fonts
 			if (font.Kind == CidFontKind.OpenTypeCffFont)
 				descendantFontName = "/CIDFontType0";
 
-			w.CurrentDictionary.AddName("/Subtype", descendantFontName);
-			w.CurrentDictionary.AddName("/BaseFont", '/' + font.PostScriptName);
+			w.CurrentDictionary.AddRawEntry("/Subtype", descendantFontName);
+			w.CurrentDictionary.AddRawEntry("/BaseFont", '/' + font.PostScriptName);
 
-			w.CurrentDictionary.AddStartDictionary("/CIDSystemInfo");
+			w.CurrentDictionary.BeginDictionaryEntry("/CIDSystemInfo");
 			w.CurrentDictionary.AddString("/Registry", "Adobe");
 			w.CurrentDictionary.AddString("/Ordering", "Identity");
 			w.CurrentDictionary.AddNumber("/Supplement", 0);
@@ -652,12 +652,12 @@ namespace Dalronia.Fonts
 			WriteCidWidths(font, w, out avgWidth, out xMax);
 
 			// CIDs equal glyph indices, consistent with the identity encoding above.
-			w.CurrentDictionary.AddName("/CIDToGIDMap", "/Identity");
+			w.CurrentDictionary.AddRawEntry("/CIDToGIDMap", "/Identity");
 
 			FontDescriptor fd = new FontDescriptor(font, avgWidth, xMax);
 			Dalronia.PDF.PDFIndirect indf = w.GetIndirect(fd);
 			indf.Saving += FontDescriptor.Save;
-			w.CurrentDictionary.AddIndirect("/FontDescriptor", fd);
+			w.CurrentDictionary.AddReference("/FontDescriptor", fd);
 			w.CurrentDictionary.Close();
 
 			// Closing DescendantFonts first puts /ToUnicode in the Type0 dictionary.
@@ -666,7 +666,7 @@ namespace Dalronia.Fonts
 			ToUnicode tu = new ToUnicode(font);
 			indf = w.GetIndirect(tu);
 			indf.Saving += ToUnicode.Save;
-			w.CurrentDictionary.AddIndirect("/ToUnicode", tu);
+			w.CurrentDictionary.AddReference("/ToUnicode", tu);
 			w.CurrentDictionary.Close();
 			w.EndObject();
 		}

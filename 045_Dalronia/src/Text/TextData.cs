@@ -6,7 +6,7 @@ using Dalronia.Fonts;
 
 namespace Dalronia.Text
 {
-	class TextData : RefCountedBase, System.IDisposable
+	class TextData : IReferenceCounted, System.IDisposable
 	{
 		#region Grow flags.
 		/// <summary>
@@ -431,7 +431,7 @@ namespace Dalronia.Text
 		/// <summary>
 		/// refCount -1 marks the object as disposed. AddRef after that throws.
 		/// </summary>
-		public void AddRef() {
+		public void AddReference() {
 			if (refCount == -1) {
 				throw new ObjectDisposedException(
 					"TextData");
@@ -442,7 +442,7 @@ namespace Dalronia.Text
 		/// Release on a disposed object is a no-op. Releasing at zero throws. Dropping to zero
 		/// disposes.
 		/// </summary>
-		public void Release() {
+		public void ReleaseReference() {
 			if (refCount == -1) {
 				return;
 			}
@@ -455,7 +455,7 @@ namespace Dalronia.Text
 			}
 		}
 		private int refCount;
-		public int RefCount {
+		public int Depth {
 			get {
 				return refCount;
 			}

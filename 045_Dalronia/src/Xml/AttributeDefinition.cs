@@ -255,7 +255,7 @@ namespace Dalronia.Xml
                     position++;
                     // Every function call becomes a ProportionalColumnWidthAttribute. Its kind is
                     // looked up from the name text.
-                    return new Dalronia.Xml.Attributes.Functions.ProportionalColumnWidthAttribute(arguments, Dalronia.Xml.Attributes.Functions.ProportionalColumnWidthAttribute.FunctionKind.n185D(buffer.ToString(start, nameLength)));
+                    return new Dalronia.Xml.Attributes.Functions.ProportionalColumnWidthAttribute(arguments, Dalronia.Xml.Attributes.Functions.ProportionalColumnWidthAttribute.Functions.LookupTag(buffer.ToString(start, nameLength)));
                 }
             }
 

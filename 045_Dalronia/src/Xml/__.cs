@@ -217,7 +217,7 @@ namespace Dalronia.Xml {
         do {
           Tag localName = tags.LookupTag(xml.LocalName);
           Tag namespaceUri = tags.LookupTag(xml.NamespaceURI);
-          valueBuffer.Set(xml.Value);
+          valueBuffer.SetText(xml.Value);
           AttributeDefinition attribute = elementName.FindAttribute(localName, namespaceUri);
           if (attribute != null)
           {

@@ -29,7 +29,7 @@ namespace Dalronia.Drawing.Gdi
             if (bounds != null)
             {
                 if (((GradientColorSpace)color.ColorSpace).End.IsRadial)
-                    color = color.Apply((IGeometry)bounds, GradientColor.Converter);
+                    color = color.Apply((IQuadrilateral)bounds, GradientColor.Converter);
                 else
                     color = color.Apply(bounds, GradientColor.Converter, out blend);
             }

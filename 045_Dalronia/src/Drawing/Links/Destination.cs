@@ -120,7 +120,7 @@ namespace Dalronia.Drawing.Links
 			// NaN marks a coordinate the fit mode does not use. Any other value prints with a
 			// leading space.
 			if (double.IsNaN(x)) return string.Empty;
-			return TextFormat.Format(" {0}", x);
+			return TextFormatter.Format(" {0}", x);
 		}
 	}
 }

@@ -14,11 +14,11 @@ namespace Dalronia.Drawing.Links
 	internal class Link : IPlacedContent
 	{
 		private readonly IElementHolder parent;
-		private readonly IGeometry position;
+		private readonly IQuadrilateral position;
 		private readonly IContentVisibility optionalContent;
 		private readonly IInputTarget target;
 
-		public Link(IGeometry position, IInputTarget target, IElementHolder parent, IContentVisibility optionalContent)
+		public Link(IQuadrilateral position, IInputTarget target, IElementHolder parent, IContentVisibility optionalContent)
 		{
 			this.position = position;
 			this.target = target;
@@ -31,7 +31,7 @@ namespace Dalronia.Drawing.Links
 			get { return parent; }
 		}
 
-		public IGeometry Position
+		public IQuadrilateral Position
 		{
 			get { return position; }
 		}

@@ -23,7 +23,7 @@ namespace Dalronia.Drawing.Links
     /// </summary>
     internal interface IPlacedContent
     {
-        IGeometry Position { get; }
+        IQuadrilateral Position { get; }
 
         Dalronia.Drawing.OptionalContent.IContentVisibility OptionalContent { get; }
 

@@ -21,8 +21,8 @@ namespace Dalronia.Fonts.Layout
         public const string EmbedAttribute = "embed";		// attribute
         public const string SubsetAttribute = "subset";		// attribute
 
-        private static readonly Dictionary<GenericFamily, string> attributeNames = new Dictionary<GenericFamily, string>();
-        private static readonly Dictionary<string, GenericFamily> familiesByAttribute = new Dictionary<string, GenericFamily>();
+        private static readonly Dictionary<FontFlags, string> attributeNames = new Dictionary<FontFlags, string>();
+        private static readonly Dictionary<string, FontFlags> familiesByAttribute = new Dictionary<string, FontFlags>();
         #endregion
 
         /// <summary>
@@ -31,20 +31,20 @@ namespace Dalronia.Fonts.Layout
         /// </summary>
         static CacheXml()
         {
-            Register(GenericFamily.Cursive, "cursive");
-            Register(GenericFamily.Fantasy, "fantasy");
-            Register(GenericFamily.Monospace, "monospace");
-            Register(GenericFamily.SansSerif, "sansserif");
-            Register(GenericFamily.Serif, "serif");
+            Register(FontFlags.Cursive, "cursive");
+            Register(FontFlags.Fantasy, "fantasy");
+            Register(FontFlags.Monospace, "monospace");
+            Register(FontFlags.SansSerif, "sansserif");
+            Register(FontFlags.Serif, "serif");
         }
 
-        private static void Register(GenericFamily family, string attribute)
+        private static void Register(FontFlags family, string attribute)
         {
             attributeNames.Add(family, attribute);
             familiesByAttribute.Add(attribute, family);
         }
 
-        public static string GetAttributeName(GenericFamily family)
+        public static string GetAttributeName(FontFlags family)
         {
             string s;
             if (attributeNames.TryGetValue(family, out s))
@@ -52,12 +52,12 @@ namespace Dalronia.Fonts.Layout
             return null;
         }
 
-        public static GenericFamily GetGenericFamily(string attribute)
+        public static FontFlags GetGenericFamily(string attribute)
         {
-            GenericFamily k;
+            FontFlags k;
             if (familiesByAttribute.TryGetValue(attribute, out k))
                 return k;
-            return GenericFamily.None;
+            return FontFlags.None;
         }
     }
 }

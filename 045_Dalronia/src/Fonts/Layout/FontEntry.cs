@@ -25,7 +25,7 @@ namespace Dalronia.Fonts.Layout
         internal bool IsLoaded;
         internal Font LoadedFont;
         internal int MatchRankCache;
-        internal GenericFamilyCounts GenericSet = new GenericFamilyCounts();
+        internal FontFeatureSet GenericSet = new FontFeatureSet();
         internal bool EmbedAllowed = true;
         internal bool SubsetAllowed = true;
         /// <summary>
@@ -124,7 +124,7 @@ namespace Dalronia.Fonts.Layout
                         break;
                     default:
                         var family = CacheXml.GetGenericFamily(reader.LocalName);
-                        if (family != GenericFamily.None)
+                        if (family != FontFlags.None)
                         {
                             int val;
                             if (int.TryParse(reader.Value, out val))
@@ -207,7 +207,7 @@ namespace Dalronia.Fonts.Layout
             get { return SubsetAllowed; }
         }
 
-        public GenericFamilyCounts Generic
+        public FontFeatureSet Generic
         {
             get { return GenericSet; }
         }
@@ -266,7 +266,7 @@ namespace Dalronia.Fonts.Layout
             // zero.
             for (var value = 1; value < 6; value++)
             {
-                var family = (GenericFamily)value;
+                var family = (FontFlags)value;
                 if (GenericSet[family] != 0)
                     writer.WriteAttributeString(CacheXml.GetAttributeName(family), GenericSet[family].ToString());
             }

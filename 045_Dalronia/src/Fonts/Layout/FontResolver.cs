@@ -199,7 +199,7 @@ namespace Dalronia.Fonts.Layout
 					{
 						double value = 10.0 * item5.Generic[fontFamily.Generic] - (double)offset;
 						FontMatch match;
-						if (fontFamily.Generic == GenericFamily.Cursive && (item5.Style == FontStyle.Italic || item5.Style == FontStyle.Oblique))
+						if (fontFamily.Generic == FontFlags.Cursive && (item5.Style == FontStyle.Italic || item5.Style == FontStyle.Oblique))
 						{
 							// For cursive, italic or oblique fonts are scored against their own
 							// style, so they take no slant penalty.

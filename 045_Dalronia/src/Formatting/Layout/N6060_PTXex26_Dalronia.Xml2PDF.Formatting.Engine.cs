@@ -1810,6 +1810,7 @@ namespace Dalronia.Drawing.Colors {
 		IccBased,
 		
 		DeviceN,
+		Hsl = 17,
 	}
 }
 namespace Dalronia.Drawing.OptionalContent {

@@ -405,7 +405,7 @@ namespace Dalronia.Publisher.Configuration
 
 			public T[] StandardValues
 			{
-				set { standardValues = new StandardValuesCollection(value); }
+				set { standardValues = new System.ComponentModel.TypeConverter.StandardValuesCollection(value); }
 			}
 
 			public bool StandardValuesExclusive

@@ -1,4 +1,4 @@
 namespace Dalronia.Xml.Css
 {
-  internal enum LineStyle { None, Border, Padding, Outline, Margin }
+  internal enum LineStyle { None, Border, Padding, Outline, Margin, Content = 5 }
 }

@@ -31,7 +31,7 @@ namespace Dalronia.Documents.Formatting.Attributes
             int type;
 
             // The first token names the operation. An unknown name (code 0) adds nothing.
-            if ((type = FormulaAttribute.Names.Lookup(formula.ToString(runIndex, (commandLength = formula.CountIdentifierChars(runIndex)))).Code) == 0)
+            if ((type = FormulaAttribute.Names.LookupTag(formula.ToString(runIndex, (commandLength = formula.CountIdentifierChars(runIndex)))).Code) == 0)
             {
                 return;
             }

@@ -100,7 +100,7 @@ namespace Dalronia.Publisher.Output.Collections
         /// </summary>
         public OutlineAnchor this[string name, InputDocument source]
         {
-            get { return Add(new OutlineAnchor(source, context.imageCache.Lookup(name))); }
+            get { return Add(new OutlineAnchor(source, context.imageCache.LookupTag(name))); }
         }
 
         /// <summary>

@@ -15,7 +15,7 @@ namespace Dalronia.Publisher.Output.Graphics
         {
             this.bitmap = bitmap;
             // The bitmap must not be null, because AddRef is called on it directly.
-            bitmap.AddRef();
+            bitmap.AddReference();
             this.position = position;
         }
 

@@ -8,7 +8,7 @@ namespace Dalronia.Publisher.Output.Graphics
     /// Fill settings shared by reference among graphics. A RefCount of -1 marks it disposed, and 0
     /// means no holder has added a reference yet.
     /// </summary>
-    internal class FillOptions : ICloneable<FillOptions>, ICloneable, IRefCounted, IDisposable, IEquatable<FillOptions>
+    internal class FillOptions : ICloneable<FillOptions>, ICloneable, IReferenceCounted, IDisposable, IEquatable<FillOptions>
     {
         internal ColorValue color;
         private int refCount;
@@ -53,7 +53,7 @@ namespace Dalronia.Publisher.Output.Graphics
             return Clone();
         }
 
-        public void AddRef()
+        public void AddReference()
         {
             if (refCount == -1)
                 throw new ObjectDisposedException("FillOptions");
@@ -64,7 +64,7 @@ namespace Dalronia.Publisher.Output.Graphics
         /// Releasing after disposal is ignored, but releasing at zero throws. Dropping to zero
         /// disposes the object, so it cannot be revived later.
         /// </summary>
-        public void Release()
+        public void ReleaseReference()
         {
             if (refCount == -1)
                 return;
@@ -75,7 +75,7 @@ namespace Dalronia.Publisher.Output.Graphics
                 Dispose(true);
         }
 
-        public int RefCount
+        public int Depth
         {
             get { return refCount; }
         }

@@ -58,7 +58,7 @@ namespace Dalronia.Publisher.Output.Graphics
                 // Otherwise the change would alter graphics that were already recorded.
                 if (!CommonUtilities.Equals(Fill.color, value))
                 {
-                    if (Fill.RefCount != 0)
+                    if (Fill.Depth != 0)
                         Fill = Fill.Clone();
                     CommonUtilities.AddReference(Fill.color = value);
                 }
@@ -74,7 +74,7 @@ namespace Dalronia.Publisher.Output.Graphics
                     throw new ArgumentNullException("value");
                 if (!CommonUtilities.Equals(Stroke.color, value))
                 {
-                    if (Stroke.RefCount != 0)
+                    if (Stroke.Depth != 0)
                         Stroke = Stroke.Clone();
                     CommonUtilities.AddReference(Stroke.color = value);
                 }
@@ -90,7 +90,7 @@ namespace Dalronia.Publisher.Output.Graphics
                 {
                     // Same copy-on-write rule as FillColor. It applies to every stroke setter
                     // below.
-                    if (Stroke.RefCount != 0)
+                    if (Stroke.Depth != 0)
                         Stroke = Stroke.Clone();
                     Stroke.DashStyle2 = value;
                 }
@@ -104,7 +104,7 @@ namespace Dalronia.Publisher.Output.Graphics
             {
                 if (value != Stroke.lineCap)
                 {
-                    if (Stroke.RefCount != 0)
+                    if (Stroke.Depth != 0)
                         Stroke = Stroke.Clone();
                     Stroke.lineCap = value;
                 }
@@ -118,7 +118,7 @@ namespace Dalronia.Publisher.Output.Graphics
             {
                 if (value != Stroke.lineJoin)
                 {
-                    if (Stroke.RefCount != 0)
+                    if (Stroke.Depth != 0)
                         Stroke = Stroke.Clone();
                     Stroke.lineJoin = value;
                 }
@@ -135,7 +135,7 @@ namespace Dalronia.Publisher.Output.Graphics
                     throw new ArgumentOutOfRangeException("value");
                 if (value != Stroke.Width3)
                 {
-                    if (Stroke.RefCount != 0)
+                    if (Stroke.Depth != 0)
                         Stroke = Stroke.Clone();
                     Stroke.Width3 = value;
                 }
@@ -153,7 +153,7 @@ namespace Dalronia.Publisher.Output.Graphics
                     return;
                 if (value != Stroke.MiterLimit2)
                 {
-                    if (Stroke.RefCount != 0)
+                    if (Stroke.Depth != 0)
                         Stroke = Stroke.Clone();
                     Stroke.MiterLimit2 = value;
                 }

@@ -8,7 +8,7 @@ namespace Dalronia.Publisher.Output.Graphics
     /// Stroke settings shared by reference, with the same -1-means-disposed rule as FillOptions.
     /// Defaults are width 1, butt caps, miter joins and a miter limit of 10.
     /// </summary>
-    internal class StrokeOptions : ICloneable<StrokeOptions>, ICloneable, IRefCounted, IDisposable
+    internal class StrokeOptions : ICloneable<StrokeOptions>, ICloneable, IReferenceCounted, IDisposable
     {
         internal ColorValue color = new ColorValue(SRgbColorSpace.Instance, new double[3]);
         internal LineJoin2 lineJoin;
@@ -123,7 +123,7 @@ namespace Dalronia.Publisher.Output.Graphics
             return Clone();
         }
 
-        public void AddRef()
+        public void AddReference()
         {
             if (refCount == -1)
                 throw new ObjectDisposedException("StrokeOptions");
@@ -133,7 +133,7 @@ namespace Dalronia.Publisher.Output.Graphics
         /// <summary>
         /// A release at zero throws. Reaching zero disposes the object for good.
         /// </summary>
-        public void Release()
+        public void ReleaseReference()
         {
             if (refCount == -1)
                 return;
@@ -144,7 +144,7 @@ namespace Dalronia.Publisher.Output.Graphics
                 Dispose(true);
         }
 
-        public int RefCount
+        public int Depth
         {
             get { return refCount; }
         }
