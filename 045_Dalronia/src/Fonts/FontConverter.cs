@@ -16,7 +16,7 @@ namespace Dalronia.Fonts
             for (int i = 0; i < font.GlyphCount; ++i) {
                 // Each outline raises maxContours and maxPoints through the refs, and the max
                 // profile later reads those values.
-                table.AddGlyph(font.GetOutline(i).ToGlyph(ref maxContours,ref maxPoints));
+                table.AddGlyph(new CompactOutlineBuilder(font.GetOutline(i)).BuildOutline(ref maxContours, ref maxPoints));
             }
             return table;
         }
@@ -415,7 +415,7 @@ namespace Dalronia.Fonts
                         source.CffFont.Close();
                         break;
                     }
-                case CidFontKind.TrueTypeFont: {
+                case CidFontKind.OpenTypeTT: {
                         CffFontParser parser = new CffFontParser(font.Location.OpenRead(), font.Location);
                         file = parser.Font2;
                         break;

@@ -374,7 +374,7 @@ namespace Dalronia.Fonts {
       List<Int32> indices = new List<Int32>();
       CompositeGlyph gc = glyf.Glyphs[glyphId] as CompositeGlyph;
       if (gc != null) {
-        foreach (var ccp in gc.Components) {
+        foreach (CompositeGlyph.Component ccp in gc.Components) {
           indices.Add(ccp.GlyphIndex);
         }
       }
@@ -773,7 +773,7 @@ namespace Dalronia.Fonts {
         rect = glyf.GetGlyphBounds(glyphId);
       }
       else {
-        rect = (GetTable(CffOperator.CFF) as SubsetTable).Subset.GetGlyphBounds(glyphId);
+        rect = (GetTable(CffOperator.CFF) as SubsetTable).Subset.GetGlyphInfo(glyphId).BBox;
       }
       boundsCache.Set(glyphId, rect);
       return rect;

@@ -154,6 +154,7 @@ namespace Dalronia.Fonts
         Type14Font = 24,
         Type4Font = 25,
         Type5Font = 26,
+        OpenTypeTT = 27,
     }
 
     internal enum EncodingKind : int

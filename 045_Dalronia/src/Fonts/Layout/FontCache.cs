@@ -335,7 +335,7 @@ namespace Dalronia.Fonts.Layout
 	    {
 		    var changed = false;
 		    foreach (var cur in folders)
-			    cur.RebuildIndex(ref changed, resolver, this);
+			    cur.Refresh(ref changed, resolver, this);
 
 		    if (changed)
 			    fontListValid = false;

@@ -71,7 +71,7 @@ namespace Dalronia.Fonts.Layout
             }
         }
 
-        internal static FontEntry Create(FontDescriptor2 baseName, FontCache cache)
+        internal static FontEntry Create(EncodingKind baseName, FontCache cache)
         {
             return StandardFont.CreateStandard(baseName, cache);
         }

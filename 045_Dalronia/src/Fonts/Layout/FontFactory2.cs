@@ -105,7 +105,7 @@ namespace Dalronia.Fonts.Layout
 				// FontDescriptor2.
 				for (int i = 0; i < 14; i++)
 				{
-					standardFonts.AddStandardFont(FontEntry.Create((FontDescriptor2)i, cache));
+					standardFonts.AddStandardFont(FontEntry.Create((EncodingKind)i, cache));
 				}
 			}
 			return standardFonts;
