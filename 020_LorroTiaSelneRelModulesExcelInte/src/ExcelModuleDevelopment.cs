@@ -88,7 +88,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration
 
         private Collection<BarItem> CreateTestMenuEntries()
         {
-            BarItem item1 = DevExpressControlsHelper.CreateMenuButton(Icons.IconExcelListKeywords, Icons.IconExcelListKeywordsSmall, Properties.Resources.MenuButtonGetKeywords, GetAvailableKeywordsCommand, useSmallImage: false);
+            BarItem item1 = DevExpressControlsHelper.CreateMenuButton(Icons.IconExcelListKeywords, Icons.IconExcelListKeywordsSmall, Properties.Resources.MenuButtonGetKeywords, GetAvailableKeywordsCommand);
             return new Collection<BarItem>{item1};
         }
 

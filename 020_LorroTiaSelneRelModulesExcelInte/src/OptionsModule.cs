@@ -81,7 +81,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration
             {
                 // Materialized with ToList first, so RemoveRange does not modify the list it is
                 // still enumerating.
-                var productsToRemove = options.Products.Where(p => p.PillarType == ThirdPillarType.TaxDeductible)
+                var productsToRemove = options.Products.Where(p => p.PillarType == ThirdPillarType.ThirdPillarA)
                                                        .ToList();
 
                 options.Products.RemoveRange(productsToRemove);
@@ -93,7 +93,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration
                 OPTIONSPREFIX,
                 options,
                 String.Empty,
-                includeTypeNames: true);
+                true);
             return this.GetExcelResults(transformed);
         }
 
@@ -103,7 +103,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration
             IList<string> keywords = new List<string>();
             // Keywords come from the type rather than the instance, so they include tax-deductible
             // products even though the export data removes them.
-            var transformed = preferenceTransformation.GetAvailableKeywords(OPTIONSPREFIX, typeof(Options), root: String.Empty);
+            var transformed = preferenceTransformation.GetAvailableKeywords(OPTIONSPREFIX, typeof(Options), null, String.Empty);
             var output = ExportableObjectExcelProcessor.Instance.BuildKeywordsList(transformed);
             keywords.AddRange(output);
             return keywords;

@@ -60,12 +60,12 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration
             // root is paired with ReportSettings. Data export uses "personalize" for both, so
             // keywords and exported keys may not line up.
             var reportTransformed = new ExportableObjectProcessor(PERSONALIZE_SETTINGS_PREFIX)
-                .GetAvailableKeywords(REPORT_SETTINGS, typeof (PersonalSettings));
+                .GetAvailableKeywords(REPORT_SETTINGS, typeof (PersonalSettings), null, string.Empty);
             var reportKeywords = ExportableObjectExcelProcessor.Instance.BuildKeywordsList(reportTransformed);
             keywords.AddRange(reportKeywords);
 
             var personalizeTransformed = new ExportableObjectProcessor(PERSONALIZE_SETTINGS_PREFIX)
-                .GetAvailableKeywords(PERSONALIZE_SETTINGS, typeof(ReportSettings));
+                .GetAvailableKeywords(PERSONALIZE_SETTINGS, typeof(ReportSettings), null, string.Empty);
             var personalizeKeywords = ExportableObjectExcelProcessor.Instance.BuildKeywordsList(personalizeTransformed);
             keywords.AddRange(personalizeKeywords);
 
@@ -82,7 +82,8 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration
                 .ProcessHierarchicalObject(
                 PERSONALIZE_SETTINGS,
                 PersonalSettings.Instance,
-                includeTypeNames: true);
+                string.Empty,
+                true);
 
             var reportResults = ExportableObjectExcelProcessor.Instance.BuildExportData(reportTransformed).ExportEntries.Select(p => new ExportObject(p.Key, p.Value)).ToList();
             exportObjects.AddRange(reportResults);
@@ -93,7 +94,8 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration
                 .ProcessHierarchicalObject(
                 PERSONALIZE_SETTINGS,
                 ReportSettings.Instance,
-                includeTypeNames: true);
+                string.Empty,
+                true);
 
             var personalizeResults = ExportableObjectExcelProcessor.Instance.BuildExportData(personalizeTransformed).ExportEntries.Select(p => new ExportObject(p.Key, p.Value)).ToList();
             exportObjects.AddRange(personalizeResults);

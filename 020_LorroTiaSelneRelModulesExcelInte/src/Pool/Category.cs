@@ -3,6 +3,8 @@ using LorroTia.SelneRel.Modules.ExcelIntegration.Properties;
 
 namespace LorroTia.SelneRel.Modules.ExcelIntegration.Pool
 {
+    using Resources = LorroTia.SelneRel.Modules.ExcelIntegration.Properties.Resources;
+
     /// <summary>
     /// Display form of a CategoryInfo. Name is never null after the CategoryInfo constructor, so
     /// lists can show it without checks.

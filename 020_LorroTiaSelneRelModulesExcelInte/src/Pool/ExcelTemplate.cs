@@ -5,7 +5,7 @@ using System.IO;
 using System.Linq;
 using LorroTia.EvriVia.Logging;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
-using LorroTia.SelneRel.Modules.ExcelLogic;
+using LorroTia.EvriVia.Utilities.Office;
 using LorroTia.SelneRel.Standard.Logic;
 
 namespace LorroTia.SelneRel.Modules.ExcelIntegration.Pool

@@ -14,6 +14,8 @@ using LorroTia.SelneRel.Modules.ExcelIntegration.Properties;
 
 namespace LorroTia.SelneRel.Modules.ExcelIntegration.Settings
 {
+    using Resources = LorroTia.SelneRel.Modules.ExcelIntegration.Properties.Resources;
+
     public class ExcelSettingsHandler : SettingsWrapperBase
     {
         private List<string> customeExcelTemplateDirectoriesReadOnly;

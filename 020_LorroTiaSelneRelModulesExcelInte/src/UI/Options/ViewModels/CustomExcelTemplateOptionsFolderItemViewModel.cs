@@ -7,6 +7,8 @@ using LorroTia.SelneRel.Modules.ExcelIntegration.Properties;
 
 namespace LorroTia.SelneRel.Modules.ExcelIntegration.UI.Options.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.ExcelIntegration.Properties.Resources;
+
     /// <summary>
     /// One folder row in the template folder list; read-only rows come from shared settings and are
     /// never written back on save.

@@ -11,6 +11,8 @@ using LorroTia.SelneRel.Modules.ExcelIntegration.Settings;
 
 namespace LorroTia.SelneRel.Modules.ExcelIntegration.UI.Options.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.ExcelIntegration.Properties.Resources;
+
     /// <summary>
     /// Backs the template and logo options: folder list, logo path and logo height, all persisted
     /// through ExcelSettingsHandler.Instance.

@@ -19,6 +19,8 @@ using LorroTia.SelneRel.ViewModel;
 
 namespace LorroTia.SelneRel.Modules.ExcelIntegration.UI.Options.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.ExcelIntegration.Properties.Resources;
+
     public class MainOptionsViewModel : ViewModelBase
     {
         private RelayCommand addProductCommand;

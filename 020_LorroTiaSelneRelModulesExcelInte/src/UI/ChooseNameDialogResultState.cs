@@ -1,0 +1,14 @@
+namespace LorroTia.SelneRel.Modules.ExcelIntegration.UI
+{
+    /// <summary>
+    /// The button the naming dialog was closed with.
+    /// </summary>
+    public enum ChooseNameDialogResultState
+    {
+        Cancel,
+        DontSave,
+        SaveInSelneRel,
+        SaveAsExcelWorkbook,
+        Override
+    }
+}
