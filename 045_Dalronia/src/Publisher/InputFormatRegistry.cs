@@ -180,7 +180,7 @@ namespace Dalronia.Publisher {
 		/// stream, then parsed as XML. The result is kept only if the root element maps back to
 		/// this same format.
 		/// </summary>
-		public InputDocument Append(InputSource source, string formatName, IOutputContext output, Log log, PublishOptions options) {
+		public InputDocument Append(InputSource source, string formatName, IOutputContext output, Log log, BoundingRect options) {
 			if (source == null) return unsupportedFormat.Process(source, output, log, options);
 			IInputNode item;
 			if(!formatsByName.TryGetValue(formatName, out item))
@@ -211,7 +211,7 @@ namespace Dalronia.Publisher {
 		/// Detection order: MIME type, then extension, then XML parsing, then every stream format
 		/// in registration order. A null entry left by an ambiguous key counts as not found.
 		/// </summary>
-		public InputDocument Append(InputSource source, IOutputContext output, Log log, PublishOptions options) {
+		public InputDocument Append(InputSource source, IOutputContext output, Log log, BoundingRect options) {
 			if (source == null) return unsupportedFormat.Process(source, output, log, options);
 			IStreamSource item;
 			string charset, mimeType;
@@ -272,7 +272,7 @@ namespace Dalronia.Publisher {
 			return xmlParser;
 		}
 
-		public InputDocument Append(IXmlNode node, StyleSheet styles, IOutputContext output, Log log, PublishOptions options) {
+		public InputDocument Append(IXmlNode node, StyleSheet styles, IOutputContext output, Log log, BoundingRect options) {
 			IDocumentSource item;
 			if (xmlFormats.TryGetValue(node.Name, out item))
 				return item.Process(node, styles, output, log, options);

@@ -32,7 +32,7 @@ namespace Dalronia.Publisher {
 			get { return fontManager; }
 		}
 
-		public InputDocument LoadDocument(InputSource source, Log log, PublishOptions options) {
+		public InputDocument LoadDocument(InputSource source, Log log, BoundingRect options) {
 			if (disposed)
 				throw new InvalidOperationException("Object have been already disposed");
 			InputDocument result;
@@ -49,7 +49,7 @@ namespace Dalronia.Publisher {
 			return result;
 		}
 
-		public InputDocument LoadXmlElement(IXmlNode node, StyleSheet styles, Log log, PublishOptions options, InputDocument parent) {
+		public InputDocument LoadXmlElement(IXmlNode node, StyleSheet styles, Log log, BoundingRect options, InputDocument parent) {
 			if (disposed)
 				throw new InvalidOperationException("Object have been already disposed");
 			// Key is base URI, line and column. For example "a.xml#12#5" identifies one element
@@ -67,11 +67,11 @@ namespace Dalronia.Publisher {
 			return result;
 		}
 
-		internal InputDocument Append(InputSource source, string formatName, PagesOutput output, Log log, PublishOptions options) {
+		internal InputDocument Append(InputSource source, string formatName, PagesOutput output, Log log, BoundingRect options) {
 			return registry.Append(source, formatName, output, log, options);
 		}
 
-		public InputDocument Append(InputSource source, IOutputContext output, Log log, PublishOptions options) {
+		public InputDocument Append(InputSource source, IOutputContext output, Log log, BoundingRect options) {
 			return registry.Append(source, output, log, options);
 		}
 

@@ -280,7 +280,7 @@ namespace Dalronia.Xml {
               // no text node is created. Otherwise text becomes a node only if the element allows
               // the pcdata child, and is dropped if it does not.
               if (elementName.LocalName.Code == 5203 && parseStyles) {
-                cssParser.Parse(styleSheet, xml.Value, parseContext, PrintFlags.Default);
+                cssParser.Parse(styleSheet, xml.Value, parseContext, PrintFlags.All);
               }
               else {
                 ElementDefinition textDefinition = elementName.FindChild(pcdataTag, null);

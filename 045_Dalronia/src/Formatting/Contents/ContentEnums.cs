@@ -2,13 +2,15 @@ namespace Dalronia.Formatting.Contents
 {
     internal enum ContentKind2 : int
     {
-        Kind0 = 0,
-        Kind1 = 1,
-        Kind2 = 2,
+        Body = 0,
+        Header = 1,
+        Footer = 2,
         /// <summary>
-        /// None is 3 here rather than zero, so a default value is Kind0 and not None.
+        /// None is 3 here rather than zero, so a default value is Body and not None.
         /// </summary>
         None = 3,
+        n5DC5 = 4,
+        n7931 = 5,
     }
 
     internal enum VerticalAlign : int

@@ -751,6 +751,26 @@ namespace Dalronia {
 		Justify,
 		
 		Inside,
+		TopLeft = 8,
+		TopRight = 9,
+		Normal = 10,
+		LeftToRight = 11,
+		RightToLeft = 12,
+		TopToBottom = 13,
+		BottomToTop = 14,
+		LrTb = 15,
+		LrBt = 16,
+		RlTb = 17,
+		RlBt = 18,
+		TbLr = 19,
+		TbRl = 20,
+		BtLr = 21,
+		BtRl = 22,
+		n03CF = 23,
+		n0428 = 24,
+		n1953 = 25,
+		n1AF1 = 26,
+		n1AF4 = 27,
 	}
 	
 	
@@ -895,6 +915,8 @@ namespace Dalronia {
 		Detailed = 1,
 		
 		Silent = 2,
+		Invisible = 3,
+		Transparent = 4,
 	}
 	
 	[System.FlagsAttribute()]

@@ -9,7 +9,8 @@ namespace Dalronia.Xml.Attributes
   internal enum AttributeKind
   {
     None, Millimeter, Centimeter, Percent, Pixel, Inch, Pica, Percent2, Radian,
-    Degree, Gradian, Em, Ex, Point, Number, F, Auto
+    Degree, Gradian, Em, Ex, Point, Number, F, Auto,
+    Relative = 17,
   }
   internal interface IAttributeResolver
   {

@@ -65,11 +65,11 @@ namespace Dalronia.Xml.Attributes
             {
                 if (result == null)
                 {
-                    result = new NumberAttribute(proportionalPart, AttributeKind.Proportional);
+                    result = new NumberAttribute(proportionalPart, AttributeKind.F);
                 }
                 else
                 {
-                    result += new NumberAttribute(proportionalPart, AttributeKind.Proportional);
+                    result += new NumberAttribute(proportionalPart, AttributeKind.F);
                 }
             }
 
@@ -152,7 +152,7 @@ namespace Dalronia.Xml.Attributes
                     return Percentage / 100;
                 }
 
-                if (src == AttributeKind.Proportional && target == AttributeKind.Percent)
+                if (src == AttributeKind.F && target == AttributeKind.Percent)
                 {
                     return FlexFactor;
                 }

@@ -6,7 +6,7 @@ using System.Text;
 namespace Dalronia.Xml.Attributes
 	{
 	/// <summary>
-	/// A number together with its unit. Unit.None is used for plain numbers.
+	/// A number together with its unit. AttributeKind.None is used for plain numbers.
 	/// </summary>
 	internal class NumberAttribute : LengthAttribute, System.IEquatable<NumberAttribute>
 		{
@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Attributes
 		public NumberAttribute(double number)
 			{
 			this.number = number;
-			this.measure = Unit.None;
+			this.measure = AttributeKind.None;
 			}
 
 		public double Number
@@ -41,7 +41,7 @@ namespace Dalronia.Xml.Attributes
 		/// </summary>
 		public double ConvertedNumber
 			{
-			get { return number * UnitMath.GetConversion(measure, Unit.Pixel); }
+			get { return number * UnitMath.GetConversion(measure, AttributeKind.Pixel); }
 			}
 
 		public override double GetLength(AttributeKind direction, IAttributeResolver context, object arguments)
@@ -55,9 +55,9 @@ namespace Dalronia.Xml.Attributes
 		/// </summary>
 		public override double GetNumberAndUnit(out AttributeKind measure, IAttributeResolver context, object arguments)
 			{
-			if (this.measure == Unit.Relative)
+			if (this.measure == AttributeKind.Relative)
 				{
-				measure = Unit.Pixel;
+				measure = AttributeKind.Pixel;
 				return number * UnitMath.Convert(this.measure, measure, context, arguments);
 				}
 

@@ -10,7 +10,7 @@ namespace Dalronia.Publisher.Output.Graphics
     /// </summary>
     internal class TextGraphic : GraphicsElement
     {
-        private readonly TextOrientation orientation;
+        private readonly TextAlignment orientation;
         private TextSpan text;
         private FillOptions fill;
         private StrokeOptions stroke;
@@ -18,13 +18,13 @@ namespace Dalronia.Publisher.Output.Graphics
         private LineOptions options;
         private double width;
 
-        public TextGraphic(TextSpan text, LineOptions options, GraphicsStyle style, TextOrientation orientation, AffineMatrix transform)
+        public TextGraphic(TextSpan text, LineOptions options, GraphicsStyle style, TextAlignment orientation, AffineMatrix transform)
         {
             // Fill or stroke is null when its LineOptions flag is absent. Readers must handle
             // null.
             CommonUtilities.AddReference(fill = FillOptions.Create(options, style));
             CommonUtilities.AddReference(stroke = StrokeOptions.Create(options, style));
-            CommonUtilities.AddReference(text.StartNode.Data);
+            CommonUtilities.AddReference(text.StartNode.Owner);
             this.text = text;
             this.orientation = orientation;
             this.transform = transform;
@@ -43,7 +43,7 @@ namespace Dalronia.Publisher.Output.Graphics
             }
         }
 
-        public TextOrientation Style
+        public TextAlignment Style
         {
             get
             {
@@ -113,7 +113,7 @@ namespace Dalronia.Publisher.Output.Graphics
                 CommonUtilities.ReleaseReference(ref fill);
                 CommonUtilities.ReleaseReference(ref stroke);
                 // Balances the AddRef from the constructor on the span's start node data.
-                text.StartNode.Data.Release();
+                text.StartNode.Owner.Release();
             }
             base.Dispose(disposing);
         }
