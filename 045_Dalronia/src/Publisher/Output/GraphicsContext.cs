@@ -486,8 +486,8 @@ namespace Dalronia.Publisher.Output
 				pendingChanges = StateFlags.None; 
 				// The new visibility is combined with the inherited one rather than replacing it,
 				// so nested optional content stays hidden whenever any outer level is hidden.
-				graphicsState.StrokeContentField = context.OptionalContent.Combine(new IContentVisibility[] { graphicsState.StrokeContentField, content }); 
-				graphicsState.FillContentField = context.OptionalContent.Combine(new IContentVisibility[] { graphicsState.FillContentField, content }); 
+				graphicsState.StrokeContentField = context.OptionalContent.MixedOf(new IContentVisibility[] { graphicsState.StrokeContentField, content }); 
+				graphicsState.FillContentField = context.OptionalContent.MixedOf(new IContentVisibility[] { graphicsState.FillContentField, content }); 
 				// The returned value is the depth to pass to RestoreToDepth to undo this call.
 				// With null content nothing is pushed, and the current count is returned, so
 				// restoring to it pops nothing.

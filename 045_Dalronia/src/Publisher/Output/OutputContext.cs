@@ -63,8 +63,8 @@ namespace Dalronia.Publisher.Output
 	        var style=new GraphicsStyle();
 	        style.Fill.color=colors.Black;
 	        style.Stroke.color=colors.Black;
-	        style.Stroke.width=1;
-	        style.Stroke.miterLimit=10;
+	        style.Stroke.Width3=1;
+	        style.Stroke.MiterLimit2=10;
 	        style.FillTransformField=AffineMatrix.Identity;
             style.StrokeTransformField=AffineMatrix.Identity;
 	        style.FillClipField=PathCollection.Empty();

@@ -11,14 +11,14 @@ namespace Dalronia.Publisher.Output.Collections
     /// </summary>
     internal class OptionalContentBuilder
     {
-        private Document2 context;
+        private OutputContext context;
         private readonly Set<ContentGroup> groups = new Set<ContentGroup>();        
         private int nextKey;
         private ContentConfig defaultConfig;
         private ChainedDictionary<string, ContentConfig> configs;
         private readonly Set<VisibilityExpression> memberships = new Set<VisibilityExpression>();
 
-        public OptionalContentBuilder( Document2 context, Set<ContentGroup> groups )
+        public OptionalContentBuilder( OutputContext context, Set<ContentGroup> groups )
         {
             this.context = context;
             // The caller's set replaces the field initializer, so groups added here land in that
@@ -27,7 +27,7 @@ namespace Dalronia.Publisher.Output.Collections
             defaultConfig = new ContentConfig();
         }
 
-        internal Document2 Context
+        internal OutputContext Context
         {
             get { return context; }
         }
