@@ -850,7 +850,7 @@ namespace Dalronia.Publisher
 				{
 					case "es":
 					case "es-trad":
-						return new SpanishNameTable();
+						return new SpanishOrdinals();
 
 					default:
 						return new OrdinalNameTable();
