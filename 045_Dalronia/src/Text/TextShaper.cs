@@ -535,8 +535,8 @@ namespace Dalronia.Text
 					entries.Items[i].Font = resolver.FindFont(new Dalronia.Fonts.FontDescriptor(resolver.Settings.DefaultFont), 0, out score).GetGlyph(0);
 					continue;
 				}
-				entries.Items[i].Font = font.GetGlyph(font.Encoding.CodeToGlyph(codePoint));
-				if (font.Encoding.IsSymbolic())
+				entries.Items[i].Font = font.GetGlyph(font.Encoding.MapToGlyph(codePoint));
+				if (font.Encoding.HasSymbolicEncoding())
 				{
 					entries.Items[i].Flags |= TextFlags.Symbolic;
 				}

@@ -113,7 +113,7 @@ namespace Dalronia.Publisher.Output.Graphics
                 CommonUtilities.ReleaseReference(ref fill);
                 CommonUtilities.ReleaseReference(ref stroke);
                 // Balances the AddRef from the constructor on the span's start node data.
-                text.StartNode.Owner.Release();
+                text.StartNode.Owner.ReleaseReference();
             }
             base.Dispose(disposing);
         }
