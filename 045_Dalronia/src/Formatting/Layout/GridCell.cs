@@ -3,7 +3,6 @@ namespace Dalronia.Formatting.Layout
 	using Dalronia.Collections;
 	using Dalronia.Formatting;
 	using Dalronia.Formatting.Contents;
-	using Dalronia.Formatting.Contents.Positions;
 
 	/// <summary>
 	/// Placement of one content item spanning from (column,row) to (endColumn,endRow) in a grid.

@@ -1,4 +1,3 @@
-using Dalronia.Xml.Collections;
 
 namespace Dalronia.Xml.Attributes
 {

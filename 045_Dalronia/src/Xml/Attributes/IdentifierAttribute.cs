@@ -1,5 +1,4 @@
 using Dalronia.Drawing;
-using Dalronia.Xml.Collections;
 using System;
 
 namespace Dalronia.Xml.Attributes
