@@ -137,13 +137,13 @@ namespace Dalronia.Formatting.Layout {
 			return overlap;
 		}
 
-		[Dalronia.n1AAF.Children] protected virtual LayoutResult CurrentLayout {
+		[Dalronia.n1AAF.Children] protected virtual InlineBox CurrentLayout {
 			get {
-				return this.GetProperty<LayoutResult>(PropertyKey.Background, null);
+				return this.GetProperty<InlineBox>(PropertyKey.Background, null);
 			}
 
 			set {
-				this.SetProperty<LayoutResult>(PropertyKey.Background, value);
+				this.SetProperty<InlineBox>(PropertyKey.Background, value);
 			}
 		}
 
@@ -313,10 +313,10 @@ namespace Dalronia.Formatting.Layout {
 			return continuation;
 		}
 
-		public virtual void Finish(LayoutResult box, Dalronia.Text.TextData text) {
+		public virtual void Finish(InlineBox box, Dalronia.Text.TextData text) {
 		}
 
-		public virtual void Measure(LayoutResult box, Dalronia.Text.TextData text) {
+		public virtual void Measure(InlineBox box, Dalronia.Text.TextData text) {
 		}
 
 		protected void CollectLinkedAreas(System.Collections.Generic.List<Area> areas) {

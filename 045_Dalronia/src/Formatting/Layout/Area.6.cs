@@ -327,7 +327,7 @@ namespace Dalronia.Formatting.Layout
 					if ( ChildFrames.Count == 1 && ChildFrames [ 0 ].Definition.type == 0 && ChildFrames [ 0 ].Leader.ToString ( ).Length == 1 )
 					{
 						char symbol = ChildFrames [ 0 ].Leader.ToString ( ) [ 0 ] ;
-						LayoutLength location = Origin + DockingHelper.GetOffset ( Edges.Begin, Metrics [ Edges.Begin ] - ( position - start ) ) ;
+						Vector2D location = Origin + DockingHelper.GetOffset ( Edges.Begin, Metrics [ Edges.Begin ] - ( position - start ) ) ;
 						var text = new System.Text.StringBuilder ( ) ;
 						for ( ; position + step - start < Metrics.edges.n1AB2 ( Edges.End ) ; position += step )
 						{
@@ -423,7 +423,7 @@ namespace Dalronia.Formatting.Layout
 		[Inject]
 		protected CellGridInfo CellGrid { get { return ( ( CellGridInfo ) ( Children ) ) ; } }
 
-		protected void LayoutGrid ( LayoutLength origin, Axis rowAxis, Axis columnAxis )
+		protected void LayoutGrid ( Vector2D origin, Axis rowAxis, Axis columnAxis )
 		{
 			var table = ( TableCollection ) Content.Children4 ;
 			var grid = ( CellGridInfo ) Children ;

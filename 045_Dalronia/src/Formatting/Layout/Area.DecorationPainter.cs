@@ -14,7 +14,7 @@ namespace Dalronia.Formatting.Layout
             private Area owner;
             private DecorationStyle options;
             private double startX;
-            private Tally painter;
+            private RuleRenderer painter;
             private double baseY;
             private ColorValue underlineColor;
             private double underlineThickness;
@@ -43,7 +43,7 @@ namespace Dalronia.Formatting.Layout
                 var fontSize = owner.Content.n29E8;
 
                 var container = owner.GetContainer();
-                painter = container.GetProperty(PropertyKey.Placement, (Tally)null);
+                painter = container.GetProperty(PropertyKey.Placement, (RuleRenderer)null);
                 // Horizontal start of the decorations relative to this area, measured from the
                 // container's begin edge.
                 startX = container.Metrics[container.Edges.Begin] + container.Origin[container.Edges.Begin] - owner.Metrics.n608E[container.Edges.Begin] - owner.Origin[container.Edges.Begin];

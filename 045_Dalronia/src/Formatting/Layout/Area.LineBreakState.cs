@@ -12,9 +12,9 @@ namespace Dalronia.Formatting.Layout
         /// </summary>
         protected internal class LineBreakState 
         {
-            [Inject] public Shapes2 Origin;
-            public Shapes2 Pivot;
-            [Children] public Shapes2 Reference;
+            [Inject] public FuzzyValue Origin;
+            public FuzzyValue Pivot;
+            [Children] public FuzzyValue Reference;
             public TextData.CharEntry Measurement;
             [Inject] public TextNavigator StartPosition;
             [Inject] public TextCursor WorkingPosition;

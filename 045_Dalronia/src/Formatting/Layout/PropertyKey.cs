@@ -43,7 +43,7 @@ namespace Dalronia.Formatting.Layout
 		/// Dimensions shares PropertyId.Background with Background. Their T types differ, so the
 		/// two keys stay unequal.
 		/// </summary>
-		public static readonly Key<EdgeStateList<EdgeState>> Dimensions = new Key<EdgeStateList<EdgeState>>(PropertyId.Background, true, false);
+		public static readonly Key<SideMap<FuzzyNumber>> Dimensions = new Key<SideMap<FuzzyNumber>>(PropertyId.Background, true, false);
 
 		public static readonly Key<Anchor> Style = new Key<Anchor>(PropertyId.Style, false, false);
 
@@ -89,17 +89,17 @@ namespace Dalronia.Formatting.Layout
 		public static readonly Key<Dalronia.Collections.ChainedDictionary<int, System.Collections.Generic.List<Area.ContentPosition>>> Footnotes = new Key<Dalronia.Collections.ChainedDictionary<int, System.Collections.Generic.List<Area.ContentPosition>>>(PropertyId.IsBreakable, false, false);
 
 		
-		public static readonly Key<LayoutLength> Origin = new Key<LayoutLength>(PropertyId.Origin, true, false);
+		public static readonly Key<Vector2D> Origin = new Key<Vector2D>(PropertyId.Origin, true, false);
 
 		
 		public static readonly Key<System.Collections.Generic.List<Area>> Children = new Key<System.Collections.Generic.List<Area>>(PropertyId.Children, false, false);
 
 		
-		public static readonly Key<Tally> Placement = new Key<Tally>(PropertyId.Placement, false, false);
+		public static readonly Key<RuleRenderer> Placement = new Key<RuleRenderer>(PropertyId.Placement, false, false);
 		public static readonly Key<Dalronia.Formatting.Contents.Positions.ContentPosition> Layout = new Key<Dalronia.Formatting.Contents.Positions.ContentPosition>(PropertyId.Layout, false, false);
 
 		
-		public static readonly Key<LayoutResult> Background = new Key<LayoutResult>(PropertyId.Background, false, false);
+		public static readonly Key<InlineBox> Background = new Key<InlineBox>(PropertyId.Background, false, false);
 
 		
 		public static readonly Key<bool> IsHidden = new Key<bool>(PropertyId.IsHidden, false, false);
@@ -109,17 +109,17 @@ namespace Dalronia.Formatting.Layout
 		
 		public static readonly Key<bool> IsKeepTogether = new Key<bool>(PropertyId.IsKeepTogether, false, false);
 
-		public static readonly Key<Shapes2> LeftEdge = new Key<Shapes2>(PropertyId.LeftEdge, true, false);
-		public static readonly Key<Shapes2> RightEdge = new Key<Shapes2>(PropertyId.RightEdge, true, false);
+		public static readonly Key<FuzzyValue> LeftEdge = new Key<FuzzyValue>(PropertyId.LeftEdge, true, false);
+		public static readonly Key<FuzzyValue> RightEdge = new Key<FuzzyValue>(PropertyId.RightEdge, true, false);
 
 		public static readonly Key<Dalronia.Text.CharSpan> Justification = new Key<Dalronia.Text.CharSpan>(PropertyId.Justification, true, false);
 
 		internal static readonly Key<Area.TextRange> Selection = new Key<Area.TextRange>(PropertyId.Selection, true, true);
 		internal static readonly Key<SizeSpec> Tooltip = new Key<SizeSpec>(PropertyId.Tooltip, false, false);
 		internal static readonly Key<Area.LineMeasure> Link = new Key<Area.LineMeasure>(PropertyId.Measure, false, false);
-		internal static readonly Key<LayoutLength> Translation = new Key<LayoutLength>(PropertyId.Translation, false, false);
-		internal static readonly Key<LayoutResult> Frame = new Key<LayoutResult>(PropertyId.Frame, false, false);
-		internal static readonly Key<Shapes2> Corner = new Key<Shapes2>(PropertyId.Corner, false, false);
+		internal static readonly Key<Vector2D> Translation = new Key<Vector2D>(PropertyId.Translation, false, false);
+		internal static readonly Key<InlineBox> Frame = new Key<InlineBox>(PropertyId.Frame, false, false);
+		internal static readonly Key<FuzzyValue> Corner = new Key<FuzzyValue>(PropertyId.Corner, false, false);
 		internal static readonly Key<int> Priority = new Key<int>(PropertyId.Priority, false, false);
 		internal static readonly Key<Dalronia.Publisher.Number> Counter = new Key<Dalronia.Publisher.Number>(PropertyId.Numbering, true, false);
 		internal static readonly Key<Area.StageState> Alignment = new Key<Area.StageState>(PropertyId.Alignment, false, false);

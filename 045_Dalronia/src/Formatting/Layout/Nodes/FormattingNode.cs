@@ -113,7 +113,7 @@ namespace Dalronia.Formatting.Layout.Nodes {
             switch (reference) {
                 case BorderFlags.LineHeight:
                 case BorderFlags.FontSize: {
-                        LayoutResult e = CurrentLayout;
+                        InlineBox e = CurrentLayout;
                         return e != null ? e.Source.Data.Size : double.NaN;
                     }
                 case BorderFlags.ParentWidth: {
