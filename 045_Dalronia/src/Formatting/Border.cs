@@ -496,58 +496,58 @@ namespace Dalronia.Formatting
 								this.ParseAll(item, ctx.Edges.Top, 5);
 								break;
 							case 552:
-								this.ParseD(item, ctx.Edges.Before, 4);
+								this.ParseD(item, ctx.Edges.Over, 4);
 								break;
 							case 554:
-								this.ParseD(item, ctx.Edges.Before, 6);
+								this.ParseD(item, ctx.Edges.Over, 6);
 								break;
 							case 553:
-								this.ParseSpace(item, ctx.Edges.Before, 6);
+								this.ParseSpace(item, ctx.Edges.Over, 6);
 								break;
 							case 549:
-								this.ParseC(item, ctx.Edges.Before, 4);
+								this.ParseC(item, ctx.Edges.Over, 4);
 								break;
 							case 551:
-								this.ParseS(item, ctx.Edges.Before, 4);
+								this.ParseS(item, ctx.Edges.Over, 4);
 								break;
 							case 548:
-								this.ParseAll(item, ctx.Edges.Before, 5);
+								this.ParseAll(item, ctx.Edges.Over, 5);
 								break;
 							case 545:
-								this.ParseD(item, ctx.Edges.After, 4);
+								this.ParseD(item, ctx.Edges.Under, 4);
 								break;
 							case 547:
-								this.ParseD(item, ctx.Edges.After, 6);
+								this.ParseD(item, ctx.Edges.Under, 6);
 								break;
 							case 546:
-								this.ParseSpace(item, ctx.Edges.After, 6);
+								this.ParseSpace(item, ctx.Edges.Under, 6);
 								break;
 							case 542:
-								this.ParseC(item, ctx.Edges.After, 4);
+								this.ParseC(item, ctx.Edges.Under, 4);
 								break;
 							case 544:
-								this.ParseS(item, ctx.Edges.After, 4);
+								this.ParseS(item, ctx.Edges.Under, 4);
 								break;
 							case 541:
-								this.ParseAll(item, ctx.Edges.After, 4);
+								this.ParseAll(item, ctx.Edges.Under, 4);
 								break;
 							case 607:
-								this.ParseD(item, ctx.Edges.Start, 4);
+								this.ParseD(item, ctx.Edges.Begin, 4);
 								break;
 							case 609:
-								this.ParseD(item, ctx.Edges.Start, 6);
+								this.ParseD(item, ctx.Edges.Begin, 6);
 								break;
 							case 608:
-								this.ParseSpace(item, ctx.Edges.Start, 6);
+								this.ParseSpace(item, ctx.Edges.Begin, 6);
 								break;
 							case 604:
-								this.ParseC(item, ctx.Edges.Start, 4);
+								this.ParseC(item, ctx.Edges.Begin, 4);
 								break;
 							case 606:
-								this.ParseS(item, ctx.Edges.Start, 4);
+								this.ParseS(item, ctx.Edges.Begin, 4);
 								break;
 							case 603:
-								this.ParseAll(item, ctx.Edges.Start, 4);
+								this.ParseAll(item, ctx.Edges.Begin, 4);
 								break;
 							case 570:
 								this.ParseD(item, ctx.Edges.End, 4);

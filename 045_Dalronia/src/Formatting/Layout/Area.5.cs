@@ -599,8 +599,8 @@ namespace Dalronia.Formatting.Layout
             for (int point = 1; point < measure.Context.Points.Count; point++)
             {
                 if (point == measure.Context.Points.Count - 1 || 
-                    (measure.referenceMode == FormatOption.Standard && measure.Context.Points[point].Size.Length < float.MaxValue) || 
-                    (measure.referenceMode == FormatOption.MaxWidth && measure.Context.Points[point].Size.ShouldRender(true, measure.Context, point == 0)))
+                    (measure.referenceMode == FormatOption.Standard && measure.Context.Points[point].sizeMode.Length < float.MaxValue) || 
+                    (measure.referenceMode == FormatOption.MaxWidth && measure.Context.Points[point].sizeMode.ShouldRender(true, measure.Context, point == 0)))
                 {
                     // A run is only closed when it is wider than the negative indent, unless this
                     // is the last point or the mode is not Standard.
@@ -755,7 +755,7 @@ namespace Dalronia.Formatting.Layout
             {
                 // The first segment's begin metrics are merged into the last point of the outer
                 // tracker, so the line joins the preceding content.
-                context.Context.Points[context.Context.Points.Count - 1].Size.MergeFrom(first.Value);
+                context.Context.Points[context.Context.Points.Count - 1].sizeMode.MergeFrom(first.Value);
             }
             context.Context.current.otherSide = context.Context.current.otherSideWrapped = new QuadSpan();
             context.Context.current.otherSide.Prepend(Metrics.decorations[Edges.Over].Shape, true);

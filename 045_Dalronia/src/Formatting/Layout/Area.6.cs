@@ -144,11 +144,11 @@ namespace Dalronia.Formatting.Layout
 			{
 				if ( i < first + options.LeadingLines || i > count - options.TrailingLines )
 				{
-					context.Context.Points [ i ].n601E.n7F1B = true ;
+					context.Context.Points [ i ].sizeMode.n7F1B = true ;
 				}
 				else
 				{
-					context.Context.Points [ i ].n601E.n7F1B = false ;
+					context.Context.Points [ i ].sizeMode.n7F1B = false ;
 				}
 			}
 			// True only when there are more lines than both limits together. In the example above,

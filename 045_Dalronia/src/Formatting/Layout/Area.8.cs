@@ -293,11 +293,11 @@ namespace Dalronia.Formatting.Layout
 
 						childLeft = collapsedBottomWidth / 2;
 						TableCollection.CellBorder xcell = startPosition.Table.CellBorders[cell.Cell.Row + headRows, cell.Cell.Column];
-						childLeft += xcell.Border[Edges.Before].Length;
+						childLeft += xcell.Border[Edges.Over].Length;
 
 						childWidth = collapsedBottomWidth / 2;
 						TableCollection.CellBorder xcell2 = startPosition.Table.CellBorders[cell.Cell.Row + headRows, cell.Cell.Column];
-						childWidth += xcell2.Border[Edges.After].Length;
+						childWidth += xcell2.Border[Edges.Under].Length;
 					}
 					else
 					{
@@ -319,31 +319,31 @@ namespace Dalronia.Formatting.Layout
 					}
 				// Limits are reduced by the vertical border space only while ApplyFormat runs.
 				// They are restored before Render, so rendering sees the full cell box.
-				childParentBlock.Limit[Edges.After] -= childWidth;
-				childParentBlock.Limit[Edges.Before] -= childLeft;
+				childParentBlock.Limit[Edges.Under] -= childWidth;
+				childParentBlock.Limit[Edges.Over] -= childLeft;
 
 				child = childStart.ApplyFormat(this, childParentBlock);
 
 				child.SetProperty(PropertyKey.Margin, childParentBlock.Context);
 				child.SetOffsets(leftInset, rightInset, childLeft, childWidth);
 
-				childParentBlock.Limit[Edges.After] += childWidth;
-				childParentBlock.Limit[Edges.Before] += childLeft;
+				childParentBlock.Limit[Edges.Under] += childWidth;
+				childParentBlock.Limit[Edges.Over] += childLeft;
 
 				child.Render(childParentBlock, childStart, childEnd);
 
 				// When the cell's After edge follows its parent's and has no measured value, its
 				// length is taken from the tracker's root stage minus the Before metric.
-				if (child.Edges.After == child.Parent.Edges.After && Double.IsNaN(child.Metrics[child.Edges.After]))
+				if (child.Edges.Under == child.Parent.Edges.Under && Double.IsNaN(child.Metrics[child.Edges.Under]))
 				{
-					child.Metrics[child.Edges.After] = childParentBlock.Context.RootStage.current[false, false].GetLength() - child.Metrics[child.Edges.Before];
+					child.Metrics[child.Edges.Under] = childParentBlock.Context.RootStage.current[false, false].GetLength() - child.Metrics[child.Edges.Over];
 				}
 
 				if (cell.Cell.Alignment == CellAlignment.Baseline)
 				{
 					// A NaN edge means no baseline was found, and such a cell is treated as having
 					// offset 0.
-					baselineOffset = child.ComputeEdge(Edges.Before);
+					baselineOffset = child.ComputeEdge(Edges.Over);
 					if (Double.IsNaN(baselineOffset))
 					{
 						baselineOffset = 0d;
@@ -410,7 +410,7 @@ namespace Dalronia.Formatting.Layout
 						parentElement = CellGrid[curItem.Column, curItem.EndColumn].Content.Content.ParentElement2;
 						if (curItem.Row == 1)
 						{
-							cssHeight = (curItem.Content.Height + CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Outer.GetSpan(Edges.Before)) - CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Inner.GetSpan(Edges.Before);
+							cssHeight = (curItem.Content.Height + CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Outer.GetSpan(Edges.Over)) - CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Inner.GetSpan(Edges.Over);
 							if (cellOffset > 0)
 							{
 								cssHeight += cellOffset;
@@ -418,7 +418,7 @@ namespace Dalronia.Formatting.Layout
 						}
 						else
 						{
-							cssHeight = (curItem.Content.Height + CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Outer.GetSpan(Edges.Before)) - CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Inner.GetSpan(Edges.Before);
+							cssHeight = (curItem.Content.Height + CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Outer.GetSpan(Edges.Over)) - CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Inner.GetSpan(Edges.Over);
 							if (cellOffset > 0)
 							{
 								cssHeight += cellOffset;
@@ -458,7 +458,7 @@ namespace Dalronia.Formatting.Layout
 				{
 					k = i + firstRow;
 					gridCell = CellGrid[k, j];
-					if (gridCell != null && Edges.After == gridCell.Content.Edges.After)
+					if (gridCell != null && Edges.Under == gridCell.Content.Edges.Under)
 					{
 						gridCell.Alignment = startPosition.Table[i + firstRow, j].Alignment;
 					}
@@ -491,7 +491,7 @@ namespace Dalronia.Formatting.Layout
 						rowCell = CellGrid[(i + firstRow), j];
 						if (rowCell != null)
 						{
-							if (Edges.After != rowCell.Content.Edges.After || !Double.IsNaN(rowCell.Content.BorderLines[Edges.After].Fixed))
+							if (Edges.Under != rowCell.Content.Edges.Under || !Double.IsNaN(rowCell.Content.BorderLines[Edges.Under].Fixed))
 							{
 								hasCell = true;
 								break;
@@ -527,14 +527,14 @@ namespace Dalronia.Formatting.Layout
 									columnsData[j].Extent = columnsData[j].Offset + columnsData[j].Stage.MeasureGap(0, 1);
 									columnsData[j].Size = consumed;
 								}
-								if (Edges.After != columnsData[j].Boxes.Content.Edges.After || !Double.IsNaN(columnsData[j].Boxes.Content.BorderLines[Edges.After].Fixed))
+								if (Edges.Under != columnsData[j].Boxes.Content.Edges.Under || !Double.IsNaN(columnsData[j].Boxes.Content.BorderLines[Edges.Under].Fixed))
 								{
 									if ((columnsData[j].Boxes.Column + columnsData[j].Boxes.Row - 1) != (i + firstRow))
 									{
 										needBreak = true;
 										continue;
 									}
-									if (rowCell == null || Edges.After != rowCell.Content.Edges.After || columnsData[j].Stage == null)
+									if (rowCell == null || Edges.Under != rowCell.Content.Edges.Under || columnsData[j].Stage == null)
 									{
 										columnsData[j].Request = null;
 									}
@@ -606,19 +606,19 @@ namespace Dalronia.Formatting.Layout
 								// An unbounded tolerance falls back to the finite height of the
 								// context, so a minimum break height never exceeds one page.
 								double maxHeight = context.Context.Tolerance;
-								double availableHeight = context.Current[Edges.After] - context.Current[Edges.Before];
+								double availableHeight = context.Current[Edges.Under] - context.Current[Edges.Over];
 								if (Double.IsInfinity(maxHeight) && !Double.IsNaN(availableHeight) && !Double.IsInfinity(availableHeight))
 								{
 									maxHeight = availableHeight;
 								}
-								if (!Double.IsNaN(rowCell.Content.BorderLines[rowCell.Content.Edges.After].min))
+								if (!Double.IsNaN(rowCell.Content.BorderLines[rowCell.Content.Edges.Under].min))
 								{
-									breakHeight = System.Math.Max(breakHeight, System.Math.Min(rowCell.Content.BorderLines[rowCell.Content.Edges.After].min, maxHeight));
+									breakHeight = System.Math.Max(breakHeight, System.Math.Min(rowCell.Content.BorderLines[rowCell.Content.Edges.Under].min, maxHeight));
 								}
 								columnsData[j].Stage = cells[i, j].Content.Stage;
 								columnsData[j].Boxes = rowCell;
 								columnsData[j].Size = consumed;
-								if (columnsData[j].Stage.Points[0].Spec.IsParagraph)
+								if (columnsData[j].Stage.Points[0].sizeMode.IsParagraph)
 								{
 									paragraphStart = true;
 								}
@@ -704,7 +704,7 @@ namespace Dalronia.Formatting.Layout
 						}
 
 
-						context.Context.Begin(tallSegment, Edges.After);
+						context.Context.Begin(tallSegment, Edges.Under);
 						// The tracker is advanced only by the height not yet emitted, so consumed
 						// and emitted stay in step after each segment.
 						context.Context.current.current.Advance((consumed - emitted), false);
@@ -815,7 +815,7 @@ namespace Dalronia.Formatting.Layout
 								rowDataCell.Stages[j] = columnsData[j].Request;
 							}
 
-							context.Context.Begin(rowDataCell, Edges.After);
+							context.Context.Begin(rowDataCell, Edges.Under);
 							context.Context.current.current.Advance((splitEnd - emitted), false);
 							context.Context.End(rowDataCell);
 
@@ -852,7 +852,7 @@ namespace Dalronia.Formatting.Layout
 						}
 						rowSegment.Stages[j] = columnsData[j].Request;
 					}
-					context.Context.Begin(rowSegment, Edges.After);
+					context.Context.Begin(rowSegment, Edges.Under);
 					context.Context.current.current.Advance((consumed - emitted), false);
 					context.Context.End(rowSegment);
 					emitted = consumed;

@@ -286,7 +286,7 @@ namespace Dalronia.Formatting.Layout {
 					// clamped size.
 					if(realSize > targetSize) {
 						for(var i = oldPoints; i < state.Context.Points.Count; ++i)
-							state.Context.Points[i].n601E.n6032 = true;
+							state.Context.Points[i].sizeMode.n6032 = true;
 					}
 
 					var difference = targetSize - realSize;

@@ -919,7 +919,7 @@ namespace Dalronia.Formatting.Layout
 					if (!done[a] &&
 						stages[a] != null)
 					{
-						spec.MergeFrom(stages[a].Spec);
+						spec.MergeFrom(stages[a].sizeMode);
 					}
 				}
 			}

@@ -44,11 +44,11 @@ namespace Dalronia.Formatting.Layout {
 		/// share a parent.
 		/// </summary>
 		public double MeasureGap(int fromIndex, int toIndex) {
-			SplitStage first = this.Stages[fromIndex].Next;
+			SplitStage first = this.Stages[fromIndex].end;
 			// The flag passed with each merged value is true when that stage runs across the root
 			// direction rather than along it.
 			QuadSpan firstSpan = new QuadSpan(first.mergedValue, (first.side != this.RootStage.side));
-			SplitStage second = this.Stages[toIndex].Previous;
+			SplitStage second = this.Stages[toIndex].start;
 			QuadSpan secondSpan = new QuadSpan(second.mergedValue, (second.side != this.RootStage.side));
 			// This is taken before the climb, because the climb changes depth; it decides which
 			// span is kept when both paths reach the same stage.
@@ -327,11 +327,11 @@ namespace Dalronia.Formatting.Layout {
 					// break spec before it is judged.
 					while (((sibling != null) 
 								&& (sibling.owner != null))) {
-						sibling.owner.Normalize(ref range.Spec);
+						sibling.owner.Normalize(ref range.sizeMode);
 						sibling = sibling.LastChild;
 					}
 					// A spec that must be rendered forces a refresh.
-					if (range.Spec.ShouldRender(this.byLength, this, (this.Stages.Count == 0))) {
+					if (range.sizeMode.ShouldRender(this.byLength, this, (this.Stages.Count == 0))) {
 						this.NeedsRefresh = true;
 					}
 					this.Stages.Add(range);
@@ -340,8 +340,8 @@ namespace Dalronia.Formatting.Layout {
 			}
 			// The newest range, or the root sentinel, is then refined by the new owner.
 			CellRange last = this.Stages[(this.Stages.Count - 1)];
-			owner.Refine(ref last.Spec);
-			if (last.Spec.ShouldRender(this.byLength, this, (this.Stages.Count == 1))) {
+			owner.Refine(ref last.sizeMode);
+			if (last.sizeMode.ShouldRender(this.byLength, this, (this.Stages.Count == 1))) {
 				this.NeedsRefresh = true;
 			}
 			return this.current;
@@ -362,12 +362,12 @@ namespace Dalronia.Formatting.Layout {
             if ((this.current == null)) {
                 CellRange range = new CellRange(null, this.RootStage, null, SizeSpec.Auto);
                 for (SplitStage stage = this.RootStage; stage != null && stage.owner != null; stage = stage.LastChildWithOwner) {
-                    stage.owner.Normalize(ref range.Spec);
+                    stage.owner.Normalize(ref range.sizeMode);
                 }
-                if (range.Spec.ShouldRender(this.byLength, this, (this.Stages.Count == 0))) {
+                if (range.sizeMode.ShouldRender(this.byLength, this, (this.Stages.Count == 0))) {
                     this.NeedsRefresh = true;
                 }
-                if (range.Spec.ShouldRender(this.byLength, this, (this.Stages.Count == 0))) {
+                if (range.sizeMode.ShouldRender(this.byLength, this, (this.Stages.Count == 0))) {
                     this.NeedsRefresh = true;
                 }
                 this.Stages.Add(range);
@@ -397,7 +397,7 @@ namespace Dalronia.Formatting.Layout {
 						// Index 0 is the root sentinel and is never a break candidate, so the loop
 						// stops at 1.
 						for (int i = (this.Stages.Count - 1); (0 < i); i--) {
-							if ((this.Stages[i].Spec.Length < System.Single.PositiveInfinity)) {
+							if ((this.Stages[i].sizeMode.Length < System.Single.PositiveInfinity)) {
 								return true;
 							}
 						}
@@ -406,8 +406,8 @@ namespace Dalronia.Formatting.Layout {
 				else {
 					if (this.ExceedsTolerance) {
 						for (int i = (this.Stages.Count - 1); (0 < i); i--) {
-							if (((this.Stages[i].Spec.Weight < System.Single.PositiveInfinity) 
-										&& (this.Stages[i].Spec.Priority < System.Single.PositiveInfinity))) {
+							if (((this.Stages[i].sizeMode.Weight < System.Single.PositiveInfinity) 
+										&& (this.Stages[i].sizeMode.Priority < System.Single.PositiveInfinity))) {
 								return true;
 							}
 						}
@@ -496,7 +496,7 @@ namespace Dalronia.Formatting.Layout {
 				while (true) {
 					float next = System.Single.PositiveInfinity;
 					for (; (0 < index); index--) {
-						SizeSpec spec = this.Stages[index].Spec;
+						SizeSpec spec = this.Stages[index].sizeMode;
 						// The cost is the length in length mode, otherwise the larger of weight
 						// and priority.
 						float value = this.byLength ? spec.Length : System.Math.Max(spec.Weight, spec.Priority);
@@ -535,11 +535,11 @@ namespace Dalronia.Formatting.Layout {
 					// Among earlier ranges, any must-render range, or one with a strictly lower
 					// cost, replaces the choice.
 					for (int i = (index - 1); (0 < i); i--) {
-						SizeSpec spec = this.Stages[i].Spec;
+						SizeSpec spec = this.Stages[i].sizeMode;
 						if (spec.ShouldRender(this.byLength, this, (i == 0)) 
-								|| (this.byLength ? (spec.Length < best.Spec.Length)
+								|| (this.byLength ? (spec.Length < best.sizeMode.Length)
 									: (System.Math.Max(spec.Weight, spec.Priority) 
-									< System.Math.Max(best.Spec.Weight, best.Spec.Priority)))) {
+									< System.Math.Max(best.sizeMode.Weight, best.sizeMode.Priority)))) {
 							best = this.Stages[i];
 						}
 					}
@@ -550,7 +550,7 @@ namespace Dalronia.Formatting.Layout {
 				// sentinel at 0 is included.
 				best = this.Stages[index];
                 for (int i = (index - 1); (0 <= i); i--) {
-                    SizeSpec spec = this.Stages[i].Spec;
+                    SizeSpec spec = this.Stages[i].sizeMode;
                     if (spec.ShouldRender(this.byLength, this, (i == 0))) {
 						best = this.Stages[i];
 					}
@@ -564,24 +564,24 @@ namespace Dalronia.Formatting.Layout {
 		/// and returns the area created last, or null when the range has no owner.
 		/// </summary>
 		public Area BuildStage(CellRange range) {
-			this.LastMetrics = range.Spec;
+			this.LastMetrics = range.sizeMode;
 			Area area = null;
-			while ((range.Owner != null)) {
+			while ((range.axis != null)) {
 				if (this.byLength) {
-					area = ((Area)(range.Owner)).CreateChildByLength(range);
+					area = ((Area)(range.axis)).CreateChildByLength(range);
 				}
 				else {
-					area = ((Area)(range.Owner)).CreateChild(range);
+					area = ((Area)(range.axis)).CreateChild(range);
 				}
 				// The parent keeps the children up to and including the previous stage; the later
 				// children move to a new split stage.
-				SplitStage parent = (range.Previous ?? range.Next).parent;
-				parent.mergedValue = new QuadSpan(range.Next.leadingValue, false);
+				SplitStage parent = (range.start ?? range.end).parent;
+				parent.mergedValue = new QuadSpan(range.end.leadingValue, false);
 				parent.mergedValue.Prepend(parent.Get(parent.side, true), false);
 				parent.sameSide = parent.sameSideWrapped;
 				SplitStage split = new SplitStage(area, parent.parent, parent.side);
 				split.resolvedMode = parent.resolvedMode;
-				int splitIndex = parent.children.IndexOf(range.Previous);
+				int splitIndex = parent.children.IndexOf(range.start);
 				parent.current = new QuadSpan();
 				// The parent's current value is rebuilt from the children it keeps.
 				for (int i = 0; (i <= splitIndex); i++) {
@@ -590,8 +590,8 @@ namespace Dalronia.Formatting.Layout {
 				// When the next stage is not the following child, it is moved under the split
 				// stage on its own.
 				if (((splitIndex == (parent.children.Count - 1)) 
-							|| (range.Next != parent.children[(splitIndex + 1)]))) {
-					SplitStage moved = range.Next;
+							|| (range.end != parent.children[(splitIndex + 1)]))) {
+					SplitStage moved = range.end;
 					moved.parent = split;
 					split.mergedValue.Prepend(moved.mergedValue, !(moved.side == split.side));
 					moved.leadingValue = new QuadSpan(split.mergedValue, false);
@@ -611,11 +611,11 @@ namespace Dalronia.Formatting.Layout {
 				}
 				split.leadingValue = new QuadSpan(parent.leadingValue, false);
 				split.leadingValue.Prepend(parent.mergedValue, false);
-				range.Previous = parent;
-				range.Next = split;
+				range.start = parent;
+				range.end = split;
 				// The range then points at the new pair one level up, so the next pass splits the
 				// grandparent.
-				range.Owner = ((parent.parent == null) ? null : parent.parent.owner);
+				range.axis = ((parent.parent == null) ? null : parent.parent.owner);
 			}
 			// Ranges after the chosen one describe content that now lies in the split-off part, so
 			// they are dropped.
@@ -623,7 +623,7 @@ namespace Dalronia.Formatting.Layout {
 			if ((rangeIndex < (this.Stages.Count - 1))) {
 				this.Stages.RemoveRange((rangeIndex + 1), (this.Stages.Count - rangeIndex - 1));
 			}
-			range.Next = null;
+			range.end = null;
 			return area;
 		}
 		
@@ -632,7 +632,7 @@ namespace Dalronia.Formatting.Layout {
 		/// stage after it, the whole root length is used.
 		/// </summary>
 		private double MeasureToRoot(int index) {
-			SplitStage stage = this.Stages[index].Next;
+			SplitStage stage = this.Stages[index].end;
 			if ((stage == null)) {
 				return this.RootStage.mergedValue.GetLength();
 			}
@@ -662,10 +662,10 @@ namespace Dalronia.Formatting.Layout {
 		/// </summary>
 		public SizeSpec GetMetricsFor(Side side) {
 			if ((side == this.RootStage.side)) {
-				return this.Stages[(this.Stages.Count - 1)].Spec;
+				return this.Stages[(this.Stages.Count - 1)].sizeMode;
 			}
 			if (DockingHelper.IsOpposite(side, this.RootStage.side)) {
-				return this.Stages[(this.Stages.Count - 1)].Spec;
+				return this.Stages[(this.Stages.Count - 1)].sizeMode;
 			}
 			throw new System.ArgumentException("Invalid side - is not parallel to stackDir", "getAt");
 		}

@@ -1754,7 +1754,7 @@ namespace Dalronia.Layout.Formatting
             {
                 foreach (CellRange range in state.Context.Points)
                 {
-                    range.n601E.Length = float.PositiveInfinity;
+                    range.sizeMode.Length = float.PositiveInfinity;
                 }
                 state.Context.Tolerance = Double.PositiveInfinity;
             }
