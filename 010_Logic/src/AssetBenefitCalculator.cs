@@ -58,16 +58,16 @@ internal class AssetBenefitCalculator : BenefitCalculatorBase {
             }
 
             if (eventCategoryType == EventCategoryType.Death) {
-               // Only the survivor and disability flags are carried over, so other flags on the
-               // benefit never reach a marriage result.
+               // Only the death flags (illness, accident) are carried over, so other flags on the
+               // benefit never reach a death result.
                benefitEvent = EventType.None;
 
-               if (benefit.Events.HasFlag(EventType.Death)) {
-                  benefitEvent |= EventType.Death;
+               if (benefit.Events.HasFlag(EventType.DeathIllness)) {
+                  benefitEvent |= EventType.DeathIllness;
                }
 
-               if (benefit.Events.HasFlag(EventType.Disability)) {
-                  benefitEvent |= EventType.Disability;
+               if (benefit.Events.HasFlag(EventType.DeathAccident)) {
+                  benefitEvent |= EventType.DeathAccident;
                }
 
                if (benefitEvent != EventType.None) {

@@ -115,10 +115,10 @@ internal class BenefitAnalysis : BenefitEventCalculator
         AddThirdPillarBankBenefits(spouse, eventDate, planDate, Settings.AnalyseIncludingOffers);
 
         AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.Disability, eventDate, planDate, family, spouse, Settings));
-        // The person's assets are assessed against retirement, and the partner's against
-        // disability.
+        // The person's disability assets count; the partner's retirement assets count for the
+        // person's disability, as their second and third pillar do above.
         AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Disability, eventDate, planDate, Settings.AnalyseIncludingOffers, family, person, Settings, EventType.Retirement));
-        AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Disability, eventDate, planDate, Settings.AnalyseIncludingOffers, family, spouse, Settings, EventType.Disability));
+        AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Retirement, eventDate, planDate, Settings.AnalyseIncludingOffers, family, spouse, Settings, EventType.Disability));
     }
 
     private void AddThirdPillarBankBenefits(Person person, DateTime eventDate, DateTime planDate, bool includeOffers)

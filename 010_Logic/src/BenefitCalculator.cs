@@ -7,7 +7,7 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result;
 using Providence.Calculation.Logic;
 
 /// <summary>
-/// Projection benefits for a person and, when present, their partner. Each helper is called once
+/// Retirement benefits for a person and, when present, their partner. Each helper is called once
 /// per person and returns early on a null person, so a missing partner adds nothing.
 /// </summary>
 internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType eventType, DateTime from, DateTime to, Family family, Person person, ProvidenceSettings settings) : BenefitEventCalculator(eventCategoryType, eventType, from, to, family, person, settings)
@@ -20,14 +20,14 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 		List<Benefit> partnershipIncomes = GetBenefits(from, to, family, person, partner);
 		// These incomes are tagged as first pillar before they are passed on, so they reach the
 		// per-person calculation already classified.
-		ApplyPillar(partnershipIncomes, EventType.Projection, PillarType.FirstPillar);
-		benefits = BenefitCalculator3.CalculateBenefits(eventType, from, to, family, person, partner, partnershipIncomes, EventCategoryType.Projection, Settings);
+		ApplyPillar(partnershipIncomes, EventType.Retirement, PillarType.FirstPillar);
+		benefits = BenefitCalculator3.CalculateBenefits(eventType, from, to, family, person, partner, partnershipIncomes, EventCategoryType.Retirement, Settings);
 		AddValidBenefits(benefits);
 		if (partner != null)
 		{
 			// Same calculation with the roles swapped; the shared incomes are not recomputed from
 			// the partner's side.
-			AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, from, to, family, partner, person, partnershipIncomes, EventCategoryType.Projection, Settings));
+			AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, from, to, family, partner, person, partnershipIncomes, EventCategoryType.Retirement, Settings));
 		}
 		AddVestedBenefitPolicyBenefits(from, to, person);
 		AddVestedBenefitPolicyBenefits(from, to, partner);
@@ -41,12 +41,12 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 		AddThirdPillarBankAccountBenefits(partner, from, to, Settings.AnalyseIncludingOffers);
 		// Income and asset calculators get the partner even when it is null, with no null check
 		// here.
-		AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.Projection, from, to, family, person, Settings));
-		AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.Projection, from, to, family, partner, Settings));
+		AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.Retirement, from, to, family, person, Settings));
+		AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.Retirement, from, to, family, partner, Settings));
 		// Offers are included here only when Settings.AnalyseIncludingOffers is set, as with the
 		// third-pillar helpers.
-		AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Projection, from, to, Settings.AnalyseIncludingOffers, family, person, Settings, new EventType?(EventType.Projection)));
-		AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Projection, from, to, Settings.AnalyseIncludingOffers, family, partner, Settings, new EventType?(EventType.Projection)));
+		AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Retirement, from, to, Settings.AnalyseIncludingOffers, family, person, Settings, new EventType?(EventType.Retirement)));
+		AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Retirement, from, to, Settings.AnalyseIncludingOffers, family, partner, Settings, new EventType?(EventType.Retirement)));
 	}
 
 	private void AddThirdPillarBankAccountBenefits(Person person, DateTime from, DateTime to, bool includeOffers)
@@ -65,13 +65,13 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 			}
 			foreach (var benefit in bankAccount.Benefits)
 			{
-				if (benefit.EventType.HasFlag(EventType.Projection) && benefit.IncludeInAnalysis)
+				if (benefit.EventType.HasFlag(EventType.Retirement) && benefit.IncludeInAnalysis)
 				{
 					DateTime withdrawalDate = benefit.WithdrawalDate;
 					decimal amount = benefit.AmountAtWithdrawalDate;
 					// A withdrawal is a one-off capital payment on the withdrawal date, so no end
 					// date or index rate is passed.
-					AddBenefit(EventType.Projection, from, to, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.RetirementCapital, bankAccount.Description, amount, true, withdrawalDate, null, decimal.Zero, person, bankAccount.IsExisting);
+					AddBenefit(EventType.Retirement, from, to, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.RetirementCapital, bankAccount.Description, amount, true, withdrawalDate, null, decimal.Zero, person, bankAccount.IsExisting);
 				}
 			}
 		}
@@ -89,11 +89,11 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 		{
 			foreach (var benefit in policy.VestedBenefitPolicyBenefits)
 			{
-				if (benefit.EventType.HasFlag(EventType.Projection) && benefit.IsCapital)
+				if (benefit.EventType.HasFlag(EventType.Retirement) && benefit.IsCapital)
 				{
 					// Vested benefits are always passed as existing, because offers never apply to
 					// the second pillar here.
-					AddBenefit(EventType.Projection, from, to, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DisabilityCapital, policy.Description, benefit.Amount, true, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
+					AddBenefit(EventType.Retirement, from, to, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DisabilityCapital, policy.Description, benefit.Amount, true, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
 				}
 			}
 		}
@@ -109,11 +109,11 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 		{
 			foreach (var benefit in account.Benefits)
 			{
-				if (benefit.IncludeInAnalysis && benefit.EventType.HasFlag(EventType.Projection))
+				if (benefit.IncludeInAnalysis && benefit.EventType.HasFlag(EventType.Retirement))
 				{
 					DateTime withdrawalDate = benefit.WithdrawalDate;
 					decimal amount = benefit.AmountAtWithdrawalDate;
-					AddBenefit(EventType.Projection, from, to, PillarType.SecondPillar, ProviderType.Bank, BenefitType.RetirementCapital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, true);
+					AddBenefit(EventType.Retirement, from, to, PillarType.SecondPillar, ProviderType.Bank, BenefitType.RetirementCapital, account.Description, amount, true, withdrawalDate, null, decimal.Zero, person, true);
 				}
 			}
 		}
@@ -131,9 +131,9 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 		{
 			foreach (var benefit in bridgingPension.Benefits)
 			{
-				if (benefit.EventType.HasFlag(EventType.Projection))
+				if (benefit.EventType.HasFlag(EventType.Retirement))
 				{
-					AddBenefit(EventType.Projection, from, to, PillarType.SecondPillar, ProviderType.BridgingPension, BenefitType.BridgingPension, bridgingPension.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
+					AddBenefit(EventType.Retirement, from, to, PillarType.SecondPillar, ProviderType.BridgingPension, BenefitType.BridgingPension, bridgingPension.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, decimal.Zero, person, true);
 				}
 			}
 		}
@@ -151,7 +151,7 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 		// non-null partner.
 		foreach (var retirementPension in person.Providence.FirstPillar?.RetirementPensions)
 		{
-			benefitList.Add(CreateBenefit(EventType.Projection, from, to, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, retirementPension.Pension, false, retirementPension.StartDate, retirementPension.EndDate, decimal.Zero, new Guid?(retirementPension.ForSpouse ? partner.Id : person.Id), true));
+			benefitList.Add(CreateBenefit(EventType.Retirement, from, to, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, retirementPension.Pension, false, retirementPension.StartDate, retirementPension.EndDate, decimal.Zero, new Guid?(retirementPension.ForSpouse ? partner.Id : person.Id), true));
 		}
 		// Children's pensions are grouped by start date so that the own and spouse parts starting
 		// together go into one calculation. SingleOrDefault throws if a date has two own or two
@@ -172,7 +172,7 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 			decimal spouseIncome = spousePension != null ? spousePension.RelevantIncome : decimal.Zero;
 			// Without a partner or a risk base pension this falls back to 0.
 			decimal partnerRiskBasePension = (partner?.Providence?.FirstPillar?.RiskBasePension).GetValueOrDefault();
-			benefitList.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Projection, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, new BenefitType?(BenefitType.RetirementChildrenPension), from, to, family, person, partner, false, false, ownAmount, spouseAmount, startDate, endDate, new decimal?(ownIncome), new decimal?(spouseIncome), person.Providence.FirstPillar.RiskBasePension, partnerRiskBasePension, null, null, false));
+			benefitList.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Retirement, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, new BenefitType?(BenefitType.RetirementChildrenPension), from, to, family, person, partner, false, false, ownAmount, spouseAmount, startDate, endDate, new decimal?(ownIncome), new decimal?(spouseIncome), person.Providence.FirstPillar.RiskBasePension, partnerRiskBasePension, null, null, false));
 		}
 		return benefitList;
 	}
@@ -191,17 +191,17 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 			}
 			foreach (var benefit in policy.Benefits)
 			{
-				if (benefit.Events.HasFlag(EventType.Projection) && benefit.IncludeInAnalysis)
+				if (benefit.Events.HasFlag(EventType.Retirement) && benefit.IncludeInAnalysis)
 				{
 					// Capital is a one-off at the start date. A pension runs until its end date
 					// and is indexed at IndexRate, or 0 when that is unset.
 					if (benefit.IsCapital)
 					{
-						AddBenefit(EventType.Projection, from, to, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.DisabilityCapital, policy.Description, benefit.Amount, true, benefit.StartDate, null, decimal.Zero, person, policy.IsExisting);
+						AddBenefit(EventType.Retirement, from, to, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.DisabilityCapital, policy.Description, benefit.Amount, true, benefit.StartDate, null, decimal.Zero, person, policy.IsExisting);
 					}
 					else
 					{
-						AddBenefit(EventType.Projection, from, to, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementPension, policy.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, benefit.IndexRate ?? 0m, person, policy.IsExisting);
+						AddBenefit(EventType.Retirement, from, to, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementPension, policy.Description, benefit.Amount, false, benefit.StartDate, benefit.EndDate, benefit.IndexRate ?? 0m, person, policy.IsExisting);
 					}
 				}
 			}

@@ -149,7 +149,7 @@ internal static class BenefitCalculator3
         if (multiplierFactor <= 0) return result;
         if (eventCategoryType == EventCategoryType.Disability)
         {
-            if (event_type.HasFlag(EventType.Disability))
+            if (event_type.HasFlag(EventType.DisabilityAccident))
             {
                 // The daily allowance starts three days after the event and runs until the day
                 // before the pension starts.
@@ -162,18 +162,18 @@ internal static class BenefitCalculator3
                 // the analysis; the pension itself is always added.
                 if (analysisSettings.AnalyseIncludingShortTermDisability)
                 {
-                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                            ProviderType.AccidentInsurance, BenefitType.DailyAllowance, string.Empty, baseWage, false,
                                                            dailyAllowanceStart, expirationDatePension, decimal.Zero, person.Id, true);
                 }
-                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                        ProviderType.AccidentInsurance, BenefitType.DisabilityPension, string.Empty, baseWage, false,
                                                        benefitStartDate, null, decimal.Zero, person.Id, true);
             }
         }
         if (eventCategoryType == EventCategoryType.Death)
         {
-            if (event_type.HasFlag(EventType.Death))
+            if (event_type.HasFlag(EventType.DeathAccident))
             {
                 if (survivor != null)
                 {
@@ -185,7 +185,7 @@ internal static class BenefitCalculator3
                     if (IsEligibleForRorphransLogic(eventDate, family.Partnership, family.Children, survivor.Gender, survivor.DateOfBirth, isOwner))
                     {
                         var baseWage = multiplierFactor * ProvidenceDataProvider.Instance.GetAccidentInsuranceSurvivorPensionMultiplier(eventDate.Year);
-                        BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                        BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                                ProviderType.AccidentInsurance, BenefitType.SurvivorPension, string.Empty, baseWage,
                                                                false, eventDate, null, decimal.Zero, person.Id, true);
                     }
@@ -206,7 +206,7 @@ internal static class BenefitCalculator3
                                 // the multiplier looked up for the years of marriage; it is
                                 // flagged as capital.
                                 var baseWage = multiplierFactor * ProvidenceDataProvider.Instance.GetAccidentInsuranceSurvivorPensionMultiplier(eventDate.Year)*amount;
-                                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                                        ProviderType.AccidentInsurance, BenefitType.SurvivorIndemnification, string.Empty, baseWage,
                                                                        true, eventDate, null, decimal.Zero, person.Id, true);
                             }
@@ -222,7 +222,7 @@ internal static class BenefitCalculator3
                 decimal baseWagePartner = default(decimal);
                 var earnedWage = 0;
                 var quota = 0;
-                var orphanBenefits = new BenefitCalculator2().CalculateBenefits(EventType.Death, PillarType.FirstPillar, ProviderType.AccidentInsurance,
+                var orphanBenefits = new BenefitCalculator2().CalculateBenefits(EventType.DeathAccident, PillarType.FirstPillar, ProviderType.AccidentInsurance,
                                                                                 BenefitType.OrphanPension, BenefitType.OrphanPension,
                                                                                 eventDate, expirationDate, family, person, survivor, true, false,
                                                                                 baseWageChildren, baseWagePartner, eventDate, null, earnedWage, quota,
@@ -303,7 +303,7 @@ internal static class BenefitCalculator3
         if (employment.AdditionalAccidentInsurance == null) return (result, resultLow);
         if (eventCategoryType == EventCategoryType.Disability)
         {
-            if (event_type.HasFlag(EventType.Disability))
+            if (event_type.HasFlag(EventType.DisabilityAccident))
             {
                 if (analysisSettings.AnalyseIncludingShortTermDisability)
                 {
@@ -311,12 +311,12 @@ internal static class BenefitCalculator3
                     // own waiting period, not three days.
                     var dailyAllowanceStart = eventDate.AddDays(employment.AdditionalAccidentInsurance.WaitingPeriod);
                     var dailyAllowanceEnd = benefitStartDate.AddDays(-1);
-                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                            ProviderType.AdditionalAccidentInsurance, BenefitType.DailyAllowance,
                                                            employment.AdditionalAccidentInsurance.Description,
                                                            employment.AdditionalAccidentInsurance.DailyAllowanceLow, false,
                                                            dailyAllowanceStart, dailyAllowanceEnd, analysisSettings.InflationIndex, person.Id, true);
-                    BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                    BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DisabilityAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                            ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.DailyAllowance,
                                                            employment.AdditionalAccidentInsurance.Description,
                                                            employment.AdditionalAccidentInsurance.DailyAllowanceHigh, false,
@@ -328,22 +328,22 @@ internal static class BenefitCalculator3
                                              employment.AdditionalAccidentInsurance.DisabilityPensionLow);
                 decimal disabilityPension;
                 disabilityPension = Math.Max(0, insuredSalary);
-                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                        ProviderType.AdditionalAccidentInsurance, BenefitType.DisabilityPension,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        disabilityPension, false,
                                                        benefitStartDate, null, analysisSettings.InflationIndex, person.Id, true);
-                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DisabilityAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                        ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.DisabilityPension,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DisabilityPensionHigh, false,
                                                        benefitStartDate, null, analysisSettings.InflationIndex, person.Id, true);
-                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DisabilityAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                        ProviderType.AdditionalAccidentInsurance, BenefitType.DisabilityCapital,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DisabilityCapitalLow, true,
                                                        benefitStartDate, null, analysisSettings.InflationIndex, person.Id, true);
-                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Disability, eventDate, expirationDate, PillarType.FirstPillar,
+                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DisabilityAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                        ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.DisabilityCapital,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DisabilityCapitalHigh, true,
@@ -352,28 +352,28 @@ internal static class BenefitCalculator3
         }
         if (eventCategoryType == EventCategoryType.Death)
         {
-            if (event_type.HasFlag(EventType.Death))
+            if (event_type.HasFlag(EventType.DeathAccident))
             {
                 // Survivor pensions need a survivor, while death capital is paid either way.
                 if (survivor != null)
                 {
-                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                    BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                            ProviderType.AdditionalAccidentInsurance, BenefitType.SurvivorPension,
                                                            employment.AdditionalAccidentInsurance.Description,
                                                            employment.AdditionalAccidentInsurance.DeathPensionLow, false,
                                                            eventDate, null, analysisSettings.InflationIndex, person.Id, true);
-                    BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                    BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DeathAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                            ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.SurvivorPension,
                                                            employment.AdditionalAccidentInsurance.Description,
                                                            employment.AdditionalAccidentInsurance.DeathPensionHigh, false,
                                                            eventDate, null, analysisSettings.InflationIndex, person.Id, true);
                 }
-                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                        ProviderType.AdditionalAccidentInsurance, BenefitType.DeathCapital,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DeathCapitalLow, true,
                                                        eventDate, null, analysisSettings.InflationIndex, person.Id, true);
-                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.Death, eventDate, expirationDate, PillarType.FirstPillar,
+                BenefitExtensions.AddEmploymentBenefit(resultLow, employment, EventType.DeathAccident, eventDate, expirationDate, PillarType.FirstPillar,
                                                        ProviderType.AdditionalAccidentInsuranceWithMaxSalary, BenefitType.DeathCapital,
                                                        employment.AdditionalAccidentInsurance.Description,
                                                        employment.AdditionalAccidentInsurance.DeathCapitalHigh, true,

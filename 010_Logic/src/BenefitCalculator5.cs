@@ -41,8 +41,8 @@ static class BenefitCalculator5
 
 		var periods = BenefitCalculator6.BuildPeriods(person, rehabilitationBenefits, dateOfEvent, retirementDate, startDate);
 
-		// Occupational events return the claims unchanged, with no limits applied.
-		if (eventCategoryType == EventCategoryType.Projection)
+		// Retirement events return the claims unchanged, with no limits applied.
+		if (eventCategoryType == EventCategoryType.Retirement)
 		{
 			return economicBenefits.Union(temporalPension).ToList();
 		}
@@ -78,8 +78,8 @@ static class BenefitCalculator5
 
 		var periods = BenefitCalculator6.BuildPeriods(person, rehabilitationBenefits, dateOfEvent, retirementDate, startDate);
 
-		// Occupational events return only the pension claims, unsplit.
-		if (eventCategoryType == EventCategoryType.Projection)
+		// Retirement events return only the pension claims, unsplit.
+		if (eventCategoryType == EventCategoryType.Retirement)
 		{
 			return pensionClaims;
 		}

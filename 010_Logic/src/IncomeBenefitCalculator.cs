@@ -26,8 +26,8 @@ internal class IncomeBenefitCalculator : BenefitCalculatorBase {
          return benefits;
       }
 
-      // The Retirement flag stays in the event type for disability and death and is replaced in
-      // the retirement and projection cases.
+      // The Retirement flag stays in the event type for disability and death and is replaced only
+      // in the retirement case.
       EventType eventType = EventType.Retirement;
 
       switch (eventCategoryType) {
@@ -36,14 +36,11 @@ internal class IncomeBenefitCalculator : BenefitCalculatorBase {
             eventType |= EventType.DisabilityAccident;
             break;
          case EventCategoryType.Death:
-            eventType |= EventType.Death;
-            eventType |= EventType.Disability;
+            eventType |= EventType.DeathIllness;
+            eventType |= EventType.DeathAccident;
             break;
          case EventCategoryType.Retirement:
             eventType = EventType.Retirement;
-            break;
-         case EventCategoryType.Projection:
-            eventType = EventType.Projection;
             break;
          default:
             // An unknown category throws before any benefit is built, even when there are no

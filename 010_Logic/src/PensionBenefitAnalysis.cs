@@ -12,7 +12,7 @@ using Providence.Calculation.Logic.Helper;
 using Providence.Calculation.Logic;
 
 /// <summary>
-/// Builds the benefit list for a household when the insured person dies or becomes disabled. It
+/// Builds the benefit list for a household when the insured person dies, by illness or by accident. It
 /// combines the first pillar, the person's and the partner's second and third pillar holdings, the
 /// partner's income and both partners' assets.
 /// </summary>
@@ -31,8 +31,8 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
         var firstPillarBenefits = GetBenefits(dateOfBirth, yearOfCalculation, family, person, person2);
 
         // Add first pillar event.
-        ApplyPillar(firstPillarBenefits, EventType.Death | EventType.Disability, PillarType.FirstPillar);
-        AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, dateOfBirth, yearOfCalculation, family, person, person2, firstPillarBenefits, EventCategoryType.FirstPillar, Settings));
+        ApplyPillar(firstPillarBenefits, EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar);
+        AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, dateOfBirth, yearOfCalculation, family, person, person2, firstPillarBenefits, EventCategoryType.Death, Settings));
 
         // Partner benefits are only collected when a partner exists. The
         // AnalysePartnerRegularBenefit setting chooses between the standard and the alternate
@@ -52,14 +52,13 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             {
                 if (!vestedBenefitAccountBenefit.IncludeInAnalysis)
                     continue;
-                if (!vestedBenefitAccountBenefit.EventType.HasFlag(EventType.Death) && !vestedBenefitAccountBenefit.EventType.HasFlag(EventType.Disability))
+                if (!vestedBenefitAccountBenefit.EventType.HasFlag(EventType.DeathIllness) && !vestedBenefitAccountBenefit.EventType.HasFlag(EventType.DeathAccident))
                     continue;
 
-                // & binds tighter than |, so this keeps only the Death and Disability flags of the
-                // benefit. For example, Death | Pension becomes Death, and Death | Disability |
-                // Pension becomes Death | Disability. The account balance is dated from
+                // & binds tighter than |, so this keeps only the two death flags of the benefit.
+                // For example, DeathIllness | Retirement becomes DeathIllness. The account balance is dated from
                 // dateOfBirth with no end date.
-                this.AddBenefit(vestedBenefitAccountBenefit.EventType & EventType.Death | vestedBenefitAccountBenefit.EventType & EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, vestedBenefitAccountBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, true);
+                this.AddBenefit(vestedBenefitAccountBenefit.EventType & EventType.DeathIllness | vestedBenefitAccountBenefit.EventType & EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, vestedBenefitAccountBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, true);
             }
         }
 
@@ -68,7 +67,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
         {
             foreach (var vestedBenefitPolicyBenefit in vestedBenefitPolicy.VestedBenefitPolicyBenefits)
             {
-                if (!vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Death) && !vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Disability))
+                if (!vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.DeathIllness) && !vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.DeathAccident))
                     continue;
 
                 // Only capital benefits of vested policies are counted here; pension-type policy
@@ -76,7 +75,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                 if (!vestedBenefitPolicyBenefit.IsCapital)
                     continue;
 
-                AddBenefit(vestedBenefitPolicyBenefit.EventType & EventType.Death | vestedBenefitPolicyBenefit.EventType & EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DeathCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person, true);
+                AddBenefit(vestedBenefitPolicyBenefit.EventType & EventType.DeathIllness | vestedBenefitPolicyBenefit.EventType & EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DeathCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person, true);
             }
         }
 
@@ -98,13 +97,13 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                 {
                     foreach (VestedBenefitPolicyBenefit vestedBenefitPolicyBenefit in vestedBenefitPolicy.VestedBenefitPolicyBenefits)
                     {
-                        // For the partner, benefits flagged Pension are used, not Death or
-                        // Disability. Their retirement capital is counted as available to the
+                        // For the partner, benefits flagged Retirement are used, not the death
+                        // flags. Their retirement capital is counted as available to the
                         // household on either event of the insured person.
                         if (!vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Retirement)) continue;
                         if (!vestedBenefitPolicyBenefit.IsCapital) continue;
 
-                        AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Policy, BenefitType.RetirementCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person2, true);
+                        AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Policy, BenefitType.RetirementCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person2, true);
                     }
                 }
 
@@ -120,7 +119,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                         // dateOfBirth as it does for the person's own accounts.
                         DateTime dateOfWithdraw = vestedBenefitAccountBenefit.WithdrawalDate;
                         decimal amount = vestedBenefitAccountBenefit.AmountAtWithdrawalDate;
-                        AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, amount, true, dateOfWithdraw, null, 0, person2, true);
+                        AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, amount, true, dateOfWithdraw, null, 0, person2, true);
                     }
                 }
 
@@ -133,18 +132,18 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
         }
 
         // Add partner's income.
-        this.AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.FirstPillar, dateOfBirth, yearOfCalculation, family, person2, Settings));
+        this.AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.Death, dateOfBirth, yearOfCalculation, family, person2, Settings));
 
         // Add assets of the person.
-        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.FirstPillar, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person, Settings, null));
+        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Death, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person, Settings, null));
 
         // Add assets of the partner.
-        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.ThirdPillar, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person2, Settings, EventType.Disability | EventType.DisabilityIllness));
+        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Retirement, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person2, Settings, EventType.DeathAccident | EventType.DeathIllness));
     }
 
     /// <summary>
-    /// Adds third pillar bank balances. The person's own accounts count for Death and Disability
-    /// separately. A partner's accounts count only through their Pension benefits, which apply to
+    /// Adds third pillar bank balances. The person's own accounts count for death by illness and
+    /// by accident separately. A partner's accounts count only through their Pension benefits, which apply to
     /// both events.
     /// </summary>
     private void AnalyzeBankAccount(Person person, DateTime dateOfBirth, DateTime yearOfCalculation, bool analyseIncludingOffers, Family family, Person person2)
@@ -165,26 +164,26 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
 
             foreach (var bankBenefit in bankAccount.Benefits)
             {
-                // Death.
-                if ((EventType.Death & bankBenefit.EventType) == EventType.Death)
+                // Death by illness.
+                if ((EventType.DeathIllness & bankBenefit.EventType) == EventType.DeathIllness)
                 {
                     if (bankBenefit.IncludeInAnalysis)
                     {
                         if (IsSamePerson(person))
                         {
-                            this.AddBenefit(EventType.Death, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
+                            this.AddBenefit(EventType.DeathIllness, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
                         }
                     }
                 }
 
-                // Disability.
-                if ((EventType.Disability & bankBenefit.EventType) == EventType.Disability)
+                // Death by accident.
+                if ((EventType.DeathAccident & bankBenefit.EventType) == EventType.DeathAccident)
                 {
                     if (bankBenefit.IncludeInAnalysis)
                     {
                         if (IsSamePerson(person))
                         {
-                            this.AddBenefit(EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
+                            this.AddBenefit(EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
                         }
                     }
                 }
@@ -195,7 +194,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     DateTime dateOfWithdraw = bankBenefit.WithdrawalDate;
                     decimal amount = bankBenefit.AmountAtWithdrawalDate;
 
-                    this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, amount, true, dateOfWithdraw, null, 0, person, bankAccount.IsExisting);
+                    this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, amount, true, dateOfWithdraw, null, 0, person, bankAccount.IsExisting);
                 }
             }
         }
@@ -244,7 +243,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                             // on 2028-02-29.
                             DateTime endDate = pensionDate > finalDate ? finalDate : pensionDate.AddDays(-1);
 
-                            benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                            benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                         }
                     }
                 }
@@ -263,7 +262,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                             {
                                 DateTime endDate = pensionDate.AddDays(-1);
 
-                                benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                                benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                             }
                         }
                     }
@@ -287,17 +286,17 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     if (pensionDate.Year > dateTimeCalcFrom.Year)
                     {
                         DateTime endDate = pensionDate.AddDays(-1);
-                        benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                        benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                     }
                 }
             }
 
             // The partner's own retirement pension starts at their OASI retirement date and has no
             // end date.
-            benefits.Add(this.CreateBenefit(EventType.Death | EventType.Disability, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, person.Providence.FirstPillar.DeathRetirementPensionSpouse, false, pensionDate, null, 0, person2.Id, true));
+            benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, person.Providence.FirstPillar.DeathRetirementPensionSpouse, false, pensionDate, null, 0, person2.Id, true));
             // Orphan pensions from retirement onward start at pensionDate. This complements the
             // call below, which covers the period before retirement.
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Death | EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
         }
 
         // Orphan pensions before retirement end the day before the partner's retirement date.
@@ -306,13 +305,13 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             ? default(DateTime?)
             : RetirementDateLogic.GetOasiRetirementDate(person2.Gender, person2.DateOfBirth, dateTimeCalcFrom.Year).AddDays(-1);
 
-        benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Death | EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, person2?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, person2?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
+        benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, person2?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, person2?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
 
         return benefits;
     }
 
     /// <summary>
-    /// Adds third pillar insurance. For the person's own policies, Death and Disability benefits
+    /// Adds third pillar insurance. For the person's own policies, death benefits (illness, accident)
     /// are added as capital or as pension. For a partner's policies, Pension benefits are added as
     /// retirement capital or as an indexed pension for both events.
     /// </summary>
@@ -337,30 +336,30 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                 {
                     if (insuranceBenefit.IsCapital)
                     {
-                        this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
+                        this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
                     }
                     else
                     {
                         decimal amountRelevant = insuranceBenefit.Amount;
-                        this.AddBenefit(EventType.Death | EventType.Disability, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementPension, insurancePolicy.Description, amountRelevant, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
+                        this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementPension, insurancePolicy.Description, amountRelevant, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
                     }
                 }
                 else if (IsSamePerson(person))
                 {
-                    if (((EventType.Death & insuranceBenefit.Events) == EventType.Death) || ((EventType.Disability & insuranceBenefit.Events) == EventType.Disability))
+                    if (((EventType.DeathIllness & insuranceBenefit.Events) == EventType.DeathIllness) || ((EventType.DeathAccident & insuranceBenefit.Events) == EventType.DeathAccident))
                     {
                         if (insuranceBenefit.IncludeInAnalysis)
                         {
-                            // Collects only the Death and Disability flags, so one entry covers
+                            // Collects only the two death flags, so one entry covers
                             // every event the benefit names.
                             EventType analyseDeath = default(EventType);
-                            if (insuranceBenefit.Events.HasFlag(EventType.Death))
+                            if (insuranceBenefit.Events.HasFlag(EventType.DeathIllness))
                             {
-                                analyseDeath |= EventType.Death;
+                                analyseDeath |= EventType.DeathIllness;
                             }
-                            if (insuranceBenefit.Events.HasFlag(EventType.Disability))
+                            if (insuranceBenefit.Events.HasFlag(EventType.DeathAccident))
                             {
-                                analyseDeath |= EventType.Disability;
+                                analyseDeath |= EventType.DeathAccident;
                             }
 
                             if (insuranceBenefit.IsCapital)

@@ -26,15 +26,15 @@ internal static class LobCalculations
     /// <param name="provision">The current provision.</param>
     /// <param name="lobExistingCapitalTotal">The Ast value.</param>
     /// <param name="client">The client.</param>
-    /// <param name="taxable">If true, the client is subject to taxes.</param>
+    /// <param name="taxable">If true, the client has no LOB (self-employed without LOB details).</param>
     /// <param name="maxPermittedAge">The maximum permitted age.</param>
     public static LobDetailResult BuildLobDetailResult(ProvisionVariant provisionVariant,
         EarnedIncomeDetailResult earnedIncomeDetailResult, Provision provision, decimal? lobExistingCapitalTotal,
         Person client, bool taxable, int maxPermittedAge)
     {
-        // A client who is not subject to taxes gets no LOB result at all, so every Sum and Get
-        // method below receives null.
-        if(!taxable)
+        // A client without LOB gets no LOB result at all, so every Sum and Get method below
+        // receives null.
+        if(taxable)
             return null;
 
         // Without LOB details, a default mandatory plan is derived from income. That result holds

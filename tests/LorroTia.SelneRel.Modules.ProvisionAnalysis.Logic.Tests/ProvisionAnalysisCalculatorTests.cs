@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision;
@@ -48,13 +49,79 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Tests
             Assert.Equal(100000M, result.ProvisionLeadingResult.FirstPillarTotalResult.OasiIncomeUntilRetirement);
         }
 
+        // An employed single man born June 1975, with the gap of retirement measured to his 85th
+        // birthday and that of disability to his retirement, and a disability need of 95,000.
+        private static ProvisionVariant EmployedSinglePerson(bool withIncome)
+        {
+            var variant = SinglePerson(new DateTime(1975, 6, 15));
+            variant.GeneralSettings.WithIncome = withIncome;
+            variant.GeneralSettings.GapCalculationTypeRetirement = GapCalculationTypeRetirement.UntilCertainAge;
+            variant.GeneralSettings.GapCalculationRetirementUntilAge = 85;
+            var settings = variant.ProvisionLeading.PersonalSettings;
+            settings.DisabilityNeedsRate = settings.DisabilityShortTermNeedsRate = 0.95M;
+            settings.GapCalculationTypeDisability = GapCalculationTypeDisability.UntilRetirement;
+            return variant;
+        }
+
+        [Fact]
+        public void EmployedSinglePersonGetsRetirementDisabilityAndDeathEventsWithTheirGaps()
+        {
+            var result = ProvisionAnalysisCalculator.Calculate(new ProvisionVariantAndPensionConversionRates(EmployedSinglePerson(false), null)).ProvisionLeadingResult;
+
+            Assert.Equal(new[] { EventType.Retirement, EventType.DisabilityIllness, EventType.DisabilityAccident, EventType.DeathIllness, EventType.DeathAccident },
+                result.EventResults.Select(e => e.EventType).ToArray());
+
+            // Retirement on 1.7.2040: the OASI pension and the LOB pension, the mandatory plan's
+            // retirement capital at the conversion rate of 6.8 %.
+            var retirement = result.EventResults[0];
+            decimal lobPension = Math.Round(result.LobTotalResult.LobRetirementCapitalTotal.Value * 0.068M);
+            Assert.Equal(new[] { (PillarType.FirstPillar, 30576M), (PillarType.SecondPillar, lobPension) },
+                retirement.BenefitDefinitionResults.Select(b => (b.PillarType, b.BaseAmount)));
+            // The gap runs to 30.6.2060. Each year it touches counts in full: the need is 40,000 in
+            // 2040 (from July) and 80,000 in 2041-2060, the pensions are paid for 20.5 years.
+            decimal gap = 40000M + 20 * 80000M - 20.5M * (30576M + lobPension);
+            Assert.Equal(gap, retirement.FundingGapResult.GapCapitalsFilledIn.Capital);
+            Assert.Equal(gap / 20, retirement.FundingGapResult.GapCapitalsFilledIn.Pension);
+
+            // Disability by accident pays after the waiting period of 360 days: the disability
+            // pension of the first pillar, topped up by the accident insurance to 90 % of the
+            // income; the LOB pays nothing beyond that limit before retirement.
+            var accident = result.EventResults[2];
+            Assert.Equal(new DateTime(2025, 1, 1), accident.BenefitStartDate);
+            Assert.Contains(accident.BenefitDefinitionResults, b => b.ProviderType == ProviderType.Oasi && b.BenefitType == BenefitType.DisabilityPension && b.BaseAmount == 26580M);
+            Assert.Contains(accident.BenefitDefinitionResults, b => b.ProviderType == ProviderType.AccidentInsurance && b.StartDate == accident.BenefitStartDate && b.BaseAmount == 90000M - 26580M);
+            // 16 years (2025-2040) of the need of 95,000 against 90,000, spread over the window
+            // to 30.6.2040: 15 years and 182 of the 366 days of 2040.
+            Assert.Equal(16 * 5000M, accident.FundingGapResult.GapCapitalsFilledIn.Capital);
+            Assert.Equal(Math.Round(80000M / (15 + 182M / 366), 2), Math.Round(accident.FundingGapResult.GapCapitalsFilledIn.Pension, 2));
+            // Illness is no matter for the accident insurance; the LOB pays a disability pension.
+            Assert.DoesNotContain(result.EventResults[1].BenefitDefinitionResults, b => b.ProviderType == ProviderType.AccidentInsurance);
+            Assert.Contains(result.EventResults[1].BenefitDefinitionResults, b => b.ProviderType == ProviderType.Lob && b.BenefitType == BenefitType.DisabilityPension);
+
+            // Death leaves no survivors, so nothing is paid; the need is 70 % of the income.
+            Assert.Empty(result.EventResults[3].BenefitDefinitionResults);
+            Assert.Equal(70000M, result.EventResults[3].Need[0].Amount);
+        }
+
+        [Fact]
+        public void WithIncomeTheRetirementEventAlsoCountsTheIncomeUntilRetirement()
+        {
+            var result = ProvisionAnalysisCalculator.Calculate(new ProvisionVariantAndPensionConversionRates(EmployedSinglePerson(true), null)).ProvisionLeadingResult;
+
+            var income = result.EventResults[0].BenefitDefinitionResults.Where(b => b.PillarType == PillarType.Income).Last();
+            Assert.Equal(100000M, income.BaseAmount);
+            Assert.Equal(2040, income.EndDate.Value.Year);
+            Assert.Equal(5, result.EventResults.Count);
+        }
+
         [Fact]
         public void MinorIsRejectedBeforeTheAnalysis()
         {
             var state = ProvisionAnalysisCalculator.GetDataStructureState(SinglePerson(new DateTime(2010, 1, 1)), out LocalizableString message);
 
             Assert.Equal(ProvisionAnalysisValidationStatusCode.DateOfBirthInvalid, state);
-            Assert.False(string.IsNullOrEmpty(message.GetText()));
+            // The person is named in the text, not a delegate's type name.
+            Assert.Contains("Hans", message.GetText());
         }
 
         [Fact]

@@ -3,7 +3,7 @@ using System;
 namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence
 {
     /// <summary>
-    /// Category of an analysed event, or the pillars a calculation covers; several can be combined.
+    /// Category of an analysed event; several can be combined.
     /// </summary>
     [Serializable]
     [Flags]
@@ -12,10 +12,6 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence
         Retirement = 1,
         Disability = 2,
         Death = 4,
-        Orphan = 8,
-        FirstPillar = 16,
-        SecondPillar = 32,
-        ThirdPillar = 64,
-        Projection = 128
+        Orphan = 8
     }
 }

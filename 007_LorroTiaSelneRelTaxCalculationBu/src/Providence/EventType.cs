@@ -17,11 +17,6 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence
         Disability = DisabilityIllness | DisabilityAccident,
         DeathIllness = 8,
         DeathAccident = 16,
-        Death = DeathIllness | DeathAccident,
-        Unemployment = 32,
-        UnpaidLeave = 64,
-        AnalyseYouthPension = 128,
-        AnalyseRetirementPension = 256,
-        Projection = 512
+        Death = DeathIllness | DeathAccident
     }
 }

@@ -51,7 +51,7 @@ namespace Providence.Calculation.Logic
         }
 
         /// <summary>
-        /// Gets the begin of benefit payment of an event, the waiting period applies to the second pillar only.
+        /// Gets the begin of benefit payment of an event, the waiting period applies to disability only.
         /// </summary>
         /// <param name="eventCategory">Category of the event.</param>
         /// <param name="eventDate">Occurred / event analysis date.</param>
@@ -59,9 +59,9 @@ namespace Providence.Calculation.Logic
         /// <returns>Date of benefit payment.</returns>
         internal static DateTime GetEventBenefitStartDate(EventCategoryType eventCategory, DateTime eventDate, ProvidenceSettings settings)
         {
-            // Only the second pillar waits; every other category, including a combined one, starts
+            // Only disability waits; every other category, including a combined one, starts
             // after zero days and so gets the event date itself.
-            var waitingPeriodInDays = eventCategory == EventCategoryType.SecondPillar ? settings.WaitingPeriodInDays : 0;
+            var waitingPeriodInDays = eventCategory == EventCategoryType.Disability ? settings.WaitingPeriodInDays : 0;
             return GetBenefitStartDateAfterWaitingPeriod(eventDate, waitingPeriodInDays);
         }
     }

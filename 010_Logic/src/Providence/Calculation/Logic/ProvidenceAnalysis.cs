@@ -44,12 +44,12 @@ namespace Providence.Calculation.Logic
 
             // EventsToAnalyse is a flag set; each group of events is analysed only if at least one
             // of its flags is set.
-            if (EventType.Disability == (scenario.EventsToAnalyse & EventType.Disability))
+            if (EventType.Retirement == (scenario.EventsToAnalyse & EventType.Retirement))
             {
                 if (settings.AnalyseLeading)
                 {
-                    var part = new BenefitCalculator(EventCategoryType.FirstPillar | EventCategoryType.SecondPillar
-                                              , EventType.Disability
+                    var part = new BenefitCalculator(EventCategoryType.Retirement
+                                              , EventType.Retirement
                                               , scenario.DateOfAnalysis.Date
                                               , scenario.EndDateOfAnalysis.Date
                                               , scenario.Family
@@ -67,7 +67,45 @@ namespace Providence.Calculation.Logic
 
                 if (settings.AnalyseSecond)
                 {
-                    var part = new BenefitCalculator(EventCategoryType.FirstPillar | EventCategoryType.SecondPillar
+                    var part = new BenefitCalculator(EventCategoryType.Retirement
+                                              , EventType.Retirement
+                                              , scenario.DateOfAnalysis.Date
+                                              , scenario.EndDateOfAnalysis.Date
+                                              , scenario.Family
+                                              , scenario.Family.PersonSecond
+                                              , settings);
+                    var ev = part.Calculate(false);
+                    if (null != ev)
+                    {
+                        result.PersonSecond.Events.Add(ev);
+                    }
+                }
+            }
+
+            // Disability by illness and by accident are handled together in one analysis, which
+            // receives both flags whichever of them was requested.
+            if ((EventType.DisabilityIllness == (scenario.EventsToAnalyse & EventType.DisabilityIllness)) ||
+                (EventType.DisabilityAccident == (scenario.EventsToAnalyse & EventType.DisabilityAccident)))
+            {
+                if (settings.AnalyseLeading)
+                {
+                    var part = new BenefitAnalysis(EventCategoryType.Disability
+                                              , EventType.Disability
+                                              , scenario.DateOfAnalysis.Date
+                                              , scenario.EndDateOfAnalysis.Date
+                                              , scenario.Family
+                                              , scenario.Family.PersonLeading
+                                              , settings);
+                    var ev = part.Calculate(true);
+                    if (null != ev)
+                    {
+                        result.PersonLeading.Events.Add(ev);
+                    }
+                }
+
+                if (settings.AnalyseSecond)
+                {
+                    var part = new BenefitAnalysis(EventCategoryType.Disability
                                               , EventType.Disability
                                               , scenario.DateOfAnalysis.Date
                                               , scenario.EndDateOfAnalysis.Date
@@ -82,15 +120,14 @@ namespace Providence.Calculation.Logic
                 }
             }
 
-            // Youth and retirement pension are handled together in one second-pillar analysis,
-            // which receives both flags whichever of them was requested.
-            if ((EventType.AnalyseYouthPension == (scenario.EventsToAnalyse & EventType.AnalyseYouthPension)) ||
-                (EventType.AnalyseRetirementPension == (scenario.EventsToAnalyse & EventType.AnalyseRetirementPension)))
+            // Death by illness and by accident share one analysis, which receives both flags.
+            if (EventType.DeathIllness == (scenario.EventsToAnalyse & EventType.DeathIllness)
+                || EventType.DeathAccident == (scenario.EventsToAnalyse & EventType.DeathAccident))
             {
                 if (settings.AnalyseLeading)
                 {
-                    var part = new BenefitAnalysis(EventCategoryType.SecondPillar
-                                              , EventType.AnalyseYouthPension | EventType.AnalyseRetirementPension
+                    var part = new PensionBenefitAnalysis(EventCategoryType.Death
+                                              , EventType.Death
                                               , scenario.DateOfAnalysis.Date
                                               , scenario.EndDateOfAnalysis.Date
                                               , scenario.Family
@@ -105,46 +142,8 @@ namespace Providence.Calculation.Logic
 
                 if (settings.AnalyseSecond)
                 {
-                    var part = new BenefitAnalysis(EventCategoryType.SecondPillar
-                                              , EventType.AnalyseYouthPension | EventType.AnalyseRetirementPension
-                                              , scenario.DateOfAnalysis.Date
-                                              , scenario.EndDateOfAnalysis.Date
-                                              , scenario.Family
-                                              , scenario.Family.PersonSecond
-                                              , settings);
-                    var ev = part.Calculate(false);
-                    if (null != ev)
-                    {
-                        result.PersonSecond.Events.Add(ev);
-                    }
-                }
-            }
-
-            // Unemployment and unpaid leave share one first-pillar analysis, which receives both
-            // flags.
-            if (EventType.Unemployment == (scenario.EventsToAnalyse & EventType.Unemployment)
-                || EventType.UnpaidLeave == (scenario.EventsToAnalyse & EventType.UnpaidLeave))
-            {
-                if (settings.AnalyseLeading)
-                {
-                    var part = new PensionBenefitAnalysis(EventCategoryType.FirstPillar
-                                              , EventType.Unemployment | EventType.UnpaidLeave
-                                              , scenario.DateOfAnalysis.Date
-                                              , scenario.EndDateOfAnalysis.Date
-                                              , scenario.Family
-                                              , scenario.Family.PersonLeading
-                                              , settings);
-                    var ev = part.Calculate(true);
-                    if (null != ev)
-                    {
-                        result.PersonLeading.Events.Add(ev);
-                    }
-                }
-
-                if (settings.AnalyseSecond)
-                {
-                    var part = new PensionBenefitAnalysis(EventCategoryType.FirstPillar
-                                              , EventType.Unemployment | EventType.UnpaidLeave
+                    var part = new PensionBenefitAnalysis(EventCategoryType.Death
+                                              , EventType.Death
                                               , scenario.DateOfAnalysis.Date
                                               , scenario.EndDateOfAnalysis.Date
                                               , scenario.Family

@@ -197,14 +197,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
             lobPlanResult.DrawingRetirementBenefitsFinalDesiredRate = drawingRetirementBenefitsFinalDesiredRate;
             lobPlanResult.HasPremiumWaiver = lobPlan.PlanDefinition.HasPremiumWaiver;
 
-            bool isOnlyMandatory = lobPlan.LobPlanType == LobPlanType.Mandatory;
+            bool isOnlyMandatory = lobPlan.LobPlanType == LobPlanType.Supplementary;
             lobPlanResult.DisabilityPensionWaitingPeriodInDays = lobPlan.PlanDefinition.DisabilityPensionWaitingPeriodInDays ?? disabilityWaitingPeriodInDays;
 
             ICollection<IncomeFromAge> incomeFromAgeBeforeRetirementMandatory = LobHelper.GetInsuredSalariesAccordingToMandatoryLob(dateOfBirth, incomesMandatory, true, dateOfAnalysis);
             ICollection<IncomeFromAge> incomeFromAgeBeforeRetirementTotal = LobHelper.GetInsuredSalariesAccordingToMandatoryLob(dateOfBirth, incomesTotal, true, dateOfAnalysis);
             ICollection<IncomeFromAge> incomeFromAgeRisk = LobHelper.GetInsuredSalariesAccordingToMandatoryLob(dateOfBirth, incomesRisk, true, dateOfAnalysis);
 
-            // An OnlyMandatory plan is modelled with zero incomes before retirement, so no new
+            // A supplementary plan is modelled with zero incomes before retirement, so no new
             // savings accrue in the projections that use these lists.
             if (isOnlyMandatory)
             {
@@ -221,7 +221,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
             Collection<SavingContribution> savingContributionsProjected = LobPlanDefinitionMapper.MapSavingContributions(MandatoryLobPlanDefinitionManager.Instance.GetDefaultLobPlan(dateOfAnalysis).SavingContributions, () => new SavingContribution());
 
             decimal pensionConversionRateMandatoryAtRegularRetirement = lobPlan.PensionConversionRateMandatoryAtRegularRetirement ?? definition.ConversionRateMandatory;
-            // OnlyMandatory plans get a mandatory conversion rate of zero, so no mandatory pension
+            // Supplementary plans get a mandatory conversion rate of zero, so no mandatory pension
             // is derived from them at any retirement step.
             if (isOnlyMandatory)
                 pensionConversionRateMandatoryAtRegularRetirement = 0;
@@ -307,7 +307,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
             // Calculate LOB retirement capital for risk
             (decimal mandatory, decimal supplementary, decimal total) lobRetirementCapitalMandatory = LobHelper.CalculateLobRetirementCapital(dateOfAnalysis, gender, dateOfBirth, lobPlan.ReportingDate, retirementDate, retirementDate, incomeFromAgeRisk, incomeFromAgeRisk, lobPlan.ExistingCapitalMandatory, 0, savingContributionsProjected, 0, 0, true);
             // A capital total supplied by the caller overrides the projected mandatory capital for
-            // the risk benefits; OnlyMandatory plans use zero instead.
+            // the risk benefits; supplementary plans use zero instead.
             decimal lobRetirementCapitalForRisk = lobRetirementCapitalTotal ?? lobRetirementCapitalMandatory.total;
 
             if (isOnlyMandatory)
@@ -391,13 +391,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DetailCalculation
         {
             TLobPlanRestirementBenefits result = new TLobPlanRestirementBenefits();
 
-            bool isOnlyMandatory = lobPlan.LobPlanType == LobPlanType.Mandatory;
+            bool isOnlyMandatory = lobPlan.LobPlanType == LobPlanType.Supplementary;
 
             // Without interests
             (decimal mandatory, decimal supplementary, decimal total) mandatoryWithoutInterests = LobHelper.CalculateLobRetirementCapital(date, gender, dateOfBirth, reportingDate, retirementDateDesired, finalEmploymentDate, incomeFromAgeBeforeRetirementMandatory, incomeFromAgeBeforeRetirementMandatory, existingCapitalMandatory, 0, savingContributionsProjected, 0, 0, true);
             // A caller-supplied capital total replaces both the mandatory and the total
             // projections. The supplementary amount then becomes zero unless the plan is
-            // OnlyMandatory, where the mandatory amount is forced to zero.
+            // supplementary, where the mandatory amount is forced to zero.
             decimal retirementCapitalMandatoryWithoutInterests = lobRetirementCapitalTotal ?? mandatoryWithoutInterests.total;
             if (isOnlyMandatory)
                 retirementCapitalMandatoryWithoutInterests = 0;
