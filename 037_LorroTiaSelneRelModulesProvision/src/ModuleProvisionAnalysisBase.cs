@@ -30,8 +30,6 @@ using DevExpress.Xpf.Bars;
 using DevExpress.Xpf.Ribbon;
 using LorroTia.EvriVia.Licensing.Client.FlowControl;
 using LorroTia.EvriVia.Logging;
-using LorroTia.SelneRel.Interface.DataContract.ResourceController;
-using LorroTia.SelneRel.Modules.DataExchange.Services;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface;
 using LorroTia.SelneRel.Resources;
@@ -95,7 +93,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View
             // The custom conversion rates are read once and the same rates object is paired with
             // every variant, so all variants in one report use identical rates.
             var customPensionConversionRatesForThisProcedure =
-                ProvisionSettings.CustomPensionConversionRatesSettingsHandler.Instance
+                BusinessLogic.ProvisionSettings.CustomPensionConversionRatesSettingsHandler.Instance
                     .GetCustomPensionConversionRates();
             var provisionVariantAndPensionConversionRates = provisionVariants
                 .Select(provisionVariant => new ProvisionVariantAndPensionConversionRates(provisionVariant,

@@ -79,7 +79,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View
             // Rates are read once and shared by every variant, matching the data ExecuteReport
             // builds for the same report.
             var customPensionConversionRatesForThisProcedure =
-                ProvisionSettings.CustomPensionConversionRatesSettingsHandler.Instance
+                BusinessLogic.ProvisionSettings.CustomPensionConversionRatesSettingsHandler.Instance
                     .GetCustomPensionConversionRates();
             var provisionVariantAndPensionConversionRates = provisionVariants
                 .Select(provisionVariant => new ProvisionVariantAndPensionConversionRates(provisionVariant,

@@ -21,6 +21,7 @@ using LorroTia.SelneRel.ReportingInterfaces.Caching;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;
 using LorroTia.SelneRel.ReportingInterfaces.Logic;
 using LorroTia.SelneRel.ModuleHandler;
+using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 
 #endregion
 

@@ -7,6 +7,8 @@ using System;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// Built-in and always reported as licensed, so its startup runs in every installation; the
     /// menu entry itself depends on an edition licence.

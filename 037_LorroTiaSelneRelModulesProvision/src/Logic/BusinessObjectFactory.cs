@@ -28,7 +28,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
     {
       LobPlan lobPlan = Repository.Instance.ProvisionVariants.CreateLobPlan();
       lobPlan.LobPlanType = lobPlanType;
-      lobPlan.LobRegistrationType = LobRegistrationType.NotRegistered;
+      lobPlan.LobRegistrationType = LobRegistrationType.PlanDefinition;
       lobPlan.RetirementFirstDesiredAge = null;
       lobPlan.RetirementFinalDesiredAge = null;
       lobPlan.RetirementBenefitsAtRegularRetirement = new LobPlanRetirementBenefits();

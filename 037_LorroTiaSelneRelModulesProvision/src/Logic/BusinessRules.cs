@@ -20,6 +20,8 @@ using System.Linq;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// This class contains only static functions.
     /// The reason for this is that defaults have to be updated in single
@@ -234,7 +236,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
                         foreach (var currentPlan in provision.LobDetails.LobPlans.Where(lp => lp.Employment.Id == employment.Id))
                         {
                             // Set retirement values to null if plan is full.
-                            if (currentPlan.LobRegistrationType == LobRegistrationType.Full)
+                            if (currentPlan.LobRegistrationType == LobRegistrationType.PlanDefinition)
                             {
                                 // Full registration plans keep no retirement benefit values. The
                                 // checks further down only create values for optional plans, so a
@@ -245,7 +247,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
                             }
 
                             // Create retirement values if plan is optional.
-                            if (currentPlan.RetirementBenefitsAtRegularRetirement == null && currentPlan.LobRegistrationType == LobRegistrationType.Optional)
+                            if (currentPlan.RetirementBenefitsAtRegularRetirement == null && currentPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
                                 currentPlan.RetirementBenefitsAtRegularRetirement = BusinessObjectFactory.CreateLobPlanRetirementBenefits(LobPlanRetirementBenefitsType.RegularRetirement);
 
                             // Get the retirement age
@@ -275,15 +277,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
                                     currentPlan.RetirementBenefitsAtFinalDesiredRetirementAge = null;
 
                                     // The UI needs to be refreshed -> Warn the user here.
-                                    NotificationService.Instance.ShowMessage(NotificationType.SelneRelMessage, AlertType.Warning, MultiLanguageHelper.GetFormattedMultiLanguageMessage(() => Resources.NotificationRemoveFinalRetirement, LobPlanDescriptionGenerator.GenerateDescription(currentPlan), currentPlan.Employment.Description),
+                                    NotificationService.Instance.ShowMessage(NotificationType.Temporary, AlertType.Warning, MultiLanguageHelper.GetFormattedMultiLanguageMessage(() => Resources.NotificationRemoveFinalRetirement, LobPlanDescriptionGenerator.GenerateDescription(currentPlan), currentPlan.Employment.Description),
                                         TaxModuleManager.Instance.ActiveModule.Id, true);
                                 }
                             }
                             else
                             {
                                 // Create retirement values if final desired retirement age is defined and values are null. 
-                                if (currentPlan.RetirementBenefitsAtFinalDesiredRetirementAge == null && currentPlan.LobRegistrationType == LobRegistrationType.Optional)
-                                    currentPlan.RetirementBenefitsAtFinalDesiredRetirementAge = BusinessObjectFactory.CreateLobPlanRetirementBenefits(LobPlanRetirementBenefitsType.FinalRetirement);
+                                if (currentPlan.RetirementBenefitsAtFinalDesiredRetirementAge == null && currentPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
+                                    currentPlan.RetirementBenefitsAtFinalDesiredRetirementAge = BusinessObjectFactory.CreateLobPlanRetirementBenefits(LobPlanRetirementBenefitsType.FinalDesiredRetirement);
 
                                 // The final desired age is clamped into the span between the
                                 // regular retirement age and the employment retirement age,
@@ -316,7 +318,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
                                     currentPlan.RetirementBenefitsAtFirstDesiredRetirementAge = null;
 
                                     // The UI needs to be refreshed -> Warn the user here.
-                                    NotificationService.Instance.ShowMessage(NotificationType.SelneRelMessage, AlertType.Warning, MultiLanguageHelper.GetFormattedMultiLanguageMessage(() => Resources.NotificationRemoveFirstRetirement, LobPlanDescriptionGenerator.GenerateDescription(currentPlan), currentPlan.Employment.Description),
+                                    NotificationService.Instance.ShowMessage(NotificationType.Temporary, AlertType.Warning, MultiLanguageHelper.GetFormattedMultiLanguageMessage(() => Resources.NotificationRemoveFirstRetirement, LobPlanDescriptionGenerator.GenerateDescription(currentPlan), currentPlan.Employment.Description),
                                         TaxModuleManager.Instance.ActiveModule.Id, true);
                                 }
                             }
@@ -328,8 +330,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
                                 int partialRetirementFrom = partialRetirement.EmploymentFrom;
 
                                 // Create retirement values if first desired retirement age is defined and values are null. 
-                                if (currentPlan.RetirementBenefitsAtFirstDesiredRetirementAge == null && currentPlan.LobRegistrationType == LobRegistrationType.Optional)
-                                    currentPlan.RetirementBenefitsAtFirstDesiredRetirementAge = BusinessObjectFactory.CreateLobPlanRetirementBenefits(LobPlanRetirementBenefitsType.FirstRetirement);
+                                if (currentPlan.RetirementBenefitsAtFirstDesiredRetirementAge == null && currentPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
+                                    currentPlan.RetirementBenefitsAtFirstDesiredRetirementAge = BusinessObjectFactory.CreateLobPlanRetirementBenefits(LobPlanRetirementBenefitsType.FirstDesiredRetirement);
 
                                 // The first desired age is clamped between the regular retirement
                                 // age and the partial retirement start, in the same way as the

@@ -6,6 +6,8 @@ using LorroTia.SelneRel.ModuleHandler;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// Options page for the provision analysis module; the light flag is passed on to the view
     /// model when the view is first built.

@@ -6,6 +6,8 @@ using LorroTia.SelneRel.ModuleHandler;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// Report options page; it follows the same lazy pattern as ProvisionOptionsPage but has no
     /// light flag.

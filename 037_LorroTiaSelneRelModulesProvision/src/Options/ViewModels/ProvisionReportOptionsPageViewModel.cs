@@ -17,6 +17,8 @@ using Language = LorroTia.EvriVia.UtilitiesStandard.Localization.Language;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     ///     This Class is the ViewModel for ProvisionAnalysis OptionsPage Report 
     /// </summary>

@@ -7,6 +7,8 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Converter
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
 	/// <summary>
 	/// Maps an income-record mark type to its localized tooltip.
 	/// </summary>

@@ -6,6 +6,8 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Localization
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// Supplies two localized boolean choice lists. The list order fixes the display order: No
     /// before Yes, and Existing before Offer.

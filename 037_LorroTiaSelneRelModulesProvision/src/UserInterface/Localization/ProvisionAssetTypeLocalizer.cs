@@ -4,6 +4,8 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Localization
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
 	/// <summary>
 	/// Localizes each ProvisionAssetType to its resource text for display.
 	/// </summary>

@@ -35,6 +35,8 @@ using LorroTia.SelneRel.ViewModel;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     public class MainContainerViewModel : ViewModelBasePropertyChangedGroup, IParameterHostVm
     {
         public static readonly DependencyProperty FamilyEditViewModelProperty =

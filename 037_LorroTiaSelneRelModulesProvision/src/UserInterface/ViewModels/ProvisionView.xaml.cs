@@ -13,7 +13,6 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Localization;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Views;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -26,6 +25,8 @@ using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     ///     View model for entering data on provision information.
     /// </summary>

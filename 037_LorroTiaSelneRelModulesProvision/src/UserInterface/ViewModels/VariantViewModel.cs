@@ -22,7 +22,6 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Views;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.ViewModel;
 using LorroTia.SelneRel.Modules.TaxCalculators.ViewModel;
 using LorroTia.SelneRel.TaxCalculation.Logic.DomicileContracts;
@@ -30,6 +29,8 @@ using SelneRel.Modules.Utilities.Calculation;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// View model for one analysis variant; keeps the variant's family, domicile and both
     /// provisions in step and shows the result raised by the calculation logic.

@@ -5,7 +5,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
     using LorroTia.EvriVia.UtilitiesStandard.Extensions;
     using LorroTia.SelneRel.BusinessObjects;
-    using LorroTia.SelneRel.DataManager.Repository;
+    using LorroTia.SelneRel.DataManager;
     using LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel;
     using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
 

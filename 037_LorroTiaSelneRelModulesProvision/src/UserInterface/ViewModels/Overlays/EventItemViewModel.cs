@@ -79,7 +79,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         return string.Empty;
                     }
-                    return Logic.DataModel.FundingGapDescriptionGenerator.GenerateDescription(FundingGapResult, EventType, personalSetting, generalSettings);
+                    return ProvisionAnalysis.Logic.DataModel.FundingGapDescriptionGenerator.GenerateDescription(FundingGapResult, EventType, personalSetting, generalSettings);
                 }
 
                 return FundingGapDescriptionGenerator();

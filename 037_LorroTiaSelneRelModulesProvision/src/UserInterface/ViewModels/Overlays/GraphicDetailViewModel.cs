@@ -20,6 +20,8 @@ using LorroTia.SelneRel.TaxCalculation.Logic.Common;
 using OxyPlot;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.Overlays {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     public class GraphicDetailViewModel : CalculatableBaseViewModel, IParameterHostVm {
         /// <summary>
         /// These group names link the PropertyChangedGroup attributes to

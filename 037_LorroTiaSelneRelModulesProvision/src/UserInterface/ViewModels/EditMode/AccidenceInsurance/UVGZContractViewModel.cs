@@ -7,7 +7,6 @@ using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.EvriVia.WpfControls.Commands;
 using LorroTia.EvriVia.WpfControls.ViewModel;
-using LorroTia.EvriVia.WpfControls.ViewModel.Base;
 using LorroTia.SelneRel.BusinessObjects.Provision.AccidentInsurance;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Helper;

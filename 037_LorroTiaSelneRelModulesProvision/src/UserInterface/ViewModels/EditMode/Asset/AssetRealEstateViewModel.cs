@@ -73,7 +73,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 disabilityIllness = value;
                 // Writes the bit into the business object before notifying, so a binding reading
                 // the flag back sees the new value.
-                FlagEnumHandler(value, LiquidationType.DisabilityIllness);
+                FlagEnumHandler(value, LiquidationType.WithIllness);
                 RaisePropertyChanged(nameof(HasDisabilityIllness));
             }
         }
@@ -86,7 +86,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             set
             {
                 disabilityAccident = value;
-                FlagEnumHandler(value, LiquidationType.DisabilityAccident);
+                FlagEnumHandler(value, LiquidationType.WithAccidentDisability);
                 RaisePropertyChanged(nameof(HasDisabilityAccident));
             }
         }
@@ -99,7 +99,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             set
             {
                 deathAccident = value;
-                FlagEnumHandler(value, LiquidationType.DeathAccident);
+                FlagEnumHandler(value, LiquidationType.WithAccidentDeath);
                 RaisePropertyChanged(nameof(HasDeathAccident));
             }
         }
@@ -112,7 +112,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             set
             {
                 deathIllness = value;
-                FlagEnumHandler(value, LiquidationType.DeathIllness);
+                FlagEnumHandler(value, LiquidationType.WithDeath);
                 RaisePropertyChanged(nameof(HasDeathIllness));
             }
         }
@@ -185,10 +185,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             using (RecalcDelayed())
             {
                 //Create two-way binding of enum to checkbox values in the gui
-                HasDisabilityAccident = AssetRealEstate.Liquidation.HasFlag(LiquidationType.DisabilityAccident);
-                HasDisabilityIllness = AssetRealEstate.Liquidation.HasFlag(LiquidationType.DisabilityIllness);
-                HasDeathAccident = AssetRealEstate.Liquidation.HasFlag(LiquidationType.DeathAccident);
-                HasDeathIllness = AssetRealEstate.Liquidation.HasFlag(LiquidationType.DeathIllness);
+                HasDisabilityAccident = AssetRealEstate.Liquidation.HasFlag(LiquidationType.WithAccidentDisability);
+                HasDisabilityIllness = AssetRealEstate.Liquidation.HasFlag(LiquidationType.WithIllness);
+                HasDeathAccident = AssetRealEstate.Liquidation.HasFlag(LiquidationType.WithAccidentDeath);
+                HasDeathIllness = AssetRealEstate.Liquidation.HasFlag(LiquidationType.WithDeath);
 
                 SubscribeEvents();
             }

@@ -133,7 +133,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             set
             {
                 disabilityIllness = value;
-                FlagEnumHandler(value, LiquidationType.DisabilityIllness);
+                FlagEnumHandler(value, LiquidationType.WithIllness);
                 RaisePropertyChanged(nameof(HasDisabilityIllness));
             }
         }
@@ -146,7 +146,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             set
             {
                 disabilityAccident = value;
-                FlagEnumHandler(value, LiquidationType.DisabilityAccident);
+                FlagEnumHandler(value, LiquidationType.WithAccidentDisability);
                 RaisePropertyChanged(nameof(HasDisabilityAccident));
             }
         }
@@ -159,7 +159,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             set
             {
                 deathAccident = value;
-                FlagEnumHandler(value, LiquidationType.DeathAccident);
+                FlagEnumHandler(value, LiquidationType.WithAccidentDeath);
                 RaisePropertyChanged(nameof(HasDeathAccident));
             }
         }
@@ -172,7 +172,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             set
             {
                 deathIllness = value;
-                FlagEnumHandler(value, LiquidationType.DeathIllness);
+                FlagEnumHandler(value, LiquidationType.WithDeath);
                 RaisePropertyChanged(nameof(HasDeathIllness));
             }
         }
@@ -205,10 +205,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             using (RecalcDelayed())
             {
                 //Create two-way binding of enum to checkbox values in the gui
-                HasDisabilityAccident = AssetSecurity.Liquidation.HasFlag(LiquidationType.DisabilityAccident);
-                HasDisabilityIllness = AssetSecurity.Liquidation.HasFlag(LiquidationType.DisabilityIllness);
-                HasDeathAccident = AssetSecurity.Liquidation.HasFlag(LiquidationType.DeathAccident);
-                HasDeathIllness = AssetSecurity.Liquidation.HasFlag(LiquidationType.DeathIllness);
+                HasDisabilityAccident = AssetSecurity.Liquidation.HasFlag(LiquidationType.WithAccidentDisability);
+                HasDisabilityIllness = AssetSecurity.Liquidation.HasFlag(LiquidationType.WithIllness);
+                HasDeathAccident = AssetSecurity.Liquidation.HasFlag(LiquidationType.WithAccidentDeath);
+                HasDeathIllness = AssetSecurity.Liquidation.HasFlag(LiquidationType.WithDeath);
 
                 SubscribeEvents();
             }

@@ -87,8 +87,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
             AvailableEmploymentTypes.Add(
                 new EnumLocalized<EmploymentType>(
-                    EmploymentType.Regular,
-                    employmentTypeLocalizer.GetLocalizedString(EmploymentType.Regular)));
+                    EmploymentType.Employed,
+                    employmentTypeLocalizer.GetLocalizedString(EmploymentType.Employed)));
             AvailableEmploymentTypes.Add(
                 new EnumLocalized<EmploymentType>(
                     EmploymentType.Additional,
@@ -165,7 +165,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         {
             // Only regular employments get a pension plan and an accident-insurance contract.
             // Additional employments add nothing to the other pillars.
-            if (employment.EmploymentType != EmploymentType.Regular)
+            if (employment.EmploymentType != EmploymentType.Employed)
             {
                 return;
             }
@@ -179,7 +179,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             if (lobDetails != null)
             {
                 // The plan is created for the analysis date of the current provision variant.
-                var lob = Logic.BusinessObjectFactory.CreateLobPlan(employment, LobPlanType.Default, ProvisionViewModel.VariantViewModel.ProvisionVariant.DateOfAnalysis);
+                var lob = View.Logic.BusinessObjectFactory.CreateLobPlan(employment, LobPlanType.Default, ProvisionViewModel.VariantViewModel.ProvisionVariant.DateOfAnalysis);
                 lobDetails.LobPlans.Add(lob);
             }
 
@@ -188,7 +188,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 .SingleOrDefault()?.ProvisionViewModel.Provision.AccidentInsuranceDetails;
             if (accidentInsuranceDetails != null)
             {
-                var uvgz = Logic.BusinessObjectFactory.CreateAccidentInsurance();
+                var uvgz = View.Logic.BusinessObjectFactory.CreateAccidentInsurance();
                 // The contract refers to the employment only by Id. RemoveItem uses that Id to
                 // find the contract again.
                 uvgz.EmploymentId = employment.Id;

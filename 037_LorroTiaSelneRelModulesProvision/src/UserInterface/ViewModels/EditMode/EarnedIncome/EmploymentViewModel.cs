@@ -19,11 +19,13 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Localization;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.EarnedIncome;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.AccidentInsurance;
+using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.AccidenceInsurance;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.Lob;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.EarnedIncome
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// The view model for the employment section in the <see cref="DetailVmEarnedIncome"/> screen.
     /// <para>Inherits from <see cref="CalculatableBaseViewModel"/>.</para>
@@ -506,7 +508,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// <value>
         ///   <c>true</c> if this instance is selfemployment; otherwise, <c>false</c>.
         /// </value>
-        public bool IsSelfEmployment => Employment.EmploymentType == EmploymentType.Selfemployment;
+        public bool IsSelfEmployment => Employment.EmploymentType == EmploymentType.SelfEmployed;
 
         public ObservableCollection<DailyAllowanceInsuranceViewModel> DailyAllowanceInsurances { get; set; }
 
@@ -636,10 +638,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
             // Only Regular and Selfemployment are offered, whatever other values the enum may
             // have.
-            AvailableEmploymentTypes.Add(new EnumLocalized<EmploymentType>(EmploymentType.Regular,
-                employmentTypeLocalizer.GetLocalizedString(EmploymentType.Regular)));
-            AvailableEmploymentTypes.Add(new EnumLocalized<EmploymentType>(EmploymentType.Selfemployment,
-                employmentTypeLocalizer.GetLocalizedString(EmploymentType.Selfemployment)));
+            AvailableEmploymentTypes.Add(new EnumLocalized<EmploymentType>(EmploymentType.Employed,
+                employmentTypeLocalizer.GetLocalizedString(EmploymentType.Employed)));
+            AvailableEmploymentTypes.Add(new EnumLocalized<EmploymentType>(EmploymentType.SelfEmployed,
+                employmentTypeLocalizer.GetLocalizedString(EmploymentType.SelfEmployed)));
 
             var continuationTypes = scaleWageContinuationTypeLocalizer.GetLocalizedEnumList();
             AvailableScaleWageContinuations.AddRange(continuationTypes);
@@ -706,12 +708,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 : null;
             // Only regular employments get a scale type. Every other type clears it. Going through
             // the property setter raises the change notification.
-            ScaleWageContinuationType = Employment.EmploymentType == EmploymentType.Regular
+            ScaleWageContinuationType = Employment.EmploymentType == EmploymentType.Employed
                 ? ProvisionAnalysisCalculator.GetScaleWageContinuationType(wageContinuationRate?.Description)
                 : null;
 
             // For self-employment, any overridden wage continuation days value is cleared.
-            if (Employment.EmploymentType == EmploymentType.Selfemployment)
+            if (Employment.EmploymentType == EmploymentType.SelfEmployed)
             {
                 WageContinuationDaysOverridden = null;
             }

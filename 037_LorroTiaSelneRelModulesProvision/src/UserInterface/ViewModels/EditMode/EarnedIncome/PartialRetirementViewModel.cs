@@ -7,7 +7,6 @@ using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.SelneRel.BusinessObjects.Provision.EarnedIncome;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.EarnedIncome;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.MandatoryRetirement;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.EarnedIncome

@@ -13,6 +13,8 @@ using System.Text;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.FirstPillar
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// One row of the pension schedule: the benefits due in one month, with both persons' ages and
     /// the share paid for children.

@@ -105,8 +105,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 				// A plan cannot keep a first or final desired-age benefit type unless that age is
 				// set; otherwise the type falls back to None. && binds tighter than ||, so each
 				// half pairs one type with its own age check.
-				if (retirementBenefitsType == LobPlanRetirementBenefitsType.FirstDesiredAge && !bvgPlan.HasRetirementFirstDesiredAge ||
-					retirementBenefitsType == LobPlanRetirementBenefitsType.FinalDesiredAge && !bvgPlan.HasRetirementFinalDesiredAge)
+				if (retirementBenefitsType == LobPlanRetirementBenefitsType.FirstDesiredRetirement && !bvgPlan.HasRetirementFirstDesiredAge ||
+					retirementBenefitsType == LobPlanRetirementBenefitsType.FinalDesiredRetirement && !bvgPlan.HasRetirementFinalDesiredAge)
 					retirementBenefitsType = LobPlanRetirementBenefitsType.None;
 				bvgPlan.LobPlanRetirementBenefitsType = retirementBenefitsType;
 

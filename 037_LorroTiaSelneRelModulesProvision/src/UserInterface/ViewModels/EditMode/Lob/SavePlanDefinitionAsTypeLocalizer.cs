@@ -4,6 +4,8 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.Lob
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// Maps each plan save option to its resource text for display in the save choice.
     /// </summary>

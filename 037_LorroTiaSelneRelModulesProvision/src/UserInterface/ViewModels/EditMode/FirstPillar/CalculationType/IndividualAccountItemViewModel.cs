@@ -10,7 +10,6 @@ using LorroTia.EvriVia.WpfControls.Commands;
 using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Modules.ProvisionAnalysis.Default;
 using Providence.Calculation.Data.BusinessObjects;
 using Providence.Calculation.Logic;
 

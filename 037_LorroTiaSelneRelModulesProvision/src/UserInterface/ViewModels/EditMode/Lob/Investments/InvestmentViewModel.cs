@@ -9,12 +9,9 @@ using System.Windows.Input;
 using LorroTia.EvriVia.WpfControls.Commands;
 using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
-using LorroTia.EvriVia.WpfControls.Converters.Enum;
 using LorroTia.SelneRel.BusinessObjects.Provision.Lob;
-using LorroTia.SelneRel.Common.UserInterface;
 using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Calculation;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.Lob.Plans;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Lob;
 

@@ -33,6 +33,8 @@ using LorroTia.SelneRel.ModuleHandler;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.Lob.Plans;
 
+using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
 public class BvgPlanViewModel : PlanViewModelBase
 {
     private const string RESULT_GROUP = "Result";
@@ -100,11 +102,11 @@ public class BvgPlanViewModel : PlanViewModelBase
     /// </summary>
     [PropertyChangedGroup("ProvisionDetails")]
     [PropertyChangedGroup("Result")]
-    public bool IsLobRegistrationTypePlanDefinition => SelectedLobRegistrationType == LobRegistrationType.None;
+    public bool IsLobRegistrationTypePlanDefinition => SelectedLobRegistrationType == LobRegistrationType.PlanDefinition;
 
     [PropertyChangedGroup("ProvisionDetails")]
     [PropertyChangedGroup("Result")]
-    public bool IsLobRegistrationTypeCertificated => SelectedLobRegistrationType == LobRegistrationType.Certificate;
+    public bool IsLobRegistrationTypeCertificated => SelectedLobRegistrationType == LobRegistrationType.InsuranceCertificate;
 
     #region Savings Plan
 
@@ -366,12 +368,12 @@ public class BvgPlanViewModel : PlanViewModelBase
 
             //Show Notification if another second pillar plan of the individual is registered
             var detail = Parent.Parent.Parent.PersonEditVms?.FirstOrDefault()?.DetailVms;
-            List<LobPlan>? secondPillarPlanList = detail?.OfType<DetailVmBVG>().Single().LobDetails?.LobPlans?.Where(ii=>ii.LobRegistrationType== LobRegistrationType.Certificate && !(ii.Id == LobPlan.Id)).ToList();
+            List<LobPlan>? secondPillarPlanList = detail?.OfType<DetailVmBVG>().Single().LobDetails?.LobPlans?.Where(ii=>ii.LobRegistrationType== LobRegistrationType.InsuranceCertificate && !(ii.Id == LobPlan.Id)).ToList();
             if (secondPillarPlanList != null && secondPillarPlanList.Any())
             {
                 // Disposes the previous warning first, so repeated switches show only one message.
                 this.interestsChangeMessage?.Dispose();
-                this.interestsChangeMessage = NotificationService.Instance.ShowMessage(NotificationType.Standard,
+                this.interestsChangeMessage = NotificationService.Instance.ShowMessage(NotificationType.Temporary,
                   AlertType.Warning, MultiLanguageHelper.GetMultiLanguageMessage(() => Properties.Resources.SecondPillarNotificationInterestsChangeMessage),
                   TaxModuleManager.Instance.ActiveModule?.Id);
             }
@@ -406,7 +408,7 @@ public class BvgPlanViewModel : PlanViewModelBase
 
             // Back to plan definition (None), the certificate-level overrides no longer apply.
             // They are all cleared so the calculated values take over again.
-            if (value == LobRegistrationType.None)
+            if (value == LobRegistrationType.PlanDefinition)
             {
                 this.InsuredSalaryAgeOverrriden = null;
                 this.InsuredSalaryRiskOverrriden = null;
@@ -785,7 +787,7 @@ public class BvgPlanViewModel : PlanViewModelBase
             using var disposable = RecalcDelayed();
             // Typed values are normalized by the helper before they are stored, so the field can
             // show a different number from the one entered.
-            var validValue = WaitingPeriodHelper.GetValidWaitingPeriodInDays(value);
+            var validValue = WaitingPeriodHelper.GetValidWaitingPeriodInDays(value, null, false, false);
             LobPlan.PlanDefinition.DisabilityPensionWaitingPeriodInDays = validValue;
             RaisePropertyChanged();
         }
@@ -968,7 +970,7 @@ public class BvgPlanViewModel : PlanViewModelBase
         set
         {
             using var disposable = RecalcDelayed();
-            var validValue = WaitingPeriodHelper.GetValidWaitingPeriodInDays(value);
+            var validValue = WaitingPeriodHelper.GetValidWaitingPeriodInDays(value, null, false, false);
             LobPlan.PlanDefinition.PremiumWaiverWaitingPeriod = validValue;
             RaisePropertyChanged();
         }
@@ -1170,17 +1172,17 @@ public class BvgPlanViewModel : PlanViewModelBase
 
     private void HandleRetirementRegularAgeCommand(object o)
     {
-        this.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.RetirementRegularAge;
+        this.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.RegularRetirement;
     }
 
     private void HandleRetirementFirstDesiredAgeCommand(object o)
     {
-        this.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.RetirementFirstDesiredAge;
+        this.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.FirstDesiredRetirement;
     }
 
     private void HandleRetirementFinalDesiredAgeCommand(object o)
     {
-        this.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.RetirementFinalDesiredAge;
+        this.LobPlanRetirementBenefitsType = LobPlanRetirementBenefitsType.FinalDesiredRetirement;
     }
 
     [PropertyChangedGroup(PLAN_GROUP)]
@@ -1204,19 +1206,19 @@ public class BvgPlanViewModel : PlanViewModelBase
     [PropertyChangedGroup(PLAN_GROUP)]
     public bool IsRetirementRegularAge
     {
-        get { return this.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.RetirementRegularAge; }
+        get { return this.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.RegularRetirement; }
     }
 
     [PropertyChangedGroup(PLAN_GROUP)]
     public bool IsRetirementFirstDesiredAge
     {
-        get { return this.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.RetirementFirstDesiredAge; }
+        get { return this.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.FirstDesiredRetirement; }
     }
 
     [PropertyChangedGroup(PLAN_GROUP)]
     public bool IsRetirementFinalDesiredAge
     {
-        get { return this.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.RetirementFinalDesiredAge; }
+        get { return this.LobPlanRetirementBenefitsType == LobPlanRetirementBenefitsType.FinalDesiredRetirement; }
     }
 
     [PropertyChangedGroup(PLAN_GROUP)]
@@ -1254,9 +1256,9 @@ public class BvgPlanViewModel : PlanViewModelBase
             // for certificate plans, so other registration types keep the value exactly as typed.
             using var disposable = RecalcDelayed();
             this.LobPlan.DisabilityPensionWaitingPeriodInDays = value;
-            if (this.LobPlan.LobRegistrationType == LobRegistrationType.Certificate)
+            if (this.LobPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
             {
-                this.LobPlan.DisabilityPensionWaitingPeriodInDays = WaitingPeriodHelper.GetValidWaitingPeriodInDays(value);
+                this.LobPlan.DisabilityPensionWaitingPeriodInDays = WaitingPeriodHelper.GetValidWaitingPeriodInDays(value, null, false, false);
             }
 
             this.RaisePropertyChanged();
@@ -1820,7 +1822,7 @@ public class BvgPlanViewModel : PlanViewModelBase
 
         // A new view always starts on the regular retirement age. The backing field is not set
         // here, so it keeps its default.
-        this.SetSelectedBenefitVm(LobPlanRetirementBenefitsType.RetirementRegularAge);
+        this.SetSelectedBenefitVm(LobPlanRetirementBenefitsType.RegularRetirement);
         BusinessRules.ValidateStructureAffectedByEmployments(Parent.ProvisionViewModel.VariantViewModel.ProvisionVariant);
         this.UpdatePlanDefinitionVisibility();
     }
@@ -1847,7 +1849,7 @@ public class BvgPlanViewModel : PlanViewModelBase
     /// </summary>
     internal void UpdatePlanDefinitionVisibility()
     {
-       var isCertificated = this.LobPlan.LobRegistrationType == LobRegistrationType.Certificate;
+       var isCertificated = this.LobPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate;
        this.Parent.IsPlanDefinitionHidden = isCertificated;
        this.Parent.IsPlanDefinitionCollapsed = this.Parent.IsPlanDefinitionHidden;
     }
@@ -2041,7 +2043,7 @@ public class BvgPlanViewModel : PlanViewModelBase
     /// </summary>
     public void SetSelectedBenefitVm(LobPlanRetirementBenefitsType benefitsType)
     {
-        var isCertificated = this.SelectedLobRegistrationType == LobRegistrationType.None;
+        var isCertificated = this.SelectedLobRegistrationType == LobRegistrationType.PlanDefinition;
         if (isCertificated && this.PlanBenefitDefinitionVms.SingleOrDefault(bd => bd.BenefitsType == benefitsType) != null)
         {
             return;

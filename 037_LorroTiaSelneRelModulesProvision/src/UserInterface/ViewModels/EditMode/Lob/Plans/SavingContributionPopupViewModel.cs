@@ -20,11 +20,12 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Lob;
 using System.ComponentModel;
 using LorroTia.EvriVia.WpfControls;
 using System.Windows.Controls;
-using LorroTia.EvriVia.WpfControls.DataObjectHelper;
 using System.Globalization;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.Lob.Plans {
     /// <summary>
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// Popup state for adding one saving contribution to the parent plan. Accept and Cancel both
     /// reset the fields for the next opening and resync the parent's row list.
     /// </summary>

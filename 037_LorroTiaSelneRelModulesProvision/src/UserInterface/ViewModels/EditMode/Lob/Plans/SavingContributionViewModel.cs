@@ -18,6 +18,8 @@ using System.Linq.Expressions;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.Lob.Plans {
     /// <summary>
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// One row of the plan's contribution table, backed by a SavingContribution data object. It
     /// listens to the plan result to show its computed end age. Dispose must be called to drop that
     /// listener.

@@ -67,7 +67,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             {
                 // The entered days are normalised by the helper before being stored, so the value
                 // read back may differ from the one entered.
-                VestedBenefitsPolicy.DisabilityPensionWaitingPeriodInDays = WaitingPeriodHelper.GetValidWaitingPeriodInDays(value);
+                VestedBenefitsPolicy.DisabilityPensionWaitingPeriodInDays = WaitingPeriodHelper.GetValidWaitingPeriodInDays(value, null, false, false);
 
                 RaisePropertyChanged(nameof(SelectedRiskBenefitDisabilityPensionWaitingPeriod));
             }

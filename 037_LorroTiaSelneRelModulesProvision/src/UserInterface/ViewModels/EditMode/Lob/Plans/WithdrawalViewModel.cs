@@ -1,7 +1,6 @@
 using System;
 using LorroTia.SelneRel.BusinessObjects.Provision.Lob;
 using System.Windows.Input;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Tpa;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.Lob.Plans;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 using LorroTia.EvriVia.WpfControls.Commands;

@@ -15,6 +15,8 @@ using LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.Lob.ReturnOnInvestments
 {
+    using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
     /// <summary>
     /// Exposes the return on voluntary fund purchases for the chosen income variant, for the
     /// leading and the second person, refreshed whenever the parent's provision result changes.

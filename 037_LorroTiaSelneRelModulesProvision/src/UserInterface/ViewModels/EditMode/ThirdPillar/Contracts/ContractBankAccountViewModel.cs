@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows;
 using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
-using LorroTia.EvriVia.WpfControls.Logic;
 using LorroTia.EvriVia.WpfControls.ViewModel;
 using LorroTia.SelneRel.BusinessObjects.Provision.ThirdPillar;
 using LorroTia.SelneRel.BusinessObjects.ThirdPillarSettings;
@@ -158,7 +157,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 {
                     // Only the Pillar3A product type sets the flag. Any other type clears it, and
                     // the product's YieldMan value overwrites a manually entered interest rate.
-                    this.IsPillar3A = value.Product.PillarType == ThirdPillarType.Pillar3A;
+                    this.IsPillar3A = value.Product.PillarType == ThirdPillarType.ThirdPillarA;
                     this.InterestRate = value.Product.YieldMan;
                     this.ProductDescription = value.Description;
                     this.ProductTemplateId = value.TemplateId;

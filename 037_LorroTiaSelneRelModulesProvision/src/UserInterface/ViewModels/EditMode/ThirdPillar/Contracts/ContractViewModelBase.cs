@@ -12,6 +12,8 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Localizatio
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels.EditMode.ThirdPillar.Contracts;
 
+using Resources = LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties.Resources;
+
 /// <summary>
 /// Base for editing a private pension contract: offers the contract type and existing/offer
 /// choices, and builds a long description from the subclass's Description and pillar flag.

@@ -39,7 +39,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// True only for the regular retirement point. Callers can use it to hide the editors whose
         /// setters throw for that point.
         /// </summary>
-        public bool IsRegular => BenefitsType == LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement;
+        public bool IsRegular => BenefitsType == LobPlanRetirementBenefitsType.RegularRetirement;
 
         /// <summary>
         /// Groups the regular and final desired points. Neither of them has an editable drawing
@@ -47,7 +47,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// </summary>
         public bool IsRegularOrFinalDesired => IsRegular ||
                                                BenefitsType ==
-                                               LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge;
+                                               LobPlanRetirementBenefitsType.FinalDesiredRetirement;
 
         /// <summary>
         /// Set by BvgDetailsResultChanged from the parent. All computed getters use the
@@ -74,11 +74,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             {
                 switch (BenefitsType)
                 {
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                    case LobPlanRetirementBenefitsType.RegularRetirement:
                         return Result?.DrawingRetirementBenefitsRegularDesiredRate;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                    case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                         return Result?.DrawingRetirementBenefitsFirstDesiredRate;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                    case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                         return Result?.DrawingRetirementBenefitsFinalDesiredRate;
                     default:
                         // Reached only for an enum value outside the three retirement points.
@@ -100,11 +100,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             {
                 switch (BenefitsType)
                 {
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                    case LobPlanRetirementBenefitsType.RegularRetirement:
                         return null;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                    case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                         return parent.LobPlan.DrawingRetirementBenefitsFirstDesiredRate;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                    case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                         return null;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -120,14 +120,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 {
                     switch (BenefitsType)
                     {
-                        case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                        case LobPlanRetirementBenefitsType.RegularRetirement:
                             // The regular point has no stored rate override. Writing one is
                             // rejected, not silently ignored.
                             throw new InvalidOperationException();
-                        case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                        case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                             parent.LobPlan.DrawingRetirementBenefitsFirstDesiredRate = value;
                             break;
-                        case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                        case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                             throw new InvalidOperationException();
                         default:
                             throw new ArgumentOutOfRangeException();
@@ -158,11 +158,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             {
                 switch (BenefitsType)
                 {
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                    case LobPlanRetirementBenefitsType.RegularRetirement:
                         return Result?.RetirementAgeRegular;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                    case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                         return Result?.RetirementFirstDesiredAge;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                    case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                         return Result?.RetirementFinalDesiredAge;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -183,11 +183,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             {
                 switch (BenefitsType)
                 {
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                    case LobPlanRetirementBenefitsType.RegularRetirement:
                         return null;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                    case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                         return parent.LobPlan.RetirementFirstDesiredAge;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                    case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                         return parent.LobPlan.RetirementFinalDesiredAge;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -200,12 +200,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 {
                     switch (BenefitsType)
                     {
-                        case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                        case LobPlanRetirementBenefitsType.RegularRetirement:
                             throw new InvalidOperationException();
-                        case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                        case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                             parent.LobPlan.RetirementFirstDesiredAge = value;
                             break;
-                        case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                        case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                             parent.LobPlan.RetirementFinalDesiredAge = value;
                             break;
                         default:
@@ -239,11 +239,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             {
                 switch (BenefitsType)
                 {
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                    case LobPlanRetirementBenefitsType.RegularRetirement:
                         return Result?.RetirementAgeRegular != null;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                    case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                         return Result?.RetirementFirstDesiredAge != null;
-                    case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                    case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                         return Result?.RetirementFinalDesiredAge != null;
                     default:
                         throw new ArgumentOutOfRangeException();
@@ -268,14 +268,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement.AvailableRetirementCapitalMandatoryWithoutInterests
                             ,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement
                             .AvailableRetirementCapitalMandatoryWithoutInterests
                         ,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge
                             .AvailableRetirementCapitalMandatoryWithoutInterests
                         ,
@@ -284,14 +284,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.AvailableRetirementCapitalMandatoryWithInterests
                     ,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement
                         .AvailableRetirementCapitalMandatoryWithInterests
                     ,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge
                         .AvailableRetirementCapitalMandatoryWithInterests
                     ,
@@ -313,22 +313,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                             .RetirementBenefitsAtRegularRetirement?.RetirementCapitalMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementCapitalMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementCapitalMandatoryWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                         .RetirementBenefitsAtRegularRetirement?.RetirementCapitalMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementCapitalMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementCapitalMandatoryWithInterests,
                     _ => throw new ArgumentOutOfRangeException()
                 };
@@ -344,7 +344,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 // This write dereferences the plan's benefits object for this
                                 // retirement point without a null check. The object has to exist
                                 // before the setter is used. The getter, by contrast, tolerates
@@ -352,11 +352,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementCapitalMandatoryWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementCapitalMandatoryWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementCapitalMandatoryWithoutInterests = value;
                                 break;
@@ -368,15 +368,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementCapitalMandatoryWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementCapitalMandatoryWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementCapitalMandatoryWithInterests = value;
                                 break;
@@ -409,15 +409,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement
                             .AvailableRetirementCapitalSupplementaryWithoutInterests
                         ,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement
                             .AvailableRetirementCapitalSupplementaryWithoutInterests
                         ,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge
                             .AvailableRetirementCapitalSupplementaryWithoutInterests
                         ,
@@ -426,15 +426,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement
                         .AvailableRetirementCapitalSupplementaryWithInterests
                     ,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement
                         .AvailableRetirementCapitalSupplementaryWithInterests
                     ,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge
                         .AvailableRetirementCapitalSupplementaryWithInterests
                     ,
@@ -454,12 +454,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement.AvailableRetirementCapitalTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement
                             .AvailableRetirementCapitalTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge
                             .AvailableRetirementCapitalTotalWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
@@ -467,11 +467,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.AvailableRetirementCapitalTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement.AvailableRetirementCapitalTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge.AvailableRetirementCapitalTotalWithInterests
                     ,
                     _ => throw new ArgumentOutOfRangeException()
@@ -489,22 +489,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                             .RetirementBenefitsAtRegularRetirement?.RetirementCapitalTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementCapitalTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementCapitalTotalWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                         .RetirementBenefitsAtRegularRetirement?.RetirementCapitalTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementCapitalTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementCapitalTotalWithInterests,
                     _ => throw new ArgumentOutOfRangeException()
                 };
@@ -524,15 +524,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementCapitalTotalWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementCapitalTotalWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementCapitalTotalWithoutInterests = value;
                                 break;
@@ -544,15 +544,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementCapitalTotalWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementCapitalTotalWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementCapitalTotalWithInterests = value;
                                 break;
@@ -580,15 +580,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement
                             .DrawedRetirementCapitalMandatoryWithoutInterests.Capital
                         ,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement
                             .DrawedRetirementCapitalMandatoryWithoutInterests.Capital
                         ,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge
                             .DrawedRetirementCapitalMandatoryWithoutInterests.Capital
                         ,
@@ -597,14 +597,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.DrawedRetirementCapitalMandatoryWithInterests.Capital
                     ,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement
                         .DrawedRetirementCapitalMandatoryWithInterests.Capital
                     ,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge
                         .DrawedRetirementCapitalMandatoryWithInterests.Capital
                     ,
@@ -622,15 +622,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement
                             .DrawedRetirementCapitalSupplementaryWithoutInterests.Capital
                         ,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement
                             .DrawedRetirementCapitalSupplementaryWithoutInterests.Capital
                         ,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge
                             .DrawedRetirementCapitalSupplementaryWithoutInterests.Capital
                         ,
@@ -639,13 +639,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.DrawedRetirementCapitalSupplementaryWithInterests
                         .Capital,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement
                         .DrawedRetirementCapitalSupplementaryWithInterests.Capital,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge
                         .DrawedRetirementCapitalSupplementaryWithInterests.Capital
                     ,
@@ -665,12 +665,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement.DrawedRetirementCapitalTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement
                             .DrawedRetirementCapitalTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge
                             .DrawedRetirementCapitalTotalWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
@@ -678,11 +678,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.DrawedRetirementCapitalTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement.DrawedRetirementCapitalTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge.DrawedRetirementCapitalTotalWithInterests
                     ,
                     _ => throw new ArgumentOutOfRangeException()
@@ -705,22 +705,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement.RetirementPensionMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementPensionMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementPensionMandatoryWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.RetirementPensionMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementPensionMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementPensionMandatoryWithInterests
                     ,
                     _ => throw new ArgumentOutOfRangeException()
@@ -738,22 +738,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                             .RetirementBenefitsAtRegularRetirement?.RetirementPensionMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementPensionMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementPensionMandatoryWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                         .RetirementBenefitsAtRegularRetirement?.RetirementPensionMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementPensionMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementPensionMandatoryWithInterests,
                     _ => throw new ArgumentOutOfRangeException()
                 };
@@ -767,15 +767,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementPensionMandatoryWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementPensionMandatoryWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementPensionMandatoryWithoutInterests = value;
                                 break;
@@ -787,15 +787,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementPensionMandatoryWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementPensionMandatoryWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementPensionMandatoryWithInterests = value;
                                 break;
@@ -826,11 +826,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement.RetirementPensionSupplementaryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementPensionSupplementaryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge
                             .RetirementPensionSupplementaryWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
@@ -838,11 +838,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.RetirementPensionSupplementaryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementPensionSupplementaryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementPensionSupplementaryWithInterests,
                     _ => throw new ArgumentOutOfRangeException()
                 };
@@ -860,22 +860,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement.RetirementPensionTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementPensionTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementPensionTotalWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.RetirementPensionTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementPensionTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementPensionTotalWithInterests,
                     _ => throw new ArgumentOutOfRangeException()
                 };
@@ -892,22 +892,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                             .RetirementBenefitsAtRegularRetirement?.RetirementPensionTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementPensionTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementPensionTotalWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                         .RetirementBenefitsAtRegularRetirement?.RetirementPensionTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementPensionTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementPensionTotalWithInterests,
                     _ => throw new ArgumentOutOfRangeException()
                 };
@@ -925,15 +925,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementPensionTotalWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementPensionTotalWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementPensionTotalWithoutInterests = value;
                                 break;
@@ -945,15 +945,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementPensionTotalWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementPensionTotalWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementPensionTotalWithInterests = value;
                                 break;
@@ -978,22 +978,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement.RetirementChildrenPensionMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementChildrenPensionMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementChildrenPensionMandatoryWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.RetirementChildrenPensionMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementChildrenPensionMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementChildrenPensionMandatoryWithInterests
                     ,
                     _ => throw new ArgumentOutOfRangeException()
@@ -1009,22 +1009,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                             .RetirementBenefitsAtRegularRetirement?.RetirementChildrenPensionMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementChildrenPensionMandatoryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementChildrenPensionMandatoryWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                         .RetirementBenefitsAtRegularRetirement?.RetirementChildrenPensionMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementChildrenPensionMandatoryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementChildrenPensionMandatoryWithInterests,
                     _ => throw new ArgumentOutOfRangeException()
                 };
@@ -1038,15 +1038,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementChildrenPensionMandatoryWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementChildrenPensionMandatoryWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementChildrenPensionMandatoryWithoutInterests = value;
                                 break;
@@ -1058,15 +1058,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementChildrenPensionMandatoryWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementChildrenPensionMandatoryWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementChildrenPensionMandatoryWithInterests = value;
                                 break;
@@ -1096,13 +1096,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement
                             .RetirementChildrenPensionSupplementaryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement
                             .RetirementChildrenPensionSupplementaryWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge
                             .RetirementChildrenPensionSupplementaryWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
@@ -1110,12 +1110,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.RetirementChildrenPensionSupplementaryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement
                         .RetirementChildrenPensionSupplementaryWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementChildrenPensionSupplementaryWithInterests
                     ,
                     _ => throw new ArgumentOutOfRangeException()
@@ -1137,22 +1137,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                        LobPlanRetirementBenefitsType.RegularRetirement => Result
                             ?.RetirementBenefitsAtRegularRetirement.RetirementChildrenPensionTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                             ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementChildrenPensionTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                             ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementChildrenPensionTotalWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => Result
+                    LobPlanRetirementBenefitsType.RegularRetirement => Result
                         ?.RetirementBenefitsAtRegularRetirement.RetirementChildrenPensionTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => Result
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => Result
                         ?.RetirementBenefitsAtFirstDesiredRetirement.RetirementChildrenPensionTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => Result
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => Result
                         ?.RetirementBenefitsAtFinalDesiredRetirementAge.RetirementChildrenPensionTotalWithInterests
                     ,
                     _ => throw new ArgumentOutOfRangeException()
@@ -1170,22 +1170,22 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 if (!parent.Parent.ProvisionViewModel.VariantViewModel.GeneralSettingsVm.WithIntrest)
                     return BenefitsType switch
                     {
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                             .RetirementBenefitsAtRegularRetirement?.RetirementChildrenPensionTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementChildrenPensionTotalWithoutInterests,
-                        LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                        LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                             .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementChildrenPensionTotalWithoutInterests,
                         _ => throw new ArgumentOutOfRangeException()
                     };
 
                 return BenefitsType switch
                 {
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.RegularRetirement => parent.LobPlan
                         .RetirementBenefitsAtRegularRetirement?.RetirementChildrenPensionTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FirstDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFirstDesiredRetirementAge?.RetirementChildrenPensionTotalWithInterests,
-                    LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge => parent.LobPlan
+                    LobPlanRetirementBenefitsType.FinalDesiredRetirement => parent.LobPlan
                         .RetirementBenefitsAtFinalDesiredRetirementAge?.RetirementChildrenPensionTotalWithInterests,
                     _ => throw new ArgumentOutOfRangeException()
                 };
@@ -1202,15 +1202,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementChildrenPensionTotalWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementChildrenPensionTotalWithoutInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementChildrenPensionTotalWithoutInterests = value;
                                 break;
@@ -1222,15 +1222,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     {
                         switch (BenefitsType)
                         {
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtRegularRetirement:
+                            case LobPlanRetirementBenefitsType.RegularRetirement:
                                 parent.LobPlan.RetirementBenefitsAtRegularRetirement
                                     .RetirementChildrenPensionTotalWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFirstDesiredRetirement:
+                            case LobPlanRetirementBenefitsType.FirstDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFirstDesiredRetirementAge
                                     .RetirementChildrenPensionTotalWithInterests = value;
                                 break;
-                            case LobPlanRetirementBenefitsType.RetirementBenefitsAtFinalDesiredRetirementAge:
+                            case LobPlanRetirementBenefitsType.FinalDesiredRetirement:
                                 parent.LobPlan.RetirementBenefitsAtFinalDesiredRetirementAge
                                     .RetirementChildrenPensionTotalWithInterests = value;
                                 break;
