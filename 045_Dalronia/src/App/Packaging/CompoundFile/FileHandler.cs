@@ -192,7 +192,7 @@ namespace App.Packaging.CompoundFile
 	internal abstract class FileHandler
 	{
 		protected Stream BaseStream;	// Source stream
-		protected FileHeader Header;		// Header of the compound file
+		protected CompoundFileHeader Header;		// Header of the compound file
 		protected EndianConverter Converter;	// Helper class to handle specific byte ordering
 
 		abstract internal ulong Length { get; }
@@ -211,7 +211,7 @@ namespace App.Packaging.CompoundFile
 		/// Sets specified FileHeader to proper instance.
 		/// </summary>
 		/// <param name="header"></param>
-		internal void SetHeader(FileHeader header)
+		internal void SetHeader(CompoundFileHeader header)
 		{
 			Header = header;
 		}
@@ -224,6 +224,16 @@ namespace App.Packaging.CompoundFile
 			// A handler whose stream was never set closes without error.
 			if (BaseStream != null)
 				BaseStream.Close();
+		}
+
+		internal int Read(byte[] buffer, int offset, int count)
+		{
+			return BaseStream.Read(buffer, offset, count);
+		}
+
+		internal int ReadByte()
+		{
+			return BaseStream.ReadByte();
 		}
 	}
 }

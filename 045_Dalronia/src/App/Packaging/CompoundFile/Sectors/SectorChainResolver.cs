@@ -10,14 +10,14 @@ namespace App.Packaging.CompoundFile.Sectors
 	abstract class SectorChainResolver
 	{
 		protected CompoundFileHeader Header;			// CF header
-		protected SectorSource Source;			// CF stream handler
+		protected FileHandler Source;			// CF stream handler
 		protected int EntriesPerSector;					// Number of sector ids per sector
 
 		abstract protected uint GetNextSectorId(uint sectorId);
 		abstract internal long ComputeOffset(long sector, long offset);
 		abstract internal ushort SectorSize { get; }
 
-		internal SectorChainResolver(CompoundFileHeader header, SectorSource source)
+		internal SectorChainResolver(CompoundFileHeader header, FileHandler source)
 		{
 			Header = header;
 			Source = source;
