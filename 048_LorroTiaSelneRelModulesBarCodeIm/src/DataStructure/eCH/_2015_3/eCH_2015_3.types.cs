@@ -1,0 +1,1564 @@
+// Types of the eCH-0119 (version 3) tax return, and of the eCH base standards it uses, that the
+// generated classes of this folder refer to: the message root, and the types this folder lacks
+// taken from the same schema as generated into Logic.DataStructure.eCH._0119_3.
+namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Xml.Serialization;
+
+    /// <summary>
+    /// The root of an eCH-0119 (version 3) tax return: its header and content.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+    [XmlRoot(Namespace = "http://www.ech.ch/xmlns/eCH-0119/3", IsNullable = false)]
+    public class message
+    {
+        public headerType header { get; set; }
+
+        public contentType content { get; set; }
+
+        [XmlAttribute]
+        public string minorVersion { get; set; }
+    }
+
+    /// <summary>
+    /// A postal address (eCH-0010): the person or organisation and where it lives.
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
+    public class addressType
+    {
+        public postalAddressType postalAddress { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
+    public class assetPassiveListType {
+        
+        private cantonExtensionType cantonExtensionField;
+        
+        private string descriptionField;
+        
+        private string amountField;
+        
+        public cantonExtensionType cantonExtension {
+            get {
+                return this.cantonExtensionField;
+            }
+            set {
+                this.cantonExtensionField = value;
+            }
+        }
+        
+        public string description {
+            get {
+                return this.descriptionField;
+            }
+            set {
+                this.descriptionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string amount {
+            get {
+                return this.amountField;
+            }
+            set {
+                this.amountField = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A file attached to the tax return (eCH-0039); no mapper reads it.
+    /// </summary>
+    public class attachmentFileType
+    {
+    }
+
+        /// <remarks/>
+        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0007/3")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum cantonAbbreviationType
+        {
+            /// <remarks/>
+            ZH,
+
+            /// <remarks/>
+            BE,
+
+            /// <remarks/>
+            LU,
+
+            /// <remarks/>
+            UR,
+
+            /// <remarks/>
+            SZ,
+
+            /// <remarks/>
+            OW,
+
+            /// <remarks/>
+            NW,
+
+            /// <remarks/>
+            GL,
+
+            /// <remarks/>
+            ZG,
+
+            /// <remarks/>
+            FR,
+
+            /// <remarks/>
+            SO,
+
+            /// <remarks/>
+            BS,
+
+            /// <remarks/>
+            BL,
+
+            /// <remarks/>
+            SH,
+
+            /// <remarks/>
+            AR,
+
+            /// <remarks/>
+            AI,
+
+            /// <remarks/>
+            SG,
+
+            /// <remarks/>
+            GR,
+
+            /// <remarks/>
+            AG,
+
+            /// <remarks/>
+            TG,
+
+            /// <remarks/>
+            TI,
+
+            /// <remarks/>
+            VD,
+
+            /// <remarks/>
+            VS,
+
+            /// <remarks/>
+            NE,
+
+            /// <remarks/>
+            GE,
+
+            /// <remarks/>
+            JU
+        }
+
+    /// <summary>
+    /// Canton-specific content of an element: kept as raw XML and read by the canton's mapper.
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+    public class cantonExtensionType
+    {
+        [XmlAnyElement]
+        public System.Xml.XmlElement Any { get; set; }
+    }
+
+    /// <summary>
+    /// A date of which only the year, or the year and month, may be known (eCH-0044).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
+    public class datePartiallyKnownType
+    {
+        [XmlElement("yearMonthDay", typeof(System.DateTime), DataType = "date")]
+        [XmlElement("yearMonth", typeof(string), DataType = "gYearMonth")]
+        [XmlElement("year", typeof(string), DataType = "gYear")]
+        [XmlChoiceIdentifier("ItemElementName")]
+        public object Item { get; set; }
+
+        [XmlIgnore]
+        public ItemChoiceType ItemElementName { get; set; }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
+    public class diseaseAndAccidentExpensesType {
+        
+        private concernedPersonType[] concernedPersonField;
+        
+        private taxAmountType calculationTotalAmountExpensesField;
+        
+        private taxAmountType calculationPercentageShareField;
+        
+        private taxAmountType calculationDeductionField;
+        
+        private cantonExtensionType cantonExtensionField;
+        
+        private string expenseFranchiseField;
+        
+        private string expenseDoctorField;
+        
+        private string expenseDentistField;
+        
+        private string expenseNursingStaffField;
+        
+        private string expenseHospitalField;
+        
+        private string expenseTherapyField;
+        
+        private string expenseFreeTextField;
+        
+        private string expenseFreeTextAmountField;
+        
+        private string expenseTotalAmount1Field;
+        
+        private string allowanceInsuranceField;
+        
+        private string allowanceCostOfLivingField;
+        
+        private string allowanceFreeTextField;
+        
+        private string allowanceFreeTextAmountField;
+        
+        private string allowanceTotalAmount1Field;
+        
+        private string expenseTotalAmount2Field;
+        
+        private string allowanceTotalAmount2Field;
+        
+        private string totalAmountExpensesField;
+        
+        private string totalAmountExpensesFlatrateField;
+        
+        [System.Xml.Serialization.XmlElementAttribute("concernedPerson")]
+        public concernedPersonType[] concernedPerson {
+            get {
+                return this.concernedPersonField;
+            }
+            set {
+                this.concernedPersonField = value;
+            }
+        }
+        
+        public taxAmountType calculationTotalAmountExpenses {
+            get {
+                return this.calculationTotalAmountExpensesField;
+            }
+            set {
+                this.calculationTotalAmountExpensesField = value;
+            }
+        }
+        
+        public taxAmountType calculationPercentageShare {
+            get {
+                return this.calculationPercentageShareField;
+            }
+            set {
+                this.calculationPercentageShareField = value;
+            }
+        }
+        
+        public taxAmountType calculationDeduction {
+            get {
+                return this.calculationDeductionField;
+            }
+            set {
+                this.calculationDeductionField = value;
+            }
+        }
+        
+        public cantonExtensionType cantonExtension {
+            get {
+                return this.cantonExtensionField;
+            }
+            set {
+                this.cantonExtensionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseFranchise {
+            get {
+                return this.expenseFranchiseField;
+            }
+            set {
+                this.expenseFranchiseField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseDoctor {
+            get {
+                return this.expenseDoctorField;
+            }
+            set {
+                this.expenseDoctorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseDentist {
+            get {
+                return this.expenseDentistField;
+            }
+            set {
+                this.expenseDentistField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseNursingStaff {
+            get {
+                return this.expenseNursingStaffField;
+            }
+            set {
+                this.expenseNursingStaffField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseHospital {
+            get {
+                return this.expenseHospitalField;
+            }
+            set {
+                this.expenseHospitalField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseTherapy {
+            get {
+                return this.expenseTherapyField;
+            }
+            set {
+                this.expenseTherapyField = value;
+            }
+        }
+        
+        public string expenseFreeText {
+            get {
+                return this.expenseFreeTextField;
+            }
+            set {
+                this.expenseFreeTextField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseFreeTextAmount {
+            get {
+                return this.expenseFreeTextAmountField;
+            }
+            set {
+                this.expenseFreeTextAmountField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseTotalAmount1 {
+            get {
+                return this.expenseTotalAmount1Field;
+            }
+            set {
+                this.expenseTotalAmount1Field = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceInsurance {
+            get {
+                return this.allowanceInsuranceField;
+            }
+            set {
+                this.allowanceInsuranceField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceCostOfLiving {
+            get {
+                return this.allowanceCostOfLivingField;
+            }
+            set {
+                this.allowanceCostOfLivingField = value;
+            }
+        }
+        
+        public string allowanceFreeText {
+            get {
+                return this.allowanceFreeTextField;
+            }
+            set {
+                this.allowanceFreeTextField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceFreeTextAmount {
+            get {
+                return this.allowanceFreeTextAmountField;
+            }
+            set {
+                this.allowanceFreeTextAmountField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceTotalAmount1 {
+            get {
+                return this.allowanceTotalAmount1Field;
+            }
+            set {
+                this.allowanceTotalAmount1Field = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseTotalAmount2 {
+            get {
+                return this.expenseTotalAmount2Field;
+            }
+            set {
+                this.expenseTotalAmount2Field = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceTotalAmount2 {
+            get {
+                return this.allowanceTotalAmount2Field;
+            }
+            set {
+                this.allowanceTotalAmount2Field = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string totalAmountExpenses {
+            get {
+                return this.totalAmountExpensesField;
+            }
+            set {
+                this.totalAmountExpensesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string totalAmountExpensesFlatrate {
+            get {
+                return this.totalAmountExpensesFlatrateField;
+            }
+            set {
+                this.totalAmountExpensesFlatrateField = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Identification of an attached document (eCH-0039); no mapper reads it.
+    /// </summary>
+    public class documentIdentificationType
+    {
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
+    public class furtherEducationCostType {
+        
+        private cantonExtensionType cantonExtensionField;
+        
+        private string descriptionField;
+        
+        private partnerAmountType amountField;
+        
+        public cantonExtensionType cantonExtension {
+            get {
+                return this.cantonExtensionField;
+            }
+            set {
+                this.cantonExtensionField = value;
+            }
+        }
+        
+        public string description {
+            get {
+                return this.descriptionField;
+            }
+            set {
+                this.descriptionField = value;
+            }
+        }
+        
+        public partnerAmountType amount {
+            get {
+                return this.amountField;
+            }
+            set {
+                this.amountField = value;
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
+    public class handicapExpensesType {
+        
+        private handicapConcernedPersonHandicapType[] concernedPersonHandicapField;
+        
+        private cantonExtensionType cantonExtensionField;
+        
+        private string expenseIVAllowancesField;
+        
+        private string expenseReliefStayField;
+        
+        private string expenseFreeTextField;
+        
+        private string expenseFreeTextAmountField;
+        
+        private string expenseTotalAmount1Field;
+        
+        private string allowanceInsuranceField;
+        
+        private string allowanceHelplessCompensationField;
+        
+        private string allowanceCostOfLivingField;
+        
+        private string allowanceFreeTextField;
+        
+        private string allowanceFreeTextAmountField;
+        
+        private string allowanceTotalAmount1Field;
+        
+        private string expenseTotalAmount2Field;
+        
+        private string allowanceTotalAmount2Field;
+        
+        private string totalAmountDeductionField;
+        
+        private string totalAmountDeductionFlatrateField;
+        
+        private string totalAmountDeductionFlatrateDescriptionField;
+        
+        [System.Xml.Serialization.XmlElementAttribute("concernedPersonHandicap")]
+        public handicapConcernedPersonHandicapType[] concernedPersonHandicap {
+            get {
+                return this.concernedPersonHandicapField;
+            }
+            set {
+                this.concernedPersonHandicapField = value;
+            }
+        }
+        
+        public cantonExtensionType cantonExtension {
+            get {
+                return this.cantonExtensionField;
+            }
+            set {
+                this.cantonExtensionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseIVAllowances {
+            get {
+                return this.expenseIVAllowancesField;
+            }
+            set {
+                this.expenseIVAllowancesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseReliefStay {
+            get {
+                return this.expenseReliefStayField;
+            }
+            set {
+                this.expenseReliefStayField = value;
+            }
+        }
+        
+        public string expenseFreeText {
+            get {
+                return this.expenseFreeTextField;
+            }
+            set {
+                this.expenseFreeTextField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseFreeTextAmount {
+            get {
+                return this.expenseFreeTextAmountField;
+            }
+            set {
+                this.expenseFreeTextAmountField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseTotalAmount1 {
+            get {
+                return this.expenseTotalAmount1Field;
+            }
+            set {
+                this.expenseTotalAmount1Field = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceInsurance {
+            get {
+                return this.allowanceInsuranceField;
+            }
+            set {
+                this.allowanceInsuranceField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceHelplessCompensation {
+            get {
+                return this.allowanceHelplessCompensationField;
+            }
+            set {
+                this.allowanceHelplessCompensationField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceCostOfLiving {
+            get {
+                return this.allowanceCostOfLivingField;
+            }
+            set {
+                this.allowanceCostOfLivingField = value;
+            }
+        }
+        
+        public string allowanceFreeText {
+            get {
+                return this.allowanceFreeTextField;
+            }
+            set {
+                this.allowanceFreeTextField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceFreeTextAmount {
+            get {
+                return this.allowanceFreeTextAmountField;
+            }
+            set {
+                this.allowanceFreeTextAmountField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceTotalAmount1 {
+            get {
+                return this.allowanceTotalAmount1Field;
+            }
+            set {
+                this.allowanceTotalAmount1Field = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string expenseTotalAmount2 {
+            get {
+                return this.expenseTotalAmount2Field;
+            }
+            set {
+                this.expenseTotalAmount2Field = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string allowanceTotalAmount2 {
+            get {
+                return this.allowanceTotalAmount2Field;
+            }
+            set {
+                this.allowanceTotalAmount2Field = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string totalAmountDeduction {
+            get {
+                return this.totalAmountDeductionField;
+            }
+            set {
+                this.totalAmountDeductionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
+        public string totalAmountDeductionFlatrate {
+            get {
+                return this.totalAmountDeductionFlatrateField;
+            }
+            set {
+                this.totalAmountDeductionFlatrateField = value;
+            }
+        }
+        
+        public string totalAmountDeductionFlatrateDescription {
+            get {
+                return this.totalAmountDeductionFlatrateDescriptionField;
+            }
+            set {
+                this.totalAmountDeductionFlatrateDescriptionField = value;
+            }
+        }
+    }
+
+    /// <remarks/>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+    [Serializable]
+    [GeneratedCode("xsd", "4.6.1055.0")]
+    public enum headerTypeSource
+    {
+        /// <remarks/>
+        [XmlEnum("0")]
+        Item0,
+
+        /// <remarks/>
+        [XmlEnum("1")]
+        Item1,
+
+        /// <remarks/>
+        [XmlEnum("2")]
+        Item2
+    }
+
+        /// <remarks/>
+        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum insurance100TypePartner1Insurance
+        {
+            /// <remarks/>
+            [XmlEnum("0")]
+            Item0,
+
+            /// <remarks/>
+            [XmlEnum("1")]
+            Item1
+        }
+
+        /// <remarks/>
+        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum insurance100TypePartner2Insurance
+        {
+            /// <remarks/>
+            [XmlEnum("0")]
+            Item0,
+
+            /// <remarks/>
+            [XmlEnum("1")]
+            Item1
+        }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
+    public class jobExpensesFormType {
+        
+        private jobExpensesType jobExpensePartner1Field;
+        
+        private jobExpensesType jobExpensePartner2Field;
+        
+        private cantonExtensionType cantonExtensionField;
+        
+        public jobExpensesType jobExpensePartner1 {
+            get {
+                return this.jobExpensePartner1Field;
+            }
+            set {
+                this.jobExpensePartner1Field = value;
+            }
+        }
+        
+        public jobExpensesType jobExpensePartner2 {
+            get {
+                return this.jobExpensePartner2Field;
+            }
+            set {
+                this.jobExpensePartner2Field = value;
+            }
+        }
+        
+        public cantonExtensionType cantonExtension {
+            get {
+                return this.cantonExtensionField;
+            }
+            set {
+                this.cantonExtensionField = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Reason for using a private motor vehicle to get to work.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+    public enum jobExpensesTypeReasonPrivateMotorvehicle
+    {
+        [XmlEnum("00")] Item00,
+        [XmlEnum("01")] Item01,
+        [XmlEnum("02")] Item02,
+        [XmlEnum("03")] Item03
+    }
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedMaritalStatusPartnerType))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedUndoPartnershipType))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedUndoMarriedType))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedDivorceType))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedPartnershipType))]
+    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedMarriageType))]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0011-f/8")]
+    public partial class maritalDataType {
+        
+        private maritalStatusType maritalStatusField;
+        
+        private bool maritalStatusFieldSpecified;
+        
+        private System.DateTime dateOfMaritalStatusField;
+        
+        private bool dateOfMaritalStatusFieldSpecified;
+        
+        private partnershipAbolitionType cancelationReasonField;
+        
+        private bool cancelationReasonFieldSpecified;
+        
+        private bool officialProofOfMaritalStatusYesNoField;
+        
+        private bool officialProofOfMaritalStatusYesNoFieldSpecified;
+        
+        private separationDataType separationDataField;
+        
+        /// <remarks/>
+        public maritalStatusType maritalStatus {
+            get {
+                return this.maritalStatusField;
+            }
+            set {
+                this.maritalStatusField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool maritalStatusSpecified {
+            get {
+                return this.maritalStatusFieldSpecified;
+            }
+            set {
+                this.maritalStatusFieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime dateOfMaritalStatus {
+            get {
+                return this.dateOfMaritalStatusField;
+            }
+            set {
+                this.dateOfMaritalStatusField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool dateOfMaritalStatusSpecified {
+            get {
+                return this.dateOfMaritalStatusFieldSpecified;
+            }
+            set {
+                this.dateOfMaritalStatusFieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public partnershipAbolitionType cancelationReason {
+            get {
+                return this.cancelationReasonField;
+            }
+            set {
+                this.cancelationReasonField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool cancelationReasonSpecified {
+            get {
+                return this.cancelationReasonFieldSpecified;
+            }
+            set {
+                this.cancelationReasonFieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public bool officialProofOfMaritalStatusYesNo {
+            get {
+                return this.officialProofOfMaritalStatusYesNoField;
+            }
+            set {
+                this.officialProofOfMaritalStatusYesNoField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool officialProofOfMaritalStatusYesNoSpecified {
+            get {
+                return this.officialProofOfMaritalStatusYesNoFieldSpecified;
+            }
+            set {
+                this.officialProofOfMaritalStatusYesNoFieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public separationDataType separationData {
+            get {
+                return this.separationDataField;
+            }
+            set {
+                this.separationDataField = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// A person id of a register (eCH-0044).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
+    public class namedPersonIdType
+    {
+        public string personIdCategory { get; set; }
+        public string personId { get; set; }
+    }
+
+        /// <remarks/>
+        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum paymentTypePaymentReason
+        {
+            /// <remarks/>
+            [XmlEnum("1")]
+            Item1,
+
+            /// <remarks/>
+            [XmlEnum("2")]
+            Item2,
+
+            /// <remarks/>
+            [XmlEnum("3")]
+            Item3,
+
+            /// <remarks/>
+            [XmlEnum("4")]
+            Item4,
+
+            /// <remarks/>
+            [XmlEnum("5")]
+            Item5,
+
+            /// <remarks/>
+            [XmlEnum("6")]
+            Item6
+        }
+
+    /// <summary>
+    /// Identification of a person: names, sex, date of birth and social security number (eCH-0044).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
+    public class personIdentificationType
+    {
+        public ulong vn { get; set; }
+        public namedPersonIdType localPersonId { get; set; }
+        [XmlElement("otherPersonId")]
+        public namedPersonIdType[] otherPersonId { get; set; }
+        public string officialName { get; set; }
+        public string firstName { get; set; }
+        public string originalName { get; set; }
+        public sexType sex { get; set; }
+        public datePartiallyKnownType dateOfBirth { get; set; }
+
+
+
+
+
+    }
+
+    /// <summary>
+    /// Where the rest of a benefit comes from.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+    public enum restBenefitTypeRestSource
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2
+    }
+
+    /// <summary>
+    /// Code of a security in the list of securities.
+    /// </summary>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+    public enum securityEntryTypeCode
+    {
+        [XmlEnum("00")] Item00,
+        [XmlEnum("01")] Item01,
+        [XmlEnum("02")] Item02,
+        [XmlEnum("03")] Item03,
+        [XmlEnum("04")] Item04
+    }
+
+    /// <summary>
+    /// Sex of a person: 1 male, 2 female, 3 unknown (eCH-0044).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
+    public enum sexType
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2,
+        [XmlEnum("3")] Item3
+    }
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0007-f/6")]
+    public partial class swissMunicipalityType {
+        
+        private int municipalityIdField;
+        
+        private bool municipalityIdFieldSpecified;
+        
+        private string municipalityNameField;
+        
+        private cantonAbbreviationType cantonAbbreviationField;
+        
+        private bool cantonAbbreviationFieldSpecified;
+        
+        private int historyMunicipalityIdField;
+        
+        private bool historyMunicipalityIdFieldSpecified;
+        
+        /// <remarks/>
+        public int municipalityId {
+            get {
+                return this.municipalityIdField;
+            }
+            set {
+                this.municipalityIdField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool municipalityIdSpecified {
+            get {
+                return this.municipalityIdFieldSpecified;
+            }
+            set {
+                this.municipalityIdFieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+        public string municipalityName {
+            get {
+                return this.municipalityNameField;
+            }
+            set {
+                this.municipalityNameField = value;
+            }
+        }
+        
+        /// <remarks/>
+        public cantonAbbreviationType cantonAbbreviation {
+            get {
+                return this.cantonAbbreviationField;
+            }
+            set {
+                this.cantonAbbreviationField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool cantonAbbreviationSpecified {
+            get {
+                return this.cantonAbbreviationFieldSpecified;
+            }
+            set {
+                this.cantonAbbreviationFieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        public int historyMunicipalityId {
+            get {
+                return this.historyMunicipalityIdField;
+            }
+            set {
+                this.historyMunicipalityIdField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool historyMunicipalityIdSpecified {
+            get {
+                return this.historyMunicipalityIdFieldSpecified;
+            }
+            set {
+                this.historyMunicipalityIdFieldSpecified = value;
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.ech.ch/xmlns/eCH-0097/5")]
+    public class uidStructureType {
+
+        private uidOrganisationIdCategorieType uidOrganisationIdCategorieField;
+
+        private string uidOrganisationIdField;
+
+        public uidOrganisationIdCategorieType uidOrganisationIdCategorie {
+            get {
+                return this.uidOrganisationIdCategorieField;
+            }
+            set {
+                this.uidOrganisationIdCategorieField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "nonNegativeInteger")]
+        public string uidOrganisationId {
+            get {
+                return this.uidOrganisationIdField;
+            }
+            set {
+                this.uidOrganisationIdField = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Which element of <see cref="datePartiallyKnownType"/> holds the date.
+    /// </summary>
+    [XmlType(IncludeInSchema = false)]
+    public enum ItemChoiceType
+    {
+        year,
+        yearMonth,
+        yearMonthDay
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
+    public class concernedPersonType {
+        
+        private cantonExtensionType cantonExtensionField;
+        
+        private string officialNameField;
+        
+        private string firstNameField;
+        
+        private string locationField;
+        
+        public cantonExtensionType cantonExtension {
+            get {
+                return this.cantonExtensionField;
+            }
+            set {
+                this.cantonExtensionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+        public string officialName {
+            get {
+                return this.officialNameField;
+            }
+            set {
+                this.officialNameField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
+        public string firstName {
+            get {
+                return this.firstNameField;
+            }
+            set {
+                this.firstNameField = value;
+            }
+        }
+        
+        public string location {
+            get {
+                return this.locationField;
+            }
+            set {
+                this.locationField = value;
+            }
+        }
+    }
+
+        /// <remarks/>
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
+        [System.SerializableAttribute()]
+        [System.Diagnostics.DebuggerStepThroughAttribute()]
+        [System.ComponentModel.DesignerCategoryAttribute("code")]
+        [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
+        public class handicapConcernedPersonHandicapType
+        {
+            private cantonExtensionType cantonExtensionField;
+
+            private string officialNameField;
+
+            private string firstNameField;
+
+            private string locationField;
+
+            private string handicapField;
+
+            /// <remarks/>
+            public cantonExtensionType cantonExtension
+            {
+                get
+                {
+                    return this.cantonExtensionField;
+                }
+                set
+                {
+                    this.cantonExtensionField = value;
+                }
+            }
+
+            /// <remarks/>
+            public string officialName
+            {
+                get
+                {
+                    return this.officialNameField;
+                }
+                set
+                {
+                    this.officialNameField = value;
+                }
+            }
+
+            /// <remarks/>
+            public string firstName
+            {
+                get
+                {
+                    return this.firstNameField;
+                }
+                set
+                {
+                    this.firstNameField = value;
+                }
+            }
+
+            /// <remarks/>
+            public string location
+            {
+                get
+                {
+                    return this.locationField;
+                }
+                set
+                {
+                    this.locationField = value;
+                }
+            }
+
+            /// <remarks/>
+            public string handicap
+            {
+                get
+                {
+                    return this.handicapField;
+                }
+                set
+                {
+                    this.handicapField = value;
+                }
+            }
+        }
+
+    /// <summary>
+    /// Marital data of a divorce (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedDivorceType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data that allows only the status and date of a partner (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedMaritalStatusPartnerType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of a marriage (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedMarriageType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of a registered partnership (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedPartnershipType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of the end of a marriage (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedUndoMarriedType : maritalDataType
+    {
+    }
+
+    /// <summary>
+    /// Marital data of the end of a registered partnership (eCH-0011).
+    /// </summary>
+    public class maritalDataRestrictedUndoPartnershipType : maritalDataType
+    {
+    }
+
+        /// <remarks/>
+        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/3")]
+        [Serializable]
+        [GeneratedCode("xsd", "4.8.3928.0")]
+        public enum maritalStatusType
+        {
+            /// <remarks/>
+            [XmlEnum("1")]
+            Item1,
+
+            /// <remarks/>
+            [XmlEnum("2")]
+            Item2,
+
+            /// <remarks/>
+            [XmlEnum("3")]
+            Item3,
+
+            /// <remarks/>
+            [XmlEnum("4")]
+            Item4,
+
+            /// <remarks/>
+            [XmlEnum("5")]
+            Item5,
+
+            /// <remarks/>
+            [XmlEnum("6")]
+            Item6,
+
+            /// <remarks/>
+            [XmlEnum("7")]
+            Item7
+        }
+
+    /// <summary>
+    /// Reason a registered partnership ended (eCH-0011).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
+    public enum partnershipAbolitionType
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2,
+        [XmlEnum("3")] Item3,
+        [XmlEnum("4")] Item4,
+        [XmlEnum("9")] Item9
+    }
+
+    /// <summary>
+    /// The addressee and the address information of a postal address (eCH-0010).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
+    public class postalAddressType
+    {
+        public addressInformationType addressInformation { get; set; }
+    }
+
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0011-f/8")]
+    public partial class separationDataType {
+        
+        private separationType separationField;
+        
+        private bool separationFieldSpecified;
+        
+        private System.DateTime separationValidFromField;
+        
+        private bool separationValidFromFieldSpecified;
+        
+        private System.DateTime separationValidTillField;
+        
+        private bool separationValidTillFieldSpecified;
+        
+        /// <remarks/>
+        public separationType separation {
+            get {
+                return this.separationField;
+            }
+            set {
+                this.separationField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool separationSpecified {
+            get {
+                return this.separationFieldSpecified;
+            }
+            set {
+                this.separationFieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime separationValidFrom {
+            get {
+                return this.separationValidFromField;
+            }
+            set {
+                this.separationValidFromField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool separationValidFromSpecified {
+            get {
+                return this.separationValidFromFieldSpecified;
+            }
+            set {
+                this.separationValidFromFieldSpecified = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
+        public System.DateTime separationValidTill {
+            get {
+                return this.separationValidTillField;
+            }
+            set {
+                this.separationValidTillField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool separationValidTillSpecified {
+            get {
+                return this.separationValidTillFieldSpecified;
+            }
+            set {
+                this.separationValidTillFieldSpecified = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Category of a business identification number (eCH-0097).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0097/2")]
+    public enum uidOrganisationIdCategorieType
+    {
+        CHE,
+        ADM
+    }
+
+    /// <summary>
+    /// Street, house number, zip code, town and country of an address (eCH-0010).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
+    public class addressInformationType
+    {
+        public string addressLine1 { get; set; }
+        public string street { get; set; }
+        public string houseNumber { get; set; }
+        public string postOfficeBoxText { get; set; }
+        public string town { get; set; }
+        public string swissZipCode { get; set; }
+        public string foreignZipCode { get; set; }
+        public string country { get; set; }
+    }
+
+    /// <summary>
+    /// Kind of a separation: 1 voluntary, 2 by court (eCH-0011).
+    /// </summary>
+    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
+    public enum separationType
+    {
+        [XmlEnum("1")] Item1,
+        [XmlEnum("2")] Item2
+    }
+}
