@@ -182,6 +182,11 @@ namespace Dalronia.Drawing
 			return Dalronia.Xml.UnitMath.Convert(srcUnitType, dstUnitType, visual, out unit, null, helper);
 		}
 
+		public IAttributeValue ResolveFunction(IAttributeValue[] arguments, Dalronia.Tag name, object helper)
+		{
+			return Dalronia.Xml.UnitMath.EvaluateFunction(arguments, name, this, helper);
+		}
+
 
 		public enum ShapeAxis
 		{

@@ -1269,7 +1269,7 @@ namespace Dalronia.Drawing {
 		/// <param name="target">
 		/// The destination of the traversal operations.
 		/// </param>
-		void Emit(IGeometryWriter <T> target);
+		void Transfer(IGeometryWriter <T> target);
 		
 		/// <summary>
 		/// Emits its operations using the specified translator to the target implementation.
@@ -1283,7 +1283,7 @@ namespace Dalronia.Drawing {
 		/// <param name="mapper">
 		/// The translator object to translate original value to a new one.
 		/// </param>
-		void Emit<TOut>(IGeometryWriter <TOut> target, IValueMapper <T, TOut> mapper);
+		void Transfer<TOut>(IGeometryWriter <TOut> target, IValueMapper <T, TOut> mapper);
 	}
 	
 	/// <summary>
@@ -1303,7 +1303,7 @@ namespace Dalronia.Drawing {
 		/// <param name="target">
 		/// The destination of the traversal operations.
 		/// </param>
-		void Emit(IGeometryWriter <T> target);
+		void Transfer(IGeometryWriter <T> target);
 		
 		/// <summary>
 		/// Emits its operations using the specified translator to the target implementation.
@@ -1317,7 +1317,7 @@ namespace Dalronia.Drawing {
 		/// <param name="mapper">
 		/// The translator object to translate original value to a new one.
 		/// </param>
-		void Emit<TOut>(IGeometryWriter <TOut> target, IValueMapper <T, TOut> mapper);
+		void Transfer<TOut>(IGeometryWriter <TOut> target, IValueMapper <T, TOut> mapper);
 	}
 	
 	/// <summary>

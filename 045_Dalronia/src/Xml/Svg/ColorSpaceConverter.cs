@@ -87,5 +87,15 @@ namespace Dalronia.Xml.Svg
 
 			return ConversionMatrix[(int)source][(int)target];
 		}
+
+		public double ResolveLengthWithFallback(AttributeKind left, AttributeKind right, ArithmeticOperator op, out AttributeKind target, object value)
+		{
+			return UnitMath.Convert(left, right, op, out target, null, value);
+		}
+
+		public IAttributeValue ResolveFunction(IAttributeValue[] arguments, Tag name, object value)
+		{
+			return UnitMath.EvaluateFunction(arguments, name, this, value);
+		}
 	}
 }

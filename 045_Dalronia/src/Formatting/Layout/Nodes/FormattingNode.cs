@@ -140,7 +140,11 @@ namespace Dalronia.Formatting.Layout.Nodes {
             return double.NaN;
         }
 
-        public double ResolveLengthWithFallback(AttributeKind from, AttributeKind to, ValueOperation operation, out AttributeKind target, object value) {
+        public virtual IAttributeValue ResolveFunction(IAttributeValue[] arguments, Tag name, object context) {
+            return UnitMath.EvaluateFunction(arguments, name, this, context);
+        }
+
+        public double ResolveLengthWithFallback(AttributeKind from, AttributeKind to, ArithmeticOperator operation, out AttributeKind target, object value) {
             // The value passed in is ignored; conversion depends only on the units and the
             // operation.
             return UnitMath.Convert(from, to, operation, out target, null, null);

@@ -171,6 +171,11 @@ namespace Dalronia.Xml.Layout.Boxes
             return UnitMath.Convert(sourceKind, targetKind, op, out kind, null, value);
         }
 
+        public IAttributeValue ResolveFunction(IAttributeValue[] arguments, Tag name, object context)
+        {
+            return UnitMath.EvaluateFunction(arguments, name, this, context);
+        }
+
         /// <summary>
         /// NaN signals the attribute is absent or of another kind; callers must test for it.
         /// </summary>

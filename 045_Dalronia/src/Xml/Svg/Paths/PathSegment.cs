@@ -39,7 +39,7 @@ namespace Dalronia.Xml.SVG.Paths
 
 				foreach (IPathBuilder<LengthAttribute> segment in path.Segments)
 				{
-					segment.n23E5<Double>(this, renderer);
+					segment.Transfer<Double>(this, renderer);
 				}
 
 				// A closed subpath has already added its last vertex in BeginPath, so it is added
