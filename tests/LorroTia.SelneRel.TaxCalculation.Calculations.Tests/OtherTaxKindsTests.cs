@@ -1,0 +1,49 @@
+using System;
+using System.Linq;
+using LorroTia.SelneRel.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.Calculations.ProfitCapital;
+using Xunit;
+
+namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
+{
+    /// <summary>
+    /// Profit/capital, real-estate gain, inheritance/gift and pension capital taxes through 060's
+    /// calculators on the engine's made-up data (018_VelbeVik/TaxData, canton NW 2024, Ennetdorf).
+    /// </summary>
+    public class OtherTaxKindsTests
+    {
+        [Fact]
+        public void CompanyPaysTheMadeUpProfitAndCapitalTariff()
+        {
+            var domicile = new ProfitCapitalDomicile
+            {
+                Id = 1,
+                IsMainTaxDomicile = true,
+                StartDate = new DateTime(2024, 1, 1),
+                EndDate = new DateTime(2024, 12, 31),
+                DomicileData = new DomicileData { Canton = CantonType.NW, Municipality = "Ennetdorf" }
+            };
+            domicile.ProfitCapitalTaxableValues.TaxableProfitFederation = 100000m;
+            domicile.ProfitCapitalTaxableValues.TaxableProfitCanton = 100000m;
+            domicile.ProfitCapitalTaxableValues.CapitalTaxable = 1000000m;
+            var taxPayer = new ProfitCapitalTaxPayer { Id = 1, LegalForm = LegalFormType.CorporateEntity };
+            taxPayer.Domiciles.Add(domicile);
+            var variant = new ProfitCapitalVariant { Year = 2024 };
+            variant.TaxPayers.Add(taxPayer);
+
+            var taxes = PCCalculator.Calculate(variant).TaxPayerResults.Single().DomicileResults.Single().TaxesResult;
+
+            // Profit 100,000 x 6 % = 6,000 simple tax; municipality 120 % = 7,200; church 10 % = 600;
+            // federal 8.5 % = 8,500. Capital 1,000,000 x 1 per mille = 1,000; church 10 % = 100;
+            // no municipal capital tax in NW.
+            Assert.Equal(6000m, taxes.ProfitCantonTax);
+            Assert.Equal(7200m, taxes.ProfitMunicipalityTax);
+            Assert.Equal(600m, taxes.ProfitParishTax);
+            Assert.Equal(8500m, taxes.ProfitFederalTax);
+            Assert.Equal(1000m, taxes.CapitalCantonTax);
+            Assert.Equal(0m, taxes.CapitalMunicipalityTax);
+            Assert.Equal(100m, taxes.CapitalParishTax);
+            Assert.Equal(23400m, taxes.TotalTaxes);
+        }
+    }
+}
