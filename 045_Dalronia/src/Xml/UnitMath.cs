@@ -183,16 +183,16 @@ namespace Dalronia.Xml
 		/// conversionSource is used only for the argument, while the caller's source is used for
 		/// the result conversion.
 		/// </summary>
-		class UnaryFunctionAttribute : Dalronia.Xml.Css.Attributes.MeasureAttribute
+		class UnaryFunctionAttribute : LengthAttribute
 		{
-			readonly Dalronia.Xml.Css.Attributes.MeasureAttribute argument;
+			readonly LengthAttribute argument;
 			readonly NumericFunction function;
 			readonly AttributeKind inputKind;
 			readonly AttributeKind resultKind;
 			readonly string name;
 			readonly object conversionSource;
 
-			public UnaryFunctionAttribute(Dalronia.Xml.Css.Attributes.MeasureAttribute argument, NumericFunction function, AttributeKind inputKind, AttributeKind resultKind, object conversionSource, string name)
+			public UnaryFunctionAttribute(LengthAttribute argument, NumericFunction function, AttributeKind inputKind, AttributeKind resultKind, object conversionSource, string name)
 			{
 				this.argument=argument;
 				this.function=function;
@@ -227,7 +227,7 @@ namespace Dalronia.Xml
 			/// Equality compares only the name and argument; function and kinds are assumed to
 			/// follow from the name.
 			/// </summary>
-			public override bool Equals(Dalronia.Xml.Css.Attributes.MeasureAttribute other)
+			public override bool Equals(LengthAttribute other)
 			{
 				UnaryFunctionAttribute a=other as UnaryFunctionAttribute;
 				return a!=null && CommonUtilities.Equals(name, a.name) && CommonUtilities.Equals(argument, a.argument);
@@ -238,17 +238,17 @@ namespace Dalronia.Xml
 		/// Two-argument counterpart of the unary node, with both arguments read in the same
 		/// inputKind.
 		/// </summary>
-		class BinaryFunctionAttribute : Dalronia.Xml.Css.Attributes.MeasureAttribute
+		class BinaryFunctionAttribute : LengthAttribute
 		{
-			readonly Dalronia.Xml.Css.Attributes.MeasureAttribute first;
-			readonly Dalronia.Xml.Css.Attributes.MeasureAttribute second;
+			readonly LengthAttribute first;
+			readonly LengthAttribute second;
 			readonly BinaryFunction function;
 			readonly AttributeKind inputKind;
 			readonly AttributeKind resultKind;
 			readonly string name;
 			readonly object conversionSource;
 			
-			public BinaryFunctionAttribute(Dalronia.Xml.Css.Attributes.MeasureAttribute first, Dalronia.Xml.Css.Attributes.MeasureAttribute second, BinaryFunction function, AttributeKind inputKind, AttributeKind resultKind, object conversionSource, string name)
+			public BinaryFunctionAttribute(LengthAttribute first, LengthAttribute second, BinaryFunction function, AttributeKind inputKind, AttributeKind resultKind, object conversionSource, string name)
 			{
 				this.first=first;
 				this.second=second;
@@ -282,24 +282,24 @@ namespace Dalronia.Xml
 				builder.Append(")");
 			}
 			
-			public override bool Equals(Dalronia.Xml.Css.Attributes.MeasureAttribute other)
+			public override bool Equals(LengthAttribute other)
 			{
 				BinaryFunctionAttribute a=other as BinaryFunctionAttribute;
 				return a!=null && CommonUtilities.Equals(name, a.name) && CommonUtilities.Equals(first, a.first) && CommonUtilities.Equals(second, a.second);
 			}
 		}
 
-		public static Dalronia.Xml.Css.Attributes.MeasureAttribute Sin(Dalronia.Xml.Css.Attributes.MeasureAttribute a)
+		public static LengthAttribute Sin(LengthAttribute a)
 		{
 			return new UnaryFunctionAttribute(a, System.Math.Sin, AttributeKind.Radian, AttributeKind.None, Dalronia.Drawing.LengthConverter.ShapeAxis.FullTurn, "sin");
 		}
 
-		public static Dalronia.Xml.Css.Attributes.MeasureAttribute Cos(Dalronia.Xml.Css.Attributes.MeasureAttribute a)
+		public static LengthAttribute Cos(LengthAttribute a)
 		{
 			return new UnaryFunctionAttribute(a, System.Math.Cos, AttributeKind.Radian, AttributeKind.None, Dalronia.Drawing.LengthConverter.ShapeAxis.FullTurn, "cos");
 		}
 
-		public static Dalronia.Xml.Css.Attributes.MeasureAttribute CreateAngle(Dalronia.Xml.Css.Attributes.MeasureAttribute x, Dalronia.Xml.Css.Attributes.MeasureAttribute y)
+		public static LengthAttribute CreateAngle(LengthAttribute x, LengthAttribute y)
 		{
 			// Arguments are passed as (y, x) to match Atan2's parameter order, so angle(x, y)
 			// measures from the x axis.
@@ -311,7 +311,7 @@ namespace Dalronia.Xml
 			return System.Math.Sqrt(y*y+x*x);
 		}
 
-		public static Dalronia.Xml.Css.Attributes.MeasureAttribute CreateLength(Dalronia.Xml.Css.Attributes.MeasureAttribute x, Dalronia.Xml.Css.Attributes.MeasureAttribute y)
+		public static LengthAttribute CreateLength(LengthAttribute x, LengthAttribute y)
 		{
 			return new BinaryFunctionAttribute(x, y, Length, AttributeKind.None, AttributeKind.None, Dalronia.Drawing.LengthConverter.ShapeAxis.FullTurn, "length");
 		}
@@ -328,7 +328,7 @@ namespace Dalronia.Xml
 					if(attributes.Length==1 && attributes[0].Type==-1)
 					{
 						AttributeKind c;
-						double value=((Dalronia.Xml.Css.Attributes.MeasureAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
+						double value=((LengthAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
 						return new NumberAttribute(System.Math.Round(value), c);
 					}
 					break;
@@ -336,7 +336,7 @@ namespace Dalronia.Xml
 					if(attributes.Length==1 && attributes[0].Type==-1)
 					{
 						AttributeKind c;
-						double value=((Dalronia.Xml.Css.Attributes.MeasureAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
+						double value=((LengthAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
 						return new NumberAttribute(System.Math.Floor(value), c);
 					}
 					break;
@@ -344,7 +344,7 @@ namespace Dalronia.Xml
 					if(attributes.Length==1 && attributes[0].Type==-1)
 					{
 						AttributeKind c;
-						double value=((Dalronia.Xml.Css.Attributes.MeasureAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
+						double value=((LengthAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
 						return new NumberAttribute(System.Math.Ceiling(value), c);
 					}
 					break;
@@ -352,7 +352,7 @@ namespace Dalronia.Xml
 					if(attributes.Length==1 && attributes[0].Type==-1)
 					{
 						AttributeKind c;
-						double value=((Dalronia.Xml.Css.Attributes.MeasureAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
+						double value=((LengthAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
 						return new NumberAttribute(System.Math.Abs(value), c);
 					}
 					break;
@@ -360,10 +360,10 @@ namespace Dalronia.Xml
 					if(attributes.Length==2 && attributes[0].Type==-1 && attributes[1].Type==-1)
 					{
 						AttributeKind c;
-						double length=((Dalronia.Xml.Css.Attributes.MeasureAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
+						double length=((LengthAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
 						// For min and max, the second argument is converted into the first
 						// argument's unit before comparing, and the result keeps that unit.
-						double value=((Dalronia.Xml.Css.Attributes.MeasureAttribute)attributes[1]).GetLength(c, context, source);
+						double value=((LengthAttribute)attributes[1]).GetLength(c, context, source);
 						return new NumberAttribute(System.Math.Min(length, value), c);
 					}
 					break;
@@ -371,8 +371,8 @@ namespace Dalronia.Xml
 					if(attributes.Length==2 && attributes[0].Type==-1 && attributes[1].Type==-1)
 					{
 						AttributeKind c;
-						double length=((Dalronia.Xml.Css.Attributes.MeasureAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
-						double value=((Dalronia.Xml.Css.Attributes.MeasureAttribute)attributes[1]).GetLength(c, context, source);
+						double length=((LengthAttribute)attributes[0]).GetNumberAndUnit(out c, context, source);
+						double value=((LengthAttribute)attributes[1]).GetLength(c, context, source);
 						return new NumberAttribute(System.Math.Max(length, value), c);
 					}
 					break;

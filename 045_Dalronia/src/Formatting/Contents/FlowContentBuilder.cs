@@ -14,7 +14,7 @@ using Dalronia.Publisher.Input;
 using Dalronia.Publisher.Output;
 using Dalronia.Publisher.Output.Collections;
 using Dalronia.Text;
-using Dalronia.Text.Unicode;
+using static Dalronia.Text.Unicode;
 using Dalronia.Xml;
 using Dalronia.Xml.Css;
 using ElementKind = Dalronia.Formatting.Layout.ElementKind;

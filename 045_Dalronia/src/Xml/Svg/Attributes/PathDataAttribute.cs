@@ -4,13 +4,13 @@ using Dalronia.Xml.Attributes;
 
 namespace Dalronia.Xml.Svg.Attributes {
     internal partial class PathDataAttribute : IAttributeValue, System.IEquatable<IAttributeValue> {
-        private readonly PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute> path;
+        private readonly PathBuilder<LengthAttribute> path;
 
-        private PathDataAttribute(PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute> path) {
+        private PathDataAttribute(PathBuilder<LengthAttribute> path) {
             this.path = path;
         }
 
-        public PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute> Path {
+        public PathBuilder<LengthAttribute> Path {
             get { return path; }
         }
 
@@ -54,7 +54,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             bool failed = false;
             // Seven slots cover the largest group, the arc command.
             double[] args = new double[7];
-            PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute> builder = new PathBuilder<Dalronia.Xml.Css.Attributes.MeasureAttribute>();
+            PathBuilder<LengthAttribute> builder = new PathBuilder<LengthAttribute>();
             double startX = 0.0d;
             double startY = 0.0d;
             double x = 0.0d;
