@@ -85,7 +85,7 @@ namespace Dalronia.Xml.FoInput {
         /// Order matters: the document tree is built and logged first, then output resources are
         /// written, then layout runs.
         /// </summary>
-        public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Log log, Rect bounds) {
+        public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds) {
             FoLayoutBuilder formattingEngine = new FoLayoutBuilder((FormattingElement) node, schema, (FoInputSettings)output.Resources.settings[SettingsSection.FoInputSettings], registry, output, bounds);
             formattingEngine.BuildDocument(log);
             formattingEngine.WriteOutput(output.Resources, output.Resources.Output);

@@ -34,7 +34,7 @@ namespace Dalronia.Xml.Html
             get { return this.contentTypes; }
         }
 
-        public InputDocument Process(InputSource source, IOutputContext context, Log log, Rect area)
+        public InputDocument Process(InputSource source, IOutputContext context, Log log, BoundingRect area)
         {
             var source2 = this.mhtReader.ReadPart(source);
             // An archive with no readable part yields no document.

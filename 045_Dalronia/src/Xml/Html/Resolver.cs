@@ -72,7 +72,7 @@ namespace Dalronia.Xml.Html {
 			}
 		}
 
-		public InputDocument Process(InputSource source, IOutputContext output, Log log, Rect bounds) {
+		public InputDocument Process(InputSource source, IOutputContext output, Log log, BoundingRect bounds) {
 			var htmlParser = GetHtmlParser();
 			var parseContext = htmlParser.CreateTree(source, log);
 			if (parseContext == null) {
@@ -138,7 +138,7 @@ namespace Dalronia.Xml.Html {
 			}
 		}
 
-		public InputDocument Process(IXmlNode root, StyleSheet styleSheet, IOutputContext output, Log log, Rect bounds) {
+		public InputDocument Process(IXmlNode root, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds) {
 			var cssParser = new CssParser(tagTable, propertyTable.Entries);
 			var cascade = new CssCascade(root.Info.TextState, schema.StyleAttribute, cssParser);
 			var settings = (HtmlInputSettings)output.Resources.Settings[Configuration.SettingsSection.HtmlInputSettings];

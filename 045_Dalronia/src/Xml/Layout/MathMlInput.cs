@@ -90,7 +90,7 @@ namespace Dalronia.Xml.Layout {
 		/// Cascades styles, then lays out and draws the tree onto one page whose box is set to the
 		/// formula's measured bounds.
 		/// </summary>
-		public InputDocument Process(IXmlNode root, StyleSheet styleSheet, IOutputContext output, Log log, Rect bounds) {
+		public InputDocument Process(IXmlNode root, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds) {
 			CssParser parser = new CssParser(nameTable, properties.Entries);
 			CssCascade cascade = new CssCascade(root.Info.TextState, schema.StyleAttr, parser);
 			// Styles must be cascaded before Initialize and Measure, because Style reads the
@@ -117,7 +117,7 @@ namespace Dalronia.Xml.Layout {
 				render.Format();
 				// Left and bottom are negated to turn the layout bounds into the box's coordinate
 				// signs, and the page takes the same box.
-				output.Dest.BBox = new Rect(-render.bounds[BoxSide.Left], render.bounds[BoxSide.Top], 
+				output.Dest.BBox = new BoundingRect(-render.bounds[BoxSide.Left], render.bounds[BoxSide.Top], 
 					render.bounds[BoxSide.Right], -render.bounds[BoxSide.Bottom]);
 				page.BBox = output.Dest.BBox;
 				render.Draw(output.Dest, new Vector2D(0, 0));				

@@ -16,7 +16,7 @@ namespace Dalronia.Xml.Forms.Controls
         private const int Padding = 20;
         private const int RowStep = 10;
 
-        public static Rect GetHitArea(FormControl control)
+        public static BoundingRect GetHitArea(FormControl control)
         {
             if ((control.Element == 0xaac) && ((control.Type == 10) || (control.Type == 6)))
             {
@@ -40,17 +40,17 @@ namespace Dalronia.Xml.Forms.Controls
         /// <summary>
         /// Example: size 20 with no width gives 5 * 21 = 105 wide and 14 high.
         /// </summary>
-        private static Rect GetTextBoxArea(FormControl control)
+        private static BoundingRect GetTextBoxArea(FormControl control)
         {
             double width = (control.Width != 0.0) ? control.Width : (5.0 * (control.Size + 1));
             double height = (control.Height != 0.0) ? control.Height : 14.0;
-            return new Rect(0.0, 0.0, width, height);
+            return new BoundingRect(0.0, 0.0, width, height);
         }
 
         /// <summary>
         /// Example: caption "Submit" (6 chars) gives 5 * 6 + 20 = 50 wide.
         /// </summary>
-        private static Rect GetButtonArea(FormControl control)
+        private static BoundingRect GetButtonArea(FormControl control)
         {
             double width = control.Width;
             double height = (control.Height != 0.0) ? control.Height : 12.0;
@@ -59,20 +59,20 @@ namespace Dalronia.Xml.Forms.Controls
                 int num = (control.DisplayText != null) ? control.DisplayText.Length : 0;
                 width = (5 * num) + 20;
             }
-            return new Rect(0.0, 0.0, width, height);
+            return new BoundingRect(0.0, 0.0, width, height);
         }
 
-        private static Rect GetFileArea(FormControl control)
+        private static BoundingRect GetFileArea(FormControl control)
         {
-            Rect n = GetTextBoxArea(control);
-            return new Rect(0.0, 0.0, n.Width + 60.0, n.Height);
+            BoundingRect n = GetTextBoxArea(control);
+            return new BoundingRect(0.0, 0.0, n.Width + 60.0, n.Height);
         }
 
         /// <summary>
         /// Width comes from the longest option label: a 9-char longest label gives 5 * 10 + 20 =
         /// 70. Height is one 12pt row plus 10 per extra row, e.g. size 4 gives 42.
         /// </summary>
-        private static Rect GetSelectArea(FormControl control)
+        private static BoundingRect GetSelectArea(FormControl control)
         {
             double width = control.Width;
             double height = control.Height;
@@ -86,7 +86,7 @@ namespace Dalronia.Xml.Forms.Controls
                 int num = (control.Size < 1) ? 1 : control.Size;
                 height = ((num - 1) * 10) + 12;
             }
-            return new Rect(0.0, 0.0, width, height);
+            return new BoundingRect(0.0, 0.0, width, height);
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Dalronia.Xml.Forms.Controls
         private bool isChecked;
         private string value;
         private PrimitiveAttribute src;
-        private Rect hitArea;
+        private BoundingRect hitArea;
         private string text;
         private string templateName;
         private SelectOptionTree selectTree;
@@ -288,7 +288,7 @@ namespace Dalronia.Xml.Forms.Controls
             {
                 string referencePath = InputSource.ResolveUri(this.src.Value, this.src.Source).OriginalString;
                 InputSource source2 = InputSource.CreateOrLog(referencePath, string.Empty, source, this.src.Position, registry.Streams, log);
-                document = (source2 != null) ? session.LoadDocument(source2, log, (Rect)null) : null;
+                document = (source2 != null) ? session.LoadDocument(source2, log, (BoundingRect)null) : null;
             }
             if (document == null)
             {

@@ -445,7 +445,7 @@ namespace Dalronia.Xml.Html.Formatting
 		private readonly List<TableCollection.TableCell> pendingCells = new List<TableCollection.TableCell>();
 		private readonly List<ContentElement> elementBuffer = new List<ContentElement>();
 
-		public ContentFormatter(ElementNode rootNode, HtmlDtdSchema schema, PropertyTable properties, InputFormatRegistry publisherSettings, IOutputContext output, Rect context)
+		public ContentFormatter(ElementNode rootNode, HtmlDtdSchema schema, PropertyTable properties, InputFormatRegistry publisherSettings, IOutputContext output, BoundingRect context)
 			: base(rootNode.Info.Document, output, context, publisherSettings)
 		{
 			this.rootNode = rootNode;
@@ -1226,10 +1226,10 @@ namespace Dalronia.Xml.Html.Formatting
 
 						var width = node.Attributes.Get(5996) as NumberAttribute;
 						var height = node.Attributes.Get(2486) as NumberAttribute;
-						Rect bounds = null;
+						BoundingRect bounds = null;
 						if (width != null && height != null)
 						{
-							bounds = new Rect(0, 0, width.GetLength(AttributeKind.Percent, null, null), height.GetLength(AttributeKind.Percent, null, null));
+							bounds = new BoundingRect(0, 0, width.GetLength(AttributeKind.Percent, null, null), height.GetLength(AttributeKind.Percent, null, null));
 						}
 
 						// Only supported MIME types are loaded. An empty or unknown type leaves
@@ -1347,7 +1347,7 @@ namespace Dalronia.Xml.Html.Formatting
 							path = Dalronia.IO.InputSource.ResolveUri(reference.Value, reference.Source).OriginalString;
 							var input = Dalronia.IO.InputSource.CreateOrLog(path, string.Empty, this.Source, reference.Position, this.PublisherSettings.Streams, this.Output.Log);
 							path = reference.Value;
-							document = input != null ? Output.Resources.Resources.LoadDocument(input, this.Output.Log, (Rect)null) : null;
+							document = input != null ? Output.Resources.Resources.LoadDocument(input, this.Output.Log, (BoundingRect)null) : null;
 						}
 
 						// When the load fails, the alt text replaces the children and the element
@@ -1464,7 +1464,7 @@ namespace Dalronia.Xml.Html.Formatting
 							break;
 						}
 
-						InputDocument document = Output.Resources.Resources.LoadDocument(node, (StyleSheet)null, this.Output.Log, (Rect)null, (InputDocument)null);
+						InputDocument document = Output.Resources.Resources.LoadDocument(node, (StyleSheet)null, this.Output.Log, (BoundingRect)null, (InputDocument)null);
 						if (document == null)
 						{
 							skipElement = true;
@@ -1545,10 +1545,10 @@ namespace Dalronia.Xml.Html.Formatting
 								var input = Dalronia.IO.InputSource.CreateOrLog(path, mimeType, this.Source, reference.Position, this.PublisherSettings.Streams, this.Output.Log);
 								var width = node.Attributes.Get(5996) as LengthAttribute;
 								var height = node.Attributes.Get(2486) as LengthAttribute;
-								Rect bounds = null;
+								BoundingRect bounds = null;
 								if (width != null && height != null)
 								{
-									bounds = new Rect(0, 0, width.GetLength(AttributeKind.Percent, null, null), height.GetLength(AttributeKind.Percent, null, null));
+									bounds = new BoundingRect(0, 0, width.GetLength(AttributeKind.Percent, null, null), height.GetLength(AttributeKind.Percent, null, null));
 								}
 
 								if (input != null)
