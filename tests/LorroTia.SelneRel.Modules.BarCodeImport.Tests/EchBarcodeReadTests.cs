@@ -10,7 +10,12 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Exceptions;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping;
 using LorroTia.SelneRel.Modules.BarCodeReader;
+using LorroTia.SelneRel.DataManager;
+using LorroTia.SelneRel.Modules.DataImport.Logic;
+using LorroTia.SelneRel.Modules.DataImport.Logic.Validation;
 using Xunit;
+using V3 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
+using DM = LorroTia.SelneRel.Modules.DataImport.DataModel;
 using ZXing;
 using ZXing.PDF417;
 
@@ -68,6 +73,55 @@ public class EchBarcodeReadTests : IDisposable
         Assert.Equal(7561234567897UL, partner.Identification.Vn);
         Assert.Equal(sexType.Item1, partner.Identification.Sex);
         Assert.Equal("Stadt Zürich", partner.Employer);
+    }
+
+    [Fact]
+    public void AZurichBarcodeOf2019BecomesADossierAndIsImported()
+    {
+        var partner1 = new V3.personDataPartner1Type
+        {
+            partnerPersonIdentification = new V3.partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = V3.sexType.Item1 },
+            addressInformation = new V3.addressType { postalAddress = new V3.postalAddressType { addressInformation = new V3.addressInformationType { street = "Marktgasse" } } },
+            maritalStatusTax = new V3.maritalDataType { maritalStatus = V3.maritalStatusType.Item2, maritalStatusSpecified = true },
+            taxMunicipality = new V3.swissMunicipalityType { municipalityName = "Winterthur", cantonAbbreviation = V3.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
+            religion = "121"
+        };
+        var deduction = new V3.deductionType { provision3aPartner1Deduction = new V3.taxAmountType { cantonalTax = "6826", federalTax = "6826" } };
+        var tax = new V3.message
+        {
+            header = new V3.headerType { periodFrom = new DateTime(2019, 1, 1), periodFromSpecified = true },
+            content = new V3.contentType { mainForm = new V3.mainFormType { personDataPartner1 = partner1, deduction = deduction } }
+        };
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(V3.message)).Serialize(xml, tax);
+
+        BarcodeData barcode = new TaxImportBarCodeReader().ReadBarcode(new List<string> { PrintZurichBarcode(2019, xml.ToString()) }, CantonType.ZH);
+        V3.message read = new XmlFileReader<V3.message>().Read(barcode.Data);
+        DM.Dossier dossier = new TaxReturnMapper<V3.message>(new Zuerich18(), read).Read().Dossier;
+
+        DM.IncomeVariant variant = dossier.IncomeVariant;
+        Assert.Equal(2019, variant.Year);
+        Assert.Equal(DM.PartnershipType.Marriage, variant.Family.Partnership);
+        Assert.Equal("Urs", variant.Family.PersonLeading.FirstName);
+        Assert.Equal("Marktgasse", variant.Family.PersonLeading.Street);
+        Assert.Equal(DM.DenominationType.RomanCatholic, variant.Family.PersonLeading.Denomination);
+        DM.IncomeDomicile main = Assert.Single(variant.TaxPayerLeading.Domiciles);
+        Assert.Equal(DM.CantonType.ZH, main.DomicileData.Canton);
+        Assert.Equal("Winterthur", main.DomicileData.Municipality);
+        Assert.Equal(6826m, main.IncomeDetails.Various.Payment3ALeading);
+        Assert.Equal(DM.ModuleType.Dossier, dossier.AdditionalDossierData.ModuleToLoadOnStart);
+
+        // into the program's business objects, as the import wizard does once the user agrees
+        Repository.Instance.SaveDossier(); // opens the database on first use
+        Assert.True(new DataImporter().Import(dossier, new Agree(), null, false));
+        IncomeVariant imported = Assert.Single(Repository.Instance.IncomeVariants.GetIncomeVariants());
+        Assert.Equal("Keller", imported.Family.PersonLeading.LastName);
+        Assert.Equal(CantonType.ZH, Assert.Single(imported.TaxPayerLeading.Domiciles).DomicileData.Canton);
+    }
+
+    private sealed class Agree : IDossierValidator
+    {
+        public bool Validate(DM.Dossier importDossier, System.Collections.ObjectModel.Collection<LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.TechnicalWarning> technicalWarnings, string additionalUserInfoHtml) => true;
     }
 
     [Fact]

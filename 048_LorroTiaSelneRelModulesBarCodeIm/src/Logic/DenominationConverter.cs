@@ -45,22 +45,22 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// </returns>
         public DenominationType GetDenominationType(string value)
         {
-            // Codes are matched exactly; null, padded or unknown codes all map to None.
+            // Codes are matched exactly; null, padded or unknown codes all map to Other.
             switch (value)
             {
                 case "111":
-                    return DenominationType.Protestant;
+                    return DenominationType.Evangelical;
                 case "121":
                     return DenominationType.RomanCatholic;
                 case "122":
-                    return DenominationType.ChristCatholic;
+                    return DenominationType.ChristianCatholic;
                 case "211":
                 // Three distinct codes all map to the same Jewish denomination.
                 case "211201":
                 case "211301":
                     return DenominationType.Jewish;
                 default:
-                    return DenominationType.None;
+                    return DenominationType.Other;
             }
         }
     }

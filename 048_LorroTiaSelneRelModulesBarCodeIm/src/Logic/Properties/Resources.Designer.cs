@@ -533,5 +533,125 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
                 return ResourceManager.GetString("TaxReturnForCantonBern", resourceCulture);
             }
         }
+        
+        internal static string Hint3aAbzug
+        {
+            get
+            {
+                return ResourceManager.GetString("Hint3aAbzug", resourceCulture);
+            }
+        }
+        
+        internal static string HintAddrCorrisDeductionNotAllowedVermsinfo
+        {
+            get
+            {
+                return ResourceManager.GetString("HintAddrCorrisDeductionNotAllowedVermsinfo", resourceCulture);
+            }
+        }
+        
+        internal static string HintAssetNofAssets
+        {
+            get
+            {
+                return ResourceManager.GetString("HintAssetNofAssets", resourceCulture);
+            }
+        }
+        
+        internal static string HintBusinessSideline
+        {
+            get
+            {
+                return ResourceManager.GetString("HintBusinessSideline", resourceCulture);
+            }
+        }
+        
+        internal static string HintBusinessValue
+        {
+            get
+            {
+                return ResourceManager.GetString("HintBusinessValue", resourceCulture);
+            }
+        }
+        
+        internal static string HintFederalIncome
+        {
+            get
+            {
+                return ResourceManager.GetString("HintFederalIncome", resourceCulture);
+            }
+        }
+        
+        internal static string HintInventoryManagementAmountCount
+        {
+            get
+            {
+                return ResourceManager.GetString("HintInventoryManagementAmountCount", resourceCulture);
+            }
+        }
+        
+        internal static string HintLotteryWinElevenSomething
+        {
+            get
+            {
+                return ResourceManager.GetString("HintLotteryWinElevenSomething", resourceCulture);
+            }
+        }
+        
+        internal static string HintNotDeductibleAlimonies
+        {
+            get
+            {
+                return ResourceManager.GetString("HintNotDeductibleAlimonies", resourceCulture);
+            }
+        }
+        
+        internal static string HintNotDeductibleHandicap
+        {
+            get
+            {
+                return ResourceManager.GetString("HintNotDeductibleHandicap", resourceCulture);
+            }
+        }
+        
+        internal static string HintOtherRealEstates
+        {
+            get
+            {
+                return ResourceManager.GetString("HintOtherRealEstates", resourceCulture);
+            }
+        }
+        
+        internal static string HintSocialDeductionsAssistance
+        {
+            get
+            {
+                return ResourceManager.GetString("HintSocialDeductionsAssistance", resourceCulture);
+            }
+        }
+        
+        internal static string HintSocialDeductionsHealthCosts
+        {
+            get
+            {
+                return ResourceManager.GetString("HintSocialDeductionsHealthCosts", resourceCulture);
+            }
+        }
+        
+        internal static string HintSocialDeductionsTaxReductionCharities
+        {
+            get
+            {
+                return ResourceManager.GetString("HintSocialDeductionsTaxReductionCharities", resourceCulture);
+            }
+        }
+        
+        internal static string OECD_Format
+        {
+            get
+            {
+                return ResourceManager.GetString("OECD_Format", resourceCulture);
+            }
+        }
     }
 }

@@ -2,6 +2,7 @@ using LorroTia.EvriVia.Logging;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
@@ -192,7 +193,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             {
                 // Only the cantonal amounts of all political-party entries are summed. The federal
                 // amounts are not read here.
-                politicalPartyDeductible = furtherDeductionPoliticalPartyDeductibleAmount.Sum(x => AmountConverter.Instance.ToDecimal(x.cantonalTax));
+                politicalPartyDeductible = furtherDeductionPoliticalPartyDeductibleAmount.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.cantonalTax));
             }
 
             var donationsPoliticalParties = politicalPartyDeductible;
@@ -207,8 +208,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             // and federal 200 give -300 and -200.
             if (deductionExtension?.furtherDeductionFreeTextTotalLotteryWinningsCosts?.Any() == true)
             {
-                var lotteryCantonal = deductionExtension.furtherDeductionFreeTextTotalLotteryWinningsCosts.Sum(x => AmountConverter.Instance.ToDecimal(x.cantonalTax));
-                var lotteryFederal = deductionExtension.furtherDeductionFreeTextTotalLotteryWinningsCosts.Sum(x => AmountConverter.Instance.ToDecimal(x.federalTax));
+                var lotteryCantonal = deductionExtension.furtherDeductionFreeTextTotalLotteryWinningsCosts.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.cantonalTax));
+                var lotteryFederal = deductionExtension.furtherDeductionFreeTextTotalLotteryWinningsCosts.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.federalTax));
                 domicile.IncomeDetails.Corrections.Add(new IncomeDetailCorrection
                 {
                     Description = Resources.HintLotteryWinElevenSomething,
@@ -221,27 +222,27 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
             if (insurance != null)
             {
-                domicile.IncomeDetails.Various.HealthInsurancePrimesReduction = AmountConverter.Instance.ToDecimal(insurance.deductionsPremiumsReduction);
+                domicile.IncomeDetails.Various.HealthInsurancePrimesReduction = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurance.deductionsPremiumsReduction);
 
                 // The health-insurance premium is the sum of private health, accident, and
                 // life/pension insurance.
                 domicile.IncomeDetails.Various.HealthInsurancePrimes =
-                    AmountConverter.Instance.ToDecimal(insurance.privateHealthInsurance)
-                        + AmountConverter.Instance.ToDecimal(insurance.privateAccidentInsurance)
-                        + AmountConverter.Instance.ToDecimal(insurance.privateLifeAndPensionInsurance);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(insurance.privateHealthInsurance)
+                        + DecimalNullConverter.Instance.GetDecimalValueOrZero(insurance.privateAccidentInsurance)
+                        + DecimalNullConverter.Instance.GetDecimalValueOrZero(insurance.privateLifeAndPensionInsurance);
             }
 
             var deductions = message.content?.mainForm?.deduction;
 
             if (deductions != null)
             {
-                var paymentAlimonyCantonal = AmountConverter.Instance.ToDecimal(deductions.paymentAlimony?.cantonalTax);
-                var paymentAlimonyChildCantonal = AmountConverter.Instance.ToDecimal(deductions.paymentAlimonyChild?.cantonalTax);
-                var paymentPensionDeductionCantonal = AmountConverter.Instance.ToDecimal(deductions.paymentPensionDeduction?.cantonalTax);
+                var paymentAlimonyCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.paymentAlimony?.cantonalTax);
+                var paymentAlimonyChildCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.paymentAlimonyChild?.cantonalTax);
+                var paymentPensionDeductionCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.paymentPensionDeduction?.cantonalTax);
 
-                var paymentAlimonyFederal = AmountConverter.Instance.ToDecimal(deductions.paymentAlimony?.federalTax);
-                var paymentAlimonyChildFederal = AmountConverter.Instance.ToDecimal(deductions.paymentAlimonyChild?.federalTax);
-                var paymentPensionDeductionFederal = AmountConverter.Instance.ToDecimal(deductions.paymentPensionDeduction?.federalTax);
+                var paymentAlimonyFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.paymentAlimony?.federalTax);
+                var paymentAlimonyChildFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.paymentAlimonyChild?.federalTax);
+                var paymentPensionDeductionFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.paymentPensionDeduction?.federalTax);
 
                 // Alimony, child alimony, and pension-deduction payments are combined into one
                 // total per tax level. Only the cantonal total goes to AlimoniesPayed; the federal
@@ -252,32 +253,32 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                 domicile.IncomeDetails.Various.AlimoniesPayed = paymentAlimonyTotalCanton;
                 AddCorrectionBasedOnTotals(domicile, paymentAlimonyTotalCanton, paymentAlimonyTotalFederal, Resources.HintNotDeductibleAlimonies);
 
-                var handicapCosts = AmountConverter.Instance.ToDecimal(deductions.furtherDeductionHandicap?.cantonalTax);
-                var handicapCostsFederal = AmountConverter.Instance.ToDecimal(deductions.furtherDeductionHandicap?.federalTax);
+                var handicapCosts = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.furtherDeductionHandicap?.cantonalTax);
+                var handicapCostsFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.furtherDeductionHandicap?.federalTax);
                 domicile.IncomeDetails.Various.HandicapExpenses = handicapCosts;
                 AddCorrectionBasedOnTotals(domicile, handicapCosts, handicapCostsFederal, Resources.HintNotDeductibleHandicap);
 
                 // The absolute value times -1 makes care of infants always zero or negative,
                 // whatever sign the source carries.
                 domicile.IncomeDetails.Various.CareOfInfantsCanton =
-                    Math.Abs(AmountConverter.Instance.ToDecimal(deductions.furtherDeductionNonparentalSuperVision?.cantonalTax)) * -1;
+                    Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.furtherDeductionNonparentalSuperVision?.cantonalTax)) * -1;
 
                 domicile.IncomeDetails.Various.CareOfInfantsFederal =
-                    Math.Abs(AmountConverter.Instance.ToDecimal(deductions.furtherDeductionNonparentalSuperVision?.federalTax)) * -1;
+                    Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.furtherDeductionNonparentalSuperVision?.federalTax)) * -1;
 
                 // This adds to any value already present. Only the cantonal provision amount is
                 // used, with its sign dropped.
-                domicile.IncomeDetails.Various.PaymentLobLeading += Math.Abs(AmountConverter.Instance.ToDecimal(deductions.furtherDeductionProvision?.cantonalTax));
+                domicile.IncomeDetails.Various.PaymentLobLeading += Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.furtherDeductionProvision?.cantonalTax));
 
-                var provision3aCanton = AmountConverter.Instance.ToDecimal(deductions.provision3aPartner1Deduction?.cantonalTax);
-                var provision3aFederal = AmountConverter.Instance.ToDecimal(deductions.provision3aPartner1Deduction?.federalTax);
+                var provision3aCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.provision3aPartner1Deduction?.cantonalTax);
+                var provision3aFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.provision3aPartner1Deduction?.federalTax);
                 domicile.IncomeDetails.Various.Payment3ALeading = provision3aCanton;
                 // The hint text is filled with partner 1's first and last name. A missing person
                 // leaves both blanks empty.
                 AddCorrectionBasedOnTotals(domicile, provision3aCanton, provision3aFederal, string.Format(CultureInfo.CurrentCulture, Resources.Hint3aAbzug, family.PersonLeading?.FirstName, family.PersonLeading?.LastName));
 
-                var provision3aSecondCanton = AmountConverter.Instance.ToDecimal(deductions.provision3aPartner2Deduction?.cantonalTax);
-                var provision3aSecondFederal = AmountConverter.Instance.ToDecimal(deductions.provision3aPartner2Deduction?.federalTax);
+                var provision3aSecondCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.provision3aPartner2Deduction?.cantonalTax);
+                var provision3aSecondFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductions.provision3aPartner2Deduction?.federalTax);
                 domicile.IncomeDetails.Various.Payment3ASecond = provision3aSecondCanton;
                 AddCorrectionBasedOnTotals(domicile, provision3aSecondCanton, provision3aSecondFederal, string.Format(CultureInfo.CurrentCulture, Resources.Hint3aAbzug, family.PersonSecond?.FirstName, family.PersonSecond?.LastName));
             }
@@ -288,18 +289,18 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             {
                 // The revenueCalculation block follows the same pattern: the cantonal value goes
                 // into Various, and the federal gap becomes a correction.
-                var donationsCantonRefund = AmountConverter.Instance.ToDecimal(revenueCalc.deductionCharity?.cantonalTax);
-                var donationsFederalRefund = AmountConverter.Instance.ToDecimal(revenueCalc.deductionCharity?.federalTax);
+                var donationsCantonRefund = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalc.deductionCharity?.cantonalTax);
+                var donationsFederalRefund = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalc.deductionCharity?.federalTax);
                 domicile.IncomeDetails.Various.DonationsCharity = donationsCantonRefund;
                 AddCorrectionBasedOnTotals(domicile, donationsCantonRefund, donationsFederalRefund, Resources.HintSocialDeductionsTaxReductionCharities);
 
-                var assistance = AmountConverter.Instance.ToDecimal(revenueCalc.socialDeductionSupportedPerson?.cantonalTax);
-                var assistanceFederal = AmountConverter.Instance.ToDecimal(revenueCalc.socialDeductionSupportedPerson?.federalTax);
+                var assistance = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalc.socialDeductionSupportedPerson?.cantonalTax);
+                var assistanceFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalc.socialDeductionSupportedPerson?.federalTax);
                 domicile.IncomeDetails.Various.AssistancePayed = assistance;
                 AddCorrectionBasedOnTotals(domicile, assistance, assistanceFederal, Resources.HintSocialDeductionsAssistance);
 
-                var healthCosts = AmountConverter.Instance.ToDecimal(revenueCalc.deductionDiseaseAndAccident?.cantonalTax);
-                var healthCostsFederal = AmountConverter.Instance.ToDecimal(revenueCalc.deductionDiseaseAndAccident?.federalTax);
+                var healthCosts = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalc.deductionDiseaseAndAccident?.cantonalTax);
+                var healthCostsFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalc.deductionDiseaseAndAccident?.federalTax);
                 domicile.IncomeDetails.Various.HealthExpenses = healthCosts;
                 AddCorrectionBasedOnTotals(domicile, healthCosts, healthCostsFederal, Resources.HintSocialDeductionsHealthCosts);
             }
@@ -345,16 +346,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                 return;
             }
 
-            domicile.IncomeDetails.Purchase.EmploymentNetLeading = AmountConverter.Instance.ToDecimal(revenueParts.employedMainRevenue?.partnerAmount1);
-            domicile.IncomeDetails.Purchase.EmploymentNetSecond = AmountConverter.Instance.ToDecimal(revenueParts.employedMainRevenue?.partnerAmount2);
-            domicile.IncomeDetails.Purchase.OtherIncomeLeading = AmountConverter.Instance.ToDecimal(revenueParts.employedSidelineRevenue?.partnerAmount1);
-            domicile.IncomeDetails.Purchase.OtherIncomeSecond = AmountConverter.Instance.ToDecimal(revenueParts.employedSidelineRevenue?.partnerAmount2);
+            domicile.IncomeDetails.Purchase.EmploymentNetLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueParts.employedMainRevenue?.partnerAmount1);
+            domicile.IncomeDetails.Purchase.EmploymentNetSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueParts.employedMainRevenue?.partnerAmount2);
+            domicile.IncomeDetails.Purchase.OtherIncomeLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueParts.employedSidelineRevenue?.partnerAmount1);
+            domicile.IncomeDetails.Purchase.OtherIncomeSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueParts.employedSidelineRevenue?.partnerAmount2);
             // The pension flags are copied as nullable values. A missing partner 2 leaves
             // HasLobSecond null.
             domicile.IncomeDetails.Purchase.HasLobLeading = message.content?.mainForm?.personDataPartner1?.paymentPension;
             domicile.IncomeDetails.Purchase.HasLobSecond = message.content?.mainForm?.personDataPartner2?.paymentPension;
 
-            var restRevenueFreeTextAmount = AmountConverter.Instance.ToDecimal(revenueParts.restRevenueFreeTextAmount);
+            var restRevenueFreeTextAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueParts.restRevenueFreeTextAmount);
             // Free-text rest revenue becomes a correction with the same amount on the cantonal and
             // federal side. Zero or negative amounts are dropped.
             if (restRevenueFreeTextAmount > decimal.Zero)
@@ -375,45 +376,45 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             var partner2 = jobExpensesFormType?.jobExpensePartner2;
             var occupationalExpenses = new IncomeDetailOccupationalExpenses();
 
-            occupationalExpenses.TravelCostsLeading = AmountConverter.Instance.ToDecimal(partner1?.amountMotorvehicle?.cantonalTax)
-                + AmountConverter.Instance.ToDecimal(partner1?.bicycleOrSmallMotorbike?.cantonalTax)
-                + AmountConverter.Instance.ToDecimal(partner1?.ticketCostPublicTransport?.cantonalTax);
+            occupationalExpenses.TravelCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.amountMotorvehicle?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.bicycleOrSmallMotorbike?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.ticketCostPublicTransport?.cantonalTax);
 
-            occupationalExpenses.TravelCostsSecond = AmountConverter.Instance.ToDecimal(partner2?.amountMotorvehicle?.cantonalTax)
-                + AmountConverter.Instance.ToDecimal(partner2?.bicycleOrSmallMotorbike?.cantonalTax)
-                + AmountConverter.Instance.ToDecimal(partner2?.ticketCostPublicTransport?.cantonalTax);
+            occupationalExpenses.TravelCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.amountMotorvehicle?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.bicycleOrSmallMotorbike?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.ticketCostPublicTransport?.cantonalTax);
 
-            occupationalExpenses.LunchOutCostsLeading = AmountConverter.Instance.ToDecimal(partner1?.cateringNonSubsidized?.cantonalTax)
-                + AmountConverter.Instance.ToDecimal(partner1?.cateringSubsidized?.cantonalTax)
-                + AmountConverter.Instance.ToDecimal(partner1?.cateringShiftWork?.cantonalTax);
+            occupationalExpenses.LunchOutCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.cateringNonSubsidized?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.cateringSubsidized?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.cateringShiftWork?.cantonalTax);
 
-            occupationalExpenses.LunchOutCostsSecond = AmountConverter.Instance.ToDecimal(partner2?.cateringNonSubsidized?.cantonalTax)
-                + AmountConverter.Instance.ToDecimal(partner2?.cateringSubsidized?.cantonalTax)
-                + AmountConverter.Instance.ToDecimal(partner2?.cateringShiftWork?.cantonalTax);
+            occupationalExpenses.LunchOutCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.cateringNonSubsidized?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.cateringSubsidized?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.cateringShiftWork?.cantonalTax);
 
-            occupationalExpenses.WeeklyStayCostsLeading = AmountConverter.Instance.ToDecimal(partner1?.weekdayStay?.cantonalTax);
+            occupationalExpenses.WeeklyStayCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.weekdayStay?.cantonalTax);
 
-            occupationalExpenses.WeeklyStayCostsSecond = AmountConverter.Instance.ToDecimal(partner2?.weekdayStay?.cantonalTax);
+            occupationalExpenses.WeeklyStayCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.weekdayStay?.cantonalTax);
             domicile.IncomeDetails.Purchase.OccupationalExpenses = occupationalExpenses;
 
-            var flatRateCostLeadingA = AmountConverter.Instance.ToDecimal(partner1?.sidelineFlatrate?.cantonalTax);
-            var flatRateCostLeadingB = AmountConverter.Instance.ToDecimal(partner1?.sidelineEffective?.cantonalTax);
-            var flatRateCostSecondA = AmountConverter.Instance.ToDecimal(partner2?.sidelineFlatrate?.cantonalTax);
-            var flatRateCostSecondB = AmountConverter.Instance.ToDecimal(partner2?.sidelineEffective?.cantonalTax);
+            var flatRateCostLeadingA = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.sidelineFlatrate?.cantonalTax);
+            var flatRateCostLeadingB = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.sidelineEffective?.cantonalTax);
+            var flatRateCostSecondA = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.sidelineFlatrate?.cantonalTax);
+            var flatRateCostSecondB = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.sidelineEffective?.cantonalTax);
 
             // The larger of flat rate and effective sideline costs is taken, not their sum. For
             // example, flat 800 and effective 1200 give 1200.
             domicile.IncomeDetails.Purchase.OccupationalExpensesLeading = Math.Max(flatRateCostLeadingA, flatRateCostLeadingB);
             domicile.IncomeDetails.Purchase.OccupationalExpensesSecond = Math.Max(flatRateCostSecondA, flatRateCostSecondB);
 
-            var remaining = AmountConverter.Instance.ToDecimal(partner1?.remainingJobCostFlatrate?.cantonalTax);
-            var realLeft = AmountConverter.Instance.ToDecimal(partner2?.remainingJobCostFlatrate?.cantonalTax);
+            var remaining = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.remainingJobCostFlatrate?.cantonalTax);
+            var realLeft = DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.remainingJobCostFlatrate?.cantonalTax);
 
             // The larger of the remaining-costs flat rate and the remaining effective costs is
             // added on top of the sideline value from above. For example, 1200 + max(2000, 1500) =
             // 3200.
-            domicile.IncomeDetails.Purchase.OccupationalExpensesLeading = domicile.IncomeDetails.Purchase.OccupationalExpensesLeading.GetValueOrDefault() + Math.Max(remaining, AmountConverter.Instance.ToDecimal(partner1?.remainingJobCostEffective?.cantonalTax));
-            domicile.IncomeDetails.Purchase.OccupationalExpensesSecond = domicile.IncomeDetails.Purchase.OccupationalExpensesSecond.GetValueOrDefault() + Math.Max(realLeft, AmountConverter.Instance.ToDecimal(partner2?.remainingJobCostEffective?.cantonalTax));
+            domicile.IncomeDetails.Purchase.OccupationalExpensesLeading = domicile.IncomeDetails.Purchase.OccupationalExpensesLeading.GetValueOrDefault() + Math.Max(remaining, DecimalNullConverter.Instance.GetDecimalValueOrZero(partner1?.remainingJobCostEffective?.cantonalTax));
+            domicile.IncomeDetails.Purchase.OccupationalExpensesSecond = domicile.IncomeDetails.Purchase.OccupationalExpensesSecond.GetValueOrDefault() + Math.Max(realLeft, DecimalNullConverter.Instance.GetDecimalValueOrZero(partner2?.remainingJobCostEffective?.cantonalTax));
         }
 
         private void MapIncomePension(message message, IncomeDomicile domicile)
@@ -423,9 +424,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             // pensionsLeading and pensionsSecond are the same Pensions object. The two names split
             // the partners only for reading.
             var pensionsLeading = domicile.IncomeDetails.Pensions;
-            pensionsLeading.OasiPensionLeading = AmountConverter.Instance.ToDecimal(revenue?.insuranceAHVIV100Amount?.partnerAmount1);
+            pensionsLeading.OasiPensionLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue?.insuranceAHVIV100Amount?.partnerAmount1);
             var pensionsSecond = domicile.IncomeDetails.Pensions;
-            pensionsSecond.OasiPensionSecond = AmountConverter.Instance.ToDecimal(revenue?.insuranceAHVIV100Amount?.partnerAmount2);
+            pensionsSecond.OasiPensionSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue?.insuranceAHVIV100Amount?.partnerAmount2);
 
             var pensionPartner1Pillar2Proportional = revenue?.pension1Partner1;
             var pensionPartner1Pillar2NonProportional = revenue?.pension2FPartner1;
@@ -441,13 +442,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
             var unemploymentDeduction = revenue?.unemploymentInsurance;
             // These use += and so build on any value already set on the domicile's Pensions.
-            domicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading += AmountConverter.Instance.ToDecimal(unemploymentDeduction?.partnerAmount1);
-            domicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond += AmountConverter.Instance.ToDecimal(unemploymentDeduction?.partnerAmount2);
+            domicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemploymentDeduction?.partnerAmount1);
+            domicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemploymentDeduction?.partnerAmount2);
 
             var childAllowances = revenue?.childAllowances;
             // Child allowances of both partners go into one shared field.
-            domicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += AmountConverter.Instance.ToDecimal(childAllowances?.partnerAmount1);
-            domicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += AmountConverter.Instance.ToDecimal(childAllowances?.partnerAmount2);
+            domicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowances?.partnerAmount1);
+            domicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowances?.partnerAmount2);
 
             // The unemployment daily allowance already on the domicile is added into other
             // pensions. This step reads what exists when it runs and does not reset the allowance.
@@ -471,7 +472,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             {
                 case "40":
                     {
-                        var partialAmount = AmountConverter.Instance.ToDecimal(pensionType.amount100);
+                        var partialAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amount100);
                         if (isLeading)
                         {
                             pensions.LifeAnnuitiesLeading += partialAmount;
@@ -486,7 +487,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
                 case "60":
                     {
-                        var partialAmount = AmountConverter.Instance.ToDecimal(pensionType.amountFinal);
+                        var partialAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
                         if (isLeading)
                         {
                             pensions.OtherPensionLeading += partialAmount;
@@ -501,7 +502,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
                 case "80":
                     {
-                        var partialAmount = AmountConverter.Instance.ToDecimal(pensionType.amount100);
+                        var partialAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amount100);
                         if (isLeading)
                         {
                             pensions.LobPension80Leading += partialAmount;
@@ -516,7 +517,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
                 case "100":
                     {
-                        var partialAmount = AmountConverter.Instance.ToDecimal(pensionType.amountFinal);
+                        var partialAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
                         if (isLeading)
                         {
                             pensions.OtherPensionLeading += partialAmount;
@@ -531,7 +532,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
                 default:
                     {
-                        var partialAmount = AmountConverter.Instance.ToDecimal(pensionType.amountFinal);
+                        var partialAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
                         if (isLeading)
                         {
                             pensions.OtherPensionLeading += partialAmount;
@@ -551,13 +552,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             var restRevenueAlimony = message.content?.mainForm?.revenue?.restRevenueAlimony;
             // Alimony and child alimony received are added onto any existing AlimoniesReceived
             // rather than replacing it.
-            domicile.IncomeDetails.Various.AlimoniesReceived = domicile.IncomeDetails.Various.AlimoniesReceived + AmountConverter.Instance.ToDecimal(restRevenueAlimony);
+            domicile.IncomeDetails.Various.AlimoniesReceived = domicile.IncomeDetails.Various.AlimoniesReceived + DecimalNullConverter.Instance.GetDecimalValueOrZero(restRevenueAlimony);
 
             var restRevenueAlimonyChild = message.content?.mainForm?.revenue?.restRevenueAlimonyChild;
-            domicile.IncomeDetails.Various.AlimoniesReceived = domicile.IncomeDetails.Various.AlimoniesReceived + AmountConverter.Instance.ToDecimal(restRevenueAlimonyChild);
+            domicile.IncomeDetails.Various.AlimoniesReceived = domicile.IncomeDetails.Various.AlimoniesReceived + DecimalNullConverter.Instance.GetDecimalValueOrZero(restRevenueAlimonyChild);
 
-            domicile.IncomeDetails.Various.TrainingCostsLeading = AmountConverter.Instance.ToDecimal(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partnerAmount1);
-            domicile.IncomeDetails.Various.TrainingCostsSecond = AmountConverter.Instance.ToDecimal(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partnerAmount2);
+            domicile.IncomeDetails.Various.TrainingCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partnerAmount1);
+            domicile.IncomeDetails.Various.TrainingCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partnerAmount2);
         }
 
         /// <summary>
@@ -569,8 +570,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
         {
             var businessDescription = string.Format(CultureInfo.CurrentCulture, Resources.HintBusinessValue, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
             var sidelineDescription = string.Format(CultureInfo.CurrentCulture, Resources.HintBusinessSideline, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
-            var business = AmountConverter.Instance.ToNullableDecimal(message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
-            var businessRevenue = AmountConverter.Instance.ToNullableDecimal(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount1);
+            var business = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
+            var businessRevenue = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount1);
 
             // An entry is created when either the capital or the main revenue is present, even if
             // the other is missing (it becomes zero).
@@ -587,16 +588,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     assets = decimal.Zero;
                 }
 
-                var businessDetail = GetIncomeDetailBusiness(assets, businessRevenue.GetValueOrDefault(), outsideCapital, true, true, BusinessType.Normal, businessDescription);
+                var businessDetail = GetIncomeDetailBusiness(assets, businessRevenue.GetValueOrDefault(), outsideCapital, true, true, BusinessType.SoleProprietorship, businessDescription);
                 leadingDomicile.IncomeDetails.Business.Add(businessDetail);
             }
 
-            var businessRevenue2 = AmountConverter.Instance.ToNullableDecimal(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
+            var businessRevenue2 = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
             if (businessRevenue2.HasValue)
             {
                 // Sideline and partner-2 entries never carry assets or outside capital, only
                 // profit.
-                var businessDetailRevenue = GetIncomeDetailBusiness(decimal.Zero, businessRevenue2.Value, decimal.Zero, true, true, BusinessType.Normal, sidelineDescription);
+                var businessDetailRevenue = GetIncomeDetailBusiness(decimal.Zero, businessRevenue2.Value, decimal.Zero, true, true, BusinessType.SoleProprietorship, sidelineDescription);
                 leadingDomicile.IncomeDetails.Business.Add(businessDetailRevenue);
             }
 
@@ -605,19 +606,19 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             {
                 var businessDescriptionSecond = string.Format(CultureInfo.CurrentCulture, Resources.HintBusinessValue, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
                 var sidelineDescriptionSecond = string.Format(CultureInfo.CurrentCulture, Resources.HintBusinessSideline, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
-                var incomeDetailBusiness = AmountConverter.Instance.ToNullableDecimal(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount2);
+                var incomeDetailBusiness = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount2);
 
                 if (incomeDetailBusiness.HasValue)
                 {
-                    var businessDetail = GetIncomeDetailBusiness(decimal.Zero, incomeDetailBusiness.Value, decimal.Zero, true, false, BusinessType.Normal, businessDescriptionSecond);
+                    var businessDetail = GetIncomeDetailBusiness(decimal.Zero, incomeDetailBusiness.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, businessDescriptionSecond);
                     leadingDomicile.IncomeDetails.Business.Add(businessDetail);
                 }
 
-                var incomeDetailBusinessSecond = AmountConverter.Instance.ToNullableDecimal(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
+                var incomeDetailBusinessSecond = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
 
                 if (incomeDetailBusinessSecond.HasValue)
                 {
-                    var businessDetailSecond = GetIncomeDetailBusiness(decimal.Zero, incomeDetailBusinessSecond.Value, decimal.Zero, true, false, BusinessType.Normal, sidelineDescriptionSecond);
+                    var businessDetailSecond = GetIncomeDetailBusiness(decimal.Zero, incomeDetailBusinessSecond.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, sidelineDescriptionSecond);
                     leadingDomicile.IncomeDetails.Business.Add(businessDetailSecond);
                 }
             }
@@ -650,13 +651,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
                 MapMovablePropertyLifeInsurance(propertyExt.movablePropertyLifeInsurances, incomeDomicile);
 
-                MapAssetsGeneric(propertyExt.movablePropertyVehicle, incomeDomicile, AssetType.VehicleBoatXmasEtc, null, propertyExt.moveablePropertyVehicleDescription);
+                MapAssetsGeneric(propertyExt.movablePropertyVehicle, incomeDomicile, AssetType.Vehicles, null, propertyExt.moveablePropertyVehicleDescription);
                 MapAssetsGeneric(propertyExt.movablePropertyFreeTextAmount, incomeDomicile, AssetType.Securities, null, propertyExt.movablePropertyFreeText);
 
-                var heritage = AmountConverter.Instance.ToNullableDecimal(revenue?.restRevenueInheritanceEtc);
+                var heritage = DecimalNullConverter.Instance.GetDecimalValue(revenue?.restRevenueInheritanceEtc);
                 // Inheritance revenue is passed as income, so an entry appears even without a
                 // fiscal value.
-                MapAssetsGeneric(propertyExt.movablePropertyHeritageEtc, incomeDomicile, AssetType.HereditamentsAndPrizesEtc, heritage, null);
+                MapAssetsGeneric(propertyExt.movablePropertyHeritageEtc, incomeDomicile, AssetType.UndistributedInheritance, heritage, null);
             }
 
             // Securities are added after the generic assets. The FirstOrDefault below can
@@ -666,12 +667,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
             // The match takes the first asset that is neither a qualified participation nor a
             // business asset, whatever its AssetType.
-            var securities = incomeDomicile.IncomeDetails.Assets.FirstOrDefault(x => x.AssetType != AssetType.QualifiedParticipation && !x.IsBusinessAsset);
+            var securities = incomeDomicile.IncomeDetails.Assets.FirstOrDefault(x => x.AssetType != AssetType.Participation && !x.IsBusinessAsset);
             var financialManagement = message.content?.mainForm?.deduction?.furtherDeductionFinancialManagement;
             if (financialManagement != null)
             {
-                var furtherDeductionFinancialManagementCantonal = AmountConverter.Instance.ToDecimal(financialManagement.cantonalTax);
-                var furtherDeductionFinancialManagementFederal = AmountConverter.Instance.ToDecimal(financialManagement.federalTax);
+                var furtherDeductionFinancialManagementCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(financialManagement.cantonalTax);
+                var furtherDeductionFinancialManagementFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(financialManagement.federalTax);
                 if (securities != null)
                 {
                     // Financial-management costs are added to that asset's costs using the
@@ -704,7 +705,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                 // Item00 to Item04 hit no case and are dropped.
                 if (!rosterentry.codeSpecified)
                 {
-                    MapSecurityEntry(incomeDomicile, AssetType.Other, rosterentry);
+                    MapSecurityEntry(incomeDomicile, AssetType.Misc, rosterentry);
                     continue;
                 }
 
@@ -712,11 +713,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                 {
                     case securityEntryTypeCode.Item00:
                         // Item00 is the only code mapped as a business asset.
-                        MapSecurityEntry(incomeDomicile, AssetType.Receivables, rosterentry, true);
+                        MapSecurityEntry(incomeDomicile, AssetType.Account, rosterentry, true);
                         break;
 
                     case securityEntryTypeCode.Item01:
-                        MapSecurityEntry(incomeDomicile, AssetType.Bonds, rosterentry);
+                        MapSecurityEntry(incomeDomicile, AssetType.Securities, rosterentry);
                         break;
 
                     case securityEntryTypeCode.Item02:
@@ -728,7 +729,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                         break;
 
                     case securityEntryTypeCode.Item04:
-                        MapSecurityEntry(incomeDomicile, AssetType.QualifiedParticipation, rosterentry);
+                        MapSecurityEntry(incomeDomicile, AssetType.Participation, rosterentry);
                         break;
                 }
             }
@@ -740,10 +741,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
         /// </summary>
         private void MapSecurityEntry(IncomeDomicile incomeDomicile, AssetType assetType, securityEntryType rosterentry, bool isBusinessAsset = false)
         {
-            var participationPart = assetType == AssetType.QualifiedParticipation ? decimal.One : decimal.Zero;
-            var worth = AmountConverter.Instance.ToDecimal(rosterentry.taxValueEndOfYear?.cantonalTax);
-            var earnings = AmountConverter.Instance.ToDecimal(rosterentry.grossRevenueA?.cantonalTax) +
-                          AmountConverter.Instance.ToDecimal(rosterentry.grossRevenueB?.cantonalTax);
+            var participationPart = assetType == AssetType.Participation ? decimal.One : decimal.Zero;
+            var worth = DecimalNullConverter.Instance.GetDecimalValueOrZero(rosterentry.taxValueEndOfYear?.cantonalTax);
+            var earnings = DecimalNullConverter.Instance.GetDecimalValueOrZero(rosterentry.grossRevenueA?.cantonalTax) +
+                          DecimalNullConverter.Instance.GetDecimalValueOrZero(rosterentry.grossRevenueB?.cantonalTax);
 
             // Entries with zero value and zero gross revenue (A plus B) are skipped.
             if (worth == decimal.Zero && earnings == decimal.Zero)
@@ -838,7 +839,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     var iData = new IncomeDetailAsset
                     {
                         AssetType = AssetType.LifeInsurance,
-                        Value = AmountConverter.Instance.ToDecimal(insurance.lifeInsuranceFiscalValue),
+                        Value = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurance.lifeInsuranceFiscalValue),
                         Description = insurance.lifeInsuranceCompany
                     };
                     incomeDomicile.IncomeDetails.Assets.Add(iData);
@@ -855,10 +856,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
             if (propertyExt?.propertyHouseOrFlat != null && revenue != null)
             {
-                var notionalRentalValue = AmountConverter.Instance.ToDecimal(revenue.propertyNotionalRentalValue);
-                var rent = AmountConverter.Instance.ToDecimal(revenue.propertyRevenueRent);
-                var effectiveExpenses = AmountConverter.Instance.ToDecimal(revenue.propertyDeductionEffective);
-                var flatRateExpenses = AmountConverter.Instance.ToNullableDecimal(revenue.propertyDeductionFlatrate);
+                var notionalRentalValue = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.propertyNotionalRentalValue);
+                var rent = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.propertyRevenueRent);
+                var effectiveExpenses = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.propertyDeductionEffective);
+                var flatRateExpenses = DecimalNullConverter.Instance.GetDecimalValue(revenue.propertyDeductionFlatrate);
 
                 // Any flat-rate value, even zero, switches both levels to lump sum and sets the
                 // effective expenses to zero.
@@ -866,12 +867,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                 var expensesCanton = expensesLumpsum ? decimal.Zero : effectiveExpenses;
                 var expensesFederal = expensesLumpsum ? decimal.Zero : effectiveExpenses;
 
-                var realestatevalue = AmountConverter.Instance.ToDecimal(propertyExt.propertyHouseOrFlat?.fiscalValue);
+                var realestatevalue = DecimalNullConverter.Instance.GetDecimalValueOrZero(propertyExt.propertyHouseOrFlat?.fiscalValue);
                 // The notional rental value and expenses are the same for canton and federal.
                 var detailLocation = GetIncomeDetailRealEstate(notionalRentalValue, notionalRentalValue,
                                                                 rent, expensesLumpsum, expensesLumpsum,
                                                                 expensesCanton, expensesFederal, realestatevalue,
-                                                                false, RealEstateType.PrimaryResidence, Resources.HintFederalIncome);
+                                                                false, RealEstateType.FamilyHome, Resources.HintFederalIncome);
 
                 // The property leaves the main domicile only when both a canton-or-country text
                 // and a town are given.
@@ -881,7 +882,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     // creates a new foreign secondary domicile, with no reuse.
                     if (string.Equals(revenueExt.propertyCantonOrCountry, Abroad, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        var foreignDomicile = GetIncomeDomicileInForeignCountry(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Secondary);
+                        var foreignDomicile = GetIncomeDomicileInForeignCountry(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate);
                         foreignDomicile.IncomeDetails.RealEstates.Add(detailLocation);
                         vari.TaxPayerLeading.Domiciles.Add(foreignDomicile);
                     }
@@ -889,7 +890,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     {
                         CantonType? canton = null;
                         IncomeDomicile incomeDomicile = null;
-                        if (DataImportEnumConverter.CantonTypeConverter.Instance.TryConvertValue(revenueExt.propertyCantonOrCountry, ref canton))
+                        if (DataImportEnumConverter.CantonTypeConverter.Instance.TryConvertValue(revenueExt.propertyCantonOrCountry, out canton))
                         {
                             // An existing domicile with the same canton and exact town is reused.
                             // SingleOrDefault throws if more than one matches. An unrecognized
@@ -899,7 +900,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
                         if (incomeDomicile == null)
                         {
-                            incomeDomicile = GetIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Secondary, canton, propertyExt.propertyHouseOrFlatTown);
+                            incomeDomicile = GetIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate, canton, propertyExt.propertyHouseOrFlatTown);
                             vari.TaxPayerLeading.Domiciles.Add(incomeDomicile);
                         }
 
@@ -935,7 +936,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     }
 
                     IncomeDomicile incomeDomicile = null;
-                    if (DataImportEnumConverter.CantonTypeConverter.Instance.TryConvertValue(cantonOrCountry, ref canton))
+                    if (DataImportEnumConverter.CantonTypeConverter.Instance.TryConvertValue(cantonOrCountry, out canton))
                     {
                         incomeDomicile = vari.TaxPayerLeading.Domiciles.SingleOrDefault(dom => dom.DomicileData.Canton == canton && dom.DomicileData.Municipality == town);
                     }
@@ -943,22 +944,22 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     if (incomeDomicile == null)
                     {
                         incomeDomicile = countryAbroad
-                            ? GetIncomeDomicileInForeignCountry(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Secondary)
-                            : GetIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Secondary, canton, town);
+                            ? GetIncomeDomicileInForeignCountry(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate)
+                            : GetIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate, canton, town);
                         vari.TaxPayerLeading.Domiciles.Add(incomeDomicile);
                     }
 
-                    var rentCalc = AmountConverter.Instance.ToDecimal(p.rentEarningsTotal);
+                    var rentCalc = DecimalNullConverter.Instance.GetDecimalValueOrZero(p.rentEarningsTotal);
                     // A non-blank flat-rate text means lump sum, and the flat-rate amount is used
                     // instead of the real costs. It applies equally to canton and federal.
                     var expensesLumpsum = !string.IsNullOrWhiteSpace(p.maintenanceCostsFlatRate);
-                    var commercialValue = AmountConverter.Instance.ToNullableDecimal(p.commercialValue);
+                    var commercialValue = DecimalNullConverter.Instance.GetDecimalValue(p.commercialValue);
                     // The commercial value wins when present. Otherwise the capitalized value is
                     // used.
-                    var realestatevalue = commercialValue.HasValue ? commercialValue.GetValueOrDefault() : AmountConverter.Instance.ToDecimal(p.capitalizedValue);
-                    var costCanton = AmountConverter.Instance.ToDecimal(!string.IsNullOrWhiteSpace(p.maintenanceCostsFlatRate) ? p.maintenanceCostsFlatRate : p.maintenanceCostsReal);
+                    var realestatevalue = commercialValue.HasValue ? commercialValue.GetValueOrDefault() : DecimalNullConverter.Instance.GetDecimalValueOrZero(p.capitalizedValue);
+                    var costCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(!string.IsNullOrWhiteSpace(p.maintenanceCostsFlatRate) ? p.maintenanceCostsFlatRate : p.maintenanceCostsReal);
                     var detailLocation = GetIncomeDetailRealEstate(decimal.Zero, decimal.Zero, rentCalc, expensesLumpsum, expensesLumpsum,
-                        costCanton, costCanton, realestatevalue, false, RealEstateType.PrimaryResidence, p.town);
+                        costCanton, costCanton, realestatevalue, false, RealEstateType.FamilyHome, p.town);
                     incomeDomicile.IncomeDetails.RealEstates.Add(detailLocation);
                 }
 
@@ -968,9 +969,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             // This secondary domicile with canton Confederation and empty municipality is only
             // added when other-property revenue or market value exists.
             var revenueIncomeDomicile = GetIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate,
-                                                             IncomeDomicileType.Secondary, CantonType.Confederation, string.Empty);
-            var propertyRevenueOtherProperty = AmountConverter.Instance.ToNullableDecimal(revenue?.propertyRevenueOtherProperty);
-            var propertyMarketValue = AmountConverter.Instance.ToNullableDecimal(propertyExt?.propertyMarketValue?.fiscalValue);
+                                                             IncomeDomicileType.RealEstate, CantonType.AG, string.Empty);
+            var propertyRevenueOtherProperty = DecimalNullConverter.Instance.GetDecimalValue(revenue?.propertyRevenueOtherProperty);
+            var propertyMarketValue = DecimalNullConverter.Instance.GetDecimalValue(propertyExt?.propertyMarketValue?.fiscalValue);
 
             if (propertyRevenueOtherProperty.HasValue || propertyMarketValue.HasValue)
             {
@@ -978,7 +979,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                 // income stays zero.
                 var forestOrOtherRealEstate = GetIncomeDetailRealEstate(propertyRevenueOtherProperty.GetValueOrDefault(), propertyRevenueOtherProperty.GetValueOrDefault(),
                     decimal.Zero, false, false, decimal.Zero, decimal.Zero,
-                    propertyMarketValue.GetValueOrDefault(), false, RealEstateType.PrimaryResidence, Resources.HintOtherRealEstates);
+                    propertyMarketValue.GetValueOrDefault(), false, RealEstateType.FamilyHome, Resources.HintOtherRealEstates);
 
                 revenueIncomeDomicile.IncomeDetails.RealEstates.Add(forestOrOtherRealEstate);
                 vari.TaxPayerLeading.Domiciles.Add(revenueIncomeDomicile);
@@ -1027,7 +1028,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     var debtPrivate = new IncomeDetailDebt
                     {
                         Description = entry.identification,
-                        DebtType = DebtType.Private,
+                        DebtType = DebtType.PrivateCredit,
                         Amount = Convert.ToDecimal(openAmount),
                         Interests = Convert.ToDecimal(interest)
                     };
@@ -1059,7 +1060,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                         Description = entry.identification,
                         OutsideCapital = Convert.ToDecimal(openAmount),
                         InterestsOnDebts = Convert.ToDecimal(interest),
-                        BusinessType = BusinessType.OutsideCapital
+                        BusinessType = BusinessType.SoleProprietorship
                     };
                     incomeDomicile.IncomeDetails.Business.Add(debtBusiness);
                 }
@@ -1074,7 +1075,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
         {
             var family = new Family
             {
-                Partnership = MaritalStatusConverter.Instance.Convert(mainForm.personDataPartner1.maritalStatusTax.maritalStatus),
+                Partnership = _2022.PartnershipTypeConverter.Instance.ToPartnershipType(mainForm.personDataPartner1.maritalStatusTax.maritalStatus),
                 PersonLeading = MapPersonLeading(mainForm.personDataPartner1)
             };
 
@@ -1114,7 +1115,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     Lastname = child.personIdentification.officialName,
                     DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(child.personIdentification?.dateOfBirth?.Item, child.personIdentification?.dateOfBirth?.ItemElementName)
                 };
-                childDbEntry.ChildrenHabitationType = child.homeOrExternal ? ChildrenHabitationType.OutsideHousehold : ChildrenHabitationType.InHousehold;
+                childDbEntry.ChildrenHabitationType = child.homeOrExternal ? ChildrenHabitationType.External : ChildrenHabitationType.Home;
 
                 if (childDbEntry.DateOfBirth.HasValue)
                 {
@@ -1154,10 +1155,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             result.Street = address.postalAddress?.addressInformation.street;
             result.PhonePrivate = personData.phoneNumberPrivate;
             result.PhoneBusiness = personData.phoneNumberBusiness;
-            result.Denomination = ReligionConverter.Instance.Convert(personData.religion);
+            result.Denomination = DenominationConverter.Instance.GetDenominationType(personData.religion);
             // The vn number is formatted with the current culture.
             result.OasiNumber = partnerPersonIdentification.vn.ToString(CultureInfo.CurrentCulture);
-            result.Gender = SexConverter.Instance.Convert(personData.partnerPersonIdentification.sex);
+            result.Gender = _2022.GenderTypeConverter.Instance.ToGenderType(personData.partnerPersonIdentification.sex);
             result.DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(partnerPersonIdentification?.dateOfBirth?.Item, partnerPersonIdentification?.dateOfBirth?.ItemElementName);
 
             return result;
@@ -1185,9 +1186,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             person.Street = address.postalAddress?.addressInformation.street;
             person.PhonePrivate = personData.phoneNumberPrivate;
             person.PhoneBusiness = personData.phoneNumberBusiness;
-            person.Denomination = ReligionConverter.Instance.Convert(personData.religion);
+            person.Denomination = DenominationConverter.Instance.GetDenominationType(personData.religion);
             person.OasiNumber = identification.vn.ToString(CultureInfo.CurrentCulture);
-            person.Gender = SexConverter.Instance.Convert(identification.sex);
+            person.Gender = _2022.GenderTypeConverter.Instance.ToGenderType(identification.sex);
             // Unlike partner 1, a missing date of birth throws here instead of yielding null.
             person.DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(identification.dateOfBirth.Item, identification.dateOfBirth.ItemElementName);
             return person;

@@ -89,7 +89,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
                 case maritalStatusType.Item1:
                     return PartnershipType.Single;
                 case maritalStatusType.Item2:
-                    return PartnershipType.Married;
+                    return PartnershipType.Marriage;
                 case maritalStatusType.Item3:
                     return PartnershipType.Single;
                 case maritalStatusType.Item4:
@@ -97,7 +97,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
                 case maritalStatusType.Item5:
                     return PartnershipType.Single;
                 case maritalStatusType.Item6:
-                    return PartnershipType.PartnershipRegistered;
+                    return PartnershipType.Registered;
                 default:
                     return PartnershipType.Single;
             }
