@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.Calculations.ProfitCapital;
+using LorroTia.SelneRel.TaxCalculation.Calculations.RealestateGain;
 using Xunit;
 
 namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
@@ -44,6 +45,32 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
             Assert.Equal(0m, taxes.CapitalMunicipalityTax);
             Assert.Equal(100m, taxes.CapitalParishTax);
             Assert.Equal(23400m, taxes.TotalTaxes);
+        }
+
+        [Fact]
+        public void SaleAfterFourYearsPaysTheShortHoldingGainRateAndTransferTax()
+        {
+            var variant = new RealestateSaleVariant
+            {
+                Family = new Family { Partnership = PartnershipType.Single, PersonLeading = new Person { Gender = GenderType.Male, Denomination = DenominationType.Evangelical, DateOfBirth = new DateTime(1970, 1, 1) } }
+            };
+            variant.TaxPayerLeading.Id = 1;
+            variant.TaxPayerLeading.AssignedPersons = AssignedPersonsType.Leading;
+            var domicile = new RealestateSaleDomicile { Id = 1, SaleDate = new DateTime(2024, 6, 30), DomicileData = new DomicileData { Canton = CantonType.NW, Municipality = "Ennetdorf" } };
+            domicile.TaxableValue.AcquisitionDate = new DateTime(2020, 3, 31);
+            domicile.TaxableValue.AcquisitionPrice = 500000m;
+            domicile.TaxableValue.SalePrice = 700000m;
+            variant.TaxPayerLeading.Domiciles.Add(domicile);
+
+            var result = RGCalculator.Calculate(variant).TaxPayerResults.Single().DomicileResults.Single();
+
+            // Gain 700,000 - 500,000 = 200,000, held 4 years (up to 5): 20 % = 40,000, canton only.
+            // Transfer tax 1 % of the sale price 700,000 = 7,000.
+            Assert.Equal(200000m, result.TaxableValueResult.NetGain);
+            Assert.Equal(40000m, result.TaxesGain.CantonTax);
+            Assert.Equal(0m, result.TaxesGain.MunicipalityTax);
+            Assert.Equal(7000m, result.TaxesTransfer.CantonTax);
+            Assert.Equal(47000m, result.TotalTax);
         }
     }
 }
