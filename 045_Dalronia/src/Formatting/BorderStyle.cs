@@ -61,7 +61,7 @@ namespace Dalronia.Formatting
         /// so that together they still span border.Length around depth.
         /// </summary>
         internal virtual BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-            Side side, RunProperties flow, Side edge)
+            Side side, WritingOrientation flow, Side edge)
         {
             return new BorderDrawing.CornerNode[]{
                     new BorderDrawing.CornerNode(border.Color, border.Length, new EdgeOffset(depth, side))
@@ -240,7 +240,7 @@ namespace Dalronia.Formatting
 
             public override int Priority { get { return 8; } }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // Each line is one third of the width, centred one third away from depth, which
                 // leaves a one-third gap between the lines. For a width of 3, lines 1 thick are
@@ -384,7 +384,7 @@ namespace Dalronia.Formatting
             /// looks carved in. Ridge uses the opposite order.
             /// </summary>
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 if(edge == flow.Top || edge == flow.Left)
                     return new BorderDrawing.CornerNode[]{
@@ -408,7 +408,7 @@ namespace Dalronia.Formatting
             /// Like Groove with the colors swapped, so the border looks raised.
             /// </summary>
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 if(edge == flow.Top || edge == flow.Left)
                     return new BorderDrawing.CornerNode[]{
@@ -439,7 +439,7 @@ namespace Dalronia.Formatting
             /// Outset swaps these colors.
             /// </summary>
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 if(edge == flow.Top || edge == flow.Left)
                     return new BorderDrawing.CornerNode[]{
@@ -458,7 +458,7 @@ namespace Dalronia.Formatting
 
             public override int Priority { get { return 3; } }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 if (edge == flow.Top || edge == flow.Left)
                     return new BorderDrawing.CornerNode[]{
@@ -591,7 +591,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return width + 0.72 + 0.72; }
             public override double ToInnerWidth(double width) { return width - 0.72 - 0.72; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // The thick line, whose width is the total minus 1.44, is shifted +0.72 from
                 // depth, and the 0.72 thin line is placed on the opposite side. For a width of 3,
@@ -616,7 +616,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return width + 0.72 + 0.72; }
             public override double ToInnerWidth(double width) { return width - 0.72 - 0.72; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // Mirror of ThinThickSmallGap: the thick line is on the negative side and the thin
                 // line on the positive side.
@@ -643,7 +643,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return width + 2.88; }
             public override double ToInnerWidth(double width) { return width - 2.88; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // The thin lines are centred (inner + 2.16) / 2 either side of the thick centre
                 // line. For a width of 4, inner is 1.12 and the thin lines sit at ±1.64.
@@ -671,7 +671,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return 2d * width; }
             public override double ToInnerWidth(double width) { return width / 2d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // For border.Length 4: inner is 2, the thin line is 1 thick at depth−1.5 (spanning
                 // −2 to −1), and the thick line is 2 thick at depth+1 (spanning 0 to 2), with a
@@ -696,7 +696,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return 2d * width; }
             public override double ToInnerWidth(double width) { return width / 2d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // Mirror of ThinThickMediumGap: the thick line is on the negative side and the
                 // thin line on the positive side.
@@ -724,7 +724,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return width * 3d; }
             public override double ToInnerWidth(double width) { return width / 3d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // For a width of 6: inner is 2, the thick line spans −1 to 1, and the thin lines
                 // are 1 thick centred at ±2.5, so the outer edges reach ±3.
@@ -752,7 +752,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return 3d * width / 2d + 0.72; }
             public override double ToInnerWidth(double width) { return 2d * (width - 0.72) / 3d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // For a width of 3.72: inner is 2, the 0.72 thin line sits at depth−1.5, and the
                 // thick line, 1 thick, sits at depth+1.36.
@@ -776,7 +776,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return 3d * width / 2d + 0.72; }
             public override double ToInnerWidth(double width) { return 2d * (width - 0.72) / 3d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // Mirror of ThinThickLargeGap: the thick line is on the negative side and the thin
                 // line on the positive side.
@@ -804,7 +804,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return 5d * width / 2d + 1.44; }
             public override double ToInnerWidth(double width) { return 2d * (width - 1.44) / 5d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // The thin lines are centred 5·inner/4 + 0.36 from depth, which is half their 0.72
                 // width beyond the 5·inner/4 gap edge.
@@ -831,7 +831,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return 2d * width; }
             public override double ToInnerWidth(double width) { return width / 2d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // Three lines, light to dark from the negative side to the positive side, with the
                 // middle line twice as thick as the outer ones. Emboss uses the same layout with
@@ -858,7 +858,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return 2d * width; }
             public override double ToInnerWidth(double width) { return width / 2d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 var shades = GetShades(border.Color);
                 return new BorderDrawing.CornerNode[]{
@@ -885,7 +885,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return width * 5d; }
             public override double ToInnerWidth(double width) { return width / 5d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // For a width of 5: lines 1 thick are centred at depth−2, depth and depth+2.
                 return new BorderDrawing.CornerNode[]{
@@ -908,7 +908,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return width * 3d; }
             public override double ToInnerWidth(double width) { return width / 3d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // Same layout as Double: two third-width lines centred ±w/3 from depth.
                 return new BorderDrawing.CornerNode[]{
@@ -1007,7 +1007,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return 8d * width; }
             public override double ToInnerWidth(double width) { return width / 8d; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // Two lines, each half the width, centred ±w/2 from depth, so together they span
                 // 2w. For a width of 2, lines 1 thick sit at depth−1 and depth+1.
@@ -1236,7 +1236,7 @@ namespace Dalronia.Formatting
             public override double ToOuterWidth(double width) { return width * 1.9; }
             public override double ToInnerWidth(double width) { return width / 1.9; }
             internal override BorderDrawing.CornerNode[] GetSegments(Border border, double depth,
-                Side side, RunProperties flow, Side edge)
+                Side side, WritingOrientation flow, Side edge)
             {
                 // For border.Length 1.9: inner is 1, and the lines are 0.5 thick, centred at ±0.7.
                 return new BorderDrawing.CornerNode[]{

@@ -91,7 +91,7 @@ namespace Dalronia.Layout
             }
         }
 
-        public void Render(IOutputContext output, BoundsRect bounds, int pageNumber)
+        public void Render(IOutputContext output, BoundingRect bounds, int pageNumber)
         {
             // Sections are drawn before the page so the layout backgrounds sit underneath the page
             // content.

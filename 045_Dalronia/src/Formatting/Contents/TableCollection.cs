@@ -17,7 +17,7 @@ namespace Dalronia.Formatting.Contents {
         private ContentElement owner;
         private int currentRow;
         private int currentColumn;
-        private TableSection section;
+        private ContentKind2 section;
         private int groupStart;
         private int rowsPending;
         private readonly List<Segment> rowGroups;
@@ -69,7 +69,7 @@ namespace Dalronia.Formatting.Contents {
             groupStart = 0;
             rowsPending = 0;
             rowGroups = new List<Segment>();
-            section = TableSection.Unknown;
+            section = ContentKind2.None;
             elements = new List<IXmlNode>();
         }
 
@@ -154,7 +154,7 @@ namespace Dalronia.Formatting.Contents {
         /// Closes the open section and stores its row and cell counts. Then it opens newSection.
         /// The order head, body, foot is enforced, and the body may be reopened to add more bodies.
         /// </summary>
-        public void SwitchSection(TableSection newSection)
+        public void SwitchSection(ContentKind2 newSection)
         {
             // When spans reach past the last row started, the cells in that last row are cut back
             // to end on it. A cell with a span of 0 also falls in this case.
@@ -183,20 +183,20 @@ namespace Dalronia.Formatting.Contents {
 
             switch (section)
             {
-                case TableSection.Header:
+                case ContentKind2.Header:
                     // The header always starts at row 0, so the value added here is its row count.
                     rowStarts.Add(rowCount);
                     headRows = rowCount;
                     headCellCount = cellCount;
                     break;
-                case TableSection.Body:
+                case ContentKind2.Body:
                     // The body can be reopened, so this adds only the rows of the current part.
                     // Example: bodyRows 5 before and rowCount 8 now gives 3.
                     rowStarts.Add(rowCount - bodyRows);
                     bodyRows = rowCount;
                     bodyCellCount = cellCount;
                     break;
-                case TableSection.Footer:
+                case ContentKind2.Footer:
                     rowStarts.Add(rowCount);
                     footRows = rowCount;
                     footCellCount = cellCount;
@@ -205,7 +205,7 @@ namespace Dalronia.Formatting.Contents {
 
             switch (newSection)
             {
-                case TableSection.Header:
+                case ContentKind2.Header:
                     if (headCells != null)
                     {
                         // A second header would replace the first one's cells, so it is refused.
@@ -224,7 +224,7 @@ namespace Dalronia.Formatting.Contents {
                     rowCount = 0;
                     cellCount = 0;
                     break;
-                case TableSection.Body:
+                case ContentKind2.Body:
                     if (footRows > 0)
                     {
                         throw new InvalidOperationException("Invalid order of table parts (body after foot).");
@@ -240,7 +240,7 @@ namespace Dalronia.Formatting.Contents {
                     // Counts how many times the body is opened.
                     bodyCount++;
                     break;
-                case TableSection.Footer:
+                case ContentKind2.Footer:
                     if (footCells != null)
                     {
                         throw new InvalidOperationException("Dublicate footer.");
@@ -268,7 +268,7 @@ namespace Dalronia.Formatting.Contents {
         /// </summary>
         public void Flush()
         {
-            SwitchSection(TableSection.Unknown);
+            SwitchSection(ContentKind2.None);
         }
 
         /// <summary>
@@ -386,17 +386,17 @@ namespace Dalronia.Formatting.Contents {
         /// Rows are counted from the start of the given section. Any section other than header,
         /// body or footer throws.
         /// </summary>
-        public TableCell GetCell(int row, int position, TableSection contType)
+        public TableCell GetCell(int row, int position, ContentKind2 contType)
         {
-            if (contType == TableSection.Header)
+            if (contType == ContentKind2.Header)
             {
                 return headCells[row, position];
             }
-            if (contType == TableSection.Body)
+            if (contType == ContentKind2.Body)
             {
                 return bodyCells[row, position];
             }
-            if (contType == TableSection.Footer)
+            if (contType == ContentKind2.Footer)
             {
                 return footCells[row, position];
             }
@@ -506,7 +506,7 @@ namespace Dalronia.Formatting.Contents {
             set { owner = value; }
         }
 
-        public TableSection Section
+        public ContentKind2 Section
         {
             get { return section; }
         }
@@ -808,7 +808,7 @@ namespace Dalronia.Formatting.Contents {
 
 			private ContentElement m_content;
 
-            private TableSection m_section;
+            private ContentKind2 m_section;
 
             private LengthAttribute m_width;
 
@@ -824,7 +824,7 @@ namespace Dalronia.Formatting.Contents {
 				int rowSpan, 
 				int colSpan, 
                 ContentElement content,
-                TableSection section)
+                ContentKind2 section)
 			{
 				m_row = row;
 				m_col = col;
@@ -938,7 +938,7 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
-            public TableSection Section
+            public ContentKind2 Section
             {
                 get
                 {

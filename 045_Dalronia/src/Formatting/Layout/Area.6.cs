@@ -269,14 +269,14 @@ namespace Dalronia.Formatting.Layout
 			// children's leading values in order.
 			while ( stage.parent != null && stage.isFinalized )
 			{
-				stage.mergedValue = new EdgeSize ( stage.current, !( stage.side == stage.parent.side ) ) ;
+				stage.mergedValue = new QuadSpan ( stage.current, !( stage.side == stage.parent.side ) ) ;
 				stage.mergedValue.Append ( stage.Get ( DockingHelper.Opposite ( stage.parent.side ), false ), true ) ;
 				stage.mergedValue.Prepend ( stage.Get ( stage.parent.side, false ), false ) ;
-				var total = new EdgeSize ( stage.leadingValue, false ) ;
+				var total = new QuadSpan ( stage.leadingValue, false ) ;
 				total.Prepend ( stage.mergedValue, false ) ;
 				for ( int i = stage.parent.children.IndexOf ( stage ) + 1 ; i < stage.parent.children.Count ; i ++ )
 				{
-					stage.parent.children [ i ].leadingValue = new EdgeSize ( total, false ) ;
+					stage.parent.children [ i ].leadingValue = new QuadSpan ( total, false ) ;
 					total.Prepend ( stage.parent.children [ i ].mergedValue, false ) ;
 				}
 				stage.parent.current = total ;

@@ -19,9 +19,9 @@ namespace Dalronia.Formatting.Layout
             [Inject] public TextNavigator StartPosition;
             [Inject] public TextCursor WorkingPosition;
             [Inject] public TextCursor EndPosition;
-            [Children] public EdgeSize current;
-            [Children] public EdgeSize Pending;
-            [Children] public EdgeSize Candidate;
+            [Children] public QuadSpan current;
+            [Children] public QuadSpan Pending;
+            [Children] public QuadSpan Candidate;
             public bool HasBreak;
             public bool HasSpace;
             public bool AtLineStart;
@@ -31,7 +31,7 @@ namespace Dalronia.Formatting.Layout
             public bool IsDone;
             public Axis State;
             [Children] public TextCursor Limit;
-            [Children] public EdgeSize Boundary;
+            [Children] public QuadSpan Boundary;
             [Inject] public SplitStage stage;
             public bool IsActive = true;
             public double Scale = 1;

@@ -188,7 +188,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		/// </summary>
 		private int GetMediaUsage([Inject] FormattingElement element)
 		{
-			FoAttribute mediaUsage = nameTable.MediaUsage.GetAttribute(element);
+			IAttributeValue mediaUsage = nameTable.MediaUsage.GetAttribute(element);
 			if (mediaUsage == null || mediaUsage.Type == 1)
 				return 2;
 			return mediaUsage.Type;
@@ -240,7 +240,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		/// </summary>
 		private double GetPageExtent(FormattingElement master, AttributeDefinition attribute, bool disallowIndefinite, bool disallowLength)
 		{
-			FoAttribute value = attribute.GetAttribute(master);
+			IAttributeValue value = attribute.GetAttribute(master);
 			double extent = 0d;
 			bool useAuto = false;
 			switch (value.Type)
@@ -480,9 +480,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			return true;
 		}
 
-		private void OnLineHeightConditionality(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute, IXmlNode node)
+		private void OnLineHeightConditionality(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, IXmlNode node)
 		{
-			FoAttribute value = attribute.Value;
+			IAttributeValue value = attribute.Value;
 			if (value == null)
 				return;
 
@@ -497,9 +497,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		private void OnLineHeightPrecedence(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute, IXmlNode node)
+		private void OnLineHeightPrecedence(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, IXmlNode node)
 		{
-			FoAttribute value = attribute.Value;
+			IAttributeValue value = attribute.Value;
 			if (value == null)
 				return;
 
@@ -514,9 +514,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		private void OnWhiteSpaceCollapse(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute, IXmlNode node)
+		private void OnWhiteSpaceCollapse(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, IXmlNode node)
 		{
-			FoAttribute value = attribute.Value;
+			IAttributeValue value = attribute.Value;
 			if (value == null)
 				return;
 
@@ -534,9 +534,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		private void OnFontSelectionStrategy(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute, IXmlNode node)
+		private void OnFontSelectionStrategy(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, IXmlNode node)
 		{
-			FoAttribute value = attribute.Value;
+			IAttributeValue value = attribute.Value;
 			if (value == null)
 				return;
 
@@ -554,9 +554,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		private void OnWhiteSpaceTreatment(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute, IXmlNode node)
+		private void OnWhiteSpaceTreatment(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, IXmlNode node)
 		{
-			FoAttribute value = attribute.Value;
+			IAttributeValue value = attribute.Value;
 			if (value == null)
 				return;
 
@@ -583,9 +583,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		private void OnLinefeedTreatment(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute, IXmlNode node)
+		private void OnLinefeedTreatment(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, IXmlNode node)
 		{
-			FoAttribute value = attribute.Value;
+			IAttributeValue value = attribute.Value;
 			if (value == null)
 				return;
 
@@ -609,9 +609,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		private void OnWrapOption(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute, IXmlNode node)
+		private void OnWrapOption(TextStyle.TextStyleBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, IXmlNode node)
 		{
-			FoAttribute value = attribute.Value;
+			IAttributeValue value = attribute.Value;
 			if (value == null)
 				return;
 
@@ -631,7 +631,7 @@ namespace Dalronia.Xml.Fo.Formatting
 
 		internal double ResolveDescent(ContentElement element, Font font, double fontSize)
 		{
-			FoAttribute depth = element[nameTable.TextDepth];
+			IAttributeValue depth = element[nameTable.TextDepth];
 			if (depth.Type != 1)
 			{
 				double value = ((LengthAttribute)depth).GetLength(AttributeKind.Percent, null, fontSize);
@@ -644,7 +644,7 @@ namespace Dalronia.Xml.Fo.Formatting
 
 		internal double ResolveAscent(ContentElement element, Font font, double fontSize)
 		{
-			FoAttribute altitude = element[nameTable.TextAltitude];
+			IAttributeValue altitude = element[nameTable.TextAltitude];
 			if (altitude.Type != 1)
 			{
 				double value = ((LengthAttribute)altitude).GetLength(AttributeKind.Percent, null, fontSize);
@@ -785,7 +785,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			return new BorderedCellLayout(node, new Thickness(), marginValues, borderSides, padding);
 		}
 
-		internal void ApplyBreakFlag(FuzzyValue.Scalar.ScalarBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute)
+		internal void ApplyBreakFlag(FuzzyValue.Scalar.ScalarBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute)
 		{
 			switch (attribute.Value.Type)
 			{
@@ -798,7 +798,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		internal void ApplyBreakLimit(FuzzyValue.Scalar.ScalarBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute)
+		internal void ApplyBreakLimit(FuzzyValue.Scalar.ScalarBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute)
 		{
 			switch (attribute.Value.Type)
 			{
@@ -811,7 +811,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			}
 		}
 
-		internal void ApplyBreakLength(FuzzyValue.Scalar.ScalarBuilder builder, KeyValuePair<AttributeDefinition, FoAttribute> attribute, ContentElement element, FormatNode node, bool min, bool mid, bool max, int priority, double defaultValue, double reference)
+		internal void ApplyBreakLength(FuzzyValue.Scalar.ScalarBuilder builder, KeyValuePair<AttributeDefinition, IAttributeValue> attribute, ContentElement element, FormatNode node, bool min, bool mid, bool max, int priority, double defaultValue, double reference)
 		{
 			switch (attribute.Value.Type)
 			{
@@ -854,7 +854,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			{
 				if ((element.Depth & 256) != 0)
 				{
-					foreach (KeyValuePair<AttributeDefinition, FoAttribute> attribute in element.Attributes)
+					foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in element.Attributes)
 					{
 						switch (attribute.Key.Hash)
 						{
@@ -907,7 +907,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			{
 				if ((element.Depth & 256) != 0)
 				{
-					foreach (KeyValuePair<AttributeDefinition, FoAttribute> attribute in element.Attributes)
+					foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in element.Attributes)
 					{
 						switch (attribute.Key.Hash)
 						{
@@ -1214,7 +1214,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				}
 			}
 
-			FoAttribute destination = nameTable.InternalDestination.GetAttribute(node);
+			IAttributeValue destination = nameTable.InternalDestination.GetAttribute(node);
 			if (destination == null)
 				return null;
 
@@ -1330,7 +1330,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				}
 				else
 				{
-					FoAttribute flowMapName = nameTable.FlowMapName.GetAttribute(master);
+					IAttributeValue flowMapName = nameTable.FlowMapName.GetAttribute(master);
 					if (flowMapName == null)
 					{
 						ReportIgnoredElement(master, nameTable.FlowMapName, "Ignore flow map");
@@ -1357,7 +1357,7 @@ namespace Dalronia.Xml.Fo.Formatting
 											{
 												if (source.LocalNameLength == 2135)
 												{
-													FoAttribute flowName = nameTable.FlowNameReference.GetAttribute(source);
+													IAttributeValue flowName = nameTable.FlowNameReference.GetAttribute(source);
 													if (flowName != null)
 													{
 														flowNames.Add(tags.LookupTag(flowName.ToString()));
@@ -1371,7 +1371,7 @@ namespace Dalronia.Xml.Fo.Formatting
 											{
 												if (target.LocalNameLength == 4349)
 												{
-													FoAttribute regionName = nameTable.RegionNameReference.GetAttribute(target);
+													IAttributeValue regionName = nameTable.RegionNameReference.GetAttribute(target);
 													if (regionName != null)
 													{
 														regionNames.Add(tags.LookupTag(regionName.ToString()));
@@ -1564,7 +1564,7 @@ namespace Dalronia.Xml.Fo.Formatting
 
 		private void ProcessExternalReference(IXmlNode node)
 		{
-			FoAttribute source = node.Attributes[5071];
+			IAttributeValue source = node.Attributes[5071];
 			if (source == null)
 				return;
 
@@ -1582,7 +1582,7 @@ namespace Dalronia.Xml.Fo.Formatting
 
 		private void ProcessMeta(IXmlNode node)
 		{
-			FoAttribute content;
+			IAttributeValue content;
 			foreach (IXmlNode child in node.Children3)
 			{
 				switch (child.Name.LocalNameHash)
@@ -1663,8 +1663,8 @@ namespace Dalronia.Xml.Fo.Formatting
 			// The footer is built after header and body regardless of document order, so its rows
 			// follow the body.
 			IXmlNode footer = null;
-			FoAttribute omitHeader = table.source.Attributes[nameTable.TableOmitHeaderAtBreak];
-			FoAttribute omitFooter = table.source.Attributes[nameTable.TableOmitFooterAtBreak];
+			IAttributeValue omitHeader = table.source.Attributes[nameTable.TableOmitHeaderAtBreak];
+			IAttributeValue omitFooter = table.source.Attributes[nameTable.TableOmitFooterAtBreak];
 			ContentKind2 headerKind = ContentKind2.Header;
 			ContentKind2 footerKind = ContentKind2.Footer;
 			// Omitting header or footer at breaks turns them into body rows so they are not
@@ -1777,7 +1777,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					if (double.IsNaN(columns) || columns < 1d)
 						columns = 1d;
 
-					FoAttribute columnNumber = child.Attributes[nameTable.ColumnNumber];
+					IAttributeValue columnNumber = child.Attributes[nameTable.ColumnNumber];
 					if (columnNumber != null)
 					{
 						double column = Math.Round(((LengthAttribute)columnNumber).GetLength(AttributeKind.None, null, null));
@@ -1817,7 +1817,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					if (double.IsNaN(columns) || columns < 1d)
 						columns = 1d;
 
-					FoAttribute columnNumber = child.Attributes[nameTable.ColumnNumber];
+					IAttributeValue columnNumber = child.Attributes[nameTable.ColumnNumber];
 					if (columnNumber != null)
 					{
 						double column = Math.Round(((LengthAttribute)columnNumber).GetLength(AttributeKind.None, null, null));
@@ -1851,7 +1851,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (IsResolvingPass ? !IsSecondPass : IsSecondPass)
 				return;
 
-			FoAttribute initialPageNumber = nameTable.InitialPageNumber.GetAttribute(state.element);
+			IAttributeValue initialPageNumber = nameTable.InitialPageNumber.GetAttribute(state.element);
 			switch (initialPageNumber.Type)
 			{
 				case -3:
@@ -1888,7 +1888,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			string sNumberGroupingSeparator = "";
 			int numberGroupingSize = 0;
 
-			foreach (KeyValuePair<AttributeDefinition, FoAttribute> item in node.Attributes)
+			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> item in node.Attributes)
 			{
 				switch (item.Key.LocalNameHash)
 				{
@@ -1975,7 +1975,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				return;
 			}
 
-			FoAttribute flowMapReference = nameTable.FlowMapReference.GetAttribute(sequence);
+			IAttributeValue flowMapReference = nameTable.FlowMapReference.GetAttribute(sequence);
 			if (flowMapReference != null)
 			{
 				Tag flowMapName = tags.LookupTag(flowMapReference.ToString());
@@ -2073,7 +2073,7 @@ namespace Dalronia.Xml.Fo.Formatting
 									sectionDone = true;
 								else
 								{
-									FoAttribute span = nameTable.Span.GetAttribute(blocks[i]);
+									IAttributeValue span = nameTable.Span.GetAttribute(blocks[i]);
 									switch (span.Type)
 									{
 										case 2:
@@ -2138,7 +2138,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					{
 						IXmlNode regionSource = area.Parent.RuntimeState.Region.XmlSource;
 						int columnCount = 1;
-						FoAttribute value = nameTable.ColumnCount.GetAttribute(regionSource);
+						IAttributeValue value = nameTable.ColumnCount.GetAttribute(regionSource);
 						if (value != null && value.Type == -3)
 						{
 							columnCount = Math.Max(1, ((IntegerAttribute)value).Value);
@@ -2176,7 +2176,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (element.Kind == ElementKind.Text)
 			{
 				TextNode text = element.source as TextNode;
-				FoAttribute linefeedTreatment = nameTable.LinefeedTreatment.GetAttribute(element);
+				IAttributeValue linefeedTreatment = nameTable.LinefeedTreatment.GetAttribute(element);
 				// Matches whitespace text that is dropped entirely, or any text whose linefeed
 				// treatment is type 1.
 				if (text != null && text.Whitespace && nameTable.WhiteSpaceTreatment.GetAttribute(element).Type == 5 && linefeedTreatment.Type == 3 || linefeedTreatment.Type == 1)
@@ -2231,7 +2231,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					return;
 
 				case 810:
-					FoAttribute character = nameTable.Character.GetAttribute(node);
+					IAttributeValue character = nameTable.Character.GetAttribute(node);
 					if (character != null)
 					{
 						string text = character.ToString();
@@ -2548,7 +2548,7 @@ namespace Dalronia.Xml.Fo.Formatting
 
 		private IXmlNode FindReferencedNode(IXmlNode node)
 		{
-			FoAttribute refId = nameTable.RefId.GetAttribute(node);
+			IAttributeValue refId = nameTable.RefId.GetAttribute(node);
 			IXmlNode target;
 			if (refId != null && node.Info.Ids.TryGetValue(refId.ToString(), out target))
 			{
@@ -2622,7 +2622,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					case 3913:
 						if (!IsSecondPass)
 						{
-							FoAttribute refId = nameTable.RefId.GetAttribute(text.ParentElement2.source);
+							IAttributeValue refId = nameTable.RefId.GetAttribute(text.ParentElement2.source);
 							PagedContent page;
 							if (refId != null && FlowsByName.TryGetValue(refId.ToString(), out page))
 							{
@@ -2635,7 +2635,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					case 3914:
 						if (!IsSecondPass)
 						{
-							FoAttribute refId = nameTable.RefId.GetAttribute(text.ParentElement2.source);
+							IAttributeValue refId = nameTable.RefId.GetAttribute(text.ParentElement2.source);
 							if (refId != null)
 							{
 								PagedContent page;
@@ -2708,7 +2708,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (element.source == null)
 				return;
 
-			FoAttribute language = nameTable.Language.GetAttribute(element.source);
+			IAttributeValue language = nameTable.Language.GetAttribute(element.source);
 			if (language == null)
 				return;
 
@@ -2888,7 +2888,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 		}
 
-		private void AttributeError(IXmlNode node, KeyValuePair<AttributeDefinition, FoAttribute> attribute)
+		private void AttributeError(IXmlNode node, KeyValuePair<AttributeDefinition, IAttributeValue> attribute)
 		{
 		}
 	}

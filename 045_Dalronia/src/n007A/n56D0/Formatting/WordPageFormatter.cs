@@ -40,17 +40,17 @@ namespace Dalronia.n007A.n56D0.Formatting
         /// pages[номер страницы][имя контейнера] = контейнер.
         /// </summary>
         Dictionary<int, Dictionary<string, Area>> pageContainers = new Dictionary<int, Dictionary<string, Area>>();
-        public WordPageFormatter(InputSource source, IOutputContext output, BoundsRect bounds, InputFormatRegistry formats)
+        public WordPageFormatter(InputSource source, IOutputContext output, BoundingRect bounds, InputFormatRegistry formats)
             : base(source, output, bounds, formats)
         {
             inputSettings = (Publisher.Configuration.WordInputSettings)output.Resources.Items[Dalronia.Configuration.SettingsSection.WordInputSettings];
             metadataSettings = (Publisher.Configuration.WordMetadataSettings)output.Resources.Items[Dalronia.Configuration.SettingsSection.WordMetadataSettings];
         }
-        public WordPageFormatter(InputSource source, InputFormatRegistry formats, IOutputContext output, PackagePart package, BoundsRect bounds)
+        public WordPageFormatter(InputSource source, InputFormatRegistry formats, IOutputContext output, PackagePart package, BoundingRect bounds)
             : base(source, formats, output, package, bounds)
         {
         }
-        public WordPageFormatter(InputSource source, InputFormatRegistry formats, IOutputContext output, BoundsRect bounds, ImportSettings settings, PresentationReader presentationReader)
+        public WordPageFormatter(InputSource source, InputFormatRegistry formats, IOutputContext output, BoundingRect bounds, ImportSettings settings, PresentationReader presentationReader)
             : base(source, formats, output, bounds, settings)
         {
             this.presentationReader = presentationReader;
@@ -1017,7 +1017,7 @@ namespace Dalronia.n007A.n56D0.Formatting
         /// The width is fixed as the middle value, while the height is only a minimum, so the
         /// content can grow taller.
         /// </summary>
-        SideMap<FuzzyNumber> CreateSizeRange(BoundsRect bounds)
+        SideMap<FuzzyNumber> CreateSizeRange(BoundingRect bounds)
         {
             var ret = new SideSet<FuzzyNumber>(new FuzzyNumber(double.NaN), new FuzzyNumber(double.NaN));
             ret[Side.Left].Middle = bounds.Width;
@@ -1048,7 +1048,7 @@ namespace Dalronia.n007A.n56D0.Formatting
         /// Sets up a single body region that covers the given bounds, and registers rootElement
         /// under the "body" tag so that CollectPageNodes can find it later.
         /// </summary>
-        internal void InitializeDocument(BoundsRect bounds)
+        internal void InitializeDocument(BoundingRect bounds)
         {
             ContentElement source = new ContentElement(null, this, null, new List<ContentElement>(), ElementKind.Unknown, ContentKind.Block);
             rootElement = new ContentElement(null, this, null, new List<ContentElement>(), ElementKind.Unknown, ContentKind.Empty);
@@ -1145,7 +1145,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             }
         }
 
-        public void PlaceFloatingObject(BoundsRect wnd, int pageNum, string name)
+        public void PlaceFloatingObject(BoundingRect wnd, int pageNum, string name)
         {
             // Unknown pages or names are ignored without error.
             if (pageContainers.ContainsKey(pageNum) && !string.IsNullOrEmpty(name) && pageContainers[pageNum].ContainsKey(name))
@@ -1161,8 +1161,8 @@ namespace Dalronia.n007A.n56D0.Formatting
         }
         private class PositionProvider
         {
-            private BoundsRect wnd;
-            public PositionProvider(BoundsRect wnd)
+            private BoundingRect wnd;
+            public PositionProvider(BoundingRect wnd)
             {
                 this.wnd = wnd;
             }
