@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.Calculations.InheritanceGift;
 using LorroTia.SelneRel.TaxCalculation.Calculations.ProfitCapital;
 using LorroTia.SelneRel.TaxCalculation.Calculations.RealestateGain;
 using Xunit;
@@ -71,6 +72,22 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
             Assert.Equal(0m, result.TaxesGain.MunicipalityTax);
             Assert.Equal(7000m, result.TaxesTransfer.CantonTax);
             Assert.Equal(47000m, result.TotalTax);
+        }
+
+        [Fact]
+        public void GiftToASiblingPaysTheSiblingRateAboveTheAllowance()
+        {
+            var variant = new InheritanceGiftVariant { Year = 2024, IsGift = true, Canton = CantonType.NW, Municipality = "Ennetdorf" };
+            var taxPayer = new InheritanceGiftTaxPayer { Id = 1, RelationshipType = BeneficiaryType.Sibling };
+            taxPayer.Domiciles.Add(new InheritanceGiftDomicile { Id = 1, TaxableValue = new InheritanceGiftTaxableValue { InheritedAmount = 60000m } });
+            variant.TaxPayers.Add(taxPayer);
+
+            var domicile = IGCalculator.Calculate(variant).TaxPayerResults.Single().DomicileResults.Single();
+
+            // 60,000 less the 10,000 allowance = 50,000 at NW's sibling rate of 5 % = 2,500.
+            Assert.Equal(50000m, domicile.TaxableValueResult.TaxableValue);
+            Assert.Equal(2500m, domicile.InheritanceGiftTaxes.InheritanceTaxCanton);
+            Assert.Equal(2500m, domicile.TotalTax);
         }
     }
 }
