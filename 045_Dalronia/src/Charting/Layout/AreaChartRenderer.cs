@@ -4,6 +4,7 @@ using Dalronia.Drawing;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
 using Dalronia.Xml;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -16,7 +17,7 @@ namespace Dalronia.Charting.Layout
         SeriesConnector connector;
         AlignMode grouping;
 
-        public AreaChartRenderer(List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, ChartNode element, SeriesOptions settings)
+        public AreaChartRenderer(List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, DocumentElement2 element, SeriesOptions settings)
             : base(rows, plotArea, output, element, settings)
         {
             grouping = settings.Grouping;

@@ -2,6 +2,7 @@ using System;
 using Dalronia.Drawing.Colors;
 using Dalronia.Layout;
 using Dalronia.Publisher.Output;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -15,7 +16,7 @@ namespace Dalronia.Charting.Layout
       private const int MarkerOffset = 2;
       private const int PointCount = 100; //количество точек линии тренда
 
-      private ChartNode node;
+      private DocumentElement2 node;
       private ChartSeries data; //Datamatrix
       private bool isCategory; //flag что тренд для категорийной оси
       private bool isYRange;
@@ -24,7 +25,7 @@ namespace Dalronia.Charting.Layout
       private double intercept;
       private double forecast;
 
-      public TrendlineInfo(ChartNode node, ChartSeries data)
+      public TrendlineInfo(DocumentElement2 node, ChartSeries data)
       {
          this.node = node;
          this.data = data;
@@ -56,7 +57,7 @@ namespace Dalronia.Charting.Layout
       //получили тип тренда
       private void ReadTrendKind()
       {
-         ChartNode typeNode = node.FindChild(318772767);
+         DocumentElement2 typeNode = node.FindChild(318772767);
           switch (typeNode.Attributes[5856].ToString())
          {
             case "exp":
@@ -136,7 +137,7 @@ namespace Dalronia.Charting.Layout
       //установка стиля для линии тренда
       private void ApplyStyle(SeriesRenderer renderer, GraphicsContext output)
       {
-         ChartNode lineNode = node.SelectSingleNode(new [] {318772163, 620760123});
+         DocumentElement2 lineNode = node.SelectSingleNode(new [] {318772163, 620760123});
          ColorValue color = renderer.Options.Style.ResolveColor(lineNode != null ? lineNode.FindChild(620761939) : null);
          if (color != null)
          {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -16,11 +17,11 @@ namespace Dalronia.Charting.Layout
         private ColorValue Black = new ColorValue(SRgbColorSpace.Instance, new double[3]);
         private ColorValue White = new ColorValue(SRgbColorSpace.Instance, new double[] { 1d, 1d, 1d });
 
-        public CartesianChartRenderer(List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, ChartNode element, SeriesOptions options)
+        public CartesianChartRenderer(List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, DocumentElement2 element, SeriesOptions options)
             : base(rows, plotArea, output, element, options)
         {
             connector = new SeriesConnector(element, options);
-            ChartNode lineNode = element.SelectSingleNode(new int[] { 318769627, 318772163, 620760123, 620761939 });
+            DocumentElement2 lineNode = element.SelectSingleNode(new int[] { 318769627, 318772163, 620760123, 620761939 });
             if (lineNode != null)
             {
                 color = rows[0].Style.ParseColor(lineNode);

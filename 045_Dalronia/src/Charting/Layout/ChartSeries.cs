@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using Dalronia.Xml;
 using Dalronia.Drawing.Colors;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -46,7 +47,7 @@ namespace Dalronia.Charting.Layout
         /// The node may be null; every read below guards on it, so a null node gives an empty
         /// series with default title and colours.
         /// </summary>
-        public ChartSeries(ChartNode node, MarkerStyle markerStyle, SeriesOptions options)
+        public ChartSeries(DocumentElement2 node, MarkerStyle markerStyle, SeriesOptions options)
         {
             style = markerStyle;
             pointFormats = new SeriesMarkers(node, markerStyle);
@@ -67,42 +68,42 @@ namespace Dalronia.Charting.Layout
             LoadValues(node);
             LoadLabels(node);
 
-            ChartNode xmlNodeByXmlCode = (node)?.FindChild(318769731);
+            DocumentElement2 xmlNodeByXmlCode = (node)?.FindChild(318769731);
             // A missing or non-numeric order attribute leaves seriesOrder at 0.
             if (xmlNodeByXmlCode != null && !int.TryParse(xmlNodeByXmlCode.Attributes[5856].ToString(), out seriesOrder))
             {
                 seriesOrder = 0;
             }
-            ChartNode xmlNodeByXmlCode1 = (node)?.FindChild(318772781);
+            DocumentElement2 xmlNodeByXmlCode1 = (node)?.FindChild(318772781);
             // Must run after seriesOrder is set, because a missing title falls back to "Series"
             // plus the one-based order.
             ReadTitle(xmlNodeByXmlCode1);
-            ChartNode _nxml = (node)?.SelectSingleNode(new int[] { 318772163, 620761939 });
+            DocumentElement2 _nxml = (node)?.SelectSingleNode(new int[] { 318772163, 620761939 });
             if (_nxml != null)
             {
                 color = markerStyle.ParseColor(_nxml);
             }
-            ChartNode _sQCVal = (node)?.SelectSingleNode(new int[] { 318772163, 620760123, 620761939 });
+            DocumentElement2 _sQCVal = (node)?.SelectSingleNode(new int[] { 318772163, 620760123, 620761939 });
             if (_sQCVal != null)
             {
                 lineColor = markerStyle.ParseColor(_sQCVal);
             }
-            ChartNode pvNode = (node)?.FindChild(318769015);
+            DocumentElement2 pvNode = (node)?.FindChild(318769015);
             if (pvNode != null && !int.TryParse(pvNode.Attributes[5856].ToString(), out groupIndex))
             {
                 groupIndex = 0;
             }
-            ChartNode __xmlnode4 = (node)?.SelectSingleNode(new int[] { 318772163, 620760123 });
+            DocumentElement2 __xmlnode4 = (node)?.SelectSingleNode(new int[] { 318772163, 620760123 });
             if (__xmlnode4 != null)
             {
                 hasMarkers = true;
             }
-            ChartNode __xmlnode5 = (node)?.SelectSingleNode(new int[] { 318772163, 620760123, 620760580 });
+            DocumentElement2 __xmlnode5 = (node)?.SelectSingleNode(new int[] { 318772163, 620760123, 620760580 });
             if (__xmlnode5 != null)
             {
                 hasOverlay = true;
             }
-            ChartNode __xmlnode6 = (node)?.SelectSingleNode(new int[] { 318772163, 620760580 });
+            DocumentElement2 __xmlnode6 = (node)?.SelectSingleNode(new int[] { 318772163, 620760580 });
             if (__xmlnode6 != null)
             {
                 isHidden = true;
@@ -110,7 +111,7 @@ namespace Dalronia.Charting.Layout
             LoadPoints(node);
             if (node != null)
             {
-                ChartNode xmlNodeByXmlCode2 = node.FindChild(318772765);
+                DocumentElement2 xmlNodeByXmlCode2 = node.FindChild(318772765);
                 if (xmlNodeByXmlCode2 != null)
                 {
                     Trendline = new TrendlineInfo(xmlNodeByXmlCode2, this);
@@ -126,14 +127,14 @@ namespace Dalronia.Charting.Layout
         /// A title made of several text runs is concatenated in order; a direct text child found
         /// afterwards replaces that result.
         /// </summary>
-        private void ReadTitle(ChartNode titleNode)
+        private void ReadTitle(DocumentElement2 titleNode)
         {
             // With order 0 the default title is "Series1".
             if (titleNode == null)
                 text = "Series" + (seriesOrder + 1).ToString();
             else
             {
-                ChartNode _nxml = titleNode.SelectSingleNode(new int[] { 318772302, 318772258, 318771316, 318772958 });
+                DocumentElement2 _nxml = titleNode.SelectSingleNode(new int[] { 318772302, 318772258, 318771316, 318772958 });
                 if (_nxml != null)
                     foreach (IXmlNode _nod in _nxml.Children3)
                         text += (_nod as TextNode).Name2;
@@ -147,17 +148,17 @@ namespace Dalronia.Charting.Layout
         /// Only point elements with an integer index attribute and a text that parses as an
         /// invariant-culture number are stored. Others are skipped without error.
         /// </summary>
-        private void ReadValues(ChartNode cache, Dictionary<int, double> target)
+        private void ReadValues(DocumentElement2 cache, Dictionary<int, double> target)
         {
             int idx;
-            ChartNode _numPt = null, _nxml = null;
+            DocumentElement2 _numPt = null, _nxml = null;
             TextNode dataPoint = null;
             double value;
             foreach (IXmlNode _nod in cache.Children3)
             {
                 if (_nod.Name.LocalName.n1908 == 4212)
                 {
-                    _numPt = (_nod as ChartNode);
+                    _numPt = (_nod as DocumentElement2);
 
                     if (Int32.TryParse(_nod.Attributes[2627].ToString(), out idx) && _numPt != null)
                     {
@@ -195,12 +196,12 @@ namespace Dalronia.Charting.Layout
         /// Each of the four value sets is read from its own cache path. An absent path leaves that
         /// table empty and its getter returns NaN.
         /// </summary>
-        private void LoadValues(ChartNode node)
+        private void LoadValues(DocumentElement2 node)
         {
-            ChartNode _Node = null;
-            ChartNode _pNode = null;
-            ChartNode _yNode = null;
-            ChartNode _xNode = null;
+            DocumentElement2 _Node = null;
+            DocumentElement2 _pNode = null;
+            DocumentElement2 _yNode = null;
+            DocumentElement2 _xNode = null;
             if (node != null)
             {
                 _Node = node.SelectSingleNode(new[] { 318772960, 318770797, 318770782 });
@@ -223,15 +224,15 @@ namespace Dalronia.Charting.Layout
         /// Text labels load first; numeric labels read after them overwrite the same index when
         /// they carry a format code.
         /// </summary>
-        private void LoadLabels(ChartNode node)
+        private void LoadLabels(DocumentElement2 node)
         {
             if (node == null)
                 return;
-            ChartNode _ptCounted = node.SelectSingleNode(new int[] { 318767842, 318772302, 318772258 });
+            DocumentElement2 _ptCounted = node.SelectSingleNode(new int[] { 318767842, 318772302, 318772258 });
             int idx;
             double dateValue;
 
-            ChartNode _numPt = null, _nxml = null;
+            DocumentElement2 _numPt = null, _nxml = null;
             TextNode dataPoint;
             if (_ptCounted != null)
             {
@@ -240,7 +241,7 @@ namespace Dalronia.Charting.Layout
                 {
                     if (_nod.Name.LocalName.n1908 == 4212)
                     {
-                        _numPt = (_nod as ChartNode);
+                        _numPt = (_nod as DocumentElement2);
                         if (Int32.TryParse(_nod.Attributes[2627].ToString(), out idx) && _numPt != null)
                         {
                             _numPt = _numPt.FindChild(318772958);
@@ -262,7 +263,7 @@ namespace Dalronia.Charting.Layout
                 }
             }
 
-            ChartNode _pts = node.SelectSingleNode(new int[] { 318767842, 318770797, 318770782 });
+            DocumentElement2 _pts = node.SelectSingleNode(new int[] { 318767842, 318770797, 318770782 });
             if (_pts != null)
             {
                 HasLabels = true;
@@ -270,7 +271,7 @@ namespace Dalronia.Charting.Layout
                 {
                     if (_nod.Name.LocalName.n1908 == 4212)
                     {
-                        _numPt = (_nod as ChartNode);
+                        _numPt = (_nod as DocumentElement2);
                         if (Int32.TryParse(_nod.Attributes[2627].ToString(), out idx) && _numPt != null)
                         {
                             _nxml = _numPt.FindChild(318772958);
@@ -333,12 +334,12 @@ namespace Dalronia.Charting.Layout
         /// Each flag and colour is stored only when its node exists, so absent entries fall back to
         /// the getter defaults.
         /// </summary>
-        private void ReadPointFormat(ChartNode pointNode, int index)
+        private void ReadPointFormat(DocumentElement2 pointNode, int index)
         {
-            ChartNode markerSpPr = pointNode.SelectSingleNode(new int[] { 318772163, 620760580 });
-            ChartNode dptMarkerSpPr = pointNode.SelectSingleNode(new int[] { 318772163, 620760123, 620760580 });
-            ChartNode dptSpPr = pointNode.SelectSingleNode(new int[] { 318772163, 620760123, 620761939 });
-            ChartNode spPr = pointNode.SelectSingleNode(new int[] { 318772163, 620761939 });
+            DocumentElement2 markerSpPr = pointNode.SelectSingleNode(new int[] { 318772163, 620760580 });
+            DocumentElement2 dptMarkerSpPr = pointNode.SelectSingleNode(new int[] { 318772163, 620760123, 620760580 });
+            DocumentElement2 dptSpPr = pointNode.SelectSingleNode(new int[] { 318772163, 620760123, 620761939 });
+            DocumentElement2 spPr = pointNode.SelectSingleNode(new int[] { 318772163, 620761939 });
             if (markerSpPr != null)
                 pointLabelFlags[index] = true;
             if (dptMarkerSpPr != null)
@@ -354,12 +355,12 @@ namespace Dalronia.Charting.Layout
             }
         }
 
-        private void LoadPoints(ChartNode node)
+        private void LoadPoints(DocumentElement2 node)
         {
-            ChartNode indexNode = null, pt = null;
+            DocumentElement2 indexNode = null, pt = null;
             if (node != null)
             {
-                foreach (ChartNode _xmlNode in node.Children3)
+                foreach (DocumentElement2 _xmlNode in node.Children3)
                 {
                     // Only per-point override children are read; each needs a parseable index
                     // child, otherwise it is skipped as a whole.

@@ -1,3 +1,4 @@
+using Dalronia.Publishing;
 namespace Dalronia.Charting.Layout
 {
 internal class ConnectorGeometry
@@ -27,7 +28,7 @@ internal class ConnectorGeometry
 	/// <summary>
 	/// Given a connector shape node, it will return the dimensions.
 	/// </summary>
-	public static void GetConnectorBounds(ChartNode node,
+	public static void GetConnectorBounds(DocumentElement2 node,
 		out double x, out double y, out double cx, out double cy,
 		double defX, double defY, double defCx, double defCy)
 	{
@@ -55,7 +56,7 @@ internal class ConnectorGeometry
 	EdgeMode cyMode = ReadEdgeMode(node.FindChild(0x130009E6));
 
 	// Calculate real x.
-	ChartNode xNode = node.FindChild(0x130017A9);
+	DocumentElement2 xNode = node.FindChild(0x130017A9);
 	var xAttr = xNode;
 	if (xNode != null && xAttr.Attributes[0x16E0] != null)
 	{
@@ -73,7 +74,7 @@ internal class ConnectorGeometry
 	}
 
 	// Calculate real y.
-	ChartNode yNode = node.FindChild(0x130017CB);
+	DocumentElement2 yNode = node.FindChild(0x130017CB);
 	var yAttr = yNode;
 	if (yNode != null && yAttr.Attributes[0x16E0] != null)
 	{
@@ -88,7 +89,7 @@ internal class ConnectorGeometry
 	}
 
 	// Calculate real cx.
-	ChartNode cxNode = node.FindChild(0x13001752);
+	DocumentElement2 cxNode = node.FindChild(0x13001752);
 	var cxAttr = cxNode;
 	if (cxNode != null && cxAttr.Attributes[0x16E0] != null)
 	{
@@ -104,7 +105,7 @@ internal class ConnectorGeometry
 	}
 
 	// Calculate real cy.
-	ChartNode cyNode = node.FindChild(0x13000977);
+	DocumentElement2 cyNode = node.FindChild(0x13000977);
 	var cyAttr = cyNode;
 	if (cyNode != null && cyAttr.Attributes[0x16E0] != null)
 	{

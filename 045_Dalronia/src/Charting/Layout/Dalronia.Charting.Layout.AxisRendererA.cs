@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using Dalronia.Publisher.Output;
 using Dalronia.Text;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -11,7 +12,7 @@ namespace Dalronia.Charting.Layout
 	/// </summary>
 	class AxisRenderer : ShapeElement
 	{
-		public AxisRenderer( ChartNode source, PlotContext context )
+		public AxisRenderer( DocumentElement2 source, PlotContext context )
 																: base( source, context )
 		{
 		}

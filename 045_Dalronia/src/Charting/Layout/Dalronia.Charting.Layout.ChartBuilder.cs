@@ -5,13 +5,14 @@ using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
 using Dalronia.Xml;
 using Dalronia.Layout.Formatting;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
 	static class ChartBuilder
 	{
 		public static void Build(
-			ChartNode chartNode, Dalronia.Documents.Theme.ThemeColorScheme theme, 
+			DocumentElement2 chartNode, Dalronia.Documents.Theme.ThemeColorScheme theme, 
 			Dictionary<String, Dalronia.Drawing.Colors.ColorValue> colors, Dalronia.Publisher.Output.GraphicsContext output )
 		{
 			// Style index defaults to 2 when missing or not an integer.
@@ -19,7 +20,7 @@ namespace Dalronia.Charting.Layout
 
 			// If it's not found or is not int, set to 2
 			//
-			ChartNode node = chartNode.SelectSingleNode(
+			DocumentElement2 node = chartNode.SelectSingleNode(
 				new Int32[] { 838860945, 838862769, 318772307 } );
 
 			if( node != null && node.Attributes.Get( 5856 ) != null &&
@@ -40,9 +41,9 @@ namespace Dalronia.Charting.Layout
 			ChartUtil.ApplyFillAndStroke( output, output.BBox, chartNode, style, new Dalronia.Drawing.Colors.ColorValue( SRgbColorSpace.Instance, 
 				new Double[] { 1, 1, 1 } ), new Dalronia.Drawing.Colors.ColorValue( SRgbColorSpace.Instance, new Double[] { .5, .5, .5 } ) );
 
-			ChartNode plotNode = chartNode.FindChild( 318767927 );
+			DocumentElement2 plotNode = chartNode.FindChild( 318767927 );
 
-			ChartNode plotAreaNode = plotNode != null ? plotNode.FindChild( 318771175 ) : null;
+			DocumentElement2 plotAreaNode = plotNode != null ? plotNode.FindChild( 318771175 ) : null;
 
 			if( plotAreaNode != null )
 			{
@@ -79,10 +80,10 @@ namespace Dalronia.Charting.Layout
 				foreach( IXmlNode child in plotAreaNode.Children3 )
 				{
 					// Every plot child is tried; non-chart children yield Unknown and are skipped.
-					var options = new SeriesOptions( child as ChartNode, style );
+					var options = new SeriesOptions( child as DocumentElement2, style );
 					if( options.Kind != StyleKind.Unknown )
 					{
-						var series = CreateSeries( child as ChartNode, style );
+						var series = CreateSeries( child as DocumentElement2, style );
 						var bounds = new BoundingRect( 0, 0, context.Width, context.Height );
 						// Each group draws into its own form sized to the plot, starting from a
 						// copy of the page state.
@@ -100,7 +101,7 @@ namespace Dalronia.Charting.Layout
 							form.ConcatMatrix( AffineMatrix.CreateTranslation( form.BBox.Width, 0 ) );
 						}
 
-						var renderer = SeriesRenderer.Create( options, series, context, form, child as ChartNode );
+						var renderer = SeriesRenderer.Create( options, series, context, form, child as DocumentElement2 );
 						renderers.Add( renderer );
 					}
 				}
@@ -138,7 +139,7 @@ namespace Dalronia.Charting.Layout
 			}
 		}
 
-		public static void Build( ChartNode chartNode, WordContentFormatter formatter, Dalronia.Publisher.Output.GraphicsContext output )
+		public static void Build( DocumentElement2 chartNode, WordContentFormatter formatter, Dalronia.Publisher.Output.GraphicsContext output )
 		{
 			Build( chartNode, formatter.StyleSheet, formatter.StyleSheet.Colors, output );
 		}
@@ -154,11 +155,11 @@ namespace Dalronia.Charting.Layout
 				if( node == null )
 					return result;
 
-				var options = new SeriesOptions( node as ChartNode, style );
+				var options = new SeriesOptions( node as DocumentElement2, style );
 
 				foreach( IXmlNode child in node.Children3 )
 					if( child.Name.LocalName.Id == 4702 )
-						result.Add( new ChartSeries( child as ChartNode, style, options ) );
+						result.Add( new ChartSeries( child as DocumentElement2, style, options ) );
 
 
 				return result;

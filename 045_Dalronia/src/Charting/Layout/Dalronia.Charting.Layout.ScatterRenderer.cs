@@ -4,6 +4,7 @@ using Dalronia.Drawing;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
 using Dalronia.Xml;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -27,7 +28,7 @@ namespace Dalronia.Charting.Layout
 		/// work.
 		/// </summary>
 		public ScatterRenderer( List<ChartSeries> rows, PlotContext plotArea, Dalronia.Publisher.Output.GraphicsContext output, 
-			ChartNode element, SeriesOptions options ) : base( rows, plotArea, output, element, options )
+			DocumentElement2 element, SeriesOptions options ) : base( rows, plotArea, output, element, options )
 		{
 			// Get models along axis
 			xAxis = firstComponent as RadarAxis;

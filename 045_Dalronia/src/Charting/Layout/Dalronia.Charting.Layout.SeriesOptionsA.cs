@@ -3,6 +3,7 @@ using Dalronia.Drawing.Colors;
 using Dalronia.Xml;
 using Dalronia.Text;
 using Dalronia.Fonts;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -29,7 +30,7 @@ namespace Dalronia.Charting.Layout
 		/// Reads kind, layout, placement and font from a chart group node; a null node yields
 		/// Unknown with other settings unset.
 		/// </summary>
-		public SeriesOptions( ChartNode node, MarkerStyle style )
+		public SeriesOptions( DocumentElement2 node, MarkerStyle style )
 		{
 			if( node == null )
 			{
@@ -45,7 +46,7 @@ namespace Dalronia.Charting.Layout
 			Kind = StyleKind.Unknown;
 
 			Int32 number;
-			ChartNode child;
+			DocumentElement2 child;
 
 			switch( node.Name.LocalName.Id )
 			{
@@ -98,7 +99,7 @@ namespace Dalronia.Charting.Layout
 			{
 				if( z.Name.LocalName.Id == 4702 )
 				{
-					child = ( z as ChartNode ).FindChild( 318769731 );
+					child = ( z as DocumentElement2 ).FindChild( 318769731 );
 
 					if( child != null )
 					{

@@ -4,6 +4,7 @@ using Dalronia.Drawing;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
 using Dalronia.Xml;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -21,7 +22,7 @@ namespace Dalronia.Charting.Layout
 
 		protected PlotContext plotArea;
 
-		protected ChartNode element;
+		protected DocumentElement2 element;
 
 		protected SeriesOptions options;
 
@@ -33,7 +34,7 @@ namespace Dalronia.Charting.Layout
 		public abstract void Render();
 		
 		protected SeriesRenderer( List<ChartSeries> rows, PlotContext plotArea, Dalronia.Publisher.Output.GraphicsContext output, 
-			ChartNode element, SeriesOptions seriesOptions )
+			DocumentElement2 element, SeriesOptions seriesOptions )
 		{
 			options = seriesOptions;
 			this.rows = rows;
@@ -112,7 +113,7 @@ namespace Dalronia.Charting.Layout
 		/// </summary>
 		public static SeriesRenderer Create(
 			SeriesOptions seriesOptions, List<ChartSeries> rows, PlotContext plotArea, 
-			Dalronia.Publisher.Output.GraphicsContext output, ChartNode element )
+			Dalronia.Publisher.Output.GraphicsContext output, DocumentElement2 element )
 		{
 			switch( seriesOptions.Kind )
 			{

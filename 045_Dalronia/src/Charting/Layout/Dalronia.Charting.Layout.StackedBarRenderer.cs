@@ -4,6 +4,7 @@ using Dalronia.Drawing;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
 using Dalronia.Xml;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -24,12 +25,12 @@ namespace Dalronia.Charting.Layout
 		Boolean hasSeriesLines;
 
 		public StackedBarRenderer( List<ChartSeries> rows, PlotContext plotArea, Dalronia.Publisher.Output.GraphicsContext output,
-			ChartNode element, SeriesOptions seriesOptions ) : base( rows, plotArea, output, element, seriesOptions )
+			DocumentElement2 element, SeriesOptions seriesOptions ) : base( rows, plotArea, output, element, seriesOptions )
 		{
-			ChartNode gapNode = element.FindChild( 318769424 );
-			ChartNode overlapNode = element.FindChild( 318770971 );
-			ChartNode seriesLinesNode = element.FindChild( 318771811 );
-			ChartNode seriesLineColorNode = element.SelectSingleNode( 
+			DocumentElement2 gapNode = element.FindChild( 318769424 );
+			DocumentElement2 overlapNode = element.FindChild( 318770971 );
+			DocumentElement2 seriesLinesNode = element.FindChild( 318771811 );
+			DocumentElement2 seriesLineColorNode = element.SelectSingleNode( 
 				new Int32[]{ 318771811, 318772163, 620760123, 620761939 } );
 
 			if( seriesLinesNode != null )

@@ -1,3 +1,4 @@
+using Dalronia.Publishing;
 namespace Dalronia.Charting.Layout
 {
     /// <summary>
@@ -16,7 +17,7 @@ namespace Dalronia.Charting.Layout
 
         public bool ShowLabel { get; private set; }
 
-        public static DataLabelOptions FromNode( ChartNode node )
+        public static DataLabelOptions FromNode( DocumentElement2 node )
         {
             if( node == null )
             {

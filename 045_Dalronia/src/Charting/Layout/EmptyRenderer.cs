@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Dalronia.Publisher.Output;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -8,7 +9,7 @@ namespace Dalronia.Charting.Layout
     /// </summary>
     internal class EmptyRenderer : SeriesRenderer
     {
-        public EmptyRenderer(List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, ChartNode element, SeriesOptions options)
+        public EmptyRenderer(List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, DocumentElement2 element, SeriesOptions options)
             : base(rows, plotArea, output, element, options)
         {
         }

@@ -7,6 +7,7 @@ using Dalronia.Diagrams.Import;
 using Dalronia.Publisher.Output;
 using Dalronia.Text;
 using Dalronia.Xml;
+using Dalronia.Publishing;
 namespace Dalronia.Charting.Layout
 {
 
@@ -50,7 +51,7 @@ namespace Dalronia.Charting.Layout
 
         Side position;
         int seriesCount;
-        ChartNode node;
+        DocumentElement2 node;
 
         /// <summary>
         /// Horizontal distance from an entry's left edge to its text. With the default symbol width
@@ -61,7 +62,7 @@ namespace Dalronia.Charting.Layout
             get { return symbolWidth + SymbolSize + SymbolGap; }
         }
 
-        public Legend(ChartNode legendNode, GraphicsContext output, List<ChartSeries> series)
+        public Legend(DocumentElement2 legendNode, GraphicsContext output, List<ChartSeries> series)
         {
             this.output = output;
             this.series = series;
@@ -75,7 +76,7 @@ namespace Dalronia.Charting.Layout
             perPoint = seriesCount == 1 && series[0].Context.Kind == StyleKind.Axis;
             symbolWidth = SymbolSize;
 
-            ChartNode child;
+            DocumentElement2 child;
             if (legendNode != null)
             {
                 if ((child = legendNode.FindChild(318770972)) != null)
@@ -101,7 +102,7 @@ namespace Dalronia.Charting.Layout
 
             if (legendNode != null)
             {
-                ChartNode layoutNode = legendNode.FindChild(318770049);
+                DocumentElement2 layoutNode = legendNode.FindChild(318770049);
                 ReadLayout(layoutNode);
             }
 
@@ -122,7 +123,7 @@ namespace Dalronia.Charting.Layout
         /// Any visibility node enables the legend. Only an explicit off, 0 or false, compared
         /// case-insensitively, disables it. Unknown values leave it enabled.
         /// </summary>
-        void ReadEnabled(ChartNode visibilityNode)
+        void ReadEnabled(DocumentElement2 visibilityNode)
         {
             if (visibilityNode != null)
                 enabled = true;
@@ -156,14 +157,14 @@ namespace Dalronia.Charting.Layout
         /// parses as an integer and its flag is 1, on or true. The flag comparison is
         /// case-sensitive here, unlike in ReadEnabled.
         /// </summary>
-        void ReadSkippedEntries(ChartNode legendNode)
+        void ReadSkippedEntries(DocumentElement2 legendNode)
         {
             foreach (IXmlNode child in legendNode.Children3)
             {
-                ChartNode item = child as ChartNode;
+                DocumentElement2 item = child as DocumentElement2;
                 if (item != null && item.NameId == 3002)
                 {
-                    ChartNode entry = item.FindChild(318769731);
+                    DocumentElement2 entry = item.FindChild(318769731);
                     if (entry != null && entry.Attributes[5856] != null)
                     {
                         int result;
@@ -186,7 +187,7 @@ namespace Dalronia.Charting.Layout
         /// Unrecognised codes fall back to Right. When the attribute is absent, position keeps its
         /// default value.
         /// </summary>
-        void ReadPosition(ChartNode positionNode)
+        void ReadPosition(DocumentElement2 positionNode)
         {
             if (positionNode != null && positionNode.Attributes[5856] != null)
             {
@@ -220,7 +221,7 @@ namespace Dalronia.Charting.Layout
             }
         }
 
-        void ReadLayout(ChartNode layoutNode)
+        void ReadLayout(DocumentElement2 layoutNode)
         {
             ConnectorGeometry.GetConnectorBounds(layoutNode, out left, out top, out width, out height,
                 relLeft, relTop, relWidth, relHeight);

@@ -3,6 +3,7 @@ namespace Dalronia.Charting.Layout
     using System.Collections.Generic;
     using Dalronia.Drawing.Colors;
     using Dalronia.Publisher.Output;
+    using Dalronia.Publishing;
 
     /// <summary>
     /// Plots series against two axes: x comes from horizontalAxis and y from verticalAxis. A NaN in
@@ -14,7 +15,7 @@ namespace Dalronia.Charting.Layout
 
         private RadarAxis verticalAxis;
 
-        public LineSeriesRenderer( List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, ChartNode element, SeriesOptions settings )
+        public LineSeriesRenderer( List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, DocumentElement2 element, SeriesOptions settings )
             : base( rows, plotArea, output, element, settings )
         {
             horizontalAxis = FirstComponent as RadarAxis;

@@ -4,6 +4,7 @@ namespace Dalronia.Charting.Layout
     using Dalronia.Diagrams.Import;
     using Dalronia.Drawing.Colors;
     using Dalronia.Documents.Theme;
+    using Dalronia.Publishing;
 
     /// <summary>
     /// Derives marker colours, tints and shape names for one chart style number; the colour-key
@@ -192,11 +193,11 @@ namespace Dalronia.Charting.Layout
 			return color;
         }
 
-		public ColorValue ParseColor(ChartNode node)
+		public ColorValue ParseColor(DocumentElement2 node)
 		{
 			if (node == null)
 				return null;
-			ChartNode child = null;
+			DocumentElement2 child = null;
 			if ((child = node.FindChild(620762067)) != null)
 			{
 				ColorValue color = null;

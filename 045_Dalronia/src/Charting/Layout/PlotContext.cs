@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
 using Dalronia.Xml;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -25,9 +26,9 @@ namespace Dalronia.Charting.Layout
         private double height;
         private double width;
         private Dictionary<string, ShapeElement> elements;
-        private ChartNode node;
+        private DocumentElement2 node;
 
-        public PlotContext(ChartNode node, GraphicsContext output, List<ChartSeries> rows, Legend legend, MarkerStyle markerStyle)
+        public PlotContext(DocumentElement2 node, GraphicsContext output, List<ChartSeries> rows, Legend legend, MarkerStyle markerStyle)
         {
             elements = new Dictionary<string, ShapeElement>();
             Renderers = new List<SeriesRenderer>();
@@ -41,7 +42,7 @@ namespace Dalronia.Charting.Layout
             ComputeRatios(legend);
             // Ratios must be computed before ReadLayout, which uses them when the layout gives no
             // manual position.
-            ChartNode layout = node.FindChild(318770049);
+            DocumentElement2 layout = node.FindChild(318770049);
             ReadLayout(layout);
             ScaleToPage();
         }
@@ -56,13 +57,13 @@ namespace Dalronia.Charting.Layout
                 {
                     case 740:
                     case 1367:
-                        element = new AxisRenderer(child as ChartNode, this);
+                        element = new AxisRenderer(child as DocumentElement2, this);
                         break;
                     case 5858:
-                        element = new RadarAxis(child as ChartNode, this);
+                        element = new RadarAxis(child as DocumentElement2, this);
                         break;
                     case 4703:
-                        element = new ValueAxisElement(child as ChartNode, this);
+                        element = new ValueAxisElement(child as DocumentElement2, this);
                         break;
                 }
                 if (element != null)
@@ -72,7 +73,7 @@ namespace Dalronia.Charting.Layout
             }
         }
 
-        private void ReadLayout(ChartNode layout)
+        private void ReadLayout(DocumentElement2 layout)
         {
             ConnectorGeometry.GetConnectorBounds(layout, out left, out bottom, out width, out height, leftRatio, topRatio, widthRatio, heightRatio);
         }

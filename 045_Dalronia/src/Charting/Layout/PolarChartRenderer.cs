@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -24,14 +25,14 @@ namespace Dalronia.Charting.Layout
         private double splitTotal;
         private double currentAngle = Math.PI / 2;
 
-        public PolarChartRenderer(List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, ChartNode element, SeriesOptions options)
+        public PolarChartRenderer(List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, DocumentElement2 element, SeriesOptions options)
             : base(rows, plotArea, output, element, options)
         {
             // The option values are read as percentages or degrees and converted once here, so the
             // drawing methods only ever see fractions and radians.
             mode = options.Placement;
 
-            ChartNode holeNode = null;
+            DocumentElement2 holeNode = null;
             if (element != null)
             {
                 holeNode = element.FindChild(318769640);
@@ -45,7 +46,7 @@ namespace Dalronia.Charting.Layout
             // For example, 50 becomes 0.5, the share of the outer radius that is left empty.
             holeSize /= 100d;
 
-            ChartNode angleNode = null;
+            DocumentElement2 angleNode = null;
             if (element != null)
             {
                 angleNode = element.FindChild(318769199);
@@ -58,7 +59,7 @@ namespace Dalronia.Charting.Layout
             // gives PI/2 (straight up) and 90 gives 0 (pointing right).
             firstSliceAngle = -Math.PI * (firstSliceAngle / 180d) + Math.PI / 2;
 
-            ChartNode gapNode = null;
+            DocumentElement2 gapNode = null;
             if (element != null)
             {
                 gapNode = element.FindChild(318769424);
@@ -71,7 +72,7 @@ namespace Dalronia.Charting.Layout
             // fraction of the plot width.
             gapWidth /= 100d;
 
-            ChartNode sizeNode = null;
+            DocumentElement2 sizeNode = null;
             if (element != null)
             {
                 sizeNode = element.FindChild(318771750);
@@ -84,7 +85,7 @@ namespace Dalronia.Charting.Layout
             // main radius.
             secondPieSize /= 100d;
 
-            ChartNode splitNode = null;
+            DocumentElement2 splitNode = null;
             if (element != null)
             {
                 splitNode = element.FindChild(318772159);

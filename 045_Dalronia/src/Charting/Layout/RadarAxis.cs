@@ -4,6 +4,7 @@ using System.Drawing;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
 using Dalronia.Xml.Attributes;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -15,10 +16,10 @@ namespace Dalronia.Charting.Layout
 		double scaleMax;
 		ColorValue defaultColor = new ColorValue(SRgbColorSpace.Instance, new double[] { 0.5, 0.5, 0.5 });
 
-		public RadarAxis(ChartNode source, PlotContext context)
+		public RadarAxis(DocumentElement2 source, PlotContext context)
 			: base(source, context)
 		{
-			ChartNode rAxisColor = source.SelectSingleNode(new int[] { 318770326, 318772163, 620760123, 620761939 });
+			DocumentElement2 rAxisColor = source.SelectSingleNode(new int[] { 318770326, 318772163, 620760123, 620761939 });
 			if (rAxisColor != null) axisColor = context.Options.ParseColor(rAxisColor);
 		}
 
@@ -239,7 +240,7 @@ namespace Dalronia.Charting.Layout
 				lenght = Math.Round(d, -(int)Math.Log10(Math.Abs(d))).ToString().Length-2;
 			majorUnit = first * Math.Pow(10, lenght);
 
-			ChartNode axisXml;
+			DocumentElement2 axisXml;
 			if (Source != null)
 			{
 				// An explicit major unit in the axis settings replaces the computed one. In
@@ -288,7 +289,7 @@ namespace Dalronia.Charting.Layout
 
 			// User-given min and max apply after rounding, so they always win over the computed
 			// ends.
-			ChartNode userStart = null;
+			DocumentElement2 userStart = null;
 			if (Source != null)
 				userStart = Source.FindChild(318771691);
 			if (userStart != null)

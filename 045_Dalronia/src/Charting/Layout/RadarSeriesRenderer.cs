@@ -4,6 +4,7 @@ namespace Dalronia.Charting.Layout
     using System.Collections.Generic;
     using Dalronia.Drawing.Colors;
     using Dalronia.Publisher.Output;
+    using Dalronia.Publishing;
 
     /// <summary>
     /// Plots series on polar axes: a point's value sets its radius, and each category steps the
@@ -13,7 +14,7 @@ namespace Dalronia.Charting.Layout
     {
         private TextMode mode;
 
-        public RadarSeriesRenderer( List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, ChartNode element, SeriesOptions settings )
+        public RadarSeriesRenderer( List<ChartSeries> rows, PlotContext plotArea, GraphicsContext output, DocumentElement2 element, SeriesOptions settings )
             : base( rows, plotArea, output, element, settings )
         {
             mode = settings.Anchor;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Output;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Layout
 {
@@ -27,23 +28,23 @@ namespace Dalronia.Charting.Layout
         /// </summary>
         /// <param name="element">Узел HAD-графика</param>
         /// <param name="options">вспомогательные данные и методы для использования в формировании и выводе графика</param>
-        public SeriesConnector(ChartNode element, SeriesOptions options)
+        public SeriesConnector(DocumentElement2 element, SeriesOptions options)
         {
             HasUpDownBars = false;
             this.options = options;
-            ChartNode barsNode = element.SelectSingleNode(new int[]{318772864 }); //отрисовка линии HiLow
+            DocumentElement2 barsNode = element.SelectSingleNode(new int[]{318772864 }); //отрисовка линии HiLow
             if (barsNode != null)
             {
                 // Only the presence of the bars node matters here. The colour and gap lookups
                 // below go through it anyway, so they find nothing when it is absent.
                 HasUpDownBars = true;
             }
-            ChartNode upNode = element.SelectSingleNode(new int[] {318772864,318772856,318772163}); //up/down стиль
-            ChartNode downNode = element.SelectSingleNode(new int[] {318772864,318768789,318772163});
-            ChartNode upFillNode = null;
-            ChartNode upLineNode = null;
-            ChartNode downLineNode = null;
-            ChartNode downFillNode = null;
+            DocumentElement2 upNode = element.SelectSingleNode(new int[] {318772864,318772856,318772163}); //up/down стиль
+            DocumentElement2 downNode = element.SelectSingleNode(new int[] {318772864,318768789,318772163});
+            DocumentElement2 upFillNode = null;
+            DocumentElement2 upLineNode = null;
+            DocumentElement2 downLineNode = null;
+            DocumentElement2 downFillNode = null;
             if (upNode != null)
             {
                 upFillNode = upNode.FindChild(620761939); //upStyle
@@ -72,7 +73,7 @@ namespace Dalronia.Charting.Layout
             {
                 downStroke = options.Style.ResolveColor(downLineNode);
             }
-            ChartNode gapNode = element.SelectSingleNode(new int[] {318772864,318769424} );
+            DocumentElement2 gapNode = element.SelectSingleNode(new int[] {318772864,318769424} );
             if (gapNode != null)//ширина hilow
             {
                 // Stays 0 when there is no gap node. It becomes 150 when the value is there but

@@ -1,3 +1,4 @@
+using Dalronia.Publishing;
 namespace Dalronia.Charting.Layout
 {
     /// <summary>
@@ -5,7 +6,7 @@ namespace Dalronia.Charting.Layout
     /// </summary>
     internal class SeriesElement : ShapeElement
     {
-        public SeriesElement( ChartNode source, PlotContext context )
+        public SeriesElement( DocumentElement2 source, PlotContext context )
             : base( source, context )
         {
         }

@@ -3,6 +3,7 @@ namespace Dalronia.Charting.Layout
     using System;
     using System.Collections.Generic;
     using Dalronia.Drawing.Colors;
+    using Dalronia.Publishing;
     using global::Dalronia.Publisher.Output;
 
     /// <summary>
@@ -11,10 +12,10 @@ namespace Dalronia.Charting.Layout
     /// </summary>
     internal class SeriesMarkers
     {
-        private ChartNode markerNode;
+        private DocumentElement2 markerNode;
         private Dictionary<int, bool> pointNoStroke, pointNoFill;
         private bool hasSharedMarker;
-        private ChartNode seriesNode, sizeNode, symbolNode, strokeColorNode, fillColorNode, noFillNode, noStrokeNode;
+        private DocumentElement2 seriesNode, sizeNode, symbolNode, strokeColorNode, fillColorNode, noFillNode, noStrokeNode;
         private Dictionary<int, int> pointSizes;
         private Dictionary<int, string> pointSymbols;
         private  Dictionary<string, int> shapeIndices;
@@ -28,7 +29,7 @@ namespace Dalronia.Charting.Layout
 
 		public const int DefaultMarkerSize = 5;
 
-        public SeriesMarkers(ChartNode node, MarkerStyle style)
+        public SeriesMarkers(DocumentElement2 node, MarkerStyle style)
         {
             this.seriesNode = node;
 			this.style = style;
@@ -254,15 +255,15 @@ namespace Dalronia.Charting.Layout
         /// Records only what the point node sets, and later calls for the same index replace
         /// earlier values.
         /// </summary>
-        public void LoadPointOverrides(ChartNode node, int index)
+        public void LoadPointOverrides(DocumentElement2 node, int index)
         {
-            ChartNode noFill = node.SelectSingleNode(318772163, 620760580);
-            ChartNode noStroke = node.SelectSingleNode(318772163, 620760123, 620760580);
+            DocumentElement2 noFill = node.SelectSingleNode(318772163, 620760580);
+            DocumentElement2 noStroke = node.SelectSingleNode(318772163, 620760123, 620760580);
 
-            ChartNode strokeColor = node.SelectSingleNode(318772163, 620760123, 620761939);
-            ChartNode fillColor = node.SelectSingleNode(318772163, 620761939);
-            ChartNode size = node.FindChild(318772001);
-            ChartNode symbol = node.FindChild(318772388);
+            DocumentElement2 strokeColor = node.SelectSingleNode(318772163, 620760123, 620761939);
+            DocumentElement2 fillColor = node.SelectSingleNode(318772163, 620761939);
+            DocumentElement2 size = node.FindChild(318772001);
+            DocumentElement2 symbol = node.FindChild(318772388);
             if (noFill != null)
                 pointNoFill[index] = true;
             if (noStroke != null)

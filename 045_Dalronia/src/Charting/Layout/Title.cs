@@ -4,6 +4,7 @@ namespace Dalronia.Charting.Layout
     using System.Drawing;
     using System.Linq;
     using Dalronia.Drawing.Colors;
+    using Dalronia.Publishing;
     using global::Dalronia.Publisher.Output;
     using global::Dalronia.Text;
 
@@ -14,13 +15,13 @@ namespace Dalronia.Charting.Layout
     internal class Title
     {
         private GraphicsContext output;
-        private ChartNode node;
+        private DocumentElement2 node;
         private SeriesOptions options;
         private bool hasTitle, hidden;
         private double top, left, right, bottom, width, height, defaultTop, defaultLeft,
                        defaultWidth, defaultHeight;
         private string text, customText;
-        public Title(ChartNode node, SeriesOptions options, GraphicsContext output)
+        public Title(DocumentElement2 node, SeriesOptions options, GraphicsContext output)
         {
             this.output = output;
             this.node = node;
@@ -33,9 +34,9 @@ namespace Dalronia.Charting.Layout
             // depend on the measured text.
             LoadText(node);
             MeasureDefaults();
-            ChartNode visibilityNode = node.FindChild(318770972);
+            DocumentElement2 visibilityNode = node.FindChild(318770972);
             LoadVisibility(visibilityNode);
-            ChartNode layoutNode = node.FindChild(318770049);
+            DocumentElement2 layoutNode = node.FindChild(318770049);
             LoadLayout(layoutNode);
             ScaleLayout();
             // Because hidden is always reset to false, Draw never skips the title; visibility is
@@ -47,13 +48,13 @@ namespace Dalronia.Charting.Layout
                 hidden = false;
             }
         }
-        private void LoadText(ChartNode node)
+        private void LoadText(DocumentElement2 node)
         {
             text = null;
-            ChartNode textRoot = node.FindChild(318772781);
+            DocumentElement2 textRoot = node.FindChild(318772781);
             if (textRoot != null)
             {
-                ChartNode textNode = textRoot.FindChild(318772406);
+                DocumentElement2 textNode = textRoot.FindChild(318772406);
                 if (textNode == null)
                     textNode = textRoot.SelectSingleNode(
                        318771554, 620760866, 620761246, 620762294);
@@ -72,14 +73,14 @@ namespace Dalronia.Charting.Layout
                 text = "Title";
             }
         }
-        private void LoadVisibility(ChartNode visibilityNode)
+        private void LoadVisibility(DocumentElement2 visibilityNode)
         {
             if (visibilityNode != null)
                 hasTitle = true;
             if (visibilityNode != null && visibilityNode.Attributes[5856] != null)
                 hasTitle = ChartUtil.IsOn(visibilityNode);
         }
-        private void LoadLayout(ChartNode layoutNode)
+        private void LoadLayout(DocumentElement2 layoutNode)
         {
             ConnectorGeometry.GetConnectorBounds(layoutNode,
                  out left, out top, out width, out height,

@@ -22,7 +22,7 @@ namespace Dalronia.Drawing.Gdi
         readonly AffineMatrix transform;
         readonly ToSRgbConverter converter = new ToSRgbConverter();
 
-        public ShadingPaint(GradientColor color, AffineMatrix matrix, PointValue bounds)
+        public ShadingPaint(GradientColor color, AffineMatrix matrix, BoundingRect bounds)
         {
             // Bounds are given only for some gradients; for an axial one the blend comes from
             // Apply and is left null otherwise, which CreateBrush reads.

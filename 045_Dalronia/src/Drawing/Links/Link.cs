@@ -55,7 +55,7 @@ namespace Dalronia.Drawing.Links
 	{
 		private readonly InputDocument source;
 		private readonly Tag marker;
-		private readonly ChainedDictionary<PageView, List<PointValue>> positions = new ChainedDictionary<PageView, List<PointValue>>();
+		private readonly ChainedDictionary<PageView, List<BoundingRect>> positions = new ChainedDictionary<PageView, List<BoundingRect>>();
 
 		public OutlineAnchor(InputDocument source, Tag marker)
 		{
@@ -65,7 +65,7 @@ namespace Dalronia.Drawing.Links
 
 		public InputDocument Source { get { return source; } }
 
-		public ChainedDictionary<PageView, List<PointValue>> Positions
+		public ChainedDictionary<PageView, List<BoundingRect>> Positions
 		{
 			get { return positions; }
 		}
@@ -78,7 +78,7 @@ namespace Dalronia.Drawing.Links
 		/// <summary>
 		/// Returns the page with the lowest index and the highest position on it.
 		/// </summary>
-		public bool TryGetTopmost(out PageView page, out PointValue position)
+		public bool TryGetTopmost(out PageView page, out BoundingRect position)
 		{
 			page = null;
 			position = null;
@@ -93,7 +93,7 @@ namespace Dalronia.Drawing.Links
 					// are never compared.
 					if (page != null) position = null;
 					page = entry.Key;
-					foreach (PointValue point in entry.Value)
+					foreach (BoundingRect point in entry.Value)
 					{
 						// A larger Top wins, so "highest" means the largest Top value.
 						if (position == null || position.Top < point.Top)
@@ -107,12 +107,12 @@ namespace Dalronia.Drawing.Links
 			return !(page == null);
 		}
 
-		public void AddPosition(PageView page, PointValue position)
+		public void AddPosition(PageView page, BoundingRect position)
 		{
-			List<PointValue> list;
+			List<BoundingRect> list;
 			// Creates the list for a page the first time that page is seen, so repeat calls for
 			// one page add to a single list.
-			if (!positions.TryGetValue(page, out list)) positions.Add(page, list = new List<PointValue>());
+			if (!positions.TryGetValue(page, out list)) positions.Add(page, list = new List<BoundingRect>());
 			list.Add(position);
 		}
 

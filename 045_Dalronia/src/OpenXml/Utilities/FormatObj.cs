@@ -5,6 +5,7 @@ using Dalronia.Drawing.Colors;
 using Dalronia.Drawing.Conversion;
 using Dalronia.Drawing.Conversion.ColorSpaces;
 using Dalronia.Publisher.Output;
+using Dalronia.Publishing;
 
 namespace Dalronia.OpenXml.Utilities
 {
@@ -145,7 +146,7 @@ namespace Dalronia.Charting.Layout
     private string name;
     protected string PositionKey;
     private string parentName;
-    protected ChartNode Source;
+    protected DocumentElement2 Source;
     protected PlotContext Context;
     protected ColorValue Color; // color
     protected bool HasLayout;
@@ -154,7 +155,7 @@ namespace Dalronia.Charting.Layout
     /// source must not be null, because its children are queried immediately. context must not be
     /// null either, because its Options are used for the colour.
     /// </summary>
-    protected ShapeElement(ChartNode source, PlotContext context)
+    protected ShapeElement(DocumentElement2 source, PlotContext context)
     {
       this.children = new List<SeriesRenderer>();
       this.allSeries = new List<ChartSeries>();
@@ -177,7 +178,7 @@ namespace Dalronia.Charting.Layout
 
       // This path shares its first two steps with the layout path above, so both nodes sit under
       // the same parent.
-      ChartNode backColorNode = source.SelectSingleNode(
+      DocumentElement2 backColorNode = source.SelectSingleNode(
         new int[]{318772163, 620760123, 620761939});
       this.Color = context.Options.ParseColor(backColorNode);
     }

@@ -46,7 +46,7 @@ namespace Dalronia.Drawing.WMF.Options
         public void Draw(Dalronia.Publisher.Output.GraphicsContext context) {
             for (int i = 0; i < count / 2; i++) {
                 // The span holds the left x in X and the right x in Y.
-                context.Rect(new PointValue(spans[i].X, top, spans[i].Y, bottom));
+                context.Rect(new BoundingRect(spans[i].X, top, spans[i].Y, bottom));
                 context.FillPath();
             }
         }

@@ -19,7 +19,7 @@ namespace Dalronia.Drawing.WMF.Options
 
         private int maxScan;
 
-        private PointValue bounds;
+        private BoundingRect bounds;
 
         private List<RectangleSet> scans;
 
@@ -39,7 +39,7 @@ namespace Dalronia.Drawing.WMF.Options
             // read next.
             scans = new List<RectangleSet>(scanCount);
             maxScan = reader.Reader.ReadInt16();
-            bounds = new PointValue(reader.Reader.ReadInt16(), reader.Reader.ReadInt16(), reader.Reader.ReadInt16(), reader.Reader.ReadInt16());
+            bounds = new BoundingRect(reader.Reader.ReadInt16(), reader.Reader.ReadInt16(), reader.Reader.ReadInt16(), reader.Reader.ReadInt16());
             // The max-scan value and four box coordinates come to five 16-bit reads, 10 bytes.
             byteLength += 10;
             

@@ -186,7 +186,7 @@ namespace Dalronia.Drawing.WMF.Options {
                 int c = ((int)recordEnd) - (int)Reader.Position;
                 Reader.ReadBytes(c);
             }
-            this.Canvas.BBox = new PointValue(this.Canvas.BBox.Left, this.Canvas.BBox.Bottom,
+            this.Canvas.BBox = new BoundingRect(this.Canvas.BBox.Left, this.Canvas.BBox.Bottom,
                                     this.Canvas.BBox.Right, this.Canvas.BBox.Top);
         }
 
@@ -205,7 +205,7 @@ namespace Dalronia.Drawing.WMF.Options {
 
             Vector2D tmp = ToPoint(BBox_Left, BBox_Bottom);
             Vector2D tmp1 = ToPoint(BBox_Right, BBox_Top);
-            Canvas.BBox = new PointValue(tmp.X, tmp.Y, tmp1.X, tmp1.Y);
+            Canvas.BBox = new BoundingRect(tmp.X, tmp.Y, tmp1.X, tmp1.Y);
         }
         #endregion
 
@@ -896,7 +896,7 @@ namespace Dalronia.Drawing.WMF.Options {
             int x = Reader.ReadInt16();
             windowExtX = ToLength(x);
             windowExtY = ToLength(y);
-            Canvas.BBox = new PointValue(Canvas.BBox.Left, Canvas.BBox.Bottom, windowExtX + Canvas.BBox.Left,
+            Canvas.BBox = new BoundingRect(Canvas.BBox.Left, Canvas.BBox.Bottom, windowExtX + Canvas.BBox.Left,
                                     windowExtY + Canvas.BBox.Bottom);
             if (y < 0)
                 flipY = false;
@@ -916,7 +916,7 @@ namespace Dalronia.Drawing.WMF.Options {
             int x = Reader.ReadInt16();
             windowOrgX = ToLength(x);
             windowOrgY = ToLength(y);
-            Canvas.BBox = new PointValue(windowOrgX, windowOrgY, Canvas.BBox.Width + windowOrgX,
+            Canvas.BBox = new BoundingRect(windowOrgX, windowOrgY, Canvas.BBox.Width + windowOrgX,
                                     Canvas.BBox.Height + windowOrgY);
         }
         #endregion
