@@ -433,7 +433,7 @@ internal class ShapeHelper
 	/// <param name="style">Style used to resolve the colors.</param>
 	/// <param name="predefinedFill">Last chance predefined fill color.</param>
 	/// <param name="predefinedStroke">Last chance predefined stroke color.</param>
-	public static void ApplyFillAndStroke(Output.GraphicsContext output, Rect bounds, ConfigNode node,
+	public static void ApplyFillAndStroke(Output.GraphicsContext output, BoundingRect bounds, ConfigNode node,
 		MarkerStyle style, ColorValue predefinedFill, ColorValue predefinedStroke)
 	{
 	// Graphics state is saved so that line width and colors set here do not leak to later drawing.

@@ -2,6 +2,7 @@ using System;
 using Dalronia.Drawing;
 using Dalronia.Drawing.Colors;
 using Dalronia.Xml.Attributes;
+using Dalronia.Publishing;
 
 namespace Dalronia.Layout.TextPaths
 {
@@ -88,7 +89,7 @@ namespace Dalronia.Layout.TextPaths
             get { return Margin.GetValueOrDefault(0d); }
         }
 
-        public virtual void Load(ElementRenderer context, Element2 element)
+        public virtual void Load(ElementRenderer context, DocumentElement2 element)
         {
         }
 
@@ -110,7 +111,7 @@ namespace Dalronia.Layout.TextPaths
             type = type ?? parent.type;
         }
 
-        internal static bool? ReadBool(Element2 element, int attributeId)
+        internal static bool? ReadBool(DocumentElement2 element, int attributeId)
         {
             if (element == null)
             {
@@ -126,7 +127,7 @@ namespace Dalronia.Layout.TextPaths
             return null;
         }
 
-        internal static int? ReadInt(Element2 element, int attributeId)
+        internal static int? ReadInt(DocumentElement2 element, int attributeId)
         {
             if (element == null)
             {
@@ -141,7 +142,7 @@ namespace Dalronia.Layout.TextPaths
             return value.Type;
         }
 
-        internal static double? ReadDouble(Element2 element, int attributeId, ElementRenderer context)
+        internal static double? ReadDouble(DocumentElement2 element, int attributeId, ElementRenderer context)
         {
             if (element == null)
             {
@@ -161,7 +162,7 @@ namespace Dalronia.Layout.TextPaths
             return null;
         }
 
-        internal static double? ReadDoubleWithoutUnits(Element2 element, int attributeId)
+        internal static double? ReadDoubleWithoutUnits(DocumentElement2 element, int attributeId)
         {
             if (element == null)
             {
@@ -180,7 +181,7 @@ namespace Dalronia.Layout.TextPaths
             return null;
         }
 
-        internal static ColorValue ReadColor(Element2 element, int attributeId)
+        internal static ColorValue ReadColor(DocumentElement2 element, int attributeId)
         {
             if (element == null)
             {

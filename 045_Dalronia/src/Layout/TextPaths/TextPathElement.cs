@@ -4,14 +4,15 @@ using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
 using Dalronia.Text;
 using Dalronia.Drawing;
+using Dalronia.Publishing;
 
 namespace Dalronia.Layout.TextPaths
 {
-    class TextPathElement : Element2
+    class TextPathElement : DocumentElement2
     {
         internal TextPathElement(ElementDefinition name, IXmlNode repo, ParseContext adapter) : base(name, repo, adapter) { }
 
-        public static Element2 Create(ElementDefinition name, IXmlNode repo, ParseContext adapter)
+        public static DocumentElement2 Create(ElementDefinition name, IXmlNode repo, ParseContext adapter)
         {
             return new TextPathElement(name, repo, adapter);
         }
@@ -38,7 +39,7 @@ namespace Dalronia.Layout.TextPaths
         public void Load(ElementRenderer context)
         {
             useStrutBottom = Style2.ReadBool(this, 3777);
-            useStrutTop = Style2.ReadBool(Parent as Element2, 5512);
+            useStrutTop = Style2.ReadBool(Parent as DocumentElement2, 5512);
             useFixedStruts = Style2.ReadBool(this, 2098);
             baseLineZero = Style2.ReadBool(this, 2100);
             StringAttribute bulletValue = this.Attributes.Get(5167) as StringAttribute;

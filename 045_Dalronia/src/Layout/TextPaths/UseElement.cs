@@ -1,5 +1,6 @@
 namespace Dalronia.Layout.TextPaths {
 	using Dalronia.Xml;
+	using Dalronia.Publishing;
 
 	/// <summary>
 	/// Represents a shape that reuses the definition of another, referenced shape.
@@ -24,7 +25,7 @@ namespace Dalronia.Layout.TextPaths {
 		/// <param name="parent">The parent XML element.</param>
 		/// <param name="culture">The parse context.</param>
 		/// <returns>The created element.</returns>
-		public static Element2 Create(ElementDefinition name, IXmlNode parent, ParseContext culture) {
+		public static DocumentElement2 Create(ElementDefinition name, IXmlNode parent, ParseContext culture) {
 			return new UseElement(name, parent, culture);
 		}
 
@@ -72,7 +73,7 @@ namespace Dalronia.Layout.TextPaths {
             UseElement shape = this;
             // The 1000 x 1000 rectangle is used only when neither this shape nor the referenced
             // one has bounds.
-            shape.Bounds = Bounds ?? referencedShape.Bounds ?? new Rect(0, 0, 1000, 1000);
+            shape.Bounds = Bounds ?? referencedShape.Bounds ?? new BoundingRect(0, 0, 1000, 1000);
             path = path ?? referencedShape.path;
             Limits = Limits ?? referencedShape.Limits;
             ExtraPath = ExtraPath ?? referencedShape.ExtraPath;
@@ -128,11 +129,11 @@ namespace Dalronia.Layout.TextPaths {
 		/// </summary>
 		/// <param name="context">Context.</param>
 		/// <returns>Area.</returns>
-		public override Rect GetBounds(ElementRenderer context) {
+		public override BoundingRect GetBounds(ElementRenderer context) {
 			context.Begin(this);
 			Load(context);
 			context.UpdateBounds();
-			Rect bb = context.Bounds;
+			BoundingRect bb = context.Bounds;
 			context.End(this);
 			return bb;
 		}

@@ -6,6 +6,7 @@ using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
 using Dalronia.Drawing;
 using Dalronia.Drawing.Graphics;
+using Dalronia.Publishing;
 #pragma warning disable 1591
 
 namespace Dalronia.Layout.TextPaths
@@ -14,7 +15,7 @@ namespace Dalronia.Layout.TextPaths
     /// Base shape: loads bounds, adjustments, stroke, fill, effects and an optional text frame, and
     /// resolves shape-relative lengths against them.
     /// </summary>
-    internal class ShapeElement : Element2
+    internal class ShapeElement : DocumentElement2
     {
         private bool logged;
         internal int GroupSize;
@@ -30,7 +31,7 @@ namespace Dalronia.Layout.TextPaths
         protected internal double?[] Adjustments;
 
         protected internal AttributePair Limits;
-        protected internal Rect Bounds;
+        protected internal BoundingRect Bounds;
         protected internal MultipleAttribute ExtraPath;
 
         public double PixelWidth;
@@ -81,7 +82,7 @@ namespace Dalronia.Layout.TextPaths
             }
         }
 
-        public static Element2 Create(ElementDefinition name, IXmlNode parent, Xml.ParseContext parseContext)
+        public static DocumentElement2 Create(ElementDefinition name, IXmlNode parent, Xml.ParseContext parseContext)
         {
             return new ShapeElement(name, parent, parseContext);
         }
@@ -109,12 +110,12 @@ namespace Dalronia.Layout.TextPaths
                 // The last two Rect arguments are the far corner, origin plus size. With no size a
                 // 1000×1000 box is used, so a point of 10,20 gives 10,20 to 1010,1020.
                 if (size != null)
-                    Bounds = new Rect(point.ResolveX(context), point.ResolveY(context), point.ResolveX(context) + size.ResolveWidth(context), point.ResolveY(context) + size.ResolveHeight(context));
+                    Bounds = new BoundingRect(point.ResolveX(context), point.ResolveY(context), point.ResolveX(context) + size.ResolveWidth(context), point.ResolveY(context) + size.ResolveHeight(context));
                 else
-                    Bounds = new Rect(point.ResolveX(context), point.ResolveY(context), point.ResolveX(context) + 1000.0, point.ResolveY(context) + 1000.0);
+                    Bounds = new BoundingRect(point.ResolveX(context), point.ResolveY(context), point.ResolveX(context) + 1000.0, point.ResolveY(context) + 1000.0);
             }
             else if (size != null)
-                Bounds = new Rect(0.0, 0.0, size.ResolveWidth(context), size.ResolveHeight(context));
+                Bounds = new BoundingRect(0.0, 0.0, size.ResolveWidth(context), size.ResolveHeight(context));
 
             var args = Attributes.Get(61) as MultipleAttribute;
             if (args != null)
@@ -165,7 +166,7 @@ namespace Dalronia.Layout.TextPaths
             path = path ?? Attributes.Get(3972) as MultipleAttribute;
         }
 
-        public virtual Rect GetBounds(ElementRenderer context)
+        public virtual BoundingRect GetBounds(ElementRenderer context)
         {
             return Bounds;
         }
@@ -331,12 +332,12 @@ namespace Dalronia.Layout.TextPaths
         /// Bounds come from running the geometry inside Begin/End and reading what the renderer
         /// recorded, not from the stored Bounds.
         /// </summary>
-        public override Rect GetBounds(ElementRenderer context)
+        public override BoundingRect GetBounds(ElementRenderer context)
         {
             context.Begin(this);
             Load(context);
             DrawGeometry(context);
-            Rect result = context.Bounds;
+            BoundingRect result = context.Bounds;
             context.End(this);
             return result;
         }
@@ -358,7 +359,7 @@ namespace Dalronia.Shapes.Presets
         {
         }
 
-        public static Element2 Create(ElementDefinition name, IXmlNode parent, Xml.ParseContext parseContext)
+        public static DocumentElement2 Create(ElementDefinition name, IXmlNode parent, Xml.ParseContext parseContext)
         {
             return new EllipseShape(name, parent, parseContext);
         }
@@ -404,7 +405,7 @@ namespace Dalronia.Shapes.Presets
         {
             double x = origin.X.GetLength(Dalronia.Xml.Attributes.AttributeKind.Percent, context, Drawing.LengthConverter.ShapeAxis.R);
             double y = origin.Y.GetLength(AttributeKind.Percent, context, Drawing.LengthConverter.ShapeAxis.R);
-            var rect = new Rect(x, y, x + size.X.GetLength(AttributeKind.Percent, context, Drawing.LengthConverter.ShapeAxis.R), y + size.Y.GetLength(AttributeKind.Percent, context, Drawing.LengthConverter.ShapeAxis.R));
+            var rect = new BoundingRect(x, y, x + size.X.GetLength(AttributeKind.Percent, context, Drawing.LengthConverter.ShapeAxis.R), y + size.Y.GetLength(AttributeKind.Percent, context, Drawing.LengthConverter.ShapeAxis.R));
             context.SetBounds(rect.Left, rect.Bottom, rect.Width, rect.Height);
         }
     }

@@ -4,6 +4,7 @@ using Dalronia.Drawing.Graphics;
 using Dalronia.Layout.TextPaths;
 using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
+using Dalronia.Publishing;
 
 namespace Dalronia.Shapes.Presets
 {
@@ -31,7 +32,7 @@ namespace Dalronia.Shapes.Presets
         /// <returns>
         /// Возвращает созданный экземлпяр элемента.
         /// </returns>
-        public static Element2 Create(ElementDefinition name, IXmlNode attributes, ParseContext resolver)
+        public static DocumentElement2 Create(ElementDefinition name, IXmlNode attributes, ParseContext resolver)
         {
             return new BoundedRectangle(name, attributes, resolver);
         }

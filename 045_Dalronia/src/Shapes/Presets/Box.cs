@@ -5,6 +5,7 @@ using Dalronia.Layout.TextPaths;
 using Dalronia.Publisher.Input;
 using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
+using Dalronia.Publishing;
 
 namespace Dalronia.Shapes.Presets
 {
@@ -33,7 +34,7 @@ namespace Dalronia.Shapes.Presets
         /// <returns>
         /// Возвращает созданный экземлпяр элемента.
         /// </returns>
-        public static Element2 Create(ElementDefinition name, IXmlNode attributes, ParseContext resolver)
+        public static DocumentElement2 Create(ElementDefinition name, IXmlNode attributes, ParseContext resolver)
         {
             return new Box(name, attributes, resolver);
         }

@@ -5,6 +5,7 @@ using Dalronia.Layout.TextPaths;
 using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
 using Dalronia.Xml.Attributes.Functions;
+using Dalronia.Publishing;
 
 namespace Dalronia.Shapes.Presets
 {
@@ -32,7 +33,7 @@ namespace Dalronia.Shapes.Presets
         /// <returns>
         /// Возвращает созданный экземлпяр элемента.
         /// </returns>
-        public static Element2 Create(ElementDefinition name, IXmlNode attributes, ParseContext resolver)
+        public static DocumentElement2 Create(ElementDefinition name, IXmlNode attributes, ParseContext resolver)
         {
             return new ProportionalRoundedRectangle(name, attributes, resolver);
         }
