@@ -4,6 +4,7 @@ using Dalronia.Drawing;
 using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
 using Dalronia.Diagrams.Import.Attributes;
+using Dalronia.Publishing;
 
 namespace Dalronia.Diagrams.Import
 {
@@ -21,13 +22,13 @@ namespace Dalronia.Diagrams.Import
         private const int NameAttribute = 3537;
         private const int ValueAttribute = 2140;
 
-        private ConfigNode drwSemicircumference = null;
-        private ConfigNode spLine = null;
+        private DocumentElement2 drwSemicircumference = null;
+        private DocumentElement2 spLine = null;
         private ShapeDefinition commands = null;
         public int Number = 1;
 
         //---------------------------------------------------------------------
-        public ArrowRenderer(ConfigNode drwSemicircumference, ConfigNode spLine, ShapeDefinition commands, int n)
+        public ArrowRenderer(DocumentElement2 drwSemicircumference, DocumentElement2 spLine, ShapeDefinition commands, int n)
         {
             this.drwSemicircumference = drwSemicircumference;
             this.spLine = spLine;
@@ -55,8 +56,8 @@ namespace Dalronia.Diagrams.Import
             // formulas read them.
             commands.AdjustValues.Add("w", width * radSide);
             commands.AdjustValues.Add("h", hRad * width * radSide);
-            ConfigNode figure;
-            ConfigNode shape = null;
+            DocumentElement2 figure;
+            DocumentElement2 shape = null;
 
             // get shape and style
             if ((figure = drwSemicircumference.FindChild(FigureTag)) != null)
@@ -69,7 +70,7 @@ namespace Dalronia.Diagrams.Import
                 }
             }
             shape = shape ?? context.NodeMap[this.commands.Label];
-            ConfigNode group = shape.FindChild(GuideListTag);
+            DocumentElement2 group = shape.FindChild(GuideListTag);
             if (group != null)
             {
                 // Guides are evaluated in document order, so a guide may use only w, h and guides

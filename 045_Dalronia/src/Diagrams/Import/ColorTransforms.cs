@@ -3,6 +3,7 @@ using Dalronia.Xml.Attributes;
 using Dalronia.Drawing.Colors;
 using Dalronia.Drawing.Conversion;
 using Dalronia.Drawing.Conversion.ColorSpaces;
+using Dalronia.Publishing;
 
 namespace Dalronia.Diagrams.Import
 {
@@ -14,7 +15,7 @@ internal class ColorTransforms
 	/// <param name="parentNode">Parent node containing the color modifiers.</param>
 	/// <param name="color">Color to be modified.</param>
 	/// <returns>The modified color.</returns>
-	public static ColorValue ApplyColorEffects(ConfigNode parentNode, ColorValue color)
+	public static ColorValue ApplyColorEffects(DocumentElement2 parentNode, ColorValue color)
 	{
 	if (color == null)
 	{
@@ -27,7 +28,7 @@ internal class ColorTransforms
 
 	// The order of modifications is significant. We will apply the ones that appear
 	// first.
-	foreach (ConfigNode child in parentNode.Children3)
+	foreach (DocumentElement2 child in parentNode.Children3)
 	{
 		Attribute attribute;
 		switch (child.NameId)

@@ -4,6 +4,7 @@ using System.Globalization;
 using Dalronia.Drawing.Colors;
 using Dalronia.Xml;
 using Dalronia.Charting.Layout;
+using Dalronia.Publishing;
 
 using Attribute = Dalronia.Xml.Attribute;
 using Math = System.Math;
@@ -44,7 +45,7 @@ internal class ShapeHelper
 	/// </summary>
 	/// <param name="e">Node to check for the property.</param>
 	/// <returns>True if the property is enabled.</returns>
-	public static bool IsOn(ConfigNode e)
+	public static bool IsOn(DocumentElement2 e)
 	{
 	if (e != null)
 	{
@@ -73,7 +74,7 @@ internal class ShapeHelper
 	/// <param name="e">Node to check for the property.</param>
 	/// <param name="defaultValue">Default value to use if the node has no explicit value.</param>
 	/// <returns>True if the property is enabled.</returns>
-	public static bool IsOn(ConfigNode e, bool defaultValue)
+	public static bool IsOn(DocumentElement2 e, bool defaultValue)
 	{
 	// A null node returns false, not defaultValue; defaultValue applies only when the node exists
 	// without the attribute.
@@ -102,7 +103,7 @@ internal class ShapeHelper
 	/// Returns an int from the value attribute if there is one. Returns its default value
 	/// if not.
 	/// </summary>
-	public static int GetIntAttribute(ConfigNode node, int defaultValue)
+	public static int GetIntAttribute(DocumentElement2 node, int defaultValue)
 	{
 	string text = GetAttributeText(node, 0x16E0);
 	int result;
@@ -118,7 +119,7 @@ internal class ShapeHelper
 	/// <param name="node">Node to extract the value from.</param>
 	/// <returns>The double from the value attribute, if it exists, else the value of
 	/// <code>defaultValue</code>.</returns>
-	public static double GetDoubleAttribute(ConfigNode node, double defaultValue)
+	public static double GetDoubleAttribute(DocumentElement2 node, double defaultValue)
 	{
 	string text = GetAttributeText(node, 0x16E0);
 	double result;
@@ -153,7 +154,7 @@ internal class ShapeHelper
 	/// <param name="e">Get the value from this node.</param>
 	/// <returns>The value converted to a TextMode, or TextMode.Default if the value is
 	/// unknown or missing.</returns>
-	public static TextMode ReadLayoutMode(ConfigNode e)
+	public static TextMode ReadLayoutMode(DocumentElement2 e)
 	{
 	TextMode value = TextMode.Default;
 
@@ -162,7 +163,7 @@ internal class ShapeHelper
 		return value;
 	}
 
-	ConfigNode t = e.FindChild(0x130010A6);
+	DocumentElement2 t = e.FindChild(0x130010A6);
 	string str = GetAttributeText(t, 0x16E0);
 	if (str != null)
 	{
@@ -181,7 +182,7 @@ internal class ShapeHelper
 	return value;
 	}
 
-	public static BorderKind ReadVerticalAlignment(ConfigNode e)
+	public static BorderKind ReadVerticalAlignment(DocumentElement2 e)
 	{
 	BorderKind value = BorderKind.Default;
 
@@ -190,7 +191,7 @@ internal class ShapeHelper
 		return value;
 	}
 
-	ConfigNode et = e.FindChild(0x1300018F);
+	DocumentElement2 et = e.FindChild(0x1300018F);
 	string str = GetAttributeText(et, 0x16E0);
 	if (str != null)
 	{
@@ -214,7 +215,7 @@ internal class ShapeHelper
 	/// <param name="e">Get the value from this node.</param>
 	/// <returns>The value converted to a PaintMode, or PaintMode.Default if the value is
 	/// unknown or missing.</returns>
-	public static PaintMode ReadAnchorPoint(ConfigNode e)
+	public static PaintMode ReadAnchorPoint(DocumentElement2 e)
 	{
 	PaintMode value = PaintMode.Default;
 
@@ -229,7 +230,7 @@ internal class ShapeHelper
 		return PaintMode.Center;
 	}
 
-	ConfigNode bst = e.FindChild(0x13000E9D);
+	DocumentElement2 bst = e.FindChild(0x13000E9D);
 	string str = GetAttributeText(bst, 0x16E0);
 	if (str != null)
 	{
@@ -253,7 +254,7 @@ internal class ShapeHelper
 	/// <param name="e">Get the value from this node.</param>
 	/// <returns>The value converted to a ValueMode, or ValueMode.Default if the value is
 	/// unknown or missing.</returns>
-	public static ValueMode ReadWrapMode(ConfigNode e)
+	public static ValueMode ReadWrapMode(DocumentElement2 e)
 	{
 	ValueMode value = ValueMode.Default;
 
@@ -262,7 +263,7 @@ internal class ShapeHelper
 		return value;
 	}
 
-	ConfigNode s = e.FindChild(0x13000959);
+	DocumentElement2 s = e.FindChild(0x13000959);
 	string str = GetAttributeText(s, 0x16E0);
 	if (str != null)
 	{
@@ -279,9 +280,9 @@ internal class ShapeHelper
 	return value;
 	}
 
-	public static string GetShapeName(ConfigNode node)
+	public static string GetShapeName(DocumentElement2 node)
 	{
-	ConfigNode e = node;
+	DocumentElement2 e = node;
 
 	if (e != null)
 	{
@@ -294,7 +295,7 @@ internal class ShapeHelper
 		return null;
 	}
 
-	ConfigNode cNode = e.FindChild(0x3000052A) ?? e.FindChild(0x3100052A);
+	DocumentElement2 cNode = e.FindChild(0x3000052A) ?? e.FindChild(0x3100052A);
 
 	string sName = GetAttributeText(cNode, 0x111D);
 
@@ -375,7 +376,7 @@ internal class ShapeHelper
 	/// into the PresentationML namespace.
 	/// </summary>
 	/// <param name="node">Root of the tree.</param>
-	public static void FixPresentationNamespace(ConfigNode node)
+	public static void FixPresentationNamespace(DocumentElement2 node)
 	{
 	if (node.Name.Namespace == null)
 	{
@@ -396,17 +397,17 @@ internal class ShapeHelper
 
 	foreach (IXmlNode childNode in node.Children3)
 	{
-		if (childNode is ConfigNode)
+		if (childNode is DocumentElement2)
 		{
-			FixPresentationNamespace(childNode as ConfigNode);
+			FixPresentationNamespace(childNode as DocumentElement2);
 		}
 	}
 	}
 
-	public static int CountVisibleSiblings(ConfigNode node)
+	public static int CountVisibleSiblings(DocumentElement2 node)
 	{
 	int count = 0;
-	ConfigNode parent = node != null ? node.Parent as ConfigNode : null;
+	DocumentElement2 parent = node != null ? node.Parent as DocumentElement2 : null;
 
 	if (parent != null)
 	{
@@ -414,7 +415,7 @@ internal class ShapeHelper
 		// counted.
 		foreach (IXmlNode child in parent.FindChild(0x13000FE7).Children3)
 		{
-			SeriesOptions nodeShape = new SeriesOptions(child as ConfigNode, null);
+			SeriesOptions nodeShape = new SeriesOptions(child as DocumentElement2, null);
 
 			if (nodeShape.Kind != ShapeType.Undefined)
 				count++;
@@ -433,14 +434,14 @@ internal class ShapeHelper
 	/// <param name="style">Style used to resolve the colors.</param>
 	/// <param name="predefinedFill">Last chance predefined fill color.</param>
 	/// <param name="predefinedStroke">Last chance predefined stroke color.</param>
-	public static void ApplyFillAndStroke(Output.GraphicsContext output, BoundingRect bounds, ConfigNode node,
+	public static void ApplyFillAndStroke(Output.GraphicsContext output, BoundingRect bounds, DocumentElement2 node,
 		MarkerStyle style, ColorValue predefinedFill, ColorValue predefinedStroke)
 	{
 	// Graphics state is saved so that line width and colors set here do not leak to later drawing.
 	int gfxStateIndex = output.Save();
 
-	ConfigNode fillNode = node.SelectSingleNode(new int[] { 0x130013C3, 0x25001353 });
-	ConfigNode strokeNode = node.SelectSingleNode(new int[] { 0x130013C3, 0x25000C3B, 0x25001353 });
+	DocumentElement2 fillNode = node.SelectSingleNode(new int[] { 0x130013C3, 0x25001353 });
+	DocumentElement2 strokeNode = node.SelectSingleNode(new int[] { 0x130013C3, 0x25000C3B, 0x25001353 });
 
 	ColorValue fill = fillNode != null ? style.ParseColor(fillNode) : null;
 	ColorValue stroke = strokeNode != null ? style.ParseColor(strokeNode) : null;

@@ -3,6 +3,7 @@ namespace Dalronia.Layout.Formatting {
     using System.IO;
     using Dalronia.Documents.Theme;
     using Dalronia.Packaging;
+    using Dalronia.Publishing;
     using PDFContentType = Dalronia.Packaging.ContentType;
     using PropertyType = Dalronia.Publishing.Formatting.Fields.FieldProcessor.PropertyType;
     internal partial class ContentFormatter : WordContentFormatter {
@@ -42,19 +43,19 @@ namespace Dalronia.Layout.Formatting {
             }
 
             if (pageBorder != null) {
-                Fields.LoadProperties(PropertyType.Simple, (ConfigNode)pageBorder.XmlContent);
+                Fields.LoadProperties(PropertyType.Simple, (DocumentElement2)pageBorder.XmlContent);
             }
 
             if (algorithmic != null) {
-                SetDocumentMetadata((ConfigNode)algorithmic.XmlContent);
+                SetDocumentMetadata((DocumentElement2)algorithmic.XmlContent);
             }
 
             if (condition != null) {
-                Fields.LoadProperties(PropertyType.Named, (ConfigNode)condition.XmlContent);
+                Fields.LoadProperties(PropertyType.Named, (DocumentElement2)condition.XmlContent);
             }
 
             if (pageBackground!= null) {
-                Fields.LoadProperties(PropertyType.Custom, (ConfigNode)pageBackground.XmlContent);
+                Fields.LoadProperties(PropertyType.Custom, (DocumentElement2)pageBackground.XmlContent);
             }
 
             // The style reader must exist before fonts and linked style packages are read, and the
@@ -83,28 +84,28 @@ namespace Dalronia.Layout.Formatting {
             }
 
             if (outlines != null) {
-                Context5.Parse((ConfigNode)outlines.XmlContent);
+                Context5.Parse((DocumentElement2)outlines.XmlContent);
             }
 
             if (embeddedFiles != null) {
-                Paragraphs.Parse((ConfigNode)embeddedFiles.XmlContent);
+                Paragraphs.Parse((DocumentElement2)embeddedFiles.XmlContent);
             }
 
             if (segment != null) {
-                textCursor = new ScriptBlock((ConfigNode)segment.XmlContent);
+                textCursor = new ScriptBlock((DocumentElement2)segment.XmlContent);
             }
 
-            var node = (ConfigNode)contentCollection.XmlContent;
+            var node = (DocumentElement2)contentCollection.XmlContent;
             // When the body root has this name id, formatting starts at the first child of its
             // first child instead; an empty child list there throws.
             if (node.NameId == 3957) {
-                node = (ConfigNode)node.Children3[0].Children3[0];
+                node = (DocumentElement2)node.Children3[0].Children3[0];
             }
 
             // Settings come from the same segment part that built the script block above, and are
             // read only just before the body is formatted.
             if (segment != null) {
-                ReadSettings((ConfigNode)segment.XmlContent);
+                ReadSettings((DocumentElement2)segment.XmlContent);
             }
 
             Format(node);

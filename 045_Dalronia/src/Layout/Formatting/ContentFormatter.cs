@@ -90,7 +90,7 @@ namespace Dalronia.Layout.Formatting {
 			new Dictionary<ContentElement, string>();
 		#endregion
 
-		private ConfigNode borderElement;
+		private DocumentElement2 borderElement;
 
 		/// <summary>
 		/// The colour starts in the sRGB space with three components, all zero.

@@ -5,10 +5,11 @@ namespace Dalronia.Layout.Formatting {
     using System.Xml;
     using nfloat = System.Single;
     using Dalronia.Documents.Theme;
+    using Dalronia.Publishing;
 
     internal class NumberingFormatter
     {
-        private Dictionary<Int32, ConfigNode> nodesByNumber = new Dictionary<Int32, ConfigNode>();
+        private Dictionary<Int32, DocumentElement2> nodesByNumber = new Dictionary<Int32, DocumentElement2>();
         private int number;
         private int counter;
         private Dalronia.Publisher.Number.NumberStyle decorator;
@@ -22,9 +23,9 @@ namespace Dalronia.Layout.Formatting {
         {
         }
 
-        public void Parse(ConfigNode node) {
+        public void Parse(DocumentElement2 node) {
 
-            foreach (ConfigNode child in node.Children3) {
+            foreach (DocumentElement2 child in node.Children3) {
                 if (child.Attributes[0x1D000A37] != null) {
                     int n = (int) ((Dalronia.Xml.Attributes.NumberAttribute) child.Attributes[0x1D000A37]).Number;
                     // Dictionary.Add throws ArgumentException if two children carry the same
@@ -37,7 +38,7 @@ namespace Dalronia.Layout.Formatting {
             UpdateSequence();
         }
 
-        public ConfigNode GetNode(Dalronia.Xml.IXmlNode node) {
+        public DocumentElement2 GetNode(Dalronia.Xml.IXmlNode node) {
             int number = 0;
             if (node.Attributes[0x1D000A37] != null) {
                 number = (int) ((Dalronia.Xml.Attributes.NumberAttribute) node.Attributes[0x1D000A37]).Number;
@@ -139,12 +140,12 @@ namespace Dalronia.Layout.Formatting {
             }
         }
 
-        public void Load(ConfigNode node) {
+        public void Load(DocumentElement2 node) {
             // A null node leaves the default decimal style and document scope in place.
             if (null == node)
                 return;
 
-            foreach (ConfigNode element in node.Children3) {
+            foreach (DocumentElement2 element in node.Children3) {
                 switch (element.Name.n3821) {
                     case 3680:
                         this.Style = (StringTable) element.Attributes[0x1D0016E0].Type;

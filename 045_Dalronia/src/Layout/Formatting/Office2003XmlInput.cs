@@ -123,7 +123,7 @@ namespace Dalronia.Layout.Formatting
 			// is never removed and stays on node.Info.
 			node.Info.SourceResolving += new ParseContext.SourceResolver(new WordmlSourceResolver(package).CreateSource);
 			ContentFormatter formatter = new ContentFormatter(node.Info.Source, application, output, bounds, format);
-			formatter.Format((ConfigNode)node);
+			formatter.Format((DocumentElement2)node);
 			formatter.Run();
 			return formatter;
 		}
