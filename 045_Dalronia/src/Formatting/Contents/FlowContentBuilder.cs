@@ -90,6 +90,17 @@ namespace Dalronia.Formatting.Contents
 
         protected internal abstract void EnsureBuilder();
 
+        protected abstract Area CreateBox(ContentState state, ContentLayout layout);
+
+        protected abstract Area CreateBoxFor(Area parent, ContentRegion region);
+
+        /// <summary>
+        /// Fills the rows and sections of a table from its source; formats whose tables are built elsewhere add nothing here.
+        /// </summary>
+        protected virtual void OnBuildTable(ContentElement table, TableCollection tables)
+        {
+        }
+
         [Inject]
         public abstract Area ResolveBox(ContentElement element, Area parent, CellState context, ContentPosition position, ElementKind type);
 

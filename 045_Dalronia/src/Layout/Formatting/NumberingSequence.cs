@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Dalronia.Documents.Theme;
 using Dalronia.Formatting.Contents;
-using Dalronia.Publisher.Number;
+using static Dalronia.Publisher.Number;
 using Dalronia.Publishing;
 using Dalronia.Xml.Attributes;
 

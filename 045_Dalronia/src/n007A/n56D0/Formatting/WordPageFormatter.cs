@@ -16,7 +16,7 @@ using Dalronia.Fonts;
 using Dalronia.Drawing.Colors;
 using Dalronia.Formatting.Contents.Positions;
 using Dalronia.Publisher;
-using Dalronia.Publisher.Number;
+using static Dalronia.Publisher.Number;
 using Dalronia.Publishing;
 using Dalronia.Packaging;
 using Dalronia.Layout;
