@@ -68,14 +68,14 @@ namespace Dalronia.Formatting.Layout.Nodes {
             return srcRect;
         }
 
-        BorderFlags DecodeReference(object value, out SideFlags side) {
-            side = SideFlags.None;
+        BorderFlags DecodeReference(object value, out LengthUnit side) {
+            side = LengthUnit.None;
             if (value == null || !(value is int)) {
                 return BorderFlags.Unknown;
             }
             // The low 8 bits hold the side and bits 8 to 27 hold the reference kind; the top four
             // bits are dropped.
-            side = (SideFlags) ((int) value & 0xFF);
+            side = (LengthUnit) ((int) value & 0xFF);
             int q = (int) value & unchecked((int) 0x0FFFFF00);
             return (BorderFlags) q;
         }
@@ -96,7 +96,7 @@ namespace Dalronia.Formatting.Layout.Nodes {
                             if (value is double) {
                                 return ((double) value) / 100d;
                             }
-                            SideFlags q;
+                            LengthUnit q;
                             BorderFlags r = DecodeReference(value, out q);
                             return ResolveUnitLength(r, q) / 100d;
                         }
@@ -109,7 +109,7 @@ namespace Dalronia.Formatting.Layout.Nodes {
         /// NaN means the reference could not be resolved, either because no layout or ancestor is
         /// available or because the kind is unknown.
         /// </summary>
-        protected virtual double ResolveUnitLength(BorderFlags reference, SideFlags side) {
+        protected virtual double ResolveUnitLength(BorderFlags reference, LengthUnit side) {
             switch (reference) {
                 case BorderFlags.LineHeight:
                 case BorderFlags.FontSize: {
