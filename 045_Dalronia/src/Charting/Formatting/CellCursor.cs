@@ -1,6 +1,7 @@
 using System;
 using Dalronia.Xml;
 using Dalronia.Publishing.Expressions.Operators;
+using Dalronia.Publishing;
 namespace Dalronia.Charting.Formatting {
     /// <summary>
     /// A cell with its span and optional formula. Both spans start at 1.
@@ -98,9 +99,9 @@ namespace Dalronia.Charting.Formatting {
             }
         }
 
-        public SheetElementCast Node {
+        public DocumentElement2 Node {
             get {
-                return (SheetElementCast)node;
+                return (DocumentElement2)node;
             }
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Dalronia.Publishing;
 
 namespace Dalronia.Charting.Formatting
 {
@@ -13,15 +14,15 @@ namespace Dalronia.Charting.Formatting
         /// Returns a dictionary containing the formula cells of the row: the key is the sequence number
         /// of the formula cell; the value is the cell element.
         /// </summary>
-        public Dictionary<int, SheetElementCast> IndexElements(SheetElementCast row)
+        public Dictionary<int, DocumentElement2> IndexElements(DocumentElement2 row)
         {
             // Keys run 0..n-1 in the order formula cells appear. Other cells are skipped, so a key
             // is not a column index.
-            Dictionary<int, SheetElementCast> result = new Dictionary<int, SheetElementCast>();
+            Dictionary<int, DocumentElement2> result = new Dictionary<int, DocumentElement2>();
             int count = 0;
 
             // Cycle through each CELL object in the current ROW
-            foreach (SheetElementCast cell in row.Children3)
+            foreach (DocumentElement2 cell in row.Children3)
             {
                 // If the CELL is a formula cell then
                 if (cell.NameId == 4877)

@@ -15,8 +15,8 @@ namespace Dalronia.Charting.Formatting {
         /// Content is built from a copy so the source element is left unchanged; only the first
         /// built element is returned.
         /// </summary>
-        public ContentElement BuildContent( SheetElementCast src ) {
-            SheetElementCast nd = this.Clone( src );
+        public ContentElement BuildContent( DocumentElement2 src ) {
+            DocumentElement2 nd = this.Clone( src );
             List<ContentElement> contents = new List<ContentElement>();
             this.builder.BuildNodes( nd, null, contents, false );
 
@@ -27,13 +27,13 @@ namespace Dalronia.Charting.Formatting {
         /// Copies recursively, keeping the source parent for the root and re-parenting every copied
         /// child to the new element. The style copy is pointed back at the new element.
         /// </summary>
-        public SheetElementCast Clone( SheetElementCast src ) {
-            SheetElementCast dst = new SheetElementCast( src.Name, src.Parent, src.Info );
+        public DocumentElement2 Clone( DocumentElement2 src ) {
+            DocumentElement2 dst = new DocumentElement2( src.Name, src.Parent, src.Info );
             dst.ElementStyle = src.ElementStyle.Clone();
             dst.ElementStyle.Element = dst;
 
-            foreach (SheetElementCast srcNodeChild in src.Children3) {
-                SheetElementCast dstNodeChild =
+            foreach (DocumentElement2 srcNodeChild in src.Children3) {
+                DocumentElement2 dstNodeChild =
                        ( srcNodeChild is TextElement )
                     ? Clone( (TextElement)srcNodeChild )
                     : Clone( srcNodeChild );

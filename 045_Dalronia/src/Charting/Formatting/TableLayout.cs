@@ -205,7 +205,7 @@ namespace Dalronia.Charting.Formatting
                     }
 
                     //move cell
-                    SheetElementCast node = new SheetElementCast(cells[row, splitColumn].Node.Name, cells[row, splitColumn].Node.Parent, cells[row, splitColumn].Node.Info);
+                    DocumentElement2 node = new DocumentElement2(cells[row, splitColumn].Node.Name, cells[row, splitColumn].Node.Parent, cells[row, splitColumn].Node.Info);
                     CellCursor moved;
                     CellCursor tail = new CellCursor(new CellCursor.CellAddress() { Column = splitColumn + 1, Row = cells[row, splitColumn].Address.Row }, node);
                     tail.RowSpan = cells[row, splitColumn].RowSpan;
@@ -235,7 +235,7 @@ namespace Dalronia.Charting.Formatting
                     }
 
                     //move cell
-                    SheetElementCast node = new SheetElementCast(cells[splitRow, column].Node.Name, cells[splitRow, column].Node.Parent, cells[splitRow, column].Node.Info);
+                    DocumentElement2 node = new DocumentElement2(cells[splitRow, column].Node.Name, cells[splitRow, column].Node.Parent, cells[splitRow, column].Node.Info);
                     CellCursor moved;
                     CellCursor tail = new CellCursor(new CellCursor.CellAddress() { Column = cells[splitRow, column].Address.Column, Row = splitRow + 1 }, node);
                     tail.RowSpan = cells[splitRow, column].RowSpan - splitRow + cells[splitRow, column].Address.Row - 1;
@@ -575,7 +575,7 @@ namespace Dalronia.Charting.Formatting
                 return;
             }
 
-            foreach (SheetElementCast anchor in drawingPart.XmlContent.Children3)
+            foreach (DocumentElement2 anchor in drawingPart.XmlContent.Children3)
             {
                 switch (anchor.Name.TagId)
                 {
@@ -706,7 +706,7 @@ namespace Dalronia.Charting.Formatting
             return index;
         }
 
-        private void GetAnchorOffset(SheetElementCast columnNode, SheetElementCast rowNode, SheetElementCast columnOffsetNode, SheetElementCast rowOffsetNode, out double x, out double y)
+        private void GetAnchorOffset(DocumentElement2 columnNode, DocumentElement2 rowNode, DocumentElement2 columnOffsetNode, DocumentElement2 rowOffsetNode, out double x, out double y)
         {
             int column = ParseIndex(columnNode);
             int row = ParseIndex(rowNode);
@@ -735,7 +735,7 @@ namespace Dalronia.Charting.Formatting
             y += rowOffset / 12700d;
         }
 
-        private static int ParseIndex(SheetElementCast element)
+        private static int ParseIndex(DocumentElement2 element)
         {
             TextElement text = element.FindChild(1) as TextElement;
             if (text == null)
@@ -918,7 +918,7 @@ namespace Dalronia.Charting.Formatting
         {
             if (cells[address.Row, address.Column] == null)
             {
-                var node = new SheetElementCast(workbook.DocumentStyles.CellElementName, null, part.XmlContent.Info);
+                var node = new DocumentElement2(workbook.DocumentStyles.CellElementName, null, part.XmlContent.Info);
                 node.Attributes[workbook.DocumentStyles.StyleAttributeName] = new Dalronia.Xml.Attributes.NumberAttribute(1);
                 cells[address.Row, address.Column] = new CellCursor(address, node);
             }

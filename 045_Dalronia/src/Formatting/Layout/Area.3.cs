@@ -426,7 +426,7 @@ namespace Dalronia.Formatting.Layout
         }
 
         [Dalronia.n1AAF.Inject]
-        public ChildList Kids => Children;
+        public EmptyEnumerable Kids => Children;
 
         [Dalronia.n1AAF.Inject]
         public Area Owner => GetParent(ElementKind.Page);

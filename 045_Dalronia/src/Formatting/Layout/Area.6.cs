@@ -421,7 +421,7 @@ namespace Dalronia.Formatting.Layout
 		}
 
 		[Inject]
-		protected CellGridInfo CellGrid { get { return ( ( CellGridInfo ) ( Children ) ) ; } }
+		protected CellGrid CellGrid { get { return ( ( CellGrid ) ( Children ) ) ; } }
 
 		protected void LayoutGrid ( Vector2D origin, Axis rowAxis, Axis columnAxis )
 		{

@@ -7,6 +7,6 @@ namespace Dalronia.Formatting.Layout
         /// <summary>
         /// Paints the content of one table cell using its grid information and offset.
         /// </summary>
-        private delegate void ContentPainter(TableCollection.TableCell cell, int index, CellGridInfo grid, Vector2D offset);
+        private delegate void ContentPainter(TableCollection.TableCell cell, int index, CellGrid grid, Vector2D offset);
     }
 }

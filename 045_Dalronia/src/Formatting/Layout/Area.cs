@@ -50,7 +50,7 @@ namespace Dalronia.Formatting.Layout {
 		private double ExtraSpace;
 
 		[Inject]
-		private ChildList Children;
+		private EmptyEnumerable Children;
 
 		[Inject]
 		private readonly ChainedDictionary<PropertyKey, object> PropertyStore;

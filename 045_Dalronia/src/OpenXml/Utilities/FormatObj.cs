@@ -15,7 +15,7 @@ namespace Dalronia.OpenXml.Utilities
     /// True only when an attribute is present at the index and its Type is 1. Inherited or default
     /// values with another Type do not count as explicit.
     /// </summary>
-    protected bool IsExplicitAttribute(ElementNode element, int index)
+    protected bool IsExplicitAttribute(DocumentElement2 element, int index)
     {
       return element.Attributes[index] != null
         && element.Attributes[index].Type == 1;
@@ -25,7 +25,7 @@ namespace Dalronia.OpenXml.Utilities
     /// Returns NaN when the slot is empty or holds something other than a LengthAttribute. Callers
     /// must test with double.IsNaN, because NaN never compares equal to itself.
     /// </summary>
-    public static double GetAttributeLength(ElementNode element, int index)
+    public static double GetAttributeLength(DocumentElement2 element, int index)
     {
       Dalronia.Xml.Attributes.IAttributeValue attribute = element.Attributes[index];
       if (attribute is Dalronia.Xml.Attributes.LengthAttribute)
@@ -45,7 +45,7 @@ namespace Dalronia.OpenXml.Utilities
     /// A null element yields null. Otherwise the attribute at the index must be a StringAttribute,
     /// because the direct cast throws InvalidCastException for any other attribute type.
     /// </summary>
-    protected string GetAttributeValue(ElementNode element, int index)
+    protected string GetAttributeValue(DocumentElement2 element, int index)
     {
       if (element == null)
       {
@@ -58,7 +58,7 @@ namespace Dalronia.OpenXml.Utilities
     /// Unlike GetAttributeValue, this uses a soft cast. An attribute of another type gives null
     /// rather than an exception.
     /// </summary>
-    protected Dalronia.Xml.Attributes.IdentifierAttribute GetTypedAttribute(ElementNode element, int index)
+    protected Dalronia.Xml.Attributes.IdentifierAttribute GetTypedAttribute(DocumentElement2 element, int index)
     {
       if (element == null)
       {

@@ -1,4 +1,4 @@
 namespace Dalronia.Xml.Svg
 {
-  internal delegate ElementNode ElementHandler(ElementBase name, DocumentNode parent, ElementContext context);
+  internal delegate ElementNode ElementHandler(ElementDefinition name, IXmlNode parent, ParseContext context);
 }

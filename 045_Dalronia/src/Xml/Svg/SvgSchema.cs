@@ -1523,7 +1523,7 @@ namespace Dalronia.Xml.Svg {
         /// <summary>
         /// The svg element factory, which is where a document starts.
         /// </summary>
-        public ElementBase RootElement {
+        public ElementDefinition RootElement {
             get { return SvgElement; }
         }
         /// <summary>

@@ -1,4 +1,4 @@
 namespace Dalronia.Xml.Svg.Attributes
 {
-  internal delegate Dalronia.Xml.Attributes.IAttributeValue DefaultAttribute(DocumentNode node, AttributeKey key);
+  internal delegate Dalronia.Xml.Attributes.IAttributeValue DefaultAttribute(IXmlNode node, AttributeDefinition key);
 }
