@@ -3,6 +3,7 @@ using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.TaxCalculation.Calculations.InheritanceGift;
 using LorroTia.SelneRel.TaxCalculation.Calculations.ProfitCapital;
+using LorroTia.SelneRel.TaxCalculation.Calculations.ProvidenceCapital;
 using LorroTia.SelneRel.TaxCalculation.Calculations.RealestateGain;
 using Xunit;
 
@@ -88,6 +89,30 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
             Assert.Equal(50000m, domicile.TaxableValueResult.TaxableValue);
             Assert.Equal(2500m, domicile.InheritanceGiftTaxes.InheritanceTaxCanton);
             Assert.Equal(2500m, domicile.TotalTax);
+        }
+
+        [Fact]
+        public void PensionCapitalOfASinglePersonPaysFederalFifthAndCantonalQuarterRate()
+        {
+            var variant = new ProvidenceCapitalVariant
+            {
+                Family = new Family { Partnership = PartnershipType.Single, PersonLeading = new Person { Gender = GenderType.Male, Denomination = DenominationType.Evangelical, DateOfBirth = new DateTime(1959, 1, 1) } }
+            };
+            variant.TaxPayerLeading = new ProvidenceCapitalTaxPayer { Id = 1, AssignedPersons = AssignedPersonsType.Leading };
+            var domicile = new ProvidenceCapitalDomicile { Id = 1, Year = 2024, TaxableValue = new ProvidenceCapitalTaxableValue(), DomicileData = new DomicileData { Canton = CantonType.NW, Municipality = "Ennetdorf" } };
+            domicile.PaymentsLeading.Add(new ProvidenceCapitalPayment { Id = 1, ProvidencecapitalType = ProvidenceCapitalType.Retirement, Amount = 200000m, ForLeading = true });
+            variant.TaxPayerLeading.Domiciles.Add(domicile);
+
+            var taxes = ProvidenceCapitalCalculator.Calculate(variant).TaxPayerResults.Single().CapitalDomicileResults.Single().TaxesTotalResult;
+
+            // Federal: (200,000 - 50,000) x 10 % = 15,000, a fifth = 3,000. NW: income tax on 200,000 by
+            // the income scale = 400 + 1,200 + 8,400 = 10,000 (5 %), a quarter of it = 1.25 % = 2,500;
+            // municipality 120 % = 3,000, church 10 % = 250.
+            Assert.Equal(3000m, taxes.FederalTax);
+            Assert.Equal(2500m, taxes.CantonTax);
+            Assert.Equal(3000m, taxes.MunicipalityTax);
+            Assert.Equal(250m, taxes.ParishTaxTotal);
+            Assert.Equal(8750m, taxes.TotalTax);
         }
     }
 }
