@@ -371,7 +371,7 @@ namespace Dalronia.Formatting.Layout {
         /// Returns an empty Bounds with side -1 when every candidate in slots 0..4 is null. In that
         /// case the cell candidate is never consulted.
         /// </summary>
-        private Bounds PickBorder(Border[] candidates, Dalronia.Formatting.Layout.Edge side) {
+        private Bounds PickBorder(Border[] candidates, Side side) {
             Border border = null;
             Border start = null;
             Border end = null;

@@ -272,11 +272,11 @@ namespace Dalronia.Xml.Html.Formatting
 			// even one with no visible border, produces the bordered layout.
 			if (System.Object.ReferenceEquals(borders, BoxProperties.EmptyBorders) && System.Object.ReferenceEquals(corners, BoxProperties.EmptyCorners))
 			{
-				return new BoxProperties(box, new BoxBounds(), margins);
+				return new BoxProperties(box, new Thickness(), margins);
 			}
 			else
 			{
-				return new BorderedCellLayout(box, new BoxBounds(), margins, borders, corners);
+				return new BorderedCellLayout(box, new Thickness(), margins, borders, corners);
 			}
 		}
 
@@ -465,11 +465,11 @@ namespace Dalronia.Xml.Html.Formatting
 				return null;
 			}
 
-			var pageBounds = new BoxBounds(0, 0, this.settings.Page.Width, this.settings.Page.Height);
+			var pageBounds = new Thickness(0, 0, this.settings.Page.Width, this.settings.Page.Height);
 			var margins = this.settings.Page.Margins;
 
 			var bodyTag = tags.LookupTag("body");
-			var region = new ContentRegion(bodyTag, new BoxBounds(), Anchor.Start) { XmlSource = source };
+			var region = new ContentRegion(bodyTag, new Thickness(), Anchor.Start) { XmlSource = source };
 			var entries = new List<FlowEntry> { new FlowEntry(bodyTag, region) };
 			var regions = new ChainedDictionary<Tag, ContentRegion> { { region.Name, region } };
 
@@ -496,11 +496,11 @@ namespace Dalronia.Xml.Html.Formatting
 		private RangeMap<ContentLayout.Reference> BuildDefaultPageLayout(IXmlNode source)
 		{
 			var reference = new ContentLayout.Reference();
-			var pageBounds = new BoxBounds(0, 0, this.settings.Page.Width, this.settings.Page.Height);
+			var pageBounds = new Thickness(0, 0, this.settings.Page.Width, this.settings.Page.Height);
 			var margins = this.settings.Page.Margins;
 
 			var bodyTag = tags.LookupTag("body");
-			var region = new ContentRegion(bodyTag, new BoxBounds(), Anchor.Start) { XmlSource = source };
+			var region = new ContentRegion(bodyTag, new Thickness(), Anchor.Start) { XmlSource = source };
 			var entries = new List<FlowEntry> { new FlowEntry(bodyTag, region) };
 			var regions = new ChainedDictionary<Tag, ContentRegion> { { region.Name, region } };
 
@@ -521,7 +521,7 @@ namespace Dalronia.Xml.Html.Formatting
 		/// the same table. Three layouts are added: the first page, the rest, and a third selected
 		/// by the other flags.
 		/// </summary>
-		private ContentLayout.Reference BuildPageReference(Tag name, BoxBounds pageBounds, BoxBounds margins, ChainedDictionary<Tag, ContentRegion> regions, List<FlowEntry> entries)
+		private ContentLayout.Reference BuildPageReference(Tag name, Thickness pageBounds, Thickness margins, ChainedDictionary<Tag, ContentRegion> regions, List<FlowEntry> entries)
 		{
 			var pages = new PageNode[4];
 			var reference = new ContentLayout.Reference();

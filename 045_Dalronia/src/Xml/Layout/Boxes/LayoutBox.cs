@@ -11,7 +11,7 @@ namespace Dalronia.Xml.Layout.Boxes
         internal LayoutBox parent;
         protected internal LayoutElement source;
         protected internal HorizontalRowLayout context;
-        internal BoxBounds bounds;
+        internal Thickness bounds;
         internal Vector2D offset;
 
         public LayoutBox(LayoutElement source, LayoutBox parent, HorizontalRowLayout context)
