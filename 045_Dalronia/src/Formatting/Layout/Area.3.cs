@@ -294,6 +294,13 @@ namespace Dalronia.Formatting.Layout
             }
         }
 
+        /// <summary>
+        /// Takes the border insets a parent cell gives this area; plain areas keep their offsets.
+        /// </summary>
+        protected virtual void SetOffsets(double begin, double end, double over, double under)
+        {
+        }
+
         /// <summary>Internal method used when cloning an Area</summary>
         protected virtual Area Clone()
         {

@@ -1,6 +1,6 @@
 namespace Dalronia.Formatting.Layout
 {
-	internal partial class ContentBase
+	internal abstract partial class ContentBase
 	{
 		protected internal bool breakable;
 		protected internal bool collapsible;
@@ -14,6 +14,11 @@ namespace Dalronia.Formatting.Layout
 			this.collapsible = collapsible;
 			this.type = type;
 		}
+
+		/// <summary>
+		/// Builds the box properties (edges and decorations) an area of this kind lays out with.
+		/// </summary>
+		protected internal abstract BoxProperties CreateLayout(Area area, CellState state);
 
 		/// <summary>
 		/// Text and image content gets the shared empty list, Page a tag collection and Row null.

@@ -69,7 +69,7 @@ namespace Dalronia.Layout.TextPaths
             }
         }
         
-        public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Dalronia.Application.Base.Output.Log log, BoundingRect bounds)
+        public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds)
         {
             InputDocument document = new InputDocument(node.Info.Source);
             CssParser parser = new CssParser(this.registry.ItemTable, this.registry.XmlIndex.n2803);
