@@ -114,7 +114,7 @@ namespace Dalronia.Publisher.Output.XAML
       /// PNG, and JPEG and TIFF stay as they are. Any other format falls back to PNG. The returned
       /// extension must match the encoder used.
       /// </summary>
-      protected override string SaveImageWithExtension( ImageFormat format, Image image, Stream stream, bool directSave )
+      protected override string SaveImage( ImageFormat format, Image image, Stream stream, bool directSave )
       {
          if( format == ImageFormat.Bmp  )
          {

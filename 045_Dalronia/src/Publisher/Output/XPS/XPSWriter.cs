@@ -88,7 +88,7 @@ namespace Dalronia.Publisher.Output.XPS
             get { return ((XPSOutputSettings)config).ObfuscateFonts; }
         }
 
-        protected override String GetFontFamily(Font font)
+        protected override String NewFontName(Font font)
         {
             // A fresh GUID is made on every call and stored for SaveFont. This must run before the
             // font is saved, because SaveFont looks the GUID up.
@@ -121,7 +121,7 @@ namespace Dalronia.Publisher.Output.XPS
             return result.ToString();
         }
 
-        protected override String GetBaseUri(IRasterImage image)
+        protected override String NewImageName(IRasterImage image)
         {
             // Numbered from the images already registered. The first image becomes
             // "/Resources/Images/1.<extension>".
@@ -215,7 +215,7 @@ namespace Dalronia.Publisher.Output.XPS
             }
         }
 
-        protected override void WriteTextRun(AffineMatrix fragmentMatrix, TextLayouter.RunState group)
+        protected override void WriteGlyphRun(AffineMatrix fragmentMatrix, TextLayouter.RunState group)
         {
             _glyphsWriter.WriteStartElement("Glyphs");
 
@@ -381,7 +381,7 @@ namespace Dalronia.Publisher.Output.XPS
             _glyphsWriter.WriteEndElement();
         }
 
-        protected override void WriteRootAttributes(XmlWriter writer, PageView page)
+        protected override void WritePageAttributes(XmlWriter writer, PageView page)
         {
             // Converts points to XPS units of 1/96 inch. For example, 612 pt becomes 816.
             Double width = page.BBox.Width * 96d / 72d;
@@ -505,12 +505,12 @@ namespace Dalronia.Publisher.Output.XPS
             package.EndPart();
         }
 
-        public override Boolean IsStreaming
+        public override Boolean IsComplete
         {
             get { return false; }
         }
 
-        public override void EndDocument()
+        public override void Finish()
         {
             OutputFixedDocument(_package);
             OutputPack(_package);
@@ -522,7 +522,7 @@ namespace Dalronia.Publisher.Output.XPS
             _package.Close();
         }
 
-        public override void WritePage(PageView page)
+        public override void SetOptions(PageView page)
         {
             if (clearPagesAfterWrite)
             {
@@ -550,7 +550,7 @@ namespace Dalronia.Publisher.Output.XPS
             _package.EndPart();
         }
 
-        public override void WritePageLinks(XmlWriter writer, PageView page)
+        public override void WritePageExtras(XmlWriter writer, PageView page)
         {
             LinkWriter linkWriter = new LinkWriter(writer, GetPageTransform(page));
             page.CollectLinks(linkWriter);
@@ -648,9 +648,9 @@ namespace Dalronia.Publisher.Output.XPS
             }
         }
 
-        public override void BeginDocument(Stream stream, Log log, double weight)
+        public override void WriteStream(Stream stream, Log log, double weight)
         {
-            base.BeginDocument(stream, log, weight);
+            base.WriteStream(stream, log, weight);
 
             // The package is created with the security settings, which hold any signature
             // definition used later.
