@@ -1040,7 +1040,7 @@ namespace Dalronia.Attributes
         public BooleanValue() { }
         internal BooleanValue(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
         /// <summary>
-        /// Only this constructor sets defaultValue, which AttributeValue then hands back.
+        /// Only this constructor sets defaultValue, which DefaultValue then hands back.
         /// </summary>
         internal BooleanValue(Tag nameTag, Tag namespaceTag, Dalronia.Xml.Attributes.IAttributeValue defaultValue) : base(nameTag, namespaceTag)
         {
@@ -1051,7 +1051,7 @@ namespace Dalronia.Attributes
         /// Returns the value passed to the three-argument constructor; the other two constructors
         /// leave it at its default, null for this reference type.
         /// </summary>
-        protected override Dalronia.Xml.Attributes.IAttributeValue AttributeValue
+        protected override Dalronia.Xml.Attributes.IAttributeValue DefaultValue
         {
             get
             {

@@ -177,6 +177,14 @@ namespace Dalronia.Drawing
 			return double.NaN;
 		}
 
+		/// <summary>
+		/// Returns NaN unless overridden, so relative (em) lengths cannot be resolved by default.
+		/// </summary>
+		protected virtual double GetRelativeFactor()
+		{
+			return double.NaN;
+		}
+
 		public double ResolveLengthWithFallback(AttributeKind srcUnitType, AttributeKind dstUnitType, Dalronia.Xml.ArithmeticOperator visual, out AttributeKind unit, object helper)
 		{
 			return Dalronia.Xml.UnitMath.Convert(srcUnitType, dstUnitType, visual, out unit, null, helper);

@@ -131,7 +131,7 @@ namespace Dalronia.Publishing
 		/// Accepts an optional '#', then three hex digits as short form (each /15), or six as full
 		/// form (pairs /255). Fewer than three digits restores position and returns null.
 		/// </summary>
-		protected override IAttributeValue ReadColor(ParseContext text, ref int position, ref int end, IXmlNode node, StringSegmentTable<ColorValue> colors)
+		protected override IAttributeValue ReadColor(NumberReader text, ref int position, ref int end, IXmlNode node, StringSegmentTable<ColorValue> colors)
 		{
 			int pos=position;
 			if(!text.SkipWhitespace(ref position))
@@ -161,7 +161,7 @@ namespace Dalronia.Publishing
 		/// Reads ahead up to position+3 without a bounds check, so the ParseContext indexer must
 		/// tolerate reads past the end. Returns None without moving position when nothing matches.
 		/// </summary>
-		protected override AttributeKind ParseNumberUnit(ParseContext text, ref int position)
+		protected override AttributeKind ParseNumberUnit(NumberReader text, ref int position)
 		{
 			switch(text[position])
 			{
