@@ -403,7 +403,7 @@ namespace Dalronia.Drawing.Graphics
         {
             useCount--;
         }
-        public int ReferenceCount
+        public int Depth
         {
             get
             {
