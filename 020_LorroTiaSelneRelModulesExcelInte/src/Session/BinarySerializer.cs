@@ -55,7 +55,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.Session
         /// <param name="objectToSerialize">objectToSerialize.</param>
         /// <returns>The serialized byte[].</returns>
         /// <exception cref="ArgumentNullException">If objectToSerialize is null.</exception>
-        public static byte[] SerializeBinary(object objectToSerialize)
+        public static byte[] SerializeBinary(this object objectToSerialize)
         {
             return SerializeBinary(objectToSerialize, null);
         }
@@ -94,7 +94,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.Session
         /// <exception cref="ArgumentNullException">If stream is null.</exception>
         /// <exception cref="SerializationException">If object couldn't be deserialized.</exception>
         /// <exception cref="InvalidCastException">If deserialized data could not be casted/converted into given type.</exception>
-        public static T DeserializeBinary<T>(byte[] streamBytes)
+        public static T DeserializeBinary<T>(this byte[] streamBytes)
         {
             return DeserializeBinary<T>(streamBytes, null);
         }

@@ -21,6 +21,8 @@ using LorroTia.SelneRel.Modules.ExcelLogic.Logic;
 
 namespace LorroTia.SelneRel.Modules.ExcelIntegration.Session
 {
+    using Resources = LorroTia.SelneRel.Modules.ExcelIntegration.Properties.Resources;
+
     /// <summary>
     /// Entry points for opening templates and scenarios in Excel and moving data in and out through
     /// the TaxAnalyzer COM add-in. Each public method reports any failure to the user with a

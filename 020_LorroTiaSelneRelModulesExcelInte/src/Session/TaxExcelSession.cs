@@ -15,6 +15,7 @@ using LorroTia.SelneRel.Modules.ExcelIntegration.Pool;
 using LorroTia.SelneRel.Modules.ExcelIntegration.UI;
 using LorroTia.SelneRel.Modules.ExcelLogic;
 using LorroTia.SelneRel.Modules.ExcelLogic.EventArguments;
+using LorroTia.SelneRel.Modules.ExcelLogic.Logic;
 
 namespace LorroTia.SelneRel.Modules.ExcelIntegration.Session
 {
