@@ -142,7 +142,7 @@ namespace Dalronia.Drawing.Gdi
         /// Maps the gradient geometry to device space: undo the current device transform, then
         /// apply the page, paint and gradient transforms.
         /// </summary>
-        public System.Drawing.Brush CreateBrush(Graphics graphics, AffineMatrix pageMatrix)
+        public System.Drawing.Brush CreateBrush(System.Drawing.Graphics graphics, AffineMatrix pageMatrix)
         {
             var matrix = AffineMatrix.Identity;
             var elements = graphics.Transform.Elements;

@@ -182,7 +182,7 @@ namespace Dalronia.Xml.Svg
 		}
 		#endregion
 
-		public virtual void WriteContent(XmlWriter xml, IDictionary<String, String> prefixes)
+		public virtual void WriteTo(XmlWriter xml, IDictionary<String, String> prefixes)
 		{
 			String lnNamespace;
 
