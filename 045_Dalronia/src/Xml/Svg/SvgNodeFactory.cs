@@ -63,7 +63,7 @@ namespace Dalronia.Xml.Svg
 
         public SvgTextNode(ElementDefinition name, IXmlNode parent, ParseContext context, string text) : base(name, parent, context) { this.Text = text; }
 
-        public override void WriteContent(XmlWriter xml, IDictionary<string, string> attributes)
+        public override void WriteTo(XmlWriter xml, IDictionary<string, string> attributes)
         {
             xml.WriteString(Text);
         }
