@@ -125,6 +125,38 @@ public class EchBarcodeReadTests : IDisposable
     }
 
     [Fact]
+    public void AZurichBarcodeOf2022BecomesADossier()
+    {
+        var partner1 = new personDataPartner1Type
+        {
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Meier", firstName = "Anna", vn = 7569876543210, sex = sexType.Item2, sexSpecified = true },
+            addressInformation = new addressType { postalAddress = new postalAddressType { addressInformation = new addressInformationType { street = "Seestrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
+        };
+        var tax = new message
+        {
+            header = new headerType { periodFrom = new DateTime(2022, 1, 1), periodFromSpecified = true },
+            content = new contentType { mainForm = new mainFormType { personDataPartner1 = partner1, deduction = new deductionType { provision3aPartner1Deduction = new taxAmountType { cantonalTax = "7056", federalTax = "7056" } } } }
+        };
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(message)).Serialize(xml, tax);
+
+        BarcodeData barcode = new TaxImportBarCodeReader().ReadBarcode(new List<string> { PrintZurichBarcode(2022, xml.ToString()) }, CantonType.ZH);
+        DM.Dossier dossier = new TaxReturnMapper<message>(new Zuerich22(), new XmlFileReader<message>().Read(barcode.Data)).Read().Dossier;
+
+        DM.IncomeVariant variant = dossier.IncomeVariant;
+        Assert.Equal(2022, variant.Year);
+        Assert.Equal(DM.PartnershipType.Single, variant.Family.Partnership);
+        Assert.Equal("Anna", variant.Family.PersonLeading.FirstName);
+        Assert.Equal(DM.GenderType.Female, variant.Family.PersonLeading.Gender);
+        DM.IncomeDomicile main = Assert.Single(variant.TaxPayerLeading.Domiciles);
+        Assert.Equal(DM.CantonType.ZH, main.DomicileData.Canton);
+        Assert.Equal("Uster", main.DomicileData.Municipality);
+        Assert.Equal(7056m, main.IncomeDetails.Various.Payment3ALeading);
+    }
+
+    [Fact]
     public void ABarcodeThatHoldsNoTaxReturnIsRefused()
     {
         BarcodeData barcode = new TaxImportBarCodeReader().ReadBarcode(new List<string> { PrintZurichBarcode(2023, "<invoice><total>12</total></invoice>") }, CantonType.ZH);

@@ -358,7 +358,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             // Political donations are the sum of the cantonal amounts of every item of every
             // provision detail. For example, details holding [200, 300] and [500] give 1000.
             decimal? politicalDonations = provisionDetails?.Sum(
-                detail => detail.amount.Sum(item => AmountConverter.Instance.GetAmountFromString(item.cantonalTax)));
+                detail => detail.amount.Sum(item => DecimalNullConverter.Instance.GetDecimalValueOrZero(item.cantonalTax)));
             // The donation is only written when the sum is positive. A zero or negative sum leaves
             // the existing value in place.
             if (politicalDonations.HasValue && politicalDonations.Value > 0)
@@ -371,9 +371,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             {
                 // The cantonal and federal lottery costs are summed separately over all entries.
                 decimal lotteryCostsCanton =
-                    lotteryWinningsCosts.Sum(costs => AmountConverter.Instance.GetAmountFromString(costs.cantonalTax));
+                    lotteryWinningsCosts.Sum(costs => DecimalNullConverter.Instance.GetDecimalValueOrZero(costs.cantonalTax));
                 decimal lotteryCostsFederal =
-                    lotteryWinningsCosts.Sum(costs => AmountConverter.Instance.GetAmountFromString(costs.federalTax));
+                    lotteryWinningsCosts.Sum(costs => DecimalNullConverter.Instance.GetDecimalValueOrZero(costs.federalTax));
 
                 // Lottery winnings costs lower income, so both values of the correction are
                 // negated. For example, costs of 1200 become -1200 for both the cantonal and the
@@ -394,11 +394,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 // premiums are the sum of private health, private accident, and private life and
                 // pension insurance.
                 incomeDomicile.IncomeDetails.Various.HealthInsurancePrimesReduction =
-                    AmountConverter.Instance.GetAmountFromString(insurancePremiums.deductionsPremiumsReduction);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.deductionsPremiumsReduction);
                 incomeDomicile.IncomeDetails.Various.HealthInsurancePrimes =
-                    AmountConverter.Instance.GetAmountFromString(insurancePremiums.privateHealthInsurance) +
-                    AmountConverter.Instance.GetAmountFromString(insurancePremiums.privateAccidentInsurance) +
-                    AmountConverter.Instance.GetAmountFromString(insurancePremiums.privateLifeAndPensionInsurance);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateHealthInsurance) +
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateAccidentInsurance) +
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateLifeAndPensionInsurance);
             }
 
             var deduction = message.content?.mainForm?.deduction;
@@ -406,18 +406,18 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             if (deduction != null)
             {
                 decimal paymentAlimonyCantonal =
-                    AmountConverter.Instance.GetAmountFromString(deduction.paymentAlimony?.cantonalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentAlimony?.cantonalTax);
                 decimal paymentAlimonyChildCantonal =
-                    AmountConverter.Instance.GetAmountFromString(deduction.paymentAlimonyChild?.cantonalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentAlimonyChild?.cantonalTax);
                 decimal paymentPensionDeductionCantonal =
-                    AmountConverter.Instance.GetAmountFromString(deduction.paymentPensionDeduction?.cantonalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentPensionDeduction?.cantonalTax);
 
                 decimal paymentAlimonyFederal =
-                    AmountConverter.Instance.GetAmountFromString(deduction.paymentAlimony?.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentAlimony?.federalTax);
                 decimal paymentAlimonyChildFederal =
-                    AmountConverter.Instance.GetAmountFromString(deduction.paymentAlimonyChild?.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentAlimonyChild?.federalTax);
                 decimal paymentPensionDeductionFederal =
-                    AmountConverter.Instance.GetAmountFromString(deduction.paymentPensionDeduction?.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentPensionDeduction?.federalTax);
 
                 // Adult alimony, child alimony and the pension deduction form one alimony payment,
                 // summed separately for canton and federal.
@@ -439,8 +439,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     alimoniesPaymentFederal,
                     Resources.CorrectionAlimonies);
 
-                decimal handicapExpensesCanton = AmountConverter.Instance.GetAmountFromString(deduction.furtherDeductionHandicap?.cantonalTax);
-                decimal handicapExpensesFederal = AmountConverter.Instance.GetAmountFromString(deduction.furtherDeductionHandicap?.federalTax);
+                decimal handicapExpensesCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionHandicap?.cantonalTax);
+                decimal handicapExpensesFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionHandicap?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.HandicapExpenses = handicapExpensesCanton;
 
@@ -453,21 +453,21 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 // Care of infants is always stored as a negative amount, whatever sign the message
                 // uses. Both "4000" and "-4000" become -4000.
                 incomeDomicile.IncomeDetails.Various.CareOfInfantsCanton = Math.Abs(
-                    AmountConverter.Instance.GetAmountFromString(deduction.furtherDeductionNonparentalSuperVision?.cantonalTax)) *
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionNonparentalSuperVision?.cantonalTax)) *
                                                                             decimal.MinusOne;
                 incomeDomicile.IncomeDetails.Various.CareOfInfantsFederal = Math.Abs(
-                    AmountConverter.Instance.GetAmountFromString(deduction.furtherDeductionNonparentalSuperVision?.federalTax)) *
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionNonparentalSuperVision?.federalTax)) *
                                                                              decimal.MinusOne;
 
                 // The provision deduction is added to any existing value, using its absolute
                 // cantonal amount. Only the cantonal value is used here, and no federal correction
                 // is created.
                 incomeDomicile.IncomeDetails.Various.PaymentLobLeading +=
-                    Math.Abs(AmountConverter.Instance.GetAmountFromString(deduction.furtherDeductionProvision?.cantonalTax));
+                    Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionProvision?.cantonalTax));
 
                 decimal pillar3ALeadingCanton =
-                    AmountConverter.Instance.GetAmountFromString(deduction.provision3aPartner1Deduction?.cantonalTax);
-                decimal pillar3ALeadingFederal = AmountConverter.Instance.GetAmountFromString(deduction.provision3aPartner1Deduction?.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.provision3aPartner1Deduction?.cantonalTax);
+                decimal pillar3ALeadingFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.provision3aPartner1Deduction?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.Payment3ALeading = pillar3ALeadingCanton;
 
@@ -486,9 +486,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     description3ALeading);
 
                 decimal pillar3ASecondCanton =
-                    AmountConverter.Instance.GetAmountFromString(deduction.provision3aPartner2Deduction?.cantonalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.provision3aPartner2Deduction?.cantonalTax);
                 decimal pillar3ASecondFederal =
-                    AmountConverter.Instance.GetAmountFromString(deduction.provision3aPartner2Deduction?.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.provision3aPartner2Deduction?.federalTax);
 
                 // The second partner's 3a is mapped even when there is no second person. The label
                 // then has empty name parts.
@@ -513,8 +513,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 // Charity donations follow the same pattern: the cantonal value goes in the field,
                 // and the federal difference goes in a correction.
                 decimal deductionCharityCanton =
-                    AmountConverter.Instance.GetAmountFromString(revenueCalculation.deductionCharity?.cantonalTax);
-                decimal deductionCharityFederal = AmountConverter.Instance.GetAmountFromString(revenueCalculation.deductionCharity?.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionCharity?.cantonalTax);
+                decimal deductionCharityFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionCharity?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.DonationsCharity = deductionCharityCanton;
 
@@ -525,9 +525,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     Resources.CorrectionDonationCharity);
 
                 decimal socialDeductionSupportedPersonCantonal =
-                    AmountConverter.Instance.GetAmountFromString(revenueCalculation.socialDeductionSupportedPerson?.cantonalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.socialDeductionSupportedPerson?.cantonalTax);
                 decimal socialDeductionSupportedPersonFederal =
-                    AmountConverter.Instance.GetAmountFromString(revenueCalculation.socialDeductionSupportedPerson?.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.socialDeductionSupportedPerson?.federalTax);
 
                 // The support deduction for supported persons is stored as assistance paid,
                 // cantonal value, plus a correction for the difference.
@@ -540,9 +540,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     Resources.CorrectionAssistancePayed);
 
                 decimal deductionDiseaseAndAccidentCantonal =
-                    AmountConverter.Instance.GetAmountFromString(revenueCalculation.deductionDiseaseAndAccident?.cantonalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionDiseaseAndAccident?.cantonalTax);
                 decimal deductionDiseaseAndAccidentFederal =
-                    AmountConverter.Instance.GetAmountFromString(revenueCalculation.deductionDiseaseAndAccident?.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionDiseaseAndAccident?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.HealthExpenses = deductionDiseaseAndAccidentCantonal;
 
@@ -624,13 +624,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             // Main employment maps to net employment income, and sideline employment maps to other
             // income, one per partner.
             purchases.EmploymentNetLeading =
-                AmountConverter.Instance.GetAmountFromString(revenue.employedMainRevenue?.partner1Amount);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedMainRevenue?.partner1Amount);
             purchases.EmploymentNetSecond =
-                AmountConverter.Instance.GetAmountFromString(revenue.employedMainRevenue?.partner2Amount);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedMainRevenue?.partner2Amount);
             purchases.OtherIncomeLeading =
-                AmountConverter.Instance.GetAmountFromString(revenue.employedSidelineRevenue?.partner1Amount);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedSidelineRevenue?.partner1Amount);
             purchases.OtherIncomeSecond =
-                AmountConverter.Instance.GetAmountFromString(revenue.employedSidelineRevenue?.partner2Amount);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedSidelineRevenue?.partner2Amount);
 
             #endregion
 
@@ -639,7 +639,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             purchases.HasLobLeading = message.content?.mainForm?.personDataPartner1?.paymentPension;
             purchases.HasLobSecond = message.content?.mainForm?.personDataPartner2?.paymentPension;
 
-            decimal remainingRevenueAmount = AmountConverter.Instance.GetAmountFromString(revenue.restRevenueFreeTextAmount);
+            decimal remainingRevenueAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.restRevenueFreeTextAmount);
             // Remaining free-text revenue is added only when positive. It raises cantonal and
             // federal income equally and uses the free text as its description.
             if (remainingRevenueAmount > 0)
@@ -670,60 +670,60 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             // Travel costs are the sum of motor vehicle, bicycle or small motorbike, and public
             // transport costs, all cantonal.
             incomeDetailOccupationalExpenses.TravelCostsLeading =
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.amountMotorvehicle?.cantonalTax) +
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.bicycleOrSmallMotorbike?.cantonalTax) +
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.ticketCostPublicTransport?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.amountMotorvehicle?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.bicycleOrSmallMotorbike?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.ticketCostPublicTransport?.cantonalTax);
 
             incomeDetailOccupationalExpenses.TravelCostsSecond =
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.amountMotorvehicle?.cantonalTax) +
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.bicycleOrSmallMotorbike?.cantonalTax) +
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.ticketCostPublicTransport?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.amountMotorvehicle?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.bicycleOrSmallMotorbike?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.ticketCostPublicTransport?.cantonalTax);
 
             // Lunch costs combine non-subsidised, subsidised and shift-work catering.
             incomeDetailOccupationalExpenses.LunchOutCostsLeading =
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.cateringNonSubsidized?.cantonalTax) +
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.cateringSubsidized?.cantonalTax) +
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.cateringShiftWork?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringNonSubsidized?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringSubsidized?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringShiftWork?.cantonalTax);
 
             incomeDetailOccupationalExpenses.LunchOutCostsSecond =
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.cateringNonSubsidized?.cantonalTax) +
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.cateringSubsidized?.cantonalTax) +
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.cateringShiftWork?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringNonSubsidized?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringSubsidized?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringShiftWork?.cantonalTax);
 
             incomeDetailOccupationalExpenses.WeeklyStayCostsLeading =
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.weekdayStay?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.weekdayStay?.cantonalTax);
 
             incomeDetailOccupationalExpenses.WeeklyStayCostsSecond =
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.weekdayStay?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.weekdayStay?.cantonalTax);
 
             // The expenses object is newly created, so any earlier occupational expenses on the
             // domicile are replaced, not merged.
             incomeDomicile.IncomeDetails.Purchase.OccupationalExpenses =
                 incomeDetailOccupationalExpenses;
 
-            decimal sideline1Flatrat = AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.sidelineFlatrate?.cantonalTax);
+            decimal sideline1Flatrat = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.sidelineFlatrate?.cantonalTax);
             decimal sideline1Effective =
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.sidelineEffective?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.sidelineEffective?.cantonalTax);
 
-            decimal sideline2Flatrat = AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.sidelineFlatrate?.cantonalTax);
+            decimal sideline2Flatrat = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.sidelineFlatrate?.cantonalTax);
             decimal sideline2Effective =
-                AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.sidelineEffective?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.sidelineEffective?.cantonalTax);
 
             // For sideline work, the larger of the flat rate and the effective costs is taken. For
             // example, flat 800 and effective 1200 give 1200.
             incomeDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading = Math.Max(sideline1Flatrat, sideline1Effective);
             incomeDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond = Math.Max(sideline2Flatrat, sideline2Effective);
             
-            decimal job1Flatrat = AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.remainingJobCostFlatrate?.cantonalTax);
-            decimal job2Flatrat = AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.remainingJobCostFlatrate?.cantonalTax);
+            decimal job1Flatrat = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.remainingJobCostFlatrate?.cantonalTax);
+            decimal job2Flatrat = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.remainingJobCostFlatrate?.cantonalTax);
             
             // The larger of the remaining job cost flat rate and the effective amount is added to
             // the sideline value. For example, a sideline of 1200 and remaining costs of max(2000,
             // 0) give 3200.
             incomeDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading = incomeDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading.GetValueOrDefault() +
-                                                                                 Math.Max(job1Flatrat, AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner1?.remainingJobCostEffective?.cantonalTax));
+                                                                                 Math.Max(job1Flatrat, DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.remainingJobCostEffective?.cantonalTax));
             incomeDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond = incomeDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond.GetValueOrDefault() +
-                                                                                Math.Max(job2Flatrat, AmountConverter.Instance.GetAmountFromString(jobExpenses?.jobExpensePartner2?.remainingJobCostEffective?.cantonalTax));
+                                                                                Math.Max(job2Flatrat, DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.remainingJobCostEffective?.cantonalTax));
             #endregion
             
         }
@@ -751,7 +751,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             {
                 // "40" goes to life annuities.
                 case "40":
-                    amount = AmountConverter.Instance.GetAmountFromString(pension.amount100);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amount100);
                     if (isLeading)
                     {
                         pensions.LifeAnnuitiesLeading += amount;
@@ -764,7 +764,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     break;
 
                 case "60":
-                    amount = AmountConverter.Instance.GetAmountFromString(pension.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amountFinal);
                     if (isLeading)
                     {
                         pensions.OtherPensionLeading += amount;
@@ -778,7 +778,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
                 // "80" goes to the 80 percent LOB pension field.
                 case "80":
-                    amount = AmountConverter.Instance.GetAmountFromString(pension.amount100);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amount100);
                     if (isLeading)
                     {
                         pensions.LobPension80Leading += amount;
@@ -791,7 +791,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     break;
 
                 case "100":
-                    amount = AmountConverter.Instance.GetAmountFromString(pension.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amountFinal);
                     if (isLeading)
                     {
                         pensions.OtherPensionLeading += amount;
@@ -806,7 +806,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 // Unknown or missing percentages are treated like "60" and "100", as other
                 // pensions.
                 default:
-                    amount = AmountConverter.Instance.GetAmountFromString(pension.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amountFinal);
                     if (isLeading)
                     {
                         pensions.OtherPensionLeading += amount;
@@ -833,10 +833,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             // OASI/IV pensions are assigned, not added, so this section overwrites earlier values.
             incomeDomicile.IncomeDetails.Pensions.OasiPensionLeading =
-                AmountConverter.Instance.GetAmountFromString(
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(
                     message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partner1Amount);
             incomeDomicile.IncomeDetails.Pensions.OasiPensionSecond =
-                AmountConverter.Instance.GetAmountFromString(
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(
                     message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partner2Amount);
 
             #endregion
@@ -858,16 +858,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             // Unemployment insurance payments are added to the loss of acquisition compensation,
             // separately per partner.
             incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading +=
-                AmountConverter.Instance.GetAmountFromString(revenue?.unemploymentInsurance?.partner1Amount);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue?.unemploymentInsurance?.partner1Amount);
             incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond +=
-                AmountConverter.Instance.GetAmountFromString(revenue?.unemploymentInsurance?.partner2Amount);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue?.unemploymentInsurance?.partner2Amount);
 
             // Child allowances of both partners share a single field, so their amounts are added
             // together.
             incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance +=
-                AmountConverter.Instance.GetAmountFromString(revenue?.childAllowances?.partner1Amount);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue?.childAllowances?.partner1Amount);
             incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance +=
-                AmountConverter.Instance.GetAmountFromString(revenue?.childAllowances?.partner2Amount);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue?.childAllowances?.partner2Amount);
 
             #endregion
 
@@ -893,11 +893,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             // Adult and child alimony received are both added into the single received field.
             incomeDomicile.IncomeDetails.Various.AlimoniesReceived +=
-                AmountConverter.Instance.GetAmountFromString(
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(
                     message.content?.mainForm?.revenue?.restRevenueAlimony);
 
             incomeDomicile.IncomeDetails.Various.AlimoniesReceived +=
-                AmountConverter.Instance.GetAmountFromString(
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(
                     message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
 
             #endregion
@@ -907,11 +907,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             // Training costs are assigned from the further education section, one value per
             // partner.
             incomeDomicile.IncomeDetails.Various.TrainingCostsLeading =
-                AmountConverter.Instance.GetAmountFromString(
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(
                     message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partner1Amount);
 
             incomeDomicile.IncomeDetails.Various.TrainingCostsSecond =
-                AmountConverter.Instance.GetAmountFromString(
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(
                     message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partner2Amount);
 
             #endregion
@@ -941,9 +941,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             // Business capital exists only once in the asset section. It is attached to the
             // leading person's main business only.
-            decimal? businessCapitalLeading = AmountConverter.Instance.GetNullableAmountFromString(
+            decimal? businessCapitalLeading = DecimalNullConverter.Instance.GetDecimalValue(
                 message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
-            decimal? mainRevenueLeading = AmountConverter.Instance.GetNullableAmountFromString(
+            decimal? mainRevenueLeading = DecimalNullConverter.Instance.GetDecimalValue(
                 message.content.mainForm.revenue?.selfemployedMainRevenue?.partner1Amount);
 
             // A main business is created when either the capital or the main revenue is present,
@@ -968,12 +968,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     outsideCapital,
                     true,
                     true,
-                    BusinessType.SelfEmployed,
+                    BusinessType.SoleProprietorship,
                     descriptionMainLeading);
                 incomeDomicile.IncomeDetails.Business.Add(mainBusinessLeading);
             }
 
-            decimal? sidelineRevenueLeading = AmountConverter.Instance.GetNullableAmountFromString(
+            decimal? sidelineRevenueLeading = DecimalNullConverter.Instance.GetDecimalValue(
                 message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partner1Amount);
 
             // A sideline business is created only from the sideline revenue, and it carries no
@@ -986,14 +986,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     decimal.Zero,
                     true,
                     true,
-                    BusinessType.SelfEmployed,
+                    BusinessType.SoleProprietorship,
                     descriptionSidelineLeading);
                 incomeDomicile.IncomeDetails.Business.Add(sidelineBusinessLeading);
             }
 
             // The second person's businesses are mapped only when the partnership type has an
             // active second person. A single filer's partner 2 amounts are ignored.
-            if (CommonHelper.IsSecondPersonActive(PartnershipTypeConverter.Instance.Convert(family.Partnership)))
+            if (CommonHelper.IsSecondPersonActive(DataImport.Logic.Mapping.EnumConverter.PartnershipTypeConverter.Instance.Convert(family.Partnership)))
             {
                 string descriptionMainSecond = string.Format(
                     CultureInfo.CurrentCulture,
@@ -1006,7 +1006,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     family.PersonSecond?.FirstName,
                     family.PersonSecond?.LastName);
 
-                decimal? mainRevenueSecond = AmountConverter.Instance.GetNullableAmountFromString(
+                decimal? mainRevenueSecond = DecimalNullConverter.Instance.GetDecimalValue(
                     message.content.mainForm.revenue?.selfemployedMainRevenue?.partner2Amount);
 
                 if (mainRevenueSecond.HasValue)
@@ -1019,12 +1019,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         decimal.Zero,
                         true,
                         false,
-                        BusinessType.SelfEmployed,
+                        BusinessType.SoleProprietorship,
                         descriptionMainSecond);
                     incomeDomicile.IncomeDetails.Business.Add(mainBusinessSecond);
                 }
 
-                decimal? sidelineRevenueSecond = AmountConverter.Instance.GetNullableAmountFromString(
+                decimal? sidelineRevenueSecond = DecimalNullConverter.Instance.GetDecimalValue(
                     message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partner2Amount);
 
                 if (sidelineRevenueSecond.HasValue)
@@ -1035,7 +1035,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         decimal.Zero,
                         true,
                         false,
-                        BusinessType.SelfEmployed,
+                        BusinessType.SoleProprietorship,
                         descriptionSidelineSecond);
                     incomeDomicile.IncomeDetails.Business.Add(sidelineBusinessSecond);
                 }
@@ -1090,16 +1090,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             {
                 // Movable property items are mapped only when the asset section exists. Securities
                 // below are mapped regardless.
-                AddMovableProperty(asset.movablePropertyCashValue, incomeDomicile, AssetType.Other, null, Resources.DescriptionCashValue);
+                AddMovableProperty(asset.movablePropertyCashValue, incomeDomicile, AssetType.Misc, null, Resources.DescriptionCashValue);
                 AddLifeInsurances(asset.movablePropertyLifeInsurances, incomeDomicile);
-                AddMovableProperty(asset.movablePropertyVehicle, incomeDomicile, AssetType.Vehicle, null, asset.moveablePropertyVehicleDescription);
-                AddMovableProperty(asset.movablePropertyFreeTextAmount, incomeDomicile, AssetType.Other, null, asset.movablePropertyFreeText);
+                AddMovableProperty(asset.movablePropertyVehicle, incomeDomicile, AssetType.Vehicles, null, asset.moveablePropertyVehicleDescription);
+                AddMovableProperty(asset.movablePropertyFreeTextAmount, incomeDomicile, AssetType.Misc, null, asset.movablePropertyFreeText);
 
                 // Inheritance income from the revenue section is attached to the inheritance
                 // asset. The asset is then created even without a fiscal value.
                 decimal? inheritanceIncome =
-                    AmountConverter.Instance.GetNullableAmountFromString(revenue?.restRevenueInheritanceEtc);
-                AddMovableProperty(asset.movablePropertyHeritageEtc, incomeDomicile, AssetType.Inheritance, inheritanceIncome, null);
+                    DecimalNullConverter.Instance.GetDecimalValue(revenue?.restRevenueInheritanceEtc);
+                AddMovableProperty(asset.movablePropertyHeritageEtc, incomeDomicile, AssetType.UndistributedInheritance, inheritanceIncome, null);
             }
 
             AddSecurities(message.content?.listOfSecurities?.securityEntry, incomeDomicile);
@@ -1108,16 +1108,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             // qualified participation and not business. That can be a movable property or a life
             // insurance added above.
             IncomeDetailAsset privateAsset = incomeDomicile.IncomeDetails.Assets.FirstOrDefault(
-                a => a.AssetType != AssetType.QualifiedParticipation && !a.IsBusinessAsset);
+                a => a.AssetType != AssetType.Participation && !a.IsBusinessAsset);
 
             var financialManagement = message.content?.mainForm?.deduction?.furtherDeductionFinancialManagement;
 
             if (financialManagement != null)
             {
                 decimal financialManagementCanton =
-                    AmountConverter.Instance.GetAmountFromString(financialManagement.cantonalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(financialManagement.cantonalTax);
                 decimal financialManagementFederal =
-                    AmountConverter.Instance.GetAmountFromString(financialManagement.federalTax);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(financialManagement.federalTax);
 
                 // If no such asset exists, a separate cost-only asset is created to carry the
                 // costs.
@@ -1128,7 +1128,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 else
                 {
                     IncomeDetailAsset costsAsset = CreateAsset(
-                        AssetType.Other,
+                        AssetType.Misc,
                         Resources.DescriptionSecurityExpenses,
                         null,
                         null,
@@ -1176,25 +1176,25 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     // Code Item00 marks business assets. Only these set IsBusinessAsset.
                     case securityEntryTypeCode.Item00:
-                        AddSecurity(incomeDomicile, AssetType.BusinessAsset, security, true);
+                        AddSecurity(incomeDomicile, AssetType.Account, security, true);
                         break;
 
                     case securityEntryTypeCode.Item01:
-                        AddSecurity(incomeDomicile, AssetType.ForeignSecurities, security, false);
+                        AddSecurity(incomeDomicile, AssetType.Securities, security, false);
                         break;
 
                     case securityEntryTypeCode.Item02:
-                        AddSecurity(incomeDomicile, AssetType.Other, security, false);
+                        AddSecurity(incomeDomicile, AssetType.Misc, security, false);
                         break;
 
                     case securityEntryTypeCode.Item03:
-                        AddSecurity(incomeDomicile, AssetType.Other, security, false);
+                        AddSecurity(incomeDomicile, AssetType.Misc, security, false);
                         break;
 
                     // Item04 is a qualified participation. Codes not listed in this switch add
                     // nothing.
                     case securityEntryTypeCode.Item04:
-                        AddSecurity(incomeDomicile, AssetType.QualifiedParticipation, security, false);
+                        AddSecurity(incomeDomicile, AssetType.Participation, security, false);
                         break;
                 }
             }
@@ -1214,11 +1214,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             bool              isBusinessAsset = false)
         {
             // Qualified participations get a participation part of 1. Every other type gets 0.
-            decimal participationPart = assetType == AssetType.QualifiedParticipation ? decimal.One : decimal.Zero;
-            decimal value = AmountConverter.Instance.GetAmountFromString(security.taxValueEndOfYear?.cantonalTax);
+            decimal participationPart = assetType == AssetType.Participation ? decimal.One : decimal.Zero;
+            decimal value = DecimalNullConverter.Instance.GetDecimalValueOrZero(security.taxValueEndOfYear?.cantonalTax);
             // Income is the sum of the cantonal gross revenue A and B.
-            decimal income = AmountConverter.Instance.GetAmountFromString(security.grossRevenueA?.cantonalTax) +
-                             AmountConverter.Instance.GetAmountFromString(security.grossRevenueB?.cantonalTax);
+            decimal income = DecimalNullConverter.Instance.GetDecimalValueOrZero(security.grossRevenueA?.cantonalTax) +
+                             DecimalNullConverter.Instance.GetDecimalValueOrZero(security.grossRevenueB?.cantonalTax);
 
             // Entries with neither value nor income are dropped, so empty lines create no assets.
             if (value == decimal.Zero && income == decimal.Zero)
@@ -1413,7 +1413,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     {
                         // When the canton converts, an existing domicile with the same canton and
                         // town is reused, so several properties in one town share one domicile.
-                        if (CantonTypeConverter.Instance.TryConvertValue(wockKanton, ref canton))
+                        if (CantonTypeConverter.Instance.TryConvertValue(wockKanton, out canton))
                         {
                             realEstateDomicile = incomeVariant.TaxPayerLeading.Domiciles.SingleOrDefault(d =>
                                 d.DomicileData.Canton == canton && d.DomicileData.Municipality == town);
@@ -1424,21 +1424,21 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         // period.
                         if (realEstateDomicile == null)
                         {
-                            realEstateDomicile = isForeginCountry ? this.GetForeignIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Partial) : this.GetIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Partial, canton, town);
+                            realEstateDomicile = isForeginCountry ? this.GetForeignIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate) : this.GetIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate, canton, town);
                             incomeVariant.TaxPayerLeading.Domiciles.Add(realEstateDomicile);
                         }
 
-                        decimal rentaransumming = AmountConverter.Instance.GetAmountFromString(realEstate.rentEarningsTotal);
+                        decimal rentaransumming = DecimalNullConverter.Instance.GetDecimalValueOrZero(realEstate.rentEarningsTotal);
                         bool excessiveMaintainCosts = false;
-                        decimal? commercialValue = AmountConverter.Instance.GetNullableAmountFromString(realEstate.commercialValue);
+                        decimal? commercialValue = DecimalNullConverter.Instance.GetDecimalValue(realEstate.commercialValue);
                         // The commercial value is preferred. Otherwise the capitalised value is
                         // used, and if that is absent too, the value is 0.
                         decimal taxableValueOfHome =
-                            commercialValue.HasValue ? commercialValue.GetValueOrDefault() : AmountConverter.Instance.GetAmountFromString(realEstate.capitalizedValue);
+                            commercialValue.HasValue ? commercialValue.GetValueOrDefault() : DecimalNullConverter.Instance.GetDecimalValueOrZero(realEstate.capitalizedValue);
                         
                         // If a flat rate is given, it is used and marked as lump sum for both
                         // canton and federal. Otherwise the real maintenance costs are used.
-                        decimal kostenPauschal = AmountConverter.Instance.GetAmountFromString(string.IsNullOrWhiteSpace(realEstate.maintenanceCostsFlatRate)
+                        decimal kostenPauschal = DecimalNullConverter.Instance.GetDecimalValueOrZero(string.IsNullOrWhiteSpace(realEstate.maintenanceCostsFlatRate)
                             ? realEstate.maintenanceCostsReal
                             : realEstate.maintenanceCostsFlatRate);
                         bool pauscial = !string.IsNullOrWhiteSpace(realEstate.maintenanceCostsFlatRate);
@@ -1456,7 +1456,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                             kostenPauschal,
                             taxableValueOfHome,
                             excessiveMaintainCosts,
-                            RealEstateType.Other,
+                            RealEstateType.Misc,
                             realEstate.town);
 
                         realEstateDomicile.IncomeDetails.RealEstates.Add(realEstateCanton);
@@ -1471,12 +1471,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             IncomeDomicile incomeDomicileByNoCanton = this.GetIncomeDomicile(
                 mainDomicile.StartDate,
                 mainDomicile.EndDate,
-                IncomeDomicileType.Partial,
+                IncomeDomicileType.RealEstate,
                 CantonType.AG,
                 string.Empty);
 
-            decimal? otherProperty = AmountConverter.Instance.GetNullableAmountFromString(revenue?.propertyRevenueOtherProperty);
-            decimal? propertyMarketValue = AmountConverter.Instance.GetNullableAmountFromString(asset?.propertyMarketValue?.fiscalValue);
+            decimal? otherProperty = DecimalNullConverter.Instance.GetDecimalValue(revenue?.propertyRevenueOtherProperty);
+            decimal? propertyMarketValue = DecimalNullConverter.Instance.GetDecimalValue(asset?.propertyMarketValue?.fiscalValue);
 
             // That fallback domicile is added only when the other-property revenue or the market
             // value is present.
@@ -1494,7 +1494,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     decimal.Zero,
                     propertyMarketValue.GetValueOrDefault(),
                     false,
-                    RealEstateType.Other, Resources.KeyUnknownCantonOnProperty);
+                    RealEstateType.Misc, Resources.KeyUnknownCantonOnProperty);
 
                 incomeDomicileByNoCanton.IncomeDetails.RealEstates.Add(realEstate);
 
@@ -1545,7 +1545,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 IsBusiness = excessiveMaintainCosts,
                 RealEstateType = realEstateType,
                 Description = description,
-                ShareOfPropertyOccupiedByOwner = ShareOfPropertyOccupiedByOwnerConverter.Convert(rentalIncome),
+                ShareOfPropertyOccupiedByOwner = Mapping.RealEstateHelper.GetShareOfPropertyOccupiedByOwner(rentalIncome),
             };
         }
 
@@ -1583,7 +1583,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     IncomeDetailDebt debts = new IncomeDetailDebt
                     {
                         Description = debt.identification,
-                        DebtType = DebtType.PersonalAndSpecialDebt,
+                        DebtType = DebtType.PrivateCredit,
                         Amount = amount,
                         Interests = interest
                     };
@@ -1619,7 +1619,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         Description = debt.identification,
                         OutsideCapital = amount,
                         InterestsOnDebts = interest,
-                        BusinessType = BusinessType.Business
+                        BusinessType = BusinessType.SoleProprietorship
                     };
 
                     incomeDomicile.IncomeDetails.Business.Add(business);
@@ -1690,12 +1690,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     Firstname = currentChild.personIdentification.firstName,
                     Lastname = currentChild.personIdentification.officialName,
-                    DateOfBirth = DatePartiallyKnownConverter.Instance.GetDateTimeFromEchDatePartiallyKnowTyoe(
+                    DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(
                         currentChild.personIdentification?.dateOfBirth?.Item,
                         currentChild.personIdentification?.dateOfBirth?.ItemElementName),
                     ChildrenHabitationType = currentChild.homeOrExternal
                         ? ChildrenHabitationType.Home
-                        : ChildrenHabitationType.Outside
+                        : ChildrenHabitationType.External
                 };
 
                 var dateOfBirth = family.DateOfBirth;
@@ -1759,9 +1759,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// <param name="root">The information of the person.</param>
         /// <param name="addressInformation">Address information of the person.</param>
         /// <returns>A <see cref="Person" />.</returns>
-        private Person GetPersonOfRoot(IPersonData root, addressType addressInformation)
+        private Person GetPersonOfRoot(IPartnerBase root, addressType addressInformation)
         {
-            var personIdentification = root.PersonIdentification;
+            var personIdentification = root.Identification;
 
             // The address information must not be null, although its postal address may be, in
             // which case the street is null.
@@ -1775,10 +1775,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 Street = addressInformation.postalAddress?.addressInformation.street,
                 PhonePrivate = root.PrivatePhoneNumber,
                 PhoneBusiness = root.BusinessPhoneNumber,
-                Denomination = DenominaitionTypeMapper.Instance.Convert(root.Religion),
+                Denomination = DenominationConverter.Instance.GetDenominationType(root.Religion),
                 OasiNumber = personIdentification.Vn.ToString(CultureInfo.CurrentCulture),
                 Gender = GenderTypeMapper.Instance.Convert(personIdentification.Sex),
-                DateOfBirth = DatePartiallyKnownConverter.Instance.GetDateTimeFromEchDatePartiallyKnowTyoe(
+                DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(
                     personIdentification.DateOfBirth?.Item,
                     personIdentification.DateOfBirth?.ItemElementName)
             };

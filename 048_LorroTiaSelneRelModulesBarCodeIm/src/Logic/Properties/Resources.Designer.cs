@@ -653,5 +653,117 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
                 return ResourceManager.GetString("OECD_Format", resourceCulture);
             }
         }
+        
+        internal static string CorrectionAdditionalLotteryCosts
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionAdditionalLotteryCosts", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionAlimonies
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionAlimonies", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionAssistancePayed
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionAssistancePayed", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionDonationCharity
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionDonationCharity", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionHandicapExpenses
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionHandicapExpenses", resourceCulture);
+            }
+        }
+        
+        internal static string CorrectionHealthExpenses
+        {
+            get
+            {
+                return ResourceManager.GetString("CorrectionHealthExpenses", resourceCulture);
+            }
+        }
+        
+        internal static string Description3A
+        {
+            get
+            {
+                return ResourceManager.GetString("Description3A", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionBank
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionBank", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionCashValue
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionCashValue", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionSecurityExpenses
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionSecurityExpenses", resourceCulture);
+            }
+        }
+        
+        internal static string FormatBusinessMainRevenue
+        {
+            get
+            {
+                return ResourceManager.GetString("FormatBusinessMainRevenue", resourceCulture);
+            }
+        }
+        
+        internal static string FormatBusinessSidelineRevenue
+        {
+            get
+            {
+                return ResourceManager.GetString("FormatBusinessSidelineRevenue", resourceCulture);
+            }
+        }
+        
+        internal static string KeyUnknownCantonOnProperty
+        {
+            get
+            {
+                return ResourceManager.GetString("KeyUnknownCantonOnProperty", resourceCulture);
+            }
+        }
+        
+        internal static string StampTypeBol
+        {
+            get
+            {
+                return ResourceManager.GetString("StampTypeBol", resourceCulture);
+            }
+        }
     }
 }

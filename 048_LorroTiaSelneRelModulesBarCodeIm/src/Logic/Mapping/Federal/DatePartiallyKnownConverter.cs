@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using V3 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
+using V4 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 {
@@ -31,6 +32,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
                 default:
                     return null;
             }
+        }
+
+        public DateTime? Convert(object date, V4.ItemChoiceType? elementName)
+        {
+            return Convert(date, (V3.ItemChoiceType?)elementName);
         }
 
         private static DateTime? Parse(string date, string format)

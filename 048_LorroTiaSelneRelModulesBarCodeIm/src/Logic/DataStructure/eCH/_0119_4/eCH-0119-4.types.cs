@@ -44,12 +44,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
     }
 
     /// <summary>
-    /// The root of an eCH-0119 (version 4) tax return: its content.
+    /// The root of an eCH-0119 (version 4) tax return: its header and content.
     /// </summary>
     [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
     [XmlRoot(Namespace = "http://www.ech.ch/xmlns/eCH-0119/4", IsNullable = false)]
     public class message
     {
+        public headerType header { get; set; }
+
         public contentType content { get; set; }
 
         [XmlAttribute]
@@ -1478,4 +1480,330 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
             [XmlEnum("6")]
             Item6
         }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    public partial class headerType
+    {
+        private attachmentType[] attachmentField;
+        private cantonExtensionType cantonExtensionField;
+        private string transactionNumberField;
+        private System.DateTime transactionDateField;
+        private bool transactionDateFieldSpecified;
+        private string taxPeriodField;
+        private System.DateTime periodFromField;
+        private bool periodFromFieldSpecified;
+        private System.DateTime periodToField;
+        private bool periodToFieldSpecified;
+        private cantonAbbreviationType cantonField;
+        private bool cantonFieldSpecified;
+        private headerTypeSource sourceField;
+        private string sourceDescriptionField;
+
+        [System.Xml.Serialization.XmlElementAttribute("attachment")]
+        public attachmentType[] attachment
+        {
+            get
+            {
+                return attachmentField;
+            }
+            set
+            {
+                attachmentField = value;
+            }
+        }
+
+        public cantonExtensionType cantonExtension
+        {
+            get
+            {
+                return cantonExtensionField;
+            }
+            set
+            {
+                cantonExtensionField = value;
+            }
+        }
+
+        public string transactionNumber
+        {
+            get
+            {
+                return transactionNumberField;
+            }
+            set
+            {
+                transactionNumberField = value;
+            }
+        }
+
+        public System.DateTime transactionDate
+        {
+            get
+            {
+                return transactionDateField;
+            }
+            set
+            {
+                transactionDateField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool transactionDateSpecified
+        {
+            get
+            {
+                return transactionDateFieldSpecified;
+            }
+            set
+            {
+                transactionDateFieldSpecified = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "gYear")]
+        public string taxPeriod
+        {
+            get
+            {
+                return taxPeriodField;
+            }
+            set
+            {
+                taxPeriodField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
+        public System.DateTime periodFrom
+        {
+            get
+            {
+                return periodFromField;
+            }
+            set
+            {
+                periodFromField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool periodFromSpecified
+        {
+            get
+            {
+                return periodFromFieldSpecified;
+            }
+            set
+            {
+                periodFromFieldSpecified = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlElementAttribute(DataType = "date")]
+        public System.DateTime periodTo
+        {
+            get
+            {
+                return periodToField;
+            }
+            set
+            {
+                periodToField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool periodToSpecified
+        {
+            get
+            {
+                return periodToFieldSpecified;
+            }
+            set
+            {
+                periodToFieldSpecified = value;
+            }
+        }
+
+        public cantonAbbreviationType canton
+        {
+            get
+            {
+                return cantonField;
+            }
+            set
+            {
+                cantonField = value;
+            }
+        }
+
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool cantonSpecified
+        {
+            get
+            {
+                return cantonFieldSpecified;
+            }
+            set
+            {
+                cantonFieldSpecified = value;
+            }
+        }
+
+        public headerTypeSource source
+        {
+            get
+            {
+                return sourceField;
+            }
+            set
+            {
+                sourceField = value;
+            }
+        }
+
+        public string sourceDescription
+        {
+            get
+            {
+                return sourceDescriptionField;
+            }
+            set
+            {
+                sourceDescriptionField = value;
+            }
+        }
+    }
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.SerializableAttribute()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    public partial class attachmentType
+    {
+
+        private attachmentFileType[] fileField;
+
+        private documentIdentificationType documentIdentificationField;
+
+        private cantonExtensionType cantonExtensionField;
+
+        private string titleField;
+
+        private string documentFormatField;
+
+        private string attachedToNumberField;
+
+        [System.Xml.Serialization.XmlElementAttribute("file")]
+        public attachmentFileType[] file
+        {
+            get
+            {
+                return this.fileField;
+            }
+            set
+            {
+                this.fileField = value;
+            }
+        }
+
+        public documentIdentificationType documentIdentification
+        {
+            get
+            {
+                return this.documentIdentificationField;
+            }
+            set
+            {
+                this.documentIdentificationField = value;
+            }
+        }
+
+        public cantonExtensionType cantonExtension
+        {
+            get
+            {
+                return this.cantonExtensionField;
+            }
+            set
+            {
+                this.cantonExtensionField = value;
+            }
+        }
+
+        public string title
+        {
+            get
+            {
+                return this.titleField;
+            }
+            set
+            {
+                this.titleField = value;
+            }
+        }
+
+        public string documentFormat
+        {
+            get
+            {
+                return this.documentFormatField;
+            }
+            set
+            {
+                this.documentFormatField = value;
+            }
+        }
+
+        public string attachedToNumber
+        {
+            get
+            {
+                return this.attachedToNumberField;
+            }
+            set
+            {
+                this.attachedToNumberField = value;
+            }
+        }
+    }
+
+    /// <remarks/>
+    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
+    [Serializable]
+    [GeneratedCode("xsd", "4.6.1055.0")]
+    public enum headerTypeSource
+    {
+        /// <remarks/>
+        [XmlEnum("0")]
+        Item0,
+
+        /// <remarks/>
+        [XmlEnum("1")]
+        Item1,
+
+        /// <remarks/>
+        [XmlEnum("2")]
+        Item2
+    }
+
+    /// <summary>
+    /// A file attached to the tax return (eCH-0039); no mapper reads it.
+    /// </summary>
+    public class attachmentFileType
+    {
+    }
+
+    /// <summary>
+    /// Identification of an attached document (eCH-0039); no mapper reads it.
+    /// </summary>
+    public class documentIdentificationType
+    {
+    }
 }
