@@ -307,7 +307,7 @@ namespace Dalronia.Formatting.Contents
         Dalronia.Publisher.Logs.APLogWarningType Dalronia.Xml.IXmlNode.UnknownAttribute =>
             this.RootSource.UnknownAttribute;
 
-        public Dalronia.Xml.NodeAttribute this[Dalronia.Xml.AttributeDefinition definition] =>
+        public Dalronia.Xml.Attributes.IAttributeValue this[Dalronia.Xml.AttributeDefinition definition] =>
             definition.GetAttribute(this);
 
         public int LineNumber =>

@@ -858,7 +858,7 @@ namespace Dalronia.Formatting.Layout
             }
         }
 
-        private static bool TryGetWidth(Xml.Attributes.Attribute value, out double absolute, out double relative, out double mm)
+        private static bool TryGetWidth(Xml.Attributes.LengthAttribute value, out double absolute, out double relative, out double mm)
         {
             if (value == null)
             {
@@ -876,7 +876,7 @@ namespace Dalronia.Formatting.Layout
             }
         }
 
-        private static bool TryGetWidth(Xml.Attributes.Attribute value, out double absolute, out double relative)
+        private static bool TryGetWidth(Xml.Attributes.LengthAttribute value, out double absolute, out double relative)
         {
             double trueWidth;
             if (TryGetWidth(value, out absolute, out relative, out trueWidth))

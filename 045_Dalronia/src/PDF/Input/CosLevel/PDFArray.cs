@@ -24,7 +24,7 @@ namespace Dalronia.PDF.Input.CosLevel
             return false;
         }
         
-        public PDFArray(Dalronia.PDF.Input.CosLevel.PDFDocument document) : 
+        public PDFArray(Dalronia.PDF.Input.PDFDocument document) : 
                 base(document)
         {
         }
@@ -32,7 +32,7 @@ namespace Dalronia.PDF.Input.CosLevel
         /// <summary>
         /// Pre-fills count null objects so indexed setters can be used right away.
         /// </summary>
-        public PDFArray(Dalronia.PDF.Input.CosLevel.PDFDocument document, int count) : 
+        public PDFArray(Dalronia.PDF.Input.PDFDocument document, int count) : 
                 base(document)
         {
             for (int i = 0; i < count; i++)
@@ -124,7 +124,7 @@ namespace Dalronia.PDF.Input.CosLevel
         /// Items are cloned one by one into the target document, sharing idMap so references are
         /// remapped consistently.
         /// </summary>
-        public override Dalronia.PDF.Input.CosLevel.PDFObject Clone(Dalronia.PDF.Input.CosLevel.PDFDocument document, Dalronia.Collections.ChainedDictionary<int, int> idMap)
+        public override Dalronia.PDF.Input.CosLevel.PDFObject Clone(Dalronia.PDF.Input.PDFDocument document, Dalronia.Collections.ChainedDictionary<int, int> idMap)
         {
             PDFArray result = new PDFArray(document);
             foreach (PDFObject item in this.items)

@@ -9,7 +9,7 @@ namespace Dalronia.PDF.Input.CosLevel
     {
         private Dalronia.Collections.IntDictionary<Dalronia.PDF.Input.CosLevel.PDFObject> entries = new Dalronia.Collections.IntDictionary<Dalronia.PDF.Input.CosLevel.PDFObject>();
 
-        public PDFDict(Dalronia.PDF.Input.CosLevel.PDFDocument document) : 
+        public PDFDict(Dalronia.PDF.Input.PDFDocument document) : 
                 base(document)
         {
         }
@@ -171,7 +171,7 @@ namespace Dalronia.PDF.Input.CosLevel
         /// Keys are re-coded by name into the target document, since integer codes differ between
         /// name tables.
         /// </summary>
-        public override Dalronia.PDF.Input.CosLevel.PDFObject Clone(Dalronia.PDF.Input.CosLevel.PDFDocument document, Dalronia.Collections.ChainedDictionary<int, int> idMap)
+        public override Dalronia.PDF.Input.CosLevel.PDFObject Clone(Dalronia.PDF.Input.PDFDocument document, Dalronia.Collections.ChainedDictionary<int, int> idMap)
         {
             PDFDict result = new PDFDict(document);
             foreach (KeyValuePair<int, PDFObject> keyVal in this.entries)
