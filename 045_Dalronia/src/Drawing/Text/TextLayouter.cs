@@ -565,7 +565,7 @@ namespace Dalronia.Drawing.Text
             public List<double> Angles = new List<double>();
             public List<GlyphMetrics> Glyphs = new List<GlyphMetrics>();
             public List<WritingOrientation> Spans = new List<WritingOrientation>();
-            public readonly TextBuffer PendingText = new TextBuffer();
+            public readonly TextBuilder PendingText = new TextBuilder();
         }
 
         public delegate bool FontFilter(Dalronia.Fonts.Font font);

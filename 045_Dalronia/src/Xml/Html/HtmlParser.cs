@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Html {
     private HtmlStreamReader reader;
     private readonly StringBuilder entityBuffer;
     private readonly StringBuilder tagBuffer;
-    private readonly ParseBuffer.Segment attributeValue;
+    private readonly NumberReader.BuilderSlice attributeValue;
     private readonly StringBuilder textBuffer;
     private bool isEmptyElement;
 
@@ -113,7 +113,7 @@ namespace Dalronia.Xml.Html {
       openElements = new Stack<OpenElement>();
       textBuffer = new StringBuilder();
       tagBuffer = new StringBuilder();
-      attributeValue = new ParseBuffer.Segment();
+      attributeValue = new NumberReader.BuilderSlice();
       entityBuffer = new StringBuilder();
       namespaces = new Dictionary<string, Tag>();
       headerBuffer = new StringBuilder();

@@ -65,7 +65,7 @@ namespace Dalronia.Xml.Svg
 													name = xmlReader.Value;
 													break;
 												case "value":
-													colorSpace = ParseColor((TextScanner)xmlReader.Value);
+													colorSpace = ParseColor((NumberReader)xmlReader.Value);
 													break;
 											}
 										}
@@ -109,7 +109,7 @@ namespace Dalronia.Xml.Svg
 			}
 		}
 
-		public static ColorValue ParseColor(TextScanner colorText)
+		public static ColorValue ParseColor(NumberReader colorText)
 		{
 			int index = 0;
 			if (colorText.StartsWith("rgb(", index))
