@@ -55,7 +55,7 @@ namespace Dalronia.Formatting.Contents
         [Inject]
         protected internal readonly IOutputContext Output;
 
-        protected DocumentContext Context;
+        protected BoundingRect Context;
 
         private int pageCursor;
 
@@ -127,7 +127,7 @@ namespace Dalronia.Formatting.Contents
 
         protected readonly List<PagedContent> PageQueue = new List<PagedContent>();
 
-        protected FlowContentBuilder(InputSource source, IOutputContext output, DocumentContext context, InputFormatRegistry publisherSettings)
+        protected FlowContentBuilder(InputSource source, IOutputContext output, BoundingRect context, InputFormatRegistry publisherSettings)
             : base(source)
         {
             this.Output = output;
