@@ -75,17 +75,20 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
             Assert.Equal(47000m, result.TotalTax);
         }
 
-        [Fact]
-        public void GiftToASiblingPaysTheSiblingRateAboveTheAllowance()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void GiftOrInheritanceToASiblingPaysTheSiblingRateAboveTheAllowance(bool isGift)
         {
-            var variant = new InheritanceGiftVariant { Year = 2024, IsGift = true, Canton = CantonType.NW, Municipality = "Ennetdorf" };
+            var variant = new InheritanceGiftVariant { Year = 2024, IsGift = isGift, Canton = CantonType.NW, Municipality = "Ennetdorf" };
             var taxPayer = new InheritanceGiftTaxPayer { Id = 1, RelationshipType = BeneficiaryType.Sibling };
             taxPayer.Domiciles.Add(new InheritanceGiftDomicile { Id = 1, TaxableValue = new InheritanceGiftTaxableValue { InheritedAmount = 60000m } });
             variant.TaxPayers.Add(taxPayer);
 
             var domicile = IGCalculator.Calculate(variant).TaxPayerResults.Single().DomicileResults.Single();
 
-            // 60,000 less the 10,000 allowance = 50,000 at NW's sibling rate of 5 % = 2,500.
+            // 60,000 less the 10,000 allowance = 50,000 at NW's sibling rate of 5 % = 2,500; NW has no
+            // estate tax, so an inheritance pays the same once.
             Assert.Equal(50000m, domicile.TaxableValueResult.TaxableValue);
             Assert.Equal(2500m, domicile.InheritanceGiftTaxes.InheritanceTaxCanton);
             Assert.Equal(2500m, domicile.TotalTax);

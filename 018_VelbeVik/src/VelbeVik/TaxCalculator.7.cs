@@ -93,12 +93,12 @@ namespace VelbeVik
          // rate 0 instead of a division by zero.
          results.CantonRate = taxParams.GrossAmount != 0.00M ? results.CantonTax / taxParams.GrossAmount : 0.00m;
                         
-         // For inheritances this repeats the canton estate tax call, so the canton part is counted
-         // in both CantonTax and CantonInheritanceTax; gifts leave it at zero.
+         // For inheritances the canton's estate tax on the whole estate, beside the heir's tax in
+         // CantonTax; gifts leave it at zero.
          if ( ( tarif <= 0 ) || ( taxParams.IsGift ) )
          { results.CantonInheritanceTax = 0.00M; }
             else
-         { results.CantonInheritanceTax = Math.Round( canton.CalculatePayeeTax( EnmTaxKind.Heritage , EnmTaxPayee.Canton , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years; }
+         { results.CantonInheritanceTax = Math.Round( canton.CalculatePayeeTax( EnmTaxKind.EstateOfInheritance , EnmTaxPayee.Canton , taxParams.NameMunicipality , tarif , taxParams.BeneficiaryDegree , taxParams.InheritanceTotal ) , 1 , MidpointRounding.AwayFromZero ) / tarif * years; }
          results.CantonInheritanceTaxRate = taxParams.GrossAmount != 0.00M ? results.CantonInheritanceTax / taxParams.GrossAmount : 0.00m;
                         
                         
