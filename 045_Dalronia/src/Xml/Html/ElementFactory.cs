@@ -8,14 +8,14 @@ namespace Dalronia.Xml.Html
     /// Factory for a tag name: it creates nodes and attaches them to the parent itself, so callers
     /// must not add them again.
     /// </summary>
-    internal class ElementFactory : XName
+    internal class ElementFactory : ElementDefinition
     {
         public ElementFactory(Tag name, Tag parentName, IntDictionary<AttributeDefinition> attributeCollection)
             : base(name, parentName, attributeCollection)
         {
         }
 
-        public override IXmlNode CreateElement(IXmlNode parent, IXmlLineInfo lineInfo, ParseContext context)
+        public override IXmlNode CreateInstance(IXmlNode parent, IXmlLineInfo lineInfo, ParseContext context)
         {
             IXmlNode element = new ElementNode(this, parent, context);
             // A null parent yields a detached root node.
@@ -27,7 +27,7 @@ namespace Dalronia.Xml.Html
         /// Text nodes are only attached and not returned; the only way to reach them afterwards is
         /// through the parent's children.
         /// </summary>
-        public override void CreateText(string value, bool isWS, IXmlNode parent, IXmlLineInfo lineInfo, ParseContext context)
+        public override void CreateNamedInstance(string value, bool isWS, IXmlNode parent, IXmlLineInfo lineInfo, ParseContext context)
         {
             IXmlNode element = new TextNode(this, parent, context, value, isWS);
             if (parent != null) parent.Children3.Add(element);

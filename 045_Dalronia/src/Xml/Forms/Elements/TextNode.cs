@@ -16,7 +16,7 @@ namespace Dalronia.Xml.Forms.Elements
         private readonly string value;
         private readonly bool isWhite;
 
-        public TextNode(XName name, Node parent, ParseContext context, string value, bool isWhite)
+        public TextNode(ElementDefinition name, IXmlNode parent, ParseContext context, string value, bool isWhite)
             : base(name, parent, context)
         {
             this.value = value;
