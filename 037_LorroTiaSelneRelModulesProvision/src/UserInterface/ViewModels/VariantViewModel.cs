@@ -24,7 +24,6 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties;
 using LorroTia.SelneRel.Modules.TaxCalculators.Addons.Progression.ViewModel;
 using LorroTia.SelneRel.Modules.TaxCalculators.ViewModel;
-using LorroTia.SelneRel.TaxCalculation.Logic.DomicileContracts;
 using SelneRel.Modules.Utilities.Calculation;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewModels

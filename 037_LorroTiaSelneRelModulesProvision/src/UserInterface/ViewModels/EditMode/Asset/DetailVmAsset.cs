@@ -93,7 +93,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
             switch (assetType)
             {
-                case ProvisionAssetType.Misc:
+                case ProvisionAssetType.Miscellaneous:
                     AddAssetMisc();
                     break;
                 case ProvisionAssetType.RealEstate:

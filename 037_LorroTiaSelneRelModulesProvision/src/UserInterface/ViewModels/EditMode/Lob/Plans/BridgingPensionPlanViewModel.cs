@@ -49,7 +49,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 // type, so the setter may store a blank value while the getter never returns one.
                 return
                     !string.IsNullOrWhiteSpace(BridgingPension.Description) ? BridgingPension.Description
-                        : planTypeLocalizer.GetLocalizedString(PlanType.Bridging_Pension);
+                        : planTypeLocalizer.GetLocalizedString(PlanType.BridgingPension);
             }
             set
             {

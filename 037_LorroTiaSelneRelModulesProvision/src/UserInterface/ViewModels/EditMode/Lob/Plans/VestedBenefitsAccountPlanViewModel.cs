@@ -42,7 +42,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         public string Description
         {
             get => string.IsNullOrWhiteSpace(VestedBenefitsAccount.Description)
-                ? planTypeLocalizer.GetLocalizedString(PlanType.VestedBenefitsAccount)
+                ? planTypeLocalizer.GetLocalizedString(PlanType.VestedBenefitAccount)
                 : VestedBenefitsAccount.Description;
             set
             {

@@ -43,7 +43,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             // the list never shows a blank entry; storing an empty value still yields that name on
             // read.
             get => string.IsNullOrWhiteSpace(VestedBenefitsPolicy.Description)
-                ? planTypeLocalizer.GetLocalizedString(PlanType.VestedBenefitsPolicy)
+                ? planTypeLocalizer.GetLocalizedString(PlanType.VestedBenefitPolice)
                 : VestedBenefitsPolicy.Description;
             set
             {

@@ -479,5 +479,35 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Properties
         /// Looks up a localized string similar to Lifelong after retirement
         /// </summary>
         internal static string FundingGapAfterRetirement => ResourceManager.GetString("FundingGapAfterRetirement", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Central plan
+        /// </summary>
+        internal static string PlanTypeCentralPlan => ResourceManager.GetString("PlanTypeCentralPlan", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Intermediate plan
+        /// </summary>
+        internal static string PlanTypeIntermediatePlan => ResourceManager.GetString("PlanTypeIntermediatePlan", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Previous years
+        /// </summary>
+        internal static string PlanTypePreviousYears => ResourceManager.GetString("PlanTypePreviousYears", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Bridging pension
+        /// </summary>
+        internal static string PlanTypeBridgingPension => ResourceManager.GetString("PlanTypeBridgingPension", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Vested benefit account
+        /// </summary>
+        internal static string PlanTypeVestedBenefitAccount => ResourceManager.GetString("PlanTypeVestedBenefitAccount", Culture);
+
+        /// <summary>
+        /// Looks up a localized string similar to Vested benefit policy
+        /// </summary>
+        internal static string PlanTypeVestedBenefitPolice => ResourceManager.GetString("PlanTypeVestedBenefitPolice", Culture);
     }
 }
