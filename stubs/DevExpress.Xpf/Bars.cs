@@ -99,4 +99,8 @@ namespace DevExpress.Xpf.Bars
         public object Content { get; set; }
         public DataTemplate ContentTemplate { get; set; }
     }
+
+    public class SuperTipHeaderItem : SuperTipItem
+    {
+    }
 }
