@@ -438,13 +438,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// Every partnership other than SingleWithout has a second person.
         /// </summary>
         [PropertyChangedGroup(VARIANT_GROUP)]
-        public bool HasSecondPerson => SelectedPartnership != PartnershipType.SingleWithout;
+        public bool HasSecondPerson => SelectedPartnership != PartnershipType.Single;
 
         /// <summary>
         /// The start date matters only for couples that are not married.
         /// </summary>
         [PropertyChangedGroup(VARIANT_GROUP)]
-        public bool IsPartnershipSinceRelevant => HasSecondPerson && SelectedPartnership != PartnershipType.Married;
+        public bool IsPartnershipSinceRelevant => HasSecondPerson && SelectedPartnership != PartnershipType.Marriage;
 
         public GeneralSettingsVm GeneralSettingsVm { get; private set; }
 
@@ -684,7 +684,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             isGenderInChange = true;
             switch (SelectedPartnership)
             {
-                case PartnershipType.LifePartnership:
+                case PartnershipType.Concubinage:
                 case PartnershipType.Child:
 
                     if (suppressGenderChange || genderSecond != null)
@@ -702,7 +702,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                     suppressGenderChange = otherProvisionViewModel.SelectedGenderType.HasValue;   // Perform gender synch of second insurant only once.
                     break;
-                case PartnershipType.SameSex:
+                case PartnershipType.Registered:
 
                     // Same-sex partners always get the same gender.
                     otherProvisionViewModel.SelectedGenderType = selectedGender;
@@ -734,7 +734,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             using (RecalcDelayed())
             {
                 ProvisionVariant.Family.Partnership = value;
-                if (value == PartnershipType.SingleWithout)
+                if (value == PartnershipType.Single)
                 {
                     if (ProvisionVariant.ProvisionSecond != null)
                     {
@@ -795,7 +795,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 // Income during marriage and the partnership start are cleared for types without a
                 // second person and for married couples, where they are not used.
                 if (!ProvisionAnalysisCalculator.IsSecondPersonRequired(ProvisionVariant.Family.Partnership) ||
-                    ProvisionVariant.Family.Partnership == PartnershipType.Married)
+                    ProvisionVariant.Family.Partnership == PartnershipType.Marriage)
                 {
                     ProvisionVariant.ProvisionLeading.OasiIncomeDuringMarriage = default(decimal?);
                     ProvisionVariant.Family.PartnershipSince = default(DateTime?);

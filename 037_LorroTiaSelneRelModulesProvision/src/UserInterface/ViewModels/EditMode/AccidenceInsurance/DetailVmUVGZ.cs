@@ -26,7 +26,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         private const string CONTRACT_GROUP = "Contract";
 
         public ObservableCollection<Employment> AvailableEmployments { get; } = new ObservableCollection<Employment>();
-        public override PillarType Pillar { get; } = PillarType.AccidenceInsurance;
+        public override PillarType Pillar { get; } = PillarType.FirstPillar;
 
         [PropertyChangedGroup(CONTRACT_GROUP)]
         public ObservableCollection<UVGZContractViewModel> SelectedContracts { get; set; } = new ObservableCollection<UVGZContractViewModel>();

@@ -45,7 +45,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
         #region Properties
 
-        public override PillarType Pillar { get; } = PillarType.Assets;
+        public override PillarType Pillar { get; } = PillarType.Finance;
 
         public ObservableCollection<AssetViewModelBase> Assets { get; } = new ObservableCollection<AssetViewModelBase>();
 

@@ -48,7 +48,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         public Collection<EnumLocalized<EmploymentType>> AvailableEmploymentTypes { get; } =
             new Collection<EnumLocalized<EmploymentType>>();
 
-        public override PillarType Pillar { get; } = PillarType.EarnedIncome;
+        public override PillarType Pillar { get; } = PillarType.Income;
 
         public ObservableCollection<EmploymentViewModel> SelectedEmployments { get; set; } =
             new ObservableCollection<EmploymentViewModel>();

@@ -42,7 +42,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         private readonly OasiCalculationMethodTypeLocalizer calculationMethodTypeLocalizer = new OasiCalculationMethodTypeLocalizer();
         private readonly List<EnumLocalized<FirstPillar.ProvisionOasiCalculationMethodType>> calculationMethodTypeLocalizedCollection = new List<EnumLocalized<FirstPillar.ProvisionOasiCalculationMethodType>>();
 
-        public override PillarType Pillar { get; } = PillarType.First;
+        public override PillarType Pillar { get; } = PillarType.FirstPillar;
 
         public ObservableCollection<SimplifiedCalculationViewModel> SimplifiedCalculations { get; } = new ObservableCollection<SimplifiedCalculationViewModel>();
 
@@ -823,7 +823,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 while (currentDate < endDateOfAnalysis)
                 {
                     var relevantBenefitDefinitionResults = eventResult.BenefitDefinitionResults
-                        .Where(p => p.PillarType == PillarType.First && p.StartDate <= currentDate && (p.EndDate == null || p.EndDate >= currentDate)).ToList();
+                        .Where(p => p.PillarType == PillarType.FirstPillar && p.StartDate <= currentDate && (p.EndDate == null || p.EndDate >= currentDate)).ToList();
 
                     var baseAmount = relevantBenefitDefinitionResults.Sum(ri => ri.BaseAmount);
 

@@ -38,7 +38,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 			}
 		}
 
-		public override ProvisionAnalysis.Logic.DataModel.PillarType Pillar { get; } = ProvisionAnalysis.Logic.DataModel.PillarType.BVG;
+		public override ProvisionAnalysis.Logic.DataModel.PillarType Pillar { get; } = ProvisionAnalysis.Logic.DataModel.PillarType.SecondPillar;
 
 		public ObservableCollection<BvgPlanViewModel> BvgPlans { get; set; } = new ObservableCollection<BvgPlanViewModel>();
 

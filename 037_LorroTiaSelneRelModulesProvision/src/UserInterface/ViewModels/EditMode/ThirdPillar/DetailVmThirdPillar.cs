@@ -125,10 +125,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         {
             switch (SelectedContractType)
             {
-                case ThirdPillarProductType.ThirdPillarAccount:
+                case ThirdPillarProductType.Bank:
                     AddThirdPillarAccount();
                     break;
-                case ThirdPillarProductType.ThirdPillarPolicy:
+                case ThirdPillarProductType.LifeInsurance:
                     AddThirdPillarPolicy();
                     break;
                 default:

@@ -198,7 +198,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         {
             get
             {
-                return this.parent.VariantViewModel.ProvisionVariant.ProvisionLeading.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.Average;
+                return this.parent.VariantViewModel.ProvisionVariant.ProvisionLeading.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.AverageIncome;
             }
         }
 
@@ -208,9 +208,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             {
                 // The combined flag is false for domestic partnerships even when a second person
                 // is required otherwise.
-                return this.parent.VariantViewModel.ProvisionVariant.ProvisionLeading.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.Average
+                return this.parent.VariantViewModel.ProvisionVariant.ProvisionLeading.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.AverageIncome
                        && ProvisionAnalysisCalculator.IsSecondPersonRequired(this.parent.VariantViewModel.ProvisionVariant.Family.Partnership)
-                       && this.parent.VariantViewModel.ProvisionVariant.Family.Partnership != BusinessObjects.PartnershipType.DomesticPartnership;
+                       && this.parent.VariantViewModel.ProvisionVariant.Family.Partnership != BusinessObjects.PartnershipType.Registered;
             }
         }
 

@@ -199,7 +199,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// </summary>
         public List<ThirdPillarProductItemViewModel> ProductList => this.productList ??
                                                                     (this.productList = SettingsHelper.Instance.Products
-                                                                        .Where(p => p.ProductType == ThirdPillarProductType.Insurance)
+                                                                        .Where(p => p.ProductType == ThirdPillarProductType.LifeInsurance)
                                                                         .Select(p => new ThirdPillarProductItemViewModel(p))
                                                                         .ToList());
 
