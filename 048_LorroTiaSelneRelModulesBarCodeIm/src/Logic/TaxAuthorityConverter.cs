@@ -52,63 +52,63 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
       switch (value)
             {
                 case cantonAbbreviationType.AG:
-                    return CantonType.Aargau;
+                    return CantonType.AG;
                 case cantonAbbreviationType.AI:
-                    return CantonType.AppenzellInnerrhoden;
+                    return CantonType.AI;
                 case cantonAbbreviationType.AR:
-                    return CantonType.AppenzellAusserrhoden;
+                    return CantonType.AR;
                 case cantonAbbreviationType.BE:
-                    return CantonType.Bern;
+                    return CantonType.BE;
                 case cantonAbbreviationType.BL:
-                    return CantonType.BaselLandschaft;
+                    return CantonType.BL;
                 case cantonAbbreviationType.BS:
-                    return CantonType.BaselStadt;
+                    return CantonType.BS;
                 case cantonAbbreviationType.FR:
-                    return CantonType.Fribourg;
+                    return CantonType.FR;
                 case cantonAbbreviationType.GE:
-                    return CantonType.Geneva;
+                    return CantonType.GE;
                 case cantonAbbreviationType.GL:
-                    return CantonType.Glarus;
+                    return CantonType.GL;
                 case cantonAbbreviationType.GR:
-                    return CantonType.Grisons;
+                    return CantonType.GR;
                 case cantonAbbreviationType.JU:
-                    return CantonType.Jura;
+                    return CantonType.JU;
                 case cantonAbbreviationType.LU:
-                    return CantonType.Lucerne;
+                    return CantonType.LU;
                 case cantonAbbreviationType.NE:
-                    return CantonType.Neuchatel;
+                    return CantonType.NE;
                 case cantonAbbreviationType.NW:
-                    return CantonType.Nidwalden;
+                    return CantonType.NW;
                 case cantonAbbreviationType.OW:
-                    return CantonType.Obwalden;
+                    return CantonType.OW;
                 case cantonAbbreviationType.SG:
-                    return CantonType.St_Gallen;
+                    return CantonType.SG;
                 case cantonAbbreviationType.SH:
-                    return CantonType.Schaffhausen;
+                    return CantonType.SH;
                 case cantonAbbreviationType.SO:
-                    return CantonType.Solothurn;
+                    return CantonType.SO;
                 case cantonAbbreviationType.SZ:
-                    return CantonType.Schwyz;
+                    return CantonType.SZ;
                 case cantonAbbreviationType.TG:
-                    return CantonType.Thurgau;
+                    return CantonType.TG;
                 case cantonAbbreviationType.TI:
-                    return CantonType.Ticino;
+                    return CantonType.TI;
                 case cantonAbbreviationType.UR:
-                    return CantonType.Uri;
+                    return CantonType.UR;
                 case cantonAbbreviationType.VD:
-                    return CantonType.Vaud;
+                    return CantonType.VD;
                 case cantonAbbreviationType.VS:
-                    return CantonType.Valais;
+                    return CantonType.VS;
                 case cantonAbbreviationType.ZG:
-                    return CantonType.Zug;
+                    return CantonType.ZG;
                 case cantonAbbreviationType.ZH:
-                    return CantonType.Zurich;
+                    return CantonType.ZH;
             }
 
             // Reached only for values outside the listed members, such as a numeric cast to the
             // enum; such values fall back to Aargau instead of failing, so a bad canton cannot be
             // told apart from a real Aargau entry.
-            return CantonType.Aargau;
+            return CantonType.AG;
         }
     }
 }

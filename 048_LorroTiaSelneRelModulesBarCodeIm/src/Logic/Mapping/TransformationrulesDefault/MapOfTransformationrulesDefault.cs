@@ -252,9 +252,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Transformationru
             switch (maritalStatus)
             {
                 case maritalStatusType.Item2:
-                    return PartnershipType.Married;
+                    return PartnershipType.Marriage;
                 case maritalStatusType.Item6:
-                    return PartnershipType.PartnershipRegistered;
+                    return PartnershipType.Registered;
                 default:
                     return PartnershipType.Single;
             }
@@ -303,7 +303,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Transformationru
                 case maritalStatusType.Item1:
                     return PartnershipType.Single;
                 case maritalStatusType.Item2:
-                    return PartnershipType.Married;
+                    return PartnershipType.Marriage;
                 case maritalStatusType.Item3:
                     return PartnershipType.Single;
                 case maritalStatusType.Item4:
@@ -311,7 +311,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Transformationru
                 case maritalStatusType.Item5:
                     return PartnershipType.Single;
                 case maritalStatusType.Item6:
-                    return PartnershipType.PartnershipRegistered;
+                    return PartnershipType.Registered;
                 default:
                     return PartnershipType.Single;
             }

@@ -51,11 +51,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.VD._2022
                     break;
 
                 case "2":
-                    partnershipType = PartnershipType.Married;
+                    partnershipType = PartnershipType.Marriage;
                     break;
 
                 case "6":
-                    partnershipType = PartnershipType.RegisteredPartnership;
+                    partnershipType = PartnershipType.Registered;
                     break;
             }
 

@@ -44,10 +44,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
             switch (value)
             {
                 case maritalStatusType.Item2:
-                    return PartnershipType.Married;
+                    return PartnershipType.Marriage;
 
                 case maritalStatusType.Item6:
-                    return PartnershipType.RegisteredPartnership;
+                    return PartnershipType.Registered;
 
                 // Codes 1, 3, 4, 5 and 7 all reach Single here.
                 default:
