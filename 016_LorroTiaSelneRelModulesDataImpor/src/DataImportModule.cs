@@ -64,6 +64,7 @@ namespace LorroTia.SelneRel.Modules.DataImport
             base.InitializeStartup(moduleManager, menuHandler);
             var filter = new DataImportExportFilter();
             DataImporterExporterManager.Instance.RegisterFilter(filter);
+            DataImporterExporterManager.Instance.RegisterFilter(new Tax1ImportFilter());
         }
     }
 }

@@ -34,6 +34,22 @@ namespace LorroTia.SelneRel.Modules.TaxMigration
 
         int RealestateGainCount { get; }
 
+        bool HasRGInvestmentsData(int index);
+
+        bool HasIADetails(int index);
+
+        bool HasIAAssetData(int index);
+
+        bool HasIADebtData(int index);
+
+        bool HasIARealEstateData(int index);
+
+        int IABusinessDataCount(int index);
+
+        int ParticipationsCount(int index);
+
+        int CorrectionsCount(int index);
+
         bool HasLegalBodies { get; }
 
         int LegalBodiesCount { get; }
