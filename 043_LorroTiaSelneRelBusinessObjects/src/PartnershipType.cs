@@ -14,6 +14,10 @@ namespace LorroTia.SelneRel.BusinessObjects
     Marriage    = 2,
     Registered  = 3,
     Concubinage = 4,
-    Separated   = 5
+    Separated   = 5,
+    Child       = 6,
+    Widowed     = 7,
+    SingleParent = 8,
+    SpousesBelow45Above50 = 9
   }
 }

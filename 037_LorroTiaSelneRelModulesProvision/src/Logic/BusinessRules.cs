@@ -377,8 +377,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
         {
             // An until age applies only to capital-based gap types. For every other type it is set
             // to null, so stale ages do not survive a change of type.
-            if (generalSettings.GapCalculationTypeRetirement == GapCalculationTypeRetirement.RetirementCapital ||
-                generalSettings.GapCalculationTypeRetirement == GapCalculationTypeRetirement.AnnuityFromCapital)
+            if (generalSettings.GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAge ||
+                generalSettings.GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAgeOfSpouse)
                 generalSettings.GapCalculationRetirementUntilAge = ProvisionAnalysisCalculator.GetValidSettingsGapUntilAge(generalSettings.GapCalculationRetirementUntilAge);
             else
                 generalSettings.GapCalculationRetirementUntilAge = null;
@@ -392,12 +392,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
         {
             // The disability and death until ages are handled independently, each according to its
             // own gap type.
-            if (personalSettings.GapCalculationTypeDisability == GapCalculationTypeDisability.Capital)
+            if (personalSettings.GapCalculationTypeDisability == GapCalculationTypeDisability.UntilCertainAge)
                 personalSettings.GapCalculationDisabilityUntilAge = ProvisionAnalysisCalculator.GetValidSettingsGapUntilAge(personalSettings.GapCalculationDisabilityUntilAge);
             else
                 personalSettings.GapCalculationDisabilityUntilAge = null;
 
-            if (personalSettings.GapCalculationTypeDeath == GapCalculationTypeDeath.PensionSpouse)
+            if (personalSettings.GapCalculationTypeDeath == GapCalculationTypeDeath.UntilCertainAgeOfSpouse)
                 personalSettings.GapCalculationDeathUntilAgeSpouse = ProvisionAnalysisCalculator.GetValidSettingsGapUntilAge(personalSettings.GapCalculationDeathUntilAgeSpouse);
             else
                 personalSettings.GapCalculationDeathUntilAgeSpouse = null;

@@ -395,6 +395,18 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties {
             }
         }
         
+        internal static string EmploymentTypeUnknown {
+            get {
+                return ResourceManager.GetString("EmploymentTypeUnknown", resourceCulture);
+            }
+        }
+        
+        internal static string EmploymentTypeAdditional {
+            get {
+                return ResourceManager.GetString("EmploymentTypeAdditional", resourceCulture);
+            }
+        }
+        
         internal static string EmploymentTypeSelfEmployed {
             get {
                 return ResourceManager.GetString("EmploymentTypeSelfEmployed", resourceCulture);

@@ -23,6 +23,14 @@ namespace LorroTia.SelneRel.BusinessObjects.Localization
           return Resources.PartnershipTypeEnumConcubinage;
         case PartnershipType.Separated:
           return Resources.PartnershipTypeEnumSeparated;
+        case PartnershipType.Child:
+          return Resources.PartnershipTypeEnumChild;
+        case PartnershipType.Widowed:
+          return Resources.PartnershipTypeEnumWidowed;
+        case PartnershipType.SingleParent:
+          return Resources.PartnershipTypeEnumSingleParent;
+        case PartnershipType.SpousesBelow45Above50:
+          return Resources.PartnershipTypeEnumSpousesBelow45Above50;
         // Values without a case give null.
         default:
           return null;

@@ -1985,6 +1985,18 @@ namespace LorroTia.SelneRel.BusinessObjects.Properties {
             }
         }
         
+        internal static string LobPlanTypePreviousYears {
+            get {
+                return ResourceManager.GetString("LobPlanTypePreviousYears", resourceCulture);
+            }
+        }
+        
+        internal static string LobPlanTypeIntermediatePlan {
+            get {
+                return ResourceManager.GetString("LobPlanTypeIntermediatePlan", resourceCulture);
+            }
+        }
+        
         internal static string LobRegistrationTypeInsuracneCertificate {
             get {
                 return ResourceManager.GetString("LobRegistrationTypeInsuracneCertificate", resourceCulture);
@@ -2006,6 +2018,12 @@ namespace LorroTia.SelneRel.BusinessObjects.Properties {
         internal static string OasiCalculationMethodTypeNone {
             get {
                 return ResourceManager.GetString("OasiCalculationMethodTypeNone", resourceCulture);
+            }
+        }
+        
+        internal static string OasiCalculationMethodTypeAutomatic {
+            get {
+                return ResourceManager.GetString("OasiCalculationMethodTypeAutomatic", resourceCulture);
             }
         }
         
@@ -2054,6 +2072,30 @@ namespace LorroTia.SelneRel.BusinessObjects.Properties {
         internal static string PartnershipTypeEnumSingle {
             get {
                 return ResourceManager.GetString("PartnershipTypeEnumSingle", resourceCulture);
+            }
+        }
+        
+        internal static string PartnershipTypeEnumSpousesBelow45Above50 {
+            get {
+                return ResourceManager.GetString("PartnershipTypeEnumSpousesBelow45Above50", resourceCulture);
+            }
+        }
+        
+        internal static string PartnershipTypeEnumSingleParent {
+            get {
+                return ResourceManager.GetString("PartnershipTypeEnumSingleParent", resourceCulture);
+            }
+        }
+        
+        internal static string PartnershipTypeEnumWidowed {
+            get {
+                return ResourceManager.GetString("PartnershipTypeEnumWidowed", resourceCulture);
+            }
+        }
+        
+        internal static string PartnershipTypeEnumChild {
+            get {
+                return ResourceManager.GetString("PartnershipTypeEnumChild", resourceCulture);
             }
         }
         

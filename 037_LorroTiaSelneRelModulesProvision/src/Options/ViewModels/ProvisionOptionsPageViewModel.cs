@@ -221,8 +221,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
             {
                 // Of the retirement types shown here, only these two need an age. Disability and
                 // death each need one only with ProvisionCalculatedByRetirementAge.
-                return this.GapCalculationTypeRetirement == GapCalculationTypeRetirement.ProvisionCalculatedByRetirementAge ||
-                this.GapCalculationTypeRetirement == GapCalculationTypeRetirement.ProvisionCalculatedByLifetime;
+                return this.GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAge ||
+                this.GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAgeOfSpouse;
             }
         }
 
@@ -283,7 +283,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
         {
             get
             {
-                return this.GapCalculationTypeDisability == GapCalculationTypeDisability.ProvisionCalculatedByRetirementAge;
+                return this.GapCalculationTypeDisability == GapCalculationTypeDisability.UntilCertainAge;
             }
         }
 
@@ -344,7 +344,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
         {
             get
             {
-                return this.GapCalculationTypeDeath == GapCalculationTypeDeath.ProvisionCalculatedByRetirementAge;
+                return this.GapCalculationTypeDeath == GapCalculationTypeDeath.UntilCertainAgeOfSpouse;
             }
         }
 

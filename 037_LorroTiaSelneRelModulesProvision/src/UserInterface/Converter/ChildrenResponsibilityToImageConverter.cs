@@ -41,40 +41,40 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Convert
 			}
 
 			// Normal and Tax are treated alike: both Normal or both Tax gives the normal icon.
-			if (child1Mode == ChildrenResponsibilityType.Normal
-				&& child2Mode == ChildrenResponsibilityType.Normal)
+			if (child1Mode == ChildrenResponsibilityType.Full
+				&& child2Mode == ChildrenResponsibilityType.Full)
 			{
 				return Icons.IconChildFamilyRelationNormal;
 			}
 
-			if (child1Mode == ChildrenResponsibilityType.Tax
-				&& child2Mode == ChildrenResponsibilityType.Tax)
+			if (child1Mode == ChildrenResponsibilityType.Half
+				&& child2Mode == ChildrenResponsibilityType.Half)
 			{
 				return Icons.IconChildFamilyRelationNormal;
 			}
 
 			// Child 2 AdditionalDirect with child 1 Normal or Tax gives the leading icon.
-			if (child1Mode == ChildrenResponsibilityType.Normal || 
-				child1Mode == ChildrenResponsibilityType.Tax)
+			if (child1Mode == ChildrenResponsibilityType.Full || 
+				child1Mode == ChildrenResponsibilityType.Half)
 			{
-				if (child2Mode == ChildrenResponsibilityType.AdditionalDirect)
+				if (child2Mode == ChildrenResponsibilityType.None)
 				{
 					return Icons.IconChildFamilyRelationLeading;
 				}
 			}
 
 			// The mirrored case, child 1 AdditionalDirect, gives the second icon.
-			if (child2Mode == ChildrenResponsibilityType.Normal || 
-				child2Mode == ChildrenResponsibilityType.Tax)
+			if (child2Mode == ChildrenResponsibilityType.Full || 
+				child2Mode == ChildrenResponsibilityType.Half)
 			{
-				if (child1Mode == ChildrenResponsibilityType.AdditionalDirect)
+				if (child1Mode == ChildrenResponsibilityType.None)
 				{
 					return Icons.IconChildFamilyRelationSecond;
 				}
 			}
 
-			if (child1Mode == ChildrenResponsibilityType.AdditionalDirect
-				&& child2Mode == ChildrenResponsibilityType.AdditionalDirect)
+			if (child1Mode == ChildrenResponsibilityType.None
+				&& child2Mode == ChildrenResponsibilityType.None)
 			{
 				return Icons.IconChildFamilyRelationNone;
 			}

@@ -28,6 +28,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Localiz
 					
 				case EmploymentType.Mixed:
 					return Resources.EmploymentTypeMixed;
+
+				case EmploymentType.Additional:
+					return Resources.EmploymentTypeAdditional;
+
+				case EmploymentType.Unknown:
+					return Resources.EmploymentTypeUnknown;
 			}
 
 			return null;

@@ -64,7 +64,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Logic
                 // variant.
                 if (family.Partnership == PartnershipType.Single)
                 {
-                    family.Partnership = PartnershipType.Unmarried;
+                    family.Partnership = PartnershipType.Single;
                 }
                 variant.Family = family;
             }

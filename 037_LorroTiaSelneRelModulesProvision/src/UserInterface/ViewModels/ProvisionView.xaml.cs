@@ -1110,7 +1110,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         [PropertyChangedGroup(RESULT_GROUP)]
         public bool IsIncomeValuesActive
         {
-            get { return (Provision.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.UseOasiRulesAndValues); }
+            get { return (Provision.OasiCalculationMethodType == ProvisionOasiCalculationMethodType.AverageIncome); }
         }
         #endregion Asset
 
@@ -1226,7 +1226,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             // Automatic is offered only while a result exists, first pillar details are present,
             // and the provision's current method is Automatic. This lets the combo box show the
             // stored value without users being able to pick it themselves.
-            if (Result != null && Provision.FirstPillarDetails != null && Provision.OasiCalculationMethodType != ProvisionOasiCalculationMethodType.UseOasiRulesAndValues)
+            if (Result != null && Provision.FirstPillarDetails != null && Provision.OasiCalculationMethodType != ProvisionOasiCalculationMethodType.AverageIncome)
             {
                 switch (Provision.OasiCalculationMethodType)
                 {

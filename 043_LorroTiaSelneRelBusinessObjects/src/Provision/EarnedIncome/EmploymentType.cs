@@ -13,6 +13,8 @@ namespace LorroTia.SelneRel.BusinessObjects.Provision.EarnedIncome
     Unemployed   = 0,
     Employed     = 1,
     SelfEmployed = 2,
-    Mixed        = 3
+    Mixed        = 3,
+    Additional   = 4,
+    Unknown      = 8
   }
 }

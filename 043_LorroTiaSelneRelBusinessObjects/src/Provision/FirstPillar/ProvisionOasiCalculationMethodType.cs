@@ -13,6 +13,7 @@ namespace LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar
     MinimalIncome     = 1,
     MaximalIncome     = 2,
     IndividualAccount = 3,
-    None              = 4
+    None              = 4,
+    Automatic         = 5
   }
 }

@@ -10,6 +10,8 @@ namespace LorroTia.SelneRel.BusinessObjects.Provision.Lob
   {
     Mandatory     = 0,
     Supplementary = 1,
-    Enclosing     = 2
+    Enclosing     = 2,
+    IntermediatePlan = 3,
+    PreviousYears = 4
   }
 }

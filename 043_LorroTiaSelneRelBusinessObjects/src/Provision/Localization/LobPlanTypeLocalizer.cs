@@ -28,6 +28,10 @@ namespace LorroTia.SelneRel.BusinessObjects.Provision.Localization
 					return Resources.LobPlanTypeSupplementary;
 				case LobPlanType.Enclosing:
 					return Resources.LobPlanTypeEnclosing;
+				case LobPlanType.IntermediatePlan:
+					return Resources.LobPlanTypeIntermediatePlan;
+				case LobPlanType.PreviousYears:
+					return Resources.LobPlanTypePreviousYears;
 				default:
                     // A null result means no text exists for this value. Callers have to expect a
                     // null display string.

@@ -36,6 +36,8 @@ namespace LorroTia.SelneRel.BusinessObjects.Provision.Localization
 				// method selection still shows a label.
 				case ProvisionOasiCalculationMethodType.None:
 					return Resources.OasiCalculationMethodTypeNone;
+				case ProvisionOasiCalculationMethodType.Automatic:
+					return Resources.OasiCalculationMethodTypeAutomatic;
 				default:
                     // Only values outside the listed cases reach this point, and the caller gets
                     // null for them.

@@ -474,8 +474,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// </summary>
         [PropertyChangedGroup(SETTINGS)]
         public bool IsGapCalculationTypeRetirementRequired =>
-            GapCalculationTypeRetirement == GapCalculationTypeRetirement.NeedUntilSpecifiedAge ||
-            GapCalculationTypeRetirement == GapCalculationTypeRetirement.NeedUntilMaxAge;
+            GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAge ||
+            GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAgeOfSpouse;
 
         public int? GapCalculationRetirementUntilAge
         {
@@ -521,7 +521,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// </summary>
         [PropertyChangedGroup(SETTINGS)]
         public bool IsGapCalculationTypeDisabilityRequired =>
-            GapCalculationTypeDisability == GapCalculationTypeDisability.NeedUntil;
+            GapCalculationTypeDisability == GapCalculationTypeDisability.UntilCertainAge;
 
         public int? GapCalculationDisabilityUntilAge
         {
@@ -558,7 +558,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         }
 
         [PropertyChangedGroup(SETTINGS)]
-        public bool IsGapCalculationTypeDeathRequired => GapCalculationTypeDeath == GapCalculationTypeDeath.NeedUntil;
+        public bool IsGapCalculationTypeDeathRequired => GapCalculationTypeDeath == GapCalculationTypeDeath.UntilCertainAgeOfSpouse;
 
         public int? GapCalculationDeathUntilAgeSpouse
         {
@@ -793,7 +793,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// </summary>
         [PropertyChangedGroup(SETTINGS)]
         public bool IsGapCalculationTypeDisabilitySecondRequired =>
-            GapCalculationTypeDisabilitySecond == GapCalculationTypeDisability.NeedUntil;
+            GapCalculationTypeDisabilitySecond == GapCalculationTypeDisability.UntilCertainAge;
 
         public int? GapCalculationDisabilityUntilAgeSecond
         {
@@ -839,7 +839,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
         [PropertyChangedGroup(SETTINGS)]
         public bool IsGapCalculationTypeDeathSecondRequired =>
-            GapCalculationTypeDeathSecond == GapCalculationTypeDeath.NeedUntil;
+            GapCalculationTypeDeathSecond == GapCalculationTypeDeath.UntilCertainAgeOfSpouse;
 
         public int? GapCalculationDeathUntilAgeSpouseSecond
         {

@@ -208,7 +208,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 {
                     // Do not create entries for mini job employments!
                     var employments = vm.Provision.EarnedIncomeDetails.Employments.Where(employment =>
-                        employment.EmploymentType == EmploymentType.Simple).ToList();
+                        employment.EmploymentType == EmploymentType.Employed).ToList();
                     // If every employment is a mini job, the first employment is used instead, so
                     // at least one contract is always created here.
                     if (!employments.Any())

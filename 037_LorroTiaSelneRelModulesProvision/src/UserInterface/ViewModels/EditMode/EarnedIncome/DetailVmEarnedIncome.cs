@@ -179,7 +179,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             if (lobDetails != null)
             {
                 // The plan is created for the analysis date of the current provision variant.
-                var lob = View.Logic.BusinessObjectFactory.CreateLobPlan(employment, LobPlanType.Default, ProvisionViewModel.VariantViewModel.ProvisionVariant.DateOfAnalysis);
+                var lob = View.Logic.BusinessObjectFactory.CreateLobPlan(employment, LobPlanType.Mandatory, ProvisionViewModel.VariantViewModel.ProvisionVariant.DateOfAnalysis);
                 lobDetails.LobPlans.Add(lob);
             }
 

@@ -697,11 +697,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         {
             using (this.RecalcDelayed())
             {
-                this.VariantViewModel.ProvisionVariant.ProvisionLeading.OasiCalculationMethodType = FirstPillar.ProvisionOasiCalculationMethodType.SimplifiedMultiYear;
+                this.VariantViewModel.ProvisionVariant.ProvisionLeading.OasiCalculationMethodType = FirstPillar.ProvisionOasiCalculationMethodType.AverageIncome;
                 var provisionSecond = this.VariantViewModel.ProvisionVariant.ProvisionSecond;
                 if (provisionSecond != null)
                 {
-                    provisionSecond.OasiCalculationMethodType = FirstPillar.ProvisionOasiCalculationMethodType.SimplifiedMultiYear;
+                    provisionSecond.OasiCalculationMethodType = FirstPillar.ProvisionOasiCalculationMethodType.AverageIncome;
                 }
 
                 ResetFirstPillarDetails();
@@ -782,8 +782,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 // expected to exist only when it is set.
                 var dateOfBirthLeading = this.VariantViewModel.ProvisionVariant.Family.PersonLeading.DateOfBirth.Value;
                 var dateOfBirthSecond = !this.IsSecondPersonRequired ? null : this.VariantViewModel.ProvisionVariant.Family.PersonSecond?.DateOfBirth;
-                var detailPensionsEarningDisability = this.GetBBenefitDefinitionResults(EventType.EarningDisability, endDateOfAnalysis.Value, eventResults, dateOfBirthLeading, dateOfBirthSecond);
-                var detailPensionsDeath = this.GetBBenefitDefinitionResults(EventType.Death, endDateOfAnalysis.Value, eventResults, dateOfBirthLeading, dateOfBirthSecond);
+                var detailPensionsEarningDisability = this.GetBBenefitDefinitionResults(EventType.DisabilityIllness, endDateOfAnalysis.Value, eventResults, dateOfBirthLeading, dateOfBirthSecond);
+                var detailPensionsDeath = this.GetBBenefitDefinitionResults(EventType.DeathIllness, endDateOfAnalysis.Value, eventResults, dateOfBirthLeading, dateOfBirthSecond);
 
                 if (isLeading)
                 {
@@ -868,9 +868,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
             switch (selectedType)
             {
-                case FirstPillar.ProvisionOasiCalculationMethodType.SimplifiedMultiYear:
-                case FirstPillar.ProvisionOasiCalculationMethodType.SimplifiedOneYear:
-                case FirstPillar.ProvisionOasiCalculationMethodType.SimplifiedSingleEarner:
+                case FirstPillar.ProvisionOasiCalculationMethodType.AverageIncome:
+                case FirstPillar.ProvisionOasiCalculationMethodType.MinimalIncome:
+                case FirstPillar.ProvisionOasiCalculationMethodType.MaximalIncome:
                     SimplifiedCalculations.Add(new SimplifiedCalculationViewModel(this));
                     break;
                 case FirstPillar.ProvisionOasiCalculationMethodType.IndividualAccount:

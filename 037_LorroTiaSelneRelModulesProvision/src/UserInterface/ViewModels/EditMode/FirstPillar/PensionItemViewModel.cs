@@ -77,9 +77,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 // child benefit type stays in the total but not in this share.
                 return benefitDefinitionResults
                     .Where(item =>
-                        item.BenefitType == BenefitType.GvlPensionForChildrenSecondPillarIS
-                        || item.BenefitType == BenefitType.GvlPensionForChildrenSecondPillarIA
-                        || item.BenefitType == BenefitType.GvlPensionForChildrenSecondPillarS2A
+                        item.BenefitType == BenefitType.DisabilityChildrenPension
+                        || item.BenefitType == BenefitType.RetirementChildrenPension
+                        || item.BenefitType == BenefitType.OrphanPension
                     )
                     .Sum(item => item.BaseAmount);
             }

@@ -107,7 +107,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 				// half pairs one type with its own age check.
 				if (retirementBenefitsType == LobPlanRetirementBenefitsType.FirstDesiredRetirement && !bvgPlan.HasRetirementFirstDesiredAge ||
 					retirementBenefitsType == LobPlanRetirementBenefitsType.FinalDesiredRetirement && !bvgPlan.HasRetirementFinalDesiredAge)
-					retirementBenefitsType = LobPlanRetirementBenefitsType.None;
+					retirementBenefitsType = LobPlanRetirementBenefitsType.RegularRetirement;
 				bvgPlan.LobPlanRetirementBenefitsType = retirementBenefitsType;
 
 				newBvgPlans.Add(bvgPlan);
@@ -452,9 +452,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 					{
 						// Only main employments get an employed plan created. Other employment
 						// types add nothing.
-						if (item.EmploymentType == EmploymentType.MainEmployment)
+						if (item.EmploymentType == EmploymentType.Employed)
 						{
-							var plan = BusinessObjectFactory.CreateLobPlan(item, LobPlanType.Employed, ProvisionViewModel.VariantViewModel.ProvisionVariant.DateOfAnalysis);
+							var plan = BusinessObjectFactory.CreateLobPlan(item, LobPlanType.Mandatory, ProvisionViewModel.VariantViewModel.ProvisionVariant.DateOfAnalysis);
 							details.LobPlans.Add(plan);
 						}
 					}

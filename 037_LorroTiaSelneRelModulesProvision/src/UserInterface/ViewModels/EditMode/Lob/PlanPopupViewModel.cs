@@ -217,7 +217,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             // employment that already has one is not offered for the other.
             switch (selectedLobPlanType)
             {
-                case LobPlanType.CentralPlan:
+                case LobPlanType.Mandatory:
                     if (allBvgPlans.Any(p => p.LobPlan.LobPlanType == LobPlanType.IntermediatePlan))
                     {
                         return false;
@@ -225,7 +225,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
                     break;
                 case LobPlanType.IntermediatePlan:
-                    if (allBvgPlans.Any(p => p.LobPlan.LobPlanType == LobPlanType.CentralPlan))
+                    if (allBvgPlans.Any(p => p.LobPlan.LobPlanType == LobPlanType.Mandatory))
                     {
                         return false;
                     }
@@ -245,7 +245,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             switch (this.SelctedPlanType)
             {
                 case PlanType.CentralPlan:
-                    this.RearrangeEmployments(LobPlanType.CentralPlan);
+                    this.RearrangeEmployments(LobPlanType.Mandatory);
                     break;
                 case PlanType.IntermediatePlan:
                     this.RearrangeEmployments(LobPlanType.IntermediatePlan);
@@ -278,7 +278,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 switch (this.SelctedPlanType)
                 {
                     case PlanType.CentralPlan:
-                        this.CreateLobPlan(LobPlanType.CentralPlan);
+                        this.CreateLobPlan(LobPlanType.Mandatory);
                         break;
                     case PlanType.IntermediatePlan:
                         this.CreateLobPlan(LobPlanType.IntermediatePlan);
@@ -346,7 +346,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             var newTypes = new List<EnumLocalized<PlanType>>();
             this.AvailabelPlanTypes.Clear();
 
-            this.AddAvailablePlanType(LobPlanType.CentralPlan, PlanType.CentralPlan, newTypes);
+            this.AddAvailablePlanType(LobPlanType.Mandatory, PlanType.CentralPlan, newTypes);
             this.AddAvailablePlanType(LobPlanType.PreviousYears, PlanType.PreviousYears, newTypes);
 
             // IntermediatePlan is offered only if at least one employment can still take one. This

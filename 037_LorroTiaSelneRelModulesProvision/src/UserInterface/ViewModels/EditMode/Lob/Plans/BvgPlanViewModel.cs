@@ -351,10 +351,10 @@ public class BvgPlanViewModel : PlanViewModelBase
         {
             if (!Parent.ProvisionViewModel!.VariantViewModel!.GeneralSettingsVm.WithIntrest)
             {
-                return ProjectedCapitalType.Capital;
+                return ProjectedCapitalType.WithoutInterests;
             }
 
-            return ProjectedCapitalType.Pension;
+            return ProjectedCapitalType.WithInterests;
         }
 
         set
@@ -362,7 +362,7 @@ public class BvgPlanViewModel : PlanViewModelBase
             using var disposable = RecalcDelayed();
             // Pension turns interest on and Capital turns it off for the whole variant.
             Parent.ProvisionViewModel!.VariantViewModel!.GeneralSettingsVm.WithIntrest =
-                value == ProjectedCapitalType.Pension;
+                value == ProjectedCapitalType.WithInterests;
             this.RaisePropertyChanged();
             RaisePropertyChanged(() => this.ProjectedCapitalWithInterests);
 
@@ -383,7 +383,7 @@ public class BvgPlanViewModel : PlanViewModelBase
     [PropertyChangedGroup(PLAN_GROUP)]
     public bool ProjectedCapitalWithInterests
     {
-        get { return SelectedProjectedCapitalType == ProjectedCapitalType.Pension; }
+        get { return SelectedProjectedCapitalType == ProjectedCapitalType.WithInterests; }
     }
 
     [PropertyChangedGroup(PLAN_GROUP)]
@@ -524,7 +524,7 @@ public class BvgPlanViewModel : PlanViewModelBase
             LobPlan.PlanDefinition.SalaryDefinitionTypeAge = value;
             // Any type other than Overridden drops the manual salary, so it cannot silently feed
             // the calculation.
-            if (value != SalaryDefinitionType.Overridden)
+            if (value != SalaryDefinitionType.IndividualSalaryLimit)
             {
                 SalaryDefinitionAgeOverriden = null;
             }
@@ -555,13 +555,13 @@ public class BvgPlanViewModel : PlanViewModelBase
     [PropertyChangedGroup(PLAN_GROUP)]
     public bool IsSalaryDefinitionAgeEnabled
     {
-        get { return SalaryDefinitionTypeAge == SalaryDefinitionType.Overridden; }
+        get { return SalaryDefinitionTypeAge == SalaryDefinitionType.IndividualSalaryLimit; }
     }
 
     [PropertyChangedGroup(PLAN_GROUP)]
     public bool IsSalaryDefinitionRiskEnabled
     {
-        get { return SalaryDefinitionTypeRisk == SalaryDefinitionType.Overridden; }
+        get { return SalaryDefinitionTypeRisk == SalaryDefinitionType.IndividualSalaryLimit; }
     }
 
     [PropertyChangedGroup(PLAN_GROUP)]
@@ -591,7 +591,7 @@ public class BvgPlanViewModel : PlanViewModelBase
         {
             using var disposable = RecalcDelayed();
             LobPlan.PlanDefinition.SalaryDefinitionTypeRisk = value;
-            if (value != SalaryDefinitionType.Overridden)
+            if (value != SalaryDefinitionType.IndividualSalaryLimit)
             {
                 SalaryDefinitionRiskOverriden = null;
             }

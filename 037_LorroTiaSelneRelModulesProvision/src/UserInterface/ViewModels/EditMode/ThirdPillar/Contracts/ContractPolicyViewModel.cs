@@ -588,7 +588,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 // based on regulations. Settings that change later are not picked up.
                 return productList ?? (productList =
                            SettingsHelper.Instance.Products
-                               .Where(p => p.ProductType == ThirdPillarProductType.StandardRegulationsBased)
+                               .Where(p => p.ProductType == ThirdPillarProductType.LifeInsurance)
                                .Select(p => new ThirdPillarProductItemViewModel(p)).ToList());
             }
         }

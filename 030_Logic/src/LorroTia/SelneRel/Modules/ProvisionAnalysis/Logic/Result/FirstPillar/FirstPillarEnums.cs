@@ -9,7 +9,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar
     public enum RetirementPensionType
     {
         Old,
-        New
+        New,
+        Single,
+        Divorced
     }
 
     /// <summary>
@@ -22,6 +24,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.FirstPillar
         Youth,
         Single,
         InPartnership,
-        Future
+        Future,
+        FirstPvkgEntry
     }
 }
