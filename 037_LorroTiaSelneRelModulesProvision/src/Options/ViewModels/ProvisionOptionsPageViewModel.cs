@@ -220,7 +220,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
             get
             {
                 // Of the retirement types shown here, only these two need an age. Disability and
-                // death each need one only with ProvisionCalculatedByRetirementAge.
+                // death each need one only with their own until-age type.
                 return this.GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAge ||
                 this.GapCalculationTypeRetirement == GapCalculationTypeRetirement.UntilCertainAgeOfSpouse;
             }

@@ -40,7 +40,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Convert
 				throw new ArgumentException();
 			}
 
-			// Normal and Tax are treated alike: both Normal or both Tax gives the normal icon.
+			// Full and Half are treated alike: both Full or both Half gives the normal icon.
 			if (child1Mode == ChildrenResponsibilityType.Full
 				&& child2Mode == ChildrenResponsibilityType.Full)
 			{
@@ -53,7 +53,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Convert
 				return Icons.IconChildFamilyRelationNormal;
 			}
 
-			// Child 2 AdditionalDirect with child 1 Normal or Tax gives the leading icon.
+			// Child 2 None with child 1 Full or Half gives the leading icon.
 			if (child1Mode == ChildrenResponsibilityType.Full || 
 				child1Mode == ChildrenResponsibilityType.Half)
 			{
@@ -63,7 +63,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Convert
 				}
 			}
 
-			// The mirrored case, child 1 AdditionalDirect, gives the second icon.
+			// The mirrored case, child 1 None, gives the second icon.
 			if (child2Mode == ChildrenResponsibilityType.Full || 
 				child2Mode == ChildrenResponsibilityType.Half)
 			{
@@ -79,7 +79,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Convert
 				return Icons.IconChildFamilyRelationNone;
 			}
 
-			// Reached for mixed Normal/Tax pairs, e.g. child 1 Normal and child 2 Tax, and for any
+			// Reached for mixed Full/Half pairs, e.g. child 1 Full and child 2 Half, and for any
 			// other mode value.
 			throw new InvalidOperationException();
 		}

@@ -60,8 +60,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Logic
                     variant.Family
                     ;
 
-                // A Single partnership is replaced by Unmarried before the family is stored on the
-                // variant.
+                // Unmarried and Single are one stored partnership since migration 109, so the
+                // replacement keeps Single.
                 if (family.Partnership == PartnershipType.Single)
                 {
                     family.Partnership = PartnershipType.Single;

@@ -1104,7 +1104,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         }
 
         /// <summary>
-        /// The income values are active only for UseOasiRulesAndValues. Any other method, including
+        /// The income values are active only for AverageIncome. Any other method, including
         /// Automatic, deactivates them.
         /// </summary>
         [PropertyChangedGroup(RESULT_GROUP)]

@@ -517,7 +517,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         }
 
         /// <summary>
-        /// The until-age is required only for NeedUntil.
+        /// The until-age is required only for UntilCertainAge.
         /// </summary>
         [PropertyChangedGroup(SETTINGS)]
         public bool IsGapCalculationTypeDisabilityRequired =>
@@ -789,7 +789,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         }
 
         /// <summary>
-        /// False when there is no second person, because a null type never equals NeedUntil.
+        /// False when there is no second person, because a null type never equals UntilCertainAge.
         /// </summary>
         [PropertyChangedGroup(SETTINGS)]
         public bool IsGapCalculationTypeDisabilitySecondRequired =>

@@ -690,7 +690,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         }
 
         /// <summary>
-        /// Both methods go back to SimplifiedMultiYear, and the details of both people are dropped.
+        /// Both methods go back to AverageIncome, and the details of both people are dropped.
         /// All detail pages are then refreshed inside one delayed recalculation.
         /// </summary>
         public override void ResetDetail()

@@ -103,7 +103,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
 				var retirementBenefitsType = bvgPlan.LobPlanRetirementBenefitsType;
 				// A plan cannot keep a first or final desired-age benefit type unless that age is
-				// set; otherwise the type falls back to None. && binds tighter than ||, so each
+				// set; otherwise the type falls back to RegularRetirement. && binds tighter than ||, so each
 				// half pairs one type with its own age check.
 				if (retirementBenefitsType == LobPlanRetirementBenefitsType.FirstDesiredRetirement && !bvgPlan.HasRetirementFirstDesiredAge ||
 					retirementBenefitsType == LobPlanRetirementBenefitsType.FinalDesiredRetirement && !bvgPlan.HasRetirementFinalDesiredAge)

@@ -360,7 +360,7 @@ public class BvgPlanViewModel : PlanViewModelBase
         set
         {
             using var disposable = RecalcDelayed();
-            // Pension turns interest on and Capital turns it off for the whole variant.
+            // WithInterests turns interest on and WithoutInterests turns it off for the whole variant.
             Parent.ProvisionViewModel!.VariantViewModel!.GeneralSettingsVm.WithIntrest =
                 value == ProjectedCapitalType.WithInterests;
             this.RaisePropertyChanged();
@@ -522,7 +522,7 @@ public class BvgPlanViewModel : PlanViewModelBase
         {
             using var disposable = RecalcDelayed();
             LobPlan.PlanDefinition.SalaryDefinitionTypeAge = value;
-            // Any type other than Overridden drops the manual salary, so it cannot silently feed
+            // Any type other than IndividualSalaryLimit drops the manual salary, so it cannot silently feed
             // the calculation.
             if (value != SalaryDefinitionType.IndividualSalaryLimit)
             {

@@ -584,8 +584,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         {
             get
             {
-                // The list is built once, on first access, from the standard products that are
-                // based on regulations. Settings that change later are not picked up.
+                // The list is built once, on first access, from the standard products of life
+                // insurers. Settings that change later are not picked up.
                 return productList ?? (productList =
                            SettingsHelper.Instance.Products
                                .Where(p => p.ProductType == ThirdPillarProductType.LifeInsurance)
