@@ -401,12 +401,6 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties {
             }
         }
         
-        internal static string EmploymentTypeAdditional {
-            get {
-                return ResourceManager.GetString("EmploymentTypeAdditional", resourceCulture);
-            }
-        }
-        
         internal static string EmploymentTypeSelfEmployed {
             get {
                 return ResourceManager.GetString("EmploymentTypeSelfEmployed", resourceCulture);

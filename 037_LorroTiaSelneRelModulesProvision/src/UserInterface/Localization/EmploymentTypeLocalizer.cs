@@ -29,9 +29,6 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Localiz
 				case EmploymentType.Mixed:
 					return Resources.EmploymentTypeMixed;
 
-				case EmploymentType.Additional:
-					return Resources.EmploymentTypeAdditional;
-
 				case EmploymentType.Unknown:
 					return Resources.EmploymentTypeUnknown;
 			}

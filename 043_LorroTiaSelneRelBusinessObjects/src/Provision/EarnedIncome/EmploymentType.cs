@@ -14,7 +14,6 @@ namespace LorroTia.SelneRel.BusinessObjects.Provision.EarnedIncome
     Employed     = 1,
     SelfEmployed = 2,
     Mixed        = 3,
-    Additional   = 4,
-    Unknown      = 8
+    Unknown      = 4
   }
 }

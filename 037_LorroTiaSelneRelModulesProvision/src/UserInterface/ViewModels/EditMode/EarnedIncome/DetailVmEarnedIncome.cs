@@ -91,8 +91,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     employmentTypeLocalizer.GetLocalizedString(EmploymentType.Employed)));
             AvailableEmploymentTypes.Add(
                 new EnumLocalized<EmploymentType>(
-                    EmploymentType.Additional,
-                    employmentTypeLocalizer.GetLocalizedString(EmploymentType.Additional)));
+                    EmploymentType.SelfEmployed,
+                    employmentTypeLocalizer.GetLocalizedString(EmploymentType.SelfEmployed)));
         }
 
         #endregion //Constructor
