@@ -40,46 +40,46 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Convert
 				throw new ArgumentException();
 			}
 
-			// Normal and Tax are treated alike: both Normal or both Tax gives the normal icon.
-			if (child1Mode == ChildrenResponsibilityType.Normal
-				&& child2Mode == ChildrenResponsibilityType.Normal)
+			// Full and Half are treated alike: both Full or both Half gives the normal icon.
+			if (child1Mode == ChildrenResponsibilityType.Full
+				&& child2Mode == ChildrenResponsibilityType.Full)
 			{
 				return Icons.IconChildFamilyRelationNormal;
 			}
 
-			if (child1Mode == ChildrenResponsibilityType.Tax
-				&& child2Mode == ChildrenResponsibilityType.Tax)
+			if (child1Mode == ChildrenResponsibilityType.Half
+				&& child2Mode == ChildrenResponsibilityType.Half)
 			{
 				return Icons.IconChildFamilyRelationNormal;
 			}
 
-			// Child 2 AdditionalDirect with child 1 Normal or Tax gives the leading icon.
-			if (child1Mode == ChildrenResponsibilityType.Normal || 
-				child1Mode == ChildrenResponsibilityType.Tax)
+			// Child 2 None with child 1 Full or Half gives the leading icon.
+			if (child1Mode == ChildrenResponsibilityType.Full || 
+				child1Mode == ChildrenResponsibilityType.Half)
 			{
-				if (child2Mode == ChildrenResponsibilityType.AdditionalDirect)
+				if (child2Mode == ChildrenResponsibilityType.None)
 				{
 					return Icons.IconChildFamilyRelationLeading;
 				}
 			}
 
-			// The mirrored case, child 1 AdditionalDirect, gives the second icon.
-			if (child2Mode == ChildrenResponsibilityType.Normal || 
-				child2Mode == ChildrenResponsibilityType.Tax)
+			// The mirrored case, child 1 None, gives the second icon.
+			if (child2Mode == ChildrenResponsibilityType.Full || 
+				child2Mode == ChildrenResponsibilityType.Half)
 			{
-				if (child1Mode == ChildrenResponsibilityType.AdditionalDirect)
+				if (child1Mode == ChildrenResponsibilityType.None)
 				{
 					return Icons.IconChildFamilyRelationSecond;
 				}
 			}
 
-			if (child1Mode == ChildrenResponsibilityType.AdditionalDirect
-				&& child2Mode == ChildrenResponsibilityType.AdditionalDirect)
+			if (child1Mode == ChildrenResponsibilityType.None
+				&& child2Mode == ChildrenResponsibilityType.None)
 			{
 				return Icons.IconChildFamilyRelationNone;
 			}
 
-			// Reached for mixed Normal/Tax pairs, e.g. child 1 Normal and child 2 Tax, and for any
+			// Reached for mixed Full/Half pairs, e.g. child 1 Full and child 2 Half, and for any
 			// other mode value.
 			throw new InvalidOperationException();
 		}

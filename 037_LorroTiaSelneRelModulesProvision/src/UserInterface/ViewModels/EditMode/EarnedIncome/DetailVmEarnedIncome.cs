@@ -91,8 +91,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                     employmentTypeLocalizer.GetLocalizedString(EmploymentType.Employed)));
             AvailableEmploymentTypes.Add(
                 new EnumLocalized<EmploymentType>(
-                    EmploymentType.Additional,
-                    employmentTypeLocalizer.GetLocalizedString(EmploymentType.Additional)));
+                    EmploymentType.SelfEmployed,
+                    employmentTypeLocalizer.GetLocalizedString(EmploymentType.SelfEmployed)));
         }
 
         #endregion //Constructor
@@ -179,7 +179,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             if (lobDetails != null)
             {
                 // The plan is created for the analysis date of the current provision variant.
-                var lob = View.Logic.BusinessObjectFactory.CreateLobPlan(employment, LobPlanType.Default, ProvisionViewModel.VariantViewModel.ProvisionVariant.DateOfAnalysis);
+                var lob = View.Logic.BusinessObjectFactory.CreateLobPlan(employment, LobPlanType.Mandatory, ProvisionViewModel.VariantViewModel.ProvisionVariant.DateOfAnalysis);
                 lobDetails.LobPlans.Add(lob);
             }
 
