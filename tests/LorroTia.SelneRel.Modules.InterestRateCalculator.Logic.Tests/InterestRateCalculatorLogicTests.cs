@@ -32,17 +32,27 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.Logic.Tests
         [Fact]
         public void MonthlyPaymentsEarnSimpleInterestWithinTheYear()
         {
-            // 12 payments of 100 with a yearly rate of 5 %: in arrears 12 + 78 * 0.05 / 12 = 12.325
-            // payments, in advance 12 + 66 * 0.05 / 12 = 12.275 payments by the end of the year.
+            // 12 payments of 100 with a yearly rate of 5 %: in arrears 12 + 66 * 0.05 / 12 = 12.275
+            // payments, in advance 12 + 78 * 0.05 / 12 = 12.325 payments by the end of the year.
             var model = new InterestRateCalculatorModel {
                 PeriodicPayment = 100M, InterestRate = 0.05M, Duration = 1M,
                 SelectedDurationInterestRate = Duration.Year, SelectedPeriodicPayment = PeriodicPayments.Monthly,
                 SelectedPaymentMethod = PaymentMethod.InArrear
             };
-            Assert.Equal(1232.5M, logic.CalculateFutureCashValue(model));
+            Assert.Equal(1227.5M, logic.CalculateFutureCashValue(model));
+            // The reverse: 1227.50 at the end of the year takes 100 a month in arrears.
+            model.FutureCashValue = 1227.5M;
+            Assert.Equal(100M, logic.CalculatePeriodicPaymentAmount(model), 2);
 
             model.SelectedPaymentMethod = PaymentMethod.InAdvance;
-            Assert.Equal(1227.5M, logic.CalculateFutureCashValue(model));
+            Assert.Equal(1232.5M, logic.CalculateFutureCashValue(model));
+
+            // 10 years with 10000 at the start: 10000 * 1.05^10 = 16288.95 plus the payments.
+            model.Duration = 10M;
+            model.PresentCashValue = 10000M;
+            Assert.Equal(31791.20M, logic.CalculateFutureCashValue(model), 2);
+            model.SelectedPaymentMethod = PaymentMethod.InArrear;
+            Assert.Equal(31728.31M, logic.CalculateFutureCashValue(model), 2);
         }
 
         [Fact]

@@ -223,9 +223,9 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.Logic {
 				// Number of payments per rate period, e.g. 12 for monthly payments with a yearly
 				// rate.
 				decimal ratio = daysPerRate / daysPerPeriodicPayment;
-				// Payments in advance earn interest for one period fewer than payments in arrears,
+				// Payments in arrears earn interest for one period fewer than payments in advance,
 				// so one payment is dropped from the interest count.
-				decimal numberOfPayments = paymentMethod == PaymentMethod.InArrear ? ratio : ratio - 1;
+				decimal numberOfPayments = paymentMethod == PaymentMethod.InAdvance ? ratio : ratio - 1;
 
 				// The payment period is as long as or longer than the rate period, so there is no
 				// interest inside the period to add.
@@ -239,7 +239,7 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.Logic {
 					numberOfYears += i;
 				}
 				// Payments plus simple interest within the period. With ratio 12 and rate 0.05 in
-				// arrears: 78 * 0.05 / 12 + 12 = 12.325 times the payment; in advance 66 * 0.05 /
+				// advance: 78 * 0.05 / 12 + 12 = 12.325 times the payment; in arrears 66 * 0.05 /
 				// 12 + 12 = 12.275.
 				return periodicPayment * ((numberOfYears * rate / ratio) + ratio);
 			} else {
@@ -259,12 +259,12 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.Logic {
 		private decimal CalculatePaymentToPeriod(decimal rate, decimal periodicPayment,
 			decimal daysPerPeriodicPayment, decimal daysPerRate, PaymentMethod paymentMethod) {
 			// Reverses CalculatePaymentByPeriod using the average interest time instead of the
-			// summed one. With ratio 12 and rate 0.05 in arrears the divisor is (13 / 2) * 0.05 +
-			// 12 = 12.325; in advance (11 / 2) * 0.05 + 12 = 12.275.
+			// summed one. With ratio 12 and rate 0.05 in advance the divisor is (13 / 2) * 0.05 +
+			// 12 = 12.325; in arrears (11 / 2) * 0.05 + 12 = 12.275.
 			if (daysPerPeriodicPayment < daysPerRate) {
-				// Shifts the average interest time up by one half period in arrears and down by
-				// one half period in advance.
-				int arrears = paymentMethod == PaymentMethod.InArrear ? 1 : -1;
+				// Shifts the average interest time up by one half period in advance and down by
+				// one half period in arrears.
+				int arrears = paymentMethod == PaymentMethod.InAdvance ? 1 : -1;
 				decimal ratio = daysPerRate / daysPerPeriodicPayment;
 				return periodicPayment / (((ratio + arrears) / 2) * rate + ratio);
 			} else {
