@@ -132,5 +132,31 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Tests
 
             Assert.Equal(ProvisionAnalysisValidationStatusCode.InvalidPartnershipSince, ProvisionAnalysisCalculator.GetDataStructureState(variant, out _));
         }
+
+        [Fact]
+        public void StatutoryRiskPensionsFollowTheProjectedRetirementPension()
+        {
+            // A married man of 59 with 250,000 of pension-fund capital and the default mandatory
+            // plan: the disability pension is the projected retirement pension (6.8 % of the
+            // projected capital), the widow's pension 60 % and each child's pension 20 % of it.
+            var variant = SinglePerson(new DateTime(1965, 3, 15));
+            variant.Family.Partnership = PartnershipType.Marriage;
+            variant.Family.PartnershipSince = new DateTime(1995, 5, 1);
+            variant.Family.PersonSecond = new Person { Id = 2, FirstName = "Anna", DateOfBirth = new DateTime(1967, 8, 1), Gender = GenderType.Female };
+            variant.ProvisionSecond = new Provision { PersonalSettings = new ProvisionPersonalSettings() };
+            variant.ProvisionLeading.LobExistingCapitalTotal = 250000M;
+
+            var result = ProvisionAnalysisCalculator.Calculate(new ProvisionVariantAndPensionConversionRates(variant, null)).ProvisionLeadingResult;
+            var lob = result.LobTotalResult;
+            decimal pension = lob.LobRetirementCapitalTotal.Value * 0.068M;
+            Assert.Equal(pension, lob.LobRetirementPensionTotal);
+            Assert.Equal(pension, lob.LobDisabilityPensionIllnessTotal);
+            Assert.Equal(pension * 0.6M, lob.LobSurvivorsPensionIllnessTotal);
+            Assert.Equal(pension * 0.2M, lob.LobOrphansPensionIllnessTotal);
+            Assert.Equal(pension * 0.2M, lob.LobDisabilityChildrenPensionTotal);
+            // The widow's pension of the death by illness, below the 90 % limit.
+            Assert.Contains(result.EventResults.Single(e => e.EventType == EventType.DeathIllness).BenefitDefinitionResults,
+                b => b.ProviderType == ProviderType.Lob && b.BenefitType == BenefitType.SurvivorPension && b.BaseAmount == Math.Round(pension * 0.6M));
+        }
     }
 }
