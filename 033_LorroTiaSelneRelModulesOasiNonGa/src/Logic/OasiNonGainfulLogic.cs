@@ -6,7 +6,8 @@ using BoOasiNonGainful = LorroTia.SelneRel.BusinessObjects.OasiNonGainful;
 namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.Logic
 {
     /// <summary>
-    /// Handles the view side of the calculation process: forwards the variant to the non-gainful calculator.
+    /// Handles the view side of the calculation process: forwards the variant to the non-gainful calculator;
+    /// a variant the calculator does not accept (no date of birth yet) has no result.
     /// </summary>
     public class OasiNonGainfulLogic : CalculationLogic<OasiNonGainfulResult>
     {
@@ -19,7 +20,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.Logic
 
         protected override OasiNonGainfulResult Calculate()
         {
-            return OasiNonGainfulCalculator.Calculate(variant);
+            return OasiNonGainfulCalculator.IsValidDataStructure(variant, out _) ? OasiNonGainfulCalculator.Calculate(variant) : null;
         }
     }
 }

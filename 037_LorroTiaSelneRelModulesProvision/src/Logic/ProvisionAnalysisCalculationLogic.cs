@@ -7,7 +7,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
 {
     /// <summary>
     /// Handles the view side of the calculation process: forwards the variant and the custom pension conversion
-    /// rates to the provision analysis calculator.
+    /// rates to the provision analysis calculator; a variant the calculator does not accept (no date of birth yet)
+    /// has no result.
     /// </summary>
     public class ProvisionAnalysisCalculationLogic : CalculationLogic<ProvisionVariantResult>
     {
@@ -20,7 +21,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic
 
         protected override ProvisionVariantResult Calculate()
         {
-            return ProvisionAnalysisCalculator.Calculate(variantAndRates);
+            return ProvisionAnalysisCalculator.IsValidDataStructure(variantAndRates.Variant, out _) ? ProvisionAnalysisCalculator.Calculate(variantAndRates) : null;
         }
     }
 }
