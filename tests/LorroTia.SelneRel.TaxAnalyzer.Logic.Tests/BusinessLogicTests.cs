@@ -27,8 +27,15 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Tests
             Assert.Throws<InvalidCastException>(() => SteuerbetragEinkommen("15", "achtzigtausend"));
         }
 
-        private static decimal SteuerbetragEinkommen(string steuernehmer, string betrag)
-            => BusinessLogic.SteuerbetragEinkommen("2024", steuernehmer, "NW", "Ennetdorf", "2", betrag, betrag, "1", "", "", "", "0",
+        [Fact]
+        public void AnUnknownMunicipalityIsRefusedWithTheConvertersOwnError()
+        {
+            var error = Assert.Throws<InvalidCastException>(() => SteuerbetragEinkommen("15", "85000", "Nirgendwo"));
+            Assert.Contains("'Nirgendwo' and value 'NW'", error.Message);
+        }
+
+        private static decimal SteuerbetragEinkommen(string steuernehmer, string betrag, string municipality = "Ennetdorf")
+            => BusinessLogic.SteuerbetragEinkommen("2024", steuernehmer, "NW", municipality, "2", betrag, betrag, "1", "", "", "", "0",
                 "0", "", "", "0", "", "", "", "", ".");
     }
 }

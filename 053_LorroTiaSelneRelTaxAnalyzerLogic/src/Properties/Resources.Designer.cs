@@ -75,7 +75,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Cannot convert value &apos;{0}&apos; to value &apos;{1}&apos; from type &apos;{2}&apos; to type &apos;{3}&apos;..
+        ///   Looks up a localized string similar to Cannot convert value &apos;{0}&apos; and value &apos;{1}&apos; to type &apos;{2}&apos;..
         /// </summary>
         internal static string ExceptionTextCannotConvertValueAndValueFromToType {
             get {
