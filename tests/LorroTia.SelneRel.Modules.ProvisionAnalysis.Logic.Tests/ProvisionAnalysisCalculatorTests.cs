@@ -7,6 +7,8 @@ using LorroTia.SelneRel.BusinessObjects.Provision.EarnedIncome;
 using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
 using LorroTia.SelneRel.BusinessObjects.Provision.Settings;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
+using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter;
+using LorroTia.EvriVia.UtilitiesStandard.Exceptions;
 using Xunit;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Tests
@@ -157,6 +159,18 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Tests
             // The widow's pension of the death by illness, below the 90 % limit.
             Assert.Contains(result.EventResults.Single(e => e.EventType == EventType.DeathIllness).BenefitDefinitionResults,
                 b => b.ProviderType == ProviderType.Lob && b.BenefitType == BenefitType.SurvivorPension && b.BaseAmount == Math.Round(pension * 0.6M));
+        }
+
+        [Fact]
+        public void ResultEnumConvertersAlsoConvertBackwards()
+        {
+            // Each converter maps one direction; the other is the value whose conversion gives it.
+            Assert.Equal(TaxCalculation.BusinessObjects.Providence.PillarType.SecondPillar, PillarTypeConverter.Instance.Convert(PillarType.SecondPillar));
+            Assert.Equal(TaxCalculation.BusinessObjects.Providence.Result.BenefitType.SurvivorPension, BenefitTypeConverter.Instance.Convert(BenefitType.SurvivorPension));
+            Assert.Equal((TaxCalculation.BusinessObjects.Providence.Result.ProviderType)210, ProviderTypeConverter.Instance.Convert(ProviderType.BridgingPension));
+            // This one maps the library's total types to the analysis's; the way there is read back.
+            Assert.Equal((TaxCalculation.BusinessObjects.Providence.Result.TotalType)3, TotalisationTypeConverter.Instance.Convert(TotalisationType.Retirement));
+            Assert.Throws<EnumConversionException>(() => PillarTypeConverter.Instance.Convert((PillarType)99));
         }
     }
 }

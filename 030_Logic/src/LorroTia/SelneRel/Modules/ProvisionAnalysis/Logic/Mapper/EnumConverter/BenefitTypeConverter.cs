@@ -120,14 +120,5 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 
             return type.HasValue;
         }
-
-        /// <summary>
-        /// The analysis only converts towards its own types; the way back has no counterpart.
-        /// </summary>
-        protected override bool TryConvertValue(DataModel.BenefitType value, out LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType convertedValue)
-        {
-            convertedValue = default(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType);
-            return false;
-        }
     }
 }

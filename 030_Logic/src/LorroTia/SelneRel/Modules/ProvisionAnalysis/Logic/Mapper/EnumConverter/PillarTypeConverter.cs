@@ -42,15 +42,6 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
 			return result.HasValue;
 		}
 
-		/// <summary>
-		/// The analysis only converts towards its own types; the way back has no counterpart.
-		/// </summary>
-		protected override bool TryConvertValue(ModuleBusinessObjectValue value, out PillarType convertedValue)
-		{
-			convertedValue = default(PillarType);
-			return false;
-		}
-
 		#endregion Implementation of EnumConverter
 	}
 }

@@ -95,14 +95,5 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
                     return false;
             }
         }
-
-        /// <summary>
-        /// The analysis only converts towards its own types; the way back has no counterpart.
-        /// </summary>
-        protected override bool TryConvertValue(ProviderType value, out LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType convertedValue)
-        {
-            convertedValue = default(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType);
-            return false;
-        }
     }
 }

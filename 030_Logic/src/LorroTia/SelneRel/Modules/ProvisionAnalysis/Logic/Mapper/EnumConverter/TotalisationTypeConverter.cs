@@ -55,14 +55,5 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Mapper.EnumConverter
                     return false;
             }
         }
-
-        /// <summary>
-        /// The analysis only converts towards its own types; the way back has no counterpart.
-        /// </summary>
-        protected override bool TryConvertValue(TotalisationType value, out LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType convertedValue)
-        {
-            convertedValue = default(LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.TotalType);
-            return false;
-        }
     }
 }
