@@ -265,7 +265,7 @@ namespace LorroTia.SelneRel.Config.Properties {
         }
 
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("https://knowledge.example/api/")]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://knowledge.example/")]
         public string KnowledgeApiBaseUrl {
             get {
                 return ((string)(this["KnowledgeApiBaseUrl"]));
