@@ -34,5 +34,11 @@ namespace LorroTia.EvriVia.Utilities.Tests
             Assert.ThrowsAny<CryptographicException>(
                 () => SymmetricEncryptionHelper.Decrypt(Encrypt("api-user"), "ffffffffffffffffffffffffffffffff", AES_IV));
         }
+
+        [Fact]
+        public void AnEmptySettingReadsAsEmptyEvenWithAKeyOfNoValidLength()
+        {
+            Assert.Equal("", SymmetricEncryptionHelper.Decrypt("", "<AES_KEY_PLACEHOLDER>", "<AES_IV_PLACEHOLDER>"));
+        }
     }
 }
