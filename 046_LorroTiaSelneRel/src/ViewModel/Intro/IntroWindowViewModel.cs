@@ -72,13 +72,13 @@ namespace LorroTia.SelneRel.ViewModel.Intro
         /// <summary> Gets or sets a value indicating whether the intro should be shown on startup.</summary>
         public bool ShowOnStartup
         {
-            // The property name and the setting name say opposite things; the value is passed
-            // through unchanged in both directions.
-            get => Settings.Default.DoNotShowTutorialAgain;
+            // The property name and the setting name say opposite things, so the value is
+            // inverted in both directions.
+            get => !Settings.Default.DoNotShowTutorialAgain;
 
             set
             {
-                Settings.Default.DoNotShowTutorialAgain = value;
+                Settings.Default.DoNotShowTutorialAgain = !value;
                 // Persisted immediately so the choice survives even if the intro is closed
                 // abnormally.
                 Settings.Default.Save();
