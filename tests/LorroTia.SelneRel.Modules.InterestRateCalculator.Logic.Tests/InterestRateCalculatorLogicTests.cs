@@ -46,6 +46,14 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.Logic.Tests
 
             model.SelectedPaymentMethod = PaymentMethod.InAdvance;
             Assert.Equal(1232.5M, logic.CalculateFutureCashValue(model));
+            model.FutureCashValue = 1232.5M;
+            Assert.Equal(100M, logic.CalculatePeriodicPaymentAmount(model), 2);
+            // 100 a year in advance grows to 105 by the end of the year, and back.
+            model.SelectedPeriodicPayment = PeriodicPayments.Yearly;
+            Assert.Equal(105M, logic.CalculateFutureCashValue(model));
+            model.FutureCashValue = 105M;
+            Assert.Equal(100M, logic.CalculatePeriodicPaymentAmount(model), 2);
+            model.SelectedPeriodicPayment = PeriodicPayments.Monthly;
 
             // 10 years with 10000 at the start: 10000 * 1.05^10 = 16288.95 plus the payments.
             model.Duration = 10M;

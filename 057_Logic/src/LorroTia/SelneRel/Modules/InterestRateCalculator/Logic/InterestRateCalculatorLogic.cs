@@ -124,7 +124,6 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.Logic {
 
 			decimal daysPerRate = GetDaysPerRate(model);
 			decimal daysPerPeriodicPayment = GetDaysOfPeriodicPayment(model);
-			bool inArrears = model.SelectedPaymentMethod == PaymentMethod.InArrear;
 
 			if (daysPerPeriodicPayment < 0) {
 				throw new InvalidDayOfPeriodicPaymentException(Resources.ExceptionTextInvalidDayOfPeriodicPayment);
@@ -135,10 +134,11 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.Logic {
 			}
 
 			try {
-				// The library gives an amount per rate period; CalculatePaymentToPeriod then
-				// divides it down to the chosen payment unit.
+				// The library gives an amount per rate period, due at its end as in the other
+				// calculations; CalculatePaymentToPeriod then takes the interest of the payments
+				// within the period off and divides it down to the chosen payment unit.
 				decimal yearlyPayment = Financial.ApproximateYearlyPaidAmount(model.Duration, model.InterestRate,
-					model.PresentCashValue, model.FutureCashValue, inArrears, false);
+					model.PresentCashValue, model.FutureCashValue, true, false);
 
 				return this.CalculatePaymentToPeriod(model.InterestRate, yearlyPayment,
 					daysPerPeriodicPayment, daysPerRate, model.SelectedPaymentMethod);
@@ -260,8 +260,9 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.Logic {
 			decimal daysPerPeriodicPayment, decimal daysPerRate, PaymentMethod paymentMethod) {
 			// Reverses CalculatePaymentByPeriod using the average interest time instead of the
 			// summed one. With ratio 12 and rate 0.05 in advance the divisor is (13 / 2) * 0.05 +
-			// 12 = 12.325; in arrears (11 / 2) * 0.05 + 12 = 12.275.
-			if (daysPerPeriodicPayment < daysPerRate) {
+			// 12 = 12.325; in arrears (11 / 2) * 0.05 + 12 = 12.275. With ratio 1 in advance it is
+			// 1.05, in arrears 1.
+			if (daysPerPeriodicPayment <= daysPerRate) {
 				// Shifts the average interest time up by one half period in advance and down by
 				// one half period in arrears.
 				int arrears = paymentMethod == PaymentMethod.InAdvance ? 1 : -1;
