@@ -287,8 +287,8 @@ namespace VelbeVik
         /// <returns>List of canton to be taxed, known by there ShortName</returns>
         public IEnumerable<string> ListCantonShortname()
         {
-            // The bool cast throws if a Kanton element has no "taxed" attribute.
-            return TaxDataRoot.Elements("Kanton").Where(x => (bool) x.Attribute("taxed")).Select(x => (string) x.Attribute("shortname")).ToList();
+            // The bool cast throws if a Kanton element has no "isKanton" attribute.
+            return TaxDataRoot.Elements("Kanton").Where(x => (bool) x.Attribute("isKanton")).Select(x => (string) x.Attribute("abk")).ToList();
         }
 
         /// <summary>
@@ -300,17 +300,17 @@ namespace VelbeVik
         public List<string> CantonMunicipalityList(int year, string shortnameCanton)
         {
             // Canton matching is exact and case-sensitive. The from/to range includes both ends,
-            // and the int casts throw if a Municipality element lacks either attribute. An unknown
+            // and the int casts throw if a Gde element lacks either attribute. An unknown
             // canton gives an empty list.
             return TaxDataRoot
                    .Elements("Kanton")
-                   .Select(x => new {X = x, Attribute = x.Attribute("shortname")})
+                   .Select(x => new {X = x, Attribute = x.Attribute("abk")})
                    .Where(x => (string) x.Attribute == shortnameCanton)
-                   .Select(x => x.X.Elements("Municipality"))
+                   .Select(x => x.X.Elements("Gemeinden").Elements("Gde"))
                    .SelectMany(x => x, (x, y) => new {_x = x, _y = y})
-                   .Select(x => new {X = x, Name = x._y.Attribute("name")})
-                   .Select(x => new {X = x, From = x.X._y.Attribute("from")})
-                   .Select(x => new {X = x, To = x.X.X._y.Attribute("to")})
+                   .Select(x => new {X = x, Name = x._y.Attribute("bez")})
+                   .Select(x => new {X = x, From = x.X._y.Attribute("von")})
+                   .Select(x => new {X = x, To = x.X.X._y.Attribute("bis")})
                    .Where(x => year >= (int) x.X.From && year <= (int) x.To)
                    .Select(x => (string) x.X.X.Name)
                    .ToList();
@@ -388,10 +388,10 @@ namespace VelbeVik
         public string Principal(string shortnameCanton)
         {
             // First() throws when the canton shortname is unknown. A known canton without a
-            // Principal element returns null.
+            // "hauptort" attribute returns null.
             return TaxDataRoot.Elements("Kanton")
-                                .Select(x => new { X = x, Attribute = x.Attribute("shortname") })
-                                .Select(x => new { X = x, Principal = x.X.Element("Principal")?.Attribute("name") })
+                                .Select(x => new { X = x, Attribute = x.Attribute("abk") })
+                                .Select(x => new { X = x, Principal = x.X.Attribute("hauptort") })
                                 .Where(x => (string)x.X.Attribute == shortnameCanton)
                                 .Select(x => (string)x.Principal)
                                 .First();
