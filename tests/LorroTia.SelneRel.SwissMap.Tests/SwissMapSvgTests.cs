@@ -18,25 +18,26 @@ public class SwissMapSvgTests
         var controller = SwissMapPlotController.Instance;
         Map map = controller.BuildMapDataStructure(2023, null);
         Assert.Equal(CantonType.ZH, map.Cantons.GetByCanton(CantonType.ZH).Canton);
-        Assert.Equal("Winterthur", map.Municipalities.GetByBfs(230).Municipality);
+        Assert.Equal("Glattwil", map.Municipalities.GetByBfs(9952).Municipality);
 
-        // Zurich (261) is the reference, Winterthur (230) dearer, Bern (351) cheaper, Biel (371) has no result.
-        var results = new List<Tuple<int, decimal>> { Tuple.Create(261, 100m), Tuple.Create(230, 130m), Tuple.Create(351, 80m) };
+        // Made-up ZH principal town Limmatstadt (9951) is the reference, Glattwil (9952) dearer, BE's
+        // Aarenburg (9909) cheaper, the other municipalities have no result.
+        var results = new List<Tuple<int, decimal>> { Tuple.Create(9951, 100m), Tuple.Create(9952, 130m), Tuple.Create(9909, 80m) };
         controller.SetColorPalette(false);
-        controller.SetMapColorGradients(map, new HashSet<IMapFeature>(), 80m, 130m, 100m, 261, results);
+        controller.SetMapColorGradients(map, new HashSet<IMapFeature>(), 80m, 130m, 100m, 9951, results);
 
         string svg = SvgHelper.CreateSvgFromMapWithLegend(map, 800, 500, 100m, 30m, controller.MapLessTaxColor, controller.MapMoreTaxColor,
                                                           controller.MapNeutralTaxColor, m => controller.GetBoundaryForCantons(m, new[] { CantonType.ZH }));
 
         XDocument doc = XDocument.Parse(svg);
         List<string> styles = doc.Descendants(Svg + "polygon").Select(p => (string)p.Attribute("style")).ToList();
-        Assert.Equal(8, styles.Count); // country, lake, 2 cantons, 4 municipalities
+        Assert.Equal(80, styles.Count); // country, lake, 26 cantons, 52 municipalities
         Assert.Contains(styles, s => s.StartsWith("fill:rgb(255,255,0);"));   // reference
         Assert.Contains(styles, s => s.StartsWith("fill:rgb(211,211,211);")); // no result
         Assert.Contains(styles, s => s.StartsWith("fill:rgb(255,0,0);"));     // most expensive
         Assert.Contains(styles, s => s.StartsWith("fill:none;stroke:rgb(0,0,0);stroke-width:300"));
         Assert.Contains(doc.Descendants(Svg + "text"), t => t.Value == "+ 30");
-        Assert.Contains(doc.Descendants(Svg + "svg"), s => (string)s.Attribute("viewBox") != null && ((string)s.Attribute("viewBox")).StartsWith("660000"));
+        Assert.Contains(doc.Descendants(Svg + "svg"), s => (string)s.Attribute("viewBox") != null && ((string)s.Attribute("viewBox")).StartsWith("485000"));
     }
 
     [Fact]
