@@ -1,5 +1,5 @@
-// Stands in for an update package of the AppLife Update controller (not served); the stand-in never
-// finds one.
+// Stands in for an update package of the AppLife Update controller (not served): one version found in
+// the update location.
 using System;
 
 namespace Kjs.AppLife.Update.Controller
