@@ -116,7 +116,7 @@ namespace LorroTia.EvriVia.Statistics.Client.Properties {
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("https://analytics.example")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5087/statistics")]
         public string BaseUrl {
             get {
                 return ((string)(this["BaseUrl"]));
