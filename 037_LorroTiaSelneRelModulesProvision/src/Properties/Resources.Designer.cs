@@ -395,6 +395,12 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Properties {
             }
         }
         
+        internal static string EmploymentTypeUnknown {
+            get {
+                return ResourceManager.GetString("EmploymentTypeUnknown", resourceCulture);
+            }
+        }
+        
         internal static string EmploymentTypeSelfEmployed {
             get {
                 return ResourceManager.GetString("EmploymentTypeSelfEmployed", resourceCulture);

@@ -28,6 +28,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Localiz
 					
 				case EmploymentType.Mixed:
 					return Resources.EmploymentTypeMixed;
+
+				case EmploymentType.Unknown:
+					return Resources.EmploymentTypeUnknown;
 			}
 
 			return null;
