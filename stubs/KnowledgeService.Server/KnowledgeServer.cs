@@ -40,6 +40,7 @@ namespace KnowledgeService.Server
         public double DurationInSeconds { get; set; }
         public DateTime? PublishedAt { get; set; }
         public string ImageUrl { get; set; }
+        public ulong? ViewCount { get; set; }
     }
 
     public class KnowledgeData
@@ -150,7 +151,7 @@ namespace KnowledgeService.Server
                     return new VideoSearchResponse
                     {
                         Videos = new System.Collections.ObjectModel.Collection<VideoSearchResponseItem>(data.Videos.Where(v => v.Language == videos.UILanguage)
-                            .Select(v => new VideoSearchResponseItem { Id = v.Key, Title = v.Title, Description = v.Description, Categories = new List<string> { v.Category }, DurationInSeconds = v.DurationInSeconds, PublishedAt = v.PublishedAt, ImageUrl = v.ImageUrl, VideoUrl = v.Url }).ToList())
+                            .Select(v => new VideoSearchResponseItem { Id = v.Key, Title = v.Title, Description = v.Description, Categories = new List<string> { v.Category }, DurationInSeconds = v.DurationInSeconds, PublishedAt = v.PublishedAt, ImageUrl = v.ImageUrl, VideoUrl = v.Url, ViewCount = v.ViewCount }).ToList())
                     };
                 case "api/V1/Video/GetVideoChannelUrl":
                     return new VideoChannelResponse { ChannelUrl = data.ChannelUrl };

@@ -265,7 +265,7 @@ namespace LorroTia.SelneRel.Config.Properties {
         }
 
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("https://knowledge.example/")]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://127.0.0.1:5086/")]
         public string KnowledgeApiBaseUrl {
             get {
                 return ((string)(this["KnowledgeApiBaseUrl"]));
