@@ -30,7 +30,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Tests
             RoundTrip(GenderTypeConverter.Instance);
             RoundTrip(LanguageTypeConverter.Instance);
             RoundTrip(LegalBodyTypeConverter.Instance);
-            RoundTrip(PartnershipTypeConverter.Instance);
+            // the provision analysis' own kinds (037) are no tax partnership
+            RoundTrip(PartnershipTypeConverter.Instance, PartnershipType.Child, PartnershipType.Widowed, PartnershipType.SingleParent, PartnershipType.SpousesBelow45Above50);
             RoundTrip(RelationshipTypeConverter.Instance);
             RoundTrip(TargetPersonTypeConverter.Instance);
             RoundTrip(TariffTypeConverter.Instance);
@@ -69,11 +70,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper.Tests
             Assert.ThrowsAny<Exception>(() => ContributionTypeConverter.Instance.Convert((ContributionType)16));
         }
 
-        private static void RoundTrip<T1, T2>(EnumConverter<T1, T2> converter)
+        private static void RoundTrip<T1, T2>(EnumConverter<T1, T2> converter, params T1[] without)
             where T1 : struct
             where T2 : struct
         {
-            foreach (T1 value in Enum.GetValues(typeof(T1)).Cast<T1>())
+            foreach (T1 value in Enum.GetValues(typeof(T1)).Cast<T1>().Except(without))
             {
                 T2 engine = converter.Convert(value);
                 Assert.True(Equals(value, converter.Convert(engine)), $"{typeof(T1).Name}.{value} came back as another member via {typeof(T2).Name}.{engine}");
