@@ -1,12 +1,15 @@
 namespace LorroTia.EvriVia.UtilitiesStandard.Localization
 {
     using System;
+    using LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSerializer.Attributes;
     using System.Collections.Generic;
 
     /// <summary>
-    /// One text in several languages.
+    /// One text in several languages; DataModelSerializer reads and writes it (the product descriptions
+    /// of 035's Options.xml).
     /// </summary>
     [Serializable]
+    [DataModelClass]
     public class LocalizableString
     {
         public LocalizableStringList LocalizedStrings { get; set; } = new LocalizableStringList();
