@@ -46,7 +46,7 @@ namespace SelneRel.ProgramFolder.Tests
                 // model preselects it; 7,056 paid in 2024 lowers the canton's simple tax by 6 % of it.
                 // The contract is paid out in 2024 too, the one year of the made-up tax data.
                 string[] products = runner.ThirdPillarProducts();
-                Assert.Equal(new[] { "ThirdPillarA Bank", "ThirdPillarA LifeInsurance", "ThirdPillarB Bank" }, products);
+                Assert.Equal(new[] { "ThirdPillarA Bank: Pillar 3a bank account", "ThirdPillarA LifeInsurance: Pillar 3a life insurance", "ThirdPillarB Bank: Pillar 3b securities savings" }, products);
                 decimal[] result = runner.ThirdPillarReturn(7056m);
                 Assert.Equal(0.0125m, result[0]);
                 Assert.True(result[1] > 423.36m, "tax saved: " + result[1]);
@@ -126,7 +126,7 @@ namespace SelneRel.ProgramFolder.Tests
 
             public string[] ThirdPillarProducts()
             {
-                return DefaultProducts().Select(p => p.PillarType + " " + p.ProductType).ToArray();
+                return DefaultProducts().Select(p => p.PillarType + " " + p.ProductType + ": " + p.LocalizedDescriptions.GetText("en-US")).ToArray();
             }
 
             /// <summary>
