@@ -1,5 +1,5 @@
 // Stand-in for ObroVik.MSO: the Excel application events of the COM add-in module, as the add-in
-// subscribes to them.
+// subscribes to them, raised from the host application's events once the module is connected.
 using System;
 using System.ComponentModel;
 
@@ -25,5 +25,15 @@ namespace ObroVik.MSO
         public event OBDELIXHostActiveObject_EventHandler WorkbookOpen;
         public event OBDELIXHostActiveObject_EventHandler WorkbookActivate;
         public event OBDELIXHostBeforeSave_EventHandler WorkbookBeforeSave;
+
+        /// <summary>Hands the application's events on to the add-in's handlers, through the module's error handling.</summary>
+        internal void Connect(NetOffice.ExcelApi.Application application, OBDELIXModuleBase module)
+        {
+            application.WorkbookOpenEvent += workbook => module.Guard(() => WorkbookOpen?.Invoke(this, workbook));
+            application.WorkbookActivateEvent += workbook => module.Guard(() => WorkbookActivate?.Invoke(this, workbook));
+            application.SheetChangeEvent += (sheet, range) => module.Guard(() => SheetChange?.Invoke(this, sheet, range));
+            application.WorkbookBeforeSaveEvent += (NetOffice.ExcelApi.Workbook workbook, bool saveAsUi, ref bool cancel)
+                => module.Guard(() => WorkbookBeforeSave?.Invoke(this, new OBDELIXHostBeforeSaveEventArgs()));
+        }
     }
 }

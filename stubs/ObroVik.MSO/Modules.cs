@@ -1,7 +1,12 @@
 // Stand-in for ObroVik.MSO: the XLL module and the COM add-in module the add-in derives from, as the
-// add-in calls them. Written from the callers; nothing registers with Office.
+// add-in calls them, and the calls by which Excel loads them (xlAutoOpen, OnConnection, ribbon callbacks).
+// Written from the callers; nothing registers with Office.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 
 namespace ObroVik.MSO
 {
@@ -31,6 +36,26 @@ namespace ObroVik.MSO
 
         /// <summary>The container of the module's designer components.</summary>
         public virtual IContainer GetContainer() => null;
+
+        internal IEnumerable<T> Components<T>() => GetContainer()?.Components.OfType<T>() ?? Enumerable.Empty<T>();
+
+        /// <summary>Runs the add-in's handler; an error goes to <see cref="OnError"/> and, unhandled there, on to the host.</summary>
+        internal void Guard(Action handler)
+        {
+            try
+            {
+                handler();
+            }
+            catch (Exception error)
+            {
+                var e = new OBDELIXErrorEventArgs(error);
+                OnError?.Invoke(e);
+                if (!e.Handled)
+                {
+                    throw;
+                }
+            }
+        }
     }
 
     /// <summary>The XLL module: its worksheet function categories are registered with Excel by the native loader.</summary>
@@ -44,13 +69,36 @@ namespace ObroVik.MSO
         public static void RegisterXLLInternal(Type t) { }
 
         public static void UnregisterXLLInternal(Type t) { }
+
+        /// <summary>
+        /// Excel loading the XLL (xlAutoOpen): raises <see cref="OnInitialize"/>, then registers each function of
+        /// the module's categories under its name shown in Excel, bound to the static method of the module's
+        /// nested XLLContainer class (hidden functions too: Excel only leaves them out of its function list).
+        /// </summary>
+        public IDictionary<string, MethodInfo> AutoOpen()
+        {
+            Guard(() => OnInitialize?.Invoke(this, EventArgs.Empty));
+            var container = GetType().GetNestedType("XLLContainer", BindingFlags.Public | BindingFlags.NonPublic);
+            var functions = new Dictionary<string, MethodInfo>();
+            foreach (var function in Components<OBDELIXExcelFunctionCategory>().SelectMany(category => category.FunctionDescriptors))
+            {
+                // Two functions shown under one name: the one not hidden holds it.
+                var name = function.UnicodeName ?? function.FunctionName;
+                if (!function.IsHidden || !functions.ContainsKey(name))
+                {
+                    functions[name] = container.GetMethod(function.FunctionName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static);
+                }
+            }
+
+            return functions;
+        }
     }
 
     /// <summary>The COM add-in module: ribbon, application events and the host application.</summary>
     public abstract class OBDELIXAddinModule : OBDELIXModuleBase
     {
         /// <summary>The host's application object (Excel's Application), given when the host connects.</summary>
-        public object HostApplication { get; }
+        public object HostApplication { get; set; }
 
         public OBDELIXOfficeHostApp SupportedApps { get; set; }
 
@@ -62,6 +110,53 @@ namespace ObroVik.MSO
         public static void OBDELIXRegister(Type t) { }
 
         public static void OBDELIXUnregister(Type t) { }
+
+        /// <summary>
+        /// Excel connecting the add-in (OnConnection, then OnStartupComplete): the module takes the host's
+        /// application, is listed among its COM add-ins under its ProgId, hooks its Excel event components to
+        /// it and raises <see cref="AddinInitialize"/>.
+        /// </summary>
+        public void OnConnection(object application)
+        {
+            HostApplication = application;
+            if (application is NetOffice.ExcelApi.Application excel)
+            {
+                excel.COMAddIns[ProgId] = this;
+                foreach (var events in Components<OBDELIXExcelAppEvents>())
+                {
+                    events.Connect(excel, this);
+                }
+            }
+
+            Guard(() => AddinInitialize?.Invoke(this, EventArgs.Empty));
+        }
+
+        /// <summary>Excel disconnecting the add-in: raises <see cref="AddinFinalize"/> and drops it from the COM add-ins.</summary>
+        public void OnDisconnection()
+        {
+            Guard(() => AddinFinalize?.Invoke(this, EventArgs.Empty));
+            (HostApplication as NetOffice.ExcelApi.Application)?.COMAddIns.Remove(ProgId);
+            HostApplication = null;
+        }
+
+        /// <summary>The ribbon's callback for the control with the id: a button's click, or the choice of a drop-down's item.</summary>
+        public void OnRibbonAction(string controlId, int selectedIndex = -1)
+        {
+            var control = Components<OBDELIXRibbonComponent>().Single(c => c.Id == controlId);
+            Guard(() =>
+            {
+                if (control is OBDELIXRibbonDropDown dropDown)
+                {
+                    dropDown.Select(this, selectedIndex);
+                }
+                else
+                {
+                    ((OBDELIXRibbonButton)control).Click(this);
+                }
+            });
+        }
+
+        private string ProgId => GetType().GetCustomAttribute<ProgIdAttribute>()?.Value ?? GetType().FullName;
     }
 
     [Flags]

@@ -1,5 +1,5 @@
 // Stand-in for ObroVik.MSO: the ribbon controls of the COM add-in module, as the add-in's designer code
-// sets them. Nothing is shown.
+// sets them, and the callbacks the host raises through the module. Nothing is shown.
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
@@ -68,6 +68,8 @@ namespace ObroVik.MSO
         public OBDELIXRibbonXControlSize Size { get; set; }
 
         public event OBDELIXRibbonOnAction_EventHandler OnClick;
+
+        internal void Click(object sender) => OnClick?.Invoke(sender, this, false);
     }
 
     public class OBDELIXRibbonItem : OBDELIXRibbonComponent
@@ -88,5 +90,11 @@ namespace ObroVik.MSO
         public int SelectedItemIndex { get; set; }
 
         public event OBDELIXRibbonOnActionSelected_EventHandler OnAction;
+
+        internal void Select(object sender, int index)
+        {
+            SelectedItemIndex = index;
+            OnAction?.Invoke(sender, this, Items[index].Id, index);
+        }
     }
 }
