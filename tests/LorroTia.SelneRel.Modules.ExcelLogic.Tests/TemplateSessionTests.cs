@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using LorroTia.EvriVia.Utilities.Office;
 using LorroTia.SelneRel.ModuleHandler;
 using LorroTia.SelneRel.Modules.ExcelLogic.Logic;
 using LorroTia.SelneRel.TaxAnalyzer.Addin;
@@ -47,6 +48,8 @@ namespace LorroTia.SelneRel.Modules.ExcelLogic.Tests
                         .ToDictionary(range => range.Name, range => range.Cells.Single().Value);
 
                     Assert.Equal("TaxOverview.xltx", session.WorkbookName);
+                    // 020's template pool lists a file by its TW_ID property.
+                    Assert.Contains(ExcelFileHelper.ReadCustomStringProperties(Template), p => p.Key == "TW_ID" && p.Value == "TaxOverview");
                     Assert.Equal(new[] { "tw_language", "tw_Year", "tw_Canton", "tw_Municipality", "tw_PartnershipType", "tw_DenominationLeading", "tw_ChildrenCount" }, read.Keys);
                     Assert.Equal("2024", read["tw_Year"]);
                     Assert.Equal("NW", read["tw_Canton"]);
