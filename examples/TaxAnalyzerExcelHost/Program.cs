@@ -6,6 +6,7 @@ using System.Reflection;
 using LorroTia.SelneRel.TaxAnalyzer.Addin;
 using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic;
 using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Language;
+using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Licensing;
 using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic.Variants;
 using LorroTia.SelneRel.TaxAnalyzer.Logic;
 using Microsoft.Vbe.Interop.Forms;
@@ -63,8 +64,8 @@ namespace TaxAnalyzerExcelHost
                 BusinessLogic.SteuerbetragVermoegen("2024", "6", "NW", "Ennetdorf", "2", "300000", "1", "", "", "", "0", "0", "", "", "0", "", "", "."));
 
             // Each button's handler asks the user through a WPF dialog or message box on some branch; Mono has no
-            // WPF (PresentationFramework), so there the handler cannot start and its steps past the dialog are run
-            // through the add-in's own logic, as the handler runs them.
+            // WPF (PresentationFramework), so there the handler cannot start and its steps are run through the
+            // add-in's own logic, as the handler runs them.
             Console.WriteLine("Ribbon buttons:");
             Press(addIn, ribbon, "Income and assets", () => VariantHandler.Instance.AddVariant(VariantType.IncomeAsset, string.Empty));
             var sheet = (Worksheet)workbook.ActiveSheet;
@@ -98,16 +99,30 @@ namespace TaxAnalyzerExcelHost
                 ControlTranslator.Translate(VariantHandler.Instance.VariantsOfCurrentWorkbook.SelectMany(v => v.GetControls()).ToList());
                 FunctionTranslator.Translate();
             });
-            Console.WriteLine("    active cell: {0}", excel.ActiveCell.Formula);
 
             Console.WriteLine("  Language drop-down: {0}", string.Join(", ", ribbon.OfType<OBDELIXRibbonDropDown>().Single().Items.Select(i => i.Caption)));
             Press(addIn, ribbon, "Language", () => LanguageHandler.Instance.CreatorLanguage = LanguageType.French, 1);
             Console.WriteLine("    creator language now: {0} (Excel is to be restarted)", LanguageHandler.Instance.CreatorLanguage);
 
-            // Only for workbooks without variants; with none, the template is migrated, then the licence is
-            // checked: the licence client refuses, so the ribbon is hidden and the licensing dialog shown.
-            excel.Workbooks.Add();
-            Press(addIn, ribbon, "Convert old template", null);
+            // Converts a workbook made for the old add-in (no variants): its old cell names and its links to the old
+            // add-in file are replaced; a workbook without licence properties counts as licensed, so no dialog follows.
+            var oldWorkbook = excel.Workbooks.Add();
+            var oldSheet = (Worksheet)oldWorkbook.ActiveSheet;
+            oldSheet.Cells[2, 2].Name = "tw_Kanton";
+            oldSheet.Cells[2, 2].Value = "NW";
+            oldSheet.Cells[3, 2].Formula = @"='C:\Vorlagen\TaxAnalyzer.xla'!KantonAusBfs(9901)";
+            Console.WriteLine("  '{0}' open: names {1}; B3 {2}", oldWorkbook.Name, string.Join(", ", oldWorkbook.Names.Select(n => n.Name)), oldSheet.Cells[3, 2].Formula);
+            Press(addIn, ribbon, "Convert old template", () =>
+            {
+                ExcelHandler.Instance.RemoveWorkbookGuid(ExcelHandler.Instance.ActiveWorkbook);
+                VariantHandler.Instance.MapControls();
+                ExcelHandler.Instance.AddNameToCell("tw_language", "tw_language");
+                ExcelHandler.Instance.ReplaceOldCellNames();
+                ExcelHandler.Instance.ReplaceOldLinks();
+                ExcelHandler.Instance.UpdateCombobxLinkedCellValues();
+                Console.WriteLine("    template licensed: {0}", LicensingHelper.IsTemplateLicensed(false));
+            });
+            Console.WriteLine("    names {0}; B3 {1}", string.Join(", ", oldWorkbook.Names.Select(n => n.Name)), oldSheet.Cells[3, 2].Formula);
         }
 
         private static void Call(IDictionary<string, MethodInfo> functions, string name, params object[] arguments)
@@ -115,7 +130,7 @@ namespace TaxAnalyzerExcelHost
 
         /// <summary>
         /// Presses the ribbon control with the caption (choosing the item of a drop-down). Where the handler cannot
-        /// start for want of WPF, the steps it takes past its dialog are run instead.
+        /// start for want of WPF, the steps it takes (the user's choice in its dialog made here) are run instead.
         /// </summary>
         private static void Press(AddIn addIn, IList<OBDELIXRibbonComponent> ribbon, string caption, Action withoutDialog, int item = -1)
         {
@@ -126,9 +141,9 @@ namespace TaxAnalyzerExcelHost
             }
             catch (Exception exception) when (exception.GetBaseException() is FileNotFoundException || exception.GetBaseException() is TypeLoadException)
             {
-                Console.WriteLine("  '{0}': its handler needs WPF for its dialog ({1}){2}", caption, exception.GetBaseException().GetType().Name,
-                    withoutDialog == null ? string.Empty : "; its steps past the dialog:");
-                withoutDialog?.Invoke();
+                Console.WriteLine("  '{0}': its handler needs WPF for a dialog on one of its branches ({1}); its steps, run through the add-in's logic:",
+                    caption, exception.GetBaseException().GetType().Name);
+                withoutDialog();
             }
         }
 
