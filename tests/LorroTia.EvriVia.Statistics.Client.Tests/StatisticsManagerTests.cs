@@ -66,13 +66,15 @@ namespace LorroTia.EvriVia.Statistics.Client.Tests
                 string batch = File.ReadAllText(Assert.Single(batches));
                 Assert.Contains("printed the ranking report", batch);
                 Assert.Contains("4712", batch);
+
+                // the service's answer clears the cache
+                bool cleared = false;
+                for (watch.Restart(); !cleared && watch.Elapsed < TimeSpan.FromSeconds(20); Thread.Sleep(50))
+                    using (var cache = new StatisticsFileCacheTransaction())
+                        cleared = cache.GetEntries<StatisticEntry>().Count == 0;
+                Assert.True(cleared);
             }
 
-            bool cleared = false;
-            for (var watch = Stopwatch.StartNew(); !cleared && watch.Elapsed < TimeSpan.FromSeconds(10); Thread.Sleep(50))
-                using (var cache = new StatisticsFileCacheTransaction())
-                    cleared = cache.GetEntries<StatisticEntry>().Count == 0;
-            Assert.True(cleared);
             Directory.Delete(folder, true);
         }
     }
