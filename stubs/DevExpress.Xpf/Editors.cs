@@ -1,5 +1,6 @@
-// Stand-in for DevExpress.Xpf.Editors: the combo box and text editors, mask types and the editor
-// settings used by grid columns and bar edit items; written from the program's callers. Renders nothing.
+// Stand-in for DevExpress.Xpf.Editors: the combo box and text editors (shown as the WPF combo box and
+// text box they derive from), mask types and the editor settings used by grid columns and bar edit items;
+// written from the program's callers.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -8,27 +9,19 @@ namespace DevExpress.Xpf.Editors
 {
     public enum MaskType { None, Simple, Numeric }
 
-    public class BaseEdit : Control
-    {
-        public bool IsReadOnly { get; set; }
-    }
+    /// <summary>The text box; IsReadOnly and SelectAll are the box's own.</summary>
+    public class TextEdit : TextBox { }
 
-    public class TextEdit : BaseEdit
+    /// <summary>The combo box: items, selected item (two-way) and shown member are the box's own.</summary>
+    public class ComboBoxEdit : ComboBox
     {
-        /// <summary>Selects the whole text; the stand-in shows no text, so nothing happens.</summary>
-        public void SelectAll() { }
-    }
+        public string DisplayMember { get => DisplayMemberPath; set => DisplayMemberPath = value; }
 
-    public class ComboBoxEdit : BaseEdit
-    {
-        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register(nameof(ItemsSource), typeof(object), typeof(ComboBoxEdit));
-        public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(nameof(SelectedItem), typeof(object), typeof(ComboBoxEdit),
-            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault,
-                (d, e) => ((ComboBoxEdit)d).OnSelectedItemChanged(e.OldValue, e.NewValue)));
-
-        public object ItemsSource { get => GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
-        public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
-        public string DisplayMember { get; set; }
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            OnSelectedItemChanged(e.RemovedItems.Count > 0 ? e.RemovedItems[0] : null, SelectedItem);
+        }
 
         protected virtual void OnSelectedItemChanged(object oldValue, object newValue) { }
     }

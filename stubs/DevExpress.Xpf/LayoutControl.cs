@@ -1,12 +1,12 @@
 // Stand-in for DevExpress.Xpf.LayoutControl's LayoutGroup (a panel with a header that can be collapsed);
-// written from its subclasses in the program. Renders nothing of its own.
+// written from its subclasses in the program. It stacks its children as the WPF StackPanel it derives from.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
 namespace DevExpress.Xpf.LayoutControl
 {
-    public class LayoutGroup : Panel
+    public class LayoutGroup : StackPanel
     {
         public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(nameof(Header), typeof(object), typeof(LayoutGroup));
         public static readonly DependencyProperty IsCollapsedProperty = DependencyProperty.Register(nameof(IsCollapsed), typeof(bool), typeof(LayoutGroup),
