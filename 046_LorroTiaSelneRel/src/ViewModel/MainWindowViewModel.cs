@@ -1180,7 +1180,7 @@ namespace LorroTia.SelneRel.ViewModel
 
         private void OpenOptionsWindow()
         {
-            Window optionsWindow = new OptionsWindow();
+            Window optionsWindow = new OptionsWindow { DataContext = new Options.OptionsWindowViewModel() };
             optionsWindow.Owner = Application.Current.MainWindow;
             // The options window is modal and owned by the main window, so this call returns only
             // after it closes.
