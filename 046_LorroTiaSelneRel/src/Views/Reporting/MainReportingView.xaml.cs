@@ -7,11 +7,13 @@ namespace LorroTia.SelneRel.Views.Reporting
         #region Constructors (1) 
 
         /// <summary>
-        /// Code-behind only; layout and bindings come from the XAML.
+        /// Layout and bindings come from the XAML; each time the page is shown, its view model's
+        /// LoadedCommand lists the reports anew.
         /// </summary>
         public ReportingView()
         {
             InitializeComponent();
+            Loaded += (s, e) => ((ViewModel.Reporting.MainReportingViewModel)DataContext).LoadedCommand.Execute(null);
         }
 
         #endregion Constructors 
