@@ -83,6 +83,7 @@ namespace LorroTia.SelneRel.ViewModel.Intro
         {
             Window optionsWindow = new OptionsWindow
             {
+                DataContext = new Options.OptionsWindowViewModel(),
                 Owner = Application.Current.MainWindow
             };
 
