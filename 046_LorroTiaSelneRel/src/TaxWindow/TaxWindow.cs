@@ -57,9 +57,14 @@ namespace LorroTia.SelneRel.TaxWindow
             iw.ShowDialog();
         }
 
+        private static readonly Uri StyleUri = new Uri("/SelneRel;component/TaxWindow/TaxWindowStyle.xaml", UriKind.Relative);
+
         public TaxWindow()
         {
             DefaultStyleKey = typeof(TaxWindow);
+            // No theme dictionary holds that style (its ThemeInfo attribute would make the program's
+            // assembly unreadable where WPF is absent), so the window takes it from its own file.
+            Style = (Style)((ResourceDictionary)Application.LoadComponent(StyleUri))["TaxWindowStyle"];
 
             // Esc closes the window whatever control has focus, unless a child handles the key
             // first.
