@@ -58,8 +58,8 @@ internal class RoiProtocolDocument : ProtocolDocument
         _result = result;
         _tablesCount = new Collection<ColumnCountByPageSize>();
 
-        // Only an A3 portrait entry is registered. GetTablesPerPage uses First, so any other page
-        // size or orientation throws InvalidOperationException.
+        // A3 and A4 portrait are registered. GetTablesPerPage uses First, so any other page size
+        // or orientation throws InvalidOperationException.
         CreateTablesCount();
 
         _partnershipLocalizer = new PartnershipTypeLocalizer();
@@ -75,6 +75,8 @@ internal class RoiProtocolDocument : ProtocolDocument
     {
         var columnCountByPageSize = new ColumnCountByPageSize(PageSizeType.A3, false, MaxTablesPerBlockOld + 1);
         _tablesCount.Add(columnCountByPageSize);
+        // The page is A4 portrait (GetPageSize): four columns, as in the other 3a documents.
+        _tablesCount.Add(new ColumnCountByPageSize(PageSizeType.A4, false, 4));
     }
 
     protected override ProtocolFormatType GetProtocolFormat()
@@ -345,8 +347,9 @@ internal class RoiProtocolDocument : ProtocolDocument
             }
 
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, person).AppendFontStyle(FontStyleType.Italic);
-            table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIPersonName, sections.ExtractWithDummy(c => !c.IsSelected ? string.Empty : Providence3ARoiLogic.GetRoiPersonDescription(c.Variant, isLeading)));
-            table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIPersonDateOfBirth, sections.ExtractWithDummy(c => !c.PersonResult.DateOfBirth.HasValue || !c.IsSelected ? null : c.PersonResult.DateOfBirth.Value.ToShortDateString()));
+            // The labels name the person by number: 1 the leading, 2 the second.
+            table.AddRowWithDefaultCellStyle(null, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIPersonName, isLeading ? 1 : 2), sections.ExtractWithDummy(c => !c.IsSelected ? string.Empty : Providence3ARoiLogic.GetRoiPersonDescription(c.Variant, isLeading)));
+            table.AddRowWithDefaultCellStyle(null, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIPersonDateOfBirth, isLeading ? 1 : 2), sections.ExtractWithDummy(c => !c.PersonResult.DateOfBirth.HasValue || !c.IsSelected ? null : c.PersonResult.DateOfBirth.Value.ToShortDateString()));
             table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExistingPayment3A, sections.ExtractWithDummy(c => !c.IsSelected ? (decimal?)null : c.PersonResult.Payment3AExisting));
             table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExistingPayment3ANew, sections.ExtractWithDummy(c => !c.IsSelected ? (decimal?)null : c.PersonResult.Payment3ANew));
         }
@@ -407,7 +410,7 @@ internal class RoiProtocolDocument : ProtocolDocument
 
         table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExpirationAge, sections.ExtractWithDummy(c => c.ContractResult == null ? (int?)null : c.ContractResult.ExpirationAge));
         table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIDuration, sections.ExtractWithDummy(c => c.ContractResult == null ? (int?)null : c.ContractResult.Duration));
-        table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExpiryYear, sections.ExtractWithDummy(c => c.ContractResult == null ? (int?)null : c.ContractResult.ExpiryYear));
+        table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExpiryYear, sections.ExtractWithDummy(c => c.ContractResult == null ? (int?)null : c.ContractResult.ExpiryYear)).SetCustomConverter(ObjectConverter.Default, 1, null);
         table.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExpecteYieldRate, sections.ExtractWithDummy(c => c.ContractResult == null ? (decimal?)null : c.ContractResult.ExpectedYieldRate)).SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, 1, null);
         // Rows without a contract show zero here rather than an empty cell, unlike the result rows
         // around them.

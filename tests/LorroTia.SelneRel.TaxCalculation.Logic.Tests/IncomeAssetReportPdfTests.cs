@@ -6,6 +6,7 @@ using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;
+using LorroTia.SelneRel.Reporting.Tests;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Common;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Progression;
@@ -32,8 +33,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             var reports = Path.Combine(AssemblyHelper.GetStartupPath(), "Reports");
             if (built == reports) return;
             Directory.CreateDirectory(reports);
-            foreach (var archive in new[] { "IncomeAssetVariantComparison.trpt", "IncomeAssetProgression.trpt" })
-                File.Copy(Path.Combine(built, archive), Path.Combine(reports, archive), true);
+            foreach (var archive in Directory.GetFiles(built, "*.trpt"))
+                File.Copy(archive, Path.Combine(reports, Path.GetFileName(archive)), true);
         }
 
         [Fact]
@@ -42,18 +43,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             var logic = new IAReportingLogic();
             var archiveId = new Guid("BD4E99EE-BF54-41B3-97BF-ACE6C0D9E178");
             var variants = new List<IncomeVariant> { CreateVariant(1, 85000m), CreateVariant(2, 120000m) };
-            var parameters = new ReportParameterContainer
-            {
-                ReportId = archiveId,
-                GeneralParameters = new GeneralReportParameters { Title = "Variantenvergleich", Language = "de-CH", CreationDate = DateTime.Today },
-                CustomParameters =
-                {
-                    new CustomReportParameterValue { ParameterKey = "Main Variant", ParameterValue = 1, ProcessingStep = ReportParameterProcessingStepType.Module },
-                    new CustomReportParameterValue { ParameterKey = "Variant", ParameterValue = 2, ProcessingStep = ReportParameterProcessingStepType.Module }
-                }
-            };
+            var general = new GeneralReportParameters { Title = "Variantenvergleich", Language = "de-CH", CreationDate = DateTime.Today };
 
-            var text = Text(logic.BuildReport(parameters, logic.GetReportDefinition(variants, archiveId), variants).Report);
+            // The screen's default choices: the first variant as the main one, the second beside it.
+            var definition = logic.GetReportDefinition(variants, archiveId);
+            var text = Text(logic.BuildReport(ScreenChoices.Defaults(definition, general), definition, variants).Report);
 
             Assert.Contains("Variantenvergleich", text);
             // 120,000: canton 5,200 + municipality 6,240 + church 520 + federal 3,300 + assets 1,725

@@ -6,6 +6,7 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Xsl;
 using LorroTia.SelneRel.Reporting.Definition;
+using LorroTia.SelneRel.Reporting.Properties;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;
 using LorroTia.SelneRel.ReportingInterfaces.Engine;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
@@ -15,7 +16,8 @@ namespace LorroTia.SelneRel.Reporting.Engine
 {
 	/// <summary>
 	/// Lays the protocol XML of a report out as a PDF. Data that is not yet protocol XML is first
-	/// turned into it by the archive's transformation (XSLT), unless the definition omits that step.
+	/// turned into it by the archive's transformation (XSLT), unless the definition omits that step;
+	/// the protocol layout chosen on the screen (an XSLT) is applied to the protocol last.
 	/// </summary>
 	public class PdfReportEngine : IReportEngine
 	{
@@ -30,10 +32,24 @@ namespace LorroTia.SelneRel.Reporting.Engine
 			var general = parameter?.GeneralParameters ?? new GeneralReportParameters();
 			var transformation = definition != null && definition.OmitFirstTransformation ? null
 				: reportArchive?.ReportingFiles.FirstOrDefault(f => f.ReportingFileType == ReportingFileTypes.Transformation);
-			var protocol = transformation == null ? XDocument.Parse(reportData.ReportData) : Transform(reportData.ReportData, transformation, general);
+			var protocol = transformation == null ? XDocument.Parse(reportData.ReportData) : Transform(reportData.ReportData, transformation.Content, general);
 			if (protocol.Root?.Name.LocalName != "protocol")
 			{
 				throw new InvalidDataException($"The report data is no protocol but '{protocol.Root?.Name.LocalName}' and the report has no transformation for it.");
+			}
+
+			if (transformation != null)
+			{
+				// Processors that write protocol XML add the remarks and the closing disclaimer
+				// themselves; for the transformed data of the others the engine adds them.
+				AddRemarksAndDisclaimer(protocol.Root, general);
+			}
+
+			// The layout chosen on the screen: a stylesheet that takes the protocol and gives it
+			// back with its layout (page, margins, widths) set.
+			if (!string.IsNullOrEmpty(general.ProtocolLayoutFileName) && File.Exists(general.ProtocolLayoutFileName))
+			{
+				protocol = Transform(protocol.ToString(), File.ReadAllBytes(general.ProtocolLayoutFileName), general);
 			}
 
 			lock (FontLock)
@@ -49,10 +65,10 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		/// Applies the archive's XSLT to the report data; the general report parameters are passed as
 		/// stylesheet parameters (title, subtitle, addressee, date, version, initials, language).
 		/// </summary>
-		private static XDocument Transform(string data, ReportingFile transformation, GeneralReportParameters general)
+		private static XDocument Transform(string data, byte[] transformation, GeneralReportParameters general)
 		{
 			var xslt = new XslCompiledTransform();
-			using (var reader = XmlReader.Create(new MemoryStream(transformation.Content)))
+			using (var reader = XmlReader.Create(new MemoryStream(transformation)))
 			{
 				xslt.Load(reader);
 			}
@@ -74,6 +90,28 @@ namespace LorroTia.SelneRel.Reporting.Engine
 			}
 
 			return result;
+		}
+
+		/// <summary>
+		/// The remarks (under their title, else the default one) when there are any, and the
+		/// closing disclaimer (the screen's text, else the default one) when it is asked for.
+		/// </summary>
+		private static void AddRemarksAndDisclaimer(XElement protocol, GeneralReportParameters general)
+		{
+			if (!string.IsNullOrWhiteSpace(general.RemarksText))
+			{
+				var title = string.IsNullOrWhiteSpace(general.RemarksTitle) ? Resources.ProtocolRemarkDefaultTitle : general.RemarksTitle;
+				protocol.Add(new XElement("block", new XAttribute("name", "remarks"), new XElement("table", new XElement("row", new XElement("column",
+					new XElement("table", new XElement("row", new XAttribute("title", "tablehead"), new XElement("column", new XAttribute("type", "left"), title)),
+						new XElement("row", new XElement("column", new XAttribute("type", "left"), general.RemarksText))))))));
+			}
+
+			if (general.WithDisclaimer)
+			{
+				var disclaimer = string.IsNullOrWhiteSpace(general.DisclaimerText) ? Resources.DisclaimerText : general.DisclaimerText;
+				protocol.Add(new XElement("block", new XAttribute("name", "disclaimer"),
+					new XElement("table", new XElement("row", new XElement("column", new XAttribute("type", "left"), disclaimer)))));
+			}
 		}
 	}
 

@@ -12,7 +12,7 @@ using PdfSharp.Pdf;
 namespace LorroTia.SelneRel.Reporting.Engine
 {
 	/// <summary>
-	/// Lays one protocol out on pages: the header (title, subtitle, person, date, version), then
+	/// Lays one protocol out on pages: the screen's logo and the header (title, subtitle, person, date, version), then
 	/// each block with its tables, rows and cells, and a footer on every page. Page size and margins
 	/// come from parameters/global, column widths from parameters/block, cell style (alignment,
 	/// bold, italic, borders) from the cell's type; a cell marked svg shows the graphic of its id.
@@ -88,6 +88,17 @@ namespace LorroTia.SelneRel.Reporting.Engine
 
 		private void WriteHeader(XElement header)
 		{
+			if (general.ShowCompanyLogo && !string.IsNullOrEmpty(general.LogoFileName) && File.Exists(general.LogoFileName))
+			{
+				// The logo chosen on the screen, top right on the first page, 15 mm high.
+				using (var logo = XImage.FromFile(general.LogoFileName))
+				{
+					var logoHeight = 15 * PointsPerMillimetre;
+					var logoWidth = Math.Min(width / 3, logoHeight * logo.PixelWidth / Math.Max(1, logo.PixelHeight));
+					gfx.DrawImage(logo, left + width - logoWidth, top, logoWidth, logoWidth * logo.PixelHeight / Math.Max(1, logo.PixelWidth));
+				}
+			}
+
 			if (header == null) return;
 			WriteLine((string)header.Element("title"), Font(16, true));
 			WriteLine((string)header.Element("subtitle"), Font(12));

@@ -14,10 +14,14 @@ namespace LorroTia.SelneRel.ReportingInterfaces.Definition
         Boolean,
         Integer,
         Hierarchy,
+        /// <summary>
+        /// A choice from a list (the screen's drop-down). The data processors name it ListBox and,
+        /// for an empty list, ComboBoxDropDownList: one display type under three names.
+        /// </summary>
         Selector,
-        ListBox,
-        ComboBoxDropDownList,
-        Report,
+        ListBox = Selector,
+        ComboBoxDropDownList = Selector,
+        Report = Selector + 1,
         NotDisplayed
     }
 

@@ -155,19 +155,16 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
                 // rounds found in any domicile.
                 int max = domicileResults.Max(d => d.DetailResult.RepartitionIncome.DebtInterestsSurplusRepartitions.Count);
 
-                // The loop runs max + 1 times and treats RepartitionNumber as running from 0 to
-                // max. The taxpayer result must hold exactly one entry for every i in that range,
-                // or Single below throws. Example: if the longest domicile list has 2 entries,
-                // rounds 0, 1 and 2 are printed.
-                for (int i = 0; i < max + 1; i++)
+                // The calculation numbers its rounds from 0 (Sequence), so rounds 0 to max - 1 are
+                // printed; without a surplus round there is none. The taxpayer result holds one
+                // entry for every such round.
+                for (int i = 0; i < max; i++)
                 {
                     // A domicile may have no entry for round i. SingleOrDefault then yields null
                     // and the null-conditional reads below leave that domicile's cell empty. Two
                     // entries with the same RepartitionNumber in one domicile make SingleOrDefault
                     // throw.
                     var list = domicileResults.Select(d => d.DetailResult.RepartitionIncome.DebtInterestsSurplusRepartitions.SingleOrDefault(x => x.Sequence == i)).ToList();
-                    // Single throws when the taxpayer result has no entry for round i, or more
-                    // than one.
                     var debtInterestsSurplusRepartition = result.RepartitionIncome.DebtInterestsSurplusRepartitionsCantonal.Single(x => x.Sequence == i);
                     // Rounds are numbered from 1 in the caption, while RepartitionNumber starts at
                     // 0.

@@ -259,7 +259,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIDomicile, columns.ExtractWithDummy(this.GetDomicile));
 			// Person-level values are filled only on rows flagged IsSecondary; the other rows stay
 			// empty.
-			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIPersonDateOfBirth, columns.ExtractWithDummy(a => !a.IsSecondary ? null : DateTimeToStringConverter.ShortDate.Convert(a.PersonResult.DateOfBirth)));
+			// The persons by number (1 the leading, 2 the second) whose columns the row holds.
+			blockTable.AddRowWithDefaultCellStyle(null, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIPersonDateOfBirth, string.Join(", ", columns.Where(a => !a.IsDummy).Select(a => a.IsPrimary ? 1 : 2).Distinct())), columns.ExtractWithDummy(a => !a.IsSecondary ? null : DateTimeToStringConverter.ShortDate.Convert(a.PersonResult.DateOfBirth)));
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIPersonDenomination, columns.ExtractWithDummy(this.GetPersonDenomination));
 		}
 
@@ -332,7 +333,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROISavingModel, columns.ExtractWithDummy(a => a.Contract == null ? string.Empty : this.GetProductDescription(a.Contract.ProductA, cultureInfo)));
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExpirationAge, columns.ExtractWithDummy(a => a.ContractResult?.ExpirationAge));
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIDuration, columns.ExtractWithDummy(a => a.ContractResult?.Duration));
-			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExpiryYear, columns.ExtractWithDummy(a => a.ContractResult?.ExpiryYear));
+			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExpiryYear, columns.ExtractWithDummy(a => a.ContractResult?.ExpiryYear)).SetCustomConverter(ObjectConverter.Default, 1);
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIExpecteYieldRate, columns.ExtractWithDummy(a => a.ContractResult?.ExpectedYieldRate)).SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, 1);
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIStartingCapital, columns.ExtractWithDummy(a => a.Contract == null ? 0 : a.Contract.StartingCapital));
 			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIYearlyPayment, columns.ExtractWithDummy(a => a.Contract == null ? 0 : a.Contract.YearlyPayment));
