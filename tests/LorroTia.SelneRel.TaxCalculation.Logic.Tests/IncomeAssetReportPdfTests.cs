@@ -25,6 +25,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
     {
         public IncomeAssetReportPdfTests()
         {
+            CopyArchives();
+        }
+
+        internal static void CopyArchives()
+        {
             // The report pool keeps its list in the user's local application data and reads the
             // Reports folder beside the program, which is the test host's when xunit runs without
             // an app domain: the archives the build put beside the tests are copied there.
@@ -97,7 +102,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             }
         }
 
-        private static IncomeVariant CreateVariant(int id, decimal taxableIncome)
+        internal static IncomeVariant CreateVariant(int id, decimal taxableIncome)
         {
             var domicile = new IncomeDomicile
             {

@@ -153,7 +153,8 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		}
 
 		/// <summary>
-		/// Widths given for the block (tdwidth by the cell id) are kept. The other columns share the
+		/// Widths given for the block (tdwidth by the cell id) are kept, widened to the longest word of
+		/// their cells. The other columns share the
 		/// rest of the main table width as an HTML table would: narrow columns get their content's
 		/// width, the wide ones split what remains; space left over widens all in proportion.
 		/// </summary>
@@ -164,6 +165,7 @@ namespace LorroTia.SelneRel.Reporting.Engine
 				?? new Dictionary<string, double>();
 			var widths = new double[columnCount];
 			var natural = Enumerable.Repeat(2 * padding, columnCount).ToArray();
+			var longest = new double[columnCount];
 			foreach (var row in rows)
 			{
 				var index = 0;
@@ -175,12 +177,16 @@ namespace LorroTia.SelneRel.Reporting.Engine
 						var svg = Graphic(cell);
 						var content = svg != null ? SvgPainter.GetSize(svg).Width * 0.75 : gfx.MeasureString(Text(cell), CellFont(row, cell)).Width;
 						natural[index] = Math.Max(natural[index], Math.Min(width, content + 2 * padding));
+						// As in HTML a given width does not go below the cell's longest word, whose
+						// text would otherwise run into the next cell.
+						if (svg == null) longest[index] = Math.Max(longest[index], Text(cell).Split(' ').Select(word => gfx.MeasureString(word, CellFont(row, cell)).Width + 2 * padding).DefaultIfEmpty(0).Max());
 					}
 
 					index += Span(cell);
 				}
 			}
 
+			for (var i = 0; i < columnCount; i++) if (widths[i] > 0) widths[i] = Math.Max(widths[i], Math.Min(width, longest[i]));
 			var open = Enumerable.Range(0, columnCount).Where(i => widths[i] <= 0).OrderBy(i => natural[i]).ToList();
 			var remaining = width - widths.Sum();
 			for (var k = 0; k < open.Count; k++)
