@@ -34,7 +34,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             // Reports folder beside the program, which is the test host's when xunit runs without
             // an app domain: the archives the build put beside the tests are copied there.
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
-            var built = Path.Combine(AssemblyHelper.GetAssemblyPath(GetType().Assembly), "Reports");
+            var built = Path.Combine(AssemblyHelper.GetAssemblyPath(typeof(IncomeAssetReportPdfTests).Assembly), "Reports");
             var reports = Path.Combine(AssemblyHelper.GetStartupPath(), "Reports");
             if (built == reports) return;
             Directory.CreateDirectory(reports);

@@ -13,13 +13,17 @@ namespace LorroTia.SelneRel.ReportingInterfaces.Definition
         Text,
         Boolean,
         Integer,
+        /// <summary>
+        /// A choice from a tree of ReportParameterHierarchyObject (the screen's tree). The data
+        /// processors that fill such a tree for the domicile call it ListBox.
+        /// </summary>
         Hierarchy,
         /// <summary>
-        /// A choice from a list (the screen's drop-down). The data processors name it ListBox and,
-        /// for an empty list, ComboBoxDropDownList: one display type under three names.
+        /// A choice from a list (the screen's drop-down), which the provision processors call
+        /// ComboBoxDropDownList.
         /// </summary>
         Selector,
-        ListBox = Selector,
+        ListBox = Hierarchy,
         ComboBoxDropDownList = Selector,
         Report = Selector + 1,
         NotDisplayed
