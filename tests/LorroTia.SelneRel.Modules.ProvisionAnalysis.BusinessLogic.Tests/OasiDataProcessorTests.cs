@@ -20,7 +20,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Tests
             (IReportDataProcessor<IList<ProvisionVariantAndPensionConversionRates>>)Activator.CreateInstance(
                 typeof(ProvisionOasiReportingLogic).Assembly.GetType("LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.ProvisionAnalysisOasiDataProcessor"), true);
 
-        private static ProvisionVariant SinglePerson() => new ProvisionVariant
+        internal static ProvisionVariant SinglePerson() => new ProvisionVariant
         {
             Id = 3,
             DateOfAnalysis = new DateTime(2024, 1, 1),
