@@ -12,7 +12,7 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Tests
 {
     public class OasiNonGainfulDataProcessorTests
     {
-        private static BusinessObjects.OasiNonGainful Variant(int id, DateTime? dateOfBirth) => new BusinessObjects.OasiNonGainful
+        internal static BusinessObjects.OasiNonGainful Variant(int id, DateTime? dateOfBirth) => new BusinessObjects.OasiNonGainful
         {
             Id = id,
             Description = "Variant " + id,
@@ -66,6 +66,29 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Tests
             new OasiNonGainfulDataProcessor().PrepareReportParameter(definition, data);
 
             Assert.Equal(new object[] { 5 }, definition.ReportParameter.Single().AvailableListObjects.Select(o => o.Value));
+        }
+    }
+}
+
+namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Tests
+{
+    using LorroTia.SelneRel.Reporting.Tests;
+
+    public class OasiNonGainfulReportPdfTests
+    {
+        [Fact]
+        public void ReportOfTheVariantChosenByDefaultIsPrinted()
+        {
+            ReportPdf.UseBuiltArchives(GetType());
+            var logic = new OasiNonGainfulReportingLogic();
+            var data = new List<BusinessObjects.OasiNonGainful> { OasiNonGainfulDataProcessorTests.Variant(5, new DateTime(1970, 5, 1)) };
+            var definition = logic.GetReportDefinition(data, new Guid("6A30EAA8-C942-446C-BA0F-EA43B6598FDA"));
+
+            var text = ReportPdf.Text(logic.BuildReport(ScreenChoices.Defaults(definition, new GeneralReportParameters { Title = "AHV-Beiträge", Language = "de-CH", CreationDate = new DateTime(2026, 3, 1) }), definition, data).Report);
+
+            // The screen offers the variants by id and takes the first.
+            Assert.Contains("Anna Muster", text);
+            Assert.Contains("Calculation year 2024", text);
         }
     }
 }

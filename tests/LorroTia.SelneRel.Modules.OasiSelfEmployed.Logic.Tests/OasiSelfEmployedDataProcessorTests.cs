@@ -15,7 +15,7 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Tests
             CustomParameters = { new CustomReportParameterValue { ParameterKey = "Variant", ParameterValue = id } }
         };
 
-        private static BusinessObjects.OasiSelfEmployed Variant(int year)
+        internal static BusinessObjects.OasiSelfEmployed Variant(int year)
         {
             var variant = new BusinessObjects.OasiSelfEmployed { Id = 7, Name = "Anna Muster", Year = year, DateOfBirth = new DateTime(1970, 5, 1) };
             variant.RelevantIncome.NetProfit = 80000M;
@@ -56,6 +56,29 @@ namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Tests
         {
             Assert.False(OasiSelfEmployedCalculator.IsObjectValid(Variant(2014)));
             Assert.Throws<InvalidOperationException>(() => OasiSelfEmployedCalculator.Calculate(Variant(2014)));
+        }
+    }
+}
+
+namespace LorroTia.SelneRel.Modules.OasiSelfEmployed.Logic.Tests
+{
+    using LorroTia.SelneRel.Reporting.Tests;
+
+    public class OasiSelfEmployedReportPdfTests
+    {
+        [Fact]
+        public void ReportOfTheVariantChosenByDefaultIsPrinted()
+        {
+            ReportPdf.UseBuiltArchives(GetType());
+            var logic = new OasiSelfEmployedReportingLogic();
+            var data = new List<BusinessObjects.OasiSelfEmployed> { OasiSelfEmployedDataProcessorTests.Variant(2024) };
+            var definition = logic.GetReportDefinition(data, new Guid("5D089474-87B5-4950-82ED-13D6776A357E"));
+
+            var text = ReportPdf.Text(logic.BuildReport(ScreenChoices.Defaults(definition, new GeneralReportParameters { Title = "AHV-Beiträge", Language = "de-CH", CreationDate = new DateTime(2026, 3, 1) }), definition, data).Report);
+
+            // The screen offers the variants by id and takes the first.
+            Assert.Contains("Anna Muster", text);
+            Assert.Contains("Calculation year 2024", text);
         }
     }
 }

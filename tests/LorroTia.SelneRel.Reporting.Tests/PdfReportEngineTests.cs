@@ -132,11 +132,7 @@ namespace LorroTia.SelneRel.Reporting.Tests
                 SelectedDurationInterestRate = Duration.Year, SelectedPeriodicPayment = PeriodicPayments.Quarterly, SelectedPaymentMethod = PaymentMethod.InAdvance
             };
             var definition = logic.GetReportDefinition(model, archive.ArchiveId);
-            var parameters = new ReportParameterContainer
-            {
-                ReportId = archive.ArchiveId,
-                GeneralParameters = new GeneralReportParameters { Title = LanguageHelper.GetText(definition.ReportTitle, "fr"), Language = "fr-CH", CreationDate = DateTime.Today }
-            };
+            var parameters = ScreenChoices.Defaults(definition, new GeneralReportParameters { Title = LanguageHelper.GetText(definition.ReportTitle, "fr"), Language = "fr-CH", CreationDate = DateTime.Today });
 
             var result = logic.BuildReport(parameters, definition, model);
 
@@ -148,6 +144,36 @@ namespace LorroTia.SelneRel.Reporting.Tests
             Assert.Contains("Einlageperiode vierteljährlich", text);
             Assert.Contains("Zahlung vorschüssig", text);
             Assert.Contains("Zukünftiger Wert 1'102.50", text);
+        }
+
+        [Fact]
+        public void ScreensRemarksDisclaimerAndLogoArePrintedWithTransformedData()
+        {
+            var logo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+            using (var bitmap = new System.Drawing.Bitmap(40, 20))
+            {
+                bitmap.Save(logo, System.Drawing.Imaging.ImageFormat.Png);
+            }
+
+            var general = new GeneralReportParameters
+            {
+                Title = "Zinsen", Language = "de-CH", RemarksTitle = "Hinweis", RemarksText = "Werte gerundet", WithDisclaimer = true,
+                DisclaimerText = "Ohne Gewähr", ShowCompanyLogo = true, LogoFileName = logo
+            };
+            var data = new ReportDataContainer { ReportData = "<data><row>Zins 5 %</row></data>" };
+            var archive = new ReportingArchive();
+            archive.ReportingFiles.Add(new ReportingFile { ReportingFileType = ReportingFileTypes.Transformation, Content = System.Text.Encoding.UTF8.GetBytes(
+                "<xsl:stylesheet version='1.0' xmlns:xsl='http://www.w3.org/1999/XSL/Transform'><xsl:param name='title'/><xsl:template match='/'><protocol><header><title><xsl:value-of select='$title'/></title></header>" +
+                "<block name='b'><table><row><column><xsl:value-of select='data/row'/></column></row></table></block></protocol></xsl:template></xsl:stylesheet>") });
+
+            var pdf = new PdfReportEngine().Execute(archive, new ReportParameterContainer { GeneralParameters = general }, data, null, new ReportDefinition()).Report;
+
+            var text = Text(pdf);
+            Assert.Contains("Zins 5 % Hinweis Werte gerundet Ohne Gewähr", text);
+            using (var document = PdfDocument.Open(pdf))
+            {
+                Assert.Single(document.GetPage(1).GetImages());
+            }
         }
     }
 }

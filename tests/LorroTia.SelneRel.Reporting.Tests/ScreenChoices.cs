@@ -2,7 +2,9 @@ namespace LorroTia.SelneRel.Reporting.Tests
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
     using System.Linq;
+    using LorroTia.EvriVia.UtilitiesStandard.Reflection;
     using LorroTia.EvriVia.UtilitiesStandard.Localization;
     using LorroTia.SelneRel.ReportingInterfaces.Definition;
     using LorroTia.SelneRel.ReportingInterfaces.Parameter;
@@ -83,6 +85,39 @@ namespace LorroTia.SelneRel.Reporting.Tests
         private static IEnumerable<ReportParameterHierarchyObject> Nodes(IEnumerable<ReportParameterHierarchyObject> roots)
         {
             return roots.SelectMany(r => new[] { r }.Concat(Nodes(r.Children)));
+        }
+    }
+
+    /// <summary>
+    /// The report archives and the PDF text for tests that build reports as the program does.
+    /// </summary>
+    internal static class ReportPdf
+    {
+        /// <summary>
+        /// The report pool keeps its list in the user's local application data and reads the
+        /// Reports folder beside the program, which is the test host's when xunit runs without an
+        /// app domain: the archives the build put beside the tests are copied there.
+        /// </summary>
+        public static void UseBuiltArchives(Type test)
+        {
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N")));
+            var built = Path.Combine(AssemblyHelper.GetAssemblyPath(test.Assembly), "Reports");
+            var reports = Path.Combine(AssemblyHelper.GetStartupPath(), "Reports");
+            if (built == reports) return;
+            Directory.CreateDirectory(reports);
+            foreach (var archive in Directory.GetFiles(built, "*.trpt")) File.Copy(archive, Path.Combine(reports, Path.GetFileName(archive)), true);
+        }
+
+        /// <summary>
+        /// The words of each page line by line (by baseline), each line from left to right.
+        /// </summary>
+        public static string Text(byte[] pdf)
+        {
+            using (var document = UglyToad.PdfPig.PdfDocument.Open(pdf))
+            {
+                return string.Join("\n", document.GetPages().Select(p => string.Join(" ", p.GetWords()
+                    .OrderByDescending(w => Math.Round(w.Letters[0].StartBaseLine.Y)).ThenBy(w => w.BoundingBox.Left).Select(w => w.Text))));
+            }
         }
     }
 }
