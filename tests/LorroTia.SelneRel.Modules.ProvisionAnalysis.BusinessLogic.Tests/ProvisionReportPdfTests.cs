@@ -50,7 +50,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Tests
 
             // The shipped layout holds title, contents, introduction, basic data and the details;
             // the captions are German like the other report strings.
-            Assert.Contains("Inhalt Einleitung", text);
+            // The contents give the page each part starts on.
+            Assert.Contains("Inhalt Einleitung 3 Grundlagen 4", text);
             Assert.Contains("Einleitung Sehr geehrter Herr Hans Muster", text);
             Assert.Contains("Grundlagen Personalien Hans Muster", text);
             Assert.Contains("Bedarf bei Pensionierung", text);

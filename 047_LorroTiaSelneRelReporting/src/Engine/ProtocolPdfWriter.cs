@@ -15,7 +15,8 @@ namespace LorroTia.SelneRel.Reporting.Engine
 	/// Lays one protocol out on pages: the screen's logo and the header (title, subtitle, person, date, version), then
 	/// each block with its tables, rows and cells, and a footer on every page. Page size and margins
 	/// come from parameters/global, column widths from parameters/block, cell style (alignment,
-	/// bold, italic, borders) from the cell's type; a cell marked svg shows the graphic of its id.
+	/// bold, italic, borders) from the cell's type; a cell marked svg shows the graphic of its id, a
+	/// citation cell the page number of the block it names.
 	/// </summary>
 	internal sealed class ProtocolPdfWriter
 	{
@@ -30,6 +31,13 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		private readonly double pageWidth, pageHeight, left, top, width, bottom, footer, padding, space;
 		private XGraphics gfx;
 		private double y;
+
+		/// <summary>
+		/// The page each block id starts on, and the citation cells (a block id, printed as its
+		/// page number) with where they stand, filled in once every page is laid out.
+		/// </summary>
+		private readonly Dictionary<string, int> blockPages = new Dictionary<string, int>();
+		private readonly List<(int Page, double X, double Y, XStringFormat Format, XFont Font, string Id)> citations = new List<(int, double, double, XStringFormat, XFont, string)>();
 
 		public ProtocolPdfWriter(XElement protocol, GeneralReportParameters general, IDictionary<string, string> graphics)
 		{
@@ -68,6 +76,7 @@ namespace LorroTia.SelneRel.Reporting.Engine
 			}
 
 			gfx.Dispose();
+			WriteCitations();
 			WriteFooters();
 			using (var stream = new MemoryStream())
 			{
@@ -128,6 +137,8 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		private void WriteBlock(XElement block)
 		{
 			if ((string)block.Attribute("newpage") == "true" && y > top) NewPage();
+			var id = (string)block.Attribute("id");
+			if (!string.IsNullOrEmpty(id) && !blockPages.ContainsKey(id)) blockPages[id] = document.PageCount;
 			var table = block.Element("table");
 			if (table == null) return;
 
@@ -175,11 +186,11 @@ namespace LorroTia.SelneRel.Reporting.Engine
 					{
 						if (widths[index] == 0 && given.TryGetValue((string)cell.Attribute("id") ?? string.Empty, out var w)) widths[index] = w;
 						var svg = Graphic(cell);
-						var content = svg != null ? SvgPainter.GetSize(svg).Width * 0.75 : gfx.MeasureString(Text(cell), CellFont(row, cell)).Width;
+						var content = svg != null ? SvgPainter.GetSize(svg).Width * 0.75 : gfx.MeasureString(CellText(cell), CellFont(row, cell)).Width;
 						natural[index] = Math.Max(natural[index], Math.Min(width, content + 2 * padding));
 						// As in HTML a given width does not go below the cell's longest word, whose
 						// text would otherwise run into the next cell.
-						if (svg == null) longest[index] = Math.Max(longest[index], Text(cell).Split(' ').Select(word => gfx.MeasureString(word, CellFont(row, cell)).Width + 2 * padding).DefaultIfEmpty(0).Max());
+						if (svg == null) longest[index] = Math.Max(longest[index], CellText(cell).Split(' ').Select(word => gfx.MeasureString(word, CellFont(row, cell)).Width + 2 * padding).DefaultIfEmpty(0).Max());
 					}
 
 					index += Span(cell);
@@ -232,7 +243,7 @@ namespace LorroTia.SelneRel.Reporting.Engine
 				}
 				else
 				{
-					var lines = (string)cell.Attribute("invisible") == "true" ? new List<string> { string.Empty } : Wrap(Text(cell), font, inner);
+					var lines = (string)cell.Attribute("invisible") == "true" ? new List<string> { string.Empty } : Wrap(CellText(cell), font, inner);
 					cells.Add((cell, x, cellWidth, font, lines, null, 0, lines.Count * font.GetHeight()));
 				}
 
@@ -262,7 +273,8 @@ namespace LorroTia.SelneRel.Reporting.Engine
 					{
 						var format = type.Contains("right") ? XStringFormats.TopRight : type.Contains("center") ? XStringFormats.TopCenter : XStringFormats.TopLeft;
 						var lineX = type.Contains("right") ? c.X + c.Width - padding : type.Contains("center") ? c.X + c.Width / 2 : c.X + padding;
-						gfx.DrawString(line, c.Font, XBrushes.Black, lineX, lineTop, format);
+						if (type.Contains("citation")) citations.Add((document.PageCount - 1, lineX, lineTop, format, c.Font, Text(c.Cell)));
+						else gfx.DrawString(line, c.Font, XBrushes.Black, lineX, lineTop, format);
 						lineTop += c.Font.GetHeight();
 					}
 				}
@@ -280,6 +292,17 @@ namespace LorroTia.SelneRel.Reporting.Engine
 			if (type.Contains("bordertop")) gfx.DrawLine(pen, x, y, x + cellWidth, y);
 			if (type.Contains("borderright")) gfx.DrawLine(pen, x + cellWidth, y, x + cellWidth, y + height);
 			if (type.Contains("borderbottom")) gfx.DrawLine(pen, x, y + height, x + cellWidth, y + height);
+		}
+
+		private void WriteCitations()
+		{
+			foreach (var citation in citations.Where(c => blockPages.ContainsKey(c.Id)))
+			{
+				using (var page = XGraphics.FromPdfPage(document.Pages[citation.Page], XGraphicsPdfPageOptions.Append))
+				{
+					page.DrawString(blockPages[citation.Id].ToString(CultureInfo.InvariantCulture), citation.Font, XBrushes.Black, citation.X, citation.Y, citation.Format);
+				}
+			}
 		}
 
 		/// <summary>
@@ -357,6 +380,14 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		private static string Text(XElement element)
 		{
 			return string.Concat(element.Nodes().OfType<XText>().Select(t => t.Value)).Trim();
+		}
+
+		/// <summary>
+		/// The text a cell takes room for: a citation's page number, not the block id it holds.
+		/// </summary>
+		private static string CellText(XElement cell)
+		{
+			return ((string)cell.Attribute("type") ?? string.Empty).Contains("citation") ? "000" : Text(cell);
 		}
 
 		private static int Span(XElement cell)
