@@ -260,8 +260,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			// Person-level values are filled only on rows flagged IsSecondary; the other rows stay
 			// empty.
 			// The persons by number (1 the leading, 2 the second) whose columns the row holds.
-			blockTable.AddRowWithDefaultCellStyle(null, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIPersonDateOfBirth, string.Join(", ", columns.Where(a => !a.IsDummy).Select(a => a.IsPrimary ? 1 : 2).Distinct())), columns.ExtractWithDummy(a => !a.IsSecondary ? null : DateTimeToStringConverter.ShortDate.Convert(a.PersonResult.DateOfBirth)));
-			blockTable.AddRowWithDefaultCellStyle(null, ReportStrings.ROIPersonDenomination, columns.ExtractWithDummy(this.GetPersonDenomination));
+			var persons = string.Join(", ", columns.Where(a => !a.IsDummy).Select(a => a.IsPrimary ? 1 : 2).Distinct());
+			blockTable.AddRowWithDefaultCellStyle(null, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIPersonDateOfBirth, persons), columns.ExtractWithDummy(a => !a.IsSecondary ? null : DateTimeToStringConverter.ShortDate.Convert(a.PersonResult.DateOfBirth)));
+			blockTable.AddRowWithDefaultCellStyle(null, string.Format(CultureInfo.CurrentCulture, ReportStrings.ROIPersonDenomination, persons), columns.ExtractWithDummy(this.GetPersonDenomination));
 		}
 
 		/// <summary>
