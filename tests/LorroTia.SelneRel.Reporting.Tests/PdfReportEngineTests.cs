@@ -147,7 +147,7 @@ namespace LorroTia.SelneRel.Reporting.Tests
         }
 
         [Fact]
-        public void ScreensRemarksDisclaimerAndLogoArePrintedWithTransformedData()
+        public void ScreensRemarksDisclaimerLogoAndFooterArePrintedWithTransformedData()
         {
             var logo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
             using (var bitmap = new System.Drawing.Bitmap(40, 20))
@@ -158,7 +158,7 @@ namespace LorroTia.SelneRel.Reporting.Tests
             var general = new GeneralReportParameters
             {
                 Title = "Zinsen", Language = "de-CH", RemarksTitle = "Hinweis", RemarksText = "Werte gerundet", WithDisclaimer = true,
-                DisclaimerText = "Ohne Gewähr", ShowCompanyLogo = true, LogoFileName = logo
+                DisclaimerText = "Ohne Gewähr", ShowCompanyLogo = true, LogoFileName = logo, ProtocolFooter = "Muster Beratung"
             };
             var data = new ReportDataContainer { ReportData = "<data><row>Zins 5 %</row></data>" };
             var archive = new ReportingArchive();
@@ -170,6 +170,7 @@ namespace LorroTia.SelneRel.Reporting.Tests
 
             var text = Text(pdf);
             Assert.Contains("Zins 5 % Hinweis Werte gerundet Ohne Gewähr", text);
+            Assert.Contains("Muster Beratung", text);
             using (var document = PdfDocument.Open(pdf))
             {
                 Assert.Single(document.GetPage(1).GetImages());

@@ -311,7 +311,9 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		/// </summary>
 		private void WriteFooters()
 		{
+			// The screen's footer line, where the protocol brings none (transformed data).
 			var consultant = (string)protocol.Element("header")?.Element("consultant");
+			if (string.IsNullOrWhiteSpace(consultant)) consultant = general.ProtocolFooter;
 			var noFirstNumber = (int?)protocol.Element("parameters")?.Element("global")?.Element("Seite1OhneSeitenzahl") == 1;
 			var font = Font(FontSize - 2);
 			for (var i = 0; i < document.PageCount; i++)
