@@ -133,7 +133,7 @@ namespace Dalronia.PDF
                             + (this.strokeAlpha * 1E+06))));
         }
         
-        internal void Save(PdfWriter writer)
+        internal void Save(PdfContentWriter writer)
         {
             writer.BeginDictionary();
             writer.Dictionary.AddName("/Type", "/ExtGState");
@@ -261,7 +261,7 @@ namespace Dalronia.PDF
         /// <summary>
         /// Returns false without writing when skipped or when no handler is attached.
         /// </summary>
-        public bool Save(PdfWriter writer)
+        public bool Save(PdfContentWriter writer)
         {
             if (((this.skipped == true) 
                         || (this.saveHandler == null)))

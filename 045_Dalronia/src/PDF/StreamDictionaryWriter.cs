@@ -36,7 +36,7 @@ namespace Dalronia.PDF
 		/// <summary>
 		/// Save dictionary and stream to file
 		/// </summary>
-		public static void Write(PdfWriter writer, object value)
+		public static void Write(PdfContentWriter writer, object value)
 		{
 			// Anything that is not this writer type is ignored without output.
 			StreamDictionaryWriter stub = value as StreamDictionaryWriter;

@@ -655,7 +655,7 @@ namespace Dalronia.PDF.Input
 			}
 		}
 
-		internal void Save(PdfWriter writer, Log log)
+		internal void Save(PdfContentWriter writer, Log log)
 		{
 			if (_documentEncryption != null && _documentEncryption.HasSignature)
 			{
@@ -706,7 +706,7 @@ namespace Dalronia.PDF.Input
 			}
 			_trailer.Remove((int)TAG.XRefStm);
 
-            writer.SetTrailerCallback(new PdfWriter.WriteCallback(_trailer.SaveEntries));
+            writer.SetTrailerCallback(new PdfContentWriter.TrailerAction(_trailer.SaveEntries));
 
             writer.Trailer();
 		}
@@ -1015,7 +1015,7 @@ namespace Dalronia.PDF.Input
 
 			Stream str = new PdfStream(stream, 1024, _documentEncryption);
 
-			PdfWriter writer = new PdfWriter(str, settings);
+			PdfContentWriter writer = new PdfContentWriter(str, settings);
 
 			Save(writer, log);
 

@@ -33,7 +33,7 @@ namespace Dalronia.PDF.Input.CosLevel
 			return true;
 		}
 
-		public override void Save(PdfWriter writer)
+		public override void Save(PdfContentWriter writer)
 		{
 			// The value is written between angle brackets unchanged, so it must already hold hex
 			// digits.

@@ -113,7 +113,7 @@ namespace Dalronia.PDF.Input.CosLevel
             return true;
         }
         
-        public override void Save(PdfWriter writer)
+        public override void Save(PdfContentWriter writer)
         {
             writer.BeginArray();
             this.SaveElements(writer);
@@ -146,7 +146,7 @@ namespace Dalronia.PDF.Input.CosLevel
         /// Writes items without the surrounding brackets; nested arrays and dictionaries are
         /// written inline and streams only as references.
         /// </summary>
-        internal void SaveElements(PdfWriter writer)
+        internal void SaveElements(PdfContentWriter writer)
         {
             foreach (PDFObject element in this.items)
             {

@@ -36,7 +36,7 @@ namespace Dalronia.PDF.Input.CosLevel
             }
         }
 
-        public override void Save(PdfWriter writer)
+        public override void Save(PdfContentWriter writer)
         {
             if (value)
             {

@@ -55,7 +55,7 @@ namespace Dalronia.PDF.Input.CosLevel
             return this.entries.ContainsKey(key);
         }
 
-        internal void SaveEntries(PdfWriter writer)
+        internal void SaveEntries(PdfContentWriter writer)
         {
             foreach (System.Collections.Generic.KeyValuePair<int, Dalronia.PDF.Input.CosLevel.PDFObject> entry in this.entries)
             {
@@ -150,7 +150,7 @@ namespace Dalronia.PDF.Input.CosLevel
             return true;
         }
         
-        public override void Save(PdfWriter writer)
+        public override void Save(PdfContentWriter writer)
         {
             writer.BeginDictionary();
             this.SaveEntries(writer);

@@ -74,7 +74,7 @@ namespace Dalronia.PDF.Input.CosLevel
 			return CosType.Array2;
 		}
 
-		public override void Save(PdfWriter writer)
+		public override void Save(PdfContentWriter writer)
 		{
 		    // Only a target that resolves to a direct value is written; a chain ending in another
 		    // indirect writes nothing.

@@ -26,7 +26,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		    return true;
 		}
 		
-		public override void Save(PdfWriter writer)
+		public override void Save(PdfContentWriter writer)
 		{
 			// Only the tag name is written; any escaping of characters is left to the writer.
 			writer.WriteName(Token.Name);

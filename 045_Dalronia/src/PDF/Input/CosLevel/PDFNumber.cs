@@ -71,7 +71,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		/// <summary>
 		/// Written in integer form with no decimal point.
 		/// </summary>
-		public override void Save(PdfWriter writer)
+		public override void Save(PdfContentWriter writer)
 		{
 			writer.Write(value);
 		}
@@ -114,7 +114,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		/// <summary>
 		/// Writes the AsInteger result, not the stored double; the fraction is not written here.
 		/// </summary>
-		public override void Save(PdfWriter writer)
+		public override void Save(PdfContentWriter writer)
 		{
 			writer.Write(AsInteger());
 		}

@@ -68,7 +68,7 @@ namespace Dalronia.PDF.Input.CosLevel {
       }
     }
       
-    public virtual void Save(PdfWriter writer) {}
+    public virtual void Save(PdfContentWriter writer) {}
 
     public abstract PDFObject Clone(PDFDocument document, Collections.ChainedDictionary<int, int> idMap);
   }
@@ -93,7 +93,7 @@ namespace Dalronia.PDF.Input.CosLevel {
     /// Non-PDFObject values write nothing of their own; n744E on the writer is always called
     /// afterwards, whatever the value.
     /// </summary>
-    public static void Save(PdfWriter writer, object value) {
+    public static void Save(PdfContentWriter writer, object value) {
       if (value is PDFObject) {
         ((PDFObject) value).Save(writer);
       }
@@ -157,7 +157,7 @@ namespace Dalronia.PDF.Input.CosLevel {
       return true;
     }
 
-    public override void Save(PdfWriter writer) {
+    public override void Save(PdfContentWriter writer) {
       writer.n7507("null");
     }
 

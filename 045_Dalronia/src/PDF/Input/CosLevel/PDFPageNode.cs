@@ -86,8 +86,8 @@ namespace Dalronia.PDF.Input.CosLevel
             // A tiny content stream whose only operation invokes the background form by name.
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
-            PdfWriter wr = new PdfWriter(stm, null);
-            PdfWriter.OperatorWriter wb = new PdfWriter.OperatorWriter(wr);
+            PdfContentWriter wr = new PdfContentWriter(stm, null);
+            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
             wb.WriteOperation("/BackgroundForm");
             wr.Flush();
             // Key 149 holds the exact byte length of the stream after flushing.
@@ -128,8 +128,8 @@ namespace Dalronia.PDF.Input.CosLevel
             //1. print control layer to page
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
-            PdfWriter wr = new PdfWriter(stm, null);
-            PdfWriter.OperatorWriter wb = new PdfWriter.OperatorWriter(wr);
+            PdfContentWriter wr = new PdfContentWriter(stm, null);
+            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
             // Size of the overlay's own coordinate space. The annotation points below are given in
             // this space.
             double iconWidth = 262.46832;
@@ -160,8 +160,8 @@ namespace Dalronia.PDF.Input.CosLevel
             //close operation
             MemoryStream stmClose = new MemoryStream();
             PDFDict shortDictClose = new PDFDict(m_Dict.Document);
-            wr = new PdfWriter(stmClose, null);
-            wb = new PdfWriter.OperatorWriter(wr);
+            wr = new PdfContentWriter(stmClose, null);
+            wb = new PdfContentWriter.OperatorWriter(wr);
             wr.stream.Flush();
             wb.RestoreGraphicsState();
             wr.Flush();
@@ -170,8 +170,8 @@ namespace Dalronia.PDF.Input.CosLevel
             //create different content stream
             MemoryStream stm1 = new MemoryStream();
             PDFDict shortDict1 = new PDFDict(m_Dict.Document);
-            wr = new PdfWriter(stm1, null);
-            wb = new PdfWriter.OperatorWriter(wr);
+            wr = new PdfContentWriter(stm1, null);
+            wb = new PdfContentWriter.OperatorWriter(wr);
             wr.stream.Flush();
             wb.SaveGraphicsState();
             wr.Flush();

@@ -135,7 +135,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		/// <summary>
 		/// Save stream to file
 		/// </summary>
-		public override void Save(PdfWriter writer)
+		public override void Save(PdfContentWriter writer)
 		{
 			// The dictionary must be written and closed before the body, since the body follows
 			// the dictionary in the output.

@@ -15,7 +15,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		/// The value is written between parentheses exactly as stored, with no escaping of
 		/// parentheses or backslashes.
 		/// </summary>
-		public override void Save(PdfWriter writer)
+		public override void Save(PdfContentWriter writer)
 		{
 			writer.Write("(");
 			writer.Write(value);
