@@ -99,14 +99,14 @@ namespace Dalronia
             s.Append(val);
         }
 
-        public static void AppendFormat(string format, Xml.XmlAttribute arg0)
+        public static void AppendFormat(string format, Xml.Attributes.IAttributeValue arg0)
         {
-            s.Append<Xml.XmlAttribute>(format, arg0);
+            s.Append<Xml.Attributes.IAttributeValue>(format, arg0);
         }
 
-        public static void AppendFormat(string format, Xml.XmlAttribute arg0, Xml.XmlAttribute arg1)
+        public static void AppendFormat(string format, Xml.Attributes.IAttributeValue arg0, Xml.Attributes.IAttributeValue arg1)
         {
-            s.Append<Xml.XmlAttribute, Xml.XmlAttribute>(format, arg0, arg1);
+            s.Append<Xml.Attributes.IAttributeValue, Xml.Attributes.IAttributeValue>(format, arg0, arg1);
         }
 
         public static void Append(Dalronia.Drawing.AffineMatrix matrix)

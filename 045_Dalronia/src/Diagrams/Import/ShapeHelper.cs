@@ -6,7 +6,7 @@ using Dalronia.Xml;
 using Dalronia.Charting.Layout;
 using Dalronia.Publishing;
 
-using Attribute = Dalronia.Xml.Attribute;
+using Attribute = Dalronia.Xml.Attributes.IAttributeValue;
 using Math = System.Math;
 using Output = Dalronia.Publisher.Output;
 

@@ -21,7 +21,7 @@ namespace Dalronia.Formatting.Layout
 		/// raise its Max, marking it as a percentage share or a fixed width. minWidths is changed
 		/// in place when the minimums are scaled down.
 		/// </summary>
-		protected void DistributeWidths(TableCollection table, List<TableCollection.TableCell> cells, double[] widths, double limit, double[] columnWidths, double available, bool preferPercent, double[] minWidths, double[] maxWidths, FormatAction action)
+		protected void DistributeWidths(TableCollection table, List<TableCollection.TableCell> cells, double[] widths, double limit, double[] columnWidths, double available, bool preferPercent, double[] minWidths, double[] maxWidths, FormatOption action)
 		{
 			var originalAvailable = available;
 			var totalMin = 0d;

@@ -2,7 +2,7 @@ using System;
 using Dalronia.Formatting.Contents;
 
 namespace Dalronia.Formatting.Layout {
-    internal partial class Area:Elements2.ContentBase {
+    internal partial class Area {
         /// <summary>
         /// Paints one cell's borders by building a 2×2 grid of corner resolvers and handing it to
         /// EdgeResolver.ResolveGrid. rowOffset shifts cell.Row into table row indices, but grid is

@@ -16,7 +16,7 @@ namespace Dalronia.Formatting.Styles
 	{
 		public const int Unset=-1;
 		private static Dictionary<string,ColorPalette2>underlineStyles;
-		private ThemedReport report;
+		private WordPageFormatter report;
 		private Dalronia.Documents.Theme.ThemeColorScheme colorScheme;
 		private PageElement localColors;
 		static StyleReader()
@@ -41,7 +41,7 @@ namespace Dalronia.Formatting.Styles
 			underlineStyles.Add("words",ColorPalette2.Words);
 			underlineStyles.Add("dbl",ColorPalette2.Double);
 		}
-		public StyleReader(ThemedReport report)
+		public StyleReader(WordPageFormatter report)
 		{
 			this.report=report;
 			colorScheme=report.Styles.ColorScheme;

@@ -27,7 +27,7 @@ namespace Dalronia.Layout.Formatting {
 		{
 		}
 
-		public ContentFormatter(InputSource source, InputFormatRegistry publisherSettings, IOutputContext output, BoundingRect context, WorkbookContext workbookContext) : base(source, publisherSettings, output, context, workbookContext) {
+		public ContentFormatter(InputSource source, InputFormatRegistry publisherSettings, IOutputContext output, BoundingRect context, CoreSchemaLoader workbookContext) : base(source, publisherSettings, output, context, workbookContext) {
 		}
 
 		#region ================ Private variables ================

@@ -39,7 +39,7 @@ namespace Dalronia.Layout.Formatting
         private DocumentElement2 sourceElement;
         private DocumentElement2 parentSourceElement;
         private WordContentFormatter formatter;
-        private WorkbookContext store;
+        private CoreSchemaLoader store;
 
         protected internal ReportItemBox([Inject] Area src) : base(src) { }
         protected internal ReportItemBox([Inject] WordContentFormatter context, [Inject] ContentBase definition, [Children] Area parent, [Inject] ContentElement content, [Inject] WritingOrientation edges, [Inject] CellState state)
@@ -648,7 +648,7 @@ namespace Dalronia.Layout.Formatting
             get { return formatter ?? (formatter = (WordContentFormatter)Context); }
         }
 
-        public WorkbookContext Store
+        public CoreSchemaLoader Store
         {
             get { return store ?? (store = Context4.DocumentStyles); }
         }

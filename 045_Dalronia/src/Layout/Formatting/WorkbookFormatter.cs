@@ -48,7 +48,7 @@ namespace Dalronia.Layout.Formatting
         private const ElementKind NoKind = (ElementKind)(-1);
 
         #region Internals
-        public WorkbookContext Context3;
+        public CoreSchemaLoader Context3;
         internal Dictionary<int, DocumentElement2> ShapeById;
 
         #endregion	//	Internals

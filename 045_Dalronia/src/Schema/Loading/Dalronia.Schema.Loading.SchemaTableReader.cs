@@ -283,7 +283,7 @@ namespace Dalronia.Schema.Loading
                         n5 = ReadNumber('=');
 
                         //append
-                        var r4 = new ContentOptions { Namespace = r2, LocalName = r3, Factory = factories[ReadNumber('\n')] };
+                        var r4 = new ElementDefinition { Namespace = r2, LocalName = r3, Factory = factories[ReadNumber('\n')] };
                         elements.Add(n5, r4);
                         allElements.Add(r4.HashKey, r4);
 
@@ -420,7 +420,7 @@ namespace Dalronia.Schema.Loading
 
                 int nm = ReadNumber('=');
 
-                ns = new ContentOptions { Namespace = ns1, LocalName = ns2, Factory = factories[ReadNumber(' ')] };
+                ns = new ElementDefinition { Namespace = ns1, LocalName = ns2, Factory = factories[ReadNumber(' ')] };
                 elements.Add(nm, ns);
             }
             Boolean flag = true;
@@ -513,7 +513,7 @@ namespace Dalronia.Schema.Loading
 
                 n5 = ReadNumber('=');
 
-                var child = new ContentOptions { Namespace = ns1, LocalName = ns2, Factory = factories[ReadNumber('\n')] };
+                var child = new ElementDefinition { Namespace = ns1, LocalName = ns2, Factory = factories[ReadNumber('\n')] };
                 elements.Add(n5, child);
                 ns.AddChild(child);
             }
@@ -623,7 +623,7 @@ namespace Dalronia.Schema.Loading
                         var ns2 = ii == -1 ? tags.LookupTag(n5) : tags.LookupTag(ii);
                         n5 = ReadNumber('=');
 
-                        var ns = new ContentOptions { Namespace = ns1, LocalName = ns2, Factory = factories[ReadNumber('\n')] };
+                        var ns = new ElementDefinition { Namespace = ns1, LocalName = ns2, Factory = factories[ReadNumber('\n')] };
                         elements.Add(n5, ns);
                         arr[ix++] = ns;
                         break;
