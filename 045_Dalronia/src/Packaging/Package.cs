@@ -260,7 +260,7 @@ namespace Dalronia.Packaging
 				{
 					parts = new Hashtable();
 					parts[contentTypes.Name] = contentTypes;
-					foreach (PartName header in archive)
+					foreach (Dalronia.Compression.Options.PackagePartName header in archive)
 					{
 						if (header.IsFile && !header.IsEncrypted)
 						{
@@ -290,7 +290,7 @@ namespace Dalronia.Packaging
 									case ContentType.Comments:
 									case ContentType.WebSettings:
 										doc = new PackagePart(partName, header.Name, this, type);
-										PartName entry = archive.GetEntry(header.Name);
+										Dalronia.Compression.Options.PackagePartName entry = archive.GetEntry(header.Name);
 										doc.Content = archive.GetInputStream(entry);
 										break;
 									default:
@@ -434,7 +434,7 @@ namespace Dalronia.Packaging
 				string entryName = pair.Key.ToString();
 				if (entryName.StartsWith("/"))
 					entryName = entryName.Substring(1);
-				PartName header = new PartName(entryName);
+				Dalronia.Compression.Options.PackagePartName header = new Dalronia.Compression.Options.PackagePartName(entryName);
 				header.CompressionMethod = Dalronia.Compression.Options.CompressionMethod.Deflated;
 				writer.PutNextEntry(header);
 				MemoryStream stream = new MemoryStream();

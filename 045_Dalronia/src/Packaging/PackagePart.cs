@@ -179,7 +179,7 @@ namespace Dalronia.Packaging
                     Stream partStream;
                     if (this.SourceStream == null)
                     {
-                        PartName entry = ParentPackage.Archive.GetEntry(Name);
+                        Dalronia.Compression.Options.PackagePartName entry = ParentPackage.Archive.GetEntry(Name);
                         if (entry == null)
                         {
                             Name = Name.Replace("/", "\\");
@@ -220,7 +220,7 @@ namespace Dalronia.Packaging
                 if (ParentPackage.Archive != null || this.SourceStream != null)
                 {
                     Stream fileStream;
-                    PartName entry = ParentPackage.Archive.GetEntry(Name);
+                    Dalronia.Compression.Options.PackagePartName entry = ParentPackage.Archive.GetEntry(Name);
                     if (entry == null)
                     {
                         Name = Name.Replace("/", "\\");

@@ -54,7 +54,7 @@ namespace Dalronia.Charting.Layout
             filled = false;
         }
 
-        void DrawMarkers(Dictionary<KeyValuePair<int, int>, DataPoint> value)
+        void DrawMarkers(Dictionary<KeyValuePair<int, int>, Vector2D> value)
         {
             for (int row = 0; row < rowCount; ++row)
             {
@@ -62,7 +62,7 @@ namespace Dalronia.Charting.Layout
                 {
                     int start;
                     start = output.Save();
-                    DataPoint point;
+                    Vector2D point;
                     KeyValuePair<int, int> POS = new KeyValuePair<int, int>(row, j);
                     if (value.TryGetValue(POS, out point))
                         rows[row].PointFormats.Draw(point.X, point.Y, j, row, output, rowCount);
@@ -230,7 +230,7 @@ namespace Dalronia.Charting.Layout
             }
 
             double depth = ValueAxis.Scale(100d) - ValueAxis.Scale(0d);
-            Dictionary<KeyValuePair<int, int>, DataPoint> cache = new Dictionary<KeyValuePair<int, int>, DataPoint>();
+            Dictionary<KeyValuePair<int, int>, Vector2D> cache = new Dictionary<KeyValuePair<int, int>, Vector2D>();
 
             for (int ser = 0; ser < rowCount; ++ser)
             {
@@ -252,7 +252,7 @@ namespace Dalronia.Charting.Layout
                     py += start0;
                     top[ser, i] = py;
 
-                    DataPoint pnt = new DataPoint(px, py);
+                    Vector2D pnt = new Vector2D(px, py);
                     KeyValuePair<int, int> POS = new KeyValuePair<int, int>(ser, i);
                     cache[POS] = pnt;
 
@@ -295,7 +295,7 @@ namespace Dalronia.Charting.Layout
                         for (int i = 0; i < columnCount; ++i)
                         {
                             KeyValuePair<int, int> POS = new KeyValuePair<int, int>(ser + 1, i);
-                            DataPoint pnt;
+                            Vector2D pnt;
                             if (cache.TryGetValue(POS, out pnt))
                                 output.LineTo(pnt);
                         }
@@ -305,7 +305,7 @@ namespace Dalronia.Charting.Layout
                     else
                     {
                         KeyValuePair<int, int> POS = new KeyValuePair<int, int>(ser, 0);
-                        DataPoint pnt;
+                        Vector2D pnt;
                         if (cache.TryGetValue(POS, out pnt))
                             output.MoveTo(pnt);
                         for (int i = 0; i < columnCount; ++i)
@@ -356,7 +356,7 @@ namespace Dalronia.Charting.Layout
             output.SetCapStyle(Dalronia.Drawing.LineJoin2.Round);
             output.SetJoinStyle(Dalronia.Drawing.LineCap2.Round);
 
-            Dictionary<KeyValuePair<int, int>, DataPoint> dic = new Dictionary<KeyValuePair<int, int>, DataPoint>();
+            Dictionary<KeyValuePair<int, int>, Vector2D> dic = new Dictionary<KeyValuePair<int, int>, Vector2D>();
             for (int i = 0; i < rowCount; ++i)
             {
                 double[] values = new double[columnCount];
@@ -371,7 +371,7 @@ namespace Dalronia.Charting.Layout
 
                     double px = grouping == AlignMode.Lines ? plotArea.Width / columnCount * (0.5 + j) : plotArea.Width / (columnCount - 1) * j;
                     double py = ValueAxis.Scale(values[j]);
-                    DataPoint pnt = new DataPoint(px, py);
+                    Vector2D pnt = new Vector2D(px, py);
                     KeyValuePair<int, int> POS = new KeyValuePair<int, int>(i, j);
                     dic[POS] = pnt;
 
@@ -398,7 +398,7 @@ namespace Dalronia.Charting.Layout
                 for (int row = 0; row < rowCount; ++row)
                 {
                     bool started = false;
-                    DataPoint first = new DataPoint(0, 0);
+                    Vector2D first = new Vector2D(0, 0);
 
                     bool isFillVis;
                     bool isVis;
@@ -415,7 +415,7 @@ namespace Dalronia.Charting.Layout
                         KeyValuePair<int, int> POS = new KeyValuePair<int, int>(row, j);
                         KeyValuePair<int, int> NEXT = new KeyValuePair<int, int>(row, j + 1);
 
-                        DataPoint pnt;
+                        Vector2D pnt;
                         if (dic.TryGetValue(POS, out pnt))
                         {
                             if (!started)
@@ -427,7 +427,7 @@ namespace Dalronia.Charting.Layout
                             else
                                 output.LineTo(pnt);
 
-                            DataPoint next;
+                            Vector2D next;
                             if (!dic.TryGetValue(NEXT, out next))
                             {
                                 output.SetPosition(pnt.X, ValueAxis.Scale(0));

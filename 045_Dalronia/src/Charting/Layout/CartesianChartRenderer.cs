@@ -133,7 +133,7 @@ namespace Dalronia.Charting.Layout
 
             // Positions are collected first so that markers paint after, and on top of, all lines
             // and bars.
-            Dictionary<KeyValuePair<int, int>, DataPoint> positions = new Dictionary<KeyValuePair<int, int>, DataPoint>();
+            Dictionary<KeyValuePair<int, int>, Vector2D> positions = new Dictionary<KeyValuePair<int, int>, Vector2D>();
             for (int row = 0; row < rowCount; row++)
             {
                 for (int col = 0; col < columnCount; col++)
@@ -142,7 +142,7 @@ namespace Dalronia.Charting.Layout
                     {
                         double px = step * (0.5 + col);
                         double py = ValueAxis.GetY(rows[row][col]);
-                        positions[new KeyValuePair<int, int>(row, col)] = new DataPoint(px, py);
+                        positions[new KeyValuePair<int, int>(row, col)] = new Vector2D(px, py);
                     }
                 }
             }
@@ -150,7 +150,7 @@ namespace Dalronia.Charting.Layout
             {
                 for (int col = 0; col < columnCount; col++)
                 {
-                    DataPoint point;
+                    Vector2D point;
                     if (positions.TryGetValue(new KeyValuePair<int, int>(row, col), out point))
                     {
                         rows[row].PointFormats.Draw(point.X, point.Y, col, row, output, rowCount);

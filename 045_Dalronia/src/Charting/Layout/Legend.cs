@@ -409,7 +409,7 @@ namespace Dalronia.Charting.Layout
             start = output.Save();
             // Converts the top-down layout into the output's bottom-up coordinates. y starts at
             // the top edge and decreases.
-            LayoutRect cliprect = new LayoutRect(left, output.BBox.Height - top - height, left + width, output.BBox.Height - top);
+            BoundingRect cliprect = new BoundingRect(left, output.BBox.Height - top - height, left + width, output.BBox.Height - top);
 
             double y = cliprect.Top;
             double x = cliprect.Left + SymbolSize;

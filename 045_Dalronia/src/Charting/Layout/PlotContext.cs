@@ -223,16 +223,16 @@ namespace Dalronia.Charting.Layout
             get { return height; }
         }
 
-        public DataPoint Origin
+        public Vector2D Origin
         {
             // Page y grows upward here, so the top edge is the box height minus the bottom offset
             // and the height.
-            get { return new DataPoint(left, output.BBox.Height - bottom - height); }
+            get { return new Vector2D(left, output.BBox.Height - bottom - height); }
         }
 
-        public LayoutRect Bounds
+        public BoundingRect Bounds
         {
-            get { return new LayoutRect(left, output.BBox.Height - bottom - height, left + width, output.BBox.Height - bottom); }
+            get { return new BoundingRect(left, output.BBox.Height - bottom - height, left + width, output.BBox.Height - bottom); }
         }
 
         public MarkerStyle Options

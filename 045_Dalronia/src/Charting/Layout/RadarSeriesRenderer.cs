@@ -72,7 +72,7 @@ namespace Dalronia.Charting.Layout
             double centerX = plotArea.Width / 2, centerY = plotArea.Height / 2;
             output.SetLineWidth( mode == TextMode.Filled ? 1 : 2 );
 
-            Dictionary<KeyValuePair<int, int>, DataPoint> points = new Dictionary<KeyValuePair<int, int>, DataPoint>();
+            Dictionary<KeyValuePair<int, int>, Vector2D> points = new Dictionary<KeyValuePair<int, int>, Vector2D>();
             for( int series = 0; series < rowCount; series++ )
             {
                 // Starting at -π and stepping negatively places the first category straight above
@@ -92,7 +92,7 @@ namespace Dalronia.Charting.Layout
                     double y = -radius * Math.Cos( angle );
                     x += centerX;
                     y += centerY;
-                    DataPoint position = new DataPoint( x, y );
+                    Vector2D position = new Vector2D( x, y );
                     points[new KeyValuePair<int, int>( series, point )] = position;
                     angle -= step;
                 }
@@ -107,7 +107,7 @@ namespace Dalronia.Charting.Layout
                     ApplyFillColor( series, 0, out filled );
                     for( int point = 0; point < columnCount; point++ )
                     {
-                        DataPoint position;
+                        Vector2D position;
 
                         if( points.TryGetValue( new KeyValuePair<int, int>(  series, point ), out position ) )
                         {
@@ -132,7 +132,7 @@ namespace Dalronia.Charting.Layout
                 {
                     for( int point = 0; point < columnCount; point++ )
                     {
-                        DataPoint position;
+                        Vector2D position;
 
                         KeyValuePair<int, int> pair = new KeyValuePair<int, int>( series, point );
                         bool stroked;
@@ -182,7 +182,7 @@ namespace Dalronia.Charting.Layout
                 {
                     for( int point = 0; point < columnCount; point++ )
                     {
-                        DataPoint position;
+                        Vector2D position;
                         if( points.TryGetValue( new KeyValuePair<int, int>( series, point ), out position ) )
                             rows[series].PointFormats.Draw( position.X, position.Y, point, series, output, rowCount );
                     }

@@ -117,7 +117,7 @@ namespace Dalronia.Charting.Layout
             int state = output.Save();
             // The top is measured from the box top, so it is flipped into the output's bottom-up y
             // axis.
-            LayoutRect rect = new LayoutRect(left, output.BBox.Height - top,
+            BoundingRect rect = new BoundingRect(left, output.BBox.Height - top,
                                     left + width, output.BBox.Height - top - height);
             output.SetLineWidth(0.5);
 

@@ -22,7 +22,7 @@ namespace Dalronia.Diagrams.Import
 
     internal class ShapeConverter : IAttributeResolver
     {
-        private readonly DocumentContext context;
+        private readonly CoreSchemaLoader context;
         private Log log;
         private UriResolver resolver;
         private InputSource source;
@@ -33,7 +33,7 @@ namespace Dalronia.Diagrams.Import
         private ShapeDefinition nodeShape;
 
 
-        public ShapeConverter(IOutputContext output, Log log, UriResolver resolver, InputSource source, DocumentContext documentContext)
+        public ShapeConverter(IOutputContext output, Log log, UriResolver resolver, InputSource source, CoreSchemaLoader documentContext)
         {
             this.output = output;
             destination = output.Dest;
@@ -47,7 +47,7 @@ namespace Dalronia.Diagrams.Import
 
         public GraphicsContext Destination { get { return destination; } }
 
-        public DocumentContext Context { get { return context; } }
+        public CoreSchemaLoader Context { get { return context; } }
 
         public Dictionary<string, DocumentElement2> NodeMap { get { return nodeMap; } set { nodeMap = value; } }
 

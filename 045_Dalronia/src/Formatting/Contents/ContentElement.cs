@@ -97,7 +97,7 @@ namespace Dalronia.Formatting.Contents
                 case ElementKind.Frame:
                     // A frame becomes right-to-left only when the flow span says so. The flag is
                     // never cleared here, so a frame once marked stays RTL.
-                    if (((flowContext != null) && (flowContext.Span != null)) && (flowContext.Span.Direction == TagInfo.RightToLeft))
+                    if (((flowContext != null) && (flowContext.Span != null)) && (flowContext.Span.Direction == TextAlignment.RightToLeft))
                     {
                         this.IsRtl = true;
                     }
@@ -468,11 +468,11 @@ namespace Dalronia.Formatting.Contents
             }
             // Odd bidi levels are RTL, even levels are LTR. For example, level 1 is RTL and level
             // 2 is LTR.
-            TagInfo direction = ((level % 2) == 1) ? TagInfo.RightToLeft : TagInfo.LeftToRight;
+            TextAlignment direction = ((level % 2) == 1) ? TextAlignment.RightToLeft : TextAlignment.LeftToRight;
             if ((source.GetStartPointer(layout).Index < start.Index) || (source.GetEndPointer(layout).Index > end.Index))
             {
                 // No restructuring when the node is already tagged with the same direction.
-                if (!this.Context.Tags.TryGetValue(source.Id, out TagInfo current) || (direction != current))
+                if (!this.Context.Tags.TryGetValue(source.Id, out TextAlignment current) || (direction != current))
                 {
                     if ((source.Children4 != null) && (source.Kind != ElementKind.Text))
                     {
@@ -512,7 +512,7 @@ namespace Dalronia.Formatting.Contents
             }
             // A frame whose own direction differs from the run gets its children wrapped in a
             // group that carries the opposite tag, because the frame itself is never re-tagged.
-            if ((source.Kind == ElementKind.Frame) && (source.IsRtl ? (direction == TagInfo.LeftToRight) : (direction == TagInfo.RightToLeft)))
+            if ((source.Kind == ElementKind.Frame) && (source.IsRtl ? (direction == TextAlignment.LeftToRight) : (direction == TextAlignment.RightToLeft)))
             {
                 ContentElement wrapper = this.Context.CreateGroupNode(source);
                 layout.Watchers.Set(wrapper.Id, start);

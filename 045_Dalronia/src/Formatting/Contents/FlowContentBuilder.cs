@@ -108,7 +108,7 @@ namespace Dalronia.Formatting.Contents
 
         internal IntDictionary<bool> BoolStack = new IntDictionary<bool>();
 
-        public IntDictionary<TagInfo> Tags = new IntDictionary<TagInfo>();
+        public IntDictionary<TextAlignment> Tags = new IntDictionary<TextAlignment>();
 
         internal IntDictionary<KeyValuePair<int, int>> PositionPairs = new IntDictionary<KeyValuePair<int, int>>();
 

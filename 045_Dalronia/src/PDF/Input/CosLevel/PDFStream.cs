@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 using Dalronia.Collections;
-using Toolkit.Support.IO2.Compression.Zlib;
+using Toolkit.Support.Compression;
 
 namespace Dalronia.PDF.Input.CosLevel
 {
