@@ -455,7 +455,7 @@ namespace Dalronia.Layout
         private PackagePart propertiesPart;
         internal ThemeColorScheme ColorScheme;
         internal Log log;
-        private SlideContentBuilder builder;
+        private WordPageFormatter builder;
         private int nextId;
 
         private List<ArticleLayout> layouts = new List<ArticleLayout>();
@@ -484,7 +484,7 @@ namespace Dalronia.Layout
             LoadTheme();
             // The builder must exist before the default and table styles are read, since both use
             // its Formatter.
-            builder = new SlideContentBuilder(source, registry, output, null, schema, this);
+            builder = new WordPageFormatter(source, registry, output, null, schema, this);
             LoadDefaultTextStyles();
             LoadTableStyles();
 
@@ -687,7 +687,7 @@ namespace Dalronia.Layout
             }
         }
 
-        public SlideContentBuilder Builder
+        public WordPageFormatter Builder
         {
             get
             {

@@ -541,7 +541,7 @@ namespace Dalronia.Publishing
             // Three name converters sit at keys 0 to 2. Each one wraps an inner attribute
             // definition through CreateNameConverter.
             IntDictionary<NodeVisitor> nameVisitors = new IntDictionary<NodeVisitor>(3);
-            nameVisitors.Add(0, new NodeVisitor(CreateNameConverter<NameConverter>));
+            nameVisitors.Add(0, new NodeVisitor(CreateNameConverter<DelegatingAttributeDefinition>));
             nameVisitors.Add(1, new NodeVisitor(CreateNameConverter<CamelCaseConverter>));
             nameVisitors.Add(2, new NodeVisitor(CreateNameConverter<AttributeNameConverter>));
 
@@ -798,9 +798,9 @@ namespace Dalronia.Publishing
 
         /// <summary>
         /// Like CreateAttribute, but it also stores the inner definition the converter wraps. The T
-        /// : NameConverter constraint guarantees the Inner member exists.
+        /// : DelegatingAttributeDefinition constraint guarantees the Inner member exists.
         /// </summary>
-        private static AttributeDefinition CreateNameConverter<T>(Tag namespaceTag, Tag localName, AttributeDefinition inner) where T : NameConverter, new()
+        private static AttributeDefinition CreateNameConverter<T>(Tag namespaceTag, Tag localName, AttributeDefinition inner) where T : DelegatingAttributeDefinition, new()
         {
             T converter = new T();
             converter.LocalName = localName;

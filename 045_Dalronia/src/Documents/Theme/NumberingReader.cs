@@ -17,7 +17,7 @@ namespace Dalronia.Documents.Theme
         private Dictionary<int, NumberingInstance> instances;
         private Dictionary<int, AbstractNumbering> abstractNumberings;
         private Dictionary<int, IXmlNode> rawElements;
-        private ReaderContext logger;
+        private CoreSchemaLoader logger;
         #endregion
         #region Properties
 

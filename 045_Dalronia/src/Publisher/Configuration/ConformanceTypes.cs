@@ -22,5 +22,6 @@ namespace Dalronia.Publisher.Configuration
         Level1 = 1,
         Level2 = 2,
         Level3 = 3,
+        Flate = 4,
     }
 }

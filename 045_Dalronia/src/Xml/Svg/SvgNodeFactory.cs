@@ -50,7 +50,7 @@ namespace Dalronia.Xml.Svg
     /// A run of character data inside SVG text. The position, alignment and layout from the last
     /// ArrangeText are kept so that a bounding-box pass can lay the text out again.
     /// </summary>
-    internal class SvgTextNode : TextBaseElement, Markers.INamedValue
+    internal class SvgTextNode : TextBaseElement, Dalronia.Formatting.Writers.INamedValue
     {
         public readonly string Text;
         private double savedX;

@@ -50,7 +50,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             : base(source, formats, output, package, bounds)
         {
         }
-        public WordPageFormatter(InputSource source, InputFormatRegistry formats, IOutputContext output, BoundingRect bounds, ImportSettings settings, PresentationReader presentationReader)
+        public WordPageFormatter(InputSource source, InputFormatRegistry formats, IOutputContext output, BoundingRect bounds, CoreSchemaLoader settings, PresentationReader presentationReader)
             : base(source, formats, output, bounds, settings)
         {
             this.presentationReader = presentationReader;

@@ -1,0 +1,13 @@
+using System;
+
+namespace Dalronia.n1AAF
+{
+	/// <summary>
+	/// Marker with no data for the methods that write to the log (written from its use on
+	/// FoLayoutBuilder.Error).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
+	class LogWriterMethodAttribute : Attribute
+	{
+	}
+}
