@@ -11,13 +11,13 @@ namespace Dalronia.PDF
         /// </summary>
         public class TiffEncoder
         {
-            private Imaging.Tiff.Codecs.Tiff tiff;
+            private BitMiracle.LibTiff.Classic.Tiff tiff;
             byte[] rawBytes;
             MemoryStream outputStream = new MemoryStream();
 
             public TiffEncoder(System.IO.Stream stream)
             {
-                tiff = Imaging.Tiff.Codecs.Tiff.ClientOpen("in-memory", "w", outputStream, new Imaging.Tiff.Codecs.TiffStream());
+                tiff = BitMiracle.LibTiff.Classic.Tiff.ClientOpen("in-memory", "w", outputStream, new BitMiracle.LibTiff.Classic.TiffStream());
                 // The whole input is read at once; the length is cast to int, so input over 2 GB
                 // cannot be held.
                 rawBytes = new byte[stream.Length];
@@ -31,11 +31,11 @@ namespace Dalronia.PDF
             /// </summary>
             public MemoryStream Encode(PDFDict imgDictionary)
             {
-                tiff.SetField(Imaging.Tiff.Codecs.TiffTag.ImageWidth, imgDictionary[Name.Width].AsInteger());
-                tiff.SetField(Imaging.Tiff.Codecs.TiffTag.ImageLength, imgDictionary[Name.Height].AsInteger());
-                tiff.SetField(Imaging.Tiff.Codecs.TiffTag.Compression, Imaging.Tiff.Codecs.Compression.CcittFax3);
-                tiff.SetField(Imaging.Tiff.Codecs.TiffTag.BitsPerSample, imgDictionary[Name.BitsPerComponent].AsInteger());
-                tiff.SetField(Imaging.Tiff.Codecs.TiffTag.SamplesPerPixel, 1);
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.IMAGEWIDTH, imgDictionary[Name.Width].AsInteger());
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.IMAGELENGTH, imgDictionary[Name.Height].AsInteger());
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.COMPRESSION, BitMiracle.LibTiff.Classic.Compression.CCITTFAX3);
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.BITSPERSAMPLE, imgDictionary[Name.BitsPerComponent].AsInteger());
+                tiff.SetField(BitMiracle.LibTiff.Classic.TiffTag.SAMPLESPERPIXEL, 1);
                 // All bytes go into strip 0 as already-compressed data, with no re-encoding.
                 tiff.WriteRawStrip(0, rawBytes, rawBytes.Length);
                 // Closing finishes the TIFF, so Encode can run only once per encoder.

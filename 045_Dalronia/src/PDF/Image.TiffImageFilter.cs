@@ -14,7 +14,7 @@ namespace Dalronia.PDF
 		public class TiffImageFilter
 		{
 
-			private Imaging.Tiff.Codecs.Tiff tifFile;
+			private BitMiracle.LibTiff.Classic.Tiff tifFile;
 			private Imaging.TiffToPdf.TiffToPdfConverter converter = new Imaging.TiffToPdf.TiffToPdfConverter();
 
 
@@ -22,7 +22,7 @@ namespace Dalronia.PDF
 			{
 				// The TIFF is opened for reading at construction, so the stream must stay readable
 				// until Transcode has run.
-				tifFile = Imaging.Tiff.Codecs.Tiff.ClientOpen("in-memory", "r", stream, new Imaging.Tiff.Codecs.TiffStream());
+				tifFile = BitMiracle.LibTiff.Classic.Tiff.ClientOpen("in-memory", "r", stream, new BitMiracle.LibTiff.Classic.TiffStream());
 			}
 
 
@@ -31,7 +31,7 @@ namespace Dalronia.PDF
                 // A fresh output buffer on each call; the converter writes into it through its
                 // stream handler.
                 converter.OutputStream = new MemoryStream();
-                using (Imaging.Tiff.Codecs.Tiff output = Imaging.Tiff.Codecs.Tiff.ClientOpen("in-memory", "w", converter, converter.StreamHandler))
+                using (BitMiracle.LibTiff.Classic.Tiff output = BitMiracle.LibTiff.Classic.Tiff.ClientOpen("in-memory", "w", converter, converter.StreamHandler))
                 {
                     // If the output handle cannot be opened, the buffer is released and null is
                     // returned so callers must check the result.
@@ -42,7 +42,7 @@ namespace Dalronia.PDF
                     }
                     converter.Initialize();
                     object obj = output.GetClientData();
-                    Imaging.Tiff.Codecs.TiffStream stream = output.GetStream();
+                    BitMiracle.LibTiff.Classic.TiffStream stream = output.GetStream();
                     // The output is rewound to the start before conversion so the data begins at
                     // offset zero.
                     stream.Seek(obj, 0L, SeekOrigin.Begin);

@@ -3,11 +3,11 @@ using System.Drawing;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
-using Imaging.Tiff.Codecs;
+using BitMiracle.LibTiff.Classic;
 
 namespace Dalronia.Drawing.Graphics
 {
-	class ImageResource : IImageSource, IReferenceCounted, IDisposable
+	class ImageResource : IRasterImage, IReferenceCounted, IDisposable
 	{
         internal System.Drawing.Image Image;
         int useCount;
@@ -86,7 +86,7 @@ namespace Dalronia.Drawing.Graphics
             memStream.Seek(0, SeekOrigin.Begin);
             using(Tiff tiff = Tiff.ClientOpen("in-memory", "r", memStream, new TiffStream()))
             {
-                TiffField[] value;
+                FieldValue[] value;
                 Bitmap bmp = null;
                 value = tiff.GetField(TiffTag.IMAGEWIDTH);
                 int width = value[0].ToInt();
@@ -114,14 +114,14 @@ namespace Dalronia.Drawing.Graphics
                         return null;
 
                     value = tiff.GetField(TiffTag.PHOTOMETRIC);
-                    CodecTag photometric = (CodecTag)value[0].ToInt();
-                    if (photometric != CodecTag.MINISBLACK && (int)photometric != 0)
+                    Photometric photometric = (Photometric)value[0].ToInt();
+                    if (photometric != Photometric.MINISBLACK && (int)photometric != 0)
                         return null;
 
                     int lineSize = tiff.ScanlineSize();
 
                     bmp = new Bitmap(width, height, PixelFormat.Format1bppIndexed);
-                    bool isReversed = photometric == CodecTag.MINISWHITE;
+                    bool isReversed = photometric == Photometric.MINISWHITE;
 
                     ColorPalette palette = bmp.Palette;
                     palette.Entries[0] = isReversed ? Color.White : Color.Black;
@@ -145,8 +145,8 @@ namespace Dalronia.Drawing.Graphics
                         return null;
 
                     value = tiff.GetField(TiffTag.PHOTOMETRIC);
-                    CodecTag photometric = (CodecTag)value[0].ToInt();
-                    if (photometric != CodecTag.MINISBLACK && (int)photometric != 0)
+                    Photometric photometric = (Photometric)value[0].ToInt();
+                    if (photometric != Photometric.MINISBLACK && (int)photometric != 0)
                         return null;
 
                     int lineSize = tiff.ScanlineSize();

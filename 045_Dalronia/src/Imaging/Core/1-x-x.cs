@@ -3,15 +3,15 @@ using System.IO;
 namespace Imaging.Core
 {
   /// <summary>
-  /// Write order: SetInfo, then BeginWrite, then one WriteRow per row, then EndWrite.
+  /// Write order: SetParameters, then BeginWrite, then one WriteRow per row, then Finish.
   /// </summary>
   internal interface IImageWriter
   {
     Stream Output { get; }
-    void SetInfo(ImageInfo info);
+    void SetParameters(BitmapParameters parameters);
     void BeginWrite();
     void WriteRow(byte[] row);
-    void EndWrite();
+    void Finish();
   }
-  internal enum PixelFormat2 { Unknown, Grayscale, Rgb, YCbCr, Cmyk, Ycck }
+  internal enum PixelFormat2 { Unknown, Grayscale, Rgb, YCbCr, Cmyk, Ycck, Rgba }
 }

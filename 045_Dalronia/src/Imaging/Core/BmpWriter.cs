@@ -56,7 +56,7 @@ namespace Imaging.Core
 
         public void WriteRow(byte[] row)
         {
-            if (parameters.PixelFormat == PixelFormat2.Gray || parameters.HasPalette)
+            if (parameters.PixelFormat == PixelFormat2.Grayscale || parameters.HasPalette)
             {
                 CopyIndexedRow(row);
             }
@@ -120,7 +120,7 @@ namespace Imaging.Core
         {
             int bitsPerPixel, paletteSize;
 
-            if (parameters.PixelFormat == PixelFormat2.Gray || parameters.HasPalette)
+            if (parameters.PixelFormat == PixelFormat2.Grayscale || parameters.HasPalette)
             {
                 bitsPerPixel = 8;
                 paletteSize = 256;

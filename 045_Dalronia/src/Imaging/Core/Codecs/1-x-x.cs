@@ -1,6 +1,6 @@
 namespace Imaging.Core.Codecs
 {
-  internal enum ScanlineMode { Unknown, Fax, Lzw }
+  internal enum ScanlineMode { Unknown, Fax, Lzw, Centimeters }
   internal enum TagCode
   {
     /// <summary>
