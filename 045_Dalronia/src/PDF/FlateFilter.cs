@@ -1,5 +1,5 @@
 using System.IO;
-using Core.Packaging.Compression2;
+using Dalronia.Compression2;
 
 namespace Dalronia.PDF
 {

@@ -85,21 +85,8 @@ namespace Dalronia.PDF
             if (filter != ConformanceMode.Flate)
                 return new MemoryStream(data);
             MemoryStream packed = new MemoryStream();
-            packed.WriteByte(0x78);
-            packed.WriteByte(0x9C);
-            using (System.IO.Compression.DeflateStream deflate = new System.IO.Compression.DeflateStream(packed, System.IO.Compression.CompressionMode.Compress, true))
-                deflate.Write(data, 0, data.Length);
-            uint a = 1, b = 0;
-            foreach (byte value in data)
-            {
-                a = (a + value) % 65521;
-                b = (b + a) % 65521;
-            }
-            uint adler = (b << 16) | a;
-            packed.WriteByte((byte)(adler >> 24));
-            packed.WriteByte((byte)(adler >> 16));
-            packed.WriteByte((byte)(adler >> 8));
-            packed.WriteByte((byte)adler);
+            using (Dalronia.Compression2.Zlib.FlateEncodeStream zlib = new Dalronia.Compression2.Zlib.FlateEncodeStream(packed, new Dalronia.Compression2.CompressionSettings(9, false)) { OwnsStream = false })
+                zlib.Write(data, 0, data.Length);
             packed.Position = 0;
             return packed;
         }
