@@ -69,7 +69,7 @@ namespace Dalronia.Formatting
 			get { return innerBorders; }
 		}
 
-		public override void Shrink(CellState state, Side side)
+		public override void ReleaseSpacing(CellState state, Side side)
 		{
 			FixedLength _line = (FixedLength)decorations[side];
 

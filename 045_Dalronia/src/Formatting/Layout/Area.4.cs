@@ -551,7 +551,7 @@ namespace Dalronia.Formatting.Layout
 		/// Default reference mode and only when it reports Placed. An interruption is returned with
 		/// Placed added, so the caller keeps this area.
 		/// </summary>
-		public virtual BoxFlags FlowLayout([Inject] CellState state, [Inject] SequentialPosition start, [Children] SequentialPosition end, bool inline) {
+		public virtual FormatResult FlowLayout([Inject] CellState state, [Inject] SequentialPosition start, [Children] SequentialPosition end, bool inline) {
 			while (start.IsBefore(end)) {
 				state.Span = Edges;
 				Dalronia.Formatting.Contents.Positions.ContentPosition resume = null;
@@ -575,17 +575,17 @@ namespace Dalronia.Formatting.Layout
 				// not allowed in block flow.
 				if (inline && child.Definition.breakable || !inline && child.Definition.collapsible)
 					throw new InvalidOperationException();
-				BoxFlags rv;
+				FormatResult rv;
 				rv = !inline && child.Definition.Transparent ? child.LayoutTransparent(childState, next, resume) :
 					child.Definition.Nested ? child.ClipToBounds(childState, next, resume) :
 					inline ? child.LayoutInline(childState, next, resume) :
 					child.Render(childState, next, resume);
 
-				if ((rv & BoxFlags.Placed) != 0 && state.referenceMode == FormatOption.Default) {
+				if ((rv & FormatResult.Placed) != 0 && state.referenceMode == FormatOption.Default) {
 					ChildFrames.Add(child);
 				}
-				if ((rv & BoxFlags.Interrupted) != 0) {
-					return rv | BoxFlags.Placed;
+				if ((rv & FormatResult.Interrupted) != 0) {
+					return rv | FormatResult.Placed;
 				}
 			}
 			// When nothing was consumed, the start is moved to the end, so the caller does not
@@ -593,7 +593,7 @@ namespace Dalronia.Formatting.Layout
 			if (start.Elements.Count == 0) {
 				start.RetreatTo(end);
 			}
-			return BoxFlags.Completed | BoxFlags.Placed;
+			return FormatResult.Completed | FormatResult.Placed;
 		}
 
 		private void AttachTo(Area parent) {
@@ -631,6 +631,18 @@ namespace Dalronia.Formatting.Layout
 		/// Each axis is combined with min/max sizes divided by the column size. A fixed set takes
 		/// the smaller resolved length on both axes, which keeps the proportions.
 		/// </summary>
+		/// <summary>
+		/// The column sizer of a grid area, made once and kept on the area; the grid formatters
+		/// override it to fill in their columns.
+		/// </summary>
+		protected virtual ColumnSet CreateSizer(SideMap<FuzzyNumber> sizes)
+		{
+			ColumnSet result = GetProperty<ColumnSet>(PropertyKey.Decoration, null);
+			if (result == null)
+				SetProperty<ColumnSet>(PropertyKey.Decoration, result = new ColumnSet());
+			return result;
+		}
+
 		protected virtual void ComputeSizes(ColumnSet columns, SideMap<FuzzyNumber> sizes)
 		{
 			columns.Columns[Edges.Left].Length.Combine(sizes[Edges.Left].min / columns.Columns[Edges.Left].Size, sizes[Edges.Left].max / columns.Columns[Edges.Left].Size);
@@ -644,7 +656,7 @@ namespace Dalronia.Formatting.Layout
 			columns.Offsets = Thickness.CreateOuter(Edges, 0, 0, num * columns.Columns[Edges.Left].Size, num2 * columns.Columns[Edges.Top].Size);
 		}
 
-		public virtual BoxFlags GridLayout([Inject] CellState state, [Inject] LeafPosition start, [Children] LeafPosition end)
+		public virtual FormatResult GridLayout([Inject] CellState state, [Inject] LeafPosition start, [Children] LeafPosition end)
 		{
 			if (start.IsBefore(end))
 			{
@@ -668,9 +680,9 @@ namespace Dalronia.Formatting.Layout
 				if (state.referenceMode == FormatOption.Default || Definition.collapsible)
 					state.Context.Current.Consume(renderFragment.Offsets.GetSpan(state.Context.current.side));
 				start.RetreatTo(end);
-				return (state.referenceMode == FormatOption.Default && state.Context.IsExhausted) ? BoxFlags.Overflow | BoxFlags.Placed : BoxFlags.Completed | BoxFlags.Placed;
+				return (state.referenceMode == FormatOption.Default && state.Context.IsExhausted) ? FormatResult.Overflow | FormatResult.Placed : FormatResult.Completed | FormatResult.Placed;
 			}
-			return BoxFlags.Completed;
+			return FormatResult.Completed;
 		}
 
 		/// <summary>

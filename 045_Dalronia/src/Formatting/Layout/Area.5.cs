@@ -451,6 +451,15 @@ namespace Dalronia.Formatting.Layout
         }
         
         /// <summary>
+        /// The inline box a line of text is set in. The formatters of text content override it to
+        /// set the box up from their font; the base box is empty.
+        /// </summary>
+        protected internal virtual InlineBox CreateLayout(Dalronia.Text.TextData text)
+        {
+            return new InlineBox();
+        }
+
+        /// <summary>
         /// Builds the inline box for text, lets children measure and finish in it, then sets the
         /// Over and Under metrics and the shape of the edge decorations from the box modes.
         /// </summary>

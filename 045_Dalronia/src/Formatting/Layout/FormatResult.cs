@@ -24,6 +24,14 @@ namespace Dalronia.Formatting.Layout
         ExcelStyle = 32,
         /// <summary>The area produced output.</summary>
         Placed = 64,
+        /// <summary>The range stopped part way and is taken up again where it stopped.</summary>
+        Interrupted = 128,
+        /// <summary>The measured range may be broken across columns or pages.</summary>
+        CanBreak = 256,
+        /// <summary>The measured range must not be broken.</summary>
+        NoBreak = 512,
+        /// <summary>Laying out the range waits until the content after it is measured.</summary>
+        Deferred = 1024,
         /// <summary>Any outcome that ends a measuring loop.</summary>
         Stop = Completed | Overflow | Retry | ForcedBreak | Relayout,
     }

@@ -3111,7 +3111,7 @@ namespace Dalronia.Layout.Formatting
             return base.GetTemplate();
         }
 
-        protected override BoxFlags ClipToBounds(CellState state, ContentPosition start, ContentPosition end)
+        protected override FormatResult ClipToBounds(CellState state, Dalronia.Formatting.Contents.Positions.ContentPosition start, Dalronia.Formatting.Contents.Positions.ContentPosition end)
         {
             if (Source2 != null)
             {
@@ -3698,7 +3698,7 @@ namespace Dalronia.Layout.Formatting
                 return Definition.Type.ToString();
         }
 
-        protected override BoxFlags CreateMeasureInfo(TablePartPosition start, TablePartPosition end)
+        protected override FormatResult CreateMeasureInfo(TablePartPosition start, TablePartPosition end)
         {
             if (Context is Dalronia.n007A.n56D0.Formatting.n5ADD)
                 return base.CreateMeasureInfo(start, end, new StageTracker(Double.PositiveInfinity, false)

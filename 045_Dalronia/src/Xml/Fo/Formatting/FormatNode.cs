@@ -2148,7 +2148,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			return 0d;
 		}
 		
-		protected override BoxFlags CreateMeasureInfo(TablePartPosition position, TablePartPosition next)
+		protected override FormatResult CreateMeasureInfo(TablePartPosition position, TablePartPosition next)
 		{
 			// Callers must not pass a next position, because it is always derived here.
 			if ((next != null)) {
@@ -2160,9 +2160,9 @@ namespace Dalronia.Xml.Fo.Formatting
 				next = ((TablePartPosition)(position.Clone()));
 				next.Index = (position.Index + 1);
 				next.ChildPosition = null;
-				BoxFlags flags = base.CreateMeasureInfo(position, next);
-				if (((flags & BoxFlags.CanBreak) == 0)) {
-					return BoxFlags.NoBreak | BoxFlags.Deferred;
+				FormatResult flags = base.CreateMeasureInfo(position, next);
+				if (((flags & FormatResult.CanBreak) == 0)) {
+					return FormatResult.NoBreak | FormatResult.Deferred;
 				}
 				else {
 					return flags;
