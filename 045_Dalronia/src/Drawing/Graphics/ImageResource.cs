@@ -375,6 +375,28 @@ namespace Dalronia.Drawing.Graphics
         {
             Image = new Bitmap(Image, width, height);
         }
+        /// <summary>The display size after Resize, in points, as Width and Height give it.</summary>
+        public double ScaledWidth
+        {
+            get { return Width; }
+        }
+        public double ScaledHeight
+        {
+            get { return Height; }
+        }
+        /// <summary>Drops a resized image, so the next use loads the original again.</summary>
+        public void Reset()
+        {
+            if (Image != null)
+            {
+                Image.Dispose();
+                Image = null;
+            }
+        }
+        public System.Drawing.Image ToBitmap()
+        {
+            return GetImage();
+        }
         public System.Drawing.Image GetImage()
         {
             LoadImage();

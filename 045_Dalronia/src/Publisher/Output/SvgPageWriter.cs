@@ -78,6 +78,12 @@ namespace Dalronia.Publisher.Output
 			get { return true; }
 		}
 
+		/// <summary>Whether very long paths are written in pieces; the XPS writer asks for it.</summary>
+		protected virtual bool SplitLongPaths
+		{
+			get { return false; }
+		}
+
 		protected virtual bool SubsetFonts
 		{
 			get { return false; }

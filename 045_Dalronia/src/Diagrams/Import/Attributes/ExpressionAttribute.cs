@@ -200,6 +200,20 @@ namespace Dalronia.Diagrams.Import.Attributes
                 && CommonUtilities.Equals(y, other.y);
         }
         //---------------------------------------------------------------------
+        /// <summary>Writes the formula as its operator name followed by the operands it has.</summary>
+        public override void ToString(TextBuilder builder)
+        {
+            builder.Append(StringMapping.LookupTag(type).Name);
+            foreach (LengthAttribute operand in new[] { function, x, y })
+            {
+                if (operand != null)
+                {
+                    builder.Append(' ');
+                    operand.ToString(builder);
+                }
+            }
+        }
+        //---------------------------------------------------------------------
         #endregion
 
     }

@@ -249,6 +249,12 @@ namespace Dalronia.Diagrams.Import.Attributes
             return GetLength(currentType, context, parameters);
         }
         //---------------------------------------------------------------------
+        public override bool Equals(LengthAttribute obj)
+        {
+            WWSVariableAttribute other = obj as WWSVariableAttribute;
+            return other != null && other.kind == kind && other.name == name;
+        }
+        //---------------------------------------------------------------------
         public override void ToString(TextBuilder sb)
         {
             switch(kind)

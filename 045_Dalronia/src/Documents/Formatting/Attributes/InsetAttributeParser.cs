@@ -309,6 +309,19 @@ namespace Dalronia.Documents.Formatting.Attributes
 		/// <summary>
 		/// Two formulas are equal only when the type and all three operands match.
 		/// </summary>
+		/// <summary>Writes the formula as its operation name followed by the operands it has.</summary>
+		public override void ToString(TextBuilder builder)
+		{
+			builder.Append(Names.LookupTag(type).Name);
+			foreach (LengthAttribute operand in new[] { first, second, third })
+			{
+				if (operand != null)
+				{
+					builder.Append(' ');
+					operand.ToString(builder);
+				}
+			}
+		}
 		public override bool Equals(LengthAttribute other)
 		{
 			FormulaAttribute r = other as FormulaAttribute;
@@ -694,6 +707,17 @@ namespace Dalronia.Documents.Formatting.Attributes
 				builder.CubicCurveTo2(x, y + CurveFactor * deltaY, targetX + CurveFactor * deltaX, targetY, x = targetX, y = targetY);
 			}
 			horizontalFirst = !horizontalFirst;
+		}
+		/// <summary>Two paths are equal when they write the same text.</summary>
+		public bool Equals(IAttributeValue other)
+		{
+			VmlPathAttribute path = other as VmlPathAttribute;
+			if (path == null)
+				return false;
+			TextBuilder mine = new TextBuilder(), theirs = new TextBuilder();
+			ToString(mine);
+			path.ToString(theirs);
+			return mine.ToString() == theirs.ToString();
 		}
 		public void ToString(TextBuilder builder)
 		{

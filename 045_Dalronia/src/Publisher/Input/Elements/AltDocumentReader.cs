@@ -99,6 +99,12 @@ namespace Dalronia.Publisher.Input.Elements
       get { return "ALT"; }
     }
 
+    /// <summary>ALT is one of the engine's own source formats, listed with the others.</summary>
+    public bool IsVisible
+    {
+      get { return true; }
+    }
+
 #endregion
 
   }

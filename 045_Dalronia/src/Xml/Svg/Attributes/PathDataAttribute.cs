@@ -275,5 +275,24 @@ namespace Dalronia.Xml.Svg.Attributes {
         public int Type {
             get { return -5; }
         }
+
+        /// <summary>Writes the path's segments one after another.</summary>
+        public void ToString(TextBuilder builder) {
+            foreach (var segment in path.Segments) {
+                builder.Append(segment.ToString());
+            }
+        }
+
+        /// <summary>Two paths are equal when they write the same text.</summary>
+        public bool Equals(IAttributeValue other) {
+            PathDataAttribute data = other as PathDataAttribute;
+            if (data == null) {
+                return false;
+            }
+            TextBuilder mine = new TextBuilder(), theirs = new TextBuilder();
+            ToString(mine);
+            data.ToString(theirs);
+            return mine.ToString() == theirs.ToString();
+        }
     }
 }

@@ -178,6 +178,19 @@ namespace Dalronia.Xml.Svg.Attributes {
             public int Type {
                 get { return -5; }
             }
+
+            /// <summary>Writes the function as name(arguments), as SVG writes a transform.</summary>
+            public void ToString(TextBuilder builder) {
+                type.ToString(builder);
+                builder.Append('(');
+                arguments.ToString(builder);
+                builder.Append(')');
+            }
+
+            public bool Equals(IAttributeValue other) {
+                Function function = other as Function;
+                return function != null && function.type.Equals(type) && function.arguments.Equals(arguments);
+            }
         }
     }
 }
