@@ -18,6 +18,19 @@ namespace Dalronia.PDF.Input
         Token13 = 13,
         Token14 = 14,
         Token15 = 15,
+        LiteralEndOfFile,
+        LiteralError,
+        LiteralInteger,
+        LiteralDouble,
+        LiteralName,
+        LiteralKeyword,
+        LiteralString,
+        LiteralHexString,
+        LiteralReference,
+        LiteralArrayOpen,
+        LiteralArrayClose,
+        LiteralDictOpen,
+        LiteralDictClose,
     }
 }
 
