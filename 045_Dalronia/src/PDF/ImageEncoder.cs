@@ -22,6 +22,13 @@ namespace Dalronia.PDF
             output = new MemoryStream(size);
         }
 
+        /// <summary>An encoder holding data that is already encoded (such as a transcoded TIFF).</summary>
+        public ImageEncoder(ConformanceMode filter, Bitmap source, MemoryStream encoded)
+            : this(filter, null, (int)encoded.Length)
+        {
+            encoded.WriteTo(output);
+        }
+
         public void WriteByte(byte value)
         {
             JoinByte();
