@@ -13,13 +13,13 @@ namespace Document.Formatting
         /// <summary>
         /// Reads the bits as a little-endian number: bit 0 is the lowest.
         /// </summary>
-        public static int BitsToInt(System.Collections.BitArray bits)
+        public static uint BitsToInt(System.Collections.BitArray bits)
         {
-            int result = 0;
+            uint result = 0;
             for (int i = 0; i < bits.Count && i < 32; i++)
             {
                 if (bits[i])
-                    result |= 1 << i;
+                    result |= 1u << i;
             }
             return result;
         }
