@@ -75,12 +75,12 @@ namespace Dalronia.Layout
         {
             foreach (IXmlNode child in node.Children3)
             {
-                if (child.Name.LocalName.Id == 3977)
+                if (child.Name.LocalName.Code == 3977)
                 {
                     RenderPaths(child, guides, gc, options);
                 }
 
-                if (child.Name.LocalName.Id == 3972)
+                if (child.Name.LocalName.Code == 3972)
                 {
                     DrawPath(child, guides, gc, options);
                 }
@@ -127,7 +127,7 @@ namespace Dalronia.Layout
 
             foreach (IXmlNode segment in path.Children3)
             {
-                switch (segment.Name.LocalName.Id)
+                switch (segment.Name.LocalName.Code)
                 {
                     case 3472: //Name="moveTo">
                         DocumentElement2 movePoint = (segment as DocumentElement2).FindChild(620761204);

@@ -46,7 +46,7 @@ namespace Dalronia.Layout
                 // Fallback scan by local-name hash; if several children match, the last one wins.
                 foreach (IXmlNode child in RootNode.Children3)
                 {
-                    if (child.Name.LocalName.Hash == 5067)
+                    if (child.Name.LocalName.Code == 5067)
                         shapeTree = child as Dalronia.Publishing.DocumentElement2;
                 }
             }

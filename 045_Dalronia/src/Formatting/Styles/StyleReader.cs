@@ -423,7 +423,7 @@ namespace Dalronia.Formatting.Styles
 		{
 			foreach(KeyValuePair<AttributeDefinition,IAttributeValue>pair in properties.Attributes)
 			{
-				switch(pair.Key.LocalName.Hash)
+				switch(pair.Key.LocalName.Code)
 				{
 					case 86:
 					style.Set<CellAlign>(Dalronia.Documents.Theme.Keys.Horizontal,ToCellAlign(pair.Value.Type));
@@ -804,7 +804,7 @@ namespace Dalronia.Formatting.Styles
 						break;
 					}
 				}
-				else if(border.Name.LocalName.Hash==4947)
+				else if(border.Name.LocalName.Code==4947)
 				{
 					style.Set<ColorValue>(Dalronia.Documents.Theme.Keys.ShadowColor,ParseColor(border));
 				}

@@ -25,7 +25,7 @@ namespace Dalronia.Layout.Formatting
         {
             if (content.source != null)
             {
-                int id = content.source.Name.LocalName.Id;
+                int id = content.source.Name.LocalName.Code;
                 if (id == 5302 || id == 627 || id == 1 || id == 5283 || id == 5305 || id == 1829 || id == 1830 || ShouldSkipNode2(content))
                 {
                     if (content.source is DocumentElement2)
@@ -143,7 +143,7 @@ namespace Dalronia.Layout.Formatting
                             if (this.ContentBuilder.FontDescriptor.Weight == 700)
                                 staticGenericFont |= FontStyle2.Bold;
 
-                            if ((content.source is TextNode && content.source.Children3.Count > 0 && content.source.Children3[0] is FormattedTextElement) || content.source.Name.LocalName.Id == 5283)
+                            if ((content.source is TextNode && content.source.Children3.Count > 0 && content.source.Children3[0] is FormattedTextElement) || content.source.Name.LocalName.Code == 5283)
                                 this.ContentBuilder.FontDescriptor.FontFallback = true;
 
                             if (style.ContainsKey<double>(Keys.LineWidth))
@@ -223,7 +223,7 @@ namespace Dalronia.Layout.Formatting
                         }
                         else this.ContentBuilder.UsesDefaultLineHeight = false;
 
-                        if (content.source.Name.LocalName.Id == 5283)
+                        if (content.source.Name.LocalName.Code == 5283)
                         {
                             this.ContentBuilder.FontDescriptor.Families.Reset();
                             this.ContentBuilder.FontDescriptor.Families.Add(content.source.Attributes[486541428].ToString());
@@ -273,7 +273,7 @@ namespace Dalronia.Layout.Formatting
 
         protected void ProcessNode(IXmlNode node, ContentElement content, TableCollection tableProcessor)
         {
-            int id = node.Name.LocalName.Id;
+            int id = node.Name.LocalName.Code;
             switch (id)
             {
                 case 5633:
@@ -531,7 +531,7 @@ namespace Dalronia.Layout.Formatting
 
         private void ProcessChildNode(IXmlNode childXel, ContentElement content, TableCollection tableProcessor, ref bool hasFooter)
         {
-            int id = childXel.Name.LocalName.Id;
+            int id = childXel.Name.LocalName.Code;
 
             switch (id)
             {
@@ -582,7 +582,7 @@ namespace Dalronia.Layout.Formatting
 
             foreach (IXmlNode child in childXel.Children3)
             {
-                int id = child.Name.LocalName.Id;
+                int id = child.Name.LocalName.Code;
                 if (id == 5422)
                 {
                     this.contentBuilder.ReadStyleElement(((DocumentElement2)child.Parent).ElementStyle, child, true);
@@ -637,7 +637,7 @@ namespace Dalronia.Layout.Formatting
             bool hasFooter = false;
             foreach (IXmlNode childXel in group.Children3)
             {
-                switch (childXel.Name.LocalName.Id)
+                switch (childXel.Name.LocalName.Code)
                 {
                     case 5436:
                         if (MergeCellsIntoRow(content, childXel, tableProcessor))
@@ -730,9 +730,9 @@ namespace Dalronia.Layout.Formatting
         /// </summary>
         private void PruneTrailingItems(IXmlNode tableCellXel)
         {
-            if (tableCellXel.Children3.Count > 1 && tableCellXel.Children3[tableCellXel.Children3.Count - 1].Name.LocalName.Id == 3874)
+            if (tableCellXel.Children3.Count > 1 && tableCellXel.Children3[tableCellXel.Children3.Count - 1].Name.LocalName.Code == 3874)
             {
-                switch (tableCellXel.Children3[tableCellXel.Children3.Count - 2].Name.LocalName.Id)
+                switch (tableCellXel.Children3[tableCellXel.Children3.Count - 2].Name.LocalName.Code)
                 {
                     case 5407:
                         {
@@ -743,7 +743,7 @@ namespace Dalronia.Layout.Formatting
                         {
                             var footSource = (DocumentElement2)tableCellXel.Children3[tableCellXel.Children3.Count - 2];
                             var ftnSrc = footSource.FindLastChild(4636);
-                            if (ftnSrc != null && ftnSrc.Children3.Count > 0 && ftnSrc.Children3[ftnSrc.Children3.Count - 1].Name.LocalName.Id == 5407)
+                            if (ftnSrc != null && ftnSrc.Children3.Count > 0 && ftnSrc.Children3[ftnSrc.Children3.Count - 1].Name.LocalName.Code == 5407)
                             {
                                 tableCellXel.Children3.RemoveAt(tableCellXel.Children3.Count - 1);
                             }

@@ -145,7 +145,7 @@ namespace Dalronia.Layout.Formatting {
 		/// </summary>
 		protected override bool IsStaticContent(ContentElement element)
 		{
-			switch (element.source.Name.LocalName.Id) {
+			switch (element.source.Name.LocalName.Code) {
 			case 512:
                 return false;
 			
@@ -166,7 +166,7 @@ namespace Dalronia.Layout.Formatting {
 			
 			// For elements with local name id 2236, the node returned by Paragraphs is formatted
 			// into the same parent and list; when it returns null, nothing more is added.
-			if (source.Name.LocalName.Id == 2236) { 
+			if (source.Name.LocalName.Code == 2236) { 
 				IXmlNode linkedNode = Paragraphs.GetNode(source);
 
 				if (linkedNode != null) { 

@@ -197,7 +197,7 @@ namespace Dalronia.Layout.Formatting
                 familyName = fontNode.Attributes[0x1D000DD1].ToString();
                 foreach (IXmlNode entryNode in fontNode.Children3)
                 {
-                    switch (entryNode.Name.LocalName.Id)
+                    switch (entryNode.Name.LocalName.Code)
                     {
                         case 0x06F9:
                             fontStyle = FontStyle2.BoldItalic;

@@ -364,13 +364,13 @@ namespace Dalronia.Layout.Formatting
                 case ElementKind.Group:
                     if (Source2 != null && Source2.Parent != null)
                     {
-                        if (Source2.Parent.Name.LocalName.Hash == 2588 || Source2.Parent.Name.LocalName.Hash == 2527)
+                        if (Source2.Parent.Name.LocalName.Code == 2588 || Source2.Parent.Name.LocalName.Code == 2527)
                         {
                             if (this.Context.IsSecondPass == false)
                             {
                                 base.Render(position, current);
 
-                                switch (Source2.Parent.Name.LocalName.Hash)
+                                switch (Source2.Parent.Name.LocalName.Code)
                                 {
                                     case 2588:
                                         IAttributeValue relationId = Source2.Parent.Attributes[285215287];
@@ -906,7 +906,7 @@ namespace Dalronia.Layout.Formatting
 
                         // Elements 1829 and 1830 keep their baseline; others move it by the
                         // superscript or subscript offset.
-                        if (Source2.Name.LocalName.Hash != 1829 && Source2.Name.LocalName.Hash != 1830)
+                        if (Source2.Name.LocalName.Code != 1829 && Source2.Name.LocalName.Code != 1830)
                         {
                             state.BaseOffset += state.Offset;
                         }
@@ -1296,7 +1296,7 @@ namespace Dalronia.Layout.Formatting
 
                     if (Source2 != null)
                     {
-                        if (Source2.Name.LocalName.Hash == 6036 || Source2.Name.LocalName.Hash == 4654)
+                        if (Source2.Name.LocalName.Code == 6036 || Source2.Name.LocalName.Code == 4654)
                         {
                             DocumentElement2 section = (DocumentElement2)GetParent(ElementKind.Marker).RuntimeState.n602A.n5CD4;
                             DocumentElement2 sectionType = section.SelectSingleNode(new int[] { 486544959 });
@@ -1329,7 +1329,7 @@ namespace Dalronia.Layout.Formatting
 
             if (Source2 != null)
             {
-                if (Source2.Name.LocalName.Hash == 528 || Source2.Name.LocalName.Hash == 524)
+                if (Source2.Name.LocalName.Code == 528 || Source2.Name.LocalName.Code == 524)
                 {
                     spec.Length = float.PositiveInfinity;
                 }
@@ -1967,9 +1967,9 @@ namespace Dalronia.Layout.Formatting
             ColumnSet set = new ColumnSet();
             set.Columns = new SideSet<ColumnSet.ColumnDefinition>(new ColumnSet.ColumnDefinition(), new ColumnSet.ColumnDefinition());
 
-            if (node != null && node.Name.LocalName.Hash != 3724)
+            if (node != null && node.Name.LocalName.Code != 3724)
             {
-                if (node.Name.LocalName.Hash == 4305)
+                if (node.Name.LocalName.Code == 4305)
                 {
                     IAttributeValue relative = node.Attributes[520096256];
                     if (relative != null && relative.Type == 2)
@@ -2004,7 +2004,7 @@ namespace Dalronia.Layout.Formatting
                 set.Input = Output.n03CA.Resources.n2806((InputSource)null, Output.Log, (BoundingRect)null).Pages[0];
             }
 
-            if (node != null && node.Name.LocalName.Hash == 3724)
+            if (node != null && node.Name.LocalName.Code == 3724)
             {
                 // 3724 nodes have a fixed 70 by 70 size; others take the size of their first page.
                 set.Columns[Edges.Left].Size = 70d;
@@ -2044,7 +2044,7 @@ namespace Dalronia.Layout.Formatting
             PropertyTable properties = Context.PublisherSettings.n1841;
             Area horizontal, vertical;
 
-            switch (Source2.Name.LocalName.Hash)
+            switch (Source2.Name.LocalName.Code)
             {
                 case 1213:
                 case 2384:
@@ -2127,7 +2127,7 @@ namespace Dalronia.Layout.Formatting
                         {
                             if (GetParent(ElementKind.Body).Content.source.Name.LocalNameHash == 6036 || GetParent(ElementKind.Body).Content.source.Name.LocalNameHash == 5436)
                             {
-                                if (GetParent(ElementKind.Body).Metrics.PaddedEdges[Side.Left] < horizontal.Metrics.PaddedEdges[Side.Left] && Source2.Name.LocalName.Hash != 3046)
+                                if (GetParent(ElementKind.Body).Metrics.PaddedEdges[Side.Left] < horizontal.Metrics.PaddedEdges[Side.Left] && Source2.Name.LocalName.Code != 3046)
                                 {
                                     horizontal = GetParent(ElementKind.Body);
                                 }
@@ -2193,7 +2193,7 @@ namespace Dalronia.Layout.Formatting
                                     PackagePart part = (PackagePart)sourceElement.Info.n4CFA;
                                     Boolean keepPage = part != null
                                         && (part.Type.Id == 108 || part.Type.Id == 105)
-                                        && sourceElement.Name.LocalName.Hash == 4737 && sourceElement.FindChild(117443164) != null;
+                                        && sourceElement.Name.LocalName.Code == 4737 && sourceElement.FindChild(117443164) != null;
                                     if (!keepPage)
                                     {
                                         vertical = GetParent(ElementKind.Body);
@@ -2293,7 +2293,7 @@ namespace Dalronia.Layout.Formatting
 
                     // For 3046 elements the start and end points override the offsets: the
                     // top-left corner is the minimum of the two coordinates.
-                    if (Source2.Name.LocalName.Hash == 3046)
+                    if (Source2.Name.LocalName.Code == 3046)
                     {
                         AttributePair from = Source2.Attributes.Get(2294) as AttributePair;
                         AttributePair to = Source2.Attributes.Get(5607) as AttributePair;
@@ -2874,7 +2874,7 @@ namespace Dalronia.Layout.Formatting
             {
                 for (IXmlNode node = Content.source; node != null; node = node.Parent)
                 {
-                    if (node.Name.LocalName.Hash == 5436)
+                    if (node.Name.LocalName.Code == 5436)
                     {
                         return true;
                     }
@@ -2947,7 +2947,7 @@ namespace Dalronia.Layout.Formatting
                 else
                     info.Stream = LengthUnit.n18A5;
 
-                if (Source2.Name.LocalName.Hash == 6036)
+                if (Source2.Name.LocalName.Code == 6036)
                 {
                     info.Lengths[Edges.Left] += 5d;
                 }
@@ -2955,7 +2955,7 @@ namespace Dalronia.Layout.Formatting
 
             if (this.Definition.Type == ElementKind.Image)
             {
-                switch (Source2.Name.LocalName.Hash)
+                switch (Source2.Name.LocalName.Code)
                 {
                     case 1700:
                         DocumentElement2 frame = Source2.SelectSingleNode(new int[] { 268435618 });
@@ -3062,7 +3062,7 @@ namespace Dalronia.Layout.Formatting
 
             if (Source2 != null)
             {
-                switch (Source2.Name.LocalName.Hash)
+                switch (Source2.Name.LocalName.Code)
                 {
                     case 1213:
                     case 2384:
@@ -3152,7 +3152,7 @@ namespace Dalronia.Layout.Formatting
 
             info.Box = box;
 
-            switch (this.Source2.Name.LocalName.Hash)
+            switch (this.Source2.Name.LocalName.Code)
             {
                 case 1700:
                     DocumentElement2 frame = this.Source2.SelectSingleNode(new int[] { 268435618 });

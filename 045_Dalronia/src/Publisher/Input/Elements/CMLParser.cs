@@ -717,7 +717,7 @@ namespace Dalronia.Publisher.Input.Elements
             }
             foreach (XmlElementNode child in group.Children3)
             {
-                switch (child.Name.LocalName.Hash)
+                switch (child.Name.LocalName.Code)
                 {
                     case 3972://Path
                         result.Children.Add(ParsePath(child));
@@ -879,7 +879,7 @@ namespace Dalronia.Publisher.Input.Elements
                 uri = null;
                 data = null;
 
-                switch (res.Name.LocalName.Hash)
+                switch (res.Name.LocalName.Code)
                 {
                     case 2647: //Image
                         string str_type = GetAttribute(res, xml.type);
@@ -1014,7 +1014,7 @@ namespace Dalronia.Publisher.Input.Elements
             XmlElementNode automation = null;
             foreach (XmlElementNode node in currentPage.Children3)
             {
-                if (node.Name.LocalName.Hash == 2943)
+                if (node.Name.LocalName.Code == 2943)
                 {
                     automation = node;
                 }

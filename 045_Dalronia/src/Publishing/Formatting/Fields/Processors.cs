@@ -65,7 +65,7 @@ namespace Dalronia.Publishing.Formatting.Fields
 
         public override bool TryApplyResult(IXmlNode node, ref FieldProcessor.ImportAction action)
         {
-            if (node.Name.LocalName.Id == 2756
+            if (node.Name.LocalName.Code == 2756
                 || node.Name.QualifiedId == 5302)
             {
                 if (action == FieldProcessor.ImportAction.Skip)
@@ -461,7 +461,7 @@ namespace Dalronia.Publishing.Formatting.Fields
 
         public override bool TryApplyResult(IXmlNode node, ref FieldProcessor.ImportAction action)
         {
-            if (node.Name.LocalName.Id == 2756)
+            if (node.Name.LocalName.Code == 2756)
             {
                 IXmlNode wrapper = new DocumentElement2(this.context.annotationType, node.Parent, node.Info);
                 foreach (IXmlNode child in node.Children3)

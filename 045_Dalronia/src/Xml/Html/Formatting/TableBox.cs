@@ -800,7 +800,7 @@ namespace Dalronia.Xml.Html.Formatting {
             // currRow by each group's row count. One child kind is only remembered here and read
             // after the loop, so it is placed after every other row group.
             foreach(IXmlNode elem in tableNode.Children3) {
-                switch(elem.Name.LocalName.Hash) {
+                switch(elem.Name.LocalName.Code) {
                 case 929:
                     ReadColumnGroup(elem, cont, ref currGroup, ref currCol, bounds);
                     break;
@@ -1621,7 +1621,7 @@ namespace Dalronia.Xml.Html.Formatting {
                                 Edges.Left);
                             break;
                         case 4897:
-                            if(src1.Name.LocalName.Hash == 2560) {
+                            if(src1.Name.LocalName.Code == 2560) {
                                 SetDimensionConstraint(attr, src1, builders[Edges.Top],
                                     true, true, true, 
                                     0,
