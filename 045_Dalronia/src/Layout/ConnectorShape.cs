@@ -414,7 +414,7 @@ namespace Dalronia.Layout
             // registered under that name first.
             Renderer.Context.ColorResolver.NamedColors["phClr"] = phClr.Clone();
             ColorValue clr = null;
-            if (style.Name.Id == 2351)
+            if (style.Name.LocalNameHash == 2351)
             {
                 Renderer.ApplyGradient(ref clr, style, Bounds);
             }

@@ -37,25 +37,25 @@ namespace Dalronia.Layout
             foreach (DocumentElement2 child in Element.Children3)
             {
                 // Both connector and ordinary shape elements are handled by ConnectorShape.
-                if (child.Name.Id == 4988 || child.Name.Id == 1282)
+                if (child.Name.LocalNameHash == 4988 || child.Name.LocalNameHash == 1282)
                 {
                     ConnectorShape lines = new ConnectorShape(child, renderer, transforms, shapes, layoutShapes);
                     children.Add(lines);
                 }
 
-                if (child.Name.Id == 2408)
+                if (child.Name.LocalNameHash == 2408)
                 {
                     GroupShape group = new GroupShape(child, renderer, transforms, shapes, layoutShapes);
                     children.Add(group);
                 }
 
-                if (child.Name.Id == 4023)
+                if (child.Name.LocalNameHash == 4023)
                 {
                     PictureShape picture = new PictureShape(child, renderer, transforms, shapes, layoutShapes);
                     children.Add(picture);
                 }
 
-                if (child.Name.Id == 2366)
+                if (child.Name.LocalNameHash == 2366)
                 {
                     DiagramShape diagram = new DiagramShape(child, renderer, transforms, shapes, layoutShapes);
                     children.Add(diagram);
@@ -98,7 +98,7 @@ namespace Dalronia.Layout
                                     ShapeHelper.FixPresentationNamespace(shapeTree);
                                     foreach (IXmlNode shapeNode in shapeTree.Children3)
                                     {
-                                        if (shapeNode.Name.Id == 4988)
+                                        if (shapeNode.Name.LocalNameHash == 4988)
                                         {
                                             ConnectorShape lines = new ConnectorShape(shapeNode, renderer, transforms, shapes, layoutShapes);
                                             children.Add(lines);

@@ -325,7 +325,7 @@ namespace Dalronia.Charting.Formatting
             //detect region
             foreach (var child in part.XmlContent.Children3)
             {
-                switch (child.Name.NameId)
+                switch (child.Name.HashKey)
                 {
                     case 184552744:
                         mergeCellsNode = child;

@@ -268,7 +268,7 @@ namespace Dalronia.Formatting.CustomXmlParts
         /// </summary>
         private bool IsRemovable(IXmlNode node)
         {
-            int nameId = node.Name.NameId;
+            int nameId = node.Name.HashKey;
             if (nameId == 486541380 || nameId == 486543359)
             {
                 return false;

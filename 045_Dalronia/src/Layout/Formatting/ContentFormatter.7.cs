@@ -467,7 +467,7 @@ namespace Dalronia.Layout.Formatting
             int repetetionValue = -1;
             foreach (DocumentElement2 node in content.source.Children3)
             {
-                if (node.Name.Id == 5633)
+                if (node.Name.LocalNameHash == 5633)
                 {
                     // Position settings are read and resolved here first, so that ElementStyle
                     // holds FixedOffsetX before it is compared below.
@@ -501,7 +501,7 @@ namespace Dalronia.Layout.Formatting
             {
                 foreach (DocumentElement2 node in content.source.Children3)
                 {
-                    if (node.Name.Id == 5633)
+                    if (node.Name.LocalNameHash == 5633)
                     {
                         bool isTableVal = node.SelectSingleNode(new int[] { 486544930, 486544678 }) != null;
 
@@ -554,7 +554,7 @@ namespace Dalronia.Layout.Formatting
                     }
                     else if (childXel.Name is IgnoredNameType)
                         foreach (IXmlNode n in childXel.Children3)
-                            if (n.Name.Id == 5436 && MergeCellsIntoRow(content, n, tableProcessor))
+                            if (n.Name.LocalNameHash == 5436 && MergeCellsIntoRow(content, n, tableProcessor))
                                 hasFooter = true;
                     break;
             }
@@ -701,9 +701,9 @@ namespace Dalronia.Layout.Formatting
                 var headings = new List<ContentElement>();
                 foreach (ContentElement child in this.pendingContents[0].Children4)
                 {
-                    if (child.source.Name.Id == 3874)
+                    if (child.source.Name.LocalNameHash == 3874)
                         headings.Add(child);
-                    if (child.source.Name.Id == 5407)
+                    if (child.source.Name.LocalNameHash == 5407)
                         texts.Add(child);
                 }
 

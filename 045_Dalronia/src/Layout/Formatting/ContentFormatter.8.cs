@@ -415,7 +415,7 @@ namespace Dalronia.Layout.Formatting
 			{
 				return SideSet<LengthValue>.FromPairs(box.Edges, new StackableLength(FuzzyValue.Create(0.0, 1, false)), new StackableLength(FuzzyValue.Create(0.0, 1, false)), new FixedLength(0.0, true, false), new FixedLength(0.0, true, false));
 			}
-			if (this.IsSingleWrapper(element.source) && element.source.Parent.Name.Id == 486544700)
+			if (this.IsSingleWrapper(element.source) && element.source.Parent.Name.LocalNameHash == 486544700)
 			{
 				flag = true;
 			}

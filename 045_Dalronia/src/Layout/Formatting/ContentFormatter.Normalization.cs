@@ -58,7 +58,7 @@ namespace Dalronia.Layout.Formatting {
 							((DocumentElement2) node.Parent).SelectSingleNode(new[] { 486544705, 486541772 }).Attributes[5856].Type == 1) {
 							int siblingCount = 0;
 							foreach (DocumentElement2 sibling in node.Parent.Children3) {
-								if (sibling.Name.NameId == 486543138) {
+								if (sibling.Name.HashKey == 486543138) {
 									siblingCount++;
 								}
 							}
@@ -122,11 +122,11 @@ namespace Dalronia.Layout.Formatting {
 							pendingIds.Add(id);
 						}
 					}
-					if (child.source != null && child.source.Name.LocalCode == 200 + 2388)
+					if (child.source != null && child.source.Name.LocalNameHash == 200 + 2388)
 						collectedNodes.Add(child);
 					if (child.source != null && child.source.Name.LocalName.Code == 524)
 						pendingIds.Remove((int) ((NumberAttribute) child.source.Attributes[486541879]).Number);
-					if (child.source != null && child.source.Name.LocalCode == 4254) {
+					if (child.source != null && child.source.Name.LocalNameHash == 4254) {
 						// Every 4254 child is filed under the text of each pending id, so a single
 						// child can sit in several entriesByKey lists.
 						foreach (var pendingId in pendingIds) {
@@ -137,7 +137,7 @@ namespace Dalronia.Layout.Formatting {
 							entriesByKey[altStringsById[pendingId]].Add(child);
 						}
 					}
-					if (child.source != null && child.source.Name.LocalCode == 4254 && ((DocumentElement2) child.source).FindChild(486544569) != null) {
+					if (child.source != null && child.source.Name.LocalNameHash == 4254 && ((DocumentElement2) child.source).FindChild(486544569) != null) {
 						markedCount++;
 						if (firstMarked == null)
 							firstMarked = child;
@@ -173,7 +173,7 @@ namespace Dalronia.Layout.Formatting {
 		private bool HasVisibleContent(ContentElement element) {
 			if (element.Kind == ElementKind.Image) {
 				return IsImageVisible(element);
-			} else if (element.source != null && element.source.Name.LocalCode == 145) {
+			} else if (element.source != null && element.source.Name.LocalNameHash == 145) {
 				foreach (ContentElement row in element.Children4) {
 					foreach (ContentElement cell in row.Children4) {
 						if (HasVisibleContent(cell))
@@ -184,7 +184,7 @@ namespace Dalronia.Layout.Formatting {
 			} else if (element.Options.IsInline && element.Options.source == null) {
 				// A 627 or 5305 inline element counts only when attribute 486544959 is of type 2.
 				// Any other inline element that has no options source always counts.
-				if (element.source.Name.LocalCode == 627 || element.source.Name.LocalCode == 5305) {
+				if (element.source.Name.LocalNameHash == 627 || element.source.Name.LocalNameHash == 5305) {
 					if (element.source.Attributes[486544959] != null && element.source.Attributes[486544959].Type == 2)
 						return true;
 				} else {
@@ -195,11 +195,11 @@ namespace Dalronia.Layout.Formatting {
 		}
 
 		private bool HasPageField(IXmlNode node) {
-			if (node.Name.LocalCode == 3874) {
+			if (node.Name.LocalNameHash == 3874) {
 				foreach (IXmlNode child in node.Children3) {
-					if (child.Name.LocalCode == 4095) {
+					if (child.Name.LocalNameHash == 4095) {
 						foreach (IXmlNode grandChild in child.Children3) {
-							if (grandChild.Name.LocalCode == 4654)
+							if (grandChild.Name.LocalNameHash == 4654)
 								return true;
 						}
 					}
@@ -210,13 +210,13 @@ namespace Dalronia.Layout.Formatting {
 
 		private void FlattenNodes(ContentElement element, List<ContentElement> result) {
 			foreach (var child in element.Children4) {
-				if (child.source.Name.LocalCode == 2588) {
+				if (child.source.Name.LocalNameHash == 2588) {
 					FlattenNodes(child, result);
 				} else {
 					if (child.source.Name.LocalName.Code == 4254) {
 						var items = new List<ContentElement>();
 						foreach (var item in child.Children4) {
-							if (item.source != null && item.source.Name.LocalCode == 4254) {
+							if (item.source != null && item.source.Name.LocalNameHash == 4254) {
 								// This recurses on child rather than on item, so the items list is
 								// filled from the whole child again.
 								FlattenNodes(child, items);
@@ -252,7 +252,7 @@ namespace Dalronia.Layout.Formatting {
 		}
 
 		private bool HasMarkedAttribute(IXmlNode node) {
-			if (node.Name.LocalCode == 627 && node.Attributes[486544959] != null && node.Attributes[486544959].Type == 1)
+			if (node.Name.LocalNameHash == 627 && node.Attributes[486544959] != null && node.Attributes[486544959].Type == 1)
 				return true;
 			return false;
 		}
@@ -444,7 +444,7 @@ namespace Dalronia.Layout.Formatting {
 
 				// The template is taken from the first sibling of the anchor that has the same
 				// node code and type. If none matches, there is no template.
-				string templateId = FindTemplateName(anchor, type, reference.Name.LocalCode);
+				string templateId = FindTemplateName(anchor, type, reference.Name.LocalNameHash);
 
 				if (templateId != null)
 					return contentCollection.Relationships[templateId].GetTarget();
@@ -454,7 +454,7 @@ namespace Dalronia.Layout.Formatting {
 
 		private string FindTemplateName(IXmlNode anchor, string type, int code) {
 			foreach (IXmlNode child in anchor.Children3) {
-				if (child.Name.LocalCode == code) {
+				if (child.Name.LocalNameHash == code) {
 					StringAttribute typeAttribute = child.Attributes[486544959] as StringAttribute;
 					if (typeAttribute != null && typeAttribute.Value == type) {
 						var value = ((StringAttribute) child.Attributes[285215287]).Value;
@@ -474,12 +474,12 @@ namespace Dalronia.Layout.Formatting {
 		private bool IsPageBoundary(IXmlNode node) {
 			if (node == null)
 				return true;
-			if (node.Name.NameId == 486543918) {
+			if (node.Name.HashKey == 486543918) {
 				NumberAttribute kind = node.Attributes[486543781] as NumberAttribute;
 				if (kind != null) {
 					if (kind.Number != 16777215 && kind.Number != 16777214) {
 						var prevNode = node.Parent;
-						if (prevNode.Name.NameId == 486539776 && prevNode.Children3.IndexOf(node) == prevNode.Children3.Count - 1)
+						if (prevNode.Name.HashKey == 486539776 && prevNode.Children3.IndexOf(node) == prevNode.Children3.Count - 1)
 							return true;
 						return false;
 					}
@@ -668,7 +668,7 @@ namespace Dalronia.Layout.Formatting {
 			return true;
 		}
 		private IXmlNode FindAncestor(IXmlNode node, int nameId) {
-			while (node != null && node.Name.NameId != nameId)
+			while (node != null && node.Name.HashKey != nameId)
 				node = node.Parent;
 			return node;
 		}

@@ -137,7 +137,7 @@ namespace Dalronia.Layout.Formatting
             {
                 foreach (DocumentElement2 node in properties.Children3)
                 {
-                    switch (node.Name.NameId)
+                    switch (node.Name.HashKey)
                     {
                         case 0x1B0015D8:
                             metadataSettings.TitleMetadata = GetText(node);

@@ -68,7 +68,7 @@ namespace Dalronia.Xml.Fo.Formatting {
                 case Dalronia.Formatting.Layout.ElementKind.Marker:
                     // Only the marker whose element name id is 4343 sets this flag; every other
                     // marker passes false.
-                    return ctx.BuildPositions(element, target, false, false, element.Name.Id == 4343, true, true, state);
+                    return ctx.BuildPositions(element, target, false, false, element.Name.LocalNameHash == 4343, true, true, state);
                 case Dalronia.Formatting.Layout.ElementKind.Field2:
                 case Dalronia.Formatting.Layout.ElementKind.FieldEnd:
                     // Field kinds and Root2/Frame ignore the preset flags and always pass
