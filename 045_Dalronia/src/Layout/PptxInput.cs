@@ -426,10 +426,10 @@ namespace Dalronia.Layout
             // The image is drawn as a form into the cropped bounds. The graphics state is saved
             // and restored so that this shape's transform does not leak into later shapes.
             InputDocument source = output.Resources.Resources.LoadDocument(Owner.ResolveImage(this.Element), output.Log, null);
-            int state = output.Dest.SaveState();
+            int state = output.Dest.Save();
             output.Dest.ConcatTransform(this.Transform);
             output.Dest.DrawForm(source.Pages[0].Dest, this.bounds);
-            output.Dest.RestoreState(state);
+            output.Dest.RestoreTo(state);
         }
     }
 

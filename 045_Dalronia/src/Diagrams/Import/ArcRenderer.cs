@@ -69,7 +69,7 @@ namespace Dalronia.Diagrams.Import {
 
             // The translation applies only while the shapes are placed and is undone by
             // RestoreState at the end.
-            int state = context.Destination.SaveState();
+            int state = context.Destination.Save();
             context.Destination.Transform(currentMatrix);
 
             // Angles decrease from -startOffset, so shapes are laid out in the negative angular
@@ -114,7 +114,7 @@ namespace Dalronia.Diagrams.Import {
                     x - r / d * (x - preX), y - r / d * (y - preY), context);
             }
 
-            context.Destination.RestoreState(state);
+            context.Destination.RestoreTo(state);
         }
     }
 }

@@ -53,12 +53,12 @@ namespace Dalronia.Formatting.Layout
 						System.Nullable<int> savedState = null;
 						switch (layer.Clip) {
 							case BorderMode.Border:
-								savedState = Output.Dest.SaveState();
+								savedState = Output.Dest.Save();
 								Output.Dest.Rect(Metrics.BorderEdges.InflateRect(position, Edges));
 								Output.Dest.IntersectClip();
 								break;
 							case BorderMode.Padding:
-								savedState = Output.Dest.SaveState();
+								savedState = Output.Dest.Save();
 								Output.Dest.Rect(Metrics.DefaultEdges.InflateRect(position, Edges));
 								Output.Dest.IntersectClip();
 								break;
@@ -139,7 +139,7 @@ namespace Dalronia.Formatting.Layout
 							Output.Dest.FillPath();
 						}
 						if (savedState != null) {
-							Output.Dest.RestoreState(savedState.Value);
+							Output.Dest.RestoreTo(savedState.Value);
 						}
 					}
 				}
@@ -257,7 +257,7 @@ namespace Dalronia.Formatting.Layout
 				WritingOrientation angle = WritingOrientation.Create(Edges.Angle - custom.Angle, Edges.Mode);
 				if (angle.Angle != 0)
 				{
-					if (num == null) num = Context.Output.Dest.SaveState();
+					if (num == null) num = Context.Output.Dest.Save();
 					// translate to  point, rotate by negative angle, translate back to original point
 					var matrix = AffineMatrix.CreateRotation(-Math.PI * angle.Angle / 180, Origin.X, Origin.Y);
 					Context.Output.Dest.ConcatMatrix(matrix);
@@ -279,7 +279,7 @@ namespace Dalronia.Formatting.Layout
 				g = CreateGraphic(Origin);
 				if (null != g)
 				{
-					if (num2 == null) num2 = Context.Output.Dest.SaveState();
+					if (num2 == null) num2 = Context.Output.Dest.Save();
 					foreach (PathBuilder<double> geometry in g.Paths)
 						Context.Output.Dest.IntersectClip(geometry);
 				}
@@ -359,7 +359,7 @@ namespace Dalronia.Formatting.Layout
 						double scale = Content.UserData.Value;
 						double x1 = Metrics.edges[Edges.Left];
 						double y1 = Metrics.edges[Edges.Top];
-						markerState = Context.Output.Dest.SaveState();
+						markerState = Context.Output.Dest.Save();
 						this.Context.Output.Dest.ConcatMatrix(new AffineMatrix(scale, 0, 0, scale, x1 * scale - x1, y1 - y1 * scale));
 					}
 					FinishState();
@@ -392,14 +392,14 @@ namespace Dalronia.Formatting.Layout
 				RenderDecoration(Origin, flag, current, custom);
 			}
 			if(markerState != null) {
-				Context.Output.Dest.RestoreState(markerState.Value);
+				Context.Output.Dest.RestoreTo(markerState.Value);
 			}
 
 			if(num2 != null) {
-				Context.Output.Dest.RestoreState(num2.Value);
+				Context.Output.Dest.RestoreTo(num2.Value);
 			}
 			if (num != null) {
-				Context.Output.Dest.RestoreState(num.Value);
+				Context.Output.Dest.RestoreTo(num.Value);
 			}
 			if(old != null && !Context.IsSecondPass)
 				old = Context.Output.Dest.SwapLayer(old);

@@ -85,7 +85,7 @@ namespace Dalronia.Xml.Svg
             {
                 // Graphics state is saved before rendering and restored afterwards, so transforms
                 // and paints set by the SVG do not leak into later output.
-                int state = output.Dest.SaveState();
+                int state = output.Dest.Save();
 
                 var renderer = new SvgRenderer(output.Dest, bounds, log, uriResolver, node.Info.Source, 0, StyleResolver) { Input = document };
 
@@ -94,7 +94,7 @@ namespace Dalronia.Xml.Svg
                 root.TextBuilder.Renderer = renderer;
                 root.Render(renderer);
 
-                output.Dest.RestoreState(state);
+                output.Dest.RestoreTo(state);
 
                 // The page box falls back to the destination's box only when rendering set none.
                 if (document.Pages[0].BBox == null)
