@@ -37,7 +37,7 @@ namespace Dalronia.Charting.Layout
          rowIndex = ChartUtil.GetIntAttribute(node.FindChild(318771103), 2);
          headerColumn = ChartUtil.GetIntAttribute(node.FindChild(318770932), 2);
 
-         TextNode header = node.FindChild(318770641) as TextNode;
+         TextElement header = node.FindChild(318770641) as TextElement;
          if (header != null)
          {
             Name = header.Text;

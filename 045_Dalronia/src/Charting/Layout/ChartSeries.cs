@@ -137,10 +137,10 @@ namespace Dalronia.Charting.Layout
                 DocumentElement2 _nxml = titleNode.SelectSingleNode(new int[] { 318772302, 318772258, 318771316, 318772958 });
                 if (_nxml != null)
                     foreach (IXmlNode _nod in _nxml.Children3)
-                        text += (_nod as TextNode).Name2;
+                        text += (_nod as TextElement).Name2;
                 _nxml = titleNode.FindChild(318772958);
                 if (_nxml != null)
-                    text = (_nxml.Children3[0] as TextNode).Name2;
+                    text = (_nxml.Children3[0] as TextElement).Name2;
             }
         }
 
@@ -152,7 +152,7 @@ namespace Dalronia.Charting.Layout
         {
             int idx;
             DocumentElement2 _numPt = null, _nxml = null;
-            TextNode dataPoint = null;
+            TextElement dataPoint = null;
             double value;
             foreach (IXmlNode _nod in cache.Children3)
             {
@@ -167,7 +167,7 @@ namespace Dalronia.Charting.Layout
                         if (_nxml != null)
                         {
                             String localValue = null;
-                            dataPoint = _nxml.Children3[0] as TextNode;
+                            dataPoint = _nxml.Children3[0] as TextElement;
                             if (dataPoint != null)
                             {
                                 localValue = dataPoint.Name2;
@@ -233,7 +233,7 @@ namespace Dalronia.Charting.Layout
             double dateValue;
 
             DocumentElement2 _numPt = null, _nxml = null;
-            TextNode dataPoint;
+            TextElement dataPoint;
             if (_ptCounted != null)
             {
                 HasLabels = true;
@@ -249,7 +249,7 @@ namespace Dalronia.Charting.Layout
                             if (_numPt != null)
                             {
                                 String localValue = null;
-                                dataPoint = _numPt.Children3[0] as TextNode;
+                                dataPoint = _numPt.Children3[0] as TextElement;
                                 if (dataPoint != null)
                                 {
                                     localValue = dataPoint.Name2;
@@ -278,7 +278,7 @@ namespace Dalronia.Charting.Layout
 
                             if (_nxml != null)
                             {
-                                dataPoint = _nxml.Children3[0] as TextNode;
+                                dataPoint = _nxml.Children3[0] as TextElement;
 
                                 // This parse uses the current culture, unlike the value parse,
                                 // which uses the invariant culture.
@@ -288,9 +288,9 @@ namespace Dalronia.Charting.Layout
                                     // so any earlier text label for that index is kept.
                                     var formatCode = _pts.FindChild(318769361);
                                     if (formatCode != null && formatCode.Children3.Count > 0 &&
-                                        (formatCode.Children3[0] as TextNode) != null)
+                                        (formatCode.Children3[0] as TextElement) != null)
                                     {
-                                        var code = (formatCode.Children3[0] as TextNode).Name2;
+                                        var code = (formatCode.Children3[0] as TextElement).Name2;
                                         String text = null;
                                         switch (code)
                                         {

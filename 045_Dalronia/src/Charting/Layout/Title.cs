@@ -58,8 +58,8 @@ namespace Dalronia.Charting.Layout
                 if (textNode == null)
                     textNode = textRoot.SelectSingleNode(
                        318771554, 620760866, 620761246, 620762294);
-                if (textNode != null && textNode.Children3[0] is TextNode)
-                    text = (textNode.Children3[0] as TextNode).Name2;
+                if (textNode != null && textNode.Children3[0] is TextElement)
+                    text = (textNode.Children3[0] as TextElement).Name2;
             }
             if (text == null)
             {

@@ -35,8 +35,8 @@ namespace Dalronia.Layout.Formatting
 				return false;
 			// Both ends must be non-space for a boundary. A trailing space on the current text or
 			// a leading space on the next cancels it.
-			if (!(((TextNode)thisColumns).Text[((TextNode)thisColumns).Text.Length - 1] == ' ') &&
-				!(((TextNode)nextColumns).Text[0] == ' '))
+			if (!(((TextElement)thisColumns).Text[((TextElement)thisColumns).Text.Length - 1] == ' ') &&
+				!(((TextElement)nextColumns).Text[0] == ' '))
 				return true;
 			return false;
 		}

@@ -57,9 +57,9 @@ namespace Dalronia.Layout.Formatting
                             {
                                 // UserData, when present, selects which child decides the script.
                                 // Otherwise child 0 does.
-                                if (content.source.Children3[(int)(content.UserData ?? 0)] is TextNode)
+                                if (content.source.Children3[(int)(content.UserData ?? 0)] is TextElement)
                                 {
-                                    ContentOptions.FontType type = ((TextNode)content.source.Children3[(int)(content.UserData ?? 0)]).type;
+                                    ContentOptions.FontType type = ((TextElement)content.source.Children3[(int)(content.UserData ?? 0)]).type;
                                     switch (type)
                                     {
                                         case ContentOptions.FontType.EastAsia:
@@ -96,7 +96,7 @@ namespace Dalronia.Layout.Formatting
 
                         // The && binds tighter than the ||, so IsHyphenated alone selects this
                         // branch even when there are no children.
-                        if (content.source.Children3.Count > 0 && (content.source.Children3[(int)(content.UserData ?? 0)] is TextNode && ((TextNode)content.source.Children3[(int)(content.UserData ?? 0)]).type == ContentOptions.FontType.CS) || style.Get<bool>(Keys.IsHyphenated))
+                        if (content.source.Children3.Count > 0 && (content.source.Children3[(int)(content.UserData ?? 0)] is TextElement && ((TextElement)content.source.Children3[(int)(content.UserData ?? 0)]).type == ContentOptions.FontType.CS) || style.Get<bool>(Keys.IsHyphenated))
                         {
                             var staticGenericFont = FontStyle2.None;
                             this.ContentBuilder.FontDescriptor.Weight = style.Get<bool>(Keys.Strikethrough) ? 700 : 400;
@@ -143,7 +143,7 @@ namespace Dalronia.Layout.Formatting
                             if (this.ContentBuilder.FontDescriptor.Weight == 700)
                                 staticGenericFont |= FontStyle2.Bold;
 
-                            if ((content.source is TextNode && content.source.Children3.Count > 0 && content.source.Children3[0] is FormattedTextElement) || content.source.Name.LocalName.Code == 5283)
+                            if ((content.source is TextElement && content.source.Children3.Count > 0 && content.source.Children3[0] is FormattedTextElement) || content.source.Name.LocalName.Code == 5283)
                                 this.ContentBuilder.FontDescriptor.FontFallback = true;
 
                             if (style.ContainsKey<double>(Keys.LineWidth))
@@ -171,9 +171,9 @@ namespace Dalronia.Layout.Formatting
 
                             // An empty family name for the child's script falls back to the Ascii
                             // name.
-                            if (content.source.Children3.Count > 0 && content.source.Children3[(int)(content.UserData ?? 0)] is TextNode && GetFontFamilyName(style, ((TextNode)content.source.Children3[(int)(content.UserData ?? 0)]).type) != "")
+                            if (content.source.Children3.Count > 0 && content.source.Children3[(int)(content.UserData ?? 0)] is TextElement && GetFontFamilyName(style, ((TextElement)content.source.Children3[(int)(content.UserData ?? 0)]).type) != "")
                             {
-                                val = GetFontFamilyName(style, ((TextNode)content.source.Children3[(int)(content.UserData ?? 0)]).type);
+                                val = GetFontFamilyName(style, ((TextElement)content.source.Children3[(int)(content.UserData ?? 0)]).type);
                                 if (val == "Lucida Handwriting")
                                     val = "Lucida Handwriting Italic";
                                 if (val == "Fable 2")

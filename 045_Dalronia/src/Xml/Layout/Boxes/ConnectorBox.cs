@@ -51,7 +51,7 @@ namespace Dalronia.Xml.Layout.Boxes
                 double bottom = (this.lower.bounds.GetSpan(Side.Top) * fillFactor) + (this.lineThickness / 2.0);
                 // Width is 20% wider than the widest child, e.g. widths 10 and 5 give 12.
                 double height = 1.2 * Math.Max(this.upper.bounds.GetSpan(Side.Left), this.lower.bounds.GetSpan(Side.Left));
-                this.bounds = new BoxBounds(0.0, bottom, height, top);
+                this.bounds = new Thickness(0.0, bottom, height, top);
                 this.upper.offset[Side.Top] = top - this.upper.bounds[Side.Top];
                 this.lower.offset[Side.Bottom] = bottom - this.lower.bounds[Side.Bottom];
                 // Alignment codes 2, 3 and 1 put a child at the left, right and centre; any other
@@ -101,7 +101,7 @@ namespace Dalronia.Xml.Layout.Boxes
             double num4 = this.lower.bounds.GetSpan(Side.Left);
             double split = (num3 < num4) ? (this.lower.bounds.GetSpan(Side.Top) / fillFactor) : num3;
             double right = (num3 < num4) ? (split + num4) : (split + (this.upper.bounds.GetSpan(Side.Top) / fillFactor));
-            this.bounds = new BoxBounds(0.0, bottom, right, top);
+            this.bounds = new Thickness(0.0, bottom, right, top);
             this.upper.offset[Side.Top] = top - this.upper.bounds[Side.Top];
             this.lower.offset[Side.Bottom] = bottom - this.lower.bounds[Side.Bottom];
             this.upper.offset[Side.Right] = split - this.upper.bounds[Side.Right];

@@ -38,7 +38,7 @@ namespace Dalronia.Xml.Layout.Boxes
 
             // Both extents start at zero, so a child whose top or bottom is negative never shrinks
             // the row below the baseline.
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
 
             double childX = 0;
 
@@ -105,7 +105,7 @@ namespace Dalronia.Xml.Layout.Boxes
             // The width is the wider of the left and right stacks plus the base width. Left and
             // right are not summed, so a box with pairs on both sides can be narrower than its
             // content.
-            bounds = new BoxBounds(0, secondaryLine,
+            bounds = new Thickness(0, secondaryLine,
                 Math.Max(Math.Max(summVertLeftChildLength, summVertRightChildLength), Math.Max(summHorLeftChildLength, summHorRightChildLength)) + baseBox.bounds.GetSpan(Side.Right), mainLine);
 
             double currentVertLeftChildX = 0, currentVertRightChildX = 0;
@@ -248,7 +248,7 @@ namespace Dalronia.Xml.Layout.Boxes
             double top = sideNoteSignLength - 0.5166666666666667 * sideNoteHeight;
             double bottom = 0.5166666666666667 * sideNoteHeight;
 
-            bounds = new BoxBounds(0, bottom, sideNoteWidth, top);
+            bounds = new Thickness(0, bottom, sideNoteWidth, top);
             // childX starts after the lead-in stroke. It is measured from children[0]'s left bound
             // relative to the box's own left, which is 0 here.
             double childX = sideNoteSignLength / height + (children[0].bounds[Side.Left] - bounds[Side.Left]);
@@ -300,7 +300,7 @@ namespace Dalronia.Xml.Layout.Boxes
                 summChildWidth += children[i].bounds.GetSpan(Side.Right);
             }
 
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
 
             double childX = 0;
 
@@ -374,7 +374,7 @@ namespace Dalronia.Xml.Layout.Boxes
             // Width is the base plus the wider of the scripts that are actually shown.
             double summChildWidth = baseBox.bounds.GetSpan(Side.Left) + (subscriptOnly ? subscriptBox.bounds.GetSpan(Side.Left) : superscriptOnly ? superscriptBox.bounds.GetSpan(Side.Left) : Math.Max(superscriptBox.bounds.GetSpan(Side.Left), subscriptBox.bounds.GetSpan(Side.Left)));
 
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
             baseBox.offset[Side.Top] = 0;
             baseBox.offset[Side.Right] = baseBox.bounds[Side.Left];
 
@@ -531,7 +531,7 @@ namespace Dalronia.Xml.Layout.Boxes
                 }
 
                 summChildWidth -= offset;
-                childUnit.bounds = new BoxBounds(0, bottomLeg, summChildWidth, topLeg);
+                childUnit.bounds = new Thickness(0, bottomLeg, summChildWidth, topLeg);
                 double childX = 0;
 
                 for (j = 0; j < childUnit.Children.Count; j++) {
@@ -597,7 +597,7 @@ namespace Dalronia.Xml.Layout.Boxes
                 }
             }
 
-            bounds = new BoxBounds(0, bottom, rightChildLength, top);
+            bounds = new Thickness(0, bottom, rightChildLength, top);
             double currentBottomChildY = 0;
 
             for (i = 0; i < yResult; i++) {
@@ -663,7 +663,7 @@ namespace Dalronia.Xml.Layout.Boxes
                 summChildWidth += children[i].bounds.GetSpan(Side.Right);
             }
 
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
 
             double childX = 0;
 
@@ -710,7 +710,7 @@ namespace Dalronia.Xml.Layout.Boxes
 
             // An element with no text gets a zero box, so parent layouts treat it as empty.
             if (textUnit == null) {
-                bounds = new BoxBounds(0, 0, 0, 0);
+                bounds = new Thickness(0, 0, 0, 0);
                 offset = new Vector2D(0, 0);
                 return;
             }
@@ -749,7 +749,7 @@ namespace Dalronia.Xml.Layout.Boxes
             top = (heightBBoxBottom + offset.Y);
             bottom = (heightBBoxTop - offset.Y);
 
-            bounds = new BoxBounds(0, bottom, width, top);
+            bounds = new Thickness(0, bottom, width, top);
         }
     }
     /// <summary>
@@ -823,7 +823,7 @@ namespace Dalronia.Xml.Layout.Boxes
             double bottomChildLength = (baseBox.bounds[Side.Bottom] + (overOnly ? 0 : underBox.bounds.GetSpan(Side.Top)));
             double summChildWidth = Math.Max(baseBox.bounds.GetSpan(Side.Left), underOnly ? underBox.bounds.GetSpan(Side.Left) : overOnly ? overBox.bounds.GetSpan(Side.Left) : Math.Max(underBox.bounds.GetSpan(Side.Left), overBox.bounds.GetSpan(Side.Left)));
 
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
 
             baseBox.offset[Side.Top] = 0;
             baseBox.offset[Side.Right] = baseBox.bounds[Side.Left] + (summChildWidth - baseBox.bounds.GetSpan(Side.Left)) / 2;

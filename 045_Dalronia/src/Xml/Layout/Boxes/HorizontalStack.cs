@@ -60,7 +60,7 @@ namespace Dalronia.Xml.Layout.Boxes
             // side, added on both ends of the width.
             this.bracketWidth = (maxTop + maxBottom) / 10.0;
             total += 2.0 * this.bracketWidth;
-            this.bounds = new BoxBounds(0.0, maxBottom, total, maxTop);
+            this.bounds = new Thickness(0.0, maxBottom, total, maxTop);
             double left = this.bracketWidth;
             i = 0;
             while (i < count)
