@@ -1393,24 +1393,24 @@ namespace Dalronia.PDF
                     / media.Position.Height;
                 // The settings may lower or raise ratioX and ratioY through the ref parameters. A
                 // true result means the pixels must be resampled to match.
-                bool avc = pdf.outputSettings.AllowableValueChange(media.Bitmap.GetSystemImage(), ref ratioX, ref ratioY);
+                bool avc = pdf.outputSettings.AllowableValueChange(media.Bitmap.ToBitmap(), ref ratioX, ref ratioY);
                 Bitmap aSourceImage;
                 // A system image that is not a Bitmap is always redrawn into a new Bitmap, even
                 // when no resampling was asked for. Later code needs LockBits, GetPixel and
                 // Palette.
-                if (avc || !(media.Bitmap.GetSystemImage() is Bitmap))
+                if (avc || !(media.Bitmap.ToBitmap() is Bitmap))
                 {
                     // The new pixel size is the ratio times the placed size over 72. For example,
                     // a ratio lowered to 150 over 144 units gives 300 pixels. If either side would
                     // truncate to 0, the original image is kept.
                     if ((int)(ratioX * media.Position.Width / 72) > 0 &&
                         (int)(ratioY * media.Position.Height / 72) > 0)
-                        aSourceImage = new Bitmap(media.Bitmap.GetSystemImage(),
+                        aSourceImage = new Bitmap(media.Bitmap.ToBitmap(),
                             (int)(ratioX * media.Position.Width / 72),
                             (int)(ratioY * media.Position.Height / 72));
-                    else aSourceImage = (Bitmap)media.Bitmap.GetSystemImage();
+                    else aSourceImage = (Bitmap)media.Bitmap.ToBitmap();
                 }
-                else aSourceImage = (Bitmap)media.Bitmap.GetSystemImage();
+                else aSourceImage = (Bitmap)media.Bitmap.ToBitmap();
 
                 pdf.BeginDictionary();
 
@@ -1813,14 +1813,14 @@ namespace Dalronia.PDF
                     // CMYK is detected from either the CMYK or YCCK image flag, or from a 32bpp
                     // CMYK pixel format.
                     bool isCMYK =
-                        ((ImageFlags)media.Bitmap.GetSystemImage().Flags &
+                        ((ImageFlags)media.Bitmap.ToBitmap().Flags &
                         ImageFlags.ColorSpaceCmyk) == ImageFlags.ColorSpaceCmyk ||
-                        ((ImageFlags)media.Bitmap.GetSystemImage().Flags &
+                        ((ImageFlags)media.Bitmap.ToBitmap().Flags &
                         ImageFlags.ColorSpaceYcck) == ImageFlags.ColorSpaceYcck ||
-                        media.Bitmap.GetSystemImage().PixelFormat ==
+                        media.Bitmap.ToBitmap().PixelFormat ==
                         PixelFormat.Format32bppCmyk;
                     bool isRGB =
-                        ((ImageFlags)media.Bitmap.GetSystemImage().Flags &
+                        ((ImageFlags)media.Bitmap.ToBitmap().Flags &
                         ImageFlags.ColorSpaceRgb) == ImageFlags.ColorSpaceRgb;
 
                     bool doSaveCMYK = !(pdf.writer.Conformance is PdfAConformance) && pdf.writer.Conformance.ColorSpace == "CMYK";
@@ -1828,7 +1828,7 @@ namespace Dalronia.PDF
                     bool isTiff = media.Bitmap.Format == ImageFormat.Tiff;
                     bool isJpeg = media.Bitmap.Format == ImageFormat.Jpeg;
                     bool isBinary = IsBinary(media);
-                    bool isExternal = media.Bitmap.GetSystemImage().Tag != null;
+                    bool isExternal = media.Bitmap.ToBitmap().Tag != null;
 
                     // The encoded TIFF or JPEG bytes are passed through only when PDF/A is
                     // required, when the target colour space already matches the image, or when
@@ -1916,7 +1916,7 @@ namespace Dalronia.PDF
 
                 // Only a resampled copy made above is disposed here. The image owned by media is
                 // left for ReleaseBitmap.
-                if (!object.ReferenceEquals(media.Bitmap.GetSystemImage(), aSourceImage))
+                if (!object.ReferenceEquals(media.Bitmap.ToBitmap(), aSourceImage))
                 {
                     aSourceImage.Dispose();
                 }
@@ -1926,7 +1926,7 @@ namespace Dalronia.PDF
 
         private static bool IsBinary(BitmapGraphic media)
         {
-            return (media.Bitmap.GetSystemImage().Flags & 64) == 64;
+            return (media.Bitmap.ToBitmap().Flags & 64) == 64;
         }
 
         private static ImageEncoder GetJpegImage(PdfContentWriter pdf, BitmapGraphic media)
@@ -2012,7 +2012,7 @@ namespace Dalronia.PDF
             }
             tmp.Position = 0;
             bitStream = new ImageEncoder(ConformanceMode.Dct,
-                (Bitmap)media.Bitmap.GetSystemImage(), tmp);
+                (Bitmap)media.Bitmap.ToBitmap(), tmp);
 
             return bitStream;
         }
@@ -2032,7 +2032,7 @@ namespace Dalronia.PDF
                 if (data != null)
                 {
                     encoder = new ImageEncoder(ConformanceMode.None,
-                        (Bitmap)media.Bitmap.GetSystemImage(), data);
+                        (Bitmap)media.Bitmap.ToBitmap(), data);
                     // The TIFF codec supplies its own dictionary entries, and only when
                     // transcoding produced data.
                     codec.FillImageDictionary(pdf);
@@ -2053,13 +2053,13 @@ namespace Dalronia.PDF
         /// <returns></returns>
         private static bool IsCMYK(BitmapGraphic image)
         {
-            ImageFlags flags = (ImageFlags)image.Bitmap.GetSystemImage().Flags;
+            ImageFlags flags = (ImageFlags)image.Bitmap.ToBitmap().Flags;
             ImageFlags cmyk = flags & ImageFlags.ColorSpaceCmyk;
             ImageFlags ycck = flags & ImageFlags.ColorSpaceYcck;
 
             if (cmyk == ImageFlags.ColorSpaceCmyk || ycck == ImageFlags.ColorSpaceYcck)
                 return true;
-            if (image.Bitmap.GetSystemImage().PixelFormat == PixelFormat.Format32bppCmyk)
+            if (image.Bitmap.ToBitmap().PixelFormat == PixelFormat.Format32bppCmyk)
                 return true;
             return false;
         }

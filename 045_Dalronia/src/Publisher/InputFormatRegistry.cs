@@ -93,7 +93,7 @@ namespace Dalronia.Publisher {
 			get { return hyphenation; }
 		}
 
-		public void RegisterTextFormat(IStreamSource format) {
+		public void Register(IStreamSource format) {
 			if (format == null)
 				throw new ArgumentNullException("format");
 
@@ -133,7 +133,7 @@ namespace Dalronia.Publisher {
 			return result;
 		}
 
-		public void RegisterXmlFormat(IDocumentSource format) {
+		public void Register(IDocumentSource format) {
 			if (format.Nodes == null)
 				throw new InvalidOperationException("IXmlInputFormat should have root elements.");
 

@@ -157,7 +157,7 @@ namespace Dalronia.Diagrams.Import
             string resId = chartRef.Attributes.Get(285215287).ToString();
             if (resId != null)
             {
-                DocumentElement2 chart = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId].GetTarget().XmlContent;
+                DocumentElement2 chart = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId].GetTargetPart().XmlContent;
                 if (chart != null)
                     ChartBuilder.Build(chart, output.Parent as WordContentFormatter, Destination);
             }
@@ -174,7 +174,7 @@ namespace Dalronia.Diagrams.Import
             string resId = diagramRef.Attributes.Get(285214280).ToString();
             if (resId != null)
             {
-                DocumentElement2 res = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId].GetTarget().XmlContent;
+                DocumentElement2 res = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId].GetTargetPart().XmlContent;
                 DocumentElement2 dataModel = null;
                 if (res != null)
                     dataModel = res.FindChild(436209545);
@@ -199,14 +199,14 @@ namespace Dalronia.Diagrams.Import
             string resId = diagramRef.Attributes.Get(285214280).ToString();
             if (resId != null)
             {
-                DocumentElement2 res = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId].GetTarget().XmlContent;
+                DocumentElement2 res = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId].GetTargetPart().XmlContent;
                 DocumentElement2 dataModel = null;
                 if (res != null)
                     dataModel = res.FindChild(436209545);
                 string resId2 = ShapeHelper.GetShapeName(dataModel);
                 if (resId2 != null)
                 {
-                    DocumentElement2 res2 = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId2].GetTarget().XmlContent;
+                    DocumentElement2 res2 = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId2].GetTargetPart().XmlContent;
                     DocumentElement2 drawing = null;
                     if (res2 != null)
                         drawing = res2.FindChild(805311435);
@@ -234,7 +234,7 @@ namespace Dalronia.Diagrams.Import
                                 pageElement.NamedColors = parent.StyleSheet.NamedColors;
                                 reader.PageTemplate = pageElement;
                                 reader.ContentBuilder.SetBounds(new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top));
-                                ArticleLayout layout = new ArticleLayout(((PackagePart)store.UserState).Relationships[resId2].GetTarget(), reader);
+                                ArticleLayout layout = new ArticleLayout(((PackagePart)store.UserState).Relationships[resId2].GetTargetPart(), reader);
                                 SlidePage Page = new SlidePage(reader, new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top), layout);
                                 reader.SlidePages.Add(Page);
                                 reader.Pages.Add(Page);
@@ -265,7 +265,7 @@ namespace Dalronia.Diagrams.Import
             string colorsId = diagramRef.Attributes.Get(285213850).ToString();
             if (resId != null)
             {
-                DocumentElement2 res = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId].GetTarget().XmlContent;
+                DocumentElement2 res = (DocumentElement2)((PackagePart)store.UserState).Relationships[resId].GetTargetPart().XmlContent;
                 Dictionary<string, IXmlNode> xmlNodes = new Dictionary<string, IXmlNode>();
                 Dictionary<string, IXmlNode> metroNodes = new Dictionary<string, IXmlNode>();
                 Dictionary<string, IXmlNode> shapeNodes = new Dictionary<string, IXmlNode>();
@@ -329,7 +329,7 @@ namespace Dalronia.Diagrams.Import
                 if (parent != null)
                 {
                     ShapeOperation layout = null;
-                    DocumentElement2 nmXmlMetro = (DocumentElement2)((PackagePart)store.UserState).Relationships[parent].GetTarget().XmlContent;
+                    DocumentElement2 nmXmlMetro = (DocumentElement2)((PackagePart)store.UserState).Relationships[parent].GetTargetPart().XmlContent;
                     DocumentElement2 nmXmlMetroTemplate = nmXmlMetro.FindChild(436210580);
                     DocumentElement2 mxnode = nmXmlMetroTemplate.FindChild(436208459);
                     // Walks the layout definition tree until it reaches the element that carries
@@ -460,7 +460,7 @@ namespace Dalronia.Diagrams.Import
                     nodeShape = builder;
                     if (colorsId != null)
                     {
-                        DocumentElement2 rtesProp = (DocumentElement2)((PackagePart)store.UserState).Relationships[colorsId].GetTarget().XmlContent;
+                        DocumentElement2 rtesProp = (DocumentElement2)((PackagePart)store.UserState).Relationships[colorsId].GetTargetPart().XmlContent;
                         Dictionary<string, DocumentElement2> css = new Dictionary<string, DocumentElement2>();
                         // Color definitions are indexed by name for ApplyFill and ApplyStroke. A
                         // repeated name makes Dictionary.Add throw ArgumentException.

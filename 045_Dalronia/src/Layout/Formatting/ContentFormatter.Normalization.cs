@@ -406,7 +406,7 @@ namespace Dalronia.Layout.Formatting {
 
 				headerTag = names.LookupTag(type + "-header");
 
-				Dalronia.Packaging.PackagePart headerPart = contentCollection.Relationships[partId].GetTarget();
+				Dalronia.Packaging.PackagePart headerPart = contentCollection.Relationships[partId].GetTargetPart();
 				// The template's content is built first, so its nodes come before the header
 				// part's own nodes in the same child list.
 				Dalronia.Packaging.PackagePart templatePart = FindTemplate(reference, type);
@@ -447,7 +447,7 @@ namespace Dalronia.Layout.Formatting {
 				string templateId = FindTemplateName(anchor, type, reference.Name.LocalNameHash);
 
 				if (templateId != null)
-					return contentCollection.Relationships[templateId].GetTarget();
+					return contentCollection.Relationships[templateId].GetTargetPart();
 			}
 			return null;
 		}
@@ -533,7 +533,7 @@ namespace Dalronia.Layout.Formatting {
 
 				footerTag = names.LookupTag(type + "-footer");
 
-				Dalronia.Packaging.PackagePart footerPart = contentCollection.Relationships[partId].GetTarget();
+				Dalronia.Packaging.PackagePart footerPart = contentCollection.Relationships[partId].GetTargetPart();
 				
 				List<ContentElement> children = new List<ContentElement>();
 
