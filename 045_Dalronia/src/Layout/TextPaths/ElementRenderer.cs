@@ -549,8 +549,8 @@ namespace Dalronia.Layout.TextPaths
                   var angle = Dalronia.Xml.UnitMath.AngleBetween(outline.Right - outline.Left, outline.Bottom - outline.Top, 1, 0);
                   var path = new Dalronia.Drawing.Graphics.PathBuilder<LengthAttribute>();
 
-                  path.MoveTo2(CreateLength(outline.Left) + Math.Sin(angle) * empNLen.Key, CreateLength(outline.Top) + Math.Cos(angle) * empNLen.Key);
-                  path.LineTo2(CreateLength(outline.Right) + Math.Sin(angle) * empNLen.Key, CreateLength(outline.Bottom) + Math.Cos(angle) * empNLen.Key);
+                  path.MoveTo(CreateLength(outline.Left) + Math.Sin(angle) * empNLen.Key, CreateLength(outline.Top) + Math.Cos(angle) * empNLen.Key);
+                  path.SetPosition(CreateLength(outline.Right) + Math.Sin(angle) * empNLen.Key, CreateLength(outline.Bottom) + Math.Cos(angle) * empNLen.Key);
 
                   gp = new Dalronia.Drawing.Graphics.PathBuilder<double>();
                   path.WriteTo<double>(gp, this);

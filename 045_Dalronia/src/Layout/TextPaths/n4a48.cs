@@ -384,7 +384,7 @@ namespace Dalronia.Shapes.Presets
 
             // Center is origin plus half the size, and the radii are half the size. With the
             // defaults 0,0 and 55×55, this gives center 27.5,27.5 and radii 27.5.
-            arcPath.EllipseArc2(
+            arcPath.Chord(
                 origin.X + 0.5 * size.X,
                 origin.Y + 0.5 * size.Y,
                 0.5 * size.X,
