@@ -490,7 +490,7 @@ namespace Dalronia.Layout.TextPaths
 
             try
             {
-              p.Path.WriteTo<double>(gp, this);
+              p.Path.Transfer<double>(gp, this);
             }
             catch (ArgumentException)
             {
@@ -503,7 +503,7 @@ namespace Dalronia.Layout.TextPaths
             // the bounds grow by the path's extent. kind is then restored before drawing.
             var tc = kind;
             kind = RenderMode.BBox;
-            gp.WriteTo(this);
+            gp.Transfer(this);
             kind = tc;
 
             if (_cr.TextFrame == null || !_cr.TextFrame.IsEnabled)
@@ -553,7 +553,7 @@ namespace Dalronia.Layout.TextPaths
                   path.SetPosition(CreateLength(outline.Right) + Math.Sin(angle) * empNLen.Key, CreateLength(outline.Bottom) + Math.Cos(angle) * empNLen.Key);
 
                   gp = new Dalronia.Drawing.Graphics.PathBuilder<double>();
-                  path.WriteTo<double>(gp, this);
+                  path.Transfer<double>(gp, this);
 
                   // Each part sets its own width. The graphics state is left holding the width of
                   // the last part.
@@ -569,14 +569,14 @@ namespace Dalronia.Layout.TextPaths
 
             break;
           case RenderMode.Collect:
-            p.Path.WriteTo<double>(this, this);
+            p.Path.Transfer<double>(this, this);
             break;
           default:
             // The mapper is swapped for identity so points pass through unchanged. It must be
             // restored even on the normal path, because later elements use it.
             var tf = mapper;
             mapper = IdentityTransform;
-            p.Path.WriteTo<double>(this, this);
+            p.Path.Transfer<double>(this, this);
             mapper = tf;
             break;
         }

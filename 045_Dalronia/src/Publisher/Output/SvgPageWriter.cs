@@ -743,7 +743,7 @@ namespace Dalronia.Publisher.Output
 			PathBuilder2 = new StringBuilder();
 			BeginPath(PathBuilder2);
 			foreach (IPathBuilder<double> segment in path.Segments)
-				segment.WriteTo(this);
+				segment.Transfer(this);
 			// Drops the final character, which is the trailing space each segment writer appends.
 			return PathBuilder2.ToString(0, PathBuilder2.Length - 1);
 		}

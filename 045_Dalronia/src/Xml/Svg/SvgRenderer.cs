@@ -235,7 +235,7 @@ namespace Dalronia.Xml.Svg
                 clip.Rect(viewport.Left, viewport.Bottom, viewport.Right, viewport.Top);
 
                 Dalronia.Drawing.Graphics.PathBuilder<double> mappedClip = new Dalronia.Drawing.Graphics.PathBuilder<double>();
-                clip.WriteTo<double>(mappedClip, userSpace);
+                clip.Transfer<double>(mappedClip, userSpace);
                 output.IntersectClip(mappedClip);
             }
             // Must run before ApplyMatrix so that the flip uses the current output box.
@@ -453,20 +453,20 @@ namespace Dalronia.Xml.Svg
             {
                 case RenderMode.Normal:
                     Dalronia.Drawing.Graphics.PathBuilder<double> graphicsPath = new Dalronia.Drawing.Graphics.PathBuilder<double>();
-                    path.WriteTo<double>(graphicsPath, this);
+                    path.Transfer<double>(graphicsPath, this);
                     this.output.ActiveTarget.DrawPath(graphicsPath, options);
                     break;
                 case RenderMode.PathCapture:
                     IValueMapper<double, double> savedMapper = this.mapper;
                     this.mapper = ReverseSweepMapper.Instance;
-                    path.WriteTo<double>(this, this);
+                    path.Transfer<double>(this, this);
                     this.mapper = savedMapper;
                     break;
                 case RenderMode.BBox:
                 default:
                     savedMapper = this.mapper;
                     this.mapper = this.identitySpace;
-                    path.WriteTo<double>(this, this);
+                    path.Transfer<double>(this, this);
                     this.mapper = savedMapper;
                     break;
             }
@@ -1046,7 +1046,7 @@ namespace Dalronia.Xml.Svg
                 Dalronia.Drawing.Graphics.PathBuilder<double> mappedClip = new Dalronia.Drawing.Graphics.PathBuilder<double>();
                 // clipPath holds coordinates already transformed by current.Matrix. userSpace then
                 // maps them to page space.
-                clipPath.WriteTo<double>(mappedClip, userSpace);
+                clipPath.Transfer<double>(mappedClip, userSpace);
                 output.IntersectClip(mappedClip);
             }
             clipPath = null;

@@ -724,7 +724,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 			builder.Append(string.Concat("vml:v", options));
 			if (path != null)
 			{
-				foreach (IPathBuilder<LengthAttribute> command in path.Commands)
+				foreach (IPathBuilder<LengthAttribute> command in path.Segments)
 				{
 					builder.Append(command.ToString());
 				}

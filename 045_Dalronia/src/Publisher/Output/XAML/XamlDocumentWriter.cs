@@ -636,7 +636,7 @@ namespace Dalronia.Publisher.Output.XAML
       protected override void WritePath( XmlWriter writer, PathGraphic path )
       {
          hasFillRuleSegment = false;
-         foreach( IPathBuilder<double> segment in path.Path.Commands )
+         foreach( IPathBuilder<double> segment in path.Path.Segments )
          {
             if( segment is Dalronia.Drawing.Graphics.PathBuilder<double>.MoveToCommand )
             {
