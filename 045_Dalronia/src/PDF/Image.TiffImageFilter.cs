@@ -71,11 +71,11 @@ namespace Dalronia.PDF
 			/// </summary>
 			public bool FillImageDictionary(Dalronia.PDF.PdfContentWriter writer)
 			{
-				writer.Dictionary.AddInteger("/Width", converter.Width);
-				writer.Dictionary.AddInteger("/Height", converter.Height);
-				writer.Dictionary.AddInteger("/BitsPerComponent", converter.BitsPerComponent);
-				writer.Dictionary.AddValue("/ColorSpace", converter.ColorSpace);
-				writer.Dictionary.AddValue("/Filter", converter.Filter);
+				writer.CurrentDictionary.AddNumber("/Width", converter.Width);
+				writer.CurrentDictionary.AddNumber("/Height", converter.Height);
+				writer.CurrentDictionary.AddNumber("/BitsPerComponent", converter.BitsPerComponent);
+				writer.CurrentDictionary.AddValue("/ColorSpace", converter.ColorSpace);
+				writer.CurrentDictionary.AddValue("/Filter", converter.Filter);
 				return true;
 			}
 		}

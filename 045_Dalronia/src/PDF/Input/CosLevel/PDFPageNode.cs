@@ -89,7 +89,7 @@ namespace Dalronia.PDF.Input.CosLevel
             PdfContentWriter wr = new PdfContentWriter(stm, null);
             PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
             wb.WriteOperation("/BackgroundForm");
-            wr.Flush();
+            wr.FlushBuffer();
             // Key 149 holds the exact byte length of the stream after flushing.
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream bgFormStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
@@ -154,7 +154,7 @@ namespace Dalronia.PDF.Input.CosLevel
             wb.RestoreGraphicsState();
             wb.SaveGraphicsState();
             wb.ConcatMatrix(mtr);
-            wr.Flush();
+            wr.FlushBuffer();
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream iconStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
             //close operation
@@ -164,7 +164,7 @@ namespace Dalronia.PDF.Input.CosLevel
             wb = new PdfContentWriter.OperatorWriter(wr);
             wr.stream.Flush();
             wb.RestoreGraphicsState();
-            wr.Flush();
+            wr.FlushBuffer();
             shortDictClose[149] = new PDFInteger((int)stmClose.Length, m_Dict.Document);
             PDFStream streamClose = new PDFStream(shortDictClose, stmClose, 0, (int)stmClose.Length, m_Dict.Document);
             //create different content stream
@@ -174,7 +174,7 @@ namespace Dalronia.PDF.Input.CosLevel
             wb = new PdfContentWriter.OperatorWriter(wr);
             wr.stream.Flush();
             wb.SaveGraphicsState();
-            wr.Flush();
+            wr.FlushBuffer();
             shortDict1[149] = new PDFInteger((int)stm1.Length, m_Dict.Document);
             // iconStreamBegin is static, so the first stream built is reused for every later call.
             // shortDict1 and stm1 are then dropped.
