@@ -78,7 +78,7 @@ namespace Dalronia.Layout
                 var maskItem = maskCollection.FindChild(536871361);
                 if (maskItem != null)
                 {
-                    int state = output.Dest.SaveGraphicsState();
+                    int state = output.Dest.Save();
                     // An image fill takes precedence; a colour or gradient is tried only when no
                     // image resolves.
                     InputSource image = ResolveImage(maskItem);
@@ -105,7 +105,7 @@ namespace Dalronia.Layout
                             output.Dest.FillPath();
                         }
                     }
-                    output.Dest.RestoreGraphicsState(state);
+                    output.Dest.RestoreTo(state);
                 }
             }
             if (drawShapes)

@@ -109,7 +109,7 @@ namespace Dalronia.Charting.Layout
 						TextAlignment.Left );
 
 					// Layout is built only after the text is shown.
-					shaper.BuildLayout( 0, false, output.Resources.FontProvider );
+					shaper.BuildLayout( 0, false, output.Resources.FontManager );
 				}
 			}
 

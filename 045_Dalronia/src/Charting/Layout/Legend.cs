@@ -538,7 +538,7 @@ namespace Dalronia.Charting.Layout
                     SizeF size = ShapeHelper.MeasureText(word, legend.FontFamily, legend.FontSize);
 
                     output.ShowTextAt(new TextSpan(first, last), x + symbolWidth + SymbolSize, y, TextAlignment.Left);
-                    text.BuildLayout(0, false, output.Resources.Fonts);
+                    text.BuildLayout(0, false, output.Resources.FontManager);
 
                     y -= size.Height;
                 }

@@ -474,7 +474,7 @@ namespace Dalronia.Charting.Layout
 
 			output.ShowTextAt(new Dalronia.Text.TextSpan(start, end), x, y, TextAlignment.TopLeft);
 
-			shaper.BuildLayout(0, false, output.Resources.FontCache);
+			shaper.BuildLayout(0, false, output.Resources.FontManager);
 		}
 
 		void DrawLabels(GraphicsContext output, SeriesRenderer series)

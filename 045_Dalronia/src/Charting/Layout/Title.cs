@@ -130,7 +130,7 @@ namespace Dalronia.Charting.Layout
             output.ShowTextAt(new TextSpan(start, end),
                        rect.Left, rect.Bottom, TextAlignment.Left);
 
-            shaper.BuildLayout( 0, false, output.Resources.Fonts );
+            shaper.BuildLayout( 0, false, output.Resources.FontManager );
             output.RestoreTo(state);
         }
         public bool HasTitle

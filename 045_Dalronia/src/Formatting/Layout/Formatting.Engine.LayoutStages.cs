@@ -48,7 +48,7 @@ namespace Dalronia.Formatting.Layout
 					var entry = new Text::TextData.CharEntry(ch);
 					// The font is resolved per character, so a character the style's font lacks
 					// can fall back to another font; the returned size is not used here.
-					var font = Context.Output.Resources.Resources.Fonts.ResolveFont(Content.Style.FontDescriptor, ch, out double size);
+					var font = Context.Output.Resources.Resources.FontManager.FindFont(Content.Style.FontDescriptor, ch, out double size);
 					entry.Font = font.GetGlyph(font.Encoding.GetCode((int)ch));
 					entry.Flags |= Text::TextFlags.WordBreak;
 					navigator.Owner.Entries.Insert(position.EndText.Index, entry);

@@ -71,7 +71,7 @@ namespace Dalronia.Layout.TextPaths
             TextCursor bulletBuilderCookie = listBuilder.LastNode;
             listBuilder.AppendText(bullet, builder);
             TextCursor bulletCookie = listBuilder.LastNode;
-            listBuilder.BuildLayout(0, false, context.Output.Document.Resources.Fonts);
+            listBuilder.BuildLayout(0, false, context.Output.Document.Resources.FontManager);
 
             TextAlignment mappingStyle = TextAlignment.Default;
 
