@@ -527,9 +527,9 @@ namespace Dalronia.Layout
             ColorValue fillColor = null, lineColor = null;
             string name = GetName();
             int state = context.Dest.Save();
-            ContentGroup group = context.Resources.OC.Add(name, name);
-            context.Resources.OC.Default.Visible = true;
-            context.Resources.OC.Default.Order.Add(group, name);
+            ContentGroup group = context.Resources.OptionalContent.Add(name, name);
+            context.Resources.OptionalContent.Default.Visible = true;
+            context.Resources.OptionalContent.Default.Order.Add(group, name);
 
             int oldContext = context.Dest.BeginOptionalContent(group);
             context.Dest.ConcatMatrix(Transform);

@@ -687,7 +687,7 @@ namespace Dalronia.Publisher
 		{
 			try
 			{
-				Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+				System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
 				appConfig = (APConfig)config.GetSection(configSectionName);
 				if (appConfig == null)
 					appConfig = new APConfig();

@@ -110,7 +110,7 @@ namespace Dalronia.Layout.Formatting {
 					// The creation time comes from the general output settings as text; if it is
 					// null, empty or does not parse as a date, the current local time is used
 					// instead.
-					String value = ((Dalronia.Publisher.Configuration.GeneralOutputSettings) Output.Resources.Settings[Dalronia.Configuration.SettingsSection.GeneralOutputSettings]).CreationTime;
+					String value = ((Dalronia.Publisher.Configuration.GeneralOutputSettings) Output.Resources.Configuration[Dalronia.Configuration.SettingsSection.GeneralOutputSettings]).CreationTime;
 					if (String.IsNullOrEmpty(value) || !DateTime.TryParse(value, out creationTime))
 						creationTime = DateTime.Now;
 					// This goes through the property while fieldBuilder is already assigned, so it

@@ -95,8 +95,8 @@ namespace Dalronia.Layout.Formatting
         {
             this.contentCollection = contentCollection;
 
-            inputSettings = (WordInputSettings)output.Resources.Sections[SettingsSection.WordInputSettings];
-            metadataSettings = (WordMetadataSettings)output.Resources.Sections[SettingsSection.WordMetadataSettings];
+            inputSettings = (WordInputSettings)output.Resources.Configuration[SettingsSection.WordInputSettings];
+            metadataSettings = (WordMetadataSettings)output.Resources.Configuration[SettingsSection.WordMetadataSettings];
 
 
             // contentCollection has to be assigned before LoadFontTable runs, because the table is
@@ -119,8 +119,8 @@ namespace Dalronia.Layout.Formatting
             CoreSchemaLoader schemaLoader)
             : base(source, output, context, publisherSettings)
         {
-            inputSettings = (WordInputSettings)output.Resources.Sections[SettingsSection.WordInputSettings];
-            metadataSettings = (WordMetadataSettings)output.Resources.Sections[SettingsSection.WordMetadataSettings];
+            inputSettings = (WordInputSettings)output.Resources.Configuration[SettingsSection.WordInputSettings];
+            metadataSettings = (WordMetadataSettings)output.Resources.Configuration[SettingsSection.WordMetadataSettings];
 
             lineBreakRules = new LineBreakRules(inputSettings);
 
@@ -476,7 +476,7 @@ namespace Dalronia.Layout.Formatting
                                              null,
                                              lineHeight,
                                              fontBuilder,
-                                             (FontsSettings)Output.Resources.Sections[SettingsSection.FontsSettings],
+                                             (FontsSettings)Output.Resources.Configuration[SettingsSection.FontsSettings],
                                              0.7443);
             ContentBuilder.LineHeightNormal = 1.147;
 

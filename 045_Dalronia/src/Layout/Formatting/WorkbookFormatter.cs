@@ -1469,7 +1469,7 @@ namespace Dalronia.Layout.Formatting
                 null,
                 lineHeight,
                 fontDescriptor,
-                (FontsSettings)Output.Resources.Settings[SettingsSection.FontsSettings],
+                (FontsSettings)Output.Resources.Configuration[SettingsSection.FontsSettings],
                 0.7443
                 );
 

@@ -86,7 +86,7 @@ namespace Dalronia.Xml.FoInput {
         /// written, then layout runs.
         /// </summary>
         public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds) {
-            FoLayoutBuilder formattingEngine = new FoLayoutBuilder((FormattingElement) node, schema, (FoInputSettings)output.Resources.settings[SettingsSection.FoInputSettings], registry, output, bounds);
+            FoLayoutBuilder formattingEngine = new FoLayoutBuilder((FormattingElement) node, schema, (FoInputSettings)output.Resources.Configuration[SettingsSection.FoInputSettings], registry, output, bounds);
             formattingEngine.BuildDocument(log);
             formattingEngine.WriteOutput(output.Resources, output.Resources.Output);
             formattingEngine.Run();

@@ -141,7 +141,7 @@ namespace Dalronia.Xml.Html {
 		public InputDocument Process(IXmlNode root, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds) {
 			var cssParser = new CssParser(tagTable, propertyTable.Entries);
 			var cascade = new CssCascade(root.Info.TextState, schema.StyleAttribute, cssParser);
-			var settings = (HtmlInputSettings)output.Resources.Settings[Configuration.SettingsSection.HtmlInputSettings];
+			var settings = (HtmlInputSettings)output.Resources.Configuration[Configuration.SettingsSection.HtmlInputSettings];
 
 			// The media setting picks which @media rules apply during the cascade.
 			var conditions = cssParser.ParseMediaTypes(NumberReader.Create(settings.Media));

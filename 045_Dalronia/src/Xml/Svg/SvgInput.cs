@@ -62,13 +62,13 @@ namespace Dalronia.Xml.Svg
             cascade.ApplyStylesRecursive(node, PrintFlags.Default, false);
 
             var root = (RootElement)node;
-            root.CreateTextBuilder(output.Resources.Settings);
+            root.CreateTextBuilder(output.Resources.Configuration);
 
             // With no caller-supplied bounds, the page area minus the crop margins is used. For
             // example, width 600 with crops 10 and 20 gives a box 570 wide starting at x 10.
             if (bounds == null)
             {
-                var pageSettings = (PageSettings)output.Resources.Settings[SettingsSection.PageSettings];
+                var pageSettings = (PageSettings)output.Resources.Configuration[SettingsSection.PageSettings];
 
                 bounds = new BoundingRect(pageSettings.CropLeft, pageSettings.CropTop, (pageSettings.Width - pageSettings.CropLeft - pageSettings.CropRight), (pageSettings.Height - pageSettings.CropTop - pageSettings.CropBottom));
             }

@@ -61,9 +61,9 @@ namespace Dalronia.Xml.Svg
             identitySpace = Identity.Instance;
             stateStack = new Stack<RenderState>();
             current = new RenderState(null, viewport, AffineMatrix.Identity);
-            svgSettings = (SvgInputSettings)output.Document.Settings[Dalronia.Configuration.SettingsSection.SvgInputSettings];
+            svgSettings = (SvgInputSettings)output.Document.Configuration[Dalronia.Configuration.SettingsSection.SvgInputSettings];
 
-            double kpx = 72 / ((Dalronia.Publisher.Configuration.GeneralInputSettings)output.Document.Settings[Dalronia.Configuration.SettingsSection.GeneralInputSettings]).PixelsPerInch;
+            double kpx = 72 / ((Dalronia.Publisher.Configuration.GeneralInputSettings)output.Document.Configuration[Dalronia.Configuration.SettingsSection.GeneralInputSettings]).PixelsPerInch;
 
             // Factors convert lengths to points, at 72 points per inch. mm is 72/25.4, so 10 mm
             // gives about 28.35. cm is 72/2.54. Pixels and unitless values use 72/PixelsPerInch,

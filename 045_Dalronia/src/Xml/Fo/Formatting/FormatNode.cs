@@ -943,9 +943,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (TryGetLayerIndex(zIndex, out layer)) {
 				string layerName = ((FoLayoutBuilder)(Context)).counterNames[layer];
 				bool layerVisible = ((FoLayoutBuilder)(Context)).counterFlags[layer];
-				ContentGroup group = Context.Output.Resources.OC.Add(layerName, layerName);
-				Context.Output.Resources.OC.Default.Visible = layerVisible;
-				Context.Output.Resources.OC.Default.Order.Add(group, layerName);
+				ContentGroup group = Context.Output.Resources.OptionalContent.Add(layerName, layerName);
+				Context.Output.Resources.OptionalContent.Default.Visible = layerVisible;
+				Context.Output.Resources.OptionalContent.Default.Order.Add(group, layerName);
 				depth = Context.Output.Dest.BeginOptionalContent(group);
 			}
 			base.Render(origin, current);

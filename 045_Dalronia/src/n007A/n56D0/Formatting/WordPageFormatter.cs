@@ -43,8 +43,8 @@ namespace Dalronia.n007A.n56D0.Formatting
         public WordPageFormatter(InputSource source, IOutputContext output, BoundingRect bounds, InputFormatRegistry formats)
             : base(source, output, bounds, formats)
         {
-            inputSettings = (Publisher.Configuration.WordInputSettings)output.Resources.Items[Dalronia.Configuration.SettingsSection.WordInputSettings];
-            metadataSettings = (Publisher.Configuration.WordMetadataSettings)output.Resources.Items[Dalronia.Configuration.SettingsSection.WordMetadataSettings];
+            inputSettings = (Publisher.Configuration.WordInputSettings)output.Resources.Configuration[Dalronia.Configuration.SettingsSection.WordInputSettings];
+            metadataSettings = (Publisher.Configuration.WordMetadataSettings)output.Resources.Configuration[Dalronia.Configuration.SettingsSection.WordMetadataSettings];
         }
         public WordPageFormatter(InputSource source, InputFormatRegistry formats, IOutputContext output, PackagePart package, BoundingRect bounds)
             : base(source, formats, output, package, bounds)
