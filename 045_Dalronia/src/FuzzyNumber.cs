@@ -61,13 +61,13 @@ namespace Dalronia
             if (data.leftLink != null && !ReferenceEquals(data.leftLink, FuzzyValue.EmptyData))
             {
                 min += data.leftLink.Min;
-                Middle += data.leftLink.Middle;
+                Middle += data.leftLink.Mid;
                 max += data.leftLink.Max;
             }
             if (data.rightLink != null && !ReferenceEquals(data.rightLink, FuzzyValue.EmptyData))
             {
                 min += data.rightLink.Min;
-                Middle += data.rightLink.Middle;
+                Middle += data.rightLink.Mid;
                 max += data.rightLink.Max;
             }
         }

@@ -418,10 +418,10 @@ namespace Dalronia.Formatting.Layout
         protected virtual FuzzyValue.Scalar CreateCenteredShape(FuzzyValue.Scalar shape, double used)
         {
             FuzzyValue.Scalar.ScalarBuilder builder = Context.Layout;
-            builder.Data.SetMinimum((shape.Data.Min - used) / 2, 1);
-            builder.Data.SetOptimum((shape.Data.Optimum - used) / 2, 1);
-            builder.Data.SetMaximum((shape.Data.Max - used) / 2, 1);
-            builder.Data.SetPrecedence(shape.Data.Precedence, 1);
+            builder.Data.SetMin((shape.Data.Min - used) / 2, 1);
+            builder.Data.SetMid((shape.Data.Mid - used) / 2, 1);
+            builder.Data.SetMax((shape.Data.Max - used) / 2, 1);
+            builder.Data.SetPriority(shape.Data.Precedence, 1);
             builder.SetInverted(shape.Inverted, 1);
             return builder.Create();
         }
@@ -432,10 +432,10 @@ namespace Dalronia.Formatting.Layout
         protected virtual FuzzyValue.Scalar CreateOffsetShape(FuzzyValue.Scalar shape, double used)
         {
             FuzzyValue.Scalar.ScalarBuilder builder = Context.Layout;
-            builder.Data.SetMinimum(shape.Data.Min - used, 1);
-            builder.Data.SetOptimum(shape.Data.Optimum - used, 1);
-            builder.Data.SetMaximum(shape.Data.Max - used, 1);
-            builder.Data.SetPrecedence(shape.Data.Precedence, 1);
+            builder.Data.SetMin(shape.Data.Min - used, 1);
+            builder.Data.SetMid(shape.Data.Mid - used, 1);
+            builder.Data.SetMax(shape.Data.Max - used, 1);
+            builder.Data.SetPriority(shape.Data.Precedence, 1);
             builder.SetInverted(shape.Inverted, 1);
             return builder.Create();
         }
@@ -480,14 +480,14 @@ namespace Dalronia.Formatting.Layout
                     // Scales ascent and descent so their sum equals the source optimum; e.g.
                     // optimum 12 with ascent 8 and descent 4 keeps 8 and 4, while optimum 24 gives
                     // 16 and 8.
-                    double ratio = box.Source.Data.Optimum / (box.Ascent + box.Descent);
+                    double ratio = box.Source.Data.Mid / (box.Ascent + box.Descent);
                     extent += Metrics[Edges.Over] = box.Ascent * ratio;
                     extent += Metrics[Edges.Under] = box.Descent * ratio;
                     break;
                 case ShapeMode.Center:
                     FuzzyValue.Scalar centered = CreateCenteredShape(box.Source, box.Top + box.Bottom);
-                    extent += Metrics[Edges.Over] = box.Top + centered.Data.Optimum;
-                    extent += Metrics[Edges.Under] = box.Bottom + centered.Data.Optimum;
+                    extent += Metrics[Edges.Over] = box.Top + centered.Data.Mid;
+                    extent += Metrics[Edges.Under] = box.Bottom + centered.Data.Mid;
                     break;
                 default:
                     // Both Top and Bottom at negative infinity mean that nothing set the line
@@ -540,7 +540,7 @@ namespace Dalronia.Formatting.Layout
                     // under the line; otherwise the shape is split between the edges in proportion
                     // to their share of extent, and a zero extent leaves the decorations
                     // unchanged.
-                    if (box.Source.Data.Optimum > extent)
+                    if (box.Source.Data.Mid > extent)
                     {
                         builder.SetFrom(box.Source, 1, -extent, 1);
                         Metrics.decorations[Edges.Over].Shape = FuzzyValue.Empty;
@@ -560,10 +560,10 @@ namespace Dalronia.Formatting.Layout
                     FuzzyValue.Scalar.ScalarBuilder clamped = Context.Layout;
                     // Leftover space is clamped at zero, so content taller than the source never
                     // gives a negative decoration.
-                    clamped.Data.SetMinimum(System.Math.Max(0, box.Source.Data.Min - extent), 1);
-                    clamped.Data.SetOptimum(System.Math.Max(0, box.Source.Data.Optimum - extent), 1);
-                    clamped.Data.SetMaximum(System.Math.Max(0, box.Source.Data.Max - extent), 1);
-                    clamped.Data.SetPrecedence(box.Source.Data.Precedence, 1);
+                    clamped.Data.SetMin(System.Math.Max(0, box.Source.Data.Min - extent), 1);
+                    clamped.Data.SetMid(System.Math.Max(0, box.Source.Data.Mid - extent), 1);
+                    clamped.Data.SetMax(System.Math.Max(0, box.Source.Data.Max - extent), 1);
+                    clamped.Data.SetPriority(box.Source.Data.Precedence, 1);
                     clamped.SetInverted(box.Source.Inverted, 1);
                     Metrics.decorations[Edges.Over].Shape = FuzzyValue.Empty;
                     Metrics.decorations[Edges.Under].Shape = clamped.Create();

@@ -127,7 +127,7 @@ namespace Dalronia.PDF.Input
                     t3.Add(doc.RegisterDirect(temp));
                 }
             }
-            t1[259] = new PDFName(doc.Names.GetTag(202), doc);
+            t1[259] = new PDFName(doc.Names.LookupTag(202), doc);
 
             if (parent != null)
             {
@@ -556,7 +556,7 @@ namespace Dalronia.PDF.Input
                         PDFDict pageRef = new PDFDict(kid.Dictionary.Document);
                         pageRef.Content = view;
                         t[0] = kid.Dictionary.Document.RegisterDirect(pageRef);
-                        PageDestination dest = new PageDestination(po, (InputDocument)ind, doc.Resources.imageCache.GetTag(s));
+                        PageDestination dest = new PageDestination(po, (InputDocument)ind, doc.Resources.imageCache.LookupTag(s));
                         doc.Resources.NamedRegistry.Add(dest);
                     }
                 }

@@ -280,7 +280,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 this.Context.Layout;
 
             builder.Data.SetMin(Math.Max((shape.Data.Min - extent) / 2, 0), 1);
-            builder.Data.SetMiddle(Math.Max((shape.Data.Middle - extent) / 2, 0), 1);
+            builder.Data.SetMid(Math.Max((shape.Data.Mid - extent) / 2, 0), 1);
             builder.Data.SetMax(Math.Max((shape.Data.Max - extent) / 2, 0), 1);
             builder.Data.SetSpread(shape.Data.Spread, 1);
 
@@ -296,7 +296,7 @@ namespace Dalronia.Xml.Html.Formatting {
             FuzzyValue.Scalar.ScalarBuilder builder = this.Context.Layout;
 
             builder.Data.SetMin(Math.Max(shape.Data.Min - extent, 0), 1);
-            builder.Data.SetMiddle(Math.Max(shape.Data.Middle - extent, 0), 1);
+            builder.Data.SetMid(Math.Max(shape.Data.Mid - extent, 0), 1);
             builder.Data.SetMax(Math.Max(shape.Data.Max - extent, 0), 1);
             builder.Data.SetSpread(shape.Data.Spread, 1);
 
@@ -445,7 +445,7 @@ namespace Dalronia.Xml.Html.Formatting {
                     parent.ExpandBounds(ov, ov.Top, ov.Bottom);
                     break;
                 case BreakKind.Centered:
-                    double ov5 = CreateCenteredShape(ov.Source, ov.Top + ov.Bottom).Data.Middle;
+                    double ov5 = CreateCenteredShape(ov.Source, ov.Top + ov.Bottom).Data.Mid;
                     parent.ExpandBounds(ov, ov.Top + ov5, ov.Bottom + ov5);
                     break;
                 }
@@ -475,7 +475,7 @@ namespace Dalronia.Xml.Html.Formatting {
                     parent.ExpandBounds(ov, ov.Top, ov.Bottom);
                     break;
                 case BreakKind.Centered:
-                    double ov3 = CreateCenteredShape(ov.Source, ov.Top + ov.Bottom).Data.Middle;
+                    double ov3 = CreateCenteredShape(ov.Source, ov.Top + ov.Bottom).Data.Mid;
                     parent.ExpandBounds(ov, ov.Top + ov3, ov.Bottom + ov3);
                     break;
                 }
