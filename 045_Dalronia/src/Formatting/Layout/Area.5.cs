@@ -421,7 +421,7 @@ namespace Dalronia.Formatting.Layout
             builder.Data.SetMin((shape.Data.Min - used) / 2, 1);
             builder.Data.SetMid((shape.Data.Mid - used) / 2, 1);
             builder.Data.SetMax((shape.Data.Max - used) / 2, 1);
-            builder.Data.SetPriority(shape.Data.Precedence, 1);
+            builder.Data.SetPriority(shape.Data.Priority, 1);
             builder.SetInverted(shape.Inverted, 1);
             return builder.Create();
         }
@@ -435,7 +435,7 @@ namespace Dalronia.Formatting.Layout
             builder.Data.SetMin(shape.Data.Min - used, 1);
             builder.Data.SetMid(shape.Data.Mid - used, 1);
             builder.Data.SetMax(shape.Data.Max - used, 1);
-            builder.Data.SetPriority(shape.Data.Precedence, 1);
+            builder.Data.SetPriority(shape.Data.Priority, 1);
             builder.SetInverted(shape.Inverted, 1);
             return builder.Create();
         }
@@ -563,7 +563,7 @@ namespace Dalronia.Formatting.Layout
                     clamped.Data.SetMin(System.Math.Max(0, box.Source.Data.Min - extent), 1);
                     clamped.Data.SetMid(System.Math.Max(0, box.Source.Data.Mid - extent), 1);
                     clamped.Data.SetMax(System.Math.Max(0, box.Source.Data.Max - extent), 1);
-                    clamped.Data.SetPriority(box.Source.Data.Precedence, 1);
+                    clamped.Data.SetPriority(box.Source.Data.Priority, 1);
                     clamped.SetInverted(box.Source.Inverted, 1);
                     Metrics.decorations[Edges.Over].Shape = FuzzyValue.Empty;
                     Metrics.decorations[Edges.Under].Shape = clamped.Create();

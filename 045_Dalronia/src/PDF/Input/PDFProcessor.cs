@@ -127,7 +127,7 @@ namespace Dalronia.PDF.Input
                     t3.Add(doc.RegisterDirect(temp));
                 }
             }
-            t1[259] = new PDFName(doc.Names.LookupTag(202), doc);
+            t1[259] = new PDFName(doc.Names.GetById(202), doc);
 
             if (parent != null)
             {
