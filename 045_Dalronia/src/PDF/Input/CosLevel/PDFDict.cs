@@ -65,7 +65,7 @@ namespace Dalronia.PDF.Input.CosLevel
                 switch (entry.Value.Type())
                 {
                     case Dalronia.PDF.Input.CosLevel.CosType.Array:
-                        writer.CurrentDictionary.BeginArray(key);
+                        writer.CurrentDictionary.BeginArrayEntry(key);
                         ((PDFArray)(entry.Value)).SaveElements(writer);
                         writer.CurrentArray.Close();
                         break;
@@ -74,7 +74,7 @@ namespace Dalronia.PDF.Input.CosLevel
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Dictionary:
                         {
-                            writer.CurrentDictionary.BeginDictionary(key);
+                            writer.CurrentDictionary.BeginDictionaryEntry(key);
                             ((PDFDict)(entry.Value)).SaveEntries(writer);
                             writer.CurrentDictionary.Close();
                             break;
@@ -116,7 +116,7 @@ namespace Dalronia.PDF.Input.CosLevel
                         writer.CurrentDictionary.AddHexString(key, ((Dalronia.PDF.Input.CosLevel.HexString)(entry.Value)).Bytes, false);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Null:
-                        writer.CurrentDictionary.AddRaw(key, "null");
+                        writer.CurrentDictionary.AddRawEntry(key, "null");
                         break;
                     default:
                         throw new System.ArgumentOutOfRangeException();
