@@ -46,7 +46,7 @@ namespace Dalronia.Layout
                 // Fallback scan by local-name hash; if several children match, the last one wins.
                 foreach (IXmlNode child in RootNode.Children3)
                 {
-                    if (child.Name.LocalName.Hash == 5067)
+                    if (child.Name.LocalName.Code == 5067)
                         shapeTree = child as Dalronia.Publishing.DocumentElement2;
                 }
             }
@@ -78,7 +78,7 @@ namespace Dalronia.Layout
                 var maskItem = maskCollection.FindChild(536871361);
                 if (maskItem != null)
                 {
-                    int state = output.Dest.SaveGraphicsState();
+                    int state = output.Dest.Save();
                     // An image fill takes precedence; a colour or gradient is tried only when no
                     // image resolves.
                     InputSource image = ResolveImage(maskItem);
@@ -105,7 +105,7 @@ namespace Dalronia.Layout
                             output.Dest.FillPath();
                         }
                     }
-                    output.Dest.RestoreGraphicsState(state);
+                    output.Dest.RestoreTo(state);
                 }
             }
             if (drawShapes)

@@ -21,7 +21,7 @@ namespace Dalronia.Formatting.Layout
 		/// raise its Max, marking it as a percentage share or a fixed width. minWidths is changed
 		/// in place when the minimums are scaled down.
 		/// </summary>
-		protected void DistributeWidths(TableCollection table, List<TableCollection.TableCell> cells, double[] widths, double limit, double[] columnWidths, double available, bool preferPercent, double[] minWidths, double[] maxWidths, FormatAction action)
+		protected void DistributeWidths(TableCollection table, List<TableCollection.TableCell> cells, double[] widths, double limit, double[] columnWidths, double available, bool preferPercent, double[] minWidths, double[] maxWidths, FormatOption action)
 		{
 			var originalAvailable = available;
 			var totalMin = 0d;
@@ -935,7 +935,7 @@ namespace Dalronia.Formatting.Layout
 				{
 					state.Candidate = new QuadSpan();
 					state.Candidate.Prepend(state.Origin, false);
-					var font = Output.Resources.Resources.Fonts.GetFont(Content.Style.FontDescriptor, 45, out var size);
+					var font = Output.Resources.Resources.FontManager.FindFont(Content.Style.FontDescriptor, 45, out var size);
 					var glyph = font.GetGlyph(font.Encoding.GetCode(45));
 					state.Candidate.Prepend(state.StartPosition.Size * state.Scale * glyph.Width(state.State), false);
 					state.Candidate.Prepend(state.Origin, false);

@@ -62,13 +62,13 @@ namespace Dalronia.Xml.Svg
             cascade.ApplyStylesRecursive(node, PrintFlags.Default, false);
 
             var root = (RootElement)node;
-            root.CreateTextBuilder(output.Resources.Settings);
+            root.CreateTextBuilder(output.Resources.Configuration);
 
             // With no caller-supplied bounds, the page area minus the crop margins is used. For
             // example, width 600 with crops 10 and 20 gives a box 570 wide starting at x 10.
             if (bounds == null)
             {
-                var pageSettings = (PageSettings)output.Resources.Settings[SettingsSection.PageSettings];
+                var pageSettings = (PageSettings)output.Resources.Configuration[SettingsSection.PageSettings];
 
                 bounds = new BoundingRect(pageSettings.CropLeft, pageSettings.CropTop, (pageSettings.Width - pageSettings.CropLeft - pageSettings.CropRight), (pageSettings.Height - pageSettings.CropTop - pageSettings.CropBottom));
             }
@@ -85,7 +85,7 @@ namespace Dalronia.Xml.Svg
             {
                 // Graphics state is saved before rendering and restored afterwards, so transforms
                 // and paints set by the SVG do not leak into later output.
-                int state = output.Dest.SaveState();
+                int state = output.Dest.Save();
 
                 var renderer = new SvgRenderer(output.Dest, bounds, log, uriResolver, node.Info.Source, 0, StyleResolver) { Input = document };
 
@@ -94,7 +94,7 @@ namespace Dalronia.Xml.Svg
                 root.TextBuilder.Renderer = renderer;
                 root.Render(renderer);
 
-                output.Dest.RestoreState(state);
+                output.Dest.RestoreTo(state);
 
                 // The page box falls back to the destination's box only when rendering set none.
                 if (document.Pages[0].BBox == null)

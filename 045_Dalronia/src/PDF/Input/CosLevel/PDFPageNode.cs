@@ -59,8 +59,8 @@ namespace Dalronia.PDF.Input.CosLevel
             // Clones bg into this page's document; pairs carries the object mapping used during
             // cloning.
             PDFDict bckgrFormDict = (bg.m_Dict.Clone(m_Dict.Document, pairs)) as PDFDict;
-            bckgrFormDict[259] = new PDFName(m_Dict.Document.Names.GetTag(277), m_Dict.Document);
-            bckgrFormDict[245] = new PDFName(m_Dict.Document.Names.GetTag(114), m_Dict.Document);
+            bckgrFormDict[259] = new PDFName(m_Dict.Document.Names.GetById(277), m_Dict.Document);
+            bckgrFormDict[245] = new PDFName(m_Dict.Document.Names.GetById(114), m_Dict.Document);
             bckgrFormDict.Remove(205);
             bckgrFormDict.Remove(14);
             // Moves the value at key 166 to key 22. If bg has no key 166, this puts whatever the
@@ -86,10 +86,10 @@ namespace Dalronia.PDF.Input.CosLevel
             // A tiny content stream whose only operation invokes the background form by name.
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
-            PdfWriter wr = new PdfWriter(stm, null);
-            PdfWriter.OperatorWriter wb = new PdfWriter.OperatorWriter(wr);
+            PdfContentWriter wr = new PdfContentWriter(stm, null);
+            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
             wb.WriteOperation("/BackgroundForm");
-            wr.Flush();
+            wr.FlushBuffer();
             // Key 149 holds the exact byte length of the stream after flushing.
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream bgFormStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
@@ -128,8 +128,8 @@ namespace Dalronia.PDF.Input.CosLevel
             //1. print control layer to page
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
-            PdfWriter wr = new PdfWriter(stm, null);
-            PdfWriter.OperatorWriter wb = new PdfWriter.OperatorWriter(wr);
+            PdfContentWriter wr = new PdfContentWriter(stm, null);
+            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
             // Size of the overlay's own coordinate space. The annotation points below are given in
             // this space.
             double iconWidth = 262.46832;
@@ -154,27 +154,27 @@ namespace Dalronia.PDF.Input.CosLevel
             wb.RestoreGraphicsState();
             wb.SaveGraphicsState();
             wb.ConcatMatrix(mtr);
-            wr.Flush();
+            wr.FlushBuffer();
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream iconStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
             //close operation
             MemoryStream stmClose = new MemoryStream();
             PDFDict shortDictClose = new PDFDict(m_Dict.Document);
-            wr = new PdfWriter(stmClose, null);
-            wb = new PdfWriter.OperatorWriter(wr);
+            wr = new PdfContentWriter(stmClose, null);
+            wb = new PdfContentWriter.OperatorWriter(wr);
             wr.stream.Flush();
             wb.RestoreGraphicsState();
-            wr.Flush();
+            wr.FlushBuffer();
             shortDictClose[149] = new PDFInteger((int)stmClose.Length, m_Dict.Document);
             PDFStream streamClose = new PDFStream(shortDictClose, stmClose, 0, (int)stmClose.Length, m_Dict.Document);
             //create different content stream
             MemoryStream stm1 = new MemoryStream();
             PDFDict shortDict1 = new PDFDict(m_Dict.Document);
-            wr = new PdfWriter(stm1, null);
-            wb = new PdfWriter.OperatorWriter(wr);
+            wr = new PdfContentWriter(stm1, null);
+            wb = new PdfContentWriter.OperatorWriter(wr);
             wr.stream.Flush();
             wb.SaveGraphicsState();
-            wr.Flush();
+            wr.FlushBuffer();
             shortDict1[149] = new PDFInteger((int)stm1.Length, m_Dict.Document);
             // iconStreamBegin is static, so the first stream built is reused for every later call.
             // shortDict1 and stm1 are then dropped.
@@ -224,8 +224,8 @@ namespace Dalronia.PDF.Input.CosLevel
             }
             //2. Create annotation
             PDFDict icon = new PDFDict(m_Dict.Document);
-            icon[259] = new PDFName(m_Dict.Document.Names.GetTag(11), m_Dict.Document);
-            icon[245] = new PDFName(m_Dict.Document.Names.GetTag(154), m_Dict.Document);
+            icon[259] = new PDFName(m_Dict.Document.Names.GetById(11), m_Dict.Document);
+            icon[245] = new PDFName(m_Dict.Document.Names.GetById(154), m_Dict.Document);
             // The value 4 is fixed here and is not derived from anything else.
             icon[88] = new PDFInteger(4, m_Dict.Document);
             icon[26] = new PDFArray(m_Dict.Document);//border, empty (no borders)
@@ -233,7 +233,7 @@ namespace Dalronia.PDF.Input.CosLevel
                 new PDFInteger(0, m_Dict.Document), new PDFInteger(0, m_Dict.Document));
             //
             icon[1] = new PDFDict(m_Dict.Document);
-            icon[1].AsDictionary()[229] = new PDFName(m_Dict.Document.Names.GetTag(264), m_Dict.Document);//uri
+            icon[1].AsDictionary()[229] = new PDFName(m_Dict.Document.Names.GetById(264), m_Dict.Document);//uri
             icon[1].AsDictionary()[264] = new PDFString("http://www.vendor.example", m_Dict.Document);
             //
             double t1, t2;
