@@ -114,6 +114,14 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
 		private RelayCommand startFamilyEditModeCommand;
 		public ICommand StartFamilyEditModeCommand { get { return startFamilyEditModeCommand ?? (startFamilyEditModeCommand = new RelayCommand(delegate { StartFamilyEditMode(); })); } }
 
+		// The domicile's edit modes, each given the clicked DomicileViewModel as command parameter.
+		private ICommand startDomicileEditModeCommand;
+		public ICommand StartDomicileEditModeCommand { get { return startDomicileEditModeCommand ?? (startDomicileEditModeCommand = new RelayCommand(param => MainViewModel.StartDomicileEditMode((DomicileViewModel)param, null))); } }
+		private ICommand startCreditsEditModeCommand;
+		public ICommand StartCreditsEditModeCommand { get { return startCreditsEditModeCommand ?? (startCreditsEditModeCommand = new RelayCommand(param => MainViewModel.StartCreditsEditMode((DomicileViewModel)param))); } }
+		private ICommand startRepartitionViewCommand;
+		public ICommand StartRepartitionViewCommand { get { return startRepartitionViewCommand ?? (startRepartitionViewCommand = new RelayCommand(param => MainViewModel.StartRepartitionView(((DomicileViewModel)param).TaxPayerViewModel, ((DomicileViewModel)param).Domicile.Id, calculationLogic))); } }
+
 		public bool IsEditModeFamilyDataModified { get { return Family != null; } }
 
 		public Family Family
