@@ -18,6 +18,9 @@ namespace Xceed.Wpf.Toolkit
         public static readonly DependencyProperty LeftProperty = DependencyProperty.Register(nameof(Left), typeof(double), typeof(ChildWindow), new PropertyMetadata(0.0));
         public static readonly DependencyProperty TopProperty = DependencyProperty.Register(nameof(Top), typeof(double), typeof(ChildWindow), new PropertyMetadata(0.0));
 
+        /// <summary>Starts closed, as WindowState does.</summary>
+        public ChildWindow() { Visibility = Visibility.Collapsed; }
+
         public WindowState WindowState { get => (WindowState)GetValue(WindowStateProperty); set => SetValue(WindowStateProperty, value); }
         public double Left { get => (double)GetValue(LeftProperty); set => SetValue(LeftProperty, value); }
         public double Top { get => (double)GetValue(TopProperty); set => SetValue(TopProperty, value); }
