@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
@@ -60,6 +61,49 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             Assert.Contains("Variant 1 10'105.00 0.00", text);
             Assert.Contains("Variant 2 16'985.00 6'880.00", text);
             Assert.Contains("Einkommenssteuer Gemeinde 6'240.00", text);
+        }
+
+        [Fact]
+        public void RepartitionPrintsTheSharesOfTheHomeAndOfTheHouseInASecondCanton()
+        {
+            var logic = new IAReportingRepartitionLogic();
+            var variant = CreateVariant(1, 0m);
+            var home = variant.TaxPayerLeading.Domiciles[0];
+            home.TaxableValues = new IncomeTaxableValue();
+            home.IncomeDetails = new IncomeDetail();
+            home.IncomeDetails.Purchase.EmploymentGrossLeading = 100000m;
+            home.IncomeDetails.Assets.Add(new IncomeDetailAsset { AssetType = AssetType.Account, Value = 200000m, IsCH = true });
+            var house = new IncomeDomicile
+            {
+                Id = 2, DomicileType = IncomeDomicileType.RealEstate, StartDate = new DateTime(2024, 1, 1), EndDate = new DateTime(2024, 12, 31),
+                DomicileData = new DomicileData { Canton = CantonType.LU, Municipality = "Seetalwil" }, IncomeDetails = new IncomeDetail()
+            };
+            house.IncomeDetails.RealEstates.Add(new IncomeDetailRealEstate { TaxablePropertyValue = 400000m, RentalIncome = 20000m });
+            variant.TaxPayerLeading.Domiciles.Add(house);
+            var variants = new List<IncomeVariant> { variant };
+            var general = new GeneralReportParameters { Title = "Steuerausscheidung", Language = "de-CH", CreationDate = DateTime.Today };
+
+            // The screen's default choices: the taxpayer and the first of its cantons (NW). The
+            // protocol prints its figures in the current culture.
+            var definition = logic.GetReportDefinition(variants, new Guid("7837A51E-FF0B-4E36-9321-442F4C74B4D2"));
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            string text;
+            try
+            {
+                text = Text(logic.BuildReport(ScreenChoices.Defaults(definition, general), definition, variants).Report);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            Assert.Contains("Steuerjahr 2024", text);
+            // LU counts 90 % of the house's 400,000; NW the account of 200,000. The social
+            // deduction of 40,000 is shared by the quota of the net assets (35.71 % : 64.29 %).
+            Assert.Contains("Steuerbarer Liegenschaftswert 400,000", text);
+            Assert.Contains("Steuerbares Vermögen 520,000 185,714 334,286", text);
+            Assert.Contains("Reineinkommen 113,600 93,600 20,000 113,600", text);
         }
 
         [Fact]

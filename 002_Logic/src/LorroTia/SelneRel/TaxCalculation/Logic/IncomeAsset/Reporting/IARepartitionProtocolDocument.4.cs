@@ -52,7 +52,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             // Rows give only the first three values. The method name suggests the remaining
             // domicile and trailing columns are filled with empty values.
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.IARepartitionFundametalsVersion, this.Variant.Description });
-            table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.IARepartitionFundametalsFiscalYear, this.Variant.Year });
+            table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.IARepartitionFundametalsFiscalYear, this.Variant.Year }).SetCustomConverter(ObjectConverter.Default, 2, 2);
             table.AddRowWithDefaultCellStyleFillWithEmptyValues(new object[] { null, ReportStrings.IARepartitionFundametalsPartnership, new PartnershipTypeLocalizer().GetLocalizedString(this.VariantResult.Partnership) });
         }
 

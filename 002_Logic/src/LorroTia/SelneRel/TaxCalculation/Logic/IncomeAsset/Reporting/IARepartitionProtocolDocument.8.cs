@@ -179,13 +179,14 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         }
         /// <summary>
         /// Each of these checks whether the domicile's canton has the given special field for the
-        /// variant's year.
+        /// variant's year: the field of the special-value row the report prints for it (asked under
+        /// the names the engine and the calculation use).
         /// </summary>
-        private bool HasSpecialFieldTypeTen(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.AddFederal);
-        private bool HasSpecialFieldTypeOne(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.AsGla);
-        private bool HasSpecialFieldTypeFour(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.AsGlsa);
-        private bool HasSpecialFieldTypeFive(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.AsSe);
-        private bool HasSpecialFieldTypeThree(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.SourceTaxEquality);
-        private bool HasSpecialFieldTypeTwo(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.ReducedDueTax4PaymentPeriod);
+        private bool HasSpecialFieldTypeTen(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.MovablePropertyIncome);
+        private bool HasSpecialFieldTypeOne(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.InvestmentIncome);
+        private bool HasSpecialFieldTypeFour(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.PureIncome);
+        private bool HasSpecialFieldTypeFive(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.RebateGe);
+        private bool HasSpecialFieldTypeThree(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.SecondaryIncome);
+        private bool HasSpecialFieldTypeTwo(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.SocialDeductions);
     }
 }
