@@ -91,7 +91,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.TestSupport
 
                 VerifyBenefitForProvisionResult(testCase, benefitResultTest, provisionVariant, provisionVariantResult, provisionResult, errorMessages);
 
-                if (benefitResultTest.EventType == EventType.Establishment)
+                if (benefitResultTest.EventType == EventType.Retirement)
                 {
                     // Im Fall der Gründung soll auch immer der Partner überprüft werden
                     if (provisionVariant.GeneralSettings.WithSpouseBenefits || benefitResultTest.BenefitType == ProviderType.FamilyMember)

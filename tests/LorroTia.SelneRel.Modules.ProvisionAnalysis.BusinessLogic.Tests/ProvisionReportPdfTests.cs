@@ -7,7 +7,6 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Reporting.Tests;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
-using UglyToad.PdfPig;
 using Xunit;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Tests
@@ -38,20 +37,24 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Tests
             settings.GetProperty("UpgradeRequired").SetValue(settings.GetProperty("Default").GetValue(null), false);
 
             var logic = new ProvisionReportingLogic();
-            var data = new List<ProvisionVariantAndPensionConversionRates> { new ProvisionVariantAndPensionConversionRates(OasiDataProcessorTests.SinglePerson(), null) };
+            var variant = OasiDataProcessorTests.SinglePerson();
+            variant.GeneralSettings.WithShortTermDisability = true;
+            var data = new List<ProvisionVariantAndPensionConversionRates> { new ProvisionVariantAndPensionConversionRates(variant, null) };
             var definition = logic.GetReportDefinition(data, new Guid("A656BEFD-DC6D-4957-94ED-1B59496FEA36"));
             var parameters = ScreenChoices.Defaults(definition, new GeneralReportParameters { Title = "Vorsorgeanalyse", Language = "de-CH", CreationDate = new DateTime(2026, 3, 1) });
 
-            string text;
-            using (var document = PdfDocument.Open(logic.BuildReport(parameters, definition, data).Report))
-            {
-                text = string.Join("\n", document.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
-            }
+            var text = ReportPdf.Text(logic.BuildReport(parameters, definition, data).Report);
 
-            // The shipped layout holds title, contents, introduction, basic data and the details;
-            // the captions are German like the other report strings.
+            // The shipped layout holds title, contents, introduction, basic data, the overviews
+            // (all events compared, the person's events, one page of figures) and the details; the
+            // captions are German like the other report strings.
             // The contents give the page each part starts on.
             Assert.Contains("Inhalt Einleitung 3 Grundlagen 4", text);
+            Assert.Contains("Gesamtübersicht 6 Übersicht Hans Hans Muster 7 Übersicht auf einer Seite: Hans Muster 8", text);
+            Assert.Contains("Gesamtübersicht Hans Muster", text);
+            // The details of a disability by accident begin with the short-term disability: the
+            // accident insurance's daily allowance from day 4 for a year.
+            Assert.Contains("Kurzfristige Invalidität total 366 Tage", text);
             Assert.Contains("Einleitung Sehr geehrter Herr Hans Muster", text);
             Assert.Contains("Grundlagen Personalien Hans Muster", text);
             Assert.Contains("Bedarf bei Pensionierung", text);

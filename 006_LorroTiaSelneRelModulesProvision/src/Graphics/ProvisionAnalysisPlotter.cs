@@ -453,8 +453,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
 
             var dummyAgeDelta = 0.0;
 
-            var useShortTerm = showShortTerm && provisionVariant.GeneralSettings.WithShortTermDisability && (eventSelected.EventType == EventType.ShortTermDisabilityAccident ||
-                                eventSelected.EventType == EventType.ShortTermDisabilityIllness);
+            var useShortTerm = showShortTerm && provisionVariant.GeneralSettings.WithShortTermDisability && (eventSelected.EventType == EventType.DisabilityAccident ||
+                                eventSelected.EventType == EventType.DisabilityIllness);
             var shortTerm = useShortTerm;
 
             var needMultiplier = 0.0m;
@@ -1172,8 +1172,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
             {
                 needs = eventSelected.Need.Where(need => need.StartDate.Year >= earlierRetirementDate.Year);
             }
-            else if (eventSelected.EventType == EventType.ShortTermDisabilityIllness ||
-                     eventSelected.EventType == EventType.ShortTermDisabilityAccident)
+            else if (eventSelected.EventType == EventType.DisabilityIllness ||
+                     eventSelected.EventType == EventType.DisabilityAccident)
             {
                 // The short-term view keeps all needs, while the long-term view drops needs that
                 // start before the benefit year.

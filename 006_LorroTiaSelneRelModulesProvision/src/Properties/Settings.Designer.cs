@@ -231,7 +231,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties {
         [global::System.Configuration.UserScopedSettingAttribute()]
         // The layout the program ships (JSON of ReportLayoutDataContainer): title, contents,
         // introduction, basic data and the details of each event.
-        [global::System.Configuration.DefaultSettingValueAttribute("{\"LayoutItems\":[{\"Id\":\"6f2d0c1e-3b7a-4c55-9e0d-2a8f4b1c7d90\",\"LocalizedName\":{\"LocalizedStrings\":[{\"LanguageCode\":\"de\",\"Text\":\"Standard\"},{\"LanguageCode\":\"fr\",\"Text\":\"Standard\"},{\"LanguageCode\":\"it\",\"Text\":\"Standard\"},{\"LanguageCode\":\"en\",\"Text\":\"Standard\"}]},\"IncludedSectionList\":[\"Title\",\"Content\",\"Introduction\",\"BasicData\",\"DetailScenario\"]}]}")]
+        [global::System.Configuration.DefaultSettingValueAttribute("{\"LayoutItems\":[{\"Id\":\"6f2d0c1e-3b7a-4c55-9e0d-2a8f4b1c7d90\",\"LocalizedName\":{\"LocalizedStrings\":[{\"LanguageCode\":\"de\",\"Text\":\"Standard\"},{\"LanguageCode\":\"fr\",\"Text\":\"Standard\"},{\"LanguageCode\":\"it\",\"Text\":\"Standard\"},{\"LanguageCode\":\"en\",\"Text\":\"Standard\"}]},\"IncludedSectionList\":[\"Title\",\"Content\",\"Introduction\",\"BasicData\",\"TotalOverview\",\"PersonOverview\",\"PersonNumbers\",\"DetailScenario\"]}]}")]
         public string SystemReportLayouts { get => ((string)(this["SystemReportLayouts"])); set => this["SystemReportLayouts"] = value; }
 
         [global::System.Configuration.UserScopedSettingAttribute()]

@@ -107,8 +107,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             ProvisionResult provisionResult, EventType eventType)
         {
             var eventResult = CommonFunctions.GetEventResult(provisionResult, eventType);
-            bool isStt = eventType == EventType.ShortTermDisabilityAccident || eventType == EventType.ShortTermDisabilityIllness;
-            // Capital benefits are listed only for the short-term events. All other events pass
+            bool isStt = eventType == EventType.DisabilityAccident || eventType == EventType.DisabilityIllness;
+            // Capital benefits are listed only for the disability events, which begin with the
+            // short-term disability. All other events pass
             // hideCapitals = true to every pillar list below.
             bool hideCapitals = !isStt;
             var firstPillarList = CommonFunctions.GetEventBenefitListOrderedByYear(eventResult, PillarType.FirstPillar, null, hideCapitals);
@@ -126,7 +127,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             ProtocolBlock protokolBlockShorttime = null;
             ProtocolBlock protokolBlockShorttimeTotal = null;
 
-            // The short-term table appears only for the two short-term events, and only when
+            // The short-term table appears only for the two disability events, and only when
             // short-term disability is switched on in the general settings.
             if (isStt && provisionGeneralSettings.WithShortTermDisability)
             {
@@ -226,7 +227,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
             // The footer text depends on the cause. Both accident event types use the accident
             // wording, and all others use the illness wording.
-            var rowColSpanDescription = eventType is EventType.ShortTermDisabilityAccident or EventType.DisabilityAccident
+            var rowColSpanDescription = eventType is EventType.DisabilityAccident or EventType.DeathAccident
                 ? Properties.ReportStrings.ShortTermAccidenctRowFootLineFirstDay
                 : Properties.ReportStrings.ShortTermIllnessRowFootLineFirstDay;
             table.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.Neutral, rowColSpanDescription).SetColSpan(5, 0);

@@ -191,10 +191,6 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel
                     return Resources.EventTypeDeathIllness;
                 case EventType.DeathAccident:
                     return Resources.EventTypeDeathAccident;
-                case EventType.ShortTermDisabilityIllness:
-                    return Resources.EventTypeShortTermDisabilityIllness;
-                case EventType.ShortTermDisabilityAccident:
-                    return Resources.EventTypeShortTermDisabilityAccident;
                 default:
                     return null;
             }

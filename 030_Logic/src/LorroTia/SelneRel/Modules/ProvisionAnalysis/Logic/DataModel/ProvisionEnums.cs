@@ -77,8 +77,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel
 
     /// <summary>
     /// Event an analysis result belongs to: death and disability are split into illness and
-    /// accident, and so is the short-term disability before the long-term benefits start.
-    /// Establishment is named by the test support only; the analysis produces no such event.
+    /// accident; a disability event also holds the short-term disability before the long-term
+    /// benefits start. The overview compares a result of every event but None.
     /// </summary>
     [Serializable]
     public enum EventType
@@ -88,10 +88,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel
         DisabilityIllness,
         DisabilityAccident,
         DeathIllness,
-        DeathAccident,
-        ShortTermDisabilityIllness,
-        ShortTermDisabilityAccident,
-        Establishment
+        DeathAccident
     }
 
     /// <summary>

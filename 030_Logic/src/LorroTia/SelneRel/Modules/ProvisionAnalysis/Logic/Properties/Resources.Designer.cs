@@ -421,16 +421,6 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Properties
         internal static string EventTypeDeathAccident => ResourceManager.GetString("EventTypeDeathAccident", Culture);
 
         /// <summary>
-        /// Looks up a localized string similar to Short-term disability due to illness
-        /// </summary>
-        internal static string EventTypeShortTermDisabilityIllness => ResourceManager.GetString("EventTypeShortTermDisabilityIllness", Culture);
-
-        /// <summary>
-        /// Looks up a localized string similar to Short-term disability due to accident
-        /// </summary>
-        internal static string EventTypeShortTermDisabilityAccident => ResourceManager.GetString("EventTypeShortTermDisabilityAccident", Culture);
-
-        /// <summary>
         /// Looks up a localized string similar to Today
         /// </summary>
         internal static string TotalisationTypeToday => ResourceManager.GetString("TotalisationTypeToday", Culture);
