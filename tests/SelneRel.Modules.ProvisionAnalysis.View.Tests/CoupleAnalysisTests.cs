@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.BusinessObjects.Provision;
@@ -6,10 +8,13 @@ using LorroTia.SelneRel.BusinessObjects.Provision.EarnedIncome;
 using LorroTia.SelneRel.BusinessObjects.Provision.Lob;
 using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.ProvisionSettings;
+using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Logic;
+using LorroTia.SelneRel.Reporting.Tests;
+using LorroTia.SelneRel.ReportingInterfaces.Parameter;
 using Xunit;
 
 namespace SelneRel.Modules.ProvisionAnalysis.View.Tests
@@ -108,6 +113,37 @@ namespace SelneRel.Modules.ProvisionAnalysis.View.Tests
             var secondDeath = result.ProvisionSecondResult.EventResults[3].BenefitDefinitionResults;
             Assert.DoesNotContain(secondDeath, b => b.ProviderType == ProviderType.Oasi && b.BenefitType == BenefitType.SurvivorPension);
             Assert.Contains(secondDeath, b => b.ProviderType == ProviderType.Lob && b.BenefitType == BenefitType.SurvivorPension);
+        }
+
+        [Fact]
+        public void PensionFundReportPrintsThePlanTheBvgEditorMade()
+        {
+            ReportPdf.UseBuiltArchives(GetType());
+            var logic = new ProvisionLobReportingLogic();
+            var data = new List<ProvisionVariantAndPensionConversionRates> { new ProvisionVariantAndPensionConversionRates(NewMarriedCouple(), null) };
+
+            // The screen's default choice is the first plan of the tree: Hans's. The protocol
+            // prints its figures in the current culture.
+            var definition = logic.GetReportDefinition(data, new Guid("8DD68CA8-C2B1-4096-8666-A1D11C81DB28"));
+            var parameters = ScreenChoices.Defaults(definition, new GeneralReportParameters { Title = "BVG", Language = "de-CH", CreationDate = new DateTime(2026, 3, 1) });
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            string text;
+            try
+            {
+                text = ReportPdf.Text(logic.BuildReport(parameters, definition, data).Report);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+
+            // The editor's plan follows the law: of his 120,000 the salary up to 88,200 less the
+            // coordination deduction of 25,725 is insured, the capital at 65 gives 6.8 % as a pension.
+            Assert.Contains("Versicherte Person Hans Muster", text);
+            Assert.Contains("Versicherter Lohn 62,475 62,475", text);
+            Assert.Contains("Hochgerechnetes Altersguthaben 192,640 0 192,640", text);
+            Assert.Contains("Altersrenten 13,100 0 13,100", text);
         }
     }
 }
