@@ -502,6 +502,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
             }
         }
         
+        internal static string ScanFilterName
+        {
+            get
+            {
+                return ResourceManager.GetString("ScanFilterName", resourceCulture);
+            }
+        }
+        
         internal static string SecuritiesAssets
         {
             get
@@ -765,5 +773,357 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
                 return ResourceManager.GetString("StampTypeBol", resourceCulture);
             }
         }
+        internal static string bbc
+        {
+            get
+            {
+                return ResourceManager.GetString("bbc", resourceCulture);
+            }
+        }
+        
+        internal static string bbe
+        {
+            get
+            {
+                return ResourceManager.GetString("bbe", resourceCulture);
+            }
+        }
+        
+        internal static string bbf
+        {
+            get
+            {
+                return ResourceManager.GetString("bbf", resourceCulture);
+            }
+        }
+        
+        internal static string bbg
+        {
+            get
+            {
+                return ResourceManager.GetString("bbg", resourceCulture);
+            }
+        }
+        
+        internal static string bbh
+        {
+            get
+            {
+                return ResourceManager.GetString("bbh", resourceCulture);
+            }
+        }
+        
+        internal static string bbi
+        {
+            get
+            {
+                return ResourceManager.GetString("bbi", resourceCulture);
+            }
+        }
+        
+        internal static string bbj
+        {
+            get
+            {
+                return ResourceManager.GetString("bbj", resourceCulture);
+            }
+        }
+        
+        internal static string bbl
+        {
+            get
+            {
+                return ResourceManager.GetString("bbl", resourceCulture);
+            }
+        }
+        
+        internal static string bbm
+        {
+            get
+            {
+                return ResourceManager.GetString("bbm", resourceCulture);
+            }
+        }
+        
+        internal static string bbo
+        {
+            get
+            {
+                return ResourceManager.GetString("bbo", resourceCulture);
+            }
+        }
+        
+        internal static string bbp
+        {
+            get
+            {
+                return ResourceManager.GetString("bbp", resourceCulture);
+            }
+        }
+        
+        internal static string bbq
+        {
+            get
+            {
+                return ResourceManager.GetString("bbq", resourceCulture);
+            }
+        }
+        
+        internal static string bbr
+        {
+            get
+            {
+                return ResourceManager.GetString("bbr", resourceCulture);
+            }
+        }
+        
+        internal static string bbt
+        {
+            get
+            {
+                return ResourceManager.GetString("bbt", resourceCulture);
+            }
+        }
+        
+        internal static string bbu
+        {
+            get
+            {
+                return ResourceManager.GetString("bbu", resourceCulture);
+            }
+        }
+        
+        internal static string bbv
+        {
+            get
+            {
+                return ResourceManager.GetString("bbv", resourceCulture);
+            }
+        }
+        
+        internal static string bbw
+        {
+            get
+            {
+                return ResourceManager.GetString("bbw", resourceCulture);
+            }
+        }
+        
+        internal static string bbx
+        {
+            get
+            {
+                return ResourceManager.GetString("bbx", resourceCulture);
+            }
+        }
+        
+        internal static string bcb
+        {
+            get
+            {
+                return ResourceManager.GetString("bcb", resourceCulture);
+            }
+        }
+        
+        internal static string bcf
+        {
+            get
+            {
+                return ResourceManager.GetString("bcf", resourceCulture);
+            }
+        }
+        
+        internal static string bcg
+        {
+            get
+            {
+                return ResourceManager.GetString("bcg", resourceCulture);
+            }
+        }
+        
+        internal static string bch
+        {
+            get
+            {
+                return ResourceManager.GetString("bch", resourceCulture);
+            }
+        }
+        
+        internal static string bci
+        {
+            get
+            {
+                return ResourceManager.GetString("bci", resourceCulture);
+            }
+        }
+        
+        internal static string bcj
+        {
+            get
+            {
+                return ResourceManager.GetString("bcj", resourceCulture);
+            }
+        }
+        
+        internal static string bck
+        {
+            get
+            {
+                return ResourceManager.GetString("bck", resourceCulture);
+            }
+        }
+        
+        internal static string bcl
+        {
+            get
+            {
+                return ResourceManager.GetString("bcl", resourceCulture);
+            }
+        }
+        
+        internal static string bcm
+        {
+            get
+            {
+                return ResourceManager.GetString("bcm", resourceCulture);
+            }
+        }
+        
+        internal static string bcn
+        {
+            get
+            {
+                return ResourceManager.GetString("bcn", resourceCulture);
+            }
+        }
+        
+        internal static string bco
+        {
+            get
+            {
+                return ResourceManager.GetString("bco", resourceCulture);
+            }
+        }
+        
+        internal static string bcr
+        {
+            get
+            {
+                return ResourceManager.GetString("bcr", resourceCulture);
+            }
+        }
+        
+        internal static string bcs
+        {
+            get
+            {
+                return ResourceManager.GetString("bcs", resourceCulture);
+            }
+        }
+        
+        internal static string bct
+        {
+            get
+            {
+                return ResourceManager.GetString("bct", resourceCulture);
+            }
+        }
+        
+        internal static string bcu
+        {
+            get
+            {
+                return ResourceManager.GetString("bcu", resourceCulture);
+            }
+        }
+        
+        internal static string bcv
+        {
+            get
+            {
+                return ResourceManager.GetString("bcv", resourceCulture);
+            }
+        }
+        
+        internal static string bcw
+        {
+            get
+            {
+                return ResourceManager.GetString("bcw", resourceCulture);
+            }
+        }
+        
+        internal static string bcy
+        {
+            get
+            {
+                return ResourceManager.GetString("bcy", resourceCulture);
+            }
+        }
+        
+        internal static string bcz
+        {
+            get
+            {
+                return ResourceManager.GetString("bcz", resourceCulture);
+            }
+        }
+        
+        internal static string bda
+        {
+            get
+            {
+                return ResourceManager.GetString("bda", resourceCulture);
+            }
+        }
+        
+        internal static string bdf
+        {
+            get
+            {
+                return ResourceManager.GetString("bdf", resourceCulture);
+            }
+        }
+        
+        internal static string bdh
+        {
+            get
+            {
+                return ResourceManager.GetString("bdh", resourceCulture);
+            }
+        }
+        
+        internal static string bdi
+        {
+            get
+            {
+                return ResourceManager.GetString("bdi", resourceCulture);
+            }
+        }
+        
+        internal static string bdj
+        {
+            get
+            {
+                return ResourceManager.GetString("bdj", resourceCulture);
+            }
+        }
+        
+        internal static string bdk
+        {
+            get
+            {
+                return ResourceManager.GetString("bdk", resourceCulture);
+            }
+        }
+        
+        internal static string bdl
+        {
+            get
+            {
+                return ResourceManager.GetString("bdl", resourceCulture);
+            }
+        }
+        
     }
 }

@@ -8,7 +8,7 @@ using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.EvriVia.UtilitiesStandard.Mapping;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Extension;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping;
@@ -156,12 +156,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             swissMunicipalityType domicileType = message.content?.mainForm?.personDataPartner1?.taxMunicipality;
             cantonAbbreviationType? cantonAbbreviation = domicileType?.cantonAbbreviation;
             // A missing canton abbreviation falls back to Zurich.
-            CantonType domicileCanton = cantonAbbreviation.HasValue ? CantonAbbreviationConverter.Instance.Convert(cantonAbbreviation.Value) : CantonType.ZH;
+            CantonType domicileCanton = cantonAbbreviation.HasValue ? CantonTypeMapper.Instance.Convert(cantonAbbreviation.Value) : CantonType.ZH;
             string domicileMunicipality = domicileType?.municipalityName;
 
             // This main domicile is the one that MapRealEstatesFormData later finds with
             // Single(IsMainTaxDomicile). Any second main residence would make that call throw.
-            incomeDomicile = CreateIncomeDomicile(startDate, endDate, IncomeDomicileType.Mainresidence, domicileCanton, domicileMunicipality);
+            incomeDomicile = CreateIncomeDomicile(startDate, endDate, IncomeDomicileType.Main, domicileCanton, domicileMunicipality);
             incomeVariant.TaxPayerLeading.Domiciles.Add(incomeDomicile);
 
             MapFormData(message, cantonExtension, deductionExtension, incomeVariant, incomeDomicile);
@@ -219,7 +219,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 StartDate = startDate,
                 EndDate = endDate,
                 DomicileType = domicileType,
-                IsMainTaxDomicile = domicileType == IncomeDomicileType.Mainresidence,
+                IsMainTaxDomicile = domicileType == IncomeDomicileType.Main,
                 IncomeDetails = new IncomeDetail(),
             };
         }
@@ -258,7 +258,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             // The donation total is built from the cantonal amounts of all entries across all
             // provision details.
             decimal? politicalDonations = deductionExtension?.furtherDeductionProvisionDetail?.Sum(
-                x => x.amount.Sum(a => AmountConverter.Instance.Convert(a.cantonalTax)));
+                x => x.amount.Sum(a => DecimalNullConverter.Instance.GetDecimalValueOrZero(a.cantonalTax)));
 
             // Political donations are set only when their sum is positive. Otherwise the field
             // keeps its existing value.
@@ -271,8 +271,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             // that reduces both cantonal and federal income.
             if (deductionExtension?.furtherDeductionFreeTextTotalLotteryWinningsCosts?.Any() == true)
             {
-                decimal lotteryCostsCanton = deductionExtension.furtherDeductionFreeTextTotalLotteryWinningsCosts.Sum(x => AmountConverter.Instance.Convert(x.cantonalTax));
-                decimal lotteryCostsFederal = deductionExtension.furtherDeductionFreeTextTotalLotteryWinningsCosts.Sum(x => AmountConverter.Instance.Convert(x.federalTax));
+                decimal lotteryCostsCanton = deductionExtension.furtherDeductionFreeTextTotalLotteryWinningsCosts.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.cantonalTax));
+                decimal lotteryCostsFederal = deductionExtension.furtherDeductionFreeTextTotalLotteryWinningsCosts.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.federalTax));
 
                 incomeDomicile.IncomeDetails.Corrections.Add(new IncomeDetailCorrection()
                 {
@@ -288,23 +288,23 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             {
                 // Only the premium reduction is taken as a reduction. Health, accident and life or
                 // pension premiums are summed into one figure.
-                various.HealthInsurancePrimesReduction = AmountConverter.Instance.Convert(insurancePremiums.deductionsPremiumsReduction);
+                various.HealthInsurancePrimesReduction = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.deductionsPremiumsReduction);
                 various.HealthInsurancePrimes =
-                    AmountConverter.Instance.Convert(insurancePremiums.privateHealthInsurance) +
-                    AmountConverter.Instance.Convert(insurancePremiums.privateAccidentInsurance) +
-                    AmountConverter.Instance.Convert(insurancePremiums.privateLifeAndPensionInsurance);
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateHealthInsurance) +
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateAccidentInsurance) +
+                    DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateLifeAndPensionInsurance);
             }
 
             deductionType deduction = message.content?.mainForm?.deduction;
 
             if (deduction != null)
             {
-                decimal alimonyCanton = AmountConverter.Instance.Convert(deduction.paymentAlimony?.cantonalTax);
-                decimal alimonyChildCanton = AmountConverter.Instance.Convert(deduction.paymentAlimonyChild?.cantonalTax);
-                decimal pensionDeductionCanton = AmountConverter.Instance.Convert(deduction.paymentPensionDeduction?.cantonalTax);
-                decimal alimonyFederal = AmountConverter.Instance.Convert(deduction.paymentAlimony?.federalTax);
-                decimal alimonyChildFederal = AmountConverter.Instance.Convert(deduction.paymentAlimonyChild?.federalTax);
-                decimal pensionDeductionFederal = AmountConverter.Instance.Convert(deduction.paymentPensionDeduction?.federalTax);
+                decimal alimonyCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentAlimony?.cantonalTax);
+                decimal alimonyChildCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentAlimonyChild?.cantonalTax);
+                decimal pensionDeductionCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentPensionDeduction?.cantonalTax);
+                decimal alimonyFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentAlimony?.federalTax);
+                decimal alimonyChildFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentAlimonyChild?.federalTax);
+                decimal pensionDeductionFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.paymentPensionDeduction?.federalTax);
                 // Alimony, child alimony and pension deduction are combined into one cantonal and
                 // one federal total. For example, 12000 + 6000 + 0 canton against 12000 + 6000 + 0
                 // federal gives no correction.
@@ -314,23 +314,23 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 various.AlimoniesPayed = alimoniesCanton;
                 AddIncome(incomeDomicile, alimoniesCanton, alimoniesFederal, Resources.bbh);
 
-                decimal handicapCanton = AmountConverter.Instance.Convert(deduction.furtherDeductionHandicap?.cantonalTax);
-                decimal handicapFederal = AmountConverter.Instance.Convert(deduction.furtherDeductionHandicap?.federalTax);
+                decimal handicapCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionHandicap?.cantonalTax);
+                decimal handicapFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionHandicap?.federalTax);
 
                 various.HandicapExpenses = handicapCanton;
                 AddIncome(incomeDomicile, handicapCanton, handicapFederal, Resources.bbl);
 
                 // Childcare costs are stored as negative values, whatever sign the form uses. For
                 // example, 4000 or -4000 both become -4000.
-                various.CareOfInfantsCanton = Math.Abs(AmountConverter.Instance.Convert(deduction.furtherDeductionNonparentalSuperVision?.cantonalTax)) * decimal.MinusOne;
-                various.CareOfInfantsFederal = Math.Abs(AmountConverter.Instance.Convert(deduction.furtherDeductionNonparentalSuperVision?.federalTax)) * decimal.MinusOne;
+                various.CareOfInfantsCanton = Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionNonparentalSuperVision?.cantonalTax)) * decimal.MinusOne;
+                various.CareOfInfantsFederal = Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionNonparentalSuperVision?.federalTax)) * decimal.MinusOne;
 
                 // The provision is added as a positive magnitude to the existing LOB payment, and
                 // it has no federal counterpart.
-                various.PaymentLobLeading += Math.Abs(AmountConverter.Instance.Convert(deduction.furtherDeductionProvision?.cantonalTax));
+                various.PaymentLobLeading += Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.furtherDeductionProvision?.cantonalTax));
 
-                decimal payment3ALeadingCanton = AmountConverter.Instance.Convert(deduction.provision3aPartner1Deduction?.cantonalTax);
-                decimal payment3ALeadingFederal = AmountConverter.Instance.Convert(deduction.provision3aPartner1Deduction?.federalTax);
+                decimal payment3ALeadingCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.provision3aPartner1Deduction?.cantonalTax);
+                decimal payment3ALeadingFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.provision3aPartner1Deduction?.federalTax);
 
                 various.Payment3ALeading = payment3ALeadingCanton;
                 // The description is formatted with the names of the partners, so the families
@@ -338,8 +338,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 string descriptionLeading = string.Format(CultureInfo.CurrentCulture, Resources.bbo, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
                 AddIncome(incomeDomicile, payment3ALeadingCanton, payment3ALeadingFederal, descriptionLeading);
 
-                decimal payment3ASecondCanton = AmountConverter.Instance.Convert(deduction.provision3aPartner2Deduction?.cantonalTax);
-                decimal payment3ASecondFederal = AmountConverter.Instance.Convert(deduction.provision3aPartner2Deduction?.federalTax);
+                decimal payment3ASecondCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.provision3aPartner2Deduction?.cantonalTax);
+                decimal payment3ASecondFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.provision3aPartner2Deduction?.federalTax);
 
                 various.Payment3ASecond = payment3ASecondCanton;
                 string descriptionSecond = string.Format(CultureInfo.CurrentCulture, Resources.bbo, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
@@ -352,20 +352,20 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             if (revenueCalculation != null)
             {
-                decimal charityCanton = AmountConverter.Instance.Convert(revenueCalculation.deductionCharity?.cantonalTax);
-                decimal charityFederal = AmountConverter.Instance.Convert(revenueCalculation.deductionCharity?.federalTax);
+                decimal charityCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionCharity?.cantonalTax);
+                decimal charityFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionCharity?.federalTax);
 
                 various.DonationsCharity = charityCanton;
                 AddIncome(incomeDomicile, charityCanton, charityFederal, Resources.bbj);
 
-                decimal supportedPersonCanton = AmountConverter.Instance.Convert(revenueCalculation.socialDeductionSupportedPerson?.cantonalTax);
-                decimal supportedPersonFederal = AmountConverter.Instance.Convert(revenueCalculation.socialDeductionSupportedPerson?.federalTax);
+                decimal supportedPersonCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.socialDeductionSupportedPerson?.cantonalTax);
+                decimal supportedPersonFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.socialDeductionSupportedPerson?.federalTax);
 
                 various.AssistancePayed = supportedPersonCanton;
                 AddIncome(incomeDomicile, supportedPersonCanton, supportedPersonFederal, Resources.bbi);
 
-                decimal healthCanton = AmountConverter.Instance.Convert(revenueCalculation.deductionDiseaseAndAccident?.cantonalTax);
-                decimal healthFederal = AmountConverter.Instance.Convert(revenueCalculation.deductionDiseaseAndAccident?.federalTax);
+                decimal healthCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionDiseaseAndAccident?.cantonalTax);
+                decimal healthFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionDiseaseAndAccident?.federalTax);
 
                 various.HealthExpenses = healthCanton;
                 AddIncome(incomeDomicile, healthCanton, healthFederal, Resources.bbm);
@@ -429,17 +429,17 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             IncomeDetailPurchase purchase = incomeDomicile.IncomeDetails.Purchase;
 
-            purchase.EmploymentNetLeading = AmountConverter.Instance.Convert(revenueType.employedMainRevenue?.partner1Amount);
-            purchase.EmploymentNetSecond = AmountConverter.Instance.Convert(revenueType.employedMainRevenue?.partner2Amount);
+            purchase.EmploymentNetLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueType.employedMainRevenue?.partner1Amount);
+            purchase.EmploymentNetSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueType.employedMainRevenue?.partner2Amount);
 
-            purchase.OtherIncomeLeading = AmountConverter.Instance.Convert(revenueType.employedSidelineRevenue?.partner1Amount);
-            purchase.OtherIncomeSecond = AmountConverter.Instance.Convert(revenueType.employedSidelineRevenue?.partner2Amount);
+            purchase.OtherIncomeLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueType.employedSidelineRevenue?.partner1Amount);
+            purchase.OtherIncomeSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueType.employedSidelineRevenue?.partner2Amount);
 
             // Pension-payment flags are copied as they are and may be null.
             purchase.HasLobLeading = message.content?.mainForm?.personDataPartner1?.paymentPension;
             purchase.HasLobSecond = message.content?.mainForm?.personDataPartner2?.paymentPension;
 
-            decimal freeTextAmount = AmountConverter.Instance.Convert(revenueType.restRevenueFreeTextAmount);
+            decimal freeTextAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueType.restRevenueFreeTextAmount);
 
             // Only a positive free-text amount becomes a correction, and it is taken equally for
             // canton and federation.
@@ -466,43 +466,43 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             // All job expenses use cantonal amounts only. Missing sections convert to zero.
             occupationalExpenses.TravelCostsLeading =
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.amountMotorvehicle?.cantonalTax) +
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.bicycleOrSmallMotorbike?.cantonalTax) +
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.ticketCostPublicTransport?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.amountMotorvehicle?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.bicycleOrSmallMotorbike?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.ticketCostPublicTransport?.cantonalTax);
 
             occupationalExpenses.TravelCostsSecond =
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.amountMotorvehicle?.cantonalTax) +
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.bicycleOrSmallMotorbike?.cantonalTax) +
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.ticketCostPublicTransport?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.amountMotorvehicle?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.bicycleOrSmallMotorbike?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.ticketCostPublicTransport?.cantonalTax);
 
             occupationalExpenses.LunchOutCostsLeading =
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.cateringNonSubsidized?.cantonalTax) +
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.cateringSubsidized?.cantonalTax) +
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.cateringShiftWork?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringNonSubsidized?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringSubsidized?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringShiftWork?.cantonalTax);
 
             occupationalExpenses.LunchOutCostsSecond =
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.cateringNonSubsidized?.cantonalTax) +
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.cateringSubsidized?.cantonalTax) +
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.cateringShiftWork?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringNonSubsidized?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringSubsidized?.cantonalTax) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringShiftWork?.cantonalTax);
 
             occupationalExpenses.WeeklyStayCostsLeading =
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.weekdayStay?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.weekdayStay?.cantonalTax);
 
             occupationalExpenses.WeeklyStayCostsSecond =
-                AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.weekdayStay?.cantonalTax);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.weekdayStay?.cantonalTax);
 
             purchase.OccupationalExpenses = occupationalExpenses;
 
-            decimal occupationalExpensesFlatratePartner1 = AmountConverter.Instance.Convert(
+            decimal occupationalExpensesFlatratePartner1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 jobExpenses?.jobExpensePartner1?.sidelineFlatrate?.cantonalTax);
 
-            decimal occupationalExpensesEffectivePartner1 = AmountConverter.Instance.Convert(
+            decimal occupationalExpensesEffectivePartner1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 jobExpenses?.jobExpensePartner1?.sidelineEffective?.cantonalTax);
 
-            decimal occupationalExpensesFlatratePartner2 = AmountConverter.Instance.Convert(
+            decimal occupationalExpensesFlatratePartner2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 jobExpenses?.jobExpensePartner2?.sidelineFlatrate?.cantonalTax);
 
-            decimal occupationalExpensesEffectivePartner2 = AmountConverter.Instance.Convert(
+            decimal occupationalExpensesEffectivePartner2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 jobExpenses?.jobExpensePartner2?.sidelineEffective?.cantonalTax);
 
             // Per partner, the larger of the flat-rate and effective sideline costs is taken, and
@@ -512,16 +512,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             purchase.OccupationalExpensesLeading = Math.Max(occupationalExpensesFlatratePartner1, occupationalExpensesEffectivePartner1);
             purchase.OccupationalExpensesSecond = Math.Max(occupationalExpensesFlatratePartner2, occupationalExpensesEffectivePartner2);
 
-            decimal restCostFlatratePartner1 = AmountConverter.Instance.Convert(
+            decimal restCostFlatratePartner1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 jobExpenses?.jobExpensePartner1?.remainingJobCostFlatrate?.cantonalTax);
 
-            decimal restCostFlatratePartner2 = AmountConverter.Instance.Convert(
+            decimal restCostFlatratePartner2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 jobExpenses?.jobExpensePartner2?.remainingJobCostFlatrate?.cantonalTax);
 
-            decimal restCostEffectivePartner1 = AmountConverter.Instance.Convert(
+            decimal restCostEffectivePartner1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 jobExpenses?.jobExpensePartner1?.remainingJobCostEffective?.cantonalTax);
 
-            decimal restCostEffectivePartner2 = AmountConverter.Instance.Convert(
+            decimal restCostEffectivePartner2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 jobExpenses?.jobExpensePartner2?.remainingJobCostEffective?.cantonalTax);
 
             purchase.OccupationalExpensesLeading
@@ -540,8 +540,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
         {
             IncomeDetailPension pension = incomeDomicile.IncomeDetails.Pensions;
 
-            pension.OasiPensionLeading = AmountConverter.Instance.Convert(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partner1Amount);
-            pension.OasiPensionSecond = AmountConverter.Instance.Convert(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partner2Amount);
+            pension.OasiPensionLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partner1Amount);
+            pension.OasiPensionSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partner2Amount);
 
             pensionType pension1 = message.content?.mainForm?.revenue?.pension1Partner1;
             pensionType pension2 = message.content?.mainForm?.revenue?.pension2FPartner1;
@@ -555,13 +555,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             MapPensionRevenue(pension4, incomeDomicile.IncomeDetails.Pensions, false);
 
             partnerAmountType unemploymentInsurance = message.content?.mainForm?.revenue?.unemploymentInsurance;
-            incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading += AmountConverter.Instance.Convert(unemploymentInsurance?.partner1Amount);
-            incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond += AmountConverter.Instance.Convert(unemploymentInsurance?.partner2Amount);
+            incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemploymentInsurance?.partner1Amount);
+            incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemploymentInsurance?.partner2Amount);
 
             partnerAmountType childAllowance = message.content?.mainForm?.revenue?.childAllowances;
             // The child allowances of both partners are summed into one field.
-            incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += AmountConverter.Instance.Convert(childAllowance?.partner1Amount);
-            incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += AmountConverter.Instance.Convert(childAllowance?.partner2Amount);
+            incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowance?.partner1Amount);
+            incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowance?.partner2Amount);
 
             // Unemployment daily allowance is folded into other pensions. This step runs after all
             // pension entries have been mapped.
@@ -589,7 +589,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             switch (formData.percentage)
             {
                 case "40":
-                    value = AmountConverter.Instance.Convert(formData.amount100);
+                    value = DecimalNullConverter.Instance.GetDecimalValueOrZero(formData.amount100);
                     if (forLeading)
                     {
                         pension.LifeAnnuitiesLeading += value;
@@ -601,7 +601,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
                     break;
                 case "60":
-                    value = AmountConverter.Instance.Convert(formData.amountFinal);
+                    value = DecimalNullConverter.Instance.GetDecimalValueOrZero(formData.amountFinal);
                     if (forLeading)
                     {
                         pension.OtherPensionLeading += value;
@@ -613,7 +613,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
                     break;
                 case "80":
-                    value = AmountConverter.Instance.Convert(formData.amount100);
+                    value = DecimalNullConverter.Instance.GetDecimalValueOrZero(formData.amount100);
                     if (forLeading)
                     {
                         pension.LobPension80Leading += value;
@@ -625,7 +625,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
                     break;
                 case "100":
-                    value = AmountConverter.Instance.Convert(formData.amountFinal);
+                    value = DecimalNullConverter.Instance.GetDecimalValueOrZero(formData.amountFinal);
 
                     if (forLeading)
                     {
@@ -638,7 +638,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
                     break;
                 default:
-                    value = AmountConverter.Instance.Convert(formData.amountFinal);
+                    value = DecimalNullConverter.Instance.GetDecimalValueOrZero(formData.amountFinal);
 
                     if (forLeading)
                     {
@@ -664,12 +664,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             // Alimony and child alimony received are combined and added to any existing value.
             incomeVarious.AlimoniesReceived +=
-                AmountConverter.Instance.Convert(message.content?.mainForm?.revenue?.restRevenueAlimony) +
-                AmountConverter.Instance.Convert(message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.restRevenueAlimony) +
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
 
-            incomeVarious.TrainingCostsLeading = AmountConverter.Instance.Convert(
+            incomeVarious.TrainingCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partner1Amount);
-            incomeVarious.TrainingCostsSecond = AmountConverter.Instance.Convert(
+            incomeVarious.TrainingCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(
                 message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partner2Amount);
         }
 
@@ -684,8 +684,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             string descriptionLeading = string.Format(CultureInfo.CurrentCulture, Resources.bbu, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
             string descriptionLeadingMunicipality = string.Format(CultureInfo.CurrentCulture, Resources.bbv, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
 
-            decimal? businessLeading = AmountConverter.Instance.ConvertNullable(message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
-            decimal? businessRevenueLeading = AmountConverter.Instance.ConvertNullable(message.content.mainForm.revenue?.selfemployedMainRevenue?.partner1Amount);
+            decimal? businessLeading = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
+            decimal? businessRevenueLeading = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedMainRevenue?.partner1Amount);
 
             // The main business is created when either the capital or the revenue is present.
             // Assets are attributed to the leading person only.
@@ -703,23 +703,23 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                     businessAssetsLeading = decimal.Zero;
                 }
 
-                IncomeDetailBusiness businessLeadingIncome = CreateIncomeDetailBusiness(businessAssetsLeading, businessProfitLeading, businessDebt, true, true, BusinessType.Service, descriptionLeading);
+                IncomeDetailBusiness businessLeadingIncome = CreateIncomeDetailBusiness(businessAssetsLeading, businessProfitLeading, businessDebt, true, true, BusinessType.SoleProprietorship, descriptionLeading);
                 incomeDomicile.IncomeDetails.Business.Add(businessLeadingIncome);
             }
 
-            decimal? businessSidelineLeading = AmountConverter.Instance.ConvertNullable(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partner1Amount);
+            decimal? businessSidelineLeading = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partner1Amount);
 
             if (businessSidelineLeading != null)
             {
                 // Sideline income becomes a separate business entry with no assets or debt, using
                 // the municipality description.
-                IncomeDetailBusiness businessLeadingSidelineIncome = CreateIncomeDetailBusiness(decimal.Zero, businessSidelineLeading.Value, decimal.Zero, true, true, BusinessType.Service, descriptionLeadingMunicipality);
+                IncomeDetailBusiness businessLeadingSidelineIncome = CreateIncomeDetailBusiness(decimal.Zero, businessSidelineLeading.Value, decimal.Zero, true, true, BusinessType.SoleProprietorship, descriptionLeadingMunicipality);
                 incomeDomicile.IncomeDetails.Business.Add(businessLeadingSidelineIncome);
             }
 
             // Businesses of the second person are mapped only when the partnership type makes the
             // second person active.
-            if (!CommonHelper.IsSecondPersonActive(((EnumConverter<BusinessObjects.PartnershipType, PartnershipType>)EnumConverter.PartnershipTypeConverter.Instance).Convert(family.Partnership)))
+            if (!CommonHelper.IsSecondPersonActive(DataImport.Logic.Mapping.EnumConverter.PartnershipTypeConverter.Instance.Convert(family.Partnership)))
             {
                 return;
             }
@@ -728,19 +728,19 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             string descriptionSecondMunicipality = string.Format(CultureInfo.CurrentCulture, Resources.bbv, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
 
-            decimal? businessRevenueSecond = AmountConverter.Instance.ConvertNullable(message.content.mainForm.revenue?.selfemployedMainRevenue?.partner2Amount);
+            decimal? businessRevenueSecond = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedMainRevenue?.partner2Amount);
 
             if (businessRevenueSecond != null)
             {
-                IncomeDetailBusiness businessSecondIncome = CreateIncomeDetailBusiness(decimal.Zero, businessRevenueSecond.Value, decimal.Zero, true, false, BusinessType.Service, descriptionSecond);
+                IncomeDetailBusiness businessSecondIncome = CreateIncomeDetailBusiness(decimal.Zero, businessRevenueSecond.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, descriptionSecond);
                 incomeDomicile.IncomeDetails.Business.Add(businessSecondIncome);
             }
 
-            decimal? businessSidelineSecond = AmountConverter.Instance.ConvertNullable(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partner2Amount);
+            decimal? businessSidelineSecond = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partner2Amount);
 
             if (businessSidelineSecond != null)
             {
-                IncomeDetailBusiness businessSecondSidelineIncome = CreateIncomeDetailBusiness(decimal.Zero, businessSidelineSecond.Value, decimal.Zero, true, false, BusinessType.Service, descriptionSecondMunicipality);
+                IncomeDetailBusiness businessSecondSidelineIncome = CreateIncomeDetailBusiness(decimal.Zero, businessSidelineSecond.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, descriptionSecondMunicipality);
                 incomeDomicile.IncomeDetails.Business.Add(businessSecondSidelineIncome);
             }
         }
@@ -781,13 +781,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             if (asset != null)
             {
-                MapPrivateAsset(asset.movablePropertyCashValue, incomeDomicile, AssetType.Cash, null, Resources.bbt);
+                MapPrivateAsset(asset.movablePropertyCashValue, incomeDomicile, AssetType.Misc, null, Resources.bbt);
                 MapLifeInsurance(asset.movablePropertyLifeInsurances, incomeDomicile);
-                MapPrivateAsset(asset.movablePropertyVehicle, incomeDomicile, AssetType.Vehicle, null, asset.moveablePropertyVehicleDescription);
-                MapPrivateAsset(asset.movablePropertyFreeTextAmount, incomeDomicile, AssetType.Cash, null, asset.movablePropertyFreeText);
+                MapPrivateAsset(asset.movablePropertyVehicle, incomeDomicile, AssetType.Vehicles, null, asset.moveablePropertyVehicleDescription);
+                MapPrivateAsset(asset.movablePropertyFreeTextAmount, incomeDomicile, AssetType.Misc, null, asset.movablePropertyFreeText);
 
-                decimal? income = AmountConverter.Instance.ConvertNullable(revenue?.restRevenueInheritanceEtc);
-                MapPrivateAsset(asset.movablePropertyHeritageEtc, incomeDomicile, AssetType.Other, income);
+                decimal? income = DecimalNullConverter.Instance.GetDecimalValue(revenue?.restRevenueInheritanceEtc);
+                MapPrivateAsset(asset.movablePropertyHeritageEtc, incomeDomicile, AssetType.UndistributedInheritance, income);
             }
 
             MapSecurities(message?.content?.listOfSecurities?.securityEntry, incomeDomicile);
@@ -795,14 +795,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             // The target for financial management costs is the first asset that is neither bond
             // income nor a business asset. Because it is looked up after all assets are mapped,
             // the result depends on the order in which they were added.
-            IncomeDetailAsset safeIncomeDetailAsset = incomeDomicile.IncomeDetails.Assets.FirstOrDefault(x => x.AssetType != AssetType.BondIncome && !x.IsBusinessAsset);
+            IncomeDetailAsset safeIncomeDetailAsset = incomeDomicile.IncomeDetails.Assets.FirstOrDefault(x => x.AssetType != AssetType.Participation && !x.IsBusinessAsset);
 
             taxAmountType deduction = message?.content?.mainForm?.deduction?.furtherDeductionFinancialManagement;
 
             if (deduction != null)
             {
-                decimal cantonAmmount = AmountConverter.Instance.Convert(deduction.cantonalTax);
-                decimal federalAmmount = AmountConverter.Instance.Convert(deduction.federalTax);
+                decimal cantonAmmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.cantonalTax);
+                decimal federalAmmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(deduction.federalTax);
 
                 if (safeIncomeDetailAsset != null)
                 {
@@ -812,7 +812,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 {
                     // Without a suitable asset, a cash entry is created that carries only the
                     // costs.
-                    IncomeDetailAsset incomeDetail = CreateIncomeDetailAsset(AssetType.Cash, Resources.bbr, null, null, cantonAmmount, null);
+                    IncomeDetailAsset incomeDetail = CreateIncomeDetailAsset(AssetType.Misc, Resources.bbr, null, null, cantonAmmount, null);
                     incomeDomicile.IncomeDetails.Assets.Add(incomeDetail);
                 }
 
@@ -853,23 +853,23 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                     {
                         case securityEntryTypeCode.Item00:
                             // Only code 00 sets bond income handling on the created asset.
-                            MapSecurityAsset(incomeDomicile, AssetType.Stocks, asset, true);
+                            MapSecurityAsset(incomeDomicile, AssetType.Account, asset, true);
                             break;
 
                         case securityEntryTypeCode.Item01:
-                            MapSecurityAsset(incomeDomicile, AssetType.Shares, asset);
+                            MapSecurityAsset(incomeDomicile, AssetType.Securities, asset);
                             break;
 
                         case securityEntryTypeCode.Item02:
-                            MapSecurityAsset(incomeDomicile, AssetType.Cash, asset);
+                            MapSecurityAsset(incomeDomicile, AssetType.Misc, asset);
                             break;
 
                         case securityEntryTypeCode.Item03:
-                            MapSecurityAsset(incomeDomicile, AssetType.Cash, asset);
+                            MapSecurityAsset(incomeDomicile, AssetType.Misc, asset);
                             break;
 
                         case securityEntryTypeCode.Item04:
-                            MapSecurityAsset(incomeDomicile, AssetType.BondIncome, asset);
+                            MapSecurityAsset(incomeDomicile, AssetType.Participation, asset);
                             break;
                     }
                 }
@@ -889,11 +889,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
         {
             // Only bond income entries get a participation part of 1. All other security types get
             // 0.
-            decimal value = assetType == AssetType.BondIncome ? 1M : 0M;
-            decimal taxValueEndOfYear = AmountConverter.Instance.Convert(security.taxValueEndOfYear?.cantonalTax);
+            decimal value = assetType == AssetType.Participation ? 1M : 0M;
+            decimal taxValueEndOfYear = DecimalNullConverter.Instance.GetDecimalValueOrZero(security.taxValueEndOfYear?.cantonalTax);
             // Revenue A and revenue B are summed into one investment income figure, using cantonal
             // amounts only.
-            decimal investmentIncome = AmountConverter.Instance.Convert(security.grossRevenueA?.cantonalTax) + AmountConverter.Instance.Convert(security.grossRevenueB?.cantonalTax);
+            decimal investmentIncome = DecimalNullConverter.Instance.GetDecimalValueOrZero(security.grossRevenueA?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(security.grossRevenueB?.cantonalTax);
 
             // A security with neither an end-of-year tax value nor gross revenue adds no asset.
             if (taxValueEndOfYear == 0 && investmentIncome == 0)
@@ -1091,7 +1091,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                     {
                         domicile = null;
 
-                        if (EnumConverter.CantonTypeConverter.Instance.TryConvertValue(
+                        if (DataImport.Logic.Mapping.EnumConverter.CantonTypeConverter.Instance.TryConvertValue(
                                 cantonOrCountry,
                                 out CantonType? isCanton))
                         {
@@ -1111,15 +1111,15 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                             incomeVariant.TaxPayerLeading.Domiciles.Add(domicile);
                         }
 
-                        decimal rental = AmountConverter.Instance.Convert(value.rentEarningsTotal);
+                        decimal rental = DecimalNullConverter.Instance.GetDecimalValueOrZero(value.rentEarningsTotal);
                         bool maintenanceIsLumpSum = !string.IsNullOrWhiteSpace(value.maintenanceCostsFlatRate);
-                        decimal? commercialValue = AmountConverter.Instance.ConvertNullable(value.commercialValue);
+                        decimal? commercialValue = DecimalNullConverter.Instance.GetDecimalValue(value.commercialValue);
                         // Commercial value takes precedence over capitalized value for the taxable
                         // property value.
-                        decimal rentValue = commercialValue.HasValue ? commercialValue.GetValueOrDefault() : AmountConverter.Instance.Convert(value.capitalizedValue);
+                        decimal rentValue = commercialValue.HasValue ? commercialValue.GetValueOrDefault() : DecimalNullConverter.Instance.GetDecimalValueOrZero(value.capitalizedValue);
                         // A flat-rate maintenance value wins over real costs and also marks the
                         // expenses as lump sum, for both canton and federation.
-                        decimal maintenance = AmountConverter.Instance.Convert(!string.IsNullOrWhiteSpace(value.maintenanceCostsFlatRate) ? value.maintenanceCostsFlatRate : value.maintenanceCostsReal);
+                        decimal maintenance = DecimalNullConverter.Instance.GetDecimalValueOrZero(!string.IsNullOrWhiteSpace(value.maintenanceCostsFlatRate) ? value.maintenanceCostsFlatRate : value.maintenanceCostsReal);
 
                         IncomeDetailRealEstate incomeDetail = CreateIncomeDetailRealEstate(
                             decimal.Zero,
@@ -1131,7 +1131,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                             maintenance,
                             rentValue,
                             false,
-                            RealEstateType.NoBusinessBuiltUpProperty,
+                            RealEstateType.Misc,
                             value.town);
 
                         domicile.IncomeDetails.RealEstates.Add(incomeDetail);
@@ -1143,8 +1143,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 // Without a property list, one aggregate property is put on a domicile in Aargau
                 // with an empty town. It is added only when rent or market value is present.
                 IncomeDomicile domicileevenue = CreateIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate, CantonType.AG, string.Empty);
-                decimal? mieteinnahmen = AmountConverter.Instance.ConvertNullable(revenueTypeInformation?.propertyRevenueOtherProperty);
-                decimal? valueIncome = AmountConverter.Instance.ConvertNullable(assetInformation?.propertyMarketValue?.fiscalValue);
+                decimal? mieteinnahmen = DecimalNullConverter.Instance.GetDecimalValue(revenueTypeInformation?.propertyRevenueOtherProperty);
+                decimal? valueIncome = DecimalNullConverter.Instance.GetDecimalValue(assetInformation?.propertyMarketValue?.fiscalValue);
 
                 if (mieteinnahmen != null || valueIncome != null)
                 {
@@ -1160,7 +1160,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                         decimal.Zero,
                         valueIncome.GetValueOrDefault(),
                         false,
-                        RealEstateType.NoBusinessBuiltUpProperty,
+                        RealEstateType.Misc,
                         Resources.bdh);
 
                     domicileevenue.IncomeDetails.RealEstates.Add(incomeDetail);
@@ -1198,7 +1198,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 IsBusiness = isBusiness,
                 RealEstateType = realEstateType,
                 Description = description,
-                ShareOfPropertyOccupiedByOwner = rentalIncome.ConvertToPercentage(),
+                ShareOfPropertyOccupiedByOwner = Mapping.RealEstateHelper.GetShareOfPropertyOccupiedByOwner(rentalIncome),
             };
         }
 
@@ -1238,7 +1238,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                         IncomeDetailDebt incomeDetail = new IncomeDetailDebt()
                         {
                             Description = liability.identification,
-                            DebtType = DebtType.Debt,
+                            DebtType = DebtType.PrivateCredit,
                             Amount = debtAmount,
                             Interests = debtInterest,
                         };
@@ -1281,7 +1281,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                             Description = liability.identification,
                             OutsideCapital = debtAmount,
                             InterestsOnDebts = debtInterest,
-                            BusinessType = BusinessType.Agriculture,
+                            BusinessType = BusinessType.SoleProprietorship,
                         };
 
                         incomeDomicile.IncomeDetails.Business.Add(incomeDetail);
@@ -1300,7 +1300,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
         {
             Family family = new Family()
             {
-                Partnership = MaritalStatusConverter.Instance.Convert(forms.personDataPartner1.maritalStatusTax.maritalStatus),
+                Partnership = PartnershipTypeMapper.Instance.Convert(forms.personDataPartner1.maritalStatusTax.maritalStatus),
                 PersonLeading = MapPersonDataPartnerLeading(forms.personDataPartner1),
             };
 
@@ -1339,7 +1339,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 {
                     Firstname = child.personIdentification.firstName,
                     Lastname = child.personIdentification.officialName,
-                    DateOfBirth = XmlDateConverter.Instance.Convert(child.personIdentification?.dateOfBirth?.Item, child.personIdentification?.dateOfBirth?.ItemElementName),
+                    DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(child.personIdentification?.dateOfBirth?.Item, child.personIdentification?.dateOfBirth?.ItemElementName),
                     ChildrenHabitationType = child.homeOrExternal ? ChildrenHabitationType.External : ChildrenHabitationType.Home,
                 };
 
@@ -1396,9 +1396,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
         /// </summary>
         /// <param name="form">The form.</param>
         /// <param name="address">The addressInformation.</param>
-        private Person MapPersonDataBase(basePersonDataPartnerType form, DataStructure.eCH._0119_4.addressType address)
+        private Person MapPersonDataBase(IPartnerBase form, DataStructure.eCH._0119_4.addressType address)
         {
-            var personIdentification = form.personIdentification;
+            var personIdentification = form.Identification;
 
             Person person = new Person()
             {
@@ -1409,10 +1409,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 Street = address.postalAddress?.addressInformation.street,
                 PhonePrivate = form.PrivatePhoneNumber,
                 PhoneBusiness = form.BusinessPhoneNumber,
-                Denomination = DenominationConverter.Instance.Convert(form.Religion),
+                Denomination = DenominationConverter.Instance.GetDenominationType(form.Religion),
                 OasiNumber = personIdentification.Vn.ToString(CultureInfo.CurrentCulture),
-                Gender = GenderConverter.Instance.Convert(personIdentification.Sex),
-                DateOfBirth = XmlDateConverter.Instance.Convert(personIdentification.DateOfBirth?.Item, personIdentification.DateOfBirth?.ItemElementName),
+                Gender = GenderTypeMapper.Instance.Convert(personIdentification.Sex),
+                DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(personIdentification.DateOfBirth?.Item, personIdentification.DateOfBirth?.ItemElementName),
             };
 
             return person;
