@@ -11,6 +11,7 @@ using LorroTia.EvriVia.UtilitiesStandard.Serialization;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using DataImportMapping = LorroTia.SelneRel.Modules.DataImport.Logic.Mapping;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.TransformationrulesDefault;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -154,11 +155,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var municipalityType = message.content?.mainForm?.personDataPartner1?.taxMunicipality?.cantonAbbreviation;
             // When partner 1 carries no canton abbreviation, the leading domicile defaults to
             // Zurich.
-            var canton = municipalityType.HasValue ? CantonAbbreviationConverter.Instance.Convert(municipalityType.Value) : CantonType.Zurich;
+            var canton = municipalityType.HasValue ? CantonTypeConverter_2015_3.Instance.ToCantonType(municipalityType.Value) : CantonType.ZH;
             var municipality = mainForm?.personDataPartner1?.taxMunicipality?.municipalityName;
             // This must remain the only domicile flagged as main. FillRealEstates later looks it
             // up with Single and throws if there are none or several.
-            var leadingDomicile = CreateIncomeDomicile(start, end, IncomeDomicileType.IsMainTaxDomicile, canton, municipality);
+            var leadingDomicile = CreateIncomeDomicile(start, end, IncomeDomicileType.Main, canton, municipality);
             incomeVariant.TaxPayerLeading.Domiciles.Add(leadingDomicile);
             // FillDomiciles depends on the leading domicile already being in the list, because
             // FillRealEstates finds it there again.
@@ -208,17 +209,17 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var mainFormRevenue = message?.content?.mainForm?.revenue;
             if (assetType?.propertyHouseOrFlat != null && mainFormRevenue != null)
             {
-                var notionalRentalValue = AmountConverter.Instance.Convert(mainFormRevenue.propertyNotionalRentalValue);
-                var rentalIncome = AmountConverter.Instance.Convert(mainFormRevenue.propertyRevenueRent);
-                var effectiveExpenses = AmountConverter.Instance.Convert(mainFormRevenue.propertyDeductionEffective);
-                var flatRateExpenses = AmountConverter.Instance.ConvertNullable(mainFormRevenue.propertyDeductionFlatrate);
+                var notionalRentalValue = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainFormRevenue.propertyNotionalRentalValue);
+                var rentalIncome = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainFormRevenue.propertyRevenueRent);
+                var effectiveExpenses = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainFormRevenue.propertyDeductionEffective);
+                var flatRateExpenses = DecimalNullConverter.Instance.GetDecimalValue(mainFormRevenue.propertyDeductionFlatrate);
                 // Flat-rate mode is set only by the presence of a flat-rate amount; the amount
                 // itself is not used. Effective expenses are then zeroed. For example, a flat rate
                 // given with effective costs of 4000 gives expenses of 0 and the lump-sum flags
                 // set to true.
                 var isFlatRate = flatRateExpenses.HasValue;
                 var expenses = isFlatRate ? decimal.Zero : effectiveExpenses;
-                var taxablePropertyValue = AmountConverter.Instance.Convert(assetType.propertyHouseOrFlat.fiscalValue);
+                var taxablePropertyValue = DecimalNullConverter.Instance.GetDecimalValueOrZero(assetType.propertyHouseOrFlat.fiscalValue);
                 // The same notional rental value and expenses are passed for both canton and
                 // federal, so this property creates no canton/federal difference.
                 var realEstateHouse = CreateRealEstate(notionalRentalValue,
@@ -230,7 +231,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     expenses,
                     taxablePropertyValue,
                     false,
-                    RealEstateType.ExemptedHome,
+                    RealEstateType.FamilyHome,
                     Resources.tx_building_exempted_home);
 
                 // The home leaves the leading domicile only when both a canton-or-country and a
@@ -241,7 +242,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     // the home under a new foreign secondary domicile, and no reuse is attempted.
                     if (string.Equals(revenueExtension.propertyCantonOrCountry, Abroad, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        var foreignDomicile = CreateIncomeDomicileForeignCountry(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.IsSecondaryTaxDomicile);
+                        var foreignDomicile = CreateIncomeDomicileForeignCountry(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.RealEstate);
                         foreignDomicile.IncomeDetails.RealEstates.Add(realEstateHouse);
                         incomeVariant.TaxPayerLeading.Domiciles.Add(foreignDomicile);
                     }
@@ -263,7 +264,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         if (realEstateDomicile is null)
                         {
                             realEstateDomicile =
-                                CreateIncomeDomicile(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.IsSecondaryTaxDomicile, targetCanton, assetType.propertyHouseOrFlatTown);
+                                CreateIncomeDomicile(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.RealEstate, targetCanton, assetType.propertyHouseOrFlatTown);
                             incomeVariant.TaxPayerLeading.Domiciles.Add(realEstateDomicile);
                         }
 
@@ -310,29 +311,29 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                             // Reaching this point with a non-abroad entry whose canton did not
                             // convert creates a domicile with the default canton value.
                             incomeDomicile = isAbroad
-                                ? CreateIncomeDomicileForeignCountry(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.IsSecondaryTaxDomicile)
-                                : CreateIncomeDomicile(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.IsSecondaryTaxDomicile, cantonType, town);
+                                ? CreateIncomeDomicileForeignCountry(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.RealEstate)
+                                : CreateIncomeDomicile(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.RealEstate, cantonType, town);
                             incomeVariant.TaxPayerLeading.Domiciles.Add(incomeDomicile);
                         }
 
-                        var rentEarnings = AmountConverter.Instance.Convert(securityEntryType.rentEarningsTotal);
+                        var rentEarnings = DecimalNullConverter.Instance.GetDecimalValueOrZero(securityEntryType.rentEarningsTotal);
 
                         // Flat-rate mode here is triggered by a non-blank flat-rate string. That
                         // same string then supplies the maintenance amount instead of the real
                         // costs.
                         bool flatRate = !string.IsNullOrWhiteSpace(securityEntryType.maintenanceCostsFlatRate);
-                        decimal? commercialValue = AmountConverter.Instance.ConvertNullable(securityEntryType.commercialValue);
+                        decimal? commercialValue = DecimalNullConverter.Instance.GetDecimalValue(securityEntryType.commercialValue);
                         bool hasCommercialValue = commercialValue.HasValue;
 
                         // Commercial value, when present, takes priority over capitalized value.
                         // For example, a commercial value of 500000 and a capitalized value of
                         // 420000 give 500000.
-                        decimal capitalized = hasCommercialValue ? commercialValue.GetValueOrDefault() : AmountConverter.Instance.Convert(securityEntryType.capitalizedValue);
-                        decimal maintenance = AmountConverter.Instance.Convert(String.IsNullOrWhiteSpace(securityEntryType.maintenanceCostsFlatRate) ? securityEntryType.maintenanceCostsReal : securityEntryType.maintenanceCostsFlatRate);
+                        decimal capitalized = hasCommercialValue ? commercialValue.GetValueOrDefault() : DecimalNullConverter.Instance.GetDecimalValueOrZero(securityEntryType.capitalizedValue);
+                        decimal maintenance = DecimalNullConverter.Instance.GetDecimalValueOrZero(String.IsNullOrWhiteSpace(securityEntryType.maintenanceCostsFlatRate) ? securityEntryType.maintenanceCostsReal : securityEntryType.maintenanceCostsFlatRate);
 
                         // Properties from the list carry no notional rental value. Their own town
                         // doubles as the description.
-                        var realEstate = CreateRealEstate(decimal.Zero, decimal.Zero, rentEarnings, flatRate, flatRate, maintenance, maintenance, capitalized, false, RealEstateType.ExemptedHome, securityEntryType.town);
+                        var realEstate = CreateRealEstate(decimal.Zero, decimal.Zero, rentEarnings, flatRate, flatRate, maintenance, maintenance, capitalized, false, RealEstateType.FamilyHome, securityEntryType.town);
                         incomeDomicile.IncomeDetails.RealEstates.Add(realEstate);
 
                     }
@@ -344,14 +345,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             // This domicile is always built, but it is added only when one of the two amounts
             // below exists. It is filed under Aargau with an empty municipality.
-            var targetDomicile = CreateIncomeDomicile(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.IsSecondaryTaxDomicile, CantonType.Aargau, string.Empty);
-            var otherNotionalRentalValue = AmountConverter.Instance.ConvertNullable(mainFormRevenue?.propertyRevenueOtherProperty);
-            var otherTaxablePropertyValue = AmountConverter.Instance.ConvertNullable(assetType?.propertyMarketValue?.fiscalValue);
+            var targetDomicile = CreateIncomeDomicile(leadingDomicile.StartDate, leadingDomicile.EndDate, IncomeDomicileType.RealEstate, CantonType.AG, string.Empty);
+            var otherNotionalRentalValue = DecimalNullConverter.Instance.GetDecimalValue(mainFormRevenue?.propertyRevenueOtherProperty);
+            var otherTaxablePropertyValue = DecimalNullConverter.Instance.GetDecimalValue(assetType?.propertyMarketValue?.fiscalValue);
             if (otherNotionalRentalValue != null || otherTaxablePropertyValue != null)
             {
                 // Missing amounts become 0. Rental income and expenses are always 0 for this
                 // aggregate property.
-                var realEstate = CreateRealEstate(otherNotionalRentalValue ?? default, otherNotionalRentalValue ?? default, default, false, false, default, default, otherTaxablePropertyValue ?? default, false, RealEstateType.ExemptedHome, Resources.tx_asset__building);
+                var realEstate = CreateRealEstate(otherNotionalRentalValue ?? default, otherNotionalRentalValue ?? default, default, false, false, default, default, otherTaxablePropertyValue ?? default, false, RealEstateType.FamilyHome, Resources.tx_asset__building);
                 targetDomicile.IncomeDetails.RealEstates.Add(realEstate);
                 incomeVariant.TaxPayerLeading.Domiciles.Add(targetDomicile);
             }
@@ -373,7 +374,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 IsBusiness = isBusiness,
                 RealEstateType = realEstateType,
                 Description = description,
-                ShareOfPropertyOccupiedByOwner = OwnerOccupation.GetShare(rentalIncome)
+                ShareOfPropertyOccupiedByOwner = Mapping.RealEstateHelper.GetShareOfPropertyOccupiedByOwner(rentalIncome)
             };
             return realEstate;
         }
@@ -396,7 +397,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 EndDate = end,
                 DomicileType = incomeDomicileType
             };
-            incomeDomicile.IsMainTaxDomicile = incomeDomicileType == IncomeDomicileType.IsMainTaxDomicile;
+            incomeDomicile.IsMainTaxDomicile = incomeDomicileType == IncomeDomicileType.Main;
             incomeDomicile.IncomeDetails = new IncomeDetail();
             return incomeDomicile;
         }
@@ -419,58 +420,58 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             {
                 // The three private insurance premiums are summed into one amount. A missing
                 // premium counts as 0.
-                leadingDomicile.IncomeDetails.Various.HealthInsurancePrimesReduction = AmountConverter.Instance.Convert(insurancePremiumsType.deductionsPremiumsReduction);
-                leadingDomicile.IncomeDetails.Various.HealthInsurancePrimes = AmountConverter.Instance.Convert(insurancePremiumsType.privateHealthInsurance) + AmountConverter.Instance.Convert(insurancePremiumsType.privateAccidentInsurance) + AmountConverter.Instance.Convert(insurancePremiumsType.privateLifeAndPensionInsurance);
+                leadingDomicile.IncomeDetails.Various.HealthInsurancePrimesReduction = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiumsType.deductionsPremiumsReduction);
+                leadingDomicile.IncomeDetails.Various.HealthInsurancePrimes = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiumsType.privateHealthInsurance) + DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiumsType.privateAccidentInsurance) + DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiumsType.privateLifeAndPensionInsurance);
             }
 
             var deductionType = message.content?.mainForm?.deduction;
             
             if (deductionType != null)
             {
-                var politicalPartyDonations = AmountConverter.Instance.Convert(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
-                var furtherDeductionPostCharges = AmountConverter.Instance.Convert(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
+                var politicalPartyDonations = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
+                var furtherDeductionPostCharges = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
                 
                 leadingDomicile.IncomeDetails.Various.DonationsPoliticalParties = politicalPartyDonations;
                 // The canton value is stored in Various, and only a non-zero canton-minus-federal
                 // difference is recorded as a federal correction.
                 AddCorrectionFederal(leadingDomicile, politicalPartyDonations, furtherDeductionPostCharges, Resources.tx_asset__political_parties);
                 
-                var alimoniesCantonal = AmountConverter.Instance.Convert(deductionType.paymentAlimony?.cantonalTax);
-                var alimoniesChildrenCantonal = AmountConverter.Instance.Convert(deductionType.paymentAlimonyChild?.cantonalTax);
-                var pensionsCantonal = AmountConverter.Instance.Convert(deductionType.paymentPensionDeduction?.cantonalTax);
+                var alimoniesCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.paymentAlimony?.cantonalTax);
+                var alimoniesChildrenCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.paymentAlimonyChild?.cantonalTax);
+                var pensionsCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.paymentPensionDeduction?.cantonalTax);
 
                 // Maintenance for the partner, maintenance for children, and pension deductions
                 // are pooled into one alimony amount for each tax level. For example, canton
                 // amounts of 12000 + 6000 + 0 give 18000.
                 var alimoniesPayedCanton = alimoniesCantonal + alimoniesChildrenCantonal + pensionsCantonal;
 
-                var alimoniesFederal = AmountConverter.Instance.Convert(deductionType.paymentAlimony?.federalTax);
-                var alimoniesChildrenFederal = AmountConverter.Instance.Convert(deductionType.paymentAlimonyChild?.federalTax);
-                var pensionsFederal = AmountConverter.Instance.Convert(deductionType.paymentPensionDeduction?.federalTax);
+                var alimoniesFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.paymentAlimony?.federalTax);
+                var alimoniesChildrenFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.paymentAlimonyChild?.federalTax);
+                var pensionsFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.paymentPensionDeduction?.federalTax);
 
                 var alimoniesPayedFederal = alimoniesFederal + alimoniesChildrenFederal + pensionsFederal;
                 leadingDomicile.IncomeDetails.Various.AlimoniesPayed = alimoniesPayedCanton;
                 AddCorrectionFederal(leadingDomicile, alimoniesPayedCanton, alimoniesPayedFederal, Resources.tx_asset__maintenance_payments);
                 
-                var handicapCantonal = AmountConverter.Instance.Convert(deductionType.furtherDeductionHandicap?.cantonalTax);
-                var handicapFederal = AmountConverter.Instance.Convert(deductionType.furtherDeductionHandicap?.federalTax);
+                var handicapCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.furtherDeductionHandicap?.cantonalTax);
+                var handicapFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.furtherDeductionHandicap?.federalTax);
                 leadingDomicile.IncomeDetails.Various.HandicapExpenses = handicapCantonal;
                 AddCorrectionFederal(leadingDomicile, handicapCantonal, handicapFederal, Resources.tx_asset__disabled);
                 // Childcare is always stored as zero or negative, whatever sign the input has. For
                 // example, 1200 or -1200 both become -1200.
-                leadingDomicile.IncomeDetails.Various.CareOfInfantsCanton = Math.Abs(AmountConverter.Instance.Convert(deductionType.furtherDeductionNonparentalSuperVision?.cantonalTax)) * -1;
-                leadingDomicile.IncomeDetails.Various.CareOfInfantsFederal = Math.Abs(AmountConverter.Instance.Convert(deductionType.furtherDeductionNonparentalSuperVision?.federalTax)) * -1;
+                leadingDomicile.IncomeDetails.Various.CareOfInfantsCanton = Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.furtherDeductionNonparentalSuperVision?.cantonalTax)) * -1;
+                leadingDomicile.IncomeDetails.Various.CareOfInfantsFederal = Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.furtherDeductionNonparentalSuperVision?.federalTax)) * -1;
                 // The provision deduction is added to any existing value rather than assigned, and
                 // only the canton amount is used.
-                leadingDomicile.IncomeDetails.Various.PaymentLobLeading += Math.Abs(AmountConverter.Instance.Convert(deductionType.furtherDeductionProvision?.cantonalTax));
-                var p3LeadingCanton = AmountConverter.Instance.Convert(deductionType.provision3aPartner1Deduction?.cantonalTax);
-                var p3LeadingFederal = AmountConverter.Instance.Convert(deductionType.provision3aPartner1Deduction?.federalTax);
+                leadingDomicile.IncomeDetails.Various.PaymentLobLeading += Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.furtherDeductionProvision?.cantonalTax));
+                var p3LeadingCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.provision3aPartner1Deduction?.cantonalTax);
+                var p3LeadingFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.provision3aPartner1Deduction?.federalTax);
                 leadingDomicile.IncomeDetails.Various.Payment3ALeading = p3LeadingCanton;
                 // The correction description uses the leading person's name. A missing person
                 // leaves the name placeholders empty.
                 AddCorrectionFederal(leadingDomicile, p3LeadingCanton, p3LeadingFederal, string.Format(CultureInfo.CurrentCulture, Resources.tx_correction_3a, family.PersonLeading?.FirstName, family.PersonLeading?.LastName));
-                var p3SecondCanton = AmountConverter.Instance.Convert(deductionType.provision3aPartner2Deduction?.cantonalTax);
-                var p3SecondFederal = AmountConverter.Instance.Convert(deductionType.provision3aPartner2Deduction?.federalTax);
+                var p3SecondCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.provision3aPartner2Deduction?.cantonalTax);
+                var p3SecondFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.provision3aPartner2Deduction?.federalTax);
                 leadingDomicile.IncomeDetails.Various.Payment3ASecond = p3SecondCanton;
                 AddCorrectionFederal(leadingDomicile, p3SecondCanton, p3SecondFederal, string.Format(CultureInfo.CurrentCulture, Resources.tx_correction_3a, family.PersonSecond?.FirstName, family.PersonSecond?.LastName));
             }
@@ -480,16 +481,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var revenueCalculationType = message.content?.mainForm?.revenueCalculation;
             if (revenueCalculationType != null)
             {
-                var donationsCanton = AmountConverter.Instance.Convert(revenueCalculationType.deductionCharity?.cantonalTax);
-                var donationsFederal = AmountConverter.Instance.Convert(revenueCalculationType.deductionCharity?.federalTax);
+                var donationsCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculationType.deductionCharity?.cantonalTax);
+                var donationsFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculationType.deductionCharity?.federalTax);
                 leadingDomicile.IncomeDetails.Various.DonationsCharity = donationsCanton;
                 AddCorrectionFederal(leadingDomicile, donationsCanton, donationsFederal, Resources.tx_asset__donations);
-                var assistanceCanton = AmountConverter.Instance.Convert(revenueCalculationType.socialDeductionSupportedPerson?.cantonalTax);
-                var assistanceFederal = AmountConverter.Instance.Convert(revenueCalculationType.socialDeductionSupportedPerson?.federalTax);
+                var assistanceCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculationType.socialDeductionSupportedPerson?.cantonalTax);
+                var assistanceFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculationType.socialDeductionSupportedPerson?.federalTax);
                 leadingDomicile.IncomeDetails.Various.AssistancePayed = assistanceCanton;
                 AddCorrectionFederal(leadingDomicile, assistanceCanton, assistanceFederal, Resources.tx_asset__support);
-                var healthExpensesCanton = AmountConverter.Instance.Convert(revenueCalculationType.deductionDiseaseAndAccident?.cantonalTax);
-                var healthExpensesFederal = AmountConverter.Instance.Convert(revenueCalculationType.deductionDiseaseAndAccident?.federalTax);
+                var healthExpensesCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculationType.deductionDiseaseAndAccident?.cantonalTax);
+                var healthExpensesFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculationType.deductionDiseaseAndAccident?.federalTax);
                 leadingDomicile.IncomeDetails.Various.HealthExpenses = healthExpensesCanton;
                 AddCorrectionFederal(leadingDomicile, healthExpensesCanton, healthExpensesFederal, Resources.tx_asset__medical_expenses);
             }
@@ -527,13 +528,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             {
                 return;
             }
-            leadingDomicile.IncomeDetails.Purchase.EmploymentNetLeading = AmountConverter.Instance.Convert(revenue.employedMainRevenue?.partnerAmount1);
-            leadingDomicile.IncomeDetails.Purchase.EmploymentNetSecond = AmountConverter.Instance.Convert(revenue.employedMainRevenue?.partnerAmount2);
-            leadingDomicile.IncomeDetails.Purchase.OtherIncomeLeading = AmountConverter.Instance.Convert(revenue.employedSidelineRevenue?.partnerAmount1);
-            leadingDomicile.IncomeDetails.Purchase.OtherIncomeSecond = AmountConverter.Instance.Convert(revenue.employedSidelineRevenue?.partnerAmount2);
+            leadingDomicile.IncomeDetails.Purchase.EmploymentNetLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedMainRevenue?.partnerAmount1);
+            leadingDomicile.IncomeDetails.Purchase.EmploymentNetSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedMainRevenue?.partnerAmount2);
+            leadingDomicile.IncomeDetails.Purchase.OtherIncomeLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedSidelineRevenue?.partnerAmount1);
+            leadingDomicile.IncomeDetails.Purchase.OtherIncomeSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedSidelineRevenue?.partnerAmount2);
             leadingDomicile.IncomeDetails.Purchase.HasLobLeading = message.content?.mainForm?.personDataPartner1?.paymentPension;
             leadingDomicile.IncomeDetails.Purchase.HasLobSecond = message.content?.mainForm?.personDataPartner2?.paymentPension;
-            var restRevenue = AmountConverter.Instance.Convert(revenue.restRevenueFreeTextAmount);
+            var restRevenue = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.restRevenueFreeTextAmount);
             // Only a positive free-text revenue is recorded. It goes in equally for canton and
             // federal, with the free text as the description.
             if (restRevenue > decimal.Zero )
@@ -548,39 +549,39 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var jobExpenses = message.content?.jobExpenses;                        
             var occupationalExpenses = new IncomeDetailOccupationalExpenses
             {
-                TravelCostsLeading = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.amountMotorvehicle?.cantonalTax) + AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.bicycleOrSmallMotorbike?.cantonalTax) + AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.ticketCostPublicTransport?.cantonalTax),
-                TravelCostsSecond = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.amountMotorvehicle?.cantonalTax) + AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.bicycleOrSmallMotorbike?.cantonalTax) + AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.ticketCostPublicTransport?.cantonalTax),
-                LunchOutCostsLeading = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.cateringNonSubsidized?.cantonalTax) + AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.cateringSubsidized?.cantonalTax) + AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.cateringShiftWork?.cantonalTax),
-                LunchOutCostsSecond = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.cateringNonSubsidized?.cantonalTax) + AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.cateringSubsidized?.cantonalTax) + AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.cateringShiftWork?.cantonalTax),
-                WeeklyStayCostsLeading = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.weekdayStay?.cantonalTax),
-                WeeklyStayCostsSecond = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.weekdayStay?.cantonalTax)
+                TravelCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.amountMotorvehicle?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.bicycleOrSmallMotorbike?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.ticketCostPublicTransport?.cantonalTax),
+                TravelCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.amountMotorvehicle?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.bicycleOrSmallMotorbike?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.ticketCostPublicTransport?.cantonalTax),
+                LunchOutCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringNonSubsidized?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringSubsidized?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringShiftWork?.cantonalTax),
+                LunchOutCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringNonSubsidized?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringSubsidized?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringShiftWork?.cantonalTax),
+                WeeklyStayCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.weekdayStay?.cantonalTax),
+                WeeklyStayCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.weekdayStay?.cantonalTax)
             };
             leadingDomicile.IncomeDetails.Purchase.OccupationalExpenses = occupationalExpenses;
-            var flatRatePartner1 = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.sidelineFlatrate?.cantonalTax);
-            var effectiveExpensesPartner1 = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.sidelineEffective?.cantonalTax);
+            var flatRatePartner1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.sidelineFlatrate?.cantonalTax);
+            var effectiveExpensesPartner1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.sidelineEffective?.cantonalTax);
             var flatRatePartner2 =
-                   AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.sidelineFlatrate?.cantonalTax);
-            var effectiveExpensesPartner2 = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.sidelineEffective?.cantonalTax);
+                   DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.sidelineFlatrate?.cantonalTax);
+            var effectiveExpensesPartner2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.sidelineEffective?.cantonalTax);
             // For each partner the higher of the flat-rate and effective sideline costs is kept.
             // For example, a flat rate of 800 and effective costs of 1100 give 1100.
             leadingDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading = Math.Max(flatRatePartner1, effectiveExpensesPartner1);
             leadingDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond = Math.Max(flatRatePartner2, effectiveExpensesPartner2);
-            var remainingCostsJobFlatrate = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.remainingJobCostFlatrate?.cantonalTax);
-            var remainingCostsJobEffective = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner1?.remainingJobCostEffective?.cantonalTax);
+            var remainingCostsJobFlatrate = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.remainingJobCostFlatrate?.cantonalTax);
+            var remainingCostsJobEffective = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.remainingJobCostEffective?.cantonalTax);
             // The remaining job costs, again the higher of flat-rate and effective, are added to
             // the sideline amount. For example, 1100 + max(2000, 1500) = 3100. Only canton values
             // are read.
             leadingDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading = (leadingDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading ?? decimal.Zero) + Math.Max(remainingCostsJobFlatrate, remainingCostsJobEffective);
-            var remainingCostsJobFlatrate2 = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.remainingJobCostFlatrate?.cantonalTax);
-            var remainingCostsJobEffective2 = AmountConverter.Instance.Convert(jobExpenses?.jobExpensePartner2?.remainingJobCostEffective?.cantonalTax);
+            var remainingCostsJobFlatrate2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.remainingJobCostFlatrate?.cantonalTax);
+            var remainingCostsJobEffective2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.remainingJobCostEffective?.cantonalTax);
             leadingDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond = (leadingDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond ?? decimal.Zero) + Math.Max(remainingCostsJobFlatrate2, remainingCostsJobEffective2);
         }
 
         private void FillLifeAnnuities(message message, IncomeDomicile leadingDomicile)
         {
             var pensionIncomeDetail = leadingDomicile.IncomeDetails.Pensions;
-            pensionIncomeDetail.OasiPensionLeading = AmountConverter.Instance.Convert(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partnerAmount1);
-            pensionIncomeDetail.OasiPensionSecond = AmountConverter.Instance.Convert(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partnerAmount2);
+            pensionIncomeDetail.OasiPensionLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partnerAmount1);
+            pensionIncomeDetail.OasiPensionSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partnerAmount2);
             var pension1Partner1 = message.content?.mainForm?.revenue?.pension1Partner1;
             var pension2FPartner1 = message.content?.mainForm?.revenue?.pension2FPartner1;
             var pension1Partner2 = message.content?.mainForm?.revenue?.pension1Partner2;
@@ -594,11 +595,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var unemploymentInsurance = message.content?.mainForm?.revenue?.unemploymentInsurance;
             // Unemployment and child allowances are added to existing values. Both partners' child
             // allowances go into one shared total.
-            pensionIncomeDetail.LossOfAcquisitionCompensationLeading += AmountConverter.Instance.Convert(unemploymentInsurance?.partnerAmount1);
-            pensionIncomeDetail.LossOfAcquisitionCompensationSecond += AmountConverter.Instance.Convert(unemploymentInsurance?.partnerAmount2);
+            pensionIncomeDetail.LossOfAcquisitionCompensationLeading += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemploymentInsurance?.partnerAmount1);
+            pensionIncomeDetail.LossOfAcquisitionCompensationSecond += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemploymentInsurance?.partnerAmount2);
             var childAllowances = message.content?.mainForm?.revenue?.childAllowances;
-            pensionIncomeDetail.DirectlyPaidOutChildrenAndFamilyAllowance += AmountConverter.Instance.Convert(childAllowances?.partnerAmount1);
-            pensionIncomeDetail.DirectlyPaidOutChildrenAndFamilyAllowance += AmountConverter.Instance.Convert(childAllowances?.partnerAmount2);
+            pensionIncomeDetail.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowances?.partnerAmount1);
+            pensionIncomeDetail.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowances?.partnerAmount2);
             pensionIncomeDetail.OtherPensionLeading += pensionIncomeDetail.UnemploymentDailyAllowanceLeading;
             pensionIncomeDetail.OtherPensionSecond += pensionIncomeDetail.UnemploymentDailyAllowanceSecond;
         }
@@ -614,7 +615,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             switch (pension.percentage)
             {
                 case "40":
-                    var annuity = AmountConverter.Instance.Convert(pension.amount100);
+                    var annuity = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amount100);
                     if (isLeading)
                     {
                         pensionDetail.LifeAnnuitiesLeading += annuity;
@@ -625,7 +626,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     }
                     break;
                 case "60":
-                    var pensionOtherPercentage = AmountConverter.Instance.Convert(pension.amountFinal);
+                    var pensionOtherPercentage = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amountFinal);
                     if (isLeading)
                     {
                         pensionDetail.OtherPensionLeading += pensionOtherPercentage;
@@ -636,7 +637,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     }
                     break;
                 case "80":
-                    var annuity80Percent = AmountConverter.Instance.Convert(pension.amount100);
+                    var annuity80Percent = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amount100);
                     if (isLeading)
                     {
                         pensionDetail.LobPension80Leading += annuity80Percent;
@@ -647,7 +648,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     }
                     break;
                 case "100":
-                    var pension100Percent = AmountConverter.Instance.Convert(pension.amountFinal);
+                    var pension100Percent = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amountFinal);
                     if (isLeading)
                     {
                         pensionDetail.OtherPensionLeading += pension100Percent;
@@ -658,7 +659,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     }
                     break;
                 default:
-                    var pensionAmountFinal = AmountConverter.Instance.Convert(pension.amountFinal);
+                    var pensionAmountFinal = DecimalNullConverter.Instance.GetDecimalValueOrZero(pension.amountFinal);
                     if (isLeading)
                     {
                         pensionDetail.OtherPensionLeading += pensionAmountFinal;
@@ -678,15 +679,15 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var alimonies = leadingDomicile.IncomeDetails.Various.AlimoniesReceived;
             leadingDomicile.IncomeDetails.Various.AlimoniesReceived =
                 alimonies +
-                AmountConverter.Instance.Convert(message.content?.mainForm?.revenue?.restRevenueAlimony);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.restRevenueAlimony);
             leadingDomicile.IncomeDetails.Various.AlimoniesReceived =
                 leadingDomicile.IncomeDetails.Various.AlimoniesReceived +
-                AmountConverter.Instance.Convert(message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
             leadingDomicile.IncomeDetails.Various.TrainingCostsLeading =
-                AmountConverter.Instance.Convert(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost
                     ?.partnerAmount1);
             leadingDomicile.IncomeDetails.Various.TrainingCostsSecond =
-                AmountConverter.Instance.Convert(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost
+                DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost
                     ?.partnerAmount2);
         }
 
@@ -694,8 +695,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         {
             var senderDescription = string.Format(CultureInfo.CurrentCulture, Resources.tx_signer_03_work_for_oneself, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
             var sidelineDescription = string.Format(CultureInfo.CurrentCulture, Resources.tx_signer_03_work_for_oneself_sideline, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
-            var capitalContribution = AmountConverter.Instance.ConvertNullable(message.content?.mainForm?.asset?.selfEmployedbusinessCapital?.fiscalValue);
-            var profitPartner1 = AmountConverter.Instance.ConvertNullable(message.content?.mainForm?.revenue?.selfemployedMainRevenue?.partnerAmount1);
+            var capitalContribution = DecimalNullConverter.Instance.GetDecimalValue(message.content?.mainForm?.asset?.selfEmployedbusinessCapital?.fiscalValue);
+            var profitPartner1 = DecimalNullConverter.Instance.GetDecimalValue(message.content?.mainForm?.revenue?.selfemployedMainRevenue?.partnerAmount1);
 
             // The main business is created when either capital or profit is present. The missing
             // one counts as 0.
@@ -712,16 +713,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     assets = decimal.Zero;
                 }
 
-                var business = CreateBusiness(assets, profit, outsideCapital, true, true, BusinessType.LeadingBusiness, senderDescription);
+                var business = CreateBusiness(assets, profit, outsideCapital, true, true, BusinessType.SoleProprietorship, senderDescription);
                 leadingDomicile.IncomeDetails.Business.Add(business);
             }
 
-            var selfEmployedSidelineRevenue = AmountConverter.Instance.ConvertNullable(message.content?.mainForm?.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
+            var selfEmployedSidelineRevenue = DecimalNullConverter.Instance.GetDecimalValue(message.content?.mainForm?.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
             if (selfEmployedSidelineRevenue != null)
             {
                 // Partner 1's sideline business uses the same leading flags and business type as
                 // the main business. It differs only by its description.
-                var business = CreateBusiness(decimal.Zero, selfEmployedSidelineRevenue.Value, decimal.Zero, true, true, BusinessType.LeadingBusiness, sidelineDescription);
+                var business = CreateBusiness(decimal.Zero, selfEmployedSidelineRevenue.Value, decimal.Zero, true, true, BusinessType.SoleProprietorship, sidelineDescription);
                 leadingDomicile.IncomeDetails.Business.Add(business);
             }
 
@@ -732,17 +733,17 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 var senderDescriptionPartner = string.Format(CultureInfo.CurrentCulture, Resources.tx_signer_03_work_for_oneself, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
                 var sidelineDescriptionPartner = string.Format(CultureInfo.CurrentCulture, Resources.tx_signer_03_work_for_oneself_sideline, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
 
-                var profitPartner2 = AmountConverter.Instance.ConvertNullable(message.content?.mainForm?.revenue?.selfemployedMainRevenue?.partnerAmount2);
+                var profitPartner2 = DecimalNullConverter.Instance.GetDecimalValue(message.content?.mainForm?.revenue?.selfemployedMainRevenue?.partnerAmount2);
                 if (profitPartner2 != null)
                 {
-                    var business = CreateBusiness(decimal.Zero, profitPartner2.Value, decimal.Zero, true, false, BusinessType.LeadingBusiness, senderDescriptionPartner);
+                    var business = CreateBusiness(decimal.Zero, profitPartner2.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, senderDescriptionPartner);
                     leadingDomicile.IncomeDetails.Business.Add(business);
                 }
 
-                var selfEmployedSidelineRevenuePartner2 = AmountConverter.Instance.ConvertNullable(message.content?.mainForm?.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
+                var selfEmployedSidelineRevenuePartner2 = DecimalNullConverter.Instance.GetDecimalValue(message.content?.mainForm?.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
                 if (selfEmployedSidelineRevenuePartner2 != null)
                 {
-                    var business = CreateBusiness(decimal.Zero, selfEmployedSidelineRevenuePartner2.Value, decimal.Zero, true, false, BusinessType.LeadingBusiness, sidelineDescriptionPartner);
+                    var business = CreateBusiness(decimal.Zero, selfEmployedSidelineRevenuePartner2.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, sidelineDescriptionPartner);
                     leadingDomicile.IncomeDetails.Business.Add(business);
                 }
             }
@@ -754,24 +755,24 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var revenue = message.content?.mainForm?.revenue;
             if (asset != null)
             {
-                ReadAssetEntriesWithoutPublicCard(asset.movablePropertyCashValue, leadingDomicile, AssetType.Money, null, Resources.tx_asset__cash);
+                ReadAssetEntriesWithoutPublicCard(asset.movablePropertyCashValue, leadingDomicile, AssetType.Securities, null, Resources.tx_asset__cash);
                 ReadLifeInsurance(asset.movablePropertyLifeInsurances, leadingDomicile);
-                ReadAssetEntriesWithoutPublicCard(asset.movablePropertyVehicle, leadingDomicile, AssetType.Vehicle, null, asset.moveablePropertyVehicleDescription);
-                ReadAssetEntriesWithoutPublicCard(asset.movablePropertyFreeTextAmount, leadingDomicile, AssetType.Money, null, asset.movablePropertyFreeText);
-                var inheritanceIncome = AmountConverter.Instance.ConvertNullable(revenue?.restRevenueInheritanceEtc);
-                ReadAssetEntriesWithoutPublicCard(asset.movablePropertyHeritageEtc, leadingDomicile, AssetType.Inheritance, inheritanceIncome, null);
+                ReadAssetEntriesWithoutPublicCard(asset.movablePropertyVehicle, leadingDomicile, AssetType.Vehicles, null, asset.moveablePropertyVehicleDescription);
+                ReadAssetEntriesWithoutPublicCard(asset.movablePropertyFreeTextAmount, leadingDomicile, AssetType.Securities, null, asset.movablePropertyFreeText);
+                var inheritanceIncome = DecimalNullConverter.Instance.GetDecimalValue(revenue?.restRevenueInheritanceEtc);
+                ReadAssetEntriesWithoutPublicCard(asset.movablePropertyHeritageEtc, leadingDomicile, AssetType.UndistributedInheritance, inheritanceIncome, null);
             }
 
             ReadSecurities(message.content?.listOfSecurities?.securityEntry, leadingDomicile);
 
             // Securities must be read before this lookup so that they can receive the management
             // costs. Obligations and business assets never receive them.
-            var firstPrivateAsset = leadingDomicile.IncomeDetails.Assets.FirstOrDefault(item => item.AssetType != AssetType.Obligations && !item.IsBusinessAsset);
+            var firstPrivateAsset = leadingDomicile.IncomeDetails.Assets.FirstOrDefault(item => item.AssetType != AssetType.Participation && !item.IsBusinessAsset);
             var financialManagement = message.content?.mainForm?.deduction?.furtherDeductionFinancialManagement;
             if (financialManagement != null)
             {
-                var costsCanton = AmountConverter.Instance.Convert(financialManagement.cantonalTax);
-                var costsFederal = AmountConverter.Instance.Convert(financialManagement.federalTax);
+                var costsCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(financialManagement.cantonalTax);
+                var costsFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(financialManagement.federalTax);
                 if (firstPrivateAsset != null)
                 {
                     firstPrivateAsset.Costs += costsCanton;
@@ -780,7 +781,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     // When there is no private asset to attach the costs to, a zero-value money
                     // asset is created to hold them.
-                    var managementAsset = CreateAsset(AssetType.Money, Resources.tx_asset__asset_management, null, null, costsCanton, null, false);
+                    var managementAsset = CreateAsset(AssetType.Securities, Resources.tx_asset__asset_management, null, null, costsCanton, null, false);
                     leadingDomicile.IncomeDetails.Assets.Add(managementAsset);
                 }
 
@@ -848,26 +849,26 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 // the switch are skipped.
                 if (!securityEntryType.codeSpecified)
                 {
-                    ReadSecurityEntry(leadingDomicile, AssetType.OtherSecurities, securityEntryType, false);
+                    ReadSecurityEntry(leadingDomicile, AssetType.Misc, securityEntryType, false);
                     continue;
                 }
 
                 switch (securityEntryType.code)
                 {
                     case securityEntryTypeCode.Item00:
-                        ReadSecurityEntry(leadingDomicile, AssetType.Shares, securityEntryType, true);
+                        ReadSecurityEntry(leadingDomicile, AssetType.Account, securityEntryType, true);
                         break;
                     case securityEntryTypeCode.Item01:
-                        ReadSecurityEntry(leadingDomicile, AssetType.Cash, securityEntryType);
+                        ReadSecurityEntry(leadingDomicile, AssetType.Securities, securityEntryType);
                         break;
                     case securityEntryTypeCode.Item02:
-                        ReadSecurityEntry(leadingDomicile, AssetType.Money, securityEntryType);
+                        ReadSecurityEntry(leadingDomicile, AssetType.Securities, securityEntryType);
                         break;
                     case securityEntryTypeCode.Item03:
-                        ReadSecurityEntry(leadingDomicile, AssetType.Money, securityEntryType);
+                        ReadSecurityEntry(leadingDomicile, AssetType.Securities, securityEntryType);
                         break;
                     case securityEntryTypeCode.Item04:
-                        ReadSecurityEntry(leadingDomicile, AssetType.Obligations, securityEntryType);
+                        ReadSecurityEntry(leadingDomicile, AssetType.Participation, securityEntryType);
                         break;
                 }
             }
@@ -876,10 +877,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         private void ReadSecurityEntry(IncomeDomicile leadingDomicile, AssetType assetType, securityEntryType securityEntryType, bool ignoreForAssetValue = false)
         {
             // The participation part is 1 for obligations and 0 for every other type.
-            var multiplicator = assetType == AssetType.Obligations ? decimal.One : decimal.Zero;
-            var assetLeadingCanton = AmountConverter.Instance.Convert(securityEntryType.taxValueEndOfYear?.cantonalTax);
-            var incomeLeadingCanton = AmountConverter.Instance.Convert(securityEntryType.grossRevenueA?.cantonalTax) +
-                                      AmountConverter.Instance.Convert(securityEntryType.grossRevenueB?.cantonalTax);
+            var multiplicator = assetType == AssetType.Participation ? decimal.One : decimal.Zero;
+            var assetLeadingCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(securityEntryType.taxValueEndOfYear?.cantonalTax);
+            var incomeLeadingCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(securityEntryType.grossRevenueA?.cantonalTax) +
+                                      DecimalNullConverter.Instance.GetDecimalValueOrZero(securityEntryType.grossRevenueB?.cantonalTax);
             // Entries whose canton value and income are both zero are not imported.
             if (assetLeadingCanton == decimal.Zero && incomeLeadingCanton == decimal.Zero)
             {
@@ -929,7 +930,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     var assetLifeInsurance = new IncomeDetailAsset
                     {
                         AssetType = AssetType.LifeInsurance,
-                        Value = AmountConverter.Instance.Convert(life.lifeInsuranceFiscalValue),
+                        Value = DecimalNullConverter.Instance.GetDecimalValueOrZero(life.lifeInsuranceFiscalValue),
                         Description = life.lifeInsuranceCompany,
                     };
                     leadingDomicile.IncomeDetails.Assets.Add(assetLifeInsurance);
@@ -955,7 +956,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         var securityIncomeDetailDebt = new IncomeDetailDebt
                         {
                             Description = liabilitiesListingType.identification,
-                            DebtType = DebtType.HomeFinancing,
+                            DebtType = DebtType.PrivateCredit,
                             Amount = amount,
                             Interests = interests
                         };
@@ -981,7 +982,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                             Description = liabilitiesListingType.identification,
                             OutsideCapital = amount,
                             InterestsOnDebts = interests,
-                            BusinessType = BusinessType.GoodwillCompanyShares
+                            BusinessType = BusinessType.SoleProprietorship
                         };
                         leadingDomicile.IncomeDetails.Business.Add(securityIncomeDetailDebt);
                     }
@@ -994,7 +995,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var family = new Family();
             // Requires mainForm, partner 1, and partner 1's marital status to be present. Null
             // values throw here.
-            var partnership = MaritalStatusConverter.Instance.Convert(mainFormType.personDataPartner1.maritalStatusTax.maritalStatus);
+            var partnership = MaritalStatusConverter_2015_3.Instance.ToPartnershipType(mainFormType.personDataPartner1.maritalStatusTax.maritalStatus);
             family.Partnership = partnership;
             family.PersonLeading = PersonLeading(mainFormType.personDataPartner1);
             if (mainFormType.personDataPartner2 != null)
@@ -1025,8 +1026,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     Firstname = parentChildDataType.personIdentification.firstName,
                     Lastname = parentChildDataType.personIdentification.officialName,
-                    DateOfBirth = DateOfBirthMapping.Instance.Convert(parentChildDataType.personIdentification?.dateOfBirth?.Item, parentChildDataType.personIdentification?.dateOfBirth?.ItemElementName),
-                    ChildrenHabitationType = parentChildDataType.homeOrExternal ? ChildrenHabitationType.AtHome : ChildrenHabitationType.External,
+                    DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(parentChildDataType.personIdentification?.dateOfBirth?.Item, parentChildDataType.personIdentification?.dateOfBirth?.ItemElementName),
+                    ChildrenHabitationType = parentChildDataType.homeOrExternal ? ChildrenHabitationType.Home : ChildrenHabitationType.External,
                 };
 
                 if (child.DateOfBirth != null)
@@ -1069,11 +1070,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 Street = addressInformationType.postalAddress.addressInformation.street,
                 PhonePrivate = personDataPartner1Type.phoneNumberPrivate,
                 PhoneBusiness = personDataPartner1Type.phoneNumberBusiness,
-                Denomination = ReligionConverter.Instance.Convert(personDataPartner1Type.religion),
+                Denomination = DenominationConverter.Instance.GetDenominationType(personDataPartner1Type.religion),
                 OasiNumber = partnerPersonIdentificationType.vn.ToString(CultureInfo.CurrentCulture),
-                Gender = SexConverter.Instance.Convert(personDataPartner1Type.partnerPersonIdentification.sex),
+                Gender = GenderTypeConverter_2015_3.Instance.ToGenderType(personDataPartner1Type.partnerPersonIdentification.sex),
             };
-            result.DateOfBirth = DateOfBirthMapping.Instance.Convert(partnerPersonIdentificationType?.dateOfBirth?.Item, partnerPersonIdentificationType?.dateOfBirth?.ItemElementName);
+            result.DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(partnerPersonIdentificationType?.dateOfBirth?.Item, partnerPersonIdentificationType?.dateOfBirth?.ItemElementName);
             return result;
         }
 
@@ -1100,10 +1101,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 Street = addressInformation.postalAddress.addressInformation.street,
                 PhonePrivate = personDataPartner2Type.phoneNumberPrivate,
                 PhoneBusiness = personDataPartner2Type.phoneNumberBusiness,
-                Denomination = ReligionConverter.Instance.Convert(personDataPartner2Type.religion),
+                Denomination = DenominationConverter.Instance.GetDenominationType(personDataPartner2Type.religion),
                 OasiNumber = personIdentification.vn.ToString(CultureInfo.CurrentCulture),
-                Gender = SexConverter.Instance.Convert(personIdentification.sex),
-                DateOfBirth = DateOfBirthMapping.Instance.Convert(personIdentification.dateOfBirth.Item, personIdentification.dateOfBirth.ItemElementName),
+                Gender = GenderTypeConverter_2015_3.Instance.ToGenderType(personIdentification.sex),
+                DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(personIdentification.dateOfBirth.Item, personIdentification.dateOfBirth.ItemElementName),
 
 
             };

@@ -1,7 +1,6 @@
 using LorroTia.EvriVia.Logging;
 using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Common;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2015;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
@@ -15,6 +14,7 @@ using System.Reflection;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization;
 using LorroTia.EvriVia.UtilitiesStandard;
 using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.TransformationrulesDefault;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -141,12 +141,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             // Without a canton abbreviation on the tax municipality, the main domicile defaults to
             // ZH.
             CantonType canton = cantonAbbreviation.HasValue
-                ? CantonAbbreviationConverter.Instance.Convert(cantonAbbreviation.Value)
+                ? CantonTypeConverter_2013_2.Instance.ToCantonType(cantonAbbreviation.Value)
                 : CantonType.ZH;
 
             // The ZipFile type is what makes this the main domicile. The real-estate step relies
             // on exactly one domicile of this type.
-            incomeDomicile = this.ConvertIncomeDomicile(startDate, endDate, IncomeDomicileType.ZipFile, canton, municipality);
+            incomeDomicile = this.ConvertIncomeDomicile(startDate, endDate, IncomeDomicileType.Main, canton, municipality);
 
             incomeVariant.TaxPayerLeading.Domiciles.Add(incomeDomicile);
 
@@ -189,8 +189,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         {
             var descriptionMain = string.Format(CultureInfo.CurrentCulture, Resources.DescriptionBusinessMain, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
             var descriptionSideline = string.Format(CultureInfo.CurrentCulture, Resources.DescriptionBusinessSideline, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
-            var assets = MappedValueConverter.Instance.ConvertDecimal(message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
-            var mainRevenueLeadingPartner = MappedValueConverter.Instance.ConvertDecimal(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount1);
+            var assets = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
+            var mainRevenueLeadingPartner = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount1);
 
             // A business entry is created when either the capital or the main revenue is present.
             // A missing value counts as zero.
@@ -214,13 +214,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     outsideCapital,
                     true,
                     true,
-                    BusinessType.ZipFile,
+                    BusinessType.SoleProprietorship,
                     descriptionMain);
 
                 incomeDomicile.IncomeDetails.Business.Add(incomeDetailBusiness);
             }
 
-            var sidelineRevenueLeadingPartnerAmount = MappedValueConverter.Instance.ConvertDecimal(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
+            var sidelineRevenueLeadingPartnerAmount = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
 
             if (sidelineRevenueLeadingPartnerAmount != null)
             {
@@ -230,7 +230,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     decimal.Zero,
                     true,
                     true,
-                    BusinessType.ZipFile,
+                    BusinessType.SoleProprietorship,
                     descriptionSideline);
 
                 incomeDomicile.IncomeDetails.Business.Add(incomeDetailBusinessLeadingPartner);
@@ -238,14 +238,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             // Second-partner business entries are added only when the partnership type has a
             // second person active.
-            if (CommonHelper.IsSecondPersonActive(EnumConverter.PartnershipTypeConverter.Instance.Convert(family.Partnership)) == false)
+            if (CommonHelper.IsSecondPersonActive(DataImport.Logic.Mapping.EnumConverter.PartnershipTypeConverter.Instance.Convert(family.Partnership)) == false)
             {
                 return;
             }
 
             descriptionMain = string.Format(CultureInfo.CurrentCulture, Resources.DescriptionBusinessMain, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
             descriptionSideline = string.Format(CultureInfo.CurrentCulture, Resources.DescriptionBusinessSideline, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
-            var mainRevenuePartnerAmount = MappedValueConverter.Instance.ConvertDecimal(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount2);
+            var mainRevenuePartnerAmount = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount2);
 
             if (mainRevenuePartnerAmount != null)
             {
@@ -255,13 +255,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     decimal.Zero,
                     true,
                     false,
-                    BusinessType.ZipFile,
+                    BusinessType.SoleProprietorship,
                     descriptionMain);
 
                 incomeDomicile.IncomeDetails.Business.Add(incomeDetailBusinessSecondPartner);
             }
 
-            var sidelineRevenueSecondPartnerAmount = MappedValueConverter.Instance.ConvertDecimal(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
+            var sidelineRevenueSecondPartnerAmount = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
 
             if (sidelineRevenueSecondPartnerAmount != null)
             {
@@ -271,7 +271,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     decimal.Zero,
                     true,
                     false,
-                    BusinessType.ZipFile,
+                    BusinessType.SoleProprietorship,
                     descriptionSideline);
 
                 incomeDomicile.IncomeDetails.Business.Add(incomeDetailBusinessSecondPartner);
@@ -307,11 +307,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             {
                 if (revenueType != null)
                 {
-                    var mietwert = MappedValueConverter.Instance.ConvertCurrency(revenueType.propertyNotionalRentalValue);
-                    var ertragMietein = MappedValueConverter.Instance.ConvertCurrency(revenueType.propertyRevenueRent);
+                    var mietwert = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueType.propertyNotionalRentalValue);
+                    var ertragMietein = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueType.propertyRevenueRent);
 
-                    var liegenschaftskostenBetrag = MappedValueConverter.Instance.ConvertCurrency(revenueType.propertyDeductionEffective);
-                    var flatrate = MappedValueConverter.Instance.ConvertDecimal(revenueType.propertyDeductionFlatrate);
+                    var liegenschaftskostenBetrag = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueType.propertyDeductionEffective);
+                    var flatrate = DecimalNullConverter.Instance.GetDecimalValue(revenueType.propertyDeductionFlatrate);
 
                     //isProzent;
                     var flatrateHasValue = flatrate.HasValue;
@@ -324,11 +324,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     //isCantonalBeforeFlatrateLumpSum;
                     var prozentsatzFlatrateLumpSum = flatrateHasValue ? Decimal.Zero : liegenschaftskostenBetrag;
 
-                    var steuerwert = MappedValueConverter.Instance.ConvertCurrency(assetType.propertyHouseOrFlat.fiscalValue);
+                    var steuerwert = DecimalNullConverter.Instance.GetDecimalValueOrZero(assetType.propertyHouseOrFlat.fiscalValue);
 
                     // The notional rental value is passed for both the cantonal and federal value,
                     // so both levels get the same figure.
-                    var incomeDetailRealEstate = this.ConvertIncomeDetailRealEstate(mietwert, mietwert, ertragMietein, flatrateHasValue, flatrateHasValue, liegenschaftskostenBundBetrag, prozentsatzFlatrateLumpSum, steuerwert, false, RealEstateType.ZipFile, Resources.DescriptionRealEstateOwn);
+                    var incomeDetailRealEstate = this.ConvertIncomeDetailRealEstate(mietwert, mietwert, ertragMietein, flatrateHasValue, flatrateHasValue, liegenschaftskostenBundBetrag, prozentsatzFlatrateLumpSum, steuerwert, false, RealEstateType.FamilyHome, Resources.DescriptionRealEstateOwn);
 
                     if (revenueExtension != null &&
                         revenueExtension.propertyCantonOrCountry != null &&
@@ -339,7 +339,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         // domicile for that canton and town.
                         if (String.Equals(revenueExtension.propertyCantonOrCountry, CountryAbroad, StringComparison.InvariantCultureIgnoreCase))
                         {
-                            var foreignIncomeDomicile = this.CreateForeignIncomeAbroad(mainIncomeDomicile.StartDate, mainIncomeDomicile.EndDate, IncomeDomicileType.Secondary);
+                            var foreignIncomeDomicile = this.CreateForeignIncomeAbroad(mainIncomeDomicile.StartDate, mainIncomeDomicile.EndDate, IncomeDomicileType.RealEstate);
 
                             foreignIncomeDomicile.IncomeDetails.RealEstates.Add(incomeDetailRealEstate);
                             incomeVariant.TaxPayerLeading.Domiciles.Add(foreignIncomeDomicile);
@@ -353,7 +353,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                             // If the text is not a known canton, canton stays null. No existing
                             // domicile is looked up, and a new domicile with a null canton is
                             // created.
-                            if (EnumConverter.CantonTypeConverter.Instance.TryConvertValue(revenueExtension.propertyCantonOrCountry, ref canton))
+                            if (DataImport.Logic.Mapping.EnumConverter.CantonTypeConverter.Instance.TryConvertValue(revenueExtension.propertyCantonOrCountry, out canton))
                             {
                                 // SingleOrDefault throws if more than one domicile matches the
                                 // same canton and town.
@@ -365,7 +365,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                                 municipalityIncomeDomicile = this.ConvertIncomeDomicile(
                                     mainIncomeDomicile.StartDate,
                                     mainIncomeDomicile.EndDate,
-                                    IncomeDomicileType.Secondary,
+                                    IncomeDomicileType.RealEstate,
                                     canton,
                                     assetType.propertyHouseOrFlatTown);
 
@@ -408,7 +408,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     var municipalityIncomeDomicile = default(IncomeDomicile);
                     CantonType? cantonType = null;
 
-                    if (EnumConverter.CantonTypeConverter.Instance.TryConvertValue(canton, ref cantonType))
+                    if (DataImport.Logic.Mapping.EnumConverter.CantonTypeConverter.Instance.TryConvertValue(canton, out cantonType))
                     {
                         municipalityIncomeDomicile = incomeVariant.TaxPayerLeading.Domiciles.SingleOrDefault(d => d.DomicileData.Canton == cantonType && d.DomicileData.Municipality == municipalityName);
                     }
@@ -419,32 +419,32 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         // abroad. Only when none matches does countryIfAbroad decide between a
                         // foreign domicile and a canton one.
                         municipalityIncomeDomicile = isCountryAbroad
-                            ? this.CreateForeignIncomeAbroad(mainIncomeDomicile.StartDate, mainIncomeDomicile.EndDate, IncomeDomicileType.Secondary)
-                            : this.ConvertIncomeDomicile(mainIncomeDomicile.StartDate, mainIncomeDomicile.EndDate, IncomeDomicileType.Secondary, cantonType, municipalityName);
+                            ? this.CreateForeignIncomeAbroad(mainIncomeDomicile.StartDate, mainIncomeDomicile.EndDate, IncomeDomicileType.RealEstate)
+                            : this.ConvertIncomeDomicile(mainIncomeDomicile.StartDate, mainIncomeDomicile.EndDate, IncomeDomicileType.RealEstate, cantonType, municipalityName);
 
                         incomeVariant.TaxPayerLeading.Domiciles.Add(municipalityIncomeDomicile);
                     }
 
-                    var revenueRentAbroad = MappedValueConverter.Instance.ConvertCurrency(contentExtensionProperty.rentEarningsTotal);
+                    var revenueRentAbroad = DecimalNullConverter.Instance.GetDecimalValueOrZero(contentExtensionProperty.rentEarningsTotal);
 
                     //isProzentAusland
                     var isProzentAbroad = !string.IsNullOrWhiteSpace(contentExtensionProperty.maintenanceCostsFlatRate);
 
-                    var commercialValue = MappedValueConverter.Instance.ConvertDecimal(contentExtensionProperty.commercialValue);
+                    var commercialValue = DecimalNullConverter.Instance.GetDecimalValue(contentExtensionProperty.commercialValue);
 
                     // The commercial value is preferred, and the capitalized value is used only
                     // when no commercial value is given.
                     var assetsAbroad = commercialValue.HasValue
                         ? commercialValue.GetValueOrDefault()
-                        : MappedValueConverter.Instance.ConvertCurrency(contentExtensionProperty.capitalizedValue);
+                        : DecimalNullConverter.Instance.GetDecimalValueOrZero(contentExtensionProperty.capitalizedValue);
 
                     // The flat-rate maintenance cost is preferred over the real costs. Whichever
                     // is chosen is used for both the cantonal and federal expenses.
-                    var expensesAbroad = MappedValueConverter.Instance.ConvertCurrency(string.IsNullOrWhiteSpace(contentExtensionProperty.maintenanceCostsFlatRate) == false
+                    var expensesAbroad = DecimalNullConverter.Instance.GetDecimalValueOrZero(string.IsNullOrWhiteSpace(contentExtensionProperty.maintenanceCostsFlatRate) == false
                         ? contentExtensionProperty.maintenanceCostsFlatRate
                         : contentExtensionProperty.maintenanceCostsReal);
 
-                    var incomeDetailRealEstateAbroad = this.ConvertIncomeDetailRealEstate(0m, 0m, revenueRentAbroad, isProzentAbroad, isProzentAbroad, expensesAbroad, expensesAbroad, assetsAbroad, false, RealEstateType.ZipFile, contentExtensionProperty.town);
+                    var incomeDetailRealEstateAbroad = this.ConvertIncomeDetailRealEstate(0m, 0m, revenueRentAbroad, isProzentAbroad, isProzentAbroad, expensesAbroad, expensesAbroad, assetsAbroad, false, RealEstateType.FamilyHome, contentExtensionProperty.town);
 
                     municipalityIncomeDomicile.IncomeDetails.RealEstates.Add(incomeDetailRealEstateAbroad);
                 }
@@ -464,16 +464,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var dwellingIncomeDomicile = this.ConvertIncomeDomicile(
                 mainIncomeDomicile.StartDate,
                 mainIncomeDomicile.EndDate,
-                IncomeDomicileType.Secondary,
+                IncomeDomicileType.RealEstate,
                 default(CantonType),
                 string.Empty);
 
-            var ertragWohnlDritte = MappedValueConverter.Instance.ConvertDecimal(revenueType?.propertyRevenueOtherProperty);
-            var steuerwertDritte = MappedValueConverter.Instance.ConvertDecimal(assetType?.propertyMarketValue?.fiscalValue);
+            var ertragWohnlDritte = DecimalNullConverter.Instance.GetDecimalValue(revenueType?.propertyRevenueOtherProperty);
+            var steuerwertDritte = DecimalNullConverter.Instance.GetDecimalValue(assetType?.propertyMarketValue?.fiscalValue);
 
             if (ertragWohnlDritte.HasValue || steuerwertDritte.HasValue)
             {
-                var realEstateIncomeDetail = this.ConvertIncomeDetailRealEstate(ertragWohnlDritte.GetValueOrDefault(), ertragWohnlDritte.GetValueOrDefault(), 0, false, false, 0, 0, steuerwertDritte.GetValueOrDefault(), false, RealEstateType.ZipFile, Resources.DescriptionNoExpensesNotTaxable);
+                var realEstateIncomeDetail = this.ConvertIncomeDetailRealEstate(ertragWohnlDritte.GetValueOrDefault(), ertragWohnlDritte.GetValueOrDefault(), 0, false, false, 0, 0, steuerwertDritte.GetValueOrDefault(), false, RealEstateType.FamilyHome, Resources.DescriptionNoExpensesNotTaxable);
 
                 dwellingIncomeDomicile.IncomeDetails.RealEstates.Add(realEstateIncomeDetail);
                 incomeVariant.TaxPayerLeading.Domiciles.Add(dwellingIncomeDomicile);
@@ -522,7 +522,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 IsBusiness = isForSale,
                 RealEstateType = realEstateType,
                 Description = description,
-                ShareOfPropertyOccupiedByOwner = rent.GetPercent()
+                ShareOfPropertyOccupiedByOwner = Mapping.RealEstateHelper.GetShareOfPropertyOccupiedByOwner(rent)
             };
         }
 
@@ -561,7 +561,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     var incomeDetailDebt = new IncomeDetailDebt
                     {
                         Description = liabilities.identification,
-                        DebtType = DebtType.PrivateLiabilities,
+                        DebtType = DebtType.PrivateCredit,
                         Amount = liability,
                         Interests = liabilityInterest
                     };
@@ -597,14 +597,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     }
 
                     // Business liabilities are stored as business entries with
-                    // BusinessType.Liabilities, not as debts, with the amount carried as outside
+                    // BusinessType.SoleProprietorship, not as debts, with the amount carried as outside
                     // capital.
                     var incomeDetailBusiness = new IncomeDetailBusiness
                     {
                         Description = liability.identification,
                         OutsideCapital = businessLiability,
                         InterestsOnDebts = businessLiabilityInterest,
-                        BusinessType = BusinessType.Liabilities
+                        BusinessType = BusinessType.SoleProprietorship
                     };
 
                     incomeDomicile.IncomeDetails.Business.Add(incomeDetailBusiness);
@@ -629,16 +629,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             if (asset != null)
             {
-                AddAssetDetail(asset.movablePropertyCashValue, incomeDomicile, AssetType.MovableProperty, null, Resources.DescriptionCash);
+                AddAssetDetail(asset.movablePropertyCashValue, incomeDomicile, AssetType.Securities, null, Resources.DescriptionCash);
 
                 this.AddLifeInsuranceAssets(asset.movablePropertyLifeInsurances, incomeDomicile);
 
-                AddAssetDetail(asset.movablePropertyVehicle, incomeDomicile, AssetType.Vehicle, null, asset.moveablePropertyVehicleDescription);
-                AddAssetDetail(asset.movablePropertyFreeTextAmount, incomeDomicile, AssetType.MovableProperty, null, asset.movablePropertyFreeText);
+                AddAssetDetail(asset.movablePropertyVehicle, incomeDomicile, AssetType.Vehicles, null, asset.moveablePropertyVehicleDescription);
+                AddAssetDetail(asset.movablePropertyFreeTextAmount, incomeDomicile, AssetType.Securities, null, asset.movablePropertyFreeText);
 
-                var restrevenueInheritanceEtc = MappedValueConverter.Instance.ConvertDecimal(revenue?.restRevenueInheritanceEtc);
+                var restrevenueInheritanceEtc = DecimalNullConverter.Instance.GetDecimalValue(revenue?.restRevenueInheritanceEtc);
 
-                AddAssetDetail(asset.movablePropertyHeritageEtc, incomeDomicile, AssetType.HeritageEtc, restrevenueInheritanceEtc);
+                AddAssetDetail(asset.movablePropertyHeritageEtc, incomeDomicile, AssetType.UndistributedInheritance, restrevenueInheritanceEtc);
             }
 
             #endregion
@@ -651,14 +651,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             // The first non-Other private asset gets the cantonal financial-management costs. It
             // must be picked after the securities and the movable-property entries are added,
             // because those are its candidates.
-            fixtureIncomeDetailAsset = incomeDomicile.IncomeDetails.Assets.FirstOrDefault(s => s.AssetType != AssetType.Other && s.IsBusinessAsset == false);
+            fixtureIncomeDetailAsset = incomeDomicile.IncomeDetails.Assets.FirstOrDefault(s => s.AssetType != AssetType.Participation && s.IsBusinessAsset == false);
 
             var deductionFinancialManagement = message.content?.mainForm?.deduction?.furtherDeductionFinancialManagement;
 
             if (deductionFinancialManagement != null)
             {
-                var valueBackCantonal = MappedValueConverter.Instance.ConvertCurrency(deductionFinancialManagement.cantonalTax);
-                var valueBackFederal = MappedValueConverter.Instance.ConvertCurrency(deductionFinancialManagement.federalTax);
+                var valueBackCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionFinancialManagement.cantonalTax);
+                var valueBackFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionFinancialManagement.federalTax);
 
                 if (fixtureIncomeDetailAsset != null)
                 {
@@ -668,7 +668,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 }
                 else
                 {
-                    var itemsToAdd = this.ConvertIncomeDetailAsset(AssetType.MovableProperty, Resources.DescriptionExpensesForFinancialManagement, null, null, valueBackCantonal, null, false);
+                    var itemsToAdd = this.ConvertIncomeDetailAsset(AssetType.Securities, Resources.DescriptionExpensesForFinancialManagement, null, null, valueBackCantonal, null, false);
                     incomeDomicile.IncomeDetails.Assets.Add(itemsToAdd);
                 }
 
@@ -727,8 +727,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     {
                         var fixtureIncomeDetailAsset = new IncomeDetailAsset
                         {
-                            AssetType = AssetType.LifeInsuranceFixture,
-                            Value = MappedValueConverter.Instance.ConvertCurrency(movablePropertyLifeInsuranceType.lifeInsuranceFiscalValue),
+                            AssetType = AssetType.LifeInsurance,
+                            Value = DecimalNullConverter.Instance.GetDecimalValueOrZero(movablePropertyLifeInsuranceType.lifeInsuranceFiscalValue),
                             Description = movablePropertyLifeInsuranceType.lifeInsuranceCompany
                         };
 
@@ -769,7 +769,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
                 if (flag == false)
                 {
-                    this.AddAssetIncomeDetail(incomeDomicile, AssetType.OtherSecuritiesNotShown, securityEntryType);
+                    this.AddAssetIncomeDetail(incomeDomicile, AssetType.Misc, securityEntryType);
                 }
                 else
                 {
@@ -778,23 +778,23 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         case securityEntryTypeCode.Item00:
                             // Only code Item00 is flagged as stock, which goes into
                             // IsBusinessAsset through ConvertIncomeDetailAsset.
-                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.SharesStocksUnitTrustHolding, securityEntryType, true);
+                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.Account, securityEntryType, true);
                             break;
 
                         case securityEntryTypeCode.Item01:
-                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.FixedInterestAndOtherSecurities, securityEntryType);
+                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.Securities, securityEntryType);
                             break;
 
                         case securityEntryTypeCode.Item02:
-                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.MovableProperty, securityEntryType);
+                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.Securities, securityEntryType);
                             break;
 
                         case securityEntryTypeCode.Item03:
-                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.MovableProperty, securityEntryType);
+                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.Securities, securityEntryType);
                             break;
 
                         case securityEntryTypeCode.Item04:
-                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.Other, securityEntryType);
+                            this.AddAssetIncomeDetail(incomeDomicile, AssetType.Participation, securityEntryType);
                             break;
                     }
                 }
@@ -842,14 +842,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 return;
             }
 
-            incomeDomicile.IncomeDetails.Purchase.EmploymentNetLeading = MappedValueConverter.Instance.ConvertCurrency(revenue.employedMainRevenue?.partnerAmount1);
-            incomeDomicile.IncomeDetails.Purchase.EmploymentNetSecond = MappedValueConverter.Instance.ConvertCurrency(revenue.employedMainRevenue?.partnerAmount2);
-            incomeDomicile.IncomeDetails.Purchase.OtherIncomeLeading = MappedValueConverter.Instance.ConvertCurrency(revenue.employedSidelineRevenue?.partnerAmount1);
-            incomeDomicile.IncomeDetails.Purchase.OtherIncomeSecond = MappedValueConverter.Instance.ConvertCurrency(revenue.employedSidelineRevenue?.partnerAmount2);
+            incomeDomicile.IncomeDetails.Purchase.EmploymentNetLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedMainRevenue?.partnerAmount1);
+            incomeDomicile.IncomeDetails.Purchase.EmploymentNetSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedMainRevenue?.partnerAmount2);
+            incomeDomicile.IncomeDetails.Purchase.OtherIncomeLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedSidelineRevenue?.partnerAmount1);
+            incomeDomicile.IncomeDetails.Purchase.OtherIncomeSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedSidelineRevenue?.partnerAmount2);
             incomeDomicile.IncomeDetails.Purchase.HasLobLeading = message?.content?.mainForm?.personDataPartner1?.paymentPension == yesNoType.Item1;
             incomeDomicile.IncomeDetails.Purchase.HasLobSecond = message?.content?.mainForm?.personDataPartner2?.paymentPension == yesNoType.Item1;
 
-            var restRev = MappedValueConverter.Instance.ConvertCurrency(revenue.restRevenueFreeTextAmount);
+            var restRev = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.restRevenueFreeTextAmount);
 
             // Only a positive free-text revenue is booked, and it goes to both canton and federal
             // as a correction.
@@ -867,35 +867,35 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             var occupationalExpenses = new IncomeDetailOccupationalExpenses
             {
-                TravelCostsLeading = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.amountMotorvehicle?.partnerAmount1) +
-                                     MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.bicycleOrSmallMotorbike?.partnerAmount1) +
-                                     MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.ticketCostPublicTransport?.partnerAmount1),
+                TravelCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.amountMotorvehicle?.partnerAmount1) +
+                                     DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.bicycleOrSmallMotorbike?.partnerAmount1) +
+                                     DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.ticketCostPublicTransport?.partnerAmount1),
 
-                TravelCostsSecond = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.amountMotorvehicle?.partnerAmount2) +
-                                    MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.bicycleOrSmallMotorbike?.partnerAmount2) +
-                                    MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.ticketCostPublicTransport?.partnerAmount2),
+                TravelCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.amountMotorvehicle?.partnerAmount2) +
+                                    DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.bicycleOrSmallMotorbike?.partnerAmount2) +
+                                    DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.ticketCostPublicTransport?.partnerAmount2),
 
-                LunchOutCostsLeading = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.cateringNonSubsidized?.partnerAmount1) +
-                                       MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.cateringSubsidized?.partnerAmount1) +
-                                       MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.cateringShiftWork?.partnerAmount1),
+                LunchOutCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.cateringNonSubsidized?.partnerAmount1) +
+                                       DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.cateringSubsidized?.partnerAmount1) +
+                                       DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.cateringShiftWork?.partnerAmount1),
 
-                LunchOutCostsSecond = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.cateringNonSubsidized?.partnerAmount2) +
-                                       MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.cateringSubsidized?.partnerAmount2) +
-                                       MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.cateringShiftWork?.partnerAmount2),
+                LunchOutCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.cateringNonSubsidized?.partnerAmount2) +
+                                       DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.cateringSubsidized?.partnerAmount2) +
+                                       DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.cateringShiftWork?.partnerAmount2),
 
-                WeeklyStayCostsLeading = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.weekdayStay?.partnerAmount1),
+                WeeklyStayCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.weekdayStay?.partnerAmount1),
 
-                WeeklyStayCostsSecond = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.weekdayStay?.partnerAmount2),
-                TrainingCostsLeading = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.furtherEducationEffective?.partnerAmount1),
-                TrainingCostsSecond = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.furtherEducationEffective?.partnerAmount2)
+                WeeklyStayCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.weekdayStay?.partnerAmount2),
+                TrainingCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.furtherEducationEffective?.partnerAmount1),
+                TrainingCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.furtherEducationEffective?.partnerAmount2)
             };
 
             incomeDomicile.IncomeDetails.Purchase.OccupationalExpenses = occupationalExpenses;
 
             #region trainingCostsFlatrate;
 
-            var trainingCostsFlatrateMain = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.furtherEducationFlatrate?.partnerAmount1);
-            var trainingCostsFlatrateSecond = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.furtherEducationFlatrate?.partnerAmount2);
+            var trainingCostsFlatrateMain = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.furtherEducationFlatrate?.partnerAmount1);
+            var trainingCostsFlatrateSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.furtherEducationFlatrate?.partnerAmount2);
 
             // The training costs take the higher of the effective amount and the flat rate.
             // Example: effective 800 and flat rate 500 gives 800.
@@ -906,10 +906,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             #region occupationalExpenses
 
-            var sidelineOccupationalExpenses = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.sidelineFlatrate?.partnerAmount1);
-            var sidelineOccupationalExpensesFurther = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.sidelineEffective?.partnerAmount1);
-            var sidelineOccupationalExpensesSecond = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.sidelineFlatrate?.partnerAmount2);
-            var sidelineOccupationalExpensesFurtherSecond = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.sidelineEffective?.partnerAmount2);
+            var sidelineOccupationalExpenses = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.sidelineFlatrate?.partnerAmount1);
+            var sidelineOccupationalExpensesFurther = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.sidelineEffective?.partnerAmount1);
+            var sidelineOccupationalExpensesSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.sidelineFlatrate?.partnerAmount2);
+            var sidelineOccupationalExpensesFurtherSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.sidelineEffective?.partnerAmount2);
 
             // The sideline expenses take the higher of flat rate and effective costs. The higher
             // of the remaining flat rate and remaining effective costs is then added on top.
@@ -920,16 +920,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             #region remaining occupationalExpensesRemaining
 
-            var remainingOccupationalExpenses = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.remainingJobCostFlatrate?.partnerAmount1);
-            var remainingOccupationalExpensesSecond = MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.remainingJobCostFlatrate?.partnerAmount2);
+            var remainingOccupationalExpenses = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.remainingJobCostFlatrate?.partnerAmount1);
+            var remainingOccupationalExpensesSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.remainingJobCostFlatrate?.partnerAmount2);
 
             var incomeDetailPurchase = incomeDomicile.IncomeDetails.Purchase;
 
             incomeDetailPurchase.OccupationalExpensesLeading = incomeDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading.GetValueOrDefault()
-                + Math.Max(remainingOccupationalExpenses, MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.remainingJobCostEffective?.partnerAmount1));
+                + Math.Max(remainingOccupationalExpenses, DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.remainingJobCostEffective?.partnerAmount1));
 
             incomeDetailPurchase.OccupationalExpensesSecond = incomeDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond.GetValueOrDefault()
-                + Math.Max(remainingOccupationalExpensesSecond, MappedValueConverter.Instance.ConvertCurrency(jobExpenses?.remainingJobCostEffective?.partnerAmount2));
+                + Math.Max(remainingOccupationalExpensesSecond, DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.remainingJobCostEffective?.partnerAmount2));
 
             #endregion
         }
@@ -947,11 +947,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var pensionPartner2Active = message.content?.mainForm?.revenue?.insuranceAHVIV100?.partner2Insurance == insurance100TypePartner2Insurance.Item0;
 
             incomeDomicile.IncomeDetails.Pensions.OasiPensionLeading = pensionPartner1Active
-                ? MappedValueConverter.Instance.ConvertCurrency(message.content.mainForm.revenue.insuranceAHVIV100Amount.partnerAmount1)
+                ? DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content.mainForm.revenue.insuranceAHVIV100Amount.partnerAmount1)
                 : 0;
 
             incomeDomicile.IncomeDetails.Pensions.OasiPensionSecond = pensionPartner2Active
-                ? MappedValueConverter.Instance.ConvertCurrency(message.content.mainForm.revenue.insuranceAHVIV100Amount.partnerAmount2)
+                ? DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content.mainForm.revenue.insuranceAHVIV100Amount.partnerAmount2)
                 : 0;
 
             var pensionPartner1 = message.content?.mainForm?.revenue?.pension1Partner1;
@@ -970,13 +970,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             // These use += so they add to any value already present. The same holds for the
             // allowances and the pensions.
-            incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading += MappedValueConverter.Instance.ConvertCurrency(unemployment?.partnerAmount1);
-            incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond += MappedValueConverter.Instance.ConvertCurrency(unemployment?.partnerAmount2);
+            incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemployment?.partnerAmount1);
+            incomeDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemployment?.partnerAmount2);
 
             var childAllowance = message.content?.mainForm?.revenue?.childAllowances;
 
-            incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += MappedValueConverter.Instance.ConvertCurrency(childAllowance?.partnerAmount1);
-            incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += MappedValueConverter.Instance.ConvertCurrency(childAllowance?.partnerAmount2);
+            incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowance?.partnerAmount1);
+            incomeDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowance?.partnerAmount2);
 
             // The leading partner's other pension absorbs the child and family allowances of both
             // partners, the unemployment allowance and the loss-of-earnings compensation. The
@@ -1013,7 +1013,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             {
                 case "40":
 
-                    amount = MappedValueConverter.Instance.ConvertCurrency(pensionType.amount100);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amount100);
 
                     if (isFirstPerson)
                     {
@@ -1027,7 +1027,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
                 case "60":
 
-                    amount = MappedValueConverter.Instance.ConvertCurrency(pensionType.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
 
                     if (isFirstPerson)
                     {
@@ -1041,7 +1041,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
                 case "80":
 
-                    amount = MappedValueConverter.Instance.ConvertCurrency(pensionType.amount100);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amount100);
 
                     if (isFirstPerson)
                     {
@@ -1055,7 +1055,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
                 case "100":
 
-                    amount = MappedValueConverter.Instance.ConvertCurrency(pensionType.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
 
                     if (isFirstPerson)
                     {
@@ -1069,7 +1069,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
                 default:
 
-                    amount = MappedValueConverter.Instance.ConvertCurrency(pensionType.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
 
                     if (isFirstPerson)
                     {
@@ -1090,8 +1090,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// <param name="incomeDomicile">The <see cref="incomeDomicile"/></param>
         private void SetForeignIncomeAlimonies(message message, IncomeDomicile incomeDomicile)
         {
-            incomeDomicile.IncomeDetails.Various.AlimoniesReceived += MappedValueConverter.Instance.ConvertCurrency(message.content?.mainForm?.revenue?.restRevenueAlimony);
-            incomeDomicile.IncomeDetails.Various.AlimoniesReceived += MappedValueConverter.Instance.ConvertCurrency(message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
+            incomeDomicile.IncomeDetails.Various.AlimoniesReceived += DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.restRevenueAlimony);
+            incomeDomicile.IncomeDetails.Various.AlimoniesReceived += DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
         }
 
         /// <summary>
@@ -1138,8 +1138,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             if (insurancePremiums != null)
             {
-                incomeDomicile.IncomeDetails.Various.HealthInsurancePrimesReduction = MappedValueConverter.Instance.ConvertCurrency(insurancePremiums.deductionsPremiumsReduction);
-                incomeDomicile.IncomeDetails.Various.HealthInsurancePrimes = MappedValueConverter.Instance.ConvertCurrency(insurancePremiums.privateHealthInsurance) + MappedValueConverter.Instance.ConvertCurrency(insurancePremiums.privateAccidentInsurance) + MappedValueConverter.Instance.ConvertCurrency(insurancePremiums.privateLifeAndPensionInsurance);
+                incomeDomicile.IncomeDetails.Various.HealthInsurancePrimesReduction = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.deductionsPremiumsReduction);
+                incomeDomicile.IncomeDetails.Various.HealthInsurancePrimes = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateHealthInsurance) + DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateAccidentInsurance) + DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateLifeAndPensionInsurance);
             }
 
             var deductionType = message.content?.mainForm?.deduction;
@@ -1147,8 +1147,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             if (deductionType != null)
             {
                 var furtherDeductionPoliticalParty = deductionType.furtherDeductionPoliticalParty;
-                var politicalDonation = MappedValueConverter.Instance.ConvertCurrency(furtherDeductionPoliticalParty?.cantonalTax);
-                var politicalDonationFederal = MappedValueConverter.Instance.ConvertCurrency(furtherDeductionPoliticalParty?.federalTax);
+                var politicalDonation = DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionPoliticalParty?.cantonalTax);
+                var politicalDonationFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionPoliticalParty?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.DonationsPoliticalParties = politicalDonation;
                 this.SetForeignIncomeValueBack(incomeDomicile, politicalDonation, politicalDonationFederal, Resources.DescriptionPoliticalParties);
@@ -1157,13 +1157,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 var paymentAlimonyChild = deductionType.paymentAlimonyChild;
                 var paymentPensionDeduction = deductionType.paymentPensionDeduction;
 
-                var paymentAlimonyCantonal = MappedValueConverter.Instance.ConvertCurrency(paymentAlimony?.cantonalTax);
-                var paymentAlimonyChildCantonal = MappedValueConverter.Instance.ConvertCurrency(paymentAlimonyChild?.cantonalTax);
-                var paymentPensionDeductionCantonal = MappedValueConverter.Instance.ConvertCurrency(paymentPensionDeduction?.cantonalTax);
+                var paymentAlimonyCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(paymentAlimony?.cantonalTax);
+                var paymentAlimonyChildCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(paymentAlimonyChild?.cantonalTax);
+                var paymentPensionDeductionCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(paymentPensionDeduction?.cantonalTax);
 
-                var paymentAlimonyFed = MappedValueConverter.Instance.ConvertCurrency(paymentAlimony?.federalTax);
-                var paymentAlimonyChildFed = MappedValueConverter.Instance.ConvertCurrency(paymentAlimonyChild?.federalTax);
-                var paymentPensionDeductionFed = MappedValueConverter.Instance.ConvertCurrency(paymentPensionDeduction?.federalTax);
+                var paymentAlimonyFed = DecimalNullConverter.Instance.GetDecimalValueOrZero(paymentAlimony?.federalTax);
+                var paymentAlimonyChildFed = DecimalNullConverter.Instance.GetDecimalValueOrZero(paymentAlimonyChild?.federalTax);
+                var paymentPensionDeductionFed = DecimalNullConverter.Instance.GetDecimalValueOrZero(paymentPensionDeduction?.federalTax);
 
                 // Alimony, child alimony and pension deduction are summed per level. The cantonal
                 // total is stored, and the federal difference becomes a correction.
@@ -1178,8 +1178,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
                 var furtherDeductionHandicap = deductionType.furtherDeductionHandicap;
 
-                var handicap = MappedValueConverter.Instance.ConvertCurrency(furtherDeductionHandicap?.cantonalTax);
-                var handicapValueFederal = MappedValueConverter.Instance.ConvertCurrency(furtherDeductionHandicap?.federalTax);
+                var handicap = DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionHandicap?.cantonalTax);
+                var handicapValueFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionHandicap?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.HandicapExpenses = handicap;
 
@@ -1189,36 +1189,36 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
                 // Childcare and other payments are stored as negative values whatever the input
                 // sign. Example: 3000 or -3000 both become -3000.
-                incomeDomicile.IncomeDetails.Various.CareOfInfantsCanton = Math.Abs(MappedValueConverter.Instance.ConvertCurrency(furtherDeductionNonparentalSuperVision?.cantonalTax)) * decimal.MinusOne;
-                incomeDomicile.IncomeDetails.Various.CareOfInfantsFederal = Math.Abs(MappedValueConverter.Instance.ConvertCurrency(furtherDeductionNonparentalSuperVision?.federalTax)) * decimal.MinusOne;
+                incomeDomicile.IncomeDetails.Various.CareOfInfantsCanton = Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionNonparentalSuperVision?.cantonalTax)) * decimal.MinusOne;
+                incomeDomicile.IncomeDetails.Various.CareOfInfantsFederal = Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionNonparentalSuperVision?.federalTax)) * decimal.MinusOne;
 
                 //isQualified
                 var qualifiedInvestments = message.content?.qualifiedInvestmentsPrivate;
-                var taxAdjustment = Math.Abs(MappedValueConverter.Instance.ConvertCurrency(qualifiedInvestments?.deductionPartialTaxation));
+                var taxAdjustment = Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(qualifiedInvestments?.deductionPartialTaxation));
 
                 var furtherDeductionFreeTextAmount = deductionType.furtherDeductionFreeTextAmount;
 
-                incomeDomicile.IncomeDetails.Various.OtherPaymentsCanton += Math.Abs(MappedValueConverter.Instance.ConvertCurrency(furtherDeductionFreeTextAmount?.cantonalTax)) * decimal.MinusOne;
+                incomeDomicile.IncomeDetails.Various.OtherPaymentsCanton += Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionFreeTextAmount?.cantonalTax)) * decimal.MinusOne;
                 // The federal other payments also get the partial-taxation adjustment for
                 // qualified investments, taken as a positive value.
-                incomeDomicile.IncomeDetails.Various.OtherPaymentsFederal += (Math.Abs(MappedValueConverter.Instance.ConvertCurrency(furtherDeductionFreeTextAmount?.federalTax)) * decimal.MinusOne) + taxAdjustment;
+                incomeDomicile.IncomeDetails.Various.OtherPaymentsFederal += (Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionFreeTextAmount?.federalTax)) * decimal.MinusOne) + taxAdjustment;
 
                 var furtherDeductionProvision = deductionType.furtherDeductionProvision;
 
                 // Only the cantonal provision amount is used, and it is added as a positive value.
-                incomeDomicile.IncomeDetails.Various.PaymentLobLeading += Math.Abs(MappedValueConverter.Instance.ConvertCurrency(furtherDeductionProvision?.cantonalTax));
+                incomeDomicile.IncomeDetails.Various.PaymentLobLeading += Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionProvision?.cantonalTax));
 
                 var provision3aPartner1Deduction = deductionType.provision3aPartner1Deduction;
-                var provision3aPartner1CantonalTax = MappedValueConverter.Instance.ConvertCurrency(provision3aPartner1Deduction?.cantonalTax);
-                var provision3aPartner1FederalTax = MappedValueConverter.Instance.ConvertCurrency(provision3aPartner1Deduction?.federalTax);
+                var provision3aPartner1CantonalTax = DecimalNullConverter.Instance.GetDecimalValueOrZero(provision3aPartner1Deduction?.cantonalTax);
+                var provision3aPartner1FederalTax = DecimalNullConverter.Instance.GetDecimalValueOrZero(provision3aPartner1Deduction?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.Payment3ALeading = provision3aPartner1CantonalTax;
 
                 this.SetForeignIncomeValueBack(incomeDomicile, provision3aPartner1CantonalTax, provision3aPartner1FederalTax, string.Format(CultureInfo.CurrentCulture, Resources.DescriptionProvision, family.PersonLeading?.FirstName, family.PersonLeading?.LastName));
 
                 var provision3aPartner2Deduction = deductionType.provision3aPartner2Deduction;
-                var provision3aPartner2CantonalTax = MappedValueConverter.Instance.ConvertCurrency(provision3aPartner2Deduction?.cantonalTax);
-                var provision3aPartner2FederalTax = MappedValueConverter.Instance.ConvertCurrency(provision3aPartner2Deduction?.federalTax);
+                var provision3aPartner2CantonalTax = DecimalNullConverter.Instance.GetDecimalValueOrZero(provision3aPartner2Deduction?.cantonalTax);
+                var provision3aPartner2FederalTax = DecimalNullConverter.Instance.GetDecimalValueOrZero(provision3aPartner2Deduction?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.Payment3ASecond = provision3aPartner2CantonalTax;
 
@@ -1232,20 +1232,20 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             if (revenueCalculation != null)
             {
-                var charityCantonal = MappedValueConverter.Instance.ConvertCurrency(revenueCalculation.deductionCharity?.cantonalTax);
-                var charityFederal = MappedValueConverter.Instance.ConvertCurrency(revenueCalculation.deductionCharity?.federalTax);
+                var charityCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionCharity?.cantonalTax);
+                var charityFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionCharity?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.DonationsCharity = charityCantonal;
                 this.SetForeignIncomeValueBack(incomeDomicile, charityCantonal, charityFederal, Resources.DescriptionCharity);
 
-                var supportedPersonCantonal = MappedValueConverter.Instance.ConvertCurrency(revenueCalculation.socialDeductionSupportedPerson?.cantonalTax);
-                var supportedPersonFederal = MappedValueConverter.Instance.ConvertCurrency(revenueCalculation.socialDeductionSupportedPerson?.federalTax);
+                var supportedPersonCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.socialDeductionSupportedPerson?.cantonalTax);
+                var supportedPersonFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.socialDeductionSupportedPerson?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.AssistancePayed = supportedPersonCantonal;
                 this.SetForeignIncomeValueBack(incomeDomicile, supportedPersonCantonal, supportedPersonFederal, Resources.DescriptionSupportedPersons);
 
-                var diseaseAndAccidentCantonal = MappedValueConverter.Instance.ConvertCurrency(revenueCalculation.deductionDiseaseAndAccident?.cantonalTax);
-                var diseaseAndAccidentFederal = MappedValueConverter.Instance.ConvertCurrency(revenueCalculation.deductionDiseaseAndAccident?.federalTax);
+                var diseaseAndAccidentCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionDiseaseAndAccident?.cantonalTax);
+                var diseaseAndAccidentFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionDiseaseAndAccident?.federalTax);
 
                 incomeDomicile.IncomeDetails.Various.HealthExpenses = diseaseAndAccidentCantonal;
                 this.SetForeignIncomeValueBack(incomeDomicile, diseaseAndAccidentCantonal, diseaseAndAccidentFederal, Resources.DescriptionDiseaseAndAccident);
@@ -1275,7 +1275,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 StartDate = startDate,
                 EndDate = endDate,
                 DomicileType = incomeDomicileType,
-                IsMainTaxDomicile = incomeDomicileType == IncomeDomicileType.ZipFile,
+                IsMainTaxDomicile = incomeDomicileType == IncomeDomicileType.Main,
                 IncomeDetails = new IncomeDetail()
             };
         }
@@ -1299,13 +1299,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
         private void AddAssetIncomeDetail(IncomeDomicile incomeDomicile, AssetType assetType, securityEntryType securities, bool isStock = false)
         {
-            // Only AssetType.Other gets a participation part of one. Every other security type
+            // Only AssetType.Participation gets a participation part of one. Every other security type
             // gets zero.
-            decimal endOfYearTaxable = assetType == AssetType.Other ? decimal.One : decimal.Zero;
+            decimal endOfYearTaxable = assetType == AssetType.Participation ? decimal.One : decimal.Zero;
 
-            var taxValueEndOfYear = MappedValueConverter.Instance.ConvertCurrency(securities.taxValueEndOfYear);
+            var taxValueEndOfYear = DecimalNullConverter.Instance.GetDecimalValueOrZero(securities.taxValueEndOfYear);
             // Gross revenue A and B are summed into one income figure for the asset.
-            var grossRevenue = MappedValueConverter.Instance.ConvertCurrency(securities.grossRevenueA) + MappedValueConverter.Instance.ConvertCurrency(securities.grossRevenueB);
+            var grossRevenue = DecimalNullConverter.Instance.GetDecimalValueOrZero(securities.grossRevenueA) + DecimalNullConverter.Instance.GetDecimalValueOrZero(securities.grossRevenueB);
 
             var incomeDetailAsset = this.ConvertIncomeDetailAsset(assetType, securities.detailedDescription, taxValueEndOfYear, grossRevenue, null, endOfYearTaxable, isStock);
 
@@ -1371,7 +1371,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         {
             var family = new Family
             {
-                Partnership = MaritalStatusConverter.Instance.Convert(zipFile.personDataPartner1.maritalStatusTax),
+                Partnership = Mapping.Cantons.VD._2022.VisitorAnswerConverter.Instance.ToPartnershipType(zipFile.personDataPartner1.maritalStatusTax),
                 PersonLeading = this.GetPerson(zipFile.personDataPartner1)
             };
 
@@ -1416,7 +1416,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     Firstname = child.personIdentification.firstName,
                     Lastname = child.personIdentification.officialName,
-                    DateOfBirth = DateTypeConverter.Instance.Convert(child.personIdentification?.dateOfBirth?.Item, child.personIdentification?.dateOfBirth?.ItemElementName)
+                    DateOfBirth = VisitorAnswerConverter.Instance.ToDateTime(child.personIdentification?.dateOfBirth?.Item, child.personIdentification?.dateOfBirth?.ItemElementName)
                 };
 
                 // Any homeOrExternal value other than zero is mapped to External, and zero is
@@ -1475,10 +1475,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 Street = person1Mailing.postalAddress.addressInformation.street,
                 PhonePrivate = partner1.phoneNumberPrivate,
                 PhoneBusiness = partner1.phoneNumberBusiness,
-                Denomination = DenominationTypeConverter.Instance.Convert(partner1.religion),
+                Denomination = DenominationConverter.Instance.GetDenominationType(partner1.religion),
                 OasiNumber = person1Identification.vn.ToString(CultureInfo.CurrentCulture),
-                Gender = GenderTypeConverter.Instance.Convert(partner1.partnerPersonIdentification.sex),
-                DateOfBirth = DateTypeConverter.Instance.Convert(person1Identification?.dateOfBirth?.Item, person1Identification?.dateOfBirth?.ItemElementName)
+                Gender = Mapping.VD._2022.VisitorAnswerConverter.Instance.ToGenderType(partner1.partnerPersonIdentification.sex),
+                DateOfBirth = VisitorAnswerConverter.Instance.ToDateTime(person1Identification?.dateOfBirth?.Item, person1Identification?.dateOfBirth?.ItemElementName)
             };
 
             return person;
@@ -1505,10 +1505,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 Street = person2Mailing.postalAddress.addressInformation.street,
                 PhonePrivate = partner2.phoneNumberPrivate,
                 PhoneBusiness = partner2.phoneNumberBusiness,
-                Denomination = DenominationTypeConverter.Instance.Convert(partner2.religion),
+                Denomination = DenominationConverter.Instance.GetDenominationType(partner2.religion),
                 OasiNumber = person2Identification.vn.ToString(CultureInfo.CurrentCulture),
-                Gender = GenderTypeConverter.Instance.Convert(person2Identification.sex),
-                DateOfBirth = DateTypeConverter.Instance.Convert(person2Identification.dateOfBirth.Item, person2Identification.dateOfBirth.ItemElementName)
+                Gender = Mapping.VD._2022.VisitorAnswerConverter.Instance.ToGenderType(person2Identification.sex),
+                DateOfBirth = VisitorAnswerConverter.Instance.ToDateTime(person2Identification.dateOfBirth.Item, person2Identification.dateOfBirth.ItemElementName)
             };
 
             return person;

@@ -1125,5 +1125,245 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
             }
         }
         
+        internal static string BarCodeSampleV15
+        {
+            get
+            {
+                return ResourceManager.GetString("BarCodeSampleV15", resourceCulture);
+            }
+        }
+        
+        internal static string ConverterDisplayName
+        {
+            get
+            {
+                return ResourceManager.GetString("ConverterDisplayName", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionBusinessMain
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionBusinessMain", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionBusinessSideline
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionBusinessSideline", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionCash
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionCash", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionCharity
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionCharity", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionContributionsMaintenanceRelatives
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionContributionsMaintenanceRelatives", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionDiseaseAndAccident
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionDiseaseAndAccident", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionExpensesForFinancialManagement
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionExpensesForFinancialManagement", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionFinancialManagementCosts
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionFinancialManagementCosts", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionHandicap
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionHandicap", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionNoExpensesNotTaxable
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionNoExpensesNotTaxable", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionPoliticalParties
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionPoliticalParties", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionProvision
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionProvision", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionRealEstateOwn
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionRealEstateOwn", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionSupportedPersons
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionSupportedPersons", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__asset_management
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__asset_management", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__building
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__building", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__cash
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__cash", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__disabled
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__disabled", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__donations
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__donations", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__maintenance_payments
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__maintenance_payments", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__medical_expenses
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__medical_expenses", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__political_parties
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__political_parties", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__support
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__support", resourceCulture);
+            }
+        }
+        
+        internal static string tx_building_exempted_home
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_building_exempted_home", resourceCulture);
+            }
+        }
+        
+        internal static string tx_correction_3a
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_correction_3a", resourceCulture);
+            }
+        }
+        
+        internal static string tx_correction_asset_management
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_correction_asset_management", resourceCulture);
+            }
+        }
+        
+        internal static string tx_signer_03_work_for_oneself
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_signer_03_work_for_oneself", resourceCulture);
+            }
+        }
+        
+        internal static string tx_signer_03_work_for_oneself_sideline
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_signer_03_work_for_oneself_sideline", resourceCulture);
+            }
+        }
+        
     }
 }

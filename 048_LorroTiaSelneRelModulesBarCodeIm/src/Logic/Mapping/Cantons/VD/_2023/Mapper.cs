@@ -44,11 +44,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.VD._2023
             fileForm fileForm = file.form.FirstOrDefault(form => form?.field.Any() == true);
             if (fileForm == null) return false;
 
-            string leadingName = fileForm.field.FirstOrDefault(field => field.code == "3222")?.Value,
-                leadingLastName = fileForm.field.FirstOrDefault(field => field.code == "3211")?.Value,
-                leadingDateOfBirth = fileForm.field.FirstOrDefault(field => field.code == "3212")?.Value,
-                secondDateOfBirth = fileForm.field.FirstOrDefault(field => field.code == "4212")?.Value,
-                secondLastName = fileForm.field.FirstOrDefault(field => field.code == "4211")?.Value;
+            string leadingName = fileForm.field.FirstOrDefault(field => field.id == "3222")?.Value,
+                leadingLastName = fileForm.field.FirstOrDefault(field => field.id == "3211")?.Value,
+                leadingDateOfBirth = fileForm.field.FirstOrDefault(field => field.id == "3212")?.Value,
+                secondDateOfBirth = fileForm.field.FirstOrDefault(field => field.id == "4212")?.Value,
+                secondLastName = fileForm.field.FirstOrDefault(field => field.id == "4211")?.Value;
 
             // Joint taxation is assumed only when the first form with fields has all five values:
             // leading first name, last name and birth date, plus the second person's birth date
@@ -72,7 +72,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.VD._2023
             map.PersonLeading = this.MapApplicantPerson(file);
             // When the household is not jointly taxed, the leading person is still marked as
             // married, with separate declarations.
-            map.PersonLeading.CivilState = isPartnershipTax ? CivilStateType.MarriedTogether : CivilStateType.Married;
+            map.PersonLeading.CivilState = isPartnershipTax ? CivilStateType.Married : CivilStateType.Married;
 
             if (isPartnershipTax)
             {
@@ -80,11 +80,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.VD._2023
                 // no other details for them.
                 map.PersonSecond = new Person
                 {
-                    CivilState = CivilStateType.MarriedTogether
+                    CivilState = CivilStateType.Married
                 };
             }
 
-            map.Partnership = isPartnershipTax ? PartnershipType.PartnershipWithSeparateTaxdeclaration : PartnershipType.Single;
+            map.Partnership = isPartnershipTax ? PartnershipType.Marriage : PartnershipType.Single;
 
             // Only forms with at least one table are passed on, so MapChildren never sees a form
             // whose table list is null or empty.
@@ -125,7 +125,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.VD._2023
                         }
 
                         // Attempt to retrieve the field with code "5201" from the first line. If it doesn't exist, break from the loop.
-                        if (lines[i].fields.FirstOrDefault(field => field.code == "5201") == null)
+                        if (lines[i].fields.FirstOrDefault(field => field.id == "5201") == null)
                         {
                             break;
                         }
@@ -133,13 +133,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.VD._2023
 
                         // A line with no birth date is skipped and produces no child, but the scan
                         // continues to the next line.
-                        if (!string.IsNullOrWhiteSpace((currentLines.fields.FirstOrDefault(field => field.code == "5211")?.Value)))
+                        if (!string.IsNullOrWhiteSpace((currentLines.fields.FirstOrDefault(field => field.id == "5211")?.Value)))
                         {
                             Child child = new Child
                             {
-                                Firstname = currentLines.fields.FirstOrDefault(field => field.code == "5202")?.Value,
-                                Lastname = currentLines.fields.FirstOrDefault(field => field.code == "5201")?.Value,
-                                DateOfBirth = currentLines.fields.FirstOrDefault(field => field.code == "5211")?.Value.MapIsoStringOnDateTimeNullAble()
+                                Firstname = currentLines.fields.FirstOrDefault(field => field.id == "5202")?.Value,
+                                Lastname = currentLines.fields.FirstOrDefault(field => field.id == "5201")?.Value,
+                                DateOfBirth = currentLines.fields.FirstOrDefault(field => field.id == "5211")?.Value.MapIsoStringOnDateTimeNullAble()
                             };
 
                             if (child.DateOfBirth != null)

@@ -14,6 +14,7 @@ using System.Reflection;
 using BusinessPartnershipType = LorroTia.SelneRel.BusinessObjects.PartnershipType;
 using CalculationHelper = LorroTia.SelneRel.TaxCalculation.Calculations.Common.CommonHelper;
 using CantonType = LorroTia.SelneRel.Modules.DataImport.DataModel.CantonType;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.TransformationrulesDefault;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 {
@@ -147,13 +148,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             var cantonAbbreviation = taxMunicipality?.cantonAbbreviation;
             // A missing canton abbreviation defaults to ZH, the canton this mapping is written
             // for.
-            CantonType cantonType = cantonAbbreviation.HasValue ? CantonAbbreviationConverter.Instance.Convert(cantonAbbreviation.Value) : CantonType.ZH;
+            CantonType cantonType = cantonAbbreviation.HasValue ? CantonTypeConverter_2015_3.Instance.ToCantonType(cantonAbbreviation.Value) : CantonType.ZH;
 
             string municipality = taxMunicipality?.municipalityName;
 
             // The primary domicile covers the full calendar year and is the only one flagged as
             // main tax domicile, which MapRealEstatesBe relies on through Single.
-            var primaryDomicile = MapDomicile(startDate, endDate, IncomeDomicileType.Primary, cantonType, municipality);
+            var primaryDomicile = MapDomicile(startDate, endDate, IncomeDomicileType.Main, cantonType, municipality);
 
             incomeVariant.TaxPayerLeading.Domiciles.Add(primaryDomicile);
 
@@ -191,7 +192,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 StartDate = startDate,
                 EndDate = endDate,
                 DomicileType = domicileType,
-                IsMainTaxDomicile = domicileType == IncomeDomicileType.Primary,
+                IsMainTaxDomicile = domicileType == IncomeDomicileType.Main,
                 IncomeDetails = new IncomeDetail()
             };
         }
@@ -217,10 +218,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             {
                 if (revenue != null)
                 {
-                    decimal propertyNotionalRentalValue = CommonHelper.Instance.ConvertToDecimal(revenue.propertyNotionalRentalValue);
-                    decimal propertyRevenueRent = CommonHelper.Instance.ConvertToDecimal(revenue.propertyRevenueRent);
-                    decimal propertyDeductionEffective = CommonHelper.Instance.ConvertToDecimal(revenue.propertyDeductionEffective);
-                    decimal? propertyDeductionFlatrate = CommonHelper.Instance.ConvertToNullableDecimal(revenue.propertyDeductionFlatrate);
+                    decimal propertyNotionalRentalValue = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.propertyNotionalRentalValue);
+                    decimal propertyRevenueRent = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.propertyRevenueRent);
+                    decimal propertyDeductionEffective = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.propertyDeductionEffective);
+                    decimal? propertyDeductionFlatrate = DecimalNullConverter.Instance.GetDecimalValue(revenue.propertyDeductionFlatrate);
                     // Any flat-rate value, even zero, switches to lump-sum handling, and the
                     // effective deduction is then passed as 0 for both canton and federal.
                     bool isFlatrate = propertyDeductionFlatrate.HasValue;
@@ -228,7 +229,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                     decimal localDeduction = isFlatrate ? 0 : propertyDeductionEffective;
                     decimal federalDeduction = isFlatrate ? 0 : propertyDeductionEffective;
 
-                    decimal taxablePropertyValue = CommonHelper.Instance.ConvertToDecimal(asset.propertyHouseOrFlat?.fiscalValue);
+                    decimal taxablePropertyValue = DecimalNullConverter.Instance.GetDecimalValueOrZero(asset.propertyHouseOrFlat?.fiscalValue);
 
                     var realEstate = MapRealEstates(
                         propertyNotionalRentalValue,
@@ -240,7 +241,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                         federalDeduction,
                         taxablePropertyValue,
                         false,
-                        RealEstateType.Private,
+                        RealEstateType.FamilyHome,
                         Resources.bcr);
 
                     // Without both a canton/country and a town, the own-home property stays with
@@ -251,7 +252,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                         // property in a new foreign secondary domicile.
                         if (string.Equals(revenueExtension.propertyCantonOrCountry, ForeignCountry, StringComparison.InvariantCultureIgnoreCase))
                         {
-                            var foreignIncomeDomicile = MapForeignIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Secondary);
+                            var foreignIncomeDomicile = MapForeignIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate);
                             foreignIncomeDomicile.IncomeDetails.RealEstates.Add(realEstate);
                             incomeVariant.TaxPayerLeading.Domiciles.Add(foreignIncomeDomicile);
                         }
@@ -272,7 +273,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
                             if (ownCantonDomicile == null)
                             {
-                                ownCantonDomicile = MapDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Secondary, cantonType, asset.propertyHouseOrFlatTown);
+                                ownCantonDomicile = MapDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate, cantonType, asset.propertyHouseOrFlatTown);
 
                                 incomeVariant.TaxPayerLeading.Domiciles.Add(ownCantonDomicile);
                             }
@@ -316,24 +317,24 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                         if (foreignRealEstateDomicile == null)
                         {
                             foreignRealEstateDomicile = isForeignCountry ? MapForeignIncomeDomicile(mainDomicile.StartDate, mainDomicile.EndDate,
-                                IncomeDomicileType.Secondary) : MapDomicile(mainDomicile.StartDate, mainDomicile.EndDate,
-                                IncomeDomicileType.Secondary, cantonType, town);
+                                IncomeDomicileType.RealEstate) : MapDomicile(mainDomicile.StartDate, mainDomicile.EndDate,
+                                IncomeDomicileType.RealEstate, cantonType, town);
                             incomeVariant.TaxPayerLeading.Domiciles.Add(foreignRealEstateDomicile);
                         }
 
-                        decimal propertyRevenueTotal = CommonHelper.Instance.ConvertToDecimal(propertyEntry.rentEarningsTotal);
+                        decimal propertyRevenueTotal = DecimalNullConverter.Instance.GetDecimalValueOrZero(propertyEntry.rentEarningsTotal);
 
-                        decimal? commercialValue = CommonHelper.Instance.ConvertToNullableDecimal(propertyEntry.commercialValue);
+                        decimal? commercialValue = DecimalNullConverter.Instance.GetDecimalValue(propertyEntry.commercialValue);
 
                         bool isMaintenanceFlatRate = !string.IsNullOrWhiteSpace(propertyEntry.maintenanceCostsFlatRate);
 
                         // The commercial value takes precedence; the capitalized value is used
                         // only when no commercial value is given.
-                        decimal taxablePropertyValue = commercialValue ?? CommonHelper.Instance.ConvertToDecimal(propertyEntry.capitalizedValue);
+                        decimal taxablePropertyValue = commercialValue ?? DecimalNullConverter.Instance.GetDecimalValueOrZero(propertyEntry.capitalizedValue);
 
                         // A non-blank flat-rate maintenance amount wins over the real costs, and
                         // the same amount serves as both the cantonal and the federal deduction.
-                        decimal propertyDeductionEffective = string.IsNullOrWhiteSpace(propertyEntry.maintenanceCostsFlatRate) ? CommonHelper.Instance.ConvertToDecimal(propertyEntry.maintenanceCostsReal) : CommonHelper.Instance.ConvertToDecimal(propertyEntry.maintenanceCostsFlatRate);
+                        decimal propertyDeductionEffective = string.IsNullOrWhiteSpace(propertyEntry.maintenanceCostsFlatRate) ? DecimalNullConverter.Instance.GetDecimalValueOrZero(propertyEntry.maintenanceCostsReal) : DecimalNullConverter.Instance.GetDecimalValueOrZero(propertyEntry.maintenanceCostsFlatRate);
 
                         // Properties from the extension list carry no notional rental value; only
                         // the rent earnings are passed.
@@ -347,7 +348,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                             propertyDeductionEffective,
                             taxablePropertyValue,
                             false,
-                            RealEstateType.Private,
+                            RealEstateType.FamilyHome,
                             propertyEntry.town);
 
                         foreignRealEstateDomicile.IncomeDetails.RealEstates.Add(realEstate);
@@ -359,9 +360,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 // This path runs only when the canton extension has no property list. The domicile
                 // is built up front with a fixed canton and empty town, but it is added only when
                 // a revenue or value amount exists.
-                var domicile = MapDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.Secondary, CantonType.AG, string.Empty);
-                var table = CommonHelper.Instance.ConvertToNullableDecimal(revenue?.propertyRevenueOtherProperty);
-                var res = CommonHelper.Instance.ConvertToNullableDecimal(asset?.propertyMarketValue?.fiscalValue);
+                var domicile = MapDomicile(mainDomicile.StartDate, mainDomicile.EndDate, IncomeDomicileType.RealEstate, CantonType.AG, string.Empty);
+                var table = DecimalNullConverter.Instance.GetDecimalValue(revenue?.propertyRevenueOtherProperty);
+                var res = DecimalNullConverter.Instance.GetDecimalValue(asset?.propertyMarketValue?.fiscalValue);
 
                 if (table != null || res != null)
                 {
@@ -375,7 +376,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                         0M,
                         res.GetValueOrDefault(),
                         false,
-                        RealEstateType.Private,
+                        RealEstateType.FamilyHome,
                         Resources.bdh);
 
                     domicile.IncomeDetails.RealEstates.Add(realEstate);
@@ -419,19 +420,19 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             var insurancePremiums = message.content?.insurancePremiums;
             if (insurancePremiums != null)
             {
-                mainDomicile.IncomeDetails.Various.HealthInsurancePrimesReduction = CommonHelper.Instance.ConvertToDecimal(insurancePremiums.deductionsPremiumsReduction);
+                mainDomicile.IncomeDetails.Various.HealthInsurancePrimesReduction = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.deductionsPremiumsReduction);
                 // The health-insurance total is private health, accident, and life/pension
                 // premiums summed; missing parts count as 0.
-                mainDomicile.IncomeDetails.Various.HealthInsurancePrimes = CommonHelper.Instance.ConvertToDecimal(insurancePremiums.privateHealthInsurance)
-                        + CommonHelper.Instance.ConvertToDecimal(insurancePremiums.privateAccidentInsurance)
-                        + CommonHelper.Instance.ConvertToDecimal(insurancePremiums.privateLifeAndPensionInsurance);
+                mainDomicile.IncomeDetails.Various.HealthInsurancePrimes = DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateHealthInsurance)
+                        + DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateAccidentInsurance)
+                        + DecimalNullConverter.Instance.GetDecimalValueOrZero(insurancePremiums.privateLifeAndPensionInsurance);
             }
 
             var mainDeduction = message.content?.mainForm?.deduction;
             if (mainDeduction != null)
             {
-                var amountDonationPolParty = CommonHelper.Instance.ConvertToDecimal(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
-                var amountDonationPolPartyFederal = CommonHelper.Instance.ConvertToDecimal(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
+                var amountDonationPolParty = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
+                var amountDonationPolPartyFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
 
                 mainDomicile.IncomeDetails.Various.DonationsPoliticalParties = amountDonationPolParty;
 
@@ -439,12 +440,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 // canton and federal are equal and MapCorrection adds nothing.
                 MapCorrection(mainDomicile, amountDonationPolParty, amountDonationPolPartyFederal, Resources.bbp);
 
-                var amountAlimonyPayerCanton = CommonHelper.Instance.ConvertToDecimal(mainDeduction.paymentAlimony?.cantonalTax);
-                var amountAlimonyPayerFamilyMemberCanton = CommonHelper.Instance.ConvertToDecimal(mainDeduction.paymentAlimonyChild?.cantonalTax);
-                var amountAlimonyPayerRetirementCanton = CommonHelper.Instance.ConvertToDecimal(mainDeduction.paymentPensionDeduction?.cantonalTax);
-                var amountAlimonyPayerFederal = CommonHelper.Instance.ConvertToDecimal(mainDeduction.paymentAlimony?.federalTax);
-                var amountAlimonyPayerFamilyMemberFederal = CommonHelper.Instance.ConvertToDecimal(mainDeduction.paymentAlimonyChild?.federalTax);
-                var amountAlimonyPayerRetirementFederal = CommonHelper.Instance.ConvertToDecimal(mainDeduction.paymentPensionDeduction?.federalTax);
+                var amountAlimonyPayerCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.paymentAlimony?.cantonalTax);
+                var amountAlimonyPayerFamilyMemberCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.paymentAlimonyChild?.cantonalTax);
+                var amountAlimonyPayerRetirementCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.paymentPensionDeduction?.cantonalTax);
+                var amountAlimonyPayerFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.paymentAlimony?.federalTax);
+                var amountAlimonyPayerFamilyMemberFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.paymentAlimonyChild?.federalTax);
+                var amountAlimonyPayerRetirementFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.paymentPensionDeduction?.federalTax);
 
                 // Alimony, child alimony and pension deduction are combined per tax level; the
                 // cantonal sum is stored and any federal gap becomes a correction.
@@ -455,31 +456,31 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
                 MapCorrection(mainDomicile, deductionAlimonyPayedCanton, deductionAlimonyPayedFederal, Resources.bbh);
 
-                var furtherDeductionHandicapCant = CommonHelper.Instance.ConvertToDecimal(mainDeduction.furtherDeductionHandicap?.cantonalTax);
-                var furtherDeductionHandicapFederal = CommonHelper.Instance.ConvertToDecimal(mainDeduction.furtherDeductionHandicap?.federalTax);
+                var furtherDeductionHandicapCant = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.furtherDeductionHandicap?.cantonalTax);
+                var furtherDeductionHandicapFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.furtherDeductionHandicap?.federalTax);
 
                 mainDomicile.IncomeDetails.Various.HandicapExpenses = furtherDeductionHandicapCant;
 
                 MapCorrection(mainDomicile, furtherDeductionHandicapCant, furtherDeductionHandicapFederal, Resources.bbl);
 
                 // Childcare amounts are stored as negative values whatever sign the source has.
-                mainDomicile.IncomeDetails.Various.CareOfInfantsCanton = decimal.MinusOne * Math.Abs(CommonHelper.Instance.ConvertToDecimal(mainDeduction.furtherDeductionNonparentalSuperVision?.cantonalTax));
-                mainDomicile.IncomeDetails.Various.CareOfInfantsFederal = decimal.MinusOne * Math.Abs(CommonHelper.Instance.ConvertToDecimal(mainDeduction.furtherDeductionNonparentalSuperVision?.federalTax));
+                mainDomicile.IncomeDetails.Various.CareOfInfantsCanton = decimal.MinusOne * Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.furtherDeductionNonparentalSuperVision?.cantonalTax));
+                mainDomicile.IncomeDetails.Various.CareOfInfantsFederal = decimal.MinusOne * Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.furtherDeductionNonparentalSuperVision?.federalTax));
 
                 // The pension purchase is added with +=, cantonal amount only, and no federal
                 // correction is made.
-                mainDomicile.IncomeDetails.Various.PaymentLobLeading += Math.Abs(CommonHelper.Instance.ConvertToDecimal(mainDeduction.furtherDeductionProvision?.cantonalTax));
+                mainDomicile.IncomeDetails.Various.PaymentLobLeading += Math.Abs(DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.furtherDeductionProvision?.cantonalTax));
 
-                var pillar3aLeadingCanton = CommonHelper.Instance.ConvertToDecimal(mainDeduction.provision3aPartner1Deduction?.cantonalTax);
-                var pillar3aLeadingFederal = CommonHelper.Instance.ConvertToDecimal(mainDeduction.provision3aPartner1Deduction?.federalTax);
+                var pillar3aLeadingCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.provision3aPartner1Deduction?.cantonalTax);
+                var pillar3aLeadingFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.provision3aPartner1Deduction?.federalTax);
                 mainDomicile.IncomeDetails.Various.Payment3ALeading = pillar3aLeadingCanton;
 
                 string pillar3aLeadingCorrectionDesc = string.Format(CultureInfo.CurrentCulture, Resources.bbo, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
 
                 MapCorrection(mainDomicile, pillar3aLeadingCanton, pillar3aLeadingFederal, pillar3aLeadingCorrectionDesc);
 
-                var pillar3aSecondCanton = CommonHelper.Instance.ConvertToDecimal(mainDeduction.provision3aPartner2Deduction?.cantonalTax);
-                var pillar3aSecondFederal = CommonHelper.Instance.ConvertToDecimal(mainDeduction.provision3aPartner2Deduction?.federalTax);
+                var pillar3aSecondCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.provision3aPartner2Deduction?.cantonalTax);
+                var pillar3aSecondFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.provision3aPartner2Deduction?.federalTax);
                 mainDomicile.IncomeDetails.Various.Payment3ASecond = pillar3aSecondCanton;
 
                 var pillar3aSecondCorrectionDesc = string.Format(CultureInfo.CurrentCulture, Resources.bbo, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
@@ -491,23 +492,23 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             var revenueCalculation = message.content?.mainForm.revenueCalculation;
             if (revenueCalculation != null)
             {
-                var amountDonationCharity = CommonHelper.Instance.ConvertToDecimal(revenueCalculation.deductionCharity?.cantonalTax);
-                var amountDonationCharityFederal = CommonHelper.Instance.ConvertToDecimal(revenueCalculation.deductionCharity?.federalTax);
+                var amountDonationCharity = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionCharity?.cantonalTax);
+                var amountDonationCharityFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionCharity?.federalTax);
 
                 mainDomicile.IncomeDetails.Various.DonationsCharity = amountDonationCharity;
 
                 MapCorrection(mainDomicile, amountDonationCharity, amountDonationCharityFederal, Resources.bbj);
 
                 var socialSupport = revenueCalculation.socialDeductionSupportedPerson;
-                var amountSocialDeductionSupportedPerson = CommonHelper.Instance.ConvertToDecimal(socialSupport?.cantonalTax);
-                var amountSocialDeductionSupportedPersonFederal = CommonHelper.Instance.ConvertToDecimal(socialSupport?.federalTax);
+                var amountSocialDeductionSupportedPerson = DecimalNullConverter.Instance.GetDecimalValueOrZero(socialSupport?.cantonalTax);
+                var amountSocialDeductionSupportedPersonFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(socialSupport?.federalTax);
 
                 mainDomicile.IncomeDetails.Various.AssistancePayed = amountSocialDeductionSupportedPerson;
 
                 MapCorrection(mainDomicile, amountSocialDeductionSupportedPerson, amountSocialDeductionSupportedPersonFederal, Resources.bbi);
 
-                var amountDeductionDiscease = CommonHelper.Instance.ConvertToDecimal(revenueCalculation.deductionDiseaseAndAccident?.cantonalTax);
-                var amountDeductionDisceaseFederal = CommonHelper.Instance.ConvertToDecimal(revenueCalculation.deductionDiseaseAndAccident?.federalTax);
+                var amountDeductionDiscease = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionDiseaseAndAccident?.cantonalTax);
+                var amountDeductionDisceaseFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenueCalculation.deductionDiseaseAndAccident?.federalTax);
 
                 mainDomicile.IncomeDetails.Various.HealthExpenses = amountDeductionDiscease;
 
@@ -557,14 +558,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 return;
             }
 
-            var empPar1 = CommonHelper.Instance.ConvertToDecimal(revenue.employedMainRevenue?.partnerAmount1);
-            var empPar2 = CommonHelper.Instance.ConvertToDecimal(revenue.employedMainRevenue?.partnerAmount2);
+            var empPar1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedMainRevenue?.partnerAmount1);
+            var empPar2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedMainRevenue?.partnerAmount2);
 
             mainDomicile.IncomeDetails.Purchase.EmploymentNetLeading = empPar1;
             mainDomicile.IncomeDetails.Purchase.EmploymentNetSecond = empPar2;
 
-            var employedSidelineRevenue1 = CommonHelper.Instance.ConvertToDecimal(revenue.employedSidelineRevenue?.partnerAmount1);
-            var employedSidelineRevenue2 = CommonHelper.Instance.ConvertToDecimal(revenue.employedSidelineRevenue?.partnerAmount2);
+            var employedSidelineRevenue1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedSidelineRevenue?.partnerAmount1);
+            var employedSidelineRevenue2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.employedSidelineRevenue?.partnerAmount2);
 
             mainDomicile.IncomeDetails.Purchase.OtherIncomeLeading = employedSidelineRevenue1;
             mainDomicile.IncomeDetails.Purchase.OtherIncomeSecond = employedSidelineRevenue2;
@@ -572,7 +573,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             mainDomicile.IncomeDetails.Purchase.HasLobLeading = mainForm?.personDataPartner1?.paymentPension;
             mainDomicile.IncomeDetails.Purchase.HasLobSecond = mainForm?.personDataPartner2?.paymentPension;
 
-            var restRevenueFreeTextAmount = CommonHelper.Instance.ConvertToDecimal(revenue.restRevenueFreeTextAmount);
+            var restRevenueFreeTextAmount = DecimalNullConverter.Instance.GetDecimalValueOrZero(revenue.restRevenueFreeTextAmount);
 
             // Only a positive free-text amount is recorded, as a correction equal for canton and
             // federal.
@@ -589,10 +590,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             string mainDescriptionLeading = string.Format(CultureInfo.CurrentCulture, Resources.bbu, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
             string sidelineDescriptionLeading = string.Format(CultureInfo.CurrentCulture, Resources.bbv, family.PersonLeading?.FirstName, family.PersonLeading?.LastName);
 
-            decimal? businessCapital = CommonHelper.Instance.ConvertToNullableDecimal(message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
+            decimal? businessCapital = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.asset?.selfEmployedbusinessCapital?.fiscalValue);
             // The leading person's main business is added when either capital or main revenue is
             // present; a missing one becomes 0.
-            decimal? mainRevenueLeading = CommonHelper.Instance.ConvertToNullableDecimal(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount1);
+            decimal? mainRevenueLeading = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount1);
 
             if (businessCapital.HasValue || mainRevenueLeading.HasValue)
             {
@@ -608,15 +609,15 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                     assets = decimal.Zero;
                 }
 
-                var mainBusinessLeading = MapIncomeDetailBusiness(assets, profit, outsideCapital, true, true, BusinessType.SelfEmployed, mainDescriptionLeading);
+                var mainBusinessLeading = MapIncomeDetailBusiness(assets, profit, outsideCapital, true, true, BusinessType.SoleProprietorship, mainDescriptionLeading);
                 mainDomicile.IncomeDetails.Business.Add(mainBusinessLeading);
             }
 
-            decimal? sidelineRevenueLeading = CommonHelper.Instance.ConvertToNullableDecimal(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
+            decimal? sidelineRevenueLeading = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
 
             if (sidelineRevenueLeading.HasValue)
             {
-                var sidelineBusinessLeading = MapIncomeDetailBusiness(decimal.Zero, sidelineRevenueLeading.Value, decimal.Zero, true, true, BusinessType.SelfEmployed, sidelineDescriptionLeading);
+                var sidelineBusinessLeading = MapIncomeDetailBusiness(decimal.Zero, sidelineRevenueLeading.Value, decimal.Zero, true, true, BusinessType.SoleProprietorship, sidelineDescriptionLeading);
                 mainDomicile.IncomeDetails.Business.Add(sidelineBusinessLeading);
             }
 
@@ -629,19 +630,19 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 string mainDescriptionSecond = string.Format(CultureInfo.CurrentCulture, Resources.bbu, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
                 string sidelineDescriptionSecond = string.Format(CultureInfo.CurrentCulture, Resources.bbv, family.PersonSecond?.FirstName, family.PersonSecond?.LastName);
 
-                decimal? mainRevenueSecond = CommonHelper.Instance.ConvertToNullableDecimal(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount2);
+                decimal? mainRevenueSecond = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedMainRevenue?.partnerAmount2);
 
                 if (mainRevenueSecond.HasValue)
                 {
-                    var mainBusinessSecond = MapIncomeDetailBusiness(decimal.Zero, mainRevenueSecond.Value, decimal.Zero, true, false, BusinessType.SelfEmployed, mainDescriptionSecond);
+                    var mainBusinessSecond = MapIncomeDetailBusiness(decimal.Zero, mainRevenueSecond.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, mainDescriptionSecond);
                     mainDomicile.IncomeDetails.Business.Add(mainBusinessSecond);
                 }
 
-                decimal? sidelineRevenueSecond = CommonHelper.Instance.ConvertToNullableDecimal(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
+                decimal? sidelineRevenueSecond = DecimalNullConverter.Instance.GetDecimalValue(message.content.mainForm.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
 
                 if (sidelineRevenueSecond.HasValue)
                 {
-                    var sidelineBusinessSecond = MapIncomeDetailBusiness(decimal.Zero, sidelineRevenueSecond.Value, decimal.Zero, true, false, BusinessType.SelfEmployed, sidelineDescriptionSecond);
+                    var sidelineBusinessSecond = MapIncomeDetailBusiness(decimal.Zero, sidelineRevenueSecond.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, sidelineDescriptionSecond);
                     mainDomicile.IncomeDetails.Business.Add(sidelineBusinessSecond);
                 }
             }
@@ -667,31 +668,31 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
             var incomeDetailOccupationalExpenses = new IncomeDetailOccupationalExpenses();
 
-            incomeDetailOccupationalExpenses.TravelCostsLeading = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.amountMotorvehicle?.cantonalTax)
-                + CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.bicycleOrSmallMotorbike?.cantonalTax)
-                + CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.ticketCostPublicTransport?.cantonalTax);
+            incomeDetailOccupationalExpenses.TravelCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.amountMotorvehicle?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.bicycleOrSmallMotorbike?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.ticketCostPublicTransport?.cantonalTax);
 
-            incomeDetailOccupationalExpenses.TravelCostsSecond = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.amountMotorvehicle?.cantonalTax)
-                + CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.bicycleOrSmallMotorbike?.cantonalTax)
-                + CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.ticketCostPublicTransport?.cantonalTax);
+            incomeDetailOccupationalExpenses.TravelCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.amountMotorvehicle?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.bicycleOrSmallMotorbike?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.ticketCostPublicTransport?.cantonalTax);
 
-            incomeDetailOccupationalExpenses.LunchOutCostsLeading = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.cateringNonSubsidized?.cantonalTax)
-                + CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.cateringSubsidized?.cantonalTax)
-                + CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.cateringShiftWork?.cantonalTax);
+            incomeDetailOccupationalExpenses.LunchOutCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringNonSubsidized?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringSubsidized?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.cateringShiftWork?.cantonalTax);
 
-            incomeDetailOccupationalExpenses.LunchOutCostsSecond = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.cateringNonSubsidized?.cantonalTax)
-                + CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.cateringSubsidized?.cantonalTax)
-                + CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.cateringShiftWork?.cantonalTax);
+            incomeDetailOccupationalExpenses.LunchOutCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringNonSubsidized?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringSubsidized?.cantonalTax)
+                + DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.cateringShiftWork?.cantonalTax);
 
-            incomeDetailOccupationalExpenses.WeeklyStayCostsLeading = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.weekdayStay?.cantonalTax);
-            incomeDetailOccupationalExpenses.WeeklyStayCostsSecond = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.weekdayStay?.cantonalTax);
+            incomeDetailOccupationalExpenses.WeeklyStayCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.weekdayStay?.cantonalTax);
+            incomeDetailOccupationalExpenses.WeeklyStayCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.weekdayStay?.cantonalTax);
 
             mainDomicile.IncomeDetails.Purchase.OccupationalExpenses = incomeDetailOccupationalExpenses;
 
-            var sidelineFlatrate1 = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.sidelineFlatrate?.cantonalTax);
-            var sidelineEffective1 = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.sidelineEffective?.cantonalTax);
-            var sidelineFlatrate2 = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.sidelineFlatrate?.cantonalTax);
-            var sidelineEffective2 = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.sidelineEffective?.cantonalTax);
+            var sidelineFlatrate1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.sidelineFlatrate?.cantonalTax);
+            var sidelineEffective1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.sidelineEffective?.cantonalTax);
+            var sidelineFlatrate2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.sidelineFlatrate?.cantonalTax);
+            var sidelineEffective2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.sidelineEffective?.cantonalTax);
 
             // Per person, the larger of flat-rate and effective sideline expenses is taken, then
             // the larger remaining job cost is added. Example: sideline 800 or 1200, remaining
@@ -699,10 +700,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             mainDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading = Math.Max(sidelineFlatrate1, sidelineEffective1);
             mainDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond = Math.Max(sidelineFlatrate2, sidelineEffective2);
 
-            var remainingJobCostFlatrate1 = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.remainingJobCostFlatrate?.cantonalTax);
-            var remainingJobCostFlatrate2 = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.remainingJobCostFlatrate?.cantonalTax);
-            var remainingJobCostEffective1 = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner1?.remainingJobCostEffective?.cantonalTax);
-            var remainingJobCostEffective2 = CommonHelper.Instance.ConvertToDecimal(jobExpenses?.jobExpensePartner2?.remainingJobCostEffective?.cantonalTax);
+            var remainingJobCostFlatrate1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.remainingJobCostFlatrate?.cantonalTax);
+            var remainingJobCostFlatrate2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.remainingJobCostFlatrate?.cantonalTax);
+            var remainingJobCostEffective1 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner1?.remainingJobCostEffective?.cantonalTax);
+            var remainingJobCostEffective2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(jobExpenses?.jobExpensePartner2?.remainingJobCostEffective?.cantonalTax);
 
             mainDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading = mainDomicile.IncomeDetails.Purchase.OccupationalExpensesLeading.GetValueOrDefault() + Math.Max(remainingJobCostFlatrate1, remainingJobCostEffective1);
             mainDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond = mainDomicile.IncomeDetails.Purchase.OccupationalExpensesSecond.GetValueOrDefault() + Math.Max(remainingJobCostFlatrate2, remainingJobCostEffective2);
@@ -710,8 +711,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
         private void MapPension(message message, IncomeDomicile mainDomicile)
         {
-            mainDomicile.IncomeDetails.Pensions.OasiPensionLeading = CommonHelper.Instance.ConvertToDecimal(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partnerAmount1);
-            mainDomicile.IncomeDetails.Pensions.OasiPensionSecond = CommonHelper.Instance.ConvertToDecimal(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partnerAmount2);
+            mainDomicile.IncomeDetails.Pensions.OasiPensionLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partnerAmount1);
+            mainDomicile.IncomeDetails.Pensions.OasiPensionSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.insuranceAHVIV100Amount?.partnerAmount2);
 
             var revenuePension1 = message.content?.mainForm?.revenue?.pension1Partner1;
             var pension2FPartner1 = message.content?.mainForm?.revenue?.pension2FPartner1;
@@ -725,14 +726,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
             var unemploymentInsurance = message.content?.mainForm?.revenue?.unemploymentInsurance;
 
-            mainDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading += CommonHelper.Instance.ConvertToDecimal(unemploymentInsurance?.partnerAmount1);
-            mainDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond += CommonHelper.Instance.ConvertToDecimal(unemploymentInsurance?.partnerAmount2);
+            mainDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationLeading += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemploymentInsurance?.partnerAmount1);
+            mainDomicile.IncomeDetails.Pensions.LossOfAcquisitionCompensationSecond += DecimalNullConverter.Instance.GetDecimalValueOrZero(unemploymentInsurance?.partnerAmount2);
 
             var childAllowances = message.content?.mainForm?.revenue?.childAllowances;
 
-            mainDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += CommonHelper.Instance.ConvertToDecimal(childAllowances?.partnerAmount1);
+            mainDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowances?.partnerAmount1);
             // Child allowances of both partners are added into a single shared field.
-            mainDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += CommonHelper.Instance.ConvertToDecimal(childAllowances?.partnerAmount2);
+            mainDomicile.IncomeDetails.Pensions.DirectlyPaidOutChildrenAndFamilyAllowance += DecimalNullConverter.Instance.GetDecimalValueOrZero(childAllowances?.partnerAmount2);
 
             // Unemployment daily allowances already on the model are folded into other pensions;
             // this step adds nothing new from the message.
@@ -754,7 +755,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             switch (pensionType.percentage)
             {
                 case "40":
-                    amount = CommonHelper.Instance.ConvertToDecimal(pensionType.amount100);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amount100);
                     if (isLeading)
                     {
                         incomeDetailPension.LifeAnnuitiesLeading += amount;
@@ -766,7 +767,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                     break;
 
                 case "60":
-                    amount = CommonHelper.Instance.ConvertToDecimal(pensionType.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
                     if (isLeading)
                     {
                         incomeDetailPension.OtherPensionLeading += amount;
@@ -778,7 +779,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                     break;
 
                 case "80":
-                    amount = CommonHelper.Instance.ConvertToDecimal(pensionType.amount100);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amount100);
                     if (isLeading)
                     {
                         incomeDetailPension.LobPension80Leading += amount;
@@ -790,7 +791,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                     break;
 
                 case "100":
-                    amount = CommonHelper.Instance.ConvertToDecimal(pensionType.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
                     if (isLeading)
                     {
                         incomeDetailPension.OtherPensionLeading += amount;
@@ -802,7 +803,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                     break;
 
                 default:
-                    amount = CommonHelper.Instance.ConvertToDecimal(pensionType.amountFinal);
+                    amount = DecimalNullConverter.Instance.GetDecimalValueOrZero(pensionType.amountFinal);
                     if (isLeading)
                     {
                         incomeDetailPension.OtherPensionLeading += amount;
@@ -817,11 +818,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
         private void MapExpenses(message message, IncomeDomicile mainDomicile)
         {
-            mainDomicile.IncomeDetails.Various.AlimoniesReceived += CommonHelper.Instance.ConvertToDecimal(message.content?.mainForm?.revenue?.restRevenueAlimony);
-            mainDomicile.IncomeDetails.Various.AlimoniesReceived += CommonHelper.Instance.ConvertToDecimal(message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
+            mainDomicile.IncomeDetails.Various.AlimoniesReceived += DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.restRevenueAlimony);
+            mainDomicile.IncomeDetails.Various.AlimoniesReceived += DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.mainForm?.revenue?.restRevenueAlimonyChild);
 
-            mainDomicile.IncomeDetails.Various.TrainingCostsLeading = CommonHelper.Instance.ConvertToDecimal(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partnerAmount1);
-            mainDomicile.IncomeDetails.Various.TrainingCostsSecond = CommonHelper.Instance.ConvertToDecimal(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partnerAmount2);
+            mainDomicile.IncomeDetails.Various.TrainingCostsLeading = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partnerAmount1);
+            mainDomicile.IncomeDetails.Various.TrainingCostsSecond = DecimalNullConverter.Instance.GetDecimalValueOrZero(message.content?.jobOrientedFurtherEducationCost?.furtherEducationOwnCost?.partnerAmount2);
         }
 
         private void MapAssets(message message, IncomeDomicile mainDomicile)
@@ -830,15 +831,15 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             var revenue = message.content?.mainForm?.revenue;
             if (asset != null)
             {
-                MapPrivateBusiness(asset.movablePropertyCashValue, mainDomicile, AssetType.MoveableProperty, null, Resources.bbt);
+                MapPrivateBusiness(asset.movablePropertyCashValue, mainDomicile, AssetType.Securities, null, Resources.bbt);
 
                 MapLifeInsurances(asset.movablePropertyLifeInsurances, mainDomicile);
-                MapPrivateBusiness(asset.movablePropertyVehicle, mainDomicile, AssetType.Vehicle, null, asset.moveablePropertyVehicleDescription);
-                MapPrivateBusiness(asset.movablePropertyFreeTextAmount, mainDomicile, AssetType.MoveableProperty, null, asset.movablePropertyFreeText);
+                MapPrivateBusiness(asset.movablePropertyVehicle, mainDomicile, AssetType.Vehicles, null, asset.moveablePropertyVehicleDescription);
+                MapPrivateBusiness(asset.movablePropertyFreeTextAmount, mainDomicile, AssetType.Securities, null, asset.movablePropertyFreeText);
 
-                var otherPersonProvision = CommonHelper.Instance.ConvertToNullableDecimal(revenue?.restRevenueInheritanceEtc);
+                var otherPersonProvision = DecimalNullConverter.Instance.GetDecimalValue(revenue?.restRevenueInheritanceEtc);
 
-                MapPrivateBusiness(asset.movablePropertyHeritageEtc, mainDomicile, AssetType.OtherFortuneComponent, otherPersonProvision);
+                MapPrivateBusiness(asset.movablePropertyHeritageEtc, mainDomicile, AssetType.UndistributedInheritance, otherPersonProvision);
             }
 
             MapSecurities(message.content?.listOfSecurities?.securityEntry, mainDomicile);
@@ -846,7 +847,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             // The financial-management cost is attached to the first non-crypto private asset.
             // This runs after MapSecurities, so securities already added can receive it. Moving
             // this lookup earlier would change which asset gets the cost.
-            var firstPrivateAsset = mainDomicile.IncomeDetails.Assets.FirstOrDefault(e => e.AssetType != AssetType.Crypto && !e.IsBusinessAsset);
+            var firstPrivateAsset = mainDomicile.IncomeDetails.Assets.FirstOrDefault(e => e.AssetType != AssetType.Participation && !e.IsBusinessAsset);
 
             var mainDeduction = message.content?.mainForm?.deduction;
 
@@ -854,9 +855,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
             if (furtherDeductionFinancialManagement != null)
             {
-                var cost = CommonHelper.Instance.ConvertToDecimal(furtherDeductionFinancialManagement.cantonalTax);
+                var cost = DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionFinancialManagement.cantonalTax);
 
-                var cost2 = CommonHelper.Instance.ConvertToDecimal(furtherDeductionFinancialManagement.federalTax);
+                var cost2 = DecimalNullConverter.Instance.GetDecimalValueOrZero(furtherDeductionFinancialManagement.federalTax);
 
                 // When no private asset exists, a placeholder movable-property asset with zero
                 // value is created to carry the cost, so the deduction is not lost.
@@ -866,7 +867,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 }
                 else
                 {
-                    var incomeDetailAsset = MapIncomeDetailAsset(AssetType.MoveableProperty, Resources.bbr, null, null, cost, null, false);
+                    var incomeDetailAsset = MapIncomeDetailAsset(AssetType.Securities, Resources.bbr, null, null, cost, null, false);
 
                     mainDomicile.IncomeDetails.Assets.Add(incomeDetailAsset);
                 }
@@ -902,17 +903,17 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                         // Code 00 is the only one mapped as a business asset, through the
                         // isBusiness flag.
                         case securityEntryTypeCode.Item00:
-                            MapSecurity(mainDomicile, AssetType.Stocks, securityEntryType, true);
+                            MapSecurity(mainDomicile, AssetType.Account, securityEntryType, true);
                             break;
                         case securityEntryTypeCode.Item01:
-                            MapSecurity(mainDomicile, AssetType.Participations, securityEntryType);
+                            MapSecurity(mainDomicile, AssetType.Securities, securityEntryType);
                             break;
                         case securityEntryTypeCode.Item03:
                         case securityEntryTypeCode.Item02:
-                            MapSecurity(mainDomicile, AssetType.MoveableProperty, securityEntryType);
+                            MapSecurity(mainDomicile, AssetType.Securities, securityEntryType);
                             break;
                         case securityEntryTypeCode.Item04:
-                            MapSecurity(mainDomicile, AssetType.Crypto, securityEntryType);
+                            MapSecurity(mainDomicile, AssetType.Participation, securityEntryType);
                             break;
 
                         default:
@@ -928,10 +929,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
         {
             // Crypto entries get a participation part of 1 and all other security types get 0;
             // this value is passed through as ParticipationPart.
-            decimal value = assetType == AssetType.Crypto ? 1 : 0;
+            decimal value = assetType == AssetType.Participation ? 1 : 0;
 
-            var fiscalValue = CommonHelper.Instance.ConvertToDecimal(securityEntryType.taxValueEndOfYear?.cantonalTax);
-            var increaseOfValue = CommonHelper.Instance.ConvertToDecimal(securityEntryType.grossRevenueA?.cantonalTax) + CommonHelper.Instance.ConvertToDecimal(securityEntryType.grossRevenueB?.cantonalTax);
+            var fiscalValue = DecimalNullConverter.Instance.GetDecimalValueOrZero(securityEntryType.taxValueEndOfYear?.cantonalTax);
+            var increaseOfValue = DecimalNullConverter.Instance.GetDecimalValueOrZero(securityEntryType.grossRevenueA?.cantonalTax) + DecimalNullConverter.Instance.GetDecimalValueOrZero(securityEntryType.grossRevenueB?.cantonalTax);
 
             // Entries with neither a cantonal year-end value nor gross revenue A/B are dropped, so
             // empty rows create no asset.
@@ -1031,7 +1032,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                     var details = new IncomeDetailAsset
                     {
                         AssetType = AssetType.LifeInsurance,
-                        Value = CommonHelper.Instance.ConvertToDecimal(moveablePropertyLifeInsuranceType.lifeInsuranceFiscalValue),
+                        Value = DecimalNullConverter.Instance.GetDecimalValueOrZero(moveablePropertyLifeInsuranceType.lifeInsuranceFiscalValue),
                         Description = moveablePropertyLifeInsuranceType.lifeInsuranceCompany
                     };
 
@@ -1068,7 +1069,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                         var details = new IncomeDetailDebt
                         {
                             Description = liabilitiesListingType.identification,
-                            DebtType = DebtType.OtherLiabilities,
+                            DebtType = DebtType.PrivateCredit,
                             Amount = liability,
                             Interests = interest,
                         };
@@ -1102,7 +1103,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                             Description = liabilitiesListingType.identification,
                             OutsideCapital = liability,
                             InterestsOnDebts = interest,
-                            BusinessType = BusinessType.FiscalTax
+                            BusinessType = BusinessType.SoleProprietorship
                         };
 
                         mainDomicile.IncomeDetails.Business.Add(incomeDetailBusiness);
@@ -1115,7 +1116,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
         {
             var family = new Family
             {
-                Partnership = MaritalStatusConverter.Instance.Convert(mainForm.personDataPartner1.maritalStatusTax.maritalStatus),
+                Partnership = MaritalStatusConverter_2015_3.Instance.ToPartnershipType(mainForm.personDataPartner1.maritalStatusTax.maritalStatus),
                 PersonLeading = MapPerson(mainForm.personDataPartner1)
             };
 
@@ -1161,7 +1162,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                         {
                             Firstname = childDatum.personIdentification.firstName,
                             Lastname = childDatum.personIdentification.officialName,
-                            DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(childDatum.personIdentification?.dateOfBirth?.Item, childDatum.personIdentification?.dateOfBirth?.ItemElementName),
+                            DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(childDatum.personIdentification?.dateOfBirth?.Item, childDatum.personIdentification?.dateOfBirth?.ItemElementName),
                             ChildrenHabitationType = childDatum.homeOrExternal ? ChildrenHabitationType.Home : ChildrenHabitationType.External
                         };
 
@@ -1210,12 +1211,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 Street = addressType.postalAddress?.addressInformation.street,
                 PhonePrivate = personDataPartner1Type.phoneNumberPrivate,
                 PhoneBusiness = personDataPartner1Type.phoneNumberBusiness,
-                Denomination = ReligionConverter.Instance.Convert(personDataPartner1Type.religion),
+                Denomination = DenominationConverter.Instance.GetDenominationType(personDataPartner1Type.religion),
                 Employer = personDataPartner1Type.employer,
                 EmployerCity = personDataPartner1Type.placeOfWork,
                 OasiNumber = partnerPersonIdentificationType.vn.ToString(CultureInfo.CurrentCulture),
-                Gender = SexConverter.Instance.Convert(personDataPartner1Type.partnerPersonIdentification.sex),
-                DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(partnerPersonIdentificationType?.dateOfBirth?.Item, partnerPersonIdentificationType?.dateOfBirth?.ItemElementName)
+                Gender = GenderTypeConverter_2015_3.Instance.ToGenderType(personDataPartner1Type.partnerPersonIdentification.sex),
+                DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(partnerPersonIdentificationType?.dateOfBirth?.Item, partnerPersonIdentificationType?.dateOfBirth?.ItemElementName)
             };
 
             return leading;
@@ -1234,12 +1235,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 Street = addressType.postalAddress?.addressInformation.street,
                 PhonePrivate = personDataPartner2Type.phoneNumberPrivate,
                 PhoneBusiness = personDataPartner2Type.phoneNumberBusiness,
-                Denomination = ReligionConverter.Instance.Convert(personDataPartner2Type.religion),
+                Denomination = DenominationConverter.Instance.GetDenominationType(personDataPartner2Type.religion),
                 Employer = personDataPartner2Type.employer,
                 EmployerCity = personDataPartner2Type.placeOfWork,
                 OasiNumber = partnerPersonIdentificationType.vn.ToString(CultureInfo.CurrentCulture),
-                Gender = SexConverter.Instance.Convert(partnerPersonIdentificationType.sex),
-                DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(partnerPersonIdentificationType.dateOfBirth.Item, partnerPersonIdentificationType.dateOfBirth.ItemElementName)
+                Gender = GenderTypeConverter_2015_3.Instance.ToGenderType(partnerPersonIdentificationType.sex),
+                DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(partnerPersonIdentificationType.dateOfBirth.Item, partnerPersonIdentificationType.dateOfBirth.ItemElementName)
             };
 
             return second;

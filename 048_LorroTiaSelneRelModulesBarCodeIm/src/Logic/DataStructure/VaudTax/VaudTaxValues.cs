@@ -1,0 +1,27 @@
+using System;
+using System.Globalization;
+
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
+{
+    /// <summary>
+    /// Reads the texts of a VaudTax file: the tax period and ISO dates.
+    /// </summary>
+    internal static class VaudTaxValues
+    {
+        /// <summary>
+        /// The year of the file's period attribute ("2023" or a date of that year); 0 when it holds none.
+        /// </summary>
+        public static int GetPeriodYear(this string period)
+        {
+            return period != null && period.Length >= 4 && int.TryParse(period.Substring(0, 4), NumberStyles.None, CultureInfo.InvariantCulture, out int year) ? year : 0;
+        }
+
+        /// <summary>
+        /// The date of an ISO text (yyyy-MM-dd); null when the text is empty or no such date.
+        /// </summary>
+        public static DateTime? MapIsoStringOnDateTimeNullAble(this string value)
+        {
+            return DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date) ? date : (DateTime?)null;
+        }
+    }
+}

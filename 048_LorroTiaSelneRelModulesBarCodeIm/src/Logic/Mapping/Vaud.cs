@@ -1,0 +1,21 @@
+using LorroTia.SelneRel.Modules.DataImport.DataModel;
+using File = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax.File;
+
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
+{
+    /// <summary>
+    /// The tax returns of canton Vaud (VaudTax file): mapped by the Vaud mapper, without notes for the user.
+    /// </summary>
+    internal class Vaud : IMapper<File>
+    {
+        public Dossier CreateDossier(File dataStructure)
+        {
+            return new Cantons.VD._2023.Mapper().Map(dataStructure);
+        }
+
+        public string GetUserInfoText()
+        {
+            return null;
+        }
+    }
+}
