@@ -65,6 +65,16 @@ namespace LorroTia.SelneRel.Modules.DataImport
             var filter = new DataImportExportFilter();
             DataImporterExporterManager.Instance.RegisterFilter(filter);
             DataImporterExporterManager.Instance.RegisterFilter(new Tax1ImportFilter());
+
+            // The barcode import (048) builds on this module's data model and importer, so this
+            // module can't reference it: its filter for scanned tax returns is taken by name from
+            // beside SelneRel.exe and asks the canton of taxation here.
+            Type scanFilter = Type.GetType("LorroTia.SelneRel.Modules.BarCodeImport.Logic.ScanFileImportFilter, LorroTia.SelneRel.Modules.BarCodeImport");
+            if (scanFilter != null)
+            {
+                var askCanton = new Func<LorroTia.SelneRel.BusinessObjects.CantonType?>(UserInterface.CantonQuestion.Ask);
+                DataImporterExporterManager.Instance.RegisterFilter((IImportExportFilter)Activator.CreateInstance(scanFilter, askCanton));
+            }
         }
     }
 }

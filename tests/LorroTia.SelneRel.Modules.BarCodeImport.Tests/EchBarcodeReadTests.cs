@@ -7,15 +7,18 @@ using System.Text;
 using System.Xml.Serialization;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Exceptions;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping;
 using LorroTia.SelneRel.Modules.BarCodeReader;
+using LorroTia.SelneRel.Modules.BarCodeReader.Exceptions;
 using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.Modules.DataImport.Logic;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Validation;
 using Xunit;
 using V3 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
 using DM = LorroTia.SelneRel.Modules.DataImport.DataModel;
+using VaudTax = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using ZXing;
 using ZXing.PDF417;
 
@@ -28,7 +31,10 @@ public class EchBarcodeReadTests : IDisposable
     public void Dispose() => Directory.Delete(dir, true);
 
     /// <summary>Prints the text as a Zurich barcode: tax year, then the zipped text, in one PDF417 symbol with its \928 block.</summary>
-    private string PrintZurichBarcode(int taxYear, string text)
+    private string PrintZurichBarcode(int taxYear, string text) => PrintBarcode(taxYear.ToString(), text, "ZH");
+
+    /// <summary>Prints the text zipped in one PDF417 symbol: a header, the zipped text, and its \928 block.</summary>
+    private string PrintBarcode(string header, string text, string canton)
     {
         var latin1 = Encoding.GetEncoding("ISO-8859-1");
         string zipped;
@@ -48,7 +54,7 @@ public class EchBarcodeReadTests : IDisposable
                          Options = new PDF417EncodingOptions { Width = 1000, Height = 700, Margin = 10, CharacterSet = "ISO-8859-1" }
                      };
         string file = Path.Combine(dir, "page.png");
-        using (var bitmap = writer.Write("01" + taxYear + zipped + "\\928ZH-00"))
+        using (var bitmap = writer.Write("01" + header + zipped + "\\928" + canton + "-00"))
         {
             bitmap.Save(file, ImageFormat.Png);
         }
@@ -162,5 +168,85 @@ public class EchBarcodeReadTests : IDisposable
         BarcodeData barcode = new TaxImportBarCodeReader().ReadBarcode(new List<string> { PrintZurichBarcode(2023, "<invoice><total>12</total></invoice>") }, CantonType.ZH);
 
         Assert.Throws<TaxBarcodeImportException>(() => new XmlFileReader<message>().Read(barcode.Data));
+    }
+
+    [Fact]
+    public void AZurichBarcodeOf2023IsImportedFromTheScanFilter()
+    {
+        var partner1 = new personDataPartner1Type
+        {
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Brunner", firstName = "Lea", vn = 7561112223334, sex = sexType.Item2, sexSpecified = true },
+            addressInformation = new addressType { postalAddress = new postalAddressType { addressInformation = new addressInformationType { street = "Bahnhofstrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Dietikon", cantonAbbreviation = cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
+            religion = "111"
+        };
+        var tax = new message
+        {
+            header = new headerType { periodFrom = new DateTime(2023, 1, 1), periodFromSpecified = true },
+            content = new contentType { mainForm = new mainFormType { personDataPartner1 = partner1, deduction = new deductionType { provision3aPartner1Deduction = new taxAmountType { cantonalTax = "7056", federalTax = "7056" } } } }
+        };
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(message)).Serialize(xml, tax);
+        string page = PrintZurichBarcode(2023, xml.ToString());
+
+        Repository.Instance.SaveDossier(); // opens the database on first use
+        var filter = new ScanFileImportFilter(() => CantonType.ZH, fileName => new Agree());
+        Assert.True(filter.CanHandleFile(page));
+        filter.LoadData(page);
+
+        IncomeVariant imported = Assert.Single(Repository.Instance.IncomeVariants.GetIncomeVariants());
+        Assert.Equal(2023, imported.Year);
+        Assert.Equal("Brunner", imported.Family.PersonLeading.LastName);
+        Assert.Equal(DenominationType.Evangelical, imported.Family.PersonLeading.Denomination);
+        IncomeDomicile main = Assert.Single(imported.TaxPayerLeading.Domiciles);
+        Assert.Equal(CantonType.ZH, main.DomicileData.Canton);
+        Assert.Equal(7056m, main.IncomeDetails.Various.Payment3ALeading);
+    }
+
+    [Fact]
+    public void AVaudTaxBarcodeIsImportedFromTheScanFilter()
+    {
+        var fields = new System.Collections.ObjectModel.Collection<VaudTax.field>
+        {
+            new VaudTax.field { id = "3222", Value = "Claire" }, new VaudTax.field { id = "3211", Value = "Favre" }, new VaudTax.field { id = "3212", Value = "1980-04-02" }
+        };
+        var file = new VaudTax.File
+        {
+            period = "2023",
+            tax = new[] { new VaudTax.fileTax { firstname = "Claire", name = "Favre", zip = "1003", city = "Lausanne", commune = "Lausanne" } },
+            form = new[] { new VaudTax.fileForm { code = "1", field = fields } }
+        };
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(VaudTax.File)).Serialize(xml, file);
+        string page = PrintBarcode(string.Empty, xml.ToString(), "VD");
+
+        Repository.Instance.SaveDossier();
+        new ScanFileImportFilter(() => CantonType.VD, fileName => new Agree()).LoadData(page);
+
+        IncomeVariant imported = Assert.Single(Repository.Instance.IncomeVariants.GetIncomeVariants());
+        Assert.Equal(2023, imported.Year);
+        Assert.Equal("Claire", imported.Family.PersonLeading.FirstName);
+        Assert.Equal(1003, (int)imported.Family.PersonLeading.Zip);
+        IncomeDomicile main = Assert.Single(imported.TaxPayerLeading.Domiciles);
+        Assert.Equal(CantonType.VD, main.DomicileData.Canton);
+        Assert.Equal("Lausanne", main.DomicileData.Municipality);
+    }
+
+    [Fact]
+    public void APageWithoutABarcodeGivesTheReadersError()
+    {
+        string page = Path.Combine(dir, "blank.png");
+        using (var bitmap = new System.Drawing.Bitmap(400, 300))
+        {
+            using (var g = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                g.Clear(System.Drawing.Color.White);
+            }
+
+            bitmap.Save(page, ImageFormat.Png);
+        }
+
+        Assert.Throws<InvalidTaxBarcodeException>(() => new ScanFileImportFilter(() => CantonType.ZH, fileName => new Agree()).LoadData(page));
     }
 }

@@ -44,6 +44,15 @@ namespace LorroTia.SelneRel.Modules.DataImport.Properties {
         }
 
         /// <summary>
+        ///   Looks up a localized string similar to Canton of taxation of the scanned tax return.
+        /// </summary>
+        internal static string CantonQuestionTitle {
+            get {
+                return ResourceManager.GetString("CantonQuestionTitle", resourceCulture);
+            }
+        }
+
+        /// <summary>
         ///   Looks up a localized string similar to Children and family allowances paid out directly.
         /// </summary>
         internal static string CorrectionDirectlyPaidOutChildrenAndFamilyAllowance {

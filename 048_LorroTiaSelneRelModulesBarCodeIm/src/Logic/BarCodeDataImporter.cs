@@ -12,6 +12,8 @@ using LorroTia.SelneRel.Modules.DataImport.Logic.Validation;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Exceptions;
+using CantonType = LorroTia.SelneRel.BusinessObjects.CantonType;
+using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {

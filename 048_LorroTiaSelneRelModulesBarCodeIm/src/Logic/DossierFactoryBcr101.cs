@@ -109,22 +109,22 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     switch (family.PersonLeading.CivilState)
     {
       case CivilStateType.Married:
-        family.Partnership = PartnershipType.BothIncomeTaxPayer;
+        family.Partnership = PartnershipType.Marriage;
 
         break;
-      case CivilStateType.RegisteredPartnership:
-        family.Partnership = PartnershipType.Partner;
+      case CivilStateType.Regpartnership:
+        family.Partnership = PartnershipType.Registered;
 
         break;
       default:
-        family.Partnership = PartnershipType.SingleIncomeTaxPayer;
+        family.Partnership = PartnershipType.Single;
 
         break;
     }
 
     // The partnership is converted to the calculation enum so the same rule that drives the tax
     // calculation decides whether a second person exists.
-    if (CommonHelper.IsSecondPersonActive(EnumConverter.PartnershipTypeConverter.Instance.Convert(family.Partnership)))
+    if (CommonHelper.IsSecondPersonActive(DataImport.Logic.Mapping.EnumConverter.PartnershipTypeConverter.Instance.Convert(family.Partnership)))
     {
       family.PersonSecond = new Person
       {
@@ -179,8 +179,8 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
       Denomination = ToDenominationType(ReadValue<string>(10, 1, pageIndex, 30, 3)),
       ChildrenHabitationType =
           ReadValue<bool>(10, 1, pageIndex, 30, 4)
-            ? ChildrenHabitationType.OwnHousehold
-            : ChildrenHabitationType.Stays
+            ? ChildrenHabitationType.External
+            : ChildrenHabitationType.Home
     };
 
     // The birth date may be a full date or only a year; ToDateTime handles both.
@@ -196,17 +196,17 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     // With both parents taxed the leading parent always has sole custody, and the visit flag only
     // lowers the second parent to visiting rights. For all other families the flag is the only
     // thing that gives the leading person custody at all; without it the share is None.
-    if (family.Partnership == PartnershipType.BothIncomeTaxPayer)
+    if (family.Partnership == PartnershipType.Marriage)
     {
-      child.ParentLeadingPart = ChildrenResponsibilityType.Sole;
+      child.ParentLeadingPart = ChildrenResponsibilityType.Full;
       child.ParentSecondPart = visitParent
-          ? ChildrenResponsibilityType.Visit
-          : ChildrenResponsibilityType.Sole;
+          ? ChildrenResponsibilityType.None
+          : ChildrenResponsibilityType.Full;
     }
     else
     {
       child.ParentLeadingPart = visitParent
-          ? ChildrenResponsibilityType.Sole
+          ? ChildrenResponsibilityType.Full
           : ChildrenResponsibilityType.None;
     }
 
@@ -276,14 +276,14 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     if (string.Equals(denomination, "reformiert", StringComparison.OrdinalIgnoreCase)
         || string.Equals(denomination, "reform.", StringComparison.OrdinalIgnoreCase))
     {
-      return DenominationType.Reformed;
+      return DenominationType.Evangelical;
     }
 
     if (string.Equals(denomination, "keine/andere", StringComparison.OrdinalIgnoreCase) ||
         string.Equals(denomination, "keine/and.", StringComparison.OrdinalIgnoreCase) ||
         string.Equals(denomination, "andere", StringComparison.OrdinalIgnoreCase))
     {
-      return DenominationType.None;
+      return DenominationType.Other;
     }
 
     return null;
@@ -306,7 +306,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
 
     if (string.Equals(denomination, "eingetragene Partnerschaft", StringComparison.OrdinalIgnoreCase))
     {
-      return CivilStateType.RegisteredPartnership;
+      return CivilStateType.Regpartnership;
     }
 
     if (string.Equals(denomination, "verwitwet", StringComparison.OrdinalIgnoreCase))
@@ -391,7 +391,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     // entry. Example: totals 50,000 + 10,000 and imported businesses 45,000 give a 15,000 entry. A
     // negative difference is added too.
     var profits = taxPayer.Domiciles
-        .SelectMany(x => x.IncomeDetails.Business.Where(b => b.IsLeading && b.BusinessType == BusinessType.Farm))
+        .SelectMany(x => x.IncomeDetails.Business.Where(b => b.IsLeading && b.BusinessType == BusinessType.SoleProprietorship))
         .Sum(x => x.Profit);
     var realProfit = ReadValue<decimal>(10, 1, 0, 110, 1) + ReadValue<decimal>(10, 1, 0, 114, 1) - profits;
 
@@ -401,13 +401,13 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
       // IsMainTaxDomicile.
       taxPayer.Domiciles.Single(x => x.IsMainTaxDomicile)
         .IncomeDetails.Business.Add(new IncomeDetailBusiness
-          { BusinessType = BusinessType.Farm, IsLeading = true, Profit = realProfit });
+          { BusinessType = BusinessType.SoleProprietorship, IsLeading = true, Profit = realProfit });
     }
 
     // The same balancing for the second person, using the non-leading farm businesses and their
     // own total fields.
     var profits2 = taxPayer.Domiciles
-        .SelectMany(x => x.IncomeDetails.Business.Where(b => !b.IsLeading && b.BusinessType == BusinessType.Farm))
+        .SelectMany(x => x.IncomeDetails.Business.Where(b => !b.IsLeading && b.BusinessType == BusinessType.SoleProprietorship))
         .Sum(x => x.Profit);
     var realProfit22 = ReadValue<decimal>(10, 1, 0, 111, 1) + ReadValue<decimal>(10, 1, 0, 115, 1) - profits2;
 
@@ -415,7 +415,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     {
       taxPayer.Domiciles.Single(x => x.IsMainTaxDomicile)
         .IncomeDetails.Business.Add(new IncomeDetailBusiness
-          { BusinessType = BusinessType.Farm, IsLeading = false, Profit = realProfit22 });
+          { BusinessType = BusinessType.SoleProprietorship, IsLeading = false, Profit = realProfit22 });
     }
 
     return taxPayer;
@@ -455,7 +455,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
       EndDate = new DateTime(_year, 12, 31),
       IsMainTaxDomicile = true,
       DomicileData = domicileData,
-      DomicileType = IncomeDomicileType.PersonalPropertyFlat,
+      DomicileType = IncomeDomicileType.Main,
       IncomeDetails = incomeDetail
     };
   }
@@ -487,8 +487,8 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
       IsMainTaxDomicile = false,
       DomicileData = domicileData,
       DomicileType = incomeDetail.Business.Any()
-          ? IncomeDomicileType.BusinessProperty
-          : IncomeDomicileType.OtherProperty,
+          ? IncomeDomicileType.Business
+          : IncomeDomicileType.RealEstate,
       IncomeDetails = incomeDetail
     };
   }
@@ -535,7 +535,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
       EndDate = new DateTime(_year, 12, 31),
       IsMainTaxDomicile = false,
       DomicileData = new DomicileData(),
-      DomicileType = IncomeDomicileType.BusinessProperty,
+      DomicileType = IncomeDomicileType.Business,
       IncomeDetails = new IncomeDetail
       {
         Business = new Collection<IncomeDetailBusiness>
@@ -545,7 +545,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
             Description = descriptionPart,
             Profit = profit,
             Assets = income,
-            BusinessType = BusinessType.Other
+            BusinessType = BusinessType.SoleProprietorship
           }
         }
       }
@@ -590,7 +590,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
           ReadValue<decimal>(pageNumber, i, 0, 36, 1);
 
       // The owner-occupied share is derived from the rental income alone.
-      var propertyShare = PropertyShareHelper.GetShare(estateRental);
+      var propertyShare = Mapping.RealEstateHelper.GetShareOfPropertyOccupiedByOwner(estateRental);
 
       // The rules for rows that do not match: other domiciles reject them, and the main domicile
       // rejects rows naming another municipality and empty rows without any value.
@@ -616,7 +616,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
 
       // The address field is expected to hold a canton code. If conversion fails the canton is
       // reset, so a value from an earlier row does not linger.
-      if (!EnumConverter.CantonTypeConverter.Instance.TryConvertValue(address, ref canton))
+      if (!DataImport.Logic.Mapping.EnumConverter.CantonTypeConverter.Instance.TryConvertValue(address, out canton))
       {
         canton = null;
       }
@@ -633,7 +633,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
 
       // Usage codes not listed leave the type as None. Only the Bucs group is flagged as business
       // property.
-      var realEstateTypeUnknown = RealEstateType.None;
+      var realEstateTypeUnknown = RealEstateType.Misc;
       var usage = ReadValue<string>(pageNumber, i, 0, 25, 1);
 
       switch (usage)
@@ -641,22 +641,22 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
         case "11":
         case "21":
         case "14":
-          realEstateTypeUnknown = RealEstateType.House;
+          realEstateTypeUnknown = RealEstateType.FamilyHome;
 
           break;
         case "10":
         case "13":
-          realEstateTypeUnknown = RealEstateType.Independent;
+          realEstateTypeUnknown = RealEstateType.Appartment;
 
           break;
         case "12":
-          realEstateTypeUnknown = RealEstateType.Usages;
+          realEstateTypeUnknown = RealEstateType.Usufructuary;
 
           break;
         case "20":
         case "24":
         case "25":
-          realEstateTypeUnknown = RealEstateType.Bucs;
+          realEstateTypeUnknown = RealEstateType.Business;
 
           break;
       }
@@ -670,7 +670,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
         ExpensesCantonLumpsum = ReadValue<bool>(pageNumber, i, 0, 40, 1),
         ExpensesFederal = expenseFederal,
         ExpensesFederalLumpsum = ReadValue<bool>(pageNumber, i, 0, 40, 1),
-        IsBusiness = realEstateTypeUnknown == RealEstateType.Bucs,
+        IsBusiness = realEstateTypeUnknown == RealEstateType.Business,
         NotionalRentalValueCanton = rentalValue,
         NotionalRentalValueFederal = rentalValue,
         RealEstateType = realEstateTypeUnknown,
@@ -699,7 +699,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     {
       result.Add(new IncomeDetailAsset
       {
-        AssetType = AssetType.Bank,
+        AssetType = AssetType.Account,
         Description = Resources.bbc,
         Value = bank
       });
@@ -711,7 +711,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     {
       result.Add(new IncomeDetailAsset
       {
-        AssetType = AssetType.Forms,
+        AssetType = AssetType.Securities,
         Value = fkList
       });
     }
@@ -726,7 +726,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
       {
         result.Add(new IncomeDetailAsset
         {
-          AssetType = AssetType.Other,
+          AssetType = AssetType.Misc,
           Description = ReadValue<string>(10, 1, i, 410, 1),
           Value = other
         });
@@ -739,7 +739,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     {
       result.Add(new IncomeDetailAsset
       {
-        AssetType = AssetType.Bank,
+        AssetType = AssetType.Account,
         Description = ReadValue<string>(10, 1, 0, 416, 1),
         Value = various
       });
@@ -753,7 +753,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
       // One entry carries both a value and an income, so it is created when either is positive.
       result.Add(new IncomeDetailAsset
       {
-        AssetType = AssetType.Bank,
+        AssetType = AssetType.Account,
         Description = Resources.bbf,
         Value = fuj,
         Income = life
@@ -791,11 +791,11 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
 
       // The kind starts as Bank and is refined by later checks. A later match overrides an earlier
       // one, and the paper code takes precedence over the N marker.
-      var assetType = AssetType.Bank;
+      var assetType = AssetType.Account;
 
       if (string.Equals(ReadValue<string>(100, 1, i, 200, 1), "N", StringComparison.OrdinalIgnoreCase))
       {
-        assetType = AssetType.ClaimNotes;
+        assetType = AssetType.Securities;
       }
 
       if (string.Equals(paper, "AK", StringComparison.OrdinalIgnoreCase) ||
@@ -811,19 +811,19 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
           string.Equals(paper, "PS", StringComparison.OrdinalIgnoreCase) ||
           string.Equals(paper, "DV", StringComparison.OrdinalIgnoreCase))
       {
-        assetType = AssetType.Shares;
+        assetType = AssetType.Securities;
       }
 
       if (string.Equals(paper, "DK", StringComparison.OrdinalIgnoreCase) ||
           string.Equals(paper, "KK", StringComparison.OrdinalIgnoreCase))
       {
-        assetType = AssetType.Bonds;
+        assetType = AssetType.Securities;
       }
 
       if (string.Equals(paper, "QB", StringComparison.OrdinalIgnoreCase) ||
           string.Equals(paper, "NG", StringComparison.OrdinalIgnoreCase))
       {
-        assetType = AssetType.Funds;
+        assetType = AssetType.Securities;
       }
 
       var isBusinessAsset = string.Equals(type, "GM", StringComparison.OrdinalIgnoreCase) ||
@@ -849,7 +849,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     {
       result.Add(new IncomeDetailAsset
       {
-        AssetType = AssetType.Bank, Description = Resources.bbe, Costs = costs
+        AssetType = AssetType.Account, Description = Resources.bbe, Costs = costs
       });
     }
 
@@ -859,7 +859,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
     {
       result.Add(new IncomeDetailAsset
       {
-        AssetType = AssetType.Bank, Description = Resources.bbg, Costs = costs2
+        AssetType = AssetType.Account, Description = Resources.bbg, Costs = costs2
       });
     }
 
@@ -919,7 +919,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
         result.Add(new IncomeDetailBusiness
         {
           Description = ReadValue<string>(page, i, 0, 13, 1),
-          BusinessType = BusinessType.Farm,
+          BusinessType = BusinessType.SoleProprietorship,
           IsLeading = leading,
           HasLob = page == 328 && ReadValue<decimal>(page, i, 0, 226, 1) > decimal.Zero,
           Assets = assets,
@@ -953,7 +953,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
           Description = ReadValue<string>(200, 1, i, 20, 1),
           Amount = commonLoan,
           Interests = ReadValue<decimal>(200, 1, i, 20, 4),
-          DebtType = DebtType.Private
+          DebtType = DebtType.PrivateCredit
         });
       }
 
@@ -966,7 +966,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
           Description = ReadValue<string>(200, 1, i, 30, 1),
           Amount = other,
           Interests = ReadValue<decimal>(200, 1, i, 30, 5),
-          DebtType = DebtType.Private
+          DebtType = DebtType.PrivateCredit
         });
       }
     }

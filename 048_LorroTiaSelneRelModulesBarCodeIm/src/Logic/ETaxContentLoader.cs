@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LorroTia.SelneRel.BusinessObjects.BaseTypes;
-using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.General;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.BusinessObjects;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.ScanTaxXml;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Import.ScanTaxXml;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.MatrixCode;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Miscellaneous;
-using LorroTia.SelneRel.Modules.DataImport.DataStructure;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {

@@ -57,3 +57,17 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         string GetDisplayName();
     }
 }
+
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
+{
+    /// <summary>
+    /// A factory that builds the dossier of a form version from its source, and the name of the form
+    /// version (its watermark).
+    /// </summary>
+    internal interface DossierFactoryBase<in TSource>
+    {
+        Dossier Create(TSource source);
+
+        string GetWatermark();
+    }
+}

@@ -8,6 +8,7 @@ using VaudTaxFile = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.
 using Ech2013Message = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.message;
 using Ech2015Message = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.message;
 using Ech0119V3Message = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.message;
+using CantonType = LorroTia.SelneRel.BusinessObjects.CantonType;
 using Ech0119V4Message = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4.message;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping

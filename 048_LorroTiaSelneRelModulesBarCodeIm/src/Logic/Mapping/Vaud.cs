@@ -1,10 +1,11 @@
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using File = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax.File;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
     /// <summary>
-    /// The tax returns of canton Vaud (VaudTax file): mapped by the Vaud mapper, without notes for the user.
+    /// The tax returns of canton Vaud (VaudTax file): mapped by the Vaud mapper, with the notes for the canton.
     /// </summary>
     internal class Vaud : IMapper<File>
     {
@@ -15,7 +16,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 
         public string GetUserInfoText()
         {
-            return null;
+            return Resources.InfoVD;
         }
     }
 }

@@ -1,10 +1,11 @@
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using message = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.message;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
     /// <summary>
-    /// The tax returns of canton Zurich up to 2015 (eCH-0119 2013/2): converted by the 2015 converter, without notes for the user.
+    /// The tax returns of canton Zurich up to 2015 (eCH-0119 2013/2): converted by the 2015 converter, with the notes for the canton.
     /// </summary>
     internal class Zuerich15 : IMapper<message>
     {
@@ -15,7 +16,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 
         public string GetUserInfoText()
         {
-            return null;
+            return Resources.InfoZh;
         }
     }
 }

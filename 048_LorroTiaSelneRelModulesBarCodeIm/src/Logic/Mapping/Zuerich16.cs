@@ -1,10 +1,11 @@
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using message = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.message;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
     /// <summary>
-    /// The tax returns of canton Zurich of 2016 (eCH-0119 2015/3): imported by the 2016 importer, without notes for the user.
+    /// The tax returns of canton Zurich of 2016 (eCH-0119 2015/3): imported by the 2016 importer, with the notes for the canton.
     /// </summary>
     internal class Zuerich16 : IMapper<message>
     {
@@ -15,7 +16,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 
         public string GetUserInfoText()
         {
-            return null;
+            return Resources.InfoZh;
         }
     }
 }

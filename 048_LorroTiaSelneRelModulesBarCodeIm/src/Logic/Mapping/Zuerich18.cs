@@ -1,3 +1,4 @@
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using message = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.message;
 
@@ -5,7 +6,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
     /// <summary>
     /// The tax returns of canton Zurich of 2018 to 2021 (eCH-0119 version 3): mapped by the 2018
-    /// mapper, without notes for the user.
+    /// mapper, with the notes for the canton.
     /// </summary>
     internal class Zuerich18 : IMapper<message>
     {
@@ -16,7 +17,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 
         public string GetUserInfoText()
         {
-            return null;
+            return Resources.InfoZh;
         }
     }
 }

@@ -1,3 +1,4 @@
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using message = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4.message;
 
@@ -5,7 +6,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
     /// <summary>
     /// The tax returns of canton Zurich from 2023 (eCH-0119 version 4): mapped by the 2023 mapper,
-    /// without notes for the user.
+    /// with the notes for the canton.
     /// </summary>
     internal class Zuerich23 : IMapper<message>
     {
@@ -16,7 +17,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 
         public string GetUserInfoText()
         {
-            return null;
+            return Resources.InfoZh;
         }
     }
 }
