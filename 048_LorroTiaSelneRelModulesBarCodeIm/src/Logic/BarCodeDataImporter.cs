@@ -13,7 +13,7 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Exceptions;
 using CantonType = LorroTia.SelneRel.BusinessObjects.CantonType;
-using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -87,7 +87,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// <param name="validator">Validation service to use.</param>
         /// <param name="additionalUserInfoHtml">Additional user information gotten from the scanning process.</param>
         /// <param name="addToExistingDossier">If set to <c>true</c> add to existing dossier.</param>
-        public static bool Import(Dossier dossier, IDossierValidator validator, string additionalUserInfoHtml, bool addToExistingDossier)
+        public static bool Import(ImportDossier dossier, IDossierValidator validator, string additionalUserInfoHtml, bool addToExistingDossier)
         {
             // A new DataImporter is created per call, so no state carries over between imports.
             return new DataImporter().Import(dossier, validator, additionalUserInfoHtml, addToExistingDossier);

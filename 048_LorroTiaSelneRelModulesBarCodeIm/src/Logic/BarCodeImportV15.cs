@@ -12,6 +12,7 @@ using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using DataImportMapping = LorroTia.SelneRel.Modules.DataImport.Logic.Mapping;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.TransformationrulesDefault;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -27,7 +28,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// Entry point. A null message is rejected. Missing optional sections further down fall
         /// back to zero amounts or are skipped, so a sparse barcode still yields a dossier.
         /// </summary>
-        public Dossier ImportBarCode(message message)
+        public ImportDossier ImportBarCode(message message)
         {
             revenueExtension revenueExtension = null;
             deductionExtension deductionExtension = null;
@@ -126,11 +127,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             return deductionExtension;
         }
 
-        private Dossier CreateDossier(message message, contentExtensionListOfProperties listOfProperties, revenueExtension revenueExtension, deductionExtension deductionExtension)
+        private ImportDossier CreateDossier(message message, contentExtensionListOfProperties listOfProperties, revenueExtension revenueExtension, deductionExtension deductionExtension)
         {
             var incomeVariant = CreateIncomeVariant(message, listOfProperties, revenueExtension, deductionExtension);
             // Version is fixed at 103 for this importer.
-            return new Dossier
+            return new ImportDossier
             {
                 IncomeVariant = incomeVariant,
                 Version = 103,

@@ -1,4 +1,5 @@
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -8,7 +9,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     /// <typeparam name="T">The message root of the format.</typeparam>
     internal abstract class BarCodeReaderBase<T>
     {
-        public abstract Dossier GetDossier(T message);
+        public abstract ImportDossier GetDossier(T message);
 
         /// <summary>
         /// Names the barcode format the reader reads.

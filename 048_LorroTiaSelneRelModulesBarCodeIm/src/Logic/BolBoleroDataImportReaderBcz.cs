@@ -12,6 +12,7 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -39,7 +40,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         #region Properties
 
         /// <inheritdoc />
-        public override Dossier GetDossier(message message)
+        public override ImportDossier GetDossier(message message)
         {
             // The message is required. A null message is rejected here rather than failing deep
             // inside the mapping.
@@ -140,7 +141,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// <param name="contentExtension">The list of properties of the canton extension of the message.</param>
         /// <param name="deductionExtension">The deduction canton extension of the message.</param>
         /// <returns>he dossier.</returns>
-        private Dossier GetDossierFromMessage(
+        private ImportDossier GetDossierFromMessage(
             message        message,
             contentExtensionListOfProperties contentExtension,
             deductionExtension deductionExtension)
@@ -148,7 +149,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var incomeVariant = this.GetIncomeVariant(message, contentExtension, deductionExtension);
             // The dossier format version is fixed for this reader. Any consumer that checks the
             // version depends on this value.
-            return new Dossier {IncomeVariant  = incomeVariant, Version = 103};
+            return new ImportDossier {IncomeVariant  = incomeVariant, Version = 103};
         }
 
         /// <summary>

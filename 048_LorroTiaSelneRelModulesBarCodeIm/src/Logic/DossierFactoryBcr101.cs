@@ -8,6 +8,7 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic;
 
@@ -45,7 +46,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
   /// <summary>
   /// The source argument is ignored; everything comes from the reader passed to the constructor.
   /// </summary>
-  public Dossier Create(object source)
+  public ImportDossier Create(object source)
   {
     return CreateDossier();
   }
@@ -69,11 +70,11 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
   ///   One-time creation of a tax dossier in which the data is imported.
   /// </summary>
   /// <returns> Tax dossier. </returns>
-  private Dossier CreateDossier()
+  private ImportDossier CreateDossier()
   {
     // Building the income variant triggers the whole import: family first, then the income tax
     // payer with all domiciles.
-    var dossier = new Dossier { Version = 103, IncomeVariant = CreateIncomeVariant() };
+    var dossier = new ImportDossier { Version = 103, IncomeVariant = CreateIncomeVariant() };
 
     return dossier;
   }

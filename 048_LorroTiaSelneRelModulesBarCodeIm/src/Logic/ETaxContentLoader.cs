@@ -56,7 +56,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             // Conversion of raw scanned text, including trailing zeros, is left to the converter.
             // A null fieldValue from a missing item is passed to it as well.
-            return ScanTaxValueConverter.ConvertTrailingZeros<T>(fieldValue);
+            return ValueConverter.ConvertTo<T>(fieldValue);
         }
 
         public T ReadField<T>(ETaxFormSubjectField fieldTypeToRead)

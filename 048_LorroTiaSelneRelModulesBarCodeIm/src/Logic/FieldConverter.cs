@@ -54,7 +54,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             switch (codeElement)
             {
                 case "1":
-                    result = CivilStateType.Unmarried;
+                    result = CivilStateType.Single;
                     break;
                 case "2":
                     result = CivilStateType.Married;
@@ -63,7 +63,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     result = CivilStateType.Divorced;
                     break;
                 case "4":
-                    result = CivilStateType.Differentiate;
+                    result = CivilStateType.Regpartnership;
                     break;
                 case "6":
                     result = CivilStateType.Widowed;
@@ -93,7 +93,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 case CivilStateType.Married:
                     codeElement = "2";
                     break;
-                case CivilStateType.Differentiate:
+                case CivilStateType.Regpartnership:
                     codeElement = "4";
                     break;
                 case CivilStateType.Widowed:
@@ -102,7 +102,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 case CivilStateType.Divorced:
                     codeElement = "3";
                     break;
-                case CivilStateType.Unmarried:
+                case CivilStateType.Single:
                     codeElement = "1";
                     break;
                 default:

@@ -1,4 +1,5 @@
 using System;
+using DataModel = LorroTia.SelneRel.Modules.DataImport.DataModel;
 
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
@@ -49,21 +50,21 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             switch (value.ToUpper())
             {
                 case "N":
-                    return DataModel.GenderType.Unknown;
+                    return DataModel.GenderType.Male;
 
                 case "A":
-                    return DataModel.GenderType.Man;
+                    return DataModel.GenderType.Male;
 
                 case "D":
-                    return DataModel.GenderType.Woman;
+                    return DataModel.GenderType.Female;
 
                 case "B":
-                    return DataModel.GenderType.Other;
+                    return DataModel.GenderType.Male;
 
                 // Any unknown code, including an empty string, falls back to Man rather than
                 // Unknown.
                 default:
-                    return DataModel.GenderType.Man;
+                    return DataModel.GenderType.Male;
             }
         }
 

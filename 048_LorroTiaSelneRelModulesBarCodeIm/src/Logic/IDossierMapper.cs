@@ -1,3 +1,4 @@
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     #region Using Directives
@@ -11,7 +12,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     /// </summary>
     internal interface IDossierMapper<in TSource>
     {
-        Dossier Map(TSource source);
+        ImportDossier Map(TSource source);
 
         string GetName();
     }

@@ -14,6 +14,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter;
     using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Common;
     using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
     /// <summary>
     /// Builds a Dossier from the scanned return of one tax year. The year is read once in the
@@ -46,7 +47,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             this.year = this.reader.GetValue<Int32>(ScanTaxField.TaxYear);
         }
 
-        public override Dossier ImportBarcodeData(ScanTaxData barCodeData)
+        public override ImportDossier ImportBarcodeData(ScanTaxData barCodeData)
         {
             // The argument is ignored. All values come from the reader given to the constructor.
             return this.ImportBarcodeData();
@@ -71,7 +72,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         }
 
         // *** FUNCTIONS ***
-        private Dossier ImportBarcodeData()
+        private ImportDossier ImportBarcodeData()
         {
             // The family must be read before the income variant. Reading the children fills
             // careCostsFederal, careCostsCanton and thirdPartyChildCares, and the deduction and
@@ -87,7 +88,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             this.ReadIncomeVariant(incomeVariant);
 
-            var dossier = new Dossier
+            var dossier = new ImportDossier
                 {
                     IncomeVariant = incomeVariant,
                     Version = 103

@@ -13,8 +13,8 @@ using System.Linq;
 using System.Reflection;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization;
 using LorroTia.EvriVia.UtilitiesStandard;
-using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.TransformationrulesDefault;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -26,7 +26,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
         private static readonly ILogger Logger = LogManager.GetLogger(MethodBase.GetCurrentMethod().DeclaringType);
 
-        public Dossier ConvertToDataStructure(message message)
+        public ImportDossier ConvertToDataStructure(message message)
         {
             if (message == null)
             {
@@ -104,11 +104,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             return revenueExtension;
         }
-        private Dossier HandleNewTaxTaxPayers(message message, contentExtensionListOfProperties contentExtensionListOfProperties, revenueExtension revenueExtension)
+        private ImportDossier HandleNewTaxTaxPayers(message message, contentExtensionListOfProperties contentExtensionListOfProperties, revenueExtension revenueExtension)
         {
             var incomeVariant = this.ConvertFamily(message, contentExtensionListOfProperties, revenueExtension);
 
-            return new Dossier
+            return new ImportDossier
             {
                 IncomeVariant = incomeVariant,
                 Version = 102

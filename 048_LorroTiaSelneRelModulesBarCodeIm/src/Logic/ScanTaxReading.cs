@@ -1,6 +1,3 @@
-using System;
-using System.Globalization;
-
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     /// <summary>
@@ -70,45 +67,5 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// The first and last sub index of an area; start greater than end when it has none.
         /// </summary>
         (int StartIndex, int EndIndex) ReadSubRange(int contentPartNumber, int areaIndex);
-    }
-
-    /// <summary>
-    /// Converts the text of a scanned value to the type read: amounts may carry trailing zeros after
-    /// the decimal point ("1250.00"), dates are ISO (yyyy-MM-dd) or dd.MM.yyyy, yes is "1" or "true".
-    /// </summary>
-    internal static class ScanTaxValueConverter
-    {
-        private static readonly string[] DateFormats = { "yyyy-MM-dd", "dd.MM.yyyy" };
-
-        public static T ConvertTrailingZeros<T>(object value)
-        {
-            string text = (value as string ?? Convert.ToString(value, CultureInfo.InvariantCulture))?.Trim();
-            if (string.IsNullOrEmpty(text))
-            {
-                return default(T);
-            }
-
-            Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
-            object result;
-            if (type == typeof(string))
-            {
-                result = text;
-            }
-            else if (type == typeof(DateTime))
-            {
-                result = DateTime.ParseExact(text, DateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None);
-            }
-            else if (type == typeof(bool))
-            {
-                result = text == "1" || string.Equals(text, bool.TrueString, StringComparison.OrdinalIgnoreCase);
-            }
-            else
-            {
-                decimal number = decimal.Parse(text, NumberStyles.Number, CultureInfo.InvariantCulture);
-                result = Convert.ChangeType(number, type, CultureInfo.InvariantCulture);
-            }
-
-            return (T)result;
-        }
     }
 }

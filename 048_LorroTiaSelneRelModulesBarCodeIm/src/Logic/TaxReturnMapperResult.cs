@@ -1,5 +1,6 @@
 using System;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -8,7 +9,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     /// </summary>
     public class TaxReturnMapperResult
     {
-        private readonly Dossier dossier;
+        private readonly ImportDossier dossier;
         private readonly string userInfoHtml;
 
         /// <summary>
@@ -17,7 +18,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// <param name="dossier">The read tax dossier.</param>
         /// <param name="userInfoHtml">The read user information as html text.</param>
         /// <exception cref="System.ArgumentNullException">dossier - The dossier must not be null.</exception>
-        public TaxReturnMapperResult(Dossier dossier, string userInfoHtml)
+        public TaxReturnMapperResult(ImportDossier dossier, string userInfoHtml)
         {
             // The dossier is required, but the user info text may be null because mappers are not
             // required to supply notes.
@@ -35,7 +36,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// <value>
         /// The dossier.
         /// </value>
-        public Dossier Dossier
+        public ImportDossier Dossier
         {
             get
             {

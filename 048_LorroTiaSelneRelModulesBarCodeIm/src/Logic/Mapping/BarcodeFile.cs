@@ -91,13 +91,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
         public T ReadValue<T>(Definition.ValueReference reference)
         {
             this.file.Values.TryGetValue((reference.ContentPartNumber, reference.AreaIndex, reference.SubIndex, reference.FieldNumber, reference.SubFieldNumber), out string value);
-            return ScanTaxValueConverter.ConvertTrailingZeros<T>(value);
+            return ValueConverter.ConvertTo<T>(value);
         }
 
         public T ReadValue<T>(Definition.Field.Page1 field)
         {
             this.file.Subject.TryGetValue(field, out string value);
-            return ScanTaxValueConverter.ConvertTrailingZeros<T>(value);
+            return ValueConverter.ConvertTo<T>(value);
         }
 
         public (int StartIndex, int EndIndex) ReadRange(int contentPartNumber)

@@ -2,6 +2,8 @@ using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+
     /// <summary>
     /// Turns the data read from the barcodes of one canton and form version into a dossier.
     /// </summary>

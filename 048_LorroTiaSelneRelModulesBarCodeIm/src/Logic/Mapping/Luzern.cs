@@ -4,6 +4,8 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.ScanTaxXml;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+
     /// <summary>
     /// The tax returns of canton Lucerne (barcode file or ScanTax XML): built by the dossier factory from the values read, with the notes for Lucerne.
     /// </summary>

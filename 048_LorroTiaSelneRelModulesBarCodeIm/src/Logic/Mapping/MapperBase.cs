@@ -1,4 +1,5 @@
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
+using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
@@ -8,7 +9,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
     /// <typeparam name="T">The message root of the form version.</typeparam>
     internal interface MapperBase<T>
     {
-        Dossier Map(T message);
+        ImportDossier Map(T message);
 
         /// <summary>
         /// The name of the form version the mapper reads.
@@ -21,7 +22,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
     /// </summary>
     internal interface BaseMapper<T>
     {
-        Dossier Map(T data);
+        ImportDossier Map(T data);
     }
 
     /// <summary>
@@ -29,7 +30,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
     /// </summary>
     internal interface ICantonMapping<T>
     {
-        Dossier Map(T message);
+        ImportDossier Map(T message);
 
         string GetXsl();
     }
@@ -42,7 +43,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     /// </summary>
     internal interface BarCodeImportInterface<T>
     {
-        Dossier ImportBarCode(T message);
+        ImportDossier ImportBarCode(T message);
 
         string GetSampleCode();
     }
@@ -52,7 +53,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     /// </summary>
     internal interface SelneRelDataStructureConverter<T>
     {
-        Dossier ConvertToDataStructure(T message);
+        ImportDossier ConvertToDataStructure(T message);
 
         string GetDisplayName();
     }
@@ -66,7 +67,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     /// </summary>
     internal interface DossierFactoryBase<in TSource>
     {
-        Dossier Create(TSource source);
+        ImportDossier Create(TSource source);
 
         string GetWatermark();
     }

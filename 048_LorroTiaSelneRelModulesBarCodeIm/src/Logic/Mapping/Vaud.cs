@@ -4,6 +4,8 @@ using File = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+
     /// <summary>
     /// The tax returns of canton Vaud (VaudTax file): mapped by the Vaud mapper, with the notes for the canton.
     /// </summary>

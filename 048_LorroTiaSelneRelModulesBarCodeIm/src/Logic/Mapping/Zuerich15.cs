@@ -4,6 +4,8 @@ using message = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+
     /// <summary>
     /// The tax returns of canton Zurich up to 2015 (eCH-0119 2013/2): converted by the 2015 converter, with the notes for the canton.
     /// </summary>

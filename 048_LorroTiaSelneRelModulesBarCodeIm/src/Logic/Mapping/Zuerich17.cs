@@ -4,6 +4,8 @@ using message = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+
     /// <summary>
     /// The tax returns of canton Zurich of 2017 (eCH-0119 2015/3): mapped by the 2017 mapper, with the notes for the canton.
     /// </summary>

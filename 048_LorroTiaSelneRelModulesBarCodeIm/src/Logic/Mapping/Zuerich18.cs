@@ -4,6 +4,8 @@ using message = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH.
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+
     /// <summary>
     /// The tax returns of canton Zurich of 2018 to 2021 (eCH-0119 version 3): mapped by the 2018
     /// mapper, with the notes for the canton.

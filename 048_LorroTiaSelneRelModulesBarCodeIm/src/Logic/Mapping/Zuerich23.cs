@@ -4,6 +4,8 @@ using message = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH.
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+
     /// <summary>
     /// The tax returns of canton Zurich from 2023 (eCH-0119 version 4): mapped by the 2023 mapper,
     /// with the notes for the canton.

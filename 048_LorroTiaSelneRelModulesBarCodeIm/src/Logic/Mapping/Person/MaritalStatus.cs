@@ -51,17 +51,17 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
             switch (maritalStatusData)
             {
                 case BarCodeImportecH20150.maritalStatusType.Item1:
-                    return DataImport.PartnershipType.Unknown;
+                    return DataImport.PartnershipType.Single;
                 case BarCodeImportecH20150.maritalStatusType.Item2:
-                    return DataImport.PartnershipType.Married;
+                    return DataImport.PartnershipType.Marriage;
                 case BarCodeImportecH20150.maritalStatusType.Item3:
-                    return DataImport.PartnershipType.Unknown;
+                    return DataImport.PartnershipType.Single;
                 case BarCodeImportecH20150.maritalStatusType.Item4:
-                    return DataImport.PartnershipType.Unknown;
+                    return DataImport.PartnershipType.Single;
                 case BarCodeImportecH20150.maritalStatusType.Item5:
-                    return DataImport.PartnershipType.Unknown;
+                    return DataImport.PartnershipType.Single;
                 case BarCodeImportecH20150.maritalStatusType.Item6:
-                    return DataImport.PartnershipType.Widowed;
+                    return DataImport.PartnershipType.Registered;
             }
 
             // A value outside Item1 to Item6 returns the enum's default member rather than raising

@@ -43,25 +43,25 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Tax
         #region methods
 
         /// <summary>
-        /// Only Item2 (Married) and Item6 (Widowed) map to a specific state. Item1, Item3, Item4
-        /// and Item5 all map to Unknown.
+        /// Only Item2 (married) and Item6 (registered partnership) map to a partnership. Item1, Item3,
+        /// Item4 and Item5 all map to Single.
         /// </summary>
         public DataImport.PartnershipType importmaritalStatus(BarCodeImportecH20150.maritalStatusType maritalStatusData)
         {
             switch (maritalStatusData)
             {
                 case BarCodeImportecH20150.maritalStatusType.Item1:
-                    return DataImport.PartnershipType.Unknown;
+                    return DataImport.PartnershipType.Single;
                 case BarCodeImportecH20150.maritalStatusType.Item2:
-                    return DataImport.PartnershipType.Married;
+                    return DataImport.PartnershipType.Marriage;
                 case BarCodeImportecH20150.maritalStatusType.Item3:
-                    return DataImport.PartnershipType.Unknown;
+                    return DataImport.PartnershipType.Single;
                 case BarCodeImportecH20150.maritalStatusType.Item4:
-                    return DataImport.PartnershipType.Unknown;
+                    return DataImport.PartnershipType.Single;
                 case BarCodeImportecH20150.maritalStatusType.Item5:
-                    return DataImport.PartnershipType.Unknown;
+                    return DataImport.PartnershipType.Single;
                 case BarCodeImportecH20150.maritalStatusType.Item6:
-                    return DataImport.PartnershipType.Widowed;
+                    return DataImport.PartnershipType.Registered;
             }
 
             // A value outside Item1 to Item6 returns the enum's default member rather than raising

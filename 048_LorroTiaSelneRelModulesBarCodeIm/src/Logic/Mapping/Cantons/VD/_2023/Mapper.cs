@@ -9,6 +9,9 @@ using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.VD._2023
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+    using Person = LorroTia.SelneRel.Modules.DataImport.DataModel.Person;
+
     internal partial class Mapper : BaseMapper<File>
     {
         /// <inheritdoc cref="Mapper" />

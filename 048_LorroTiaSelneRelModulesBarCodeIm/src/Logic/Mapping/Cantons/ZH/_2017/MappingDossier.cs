@@ -18,6 +18,9 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.TransformationrulesD
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+    using Person = LorroTia.SelneRel.Modules.DataImport.DataModel.Person;
+
     internal class MappingDossier : ICantonMapping<message>
     {
         private const string ForeignCountry = "Ausland";

@@ -14,6 +14,9 @@ using DataImportEnumConverter = LorroTia.SelneRel.Modules.DataImport.Logic.Mappi
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+    using Person = LorroTia.SelneRel.Modules.DataImport.DataModel.Person;
+
     internal class Mapper : IMessageMapper<message>
     {
         private static readonly ILogger Log = LogManager.GetLogger(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);

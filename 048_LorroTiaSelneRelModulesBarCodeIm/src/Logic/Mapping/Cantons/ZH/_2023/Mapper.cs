@@ -17,6 +17,9 @@ using message = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH.
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 {
+    using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+    using Person = LorroTia.SelneRel.Modules.DataImport.DataModel.Person;
+
     /// <summary>
     /// Mapping
     /// </summary>
