@@ -1,7 +1,3 @@
-using LorroTia.EvriVia.Logging;
-using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.VaudTax;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Exceptions;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization;
 
 
