@@ -16,6 +16,8 @@ using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.Modules.DataImport.Logic;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Validation;
 using Xunit;
+using E13 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2;
+using E15 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3;
 using V3 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
 using DM = LorroTia.SelneRel.Modules.DataImport.DataModel;
 using VaudTax = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
@@ -64,7 +66,7 @@ public class EchBarcodeReadTests : IDisposable
     [Fact]
     public void ReadsTheTaxReturnOfAZurichBarcode()
     {
-        var identification = new partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = sexType.Item1, sexSpecified = true };
+        var identification = new partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = E15.sexType.Item1, sexSpecified = true };
         var tax = new message { content = new contentType { mainForm = new mainFormType { personDataPartner1 = new personDataPartner1Type { partnerPersonIdentification = identification, employer = "Stadt Zürich" } } } };
         var xml = new StringWriter();
         new XmlSerializer(typeof(message)).Serialize(xml, tax);
@@ -77,7 +79,7 @@ public class EchBarcodeReadTests : IDisposable
         Assert.Equal("Urs", partner.Identification.FirstName);
         Assert.Equal("Keller", partner.Identification.LastName);
         Assert.Equal(7561234567897UL, partner.Identification.Vn);
-        Assert.Equal(sexType.Item1, partner.Identification.Sex);
+        Assert.Equal(E15.sexType.Item1, partner.Identification.Sex);
         Assert.Equal("Stadt Zürich", partner.Employer);
     }
 
@@ -86,16 +88,16 @@ public class EchBarcodeReadTests : IDisposable
     {
         var partner1 = new V3.personDataPartner1Type
         {
-            partnerPersonIdentification = new V3.partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = V3.sexType.Item1 },
-            addressInformation = new V3.addressType { postalAddress = new V3.postalAddressType { addressInformation = new V3.addressInformationType { street = "Marktgasse" } } },
-            maritalStatusTax = new V3.maritalDataType { maritalStatus = V3.maritalStatusType.Item2, maritalStatusSpecified = true },
-            taxMunicipality = new V3.swissMunicipalityType { municipalityName = "Winterthur", cantonAbbreviation = V3.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
+            partnerPersonIdentification = new V3.partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = E15.sexType.Item1 },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Marktgasse" } } },
+            maritalStatusTax = new V3.maritalDataType { maritalStatus = E13.maritalStatusType.Item2, maritalStatusSpecified = true },
+            taxMunicipality = new V3.swissMunicipalityType { municipalityName = "Winterthur", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
             religion = "121"
         };
         var deduction = new V3.deductionType { provision3aPartner1Deduction = new V3.taxAmountType { cantonalTax = "6826", federalTax = "6826" } };
         var tax = new V3.message
         {
-            header = new V3.headerType { periodFrom = new DateTime(2019, 1, 1), periodFromSpecified = true },
+            header = new E15.headerType { periodFrom = new DateTime(2019, 1, 1), periodFromSpecified = true },
             content = new V3.contentType { mainForm = new V3.mainFormType { personDataPartner1 = partner1, deduction = deduction } }
         };
         var xml = new StringWriter();
@@ -135,10 +137,10 @@ public class EchBarcodeReadTests : IDisposable
     {
         var partner1 = new personDataPartner1Type
         {
-            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Meier", firstName = "Anna", vn = 7569876543210, sex = sexType.Item2, sexSpecified = true },
-            addressInformation = new addressType { postalAddress = new postalAddressType { addressInformation = new addressInformationType { street = "Seestrasse" } } },
-            maritalStatusTax = new maritalDataType { maritalStatus = maritalStatusType.Item1, maritalStatusSpecified = true },
-            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Meier", firstName = "Anna", vn = 7569876543210, sex = E15.sexType.Item2, sexSpecified = true },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Seestrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
         };
         var tax = new message
         {
@@ -175,10 +177,10 @@ public class EchBarcodeReadTests : IDisposable
     {
         var partner1 = new personDataPartner1Type
         {
-            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Brunner", firstName = "Lea", vn = 7561112223334, sex = sexType.Item2, sexSpecified = true },
-            addressInformation = new addressType { postalAddress = new postalAddressType { addressInformation = new addressInformationType { street = "Bahnhofstrasse" } } },
-            maritalStatusTax = new maritalDataType { maritalStatus = maritalStatusType.Item1, maritalStatusSpecified = true },
-            taxMunicipality = new swissMunicipalityType { municipalityName = "Dietikon", cantonAbbreviation = cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Brunner", firstName = "Lea", vn = 7561112223334, sex = E15.sexType.Item2, sexSpecified = true },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Bahnhofstrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Dietikon", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
             religion = "111"
         };
         var tax = new message

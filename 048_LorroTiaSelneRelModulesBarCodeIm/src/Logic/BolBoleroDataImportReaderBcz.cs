@@ -13,6 +13,7 @@ using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
+using addressType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.addressType;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {

@@ -1,3 +1,5 @@
+using datePartiallyKnownType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.datePartiallyKnownType;
+using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     #region Using Directives

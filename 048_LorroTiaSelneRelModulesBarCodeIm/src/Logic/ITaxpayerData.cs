@@ -1,3 +1,4 @@
+using addressType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.addressType;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     #region Using Directives

@@ -1,6 +1,7 @@
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using System;
+using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
 
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic

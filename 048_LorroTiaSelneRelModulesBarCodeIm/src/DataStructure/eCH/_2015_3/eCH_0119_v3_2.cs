@@ -1,5 +1,11 @@
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
 {
+    using attachmentFileType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.attachmentFileType;
+    using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
+    using documentIdentificationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.documentIdentificationType;
+    using handicapExpensesType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.handicapExpensesType;
+    using uidStructureType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4.uidStructureType;
+
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,4 +1,6 @@
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3 {
+    using assetPassiveListType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.assetPassiveListType;
+
     using System.Xml.Serialization;
     
     

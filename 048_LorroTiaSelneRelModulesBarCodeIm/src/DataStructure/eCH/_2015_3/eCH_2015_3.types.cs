@@ -1,8 +1,15 @@
 // Types of the eCH-0119 (version 3) tax return, and of the eCH base standards it uses, that the
 // generated classes of this folder refer to: the message root, and the types this folder lacks
 // taken from the same schema as generated into Logic.DataStructure.eCH._0119_3.
+// A type that another folder of this part already holds under the same XML name and namespace
+// (one class per XML type in a message) is that class, named here by a using alias; a copy stays
+// where the classes differ or the serializer would meet two classes for one XML type.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
 {
+    using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
+    using concernedPersonType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.concernedPersonType;
+    using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
+
     using System;
     using System.CodeDom.Compiler;
     using System.Xml.Serialization;
@@ -30,140 +37,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
     {
         public postalAddressType postalAddress { get; set; }
     }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-    public class assetPassiveListType {
-        
-        private cantonExtensionType cantonExtensionField;
-        
-        private string descriptionField;
-        
-        private string amountField;
-        
-        public cantonExtensionType cantonExtension {
-            get {
-                return this.cantonExtensionField;
-            }
-            set {
-                this.cantonExtensionField = value;
-            }
-        }
-        
-        public string description {
-            get {
-                return this.descriptionField;
-            }
-            set {
-                this.descriptionField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string amount {
-            get {
-                return this.amountField;
-            }
-            set {
-                this.amountField = value;
-            }
-        }
-    }
-
-    /// <summary>
-    /// A file attached to the tax return (eCH-0039); no mapper reads it.
-    /// </summary>
-    public class attachmentFileType
-    {
-    }
-
-        /// <remarks/>
-        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0007/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum cantonAbbreviationType
-        {
-            /// <remarks/>
-            ZH,
-
-            /// <remarks/>
-            BE,
-
-            /// <remarks/>
-            LU,
-
-            /// <remarks/>
-            UR,
-
-            /// <remarks/>
-            SZ,
-
-            /// <remarks/>
-            OW,
-
-            /// <remarks/>
-            NW,
-
-            /// <remarks/>
-            GL,
-
-            /// <remarks/>
-            ZG,
-
-            /// <remarks/>
-            FR,
-
-            /// <remarks/>
-            SO,
-
-            /// <remarks/>
-            BS,
-
-            /// <remarks/>
-            BL,
-
-            /// <remarks/>
-            SH,
-
-            /// <remarks/>
-            AR,
-
-            /// <remarks/>
-            AI,
-
-            /// <remarks/>
-            SG,
-
-            /// <remarks/>
-            GR,
-
-            /// <remarks/>
-            AG,
-
-            /// <remarks/>
-            TG,
-
-            /// <remarks/>
-            TI,
-
-            /// <remarks/>
-            VD,
-
-            /// <remarks/>
-            VS,
-
-            /// <remarks/>
-            NE,
-
-            /// <remarks/>
-            GE,
-
-            /// <remarks/>
-            JU
-        }
 
     /// <summary>
     /// Canton-specific content of an element: kept as raw XML and read by the canton's mapper.
@@ -469,13 +342,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         }
     }
 
-    /// <summary>
-    /// Identification of an attached document (eCH-0039); no mapper reads it.
-    /// </summary>
-    public class documentIdentificationType
-    {
-    }
-
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -513,226 +379,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
             }
             set {
                 this.amountField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-    public class handicapExpensesType {
-        
-        private handicapConcernedPersonHandicapType[] concernedPersonHandicapField;
-        
-        private cantonExtensionType cantonExtensionField;
-        
-        private string expenseIVAllowancesField;
-        
-        private string expenseReliefStayField;
-        
-        private string expenseFreeTextField;
-        
-        private string expenseFreeTextAmountField;
-        
-        private string expenseTotalAmount1Field;
-        
-        private string allowanceInsuranceField;
-        
-        private string allowanceHelplessCompensationField;
-        
-        private string allowanceCostOfLivingField;
-        
-        private string allowanceFreeTextField;
-        
-        private string allowanceFreeTextAmountField;
-        
-        private string allowanceTotalAmount1Field;
-        
-        private string expenseTotalAmount2Field;
-        
-        private string allowanceTotalAmount2Field;
-        
-        private string totalAmountDeductionField;
-        
-        private string totalAmountDeductionFlatrateField;
-        
-        private string totalAmountDeductionFlatrateDescriptionField;
-        
-        [System.Xml.Serialization.XmlElementAttribute("concernedPersonHandicap")]
-        public handicapConcernedPersonHandicapType[] concernedPersonHandicap {
-            get {
-                return this.concernedPersonHandicapField;
-            }
-            set {
-                this.concernedPersonHandicapField = value;
-            }
-        }
-        
-        public cantonExtensionType cantonExtension {
-            get {
-                return this.cantonExtensionField;
-            }
-            set {
-                this.cantonExtensionField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string expenseIVAllowances {
-            get {
-                return this.expenseIVAllowancesField;
-            }
-            set {
-                this.expenseIVAllowancesField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string expenseReliefStay {
-            get {
-                return this.expenseReliefStayField;
-            }
-            set {
-                this.expenseReliefStayField = value;
-            }
-        }
-        
-        public string expenseFreeText {
-            get {
-                return this.expenseFreeTextField;
-            }
-            set {
-                this.expenseFreeTextField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string expenseFreeTextAmount {
-            get {
-                return this.expenseFreeTextAmountField;
-            }
-            set {
-                this.expenseFreeTextAmountField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string expenseTotalAmount1 {
-            get {
-                return this.expenseTotalAmount1Field;
-            }
-            set {
-                this.expenseTotalAmount1Field = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string allowanceInsurance {
-            get {
-                return this.allowanceInsuranceField;
-            }
-            set {
-                this.allowanceInsuranceField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string allowanceHelplessCompensation {
-            get {
-                return this.allowanceHelplessCompensationField;
-            }
-            set {
-                this.allowanceHelplessCompensationField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string allowanceCostOfLiving {
-            get {
-                return this.allowanceCostOfLivingField;
-            }
-            set {
-                this.allowanceCostOfLivingField = value;
-            }
-        }
-        
-        public string allowanceFreeText {
-            get {
-                return this.allowanceFreeTextField;
-            }
-            set {
-                this.allowanceFreeTextField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string allowanceFreeTextAmount {
-            get {
-                return this.allowanceFreeTextAmountField;
-            }
-            set {
-                this.allowanceFreeTextAmountField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string allowanceTotalAmount1 {
-            get {
-                return this.allowanceTotalAmount1Field;
-            }
-            set {
-                this.allowanceTotalAmount1Field = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string expenseTotalAmount2 {
-            get {
-                return this.expenseTotalAmount2Field;
-            }
-            set {
-                this.expenseTotalAmount2Field = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string allowanceTotalAmount2 {
-            get {
-                return this.allowanceTotalAmount2Field;
-            }
-            set {
-                this.allowanceTotalAmount2Field = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string totalAmountDeduction {
-            get {
-                return this.totalAmountDeductionField;
-            }
-            set {
-                this.totalAmountDeductionField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string totalAmountDeductionFlatrate {
-            get {
-                return this.totalAmountDeductionFlatrateField;
-            }
-            set {
-                this.totalAmountDeductionFlatrateField = value;
-            }
-        }
-        
-        public string totalAmountDeductionFlatrateDescription {
-            get {
-                return this.totalAmountDeductionFlatrateDescriptionField;
-            }
-            set {
-                this.totalAmountDeductionFlatrateDescriptionField = value;
             }
         }
     }
@@ -1024,10 +670,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         public sexType sex { get; set; }
         public datePartiallyKnownType dateOfBirth { get; set; }
 
-
-
-
-
     }
 
     /// <summary>
@@ -1161,37 +803,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         }
     }
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace = "http://www.ech.ch/xmlns/eCH-0097/5")]
-    public class uidStructureType {
-
-        private uidOrganisationIdCategorieType uidOrganisationIdCategorieField;
-
-        private string uidOrganisationIdField;
-
-        public uidOrganisationIdCategorieType uidOrganisationIdCategorie {
-            get {
-                return this.uidOrganisationIdCategorieField;
-            }
-            set {
-                this.uidOrganisationIdCategorieField = value;
-            }
-        }
-
-        [System.Xml.Serialization.XmlElementAttribute(DataType = "nonNegativeInteger")]
-        public string uidOrganisationId {
-            get {
-                return this.uidOrganisationIdField;
-            }
-            set {
-                this.uidOrganisationIdField = value;
-            }
-        }
-    }
-
     /// <summary>
     /// Which element of <see cref="datePartiallyKnownType"/> holds the date.
     /// </summary>
@@ -1201,60 +812,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         year,
         yearMonth,
         yearMonthDay
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-    public class concernedPersonType {
-        
-        private cantonExtensionType cantonExtensionField;
-        
-        private string officialNameField;
-        
-        private string firstNameField;
-        
-        private string locationField;
-        
-        public cantonExtensionType cantonExtension {
-            get {
-                return this.cantonExtensionField;
-            }
-            set {
-                this.cantonExtensionField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
-        public string officialName {
-            get {
-                return this.officialNameField;
-            }
-            set {
-                this.officialNameField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
-        public string firstName {
-            get {
-                return this.firstNameField;
-            }
-            set {
-                this.firstNameField = value;
-            }
-        }
-        
-        public string location {
-            get {
-                return this.locationField;
-            }
-            set {
-                this.locationField = value;
-            }
-        }
     }
 
         /// <remarks/>
@@ -1382,41 +939,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
     public class maritalDataRestrictedUndoPartnershipType : maritalDataType
     {
     }
-
-        /// <remarks/>
-        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum maritalStatusType
-        {
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1,
-
-            /// <remarks/>
-            [XmlEnum("2")]
-            Item2,
-
-            /// <remarks/>
-            [XmlEnum("3")]
-            Item3,
-
-            /// <remarks/>
-            [XmlEnum("4")]
-            Item4,
-
-            /// <remarks/>
-            [XmlEnum("5")]
-            Item5,
-
-            /// <remarks/>
-            [XmlEnum("6")]
-            Item6,
-
-            /// <remarks/>
-            [XmlEnum("7")]
-            Item7
-        }
 
     /// <summary>
     /// Reason a registered partnership ended (eCH-0011).

@@ -1,6 +1,7 @@
 using System;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using V3 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
+using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 {
@@ -18,7 +19,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 
         public static CantonAbbreviationConverter Instance => instance.Value;
 
-        public CantonType Convert(V3.cantonAbbreviationType canton)
+        public CantonType Convert(cantonAbbreviationType canton)
         {
             return (CantonType)Enum.Parse(typeof(CantonType), canton.ToString());
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
-using V3 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
-using V4 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
+using ItemChoiceType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.ItemChoiceType;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 {
@@ -19,24 +18,19 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 
         public static DatePartiallyKnownConverter Instance => instance.Value;
 
-        public DateTime? Convert(object date, V3.ItemChoiceType? elementName)
+        public DateTime? Convert(object date, ItemChoiceType? elementName)
         {
             switch (elementName)
             {
-                case V3.ItemChoiceType.yearMonthDay:
+                case ItemChoiceType.yearMonthDay:
                     return date as DateTime?;
-                case V3.ItemChoiceType.yearMonth:
+                case ItemChoiceType.yearMonth:
                     return Parse(date as string, "yyyy-MM");
-                case V3.ItemChoiceType.year:
+                case ItemChoiceType.year:
                     return Parse(date as string, "yyyy");
                 default:
                     return null;
             }
-        }
-
-        public DateTime? Convert(object date, V4.ItemChoiceType? elementName)
-        {
-            return Convert(date, (V3.ItemChoiceType?)elementName);
         }
 
         private static DateTime? Parse(string date, string format)

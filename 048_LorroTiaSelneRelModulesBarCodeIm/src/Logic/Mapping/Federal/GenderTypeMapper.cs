@@ -1,6 +1,7 @@
 using System;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using V4 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
+using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 {
@@ -18,9 +19,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 
         public static GenderTypeMapper Instance => instance.Value;
 
-        public GenderType Convert(V4.sexType sex)
+        public GenderType Convert(sexType sex)
         {
-            return sex == V4.sexType.Item2 ? GenderType.Female : GenderType.Male;
+            return sex == sexType.Item2 ? GenderType.Female : GenderType.Male;
         }
     }
 }

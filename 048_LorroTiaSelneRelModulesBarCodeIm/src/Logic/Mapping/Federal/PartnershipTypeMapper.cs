@@ -1,6 +1,7 @@
 using System;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using V4 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
+using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 {
@@ -19,13 +20,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Federal
 
         public static PartnershipTypeMapper Instance => instance.Value;
 
-        public PartnershipType Convert(V4.maritalStatusType maritalStatus)
+        public PartnershipType Convert(maritalStatusType maritalStatus)
         {
             switch (maritalStatus)
             {
-                case V4.maritalStatusType.Item2:
+                case maritalStatusType.Item2:
                     return PartnershipType.Marriage;
-                case V4.maritalStatusType.Item6:
+                case maritalStatusType.Item6:
                     return PartnershipType.Registered;
                 default:
                     return PartnershipType.Single;

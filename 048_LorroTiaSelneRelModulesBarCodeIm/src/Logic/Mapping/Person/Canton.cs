@@ -1,3 +1,4 @@
+using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
 {
     using System;
@@ -43,38 +44,38 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
         /// Each abbreviation maps to the import member with the same name. Both enums must keep
         /// matching member names for this switch to stay correct.
         /// </summary>
-        public DataImport.CantonType importtaxCanton(BarCodeImportecH20119.cantonAbbreviationType cantonAbbreviationData)
+        public DataImport.CantonType importtaxCanton(cantonAbbreviationType cantonAbbreviationData)
         {
             switch (cantonAbbreviationData)
             {
                 // Adding a canton to the 0119_3 enum needs a case here too. Without it, the new
                 // value falls through to the default below.
-                case BarCodeImportecH20119.cantonAbbreviationType.AG: return DataImport.CantonType.AG;
-                case BarCodeImportecH20119.cantonAbbreviationType.AI: return DataImport.CantonType.AI;
-                case BarCodeImportecH20119.cantonAbbreviationType.AR: return DataImport.CantonType.AR;
-                case BarCodeImportecH20119.cantonAbbreviationType.BE: return DataImport.CantonType.BE;
-                case BarCodeImportecH20119.cantonAbbreviationType.BL: return DataImport.CantonType.BL;
-                case BarCodeImportecH20119.cantonAbbreviationType.BS: return DataImport.CantonType.BS;
-                case BarCodeImportecH20119.cantonAbbreviationType.FR: return DataImport.CantonType.FR;
-                case BarCodeImportecH20119.cantonAbbreviationType.GE: return DataImport.CantonType.GE;
-                case BarCodeImportecH20119.cantonAbbreviationType.GL: return DataImport.CantonType.GL;
-                case BarCodeImportecH20119.cantonAbbreviationType.GR: return DataImport.CantonType.GR;
-                case BarCodeImportecH20119.cantonAbbreviationType.JU: return DataImport.CantonType.JU;
-                case BarCodeImportecH20119.cantonAbbreviationType.LU: return DataImport.CantonType.LU;
-                case BarCodeImportecH20119.cantonAbbreviationType.NE: return DataImport.CantonType.NE;
-                case BarCodeImportecH20119.cantonAbbreviationType.NW: return DataImport.CantonType.NW;
-                case BarCodeImportecH20119.cantonAbbreviationType.OW: return DataImport.CantonType.OW;
-                case BarCodeImportecH20119.cantonAbbreviationType.SG: return DataImport.CantonType.SG;
-                case BarCodeImportecH20119.cantonAbbreviationType.SH: return DataImport.CantonType.SH;
-                case BarCodeImportecH20119.cantonAbbreviationType.SO: return DataImport.CantonType.SO;
-                case BarCodeImportecH20119.cantonAbbreviationType.SZ: return DataImport.CantonType.SZ;
-                case BarCodeImportecH20119.cantonAbbreviationType.TG: return DataImport.CantonType.TG;
-                case BarCodeImportecH20119.cantonAbbreviationType.TI: return DataImport.CantonType.TI;
-                case BarCodeImportecH20119.cantonAbbreviationType.UR: return DataImport.CantonType.UR;
-                case BarCodeImportecH20119.cantonAbbreviationType.VD: return DataImport.CantonType.VD;
-                case BarCodeImportecH20119.cantonAbbreviationType.VS: return DataImport.CantonType.VS;
-                case BarCodeImportecH20119.cantonAbbreviationType.ZG: return DataImport.CantonType.ZG;
-                case BarCodeImportecH20119.cantonAbbreviationType.ZH: return DataImport.CantonType.ZH;
+                case cantonAbbreviationType.AG: return DataImport.CantonType.AG;
+                case cantonAbbreviationType.AI: return DataImport.CantonType.AI;
+                case cantonAbbreviationType.AR: return DataImport.CantonType.AR;
+                case cantonAbbreviationType.BE: return DataImport.CantonType.BE;
+                case cantonAbbreviationType.BL: return DataImport.CantonType.BL;
+                case cantonAbbreviationType.BS: return DataImport.CantonType.BS;
+                case cantonAbbreviationType.FR: return DataImport.CantonType.FR;
+                case cantonAbbreviationType.GE: return DataImport.CantonType.GE;
+                case cantonAbbreviationType.GL: return DataImport.CantonType.GL;
+                case cantonAbbreviationType.GR: return DataImport.CantonType.GR;
+                case cantonAbbreviationType.JU: return DataImport.CantonType.JU;
+                case cantonAbbreviationType.LU: return DataImport.CantonType.LU;
+                case cantonAbbreviationType.NE: return DataImport.CantonType.NE;
+                case cantonAbbreviationType.NW: return DataImport.CantonType.NW;
+                case cantonAbbreviationType.OW: return DataImport.CantonType.OW;
+                case cantonAbbreviationType.SG: return DataImport.CantonType.SG;
+                case cantonAbbreviationType.SH: return DataImport.CantonType.SH;
+                case cantonAbbreviationType.SO: return DataImport.CantonType.SO;
+                case cantonAbbreviationType.SZ: return DataImport.CantonType.SZ;
+                case cantonAbbreviationType.TG: return DataImport.CantonType.TG;
+                case cantonAbbreviationType.TI: return DataImport.CantonType.TI;
+                case cantonAbbreviationType.UR: return DataImport.CantonType.UR;
+                case cantonAbbreviationType.VD: return DataImport.CantonType.VD;
+                case cantonAbbreviationType.VS: return DataImport.CantonType.VS;
+                case cantonAbbreviationType.ZG: return DataImport.CantonType.ZG;
+                case cantonAbbreviationType.ZH: return DataImport.CantonType.ZH;
                 // Any unmatched value, including an out-of-range cast integer, becomes AG. An
                 // unknown canton is therefore indistinguishable from Aargau.
                 default: return DataImport.CantonType.AG;

@@ -1,3 +1,4 @@
+using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
 {
     using System;
@@ -45,13 +46,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
         /// <summary>
         /// Item1 maps to Male and Item2 to Female.
         /// </summary>
-        public DataImport.GenderType importsex(BarCodeImportecH20150.sexType sexData)
+        public DataImport.GenderType importsex(sexType sexData)
         {
             switch (sexData)
             {
-                case BarCodeImportecH20150.sexType.Item1:
+                case sexType.Item1:
                     return DataImport.GenderType.Male;
-                case BarCodeImportecH20150.sexType.Item2:
+                case sexType.Item2:
                     return DataImport.GenderType.Female;
             }
 

@@ -1,3 +1,4 @@
+using ItemChoiceType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.ItemChoiceType;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
 {
     using System;
@@ -50,7 +51,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
         /// <summary>
         /// Returns null only when the input is null; every other input gives a date.
         /// </summary>
-        public System.Nullable<DateTime> importtaxFiscalPeriod(object taxFiscalPeriod, System.Nullable<BarCodeImportecH20150.ItemChoiceType> taxFiscalPeriodItemElementName)
+        public System.Nullable<DateTime> importtaxFiscalPeriod(object taxFiscalPeriod, System.Nullable<ItemChoiceType> taxFiscalPeriodItemElementName)
         {
             if (taxFiscalPeriod == null)
             {
@@ -66,9 +67,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Person
             {
                 switch (taxFiscalPeriodItemElementName.Value)
                 {
-                    case BarCodeImportecH20150.ItemChoiceType.year:
-                    case BarCodeImportecH20150.ItemChoiceType.yearMonth:
-                    case BarCodeImportecH20150.ItemChoiceType.yearMonthDay:
+                    case ItemChoiceType.year:
+                    case ItemChoiceType.yearMonth:
+                    case ItemChoiceType.yearMonthDay:
                         return dateValue;
                 }
             }

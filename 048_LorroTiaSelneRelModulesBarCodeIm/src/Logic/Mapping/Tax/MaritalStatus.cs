@@ -1,3 +1,4 @@
+using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Tax
 {
     using System;
@@ -46,21 +47,21 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Tax
         /// Only Item2 (married) and Item6 (registered partnership) map to a partnership. Item1, Item3,
         /// Item4 and Item5 all map to Single.
         /// </summary>
-        public DataImport.PartnershipType importmaritalStatus(BarCodeImportecH20150.maritalStatusType maritalStatusData)
+        public DataImport.PartnershipType importmaritalStatus(maritalStatusType maritalStatusData)
         {
             switch (maritalStatusData)
             {
-                case BarCodeImportecH20150.maritalStatusType.Item1:
+                case maritalStatusType.Item1:
                     return DataImport.PartnershipType.Single;
-                case BarCodeImportecH20150.maritalStatusType.Item2:
+                case maritalStatusType.Item2:
                     return DataImport.PartnershipType.Marriage;
-                case BarCodeImportecH20150.maritalStatusType.Item3:
+                case maritalStatusType.Item3:
                     return DataImport.PartnershipType.Single;
-                case BarCodeImportecH20150.maritalStatusType.Item4:
+                case maritalStatusType.Item4:
                     return DataImport.PartnershipType.Single;
-                case BarCodeImportecH20150.maritalStatusType.Item5:
+                case maritalStatusType.Item5:
                     return DataImport.PartnershipType.Single;
-                case BarCodeImportecH20150.maritalStatusType.Item6:
+                case maritalStatusType.Item6:
                     return DataImport.PartnershipType.Registered;
             }
 

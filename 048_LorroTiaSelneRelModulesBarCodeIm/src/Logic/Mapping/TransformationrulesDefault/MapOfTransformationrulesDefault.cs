@@ -3,6 +3,8 @@ using System.Globalization;
 using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using eCH_2013_2 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2;
+using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
+using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.TransformationrulesDefault
 {

@@ -1,7 +1,12 @@
 // Types of this eCH base standard that its generated classes refer to. Those the eCH-0119 (version 3)
 // classes of this part also hold are taken from there; the others no mapper reads and stay empty.
+// A type that another folder of this part already holds under the same XML name and namespace
+// (one class per XML type in a message) is that class, named here by a using alias; a copy stays
+// where the classes differ or the serializer would meet two classes for one XML type.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0007_f_8
 {
+    using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
+
     using System;
     using System.CodeDom.Compiler;
     using System.Xml.Serialization;
@@ -102,91 +107,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0007_
             }
         }
     }
-
-        /// <remarks/>
-        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0007/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum cantonAbbreviationType
-        {
-            /// <remarks/>
-            ZH,
-
-            /// <remarks/>
-            BE,
-
-            /// <remarks/>
-            LU,
-
-            /// <remarks/>
-            UR,
-
-            /// <remarks/>
-            SZ,
-
-            /// <remarks/>
-            OW,
-
-            /// <remarks/>
-            NW,
-
-            /// <remarks/>
-            GL,
-
-            /// <remarks/>
-            ZG,
-
-            /// <remarks/>
-            FR,
-
-            /// <remarks/>
-            SO,
-
-            /// <remarks/>
-            BS,
-
-            /// <remarks/>
-            BL,
-
-            /// <remarks/>
-            SH,
-
-            /// <remarks/>
-            AR,
-
-            /// <remarks/>
-            AI,
-
-            /// <remarks/>
-            SG,
-
-            /// <remarks/>
-            GR,
-
-            /// <remarks/>
-            AG,
-
-            /// <remarks/>
-            TG,
-
-            /// <remarks/>
-            TI,
-
-            /// <remarks/>
-            VD,
-
-            /// <remarks/>
-            VS,
-
-            /// <remarks/>
-            NE,
-
-            /// <remarks/>
-            GE,
-
-            /// <remarks/>
-            JU
-        }
 
     /// <summary>
     /// Abbreviation of a Swiss canton or of the principality of Liechtenstein (FL).

@@ -5,6 +5,8 @@ using System.Diagnostics;
 using System.ComponentModel;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0010_f_6
 {
+    using addressInformationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.addressInformationType;
+
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,7 +1,17 @@
 // Types of this eCH base standard that its generated classes refer to. Those the eCH-0119 (version 3)
 // classes of this part also hold are taken from there; the others no mapper reads and stay empty.
+// A type that another folder of this part already holds under the same XML name and namespace
+// (one class per XML type in a message) is that class, named here by a using alias; a copy stays
+// where the classes differ or the serializer would meet two classes for one XML type.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0011_f_8
 {
+    using datePartiallyKnownType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.datePartiallyKnownType;
+    using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
+    using namedPersonIdType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.namedPersonIdType;
+    using partnershipAbolitionType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.partnershipAbolitionType;
+    using separationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.separationType;
+    using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
+
     using System;
     using System.CodeDom.Compiler;
     using System.Xml.Serialization;
@@ -150,26 +160,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0011_
         public sexType sex { get; set; }
         public datePartiallyKnownType dateOfBirth { get; set; }
 
-
-
-
-
-    }
-
-    /// <summary>
-    /// A date of which only the year, or the year and month, may be known (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
-    public class datePartiallyKnownType
-    {
-        [XmlElement("yearMonthDay", typeof(System.DateTime), DataType = "date")]
-        [XmlElement("yearMonth", typeof(string), DataType = "gYearMonth")]
-        [XmlElement("year", typeof(string), DataType = "gYear")]
-        [XmlChoiceIdentifier("ItemElementName")]
-        public object Item { get; set; }
-
-        [XmlIgnore]
-        public ItemChoiceType ItemElementName { get; set; }
     }
 
     /// <summary>
@@ -212,64 +202,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0011_
     /// </summary>
     public class maritalDataRestrictedUndoPartnershipType : maritalDataType
     {
-    }
-
-        /// <remarks/>
-        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum maritalStatusType
-        {
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1,
-
-            /// <remarks/>
-            [XmlEnum("2")]
-            Item2,
-
-            /// <remarks/>
-            [XmlEnum("3")]
-            Item3,
-
-            /// <remarks/>
-            [XmlEnum("4")]
-            Item4,
-
-            /// <remarks/>
-            [XmlEnum("5")]
-            Item5,
-
-            /// <remarks/>
-            [XmlEnum("6")]
-            Item6,
-
-            /// <remarks/>
-            [XmlEnum("7")]
-            Item7
-        }
-
-    /// <summary>
-    /// A person id of a register (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
-    public class namedPersonIdType
-    {
-        public string personIdCategory { get; set; }
-        public string personId { get; set; }
-    }
-
-    /// <summary>
-    /// Reason a registered partnership ended (eCH-0011).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
-    public enum partnershipAbolitionType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2,
-        [XmlEnum("3")] Item3,
-        [XmlEnum("4")] Item4,
-        [XmlEnum("9")] Item9
     }
 
     /// <remarks/>
@@ -356,38 +288,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0011_
                 this.separationValidTillFieldSpecified = value;
             }
         }
-    }
-
-    /// <summary>
-    /// Sex of a person: 1 male, 2 female, 3 unknown (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
-    public enum sexType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2,
-        [XmlEnum("3")] Item3
-    }
-
-    /// <summary>
-    /// Which element of <see cref="datePartiallyKnownType"/> holds the date.
-    /// </summary>
-    [XmlType(IncludeInSchema = false)]
-    public enum ItemChoiceType
-    {
-        year,
-        yearMonth,
-        yearMonthDay
-    }
-
-    /// <summary>
-    /// Kind of a separation: 1 voluntary, 2 by court (eCH-0011).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
-    public enum separationType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2
     }
 
     /// <summary>

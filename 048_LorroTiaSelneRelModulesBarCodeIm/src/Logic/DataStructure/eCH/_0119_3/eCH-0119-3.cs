@@ -1,6 +1,9 @@
 #pragma warning disable 1591
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3 {
+    using cantonExtensionType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.cantonExtensionType;
+    using handicapConcernedPersonHandicapType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.handicapConcernedPersonHandicapType;
+
     using System.Xml.Serialization;
     
     

@@ -1,4 +1,7 @@
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3 {
+    using cantonExtensionType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.cantonExtensionType;
+    using jobExpensesTypeReasonPrivateMotorvehicle = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.jobExpensesTypeReasonPrivateMotorvehicle;
+
     using System.Xml.Serialization;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]

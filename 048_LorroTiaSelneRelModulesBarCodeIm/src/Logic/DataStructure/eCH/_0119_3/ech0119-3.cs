@@ -1,4 +1,17 @@
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3 {
+    using addressType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.addressType;
+    using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
+    using cantonExtensionType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.cantonExtensionType;
+    using datePartiallyKnownType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.datePartiallyKnownType;
+    using insurance100TypePartner1Insurance = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.insurance100TypePartner1Insurance;
+    using insurance100TypePartner2Insurance = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.insurance100TypePartner2Insurance;
+    using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
+    using namedPersonIdType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.namedPersonIdType;
+    using partnershipAbolitionType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.partnershipAbolitionType;
+    using pensionType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.pensionType;
+    using separationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.separationType;
+    using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
+
     
     
     /// <remarks/>

@@ -1,8 +1,19 @@
 // Types of the eCH-0119 (version 4) tax return and of the eCH base standards it uses (eCH-0010,
 // eCH-0011, eCH-0044, eCH-0097) that the generated classes of this folder refer to. Where the
 // version 3 or 2015 classes of this part have the same type, its shape is taken from there.
+// A type that another folder of this part already holds under the same XML name and namespace
+// (one class per XML type in a message) is that class, named here by a using alias; a copy stays
+// where the classes differ or the serializer would meet two classes for one XML type.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4
 {
+    using addressType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.addressType;
+    using attachmentFileType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.attachmentFileType;
+    using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
+    using datePartiallyKnownType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.datePartiallyKnownType;
+    using documentIdentificationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.documentIdentificationType;
+    using namedPersonIdType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.namedPersonIdType;
+    using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
+
     using System;
     using System.CodeDom.Compiler;
     using System.Xml.Serialization;
@@ -88,121 +99,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
 
         [XmlIgnore]
         public datePartiallyKnownType DateOfBirth => this.dateOfBirth;
-    }
-
-    /// <summary>
-    /// A person id of a register (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
-    public class namedPersonIdType
-    {
-        public string personIdCategory { get; set; }
-        public string personId { get; set; }
-    }
-
-    /// <summary>
-    /// A date of which only the year, or the year and month, may be known (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
-    public class datePartiallyKnownType
-    {
-        [XmlElement("yearMonthDay", typeof(System.DateTime), DataType = "date")]
-        [XmlElement("yearMonth", typeof(string), DataType = "gYearMonth")]
-        [XmlElement("year", typeof(string), DataType = "gYear")]
-        [XmlChoiceIdentifier("ItemElementName")]
-        public object Item { get; set; }
-
-        [XmlIgnore]
-        public ItemChoiceType ItemElementName { get; set; }
-    }
-
-    /// <summary>
-    /// Which element of <see cref="datePartiallyKnownType"/> holds the date.
-    /// </summary>
-    [XmlType(IncludeInSchema = false)]
-    public enum ItemChoiceType
-    {
-        year,
-        yearMonth,
-        yearMonthDay
-    }
-
-    /// <summary>
-    /// Sex of a person: 1 male, 2 female, 3 unknown (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
-    public enum sexType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2,
-        [XmlEnum("3")] Item3
-    }
-
-    /// <summary>
-    /// A postal address (eCH-0010): the person or organisation and where it lives.
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
-    public class addressType
-    {
-        public postalAddressType postalAddress { get; set; }
-    }
-
-    /// <summary>
-    /// The addressee and the address information of a postal address (eCH-0010).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
-    public class postalAddressType
-    {
-        public addressInformationType addressInformation { get; set; }
-    }
-
-    /// <summary>
-    /// Street, house number, zip code, town and country of an address (eCH-0010).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0010/6")]
-    public class addressInformationType
-    {
-        public string addressLine1 { get; set; }
-        public string street { get; set; }
-        public string houseNumber { get; set; }
-        public string postOfficeBoxText { get; set; }
-        public string town { get; set; }
-        public string swissZipCode { get; set; }
-        public string foreignZipCode { get; set; }
-        public string country { get; set; }
-    }
-
-    /// <summary>
-    /// Category of a business identification number (eCH-0097).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0097/2")]
-    public enum uidOrganisationIdCategorieType
-    {
-        CHE,
-        ADM
-    }
-
-    /// <summary>
-    /// Kind of a separation: 1 voluntary, 2 by court (eCH-0011).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
-    public enum separationType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2
-    }
-
-    /// <summary>
-    /// Reason a registered partnership ended (eCH-0011).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
-    public enum partnershipAbolitionType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2,
-        [XmlEnum("3")] Item3,
-        [XmlEnum("4")] Item4,
-        [XmlEnum("9")] Item9
     }
 
     /// <summary>
@@ -643,91 +539,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
             }
         }
 
-        /// <remarks/>
-        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0007/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum cantonAbbreviationType
-        {
-            /// <remarks/>
-            ZH,
-
-            /// <remarks/>
-            BE,
-
-            /// <remarks/>
-            LU,
-
-            /// <remarks/>
-            UR,
-
-            /// <remarks/>
-            SZ,
-
-            /// <remarks/>
-            OW,
-
-            /// <remarks/>
-            NW,
-
-            /// <remarks/>
-            GL,
-
-            /// <remarks/>
-            ZG,
-
-            /// <remarks/>
-            FR,
-
-            /// <remarks/>
-            SO,
-
-            /// <remarks/>
-            BS,
-
-            /// <remarks/>
-            BL,
-
-            /// <remarks/>
-            SH,
-
-            /// <remarks/>
-            AR,
-
-            /// <remarks/>
-            AI,
-
-            /// <remarks/>
-            SG,
-
-            /// <remarks/>
-            GR,
-
-            /// <remarks/>
-            AG,
-
-            /// <remarks/>
-            TG,
-
-            /// <remarks/>
-            TI,
-
-            /// <remarks/>
-            VD,
-
-            /// <remarks/>
-            VS,
-
-            /// <remarks/>
-            NE,
-
-            /// <remarks/>
-            GE,
-
-            /// <remarks/>
-            JU
-        }
-
         [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
         [System.SerializableAttribute()]
         [System.ComponentModel.DesignerCategoryAttribute("code")]
@@ -1030,41 +841,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
             /// <remarks/>
             [XmlEnum("1")]
             Item1
-        }
-
-        /// <remarks/>
-        [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum maritalStatusType
-        {
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1,
-
-            /// <remarks/>
-            [XmlEnum("2")]
-            Item2,
-
-            /// <remarks/>
-            [XmlEnum("3")]
-            Item3,
-
-            /// <remarks/>
-            [XmlEnum("4")]
-            Item4,
-
-            /// <remarks/>
-            [XmlEnum("5")]
-            Item5,
-
-            /// <remarks/>
-            [XmlEnum("6")]
-            Item6,
-
-            /// <remarks/>
-            [XmlEnum("7")]
-            Item7
         }
 
         /// <remarks/>
@@ -1793,17 +1569,4 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
         Item2
     }
 
-    /// <summary>
-    /// A file attached to the tax return (eCH-0039); no mapper reads it.
-    /// </summary>
-    public class attachmentFileType
-    {
-    }
-
-    /// <summary>
-    /// Identification of an attached document (eCH-0039); no mapper reads it.
-    /// </summary>
-    public class documentIdentificationType
-    {
-    }
 }

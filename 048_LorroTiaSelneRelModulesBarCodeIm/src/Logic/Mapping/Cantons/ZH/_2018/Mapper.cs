@@ -11,6 +11,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using DataImportEnumConverter = LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter;
+using moveablePropertyLifeInsuranceType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.moveablePropertyLifeInsuranceType;
+using pensionType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.pensionType;
+using privateBusinessType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.privateBusinessType;
+using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 {

@@ -1,6 +1,8 @@
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using System;
+using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
+using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
 {

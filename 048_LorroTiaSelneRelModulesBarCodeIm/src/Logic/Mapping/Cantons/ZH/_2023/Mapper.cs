@@ -14,6 +14,8 @@ using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping;
 using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using message = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4.message;
+using addressType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.addressType;
+using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 {
@@ -1390,7 +1392,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
         {
             // A second partner without an address of their own shares the address of the first
             // partner.
-            DataStructure.eCH._0119_4.addressType address = form.addressInformation ?? personDataPartner1.addressInformation;
+            addressType address = form.addressInformation ?? personDataPartner1.addressInformation;
             return MapPersonDataBase(form, address);
         }
 
@@ -1399,7 +1401,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
         /// </summary>
         /// <param name="form">The form.</param>
         /// <param name="address">The addressInformation.</param>
-        private Person MapPersonDataBase(IPartnerBase form, DataStructure.eCH._0119_4.addressType address)
+        private Person MapPersonDataBase(IPartnerBase form, addressType address)
         {
             var personIdentification = form.Identification;
 
