@@ -251,4 +251,49 @@ public class EchBarcodeReadTests : IDisposable
 
         Assert.Throws<InvalidTaxBarcodeException>(() => new ScanFileImportFilter(() => CantonType.ZH, fileName => new Agree()).LoadData(page));
     }
+
+    /// <summary>Prints the barcode file of BE, LU or SO: deflated Latin-1 text in one PDF417 symbol behind its 34-character header.</summary>
+    private string PrintBarcodeFile(string text)
+    {
+        var latin1 = Encoding.GetEncoding("ISO-8859-1");
+        string deflated;
+        using (var ms = new MemoryStream())
+        {
+            using (var deflate = new DeflateStream(ms, CompressionMode.Compress, true))
+            {
+                byte[] bytes = latin1.GetBytes(text);
+                deflate.Write(bytes, 0, bytes.Length);
+            }
+            deflated = "00" + latin1.GetString(ms.ToArray());
+        }
+
+        var writer = new BarcodeWriter
+                     {
+                         Format = BarcodeFormat.PDF_417,
+                         Options = new PDF417EncodingOptions { Width = 1000, Height = 700, Margin = 10, CharacterSet = "ISO-8859-1" }
+                     };
+        string file = Path.Combine(dir, "file.png");
+        using (var bitmap = writer.Write("01" + new string('0', 29) + deflated.Length.ToString("000") + deflated))
+        {
+            bitmap.Save(file, ImageFormat.Png);
+        }
+        return file;
+    }
+
+    [Fact]
+    public void ASolothurnBarcodeFileIsImportedFromTheScanFilter()
+    {
+        string page = PrintBarcodeFile("Year=2023\nName=Meier\nMunicipality=Olten\nZip=4600\n10.1.0.13.1=Meier\n10.1.0.13.2=Hans\n10.1.0.20.2=verheiratet\n10.1.0.13.3=Meier\n10.1.0.13.4=Eva\n");
+
+        Repository.Instance.SaveDossier();
+        new ScanFileImportFilter(() => CantonType.SO, fileName => new Agree()).LoadData(page);
+
+        IncomeVariant imported = Assert.Single(Repository.Instance.IncomeVariants.GetIncomeVariants());
+        Assert.Equal(2023, imported.Year);
+        Assert.Equal(PartnershipType.Marriage, imported.Family.Partnership);
+        Assert.Equal("Hans", imported.Family.PersonLeading.FirstName);
+        Assert.Equal("Eva", imported.Family.PersonSecond.FirstName);
+        Assert.Equal(4600, (int)imported.Family.PersonLeading.Zip);
+        Assert.Single(imported.TaxPayerLeading.Domiciles);
+    }
 }
