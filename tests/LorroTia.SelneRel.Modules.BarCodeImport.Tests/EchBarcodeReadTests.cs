@@ -7,15 +7,20 @@ using System.Text;
 using System.Xml.Serialization;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Exceptions;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping;
 using LorroTia.SelneRel.Modules.BarCodeReader;
+using LorroTia.SelneRel.Modules.BarCodeReader.Exceptions;
 using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.Modules.DataImport.Logic;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Validation;
 using Xunit;
+using E13 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2;
+using E15 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3;
 using V3 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
 using DM = LorroTia.SelneRel.Modules.DataImport.DataModel;
+using VaudTax = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using ZXing;
 using ZXing.PDF417;
 
@@ -28,7 +33,10 @@ public class EchBarcodeReadTests : IDisposable
     public void Dispose() => Directory.Delete(dir, true);
 
     /// <summary>Prints the text as a Zurich barcode: tax year, then the zipped text, in one PDF417 symbol with its \928 block.</summary>
-    private string PrintZurichBarcode(int taxYear, string text)
+    private string PrintZurichBarcode(int taxYear, string text) => PrintBarcode(taxYear.ToString(), text, "ZH");
+
+    /// <summary>Prints the text zipped in one PDF417 symbol: a header, the zipped text, and its \928 block.</summary>
+    private string PrintBarcode(string header, string text, string canton)
     {
         var latin1 = Encoding.GetEncoding("ISO-8859-1");
         string zipped;
@@ -48,7 +56,7 @@ public class EchBarcodeReadTests : IDisposable
                          Options = new PDF417EncodingOptions { Width = 1000, Height = 700, Margin = 10, CharacterSet = "ISO-8859-1" }
                      };
         string file = Path.Combine(dir, "page.png");
-        using (var bitmap = writer.Write("01" + taxYear + zipped + "\\928ZH-00"))
+        using (var bitmap = writer.Write("01" + header + zipped + "\\928" + canton + "-00"))
         {
             bitmap.Save(file, ImageFormat.Png);
         }
@@ -58,7 +66,7 @@ public class EchBarcodeReadTests : IDisposable
     [Fact]
     public void ReadsTheTaxReturnOfAZurichBarcode()
     {
-        var identification = new partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = sexType.Item1, sexSpecified = true };
+        var identification = new partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = E15.sexType.Item1, sexSpecified = true };
         var tax = new message { content = new contentType { mainForm = new mainFormType { personDataPartner1 = new personDataPartner1Type { partnerPersonIdentification = identification, employer = "Stadt Zürich" } } } };
         var xml = new StringWriter();
         new XmlSerializer(typeof(message)).Serialize(xml, tax);
@@ -71,7 +79,7 @@ public class EchBarcodeReadTests : IDisposable
         Assert.Equal("Urs", partner.Identification.FirstName);
         Assert.Equal("Keller", partner.Identification.LastName);
         Assert.Equal(7561234567897UL, partner.Identification.Vn);
-        Assert.Equal(sexType.Item1, partner.Identification.Sex);
+        Assert.Equal(E15.sexType.Item1, partner.Identification.Sex);
         Assert.Equal("Stadt Zürich", partner.Employer);
     }
 
@@ -80,16 +88,16 @@ public class EchBarcodeReadTests : IDisposable
     {
         var partner1 = new V3.personDataPartner1Type
         {
-            partnerPersonIdentification = new V3.partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = V3.sexType.Item1 },
-            addressInformation = new V3.addressType { postalAddress = new V3.postalAddressType { addressInformation = new V3.addressInformationType { street = "Marktgasse" } } },
-            maritalStatusTax = new V3.maritalDataType { maritalStatus = V3.maritalStatusType.Item2, maritalStatusSpecified = true },
-            taxMunicipality = new V3.swissMunicipalityType { municipalityName = "Winterthur", cantonAbbreviation = V3.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
+            partnerPersonIdentification = new V3.partnerPersonIdentificationType { officialName = "Keller", firstName = "Urs", vn = 7561234567897, sex = E15.sexType.Item1 },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Marktgasse" } } },
+            maritalStatusTax = new V3.maritalDataType { maritalStatus = E13.maritalStatusType.Item2, maritalStatusSpecified = true },
+            taxMunicipality = new V3.swissMunicipalityType { municipalityName = "Winterthur", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
             religion = "121"
         };
         var deduction = new V3.deductionType { provision3aPartner1Deduction = new V3.taxAmountType { cantonalTax = "6826", federalTax = "6826" } };
         var tax = new V3.message
         {
-            header = new V3.headerType { periodFrom = new DateTime(2019, 1, 1), periodFromSpecified = true },
+            header = new E15.headerType { periodFrom = new DateTime(2019, 1, 1), periodFromSpecified = true },
             content = new V3.contentType { mainForm = new V3.mainFormType { personDataPartner1 = partner1, deduction = deduction } }
         };
         var xml = new StringWriter();
@@ -129,10 +137,10 @@ public class EchBarcodeReadTests : IDisposable
     {
         var partner1 = new personDataPartner1Type
         {
-            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Meier", firstName = "Anna", vn = 7569876543210, sex = sexType.Item2, sexSpecified = true },
-            addressInformation = new addressType { postalAddress = new postalAddressType { addressInformation = new addressInformationType { street = "Seestrasse" } } },
-            maritalStatusTax = new maritalDataType { maritalStatus = maritalStatusType.Item1, maritalStatusSpecified = true },
-            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Meier", firstName = "Anna", vn = 7569876543210, sex = E15.sexType.Item2, sexSpecified = true },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Seestrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
         };
         var tax = new message
         {
@@ -162,5 +170,130 @@ public class EchBarcodeReadTests : IDisposable
         BarcodeData barcode = new TaxImportBarCodeReader().ReadBarcode(new List<string> { PrintZurichBarcode(2023, "<invoice><total>12</total></invoice>") }, CantonType.ZH);
 
         Assert.Throws<TaxBarcodeImportException>(() => new XmlFileReader<message>().Read(barcode.Data));
+    }
+
+    [Fact]
+    public void AZurichBarcodeOf2023IsImportedFromTheScanFilter()
+    {
+        var partner1 = new personDataPartner1Type
+        {
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Brunner", firstName = "Lea", vn = 7561112223334, sex = E15.sexType.Item2, sexSpecified = true },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Bahnhofstrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Dietikon", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true },
+            religion = "111"
+        };
+        var tax = new message
+        {
+            header = new headerType { periodFrom = new DateTime(2023, 1, 1), periodFromSpecified = true },
+            content = new contentType { mainForm = new mainFormType { personDataPartner1 = partner1, deduction = new deductionType { provision3aPartner1Deduction = new taxAmountType { cantonalTax = "7056", federalTax = "7056" } } } }
+        };
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(message)).Serialize(xml, tax);
+        string page = PrintZurichBarcode(2023, xml.ToString());
+
+        Repository.Instance.SaveDossier(); // opens the database on first use
+        var filter = new ScanFileImportFilter(() => CantonType.ZH, fileName => new Agree());
+        Assert.True(filter.CanHandleFile(page));
+        filter.LoadData(page);
+
+        IncomeVariant imported = Assert.Single(Repository.Instance.IncomeVariants.GetIncomeVariants());
+        Assert.Equal(2023, imported.Year);
+        Assert.Equal("Brunner", imported.Family.PersonLeading.LastName);
+        Assert.Equal(DenominationType.Evangelical, imported.Family.PersonLeading.Denomination);
+        IncomeDomicile main = Assert.Single(imported.TaxPayerLeading.Domiciles);
+        Assert.Equal(CantonType.ZH, main.DomicileData.Canton);
+        Assert.Equal(7056m, main.IncomeDetails.Various.Payment3ALeading);
+    }
+
+    [Fact]
+    public void AVaudTaxBarcodeIsImportedFromTheScanFilter()
+    {
+        var fields = new System.Collections.ObjectModel.Collection<VaudTax.field>
+        {
+            new VaudTax.field { id = "3222", Value = "Claire" }, new VaudTax.field { id = "3211", Value = "Favre" }, new VaudTax.field { id = "3212", Value = "1980-04-02" }
+        };
+        var file = new VaudTax.File
+        {
+            period = "2023",
+            tax = new[] { new VaudTax.fileTax { firstname = "Claire", name = "Favre", zip = "1003", city = "Lausanne", commune = "Lausanne" } },
+            form = new[] { new VaudTax.fileForm { code = "1", field = fields } }
+        };
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(VaudTax.File)).Serialize(xml, file);
+        string page = PrintBarcode(string.Empty, xml.ToString(), "VD");
+
+        Repository.Instance.SaveDossier();
+        new ScanFileImportFilter(() => CantonType.VD, fileName => new Agree()).LoadData(page);
+
+        IncomeVariant imported = Assert.Single(Repository.Instance.IncomeVariants.GetIncomeVariants());
+        Assert.Equal(2023, imported.Year);
+        Assert.Equal("Claire", imported.Family.PersonLeading.FirstName);
+        Assert.Equal(1003, (int)imported.Family.PersonLeading.Zip);
+        IncomeDomicile main = Assert.Single(imported.TaxPayerLeading.Domiciles);
+        Assert.Equal(CantonType.VD, main.DomicileData.Canton);
+        Assert.Equal("Lausanne", main.DomicileData.Municipality);
+    }
+
+    [Fact]
+    public void APageWithoutABarcodeGivesTheReadersError()
+    {
+        string page = Path.Combine(dir, "blank.png");
+        using (var bitmap = new System.Drawing.Bitmap(400, 300))
+        {
+            using (var g = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                g.Clear(System.Drawing.Color.White);
+            }
+
+            bitmap.Save(page, ImageFormat.Png);
+        }
+
+        Assert.Throws<InvalidTaxBarcodeException>(() => new ScanFileImportFilter(() => CantonType.ZH, fileName => new Agree()).LoadData(page));
+    }
+
+    /// <summary>Prints the barcode file of BE, LU or SO: deflated Latin-1 text in one PDF417 symbol behind its 34-character header.</summary>
+    private string PrintBarcodeFile(string text)
+    {
+        var latin1 = Encoding.GetEncoding("ISO-8859-1");
+        string deflated;
+        using (var ms = new MemoryStream())
+        {
+            using (var deflate = new DeflateStream(ms, CompressionMode.Compress, true))
+            {
+                byte[] bytes = latin1.GetBytes(text);
+                deflate.Write(bytes, 0, bytes.Length);
+            }
+            deflated = "00" + latin1.GetString(ms.ToArray());
+        }
+
+        var writer = new BarcodeWriter
+                     {
+                         Format = BarcodeFormat.PDF_417,
+                         Options = new PDF417EncodingOptions { Width = 1000, Height = 700, Margin = 10, CharacterSet = "ISO-8859-1" }
+                     };
+        string file = Path.Combine(dir, "file.png");
+        using (var bitmap = writer.Write("01" + new string('0', 29) + deflated.Length.ToString("000") + deflated))
+        {
+            bitmap.Save(file, ImageFormat.Png);
+        }
+        return file;
+    }
+
+    [Fact]
+    public void ASolothurnBarcodeFileIsImportedFromTheScanFilter()
+    {
+        string page = PrintBarcodeFile("Year=2023\nName=Meier\nMunicipality=Olten\nZip=4600\n10.1.0.13.1=Meier\n10.1.0.13.2=Hans\n10.1.0.20.2=verheiratet\n10.1.0.13.3=Meier\n10.1.0.13.4=Eva\n");
+
+        Repository.Instance.SaveDossier();
+        new ScanFileImportFilter(() => CantonType.SO, fileName => new Agree()).LoadData(page);
+
+        IncomeVariant imported = Assert.Single(Repository.Instance.IncomeVariants.GetIncomeVariants());
+        Assert.Equal(2023, imported.Year);
+        Assert.Equal(PartnershipType.Marriage, imported.Family.Partnership);
+        Assert.Equal("Hans", imported.Family.PersonLeading.FirstName);
+        Assert.Equal("Eva", imported.Family.PersonSecond.FirstName);
+        Assert.Equal(4600, (int)imported.Family.PersonLeading.Zip);
+        Assert.Single(imported.TaxPayerLeading.Domiciles);
     }
 }

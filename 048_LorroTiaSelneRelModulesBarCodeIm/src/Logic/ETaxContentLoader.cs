@@ -1,14 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LorroTia.SelneRel.BusinessObjects.BaseTypes;
-using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.General;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.BusinessObjects;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.ScanTaxXml;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Import.ScanTaxXml;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.MatrixCode;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Miscellaneous;
-using LorroTia.SelneRel.Modules.DataImport.DataStructure;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
@@ -62,7 +56,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             // Conversion of raw scanned text, including trailing zeros, is left to the converter.
             // A null fieldValue from a missing item is passed to it as well.
-            return ScanTaxValueConverter.ConvertTrailingZeros<T>(fieldValue);
+            return ValueConverter.ConvertTo<T>(fieldValue);
         }
 
         public T ReadField<T>(ETaxFormSubjectField fieldTypeToRead)

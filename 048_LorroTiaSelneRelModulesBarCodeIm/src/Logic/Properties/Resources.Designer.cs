@@ -502,6 +502,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
             }
         }
         
+        internal static string ScanFilterName
+        {
+            get
+            {
+                return ResourceManager.GetString("ScanFilterName", resourceCulture);
+            }
+        }
+        
         internal static string SecuritiesAssets
         {
             get
@@ -765,5 +773,597 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
                 return ResourceManager.GetString("StampTypeBol", resourceCulture);
             }
         }
+        internal static string bbc
+        {
+            get
+            {
+                return ResourceManager.GetString("bbc", resourceCulture);
+            }
+        }
+        
+        internal static string bbe
+        {
+            get
+            {
+                return ResourceManager.GetString("bbe", resourceCulture);
+            }
+        }
+        
+        internal static string bbf
+        {
+            get
+            {
+                return ResourceManager.GetString("bbf", resourceCulture);
+            }
+        }
+        
+        internal static string bbg
+        {
+            get
+            {
+                return ResourceManager.GetString("bbg", resourceCulture);
+            }
+        }
+        
+        internal static string bbh
+        {
+            get
+            {
+                return ResourceManager.GetString("bbh", resourceCulture);
+            }
+        }
+        
+        internal static string bbi
+        {
+            get
+            {
+                return ResourceManager.GetString("bbi", resourceCulture);
+            }
+        }
+        
+        internal static string bbj
+        {
+            get
+            {
+                return ResourceManager.GetString("bbj", resourceCulture);
+            }
+        }
+        
+        internal static string bbl
+        {
+            get
+            {
+                return ResourceManager.GetString("bbl", resourceCulture);
+            }
+        }
+        
+        internal static string bbm
+        {
+            get
+            {
+                return ResourceManager.GetString("bbm", resourceCulture);
+            }
+        }
+        
+        internal static string bbo
+        {
+            get
+            {
+                return ResourceManager.GetString("bbo", resourceCulture);
+            }
+        }
+        
+        internal static string bbp
+        {
+            get
+            {
+                return ResourceManager.GetString("bbp", resourceCulture);
+            }
+        }
+        
+        internal static string bbq
+        {
+            get
+            {
+                return ResourceManager.GetString("bbq", resourceCulture);
+            }
+        }
+        
+        internal static string bbr
+        {
+            get
+            {
+                return ResourceManager.GetString("bbr", resourceCulture);
+            }
+        }
+        
+        internal static string bbt
+        {
+            get
+            {
+                return ResourceManager.GetString("bbt", resourceCulture);
+            }
+        }
+        
+        internal static string bbu
+        {
+            get
+            {
+                return ResourceManager.GetString("bbu", resourceCulture);
+            }
+        }
+        
+        internal static string bbv
+        {
+            get
+            {
+                return ResourceManager.GetString("bbv", resourceCulture);
+            }
+        }
+        
+        internal static string bbw
+        {
+            get
+            {
+                return ResourceManager.GetString("bbw", resourceCulture);
+            }
+        }
+        
+        internal static string bbx
+        {
+            get
+            {
+                return ResourceManager.GetString("bbx", resourceCulture);
+            }
+        }
+        
+        internal static string bcb
+        {
+            get
+            {
+                return ResourceManager.GetString("bcb", resourceCulture);
+            }
+        }
+        
+        internal static string bcf
+        {
+            get
+            {
+                return ResourceManager.GetString("bcf", resourceCulture);
+            }
+        }
+        
+        internal static string bcg
+        {
+            get
+            {
+                return ResourceManager.GetString("bcg", resourceCulture);
+            }
+        }
+        
+        internal static string bch
+        {
+            get
+            {
+                return ResourceManager.GetString("bch", resourceCulture);
+            }
+        }
+        
+        internal static string bci
+        {
+            get
+            {
+                return ResourceManager.GetString("bci", resourceCulture);
+            }
+        }
+        
+        internal static string bcj
+        {
+            get
+            {
+                return ResourceManager.GetString("bcj", resourceCulture);
+            }
+        }
+        
+        internal static string bck
+        {
+            get
+            {
+                return ResourceManager.GetString("bck", resourceCulture);
+            }
+        }
+        
+        internal static string bcl
+        {
+            get
+            {
+                return ResourceManager.GetString("bcl", resourceCulture);
+            }
+        }
+        
+        internal static string bcm
+        {
+            get
+            {
+                return ResourceManager.GetString("bcm", resourceCulture);
+            }
+        }
+        
+        internal static string bcn
+        {
+            get
+            {
+                return ResourceManager.GetString("bcn", resourceCulture);
+            }
+        }
+        
+        internal static string bco
+        {
+            get
+            {
+                return ResourceManager.GetString("bco", resourceCulture);
+            }
+        }
+        
+        internal static string bcr
+        {
+            get
+            {
+                return ResourceManager.GetString("bcr", resourceCulture);
+            }
+        }
+        
+        internal static string bcs
+        {
+            get
+            {
+                return ResourceManager.GetString("bcs", resourceCulture);
+            }
+        }
+        
+        internal static string bct
+        {
+            get
+            {
+                return ResourceManager.GetString("bct", resourceCulture);
+            }
+        }
+        
+        internal static string bcu
+        {
+            get
+            {
+                return ResourceManager.GetString("bcu", resourceCulture);
+            }
+        }
+        
+        internal static string bcv
+        {
+            get
+            {
+                return ResourceManager.GetString("bcv", resourceCulture);
+            }
+        }
+        
+        internal static string bcw
+        {
+            get
+            {
+                return ResourceManager.GetString("bcw", resourceCulture);
+            }
+        }
+        
+        internal static string bcy
+        {
+            get
+            {
+                return ResourceManager.GetString("bcy", resourceCulture);
+            }
+        }
+        
+        internal static string bcz
+        {
+            get
+            {
+                return ResourceManager.GetString("bcz", resourceCulture);
+            }
+        }
+        
+        internal static string bda
+        {
+            get
+            {
+                return ResourceManager.GetString("bda", resourceCulture);
+            }
+        }
+        
+        internal static string bdf
+        {
+            get
+            {
+                return ResourceManager.GetString("bdf", resourceCulture);
+            }
+        }
+        
+        internal static string bdh
+        {
+            get
+            {
+                return ResourceManager.GetString("bdh", resourceCulture);
+            }
+        }
+        
+        internal static string bdi
+        {
+            get
+            {
+                return ResourceManager.GetString("bdi", resourceCulture);
+            }
+        }
+        
+        internal static string bdj
+        {
+            get
+            {
+                return ResourceManager.GetString("bdj", resourceCulture);
+            }
+        }
+        
+        internal static string bdk
+        {
+            get
+            {
+                return ResourceManager.GetString("bdk", resourceCulture);
+            }
+        }
+        
+        internal static string bdl
+        {
+            get
+            {
+                return ResourceManager.GetString("bdl", resourceCulture);
+            }
+        }
+        
+        internal static string BarCodeSampleV15
+        {
+            get
+            {
+                return ResourceManager.GetString("BarCodeSampleV15", resourceCulture);
+            }
+        }
+        
+        internal static string ConverterDisplayName
+        {
+            get
+            {
+                return ResourceManager.GetString("ConverterDisplayName", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionBusinessMain
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionBusinessMain", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionBusinessSideline
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionBusinessSideline", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionCash
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionCash", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionCharity
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionCharity", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionContributionsMaintenanceRelatives
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionContributionsMaintenanceRelatives", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionDiseaseAndAccident
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionDiseaseAndAccident", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionExpensesForFinancialManagement
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionExpensesForFinancialManagement", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionFinancialManagementCosts
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionFinancialManagementCosts", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionHandicap
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionHandicap", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionNoExpensesNotTaxable
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionNoExpensesNotTaxable", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionPoliticalParties
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionPoliticalParties", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionProvision
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionProvision", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionRealEstateOwn
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionRealEstateOwn", resourceCulture);
+            }
+        }
+        
+        internal static string DescriptionSupportedPersons
+        {
+            get
+            {
+                return ResourceManager.GetString("DescriptionSupportedPersons", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__asset_management
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__asset_management", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__building
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__building", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__cash
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__cash", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__disabled
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__disabled", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__donations
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__donations", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__maintenance_payments
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__maintenance_payments", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__medical_expenses
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__medical_expenses", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__political_parties
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__political_parties", resourceCulture);
+            }
+        }
+        
+        internal static string tx_asset__support
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_asset__support", resourceCulture);
+            }
+        }
+        
+        internal static string tx_building_exempted_home
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_building_exempted_home", resourceCulture);
+            }
+        }
+        
+        internal static string tx_correction_3a
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_correction_3a", resourceCulture);
+            }
+        }
+        
+        internal static string tx_correction_asset_management
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_correction_asset_management", resourceCulture);
+            }
+        }
+        
+        internal static string tx_signer_03_work_for_oneself
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_signer_03_work_for_oneself", resourceCulture);
+            }
+        }
+        
+        internal static string tx_signer_03_work_for_oneself_sideline
+        {
+            get
+            {
+                return ResourceManager.GetString("tx_signer_03_work_for_oneself_sideline", resourceCulture);
+            }
+        }
+        
     }
 }
