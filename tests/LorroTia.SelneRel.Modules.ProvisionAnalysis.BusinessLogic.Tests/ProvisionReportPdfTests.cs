@@ -51,7 +51,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Tests
             // The contents give the page each part starts on.
             Assert.Contains("Inhalt Einleitung 3 Grundlagen 4", text);
             Assert.Contains("Gesamtübersicht 6 Übersicht Hans Hans Muster 7 Übersicht auf einer Seite: Hans Muster 8", text);
+            // The compare plot names the events by 030's captions.
             Assert.Contains("Gesamtübersicht Hans Muster", text);
+            Assert.Contains("Pensionierung Invalidität durch Krankheit Invalidität durch Unfall", text);
             // The details of a disability by accident begin with the short-term disability: the
             // accident insurance's daily allowance from day 4 for a year.
             Assert.Contains("Kurzfristige Invalidität total 366 Tage", text);
