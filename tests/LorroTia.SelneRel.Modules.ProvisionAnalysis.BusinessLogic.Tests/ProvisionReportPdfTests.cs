@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using LorroTia.EvriVia.UtilitiesStandard.Reflection;
+using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
 using LorroTia.SelneRel.Reporting.Tests;
@@ -39,6 +40,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Tests
             var logic = new ProvisionReportingLogic();
             var variant = OasiDataProcessorTests.SinglePerson();
             variant.GeneralSettings.WithShortTermDisability = true;
+            variant.ProvisionLeading.FirstPillarDetails = new FirstPillarDetails { SimplifiedData = new OasiSimplified { AdmissionYearEffective = 1995 } };
             var data = new List<ProvisionVariantAndPensionConversionRates> { new ProvisionVariantAndPensionConversionRates(variant, null) };
             var definition = logic.GetReportDefinition(data, new Guid("A656BEFD-DC6D-4957-94ED-1B59496FEA36"));
             var parameters = ScreenChoices.Defaults(definition, new GeneralReportParameters { Title = "Vorsorgeanalyse", Language = "de-CH", CreationDate = new DateTime(2026, 3, 1) });
@@ -60,6 +62,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Tests
             Assert.Contains("Einleitung Sehr geehrter Herr Hans Muster", text);
             Assert.Contains("Grundlagen Personalien Hans Muster", text);
             Assert.Contains("Bedarf bei Pensionierung", text);
+            // The OASI entry year is printed as a year, not as a grouped amount.
+            Assert.Contains("AHV Eintrittsjahr 1995 Fehlende Beitragsjahre", text);
         }
     }
 }

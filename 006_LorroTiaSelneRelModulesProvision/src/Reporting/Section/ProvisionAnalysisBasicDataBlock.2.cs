@@ -4,6 +4,7 @@ using LorroTia.EvriVia.UtilitiesStandard.Localization;
 using LorroTia.SelneRel.BusinessObjects.Provision;
 using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper;
+using LorroTia.SelneRel.Reporting.CodeGeneratedReports.Converter;
 using LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Properties;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic;
@@ -60,7 +61,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 // An effective entry year entered in the individual account data takes precedence
                 // over the year computed in the result.
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataOasiEntryYear,
-                                                 reportModels.Extract(item => item.Item1.FirstPillarDetails?.IndividualAccountData?.AdmissionYearEffective ?? item.Item3?.OasiIndividualAccountResult?.AdmissionYear));
+                                                 reportModels.Extract(item => item.Item1.FirstPillarDetails?.IndividualAccountData?.AdmissionYearEffective ?? item.Item3?.OasiIndividualAccountResult?.AdmissionYear)).SetCustomConverter(ObjectConverter.Default, 1);
 
                 // Missing years fall back to 0 rather than an empty cell when no result exists.
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataMissingContributionYears,
@@ -77,7 +78,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 // Same precedence as the individual-account branch, but read from the simplified
                 // data and the simplified result.
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataOasiEntryYear,
-                                                 reportModels.Extract(item => item.Item2?.AdmissionYearEffective ?? item.Item3?.OasiSimplifiedResult?.AdmissionYear));
+                                                 reportModels.Extract(item => item.Item2?.AdmissionYearEffective ?? item.Item3?.OasiSimplifiedResult?.AdmissionYear)).SetCustomConverter(ObjectConverter.Default, 1);
 
                 table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataMissingContributionYears,
                                                  reportModels.Extract(item => item.Item3?.OasiSimplifiedResult?.MissingYears ?? 0));
