@@ -75,12 +75,12 @@ namespace Dalronia.Layout
         {
             foreach (IXmlNode child in node.Children3)
             {
-                if (child.Name.LocalName.Id == 3977)
+                if (child.Name.LocalName.Code == 3977)
                 {
                     RenderPaths(child, guides, gc, options);
                 }
 
-                if (child.Name.LocalName.Id == 3972)
+                if (child.Name.LocalName.Code == 3972)
                 {
                     DrawPath(child, guides, gc, options);
                 }
@@ -127,7 +127,7 @@ namespace Dalronia.Layout
 
             foreach (IXmlNode segment in path.Children3)
             {
-                switch (segment.Name.LocalName.Id)
+                switch (segment.Name.LocalName.Code)
                 {
                     case 3472: //Name="moveTo">
                         DocumentElement2 movePoint = (segment as DocumentElement2).FindChild(620761204);
@@ -414,7 +414,7 @@ namespace Dalronia.Layout
             // registered under that name first.
             Renderer.Context.ColorResolver.NamedColors["phClr"] = phClr.Clone();
             ColorValue clr = null;
-            if (style.Name.Id == 2351)
+            if (style.Name.LocalNameHash == 2351)
             {
                 Renderer.ApplyGradient(ref clr, style, Bounds);
             }
@@ -527,9 +527,9 @@ namespace Dalronia.Layout
             ColorValue fillColor = null, lineColor = null;
             string name = GetName();
             int state = context.Dest.Save();
-            ContentGroup group = context.Resources.OC.Add(name, name);
-            context.Resources.OC.Default.Visible = true;
-            context.Resources.OC.Default.Order.Add(group, name);
+            ContentGroup group = context.Resources.OptionalContent.Add(name, name);
+            context.Resources.OptionalContent.Default.Visible = true;
+            context.Resources.OptionalContent.Default.Order.Add(group, name);
 
             int oldContext = context.Dest.BeginOptionalContent(group);
             context.Dest.ConcatMatrix(Transform);

@@ -58,8 +58,8 @@ namespace Dalronia.Charting.Layout
                 if (textNode == null)
                     textNode = textRoot.SelectSingleNode(
                        318771554, 620760866, 620761246, 620762294);
-                if (textNode != null && textNode.Children3[0] is TextNode)
-                    text = (textNode.Children3[0] as TextNode).Name2;
+                if (textNode != null && textNode.Children3[0] is TextElement)
+                    text = (textNode.Children3[0] as TextElement).Name2;
             }
             if (text == null)
             {
@@ -117,7 +117,7 @@ namespace Dalronia.Charting.Layout
             int state = output.Save();
             // The top is measured from the box top, so it is flipped into the output's bottom-up y
             // axis.
-            LayoutRect rect = new LayoutRect(left, output.BBox.Height - top,
+            BoundingRect rect = new BoundingRect(left, output.BBox.Height - top,
                                     left + width, output.BBox.Height - top - height);
             output.SetLineWidth(0.5);
 
@@ -130,7 +130,7 @@ namespace Dalronia.Charting.Layout
             output.ShowTextAt(new TextSpan(start, end),
                        rect.Left, rect.Bottom, TextAlignment.Left);
 
-            shaper.BuildLayout( 0, false, output.Resources.Fonts );
+            shaper.BuildLayout( 0, false, output.Resources.FontManager );
             output.RestoreTo(state);
         }
         public bool HasTitle

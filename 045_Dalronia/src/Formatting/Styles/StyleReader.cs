@@ -16,7 +16,7 @@ namespace Dalronia.Formatting.Styles
 	{
 		public const int Unset=-1;
 		private static Dictionary<string,ColorPalette2>underlineStyles;
-		private ThemedReport report;
+		private WordPageFormatter report;
 		private Dalronia.Documents.Theme.ThemeColorScheme colorScheme;
 		private PageElement localColors;
 		static StyleReader()
@@ -41,7 +41,7 @@ namespace Dalronia.Formatting.Styles
 			underlineStyles.Add("words",ColorPalette2.Words);
 			underlineStyles.Add("dbl",ColorPalette2.Double);
 		}
-		public StyleReader(ThemedReport report)
+		public StyleReader(WordPageFormatter report)
 		{
 			this.report=report;
 			colorScheme=report.Styles.ColorScheme;
@@ -423,7 +423,7 @@ namespace Dalronia.Formatting.Styles
 		{
 			foreach(KeyValuePair<AttributeDefinition,IAttributeValue>pair in properties.Attributes)
 			{
-				switch(pair.Key.LocalName.Hash)
+				switch(pair.Key.LocalName.Code)
 				{
 					case 86:
 					style.Set<CellAlign>(Dalronia.Documents.Theme.Keys.Horizontal,ToCellAlign(pair.Value.Type));
@@ -804,7 +804,7 @@ namespace Dalronia.Formatting.Styles
 						break;
 					}
 				}
-				else if(border.Name.LocalName.Hash==4947)
+				else if(border.Name.LocalName.Code==4947)
 				{
 					style.Set<ColorValue>(Dalronia.Documents.Theme.Keys.ShadowColor,ParseColor(border));
 				}

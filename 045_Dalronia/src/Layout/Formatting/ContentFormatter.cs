@@ -27,7 +27,7 @@ namespace Dalronia.Layout.Formatting {
 		{
 		}
 
-		public ContentFormatter(InputSource source, InputFormatRegistry publisherSettings, IOutputContext output, BoundingRect context, WorkbookContext workbookContext) : base(source, publisherSettings, output, context, workbookContext) {
+		public ContentFormatter(InputSource source, InputFormatRegistry publisherSettings, IOutputContext output, BoundingRect context, CoreSchemaLoader workbookContext) : base(source, publisherSettings, output, context, workbookContext) {
 		}
 
 		#region ================ Private variables ================
@@ -110,7 +110,7 @@ namespace Dalronia.Layout.Formatting {
 					// The creation time comes from the general output settings as text; if it is
 					// null, empty or does not parse as a date, the current local time is used
 					// instead.
-					String value = ((Dalronia.Publisher.Configuration.GeneralOutputSettings) Output.Resources.Settings[Dalronia.Configuration.SettingsSection.GeneralOutputSettings]).CreationTime;
+					String value = ((Dalronia.Publisher.Configuration.GeneralOutputSettings) Output.Resources.Configuration[Dalronia.Configuration.SettingsSection.GeneralOutputSettings]).CreationTime;
 					if (String.IsNullOrEmpty(value) || !DateTime.TryParse(value, out creationTime))
 						creationTime = DateTime.Now;
 					// This goes through the property while fieldBuilder is already assigned, so it
@@ -145,7 +145,7 @@ namespace Dalronia.Layout.Formatting {
 		/// </summary>
 		protected override bool IsStaticContent(ContentElement element)
 		{
-			switch (element.source.Name.LocalName.Id) {
+			switch (element.source.Name.LocalName.Code) {
 			case 512:
                 return false;
 			
@@ -166,7 +166,7 @@ namespace Dalronia.Layout.Formatting {
 			
 			// For elements with local name id 2236, the node returned by Paragraphs is formatted
 			// into the same parent and list; when it returns null, nothing more is added.
-			if (source.Name.LocalName.Id == 2236) { 
+			if (source.Name.LocalName.Code == 2236) { 
 				IXmlNode linkedNode = Paragraphs.GetNode(source);
 
 				if (linkedNode != null) { 

@@ -95,8 +95,8 @@ namespace Dalronia.Layout.Formatting
         {
             this.contentCollection = contentCollection;
 
-            inputSettings = (WordInputSettings)output.Resources.Sections[SettingsSection.WordInputSettings];
-            metadataSettings = (WordMetadataSettings)output.Resources.Sections[SettingsSection.WordMetadataSettings];
+            inputSettings = (WordInputSettings)output.Resources.Configuration[SettingsSection.WordInputSettings];
+            metadataSettings = (WordMetadataSettings)output.Resources.Configuration[SettingsSection.WordMetadataSettings];
 
 
             // contentCollection has to be assigned before LoadFontTable runs, because the table is
@@ -119,8 +119,8 @@ namespace Dalronia.Layout.Formatting
             CoreSchemaLoader schemaLoader)
             : base(source, output, context, publisherSettings)
         {
-            inputSettings = (WordInputSettings)output.Resources.Sections[SettingsSection.WordInputSettings];
-            metadataSettings = (WordMetadataSettings)output.Resources.Sections[SettingsSection.WordMetadataSettings];
+            inputSettings = (WordInputSettings)output.Resources.Configuration[SettingsSection.WordInputSettings];
+            metadataSettings = (WordMetadataSettings)output.Resources.Configuration[SettingsSection.WordMetadataSettings];
 
             lineBreakRules = new LineBreakRules(inputSettings);
 
@@ -137,7 +137,7 @@ namespace Dalronia.Layout.Formatting
             {
                 foreach (DocumentElement2 node in properties.Children3)
                 {
-                    switch (node.Name.NameId)
+                    switch (node.Name.HashKey)
                     {
                         case 0x1B0015D8:
                             metadataSettings.TitleMetadata = GetText(node);
@@ -197,7 +197,7 @@ namespace Dalronia.Layout.Formatting
                 familyName = fontNode.Attributes[0x1D000DD1].ToString();
                 foreach (IXmlNode entryNode in fontNode.Children3)
                 {
-                    switch (entryNode.Name.LocalName.Id)
+                    switch (entryNode.Name.LocalName.Code)
                     {
                         case 0x06F9:
                             fontStyle = FontStyle2.BoldItalic;
@@ -476,7 +476,7 @@ namespace Dalronia.Layout.Formatting
                                              null,
                                              lineHeight,
                                              fontBuilder,
-                                             (FontsSettings)Output.Resources.Sections[SettingsSection.FontsSettings],
+                                             (FontsSettings)Output.Resources.Configuration[SettingsSection.FontsSettings],
                                              0.7443);
             ContentBuilder.LineHeightNormal = 1.147;
 

@@ -48,7 +48,7 @@ namespace Dalronia.Layout.Formatting
         private const ElementKind NoKind = (ElementKind)(-1);
 
         #region Internals
-        public WorkbookContext Context3;
+        public CoreSchemaLoader Context3;
         internal Dictionary<int, DocumentElement2> ShapeById;
 
         #endregion	//	Internals
@@ -1469,7 +1469,7 @@ namespace Dalronia.Layout.Formatting
                 null,
                 lineHeight,
                 fontDescriptor,
-                (FontsSettings)Output.Resources.Settings[SettingsSection.FontsSettings],
+                (FontsSettings)Output.Resources.Configuration[SettingsSection.FontsSettings],
                 0.7443
                 );
 

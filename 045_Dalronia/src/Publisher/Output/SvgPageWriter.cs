@@ -78,6 +78,12 @@ namespace Dalronia.Publisher.Output
 			get { return true; }
 		}
 
+		/// <summary>Whether very long paths are written in pieces; the XPS writer asks for it.</summary>
+		protected virtual bool SplitLongPaths
+		{
+			get { return false; }
+		}
+
 		protected virtual bool SubsetFonts
 		{
 			get { return false; }
@@ -737,7 +743,7 @@ namespace Dalronia.Publisher.Output
 			PathBuilder2 = new StringBuilder();
 			BeginPath(PathBuilder2);
 			foreach (IPathBuilder<double> segment in path.Segments)
-				segment.WriteTo(this);
+				segment.Transfer(this);
 			// Drops the final character, which is the trailing space each segment writer appends.
 			return PathBuilder2.ToString(0, PathBuilder2.Length - 1);
 		}

@@ -61,9 +61,9 @@ namespace Dalronia.Xml.Svg
             identitySpace = Identity.Instance;
             stateStack = new Stack<RenderState>();
             current = new RenderState(null, viewport, AffineMatrix.Identity);
-            svgSettings = (SvgInputSettings)output.Document.Settings[Dalronia.Configuration.SettingsSection.SvgInputSettings];
+            svgSettings = (SvgInputSettings)output.Document.Configuration[Dalronia.Configuration.SettingsSection.SvgInputSettings];
 
-            double kpx = 72 / ((Dalronia.Publisher.Configuration.GeneralInputSettings)output.Document.Settings[Dalronia.Configuration.SettingsSection.GeneralInputSettings]).PixelsPerInch;
+            double kpx = 72 / ((Dalronia.Publisher.Configuration.GeneralInputSettings)output.Document.Configuration[Dalronia.Configuration.SettingsSection.GeneralInputSettings]).PixelsPerInch;
 
             // Factors convert lengths to points, at 72 points per inch. mm is 72/25.4, so 10 mm
             // gives about 28.35. cm is 72/2.54. Pixels and unitless values use 72/PixelsPerInch,
@@ -235,7 +235,7 @@ namespace Dalronia.Xml.Svg
                 clip.Rect(viewport.Left, viewport.Bottom, viewport.Right, viewport.Top);
 
                 Dalronia.Drawing.Graphics.PathBuilder<double> mappedClip = new Dalronia.Drawing.Graphics.PathBuilder<double>();
-                clip.WriteTo<double>(mappedClip, userSpace);
+                clip.Transfer<double>(mappedClip, userSpace);
                 output.IntersectClip(mappedClip);
             }
             // Must run before ApplyMatrix so that the flip uses the current output box.
@@ -453,20 +453,20 @@ namespace Dalronia.Xml.Svg
             {
                 case RenderMode.Normal:
                     Dalronia.Drawing.Graphics.PathBuilder<double> graphicsPath = new Dalronia.Drawing.Graphics.PathBuilder<double>();
-                    path.WriteTo<double>(graphicsPath, this);
+                    path.Transfer<double>(graphicsPath, this);
                     this.output.ActiveTarget.DrawPath(graphicsPath, options);
                     break;
                 case RenderMode.PathCapture:
                     IValueMapper<double, double> savedMapper = this.mapper;
                     this.mapper = ReverseSweepMapper.Instance;
-                    path.WriteTo<double>(this, this);
+                    path.Transfer<double>(this, this);
                     this.mapper = savedMapper;
                     break;
                 case RenderMode.BBox:
                 default:
                     savedMapper = this.mapper;
                     this.mapper = this.identitySpace;
-                    path.WriteTo<double>(this, this);
+                    path.Transfer<double>(this, this);
                     this.mapper = savedMapper;
                     break;
             }
@@ -752,7 +752,7 @@ namespace Dalronia.Xml.Svg
                 {
                     // The hashes select the linear gradient, the radial gradient and the pattern.
                     // These are the same values CreateGradient checks for linked elements.
-                    switch (referenced.Name.LocalName.Hash)
+                    switch (referenced.Name.LocalName.Code)
                     {
                         case 3048: return CreateGradient(referenced, opacityName, false);
                         case 4263: return CreateGradient(referenced, opacityName, true);
@@ -823,7 +823,7 @@ namespace Dalronia.Xml.Svg
                 ElementNode linked;
                 if ((linked = ResolveReference(this[attributeNames.Href])) != null)
                 {
-                    switch (linked.Name.LocalName.Hash)
+                    switch (linked.Name.LocalName.Code)
                     {
                         case 3048:
                         case 4263:
@@ -1025,7 +1025,7 @@ namespace Dalronia.Xml.Svg
             ElementNode clipElement = ResolveReference(this[attributeNames.ClipPath]);
             // Only an element whose local name hash is 874 is used as the clip source. Any other
             // reference is ignored.
-            if (clipElement != null && clipElement.Name.LocalName.Hash == 874)
+            if (clipElement != null && clipElement.Name.LocalName.Code == 874)
             {
                 Begin(clipElement);
                 ApplyObjectBoundingBoxUnits(attributeNames.ClipPathUnits);
@@ -1034,7 +1034,7 @@ namespace Dalronia.Xml.Svg
                 // Either the clip rule or the fill rule of the clipPath element with value type 2
                 // switches the whole clip to even-odd.
                 if (this[attributeNames.ClipRule].Type == 2 || this[attributeNames.FillRule].Type == 2)
-                    clipPath.MakeEvenOdd();
+                    clipPath.EndPath();
                 End(clipElement);
             }
             mode = savedMode;
@@ -1046,7 +1046,7 @@ namespace Dalronia.Xml.Svg
                 Dalronia.Drawing.Graphics.PathBuilder<double> mappedClip = new Dalronia.Drawing.Graphics.PathBuilder<double>();
                 // clipPath holds coordinates already transformed by current.Matrix. userSpace then
                 // maps them to page space.
-                clipPath.WriteTo<double>(mappedClip, userSpace);
+                clipPath.Transfer<double>(mappedClip, userSpace);
                 output.IntersectClip(mappedClip);
             }
             clipPath = null;
@@ -1470,7 +1470,7 @@ namespace Dalronia.Xml.Svg
                     break;
                 case RenderMode.ClipBuild:
                     this.current.Matrix.Transform(ref x, ref y);
-                    this.clipPath.MoveTo2(x, y);
+                    this.clipPath.MoveTo(x, y);
                     break;
             }
             base.MoveTo(x, y);
@@ -1490,7 +1490,7 @@ namespace Dalronia.Xml.Svg
                     break;
                 case RenderMode.ClipBuild:
                     this.current.Matrix.Transform(ref x, ref y);
-                    this.clipPath.LineTo2(x, y);
+                    this.clipPath.SetPosition(x, y);
                     break;
                 case RenderMode.PathCapture:
                     this.current.Matrix.Transform(ref x, ref y);
@@ -1529,7 +1529,7 @@ namespace Dalronia.Xml.Svg
                     this.current.Matrix.Transform(ref x1, ref y1);
                     this.current.Matrix.Transform(ref x2, ref y2);
                     this.current.Matrix.Transform(ref x3, ref y3);
-                    this.clipPath.CubicCurveTo2(x1, y1, x2, y2, x3, y3);
+                    this.clipPath.SetEndPoint(x1, y1, x2, y2, x3, y3);
                     break;
                 case RenderMode.PathCapture:
                     this.current.Matrix.Transform(ref x1, ref y1);
@@ -1551,7 +1551,7 @@ namespace Dalronia.Xml.Svg
             switch (this.mode)
             {
                 case RenderMode.ClipBuild:
-                    this.clipPath.CloseSubPath();
+                    this.clipPath.BeginPath();
                     break;
                 case RenderMode.PathCapture:
                     Vector2D from = this.current.Matrix.Transform(this.PenX, this.PenY);
@@ -1565,7 +1565,7 @@ namespace Dalronia.Xml.Svg
         public override void EndPath()
         {
             if (this.mode == RenderMode.ClipBuild)
-                this.clipPath.MakeEvenOdd();
+                this.clipPath.EndPath();
         }
 
         /// <summary>
