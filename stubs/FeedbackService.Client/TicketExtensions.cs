@@ -14,7 +14,7 @@ namespace FeedbackService.Client
     public static class TicketExtensions
     {
         /// <summary>Where tickets are delivered; read from the program's configuration.</summary>
-        public static string TicketFolder { get; set; } = ConfigurationManager.AppSettings["FeedbackTicketFolder"];
+        private static string TicketFolder { get; } = ConfigurationManager.AppSettings["FeedbackTicketFolder"];
 
         /// <summary>Delivers the ticket; false when it could not be delivered.</summary>
         public static bool TrySend(this Ticket ticket)
