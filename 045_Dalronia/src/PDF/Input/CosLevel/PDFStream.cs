@@ -2,7 +2,7 @@ using System;
 using System.IO;
 
 using Dalronia.Collections;
-using Toolkit.Support.IO2.Compression.Zlib;
+using Toolkit.Support.Compression;
 
 namespace Dalronia.PDF.Input.CosLevel
 {
@@ -135,7 +135,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		/// <summary>
 		/// Save stream to file
 		/// </summary>
-		public override void Save(PdfWriter writer)
+		public override void Save(PdfContentWriter writer)
 		{
 			// The dictionary must be written and closed before the body, since the body follows
 			// the dictionary in the output.
