@@ -136,25 +136,25 @@ namespace Dalronia.PDF
         internal void Save(PdfContentWriter writer)
         {
             writer.BeginDictionary();
-            writer.Dictionary.AddName("/Type", "/ExtGState");
-            writer.Dictionary.AddNumber("/ca", this.fillAlpha);
-            writer.Dictionary.AddNumber("/CA", this.strokeAlpha);
-            writer.Dictionary.AddName("/BM", "/Compatible");
-            writer.Dictionary.AddBoolean("/AIS", false);
-            writer.Dictionary.AddBoolean("/OP", false);
-            writer.Dictionary.AddBoolean("/op", false);
-            writer.Dictionary.AddBoolean("/SA", true);
-            writer.Dictionary.AddNumber("/OPM", 1);
+            writer.CurrentDictionary.AddRawEntry("/Type", "/ExtGState");
+            writer.CurrentDictionary.AddNumber("/ca", this.fillAlpha);
+            writer.CurrentDictionary.AddNumber("/CA", this.strokeAlpha);
+            writer.CurrentDictionary.AddRawEntry("/BM", "/Compatible");
+            writer.CurrentDictionary.AddBoolean("/AIS", false);
+            writer.CurrentDictionary.AddBoolean("/OP", false);
+            writer.CurrentDictionary.AddBoolean("/op", false);
+            writer.CurrentDictionary.AddBoolean("/SA", true);
+            writer.CurrentDictionary.AddNumber("/OPM", 1);
             // Without a mask, /None is written explicitly rather than leaving /SMask out.
             if ((this.mask != null))
             {
-                writer.Dictionary.AddReference("/SMask", this.mask);
+                writer.CurrentDictionary.AddReference("/SMask", this.mask);
             }
             else
             {
-                writer.Dictionary.AddName("/SMask", "/None");
+                writer.CurrentDictionary.AddRawEntry("/SMask", "/None");
             }
-            writer.Dictionary.Close();
+            writer.CurrentDictionary.Close();
         }
     }
     /// <summary>

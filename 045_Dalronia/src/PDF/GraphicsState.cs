@@ -19,6 +19,8 @@ namespace Dalronia.PDF
             public double HorizontalScale;
             public double Leading;
             public LineOptions RenderMode;
+            public double FontSize;
+            public double Angle;
 
             public TextState()
             {
@@ -50,6 +52,8 @@ namespace Dalronia.PDF
                 res.Matrix = this.Matrix;
                 res.WordSpacing = this.WordSpacing;
                 res.CharacterSpacing = this.CharacterSpacing;
+                res.FontSize = this.FontSize;
+                res.Angle = this.Angle;
 
                 return res;
             }

@@ -299,19 +299,19 @@ namespace Dalronia.PDF{
         /// </summary>
         public override void MoveTo(double x, double y)
         {
-            GR.Content.MoveTo(x, y);
+            GR.ContentStream.MoveTo(x, y);
             base.MoveTo(x, y);
         }
 
         public override void SetPosition(double x, double y)
         {
-            GR.Content.LineTo(x, y);
+            GR.ContentStream.LineTo(x, y);
             base.SetPosition(x, y);
         }
 
         public override void Rect(double x, double y, double x1, double y1)
         {
-            GR.Content.Rectangle(Math.Min(x, x1), Math.Min(y, y1), Math.Abs(x - x1), Math.Abs(y - y1));
+            GR.ContentStream.AppendRectangle(Math.Min(x, x1), Math.Min(y, y1), Math.Abs(x - x1), Math.Abs(y - y1));
             // re closes its own subpath, so pen and origin become undefined (NaN) until the next
             // MoveTo.
             OriginX = PenX = OriginY = PenY = double.NaN;
@@ -319,7 +319,7 @@ namespace Dalronia.PDF{
 
         public override void SetEndPoint(double x, double y, double x1, double y1, double x2, double y2)
         {
-            GR.Content.CurveTo(x, y, x1, y1, PenX = x2, PenY = y2);
+            GR.ContentStream.CurveTo(x, y, x1, y1, PenX = x2, PenY = y2);
         }
 
         /// <summary>
@@ -327,7 +327,7 @@ namespace Dalronia.PDF{
         /// </summary>
         public override void BeginPath()
         {
-            GR.Content.ClosePath();
+            GR.ContentStream.ClosePath();
             PenX = OriginX;
             PenY = OriginY;
         }
@@ -377,7 +377,7 @@ namespace Dalronia.PDF{
             UInt32 flags;
 			bool crypt;
 
-            settings.Security.GetSecurity(out  userPassword, out ownerPassword, out flags, out crypt);
+            settings.Security.GetProtectionOptions(out  userPassword, out ownerPassword, out flags, out crypt);
 
 			// Encryption is only allowed without conformance; a conformance profile plus
 			// encryption throws.
@@ -441,7 +441,7 @@ namespace Dalronia.PDF{
 
             VisitFonts(page);
             m_resourceList = new ResourceNames(GR);
-            WritePageContents(page.Layers);
+            WritePageContents(page.StateCache);
             pageResources.Add(page, m_resourceList);
         }
 
@@ -453,21 +453,21 @@ namespace Dalronia.PDF{
         private void WritePageContents(IEnumerable<PathRecorder> layers)
         {
             GR.BeginObject(layers);
-            GR.StartDictionary();
+            GR.BeginDictionary();
             if (settings.UseCompression)
             {
                 ApplyStreamFilters(PdfSourceKind.Compressed);
             }
             GR.WriteFilters();
             object length = new object();
-            GR.Dict.AddReference("/Length", length);
-            GR.Dict.Close();
+            GR.CurrentDictionary.AddReference("/Length", length);
+            GR.CurrentDictionary.Close();
             long size = WriteContent(layers);
             GR.EndObject();
             GR.BeginObject(length);
-            GR.WriteLength(size);
+            GR.AppendNumber(size);
             // Line break after the length value, before the object is closed.
-            GR.Output.Append('\r');
+            GR.buffer.Append('\r');
             GR.EndObject();
 			if (!m_resourceList.IsEmpty())
 			{
@@ -482,17 +482,17 @@ namespace Dalronia.PDF{
         /// </summary>
         private long WriteContent(IEnumerable<PathRecorder> layers)
         {
-            GR.BeginStream();
-            long start = outputStream.Position + GR.Output.Length;
-            GR.BeginContent(false);
+            GR.OpenContentStream();
+            long start = outputStream.Position + GR.buffer.Length;
+            GR.ApplyFilters(false);
             foreach (PathRecorder layer in layers)
             {
                 WriteLayer(layer);
             }
-            GR.EndContent();
-            int length = (int)(outputStream.Position + GR.Output.Length - start);
-            GR.Output.Append('\r');
-            GR.EndStream();
+            GR.RemoveFilters();
+            int length = (int)(outputStream.Position + GR.buffer.Length - start);
+            GR.buffer.Append('\r');
+            GR.CloseContentStream();
             return length;
         }
 
@@ -502,12 +502,12 @@ namespace Dalronia.PDF{
         /// </summary>
         private void WriteLayer(PathRecorder layer)
         {
-            GR.Content.Comment("z-index = " + layer.DepthKey);
+            GR.ContentStream.Comment("z-index = " + layer.DepthKey);
             WriteGroup(layer.State);
             if (inTextObject)
             {
                 inTextObject = false;
-                GR.Content.EndText();
+                GR.ContentStream.EndText();
                 textMatrix = new AffineMatrix();
             }
             graphicStacks.Peek().Text.Reset();
@@ -524,9 +524,9 @@ namespace Dalronia.PDF{
             graphicStacks.Push(graphicStacks.Peek().Clone());
             if (!AffineMatrix.IsNullOrIdentity(group.Transform))
             {
-                GR.Content.SaveState();
-                GR.Content.Concat(group.Transform);
-                graphicStacks.Peek().Style.Matrix = graphicStacks.Peek().Style.Matrix.Multiply(group.Transform);
+                GR.ContentStream.SaveGraphicsState();
+                GR.ContentStream.ConcatenateMatrix(group.Transform);
+                graphicStacks.Peek().Paint.Matrix = graphicStacks.Peek().Paint.Matrix.Multiply(group.Transform);
             }
             if (group.Clip != null)
             {
@@ -534,46 +534,46 @@ namespace Dalronia.PDF{
                 // untransformed group needs its own q.
                 if (AffineMatrix.IsNullOrIdentity(group.Transform))
                 {
-                    GR.Content.SaveState();
+                    GR.ContentStream.SaveGraphicsState();
                 }
                 // Each clip path is intersected with the current clip. The fill rule used for
                 // clipping is the one recorded while playing that path.
                 foreach (global::Dalronia.Drawing.Graphics.PathBuilder<double> clipPath in group.Clip.Paths)
                 {
                     if (PlayPath(clipPath))
-                        GR.Content.EvenOddClip();
+                        GR.ContentStream.ClipEvenOdd();
                     else
-                        GR.Content.Clip();
+                        GR.ContentStream.ClipNonZero();
                 }
             }
 
             // Alpha is reset to 1 before the mask is applied. A mask with Tolerance other than -1
             // is turned into a constant fill alpha instead of a soft mask.
-            if (!ReferenceEquals(graphicStacks.Peek().Transparency.Mask, group.Mask) && m_conformance.AllowsTransparency)
+            if (!ReferenceEquals(graphicStacks.Peek().Scaling.Mask, group.Mask) && m_conformance.AllowsTransparency)
             {
-                graphicStacks.Peek().Transparency.FillAlpha = 1d;
-                graphicStacks.Peek().Transparency.StrokeAlpha = 1d;
+                graphicStacks.Peek().Scaling.FillAlpha = 1d;
+                graphicStacks.Peek().Scaling.StrokeAlpha = 1d;
                 if (group.Mask != null && group.Mask.Tolerance != -1d)
-                    graphicStacks.Peek().Transparency.FillAlpha = group.Mask.Tolerance;
+                    graphicStacks.Peek().Scaling.FillAlpha = group.Mask.Tolerance;
                 else
-                    graphicStacks.Peek().Transparency.Mask = group.Mask;
-                ExtendedGraphicsState maskState = new ExtendedGraphicsState(graphicStacks.Peek().Transparency.FillAlpha,
-                    graphicStacks.Peek().Transparency.StrokeAlpha, graphicStacks.Peek().Transparency.Mask);
-                GR.Content.SaveState();
-                GR.Content.SetExtGState(m_resourceList.GetName(maskState));
+                    graphicStacks.Peek().Scaling.Mask = group.Mask;
+                ExtendedGraphicsState maskState = new ExtendedGraphicsState(graphicStacks.Peek().Scaling.FillAlpha,
+                    graphicStacks.Peek().Scaling.StrokeAlpha, graphicStacks.Peek().Scaling.Mask);
+                GR.ContentStream.SaveGraphicsState();
+                GR.ContentStream.SetGraphicsState(m_resourceList.GetName(maskState));
             }
             // Optional content is wrapped in BDC/EMC only when the conformance flag allows it.
             // Otherwise such a group's children are not written at all.
             if (group.OptionalContent != null && m_conformance.AllowsEncryption)
             {
-                GR.Content.BeginMarkedContent(m_resourceList.GetName(group.OptionalContent));
+                GR.ContentStream.BeginOptionalContent(m_resourceList.GetName(group.OptionalContent));
             }
             if (group.OptionalContent != null && m_conformance.AllowsEncryption || group.OptionalContent == null)
             {
                 if (group is PDFGrCustomObj)
                 {
-                    GR.Content.Concat(group.Transform);
-                    GR.Content.DrawXObject(m_resourceList.GetName(group as PDFGrCustomObj));
+                    GR.ContentStream.ConcatenateMatrix(group.Transform);
+                    GR.ContentStream.PaintXObject(m_resourceList.GetName(group as PDFGrCustomObj));
                     // Custom objects are drawn as a single XObject and the method returns here, so
                     // none of the closing Q, EMC or stack pop below run for them.
                     return;
@@ -586,7 +586,7 @@ namespace Dalronia.PDF{
                     if (child is TextGraphic && !inTextObject)
                     {
                         inTextObject = true;
-                        GR.Content.BeginText();
+                        GR.ContentStream.BeginText();
                     }
                     if (!(child is TextGraphic) && inTextObject)
                     {
@@ -594,14 +594,14 @@ namespace Dalronia.PDF{
                         textMatrix = new AffineMatrix();
                         graphicStacks.Peek().Text.FontName = "";
                         graphicStacks.Peek().Text.FontSize = 0d;
-                        GR.Content.EndText();
+                        GR.ContentStream.EndText();
                     }
                     switch (child.Kind)
                     {
                         case GraphicsKind.Group:
-                            GR.Content.SaveState();
+                            GR.ContentStream.SaveGraphicsState();
                             WriteGroup(child as GraphicsGroup);
-                            GR.Content.RestoreState();
+                            GR.ContentStream.RestoreGraphicsState();
                             break;
                         case GraphicsKind.Path:
                             WritePath(child as PathGraphic);
@@ -610,23 +610,23 @@ namespace Dalronia.PDF{
                             WriteText(child as TextGraphic);
                             break;
                         case GraphicsKind.Form:
-                            GR.Content.SaveState();
+                            GR.ContentStream.SaveGraphicsState();
                             graphicStacks.Push(graphicStacks.Peek().Clone());
                             WriteForm(child as FormGraphic);
                             graphicStacks.Pop();
-                            GR.Content.RestoreState();
+                            GR.ContentStream.RestoreGraphicsState();
                             break;
                         case GraphicsKind.Bitmap:
-                            GR.Content.SaveState();
+                            GR.ContentStream.SaveGraphicsState();
                             graphicStacks.Push(graphicStacks.Peek().Clone());
                             WriteBitmap(child as BitmapGraphic);
                             graphicStacks.Pop();
-                            GR.Content.RestoreState();
+                            GR.ContentStream.RestoreGraphicsState();
                             break;
                         case GraphicsKind.Swf:
                             // SWF items produce no content here; they are only collected on the
                             // page's resources.
-                            m_resourceList.SwfItems.Add(child as SwfGraphics);
+                            m_resourceList.PendingEntries.Add(child as SwfGraphics);
                             break;
                         default:
                             throw new InvalidOperationException();
@@ -635,27 +635,27 @@ namespace Dalronia.PDF{
             }
             if (group.OptionalContent != null && m_conformance.AllowsEncryption)
             {
-                GR.Content.EndMarkedContent();
+                GR.ContentStream.EndMarkedContent();
             }
             // Closes any text object still open before the Q operators below, because Q is not
             // allowed inside BT/ET.
             if (inTextObject)
             {
-                GR.Content.EndText();
+                GR.ContentStream.EndText();
             }
             if (group.Clip != null && AffineMatrix.IsNullOrIdentity(group.Transform))
             {
-                GR.Content.RestoreState();
+                GR.ContentStream.RestoreGraphicsState();
             }
             // This relies on the mask branch above having pushed a q whenever group.Mask is set
             // and transparency is allowed.
             if (group.Mask != null && m_conformance.AllowsTransparency)
             {
-                GR.Content.RestoreState();
+                GR.ContentStream.RestoreGraphicsState();
             }
             if (!AffineMatrix.IsNullOrIdentity(group.Transform))
             {
-                GR.Content.RestoreState();
+                GR.ContentStream.RestoreGraphicsState();
             }
             inTextObject = false;
             textMatrix = new AffineMatrix();
@@ -676,27 +676,27 @@ namespace Dalronia.PDF{
             global::Dalronia.Drawing.Graphics.PathBuilder<double> builder = path.Path as global::Dalronia.Drawing.Graphics.PathBuilder<double>;
             if (builder != null && !string.IsNullOrEmpty(builder.Label))
             {
-                GR.Content.Comment(builder.Label);
+                GR.ContentStream.Comment(builder.Label);
             }
             bool fill = path.FillOptions != null && !IsInvisible(path.FillOptions.color);
             bool stroke = path.StrokeOptions != null && !IsInvisible(path.StrokeOptions.color);
             if (!fill && !stroke)
-                GR.Content.EndPathNoPaint();
+                GR.ContentStream.EndPath();
             if (!fill && stroke)
-                GR.Content.Stroke();
+                GR.ContentStream.StrokePath();
             if (fill && !stroke)
             {
                 if (evenOdd)
-                    GR.Content.EvenOddFill();
+                    GR.ContentStream.FillPathEvenOdd();
                 else
-                    GR.Content.Fill();
+                    GR.ContentStream.FillPathNonZero();
             }
             if (fill && stroke)
             {
                 if (evenOdd)
-                    GR.Content.EvenOddFillStroke();
+                    GR.ContentStream.FillEvenOddAndStroke();
                 else
-                    GR.Content.FillStroke();
+                    GR.ContentStream.FillAndStroke();
             }
         }
 
@@ -711,14 +711,14 @@ namespace Dalronia.PDF{
             }
             ApplyPaint(text.FillOptions);
             ApplyPaint(text.StrokeOptions);
-            if (text.GraphicsMode != graphicStacks.Peek().Text.RenderingMode)
+            if (text.GraphicsMode != graphicStacks.Peek().Text.RenderMode)
             {
-                GR.Content.SetTextRenderingMode(text.GraphicsMode);
-                graphicStacks.Peek().Text.RenderingMode = text.GraphicsMode;
+                GR.ContentStream.SetTextRenderMode(text.GraphicsMode);
+                graphicStacks.Peek().Text.RenderMode = text.GraphicsMode;
             }
             // Returns early when the navigator cannot move within the range, so empty text never
             // reaches the layouter.
-            TextNavigator navigator = new TextNavigator(text.Text.Source);
+            TextNavigator navigator = new TextNavigator(text.Text.Start);
             int limit = 65535;
             if (!navigator.MoveNext(text.Text.End, limit))
             {
@@ -733,16 +733,16 @@ namespace Dalronia.PDF{
         /// </summary>
         private void WriteForm(FormGraphic form)
         {
-            GR.Content.Concat(AffineMatrix.CreateRectMapping(form.Form.owner.BBox, form.Position));
-            GR.Content.DrawXObject(m_resourceList.GetName(form));
+            GR.ContentStream.ConcatenateMatrix(AffineMatrix.CreateRectMapping(form.Form.owner.BBox, form.Position));
+            GR.ContentStream.PaintXObject(m_resourceList.GetName(form));
         }
 
         private void WriteBitmap(BitmapGraphic bitmap)
         {
             // Image XObjects occupy the unit square, so the matrix maps 0..1 onto the bitmap's
             // position.
-            GR.Content.Concat(AffineMatrix.CreateRectMapping(new BoundingRect(0d, 0d, 1d, 1d), bitmap.Position));
-            GR.Content.DrawXObject(m_resourceList.GetName(bitmap));
+            GR.ContentStream.ConcatenateMatrix(AffineMatrix.CreateRectMapping(new BoundingRect(0d, 0d, 1d, 1d), bitmap.Position));
+            GR.ContentStream.PaintXObject(m_resourceList.GetName(bitmap));
         }
 
         /// <summary>
@@ -760,7 +760,7 @@ namespace Dalronia.PDF{
             ExtendedGraphicsState state = CreateFillState(fill);
             if (state != null)
             {
-                GR.Content.SetExtGState(m_resourceList.GetName(state));
+                GR.ContentStream.SetGraphicsState(m_resourceList.GetName(state));
             }
             color = m_conformance.ConvertColor(color);
             // With size optimisation on, ICC-based colours are written as the matching device
@@ -769,47 +769,47 @@ namespace Dalronia.PDF{
             {
                 color = ToDeviceColor(color);
             }
-            if (color.Equals(graphicStacks.Peek().Style.FillColor))
+            if (color.Equals(graphicStacks.Peek().Paint.FillColor))
             {
                 return;
             }
-            graphicStacks.Peek().Style.FillColor = color;
+            graphicStacks.Peek().Paint.FillColor = color;
             switch (color.ColorSpace.Type)
             {
                 // DeviceN colours are written as one component at full value (1); the tint comes
                 // from the colour space resource.
                 case ColorSpaceKind.DeviceN:
-                    GR.Content.SetFillColorSpace(m_resourceList.GetName(color.ColorSpace));
-                    GR.Content.SetFillColor(new double[] { 1d });
+                    GR.ContentStream.SetFillColorSpace(m_resourceList.GetName(color.ColorSpace));
+                    GR.ContentStream.SetFillColor(new double[] { 1d });
                     break;
                 case ColorSpaceKind.CalGray:
                 case ColorSpaceKind.CalRGB:
                 case ColorSpaceKind.Lab:
                 case ColorSpaceKind.ICCBased:
                 case ColorSpaceKind.CalGray2:
-                    GR.Content.SetFillColorSpace(m_resourceList.GetName(color.ColorSpace));
-                    GR.Content.SetFillColor(color.Components);
+                    GR.ContentStream.SetFillColorSpace(m_resourceList.GetName(color.ColorSpace));
+                    GR.ContentStream.SetFillColor(color.Components);
                     break;
                 case ColorSpaceKind.IccBased:
-                    GR.Content.SetFillColorSpace(m_resourceList.GetName(GR.IccColorSpace));
-                    GR.Content.SetFillColor(color.Components);
+                    GR.ContentStream.SetFillColorSpace(m_resourceList.GetName(GR.defaultColorSpace));
+                    GR.ContentStream.SetFillColor(color.Components);
                     break;
                 // Gradients and patterns are set through the /Pattern colour space, with the
                 // pattern resource name as the operand.
                 case ColorSpaceKind.Shading:
                 case ColorSpaceKind.Pattern:
-                    GR.Content.SetFillColorSpace("/Pattern");
-                    GR.Content.SetFillColor(m_resourceList.GetName(color.ColorSpace));
+                    GR.ContentStream.SetFillColorSpace("/Pattern");
+                    GR.ContentStream.SetFillColor(m_resourceList.GetName(color.ColorSpace));
                     break;
                 case ColorSpaceKind.DeviceRGB:
                 case ColorSpaceKind.CalRgb:
-                    GR.Content.SetFillRgb(color.Components);
+                    GR.ContentStream.SetRgbFillColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceCMYK:
-                    GR.Content.SetFillCmyk(color.Components);
+                    GR.ContentStream.SetCmykFillColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceGray:
-                    GR.Content.SetFillGray(color.Components);
+                    GR.ContentStream.SetGrayFillColor(color.Components);
                     break;
                 case ColorSpaceKind.Separation:
                 case ColorSpaceKind.Indexed:
@@ -828,57 +828,57 @@ namespace Dalronia.PDF{
             SetStrokeColor(stroke.Color);
             // The cached width is compared against Width3 while SetLineWidth writes Width; the
             // cache only stays in step if the two agree.
-            if (graphicStacks.Peek().Style.LineWidth != stroke.Width3)
+            if (graphicStacks.Peek().Paint.LineWidth != stroke.Width3)
             {
-                graphicStacks.Peek().Style.LineWidth = stroke.Width3;
-                GR.Content.SetLineWidth(stroke.Width);
+                graphicStacks.Peek().Paint.LineWidth = stroke.Width3;
+                GR.ContentStream.SetLineWidth(stroke.Width);
             }
-            if (graphicStacks.Peek().Style.LineCap != stroke.lineCap)
+            if (graphicStacks.Peek().Paint.Dash != stroke.lineCap)
             {
-                graphicStacks.Peek().Style.LineCap = stroke.lineCap;
+                graphicStacks.Peek().Paint.Dash = stroke.lineCap;
                 switch (stroke.lineCap)
                 {
                     // PDF line cap codes: 0 butt, 1 round, 2 projecting square.
                     case LineCap2.Square:
-                        GR.Content.SetLineCap(2);
+                        GR.ContentStream.SetLineCap(2);
                         break;
                     case LineCap2.Round:
-                        GR.Content.SetLineCap(1);
+                        GR.ContentStream.SetLineCap(1);
                         break;
                     default:
-                        GR.Content.SetLineCap(0);
+                        GR.ContentStream.SetLineCap(0);
                         break;
                 }
             }
-            if (graphicStacks.Peek().Style.LineJoin != stroke.LineJoin)
+            if (graphicStacks.Peek().Paint.Pattern != stroke.LineJoin)
             {
-                graphicStacks.Peek().Style.LineJoin = stroke.lineJoin;
+                graphicStacks.Peek().Paint.Pattern = stroke.lineJoin;
                 switch (stroke.LineJoin)
                 {
                     // PDF line join codes: 0 miter, 1 round, 2 bevel. Any other value writes
                     // nothing, yet the cache is still updated.
                     case LineJoin2.Bevel:
-                        GR.Content.SetLineJoin(2);
+                        GR.ContentStream.SetLineJoin(2);
                         break;
                     case LineJoin2.Round:
-                        GR.Content.SetLineJoin(1);
+                        GR.ContentStream.SetLineJoin(1);
                         break;
                     case LineJoin2.Miter:
-                        GR.Content.SetLineJoin(0);
+                        GR.ContentStream.SetLineJoin(0);
                         break;
                 }
             }
-            if (graphicStacks.Peek().Style.MiterLimit != stroke.MiterLimit2)
+            if (graphicStacks.Peek().Paint.MiterLimit != stroke.MiterLimit2)
             {
-                graphicStacks.Peek().Style.MiterLimit = stroke.MiterLimit2;
-                GR.Content.SetMiterLimit(stroke.MiterLimit2);
+                graphicStacks.Peek().Paint.MiterLimit = stroke.MiterLimit2;
+                GR.ContentStream.SetMiterLimit(stroke.MiterLimit2);
             }
-            if (!graphicStacks.Peek().Style.DashStyle.Equals(stroke.DashStyle2))
+            if (!graphicStacks.Peek().Paint.Brush.Equals(stroke.DashStyle2))
             {
-                graphicStacks.Peek().Style.DashStyle = stroke.DashStyle2;
+                graphicStacks.Peek().Paint.Brush = stroke.DashStyle2;
                 if (stroke.DashStyle != null)
                 {
-                    GR.Content.SetDash(stroke.DashStyle2);
+                    GR.ContentStream.SetDashPattern(stroke.DashStyle2);
                 }
             }
         }
@@ -896,7 +896,7 @@ namespace Dalronia.PDF{
             evenOddPath = false;
             foreach (IPathBuilder<double> segment in path.Segments)
             {
-                segment.Apply((IGeometryWriter<double>)this);
+                segment.Transfer((IGeometryWriter<double>)this);
             }
             return evenOddPath;
         }
@@ -926,55 +926,55 @@ namespace Dalronia.PDF{
             {
                 color = ToDeviceColor(color);
             }
-            if (color.Equals(graphicStacks.Peek().Style.StrokeColor))
+            if (color.Equals(graphicStacks.Peek().Paint.StrokeColor))
             {
                 return;
             }
-            graphicStacks.Peek().Style.StrokeColor = color;
+            graphicStacks.Peek().Paint.StrokeColor = color;
             switch (color.ColorSpace.Type)
             {
                 case ColorSpaceKind.Shading:
                 case ColorSpaceKind.Pattern:
-                    GR.Content.SetStrokeColorSpace("/Pattern");
-                    GR.Content.SetStrokeColor(m_resourceList.GetName(color.ColorSpace));
+                    GR.ContentStream.SetStrokeColorSpace("/Pattern");
+                    GR.ContentStream.SetStrokeColor(m_resourceList.GetName(color.ColorSpace));
                     break;
                 case ColorSpaceKind.DeviceN:
-                    GR.Content.SetStrokeColorSpace(m_resourceList.GetName(color.ColorSpace));
-                    GR.Content.SetStrokeColor(new double[] { 1d });
+                    GR.ContentStream.SetStrokeColorSpace(m_resourceList.GetName(color.ColorSpace));
+                    GR.ContentStream.SetStrokeColor(new double[] { 1d });
                     break;
                 case ColorSpaceKind.CalGray:
                 case ColorSpaceKind.CalRGB:
                 case ColorSpaceKind.Lab:
                 case ColorSpaceKind.CalGray2:
-                    GR.Content.SetStrokeColorSpace(m_resourceList.GetName(color.ColorSpace));
-                    GR.Content.SetStrokeColor(color.Components);
+                    GR.ContentStream.SetStrokeColorSpace(m_resourceList.GetName(color.ColorSpace));
+                    GR.ContentStream.SetStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.IccBased:
-                    GR.Content.SetStrokeColorSpace(m_resourceList.GetName(GR.IccColorSpace));
-                    GR.Content.SetStrokeColor(color.Components);
+                    GR.ContentStream.SetStrokeColorSpace(m_resourceList.GetName(GR.defaultColorSpace));
+                    GR.ContentStream.SetStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.ICCBased:
-                    GR.Content.SetStrokeColorSpace(m_resourceList.GetName(color.ColorSpace));
-                    GR.Content.SetStrokeColor(color.Components);
+                    GR.ContentStream.SetStrokeColorSpace(m_resourceList.GetName(color.ColorSpace));
+                    GR.ContentStream.SetStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceRGB:
                 case ColorSpaceKind.CalRgb:
-                    GR.Content.SetStrokeRgb(color.Components);
+                    GR.ContentStream.SetRgbStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceCMYK:
-                    GR.Content.SetStrokeCmyk(color.Components);
+                    GR.ContentStream.SetCmykStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceGray:
-                    GR.Content.SetStrokeGray(color.Components);
+                    GR.ContentStream.SetGrayStrokeColor(color.Components);
                     break;
             }
             // Stroke alpha gets its own ExtGState, which keeps the current fill alpha and mask so
             // the fill is not reset as a side effect.
-            if (color.Alpha != graphicStacks.Peek().Transparency.StrokeAlpha && m_conformance.AllowsTransparency)
+            if (color.Alpha != graphicStacks.Peek().Scaling.StrokeAlpha && m_conformance.AllowsTransparency)
             {
-                ExtendedGraphicsState state = new ExtendedGraphicsState(graphicStacks.Peek().Transparency.FillAlpha, color.Alpha, graphicStacks.Peek().Transparency.Mask);
-                GR.Content.SetExtGState(m_resourceList.GetName(state));
-                graphicStacks.Peek().Transparency.StrokeAlpha = color.Alpha;
+                ExtendedGraphicsState state = new ExtendedGraphicsState(graphicStacks.Peek().Scaling.FillAlpha, color.Alpha, graphicStacks.Peek().Scaling.Mask);
+                GR.ContentStream.SetGraphicsState(m_resourceList.GetName(state));
+                graphicStacks.Peek().Scaling.StrokeAlpha = color.Alpha;
             }
         }
 
@@ -1026,7 +1026,7 @@ namespace Dalronia.PDF{
                 }
                 if (alpha == -1d)
                 {
-                    ExtendedGraphicsState state = new ExtendedGraphicsState(graphicStacks.Peek().Transparency.FillAlpha, graphicStacks.Peek().Transparency.StrokeAlpha, null);
+                    ExtendedGraphicsState state = new ExtendedGraphicsState(graphicStacks.Peek().Scaling.FillAlpha, graphicStacks.Peek().Scaling.StrokeAlpha, null);
                     List<ColorStop> stops = new List<ColorStop>();
                     for (int i = 0; i < gradient.Stops.Count; i++)
                     {
@@ -1034,7 +1034,7 @@ namespace Dalronia.PDF{
                     }
                     // The mask is drawn in the space before the current group matrix, so the
                     // gradient transform is pre-multiplied by the inverse matrix to stay in place.
-                    AffineMatrix transform = graphicStacks.Peek().Style.Matrix.Invert().Multiply(gradient.Transform);
+                    AffineMatrix transform = graphicStacks.Peek().Paint.Matrix.Invert().Multiply(gradient.Transform);
                     GradientColorSpace maskSpace = new GradientColorSpace(gradient.Start, gradient.End, gradient.Spread, stops, transform);
                     GradientColor maskColor = new GradientColor(maskSpace, fill.color.Alpha);
                     FillOptions maskFill = new FillOptions(maskColor);
@@ -1049,20 +1049,20 @@ namespace Dalronia.PDF{
                     }
                     // The mask rectangle covers the first page's box mapped back through the
                     // inverse matrix, so it spans the whole visible area.
-                    IQuadrilateral area = graphicStacks.Peek().Style.Matrix.Invert().Transform((IQuadrilateral)m_output.Pages[0].BBox);
+                    IQuadrilateral area = graphicStacks.Peek().Paint.Matrix.Invert().Transform((IQuadrilateral)m_output.Pages[0].BBox);
                     BoundingRect bounds = area.BBox;
                     state.Mask = new GraphicsContext(m_output, bounds, new GraphicsStyle(maskFill, (StrokeOptions)null));
                     state.Mask.SetFillColor(maskFill.color);
                     state.Mask.Rect(bounds);
                     state.Mask.FillPath();
-                    graphicStacks.Peek().Transparency.Mask = state.Mask;
+                    graphicStacks.Peek().Scaling.Mask = state.Mask;
                     return state;
                 }
             }
-            if (fill.color.Alpha != graphicStacks.Peek().Transparency.FillAlpha && m_conformance.AllowsTransparency)
+            if (fill.color.Alpha != graphicStacks.Peek().Scaling.FillAlpha && m_conformance.AllowsTransparency)
             {
-                graphicStacks.Peek().Transparency.FillAlpha = fill.color.Alpha;
-                return new ExtendedGraphicsState(fill.color.Alpha, graphicStacks.Peek().Transparency.StrokeAlpha, null);
+                graphicStacks.Peek().Scaling.FillAlpha = fill.color.Alpha;
+                return new ExtendedGraphicsState(fill.color.Alpha, graphicStacks.Peek().Scaling.StrokeAlpha, null);
             }
             return null;
         }
@@ -1096,8 +1096,8 @@ namespace Dalronia.PDF{
                 case PDFConformance.PDFA_1a:
                 case PDFConformance.PDFA_1b:
 			        WriteEncryption(Encryption);
-				    GR.WriteTrailer(new PdfContentWriter.WriteCallback(WriteTrailerEntries));
-                    GR.WriteEnd();
+				    GR.WriteTrailer(new PdfContentWriter.TrailerAction(WriteTrailerEntries));
+                    GR.FlushBuffer();
                     filters.Clear();
 				    break;
                 default:
@@ -1171,20 +1171,20 @@ namespace Dalronia.PDF{
                 }
             }
             GR.BeginObject(kidslist);
-            GR.StartDictionary();
-            GR.Dict.AddName("/Type", "/Pages");
+            GR.BeginDictionary();
+            GR.CurrentDictionary.AddRawEntry("/Type", "/Pages");
             if (parentRef != null)
             {
-                GR.Dict.AddReference("/Parent", parentRef);
+                GR.CurrentDictionary.AddReference("/Parent", parentRef);
             }
-            GR.Dict.OpenArray("/Kids");
+            GR.CurrentDictionary.BeginArrayEntry("/Kids");
             for (int i = 0; i < kidslist.Length; ++i)
             {
-                GR.Array.AddReference(kidslist[i]);
+                GR.CurrentArray.AddReference(kidslist[i]);
             }
-            GR.Array.Close();
-            GR.Dict.AddNumber("/Count", count);
-            GR.Dict.Close();
+            GR.CurrentArray.Close();
+            GR.CurrentDictionary.AddNumber("/Count", count);
+            GR.CurrentDictionary.Close();
             GR.EndObject();
             return count;
         }
@@ -1197,55 +1197,55 @@ namespace Dalronia.PDF{
 		private void WritePageObject(PageView opage, object parentRef)
         {
 			GR.BeginObject(opage);
-            GR.StartDictionary();
-            GR.Dict.AddName("/Type", "/Page");
-            GR.Dict.AddReference("/Parent", parentRef);
-            GR.Dict.AddRect("/MediaBox", opage.BBox);
-            GR.Dict.AddRect("/ArtBox", opage.BBox);
+            GR.BeginDictionary();
+            GR.CurrentDictionary.AddRawEntry("/Type", "/Page");
+            GR.CurrentDictionary.AddReference("/Parent", parentRef);
+            GR.CurrentDictionary.AddRectangle("/MediaBox", opage.BBox);
+            GR.CurrentDictionary.AddRectangle("/ArtBox", opage.BBox);
             m_resourceList = pageResources[opage];
             if (!m_resourceList.IsEmpty())
             {
-                GR.Dict.AddReference("/Resources", m_resourceList);
+                GR.CurrentDictionary.AddReference("/Resources", m_resourceList);
             }
 
 			if (m_conformance.AllowsTransparency)
 			{
-				GR.Dict.OpenDictionary("/Group");
-				GR.Dict.AddName("/S", "/Transparency");
+				GR.CurrentDictionary.BeginDictionaryEntry("/Group");
+				GR.CurrentDictionary.AddRawEntry("/S", "/Transparency");
 				// With no conformance and size optimisation on, the transparency group uses
 				// DeviceRGB. Otherwise it references the shared ICC colour space, which is made
 				// indirect and gets its placed handler.
 				if (m_conformance.Conformance == PDFConformance.Default && settings.OptimizePDFSize)
 				{
-					GR.Dict.AddName("/CS", "/DeviceRGB");
+					GR.CurrentDictionary.AddRawEntry("/CS", "/DeviceRGB");
 				}
 				else
 				{
-					GR.Dict.AddReference("/CS", GR.IccColorSpace);
-					GR.MakeIndirect(GR.IccColorSpace).Placed += new ObjectWriteHandler(ResourceNames.OnColorSpacePlaced);
+					GR.CurrentDictionary.AddReference("/CS", GR.defaultColorSpace);
+					GR.GetIndirect(GR.defaultColorSpace).Saving += new ObjectWriteHandler(ResourceNames.WriteSrgbSpace);
 				}
-				GR.Dict.Close();
+				GR.CurrentDictionary.Close();
 			}
 
-            GR.Dict.AddReference("/Contents", opage.Layers);
+            GR.CurrentDictionary.AddReference("/Contents", opage.StateCache);
             if (m_conformance.AllowsCompressedStreams())
             {
-                GR.Dict.OpenArray("/Annots");
+                GR.CurrentDictionary.BeginArrayEntry("/Annots");
                 if (signder != null && signder.HasSignature && opage.PageIndex == 0)
                 {
                     signder.DocumentOutput = opage;
-                    GR.Array.AddReference(signder.CreateFieldReference(GR));
+                    GR.CurrentArray.AddReference(signder.CreateFieldReference(GR));
                 }
                 // VisitLink adds the references into the open /Annots array and records each link
                 // for WriteLinkAnnotations, so the list must be empty before each page.
                 savedLinks.Clear();
                 opage.CollectLinks((PageView.ILinkVisitor)this);
-                foreach (Link link in opage.Links)
-                    GR.Array.AddReference(link);
-                GR.Array.Close();
+                foreach (Link link in opage.Paths)
+                    GR.CurrentArray.AddReference(link);
+                GR.CurrentArray.Close();
             }
 
-            GR.Dict.Close();
+            GR.CurrentDictionary.Close();
 			GR.EndObject();
             WriteLinkAnnotations();
         }
@@ -1261,28 +1261,28 @@ namespace Dalronia.PDF{
             if (m_output.OptionalContent.Groups.Count == 0) return;
             objects.Add("/OCGs", null);
             GR.BeginObject("/OCGs");
-            GR.StartDictionary();
-            GR.Dict.OpenArray("/OCGs");
+            GR.BeginDictionary();
+            GR.CurrentDictionary.BeginArrayEntry("/OCGs");
             foreach (ContentGroup o in m_output.OptionalContent.Groups)
             {
-                GR.Array.AddReference(o);
-                m_resourceList.AddOptionalContent(o);
+                GR.CurrentArray.AddReference(o);
+                m_resourceList.RegisterOptionalContent(o);
             }
-            GR.Array.Close();
-            GR.Dict.AddReference("/D", m_output.OptionalContent.Default);
-            GR.Dict.Close();
+            GR.CurrentArray.Close();
+            GR.CurrentDictionary.AddReference("/D", m_output.OptionalContent.Default);
+            GR.CurrentDictionary.Close();
             GR.EndObject();
 
             GR.BeginObject(m_output.OptionalContent.Default);
-            GR.StartDictionary();
+            GR.BeginDictionary();
 			ContentConfig defaultconfigdict = m_output.OptionalContent.Default;
 			if (!string.IsNullOrEmpty(defaultconfigdict.Name))
 			{
-				GR.Dict.AddString("/Name", defaultconfigdict.Name);
+				GR.CurrentDictionary.AddString("/Name", defaultconfigdict.Name);
 			}
 			if (!string.IsNullOrEmpty(defaultconfigdict.Creator))
 			{
-				GR.Dict.AddString("/Creator", defaultconfigdict.Creator);
+				GR.CurrentDictionary.AddString("/Creator", defaultconfigdict.Creator);
 			}
 		    // A null visibility writes /BaseState /Unchanged. False writes /OFF. True writes
 		    // nothing, since /ON is the PDF default.
@@ -1290,108 +1290,108 @@ namespace Dalronia.PDF{
 		    {
 			    if (!defaultconfigdict.defaultVisibility.Value)
 			    {
-				    GR.Dict.AddName("/BaseState", "/OFF");
+				    GR.CurrentDictionary.AddRawEntry("/BaseState", "/OFF");
 			    }
 		    }
             else
 		    {
-			    GR.Dict.AddName("/BaseState", "/Unchanged");
+			    GR.CurrentDictionary.AddRawEntry("/BaseState", "/Unchanged");
 		    }
 
             // Overrides only list groups that differ from the base state: /ON lists the enabled
             // groups when the base is off, and /OFF lists the disabled groups when the base is on.
             if (defaultconfigdict.defaultVisibility == false && defaultconfigdict.groupOverrides != null)
 			{
-				GR.Dict.OpenArray("/ON");
+				GR.CurrentDictionary.BeginArrayEntry("/ON");
 				foreach (KeyValuePair<ContentGroup, bool> pair in defaultconfigdict.groupOverrides)
 				{
 					if (pair.Value)
 					{
-						GR.Array.AddReference(pair.Key);
+						GR.CurrentArray.AddReference(pair.Key);
 					}
 				}
-				GR.Array.Close();
+				GR.CurrentArray.Close();
 			}
 			if (defaultconfigdict.defaultVisibility == true && defaultconfigdict.groupOverrides != null)
 			{
-				GR.Dict.OpenArray("/OFF");
+				GR.CurrentDictionary.BeginArrayEntry("/OFF");
 				foreach (KeyValuePair<ContentGroup, bool> pair in defaultconfigdict.groupOverrides)
 				{
 					if (!pair.Value)
 					{
-						GR.Array.AddReference(pair.Key);
+						GR.CurrentArray.AddReference(pair.Key);
 					}
 				}
-				GR.Array.Close();
+				GR.CurrentArray.Close();
 			}
 
 			if (defaultconfigdict.Locked != null && defaultconfigdict.Locked.Count != 0)
 			{
-				GR.Dict.OpenArray("/Locked");
+				GR.CurrentDictionary.BeginArrayEntry("/Locked");
 				foreach (ContentGroup groupInLocked in defaultconfigdict.Locked)
 				{
-					GR.Array.AddReference(groupInLocked);
+					GR.CurrentArray.AddReference(groupInLocked);
 				}
-				GR.Array.Close();
+				GR.CurrentArray.Close();
 			}
 			if (defaultconfigdict.GroupSets != null && defaultconfigdict.GroupSets.Count != 0)
 			{
-				GR.Dict.OpenArray("/RBGroups");
+				GR.CurrentDictionary.BeginArrayEntry("/RBGroups");
 				foreach (GroupSetHolder rbGroup in defaultconfigdict.GroupSets)
 				{
-					GR.Array.OpenArray();
+					GR.CurrentArray.BeginNestedArray();
 					foreach (ContentGroup groupInRbGroup in rbGroup.Groups)
 					{
-						GR.Array.AddReference(groupInRbGroup);
+						GR.CurrentArray.AddReference(groupInRbGroup);
 					}
-					GR.Array.Close();
+					GR.CurrentArray.Close();
 				}
-				GR.Array.Close();
+				GR.CurrentArray.Close();
 			}
 
 			if (defaultconfigdict.ContentItems != null && defaultconfigdict.ContentItems.Count != 0)
 			{
-				GR.Dict.OpenArray("/AS");
+				GR.CurrentDictionary.BeginArrayEntry("/AS");
 				foreach (OptionalContentSelection autoState in defaultconfigdict.ContentItems)
 				{
-					GR.Array.OpenDictionary();
-					GR.Dict.AddName("/Event", "/" + autoState.Event);
-					GR.Dict.OpenArray("/OCGs");
+					GR.CurrentArray.BeginDictionary();
+					GR.CurrentDictionary.AddRawEntry("/Event", "/" + autoState.Event);
+					GR.CurrentDictionary.BeginArrayEntry("/OCGs");
 					foreach (ContentGroup groupInAs in autoState.Categories)
 					{
-						GR.Array.AddReference(groupInAs);
+						GR.CurrentArray.AddReference(groupInAs);
 					}
-					GR.Array.Close();
-					GR.Dict.OpenArray("/Category");
+					GR.CurrentArray.Close();
+					GR.CurrentDictionary.BeginArrayEntry("/Category");
 					// A usage category is listed when its flag is not set in Filter.
 					if ((autoState.Filter & ContentUsage.Export) == 0)
 					{
-						GR.Array.AddName("/Export");
+						GR.CurrentArray.AddRaw("/Export");
 					}
 					if ((autoState.Filter & ContentUsage.Language) == 0)
 					{
-						GR.Array.AddName("/Language");
+						GR.CurrentArray.AddRaw("/Language");
 					}
 					if ((autoState.Filter & ContentUsage.Print) == 0)
 					{
-						GR.Array.AddName("/Print");
+						GR.CurrentArray.AddRaw("/Print");
 					}
 					if ((autoState.Filter & ContentUsage.User) == 0)
 					{
-						GR.Array.AddName("/User");
+						GR.CurrentArray.AddRaw("/User");
 					}
 					if ((autoState.Filter & ContentUsage.View) == 0)
 					{
-						GR.Array.AddName("/View");
+						GR.CurrentArray.AddRaw("/View");
 					}
 					if ((autoState.Filter & ContentUsage.Zoom) == 0)
 					{
-						GR.Array.AddName("/Zoom");
+						GR.CurrentArray.AddRaw("/Zoom");
 					}
-					GR.Array.Close();
-					GR.Dict.Close();
+					GR.CurrentArray.Close();
+					GR.CurrentDictionary.Close();
 				}
-				GR.Array.Close();
+				GR.CurrentArray.Close();
 			}
 
 			if (defaultconfigdict.Order != null && defaultconfigdict.Order.Children != null)
@@ -1399,7 +1399,7 @@ namespace Dalronia.PDF{
 				DecodeOrder(defaultconfigdict.Order);
 			}
 
-			GR.Dict.Close();
+			GR.CurrentDictionary.Close();
             GR.EndObject();
         }
 
@@ -1412,28 +1412,28 @@ namespace Dalronia.PDF{
 		{
 			if (order.Group != null)
 			{
-				GR.Array.AddReference(order.Group);
+				GR.CurrentArray.AddReference(order.Group);
 			}
 
 			if (!string.IsNullOrEmpty(order.Label) || (order.Children != null && order.Children.Count != 0))
 			{
-				if (GR.Array != null)
+				if (GR.CurrentArray != null)
 				{
-					GR.Array.OpenArray();
+					GR.CurrentArray.BeginNestedArray();
 				}
 				else
 				{
-					GR.Dict.OpenArray("/Order");
+					GR.CurrentDictionary.BeginArrayEntry("/Order");
 				}
 				if (!string.IsNullOrEmpty(order.Label))
 				{
-					GR.Array.AddString(order.Label);
+					GR.CurrentArray.AddString(order.Label);
 				}
 				foreach (ContentOrderNode child in order.Children)
 				{
 					DecodeOrder(child);
 				}
-			    GR.Array.Close();
+			    GR.CurrentArray.Close();
 			}
 		}
 
@@ -1443,41 +1443,41 @@ namespace Dalronia.PDF{
 		/// </summary>
 		private void WriteDestinations()
         {
-            if (m_output.NamedRegistry.Anchors.Count == 0) return;
+            if (m_output.NamedRegistry.NamedDestinations.Count == 0) return;
             if (!objects.ContainsKey("/Names"))
             {
                 objects.Add("/Names", null);
             }
             GR.BeginObject("/Dests");
-            GR.StartDictionary();
-            GR.Dict.OpenArray("/Names");
+            GR.BeginDictionary();
+            GR.CurrentDictionary.BeginArrayEntry("/Names");
 
             PageView page;
             BoundingRect position;
-			foreach (OutlineAnchor des in m_output.NamedRegistry.Anchors)
+			foreach (OutlineAnchor des in m_output.NamedRegistry.NamedDestinations)
 			{
 				if (des is PDFProcessor.PageDestination)
 				{
-					GR.Array.AddString(des.Marker.Name);
+					GR.CurrentArray.AddString(des.Marker.Name);
                     ((PDFProcessor.PageDestination)des).Target.Save(GR);
 				}
 				else if (des.Positions.Count > 0)
 				{
-					GR.Array.AddString(des.Marker.Name);
-					GR.Array.OpenArray();
+					GR.CurrentArray.AddString(des.Marker.Name);
+					GR.CurrentArray.BeginNestedArray();
 					des.TryGetTopmost(out page, out position);
-					GR.Array.AddReference(page);
+					GR.CurrentArray.AddReference(page);
 					// /XYZ with null left and zoom keeps the viewer's current values and only
 					// scrolls to the top edge.
-					GR.Array.AddName("/XYZ");
-					GR.Array.AddName("null");
-					GR.Array.AddNumber(position.Top);
-					GR.Array.AddName("null");
-					GR.Array.Close();
+					GR.CurrentArray.AddRaw("/XYZ");
+					GR.CurrentArray.AddRaw("null");
+					GR.CurrentArray.AddNumber(position.Top);
+					GR.CurrentArray.AddRaw("null");
+					GR.CurrentArray.Close();
 				}
 			}
-            GR.Array.Close();
-            GR.Dict.Close();
+            GR.CurrentArray.Close();
+            GR.CurrentDictionary.Close();
             GR.EndObject();
         }
 
@@ -1491,11 +1491,11 @@ namespace Dalronia.PDF{
             if (!settings.UseBookmarks) return;
             if (m_output.Annotations.Items.Count == 0) return;
 			GR.BeginObject("/Outlines");
-			GR.StartDictionary();
-			GR.Dict.AddName("/Type", "/Outlines");
-			GR.Dict.AddReference("/First", m_output.Annotations.Items[0]);
-			GR.Dict.AddReference("/Last", m_output.Annotations.Items[m_output.Annotations.Items.Count - 1]);
-			GR.Dict.Close();
+			GR.BeginDictionary();
+			GR.CurrentDictionary.AddRawEntry("/Type", "/Outlines");
+			GR.CurrentDictionary.AddReference("/First", m_output.Annotations.Items[0]);
+			GR.CurrentDictionary.AddReference("/Last", m_output.Annotations.Items[m_output.Annotations.Items.Count - 1]);
+			GR.CurrentDictionary.Close();
             GR.EndObject();
             objects.Add("/Outlines", "/Outlines");
             WriteOutlineItems(m_output.Annotations, "/Outlines");
@@ -1514,16 +1514,16 @@ namespace Dalronia.PDF{
                     // stored as indirect references through the constant keys, then the dictionary
                     // is saved as is.
                     PDFDict reference = new PDFDict(node.GroupDict.Document) { Content = parrent };
-                    node.GroupDict[ParentKey] = (PDFObject)node.GroupDict.Document.MakeIndirect(reference);
+                    node.GroupDict[ParentKey] = (PDFObject)node.GroupDict.Document.RegisterDirect(reference);
                     if (i != 0)
                     {
                         reference = new PDFDict(node.GroupDict.Document) { Content = kids.Items[i - 1] };
-                        node.GroupDict[PrevKey] = (PDFObject)node.GroupDict.Document.MakeIndirect(reference);
+                        node.GroupDict[PrevKey] = (PDFObject)node.GroupDict.Document.RegisterDirect(reference);
                     }
                     if (i != kids.Items.Count - 1)
                     {
                         reference = new PDFDict(node.GroupDict.Document) { Content = kids.Items[i + 1] };
-                        node.GroupDict[NextKey] = (PDFObject)node.GroupDict.Document.MakeIndirect(reference);
+                        node.GroupDict[NextKey] = (PDFObject)node.GroupDict.Document.RegisterDirect(reference);
                     }
                     GR.BeginObject(node);
                     node.GroupDict.Save(GR);
@@ -1532,47 +1532,47 @@ namespace Dalronia.PDF{
                 else
                 {
                     GR.BeginObject(bookmark);
-                    GR.StartDictionary();
-                    GR.Dict.AddString("/Title", bookmark.Title);
+                    GR.BeginDictionary();
+                    GR.CurrentDictionary.AddString("/Title", bookmark.Title);
                     if (bookmark.Parent is GotoStatement)
                     {
-                        GR.Dict.AddString("/Dest", ((OutlineAnchor)((GotoStatement)bookmark.Parent).Element).Marker.Name);
+                        GR.CurrentDictionary.AddString("/Dest", ((OutlineAnchor)((GotoStatement)bookmark.Parent).Element).Marker.Name);
                     }
                     else
                     {
-                        GR.Dict.OpenDictionary("/A");
-                        GR.Dict.AddName("/S", "/URI");
-                        GR.Dict.AddString("/URI", ((ExternalReference)bookmark.Parent).Path);
-                        GR.Dict.Close();
+                        GR.CurrentDictionary.BeginDictionaryEntry("/A");
+                        GR.CurrentDictionary.AddRawEntry("/S", "/URI");
+                        GR.CurrentDictionary.AddString("/URI", ((ExternalReference)bookmark.Parent).Path);
+                        GR.CurrentDictionary.Close();
                     }
-                    GR.Dict.AddReference("/Parent", parrent);
-                    if (i != 0) GR.Dict.AddReference("/Prev", kids.Items[i - 1]);
-                    if (i != kids.Items.Count - 1) GR.Dict.AddReference("/Next", kids.Items[i + 1]);
+                    GR.CurrentDictionary.AddReference("/Parent", parrent);
+                    if (i != 0) GR.CurrentDictionary.AddReference("/Prev", kids.Items[i - 1]);
+                    if (i != kids.Items.Count - 1) GR.CurrentDictionary.AddReference("/Next", kids.Items[i + 1]);
                     if (bookmark.Children.Items.Count != 0)
                     {
-                        GR.Dict.AddReference("/First", kids.Items[i].Children.Items[0]);
-                        GR.Dict.AddReference("/Last", kids.Items[i].Children.Items[kids.Items[i].Children.Items.Count - 1]);
+                        GR.CurrentDictionary.AddReference("/First", kids.Items[i].Children.Items[0]);
+                        GR.CurrentDictionary.AddReference("/Last", kids.Items[i].Children.Items[kids.Items[i].Children.Items.Count - 1]);
                         // /Count is 0 when IsOpen is true; otherwise it is the number of direct
                         // children.
-                        GR.Dict.AddNumber("/Count", kids.Items[i].IsOpen ? 0 : kids.Items[i].Children.Items.Count);
+                        GR.CurrentDictionary.AddNumber("/Count", kids.Items[i].IsOpen ? 0 : kids.Items[i].Children.Items.Count);
                     }
                     if (bookmark.Color != null)
                     {
-                        GR.Dict.OpenArray("/C");
-                        GR.Array.AddNumbers(kids.Items[i].Color.Components);
-                        GR.Array.Close();
+                        GR.CurrentDictionary.BeginArrayEntry("/C");
+                        GR.CurrentArray.AddNumbers(kids.Items[i].Color.Components);
+                        GR.CurrentArray.Close();
                     }
                     switch (bookmark.Style)
                     {
                         // Outline flags: 1 italic, 2 bold, 3 both. Plain style omits /F.
-                        case TextStyle.Italic: GR.Dict.AddNumber("/F", 1);
+                        case TextStyle.Italic: GR.CurrentDictionary.AddNumber("/F", 1);
                             break;
-                        case TextStyle.Bold: GR.Dict.AddNumber("/F", 2);
+                        case TextStyle.Bold: GR.CurrentDictionary.AddNumber("/F", 2);
                             break;
-                        case TextStyle.BoldItalic: GR.Dict.AddNumber("/F", 3);
+                        case TextStyle.BoldItalic: GR.CurrentDictionary.AddNumber("/F", 3);
                             break;
                     }
-                    GR.Dict.Close();
+                    GR.CurrentDictionary.Close();
                     GR.EndObject();
                 }
             }
@@ -1597,14 +1597,14 @@ namespace Dalronia.PDF{
                 matrix = AffineMatrix.Multiply(matrix, synthetic.GetTransform());
                 if (synthetic.ExtraWeight > 0d)
                 {
-                    if (graphicStacks.Peek().Style.LineWidth != synthetic.ExtraWeight)
+                    if (graphicStacks.Peek().Paint.LineWidth != synthetic.ExtraWeight)
                     {
-                        GR.Content.SetLineWidth(synthetic.ExtraWeight);
-                        graphicStacks.Peek().Style.LineWidth = synthetic.ExtraWeight;
+                        GR.ContentStream.SetLineWidth(synthetic.ExtraWeight);
+                        graphicStacks.Peek().Paint.LineWidth = synthetic.ExtraWeight;
                     }
-                    GR.Content.SetTextRenderingMode(LineOptions.NoPaint);
+                    GR.ContentStream.SetTextRenderMode(LineOptions.NoPaint);
                 }
-                SetStrokeColor(graphicStacks.Peek().Style.FillColor);
+                SetStrokeColor(graphicStacks.Peek().Paint.FillColor);
             }
 
             // When only the translation differs from the last text matrix, a Td with the relative
@@ -1616,11 +1616,11 @@ namespace Dalronia.PDF{
                     matrix.M12 != textMatrix.M12 ||
                     matrix.M21 != textMatrix.M21 ||
                     matrix.M22 != textMatrix.M22)
-                     GR.Content.SetTextMatrix(matrix);
+                     GR.ContentStream.SetTextMatrix(matrix);
                 else
                 {
                     AffineMatrix min = textMatrix.Invert().Multiply(matrix);
-                    GR.Content.MoveText(min.OffsetX, min.OffsetY);
+                    GR.ContentStream.MoveTextPosition(min.OffsetX, min.OffsetY);
                 }
                 textMatrix = matrix;
             }
@@ -1629,29 +1629,29 @@ namespace Dalronia.PDF{
             if (state.Text.Angle != run.Angles[0])
             {
                 // The angle is multiplied by 100 before it is written.
-                GR.Content.SetAngle(run.Angles[0] * 100d);
+                GR.ContentStream.SetHorizontalScaling(run.Angles[0] * 100d);
                 state.Text.Angle = run.Angles[0];
             }
-            if (state.Text.CharSpacing != run.CharSpacings[0])
+            if (state.Text.CharacterSpacing != run.CharSpacings[0])
             {
-                GR.Content.SetCharSpacing(run.CharSpacings[0]);
-                state.Text.CharSpacing = run.CharSpacings[0];
+                GR.ContentStream.SetCharacterSpacing(run.CharSpacings[0]);
+                state.Text.CharacterSpacing = run.CharSpacings[0];
             }
             if (state.Text.HorizontalScale != run.HorizontalScales[0])
             {
-                GR.Content.SetHorizontalScale(run.HorizontalScales[0]);
+                GR.ContentStream.SetTextCharacterSpacing(run.HorizontalScales[0]);
                 state.Text.HorizontalScale = run.HorizontalScales[0];
             }
             if (state.Text.WordSpacing != run.WordSpacings[0])
             {
-                GR.Content.SetWordSpacing(run.WordSpacings[0]);
+                GR.ContentStream.SetWordSpacing(run.WordSpacings[0]);
                 state.Text.WordSpacing = run.WordSpacings[0];
             }
 
             if (state.Text.FontName != m_resourceList.GetName((IFontDescriptor)run.CurrentFont) ||
                 state.Text.FontSize != run.FontSizes[0])
             {
-                GR.Content.SetFont(m_resourceList.GetName((IFontDescriptor)run.CurrentFont), run.FontSizes[0]);
+                GR.ContentStream.SetFont(m_resourceList.GetName((IFontDescriptor)run.CurrentFont), run.FontSizes[0]);
                 state.Text.FontSize = run.FontSizes[0];
                 state.Text.FontName = m_resourceList.GetName((IFontDescriptor)run.CurrentFont);
             }
@@ -1686,25 +1686,25 @@ namespace Dalronia.PDF{
                     if (end == run.PendingText.Length)
                     {
                         WriteRunText(run, start, end);
-                        GR.Output.Append(" Tj\r");
+                        GR.buffer.Append(" Tj\r");
                         break;
                     }
-					GR.Output.Append('[');
+					GR.buffer.Append('[');
                 }
                 else if (end == run.PendingText.Length)
                 {
                     WriteRunText(run, start, end);
-                    GR.Output.Append("] TJ\n");
+                    GR.buffer.Append("] TJ\n");
                     break;
                 }
 
                 WriteRunText(run, start, end);
-				GR.Output.Append((int)(-run.Advances[end - 1] * 1000d));
+				GR.buffer.Append((int)(-run.Advances[end - 1] * 1000d));
             }
 
             if (synthetic != null && synthetic.ExtraWeight > 0d)
             {
-                GR.Content.SetTextRenderingMode(graphicStacks.Peek().Text.RenderingMode);
+                GR.ContentStream.SetTextRenderMode(graphicStacks.Peek().Text.RenderMode);
             }
         }
 
@@ -1728,7 +1728,7 @@ namespace Dalronia.PDF{
                         literal = true;
                         break;
                     case CidFontKind.TrueTypeFont:
-                        literal = GR.Settings.UseAnsiEncoding;
+                        literal = GR.outputSettings.UseAnsiEncoding;
                         break;
                     default:
                         literal = false;
@@ -1736,7 +1736,7 @@ namespace Dalronia.PDF{
                 }
 				if (literal)
 				{
-					GR.Output.Append('(');
+					GR.buffer.Append('(');
 
 					for (int i = start; i < end; ++i)
 					{
@@ -1748,7 +1748,7 @@ namespace Dalronia.PDF{
 							case '(':
 							case ')':
 							case '\\':
-								GR.Output.Append('\\');
+								GR.buffer.Append('\\');
 								break;
 						}
 						// Characters at or above 256 cannot be shown in a one-byte literal and are
@@ -1759,23 +1759,23 @@ namespace Dalronia.PDF{
 							{
 								charCode = ' ';
 							}
-							GR.Output.Append(charCode);
+							GR.buffer.Append(charCode);
 						}
 					}
 
-					GR.Output.Append(')');
+					GR.buffer.Append(')');
 				}
 				else
 				{
-					GR.Output.Append('<');
+					GR.buffer.Append('<');
 					for (int i = start; i < end; ++i)
 					{
 						GlyphMetrics info = text.Glyphs[i];
 						int code = info.UserTag;
 						if (code == -1) code = info.GlyphIndex;
-						GR.Output.AppendHex(code);
+						GR.buffer.AppendHexWord(code);
 					}
-					GR.Output.Append('>');
+					GR.buffer.Append('>');
 				}
             }
         }
@@ -1793,18 +1793,18 @@ namespace Dalronia.PDF{
                 objects.Add("/Names", null);
             }
             GR.BeginObject("/EmbeddedFiles");
-            GR.StartDictionary();
-            GR.Dict.OpenArray("/Names");
+            GR.BeginDictionary();
+            GR.CurrentDictionary.BeginArrayEntry("/Names");
             foreach (EmbeddedFile file in m_output.ExtraState.Items)
             {
                 if (file.Stream != null)
                 {
-                    GR.Array.AddString(file.EmbeddedFiles);
-                    GR.Array.AddReference(file);
+                    GR.CurrentArray.AddString(file.EmbeddedFiles);
+                    GR.CurrentArray.AddReference(file);
                 }
             }
-            GR.Array.Close();
-            GR.Dict.Close();
+            GR.CurrentArray.Close();
+            GR.CurrentDictionary.Close();
             GR.EndObject();
 
             foreach (EmbeddedFile file in m_output.ExtraState.Items)
@@ -1813,33 +1813,33 @@ namespace Dalronia.PDF{
                 if (data != null)
                 {
                     GR.BeginObject(file);
-                    GR.StartDictionary();
-                    GR.Dict.AddName("/Type", "/Filespec");
-                    GR.Dict.AddString("/F", file.EmbeddedFiles);
-                    GR.Dict.AddString("/Desc", file.Description);
-                    GR.Dict.OpenDictionary("/EF");
-                    GR.Dict.AddReference("/F", file.Stream);
-                    GR.Dict.Close();
-                    GR.Dict.Close();
+                    GR.BeginDictionary();
+                    GR.CurrentDictionary.AddRawEntry("/Type", "/Filespec");
+                    GR.CurrentDictionary.AddString("/F", file.EmbeddedFiles);
+                    GR.CurrentDictionary.AddString("/Desc", file.Description);
+                    GR.CurrentDictionary.BeginDictionaryEntry("/EF");
+                    GR.CurrentDictionary.AddReference("/F", file.Stream);
+                    GR.CurrentDictionary.Close();
+                    GR.CurrentDictionary.Close();
                     GR.EndObject();
 
                     GR.BeginObject(file.Stream);
-                    GR.StartDictionary();
-                    GR.Dict.OpenDictionary("/Params");
+                    GR.BeginDictionary();
+                    GR.CurrentDictionary.BeginDictionaryEntry("/Params");
                     // /Size is written only for seekable streams, because only those report a
                     // length up front.
                     if (data.CanSeek)
                     {
-                        GR.Dict.AddNumber("/Size", data.Length);
+                        GR.CurrentDictionary.AddNumber("/Size", data.Length);
                     }
-                    GR.Dict.Close();
+                    GR.CurrentDictionary.Close();
                     object length = new object();
-                    GR.Dict.AddReference("/Length", length);
-                    GR.Dict.Close();
-                    long size = GR.WriteStreamData(data, false, true);
+                    GR.CurrentDictionary.AddReference("/Length", length);
+                    GR.CurrentDictionary.Close();
+                    long size = GR.WriteEmbeddedStream(data, false, true);
                     GR.EndObject();
                     GR.BeginObject(length);
-                    GR.WriteLength(size);
+                    GR.AppendNumber(size);
                     GR.EndObject();
                 }
             }
@@ -1870,46 +1870,46 @@ namespace Dalronia.PDF{
             {
                 signder.SetSignatureData(GR, objects);
             }
-            GR.StartDictionary();
-            GR.Dict.AddName("/Type", "/Catalog");
-            GR.Dict.AddReference("/Pages", objects["/Pages"]);
+            GR.BeginDictionary();
+            GR.CurrentDictionary.AddRawEntry("/Type", "/Catalog");
+            GR.CurrentDictionary.AddReference("/Pages", objects["/Pages"]);
             if (m_conformance.MarkInfo)
             {
-                GR.Dict.OpenDictionary("/MarkInfo");
-                GR.Dict.AddBoolean("/Marked", true);
-                GR.Dict.Close();
+                GR.CurrentDictionary.BeginDictionaryEntry("/MarkInfo");
+                GR.CurrentDictionary.AddBoolean("/Marked", true);
+                GR.CurrentDictionary.Close();
             }
             if (objects.ContainsKey("/Outlines"))
             {
-                GR.Dict.AddReference("/Outlines", objects["/Outlines"]);
-                GR.Dict.AddName("/PageMode", "/UseOutlines");
+                GR.CurrentDictionary.AddReference("/Outlines", objects["/Outlines"]);
+                GR.CurrentDictionary.AddRawEntry("/PageMode", "/UseOutlines");
             }
             if (objects.ContainsKey("/OutputIntents"))
             {
-                GR.Dict.OpenArray("/OutputIntents");
-                GR.Array.AddReference("/OutputIntents");
-                GR.Array.Close();
+                GR.CurrentDictionary.BeginArrayEntry("/OutputIntents");
+                GR.CurrentArray.AddReference("/OutputIntents");
+                GR.CurrentArray.Close();
             }
             if (objects.ContainsKey("/AcroForm"))
             {
-                GR.Dict.AddReference("/AcroForm", "/AcroForm");
+                GR.CurrentDictionary.AddReference("/AcroForm", "/AcroForm");
             }
             if (objects.ContainsKey("/Names"))
             {
-                GR.Dict.OpenDictionary("/Names");
-                if (m_output.NamedRegistry != null && m_output.NamedRegistry.Anchors.Count != 0)
+                GR.CurrentDictionary.BeginDictionaryEntry("/Names");
+                if (m_output.NamedRegistry != null && m_output.NamedRegistry.NamedDestinations.Count != 0)
                 {
-                    GR.Dict.AddReference("/Dests", "/Dests");
+                    GR.CurrentDictionary.AddReference("/Dests", "/Dests");
                 }
                 if (m_output.ExtraState != null && m_output.ExtraState.Items.Count != 0)
                 {
-                    GR.Dict.AddReference("/EmbeddedFiles", "/EmbeddedFiles");
+                    GR.CurrentDictionary.AddReference("/EmbeddedFiles", "/EmbeddedFiles");
                 }
-                GR.Dict.Close();
+                GR.CurrentDictionary.Close();
             }
             if (objects.ContainsKey("/OCGs"))
             {
-                GR.Dict.AddReference("/OCProperties", "/OCGs");
+                GR.CurrentDictionary.AddReference("/OCProperties", "/OCGs");
             }
             WritePageLabels();
             if (signder != null && signder.HasSignature)
@@ -1922,13 +1922,13 @@ namespace Dalronia.PDF{
             }
             if (m_conformance.AllowsRgbColors())
             {
-                GR.Dict.AddReference("/Metadata", "/Metadata");
+                GR.CurrentDictionary.AddReference("/Metadata", "/Metadata");
             }
             if (m_conformance.Conformance == PDFConformance.PDFA_1a || m_conformance.Conformance == PDFConformance.PDFA_1b)
             {
-                GR.Dict.AddReference("/StructTreeRoot", "/StructTreeRoot");
+                GR.CurrentDictionary.AddReference("/StructTreeRoot", "/StructTreeRoot");
             }
-            GR.Dict.Close();
+            GR.CurrentDictionary.Close();
             GR.EndObject();
             if (m_conformance.AllowsRgbColors())
             {
@@ -1945,8 +1945,8 @@ namespace Dalronia.PDF{
         /// </summary>
         private void WritePageLabels()
         {
-            GR.Dict.OpenDictionary("/PageLabels");
-            GR.Dict.OpenArray("/Nums");
+            GR.CurrentDictionary.BeginDictionaryEntry("/PageLabels");
+            GR.CurrentDictionary.BeginArrayEntry("/Nums");
             Number.NumberStyle previous = null;
             bool previousAccepted = false;
             foreach (PageView page in m_output.Pages)
@@ -1956,29 +1956,29 @@ namespace Dalronia.PDF{
                 {
                     if (previous == null || !previous.Equals(page.NumberingStyle, 0) || accepted != previousAccepted)
                     {
-                        GR.Array.AddNumber(page.PageIndex);
-                        GR.Array.OpenDictionary();
+                        GR.CurrentArray.AddNumber(page.PageIndex);
+                        GR.CurrentArray.BeginDictionary();
                         if (page.NumberingStyle is Number.DecimalStyle)
                         {
-                            GR.Dict.AddName("/S", "/D");
+                            GR.CurrentDictionary.AddRawEntry("/S", "/D");
                         }
                         if (page.NumberingStyle is Number.RomanStyle)
                         {
-                            GR.Dict.AddName("/S", ((Number.RomanStyle)page.NumberingStyle).IsUppercase ? "/R" : "/r");
+                            GR.CurrentDictionary.AddRawEntry("/S", ((Number.RomanStyle)page.NumberingStyle).IsUppercase ? "/R" : "/r");
                         }
                         if (page.NumberingStyle is Number.RepeatedLetterStyle)
                         {
-                            GR.Dict.AddName("/S", ((Number.RepeatedLetterStyle)page.NumberingStyle).IsUppercase ? "/A" : "/a");
+                            GR.CurrentDictionary.AddRawEntry("/S", ((Number.RepeatedLetterStyle)page.NumberingStyle).IsUppercase ? "/A" : "/a");
                         }
                         if (page.NumberingStyle.Prefix != null)
                         {
-                            GR.Dict.AddString("/P", page.NumberingStyle.Prefix);
+                            GR.CurrentDictionary.AddString("/P", page.NumberingStyle.Prefix);
                         }
                         if (page.NumberingStyle.Offset + page.PageIndex != 1)
                         {
-                            GR.Dict.AddNumber("/St", page.NumberingStyle.Offset + page.PageIndex);
+                            GR.CurrentDictionary.AddNumber("/St", page.NumberingStyle.Offset + page.PageIndex);
                         }
-                        GR.Dict.Close();
+                        GR.CurrentDictionary.Close();
                         previous = page.NumberingStyle;
                         previousAccepted = accepted;
                     }
@@ -1986,15 +1986,15 @@ namespace Dalronia.PDF{
                 else
                 {
                     previousAccepted = false;
-                    GR.Array.AddNumber(page.PageIndex);
-                    GR.Array.OpenDictionary();
-                    GR.Dict.AddString("/P", page.NumberingStyle.GetString(page.PageIndex));
-                    GR.Dict.Close();
+                    GR.CurrentArray.AddNumber(page.PageIndex);
+                    GR.CurrentArray.BeginDictionary();
+                    GR.CurrentDictionary.AddString("/P", page.NumberingStyle.GetString(page.PageIndex));
+                    GR.CurrentDictionary.Close();
                     previous = page.NumberingStyle;
                 }
             }
-            GR.Array.Close();
-            GR.Dict.Close();
+            GR.CurrentArray.Close();
+            GR.CurrentDictionary.Close();
         }
 
         /// <summary>
@@ -2019,11 +2019,11 @@ namespace Dalronia.PDF{
                             string text = Encoding.Default.GetString(data);
                             if (m_conformance.Conformance == PDFConformance.PDFA_1a)
                             {
-                                text = string.Format(text, new object[] { PdfContentWriter.FormatPdfADate(DateTime.Now), PdfContentWriter.FormatPdfADate(DateTime.Now), PdfContentWriter.FormatPdfADate(DateTime.Now), "1", "A" });
+                                text = string.Format(text, new object[] { PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), "1", "A" });
                             }
                             else if (m_conformance.Conformance == PDFConformance.PDFA_1b)
                             {
-                                text = string.Format(text, new object[] { PdfContentWriter.FormatPdfADate(DateTime.Now), PdfContentWriter.FormatPdfADate(DateTime.Now), PdfContentWriter.FormatPdfADate(DateTime.Now), "1", "B" });
+                                text = string.Format(text, new object[] { PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), "1", "B" });
                             }
                             metadata = new MemoryStream(Encoding.Default.GetBytes(text));
                         }
@@ -2038,7 +2038,7 @@ namespace Dalronia.PDF{
                         string text = Encoding.Default.GetString(data);
                         if (m_conformance.Conformance == PDFConformance.PDFX_4)
                         {
-                            text = string.Format(text, new object[] { PdfContentWriter.FormatPdfXDate(DateTime.Now), PdfContentWriter.FormatPdfXDate(DateTime.Now), PdfContentWriter.FormatPdfXDate(DateTime.Now), "name" });
+                            text = string.Format(text, new object[] { PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), "name" });
                         }
                         metadata = new MemoryStream(Encoding.Default.GetBytes(text));
                     }
@@ -2047,16 +2047,16 @@ namespace Dalronia.PDF{
             if (metadata != null)
             {
                 GR.BeginObject("/Metadata");
-                GR.StartDictionary();
-                GR.Dict.AddName("/Type", "/Metadata");
-                GR.Dict.AddName("/Subtype", "/XML");
+                GR.BeginDictionary();
+                GR.CurrentDictionary.AddRawEntry("/Type", "/Metadata");
+                GR.CurrentDictionary.AddRawEntry("/Subtype", "/XML");
                 object length = new object();
-                GR.Dict.AddReference("/Length", length);
-                GR.Dict.Close();
-                long size = GR.WriteStreamData(metadata, false, true);
+                GR.CurrentDictionary.AddReference("/Length", length);
+                GR.CurrentDictionary.Close();
+                long size = GR.WriteEmbeddedStream(metadata, false, true);
                 GR.EndObject();
                 GR.BeginObject(length);
-                GR.WriteLength(size);
+                GR.AppendNumber(size);
                 GR.EndObject();
             }
         }
@@ -2069,26 +2069,26 @@ namespace Dalronia.PDF{
         private void WriteInfo()
         {
             GR.BeginObject("/Info");
-            GR.StartDictionary();
+            GR.BeginDictionary();
             string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-            GR.Dict.AddString("/Producer", "Dalronia XML2PDF " + version);
+            GR.CurrentDictionary.AddString("/Producer", "Dalronia XML2PDF " + version);
             if (m_output.Metadata != null)
             {
                 if (m_output.Metadata.Title != null)
                 {
-                    GR.Dict.AddString("/Title", m_output.Metadata.Title);
+                    GR.CurrentDictionary.AddString("/Title", m_output.Metadata.Title);
                 }
                 if (m_output.Metadata.Author != null)
                 {
-                    GR.Dict.AddString("/Author", m_output.Metadata.Author);
+                    GR.CurrentDictionary.AddString("/Author", m_output.Metadata.Author);
                 }
                 if (m_output.Metadata.Subject != null)
                 {
-                    GR.Dict.AddString("/Subject", m_output.Metadata.Subject);
+                    GR.CurrentDictionary.AddString("/Subject", m_output.Metadata.Subject);
                 }
                 if (m_output.Metadata.Keywords != null)
                 {
-                    GR.Dict.AddString("/Keywords", m_output.Metadata.Keywords);
+                    GR.CurrentDictionary.AddString("/Keywords", m_output.Metadata.Keywords);
                 }
             }
             else
@@ -2096,14 +2096,14 @@ namespace Dalronia.PDF{
                 WordMetadataSettings wordMetadata = m_output.Configuration[SettingsSection.WordMetadataSettings] as WordMetadataSettings;
                 if (wordMetadata != null && wordMetadata.UseDocumentMetadata)
                 {
-                    GR.Dict.AddString("/Title", wordMetadata.TitleMetadata);
-                    GR.Dict.AddString("/Author", wordMetadata.AuthorMetadata);
-                    GR.Dict.AddString("/Subject", wordMetadata.SubjectMetadata);
-                    GR.Dict.AddString("/Keywords", wordMetadata.KeywordsMetadata);
+                    GR.CurrentDictionary.AddString("/Title", wordMetadata.TitleMetadata);
+                    GR.CurrentDictionary.AddString("/Author", wordMetadata.AuthorMetadata);
+                    GR.CurrentDictionary.AddString("/Subject", wordMetadata.SubjectMetadata);
+                    GR.CurrentDictionary.AddString("/Keywords", wordMetadata.KeywordsMetadata);
                 }
             }
-            GR.Dict.AddDate("/ModDate", docCreationTime);
-            GR.Dict.AddDate("/CreationDate", docCreationTime);
+            GR.CurrentDictionary.AddDate("/ModDate", docCreationTime);
+            GR.CurrentDictionary.AddDate("/CreationDate", docCreationTime);
             switch (m_conformance.Conformance)
             {
                 case PDFConformance.Default:
@@ -2111,11 +2111,11 @@ namespace Dalronia.PDF{
                 case PDFConformance.PDFA_1b:
                     break;
                 default:
-                    GR.Dict.AddString("/GTS_PDFXVersion", m_conformance.Version);
+                    GR.CurrentDictionary.AddString("/GTS_PDFXVersion", m_conformance.Version);
                     break;
             }
-            GR.Dict.AddName("/Trapped", "/False");
-            GR.Dict.Close();
+            GR.CurrentDictionary.AddRawEntry("/Trapped", "/False");
+            GR.CurrentDictionary.Close();
             GR.EndObject();
         }
 
@@ -2127,15 +2127,15 @@ namespace Dalronia.PDF{
         {
             if (encryption == null) return;
             GR.BeginObject(encryption);
-            GR.StartDictionary();
-            GR.Dict.AddName("/Filter", "/Standard");
-            GR.Dict.AddNumber("/V", 2);
-            GR.Dict.AddNumber("/Length", 128);
-            GR.Dict.AddNumber("/R", 3);
-            GR.Dict.AddHexString("/O", encryption.OwnerValue, false);
-            GR.Dict.AddHexString("/U", encryption.UserValue, false);
-            GR.Dict.AddNumber("/P", (int)encryption.Flags);
-            GR.Dict.Close();
+            GR.BeginDictionary();
+            GR.CurrentDictionary.AddRawEntry("/Filter", "/Standard");
+            GR.CurrentDictionary.AddNumber("/V", 2);
+            GR.CurrentDictionary.AddNumber("/Length", 128);
+            GR.CurrentDictionary.AddNumber("/R", 3);
+            GR.CurrentDictionary.AddHexString("/O", encryption.OwnerValue, false);
+            GR.CurrentDictionary.AddHexString("/U", encryption.UserValue, false);
+            GR.CurrentDictionary.AddNumber("/P", (int)encryption.Flags);
+            GR.CurrentDictionary.Close();
             GR.EndObject();
         }
 
@@ -2145,11 +2145,11 @@ namespace Dalronia.PDF{
         /// </summary>
         private void WriteTrailerEntries(PdfContentWriter writer)
         {
-            writer.Dict.AddNumber("/Size", writer.Objects.Count + 1);
-            writer.Dict.AddReference("/Root", objects);
+            writer.CurrentDictionary.AddNumber("/Size", writer.IndirectObjects.Count + 1);
+            writer.CurrentDictionary.AddReference("/Root", objects);
             if (Encryption != null)
             {
-                writer.Dict.AddReference("/Encrypt", Encryption);
+                writer.CurrentDictionary.AddReference("/Encrypt", Encryption);
             }
             switch (m_conformance.Conformance)
             {
@@ -2159,15 +2159,15 @@ namespace Dalronia.PDF{
                 case PDFConformance.PDFX_1a_2003:
                 case PDFConformance.PDFX_3_2002:
                 case PDFConformance.PDFX_3_2003:
-                    writer.Dict.AddReference("/Info", "/Info");
+                    writer.CurrentDictionary.AddReference("/Info", "/Info");
                     goto case PDFConformance.PDFX_4;
                 case PDFConformance.PDFX_4:
                 case PDFConformance.PDFA_1a:
                 case PDFConformance.PDFA_1b:
-                    writer.Dict.OpenArray("/ID");
-                    writer.Array.AddHexString(documentIdentifier);
-                    writer.Array.AddHexString(documentIdentifier);
-                    writer.Array.Close();
+                    writer.CurrentDictionary.BeginArrayEntry("/ID");
+                    writer.CurrentArray.AddHexString(documentIdentifier);
+                    writer.CurrentArray.AddHexString(documentIdentifier);
+                    writer.CurrentArray.Close();
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();
@@ -2178,9 +2178,9 @@ namespace Dalronia.PDF{
         {
             if (m_conformance.Conformance != PDFConformance.PDFA_1a && m_conformance.Conformance != PDFConformance.PDFA_1b) return;
             GR.BeginObject("/StructTreeRoot");
-            GR.StartDictionary();
-            GR.Dict.AddName("/Type", "/StructTreeRoot");
-            GR.Dict.Close();
+            GR.BeginDictionary();
+            GR.CurrentDictionary.AddRawEntry("/Type", "/StructTreeRoot");
+            GR.CurrentDictionary.Close();
             GR.EndObject();
         }
 
@@ -2190,7 +2190,7 @@ namespace Dalronia.PDF{
         /// </summary>
         private void VisitFonts(PageView page)
         {
-            foreach (PathRecorder layer in page.Layers)
+            foreach (PathRecorder layer in page.StateCache)
             {
                 VisitFonts((GraphicsElement)layer.activeState);
             }
@@ -2243,17 +2243,17 @@ namespace Dalronia.PDF{
             {
                 Link link = pair.Key;
                 GR.BeginObject(link);
-                GR.StartDictionary();
-                GR.Dict.AddName("/Type", "/Annot");
-                GR.Dict.AddName("/Subtype", "/Link");
+                GR.BeginDictionary();
+                GR.CurrentDictionary.AddRawEntry("/Type", "/Annot");
+                GR.CurrentDictionary.AddRawEntry("/Subtype", "/Link");
                 IQuadrilateral quad = link.Position;
                 if (!AffineMatrix.IsNullOrIdentity(pair.Value))
                 {
                     quad = pair.Value.Transform(quad);
                 }
-                GR.Dict.AddRect("/Rect", quad.BBox);
-                GR.Dict.AddNumber("/F", 4);
-                GR.Dict.AddNumbers("/QuadPoints", new double[] { quad.X0, quad.Y0, quad.X1, quad.Y1, quad.X2, quad.Y2, quad.X3, quad.Y3 });
+                GR.CurrentDictionary.AddRectangle("/Rect", quad.BBox);
+                GR.CurrentDictionary.AddNumber("/F", 4);
+                GR.CurrentDictionary.AddNumberArray("/QuadPoints", new double[] { quad.X0, quad.Y0, quad.X1, quad.Y1, quad.X2, quad.Y2, quad.X3, quad.Y3 });
                 if (link.Parent != null)
                 {
                     if (link.Parent is GotoStatement)
@@ -2261,73 +2261,73 @@ namespace Dalronia.PDF{
                         GotoStatement target = (GotoStatement)link.Parent;
                         if (target.Element is OutlineAnchor)
                         {
-                            GR.Dict.AddString("/Dest", ((OutlineAnchor)target.Element).Marker.Name);
+                            GR.CurrentDictionary.AddString("/Dest", ((OutlineAnchor)target.Element).Marker.Name);
                         }
                         else
                         {
                             Destination destination = target.Element as Destination;
-                            GR.Dict.OpenArray("/Dest");
+                            GR.CurrentDictionary.BeginArrayEntry("/Dest");
                             if (destination == null)
                             {
                                 throw new InvalidOperationException("Invaild explicit destination");
                             }
-                            GR.Array.AddReference(destination.Page);
+                            GR.CurrentArray.AddReference(destination.Page);
                             switch (destination.PageMode)
                             {
                                 case Destination.FitMode.Fit:
-                                    GR.Array.AddName("/Fit");
+                                    GR.CurrentArray.AddRaw("/Fit");
                                     break;
                                 case Destination.FitMode.FitB:
-                                    GR.Array.AddName("/FitB");
+                                    GR.CurrentArray.AddRaw("/FitB");
                                     break;
                                 case Destination.FitMode.FitBH:
-                                    GR.Array.AddName("/FitBH");
-                                    GR.Array.AddNumber(destination.Top);
+                                    GR.CurrentArray.AddRaw("/FitBH");
+                                    GR.CurrentArray.AddNumber(destination.Top);
                                     break;
                                 case Destination.FitMode.FitBV:
-                                    GR.Array.AddName("/FitBV");
-                                    GR.Array.AddNumber(destination.Left);
+                                    GR.CurrentArray.AddRaw("/FitBV");
+                                    GR.CurrentArray.AddNumber(destination.Left);
                                     break;
                                 case Destination.FitMode.FitH:
-                                    GR.Array.AddName("/FitH");
-                                    GR.Array.AddNumber(destination.Top);
+                                    GR.CurrentArray.AddRaw("/FitH");
+                                    GR.CurrentArray.AddNumber(destination.Top);
                                     break;
                                 case Destination.FitMode.FitR:
-                                    GR.Array.AddName("/FitR");
-                                    GR.Array.AddNumber(destination.Left);
-                                    GR.Array.AddNumber(destination.Bottom);
-                                    GR.Array.AddNumber(destination.Right);
-                                    GR.Array.AddNumber(destination.Top);
+                                    GR.CurrentArray.AddRaw("/FitR");
+                                    GR.CurrentArray.AddNumber(destination.Left);
+                                    GR.CurrentArray.AddNumber(destination.Bottom);
+                                    GR.CurrentArray.AddNumber(destination.Right);
+                                    GR.CurrentArray.AddNumber(destination.Top);
                                     break;
                                 case Destination.FitMode.FitV:
-                                    GR.Array.AddName("/FitV");
-                                    GR.Array.AddNumber(destination.Left);
+                                    GR.CurrentArray.AddRaw("/FitV");
+                                    GR.CurrentArray.AddNumber(destination.Left);
                                     break;
                                 case Destination.FitMode.XYZ:
-                                    GR.Array.AddName("/XYZ");
-                                    GR.Array.AddNumber(destination.Left);
-                                    GR.Array.AddNumber(destination.Top);
-                                    GR.Array.AddNumber(destination.Zoom);
+                                    GR.CurrentArray.AddRaw("/XYZ");
+                                    GR.CurrentArray.AddNumber(destination.Left);
+                                    GR.CurrentArray.AddNumber(destination.Top);
+                                    GR.CurrentArray.AddNumber(destination.Zoom);
                                     break;
                             }
-                            GR.Array.Close();
+                            GR.CurrentArray.Close();
                         }
                     }
                     else
                     {
-                        GR.Dict.OpenDictionary("/A");
-                        GR.Dict.AddName("/S", "/URI");
-                        GR.Dict.AddString("/URI", ((ExternalReference)link.Parent).Path);
-                        GR.Dict.Close();
+                        GR.CurrentDictionary.BeginDictionaryEntry("/A");
+                        GR.CurrentDictionary.AddRawEntry("/S", "/URI");
+                        GR.CurrentDictionary.AddString("/URI", ((ExternalReference)link.Parent).Path);
+                        GR.CurrentDictionary.Close();
                     }
                 }
                 if (link.OptionalContent != null)
                 {
-                    GR.Dict.AddReference("/OC", link.OptionalContent);
-                    m_resourceList.AddOptionalContent(link.OptionalContent);
+                    GR.CurrentDictionary.AddReference("/OC", link.OptionalContent);
+                    m_resourceList.RegisterOptionalContent(link.OptionalContent);
                 }
-                GR.Dict.AddNumbers("/Border", new double[3]);
-                GR.Dict.Close();
+                GR.CurrentDictionary.AddNumberArray("/Border", new double[3]);
+                GR.CurrentDictionary.Close();
                 GR.EndObject();
             }
         }
@@ -2341,14 +2341,14 @@ namespace Dalronia.PDF{
         {
             ResourceNames previous = m_resourceList;
             m_resourceList = resources;
-            GR.BeginStream();
-            long start = outputStream.Position + GR.Output.Length;
-            GR.BeginContent(false);
+            GR.OpenContentStream();
+            long start = outputStream.Position + GR.buffer.Length;
+            GR.ApplyFilters(false);
             WriteLayer(layer);
-            GR.EndContent();
-            int length = (int)(outputStream.Position + GR.Output.Length - start);
-            GR.Output.Append('\r');
-            GR.EndStream();
+            GR.RemoveFilters();
+            int length = (int)(outputStream.Position + GR.buffer.Length - start);
+            GR.buffer.Append('\r');
+            GR.CloseContentStream();
             m_resourceList = previous;
             return length;
         }
@@ -2372,9 +2372,9 @@ namespace Dalronia.PDF{
             foreach (string name in GetStreamFilters(kind, null))
             {
                 if (filters.ContainsKey(name))
-                    GR.Filters.Add(filters[name]);
+                    GR.filters.Add(filters[name]);
                 else
-                    GR.Filters.Add(filters["default"]);
+                    GR.filters.Add(filters["default"]);
             }
         }
 
@@ -2386,7 +2386,7 @@ namespace Dalronia.PDF{
         public void VisitLink(Link link, AffineMatrix matrix)
         {
             savedLinks.Add(new KeyValuePair<Link, AffineMatrix>(link, matrix));
-            GR.Array.AddReference(link);
+            GR.CurrentArray.AddReference(link);
         }
 
         /// <summary>

@@ -51,16 +51,16 @@ namespace Dalronia.PDF
 			if(stub.entries == null || stub.entries.Count == 0 && stub.stream == null)
 				return;
 			
-			writer.WriteBeginStream();
+			writer.BeginDictionary();
 			foreach(string key in stub.entries.Keys)
 			{
-				writer.Writer.WriteEntry(key, stub.entries[key]);
+				writer.CurrentDictionary.WriteEntry(key, stub.entries[key]);
 			}
 			// The length entry is added only when a body follows.
 			if(stub.stream != null)
-			writer.Writer.Write(PdfKeys.Length, tag);
+			writer.CurrentDictionary.Write(PdfKeys.Length, tag);
 			
-			writer.Writer.Close();
+			writer.CurrentDictionary.Close();
 			// The writer returns the number of bytes written, which becomes the value of the
 			// length entry.
 			if(stub.stream != null)

@@ -1833,6 +1833,8 @@ namespace Dalronia.Drawing.Colors {
 		
 		DeviceN,
 		Hsl = 17,
+		Shading,
+		Custom,
 	}
 }
 namespace Dalronia.Drawing.OptionalContent {

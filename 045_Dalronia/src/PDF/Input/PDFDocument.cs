@@ -700,7 +700,7 @@ namespace Dalronia.PDF.Input
 
 			if (_trailer.ContainsKey((int)(TAG.Info)))
 			{
-				var infoData = writer.RegisterObject(_trailer[(int)(TAG.Info)].AsDirect());
+				var infoData = writer.GetIndirect(_trailer[(int)(TAG.Info)].AsDirect());
 
 				infoData.Saving += CosLevel.PDFDirect.Save;
 			}

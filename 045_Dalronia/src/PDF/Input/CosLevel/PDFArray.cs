@@ -117,7 +117,7 @@ namespace Dalronia.PDF.Input.CosLevel
         {
             writer.BeginArray();
             this.SaveElements(writer);
-            writer.Array.Close();
+            writer.CurrentArray.Close();
         }
         
         /// <summary>
@@ -153,31 +153,31 @@ namespace Dalronia.PDF.Input.CosLevel
                 switch (element.Type())
                 {
                     case Dalronia.PDF.Input.CosLevel.CosType.Array:
-                        writer.Array.BeginArray();
+                        writer.CurrentArray.BeginArray();
                         ((PDFArray)(element)).SaveElements(writer);
-                        writer.Array.Close();
+                        writer.CurrentArray.Close();
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Boolean:
                         element.Save(writer);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Dictionary:
                         {
-                            writer.Array.BeginDictionary();
+                            writer.CurrentArray.BeginDictionary();
                             ((PDFDict)(element)).SaveEntries(writer);
-                            writer.Dictionary.Close();
+                            writer.CurrentDictionary.Close();
                             break;
                         }
                     case Dalronia.PDF.Input.CosLevel.CosType.Name:
-                        writer.Array.AddName(((PDFName)(element)).Token.Name);
+                        writer.CurrentArray.AddRaw(((PDFName)(element)).Token.Name);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Number:
-                        writer.Array.AddNumber(element.AsNumber());
+                        writer.CurrentArray.AddNumber(element.AsNumber());
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Stream:
-                        writer.Array.AddReference(element);
+                        writer.CurrentArray.AddReference(element);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.String:
-                        writer.Array.AddString(((Dalronia.PDF.Input.CosLevel.PDFString)(element)).Value);
+                        writer.CurrentArray.AddString(((Dalronia.PDF.Input.CosLevel.PDFString)(element)).Value);
                         break;
                     // An item already indirect writes nothing at all, so it is dropped from the
                     // output array.
@@ -189,20 +189,20 @@ namespace Dalronia.PDF.Input.CosLevel
                                 // object and is written later through the Saving handler.
                                 if ((element.AsDirect().Content == null))
                                 {
-                                    writer.Array.AddReference(element.AsDirect());
-                                    Dalronia.PDF.PDFIndirect indirect = writer.RegisterIndirect(element.AsDirect());
+                                    writer.CurrentArray.AddReference(element.AsDirect());
+                                    Dalronia.PDF.PDFIndirect indirect = writer.GetIndirect(element.AsDirect());
                                     indirect.Saving += new Dalronia.PDF.ObjectWriteHandler(PDFDirect.Save);
                                 }
                                 else
                                 {
-                                    writer.Array.AddReference(element.AsDirect().Content);
-                                    writer.RegisterIndirect(element.AsDirect().Content);
+                                    writer.CurrentArray.AddReference(element.AsDirect().Content);
+                                    writer.GetIndirect(element.AsDirect().Content);
                                 }
                             }
                             break;
                         }
                     case Dalronia.PDF.Input.CosLevel.CosType.HexString:
-                        writer.Array.AddHexString(((Dalronia.PDF.Input.CosLevel.HexString)(element)).Bytes);
+                        writer.CurrentArray.AddHexString(((Dalronia.PDF.Input.CosLevel.HexString)(element)).Bytes);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Null:
                         // Written straight to the writer with spaces on both sides to keep it

@@ -65,31 +65,31 @@ namespace Dalronia.PDF.Input.CosLevel
                 switch (entry.Value.Type())
                 {
                     case Dalronia.PDF.Input.CosLevel.CosType.Array:
-                        writer.Dictionary.BeginArray(key);
+                        writer.CurrentDictionary.BeginArrayEntry(key);
                         ((PDFArray)(entry.Value)).SaveElements(writer);
-                        writer.Array.Close();
+                        writer.CurrentArray.Close();
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Boolean:
-                        writer.Dictionary.AddBoolean(key, ((PDFBoolean)(entry.Value)).Value);
+                        writer.CurrentDictionary.AddBoolean(key, ((PDFBoolean)(entry.Value)).Value);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Dictionary:
                         {
-                            writer.Dictionary.BeginDictionary(key);
+                            writer.CurrentDictionary.BeginDictionaryEntry(key);
                             ((PDFDict)(entry.Value)).SaveEntries(writer);
-                            writer.Dictionary.Close();
+                            writer.CurrentDictionary.Close();
                             break;
                         }
                     case Dalronia.PDF.Input.CosLevel.CosType.Name:
-                        writer.Dictionary.AddName(key, ((PDFName)(entry.Value)).Token.Name);
+                        writer.CurrentDictionary.AddRawEntry(key, ((PDFName)(entry.Value)).Token.Name);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Number:
-                        writer.Dictionary.AddNumber(key, entry.Value.AsNumber());
+                        writer.CurrentDictionary.AddNumber(key, entry.Value.AsNumber());
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Stream:
-                        writer.Dictionary.AddReference(key, entry.Value);
+                        writer.CurrentDictionary.AddReference(key, entry.Value);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.String:
-                        writer.Dictionary.AddString(key, ((Dalronia.PDF.Input.CosLevel.PDFString)(entry.Value)).Value);
+                        writer.CurrentDictionary.AddString(key, ((Dalronia.PDF.Input.CosLevel.PDFString)(entry.Value)).Value);
                         break;
                     // Unlike the array writer, the content case here only adds a reference and
                     // does not register it.
@@ -99,13 +99,13 @@ namespace Dalronia.PDF.Input.CosLevel
                             {
                                 if ((entry.Value.AsDirect().Content == null))
                                 {
-                                    writer.Dictionary.AddReference(key, entry.Value.AsDirect());
-                                    Dalronia.PDF.PDFIndirect indirect = writer.RegisterIndirect(entry.Value.AsDirect());
+                                    writer.CurrentDictionary.AddReference(key, entry.Value.AsDirect());
+                                    Dalronia.PDF.PDFIndirect indirect = writer.GetIndirect(entry.Value.AsDirect());
                                     indirect.Saving += new Dalronia.PDF.ObjectWriteHandler(PDFDirect.Save);
                                 }
                                 else
                                 {
-                                    writer.Dictionary.AddReference(key, entry.Value.AsDirect().Content);
+                                    writer.CurrentDictionary.AddReference(key, entry.Value.AsDirect().Content);
                                 }
                             }
                             break;
@@ -113,10 +113,10 @@ namespace Dalronia.PDF.Input.CosLevel
                     case Dalronia.PDF.Input.CosLevel.CosType.HexString:
                         // The false argument is passed to the writer's hex string option; its
                         // effect is set by the writer.
-                        writer.Dictionary.AddHexString(key, ((Dalronia.PDF.Input.CosLevel.HexString)(entry.Value)).Bytes, false);
+                        writer.CurrentDictionary.AddHexString(key, ((Dalronia.PDF.Input.CosLevel.HexString)(entry.Value)).Bytes, false);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Null:
-                        writer.Dictionary.AddRaw(key, "null");
+                        writer.CurrentDictionary.AddRawEntry(key, "null");
                         break;
                     default:
                         throw new System.ArgumentOutOfRangeException();
@@ -154,7 +154,7 @@ namespace Dalronia.PDF.Input.CosLevel
         {
             writer.BeginDictionary();
             this.SaveEntries(writer);
-            writer.Dictionary.Close();
+            writer.CurrentDictionary.Close();
         }
         
         public override Dalronia.PDF.Input.CosLevel.CosType Type()

@@ -29,7 +29,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		public override void Save(PdfContentWriter writer)
 		{
 			// Only the tag name is written; any escaping of characters is left to the writer.
-			writer.WriteName(Token.Name);
+			writer.Write(Token.Name);
 		}
 		
 		/// <summary>

@@ -87,9 +87,9 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
             PdfContentWriter wr = new PdfContentWriter(stm, null);
-            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
-            wb.WriteOperation("/BackgroundForm");
-            wr.Flush();
+            PdfContentWriter.ContentWriter wb = new PdfContentWriter.ContentWriter(wr);
+            wb.PaintXObject("/BackgroundForm");
+            wr.FlushBuffer();
             // Key 149 holds the exact byte length of the stream after flushing.
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream bgFormStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
@@ -129,7 +129,7 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
             PdfContentWriter wr = new PdfContentWriter(stm, null);
-            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
+            PdfContentWriter.ContentWriter wb = new PdfContentWriter.ContentWriter(wr);
             // Size of the overlay's own coordinate space. The annotation points below are given in
             // this space.
             double iconWidth = 262.46832;
@@ -153,28 +153,28 @@ namespace Dalronia.PDF.Input.CosLevel
             }
             wb.RestoreGraphicsState();
             wb.SaveGraphicsState();
-            wb.ConcatMatrix(mtr);
-            wr.Flush();
+            wb.ConcatenateMatrix(mtr);
+            wr.FlushBuffer();
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream iconStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
             //close operation
             MemoryStream stmClose = new MemoryStream();
             PDFDict shortDictClose = new PDFDict(m_Dict.Document);
             wr = new PdfContentWriter(stmClose, null);
-            wb = new PdfContentWriter.OperatorWriter(wr);
+            wb = new PdfContentWriter.ContentWriter(wr);
             wr.stream.Flush();
             wb.RestoreGraphicsState();
-            wr.Flush();
+            wr.FlushBuffer();
             shortDictClose[149] = new PDFInteger((int)stmClose.Length, m_Dict.Document);
             PDFStream streamClose = new PDFStream(shortDictClose, stmClose, 0, (int)stmClose.Length, m_Dict.Document);
             //create different content stream
             MemoryStream stm1 = new MemoryStream();
             PDFDict shortDict1 = new PDFDict(m_Dict.Document);
             wr = new PdfContentWriter(stm1, null);
-            wb = new PdfContentWriter.OperatorWriter(wr);
+            wb = new PdfContentWriter.ContentWriter(wr);
             wr.stream.Flush();
             wb.SaveGraphicsState();
-            wr.Flush();
+            wr.FlushBuffer();
             shortDict1[149] = new PDFInteger((int)stm1.Length, m_Dict.Document);
             // iconStreamBegin is static, so the first stream built is reused for every later call.
             // shortDict1 and stm1 are then dropped.

@@ -139,9 +139,9 @@ namespace Dalronia.PDF.Input.CosLevel
 		{
 			// The dictionary must be written and closed before the body, since the body follows
 			// the dictionary in the output.
-			writer.WriteBeginStream();
+			writer.BeginDictionary();
 			dict.SaveEntries(writer);
-			writer.Writer.Close();
+			writer.CurrentDictionary.Close();
 			writer.Write(stream, true, true);
 		}
 

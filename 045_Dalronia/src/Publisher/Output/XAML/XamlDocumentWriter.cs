@@ -202,7 +202,7 @@ namespace Dalronia.Publisher.Output.XAML
                   p.Append( "," + a2.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
                }
                break;
-            case ColorSpaceKind.AxialShading:
+            case ColorSpaceKind.Shading:
             case ColorSpaceKind.Pattern:
                // Shading and pattern colors refer to a brush by key. That brush must be in the
                // resource dictionary that WritePageContent writes before the element that uses it.
@@ -425,7 +425,7 @@ namespace Dalronia.Publisher.Output.XAML
             if (obj2 is ColorModel)
             {
                ColorModel color = obj2 as ColorModel;
-               if (color.Type == ColorSpaceKind.AxialShading)
+               if (color.Type == ColorSpaceKind.Shading)
                {
                      WriteGradientBrush(writer, (color as GradientColorSpace));
                }

@@ -24,7 +24,8 @@ namespace Dalronia.Publisher.Output.XPS
         const Int32 HighSurrogateOffset = 0xD7C0;
         private XpsPackageWriter _package;
 
-        public Boolean clearPagesAfterWrite;
+        public Boolean RasterizeBeforeWrite;
+        public Boolean signDocument;
         public Boolean compressParts = true;
 
         readonly static Dictionary<OutputItemKind, String> _tags = CreateTagsDictionary();
@@ -515,7 +516,7 @@ namespace Dalronia.Publisher.Output.XPS
             OutputFixedDocument(_package);
             OutputPack(_package);
 
-            if (_package.Signer.SignatureDefinition != null && _package.Signer.SignatureDefinition.SignatureExists())
+            if (signDocument && _package.Signer.SignatureDefinition != null && _package.Signer.SignatureDefinition.SignatureExists())
             {
                 _package.WriteDigitalSignature();
             }
@@ -524,7 +525,7 @@ namespace Dalronia.Publisher.Output.XPS
 
         public override void SetOptions(PageView page)
         {
-            if (clearPagesAfterWrite)
+            if (RasterizeBeforeWrite)
             {
                 page.DrawFooter();
             }
