@@ -325,7 +325,7 @@ namespace Dalronia.Charting.Formatting
             //detect region
             foreach (var child in part.XmlContent.Children3)
             {
-                switch (child.Name.NameId)
+                switch (child.Name.LocalNameHash)
                 {
                     case 184552744:
                         mergeCellsNode = child;
@@ -577,7 +577,7 @@ namespace Dalronia.Charting.Formatting
 
             foreach (DocumentElement2 anchor in drawingPart.XmlContent.Children3)
             {
-                switch (anchor.Name.TagId)
+                switch (anchor.Name.LocalNameHash)
                 {
                     case 3785:
                         var fromNode = anchor.FindChild(637536502);

@@ -97,7 +97,7 @@ namespace Dalronia.Charting.Layout
 
             for (int ser = 0; ser < rowCount; ++ser)
             {
-                ValueAxis.Scale(0);
+                ValueAxis.ToHeight(0);
 
                 // Every segment is stroked and restarted at its endpoint, so per-point stroke
                 // colours apply to each piece separately.
@@ -106,7 +106,7 @@ namespace Dalronia.Charting.Layout
                     for (int i = 0; i < columnCount; ++i)
                     {
                         double px = plotArea.Width / columnCount * (0.5 + i);
-                        double py = ValueAxis.Scale(lastVals[ser, i]);
+                        double py = ValueAxis.ToHeight(lastVals[ser, i]);
 
                         if (grouping == AlignMode.Lines)
                         {
@@ -144,23 +144,23 @@ namespace Dalronia.Charting.Layout
 
                     if (ser == -1)
                     {
-                        output.MoveTo(0, ValueAxis.Scale(0));
+                        output.MoveTo(0, ValueAxis.ToHeight(0));
                         for (int i = 0; i < columnCount; ++i)
-                            output.SetPosition(plotArea.Width / (columnCount - 1) * i, ValueAxis.Scale(lastVals[0, i]));
-                        output.SetPosition(plotArea.Width, ValueAxis.Scale(0));
-                        output.SetPosition(0, ValueAxis.Scale(0));
+                            output.SetPosition(plotArea.Width / (columnCount - 1) * i, ValueAxis.ToHeight(lastVals[0, i]));
+                        output.SetPosition(plotArea.Width, ValueAxis.ToHeight(0));
+                        output.SetPosition(0, ValueAxis.ToHeight(0));
                     }
                     else
                     {
-                        output.MoveTo(0, ValueAxis.Scale(lastVals[ser, 0]));
+                        output.MoveTo(0, ValueAxis.ToHeight(lastVals[ser, 0]));
                         for (int i = 0; i < columnCount; ++i)
-                            output.SetPosition(plotArea.Width / (columnCount - 1) * i, ValueAxis.Scale(lastVals[ser, i]));
+                            output.SetPosition(plotArea.Width / (columnCount - 1) * i, ValueAxis.ToHeight(lastVals[ser, i]));
                         // The band outline goes along the lower edge, jumps to the upper edge at
                         // the right end, then returns backwards along the upper edge.
-                        output.SetPosition(plotArea.Width, ValueAxis.Scale(lastVals[ser + 1, columnCount - 1]));
+                        output.SetPosition(plotArea.Width, ValueAxis.ToHeight(lastVals[ser + 1, columnCount - 1]));
                         for (int i = columnCount - 1; i >= 0; --i)
-                            output.SetPosition(plotArea.Width / (columnCount - 1) * i, ValueAxis.Scale(lastVals[ser + 1, i]));
-                        output.SetPosition(0, ValueAxis.Scale(lastVals[ser, 0]));
+                            output.SetPosition(plotArea.Width / (columnCount - 1) * i, ValueAxis.ToHeight(lastVals[ser + 1, i]));
+                        output.SetPosition(0, ValueAxis.ToHeight(lastVals[ser, 0]));
                     }
 
                     // Fill and outline visibility are read only from column 0 and apply to the
@@ -183,7 +183,7 @@ namespace Dalronia.Charting.Layout
                         {
                             int start;
                             start = output.Save();
-                            rows[ser].PointFormats.Draw(plotArea.Width / columnCount * (0.5 + i), ValueAxis.Scale(lastVals[ser, i]), i, ser, output, rowCount);
+                            rows[ser].PointFormats.Draw(plotArea.Width / columnCount * (0.5 + i), ValueAxis.ToHeight(lastVals[ser, i]), i, ser, output, rowCount);
                             output.RestoreTo(start);
                         }
                     }
@@ -193,8 +193,8 @@ namespace Dalronia.Charting.Layout
             for (int i = 0; i < columnCount; ++i)
             {
                 // Up/down bars connect the first series with the cumulative top of the last.
-                lst.Add(ValueAxis.Scale(lastVals[0, i]));
-                lstl.Add(ValueAxis.Scale(lastVals[rowCount - 1, i]));
+                lst.Add(ValueAxis.ToHeight(lastVals[0, i]));
+                lstl.Add(ValueAxis.ToHeight(lastVals[rowCount - 1, i]));
             }
             if (connector.HasUpDownBars)
                 connector.Draw(lst, lstl, output, columnCount);
@@ -209,7 +209,7 @@ namespace Dalronia.Charting.Layout
             double[] lastVals = new double[columnCount]; // xCount
             double[] valPercent = new double[columnCount]; // xCount
             double[,] top = new double[rowCount, columnCount]; // serCount, xCount
-            double start0 = ValueAxis.Scale(0d);
+            double start0 = ValueAxis.ToHeight(0d);
             for (int i = 0; i < columnCount; ++i)
             {
                 lastVals[i] = 0;
@@ -229,7 +229,7 @@ namespace Dalronia.Charting.Layout
                 }
             }
 
-            double depth = ValueAxis.Scale(100d) - ValueAxis.Scale(0d);
+            double depth = ValueAxis.ToHeight(100d) - ValueAxis.ToHeight(0d);
             Dictionary<KeyValuePair<int, int>, Vector2D> cache = new Dictionary<KeyValuePair<int, int>, Vector2D>();
 
             for (int ser = 0; ser < rowCount; ++ser)
@@ -291,7 +291,7 @@ namespace Dalronia.Charting.Layout
 
                     if (ser == -1)
                     {
-                        output.MoveTo(0, ValueAxis.Scale(0d));
+                        output.MoveTo(0, ValueAxis.ToHeight(0d));
                         for (int i = 0; i < columnCount; ++i)
                         {
                             KeyValuePair<int, int> POS = new KeyValuePair<int, int>(ser + 1, i);
@@ -299,8 +299,8 @@ namespace Dalronia.Charting.Layout
                             if (cache.TryGetValue(POS, out pnt))
                                 output.LineTo(pnt);
                         }
-                        output.SetPosition(plotArea.Width, ValueAxis.Scale(0d));
-                        output.SetPosition(0, ValueAxis.Scale(0d));
+                        output.SetPosition(plotArea.Width, ValueAxis.ToHeight(0d));
+                        output.SetPosition(0, ValueAxis.ToHeight(0d));
                     }
                     else
                     {
@@ -363,14 +363,14 @@ namespace Dalronia.Charting.Layout
                 for (int j = 0; j < columnCount; ++j)
                     values[j] = rows[i][j];
 
-                ValueAxis.Scale(0);
+                ValueAxis.ToHeight(0);
                 for (int j = 0; j < columnCount; ++j)
                 {
                     if (double.IsNaN(values[j]))
                         continue;
 
                     double px = grouping == AlignMode.Lines ? plotArea.Width / columnCount * (0.5 + j) : plotArea.Width / (columnCount - 1) * j;
-                    double py = ValueAxis.Scale(values[j]);
+                    double py = ValueAxis.ToHeight(values[j]);
                     Vector2D pnt = new Vector2D(px, py);
                     KeyValuePair<int, int> POS = new KeyValuePair<int, int>(i, j);
                     dic[POS] = pnt;
@@ -430,8 +430,8 @@ namespace Dalronia.Charting.Layout
                             Vector2D next;
                             if (!dic.TryGetValue(NEXT, out next))
                             {
-                                output.SetPosition(pnt.X, ValueAxis.Scale(0));
-                                output.SetPosition(first.X, ValueAxis.Scale(0));
+                                output.SetPosition(pnt.X, ValueAxis.ToHeight(0));
+                                output.SetPosition(first.X, ValueAxis.ToHeight(0));
                                 output.LineTo(first);
 
                                 if (isFillVis && isVis)
@@ -455,8 +455,8 @@ namespace Dalronia.Charting.Layout
             for (int i = 0; i < columnCount; ++i)
             {
                 // These use the raw values, so a NaN value is passed straight to Scale.
-                lst.Add(ValueAxis.Scale(rows[0][i]));
-                lstl.Add(ValueAxis.Scale(rows[rowCount - 1][i]));
+                lst.Add(ValueAxis.ToHeight(rows[0][i]));
+                lstl.Add(ValueAxis.ToHeight(rows[rowCount - 1][i]));
             }
             if (connector.HasUpDownBars)
                 connector.Draw(lst, lstl, output, columnCount);

@@ -203,8 +203,8 @@ namespace Dalronia.Charting.Layout
 								double high = data.HighestValue;
 								double lowY = slope * low + offset;
 								double highY = slope * high + offset;
-								output.MoveTo(xAxis.ArgumentToPosition(low), yAxis.ValueToPosition(lowY));
-								output.SetPosition(xAxis.ArgumentToPosition(high), yAxis.ValueToPosition(highY));
+								output.MoveTo(xAxis.MapX(low), yAxis.MapY(lowY));
+								output.SetPosition(xAxis.MapX(high), yAxis.MapY(highY));
 								output.StrokePath();
 							}
 							break;
@@ -221,8 +221,8 @@ namespace Dalronia.Charting.Layout
 							// the fit.
 							double leftY = slope * 1d + offset;
 							double rightY = slope * (data.MaxIndex + 1) + offset;
-							output.MoveTo(left, renderer.ValueAxis.ValueToPosition(leftY));
-							output.SetPosition(right, renderer.ValueAxis.ValueToPosition(rightY));
+							output.MoveTo(left, renderer.ValueAxis.MapY(leftY));
+							output.SetPosition(right, renderer.ValueAxis.MapY(rightY));
 							output.StrokePath();
 							break;
 						}
@@ -253,8 +253,8 @@ namespace Dalronia.Charting.Layout
 									double nextX = px + step;
 									double y1 = factor * Math.Exp(exponent * px);
 									double y2 = factor * Math.Exp(exponent * nextX);
-									output.MoveTo(xAxis.ArgumentToPosition(px), yAxis.ValueToPosition(y1));
-									output.SetPosition(xAxis.ArgumentToPosition(nextX), yAxis.ValueToPosition(y2));
+									output.MoveTo(xAxis.MapX(px), yAxis.MapY(y1));
+									output.SetPosition(xAxis.MapX(nextX), yAxis.MapY(y2));
 								}
 								output.StrokePath();
 							}
@@ -274,8 +274,8 @@ namespace Dalronia.Charting.Layout
 									// Maps category position px to the slot centre: Left +
 									// slot*(px - 0.5). For slot 100, px = 1 gives Left+50 and px =
 									// 2 gives Left+150.
-									output.MoveTo(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * px - 1), renderer.ValueAxis.ValueToPosition(y1));
-									output.SetPosition(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * nextX - 1), renderer.ValueAxis.ValueToPosition(y2));
+									output.MoveTo(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * px - 1), renderer.ValueAxis.MapY(y1));
+									output.SetPosition(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * nextX - 1), renderer.ValueAxis.MapY(y2));
 								}
 								output.StrokePath();
 								break;
@@ -305,8 +305,8 @@ namespace Dalronia.Charting.Layout
 									// NaN at the start of the curve.
 									double y1 = slope * Math.Log(px) + offset;
 									double y2 = slope * Math.Log(nextX) + offset;           
-									output.MoveTo(xAxis.ArgumentToPosition(px), yAxis.ValueToPosition(y1));
-									output.SetPosition(xAxis.ArgumentToPosition(nextX), yAxis.ValueToPosition(y2));
+									output.MoveTo(xAxis.MapX(px), yAxis.MapY(y1));
+									output.SetPosition(xAxis.MapX(nextX), yAxis.MapY(y2));
 								}
 								output.StrokePath();
 
@@ -324,8 +324,8 @@ namespace Dalronia.Charting.Layout
 									double nextX = px + step;
 									double y1 = slope * Math.Log(px) + offset;
 									double y2 = slope * Math.Log(nextX) + offset; 
-									output.MoveTo(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * px - 1), renderer.ValueAxis.ValueToPosition(y1));
-									output.SetPosition(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * nextX - 1), renderer.ValueAxis.ValueToPosition(y2));
+									output.MoveTo(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * px - 1), renderer.ValueAxis.MapY(y1));
+									output.SetPosition(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * nextX - 1), renderer.ValueAxis.MapY(y2));
 								}
 								output.StrokePath();
 								break;
@@ -354,8 +354,8 @@ namespace Dalronia.Charting.Layout
 										double nextX = px + step;
 										double y1 = factor * Math.Pow(px, exponent);
 										double y2 = factor * Math.Pow(nextX, exponent);
-										output.MoveTo(xAxis.ArgumentToPosition(px), yAxis.ValueToPosition(y1));
-										output.SetPosition(xAxis.ArgumentToPosition(nextX), yAxis.ValueToPosition(y2));
+										output.MoveTo(xAxis.MapX(px), yAxis.MapY(y1));
+										output.SetPosition(xAxis.MapX(nextX), yAxis.MapY(y2));
 									}
 									output.StrokePath();
 								}
@@ -373,8 +373,8 @@ namespace Dalronia.Charting.Layout
 									double nextX = px + step;
 									double y1 = factor * Math.Pow(px, exponent);
 									double y2 = factor * Math.Pow(nextX, exponent);
-									output.MoveTo(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * px - 1), renderer.ValueAxis.ValueToPosition(y1));
-									output.SetPosition(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * nextX - 1), renderer.ValueAxis.ValueToPosition(y2));
+									output.MoveTo(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * px - 1), renderer.ValueAxis.MapY(y1));
+									output.SetPosition(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * nextX - 1), renderer.ValueAxis.MapY(y2));
 								}
 								output.StrokePath();
 								break;
@@ -403,8 +403,8 @@ namespace Dalronia.Charting.Layout
 									// period-2 average, whatever rowIndex holds.
 									double y1 = (ys[i - 1] + ys[i]) / 2d;
 									double y2 = (ys[i] + ys[i + 1]) / 2d;
-									output.MoveTo(xAxis.ArgumentToPosition(x1), yAxis.ValueToPosition(y1));
-									output.SetPosition(xAxis.ArgumentToPosition(x2), yAxis.ValueToPosition(y2));
+									output.MoveTo(xAxis.MapX(x1), yAxis.MapY(y1));
+									output.SetPosition(xAxis.MapX(x2), yAxis.MapY(y2));
 								}
 								output.StrokePath();
 							}
@@ -418,8 +418,8 @@ namespace Dalronia.Charting.Layout
 								double y2 = (ys[i + 1] + ys[i]) / 2d;
 								// Index i is zero-based here, so its slot centre is Left + slot*(i
 								// + 0.5). The segment runs from slot i to slot i + 1.
-								output.MoveTo(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * i + 1), renderer.ValueAxis.ValueToPosition(y1));
-								output.SetPosition(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * i + 3), renderer.ValueAxis.ValueToPosition(y2));
+								output.MoveTo(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * i + 1), renderer.ValueAxis.MapY(y1));
+								output.SetPosition(output.BBox.Left + output.BBox.Width / (data.MaxIndex + 1) / 2d * (2 * i + 3), renderer.ValueAxis.MapY(y2));
 							}
 							output.StrokePath();
 							break;

@@ -48,7 +48,7 @@ namespace Dalronia.Charting.Layout
                         }
                         else
                         {
-                            y = ValueAxis.GetY(rows[row][col]);
+                            y = ValueAxis.ToHeight(rows[row][col]);
                             // A new subpath starts at the first point, after a gap (NaN) and at
                             // points with their own marker, so lines do not bridge missing data.
                             if (col == 0 || rows[row].HasPointMarker(col) || double.IsNaN(rows[row][col - 1]))
@@ -84,8 +84,8 @@ namespace Dalronia.Charting.Layout
                         output.SetStrokeColor(rows[row].GetPointBorder(col));
                         if (!double.IsNaN(rows[row][col - 1]) && !double.IsNaN(rows[row][col]))
                         {
-                            double y0 = ValueAxis.GetY(rows[row][col - 1]);
-                            double y1 = ValueAxis.GetY(rows[row][col]);
+                            double y0 = ValueAxis.ToHeight(rows[row][col - 1]);
+                            double y1 = ValueAxis.ToHeight(rows[row][col]);
                             output.MoveTo(step * (col - 0.5), y0);
                             output.SetPosition(step * (col + 0.5), y1);
                             output.StrokePath();
@@ -111,8 +111,8 @@ namespace Dalronia.Charting.Layout
                 }
                 if (!double.IsNaN(low) && !double.IsNaN(high))
                 {
-                    output.MoveTo(x, ValueAxis.GetY(low));
-                    output.SetPosition(x, ValueAxis.GetY(high));
+                    output.MoveTo(x, ValueAxis.ToHeight(low));
+                    output.SetPosition(x, ValueAxis.ToHeight(high));
                     output.StrokePath();
                 }
                 x += step;
@@ -123,8 +123,8 @@ namespace Dalronia.Charting.Layout
             for (int col = 0; col < columnCount; col++)
             {
                 // Up/down bars compare the first and last rows, which are taken as open and close.
-                firstValues.Add(ValueAxis.GetY(rows[0][col]));
-                lastValues.Add(ValueAxis.GetY(rows[rowCount - 1][col]));
+                firstValues.Add(ValueAxis.ToHeight(rows[0][col]));
+                lastValues.Add(ValueAxis.ToHeight(rows[rowCount - 1][col]));
             }
             if (connector.HasUpDownBars)
             {
@@ -141,7 +141,7 @@ namespace Dalronia.Charting.Layout
                     if (!double.IsNaN(rows[row][col]))
                     {
                         double px = step * (0.5 + col);
-                        double py = ValueAxis.GetY(rows[row][col]);
+                        double py = ValueAxis.ToHeight(rows[row][col]);
                         positions[new KeyValuePair<int, int>(row, col)] = new Vector2D(px, py);
                     }
                 }

@@ -57,7 +57,7 @@ namespace Dalronia.Charting.Layout
 				{
 					foreach( IXmlNode y in x.Children3 )
 					{
-						if( y.Name.LocalName.Id == 4702 )
+						if( y.Name.LocalName.Code == 4702 )
 						{
 							allSeries.AddRange( CreateSeries( x, style ) );
 							break;
@@ -158,7 +158,7 @@ namespace Dalronia.Charting.Layout
 				var options = new SeriesOptions( node as DocumentElement2, style );
 
 				foreach( IXmlNode child in node.Children3 )
-					if( child.Name.LocalName.Id == 4702 )
+					if( child.Name.LocalName.Code == 4702 )
 						result.Add( new ChartSeries( child as DocumentElement2, style, options ) );
 
 

@@ -48,7 +48,7 @@ namespace Dalronia.Charting.Layout
 			Int32 number;
 			DocumentElement2 child;
 
-			switch( node.Name.LocalName.Id )
+			switch( node.Name.LocalName.Code )
 			{
 				case 397:
 				case 398:
@@ -97,7 +97,7 @@ namespace Dalronia.Charting.Layout
 
 			foreach( IXmlNode z in node.Children3 )
 			{
-				if( z.Name.LocalName.Id == 4702 )
+				if( z.Name.LocalName.Code == 4702 )
 				{
 					child = ( z as DocumentElement2 ).FindChild( 318769731 );
 

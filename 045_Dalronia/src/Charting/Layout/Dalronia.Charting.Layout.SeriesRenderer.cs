@@ -58,7 +58,7 @@ namespace Dalronia.Charting.Layout
 			{
 				foreach (IXmlNode sheet in element.Children3)
 				{
-					if (sheet.Name.LocalName.Id == 355)
+					if (sheet.Name.LocalName.Code == 355)
 					{
 						string tickLabelSkip = ChartUtil.GetAttributeText(sheet, 5856);
 

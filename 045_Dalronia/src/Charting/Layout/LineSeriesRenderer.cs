@@ -37,16 +37,16 @@ namespace Dalronia.Charting.Layout
                     double x, y;
                     for( int point = 0; point < columnCount; point++ )
                     {
-                        x = horizontalAxis.ScaleX( rows[series].GetFirstValue( point ) );
-                        y = verticalAxis.ScaleY( rows[series].GetSecondValue( point ) );
+                        x = horizontalAxis.ToWidth( rows[series].GetFirstValue( point ) );
+                        y = verticalAxis.ToHeight( rows[series].GetSecondValue( point ) );
                         if( !double.IsNaN( x ) && !double.IsNaN( y ) )
                         {
                             double previousX = double.NaN;
                             double previousY = double.NaN;
                             if( point > 0 )
                             {
-                                previousX = horizontalAxis.ScaleX( rows[series].GetFirstValue( point - 1 ) );
-                                previousY = verticalAxis.ScaleY( rows[series].GetSecondValue( point - 1 ) );
+                                previousX = horizontalAxis.ToWidth( rows[series].GetFirstValue( point - 1 ) );
+                                previousY = verticalAxis.ToHeight( rows[series].GetSecondValue( point - 1 ) );
                             }
                             // Starting a new subpath leaves a gap after a missing point and before
                             // points that have their own border.
@@ -72,10 +72,10 @@ namespace Dalronia.Charting.Layout
                     if( rows[series].GetPointBorder( point ) != null )
                     {
                         output.SetStrokeColor( rows[series].GetPointBorder( point ) );
-                        double x1 = horizontalAxis.ScaleX( rows[series].GetFirstValue( point ) );
-                        double x0 = horizontalAxis.ScaleX( rows[series].GetFirstValue( point - 1 ) );
-                        double y1 = verticalAxis.ScaleY( rows[series].GetSecondValue( point ) );
-                        double y0 = verticalAxis.ScaleY( rows[series].GetSecondValue( point - 1 ) );
+                        double x1 = horizontalAxis.ToWidth( rows[series].GetFirstValue( point ) );
+                        double x0 = horizontalAxis.ToWidth( rows[series].GetFirstValue( point - 1 ) );
+                        double y1 = verticalAxis.ToHeight( rows[series].GetSecondValue( point ) );
+                        double y0 = verticalAxis.ToHeight( rows[series].GetSecondValue( point - 1 ) );
                         if( !double.IsNaN( x1 ) && !double.IsNaN( x0 )
                             && !double.IsNaN( y1 ) && !double.IsNaN( y0 ) )
                         {
@@ -96,8 +96,8 @@ namespace Dalronia.Charting.Layout
             {
                 for( int point = 0; point < columnCount; point++ )
                 {
-                    double x = horizontalAxis.ScaleX( rows[series].GetFirstValue( point ) );
-                    double y = verticalAxis.ScaleY( rows[series].GetSecondValue( point ) );
+                    double x = horizontalAxis.ToWidth( rows[series].GetFirstValue( point ) );
+                    double y = verticalAxis.ToHeight( rows[series].GetSecondValue( point ) );
                     if( !double.IsNaN( x ) && !double.IsNaN( y ) )
                     {
                         rows[series].PointFormats.Draw( x, y, point, series, output, rowCount );

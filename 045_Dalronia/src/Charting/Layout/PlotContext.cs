@@ -53,7 +53,7 @@ namespace Dalronia.Charting.Layout
             foreach (IXmlNode child in node.Children3)
             {
                 element = null;
-                switch (child.Name.LocalName.Id)
+                switch (child.Name.LocalName.Code)
                 {
                     case 740:
                     case 1367:

@@ -599,6 +599,14 @@ namespace Dalronia.Charting.Layout
 		/// <param name="value"></param>
 		/// <returns></returns>
 		public double ToWidth(double value) { return (value - ScaleMin) / Math.Abs(ScaleMin - ScaleMax) * Context.Width; }
+		/// <summary>
+		/// Places an argument on the page: the plane's left edge plus its width share.
+		/// </summary>
+		public double MapX(double value) { return Context.Bounds.Left + ToWidth(value); }
+		/// <summary>
+		/// Places a value on the page: the plane's bottom edge plus its height share.
+		/// </summary>
+		public double MapY(double value) { return Context.Bounds.Bottom + ToHeight(value); }
 		#endregion
 	}
 }

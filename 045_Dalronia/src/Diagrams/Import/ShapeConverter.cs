@@ -221,7 +221,7 @@ namespace Dalronia.Diagrams.Import
                         {
                             // A new reader and writer are built for every matching child, and each
                             // result is appended over the same destination box.
-                            if (child.Name.Id == 4988)
+                            if (child.Name.LocalNameHash == 4988)
                             {
                                 WordContentFormatter parent = output.Parent as WordContentFormatter;
                                 SinglePageOutput writer = new SinglePageOutput(output.Dest.BBox, output.Resources, output.Log);

@@ -89,7 +89,7 @@ namespace Dalronia.Documents.Theme
             // references only when listLabels is already set.
             foreach (IXmlNode element in root.Children3)
             {
-                switch (element.Name.LocalName.NameIndex)
+                switch (element.Name.LocalName.Code)
                 {
                     case 1610:
                         ReadDocumentDefaults(element);
@@ -269,7 +269,7 @@ namespace Dalronia.Documents.Theme
 
             foreach (IXmlNode child in node.Children3)
             {
-                switch (child.Name.LocalName.NameIndex)
+                switch (child.Name.LocalName.Code)
                 {
                     case 5420:
                         ReadStyleElement(style, child, false);
@@ -313,7 +313,7 @@ namespace Dalronia.Documents.Theme
         {
             foreach (IXmlNode child in node.Children3)
             {
-                switch (child.Name.LocalName.NameIndex)
+                switch (child.Name.LocalName.Code)
                 {
                     case 908:
                     {
@@ -510,7 +510,7 @@ namespace Dalronia.Documents.Theme
 
             foreach (IXmlNode n in node.Children3)
             {
-                switch (n.Name.LocalName.NameIndex)
+                switch (n.Name.LocalName.Code)
                 {
                     case 5420:
                         ReadStyleElement(element, n, false);
@@ -578,7 +578,7 @@ namespace Dalronia.Documents.Theme
             // InvalidCastException.
             foreach (DocumentElement2 classatrr in node.Children3)
             {
-                switch (classatrr.Name.LocalName.NameIndex)
+                switch (classatrr.Name.LocalName.Code)
                 {
                     case 5429:
                         {
@@ -696,7 +696,7 @@ namespace Dalronia.Documents.Theme
         {
             foreach (IXmlNode n in node.Children3)
             {
-                switch (n.Name.LocalName.NameIndex)
+                switch (n.Name.LocalName.Code)
                 {
                     case 5613:
                     {
@@ -733,7 +733,7 @@ namespace Dalronia.Documents.Theme
         {
             foreach (IXmlNode n in node.Children3)
             {
-                switch (n.Name.LocalName.NameIndex)
+                switch (n.Name.LocalName.Code)
                 {
                     case 5613:
                     {
@@ -772,7 +772,7 @@ namespace Dalronia.Documents.Theme
             EdgeStyles edges = new EdgeStyles();
             foreach (IXmlNode n in node.Children3)
             {
-                switch (n.Name.LocalName.NameIndex)
+                switch (n.Name.LocalName.Code)
                 {
                     case 5613:
                         edges.Top = ReadBorderSide(n);
@@ -888,7 +888,7 @@ namespace Dalronia.Documents.Theme
             // so earlier values for that key stay.
             foreach (IXmlNode margin in node.Children3)
             {
-                switch (margin.Name.LocalName.NameIndex)
+                switch (margin.Name.LocalName.Code)
                 {
                     case 5613:
                         top = ReadBorderSide(margin);
@@ -1084,7 +1084,7 @@ namespace Dalronia.Documents.Theme
         {
             foreach (IXmlNode n in node.Children3)
             {
-                switch (n.Name.LocalName.NameIndex)
+                switch (n.Name.LocalName.Code)
                 {
                     case 5613:
                     {
@@ -1204,7 +1204,7 @@ namespace Dalronia.Documents.Theme
         {
             foreach (DocumentElement2 n in node.Children3)
             {
-                switch (n.Name.LocalName.NameIndex)
+                switch (n.Name.LocalName.Code)
                 {
                     case 460:
                         style.Set<bool>(Keys.IsSelectable, ReadFlag(n));
@@ -1438,7 +1438,7 @@ namespace Dalronia.Documents.Theme
             double result;
             foreach (DocumentElement2 pis in node.Children3)
             {
-                switch (pis.Name.LocalName.NameIndex)
+                switch (pis.Name.LocalName.Code)
                 {
                     case 2646:
                         result = pis.GetLength(486545120);
@@ -1503,7 +1503,7 @@ namespace Dalronia.Documents.Theme
             double percent;
             foreach (DocumentElement2 pis in node.Children3)
             {
-                switch (pis.Name.LocalName.NameIndex)
+                switch (pis.Name.LocalName.Code)
                 {
                     case 4447:
                         ReadFontNames(style, pis);
@@ -1829,7 +1829,7 @@ namespace Dalronia.Documents.Theme
 
             foreach (IXmlNode child in node.Children3)
             {
-                switch (child.Name.LocalName.NameIndex)
+                switch (child.Name.LocalName.Code)
                 {
                     case 4097:
                     {
@@ -1938,7 +1938,7 @@ namespace Dalronia.Documents.Theme
             ContentElement fo = new ContentElement(templateContent, formatter, parent, new List<ContentElement>(), ElementKind.Group, ContentKind.Inline);
             ContentElement ipparamcfo = new ContentElement(param, formatter, fo, new List<ContentElement>(), ElementKind.Text, ContentKind.Inline);
             ContentElement tabContent = new ContentElement(tabElement, formatter, fo, new List<ContentElement>(), ElementKind.Break, ContentKind.Inline);
-            ContentElement fmobjfo = new ContentElement(formattingObject, formatter, fo, new List<ContentElement>(), formattingObject.Name.LocalName.NameIndex == 5305 ? ElementKind.Break : ElementKind.Text, ContentKind.Inline);
+            ContentElement fmobjfo = new ContentElement(formattingObject, formatter, fo, new List<ContentElement>(), formattingObject.Name.LocalName.Code == 5305 ? ElementKind.Break : ElementKind.Text, ContentKind.Inline);
 
             // Only the tab content is attached here. The label text or picture is attached next,
             // and the separator only at the end.
@@ -2063,7 +2063,7 @@ namespace Dalronia.Documents.Theme
             {
                 // Once one child fails the test, every later child goes after the label, even if
                 // it has namespace index 528.
-                if (precedingxx && content.source != null && content.source.Name.NsIndex == 528)
+                if (precedingxx && content.source != null && content.source.Name.Namespace.Code == 528)
                 {
                     nonpreceding.Add(content);
                 }
@@ -2103,7 +2103,7 @@ namespace Dalronia.Documents.Theme
         {
             foreach (IXmlNode n in node.Children3)
             {
-                switch (n.Name.LocalName.NameIndex)
+                switch (n.Name.LocalName.Code)
                 {
                     case 908:
                     {
@@ -2172,7 +2172,7 @@ namespace Dalronia.Documents.Theme
         {
             foreach (IXmlNode child in node.Children3)
             {
-                switch (child.Name.LocalName.NameIndex)
+                switch (child.Name.LocalName.Code)
                 {
                     case 5203:
                     {

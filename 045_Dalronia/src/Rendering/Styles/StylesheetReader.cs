@@ -581,7 +581,7 @@ namespace Dalronia.Rendering.Styles
 
 			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in element.Attributes)
 			{
-				int localName = attribute.Key.LocalName.Hash;
+				int localName = attribute.Key.LocalName.Code;
 				switch (localName)
 				{
 					case 213:
@@ -638,7 +638,7 @@ namespace Dalronia.Rendering.Styles
 			Alignment2 alignment = new Alignment2();
 			foreach (KeyValuePair<AttributeDefinition, IAttributeValue> item in element.Attributes)
 			{
-				switch (item.Key.LocalName.Hash)
+				switch (item.Key.LocalName.Code)
 				{
 					case 2540:
 						alignment.Horizontal = ToCellAlign(item.Value.Type);

@@ -317,13 +317,13 @@ namespace Dalronia.Xml.FoInput {
             // Components such as .minimum, .optimum and .maximum take their parent property as an
             // argument. The parent must therefore be constructed on an earlier line. The same rule
             // applies to every ConditionalBreak, Conditionality and Force component below.
-            BlockProgressionDimensionMinimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("block-progression-dimension.minimum", 502), BlockProgressionDimension);
+            BlockProgressionDimensionMinimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("block-progression-dimension.minimum", 502), BlockProgressionDimension);
             Add(BlockProgressionDimensionMinimum);
 
-            BlockProgressionDimensionOptimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("block-progression-dimension.optimum", 503), BlockProgressionDimension);
+            BlockProgressionDimensionOptimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("block-progression-dimension.optimum", 503), BlockProgressionDimension);
             Add(BlockProgressionDimensionOptimum);
 
-            BlockProgressionDimensionMaximum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("block-progression-dimension.maximum", 501), BlockProgressionDimension);
+            BlockProgressionDimensionMaximum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("block-progression-dimension.maximum", 501), BlockProgressionDimension);
             Add(BlockProgressionDimensionMaximum);
 
             ContentHeight = new Dalronia.Xml.Css.Attributes.ScaleToFitAttribute(null, tags.RegisterTag("content-height", 1083));
@@ -338,13 +338,13 @@ namespace Dalronia.Xml.FoInput {
             InlineProgressionDimension = new Dalronia.Xml.Css.Attributes2.ClearAttribute(null, tags.RegisterTag("inline-progression-dimension", 2727));
             Add(InlineProgressionDimension);
 
-            InlineProgressionDimensionMinimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("inline-progression-dimension.minimum", 2729), InlineProgressionDimension);
+            InlineProgressionDimensionMinimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("inline-progression-dimension.minimum", 2729), InlineProgressionDimension);
             Add(InlineProgressionDimensionMinimum);
 
-            InlineProgressionDimensionOptimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("inline-progression-dimension.optimum", 2730), InlineProgressionDimension);
+            InlineProgressionDimensionOptimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("inline-progression-dimension.optimum", 2730), InlineProgressionDimension);
             Add(InlineProgressionDimensionOptimum);
 
-            InlineProgressionDimensionMaximum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("inline-progression-dimension.maximum", 2728), InlineProgressionDimension);
+            InlineProgressionDimensionMaximum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("inline-progression-dimension.maximum", 2728), InlineProgressionDimension);
             Add(InlineProgressionDimensionMaximum);
 
             MaxHeight = new Dalronia.Xml.Css.Attributes2.ClearAttribute(null, tags.RegisterTag("max-height", 3309));
@@ -382,19 +382,19 @@ namespace Dalronia.Xml.FoInput {
 
             // line-height gets all five components: minimum, optimum, maximum, conditionality and
             // precedence. Each one is tied to the LineHeight instance created just above.
-            LineHeightMinimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("line-height.minimum", 3057), LineHeight);
+            LineHeightMinimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("line-height.minimum", 3057), LineHeight);
             Add(LineHeightMinimum);
 
-            LineHeightOptimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("line-height.optimum", 3058), LineHeight);
+            LineHeightOptimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("line-height.optimum", 3058), LineHeight);
             Add(LineHeightOptimum);
 
-            LineHeightMaximum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("line-height.maximum", 3056), LineHeight);
+            LineHeightMaximum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("line-height.maximum", 3056), LineHeight);
             Add(LineHeightMaximum);
 
-            LineHeightConditionality = new Dalronia.Xml.Css.Attributes.Components.ConditionalityAttribute(null, tags.RegisterTag("line-height.conditionality", 3055), LineHeight);
+            LineHeightConditionality = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalityAttribute(null, tags.RegisterTag("line-height.conditionality", 3055), LineHeight);
             Add(LineHeightConditionality);
 
-            LineHeightPrecedence = new Dalronia.Xml.Css.Attributes.Components.ForceAttribute(null, tags.RegisterTag("line-height.precedence", 3059), LineHeight);
+            LineHeightPrecedence = new Dalronia.Xml.Css.Attributes.Formatting.ForceAttribute(null, tags.RegisterTag("line-height.precedence", 3059), LineHeight);
             Add(LineHeightPrecedence);
 
             LineHeightShiftAdjustment = new Dalronia.Xml.Css.Attributes.ConsiderShiftsAttribute(null, tags.RegisterTag("line-height-shift-adjustment", 3061));
@@ -430,19 +430,19 @@ namespace Dalronia.Xml.FoInput {
             LetterSpacing = new Dalronia.Xml.Css.Attributes2.SpacingAttribute(null, tags.RegisterTag("letter-spacing", 3013));
             Add(LetterSpacing);
 
-            LetterSpacingMinimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("letter-spacing.minimum", 3016), LetterSpacing);
+            LetterSpacingMinimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("letter-spacing.minimum", 3016), LetterSpacing);
             Add(LetterSpacingMinimum);
 
-            LetterSpacingOptimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("letter-spacing.optimum", 3017), LetterSpacing);
+            LetterSpacingOptimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("letter-spacing.optimum", 3017), LetterSpacing);
             Add(LetterSpacingOptimum);
 
-            LetterSpacingMaximum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("letter-spacing.maximum", 3015), LetterSpacing);
+            LetterSpacingMaximum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("letter-spacing.maximum", 3015), LetterSpacing);
             Add(LetterSpacingMaximum);
 
-            LetterSpacingConditionality = new Dalronia.Xml.Css.Attributes.Components.ConditionalityAttribute(null, tags.RegisterTag("letter-spacing.conditionality", 3014), LetterSpacing);
+            LetterSpacingConditionality = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalityAttribute(null, tags.RegisterTag("letter-spacing.conditionality", 3014), LetterSpacing);
             Add(LetterSpacingConditionality);
 
-            LetterSpacingPrecedence = new Dalronia.Xml.Css.Attributes.Components.ForceAttribute(null, tags.RegisterTag("letter-spacing.precedence", 3018), LetterSpacing);
+            LetterSpacingPrecedence = new Dalronia.Xml.Css.Attributes.Formatting.ForceAttribute(null, tags.RegisterTag("letter-spacing.precedence", 3018), LetterSpacing);
             Add(LetterSpacingPrecedence);
 
             SuppressAtLineBreak = new Dalronia.Xml.Css.Attributes.RetainSuppressAttribute(null, tags.RegisterTag("suppress-at-line-break", 5258));
@@ -463,19 +463,19 @@ namespace Dalronia.Xml.FoInput {
             WordSpacing = new Dalronia.Xml.Css.Attributes2.SpacingAttribute(null, tags.RegisterTag("word-spacing", 6009));
             Add(WordSpacing);
 
-            WordSpacingMinimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("word-spacing.minimum", 6012), WordSpacing);
+            WordSpacingMinimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("word-spacing.minimum", 6012), WordSpacing);
             Add(WordSpacingMinimum);
 
-            WordSpacingOptimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("word-spacing.optimum", 6013), WordSpacing);
+            WordSpacingOptimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("word-spacing.optimum", 6013), WordSpacing);
             Add(WordSpacingOptimum);
 
-            WordSpacingMaximum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("word-spacing.maximum", 6011), WordSpacing);
+            WordSpacingMaximum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("word-spacing.maximum", 6011), WordSpacing);
             Add(WordSpacingMaximum);
 
-            WordSpacingConditionality = new Dalronia.Xml.Css.Attributes.Components.ConditionalityAttribute(null, tags.RegisterTag("word-spacing.conditionality", 6010), WordSpacing);
+            WordSpacingConditionality = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalityAttribute(null, tags.RegisterTag("word-spacing.conditionality", 6010), WordSpacing);
             Add(WordSpacingConditionality);
 
-            WordSpacingPrecedence = new Dalronia.Xml.Css.Attributes.Components.ForceAttribute(null, tags.RegisterTag("word-spacing.precedence", 6014), WordSpacing);
+            WordSpacingPrecedence = new Dalronia.Xml.Css.Attributes.Formatting.ForceAttribute(null, tags.RegisterTag("word-spacing.precedence", 6014), WordSpacing);
             Add(WordSpacingPrecedence);
 
             color = new Dalronia.Xml.Css.Attributes2.NoneAttribute((Tag)null, tags.RegisterTag("color", 940));
@@ -568,13 +568,13 @@ namespace Dalronia.Xml.FoInput {
             LeaderLength = new Dalronia.Xml.Css.Attributes.DimensionAttribute(null, tags.RegisterTag("leader-length", 2978));
             Add(LeaderLength);
 
-            LeaderLengthMinimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("leader-length.minimum", 2980), LeaderLength);
+            LeaderLengthMinimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("leader-length.minimum", 2980), LeaderLength);
             Add(LeaderLengthMinimum);
 
-            LeaderLengthOptimum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("leader-length.optimum", 2981), LeaderLength);
+            LeaderLengthOptimum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("leader-length.optimum", 2981), LeaderLength);
             Add(LeaderLengthOptimum);
 
-            LeaderLengthMaximum = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("leader-length.maximum", 2979), LeaderLength);
+            LeaderLengthMaximum = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("leader-length.maximum", 2979), LeaderLength);
             Add(LeaderLengthMaximum);
 
             RuleStyle = new Dalronia.Xml.Css.Attributes.BorderStyleAttribute2(null, tags.RegisterTag("rule-style", 4550));
@@ -755,10 +755,10 @@ namespace Dalronia.Xml.FoInput {
             Add(BorderSeparation);
 
             // The border-separation components refer to BorderSeparation, so they must follow it.
-            BorderSeparationBlockProgressionDirection = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("border-separation.block-progression-direction", 600), BorderSeparation);
+            BorderSeparationBlockProgressionDirection = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("border-separation.block-progression-direction", 600), BorderSeparation);
             Add(BorderSeparationBlockProgressionDirection);
 
-            BorderSeparationInlineProgressionDirection = new Dalronia.Xml.Css.Attributes.Components.ConditionalBreakAttribute(null, tags.RegisterTag("border-separation.inline-progression-direction", 601), BorderSeparation);
+            BorderSeparationInlineProgressionDirection = new Dalronia.Xml.Css.Attributes.Formatting.ConditionalBreakAttribute(null, tags.RegisterTag("border-separation.inline-progression-direction", 601), BorderSeparation);
             Add(BorderSeparationInlineProgressionDirection);
 
             BorderStartPrecedence = new Dalronia.Xml.Css.Attributes.ForceAttribute(null, tags.RegisterTag("border-start-precedence", 605));

@@ -117,8 +117,8 @@ namespace Dalronia.Xml.Layout {
 				render.Format();
 				// Left and bottom are negated to turn the layout bounds into the box's coordinate
 				// signs, and the page takes the same box.
-				output.Dest.BBox = new BoundingRect(-render.bounds[BoxSide.Left], render.bounds[BoxSide.Top], 
-					render.bounds[BoxSide.Right], -render.bounds[BoxSide.Bottom]);
+				output.Dest.BBox = new BoundingRect(-render.bounds[Side.Left], render.bounds[Side.Top], 
+					render.bounds[Side.Right], -render.bounds[Side.Bottom]);
 				page.BBox = output.Dest.BBox;
 				render.Draw(output.Dest, new Vector2D(0, 0));				
 			}

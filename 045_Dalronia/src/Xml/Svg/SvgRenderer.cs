@@ -752,7 +752,7 @@ namespace Dalronia.Xml.Svg
                 {
                     // The hashes select the linear gradient, the radial gradient and the pattern.
                     // These are the same values CreateGradient checks for linked elements.
-                    switch (referenced.Name.LocalName.Hash)
+                    switch (referenced.Name.LocalName.Code)
                     {
                         case 3048: return CreateGradient(referenced, opacityName, false);
                         case 4263: return CreateGradient(referenced, opacityName, true);
@@ -823,7 +823,7 @@ namespace Dalronia.Xml.Svg
                 ElementNode linked;
                 if ((linked = ResolveReference(this[attributeNames.Href])) != null)
                 {
-                    switch (linked.Name.LocalName.Hash)
+                    switch (linked.Name.LocalName.Code)
                     {
                         case 3048:
                         case 4263:
@@ -1025,7 +1025,7 @@ namespace Dalronia.Xml.Svg
             ElementNode clipElement = ResolveReference(this[attributeNames.ClipPath]);
             // Only an element whose local name hash is 874 is used as the clip source. Any other
             // reference is ignored.
-            if (clipElement != null && clipElement.Name.LocalName.Hash == 874)
+            if (clipElement != null && clipElement.Name.LocalName.Code == 874)
             {
                 Begin(clipElement);
                 ApplyObjectBoundingBoxUnits(attributeNames.ClipPathUnits);

@@ -1391,15 +1391,15 @@ namespace Dalronia.Xml.Svg {
 
             // Child lists follow. An element that never calls AddChildren receives no children
             // from this schema. The object[] overload mixes groups and single factories, while the
-            // ElementBase[] overload takes factories only.
+            // ElementDefinition[] overload takes factories only.
             AnchorElement.AddChildren(new object[] { PcDataElement, descriptiveElements, animationElements, structureElements,
                 conditionalElements, imageElements, styleElements, shapeElements, textElements, markerElements, colorProfileElements,
                 gradientElements, patternElements, clipElements, maskElements, filterElements, cursorElements, hyperlinkElements,
                 viewElements, scriptElements, fontElements });
             // altGlyph holds only character content.
-            AltGlyphElement.AddChildren(new ElementBase[] { PcDataElement });
-            AltGlyphDefElement.AddChildren(new ElementBase[] { GlyphRefElement, AltGlyphItemElement });
-            AltGlyphItemElement.AddChildren(new ElementBase[] { GlyphRefElement });
+            AltGlyphElement.AddChildren(new ElementDefinition[] { PcDataElement });
+            AltGlyphDefElement.AddChildren(new ElementDefinition[] { GlyphRefElement, AltGlyphItemElement });
+            AltGlyphItemElement.AddChildren(new ElementDefinition[] { GlyphRefElement });
             AnimateElement.AddChildren(descriptiveElements);
             AnimateColorElement.AddChildren(descriptiveElements);
             AnimateMotionElement.AddChildren(new object[] { descriptiveElements, MPathElement });
@@ -1415,44 +1415,44 @@ namespace Dalronia.Xml.Svg {
                 imageElements, styleElements, shapeElements, textElements, markerElements, colorProfileElements, gradientElements,
                 patternElements, clipElements, maskElements, filterElements, cursorElements, hyperlinkElements, viewElements,
                 scriptElements, fontElements });
-            DescElement.AddChildren(new ElementBase[] { PcDataElement });
+            DescElement.AddChildren(new ElementDefinition[] { PcDataElement });
             EllipseElement.AddChildren(new object[] { descriptiveElements, animationElements });
-            FeBlendElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeColorMatrixElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
+            FeBlendElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeColorMatrixElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
             // feComponentTransfer admits only the four channel functions, not animation elements.
-            FeComponentTransferElement.AddChildren(new ElementBase[] { FeFuncRElement, FeFuncGElement, FeFuncBElement, FeFuncAElement });
-            FeCompositeElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeConvolveMatrixElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeDiffuseLightingElement.AddChildren(new ElementBase[] { FeDistantLightElement, FePointLightElement, FeSpotLightElement,
+            FeComponentTransferElement.AddChildren(new ElementDefinition[] { FeFuncRElement, FeFuncGElement, FeFuncBElement, FeFuncAElement });
+            FeCompositeElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeConvolveMatrixElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeDiffuseLightingElement.AddChildren(new ElementDefinition[] { FeDistantLightElement, FePointLightElement, FeSpotLightElement,
                 AnimateElement, SetElement, AnimateColorElement });
-            FeDisplacementMapElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeDistantLightElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeFloodElement.AddChildren(new ElementBase[] { AnimateElement, SetElement, AnimateColorElement });
-            FeFuncAElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeFuncBElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeFuncGElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeFuncRElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeGaussianBlurElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeImageElement.AddChildren(new ElementBase[] { AnimateElement, SetElement, AnimateTransformElement });
-            FeMergeElement.AddChildren(new ElementBase[] { FeMergeNodeElement });
-            FeMergeNodeElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeMorphologyElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeOffsetElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FePointLightElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeSpecularLightingElement.AddChildren(new ElementBase[] { FeDistantLightElement, FePointLightElement, FeSpotLightElement,
+            FeDisplacementMapElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeDistantLightElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeFloodElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement, AnimateColorElement });
+            FeFuncAElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeFuncBElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeFuncGElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeFuncRElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeGaussianBlurElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeImageElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement, AnimateTransformElement });
+            FeMergeElement.AddChildren(new ElementDefinition[] { FeMergeNodeElement });
+            FeMergeNodeElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeMorphologyElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeOffsetElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FePointLightElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeSpecularLightingElement.AddChildren(new ElementDefinition[] { FeDistantLightElement, FePointLightElement, FeSpotLightElement,
                 AnimateElement, SetElement, AnimateColorElement });
-            FeSpotLightElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeTileElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
-            FeTurbulenceElement.AddChildren(new ElementBase[] { AnimateElement, SetElement });
+            FeSpotLightElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeTileElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
+            FeTurbulenceElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement });
             // filter admits animate and set individually, beside the primitives. animateColor,
             // animateMotion and animateTransform are not added.
             FilterElement.AddChildren(new object[] { descriptiveElements, AnimateElement, SetElement, filterPrimitiveElements });
             FontElement.AddChildren(new object[] { descriptiveElements, FontFaceElement, MissingGlyphElement, GlyphElement,
                 HKernElement, VKernElement });
             FontFaceElement.AddChildren(new object[] { descriptiveElements, FontFaceSrcElement, DefinitionSrcElement });
-            FontFaceSrcElement.AddChildren(new ElementBase[] { FontFaceUriElement, FontFaceNameElement });
-            FontFaceUriElement.AddChildren(new ElementBase[] { FontFaceFormatElement });
-            ForeignObjectElement.AddChildren(new ElementBase[] { PcDataElement });
+            FontFaceSrcElement.AddChildren(new ElementDefinition[] { FontFaceUriElement, FontFaceNameElement });
+            FontFaceUriElement.AddChildren(new ElementDefinition[] { FontFaceFormatElement });
+            ForeignObjectElement.AddChildren(new ElementDefinition[] { PcDataElement });
             GroupElement.AddChildren(new object[] { descriptiveElements, animationElements, structureElements, conditionalElements,
                 imageElements, styleElements, shapeElements, textElements, markerElements, colorProfileElements, gradientElements,
                 patternElements, clipElements, maskElements, filterElements, cursorElements, hyperlinkElements, viewElements,
@@ -1473,7 +1473,7 @@ namespace Dalronia.Xml.Svg {
                 imageElements, styleElements, shapeElements, textElements, markerElements, colorProfileElements, gradientElements,
                 patternElements, clipElements, maskElements, filterElements, cursorElements, hyperlinkElements, viewElements,
                 scriptElements, fontElements });
-            MetadataElement.AddChildren(new ElementBase[] { PcDataElement });
+            MetadataElement.AddChildren(new ElementDefinition[] { PcDataElement });
             MissingGlyphElement.AddChildren(new object[] { descriptiveElements, animationElements, structureElements, conditionalElements,
                 imageElements, styleElements, shapeElements, textElements, markerElements, colorProfileElements, gradientElements,
                 patternElements, clipElements, maskElements, filterElements, cursorElements, hyperlinkElements, viewElements,
@@ -1489,10 +1489,10 @@ namespace Dalronia.Xml.Svg {
             RadialGradientElement.AddChildren(new object[] { descriptiveElements, StopElement, AnimateElement, SetElement,
                 AnimateTransformElement });
             RectElement.AddChildren(new object[] { descriptiveElements, animationElements });
-            ScriptElement.AddChildren(new ElementBase[] { PcDataElement });
+            ScriptElement.AddChildren(new ElementDefinition[] { PcDataElement });
             SetElement.AddChildren(descriptiveElements);
-            StopElement.AddChildren(new ElementBase[] { AnimateElement, SetElement, AnimateColorElement });
-            StyleElement.AddChildren(new ElementBase[] { PcDataElement });
+            StopElement.AddChildren(new ElementDefinition[] { AnimateElement, SetElement, AnimateColorElement });
+            StyleElement.AddChildren(new ElementDefinition[] { PcDataElement });
             SvgElement.AddChildren(new object[] { descriptiveElements, animationElements, structureElements, conditionalElements,
                 imageElements, styleElements, shapeElements, textElements, markerElements, colorProfileElements, gradientElements,
                 patternElements, clipElements, maskElements, filterElements, cursorElements, hyperlinkElements, viewElements,
@@ -1511,7 +1511,7 @@ namespace Dalronia.Xml.Svg {
                 hyperlinkElements });
             TextPathElement.AddChildren(new object[] { PcDataElement, TspanElement, TrefElement, AltGlyphElement, AnimateElement,
                 SetElement, AnimateColorElement, descriptiveElements, hyperlinkElements });
-            TitleElement.AddChildren(new ElementBase[] { PcDataElement });
+            TitleElement.AddChildren(new ElementDefinition[] { PcDataElement });
             TrefElement.AddChildren(new object[] { AnimateElement, SetElement, AnimateColorElement, descriptiveElements });
             // tspan lists itself, so tspan elements can nest to any depth.
             TspanElement.AddChildren(new object[] { PcDataElement, TspanElement, TrefElement, AltGlyphElement, AnimateElement,

@@ -63,12 +63,12 @@ namespace Dalronia.Xml.Fo.Formatting {
                 case Dalronia.Formatting.Layout.ElementKind.Page:
                     // A page gets empty bounds and one zero fixed length for all sides, and skips
                     // the builder completely.
-                    return new Dalronia.Formatting.BoxProperties(area, new BoxBounds(), new UniformValue<Dalronia.Formatting.LengthValue>(new Dalronia.Formatting.FixedLength(0, false, true)));
+                    return new Dalronia.Formatting.BoxProperties(area, new Thickness(), new UniformValue<Dalronia.Formatting.LengthValue>(new Dalronia.Formatting.FixedLength(0, false, true)));
 
                 case Dalronia.Formatting.Layout.ElementKind.Marker:
                     // Only the marker whose element name id is 4343 sets this flag; every other
                     // marker passes false.
-                    return ctx.BuildPositions(element, target, false, false, element.Name.Id == 4343, true, true, state);
+                    return ctx.BuildPositions(element, target, false, false, element.Name.LocalNameHash == 4343, true, true, state);
                 case Dalronia.Formatting.Layout.ElementKind.Field2:
                 case Dalronia.Formatting.Layout.ElementKind.FieldEnd:
                     // Field kinds and Root2/Frame ignore the preset flags and always pass

@@ -159,7 +159,7 @@ namespace Dalronia.Xml.Forms.Elements {
 				attr.Value.ToString(w);
 				// A namespaced attribute whose namespace has no registered prefix is not written
 				// at all.
-				if (attr.Key.Namespace != null && attr.Key.Namespace.Hash > 0) {
+				if (attr.Key.Namespace != null && attr.Key.Namespace.Code > 0) {
 					if (namespaces.TryGetValue(attr.Key.Namespace.Name, out prefix)) {
 						xml.WriteAttributeString(prefix, attr.Key.LocalName.Name, attr.Key.Namespace.Name, w.ToString());
 					}

@@ -242,18 +242,18 @@ namespace Dalronia.Xml.Html.Formatting
 								if (!Double.IsNaN(width))
 								{
 									hasBorder = true;
-									borderStyles.Builders[BoxSide.Top].SetStyle(Dalronia.Formatting.BorderStyle.Solid, 0);
-									borderStyles.Builders[BoxSide.Top].SetColor(color, 0);
-									borderStyles.Builders[BoxSide.Top].SetLength(width, 0);
-									borderStyles.Builders[BoxSide.Bottom].SetStyle(Dalronia.Formatting.BorderStyle.Solid, 0);
-									borderStyles.Builders[BoxSide.Bottom].SetColor(color, 0);
-									borderStyles.Builders[BoxSide.Bottom].SetLength(width, 0);
-									borderStyles.Builders[BoxSide.Left].SetStyle(Dalronia.Formatting.BorderStyle.Solid, 0);
-									borderStyles.Builders[BoxSide.Left].SetColor(color, 0);
-									borderStyles.Builders[BoxSide.Left].SetLength(width, 0);
-									borderStyles.Builders[BoxSide.Right].SetStyle(Dalronia.Formatting.BorderStyle.Solid, 0);
-									borderStyles.Builders[BoxSide.Right].SetColor(color, 0);
-									borderStyles.Builders[BoxSide.Right].SetLength(width, 0);
+									borderStyles.Builders[Side.Top].SetStyle(Dalronia.Formatting.BorderStyle.Solid, 0);
+									borderStyles.Builders[Side.Top].SetColor(color, 0);
+									borderStyles.Builders[Side.Top].SetLength(width, 0);
+									borderStyles.Builders[Side.Bottom].SetStyle(Dalronia.Formatting.BorderStyle.Solid, 0);
+									borderStyles.Builders[Side.Bottom].SetColor(color, 0);
+									borderStyles.Builders[Side.Bottom].SetLength(width, 0);
+									borderStyles.Builders[Side.Left].SetStyle(Dalronia.Formatting.BorderStyle.Solid, 0);
+									borderStyles.Builders[Side.Left].SetColor(color, 0);
+									borderStyles.Builders[Side.Left].SetLength(width, 0);
+									borderStyles.Builders[Side.Right].SetStyle(Dalronia.Formatting.BorderStyle.Solid, 0);
+									borderStyles.Builders[Side.Right].SetColor(color, 0);
+									borderStyles.Builders[Side.Right].SetLength(width, 0);
 								}
 
 								break;

@@ -31,7 +31,7 @@ namespace Dalronia.Xml.Html.Formatting {
 				case ElementKind.Page:
 					// A page gets empty bounds and a zero fixed length instead of going through
 					// FormatElement.
-					return new BoxProperties(context, new BoxBounds(), new UniformValue<LengthValue>(new FixedLength(0d, false, true)));
+					return new BoxProperties(context, new Thickness(), new UniformValue<LengthValue>(new FixedLength(0d, false, true)));
 				case ElementKind.Marker:
 					return controls.FormatElement(content, (TableBox)context, false, false, true, true, true, options);
 				case ElementKind.Field2:

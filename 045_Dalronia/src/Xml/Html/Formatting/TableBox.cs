@@ -169,7 +169,7 @@ namespace Dalronia.Xml.Html.Formatting {
             string href = null;
             bool localDestination = false;
             if (Content != null && Content.source != null &&
-                Content.source.Name.Id == 2) {
+                Content.source.Name.LocalNameHash == 2) {
                 IAttributeValue href_ = Content.source.Attributes.Get(2563);
                 if (href_ != null) {
                     href = href_.ToString();
@@ -340,7 +340,7 @@ namespace Dalronia.Xml.Html.Formatting {
             InlineBox ov = null;
             ElementKind kind = Definition.Type;
             if (kind == ElementKind.Body && Content != null &&
-                Content.source.Name.Id == 2666) {
+                Content.source.Name.LocalNameHash == 2666) {
                 kind = ElementKind.Image;
             }
 
@@ -800,7 +800,7 @@ namespace Dalronia.Xml.Html.Formatting {
             // currRow by each group's row count. One child kind is only remembered here and read
             // after the loop, so it is placed after every other row group.
             foreach(IXmlNode elem in tableNode.Children3) {
-                switch(elem.Name.LocalName.Hash) {
+                switch(elem.Name.LocalName.Code) {
                 case 929:
                     ReadColumnGroup(elem, cont, ref currGroup, ref currCol, bounds);
                     break;
@@ -1459,11 +1459,11 @@ namespace Dalronia.Xml.Html.Formatting {
             IXmlNode src1 = Content.source;
 
             // Only image-like elements provide an image source, and a box without one throws.
-            if(src1.Name.Id == 2666 ||
-               src1.Name.Id == 3708 ||
-               src1.Name.Id == 2732 ||
-               src1.Name.Id == 4659 ||
-               src1.Name.Id == 1776 ||
+            if(src1.Name.LocalNameHash == 2666 ||
+               src1.Name.LocalNameHash == 3708 ||
+               src1.Name.LocalNameHash == 2732 ||
+               src1.Name.LocalNameHash == 4659 ||
+               src1.Name.LocalNameHash == 1776 ||
                src1.Name.LocalNameHash == 5274 ||
                src1.Name.LocalNameHash == 3292) {
                 
@@ -1560,7 +1560,7 @@ namespace Dalronia.Xml.Html.Formatting {
             if(Definition.Type == ElementKind.Body &&
                Content !=
                null &&
-               Content.source.Name.Id == 2666) {
+               Content.source.Name.LocalNameHash == 2666) {
                 PathCollection r = new PathCollection();
 
                 PathBuilder<double> curve = new PathBuilder<double>();
@@ -1588,7 +1588,7 @@ namespace Dalronia.Xml.Html.Formatting {
                         new FuzzyNumber.Builder(double.NaN)
                     );
 
-                if (src1.Name.Id == 2328) {
+                if (src1.Name.LocalNameHash == 2328) {
                     builders[Edges.Left].Set(
                         0,
                         3,
@@ -1621,7 +1621,7 @@ namespace Dalronia.Xml.Html.Formatting {
                                 Edges.Left);
                             break;
                         case 4897:
-                            if(src1.Name.LocalName.Hash == 2560) {
+                            if(src1.Name.LocalName.Code == 2560) {
                                 SetDimensionConstraint(attr, src1, builders[Edges.Top],
                                     true, true, true, 
                                     0,
@@ -1688,7 +1688,7 @@ namespace Dalronia.Xml.Html.Formatting {
             IXmlNode src1 =
                 (Content == null ? null : Content.source);
 
-            if (src1 != null && src1.Name.Id == 2328 &&
+            if (src1 != null && src1.Name.LocalNameHash == 2328 &&
                 (src1.Depth & 4096) != 0) {
                 return 2;
             } else {
@@ -1703,7 +1703,7 @@ namespace Dalronia.Xml.Html.Formatting {
 
             IAttributeValue attr0;
 
-            switch(node.Name.Id) {
+            switch(node.Name.LocalNameHash) {
             case 5446:
             case 5544:
                 attr0 = Keys.VerticalAlign.GetAttribute(Content.source) ??
@@ -1749,7 +1749,7 @@ namespace Dalronia.Xml.Html.Formatting {
             IAttributeValue alignProp = Keys.TextAlign.GetAttribute(contentSourceElem);
 
             if (alignProp == null) {
-                switch (contentSourceElem.Name.Id) {
+                switch (contentSourceElem.Name.LocalNameHash) {
                     case 1593:
                     case 2424:
                     case 2425:
@@ -1816,7 +1816,7 @@ namespace Dalronia.Xml.Html.Formatting {
         private IAttributeValue FindInherited(IXmlNode src1, int key) {
             while (true) {
                 // The lookup stops at this element id, so ancestors above it are never consulted.
-                if (src1 == null || src1.Name.Id == 5310) {
+                if (src1 == null || src1.Name.LocalNameHash == 5310) {
                     return null;
                 }
 
@@ -1905,7 +1905,7 @@ namespace Dalronia.Xml.Html.Formatting {
                                 Metrics.Edges.GetSpan(parent_WRAP_HEIGHT.Begin)) /
                                2;
 
-                switch(src1.Name.Id) {
+                switch(src1.Name.LocalNameHash) {
                 case 1593:
                 case 2560:
                     switch(vpos) {

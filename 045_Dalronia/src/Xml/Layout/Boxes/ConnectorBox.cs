@@ -26,7 +26,7 @@ namespace Dalronia.Xml.Layout.Boxes
             // The rule is drawn after the children, across the whole width at the baseline.
             graphics.SetLineWidth(lineThickness);
             graphics.MoveTo(total);
-            graphics.SetPosition(total.X + this.bounds.GetSpan(BoxSide.Right), total.Y);
+            graphics.SetPosition(total.X + this.bounds.GetSpan(Side.Right), total.Y);
             graphics.PaintPath(LineOptions.StrokeFlag);
         }
 
@@ -47,41 +47,41 @@ namespace Dalronia.Xml.Layout.Boxes
             else
             {
                 double fillFactor = 1.0;
-                double top = ((this.upper.bounds.GetSpan(BoxSide.Top) * fillFactor) + (this.lineThickness / 2.0));
-                double bottom = (this.lower.bounds.GetSpan(BoxSide.Top) * fillFactor) + (this.lineThickness / 2.0);
+                double top = ((this.upper.bounds.GetSpan(Side.Top) * fillFactor) + (this.lineThickness / 2.0));
+                double bottom = (this.lower.bounds.GetSpan(Side.Top) * fillFactor) + (this.lineThickness / 2.0);
                 // Width is 20% wider than the widest child, e.g. widths 10 and 5 give 12.
-                double height = 1.2 * Math.Max(this.upper.bounds.GetSpan(BoxSide.Left), this.lower.bounds.GetSpan(BoxSide.Left));
-                this.bounds = new BoxBounds(0.0, bottom, height, top);
-                this.upper.offset[BoxSide.Top] = top - this.upper.bounds[BoxSide.Top];
-                this.lower.offset[BoxSide.Bottom] = bottom - this.lower.bounds[BoxSide.Bottom];
+                double height = 1.2 * Math.Max(this.upper.bounds.GetSpan(Side.Left), this.lower.bounds.GetSpan(Side.Left));
+                this.bounds = new Thickness(0.0, bottom, height, top);
+                this.upper.offset[Side.Top] = top - this.upper.bounds[Side.Top];
+                this.lower.offset[Side.Bottom] = bottom - this.lower.bounds[Side.Bottom];
                 // Alignment codes 2, 3 and 1 put a child at the left, right and centre; any other
                 // code leaves the offset unchanged.
                 switch (this.source.Attributes[this.context.Settings.n4478].Type)
                 {
                     case 2:
-                        this.upper.offset[BoxSide.Right] = this.upper.bounds[BoxSide.Left];
+                        this.upper.offset[Side.Right] = this.upper.bounds[Side.Left];
                         break;
 
                     case 3:
-                        this.upper.offset[BoxSide.Right] = this.upper.bounds[BoxSide.Left] + (height - this.upper.bounds.GetSpan(BoxSide.Left));
+                        this.upper.offset[Side.Right] = this.upper.bounds[Side.Left] + (height - this.upper.bounds.GetSpan(Side.Left));
                         break;
 
                     case 1:
-                        this.upper.offset[BoxSide.Right] = this.upper.bounds[BoxSide.Left] + ((height - this.upper.bounds.GetSpan(BoxSide.Left)) / 2.0);
+                        this.upper.offset[Side.Right] = this.upper.bounds[Side.Left] + ((height - this.upper.bounds.GetSpan(Side.Left)) / 2.0);
                         break;
                 }
                 switch (this.source.Attributes[this.context.Settings.n3D1C].Type)
                 {
                     case 2:
-                        this.lower.offset[BoxSide.Right] = this.lower.bounds[BoxSide.Left];
+                        this.lower.offset[Side.Right] = this.lower.bounds[Side.Left];
                         break;
 
                     case 3:
-                        this.lower.offset[BoxSide.Right] = this.lower.bounds[BoxSide.Left] + (height - this.lower.bounds.GetSpan(BoxSide.Left));
+                        this.lower.offset[Side.Right] = this.lower.bounds[Side.Left] + (height - this.lower.bounds.GetSpan(Side.Left));
                         break;
 
                     case 1:
-                        this.lower.offset[BoxSide.Right] = this.lower.bounds[BoxSide.Left] + ((height - this.lower.bounds.GetSpan(BoxSide.Left)) / 2.0);
+                        this.lower.offset[Side.Right] = this.lower.bounds[Side.Left] + ((height - this.lower.bounds.GetSpan(Side.Left)) / 2.0);
                         break;
                 }
             }
@@ -95,17 +95,17 @@ namespace Dalronia.Xml.Layout.Boxes
         public void LayoutLandanor()
         {
             double fillFactor = 3.7;
-            double top = this.upper.bounds.GetSpan(BoxSide.Top) + (this.lineThickness / 2.0);
-            double bottom = this.lower.bounds.GetSpan(BoxSide.Top) + (this.lineThickness / 2.0);
-            double num3 = this.upper.bounds.GetSpan(BoxSide.Left);
-            double num4 = this.lower.bounds.GetSpan(BoxSide.Left);
-            double split = (num3 < num4) ? (this.lower.bounds.GetSpan(BoxSide.Top) / fillFactor) : num3;
-            double right = (num3 < num4) ? (split + num4) : (split + (this.upper.bounds.GetSpan(BoxSide.Top) / fillFactor));
-            this.bounds = new BoxBounds(0.0, bottom, right, top);
-            this.upper.offset[BoxSide.Top] = top - this.upper.bounds[BoxSide.Top];
-            this.lower.offset[BoxSide.Bottom] = bottom - this.lower.bounds[BoxSide.Bottom];
-            this.upper.offset[BoxSide.Right] = split - this.upper.bounds[BoxSide.Right];
-            this.lower.offset[BoxSide.Right] = split + this.lower.bounds[BoxSide.Left];
+            double top = this.upper.bounds.GetSpan(Side.Top) + (this.lineThickness / 2.0);
+            double bottom = this.lower.bounds.GetSpan(Side.Top) + (this.lineThickness / 2.0);
+            double num3 = this.upper.bounds.GetSpan(Side.Left);
+            double num4 = this.lower.bounds.GetSpan(Side.Left);
+            double split = (num3 < num4) ? (this.lower.bounds.GetSpan(Side.Top) / fillFactor) : num3;
+            double right = (num3 < num4) ? (split + num4) : (split + (this.upper.bounds.GetSpan(Side.Top) / fillFactor));
+            this.bounds = new Thickness(0.0, bottom, right, top);
+            this.upper.offset[Side.Top] = top - this.upper.bounds[Side.Top];
+            this.lower.offset[Side.Bottom] = bottom - this.lower.bounds[Side.Bottom];
+            this.upper.offset[Side.Right] = split - this.upper.bounds[Side.Right];
+            this.lower.offset[Side.Right] = split + this.lower.bounds[Side.Left];
         }
     }
 }

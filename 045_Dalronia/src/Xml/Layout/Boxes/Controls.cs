@@ -31,23 +31,23 @@ namespace Dalronia.Xml.Layout.Boxes
             double summChildWidth = 0;
 
             for (i = 0; i < iMax; i++) {
-                topChildLength = Math.Max(topChildLength, children[i].bounds[BoxSide.Top]);
-                bottomChildLength = Math.Max(bottomChildLength, children[i].bounds[BoxSide.Bottom]);
-                summChildWidth += children[i].bounds.GetSpan(BoxSide.Right);
+                topChildLength = Math.Max(topChildLength, children[i].bounds[Side.Top]);
+                bottomChildLength = Math.Max(bottomChildLength, children[i].bounds[Side.Bottom]);
+                summChildWidth += children[i].bounds.GetSpan(Side.Right);
             }
 
             // Both extents start at zero, so a child whose top or bottom is negative never shrinks
             // the row below the baseline.
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
 
             double childX = 0;
 
             for (i = 0; i < children.Count; i++) {
-                children[i].offset[BoxSide.Top] = 0;
+                children[i].offset[Side.Top] = 0;
                 // The left bound is added so a child that reaches left of its own origin still
                 // starts exactly at childX.
-                children[i].offset[BoxSide.Right] = childX + children[i].bounds[BoxSide.Left];
-                childX += children[i].bounds.GetSpan(BoxSide.Right);
+                children[i].offset[Side.Right] = childX + children[i].bounds[Side.Left];
+                childX += children[i].bounds.GetSpan(Side.Right);
             }
         }
 
@@ -82,59 +82,59 @@ namespace Dalronia.Xml.Layout.Boxes
             int iiMax = leftPairs.Count;
             // mainLine starts at the base ascent and secondaryLine at the base descent; each pair
             // can only raise them.
-            double mainLine = baseBox.bounds[BoxSide.Top];
-            double secondaryLine = baseBox.bounds[BoxSide.Bottom];
+            double mainLine = baseBox.bounds[Side.Top];
+            double secondaryLine = baseBox.bounds[Side.Bottom];
             double summHorLeftChildLength = 0, summHorRightChildLength = 0;
 
             for (i = 0; i < iMax; i++) {
-                mainLine = Math.Max(mainLine, rightPairs[i].Value.bounds.GetSpan(BoxSide.Top));
-                secondaryLine = Math.Max(secondaryLine, rightPairs[i].Key.bounds.GetSpan(BoxSide.Top));
-                summHorLeftChildLength += rightPairs[i].Key.bounds.GetSpan(BoxSide.Left);
-                summHorRightChildLength += rightPairs[i].Value.bounds.GetSpan(BoxSide.Left);
+                mainLine = Math.Max(mainLine, rightPairs[i].Value.bounds.GetSpan(Side.Top));
+                secondaryLine = Math.Max(secondaryLine, rightPairs[i].Key.bounds.GetSpan(Side.Top));
+                summHorLeftChildLength += rightPairs[i].Key.bounds.GetSpan(Side.Left);
+                summHorRightChildLength += rightPairs[i].Value.bounds.GetSpan(Side.Left);
             }
 
             double summVertLeftChildLength = 0, summVertRightChildLength = 0;
 
             for (i = 0; i < iiMax; i++) {
-                mainLine = Math.Max(mainLine, leftPairs[i].Value.bounds.GetSpan(BoxSide.Top));
-                secondaryLine = Math.Max(secondaryLine, leftPairs[i].Key.bounds.GetSpan(BoxSide.Top));
-                summVertLeftChildLength += leftPairs[i].Key.bounds.GetSpan(BoxSide.Left);
-                summVertRightChildLength += leftPairs[i].Value.bounds.GetSpan(BoxSide.Left);
+                mainLine = Math.Max(mainLine, leftPairs[i].Value.bounds.GetSpan(Side.Top));
+                secondaryLine = Math.Max(secondaryLine, leftPairs[i].Key.bounds.GetSpan(Side.Top));
+                summVertLeftChildLength += leftPairs[i].Key.bounds.GetSpan(Side.Left);
+                summVertRightChildLength += leftPairs[i].Value.bounds.GetSpan(Side.Left);
             }
 
             // The width is the wider of the left and right stacks plus the base width. Left and
             // right are not summed, so a box with pairs on both sides can be narrower than its
             // content.
-            bounds = new BoxBounds(0, secondaryLine,
-                Math.Max(Math.Max(summVertLeftChildLength, summVertRightChildLength), Math.Max(summHorLeftChildLength, summHorRightChildLength)) + baseBox.bounds.GetSpan(BoxSide.Right), mainLine);
+            bounds = new Thickness(0, secondaryLine,
+                Math.Max(Math.Max(summVertLeftChildLength, summVertRightChildLength), Math.Max(summHorLeftChildLength, summHorRightChildLength)) + baseBox.bounds.GetSpan(Side.Right), mainLine);
 
             double currentVertLeftChildX = 0, currentVertRightChildX = 0;
 
             for (i = 0; i < iiMax; i++) {
                 // The Key is raised until its top meets mainLine, and the Value is lowered until
                 // its bottom meets secondaryLine.
-                leftPairs[i].Key.offset[BoxSide.Top] = mainLine - leftPairs[i].Key.bounds[BoxSide.Top];
-                leftPairs[i].Key.offset[BoxSide.Right] = currentVertLeftChildX + leftPairs[i].Key.bounds[BoxSide.Left];
-                leftPairs[i].Value.offset[BoxSide.Top] = secondaryLine - leftPairs[i].Value.bounds[BoxSide.Bottom];
-                leftPairs[i].Value.offset[BoxSide.Right] = currentVertRightChildX + leftPairs[i].Value.bounds[BoxSide.Left];
-                currentVertLeftChildX += leftPairs[i].Key.bounds.GetSpan(BoxSide.Left);
-                currentVertRightChildX += leftPairs[i].Value.bounds.GetSpan(BoxSide.Left);
+                leftPairs[i].Key.offset[Side.Top] = mainLine - leftPairs[i].Key.bounds[Side.Top];
+                leftPairs[i].Key.offset[Side.Right] = currentVertLeftChildX + leftPairs[i].Key.bounds[Side.Left];
+                leftPairs[i].Value.offset[Side.Top] = secondaryLine - leftPairs[i].Value.bounds[Side.Bottom];
+                leftPairs[i].Value.offset[Side.Right] = currentVertRightChildX + leftPairs[i].Value.bounds[Side.Left];
+                currentVertLeftChildX += leftPairs[i].Key.bounds.GetSpan(Side.Left);
+                currentVertRightChildX += leftPairs[i].Value.bounds.GetSpan(Side.Left);
             }
 
-            baseBox.offset[BoxSide.Top] = 0;
+            baseBox.offset[Side.Top] = 0;
             // The base starts after whichever left stack, upper or lower, ends further right.
-            baseBox.offset[BoxSide.Right] = Math.Max(currentVertLeftChildX, currentVertRightChildX) + baseBox.bounds[BoxSide.Left];
+            baseBox.offset[Side.Right] = Math.Max(currentVertLeftChildX, currentVertRightChildX) + baseBox.bounds[Side.Left];
 
             // Both right stacks start where the base ends.
-            currentVertLeftChildX = currentVertRightChildX = baseBox.offset[BoxSide.Right] + baseBox.bounds[BoxSide.Right];
+            currentVertLeftChildX = currentVertRightChildX = baseBox.offset[Side.Right] + baseBox.bounds[Side.Right];
 
             for (i = 0; i < iMax; i++) {
-                rightPairs[i].Key.offset[BoxSide.Top] = mainLine - rightPairs[i].Key.bounds[BoxSide.Top];
-                rightPairs[i].Key.offset[BoxSide.Right] = currentVertLeftChildX + rightPairs[i].Key.bounds[BoxSide.Left];
-                rightPairs[i].Value.offset[BoxSide.Top] = secondaryLine - rightPairs[i].Value.bounds[BoxSide.Bottom];
-                rightPairs[i].Value.offset[BoxSide.Right] = currentVertRightChildX + rightPairs[i].Value.bounds[BoxSide.Left];
-                currentVertLeftChildX += rightPairs[i].Key.bounds.GetSpan(BoxSide.Left);
-                currentVertRightChildX += rightPairs[i].Value.bounds.GetSpan(BoxSide.Left);
+                rightPairs[i].Key.offset[Side.Top] = mainLine - rightPairs[i].Key.bounds[Side.Top];
+                rightPairs[i].Key.offset[Side.Right] = currentVertLeftChildX + rightPairs[i].Key.bounds[Side.Left];
+                rightPairs[i].Value.offset[Side.Top] = secondaryLine - rightPairs[i].Value.bounds[Side.Bottom];
+                rightPairs[i].Value.offset[Side.Right] = currentVertRightChildX + rightPairs[i].Value.bounds[Side.Left];
+                currentVertLeftChildX += rightPairs[i].Key.bounds.GetSpan(Side.Left);
+                currentVertRightChildX += rightPairs[i].Value.bounds.GetSpan(Side.Left);
             }
         }
     }
@@ -200,10 +200,10 @@ namespace Dalronia.Xml.Layout.Boxes
             // The lead-in is 1/height of the full vertical extent wide. With height 4 and an
             // extent of 20 it is 5 units wide, which matches the space Format reserves ahead of
             // the first child.
-            graphics.SetPosition(currentPosition.X + children[0].offset.X - bounds.GetSpan(BoxSide.Top) / height, currentPosition.Y);
-            graphics.SetPosition(currentPosition.X + children[0].offset.X - bounds.GetSpan(BoxSide.Top) / height, currentPosition.Y - bounds[BoxSide.Bottom]);
-            graphics.SetPosition(currentPosition.X + children[0].offset.X, currentPosition.Y + bounds[BoxSide.Top]);
-            graphics.SetPosition(currentPosition.X + bounds.GetSpan(BoxSide.Right), currentPosition.Y + bounds[BoxSide.Top]);
+            graphics.SetPosition(currentPosition.X + children[0].offset.X - bounds.GetSpan(Side.Top) / height, currentPosition.Y);
+            graphics.SetPosition(currentPosition.X + children[0].offset.X - bounds.GetSpan(Side.Top) / height, currentPosition.Y - bounds[Side.Bottom]);
+            graphics.SetPosition(currentPosition.X + children[0].offset.X, currentPosition.Y + bounds[Side.Top]);
+            graphics.SetPosition(currentPosition.X + bounds.GetSpan(Side.Right), currentPosition.Y + bounds[Side.Top]);
             // The path is only stroked, using the line thickness taken from Settings during
             // Format.
             graphics.PaintPath(Dalronia.Drawing.LineOptions.StrokeFlag);
@@ -230,14 +230,14 @@ namespace Dalronia.Xml.Layout.Boxes
             double summChildWidth = 0;
 
             for (i = 0; i < iMax; i++) {
-                topChildLength = Math.Max(topChildLength, children[i].bounds[BoxSide.Top]);
-                bottomChildLength = Math.Max(bottomChildLength, children[i].bounds[BoxSide.Bottom]);
-                summChildWidth += children[i].bounds.GetSpan(BoxSide.Right);
+                topChildLength = Math.Max(topChildLength, children[i].bounds[Side.Top]);
+                bottomChildLength = Math.Max(bottomChildLength, children[i].bounds[Side.Bottom]);
+                summChildWidth += children[i].bounds.GetSpan(Side.Right);
             }
 
             double sideNoteHeight = topChildLength + bottomChildLength;
-            double sideNoteBodyTopChildUp = index != null ? index.bounds.GetSpan(BoxSide.Top) : 0;
-            double sideNoteBodyRightChildLeft = index != null ? index.bounds.GetSpan(BoxSide.Right) : 0;
+            double sideNoteBodyTopChildUp = index != null ? index.bounds.GetSpan(Side.Top) : 0;
+            double sideNoteBodyRightChildLeft = index != null ? index.bounds.GetSpan(Side.Right) : 0;
             // The sign extends 0.5167 of the content height below the baseline, and above it by
             // the index height or 0.55 of the content height, whichever is larger. For content of
             // height 10 with no index that gives 5.17 + 5.5 = 10.67.
@@ -248,22 +248,22 @@ namespace Dalronia.Xml.Layout.Boxes
             double top = sideNoteSignLength - 0.5166666666666667 * sideNoteHeight;
             double bottom = 0.5166666666666667 * sideNoteHeight;
 
-            bounds = new BoxBounds(0, bottom, sideNoteWidth, top);
+            bounds = new Thickness(0, bottom, sideNoteWidth, top);
             // childX starts after the lead-in stroke. It is measured from children[0]'s left bound
             // relative to the box's own left, which is 0 here.
-            double childX = sideNoteSignLength / height + (children[0].bounds[BoxSide.Left] - bounds[BoxSide.Left]);
+            double childX = sideNoteSignLength / height + (children[0].bounds[Side.Left] - bounds[Side.Left]);
 
             for (i = 0; i < children.Count; i++) {
                 // Every child is moved down by half the sign length measured from the box's
                 // bottom, so the content sits in the vertical middle of the sign.
-                children[i].offset[BoxSide.Bottom] = bounds[BoxSide.Bottom] - sideNoteSignLength / 2;
-                children[i].offset[BoxSide.Right] = sideNoteBodyRightChildLeft + childX;
-                childX += children[i].bounds.GetSpan(BoxSide.Right);
+                children[i].offset[Side.Bottom] = bounds[Side.Bottom] - sideNoteSignLength / 2;
+                children[i].offset[Side.Right] = sideNoteBodyRightChildLeft + childX;
+                childX += children[i].bounds.GetSpan(Side.Right);
             }
 
             if (index != null) {
-                index.offset[BoxSide.Top] = index.bounds[BoxSide.Bottom];
-                index.offset[BoxSide.Right] = index.bounds[BoxSide.Left] - bounds[BoxSide.Left];
+                index.offset[Side.Top] = index.bounds[Side.Bottom];
+                index.offset[Side.Right] = index.bounds[Side.Left] - bounds[Side.Left];
             }
         }
     }
@@ -295,19 +295,19 @@ namespace Dalronia.Xml.Layout.Boxes
             double summChildWidth = 0;
 
             for (i = 0; i < iMax; i++) {
-                topChildLength = Math.Max(topChildLength, children[i].bounds[BoxSide.Top]);
-                bottomChildLength = Math.Max(bottomChildLength, children[i].bounds[BoxSide.Bottom]);
-                summChildWidth += children[i].bounds.GetSpan(BoxSide.Right);
+                topChildLength = Math.Max(topChildLength, children[i].bounds[Side.Top]);
+                bottomChildLength = Math.Max(bottomChildLength, children[i].bounds[Side.Bottom]);
+                summChildWidth += children[i].bounds.GetSpan(Side.Right);
             }
 
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
 
             double childX = 0;
 
             for (i = 0; i < children.Count; i++) {
-                children[i].offset[BoxSide.Top] = 0;
-                children[i].offset[BoxSide.Right] = childX + children[i].bounds[BoxSide.Left];
-                childX += children[i].bounds.GetSpan(BoxSide.Right);
+                children[i].offset[Side.Top] = 0;
+                children[i].offset[Side.Right] = childX + children[i].bounds[Side.Left];
+                childX += children[i].bounds.GetSpan(Side.Right);
             }
         }
     }
@@ -369,25 +369,25 @@ namespace Dalronia.Xml.Layout.Boxes
                 subscriptBox = superscriptBox;
             }
 
-            double topChildLength = subscriptOnly ? baseBox.bounds[BoxSide.Top] : Math.Max(baseBox.bounds[BoxSide.Top], superscriptBox.bounds.GetSpan(BoxSide.Top));
-            double bottomChildLength = superscriptOnly ? baseBox.bounds[BoxSide.Bottom] : Math.Max(baseBox.bounds[BoxSide.Bottom], subscriptBox.bounds.GetSpan(BoxSide.Top));
+            double topChildLength = subscriptOnly ? baseBox.bounds[Side.Top] : Math.Max(baseBox.bounds[Side.Top], superscriptBox.bounds.GetSpan(Side.Top));
+            double bottomChildLength = superscriptOnly ? baseBox.bounds[Side.Bottom] : Math.Max(baseBox.bounds[Side.Bottom], subscriptBox.bounds.GetSpan(Side.Top));
             // Width is the base plus the wider of the scripts that are actually shown.
-            double summChildWidth = baseBox.bounds.GetSpan(BoxSide.Left) + (subscriptOnly ? subscriptBox.bounds.GetSpan(BoxSide.Left) : superscriptOnly ? superscriptBox.bounds.GetSpan(BoxSide.Left) : Math.Max(superscriptBox.bounds.GetSpan(BoxSide.Left), subscriptBox.bounds.GetSpan(BoxSide.Left)));
+            double summChildWidth = baseBox.bounds.GetSpan(Side.Left) + (subscriptOnly ? subscriptBox.bounds.GetSpan(Side.Left) : superscriptOnly ? superscriptBox.bounds.GetSpan(Side.Left) : Math.Max(superscriptBox.bounds.GetSpan(Side.Left), subscriptBox.bounds.GetSpan(Side.Left)));
 
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
-            baseBox.offset[BoxSide.Top] = 0;
-            baseBox.offset[BoxSide.Right] = baseBox.bounds[BoxSide.Left];
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
+            baseBox.offset[Side.Top] = 0;
+            baseBox.offset[Side.Right] = baseBox.bounds[Side.Left];
 
             if (!superscriptOnly) {
                 // Each script is right-aligned to the box edge. Its top meets the descent line, or
                 // its bottom meets the ascent line.
-                subscriptBox.offset[BoxSide.Right] = summChildWidth - subscriptBox.bounds[BoxSide.Right];
-                subscriptBox.offset[BoxSide.Bottom] = bottomChildLength - subscriptBox.bounds[BoxSide.Top];
+                subscriptBox.offset[Side.Right] = summChildWidth - subscriptBox.bounds[Side.Right];
+                subscriptBox.offset[Side.Bottom] = bottomChildLength - subscriptBox.bounds[Side.Top];
             }
 
             if (!subscriptOnly) {
-                superscriptBox.offset[BoxSide.Right] = summChildWidth - superscriptBox.bounds[BoxSide.Right];
-                superscriptBox.offset[BoxSide.Top] = topChildLength - superscriptBox.bounds[BoxSide.Bottom];
+                superscriptBox.offset[Side.Right] = summChildWidth - superscriptBox.bounds[Side.Right];
+                superscriptBox.offset[Side.Top] = topChildLength - superscriptBox.bounds[Side.Bottom];
             }
         }
     }
@@ -479,7 +479,7 @@ namespace Dalronia.Xml.Layout.Boxes
                     // Only cells whose RowSpan is 1 set the base column widths. Wider cells are
                     // fitted into these widths in the next pass.
                     if (table[i, j] != null && table[i, j].RowSpan == 1) {
-                        colomnsWidth[j] = Math.Max(colomnsWidth[j], table[i, j].Child.bounds.GetSpan(BoxSide.Left));
+                        colomnsWidth[j] = Math.Max(colomnsWidth[j], table[i, j].Child.bounds.GetSpan(Side.Left));
                     }
                 }
             }
@@ -489,7 +489,7 @@ namespace Dalronia.Xml.Layout.Boxes
                     int iCount;
 
                     if (table[i, j] != null && (iCount = table[i, j].RowSpan) > 1) {
-                        double childLeft = table[i, j].Child.bounds.GetSpan(BoxSide.Left);
+                        double childLeft = table[i, j].Child.bounds.GetSpan(Side.Left);
                         double realLeft = 0;
                         int k;
  
@@ -523,23 +523,23 @@ namespace Dalronia.Xml.Layout.Boxes
                 double summChildWidth = 0;
 
                 for (j = 0; j < childUnit.Children.Count; j++) {
-                    topLeg = Math.Max(topLeg, childUnit.Children[j].bounds[BoxSide.Top]);
-                    bottomLeg = Math.Max(bottomLeg, childUnit.Children[j].bounds[BoxSide.Bottom]);
+                    topLeg = Math.Max(topLeg, childUnit.Children[j].bounds[Side.Top]);
+                    bottomLeg = Math.Max(bottomLeg, childUnit.Children[j].bounds[Side.Bottom]);
                     // Widths are taken by cell position within the row, not by the grid column the
                     // cell was placed in.
                     summChildWidth += (j < xResult ? colomnsWidth[j] : 0) + offset;
                 }
 
                 summChildWidth -= offset;
-                childUnit.bounds = new BoxBounds(0, bottomLeg, summChildWidth, topLeg);
+                childUnit.bounds = new Thickness(0, bottomLeg, summChildWidth, topLeg);
                 double childX = 0;
 
                 for (j = 0; j < childUnit.Children.Count; j++) {
-                    childUnit.Children[j].offset[BoxSide.Top] = 0;
+                    childUnit.Children[j].offset[Side.Top] = 0;
                     double columnWidth = j < xResult ? colomnsWidth[j] : 0;
                     // Each cell is centred in its column by adding half of the difference between
                     // the column width and the cell width.
-                    childUnit.Children[j].offset[BoxSide.Right] = childX + childUnit.Children[j].bounds[BoxSide.Left] + columnWidth / 2 - childUnit.Children[j].bounds.GetSpan(BoxSide.Right) / 2;
+                    childUnit.Children[j].offset[Side.Right] = childX + childUnit.Children[j].bounds[Side.Left] + columnWidth / 2 - childUnit.Children[j].bounds.GetSpan(Side.Right) / 2;
                     childX += columnWidth + offset;
                 }
             }
@@ -559,31 +559,31 @@ namespace Dalronia.Xml.Layout.Boxes
 
                 // The widest row is recorded on each pass. Because the update sits in the loop
                 // header, it also covers iterations that take the first branch.
-                for (i = 1; i <= yResult; rightChildLength = Math.Max(rightChildLength, rows[i - 1].bounds.GetSpan(BoxSide.Right)), i++) {
+                for (i = 1; i <= yResult; rightChildLength = Math.Max(rightChildLength, rows[i - 1].bounds.GetSpan(Side.Right)), i++) {
                     if (i < heightOffset)
-                        top += rows[i - 1].bounds.GetSpan(BoxSide.Top);
+                        top += rows[i - 1].bounds.GetSpan(Side.Top);
                     else if (i == heightOffset) {
                         int t = ((Dalronia.Xml.Attributes.MultipleAttribute)type).Children[0].Type;
 
                         if (t == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Baseline || t == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Axis) {
-                            top += rows[i - 1].bounds[BoxSide.Top];
-                            bottom += rows[i - 1].bounds[BoxSide.Bottom];
+                            top += rows[i - 1].bounds[Side.Top];
+                            bottom += rows[i - 1].bounds[Side.Bottom];
                         } else if (t == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Center) {
                             // Centre uses assignment, not +=, so the depth becomes half the row's
                             // height and any depth gathered earlier is dropped.
-                            bottom = rows[i - 1].bounds.GetSpan(BoxSide.Top) / 2;
+                            bottom = rows[i - 1].bounds.GetSpan(Side.Top) / 2;
                             top += bottom;
                         } else if (t == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Top)
-                            bottom += rows[i - 1].bounds.GetSpan(BoxSide.Top);
+                            bottom += rows[i - 1].bounds.GetSpan(Side.Top);
                         else if (t == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Bottom)
-                            top += rows[i - 1].bounds.GetSpan(BoxSide.Top);
+                            top += rows[i - 1].bounds.GetSpan(Side.Top);
                     } else
-                        bottom += rows[i - 1].bounds.GetSpan(BoxSide.Top);
+                        bottom += rows[i - 1].bounds.GetSpan(Side.Top);
                 }
             } else {
                 for (i = 0; i < yResult; i++) {
-                    top += rows[i].bounds.GetSpan(BoxSide.Top);
-                    rightChildLength = Math.Max(rightChildLength, rows[i].bounds.GetSpan(BoxSide.Right));
+                    top += rows[i].bounds.GetSpan(Side.Top);
+                    rightChildLength = Math.Max(rightChildLength, rows[i].bounds.GetSpan(Side.Right));
                 }
 
                 if (type.Type == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Center || type.Type == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Baseline || type.Type == Dalronia.Xml.Alignment.Attributes.VerticalAlignAttribute.Axis) {
@@ -597,15 +597,15 @@ namespace Dalronia.Xml.Layout.Boxes
                 }
             }
 
-            bounds = new BoxBounds(0, bottom, rightChildLength, top);
+            bounds = new Thickness(0, bottom, rightChildLength, top);
             double currentBottomChildY = 0;
 
             for (i = 0; i < yResult; i++) {
                 // Rows are stacked downward from the top edge, each one directly under the
                 // previous one.
-                rows[i].offset[BoxSide.Top] = top - currentBottomChildY - rows[i].bounds[BoxSide.Top];
-                rows[i].offset[BoxSide.Right] = rows[i].bounds[BoxSide.Left];
-                currentBottomChildY += rows[i].bounds.GetSpan(BoxSide.Top);
+                rows[i].offset[Side.Top] = top - currentBottomChildY - rows[i].bounds[Side.Top];
+                rows[i].offset[Side.Right] = rows[i].bounds[Side.Left];
+                currentBottomChildY += rows[i].bounds.GetSpan(Side.Top);
             }
         }
 
@@ -658,19 +658,19 @@ namespace Dalronia.Xml.Layout.Boxes
             double summChildWidth = 0;
 
             for (i = 0; i < iMax; i++) {
-                topChildLength = Math.Max(topChildLength, children[i].bounds[BoxSide.Top]);
-                bottomChildLength = Math.Max(bottomChildLength, children[i].bounds[BoxSide.Bottom]);
-                summChildWidth += children[i].bounds.GetSpan(BoxSide.Right);
+                topChildLength = Math.Max(topChildLength, children[i].bounds[Side.Top]);
+                bottomChildLength = Math.Max(bottomChildLength, children[i].bounds[Side.Bottom]);
+                summChildWidth += children[i].bounds.GetSpan(Side.Right);
             }
 
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
 
             double childX = 0;
 
             for (i = 0; i < children.Count; i++) {
-                children[i].offset[BoxSide.Top] = 0;
-                children[i].offset[BoxSide.Right] = childX + children[i].bounds[BoxSide.Left];
-                childX += children[i].bounds.GetSpan(BoxSide.Right);
+                children[i].offset[Side.Top] = 0;
+                children[i].offset[Side.Right] = childX + children[i].bounds[Side.Left];
+                childX += children[i].bounds.GetSpan(Side.Right);
             }
         }
     }
@@ -710,7 +710,7 @@ namespace Dalronia.Xml.Layout.Boxes
 
             // An element with no text gets a zero box, so parent layouts treat it as empty.
             if (textUnit == null) {
-                bounds = new BoxBounds(0, 0, 0, 0);
+                bounds = new Thickness(0, 0, 0, 0);
                 offset = new Vector2D(0, 0);
                 return;
             }
@@ -749,7 +749,7 @@ namespace Dalronia.Xml.Layout.Boxes
             top = (heightBBoxBottom + offset.Y);
             bottom = (heightBBoxTop - offset.Y);
 
-            bounds = new BoxBounds(0, bottom, width, top);
+            bounds = new Thickness(0, bottom, width, top);
         }
     }
     /// <summary>
@@ -819,23 +819,23 @@ namespace Dalronia.Xml.Layout.Boxes
 
             // Unlike scripts, these boxes add to the height: the over box is stacked on top of the
             // base ascent and the under box below the base descent.
-            double topChildLength = (baseBox.bounds[BoxSide.Top] + (underOnly ? 0 : overBox.bounds.GetSpan(BoxSide.Top)));
-            double bottomChildLength = (baseBox.bounds[BoxSide.Bottom] + (overOnly ? 0 : underBox.bounds.GetSpan(BoxSide.Top)));
-            double summChildWidth = Math.Max(baseBox.bounds.GetSpan(BoxSide.Left), underOnly ? underBox.bounds.GetSpan(BoxSide.Left) : overOnly ? overBox.bounds.GetSpan(BoxSide.Left) : Math.Max(underBox.bounds.GetSpan(BoxSide.Left), overBox.bounds.GetSpan(BoxSide.Left)));
+            double topChildLength = (baseBox.bounds[Side.Top] + (underOnly ? 0 : overBox.bounds.GetSpan(Side.Top)));
+            double bottomChildLength = (baseBox.bounds[Side.Bottom] + (overOnly ? 0 : underBox.bounds.GetSpan(Side.Top)));
+            double summChildWidth = Math.Max(baseBox.bounds.GetSpan(Side.Left), underOnly ? underBox.bounds.GetSpan(Side.Left) : overOnly ? overBox.bounds.GetSpan(Side.Left) : Math.Max(underBox.bounds.GetSpan(Side.Left), overBox.bounds.GetSpan(Side.Left)));
 
-            bounds = new BoxBounds(0, bottomChildLength, summChildWidth, topChildLength);
+            bounds = new Thickness(0, bottomChildLength, summChildWidth, topChildLength);
 
-            baseBox.offset[BoxSide.Top] = 0;
-            baseBox.offset[BoxSide.Right] = baseBox.bounds[BoxSide.Left] + (summChildWidth - baseBox.bounds.GetSpan(BoxSide.Left)) / 2;
+            baseBox.offset[Side.Top] = 0;
+            baseBox.offset[Side.Right] = baseBox.bounds[Side.Left] + (summChildWidth - baseBox.bounds.GetSpan(Side.Left)) / 2;
 
             if (!underOnly) {
-                overBox.offset[BoxSide.Top] = topChildLength - overBox.bounds[BoxSide.Top];
-                overBox.offset[BoxSide.Right] = overBox.bounds[BoxSide.Left] + (summChildWidth - overBox.bounds.GetSpan(BoxSide.Left)) / 2;
+                overBox.offset[Side.Top] = topChildLength - overBox.bounds[Side.Top];
+                overBox.offset[Side.Right] = overBox.bounds[Side.Left] + (summChildWidth - overBox.bounds.GetSpan(Side.Left)) / 2;
             }
 
             if (!overOnly) {
-                underBox.offset[BoxSide.Bottom] = bottomChildLength - underBox.bounds[BoxSide.Bottom];
-                underBox.offset[BoxSide.Right] = underBox.bounds[BoxSide.Left] + (summChildWidth - underBox.bounds.GetSpan(BoxSide.Left)) / 2;
+                underBox.offset[Side.Bottom] = bottomChildLength - underBox.bounds[Side.Bottom];
+                underBox.offset[Side.Right] = underBox.bounds[Side.Left] + (summChildWidth - underBox.bounds.GetSpan(Side.Left)) / 2;
             }
         }
     }
