@@ -56,14 +56,21 @@ namespace Dalronia.Fonts
     }
 
     /// <summary>
-    /// Advance widths of the standard PDF fonts in 1000-unit em. The per-glyph metric tables of
-    /// these fonts are not part of this source, so every glyph takes the face's typical advance:
+    /// Advance widths of the standard PDF fonts in 1000-unit em, read once from the embedded
+    /// StandardFontWidths.txt (a line per font in EncodingKind order: its name, then the widths of
+    /// codes 0 to 255). A face without a line there (the sans faces) takes its typical advance:
     /// 600 for the monospaced Courier faces, 500 for the others.
     /// </summary>
     internal static class StandardWidths
     {
+        private static int[][] widths;
+
         public static int GetWidth(EncodingKind font, int glyphId)
         {
+            int[][] table = widths ?? (widths = Load());
+            int index = (int)font;
+            if (index >= 0 && index < table.Length && glyphId >= 0 && glyphId < 256)
+                return table[index][glyphId];
             switch (font)
             {
                 case EncodingKind.Courier:
@@ -74,6 +81,31 @@ namespace Dalronia.Fonts
                 default:
                     return glyphId == 32 ? 250 : 500;
             }
+        }
+
+        private static int[][] Load()
+        {
+            var rows = new System.Collections.Generic.List<int[]>();
+            using (var stream = typeof(StandardWidths).Assembly.GetManifestResourceStream("StandardFontWidths.txt"))
+            {
+                if (stream == null)
+                    return rows.ToArray();
+                using (var reader = new System.IO.StreamReader(stream))
+                {
+                    string line;
+                    while ((line = reader.ReadLine()) != null)
+                    {
+                        if (line.Length == 0 || line[0] == '#')
+                            continue;
+                        string[] parts = line.Split(' ');
+                        int[] row = new int[256];
+                        for (int i = 0; i < 256 && i + 1 < parts.Length; i++)
+                            row[i] = int.Parse(parts[i + 1], System.Globalization.CultureInfo.InvariantCulture);
+                        rows.Add(row);
+                    }
+                }
+            }
+            return rows.ToArray();
         }
     }
 

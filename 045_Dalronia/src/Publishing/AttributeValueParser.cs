@@ -21,7 +21,7 @@ namespace Dalronia.Publishing
 		/// Any character other than 0 or 1 rejects the whole value. Empty text succeeds with 0.
 		/// Digit weights come from text.Length, e.g. "101" gives 4+0+1 = 5.
 		/// </summary>
-		protected bool TryParseBinary(ParseContext text, IXmlNode node)
+		protected bool TryParseBinary(NumberReader text, IXmlNode node)
 		{
 			double value=0.0;
 			for(int i=0;i<text.Length;i++)
@@ -44,7 +44,7 @@ namespace Dalronia.Publishing
 		/// Accepts case-insensitive hex digits only, with no prefix. Empty text gives 0, e.g. "1f"
 		/// gives 16+15 = 31.
 		/// </summary>
-		protected bool TryParseHex(ParseContext text, IXmlNode node)
+		protected bool TryParseHex(NumberReader text, IXmlNode node)
 		{
 			long value=0;
 			for(int i=0;i<text.Length;i++)
@@ -86,7 +86,7 @@ namespace Dalronia.Publishing
 		/// Splits on single spaces only, so consecutive spaces produce empty strings in the list.
 		/// This always succeeds.
 		/// </summary>
-		protected bool TryParseTokenList(ParseContext text, IXmlNode node)
+		protected bool TryParseTokenList(NumberReader text, IXmlNode node)
 		{
 			char[] separator={' '};
 			string[] slices=text.ToString().Split(separator);
@@ -103,7 +103,7 @@ namespace Dalronia.Publishing
 		/// Succeeds only when the list consumes the entire text; trailing unparsed characters
 		/// reject the value.
 		/// </summary>
-		protected bool TryReadAttributeList(ParseContext text, IXmlNode node, StringSegmentTable<IAttributeValue> keywords)
+		protected bool TryReadAttributeList(NumberReader text, IXmlNode node, StringSegmentTable<IAttributeValue> keywords)
 		{
 			int i=0;
 			ValueListAttribute a=ReadAttributeList(text, ref i, node, keywords);
@@ -115,7 +115,7 @@ namespace Dalronia.Publishing
 			return false;
 		}
 		
-		protected bool TryParseAttributeList(ParseContext text, IXmlNode node)
+		protected bool TryParseAttributeList(NumberReader text, IXmlNode node)
 		{
 			int i=0;
 			ValueListAttribute a=ReadNumberList(text, ref i, node);
@@ -158,7 +158,7 @@ namespace Dalronia.Publishing
 		}
 		
 		/// <summary>
-		/// Reads ahead up to position+3 without a bounds check, so the ParseContext indexer must
+		/// Reads ahead up to position+3 without a bounds check, so the NumberReader indexer must
 		/// tolerate reads past the end. Returns None without moving position when nothing matches.
 		/// </summary>
 		protected override AttributeKind ParseNumberUnit(NumberReader text, ref int position)

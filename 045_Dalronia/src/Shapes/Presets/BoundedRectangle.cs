@@ -99,8 +99,8 @@ namespace Dalronia.Shapes.Presets
 
             // The path is a single landanor line from one corner to the other, not a closed
             // outline.
-            p.MoveTo2(new NumberAttribute(left, AttributeKind.Percent), new NumberAttribute(top, AttributeKind.Percent));
-            p.LineTo2(new NumberAttribute(left + width, AttributeKind.Percent), new NumberAttribute(top + height, AttributeKind.Percent));
+            p.MoveTo(new NumberAttribute(left, AttributeKind.Percent), new NumberAttribute(top, AttributeKind.Percent));
+            p.SetPosition(new NumberAttribute(left + width, AttributeKind.Percent), new NumberAttribute(top + height, AttributeKind.Percent));
 
             path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }

@@ -58,8 +58,8 @@ namespace Dalronia.Shapes.Presets
 
             // The path opens with a move to the start point; one cubic segment then runs through
             // both control points to the end point.
-            p.MoveTo2(start.X, start.Y);
-            p.CubicCurveTo2(control1.X, control1.Y, control2.X, control2.Y, end.X, end.Y);
+            p.MoveTo(start.X, start.Y);
+            p.SetEndPoint(control1.X, control1.Y, control2.X, control2.Y, end.X, end.Y);
 
             path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }

@@ -68,7 +68,7 @@ namespace Dalronia.Shapes.Presets
 
             // The center is the origin plus half the size, and the radii are half the size. For
             // example, origin (0,0) with size (40,20) gives center (20,10) and radii 20 and 10.
-            p.Ellipse2(origin.X + 0.5 * size.X, origin.Y + 0.5 * size.Y, 0.5 * size.X, 0.5 * size.Y);
+            p.Line(origin.X + 0.5 * size.X, origin.Y + 0.5 * size.Y, 0.5 * size.X, 0.5 * size.Y);
             path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
 
             // ExtraPath runs horizontally from k to 1-k of the width and vertically over the full

@@ -59,12 +59,12 @@ namespace Dalronia.Shapes.Presets
             // The list must hold at least one item, and every item must be an AttributePair. The
             // first vertex is a move and every later vertex is a line.
             AttributePair vertex = (AttributePair)vertices.Children[0];
-            p.MoveTo2(vertex.X, vertex.Y);
+            p.MoveTo(vertex.X, vertex.Y);
 
             for (int i = 1; i < vertices.Children.Count; i++)
             {
                 vertex = (AttributePair)vertices.Children[i];
-                p.LineTo2(vertex.X, vertex.Y);
+                p.SetPosition(vertex.X, vertex.Y);
             }
 
             path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });

@@ -68,7 +68,7 @@ namespace Dalronia.Shapes.Presets
 
             // The second corner is the origin plus the size, so it matches the right and bottom
             // edges that DrawGeometry uses.
-            p.RoundRect(origin.X, origin.Y, size.X + origin.X, size.Y + origin.Y, radius, radius);
+            p.Pie(origin.X, origin.Y, size.X + origin.X, size.Y + origin.Y, radius, radius);
 
             path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }

@@ -72,7 +72,7 @@ namespace Dalronia.Visuals.Rounded
             AttributePair bottomRight = new AttributePair(new NumberAttribute(left + width, AttributeKind.Percent), new NumberAttribute(top + height, AttributeKind.Percent));
 
             // Both corner radii are passed as 0, so the outline is drawn with square corners.
-            p.RoundRect(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y, new NumberAttribute(0d), new NumberAttribute(0d));
+            p.Pie(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y, new NumberAttribute(0d), new NumberAttribute(0d));
 
             path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }

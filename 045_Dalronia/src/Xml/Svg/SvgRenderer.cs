@@ -235,7 +235,7 @@ namespace Dalronia.Xml.Svg
                 clip.Rect(viewport.Left, viewport.Bottom, viewport.Right, viewport.Top);
 
                 Dalronia.Drawing.Graphics.PathBuilder<double> mappedClip = new Dalronia.Drawing.Graphics.PathBuilder<double>();
-                clip.WriteTo<double>(mappedClip, userSpace);
+                clip.Transfer<double>(mappedClip, userSpace);
                 output.IntersectClip(mappedClip);
             }
             // Must run before ApplyMatrix so that the flip uses the current output box.
@@ -1034,7 +1034,7 @@ namespace Dalronia.Xml.Svg
                 // Either the clip rule or the fill rule of the clipPath element with value type 2
                 // switches the whole clip to even-odd.
                 if (this[attributeNames.ClipRule].Type == 2 || this[attributeNames.FillRule].Type == 2)
-                    clipPath.MakeEvenOdd();
+                    clipPath.EndPath();
                 End(clipElement);
             }
             mode = savedMode;
@@ -1046,7 +1046,7 @@ namespace Dalronia.Xml.Svg
                 Dalronia.Drawing.Graphics.PathBuilder<double> mappedClip = new Dalronia.Drawing.Graphics.PathBuilder<double>();
                 // clipPath holds coordinates already transformed by current.Matrix. userSpace then
                 // maps them to page space.
-                clipPath.WriteTo<double>(mappedClip, userSpace);
+                clipPath.Transfer<double>(mappedClip, userSpace);
                 output.IntersectClip(mappedClip);
             }
             clipPath = null;
@@ -1470,7 +1470,7 @@ namespace Dalronia.Xml.Svg
                     break;
                 case RenderMode.ClipBuild:
                     this.current.Matrix.Transform(ref x, ref y);
-                    this.clipPath.MoveTo2(x, y);
+                    this.clipPath.MoveTo(x, y);
                     break;
             }
             base.MoveTo(x, y);
@@ -1490,7 +1490,7 @@ namespace Dalronia.Xml.Svg
                     break;
                 case RenderMode.ClipBuild:
                     this.current.Matrix.Transform(ref x, ref y);
-                    this.clipPath.LineTo2(x, y);
+                    this.clipPath.SetPosition(x, y);
                     break;
                 case RenderMode.PathCapture:
                     this.current.Matrix.Transform(ref x, ref y);
@@ -1529,7 +1529,7 @@ namespace Dalronia.Xml.Svg
                     this.current.Matrix.Transform(ref x1, ref y1);
                     this.current.Matrix.Transform(ref x2, ref y2);
                     this.current.Matrix.Transform(ref x3, ref y3);
-                    this.clipPath.CubicCurveTo2(x1, y1, x2, y2, x3, y3);
+                    this.clipPath.SetEndPoint(x1, y1, x2, y2, x3, y3);
                     break;
                 case RenderMode.PathCapture:
                     this.current.Matrix.Transform(ref x1, ref y1);
@@ -1551,7 +1551,7 @@ namespace Dalronia.Xml.Svg
             switch (this.mode)
             {
                 case RenderMode.ClipBuild:
-                    this.clipPath.CloseSubPath();
+                    this.clipPath.BeginPath();
                     break;
                 case RenderMode.PathCapture:
                     Vector2D from = this.current.Matrix.Transform(this.PenX, this.PenY);
@@ -1565,7 +1565,7 @@ namespace Dalronia.Xml.Svg
         public override void EndPath()
         {
             if (this.mode == RenderMode.ClipBuild)
-                this.clipPath.MakeEvenOdd();
+                this.clipPath.EndPath();
         }
 
         /// <summary>

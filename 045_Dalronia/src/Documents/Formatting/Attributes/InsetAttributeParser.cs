@@ -422,7 +422,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 					case 'm':
 						if (ReadArguments(text, ref position, 2, arguments, ref firstArgument, ref error))
 						{
-							builder.MoveTo2((x = startX = arguments[0]), (y = startY = arguments[1]));
+							builder.MoveTo((x = startX = arguments[0]), (y = startY = arguments[1]));
 						}
 						// A move after more than one segment marks the previous figure as closed,
 						// so it keeps its fill when 'e' ends the path.
@@ -437,19 +437,19 @@ namespace Dalronia.Documents.Formatting.Attributes
 						// 0 test is always true and only counts segments.
 						while (ReadArguments(text, ref position, 2, arguments, ref firstArgument, ref error) && ++segmentCount > 0)
 						{
-							builder.LineTo2((x = arguments[0]), (y = arguments[1]));
+							builder.SetPosition((x = arguments[0]), (y = arguments[1]));
 						}
 						break;
 					case 'c':
 						while (ReadArguments(text, ref position, 6, arguments, ref firstArgument, ref error) && ++segmentCount > 0)
 						{
-							builder.CubicCurveTo2(arguments[0], arguments[1], arguments[2], arguments[3], (x = arguments[4]), (y = arguments[5]));
+							builder.SetEndPoint(arguments[0], arguments[1], arguments[2], arguments[3], (x = arguments[4]), (y = arguments[5]));
 						}
 						break;
 					case 'x':
 						x = startX;
 						y = startY;
-						builder.CloseSubPath();
+						builder.BeginPath();
 						closed = true;
 						break;
 					case 'e':
@@ -472,13 +472,13 @@ namespace Dalronia.Documents.Formatting.Attributes
 					case 't':
 						if (ReadArguments(text, ref position, 2, arguments, ref firstArgument, ref error))
 						{
-							builder.MoveTo2((startX = x = x + arguments[0]), (startY = y = y + arguments[1]));
+							builder.MoveTo((startX = x = x + arguments[0]), (startY = y = y + arguments[1]));
 						}
 						break;
 					case 'r':
 						while (ReadArguments(text, ref position, 2, arguments, ref firstArgument, ref error) && ++segmentCount > 0)
 						{
-							builder.LineTo2((x = x + arguments[0]), (y = y + arguments[1]));
+							builder.SetPosition((x = x + arguments[0]), (y = y + arguments[1]));
 						}
 						break;
 					case 'v':
@@ -486,7 +486,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 						{
 							// All six offsets are relative to the point where the command starts,
 							// not to the previous control point.
-							builder.CubicCurveTo2(x + arguments[0], y + arguments[1], x + arguments[2], y + arguments[3], (x = x + arguments[4]), (y = y + arguments[5]));
+							builder.SetEndPoint(x + arguments[0], y + arguments[1], x + arguments[2], y + arguments[3], (x = x + arguments[4]), (y = y + arguments[5]));
 						}
 						break;
 					// 'nf' keeps only stroke and 'ns' keeps only fill, by masking the current
@@ -582,10 +582,10 @@ namespace Dalronia.Documents.Formatting.Attributes
 									// Each later 'qb' point reflects the previous control point
 									// through the current end point, as a smooth quadratic
 									// continuation.
-									builder.QuadraticCurveTo2(controlX = arguments[0], controlY = arguments[1], x = arguments[2], y = arguments[3]);
+									builder.Ellipse(controlX = arguments[0], controlY = arguments[1], x = arguments[2], y = arguments[3]);
 									while (ReadArguments(text, ref position, 2, arguments, ref firstArgument, ref error) && ++segmentCount > 0)
 									{
-										builder.QuadraticCurveTo2(controlX = 2d * x - controlX, controlY = 2d * y - controlY, x = arguments[0], y = arguments[1]);
+										builder.Ellipse(controlX = 2d * x - controlX, controlY = 2d * y - controlY, x = arguments[0], y = arguments[1]);
 									}
 								}
 								break;
@@ -649,13 +649,13 @@ namespace Dalronia.Documents.Formatting.Attributes
 			// the same command; otherwise the pen moves there.
 			if (!connect && newFigure)
 			{
-				builder.MoveTo2(startX, startY);
+				builder.MoveTo(startX, startY);
 			}
 			else
 			{
-				builder.LineTo2(startX, startY);
+				builder.SetPosition(startX, startY);
 			}
-			builder.EllipseArc2(centerX, centerY, 0.5 * width, 0.5 * height, UnitMath.CreateAngle(startDirectionX, startDirectionY), UnitMath.CreateAngle(endDirectionX, endDirectionY), clockwise);
+			builder.Chord(centerX, centerY, 0.5 * width, 0.5 * height, UnitMath.CreateAngle(startDirectionX, startDirectionY), UnitMath.CreateAngle(endDirectionX, endDirectionY), clockwise);
 			endX = 0.5 * (endDirectionX / endRadius) * width + centerX;
 			endY = 0.5 * (endDirectionY / endRadius) * height + centerY;
 			newFigure = false;
@@ -674,13 +674,13 @@ namespace Dalronia.Documents.Formatting.Attributes
 			LengthAttribute startY = 0.5 * UnitMath.Sin(startAngle) * height + centerY;
 			if (!connect && newFigure)
 			{
-				builder.MoveTo2(startX, startY);
+				builder.MoveTo(startX, startY);
 			}
 			else
 			{
-				builder.LineTo2(startX, startY);
+				builder.SetPosition(startX, startY);
 			}
-			builder.EllipseArc2(centerX, centerY, 0.5 * width, 0.5 * height, startAngle, endAngle, false);
+			builder.Chord(centerX, centerY, 0.5 * width, 0.5 * height, startAngle, endAngle, false);
 			endX = 0.5 * UnitMath.Cos(endAngle) * width + centerX;
 			endY = 0.5 * UnitMath.Sin(endAngle) * height + centerY;
 			newFigure = false;
@@ -698,13 +698,13 @@ namespace Dalronia.Documents.Formatting.Attributes
 			{
 				LengthAttribute deltaX = targetX - x;
 				LengthAttribute deltaY = y - targetY;
-				builder.CubicCurveTo2(x + CurveFactor * deltaX, y, targetX, targetY + CurveFactor * deltaY, x = targetX, y = targetY);
+				builder.SetEndPoint(x + CurveFactor * deltaX, y, targetX, targetY + CurveFactor * deltaY, x = targetX, y = targetY);
 			}
 			else
 			{
 				LengthAttribute deltaX = x - targetX;
 				LengthAttribute deltaY = targetY - y;
-				builder.CubicCurveTo2(x, y + CurveFactor * deltaY, targetX + CurveFactor * deltaX, targetY, x = targetX, y = targetY);
+				builder.SetEndPoint(x, y + CurveFactor * deltaY, targetX + CurveFactor * deltaX, targetY, x = targetX, y = targetY);
 			}
 			horizontalFirst = !horizontalFirst;
 		}
@@ -724,7 +724,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 			builder.Append(string.Concat("vml:v", options));
 			if (path != null)
 			{
-				foreach (IPathBuilder<LengthAttribute> command in path.Commands)
+				foreach (IPathBuilder<LengthAttribute> command in path.Segments)
 				{
 					builder.Append(command.ToString());
 				}

@@ -50,7 +50,7 @@ namespace Dalronia.Xml.Dom.Shapes
 
 				if(Attributes[renderer.attributeNames.FillRule].Type == 2)
 				{
-					path.MakeEvenOdd();
+					path.EndPath();
 				}
 			}
 

@@ -943,9 +943,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (TryGetLayerIndex(zIndex, out layer)) {
 				string layerName = ((FoLayoutBuilder)(Context)).counterNames[layer];
 				bool layerVisible = ((FoLayoutBuilder)(Context)).counterFlags[layer];
-				ContentGroup group = Context.Output.Document.OC.Add(layerName, layerName);
-				Context.Output.Document.OC.Default.Visible = layerVisible;
-				Context.Output.Document.OC.Default.Order.Add(group, layerName);
+				ContentGroup group = Context.Output.Resources.OC.Add(layerName, layerName);
+				Context.Output.Resources.OC.Default.Visible = layerVisible;
+				Context.Output.Resources.OC.Default.Order.Add(group, layerName);
 				depth = Context.Output.Dest.BeginOptionalContent(group);
 			}
 			base.Render(origin, current);
@@ -955,7 +955,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						&& (Context.IsSecondPass == false))) {
 				PageView dest = (Context.Output.Dest as PageView);
 				if ((dest != null)) {
-					Context.Output.Document.Destinations[text, Context].SetTarget(dest, dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
+					Context.Output.Resources.Destinations[text, Context].SetTarget(dest, dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
 				}
 			}
 			if (((Context.IsSecondPass == false) 
@@ -970,10 +970,10 @@ namespace Dalronia.Xml.Fo.Formatting
 						// An external destination takes precedence. An internal one is used only
 						// when no external destination resolves, and without either the link has
 						// no action.
-						target = Context.Output.Document.Actions.CreateUriAction(destination.ToString(), null, true, Context);
+						target = Context.Output.Resources.Actions.CreateUriAction(destination.ToString(), null, true, Context);
 					}
 					else if ((null != (destination = Names.InternalDestination.GetAttribute((IXmlNode)Content)))) {
-						target = Context.Output.Document.Actions.CreateGoToAction(destination.ToString(), (InputDocument)Context);
+						target = Context.Output.Resources.Actions.CreateGoToAction(destination.ToString(), (InputDocument)Context);
 					}
 					Link link = new Link(dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, target, null);
 					Context.Output.Dest.Paths.Add((IPlacedContent)link);
@@ -1608,7 +1608,7 @@ namespace Dalronia.Xml.Fo.Formatting
 											? null
 											: contentType.ToString()), Context.Source, string.Format("{0},{1}", element.LineNumber, element.LinePosition), Context.PublisherSettings.Resolver, Output.Log);
 					if ((input != null)) {
-						InputDocument document = Output.Document.Resources.Load(input, Output.Log, ((BoundingRect)null));
+						InputDocument document = Output.Resources.Resources.Load(input, Output.Log, ((BoundingRect)null));
 						// An external graphic always uses its first page.
 						result.Input = document.Pages[0];
 					}
@@ -1617,7 +1617,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			else if ((element.Children3.Count == 1)) {
 				// Inline content is loaded only when the element has exactly one child, and only
 				// if the result has pages.
-				InputDocument document = Output.Document.Resources.Load(element.Children3[0], element.Info.BaseUri, Output.Log, ((BoundingRect)null), (InputDocument)Context);
+				InputDocument document = Output.Resources.Resources.Load(element.Children3[0], element.Info.BaseUri, Output.Log, ((BoundingRect)null), (InputDocument)Context);
 				if ((document != null)) {
 					if ((document.Pages.Count > 0)) {
 						result.Input = document.Pages[0];
@@ -1627,7 +1627,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			// If no graphic could be loaded, the first page of the resource loaded from a null
 			// source is used, so Input is never null.
 			if ((result.Input == null)) {
-				result.Input = Output.Document.Resources.Load(((InputSource)(null)), Output.Log, ((BoundingRect)null)).Pages[0];
+				result.Input = Output.Resources.Resources.Load(((InputSource)(null)), Output.Log, ((BoundingRect)null)).Pages[0];
 			}
 			result.Columns = new SideSet<ColumnSet.ColumnDefinition>(new ColumnSet.ColumnDefinition(), new ColumnSet.ColumnDefinition());
 			result.Columns[Edges.Left].Size = result.Input.BBox.Width;

@@ -76,12 +76,12 @@ namespace Dalronia.Xml.Svg.Attributes {
                     if (ReadArguments(text, ref position, 2, args, ref first, ref failed)) {
                         x = startX = args[0];
                         y = startY = args[1];
-                        builder.MoveTo2(new NumberAttribute(x), new NumberAttribute(y));
+                        builder.MoveTo(new NumberAttribute(x), new NumberAttribute(y));
                     }
                     // Extra coordinate pairs after a move become line segments, e.g. "M 0 0 10 10"
                     // moves to (0,0) then lines to (10,10).
                     while (ReadArguments(text, ref position, 2, args, ref first, ref failed)) {
-                        builder.LineTo2(new NumberAttribute(x = args[0]), new NumberAttribute(y = args[1]));
+                        builder.SetPosition(new NumberAttribute(x = args[0]), new NumberAttribute(y = args[1]));
                     }
                     break;
                 case 'm':
@@ -90,20 +90,20 @@ namespace Dalronia.Xml.Svg.Attributes {
                         // (0,0).
                         x = startX = x + args[0];
                         y = startY = y + args[1];
-                        builder.MoveTo2(new NumberAttribute(x), new NumberAttribute(y));
+                        builder.MoveTo(new NumberAttribute(x), new NumberAttribute(y));
                     }
                     while (ReadArguments(text, ref position, 2, args, ref first, ref failed)) {
-                        builder.LineTo2(new NumberAttribute(x = x + args[0]), new NumberAttribute(y = y + args[1]));
+                        builder.SetPosition(new NumberAttribute(x = x + args[0]), new NumberAttribute(y = y + args[1]));
                     }
                     break;
                 case 'L':
                     while (ReadArguments(text, ref position, 2, args, ref first, ref failed)) {
-                        builder.LineTo2(new NumberAttribute(x = args[0]), new NumberAttribute(y = args[1]));
+                        builder.SetPosition(new NumberAttribute(x = args[0]), new NumberAttribute(y = args[1]));
                     }
                     break;
                 case 'l':
                     while (ReadArguments(text, ref position, 2, args, ref first, ref failed)) {
-                        builder.LineTo2(new NumberAttribute(x = x + args[0]), new NumberAttribute(y = y + args[1]));
+                        builder.SetPosition(new NumberAttribute(x = x + args[0]), new NumberAttribute(y = y + args[1]));
                     }
                     break;
                 case 'Z':
@@ -112,50 +112,50 @@ namespace Dalronia.Xml.Svg.Attributes {
                     // commands measure from there.
                     x = startX;
                     y = startY;
-                    builder.CloseSubPath();
+                    builder.BeginPath();
                     break;
                 case 'H':
                     while (ReadArguments(text, ref position, 1, args, ref first, ref failed)) {
-                        builder.LineTo2(new NumberAttribute(x = args[0]), new NumberAttribute(y));
+                        builder.SetPosition(new NumberAttribute(x = args[0]), new NumberAttribute(y));
                     }
                     break;
                 case 'h':
                     while (ReadArguments(text, ref position, 1, args, ref first, ref failed)) {
-                        builder.LineTo2(new NumberAttribute(x = x + args[0]), new NumberAttribute(y));
+                        builder.SetPosition(new NumberAttribute(x = x + args[0]), new NumberAttribute(y));
                     }
                     break;
                 case 'V':
                     while (ReadArguments(text, ref position, 1, args, ref first, ref failed)) {
-                        builder.LineTo2(new NumberAttribute(x), new NumberAttribute(y = args[0]));
+                        builder.SetPosition(new NumberAttribute(x), new NumberAttribute(y = args[0]));
                     }
                     break;
                 case 'v':
                     while (ReadArguments(text, ref position, 1, args, ref first, ref failed)) {
-                        builder.LineTo2(new NumberAttribute(x), new NumberAttribute(y = y + args[0]));
+                        builder.SetPosition(new NumberAttribute(x), new NumberAttribute(y = y + args[0]));
                     }
                     break;
                 case 'Q':
                     while (ReadArguments(text, ref position, 4, args, ref first, ref failed)) {
                         // controlX and controlY keep the last control point for a following T or
                         // t.
-                        builder.QuadraticCurveTo2(new NumberAttribute(controlX = args[0]), new NumberAttribute(controlY = args[1]), new NumberAttribute(x = args[2]), new NumberAttribute(y = args[3]));
+                        builder.Ellipse(new NumberAttribute(controlX = args[0]), new NumberAttribute(controlY = args[1]), new NumberAttribute(x = args[2]), new NumberAttribute(y = args[3]));
                     }
                     break;
                 case 'q':
                     while (ReadArguments(text, ref position, 4, args, ref first, ref failed)) {
-                        builder.QuadraticCurveTo2(new NumberAttribute(controlX = x + args[0]), new NumberAttribute(controlY = y + args[1]), new NumberAttribute(x = x + args[2]), new NumberAttribute(y = y + args[3]));
+                        builder.Ellipse(new NumberAttribute(controlX = x + args[0]), new NumberAttribute(controlY = y + args[1]), new NumberAttribute(x = x + args[2]), new NumberAttribute(y = y + args[3]));
                     }
                     break;
                 case 'C':
                     while (ReadArguments(text, ref position, 6, args, ref first, ref failed)) {
                         // Only the second control point is stored, because S and s reflect that
                         // one.
-                        builder.CubicCurveTo2(new NumberAttribute(args[0]), new NumberAttribute(args[1]), new NumberAttribute(controlX = args[2]), new NumberAttribute(controlY = args[3]), new NumberAttribute(x = args[4]), new NumberAttribute(y = args[5]));
+                        builder.SetEndPoint(new NumberAttribute(args[0]), new NumberAttribute(args[1]), new NumberAttribute(controlX = args[2]), new NumberAttribute(controlY = args[3]), new NumberAttribute(x = args[4]), new NumberAttribute(y = args[5]));
                     }
                     break;
                 case 'c':
                     while (ReadArguments(text, ref position, 6, args, ref first, ref failed)) {
-                        builder.CubicCurveTo2(new NumberAttribute(x + args[0]), new NumberAttribute(y + args[1]), new NumberAttribute(controlX = x + args[2]), new NumberAttribute(controlY = y + args[3]), new NumberAttribute(x = x + args[4]), new NumberAttribute(y = y + args[5]));
+                        builder.SetEndPoint(new NumberAttribute(x + args[0]), new NumberAttribute(y + args[1]), new NumberAttribute(controlX = x + args[2]), new NumberAttribute(controlY = y + args[3]), new NumberAttribute(x = x + args[4]), new NumberAttribute(y = y + args[5]));
                     }
                     break;
                 case 'T':
@@ -177,7 +177,7 @@ namespace Dalronia.Xml.Svg.Attributes {
                             reflectedY = y;
                             break;
                         }
-                        builder.QuadraticCurveTo2(new NumberAttribute(controlX = reflectedX), new NumberAttribute(controlY = reflectedY), new NumberAttribute(x = args[0]), new NumberAttribute(y = args[1]));
+                        builder.Ellipse(new NumberAttribute(controlX = reflectedX), new NumberAttribute(controlY = reflectedY), new NumberAttribute(x = args[0]), new NumberAttribute(y = args[1]));
                         // Set after the first segment so repeated pairs in the same command
                         // reflect off each other.
                         previous = command;
@@ -198,7 +198,7 @@ namespace Dalronia.Xml.Svg.Attributes {
                             reflectedY = y;
                             break;
                         }
-                        builder.QuadraticCurveTo2(new NumberAttribute(controlX = reflectedX), new NumberAttribute(controlY = reflectedY), new NumberAttribute(x = x + args[0]), new NumberAttribute(y = y + args[1]));
+                        builder.Ellipse(new NumberAttribute(controlX = reflectedX), new NumberAttribute(controlY = reflectedY), new NumberAttribute(x = x + args[0]), new NumberAttribute(y = y + args[1]));
                         previous = command;
                     }
                     break;
@@ -219,7 +219,7 @@ namespace Dalronia.Xml.Svg.Attributes {
                             reflectedY = y;
                             break;
                         }
-                        builder.CubicCurveTo2(new NumberAttribute(reflectedX), new NumberAttribute(reflectedY), new NumberAttribute(controlX = args[0]), new NumberAttribute(controlY = args[1]), new NumberAttribute(x = args[2]), new NumberAttribute(y = args[3]));
+                        builder.SetEndPoint(new NumberAttribute(reflectedX), new NumberAttribute(reflectedY), new NumberAttribute(controlX = args[0]), new NumberAttribute(controlY = args[1]), new NumberAttribute(x = args[2]), new NumberAttribute(y = args[3]));
                         previous = command;
                     }
                     break;
@@ -238,7 +238,7 @@ namespace Dalronia.Xml.Svg.Attributes {
                             reflectedY = y;
                             break;
                         }
-                        builder.CubicCurveTo2(new NumberAttribute(reflectedX), new NumberAttribute(reflectedY), new NumberAttribute(controlX = x + args[0]), new NumberAttribute(controlY = y + args[1]), new NumberAttribute(x = x + args[2]), new NumberAttribute(y = y + args[3]));
+                        builder.SetEndPoint(new NumberAttribute(reflectedX), new NumberAttribute(reflectedY), new NumberAttribute(controlX = x + args[0]), new NumberAttribute(controlY = y + args[1]), new NumberAttribute(x = x + args[2]), new NumberAttribute(y = y + args[3]));
                         previous = command;
                     }
                     break;
@@ -247,12 +247,12 @@ namespace Dalronia.Xml.Svg.Attributes {
                         // The start is passed before x and y are overwritten. Rotation is
                         // converted from degrees, e.g. 90 gives pi/2, and both flags are true for
                         // any non-zero value.
-                        builder.ArcTo(new NumberAttribute(x), new NumberAttribute(y), new NumberAttribute(x = args[5]), new NumberAttribute(y = args[6]), new NumberAttribute(args[0]), new NumberAttribute(args[1]), new NumberAttribute((args[2] * System.Math.PI) / 180.0d, AttributeKind.Radian), args[3] != 0.0d, args[4] != 0.0d);
+                        builder.Bezier(new NumberAttribute(x), new NumberAttribute(y), new NumberAttribute(x = args[5]), new NumberAttribute(y = args[6]), new NumberAttribute(args[0]), new NumberAttribute(args[1]), new NumberAttribute((args[2] * System.Math.PI) / 180.0d, AttributeKind.Radian), args[3] != 0.0d, args[4] != 0.0d);
                     }
                     break;
                 case 'a':
                     while (ReadArguments(text, ref position, 7, args, ref first, ref failed)) {
-                        builder.ArcTo(new NumberAttribute(x), new NumberAttribute(y), new NumberAttribute(x = x + args[5]), new NumberAttribute(y = y + args[6]), new NumberAttribute(args[0]), new NumberAttribute(args[1]), new NumberAttribute((args[2] * System.Math.PI) / 180.0d, AttributeKind.Radian), args[3] != 0.0d, args[4] != 0.0d);
+                        builder.Bezier(new NumberAttribute(x), new NumberAttribute(y), new NumberAttribute(x = x + args[5]), new NumberAttribute(y = y + args[6]), new NumberAttribute(args[0]), new NumberAttribute(args[1]), new NumberAttribute((args[2] * System.Math.PI) / 180.0d, AttributeKind.Radian), args[3] != 0.0d, args[4] != 0.0d);
                     }
                     break;
                 default:

@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Svg.Elements
 		public override void ResolvePath()
 		{
 			// Circle from cx, cy and r.
-			path.Circle2(Get(Schema.Cx), Get(Schema.Cy), Get(Schema.R));
+			path.Circle(Get(Schema.Cx), Get(Schema.Cy), Get(Schema.R));
 		}
 	}
 }

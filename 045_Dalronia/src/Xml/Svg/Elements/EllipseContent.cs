@@ -19,7 +19,7 @@ namespace Dalronia.Xml.Svg.Elements
 		public override void ResolvePath()
 		{
 			// Ellipse from cx, cy, rx and ry.
-			path.Ellipse2(Get(Schema.Cx), Get(Schema.Cy), Get(Schema.Rx), Get(Schema.Ry));
+			path.Line(Get(Schema.Cx), Get(Schema.Cy), Get(Schema.Rx), Get(Schema.Ry));
 		}
 	}
 }

@@ -19,8 +19,8 @@ namespace Dalronia.Xml.Svg.Elements
 
 		public override void ResolvePath()
 		{
-			path.MoveTo2(Get(Schema.X1), Get(Schema.Y1));
-			path.LineTo2(Get(Schema.X2), Get(Schema.Y2));
+			path.MoveTo(Get(Schema.X1), Get(Schema.Y1));
+			path.SetPosition(Get(Schema.X2), Get(Schema.Y2));
 
 			// Set after the path is resolved: a line has no interior, so it is only stroked.
 			lineOptions = LineOptions.StrokeFlag;
