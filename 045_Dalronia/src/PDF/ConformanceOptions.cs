@@ -77,13 +77,13 @@ namespace Dalronia.PDF
 			// An unknown intent value leaves intent at its default.
 			switch (ReadUInt32(src))
 			{
-				case 0: intent = PdfColorKind.Perceptual;
+				case 0: intent = PdfColorKind.Kind1;
 					break;
-				case 1: intent = PdfColorKind.RelativeColorimetric;
+				case 1: intent = PdfColorKind.Kind2;
 					break;
-				case 2: intent = PdfColorKind.Saturation;
+				case 2: intent = PdfColorKind.Kind3;
 					break;
-				case 3: intent = PdfColorKind.AbsoluteColorimetric;
+				case 3: intent = PdfColorKind.Kind4;
 					break;
 			}
 

@@ -183,7 +183,7 @@ namespace Dalronia.PDF
 
             // Writing the content stream fills the child resource set. WriteResources must
             // therefore come after this call, or the form's /Resources would miss entries.
-            long lengthBytes = this._indDim.WriteStream(transGroup.StateCache, resources);
+            long lengthBytes = this._indDim.WriteContent(transGroup.StateCache, resources);
 
             pdf.EndObject();
 
@@ -315,7 +315,7 @@ namespace Dalronia.PDF
 
             // Streams for nested forms go through the document writer, with the child resource set
             // collecting the names they use.
-            long lengthBytes = this._indDim.WriteStream(form.Form, resources);
+            long lengthBytes = this._indDim.WriteContent(form.Form, resources);
             pdf.EndObject();
 
             resources.WriteResources();
@@ -353,7 +353,7 @@ namespace Dalronia.PDF
             pdf.CurrentDictionary.AddReference("/Length", indLength);
             pdf.CurrentDictionary.Close();
 
-            long length = this._indDim.WriteStream(pattern.Document.StateCache, resources);
+            long length = this._indDim.WriteContent(pattern.Document.StateCache, resources);
             pdf.EndObject();
 
             resources.WriteResources();
@@ -1393,7 +1393,7 @@ namespace Dalronia.PDF
                     / media.Position.Height;
                 // The settings may lower or raise ratioX and ratioY through the ref parameters. A
                 // true result means the pixels must be resampled to match.
-                bool avc = pdf.outputSettings.AllowableValueChange(media.Bitmap.ToBitmap(), ref ratioX, ref ratioY);
+                bool avc = pdf.outputSettings.ClampResolution(media.Bitmap.ToBitmap(), ref ratioX, ref ratioY);
                 Bitmap aSourceImage;
                 // A system image that is not a Bitmap is always redrawn into a new Bitmap, even
                 // when no resampling was asked for. Later code needs LockBits, GetPixel and
@@ -1437,7 +1437,7 @@ namespace Dalronia.PDF
                     // When OptimizeColors reports a change, the image is rebuilt as /Indexed over
                     // its own palette. idxs maps each palette colour back to its index so that
                     // pixels can be written as indices.
-                    bool colorChanged = pdf.outputSettings.OptimizeColors(aSourceImage);
+                    bool colorChanged = pdf.outputSettings.HasSmallPalette(aSourceImage);
                     if (colorChanged) // need a reconstruction of original colours
                     {
                         bitStmp = new ImageEncoder(ConformanceMode.Flate,
@@ -1496,17 +1496,17 @@ namespace Dalronia.PDF
 
                     if (alphaMask)
                     {
-                        if (pdf.writer.Conformance.SupportsTransparency)
+                        if (pdf.writer.Conformance.AllowsTransparency)
                         {
                             ImageEncoder bitAlpha = new ImageEncoder(
-                                pdf.outputSettings.OverridingImageFilter(aSourceImage),
+                                pdf.outputSettings.GetColorSpace(aSourceImage),
                                 aSourceImage, 2048);
 
                             // The index stream is filled in the same pixel pass as the alpha
                             // bytes. This avoids walking the bitmap a second time.
                             if (colorChanged && saveImage)
                                 backupStream = new ImageEncoder(
-                                    pdf.outputSettings.OverridingImageFilter(aSourceImage),
+                                    pdf.outputSettings.GetColorSpace(aSourceImage),
                                     aSourceImage, 2048);
 
                             // write as Alpha, SMask
@@ -1561,7 +1561,7 @@ namespace Dalronia.PDF
 
                         if (colorChanged && saveImage)
                             backupStream = new ImageEncoder(
-                                pdf.outputSettings.OverridingImageFilter(aSourceImage),
+                                pdf.outputSettings.GetColorSpace(aSourceImage),
                                 aSourceImage, 2048);
 
                         for (int i = 0; i < height; i++)
@@ -1612,7 +1612,7 @@ namespace Dalronia.PDF
                         if (saveImage)
                         {
                             backupStream = new ImageEncoder(
-                                pdf.outputSettings.OverridingImageFilter(aSourceImage),
+                                pdf.outputSettings.GetColorSpace(aSourceImage),
                                 aSourceImage, 2048);
 
                             for (int i = 0; i < height; i++)
@@ -1649,7 +1649,7 @@ namespace Dalronia.PDF
                             pdf.CurrentDictionary.AddNumber("/Width", aSourceImage.Width);
                             pdf.CurrentDictionary.AddNumber("/Height", aSourceImage.Height);
 
-                            ConformanceMode filter = pdf.outputSettings.OverridingImageFilter(aSourceImage);
+                            ConformanceMode filter = pdf.outputSettings.GetColorSpace(aSourceImage);
 
                             switch (filter)
                             {
@@ -1727,7 +1727,7 @@ namespace Dalronia.PDF
                     // again into an 8-bit /SMask, starting from a new encoder.
                     if (alphaMask)
                     {
-                        if (pdf.writer.Conformance.SupportsTransparency)
+                        if (pdf.writer.Conformance.AllowsTransparency)
                         {
                             bitStmp = new ImageEncoder(ConformanceMode.Flate,
                                     aSourceImage, 2048);
@@ -1782,7 +1782,7 @@ namespace Dalronia.PDF
                     {
                         // The 1-bit mask from the first pass is used as-is. It is only attached
                         // when the conformance level supports transparency.
-                        if (pdf.writer.Conformance.SupportsTransparency)
+                        if (pdf.writer.Conformance.AllowsTransparency)
                         {
                             // write as ImageMask
                             Dictionary<string, string> hd = new Dictionary<string, string>
@@ -1823,8 +1823,8 @@ namespace Dalronia.PDF
                         ((ImageFlags)media.Bitmap.ToBitmap().Flags &
                         ImageFlags.ColorSpaceRgb) == ImageFlags.ColorSpaceRgb;
 
-                    bool doSaveCMYK = !(pdf.writer.Conformance is PdfAConformance) && pdf.writer.Conformance.ColorSpace == "CMYK";
-                    bool doSaveRGB = !(pdf.writer.Conformance is PdfAConformance) && pdf.writer.Conformance.ColorSpace == "RGB";
+                    bool doSaveCMYK = !(pdf.writer.Conformance is PdfA1aConformance || pdf.writer.Conformance is PdfA1bConformance) && pdf.writer.Conformance.ColorSpace == "CMYK";
+                    bool doSaveRGB = !(pdf.writer.Conformance is PdfA1aConformance || pdf.writer.Conformance is PdfA1bConformance) && pdf.writer.Conformance.ColorSpace == "RGB";
                     bool isTiff = media.Bitmap.Format == ImageFormat.Tiff;
                     bool isJpeg = media.Bitmap.Format == ImageFormat.Jpeg;
                     bool isBinary = IsBinary(media);
@@ -1834,7 +1834,7 @@ namespace Dalronia.PDF
                     // required, when the target colour space already matches the image, or when
                     // the image is binary. An image with a Tag set is never passed through.
                     if (
-                        (pdf.writer.Conformance is PdfAConformance)
+                        (pdf.writer.Conformance is PdfA1aConformance || pdf.writer.Conformance is PdfA1bConformance)
                         || (doSaveRGB && isRGB)
                         || (doSaveCMYK && isCMYK)
                         || isBinary
@@ -1883,7 +1883,7 @@ namespace Dalronia.PDF
                         if (doSaveRGB)
                             pdf.CurrentDictionary.AddRawEntry("/ColorSpace", "/DeviceRGB");
                         else
-                        if (pdf.writer.Conformance.ColorConversion == ColorConversion.None)
+                        if (pdf.writer.Conformance is NoConformance)
                             pdf.CurrentDictionary.AddRawEntry("/ColorSpace", "/DeviceRGB");
                         else
                         {
@@ -2095,7 +2095,7 @@ namespace Dalronia.PDF
                         {
                             // TransformColor returns components in 0..1. These are scaled to bytes
                             // and truncated, so 0.5 becomes 127.
-                            ColorValue c = pdf.writer.Conformance.TransformColor(new ColorValue(DeviceRGB.Instance,
+                            ColorValue c = pdf.writer.Conformance.ConvertColor(new ColorValue(DeviceRGB.Instance,
                                 new double[] { rgb.Hue / 255d, rgb.Saturation / 255d, rgb.Brightness / 255d }));
                             backupStream.WriteByte((byte)(c.Components[0] * 255d));
                             backupStream.WriteByte((byte)(c.Components[1] * 255d));
@@ -2123,7 +2123,7 @@ namespace Dalronia.PDF
                             backupStream.WriteByte((byte)((color.R + color.G + color.B) / 3d));
                         else if (isCMYK)
                         {
-                            ColorValue c = pdf.writer.Conformance.TransformColor(new ColorValue(DeviceRGB.Instance,
+                            ColorValue c = pdf.writer.Conformance.ConvertColor(new ColorValue(DeviceRGB.Instance,
                                 new double[] { color.R / 255d, color.G / 255d, color.B / 255d }));
                             backupStream.WriteByte((byte)(c.Components[0] * 255d));
                             backupStream.WriteByte((byte)(c.Components[1] * 255d));

@@ -88,11 +88,11 @@ namespace Dalronia.Publisher
 					// any other entry is treated as a folder path.
 					if (string.Equals(fontFolder, "%SystemFonts%"))
 					{
-						fontCache.AddFolder(FontFactory2.FromSystemFonts(resourceLoader, fontCache));
+						fontCache.AddFolder(FontFactory2.CreateSystemFolder(resourceLoader, fontCache));
 					}
 					else if (string.Equals(fontFolder, "%StdPDFType1Fonts%"))
 					{
-						fontCache.AddFolder(FontFactory2.FromStdPdfType1Fonts(fontCache));
+						fontCache.AddFolder(FontFactory2.GetStandardFonts(fontCache));
 					}
 					else
 					{
@@ -687,7 +687,7 @@ namespace Dalronia.Publisher
 		{
 			try
 			{
-				Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+				System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
 				appConfig = (APConfig)config.GetSection(configSectionName);
 				if (appConfig == null)
 					appConfig = new APConfig();

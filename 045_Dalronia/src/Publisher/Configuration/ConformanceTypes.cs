@@ -23,5 +23,7 @@ namespace Dalronia.Publisher.Configuration
         Level2 = 2,
         Level3 = 3,
         Flate = 4,
+        Dct = 5,
+        Rgb = 6,
     }
 }

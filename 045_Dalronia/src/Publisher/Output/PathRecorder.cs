@@ -89,7 +89,7 @@ namespace Dalronia.Publisher.Output
 	    public override void Pie(double x,double y,double width,double height,
 		                           double rx,double ry)
 		{
-		    currentPath.RoundRect(x,y,width,height,rx,ry);
+		    currentPath.Pie(x,y,width,height,rx,ry);
 			// Closed shapes leave no current point, so pen and origin become NaN.
 			OriginX=PenX=OriginY=PenY=double.NaN;
 		}
@@ -99,19 +99,19 @@ namespace Dalronia.Publisher.Output
 												 double ry,double angle,
 												 bool largeArc,bool sweep)
 		{
-			currentPath.ArcTo(x1,y1,x2,y2,rx,ry,angle,largeArc,sweep);
+			currentPath.Bezier(x1,y1,x2,y2,rx,ry,angle,largeArc,sweep);
 			OriginX=PenX=OriginY=PenY=double.NaN;
 		}
 
 	    public override void MoveTo(double x,double y)
 		{
-			currentPath.MoveTo2(x,y);
+			currentPath.MoveTo(x,y);
 			base.MoveTo(x,y);
 		}
 
 	    public override void SetPosition(double x,double y)
 		{
-			currentPath.LineTo2(x,y);
+			currentPath.SetPosition(x,y);
 			base.SetPosition(x,y);
 		}
 
@@ -132,7 +132,7 @@ namespace Dalronia.Publisher.Output
 
 	    public override void Circle(double x,double y,double r)
 		{
-			currentPath.Circle2(x,y,r);
+			currentPath.Circle(x,y,r);
 			OriginX=PenX=OriginY=PenY=double.NaN;
 		}
 
@@ -140,7 +140,7 @@ namespace Dalronia.Publisher.Output
 												double startAngle,double endAngle,
 												bool clockwise)
 		{
-			currentPath.CircleArc2(x,y,r,startAngle,endAngle,clockwise);
+			currentPath.Arc(x,y,r,startAngle,endAngle,clockwise);
 			// Arc ends on the circle at endAngle, e.g. r=2 at angle 0 puts the pen at x+2, y.
 			PenX=x+r*Math.Cos(endAngle);
 			PenY=y+r*Math.Sin(endAngle);
@@ -149,7 +149,7 @@ namespace Dalronia.Publisher.Output
 	    public override void Line(double x,double y,double rx,
 					   double ry)
 		{
-			currentPath.Ellipse2(x,y,rx,ry);
+			currentPath.Line(x,y,rx,ry);
 			OriginX=PenX=OriginY=PenY=double.NaN;
 		}
 
@@ -157,7 +157,7 @@ namespace Dalronia.Publisher.Output
 	                               double ry,double startAngle,
 	                               double endAngle,bool clockwise)
 		{
-			currentPath.EllipseArc2(x,y,rx,ry,startAngle,endAngle,clockwise);
+			currentPath.Chord(x,y,rx,ry,startAngle,endAngle,clockwise);
 			PenX=x+rx*Math.Cos(endAngle);
 			PenY=y+ry*Math.Sin(endAngle);
 		}
@@ -166,7 +166,7 @@ namespace Dalronia.Publisher.Output
 				   double x2,double y2,
 				   double x3,double y3)
 		{
-			currentPath.CubicCurveTo2(x1,y1,x2,y2,x3,y3);
+			currentPath.SetEndPoint(x1,y1,x2,y2,x3,y3);
 			PenX=x3;
 			PenY=y3;
 		}
@@ -174,7 +174,7 @@ namespace Dalronia.Publisher.Output
 		public override void Ellipse(double x1,double y1,
 											    double x2,double y2)
 		{
-			currentPath.QuadraticCurveTo2(x1,y1,x2,y2);
+			currentPath.Ellipse(x1,y1,x2,y2);
 			PenX=x2;
 			PenY=y2;
 		}
@@ -184,14 +184,14 @@ namespace Dalronia.Publisher.Output
 		/// </summary>
 		public override void BeginPath()
 		{
-			currentPath.CloseSubPath();
+			currentPath.BeginPath();
 			PenX=OriginX;
 			PenY=OriginY;
 		}
 
 	    public override void EndPath()
 		{
-			currentPath.MakeEvenOdd();
+			currentPath.EndPath();
 		}
 
 		/// <summary>

@@ -341,7 +341,7 @@ namespace Dalronia.Publisher.Input.Elements
                             current.X = x;
                             current.Y = y;
 
-                            path.MoveTo2(x, y);
+                            path.MoveTo(x, y);
                         }
                         break;
                     case 'C':
@@ -355,7 +355,7 @@ namespace Dalronia.Publisher.Input.Elements
                             current.X = e2;
                             current.Y = f2;
 
-                            path.CubicCurveTo2(a, b, c2, d2, e2, f2);
+                            path.SetEndPoint(a, b, c2, d2, e2, f2);
                         }
                         break;
                     case 'Q':
@@ -367,15 +367,15 @@ namespace Dalronia.Publisher.Input.Elements
                             current.X = c2;
                             current.Y = d2;
 
-                            path.QuadraticCurveTo2(a, b, c2, d2);
+                            path.Ellipse(a, b, c2, d2);
                         }
                         break;
                     case 'F': // <fill rule>
                         ReadDouble(pathData, ref ix);
-                        path.MakeEvenOdd();
+                        path.EndPath();
                         break;
                     case 'Z':
-                        path.CloseSubPath();
+                        path.BeginPath();
                         current = default(Vector2D);
                         break;
                     case 'L':
@@ -384,25 +384,25 @@ namespace Dalronia.Publisher.Input.Elements
                             double y = ReadDouble(pathData, ref ix);
                             current.X = x;
                             current.Y = y;
-                            path.LineTo2(x, y);
+                            path.SetPosition(x, y);
                         }
                         break;
                     case 'H':
                         double xt = ReadDouble(pathData, ref ix);
                         current.X = xt;
-                        path.LineTo2(xt, current.Y);
+                        path.SetPosition(xt, current.Y);
                         break;
                     case 'V':
                         double yv = ReadDouble(pathData, ref ix);
                         current.Y = yv;
-                        path.LineTo2(current.X, yv);
+                        path.SetPosition(current.X, yv);
                         break;
                     case 'R':
                         {
                             double x = ReadDouble(pathData, ref ix);
                             double y = ReadDouble(pathData, ref ix);
                             double radius = ReadDouble(pathData, ref ix);
-                            path.Circle2(x, y, radius);
+                            path.Circle(x, y, radius);
                         }
                         break;
                     case 'E':
@@ -416,7 +416,7 @@ namespace Dalronia.Publisher.Input.Elements
                             double start = ReadDouble(pathData, ref ix);
                             double sweep = ReadDouble(pathData, ref ix);
                             bool clockwise = ReadBool(pathData, ref ix);
-                            path.EllipseArc2(x, y, radius_x, radius_y, start, sweep, clockwise);
+                            path.Chord(x, y, radius_x, radius_y, start, sweep, clockwise);
 
                         }
                         else
@@ -425,7 +425,7 @@ namespace Dalronia.Publisher.Input.Elements
                             double top = ReadDouble(pathData, ref ix);
                             double left = ReadDouble(pathData, ref ix);
                             double bottom = ReadDouble(pathData, ref ix);
-                            path.Ellipse2(start, top, left, bottom);
+                            path.Line(start, top, left, bottom);
                         }
                         break;
                     case 'A':
@@ -441,7 +441,7 @@ namespace Dalronia.Publisher.Input.Elements
                             double startY = current.Y;
                             current.X = x;
                             current.Y = y;
-                            path.ArcTo(startX, startY, x, y, radiusX, radiusY, rotation, largeArc, sweep);
+                            path.Bezier(startX, startY, x, y, radiusX, radiusY, rotation, largeArc, sweep);
                         }
                         break;
                     default:
