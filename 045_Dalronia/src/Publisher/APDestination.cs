@@ -166,21 +166,21 @@ namespace Dalronia.Publisher
                 config.PdfOutput.Conformance == PDFConformance.PDFA_1b)
             {
                 // PDF/A conformance takes precedence over the standard Type1 settings.
-                document.Resources.FontCollection.FontFilter = new FontVisitor(FontResolver.IsUsableFont);
+                document.Resources.FontManager.Filter = new FontVisitor(FontResolver.IsUsableFont);
             }
             else if (config.PdfOutput.UseStdType1)
             {
                 // UseStdType1Only wins over UseEmbeddedAsiaFont when both are set.
                 if (config.PdfOutput.UseStdType1Only)
-                    document.Resources.FontCollection.FontFilter = new FontVisitor(FontResolver.IsStandardKind);
-                else if (config.PdfOutput.UseEmbeddedAsiaFont)
-                    document.Resources.FontCollection.FontFilter = new FontVisitor(FontResolver.IsStandardOrEmbedded);
+                    document.Resources.FontManager.Filter = new FontVisitor(FontResolver.IsStandardKind);
+                else if (config.PdfOutput.EmbedCMAP)
+                    document.Resources.FontManager.Filter = new FontVisitor(FontResolver.IsStandardOrEmbedded);
                 else
-                    document.Resources.FontCollection.FontFilter = new FontVisitor(FontResolver.CanUseStandardOrEmbedded);
+                    document.Resources.FontManager.Filter = new FontVisitor(FontResolver.CanUseStandardOrEmbedded);
             }
-            else if (!config.PdfOutput.UseEmbeddedAsiaFont)
+            else if (!config.PdfOutput.EmbedCMAP)
             {
-                document.Resources.FontCollection.FontFilter = new FontVisitor(FontResolver.AcceptAllFonts);
+                document.Resources.FontManager.Filter = new FontVisitor(FontResolver.AcceptAllFonts);
             }
         }
 
@@ -215,7 +215,7 @@ namespace Dalronia.Publisher
                 // weight, after marking the source as preset. The weight argument is then not
                 // passed on.
                 case APSourceFormat.WordDoc:
-                    source.source.Preset = true;
+                    source.source.IsMarked = true;
                     document.Append(source.source, log.InnerLog, null);
                     break;
                 case APSourceFormat.WordDocX:
@@ -240,7 +240,7 @@ namespace Dalronia.Publisher
                     document.Append(source.source, "ALT", log.InnerLog, weight, null);
                     break;
                 default:
-                    source.source.Preset = true;
+                    source.source.IsMarked = true;
                     document.Append(source.source, log.InnerLog, null);
                     break;
             }
@@ -291,7 +291,7 @@ namespace Dalronia.Publisher
                     if (config.PdfOutput.UseStdType1 || config.PdfOutput.UseStdType1Only)
                     {
                         bool found = false;
-                        foreach (Dalronia.Fonts.Font f in document.Resources.FontCollection.Fonts)
+                        foreach (Dalronia.Fonts.Font f in document.Resources.FontManager.Fonts)
                             if (f is StandardFont)
                             {
                                 found = true;
@@ -358,7 +358,7 @@ namespace Dalronia.Publisher
                         if (config.PdfOutput.UseStdType1 || config.PdfOutput.UseStdType1Only)
                         {
                             bool found = false;
-                            foreach (Dalronia.Fonts.Font f in document.Resources.FontCollection.Fonts)
+                            foreach (Dalronia.Fonts.Font f in document.Resources.FontManager.Fonts)
                                 if (f is StandardFont)
                                 {
                                     found = true;
@@ -552,7 +552,7 @@ namespace Dalronia.Publisher
                     if (config.PdfOutput.UseStdType1 || config.PdfOutput.UseStdType1Only)
                     {
                         bool found = false;
-                        foreach (Dalronia.Fonts.Font f in document.Resources.FontCollection.Fonts)
+                        foreach (Dalronia.Fonts.Font f in document.Resources.FontManager.Fonts)
                             if (f is StandardFont)
                             {
                                 found = true;

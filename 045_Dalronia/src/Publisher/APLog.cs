@@ -111,8 +111,8 @@ namespace Dalronia.Publisher
 
             // Moves the other log's top-level entries into this log's root by reference, so both
             // logs then hold the same child objects.
-            foreach (IXmlSerializable2 i in log.InnerLog.Root.Children)
-                InnerLog.Root.Children.Add(i);
+            foreach (IXmlSerializable2 i in log.InnerLog.Root.Entries)
+                InnerLog.Root.Entries.Add(i);
 
             // The root end time is taken from the appended log, so TimeUsed afterwards spans from
             // this log's start to the other log's end.

@@ -157,7 +157,7 @@ namespace Dalronia.Publisher
 
         public static void ValidateDestinationFormatDefined(APDestinationFormat format)
         {
-            if (format == APDestinationFormat.Invalid)
+            if (format == APDestinationFormat.Unknown)
             {
                 // Thrown without a message, and as InvalidOperationException rather than an
                 // argument exception.

@@ -2,6 +2,8 @@ namespace Dalronia.Publisher
 {
     public enum APDestinationFormat : int
     {
+        /// <summary>No format chosen yet; not a valid destination format.</summary>
+        Unknown = -1,
         PDF = 0,
         XPS = 1,
         PS = 2,
