@@ -957,7 +957,7 @@ namespace Dalronia.Publisher.Output
 		protected void WriteObject(XmlWriter writer, PathRecorder form)
 		{
 			this.WriteStartElement(writer, OutputItemKind.FormDefinition);
-			WriteAttribute(writer, OutputItemKind.DepthKey, form.DepthKey.ToString());
+			WriteAttribute(writer, OutputItemKind.ZIndex, form.DepthKey.ToString());
 			this.WriteGroup(writer, form.State);
 			WriteEndElement(writer, OutputItemKind.FormDefinition);
 		}

@@ -370,25 +370,25 @@ namespace Dalronia.Publisher.Output.SVG
         {
             // Maps output item kinds to SVG names for the base writer. The "%" prefix on z-index
             // is kept exactly as written.
-            propertyNames[OutputItemKind.ClipPath] = "clip-path";
-            propertyNames[OutputItemKind.ClipRule] = "fill-rule";
-            propertyNames[OutputItemKind.Href] = "xlink:href";
+            propertyNames[OutputItemKind.Clip] = "clip-path";
+            propertyNames[OutputItemKind.FillRule] = "fill-rule";
+            propertyNames[OutputItemKind.FormName] = "xlink:href";
             propertyNames[OutputItemKind.Form] = "use";
-            propertyNames[OutputItemKind.Family] = "g";
+            propertyNames[OutputItemKind.TransformedGroup] = "g";
             propertyNames[OutputItemKind.Group] = "g";
             propertyNames[OutputItemKind.Path] = "path";
             propertyNames[OutputItemKind.Text] = "text";
             propertyNames[OutputItemKind.PathData] = "d";
             propertyNames[OutputItemKind.Transform] = "transform";
-            propertyNames[OutputItemKind.ZOrder] = "%z-index";
+            propertyNames[OutputItemKind.ZIndex] = "%z-index";
             propertyNames[OutputItemKind.Stroke] = "stroke";
             propertyNames[OutputItemKind.StrokeOpacity] = "stroke-opacity";
-            propertyNames[OutputItemKind.LineCap] = "stroke-linecap";
-            propertyNames[OutputItemKind.LineJoin] = "stroke-linejoin";
-            propertyNames[OutputItemKind.MiterLimit] = "stroke-miterlimit";
-            propertyNames[OutputItemKind.LineWidth] = "stroke-width";
-            propertyNames[OutputItemKind.DashPattern] = "stroke-dasharray";
-            propertyNames[OutputItemKind.DashPhase] = "stroke-dashoffset";
+            propertyNames[OutputItemKind.StrokeStartLineCap] = "stroke-linecap";
+            propertyNames[OutputItemKind.StrokeLineJoin] = "stroke-linejoin";
+            propertyNames[OutputItemKind.StrokeMiterLimit] = "stroke-miterlimit";
+            propertyNames[OutputItemKind.StrokeThickness] = "stroke-width";
+            propertyNames[OutputItemKind.StrokeDashArray] = "stroke-dasharray";
+            propertyNames[OutputItemKind.StrokeDashOffset] = "stroke-dashoffset";
         }
     }
 }

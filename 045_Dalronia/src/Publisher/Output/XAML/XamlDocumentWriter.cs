@@ -825,9 +825,9 @@ namespace Dalronia.Publisher.Output.XAML
          elementAttributeNames[OutputItemKind.Path]               = "Path";
          elementAttributeNames[OutputItemKind.PathData]           = "Data";
          elementAttributeNames[OutputItemKind.Form]               = "Path";
-         elementAttributeNames[OutputItemKind.Fill]               = "Fill";
-         elementAttributeNames[OutputItemKind.FormData]           = "Data";
-         elementAttributeNames[OutputItemKind.FormTransform]      = "RenderTransform";
+         elementAttributeNames[OutputItemKind.FormName]               = "Fill";
+         elementAttributeNames[OutputItemKind.FormLabel]           = "Data";
+         elementAttributeNames[OutputItemKind.FormOptions]      = "RenderTransform";
          elementAttributeNames[OutputItemKind.Clip]               = "Clip";
          elementAttributeNames[OutputItemKind.Stroke]             = "Stroke";
          elementAttributeNames[OutputItemKind.StrokeStartLineCap] = "StrokeStartLineCap";

@@ -55,7 +55,7 @@ namespace Dalronia.Publisher.Output.XPS
         public XpsWriter(OutputContext outputter)
             : base(outputter, _tags)
         {
-            config = outputter.config[Dalronia.Configuration.SettingsSection.XPSOutputSettings];
+            OutputSettings = outputter.config[Dalronia.Configuration.SettingsSection.XPSOutputSettings];
         }
 
         /// <summary>
@@ -81,12 +81,12 @@ namespace Dalronia.Publisher.Output.XPS
 
         protected override Boolean SubsetFonts
         {
-            get { return ((XPSOutputSettings)config).SubsetFonts; }
+            get { return ((XPSOutputSettings)OutputSettings).SubsetFonts; }
         }
 
         protected Boolean ObfuscateFonts
         {
-            get { return ((XPSOutputSettings)config).ObfuscateFonts; }
+            get { return ((XPSOutputSettings)OutputSettings).ObfuscateFonts; }
         }
 
         protected override String NewFontName(Font font)
@@ -117,7 +117,7 @@ namespace Dalronia.Publisher.Output.XPS
             {
                 // Numbered from the fonts already registered. With two fonts already present, this
                 // yields "Font3.ttf".
-                result.Append("Font" + (fonts.Count + 1).ToString() + ".ttf");
+                result.Append("Font" + (UsedFontNames.Count + 1).ToString() + ".ttf");
             }
             return result.ToString();
         }
@@ -126,7 +126,7 @@ namespace Dalronia.Publisher.Output.XPS
         {
             // Numbered from the images already registered. The first image becomes
             // "/Resources/Images/1.<extension>".
-            return String.Format("/Resources/Images/{0}.{1}", images.Count + 1, GetExtension(image as ImageResource));
+            return String.Format("/Resources/Images/{0}.{1}", UsedImageNames.Count + 1, SaveImage(image as ImageResource));
         }
 
         private void SaveFont(Stream stream, Font font)
@@ -174,7 +174,7 @@ namespace Dalronia.Publisher.Output.XPS
             // Fonts are embedded in one pass at the end, so every font used on any page is
             // included.
             List<KeyValuePair<Font, String>> fontArray = new List<KeyValuePair<Font, String>>();
-            foreach (KeyValuePair<Font, String> pair in fonts)
+            foreach (KeyValuePair<Font, String> pair in UsedFontNames)
             {
                 fontArray.Add(pair);
             }
@@ -185,7 +185,7 @@ namespace Dalronia.Publisher.Output.XPS
                 SaveFont(dataStream, fontArray[fontIndex].Key);
                 package.EndBinaryPart();
             }
-            foreach (KeyValuePair<IRasterImage, String> pair in images)
+            foreach (KeyValuePair<IRasterImage, String> pair in UsedImageNames)
             {
                 String type = null;
                 // Looks up the content type by the extension without its dot. If nothing matches,
@@ -204,7 +204,7 @@ namespace Dalronia.Publisher.Output.XPS
                 MemoryStream memory = new MemoryStream();
                 try
                 {
-                    Save(pair.Key as ImageResource, memory);
+                    SaveImage(pair.Key as ImageResource, memory);
                     memory.WriteTo(dataStream);
                 }
                 finally
@@ -218,32 +218,32 @@ namespace Dalronia.Publisher.Output.XPS
 
         protected override void WriteGlyphRun(AffineMatrix fragmentMatrix, TextLayouter.RunState group)
         {
-            _glyphsWriter.WriteStartElement("Glyphs");
+            CurrentWriter.WriteStartElement("Glyphs");
 
             Vector2D origin = new Vector2D(fragmentMatrix.OffsetX, fragmentMatrix.OffsetY);
             // Re-expresses the fragment transform around the current transform and keeps the
             // current scale with its signs removed. The glyph origin is therefore written as 0,0
             // and the position travels in RenderTransform.
-            AffineMatrix renderTransformMatrix = currentTransform.Multiply(fragmentMatrix).Multiply(currentTransform.Invert());
+            AffineMatrix renderTransformMatrix = CurrentMatrix.Multiply(fragmentMatrix).Multiply(CurrentMatrix.Invert());
             renderTransformMatrix = renderTransformMatrix.Multiply(new AffineMatrix(
-                Math.Abs(currentTransform.M11),
-                Math.Abs(currentTransform.M12),
-                Math.Abs(currentTransform.M21),
-                Math.Abs(currentTransform.M22),
-                currentTransform.OffsetX,
-                currentTransform.OffsetY));
+                Math.Abs(CurrentMatrix.M11),
+                Math.Abs(CurrentMatrix.M12),
+                Math.Abs(CurrentMatrix.M21),
+                Math.Abs(CurrentMatrix.M22),
+                CurrentMatrix.OffsetX,
+                CurrentMatrix.OffsetY));
             origin = renderTransformMatrix.Invert().Transform(origin);
 
             if (!AffineMatrix.IsIdentity(renderTransformMatrix))
             {
-                _glyphsWriter.WriteAttributeString("RenderTransform", GetTransformString(renderTransformMatrix));
+                CurrentWriter.WriteAttributeString("RenderTransform", FormatTransform(renderTransformMatrix));
             }
-            _glyphsWriter.WriteAttributeString("OriginX", "0");
-            _glyphsWriter.WriteAttributeString("OriginY", "0");
-            _glyphsWriter.WriteAttributeString("FontRenderingEmSize", CommonUtilities.FormatDouble(group.FontSizes[0], pointDivider));
-            WriteFill(_glyphsWriter, currentFill);
+            CurrentWriter.WriteAttributeString("OriginX", "0");
+            CurrentWriter.WriteAttributeString("OriginY", "0");
+            CurrentWriter.WriteAttributeString("FontRenderingEmSize", CommonUtilities.FormatDouble(group.FontSizes[0], Precision));
+            WriteFillStyle(CurrentWriter, currentFill);
             Font font = group.CurrentFont;
-            _glyphsWriter.WriteAttributeString("FontUri", this[font]);
+            CurrentWriter.WriteAttributeString("FontUri", this[font]);
             if (font.Kind == CidFontKind.SyntheticFont)
             {
                 SyntheticFont synthetic = (SyntheticFont)font;
@@ -251,16 +251,16 @@ namespace Dalronia.Publisher.Output.XPS
                 {
                     if (synthetic.HasNegativeSlant)
                     {
-                        _glyphsWriter.WriteAttributeString("StyleSimulations", "BoldItalicSimulation");
+                        CurrentWriter.WriteAttributeString("StyleSimulations", "BoldItalicSimulation");
                     }
                     else
                     {
-                        _glyphsWriter.WriteAttributeString("StyleSimulations", "BoldSimulation");
+                        CurrentWriter.WriteAttributeString("StyleSimulations", "BoldSimulation");
                     }
                 }
                 else if (synthetic.HasNegativeSlant)
                 {
-                    _glyphsWriter.WriteAttributeString("StyleSimulations", "ItalicSimulation");
+                    CurrentWriter.WriteAttributeString("StyleSimulations", "ItalicSimulation");
                 }
             }
 
@@ -377,9 +377,9 @@ namespace Dalronia.Publisher.Output.XPS
                 // Drops the separator after the last entry.
                 indices.Remove(indices.Length - 1, 1);
             }
-            _glyphsWriter.WriteAttributeString("UnicodeString", unicodeString.ToString());
-            _glyphsWriter.WriteAttributeString("Indices", indices.ToString());
-            _glyphsWriter.WriteEndElement();
+            CurrentWriter.WriteAttributeString("UnicodeString", unicodeString.ToString());
+            CurrentWriter.WriteAttributeString("Indices", indices.ToString());
+            CurrentWriter.WriteEndElement();
         }
 
         protected override void WritePageAttributes(XmlWriter writer, PageView page)
@@ -387,8 +387,8 @@ namespace Dalronia.Publisher.Output.XPS
             // Converts points to XPS units of 1/96 inch. For example, 612 pt becomes 816.
             Double width = page.BBox.Width * 96d / 72d;
             Double height = page.BBox.Height * 96d / 72d;
-            writer.WriteAttributeString("Width", CommonUtilities.FormatDouble(width, pointDivider));
-            writer.WriteAttributeString("Height", CommonUtilities.FormatDouble(height, pointDivider));
+            writer.WriteAttributeString("Width", CommonUtilities.FormatDouble(width, Precision));
+            writer.WriteAttributeString("Height", CommonUtilities.FormatDouble(height, Precision));
             writer.WriteAttributeString("xmlns", "http://schemas.microsoft.com/xps/2005/06");
             writer.WriteAttributeString("xmlns:x", "http://schemas.microsoft.com/xps/2005/06/resourcedictionary-key");
             // "und" is the BCP 47 tag for an undetermined language.
@@ -425,7 +425,7 @@ namespace Dalronia.Publisher.Output.XPS
             writer.WriteAttributeString("Type", "http://schemas.microsoft.com/xps/2005/06/fixedrepresentation");
             writer.WriteEndElement();
             // The signature origin relationship is added only when a signature will be written.
-            if (package.Signer.SignatureDefinition != null && package.Signer.SignatureDefinition.SignatureExists())
+            if (signDocument && package.Signer.SigningCertificate != null && package.Signer.SigningCertificate.HasCertificate())
             {
                 writer.WriteStartElement("Relationship");
                 writer.WriteAttributeString("Target", "/package/services/digital-signature/origin.psdsor");
@@ -464,7 +464,7 @@ namespace Dalronia.Publisher.Output.XPS
             // Named anchors are grouped by the page of their topmost location; anchors without one
             // get no link target.
             Dictionary<PageView, List<OutlineAnchor>> linkTargetPages = new Dictionary<PageView, List<OutlineAnchor>>();
-            foreach (OutlineAnchor anchor in context.NamedRegistry.Anchors)
+            foreach (OutlineAnchor anchor in Document.NamedRegistry.NamedDestinations)
             {
                 PageView page;
                 BoundingRect bounds;
@@ -477,7 +477,7 @@ namespace Dalronia.Publisher.Output.XPS
                 }
             }
 
-            foreach (PageView page in context.Pages)
+            foreach (PageView page in Document.Pages)
             {
                 outputter.WriteStartElement("PageContent");
                 outputter.WriteAttributeString("Source", "/Documents/1/Pages/" + (page.PageIndex + 1) + ".fpage");
@@ -500,7 +500,7 @@ namespace Dalronia.Publisher.Output.XPS
             outputter.WriteEndElement();
             outputter.WriteEndDocument();
             package.AddRelationship("Struct/DocStruct.struct");
-            if (package.Signer.SignatureDefinition != null && package.Signer.SignatureDefinition.SignatureExists())
+            if (signDocument && package.Signer.SigningCertificate != null && package.Signer.SigningCertificate.HasCertificate())
                 package.AddRelationship("/xmls/xml_1.xaml");
 
             package.EndPart();
@@ -516,7 +516,7 @@ namespace Dalronia.Publisher.Output.XPS
             OutputFixedDocument(_package);
             OutputPack(_package);
 
-            if (signDocument && _package.Signer.SignatureDefinition != null && _package.Signer.SignatureDefinition.SignatureExists())
+            if (signDocument && _package.Signer.SigningCertificate != null && _package.Signer.SigningCertificate.HasCertificate())
             {
                 _package.WriteDigitalSignature();
             }
@@ -539,11 +539,11 @@ namespace Dalronia.Publisher.Output.XPS
 
             // Each page gets a relationship to every font and image registered so far, including
             // those first used on earlier pages.
-            foreach (String filename in fonts.Values)
+            foreach (String filename in UsedFontNames.Values)
             {
                 _package.AddRelationship(filename);
             }
-            foreach (String filename in images.Values)
+            foreach (String filename in UsedImageNames.Values)
             {
                 _package.AddRelationship(filename);
             }
@@ -553,7 +553,7 @@ namespace Dalronia.Publisher.Output.XPS
 
         public override void WritePageExtras(XmlWriter writer, PageView page)
         {
-            LinkWriter linkWriter = new LinkWriter(writer, GetPageTransform(page));
+            LinkWriter linkWriter = new LinkWriter(writer, GetPageMatrix(page));
             page.CollectLinks(linkWriter);
         }
 
@@ -655,7 +655,7 @@ namespace Dalronia.Publisher.Output.XPS
 
             // The package is created with the security settings, which hold any signature
             // definition used later.
-            _package = new XpsPackageWriter(stream, (SecuritySettings)context.config[Dalronia.Configuration.SettingsSection.SecuritySettings], compressParts);
+            _package = new XpsPackageWriter(stream, (SecuritySettings)Document.config[Dalronia.Configuration.SettingsSection.SecuritySettings], compressParts);
             // Fixed document sequence, content types, root relationships and document structure
             // are written before any page.
             OutputFixedDocumentSequence(_package);

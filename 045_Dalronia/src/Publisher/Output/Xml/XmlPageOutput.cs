@@ -1018,12 +1018,12 @@ namespace Dalronia.Publisher.Output.Xml
 
         private static void InitElementNames()
         {
-            ElementNames[OutputItemKind.ClipRegion] = "clip-region";
-            ElementNames[OutputItemKind.BBox] = "bbox";
-            ElementNames[OutputItemKind.FormLink] = "form-link";
+            ElementNames[OutputItemKind.Clip] = "clip-region";
+            ElementNames[OutputItemKind.FormLabel] = "bbox";
+            ElementNames[OutputItemKind.FormName] = "form-link";
             ElementNames[OutputItemKind.Form] = "form";
-            ElementNames[OutputItemKind.GroupStart] = "group";
-            ElementNames[OutputItemKind.GroupEnd] = "group";
+            ElementNames[OutputItemKind.Group] = "group";
+            ElementNames[OutputItemKind.TransformedGroup] = "group";
             ElementNames[OutputItemKind.Path] = "path";
             ElementNames[OutputItemKind.Text] = "text";
             ElementNames[OutputItemKind.Layer] = "layer";
@@ -1036,10 +1036,10 @@ namespace Dalronia.Publisher.Output.Xml
             ElementNames[OutputItemKind.Mask] = "mask";
             ElementNames[OutputItemKind.Stroke] = "stroke";
             ElementNames[OutputItemKind.StrokeOpacity] = "stroke-opacity";
-            ElementNames[OutputItemKind.StrokeCapStyle] = "stroke-cap-style";
+            ElementNames[OutputItemKind.StrokeStartLineCap] = "stroke-cap-style";
             ElementNames[OutputItemKind.StrokeLineJoin] = "stroke-line-join";
             ElementNames[OutputItemKind.StrokeMiterLimit] = "stroke-miter-limit";
-            ElementNames[OutputItemKind.StrokeLineWidth] = "stroke-line-width";
+            ElementNames[OutputItemKind.StrokeThickness] = "stroke-line-width";
             ElementNames[OutputItemKind.StrokeDashArray] = "stroke-dash-array";
             ElementNames[OutputItemKind.StrokeDashOffset] = "stroke-dash-offset";
         }
