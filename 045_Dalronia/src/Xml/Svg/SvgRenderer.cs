@@ -453,20 +453,20 @@ namespace Dalronia.Xml.Svg
             {
                 case RenderMode.Normal:
                     Dalronia.Drawing.Graphics.PathBuilder<double> graphicsPath = new Dalronia.Drawing.Graphics.PathBuilder<double>();
-                    path.WriteTo<double>(graphicsPath, this);
+                    path.Transfer<double>(graphicsPath, this);
                     this.output.ActiveTarget.DrawPath(graphicsPath, options);
                     break;
                 case RenderMode.PathCapture:
                     IValueMapper<double, double> savedMapper = this.mapper;
                     this.mapper = ReverseSweepMapper.Instance;
-                    path.WriteTo<double>(this, this);
+                    path.Transfer<double>(this, this);
                     this.mapper = savedMapper;
                     break;
                 case RenderMode.BBox:
                 default:
                     savedMapper = this.mapper;
                     this.mapper = this.identitySpace;
-                    path.WriteTo<double>(this, this);
+                    path.Transfer<double>(this, this);
                     this.mapper = savedMapper;
                     break;
             }
