@@ -1,6 +1,6 @@
 namespace Dalronia.Charting.Layout
 {
   internal enum PaintMode { Default, Black, Stretch, Center }
-  internal enum AlignMode { Default, Filled }
-  internal enum TextMode { Default, Line, Smooth, Markers }
+  internal enum AlignMode { Default, Filled, Lines }
+  internal enum TextMode { Default, Line, Smooth, Markers, Filled }
 }

@@ -287,10 +287,10 @@ namespace Dalronia.Documents.Theme
         public NumberingLevel()
         {
             style = new Style();
-            style.Type = SectionKind.Paragraph;
+            style.Type = SectionKind.Header;
 
             runStyle = new Style();
-            runStyle.Type = SectionKind.Character;
+            runStyle.Type = SectionKind.Body;
 
             // This overwrites the Paragraph type set above, so the level style always ends up as
             // Numbering.

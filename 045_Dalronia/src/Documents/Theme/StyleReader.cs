@@ -255,8 +255,8 @@ namespace Dalronia.Documents.Theme
             Style style = new Style();
             style.Source = GetPackage(node);
             style.Set<String>(Keys.Title, className);
-            // A missing type attribute makes the style StrokingProperties.
-            style.Type = node.Attributes[486544959] == null ? SectionKind.StrokingProperties : (SectionKind)((IdentifierAttribute)node.Attributes[486544959]).Type;
+            // A missing type attribute makes the style Header (paragraph).
+            style.Type = node.Attributes[486544959] == null ? SectionKind.Header : (SectionKind)((IdentifierAttribute)node.Attributes[486544959]).Type;
 
             // Only identifier value 4 marks the style as the default for its type. It is
             // registered per package and locked so later reads treat it as that package's default.
@@ -506,7 +506,7 @@ namespace Dalronia.Documents.Theme
             Style element = new Style();
             element.Source = GetPackage(node);
             element.Set<GlyphKind>(Keys.Caption, (GlyphKind)((IdentifierAttribute)node.Attributes[486544959]).Type);
-            element.Type = SectionKind.ElementLevel;
+            element.Type = SectionKind.Styles;
 
             foreach (IXmlNode n in node.Children3)
             {
@@ -652,15 +652,15 @@ namespace Dalronia.Documents.Theme
             }
 
             // A style that is not nested, has no name and no scope inherits the package default of
-            // the ElementLevel type. The default itself and defaultStyle are excluded so neither
+            // the Styles (table) type. The default itself and defaultStyle are excluded so neither
             // becomes its own base.
             if (!nested && !style.ContainsKey<String>(Keys.Title) && style.Scope == null)
             {
                 IXmlNode isseteelement = node;
-                if (HasStyle(SectionKind.ElementLevel, isseteelement) && !ReferenceEquals(style, FindStyle(SectionKind.ElementLevel, isseteelement))
+                if (HasStyle(SectionKind.Styles, isseteelement) && !ReferenceEquals(style, FindStyle(SectionKind.Styles, isseteelement))
                     && !ReferenceEquals(style, defaultStyle))
                 {
-                    style.Base = FindStyle(SectionKind.ElementLevel, isseteelement);
+                    style.Base = FindStyle(SectionKind.Styles, isseteelement);
                 }
             }
         }
@@ -1371,23 +1371,23 @@ namespace Dalronia.Documents.Theme
             }
 
             // Here the Language reference becomes Scope only when the referenced style is of the
-            // PseudoElementLevel type. The check in ReadRunProperties uses the PseudoPageLevel
+            // Header type. The check in ReadRunProperties uses the Body
             // type instead.
             if (style.ContainsKey<String>(Keys.Language) && styles.ContainsKey(style.Get<String>(Keys.Language))
-                  && styles[style.Get<String>(Keys.Language)].Type == SectionKind.PseudoElementLevel)
+                  && styles[style.Get<String>(Keys.Language)].Type == SectionKind.Header)
             {
                 style.Scope = styles[style.Get<String>(Keys.Language)];
             }
 
-            // An unnamed, unscoped style inherits the package default of the PseudoElementLevel
+            // An unnamed, unscoped style inherits the package default of the Header
             // type. The default itself and defaultStyle are excluded.
             if (!style.ContainsKey<String>(Keys.Title) && style.Scope == null)
             {
                 IXmlNode xslelem = node;
-                if (HasStyle(SectionKind.PseudoElementLevel, xslelem) && !ReferenceEquals(style, FindStyle(SectionKind.PseudoElementLevel, xslelem))
+                if (HasStyle(SectionKind.Header, xslelem) && !ReferenceEquals(style, FindStyle(SectionKind.Header, xslelem))
                      && !ReferenceEquals(style, defaultStyle))
                 {
-                    style.Base = FindStyle(SectionKind.PseudoElementLevel, xslelem);
+                    style.Base = FindStyle(SectionKind.Header, xslelem);
                 }
             }
         }
@@ -1688,9 +1688,9 @@ namespace Dalronia.Documents.Theme
                 }
             }
 
-            // Run styles take Scope only from a referenced PseudoPageLevel style.
+            // Run styles take Scope only from a referenced Body style.
             if (style.Get<String>(Keys.Language) != null && styles.ContainsKey(style.Get<String>(Keys.Language))
-                  && styles[style.Get<String>(Keys.Language)].Type == SectionKind.PseudoPageLevel)
+                  && styles[style.Get<String>(Keys.Language)].Type == SectionKind.Body)
             {
                 style.Scope = styles[style.Get<String>(Keys.Language)];
             }
@@ -1700,16 +1700,16 @@ namespace Dalronia.Documents.Theme
             if (!style.ContainsKey<String>(Keys.Title) && style.Base == null)
             {
                 IXmlNode xslelem = node;
-                if (HasStyle(SectionKind.PseudoPageLevel, xslelem) && !ReferenceEquals(style, FindStyle(SectionKind.PseudoPageLevel, xslelem))
+                if (HasStyle(SectionKind.Body, xslelem) && !ReferenceEquals(style, FindStyle(SectionKind.Body, xslelem))
                     && !ReferenceEquals(style, defaultStyle))
                 {
-                    style.Base = FindStyle(SectionKind.PseudoPageLevel, xslelem);
+                    style.Base = FindStyle(SectionKind.Body, xslelem);
                 }
             }
 
-            // A run style of the PseudoPageLevel type with no other base falls back to the
+            // A run style of the Body type with no other base falls back to the
             // document defaults, except defaultStyle itself.
-            if (style.Type == SectionKind.PseudoPageLevel && style.Base == null && !ReferenceEquals(style, defaultStyle))
+            if (style.Type == SectionKind.Body && style.Base == null && !ReferenceEquals(style, defaultStyle))
             {
                 style.Base = defaultStyle;
             }

@@ -11,7 +11,12 @@ namespace Dalronia.Publishing.Expressions.Operators
     CellValue Result { get; }
     string Value { get; }
   }
-  internal enum ExpressionKind { Constant, Reference, Name, Function, Unary, Array }
+  /// <summary>
+  /// How FunctionArguments checks a call's argument count against the expected count; the names
+  /// are those of its Check switch and of FunctionLibrary's calls (the former names were used
+  /// nowhere).
+  /// </summary>
+  internal enum ExpressionKind { NoArguments, Exactly, Greater, AtLeast, Less, LessOrEquals }
   /// <summary>
   /// Declaration order sets the numbers (Subtract 0, Add 1, and so on). Reordering changes any
   /// stored or compared value.

@@ -149,11 +149,11 @@ namespace Dalronia.Publishing.Formatting.Fields
         public override FieldResult Evaluate()
         {
             this.SplitSwitches();
-            var key = this.parsedArguments.Arguments[0];
+            var key = this.parsedArguments.Words[0];
             var pageNumber = this.variables[key];
-            this.parsedArguments.Arguments.Clear();
+            this.parsedArguments.Words.Clear();
             if (pageNumber != null)
-                this.parsedArguments.Arguments.Add(pageNumber);
+                this.parsedArguments.Words.Add(pageNumber);
             return this.BuildResult(this.parsedArguments);
         }
     }
@@ -172,12 +172,12 @@ namespace Dalronia.Publishing.Formatting.Fields
         public override FieldResult Evaluate()
         {
             this.SplitSwitches();
-            var first = this.parsedArguments.Arguments[0];
+            var first = this.parsedArguments.Words[0];
             var builder = new System.Text.StringBuilder();
-            for (int i = 1; i < this.parsedArguments.Arguments.Count; i++)
+            for (int i = 1; i < this.parsedArguments.Words.Count; i++)
             {
-                builder.Append(this.parsedArguments.Arguments[i]);
-                if (i != this.parsedArguments.Arguments.Count - 1)
+                builder.Append(this.parsedArguments.Words[i]);
+                if (i != this.parsedArguments.Words.Count - 1)
                     builder.Append(' ');
             }
             return new FieldResult(this.Name)
@@ -236,15 +236,15 @@ namespace Dalronia.Publishing.Formatting.Fields
                 return result;
             }
 
-            this.parsedArguments.Arguments.Clear();
+            this.parsedArguments.Words.Clear();
             this.SplitSwitches();
             if (this.replacements != null)
             {
-                var list = new List<string>(this.parsedArguments.Arguments);
+                var list = new List<string>(this.parsedArguments.Words);
                 for (int i = 0; i < list.Count; i++)
                 {
                     if (this.replacements.ContainsKey(list[i]))
-                        this.parsedArguments.Arguments[i] = this.replacements[list[i]];
+                        this.parsedArguments.Words[i] = this.replacements[list[i]];
                 }
             }
 
@@ -268,9 +268,9 @@ namespace Dalronia.Publishing.Formatting.Fields
                 return res;
 
             double total = double.NaN;
-            for (var i = 0; i < this.parsedArguments.Arguments.Count; i++)
+            for (var i = 0; i < this.parsedArguments.Words.Count; i++)
             {
-                switch (this.parsedArguments.Arguments[i][0])
+                switch (this.parsedArguments.Words[i][0])
                 {
                     case '0':
                     case '1':
@@ -284,48 +284,48 @@ namespace Dalronia.Publishing.Formatting.Fields
                     case '9':
                         double result;
                         if (
-                            double.TryParse(this.parsedArguments.Arguments[i], out result) &&
+                            double.TryParse(this.parsedArguments.Words[i], out result) &&
                             double.IsNaN(total))
                             total = result;
                         break;
 
                     case '+':
-                        if (this.parsedArguments.Arguments[i].Length > 1)
-                            double.TryParse(this.parsedArguments.Arguments[i].Substring(1), out result);
+                        if (this.parsedArguments.Words[i].Length > 1)
+                            double.TryParse(this.parsedArguments.Words[i].Substring(1), out result);
                         else
-                            double.TryParse(this.parsedArguments.Arguments[++i], out result);
+                            double.TryParse(this.parsedArguments.Words[++i], out result);
                         total += result;
                         break;
 
                     case '-':
-                        if (this.parsedArguments.Arguments[i].Length > 1)
-                            double.TryParse(this.parsedArguments.Arguments[i].Substring(1), out result);
+                        if (this.parsedArguments.Words[i].Length > 1)
+                            double.TryParse(this.parsedArguments.Words[i].Substring(1), out result);
                         else
-                            double.TryParse(this.parsedArguments.Arguments[++i], out result);
+                            double.TryParse(this.parsedArguments.Words[++i], out result);
                         total -= result;
                         break;
 
                     case '*':
-                        if (this.parsedArguments.Arguments[i].Length > 1)
-                            double.TryParse(this.parsedArguments.Arguments[i].Substring(1), out result);
+                        if (this.parsedArguments.Words[i].Length > 1)
+                            double.TryParse(this.parsedArguments.Words[i].Substring(1), out result);
                         else
-                            double.TryParse(this.parsedArguments.Arguments[++i], out result);
+                            double.TryParse(this.parsedArguments.Words[++i], out result);
                         total *= result;
                         break;
 
                     case '/':
-                        if (this.parsedArguments.Arguments[i].Length > 1)
-                            double.TryParse(this.parsedArguments.Arguments[i].Substring(1), out result);
+                        if (this.parsedArguments.Words[i].Length > 1)
+                            double.TryParse(this.parsedArguments.Words[i].Substring(1), out result);
                         else
-                            double.TryParse(this.parsedArguments.Arguments[++i], out result);
+                            double.TryParse(this.parsedArguments.Words[++i], out result);
                         total /= result;
                         break;
                 }
             }
 
-            this.parsedArguments.Arguments.Clear();
+            this.parsedArguments.Words.Clear();
             if (!double.IsNaN(total))
-                this.parsedArguments.Arguments.Add(total.ToString());
+                this.parsedArguments.Words.Add(total.ToString());
             return this.BuildResult(this.parsedArguments);
         }
     }
@@ -387,13 +387,13 @@ namespace Dalronia.Publishing.Formatting.Fields
             if (res != null)
                 return res;
 
-            if (this.parsedArguments.Arguments.Count >= 4)
+            if (this.parsedArguments.Words.Count >= 4)
             {
-                var x1 = this.parsedArguments.Arguments.Count > 0 ? this.parsedArguments.Arguments[0] : string.Empty;
-                var op = this.parsedArguments.Arguments.Count > 1 ? this.parsedArguments.Arguments[1] : string.Empty;
-                var x2 = this.parsedArguments.Arguments.Count > 2 ? this.parsedArguments.Arguments[2] : string.Empty;
-                var y = this.parsedArguments.Arguments.Count > 3 ? this.parsedArguments.Arguments[3] : string.Empty;
-                var s = this.parsedArguments.Arguments.Count > 4 ? this.parsedArguments.Arguments[4] : string.Empty;
+                var x1 = this.parsedArguments.Words.Count > 0 ? this.parsedArguments.Words[0] : string.Empty;
+                var op = this.parsedArguments.Words.Count > 1 ? this.parsedArguments.Words[1] : string.Empty;
+                var x2 = this.parsedArguments.Words.Count > 2 ? this.parsedArguments.Words[2] : string.Empty;
+                var y = this.parsedArguments.Words.Count > 3 ? this.parsedArguments.Words[3] : string.Empty;
+                var s = this.parsedArguments.Words.Count > 4 ? this.parsedArguments.Words[4] : string.Empty;
 
                 string outcome = null;
 
@@ -437,9 +437,9 @@ namespace Dalronia.Publishing.Formatting.Fields
                     }
                 }
 
-                this.parsedArguments.Arguments.Clear();
+                this.parsedArguments.Words.Clear();
                 if (outcome != null)
-                    this.parsedArguments.Arguments.Add(outcome);
+                    this.parsedArguments.Words.Add(outcome);
                 return this.BuildResult(this.parsedArguments);
             }
 
