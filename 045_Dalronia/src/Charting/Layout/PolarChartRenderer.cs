@@ -487,10 +487,10 @@ namespace Dalronia.Charting.Layout
                 case PaintMode.Default:
                     DrawPie();
                     break;
-                case PaintMode.BarOfPie:
+                case PaintMode.Black:
                     DrawBarOfPie();
                     break;
-                case PaintMode.PieOfPie:
+                case PaintMode.Stretch:
                     DrawPieOfPie();
                     break;
                 case PaintMode.Center:
