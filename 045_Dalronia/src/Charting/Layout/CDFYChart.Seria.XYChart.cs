@@ -138,7 +138,7 @@ namespace Dalronia.Charting.Layout
       private void ApplyStyle(SeriesRenderer renderer, GraphicsContext output)
       {
          DocumentElement2 lineNode = node.SelectSingleNode(new [] {318772163, 620760123});
-         ColorValue color = renderer.Options.Style.ResolveColor(lineNode != null ? lineNode.FindChild(620761939) : null);
+         ColorValue color = renderer.Options.Style.ParseColor(lineNode != null ? lineNode.FindChild(620761939) : null);
          if (color != null)
          {
             output.SetStrokeColor(color);

@@ -444,7 +444,7 @@ namespace Dalronia.Charting.Layout
                         if (legend.Grouping == AlignMode.Filled)
                         {
                             output.Rect(x, y, x + symbolWidth, y + SymbolSize);
-                            output.SetFillColor(series[idx].Style.GetColor(series[idx].SeriesOrder, series.Count));
+                            output.SetFillColor(series[idx].Style.GetVariedColor(series[idx].SeriesOrder, series.Count));
                             if (series[idx].Color != null)
                                 output.SetFillColor(series[idx].Color);
                             output.FillPath();
@@ -458,7 +458,7 @@ namespace Dalronia.Charting.Layout
                             output.SetPosition(x + symbolWidth, y + SymbolSize / 2);
                             output.SetLineWidth(1.5);
                             output.SetJoinStyle(Dalronia.Drawing.LineCap2.Round);
-                            output.SetStrokeColor(series[idx].Style.GetColor(series[idx].SeriesOrder, series.Count));
+                            output.SetStrokeColor(series[idx].Style.GetVariedColor(series[idx].SeriesOrder, series.Count));
                             if (series[idx].LineColor != null)
                                 output.SetStrokeColor(series[idx].LineColor);
                             output.StrokePath();
@@ -471,7 +471,7 @@ namespace Dalronia.Charting.Layout
                         output.Rect(x, y, x + symbolWidth, y + SymbolSize);
                         if (perPoint)
                         {
-                            output.SetFillColor(series[0].Style.GetColor(idx, series[0].MaxIndex));
+                            output.SetFillColor(series[0].Style.GetVariedColor(idx, series[0].MaxIndex));
                             if (series[0].Color != null)
                                 output.SetFillColor(series[0].Color);
                             if (series[0].GetPointColor(idx) != null)
@@ -479,7 +479,7 @@ namespace Dalronia.Charting.Layout
                         }
                         else
                         {
-                            output.SetFillColor(series[idx].Style.GetColor(series[idx].SeriesOrder, series.Count));
+                            output.SetFillColor(series[idx].Style.GetVariedColor(series[idx].SeriesOrder, series.Count));
                             if (series[idx].Color != null)
                                 output.SetFillColor(series[idx].Color);
                         }
@@ -488,7 +488,7 @@ namespace Dalronia.Charting.Layout
 
                     case StyleKind.Dot:
                         output.Circle(x + SymbolSize / 2, y + SymbolSize / 2, SymbolSize / 2);
-                        output.SetFillColor(series[idx].Style.GetColor(series[idx].SeriesOrder, series.Count));
+                        output.SetFillColor(series[idx].Style.GetVariedColor(series[idx].SeriesOrder, series.Count));
                         if (series[idx].Color != null)
                             output.SetFillColor(series[idx].Color);
                         output.FillPath();
@@ -499,7 +499,7 @@ namespace Dalronia.Charting.Layout
 
                     default:
                         output.Rect(x, y, x + symbolWidth, y + SymbolSize);
-                        output.SetFillColor(series[idx].Style.GetColor(series[idx].SeriesOrder, series.Count));
+                        output.SetFillColor(series[idx].Style.GetVariedColor(series[idx].SeriesOrder, series.Count));
                         if (series[idx].Color != null)
                             output.SetFillColor(series[idx].Color);
                         output.FillPath();

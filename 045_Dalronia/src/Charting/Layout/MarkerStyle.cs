@@ -130,6 +130,32 @@ namespace Dalronia.Charting.Layout
             }
         }
 
+        /// <summary>
+        /// Fill of the up bars of a stock chart when the chart sets none: the theme's light colour
+        /// (white without a theme).
+        /// </summary>
+        public ColorValue UpColor
+        {
+            get { return ThemeColor("lt1", 1d); }
+        }
+
+        /// <summary>
+        /// Fill of the down bars when the chart sets none: the theme's dark colour (black without a
+        /// theme).
+        /// </summary>
+        public ColorValue DownColor
+        {
+            get { return ThemeColor("dk1", 0d); }
+        }
+
+        private ColorValue ThemeColor(string key, double grey)
+        {
+            ColorValue color;
+            if (themeColors != null && themeColors.TryGetValue(key, out color))
+                return color;
+            return new ColorValue(SRgbColorSpace.Instance, new double[] { grey, grey, grey });
+        }
+
 		public ColorValue GetMarkerColor( int index )
 		{
 			int mode = colorMode;

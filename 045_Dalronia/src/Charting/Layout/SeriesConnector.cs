@@ -59,19 +59,19 @@ namespace Dalronia.Charting.Layout
             downFill = options.Style.DownColor;
             if (upFillNode != null)
             {
-                upFill = options.Style.ResolveColor(upFillNode);
+                upFill = options.Style.ParseColor(upFillNode);
             }
             if (upLineNode != null)
             {
-                upStroke = options.Style.ResolveColor(upLineNode);
+                upStroke = options.Style.ParseColor(upLineNode);
             }
             if (downFillNode != null)
             {
-                downFill = options.Style.ResolveColor(downFillNode);
+                downFill = options.Style.ParseColor(downFillNode);
             }
             if (downLineNode != null)
             {
-                downStroke = options.Style.ResolveColor(downLineNode);
+                downStroke = options.Style.ParseColor(downLineNode);
             }
             DocumentElement2 gapNode = element.SelectSingleNode(new int[] {318772864,318769424} );
             if (gapNode != null)//ширина hilow
