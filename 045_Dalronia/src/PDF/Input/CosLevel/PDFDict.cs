@@ -61,11 +61,11 @@ namespace Dalronia.PDF.Input.CosLevel
             {
                 // The key text is looked up through the value's document, so key and value must
                 // come from the same name table.
-                string key = entry.Value.Document.Names.GetTag(entry.Key).Name;
+                string key = entry.Value.Document.Names.GetById(entry.Key).Name;
                 switch (entry.Value.Type())
                 {
                     case Dalronia.PDF.Input.CosLevel.CosType.Array:
-                        writer.CurrentDictionary.BeginArray(key);
+                        writer.CurrentDictionary.BeginArrayEntry(key);
                         ((PDFArray)(entry.Value)).SaveElements(writer);
                         writer.CurrentArray.Close();
                         break;
@@ -74,7 +74,7 @@ namespace Dalronia.PDF.Input.CosLevel
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Dictionary:
                         {
-                            writer.CurrentDictionary.BeginDictionary(key);
+                            writer.CurrentDictionary.BeginDictionaryEntry(key);
                             ((PDFDict)(entry.Value)).SaveEntries(writer);
                             writer.CurrentDictionary.Close();
                             break;
@@ -116,7 +116,7 @@ namespace Dalronia.PDF.Input.CosLevel
                         writer.CurrentDictionary.AddHexString(key, ((Dalronia.PDF.Input.CosLevel.HexString)(entry.Value)).Bytes, false);
                         break;
                     case Dalronia.PDF.Input.CosLevel.CosType.Null:
-                        writer.CurrentDictionary.AddRaw(key, "null");
+                        writer.CurrentDictionary.AddRawEntry(key, "null");
                         break;
                     default:
                         throw new System.ArgumentOutOfRangeException();
@@ -175,7 +175,7 @@ namespace Dalronia.PDF.Input.CosLevel
         {
             PDFDict result = new PDFDict(document);
             foreach (KeyValuePair<int, PDFObject> keyVal in this.entries)
-                result[document.Names.GetCode(this.Document.Names.GetTag(keyVal.Key).Name)] = keyVal.Value.Clone(document, idMap);
+                result[document.Names.GetCode(this.Document.Names.GetById(keyVal.Key).Name)] = keyVal.Value.Clone(document, idMap);
             return result;
         }
         
