@@ -1,6 +1,7 @@
 using Dalronia.PDF.Input;
 using Dalronia.PDF.Input.CosLevel;
 using System.IO;
+using Name = Dalronia.PDF.Input.CosLevel.PDFTags;
 
 namespace Dalronia.PDF
 {

@@ -4,6 +4,7 @@ using System.IO;
 using Dalronia.Collections;
 using Dalronia.PDF.Input.CosLevel;
 using Dalronia.Publisher.Configuration;
+using TAG = Dalronia.PDF.Input.CosLevel.PDFTags;
 
 namespace Dalronia.PDF.Input
 {
