@@ -42,6 +42,18 @@ namespace Dalronia.Packaging
         /// This shares code 1 with Text, so the two are equal under every comparison here.
         /// </summary>
         public const int PlainText = 1;
+        /// <summary>WordprocessingML parts, under the codes the type table below gives them.</summary>
+        public const int Comments = 101;
+        public const int Settings = 102;
+        public const int Endnotes = 103;
+        public const int FontTable = 104;
+        public const int Footer = 105;
+        public const int Footnotes = 106;
+        public const int Header = 108;
+        public const int Numbering = 111;
+        public const int Styles = 112;
+        public const int WebSettings = 113;
+        public const int Document = 115;
         #endregion
 
         private string mediaType;

@@ -153,7 +153,7 @@ namespace Dalronia.Packaging
 						if (doc == null)
 						{
 							ContentType type = contentTypes.GetContentType(partName);
-							if (type == ContentType.Relationship)
+							if (type == ContentType.Relationships)
 							{
 								doc = new RelationshipsPart(partName, pair.Value, this, type);
 							}
@@ -221,7 +221,7 @@ namespace Dalronia.Packaging
 								}
 							}
 							break;
-						case ContentType.Relationship:
+						case ContentType.Relationships:
 							{
 								part = new RelationshipsPart(name, (string) null, this, contentType);
 							}
@@ -275,7 +275,7 @@ namespace Dalronia.Packaging
 								ContentType type = contentTypes.GetContentType(partName);
 								switch (type)
 								{
-									case ContentType.Relationship:
+									case ContentType.Relationships:
 										doc = new RelationshipsPart(partName, header.Name, this, type);
 										break;
 									case ContentType.Document:

@@ -37,7 +37,7 @@ namespace Dalronia.Packaging
             }
         }
 
-        public static readonly RelationshipsPart Empty = new RelationshipsPart(null, (string)null, null, ContentType.Relationship);
+        public static readonly RelationshipsPart Empty = new RelationshipsPart(null, (string)null, null, ContentType.Relationships);
 
         public override bool LoadRelationships()
         {

@@ -425,7 +425,7 @@ namespace Dalronia.Publisher.Output.XPS
             writer.WriteAttributeString("Type", "http://schemas.microsoft.com/xps/2005/06/fixedrepresentation");
             writer.WriteEndElement();
             // The signature origin relationship is added only when a signature will be written.
-            if (signDocument && package.Signer.SigningCertificate != null && package.Signer.SigningCertificate.HasCertificate())
+            if (package.Signer.SigningCertificate != null && package.Signer.SigningCertificate.HasCertificate())
             {
                 writer.WriteStartElement("Relationship");
                 writer.WriteAttributeString("Target", "/package/services/digital-signature/origin.psdsor");
@@ -500,7 +500,7 @@ namespace Dalronia.Publisher.Output.XPS
             outputter.WriteEndElement();
             outputter.WriteEndDocument();
             package.AddRelationship("Struct/DocStruct.struct");
-            if (signDocument && package.Signer.SigningCertificate != null && package.Signer.SigningCertificate.HasCertificate())
+            if (package.Signer.SigningCertificate != null && package.Signer.SigningCertificate.HasCertificate())
                 package.AddRelationship("/xmls/xml_1.xaml");
 
             package.EndPart();
@@ -516,7 +516,7 @@ namespace Dalronia.Publisher.Output.XPS
             OutputFixedDocument(_package);
             OutputPack(_package);
 
-            if (signDocument && _package.Signer.SigningCertificate != null && _package.Signer.SigningCertificate.HasCertificate())
+            if (_package.Signer.SigningCertificate != null && _package.Signer.SigningCertificate.HasCertificate())
             {
                 _package.WriteDigitalSignature();
             }
@@ -656,6 +656,9 @@ namespace Dalronia.Publisher.Output.XPS
             // The package is created with the security settings, which hold any signature
             // definition used later.
             _package = new XpsPackageWriter(stream, (SecuritySettings)Document.config[Dalronia.Configuration.SettingsSection.SecuritySettings], compressParts);
+            // Without the signing feature the package carries no signature.
+            if (!signDocument)
+                _package.Signer.SigningCertificate = null;
             // Fixed document sequence, content types, root relationships and document structure
             // are written before any page.
             OutputFixedDocumentSequence(_package);
