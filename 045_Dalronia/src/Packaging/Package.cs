@@ -414,9 +414,9 @@ namespace Dalronia.Packaging
 		internal void Save(string path)
 		{
 			FileStream fileStream = new FileStream(path, FileMode.Create);
-			App.Packaging.Writing.PackageWriter writer = new App.Packaging.Writing.PackageWriter(fileStream);
+			Dalronia.Compression.Options.ZipPackage writer = new Dalronia.Compression.Options.ZipPackage(fileStream);
 			writer.SetLevel(5);
-			writer.IsStreamOwner = false;
+			writer.CloseBaseStream = false;
 
 			Dictionary<string, string> d = new Dictionary<string, string>();
 			d.Add(@"http://schemas.openxmlformats.org/package/2006/metadata/core-properties", "cp");
@@ -435,17 +435,17 @@ namespace Dalronia.Packaging
 				if (entryName.StartsWith("/"))
 					entryName = entryName.Substring(1);
 				Dalronia.Compression.Options.PackagePartName header = new Dalronia.Compression.Options.PackagePartName(entryName);
-				header.CompressionMethod = Dalronia.Compression.Options.CompressionMethod.Deflated;
-				writer.PutNextEntry(header);
+				header.Method = Dalronia.Compression.Options.CompressionMethod.Deflated;
+				writer.BeginPart(header);
 				MemoryStream stream = new MemoryStream();
 				((PackagePart)pair.Value).Save(stream, d);
 
 				stream.Seek(0, SeekOrigin.Begin);
 				stream.WriteTo(writer);
 				stream = null;
-				writer.CloseEntry();
+				writer.EndPart();
 			}
-			writer.Finish();
+			writer.EndPart();
 			writer.Close();
 			fileStream.Flush();
 			fileStream.Close();

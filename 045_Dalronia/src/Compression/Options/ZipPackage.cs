@@ -18,6 +18,14 @@ namespace Dalronia.Compression.Options
             CloseBaseStream = true;
         }
 
+        private int deflateLevel = 6;
+
+        /// <summary>The deflate level of the parts that follow, 0 (stored) to 9.</summary>
+        public void SetLevel(int level)
+        {
+            deflateLevel = level;
+        }
+
         /// <summary>Whether Close also closes the stream the package is written to.</summary>
         public bool CloseBaseStream { get; set; }
 
@@ -27,7 +35,7 @@ namespace Dalronia.Compression.Options
             EndPart();
             if (archive == null)
                 archive = new ZipArchive(baseStream, ZipArchiveMode.Create, !CloseBaseStream);
-            CompressionLevel level = name.Method == CompressionMethod.Stored ? CompressionLevel.NoCompression : CompressionLevel.Optimal;
+            CompressionLevel level = name.Method == CompressionMethod.Stored || deflateLevel == 0 ? CompressionLevel.NoCompression : CompressionLevel.Optimal;
             ZipArchiveEntry entry = archive.CreateEntry(name.Name.TrimStart('/'), level);
             entry.LastWriteTime = name.DateTime;
             part = entry.Open();

@@ -79,7 +79,7 @@ namespace Dalronia.Publisher.Output
             {
                 var partName = new Dalronia.Compression.Options.PackagePartName( uri );
                 // Zip parts are always deflated.
-                partName.CompressionMethod = Dalronia.Compression.Options.CompressionMethod.Deflated;
+                partName.Method = Dalronia.Compression.Options.CompressionMethod.Deflated;
                 package.BeginPart( partName );
             }
             else
@@ -124,7 +124,7 @@ namespace Dalronia.Publisher.Output
 
             XmlTextWriter writer = BeginXmlPart(relsUri, "application/vnd.openxmlformats-package.relationships+xml");
             writer.WriteStartDocument();
-            writer.Formatting = Formatting.Indented;
+            writer.Formatting = System.Xml.Formatting.Indented;
             writer.Indentation = 0;
             writer.WriteStartElement( "Relationships" );
             writer.WriteAttributeString( "xmlns", "http://schemas.openxmlformats.org/package/2006/relationships" );
@@ -221,7 +221,7 @@ namespace Dalronia.Publisher.Output
         {
             // The content-types part is written with an empty content type.
             XmlTextWriter writer = BeginXmlPart(uri, string.Empty);
-            writer.Formatting = Formatting.Indented;
+            writer.Formatting = System.Xml.Formatting.Indented;
             writer.Indentation = 0;
             writer.WriteStartDocument();
             writer.WriteStartElement( "Types" );

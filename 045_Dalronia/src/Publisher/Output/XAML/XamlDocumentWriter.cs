@@ -775,7 +775,7 @@ namespace Dalronia.Publisher.Output.XAML
 
          StreamWriter streamWriter = new StreamWriter(stream);
          writer = new XmlTextWriter( streamWriter );
-         writer.Formatting  = Formatting.Indented;
+         writer.Formatting  = System.Xml.Formatting.Indented;
          writer.Indentation = 3; 
          writer.IndentChar  = ' ';
 
@@ -808,7 +808,7 @@ namespace Dalronia.Publisher.Output.XAML
 
          StreamWriter streamWriter = new StreamWriter(stream);
          writer = new XmlTextWriter( streamWriter );
-         writer.Formatting  = Formatting.Indented;
+         writer.Formatting  = System.Xml.Formatting.Indented;
          writer.Indentation = 3; 
          writer.IndentChar  = ' ';
 

@@ -1006,7 +1006,7 @@ namespace Dalronia.Publisher.Output.Xml
             var sw = new StreamWriter(stream);
             xmlWriter = new XmlTextWriter(sw);
 
-            xmlWriter.Formatting = Formatting.Indented;
+            xmlWriter.Formatting = System.Xml.Formatting.Indented;
             xmlWriter.IndentChar = ' ';
             xmlWriter.Indentation = 3;
 
