@@ -67,7 +67,7 @@ namespace Dalronia.Publisher.Input.Elements
 
         #region Private Methods
 
-        private void ParseRect(ParseContext value, GraphicsContext form)
+        private void ParseRect(NumberReader value, GraphicsContext form)
         {
             string[] bbox = value.Substring(1, value.Length - 2).ToString().Split(new char[] { ';' });
             BoundingRect rect = null;
@@ -80,16 +80,16 @@ namespace Dalronia.Publisher.Input.Elements
         }
 
 
-        private GradientPoint ReadColor(ParseContext data)
+        private GradientPoint ReadColor(NumberReader data)
         {
             int ix = 0;
             double opacity;
-            data.ReadDouble(ref ix, out opacity);
+            data.TryParseDouble(ref ix, out opacity);
 
             double width;
-            data.ReadDouble(ref ix, out width);
+            data.TryParseDouble(ref ix, out width);
 
-            data.SkipWhiteSpace(ref ix);
+            data.SkipWhitespace(ref ix);
             int count2 = data.OffsetToWhiteSpace(ix);
             string strWidth = data.Substring(ix, count2).ToString();
             if (!CommonUtilities.ParseBool(strWidth))
@@ -98,13 +98,13 @@ namespace Dalronia.Publisher.Input.Elements
             {
                 ix += count2;
                 double phase;
-                data.ReadDouble(ref ix, out phase);
+                data.TryParseDouble(ref ix, out phase);
 
                 return new GradientPoint(opacity, width, phase);
             }
         }
 
-        private ColorValue ReadColorSpace(ParseContext table, double strokeOpacity)
+        private ColorValue ReadColorSpace(NumberReader table, double strokeOpacity)
         {
             int ix2 = table.IndexOf('(', 0);
             if (ix2 == -1) { ix2 = table.Length; }
@@ -143,11 +143,11 @@ namespace Dalronia.Publisher.Input.Elements
                 do
                 {
                     double r_value;
-                    bool ok = table.ReadDouble(ref ix2, out r_value);
+                    bool ok = table.TryParseDouble(ref ix2, out r_value);
                     if (!ok) { throw new ArgumentException("Incorrect color component"); }
                     dd.Add(r_value);
                 }
-                while (table.SkipChar(',', ref ix2));
+                while (table.TrySkipOptional(',', ref ix2));
                 return new ColorValue(strokeOpacity, colorSpace, dd.ToArray());
             }
         }
@@ -162,7 +162,7 @@ namespace Dalronia.Publisher.Input.Elements
 
             strOpacity = GetAttribute(xmlData, xml.Stroke);
             if (strOpacity != null)
-                shape.color = ReadColorSpace((ParseContext)strOpacity, strokeOpacity);
+                shape.color = ReadColorSpace((NumberReader)strOpacity, strokeOpacity);
             else
                 return null;
 
@@ -197,10 +197,10 @@ namespace Dalronia.Publisher.Input.Elements
             return shape;
         }
 
-        private int ReadTextLength(ParseContext data, ref int ix, out int count)
+        private int ReadTextLength(NumberReader data, ref int ix, out int count)
         {
             int length;
-            data.ReadInteger(ref ix, out length);
+            data.TryParseInt(ref ix, out length);
             if (ix == data.Length)
             {
                 count = Int32.MaxValue;
@@ -209,21 +209,21 @@ namespace Dalronia.Publisher.Input.Elements
             if (data[ix] == ':')
             {
                 ix++;
-                data.ReadInteger(ref ix, out count);
+                data.TryParseInt(ref ix, out count);
             }
             else
             {
                 count = 1;
             }
-            if (data.SkipChar(';', ref ix))
+            if (data.TrySkipOptional(';', ref ix))
                 return length;
             throw new Exception("Incorrect data format");
         }
 
-        private double ReadValue(ParseContext data, ref int ix, out int count)
+        private double ReadValue(NumberReader data, ref int ix, out int count)
         {
             double value;
-            data.ReadDouble(ref ix, out value);
+            data.TryParseDouble(ref ix, out value);
             if (ix == data.Length)
             {
                 count = Int32.MaxValue;
@@ -232,18 +232,18 @@ namespace Dalronia.Publisher.Input.Elements
             if (data[ix] == ':')
             {
                 ix++;
-                data.ReadInteger(ref ix, out count);
+                data.TryParseInt(ref ix, out count);
             }
             else
             {
                 count = 1;
             }
-            if (data.SkipChar(';', ref ix))
+            if (data.TrySkipOptional(';', ref ix))
                 return value;
             throw new Exception("Incorrect data format");
         }
 
-        private Font ReadFont(ParseContext data, ref int ix, out int count)
+        private Font ReadFont(NumberReader data, ref int ix, out int count)
         {
             int tmp = data.IndexOf('{', ix) + 1;
             int tmp2 = data.IndexOf('}', tmp);
@@ -257,18 +257,18 @@ namespace Dalronia.Publisher.Input.Elements
             if (data[ix] == ':')
             {
                 ix++;
-                data.ReadInteger(ref ix, out count);
+                data.TryParseInt(ref ix, out count);
             }
             else
             {
                 count = 1;
             }
-            if (data.SkipChar(';', ref ix))
+            if (data.TrySkipOptional(';', ref ix))
                 return font;
             throw new Exception("Incorrect data format");
         }
 
-        private WritingOrientation ReadBlend(ParseContext data, ref int ix, out int count)
+        private WritingOrientation ReadBlend(NumberReader data, ref int ix, out int count)
         {
             WritingOrientation blend;
             int tmp = data.IndexOf('{', ix) + 1;
@@ -293,30 +293,30 @@ namespace Dalronia.Publisher.Input.Elements
             if (data[ix] == ':')
             {
                 ix++;
-                data.ReadInteger(ref ix, out count);
+                data.TryParseInt(ref ix, out count);
             }
             else
             {
                 count = 1;
             }
-            if (data.SkipChar(';', ref ix))
+            if (data.TrySkipOptional(';', ref ix))
                 return blend;
             throw new Exception("Incorrect data format");
         }
 
-        private bool ReadBool(ParseContext data, ref int ix)
+        private bool ReadBool(NumberReader data, ref int ix)
         {
             return ReadDouble(data, ref ix) != 0.0;
         }
 
-        private double ReadDouble(ParseContext data, ref int ix)
+        private double ReadDouble(NumberReader data, ref int ix)
         {
             while (data[ix] == ' ' || data[ix] == ',')
             {
                 ix++;
             }
             double res;
-            if (!data.ReadDouble(ref ix, out res))
+            if (!data.TryParseDouble(ref ix, out res))
             {
                 throw new Exception("Incorrect path data");
             }
@@ -324,12 +324,12 @@ namespace Dalronia.Publisher.Input.Elements
             return res;
         }
 
-        private PathBuilder<double> ParsePath(ParseContext pathData)
+        private PathBuilder<double> ParsePath(NumberReader pathData)
         {
             int ix = 0;
             PathBuilder<double> path = new PathBuilder<double>();
             Vector2D current = default(Vector2D);
-            while (pathData.SkipWhiteSpace(ref ix))
+            while (pathData.SkipWhitespace(ref ix))
             {
                 char c = pathData[ix++];
                 switch (c)
@@ -457,7 +457,7 @@ namespace Dalronia.Publisher.Input.Elements
             if (xpath == null)
                 return null;
 
-            PathBuilder<double> dPath = ParsePath((ParseContext)xpath.ToString());
+            PathBuilder<double> dPath = ParsePath((NumberReader)xpath.ToString());
 
             StrokeOptions stroke = ParseStrokeOptions(path);
             FillOptions fill = null;
@@ -466,7 +466,7 @@ namespace Dalronia.Publisher.Input.Elements
             if (xfill != null)
             {
                 fill = new FillOptions(
-                    ReadColorSpace((ParseContext)xfill.ToString(), pop == null ? 1.0 : CommonUtilities.ReadDouble(pop.ToString())));
+                    ReadColorSpace((NumberReader)xfill.ToString(), pop == null ? 1.0 : CommonUtilities.ReadDouble(pop.ToString())));
             }
             return new PathGraphic(dPath, fill, stroke);
         }
@@ -477,7 +477,7 @@ namespace Dalronia.Publisher.Input.Elements
             string attr = GetAttribute(text, xml.Transform);
             if (attr != null)
             {
-                AffineMatrix.TryParse((ParseContext)attr, out matrix);
+                AffineMatrix.TryParse((NumberReader)attr, out matrix);
             }
             TextAlignment mode = TextAlignment.Default;
             string value = GetAttribute(text, xml.WritingMode);
@@ -489,22 +489,22 @@ namespace Dalronia.Publisher.Input.Elements
             var xfill = text.Attributes[xml.Fill];
             if (xfill != null)
             {
-                fill.color = ReadColorSpace((ParseContext)xfill.ToString(), pop == null ? 1.0 : CommonUtilities.ReadDouble(pop.ToString()));
+                fill.color = ReadColorSpace((NumberReader)xfill.ToString(), pop == null ? 1.0 : CommonUtilities.ReadDouble(pop.ToString()));
             }
 
             StrokeOptions stroke = ParseStrokeOptions(text);
 
-            ParseContext unicodes = (ParseContext)GetAttribute(text, xml.Unicodes);
-            ParseContext glyphs = (ParseContext)GetAttribute(text, xml.Glyphs);
-            ParseContext fontRefs = (ParseContext)GetAttribute(text, xml.FontAttribute);
-            ParseContext ems = (ParseContext)GetAttribute(text, xml.Em);
-            ParseContext rises = (ParseContext)GetAttribute(text, xml.Rise);
-            ParseContext kernings = (ParseContext)GetAttribute(text, xml.Kerning);
-            ParseContext wordSpacings = (ParseContext)GetAttribute(text, xml.WordSpacing);
-            ParseContext charSpacings = (ParseContext)GetAttribute(text, xml.CharSpacing);
-            ParseContext bidiLevels = (ParseContext)GetAttribute(text, xml.BidiLevel);
-            ParseContext hScalings = (ParseContext)GetAttribute(text, xml.HScaling);
-            ParseContext glyphModes = (ParseContext)GetAttribute(text, xml.GlyphMode);
+            NumberReader unicodes = (NumberReader)GetAttribute(text, xml.Unicodes);
+            NumberReader glyphs = (NumberReader)GetAttribute(text, xml.Glyphs);
+            NumberReader fontRefs = (NumberReader)GetAttribute(text, xml.FontAttribute);
+            NumberReader ems = (NumberReader)GetAttribute(text, xml.Em);
+            NumberReader rises = (NumberReader)GetAttribute(text, xml.Rise);
+            NumberReader kernings = (NumberReader)GetAttribute(text, xml.Kerning);
+            NumberReader wordSpacings = (NumberReader)GetAttribute(text, xml.WordSpacing);
+            NumberReader charSpacings = (NumberReader)GetAttribute(text, xml.CharSpacing);
+            NumberReader bidiLevels = (NumberReader)GetAttribute(text, xml.BidiLevel);
+            NumberReader hScalings = (NumberReader)GetAttribute(text, xml.HScaling);
+            NumberReader glyphModes = (NumberReader)GetAttribute(text, xml.GlyphMode);
 
             int countAtr = unicodes.Length;
 
@@ -546,14 +546,14 @@ namespace Dalronia.Publisher.Input.Elements
             SlotCollection<WritingOrientation> modeList = new SlotCollection<WritingOrientation>();
             SlotCollection<double> scalingList = new SlotCollection<double>();
             SlotCollection<int> bidiList = new SlotCollection<int>();
-            if (ParseContext.IsNullOrEmpty(glyphs)) { ctGlyph = countAtr; }
-            if (ParseContext.IsNullOrEmpty(rises)) { riseList.Add(0.0); ctRise = countAtr; }
-            if (ParseContext.IsNullOrEmpty(kernings)) { kerningList.Add(0.0); ctKerning = countAtr; }
-            if (ParseContext.IsNullOrEmpty(wordSpacings)) { wordSpacingList.Add(0.0); ctWord = countAtr; }
-            if (ParseContext.IsNullOrEmpty(charSpacings)) { charSpacingList.Add(0.0); ctChar = countAtr; }
-            if (ParseContext.IsNullOrEmpty(glyphModes)) { modeList.Add(WritingOrientation.Default); ctMode = countAtr; }
-            if (ParseContext.IsNullOrEmpty(hScalings)) { scalingList.Add(1.0); ctScaling = countAtr; }
-            if (ParseContext.IsNullOrEmpty(bidiLevels)) { bidiList.Add(0); ctBidi = countAtr; }
+            if (NumberReader.IsNullOrEmpty(glyphs)) { ctGlyph = countAtr; }
+            if (NumberReader.IsNullOrEmpty(rises)) { riseList.Add(0.0); ctRise = countAtr; }
+            if (NumberReader.IsNullOrEmpty(kernings)) { kerningList.Add(0.0); ctKerning = countAtr; }
+            if (NumberReader.IsNullOrEmpty(wordSpacings)) { wordSpacingList.Add(0.0); ctWord = countAtr; }
+            if (NumberReader.IsNullOrEmpty(charSpacings)) { charSpacingList.Add(0.0); ctChar = countAtr; }
+            if (NumberReader.IsNullOrEmpty(glyphModes)) { modeList.Add(WritingOrientation.Default); ctMode = countAtr; }
+            if (NumberReader.IsNullOrEmpty(hScalings)) { scalingList.Add(1.0); ctScaling = countAtr; }
+            if (NumberReader.IsNullOrEmpty(bidiLevels)) { bidiList.Add(0); ctBidi = countAtr; }
 
             const int FlagEm = 1;
             const int FlagRise = 2;
@@ -658,7 +658,7 @@ namespace Dalronia.Publisher.Input.Elements
         private BitmapGraphic ParseImage(XmlElementNode image)
         {
             BoundingRect bbox = null;
-            if (!BoundingRect.TryParse((ParseContext)GetAttribute(image, xml.BBox), out bbox))
+            if (!BoundingRect.TryParse((NumberReader)GetAttribute(image, xml.BBox), out bbox))
             {
                 throw new Exception("Incorrect bitmap bbox");
             }
@@ -673,7 +673,7 @@ namespace Dalronia.Publisher.Input.Elements
         private FormGraphic ParseForm(XmlElementNode form)
         {
             BoundingRect bbox = null;
-            if (!BoundingRect.TryParse((ParseContext)GetAttribute(form, xml.BBox), out bbox))
+            if (!BoundingRect.TryParse((NumberReader)GetAttribute(form, xml.BBox), out bbox))
             {
                 throw new Exception("Incorrect form bbox");
             }
@@ -694,7 +694,7 @@ namespace Dalronia.Publisher.Input.Elements
             box = GetAttribute(group, xml.Transform);
             if (box != null)
             {
-                AffineMatrix.TryParse((ParseContext)box, out matrix);
+                AffineMatrix.TryParse((NumberReader)box, out matrix);
             }
             result.Transform = matrix;
 
@@ -705,7 +705,7 @@ namespace Dalronia.Publisher.Input.Elements
                 string[] clipPaths = box.Split(new char[] { ';' });
                 foreach (string clipPath in clipPaths)
                 {
-                    result.Clip.Paths.Add(ParsePath((ParseContext)clipPath));
+                    result.Clip.Paths.Add(ParsePath((NumberReader)clipPath));
                 }
             }
 
@@ -713,7 +713,7 @@ namespace Dalronia.Publisher.Input.Elements
             if (box != null)
             {
                 result.Mask = mainDocument.Forms.Add(null);
-                ParseRect((ParseContext)box, result.Mask);
+                ParseRect((NumberReader)box, result.Mask);
             }
             foreach (XmlElementNode child in group.Children3)
             {
@@ -744,7 +744,7 @@ namespace Dalronia.Publisher.Input.Elements
         private void ParseLayer(XmlElementNode layerNode, bool isForm)
         {
             LayerPath layer;
-            if (!LayerPath.TryParse((ParseContext)layerNode.Attributes[xml.zIndex].ToString(), out layer))
+            if (!LayerPath.TryParse((NumberReader)layerNode.Attributes[xml.zIndex].ToString(), out layer))
             {
                 throw new Exception("Incorrect z-index");
             }
@@ -934,13 +934,13 @@ namespace Dalronia.Publisher.Input.Elements
                         break;
                     case 3980://Pattern
                         AffineMatrix patternMatrix;
-                        AffineMatrix.TryParse((ParseContext)GetAttribute(res, xml.Transform), out patternMatrix);
+                        AffineMatrix.TryParse((NumberReader)GetAttribute(res, xml.Transform), out patternMatrix);
                         PatternColorSpace.PatternPaintType tileMode = CommonUtilities.ParseTileMode(GetAttribute(res, xml.TileMode));
                         BoundingRect bbox;
-                        BoundingRect.TryParse((ParseContext)GetAttribute(res, xml.BBox), out bbox);
+                        BoundingRect.TryParse((NumberReader)GetAttribute(res, xml.BBox), out bbox);
 
                         GraphicsContext patternCell = new GraphicsContext(mainDocument);
-                        ParseRect((ParseContext)GetAttribute(res, xml.PatternCell), patternCell);
+                        ParseRect((NumberReader)GetAttribute(res, xml.PatternCell), patternCell);
 
                         PatternColorSpace pattern = new PatternColorSpace(patternCell, bbox, tileMode, patternMatrix);
                         _colors[id] = pattern;
@@ -964,7 +964,7 @@ namespace Dalronia.Publisher.Input.Elements
                     case 2252://Form
                         GraphicsContext current = currentDocument;
                         BoundingRect bbox1;
-                        BoundingRect.TryParse((ParseContext)GetAttribute(res, xml.BBox), out bbox1);
+                        BoundingRect.TryParse((NumberReader)GetAttribute(res, xml.BBox), out bbox1);
 
                         currentDocument = mainDocument.Forms.Add(bbox1);
 
@@ -978,26 +978,26 @@ namespace Dalronia.Publisher.Input.Elements
                         break;
                     case 2352://Gradient
                         AffineMatrix gradientMatrix;
-                        AffineMatrix.TryParse((ParseContext)GetAttribute(res, xml.Transform), out gradientMatrix);
+                        AffineMatrix.TryParse((NumberReader)GetAttribute(res, xml.Transform), out gradientMatrix);
 
                         GradientColor.SpreadMode spread = CommonUtilities.ParseSpreadMethod(GetAttribute(res, xml.SpreadMode));
                         CommonUtilities.ParseBool(GetAttribute(res, xml.IsRadial));
 
-                        GradientPoint start = ReadColor((ParseContext)GetAttribute(res, xml.StartColor));
-                        GradientPoint end = ReadColor((ParseContext)GetAttribute(res, xml.EndColor));
+                        GradientPoint start = ReadColor((NumberReader)GetAttribute(res, xml.StartColor));
+                        GradientPoint end = ReadColor((NumberReader)GetAttribute(res, xml.EndColor));
 
                         string[] stops = GetAttribute(res, xml.Stops).Split(new char[] { ';' });
 
                         List<ColorStop> colorStops = new List<ColorStop>();
                         foreach (string value in stops)
                         {
-                            ParseContext subFunction = (ParseContext)value;
+                            NumberReader subFunction = (NumberReader)value;
                             int pos = 0;
                             double offset;
-                            subFunction.ReadDouble(ref pos, out offset);
-                            subFunction.SkipWhiteSpace(ref pos);
+                            subFunction.TryParseDouble(ref pos, out offset);
+                            subFunction.SkipWhitespace(ref pos);
                             string[] colors = subFunction.Substring(pos, subFunction.Length - pos).ToString().Split(new char[] { ' ' });
-                            colorStops.Add(new ColorStop(offset, ReadColorSpace((ParseContext)colors[0], 1), ReadColorSpace((ParseContext)colors[1], 1)));
+                            colorStops.Add(new ColorStop(offset, ReadColorSpace((NumberReader)colors[0], 1), ReadColorSpace((NumberReader)colors[1], 1)));
                         }
                         GradientColorSpace gradient = new GradientColorSpace(start, end, spread, colorStops, gradientMatrix);
                         _colors[id] = gradient;
