@@ -41,7 +41,7 @@ namespace Dalronia.PDF
                         return null;
                     }
                     converter.Initialize();
-                    object obj = output.GetClientData();
+                    object obj = output.Clientdata();
                     BitMiracle.LibTiff.Classic.TiffStream stream = output.GetStream();
                     // The output is rewound to the start before conversion so the data begins at
                     // offset zero.
@@ -74,8 +74,8 @@ namespace Dalronia.PDF
 				writer.CurrentDictionary.AddNumber("/Width", converter.Width);
 				writer.CurrentDictionary.AddNumber("/Height", converter.Height);
 				writer.CurrentDictionary.AddNumber("/BitsPerComponent", converter.BitsPerComponent);
-				writer.CurrentDictionary.AddValue("/ColorSpace", converter.ColorSpace);
-				writer.CurrentDictionary.AddValue("/Filter", converter.Filter);
+				writer.CurrentDictionary.AddRawEntry("/ColorSpace", converter.ColorSpace);
+				writer.CurrentDictionary.AddRawEntry("/Filter", converter.Filter);
 				return true;
 			}
 		}

@@ -211,7 +211,7 @@ namespace Dalronia.PDF
         /// </summary>
         public System.IO.Stream EncryptStream(System.IO.Stream src, int objectNumber, int generation)
         {
-            return new Dalronia.IO.EncryptingStream(src, GetObjectKey(objectNumber, generation));
+            return new Dalronia.IO.TransformStream(src, GetObjectKey(objectNumber, generation));
         }
 
         public byte[] Encrypt(string src, int objectNumber, int generation)

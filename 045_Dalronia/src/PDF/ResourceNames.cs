@@ -33,6 +33,8 @@ namespace Dalronia.PDF
 
         private readonly PdfContentWriter _writer;
         private readonly PdfDocumentWriter _indDim;
+        /// <summary>GDI+'s 32-bit CMYK pixel format (PixelFormat32bppCMYK), which System.Drawing does not name.</summary>
+        private const PixelFormat Format32bppCmyk = (PixelFormat)0x200F;
 
         private readonly ChainedDictionary<IFontDescriptor, KeyValuePair<string, PDFIndirect>> _fonts =
             new ChainedDictionary<IFontDescriptor, KeyValuePair<string, PDFIndirect>>();
@@ -722,7 +724,7 @@ namespace Dalronia.PDF
 
             pdf.BeginDictionary();
 
-            pdf.CurrentDictionary.AddNumber("/N", color.ComponentCount);
+            pdf.CurrentDictionary.AddNumber("/N", color.ChannelCount);
             pdf.CurrentDictionary.AddNumber("/Length",
                     color.Profile.GetStream().Length);
             pdf.WriteFilters();
@@ -1818,7 +1820,7 @@ namespace Dalronia.PDF
                         ((ImageFlags)media.Bitmap.ToBitmap().Flags &
                         ImageFlags.ColorSpaceYcck) == ImageFlags.ColorSpaceYcck ||
                         media.Bitmap.ToBitmap().PixelFormat ==
-                        PixelFormat.Format32bppCmyk;
+                        Format32bppCmyk;
                     bool isRGB =
                         ((ImageFlags)media.Bitmap.ToBitmap().Flags &
                         ImageFlags.ColorSpaceRgb) == ImageFlags.ColorSpaceRgb;
@@ -1920,7 +1922,7 @@ namespace Dalronia.PDF
                 {
                     aSourceImage.Dispose();
                 }
-                media.Bitmap.ReleaseBitmap();
+                media.Bitmap.Reset();
             }
         }
 
@@ -1963,7 +1965,7 @@ namespace Dalronia.PDF
                     pdf.CurrentDictionary.AddRawEntry("/ColorSpace", "/DeviceCMYK");
                 }
                 else
-                 if (colorJpeg.ColorFormat == PixelFormat2.Gray)
+                 if (colorJpeg.ColorFormat == PixelFormat2.Grayscale)
                 {
                     pdf.CurrentDictionary.AddRawEntry("/ColorSpace", "/DeviceGray");
                 }
@@ -2059,7 +2061,7 @@ namespace Dalronia.PDF
 
             if (cmyk == ImageFlags.ColorSpaceCmyk || ycck == ImageFlags.ColorSpaceYcck)
                 return true;
-            if (image.Bitmap.ToBitmap().PixelFormat == PixelFormat.Format32bppCmyk)
+            if (image.Bitmap.ToBitmap().PixelFormat == Format32bppCmyk)
                 return true;
             return false;
         }

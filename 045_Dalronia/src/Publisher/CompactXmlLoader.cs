@@ -264,7 +264,7 @@ namespace Dalronia.Publisher {
             Tag tag = tagDefID == -1 ? _Set.LookupTag(tmpInt) : _Set.LookupTag(tagDefID);
             // The key is the namespace hash XOR the local-name hash. It must match the key that
             // was used when the attribute holder was filled.
-            numberedTag.AddAttribute(_AttributeHolder[NumberFormatter.GetHashCode(tagDef)^tag.GetHashCode()]);
+            numberedTag.AddAttribute(_AttributeHolder[CommonUtilities.GetHashCode(tagDef)^tag.GetHashCode()]);
             break;
 
           default:
@@ -354,7 +354,7 @@ namespace Dalronia.Publisher {
               tagDefID = ReadNumber('\n');
             Tag tagDef = tagDefID != -1 ? _Set.LookupTag(tmpInt<<24) : null;
             Tag tag = tagDefID == -1 ? _Set.LookupTag(tmpInt) : _Set.LookupTag(tagDefID);
-            array[current++] = _AttributeHolder[NumberFormatter.GetHashCode(tagDef)^tag.GetHashCode()];
+            array[current++] = _AttributeHolder[CommonUtilities.GetHashCode(tagDef)^tag.GetHashCode()];
             break;
 
           default:

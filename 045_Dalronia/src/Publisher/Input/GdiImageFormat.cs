@@ -96,7 +96,7 @@ namespace Dalronia.Publisher.Input
 				// repeated references decode once.
 				if (loader.Contains(stream))
 				{
-					image = loader.Get<ImageResource>(stream);
+					image = loader.GetOrAdd<ImageResource>(stream);
 				}
 				else
 				{

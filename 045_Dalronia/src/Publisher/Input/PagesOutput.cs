@@ -53,7 +53,7 @@ namespace Dalronia.Publisher.Input
 			// otherwise it stays in the page list.
 			if (context.Writer != null)
 			{
-				context.Writer.WritePage(page);
+				context.Writer.SetOptions(page);
 
 				page.Dispose();
 			}

@@ -62,7 +62,7 @@ namespace Dalronia.Publisher.Output
 				GraphicsContext form = this.context.Forms.Add(bounds);
 				// Content goes to the layer for zIndex, so forms stack over or under other page
 				// content by that value.
-				form.ActiveTarget = form.StateCache[new LayerKey(zIndex)];
+				form.ActiveTarget = form.StateCache[new LayerPath(zIndex)];
 
 				this.forms.Add(form);
 				if (target != null)

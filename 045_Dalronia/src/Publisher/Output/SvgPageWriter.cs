@@ -834,8 +834,8 @@ namespace Dalronia.Publisher.Output
 		{
 			if (!this.DownsampleImages)
 				return;
-			var horizontalDpi = image.Bitmap.PixelWidth * 72 / image.Position.Width;
-			var verticalDpi = image.Bitmap.PixelHeight * 72 / image.Position.Height;
+			var horizontalDpi = image.Bitmap.Width * 72 / image.Position.Width;
+			var verticalDpi = image.Bitmap.Height * 72 / image.Position.Height;
 			// Leaves the bitmap untouched when both directions are already at or below the limit.
 			if(horizontalDpi <= Dpi && verticalDpi <= Dpi)
 				return;
