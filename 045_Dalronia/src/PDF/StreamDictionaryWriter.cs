@@ -58,19 +58,19 @@ namespace Dalronia.PDF
 			}
 			// The length entry is added only when a body follows.
 			if(stub.stream != null)
-			writer.CurrentDictionary.Write(PdfKeys.Length, tag);
+			writer.CurrentDictionary.AddReference(PdfKeys.Length, tag);
 			
 			writer.CurrentDictionary.Close();
 			// The writer returns the number of bytes written, which becomes the value of the
 			// length entry.
 			if(stub.stream != null)
-				length = writer.Write(stub.stream, true, true);
-			writer.WriteEndStream();
+				length = writer.WriteEmbeddedStream(stub.stream, true, true);
+			writer.EndObject();
 			if(stub.stream != null)
 			{
-				writer.Write(tag);
-				writer.Write(length);
-				writer.WriteEndStream();
+				writer.BeginObject(tag);
+				writer.AppendNumber(length);
+				writer.EndObject();
 			}
 		}
 	}

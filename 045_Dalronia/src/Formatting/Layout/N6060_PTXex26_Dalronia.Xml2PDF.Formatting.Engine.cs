@@ -1835,6 +1835,7 @@ namespace Dalronia.Drawing.Colors {
 		Hsl = 17,
 		Shading,
 		Custom,
+		CalGrayDirect,
 	}
 }
 namespace Dalronia.Drawing.OptionalContent {

@@ -703,7 +703,7 @@ namespace Dalronia.Publisher.Output
 				else
 					WriteAttribute(writer, OutputItemKind.StrokeThickness, CommonUtilities.FormatDouble(stroke.Width, 4));
 			}
-			double[] dashes = stroke.DashStyle.Pattern;
+			double[] dashes = stroke.DashStyle.Values;
 			// Dashes are written only for a pattern of at least two entries and a positive width.
 			if (dashes != null && dashes.Length > 1 && stroke.Width > 0)
 			{
@@ -717,7 +717,7 @@ namespace Dalronia.Publisher.Output
 				{
 					scale = stroke.Width;
 				}
-				double offset = SplitDashPattern(stroke.DashStyle.Pattern, scale, out dashes);
+				double offset = SplitDashPattern(stroke.DashStyle.Values, scale, out dashes);
 				string separator = " ";
 				if (compact)
 				{

@@ -142,7 +142,7 @@ namespace Dalronia.PDF.Input.CosLevel
 			writer.BeginDictionary();
 			dict.SaveEntries(writer);
 			writer.CurrentDictionary.Close();
-			writer.Write(stream, true, true);
+			writer.WriteEmbeddedStream(stream, true, true);
 		}
 
 		/// <summary>

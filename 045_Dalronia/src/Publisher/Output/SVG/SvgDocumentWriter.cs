@@ -262,7 +262,7 @@ namespace Dalronia.Publisher.Output.SVG
             // Options are applied only for the first page, index 0 or below.
             if (page.PageIndex <= 0)
             {
-                this.SetOptions(this.writer, page);
+                this.WritePage(this.writer, page);
             }
         }
 
@@ -337,7 +337,7 @@ namespace Dalronia.Publisher.Output.SVG
                     // image is buffered in memory first.
                     writer.WriteStartAttribute("xlink:href");
                     MemoryStream data = new MemoryStream();
-                    string format = this.EncodeImage(image.Key as ImageResource, data);
+                    string format = this.SaveImage(image.Key as ImageResource, data);
                     writer.WriteString("data:image/" + format + ";base64,");
                     byte[] bytes = data.ToArray();
                     writer.WriteBase64(bytes, 0, bytes.Length);

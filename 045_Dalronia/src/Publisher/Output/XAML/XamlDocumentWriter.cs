@@ -781,7 +781,7 @@ namespace Dalronia.Publisher.Output.XAML
 
          writer.WriteStartDocument();
 
-         WritePageTree((XmlWriter) writer, pageGroup);
+         WritePage((XmlWriter) writer, pageGroup);
 
          writer.WriteEndDocument();
          writer.Flush();
@@ -795,7 +795,7 @@ namespace Dalronia.Publisher.Output.XAML
             return;
          }
 
-         WritePageTree((XmlWriter) writer, pageGroup);
+         WritePage((XmlWriter) writer, pageGroup);
       }
 
       /// <summary>

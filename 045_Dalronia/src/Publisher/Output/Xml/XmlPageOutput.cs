@@ -119,7 +119,7 @@ namespace Dalronia.Publisher.Output.Xml
                     builder.Append("}");                    
                     break;
 
-                case ColorSpaceKind.Gray2:
+                case ColorSpaceKind.CalGrayDirect:
                 case ColorSpaceKind.CalRgb:
                 case ColorSpaceKind.Lab2:
                 case ColorSpaceKind.IccBased:
@@ -984,7 +984,7 @@ namespace Dalronia.Publisher.Output.Xml
             if (PrepareBeforeWrite)
                 page.DrawFooter();
             
-            SetOptions(xmlWriter, page);            
+            WritePage(xmlWriter, page);            
         }
 
 
