@@ -32,6 +32,11 @@ namespace Dalronia.Publisher {
 			get { return fontManager; }
 		}
 
+		// The font resolver, as the text layout and shape code call it under its hidden name.
+		internal FontResolver n0046 {
+			get { return fontManager; }
+		}
+
 		public InputDocument LoadDocument(InputSource source, Log log, BoundingRect options) {
 			if (disposed)
 				throw new InvalidOperationException("Object have been already disposed");

@@ -356,7 +356,7 @@ namespace Dalronia.Publisher.Output
             // The link area is computed from the logo bounds in path units through the same logo
             // matrix, so the clickable area matches where the logo was drawn. Links are stored in
             // page coordinates, outside the saved drawing state.
-            Link l = new Link(logoMatrix.Transform(logoBounds), null, Document.Registry.CreateUriAction("http://www.vendor.example/", null, true, null), null);
+            Link l = new Link(logoMatrix.Transform(logoBounds), null, Document.Registry.AddTextStyle("http://www.vendor.example/", null, true, null), null);
             Paths.Add(l);
 
             // Produced by message
@@ -404,9 +404,9 @@ namespace Dalronia.Publisher.Output
             StrokePath();
 
             // The layout is built after both spans are shown, using the default resource context.
-            shaper.BuildLayout(0, false, Resources.DefaultContext);
+            shaper.BuildLayout(0, false, Resources.n0046);
             BoundingRect linkBounds = new BoundingRect(linkLeft, linkBottom, linkLeft + underlineWidth, linkBottom + linkHeight);
-            Link messageLink = new Link(linkBounds, null, Document.Registry.CreateUriAction("http://www.vendor.example/", null, true, null), null);
+            Link messageLink = new Link(linkBounds, null, Document.Registry.AddTextStyle("http://www.vendor.example/", null, true, null), null);
             Paths.Add(messageLink);
 
             RestoreTo(messageState);
@@ -423,9 +423,9 @@ namespace Dalronia.Publisher.Output
             {
                 using (Stream stream = typeof(PageView).Assembly.GetManifestResourceStream("Aliases.dat"))
                 {
-                    using (InputSource source = new InputSource(stream, new Uri("http://www.vendor.example"), null, null, "wtm", true, false, Document.resourceManager.Settings.Resolver))
+                    using (InputSource source = new InputSource(stream, new Uri("http://www.vendor.example"), null, null, "wtm", true, false, Document.resourceManager.registry.Streams))
                     {
-                        Document.inputSource = ReportEngine.Resources.LoadDocument(source, new Log(), null);
+                        Document.inputSource = Document.resourceManager.LoadDocument(source, new Log(), null);
                     }
                 }
             }
