@@ -252,6 +252,54 @@ namespace Dalronia.Publisher {
 			return unsupportedFormat.Process(source, output, log, options);
 		}
 
+		/// <summary>
+		/// Whether the source reads as the given format (APSource.CheckFormat). An XML format
+		/// matches when the source parses and its root element belongs to that format; a stream
+		/// format matches when the source's MIME type or extension is registered for it. Kinds
+		/// with no registered format never match.
+		/// </summary>
+		internal bool CheckFormat(InputSource source, SourceKind format, Log log) {
+			string name;
+			switch (format) {
+				case SourceKind.FO: name = "XSL-FO"; break;
+				case SourceKind.SVG: name = "SVG"; break;
+				case SourceKind.SVGZ: name = "SVGZ"; break;
+				case SourceKind.XHTML: name = "HTML"; break;
+				case SourceKind.Word2003Xml: name = "Office2003Xml"; break;
+				case SourceKind.Word2007Xml: name = "OfficeXml"; break;
+				case SourceKind.Word2007DocX: name = "WordDocX"; break;
+				case SourceKind.Excel2007XlsX: name = "ExcelXlsX"; break;
+				case SourceKind.PowerPoint2007PptX: name = "PowerPointPptX"; break;
+				case SourceKind.ALT: name = "ALT"; break;
+				case SourceKind.MHT: name = "MHT"; break;
+				default: return false;
+			}
+			IInputNode item;
+			if (source == null || !formatsByName.TryGetValue(name, out item))
+				return false;
+			if (item is IStreamSource) {
+				IStreamSource byType;
+				string charset, mimeType;
+				SplitMimeType(source.ContentType, out mimeType, out charset);
+				if (!string.IsNullOrEmpty(mimeType) && formatsByMimeType.TryGetValue(mimeType.ToLowerInvariant(), out byType) && byType == item)
+					return true;
+				if (source.HasExtension && formatsByExtension.TryGetValue(source.Extension.ToLowerInvariant(), out byType) && byType == item)
+					return true;
+			}
+			if (item is IDocumentSource) {
+				source.EnsureSeekable();
+				ParseContext za;
+				try {
+					za = GetXmlParser().Parse(source, log);
+				} catch {
+					za = null;
+				}
+				if (source.GetStream().CanSeek) source.GetStream().Position = 0;
+				return za != null && xmlFormats[za.RootNode.Name] == item;
+			}
+			return false;
+		}
+
 		internal bool IsMimeTypeSupported(string mimeType) {
 			if (xmlMimeTypes.Contains(mimeType))
 				return true;
