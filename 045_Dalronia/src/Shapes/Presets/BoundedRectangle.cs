@@ -102,7 +102,7 @@ namespace Dalronia.Shapes.Presets
             p.MoveTo(new NumberAttribute(left, AttributeKind.Percent), new NumberAttribute(top, AttributeKind.Percent));
             p.SetPosition(new NumberAttribute(left + width, AttributeKind.Percent), new NumberAttribute(top + height, AttributeKind.Percent));
 
-            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new MultipleAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

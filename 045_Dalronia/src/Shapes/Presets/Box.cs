@@ -64,7 +64,7 @@ namespace Dalronia.Shapes.Presets
             PathBuilder<LengthAttribute> p = new PathBuilder<LengthAttribute>();
             p.Rect(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y);
 
-            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new MultipleAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

@@ -61,7 +61,7 @@ namespace Dalronia.Shapes.Presets
             p.MoveTo(start.X, start.Y);
             p.SetEndPoint(control1.X, control1.Y, control2.X, control2.Y, end.X, end.Y);
 
-            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new MultipleAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

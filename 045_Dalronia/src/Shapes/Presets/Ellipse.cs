@@ -69,12 +69,12 @@ namespace Dalronia.Shapes.Presets
             // The center is the origin plus half the size, and the radii are half the size. For
             // example, origin (0,0) with size (40,20) gives center (20,10) and radii 20 and 10.
             p.Line(origin.X + 0.5 * size.X, origin.Y + 0.5 * size.Y, 0.5 * size.X, 0.5 * size.Y);
-            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new MultipleAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
 
             // ExtraPath runs horizontally from k to 1-k of the width and vertically over the full
             // height. With a width of 40 that is x from 5.8 to 34.2.
             double k = 0.145;
-            ExtraPath = new ListAttribute(new IAttributeValue[]
+            ExtraPath = new MultipleAttribute(new IAttributeValue[]
             {
                 origin.X + k * size.X,
                 origin.Y + 0d * size.Y,

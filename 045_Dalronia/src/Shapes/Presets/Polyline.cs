@@ -67,7 +67,7 @@ namespace Dalronia.Shapes.Presets
                 p.SetPosition(vertex.X, vertex.Y);
             }
 
-            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new MultipleAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

@@ -70,7 +70,7 @@ namespace Dalronia.Shapes.Presets
             // edges that DrawGeometry uses.
             p.Pie(origin.X, origin.Y, size.X + origin.X, size.Y + origin.Y, radius, radius);
 
-            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new MultipleAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

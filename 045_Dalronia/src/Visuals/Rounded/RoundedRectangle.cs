@@ -74,7 +74,7 @@ namespace Dalronia.Visuals.Rounded
             // Both corner radii are passed as 0, so the outline is drawn with square corners.
             p.Pie(topLeft.X, topLeft.Y, bottomRight.X, bottomRight.Y, new NumberAttribute(0d), new NumberAttribute(0d));
 
-            path = new ListAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
+            path = new MultipleAttribute(new IAttributeValue[] { new VmlPathAttribute(p, LineOptions.NoPaint) });
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace Dalronia.Documents.Formatting.Attributes
         {
             int index = 0;
 
-            Dalronia.Xml.Attributes.ListAttribute list = VmlPathAttribute.Parse(value, ref index);
+            Dalronia.Xml.Attributes.MultipleAttribute list = VmlPathAttribute.Parse(value, ref index);
             if (list != null)
             {
                 node.Attributes[this] = list;

@@ -44,7 +44,7 @@ namespace Dalronia.Xml.Alignment.Attributes
 		public override void Parse(NumberReader buffer, IXmlNode node, System.Xml.IXmlLineInfo lineInfo, ParseContext parseContext)
 		{
 			int position = 0;
-			Dalronia.Xml.Attributes.MultipleAttribute foundedAttribute = ReadAttributeList(buffer, ref position, node, namedValues);
+			Dalronia.Xml.Attributes.ListAttribute foundedAttribute = ReadAttributeList(buffer, ref position, node, namedValues);
 
 			if (foundedAttribute != null)
 			{
