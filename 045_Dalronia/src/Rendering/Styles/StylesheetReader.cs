@@ -585,34 +585,34 @@ namespace Dalronia.Rendering.Styles
 				switch (localName)
 				{
 					case 213:
-						options.ShowHeaders = GetBooleanAttribute(element, attribute.Key.Hash);
+						options.ShowHeaders = IsExplicitAttribute(element, attribute.Key.Hash);
 						break;
 					case 215:
-						options.ShowFooters = GetBooleanAttribute(element, attribute.Key.Hash);
+						options.ShowFooters = IsExplicitAttribute(element, attribute.Key.Hash);
 						break;
 					case 573:
 						options.FirstPage = (int)AttributeHelpers.GetAttributeLength(element, attribute.Key.Hash);
 						break;
 					case 222:
-						options.ShowWatermark = GetBooleanAttribute(element, attribute.Key.Hash);
+						options.ShowWatermark = IsExplicitAttribute(element, attribute.Key.Hash);
 						break;
 					case 2187:
 						options.CurrentPage = (int)AttributeHelpers.GetAttributeLength(element, attribute.Key.Hash);
 						break;
 					case 220:
-						options.ShowBorders = GetBooleanAttribute(element, attribute.Key.Hash);
+						options.ShowBorders = IsExplicitAttribute(element, attribute.Key.Hash);
 						break;
 					case 2039:
 						options.LastPage = (int)AttributeHelpers.GetAttributeLength(element, attribute.Key.Hash);
 						break;
 					case 224:
-						options.ShowBackground = GetBooleanAttribute(element, attribute.Key.Hash);
+						options.ShowBackground = IsExplicitAttribute(element, attribute.Key.Hash);
 						break;
 					case 3681:
 						options.PageCount = (int)AttributeHelpers.GetAttributeLength(element, attribute.Key.Hash);
 						break;
 					case 4042:
-						options.Collapsed = GetBooleanAttribute(element, attribute.Key.Hash);
+						options.Collapsed = IsExplicitAttribute(element, attribute.Key.Hash);
 						break;
 
 					case 6065:
@@ -647,7 +647,7 @@ namespace Dalronia.Rendering.Styles
 						alignment.Indent = (int)AttributeHelpers.GetAttributeLength(element, item.Key.Hash);
 						break;
 					case 2843:
-						alignment.Hidden = this.GetBooleanAttribute(element, item.Key.Hash);
+						alignment.Hidden = this.IsExplicitAttribute(element, item.Key.Hash);
 						break;
 					case 4289:
 						alignment.TextRotation = (int)AttributeHelpers.GetAttributeLength(element, item.Key.Hash);
@@ -656,7 +656,7 @@ namespace Dalronia.Rendering.Styles
 						alignment.ReadingOrder = (int)AttributeHelpers.GetAttributeLength(element, item.Key.Hash);
 						break;
 					case 4876:
-						alignment.WrapText = this.GetBooleanAttribute(element, item.Key.Hash);
+						alignment.WrapText = this.IsExplicitAttribute(element, item.Key.Hash);
 						break;
 					case 5520:
 						alignment.RelativeIndent = (int)AttributeHelpers.GetAttributeLength(element, item.Key.Hash);
@@ -665,7 +665,7 @@ namespace Dalronia.Rendering.Styles
 						alignment.Vertical = ToVerticalAlign(item.Value.Type);
 						break;
 					case 6042:
-						alignment.ShrinkToFit = this.GetBooleanAttribute(element, item.Key.Hash);
+						alignment.ShrinkToFit = this.IsExplicitAttribute(element, item.Key.Hash);
 						break;
 				}
 			}
@@ -688,9 +688,9 @@ namespace Dalronia.Rendering.Styles
 				case 1:
 					return Dalronia.Documents.Theme.VerticalAlign.Center;
 				case 2:
-					return Dalronia.Documents.Theme.VerticalAlign.Justify;
+					return Dalronia.Documents.Theme.VerticalAlign.Both;
 				case 3:
-					return Dalronia.Documents.Theme.VerticalAlign.Justify;
+					return Dalronia.Documents.Theme.VerticalAlign.Both;
 				default:
 					return (Dalronia.Documents.Theme.VerticalAlign)(-1);
 			}
@@ -707,9 +707,9 @@ namespace Dalronia.Rendering.Styles
 				case 8:
 					return Dalronia.Documents.Theme.CellAlign.Center;
 				case 2:
-					return Dalronia.Documents.Theme.CellAlign.Justify;
+					return Dalronia.Documents.Theme.CellAlign.Both;
 				case 3:
-					return Dalronia.Documents.Theme.CellAlign.Justify;
+					return Dalronia.Documents.Theme.CellAlign.Both;
 				case 5:
 				case 6:
 					return Dalronia.Documents.Theme.CellAlign.Left;

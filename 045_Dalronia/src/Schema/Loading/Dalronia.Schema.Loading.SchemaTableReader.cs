@@ -374,7 +374,7 @@ namespace Dalronia.Schema.Loading
                                         var save = factories[ReadNumber('&')];
                                         // Derived entries carry "factory&baseId". The factory id
                                         // is read first, then the id of the matching base element.
-                                        var ns = new SchemaElement { Namespace = namespacez, LocalName = name, Factory = save, BaseElement = la[ReadNumber('\n')] };
+                                        var ns = new SchemaElement { Namespace = namespacez, LocalName = name, Factory = save, Fallback = la[ReadNumber('\n')] };
                                         elements.Add(n5, ns);
                                         derivedElements[i++] = ns;
                                         break;
@@ -658,7 +658,7 @@ namespace Dalronia.Schema.Loading
 
                 // The factory id ends with '&', and the base element id ends with ' '.
                 var ns3 = factories[ReadNumber('&')];
-                ns = new SchemaElement { BaseElement = baseElements[ReadNumber(' ')], Namespace = ns1, LocalName = ns2, Factory = ns3 };
+                ns = new SchemaElement { Fallback = baseElements[ReadNumber(' ')], Namespace = ns1, LocalName = ns2, Factory = ns3 };
                 elements.Add(nm, ns);
             }
             Boolean flag = true;
@@ -754,7 +754,7 @@ namespace Dalronia.Schema.Loading
                 // Inline derived children also carry "factory&baseId", with the base element id
                 // taken from the base tables.
                 var nss = factories[ReadNumber('&')];
-                var child = new SchemaElement { BaseElement = baseElements[ReadNumber('\n')], Namespace = ns1, LocalName = ns2, Factory = nss };
+                var child = new SchemaElement { Fallback = baseElements[ReadNumber('\n')], Namespace = ns1, LocalName = ns2, Factory = nss };
                 elements.Add(n5, child);
                 ns.AddChild(child);
             }
@@ -864,7 +864,7 @@ namespace Dalronia.Schema.Loading
                         // The factory id comes before the base element id and is ended by '&'.
                         var z2 = factories[ReadNumber('&')];
 
-                        var ns = new SchemaElement { Namespace = ns1, LocalName = ns2, Factory = z2, BaseElement = baseElements[ReadNumber('\n')] };
+                        var ns = new SchemaElement { Namespace = ns1, LocalName = ns2, Factory = z2, Fallback = baseElements[ReadNumber('\n')] };
                         elements.Add(n5, ns);
                         arr[ix++] = ns;
                         break;

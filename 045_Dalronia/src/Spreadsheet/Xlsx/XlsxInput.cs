@@ -82,7 +82,7 @@ namespace Dalronia.Spreadsheet.Xlsx
                 ContentType type = ((PackagePart)entry.Value).Type;
 
                 // Определим головной файл документа
-                if (type == ContentType.WorkbookMain)
+                if (type == ContentType.SpreadsheetContentTypes.SpreadsheetSheetMain)
                 {
                     from = (PackagePart)entry.Value;
                     break;

@@ -37,7 +37,7 @@ namespace Dalronia.OpenXml.Docx.Formatting
             // Only the main document's relationships are checked here; altChunks nested inside
             // chunks are reached later, while each chunk's body is copied.
             foreach (KeyValuePair<string, PackageRelationship> r in mainPart.Relationships) {
-                if (r.Value.Type == RelationshipType.AlternativeFormatImport) {
+                if (r.Value.Type == RelationshipType.AFChunk) {
                     hasAltChunk = true;
                     break;
                 }
@@ -248,7 +248,7 @@ namespace Dalronia.OpenXml.Docx.Formatting
                     switch (r.Value.Type) {
                         // altChunk targets are inlined from the body instead. Core and extended
                         // properties are dropped for every package, the main one included.
-                        case RelationshipType.AlternativeFormatImport:
+                        case RelationshipType.AFChunk:
                         case RelationshipType.CoreProperties:
                         case RelationshipType.OfficeDocument:
                         case RelationshipType.ExtendedProperties:
@@ -266,12 +266,12 @@ namespace Dalronia.OpenXml.Docx.Formatting
                         // Images are copied from every package under a prefixed file name.
                         WriteRelationship(relationshipsWriter, prefix + r.Key, r.Value.Type.Name, CopyPart(targetPart, writer, prefix, isMain));
                         break;
-                        case RelationshipType.Header:
-                        case RelationshipType.Footer:
+                        case RelationshipType.WordprocessingTypes.Header:
+                        case RelationshipType.WordprocessingTypes.Footer:
                         WriteRelationship(relationshipsWriter, prefix + r.Key, r.Value.Type.Name, MergeHeaderFooter(targetPart, prefix, isMain));
                         break;
-                        case RelationshipType.FontTable:
-                        case RelationshipType.Settings:
+                        case RelationshipType.WordprocessingTypes.FontTable:
+                        case RelationshipType.WordprocessingTypes.DocumentSettings:
                         case RelationshipType.Theme:
                         // Only the main package's font table, settings and theme are kept; a
                         // chunk's copies are dropped.
@@ -279,7 +279,7 @@ namespace Dalronia.OpenXml.Docx.Formatting
                             WriteRelationship(relationshipsWriter, prefix + r.Key, r.Value.Type.Name, CopyPart(targetPart, writer, isMain));
                         }
                         break;
-                        case RelationshipType.Numbering:
+                        case RelationshipType.WordprocessingTypes.Numbering:
                         // The numbering part's own relationships (picture bullet images) are
                         // merged first, under the numbering path, before its content is copied.
                         MergeRelationships(targetPart.Relationships, writer, NumberingPath, prefix, isMain);
@@ -289,9 +289,9 @@ namespace Dalronia.OpenXml.Docx.Formatting
                             numberingRelationshipPending = false;
                         }
                         break;
-                        case RelationshipType.WebSettings:
-                        case RelationshipType.Glossary:
-                        case RelationshipType.CustomXml:
+                        case RelationshipType.WordprocessingTypes.WebSettings:
+                        case RelationshipType.WordprocessingTypes.GlossaryDocument:
+                        case RelationshipType.WordprocessingTypes.CustomXml:
                         if (isMain) {
                             WriteRelationship(relationshipsWriter, prefix + r.Key, r.Value.Type.Name, CopyPart(targetPart, writer, isMain));
                         }
