@@ -86,7 +86,7 @@ namespace Dalronia.Xml.Svg
             {
                 // In normal and bounding-box modes the node is skipped when the display attribute
                 // has type 17.
-                var display = Attributes[(AttributeKey)renderer.attributeNames.Display];
+                var display = Attributes[(AttributeDefinition)renderer.attributeNames.Display];
                 if (display != null && display.Type == 17)
                     return;
             }
@@ -110,16 +110,16 @@ namespace Dalronia.Xml.Svg
                 }
             }
 
-            var cursor = new TextNavigator(textStart);
-            var anchor = Attributes[(AttributeKey)renderer.attributeNames.TextAnchor];
+            var cursor = new TextNavigator(start);
+            var anchor = Attributes[(AttributeDefinition)renderer.attributeNames.TextAnchor];
             var orientation = WritingOrientation.Default;
             var paint = LineOptions.NoPaint;
             renderer.ApplyStroke(ref paint);
             renderer.ApplyFill(ref paint);
             renderer.AddLinkAnnotation(false);
-            cursor.CopyFrom(textStart);
+            cursor.CopyFrom(start);
 
-            var glyph = new TextNavigator(textStart);
+            var glyph = new TextNavigator(start);
             double angle = 0;
             double lineX = savedX;
             double lineY = savedY;
@@ -143,10 +143,10 @@ namespace Dalronia.Xml.Svg
 
             // For right-to-left text, offsetX holds the advance of the first run. The cursor is
             // then stepped back so the main loop starts at the beginning again.
-            if (alignment == TextAlignment.RightToLeft && cursor.MoveNext(textEnd, 65535))
+            if (alignment == TextAlignment.RightToLeft && cursor.MoveNext(end, 65535))
             {
                 offsetX = MeasureAdvance(cursor, layout, orientation);
-                cursor.MovePrevious(textStart, 65535);
+                cursor.MovePrevious(start, 65535);
             }
 
             attribute = renderer.attributeNames.WritingMode.GetAttribute(Owner);
@@ -156,14 +156,14 @@ namespace Dalronia.Xml.Svg
             {
                 alignment = TextAlignment.TopToBottom;
                 textAlignment = alignment;
-                if (cursor.MoveNext(textEnd, 65535))
+                if (cursor.MoveNext(end, 65535))
                 {
                     y += cursor.Entry.Font.Font.Metrics.Ascent * cursor.Size / cursor.Entry.Font.Font.UnitsPerEm;
-                    cursor.MovePrevious(textStart, 65535);
+                    cursor.MovePrevious(start, 65535);
                 }
             }
 
-            while (cursor.MoveNext(textEnd, 65535))
+            while (cursor.MoveNext(end, 65535))
             {
                 var entry = cursor.Entry;
                 if (entry.IsDeleted)
@@ -226,7 +226,7 @@ namespace Dalronia.Xml.Svg
                         break;
 
                     glyph.CopyFrom(cursor);
-                    glyph.MovePrevious(textStart, 65535);
+                    glyph.MovePrevious(start, 65535);
                     if (alignment == TextAlignment.TopToBottom)
                     {
                         renderer.DrawText(new TextSpan(glyph.Clone(), cursor.Clone()), new AffineMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), renderer.ToUserPoint(x + offsetX + cursor.Entry.Font.Width(orientation) * cursor.Size / 2d, y + baselineShift)), alignment, paint);
@@ -249,17 +249,17 @@ namespace Dalronia.Xml.Svg
                         if (cursor.Entry.CodePoint == 32)
                             y += cursor.Size + cursor.Advance + cursor.Spacing;
                         else
-                            y += (1d + cursor.Kerning) * cursor.Size / scale + cursor.Spacing;
+                            y += (1d + cursor.Kerning) * cursor.Size / glyphScale + cursor.Spacing;
                     }
                     else if (cursor.Entry.CodePoint == 32)
                         x += cursor.Entry.Font.Width(orientation) * cursor.Size + cursor.Advance + cursor.Spacing;
                     else
-                        x += (cursor.Entry.Font.Width(orientation) + cursor.Kerning) * cursor.Size / scale + cursor.Spacing;
+                        x += (cursor.Entry.Font.Width(orientation) + cursor.Kerning) * cursor.Size / glyphScale + cursor.Spacing;
                 }
 
                 // Reaching textEnd ends the node here, which skips the trailing span and the
                 // fallback decorations below.
-                if (cursor.Index == textEnd.Index)
+                if (cursor.Index == end.Index)
                 {
                     renderer.End(this);
                     return;
@@ -287,17 +287,17 @@ namespace Dalronia.Xml.Svg
                 // width.
                 if (glyphOrientation.Type > 0)
                 {
-                    cursor.MovePrevious(textStart, 65535);
-                    renderer.DrawText(new TextSpan(cursor.Clone(), textEnd), new AffineMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), renderer.ToUserPoint(x + offsetX, y + baselineShift)), alignment, paint);
+                    cursor.MovePrevious(start, 65535);
+                    renderer.DrawText(new TextSpan(cursor.Clone(), end), new AffineMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), renderer.ToUserPoint(x + offsetX, y + baselineShift)), alignment, paint);
 
-                    while (cursor.MoveNext(textEnd, 65535))
+                    while (cursor.MoveNext(end, 65535))
                     {
                         if (!cursor.Entry.IsDeleted && cursor.Entry.Font != null)
                         {
                             if (cursor.Entry.CodePoint == 32)
                                 y += cursor.Size + cursor.Advance + cursor.Spacing;
                             else
-                                y += (1d + cursor.Kerning) * cursor.Size / scale + cursor.Spacing;
+                                y += (1d + cursor.Kerning) * cursor.Size / glyphScale + cursor.Spacing;
                         }
                     }
                 }
@@ -306,22 +306,22 @@ namespace Dalronia.Xml.Svg
                     do
                     {
                         glyph.CopyFrom(cursor);
-                        glyph.MovePrevious(textStart, 65535);
+                        glyph.MovePrevious(start, 65535);
                         renderer.DrawText(new TextSpan(glyph.Clone(), cursor.Clone()), new AffineMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), renderer.ToUserPoint(x + offsetX + cursor.Entry.Font.Width(orientation) * cursor.Size / 2d, y + baselineShift)), TextAlignment.RightToLeft, paint);
                         if (cursor.Entry.CodePoint == 32)
                             y += cursor.Size + cursor.Advance + cursor.Spacing;
                         else
-                            y += (1d + cursor.Kerning) * cursor.Size / scale + cursor.Spacing;
-                    } while (cursor.MoveNext(textEnd, 65535));
+                            y += (1d + cursor.Kerning) * cursor.Size / glyphScale + cursor.Spacing;
+                    } while (cursor.MoveNext(end, 65535));
                 }
             }
             else
             {
-                cursor.MovePrevious(textStart, 65535);
+                cursor.MovePrevious(start, 65535);
                 // Only the horizontal trailing span adds the dominant-baseline offset.
-                renderer.DrawText(new TextSpan(cursor.Clone(), textEnd), new AffineMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), renderer.ToUserPoint(x + offsetX, y + baselineShift + baselineOffset)), alignment, paint);
+                renderer.DrawText(new TextSpan(cursor.Clone(), end), new AffineMatrix(Math.Cos(angle), Math.Sin(angle), -Math.Sin(angle), Math.Cos(angle), renderer.ToUserPoint(x + offsetX, y + baselineShift + baselineOffset)), alignment, paint);
 
-                while (cursor.MoveNext(textEnd, 65535))
+                while (cursor.MoveNext(end, 65535))
                 {
                     var entry = cursor.Entry;
                     if (!entry.IsDeleted && cursor.Entry.Font != null)
@@ -329,7 +329,7 @@ namespace Dalronia.Xml.Svg
                         if (cursor.Entry.CodePoint == 32)
                             x += cursor.Entry.Font.Width(orientation) * cursor.Size + cursor.Advance + cursor.Spacing;
                         else
-                            x += (cursor.Entry.Font.Width(orientation) + cursor.Kerning) * cursor.Size / scale + cursor.Spacing;
+                            x += (cursor.Entry.Font.Width(orientation) + cursor.Kerning) * cursor.Size / glyphScale + cursor.Spacing;
                     }
                 }
             }
@@ -350,7 +350,7 @@ namespace Dalronia.Xml.Svg
             if (cursor.Index < 0)
                 return;
 
-            var decorations = Attributes[(AttributeKey)renderer.attributeNames.TextDecoration] as ListAttribute;
+            var decorations = Attributes[(AttributeDefinition)renderer.attributeNames.TextDecoration] as ListAttribute;
             foreach (IAttributeValue decoration in decorations.Children)
             {
                 if (cursor.Entry.Font == null)
@@ -394,14 +394,14 @@ namespace Dalronia.Xml.Svg
 
             if (parent != null)
             {
-                result = new TextNavigator(parent.textStart);
-                while (result.MoveNext(parent.textEnd, 65535))
+                result = new TextNavigator(parent.start);
+                while (result.MoveNext(parent.end, 65535))
                     if (!result.Entry.IsDeleted)
                         break;
             }
             else
             {
-                result.MoveNext(textEnd, 65535);
+                result.MoveNext(end, 65535);
             }
             return result;
         }
@@ -539,14 +539,14 @@ namespace Dalronia.Xml.Svg
                     advance += (entry.Font.Width(orientation) * cursor.Size + cursor.Advance + cursor.Spacing) * cursor.Position;
                 else
                     advance += ((entry.Font.Width(orientation) + cursor.Kerning) * cursor.Size + cursor.Spacing) * cursor.Position;
-            } while (cursor.MoveNext(textEnd, 65535));
+            } while (cursor.MoveNext(end, 65535));
             return advance;
         }
         #endregion
 
         public override void BindText(TextShaper shaper)
         {
-            textStart = shaper.LastNode;
+            start = shaper.LastNode;
             // When whitespace is collapsed, the first child is trimmed at its start, the last
             // child at its end, and an only child at both ends.
             if (RootElement.FindRootElement(Parent).TextBuilder.CollapseWhitespace)
@@ -564,13 +564,13 @@ namespace Dalronia.Xml.Svg
                     if (this == Parent.Children3[Parent.Children3.Count - 1])
                         value = value.TrimEnd(' ', '\t', '\n');
                 }
-                shaper.AppendText(value, textStyle);
+                shaper.AppendText(value, Style);
             }
             else
             {
-                shaper.AppendText(Text, textStyle);
+                shaper.AppendText(Text, Style);
             }
-            textEnd = shaper.LastNode;
+            end = shaper.LastNode;
         }
 
         protected override void MeasureSize(ref double advance, ref double spacing, ref double depth, SvgRenderer renderer)
@@ -578,8 +578,8 @@ namespace Dalronia.Xml.Svg
             var num = Double.NaN;
             var num2 = GetLetterSpacing(renderer);
             var orientation = WritingOrientation.Default;
-            var item = new TextNavigator(textStart);
-            while (item.MoveNext(textEnd, 65535))
+            var item = new TextNavigator(start);
+            while (item.MoveNext(end, 65535))
             {
                 var entry = item.Entry;
 
@@ -606,16 +606,16 @@ namespace Dalronia.Xml.Svg
         }
 
         /// <summary>
-        /// Spacing values are scaled by scale/baseScale, and the size is set to 1/scale. The loops
+        /// Spacing values are scaled by glyphScale/spacingScale, and the size is set to 1/glyphScale. The loops
         /// above divide by scale to match this.
         /// </summary>
         protected override void ApplyScale(Double n7CF0, Double n7CF1, SvgRenderer renderer)
         {
-            scale = n7CF0;
-            baseScale = n7CF1;
-            TextCursor.AssignSpacing(GetLetterSpacing(renderer) * scale / baseScale, textStart, textEnd);
-            TextCursor.AssignSize(1.0d / scale, textStart, textEnd);
-            TextCursor.AssignAdvance(GetWordSpacing(renderer) * scale / baseScale, textStart, textEnd);
+            glyphScale = n7CF0;
+            spacingScale = n7CF1;
+            TextCursor.AssignSpacing(GetLetterSpacing(renderer) * glyphScale / spacingScale, start, end);
+            TextCursor.AssignSize(1.0d / glyphScale, start, end);
+            TextCursor.AssignAdvance(GetWordSpacing(renderer) * glyphScale / spacingScale, start, end);
         }
     }
 }

@@ -1592,7 +1592,12 @@ namespace Dalronia.Xml.Svg
             Normal,
             BBox,
             PathCapture,
-            ClipBuild
+            ClipBuild,
+            /// <summary>
+            /// The drawing pass under the name the element renderers test it by (beside BBox, as
+            /// SvgTextNode tests Normal).
+            /// </summary>
+            n0179 = Normal
         }
 
         private class RenderState
