@@ -120,7 +120,7 @@ namespace Dalronia.Charting.Layout
 
 			fontSize = DefaultFontSize;
 			// Fonts come from the theme's minor typeface when a style is given.
-			FontFamily = style != null ? style.Series.MinorFont.Typeface : DefaultFontFamily;
+			FontFamily = style != null ? style.Series.MinorFont.Text : DefaultFontFamily;
 			TextColor = new ColorValue( SRgbColorSpace.Instance, new Double[] { 0.0, 0.0, 0.0 } );
 
 			this.FontDescriptor = new FontDescriptor(this.FontFamily);

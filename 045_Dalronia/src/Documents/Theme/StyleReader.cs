@@ -1806,12 +1806,12 @@ namespace Dalronia.Documents.Theme
                 {
                     case 4:
                     case 7:
-                        style.Set<String>(key, listLabels.MinorFont.Typeface);
+                        style.Set<String>(key, listLabels.MinorFont.Text);
                         break;
 
                     case 3:
                     case 8:
-                        style.Set<String>(key, listLabels.MajorFont.Typeface);
+                        style.Set<String>(key, listLabels.MajorFont.Text);
                         break;
                 }
             }
