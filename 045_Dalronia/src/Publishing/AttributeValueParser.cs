@@ -95,7 +95,7 @@ namespace Dalronia.Publishing
 			{
 				attributes.Add(new StringAttribute(slice));
 			}
-			node.Attributes[this]=new ValueListAttribute(attributes.ToArray());
+			node.Attributes[this]=new ListAttribute(attributes.ToArray());
 			return true;
 		}
 		
@@ -106,7 +106,7 @@ namespace Dalronia.Publishing
 		protected bool TryReadAttributeList(NumberReader text, IXmlNode node, StringSegmentTable<IAttributeValue> keywords)
 		{
 			int i=0;
-			ValueListAttribute a=ReadAttributeList(text, ref i, node, keywords);
+			ListAttribute a=ReadAttributeList(text, ref i, node, keywords);
 			if(i==text.Length && a!=null)
 			{
 				node.Attributes[this]=a;
@@ -118,7 +118,7 @@ namespace Dalronia.Publishing
 		protected bool TryParseAttributeList(NumberReader text, IXmlNode node)
 		{
 			int i=0;
-			ValueListAttribute a=ReadNumberList(text, ref i, node);
+			ListAttribute a=ReadNumberList(text, ref i, node);
 			if(i==text.Length && a!=null)
 			{
 				node.Attributes[this]=a;

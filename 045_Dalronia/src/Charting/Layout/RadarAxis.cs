@@ -249,7 +249,7 @@ namespace Dalronia.Charting.Layout
 				axisXml = Source.FindChild(318770329);
 				if (axisXml != null && axisXml.Attributes[5856] != null)
 				{
-					majorUnit = ((X2P_LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
+					majorUnit = ((LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
 					if (options.Layout == ValueMode.Percent)
 						majorUnit *= 100;
 				}
@@ -297,7 +297,7 @@ namespace Dalronia.Charting.Layout
 				axisXml = userStart.FindChild(318770496);
 				if (axisXml != null && axisXml.Attributes[5856] != null)
 				{
-					scaleMin = ((X2P_LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
+					scaleMin = ((LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
 					if (options.Layout == ValueMode.Percent)
 						scaleMin *= 100;
 				}
@@ -307,7 +307,7 @@ namespace Dalronia.Charting.Layout
 				axisXml = userStart.FindChild(318770407);
 				if (axisXml != null && axisXml.Attributes[5856] != null)
 				{
-					scaleMax = ((X2P_LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
+					scaleMax = ((LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
 					if (options.Layout == ValueMode.Percent)
 						scaleMax *= 100;
 				}

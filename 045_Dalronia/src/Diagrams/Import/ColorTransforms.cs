@@ -35,10 +35,10 @@ internal class ColorTransforms
 		{
 			// Tint
 			case 0x15D7:
-				// Every modifier reads its amount from the same attribute; a missing or non-string
+				// Every modifier reads its amount from the same attribute; a missing or non-length
 				// attribute skips that modifier without error.
 				attribute = child.Attributes[0x16E0];
-				if (attribute != null && attribute.Type == EntryType.String)
+				if (attribute != null && attribute.Type == AttributeSizes.Length)
 				{
 					// Percentages are stored in thousandths of a percent, so 50000 becomes 0.5
 					// after dividing by 100000.
@@ -52,7 +52,7 @@ internal class ColorTransforms
 			// Shade
 			case 0x1276:
 				attribute = child.Attributes[0x16E0];
-				if (attribute != null && attribute.Type == EntryType.String)
+				if (attribute != null && attribute.Type == AttributeSizes.Length)
 				{
 					double shade = (double)((LengthAttribute)attribute).GetLength(AttributeKind.None,
 						null, null) / 100000;
@@ -66,7 +66,7 @@ internal class ColorTransforms
 				attribute = child.Attributes[0x16E0];
 				// HSL-based modifiers run only on sRGB colors; colors in other spaces pass through
 				// these cases unchanged.
-				if (attribute != null && attribute.Type == EntryType.String &&
+				if (attribute != null && attribute.Type == AttributeSizes.Length &&
 					newColor.ColorSpace.Equals(SRgbColorSpace.Instance))
 				{
 					double m = (double)((LengthAttribute)attribute).GetLength(AttributeKind.None,
@@ -79,7 +79,7 @@ internal class ColorTransforms
 			// Saturation modulation
 			case 0x11D2:
 				attribute = child.Attributes[0x16E0];
-				if (attribute != null && attribute.Type == EntryType.String &&
+				if (attribute != null && attribute.Type == AttributeSizes.Length &&
 					newColor.ColorSpace.Equals(SRgbColorSpace.Instance))
 				{
 					double m = (double)((LengthAttribute)attribute).GetLength(AttributeKind.None,
@@ -92,7 +92,7 @@ internal class ColorTransforms
 			// Hue offset
 			case 0x0A1B:
 				attribute = child.Attributes[0x16E0];
-				if (attribute != null && attribute.Type == EntryType.String &&
+				if (attribute != null && attribute.Type == AttributeSizes.Length &&
 					newColor.ColorSpace.Equals(SRgbColorSpace.Instance))
 				{
 					// Angles are divided by 60000, so 5400000 becomes 90 before the truncating
@@ -137,7 +137,7 @@ internal class ColorTransforms
 			// Alpha
 			case 0x007B:
 				attribute = child.Attributes[0x16E0];
-				if (attribute != null && attribute.Type == EntryType.String)
+				if (attribute != null && attribute.Type == AttributeSizes.Length)
 				{
 					double alpha = (double)((LengthAttribute)attribute).GetLength(AttributeKind.None,
 						null, null) / 100000;
@@ -157,7 +157,7 @@ internal class ColorTransforms
 			// Luminance modulation
 			case 0x0C76:
 				attribute = child.Attributes[0x16E0];
-				if (attribute != null && attribute.Type == EntryType.String &&
+				if (attribute != null && attribute.Type == AttributeSizes.Length &&
 					newColor.ColorSpace.Equals(SRgbColorSpace.Instance))
 				{
 					double lumMod = (double)((LengthAttribute)attribute).GetLength(AttributeKind.None,
@@ -170,7 +170,7 @@ internal class ColorTransforms
 			// Saturation Offset
 			case 0x11D3:
 				attribute = child.Attributes[0x16E0];
-				if (attribute != null && attribute.Type == EntryType.String &&
+				if (attribute != null && attribute.Type == AttributeSizes.Length &&
 					newColor.ColorSpace.Equals(SRgbColorSpace.Instance))
 				{
 					// Offsets are divided by 1000, not 100000, so 10000 becomes 10 units on the
@@ -211,7 +211,7 @@ internal class ColorTransforms
 			// Luminance offset
 			case 0x0C77:
 				attribute = child.Attributes[0x16E0];
-				if (attribute != null && attribute.Type == EntryType.String &&
+				if (attribute != null && attribute.Type == AttributeSizes.Length &&
 					newColor.ColorSpace.Equals(SRgbColorSpace.Instance))
 				{
 					double lumOff = (double)((LengthAttribute)attribute).GetLength(AttributeKind.None,
