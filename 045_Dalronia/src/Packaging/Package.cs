@@ -153,7 +153,7 @@ namespace Dalronia.Packaging
 						if (doc == null)
 						{
 							ContentType type = contentTypes.GetContentType(partName);
-							if (type == ContentType.Relationship)
+							if (type == ContentType.Relationships)
 							{
 								doc = new RelationshipsPart(partName, pair.Value, this, type);
 							}
@@ -221,7 +221,7 @@ namespace Dalronia.Packaging
 								}
 							}
 							break;
-						case ContentType.Relationship:
+						case ContentType.Relationships:
 							{
 								part = new RelationshipsPart(name, (string) null, this, contentType);
 							}
@@ -275,7 +275,7 @@ namespace Dalronia.Packaging
 								ContentType type = contentTypes.GetContentType(partName);
 								switch (type)
 								{
-									case ContentType.Relationship:
+									case ContentType.Relationships:
 										doc = new RelationshipsPart(partName, header.Name, this, type);
 										break;
 									case ContentType.Document:
@@ -414,9 +414,9 @@ namespace Dalronia.Packaging
 		internal void Save(string path)
 		{
 			FileStream fileStream = new FileStream(path, FileMode.Create);
-			App.Packaging.Writing.PackageWriter writer = new App.Packaging.Writing.PackageWriter(fileStream);
+			Dalronia.Compression.Options.ZipPackage writer = new Dalronia.Compression.Options.ZipPackage(fileStream);
 			writer.SetLevel(5);
-			writer.IsStreamOwner = false;
+			writer.CloseBaseStream = false;
 
 			Dictionary<string, string> d = new Dictionary<string, string>();
 			d.Add(@"http://schemas.openxmlformats.org/package/2006/metadata/core-properties", "cp");
@@ -435,17 +435,17 @@ namespace Dalronia.Packaging
 				if (entryName.StartsWith("/"))
 					entryName = entryName.Substring(1);
 				Dalronia.Compression.Options.PackagePartName header = new Dalronia.Compression.Options.PackagePartName(entryName);
-				header.CompressionMethod = Dalronia.Compression.Options.CompressionMethod.Deflated;
-				writer.PutNextEntry(header);
+				header.Method = Dalronia.Compression.Options.CompressionMethod.Deflated;
+				writer.BeginPart(header);
 				MemoryStream stream = new MemoryStream();
 				((PackagePart)pair.Value).Save(stream, d);
 
 				stream.Seek(0, SeekOrigin.Begin);
 				stream.WriteTo(writer);
 				stream = null;
-				writer.CloseEntry();
+				writer.EndPart();
 			}
-			writer.Finish();
+			writer.EndPart();
 			writer.Close();
 			fileStream.Flush();
 			fileStream.Close();

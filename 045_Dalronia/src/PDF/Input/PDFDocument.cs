@@ -4,6 +4,7 @@ using System.IO;
 using Dalronia.Collections;
 using Dalronia.PDF.Input.CosLevel;
 using Dalronia.Publisher.Configuration;
+using TAG = Dalronia.PDF.Input.CosLevel.PDFTags;
 
 namespace Dalronia.PDF.Input
 {
@@ -700,7 +701,7 @@ namespace Dalronia.PDF.Input
 
 			if (_trailer.ContainsKey((int)(TAG.Info)))
 			{
-				var infoData = writer.RegisterObject(_trailer[(int)(TAG.Info)].AsDirect());
+				var infoData = writer.GetIndirect(_trailer[(int)(TAG.Info)].AsDirect());
 
 				infoData.Saving += CosLevel.PDFDirect.Save;
 			}

@@ -190,13 +190,13 @@ namespace Dalronia.PDF.Input.CosLevel
                                 if ((element.AsDirect().Content == null))
                                 {
                                     writer.CurrentArray.AddReference(element.AsDirect());
-                                    Dalronia.PDF.PDFIndirect indirect = writer.RegisterIndirect(element.AsDirect());
+                                    Dalronia.PDF.PDFIndirect indirect = writer.GetIndirect(element.AsDirect());
                                     indirect.Saving += new Dalronia.PDF.ObjectWriteHandler(PDFDirect.Save);
                                 }
                                 else
                                 {
                                     writer.CurrentArray.AddReference(element.AsDirect().Content);
-                                    writer.RegisterIndirect(element.AsDirect().Content);
+                                    writer.GetIndirect(element.AsDirect().Content);
                                 }
                             }
                             break;

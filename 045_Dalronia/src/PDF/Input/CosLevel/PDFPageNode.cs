@@ -59,8 +59,8 @@ namespace Dalronia.PDF.Input.CosLevel
             // Clones bg into this page's document; pairs carries the object mapping used during
             // cloning.
             PDFDict bckgrFormDict = (bg.m_Dict.Clone(m_Dict.Document, pairs)) as PDFDict;
-            bckgrFormDict[259] = new PDFName(m_Dict.Document.Names.GetById(277), m_Dict.Document);
-            bckgrFormDict[245] = new PDFName(m_Dict.Document.Names.GetById(114), m_Dict.Document);
+            bckgrFormDict[259] = new PDFName(m_Dict.Document.Names.GetTag(277), m_Dict.Document);
+            bckgrFormDict[245] = new PDFName(m_Dict.Document.Names.GetTag(114), m_Dict.Document);
             bckgrFormDict.Remove(205);
             bckgrFormDict.Remove(14);
             // Moves the value at key 166 to key 22. If bg has no key 166, this puts whatever the
@@ -87,8 +87,8 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
             PdfContentWriter wr = new PdfContentWriter(stm, null);
-            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
-            wb.WriteOperation("/BackgroundForm");
+            PdfContentWriter.ContentWriter wb = new PdfContentWriter.ContentWriter(wr);
+            wb.PaintXObject("/BackgroundForm");
             wr.FlushBuffer();
             // Key 149 holds the exact byte length of the stream after flushing.
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
@@ -129,7 +129,7 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
             PdfContentWriter wr = new PdfContentWriter(stm, null);
-            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
+            PdfContentWriter.ContentWriter wb = new PdfContentWriter.ContentWriter(wr);
             // Size of the overlay's own coordinate space. The annotation points below are given in
             // this space.
             double iconWidth = 262.46832;
@@ -153,7 +153,7 @@ namespace Dalronia.PDF.Input.CosLevel
             }
             wb.RestoreGraphicsState();
             wb.SaveGraphicsState();
-            wb.ConcatMatrix(mtr);
+            wb.ConcatenateMatrix(mtr);
             wr.FlushBuffer();
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream iconStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
@@ -161,7 +161,7 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stmClose = new MemoryStream();
             PDFDict shortDictClose = new PDFDict(m_Dict.Document);
             wr = new PdfContentWriter(stmClose, null);
-            wb = new PdfContentWriter.OperatorWriter(wr);
+            wb = new PdfContentWriter.ContentWriter(wr);
             wr.stream.Flush();
             wb.RestoreGraphicsState();
             wr.FlushBuffer();
@@ -171,7 +171,7 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stm1 = new MemoryStream();
             PDFDict shortDict1 = new PDFDict(m_Dict.Document);
             wr = new PdfContentWriter(stm1, null);
-            wb = new PdfContentWriter.OperatorWriter(wr);
+            wb = new PdfContentWriter.ContentWriter(wr);
             wr.stream.Flush();
             wb.SaveGraphicsState();
             wr.FlushBuffer();
@@ -224,8 +224,8 @@ namespace Dalronia.PDF.Input.CosLevel
             }
             //2. Create annotation
             PDFDict icon = new PDFDict(m_Dict.Document);
-            icon[259] = new PDFName(m_Dict.Document.Names.GetById(11), m_Dict.Document);
-            icon[245] = new PDFName(m_Dict.Document.Names.GetById(154), m_Dict.Document);
+            icon[259] = new PDFName(m_Dict.Document.Names.GetTag(11), m_Dict.Document);
+            icon[245] = new PDFName(m_Dict.Document.Names.GetTag(154), m_Dict.Document);
             // The value 4 is fixed here and is not derived from anything else.
             icon[88] = new PDFInteger(4, m_Dict.Document);
             icon[26] = new PDFArray(m_Dict.Document);//border, empty (no borders)
@@ -233,7 +233,7 @@ namespace Dalronia.PDF.Input.CosLevel
                 new PDFInteger(0, m_Dict.Document), new PDFInteger(0, m_Dict.Document));
             //
             icon[1] = new PDFDict(m_Dict.Document);
-            icon[1].AsDictionary()[229] = new PDFName(m_Dict.Document.Names.GetById(264), m_Dict.Document);//uri
+            icon[1].AsDictionary()[229] = new PDFName(m_Dict.Document.Names.GetTag(264), m_Dict.Document);//uri
             icon[1].AsDictionary()[264] = new PDFString("http://www.vendor.example", m_Dict.Document);
             //
             double t1, t2;
