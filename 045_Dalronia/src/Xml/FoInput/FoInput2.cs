@@ -88,7 +88,7 @@ namespace Dalronia.Xml.FoInput {
         public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds) {
             FoLayoutBuilder formattingEngine = new FoLayoutBuilder((FormattingElement) node, schema, (FoInputSettings)output.Resources.Configuration[SettingsSection.FoInputSettings], registry, output, bounds);
             formattingEngine.BuildDocument(log);
-            formattingEngine.WriteOutput(output.Resources, output.Resources.Output);
+            formattingEngine.WriteOutput(output.Resources, output.Resources.Annotations);
             formattingEngine.Run();
             // The builder itself is the returned document, so it must stay alive after layout.
             return formattingEngine;

@@ -196,7 +196,7 @@ namespace Dalronia.Xml.Forms.Elements {
 		/// </summary>
 		public void AddChildNodes(List<SelectorEntry> entries, TagTable tagTable) {
 			foreach (var entry in entries) {
-				switch (entry.Selector.Pseudo) {
+				switch (entry.Selector.Targets) {
 					case MatchFlags.After:
 						var after = CreatePseudoElement(entry, tagTable);
 						if (after != null) {
