@@ -44,7 +44,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             // built. Result still reads left.Result, though, so evaluating such a node throws
             // NullReferenceException.
             if (ReferenceEquals(left, null)
-                && operation != BinaryOperator.Sub
+                && operation != BinaryOperator.Subtract
                 && operation != BinaryOperator.Add)
             {
                 throw new ArgumentNullException("left");
@@ -82,7 +82,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                 // each time.
                 switch (this.operation)
                 {
-                    case BinaryOperator.Sub:
+                    case BinaryOperator.Subtract:
                         return this.left.Result - this.right.Result;
 
                     case BinaryOperator.Add:
