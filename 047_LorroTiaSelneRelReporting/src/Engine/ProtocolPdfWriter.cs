@@ -12,10 +12,11 @@ using PdfSharp.Pdf;
 namespace LorroTia.SelneRel.Reporting.Engine
 {
 	/// <summary>
-	/// Lays one protocol out on pages: the header (title, subtitle, person, date, version), then
+	/// Lays one protocol out on pages: the screen's logo and the header (title, subtitle, person, date, version), then
 	/// each block with its tables, rows and cells, and a footer on every page. Page size and margins
 	/// come from parameters/global, column widths from parameters/block, cell style (alignment,
-	/// bold, italic, borders) from the cell's type; a cell marked svg shows the graphic of its id.
+	/// bold, italic, borders) from the cell's type; a cell marked svg shows the graphic of its id, a
+	/// citation cell the page number of the block it names.
 	/// </summary>
 	internal sealed class ProtocolPdfWriter
 	{
@@ -30,6 +31,13 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		private readonly double pageWidth, pageHeight, left, top, width, bottom, footer, padding, space;
 		private XGraphics gfx;
 		private double y;
+
+		/// <summary>
+		/// The page each block id starts on, and the citation cells (a block id, printed as its
+		/// page number) with where they stand, filled in once every page is laid out.
+		/// </summary>
+		private readonly Dictionary<string, int> blockPages = new Dictionary<string, int>();
+		private readonly List<(int Page, double X, double Y, XStringFormat Format, XFont Font, string Id)> citations = new List<(int, double, double, XStringFormat, XFont, string)>();
 
 		public ProtocolPdfWriter(XElement protocol, GeneralReportParameters general, IDictionary<string, string> graphics)
 		{
@@ -68,6 +76,7 @@ namespace LorroTia.SelneRel.Reporting.Engine
 			}
 
 			gfx.Dispose();
+			WriteCitations();
 			WriteFooters();
 			using (var stream = new MemoryStream())
 			{
@@ -88,6 +97,17 @@ namespace LorroTia.SelneRel.Reporting.Engine
 
 		private void WriteHeader(XElement header)
 		{
+			if (general.ShowCompanyLogo && !string.IsNullOrEmpty(general.LogoFileName) && File.Exists(general.LogoFileName))
+			{
+				// The logo chosen on the screen, top right on the first page, 15 mm high.
+				using (var logo = XImage.FromFile(general.LogoFileName))
+				{
+					var logoHeight = 15 * PointsPerMillimetre;
+					var logoWidth = Math.Min(width / 3, logoHeight * logo.PixelWidth / Math.Max(1, logo.PixelHeight));
+					gfx.DrawImage(logo, left + width - logoWidth, top, logoWidth, logoWidth * logo.PixelHeight / Math.Max(1, logo.PixelWidth));
+				}
+			}
+
 			if (header == null) return;
 			WriteLine((string)header.Element("title"), Font(16, true));
 			WriteLine((string)header.Element("subtitle"), Font(12));
@@ -117,6 +137,8 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		private void WriteBlock(XElement block)
 		{
 			if ((string)block.Attribute("newpage") == "true" && y > top) NewPage();
+			var id = (string)block.Attribute("id");
+			if (!string.IsNullOrEmpty(id) && !blockPages.ContainsKey(id)) blockPages[id] = document.PageCount;
 			var table = block.Element("table");
 			if (table == null) return;
 
@@ -142,7 +164,8 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		}
 
 		/// <summary>
-		/// Widths given for the block (tdwidth by the cell id) are kept. The other columns share the
+		/// Widths given for the block (tdwidth by the cell id) are kept, widened to the longest word of
+		/// their cells. The other columns share the
 		/// rest of the main table width as an HTML table would: narrow columns get their content's
 		/// width, the wide ones split what remains; space left over widens all in proportion.
 		/// </summary>
@@ -153,6 +176,7 @@ namespace LorroTia.SelneRel.Reporting.Engine
 				?? new Dictionary<string, double>();
 			var widths = new double[columnCount];
 			var natural = Enumerable.Repeat(2 * padding, columnCount).ToArray();
+			var longest = new double[columnCount];
 			foreach (var row in rows)
 			{
 				var index = 0;
@@ -162,14 +186,18 @@ namespace LorroTia.SelneRel.Reporting.Engine
 					{
 						if (widths[index] == 0 && given.TryGetValue((string)cell.Attribute("id") ?? string.Empty, out var w)) widths[index] = w;
 						var svg = Graphic(cell);
-						var content = svg != null ? SvgPainter.GetSize(svg).Width * 0.75 : gfx.MeasureString(Text(cell), CellFont(row, cell)).Width;
+						var content = svg != null ? SvgPainter.GetSize(svg).Width * 0.75 : gfx.MeasureString(CellText(cell), CellFont(row, cell)).Width;
 						natural[index] = Math.Max(natural[index], Math.Min(width, content + 2 * padding));
+						// As in HTML a given width does not go below the cell's longest word, whose
+						// text would otherwise run into the next cell.
+						if (svg == null) longest[index] = Math.Max(longest[index], CellText(cell).Split(' ').Select(word => gfx.MeasureString(word, CellFont(row, cell)).Width + 2 * padding).DefaultIfEmpty(0).Max());
 					}
 
 					index += Span(cell);
 				}
 			}
 
+			for (var i = 0; i < columnCount; i++) if (widths[i] > 0) widths[i] = Math.Max(widths[i], Math.Min(width, longest[i]));
 			var open = Enumerable.Range(0, columnCount).Where(i => widths[i] <= 0).OrderBy(i => natural[i]).ToList();
 			var remaining = width - widths.Sum();
 			for (var k = 0; k < open.Count; k++)
@@ -215,7 +243,7 @@ namespace LorroTia.SelneRel.Reporting.Engine
 				}
 				else
 				{
-					var lines = (string)cell.Attribute("invisible") == "true" ? new List<string> { string.Empty } : Wrap(Text(cell), font, inner);
+					var lines = (string)cell.Attribute("invisible") == "true" ? new List<string> { string.Empty } : Wrap(CellText(cell), font, inner);
 					cells.Add((cell, x, cellWidth, font, lines, null, 0, lines.Count * font.GetHeight()));
 				}
 
@@ -245,7 +273,8 @@ namespace LorroTia.SelneRel.Reporting.Engine
 					{
 						var format = type.Contains("right") ? XStringFormats.TopRight : type.Contains("center") ? XStringFormats.TopCenter : XStringFormats.TopLeft;
 						var lineX = type.Contains("right") ? c.X + c.Width - padding : type.Contains("center") ? c.X + c.Width / 2 : c.X + padding;
-						gfx.DrawString(line, c.Font, XBrushes.Black, lineX, lineTop, format);
+						if (type.Contains("citation")) citations.Add((document.PageCount - 1, lineX, lineTop, format, c.Font, Text(c.Cell)));
+						else gfx.DrawString(line, c.Font, XBrushes.Black, lineX, lineTop, format);
 						lineTop += c.Font.GetHeight();
 					}
 				}
@@ -265,13 +294,26 @@ namespace LorroTia.SelneRel.Reporting.Engine
 			if (type.Contains("borderbottom")) gfx.DrawLine(pen, x, y + height, x + cellWidth, y + height);
 		}
 
+		private void WriteCitations()
+		{
+			foreach (var citation in citations.Where(c => blockPages.ContainsKey(c.Id)))
+			{
+				using (var page = XGraphics.FromPdfPage(document.Pages[citation.Page], XGraphicsPdfPageOptions.Append))
+				{
+					page.DrawString(blockPages[citation.Id].ToString(CultureInfo.InvariantCulture), citation.Font, XBrushes.Black, citation.X, citation.Y, citation.Format);
+				}
+			}
+		}
+
 		/// <summary>
 		/// Consultant line and footer disclaimer on every page; page numbers when asked for, not on
 		/// the first page when the protocol says so (Seite1OhneSeitenzahl).
 		/// </summary>
 		private void WriteFooters()
 		{
+			// The screen's footer line, where the protocol brings none (transformed data).
 			var consultant = (string)protocol.Element("header")?.Element("consultant");
+			if (string.IsNullOrWhiteSpace(consultant)) consultant = general.ProtocolFooter;
 			var noFirstNumber = (int?)protocol.Element("parameters")?.Element("global")?.Element("Seite1OhneSeitenzahl") == 1;
 			var font = Font(FontSize - 2);
 			for (var i = 0; i < document.PageCount; i++)
@@ -340,6 +382,14 @@ namespace LorroTia.SelneRel.Reporting.Engine
 		private static string Text(XElement element)
 		{
 			return string.Concat(element.Nodes().OfType<XText>().Select(t => t.Value)).Trim();
+		}
+
+		/// <summary>
+		/// The text a cell takes room for: a citation's page number, not the block id it holds.
+		/// </summary>
+		private static string CellText(XElement cell)
+		{
+			return ((string)cell.Attribute("type") ?? string.Empty).Contains("citation") ? "000" : Text(cell);
 		}
 
 		private static int Span(XElement cell)
