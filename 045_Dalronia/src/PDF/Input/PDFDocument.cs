@@ -110,7 +110,7 @@ namespace Dalronia.PDF.Input
 
 		public PDFDocument()
 		{
-			PDFTags.ReferenceDefault(ref tags);
+			PDFTags.PopulateNameTable(ref tags);
 			_trailer = new Trailer(this);
 			PDFDict dict1 = new PDFDict(this);
 
@@ -461,7 +461,7 @@ namespace Dalronia.PDF.Input
 			stream.Seek(0, SeekOrigin.Begin);
 			_lexer = new PdfLexer(stream);
 
-			PDFTags.ReferenceDefault(ref tags);
+			PDFTags.PopulateNameTable(ref tags);
 			while (true)
 			{
 				getToken(1);
@@ -674,11 +674,11 @@ namespace Dalronia.PDF.Input
 			}
             
 			writer.WriteHeader();
-			writer.Write(_trailer[(int)(TAG.Root)].AsDirect());
+			writer.BeginObject(_trailer[(int)(TAG.Root)].AsDirect());
 
 			Dalronia.PDF.Input.CosLevel.PDFDict catalog = _trailer[(int)(TAG.Root)].AsDirect().AsDictionary();
 			
-            writer.Table();
+            writer.BeginDictionary();
 			catalog.SaveEntries(writer);
 
             if (_documentEncryption != null && _documentEncryption.HasSignature)
@@ -691,8 +691,8 @@ namespace Dalronia.PDF.Input
                 }
             }
 
-			writer.CurrentStream.Close();
-			writer.EndTable();
+			writer.CurrentDictionary.Close();
+			writer.EndObject();
 
 			if (_documentEncryption != null)
 			{
@@ -707,9 +707,9 @@ namespace Dalronia.PDF.Input
 			}
 			_trailer.Remove((int)TAG.XRefStm);
 
-            writer.SetTrailerCallback(new PdfContentWriter.TrailerAction(_trailer.SaveEntries));
+            writer.WriteTrailer(new PdfContentWriter.TrailerAction(_trailer.SaveEntries));
 
-            writer.Trailer();
+            writer.FlushBuffer();
 		}
 
 		internal Trailer Trailer
@@ -1014,7 +1014,7 @@ namespace Dalronia.PDF.Input
 				processor.RebuildPageTree(this, log);
 			}
 
-			Stream str = new PdfStream(stream, 1024, _documentEncryption);
+			Stream str = new OutputStream(stream, 1024, _documentEncryption);
 
 			PdfContentWriter writer = new PdfContentWriter(str, settings);
 

@@ -71,13 +71,13 @@ namespace Dalronia.PDF.Input
                 int res = owner.BeginElement(page.BBox, page);
                 if (owner.Dest != null)
                 {
-                    PDFGrCustomObj pageObj = new PDFGrCustomObj(owner.Dest.ForegroundGr, pNode, page.BBox);
-                    owner.Dest.Graphics.CreateGraphicsState();
-                    GraphicsGroup cont = owner.Dest.Graphics.Content;
+                    PDFGrCustomObj pageObj = new PDFGrCustomObj(owner.Dest.GraphicsState, pNode, page.BBox);
+                    owner.Dest.ActiveTarget.PushState();
+                    GraphicsGroup cont = owner.Dest.ActiveTarget.currentState;
                     cont.Children.Add(pageObj);
                     // pageObj becomes the current content so everything imported for this page
                     // lands inside it. The previous group is put back after the imports.
-                    owner.Dest.Graphics.Content = pageObj;
+                    owner.Dest.ActiveTarget.currentState = pageObj;
                     try
                     {
                         processor.ExtractLinks(pNode, owner, src);
@@ -98,13 +98,13 @@ namespace Dalronia.PDF.Input
                             PDFObject ocpObj = doc.Catalog[PDFTags.OCProperties].AsDirect();
                             processor.ImportOptionalContent(ocpObj, owner, src, pNode, page);
                         }
-                        processor.UpdateNodeReferences(owner.Resources.TotalSizeData, owner.Dest, pNode.Dictionary);
+                        processor.UpdateNodeReferences(owner.Resources.Annotations, owner.Dest, pNode.Dictionary);
                     }
                     catch (Exception)
                     {
                         throw;
                     }
-                    owner.Dest.Graphics.Content = cont;
+                    owner.Dest.ActiveTarget.currentState = cont;
                 }
                 // Runs for every page, also when Dest is null, pairing with BeginElement.
                 owner.Discard(res);

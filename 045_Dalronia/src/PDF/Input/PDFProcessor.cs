@@ -350,7 +350,7 @@ namespace Dalronia.PDF.Input
                 else
                 {
                     PDFDict outline = new PDFDict(curDoc);
-                    outline[259] = new PDFName(curDoc.Names.GetNameIndex("/Outlines"), curDoc);
+                    outline[259] = new PDFName(curDoc.Names.GetOrAdd("/Outlines"), curDoc);
                     outline[93] = curOL[93];
                     // The new root's last child is the source outline's last child, and its first
                     // child is the current outline's first child.
@@ -1067,7 +1067,7 @@ namespace Dalronia.PDF.Input
             {
                 t2[205] = curDoc.RegisterDirect(newRoot);
                 t1[205] = curDoc.RegisterDirect(newRoot);
-                newRoot[259] = new PDFName(curDoc.Names.GetNameIndex("/Pages"), curDoc);
+                newRoot[259] = new PDFName(curDoc.Names.GetOrAdd("/Pages"), curDoc);
                 newRoot[52] = new PDFInteger(t2[52].AsInteger() + t1[52].AsInteger(), curDoc);
                 PDFArray t3 = new PDFArray(curDoc);
                 t3.Add(curDoc.RegisterDirect(t2));

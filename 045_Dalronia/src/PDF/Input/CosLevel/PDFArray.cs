@@ -66,7 +66,7 @@ namespace Dalronia.PDF.Input.CosLevel
             this.items.Add(item);
         }
         
-        public void Add(Dalronia.PDF.Input.CosLevel.PDFObject[] objects)
+        public void Add(params Dalronia.PDF.Input.CosLevel.PDFObject[] objects)
         {
             foreach ( Dalronia.PDF.Input.CosLevel.PDFObject item in objects )
                 this.items.Add(item);
@@ -153,7 +153,7 @@ namespace Dalronia.PDF.Input.CosLevel
                 switch (element.Type())
                 {
                     case Dalronia.PDF.Input.CosLevel.CosType.Array:
-                        writer.CurrentArray.BeginArray();
+                        writer.CurrentArray.BeginNestedArray();
                         ((PDFArray)(element)).SaveElements(writer);
                         writer.CurrentArray.Close();
                         break;

@@ -61,7 +61,7 @@ namespace Dalronia.PDF.Input.CosLevel
             {
                 // The key text is looked up through the value's document, so key and value must
                 // come from the same name table.
-                string key = entry.Value.Document.Names.GetTag(entry.Key).Name;
+                string key = entry.Value.Document.Names.GetById(entry.Key).Name;
                 switch (entry.Value.Type())
                 {
                     case Dalronia.PDF.Input.CosLevel.CosType.Array:
@@ -175,7 +175,7 @@ namespace Dalronia.PDF.Input.CosLevel
         {
             PDFDict result = new PDFDict(document);
             foreach (KeyValuePair<int, PDFObject> keyVal in this.entries)
-                result[document.Names.GetCode(this.Document.Names.GetTag(keyVal.Key).Name)] = keyVal.Value.Clone(document, idMap);
+                result[document.Names.GetOrAdd(this.Document.Names.GetById(keyVal.Key).Name).Code] = keyVal.Value.Clone(document, idMap);
             return result;
         }
         

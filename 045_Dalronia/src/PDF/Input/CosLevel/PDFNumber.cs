@@ -73,7 +73,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		/// </summary>
 		public override void Save(PdfContentWriter writer)
 		{
-			writer.Write(value);
+			writer.AppendNumber(value);
 		}
 
 		public override PDFObject Clone(PDFDocument document, ChainedDictionary<int, int> map)
@@ -116,7 +116,7 @@ namespace Dalronia.PDF.Input.CosLevel
 		/// </summary>
 		public override void Save(PdfContentWriter writer)
 		{
-			writer.Write(AsInteger());
+			writer.AppendNumber(AsInteger());
 		}
 		/// <summary>
 		/// Numbers hold no references, so the renumbering map is not used.

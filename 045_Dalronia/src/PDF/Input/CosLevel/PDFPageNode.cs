@@ -59,8 +59,8 @@ namespace Dalronia.PDF.Input.CosLevel
             // Clones bg into this page's document; pairs carries the object mapping used during
             // cloning.
             PDFDict bckgrFormDict = (bg.m_Dict.Clone(m_Dict.Document, pairs)) as PDFDict;
-            bckgrFormDict[259] = new PDFName(m_Dict.Document.Names.GetTag(277), m_Dict.Document);
-            bckgrFormDict[245] = new PDFName(m_Dict.Document.Names.GetTag(114), m_Dict.Document);
+            bckgrFormDict[259] = new PDFName(m_Dict.Document.Names.GetById(277), m_Dict.Document);
+            bckgrFormDict[245] = new PDFName(m_Dict.Document.Names.GetById(114), m_Dict.Document);
             bckgrFormDict.Remove(205);
             bckgrFormDict.Remove(14);
             // Moves the value at key 166 to key 22. If bg has no key 166, this puts whatever the
@@ -116,7 +116,7 @@ namespace Dalronia.PDF.Input.CosLevel
             // The name must match the "/BackgroundForm" written into the stream above, or the form
             // will not resolve.
             m_Dict[227].AsDictionary()[277].AsDictionary()[
-                m_Dict.Document.Names.AddTag("/BackgroundForm")] = m_Dict.Document.RegisterDirect(bckgrFormDict);
+                m_Dict.Document.Names.GetOrAdd("/BackgroundForm").Code] = m_Dict.Document.RegisterDirect(bckgrFormDict);
         }
         /// <summary>
         /// Wraps the page content in a saved graphics state, then draws controlLayerDefinition
@@ -224,8 +224,8 @@ namespace Dalronia.PDF.Input.CosLevel
             }
             //2. Create annotation
             PDFDict icon = new PDFDict(m_Dict.Document);
-            icon[259] = new PDFName(m_Dict.Document.Names.GetTag(11), m_Dict.Document);
-            icon[245] = new PDFName(m_Dict.Document.Names.GetTag(154), m_Dict.Document);
+            icon[259] = new PDFName(m_Dict.Document.Names.GetById(11), m_Dict.Document);
+            icon[245] = new PDFName(m_Dict.Document.Names.GetById(154), m_Dict.Document);
             // The value 4 is fixed here and is not derived from anything else.
             icon[88] = new PDFInteger(4, m_Dict.Document);
             icon[26] = new PDFArray(m_Dict.Document);//border, empty (no borders)
@@ -233,7 +233,7 @@ namespace Dalronia.PDF.Input.CosLevel
                 new PDFInteger(0, m_Dict.Document), new PDFInteger(0, m_Dict.Document));
             //
             icon[1] = new PDFDict(m_Dict.Document);
-            icon[1].AsDictionary()[229] = new PDFName(m_Dict.Document.Names.GetTag(264), m_Dict.Document);//uri
+            icon[1].AsDictionary()[229] = new PDFName(m_Dict.Document.Names.GetById(264), m_Dict.Document);//uri
             icon[1].AsDictionary()[264] = new PDFString("http://www.vendor.example", m_Dict.Document);
             //
             double t1, t2;

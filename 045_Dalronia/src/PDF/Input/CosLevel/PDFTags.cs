@@ -345,6 +345,7 @@ namespace Dalronia.PDF.Input.CosLevel
         public const int XML = 276;
         public const int XObject = 277;
         public const int XRef = 278;
+        public const int XRefStm = 314;
         public const int XStep = 279;
         public const int YStep = 280;
         public const int XHeight = 281;

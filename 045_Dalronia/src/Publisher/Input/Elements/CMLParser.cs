@@ -73,7 +73,7 @@ namespace Dalronia.Publisher.Input.Elements
             BoundingRect rect = null;
             foreach (string bboxString in bbox)
             {
-                form.ActiveTarget.RootGroup = _forms[bboxString].ActiveTarget.RootGroup;
+                form.ActiveTarget.activeState = _forms[bboxString].ActiveTarget.activeState;
                 rect = _forms[bboxString].BBox;
             }
             form.BBox = rect;
@@ -760,7 +760,7 @@ namespace Dalronia.Publisher.Input.Elements
             {
                 throw new Exception("Incorrect root group");
             }
-            currentDocument.ActiveTarget.RootGroup = ParseGroup(layerNode.Children3[0] as XmlElementNode);
+            currentDocument.ActiveTarget.activeState = ParseGroup(layerNode.Children3[0] as XmlElementNode);
         }
 
         #endregion //Private Methods
