@@ -675,7 +675,7 @@ namespace Dalronia.PDF.Input
                 {
                     if (d[141] is PDFArray)
                     {
-                        g.Intent = UsageFlags.Design;
+                        g.Intent = UsageFlags.Both;
                     }
                     if (d[141] is PDFName)
                     {
@@ -976,11 +976,11 @@ namespace Dalronia.PDF.Input
             {
                 if (props[18].AsName().Equals("/ON"))
                 {
-                    d.Resources.OptionalContent.Default.SavedVisibilityState = true;
+                    d.Resources.OptionalContent.Default.DefaultVisibility = true;
                 }
                 if (props[18].AsName().Equals("/OFF"))
                 {
-                    d.Resources.OptionalContent.Default.SavedVisibilityState = false;
+                    d.Resources.OptionalContent.Default.DefaultVisibility = false;
                 }
             }
 
@@ -991,9 +991,9 @@ namespace Dalronia.PDF.Input
                 {
                     // A group listed in both the ON and OFF arrays keeps its ON state, because ON
                     // is processed first.
-                    if (!d.Resources.OptionalContent.Default.ON.ContainsKey(ocg))
+                    if (!d.Resources.OptionalContent.Default.groupOverrides.ContainsKey(ocg))
                     {
-                        d.Resources.OptionalContent.Default.ON.Add(ocg, true);
+                        d.Resources.OptionalContent.Default.groupOverrides.Add(ocg, true);
                     }
                 }
             }
@@ -1001,9 +1001,9 @@ namespace Dalronia.PDF.Input
             {
                 foreach (ContentGroup ocg in getGroupsOrMemberships(props[185].AsDirect(), links, d.Resources))
                 {
-                    if (!d.Resources.OptionalContent.Default.ON.ContainsKey(ocg))
+                    if (!d.Resources.OptionalContent.Default.groupOverrides.ContainsKey(ocg))
                     {
-                        d.Resources.OptionalContent.Default.ON.Add(ocg, false);
+                        d.Resources.OptionalContent.Default.groupOverrides.Add(ocg, false);
                     }
                 }
             }
@@ -1029,7 +1029,7 @@ namespace Dalronia.PDF.Input
                     {
                         rbgroup.Groups.Add(ocg);
                     }
-                    d.Resources.OptionalContent.Default.RadioButtonsGroups.Add(rbgroup);
+                    d.Resources.OptionalContent.Default.GroupSets.Add(rbgroup);
                 }
             }
             //Optional Order

@@ -81,8 +81,8 @@ namespace Dalronia.Drawing.WMF.Options
             Fonts.FontFamilyChain chain = new Dalronia.Fonts.FontFamilyChain(faceName);
             // Weight goes through as stored; only italic is mapped, to Italic or Normal, and the
             // stored width is converted to points here.
-            Fonts.FontDescriptor descriptor = new Dalronia.Fonts.FontDescriptor(new Dalronia.Fonts.FontFamilyChain(faceName), weight, italic ? Dalronia.Fonts.FontStyle.Italic : Dalronia.Fonts.FontStyle.Normal, parser.ToPointSize(width), Dalronia.Fonts.Hinting.Normal, Dalronia.Fonts.Smoothing.Normal, false);
-            parser.CurrentTypeface = new Dalronia.Text.TextStyle(descriptor, parser.ToPointSize(height - 40));
+            Fonts.FontDescriptor descriptor = new Dalronia.Fonts.FontDescriptor(new Dalronia.Fonts.FontFamilyChain(faceName), weight, italic ? Dalronia.Fonts.FontStyle.Italic : Dalronia.Fonts.FontStyle.Normal, parser.ToLength(width), Dalronia.Fonts.Hinting.Normal, Dalronia.Fonts.Smoothing.Normal, false);
+            parser.CurrentTypeface = new Dalronia.Text.TextStyle(descriptor, parser.ToLength(height - 40));
         }
     }
 }
