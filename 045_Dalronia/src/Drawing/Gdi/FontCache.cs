@@ -76,7 +76,7 @@ namespace Dalronia.Drawing.Gdi
 							fontCollection.AddMemoryFont(memory, length);
 							Marshal.FreeHGlobal(memory);
 
-							if (font.Location.CloseAfterRead)
+							if (font.Location.TakesOwnership)
 								input.Close();
 						}
 					}

@@ -134,7 +134,7 @@ namespace Dalronia.Drawing.Links
 
 		public override int GetHashCode()
 		{
-			return DisposeHelper.GetHashCode(source)
+			return CommonUtilities.GetHashCode(source)
 				^ marker.GetHashCode();
 		}
 
