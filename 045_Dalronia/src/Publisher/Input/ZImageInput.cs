@@ -19,7 +19,7 @@ namespace Dalronia.Publisher.Input
             Stream stream2 = new MemoryStream();
             using (Stream stream = new Toolkit.Support.n19C1.WrapperStream(compressed) { n19C7 = false })
             {
-                CollectionHelper.WriteTo(stream, stream2);
+                CommonUtilities.WriteTo(stream, stream2);
             }
             stream2.Position = 0L;
             return stream2;

@@ -232,7 +232,7 @@ namespace App.Packaging.Writing
             {
                 // Bytes go straight to the underlying stream and skip the XML writer, so binary
                 // content is not escaped. The stream is read from its current position.
-                Dalronia.Elements.Names.Docx.Utilities.CommonUtilities.CopyStream(ContentStream, writer.BaseStream);
+                Dalronia.Document.Transform.Streams.Copying.StreamCopier.CopyStream(ContentStream, writer.BaseStream);
                 return true;
             }
         }

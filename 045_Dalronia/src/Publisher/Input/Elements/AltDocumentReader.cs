@@ -41,7 +41,7 @@ namespace Dalronia.Publisher.Input.Elements
 
     public InputDocument Process(IXmlNode Source, StyleSheet Styles, IOutputContext Output, Log log, BoundingRect Bounds)
     {
-      InputDocument Document = new InputDocument(Source.Info.TagSet);
+      InputDocument Document = new InputDocument(Source.Info.Source);
       XmlElementNode xmlDocumentElement = null;
       XmlElementNode xmlResourcesElement = null;
 
@@ -61,9 +61,9 @@ namespace Dalronia.Publisher.Input.Elements
         }
       }
 
-      Resources resourceSet = new Resources(_ConstantsHolder);
+      CMLParser resourceSet = new CMLParser(_ConstantsHolder);
       // Resources are parsed before any page because page content refers to them by id.
-      resourceSet.Parse(xmlResourcesElement, Output.Resources, _ConstantsHolder.Settings.Streams);
+      resourceSet.ParseResources(xmlResourcesElement, Output.Resources, _ConstantsHolder.Settings.Streams);
       foreach (XmlElementNode node in xmlDocumentElement.Children3) {
         BoundingRect pageBounds;
         // Every page must carry a bbox that parses, or loading stops with an exception.
@@ -80,7 +80,7 @@ namespace Dalronia.Publisher.Input.Elements
         // Content is only parsed when a destination exists. The element is discarded either way,
         // which keeps the calls to begin and discard paired.
         if (Output.Dest != null)
-          resourceSet.ParseContent(node, Output.Dest);
+          resourceSet.ParseFormPage(node, Output.Dest);
         Output.Discard(element);
       }
 

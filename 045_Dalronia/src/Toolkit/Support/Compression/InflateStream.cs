@@ -6,7 +6,7 @@ using System.IO;
 
 namespace Toolkit.Support.Compression
 {
-	internal sealed class InflateStream : Stream
+	internal class InflateStream : Stream
 	{
 		private readonly Stream input;
 		private DecompressStream inflater;
@@ -53,6 +53,24 @@ namespace Toolkit.Support.Compression
 			if (disposing && inflater != null)
 				inflater.Dispose();
 			base.Dispose(disposing);
+		}
+	}
+}
+
+namespace Toolkit.Support.n19C1
+{
+	// The zlib reader as the zipped-image input (ZImageInput) names it: its hidden flag is whether
+	// the zlib header has been read.
+	internal sealed class WrapperStream : Toolkit.Support.Compression.InflateStream
+	{
+		public WrapperStream(System.IO.Stream input) : base(input)
+		{
+		}
+
+		internal bool n19C7
+		{
+			get { return bIsReads; }
+			set { bIsReads = value; }
 		}
 	}
 }
