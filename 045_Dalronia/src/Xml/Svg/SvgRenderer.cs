@@ -447,7 +447,7 @@ namespace Dalronia.Xml.Svg
         /// the overridden MoveTo, SetPosition and SetEndPoint record or measure it. The mapper is
         /// swapped and always restored.
         /// </summary>
-        public void RenderWithPaint(IPathSource<IAttributeValue> path, Drawing.LineOptions options)
+        public void RenderWithPaint(IPathSource<LengthAttribute> path, Drawing.LineOptions options)
         {
             switch (this.mode)
             {
@@ -483,7 +483,7 @@ namespace Dalronia.Xml.Svg
 
         double GetNumber(AttributeDefinition name, double defaultValue)
         {
-            return ((IAttributeValue)this[name]).GetLength(AttributeKind.None, null, defaultValue);
+            return ((LengthAttribute)this[name]).GetLength(AttributeKind.None, null, defaultValue);
         }
 
         /// <summary>
@@ -492,7 +492,7 @@ namespace Dalronia.Xml.Svg
         /// </summary>
         double GetLengthX(IAttributeValue attribute)
         {
-            double res = ((IAttributeValue)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
+            double res = ((LengthAttribute)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
             if (attribute is NumberAttribute && (attribute as NumberAttribute).Unit != AttributeKind.None && (attribute as NumberAttribute).Unit != AttributeKind.Percent2)
                 return res * this.CurrentViewport.Width / this.output.BBox.Width;
             return res;
@@ -500,7 +500,7 @@ namespace Dalronia.Xml.Svg
 
         double GetLengthY(IAttributeValue attribute)
         {
-            double res = ((IAttributeValue)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Height);
+            double res = ((LengthAttribute)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Height);
             if (attribute is NumberAttribute && (attribute as NumberAttribute).Unit != AttributeKind.None && (attribute as NumberAttribute).Unit != AttributeKind.Percent2)
                 return res * this.CurrentViewport.Height / this.output.BBox.Height;
             return res;
@@ -514,9 +514,9 @@ namespace Dalronia.Xml.Svg
                 // Percent2 values resolve against percentBase instead of the viewport, so 50% with
                 // a base of 1 gives 0.5.
                 if (attribute is NumberAttribute && ((NumberAttribute)attribute).Unit == AttributeKind.Percent2)
-                    return ((IAttributeValue)attribute).GetLength(AttributeKind.None, null, percentBase);
+                    return ((LengthAttribute)attribute).GetLength(AttributeKind.None, null, percentBase);
                 else
-                    return ((IAttributeValue)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
+                    return ((LengthAttribute)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
             }
             else
                 return defaultValue;
@@ -527,9 +527,9 @@ namespace Dalronia.Xml.Svg
             if (attribute != null)
             {
                 if (attribute is NumberAttribute && ((NumberAttribute)attribute).Unit == AttributeKind.Percent2)
-                    return attribute.GetLength(AttributeKind.None, null, percentBase);
+                    return ((LengthAttribute)attribute).GetLength(AttributeKind.None, null, percentBase);
                 else
-                    return attribute.GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
+                    return ((LengthAttribute)attribute).GetLength(AttributeKind.Percent, this, LengthConverter.ShapeAxis.Width);
             }
             else
                 return defaultValue;
@@ -1153,38 +1153,38 @@ namespace Dalronia.Xml.Svg
                     endMarker.Initialize(this);
                 // Segments are built with the reversing mapper, the same one PathCapture uses. The
                 // previous mapper is restored before any marker is rendered.
-                PathSegment.PathBuilder builder = new PathSegment.PathBuilder((CurrentElement as PathElement).path, this);
+                Dalronia.Xml.SVG.Paths.PathSegment.PathBuilder builder = new Dalronia.Xml.SVG.Paths.PathSegment.PathBuilder((CurrentElement as PathElement).path, this);
                 mapper = savedMapper;
-                foreach (PathSegment segment in builder.Segments)
+                foreach (Dalronia.Xml.SVG.Paths.PathSegment segment in builder.Segments)
                 {
                     // A segment with no incoming angle but an outgoing one starts a subpath and
                     // gets the start marker. One with both angles is a vertex inside the path and
                     // gets the mid marker. One with only an incoming angle ends a subpath and gets
                     // the end marker.
-                    double? incoming = segment.IncomingAngle;
+                    double? incoming = segment.InAngle;
                     if (!incoming.HasValue)
                     {
-                        double? outgoing = segment.OutgoingAngle;
+                        double? outgoing = segment.OutAngle;
                         if (outgoing.HasValue && startMarker != null)
                         {
                             startMarker.PathInfo = segment;
                             startMarker.Render(this, MarkerElement.Type.Start);
                         }
                     }
-                    double? midIncoming = segment.IncomingAngle;
+                    double? midIncoming = segment.InAngle;
                     if (midIncoming.HasValue)
                     {
-                        double? midOutgoing = segment.OutgoingAngle;
+                        double? midOutgoing = segment.OutAngle;
                         if (midOutgoing.HasValue && midMarker != null)
                         {
                             midMarker.PathInfo = segment;
                             midMarker.Render(this, MarkerElement.Type.Middle);
                         }
                     }
-                    double? endIncoming = segment.IncomingAngle;
+                    double? endIncoming = segment.InAngle;
                     if (endIncoming.HasValue)
                     {
-                        double? endOutgoing = segment.OutgoingAngle;
+                        double? endOutgoing = segment.OutAngle;
                         if (!endOutgoing.HasValue && endMarker != null)
                         {
                             endMarker.PathInfo = segment;

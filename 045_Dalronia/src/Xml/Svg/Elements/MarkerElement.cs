@@ -27,7 +27,7 @@ namespace Dalronia.Xml.Svg.Elements
       return new MarkerElement(name, parent, context);
     }
 
-    public PathSegment PathInfo;
+    public Dalronia.Xml.SVG.Paths.PathSegment PathInfo;
 
     /// <summary>
     /// Builds the marker's placement matrix from the marker size, viewBox and aspect rule, then
