@@ -19,11 +19,12 @@ namespace Dalronia.Publishing.Expressions.Operators
   internal enum ExpressionKind { NoArguments, Exactly, Greater, AtLeast, Less, LessOrEquals }
   /// <summary>
   /// Declaration order sets the numbers (Subtract 0, Add 1, and so on). Reordering changes any
-  /// stored or compared value.
+  /// stored or compared value. The comparison and concatenation operators carry the names the
+  /// formula parser and BinaryOperation's evaluation use (the former names were used nowhere).
   /// </summary>
   internal enum BinaryOperator
   {
-    Subtract, Add, Multiply, Pow, Divide, Unary,
-    Constant, Function, Reference, Name, Number, Text
+    Subtract, Add, Multiply, Pow, Divide,
+    Less, LessOrEqual, Greater, GreaterOrEqual, Equal, NotEqual, Concat
   }
 }

@@ -40,7 +40,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             EvaluationContext context)
         {
             this.context = context;
-            // A null left is allowed only for Sub and Add, so that unary minus and plus can be
+            // A null left is allowed only for Subtract and Add, so that unary minus and plus can be
             // built. Result still reads left.Result, though, so evaluating such a node throws
             // NullReferenceException.
             if (ReferenceEquals(left, null)
@@ -88,10 +88,10 @@ namespace Dalronia.Publishing.Expressions.Operators
                     case BinaryOperator.Add:
                         return this.left.Result + this.right.Result;
 
-                    case BinaryOperator.Div:
+                    case BinaryOperator.Divide:
                         return this.left.Result / this.right.Result;
 
-                    case BinaryOperator.Mul:
+                    case BinaryOperator.Multiply:
                         return this.left.Result * this.right.Result;
 
                     case BinaryOperator.Pow:
@@ -99,29 +99,29 @@ namespace Dalronia.Publishing.Expressions.Operators
                         // not XOR.
                         return this.left.Result ^ this.right.Result;
 
-                    case BinaryOperator.Lt:
+                    case BinaryOperator.Less:
                         return this.left.Result < this.right.Result;
                        
-                    case BinaryOperator.Le:
+                    case BinaryOperator.LessOrEqual:
                         return this.left.Result <= this.right.Result;
                         
-                    case BinaryOperator.Gt:
+                    case BinaryOperator.Greater:
                         return this.left.Result > this.right.Result;
                         
-                    case BinaryOperator.Ge:
+                    case BinaryOperator.GreaterOrEqual:
                         return this.left.Result >= this.right.Result;
 
                     // This is CellValue's overloaded ==, which returns a CellValue rather than a
                     // bool.
-                    case BinaryOperator.Eq:
+                    case BinaryOperator.Equal:
                         return this.left.Result == this.right.Result;
                         
-                    case BinaryOperator.Ne:
+                    case BinaryOperator.NotEqual:
                         return this.left.Result != this.right.Result;
 
                     // Concatenation uses ToString, so error operands join as text codes such as
                     // "#DIV/0!" instead of spreading as errors.
-                    case BinaryOperator.Con:
+                    case BinaryOperator.Concat:
                         return new CellValue(CellType.String, 
                             this.left.Result.ToString() + 
                             this.right.Result.ToString());
