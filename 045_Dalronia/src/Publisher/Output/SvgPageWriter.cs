@@ -703,7 +703,7 @@ namespace Dalronia.Publisher.Output
 				else
 					WriteAttribute(writer, OutputItemKind.StrokeThickness, CommonUtilities.FormatDouble(stroke.Width, 4));
 			}
-			double[] dashes = stroke.DashStyle.Pattern;
+			double[] dashes = stroke.DashStyle.Values;
 			// Dashes are written only for a pattern of at least two entries and a positive width.
 			if (dashes != null && dashes.Length > 1 && stroke.Width > 0)
 			{
@@ -717,7 +717,7 @@ namespace Dalronia.Publisher.Output
 				{
 					scale = stroke.Width;
 				}
-				double offset = SplitDashPattern(stroke.DashStyle.Pattern, scale, out dashes);
+				double offset = SplitDashPattern(stroke.DashStyle.Values, scale, out dashes);
 				string separator = " ";
 				if (compact)
 				{
@@ -834,8 +834,8 @@ namespace Dalronia.Publisher.Output
 		{
 			if (!this.DownsampleImages)
 				return;
-			var horizontalDpi = image.Bitmap.PixelWidth * 72 / image.Position.Width;
-			var verticalDpi = image.Bitmap.PixelHeight * 72 / image.Position.Height;
+			var horizontalDpi = image.Bitmap.Width * 72 / image.Position.Width;
+			var verticalDpi = image.Bitmap.Height * 72 / image.Position.Height;
 			// Leaves the bitmap untouched when both directions are already at or below the limit.
 			if(horizontalDpi <= Dpi && verticalDpi <= Dpi)
 				return;
