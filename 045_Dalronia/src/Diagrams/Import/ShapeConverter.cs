@@ -231,7 +231,7 @@ namespace Dalronia.Diagrams.Import
                                 // frame it fills.
                                 reader.PageBounds = new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top);
                                 PageElement pageElement = new PageElement();
-                                pageElement.NamedColors = parent.StyleSheet.NamedColors;
+                                pageElement.NamedColors = parent.StyleSheet.Colors;
                                 reader.PageTemplate = pageElement;
                                 reader.ContentBuilder.SetBounds(new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top));
                                 ArticleLayout layout = new ArticleLayout(((PackagePart)store.UserState).Relationships[resId2].GetTargetPart(), reader);
@@ -475,7 +475,7 @@ namespace Dalronia.Diagrams.Import
                         // The fallback fill color is looked up by name in the style sheet's named
                         // colors. An unknown name leaves it null.
                         if ((borderNameAttr = rootShape.Attributes[5695]) != null)
-                            (output.Parent as ContentFormatter).StyleSheet.NamedColors.TryGetValue(borderNameAttr.ToString(), out boxColor);
+                            (output.Parent as ContentFormatter).StyleSheet.Colors.TryGetValue(borderNameAttr.ToString(), out boxColor);
                         builder.FillColor = boxColor;
                     }
                     layout.Apply(this, builder);

@@ -8,5 +8,9 @@ namespace Dalronia.Documents.Theme
   /// <summary>
   /// Default is 1, Even is 2 and First is 3, whatever order they are written in.
   /// </summary>
+  /// <summary>
+  /// Also the numbering suffix, by the suffix keyword codes: space 1 (Default), tab 2 (Even),
+  /// nothing 3 (First).
+  /// </summary>
   internal enum PageKind { Even = 2, Default = 1, First = 3 }
 }

@@ -242,7 +242,7 @@ namespace Dalronia.Documents.Theme
         public static Key<double> Position = new Key<double>();
         public static Key<double> Radius = new Key<double>();
         public static ToggleKey Underline = new ToggleKey();
-        public static Key<ColorValue> Color = new Key<ColorValue>(new DefaultColor());
+        public static Key<ColorValue> Color = new Key<ColorValue>(new ContrastColor());
         public static Key<ColorValue> Shade = new Key<ColorValue>();
         public static Key<ColorPalette2> TextAlign = new Key<ColorPalette2>(ColorPalette2.None);
         public static Key<ColorValue> Accent = new Key<ColorValue>();

@@ -178,7 +178,7 @@ namespace Dalronia.Documents.Theme
                         level.LevelRestart = (int)child.GetLength(486545120);
                         break;
                     case 5242: //       Значение интервала между символом и текстом
-                        // Defaults to PageKind.Tab when the element is absent.
+                        // Defaults to PageKind.Even (the tab suffix, code 2) when the element is absent.
                         level.Suffix = (PageKind)child.Attributes[486545120].Type;
                         break;
                 }
@@ -260,7 +260,7 @@ namespace Dalronia.Documents.Theme
                 this.suffix = value;
             }
         }
-        private PageKind suffix = PageKind.Tab;
+        private PageKind suffix = PageKind.Even;
 
         public int LevelRestart
         {

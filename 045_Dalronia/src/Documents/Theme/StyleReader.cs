@@ -1488,7 +1488,7 @@ namespace Dalronia.Documents.Theme
             }
 
             return
-                new DefaultColor(SRgbColorSpace.Instance, new double[3]);
+                new ContrastColor(SRgbColorSpace.Instance, new double[3]);
         }
 
         /// <summary>
@@ -1911,15 +1911,15 @@ namespace Dalronia.Documents.Theme
             // text elements, and Tab or any other value gives a tab element.
             switch (ctparams[cttid][cttpos].Suffix)
             {
-                case PageKind.Space:
+                case PageKind.Default:
                     formattingObject = new TextElement(schemaLoader.annotationType, templateContent, node.Info, " ", ContentOptions.FontType.Regular);
                     break;
 
-                case PageKind.Nothing:
+                case PageKind.First:
                     formattingObject = new TextElement(schemaLoader.annotationType, templateContent, node.Info, "", ContentOptions.FontType.Regular);
                     break;
 
-                case PageKind.Tab:
+                case PageKind.Even:
                 default:
                     formattingObject = new DocumentElement2(schemaLoader.keyType, templateContent, node.Info);
                     break;
