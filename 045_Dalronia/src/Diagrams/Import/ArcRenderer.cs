@@ -76,13 +76,13 @@ namespace Dalronia.Diagrams.Import {
             // direction.
             double curAngle = -startOffset;
             double preX, preY;
-            bounder.GetPath(0).Place(preX = R * Math.Cos(curAngle), preY = R * Math.Sin(curAngle), 2 * r, 2 * r, context);
+            bounder.GetPath(0).Draw(preX = R * Math.Cos(curAngle), preY = R * Math.Sin(curAngle), 2 * r, 2 * r, context);
             curAngle -= angle;
 
             double x, y, d;
             int i;
             for (i = 1; i < bounder.PathCount; i++) {
-                bounder.GetPath(i).Place(x = R * Math.Cos(curAngle), y = R * Math.Sin(curAngle), 2 * r, 2 * r, context);
+                bounder.GetPath(i).Draw(x = R * Math.Cos(curAngle), y = R * Math.Sin(curAngle), 2 * r, 2 * r, context);
                 curAngle -= angle;
 
                 // d is the centre-to-centre distance; the connector runs from r inside the
@@ -92,7 +92,7 @@ namespace Dalronia.Diagrams.Import {
                 // Connector i-1 joins shape i-1 to shape i and is placed only if the preset
                 // defines that many connectors.
                 if (bounder.ConnectorCount >= i) {
-                    bounder.GetConnector(i - 1).Place(x - (d - r) / d * (x - preX), y - (d - r) / d * (y - preY),
+                    bounder.GetConnector(i - 1).Render(x - (d - r) / d * (x - preX), y - (d - r) / d * (y - preY),
                         x - r / d * (x - preX), y - r / d * (y - preY), context);
                 }
 
@@ -110,7 +110,7 @@ namespace Dalronia.Diagrams.Import {
             // After the loop i equals PathCount, so this needs one connector per shape for the
             // closing link.
             if (bounder.ConnectorCount >= i) {
-                bounder.GetConnector(i - 1).Place(x - (d - r) / d * (x - preX), y - (d - r) / d * (y - preY),
+                bounder.GetConnector(i - 1).Render(x - (d - r) / d * (x - preX), y - (d - r) / d * (y - preY),
                     x - r / d * (x - preX), y - r / d * (y - preY), context);
             }
 

@@ -110,9 +110,9 @@ namespace Dalronia.Diagrams.Import
                 0.0, hRad * width * radSide * PresetShapeInput.AngleUnitScale))));
 
             // draw
-            context.Draw(spLine, this.drwSemicircumference, this.Number, ShapeConverter.GradientAxis.Vertical);
-            context.DrawAdditionalLines(spLine, this.drwSemicircumference, this.Number, ShapeConverter.GradientAxis.Vertical);
-            context.DrawShape(shape, ShapeConverter.GradientAxis.Vertical);
+            context.ApplyFill(spLine, this.drwSemicircumference, this.Number, ShapeConverter.GradientAxis.Vertical);
+            context.ApplyStroke(spLine, this.drwSemicircumference, this.Number, ShapeConverter.GradientAxis.Vertical);
+            context.RenderGroup(shape, ShapeConverter.GradientAxis.Vertical);
             context.Destination.Restore(state);
         }
     }

@@ -118,7 +118,7 @@ namespace Dalronia.Diagrams.Import
                         {
                             ShapeConverter pContext = new ShapeConverter(outer, log, _input, doc.Info.Source, _data);
                             pContext.NodeMap = _presetCache;
-                            pContext.Process(preset);
+                            pContext.Render(preset);
                         }
                     }
                 }
@@ -142,7 +142,7 @@ namespace Dalronia.Diagrams.Import
                         ShapeConverter pContext = new ShapeConverter(outer, log, _input, doc.Info.Source, _data);
                         pContext.NodeMap = _presetCache;
                         pContext.currentNode = rootNode;
-                        pContext.Process(pst2 ?? macro);
+                        pContext.Render(pst2 ?? macro);
                     }
                 }
 

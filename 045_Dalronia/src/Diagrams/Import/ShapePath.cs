@@ -70,10 +70,10 @@ namespace Dalronia.Diagrams.Import
                 // space.
                 context.Destination.PushGraphicTransform(matrix.Multiply(new AffineMatrix(1, 0, 0, -1, 0, h * PresetShapeInput.AngleUnitScale)));
 
-                context.RouteStyleTags(_layoutNode, _presetNode, Number, ShapeConverter.GradientAxis.Horizontal);
-                context.RouteTags(_layoutNode, _presetNode, Number, ShapeConverter.GradientAxis.Horizontal);
+                context.ApplyFill(_layoutNode, _presetNode, Number, ShapeConverter.GradientAxis.Horizontal);
+                context.ApplyStroke(_layoutNode, _presetNode, Number, ShapeConverter.GradientAxis.Horizontal);
 
-                context.RouteShapeGuides(preset, ShapeConverter.GradientAxis.Horizontal);
+                context.RenderGroup(preset, ShapeConverter.GradientAxis.Horizontal);
                 // Restores the saved transform count so later shapes are not offset.
                 context.Destination.RestoreGraphicTransform(cSize);
             }
