@@ -70,7 +70,7 @@ namespace Dalronia.Diagrams.Import {
             // The translation applies only while the shapes are placed and is undone by
             // RestoreState at the end.
             int state = context.Destination.Save();
-            context.Destination.Transform(currentMatrix);
+            context.Destination.ConcatMatrix(currentMatrix);
 
             // Angles decrease from -startOffset, so shapes are laid out in the negative angular
             // direction.

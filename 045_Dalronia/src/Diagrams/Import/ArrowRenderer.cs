@@ -106,14 +106,14 @@ namespace Dalronia.Diagrams.Import
             AffineMatrix currentCTM = new AffineMatrix((hw - hx) / width / radSide, (hh - hy) / width / radSide, 
                 -(hh - hy) / width / radSide, (hw - hx) / width / radSide, 
                 0.0, 0.0);
-            context.Destination.SetValue(ctm.Multiply(currentCTM.Multiply(new AffineMatrix(1.0, 0.0, 0.0, -1.0, 
+            context.Destination.ConcatMatrix(ctm.Multiply(currentCTM.Multiply(new AffineMatrix(1.0, 0.0, 0.0, -1.0, 
                 0.0, hRad * width * radSide * PresetShapeInput.AngleUnitScale))));
 
             // draw
             context.ApplyFill(spLine, this.drwSemicircumference, this.Number, ShapeConverter.GradientAxis.Vertical);
             context.ApplyStroke(spLine, this.drwSemicircumference, this.Number, ShapeConverter.GradientAxis.Vertical);
             context.RenderGroup(shape, ShapeConverter.GradientAxis.Vertical);
-            context.Destination.Restore(state);
+            context.Destination.RestoreTo(state);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace Dalronia.Diagrams.Import
                     _variations.GuideValues[child.Attributes[3537].ToString()] = (child.Attributes[2140] as Dalronia.Diagrams.Import.Attributes.ExpressionAttribute).GetLength(Dalronia.Xml.Attributes.AttributeKind.None, context, ShapeConverter.GradientAxis.Horizontal);
                 }
             }
-            int cSize = context.Destination.SaveGraphicTransforms();
+            int cSize = context.Destination.Save();
             {
                 // Moves the origin from the centre (x, y) to the top-left corner, e.g. x=100, w=40
                 // gives 80 before scaling.
@@ -68,14 +68,14 @@ namespace Dalronia.Diagrams.Import
                     (y - h / 2.0) * PresetShapeInput.AngleUnitScale);
                 // Flips y and lifts by h so the y-down geometry draws correctly in y-up output
                 // space.
-                context.Destination.PushGraphicTransform(matrix.Multiply(new AffineMatrix(1, 0, 0, -1, 0, h * PresetShapeInput.AngleUnitScale)));
+                context.Destination.ConcatMatrix(matrix.Multiply(new AffineMatrix(1, 0, 0, -1, 0, h * PresetShapeInput.AngleUnitScale)));
 
                 context.ApplyFill(_layoutNode, _presetNode, Number, ShapeConverter.GradientAxis.Horizontal);
                 context.ApplyStroke(_layoutNode, _presetNode, Number, ShapeConverter.GradientAxis.Horizontal);
 
                 context.RenderGroup(preset, ShapeConverter.GradientAxis.Horizontal);
                 // Restores the saved transform count so later shapes are not offset.
-                context.Destination.RestoreGraphicTransform(cSize);
+                context.Destination.RestoreTo(cSize);
             }
         }
     }
