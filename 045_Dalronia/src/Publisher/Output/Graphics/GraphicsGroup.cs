@@ -234,8 +234,8 @@ namespace Dalronia.Publisher.Output.Graphics
             if( (previous.GraphicsMode & LineOptions.StrokeFlag) != 0 && !previous.StrokeOptions.Equals( next.StrokeOptions ) )
               return false;
 
-            var edge = TextRunMetrics.Create(0, previous.Style).End;
-            var offset = LinePlacement.GetOffset( edge, previous.Width );
+            var edge = WritingOrientation.Create(0, previous.Style).End;
+            var offset = DockingHelper.GetOffset( edge, previous.Width );
             var expected = previous.Transform.Multiply( 1.0, 0.0, 0.0, 1.0, offset.X, offset.Y );
 
             // The 0.001 tolerance allows for rounding in the advance computed from Width.
