@@ -30,7 +30,7 @@ internal class ColorTransforms
 	// first.
 	foreach (DocumentElement2 child in parentNode.Children3)
 	{
-		Attribute attribute;
+		IAttributeValue attribute;
 		switch (child.NameId)
 		{
 			// Tint

@@ -417,7 +417,7 @@ internal class ShapeHelper
 		{
 			SeriesOptions nodeShape = new SeriesOptions(child as DocumentElement2, null);
 
-			if (nodeShape.Kind != ShapeType.Undefined)
+			if (nodeShape.Kind != StyleKind.Unknown)
 				count++;
 		}
 	}
