@@ -259,7 +259,7 @@ namespace Dalronia.Packaging
                     XmlNamespaces.Namespaces[node.Name.Namespace.Name],
                     node.Name.LocalName.Name,
                     node.Name.Namespace.Name);
-                foreach (KeyValuePair<AttributeDefinition, XmlAttributeBase> attribute in node.Attributes)
+                foreach (KeyValuePair<AttributeDefinition, IAttributeValue> attribute in node.Attributes)
                 {
                     if (attribute.Key.Namespace != null)
                     {

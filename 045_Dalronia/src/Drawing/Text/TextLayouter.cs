@@ -262,7 +262,7 @@ namespace Dalronia.Drawing.Text
                 if ((entry.Flags & TextFlags.Hyphen) != 0)
                 {
                     run.PendingText.Append('-');
-                    int hyphenCode = entry.Font.font.Encoding.Encode(45);
+                    int hyphenCode = entry.Font.font.Encoding.GlyphIndexByCode(45);
                     GlyphMetrics hyphen = entry.Font.font.GetGlyph(hyphenCode);
                     if (mapCodes && hyphen.UserTag == -1 && hyphen.Font.IsEmbeddable)
                     {

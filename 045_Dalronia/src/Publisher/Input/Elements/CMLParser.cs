@@ -90,7 +90,7 @@ namespace Dalronia.Publisher.Input.Elements
             data.TryParseDouble(ref ix, out width);
 
             data.SkipWhitespace(ref ix);
-            int count2 = data.OffsetToWhiteSpace(ix);
+            int count2 = data.CountIdentifierChars(ix);
             string strWidth = data.Substring(ix, count2).ToString();
             if (!CommonUtilities.ParseBool(strWidth))
                 return new GradientPoint(opacity, width);
@@ -580,7 +580,7 @@ namespace Dalronia.Publisher.Input.Elements
                 ctFont -= 1;
 
                 if (ctGlyph <= 0) glyph = ReadTextLength(glyphs, ref ixGlyph, out ctGlyph);
-                else glyph = font.Encoding.ReadChar(character);
+                else glyph = font.Encoding.GlyphIndexByCode(character);
                 ctGlyph -= 1;
 
                 if (ctEm <= 0)
