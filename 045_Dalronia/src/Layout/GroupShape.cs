@@ -202,7 +202,7 @@ namespace Dalronia.Layout
             string name = GetName();
             int state = context.Dest.Save();
             ContentGroup group = context.Resources.OptionalContent.Add(name, name);
-            context.Resources.OptionalContent.Default.Visible = true;
+            context.Resources.OptionalContent.Default.DefaultVisibility = true;
             context.Resources.OptionalContent.Default.Order.Add(group, name);
 
             int oldContext = context.Dest.BeginOptionalContent(group);

@@ -41,7 +41,7 @@ namespace Dalronia.Formatting.Layout
 					if (url != null || layer.ImageNode != null) {
 						InputDocument document;
 						if(url != null)
-							document = Output.Resources.Resources.Load(url, Output.Log, null);
+							document = Output.Resources.Resources.LoadDocument(url, Output.Log, null);
 						else
 							document = Output.Resources.Resources.Load(layer.ImageNode, layer.ImageNode.Info.BaseUri, Output.Log, null, (InputDocument)Context);
 						if (document.PagesLoaded) continue;

@@ -53,7 +53,7 @@ namespace Dalronia.Xml.FoInput
             // is discarded right afterwards. The page is added whether or not Dest exists.
             int elementId = output.BeginElement(bounds, page);
             if(output.Dest!=null)
-                output.Dest.EmbedStream(stream, bounds);
+                output.Dest.DrawImageStream(stream, bounds);
             output.Discard(elementId);
 
             document.Pages.Add(page);

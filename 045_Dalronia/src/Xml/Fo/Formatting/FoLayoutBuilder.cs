@@ -1219,7 +1219,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				return null;
 
 			// Bookmarks without an internal destination are dropped together with their children.
-			Dalronia.Drawing.Links.IElementHolder target = context.Registry.Resolve(destination.ToString(), this);
+			Dalronia.Drawing.Links.IElementHolder target = context.Registry.AddFont(destination.ToString(), this);
 			bool isOpen = node.Attributes[5102] != null && node.Attributes[5102].Type == 2;
 
 			Dalronia.Drawing.Links.Bookmark bookmark = new Dalronia.Drawing.Links.Bookmark(title, default(Dalronia.Drawing.Links.TextStyle), new ColorValue(SRgbColorSpace.Instance, new double[3]), this, target, isOpen, context);

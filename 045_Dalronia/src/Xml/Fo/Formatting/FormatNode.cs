@@ -944,7 +944,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				string layerName = ((FoLayoutBuilder)(Context)).counterNames[layer];
 				bool layerVisible = ((FoLayoutBuilder)(Context)).counterFlags[layer];
 				ContentGroup group = Context.Output.Resources.OptionalContent.Add(layerName, layerName);
-				Context.Output.Resources.OptionalContent.Default.Visible = layerVisible;
+				Context.Output.Resources.OptionalContent.Default.DefaultVisibility = layerVisible;
 				Context.Output.Resources.OptionalContent.Default.Order.Add(group, layerName);
 				depth = Context.Output.Dest.BeginOptionalContent(group);
 			}
@@ -955,7 +955,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						&& (Context.IsSecondPass == false))) {
 				PageView dest = (Context.Output.Dest as PageView);
 				if ((dest != null)) {
-					Context.Output.Resources.Destinations[text, Context].SetTarget(dest, dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
+					Context.Output.Resources.NamedRegistry[text, Context].SetTarget(dest, dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
 				}
 			}
 			if (((Context.IsSecondPass == false) 
@@ -970,10 +970,10 @@ namespace Dalronia.Xml.Fo.Formatting
 						// An external destination takes precedence. An internal one is used only
 						// when no external destination resolves, and without either the link has
 						// no action.
-						target = Context.Output.Resources.Actions.CreateUriAction(destination.ToString(), null, true, Context);
+						target = Context.Output.Resources.Registry.AddTextStyle(destination.ToString(), null, true, Context);
 					}
 					else if ((null != (destination = Names.InternalDestination.GetAttribute((IXmlNode)Content)))) {
-						target = Context.Output.Resources.Actions.CreateGoToAction(destination.ToString(), (InputDocument)Context);
+						target = Context.Output.Resources.Registry.AddFont(destination.ToString(), (InputDocument)Context);
 					}
 					Link link = new Link(dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, target, null);
 					Context.Output.Dest.Paths.Add((IPlacedContent)link);
@@ -1512,7 +1512,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				if (((iccProfiles == null) 
 							|| (iccProfiles.TryGetValue(profileName, out profile) == false))) {
 					try {
-						profile = new ICCBased(InputSource.Create(profileName, null, Context.Source, profileName, Names.Publisher.Resolver), components.Numbers.Count);
+						profile = new ICCBased(InputSource.Create(profileName, null, Context.Source, profileName, Names.Publisher.Streams), components.Numbers.Count);
 						if ((iccProfiles == null)) {
 							iccProfiles = new Dictionary<string, ICCBased>();
 						}
@@ -1606,9 +1606,9 @@ namespace Dalronia.Xml.Fo.Formatting
 					// logged against its place in the source.
 					InputSource input = InputSource.CreateOrLog(src.ToString(), ((contentType.Type == 1)
 											? null
-											: contentType.ToString()), Context.Source, string.Format("{0},{1}", element.LineNumber, element.LinePosition), Context.PublisherSettings.Resolver, Output.Log);
+											: contentType.ToString()), Context.Source, string.Format("{0},{1}", element.LineNumber, element.LinePosition), Context.PublisherSettings.Streams, Output.Log);
 					if ((input != null)) {
-						InputDocument document = Output.Resources.Resources.Load(input, Output.Log, ((BoundingRect)null));
+						InputDocument document = Output.Resources.Resources.LoadDocument(input, Output.Log, ((BoundingRect)null));
 						// An external graphic always uses its first page.
 						result.Input = document.Pages[0];
 					}
@@ -1627,7 +1627,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			// If no graphic could be loaded, the first page of the resource loaded from a null
 			// source is used, so Input is never null.
 			if ((result.Input == null)) {
-				result.Input = Output.Resources.Resources.Load(((InputSource)(null)), Output.Log, ((BoundingRect)null)).Pages[0];
+				result.Input = Output.Resources.Resources.LoadDocument(((InputSource)(null)), Output.Log, ((BoundingRect)null)).Pages[0];
 			}
 			result.Columns = new SideSet<ColumnSet.ColumnDefinition>(new ColumnSet.ColumnDefinition(), new ColumnSet.ColumnDefinition());
 			result.Columns[Edges.Left].Size = result.Input.BBox.Width;

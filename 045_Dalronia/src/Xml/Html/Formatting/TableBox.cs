@@ -161,7 +161,7 @@ namespace Dalronia.Xml.Html.Formatting {
             if (!String.IsNullOrEmpty(n) && !Context.IsSecondPass) {
                 PageView dest = Context.Output.Dest as PageView;
                 if (dest != null) {
-                    Context.Output.Resources.Destinations[n, Context].SetTarget(dest,
+                    Context.Output.Resources.NamedRegistry[n, Context].SetTarget(dest,
                         dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
                 }
             }
@@ -191,10 +191,10 @@ namespace Dalronia.Xml.Html.Formatting {
                 if (dest != null) {
 					IElementHolder action = null;
                     if (localDestination) {
-                        action = Context.Output.Resources.Actions.CreateLocalAction(href, (InputDocument)Context);
+                        action = Context.Output.Resources.Registry.CreateLocalAction(href, (InputDocument)Context);
 
                     } else {
-                        action = Context.Output.Resources.Actions.CreateUriAction(href, null, true, Context);
+                        action = Context.Output.Resources.Registry.AddTextStyle(href, null, true, Context);
                     }
 
 					Link link = new Link(dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, 
