@@ -539,7 +539,7 @@ namespace Dalronia.Diagrams.Import
             // Divides by the length the current matrix gives the width, so the drawn width stays
             // close to the requested width. For example, width 2 under a 2× matrix is set to 2/4·2
             // = 1, which draws as 2.
-            Destination.SetLineWidth(lineWidth / destination.GraphicsState.Matrix.ScaleLength(lineWidth) * lineWidth);
+            Destination.SetLineWidth(lineWidth / destination.GraphicsState.FillTransform.ScaleLength(lineWidth) * lineWidth);
         }
 
         /// <summary>

@@ -184,7 +184,7 @@ namespace Dalronia.Layout.TextPaths
 
     public double Scale(double r)
     {
-      return r / _canv.GraphicsState.BaseMatrix.ScaleLength(1);
+      return r / _canv.GraphicsState.StrokeTransform.ScaleLength(1);
     }
 
     public void ApplyMatrix(Dalronia.Drawing.AffineMatrix f)
@@ -660,7 +660,7 @@ namespace Dalronia.Layout.TextPaths
 
       vr = Transformer.TransformPoint(vr);
       // The link area is taken to final page space and reduced to an axis-aligned box.
-      vr = _canv.GraphicsState.Matrix.Transform((IQuadrilateral)vr).BBox;
+      vr = _canv.GraphicsState.FillTransform.Transform((IQuadrilateral)vr).BBox;
       var fa = CurrentElement.FindChild(117445980);
 
       if (fa != null)

@@ -408,7 +408,7 @@ namespace Dalronia.Xml.Svg
                         BoundingRect box = MeasureContentBounds(false);
                         if (toUserSpace)
                             box = ToUserBounds(box);
-                        IQuadrilateral area = Output.GraphicsState.CurrentMatrix.Transform((IQuadrilateral)box);
+                        IQuadrilateral area = Output.GraphicsState.FillTransform.Transform((IQuadrilateral)box);
                         Link link = new Link(area, null, target, null);
                         Output.Paths.Add(link);
                     }
@@ -644,7 +644,7 @@ namespace Dalronia.Xml.Svg
                 {
                     double diagX = 1;
                     double diagY = 1;
-                    output.GraphicsState.BaseMatrix.TransformVector(ref diagX, ref diagY);
+                    output.GraphicsState.StrokeTransform.TransformVector(ref diagX, ref diagY);
                     double norm45 = (System.Math.Sqrt(diagX * diagX / 2 + diagY * diagY / 2));
                     scale = 1 / norm45;
                 }
@@ -804,7 +804,7 @@ namespace Dalronia.Xml.Svg
                 current.LayerIndex = savedOutput.Save();
             // The pattern matrix is combined with the outer context's current matrix, so the tile
             // follows the transform in effect where the paint is used.
-            Dalronia.Drawing.Colors.PatternColorSpace pattern = new Dalronia.Drawing.Colors.PatternColorSpace(output, output.BBox, Dalronia.Drawing.Colors.PatternColorSpace.PatternPaintType.Tile, patternMatrix.Multiply(savedOutput.GraphicsState.CurrentMatrix));
+            Dalronia.Drawing.Colors.PatternColorSpace pattern = new Dalronia.Drawing.Colors.PatternColorSpace(output, output.BBox, Dalronia.Drawing.Colors.PatternColorSpace.PatternPaintType.Tile, patternMatrix.Multiply(savedOutput.GraphicsState.FillTransform));
             ColorValue patternColor = new ColorValue(GetNumber(opacityName, 1.0), pattern, null);
             output = savedOutput;
             return patternColor;
@@ -866,7 +866,7 @@ namespace Dalronia.Xml.Svg
                 return null;
             }
 
-            GradientColorSpace space = new GradientColorSpace(startPoint, endPoint, spread, null, output.GraphicsState.CurrentMatrix.Multiply(gradientMatrix));
+            GradientColorSpace space = new GradientColorSpace(startPoint, endPoint, spread, null, output.GraphicsState.FillTransform.Multiply(gradientMatrix));
             double minOffset = double.PositiveInfinity;
             Dalronia.Drawing.Colors.ColorValue minColor = null;
             double maxOffset = double.NegativeInfinity;
@@ -909,7 +909,7 @@ namespace Dalronia.Xml.Svg
             End(element);
             // The gradient is applied over the current viewport mapped into page space.
             // GammaTransform passes colours through unchanged.
-            return gradient.Apply(output.GraphicsState.CurrentMatrix.Transform((IQuadrilateral)userSpace.TransformPoint(current.Viewport)), GammaTransform);
+            return gradient.Apply(output.GraphicsState.FillTransform.Transform((IQuadrilateral)userSpace.TransformPoint(current.Viewport)), GammaTransform);
         }
 
         static Dalronia.Drawing.Colors.ColorValue GammaTransform(Dalronia.Drawing.Colors.ColorValue color)

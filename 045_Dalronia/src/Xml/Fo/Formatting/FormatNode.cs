@@ -459,7 +459,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					break;
 				case 3:
 					result.Frame = BreakKind.FontHeight;
-					switch (((FoLayoutBuilder)(Context)).inputSettings.LineAnchor) {
+					switch (((FoLayoutBuilder)(Context)).inputSettings.LineSpace) {
 						case "before":
 							result.Container = AlignKind.Before;
 							break;
@@ -473,7 +473,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					break;
 				default:
 					result.Frame = BreakKind.MaxHeight;
-					switch (((FoLayoutBuilder)(Context)).inputSettings.LineAnchor) {
+					switch (((FoLayoutBuilder)(Context)).inputSettings.LineSpace) {
 						case "before":
 							result.Container = AlignKind.Before;
 							break;
@@ -530,28 +530,28 @@ namespace Dalronia.Xml.Fo.Formatting
 			TextData.CharEntry entry;
 			switch (Definition.Type) {
 				case ElementKind.Body:
-					CurrentLayout = (box = InlineBox.CreateLoose(this, parentBox, grammar.PublisherSettings.Schema, text));
+					CurrentLayout = (box = InlineBox.CreateLoose(this, parentBox, grammar.PublisherSettings.XmlIndex, text));
 					// The shift is how far the border edge sits from the computed content edge. It
 					// is passed on so that offsets are measured from the border.
 					shift = (Metrics.BorderEdges[Parent.Edges.Over] - ComputeEdge(Parent.Edges.Over));
 					box.MaxAscent = (box.Top = Metrics.BorderEdges[Parent.Edges.Over]);
 					box.MaxDescent = (box.Bottom = Metrics.BorderEdges[Parent.Edges.Under]);
-					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, shift, true, grammar.PublisherSettings.Schema);
+					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, shift, true, grammar.PublisherSettings.XmlIndex);
 					parentBox.IncludeChild(box, box.MaxAscent, box.MaxDescent);
 					break;
 				case ElementKind.Image:
-					CurrentLayout = (box = InlineBox.CreateTight(this, parentBox, grammar.PublisherSettings.Schema, text));
+					CurrentLayout = (box = InlineBox.CreateTight(this, parentBox, grammar.PublisherSettings.XmlIndex, text));
 					xHeight = (grammar.GetXHeightRatio(Content.GetFont(text)) * Content.FontSize);
 					// Images are lifted and lowered by the builder's x-height scales, the same
 					// ones OnLayoutCreated applies to text.
 					box.MaxAscent = (box.Top = (Metrics.BorderEdges[Parent.Edges.Over] + (xHeight * grammar.altitudeScale)));
 					box.MaxDescent = (box.Bottom = (Metrics.BorderEdges[Parent.Edges.Under] + (xHeight * grammar.depthScale)));
-					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, double.NaN, true, grammar.PublisherSettings.Schema);
+					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, double.NaN, true, grammar.PublisherSettings.XmlIndex);
 					parentBox.IncludeChild(box, box.MaxAscent, box.MaxDescent);
 					break;
 				case ElementKind.Group:
 				case ElementKind.Break:
-					CurrentLayout = (box = InlineBox.CreateBase(this, parentBox, grammar.PublisherSettings.Schema, text));
+					CurrentLayout = (box = InlineBox.CreateBase(this, parentBox, grammar.PublisherSettings.XmlIndex, text));
 					// A line height differing from the parent, or a set 4096 depth bit, gives the
 					// group its own line-height source.
 					if ((Content.source != null)) {
@@ -581,7 +581,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					foreach (Area child in ChildFrames) {
 						child.Finish(box, text);
 					}
-					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, double.NaN, false, grammar.PublisherSettings.Schema);
+					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, double.NaN, false, grammar.PublisherSettings.XmlIndex);
 					parentBox.IncludeChild(box, box.MaxAscent, box.MaxDescent);
 					break;
 				case ElementKind.Text:
@@ -902,7 +902,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if ((Content != null)) {
 				XslFoSchema names = Names;
 				KeepTogetherAttribute.ResolveKeep(Content, null, null, names.KeepTogether, names.KeepTogetherWithinLine, names.KeepTogetherWithinPage, names.KeepTogetherWithinColumn, ref spec);
-				IAttributeValue pageBreak = Context.PublisherSettings.Schema.PageBreakInside.GetAttribute((IXmlNode)Content);
+				IAttributeValue pageBreak = Context.PublisherSettings.XmlIndex.PageBreakInside.GetAttribute((IXmlNode)Content);
 				if ((pageBreak != null)) {
 					switch (pageBreak.Type) {
 						case 2:
@@ -955,7 +955,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						&& (Context.IsSecondPass == false))) {
 				PageView dest = (Context.Output.Dest as PageView);
 				if ((dest != null)) {
-					Context.Output.Resources.NamedRegistry[text, Context].SetTarget(dest, dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
+					Context.Output.Resources.NamedRegistry[text, Context].AddPosition(dest, dest.GraphicsState.FillTransform.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
 				}
 			}
 			if (((Context.IsSecondPass == false) 
@@ -975,7 +975,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					else if ((null != (destination = Names.InternalDestination.GetAttribute((IXmlNode)Content)))) {
 						target = Context.Output.Resources.Registry.AddFont(destination.ToString(), (InputDocument)Context);
 					}
-					Link link = new Link(dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, target, null);
+					Link link = new Link(dest.GraphicsState.FillTransform.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, target, null);
 					Context.Output.Dest.Paths.Add((IPlacedContent)link);
 				}
 			}

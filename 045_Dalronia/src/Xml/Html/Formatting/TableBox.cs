@@ -161,8 +161,8 @@ namespace Dalronia.Xml.Html.Formatting {
             if (!String.IsNullOrEmpty(n) && !Context.IsSecondPass) {
                 PageView dest = Context.Output.Dest as PageView;
                 if (dest != null) {
-                    Context.Output.Resources.NamedRegistry[n, Context].SetTarget(dest,
-                        dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
+                    Context.Output.Resources.NamedRegistry[n, Context].AddPosition(dest,
+                        dest.GraphicsState.FillTransform.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
                 }
             }
 
@@ -197,7 +197,7 @@ namespace Dalronia.Xml.Html.Formatting {
                         action = Context.Output.Resources.Registry.AddTextStyle(href, null, true, Context);
                     }
 
-					Link link = new Link(dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, 
+					Link link = new Link(dest.GraphicsState.FillTransform.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, 
 						action, null);
 
 					Context.Output.Dest.Paths.Add(link); // register link
