@@ -427,7 +427,7 @@ namespace Dalronia.Layout
             // and restored so that this shape's transform does not leak into later shapes.
             InputDocument source = output.Resources.Resources.LoadDocument(Owner.ResolveImage(this.Element), output.Log, null);
             int state = output.Dest.Save();
-            output.Dest.ConcatTransform(this.Transform);
+            output.Dest.ConcatMatrix(this.Transform);
             output.Dest.DrawForm(source.Pages[0].Dest, this.bounds);
             output.Dest.RestoreTo(state);
         }

@@ -178,7 +178,7 @@ namespace Dalronia.Formatting.Contents
                 }
             }
             double size;
-            return this.Context.Output.Resources.Resources.Fonts.FindFont(this.Style.FontDescriptor, 97, out size);
+            return this.Context.Output.Resources.Resources.FontManager.FindFont(this.Style.FontDescriptor, 97, out size);
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -349,7 +349,7 @@ namespace Dalronia.Formatting.Contents
                 shaper.AppendText("\u202EA\u202C", this.Style);
             }
             this.AppendContent(shaper);
-            Dalronia.Text.TextData layout = shaper.BuildLayout(this.IsRtl ? 1 : 0, true, this.Context.Output.Resources.Resources.Fonts);
+            Dalronia.Text.TextData layout = shaper.BuildLayout(this.IsRtl ? 1 : 0, true, this.Context.Output.Resources.Resources.FontManager);
             if (layout == null)
             {
                 return layout;

@@ -883,7 +883,7 @@ namespace Dalronia.Formatting.Layout
 
 		protected internal virtual void FillBlack()
 		{
-			Output.Dest.SetColor(Colors.Black);
+			Output.Dest.SetFillColor(Colors.Black);
 		}
 
 		internal protected void RenderRow([Inject]LineBreakState state)

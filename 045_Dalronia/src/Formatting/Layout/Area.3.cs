@@ -952,7 +952,7 @@ namespace Dalronia.Formatting.Layout
                                     {
                                         saved = Context.Output.Dest.Save();
                                         var rotation = AffineMatrix.CreateRotation(-orientation.Angle * Math.PI / 180, cell.Content.Origin.X, cell.Content.Origin.Y);
-                                        Context.Output.Dest.Transform(rotation);
+                                        Context.Output.Dest.ConcatMatrix(rotation);
                                     }
 
                                     var style = cell.Content.CreateElement();

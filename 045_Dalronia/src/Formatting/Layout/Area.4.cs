@@ -26,7 +26,7 @@ namespace Dalronia.Formatting.Layout
 				Output.Dest.FillPath();
 			}
 			if (style.ChildCount == 0) return;
-			Dalronia.IO.UriResolver baseDir = Context.PublisherSettings.UriResolver;
+			Dalronia.IO.UriResolver baseDir = Context.PublisherSettings.Streams;
 
 			for (int i = 0; i < style.ChildCount; i++) {
 				BoundingRect system = Metrics.DefaultEdges.InflateRect(position, Edges);
@@ -234,7 +234,7 @@ namespace Dalronia.Formatting.Layout
 			// On the second pass nothing is drawn, so layer swapping, rotation, clipping and
 			// decoration are all skipped.
 			if (!Context.IsSecondPass && old != null) {
-				old = Context.Output.Dest.SwapLayer(old);
+				old = Context.Output.Dest.SwapState(old);
 				Context.Output.Dest.GraphicsState.Reset();
 				Context.Output.Dest.GraphicsState.Current.Layer = null;
 			}
@@ -402,7 +402,7 @@ namespace Dalronia.Formatting.Layout
 				Context.Output.Dest.RestoreTo(num.Value);
 			}
 			if(old != null && !Context.IsSecondPass)
-				old = Context.Output.Dest.SwapLayer(old);
+				old = Context.Output.Dest.SwapState(old);
 		}
 
 		protected virtual void RenderDecoration(Vector2D position, bool flag, WritingOrientation current, WritingOrientation parentEdges)

@@ -433,7 +433,7 @@ namespace Dalronia.Formatting.Layout
 							Text::TextCursor.LinkAdvance(first, last);
 						}
 						Text::TextCursor.AssignSize(this.GetProperty(PropertyKey.Weight, 1.0), first, last);
-						var text = Context.Output.Dest.AddText(new Text::TextSpan(first, last), origin.X, origin.Y, Edges.Mode);
+						var text = Context.Output.Dest.ShowTextAt(new Text::TextSpan(first, last), origin.X, origin.Y, Edges.Mode);
 						// Width is clamped at zero, because adding negative links can push it
 						// below zero.
 						text.Width = Math.Max(width, 0.0);

@@ -236,7 +236,7 @@ namespace Dalronia.Layout.TextPaths
 
                     // Per-glyph transform: rotation about the shifted origin, then the stretch
                     // matrix.
-                    context.Output.Append(new TextSpan(editableRichText1.Clone(), editableRichText.Clone()), new AffineMatrix(Math.Cos(posAngle), Math.Sin(posAngle), -Math.Sin(posAngle), Math.Cos(posAngle), shiftX, shiftY).Multiply(textMatrix), mappingStyle, linesMatrix);
+                    context.Output.ShowText(new TextSpan(editableRichText1.Clone(), editableRichText.Clone()), new AffineMatrix(Math.Cos(posAngle), Math.Sin(posAngle), -Math.Sin(posAngle), Math.Cos(posAngle), shiftX, shiftY).Multiply(textMatrix), mappingStyle, linesMatrix);
                     relPosition = relPosition + textMatrix.M11 * glyphAdvance;
                 }
             }

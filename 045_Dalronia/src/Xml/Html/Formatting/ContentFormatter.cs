@@ -466,7 +466,7 @@ namespace Dalronia.Xml.Html.Formatting
 			}
 
 			var pageBounds = new Thickness(0, 0, this.settings.Page.Width, this.settings.Page.Height);
-			var margins = this.settings.Page.Margins;
+			var margins = this.settings.Page.CropMargins;
 
 			var bodyTag = tags.LookupTag("body");
 			var region = new ContentRegion(bodyTag, new Thickness(), Anchor.Start) { XmlSource = source };
@@ -497,7 +497,7 @@ namespace Dalronia.Xml.Html.Formatting
 		{
 			var reference = new ContentLayout.Reference();
 			var pageBounds = new Thickness(0, 0, this.settings.Page.Width, this.settings.Page.Height);
-			var margins = this.settings.Page.Margins;
+			var margins = this.settings.Page.CropMargins;
 
 			var bodyTag = tags.LookupTag("body");
 			var region = new ContentRegion(bodyTag, new Thickness(), Anchor.Start) { XmlSource = source };
