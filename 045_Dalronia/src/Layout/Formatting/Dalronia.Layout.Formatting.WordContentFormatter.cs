@@ -101,7 +101,7 @@ namespace Dalronia.Layout.Formatting
 
             // contentCollection has to be assigned before LoadFontTable runs, because the table is
             // found through its parent package.
-            documentStyles = contentCollection.ParentPackage.SchemaLoader;
+            documentStyles = contentCollection.ParentPackage.schema;
 
             LoadFontTable();
 
