@@ -20,6 +20,12 @@ namespace Dalronia.Formatting.Layout
         Field2 = 11,
         FieldEnd = 12,
         Break = 13,
+        /// <summary>
+        /// An element with no kind of its own (the builder's default, and the transparent
+        /// wrappers the formatters pass through); callers write it as None or Unknown.
+        /// </summary>
+        None = 14,
+        Unknown = None,
     }
 
     internal enum BorderSide : int
