@@ -113,13 +113,13 @@ namespace Dalronia.Xml.Fo.Formatting
 				double thickness;
 				ColorValue color;
 				double length;
-				switch (grammar.Names.LeaderPattern.GetAttribute((IXmlNode)Content).Type) {
+				switch (grammar.nameTable.LeaderPattern.GetAttribute((IXmlNode)Content).Type) {
 					case 3:
 						result.Mode = Anchor2.Middle;
 						break;
 					case 2:
 						result.Mode = Anchor2.Finish;
-						switch (grammar.Names.RuleStyle.GetAttribute((IXmlNode)Content).Type) {
+						switch (grammar.nameTable.RuleStyle.GetAttribute((IXmlNode)Content).Type) {
 							case 3:
 								result.Fill = BorderStyle.Dashed;
 								break;
@@ -142,13 +142,13 @@ namespace Dalronia.Xml.Fo.Formatting
 								result.Fill = BorderStyle.Solid;
 								break;
 						}
-						attribute = grammar.Names.RuleThickness.GetAttribute((IXmlNode)Content);
+						attribute = grammar.nameTable.RuleThickness.GetAttribute((IXmlNode)Content);
 						thickness = ((LengthAttribute)(attribute)).GetLength(AttributeKind.Percent, null, null);
 						// A negative thickness falls back to 1.
 						result.Height4 = ((thickness >= 0d) 
 									? thickness
 									: 1d);
-						color = ResolveColor(grammar.Names.color.GetAttribute((IXmlNode)Content));
+						color = ResolveColor(grammar.nameTable.color.GetAttribute((IXmlNode)Content));
 						result.Color = ((color != null) 
 									? color
 									: new ColorValue((ColorModel)SRgbColorSpace.Instance, new double[3]));
@@ -157,7 +157,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						result.Mode = Anchor2.Middle;
 						break;
 				}
-				attribute = grammar.Names.LeaderPatternWidth.GetAttribute((IXmlNode)Content);
+				attribute = grammar.nameTable.LeaderPatternWidth.GetAttribute((IXmlNode)Content);
 				if ((attribute != null)) {
 					switch (attribute.Type) {
 						case 1:
@@ -311,7 +311,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			get
 			{
-				return ((FoLayoutBuilder)(Context)).Names;
+				return ((FoLayoutBuilder)(Context)).nameTable;
 			}
 		}
 		
@@ -452,7 +452,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			result.Bottom = (result.MaxDescent = (result.Descent = grammar.ResolveDescent(rec, fnt, rec.FontSize)));
 			result.Top = (result.MaxAscent = (result.Ascent = grammar.ResolveAscent(rec, fnt, rec.FontSize)));
 			result.Source = rec.Style.LineHeight;
-			switch (rec[grammar.Names.LineStackingStrategy].Type) {
+			switch (rec[grammar.nameTable.LineStackingStrategy].Type) {
 				case 1:
 					result.Frame = BreakKind.LineHeight;
 					result.Container = AlignKind.Leading;
@@ -486,7 +486,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					}
 					break;
 			}
-			switch (rec[grammar.Names.LineHeightShiftAdjustment].Type) {
+			switch (rec[grammar.nameTable.LineHeightShiftAdjustment].Type) {
 				case 1:
 					result.Mode = OverflowKind.Disregard;
 					break;
@@ -1043,7 +1043,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			TableCollection table = ((TableCollection)(Content.Children4));
 			IXmlNode tb = Content.source;
-			XslFoSchema names = ((FoLayoutBuilder)(Context)).Names;
+			XslFoSchema names = ((FoLayoutBuilder)(Context)).nameTable;
 			Dalronia.Formatting.Border.BorderReader borders = ((FoLayoutBuilder)(Context)).borders;
 			double inlineSpacing = double.NaN;
 			double blockSpacing = double.NaN;
@@ -1332,8 +1332,8 @@ namespace Dalronia.Xml.Fo.Formatting
 			SideMap<Border2> spacing = ((FoLayoutBuilder)(Context)).spacings.Read(Content, this, false);
 			// The label column's width is the provisional distance between starts plus the
 			// begin-side spacing. Every row's first cell uses this value.
-			double startWidth = (((LengthAttribute)(builder.Names.ProvisionalDistanceBetweenStarts.GetAttribute((IXmlNode)Content))).GetLength(AttributeKind.Percent, this, (2560 | (int)Edges.End)) + spacing[Edges.Begin].Length);
-			XslFoSchema names = ((FoLayoutBuilder)(Context)).Names;
+			double startWidth = (((LengthAttribute)(builder.nameTable.ProvisionalDistanceBetweenStarts.GetAttribute((IXmlNode)Content))).GetLength(AttributeKind.Percent, this, (2560 | (int)Edges.End)) + spacing[Edges.Begin].Length);
+			XslFoSchema names = ((FoLayoutBuilder)(Context)).nameTable;
 			for (int i = 0; i < table.Elements.Count; i++) {
 				table.RowSizes[i] = new TableCollection.RowSize(borders.Read(table.Elements[i], this, false), double.NaN, double.NaN, table.Elements[i]);
 				SizeSpec spec = SizeSpec.Auto;
