@@ -951,7 +951,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		internal PageReferenceRegistry markerResolver = new PageReferenceRegistry();
 
 		public FoLayoutBuilder(FormattingElement root, XslFoSchema nameTable, FoInputSettings inputSettings, InputFormatRegistry publisherSettings, IOutputContext output, BoundingRect context)
-			: base(root.Info.BaseUri, output, context, publisherSettings)
+			: base(root.Info.Source, output, context, publisherSettings)
 		{
 			this.root = root;
 			this.nameTable = nameTable;
@@ -2550,7 +2550,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			IAttributeValue refId = nameTable.RefId.GetAttribute(node);
 			IXmlNode target;
-			if (refId != null && node.Info.Ids.TryGetValue(refId.ToString(), out target))
+			if (refId != null && node.Info.NodesByName.TryGetValue(refId.ToString(), out target))
 			{
 				return target;
 			}
@@ -2643,7 +2643,7 @@ namespace Dalronia.Xml.Fo.Formatting
 								// A citation to the last element of the document falls back to the
 								// last page when no flow is registered for it.
 								if (!FlowsByTag.TryGetValue(refId.ToString(), out page) &&
-									text.ParentElement2.source.Info.Ids.TryGetValue(refId.ToString(), out target) &&
+									text.ParentElement2.source.Info.NodesByName.TryGetValue(refId.ToString(), out target) &&
 									ReferenceEquals(target, text.ParentElement2.source.Info.LastElement))
 								{
 									page = (PagedContent)Pages[Pages.Count - 1];

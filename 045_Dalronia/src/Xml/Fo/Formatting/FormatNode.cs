@@ -1617,7 +1617,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			else if ((element.Children3.Count == 1)) {
 				// Inline content is loaded only when the element has exactly one child, and only
 				// if the result has pages.
-				InputDocument document = Output.Resources.Resources.Load(element.Children3[0], element.Info.BaseUri, Output.Log, ((BoundingRect)null), (InputDocument)Context);
+				InputDocument document = Output.Resources.Resources.Load(element.Children3[0], element.Info.Source, Output.Log, ((BoundingRect)null), (InputDocument)Context);
 				if ((document != null)) {
 					if ((document.Pages.Count > 0)) {
 						result.Input = document.Pages[0];

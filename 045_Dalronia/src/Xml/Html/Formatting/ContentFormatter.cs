@@ -446,7 +446,7 @@ namespace Dalronia.Xml.Html.Formatting
 		private readonly List<ContentElement> elementBuffer = new List<ContentElement>();
 
 		public ContentFormatter(ElementNode rootNode, HtmlDtdSchema schema, PropertyTable properties, InputFormatRegistry publisherSettings, IOutputContext output, BoundingRect context)
-			: base(rootNode.Info.Document, output, context, publisherSettings)
+			: base(rootNode.Info.Source, output, context, publisherSettings)
 		{
 			this.rootNode = rootNode;
 			this.schema = schema;
@@ -460,7 +460,7 @@ namespace Dalronia.Xml.Html.Formatting
 		/// </summary>
 		private ChainedDictionary<Tag, RangeMap<ContentLayout.Reference>> BuildNamedPageLayouts(IXmlNode source)
 		{
-			if (this.rootNode.Info.Styles.Pages.Count == 0)
+			if (this.rootNode.Info.TextState.Pages.Count == 0)
 			{
 				return null;
 			}
@@ -475,7 +475,7 @@ namespace Dalronia.Xml.Html.Formatting
 
 			var layouts = new ChainedDictionary<Tag, RangeMap<ContentLayout.Reference>>();
 			ContentLayout.Reference reference;
-			foreach (PageNode page in this.rootNode.Info.Styles.Pages)
+			foreach (PageNode page in this.rootNode.Info.TextState.Pages)
 			{
 				if (page.Name != null)
 				{
@@ -504,7 +504,7 @@ namespace Dalronia.Xml.Html.Formatting
 			var entries = new List<FlowEntry> { new FlowEntry(bodyTag, region) };
 			var regions = new ChainedDictionary<Tag, ContentRegion> { { region.Name, region } };
 
-			if (this.rootNode.Info.Styles.Pages.Count == 0)
+			if (this.rootNode.Info.TextState.Pages.Count == 0)
 			{
 				reference.Add(new ContentLayout(pageBounds.Clone(), margins.Clone(), regions, entries));
 			}
@@ -526,7 +526,7 @@ namespace Dalronia.Xml.Html.Formatting
 			var pages = new PageNode[4];
 			var reference = new ContentLayout.Reference();
 
-			foreach (PageNode page in this.rootNode.Info.Styles.Pages)
+			foreach (PageNode page in this.rootNode.Info.TextState.Pages)
 			{
 				if ((object)page.Name == (object)name)
 				{
