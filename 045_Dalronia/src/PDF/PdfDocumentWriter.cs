@@ -311,7 +311,7 @@ namespace Dalronia.PDF{
 
         public override void Rect(double x, double y, double x1, double y1)
         {
-            GR.ContentStream.Rectangle(Math.Min(x, x1), Math.Min(y, y1), Math.Abs(x - x1), Math.Abs(y - y1));
+            GR.ContentStream.AppendRectangle(Math.Min(x, x1), Math.Min(y, y1), Math.Abs(x - x1), Math.Abs(y - y1));
             // re closes its own subpath, so pen and origin become undefined (NaN) until the next
             // MoveTo.
             OriginX = PenX = OriginY = PenY = double.NaN;
@@ -377,7 +377,7 @@ namespace Dalronia.PDF{
             UInt32 flags;
 			bool crypt;
 
-            settings.Security.GetSecurity(out  userPassword, out ownerPassword, out flags, out crypt);
+            settings.Security.GetProtectionOptions(out  userPassword, out ownerPassword, out flags, out crypt);
 
 			// Encryption is only allowed without conformance; a conformance profile plus
 			// encryption throws.
@@ -441,7 +441,7 @@ namespace Dalronia.PDF{
 
             VisitFonts(page);
             m_resourceList = new ResourceNames(GR);
-            WritePageContents(page.Layers);
+            WritePageContents(page.StateCache);
             pageResources.Add(page, m_resourceList);
         }
 
@@ -465,9 +465,9 @@ namespace Dalronia.PDF{
             long size = WriteContent(layers);
             GR.EndObject();
             GR.BeginObject(length);
-            GR.WriteLength(size);
+            GR.AppendNumber(size);
             // Line break after the length value, before the object is closed.
-            GR.Output.Append('\r');
+            GR.buffer.Append('\r');
             GR.EndObject();
 			if (!m_resourceList.IsEmpty())
 			{
@@ -482,17 +482,17 @@ namespace Dalronia.PDF{
         /// </summary>
         private long WriteContent(IEnumerable<PathRecorder> layers)
         {
-            GR.BeginStream();
-            long start = outputStream.Position + GR.Output.Length;
-            GR.BeginContent(false);
+            GR.OpenContentStream();
+            long start = outputStream.Position + GR.buffer.Length;
+            GR.ApplyFilters(false);
             foreach (PathRecorder layer in layers)
             {
                 WriteLayer(layer);
             }
-            GR.EndContent();
-            int length = (int)(outputStream.Position + GR.Output.Length - start);
-            GR.Output.Append('\r');
-            GR.EndStream();
+            GR.RemoveFilters();
+            int length = (int)(outputStream.Position + GR.buffer.Length - start);
+            GR.buffer.Append('\r');
+            GR.CloseContentStream();
             return length;
         }
 
@@ -526,7 +526,7 @@ namespace Dalronia.PDF{
             {
                 GR.ContentStream.SaveGraphicsState();
                 GR.ContentStream.ConcatenateMatrix(group.Transform);
-                graphicStacks.Peek().Style.Matrix = graphicStacks.Peek().Style.Matrix.Multiply(group.Transform);
+                graphicStacks.Peek().Paint.Matrix = graphicStacks.Peek().Paint.Matrix.Multiply(group.Transform);
             }
             if (group.Clip != null)
             {
@@ -541,24 +541,24 @@ namespace Dalronia.PDF{
                 foreach (global::Dalronia.Drawing.Graphics.PathBuilder<double> clipPath in group.Clip.Paths)
                 {
                     if (PlayPath(clipPath))
-                        GR.ContentStream.EvenOddClip();
+                        GR.ContentStream.ClipEvenOdd();
                     else
-                        GR.ContentStream.Clip();
+                        GR.ContentStream.ClipNonZero();
                 }
             }
 
             // Alpha is reset to 1 before the mask is applied. A mask with Tolerance other than -1
             // is turned into a constant fill alpha instead of a soft mask.
-            if (!ReferenceEquals(graphicStacks.Peek().Transparency.Mask, group.Mask) && m_conformance.AllowsTransparency)
+            if (!ReferenceEquals(graphicStacks.Peek().Scaling.Mask, group.Mask) && m_conformance.AllowsTransparency)
             {
-                graphicStacks.Peek().Transparency.FillAlpha = 1d;
-                graphicStacks.Peek().Transparency.StrokeAlpha = 1d;
+                graphicStacks.Peek().Scaling.FillAlpha = 1d;
+                graphicStacks.Peek().Scaling.StrokeAlpha = 1d;
                 if (group.Mask != null && group.Mask.Tolerance != -1d)
-                    graphicStacks.Peek().Transparency.FillAlpha = group.Mask.Tolerance;
+                    graphicStacks.Peek().Scaling.FillAlpha = group.Mask.Tolerance;
                 else
-                    graphicStacks.Peek().Transparency.Mask = group.Mask;
-                ExtendedGraphicsState maskState = new ExtendedGraphicsState(graphicStacks.Peek().Transparency.FillAlpha,
-                    graphicStacks.Peek().Transparency.StrokeAlpha, graphicStacks.Peek().Transparency.Mask);
+                    graphicStacks.Peek().Scaling.Mask = group.Mask;
+                ExtendedGraphicsState maskState = new ExtendedGraphicsState(graphicStacks.Peek().Scaling.FillAlpha,
+                    graphicStacks.Peek().Scaling.StrokeAlpha, graphicStacks.Peek().Scaling.Mask);
                 GR.ContentStream.SaveGraphicsState();
                 GR.ContentStream.SetGraphicsState(m_resourceList.GetName(maskState));
             }
@@ -566,7 +566,7 @@ namespace Dalronia.PDF{
             // Otherwise such a group's children are not written at all.
             if (group.OptionalContent != null && m_conformance.AllowsEncryption)
             {
-                GR.ContentStream.BeginMarkedContent(m_resourceList.GetName(group.OptionalContent));
+                GR.ContentStream.BeginOptionalContent(m_resourceList.GetName(group.OptionalContent));
             }
             if (group.OptionalContent != null && m_conformance.AllowsEncryption || group.OptionalContent == null)
             {
@@ -626,7 +626,7 @@ namespace Dalronia.PDF{
                         case GraphicsKind.Swf:
                             // SWF items produce no content here; they are only collected on the
                             // page's resources.
-                            m_resourceList.SwfItems.Add(child as SwfGraphics);
+                            m_resourceList.PendingEntries.Add(child as SwfGraphics);
                             break;
                         default:
                             throw new InvalidOperationException();
@@ -681,22 +681,22 @@ namespace Dalronia.PDF{
             bool fill = path.FillOptions != null && !IsInvisible(path.FillOptions.color);
             bool stroke = path.StrokeOptions != null && !IsInvisible(path.StrokeOptions.color);
             if (!fill && !stroke)
-                GR.ContentStream.EndPathNoPaint();
+                GR.ContentStream.EndPath();
             if (!fill && stroke)
-                GR.ContentStream.Stroke();
+                GR.ContentStream.StrokePath();
             if (fill && !stroke)
             {
                 if (evenOdd)
-                    GR.ContentStream.EvenOddFill();
+                    GR.ContentStream.FillPathEvenOdd();
                 else
-                    GR.ContentStream.Fill();
+                    GR.ContentStream.FillPathNonZero();
             }
             if (fill && stroke)
             {
                 if (evenOdd)
-                    GR.ContentStream.EvenOddFillStroke();
+                    GR.ContentStream.FillEvenOddAndStroke();
                 else
-                    GR.ContentStream.FillStroke();
+                    GR.ContentStream.FillAndStroke();
             }
         }
 
@@ -711,14 +711,14 @@ namespace Dalronia.PDF{
             }
             ApplyPaint(text.FillOptions);
             ApplyPaint(text.StrokeOptions);
-            if (text.GraphicsMode != graphicStacks.Peek().Text.RenderingMode)
+            if (text.GraphicsMode != graphicStacks.Peek().Text.RenderMode)
             {
                 GR.ContentStream.SetTextRenderMode(text.GraphicsMode);
-                graphicStacks.Peek().Text.RenderingMode = text.GraphicsMode;
+                graphicStacks.Peek().Text.RenderMode = text.GraphicsMode;
             }
             // Returns early when the navigator cannot move within the range, so empty text never
             // reaches the layouter.
-            TextNavigator navigator = new TextNavigator(text.Text.Source);
+            TextNavigator navigator = new TextNavigator(text.Text.Start);
             int limit = 65535;
             if (!navigator.MoveNext(text.Text.End, limit))
             {
@@ -769,11 +769,11 @@ namespace Dalronia.PDF{
             {
                 color = ToDeviceColor(color);
             }
-            if (color.Equals(graphicStacks.Peek().Style.FillColor))
+            if (color.Equals(graphicStacks.Peek().Paint.FillColor))
             {
                 return;
             }
-            graphicStacks.Peek().Style.FillColor = color;
+            graphicStacks.Peek().Paint.FillColor = color;
             switch (color.ColorSpace.Type)
             {
                 // DeviceN colours are written as one component at full value (1); the tint comes
@@ -791,7 +791,7 @@ namespace Dalronia.PDF{
                     GR.ContentStream.SetFillColor(color.Components);
                     break;
                 case ColorSpaceKind.IccBased:
-                    GR.ContentStream.SetFillColorSpace(m_resourceList.GetName(GR.IccColorSpace));
+                    GR.ContentStream.SetFillColorSpace(m_resourceList.GetName(GR.defaultColorSpace));
                     GR.ContentStream.SetFillColor(color.Components);
                     break;
                 // Gradients and patterns are set through the /Pattern colour space, with the
@@ -803,13 +803,13 @@ namespace Dalronia.PDF{
                     break;
                 case ColorSpaceKind.DeviceRGB:
                 case ColorSpaceKind.CalRgb:
-                    GR.ContentStream.SetFillRgb(color.Components);
+                    GR.ContentStream.SetRgbFillColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceCMYK:
-                    GR.ContentStream.SetFillCmyk(color.Components);
+                    GR.ContentStream.SetCmykFillColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceGray:
-                    GR.ContentStream.SetFillGray(color.Components);
+                    GR.ContentStream.SetGrayFillColor(color.Components);
                     break;
                 case ColorSpaceKind.Separation:
                 case ColorSpaceKind.Indexed:
@@ -828,14 +828,14 @@ namespace Dalronia.PDF{
             SetStrokeColor(stroke.Color);
             // The cached width is compared against Width3 while SetLineWidth writes Width; the
             // cache only stays in step if the two agree.
-            if (graphicStacks.Peek().Style.LineWidth != stroke.Width3)
+            if (graphicStacks.Peek().Paint.LineWidth != stroke.Width3)
             {
-                graphicStacks.Peek().Style.LineWidth = stroke.Width3;
+                graphicStacks.Peek().Paint.LineWidth = stroke.Width3;
                 GR.ContentStream.SetLineWidth(stroke.Width);
             }
-            if (graphicStacks.Peek().Style.LineCap != stroke.lineCap)
+            if (graphicStacks.Peek().Paint.Dash != stroke.lineCap)
             {
-                graphicStacks.Peek().Style.LineCap = stroke.lineCap;
+                graphicStacks.Peek().Paint.Dash = stroke.lineCap;
                 switch (stroke.lineCap)
                 {
                     // PDF line cap codes: 0 butt, 1 round, 2 projecting square.
@@ -850,9 +850,9 @@ namespace Dalronia.PDF{
                         break;
                 }
             }
-            if (graphicStacks.Peek().Style.LineJoin != stroke.LineJoin)
+            if (graphicStacks.Peek().Paint.Pattern != stroke.LineJoin)
             {
-                graphicStacks.Peek().Style.LineJoin = stroke.lineJoin;
+                graphicStacks.Peek().Paint.Pattern = stroke.lineJoin;
                 switch (stroke.LineJoin)
                 {
                     // PDF line join codes: 0 miter, 1 round, 2 bevel. Any other value writes
@@ -868,17 +868,17 @@ namespace Dalronia.PDF{
                         break;
                 }
             }
-            if (graphicStacks.Peek().Style.MiterLimit != stroke.MiterLimit2)
+            if (graphicStacks.Peek().Paint.MiterLimit != stroke.MiterLimit2)
             {
-                graphicStacks.Peek().Style.MiterLimit = stroke.MiterLimit2;
+                graphicStacks.Peek().Paint.MiterLimit = stroke.MiterLimit2;
                 GR.ContentStream.SetMiterLimit(stroke.MiterLimit2);
             }
-            if (!graphicStacks.Peek().Style.DashStyle.Equals(stroke.DashStyle2))
+            if (!graphicStacks.Peek().Paint.Brush.Equals(stroke.DashStyle2))
             {
-                graphicStacks.Peek().Style.DashStyle = stroke.DashStyle2;
+                graphicStacks.Peek().Paint.Brush = stroke.DashStyle2;
                 if (stroke.DashStyle != null)
                 {
-                    GR.ContentStream.SetDash(stroke.DashStyle2);
+                    GR.ContentStream.SetDashPattern(stroke.DashStyle2);
                 }
             }
         }
@@ -896,7 +896,7 @@ namespace Dalronia.PDF{
             evenOddPath = false;
             foreach (IPathBuilder<double> segment in path.Segments)
             {
-                segment.Apply((IGeometryWriter<double>)this);
+                segment.Transfer((IGeometryWriter<double>)this);
             }
             return evenOddPath;
         }
@@ -926,11 +926,11 @@ namespace Dalronia.PDF{
             {
                 color = ToDeviceColor(color);
             }
-            if (color.Equals(graphicStacks.Peek().Style.StrokeColor))
+            if (color.Equals(graphicStacks.Peek().Paint.StrokeColor))
             {
                 return;
             }
-            graphicStacks.Peek().Style.StrokeColor = color;
+            graphicStacks.Peek().Paint.StrokeColor = color;
             switch (color.ColorSpace.Type)
             {
                 case ColorSpaceKind.Shading:
@@ -950,7 +950,7 @@ namespace Dalronia.PDF{
                     GR.ContentStream.SetStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.IccBased:
-                    GR.ContentStream.SetStrokeColorSpace(m_resourceList.GetName(GR.IccColorSpace));
+                    GR.ContentStream.SetStrokeColorSpace(m_resourceList.GetName(GR.defaultColorSpace));
                     GR.ContentStream.SetStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.ICCBased:
@@ -959,22 +959,22 @@ namespace Dalronia.PDF{
                     break;
                 case ColorSpaceKind.DeviceRGB:
                 case ColorSpaceKind.CalRgb:
-                    GR.ContentStream.SetStrokeRgb(color.Components);
+                    GR.ContentStream.SetRgbStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceCMYK:
-                    GR.ContentStream.SetStrokeCmyk(color.Components);
+                    GR.ContentStream.SetCmykStrokeColor(color.Components);
                     break;
                 case ColorSpaceKind.DeviceGray:
-                    GR.ContentStream.SetStrokeGray(color.Components);
+                    GR.ContentStream.SetGrayStrokeColor(color.Components);
                     break;
             }
             // Stroke alpha gets its own ExtGState, which keeps the current fill alpha and mask so
             // the fill is not reset as a side effect.
-            if (color.Alpha != graphicStacks.Peek().Transparency.StrokeAlpha && m_conformance.AllowsTransparency)
+            if (color.Alpha != graphicStacks.Peek().Scaling.StrokeAlpha && m_conformance.AllowsTransparency)
             {
-                ExtendedGraphicsState state = new ExtendedGraphicsState(graphicStacks.Peek().Transparency.FillAlpha, color.Alpha, graphicStacks.Peek().Transparency.Mask);
+                ExtendedGraphicsState state = new ExtendedGraphicsState(graphicStacks.Peek().Scaling.FillAlpha, color.Alpha, graphicStacks.Peek().Scaling.Mask);
                 GR.ContentStream.SetGraphicsState(m_resourceList.GetName(state));
-                graphicStacks.Peek().Transparency.StrokeAlpha = color.Alpha;
+                graphicStacks.Peek().Scaling.StrokeAlpha = color.Alpha;
             }
         }
 
@@ -1026,7 +1026,7 @@ namespace Dalronia.PDF{
                 }
                 if (alpha == -1d)
                 {
-                    ExtendedGraphicsState state = new ExtendedGraphicsState(graphicStacks.Peek().Transparency.FillAlpha, graphicStacks.Peek().Transparency.StrokeAlpha, null);
+                    ExtendedGraphicsState state = new ExtendedGraphicsState(graphicStacks.Peek().Scaling.FillAlpha, graphicStacks.Peek().Scaling.StrokeAlpha, null);
                     List<ColorStop> stops = new List<ColorStop>();
                     for (int i = 0; i < gradient.Stops.Count; i++)
                     {
@@ -1034,7 +1034,7 @@ namespace Dalronia.PDF{
                     }
                     // The mask is drawn in the space before the current group matrix, so the
                     // gradient transform is pre-multiplied by the inverse matrix to stay in place.
-                    AffineMatrix transform = graphicStacks.Peek().Style.Matrix.Invert().Multiply(gradient.Transform);
+                    AffineMatrix transform = graphicStacks.Peek().Paint.Matrix.Invert().Multiply(gradient.Transform);
                     GradientColorSpace maskSpace = new GradientColorSpace(gradient.Start, gradient.End, gradient.Spread, stops, transform);
                     GradientColor maskColor = new GradientColor(maskSpace, fill.color.Alpha);
                     FillOptions maskFill = new FillOptions(maskColor);
@@ -1049,20 +1049,20 @@ namespace Dalronia.PDF{
                     }
                     // The mask rectangle covers the first page's box mapped back through the
                     // inverse matrix, so it spans the whole visible area.
-                    IQuadrilateral area = graphicStacks.Peek().Style.Matrix.Invert().Transform((IQuadrilateral)m_output.Pages[0].BBox);
+                    IQuadrilateral area = graphicStacks.Peek().Paint.Matrix.Invert().Transform((IQuadrilateral)m_output.Pages[0].BBox);
                     BoundingRect bounds = area.BBox;
                     state.Mask = new GraphicsContext(m_output, bounds, new GraphicsStyle(maskFill, (StrokeOptions)null));
                     state.Mask.SetFillColor(maskFill.color);
                     state.Mask.Rect(bounds);
                     state.Mask.FillPath();
-                    graphicStacks.Peek().Transparency.Mask = state.Mask;
+                    graphicStacks.Peek().Scaling.Mask = state.Mask;
                     return state;
                 }
             }
-            if (fill.color.Alpha != graphicStacks.Peek().Transparency.FillAlpha && m_conformance.AllowsTransparency)
+            if (fill.color.Alpha != graphicStacks.Peek().Scaling.FillAlpha && m_conformance.AllowsTransparency)
             {
-                graphicStacks.Peek().Transparency.FillAlpha = fill.color.Alpha;
-                return new ExtendedGraphicsState(fill.color.Alpha, graphicStacks.Peek().Transparency.StrokeAlpha, null);
+                graphicStacks.Peek().Scaling.FillAlpha = fill.color.Alpha;
+                return new ExtendedGraphicsState(fill.color.Alpha, graphicStacks.Peek().Scaling.StrokeAlpha, null);
             }
             return null;
         }
@@ -1096,8 +1096,8 @@ namespace Dalronia.PDF{
                 case PDFConformance.PDFA_1a:
                 case PDFConformance.PDFA_1b:
 			        WriteEncryption(Encryption);
-				    GR.WriteTrailer(new PdfContentWriter.WriteCallback(WriteTrailerEntries));
-                    GR.WriteEnd();
+				    GR.WriteTrailer(new PdfContentWriter.TrailerAction(WriteTrailerEntries));
+                    GR.FlushBuffer();
                     filters.Clear();
 				    break;
                 default:
@@ -1221,13 +1221,13 @@ namespace Dalronia.PDF{
 				}
 				else
 				{
-					GR.CurrentDictionary.AddReference("/CS", GR.IccColorSpace);
-					GR.MakeIndirect(GR.IccColorSpace).Placed += new ObjectWriteHandler(ResourceNames.OnColorSpacePlaced);
+					GR.CurrentDictionary.AddReference("/CS", GR.defaultColorSpace);
+					GR.GetIndirect(GR.defaultColorSpace).Saving += new ObjectWriteHandler(ResourceNames.WriteSrgbSpace);
 				}
 				GR.CurrentDictionary.Close();
 			}
 
-            GR.CurrentDictionary.AddReference("/Contents", opage.Layers);
+            GR.CurrentDictionary.AddReference("/Contents", opage.StateCache);
             if (m_conformance.AllowsCompressedStreams())
             {
                 GR.CurrentDictionary.BeginArrayEntry("/Annots");
@@ -1240,7 +1240,7 @@ namespace Dalronia.PDF{
                 // for WriteLinkAnnotations, so the list must be empty before each page.
                 savedLinks.Clear();
                 opage.CollectLinks((PageView.ILinkVisitor)this);
-                foreach (Link link in opage.Links)
+                foreach (Link link in opage.Paths)
                     GR.CurrentArray.AddReference(link);
                 GR.CurrentArray.Close();
             }
@@ -1266,7 +1266,7 @@ namespace Dalronia.PDF{
             foreach (ContentGroup o in m_output.OptionalContent.Groups)
             {
                 GR.CurrentArray.AddReference(o);
-                m_resourceList.AddOptionalContent(o);
+                m_resourceList.RegisterOptionalContent(o);
             }
             GR.CurrentArray.Close();
             GR.CurrentDictionary.AddReference("/D", m_output.OptionalContent.Default);
@@ -1443,7 +1443,7 @@ namespace Dalronia.PDF{
 		/// </summary>
 		private void WriteDestinations()
         {
-            if (m_output.NamedRegistry.Anchors.Count == 0) return;
+            if (m_output.NamedRegistry.NamedDestinations.Count == 0) return;
             if (!objects.ContainsKey("/Names"))
             {
                 objects.Add("/Names", null);
@@ -1454,7 +1454,7 @@ namespace Dalronia.PDF{
 
             PageView page;
             BoundingRect position;
-			foreach (OutlineAnchor des in m_output.NamedRegistry.Anchors)
+			foreach (OutlineAnchor des in m_output.NamedRegistry.NamedDestinations)
 			{
 				if (des is PDFProcessor.PageDestination)
 				{
@@ -1514,16 +1514,16 @@ namespace Dalronia.PDF{
                     // stored as indirect references through the constant keys, then the dictionary
                     // is saved as is.
                     PDFDict reference = new PDFDict(node.GroupDict.Document) { Content = parrent };
-                    node.GroupDict[ParentKey] = (PDFObject)node.GroupDict.Document.MakeIndirect(reference);
+                    node.GroupDict[ParentKey] = (PDFObject)node.GroupDict.Document.RegisterDirect(reference);
                     if (i != 0)
                     {
                         reference = new PDFDict(node.GroupDict.Document) { Content = kids.Items[i - 1] };
-                        node.GroupDict[PrevKey] = (PDFObject)node.GroupDict.Document.MakeIndirect(reference);
+                        node.GroupDict[PrevKey] = (PDFObject)node.GroupDict.Document.RegisterDirect(reference);
                     }
                     if (i != kids.Items.Count - 1)
                     {
                         reference = new PDFDict(node.GroupDict.Document) { Content = kids.Items[i + 1] };
-                        node.GroupDict[NextKey] = (PDFObject)node.GroupDict.Document.MakeIndirect(reference);
+                        node.GroupDict[NextKey] = (PDFObject)node.GroupDict.Document.RegisterDirect(reference);
                     }
                     GR.BeginObject(node);
                     node.GroupDict.Save(GR);
@@ -1597,14 +1597,14 @@ namespace Dalronia.PDF{
                 matrix = AffineMatrix.Multiply(matrix, synthetic.GetTransform());
                 if (synthetic.ExtraWeight > 0d)
                 {
-                    if (graphicStacks.Peek().Style.LineWidth != synthetic.ExtraWeight)
+                    if (graphicStacks.Peek().Paint.LineWidth != synthetic.ExtraWeight)
                     {
                         GR.ContentStream.SetLineWidth(synthetic.ExtraWeight);
-                        graphicStacks.Peek().Style.LineWidth = synthetic.ExtraWeight;
+                        graphicStacks.Peek().Paint.LineWidth = synthetic.ExtraWeight;
                     }
                     GR.ContentStream.SetTextRenderMode(LineOptions.NoPaint);
                 }
-                SetStrokeColor(graphicStacks.Peek().Style.FillColor);
+                SetStrokeColor(graphicStacks.Peek().Paint.FillColor);
             }
 
             // When only the translation differs from the last text matrix, a Td with the relative
@@ -1620,7 +1620,7 @@ namespace Dalronia.PDF{
                 else
                 {
                     AffineMatrix min = textMatrix.Invert().Multiply(matrix);
-                    GR.ContentStream.MoveText(min.OffsetX, min.OffsetY);
+                    GR.ContentStream.MoveTextPosition(min.OffsetX, min.OffsetY);
                 }
                 textMatrix = matrix;
             }
@@ -1629,17 +1629,17 @@ namespace Dalronia.PDF{
             if (state.Text.Angle != run.Angles[0])
             {
                 // The angle is multiplied by 100 before it is written.
-                GR.ContentStream.SetAngle(run.Angles[0] * 100d);
+                GR.ContentStream.SetHorizontalScaling(run.Angles[0] * 100d);
                 state.Text.Angle = run.Angles[0];
             }
-            if (state.Text.CharSpacing != run.CharSpacings[0])
+            if (state.Text.CharacterSpacing != run.CharSpacings[0])
             {
-                GR.ContentStream.SetCharSpacing(run.CharSpacings[0]);
-                state.Text.CharSpacing = run.CharSpacings[0];
+                GR.ContentStream.SetCharacterSpacing(run.CharSpacings[0]);
+                state.Text.CharacterSpacing = run.CharSpacings[0];
             }
             if (state.Text.HorizontalScale != run.HorizontalScales[0])
             {
-                GR.ContentStream.SetHorizontalScale(run.HorizontalScales[0]);
+                GR.ContentStream.SetTextCharacterSpacing(run.HorizontalScales[0]);
                 state.Text.HorizontalScale = run.HorizontalScales[0];
             }
             if (state.Text.WordSpacing != run.WordSpacings[0])
@@ -1686,25 +1686,25 @@ namespace Dalronia.PDF{
                     if (end == run.PendingText.Length)
                     {
                         WriteRunText(run, start, end);
-                        GR.Output.Append(" Tj\r");
+                        GR.buffer.Append(" Tj\r");
                         break;
                     }
-					GR.Output.Append('[');
+					GR.buffer.Append('[');
                 }
                 else if (end == run.PendingText.Length)
                 {
                     WriteRunText(run, start, end);
-                    GR.Output.Append("] TJ\n");
+                    GR.buffer.Append("] TJ\n");
                     break;
                 }
 
                 WriteRunText(run, start, end);
-				GR.Output.Append((int)(-run.Advances[end - 1] * 1000d));
+				GR.buffer.Append((int)(-run.Advances[end - 1] * 1000d));
             }
 
             if (synthetic != null && synthetic.ExtraWeight > 0d)
             {
-                GR.ContentStream.SetTextRenderMode(graphicStacks.Peek().Text.RenderingMode);
+                GR.ContentStream.SetTextRenderMode(graphicStacks.Peek().Text.RenderMode);
             }
         }
 
@@ -1728,7 +1728,7 @@ namespace Dalronia.PDF{
                         literal = true;
                         break;
                     case CidFontKind.TrueTypeFont:
-                        literal = GR.Settings.UseAnsiEncoding;
+                        literal = GR.outputSettings.UseAnsiEncoding;
                         break;
                     default:
                         literal = false;
@@ -1736,7 +1736,7 @@ namespace Dalronia.PDF{
                 }
 				if (literal)
 				{
-					GR.Output.Append('(');
+					GR.buffer.Append('(');
 
 					for (int i = start; i < end; ++i)
 					{
@@ -1748,7 +1748,7 @@ namespace Dalronia.PDF{
 							case '(':
 							case ')':
 							case '\\':
-								GR.Output.Append('\\');
+								GR.buffer.Append('\\');
 								break;
 						}
 						// Characters at or above 256 cannot be shown in a one-byte literal and are
@@ -1759,23 +1759,23 @@ namespace Dalronia.PDF{
 							{
 								charCode = ' ';
 							}
-							GR.Output.Append(charCode);
+							GR.buffer.Append(charCode);
 						}
 					}
 
-					GR.Output.Append(')');
+					GR.buffer.Append(')');
 				}
 				else
 				{
-					GR.Output.Append('<');
+					GR.buffer.Append('<');
 					for (int i = start; i < end; ++i)
 					{
 						GlyphMetrics info = text.Glyphs[i];
 						int code = info.UserTag;
 						if (code == -1) code = info.GlyphIndex;
-						GR.Output.AppendHex(code);
+						GR.buffer.AppendHexWord(code);
 					}
-					GR.Output.Append('>');
+					GR.buffer.Append('>');
 				}
             }
         }
@@ -1836,10 +1836,10 @@ namespace Dalronia.PDF{
                     object length = new object();
                     GR.CurrentDictionary.AddReference("/Length", length);
                     GR.CurrentDictionary.Close();
-                    long size = GR.WriteStreamData(data, false, true);
+                    long size = GR.WriteEmbeddedStream(data, false, true);
                     GR.EndObject();
                     GR.BeginObject(length);
-                    GR.WriteLength(size);
+                    GR.AppendNumber(size);
                     GR.EndObject();
                 }
             }
@@ -1897,7 +1897,7 @@ namespace Dalronia.PDF{
             if (objects.ContainsKey("/Names"))
             {
                 GR.CurrentDictionary.BeginDictionaryEntry("/Names");
-                if (m_output.NamedRegistry != null && m_output.NamedRegistry.Anchors.Count != 0)
+                if (m_output.NamedRegistry != null && m_output.NamedRegistry.NamedDestinations.Count != 0)
                 {
                     GR.CurrentDictionary.AddReference("/Dests", "/Dests");
                 }
@@ -2019,11 +2019,11 @@ namespace Dalronia.PDF{
                             string text = Encoding.Default.GetString(data);
                             if (m_conformance.Conformance == PDFConformance.PDFA_1a)
                             {
-                                text = string.Format(text, new object[] { PdfContentWriter.FormatPdfADate(DateTime.Now), PdfContentWriter.FormatPdfADate(DateTime.Now), PdfContentWriter.FormatPdfADate(DateTime.Now), "1", "A" });
+                                text = string.Format(text, new object[] { PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), "1", "A" });
                             }
                             else if (m_conformance.Conformance == PDFConformance.PDFA_1b)
                             {
-                                text = string.Format(text, new object[] { PdfContentWriter.FormatPdfADate(DateTime.Now), PdfContentWriter.FormatPdfADate(DateTime.Now), PdfContentWriter.FormatPdfADate(DateTime.Now), "1", "B" });
+                                text = string.Format(text, new object[] { PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), "1", "B" });
                             }
                             metadata = new MemoryStream(Encoding.Default.GetBytes(text));
                         }
@@ -2038,7 +2038,7 @@ namespace Dalronia.PDF{
                         string text = Encoding.Default.GetString(data);
                         if (m_conformance.Conformance == PDFConformance.PDFX_4)
                         {
-                            text = string.Format(text, new object[] { PdfContentWriter.FormatPdfXDate(DateTime.Now), PdfContentWriter.FormatPdfXDate(DateTime.Now), PdfContentWriter.FormatPdfXDate(DateTime.Now), "name" });
+                            text = string.Format(text, new object[] { PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), PdfContentWriter.FormatIsoDate(DateTime.Now), "name" });
                         }
                         metadata = new MemoryStream(Encoding.Default.GetBytes(text));
                     }
@@ -2053,10 +2053,10 @@ namespace Dalronia.PDF{
                 object length = new object();
                 GR.CurrentDictionary.AddReference("/Length", length);
                 GR.CurrentDictionary.Close();
-                long size = GR.WriteStreamData(metadata, false, true);
+                long size = GR.WriteEmbeddedStream(metadata, false, true);
                 GR.EndObject();
                 GR.BeginObject(length);
-                GR.WriteLength(size);
+                GR.AppendNumber(size);
                 GR.EndObject();
             }
         }
@@ -2145,7 +2145,7 @@ namespace Dalronia.PDF{
         /// </summary>
         private void WriteTrailerEntries(PdfContentWriter writer)
         {
-            writer.CurrentDictionary.AddNumber("/Size", writer.Objects.Count + 1);
+            writer.CurrentDictionary.AddNumber("/Size", writer.IndirectObjects.Count + 1);
             writer.CurrentDictionary.AddReference("/Root", objects);
             if (Encryption != null)
             {
@@ -2190,7 +2190,7 @@ namespace Dalronia.PDF{
         /// </summary>
         private void VisitFonts(PageView page)
         {
-            foreach (PathRecorder layer in page.Layers)
+            foreach (PathRecorder layer in page.StateCache)
             {
                 VisitFonts((GraphicsElement)layer.activeState);
             }
@@ -2324,7 +2324,7 @@ namespace Dalronia.PDF{
                 if (link.OptionalContent != null)
                 {
                     GR.CurrentDictionary.AddReference("/OC", link.OptionalContent);
-                    m_resourceList.AddOptionalContent(link.OptionalContent);
+                    m_resourceList.RegisterOptionalContent(link.OptionalContent);
                 }
                 GR.CurrentDictionary.AddNumberArray("/Border", new double[3]);
                 GR.CurrentDictionary.Close();
@@ -2341,14 +2341,14 @@ namespace Dalronia.PDF{
         {
             ResourceNames previous = m_resourceList;
             m_resourceList = resources;
-            GR.BeginStream();
-            long start = outputStream.Position + GR.Output.Length;
-            GR.BeginContent(false);
+            GR.OpenContentStream();
+            long start = outputStream.Position + GR.buffer.Length;
+            GR.ApplyFilters(false);
             WriteLayer(layer);
-            GR.EndContent();
-            int length = (int)(outputStream.Position + GR.Output.Length - start);
-            GR.Output.Append('\r');
-            GR.EndStream();
+            GR.RemoveFilters();
+            int length = (int)(outputStream.Position + GR.buffer.Length - start);
+            GR.buffer.Append('\r');
+            GR.CloseContentStream();
             m_resourceList = previous;
             return length;
         }
@@ -2372,9 +2372,9 @@ namespace Dalronia.PDF{
             foreach (string name in GetStreamFilters(kind, null))
             {
                 if (filters.ContainsKey(name))
-                    GR.Filters.Add(filters[name]);
+                    GR.filters.Add(filters[name]);
                 else
-                    GR.Filters.Add(filters["default"]);
+                    GR.filters.Add(filters["default"]);
             }
         }
 

@@ -173,12 +173,12 @@ namespace Dalronia.Publisher
                 // UseStdType1Only wins over UseEmbeddedAsiaFont when both are set.
                 if (config.PdfOutput.UseStdType1Only)
                     document.Resources.FontManager.Filter = new FontVisitor(FontResolver.IsStandardKind);
-                else if (config.PdfOutput.UseEmbeddedAsiaFont)
+                else if (config.PdfOutput.EmbedCMAP)
                     document.Resources.FontManager.Filter = new FontVisitor(FontResolver.IsStandardOrEmbedded);
                 else
                     document.Resources.FontManager.Filter = new FontVisitor(FontResolver.CanUseStandardOrEmbedded);
             }
-            else if (!config.PdfOutput.UseEmbeddedAsiaFont)
+            else if (!config.PdfOutput.EmbedCMAP)
             {
                 document.Resources.FontManager.Filter = new FontVisitor(FontResolver.AcceptAllFonts);
             }
@@ -215,7 +215,7 @@ namespace Dalronia.Publisher
                 // weight, after marking the source as preset. The weight argument is then not
                 // passed on.
                 case APSourceFormat.WordDoc:
-                    source.source.Preset = true;
+                    source.source.IsMarked = true;
                     document.Append(source.source, log.InnerLog, null);
                     break;
                 case APSourceFormat.WordDocX:
@@ -240,7 +240,7 @@ namespace Dalronia.Publisher
                     document.Append(source.source, "ALT", log.InnerLog, weight, null);
                     break;
                 default:
-                    source.source.Preset = true;
+                    source.source.IsMarked = true;
                     document.Append(source.source, log.InnerLog, null);
                     break;
             }

@@ -249,7 +249,7 @@ namespace Dalronia.Charting.Layout
 				axisXml = Source.FindChild(318770329);
 				if (axisXml != null && axisXml.Attributes[5856] != null)
 				{
-					majorUnit = ((X2P_LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
+					majorUnit = ((LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
 					if (options.Layout == ValueMode.Percent)
 						majorUnit *= 100;
 				}
@@ -297,7 +297,7 @@ namespace Dalronia.Charting.Layout
 				axisXml = userStart.FindChild(318770496);
 				if (axisXml != null && axisXml.Attributes[5856] != null)
 				{
-					scaleMin = ((X2P_LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
+					scaleMin = ((LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
 					if (options.Layout == ValueMode.Percent)
 						scaleMin *= 100;
 				}
@@ -307,7 +307,7 @@ namespace Dalronia.Charting.Layout
 				axisXml = userStart.FindChild(318770407);
 				if (axisXml != null && axisXml.Attributes[5856] != null)
 				{
-					scaleMax = ((X2P_LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
+					scaleMax = ((LengthAttribute)axisXml.Attributes[5856]).GetLength(AttributeKind.None, null, null);
 					if (options.Layout == ValueMode.Percent)
 						scaleMax *= 100;
 				}
@@ -599,6 +599,14 @@ namespace Dalronia.Charting.Layout
 		/// <param name="value"></param>
 		/// <returns></returns>
 		public double ToWidth(double value) { return (value - ScaleMin) / Math.Abs(ScaleMin - ScaleMax) * Context.Width; }
+		/// <summary>
+		/// Places an argument on the page: the plane's left edge plus its width share.
+		/// </summary>
+		public double MapX(double value) { return Context.Bounds.Left + ToWidth(value); }
+		/// <summary>
+		/// Places a value on the page: the plane's bottom edge plus its height share.
+		/// </summary>
+		public double MapY(double value) { return Context.Bounds.Bottom + ToHeight(value); }
 		#endregion
 	}
 }

@@ -231,7 +231,7 @@ namespace Dalronia.Diagrams.Import
                                 // frame it fills.
                                 reader.PageBounds = new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top);
                                 PageElement pageElement = new PageElement();
-                                pageElement.NamedColors = parent.StyleSheet.NamedColors;
+                                pageElement.NamedColors = parent.StyleSheet.Colors;
                                 reader.PageTemplate = pageElement;
                                 reader.ContentBuilder.SetBounds(new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top));
                                 ArticleLayout layout = new ArticleLayout(((PackagePart)store.UserState).Relationships[resId2].GetTargetPart(), reader);
@@ -475,7 +475,7 @@ namespace Dalronia.Diagrams.Import
                         // The fallback fill color is looked up by name in the style sheet's named
                         // colors. An unknown name leaves it null.
                         if ((borderNameAttr = rootShape.Attributes[5695]) != null)
-                            (output.Parent as ContentFormatter).StyleSheet.NamedColors.TryGetValue(borderNameAttr.ToString(), out boxColor);
+                            (output.Parent as ContentFormatter).StyleSheet.Colors.TryGetValue(borderNameAttr.ToString(), out boxColor);
                         builder.FillColor = boxColor;
                     }
                     layout.Apply(this, builder);
@@ -539,7 +539,7 @@ namespace Dalronia.Diagrams.Import
             // Divides by the length the current matrix gives the width, so the drawn width stays
             // close to the requested width. For example, width 2 under a 2× matrix is set to 2/4·2
             // = 1, which draws as 2.
-            Destination.SetLineWidth(lineWidth / destination.GraphicsState.Matrix.ScaleLength(lineWidth) * lineWidth);
+            Destination.SetLineWidth(lineWidth / destination.GraphicsState.FillTransform.ScaleLength(lineWidth) * lineWidth);
         }
 
         /// <summary>

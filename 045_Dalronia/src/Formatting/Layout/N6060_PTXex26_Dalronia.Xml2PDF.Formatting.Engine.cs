@@ -1833,6 +1833,9 @@ namespace Dalronia.Drawing.Colors {
 		
 		DeviceN,
 		Hsl = 17,
+		Shading,
+		Custom,
+		CalGrayDirect,
 	}
 }
 namespace Dalronia.Drawing.OptionalContent {
@@ -1981,5 +1984,8 @@ namespace Dalronia.Drawing.WMF.Options {
 		LogicalColorSpace,
 		
 		GlobalFlags,
+		// Brush styles as the brush record casts them here under their hidden names: solid (0) and null (1).
+		n04B9 = 0,
+		n04BA = 1,
 	}
 }

@@ -350,7 +350,7 @@ namespace Dalronia.PDF.Input
                 else
                 {
                     PDFDict outline = new PDFDict(curDoc);
-                    outline[259] = new PDFName(curDoc.Names.GetNameIndex("/Outlines"), curDoc);
+                    outline[259] = new PDFName(curDoc.Names.GetOrAdd("/Outlines"), curDoc);
                     outline[93] = curOL[93];
                     // The new root's last child is the source outline's last child, and its first
                     // child is the current outline's first child.
@@ -675,7 +675,7 @@ namespace Dalronia.PDF.Input
                 {
                     if (d[141] is PDFArray)
                     {
-                        g.Intent = UsageFlags.Design;
+                        g.Intent = UsageFlags.Both;
                     }
                     if (d[141] is PDFName)
                     {
@@ -976,11 +976,11 @@ namespace Dalronia.PDF.Input
             {
                 if (props[18].AsName().Equals("/ON"))
                 {
-                    d.Resources.OptionalContent.Default.SavedVisibilityState = true;
+                    d.Resources.OptionalContent.Default.DefaultVisibility = true;
                 }
                 if (props[18].AsName().Equals("/OFF"))
                 {
-                    d.Resources.OptionalContent.Default.SavedVisibilityState = false;
+                    d.Resources.OptionalContent.Default.DefaultVisibility = false;
                 }
             }
 
@@ -991,9 +991,9 @@ namespace Dalronia.PDF.Input
                 {
                     // A group listed in both the ON and OFF arrays keeps its ON state, because ON
                     // is processed first.
-                    if (!d.Resources.OptionalContent.Default.ON.ContainsKey(ocg))
+                    if (!d.Resources.OptionalContent.Default.groupOverrides.ContainsKey(ocg))
                     {
-                        d.Resources.OptionalContent.Default.ON.Add(ocg, true);
+                        d.Resources.OptionalContent.Default.groupOverrides.Add(ocg, true);
                     }
                 }
             }
@@ -1001,9 +1001,9 @@ namespace Dalronia.PDF.Input
             {
                 foreach (ContentGroup ocg in getGroupsOrMemberships(props[185].AsDirect(), links, d.Resources))
                 {
-                    if (!d.Resources.OptionalContent.Default.ON.ContainsKey(ocg))
+                    if (!d.Resources.OptionalContent.Default.groupOverrides.ContainsKey(ocg))
                     {
-                        d.Resources.OptionalContent.Default.ON.Add(ocg, false);
+                        d.Resources.OptionalContent.Default.groupOverrides.Add(ocg, false);
                     }
                 }
             }
@@ -1029,7 +1029,7 @@ namespace Dalronia.PDF.Input
                     {
                         rbgroup.Groups.Add(ocg);
                     }
-                    d.Resources.OptionalContent.Default.RadioButtonsGroups.Add(rbgroup);
+                    d.Resources.OptionalContent.Default.GroupSets.Add(rbgroup);
                 }
             }
             //Optional Order
@@ -1067,7 +1067,7 @@ namespace Dalronia.PDF.Input
             {
                 t2[205] = curDoc.RegisterDirect(newRoot);
                 t1[205] = curDoc.RegisterDirect(newRoot);
-                newRoot[259] = new PDFName(curDoc.Names.GetNameIndex("/Pages"), curDoc);
+                newRoot[259] = new PDFName(curDoc.Names.GetOrAdd("/Pages"), curDoc);
                 newRoot[52] = new PDFInteger(t2[52].AsInteger() + t1[52].AsInteger(), curDoc);
                 PDFArray t3 = new PDFArray(curDoc);
                 t3.Add(curDoc.RegisterDirect(t2));

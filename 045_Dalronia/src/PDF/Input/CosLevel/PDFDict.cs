@@ -100,7 +100,7 @@ namespace Dalronia.PDF.Input.CosLevel
                                 if ((entry.Value.AsDirect().Content == null))
                                 {
                                     writer.CurrentDictionary.AddReference(key, entry.Value.AsDirect());
-                                    Dalronia.PDF.PDFIndirect indirect = writer.RegisterIndirect(entry.Value.AsDirect());
+                                    Dalronia.PDF.PDFIndirect indirect = writer.GetIndirect(entry.Value.AsDirect());
                                     indirect.Saving += new Dalronia.PDF.ObjectWriteHandler(PDFDirect.Save);
                                 }
                                 else
@@ -175,7 +175,7 @@ namespace Dalronia.PDF.Input.CosLevel
         {
             PDFDict result = new PDFDict(document);
             foreach (KeyValuePair<int, PDFObject> keyVal in this.entries)
-                result[document.Names.GetCode(this.Document.Names.GetById(keyVal.Key).Name)] = keyVal.Value.Clone(document, idMap);
+                result[document.Names.GetOrAdd(this.Document.Names.GetById(keyVal.Key).Name).Code] = keyVal.Value.Clone(document, idMap);
             return result;
         }
         

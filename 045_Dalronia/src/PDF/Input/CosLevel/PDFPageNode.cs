@@ -87,8 +87,8 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
             PdfContentWriter wr = new PdfContentWriter(stm, null);
-            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
-            wb.WriteOperation("/BackgroundForm");
+            PdfContentWriter.ContentWriter wb = new PdfContentWriter.ContentWriter(wr);
+            wb.PaintXObject("/BackgroundForm");
             wr.FlushBuffer();
             // Key 149 holds the exact byte length of the stream after flushing.
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
@@ -116,7 +116,7 @@ namespace Dalronia.PDF.Input.CosLevel
             // The name must match the "/BackgroundForm" written into the stream above, or the form
             // will not resolve.
             m_Dict[227].AsDictionary()[277].AsDictionary()[
-                m_Dict.Document.Names.AddTag("/BackgroundForm")] = m_Dict.Document.RegisterDirect(bckgrFormDict);
+                m_Dict.Document.Names.GetOrAdd("/BackgroundForm").Code] = m_Dict.Document.RegisterDirect(bckgrFormDict);
         }
         /// <summary>
         /// Wraps the page content in a saved graphics state, then draws controlLayerDefinition
@@ -129,7 +129,7 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stm = new MemoryStream();
             PDFDict shortDict = new PDFDict(m_Dict.Document);
             PdfContentWriter wr = new PdfContentWriter(stm, null);
-            PdfContentWriter.OperatorWriter wb = new PdfContentWriter.OperatorWriter(wr);
+            PdfContentWriter.ContentWriter wb = new PdfContentWriter.ContentWriter(wr);
             // Size of the overlay's own coordinate space. The annotation points below are given in
             // this space.
             double iconWidth = 262.46832;
@@ -153,7 +153,7 @@ namespace Dalronia.PDF.Input.CosLevel
             }
             wb.RestoreGraphicsState();
             wb.SaveGraphicsState();
-            wb.ConcatMatrix(mtr);
+            wb.ConcatenateMatrix(mtr);
             wr.FlushBuffer();
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream iconStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
@@ -161,7 +161,7 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stmClose = new MemoryStream();
             PDFDict shortDictClose = new PDFDict(m_Dict.Document);
             wr = new PdfContentWriter(stmClose, null);
-            wb = new PdfContentWriter.OperatorWriter(wr);
+            wb = new PdfContentWriter.ContentWriter(wr);
             wr.stream.Flush();
             wb.RestoreGraphicsState();
             wr.FlushBuffer();
@@ -171,7 +171,7 @@ namespace Dalronia.PDF.Input.CosLevel
             MemoryStream stm1 = new MemoryStream();
             PDFDict shortDict1 = new PDFDict(m_Dict.Document);
             wr = new PdfContentWriter(stm1, null);
-            wb = new PdfContentWriter.OperatorWriter(wr);
+            wb = new PdfContentWriter.ContentWriter(wr);
             wr.stream.Flush();
             wb.SaveGraphicsState();
             wr.FlushBuffer();

@@ -202,7 +202,7 @@ namespace Dalronia.Publisher.Output.XAML
                   p.Append( "," + a2.ToString( System.Globalization.CultureInfo.InvariantCulture ) );
                }
                break;
-            case ColorSpaceKind.AxialShading:
+            case ColorSpaceKind.Shading:
             case ColorSpaceKind.Pattern:
                // Shading and pattern colors refer to a brush by key. That brush must be in the
                // resource dictionary that WritePageContent writes before the element that uses it.
@@ -425,7 +425,7 @@ namespace Dalronia.Publisher.Output.XAML
             if (obj2 is ColorModel)
             {
                ColorModel color = obj2 as ColorModel;
-               if (color.Type == ColorSpaceKind.AxialShading)
+               if (color.Type == ColorSpaceKind.Shading)
                {
                      WriteGradientBrush(writer, (color as GradientColorSpace));
                }
@@ -775,13 +775,13 @@ namespace Dalronia.Publisher.Output.XAML
 
          StreamWriter streamWriter = new StreamWriter(stream);
          writer = new XmlTextWriter( streamWriter );
-         writer.Formatting  = Formatting.Indented;
+         writer.Formatting  = System.Xml.Formatting.Indented;
          writer.Indentation = 3; 
          writer.IndentChar  = ' ';
 
          writer.WriteStartDocument();
 
-         WritePageTree((XmlWriter) writer, pageGroup);
+         WritePage((XmlWriter) writer, pageGroup);
 
          writer.WriteEndDocument();
          writer.Flush();
@@ -795,7 +795,7 @@ namespace Dalronia.Publisher.Output.XAML
             return;
          }
 
-         WritePageTree((XmlWriter) writer, pageGroup);
+         WritePage((XmlWriter) writer, pageGroup);
       }
 
       /// <summary>
@@ -808,7 +808,7 @@ namespace Dalronia.Publisher.Output.XAML
 
          StreamWriter streamWriter = new StreamWriter(stream);
          writer = new XmlTextWriter( streamWriter );
-         writer.Formatting  = Formatting.Indented;
+         writer.Formatting  = System.Xml.Formatting.Indented;
          writer.Indentation = 3; 
          writer.IndentChar  = ' ';
 
@@ -825,9 +825,9 @@ namespace Dalronia.Publisher.Output.XAML
          elementAttributeNames[OutputItemKind.Path]               = "Path";
          elementAttributeNames[OutputItemKind.PathData]           = "Data";
          elementAttributeNames[OutputItemKind.Form]               = "Path";
-         elementAttributeNames[OutputItemKind.Fill]               = "Fill";
-         elementAttributeNames[OutputItemKind.FormData]           = "Data";
-         elementAttributeNames[OutputItemKind.FormTransform]      = "RenderTransform";
+         elementAttributeNames[OutputItemKind.FormName]               = "Fill";
+         elementAttributeNames[OutputItemKind.FormLabel]           = "Data";
+         elementAttributeNames[OutputItemKind.FormOptions]      = "RenderTransform";
          elementAttributeNames[OutputItemKind.Clip]               = "Clip";
          elementAttributeNames[OutputItemKind.Stroke]             = "Stroke";
          elementAttributeNames[OutputItemKind.StrokeStartLineCap] = "StrokeStartLineCap";

@@ -113,13 +113,13 @@ namespace Dalronia.Xml.Fo.Formatting
 				double thickness;
 				ColorValue color;
 				double length;
-				switch (grammar.Names.LeaderPattern.GetAttribute((IXmlNode)Content).Type) {
+				switch (grammar.nameTable.LeaderPattern.GetAttribute((IXmlNode)Content).Type) {
 					case 3:
 						result.Mode = Anchor2.Middle;
 						break;
 					case 2:
 						result.Mode = Anchor2.Finish;
-						switch (grammar.Names.RuleStyle.GetAttribute((IXmlNode)Content).Type) {
+						switch (grammar.nameTable.RuleStyle.GetAttribute((IXmlNode)Content).Type) {
 							case 3:
 								result.Fill = BorderStyle.Dashed;
 								break;
@@ -142,13 +142,13 @@ namespace Dalronia.Xml.Fo.Formatting
 								result.Fill = BorderStyle.Solid;
 								break;
 						}
-						attribute = grammar.Names.RuleThickness.GetAttribute((IXmlNode)Content);
+						attribute = grammar.nameTable.RuleThickness.GetAttribute((IXmlNode)Content);
 						thickness = ((LengthAttribute)(attribute)).GetLength(AttributeKind.Percent, null, null);
 						// A negative thickness falls back to 1.
 						result.Height4 = ((thickness >= 0d) 
 									? thickness
 									: 1d);
-						color = ResolveColor(grammar.Names.color.GetAttribute((IXmlNode)Content));
+						color = ResolveColor(grammar.nameTable.color.GetAttribute((IXmlNode)Content));
 						result.Color = ((color != null) 
 									? color
 									: new ColorValue((ColorModel)SRgbColorSpace.Instance, new double[3]));
@@ -157,7 +157,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						result.Mode = Anchor2.Middle;
 						break;
 				}
-				attribute = grammar.Names.LeaderPatternWidth.GetAttribute((IXmlNode)Content);
+				attribute = grammar.nameTable.LeaderPatternWidth.GetAttribute((IXmlNode)Content);
 				if ((attribute != null)) {
 					switch (attribute.Type) {
 						case 1:
@@ -311,7 +311,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			get
 			{
-				return ((FoLayoutBuilder)(Context)).Names;
+				return ((FoLayoutBuilder)(Context)).nameTable;
 			}
 		}
 		
@@ -452,14 +452,14 @@ namespace Dalronia.Xml.Fo.Formatting
 			result.Bottom = (result.MaxDescent = (result.Descent = grammar.ResolveDescent(rec, fnt, rec.FontSize)));
 			result.Top = (result.MaxAscent = (result.Ascent = grammar.ResolveAscent(rec, fnt, rec.FontSize)));
 			result.Source = rec.Style.LineHeight;
-			switch (rec[grammar.Names.LineStackingStrategy].Type) {
+			switch (rec[grammar.nameTable.LineStackingStrategy].Type) {
 				case 1:
 					result.Frame = BreakKind.LineHeight;
 					result.Container = AlignKind.Leading;
 					break;
 				case 3:
 					result.Frame = BreakKind.FontHeight;
-					switch (((FoLayoutBuilder)(Context)).inputSettings.LineAnchor) {
+					switch (((FoLayoutBuilder)(Context)).inputSettings.LineSpace) {
 						case "before":
 							result.Container = AlignKind.Before;
 							break;
@@ -473,7 +473,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					break;
 				default:
 					result.Frame = BreakKind.MaxHeight;
-					switch (((FoLayoutBuilder)(Context)).inputSettings.LineAnchor) {
+					switch (((FoLayoutBuilder)(Context)).inputSettings.LineSpace) {
 						case "before":
 							result.Container = AlignKind.Before;
 							break;
@@ -486,7 +486,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					}
 					break;
 			}
-			switch (rec[grammar.Names.LineHeightShiftAdjustment].Type) {
+			switch (rec[grammar.nameTable.LineHeightShiftAdjustment].Type) {
 				case 1:
 					result.Mode = OverflowKind.Disregard;
 					break;
@@ -530,28 +530,28 @@ namespace Dalronia.Xml.Fo.Formatting
 			TextData.CharEntry entry;
 			switch (Definition.Type) {
 				case ElementKind.Body:
-					CurrentLayout = (box = InlineBox.CreateLoose(this, parentBox, grammar.PublisherSettings.Schema, text));
+					CurrentLayout = (box = InlineBox.CreateLoose(this, parentBox, grammar.PublisherSettings.XmlIndex, text));
 					// The shift is how far the border edge sits from the computed content edge. It
 					// is passed on so that offsets are measured from the border.
 					shift = (Metrics.BorderEdges[Parent.Edges.Over] - ComputeEdge(Parent.Edges.Over));
 					box.MaxAscent = (box.Top = Metrics.BorderEdges[Parent.Edges.Over]);
 					box.MaxDescent = (box.Bottom = Metrics.BorderEdges[Parent.Edges.Under]);
-					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, shift, true, grammar.PublisherSettings.Schema);
+					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, shift, true, grammar.PublisherSettings.XmlIndex);
 					parentBox.IncludeChild(box, box.MaxAscent, box.MaxDescent);
 					break;
 				case ElementKind.Image:
-					CurrentLayout = (box = InlineBox.CreateTight(this, parentBox, grammar.PublisherSettings.Schema, text));
+					CurrentLayout = (box = InlineBox.CreateTight(this, parentBox, grammar.PublisherSettings.XmlIndex, text));
 					xHeight = (grammar.GetXHeightRatio(Content.GetFont(text)) * Content.FontSize);
 					// Images are lifted and lowered by the builder's x-height scales, the same
 					// ones OnLayoutCreated applies to text.
 					box.MaxAscent = (box.Top = (Metrics.BorderEdges[Parent.Edges.Over] + (xHeight * grammar.altitudeScale)));
 					box.MaxDescent = (box.Bottom = (Metrics.BorderEdges[Parent.Edges.Under] + (xHeight * grammar.depthScale)));
-					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, double.NaN, true, grammar.PublisherSettings.Schema);
+					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, double.NaN, true, grammar.PublisherSettings.XmlIndex);
 					parentBox.IncludeChild(box, box.MaxAscent, box.MaxDescent);
 					break;
 				case ElementKind.Group:
 				case ElementKind.Break:
-					CurrentLayout = (box = InlineBox.CreateBase(this, parentBox, grammar.PublisherSettings.Schema, text));
+					CurrentLayout = (box = InlineBox.CreateBase(this, parentBox, grammar.PublisherSettings.XmlIndex, text));
 					// A line height differing from the parent, or a set 4096 depth bit, gives the
 					// group its own line-height source.
 					if ((Content.source != null)) {
@@ -581,7 +581,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					foreach (Area child in ChildFrames) {
 						child.Finish(box, text);
 					}
-					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, double.NaN, false, grammar.PublisherSettings.Schema);
+					InlineBox.ApplyOffsetAttribute(this, Content, box, parentBox, box.MaxAscent, box.MaxDescent, double.NaN, false, grammar.PublisherSettings.XmlIndex);
 					parentBox.IncludeChild(box, box.MaxAscent, box.MaxDescent);
 					break;
 				case ElementKind.Text:
@@ -902,7 +902,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if ((Content != null)) {
 				XslFoSchema names = Names;
 				KeepTogetherAttribute.ResolveKeep(Content, null, null, names.KeepTogether, names.KeepTogetherWithinLine, names.KeepTogetherWithinPage, names.KeepTogetherWithinColumn, ref spec);
-				IAttributeValue pageBreak = Context.PublisherSettings.Schema.PageBreakInside.GetAttribute((IXmlNode)Content);
+				IAttributeValue pageBreak = Context.PublisherSettings.XmlIndex.PageBreakInside.GetAttribute((IXmlNode)Content);
 				if ((pageBreak != null)) {
 					switch (pageBreak.Type) {
 						case 2:
@@ -944,7 +944,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				string layerName = ((FoLayoutBuilder)(Context)).counterNames[layer];
 				bool layerVisible = ((FoLayoutBuilder)(Context)).counterFlags[layer];
 				ContentGroup group = Context.Output.Resources.OptionalContent.Add(layerName, layerName);
-				Context.Output.Resources.OptionalContent.Default.Visible = layerVisible;
+				Context.Output.Resources.OptionalContent.Default.DefaultVisibility = layerVisible;
 				Context.Output.Resources.OptionalContent.Default.Order.Add(group, layerName);
 				depth = Context.Output.Dest.BeginOptionalContent(group);
 			}
@@ -955,7 +955,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						&& (Context.IsSecondPass == false))) {
 				PageView dest = (Context.Output.Dest as PageView);
 				if ((dest != null)) {
-					Context.Output.Resources.Destinations[text, Context].SetTarget(dest, dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
+					Context.Output.Resources.NamedRegistry[text, Context].AddPosition(dest, dest.GraphicsState.FillTransform.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
 				}
 			}
 			if (((Context.IsSecondPass == false) 
@@ -970,12 +970,12 @@ namespace Dalronia.Xml.Fo.Formatting
 						// An external destination takes precedence. An internal one is used only
 						// when no external destination resolves, and without either the link has
 						// no action.
-						target = Context.Output.Resources.Actions.CreateUriAction(destination.ToString(), null, true, Context);
+						target = Context.Output.Resources.Registry.AddTextStyle(destination.ToString(), null, true, Context);
 					}
 					else if ((null != (destination = Names.InternalDestination.GetAttribute((IXmlNode)Content)))) {
-						target = Context.Output.Resources.Actions.CreateGoToAction(destination.ToString(), (InputDocument)Context);
+						target = Context.Output.Resources.Registry.AddFont(destination.ToString(), (InputDocument)Context);
 					}
-					Link link = new Link(dest.GraphicsState.Matrix.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, target, null);
+					Link link = new Link(dest.GraphicsState.FillTransform.Transform(Metrics.BorderEdges.InflateRect(Origin, current)), null, target, null);
 					Context.Output.Dest.Paths.Add((IPlacedContent)link);
 				}
 			}
@@ -1043,7 +1043,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		{
 			TableCollection table = ((TableCollection)(Content.Children4));
 			IXmlNode tb = Content.source;
-			XslFoSchema names = ((FoLayoutBuilder)(Context)).Names;
+			XslFoSchema names = ((FoLayoutBuilder)(Context)).nameTable;
 			Dalronia.Formatting.Border.BorderReader borders = ((FoLayoutBuilder)(Context)).borders;
 			double inlineSpacing = double.NaN;
 			double blockSpacing = double.NaN;
@@ -1332,8 +1332,8 @@ namespace Dalronia.Xml.Fo.Formatting
 			SideMap<Border2> spacing = ((FoLayoutBuilder)(Context)).spacings.Read(Content, this, false);
 			// The label column's width is the provisional distance between starts plus the
 			// begin-side spacing. Every row's first cell uses this value.
-			double startWidth = (((LengthAttribute)(builder.Names.ProvisionalDistanceBetweenStarts.GetAttribute((IXmlNode)Content))).GetLength(AttributeKind.Percent, this, (2560 | (int)Edges.End)) + spacing[Edges.Begin].Length);
-			XslFoSchema names = ((FoLayoutBuilder)(Context)).Names;
+			double startWidth = (((LengthAttribute)(builder.nameTable.ProvisionalDistanceBetweenStarts.GetAttribute((IXmlNode)Content))).GetLength(AttributeKind.Percent, this, (2560 | (int)Edges.End)) + spacing[Edges.Begin].Length);
+			XslFoSchema names = ((FoLayoutBuilder)(Context)).nameTable;
 			for (int i = 0; i < table.Elements.Count; i++) {
 				table.RowSizes[i] = new TableCollection.RowSize(borders.Read(table.Elements[i], this, false), double.NaN, double.NaN, table.Elements[i]);
 				SizeSpec spec = SizeSpec.Auto;
@@ -1512,7 +1512,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				if (((iccProfiles == null) 
 							|| (iccProfiles.TryGetValue(profileName, out profile) == false))) {
 					try {
-						profile = new ICCBased(InputSource.Create(profileName, null, Context.Source, profileName, Names.Publisher.Resolver), components.Numbers.Count);
+						profile = new ICCBased(InputSource.Create(profileName, null, Context.Source, profileName, Names.Publisher.Streams), components.Numbers.Count);
 						if ((iccProfiles == null)) {
 							iccProfiles = new Dictionary<string, ICCBased>();
 						}
@@ -1606,9 +1606,9 @@ namespace Dalronia.Xml.Fo.Formatting
 					// logged against its place in the source.
 					InputSource input = InputSource.CreateOrLog(src.ToString(), ((contentType.Type == 1)
 											? null
-											: contentType.ToString()), Context.Source, string.Format("{0},{1}", element.LineNumber, element.LinePosition), Context.PublisherSettings.Resolver, Output.Log);
+											: contentType.ToString()), Context.Source, string.Format("{0},{1}", element.LineNumber, element.LinePosition), Context.PublisherSettings.Streams, Output.Log);
 					if ((input != null)) {
-						InputDocument document = Output.Resources.Resources.Load(input, Output.Log, ((BoundingRect)null));
+						InputDocument document = Output.Resources.Resources.LoadDocument(input, Output.Log, ((BoundingRect)null));
 						// An external graphic always uses its first page.
 						result.Input = document.Pages[0];
 					}
@@ -1617,7 +1617,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			else if ((element.Children3.Count == 1)) {
 				// Inline content is loaded only when the element has exactly one child, and only
 				// if the result has pages.
-				InputDocument document = Output.Resources.Resources.Load(element.Children3[0], element.Info.BaseUri, Output.Log, ((BoundingRect)null), (InputDocument)Context);
+				InputDocument document = Output.Resources.Resources.Load(element.Children3[0], element.Info.Source, Output.Log, ((BoundingRect)null), (InputDocument)Context);
 				if ((document != null)) {
 					if ((document.Pages.Count > 0)) {
 						result.Input = document.Pages[0];
@@ -1627,7 +1627,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			// If no graphic could be loaded, the first page of the resource loaded from a null
 			// source is used, so Input is never null.
 			if ((result.Input == null)) {
-				result.Input = Output.Resources.Resources.Load(((InputSource)(null)), Output.Log, ((BoundingRect)null)).Pages[0];
+				result.Input = Output.Resources.Resources.LoadDocument(((InputSource)(null)), Output.Log, ((BoundingRect)null)).Pages[0];
 			}
 			result.Columns = new SideSet<ColumnSet.ColumnDefinition>(new ColumnSet.ColumnDefinition(), new ColumnSet.ColumnDefinition());
 			result.Columns[Edges.Left].Size = result.Input.BBox.Width;
