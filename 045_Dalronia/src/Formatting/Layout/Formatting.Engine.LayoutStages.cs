@@ -338,7 +338,7 @@ namespace Dalronia.Formatting.Layout
 					var width = Metrics.edges.GetSpan(Edges.End);
 					// Once text has been written to the destination, the left link is always
 					// applied without inspecting the leading characters.
-					if (Context.Output.Dest.TextWritten)
+					if (Context.Output.Dest.IsRecording)
 					{
 						origin += DockingHelper.GetOffset(side, (range.Metrics[false, false].leftLink ?? FuzzyValue.EmptyData).GetLength(LengthTolerance));
 						width += (range.Metrics[false, false].leftLink ?? FuzzyValue.EmptyData).GetLength(LengthTolerance);
@@ -410,7 +410,7 @@ namespace Dalronia.Formatting.Layout
 					}
 					if (!allDeleted)
 					{
-						Context.Output.Dest.TextWritten = true;
+						Context.Output.Dest.IsRecording = true;
 						FillBlack();
 						if (EndBounds != null)
 						{

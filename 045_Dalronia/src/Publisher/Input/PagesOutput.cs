@@ -78,6 +78,11 @@ namespace Dalronia.Publisher.Input
 			get { return this.context; }
 		}
 
+		public OutputContext n03CA
+		{
+			get { return this.context; }
+		}
+
 		public Log Log
 		{
 			get { return this.log; }
