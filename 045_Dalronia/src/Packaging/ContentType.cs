@@ -54,6 +54,8 @@ namespace Dalronia.Packaging
         public const int Styles = 112;
         public const int WebSettings = 113;
         public const int Document = 115;
+        /// <summary>The PresentationML main part, under the code the type table gives it.</summary>
+        public const int Presentation = 301;
         #endregion
 
         private string mediaType;

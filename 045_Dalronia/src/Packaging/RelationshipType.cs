@@ -33,6 +33,11 @@ namespace Dalronia.Packaging
 		public const int Hyperlink = 21;
 		public const int OfficeDocument = 22;
 		public const int Styles = 23;
+		// Codes the type table below registers for these relationships.
+		public const int CustomXml = 120;
+		public const int SharedStrings = 206;
+		public const int Worksheet = 207;
+		public const int SlideLayout = 302;
 
 		private readonly int id;
 		private readonly string uri;

@@ -37,7 +37,7 @@ namespace Dalronia.Layout.Formatting {
                 
                 // Only link relationships with a resolved target are collected; each becomes an
                 // embedded style package merged later in list order.
-                if (item.Value.Type == RelationshipType.Link && item.Value.GetTargetPart()!=null) {
+                if (item.Value.Type == RelationshipType.Hyperlink && item.Value.GetTargetPart()!=null) {
                     sysElements.Add(item.Value.GetTargetPart());
                 }
             }

@@ -80,7 +80,7 @@ namespace Dalronia.Layout.Formatting
 			PackagePart hs = null;
 			foreach (KeyValuePair<string, PackageRelationship> ms in streams.Relationships)
 			{
-				if (ms.Value.Type == RelationshipType.wordDocXMainPart)
+				if (ms.Value.Type == RelationshipType.OfficeDocument)
 				{
 					hs = ms.Value.GetTargetPart();
 					break;

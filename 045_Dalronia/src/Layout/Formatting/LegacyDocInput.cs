@@ -91,7 +91,7 @@ namespace Dalronia.Layout.Formatting
 			foreach (DictionaryEntry ms in package)
 			{
 				type = ((PackagePart)ms.Value).Type;
-				if (type == ContentType.WordMainDocument)
+				if (type == ContentType.Document)
 				{
 					hs = (PackagePart)ms.Value;
 					break;

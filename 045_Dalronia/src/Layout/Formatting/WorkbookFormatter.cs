@@ -72,7 +72,7 @@ namespace Dalronia.Layout.Formatting
             // The first relationship of the workbook type wins, and the loop stops there.
             foreach (KeyValuePair<string, PackageRelationship> pair in part.ParentPackage.Relationships)
             {
-                if (pair.Value.Type == RelationshipType.Workbook)
+                if (pair.Value.Type == RelationshipType.OfficeDocument)
                 {
                     workbookNode = pair.Value.GetTargetPart();
                     break;
