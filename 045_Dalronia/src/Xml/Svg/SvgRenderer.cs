@@ -330,12 +330,12 @@ namespace Dalronia.Xml.Svg
                 }
                 try
                 {
-                    image = output.Document.Resources.LoadImage(imageSource, log, null);
+                    image = output.Document.Resources.LoadDocument(imageSource, log, null);
                 }
                 catch
                 {
                     log.Warning(APLogWarningType.ImageNotFound, string.Format("Can not open image file {0} - Invalid or Unsupported image format.", href), current.Element);
-                    image = output.Document.Resources.LoadImage(null, log, null);
+                    image = output.Document.Resources.LoadDocument(null, log, null);
                 }
                 // The placeholder is drawn only when PrintNotFound is set.
                 if (image.PagesLoaded && !svgSettings.PrintNotFound)
