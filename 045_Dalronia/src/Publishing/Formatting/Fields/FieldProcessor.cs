@@ -330,8 +330,8 @@ namespace Dalronia.Publishing.Formatting.Fields {
             if (options.contentCollection != null && options.contentCollection.Fields.DocumentRoot != null) {
                 Document = options.contentCollection.Fields.DocumentRoot;
             } else {
-                Document = new XmlTreeParser(context.AllTypes, options.PublisherSettings.Elements,
-                                                                                                                     options.PublisherSettings, null, options.PublisherSettings.Attributes.Definitions);
+                Document = new XmlTreeParser(context.AllTypes, options.PublisherSettings.ItemTable,
+                                                                                                                     options.PublisherSettings, null, options.PublisherSettings.XmlIndex.Entries);
             }
 
             ElementMap = new Dictionary<DocumentElement2, DocumentElement2>();
