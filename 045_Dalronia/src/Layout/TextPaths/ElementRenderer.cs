@@ -173,7 +173,7 @@ namespace Dalronia.Layout.TextPaths
       _current = _state.Pop();
       // The mapper has to follow the popped state, because SetBounds and ScaleToViewport may have
       // changed it for the child.
-      Transformer.SetMatrix(_current.Transform);
+      Transformer.FlipY(_current.Transform);
       _cr = _current.Node as ShapeElement;
     }
 
