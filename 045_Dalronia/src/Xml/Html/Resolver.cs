@@ -153,7 +153,7 @@ namespace Dalronia.Xml.Html {
 			// The order is Finish, then WriteOutput, then Run. The formatter is returned as the
 			// resulting document.
 			formatter.Finish();
-			formatter.WriteOutput(output.Resources, output.Resources.Target);
+			formatter.WriteOutput(output.Resources, output.Resources.Annotations);
 
 			formatter.Run();
 			return formatter;

@@ -1755,7 +1755,7 @@ namespace Dalronia.Xml.Html.Formatting
 				if (!String.IsNullOrEmpty(title))
 				{
 					var id = EnsureId(heading);
-					var destination = Output.Resources.Registry.GetDestination(id, this);
+					var destination = Output.Resources.Registry.AddFont(id, this);
 					var bookmark = new Dalronia.Drawing.Links.Bookmark(title, Dalronia.Drawing.Links.TextStyle.Normal, new ColorValue(SRgbColorSpace.Instance, new double[3]), this, destination, false, context);
 					levels.Peek().Bookmarks.Items.Add(bookmark);
 					levels.Push(new BookmarkLevel(bookmark.Children, level));

@@ -191,7 +191,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 if (dest != null) {
 					IElementHolder action = null;
                     if (localDestination) {
-                        action = Context.Output.Resources.Registry.CreateLocalAction(href, (InputDocument)Context);
+                        action = Context.Output.Resources.Registry.AddFont(href, (InputDocument)Context);
 
                     } else {
                         action = Context.Output.Resources.Registry.AddTextStyle(href, null, true, Context);
