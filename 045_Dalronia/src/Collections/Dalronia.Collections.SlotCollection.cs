@@ -296,6 +296,17 @@ namespace Dalronia.Collections
             return false;
         }
 
+        /// <summary>The slot index of the first item equal to item, or -1.</summary>
+        public int IndexOf(T item)
+        {
+            EqualityComparer<T> cmp = EqualityComparer<T>.Default;
+            SlotEnumerator enumerator = new SlotEnumerator(this);
+            while (enumerator.MoveNext())
+                if (cmp.Equals(item, enumerator.Current))
+                    return enumerator.position;
+            return -1;
+        }
+
         void ICollection<T>.CopyTo(T[] list, int arrayIndex)
         {
             foreach (T value in this)

@@ -161,11 +161,11 @@ namespace Dalronia.Text
 				return Owner.Spacings[SpacingIndex];
 			}
 		}
-		public TextContext Style
+		public WritingOrientation Style
 		{
 			get
 			{
-				return TextContext.Default;
+				return WritingOrientation.Default;
 			}
 		}
 		#endregion

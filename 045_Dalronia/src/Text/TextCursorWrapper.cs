@@ -58,7 +58,7 @@ namespace Dalronia.Text
 
         public Double Baseline { get { return navigator.Spacing; } }
 
-        public TextContext Style { get { return navigator.Style; } }
+        public WritingOrientation Style { get { return navigator.Style; } }
 
         public Double Scale { get { return navigator.Position; } }
 

@@ -60,7 +60,7 @@ namespace Dalronia.Text
 		internal Dalronia.Collections.SlotCollection<double> Spaces;
 		internal Dalronia.Collections.SlotCollection<double> Advances;
 		internal Dalronia.Collections.SlotCollection<double> Spacings;
-		internal Dalronia.Collections.SlotCollection<TextContext> Styles;
+		internal Dalronia.Collections.SlotCollection<WritingOrientation> Styles;
 		internal Dalronia.Collections.SlotCollection<double> Positions;
 		#endregion
 
@@ -96,7 +96,7 @@ namespace Dalronia.Text
 			Dalronia.Collections.SlotCollection<double> advances,
 			Dalronia.Collections.SlotCollection<double> spacings,
 			Dalronia.Collections.SlotCollection<int> values,
-			Dalronia.Collections.SlotCollection<TextContext> styles,
+			Dalronia.Collections.SlotCollection<WritingOrientation> styles,
 			Dalronia.Collections.SlotCollection<double> positions)
 		{
 			this.Entries = entries;

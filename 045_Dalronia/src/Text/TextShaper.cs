@@ -293,8 +293,8 @@ namespace Dalronia.Text
 
 		private void InitStyles()
 		{
-			Layout.Styles = new SlotCollection<TextContext>();
-			Layout.Styles.Add(TextContext.Default);
+			Layout.Styles = new SlotCollection<WritingOrientation>();
+			Layout.Styles.Add(WritingOrientation.Default);
 			Layout.Entries.Items[Layout.Entries.FirstIndex()].Growth |= 64;
 		}
 

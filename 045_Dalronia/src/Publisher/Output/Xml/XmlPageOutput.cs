@@ -705,10 +705,10 @@ namespace Dalronia.Publisher.Output.Xml
 
                     gmpos = 1;
 
-                    if (iter.Style.GlyphMode != GlyphMode.Normal || iter.Style.Angle != 0)
+                    if (iter.Style.Mode != TextAlignment.LrTb || iter.Style.Angle != 0)
                         gmdef = false;
 
-                    glyphMode.Append("{" + iter.Style.Angle + "," + (int)iter.Style.GlyphMode + "}");
+                    glyphMode.Append("{" + iter.Style.Angle + "," + (int)iter.Style.Mode + "}");
                 }
                 else
                 {
