@@ -98,7 +98,7 @@ namespace Dalronia.Layout.Formatting
                         // branch even when there are no children.
                         if (content.source.Children3.Count > 0 && (content.source.Children3[(int)(content.UserData ?? 0)] is TextElement && ((TextElement)content.source.Children3[(int)(content.UserData ?? 0)]).type == ContentOptions.FontType.CS) || style.Get<bool>(Keys.IsHyphenated))
                         {
-                            var staticGenericFont = FontStyle2.None;
+                            var staticGenericFont = FontStyle2.Normal;
                             this.ContentBuilder.FontDescriptor.Weight = style.Get<bool>(Keys.Strikethrough) ? 700 : 400;
 
                             if (this.ContentBuilder.FontDescriptor.Weight == 700)
@@ -135,7 +135,7 @@ namespace Dalronia.Layout.Formatting
                         }
                         else
                         {
-                            var staticGenericFont = FontStyle2.None;
+                            var staticGenericFont = FontStyle2.Normal;
 
                             if (style.Get<bool>(Keys.Bold))
                                 this.ContentBuilder.FontDescriptor.Weight = 700;

@@ -137,7 +137,7 @@ namespace Dalronia.Layout.Formatting
 						})).ConvertedNumber;
 						if (!double.IsNaN(width))
 						{
-							double available = box.Parent.Metrics.edges.GetValue(box.Parent.Edges.Begin);
+							double available = box.Parent.Metrics.edges[box.Parent.Edges.Begin];
 							// Centring adds half the free space to both sides. For example,
 							// available 400 and width 100 give a shift of 150 on each side.
 							double shift = (available - width) / 2.0;
@@ -161,7 +161,7 @@ namespace Dalronia.Layout.Formatting
 						})).ConvertedNumber;
 						if (!double.IsNaN(width))
 						{
-							double available = box.Parent.Metrics.edges.GetValue(box.Parent.Edges.Begin);
+							double available = box.Parent.Metrics.edges[box.Parent.Edges.Begin];
 							// Right alignment moves only the start side by the whole free space.
 							// For example, 400 - 100 = 300.
 							num3 += available - width;
@@ -208,7 +208,7 @@ namespace Dalronia.Layout.Formatting
 						NumberAttribute widthAttribute = (NumberAttribute)((DocumentElement2)element.source).ElementStyle.Get<LengthAttribute>(Keys.ElementAttribute);
 						if (!double.IsNaN(widthAttribute.ConvertedNumber))
 						{
-							double available = box.Parent.Metrics.edges.GetValue(box.Parent.Edges.Begin);
+							double available = box.Parent.Metrics.edges[box.Parent.Edges.Begin];
 							// Sizes the end side so that start + width + end fills the parent. A
 							// NaN width falls through to the zero-number case only when its raw
 							// number is 0.
@@ -276,7 +276,7 @@ namespace Dalronia.Layout.Formatting
 							{
 								num5 = 28.3;
 							}
-							double num6 = area.Metrics.edges.GetValue(area.Edges.Begin);
+							double num6 = area.Metrics.edges[area.Edges.Begin];
 							// Equal columns share the width left after the gaps. For example,
 							// available 500, 3 columns and gap 25 give (500 - 50) / 3 = 150, with
 							// starts at 0, 175 and 350.

@@ -115,9 +115,9 @@ return new SideSet<Border2>(left,bottom,right,top);}
 /// Spacing applies only when a between-margin exists with a nonzero width, and it is placed on the
 /// bottom side only.
 /// </summary>
-internal SideMap<Border2> ResolveVerticalSpacing(ContentElement element,ReportItemBox box){Style style=((DocumentElement2)element.source).ElementStyle;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null||style.Get<EdgeStyles>(Keys.Margins).Between==null||style.Get<EdgeStyles>(Keys.Margins).Between.Width==0){
+internal SideMap<Border2> ResolveVerticalSpacing(ContentElement element,ReportItemBox box){Style style=((DocumentElement2)element.source).ElementStyle;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null||style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal==null||style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal.Width==0){
 return BoxProperties.EmptyCorners;}
-Border2 spacing=new Border2(style.Get<EdgeStyles>(Keys.Margins).Between.Spacing,false);return new SideSet<Border2>(null,spacing,null,Border2.Empty);}
+Border2 spacing=new Border2(style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal.Spacing,false);return new SideSet<Border2>(null,spacing,null,Border2.Empty);}
 internal SideMap<Border> ResolveStyleBorders(ContentElement element,ReportItemBox box)
 {Style style=((DocumentElement2)element.source).ElementStyle;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null){return BoxProperties.EmptyBorders;}
 EdgeStyles margins=style.Get<EdgeStyles>(Keys.Margins);
@@ -127,11 +127,11 @@ Border left=margins.Left==null?Border.Empty:(Border)margins.Left;return new Side
 /// Without a usable between line, the first item keeps its before edge and the last keeps its after
 /// edge, both as null, while inner edges are set to Border.Empty.
 /// </summary>
-internal SideMap<Border> ResolveGroupItemBorders(ContentElement element,ReportItemBox box){Style style=((DocumentElement2)element.source).ElementStyle;int index;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null||style.Get<EdgeStyles>(Keys.Margins).Between==null||style.Get<EdgeStyles>(Keys.Margins).Between.Width==0){
+internal SideMap<Border> ResolveGroupItemBorders(ContentElement element,ReportItemBox box){Style style=((DocumentElement2)element.source).ElementStyle;int index;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null||style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal==null||style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal.Width==0){
 index=element.ParentElement2.Children4.IndexOf(element);
 return SideSet<Border>.FromPairs(box.Edges,index==0?null:Border.Empty,index==(element.ParentElement2.Children4.Count-1)?null:Border.Empty,null,null);}
 // A between line is drawn as a single border on the after side.
-Border line=new Border(style.Get<EdgeStyles>(Keys.Margins).Between.Width,style.Get<EdgeStyles>(Keys.Margins).Between.Color,BorderStyle.Single,false);return SideSet<Border>.FromPairs(box.Edges,null,line,null,box.Parent.Kids.Count==0?null:Border.Empty);}
+Border line=new Border(style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal.Width,style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal.Color,BorderStyle.Single,false);return SideSet<Border>.FromPairs(box.Edges,null,line,null,box.Parent.Kids.Count==0?null:Border.Empty);}
 /// <summary>
 /// Items directly inside a sourceless wrapper group get no borders of their own, because
 /// ResolveGroupBorders draws them on the wrapper.

@@ -181,51 +181,51 @@ namespace Dalronia.Layout.TextPaths
                     // one returned by the path.
                     posAngle = -posAngle;
                     // In two-path mode the glyph is moved off the path by its top edge less half
-                    // the descent, scaled from font units by FontMatrix. Otherwise it is centred
+                    // the descent, scaled from font units by UnitsPerEm. Otherwise it is centred
                     // on the path by half the x-height.
                     if (baseLineZero.GetValueOrDefault() && baseLineZero != null)
                     {
                         shiftX += Math.Sin(posAngle) * textMatrix.M11
                             * ((-editableRichText.Entry.Font.Font.Descent / 2
                             + Math.Abs(editableRichText.Entry.Font.Font.FontBBox.Top))
-                            * editableRichText.Size / editableRichText.Entry.Font.Font.FontMatrix);
+                            * editableRichText.Size / editableRichText.Entry.Font.Font.UnitsPerEm);
                         shiftY += Math.Cos(posAngle) * textMatrix.M22
                             * ((-editableRichText.Entry.Font.Font.Descent / 2
                             + Math.Abs(editableRichText.Entry.Font.Font.FontBBox.Top))
-                            * editableRichText.Size / editableRichText.Entry.Font.Font.FontMatrix);
+                            * editableRichText.Size / editableRichText.Entry.Font.Font.UnitsPerEm);
                     }
                     else
                     {
                         shiftX += Math.Sin(posAngle) * textMatrix.M11 * (editableRichText.Entry.Font.Font.XHeight
-                            * editableRichText.Size / editableRichText.Entry.Font.Font.FontMatrix / 2);
+                            * editableRichText.Size / editableRichText.Entry.Font.Font.UnitsPerEm / 2);
                         shiftY += -Math.Cos(posAngle) * textMatrix.M22 * (editableRichText.Entry.Font.Font.XHeight
-                            * editableRichText.Size / editableRichText.Entry.Font.Font.FontMatrix / 2);
+                            * editableRichText.Size / editableRichText.Entry.Font.Font.UnitsPerEm / 2);
                     }
 
                     // The four corners of the rotated glyph box (ascent and descent at the start
                     // and at the end of the advance) are added to the output bounds.
-                    context.Output.BBox.AddPoint(textMatrix.Transform(
-                        Math.Sin(posAngle) * editableRichText.Size * editableRichText.Entry.Font.GetAscent(info),
-                        -Math.Cos(posAngle) * editableRichText.Size * editableRichText.Entry.Font.GetAscent(info)
+                    context.Output.BBox.Include(textMatrix.Transform(
+                        Math.Sin(posAngle) * editableRichText.Size * editableRichText.Entry.Font.EdgeY(info),
+                        -Math.Cos(posAngle) * editableRichText.Size * editableRichText.Entry.Font.EdgeY(info)
                         ) + new Vector2D(shiftX, shiftY));
 
-                    context.Output.BBox.AddPoint(textMatrix.Transform(
+                    context.Output.BBox.Include(textMatrix.Transform(
                         Math.Cos(posAngle) * glyphAdvance
-                        - editableRichText.Size * Math.Sin(posAngle) * editableRichText.Entry.Font.GetDescent(info),
+                        - editableRichText.Size * Math.Sin(posAngle) * editableRichText.Entry.Font.EdgeX(info),
                         Math.Sin(posAngle) * glyphAdvance
-                        + editableRichText.Size * Math.Cos(posAngle) * editableRichText.Entry.Font.GetDescent(info)
+                        + editableRichText.Size * Math.Cos(posAngle) * editableRichText.Entry.Font.EdgeX(info)
                         ) + new Vector2D(shiftX, shiftY));
 
-                    context.Output.BBox.AddPoint(textMatrix.Transform(
-                        Math.Sin(-posAngle) * editableRichText.Size * editableRichText.Entry.Font.GetDescent(info),
-                        Math.Cos(posAngle) * editableRichText.Size * editableRichText.Entry.Font.GetDescent(info)
+                    context.Output.BBox.Include(textMatrix.Transform(
+                        Math.Sin(-posAngle) * editableRichText.Size * editableRichText.Entry.Font.EdgeX(info),
+                        Math.Cos(posAngle) * editableRichText.Size * editableRichText.Entry.Font.EdgeX(info)
                         ) + new Vector2D(shiftX, shiftY));
 
-                    context.Output.BBox.AddPoint(textMatrix.Transform(
+                    context.Output.BBox.Include(textMatrix.Transform(
                         Math.Cos(posAngle) * glyphAdvance
-                        + editableRichText.Size * Math.Sin(posAngle) * editableRichText.Entry.Font.GetAscent(info),
+                        + editableRichText.Size * Math.Sin(posAngle) * editableRichText.Entry.Font.EdgeY(info),
                         Math.Sin(posAngle) * glyphAdvance
-                        - editableRichText.Size * Math.Cos(posAngle) * editableRichText.Entry.Font.GetAscent(info)
+                        - editableRichText.Size * Math.Cos(posAngle) * editableRichText.Entry.Font.EdgeY(info)
                         ) + new Vector2D(shiftX, shiftY));
 
 
