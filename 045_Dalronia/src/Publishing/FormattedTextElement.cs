@@ -38,17 +38,17 @@ namespace Dalronia.Publishing {
             string format = this.numbering[this.level].LevelText;
             string[] levels = new string[this.level + 1];
             for (int i = 0; i < (this.level + 1); i++) {
-                if (this.numbering[i].NumberFormat == null) {
+                if (this.numbering[i].Formatter == null) {
                     levels[i] = "";
                 } else {
                     int number;
                     // Keeps the displayed number at least one after the start offset is added.
-                    if (((this.counter[i] + 1) + this.numbering[i].NumberFormat.Start) < 1) {
-                        number = 1 - this.numbering[i].NumberFormat.Start;
+                    if (((this.counter[i] + 1) + this.numbering[i].Formatter.Offset) < 1) {
+                        number = 1 - this.numbering[i].Formatter.Offset;
                     } else {
                         number = this.counter[i] + 1;
                     }
-                    levels[i] = this.numbering[i].NumberFormat.GetString(number, this.ElementStyle.Get<string>(Keys.Prefix));
+                    levels[i] = this.numbering[i].Formatter.GetString(number, this.ElementStyle.Get<string>(Keys.Prefix));
                 }
             }
             StringBuilder builder = new StringBuilder();

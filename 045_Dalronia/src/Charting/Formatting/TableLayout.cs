@@ -131,7 +131,7 @@ namespace Dalronia.Charting.Formatting
             var columnBounds = new List<int>(); //col
             var rowBounds = new List<int>(); //row
 
-            var maxWidth = page.Page.GetValue(MarginSide.Left) - page.ScaledMargins.GetValue(MarginSide.Left);
+            var maxWidth = page.Page.GetSpan(Side.Left) - page.ScaledMargins.GetSpan(Side.Left);
             double size = 0;
             int breakIndex = 0;
 
@@ -165,7 +165,7 @@ namespace Dalronia.Charting.Formatting
 
             size = 0;
             breakIndex = 0;
-            double maxHeight = page.Page.GetValue(MarginSide.Bottom) - page.ScaledMargins.GetValue(MarginSide.Bottom);
+            double maxHeight = page.Page.GetSpan(Side.Bottom) - page.ScaledMargins.GetSpan(Side.Bottom);
 
             rowBounds.Add(firstRow - 1);
             for (int row = firstRow; row <= endRow; row++)

@@ -2743,13 +2743,13 @@ namespace Dalronia.Xml.Fo.Formatting
 			ContentBuilder = new TextStyle.TextStyleBuilder(styles, null, lineHeight, fontDescriptor, inputSettings.Fonts, 72d / GeneralSettings.PixelsPerInch);
 			ContentBuilder.LineHeightNormal = inputSettings.LineHeightNormal;
 
-			ContentBuilder.SetHandler(nameTable.LineHeightConditionality.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLineHeightConditionality));
-			ContentBuilder.SetHandler(nameTable.LineHeightPrecedence.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLineHeightPrecedence));
-			ContentBuilder.SetHandler(nameTable.WhiteSpaceCollapse.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWhiteSpaceCollapse));
-			ContentBuilder.SetHandler(nameTable.WhiteSpaceTreatment.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWhiteSpaceTreatment));
-			ContentBuilder.SetHandler(nameTable.FontSelectionStrategy.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnFontSelectionStrategy));
-			ContentBuilder.SetHandler(nameTable.LinefeedTreatment.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLinefeedTreatment));
-			ContentBuilder.SetHandler(nameTable.WrapOption.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWrapOption));
+			ContentBuilder.RegisterAttributeHandler(nameTable.LineHeightConditionality.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLineHeightConditionality));
+			ContentBuilder.RegisterAttributeHandler(nameTable.LineHeightPrecedence.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLineHeightPrecedence));
+			ContentBuilder.RegisterAttributeHandler(nameTable.WhiteSpaceCollapse.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWhiteSpaceCollapse));
+			ContentBuilder.RegisterAttributeHandler(nameTable.WhiteSpaceTreatment.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWhiteSpaceTreatment));
+			ContentBuilder.RegisterAttributeHandler(nameTable.FontSelectionStrategy.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnFontSelectionStrategy));
+			ContentBuilder.RegisterAttributeHandler(nameTable.LinefeedTreatment.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLinefeedTreatment));
+			ContentBuilder.RegisterAttributeHandler(nameTable.WrapOption.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWrapOption));
 
 			if (string.IsNullOrEmpty(inputSettings.Fonts.DefaultFont))
 				ContentBuilder.FontDescriptor.Families.Add("Times");
