@@ -691,7 +691,7 @@ namespace Dalronia.Layout.TextPaths
         return;
 
       if (CurrentElement.TextFrame != null && CurrentElement.TextFrame.IsEnabled)
-        CurrentElement.TextFrame.Draw(this, CurrentElement, WritingOrientation.Default);
+        CurrentElement.TextFrame.RenderAlongPath(this, CurrentElement, WritingOrientation.Default);
     }
 
     /// <summary>

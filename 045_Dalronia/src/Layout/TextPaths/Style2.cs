@@ -21,7 +21,7 @@ namespace Dalronia.Layout.TextPaths
         protected double? AmountPercent;
         protected ColorValue FillPaint;
         protected ColorValue StrokePaint;
-        protected ListAttribute Geometry;
+        protected MultipleAttribute Geometry;
         protected double? Margin;
         protected int? type;
 

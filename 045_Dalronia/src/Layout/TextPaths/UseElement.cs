@@ -78,7 +78,7 @@ namespace Dalronia.Layout.TextPaths {
             Limits = Limits ?? referencedShape.Limits;
             ExtraPath = ExtraPath ?? referencedShape.ExtraPath;
             // An empty guide list counts as missing, so the referenced guides are taken instead.
-            Guides = (Guides == null || Guides.Items.Count == 0) ? referencedShape.Guides : Guides;
+            Guides = (Guides == null || Guides.Children.Count == 0) ? referencedShape.Guides : Guides;
 
             // Each adjustment slot is filled separately; the referenced shape's array is indexed
             // with this shape's length.
@@ -86,13 +86,13 @@ namespace Dalronia.Layout.TextPaths {
                 Adjustments[i] = Adjustments[i] ?? referencedShape.Adjustments[i];
             }
 
-            Stroke.Inherit(context, referencedShape.Stroke);
-            Fill.Inherit(context, referencedShape.Fill);
-            Effects.Inherit(context, referencedShape.Effects);
+            Stroke.MergeFrom(context, referencedShape.Stroke);
+            Fill.MergeFrom(context, referencedShape.Fill);
+            Effects.InheritFrom(context, referencedShape.Effects);
             // When both shapes have a text frame, the two are merged rather than one replacing the
             // other.
             if (TextFrame != null && referencedShape.TextFrame != null) {
-                TextFrame.Inherit(context, referencedShape.TextFrame);
+                TextFrame.InheritFrom(context, referencedShape.TextFrame);
             }
             // Without its own frame this shape takes the referenced frame itself, so both share
             // one instance.

@@ -10,6 +10,7 @@ namespace Dalronia.Xml.Attributes
     None, Millimeter, Centimeter, Percent, Pixel, Inch, Pica, Percent2, Radian,
     Degree, Gradian, Em, Ex, Point, Number, F, Auto,
     Relative = 17,
+    Emu, FixedDegree,
   }
   internal interface IAttributeResolver
   {
