@@ -58,7 +58,7 @@ namespace Dalronia.Layout
                     Stack<TransformState> elementStates = new Stack<TransformState>();
                     // Each element starts from the root state with an identity matrix, so no
                     // offset or scale is inherited.
-                    elementStates.Push(new TransformState(Context.RootState, new AffineMatrix(1d, 0d, 0d, 1d, 0d, 0d)));
+                    elementStates.Push(new TransformState(Context.SlideSize, new AffineMatrix(1d, 0d, 0d, 1d, 0d, 0d)));
 
                     foreach (PageElement element in pageBackgroundStream.Elements)
                     {
@@ -73,7 +73,7 @@ namespace Dalronia.Layout
                     // A fresh stack is used so the container does not see states pushed while its
                     // elements were initialized.
                     Stack<TransformState> containerStates = new Stack<TransformState>();
-                    containerStates.Push(new TransformState(Context.RootState, new AffineMatrix(1d, 0d, 0d, 1d, 0d, 0d)));
+                    containerStates.Push(new TransformState(Context.SlideSize, new AffineMatrix(1d, 0d, 0d, 1d, 0d, 0d)));
 
                     pageBackgroundStream.Initialize(containerStates, sharedShapes, containerShapes);
                     fragments.Add(pageBackgroundStream.Renderer);
@@ -83,7 +83,7 @@ namespace Dalronia.Layout
 
             {
                 Stack<TransformState> states = new Stack<TransformState>();
-                states.Push(new TransformState(Context.RootState, new AffineMatrix(1d, 0d, 0d, 1d, 0d, 0d)));
+                states.Push(new TransformState(Context.SlideSize, new AffineMatrix(1d, 0d, 0d, 1d, 0d, 0d)));
 
                 ChainedDictionary<ShapeIdentity, ShapeBase> shapes = new ChainedDictionary<ShapeIdentity, ShapeBase>();
                 Initialize(states, shapes, sharedShapes);

@@ -85,7 +85,7 @@ namespace Dalronia.Layout
                     if (image != null)
                     {
                             var png = output.Resources.Resources.LoadDocument(image, output.Log, (BoundingRect)null);
-                            output.Dest.DrawForm(png.Pages[0].Dest, Context.Bounds);
+                            output.Dest.DrawForm(png.Pages[0].Dest, Context.SlideSize);
                     }
                     else
                     {
@@ -97,11 +97,11 @@ namespace Dalronia.Layout
                         }
                         // ApplyGradient may replace the solid colour, or clear it to null, in
                         // which case nothing is filled.
-                        ApplyGradient(ref _color, maskItem, Context.Bounds);
+                        ApplyGradient(ref _color, maskItem, Context.SlideSize);
                         if (_color != null)
                         {
                             output.Dest.SetFillColor(_color);
-                            output.Dest.Rect(Context.Bounds);
+                            output.Dest.Rect(Context.SlideSize);
                             output.Dest.FillPath();
                         }
                     }
@@ -135,7 +135,7 @@ namespace Dalronia.Layout
                     return null;
 
             if (color != null)
-                return WordContentFormatter.ResolveColorWithPalette(color, Context.Page.NamedColors);
+                return WordContentFormatter.ResolveColorWithPalette(color, Context.Master.NamedColors);
             
             return null;
         }
@@ -225,7 +225,7 @@ namespace Dalronia.Layout
                 Context.log.Warning(APLogWarningType.Unknown, "Wrong image link", this);
                 return null;
             }
-            return InputSource.Create(target.Content, relationship.Target, target.Type.Extension, Context.Input, relationship.Target, true, Context.Input.Owner);
+            return InputSource.Create(target.Content, relationship.Target, target.Type.MediaType, Context.Source, relationship.Target, true, Context.Source.Owner);
         }
     }
 }

@@ -32,8 +32,8 @@ namespace Dalronia.Layout
         {
             // The bounds are taken against the parent extent before this group's transform is
             // pushed for its children.
-            groupBounds = ComputeGroupBounds(transforms.Peek().Extent);
-            transforms.Push(new TransformState(transforms.Peek().Extent, Transform));
+            groupBounds = ComputeGroupBounds(transforms.Peek().Bounds);
+            transforms.Push(new TransformState(transforms.Peek().Bounds, Transform));
             foreach (DocumentElement2 child in Element.Children3)
             {
                 // Both connector and ordinary shape elements are handled by ConnectorShape.
@@ -63,7 +63,7 @@ namespace Dalronia.Layout
                     {
                         // Shapes of an embedded diagram are placed against the diagram's own
                         // bounds and transform. The state is popped once those shapes are built.
-                        transforms.Push(new TransformState(diagram.TransformBounds(transforms.Peek().Extent), diagram.Transform));
+                        transforms.Push(new TransformState(diagram.TransformBounds(transforms.Peek().Bounds), diagram.Transform));
                         ParseContext info = child.Info;
                         string relationId = diagram.Definition.Attributes.Get(285214280).ToString();
                         if (relationId != null)
