@@ -138,7 +138,7 @@ namespace Dalronia.Publishing
 			{
 				return null;
 			}
-			text.SkipChar('#', ref position);
+			text.TrySkipOptional('#', ref position);
 			int c1, c2, c3;
 			if((c1=text.ReadHexDigit(ref position))==-1 || (c2=text.ReadHexDigit(ref position))==-1 || (c3=text.ReadHexDigit(ref position))==-1)
 			{

@@ -967,7 +967,7 @@ namespace Dalronia.Xml.Html {
 
         AttributeSpan span = attributes[attributeIndex];
 
-        attributeValue.Assign(tagBuffer, span.ValueStart, span.ValueLength);
+        attributeValue.Reset(tagBuffer, span.ValueStart, span.ValueLength);
         return attributeValue;
 
 

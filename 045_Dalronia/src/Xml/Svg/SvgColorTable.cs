@@ -118,9 +118,9 @@ namespace Dalronia.Xml.Svg
 				int red;
 				int green;
 				int blue;
-				if (colorText.TryReadInt32(ref index, out red) && colorText.TryReadExactChar(',', ref index) &&
-					colorText.TryReadInt32(ref index, out green) && colorText.TryReadExactChar(',', ref index) &&
-					colorText.TryReadInt32(ref index, out blue) && colorText[index] == ')')
+				if (colorText.TryParseInt(ref index, out red) && colorText.TryExpectChar(',', ref index) &&
+					colorText.TryParseInt(ref index, out green) && colorText.TryExpectChar(',', ref index) &&
+					colorText.TryParseInt(ref index, out blue) && colorText[index] == ')')
 				{
 					// Each channel is scaled from 0-255 to 0-1, e.g. rgb(255,128,0) gives 1, about
 					// 0.502, 0.

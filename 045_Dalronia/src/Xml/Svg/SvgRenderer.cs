@@ -537,25 +537,25 @@ namespace Dalronia.Xml.Svg
 
         public double GetXValue(AttributeDefinition name)
         {
-            return TransformX((IAttributeValue)this[name]);
+            return TransformX((LengthAttribute)this[name]);
         }
 
         public double GetYValue(AttributeDefinition name)
         {
-            return TransformY((IAttributeValue)this[name]);
+            return TransformY((LengthAttribute)this[name]);
         }
 
         public double GetWidthValue(AttributeDefinition name)
         {
-            return TransformWidth((IAttributeValue)this[name]);
+            return TransformWidth((LengthAttribute)this[name]);
         }
         public double GetHeightValue(AttributeDefinition name)
         {
-            return TransformHeight((IAttributeValue)this[name]);
+            return TransformHeight((LengthAttribute)this[name]);
         }
         public double GetStrokeWidth(AttributeDefinition name)
         {
-            return TransformRadius((IAttributeValue)this[name]);
+            return TransformRadius((LengthAttribute)this[name]);
         }
 
         public Vector2D ToUserPoint(double x, double y)
@@ -605,7 +605,7 @@ namespace Dalronia.Xml.Svg
             GraphicElement graphic = current.Element as GraphicElement;
             if (graphic == null)
                 return double.NaN;
-            return graphic.TextState.Size;
+            return graphic.Style.FontSize;
         }
 
         /// <summary>
@@ -1427,8 +1427,8 @@ namespace Dalronia.Xml.Svg
                     if (entry.CodePoint == 32)
                         d += navigator.Advance * navigator.Position;
                     d += (navigator.Spacing + (entry.Font.Width(orientation) + navigator.Kerning) * navigator.Size) * navigator.Position;
-                    descent = System.Math.Min(descent, entry.Font.GetDescent(orientation) * navigator.Size);
-                    ascent = System.Math.Max(ascent, entry.Font.GetAscent(orientation) * navigator.Size);
+                    descent = System.Math.Min(descent, entry.Font.EdgeX(orientation) * navigator.Size);
+                    ascent = System.Math.Max(ascent, entry.Font.EdgeY(orientation) * navigator.Size);
                 }
             }
             if (double.IsNegativeInfinity(descent) || double.IsNegativeInfinity(ascent))

@@ -602,14 +602,14 @@ namespace Dalronia.Xml.Svg {
             // fill defaults to the named color black, looked up in SvgColorTable.NamedColors.
             // Stroke below passes null, so an element with no stroke gets no default paint. Both
             // receive color as their last argument.
-            Fill = new Css.Attributes2.PaintAttribute(null, tags.RegisterTag("fill", 2029), new ColorValueAttribute(SvgColorTable.NamedColors["black"], "black"), color);
+            Fill = new Css.Attributes2.PaintAttribute(null, tags.RegisterTag("fill", 2029), new Dalronia.Xml.Attributes.ColorAttribute(SvgColorTable.NamedColors["black"], "black"), color);
             Opacity = new InheritedScalarAttribute(null, tags.RegisterTag("opacity", 3815));
             FillOpacity = new InheritedScalarAttribute(null, tags.RegisterTag("fill-opacity", 2048));
             FillRule = new FillRuleProperty(null, tags.RegisterTag("fill-rule", 2052));
             Filter = new CssValueParser(null, tags.RegisterTag("filter", 2057));
             FilterRes = new CssValueParser(null, tags.RegisterTag("filterRes", 2066));
             FilterUnits = new ContentUnitsAttribute(null, tags.RegisterTag("filterUnits", 2071), null);
-            FloodColor = new ColorAttribute(null, tags.RegisterTag("flood-color", 2125), color);
+            FloodColor = new Css.Attributes.ColorAttribute(null, tags.RegisterTag("flood-color", 2125), color);
             FloodOpacity = new ScalarAttribute(null, tags.RegisterTag("flood-opacity", 2126));
             FontFamily = new FontFamilyProperty(null, tags.RegisterTag("font-family", 2181));
             FontSize = new Dalronia.Xml.Css.Attributes.FontSizeAttribute(null, tags.RegisterTag("font-size", 2203));
@@ -661,7 +661,7 @@ namespace Dalronia.Xml.Svg {
             XmlLang = new CssValueParser(xmlNamespace, tags.RegisterTag("lang", 2909));
             LengthAdjust = new LengthAdjustAttribute(null, tags.RegisterTag("lengthAdjust", 3009));
             LetterSpacing = new SpacingAttribute(null, tags.RegisterTag("letter-spacing", 3013));
-            LightingColor = new ColorAttribute(null, tags.RegisterTag("lighting-color", 3028), color);
+            LightingColor = new Css.Attributes.ColorAttribute(null, tags.RegisterTag("lighting-color", 3028), color);
             LimitingConeAngle = new CssValueParser(null, tags.RegisterTag("limitingConeAngle", 3037));
             Local = new CssValueParser(null, tags.RegisterTag("local", 3146));
             MarkerEnd = new Attributes.ClipAttribute(null, tags.RegisterTag("marker-end", 3254));
@@ -706,7 +706,7 @@ namespace Dalronia.Xml.Svg {
             OnZoom = new CssValueParser(null, tags.RegisterTag("onzoom", 3813));
             Operator = new CssValueParser(null, tags.RegisterTag("operator", 3821));
             Order = new CssValueParser(null, tags.RegisterTag("order", 3828));
-            Orient = new AutoOrNumberAttribute(null, tags.RegisterTag("orient", 3833));
+            Orient = new Svg.Attributes.AutoOrNumberAttribute(null, tags.RegisterTag("orient", 3833));
             Orientation = new OrientationAttribute(null, tags.RegisterTag("orientation", 3834));
             Origin = new CssValueParser(null, tags.RegisterTag("origin", 3836));
             Overflow = new OverflowAttribute(null, tags.RegisterTag("overflow", 3861));
@@ -762,7 +762,7 @@ namespace Dalronia.Xml.Svg {
             StemH = new CssValueParser(null, tags.RegisterTag("stemh", 5133));
             StemV = new CssValueParser(null, tags.RegisterTag("stemv", 5134));
             StitchTiles = new CssValueParser(null, tags.RegisterTag("stitchTiles", 5139));
-            StopColor = new ColorAttribute(null, tags.RegisterTag("stop-color", 5145), color);
+            StopColor = new Css.Attributes.ColorAttribute(null, tags.RegisterTag("stop-color", 5145), color);
             StopOpacity = new ScalarAttribute(null, tags.RegisterTag("stop-opacity", 5147));
             StrikethroughPosition = new CssValueParser(null, tags.RegisterTag("strikethrough-position", 5163));
             StrikethroughThickness = new CssValueParser(null, tags.RegisterTag("strikethrough-thickness", 5164));

@@ -2712,7 +2712,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (language == null)
 				return;
 
-			HyphenationPattern pattern = nameTable.Publisher.Hyphenation.GetPattern(((StringAttribute)language).Value);
+			HyphenationPattern pattern = nameTable.Publisher.Hyphenation.FindPatternByPath(((StringAttribute)language).Value);
 			if (pattern != null)
 				builder.Shadow = pattern;
 		}
@@ -2756,7 +2756,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			else
 				ContentBuilder.FontDescriptor.Families.Add(inputSettings.Fonts.DefaultFont);
 
-			ContentBuilder.Shadow = nameTable.Publisher.Hyphenation.GetPattern("en", CharWidthTable.Latn, "US");
+			ContentBuilder.Shadow = nameTable.Publisher.Hyphenation.FindPattern("en", CharWidthTable.Latn, "US");
 			ContentBuilder.FontSize = inputSettings.Fonts.DefaultFontSize;
 			ContentBuilder.LineHeight = double.NaN;
 			ContentBuilder.FontDescriptor.Stretch = 100d;

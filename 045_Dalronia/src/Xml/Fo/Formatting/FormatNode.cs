@@ -600,11 +600,11 @@ namespace Dalronia.Xml.Fo.Formatting
 						if (entry.IsPlain) {
 							// The ratios are looked up again only when the font face changes. The
 							// extents are recomputed when either the face or the size changes.
-							if ((((object)(font) != (object)(entry.Font.Face))
+							if ((((object)(font) != (object)(entry.Font.Font))
 										|| (size != navigator.Size))) {
 								size = navigator.Size;
-								if (((object)(font) != (object)(entry.Font.Face))) {
-									font = entry.Font.Face;
+								if (((object)(font) != (object)(entry.Font.Font))) {
+									font = entry.Font.Font;
 									descentRatio = grammar.GetDescentRatio(font);
 									ascentRatio = grammar.GetAscentRatio(font);
 								}
@@ -642,9 +642,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			if ((result != null)) {
 				switch (Names.ScoreSpaces.GetAttribute((IXmlNode)ContentOwner).Type) {
 					case 1:
-						result.UnderlineSpaces = false;
-						result.OverlineSpaces = false;
-						result.StrikeSpaces = false;
+						result.underlineContinuous = false;
+						result.overlineContinuous = false;
+						result.lineThroughContinuous = false;
 						break;
 				}
 			}

@@ -59,7 +59,7 @@ namespace Dalronia.Xml.Html.Formatting
 			// These are the root text defaults that every element style inherits unless its own
 			// attributes override them.
 			ContentBuilder.FontDescriptor.Families.Add("Times");
-			ContentBuilder.Shadow = TextOptions.GetLanguage("en", CharWidthTable.Zyyy, "US");
+			ContentBuilder.Shadow = TextOptions.FindPattern("en", CharWidthTable.Zyyy, "US");
 			ContentBuilder.FontSize = 10;
 			// NaN line height means none is set here, so the line height is left to be derived
 			// later rather than fixed at the root.
