@@ -170,7 +170,7 @@ namespace Dalronia.Documents.Theme
             // not a PackagePart shares defaultPackage, so such styles group together.
             if (node != null && node.Info != null)
             {
-                PackagePart metadata = node.Info.Part as PackagePart;
+                PackagePart metadata = node.Info.UserData as PackagePart;
                 if (metadata != null)
                 {
                     return metadata.ParentPackage;
@@ -341,7 +341,7 @@ namespace Dalronia.Documents.Theme
 
                     case 5445:
                     {
-                        style.Set<Dalronia.Xml.Css.Attributes.MeasureAttribute>(Keys.NameAttribute, ReadMeasure(child));
+                        style.Set<LengthAttribute>(Keys.NameAttribute, ReadMeasure(child));
                         break;
                     }
 
@@ -609,7 +609,7 @@ namespace Dalronia.Documents.Theme
 
                     case 5434:
                         {
-                            style.Set<Dalronia.Xml.Css.Attributes.MeasureAttribute>(Keys.ElementAttribute, ReadMeasure(classatrr));
+                            style.Set<LengthAttribute>(Keys.ElementAttribute, ReadMeasure(classatrr));
                             break;
                         }
 

@@ -29,5 +29,6 @@ namespace Dalronia.Formatting.Styles
         public static Key<bool> InheritFlag = new Key<bool>(false);
         public static Key<ColumnInfo> Columns = new Key<ColumnInfo>();
         public static Key<bool> Hidden = new Key<bool>(false);
+        public static Key<bool> IsBullet = new Key<bool>(false);
     }
 }

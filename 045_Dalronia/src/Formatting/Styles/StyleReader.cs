@@ -454,34 +454,34 @@ namespace Dalronia.Formatting.Styles
 					ParseBulletImage(resultMargins,style);
 					break;
 					case 646:
-					style.Set<string>(LegacyKeys.BulletChar,GetAttributeValue(resultMargins,809));
+					style.Set<string>(LegacyKeys.ListMarkerKey,GetAttributeValue(resultMargins,809));
 					break;
 					case 647:
-					style.Set<ColorValue>(LegacyKeys.BulletColor,ParseColor(resultMargins));
+					style.Set<ColorValue>(LegacyKeys.ColorKey,ParseColor(resultMargins));
 					break;
 					case 648:
-					style.Set<bool>(LegacyKeys.BulletColorFromText,true);
+					style.Set<bool>(LegacyKeys.InheritColorFlag,true);
 					break;
 					case 649:
-					style.Set<string>(LegacyKeys.BulletFont,ResolveFont(resultMargins));
+					style.Set<string>(LegacyKeys.FontNameKey,ResolveFont(resultMargins));
 					break;
 					case 650:
-					style.Set<bool>(LegacyKeys.BulletFontFromText,true);
+					style.Set<bool>(LegacyKeys.InheritFontFlag,true);
 					break;
 					case 660:
-					style.Set<string>(LegacyKeys.BulletChar,"none");
+					style.Set<string>(LegacyKeys.ListMarkerKey,"none");
 					break;
 					case 661:
 					// Percent values are stored in thousandths of a percent; dividing by 100 and
 					// then 1000 gives a fraction, so 100000 becomes 1.0.
-					style.Set<double>(LegacyKeys.BulletSizePercent,((double)(GetAttributeLength(resultMargins,5856)))/100/1000);
+					style.Set<double>(LegacyKeys.MarginWidthKey,((double)(GetAttributeLength(resultMargins,5856)))/100/1000);
 					break;
 					case 662:
 					// Point sizes are stored in hundredths of a point, so 1200 becomes 12.0.
-					style.Set<double>(LegacyKeys.BulletSizePoints,((double)(GetAttributeLength(resultMargins,5856)))/100);
+					style.Set<double>(LegacyKeys.MarginFallbackKey,((double)(GetAttributeLength(resultMargins,5856)))/100);
 					break;
 					case 663:
-					style.Set<bool>(LegacyKeys.BulletSizeFromText,true);
+					style.Set<bool>(LegacyKeys.InheritFlag,true);
 					break;
 					case 1451:
 					ApplyRunProperties(resultMargins,style);
@@ -518,7 +518,7 @@ namespace Dalronia.Formatting.Styles
 					break;
 				}
 			}
-			style.Set<ColumnInfo>(LegacyKeys.AutoNumber,info);
+			style.Set<ColumnInfo>(LegacyKeys.Columns,info);
 		}
 		public void ParseSpacing(DocumentElement2 body,Style style)
 		{
@@ -570,10 +570,10 @@ namespace Dalronia.Formatting.Styles
 				switch(pair.Key.LocalNameHash)
 				{
 					case 2199:
-					style.Set<double>(LegacyKeys.FontScale,((double)(GetAttributeLength(node,2199)))/100/1000);
+					style.Set<double>(LegacyKeys.FontSizeScale,((double)(GetAttributeLength(node,2199)))/100/1000);
 					break;
 					case 3140:
-					style.Set<double>(LegacyKeys.LineSpacingReduction,((double)(GetAttributeLength(node,3140)))/100/1000);
+					style.Set<double>(LegacyKeys.BaseOffset,((double)(GetAttributeLength(node,3140)))/100/1000);
 					break;
 				}
 			}

@@ -633,7 +633,7 @@ namespace Dalronia.Layout.Formatting
 
             if (element.Children4 == null || element.Children4.Count == 0)
             {
-                if (element.source == null || ((DocumentElement2)element.source).ElementStyle.Get<bool>(LegacyKeys.IsHidden))
+                if (element.source == null || ((DocumentElement2)element.source).ElementStyle.Get<bool>(LegacyKeys.Hidden))
                     return 0;
                 return element.FontSize;
             }

@@ -170,7 +170,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             {
                 winWidth += columnWidths[table.CurrentColumn + i];
             }
-            ((DocumentElement2)cell).ElementStyle.Set<IAttributeValue>(Keys.NameAttribute, new NumberAttribute(winWidth, AttributeKind.Percent));
+            ((DocumentElement2)cell).ElementStyle.Set<LengthAttribute>(Keys.NameAttribute, new NumberAttribute(winWidth, AttributeKind.Percent));
 
             // The cell has to be added last, because AddCell advances the table position that the
             // marker and width steps above depend on.
@@ -529,7 +529,7 @@ namespace Dalronia.n007A.n56D0.Formatting
                     {
                         // The font size is the line width multiplied by the font scale; a width of
                         // 20 with a scale of 0.9 gives 18.
-                        ContentBuilder.FontSize = style.Get<double>(Keys.LineWidth) * style.Get<double>(LegacyKeys.FontScale);
+                        ContentBuilder.FontSize = style.Get<double>(Keys.LineWidth) * style.Get<double>(LegacyKeys.FontSizeScale);
                     }
 
                     DocumentElement2 shape = FindAncestor(s, 536876592) as DocumentElement2;
@@ -538,7 +538,7 @@ namespace Dalronia.n007A.n56D0.Formatting
                     {
                         properties = shape.FindChild(620757506);
                     }
-                    ElementAttribute visibility = null;
+                    IAttributeValue visibility = null;
                     if (properties != null)
                     {
                         visibility = properties.Attributes[6029];
@@ -628,7 +628,7 @@ namespace Dalronia.n007A.n56D0.Formatting
 
                 var style = s.ElementStyle;
                 StyleProperties.SetStyle(element, style);
-                for (ShapeBase current = shape; current != null; current = current.Parent)
+                for (ShapeBase current = shape; current != null; current = current.Template)
                 {
                     // The Columns value is used here as the key for the level styles.
                     if (current.LevelStyles.ContainsKey(style.Get<int>(Keys.Columns)))
@@ -669,9 +669,9 @@ namespace Dalronia.n007A.n56D0.Formatting
             DocumentElement2 node = (DocumentElement2)element.source;
             if (node != null && node.NameId == 5436)
             {
-                if (node.ElementStyle.ContainsKey<IAttributeValue>(Keys.NameAttribute))
+                if (node.ElementStyle.ContainsKey<LengthAttribute>(Keys.NameAttribute))
                 {
-                    ret[Side.Left].Middle = ((NumberAttribute)node.ElementStyle.Get<IAttributeValue>(Keys.NameAttribute)).Number;
+                    ret[Side.Left].Middle = ((NumberAttribute)node.ElementStyle.Get<LengthAttribute>(Keys.NameAttribute)).Number;
                 }
                 // The loop climbs to the enclosing row so that the explicit height stored there
                 // can be used.
@@ -704,7 +704,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             // If none does, it stays -1 and the default styles are used.
             while (placeholderType == -1)
             {
-                current = current.Parent;
+                current = current.Template;
                 if (current == null)
                 {
                     break;
@@ -751,14 +751,14 @@ namespace Dalronia.n007A.n56D0.Formatting
         /// </summary>
         internal void Initialize(ConnectorShape shape, PageElement page)
         {
-            BuildNodes(shape.ContentNode, rootElement, (List<ContentElement>)rootElement.Children4, false);
-            xmlDocument = shape.ContentNode.Info;
+            BuildNodes(shape.TextBody, rootElement, (List<ContentElement>)rootElement.Children4, false);
+            xmlDocument = shape.TextBody.Info;
             pageElement = page;
             ContentElement element = ((List<ContentElement>)rootElement.Children4)[rootElement.Children4.Count - 1];
             AddPlaceholderText(element);
             ApplyStyles(element, shape);
             AddBullets(element, shape);
-            StyleProperties.SetName(element, shape.Name);
+            StyleProperties.SetName(element, shape.GetName());
             StyleProperties.SetMargins(element, CreateSizeRange(shape.Bounds));
         }
 
@@ -766,13 +766,13 @@ namespace Dalronia.n007A.n56D0.Formatting
         {
             // A table shape becomes a row-kind element whose children are a TableCollection, which
             // OnBuildTable then fills in.
-            ContentElement table = new ContentElement((IXmlNode)shape.SourceNode, this, rootElement, new TableCollection(), ElementKind.Row, ContentKind.Block);
+            ContentElement table = new ContentElement((IXmlNode)shape.TableNode, this, rootElement, new TableCollection(), ElementKind.Row, ContentKind.Block);
             rootElement.Children4.Add(table);
             OnBuildTable(table, (TableCollection)table.Children4);
-            xmlDocument = shape.SourceNode.Info;
+            xmlDocument = shape.TableNode.Info;
             pageElement = page;
             ApplyStyles(table, shape);
-            StyleProperties.SetName(table, shape.Name);
+            StyleProperties.SetName(table, shape.GetName());
         }
 
         void AddPlaceholderText(ContentElement element)
@@ -801,7 +801,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             run.Children3.Add(text);
             runElement.Children4.Add(textElement);
             frame.Children4.Add(runElement);
-            ((DocumentElement2)frame.source).ElementStyle.Set<bool>(LegacyKeys.BulletProcessed, true);
+            ((DocumentElement2)frame.source).ElementStyle.Set<bool>(LegacyKeys.WrappedFlag, true);
         }
         bool HasNoInlineChildren(ContentElement frame)
         {
@@ -830,7 +830,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             // Frames already handled, and frames whose bullet is "none", keep their children
             // unchanged.
             if (frame.source == null) return;
-            if (((DocumentElement2)frame.source).ElementStyle.Get<bool>(LegacyKeys.BulletProcessed))
+            if (((DocumentElement2)frame.source).ElementStyle.Get<bool>(LegacyKeys.WrappedFlag))
                 return;
 
             Style style = ((DocumentElement2)frame.source).ElementStyle;
@@ -838,7 +838,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             Style textStyle = GetFirstChildStyle(children) ?? style;
             DocumentElement2 bullet = new DocumentElement2(LayoutNames.Run, frame.source, frame.source.Info);
 
-            string text = style.Get<string>(LegacyKeys.BulletChar);
+            string text = style.Get<string>(LegacyKeys.ListMarkerKey);
             if (text == "none")
                 return;
 
@@ -846,9 +846,9 @@ namespace Dalronia.n007A.n56D0.Formatting
             // becomes the first child.
             frame.Children4 = new List<ContentElement>();
             ColumnInfo numbering = new ColumnInfo();
-            if (style.ContainsKey<ColumnInfo>(LegacyKeys.AutoNumber))
+            if (style.ContainsKey<ColumnInfo>(LegacyKeys.Columns))
             {
-                numbering = style.Get<ColumnInfo>(LegacyKeys.AutoNumber);
+                numbering = style.Get<ColumnInfo>(LegacyKeys.Columns);
             }
             if (numbering.Type != null)
             {
@@ -860,29 +860,29 @@ namespace Dalronia.n007A.n56D0.Formatting
             // Bullet size priority: a percentage of the text size, then a point size, then the
             // text size itself; the follows-text flag overrides all of these. For example, 0.5
             // with 24-point text gives 12.
-            if (style.ContainsKey<double>(LegacyKeys.BulletSizePercent))
+            if (style.ContainsKey<double>(LegacyKeys.MarginWidthKey))
             {
-                bullet.ElementStyle.Set<double>(Keys.LineWidth, style.Get<double>(LegacyKeys.BulletSizePercent) * textStyle.Get<double>(Keys.LineWidth));
+                bullet.ElementStyle.Set<double>(Keys.LineWidth, style.Get<double>(LegacyKeys.MarginWidthKey) * textStyle.Get<double>(Keys.LineWidth));
             }
-            else if (style.ContainsKey<double>(LegacyKeys.BulletSizePoints))
+            else if (style.ContainsKey<double>(LegacyKeys.MarginFallbackKey))
             {
-                bullet.ElementStyle.Set<double>(Keys.LineWidth, style.Get<double>(LegacyKeys.BulletSizePoints));
+                bullet.ElementStyle.Set<double>(Keys.LineWidth, style.Get<double>(LegacyKeys.MarginFallbackKey));
             }
             else if (textStyle != null)
             {
                 bullet.ElementStyle.Set<double>(Keys.LineWidth, textStyle.Get<double>(Keys.LineWidth));
             }
-            if (style.Get<bool>(LegacyKeys.BulletSizeFollowsText) && textStyle != null)
+            if (style.Get<bool>(LegacyKeys.InheritFlag) && textStyle != null)
             {
                 bullet.ElementStyle.Set<double>(Keys.LineWidth, textStyle.Get<double>(Keys.LineWidth));
             }
 
 
-            if (style.ContainsKey<string>(LegacyKeys.BulletFont))
+            if (style.ContainsKey<string>(LegacyKeys.FontNameKey))
             {
-                bullet.ElementStyle.Set<string>(Keys.FontName, style.Get<string>(LegacyKeys.BulletFont));
+                bullet.ElementStyle.Set<string>(Keys.FontName, style.Get<string>(LegacyKeys.FontNameKey));
             }
-            if (style.ContainsKey<bool>(LegacyKeys.BulletFontFollowsText) && textStyle != null)
+            if (style.ContainsKey<bool>(LegacyKeys.InheritFontFlag) && textStyle != null)
             {
                 bullet.ElementStyle.Set<string>(Keys.FontName, textStyle.Get<string>(Keys.FontName));
             }
@@ -893,11 +893,11 @@ namespace Dalronia.n007A.n56D0.Formatting
             }
             // For the color, the explicit bullet color overrides the text color, and the
             // follows-text flag overrides both.
-            if (style.ContainsKey<ColorValue>(LegacyKeys.BulletColor))
+            if (style.ContainsKey<ColorValue>(LegacyKeys.ColorKey))
             {
-                bullet.ElementStyle.Set<ColorValue>(Keys.Color, style.Get<ColorValue>(LegacyKeys.BulletColor));
+                bullet.ElementStyle.Set<ColorValue>(Keys.Color, style.Get<ColorValue>(LegacyKeys.ColorKey));
             }
-            if (style.ContainsKey<bool>(LegacyKeys.BulletColorFollowsText) && textStyle != null)
+            if (style.ContainsKey<bool>(LegacyKeys.InheritColorFlag) && textStyle != null)
             {
                 bullet.ElementStyle.Set<ColorValue>(Keys.Color, textStyle.Get<ColorValue>(Keys.Color));
             }
@@ -1166,7 +1166,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             {
                 this.wnd = wnd;
             }
-            public Vector2D GetPosition(Area area, Vector2D position, WritingOrientation current)
+            public Vector2D GetPosition(Area area, Vector2D position, Axis current)
             {
                 return new Vector2D(wnd.Left, wnd.Top);
             }
