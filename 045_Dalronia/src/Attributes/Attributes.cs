@@ -242,7 +242,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ReferenceParser : Dalronia.Xml.Css.Attributes2.CssValueParser
+    internal class ReferenceParser : Dalronia.Publishing.AttributeValueParser
     {
         public ReferenceParser() { }
         internal ReferenceParser(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
@@ -303,7 +303,7 @@ namespace Dalronia.Attributes
             );
             // A name is kept only when one was read and nothing follows it; a null result or
             // trailing text leaves the node without the attribute and records no name.
-            if (name != null && !context.HasTrailingContent(ref position))
+            if (name != null && !context.SkipWhitespace(ref position))
             {
                 // The parser instance itself is the key, so each bookmark attribute owner stores
                 // its own entry on the node.
@@ -340,7 +340,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class RelationParser : Dalronia.Xml.Css.Attributes2.CssValueParser
+    internal class RelationParser : Dalronia.Publishing.AttributeValueParser
     {
         public RelationParser() { }
         internal RelationParser(Tag nameTag, Tag namespaceTag) : base(nameTag, namespaceTag) { }
@@ -393,7 +393,7 @@ namespace Dalronia.Attributes
         }
     }
 
-    internal class ConnectorDirection : Dalronia.Xml.Css.Attributes2.CssValueParser
+    internal class ConnectorDirection : Dalronia.Publishing.AttributeValueParser
     {
         /// <summary>
         /// Every direction constant here is 0, the same value each keyword below maps to, so after

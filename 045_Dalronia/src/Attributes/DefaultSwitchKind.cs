@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Has no keyword table; it accepts only an attribute list.
 /// </summary>
-internal class DefaultSwitchKind : AttributeDefinition
+internal class DefaultSwitchKind : Dalronia.Publishing.AttributeValueParser
 {
     public DefaultSwitchKind()
     {

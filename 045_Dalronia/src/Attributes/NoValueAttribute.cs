@@ -6,7 +6,7 @@ namespace Dalronia.Attributes
   /// <summary>
   /// Represents an attribute value given as a hexadecimal number or as a string.
   /// </summary>
-  internal class NoValueAttribute : Dalronia.Xml.Css.Attributes2.CssValueParser
+  internal class NoValueAttribute : Dalronia.Publishing.AttributeValueParser
   {
     #region Constructor(s)
 

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Accepts the keyword "infinite" as 0, or otherwise a hexadecimal value.
 /// </summary>
-internal class RepeatIndefiniteKind : Dalronia.Xml.Css.Attributes2.CssValueParser
+internal class RepeatIndefiniteKind : Dalronia.Publishing.AttributeValueParser
 {
     public const int Infinite = 0;
 

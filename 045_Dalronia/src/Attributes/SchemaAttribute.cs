@@ -5,7 +5,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Preset shape definitions
     /// </summary>
-    internal class ShapeGeometry : Dalronia.Xml.Css.Attributes2.CssValueParser
+    internal class ShapeGeometry : Dalronia.Publishing.AttributeValueParser
     {
         /// <summary>
         /// The numbers are dense indexes from 0 to 188 in keyword order, with None and Conn

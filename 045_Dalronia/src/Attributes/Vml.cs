@@ -194,7 +194,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Holds no keyword table and reads the value as a number instead.
 	/// </summary>
-	internal class AlternateContentParser : Dalronia.Xml.Css.Attributes2.CssValueParser
+	internal class AlternateContentParser : Dalronia.Publishing.AttributeValueParser
 	{
 		public AlternateContentParser()
 		{

@@ -10,7 +10,7 @@ namespace Dalronia.Attributes
 	/// Parses a view-hint keyword into a code from 0 to 6. The constants are the codes the keyword
 	/// table yields.
 	/// </summary>
-	internal class ViewHintKind : AttributeDefinition
+	internal class ViewHintKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int AutoExpand=0;
 		public const int BbPlaceholder=1;
@@ -56,7 +56,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a document-protection keyword into a code from 0 to 4.
 	/// </summary>
-	internal class ProtectionKind : AttributeDefinition
+	internal class ProtectionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Comments=0;
 		public const int Forms=1;
@@ -87,7 +87,7 @@ namespace Dalronia.Attributes
 	/// Parses a recipient-type keyword. "notSpecified" is an explicit keyword with code 2, not the
 	/// absence of a value.
 	/// </summary>
-	internal class RecipientType : AttributeDefinition
+	internal class RecipientType : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int EMail=0;
 		public const int Letter=1;
@@ -112,7 +112,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class DropCapKind : AttributeDefinition
+	internal class DropCapKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		/// <summary>
 		/// Drop is 3 while Margin is 1 and None is 2, and no keyword maps to 0. A zero left by
@@ -149,7 +149,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses an OLE display-aspect keyword: content gives 0 and icon gives 1.
 	/// </summary>
-	internal class OleDisplayAspect : AttributeDefinition
+	internal class OleDisplayAspect : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Content=0;
 		public const int Icon=1;
@@ -177,7 +177,7 @@ namespace Dalronia.Attributes
 	/// Parses a date-filter keyword into a code from 0 to 34. "null" is an ordinary keyword that
 	/// maps to Null (22).
 	/// </summary>
-	internal class DateFilterPeriod : AttributeDefinition
+	internal class DateFilterPeriod : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int AboveAverage=0;
 		public const int BelowAverage=1;
@@ -246,7 +246,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class DiagramLayoutKind : AttributeDefinition
+	internal class DiagramLayoutKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		/// <summary>
 		/// Bullseye is 7 and sits first, while the other codes run from 1. No keyword maps to 0, so
@@ -286,7 +286,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class NoteEndKind : AttributeDefinition
+	internal class NoteEndKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		/// <summary>
 		/// DocEnd is 2 and SectionEnd is 1, and 0 is unused. NotePositionKind reads the same
@@ -319,7 +319,7 @@ namespace Dalronia.Attributes
 	/// Parses an organisation-chart layout keyword. "sib" gives Sibling (0) and "tree" gives Tree
 	/// (1).
 	/// </summary>
-	internal class OrgChartKind : AttributeDefinition
+	internal class OrgChartKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Sibling=0;
 		public const int Tree=1;
@@ -343,7 +343,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class EmphasisMarkKind : AttributeDefinition
+	internal class EmphasisMarkKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Circle=0;
 		public const int Comma=1;
@@ -370,7 +370,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class ErrorBarDirection : AttributeDefinition
+	internal class ErrorBarDirection : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Both=0;
 		public const int Minus=1;
@@ -398,7 +398,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses an axis keyword that accepts only "x" (0) or "y" (1).
 	/// </summary>
-	internal class AxisKind2 : AttributeDefinition
+	internal class AxisKind2 : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int X=0;
 		public const int Y=1;
@@ -426,7 +426,7 @@ namespace Dalronia.Attributes
 	/// Parses an error-bar type keyword. The short forms "cust", "fixedVal", "stdDev" and "stdErr"
 	/// are the only spellings accepted for those codes.
 	/// </summary>
-	internal class ErrorBarType : AttributeDefinition
+	internal class ErrorBarType : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Custom=0;
 		public const int FixedValue=1;
@@ -453,7 +453,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class DateOrderKind : AttributeDefinition
+	internal class DateOrderKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int DayMonthYear=0;
 		public const int DayYearMonth=1;
@@ -488,7 +488,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a coordinate-plane keyword: "XY" gives 0, "YZ" gives 1 and "ZX" gives 2.
 	/// </summary>
-	internal class CoordinatePlaneKind : AttributeDefinition
+	internal class CoordinatePlaneKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int XYPlane=0;
 		public const int YZPlane=1;
@@ -513,7 +513,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class SurfaceRenderKind : AttributeDefinition
+	internal class SurfaceRenderKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int BoundingCube=0;
 		public const int Solid=1;
@@ -538,7 +538,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class ProjectionKind : AttributeDefinition
+	internal class ProjectionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Parallel=0;
 		public const int Perspective=1;
@@ -562,7 +562,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class CellValueKind : AttributeDefinition
+	internal class CellValueKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Calculated=0;
 		public const int CurrentDate=1;
@@ -590,7 +590,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class SortOrderKind : AttributeDefinition
+	internal class SortOrderKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Ascending=0;
 		public const int Descending=1;
@@ -618,7 +618,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a line-break platform keyword. "win" is the keyword for Windows (2).
 	/// </summary>
-	internal class LineBreakPlatform : AttributeDefinition
+	internal class LineBreakPlatform : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Dos=0;
 		public const int Mac=1;
@@ -646,7 +646,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a regression keyword into a code from 0 to 4.
 	/// </summary>
-	internal class RegressionKind : AttributeDefinition
+	internal class RegressionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Any=0;
 		public const int Linear=1;
@@ -673,7 +673,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class FillKind : AttributeDefinition
+	internal class FillKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Frame=0;
 		public const int Gradient=1;
@@ -704,7 +704,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a comparison-operator keyword into a code from 0 to 5.
 	/// </summary>
-	internal class ComparisonOperator3 : AttributeDefinition
+	internal class ComparisonOperator3 : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Equal=0;
 		public const int GreaterThan=1;
@@ -732,7 +732,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class FieldCharType : AttributeDefinition
+	internal class FieldCharType : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		/// <summary>
 		/// Codes start at 1: Begin is 1, End is 2 and Separate is 3. No keyword maps to 0.
@@ -760,7 +760,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class TickMarkKind : AttributeDefinition
+	internal class TickMarkKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Major=0;
 		public const int Minor=1;
@@ -789,7 +789,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class FontFamilyKind : AttributeDefinition
+	internal class FontFamilyKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Auto=0;
 		public const int Decorative=1;
@@ -817,7 +817,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class GridlineKind : AttributeDefinition
+	internal class GridlineKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Major=0;
 		public const int Minor=1;
@@ -845,7 +845,7 @@ namespace Dalronia.Attributes
 		}
 	}
 
-	internal class PivotActionKind : AttributeDefinition
+	internal class PivotActionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Blank=0;
 		public const int Drill=1;
@@ -875,7 +875,7 @@ namespace Dalronia.Attributes
 	/// Parses a reference keyword. "ref" and "refError" are the keywords for Reference (3) and
 	/// ReferenceError (4).
 	/// </summary>
-	internal class ReferenceKind : AttributeDefinition
+	internal class ReferenceKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Area=0;
 		public const int AreaError=1;
@@ -905,7 +905,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a grid orientation keyword. "cols" gives Columns (0) and "rows" gives Rows (2).
 	/// </summary>
-	internal class GridOrientation : AttributeDefinition
+	internal class GridOrientation : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Columns=0;
 		public const int None=1;
@@ -933,7 +933,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a three-state switch keyword. "auto" is 0, so auto is the zero code, not off.
 	/// </summary>
-	internal class ToggleState : AttributeDefinition
+	internal class ToggleState : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int Auto=0;
 		public const int Off=1;
@@ -961,7 +961,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a separator keyword into a code from 0 to 3.
 	/// </summary>
-	internal class SeparatorKind : AttributeDefinition
+	internal class SeparatorKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int ContinuationNotice=0;
 		public const int ContinuationSeparator=1;
@@ -990,7 +990,7 @@ namespace Dalronia.Attributes
 	/// <summary>
 	/// Parses a note-position keyword into a code from 0 to 3.
 	/// </summary>
-	internal class NotePositionKind : AttributeDefinition
+	internal class NotePositionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 	{
 		public const int BeneathText=0;
 		/// <summary>

@@ -97,7 +97,7 @@ namespace Dalronia.Formatting.Contents
                 case ElementKind.Frame:
                     // A frame becomes right-to-left only when the flow span says so. The flag is
                     // never cleared here, so a frame once marked stays RTL.
-                    if (((flowContext != null) && (flowContext.Span != null)) && (flowContext.Span.Direction == TextAlignment.RightToLeft))
+                    if (((flowContext != null) && (flowContext.Span != null)) && (flowContext.Span.Mode == TextAlignment.RightToLeft))
                     {
                         this.IsRtl = true;
                     }

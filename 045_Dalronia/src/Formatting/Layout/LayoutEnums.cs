@@ -26,6 +26,8 @@ namespace Dalronia.Formatting.Layout
         /// </summary>
         None = 14,
         Unknown = None,
+        /// <summary>A leader (fill between text, such as dots before a page number); the content tree treats it like a break.</summary>
+        Leader = 15,
     }
 
     internal enum BorderSide : int
