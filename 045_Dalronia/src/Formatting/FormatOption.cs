@@ -13,6 +13,11 @@ namespace Dalronia.Formatting
         Format = 0x0000,
 
         /// <summary>
+        /// The plain layout pass (no measuring); the layout code compares a state's mode with it or with 0.
+        /// </summary>
+        Default = Format,
+
+        /// <summary>
         /// Standard is 1 and MaxWidth is 2, so the members are distinct values and not flags to
         /// combine.
         /// </summary>

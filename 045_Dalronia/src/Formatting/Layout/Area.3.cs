@@ -31,14 +31,14 @@ namespace Dalronia.Formatting.Layout
 
             // In Default reference mode a cell of a row records the current span along the row's
             // End edge as the middle End border line, which later sizes the cell.
-            if (state.referenceMode == ElementKind.Default && Parent.Definition.type == ElementKind.Row)
+            if (state.referenceMode == FormatOption.Default && Parent.Definition.type == ElementKind.Row)
             {
                 BorderLines[Parent.Edges.End].Middle = state.Current.GetSpan(Parent.Edges.End);
             }
 
             // Any mode other than Default is a measuring pass. It pushes flow for fixed limits and
             // returns early without breaking the content into a new tracker.
-            if (state.referenceMode != ElementKind.Default)
+            if (state.referenceMode != FormatOption.Default)
             {
                 if (Definition.collapsible)
                 {
@@ -117,7 +117,7 @@ namespace Dalronia.Formatting.Layout
                     var edge = Edges.End;
                     if (!double.IsNaN(limits[edge].Middle))
                     {
-                        if (state.referenceMode != ElementKind.Default)
+                        if (state.referenceMode != FormatOption.Default)
                         {
                             state.Current.PushFlow(limits[edge].Middle - Metrics[DockingHelper.Opposite(edge)], Edges.End);
                         }
@@ -127,7 +127,7 @@ namespace Dalronia.Formatting.Layout
                     }
                     else if (limits[edge].max < Metrics.edges.GetSpan(edge))
                     {
-                        if (state.referenceMode != ElementKind.Default)
+                        if (state.referenceMode != FormatOption.Default)
                         {
                             state.Current.PushFlow(limits[edge].max - Metrics[DockingHelper.Opposite(edge)], Edges.End);
                         }
@@ -140,7 +140,7 @@ namespace Dalronia.Formatting.Layout
                     // Previous, Reference and Current all start as the same clone. In Default mode
                     // this is the area's own edges, otherwise the caller's current state.
                     CellState inner = new CellState();
-                    inner.previous = inner.Reference = inner.Current = state.referenceMode == ElementKind.Default ? Metrics.edges.Clone() : state.Current.Clone();
+                    inner.previous = inner.Reference = inner.Current = state.referenceMode == FormatOption.Default ? Metrics.edges.Clone() : state.Current.Clone();
                     inner.referenceMode = state.referenceMode;
                     // An unbounded tracker is used so the content can be measured at its natural
                     // extent.
@@ -220,7 +220,7 @@ namespace Dalronia.Formatting.Layout
                                 }
                             }
 
-                            if (state.referenceMode == ElementKind.Default)
+                            if (state.referenceMode == FormatOption.Default)
                             {
                                 // Only the Default pass adds the area's size to the caller's root
                                 // stage. NeedsRelayout reports Incomplete so that the caller lays
