@@ -502,7 +502,7 @@ namespace Dalronia.Layout.Formatting
 				flag5 = false;
 			}
 			IXmlNode afterNext = this.GetSiblingAt((DocumentElement2)element.source, 2);
-			if (afterNext != null && afterNext.Name.TypeCode == 512)
+			if (afterNext != null && afterNext.Name.LocalNameHash == 512)
 			{
 				flag5 = false;
 			}
@@ -557,7 +557,7 @@ namespace Dalronia.Layout.Formatting
 			{
 				return true;
 			}
-			switch (node.Name.TypeCode)
+			switch (node.Name.LocalNameHash)
 			{
 			case 0:
 			case 3874:
@@ -593,7 +593,7 @@ namespace Dalronia.Layout.Formatting
 		/// </summary>
 		private bool IsMeasuredElement(IXmlNode element)
 		{
-			int typeCode = element.Name.TypeCode;
+			int typeCode = element.Name.LocalNameHash;
 			switch (typeCode)
 			{
 			case 524:
