@@ -85,7 +85,7 @@ namespace Dalronia.Layout
                     if (image != null)
                     {
                             var png = output.Resources.Resources.LoadDocument(image, output.Log, (BoundingRect)null);
-                            output.Dest.DrawForm(png.Pages[0].Dest, Context.SlideSize);
+                            output.Dest.AppendContext(png.Pages[0].Dest, Context.SlideSize);
                     }
                     else
                     {

@@ -428,7 +428,7 @@ namespace Dalronia.Layout
             InputDocument source = output.Resources.Resources.LoadDocument(Owner.ResolveImage(this.Element), output.Log, null);
             int state = output.Dest.Save();
             output.Dest.ConcatMatrix(this.Transform);
-            output.Dest.DrawForm(source.Pages[0].Dest, this.bounds);
+            output.Dest.AppendContext(source.Pages[0].Dest, this.bounds);
             output.Dest.RestoreTo(state);
         }
     }
