@@ -663,7 +663,7 @@ namespace Dalronia.Layout.Formatting
                     }
                     else
                     {
-                        Style cellStyle = ((DocumentElement2)cell.Element.source).ElementStyle;
+                        Style cellStyle = ((DocumentElement2)cell.Element2.source).ElementStyle;
 
                         Border border_left = (Border)cellStyle.Get<BorderSpec>(Keys.HeaderBottom);
                         Border border_right = (Border)cellStyle.Get<BorderSpec>(Keys.HeaderLeft);
@@ -715,10 +715,10 @@ namespace Dalronia.Layout.Formatting
             {
                 for (int dy = 0; dy < table.ColumnCount; dy++)
                 {
-                    if (table[dx, dy] != null && table[dx, dy].Element.source != null)
+                    if (table[dx, dy] != null && table[dx, dy].Element2.source != null)
                     {
-                        Style cell = ((DocumentElement2)table[dx, dy].Element.source).ElementStyle;
-                        table[dx, dy].VerticalAlignment = ToContentPosition(cell.Get<VerticalAlign>(Keys.Vertical));
+                        Style cell = ((DocumentElement2)table[dx, dy].Element2.source).ElementStyle;
+                        table[dx, dy].Format = ToContentPosition(cell.Get<VerticalAlign>(Keys.Vertical));
 
                         // The row height is stored under ExplicitWidth. GetCellBounds reads it
                         // back as the bottom middle value.
@@ -1051,7 +1051,7 @@ namespace Dalronia.Layout.Formatting
             style.Set(Keys.Vertical, options.Context.Vertical);
 
             CellPadding rot = CellPadding.Horizontal;
-            switch (options.Context.Rotation)
+            switch (options.Context.TextRotation)
             {
                 // Rotations other than 90, 0 and -90 fall back to horizontal.
                 case 90: rot = CellPadding.Rotate90; break;
@@ -1061,7 +1061,7 @@ namespace Dalronia.Layout.Formatting
             style.Set(Keys.Overflow, rot);
             // IsVisible stores the inverse of wrap, and HiddenKey stores shrink-to-fit. Other
             // members read these keys with those meanings.
-            style.Set(Keys.IsVisible, !options.Context.IsWrapped);
+            style.Set(Keys.IsVisible, !options.Context.WrapText);
             style.Set(StyleKeys.HiddenKey, options.Context.ShrinkToFit);
         }
 
