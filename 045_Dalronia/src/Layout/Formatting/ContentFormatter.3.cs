@@ -710,7 +710,7 @@ namespace Dalronia.Layout.Formatting
                             return new ReportItemBox(this, ContentFactory.SkippedAnchor, area, element, this.GetPlacement(area.Edges, element, state), state);
                         return new ReportItemBox(this, ContentFactory.Skipped, area, element, this.GetPlacement(area.Edges, element, state), state);
                     case ElementKind.Body:
-                        if (element.source.Children3.Count > 0 && this.NeedsGroupWrap(element.source.Children3[0]))
+                        if (element.source.Children3.Count > 0 && NeedsGroupWrap(element.source.Children3[0]))
                             return new ReportItemBox(this, ContentFactory.ImageInlineEnd, area, element, this.GetPlacement(area.Edges, element, state), state);
                         return new ReportItemBox(this, ContentFactory.TableCell, area, element, this.GetPlacement(area.Edges, element, state), state);
                     case ElementKind.Break:

@@ -73,7 +73,7 @@ foreach(DocumentElement2 child in node.Children3){switch(child.NameId){case 611:
 case 575:left=ParseBorder(child);break;case 588:right=ParseBorder(child);break;}}
 // Colour attributes are applied after the children are parsed, so they override the colour each
 // ParseBorder set.
-foreach(KeyValuePair<AttributeDefinition,XmlAttributeValue> entry in node.Attributes){switch(entry.Key.LocalNameHash){case 613:top.Color=((ColorAttribute)entry.Value).Color;break;
+foreach(KeyValuePair<AttributeDefinition,IAttributeValue> entry in node.Attributes){switch(entry.Key.LocalNameHash){case 613:top.Color=((ColorAttribute)entry.Value).Color;break;
 case 557:bottom.Color=((ColorAttribute)entry.Value).Color;break;case 590:right.Color=((ColorAttribute)entry.Value).Color;break;case 577:left.Color=((ColorAttribute)entry.Value).Color;break;}}
 return new SideSet<Border>(left,bottom,right,top);}
 /// <summary>

@@ -223,7 +223,7 @@ namespace Dalronia.Layout.Formatting
                             FontFaces.Add(new KeyValuePair<string, FontStyle2>(familyName, fontStyle), provider);
                             break;
                         case 0x06F2:
-                            fontStyle = FontStyle2.Regular;
+                            fontStyle = FontStyle2.Normal;
                             fontKey = entryNode.Attributes[0x11000A37].ToString();
                             fontId = entryNode.Attributes[0x1D00088D].ToString();
                             provider = new EmbeddedFontProvider(familyName, fontId, fontKey, fontStyle, font);
