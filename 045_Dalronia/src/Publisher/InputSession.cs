@@ -54,6 +54,15 @@ namespace Dalronia.Publisher {
 			return result;
 		}
 
+		/// <summary>LoadDocument and LoadXmlElement under the hidden name the Word layout calls.</summary>
+		internal InputDocument n2806(InputSource source, Log log, BoundingRect options) {
+			return LoadDocument(source, log, options);
+		}
+
+		internal InputDocument n2806(IXmlNode node, StyleSheet styles, Log log, BoundingRect options, InputDocument parent) {
+			return LoadXmlElement(node, styles, log, options, parent);
+		}
+
 		public InputDocument LoadXmlElement(IXmlNode node, StyleSheet styles, Log log, BoundingRect options, InputDocument parent) {
 			if (disposed)
 				throw new InvalidOperationException("Object have been already disposed");
