@@ -408,7 +408,7 @@ namespace Dalronia.Layout
             if (phClr == null)
                 return null;
 
-            ThemeColorScheme clrMapWithThm = Renderer.Context.Theme;
+            ThemeColorScheme clrMapWithThm = Renderer.Context.ColorScheme;
             DocumentElement2 style = clrMapWithThm.EffectStyles[styleIndex - 1];
             // The theme style refers to the placeholder colour, so the resolved colour is
             // registered under that name first.
@@ -446,7 +446,7 @@ namespace Dalronia.Layout
             if (lineColor == null)
                 return;
 
-            ThemeColorScheme clrMapWithThm = Renderer.Context.Theme;
+            ThemeColorScheme clrMapWithThm = Renderer.Context.ColorScheme;
             DocumentElement2 style = clrMapWithThm.BackgroundFillStyles[styleIndex - 1];
             Renderer.Context.ColorResolver.NamedColors["phClr"] = lineColor.Clone();
             ApplyLineStyle(style, context.Dest);

@@ -150,7 +150,7 @@ namespace Dalronia.Layout
             // dropped instead.
             if (bounds.Height == 0 || bounds.Width == 0)
             {
-                Context.log.AddWarning(APLogWarningType.Unknown, "No gradient bbox", this);
+                Context.log.Warning(APLogWarningType.Unknown, "No gradient bbox", this);
                 color = null;
                 return;
             }
@@ -184,7 +184,7 @@ namespace Dalronia.Layout
             List<ColorStop> stops = new List<ColorStop>();
             if (stopList == null)
             {
-                Context.log.AddWarning(APLogWarningType.Unknown, "No stops in gradient", this);
+                Context.log.Warning(APLogWarningType.Unknown, "No stops in gradient", this);
                 color = null;
                 return;
             }
@@ -222,7 +222,7 @@ namespace Dalronia.Layout
             PackagePart target = relationship.GetTargetPart();
             if (target == null)
             {
-                Context.log.AddWarning(APLogWarningType.Unknown, "Wrong image link", this);
+                Context.log.Warning(APLogWarningType.Unknown, "Wrong image link", this);
                 return null;
             }
             return InputSource.Create(target.Content, relationship.Target, target.Type.Extension, Context.Input, relationship.Target, true, Context.Input.Owner);

@@ -47,11 +47,11 @@ namespace Dalronia.Layout
             // Starts from the theme colours, then the page's mapping table renames entries to
             // theme keys; a value missing from the theme throws.
             var colorTable = ((Dalronia.Publishing.DocumentElement2)Source.XmlContent).FindChild(536871801);
-            foreach (var kv in Context.Theme.Colors)
+            foreach (var kv in Context.ColorScheme.Colors)
                 NamedColors[kv.Key] = kv.Value;
             if (colorTable != null)
                 foreach (var kv in colorTable.Attributes)
-                    NamedColors[kv.Key.ToString()] = Context.Theme.Colors[kv.Value.ToString()];
+                    NamedColors[kv.Key.ToString()] = Context.ColorScheme.Colors[kv.Value.ToString()];
         }
 
         private void LoadStyles(Dalronia.Publishing.DocumentElement2 styleList) 

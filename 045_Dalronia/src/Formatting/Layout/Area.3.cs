@@ -879,7 +879,7 @@ namespace Dalronia.Formatting.Layout
                 }
                 else
                 {
-                    if (cell.Alignment == VerticalAlign.Center)
+                    if (cell.Alignment == VerticalAlign.Middle)
                     {
                         return freeSpace / 2f;
                     }

@@ -743,7 +743,7 @@ namespace Dalronia.Formatting.Layout
 			var transformMatrix = AffineMatrix.CreateRectMapping(unitPos.Input.RenderBounds, renderFragment.InflateRect(xy, Edges));
 			if (AffineMatrix.IsNaN(transformMatrix))
 			{
-				Output.Log.LogWarning(APLogWarningType.ImageNotFound, "Image has zero width or height and will be ignored.", Content);
+				Output.Log.Warning(APLogWarningType.ImageNotFound, "Image has zero width or height and will be ignored.", Content);
 			}
 			else
 			{

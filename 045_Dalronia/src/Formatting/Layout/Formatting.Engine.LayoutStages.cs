@@ -289,11 +289,11 @@ namespace Dalronia.Formatting.Layout
 				{
 					// A resolving pass counts half a line's progress, so together with the pass
 					// that follows the two add up to one full line.
-					Output.Log.Advance(0.5 / Content.Context.LineCount);
+					Output.Log.AdvanceProgress(0.5 / Content.Context.LineCount);
 				}
 				else
 				{
-					Output.Log.Advance(1.0 / Content.Context.LineCount);
+					Output.Log.AdvanceProgress(1.0 / Content.Context.LineCount);
 				}
 			}
 			// The second pass only reports progress and never emits text.
