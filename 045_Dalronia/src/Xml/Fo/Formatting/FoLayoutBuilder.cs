@@ -2712,7 +2712,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (language == null)
 				return;
 
-			HyphenationPattern pattern = nameTable.Publisher.Hyphenation.GetPattern(((StringAttribute)language).Value);
+			HyphenationPattern pattern = nameTable.Publisher.Hyphenation.FindPatternByPath(((StringAttribute)language).Value);
 			if (pattern != null)
 				builder.Shadow = pattern;
 		}
@@ -2743,20 +2743,20 @@ namespace Dalronia.Xml.Fo.Formatting
 			ContentBuilder = new TextStyle.TextStyleBuilder(styles, null, lineHeight, fontDescriptor, inputSettings.Fonts, 72d / GeneralSettings.PixelsPerInch);
 			ContentBuilder.LineHeightNormal = inputSettings.LineHeightNormal;
 
-			ContentBuilder.SetHandler(nameTable.LineHeightConditionality.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLineHeightConditionality));
-			ContentBuilder.SetHandler(nameTable.LineHeightPrecedence.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLineHeightPrecedence));
-			ContentBuilder.SetHandler(nameTable.WhiteSpaceCollapse.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWhiteSpaceCollapse));
-			ContentBuilder.SetHandler(nameTable.WhiteSpaceTreatment.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWhiteSpaceTreatment));
-			ContentBuilder.SetHandler(nameTable.FontSelectionStrategy.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnFontSelectionStrategy));
-			ContentBuilder.SetHandler(nameTable.LinefeedTreatment.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLinefeedTreatment));
-			ContentBuilder.SetHandler(nameTable.WrapOption.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWrapOption));
+			ContentBuilder.RegisterAttributeHandler(nameTable.LineHeightConditionality.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLineHeightConditionality));
+			ContentBuilder.RegisterAttributeHandler(nameTable.LineHeightPrecedence.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLineHeightPrecedence));
+			ContentBuilder.RegisterAttributeHandler(nameTable.WhiteSpaceCollapse.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWhiteSpaceCollapse));
+			ContentBuilder.RegisterAttributeHandler(nameTable.WhiteSpaceTreatment.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWhiteSpaceTreatment));
+			ContentBuilder.RegisterAttributeHandler(nameTable.FontSelectionStrategy.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnFontSelectionStrategy));
+			ContentBuilder.RegisterAttributeHandler(nameTable.LinefeedTreatment.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnLinefeedTreatment));
+			ContentBuilder.RegisterAttributeHandler(nameTable.WrapOption.Hash, new TextStyle.TextStyleBuilder.AttributeHandler(OnWrapOption));
 
 			if (string.IsNullOrEmpty(inputSettings.Fonts.DefaultFont))
 				ContentBuilder.FontDescriptor.Families.Add("Times");
 			else
 				ContentBuilder.FontDescriptor.Families.Add(inputSettings.Fonts.DefaultFont);
 
-			ContentBuilder.Shadow = nameTable.Publisher.Hyphenation.GetPattern("en", CharWidthTable.Latn, "US");
+			ContentBuilder.Shadow = nameTable.Publisher.Hyphenation.FindPattern("en", CharWidthTable.Latn, "US");
 			ContentBuilder.FontSize = inputSettings.Fonts.DefaultFontSize;
 			ContentBuilder.LineHeight = double.NaN;
 			ContentBuilder.FontDescriptor.Stretch = 100d;
