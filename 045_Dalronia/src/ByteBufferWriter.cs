@@ -289,7 +289,7 @@ namespace Dalronia {
                 if (ch == '{') {
                     position++;
                     int index;
-                    if (state.TryParseIndex(ref position, out index)) {
+                    if (state.TryParseInt(ref position, out index)) {
                         if (format[position++] == '}') return index;
                     }
                     // A brace not followed by a valid index and a closing brace is rejected.

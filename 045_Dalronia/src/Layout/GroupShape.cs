@@ -63,7 +63,7 @@ namespace Dalronia.Layout
                     {
                         // Shapes of an embedded diagram are placed against the diagram's own
                         // bounds and transform. The state is popped once those shapes are built.
-                        transforms.Push(new TransformState(diagram.TransformBounds(transforms.Peek().Bounds), diagram.Transform));
+                        transforms.Push(new TransformState(diagram.ComputeBounds(transforms.Peek().Bounds), diagram.Transform));
                         ParseContext info = child.Info;
                         string relationId = diagram.Definition.Attributes.Get(285214280).ToString();
                         if (relationId != null)

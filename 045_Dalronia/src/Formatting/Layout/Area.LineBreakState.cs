@@ -29,7 +29,7 @@ namespace Dalronia.Formatting.Layout
             [Inject] public CellState Parent;
             public TextCursor Marker;
             public bool IsDone;
-            public Axis State;
+            public WritingOrientation State;
             [Children] public TextCursor Limit;
             [Children] public QuadSpan Boundary;
             [Inject] public SplitStage stage;
@@ -52,7 +52,7 @@ namespace Dalronia.Formatting.Layout
                     area.EndBounds = context = area.EmptyBounds();
                 }
                 Origin = context;
-                State = Axis.Create(0, area.Edges.Mode);
+                State = WritingOrientation.Create(0, area.Edges.Mode);
                 // Defaults to 1.0 when the area has no weight property.
                 Scale = area.GetProperty(PropertyKey.Weight, 1.0);
             }

@@ -581,7 +581,7 @@ namespace Dalronia.Layout.Formatting
 			{
 				sibling = (DocumentElement2)element.Parent.Children3[num];
 			}
-			if (sibling == null && element.Parent.Name is AnonymousName)
+			if (sibling == null && element.Parent.Name is Dalronia.Elements.Names.AnonymousName)
 			{
 				return (DocumentElement2)element.Parent;
 			}

@@ -89,7 +89,7 @@ namespace Dalronia.Layout.Formatting
             }
             foreach (DocumentElement2 xmlNode in numberingAttribute.Children3)
             {
-                switch (xmlNode.Name.LocalId)
+                switch (xmlNode.Name.LocalNameHash)
                 {
                     case 3680:
                         Style = (StringTable)xmlNode.Attributes[486545120].Type;

@@ -41,7 +41,7 @@ namespace Dalronia.Formatting.Contents.Positions
             this.Owner = owner;
             parts = new ChainedDictionary<Tag, TablePartPosition>(owner.elementsByTag.Count);
             foreach (var pair in owner.elementsByTag)
-                parts.Add(pair.Key, owner.document.CreateGroupPosition(pair.Value, owner));
+                parts.Add(pair.Key, owner.document.CreatePosition(pair.Value, owner));
         }
 
         #endregion
