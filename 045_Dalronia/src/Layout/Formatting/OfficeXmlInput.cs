@@ -39,10 +39,10 @@ namespace Dalronia.Layout.Formatting {
             nodes = settings.ListItemTypes;
             ommlInput = new OmmlInput(settings, registry);
             tags = new ChainedDictionary<Tag, Tag>();
-            Tag a = registry.ItemTable.CreateTag("pkg", 4060);
+            Tag a = registry.ItemTable.RegisterTag("pkg", 4060);
             // Maps the "pkg" prefix tag to the flat XML package namespace, so package elements
             // resolve against that namespace.
-            tags.Add(a, registry.ItemTable.GetNamespaceTag("http://schemas.microsoft.com/office/2006/xmlPackage"));
+            tags.Add(a, registry.ItemTable.GetTag2("http://schemas.microsoft.com/office/2006/xmlPackage"));
         }
         public CoreSchemaLoader Settings { get { return settings; } }
         public ChainedDictionary<Tag, Tag> Tags { get { return tags; } }
@@ -50,7 +50,7 @@ namespace Dalronia.Layout.Formatting {
         public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext context, Log log, BoundingRect bounds) {
             // The package is always handed to BodyReader, which returns the DocxInput, whatever
             // kind of document the package holds. The node's source is passed on with it.
-            return BodyReader.ReadPackage(Package.Load(node, settings, registry), node.Info.Source, context, log, bounds);
+            return BodyReader.Process(Package.Load(node, settings, registry), node.Info.Source, context, log, bounds);
         }
         public string Name { get { return "OfficeXml"; } }
         /// <summary>
