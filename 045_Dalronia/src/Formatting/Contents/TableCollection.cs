@@ -40,7 +40,7 @@ namespace Dalronia.Formatting.Contents {
         private ColumnSpan[] spans;
         private CellBorder[,] cellBorders;
         private bool locked;
-        private SideSet<Border> borders;
+        private SideMap<Border> borders;
         private CellMode headMode;
         private CellMode footMode;
         private LengthAttribute width2;
@@ -649,7 +649,7 @@ namespace Dalronia.Formatting.Contents {
             }
         }
 
-        public SideSet<Border> Borders
+        public SideMap<Border> Borders
         {
             get
             {
@@ -964,16 +964,16 @@ namespace Dalronia.Formatting.Contents {
         /// </summary>
         public class CellBorder
         {
-            private readonly SideSet<Border> m_originalBorder;
+            private readonly SideMap<Border> m_originalBorder;
             private Border m_wdBorder;
             private Border m_hdBorder;
 
-            public CellBorder(SideSet<Border> border)
+            public CellBorder(SideMap<Border> border)
             {
                 m_originalBorder = border;
             }
 
-            public SideSet<Border> Border
+            public SideMap<Border> Border
             {
                 get
                 {
@@ -1012,7 +1012,7 @@ namespace Dalronia.Formatting.Contents {
             private readonly int position;
             private readonly IXmlNode element;
             private LengthAttribute width;
-            private SideSet<Border> m_b;
+            private SideMap<Border> m_b;
 
             public ColumnInfo(int index, int position, IXmlNode element)
             {
@@ -1021,7 +1021,7 @@ namespace Dalronia.Formatting.Contents {
                 this.element = element;
             }
 
-            public ColumnInfo(int index, int position, LengthAttribute width, SideSet<Border> border, IXmlNode element)
+            public ColumnInfo(int index, int position, LengthAttribute width, SideMap<Border> border, IXmlNode element)
                 : this(index, position, element)
             {
                 this.width = width;
@@ -1064,7 +1064,7 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
-            public SideSet<Border> Border
+            public SideMap<Border> Border
             {
                 get
                 {
@@ -1093,7 +1093,7 @@ namespace Dalronia.Formatting.Contents {
             private readonly int index;
             private readonly int position;
             private readonly IXmlNode element;
-            private SideSet<Border> m_b;
+            private SideMap<Border> m_b;
 
             public RowInfo(int index, int position, IXmlNode element)
             {
@@ -1102,7 +1102,7 @@ namespace Dalronia.Formatting.Contents {
                 this.element = element;
             }
 
-            public RowInfo(int index, int position, SideSet<Border> border, IXmlNode element)
+            public RowInfo(int index, int position, SideMap<Border> border, IXmlNode element)
                 : this(index, position, element)
             {
                 m_b = border;
@@ -1132,7 +1132,7 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
-            public SideSet<Border> Border
+            public SideMap<Border> Border
             {
                 get
                 {
@@ -1159,7 +1159,7 @@ namespace Dalronia.Formatting.Contents {
         public class RowSize
         {
             private IXmlNode m_xmlElement;
-            private SideSet<Border> m_b;
+            private SideMap<Border> m_b;
             private double m_height;
             private double m_minHeight;
             private Dalronia.Attributes.SizeMode m_heightMode = Dalronia.Attributes.SizeMode.Auto;
@@ -1170,7 +1170,7 @@ namespace Dalronia.Formatting.Contents {
             {
             }
 
-            public RowSize(SideSet<Border> border, double height, double minHeight, IXmlNode xmlElement)
+            public RowSize(SideMap<Border> border, double height, double minHeight, IXmlNode xmlElement)
             {
                 this.m_b = border;
                 this.m_height = height;
@@ -1178,7 +1178,7 @@ namespace Dalronia.Formatting.Contents {
                 this.m_xmlElement = xmlElement;
             }
 
-            public SideSet<Border> Border
+            public SideMap<Border> Border
             {
                 get
                 {
@@ -1277,10 +1277,10 @@ namespace Dalronia.Formatting.Contents {
         {
             private readonly int position;
             private readonly int index;
-            private readonly SideSet<Border> m_border;
+            private readonly SideMap<Border> m_border;
             private readonly IXmlNode m_xmlElement;
 
-            public ColumnSpan(int index, int position, SideSet<Border> border, IXmlNode xmlElement)
+            public ColumnSpan(int index, int position, SideMap<Border> border, IXmlNode xmlElement)
             {
                 this.position = position;
                 this.index = index;
@@ -1304,7 +1304,7 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
-            public SideSet<Border> Border
+            public SideMap<Border> Border
             {
                 get
                 {

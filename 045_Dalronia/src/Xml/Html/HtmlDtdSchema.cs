@@ -435,11 +435,11 @@ namespace Dalronia.Xml.Html {
 			// object-like elements use ImageAlignAttribute. div, p, the headings and cells use
 			// AlignAttribute.
 			HorizontalAlignAttribute = new HorizontalAlignAttribute2(null, alignTag);
-			VerticalAlignAttribute = new SideAttribute(null, alignTag);
-			ImageAlignAttribute = new PositionAttribute(null, alignTag);
+			VerticalAlignAttribute = new Dalronia.Xml.Alignment.Attributes2.SideAttribute(null, alignTag);
+			ImageAlignAttribute = new Dalronia.Xml.Alignment.Attributes2.PositionAttribute(null, alignTag);
 			// This overwrites the value assigned to TableAlignAttribute above, so the field holds
 			// this parser from here on.
-			TableAlignAttribute = new TextAlignAttribute(null, alignTag);
+			TableAlignAttribute = new Dalronia.Xml.Alignment.Attributes2.TextAlignAttribute(null, alignTag);
 			AlignAttribute = new Dalronia.Xml.Alignment.Attributes2.HorizontalAlignAttribute(null, alignTag);
 			// The attribute tags from here on are registered in alphabetical order of name. Names
 			// that are also element names (abbr, cite, code, label, link, object, span, style,

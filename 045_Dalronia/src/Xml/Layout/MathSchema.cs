@@ -544,7 +544,7 @@ namespace Dalronia.Xml.Layout
             // SourceContext gets no tag of its own. It reuses the Background parser that the
             // property table already holds, so it is the same object as that table's entry.
             SourceContext = properties.Background;
-            Base = new SpacingAttribute(noNamespace, tags.RegisterTag("base", 401));
+            Base = new Dalronia.Xml.Alignment.Attributes.SpacingAttribute(noNamespace, tags.RegisterTag("base", 401));
             Baseline = new CssValueParser(noNamespace, tags.RegisterTag("baseline", 411));
             Bevelled = new BooleanAttribute(noNamespace, tags.RegisterTag("bevelled", 439));
             ClassAttr = new CssValueParser(noNamespace, tags.RegisterTag("class", 856));
@@ -557,7 +557,7 @@ namespace Dalronia.Xml.Layout
             // placed in an element's attribute list in this constructor.
             ColumnAlign = new HorizontalAlignAttribute(null, columnAlignTag);
             ColumnAlignValues = new HorizontalAlignListAttribute(noNamespace, columnAlignTag);
-            ColumnLines = new BorderStyleAttribute(noNamespace, tags.RegisterTag("columnlines", 974));
+            ColumnLines = new Dalronia.Xml.Alignment.Attributes.BorderStyleAttribute(noNamespace, tags.RegisterTag("columnlines", 974));
             ColumnSpacing = new SpaceListAttribute(noNamespace, tags.RegisterTag("columnspacing", 985));
             ColumnSpan = new SingleLengthAttribute(null, tags.RegisterTag("columnspan", 986));
             ColumnWidth = new SizeListAttribute(noNamespace, tags.RegisterTag("columnwidth", 987));
@@ -568,7 +568,7 @@ namespace Dalronia.Xml.Layout
             Depth = new MultiplierAttribute(noNamespace, tags.RegisterTag("depth", 1485), noDefault);
             Display = new DisplayStyleAttribute(noNamespace, tags.RegisterTag("display", 1552));
             DisplayStyle = new InheritedBooleanAttribute(noNamespace, tags.RegisterTag("displaystyle", 1577));
-            Edge = new SideAttribute(noNamespace, tags.RegisterTag("edge", 1745));
+            Edge = new Dalronia.Xml.Alignment.Attributes.SideAttribute(noNamespace, tags.RegisterTag("edge", 1745));
             Encoding = new CssValueParser(noNamespace, tags.RegisterTag("encoding", 1803));
             EqualColumns = new BooleanAttribute(noNamespace, tags.RegisterTag("equalcolumns", 1859));
             EqualRows = new BooleanAttribute(noNamespace, tags.RegisterTag("equalrows", 1860));
@@ -622,7 +622,7 @@ namespace Dalronia.Xml.Layout
             // tableAttributes.
             RowAlign = new VerticalAlignAttribute2(null, rowAlignTag);
             RowAlignValues = new VerticalAlignAttribute3(noNamespace, rowAlignTag);
-            RowLines = new BorderStyleAttribute(noNamespace, tags.RegisterTag("rowlines", 4498));
+            RowLines = new Dalronia.Xml.Alignment.Attributes.BorderStyleAttribute(noNamespace, tags.RegisterTag("rowlines", 4498));
             RowSpacing = new CompositeAttribute(noNamespace, tags.RegisterTag("rowspacing", 4506));
             RowSpan = new SingleLengthAttribute(null, tags.RegisterTag("rowspan", 4507));
             RQuote = new CssValueParser(noNamespace, tags.RegisterTag("rquote", 4514));

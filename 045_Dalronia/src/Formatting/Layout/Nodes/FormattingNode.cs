@@ -11,7 +11,7 @@ namespace Dalronia.Formatting.Layout.Nodes {
     partial class FormattingNode : Area, IAttributeResolver {
         public FormattingNode(Area src) : base(src) { }
 
-        public FormattingNode(FlowContentBuilder context, ContentBase definition, Area parent, ContentElement content, IXmlNode source, Axis edges, CellState layout)
+        public FormattingNode(FlowContentBuilder context, ContentBase definition, Area parent, ContentElement content, IXmlNode source, WritingOrientation edges, CellState layout)
             : base(context, definition, parent, content, source, edges, layout) {
         }
 

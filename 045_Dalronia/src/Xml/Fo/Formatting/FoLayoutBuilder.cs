@@ -714,9 +714,9 @@ namespace Dalronia.Xml.Fo.Formatting
 			{
 				WritingOrientation edges = node.Parent.Edges;
 				borders.Builders[edges.Over].SetLength(state.previous[edges.Over] - state.Current[edges.Over], 1);
-				borders.Builders[edges.Over].SetStyle(BorderStyle.Dotted, 1);
+				borders.Builders[edges.Over].SetStyle(Dalronia.Formatting.BorderStyle.Dotted, 1);
 				borders.Builders[edges.Under].SetLength(state.previous[edges.Under] - state.Current[edges.Under], 1);
-				borders.Builders[edges.Under].SetStyle(BorderStyle.Dotted, 1);
+				borders.Builders[edges.Under].SetStyle(Dalronia.Formatting.BorderStyle.Dotted, 1);
 				borderSides = borders.Read(null, node, true);
 			}
 			else

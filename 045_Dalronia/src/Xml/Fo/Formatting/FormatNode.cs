@@ -1673,7 +1673,7 @@ namespace Dalronia.Xml.Fo.Formatting
 		
 		private void ApplyTextAlign(ColumnSet sizer, FormattingElement element)
 		{
-			switch (TextAlignAttribute.ResolveAlignment(element.Attributes[Names.TextAlign], this)) {
+			switch (Dalronia.Xml.Css.Attributes.TextAlignAttribute.ResolveAlignment(element.Attributes[Names.TextAlign], this)) {
 				case 1:
 					sizer.Columns[Edges.Begin].Binding = new NumberAttribute(0d, AttributeKind.Percent2);
 					break;
