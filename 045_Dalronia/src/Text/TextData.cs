@@ -305,6 +305,14 @@ namespace Dalronia.Text
 						&& !(CodePoint == GrowCharSpace);
 				}
 			}
+			/// <summary>
+			/// True unless the entry is attached to the one before it (a combining mark or joiner),
+			/// so each cluster of characters starts at exactly one entry.
+			/// </summary>
+			public bool IsClusterStart
+			{
+				get { return (Flags & TextFlags.Attached) == 0; }
+			}
 			public bool IsPlain
 			{
 				get {

@@ -10,7 +10,7 @@ namespace App.Packaging {
 
         public PackageStreamLoader(string uri) : base(uri) {
             // Replaces the empty dictionary set by the field initializer.
-            this.streams = new PackageStreamReader(base.Document, SharedStyles).Streams;
+            this.streams = new DocumentRewriter(base.Document, SharedStyles).EmbeddedStreams;
         }
 
         public Dictionary<string, Stream> Streams {

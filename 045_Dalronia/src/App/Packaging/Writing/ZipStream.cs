@@ -29,11 +29,11 @@ namespace App.Packaging.Writing
         /// </summary>
         public void Save()
         {
-            MediaExtractor convertor = new MediaExtractor(this.SourceDocument, this.Vocabulary);
+            DocumentRewriter convertor = new DocumentRewriter(this.SourceDocument, this.Vocabulary);
             string fName;
             PackagePart entity;
 
-            foreach (var item in convertor.MediaStreams)
+            foreach (var item in convertor.EmbeddedStreams)
             {
                 // The original key is kept as the MediaParts key, so nodes must refer to images by
                 // that same unaltered string.
