@@ -633,7 +633,7 @@ namespace Dalronia.Layout
                         side = LengthUnit.End;
                         break;
                     case 2751:
-                        side = LengthUnit.Start;
+                        side = LengthUnit.Begin;
                         break;
                     case 2990:
                         side = LengthUnit.Left;
@@ -678,7 +678,7 @@ namespace Dalronia.Layout
                             case LengthUnit.End:
                                 style.Set<BorderSpec>(Keys.BorderEnd, r3);
                                 break;
-                            case LengthUnit.Start:
+                            case LengthUnit.Begin:
                                 style.Set<BorderSpec>(Keys.BorderStart, r3);
                                 break;
                         }

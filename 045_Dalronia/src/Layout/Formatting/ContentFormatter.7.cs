@@ -62,7 +62,7 @@ namespace Dalronia.Layout.Formatting
                                     ContentOptions.FontType type = ((TextElement)content.source.Children3[(int)(content.UserData ?? 0)]).type;
                                     switch (type)
                                     {
-                                        case ContentOptions.FontType.EastAsia:
+                                        case ContentOptions.FontType.EastAsian:
                                             {
                                                 this.ContentBuilder.Shadow = FontServices.FontResolver.Parse(style.Get<string>(Keys.Suffix));
                                                 break;
@@ -259,7 +259,7 @@ namespace Dalronia.Layout.Formatting
                     return style.Get<string>(Keys.FontName);
                 case ContentOptions.FontType.HighAnsi:
                     return style.Get<string>(Keys.Uri);
-                case ContentOptions.FontType.EastAsia:
+                case ContentOptions.FontType.EastAsian:
                     return style.Get<string>(Keys.Alias);
                 default:
                     return "";
