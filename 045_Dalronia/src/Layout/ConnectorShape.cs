@@ -270,7 +270,7 @@ namespace Dalronia.Layout
             {
                 // A preset name picks the shared definition. Otherwise the geometry defines
                 // itself.
-                definition = Renderer.Context.PresetGeometries[geometry.Attributes[4203].ToString()];
+                definition = Owner.Context.PresetGeometries[geometry.Attributes[4203].ToString()];
             }
             else
             {
@@ -334,7 +334,7 @@ namespace Dalronia.Layout
             // Flips the marker so that it points outward at either end.
             double mln = ((bool)atStart ? 1 : -1);
             // Markers on a non-straight geometry are not rotated.
-            double alfa_rad = ignoreAngle ? 0 : Math.Atan2(Extent.Height, Extent.Width);
+            double alfa_rad = ignoreAngle ? 0 : Math.Atan2(Bounds.Height, Bounds.Width);
             Vector2D pnt2 = new Vector2D(mln * wid, len);
             Vector2D pnt3 = new Vector2D(mln * wid, -len);
 
@@ -387,7 +387,7 @@ namespace Dalronia.Layout
 
         private ColorValue ResolveColor(DocumentElement2 colorElement)
         {
-            return Renderer.ResolveColor(colorElement);
+            return Owner.ResolveColor(colorElement);
         }
 
         private ColorValue ResolveFillColor(DocumentElement2 fillReference)
@@ -403,24 +403,24 @@ namespace Dalronia.Layout
             styleIndex = Math.Min(styleIndex, 3);
 
 
-            ColorValue phClr = Renderer.ResolveColor(fillReference);
+            ColorValue phClr = Owner.ResolveColor(fillReference);
 
             if (phClr == null)
                 return null;
 
-            ThemeColorScheme clrMapWithThm = Renderer.Context.ColorScheme;
+            ThemeColorScheme clrMapWithThm = Owner.Context.ColorScheme;
             DocumentElement2 style = clrMapWithThm.EffectStyles[styleIndex - 1];
             // The theme style refers to the placeholder colour, so the resolved colour is
             // registered under that name first.
-            Renderer.Context.ColorResolver.NamedColors["phClr"] = phClr.Clone();
+            Owner.Context.ColorResolver.NamedColors["phClr"] = phClr.Clone();
             ColorValue clr = null;
             if (style.Name.LocalNameHash == 2351)
             {
-                Renderer.ApplyGradient(ref clr, style, Bounds);
+                Owner.ApplyGradient(ref clr, style, Bounds);
             }
             else
             {
-                clr = Renderer.Context.Formatter.ColorProvider.GetDefaultColor(fillReference);
+                clr = Owner.Context.Builder.ColorProvider.GetDefaultColor(fillReference);
             }
 
             return clr;
@@ -441,14 +441,14 @@ namespace Dalronia.Layout
 
             styleIndex = Math.Min(styleIndex, 3);
 
-            lineColor = Renderer.ResolveColor(lineReference);
+            lineColor = Owner.ResolveColor(lineReference);
 
             if (lineColor == null)
                 return;
 
-            ThemeColorScheme clrMapWithThm = Renderer.Context.ColorScheme;
+            ThemeColorScheme clrMapWithThm = Owner.Context.ColorScheme;
             DocumentElement2 style = clrMapWithThm.BackgroundFillStyles[styleIndex - 1];
-            Renderer.Context.ColorResolver.NamedColors["phClr"] = lineColor.Clone();
+            Owner.Context.ColorResolver.NamedColors["phClr"] = lineColor.Clone();
             ApplyLineStyle(style, context.Dest);
 
             DocumentElement2 solidFill = style?.FindChild(620761939);
@@ -554,9 +554,9 @@ namespace Dalronia.Layout
                     fillColor = ResolveColor(solidFill);
                 }
 
-                if (Renderer != null)
+                if (Owner != null)
                 {
-                    Renderer.ApplyGradient(ref fillColor, ShapeProperties, Bounds);
+                    Owner.ApplyGradient(ref fillColor, ShapeProperties, Bounds);
                 }
 
                 DocumentElement2 line = ShapeProperties.FindChild(620760123);
@@ -614,7 +614,7 @@ namespace Dalronia.Layout
                     DocumentElement2 tailEnd = line.FindChild(620762378);
                     if (tailEnd != null)
                     {
-                        DrawLineEnd(context.Dest, Extent.Width, Extent.Height, tailEnd, false, ignoreAngle);
+                        DrawLineEnd(context.Dest, Bounds.Width, Bounds.Height, tailEnd, false, ignoreAngle);
                     }
                 }
 
@@ -626,9 +626,9 @@ namespace Dalronia.Layout
             context.Dest.RestoreToDepth(oldContext);
             context.Dest.RestoreTo(state);
 
-            if (Renderer != null)
+            if (Owner != null)
             {
-                Renderer.Context.UpdateMarginProperties(Bounds, depth, Margins);
+                Owner.Context.UpdateMarginProperties(Bounds, depth, Margins);
             }
         }
     }

@@ -31,24 +31,24 @@ namespace Dalronia.Layout
 
         public override void Draw(IOutputContext context, int depth)
         {
-            if (GraphicData != null)
+            if (ChartNode != null)
             {
                 int state = context.Dest.Save();
                 // The bounding box is not part of the saved graphics state, so it is copied and
                 // put back by hand.
                 BoundingRect oldBBox = new BoundingRect(context.Dest.BBox.Left, context.Dest.BBox.Bottom, context.Dest.BBox.Right, context.Dest.BBox.Top);
-                context.Dest.BBox = new BoundingRect(0, 0, Extent.Width, Extent.Height);
-                context.Dest.ConcatMatrix(AffineMatrix.CreateTranslation(Extent.Left, Extent.Bottom));
+                context.Dest.BBox = new BoundingRect(0, 0, Bounds.Width, Bounds.Height);
+                context.Dest.ConcatMatrix(AffineMatrix.CreateTranslation(Bounds.Left, Bounds.Bottom));
 
-                ParseContext info = GraphicData.Info;
+                ParseContext info = ChartNode.Info;
                 // Throws if the attribute is missing, because ToString is called before the null
                 // check.
-                string relationId = GraphicData.Attributes.Get(285215287).ToString();
+                string relationId = ChartNode.Attributes.Get(285215287).ToString();
                 if (relationId != null)
                 {
                     DocumentElement2 chart = (DocumentElement2)((PackagePart)info.UserState).Relationships[relationId].GetTargetPart().XmlContent;
-                    Dictionary<string, ColorValue> colors = Renderer.Context.ColorResolver.NamedColors;
-                    WordContentFormatter formatter = Renderer.Context.Formatter;
+                    Dictionary<string, ColorValue> colors = Owner.Context.ColorResolver.NamedColors;
+                    WordContentFormatter formatter = Owner.Context.Builder;
                     if (chart != null && formatter != null)
                     {
                         ChartBuilder.Build(chart, formatter.StyleSheet, colors, context.Dest);
@@ -58,12 +58,12 @@ namespace Dalronia.Layout
                 context.Dest.BBox = oldBBox;
                 context.Dest.RestoreTo(state);
             }
-            Renderer.Context.UpdateMarginProperties(Bounds, depth, Margins);
+            Owner.Context.UpdateMarginProperties(Bounds, depth, Margins);
         }
 
         public DocumentElement2 Definition
         {
-            get { return DefinitionElement; }
+            get { return DiagramNode; }
         }
     }
 }
