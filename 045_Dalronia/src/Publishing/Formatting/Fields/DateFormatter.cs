@@ -19,7 +19,7 @@ namespace Dalronia.Publishing.Formatting.Fields
             if (node != null){
                
                 fNode = (DocumentElement2)node.Parent;
-                 fNode.ElementStyle.Reset();
+                 fNode.ElementStyle.Resolve();
                  // The culture name comes from the parent's own style first, then from its applied
                  // style.
                  stringLanguages = fNode.ElementStyle.Get<string>(Keys.Prefix);

@@ -17,14 +17,14 @@ namespace Dalronia.Publishing.Formatting.Fields {
         private FieldResult result = null;
         private DocumentElement2 element = null;
 
-        public Field Field { get { return field; } set { field = value; } }
+        public Field Field { get { return this.field; } set { this.field = value; } }
         public string Format { get { return format; } set { format = value; } }
         public IXmlNode ResultNode { get { return resultNode; } set { resultNode = value; } }
         /// <summary>
         /// Builds the Field on first access from the text buffered so far; this depends on the
         /// builder already being registered in processor.FieldNodes.
         /// </summary>
-        public string Name { get { if (field == null) { field = Field.Create(Buffer.ToString(), context, processor, processor.FieldNodes[this], element); } if (field != null) { return field.Name; } return string.Empty; } }
+        public string Name { get { if (this.field == null) { this.field = Field.Create(Buffer.ToString(), context, processor, processor.FieldNodes[this], element); } if (this.field != null) { return this.field.Name; } return string.Empty; } }
 
         public StringBuilder Buffer { get { return buffer; } set { buffer = value; } }
 

@@ -66,7 +66,7 @@ namespace Dalronia.Publishing.Formatting.Fields
         public override bool TryApplyResult(IXmlNode node, ref FieldProcessor.ImportAction action)
         {
             if (node.Name.LocalName.Code == 2756
-                || node.Name.QualifiedId == 5302)
+                || node.Name.LocalNameHash == 5302)
             {
                 if (action == FieldProcessor.ImportAction.Skip)
                     return false;
@@ -126,7 +126,7 @@ namespace Dalronia.Publishing.Formatting.Fields
 
         public override FieldResult Evaluate()
         {
-            var result = this.BuildResult(new[] { this.Instruction }, null);
+            var result = this.BuildResult(new[] { this.instruction }, null);
             result.IsLocked = true;
             if (result.Text == null)
                 result.Text = string.Empty;
@@ -231,7 +231,7 @@ namespace Dalronia.Publishing.Formatting.Fields
                 FieldResult result = this.BuildResult(null, null);
                 result.IsLocked = true;
                 if (result.Text == null &&
-                    !this.Instruction.Contains("MERGEFIELD"))
+                    !this.instruction.Contains("MERGEFIELD"))
                     result.Text = string.Empty;
                 return result;
             }
@@ -351,9 +351,9 @@ namespace Dalronia.Publishing.Formatting.Fields
                 var source = Dalronia.IO.InputSource.Create(
                     path,
                     "xml",
-                    this.variables.Options.BaseSource,
+                    this.variables.Options.Source,
                     path,
-                    this.variables.Options.Settings.Resolver);
+                    this.variables.Options.PublisherSettings.Streams);
                 var doc = parser.Parse(source, new Log());
                 if (!this.variables.ElementMap.ContainsKey((DocumentElement2) node.Parent.Parent))
                     this.variables.ElementMap.Add((DocumentElement2)node.Parent.Parent, (DocumentElement2)doc.RootNode);

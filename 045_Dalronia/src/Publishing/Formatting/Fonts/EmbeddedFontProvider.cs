@@ -25,7 +25,7 @@ namespace Dalronia.Publishing.Formatting.Fonts
             // Decodes the embedded font with the part GUID into a new memory stream, which is then
             // handed to the URI.
             FontEmbedKeyCodec.DeobfuscateFontStreamAlt(part.Relationships[relationshipId].GetTargetPart().Content, d, new Guid(guidString));
-            return new URI(part.ParentPackage.BaseUri, null, false, d);
+            return new URI(part.ParentPackage.StreamOptions, null, false, d);
 
         }
 
