@@ -562,7 +562,7 @@ namespace Dalronia.Layout.Formatting
             {
                 case 0x0000106C:
                     {
-                        NodeAttribute attribute;
+                        IAttributeValue attribute;
                         attribute = element.Attributes[0x000016E0];
                         if (attribute != null)
                         {
@@ -572,7 +572,7 @@ namespace Dalronia.Layout.Formatting
                     break;
                 case 0x00001200:
                     {
-                        NodeAttribute attribute;
+                        IAttributeValue attribute;
                         attribute = element.Attributes[0x000016E0];
                         if (attribute != null)
                         {
@@ -589,7 +589,7 @@ namespace Dalronia.Layout.Formatting
                     break;
                 case 0x000013D3:
                     {
-                        NodeAttribute attribute;
+                        IAttributeValue attribute;
                         attribute = element.Attributes[0x000016E0];
                         if (attribute != null)
                         {
