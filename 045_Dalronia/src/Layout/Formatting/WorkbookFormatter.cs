@@ -879,7 +879,7 @@ namespace Dalronia.Layout.Formatting
                                 case 'O':
                                     continue;
                                 case 'P':
-                                    result.Append(CurrentPage.PageIndex + 1);
+                                    result.Append(CurrentPage.NumberFormat.Value + 1);
                                     ++f;
                                     continue;
                                 case 'N':
