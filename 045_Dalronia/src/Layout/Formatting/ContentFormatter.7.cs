@@ -34,7 +34,7 @@ namespace Dalronia.Layout.Formatting
 
                         // The base style is set before any early return, so even an element with
                         // no style builds on its parent.
-                        this.ContentBuilder.BaseStyle = parentStyle;
+                        this.ContentBuilder.Parent = parentStyle;
 
                         if (style == null)
                         {
@@ -48,7 +48,7 @@ namespace Dalronia.Layout.Formatting
 
                         if (style.Get<bool>(Keys.IsRepeated))
                         {
-                            this.ContentBuilder.FontDescriptor.Hinting = Hinting.Full;
+                            this.ContentBuilder.FontDescriptor.Stretch2 = Hinting.Full;
                         }
 
                         if (this.textCursor.UsesFontFamilies && !style.Get<bool>(Keys.IsVertical))
@@ -246,7 +246,7 @@ namespace Dalronia.Layout.Formatting
                     }
                 }
             }
-            return parentStyle ?? this.ContentBuilder.BaseStyle;
+            return parentStyle ?? this.ContentBuilder.Parent;
         }
 
         private string GetFontFamilyName(Style style, ContentOptions.FontType type)
