@@ -240,7 +240,7 @@ namespace Dalronia.Layout.Formatting
 		{
 			if (!position.IsComplete)
 			{
-				DocumentElement2 node = (DocumentElement2)position.Parent.SourceNode;
+				DocumentElement2 node = (DocumentElement2)position.Parent.XmlSourceProperty;
 				if (node != null)
 				{
 					DocumentElement2 columns = node.FindChild(486540226);
