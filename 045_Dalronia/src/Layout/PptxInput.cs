@@ -559,10 +559,10 @@ namespace Dalronia.Layout
                             switch ((fontRef.Attributes[2627] as IdentifierAttribute).ToString())
                             {
                                 case "minor":
-                                    s.Set<string>(Keys.FontName, ColorScheme.MinorFont.Typeface);
+                                    s.Set<string>(Keys.FontName, ColorScheme.MinorFont.Text);
                                     break;
                                 case "major":
-                                    s.Set<string>(Keys.FontName, ColorScheme.MajorFont.Typeface);
+                                    s.Set<string>(Keys.FontName, ColorScheme.MajorFont.Text);
                                     break;
                                 default:
                                     break; 

@@ -58,7 +58,7 @@ namespace Dalronia.Formatting.CustomXmlParts
             // set by a title node before it.
             foreach (IXmlNode node in xmlNode.Children3)
             {
-                switch (node.Name.LocalName.Token)
+                switch (node.Name.LocalName.Code)
                 {
                     case 4638:
                         ProcessTitleNode(node);
@@ -73,7 +73,7 @@ namespace Dalronia.Formatting.CustomXmlParts
         {
             foreach (IXmlNode node in xmlNode.Children3)
             {
-                switch (node.Name.LocalName.Token)
+                switch (node.Name.LocalName.Code)
                 {
                     case 5454:
                         fieldDataType = ValueKind.Text;
@@ -216,7 +216,7 @@ namespace Dalronia.Formatting.CustomXmlParts
                                             }
                                             if (isBase64)
                                             {
-                                                // The target attribute and the Objects entry share
+                                                // The target attribute and the NodesByName entry share
                                                 // imageName, so the image element resolves to the
                                                 // documentation node added just after.
                                                 imageInsert.Attributes[schema.targetElement] = new StringAttribute(imageName);
@@ -224,7 +224,7 @@ namespace Dalronia.Formatting.CustomXmlParts
                                                 DocumentElement2 d = new DocumentElement2(schema.documentationType, null, xmlNode.Info);
                                                 d.Children3.Add(new TextElement(schema.annotationType, d, d.Info, data,
                                                     ContentOptions.FontType.Embedded));
-                                                xmlNode.Info.Objects.Add(imageName, d);
+                                                xmlNode.Info.NodesByName.Add(imageName, d);
                                             }
                                         }
                                     }
@@ -290,7 +290,7 @@ namespace Dalronia.Formatting.CustomXmlParts
 
             foreach (IXmlNode childNode in node.Children3)
             {
-                switch (childNode.Name.LocalName.Token)
+                switch (childNode.Name.LocalName.Code)
                 {
                     case 3874:
                     case 4254:
@@ -308,7 +308,7 @@ namespace Dalronia.Formatting.CustomXmlParts
             // recursion into it returns.
             foreach (IXmlNode childNode in node.Children3)
             {
-                if (childNode.Name.LocalName.Token == 5302)
+                if (childNode.Name.LocalName.Code == 5302)
                 {
                     return childNode;
                 }

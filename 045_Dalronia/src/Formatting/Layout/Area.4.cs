@@ -124,7 +124,7 @@ namespace Dalronia.Formatting.Layout
 						// A single draw is used only when both axes are no-repeat or both are
 						// unset. Any other mix goes through the tiling pattern.
 						if ((layer.RepeatX == FillStyle.NoRepeat && layer.RepeatY == FillStyle.NoRepeat) || (layer.RepeatX == default(FillStyle) && layer.RepeatY == default(FillStyle))) {
-							Output.Dest.DrawForm(page.Dest, right.InflateRect(position, Edges));
+							Output.Dest.AppendContext(page.Dest, right.InflateRect(position, Edges));
 						} else {
 							AlignAxis(layer.RepeatX, left, right, Edges.Left);
 							AlignAxis(layer.RepeatY, left, right, Edges.Top);
@@ -750,7 +750,7 @@ namespace Dalronia.Formatting.Layout
 				BoundingRect rect = transformMatrix.Transform((IQuadrilateral)unitPos.Input.BBox).BBox;
 				if (!BoundingRect.IsInfinite(rect))
 				{
-					Output.Dest.DrawForm(unitPos.Input.Dest, rect);
+					Output.Dest.AppendContext(unitPos.Input.Dest, rect);
 				}
 			}
 		}

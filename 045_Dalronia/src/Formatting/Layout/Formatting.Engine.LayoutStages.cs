@@ -34,9 +34,9 @@ namespace Dalronia.Formatting.Layout
 				var navigator = new Text::TextNavigator(position.StartText);
 				while (navigator.MoveNext(position.EndText, 0))
 				{
-					navigator.Owner.Entries.items[navigator.Index].Flags &=
+					navigator.Owner.Entries.Items[navigator.Index].Flags &=
 						~(Text::TextFlags.Generated | Text::TextFlags.BreakMask);
-					navigator.Owner.Entries.items[navigator.Index].Flags |=
+					navigator.Owner.Entries.Items[navigator.Index].Flags |=
 						Text::TextFlags.WordBreak | Text::TextFlags.Generated;
 				}
 				// Each character of the node name becomes its own entry and is inserted at the
@@ -388,7 +388,7 @@ namespace Dalronia.Formatting.Layout
 						if (last.Index != -2 &&
 							(last.Entry.Flags & Text::TextFlags.HyphenBreak) != 0)
 						{
-							last.Owner.Entries.items[last.Index].Flags |= Text::TextFlags.Hyphenated;
+							last.Owner.Entries.Items[last.Index].Flags |= Text::TextFlags.Hyphenated;
 						}
 					}
 					else

@@ -412,9 +412,9 @@ namespace Dalronia.Formatting.Styles
 			switch(typeface)
 			{
 				case"+mj-lt":
-				return colorScheme.MajorFont.Typeface;
+				return colorScheme.MajorFont.Text;
 				case"+mn-lt":
-				return colorScheme.MinorFont.Typeface;
+				return colorScheme.MinorFont.Text;
 				default:
 				return typeface;
 			}
