@@ -545,7 +545,7 @@ namespace Dalronia.Charting.Formatting
                 lastRow = lastDataRow;
             }
 
-            page = new PageSetup(this, propertiesNode, marginsNode, pageSetupNode, headerFooterNode, rowBreaksNode, columnBreaksNode, workbook.contentCollection.ParentPackage.Properties);
+            page = new PageSetup(this, propertiesNode, marginsNode, pageSetupNode, headerFooterNode, rowBreaksNode, columnBreaksNode, workbook.contentCollection.ParentPackage.Parser);
 
             if (drawingNode != null)
             {
@@ -577,7 +577,7 @@ namespace Dalronia.Charting.Formatting
 
             foreach (DocumentElement2 anchor in drawingPart.XmlContent.Children3)
             {
-                switch (anchor.Name.TagId)
+                switch (anchor.Name.LocalNameHash)
                 {
                     case 3785:
                         var fromNode = anchor.FindChild(637536502);

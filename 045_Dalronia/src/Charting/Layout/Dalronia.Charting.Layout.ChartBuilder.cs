@@ -120,7 +120,7 @@ namespace Dalronia.Charting.Layout
 					foreach( var column in renderer.Rows )
 					{
 						if( column.Trendline != null )
-							column.Trendline.Render( renderer, renderer.Form );
+							column.Trendline.Draw( renderer, renderer.Form );
 					}
 
 					// The form box is widened to cover the whole page area relative to the plot

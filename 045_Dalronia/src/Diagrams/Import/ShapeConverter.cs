@@ -229,14 +229,14 @@ namespace Dalronia.Diagrams.Import
                                 // Page bounds, content bounds and the slide page all reuse the
                                 // destination box, so the drawing is laid out at the size of the
                                 // frame it fills.
-                                reader.PageBounds = new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top);
+                                reader.SlideSize = new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top);
                                 PageElement pageElement = new PageElement();
                                 pageElement.NamedColors = parent.StyleSheet.Colors;
-                                reader.PageTemplate = pageElement;
+                                reader.Master = pageElement;
                                 reader.ContentBuilder.SetBounds(new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top));
                                 ArticleLayout layout = new ArticleLayout(((PackagePart)store.UserState).Relationships[resId2].GetTargetPart(), reader);
                                 SlidePage Page = new SlidePage(reader, new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top), layout);
-                                reader.SlidePages.Add(Page);
+                                reader.Slides.Add(Page);
                                 reader.Pages.Add(Page);
                                 reader.Layouts.Add(layout);
                                 reader.RegisterLayout(layout);
