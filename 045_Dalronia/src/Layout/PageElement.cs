@@ -47,21 +47,21 @@ namespace Dalronia.Layout
             // Starts from the theme colours, then the page's mapping table renames entries to
             // theme keys; a value missing from the theme throws.
             var colorTable = ((Dalronia.Publishing.DocumentElement2)Source.XmlContent).FindChild(536871801);
-            foreach (var kv in Context.Theme.Colors)
+            foreach (var kv in Context.ColorScheme.Colors)
                 NamedColors[kv.Key] = kv.Value;
             if (colorTable != null)
                 foreach (var kv in colorTable.Attributes)
-                    NamedColors[kv.Key.ToString()] = Context.Theme.Colors[kv.Value.ToString()];
+                    NamedColors[kv.Key.ToString()] = Context.ColorScheme.Colors[kv.Value.ToString()];
         }
 
         private void LoadStyles(Dalronia.Publishing.DocumentElement2 styleList) 
         {
             // The style reader resolves against this page, so it is pointed here before any sheet
             // is read.
-            Context.Builder.StyleReader.CurrentPage = this;
+            Context.Builder.Formatter.CurrentPage = this;
             foreach (Dalronia.Publishing.DocumentElement2 child in styleList.Children3)
             {
-                var sheetStyles = Context.Builder.StyleReader.ReadStyles(child);
+                var sheetStyles = Context.Builder.Formatter.ReadStyles(child);
                 switch (child.Name.LocalNameHash)
                 { 
                     case 515:

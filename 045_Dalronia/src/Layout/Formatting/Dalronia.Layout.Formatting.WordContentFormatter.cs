@@ -223,7 +223,7 @@ namespace Dalronia.Layout.Formatting
                             FontFaces.Add(new KeyValuePair<string, FontStyle2>(familyName, fontStyle), provider);
                             break;
                         case 0x06F2:
-                            fontStyle = FontStyle2.Regular;
+                            fontStyle = FontStyle2.Normal;
                             fontKey = entryNode.Attributes[0x11000A37].ToString();
                             fontId = entryNode.Attributes[0x1D00088D].ToString();
                             provider = new EmbeddedFontProvider(familyName, fontId, fontKey, fontStyle, font);
@@ -562,7 +562,7 @@ namespace Dalronia.Layout.Formatting
             {
                 case 0x0000106C:
                     {
-                        NodeAttribute attribute;
+                        IAttributeValue attribute;
                         attribute = element.Attributes[0x000016E0];
                         if (attribute != null)
                         {
@@ -572,7 +572,7 @@ namespace Dalronia.Layout.Formatting
                     break;
                 case 0x00001200:
                     {
-                        NodeAttribute attribute;
+                        IAttributeValue attribute;
                         attribute = element.Attributes[0x000016E0];
                         if (attribute != null)
                         {
@@ -589,7 +589,7 @@ namespace Dalronia.Layout.Formatting
                     break;
                 case 0x000013D3:
                     {
-                        NodeAttribute attribute;
+                        IAttributeValue attribute;
                         attribute = element.Attributes[0x000016E0];
                         if (attribute != null)
                         {
