@@ -91,7 +91,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				foreach (FormattingElement list in ((FormattingElement)(Content.source)).ChildElements) {
 					// Markers are resolved for every child before base edge resolution, and a Row
 					// ancestor is flagged so it sees them.
-					grammar.markerResolver.Resolve(list, grammar, Names, ((FormatNode)(Parent)), IsFreeEdge(Edges.Over), IsFreeEdge(Edges.Under));
+					grammar.markerResolver.RegisterReference(list, grammar, Names, ((FormatNode)(Parent)), IsFreeEdge(Edges.Over), IsFreeEdge(Edges.Under));
 				}
 				Area page = GetParent(ElementKind.Row);
 				if ((page != null)) {
@@ -451,7 +451,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			// three ascent fields.
 			result.Bottom = (result.MaxDescent = (result.Descent = grammar.ResolveDescent(rec, fnt, rec.FontSize)));
 			result.Top = (result.MaxAscent = (result.Ascent = grammar.ResolveAscent(rec, fnt, rec.FontSize)));
-			result.Source = rec.Style.LineHeight;
+			result.Source = rec.Style.Data;
 			switch (rec[grammar.nameTable.LineStackingStrategy].Type) {
 				case 1:
 					result.Frame = BreakKind.LineHeight;
@@ -555,9 +555,9 @@ namespace Dalronia.Xml.Fo.Formatting
 					// A line height differing from the parent, or a set 4096 depth bit, gives the
 					// group its own line-height source.
 					if ((Content.source != null)) {
-						if ((!Content.Style.LineHeight.Equals(parentBox.Source) 
+						if ((!Content.Style.Data.Equals(parentBox.Source) 
 									|| ((Content.source.Depth & 4096) != 0))) {
-							lineHeight = Content.Style.LineHeight.Data.GetLength(0d);
+							lineHeight = Content.Style.Data.Data.GetLength(0d);
 							// A middle value from the border lines replaces the style's line
 							// height, and the result is then clamped to that range's min and max.
 							if (!double.IsNaN(BorderLines[Edges.Over].Middle)) {
@@ -912,7 +912,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				}
 				if (Definition.Collapsible) {
 					// Collapsible nodes are suppressed whenever their style is not rendered.
-					spec.IsSuppressed = (Content.Style.IsRendered != true);
+					spec.IsSuppressed = (Content.Style.IsPositioned != true);
 				}
 			}
 		}
@@ -1851,7 +1851,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				int push = 2;
 				char separator = '-';
 				if ((Names.Hyphenate.GetAttribute((IXmlNode)Content).Type == 2)) {
-					pattern = Content.Style.Hyphenation;
+					pattern = Content.Style.Shadow;
 					remain = (((IntegerAttribute)(Names.HyphenationRemainCharacterCount.GetAttribute((IXmlNode)Content))).Value);
 					push = (((IntegerAttribute)(Names.HyphenationPushCharacterCount.GetAttribute((IXmlNode)Content))).Value);
 					IAttributeValue character = Names.HyphenationCharacter.GetAttribute((IXmlNode)Content);

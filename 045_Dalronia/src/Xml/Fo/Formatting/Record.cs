@@ -35,7 +35,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			if (className == null)
 				return;
 
-			Int32 pageNumber = builder.CurrentPage.PageNumber.Value;
+			Int32 pageNumber = builder.CurrentPage.NumberFormat.Value;
 			IntDictionary<PageReference> pageEntry;
 			if (!pageEntries.TryGetValue(pageNumber, out pageEntry))
 				pageEntries.Add(pageNumber, pageEntry = new IntDictionary<PageReference>());

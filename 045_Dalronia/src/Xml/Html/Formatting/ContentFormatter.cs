@@ -1464,7 +1464,7 @@ namespace Dalronia.Xml.Html.Formatting
 							break;
 						}
 
-						InputDocument document = Output.Resources.Resources.LoadDocument(node, (StyleSheet)null, this.Output.Log, (BoundingRect)null, (InputDocument)null);
+						InputDocument document = Output.Resources.Resources.LoadXmlElement(node, (StyleSheet)null, this.Output.Log, (BoundingRect)null, (InputDocument)null);
 						if (document == null)
 						{
 							skipElement = true;

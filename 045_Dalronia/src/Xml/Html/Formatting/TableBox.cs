@@ -321,7 +321,7 @@ namespace Dalronia.Xml.Html.Formatting {
             rat.Bottom = rat.MaxDescent = (rat.Descent = -font.Descent * cont1.FontSize / font.UnitsPerEm);
             rat.Top = rat.MaxAscent = (rat.Ascent = font.Ascent * cont1.FontSize / font.UnitsPerEm);
 
-            rat.Source = cont1.Style.Offset;
+            rat.Source = cont1.Style.Data;
 
             rat.Frame = BreakKind.Normal;
             rat.Container = AlignKind.Baseline;
@@ -1831,7 +1831,7 @@ namespace Dalronia.Xml.Html.Formatting {
         protected internal override CharSpan GetGlyph() {
             CharSpan span = this.Glyph;
             if(span == null) {
-                HyphenationPattern font = this.Content.Style.FontInfo;
+                HyphenationPattern font = this.Content.Style.Shadow;
                 // A span with MaxValue bounds is created lazily and cached in Glyph for later
                 // calls.
                 this.Glyph = span = new CharSpan(
