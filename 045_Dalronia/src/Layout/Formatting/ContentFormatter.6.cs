@@ -375,7 +375,7 @@ namespace Dalronia.Layout.Formatting
 				xmlLayoutState.SetColor(((ColorAttribute)hfText.Attributes[486540204]).Color, 1);
 
 			xmlLayoutState.SetLineStyle( LineStyle.Medium, 0 );
-			xmlLayoutState[ 0 ].SetBorderLineStyle( BorderMode.None, 0 );
+			xmlLayoutState[ 0 ].SetClip( BorderMode.None, 0 );
 			return xmlLayoutState.Create();
 		}
 
