@@ -270,7 +270,7 @@ namespace Dalronia.Layout
             {
                 // A preset name picks the shared definition. Otherwise the geometry defines
                 // itself.
-                definition = Owner.Context.PresetGeometries[geometry.Attributes[4203].ToString()];
+                definition = Owner.Context.PresetShapes[geometry.Attributes[4203].ToString()];
             }
             else
             {
