@@ -15,12 +15,12 @@ namespace Dalronia.Layout
         public ContainerElement(PackagePart part, PresentationReader context)
             : base(part, context)
         {
-            // Adds the reader's current page once for each Page relationship, so duplicate links
+            // Adds the reader's master page once for each slide-master relationship, so duplicate links
             // draw it again.
             foreach (var kv in part.Relationships)
             {
-                if (kv.Value.Type == RelationshipType.Page)
-                    elements.Add(context.Page);
+                if (kv.Value.Type == RelationshipType.SlideTypes.SlideMaster)
+                    elements.Add(context.Master);
             }
         }
 

@@ -102,7 +102,7 @@ namespace Dalronia.Formatting.FieldUpdate
                 group.ElementStyle.Element = group;
                 // Tab stops copied from the heading style are cleared on the cloned entry style.
                 group.ElementStyle.Set<TabStopCollection>(Keys.Items, null);
-                group.ElementStyle.Optimize();
+                group.ElementStyle.Resolve();
 
                 // With exactly three runs, only the first run of the matching kind is dropped;
                 // later ones are copied.
@@ -128,7 +128,7 @@ namespace Dalronia.Formatting.FieldUpdate
                         var pRun = new Dalronia.Formatting.Contents.ContentElement(pText, node.Context, areaNode, new List<Dalronia.Formatting.Contents.ContentElement>(), run.Kind, run.Options);
                         pText.ElementStyle = ((DocumentElement2)run.source).ElementStyle.Clone();
                         pText.ElementStyle.Element = pText;
-                        pText.ElementStyle.Optimize();
+                        pText.ElementStyle.Resolve();
 
                         group.Children3.Add(pText);
                         areaNode.Children4.Add(pRun);
