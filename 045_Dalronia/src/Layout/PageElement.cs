@@ -58,10 +58,10 @@ namespace Dalronia.Layout
         {
             // The style reader resolves against this page, so it is pointed here before any sheet
             // is read.
-            Context.Builder.Formatter.CurrentPage = this;
+            Context.Builder.Formatter.LocalColors = this;
             foreach (Dalronia.Publishing.DocumentElement2 child in styleList.Children3)
             {
-                var sheetStyles = Context.Builder.Formatter.ReadStyles(child);
+                var sheetStyles = Context.Builder.Formatter.ParseStyles(child);
                 switch (child.Name.LocalNameHash)
                 { 
                     case 515:

@@ -256,7 +256,7 @@ namespace Dalronia.Layout
             DocumentElement2 listStyle = textBody.SelectSingleNode(new int[] { 620760176 });
             if (listStyle != null)
             {
-                levelStyles = Owner.Context.Builder.Formatter.ReadStyles(listStyle);
+                levelStyles = Owner.Context.Builder.Formatter.ParseStyles(listStyle);
             }
         }
         /// <summary>
@@ -501,7 +501,7 @@ namespace Dalronia.Layout
         {
             DocumentElement2 defaultTextStyle = ((DocumentElement2)presentationPart.XmlContent).FindChild(536872352);
             // The presentation is expected to have a default text style element.
-            defaultStyles = Builder.Formatter.ReadStyles(defaultTextStyle);
+            defaultStyles = Builder.Formatter.ParseStyles(defaultTextStyle);
         }
 
         private void LoadTableStyles()
@@ -543,7 +543,7 @@ namespace Dalronia.Layout
                             {
                                 var r5 = r4.FindChild(620761939);
                                 if (r5 != null)
-                                    s.Set<ColorValue>(Keys.ShadowColor, builder.Formatter.ReadColor(r5));
+                                    s.Set<ColorValue>(Keys.ShadowColor, builder.Formatter.ParseColor(r5));
                             }
 
                         }
@@ -569,7 +569,7 @@ namespace Dalronia.Layout
                             }
                         }
 
-                        s.Set<ColorValue>(Keys.Color, builder.Formatter.ReadColor(r3));
+                        s.Set<ColorValue>(Keys.Color, builder.Formatter.ParseColor(r3));
                     }
                 }
                 switch (r2.Name.LocalName.Code)
@@ -633,7 +633,7 @@ namespace Dalronia.Layout
                         side = LengthUnit.End;
                         break;
                     case 2751:
-                        side = LengthUnit.Start;
+                        side = LengthUnit.Begin;
                         break;
                     case 2990:
                         side = LengthUnit.Left;
@@ -660,7 +660,7 @@ namespace Dalronia.Layout
                     var colorNode = line.FindChild(620761939);
                     if (colorNode != null)
                     {
-                        r3.Color = builder.Formatter.ReadColor(colorNode);
+                        r3.Color = builder.Formatter.ParseColor(colorNode);
                         switch (side)
                         {
                             case LengthUnit.Bottom:
@@ -678,7 +678,7 @@ namespace Dalronia.Layout
                             case LengthUnit.End:
                                 style.Set<BorderSpec>(Keys.BorderEnd, r3);
                                 break;
-                            case LengthUnit.Start:
+                            case LengthUnit.Begin:
                                 style.Set<BorderSpec>(Keys.BorderStart, r3);
                                 break;
                         }
