@@ -1162,9 +1162,9 @@ namespace Dalronia.Formatting.Contents {
             private SideMap<Border> m_b;
             private double m_height;
             private double m_minHeight;
-            private Dalronia.Attributes.SizeMode m_heightMode = Dalronia.Attributes.SizeMode.Auto;
-            private Dalronia.Attributes.SizeMode m_minHeightMode = Dalronia.Attributes.SizeMode.Auto;
-            private Dalronia.Attributes.SizeMode m_maxHeightMode = Dalronia.Attributes.SizeMode.Auto;
+            private SizeSpec m_heightMode = SizeSpec.Auto;
+            private SizeSpec m_minHeightMode = SizeSpec.Auto;
+            private SizeSpec m_maxHeightMode = SizeSpec.Auto;
 
             public RowSize()
             {
@@ -1236,7 +1236,7 @@ namespace Dalronia.Formatting.Contents {
                 return null;
             }
 
-            public Dalronia.Attributes.SizeMode HeightMode
+            public SizeSpec HeightMode
             {
                 get
                 {
@@ -1248,7 +1248,7 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
-            public Dalronia.Attributes.SizeMode MinHeightMode
+            public SizeSpec MinHeightMode
             {
                 get
                 {
@@ -1260,7 +1260,7 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
-            public Dalronia.Attributes.SizeMode MaxHeightMode
+            public SizeSpec MaxHeightMode
             {
                 get
                 {

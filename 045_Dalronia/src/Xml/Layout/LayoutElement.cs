@@ -77,7 +77,7 @@ namespace Dalronia.Xml.Layout {
 		/// </summary>
 		public void Initialize(Dalronia.Configuration.SettingsCollection config) {
 			Dalronia.Collections.Set<FuzzyValue.Scalar> scalars = new Dalronia.Collections.Set<FuzzyValue.Scalar>();
-			scalars.Add(FuzzyValue.Empty);
+			scalars.Add((FuzzyValue.Scalar)FuzzyValue.Empty);
 			Dalronia.Collections.Set<FuzzyValue.Data> data = new Dalronia.Collections.Set<FuzzyValue.Data>();
 			data.Add(FuzzyValue.EmptyData);
 			Dalronia.Collections.Set<Dalronia.Fonts.FontFamilyChain> families = new Dalronia.Collections.Set<Dalronia.Fonts.FontFamilyChain>();

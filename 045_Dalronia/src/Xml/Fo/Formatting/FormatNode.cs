@@ -589,8 +589,8 @@ namespace Dalronia.Xml.Fo.Formatting
 					// found, both values fall back to 0.
 					descent = double.NegativeInfinity;
 					ascent = double.NegativeInfinity;
-					cursor = Leader.Cursor;
-					navigator = new TextNavigator(Leader.Text);
+					cursor = Leader.End3;
+					navigator = new TextNavigator(Leader.Start);
 					descentRatio = 0d;
 					ascentRatio = 0d;
 					font = null;

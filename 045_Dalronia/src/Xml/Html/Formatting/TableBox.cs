@@ -282,7 +282,7 @@ namespace Dalronia.Xml.Html.Formatting {
             builder.Data.SetMin(Math.Max((shape.Data.Min - extent) / 2, 0), 1);
             builder.Data.SetMid(Math.Max((shape.Data.Mid - extent) / 2, 0), 1);
             builder.Data.SetMax(Math.Max((shape.Data.Max - extent) / 2, 0), 1);
-            builder.Data.SetSpread(shape.Data.Spread, 1);
+            builder.Data.SetPriority(shape.Data.Priority, 1);
 
             builder.SetInverted(shape.Inverted, 1);
 
@@ -298,7 +298,7 @@ namespace Dalronia.Xml.Html.Formatting {
             builder.Data.SetMin(Math.Max(shape.Data.Min - extent, 0), 1);
             builder.Data.SetMid(Math.Max(shape.Data.Mid - extent, 0), 1);
             builder.Data.SetMax(Math.Max(shape.Data.Max - extent, 0), 1);
-            builder.Data.SetSpread(shape.Data.Spread, 1);
+            builder.Data.SetPriority(shape.Data.Priority, 1);
 
             builder.SetInverted(shape.Inverted, 1);
 
@@ -392,7 +392,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 double maxAscent = Double.NegativeInfinity;
                 double maxDescent = Double.NegativeInfinity;
 
-                TextCursor enumerator = Leader.End;
+                TextCursor enumerator = Leader.End3;
                 TextNavigator glyphRun = new TextNavigator(Leader.Start);
                 TextData.CharEntry entry;
                 while (glyphRun.MoveNext(enumerator, 65535)) {

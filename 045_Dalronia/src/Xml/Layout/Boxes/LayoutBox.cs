@@ -132,10 +132,10 @@ namespace Dalronia.Xml.Layout.Boxes
         /// </summary>
         protected LayoutBox CreateFirstLabel()
         {
-            TextNode element = null;
+            Dalronia.Xml.Layout.TextNode element = null;
             foreach (IXmlNode n in this.source.Children3)
             {
-                if ((element = n as TextNode) == null)
+                if ((element = n as Dalronia.Xml.Layout.TextNode) == null)
                 {
                     break;
                 }
