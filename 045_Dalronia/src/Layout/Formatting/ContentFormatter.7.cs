@@ -34,7 +34,7 @@ namespace Dalronia.Layout.Formatting
 
                         // The base style is set before any early return, so even an element with
                         // no style builds on its parent.
-                        this.ContentBuilder.BaseStyle = parentStyle;
+                        this.ContentBuilder.Parent = parentStyle;
 
                         if (style == null)
                         {
@@ -48,7 +48,7 @@ namespace Dalronia.Layout.Formatting
 
                         if (style.Get<bool>(Keys.IsRepeated))
                         {
-                            this.ContentBuilder.FontDescriptor.Hinting = Hinting.Full;
+                            this.ContentBuilder.FontDescriptor.Stretch2 = Hinting.Full;
                         }
 
                         if (this.textCursor.UsesFontFamilies && !style.Get<bool>(Keys.IsVertical))
@@ -62,7 +62,7 @@ namespace Dalronia.Layout.Formatting
                                     ContentOptions.FontType type = ((TextElement)content.source.Children3[(int)(content.UserData ?? 0)]).type;
                                     switch (type)
                                     {
-                                        case ContentOptions.FontType.EastAsia:
+                                        case ContentOptions.FontType.EastAsian:
                                             {
                                                 this.ContentBuilder.Shadow = FontServices.FontResolver.Parse(style.Get<string>(Keys.Suffix));
                                                 break;
@@ -246,7 +246,7 @@ namespace Dalronia.Layout.Formatting
                     }
                 }
             }
-            return parentStyle ?? this.ContentBuilder.BaseStyle;
+            return parentStyle ?? this.ContentBuilder.Parent;
         }
 
         private string GetFontFamilyName(Style style, ContentOptions.FontType type)
@@ -259,7 +259,7 @@ namespace Dalronia.Layout.Formatting
                     return style.Get<string>(Keys.FontName);
                 case ContentOptions.FontType.HighAnsi:
                     return style.Get<string>(Keys.Uri);
-                case ContentOptions.FontType.EastAsia:
+                case ContentOptions.FontType.EastAsian:
                     return style.Get<string>(Keys.Alias);
                 default:
                     return "";

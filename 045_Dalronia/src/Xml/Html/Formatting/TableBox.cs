@@ -282,7 +282,7 @@ namespace Dalronia.Xml.Html.Formatting {
             builder.Data.SetMin(Math.Max((shape.Data.Min - extent) / 2, 0), 1);
             builder.Data.SetMid(Math.Max((shape.Data.Mid - extent) / 2, 0), 1);
             builder.Data.SetMax(Math.Max((shape.Data.Max - extent) / 2, 0), 1);
-            builder.Data.SetSpread(shape.Data.Spread, 1);
+            builder.Data.SetPriority(shape.Data.Priority, 1);
 
             builder.SetInverted(shape.Inverted, 1);
 
@@ -298,7 +298,7 @@ namespace Dalronia.Xml.Html.Formatting {
             builder.Data.SetMin(Math.Max(shape.Data.Min - extent, 0), 1);
             builder.Data.SetMid(Math.Max(shape.Data.Mid - extent, 0), 1);
             builder.Data.SetMax(Math.Max(shape.Data.Max - extent, 0), 1);
-            builder.Data.SetSpread(shape.Data.Spread, 1);
+            builder.Data.SetPriority(shape.Data.Priority, 1);
 
             builder.SetInverted(shape.Inverted, 1);
 
@@ -321,7 +321,7 @@ namespace Dalronia.Xml.Html.Formatting {
             rat.Bottom = rat.MaxDescent = (rat.Descent = -font.Descent * cont1.FontSize / font.UnitsPerEm);
             rat.Top = rat.MaxAscent = (rat.Ascent = font.Ascent * cont1.FontSize / font.UnitsPerEm);
 
-            rat.Source = cont1.Style.Offset;
+            rat.Source = cont1.Style.Data;
 
             rat.Frame = BreakKind.Normal;
             rat.Container = AlignKind.Baseline;
@@ -392,7 +392,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 double maxAscent = Double.NegativeInfinity;
                 double maxDescent = Double.NegativeInfinity;
 
-                TextCursor enumerator = Leader.End;
+                TextCursor enumerator = Leader.End3;
                 TextNavigator glyphRun = new TextNavigator(Leader.Start);
                 TextData.CharEntry entry;
                 while (glyphRun.MoveNext(enumerator, 65535)) {
@@ -1831,7 +1831,7 @@ namespace Dalronia.Xml.Html.Formatting {
         protected internal override CharSpan GetGlyph() {
             CharSpan span = this.Glyph;
             if(span == null) {
-                HyphenationPattern font = this.Content.Style.FontInfo;
+                HyphenationPattern font = this.Content.Style.Shadow;
                 // A span with MaxValue bounds is created lazily and cached in Glyph for later
                 // calls.
                 this.Glyph = span = new CharSpan(
