@@ -158,7 +158,7 @@ namespace Dalronia.Xml.Svg
                 textAlignment = alignment;
                 if (cursor.MoveNext(end, 65535))
                 {
-                    y += cursor.Entry.Font.Font.Metrics.Ascent * cursor.Size / cursor.Entry.Font.Font.UnitsPerEm;
+                    y += cursor.Entry.Font.Font.Ascent * cursor.Size / cursor.Entry.Font.Font.UnitsPerEm;
                     cursor.MovePrevious(start, 65535);
                 }
             }
@@ -190,7 +190,7 @@ namespace Dalronia.Xml.Svg
                     {
                         y = position.Y;
                         if (alignment == TextAlignment.TopToBottom && glyphOrientation.Type < 0)
-                            y += cursor.Entry.Font.Font.Metrics.Ascent * cursor.Size / cursor.Entry.Font.Font.UnitsPerEm;
+                            y += cursor.Entry.Font.Font.Ascent * cursor.Size / cursor.Entry.Font.Font.UnitsPerEm;
                         lineY = y;
                     }
                     if (!Double.IsNaN(position.DeltaX))
@@ -364,7 +364,7 @@ namespace Dalronia.Xml.Svg
                 {
                     case 6:
                         // This line sits at half the x-height above the baseline.
-                        lines.Add(baseline - font.Metrics.XHeight * cursor.Size / 2.0 / font.UnitsPerEm);
+                        lines.Add(baseline - font.XHeight * cursor.Size / 2.0 / font.UnitsPerEm);
                         if (Double.IsNaN(textLength))
                             textLength = MeasureAdvance(cursor, layout, orientation);
                         break;
@@ -432,7 +432,7 @@ namespace Dalronia.Xml.Svg
         private Double GetBaselineOffset(IAttributeValue baseline, TextNavigator cursor)
         {
             var reference = GetReferenceCursor(cursor);
-            var metrics = reference.Entry.Font.Font.Metrics;
+            var metrics = reference.Entry.Font.Font.CharMap;
             Double num;
             switch (baseline.Type)
             {
