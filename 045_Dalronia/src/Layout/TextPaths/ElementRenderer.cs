@@ -666,7 +666,7 @@ namespace Dalronia.Layout.TextPaths
       if (fa != null)
       {
         // Insets shrink the area. Top subtracts and Bottom adds, matching y-up coordinates.
-        var ca = (fa.Attributes[2746] as LengthListAttribute) ?? InsetAttributeParser.DefaultInsets;
+        var ca = (fa.Attributes[2746] as MultipleAttribute) ?? InsetAttributeParser.DefaultInsets;
         _data.Items.Add(new Dalronia.Publisher.Input.PositionedItem(
           new BoundingRect(
             vr.Left + ca[0].GetLength(AttributeKind.Percent, this, ShapeAxis.X),
