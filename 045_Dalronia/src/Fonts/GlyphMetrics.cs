@@ -39,6 +39,12 @@ namespace Dalronia.Fonts
 				font = value;
 			}
 		}
+
+		/// <summary>The glyph's font under the hidden name the Word layout reads.</summary>
+		internal Font n005F
+		{
+			get { return font; }
+		}
 		
 		public Thickness BBox
 		{
