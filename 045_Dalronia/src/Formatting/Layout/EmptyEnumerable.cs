@@ -111,5 +111,7 @@ namespace Dalronia.Formatting.Layout
 		}
 
 		internal readonly List<Area> items = new List<Area>();
+		/// <summary>The item list under the hidden name the Word layout reads (as SlotCollection.n0115 is its items).</summary>
+		internal List<Area> n0115 { get { return items; } }
 	}
 }
