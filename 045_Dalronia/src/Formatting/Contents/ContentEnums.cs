@@ -39,6 +39,8 @@ namespace Dalronia.Formatting.Contents
 
     internal enum LengthMode : int
     {
+        /// <summary>A new table's mode before a reader sets Auto or Fixed; the column layout rejects it.</summary>
+        Undefined = -1,
         Auto = 0,
         Fixed = 1,
     }

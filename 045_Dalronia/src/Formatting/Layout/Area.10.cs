@@ -936,7 +936,7 @@ namespace Dalronia.Formatting.Layout
 					state.Candidate = new QuadSpan();
 					state.Candidate.Prepend(state.Origin, false);
 					var font = Output.Resources.Resources.FontManager.FindFont(Content.Style.FontDescriptor, 45, out var size);
-					var glyph = font.GetGlyph(font.Encoding.GetCode(45));
+					var glyph = font.GetGlyph(font.Encoding.GlyphIndexByCode(45));
 					state.Candidate.Prepend(state.StartPosition.Size * state.Scale * glyph.Width(state.State), false);
 					state.Candidate.Prepend(state.Origin, false);
 					state.Candidate.Seal();

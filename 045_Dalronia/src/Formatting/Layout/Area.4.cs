@@ -612,13 +612,13 @@ namespace Dalronia.Formatting.Layout
 			result.IsCloned = false;
 			this.HasTrailingSpace = false;
 			ItemList frames = this.ChildFrames;
-			int num = frames.items.IndexOf((Area)range.First.owner);
+			int num = frames.items.IndexOf((Area)range.start.owner);
 			if (num == -1)
 				throw new InvalidOperationException();
-			if (num == frames.items.Count - 1 || (object)frames.items[num + 1] != (object)range.Last.owner)
+			if (num == frames.items.Count - 1 || (object)frames.items[num + 1] != (object)range.end.owner)
 			{
-				if (range.Last.owner is Area)
-					((Area)range.Last.owner).AttachTo(result);
+				if (range.end.owner is Area)
+					((Area)range.end.owner).AttachTo(result);
 			}
 			for (int i = num + 1; i < frames.items.Count; i++)
 				frames[i].AttachTo(result);

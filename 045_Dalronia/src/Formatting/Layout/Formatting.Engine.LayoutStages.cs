@@ -49,9 +49,9 @@ namespace Dalronia.Formatting.Layout
 					// The font is resolved per character, so a character the style's font lacks
 					// can fall back to another font; the returned size is not used here.
 					var font = Context.Output.Resources.Resources.FontManager.FindFont(Content.Style.FontDescriptor, ch, out double size);
-					entry.Font = font.GetGlyph(font.Encoding.GetCode((int)ch));
+					entry.Font = font.GetGlyph(font.Encoding.GlyphIndexByCode((int)ch));
 					entry.Flags |= Text::TextFlags.WordBreak;
-					navigator.Owner.Entries.Insert(position.EndText.Index, entry);
+					navigator.Owner.Entries.InsertBefore(position.EndText.Index, entry);
 				}
 			}
 			// HasSpace is the inverse of AllowSplit(), and the stage is taken from the context's
@@ -236,8 +236,8 @@ namespace Dalronia.Formatting.Layout
 		/// <returns>The reference to the new object.</returns>
 		protected internal virtual Area CreateStage(CellRange range)
 		{
-			var before = range.Before;
-			var after = range.After;
+			var before = range.start;
+			var after = range.end;
 			// After the split this object keeps the text up to the before cursor and the clone
 			// starts at the after cursor; each takes metrics from its side of the range.
 			var clone = Clone();
@@ -501,7 +501,7 @@ namespace Dalronia.Formatting.Layout
 						{
 							// A hyphenated entry also counts the width of the hyphen glyph drawn
 							// after it.
-							GlyphMetrics hyphen = entry.Font.Font.GetGlyph(entry.Font.Font.Encoding.GetCode('-'));
+							GlyphMetrics hyphen = entry.Font.Font.GetGlyph(entry.Font.Font.Encoding.GlyphIndexByCode('-'));
 							span.Prepend(spacing, false);
 							span.Prepend(hyphen.Width(navigator.Style) * navigator.Size * navigator.Position, false);
 							span.Prepend(spacing, false);
