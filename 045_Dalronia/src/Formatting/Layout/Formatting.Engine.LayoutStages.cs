@@ -513,7 +513,7 @@ namespace Dalronia.Formatting.Layout
 			// entry was seen, lastWasSpace stays null and nothing is reported.
 			if (lastWasSpace == true)
 			{
-				if (!Metrics.decorations[Edges.End].Value.IsEmpty)
+				if (!Metrics.decorations[Edges.End].Content.IsEmpty)
 				{
 					var data = span[atBegin, atEnd];
 					var length = data.GetLength(LengthTolerance);
@@ -531,7 +531,7 @@ namespace Dalronia.Formatting.Layout
 		{
 			var style = CreateListStyle();
 			if (style != null &&
-				style.HasDecorations())
+				style.IsDecorated())
 			{
 				new DecorationPainter(this, style).PaintDecorations(Leader.Start.Owner);
 			}
