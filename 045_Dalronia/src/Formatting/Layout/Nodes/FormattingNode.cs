@@ -21,13 +21,13 @@ namespace Dalronia.Formatting.Layout.Nodes {
             if (Definition.type == ElementKind.RefArea && Content != null && (Content.Style.Flags & LineFlags.Decorated) != 0) {
                 DecorationStyle landmarks = new DecorationStyle();
                 if ((Content.Style.Flags & LineFlags.Underline) != 0) {
-                    landmarks.Underline = true;
+                    landmarks.underline = true;
                 }
                 if ((Content.Style.Flags & LineFlags.Overline) != 0) {
-                    landmarks.Overline = true;
+                    landmarks.overline = true;
                 }
                 if ((Content.Style.Flags & LineFlags.LineThrough) != 0) {
-                    landmarks.LineThrough = true;
+                    landmarks.lineThrough = true;
                 }
                 return landmarks;
             }
