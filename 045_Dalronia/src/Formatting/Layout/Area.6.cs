@@ -340,7 +340,7 @@ namespace Dalronia.Formatting.Layout
 						shaper.BuildLayout ( 0, false, Output.Resources.Resources.n0046 ) ;
 						Context.Output.Dest.n3280 = true ;
 						ChildFrames [ 0 ].FillBlack ( ) ;
-						double width = last.Size * last.Entry.n1983.Width ( Axis.Default ) * last.Position ;
+						double width = last.Size * last.Entry.n1983.Width ( WritingOrientation.Default ) * last.Position ;
 						// The gap between glyphs is set so that each glyph occupies exactly one
 						// step, even when the glyph width differs.
 						TextCursor.AssignSpacing ( step - width, first, last ) ;
@@ -357,7 +357,7 @@ namespace Dalronia.Formatting.Layout
 							// adds one step per repetition.
 							child.Shift += position - start ;
 						}
-						var axis = Axis.Create ( 0, Edges.Mode ) ;
+						var axis = WritingOrientation.Create ( 0, Edges.Mode ) ;
 						for ( ; position + step - start < Metrics.edges.n1AB2 ( Edges.End ) ; position += step )
 						{
 							foreach ( Area child in Children )
@@ -431,7 +431,7 @@ namespace Dalronia.Formatting.Layout
 			// grid has one more point than cells in each direction.
 			var rowCount = table.HeadRows + grid.ColumnCount + table.FootRows ;
 			var points = new EdgeResolver [ rowCount + 1, table.ColumnCount + 1 ] ;
-			var axis = Axis.Create ( 0, Edges.Mode ) ;
+			var axis = WritingOrientation.Create ( 0, Edges.Mode ) ;
 			var topLeft = origin + DockingHelper.GetOffset ( axis.Begin, Metrics.Edges [ Edges.Begin ] ) + DockingHelper.GetOffset ( axis.Over, Metrics.Edges [ Edges.Over ] ) + DockingHelper.GetOffset ( axis.Over, CellGrid.Left ) ;
 			var columnCount = table.ColumnCount ;
 			// sourceRows maps each segment row to its row index in the whole table. Head and foot

@@ -533,7 +533,7 @@ namespace Dalronia.Formatting.Layout {
             // Measure-only pass: sums the widest single-column cells per column, then spreads any
             // shortfall of a spanning cell evenly. For example, a span of 2 that needs 30 over
             // columns totalling 20 adds 5 to each.
-            if (context.referenceMode != FormatOption.None) {
+            if (context.referenceMode != FormatOption.Default) {
                 if (DockingHelper.IsSameAxis(Edges.Under, Parent.Edges.Under)) {
                     double[] intrWidths = new double[start.Table.ColumnCount];
                     for (int column = 0; column < intrWidths.Length; column++) {
