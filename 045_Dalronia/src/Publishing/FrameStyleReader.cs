@@ -69,11 +69,11 @@ namespace Dalronia.Publishing
                             // A flag is true only when its value attribute exists and has the True
                             // kind; a missing attribute gives false, not null.
                             enableClipRtf = new bool?(nd1.Attributes[ValueAttribute] != null
-                                && nd1.Attributes[ValueAttribute].Type == AttributeKind.True);
+                                && nd1.Attributes[ValueAttribute].Type == Dalronia.Attributes.BooleanValue.True);
                             break;
                         case VisibleTag:
                             clipRtfClearBoundaryLines = new bool?(nd1.Attributes[ValueAttribute] != null
-                                && nd1.Attributes[ValueAttribute].Type == AttributeKind.True);
+                                && nd1.Attributes[ValueAttribute].Type == Dalronia.Attributes.BooleanValue.True);
                             break;
                         case LengthTag:
                             equationsSupport = (int)nd1.GetLength(ValueAttribute);
