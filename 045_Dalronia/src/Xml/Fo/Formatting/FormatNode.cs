@@ -1269,7 +1269,7 @@ namespace Dalronia.Xml.Fo.Formatting
 									cell.Format = VerticalAlign.Top;
 									break;
 								case 3:
-									cell.Format = VerticalAlign.Center;
+									cell.Format = VerticalAlign.Middle;
 									break;
 								default:
 									cell.Format = VerticalAlign.Top;
@@ -1329,7 +1329,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			FoLayoutBuilder builder = ((FoLayoutBuilder)(Context));
 			builder.EnsureBuilder();
 			table.Borders = builder.borders.Read(Content, this, false);
-			SideMap<Border2> spacing = ((FoLayoutBuilder)(Context)).spacings.Read(Content, this, false);
+			SideMap<Border2> spacing = ((FoLayoutBuilder)(Context)).spacings.Parse(Content, this, false);
 			// The label column's width is the provisional distance between starts plus the
 			// begin-side spacing. Every row's first cell uses this value.
 			double startWidth = (((LengthAttribute)(builder.nameTable.ProvisionalDistanceBetweenStarts.GetAttribute((IXmlNode)Content))).GetLength(AttributeKind.Percent, this, (2560 | (int)Edges.End)) + spacing[Edges.Begin].Length);

@@ -530,7 +530,7 @@ namespace Dalronia.Xml.Html.Formatting
 			{
 				if ((object)page.Name == (object)name)
 				{
-					switch (page.Position)
+					switch (page.Scope)
 					{
 						case Dalronia.Xml.Css.Position.Default2:
 							pages[0] = page;
@@ -651,7 +651,7 @@ namespace Dalronia.Xml.Html.Formatting
 			var wrapper = new ContentElement(this.rootNode, this, null, new List<ContentElement>(), ElementKind.None, ContentKind.Block);
 			var body = new ContentElement(null, this, wrapper, new List<ContentElement>(), ElementKind.None, ContentKind.Block);
 			IXmlNode source = null;
-			foreach (IXmlNode child in this.rootNode.Children3)
+			foreach (IXmlNode child in this.rootNode.Children)
 			{
 				if (child.Name.LocalName.Code == 512)
 				{
