@@ -327,8 +327,8 @@ namespace Dalronia.Publishing.Formatting.Fields {
             // together; with no settings, all stay on.
             ApplySettings(settings);
 
-            if (options.contentCollection != null && options.contentCollection.Fields.DocumentRoot != null) {
-                Document = options.contentCollection.Fields.DocumentRoot;
+            if (options.contentCollection != null && options.contentCollection.ParentPackage.Parser != null) {
+                Document = options.contentCollection.ParentPackage.Parser;
             } else {
                 Document = new XmlTreeParser(context.AllTypes, options.PublisherSettings.ItemTable,
                                                                                                                      options.PublisherSettings, null, options.PublisherSettings.XmlIndex.Entries);

@@ -556,7 +556,7 @@ namespace Dalronia.n007A.n56D0.Formatting
                     }
                     if (style.Get<bool>(Keys.IsRepeated))
                     {
-                        ContentBuilder.FontDescriptor.Hinting = Hinting.Enabled;
+                        ContentBuilder.FontDescriptor.Stretch2 = Hinting.Enabled;
                     }
                     if (style.Get<bool>(Keys.Bold))
                     {
@@ -586,7 +586,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             }
             // Nodes that are not text, and elements without a source, fall back to the base style
             // or to the builder default.
-            return baseStyle ?? ContentBuilder.Default;
+            return baseStyle ?? ContentBuilder.Base;
         }
 
         protected internal override string GetNodeText(ContentElement source)
