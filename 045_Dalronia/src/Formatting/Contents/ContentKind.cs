@@ -19,6 +19,8 @@ namespace Dalronia.Formatting.Contents
 		internal bool IsSealed;
 		
 		internal IXmlNode source;
+		/// <summary>The source node under the hidden name the Word layout reads.</summary>
+		internal IXmlNode n5CCB { get { return source; } }
 
 		public ContentKind(IXmlNode source, bool isBlock, bool isInline, bool isEmpty)
 		{
