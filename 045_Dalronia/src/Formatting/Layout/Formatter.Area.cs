@@ -216,7 +216,7 @@ namespace Dalronia.Formatting.Layout {
                 bool hasBorders = false;
                 if (!t.RowSizes[row].IsSeparate) {
                     hasBorders = true;
-                    if (t.Spans[row] != null && t.Spans[row].FirstRow + t.Spans[row].Count - 1 == row) {
+                    if (t.Spans[row] != null && t.Spans[row].Index + t.Spans[row].Position - 1 == row) {
                         v[0] = t.Spans[row].Border[Edges.Under];
                     } else {
                         v[0] = null;
@@ -228,7 +228,7 @@ namespace Dalronia.Formatting.Layout {
                 }
                 if (!t.RowSizes[row + 1].IsSeparate) {
                     hasBorders = true;
-                    if (t.Spans[row + 1] != null && t.Spans[row + 1].FirstRow == row + 1) {
+                    if (t.Spans[row + 1] != null && t.Spans[row + 1].Index == row + 1) {
                         v[3] = t.Spans[row + 1].Border[Edges.Over];
                     } else {
                         v[3] = null;
@@ -260,22 +260,22 @@ namespace Dalronia.Formatting.Layout {
                 }
             }
             for (int row = 0; row < t.ColumnCount - 1; row++) {
-                if (t.Rows[row] != null && t.Rows[row].FirstColumn + t.Rows[row].Count - 1 == row) {
+                if (t.Rows[row] != null && t.Rows[row].Index + t.Rows[row].Position - 1 == row) {
                     v[0] = t.Rows[row].Border[Edges.End];
                 } else {
                     v[0] = null;
                 }
-                if (t.Columns[row] != null && t.Columns[row].FirstColumn + t.Columns[row].Count - 1 == row) {
+                if (t.Columns[row] != null && t.Columns[row].Index + t.Columns[row].Position - 1 == row) {
                     v[1] = t.Columns[row].Border[Edges.End];
                 } else {
                     v[1] = null;
                 }
-                if (t.Rows[row + 1] != null && t.Rows[row + 1].FirstColumn == row + 1) {
+                if (t.Rows[row + 1] != null && t.Rows[row + 1].Index == row + 1) {
                     v[3] = t.Rows[row + 1].Border[Edges.Begin];
                 } else {
                     v[3] = null;
                 }
-                if (t.Columns[row + 1] != null && t.Columns[row + 1].FirstColumn == row + 1) {
+                if (t.Columns[row + 1] != null && t.Columns[row + 1].Index == row + 1) {
                     v[4] = t.Columns[row + 1].Border[Edges.Begin];
                 } else {
                     v[4] = null;
