@@ -327,11 +327,11 @@ namespace Dalronia.Formatting.Layout {
                                 var lines = t.CellBorders[row, column].Border;
                                 top = Math.Max(top, lines[Edges.Over].Length);
                                 bottom = Math.Max(bottom, lines[Edges.Under].Length);
-                                Border border = t.CellBorders[row, column].BeforeBorder;
+                                Border border = t.CellBorders[row, column].TopBorder;
                                 if (border != null) {
                                     topInner = Math.Max(topInner, border.Length);
                                 }
-                                border = t.CellBorders[row, column].AfterBorder;
+                                border = t.CellBorders[row, column].BottomBorder;
                                 if (border != null) {
                                     bottomInner = Math.Max(bottomInner, border.Length);
                                 }
