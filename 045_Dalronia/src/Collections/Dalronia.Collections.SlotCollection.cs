@@ -13,6 +13,8 @@ namespace Dalronia.Collections
         #region Data members
 
         public T[] Items;        
+        /// <summary>The item array under the hidden name the layout code writes entries through.</summary>
+        internal T[] n0115 { get { return Items; } }
 
         private int count;
 
@@ -294,6 +296,17 @@ namespace Dalronia.Collections
                 if (cmp.Equals(value, item))
                     return true;
             return false;
+        }
+
+        /// <summary>The slot index of the first item equal to item, or -1.</summary>
+        public int IndexOf(T item)
+        {
+            EqualityComparer<T> cmp = EqualityComparer<T>.Default;
+            SlotEnumerator enumerator = new SlotEnumerator(this);
+            while (enumerator.MoveNext())
+                if (cmp.Equals(item, enumerator.Current))
+                    return enumerator.position;
+            return -1;
         }
 
         void ICollection<T>.CopyTo(T[] list, int arrayIndex)

@@ -131,7 +131,7 @@ namespace Dalronia.Charting.Formatting
             var columnBounds = new List<int>(); //col
             var rowBounds = new List<int>(); //row
 
-            var maxWidth = page.Page.GetValue(MarginSide.Left) - page.ScaledMargins.GetValue(MarginSide.Left);
+            var maxWidth = page.Page.GetSpan(Side.Left) - page.ScaledMargins.GetSpan(Side.Left);
             double size = 0;
             int breakIndex = 0;
 
@@ -165,7 +165,7 @@ namespace Dalronia.Charting.Formatting
 
             size = 0;
             breakIndex = 0;
-            double maxHeight = page.Page.GetValue(MarginSide.Bottom) - page.ScaledMargins.GetValue(MarginSide.Bottom);
+            double maxHeight = page.Page.GetSpan(Side.Bottom) - page.ScaledMargins.GetSpan(Side.Bottom);
 
             rowBounds.Add(firstRow - 1);
             for (int row = firstRow; row <= endRow; row++)
@@ -545,7 +545,7 @@ namespace Dalronia.Charting.Formatting
                 lastRow = lastDataRow;
             }
 
-            page = new PageSetup(this, propertiesNode, marginsNode, pageSetupNode, headerFooterNode, rowBreaksNode, columnBreaksNode, workbook.contentCollection.ParentPackage.Properties);
+            page = new PageSetup(this, propertiesNode, marginsNode, pageSetupNode, headerFooterNode, rowBreaksNode, columnBreaksNode, workbook.contentCollection.ParentPackage.Parser);
 
             if (drawingNode != null)
             {
@@ -577,7 +577,7 @@ namespace Dalronia.Charting.Formatting
 
             foreach (DocumentElement2 anchor in drawingPart.XmlContent.Children3)
             {
-                switch (anchor.Name.TagId)
+                switch (anchor.Name.LocalNameHash)
                 {
                     case 3785:
                         var fromNode = anchor.FindChild(637536502);

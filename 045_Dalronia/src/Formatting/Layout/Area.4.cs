@@ -124,7 +124,7 @@ namespace Dalronia.Formatting.Layout
 						// A single draw is used only when both axes are no-repeat or both are
 						// unset. Any other mix goes through the tiling pattern.
 						if ((layer.RepeatX == FillStyle.NoRepeat && layer.RepeatY == FillStyle.NoRepeat) || (layer.RepeatX == default(FillStyle) && layer.RepeatY == default(FillStyle))) {
-							Output.Dest.DrawForm(page.Dest, right.InflateRect(position, Edges));
+							Output.Dest.AppendContext(page.Dest, right.InflateRect(position, Edges));
 						} else {
 							AlignAxis(layer.RepeatX, left, right, Edges.Left);
 							AlignAxis(layer.RepeatY, left, right, Edges.Top);
@@ -612,13 +612,13 @@ namespace Dalronia.Formatting.Layout
 			result.IsCloned = false;
 			this.HasTrailingSpace = false;
 			ItemList frames = this.ChildFrames;
-			int num = frames.items.IndexOf((Area)range.First.owner);
+			int num = frames.items.IndexOf((Area)range.start.owner);
 			if (num == -1)
 				throw new InvalidOperationException();
-			if (num == frames.items.Count - 1 || (object)frames.items[num + 1] != (object)range.Last.owner)
+			if (num == frames.items.Count - 1 || (object)frames.items[num + 1] != (object)range.end.owner)
 			{
-				if (range.Last.owner is Area)
-					((Area)range.Last.owner).AttachTo(result);
+				if (range.end.owner is Area)
+					((Area)range.end.owner).AttachTo(result);
 			}
 			for (int i = num + 1; i < frames.items.Count; i++)
 				frames[i].AttachTo(result);
@@ -743,14 +743,14 @@ namespace Dalronia.Formatting.Layout
 			var transformMatrix = AffineMatrix.CreateRectMapping(unitPos.Input.RenderBounds, renderFragment.InflateRect(xy, Edges));
 			if (AffineMatrix.IsNaN(transformMatrix))
 			{
-				Output.Log.LogWarning(APLogWarningType.ImageNotFound, "Image has zero width or height and will be ignored.", Content);
+				Output.Log.Warning(APLogWarningType.ImageNotFound, "Image has zero width or height and will be ignored.", Content);
 			}
 			else
 			{
 				BoundingRect rect = transformMatrix.Transform((IQuadrilateral)unitPos.Input.BBox).BBox;
 				if (!BoundingRect.IsInfinite(rect))
 				{
-					Output.Dest.DrawForm(unitPos.Input.Dest, rect);
+					Output.Dest.AppendContext(unitPos.Input.Dest, rect);
 				}
 			}
 		}

@@ -34,9 +34,9 @@ namespace Dalronia.Formatting.Layout
 				var navigator = new Text::TextNavigator(position.StartText);
 				while (navigator.MoveNext(position.EndText, 0))
 				{
-					navigator.Owner.Entries.items[navigator.Index].Flags &=
+					navigator.Owner.Entries.Items[navigator.Index].Flags &=
 						~(Text::TextFlags.Generated | Text::TextFlags.BreakMask);
-					navigator.Owner.Entries.items[navigator.Index].Flags |=
+					navigator.Owner.Entries.Items[navigator.Index].Flags |=
 						Text::TextFlags.WordBreak | Text::TextFlags.Generated;
 				}
 				// Each character of the node name becomes its own entry and is inserted at the
@@ -49,9 +49,9 @@ namespace Dalronia.Formatting.Layout
 					// The font is resolved per character, so a character the style's font lacks
 					// can fall back to another font; the returned size is not used here.
 					var font = Context.Output.Resources.Resources.FontManager.FindFont(Content.Style.FontDescriptor, ch, out double size);
-					entry.Font = font.GetGlyph(font.Encoding.GetCode((int)ch));
+					entry.Font = font.GetGlyph(font.Encoding.GlyphIndexByCode((int)ch));
 					entry.Flags |= Text::TextFlags.WordBreak;
-					navigator.Owner.Entries.Insert(position.EndText.Index, entry);
+					navigator.Owner.Entries.InsertBefore(position.EndText.Index, entry);
 				}
 			}
 			// HasSpace is the inverse of AllowSplit(), and the stage is taken from the context's
@@ -236,8 +236,8 @@ namespace Dalronia.Formatting.Layout
 		/// <returns>The reference to the new object.</returns>
 		protected internal virtual Area CreateStage(CellRange range)
 		{
-			var before = range.Before;
-			var after = range.After;
+			var before = range.start;
+			var after = range.end;
 			// After the split this object keeps the text up to the before cursor and the clone
 			// starts at the after cursor; each takes metrics from its side of the range.
 			var clone = Clone();
@@ -289,11 +289,11 @@ namespace Dalronia.Formatting.Layout
 				{
 					// A resolving pass counts half a line's progress, so together with the pass
 					// that follows the two add up to one full line.
-					Output.Log.Advance(0.5 / Content.Context.LineCount);
+					Output.Log.AdvanceProgress(0.5 / Content.Context.LineCount);
 				}
 				else
 				{
-					Output.Log.Advance(1.0 / Content.Context.LineCount);
+					Output.Log.AdvanceProgress(1.0 / Content.Context.LineCount);
 				}
 			}
 			// The second pass only reports progress and never emits text.
@@ -388,7 +388,7 @@ namespace Dalronia.Formatting.Layout
 						if (last.Index != -2 &&
 							(last.Entry.Flags & Text::TextFlags.HyphenBreak) != 0)
 						{
-							last.Owner.Entries.items[last.Index].Flags |= Text::TextFlags.Hyphenated;
+							last.Owner.Entries.Items[last.Index].Flags |= Text::TextFlags.Hyphenated;
 						}
 					}
 					else
@@ -501,7 +501,7 @@ namespace Dalronia.Formatting.Layout
 						{
 							// A hyphenated entry also counts the width of the hyphen glyph drawn
 							// after it.
-							GlyphMetrics hyphen = entry.Font.Font.GetGlyph(entry.Font.Font.Encoding.GetCode('-'));
+							GlyphMetrics hyphen = entry.Font.Font.GetGlyph(entry.Font.Font.Encoding.GlyphIndexByCode('-'));
 							span.Prepend(spacing, false);
 							span.Prepend(hyphen.Width(navigator.Style) * navigator.Size * navigator.Position, false);
 							span.Prepend(spacing, false);
@@ -513,7 +513,7 @@ namespace Dalronia.Formatting.Layout
 			// entry was seen, lastWasSpace stays null and nothing is reported.
 			if (lastWasSpace == true)
 			{
-				if (!Metrics.decorations[Edges.End].Value.IsEmpty)
+				if (!Metrics.decorations[Edges.End].Content.IsEmpty)
 				{
 					var data = span[atBegin, atEnd];
 					var length = data.GetLength(LengthTolerance);
@@ -531,7 +531,7 @@ namespace Dalronia.Formatting.Layout
 		{
 			var style = CreateListStyle();
 			if (style != null &&
-				style.HasDecorations())
+				style.IsDecorated())
 			{
 				new DecorationPainter(this, style).PaintDecorations(Leader.Start.Owner);
 			}

@@ -137,7 +137,7 @@ namespace Dalronia.Layout.Formatting
 						})).ConvertedNumber;
 						if (!double.IsNaN(width))
 						{
-							double available = box.Parent.Metrics.edges.GetValue(box.Parent.Edges.Begin);
+							double available = box.Parent.Metrics.edges[box.Parent.Edges.Begin];
 							// Centring adds half the free space to both sides. For example,
 							// available 400 and width 100 give a shift of 150 on each side.
 							double shift = (available - width) / 2.0;
@@ -161,7 +161,7 @@ namespace Dalronia.Layout.Formatting
 						})).ConvertedNumber;
 						if (!double.IsNaN(width))
 						{
-							double available = box.Parent.Metrics.edges.GetValue(box.Parent.Edges.Begin);
+							double available = box.Parent.Metrics.edges[box.Parent.Edges.Begin];
 							// Right alignment moves only the start side by the whole free space.
 							// For example, 400 - 100 = 300.
 							num3 += available - width;
@@ -208,7 +208,7 @@ namespace Dalronia.Layout.Formatting
 						NumberAttribute widthAttribute = (NumberAttribute)((DocumentElement2)element.source).ElementStyle.Get<LengthAttribute>(Keys.ElementAttribute);
 						if (!double.IsNaN(widthAttribute.ConvertedNumber))
 						{
-							double available = box.Parent.Metrics.edges.GetValue(box.Parent.Edges.Begin);
+							double available = box.Parent.Metrics.edges[box.Parent.Edges.Begin];
 							// Sizes the end side so that start + width + end fills the parent. A
 							// NaN width falls through to the zero-number case only when its raw
 							// number is 0.
@@ -240,7 +240,7 @@ namespace Dalronia.Layout.Formatting
 		{
 			if (!position.IsComplete)
 			{
-				DocumentElement2 node = (DocumentElement2)position.Parent.SourceNode;
+				DocumentElement2 node = (DocumentElement2)position.Parent.XmlSourceProperty;
 				if (node != null)
 				{
 					DocumentElement2 columns = node.FindChild(486540226);
@@ -276,7 +276,7 @@ namespace Dalronia.Layout.Formatting
 							{
 								num5 = 28.3;
 							}
-							double num6 = area.Metrics.edges.GetValue(area.Edges.Begin);
+							double num6 = area.Metrics.edges[area.Edges.Begin];
 							// Equal columns share the width left after the gaps. For example,
 							// available 500, 3 columns and gap 25 give (500 - 50) / 3 = 150, with
 							// starts at 0, 175 and 350.
@@ -502,7 +502,7 @@ namespace Dalronia.Layout.Formatting
 				flag5 = false;
 			}
 			IXmlNode afterNext = this.GetSiblingAt((DocumentElement2)element.source, 2);
-			if (afterNext != null && afterNext.Name.TypeCode == 512)
+			if (afterNext != null && afterNext.Name.LocalNameHash == 512)
 			{
 				flag5 = false;
 			}
@@ -557,7 +557,7 @@ namespace Dalronia.Layout.Formatting
 			{
 				return true;
 			}
-			switch (node.Name.TypeCode)
+			switch (node.Name.LocalNameHash)
 			{
 			case 0:
 			case 3874:
@@ -581,7 +581,7 @@ namespace Dalronia.Layout.Formatting
 			{
 				sibling = (DocumentElement2)element.Parent.Children3[num];
 			}
-			if (sibling == null && element.Parent.Name is AnonymousName)
+			if (sibling == null && element.Parent.Name is Dalronia.Elements.Names.AnonymousName)
 			{
 				return (DocumentElement2)element.Parent;
 			}
@@ -593,7 +593,7 @@ namespace Dalronia.Layout.Formatting
 		/// </summary>
 		private bool IsMeasuredElement(IXmlNode element)
 		{
-			int typeCode = element.Name.TypeCode;
+			int typeCode = element.Name.LocalNameHash;
 			switch (typeCode)
 			{
 			case 524:

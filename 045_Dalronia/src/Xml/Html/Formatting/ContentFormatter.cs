@@ -59,7 +59,7 @@ namespace Dalronia.Xml.Html.Formatting
 			// These are the root text defaults that every element style inherits unless its own
 			// attributes override them.
 			ContentBuilder.FontDescriptor.Families.Add("Times");
-			ContentBuilder.Shadow = TextOptions.GetLanguage("en", CharWidthTable.Zyyy, "US");
+			ContentBuilder.Shadow = TextOptions.FindPattern("en", CharWidthTable.Zyyy, "US");
 			ContentBuilder.FontSize = 10;
 			// NaN line height means none is set here, so the line height is left to be derived
 			// later rather than fixed at the root.
@@ -530,7 +530,7 @@ namespace Dalronia.Xml.Html.Formatting
 			{
 				if ((object)page.Name == (object)name)
 				{
-					switch (page.Position)
+					switch (page.Scope)
 					{
 						case Dalronia.Xml.Css.Position.Default2:
 							pages[0] = page;
@@ -651,7 +651,7 @@ namespace Dalronia.Xml.Html.Formatting
 			var wrapper = new ContentElement(this.rootNode, this, null, new List<ContentElement>(), ElementKind.None, ContentKind.Block);
 			var body = new ContentElement(null, this, wrapper, new List<ContentElement>(), ElementKind.None, ContentKind.Block);
 			IXmlNode source = null;
-			foreach (IXmlNode child in this.rootNode.Children3)
+			foreach (IXmlNode child in this.rootNode.Children)
 			{
 				if (child.Name.LocalName.Code == 512)
 				{
@@ -1464,7 +1464,7 @@ namespace Dalronia.Xml.Html.Formatting
 							break;
 						}
 
-						InputDocument document = Output.Resources.Resources.LoadDocument(node, (StyleSheet)null, this.Output.Log, (BoundingRect)null, (InputDocument)null);
+						InputDocument document = Output.Resources.Resources.LoadXmlElement(node, (StyleSheet)null, this.Output.Log, (BoundingRect)null, (InputDocument)null);
 						if (document == null)
 						{
 							skipElement = true;
