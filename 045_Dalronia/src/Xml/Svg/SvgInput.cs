@@ -91,7 +91,7 @@ namespace Dalronia.Xml.Svg
 
                 // The text builder needs the renderer before Render runs, because text nodes reach
                 // it while they are drawn.
-                root.TextBuilder.Renderer = renderer;
+                root.TextBuilder.Resolver = renderer;
                 root.Render(renderer);
 
                 output.Dest.RestoreTo(state);

@@ -549,7 +549,7 @@ namespace Dalronia.Xml.Svg
             start = shaper.LastNode;
             // When whitespace is collapsed, the first child is trimmed at its start, the last
             // child at its end, and an only child at both ends.
-            if (RootElement.FindRootElement(Parent).TextBuilder.CollapseWhitespace)
+            if (RootElement.FindRootElement(Parent).TextBuilder.IsSpaced)
             {
                 string value = Text;
                 if (this == Parent.Children3[0])

@@ -403,7 +403,7 @@ namespace Dalronia.Xml.Svg
                 if (textElement != null)
                 {
                     IElementHolder target;
-                    if ((target = textElement.LinkTarget) != null)
+                    if ((target = textElement.Link) != null)
                     {
                         BoundingRect box = MeasureContentBounds(false);
                         if (toUserSpace)
