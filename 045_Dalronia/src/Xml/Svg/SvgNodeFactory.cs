@@ -77,7 +77,7 @@ namespace Dalronia.Xml.Svg
             else
                 base.Render(renderer);
 
-            FinishRender(renderer);
+            ReportProgress(renderer);
         }
 
         public override void ArrangeText(SvgRenderer renderer, TextAlignment alignment, ref double x, ref double y, CharacterLayout layout)
