@@ -233,7 +233,7 @@ namespace Dalronia.Diagrams.Import
                                 PageElement pageElement = new PageElement();
                                 pageElement.NamedColors = parent.StyleSheet.Colors;
                                 reader.Master = pageElement;
-                                reader.ContentBuilder.SetBounds(new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top));
+                                reader.Builder.InitializeDocument(new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top));
                                 ArticleLayout layout = new ArticleLayout(((PackagePart)store.UserState).Relationships[resId2].GetTargetPart(), reader);
                                 SlidePage Page = new SlidePage(reader, new BoundingRect(output.Dest.BBox.Left, output.Dest.BBox.Bottom, output.Dest.BBox.Right, output.Dest.BBox.Top), layout);
                                 reader.Slides.Add(Page);
