@@ -1385,7 +1385,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					break;
 			}
 			FoLayoutBuilder grammar = ((FoLayoutBuilder)(Context));
-			if (grammar.treeBuilder.Prepare(node)) {
+			if (grammar.treeBuilder.ApplyAttributes(node)) {
 				return grammar.treeBuilder.Create();
 			}
 			return null;

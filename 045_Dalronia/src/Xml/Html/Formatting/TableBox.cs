@@ -104,7 +104,7 @@ namespace Dalronia.Xml.Html.Formatting {
 
         protected override ComputedStyle CreateElement() {
             ContentFormatter ctxt = (ContentFormatter)Context;
-            if (ctxt.stylesheet.Contains(this.Source)) {
+            if (ctxt.stylesheet.ApplyAttributes(this.Source)) {
                 return ctxt.stylesheet.Create();
             }
 
@@ -663,7 +663,7 @@ namespace Dalronia.Xml.Html.Formatting {
             // Row heights are derived only for this border-collapse type. Both stay NaN otherwise,
             // which the RowSize entries then receive.
             if(layout.Type == 2) {
-                LengthListAttribute height = tableNode.Attributes.Get(Keys.BorderSpacing) as LengthListAttribute;
+                MultipleAttribute height = tableNode.Attributes.Get(Keys.BorderSpacing) as MultipleAttribute;
                 if(height != null) {
                     if(height.Children.Count > 0) {
                         LengthAttribute minHeightAttr = height.Children[0] as
