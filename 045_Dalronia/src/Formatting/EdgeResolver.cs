@@ -36,7 +36,7 @@ namespace Dalronia.Formatting {
             List<Side> winners = new List<Side>();
             winners.Add(Side.Left);
             Side current = Side.Left;
-            SideFlags present = SideFlags.None;
+            LengthUnit present = LengthUnit.None;
             for (int i = 0; i < 4; current = DockingHelper.RotateClockwise(current), i++) {
                 // A winner slot holding null is replaced by the first non-null side, so an empty
                 // Left never beats a real border.
@@ -75,57 +75,57 @@ namespace Dalronia.Formatting {
             }
             foreach (Side flagSide in DockingHelper.ClockwiseSides) {
                 if (resolved[flagSide] != null) {
-                    // This cast relies on each Side value doubling as its SideFlags bit.
-                    present |= (SideFlags) flagSide;
+                    // This cast relies on each Side value doubling as its LengthUnit bit.
+                    present |= (LengthUnit) flagSide;
                 }
             }
 
             // Each case picks the start side so the helper walks Next from it around the surviving
             // sides; a combination with no case, such as nothing present, links nothing.
             switch (present) {
-                case SideFlags.Left | SideFlags.Bottom:
+                case LengthUnit.Left | LengthUnit.Bottom:
                     LinkCorner(Side.Left);
                     break;
-                case SideFlags.Bottom | SideFlags.Right:
+                case LengthUnit.Bottom | LengthUnit.Right:
                     LinkCorner(Side.Bottom);
                     break;
-                case SideFlags.Right | SideFlags.Top:
+                case LengthUnit.Right | LengthUnit.Top:
                     LinkCorner(Side.Right);
                     break;
-                case SideFlags.Left | SideFlags.Top:
+                case LengthUnit.Left | LengthUnit.Top:
                     LinkCorner(Side.Top);
                     break;
-                case SideFlags.LeftRight:
+                case LengthUnit.Horizontal:
                     LinkOpposite(Side.Left);
                     break;
-                case SideFlags.TopBottom:
+                case LengthUnit.Vertical:
                     LinkOpposite(Side.Top);
                     break;
-                case SideFlags.Left:
+                case LengthUnit.Left:
                     ExtendSingle(Side.Left);
                     break;
-                case SideFlags.Bottom:
+                case LengthUnit.Bottom:
                     ExtendSingle(Side.Bottom);
                     break;
-                case SideFlags.Right:
+                case LengthUnit.Right:
                     ExtendSingle(Side.Right);
                     break;
-                case SideFlags.Top:
+                case LengthUnit.Top:
                     ExtendSingle(Side.Top);
                     break;
-                case SideFlags.Left | SideFlags.Bottom | SideFlags.Right:
+                case LengthUnit.Left | LengthUnit.Bottom | LengthUnit.Right:
                     LinkThree(Side.Left);
                     break;
-                case SideFlags.Bottom | SideFlags.Right | SideFlags.Top:
+                case LengthUnit.Bottom | LengthUnit.Right | LengthUnit.Top:
                     LinkThree(Side.Bottom);
                     break;
-                case SideFlags.Left | SideFlags.Right | SideFlags.Top:
+                case LengthUnit.Left | LengthUnit.Right | LengthUnit.Top:
                     LinkThree(Side.Right);
                     break;
-                case SideFlags.Left | SideFlags.Bottom | SideFlags.Top:
+                case LengthUnit.Left | LengthUnit.Bottom | LengthUnit.Top:
                     LinkThree(Side.Top);
                     break;
-                case SideFlags.AllSides:
+                case LengthUnit.All:
                     LinkAll(Side.Top);
                     break;
             }

@@ -622,7 +622,7 @@ namespace Dalronia.Formatting.Layout {
 		protected virtual AnchorInfo CreateOptions(CellState state) {
 			return new AnchorInfo {
 				Box = GetParent(ElementKind.Marker),
-				Stream = SideFlags.AllSides
+				Stream = LengthUnit.All
 			};
 		}
 
