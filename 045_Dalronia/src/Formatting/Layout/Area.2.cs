@@ -27,7 +27,7 @@ namespace Dalronia.Formatting.Layout {
 				}) {
 					// Sides that the anchor's stream does not flow toward get an infinite length,
 					// so they never limit the block.
-					if ((anchor.Stream & side) == 0) {
+					if (((int) anchor.Stream & (int) side) == 0) {
 						lengths[side] = double.PositiveInfinity;
 					}
 				}

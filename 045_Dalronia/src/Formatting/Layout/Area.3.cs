@@ -71,24 +71,24 @@ namespace Dalronia.Formatting.Layout
                         // If an End arc is present the fixed End size is pushed along End;
                         // otherwise it is pushed along Over. Flow is only pushed when the limit
                         // exceeds the current span, never a negative amount.
-                        if (state.Current.arcs[Edges.End] != null)
+                        if (((FlowNode) state.Current).arcs[Edges.End] != null)
                         {
                             if (limits[Edges.End].Middle > state.Current.GetSpan(Edges.End))
                             {
-                                state.Current.PushFlow(limits[Edges.End].Middle - state.Current.GetSpan(Edges.End), Edges.End);
+                                ((FlowNode) state.Current).PushFlow(limits[Edges.End].Middle - state.Current.GetSpan(Edges.End), Edges.End);
                             }
                         }
                         else
                         {
                             if (limits[Edges.Over].Middle > state.Current.GetSpan(Edges.Over))
                             {
-                                state.Current.PushFlow(limits[Edges.Over].Middle - state.Current.GetSpan(Edges.Over), Edges.Over);
+                                ((FlowNode) state.Current).PushFlow(limits[Edges.Over].Middle - state.Current.GetSpan(Edges.Over), Edges.Over);
                             }
                         }
                     }
                     // Without a Begin arc there is no flow to measure into, so the range is
                     // skipped.
-                    if (state.Current.arcs[Edges.Begin] != null)
+                    if (((FlowNode) state.Current).arcs[Edges.Begin] != null)
                     {
                         return FlowLayout(state, start, end, false);
                     }
@@ -119,7 +119,7 @@ namespace Dalronia.Formatting.Layout
                     {
                         if (state.referenceMode != FormatOption.Default)
                         {
-                            state.Current.PushFlow(limits[edge].Middle - Metrics[DockingHelper.Opposite(edge)], Edges.End);
+                            ((FlowNode) state.Current).PushFlow(limits[edge].Middle - Metrics[DockingHelper.Opposite(edge)], Edges.End);
                         }
                         // The End metric is stored relative to the opposite edge. For example, a
                         // limit of 100 with an opposite offset of 20 gives 80.
@@ -129,7 +129,7 @@ namespace Dalronia.Formatting.Layout
                     {
                         if (state.referenceMode != FormatOption.Default)
                         {
-                            state.Current.PushFlow(limits[edge].max - Metrics[DockingHelper.Opposite(edge)], Edges.End);
+                            ((FlowNode) state.Current).PushFlow(limits[edge].max - Metrics[DockingHelper.Opposite(edge)], Edges.End);
                         }
                         Metrics[edge] = limits[edge].max - Metrics[DockingHelper.Opposite(edge)];
                     }
@@ -964,7 +964,7 @@ namespace Dalronia.Formatting.Layout
                                         // no rotation carries over to the next cell.
                                         if (saved > -1)
                                         {
-                                            Context.Output.Dest.Restore(saved);
+                                            Context.Output.Dest.RestoreTo(saved);
                                         }
                                     }
                                     else
@@ -978,7 +978,7 @@ namespace Dalronia.Formatting.Layout
                                                 cell.Content.PaintBackground(cellOrigin, style);
                                                 if (saved > -1)
                                                 {
-                                                    Context.Output.Dest.Restore(saved);
+                                                    Context.Output.Dest.RestoreTo(saved);
                                                 }
                                                 continue;
                                             }
@@ -992,7 +992,7 @@ namespace Dalronia.Formatting.Layout
                                                 cell.Content.PaintBackground(cellOrigin, style);
                                                 if (saved > -1)
                                                 {
-                                                    Context.Output.Dest.Restore(saved);
+                                                    Context.Output.Dest.RestoreTo(saved);
                                                 }
                                                 continue;
                                             }
@@ -1006,7 +1006,7 @@ namespace Dalronia.Formatting.Layout
                                                 cell.Content.PaintBackground(cellOrigin, style);
                                                 if (saved > -1)
                                                 {
-                                                    Context.Output.Dest.Restore(saved);
+                                                    Context.Output.Dest.RestoreTo(saved);
                                                 }
                                                 continue;
                                             }
@@ -1020,7 +1020,7 @@ namespace Dalronia.Formatting.Layout
                                                 cell.Content.PaintBackground(cellOrigin, style);
                                                 if (saved > -1)
                                                 {
-                                                    Context.Output.Dest.Restore(saved);
+                                                    Context.Output.Dest.RestoreTo(saved);
                                                 }
                                                 continue;
                                             }
@@ -1028,7 +1028,7 @@ namespace Dalronia.Formatting.Layout
 
                                         if (saved > -1)
                                         {
-                                            Context.Output.Dest.Restore(saved);
+                                            Context.Output.Dest.RestoreTo(saved);
                                         }
                                     }
                                 }

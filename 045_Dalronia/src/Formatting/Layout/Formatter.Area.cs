@@ -609,13 +609,13 @@ namespace Dalronia.Formatting.Layout {
                         neededWidth += intrWidths[i];
                     }
                     if (context.Current.GetSpan(Edges.End) < neededWidth) {
-                        context.Current.PushFlow(neededWidth - context.Current.GetSpan(Edges.End), Edges.End);
+                        ((FlowNode) context.Current).PushFlow(neededWidth - context.Current.GetSpan(Edges.End), Edges.End);
                     }
                 } else {
                     var lines = BorderLines;
                     if (!Double.IsNaN(lines[Parent.Edges.End].Middle)) {
                         if (lines[Parent.Edges.End].Middle > context.Current.GetSpan(Parent.Edges.End)) {
-                            context.Current.PushFlow(
+                            ((FlowNode) context.Current).PushFlow(
                                     lines[Parent.Edges.End].Middle - context.Current.GetSpan(Parent.Edges.End), Parent.Edges.End);
                         }
                     }
