@@ -423,7 +423,7 @@ namespace Dalronia.Formatting.Layout
 		[Inject]
 		protected CellGrid CellGrid { get { return ( ( CellGrid ) ( Children ) ) ; } }
 
-		protected void LayoutGrid ( Vector2D origin, Axis rowAxis, Axis columnAxis )
+		protected void LayoutGrid ( Vector2D origin, WritingOrientation rowAxis, WritingOrientation columnAxis )
 		{
 			var table = ( TableCollection ) Content.Children4 ;
 			var grid = ( CellGridInfo ) Children ;

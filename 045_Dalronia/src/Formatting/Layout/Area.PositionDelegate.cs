@@ -5,6 +5,6 @@ namespace Dalronia.Formatting.Layout
         /// <summary>
         /// Computes a position for an area along the given axis from an input position.
         /// </summary>
-        public delegate Vector2D PositionDelegate(Area area, Vector2D position, Axis current);
+        public delegate Vector2D PositionDelegate(Area area, Vector2D position, WritingOrientation current);
     }
 }

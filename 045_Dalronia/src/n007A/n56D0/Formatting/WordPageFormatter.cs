@@ -1166,7 +1166,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             {
                 this.wnd = wnd;
             }
-            public Vector2D GetPosition(Area area, Vector2D position, Axis current)
+            public Vector2D GetPosition(Area area, Vector2D position, WritingOrientation current)
             {
                 return new Vector2D(wnd.Left, wnd.Top);
             }
