@@ -78,14 +78,14 @@ namespace Dalronia.Formatting.Layout
                                     // side.
                                     foreach (Side side in new[] { root.Edges.Over, root.Edges.Begin, root.Edges.End })
                                     {
-                                        if ((anchor.Stream & side) == 0)
+                                        if (((int) anchor.Stream & (int) side) == 0)
                                         {
                                             lengths[side] = double.PositiveInfinity;
                                         }
                                     }
                                     // A transparent anchored child must flow along the Under side;
                                     // any other anchor is rejected.
-                                    if ((anchor.Stream & root.Edges.Under) == 0)
+                                    if (((int) anchor.Stream & (int) root.Edges.Under) == 0)
                                     {
                                         throw new System.InvalidOperationException();
                                     }

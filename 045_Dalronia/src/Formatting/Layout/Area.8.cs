@@ -132,7 +132,7 @@ namespace Dalronia.Formatting.Layout
 					{
 						rtl = true;
 					}
-					switch (Context.GetTextAlignment(cell.Cell.Element))
+					switch (Context.GetTextAlignment(cell.Cell.Element2))
 					{
 						case 0:
 							if (rtl)
@@ -179,7 +179,7 @@ namespace Dalronia.Formatting.Layout
 							{
 								break;
 							}
-							if (startPosition.Table[cell.Cell.Row, c] != null && startPosition.Table[cell.Cell.Row, c].Element.Children4.Count > 0)
+							if (startPosition.Table[cell.Cell.Row, c] != null && startPosition.Table[cell.Cell.Row, c].Element2.Children4.Count > 0)
 							{
 								prev_tabular = true;
 								break;
@@ -207,7 +207,7 @@ namespace Dalronia.Formatting.Layout
 							{
 								break;
 							}
-							if (startPosition.Table[cell.Cell.Row, c] != null && startPosition.Table[cell.Cell.Row, c].Element.Children4.Count > 0)
+							if (startPosition.Table[cell.Cell.Row, c] != null && startPosition.Table[cell.Cell.Row, c].Element2.Children4.Count > 0)
 							{
 								next_tabular = true;
 								break;
@@ -222,7 +222,7 @@ namespace Dalronia.Formatting.Layout
 					}
 
 					// Wrapped text grows downwards instead of sideways, so all spill is cancelled.
-					if (Context.WrapsText(cell.Cell.Element))
+					if (Context.WrapsText(cell.Cell.Element2))
 					{
 						extraBelowLength = extraAboveLength = 0d;
 						spaceBefore = spaceAfter = 0d;
@@ -230,7 +230,7 @@ namespace Dalronia.Formatting.Layout
 
 					// Shrink-to-fit text and fixed table layout keep their extra width but reserve
 					// no neighbour space.
-					if (Context.ShrinksToFit(cell.Cell.Element) || startPosition.Table.FixedLayout)
+					if (Context.ShrinksToFit(cell.Cell.Element2) || startPosition.Table.FixedLayout)
 					{
 						spaceBefore = spaceAfter = 0d;
 					}
@@ -238,7 +238,7 @@ namespace Dalronia.Formatting.Layout
 					{
 						// The spill range is stored on the element with open vertical bounds, so
 						// later painting can clip the text to it.
-						cell.Cell.Element.UserData = new Segment(childLeft - spaceBefore, double.NaN, childLeft + childWidth + spaceAfter, double.NaN);
+						cell.Cell.Element2.UserData = new Segment(childLeft - spaceBefore, double.NaN, childLeft + childWidth + spaceAfter, double.NaN);
 					}
 					childLeft -= extraBelowLength;
 					childWidth += extraBelowLength + extraAboveLength;
