@@ -470,13 +470,13 @@ namespace Dalronia.Formatting.Layout
                         return first;
                     }
                 case ElementKind.Root2:
-                    position = new LineContentPosition(Parent.Content, Parent.Content.Children4, 0, Parent.GetProperty(PropertyKey.TextFormat, null));
+                    position = new LineContentPosition(Parent.Content, (System.Collections.Generic.List<ContentElement>) Parent.Content.Children4, 0, Parent.GetProperty(PropertyKey.TextFormat, null));
                     break;
                 case ElementKind.Body:
                 case ElementKind.Group:
                 case ElementKind.Field2:
                 case ElementKind.FieldEnd:
-                    position = new SequentialPosition(Content, Content.Children4);
+                    position = new SequentialPosition(Content, (System.Collections.Generic.List<ContentElement>) Content.Children4);
                     break;
                 case ElementKind.Row:
                     // A cloned row restarts without its children, while the first piece records
