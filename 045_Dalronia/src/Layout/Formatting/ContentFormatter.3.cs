@@ -649,7 +649,7 @@ namespace Dalronia.Layout.Formatting
                     case ElementKind.FieldEnd:
                         return new ReportItemBox(this, ContentFactory.FieldEnd, area, element, (IXmlNode)element, area.Edges, state);
                     case ElementKind.Group:
-                        if (element.Options.collapsible)
+                        if (element.Options.IsInline)
                         {
                             return new ReportItemBox(this, ContentFactory.GroupInline, area, element, this.GetPlacement(area.Edges, element, state), state);
                         }

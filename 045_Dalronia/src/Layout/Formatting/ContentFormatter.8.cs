@@ -28,7 +28,7 @@ namespace Dalronia.Layout.Formatting
 				switch (localName)
 				{
 				case 3874:
-					if (box.Definition.IsInline)
+					if (box.Definition.Collapsible)
 					{
 						return this.ComputeInlinePosition(element, box);
 					}
@@ -223,7 +223,7 @@ namespace Dalronia.Layout.Formatting
 			}
 			// Inline boxes make the block sides fixed zero and put the computed offsets on the
 			// inline sides. Other boxes leave the block sides stackable and empty.
-			if (box.Definition.IsInline)
+			if (box.Definition.Collapsible)
 			{
 				WritingOrientation edges = box.Parent.Edges;
 				return SideSet<LengthValue>.FromPairs(edges, new FixedLength(0.0, true, true), new FixedLength(0.0, true, true), new FixedLength(num3, false, true), new FixedLength(num4, false, true));
@@ -312,7 +312,7 @@ namespace Dalronia.Layout.Formatting
 			IXmlNode found = null;
 			if (node == null)
 			{
-				return this.CreateDefaultPosition(box.Definition.IsAbsolute, box.Definition.IsInline, edges);
+				return this.CreateDefaultPosition(box.Definition.IsAbsolute, box.Definition.Collapsible, edges);
 			}
 			foreach (IXmlNode child in node.Children3)
 			{
@@ -324,7 +324,7 @@ namespace Dalronia.Layout.Formatting
 			}
 			if (found == null)
 			{
-				return this.CreateDefaultPosition(box.Definition.IsAbsolute, box.Definition.IsInline, edges);
+				return this.CreateDefaultPosition(box.Definition.IsAbsolute, box.Definition.Collapsible, edges);
 			}
 			node = found;
 			found = null;
@@ -338,7 +338,7 @@ namespace Dalronia.Layout.Formatting
 			}
 			if (found == null)
 			{
-				return this.CreateDefaultPosition(box.Definition.IsAbsolute, box.Definition.IsInline, edges);
+				return this.CreateDefaultPosition(box.Definition.IsAbsolute, box.Definition.Collapsible, edges);
 			}
 			node = found;
 			if (node.Attributes[2895] != null)
@@ -361,7 +361,7 @@ namespace Dalronia.Layout.Formatting
 			{
 				return SideSet<LengthValue>.FromPairs(edges, new FixedLength(num3, false, true), new FixedLength(num4, false, true), new FixedLength(num, false, true), new FixedLength(num2, false, true));
 			}
-			if (box.Definition.IsInline)
+			if (box.Definition.Collapsible)
 			{
 				// Inline boxes make the block-side values stackable at int.MaxValue and keep the
 				// other pair fixed. Non-inline boxes swap which pair stacks.

@@ -512,7 +512,7 @@ namespace Dalronia.Layout.Formatting
             // corners and segments is shared between child i's bottom and child i+1's top, so
             // adjacent borders are resolved together. Any child without a ShiftedRect skips the
             // grid entirely.
-            if (Content != null && Content.source == null && Definition.Type == ElementKind.Group && Content.Options.breakable)
+            if (Content != null && Content.source == null && Definition.Type == ElementKind.Group && Content.Options.IsBlock)
             {
                 Int32 count = ChildFrames.Count;
                 Vector2D[,] corners = new Vector2D[count + 1, 2];
