@@ -151,6 +151,12 @@ namespace Dalronia.Formatting
 			}
 		}
 
+		/// <summary>ReleaseSpacing under the hidden name the area layout calls it by (Area.ArrangePositions).</summary>
+		internal void n7DEC(CellState state, Side side)
+		{
+			ReleaseSpacing(state, side);
+		}
+
 		public virtual QuadSpan GetOffsetBox(Side side, bool isFirst, bool isLast)
 		{
 			StackableLength stackable = this.decorations[side] as StackableLength;

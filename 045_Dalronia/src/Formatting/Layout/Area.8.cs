@@ -468,7 +468,7 @@ namespace Dalronia.Formatting.Layout
 			// Break recording: columnsData follows, per column, the cell stage being consumed, the
 			// index of its next break point and the extent reached. An Index of -2 together with a
 			// null Stage marks that column's cell as finished.
-			if (Definition.AllowBreaks)
+			if (Definition.Breakable)
 			{
 				CellTrack[] columnsData = new CellTrack[cells.Columns];
 				for (i = 0; i < columnsData.Length; i++)

@@ -430,7 +430,7 @@ namespace Dalronia.Formatting.Layout {
 				if ((children != null)) {
 					foreach (Area item in children) {
 						// Only anchored children that may split and are not fixed are handled.
-						if (item.Definition.IsAnchored && item.Definition.CanSplit && !item.Definition.IsFixed) {
+						if (item.Definition.IsAnchored && item.Definition.Breakable && !item.Definition.IsFixed) {
 							Dalronia.Formatting.Contents.Positions.ContentPosition start = item.CreatePosition(null);
 							Area.AnchorInfo anchor = item.Anchor;
 							// The child's tracker is given the space left after its anchor extent,
@@ -457,7 +457,7 @@ namespace Dalronia.Formatting.Layout {
 								Area container = item.Parent.Parent;
 								// Climbs past wrappers and areas without content to reach the
 								// container whose content id keys the cell list.
-								while ((container.Definition.IsWrapper || (container.Content == null))) {
+								while ((container.Definition.Transparent || (container.Content == null))) {
 									container = container.Parent;
 								}
 								Dalronia.Formatting.Contents.Positions.TablePartPosition tablePart = (position as Dalronia.Formatting.Contents.Positions.TablePartPosition);
