@@ -516,23 +516,23 @@ namespace Dalronia.Formatting.Layout
             switch (box.Container)
             {
                 case EdgeMode.None:
-                    Metrics.decorations[Edges.Over].Shape = FuzzyValue.Empty;
-                    Metrics.decorations[Edges.Under].Shape = FuzzyValue.Empty;
+                    Metrics.decorations[Edges.Over].Content = FuzzyValue.Empty;
+                    Metrics.decorations[Edges.Under].Content = FuzzyValue.Empty;
                     break;
                 case EdgeMode.Center:
                     FuzzyValue.Scalar shared = CreateCenteredShape(box.Source, extent);
-                    Metrics.decorations[Edges.Over].Shape = shared;
-                    Metrics.decorations[Edges.Under].Shape = shared;
+                    Metrics.decorations[Edges.Over].Content = shared;
+                    Metrics.decorations[Edges.Under].Content = shared;
                     break;
                 case EdgeMode.Before:
                     FuzzyValue.Scalar offset = CreateOffsetShape(box.Source, extent);
-                    Metrics.decorations[Edges.Over].Shape = offset;
-                    Metrics.decorations[Edges.Under].Shape = FuzzyValue.Empty;
+                    Metrics.decorations[Edges.Over].Content = offset;
+                    Metrics.decorations[Edges.Under].Content = FuzzyValue.Empty;
                     break;
                 case EdgeMode.After:
                     offset = CreateOffsetShape(box.Source, extent);
-                    Metrics.decorations[Edges.Over].Shape = FuzzyValue.Empty;
-                    Metrics.decorations[Edges.Under].Shape = offset;
+                    Metrics.decorations[Edges.Over].Content = FuzzyValue.Empty;
+                    Metrics.decorations[Edges.Under].Content = offset;
                     break;
                 case EdgeMode.Proportional:
                     FuzzyValue.Scalar.ScalarBuilder builder = Context.Layout;
@@ -543,17 +543,17 @@ namespace Dalronia.Formatting.Layout
                     if (box.Source.Data.Mid > extent)
                     {
                         builder.SetFrom(box.Source, 1, -extent, 1);
-                        Metrics.decorations[Edges.Over].Shape = FuzzyValue.Empty;
-                        Metrics.decorations[Edges.Under].Shape = builder.Create();
+                        Metrics.decorations[Edges.Over].Content = FuzzyValue.Empty;
+                        Metrics.decorations[Edges.Under].Content = builder.Create();
                     }
                     else if (extent > 0)
                     {
                         double share = Metrics[Edges.Over] / extent;
                         builder.SetFrom(box.Source, 1, -extent * share, share);
-                        Metrics.decorations[Edges.Over].Shape = builder.Create();
+                        Metrics.decorations[Edges.Over].Content = builder.Create();
                         share = Metrics[Edges.Under] / extent;
                         builder.SetFrom(box.Source, 1, -extent * share, share);
-                        Metrics.decorations[Edges.Under].Shape = builder.Create();
+                        Metrics.decorations[Edges.Under].Content = builder.Create();
                     }
                     break;
                 case EdgeMode.PreferAfter:
@@ -565,8 +565,8 @@ namespace Dalronia.Formatting.Layout
                     clamped.Data.SetMax(System.Math.Max(0, box.Source.Data.Max - extent), 1);
                     clamped.Data.SetPriority(box.Source.Data.Priority, 1);
                     clamped.SetInverted(box.Source.Inverted, 1);
-                    Metrics.decorations[Edges.Over].Shape = FuzzyValue.Empty;
-                    Metrics.decorations[Edges.Under].Shape = clamped.Create();
+                    Metrics.decorations[Edges.Over].Content = FuzzyValue.Empty;
+                    Metrics.decorations[Edges.Under].Content = clamped.Create();
                     break;
             }
             CurrentLayout = box;
@@ -767,7 +767,7 @@ namespace Dalronia.Formatting.Layout
                 context.Context.Points[context.Context.Points.Count - 1].sizeMode.MergeFrom(first.Value);
             }
             context.Context.current.otherSide = context.Context.current.otherSideWrapped = new QuadSpan();
-            context.Context.current.otherSide.Prepend(Metrics.decorations[Edges.Over].Shape, true);
+            context.Context.current.otherSide.Prepend(Metrics.decorations[Edges.Over].Content, true);
             context.Context.current.mergedValue = new QuadSpan(context.Context.current.otherSide, false);
             context.Context.current.current.Prepend(Metrics.edges.GetSpan(Edges.Under), false);
             if (start.Elements.Count == 0)
