@@ -216,7 +216,7 @@ namespace Dalronia.Formatting.Layout {
                 bool hasBorders = false;
                 if (!t.RowSizes[row].IsSeparate) {
                     hasBorders = true;
-                    if (t.Spans[row] != null && t.Spans[row].FirstRow + t.Spans[row].Count - 1 == row) {
+                    if (t.Spans[row] != null && t.Spans[row].Index + t.Spans[row].Position - 1 == row) {
                         v[0] = t.Spans[row].Border[Edges.Under];
                     } else {
                         v[0] = null;
@@ -228,7 +228,7 @@ namespace Dalronia.Formatting.Layout {
                 }
                 if (!t.RowSizes[row + 1].IsSeparate) {
                     hasBorders = true;
-                    if (t.Spans[row + 1] != null && t.Spans[row + 1].FirstRow == row + 1) {
+                    if (t.Spans[row + 1] != null && t.Spans[row + 1].Index == row + 1) {
                         v[3] = t.Spans[row + 1].Border[Edges.Over];
                     } else {
                         v[3] = null;
@@ -260,22 +260,22 @@ namespace Dalronia.Formatting.Layout {
                 }
             }
             for (int row = 0; row < t.ColumnCount - 1; row++) {
-                if (t.Rows[row] != null && t.Rows[row].FirstColumn + t.Rows[row].Count - 1 == row) {
+                if (t.Rows[row] != null && t.Rows[row].Index + t.Rows[row].Position - 1 == row) {
                     v[0] = t.Rows[row].Border[Edges.End];
                 } else {
                     v[0] = null;
                 }
-                if (t.Columns[row] != null && t.Columns[row].FirstColumn + t.Columns[row].Count - 1 == row) {
+                if (t.Columns[row] != null && t.Columns[row].Index + t.Columns[row].Position - 1 == row) {
                     v[1] = t.Columns[row].Border[Edges.End];
                 } else {
                     v[1] = null;
                 }
-                if (t.Rows[row + 1] != null && t.Rows[row + 1].FirstColumn == row + 1) {
+                if (t.Rows[row + 1] != null && t.Rows[row + 1].Index == row + 1) {
                     v[3] = t.Rows[row + 1].Border[Edges.Begin];
                 } else {
                     v[3] = null;
                 }
-                if (t.Columns[row + 1] != null && t.Columns[row + 1].FirstColumn == row + 1) {
+                if (t.Columns[row + 1] != null && t.Columns[row + 1].Index == row + 1) {
                     v[4] = t.Columns[row + 1].Border[Edges.Begin];
                 } else {
                     v[4] = null;
@@ -327,11 +327,11 @@ namespace Dalronia.Formatting.Layout {
                                 var lines = t.CellBorders[row, column].Border;
                                 top = Math.Max(top, lines[Edges.Over].Length);
                                 bottom = Math.Max(bottom, lines[Edges.Under].Length);
-                                Border border = t.CellBorders[row, column].BeforeBorder;
+                                Border border = t.CellBorders[row, column].TopBorder;
                                 if (border != null) {
                                     topInner = Math.Max(topInner, border.Length);
                                 }
-                                border = t.CellBorders[row, column].AfterBorder;
+                                border = t.CellBorders[row, column].BottomBorder;
                                 if (border != null) {
                                     bottomInner = Math.Max(bottomInner, border.Length);
                                 }
@@ -533,7 +533,7 @@ namespace Dalronia.Formatting.Layout {
             // Measure-only pass: sums the widest single-column cells per column, then spreads any
             // shortfall of a spanning cell evenly. For example, a span of 2 that needs 30 over
             // columns totalling 20 adds 5 to each.
-            if (context.referenceMode != FormatOption.None) {
+            if (context.referenceMode != FormatOption.Default) {
                 if (DockingHelper.IsSameAxis(Edges.Under, Parent.Edges.Under)) {
                     double[] intrWidths = new double[start.Table.ColumnCount];
                     for (int column = 0; column < intrWidths.Length; column++) {
@@ -609,13 +609,13 @@ namespace Dalronia.Formatting.Layout {
                         neededWidth += intrWidths[i];
                     }
                     if (context.Current.GetSpan(Edges.End) < neededWidth) {
-                        context.Current.PushFlow(neededWidth - context.Current.GetSpan(Edges.End), Edges.End);
+                        ((FlowNode) context.Current).PushFlow(neededWidth - context.Current.GetSpan(Edges.End), Edges.End);
                     }
                 } else {
                     var lines = BorderLines;
                     if (!Double.IsNaN(lines[Parent.Edges.End].Middle)) {
                         if (lines[Parent.Edges.End].Middle > context.Current.GetSpan(Parent.Edges.End)) {
-                            context.Current.PushFlow(
+                            ((FlowNode) context.Current).PushFlow(
                                     lines[Parent.Edges.End].Middle - context.Current.GetSpan(Parent.Edges.End), Parent.Edges.End);
                         }
                     }
