@@ -2136,7 +2136,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				{
 					if (nameTable.Span.GetAttribute(element.source == null ? ((List<ContentElement>)element.Children4)[0] : element).Type != 2)
 					{
-						IXmlNode regionSource = area.Parent.RuntimeState.Region.XmlSource;
+						IXmlNode regionSource = area.Parent.RuntimeState.Grid.XmlSource;
 						int columnCount = 1;
 						IAttributeValue value = nameTable.ColumnCount.GetAttribute(regionSource);
 						if (value != null && value.Type == -3)
