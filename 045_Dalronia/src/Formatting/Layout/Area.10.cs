@@ -829,7 +829,7 @@ namespace Dalronia.Formatting.Layout
 				(
 					width,
 					width,
-					Owner.Metrics.edges.Get(Edges.End), int.MaxValue
+					Owner.Metrics.edges[Edges.End], int.MaxValue
 				);
 		}
 
@@ -888,7 +888,7 @@ namespace Dalronia.Formatting.Layout
 
 		internal protected void RenderRow([Inject]LineBreakState state)
 		{
-			if (state.Measurement.Glyph != null)
+			if (state.Measurement.Font != null)
 			{
 				if (state.current == null)
 				{
@@ -897,14 +897,14 @@ namespace Dalronia.Formatting.Layout
 				// Code 32 is the space. All spaces share one cached bound, built from the first
 				// space's width and stored in Leading. With letter spacing, the bound is rebuilt
 				// per space with the kerning amount added.
-				if (state.Measurement.Code == 32)
+				if (state.Measurement.CodePoint == 32)
 				{
 					if (state.Reference == null)
 					{
 						state.Pivot = Leading;
 						if (state.Pivot == null)
 						{
-							Leading = state.Pivot = CreateBounds(Offset = state.StartPosition.Size * state.Scale * state.Measurement.Glyph.Width(state.State));
+							Leading = state.Pivot = CreateBounds(Offset = state.StartPosition.Size * state.Scale * state.Measurement.Font.Width(state.State));
 						}
 						state.Reference = FuzzyValue.Combine(state.Origin, FuzzyValue.Combine(state.Pivot, state.Origin));
 					}
@@ -923,7 +923,7 @@ namespace Dalronia.Formatting.Layout
 				else
 				{
 					state.current.Prepend(state.Origin, false);
-					state.current.Prepend(state.StartPosition.Size * state.Scale * (state.Measurement.Glyph.Width(state.State) + state.StartPosition.Kerning), false);
+					state.current.Prepend(state.StartPosition.Size * state.Scale * (state.Measurement.Font.Width(state.State) + state.StartPosition.Kerning), false);
 					state.current.Prepend(state.Origin, false);
 				}
 			}
@@ -1011,7 +1011,7 @@ namespace Dalronia.Formatting.Layout
 				Content.Style
 			);
 			state.StartPosition
-				.MoveTo(state.Marker ?? state.WorkingPosition);
+				.CopyFrom(state.Marker ?? state.WorkingPosition);
 			state.current = null;
 			state.AtLineEnd = true;
 			return true;
@@ -1034,7 +1034,7 @@ namespace Dalronia.Formatting.Layout
 			}
 			if (state.Pending == null)
 			{
-				state.StartPosition.MoveTo(state.Marker ?? state.WorkingPosition);
+				state.StartPosition.CopyFrom(state.Marker ?? state.WorkingPosition);
 				state.current = null;
 			}
 			else
@@ -1045,7 +1045,7 @@ namespace Dalronia.Formatting.Layout
 				{
 					TextCursor.Set(ref state.Marker, state.Limit ?? (state.WorkingPosition.Clone()));
 					state.Pending = state.Boundary;
-					state.StartPosition.MoveTo(state.Marker);
+					state.StartPosition.CopyFrom(state.Marker);
 					state.Boundary = null;
 					state.Limit = null;
 					// 65535 is passed through to MoveNext as its limit.
@@ -1056,7 +1056,7 @@ namespace Dalronia.Formatting.Layout
 					}
 					return false;
 				}
-				state.StartPosition.MoveTo(state.Marker = state.WorkingPosition.Clone());
+				state.StartPosition.CopyFrom(state.Marker = state.WorkingPosition.Clone());
 				state.Pending = null;
 			}
 			state.AtLineStart = true;
