@@ -843,7 +843,7 @@ namespace Dalronia.Formatting.Layout
 			bool
 				startStretch,
 				endStretch;
-			switch (Content.Style.BreakClass)
+			switch (Content.Style.Justification)
 			{
 				case BreakClass.Open:
 				case BreakClass.Prefix:
@@ -874,7 +874,7 @@ namespace Dalronia.Formatting.Layout
 			var glyph = Glyph;
 			if (glyph == null)
 			{
-				var pattern = Content.Style.Hyphenation;
+				var pattern = Content.Style.Shadow;
 				// The hyphenation glyph span is built once from the style and kept on the area.
 				Glyph = glyph = new CharSpan(2, 2, pattern);
 			}
