@@ -144,7 +144,7 @@ namespace Dalronia.Layout.Formatting
                                 staticGenericFont |= FontStyle2.Bold;
 
                             if ((content.source is TextElement && content.source.Children3.Count > 0 && content.source.Children3[0] is FormattedTextElement) || content.source.Name.LocalName.Code == 5283)
-                                this.ContentBuilder.FontDescriptor.FontFallback = true;
+                                this.ContentBuilder.FontDescriptor.IsSymbolic = true;
 
                             if (style.ContainsKey<double>(Keys.LineWidth))
                             {
@@ -156,7 +156,7 @@ namespace Dalronia.Layout.Formatting
                                     this.ContentBuilder.FontSize = 0.9;
                             }
 
-                            this.ContentBuilder.FontDescriptor.Size = style.Get<double>(Keys.Percent);
+                            this.ContentBuilder.FontDescriptor.Stretch = style.Get<double>(Keys.Percent);
 
                             var fontType = style.Get<bool?>(Keys.IsEnabled);
                             if (fontType != null)
