@@ -395,7 +395,7 @@ namespace Dalronia.Formatting.Layout
 			} //for
 
 			// Row heights are fixed one row at a time, in order, because a spanning cell subtracts
-			// the heights of rows already added through CellGrid.RowHeight.
+			// the heights of rows already added through CellGrid.AddWidth (read back with GetWidth).
 			for (i = 0; i < cells.Rows; i++)
 			{
 				rowHeight = 0d;
@@ -428,7 +428,7 @@ namespace Dalronia.Formatting.Layout
 							// and 15 leaves 15 for the last row.
 							for (k = 0; k < curItem.Row - 1; k++)
 							{
-								cssHeight -= CellGrid.RowHeight(curItem.Column + k);
+								cssHeight -= CellGrid.GetWidth(curItem.Column + k);
 							}
 							rowHeight = System.Math.Max(rowHeight, cssHeight);
 						}
@@ -450,7 +450,7 @@ namespace Dalronia.Formatting.Layout
 				{
 					rowHeight = startPosition.Table.RowHeights[i + firstRow];
 				}
-				CellGrid.AddRow(rowHeight);
+				CellGrid.AddWidth(rowHeight);
 			}
 			for (i = 0; i < cells.Rows; i++)
 			{
@@ -507,7 +507,7 @@ namespace Dalronia.Formatting.Layout
 						while (needBreak)
 						{
 							needBreak = false;
-							breakHeight = CellGrid.RowHeight(i + firstRow);
+							breakHeight = CellGrid.GetWidth(i + firstRow);
 							for (j = 0; j < columnsData.Length; j++)
 							{
 								rowCell = CellGrid[(i + firstRow), j];
@@ -569,7 +569,7 @@ namespace Dalronia.Formatting.Layout
 								}
 								else
 								{
-									columnsData[j].Extent = columnsData[j].Extent - CellGrid.RowHeight(i + firstRow);
+									columnsData[j].Extent = columnsData[j].Extent - CellGrid.GetWidth(i + firstRow);
 								}
 							}
 							// The outer index i moves forward here, so the band of joined rows is
@@ -661,9 +661,9 @@ namespace Dalronia.Formatting.Layout
 					}
 					// A break height taller than the row, beyond a tolerance of 1E-05, means the
 					// row cannot be split. It is recorded as one unsplittable segment.
-					if (breakHeight > (CellGrid.RowHeight(i + firstRow) + 1E-05))
+					if (breakHeight > (CellGrid.GetWidth(i + firstRow) + 1E-05))
 					{
-						rowHeight = CellGrid.RowHeight(i + firstRow);
+						rowHeight = CellGrid.GetWidth(i + firstRow);
 						for (j = 0; j < columnsData.Length; j++)
 						{
 
@@ -688,7 +688,7 @@ namespace Dalronia.Formatting.Layout
 								}
 							}
 						}
-						consumed += CellGrid.RowHeight(i + firstRow);
+						consumed += CellGrid.GetWidth(i + firstRow);
 						SegmentLayout tallSegment = new SegmentLayout(i + firstRow, columnsData.Length, -1d, lastRow, true, paragraphStart, startPosition.Table.RowSizes[i + firstRow + headRows].TopSpacing, startPosition.Table.RowSizes[i + firstRow + headRows].FirstSplitSpacing, startPosition.Table.RowSizes[i + firstRow + headRows].SplitSpacing);
 
 
@@ -696,7 +696,7 @@ namespace Dalronia.Formatting.Layout
 						{
 							if (columnsData[j].Stage != null)
 							{
-								columnsData[j].Extent -= CellGrid.RowHeight(i + firstRow);
+								columnsData[j].Extent -= CellGrid.GetWidth(i + firstRow);
 								tallSegment.Owners[j] = columnsData[j].Stage;
 								tallSegment.SplitCounts[j] = columnsData[j].Boxes.Column;
 							}
@@ -754,7 +754,7 @@ namespace Dalronia.Formatting.Layout
 					while (true)
 					{
 						splitHeight = breakHeight;
-						if (splitHeight >= CellGrid.RowHeight(i + firstRow)) break;
+						if (splitHeight >= CellGrid.GetWidth(i + firstRow)) break;
 						
 						breakHeight = double.PositiveInfinity;
 
@@ -834,14 +834,14 @@ namespace Dalronia.Formatting.Layout
 							columnsData[j].Index = -2;
 						}
 					}
-					consumed += CellGrid.RowHeight(i + firstRow);
+					consumed += CellGrid.GetWidth(i + firstRow);
 					SegmentLayout rowSegment = new SegmentLayout(i + firstRow, columnsData.Length, -1d, lastRow, true, paragraphStart, startPosition.Table.RowSizes[i + firstRow + headRows].TopSpacing, firstSegment ? startPosition.Table.RowSizes[i + firstRow + headRows].FirstSplitSpacing : startPosition.Table.RowSizes[i + firstRow + headRows].SplitSpacing, startPosition.Table.RowSizes[i + firstRow + headRows].SplitSpacing);
 
 					for (j = 0; j < columnsData.Length; j++)
 					{
 						if (columnsData[j].Stage != null)
 						{
-							columnsData[j].Extent -= CellGrid.RowHeight(i + firstRow);
+							columnsData[j].Extent -= CellGrid.GetWidth(i + firstRow);
 							rowSegment.Owners[j] = columnsData[j].Stage;
 							rowSegment.SplitCounts[j] = columnsData[j].Boxes.Column;
 
