@@ -63,11 +63,11 @@ namespace Dalronia.Formatting.Layout
 								Output.Dest.IntersectClip();
 								break;
 						}
-						Thickness left = Metrics.GetEdges(layer.Origin).Duplicate();
+						Thickness left = Metrics.GetEdges(layer.LineStyle).Duplicate();
 						BoundingRect mb = left.InflateRect(Origin, Edges);
 
-						double width = layer.Width == null ? double.NaN : layer.Width.GetLength(AttributeKind.Percent, null, mb.Width);
-						double height = layer.Height == null ? double.NaN : layer.Height.GetLength(AttributeKind.Percent, null, mb.Height);
+						double width = layer.SizeX == null ? double.NaN : ((Dalronia.Xml.Attributes.LengthAttribute) layer.SizeX).GetLength(AttributeKind.Percent, null, mb.Width);
+						double height = layer.SizeY == null ? double.NaN : ((Dalronia.Xml.Attributes.LengthAttribute) layer.SizeY).GetLength(AttributeKind.Percent, null, mb.Height);
 						// With neither size given, the image keeps its natural box. With one size
 						// given, the other follows the aspect ratio: a 200x100 image with width 50
 						// gives scale 0.25 and height 25.
@@ -111,8 +111,8 @@ namespace Dalronia.Formatting.Layout
 						// A percentage position resolves against the free space, which is the span
 						// minus the tile size. With span 200, tile 50 and 50%, the offset is 75. A
 						// missing or NaN position falls back to 0.
-						double offsetX = layer.PositionX == null ? double.NaN : layer.PositionX.GetLength(AttributeKind.Percent, null, left.GetSpan(Edges.Left) - width);
-						double offsetY = layer.PositionY == null ? double.NaN : layer.PositionY.GetLength(AttributeKind.Percent, null, left.GetSpan(Edges.Top) - height);
+						double offsetX = layer.PositionX == null ? double.NaN : ((Dalronia.Xml.Attributes.LengthAttribute) layer.PositionX).GetLength(AttributeKind.Percent, null, left.GetSpan(Edges.Left) - width);
+						double offsetY = layer.PositionY == null ? double.NaN : ((Dalronia.Xml.Attributes.LengthAttribute) layer.PositionY).GetLength(AttributeKind.Percent, null, left.GetSpan(Edges.Top) - height);
 						if (double.IsNaN(offsetX)) offsetX = 0;
 						if (double.IsNaN(offsetY)) offsetY = 0;
 
