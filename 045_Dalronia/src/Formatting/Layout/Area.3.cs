@@ -723,12 +723,12 @@ namespace Dalronia.Formatting.Layout
                 var data = Leader.Metrics[BreakFlags[Parent.Edges.Begin], BreakFlags[Parent.Edges.End]];
                 if (data.leftLink != null)
                 {
-                    Metrics.decorations[Parent.Edges.Begin] = new StackableLength(FuzzyValue.Create(data.leftLink.GetLength(LengthTolerance), data.leftLink.Unit, false));
+                    Metrics.decorations[Parent.Edges.Begin] = new StackableLength(FuzzyValue.Create(data.leftLink.GetLength(LengthTolerance), data.leftLink.Priority, false));
 
                 }
                 if (data.rightLink != null)
                 {
-                    Metrics.decorations[Parent.Edges.End] = new StackableLength(FuzzyValue.Create(data.rightLink.GetLength(LengthTolerance), data.rightLink.Unit, false));
+                    Metrics.decorations[Parent.Edges.End] = new StackableLength(FuzzyValue.Create(data.rightLink.GetLength(LengthTolerance), data.rightLink.Priority, false));
                 }
             }
             Metrics.ApplyVisibility(BreakFlags);
