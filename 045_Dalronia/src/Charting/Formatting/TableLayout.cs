@@ -778,7 +778,7 @@ namespace Dalronia.Charting.Formatting
                     //label
                     var typeAttribute = child.Attributes[5302];
                     var labelIndex = child.Attributes[4877] as Dalronia.Xml.Attributes.NumberAttribute; //label index
-                    if (typeAttribute != null && typeAttribute.Type == Dalronia.Xml.Attributes.XmlAttributeType.Reference && labelIndex != null)
+                    if (typeAttribute != null && typeAttribute.Type == Dalronia.Attributes.FormulaKind.Shared && labelIndex != null)
                     {
                         var reference = child.Attributes[4309]; //ref
                         if (reference != null)
@@ -807,7 +807,7 @@ namespace Dalronia.Charting.Formatting
                 if (child.Name.ToString() == "v" && child.Children3.Count == 1)
                 {
                     var typeAttribute = cell.Node.Attributes[5302];
-                    if (typeAttribute != null && typeAttribute.Type == Dalronia.Xml.Attributes.XmlAttributeType.Index)
+                    if (typeAttribute != null && typeAttribute.Type == Dalronia.Attributes.CellDataType.SharedString)
                     {
                         int index;
                         if (int.TryParse(child.Children3[0].ToString(), out index))
