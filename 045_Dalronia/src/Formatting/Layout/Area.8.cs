@@ -132,7 +132,7 @@ namespace Dalronia.Formatting.Layout
 					{
 						rtl = true;
 					}
-					switch (Context.GetTextAlignment(cell.Cell.Element))
+					switch (Context.GetTextAlignment(cell.Cell.Element2))
 					{
 						case 0:
 							if (rtl)
@@ -179,7 +179,7 @@ namespace Dalronia.Formatting.Layout
 							{
 								break;
 							}
-							if (startPosition.Table[cell.Cell.Row, c] != null && startPosition.Table[cell.Cell.Row, c].Element.Children4.Count > 0)
+							if (startPosition.Table[cell.Cell.Row, c] != null && startPosition.Table[cell.Cell.Row, c].Element2.Children4.Count > 0)
 							{
 								prev_tabular = true;
 								break;
@@ -207,7 +207,7 @@ namespace Dalronia.Formatting.Layout
 							{
 								break;
 							}
-							if (startPosition.Table[cell.Cell.Row, c] != null && startPosition.Table[cell.Cell.Row, c].Element.Children4.Count > 0)
+							if (startPosition.Table[cell.Cell.Row, c] != null && startPosition.Table[cell.Cell.Row, c].Element2.Children4.Count > 0)
 							{
 								next_tabular = true;
 								break;
@@ -222,7 +222,7 @@ namespace Dalronia.Formatting.Layout
 					}
 
 					// Wrapped text grows downwards instead of sideways, so all spill is cancelled.
-					if (Context.WrapsText(cell.Cell.Element))
+					if (Context.WrapsText(cell.Cell.Element2))
 					{
 						extraBelowLength = extraAboveLength = 0d;
 						spaceBefore = spaceAfter = 0d;
@@ -230,7 +230,7 @@ namespace Dalronia.Formatting.Layout
 
 					// Shrink-to-fit text and fixed table layout keep their extra width but reserve
 					// no neighbour space.
-					if (Context.ShrinksToFit(cell.Cell.Element) || startPosition.Table.FixedLayout)
+					if (Context.ShrinksToFit(cell.Cell.Element2) || startPosition.Table.FixedLayout)
 					{
 						spaceBefore = spaceAfter = 0d;
 					}
@@ -238,7 +238,7 @@ namespace Dalronia.Formatting.Layout
 					{
 						// The spill range is stored on the element with open vertical bounds, so
 						// later painting can clip the text to it.
-						cell.Cell.Element.UserData = new Segment(childLeft - spaceBefore, double.NaN, childLeft + childWidth + spaceAfter, double.NaN);
+						cell.Cell.Element2.UserData = new Segment(childLeft - spaceBefore, double.NaN, childLeft + childWidth + spaceAfter, double.NaN);
 					}
 					childLeft -= extraBelowLength;
 					childWidth += extraBelowLength + extraAboveLength;
@@ -395,7 +395,7 @@ namespace Dalronia.Formatting.Layout
 			} //for
 
 			// Row heights are fixed one row at a time, in order, because a spanning cell subtracts
-			// the heights of rows already added through CellGrid.RowHeight.
+			// the heights of rows already added through CellGrid.AddWidth (read back with GetWidth).
 			for (i = 0; i < cells.Rows; i++)
 			{
 				rowHeight = 0d;
@@ -428,7 +428,7 @@ namespace Dalronia.Formatting.Layout
 							// and 15 leaves 15 for the last row.
 							for (k = 0; k < curItem.Row - 1; k++)
 							{
-								cssHeight -= CellGrid.RowHeight(curItem.Column + k);
+								cssHeight -= CellGrid.GetWidth(curItem.Column + k);
 							}
 							rowHeight = System.Math.Max(rowHeight, cssHeight);
 						}
@@ -450,7 +450,7 @@ namespace Dalronia.Formatting.Layout
 				{
 					rowHeight = startPosition.Table.RowHeights[i + firstRow];
 				}
-				CellGrid.AddRow(rowHeight);
+				CellGrid.AddWidth(rowHeight);
 			}
 			for (i = 0; i < cells.Rows; i++)
 			{
@@ -468,7 +468,7 @@ namespace Dalronia.Formatting.Layout
 			// Break recording: columnsData follows, per column, the cell stage being consumed, the
 			// index of its next break point and the extent reached. An Index of -2 together with a
 			// null Stage marks that column's cell as finished.
-			if (Definition.AllowBreaks)
+			if (Definition.Breakable)
 			{
 				CellTrack[] columnsData = new CellTrack[cells.Columns];
 				for (i = 0; i < columnsData.Length; i++)
@@ -507,7 +507,7 @@ namespace Dalronia.Formatting.Layout
 						while (needBreak)
 						{
 							needBreak = false;
-							breakHeight = CellGrid.RowHeight(i + firstRow);
+							breakHeight = CellGrid.GetWidth(i + firstRow);
 							for (j = 0; j < columnsData.Length; j++)
 							{
 								rowCell = CellGrid[(i + firstRow), j];
@@ -569,7 +569,7 @@ namespace Dalronia.Formatting.Layout
 								}
 								else
 								{
-									columnsData[j].Extent = columnsData[j].Extent - CellGrid.RowHeight(i + firstRow);
+									columnsData[j].Extent = columnsData[j].Extent - CellGrid.GetWidth(i + firstRow);
 								}
 							}
 							// The outer index i moves forward here, so the band of joined rows is
@@ -661,9 +661,9 @@ namespace Dalronia.Formatting.Layout
 					}
 					// A break height taller than the row, beyond a tolerance of 1E-05, means the
 					// row cannot be split. It is recorded as one unsplittable segment.
-					if (breakHeight > (CellGrid.RowHeight(i + firstRow) + 1E-05))
+					if (breakHeight > (CellGrid.GetWidth(i + firstRow) + 1E-05))
 					{
-						rowHeight = CellGrid.RowHeight(i + firstRow);
+						rowHeight = CellGrid.GetWidth(i + firstRow);
 						for (j = 0; j < columnsData.Length; j++)
 						{
 
@@ -688,7 +688,7 @@ namespace Dalronia.Formatting.Layout
 								}
 							}
 						}
-						consumed += CellGrid.RowHeight(i + firstRow);
+						consumed += CellGrid.GetWidth(i + firstRow);
 						SegmentLayout tallSegment = new SegmentLayout(i + firstRow, columnsData.Length, -1d, lastRow, true, paragraphStart, startPosition.Table.RowSizes[i + firstRow + headRows].TopSpacing, startPosition.Table.RowSizes[i + firstRow + headRows].FirstSplitSpacing, startPosition.Table.RowSizes[i + firstRow + headRows].SplitSpacing);
 
 
@@ -696,7 +696,7 @@ namespace Dalronia.Formatting.Layout
 						{
 							if (columnsData[j].Stage != null)
 							{
-								columnsData[j].Extent -= CellGrid.RowHeight(i + firstRow);
+								columnsData[j].Extent -= CellGrid.GetWidth(i + firstRow);
 								tallSegment.Owners[j] = columnsData[j].Stage;
 								tallSegment.SplitCounts[j] = columnsData[j].Boxes.Column;
 							}
@@ -754,7 +754,7 @@ namespace Dalronia.Formatting.Layout
 					while (true)
 					{
 						splitHeight = breakHeight;
-						if (splitHeight >= CellGrid.RowHeight(i + firstRow)) break;
+						if (splitHeight >= CellGrid.GetWidth(i + firstRow)) break;
 						
 						breakHeight = double.PositiveInfinity;
 
@@ -834,14 +834,14 @@ namespace Dalronia.Formatting.Layout
 							columnsData[j].Index = -2;
 						}
 					}
-					consumed += CellGrid.RowHeight(i + firstRow);
+					consumed += CellGrid.GetWidth(i + firstRow);
 					SegmentLayout rowSegment = new SegmentLayout(i + firstRow, columnsData.Length, -1d, lastRow, true, paragraphStart, startPosition.Table.RowSizes[i + firstRow + headRows].TopSpacing, firstSegment ? startPosition.Table.RowSizes[i + firstRow + headRows].FirstSplitSpacing : startPosition.Table.RowSizes[i + firstRow + headRows].SplitSpacing, startPosition.Table.RowSizes[i + firstRow + headRows].SplitSpacing);
 
 					for (j = 0; j < columnsData.Length; j++)
 					{
 						if (columnsData[j].Stage != null)
 						{
-							columnsData[j].Extent -= CellGrid.RowHeight(i + firstRow);
+							columnsData[j].Extent -= CellGrid.GetWidth(i + firstRow);
 							rowSegment.Owners[j] = columnsData[j].Stage;
 							rowSegment.SplitCounts[j] = columnsData[j].Boxes.Column;
 
