@@ -447,7 +447,7 @@ namespace Dalronia.Formatting.Layout {
 										// The under-edge metric is the root's merged size minus
 										// the over-edge metric, with the outer-minus-inner
 										// over-edge span added back in.
-										item.Metrics[item.Edges.Under] = anchor.Stage.RootStage.mergedValue[false, true].Size - item.Metrics[item.Edges.Over] 
+										item.Metrics[item.Edges.Under] = anchor.Stage.RootStage.mergedValue[false, true].mid - item.Metrics[item.Edges.Over] 
 													+ item.Metrics.Outer.GetSpan(item.Edges.Over) - item.Metrics.Inner.GetSpan(item.Edges.Over);
 										anchor.Stage.Advance(0);
 									}

@@ -114,7 +114,7 @@ namespace Dalronia.Formatting.Layout.Nodes {
                 case BorderFlags.LineHeight:
                 case BorderFlags.FontSize: {
                         InlineBox e = CurrentLayout;
-                        return e != null ? e.Source.Data.Size : double.NaN;
+                        return e != null ? e.Source.Data.Mid : double.NaN;
                     }
                 case BorderFlags.ParentWidth: {
                         // Takes the parent's content extent at the end edge on this node's axis,
