@@ -457,7 +457,7 @@ namespace Dalronia.Formatting.Layout
                 case ElementKind.Text:
                     {
                         Area.TextRange leader = Leader;
-                        var text = new TextPosition(Content, Content.GetStartPointer(leader.Start.Text), Content.GetEndPointer(leader.Start.Text), leader.Start);
+                        var text = new TextPosition(Content, Content.GetStartPointer(leader.Start.Owner), Content.GetEndPointer(leader.Start.Owner), leader.Start);
                         text.Offset = BaseOffset;
                         return text;
                     }
