@@ -23,19 +23,19 @@ namespace Dalronia.Formatting.Styles
 		{
 			underlineStyles=new Dictionary<string,ColorPalette2>(StringComparer.OrdinalIgnoreCase);
 			underlineStyles.Add("dash",ColorPalette2.Dash);
-			underlineStyles.Add("dashHeavy",ColorPalette2.DashHeavy);
+			underlineStyles.Add("dashHeavy",ColorPalette2.DashedHeavy);
 			underlineStyles.Add("dashLong",ColorPalette2.DashLong);
 			underlineStyles.Add("dashLongHeavy",ColorPalette2.DashLongHeavy);
 			underlineStyles.Add("dotDash",ColorPalette2.DotDash);
-			underlineStyles.Add("dashDotHeavy",ColorPalette2.DotDashHeavy);
+			underlineStyles.Add("dashDotHeavy",ColorPalette2.DashDotHeavy);
 			underlineStyles.Add("dotDotDash",ColorPalette2.DotDotDash);
-			underlineStyles.Add("dotDotDashHeavy",ColorPalette2.DotDotDashHeavy);
+			underlineStyles.Add("dotDotDashHeavy",ColorPalette2.DashDotDotHeavy);
 			underlineStyles.Add("dotted",ColorPalette2.Dotted);
 			underlineStyles.Add("dottedHeavy",ColorPalette2.DottedHeavy);
-			underlineStyles.Add("heavy",ColorPalette2.Heavy);
+			underlineStyles.Add("heavy",ColorPalette2.Thick);
 			underlineStyles.Add("none",ColorPalette2.None);
 			underlineStyles.Add("sng",ColorPalette2.Single);
-			underlineStyles.Add("wavy",ColorPalette2.Wavy);
+			underlineStyles.Add("wavy",ColorPalette2.Wave);
 			underlineStyles.Add("wavyDbl",ColorPalette2.WavyDouble);
 			underlineStyles.Add("wavyHeavy",ColorPalette2.WavyHeavy);
 			underlineStyles.Add("words",ColorPalette2.Words);
