@@ -619,10 +619,10 @@ namespace Dalronia.Formatting.Styles
 			{
 				return 0;
 			}
-			return ((double)(((NumberAttribute)value).Number))/PresentationReader.UnitsPerPoint;
+			return ((double)(((NumberAttribute)value).Number))/PresentationReader.EmuPerPoint;
 		}
 		/// <summary>
-		/// Types 1, 2, 3 and 6 all map to Justify, and unknown types map to Left.
+		/// Types 1, 2, 3 and 6 all map to Both (justified), and unknown types map to Left.
 		/// </summary>
 		private CellAlign ToCellAlign(int type)
 		{
@@ -634,7 +634,7 @@ namespace Dalronia.Formatting.Styles
 				case 2:
 				case 3:
 				case 6:
-				return CellAlign.Justify;
+				return CellAlign.Both;
 				case 4:
 				return CellAlign.Left;
 				case 5:
@@ -681,7 +681,7 @@ namespace Dalronia.Formatting.Styles
 				// the style levels after Resolve has run.
 				string name=styleIdNode.Children3[0].ToString();
 				Style named;
-				if(report.Styles.NamedStyles.TryGetValue(name,out named))
+				if(report.Styles.TableStyles.TryGetValue(name,out named))
 				{
 					style.Resolve();
 					style.Levels=named.Levels;
