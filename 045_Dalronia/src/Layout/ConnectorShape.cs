@@ -412,7 +412,7 @@ namespace Dalronia.Layout
             DocumentElement2 style = clrMapWithThm.EffectStyles[styleIndex - 1];
             // The theme style refers to the placeholder colour, so the resolved colour is
             // registered under that name first.
-            Owner.Context.ColorResolver.NamedColors["phClr"] = phClr.Clone();
+            Owner.Context.Master.NamedColors["phClr"] = phClr.Clone();
             ColorValue clr = null;
             if (style.Name.LocalNameHash == 2351)
             {
@@ -448,7 +448,7 @@ namespace Dalronia.Layout
 
             ThemeColorScheme clrMapWithThm = Owner.Context.ColorScheme;
             DocumentElement2 style = clrMapWithThm.BackgroundFillStyles[styleIndex - 1];
-            Owner.Context.ColorResolver.NamedColors["phClr"] = lineColor.Clone();
+            Owner.Context.Master.NamedColors["phClr"] = lineColor.Clone();
             ApplyLineStyle(style, context.Dest);
 
             DocumentElement2 solidFill = style?.FindChild(620761939);

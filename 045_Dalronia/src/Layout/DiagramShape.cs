@@ -47,7 +47,7 @@ namespace Dalronia.Layout
                 if (relationId != null)
                 {
                     DocumentElement2 chart = (DocumentElement2)((PackagePart)info.UserState).Relationships[relationId].GetTargetPart().XmlContent;
-                    Dictionary<string, ColorValue> colors = Owner.Context.ColorResolver.NamedColors;
+                    Dictionary<string, ColorValue> colors = Owner.Context.Master.NamedColors;
                     WordContentFormatter formatter = Owner.Context.Builder;
                     if (chart != null && formatter != null)
                     {
