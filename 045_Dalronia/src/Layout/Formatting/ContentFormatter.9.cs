@@ -128,7 +128,7 @@ Border left=margins.Left==null?Border.Empty:(Border)margins.Left;return new Side
 /// edge, both as null, while inner edges are set to Border.Empty.
 /// </summary>
 internal SideMap<Border> ResolveGroupItemBorders(ContentElement element,ReportItemBox box){Style style=((DocumentElement2)element.source).ElementStyle;int index;if(style==null||style.Get<EdgeStyles>(Keys.Margins)==null||style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal==null||style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal.Width==0){
-index=element.ParentElement2.Children4.IndexOf(element);
+index=((List<ContentElement>)element.ParentElement2.Children4).IndexOf(element);
 return SideSet<Border>.FromPairs(box.Edges,index==0?null:Border.Empty,index==(element.ParentElement2.Children4.Count-1)?null:Border.Empty,null,null);}
 // A between line is drawn as a single border on the after side.
 Border line=new Border(style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal.Width,style.Get<EdgeStyles>(Keys.Margins).InsideHorizontal.Color,BorderStyle.Single,false);return SideSet<Border>.FromPairs(box.Edges,null,line,null,box.Parent.Kids.Count==0?null:Border.Empty);}
