@@ -487,7 +487,7 @@ namespace Dalronia.Formatting.Layout
                     }
                     else
                     {
-                        return new TablePosition(Content, Children);
+                        return new TablePosition(Content, (CellGrid) Children);
                     }
                 default:
                     throw new InvalidOperationException("Invalid AreaContentType.");
