@@ -363,7 +363,7 @@ namespace Dalronia.Formatting.Layout
             }
 
             double availableWidth = position.Current.GetSpan(Edges.End);
-            Xml.Attributes.Attribute storedWidth = node.Width2;
+            Xml.Attributes.LengthAttribute storedWidth = node.Width2;
             // A percentage table width is turned into an absolute width for the standard pass and
             // left unset in measuring passes. The stored value is put back after the widths are
             // worked out.
@@ -869,7 +869,7 @@ namespace Dalronia.Formatting.Layout
             {
                 absolute = value.GetUnitLength(AttributeKind.Percent);
                 relative = value.GetUnitLength(AttributeKind.Percent2) / 100;
-                mm = value.GetUnitLength(AttributeKind.Proportional);
+                mm = value.GetUnitLength(AttributeKind.Relative);
                 // The call succeeds when any one of fixed, percentage or proportional width is
                 // set. A percentage is returned as a fraction, so 25 becomes 0.25.
                 return !Double.IsNaN(absolute) || !Double.IsNaN(relative) || !Double.IsNaN(mm);
