@@ -375,10 +375,10 @@ namespace Dalronia.Text
 				if (previousIndex != -2)
 				{
 					double kerning;
-					if (ReferenceEquals(current.Font.Face, previous.Font.Face) && current.Font.Font != null && categories[previousIndex].UsesDefaultLineHeight)
+					if (ReferenceEquals(current.Font.Font, previous.Font.Font) && current.Font.Font != null && categories[previousIndex].UsesDefaultLineHeight)
 					{
 						Dalronia.Fonts.Font font = previous.Font.Font;
-						kerning = (double)font.Outlines.GetKerning(previous.Font.GlyphId, current.Font.GlyphId) / (double)font.UnitsPerEm;
+						kerning = (double)font.Outlines.GetCodeGlyph(previous.Font.glyphIndex, current.Font.glyphIndex) / (double)font.UnitsPerEm;
 						if (currentKerning != kerning)
 						{
 							// A change on the very first pair overwrites the initial 0 instead of
