@@ -447,7 +447,7 @@ namespace Dalronia.Layout.Formatting
                 return;
 
             var scalars = new Set<FuzzyValue.Scalar>();
-            scalars.Add(FuzzyValue.Empty);
+            scalars.Add((FuzzyValue.Scalar)FuzzyValue.Empty);
             var dataSet = new Set<FuzzyValue.Data>();
             dataSet.Add(FuzzyValue.EmptyData);
             var familyes = new Set<FontFamilyChain>();
@@ -459,7 +459,7 @@ namespace Dalronia.Layout.Formatting
             Layout = new FuzzyValue.Scalar.ScalarBuilder(
                 new FuzzyValue.Data.DataBuilder(dataSet, new FuzzyValue.Data(0d, int.MaxValue)),
                 scalars,
-                FuzzyValue.Create(0d, int.MaxValue, false));
+                (FuzzyValue.Scalar)FuzzyValue.Create(0d, int.MaxValue, false));
             xmlLayoutState = new ComputedStyle.StyleBuilder(null,
                 new Set<ComputedStyle>(),
                 null,
