@@ -426,7 +426,7 @@ namespace Dalronia.Formatting.Layout
 		protected void LayoutGrid ( Vector2D origin, WritingOrientation rowAxis, WritingOrientation columnAxis )
 		{
 			var table = ( TableCollection ) Content.Children4 ;
-			var grid = ( CellGridInfo ) Children ;
+			var grid = ( CellGrid ) Children ;
 			// The rows are the head rows, the rows held by this segment and the foot rows. The
 			// grid has one more point than cells in each direction.
 			var rowCount = table.HeadRows + grid.ColumnCount + table.FootRows ;

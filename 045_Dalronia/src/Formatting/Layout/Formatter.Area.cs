@@ -383,7 +383,7 @@ namespace Dalronia.Formatting.Layout {
                 }
             }
             if (border == null) {
-                return new Bounds(null, null, null, (Dalronia.Formatting.Layout.Edge)(-1));
+                return new Bounds(null, null, null, (Side)(-1));
             }
             i++;
             for (; i < 5; i++) {
@@ -627,7 +627,7 @@ namespace Dalronia.Formatting.Layout {
                 start.Table.pageStyle.Offsets = null;
                 return FormatResult.Completed;
             } else {
-                Children = new CellGridInfo(start);
+                Children = new CellGrid(start);
                 if (start.Table.HeadRows > 0 || start.Table.FootRows > 0) {
                     CellGrid.Layout = context.Clone(false);
                 }
