@@ -339,7 +339,7 @@ namespace Dalronia.Formatting.Layout
 					child.Metrics[child.Edges.Under] = childParentBlock.Context.RootStage.current[false, false].GetLength() - child.Metrics[child.Edges.Over];
 				}
 
-				if (cell.Cell.Alignment == CellAlignment.Baseline)
+				if (cell.Cell.Format == VerticalAlign.Baseline)
 				{
 					// A NaN edge means no baseline was found, and such a cell is treated as having
 					// offset 0.
@@ -460,7 +460,7 @@ namespace Dalronia.Formatting.Layout
 					gridCell = CellGrid[k, j];
 					if (gridCell != null && Edges.Under == gridCell.Content.Edges.Under)
 					{
-						gridCell.Alignment = startPosition.Table[i + firstRow, j].Alignment;
+						gridCell.Alignment = startPosition.Table[i + firstRow, j].Format;
 					}
 				}
 			}
