@@ -825,7 +825,7 @@ namespace Dalronia.Formatting.Layout
             }
             if (!Context.IsSecondPass)
             {
-                renderer.Render(Output.Dest, Origin + DockingHelper.GetOffset(Edges.Begin, Metrics[Edges.Begin]), Edges);
+                renderer.Draw(Output.Dest, Origin + DockingHelper.GetOffset(Edges.Begin, Metrics[Edges.Begin]), Edges);
             }
         }
         [Dalronia.n1AAF.InjectAttribute]
