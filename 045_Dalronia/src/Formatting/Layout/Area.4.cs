@@ -576,7 +576,7 @@ namespace Dalronia.Formatting.Layout
 				if (inline && child.Definition.breakable || !inline && child.Definition.collapsible)
 					throw new InvalidOperationException();
 				FormatResult rv;
-				rv = !inline && child.Definition.Transparent ? child.LayoutTransparent(childState, next, resume) :
+				rv = !inline && child.Definition.Transparent ? child.FormatDetached(childState, next, resume) :
 					child.Definition.Nested ? child.ClipToBounds(childState, next, resume) :
 					inline ? child.LayoutInline(childState, next, resume) :
 					child.Render(childState, next, resume);
