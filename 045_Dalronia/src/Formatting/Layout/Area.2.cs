@@ -338,6 +338,16 @@ namespace Dalronia.Formatting.Layout {
 			throw new System.InvalidOperationException();
 		}
 
+		/// <summary>CollectLinkedAreas under the hidden name the root area's layout calls it by (Area.Render).</summary>
+		internal void n7E15(System.Collections.Generic.List<Area> areas) {
+			CollectLinkedAreas(areas);
+		}
+
+		/// <summary>FormatLinkedContent under the hidden name the root area's layout calls it by for each linked area.</summary>
+		internal void n7E16(CellState state) {
+			FormatLinkedContent(state);
+		}
+
 		private void FormatLinkedContent(CellState state) {
 			Dalronia.Formatting.Contents.ContentElement linked = (Dalronia.Formatting.Contents.ContentElement) Content.Options.LinkedContent;
 			if (linked == null) {
