@@ -491,7 +491,7 @@ namespace Dalronia.Formatting.Layout
 						rowCell = CellGrid[(i + firstRow), j];
 						if (rowCell != null)
 						{
-							if (Edges.Under != rowCell.Content.Edges.Under || !Double.IsNaN(rowCell.Content.BorderLines[Edges.Under].Fixed))
+							if (Edges.Under != rowCell.Content.Edges.Under || !Double.IsNaN(rowCell.Content.BorderLines[Edges.Under].Middle))
 							{
 								hasCell = true;
 								break;
@@ -527,7 +527,7 @@ namespace Dalronia.Formatting.Layout
 									columnsData[j].Extent = columnsData[j].Offset + columnsData[j].Stage.MeasureGap(0, 1);
 									columnsData[j].Size = consumed;
 								}
-								if (Edges.Under != columnsData[j].Boxes.Content.Edges.Under || !Double.IsNaN(columnsData[j].Boxes.Content.BorderLines[Edges.Under].Fixed))
+								if (Edges.Under != columnsData[j].Boxes.Content.Edges.Under || !Double.IsNaN(columnsData[j].Boxes.Content.BorderLines[Edges.Under].Middle))
 								{
 									if ((columnsData[j].Boxes.Column + columnsData[j].Boxes.Row - 1) != (i + firstRow))
 									{
