@@ -339,7 +339,7 @@ namespace Dalronia.Formatting.Layout
 					child.Metrics[child.Edges.Under] = childParentBlock.Context.RootStage.current[false, false].GetLength() - child.Metrics[child.Edges.Over];
 				}
 
-				if (cell.Cell.Alignment == CellAlignment.Baseline)
+				if (cell.Cell.Format == VerticalAlign.Baseline)
 				{
 					// A NaN edge means no baseline was found, and such a cell is treated as having
 					// offset 0.
@@ -460,7 +460,7 @@ namespace Dalronia.Formatting.Layout
 					gridCell = CellGrid[k, j];
 					if (gridCell != null && Edges.Under == gridCell.Content.Edges.Under)
 					{
-						gridCell.Alignment = startPosition.Table[i + firstRow, j].Alignment;
+						gridCell.Alignment = startPosition.Table[i + firstRow, j].Format;
 					}
 				}
 			}
@@ -491,7 +491,7 @@ namespace Dalronia.Formatting.Layout
 						rowCell = CellGrid[(i + firstRow), j];
 						if (rowCell != null)
 						{
-							if (Edges.Under != rowCell.Content.Edges.Under || !Double.IsNaN(rowCell.Content.BorderLines[Edges.Under].Fixed))
+							if (Edges.Under != rowCell.Content.Edges.Under || !Double.IsNaN(rowCell.Content.BorderLines[Edges.Under].Middle))
 							{
 								hasCell = true;
 								break;
@@ -527,7 +527,7 @@ namespace Dalronia.Formatting.Layout
 									columnsData[j].Extent = columnsData[j].Offset + columnsData[j].Stage.MeasureGap(0, 1);
 									columnsData[j].Size = consumed;
 								}
-								if (Edges.Under != columnsData[j].Boxes.Content.Edges.Under || !Double.IsNaN(columnsData[j].Boxes.Content.BorderLines[Edges.Under].Fixed))
+								if (Edges.Under != columnsData[j].Boxes.Content.Edges.Under || !Double.IsNaN(columnsData[j].Boxes.Content.BorderLines[Edges.Under].Middle))
 								{
 									if ((columnsData[j].Boxes.Column + columnsData[j].Boxes.Row - 1) != (i + firstRow))
 									{
