@@ -25,6 +25,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             get => this.valueField;
             set => this.valueField = value;
         }
+
+        // The field's code attribute, read by the ZH 2022 parser (Parser.InvestmentIncome.cs).
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string code { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.81.0")]

@@ -36,7 +36,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Parsers.Cantons.ZH._2022
                         var value = line.fields.FirstOrDefault(t => t.code == "1003")?.Value;
                         if (value != null)
                         {
-                            maintenancePayed += Converter.Instance.convert_Currency_To_Decimal(value);
+                            maintenancePayed += DecimalConverter.Instance.GetDecimalValue(value);
                         }
                     }
                 }
@@ -67,7 +67,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Parsers.Cantons.ZH._2022
                             // the comparison is ordinal and case-sensitive.
                             if (string.Equals((line.fields.FirstOrDefault(t => t.code == "100201")?.Value), "10"))
                             {
-                                assistancePayed = assistancePayed + Converter.Instance.convert_Currency_To_Decimal(line.fields.FirstOrDefault(t => t.code == "1003")?.Value);
+                                assistancePayed = assistancePayed + DecimalConverter.Instance.GetDecimalValue(line.fields.FirstOrDefault(t => t.code == "1003")?.Value);
                             }
                         }
 
@@ -77,7 +77,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Parsers.Cantons.ZH._2022
                             // as political party donations.
                             if (string.Equals(line.fields.FirstOrDefault(t => t.code == "129401")?.Value, "01"))
                             {
-                                donationsPoliticalParties = donationsPoliticalParties + Converter.Instance.convert_Currency_To_Decimal(line.fields.FirstOrDefault(t => t.code == "1031")?.Value);
+                                donationsPoliticalParties = donationsPoliticalParties + DecimalConverter.Instance.GetDecimalValue(line.fields.FirstOrDefault(t => t.code == "1031")?.Value);
                             }
                         }
 
@@ -86,7 +86,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Parsers.Cantons.ZH._2022
                         // converter even when it is empty or null.
                         if (!string.IsNullOrWhiteSpace(line.fields.FirstOrDefault(t => t.code == "3031")?.Value) || !string.IsNullOrWhiteSpace(line.fields.FirstOrDefault(t => t.code == "300101")?.Value))
                         {
-                            handicapExpenses = handicapExpenses + Converter.Instance.convert_Currency_To_Decimal(line.fields.FirstOrDefault(t => t.code == "3031")?.Value);
+                            handicapExpenses = handicapExpenses + DecimalConverter.Instance.GetDecimalValue(line.fields.FirstOrDefault(t => t.code == "3031")?.Value);
                         }
                     }
                 }
@@ -106,13 +106,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Parsers.Cantons.ZH._2022
                 // Health costs are taken as the form's total minus the disability costs summed
                 // above, so a change to how handicapExpenses is collected changes this value too.
                 // Example: a total of 5000 with 1200 of disability costs gives 4000 - well, 3800.
-                income.HealthExpenses = Converter.Instance.convert_Currency_To_Decimal(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "4003")?.Value) - handicapExpenses;
-                income.DonationsCharity = Converter.Instance.convert_Currency_To_Decimal(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "1077")?.Value);
-                income.AlimoniesPayed = Converter.Instance.convert_Currency_To_Decimal(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "1004")?.Value);
+                income.HealthExpenses = DecimalConverter.Instance.GetDecimalValue(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "4003")?.Value) - handicapExpenses;
+                income.DonationsCharity = DecimalConverter.Instance.GetDecimalValue(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "1077")?.Value);
+                income.AlimoniesPayed = DecimalConverter.Instance.GetDecimalValue(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "1004")?.Value);
                 // The childcare amounts are stored with their sign flipped, so a form value of
                 // 3000 becomes -3000 here.
-                income.CareOfInfantsFederal = -1 * Converter.Instance.convert_Currency_To_Decimal(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "1008")?.Value);
-                income.CareOfInfantsCanton = -1 * Converter.Instance.convert_Currency_To_Decimal(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "1015")?.Value);
+                income.CareOfInfantsFederal = -1 * DecimalConverter.Instance.GetDecimalValue(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "1008")?.Value);
+                income.CareOfInfantsCanton = -1 * DecimalConverter.Instance.GetDecimalValue(TaxDeductionPosition21.@field.FirstOrDefault(t => t.code == "1015")?.Value);
             }
 
             return income;
