@@ -26,9 +26,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             set => this.valueField = value;
         }
 
-        // The field's code attribute, read by the ZH 2022 parser (Parser.InvestmentIncome.cs).
+        // The field's code and name attributes, read by the ZH 2022 parser (Parser.InvestmentIncome.cs) and VaudTax Payroll.
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string code { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string name { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.81.0")]
