@@ -26,12 +26,19 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             set => this.valueField = value;
         }
 
-        // The field's code and name attributes, read by the ZH 2022 parser (Parser.InvestmentIncome.cs) and VaudTax Payroll.
+        // The field's code and name attributes, read by the ZH 2022 parser (Parser.InvestmentIncome.cs) and VaudTax Payroll;
+        // uniqueID and Name, read by VaudtaxImporter.
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string code { get; set; }
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string name { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string uniqueID { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Name { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.81.0")]
