@@ -356,7 +356,7 @@ namespace Dalronia.Formatting.Layout
 					// The marker is scaled by the value in its user data. Areas without that value
 					// are drawn unscaled and push no state.
 					if (Content != null && Content.UserData != null) {
-						double scale = Content.UserData.Value;
+						double scale = ((double?)Content.UserData).Value;
 						double x1 = Metrics.edges[Edges.Left];
 						double y1 = Metrics.edges[Edges.Top];
 						markerState = Context.Output.Dest.Save();

@@ -734,7 +734,7 @@ namespace Dalronia.Layout.Formatting
                 default:
                     // Ignored names pass through and follow the caller's inline state. Every other
                     // unknown name becomes a transparent, terminal inline node.
-                    if (node.Name is IgnoredNameType)
+                    if (node.Name is Dalronia.Elements.Names.AnonymousName)
                     {
                         transparent = true;
                         terminal = false;

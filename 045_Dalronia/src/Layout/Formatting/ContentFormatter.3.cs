@@ -47,8 +47,8 @@ namespace Dalronia.Layout.Formatting
                 PackagePart action = ((PackagePart)(node.Info.UserState)).Relationships[oDataAtt.ToString()].GetTargetPart();
                 switch (action.Type)
                 {
-                    case ODataActionType.GetFile:
-                        // GetFile targets are parsed as HTML. The embedded stylesheet is applied
+                    case Dalronia.Packaging.ContentType.XHTML:
+                        // HTML parts (text/html) are parsed as HTML. The embedded stylesheet is applied
                         // before Parse. The styled result is cached and attached under this node.
                         InputSource reference = InputSource.Create(action.Content, action.Name, null, this.n00B0, oDataAtt.ToString(), false, new UriResolver(false));
                         HtmlParser parser = new HtmlParser(DocumentStyles.n00E5.n18F8.n5CA0, this.PublisherSettings.n1843, DocumentStyles.n00E5.n18F8.n5CA1, this.PublisherSettings.n1841.Entries);
@@ -92,7 +92,7 @@ namespace Dalronia.Layout.Formatting
                             }
                         }
                         break;
-                    case ODataActionType.ExecuteScript:
+                    case Dalronia.Packaging.ContentType.Document:
                         // Package.Open is given a seekable stream. A non-seekable part stream is
                         // first copied into memory.
                         Stream scriptStream = ToSeekableStream(action.Content);
@@ -115,7 +115,7 @@ namespace Dalronia.Layout.Formatting
                         }
                         if (appendAction == null || appendAction.XmlContent == null)
                             return;
-                        // ExecuteScript results are attached directly and never cached. Each call
+                        // Results of an embedded Word document are attached directly and never cached. Each call
                         // with the same field appends the nodes again.
                         var childElements = CollectResultNodes(appendAction.XmlContent);
                         foreach (var element in childElements)
@@ -191,7 +191,7 @@ namespace Dalronia.Layout.Formatting
         {
             ParseContext doc = parent.Info;
 
-            DocumentElement2 elem = new DocumentElement2(AttributeKeys.n5CA7, parent, doc);
+            DocumentElement2 elem = new DocumentElement2(DocumentStyles.n5CA7, parent, doc);
 
             IXmlNode paragraph = null;
             foreach (IXmlNode elem2 in source.Children3)
@@ -243,13 +243,13 @@ namespace Dalronia.Layout.Formatting
                             // opens a new paragraph only when the flag asks for one.
                             if (needNewParagraph == true)
                             {
-                                para = new DocumentElement2(AttributeKeys.n5B3D, target, doc);
+                                para = new DocumentElement2(DocumentStyles.n5B3D, target, doc);
                                 target.Children3.Add(para);
                                 needNewParagraph = false;
                             }
-                            span = new DocumentElement2(AttributeKeys.n4C62, para, doc);
+                            span = new DocumentElement2(DocumentStyles.n4C62, para, doc);
                             para.Children3.Add(span);
-                            str = new DocumentElement2(AttributeKeys.n5B19, span, doc);
+                            str = new DocumentElement2(DocumentStyles.n5B19, span, doc);
                             span.Children3.Add(str);
                             str.Children3.Add(this.BuildRun(child, str));
                         }
@@ -259,7 +259,7 @@ namespace Dalronia.Layout.Formatting
                     case 5197:
                         if (needNewParagraph)
                         {
-                            para = new DocumentElement2(AttributeKeys.n5B3D, target, doc);
+                            para = new DocumentElement2(DocumentStyles.n5B3D, target, doc);
                             target.Children3.Add(para);
                             needNewParagraph = false;
                         }
@@ -299,19 +299,19 @@ namespace Dalronia.Layout.Formatting
 
                         // This cast to TextNode holds only when the condition above passed because
                         // IsEnabled is false. A non-TextNode reaching this line fails the cast.
-                        TextElement text = new TextElement(AttributeKeys.n5CAD, parent, doc, ((Dalronia.Xml.Forms.Elements.TextNode)source).Name2, ContentOptions.FontType.n5B1A);
+                        TextElement text = new TextElement(DocumentStyles.n5CAD, parent, doc, ((Dalronia.Xml.Forms.Elements.TextNode)source).Name2, ContentOptions.FontType.n5B1A);
                         node = text;
                         bodyElement = text;
                     }
                     break;
                 case 5197:
-                    bodyElement = node = new DocumentElement2(AttributeKeys.n4C62, parent, doc);
+                    bodyElement = node = new DocumentElement2(DocumentStyles.n4C62, parent, doc);
 
                     node.ElementStyle.Set<bool>(Keys.Bold, true);
                     break;
                 case 3874:
-                    node = new DocumentElement2(AttributeKeys.n5B3D, parent, doc);
-                    bodyElement = new DocumentElement2(AttributeKeys.n4C62, node, doc);
+                    node = new DocumentElement2(DocumentStyles.n5B3D, parent, doc);
+                    bodyElement = new DocumentElement2(DocumentStyles.n4C62, node, doc);
                     node.Children3.Add(bodyElement);
                     break;
             }

@@ -92,7 +92,7 @@ namespace Dalronia.Layout.Formatting {
             }
 
             if (segment != null) {
-                textCursor = new ScriptBlock((DocumentElement2)segment.XmlContent);
+                textCursor = new ThemeSettings((DocumentElement2)segment.XmlContent);
             }
 
             var node = (DocumentElement2)contentCollection.XmlContent;

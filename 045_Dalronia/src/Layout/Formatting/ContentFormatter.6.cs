@@ -662,20 +662,24 @@ namespace Dalronia.Layout.Formatting
 				return;
 			}
 			// A default section is added only when the last child is neither a 4654 element nor
-			// named "sect". It is also skipped when that child's name is an IgnoredNameType.
+			// named "sect". It is also skipped when that child's name is an AnonymousName (not in the schema).
 			if (parent.Children3.Count > 0 && parent.Children3[parent.Children3.Count - 1].Name.LocalNameHash != 4654 &&
 				parent.Children3[parent.Children3.Count - 1].Name.LocalName.ToString() != "sect")
 			{
+				// The schema holds these names under its loader's field names: notationType is the
+				// section (4654), redefineType the page size (4013) with nameElement and idElement
+				// as its width and height, includeType the margins (4010), simpleTypeType the
+				// columns, restrictionType the document grid.
 				DocumentElement2 newSect = new DocumentElement2(
-					LayoutNames.SectionProperties,
+					documentStyles.notationType,
 					parent, parent.Info);
 				DocumentElement2 sectpr = new DocumentElement2(
-					LayoutNames.PageSize,
+					documentStyles.redefineType,
 					newSect, parent.Info);
 				// Page size is 12240 by 15840, margins are 1440, the header and footer are 720,
 				// and the gutter is 0. These are in the same units the document attributes use.
-				sectpr.Attributes[LayoutNames.PageWidth] = new NumberAttribute(12240);
-				sectpr.Attributes[LayoutNames.PageHeight] = new NumberAttribute(15840);
+				sectpr.Attributes[documentStyles.nameElement] = new NumberAttribute(12240);
+				sectpr.Attributes[documentStyles.idElement] = new NumberAttribute(15840);
 
 				DocumentElement2 pgmar;
 				// A captured 4010 element replaces the default margins. It is attached by
@@ -685,32 +689,32 @@ namespace Dalronia.Layout.Formatting
 				else
 				{
 					pgmar = new DocumentElement2(
-						LayoutNames.PageMargins,
+						documentStyles.includeType,
 						newSect, parent.Info);
-					pgmar.Attributes[LayoutNames.MarginTop] = new NumberAttribute(1440);
-					pgmar.Attributes[LayoutNames.MarginBottom] = new NumberAttribute(1440);
-					pgmar.Attributes[LayoutNames.MarginLeft] = new NumberAttribute(1440);
-					pgmar.Attributes[LayoutNames.MarginRight] = new NumberAttribute(1440);
-					pgmar.Attributes[LayoutNames.MarginHeader] = new NumberAttribute(720);
-					pgmar.Attributes[LayoutNames.MarginFooter] = new NumberAttribute(720);
-					pgmar.Attributes[LayoutNames.MarginGutter] = new NumberAttribute(0);
+					pgmar.Attributes[documentStyles.valueElement] = new NumberAttribute(1440);
+					pgmar.Attributes[documentStyles.formElement] = new NumberAttribute(1440);
+					pgmar.Attributes[documentStyles.typeElement] = new NumberAttribute(1440);
+					pgmar.Attributes[documentStyles.lengthElement] = new NumberAttribute(1440);
+					pgmar.Attributes[documentStyles.useElement] = new NumberAttribute(720);
+					pgmar.Attributes[documentStyles.defaultElement] = new NumberAttribute(720);
+					pgmar.Attributes[documentStyles.fixedElement] = new NumberAttribute(0);
 				}
 
 				DocumentElement2 cols = new DocumentElement2(
-					LayoutNames.Columns,
+					documentStyles.simpleTypeType,
 					newSect, parent.Info);
-				cols.Attributes[LayoutNames.ColumnSpace] = new NumberAttribute(720);
+				cols.Attributes[documentStyles.minOccursElement] = new NumberAttribute(720);
 				DocumentElement2 docgrid = new DocumentElement2(
-					LayoutNames.DocumentGrid,
+					documentStyles.restrictionType,
 					newSect, parent.Info);
-				docgrid.Attributes[LayoutNames.LinePitch] = new NumberAttribute(360);
+				docgrid.Attributes[documentStyles.maxOccursElement] = new NumberAttribute(360);
 
 				newSect.Children3.Add(sectpr);
 				newSect.Children3.Add(pgmar);
 				newSect.Children3.Add(cols);
 				newSect.Children3.Add(docgrid);
 
-				if (!(parent.Children3[parent.Children3.Count - 1].Name is IgnoredNameType))
+				if (!(parent.Children3[parent.Children3.Count - 1].Name is Dalronia.Elements.Names.AnonymousName))
 					parent.Children3.Add(newSect);
 			}
 		}

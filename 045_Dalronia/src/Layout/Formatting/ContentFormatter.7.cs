@@ -291,7 +291,7 @@ namespace Dalronia.Layout.Formatting
                     this.ProcessGroup(content, node, tableProcessor);
                     return;
                 default:
-                    if (node.Name is IgnoredNameType)
+                    if (node.Name is Dalronia.Elements.Names.AnonymousName)
                         foreach (IXmlNode n in node.Children3)
                             ProcessNode(n, content, tableProcessor);
                     break;
@@ -318,7 +318,7 @@ namespace Dalronia.Layout.Formatting
             if (tableProcessor.BodyRows == 0)
             {
                 tableProcessor.SwitchSection(ContentKind2.Body);
-                var testEl = new DocumentElement2(AttributeKeys.TableRow, content.source, content.source.Info);
+                var testEl = new DocumentElement2(documentStyles.keyrefType, content.source, content.source.Info);
                 tableProcessor.AddElement(testEl);
 
                 testEl.ElementStyle.Set<double>(Keys.ExplicitWidth, 0d);
@@ -552,7 +552,7 @@ namespace Dalronia.Layout.Formatting
                             return;
                         }
                     }
-                    else if (childXel.Name is IgnoredNameType)
+                    else if (childXel.Name is Dalronia.Elements.Names.AnonymousName)
                         foreach (IXmlNode n in childXel.Children3)
                             if (n.Name.LocalNameHash == 5436 && MergeCellsIntoRow(content, n, tableProcessor))
                                 hasFooter = true;
@@ -755,9 +755,9 @@ namespace Dalronia.Layout.Formatting
 
         private ContentElement CreateWrapperContent(IXmlNode node, ContentElement contentParent)
         {
-            IXmlNode textNode = new DocumentElement2(LayoutNames.Paragraph, node, contentParent.source.Info);
-            textNode.Attributes[LayoutNames.OutlineLevel] = new NumberAttribute(1d);
-            IXmlNode run = new DocumentElement2(LayoutNames.Run, textNode, textNode.Info);
+            IXmlNode textNode = new DocumentElement2(documentStyles.documentationType, node, contentParent.source.Info);
+            textNode.Attributes[documentStyles.documentElement] = new NumberAttribute(1d);
+            IXmlNode run = new DocumentElement2(documentStyles.appinfoType, textNode, textNode.Info);
 
             var pagination = new ContentElement(textNode, this, contentParent, new List<ContentElement>(),
                                         ElementKind.Body,

@@ -76,13 +76,13 @@ namespace Dalronia.Layout.Formatting {
 					// the parent has exactly one 486543138 child.
 					if (addPlaceholder == true && !singleSibling) {
 						ContentElement parent = element;
-						ContentElement placeholder = new ContentElement(new DocumentElement2(LayoutNames.Paragraph, node, node.Info), this, parent, new List<ContentElement>(), ElementKind.Group, ContentKind.Inline);
+						ContentElement placeholder = new ContentElement(new DocumentElement2(documentStyles.documentationType, node, node.Info), this, parent, new List<ContentElement>(), ElementKind.Group, ContentKind.Inline);
 						if (((DocumentElement2) parent.source).FindChild(486543359) != null && ((DocumentElement2) parent.source).FindChild(486543359).FindChild(486543774) != null)
 							((DocumentElement2) placeholder.source).ElementStyle = ((DocumentElement2) parent.source).FindChild(486543359).FindChild(486543774).ElementStyle;
 						placeholder.source.Attributes[AttributeKeys.LineHeight] = new NumberAttribute(1.0);
 
 						ContentElement placeholderText = new ContentElement(
-							new TextElement(LayoutNames.Run, placeholder.source, node.Info, " ", ContentOptions.FontType.Regular),
+							new TextElement(documentStyles.appinfoType, placeholder.source, node.Info, " ", ContentOptions.FontType.Regular),
 							this, placeholder, new List<ContentElement>(), ElementKind.Text, ContentKind.Inline);
 						placeholder.Children4.Add(placeholderText);
 						parent.Children4.Add(placeholder);

@@ -1469,9 +1469,9 @@ namespace Dalronia.Layout.Formatting
                     }
 
                     ColorValue color = Source2.ElementStyle.Get<ColorValue>(Keys.Color);
-                    if (color != null && color is n6044)
+                    if (color != null && color is ContrastColor)
                     {
-                        color = ((n6044)color).n6045(Source2.ElementStyle);
+                        color = ((ContrastColor)color).GetContrastColor(Source2.ElementStyle);
                     }
                     decoration.n6046 = style.Get<ColorValue>(Keys.Accent) ?? color;
                 }
@@ -1547,10 +1547,10 @@ namespace Dalronia.Layout.Formatting
                 }
 
                 ColorValue color = Source2.ElementStyle.Get<ColorValue>(Keys.Color);
-                n6044 themeColor = color as n6044;
+                ContrastColor themeColor = color as ContrastColor;
                 if (themeColor != null)
                 {
-                    themeColor = themeColor.n6045(Source2.ElementStyle);
+                    themeColor = themeColor.GetContrastColor(Source2.ElementStyle);
                 }
                 Output.Dest.SetFillColor(themeColor ?? color);
             }
@@ -3601,6 +3601,23 @@ namespace Dalronia.Layout.Formatting
             return ComputeSegmentOffset(state, owner);
         }
 
+        /// <summary>
+        /// Moves rect, already moved down by shift, below segment when the two overlap, and
+        /// returns the new shift; otherwise returns shift. Over and Begin are stored negated, as
+        /// in the line segments of Area, so rect's over edge sits at shift - rect[Over].
+        /// </summary>
+        private static Double n60A3(Thickness segment, Thickness rect, WritingOrientation edges, Double shift)
+        {
+            Double over = shift - rect[edges.Over];
+            Double under = shift + rect[edges.Under];
+            if (segment[edges.End] > -rect[edges.Begin] && rect[edges.End] > -segment[edges.Begin]
+                && segment[edges.Under] > over && under > -segment[edges.Over])
+            {
+                return segment[edges.Under] + rect[edges.Over];
+            }
+            return shift;
+        }
+
         private Double ComputeSegmentOffset(CellState state, Area box)
         {
             Double offset = 0;
@@ -3700,7 +3717,7 @@ namespace Dalronia.Layout.Formatting
 
         protected override FormatResult CreateMeasureInfo(TablePartPosition start, TablePartPosition end)
         {
-            if (Context is Dalronia.n007A.n56D0.Formatting.n5ADD)
+            if (Context is Dalronia.n007A.n56D0.Formatting.WordPageFormatter)
                 return base.CreateMeasureInfo(start, end, new StageTracker(Double.PositiveInfinity, false)
                 {
                     Closed = false,

@@ -605,8 +605,8 @@ namespace Dalronia.Layout.Formatting
 
                         // The size is written into the node attributes so that layout can read it
                         // from the node.
-                        image_node.Attributes[AttributeKeys.ImageWidth] = new NumberAttribute(image.Width);
-                        image_node.Attributes[AttributeKeys.ImageHeight] = new NumberAttribute(image.Height);
+                        image_node.Attributes[documentStyles.nameElement] = new NumberAttribute(image.Width);
+                        image_node.Attributes[documentStyles.idElement] = new NumberAttribute(image.Height);
 
                         StyleProperties.SetMargins(img, GetImageBounds(image));
                         StyleProperties.SetSize(img, image_x_shift, image_y_shift);

@@ -792,8 +792,8 @@ namespace Dalronia.n007A.n56D0.Formatting
         /// </summary>
         void AddEmptyRun(ContentElement frame)
         {
-            DocumentElement2 run = new DocumentElement2(LayoutNames.Run, frame.source, frame.source.Info);
-            DocumentElement2 text = new TextElement(LayoutNames.Text, run, run.Info, "", ContentOptions.FontType.Regular);
+            DocumentElement2 run = new DocumentElement2(documentStyles.appinfoType, frame.source, frame.source.Info);
+            DocumentElement2 text = new TextElement(documentStyles.annotationType, run, run.Info, "", ContentOptions.FontType.Regular);
             ContentElement runElement = new ContentElement(run, this, frame,
                 new List<ContentElement>(), ElementKind.Group, ContentKind.Inline);
             ContentElement textElement = new ContentElement(text, this, runElement,
@@ -836,7 +836,7 @@ namespace Dalronia.n007A.n56D0.Formatting
             Style style = ((DocumentElement2)frame.source).ElementStyle;
             List<ContentElement> children = (List<ContentElement>)frame.Children4;
             Style textStyle = GetFirstChildStyle(children) ?? style;
-            DocumentElement2 bullet = new DocumentElement2(LayoutNames.Run, frame.source, frame.source.Info);
+            DocumentElement2 bullet = new DocumentElement2(documentStyles.appinfoType, frame.source, frame.source.Info);
 
             string text = style.Get<string>(LegacyKeys.ListMarkerKey);
             if (text == "none")
@@ -854,8 +854,8 @@ namespace Dalronia.n007A.n56D0.Formatting
             {
                 text = GetAutoNumberText(numbering, shape, style.Get<int>(Keys.Columns));
             }
-            DocumentElement2 bulletText = new TextElement(LayoutNames.Text, bullet, bullet.Info, text, ContentOptions.FontType.Regular);
-            DocumentElement2 tab = new DocumentElement2(LayoutNames.Tab, bullet, bullet.Info);
+            DocumentElement2 bulletText = new TextElement(documentStyles.annotationType, bullet, bullet.Info, text, ContentOptions.FontType.Regular);
+            DocumentElement2 tab = new DocumentElement2(documentStyles.keyType, bullet, bullet.Info);
 
             // Bullet size priority: a percentage of the text size, then a point size, then the
             // text size itself; the follows-text flag overrides all of these. For example, 0.5
