@@ -693,9 +693,10 @@ namespace Dalronia.Layout.Formatting
                 NormalizeNode(child, false);
             }
 
-            // When the first built child carries a list marker, children with id 5407 are moved
+            // When the first built child carries the list-label mark (the 2073 attribute that also
+            // marks a list label's tab as printable), children with id 5407 are moved
             // ahead of those with id 3874. Children with any other id are dropped.
-            if (this.pendingContents[0].Children4.Count > 0 && ((IList<ContentElement>)this.pendingContents[0].Children4)[0].source != null && ((IList<ContentElement>)this.pendingContents[0].Children4)[0].source.Attributes[AttributeKeys.ListMarker] != null)
+            if (this.pendingContents[0].Children4.Count > 0 && ((IList<ContentElement>)this.pendingContents[0].Children4)[0].source != null && ((IList<ContentElement>)this.pendingContents[0].Children4)[0].source.Attributes[documentStyles.processContentsElement] != null)
             {
                 var texts = new List<ContentElement>();
                 var headings = new List<ContentElement>();
