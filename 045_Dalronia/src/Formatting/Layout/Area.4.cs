@@ -785,7 +785,7 @@ namespace Dalronia.Formatting.Layout
 				FuzzyValue result = Parent.GetProperty<FuzzyValue>(PropertyKey.Corner, null);
 				if (result == null)
 				{
-					Parent.SetProperty<FuzzyValue>(PropertyKey.Corner, FuzzyValue.Create(1.147 * Parent.Content.FontSize));
+					Parent.SetProperty<FuzzyValue>(PropertyKey.Corner, FuzzyValue.Create(1.147 * Parent.Content.FontSize, FuzzyValue.ForcePriority, false));
 				}
 				return result;
 			}
