@@ -345,7 +345,7 @@ namespace Dalronia.Documents.Theme
         public static Key<LengthAttribute> NameAttribute = new Key<LengthAttribute>();
         public static Key<VerticalAlign> Vertical = new Key<VerticalAlign>(VerticalAlign.Top);
         public static Key<bool> IsRemovable = new Key<bool>();
-        public static Key<CellPadding> Overflow = new Key<CellPadding>(CellPadding.n35AF);
+        public static Key<CellPadding> Overflow = new Key<CellPadding>(CellPadding.Horizontal);
 
     }
 }

@@ -926,6 +926,17 @@ namespace Dalronia.Formatting.Contents {
                 }
             }
 
+            /// <summary>
+            /// The width the content needs unbroken, as the measuring pass stores it in OffsetY.
+            /// </summary>
+            public double MinWidth
+            {
+                get
+                {
+                    return m_offsetY;
+                }
+            }
+
             public VerticalAlign Format
             {
                 get
@@ -1224,6 +1235,24 @@ namespace Dalronia.Formatting.Contents {
                     return !double.IsNaN(m_minHeight);
                 }
             }
+
+            // The readers hand the border spacing in as Height (across, between columns) and
+            // MinHeight (down, between rows); both stay NaN when the cells share collapsed borders.
+            // The layout reads them, and the separate-borders flag, under these names.
+            public bool n7F6A { get { return HasMinHeight; } }
+            public bool IsSeparate { get { return HasMinHeight; } }
+            public bool HasGap { get { return HasMinHeight; } }
+            public bool IsCollapsed { get { return HasMinHeight; } }
+            public double n7F6B { get { return m_minHeight; } }
+            public double Spacing { get { return m_minHeight; } }
+            public double CollapsedHeight { get { return m_minHeight; } }
+            public double n7F6E { get { return m_height; } }
+            public double Gap { get { return m_height; } }
+            public double CollapsedWidth { get { return m_height; } }
+            // The row's keeps as the table split reads them: with next, with previous, together.
+            public SizeSpec TopSpacing { get { return m_minHeightMode; } }
+            public SizeSpec FirstSplitSpacing { get { return m_heightMode; } }
+            public SizeSpec SplitSpacing { get { return m_maxHeightMode; } }
 
             public Dalronia.Xml.Css.ComputedStyle CreateRenderer(FlowContentBuilder builder)
             {

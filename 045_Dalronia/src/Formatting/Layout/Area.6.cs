@@ -498,7 +498,7 @@ namespace Dalronia.Formatting.Layout
 			var rowStart = topLeft ;
 			// The first row's edge is pushed down by half of the outer border, plus half of the
 			// row spacing when it is the table's first row.
-			if ( table.FootMode == TableCollection.CellMode.n7E52 && table.RowSizes [ sourceRows [ 0 ] ].n7F6A )
+			if ( table.FootMode == TableCollection.CellMode.Default && table.RowSizes [ sourceRows [ 0 ] ].n7F6A )
 			{
 				if ( table.Borders [ Edges.Over ] != null )
 				{
@@ -510,14 +510,14 @@ namespace Dalronia.Formatting.Layout
 				}
 			}
 			double leftInset = 0.0d ;
-			if ( table.HeadMode == TableCollection.n60B5.n7FF8 )
+			if ( table.HeadMode == TableCollection.CellMode.Default )
 			{
 				leftInset = table.pageStyle.Spacing / 2.0d ;
 			}
 			double rightInset = 0.0d ;
 			if ( table.RowSizes [ 0 ].n7F6A )
 			{
-				if ( table.HeadMode == TableCollection.n60B5.n7FF8 )
+				if ( table.HeadMode == TableCollection.CellMode.Default )
 				{
 					rightInset = table.pageStyle.Padding / 2.0d ;
 					rightInset += table.RowSizes [ 0 ].n7F6E / 2.0d ;
@@ -598,7 +598,7 @@ namespace Dalronia.Formatting.Layout
 			points [ rowCount, columnCount ] = new EdgeResolver ( bottomRight, interpolate ( points [ rowCount, columnCount - 1 ] [ Edges.End ], points [ rowCount - 1, columnCount ] [ Edges.Under ], null, null, 0 ) ) ;
 			EdgeResolver.ResolveGrid ( points, Edges, Output.Dest ) ;
 			ContentPainter paint ;
-			if ( table.FootMode == TableCollection.CellMode.n7E52 )
+			if ( table.FootMode == TableCollection.CellMode.Default )
 			{
 				paint = new ContentPainter ( PaintBordersForColumn ) ;
 			}

@@ -72,11 +72,11 @@ namespace Dalronia.Formatting.Layout
                         {
                             // A break that would leave less than the minimum width before it, or
                             // after it, is blocked by making it cost infinity.
-                            tracker.Points[i].node.contentBreak = Single.PositiveInfinity;
+                            tracker.Points[i].sizeMode.contentBreak = Single.PositiveInfinity;
                         }
 						if (!Double.IsNaN(availableWidth) && tracker.MeasureGap(i, tracker.Points.Count - 1) + actualWidth < width)
                         {
-                            tracker.Points[i].node.contentBreak = Single.PositiveInfinity;
+                            tracker.Points[i].sizeMode.contentBreak = Single.PositiveInfinity;
                         }
                     }
                 }
@@ -109,7 +109,7 @@ namespace Dalronia.Formatting.Layout
             Area cloning = Clone();
             cloning.IsCloned = false;
             HasTrailingSpace = false;
-            SegmentLayout map = (SegmentLayout)request.Stage.owner;
+            SegmentLayout map = (SegmentLayout)request.start.owner;
             CellGrid grid = (CellGrid)Children;
             Area[] formatAreas = new Area[map.Owners.Length];
             // first create all clonned results

@@ -38,11 +38,11 @@ namespace Dalronia.Formatting.Layout
 		{
 			// The first dimension counts only the positions from RowIndex on, so an index must be
 			// shifted by firstColumn before it reaches the array.
-			this.cells = new DynamicArray2D<GridCell<Area>>(position.Table.n58B0 - position.RowIndex, position.Table.n1A46, false);
+			this.cells = new DynamicArray2D<GridCell<Area>>(position.Table.BodyRows - position.RowIndex, position.Table.ColumnCount, false);
 			this.columnCount = this.cells.Rows;
 			this.firstColumn = position.RowIndex;
 			this.widths = new List<double>();
-			this.rowFlags = new bool[position.Table.n1A46];
+			this.rowFlags = new bool[position.Table.ColumnCount];
 		}
 
 		public CellGrid(CellGrid src, int firstColumn)

@@ -48,7 +48,7 @@ namespace Dalronia.Formatting.Layout {
                     // Under collapse, a column covered by a spanning cell reuses the result from
                     // the cell's first column. This works only because columns are visited in
                     // ascending order, so that entry is already filled.
-                    if (cell != null && t.FootMode == RowBorderMode.Collapse && row != cell.Column) {
+                    if (cell != null && t.FootMode == TableCollection.CellMode.Default && row != cell.Column) {
                         t.pageStyle.VerticalBorders[0, row] = t.pageStyle.VerticalBorders[0, cell.Column];
                         before[row] = before[cell.Column];
                     } else {
@@ -78,7 +78,7 @@ namespace Dalronia.Formatting.Layout {
                 for (int row = 0; row < columnCount; row++) {
                     int row2;
                     var cell = t.GetCellWithOffset(t.pageStyle.Index - 1, row, out row2);
-                    if (cell != null && t.FootMode == RowBorderMode.Collapse && row != cell.Column) {
+                    if (cell != null && t.FootMode == TableCollection.CellMode.Default && row != cell.Column) {
                         t.pageStyle.VerticalBorders[t.pageStyle.Index, row] = t.pageStyle.VerticalBorders[t.pageStyle.Index, cell.Column];
                         after[row] = after[cell.Column];
                     } else {
@@ -104,7 +104,7 @@ namespace Dalronia.Formatting.Layout {
                     var cell = t.GetCellWithOffset(row, 0, out column);
                     // A row inside a spanning cell copies the boundary from the span's first row.
                     // Rows run in ascending order, so that row is already set.
-                    if (cell != null && t.HeadMode == ColumnBorderMode.Collapse && row != cell.Row + column) {
+                    if (cell != null && t.HeadMode == TableCollection.CellMode.Default && row != cell.Row + column) {
                         t.pageStyle.HorizontalBorders[row, 0] = t.pageStyle.HorizontalBorders[cell.Row + column, 0];
                     } else {
                         v[3] = (t.Spans[row] != null) ? t.Spans[row].Border[Edges.Begin] : null;
@@ -133,7 +133,7 @@ namespace Dalronia.Formatting.Layout {
                 } else {
                     int column;
                     var cell = t.GetCellWithOffset(row, t.ColumnCount - 1, out column);
-                    if (cell != null && t.HeadMode == ColumnBorderMode.Collapse && row != cell.Row + column) {
+                    if (cell != null && t.HeadMode == TableCollection.CellMode.Default && row != cell.Row + column) {
                         t.pageStyle.HorizontalBorders[row, t.ColumnCount] = t.pageStyle.HorizontalBorders[cell.Row + column, t.ColumnCount];
                     } else {
                         v[3] = (t.Spans[row] != null) ? t.Spans[row].Border[Edges.End] : null;
@@ -316,7 +316,7 @@ namespace Dalronia.Formatting.Layout {
                 if (t.RowSizes[row].IsSeparate) {
                     // Separate rows under collapse mode use only the table's own top and bottom
                     // widths.
-                    if (t.FootMode == RowBorderMode.Collapse) {
+                    if (t.FootMode == TableCollection.CellMode.Default) {
                         top = tableTop;
                         topInner = tableTop;
                         bottom = tableBottom;
@@ -655,7 +655,7 @@ namespace Dalronia.Formatting.Layout {
                 double top = 0, bottom = 0;
                 // Collapse splits the outer border: half falls outside the content, plus half the
                 // spacing when rows are separate.
-                if (start.Table.FootMode == RowBorderMode.Collapse) {
+                if (start.Table.FootMode == TableCollection.CellMode.Default) {
                     if (start.Table.RowSizes[0].IsSeparate) {
                         double halfSpacing = start.Table.RowSizes[0].Spacing/2;
                         top = start.Table.pageStyle.Margins[0].Left + halfSpacing;

@@ -683,6 +683,15 @@ namespace Dalronia.Formatting.Layout
 			public Contents::PagedContent Table;
 			public List<Area> Boxes;
 			public double Remaining = double.NaN;
+			// The page builder and the report boxes read the state under these names.
+			public CellState n345E { get { return Action; } set { Action = value; } }
+			public bool n5FB3 { get { return IsInitialized; } set { IsInitialized = value; } }
+			public bool n1A38 { get { return IsFinal; } set { IsFinal = value; } }
+			public Contents::ContentRegion n0053 { get { return Grid; } set { Grid = value; } }
+			public Contents::ContentState n602A { get { return Rows; } set { Rows = value; } }
+			public Contents::PagedContent n0004 { get { return Table; } set { Table = value; } }
+			public List<Area> n5FB0 { get { return Boxes; } set { Boxes = value; } }
+			public double n5FB1 { get { return Remaining; } set { Remaining = value; } }
 		}
 
 		public class SplitOptions

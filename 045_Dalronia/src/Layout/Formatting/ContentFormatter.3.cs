@@ -750,9 +750,9 @@ namespace Dalronia.Layout.Formatting
                         Style style = ((DocumentElement2)(element.source)).ElementStyle;
                         switch (style.Get<CellPadding>(Keys.Overflow))
                         {
-                            case CellPadding.n35B3:
+                            case CellPadding.Rotate90:
                                 return WritingOrientation.Create(orientation.Angle + 90, valign);
-                            case CellPadding.n35B1:
+                            case CellPadding.RotateMinus90:
                                 return WritingOrientation.Create(orientation.Angle - 90, valign);
                         }
                         break;

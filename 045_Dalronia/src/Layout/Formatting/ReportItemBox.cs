@@ -1188,11 +1188,11 @@ namespace Dalronia.Layout.Formatting
                         return reversed ? 2 : 0;
                     case CellAlign.Right:
                         return reversed ? 0 : 2;
-                    case CellAlign.n24F6:
+                    case CellAlign.Center:
                         return 1;
-                    case CellAlign.n34D1:
+                    case CellAlign.Both:
                         return first ? 0 : 3;
-                    case CellAlign.n35A2:
+                    case CellAlign.Distribute:
                         return 3;
                     default:
                         return reversed ? 2 : 0;
@@ -1498,7 +1498,7 @@ namespace Dalronia.Layout.Formatting
         {
             if (Style != null)
             {
-                Boolean justified = Style.Get<CellAlign>(Keys.Horizontal) == CellAlign.n35A2;
+                Boolean justified = Style.Get<CellAlign>(Keys.Horizontal) == CellAlign.Distribute;
                 if (justified)
                 {
                     // Justified text gets an empty width up to the container span; Rotation over
@@ -1515,7 +1515,7 @@ namespace Dalronia.Layout.Formatting
         {
             if (Style != null)
             {
-                Boolean justified = Style.Get<CellAlign>(Keys.Horizontal) == CellAlign.n35A2;
+                Boolean justified = Style.Get<CellAlign>(Keys.Horizontal) == CellAlign.Distribute;
                 if (justified)
                 {
                     return new FuzzyValue.Data(width, width, width, Int32.MaxValue);
@@ -3668,7 +3668,7 @@ namespace Dalronia.Layout.Formatting
                                 }
                                 break;
 
-                            case CellAlign.n24F6:
+                            case CellAlign.Center:
                                 if (width != Metrics.edges.GetSpan(orientation.Begin))
                                 {
                                     Double difference = width - Metrics.edges.GetSpan(orientation.Begin);

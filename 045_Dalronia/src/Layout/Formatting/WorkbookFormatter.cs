@@ -1323,7 +1323,7 @@ namespace Dalronia.Layout.Formatting
                         switch (customTempType)
                         {
                             case CellType.String:
-                            case CellType.Text:
+                            case CellType.Literal:
                                 cell.Node.ElementStyle.Set<CellAlign>(Keys.Horizontal, CellAlign.Left);
                                 break;
                             case CellType.Number:

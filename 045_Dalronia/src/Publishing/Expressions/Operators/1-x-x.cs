@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace Dalronia.Publishing.Expressions.Operators
 {
-  internal enum CellType { Number, String, Boolean, Error, Array, Empty, Formula, Reference, Literal }
+  internal enum CellType { Number, String, Boolean, Error, Array, Empty, Formula, Reference, Literal, Unknown }
   internal enum OperandKind { Value, Reference, Range, Name, Function, ValueError, ReferenceError, NumericDataError, DevizionByZeroError, NotApplicabeError }
   internal interface IExpressionNode
   {
