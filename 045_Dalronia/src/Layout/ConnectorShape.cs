@@ -420,7 +420,7 @@ namespace Dalronia.Layout
             }
             else
             {
-                clr = Owner.Context.Builder.ColorProvider.GetDefaultColor(fillReference);
+                clr = Owner.Context.Builder.Formatter.ParseColor(fillReference);
             }
 
             return clr;
@@ -628,7 +628,7 @@ namespace Dalronia.Layout
 
             if (Owner != null)
             {
-                Owner.Context.UpdateMarginProperties(Bounds, depth, Margins);
+                Owner.Context.PlaceFloatingObject(Bounds, depth, Id);
             }
         }
     }

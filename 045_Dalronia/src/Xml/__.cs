@@ -209,6 +209,7 @@ namespace Dalronia.Xml {
 
       // The first node created is the document root. Nested calls leave it unchanged.
       if (parseContext.RootNode == null) parseContext.RootNode = node;
+      parseContext.LastElement = node;
 
       // Attributes with no definition on this element are ignored without a warning. valueBuffer
       // is shared and overwritten for each attribute.
@@ -582,6 +583,8 @@ namespace Dalronia.Xml {
       get { return rootNode; }
       internal set { rootNode = value; }
     }
+    /// <summary>The element whose start tag the parser read last, the last in document order.</summary>
+    public IXmlNode LastElement { get; internal set; }
 
 
     public Log Log {

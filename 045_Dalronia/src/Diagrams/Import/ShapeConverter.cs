@@ -240,9 +240,9 @@ namespace Dalronia.Diagrams.Import
                                 reader.Pages.Add(Page);
                                 reader.Layouts.Add(layout);
                                 reader.RegisterLayout(layout);
-                                // Prepare must run before Process, and the page, layout and
+                                // RebuildPages must run before Process, and the page, layout and
                                 // registration above must already be in place when it does.
-                                reader.Prepare();
+                                reader.RebuildPages();
                                 reader.Process();
                                 output.Dest.AppendContext(((IOutputContext)writer).Dest, output.Dest.BBox);
                             }

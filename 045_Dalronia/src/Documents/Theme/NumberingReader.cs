@@ -284,6 +284,11 @@ namespace Dalronia.Documents.Theme
             set { prefix = value; }
         }
 
+        /// <summary>
+        /// The id of the level's picture bullet among NumberingReader.RawElements; -1 for none.
+        /// </summary>
+        public int PictureBulletId { get; set; } = -1;
+
         public NumberingLevel()
         {
             style = new Style();

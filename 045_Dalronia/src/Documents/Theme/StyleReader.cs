@@ -1948,10 +1948,10 @@ namespace Dalronia.Documents.Theme
             // in place of the text.
             if (ctparams[cttid][cttpos].PictureBulletId != -1)
             {
-                string text = formatter.GetNodeText(fo.source);
+                string text = formatter.GetNodeText(fo);
                 for (int i = 0; i < text.Length; i++)
                 {
-                    IXmlNode elem = formatter.Columns.PictureBullets[ctparams[cttid][cttpos].PictureBulletId];
+                    IXmlNode elem = formatter.Columns.RawElements[ctparams[cttid][cttpos].PictureBulletId];
                     formatter.BuildNodes(elem, fo, (List<ContentElement>)fo.Children4, true);
                 }
             }
@@ -1983,9 +1983,9 @@ namespace Dalronia.Documents.Theme
 
             // The named level style is applied only when the label has text. The name must be a
             // key in styles.
-            if (ctparams[cttid][cttpos] != null && ctparams[cttid][cttpos].StyleName != null && !string.IsNullOrEmpty(templateContent.Children3[0].ToString()))
+            if (ctparams[cttid][cttpos] != null && ctparams[cttid][cttpos].Prefix != null && !string.IsNullOrEmpty(templateContent.Children3[0].ToString()))
             {
-                ((DocumentElement2)templateContent).ElementStyle.Scope = styles[ctparams[cttid][cttpos].StyleName];
+                ((DocumentElement2)templateContent).ElementStyle.Scope = styles[ctparams[cttid][cttpos].Prefix];
             }
 
             ((DocumentElement2)templateContent).ElementStyle.Resolve();
@@ -2009,7 +2009,7 @@ namespace Dalronia.Documents.Theme
                 Spacing sloty = Spacing.Left;
                 double bottomPos = double.NaN;
                 // An indent on the paragraph wins over the level's, and then the label tab keeps
-                // Left alignment. The level's TabAlignment is used only when the level supplies
+                // Left alignment. The level's Justification is used only when the level supplies
                 // the indent.
                 if (((DocumentElement2)node).ElementStyle.Values.ContainsKey(Keys.OffsetX.Id))
                 {
@@ -2018,7 +2018,7 @@ namespace Dalronia.Documents.Theme
                 else
                 {
                     top = ctparams[cttid][cttpos].Style.Get<double>(Keys.OffsetX) * 20;
-                    sloty = ctparams[cttid][cttpos].TabAlignment;
+                    sloty = ctparams[cttid][cttpos].Justification;
                 }
 
                 // A paragraph hanging value makes the second position OffsetX minus Spacing, both

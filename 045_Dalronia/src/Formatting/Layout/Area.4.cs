@@ -43,7 +43,7 @@ namespace Dalronia.Formatting.Layout
 						if(url != null)
 							document = Output.Resources.Resources.LoadDocument(url, Output.Log, null);
 						else
-							document = Output.Resources.Resources.Load(layer.ImageNode, layer.ImageNode.Info.BaseUri, Output.Log, null, (InputDocument)Context);
+							document = Output.Resources.Resources.LoadXmlElement(layer.ImageNode, layer.ImageNode.Info.TextState, Output.Log, null, (InputDocument)Context);
 						if (document.PagesLoaded) continue;
 						DrawingContext page = document.Pages[0];
 
@@ -86,7 +86,7 @@ namespace Dalronia.Formatting.Layout
 						// the area. Area 100 with tile 30 gives count 3; 90 < 100, so count
 						// becomes 4 and the tile width becomes 25. An exact fit leaves the width
 						// unchanged.
-						if (layer.AdjustToFit && layer.RepeatX == FillStyle.Round) {
+						if (layer.KeepRatio && layer.RepeatX == FillStyle.Round) {
 							int count;
 							count = (int)(system.Width / width);
 							if ((count * width) < system.Width) {
@@ -95,7 +95,7 @@ namespace Dalronia.Formatting.Layout
 							}
 						}
 
-						if (layer.AdjustToFit && layer.RepeatY == FillStyle.Round) {
+						if (layer.KeepRatio && layer.RepeatY == FillStyle.Round) {
 							int count;
 							count = (int)(system.Height / height);
 							if ((count * height) < system.Height) {

@@ -45,9 +45,9 @@ namespace Dalronia.Layout.Formatting
 
                 case 3874:
                     {
-                        if (contentBuilder.HasStyle(SectionKind.n5360, node))
+                        if (contentBuilder.HasStyle(SectionKind.Header, node))
                         {
-                            ((DocumentElement2)node).ElementStyle.n5C78 = contentBuilder.FindStyle(SectionKind.n5360, node);
+                            ((DocumentElement2)node).ElementStyle.Base = contentBuilder.FindStyle(SectionKind.Header, node);
                         }
 
                         // The parent records this node as its source on a second visit. Clearing
@@ -174,13 +174,13 @@ namespace Dalronia.Layout.Formatting
                         elementKind = ElementKind.None;
                         // These properties belong to the enclosing element. They are read into the
                         // parent's style, and this node stays transparent with no kind of its own.
-                        // n0257 is called only after Element and n5C88 are set.
+                        // Resolve is called only after Element and StopsCascade are set.
                         DocumentElement2 owner = (DocumentElement2)node.Parent;
                         contentBuilder.ReadRunProperties(node, owner.ElementStyle);
-                        owner.ElementStyle.Type = SectionKind.n5C87;
-                        owner.ElementStyle.n5C88 = true;
+                        owner.ElementStyle.Type = SectionKind.Body;
+                        owner.ElementStyle.StopsCascade = true;
                         owner.ElementStyle.Element = owner;
-                        owner.ElementStyle.n0257();
+                        owner.ElementStyle.Resolve();
                         break;
                     }
 
@@ -220,8 +220,8 @@ namespace Dalronia.Layout.Formatting
                         DocumentElement2 owner = (DocumentElement2)node.Parent;
                         contentBuilder.ReadTextStyle(node, parent, owner.ElementStyle);
                         owner.ElementStyle.Element = owner;
-                        owner.ElementStyle.n5C88 = true;
-                        owner.ElementStyle.n0257();
+                        owner.ElementStyle.StopsCascade = true;
+                        owner.ElementStyle.Resolve();
                         break;
                     }
 
@@ -271,7 +271,7 @@ namespace Dalronia.Layout.Formatting
                             IAttributeValue heightAttribute = node.Attributes[520096256];
                             if (heightAttribute != null && heightAttribute.Type == 2)
                             {
-                                IAttributeValue length = PublisherSettings.n1841.n016A.n25E5(node);
+                                IAttributeValue length = PublisherSettings.n1841.Width.n25E5(node);
                                 if (((LengthAttribute)length).GetLength(AttributeKind.None, null, null) == 0d)
                                 {
                                     skipLoad = true;
@@ -642,19 +642,19 @@ namespace Dalronia.Layout.Formatting
                         DocumentElement2 owner = (DocumentElement2)node.Parent;
                         contentBuilder.ReadStyleElement(owner.ElementStyle, node, false);
                         owner.ElementStyle.Element = owner;
-                        owner.ElementStyle.n5C88 = true;
-                        owner.ElementStyle.n0257();
+                        owner.ElementStyle.StopsCascade = true;
+                        owner.ElementStyle.Resolve();
                         break;
                     }
 
                 case 5441:
                     {
-                        // Unlike the cases above, n0257 is called here before n5C88 is set.
+                        // Unlike the cases above, Resolve is called here before StopsCascade is set.
                         DocumentElement2 owner = (DocumentElement2)node.Parent;
                         contentBuilder.ReadBorderSettings(node, owner.ElementStyle);
                         owner.ElementStyle.Element = owner;
-                        owner.ElementStyle.n0257();
-                        owner.ElementStyle.n5C88 = true;
+                        owner.ElementStyle.Resolve();
+                        owner.ElementStyle.StopsCascade = true;
                         transparent = true;
                         terminal = false;
                         isInline = true;
@@ -668,8 +668,8 @@ namespace Dalronia.Layout.Formatting
                         DocumentElement2 owner = (DocumentElement2)node.Parent;
                         contentBuilder.ReadPositionSettings(node, owner.ElementStyle);
                         owner.ElementStyle.Element = owner;
-                        owner.ElementStyle.n0257();
-                        owner.ElementStyle.n5C88 = true;
+                        owner.ElementStyle.Resolve();
+                        owner.ElementStyle.StopsCascade = true;
                         transparent = true;
                         terminal = false;
                         isInline = true;
@@ -791,12 +791,12 @@ namespace Dalronia.Layout.Formatting
                     {
                         if ((source = source.FindChild(486543359)) != null)
                         {
-                            ((DocumentElement2)node).ElementStyle.n0257();
-                            foreach (KeyValuePair<int, object> i in source.ElementStyle.n0021)
+                            ((DocumentElement2)node).ElementStyle.Resolve();
+                            foreach (KeyValuePair<int, object> i in source.ElementStyle.Values)
                             {
-                                if (i.Key != Keys.TextAlign.n07DB && i.Key != Keys.Bold.n07DB)
+                                if (i.Key != Keys.TextAlign.Id && i.Key != Keys.Bold.Id)
                                 {
-                                    ((DocumentElement2)node).ElementStyle.n0021.n0113(i.Key, i.Value);
+                                    ((DocumentElement2)node).ElementStyle.Values.Set(i.Key, i.Value);
                                 }
                             }
                         }

@@ -102,12 +102,12 @@ namespace Dalronia.Layout.Formatting
                         if (docBinary == null)
                             return;
 
-                        // Only the first AppendText relationship is used. Its XML content is
+                        // Only the first officeDocument relationship is used. Its XML content is
                         // spliced into this field as child nodes.
                         PackagePart appendAction = null;
                         foreach (var childAction in docBinary.Relationships)
                         {
-                            if (childAction.Value.Type == RelationshipType.AppendText)
+                            if (childAction.Value.Type == RelationshipType.OfficeDocument)
                             {
                                 appendAction = childAction.Value.GetTargetPart();
                                 break;

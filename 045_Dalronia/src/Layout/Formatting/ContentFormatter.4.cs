@@ -123,7 +123,7 @@ namespace Dalronia.Layout.Formatting {
                 PackagePart documentSheet = null;
                 // Only the first document-sheet relationship is followed.
                 foreach (var item in doc.Relationships) {
-                    if (item.Value.Type == RelationshipType.DocumentSheet) {
+                    if (item.Value.Type == RelationshipType.OfficeDocument) {
                         documentSheet = item.Value.GetTargetPart();
                         break;
                     }
@@ -134,7 +134,7 @@ namespace Dalronia.Layout.Formatting {
                     // Unlike the loop above this one does not break, so the last selector-set
                     // sheet found is used.
                     foreach (var item in documentSheet.Relationships) {
-                        if (item.Value.Type == RelationshipType.SelectorSetSheet) {
+                        if (item.Value.Type == RelationshipType.Styles) {
                             selectorSetSheet = item.Value.GetTargetPart();
                         }
                     }

@@ -93,7 +93,7 @@ namespace Dalronia.Layout.Formatting
 
             if (textCursor.ColorMap != null && contentBuilder.listLabels != null)
             {
-                contentBuilder.listLabels.n5CF1(textCursor.ColorMap);
+                contentBuilder.listLabels.ApplyOverrides(textCursor.ColorMap);
             }
 
             if (textCursor.Root != null)

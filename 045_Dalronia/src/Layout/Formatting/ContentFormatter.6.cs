@@ -374,7 +374,7 @@ namespace Dalronia.Layout.Formatting
 			if (hfText.Attributes[486540204] != null)
 				xmlLayoutState.SetColor(((ColorAttribute)hfText.Attributes[486540204]).Color, 1);
 
-			xmlLayoutState.SetLineStyle( LineStyle.Medium, 0 );
+			xmlLayoutState.SetBorder(LineStyle.Medium, 0);
 			xmlLayoutState[ 0 ].SetClip( BorderMode.None, 0 );
 			return xmlLayoutState.Create();
 		}
@@ -428,7 +428,7 @@ namespace Dalronia.Layout.Formatting
 			else
 				return null;
 
-			xmlLayoutState.SetLineStyle(LineStyle.Medium, 0);
+			xmlLayoutState.SetBorder(LineStyle.Medium, 0);
 			
 			return xmlLayoutState.Create();
 		}

@@ -51,7 +51,7 @@ namespace Dalronia.Layout.Formatting
                             this.ContentBuilder.FontDescriptor.Stretch2 = Hinting.Full;
                         }
 
-                        if (this.textCursor.UsesFontFamilies && !style.Get<bool>(Keys.IsVertical))
+                        if (this.textCursor.IsBold && !style.Get<bool>(Keys.IsVertical))
                         {
                             if (content.source.Children3.Count > 0)
                             {

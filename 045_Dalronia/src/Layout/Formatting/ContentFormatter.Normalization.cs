@@ -579,7 +579,7 @@ namespace Dalronia.Layout.Formatting {
 			double topGutter = 0.0;
 			// When the cursor asks for the gutter at the top, the gutter moves from the side
 			// margin to the top margin, so it is never added to both.
-			if (textCursor != null && textCursor.GutterAtTop) {
+			if (textCursor != null && textCursor.IsUnderlined) {
 				topGutter = gutter;
 				gutter = 0.0;
 			}

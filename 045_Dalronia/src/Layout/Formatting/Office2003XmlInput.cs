@@ -83,7 +83,7 @@ namespace Dalronia.Layout.Formatting
 
 			table = new ChainedDictionary<Tag, Tag>();
 			// Binds the "w" prefix to the WordprocessingML 2003 namespace.
-			table.Add(application.ItemTable.n185D("w"), application.ItemTable.n185D("http://schemas.microsoft.com/office/word/2003/wordml"));
+			table.Add(application.ItemTable.LookupTag("w"), application.ItemTable.LookupTag("http://schemas.microsoft.com/office/word/2003/wordml"));
 		}
 
 		#endregion
@@ -117,7 +117,7 @@ namespace Dalronia.Layout.Formatting
 			CssCascade cascade = new CssCascade(node.Info.TextState, format.nullTagElement, parser);
 			// Styles have to be cascaded before formatting so the formatter sees computed
 			// properties.
-			cascade.ApplyStylesRecursive(node, PrintFlags.n229D, true);
+			cascade.ApplyStylesRecursive(node, PrintFlags.Default, true);
 
 			// Registered before formatting so parts are resolved through this package. The handler
 			// is never removed and stays on node.Info.

@@ -695,11 +695,11 @@ namespace Dalronia.Layout.Formatting
                             box.Container = AlignKind.n5FE0;
                             // Both line-spacing styles scale the spacing by one minus the style
                             // fraction; they differ only in container alignment.
-                            box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.n5BDB)), Int32.MaxValue, false);
+                            box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.BaseOffset)), Int32.MaxValue, false);
                             break;
                         case Visibility.n3765:
                             box.Container = AlignKind.n5FDE;
-                            box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.n5BDB)), Int32.MaxValue, false);
+                            box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.BaseOffset)), Int32.MaxValue, false);
                             break;
                     }
                 }
@@ -774,7 +774,7 @@ namespace Dalronia.Layout.Formatting
                 switch (style.Get<Visibility>(Keys.Orientation))
                 {
                     case Visibility.Auto:
-                        layout.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.n5BDB)) * lineHeight / 12d, Int32.MaxValue, false);
+                        layout.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.BaseOffset)) * lineHeight / 12d, Int32.MaxValue, false);
                         return;
                     case Visibility.Default:
                         // A padding value below 0.05, or NaN, uses the natural line height instead
@@ -784,7 +784,7 @@ namespace Dalronia.Layout.Formatting
                             layout.Source = (FuzzyValue.Scalar)FuzzyValue.Create(lineHeight * scale, Int32.MaxValue, false);
                             return;
                         }
-                        layout.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.n5BDB)) * lineHeight / 12d * scale, Int32.MaxValue, false);
+                        layout.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.BaseOffset)) * lineHeight / 12d * scale, Int32.MaxValue, false);
                         return;
                 }
             }
@@ -1147,7 +1147,7 @@ namespace Dalronia.Layout.Formatting
                 Boolean hasColumns = style.Get<Int32>(Keys.ColumnSpan) != -1;
                 if (Context is ContentFormatter)
                 {
-                    hasColumns = ((ContentFormatter)Context).Columns.n600E.ContainsKey(style.Get<Int32>(Keys.ColumnSpan));
+                    hasColumns = ((ContentFormatter)Context).Columns.Instances.ContainsKey(style.Get<Int32>(Keys.ColumnSpan));
                 }
 
                 if (style.ContainsKey<Double>(Keys.Spacing))
@@ -1420,47 +1420,47 @@ namespace Dalronia.Layout.Formatting
                         case ColorPalette2.None:
                             decoration.n6035 = false;
                             break;
-                        case ColorPalette2.n1AE8:
+                        case ColorPalette2.Single:
                             decoration.n0391 = BorderStyle.Single;
                             break;
                         case ColorPalette2.Double:
                             decoration.n0391 = BorderStyle.WideDouble;
                             break;
-                        case ColorPalette2.n34BD:
+                        case ColorPalette2.Thick:
                             decoration.n0391 = BorderStyle.Thick;
                             break;
-                        case ColorPalette2.n4C50:
+                        case ColorPalette2.Words:
                             decoration.n0391 = BorderStyle.Single;
                             decoration.n6038 = false;
                             break;
-                        case ColorPalette2.n34B2:
+                        case ColorPalette2.Dotted:
                             decoration.n0391 = BorderStyle.ThinDotted;
                             break;
-                        case ColorPalette2.n54E2:
+                        case ColorPalette2.DottedHeavy:
                             decoration.n0391 = BorderStyle.HeavyDotted;
                             break;
-                        case ColorPalette2.n4E99:
+                        case ColorPalette2.Dash:
                             decoration.n0391 = BorderStyle.Dash;
                             break;
-                        case ColorPalette2.n5569:
+                        case ColorPalette2.DashedHeavy:
                             decoration.n0391 = BorderStyle.HeavyDash;
                             break;
-                        case ColorPalette2.n54DE:
+                        case ColorPalette2.DashLong:
                             decoration.n0391 = BorderStyle.LongDash;
                             break;
-                        case ColorPalette2.n54DF:
+                        case ColorPalette2.DashLongHeavy:
                             decoration.n0391 = BorderStyle.HeavyLongDash;
                             break;
-                        case ColorPalette2.n34B4:
+                        case ColorPalette2.DotDash:
                             decoration.n0391 = BorderStyle.DashDot;
                             break;
-                        case ColorPalette2.n5568:
+                        case ColorPalette2.DashDotHeavy:
                             decoration.n0391 = BorderStyle.HeavyDashDot;
                             break;
-                        case ColorPalette2.n34B5:
+                        case ColorPalette2.DotDotDash:
                             decoration.n0391 = BorderStyle.NarrowDotDotDash;
                             break;
-                        case ColorPalette2.n5567:
+                        case ColorPalette2.DashDotDotHeavy:
                             decoration.n0391 = BorderStyle.HeavyDashDotDot;
                             break;
                         default:
@@ -1598,7 +1598,7 @@ namespace Dalronia.Layout.Formatting
             Boolean printable = StyleProperties.IsPrintable(Content);
             info.Right = state.Context.CurrentMeasure()[true, false].GetLength(-1d);
             TabStop hangingTab = null;
-            Double defaultTab = Context4.textCursor.n6063;
+            Double defaultTab = Context4.textCursor.WidthPoints;
 
             // A non-zero horizontal offset adds a synthetic left stop unless this is the last run;
             // a new empty collection is created when the style has none.
@@ -2190,7 +2190,7 @@ namespace Dalronia.Layout.Formatting
                                 vertical = GetParent(ElementKind.Page);
                                 if (IsInsideTextBox() && HasNoLayoutFlow())
                                 {
-                                    PackagePart part = (PackagePart)sourceElement.Info.n4CFA;
+                                    PackagePart part = (PackagePart)sourceElement.Info.UserData;
                                     Boolean keepPage = part != null
                                         && (part.Type.Id == 108 || part.Type.Id == 105)
                                         && sourceElement.Name.LocalName.Code == 4737 && sourceElement.FindChild(117443164) != null;

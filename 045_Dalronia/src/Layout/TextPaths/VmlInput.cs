@@ -72,10 +72,10 @@ namespace Dalronia.Layout.TextPaths
         public InputDocument Process(IXmlNode node, StyleSheet styleSheet, IOutputContext output, Log log, BoundingRect bounds)
         {
             InputDocument document = new InputDocument(node.Info.Source);
-            CssParser parser = new CssParser(this.registry.ItemTable, this.registry.XmlIndex.n2803);
+            CssParser parser = new CssParser(this.registry.ItemTable, this.registry.XmlIndex.Entries);
             CssCascade cascade = new CssCascade(node.Info.TextState, this.schemaLoader.nullTagElement, parser);
             // Styles must be cascaded onto the tree before the renderer reads attributes from it.
-            cascade.ApplyStylesRecursive(node, PrintFlags.n229D, true);
+            cascade.ApplyStylesRecursive(node, PrintFlags.Default, true);
             // The index is added only if absent, so processing the same node twice does not add a
             // duplicate key.
             if (!node.Info.Extensions.Keys.Contains(NodeKind.n1841))

@@ -373,11 +373,11 @@ namespace Dalronia.Shapes.Presets
         {
             var arcPath = new PathBuilder<LengthAttribute>();
             // Each offset is the sum of two lengths. Each one defaults to 0 when absent.
-            double dx = context.GetLength(context.geometry.n114F, 0.0) + context.GetLength(context.geometry.n35D6, 0.0);
-            double dy = context.GetLength(context.geometry.n04F3, 0.0) + context.GetLength(context.geometry.n363C, 0.0);
+            double dx = context.GetLength(context.geometry.Left, 0.0) + context.GetLength(context.geometry.MarginLeft, 0.0);
+            double dy = context.GetLength(context.geometry.Top, 0.0) + context.GetLength(context.geometry.MarginTop, 0.0);
             // Width and height default to 55 when absent.
-            double w = context.GetLength(context.geometry.n016A, 55.0);
-            double h = context.GetLength(context.geometry.n0342, 55.0);
+            double w = context.GetLength(context.geometry.Width, 55.0);
+            double h = context.GetLength(context.geometry.Height, 55.0);
 
             origin = new AttributePair(new NumberAttribute(dx, AttributeKind.Percent), new NumberAttribute(dy, AttributeKind.Percent));
             size = new AttributePair(new NumberAttribute(w, AttributeKind.Percent), new NumberAttribute(h, AttributeKind.Percent));

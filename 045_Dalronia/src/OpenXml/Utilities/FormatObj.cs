@@ -42,6 +42,21 @@ namespace Dalronia.OpenXml.Utilities
     }
 
     /// <summary>
+    /// An on/off attribute: "1", "true" and "on" (any case) are on; a missing attribute or any
+    /// other value is off.
+    /// </summary>
+    protected bool GetBooleanAttribute(DocumentElement2 element, int index)
+    {
+      Dalronia.Xml.Attributes.IAttributeValue attribute = element.Attributes[index];
+      if (attribute == null)
+      {
+        return false;
+      }
+      string text = attribute.ToString();
+      return text == "1" || text.Equals("true", StringComparison.OrdinalIgnoreCase) || text.Equals("on", StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>
     /// A null element yields null. Otherwise the attribute at the index must be a StringAttribute,
     /// because the direct cast throws InvalidCastException for any other attribute type.
     /// </summary>

@@ -25,6 +25,7 @@ namespace Dalronia.Xml.Css
     private Dalronia.Xml.Attributes.IAttributeValue sizeX;
     private Dalronia.Xml.Attributes.IAttributeValue sizeY;
     private bool keepRatio;
+    private IXmlNode imageNode;
 
     /// <summary>
     /// Builder that resolves competing declarations. Each property keeps the priority of the value
@@ -148,6 +149,7 @@ namespace Dalronia.Xml.Css
       sizeX = src.sizeX;
       sizeY = src.sizeY;
       keepRatio = src.keepRatio;
+      imageNode = src.imageNode;
     }
 
 
@@ -157,6 +159,15 @@ namespace Dalronia.Xml.Css
       get
       {
         return image;
+      }
+    }
+
+    /// <summary>An image given as an XML element in place of a URI; null when there is none.</summary>
+    public IXmlNode ImageNode
+    {
+      get
+      {
+        return imageNode;
       }
     }
 

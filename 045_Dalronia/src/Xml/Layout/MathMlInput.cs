@@ -95,7 +95,7 @@ namespace Dalronia.Xml.Layout {
 			CssCascade cascade = new CssCascade(root.Info.TextState, schema.StyleAttr, parser);
 			// Styles must be cascaded before Initialize and Measure, because Style reads the
 			// cascaded attributes.
-			cascade.ApplyStylesRecursive(root, PrintFlags.n229D, true);
+			cascade.ApplyStylesRecursive(root, PrintFlags.Default, true);
 			
 			InputDocument result = new InputDocument(root.Info.Source);
 			DrawingContext page = new DrawingContext(result, bounds);

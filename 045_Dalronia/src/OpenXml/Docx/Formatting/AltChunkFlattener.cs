@@ -152,15 +152,16 @@ namespace Dalronia.OpenXml.Docx.Formatting
             }
             public Stream BuildPackageStream() {
                 MemoryStream ms = new MemoryStream();
-                App.Packaging.Writing.PackageWriter w = new App.Packaging.Writing.PackageWriter(ms);
+                // The returned stream is read again, so closing the package leaves it open.
+                Dalronia.Compression.Options.ZipPackage w = new Dalronia.Compression.Options.ZipPackage(ms) { CloseBaseStream = false };
                 foreach (KeyValuePair<string, MemoryStream> r in partStreams) {
                     // Stored paths start with a slash; the slash is removed before the path
                     // becomes a part name.
-                    w.n1E40(new Core.Packaging.PartName(r.Key.Substring(1)));
+                    w.BeginPart(new Dalronia.Compression.Options.PackagePartName(r.Key.Substring(1)));
                     CopyStream(r.Value, w);
-                    w.n1E44();
+                    w.EndPart();
                 }
-                w.n1B21();
+                w.Close();
                 return ms;
             }
             private void WriteRelationship(XmlTextWriter writer, string id, string type, string target) {

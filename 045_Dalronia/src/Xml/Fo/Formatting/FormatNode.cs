@@ -55,9 +55,10 @@ namespace Dalronia.Xml.Fo.Formatting
 			if ((Definition.type == ElementKind.Body)) {
 				if (((Edges.Under == Parent.Edges.Begin) 
 							|| (Edges.Under == Parent.Edges.Over))) {
-					// Body space is collapsed only when the under edge lines up with the parent's
-					// begin or over edge, and the setting allows it.
-					return ((FoLayoutBuilder)(Context)).inputSettings.CollapseBodySpace;
+					// The under edge lines up with the parent's begin or over edge only for a
+					// container whose block direction runs r-l; the align-rl-containers setting
+					// decides then.
+					return ((FoLayoutBuilder)(Context)).inputSettings.AlignRlContainers;
 				}
 			}
 			return false;
@@ -1617,7 +1618,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			else if ((element.Children3.Count == 1)) {
 				// Inline content is loaded only when the element has exactly one child, and only
 				// if the result has pages.
-				InputDocument document = Output.Resources.Resources.Load(element.Children3[0], element.Info.Source, Output.Log, ((BoundingRect)null), (InputDocument)Context);
+				InputDocument document = Output.Resources.Resources.LoadXmlElement(element.Children3[0], element.Info.TextState, Output.Log, ((BoundingRect)null), (InputDocument)Context);
 				if ((document != null)) {
 					if ((document.Pages.Count > 0)) {
 						result.Input = document.Pages[0];
