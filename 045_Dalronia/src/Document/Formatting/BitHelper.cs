@@ -5,9 +5,10 @@ namespace Document.Formatting
     /// </summary>
     internal static class BitHelper
     {
-        public static bool HasBit(int value, int bit)
+        /// <summary>Whether the flag word has the bits of the mask set (its callers pass masks: 1, 4096, 0x40000000).</summary>
+        public static bool HasBit(int value, int mask)
         {
-            return (value & (1 << bit)) != 0;
+            return (value & mask) != 0;
         }
 
         /// <summary>

@@ -367,9 +367,9 @@ namespace Dalronia.Layout.Formatting
 
         public bool HasPendingSection(DocumentElement2 source)
         {
-            // The lookup runs twice; the result is true only when a node is found and its Type is
-            // 3.
-            if (PublisherSettings.XmlIndex.Nodes.Lookup(source) != null && PublisherSettings.XmlIndex.Nodes.Lookup(source).Type == 3)
+            // The lookup runs twice; the result is true only when the shape's CSS position is found
+            // and its Type is 3 (absolute, after inherit 0, static 1 and relative 2).
+            if (PublisherSettings.XmlIndex.Position.GetAttribute(source) != null && PublisherSettings.XmlIndex.Position.GetAttribute(source).Type == 3)
                 return true;
             return false;
         }
