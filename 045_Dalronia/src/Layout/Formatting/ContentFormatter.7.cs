@@ -604,7 +604,7 @@ namespace Dalronia.Layout.Formatting
             {
                 var leading = CreateWrapperContent(childXel, content);
                 ((DocumentElement2)leading.source).ElementStyle.Resolve();
-                ((DocumentElement2)leading.source).ElementStyle.Set<IAttributeValue>(Keys.NameAttribute, rowStyle.Get<NumberAttribute>(Keys.PrimaryAttribute));
+                ((DocumentElement2)leading.source).ElementStyle.Set<LengthAttribute>(Keys.NameAttribute, rowStyle.Get<NumberAttribute>(Keys.PrimaryAttribute));
                 tableProcessor.AddCell(leading, 1, (int)rowStyle.Get<double>(Keys.FixedOffsetX));
             }
 
@@ -618,7 +618,7 @@ namespace Dalronia.Layout.Formatting
             {
                 var trailing = CreateWrapperContent(childXel, content);
                 ((DocumentElement2)trailing.source).ElementStyle.Resolve();
-                ((DocumentElement2)trailing.source).ElementStyle.Set<IAttributeValue>(Keys.NameAttribute, rowStyle.Get<NumberAttribute>(Keys.SecondaryAttribute));
+                ((DocumentElement2)trailing.source).ElementStyle.Set<LengthAttribute>(Keys.NameAttribute, rowStyle.Get<NumberAttribute>(Keys.SecondaryAttribute));
                 tableProcessor.AddCell(trailing, 1, (int)rowStyle.Get<double>(Keys.FixedOffsetY));
             }
 

@@ -49,6 +49,8 @@ namespace Dalronia.Xml.Css
       /// SetImage("a", 2) then SetImage("b", 2) leaves "b".
       /// </summary>
       public void SetImage(string image, int priority)  { if (priority >= ImagePriority) { this.image = image; ImagePriority = priority; } }
+      /// <summary>The image as an XML element (a document's background shape); it shares the image's priority.</summary>
+      public void SetStyleName(IXmlNode imageNode, int priority) { if (priority >= ImagePriority) { this.imageNode = imageNode; ImagePriority = priority; } }
       public void SetPaint(Dalronia.Drawing.Colors.ColorValue paint, int priority)   { if (priority >= PaintPriority) { this.paint = paint; PaintPriority = priority; } }
       public void SetRepeatX(FillStyle repeatX, int priority)   { if (priority >= RepeatXPriority) { this.repeatX = repeatX; RepeatXPriority = priority; } }
       public void SetRepeatY(FillStyle repeatY, int priority)   { if (priority >= RepeatYPriority) { this.repeatY = repeatY; RepeatYPriority = priority; } }
