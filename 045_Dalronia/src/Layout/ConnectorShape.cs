@@ -628,7 +628,7 @@ namespace Dalronia.Layout
 
             if (Owner != null)
             {
-                Owner.Context.PlaceFloatingObject(Bounds, depth, Id);
+                Owner.Context.PlaceFloatingObject(Bounds, depth, GetName());
             }
         }
     }
