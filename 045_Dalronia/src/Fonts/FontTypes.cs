@@ -46,6 +46,14 @@ namespace Dalronia.Fonts
         public int Metric8;
         public int Metric9;
         public int Metric10;
+
+        // The ten values are read from the OS/2 table in its order (FontHeader, offsets 0x0A to
+        // 0x1C): subscript x size, y size, x offset, y offset, then the same four for
+        // superscript, then strikeout size and position; StandardFont fills the same slots.
+        public int SubscriptScale => Metric2;
+        public int SubscriptOffset => Metric4;
+        public int SuperscriptScale => Metric6;
+        public int SuperscriptOffset => Metric8;
     }
 
     internal interface IFontHolder

@@ -88,6 +88,42 @@ namespace Dalronia.Fonts
 			}
 		}
 
+        /// <summary>
+        /// The dominant baseline of text in the given script, as the glyph kind whose line the
+        /// inline boxes align on: vertical text aligns on its central line, Han, kana, Hangul,
+        /// Bopomofo and Yi on the ideographic (descend) line, the Indic scripts that hang from a
+        /// head stroke on the hanging (ascend) line, and every other script on the alphabetic
+        /// baseline.
+        /// </summary>
+        public GlyphKind GetAlignment(Dalronia.Text.CharWidthTable script, bool vertical)
+        {
+            if (vertical)
+                return GlyphKind.CapHeightLine;
+            switch (script)
+            {
+                case Dalronia.Text.CharWidthTable.Hani:
+                case Dalronia.Text.CharWidthTable.Hira:
+                case Dalronia.Text.CharWidthTable.Kana:
+                case Dalronia.Text.CharWidthTable.Hrkt:
+                case Dalronia.Text.CharWidthTable.Jpan:
+                case Dalronia.Text.CharWidthTable.Hang:
+                case Dalronia.Text.CharWidthTable.Kore:
+                case Dalronia.Text.CharWidthTable.Bopo:
+                case Dalronia.Text.CharWidthTable.Yiii:
+                    return GlyphKind.DescendLine;
+                case Dalronia.Text.CharWidthTable.Deva:
+                case Dalronia.Text.CharWidthTable.Beng:
+                case Dalronia.Text.CharWidthTable.Guru:
+                case Dalronia.Text.CharWidthTable.Tibt:
+                    return GlyphKind.AscendLine;
+                default:
+                    return GlyphKind.BaseLine;
+            }
+        }
+
+        /// <summary>GetAlignment under the hidden name the inline boxes call.</summary>
+        internal GlyphKind n2A07(Dalronia.Text.CharWidthTable script, bool vertical) => GetAlignment(script, vertical);
+
         public int Ascent
         {
             get { return ascent; }

@@ -8,6 +8,14 @@ namespace Dalronia.Formatting
         Left = 3,
         Right = 4,
         Justify = 5,
+        // Where a line puts the space its line height leaves over its content (InlineBox.Container,
+        // read when an area's layout is finished): Start, Center and End put it before, on both
+        // sides of or after the line; None adds none; Proportional shares it between the two sides
+        // by their extents (all after the line when the height exceeds the content); PreferAfter
+        // puts it after the line and never below zero.
+        None = 6,
+        Proportional = 7,
+        PreferAfter = 8,
     }
 
     internal enum OverflowKind : int

@@ -245,7 +245,7 @@ namespace Dalronia.Formatting
 			InlineBox bbox = new InlineBox();
 			bbox.Source = parent.Source;
 			WritingOrientation orientation = WritingOrientation.Create(0, area.Edges.Mode);
-			bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.n0173, en.FontSize, properties, text);
+			bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.Mid, en.FontSize, properties, text);
 			GlyphKind kind = parent.Style.n8097;
 
 			switch (en[properties.DominantBaseline].Type)
@@ -277,7 +277,7 @@ namespace Dalronia.Formatting
 					bbox.Style = parent.Style;
 					// This case recomputes the shift against the parent's font size instead of the
 					// element's.
-					bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.n0173, parent.Style.n03CD, properties, text);
+					bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.Mid, parent.Style.n03CD, properties, text);
 					break;
 				case 4:
 					bbox.Style = en.FontSize != parent.Style.n03CD ? new ScaledFontMetrics(parent.Style, en.FontSize) : parent.Style;
@@ -388,15 +388,15 @@ namespace Dalronia.Formatting
 		{
 			if (kind == parent.Style.n8097)
 			{
-				if (cFont == null || object.ReferenceEquals(cFont, parent.Style.n7858))
+				if (cFont == null || object.ReferenceEquals(cFont, parent.Style.Font))
 				{
-					if (en.FontSize == parent.Style.n03CD && orientation.IsVertical == parent.Style.n18D4.IsVertical)
+					if (en.FontSize == parent.Style.n03CD && orientation.IsVertical == parent.Style.Orientation.IsVertical)
 					{
 						return parent.Style;
 					}
 				}
 			}
-			return new ScaledFontMetrics(kind, en.FontSize, orientation, cFont ?? parent.Style.n7858);
+			return new ScaledFontMetrics(kind, en.FontSize, orientation, cFont ?? parent.Style.Font);
 		}
 
 		/// <summary>
@@ -418,12 +418,12 @@ namespace Dalronia.Formatting
 				case 2:
 				{
 					Dalronia.Fonts.Font font = en.GetFont(text);
-					return font != null ? -fontSize / font.UnitsPerEm * font.Metrics.n0514 : -defaultHeight * 0.3;
+					return font != null ? -fontSize / font.UnitsPerEm * font.Metrics.SuperscriptOffset : -defaultHeight * 0.3;
 				}
 				case 3:
 				{
 					Dalronia.Fonts.Font font = en.GetFont(text);
-					return font != null ? fontSize / font.UnitsPerEm * font.Metrics.n0518 : defaultHeight * 0.7;
+					return font != null ? fontSize / font.UnitsPerEm * font.Metrics.SubscriptOffset : defaultHeight * 0.7;
 				}
 				default:
 					double d = ((LengthAttribute)shift).GetLength(AttributeKind.Percent, null, defaultHeight);

@@ -43,13 +43,13 @@ namespace Dalronia.Formatting {
 			private int dataPriority, valuePriority;
 			/// <summary>
 			/// Auto stores a zero length with the inverted flag raised, and passes
-			/// FuzzyValue.EmptyData.n2134 where SetFixed passes 1.
+			/// FuzzyValue.EmptyData.Priority where SetFixed passes 1.
 			/// </summary>
 			public void SetAuto(int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
 				scalar.SetInverted(true, priority);
 				scalar.Data.Set(0, true, true, true, priority);
-				scalar.Data.n213D(FuzzyValue.EmptyData.n2134, priority);
+				scalar.Data.n213D(FuzzyValue.EmptyData.Priority, priority);
 			}
 			public void SetExact(double value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
@@ -58,17 +58,17 @@ namespace Dalronia.Formatting {
 			}
 			public void SetWeighted(double value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
-				scalar.Data.n213A(value, priority);
+				scalar.Data.SetMin(value, priority);
 				scalar.Data.n213D(0, priority);
 			}
 			public void SetProportional(double value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
-				scalar.Data.n213B(value, priority);
+				scalar.Data.SetMid(value, priority);
 				scalar.Data.n213D(0, priority);
 			}
 			public void SetRelative(double value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
-				scalar.Data.n213C(value, priority);
+				scalar.Data.SetMax(value, priority);
 				scalar.Data.n213D(0, priority);
 			}
 			/// <summary>

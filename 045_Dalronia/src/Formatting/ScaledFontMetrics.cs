@@ -64,11 +64,17 @@ namespace Dalronia.Formatting
 		{
 			get { return glyphKind; }
 		}
+
+		/// <summary>The glyph kind under the hidden name the inline boxes read.</summary>
+		internal GlyphKind n8097 => glyphKind;
 		
 		public double Scale
 		{
 			get { return scale; }
 		}
+
+		/// <summary>The scale (the font size) under the hidden name the inline boxes compare.</summary>
+		internal double n03CD => scale;
 		
 		public Font Font
 		{
@@ -163,13 +169,13 @@ namespace Dalronia.Formatting
 							return -bounds[orientation.Under];
 						case GlyphKind.DescendLine:
 							return -area.Metrics.n34CD[orientation.Under];
-						case GlyphKind.DescendLine:
+						case GlyphKind.SubscriptLine:
 							// A weighted blend of over and under, for example over 10 and under -4
 							// gives 3 + 2.8 = 5.8.
 							return 0.3 * bounds[orientation.Over] - 0.7 * bounds[orientation.Under];
 						case GlyphKind.BaseLine:
 							return 0.4 * bounds[orientation.Over] - 0.6 * bounds[orientation.Under];
-						case GlyphKind.AscendLine:
+						case GlyphKind.SuperscriptLine:
 							return 0.8 * bounds[orientation.Over] - 0.2 * bounds[orientation.Under];
 						case GlyphKind.StrikeoutLine:
 							return 0.5 * bounds[orientation.Over] - 0.5 * bounds[orientation.Under];

@@ -94,7 +94,7 @@ namespace Dalronia.Documents.Theme
                         {
                             // A later stop at a position already present is dropped unless it
                             // carries this flag.
-                            if (!list.Contains(((TabStopCollection)val)[i].Position) || ((TabStopCollection)val)[i].n6067)
+                            if (!list.Contains(((TabStopCollection)val)[i].Position) || ((TabStopCollection)val)[i].IsDefault)
                                 list.Add(((TabStopCollection)val)[i]);
                         }
             }

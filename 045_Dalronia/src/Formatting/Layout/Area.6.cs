@@ -340,7 +340,7 @@ namespace Dalronia.Formatting.Layout
 						shaper.BuildLayout ( 0, false, Output.Resources.Resources.n0046 ) ;
 						Context.Output.Dest.n3280 = true ;
 						ChildFrames [ 0 ].FillBlack ( ) ;
-						double width = last.Size * last.Entry.n1983.Width ( WritingOrientation.Default ) * last.Position ;
+						double width = last.Size * last.Entry.Font.Width ( WritingOrientation.Default ) * last.Position ;
 						// The gap between glyphs is set so that each glyph occupies exactly one
 						// step, even when the glyph width differs.
 						TextCursor.AssignSpacing ( step - width, first, last ) ;

@@ -126,9 +126,9 @@ namespace Dalronia.Formatting.Layout
 					extraBelowLength = 0.0;
 					double spaceBefore = 0.0, spaceAfter = 0.0;
 					bool rtl = false;
-					// In reverse direction, start and end alignment swap the side the text grows
+					// In reverse direction (Begin on the right), start and end alignment swap the side the text grows
 					// on. Centred text grows by half of the shortfall on each side.
-					if (Edges.Direction == StageAction.Reverse)
+					if (Edges.Begin == Edges.Right)
 					{
 						rtl = true;
 					}

@@ -299,7 +299,7 @@ namespace Dalronia.Layout.Formatting
 
                         // This cast to TextNode holds only when the condition above passed because
                         // IsEnabled is false. A non-TextNode reaching this line fails the cast.
-                        TextElement text = new TextElement(AttributeKeys.n5CAD, parent, doc, ((Dalronia.Xml.Forms.Elements.TextNode)source).Name2, ContentOptions.FontType.n5B1A);
+                        TextElement text = new TextElement(AttributeKeys.n5CAD, parent, doc, ((Dalronia.Xml.Forms.Elements.TextNode)source).Name2, ContentOptions.FontType.Regular);
                         node = text;
                         bodyElement = text;
                     }

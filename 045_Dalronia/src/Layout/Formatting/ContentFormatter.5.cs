@@ -500,7 +500,7 @@ namespace Dalronia.Layout.Formatting
 						Context5.ReadSettings(textCursor.Root.FindChild(0x1D000724));
                         Context5.ReadSettings(((DocumentElement2)curr.XmlSourceProperty).FindChild(0x1D000724));
 						
-						if (Context5.Kind == FontSize.n5365)
+						if (Context5.Kind == FontSize.Run)
 							Context5.ResetCounter();
 							
 						AttachBodyNodes(curr);
@@ -771,7 +771,7 @@ namespace Dalronia.Layout.Formatting
         private void AppendSectionBlock(DocumentElement2 current)
         {
             DocumentElement2 clonedCell = new DocumentElement2(DocumentStyles.n5B19, current, current.Info);
-            TextElement data = new TextElement(documentStyles.n5CAD, clonedCell, clonedCell.Info, "ʛ", ContentOptions.FontType.n5B1A);
+            TextElement data = new TextElement(documentStyles.n5CAD, clonedCell, clonedCell.Info, "ʛ", ContentOptions.FontType.Regular);
             clonedCell.Children3.Add(data);
             current.Children3.Add(clonedCell);
         }

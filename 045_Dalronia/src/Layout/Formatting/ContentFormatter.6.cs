@@ -780,9 +780,9 @@ namespace Dalronia.Layout.Formatting
 
 			foreach (var section in Sections)
 			{
-				// A counter of kind Restart is reset before each section's page numbers are
-				// collected.
-				if (Context5.Kind == FontSize.Restart)
+				// A counter that restarts each section (FontSize.Run, "eachSect") is reset before
+				// each section's page numbers are collected.
+				if (Context5.Kind == FontSize.Run)
 					Context5.ResetCounter();
 
 				pageIds = CollectPageNumbers(section.elementsByTag[names.LookupTag("body")]);

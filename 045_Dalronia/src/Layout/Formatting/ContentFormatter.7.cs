@@ -64,27 +64,27 @@ namespace Dalronia.Layout.Formatting
                                     {
                                         case ContentOptions.FontType.EastAsian:
                                             {
-                                                this.ContentBuilder.Shadow = FontServices.FontResolver.Parse(style.Get<string>(Keys.Suffix));
+                                                this.ContentBuilder.Shadow = TextOptions.FindPatternByPath(style.Get<string>(Keys.Suffix));
                                                 break;
                                             }
                                         case ContentOptions.FontType.Ascii:
                                             {
-                                                this.ContentBuilder.Shadow = FontServices.FontResolver.Parse(style.Get<string>(Keys.Prefix));
+                                                this.ContentBuilder.Shadow = TextOptions.FindPatternByPath(style.Get<string>(Keys.Prefix));
                                                 break;
                                             }
                                         default:
-                                            this.ContentBuilder.Shadow = FontServices.FontResolver.Parse(style.Get<string>(Keys.Prefix));
+                                            this.ContentBuilder.Shadow = TextOptions.FindPatternByPath(style.Get<string>(Keys.Prefix));
                                             break;
                                     }
                                 }
                                 else
                                 {
-                                    this.ContentBuilder.Shadow = FontServices.FontResolver.Parse(style.Get<string>(Keys.Prefix));
+                                    this.ContentBuilder.Shadow = TextOptions.FindPatternByPath(style.Get<string>(Keys.Prefix));
                                 }
                             }
                             else
                             {
-                                this.ContentBuilder.Shadow = FontServices.FontResolver.Parse(style.Get<string>(Keys.Prefix));
+                                this.ContentBuilder.Shadow = TextOptions.FindPatternByPath(style.Get<string>(Keys.Prefix));
                             }
                         }
 

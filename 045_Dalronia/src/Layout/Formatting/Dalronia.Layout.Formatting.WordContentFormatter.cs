@@ -319,7 +319,7 @@ namespace Dalronia.Layout.Formatting
             {
                 case Theme.VerticalAlign.Top: return VerticalAlign.Top;
                 case Theme.VerticalAlign.Bottom: return VerticalAlign.Bottom;
-                case Theme.VerticalAlign.Baseline: return VerticalAlign.Baseline;
+                case Theme.VerticalAlign.Both: return VerticalAlign.Baseline;
                 // Any alignment other than top or bottom, including unmapped values, falls back to
                 // the baseline.
                 default: return VerticalAlign.Baseline;
@@ -730,7 +730,7 @@ namespace Dalronia.Layout.Formatting
                     // Entries that already carry Preset keep their flags from classification; the
                     // rule steps below still run for them.
                     if ((entries.Items[i].Flags & TextFlags.Preset) == 0)
-                        switch (entries.Items[i].Category.Code)
+                        switch (entries.Items[i].Category.LineBreakClass)
                         {
                             case 1:
                             case 2:
@@ -750,7 +750,7 @@ namespace Dalronia.Layout.Formatting
                                 // entries 4 and 5 get WordStart, 6 gets WordEnd, and i ends at 6.
                                 while (i < entries.Count - 1)
                                 {
-                                    if (entries.Items[i + 1].Category.Code
+                                    if (entries.Items[i + 1].Category.LineBreakClass
                                         != 7)
                                         break;
                                     entries.Items[i++].Flags

@@ -678,12 +678,12 @@ namespace Dalronia.Layout.Formatting
             // height.
             if (UsesZeroLineHeight((ReportItemBox)Parent))
             {
-                box.Container = AlignKind.n5FDE;
+                box.Container = AlignKind.PreferAfter;
                 box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(0d, Int32.MaxValue, false);
             }
             else
             {
-                box.Container = AlignKind.n5FDE;
+                box.Container = AlignKind.PreferAfter;
                 box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(parentContent.FontSize, Int32.MaxValue, false);
 
                 if (ParentSource != null && ParentSource.ElementStyle != null)
@@ -692,13 +692,13 @@ namespace Dalronia.Layout.Formatting
                     switch (style.Get<Visibility>(Keys.Orientation))
                     {
                         case Visibility.n5024:
-                            box.Container = AlignKind.n5FE0;
+                            box.Container = AlignKind.Proportional;
                             // Both line-spacing styles scale the spacing by one minus the style
                             // fraction; they differ only in container alignment.
                             box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.n5BDB)), Int32.MaxValue, false);
                             break;
                         case Visibility.n3765:
-                            box.Container = AlignKind.n5FDE;
+                            box.Container = AlignKind.PreferAfter;
                             box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.n5BDB)), Int32.MaxValue, false);
                             break;
                     }
@@ -768,7 +768,7 @@ namespace Dalronia.Layout.Formatting
 
                 if (lineHeight < layout.Top + layout.Bottom)
                 {
-                    layout.Container = AlignKind.n5FE0;
+                    layout.Container = AlignKind.Proportional;
                 }
 
                 switch (style.Get<Visibility>(Keys.Orientation))
@@ -894,13 +894,13 @@ namespace Dalronia.Layout.Formatting
                             Double ratio;
                             if (superscript.Value)
                             {
-                                ratio = font.Metrics.n0512 * 1d / font.UnitsPerEm;
-                                state.Offset = -fontSize * font.Metrics.n0514 * ratio / font.UnitsPerEm;
+                                ratio = font.Metrics.SuperscriptScale * 1d / font.UnitsPerEm;
+                                state.Offset = -fontSize * font.Metrics.SuperscriptOffset * ratio / font.UnitsPerEm;
                             }
                             else
                             {
-                                ratio = font.Metrics.n0516 * 1d / font.UnitsPerEm;
-                                state.Offset = fontSize * font.Metrics.n0518 * ratio / font.UnitsPerEm;
+                                ratio = font.Metrics.SubscriptScale * 1d / font.UnitsPerEm;
+                                state.Offset = fontSize * font.Metrics.SubscriptOffset * ratio / font.UnitsPerEm;
                             }
                         }
 
@@ -1400,7 +1400,7 @@ namespace Dalronia.Layout.Formatting
 
             if (Definition.Collapsible)
             {
-                spec.IsSuppressed = !Content.Style.n3377;
+                spec.IsSuppressed = !Content.Style.IsPositioned;
             }
         }
 
@@ -1656,19 +1656,19 @@ namespace Dalronia.Layout.Formatting
                             Char leader;
                             switch (tabs[i].Leader)
                             {
-                                case Justification.n3517:
+                                case Justification.Dot:
                                     leader = '.';
                                     break;
-                                case Justification.n3532:
+                                case Justification.Hyphen:
                                     leader = '-';
                                     break;
-                                case Justification.n534A:
+                                case Justification.Underscore:
                                     leader = '_';
                                     break;
-                                case Justification.n5349:
+                                case Justification.MiddleDot:
                                     leader = '·';
                                     break;
-                                case Justification.n31A2:
+                                case Justification.Heavy:
                                     leader = '\0';
                                     info.Mode = Anchor2.Finish;
                                     info.Fill = BorderStyle.Single;
@@ -1691,7 +1691,7 @@ namespace Dalronia.Layout.Formatting
                             Int32 index = first.GetEndPointer(state.Text).Index;
                             TextData text = state.Text;
                             text.Entries.n0115[index].CodePoint = leader;
-                            text.Entries.n0115[index].Font = text.Entries.n0115[index].Font.Font.GetGlyph(text.Entries.n0115[index].Font.Font.Encoding.n0578((Int32)leader));
+                            text.Entries.n0115[index].Font = text.Entries.n0115[index].Font.Font.GetGlyph(text.Entries.n0115[index].Font.Font.Encoding.GlyphIndexByCode((Int32)leader));
                             info.Mode = Anchor2.Middle;
                             break;
                         }
@@ -1839,7 +1839,7 @@ namespace Dalronia.Layout.Formatting
                 Int32 index = first.GetEndPointer(state.Text).Index;
                 TextData text = state.Text;
                 text.Entries.n0115[index].CodePoint = leader;
-                text.Entries.n0115[index].Font = text.Entries.n0115[index].Font.Font.GetGlyph(text.Entries.n0115[index].Font.Font.Encoding.n0578((Int32)leader));
+                text.Entries.n0115[index].Font = text.Entries.n0115[index].Font.Font.GetGlyph(text.Entries.n0115[index].Font.Font.Encoding.GlyphIndexByCode((Int32)leader));
                 info.Mode = Anchor2.Middle;
             }
 
@@ -2943,9 +2943,9 @@ namespace Dalronia.Layout.Formatting
             if (this.Definition.Type == ElementKind.Body)
             {
                 if (Context.NeedsWrapper(this.Content))
-                    info.Stream = LengthUnit.n2117;
+                    info.Stream = LengthUnit.Vertical;
                 else
-                    info.Stream = LengthUnit.n18A5;
+                    info.Stream = LengthUnit.All;
 
                 if (Source2.Name.LocalName.Code == 6036)
                 {
@@ -3011,7 +3011,7 @@ namespace Dalronia.Layout.Formatting
                             && Source2.SelectSingleNode(new int[] { 553654157 }).Attributes[5695] != null
                             && Source2.SelectSingleNode(new int[] { 553654157 }).Attributes[5695].Type == 4)
                         {
-                            info.Stream = LengthUnit.n2117;
+                            info.Stream = LengthUnit.Vertical;
                             if (Source2.SelectSingleNode(new int[] { 117445980, 486544947, 486544671 }) != null)
                             {
                                 top = Double.IsNaN(top) ? 9.36 : top;
@@ -3169,7 +3169,7 @@ namespace Dalronia.Layout.Formatting
                                 {
                                     case 1:
                                     case 4:
-                                        info.Stream = LengthUnit.n18A5;
+                                        info.Stream = LengthUnit.All;
                                         break;
                                     case 3:
                                         info.Stream = LengthUnit.Bottom | LengthUnit.Right | LengthUnit.Top;
@@ -3180,13 +3180,13 @@ namespace Dalronia.Layout.Formatting
                                 }
                                 break;
                             case 6046:
-                                info.Stream = LengthUnit.n2117;
+                                info.Stream = LengthUnit.Vertical;
                                 break;
                         }
                     }
                     break;
                 case 5407:
-                    info.Stream = LengthUnit.n18A5;
+                    info.Stream = LengthUnit.All;
                     break;
                 case 1213:
                 case 2384:
@@ -3197,13 +3197,13 @@ namespace Dalronia.Layout.Formatting
                 case 4305:
                 case 4482:
                 case 4737:
-                    info.Stream = LengthUnit.n18A5;
+                    info.Stream = LengthUnit.All;
                     break;
                 case 6036:
-                    info.Stream = LengthUnit.n18A5;
+                    info.Stream = LengthUnit.All;
                     break;
                 case 2230:
-                    info.Stream = LengthUnit.n2117;
+                    info.Stream = LengthUnit.Vertical;
                     break;
             }
 
@@ -3509,7 +3509,7 @@ namespace Dalronia.Layout.Formatting
                                 return 0;
                             case VerticalAlign.Bottom:
                                 return 2;
-                            case VerticalAlign.n24F6:
+                            case VerticalAlign.Center:
                                 return 1;
                         }
                         break;

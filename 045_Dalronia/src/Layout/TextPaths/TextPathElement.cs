@@ -59,9 +59,9 @@ namespace Dalronia.Layout.TextPaths
 
         public void RenderAlongPath(ElementRenderer context, ShapeElement shape, WritingOrientation info)
         {
-            context.TextState.InitCache(this);
-            context.TextState.ExpandCache(shape);
-            context.TextState.ExpandCache(this);
+            context.TextState.InheritFrom(this);
+            context.TextState.ApplyAttributes(shape);
+            context.TextState.ApplyAttributes(this);
             TextStyle builder = context.TextState.Create();
             if (bullet == null)
             {

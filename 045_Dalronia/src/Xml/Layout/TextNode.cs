@@ -43,10 +43,10 @@ namespace Dalronia.Xml.Layout {
 		/// </summary>
 		public override void Measure(TextShaper shaper) {
 			span = new TextSpan();
-			shaper.Layout.n33EE.Add(Ordinal, span.Start = shaper.LastNode);
+			shaper.Layout.Watchers.Add(Ordinal, span.Start = shaper.LastNode);
 			// Only spaces are trimmed; tabs and newlines stay in the text.
 			shaper.AppendText(text.Trim(' '), Style);
-			shaper.Layout.n33ED.Add(Ordinal, span.End = shaper.LastNode);
+			shaper.Layout.Cursors.Add(Ordinal, span.End = shaper.LastNode);
 		}
 
 		#region Object Overrides

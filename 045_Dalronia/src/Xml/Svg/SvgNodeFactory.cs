@@ -415,10 +415,10 @@ namespace Dalronia.Xml.Svg
                 case 2:
                     // Subscript shifts the baseline down and superscript shifts it up, because y
                     // grows downward. Lengths are negated for the same reason.
-                    return font.ScriptMetrics.SubscriptOffset * reference.Size / font.UnitsPerEm;
+                    return font.Metrics.SubscriptOffset * reference.Size / font.UnitsPerEm;
 
                 case 3:
-                    return -font.ScriptMetrics.SuperscriptOffset * reference.Size / font.UnitsPerEm;
+                    return -font.Metrics.SuperscriptOffset * reference.Size / font.UnitsPerEm;
                 default:
                     {
                         var length = shift as LengthAttribute;

@@ -455,19 +455,19 @@ namespace Dalronia.Xml.Fo.Formatting
 			switch (rec[grammar.nameTable.LineStackingStrategy].Type) {
 				case 1:
 					result.Frame = BreakKind.LineHeight;
-					result.Container = AlignKind.Leading;
+					result.Container = AlignKind.None;
 					break;
 				case 3:
 					result.Frame = BreakKind.FontHeight;
 					switch (((FoLayoutBuilder)(Context)).inputSettings.LineSpace) {
 						case "before":
-							result.Container = AlignKind.Before;
+							result.Container = AlignKind.Start;
 							break;
 						case "after":
-							result.Container = AlignKind.After;
+							result.Container = AlignKind.End;
 							break;
 						default:
-							result.Container = AlignKind.Middle;
+							result.Container = AlignKind.Center;
 							break;
 					}
 					break;
@@ -475,13 +475,13 @@ namespace Dalronia.Xml.Fo.Formatting
 					result.Frame = BreakKind.MaxHeight;
 					switch (((FoLayoutBuilder)(Context)).inputSettings.LineSpace) {
 						case "before":
-							result.Container = AlignKind.Before;
+							result.Container = AlignKind.Start;
 							break;
 						case "after":
-							result.Container = AlignKind.After;
+							result.Container = AlignKind.End;
 							break;
 						default:
-							result.Container = AlignKind.Middle;
+							result.Container = AlignKind.Center;
 							break;
 					}
 					break;

@@ -324,7 +324,7 @@ namespace Dalronia.Xml.Html.Formatting {
             rat.Source = cont1.Style.Data;
 
             rat.Frame = BreakKind.Normal;
-            rat.Container = AlignKind.Baseline;
+            rat.Container = AlignKind.Center;
             rat.Mode = OverflowKind.Visible;
 
             rat.BaseOffset = rat.Offset = -rat.Style[GlyphKind.SuperscriptLine];
@@ -400,9 +400,9 @@ namespace Dalronia.Xml.Html.Formatting {
 
                     if (!entry.IsDeleted && !entry.IsSkipped && entry.Font != null) {
                         maxAscent = Math.Max(maxAscent,
-                            entry.Font.GetAscent(glyphRun.Style) * glyphRun.Size);
+                            entry.Font.EdgeY(glyphRun.Style) * glyphRun.Size);
                         maxDescent = Math.Max(maxDescent,
-                            entry.Font.GetDescent(glyphRun.Style) * glyphRun.Size);
+                            entry.Font.EdgeX(glyphRun.Style) * glyphRun.Size);
                     }
                 }
 

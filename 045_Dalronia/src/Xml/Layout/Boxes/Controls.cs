@@ -512,7 +512,7 @@ namespace Dalronia.Xml.Layout.Boxes
             int iMax = rows.Count;
             // The column gap is added after every cell and taken off once at the end, so n cells
             // have n-1 gaps between them.
-            double offset = source.Style.n03CD;
+            double offset = source.Style.FontSize;
 
             for (i = 0; i < iMax; i++) {
                 // Every row must be an ItemListLayout; any other row type makes childUnit null and
@@ -737,12 +737,12 @@ namespace Dalronia.Xml.Layout.Boxes
             System.Drawing.Rectangle fontBBox = last.Font.Font.FontBBox;
             // The font box is converted from font units by multiplying by the size and dividing by
             // the units value.
-            double heightBBoxTop = -fontBBox.Y * enumerator.Size / last.Font.Font.n0549;
-            double heightBBoxBottom = fontBBox.Bottom * enumerator.Size / last.Font.Font.n0549;
-            double styleBBoxDown = last.Font.Font.n062F[Dalronia.Fonts.GlyphKind.CapHeightLine, true];
-            double styleBBoxUp = last.Font.Font.n062F[Dalronia.Fonts.GlyphKind.BaseLine, true];
+            double heightBBoxTop = -fontBBox.Y * enumerator.Size / last.Font.Font.UnitsPerEm;
+            double heightBBoxBottom = fontBBox.Bottom * enumerator.Size / last.Font.Font.UnitsPerEm;
+            double styleBBoxDown = last.Font.Font.CharMap[Dalronia.Fonts.GlyphKind.CapHeightLine, true];
+            double styleBBoxUp = last.Font.Font.CharMap[Dalronia.Fonts.GlyphKind.BaseLine, true];
 
-            // The vertical shift comes from two per-font values taken from n062F and scaled by the
+            // The vertical shift comes from two per-font values taken from the font's CharMap and scaled by the
             // font box bottom. The same shift is added to top and subtracted from bottom.
             offset.Y = (styleBBoxUp - styleBBoxDown) * heightBBoxBottom;
 

@@ -56,10 +56,10 @@ namespace Dalronia.Xml.Svg.Elements
 
 					if(entry.IsPlain)
 					{
-						layout[navigator.Index].n013A = Get(ln1.Children[index], renderer, LengthConverter.ShapeAxis.X);
+						layout[navigator.Index].X = Get(ln1.Children[index], renderer, LengthConverter.ShapeAxis.X);
 						// Characters with an explicit x are flagged, and the flag is separate from
 						// the value.
-						layout[navigator.Index].n7CC2 = true;
+						layout[navigator.Index].Hidden = true;
 						index++;
 					}
 				}
@@ -79,7 +79,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 					if(entry.IsPlain)
 					{
-						layout[navigator.Index].n013B = Get(ln1.Children[index], renderer, LengthConverter.ShapeAxis.Y);
+						layout[navigator.Index].Y = Get(ln1.Children[index], renderer, LengthConverter.ShapeAxis.Y);
 						index++;
 					}
 				}
@@ -99,7 +99,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 					if(entry.IsPlain)
 					{
-						layout[navigator.Index].n0385 = Get(ln1.Children[index], renderer, LengthConverter.ShapeAxis.Width);
+						layout[navigator.Index].DeltaX = Get(ln1.Children[index], renderer, LengthConverter.ShapeAxis.Width);
 						index++;
 					}
 				}
@@ -119,7 +119,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 					if(entry.IsPlain)
 					{
-						layout[navigator.Index].n0384 = Get(ln1.Children[index], renderer, LengthConverter.ShapeAxis.Height);
+						layout[navigator.Index].DeltaY = Get(ln1.Children[index], renderer, LengthConverter.ShapeAxis.Height);
 						index++;
 					}
 				}

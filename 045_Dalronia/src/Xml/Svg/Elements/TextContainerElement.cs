@@ -103,7 +103,7 @@ namespace Dalronia.Xml.Svg.Elements
       TextData textData = n2DA8.Owner;
 
       int index = -2;
-      while ((index = textData.Entries.n1A7F(index)) != -1)
+      while ((index = textData.Entries.StepForward(index)) != -1)
       {
         TextData.CharEntry entry = textData.Entries[index];
         if (entry.IsVisible)

@@ -54,7 +54,7 @@ namespace Dalronia.Xml.Svg.Elements
 			TextData data = start.Owner;
 			Int32 index = -2;
 
-			while((index = data.Entries.n1A7F(index)) != -1)
+			while((index = data.Entries.StepForward(index)) != -1)
 			{
 				TextData.CharEntry entry = data.Entries[index];
 
@@ -88,7 +88,7 @@ namespace Dalronia.Xml.Svg.Elements
 				}
 			}
 
-			layout[navigator.Index].n7CC2 = true;
+			layout[navigator.Index].Hidden = true;
 			// Setting this flag stops ArrangeText from opening a second Begin/End scope for this
 			// element.
 			arranging = true;
