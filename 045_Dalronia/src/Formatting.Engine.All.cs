@@ -649,10 +649,10 @@ namespace Dalronia {
         private static WritingOrientation[] CreateAll() {
             WritingOrientation[] all = new WritingOrientation[32];
             for (int quarter = 0; quarter < 4; quarter++) {
-                // Index is quarter * 8 + mode, so TextAlignment values must be 0..7 in this order
-                // for Create to find the right entry.
+                // Index is quarter * 8 + the mode's place among the eight writing modes, which
+                // follow LrTb in TextAlignment (LrTb, LrBt, RlTb, RlBt, TbLr, TbRl, BtLr, BtRl).
                 for (int mode = 0; mode < 8; mode++) {
-                    all[quarter * 8 + mode] = new WritingOrientation(quarter * 90, (TextAlignment)mode);
+                    all[quarter * 8 + mode] = new WritingOrientation(quarter * 90, TextAlignment.LrTb + mode);
                 }
             }
             return all;
@@ -660,15 +660,15 @@ namespace Dalronia {
 
         /// <summary>
         /// Angles are normalised into 0..359 first, so -90 maps to 270 and 450 to 90; angle / 90
-        /// truncates, so 100 is treated as 90. A mode outside 0..7 reads a wrong entry or throws
-        /// IndexOutOfRangeException.
+        /// truncates, so 100 is treated as 90. A mode that is not one of the eight writing modes
+        /// reads a wrong entry or throws IndexOutOfRangeException.
         /// </summary>
         public static WritingOrientation Create(int angle, TextAlignment mode) {
             angle %= 360;
             if (angle < 0) {
                 angle += 360;
             }
-            return cache[angle / 90 * 8 + (int)mode];
+            return cache[angle / 90 * 8 + (mode - TextAlignment.LrTb)];
         }
 
         public Side this[Side side] {
