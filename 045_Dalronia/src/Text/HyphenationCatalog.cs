@@ -352,6 +352,9 @@ namespace Dalronia.Text {
 		public HyphenationPattern FindPatternByPath(string path) {
 			// Path like "sr-Latn-RS": the first part is the language, and the rest are tried as
 			// script codes, then as country codes under 4 characters. Unmatched parts are ignored.
+			// A run without a language (the Word reader's unset lang, null) has no pattern, as in FindPattern.
+			if (path == null)
+				return null;
 			string[] parts = path.Split(new char[] {'-'}, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length == 0)
 				return null;

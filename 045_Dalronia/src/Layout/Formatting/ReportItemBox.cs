@@ -678,12 +678,12 @@ namespace Dalronia.Layout.Formatting
             // height.
             if (UsesZeroLineHeight((ReportItemBox)Parent))
             {
-                box.Container = AlignKind.PreferAfter;
+                box.Container = AlignKind.Proportional;
                 box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(0d, Int32.MaxValue, false);
             }
             else
             {
-                box.Container = AlignKind.PreferAfter;
+                box.Container = AlignKind.Proportional;
                 box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(parentContent.FontSize, Int32.MaxValue, false);
 
                 if (ParentSource != null && ParentSource.ElementStyle != null)
@@ -692,13 +692,13 @@ namespace Dalronia.Layout.Formatting
                     switch (style.Get<Visibility>(Keys.Orientation))
                     {
                         case Visibility.n5024:
-                            box.Container = AlignKind.Proportional;
+                            box.Container = AlignKind.PreferAfter;
                             // Both line-spacing styles scale the spacing by one minus the style
                             // fraction; they differ only in container alignment.
                             box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.n5BDB)), Int32.MaxValue, false);
                             break;
                         case Visibility.n3765:
-                            box.Container = AlignKind.PreferAfter;
+                            box.Container = AlignKind.Proportional;
                             box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.n5BDB)), Int32.MaxValue, false);
                             break;
                     }
@@ -768,7 +768,7 @@ namespace Dalronia.Layout.Formatting
 
                 if (lineHeight < layout.Top + layout.Bottom)
                 {
-                    layout.Container = AlignKind.Proportional;
+                    layout.Container = AlignKind.PreferAfter;
                 }
 
                 switch (style.Get<Visibility>(Keys.Orientation))
