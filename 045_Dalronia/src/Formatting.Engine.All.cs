@@ -287,6 +287,45 @@ namespace Dalronia {
             corner01.Prepend(reverse ? group.Corner10 : group.Corner01);
         }
 
+        /// <summary>Append of a length under the names the area layout calls it by: the length goes before the span's start.</summary>
+        public void Shift(double length, bool inverted) {
+            Append(length, inverted);
+        }
+
+        public void n1AD7(double length, bool inverted) {
+            Append(length, inverted);
+        }
+
+        /// <summary>Prepend of a length under the names the area and table layout call it by: the length goes after the span's end.</summary>
+        public void Extend(double length, bool inverted) {
+            Prepend(length, inverted);
+        }
+
+        public void n1AD4(double length, bool inverted) {
+            Prepend(length, inverted);
+        }
+
+        public void Grow(double length, bool inverted) {
+            Prepend(length, inverted);
+        }
+
+        public void Advance(double length, bool inverted) {
+            Prepend(length, inverted);
+        }
+
+        /// <summary>Space a placed block takes from the current stage: its length goes after the span's end.</summary>
+        public void Consume(double length) {
+            Prepend(length, false);
+        }
+
+        /// <summary>
+        /// Fixes every corner's body at its natural (mid) length so no later stretch or shrink
+        /// changes it; the links stay open, since they are shared with other spans.
+        /// </summary>
+        public void Seal() {
+            Collapse(0d, false, false);
+        }
+
         public void ShiftRightSide(double amount) {
             corner11.Prepend(amount);
             corner01.Prepend(amount);

@@ -4,11 +4,20 @@ namespace Dalronia.Formatting {
 	using Dalronia.Xml;
 
 	/// <summary>
-	/// Auto is zero, so it is the value an uninitialized field takes by default.
+	/// Auto is zero, so it is the value an uninitialized field takes by default. As an inline
+	/// box's Frame it is the line-stacking strategy: MaxHeight adds nothing to the parent line,
+	/// FontHeight (HTML's Normal, the Word layout's n5FE4) adds the child's extents as they are,
+	/// LineHeight (HTML's Centered) centres the child within its line height first.
 	/// </summary>
 	internal enum BreakKind {
 		Auto = 0x0000,
 		Page = 0x0001,
-		Column = 0x0002
+		Column = 0x0002,
+		MaxHeight = 0x0003,
+		FontHeight = 0x0004,
+		LineHeight = 0x0005,
+		Normal = FontHeight,
+		Centered = LineHeight,
+		n5FE4 = FontHeight
 	}
 }

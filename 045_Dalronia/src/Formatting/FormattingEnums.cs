@@ -10,10 +10,19 @@ namespace Dalronia.Formatting
         Justify = 5,
     }
 
+    /// <summary>
+    /// As an inline box's Mode it is the line-height shift adjustment: Consider (HTML's Visible,
+    /// the Word layout's n5FE7) lets a child's baseline shift move the line's extents, Disregard
+    /// (n7781) ignores it.
+    /// </summary>
     internal enum OverflowKind : int
     {
         Visible = 0,
         Hidden = 1,
+        Consider = Visible,
+        Disregard = Hidden,
+        n5FE7 = Consider,
+        n7781 = Disregard,
     }
 
     [System.Flags]

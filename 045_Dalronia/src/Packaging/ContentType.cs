@@ -56,6 +56,21 @@ namespace Dalronia.Packaging
         public const int Document = 115;
         /// <summary>The PresentationML main part, under the code the type table gives it.</summary>
         public const int Presentation = 301;
+        public const int PresentationProperties = 306;
+        /// <summary>
+        /// The parts the Word formatter reads, under the names it reads them by: the package's
+        /// core, extended and custom properties, and the main document's styles, numbering,
+        /// endnotes, footnotes and settings.
+        /// </summary>
+        public const int DocumentPageBorder = PackageCoreProperties;
+        public const int DocumentAlgorithmic = PackageCoreProperties;
+        public const int DocumentCondition = ExtendedProperties;
+        public const int DocumentBackground = CustomProperties;
+        public const int DocumentFonts = Styles;
+        public const int DocumentMetadata = Numbering;
+        public const int DocumentOutlines = Endnotes;
+        public const int DocumentEmbeddedFiles = Footnotes;
+        public const int DocumentSegment = Settings;
         #endregion
 
         private string mediaType;
@@ -152,6 +167,7 @@ namespace Dalronia.Packaging
             Add(303, "application/vnd.openxmlformats-officedocument.presentationml.slideMaster+xml");
             Add(304, "application/vnd.openxmlformats-officedocument.presentationml.viewProps+xml");
             Add(305, "application/vnd.openxmlformats-officedocument.presentationml.slideLayout+xml");
+            Add(306, "application/vnd.openxmlformats-officedocument.presentationml.presProps+xml");
         }
 
 	

@@ -1948,7 +1948,7 @@ namespace Dalronia.Documents.Theme
             // in place of the text.
             if (ctparams[cttid][cttpos].PictureBulletId != -1)
             {
-                string text = formatter.GetNodeText(fo.source);
+                string text = formatter.GetNodeText(fo);
                 for (int i = 0; i < text.Length; i++)
                 {
                     IXmlNode elem = formatter.Columns.PictureBullets[ctparams[cttid][cttpos].PictureBulletId];

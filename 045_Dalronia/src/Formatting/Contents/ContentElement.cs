@@ -84,6 +84,15 @@ namespace Dalronia.Formatting.Contents
             }
         }
 
+        /// <summary>
+        /// An element of no kind of its own, laid out as a block: the sheet, root and page
+        /// containers the spreadsheet formatter builds.
+        /// </summary>
+        public ContentElement(Dalronia.Xml.IXmlNode source, FlowContentBuilder context, ContentElement parent, ICollection<ContentElement> children = null)
+            : this(source, context, parent, children, ElementKind.Unknown, ContentKind.Block)
+        {
+        }
+
         [Dalronia.n1AAF.InjectAttribute]
         public Dalronia.Formatting.Contents.Positions.ContentPosition CreatePosition(Dalronia.Formatting.Contents.Positions.ContentPosition previous, CellState flowContext)
         {

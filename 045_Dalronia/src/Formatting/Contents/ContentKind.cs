@@ -22,6 +22,19 @@ namespace Dalronia.Formatting.Contents
 		/// <summary>The source node under the hidden name the Word layout reads.</summary>
 		internal IXmlNode n5CCB { get { return source; } }
 
+		/// <summary>
+		/// A wrapper that PlaceNodes sealed when it split it around blocks: the group draws the
+		/// borders of its items (IsWrapper, breakable).
+		/// </summary>
+		internal bool IsWrapper { get { return IsSealed; } }
+		internal bool breakable { get { return IsSealed; } }
+
+		/// <summary>An inline container holds no block space of its own, so anchored content passes through it.</summary>
+		internal bool PassThrough { get { return IsInline; } }
+
+		/// <summary>The content element this kind's source links to, laid out apart from the flow; null when the source is a plain node.</summary>
+		internal object LinkedContent { get { return source as ContentElement; } }
+
 		public ContentKind(IXmlNode source, bool isBlock, bool isInline, bool isEmpty)
 		{
 			this.source = source;

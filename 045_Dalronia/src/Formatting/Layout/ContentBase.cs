@@ -64,5 +64,29 @@ namespace Dalronia.Formatting.Layout
 		{
 			get { return type; }
 		}
+
+		/// <summary>Neither breakable nor collapsible: the box takes zero on every side and no alignment.</summary>
+		public bool IsAbsolute
+		{
+			get { return !breakable && !collapsible; }
+		}
+
+		/// <summary>A transparent definition is taken out of the flow and placed by its anchor.</summary>
+		public bool IsAnchored
+		{
+			get { return Transparent; }
+		}
+
+		/// <summary>A nested box is placed from its owner, so it does not move with the page's split.</summary>
+		public bool IsFixed
+		{
+			get { return Nested; }
+		}
+
+		/// <summary>A nested item is drawn inside its owner and takes no item borders from its group.</summary>
+		public bool SuppressItemBorders
+		{
+			get { return Nested; }
+		}
 	}
 }

@@ -381,6 +381,37 @@ namespace Dalronia.Formatting.Layout {
 		}
 		
 		/// <summary>
+		/// A hard line break asks the tracker for a break as a must-render range does.
+		/// </summary>
+		public bool ForcedBreak {
+			get {
+				return this.NeedsRefresh;
+			}
+			set {
+				this.NeedsRefresh = value;
+			}
+		}
+		
+		/// <summary>
+		/// A line is split only once the text measured on it runs past the tolerance, and never in
+		/// a closed tracker.
+		/// </summary>
+		public bool CanSplit {
+			get {
+				return !this.Closed && this.ExceedsTolerance;
+			}
+		}
+		
+		/// <summary>
+		/// The space is used up when the tracker must break before what was just placed.
+		/// </summary>
+		public bool IsExhausted {
+			get {
+				return this.NeedsRelayout;
+			}
+		}
+		
+		/// <summary>
 		/// A closed tracker never asks for relayout. Otherwise it does so on a pending refresh, or
 		/// when content overflows and some break point after the sentinel has a finite cost.
 		/// </summary>

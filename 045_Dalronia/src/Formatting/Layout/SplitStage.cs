@@ -122,6 +122,12 @@ namespace Dalronia.Formatting.Layout
             return value;
         }
 
+        /// <summary>The stage's body, as the table layout grows it by its header and top border.</summary>
+        internal QuadSpan Extent
+        {
+            get { return current; }
+        }
+
         internal SplitStage LastChild
         {
             get

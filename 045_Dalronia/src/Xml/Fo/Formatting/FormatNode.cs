@@ -762,12 +762,12 @@ namespace Dalronia.Xml.Fo.Formatting
 		protected override double GetLeadingSpace(CellState state)
 		{
 			if ((((Content == null) 
-						|| (state.Context.Box == null))
+						|| (state.Context.current == null))
 						|| (Definition.type == ElementKind.Root2))) {
 				return 0d;
 			}
 			double result = 0d;
-			Area owner = state.Context.Box.owner as Area;
+			Area owner = state.Context.current.owner as Area;
 			if (((owner != null) 
 						&& (owner.Children2 != null))) {
 				int clear = Names.Clear.GetAttribute((IXmlNode)Content).Type;
@@ -819,7 +819,7 @@ namespace Dalronia.Xml.Fo.Formatting
 							// The leading space is the deepest under-edge among the affected
 							// floats, minus the current offset. It starts at 0, so it is never
 							// negative.
-							result = Math.Max(result, (kid.Anchor.Lengths[owner.Edges.Under] - state.Context.GetOffset(0d)));
+							result = Math.Max(result, (kid.Anchor.Lengths[owner.Edges.Under] - state.Context.MeasureLength(0d)));
 						}
 					}
 				}

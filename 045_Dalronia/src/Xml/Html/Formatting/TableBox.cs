@@ -488,7 +488,7 @@ namespace Dalronia.Xml.Html.Formatting {
         }
 
         protected override double GetLeadingSpace(CellState state) {
-            if (this.Content == null || state.Context.Line == null ||
+            if (this.Content == null || state.Context.current == null ||
                 this.Definition.type == ElementKind.Root2) {
                 return 0;
             }
@@ -496,9 +496,9 @@ namespace Dalronia.Xml.Html.Formatting {
             // Returns how far a cleared element must move past floats on the matching side. Only
             // floats whose bottom lies below the current line position add to this.
             double r = 0;
-            Area owner = state.Context.Line.Owner as Area;
+            Area owner = state.Context.current.owner as Area;
             if (owner.Children2 != null) {
-                QuadSpan spl = state.Context.CreateSpan();
+                QuadSpan spl = state.Context.BuildMeasure();
                 spl.Prepend(GetCell(owner.Edges.Over, false), true);
 
                 int clear = Keys.Clear.GetAttribute(this.Content).Type;
