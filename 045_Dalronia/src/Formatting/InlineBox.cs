@@ -22,6 +22,8 @@ namespace Dalronia.Formatting
 		public double Descent;
 		public double Ascent;
 		public double BaseOffset;
+		/// <summary>The baseline offset under the hidden name the text decorations read it by.</summary>
+		internal double n5FF9 { get { return BaseOffset; } }
 		public double Offset;
 
 		public OverflowKind Mode;

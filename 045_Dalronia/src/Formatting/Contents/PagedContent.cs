@@ -67,6 +67,11 @@ namespace Dalronia.Formatting.Contents
 		{
 			get { return pageIndex; }
 		}
+
+		/// <summary>The page number, page index and page box under the names the Word fields read them by.</summary>
+		internal Number n0FE4 { get { return pageNumber; } }
+		internal int n5CB5 { get { return pageIndex; } }
+		internal Area n550E { get { return format; } }
 		public ContentLayout Layout
 		{
 			get { return layout; }

@@ -563,6 +563,11 @@ namespace Dalronia.Formatting.Layout {
 			return result;
 		}
 
+		/// <summary>Closing a section box balances its columns before its width is taken.</summary>
+		internal void Close(CellState state) {
+			BalanceColumns(state);
+		}
+
 		private void BalanceColumns(CellState state) {
 			Area.LineMeasure measure = (Area.LineMeasure) State;
 			// A single column, or a section already balanced, needs no re-flow. IsComplete is set

@@ -578,7 +578,7 @@ namespace Dalronia.Formatting.Layout
 				FormatResult rv;
 				rv = !inline && child.Definition.Transparent ? child.FormatDetached(childState, next, resume) :
 					child.Definition.Nested ? child.ClipToBounds(childState, next, resume) :
-					inline ? child.LayoutInline(childState, next, resume) :
+					inline ? child.Format(childState, next, resume) :
 					child.Render(childState, next, resume);
 
 				if ((rv & FormatResult.Placed) != 0 && state.referenceMode == FormatOption.Default) {

@@ -128,11 +128,11 @@ namespace Dalronia.Formatting.Layout
 					bool rtl = false;
 					// In reverse direction, start and end alignment swap the side the text grows
 					// on. Centred text grows by half of the shortfall on each side.
-					if (Edges.Direction == StageAction.Reverse)
+					if (Edges.Begin == Edges.Right)
 					{
 						rtl = true;
 					}
-					switch (Context.GetTextAlignment(cell.Cell.Element2))
+					switch (Context.GetPriority(cell.Cell.Element2))
 					{
 						case 0:
 							if (rtl)
@@ -222,7 +222,7 @@ namespace Dalronia.Formatting.Layout
 					}
 
 					// Wrapped text grows downwards instead of sideways, so all spill is cancelled.
-					if (Context.WrapsText(cell.Cell.Element2))
+					if (Context.AllowsChildren(cell.Cell.Element2))
 					{
 						extraBelowLength = extraAboveLength = 0d;
 						spaceBefore = spaceAfter = 0d;
@@ -230,7 +230,7 @@ namespace Dalronia.Formatting.Layout
 
 					// Shrink-to-fit text and fixed table layout keep their extra width but reserve
 					// no neighbour space.
-					if (Context.ShrinksToFit(cell.Cell.Element2) || startPosition.Table.FixedLayout)
+					if (Context.IsSplittable(cell.Cell.Element2) || startPosition.Table.FixedLayout)
 					{
 						spaceBefore = spaceAfter = 0d;
 					}
@@ -238,7 +238,7 @@ namespace Dalronia.Formatting.Layout
 					{
 						// The spill range is stored on the element with open vertical bounds, so
 						// later painting can clip the text to it.
-						cell.Cell.Element2.UserData = new Segment(childLeft - spaceBefore, double.NaN, childLeft + childWidth + spaceAfter, double.NaN);
+						cell.Cell.Element2.UserData = new Thickness(childLeft - spaceBefore, double.NaN, childLeft + childWidth + spaceAfter, double.NaN);
 					}
 					childLeft -= extraBelowLength;
 					childWidth += extraBelowLength + extraAboveLength;
@@ -869,6 +869,106 @@ namespace Dalronia.Formatting.Layout
 			{
 				return FormatResult.Completed | FormatResult.Placed;
 			}
+		}
+
+		/// <summary>
+		/// Lays out the header or footer rows of a table apart from its body, the way ArrangeCells
+		/// lays out a band of body rows: each cell of the part gets its columns less the half of the
+		/// separating borders that falls inside it, is formatted in a tracker of its own that never
+		/// splits it, and each row takes the height of its tallest cell ending there. The cells stand
+		/// in a grid of their own, placed later together with the body's grid; height is the part's
+		/// total height.
+		/// </summary>
+		internal CellGrid LayoutPart(ContentKind2 part, TablePosition table, CellState context, out double height)
+		{
+			TableCollection collection = table.Table;
+			int rows = part == ContentKind2.Header ? collection.HeadRows : collection.FootRows;
+			// The collection numbers its rows head rows first, then body rows, then foot rows.
+			int firstRow = part == ContentKind2.Header ? 0 : collection.HeadRows + collection.BodyRows;
+			int cols = collection.ColumnCount;
+			CellGrid grid = new CellGrid(rows, cols);
+			GridCell<CellPlacement>[,] placed = new GridCell<CellPlacement>[rows, cols];
+			foreach (TablePosition.CellMatch cell in table.EnumerateParts(part))
+			{
+				int row = firstRow + cell.Cell.Row;
+				CellState cellState = context.Clone(false);
+				double left = GetOffset(cell.Cell.Column, collection.pageStyle.Offsets);
+				double width = GetOffset(cell.Cell.Column + cell.Cell.ColumnSpan, collection.pageStyle.Offsets) - left;
+				double leftInset = 0d, rightInset = 0d, over = 0d, under = 0d;
+				if (collection.RowSizes[row].IsCollapsed)
+				{
+					left += collection.RowSizes[row].CollapsedWidth / 2;
+					width -= collection.RowSizes[row].CollapsedWidth;
+					over = under = collection.RowSizes[row].CollapsedHeight / 2;
+				}
+				else
+				{
+					Border begin = collection.pageStyle.HorizontalBorders[row, cell.Cell.Column].Border;
+					if (begin != null)
+					{
+						left += begin.Length / 2;
+						width -= begin.Length / 2;
+						leftInset = begin.Length / 2;
+					}
+					Border end = collection.pageStyle.HorizontalBorders[row, cell.Cell.Column + cell.Cell.ColumnSpan].Border;
+					if (end != null)
+					{
+						width -= end.Length / 2;
+						rightInset = end.Length / 2;
+					}
+					Bounds top = collection.pageStyle.VerticalBorders[row, cell.Cell.Column];
+					if (top != null)
+					{
+						over = top.Border.Length / 2;
+					}
+					Bounds bottom = collection.pageStyle.VerticalBorders[row + cell.Cell.RowSpan, cell.Cell.Column];
+					if (bottom != null)
+					{
+						under = bottom.Border.Length / 2;
+					}
+				}
+				cellState.Current = cellState.Current.Clone();
+				cellState.Current[Edges.Begin] -= left;
+				cellState.Current[Edges.End] = width - cellState.Current[Edges.Begin];
+				cellState.Reference = cellState.Current.Clone();
+				cellState.Limit = cellState.Current.Clone();
+				cellState.Context = new StageTracker(double.PositiveInfinity, false);
+
+				Area child = cell.Position2.ApplyFormat(this, cellState);
+				child.SetProperty(PropertyKey.Margin, cellState.Context);
+				child.SetOffsets(leftInset, rightInset, over, under);
+				child.Render(cellState, cell.Position2, cell.ContextPosition);
+				if (child.Edges.Under == child.Parent.Edges.Under && Double.IsNaN(child.Metrics[child.Edges.Under]))
+				{
+					child.Metrics[child.Edges.Under] = cellState.Context.RootStage.current[false, false].GetLength() - child.Metrics[child.Edges.Over];
+				}
+				// A spanning cell is kept at its last row, where its height is settled.
+				placed[cell.Cell.Row + cell.Cell.RowSpan - 1, cell.Cell.Column] = new GridCell<CellPlacement>(cell.Cell.Row, cell.Cell.Column, cell.Cell.RowSpan, cell.Cell.ColumnSpan, new CellPlacement(cellState, child));
+				grid[cell.Cell.Row, cell.Cell.Column] = new GridCell<Area>(cell.Cell.Row, cell.Cell.Column, cell.Cell.RowSpan, cell.Cell.ColumnSpan, child, 0d);
+			}
+
+			height = 0d;
+			for (int i = 0; i < rows; i++)
+			{
+				double rowHeight = 0d;
+				for (int j = 0; j < cols; j++)
+				{
+					GridCell<CellPlacement> item = placed[i, j];
+					if (item != null)
+					{
+						// Rows the cell spans before this one already hold part of its height.
+						double cellHeight = item.Content.Height;
+						for (int k = item.Column; k < i; k++)
+						{
+							cellHeight -= grid.GetWidth(k);
+						}
+						rowHeight = System.Math.Max(rowHeight, cellHeight);
+					}
+				}
+				grid.AddWidth(rowHeight);
+				height += rowHeight;
+			}
+			return grid;
 		}
     }
 }

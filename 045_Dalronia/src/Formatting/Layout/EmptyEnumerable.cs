@@ -20,6 +20,20 @@ namespace Dalronia.Formatting.Layout
 			return this.GetEnumerator();
 		}
 
+		/// <summary>The number of areas enumerated.</summary>
+		public virtual int Count
+		{
+			get
+			{
+				int count = 0;
+				foreach (Area area in this)
+				{
+					count++;
+				}
+				return count;
+			}
+		}
+
 		public virtual IEnumerator<Area> GetEnumerator()
 		{
 			// The enumerator has no state, so a single instance is shared by every caller.
@@ -74,7 +88,7 @@ namespace Dalronia.Formatting.Layout
 			this.items.Add(item);
 		}
 		
-		public int Count
+		public override int Count
 		{
 			get
 			{
@@ -96,6 +110,19 @@ namespace Dalronia.Formatting.Layout
 			return null;
 		}
 
+
+		/// <summary>
+		/// The entry before item (the Word layout's n5FC1); null when item is absent or first.
+		/// </summary>
+		public Area n5FC1(Area item)
+		{
+			int index = this.items.IndexOf(item);
+			if (index > 0)
+			{
+				return this.items[index - 1];
+			}
+			return null;
+		}
 
 		public Area this[int index]
 		{

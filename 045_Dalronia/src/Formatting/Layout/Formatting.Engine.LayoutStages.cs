@@ -587,6 +587,8 @@ namespace Dalronia.Formatting.Layout
 		{
 			public List<Area.SpanMetrics> Spans;
 			public double Width;
+			/// <summary>The width under the hidden name the Word layout sums it by.</summary>
+			internal double n5FB5 { get { return Width; } }
 			public double? Limit;
 			public bool IsComplete;
 			public TablePartPosition Bounds;
@@ -1024,6 +1026,9 @@ namespace Dalronia.Formatting.Layout
 			[Dalronia.n1AAF.Inject]
 			public Text::TextCursor End3;
 			public QuadSpan Metrics;
+			/// <summary>Start and End3 under the hidden names the Word leader reads them by.</summary>
+			internal Text::TextCursor n0137 { get { return Start; } }
+			internal Text::TextCursor n0138 { get { return End3; } }
 
 			public TextRange([Dalronia.n1AAF.Inject] Text::TextCursor start, [Dalronia.n1AAF.Inject] Text::TextCursor end)
 			{

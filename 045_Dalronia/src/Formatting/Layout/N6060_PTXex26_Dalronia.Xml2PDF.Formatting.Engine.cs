@@ -599,7 +599,7 @@ namespace Dalronia.Formatting.Layout {
 			Area area = null;
 			while ((range.axis != null)) {
 				if (this.byLength) {
-					area = ((Area)(range.axis)).CreateChildByLength(range);
+					area = ((Area)(range.axis)).CreateContinuation(range);
 				}
 				else {
 					area = ((Area)(range.axis)).CreateChild(range);
