@@ -111,17 +111,10 @@ namespace Dalronia.Formatting.Layout
 		}
 
 
-		/// <summary>
-		/// The entry before item (the Word layout's n5FC1); null when item is absent or first.
-		/// </summary>
+		/// <summary>GetNext under the hidden name the Word layout calls it by.</summary>
 		public Area n5FC1(Area item)
 		{
-			int index = this.items.IndexOf(item);
-			if (index > 0)
-			{
-				return this.items[index - 1];
-			}
-			return null;
+			return GetNext(item);
 		}
 
 		public Area this[int index]

@@ -284,7 +284,9 @@ namespace Dalronia.Layout.Formatting
                 case ElementKind.Frame:
                     if (Parent.Definition.Type == ElementKind.Group && ParentSource == null && Metrics is BorderedCellLayout)
                     {
-                        ReportItemBox previous = (ReportItemBox)ChildFrames.n5FC1(this);
+                        // The frame that follows this one in its group, not yet rendered: the two
+                        // share the border between them.
+                        ReportItemBox previous = (ReportItemBox)Parent.ChildFrames.n5FC1(this);
 
                         if (previous != null)
                         {
