@@ -84,6 +84,15 @@ namespace Dalronia.Formatting.Contents
             }
         }
 
+        /// <summary>
+        /// An element of no kind of its own, laid out as a block: the sheet, root and page
+        /// containers the spreadsheet formatter builds.
+        /// </summary>
+        public ContentElement(Dalronia.Xml.IXmlNode source, FlowContentBuilder context, ContentElement parent, ICollection<ContentElement> children = null)
+            : this(source, context, parent, children, ElementKind.Unknown, ContentKind.Block)
+        {
+        }
+
         [Dalronia.n1AAF.InjectAttribute]
         public Dalronia.Formatting.Contents.Positions.ContentPosition CreatePosition(Dalronia.Formatting.Contents.Positions.ContentPosition previous, CellState flowContext)
         {
@@ -135,6 +144,10 @@ namespace Dalronia.Formatting.Contents
 
         public double FontSize =>
             this.Style.FontSize;
+
+        /// <summary>GetFont and FontSize under the hidden names the text decorations read them by.</summary>
+        internal Dalronia.Fonts.Font n5FD5(Dalronia.Text.TextData layout) => this.GetFont(layout);
+        internal double n29E8 => this.FontSize;
 
         public string RawText =>
             string.Concat(this.Attributes.Get(2615));

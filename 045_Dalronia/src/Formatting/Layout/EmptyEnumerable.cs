@@ -20,6 +20,20 @@ namespace Dalronia.Formatting.Layout
 			return this.GetEnumerator();
 		}
 
+		/// <summary>The number of areas enumerated.</summary>
+		public virtual int Count
+		{
+			get
+			{
+				int count = 0;
+				foreach (Area area in this)
+				{
+					count++;
+				}
+				return count;
+			}
+		}
+
 		public virtual IEnumerator<Area> GetEnumerator()
 		{
 			// The enumerator has no state, so a single instance is shared by every caller.
@@ -74,7 +88,7 @@ namespace Dalronia.Formatting.Layout
 			this.items.Add(item);
 		}
 		
-		public int Count
+		public override int Count
 		{
 			get
 			{
@@ -96,6 +110,12 @@ namespace Dalronia.Formatting.Layout
 			return null;
 		}
 
+
+		/// <summary>GetNext under the hidden name the Word layout calls it by.</summary>
+		public Area n5FC1(Area item)
+		{
+			return GetNext(item);
+		}
 
 		public Area this[int index]
 		{
