@@ -628,7 +628,7 @@ namespace Dalronia.Layout
 
             if (Owner != null)
             {
-                Owner.Context.UpdateMarginProperties(Bounds, depth, Margins);
+                Owner.Context.PlaceFloatingObject(Bounds, depth, name);
             }
         }
     }

@@ -58,7 +58,7 @@ namespace Dalronia.Layout
                 context.Dest.BBox = oldBBox;
                 context.Dest.RestoreTo(state);
             }
-            Owner.Context.UpdateMarginProperties(Bounds, depth, Margins);
+            Owner.Context.PlaceFloatingObject(Bounds, depth, GetName());
         }
 
         public DocumentElement2 Definition

@@ -28,6 +28,12 @@ namespace Dalronia.Formatting.Contents
         Outer = 2,
         Both = 3,
         All = 4,
+        // A page's stage under the hidden names the page builder uses: waiting to be resolved,
+        // resolved, queued behind an emitted page, printed.
+        n5B49 = Inner,
+        n1CE9 = Outer,
+        n5B48 = Both,
+        n818F = All,
     }
 
     internal enum SpacingKind : int
@@ -35,6 +41,8 @@ namespace Dalronia.Formatting.Contents
         Normal = 0,
         Before = 1,
         After = 2,
+        /// <summary>White space kept as written (a preformatted paragraph).</summary>
+        Fixed = 3,
     }
 
     internal enum LengthMode : int

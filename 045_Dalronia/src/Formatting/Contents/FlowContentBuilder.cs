@@ -1065,7 +1065,7 @@ namespace Dalronia.Formatting.Contents
                 var offsets = region.ComputeOffsets(box.Metrics.n58EB);
                 foreach (var side in DockingHelper.ClockwiseSides)
                 {
-                    ActiveBox.Metrics[side] = offsets[side] - ((LengthValue)ActiveBox.Metrics.n5800[side]).Length
+                    ActiveBox.Metrics[side] = offsets[side] - ((FixedLength)ActiveBox.Metrics.n5800[side]).Length
                                         - ActiveBox.Metrics.n5A05(side).Length - ActiveBox.Metrics.n7E36(side).Length;
                 }
                 box.PageContainer.Add(region.Name, ActiveBox);

@@ -250,7 +250,7 @@ namespace Dalronia.Formatting.Layout
                         // stored.
                         if (rows == null)
                         {
-                            rows = new IntDictionary<IntDictionary<Segment>>();
+                            rows = new IntDictionary<IntDictionary<Thickness>>();
                         }
                         rows[Content.Id] = gutters;
                         field.SetProperty(PropertyKey.Rows, rows);
@@ -621,12 +621,12 @@ namespace Dalronia.Formatting.Layout
             }
         }
 
-        internal IntDictionary<Segment> GetSegmentList()
+        internal IntDictionary<Thickness> GetSegmentList()
         {
             return GetProperty(PropertyKey.Heights, null);
         }
 
-        internal IntDictionary<Segment> GetRunList()
+        internal IntDictionary<Thickness> GetRunList()
         {
             return GetProperty(PropertyKey.Gutters, null);
         }

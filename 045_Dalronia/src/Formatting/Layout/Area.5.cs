@@ -476,7 +476,7 @@ namespace Dalronia.Formatting.Layout
             double extent = 0;
             switch (box.Frame)
             {
-                case ShapeMode.Scale:
+                case BreakKind.FontHeight:
                     // Scales ascent and descent so their sum equals the source optimum; e.g.
                     // optimum 12 with ascent 8 and descent 4 keeps 8 and 4, while optimum 24 gives
                     // 16 and 8.
@@ -484,7 +484,7 @@ namespace Dalronia.Formatting.Layout
                     extent += Metrics[Edges.Over] = box.Ascent * ratio;
                     extent += Metrics[Edges.Under] = box.Descent * ratio;
                     break;
-                case ShapeMode.Center:
+                case BreakKind.LineHeight:
                     FuzzyValue.Scalar centered = CreateCenteredShape(box.Source, box.Top + box.Bottom);
                     extent += Metrics[Edges.Over] = box.Top + centered.Data.Mid;
                     extent += Metrics[Edges.Under] = box.Bottom + centered.Data.Mid;
@@ -515,26 +515,26 @@ namespace Dalronia.Formatting.Layout
             }
             switch (box.Container)
             {
-                case EdgeMode.None:
+                case AlignKind.Leading:
                     Metrics.decorations[Edges.Over].Content = FuzzyValue.Empty;
                     Metrics.decorations[Edges.Under].Content = FuzzyValue.Empty;
                     break;
-                case EdgeMode.Center:
+                case AlignKind.Middle:
                     FuzzyValue.Scalar shared = CreateCenteredShape(box.Source, extent);
                     Metrics.decorations[Edges.Over].Content = shared;
                     Metrics.decorations[Edges.Under].Content = shared;
                     break;
-                case EdgeMode.Before:
+                case AlignKind.Before:
                     FuzzyValue.Scalar offset = CreateOffsetShape(box.Source, extent);
                     Metrics.decorations[Edges.Over].Content = offset;
                     Metrics.decorations[Edges.Under].Content = FuzzyValue.Empty;
                     break;
-                case EdgeMode.After:
+                case AlignKind.After:
                     offset = CreateOffsetShape(box.Source, extent);
                     Metrics.decorations[Edges.Over].Content = FuzzyValue.Empty;
                     Metrics.decorations[Edges.Under].Content = offset;
                     break;
-                case EdgeMode.Proportional:
+                case AlignKind.n5FDE:
                     FuzzyValue.Scalar.ScalarBuilder builder = Context.Layout;
                     // When the source optimum exceeds the content extent, all extra space goes
                     // under the line; otherwise the shape is split between the edges in proportion
@@ -556,7 +556,7 @@ namespace Dalronia.Formatting.Layout
                         Metrics.decorations[Edges.Under].Content = builder.Create();
                     }
                     break;
-                case EdgeMode.PreferAfter:
+                case AlignKind.n5FE0:
                     FuzzyValue.Scalar.ScalarBuilder clamped = Context.Layout;
                     // Leftover space is clamped at zero, so content taller than the source never
                     // gives a negative decoration.

@@ -410,7 +410,7 @@ namespace Dalronia.Formatting.Layout
 						parentElement = CellGrid[curItem.Column, curItem.EndColumn].Content.Content.ParentElement2;
 						if (curItem.Row == 1)
 						{
-							cssHeight = (curItem.Content.Height + CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Outer.GetSpan(Edges.Over)) - CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Inner.GetSpan(Edges.Over);
+							cssHeight = (curItem.Content.Height + CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.BorderEdges.GetSpan(Edges.Over)) - CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.DefaultEdges.GetSpan(Edges.Over);
 							if (cellOffset > 0)
 							{
 								cssHeight += cellOffset;
@@ -418,7 +418,7 @@ namespace Dalronia.Formatting.Layout
 						}
 						else
 						{
-							cssHeight = (curItem.Content.Height + CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Outer.GetSpan(Edges.Over)) - CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.Inner.GetSpan(Edges.Over);
+							cssHeight = (curItem.Content.Height + CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.BorderEdges.GetSpan(Edges.Over)) - CellGrid[curItem.Column, curItem.EndColumn].Content.Metrics.DefaultEdges.GetSpan(Edges.Over);
 							if (cellOffset > 0)
 							{
 								cssHeight += cellOffset;

@@ -448,7 +448,7 @@ namespace Dalronia.Formatting.Layout {
 										// the over-edge metric, with the outer-minus-inner
 										// over-edge span added back in.
 										item.Metrics[item.Edges.Under] = anchor.Stage.RootStage.mergedValue[false, true].mid - item.Metrics[item.Edges.Over] 
-													+ item.Metrics.Outer.GetSpan(item.Edges.Over) - item.Metrics.Inner.GetSpan(item.Edges.Over);
+													+ item.Metrics.BorderEdges.GetSpan(item.Edges.Over) - item.Metrics.DefaultEdges.GetSpan(item.Edges.Over);
 										anchor.Stage.Advance(0);
 									}
 								}

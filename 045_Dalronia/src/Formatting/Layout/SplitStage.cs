@@ -279,8 +279,8 @@ namespace Dalronia.Formatting.Layout
                 flags[parentOpposite] &= accumulated.IsInnerEmpty;
                 if (area != null)
                 {
-                    area.BreakFlags[side] = flags[side] & area.Metrics.Borders[side].Value.Inverted;
-                    area.BreakFlags[DockingHelper.Opposite(side)] = flags[DockingHelper.Opposite(side)] & area.Metrics.Borders[DockingHelper.Opposite(side)].Value.Inverted;
+                    area.BreakFlags[side] = flags[side] & area.Metrics.Decorations[side].Content.Inverted;
+                    area.BreakFlags[DockingHelper.Opposite(side)] = flags[DockingHelper.Opposite(side)] & area.Metrics.Decorations[DockingHelper.Opposite(side)].Content.Inverted;
                     area.ApplyOffsets();
                 }
                 flags[parentOpposite] &= opposite.IsInnerEmpty;

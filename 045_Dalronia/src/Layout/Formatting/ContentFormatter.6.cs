@@ -214,7 +214,7 @@ namespace Dalronia.Layout.Formatting
 
 									switch (columnProperties.Get<Visibility>(Keys.Direction))
 									{
-										case Visibility.Left:
+										case Visibility.Visible:
 											m[Side.Top].min = double.IsNaN(top) ? 0 : top;
 
 											if (((DocumentElement2)node.source).ElementStyle.Get<CellPadding>(Keys.Overflow) == CellPadding.Exact &&
@@ -222,7 +222,7 @@ namespace Dalronia.Layout.Formatting
 												m[Side.Top].Middle = top;
 
 											break;
-										case Visibility.Aside:
+										case Visibility.Hidden:
 
 											if (!double.IsNaN(top))
 												m[Side.Top].Middle = top;
@@ -337,10 +337,10 @@ namespace Dalronia.Layout.Formatting
 			if (m != null)
 				switch (col.Get<Visibility>(Keys.Direction))
 				{
-					case Visibility.Left:
+					case Visibility.Visible:
 						m.min = right;
 						break;
-					case Visibility.Aside:
+					case Visibility.Hidden:
 						m.Middle = right;
 						break;
 				}
@@ -374,7 +374,7 @@ namespace Dalronia.Layout.Formatting
 			if (hfText.Attributes[486540204] != null)
 				xmlLayoutState.SetColor(((ColorAttribute)hfText.Attributes[486540204]).Color, 1);
 
-			xmlLayoutState.SetLineStyle( LineStyle.Medium, 0 );
+			xmlLayoutState.SetBorder( LineStyle.Padding, 0 );
 			xmlLayoutState[ 0 ].SetClip( BorderMode.None, 0 );
 			return xmlLayoutState.Create();
 		}
@@ -428,7 +428,7 @@ namespace Dalronia.Layout.Formatting
 			else
 				return null;
 
-			xmlLayoutState.SetLineStyle(LineStyle.Medium, 0);
+			xmlLayoutState.SetBorder(LineStyle.Padding, 0);
 			
 			return xmlLayoutState.Create();
 		}

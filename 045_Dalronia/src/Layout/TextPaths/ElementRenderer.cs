@@ -518,7 +518,7 @@ namespace Dalronia.Layout.TextPaths
                 // case 3 draws a 2-wide stroke at -3, covering -4 to -2, and a 4-wide stroke at
                 // +2, covering 0 to 4. With w=12, case 1 draws 2-wide strokes at ±5 and a 4-wide
                 // stroke at 0.
-                switch (_cr.Stroke.CompoundType)
+                switch (_cr.Stroke.Pattern)
                 {
                   case 3:
                     emps.Add(CreateLength(-0.375 * Output.GraphicsState.LineWidth), Output.GraphicsState.LineWidth / 4);
@@ -612,7 +612,7 @@ namespace Dalronia.Layout.TextPaths
     public void ApplyEffects()
     {
       if (kind != ElementRenderer.RenderMode.Measure) return;
-      if (_cr.Stroke.HasEffects || _cr.Fill.HasEffects)
+      if (_cr.Stroke.IsVisible || _cr.Fill.IsVisible)
       {
         // Hidden makes the layout methods return early while the effects draw, and Measure is set
         // again afterwards.

@@ -2,7 +2,8 @@ namespace Dalronia.Xml.Css
 {
   /// <summary>
   /// Bits 8 to 11 hold a category code, not independent flags, so Margin | Padding gives 0x300,
-  /// which equals Border. Test a category with (value &amp; Mask) == code.
+  /// which equals Border. Test a category with (value &amp; Mask) == code. A length's percentage
+  /// base is passed as such a code OR-ed with a Side (FormattingNode.ResolveUnitLength).
   /// </summary>
   [System.Flags]
   internal enum BorderFlags
@@ -12,6 +13,8 @@ namespace Dalronia.Xml.Css
     /// <summary>
     /// Inherited sits above Mask, so it can be OR-ed onto any category code without changing it.
     /// </summary>
-    Position = 0xC00, Mask = 0xF00, Inherited = 0x1000
+    Position = 0xC00, Mask = 0xF00, Inherited = 0x1000,
+    /// <summary>Line height, under the hidden name a baseline shift passes as its percentage base.</summary>
+    n26A5 = Color
   }
 }

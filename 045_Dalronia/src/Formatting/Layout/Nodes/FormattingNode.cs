@@ -111,30 +111,30 @@ namespace Dalronia.Formatting.Layout.Nodes {
         /// </summary>
         protected virtual double ResolveUnitLength(BorderFlags reference, LengthUnit side) {
             switch (reference) {
-                case BorderFlags.LineHeight:
-                case BorderFlags.FontSize: {
+                case BorderFlags.Color:
+                case BorderFlags.Font: {
                         InlineBox e = CurrentLayout;
                         return e != null ? e.Source.Data.Mid : double.NaN;
                     }
-                case BorderFlags.ParentWidth: {
+                case BorderFlags.Page: {
                         // Takes the parent's content extent at the end edge on this node's axis,
                         // so Parent must not be null here.
-                        return Parent.Metrics.ContentBox.GetExtent(Edges.End);
+                        return Parent.Metrics.Edges.GetSpan(Edges.End);
                     }
                 case BorderFlags.Padding:
                 case BorderFlags.Margin:
                 case BorderFlags.Border: {
                         FormattingNode table = FindPageAncestor();
-                        return table != null ? table.Metrics.ContentBox.GetExtent(table.Edges.End) : double.NaN;
+                        return table != null ? table.Metrics.Edges.GetSpan(table.Edges.End) : double.NaN;
                     }
                 case BorderFlags.Indent:
-                case BorderFlags.Width:
-                case BorderFlags.Height:
-                case BorderFlags.Spacing: {
+                case BorderFlags.Text:
+                case BorderFlags.Position:
+                case BorderFlags.Background: {
                         FormattingNode block = FindPageAncestor();
-                        // The side bits from the packed value are cast straight to an edge, so
-                        // their numbering must match Edge.
-                        return block != null ? block.Metrics.ContentBox.GetExtent((Edge) side) : double.NaN;
+                        // The side bits from the packed value are cast straight back to the Side
+                        // they were packed from.
+                        return block != null ? block.Metrics.Edges.GetSpan((Side) side) : double.NaN;
                     }
             }
             return double.NaN;

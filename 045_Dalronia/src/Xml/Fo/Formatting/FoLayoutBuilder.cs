@@ -2812,7 +2812,7 @@ namespace Dalronia.Xml.Fo.Formatting
 			borders.ThickLength = inputSettings.BorderThick;
 
 			treeBuilder = new ComputedStyle.StyleBuilder(null, null, null, null);
-			treeBuilder.SetBorder(LineStyle.Solid, 0);
+			treeBuilder.SetBorder(LineStyle.Border, 0);
 			// The style tree root has solid borders of width zero and serves as its own parent.
 			treeBuilder.SetParent(treeBuilder.Create());
 		}

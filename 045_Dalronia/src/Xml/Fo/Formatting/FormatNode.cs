@@ -1554,7 +1554,7 @@ namespace Dalronia.Xml.Fo.Formatting
 						return row.Metrics.edges.GetSpan((Side)(unit));
 					}
 					return double.NaN;
-				case BorderFlags.ContainingWidth:
+				case BorderFlags.Color:
 					Area area = Parent;
 					// Finds the nearest ancestor with a known width and throws if none has one.
 					for (; ((area != null) 
@@ -1564,17 +1564,17 @@ namespace Dalronia.Xml.Fo.Formatting
 						throw new InvalidOperationException();
 					}
 					return area.Metrics.edges.GetSpan(Edges.End);
-				case BorderFlags.PageWidth:
-				case BorderFlags.PageHeight:
+				case BorderFlags.List:
+				case BorderFlags.Table:
 					FormattingNode page = FindPageAncestor();
 					if ((page != null)) {
 						// Page width and page height both return the page's left-axis span.
 						return page.Metrics.Edges.GetSpan(Edges.Left);
 					}
 					return double.NaN;
-				case BorderFlags.FontSize:
+				case BorderFlags.Font:
 					return ContentOwner.FontSize;
-				case BorderFlags.PageExtent:
+				case BorderFlags.Position:
 					FormattingNode ancestor = FindPageAncestor();
 					if (((ancestor != null) 
 								&& DockingHelper.IsSameAxis((Side)(unit), ancestor.Edges.Begin))) {

@@ -1092,18 +1092,18 @@ namespace Dalronia.n007A.n56D0.Formatting
             PendingPage = null;
             if (HasEmittedPage)
             {
-                page.pageStage = BorderKind.Immediate;
+                page.pageStage = BorderKind.Both;
             }
             switch (page.pageStage)
             {
-                case BorderKind.Deferred:
+                case BorderKind.Inner:
                     if (!UsesPageHandler && !HasEmittedPage)
                     {
                         QueuedPages.Add(page);
                         return;
                     }
                     break;
-                case BorderKind.Immediate:
+                case BorderKind.Both:
                     break;
                 default:
                     return;
