@@ -534,7 +534,7 @@ namespace Dalronia.Layout
             int oldContext = context.Dest.BeginOptionalContent(group);
             context.Dest.ConcatMatrix(Transform);
 
-            if (Geometry != null)
+            if (FillNode != null)
             {
                 // Maps the unit box onto Bounds and flips y, so that the geometry's top-down
                 // coordinates draw upright.
@@ -599,9 +599,9 @@ namespace Dalronia.Layout
 
                 if (line != null)
                 {
-                    bool ignoreAngle = Geometry.Attributes.Get(4203) == null || (
-                                     !Geometry.Attributes.Get(4203).ToString().Contains("line") &&
-                                     !Geometry.Attributes.Get(4203).ToString().Contains("straight") //straight connector
+                    bool ignoreAngle = FillNode.Attributes.Get(4203) == null || (
+                                     !FillNode.Attributes.Get(4203).ToString().Contains("line") &&
+                                     !FillNode.Attributes.Get(4203).ToString().Contains("straight") //straight connector
                                  );
 
                     DocumentElement2 headEnd = line.FindChild(620759460);
@@ -619,7 +619,7 @@ namespace Dalronia.Layout
                 }
 
                 context.Dest.SetFillColor(previousFill);
-                DrawGeometry(Geometry, context.Dest, options);
+                DrawGeometry(FillNode, context.Dest, options);
 
             }
             // Closes the optional content group before the saved state is restored.

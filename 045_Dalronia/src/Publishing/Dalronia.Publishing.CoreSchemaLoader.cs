@@ -99,6 +99,11 @@ namespace Dalronia.Publishing
         internal ElementDefinition unionType;
         internal ElementDefinition importType;
         internal ElementDefinition schemaType;
+        /// <summary>
+        /// The block group the content formatter wraps a framed paragraph in, and closes a
+        /// rows-only worksheet group with; its code is the one the formatter gives a block group.
+        /// </summary>
+        internal ElementDefinition n5C7B;
 
         public CoreSchemaLoader()
         {
@@ -143,7 +148,7 @@ namespace Dalronia.Publishing
             attributeFactories.Add(2, new NodeComparer(CreateAttribute<MeasureParser>));
             attributeFactories.Add(3, new NodeComparer(CreateAttribute<SizeParser>));
             attributeFactories.Add(4, new NodeComparer(CreateAttribute<AlternateContentParser>));
-            attributeFactories.Add(5, new NodeComparer(CreateAttribute<DiagramValueAttribute>));
+            attributeFactories.Add(5, new NodeComparer(CreateAttribute<OperandAttributeParser>));
             attributeFactories.Add(6, new NodeComparer(CreateAttribute<BevelStyle>));
             attributeFactories.Add(7, new NodeComparer(CreateAttribute<BooleanValue>));
             attributeFactories.Add(8, new NodeComparer(CreateAttribute<ChartBuildType>));
@@ -169,7 +174,7 @@ namespace Dalronia.Publishing
             attributeFactories.Add(28, new NodeComparer(CreateAttribute<UnderlineType>));
             attributeFactories.Add(29, new NodeComparer(CreateAttribute<BackgroundOrShape>));
             attributeFactories.Add(30, new NodeComparer(CreateAttribute<TickMarkKind>));
-            attributeFactories.Add(31, new NodeComparer(CreateAttribute<DiagramKindAttribute>));
+            attributeFactories.Add(31, new NodeComparer(CreateAttribute<ExpressionAttributeParser>));
             attributeFactories.Add(32, new NodeComparer(CreateAttribute<GridlineAxes>));
             attributeFactories.Add(33, new NodeComparer(CreateAttribute<ColorPattern>));
             attributeFactories.Add(34, new NodeComparer(CreateAttribute<ArrowLength>));
@@ -627,6 +632,7 @@ namespace Dalronia.Publishing
             keyrefType = new ElementDefinition(primaryNamespace, tagTable.LookupTag(5633), null);
             // selectorType is the only element definition here that uses the tertiary namespace.
             selectorType = new ElementDefinition(tertiaryNamespace, tagTable.LookupTag(6036), null);
+            n5C7B = new ElementDefinition(primaryNamespace, tagTable.LookupTag(1827), null);
             // The streams are closed only after ReadSchema and the tag lookups have finished with
             // them.
             core2003Stream.Close();

@@ -503,18 +503,18 @@ namespace Dalronia.Formatting.Contents
                 xml.WriteAttributeString("flow-name", flowName);
             }
 
-            if (element.source != null && element.Kind != ElementKind.Plain)
+            if (element.source != null && element.Kind != ElementKind.Text)
             {
                 xml.WriteAttributeString(tagAttribute, element.source.Name.LocalName.ToString());
             }
 
-            if (element.source == null || element.Kind != ElementKind.Plain)
+            if (element.source == null || element.Kind != ElementKind.Text)
             {
                 xml.WriteAttributeString("area-layout", element.Options.ToString());
             }
 
             var attributes = element.Attributes;
-            if (attributes != null && element.Kind != ElementKind.Plain)
+            if (attributes != null && element.Kind != ElementKind.Text)
             {
                 Dalronia.Xml.Attributes.IAttributeValue value;
                 TextBuilder text;
@@ -550,7 +550,7 @@ namespace Dalronia.Formatting.Contents
                     case ElementKind.Frame:
                         name = "paragraph";
                         break;
-                    case ElementKind.n0171:
+                    case ElementKind.Shapes2:
                         name = "space";
                         break;
                     case ElementKind.Row:
@@ -573,7 +573,7 @@ namespace Dalronia.Formatting.Contents
             if (name != null)
                 xml.WriteStartElement(name);
 
-            if (element.Kind != ElementKind.Plain)
+            if (element.Kind != ElementKind.Text)
             {
                 xml.WriteAttributeString("id", element.Id.ToString());
                 WriteAttributes(element, xml, tagAttribute, flowName);
@@ -642,9 +642,9 @@ namespace Dalronia.Formatting.Contents
                 }
             }
 
-            // Plain elements write only their text, with no element or attributes, so text nodes
+            // Text elements write only their text, with no element or attributes, so text nodes
             // appear inline in the dump.
-            if (element.source != null && element.Kind == ElementKind.Plain)
+            if (element.source != null && element.Kind == ElementKind.Text)
             {
                 xml.WriteValue(GetNodeText(element));
             }

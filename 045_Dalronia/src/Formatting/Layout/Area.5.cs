@@ -807,8 +807,9 @@ namespace Dalronia.Formatting.Layout
             return false;
         }
         /// <summary>
-        /// On the first pass a rule renderer is created and stored, and output is disabled while
-        /// children render; the rules are drawn afterwards at the line's begin edge.
+        /// On the first pass a rule renderer is created and stored, and the destination's
+        /// text-written flag is cleared before children render; the rules are drawn afterwards at
+        /// the line's begin edge.
         /// </summary>
         private void EmitOutput()
         {
@@ -817,7 +818,7 @@ namespace Dalronia.Formatting.Layout
             {
                 renderer = new RuleRenderer(HasPendingOutput());
                 SetProperty<RuleRenderer>(PropertyKey.Placement, renderer);
-                Context.Output.Dest.Enabled = false;
+                Context.Output.Dest.IsRecording = false;
             }
             foreach (Area child in Children)
             {

@@ -106,7 +106,7 @@ namespace Dalronia.Layout.Formatting
                         // last child of their own parent. The evaluation stops at the first
                         // failure. IsLastChild is therefore only reached on ancestors once the
                         // earlier checks have held.
-                        if (node.Parent.Name.n26F4 != 486543900 || !IsSingleWrapper(node) || !IsLastChild(node) || !IsLastChild(node.Parent) || !IsLastChild(node.Parent.Parent) || !IsLastChild(node.Parent.Parent.Parent))
+                        if (node.Parent.Name.HashKey != 486543900 || !IsSingleWrapper(node) || !IsLastChild(node) || !IsLastChild(node.Parent) || !IsLastChild(node.Parent.Parent) || !IsLastChild(node.Parent.Parent.Parent))
                         {
                             break;
                         }
@@ -116,7 +116,7 @@ namespace Dalronia.Layout.Formatting
                         // last sibling must be named 486543918. Only then does the node become
                         // transparent and terminal. For example, with 5 siblings the ancestor must
                         // be at index 3.
-                        if (ancestor == null || ancestor.Parent.Children3.IndexOf(ancestor) != ancestor.Parent.Children3.Count - 2 || ancestor.Parent.Children3[ancestor.Parent.Children3.Count - 1].Name.n26F4 != 486543918)
+                        if (ancestor == null || ancestor.Parent.Children3.IndexOf(ancestor) != ancestor.Parent.Children3.Count - 2 || ancestor.Parent.Children3[ancestor.Parent.Children3.Count - 1].Name.HashKey != 486543918)
                         {
                             break;
                         }
@@ -161,7 +161,7 @@ namespace Dalronia.Layout.Formatting
                     // Appends a one-character text child after the inherited styles are copied.
                     // The copy has to come first, so the node's style is already populated when
                     // the child is added.
-                    node.Children3.Add(new TextElement(DocumentStyles.n5B19, node, node.Info, new string('·', 1), ContentOptions.FontType.n5B1A));
+                    node.Children3.Add(new TextElement(DocumentStyles.annotationType, node, node.Info, new string('·', 1), ContentOptions.FontType.n5B1A));
                     break;
 
                 case 4510:
@@ -443,8 +443,8 @@ namespace Dalronia.Layout.Formatting
                         {
                             break;
                         }
-                        TextElement marker = new TextElement(DocumentStyles.n5B19, node.Parent, node.Info, "", ContentOptions.FontType.n5B1A);
-                        marker.Attributes[documentStyles.n5A94] = new NumberAttribute(1d);
+                        TextElement marker = new TextElement(DocumentStyles.annotationType, node.Parent, node.Info, "", ContentOptions.FontType.n5B1A);
+                        marker.Attributes[documentStyles.processContentsElement] = new NumberAttribute(1d);
                         node.Parent.Children3.Add(marker);
                         break;
                     }
@@ -608,8 +608,8 @@ namespace Dalronia.Layout.Formatting
 
                     // && binds tighter than ||. The node stays opaque when its inherited attribute
                     // exists with a type other than 1, when the parent is not a Group, or when
-                    // attribute n5A94 is set.
-                    if (((DocumentElement2)node).FindInheritedAttribute() != null && ((DocumentElement2)node).FindInheritedAttribute().Type != 1 || parent.Kind != ElementKind.Group || node.Attributes[DocumentStyles.n5A94] != null)
+                    // attribute processContentsElement is set.
+                    if (((DocumentElement2)node).FindInheritedAttribute() != null && ((DocumentElement2)node).FindInheritedAttribute().Type != 1 || parent.Kind != ElementKind.Group || node.Attributes[DocumentStyles.processContentsElement] != null)
                     {
                         break;
                     }

@@ -40,7 +40,7 @@ namespace Dalronia.Layout.Formatting
                 node.Children3.Add(nodeCache[oDataAtt.ToString()]);
                 return;
             }
-            else if (oDataAtt != null && DocumentStyles.n00E5 != null)
+            else if (oDataAtt != null && DocumentStyles.Resolver != null)
             {
                 // The node's Info.UserState is cast to PackagePart. The relationship is looked up
                 // by the attribute's string, which is used as the relationship id.
@@ -51,7 +51,7 @@ namespace Dalronia.Layout.Formatting
                         // GetFile targets are parsed as HTML. The embedded stylesheet is applied
                         // before Parse. The styled result is cached and attached under this node.
                         InputSource reference = InputSource.Create(action.Content, action.Name, null, this.n00B0, oDataAtt.ToString(), false, new UriResolver(false));
-                        HtmlParser parser = new HtmlParser(DocumentStyles.n00E5.n18F8.n5CA0, this.PublisherSettings.n1843, DocumentStyles.n00E5.n18F8.n5CA1, this.PublisherSettings.n1841.Entries);
+                        HtmlParser parser = new HtmlParser(DocumentStyles.Resolver.Context.RootElement, this.PublisherSettings.n1843, DocumentStyles.Resolver.Context.TopLevelElements, this.PublisherSettings.n1841.Entries);
                         // With no stream, nothing is cached and nothing is attached. The field
                         // then stays empty for this call.
                         if (reference.GetStream() != null)
@@ -62,7 +62,7 @@ namespace Dalronia.Layout.Formatting
                                 return;
                             else
                             {
-                                docElement.Extensions.Add(NodeKind.n4D02, DocumentStyles.n00E5.n18F8);
+                                docElement.Extensions.Add(NodeKind.n4D02, DocumentStyles.Resolver.Context);
                                 // The first manifest resource whose name ends in "default.css" is
                                 // used. The break stops the search after that match, so any later
                                 // match is ignored. A null stream skips to the next candidate.
@@ -98,7 +98,7 @@ namespace Dalronia.Layout.Formatting
                         Stream scriptStream = ToSeekableStream(action.Content);
                         if (scriptStream == null)
                             return;
-                        var docBinary = Package.Open(scriptStream, false, DocumentStyles, PublisherSettings.n1843, PublisherSettings.n0083, PublisherSettings, documentStyles.n5C46);
+                        var docBinary = Package.Open(scriptStream, false, DocumentStyles, PublisherSettings.n1843, PublisherSettings.n0083, PublisherSettings, documentStyles.CoreTypes);
                         if (docBinary == null)
                             return;
 

@@ -831,7 +831,7 @@ namespace Dalronia.Layout.Formatting
                     {
                         switch (Style.Get<Dalronia.Documents.Theme.Anchor>(Keys.Metrics))
                         {
-                            case Dalronia.Documents.Theme.Anchor.n062E:
+                            case Dalronia.Documents.Theme.Anchor.Baseline:
                                 state.Alignment = GlyphKind.BaseLine;
                                 break;
                             case Dalronia.Documents.Theme.Anchor.Bottom:
@@ -840,7 +840,7 @@ namespace Dalronia.Layout.Formatting
                             case Dalronia.Documents.Theme.Anchor.Top:
                                 state.Alignment = GlyphKind.Ascending;
                                 break;
-                            case Dalronia.Documents.Theme.Anchor.n24F6:
+                            case Dalronia.Documents.Theme.Anchor.Center:
                                 state.Alignment = GlyphKind.CapHeightLine;
                                 break;
                             case Dalronia.Documents.Theme.Anchor.Auto:
@@ -1124,7 +1124,7 @@ namespace Dalronia.Layout.Formatting
                     container.ExpandBounds(layout, layout.Top, layout.Bottom);
                     return;
 
-                case ElementKind.n0171:
+                case ElementKind.Shapes2:
                     layout.AdjustOffset(container);
                     return;
 
@@ -2012,8 +2012,8 @@ namespace Dalronia.Layout.Formatting
             }
             else
             {
-                set.Columns[Edges.Left].Size = set.Input.n27BD.Width;
-                set.Columns[Edges.Top].Size = set.Input.n27BD.Height;
+                set.Columns[Edges.Left].Size = set.Input.RenderBounds.Width;
+                set.Columns[Edges.Top].Size = set.Input.RenderBounds.Height;
             }
 
             set.Columns[Edges.Left].Length = new FuzzyNumber(1d);

@@ -428,8 +428,8 @@ namespace Dalronia.Layout.TextPaths
           _data.RenderBounds = m.Transform((IQuadrilateral)_data.RenderBounds).BBox;
       }
 
-      var flip = _current.Node.Attributes.Get(2117) as FlipAttribute;
-      flip = flip ?? _current.Node.Attributes.Get(geometry.Flip) as FlipAttribute;
+      var flip = _current.Node.Attributes.Get(2117);
+      flip = flip ?? _current.Node.Attributes.Get(geometry.Flip);
       if (flip == null)
       {
         return;
@@ -438,20 +438,20 @@ namespace Dalronia.Layout.TextPaths
       switch (flip.Type)
       {
         // This mirrors x about the centre of the box: x becomes Left+Right-x.
-        case FlipType.Vertical:
+        case Dalronia.Xml.Css.Attributes2.AxisAttribute.Horizontal:
           ApplyMatrix(new Dalronia.Drawing.AffineMatrix(
             -1, 0,
             0, 1,
             Bounds.Left + Bounds.Right, 0));
           break;
-        case FlipType.Landanor:
+        case Dalronia.Xml.Css.Attributes2.AxisAttribute.Vertical:
           // This mirrors y about the centre of the box: y becomes Top+Bottom-y.
           ApplyMatrix(new Dalronia.Drawing.AffineMatrix(
             1, 0,
             0, -1,
             0, Bounds.Top + Bounds.Bottom));
           break;
-        case FlipType.Both:
+        case Dalronia.Xml.Css.Attributes2.AxisAttribute.Both:
           ApplyMatrix(new Dalronia.Drawing.AffineMatrix(
             -1, 0,
             0, -1,

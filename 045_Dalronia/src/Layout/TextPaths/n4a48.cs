@@ -199,7 +199,7 @@ namespace Dalronia.Layout.TextPaths
             // Scale from percent to the target unit on the x axis. Size and position keywords are
             // multiplied by it.
             double width = context.Convert(AttributeKind.Percent, unit, Drawing.LengthConverter.ShapeAxis.X);
-            double emusinch = context.Convert(AttributeKind.Percent, AttributeKind.n3496, Drawing.LengthConverter.ShapeAxis.X);
+            double emusinch = context.Convert(AttributeKind.Percent, AttributeKind.Emu, Drawing.LengthConverter.ShapeAxis.X);
 
             switch (attribute.kind)
             {

@@ -16,9 +16,9 @@ namespace Dalronia.Formatting.Layout.Nodes {
         }
 
         public override DecorationStyle CreateListStyle() {
-            // Only reference areas whose content style carries the decorated flag produce a style;
+            // Only text areas whose content style carries the decorated flag produce a style;
             // every other node returns null.
-            if (Definition.type == ElementKind.RefArea && Content != null && (Content.Style.Flags & LineFlags.Decorated) != 0) {
+            if (Definition.type == ElementKind.Text && Content != null && (Content.Style.Flags & LineFlags.Decorated) != 0) {
                 DecorationStyle landmarks = new DecorationStyle();
                 if ((Content.Style.Flags & LineFlags.Underline) != 0) {
                     landmarks.underline = true;

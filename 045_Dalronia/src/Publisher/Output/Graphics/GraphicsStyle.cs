@@ -195,6 +195,27 @@ namespace Dalronia.Publisher.Output.Graphics
         }
 
         /// <summary>
+        /// Back to identity transforms and empty clips, as a newly swapped-in layer starts; colours,
+        /// line settings and optional content stay.
+        /// </summary>
+        internal void Reset()
+        {
+            FillTransformField = StrokeTransformField = AffineMatrix.Identity;
+            FillClipField = Drawing.Graphics.PathCollection.Empty();
+            StrokeClipField = Drawing.Graphics.PathCollection.Empty();
+        }
+
+        /// <summary>This state, as the layout code reaches it to set its layer.</summary>
+        internal GraphicsStyle Current { get { return this; } }
+
+        /// <summary>The optional content both fill and stroke are drawn in; null draws outside any.</summary>
+        internal IContentVisibility Layer
+        {
+            get { return FillContentField; }
+            set { FillContentField = StrokeContentField = value; }
+        }
+
+        /// <summary>
         /// Stroke transform, clip and content carry over to the clone. Fill transform, clip and
         /// content are reset to identity, an empty clip and null.
         /// </summary>

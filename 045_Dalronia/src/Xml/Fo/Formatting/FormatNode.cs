@@ -748,7 +748,7 @@ namespace Dalronia.Xml.Fo.Formatting
 							break;
 					}
 					break;
-				case ElementKind.Wrapper:
+				case ElementKind.Shapes2:
 					box.AdjustOffset(parentBox);
 					break;
 			}

@@ -481,7 +481,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 }
                 break;
 
-            case ElementKind.Inline:
+            case ElementKind.Shapes2:
                 ov.AdjustOffset(parent);
                 break;
             }

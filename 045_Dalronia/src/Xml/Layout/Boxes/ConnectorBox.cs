@@ -38,9 +38,9 @@ namespace Dalronia.Xml.Layout.Boxes
         {
             this.upper = this.CreateChild(0, true);
             this.lower = this.CreateChild(1, true);
-            this.lineThickness = this.GetLength(this.context.Settings.n428A);
+            this.lineThickness = this.GetLength(this.context.Settings.LineThickness);
             this.lineThickness = double.IsNaN(this.lineThickness) ? 0.0 : this.lineThickness;
-            if (this.context.Settings.n39B4.GetAttribute(this.source).Type == 2)
+            if (this.context.Settings.Bevelled.GetAttribute(this.source).Type == 2)
             {
                 this.LayoutLandanor();
             }
@@ -56,7 +56,7 @@ namespace Dalronia.Xml.Layout.Boxes
                 this.lower.offset[Side.Bottom] = bottom - this.lower.bounds[Side.Bottom];
                 // Alignment codes 2, 3 and 1 put a child at the left, right and centre; any other
                 // code leaves the offset unchanged.
-                switch (this.source.Attributes[this.context.Settings.n4478].Type)
+                switch (this.source.Attributes[this.context.Settings.NumAlign].Type)
                 {
                     case 2:
                         this.upper.offset[Side.Right] = this.upper.bounds[Side.Left];
@@ -70,7 +70,7 @@ namespace Dalronia.Xml.Layout.Boxes
                         this.upper.offset[Side.Right] = this.upper.bounds[Side.Left] + ((height - this.upper.bounds.GetSpan(Side.Left)) / 2.0);
                         break;
                 }
-                switch (this.source.Attributes[this.context.Settings.n3D1C].Type)
+                switch (this.source.Attributes[this.context.Settings.DenomAlign].Type)
                 {
                     case 2:
                         this.lower.offset[Side.Right] = this.lower.bounds[Side.Left];

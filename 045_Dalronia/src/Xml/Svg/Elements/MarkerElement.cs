@@ -39,19 +39,19 @@ namespace Dalronia.Xml.Svg.Elements
 
       // When this attribute is of type 1, marker size is scaled by the current element's length on
       // the R axis relative to one percent unit.
-      if (this.Attributes[renderer.attributeNames.n4327].Type == 1)
+      if (this.Attributes[renderer.attributeNames.MarkerUnits].Type == 1)
       {
-        scale = ((LengthAttribute)renderer.CurrentElement.Attributes[renderer.attributeNames.n36C5]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.R) / renderer.Convert(AttributeKind.None, AttributeKind.Percent, LengthConverter.ShapeAxis.R);
+        scale = ((LengthAttribute)renderer.CurrentElement.Attributes[renderer.attributeNames.StrokeWidth]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.R) / renderer.Convert(AttributeKind.None, AttributeKind.Percent, LengthConverter.ShapeAxis.R);
       }
 
-      double width = ((LengthAttribute)Attributes[renderer.attributeNames.n4328]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
-      double height = ((LengthAttribute)Attributes[renderer.attributeNames.n4323]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Height);
+      double width = ((LengthAttribute)Attributes[renderer.attributeNames.MarkerWidth]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Width);
+      double height = ((LengthAttribute)Attributes[renderer.attributeNames.MarkerHeight]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Height);
       viewport = new BoundingRect(0, 0, width * scale, height * scale);
 
       double x, y, width1, height1;
 
       MultipleAttribute viewBox =
-          (MultipleAttribute)Attributes[renderer.attributeNames.n2515];
+          (MultipleAttribute)Attributes[renderer.attributeNames.ViewBox];
       // With no viewBox the content space equals the viewport, so the transform below reduces to
       // the identity scaled by one.
       if (null == viewBox)
@@ -69,7 +69,7 @@ namespace Dalronia.Xml.Svg.Elements
       }
 
       MultipleAttribute preserveAspectRatio =
-          (MultipleAttribute)Attributes[renderer.attributeNames.n45EC];
+          (MultipleAttribute)Attributes[renderer.attributeNames.PreserveAspectRatio];
       // Type 1 stretches each axis on its own; width1 or height1 of zero gives an infinite scale
       // here.
       if (preserveAspectRatio.Children[1].Type == 1)
@@ -134,13 +134,13 @@ namespace Dalronia.Xml.Svg.Elements
         }
       }
 
-      refX = ((LengthAttribute)Attributes[renderer.attributeNames.n46B4]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.X);
-      refY = ((LengthAttribute)Attributes[renderer.attributeNames.n46B5]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Y);
+      refX = ((LengthAttribute)Attributes[renderer.attributeNames.RefX]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.X);
+      refY = ((LengthAttribute)Attributes[renderer.attributeNames.RefY]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Y);
       // The reference point is converted into viewport space so Render can subtract it from the
       // vertex position.
       transform.Transform(ref refX, ref refY);
 
-      LengthAttribute att = Attributes[renderer.attributeNames.n4515] as LengthAttribute;
+      LengthAttribute att = Attributes[renderer.attributeNames.Orient] as LengthAttribute;
       if (att != null)
       {
         orientation = att.GetLength(AttributeKind.Radian, renderer, LengthConverter.ShapeAxis.FullTurn);
@@ -172,28 +172,28 @@ namespace Dalronia.Xml.Svg.Elements
         switch (type)
         {
           case Type.Start:
-            angle = PathInfo.n7CA9.Value;
+            angle = PathInfo.OutAngle.Value;
             break;
           case Type.Middle:
-            angle = (PathInfo.n7CA9.Value + PathInfo.n7CA8.Value) / 2.0;
-            if (PathInfo.n7CA9.Value > Math.PI / 2.0)
+            angle = (PathInfo.OutAngle.Value + PathInfo.InAngle.Value) / 2.0;
+            if (PathInfo.OutAngle.Value > Math.PI / 2.0)
             {
               angle += Math.PI;
             }
             break;
           case Type.End:
-            angle = PathInfo.n7CA8.Value;
+            angle = PathInfo.InAngle.Value;
             break;
         }
       }
 
       // Calculate rotate matrix.
-      AffineMatrix m = AffineMatrix.CreateRotation(angle, PathInfo.n5517.X, PathInfo.n5517.Y);
+      AffineMatrix m = AffineMatrix.CreateRotation(angle, PathInfo.Position.X, PathInfo.Position.Y);
       // Applied after the rotation, this translation moves the transformed reference point onto
       // the vertex.
       m = m.Multiply(new AffineMatrix(
           1, 0, 0, 1,
-          PathInfo.n5517.X - refX, PathInfo.n5517.Y - refY));
+          PathInfo.Position.X - refX, PathInfo.Position.Y - refY));
 
       renderer.ApplyMatrix(m.Multiply(transform));
 

@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Svg.Elements
     /// </summary>
     public override void ResolvePath()
     {
-      PathDataAttribute attr = (PathDataAttribute)Attributes[n002C.n0155];
+      PathDataAttribute attr = (PathDataAttribute)Attributes[Schema.PathData];
       if (null != attr)
       {
         this.path = attr.Path;

@@ -23,7 +23,7 @@ namespace Dalronia.Xml.Svg.Elements
     /// </summary>
     public override void ResolvePath()
     {
-      MultipleAttribute attr = (MultipleAttribute)Attributes[n002C.n03E6];
+      MultipleAttribute attr = (MultipleAttribute)Attributes[Schema.Points];
       if (null == attr) return;
       int count = attr.Children.Count / 2;
 
@@ -43,7 +43,7 @@ namespace Dalronia.Xml.Svg.Elements
             (LengthAttribute)attr.Children[2 * i + 1]);
       }
       // The line option is reset to NoPaint once the points are added.
-      this.n7CB5 = LineOptions.NoPaint;
+      this.lineOptions = LineOptions.NoPaint;
     }
   }
 }

@@ -35,21 +35,21 @@ namespace Dalronia.Xml.Svg.Elements
 
     public override void ResolvePath()
     {
-      double left;
-      double top;
-      double right;
-      double bottom;
+      LengthAttribute left;
+      LengthAttribute top;
+      LengthAttribute right;
+      LengthAttribute bottom;
 
-      left = Get(n002C.n013A);
-      top = Get(n002C.n013B);
+      left = Get(Schema.X);
+      top = Get(Schema.Y);
 
       // Right and bottom are the origin plus size, so a zero width or height gives a degenerate
       // shape.
-      right = Get(n002C.n013A) + Get(n002C.n016A);
-      bottom = Get(n002C.n013B) + Get(n002C.n0342);
+      right = Get(Schema.X) + Get(Schema.Width);
+      bottom = Get(Schema.Y) + Get(Schema.Height);
 
-      double radiusX = Get(n002C.n1944);
-      double radiusY = Get(n002C.n1945);
+      LengthAttribute radiusX = Get(Schema.Rx);
+      LengthAttribute radiusY = Get(Schema.Ry);
 
       path.Pie(
           left,

@@ -125,7 +125,7 @@ namespace Dalronia.Xml.Svg.Elements
 
     public override void Render(SvgRenderer renderer)
     {
-      if (this.Attributes[renderer.attributeNames.n13FB].Type == 2)
+      if (this.Attributes[renderer.attributeNames.Space].Type == 2)
       {
         TextBuilder.IsSpaced = false;
       }
@@ -152,7 +152,7 @@ namespace Dalronia.Xml.Svg.Elements
       renderer.RenderChildren();
       renderer.End(this);
 
-      n0CD7(renderer);
+      ReportProgress(renderer);
     }
   }
 }

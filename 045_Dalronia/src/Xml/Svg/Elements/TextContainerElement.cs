@@ -28,7 +28,7 @@ namespace Dalronia.Xml.Svg.Elements
       // Actual if this when exist tag has display='none'
       if (((int)renderer.CurrentRenderMode == 0) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox))
       {
-        Dalronia.Xml.Attributes.IAttributeValue disparr = Attributes[renderer.attributeNames.n134C];
+        Dalronia.Xml.Attributes.IAttributeValue disparr = Attributes[renderer.attributeNames.Display];
         if (null != disparr && disparr.Type == 17)
         {
           return;
@@ -68,7 +68,7 @@ namespace Dalronia.Xml.Svg.Elements
     /// </summary>
     public override void BindText(TextShaper shaper)
     {
-      this.n2DA8 = shaper.LastNode;
+      this.start = shaper.LastNode;
 
       if (null != this.Children3)
       {
@@ -82,13 +82,13 @@ namespace Dalronia.Xml.Svg.Elements
           }
         }
       }
-      this.n16C8 = shaper.LastNode;
+      this.end = shaper.LastNode;
     }
 
     public override void Render(SvgRenderer renderer)
     {
       // Text not yet bound is shaped here; if no layout results, nothing is drawn.
-      if (null == n2DA8)
+      if (null == start)
       {
         TextShaper shaper = new TextShaper();
         BindText(shaper);
@@ -100,7 +100,7 @@ namespace Dalronia.Xml.Svg.Elements
         }
       }
 
-      TextData textData = n2DA8.Owner;
+      TextData textData = start.Owner;
 
       int index = -2;
       while ((index = textData.Entries.n1A7F(index)) != -1)
@@ -116,8 +116,8 @@ namespace Dalronia.Xml.Svg.Elements
 
       CharacterLayout charOrderPos = new CharacterLayout();
 
-      TextNavigator navigator = new TextNavigator(n2DA8);
-      while (navigator.MoveNext(n16C8, 65535))
+      TextNavigator navigator = new TextNavigator(start);
+      while (navigator.MoveNext(end, 65535))
       {
         if (navigator.Entry.Font != null)
         {
@@ -134,20 +134,20 @@ namespace Dalronia.Xml.Svg.Elements
 
       renderer.Begin(this);
       this.hasBegun = true;
-      n7CC4(charOrderPos, renderer);
+      ApplyPositions(charOrderPos, renderer);
 
       double x = 0;
       double y = 0;
       TextAlignment alignment = TextAlignment.n1953;
 
-      Dalronia.Xml.Attributes.IAttributeValue anchor = renderer.attributeNames.n0117.GetAttribute(this);
+      Dalronia.Xml.Attributes.IAttributeValue anchor = renderer.attributeNames.Direction.GetAttribute(this);
 
       if (null != anchor && anchor.Type == 2)
       {
         alignment = TextAlignment.n1AF1;
       }
 
-      Dalronia.Xml.Attributes.IAttributeValue direction = renderer.attributeNames.n18C1.GetAttribute(this);
+      Dalronia.Xml.Attributes.IAttributeValue direction = renderer.attributeNames.WritingMode.GetAttribute(this);
 
       if (direction != null)
       {
@@ -159,7 +159,7 @@ namespace Dalronia.Xml.Svg.Elements
 
       ArrangeText(renderer, alignment, ref x, ref y, charOrderPos);
 
-      n0CD7(renderer);
+      ReportProgress(renderer);
       renderer.End(this);
     }
   }

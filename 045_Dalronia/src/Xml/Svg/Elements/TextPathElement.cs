@@ -41,7 +41,7 @@ namespace Dalronia.Xml.Svg.Elements
         ElementNode element;
         // The lookup result is cached only when the reference resolves to a path element;
         // otherwise it is looked up again on the next access.
-        root.definitions.TryGetValue(Attributes[n002C.n273E].ToString(), out element);
+        root.definitions.TryGetValue(Attributes[Schema.Href].ToString(), out element);
         pathElement = element as PathDataElement;
 
         return pathElement;
@@ -50,7 +50,7 @@ namespace Dalronia.Xml.Svg.Elements
 
     public override void BindText(TextShaper shaper)
     {
-      this.n2DA8 = shaper.LastNode;
+      this.start = shaper.LastNode;
       if (null != this.Children3)
       {
         TextBaseElement textTag;
@@ -63,7 +63,7 @@ namespace Dalronia.Xml.Svg.Elements
           }
         }
       }
-      this.n16C8 = shaper.LastNode;
+      this.end = shaper.LastNode;
     }
 
     public override void ArrangeText(SvgRenderer renderer, TextAlignment alignment,
@@ -73,7 +73,7 @@ namespace Dalronia.Xml.Svg.Elements
       // Actual if this when exist tag has display='none'
       if (((int)renderer.CurrentRenderMode == 0) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox))
       {
-        IAttributeValue disparr = Attributes[renderer.attributeNames.n134C];
+        IAttributeValue disparr = Attributes[renderer.attributeNames.Display];
         if (null != disparr && disparr.Type == 17)
         {
           return;
@@ -84,15 +84,15 @@ namespace Dalronia.Xml.Svg.Elements
 
       // Begin has already been called, so this early return leaves the element without a matching
       // End.
-      if (null == this.n2DA8 || null == this.n16C8)
+      if (null == this.start || null == this.end)
       {
         return;
       }
 
-      TextNavigator navigator = new TextNavigator(this.n2DA8);
+      TextNavigator navigator = new TextNavigator(this.start);
       Path2 path = renderer.CollectPath(this.PathReference);
       double startOffset =
-          renderer.GetLength(renderer.attributeNames.n25FE, path.Length, 0);
+          renderer.GetLength(renderer.attributeNames.StartOffset, path.Length, 0);
 
       double startOffsetToShow = startOffset;
 
@@ -107,7 +107,7 @@ namespace Dalronia.Xml.Svg.Elements
 
       #region Сдвиг, расчёты и др.
 
-      while (navigator.MoveNext(this.n16C8, 65535))
+      while (navigator.MoveNext(this.end, 65535))
       {
         if (null == navigator.Entry.Font)
         {
@@ -155,7 +155,7 @@ namespace Dalronia.Xml.Svg.Elements
         // of the measured text length.
         if (layout[navigator.Index].Hidden)
         {
-          switch (Attributes[renderer.attributeNames.n36C9].Type)
+          switch (Attributes[renderer.attributeNames.TextAnchor].Type)
           {
             case 2:
               startOffsetToShow -= SvgTextNode.MeasureLength(navigator, layout, style) / 2;

@@ -39,7 +39,7 @@ namespace Dalronia.Xml.Svg.Elements
         }
 
         ElementNode element;
-        root.definitions.TryGetValue(Attributes[n002C.n273E].ToString(), out element);
+        root.definitions.TryGetValue(Attributes[Schema.Href].ToString(), out element);
         referencedElement = element as TextBaseElement;
 
         if (null != referencedElement)
@@ -61,8 +61,8 @@ namespace Dalronia.Xml.Svg.Elements
       if (null != TextReference)
       {
         TextReference.BindText(shaper);
-        this.n2DA8 = referencedElement.n2DA8;
-        this.n16C8 = referencedElement.n16C8;
+        this.start = referencedElement.start;
+        this.end = referencedElement.end;
       }
     }
 
@@ -71,7 +71,7 @@ namespace Dalronia.Xml.Svg.Elements
     {
       if (((int)renderer.CurrentRenderMode == 0) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox))
       {
-        IAttributeValue disparr = Attributes[renderer.attributeNames.n134C];
+        IAttributeValue disparr = Attributes[renderer.attributeNames.Display];
         if (null != disparr && disparr.Type == 17)
         {
           return;
@@ -80,7 +80,7 @@ namespace Dalronia.Xml.Svg.Elements
 
       #region Check some things
 
-      if (null == this.n2DA8 || null == this.n16C8)
+      if (null == this.start || null == this.end)
       {
         return;
       }

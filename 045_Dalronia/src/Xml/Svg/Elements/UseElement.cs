@@ -32,7 +32,7 @@ namespace Dalronia.Xml.Svg.Elements
       renderer.ApplyMask();
       renderer.ApplyClipPath();
 
-      GraphicElement use = renderer.ResolveReference(this.Attributes[renderer.attributeNames.n273E]) as GraphicElement;
+      GraphicElement use = renderer.ResolveReference(this.Attributes[renderer.attributeNames.Href]) as GraphicElement;
       if (null != use)
       {
         use.Render(renderer);
@@ -41,7 +41,7 @@ namespace Dalronia.Xml.Svg.Elements
 
       renderer.End(this);
 
-      n0CD7(renderer);
+      ReportProgress(renderer);
     }
   }
 }

@@ -27,8 +27,8 @@ namespace Dalronia.Xml.Svg.Elements
         return;
       }
 
-      LengthAttribute attrWidth = parent.Attributes.Get(renderer.attributeNames.n016A) as LengthAttribute;
-      LengthAttribute attrHeight = parent.Attributes.Get(renderer.attributeNames.n0342) as LengthAttribute;
+      LengthAttribute attrWidth = parent.Attributes.Get(renderer.attributeNames.Width) as LengthAttribute;
+      LengthAttribute attrHeight = parent.Attributes.Get(renderer.attributeNames.Height) as LengthAttribute;
       // Width and height come from the referring use element, falling back to the current viewport
       // size.
       BoundingRect viewBox = new BoundingRect(0, 0,
@@ -40,7 +40,7 @@ namespace Dalronia.Xml.Svg.Elements
       renderer.RenderChildren();
       renderer.End(this);
 
-      n0CD7(renderer);
+      ReportProgress(renderer);
     }
   }
 }

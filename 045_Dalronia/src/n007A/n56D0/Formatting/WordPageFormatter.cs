@@ -954,7 +954,7 @@ namespace Dalronia.n007A.n56D0.Formatting
 
         ArticleLayout GetLayout(ConnectorShape shape)
         {
-            return (ArticleLayout)shape.Layout;
+            return (ArticleLayout)shape.Owner;
         }
         public override double GetLineSpacing(ContentElement element, ItemList items)
         {
