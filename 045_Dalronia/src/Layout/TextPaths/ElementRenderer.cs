@@ -612,7 +612,7 @@ namespace Dalronia.Layout.TextPaths
     public void ApplyEffects()
     {
       if (kind != ElementRenderer.RenderMode.Measure) return;
-      if (_cr.Stroke.HasEffects || _cr.Fill.HasEffects)
+      if (_cr.Stroke.IsVisible || _cr.Fill.IsVisible)
       {
         // Hidden makes the layout methods return early while the effects draw, and Measure is set
         // again afterwards.
