@@ -104,6 +104,13 @@ namespace Dalronia.Publishing
         /// rows-only worksheet group with; its code is the one the formatter gives a block group.
         /// </summary>
         internal ElementDefinition n5C7B;
+        /// <summary>The text element (tag 5302) and the character data in it (tag 1), as the content formatter names them.</summary>
+        internal ElementDefinition n5B19 { get { return annotationType; } }
+        internal ElementDefinition n5CAD { get { return anyType; } }
+        /// <summary>A worksheet cell ("c" in the spreadsheet namespace), for cells the table layout adds.</summary>
+        internal ElementDefinition CellElementName;
+        /// <summary>A cell's unqualified style index attribute ("s", the code the workbook formatter reads).</summary>
+        internal AttributeDefinition StyleAttributeName;
 
         public CoreSchemaLoader()
         {
@@ -633,6 +640,9 @@ namespace Dalronia.Publishing
             // selectorType is the only element definition here that uses the tertiary namespace.
             selectorType = new ElementDefinition(tertiaryNamespace, tagTable.LookupTag(6036), null);
             n5C7B = new ElementDefinition(primaryNamespace, tagTable.LookupTag(1827), null);
+            // The cell's code appears nowhere in the files, so its name is looked up instead.
+            CellElementName = new ElementDefinition(tagTable.LookupTag(184549376), tagTable.LookupTag("c"), null);
+            StyleAttributeName = new AttributeDefinition(null, tagTable.LookupTag(4556));
             // The streams are closed only after ReadSchema and the tag lookups have finished with
             // them.
             core2003Stream.Close();

@@ -415,7 +415,7 @@ namespace Dalronia.Formatting.Layout
 					var underlinePosition = ( ( double ) ( font.UnderlinePosition ) / ( double ) ( font.UnitsPerEm ) ) * fontSize ;
 					var underlineThickness = ( ( double ) ( font.UnderlineThickness ) / ( double ) ( font.UnitsPerEm ) ) * fontSize ;
 					var color = style.n6046 ?? Output.Dest.n3274.n2CBF ;
-					painter.AddPrimary ( startOffset, endOffset, underlinePosition, style.n0391, underlineThickness, color, true ) ;
+					painter.n7F27 ( startOffset, endOffset, underlinePosition, style.n0391, underlineThickness, color, true ) ;
 				}
 			}
 		}

@@ -67,7 +67,7 @@ namespace Dalronia.Formatting.Layout
                     // otherwise PaintSpan draws it span by span.
                     if(options.n6038)
                     {
-                        painter.AddPrimary(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.Begin), baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
+                        painter.n7F27(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.Begin), baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
                     }
                 }
 
@@ -88,7 +88,7 @@ namespace Dalronia.Formatting.Layout
 
                     if(options.n7871)
                     {
-                        painter.AddTertiary(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.End), baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
+                        painter.n807B(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.End), baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
                     }
                 }
 
@@ -106,7 +106,7 @@ namespace Dalronia.Formatting.Layout
 
                     if(options.n7870)
                     {
-                        painter.AddSecondary(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.End), baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
+                        painter.n807D(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.End), baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
                     }
                 }
 
@@ -124,17 +124,17 @@ namespace Dalronia.Formatting.Layout
             {
                 if(options.n6035 && !options.n6038 && !skip)
                 {
-                    painter.AddPrimary(startX + start, startX + end, baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
+                    painter.n7F27(startX + start, startX + end, baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
                 }
 
                 if(options.n6048 && !options.n7871 && !skip)
                 {
-                    painter.AddTertiary(startX + start, startX + end, baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
+                    painter.n807B(startX + start, startX + end, baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
                 }
 
                 if(options.n807C && !options.n7870 && !skip)
                 {
-                    painter.AddSecondary(startX + start, startX + end, baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
+                    painter.n807D(startX + start, startX + end, baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
                 }
             }
         }

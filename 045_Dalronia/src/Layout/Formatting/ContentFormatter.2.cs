@@ -161,7 +161,7 @@ namespace Dalronia.Layout.Formatting
                     // Appends a one-character text child after the inherited styles are copied.
                     // The copy has to come first, so the node's style is already populated when
                     // the child is added.
-                    node.Children3.Add(new TextElement(DocumentStyles.annotationType, node, node.Info, new string('·', 1), ContentOptions.FontType.n5B1A));
+                    node.Children3.Add(new TextElement(DocumentStyles.n5B19, node, node.Info, new string('·', 1), ContentOptions.FontType.n5B1A));
                     break;
 
                 case 4510:
@@ -443,7 +443,7 @@ namespace Dalronia.Layout.Formatting
                         {
                             break;
                         }
-                        TextElement marker = new TextElement(DocumentStyles.annotationType, node.Parent, node.Info, "", ContentOptions.FontType.n5B1A);
+                        TextElement marker = new TextElement(DocumentStyles.n5B19, node.Parent, node.Info, "", ContentOptions.FontType.n5B1A);
                         marker.Attributes[documentStyles.processContentsElement] = new NumberAttribute(1d);
                         node.Parent.Children3.Add(marker);
                         break;

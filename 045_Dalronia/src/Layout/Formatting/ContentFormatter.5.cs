@@ -770,8 +770,8 @@ namespace Dalronia.Layout.Formatting
 
         private void AppendSectionBlock(DocumentElement2 current)
         {
-            DocumentElement2 clonedCell = new DocumentElement2(DocumentStyles.annotationType, current, current.Info);
-            TextElement data = new TextElement(documentStyles.anyType, clonedCell, clonedCell.Info, "ʛ", ContentOptions.FontType.n5B1A);
+            DocumentElement2 clonedCell = new DocumentElement2(DocumentStyles.n5B19, current, current.Info);
+            TextElement data = new TextElement(documentStyles.n5CAD, clonedCell, clonedCell.Info, "ʛ", ContentOptions.FontType.n5B1A);
             clonedCell.Children3.Add(data);
             current.Children3.Add(clonedCell);
         }
