@@ -99,6 +99,18 @@ namespace Dalronia.Publishing
         internal ElementDefinition unionType;
         internal ElementDefinition importType;
         internal ElementDefinition schemaType;
+        /// <summary>
+        /// The block group the content formatter wraps a framed paragraph in, and closes a
+        /// rows-only worksheet group with; its code is the one the formatter gives a block group.
+        /// </summary>
+        internal ElementDefinition n5C7B;
+        /// <summary>The text element (tag 5302) and the character data in it (tag 1), as the content formatter names them.</summary>
+        internal ElementDefinition n5B19 { get { return annotationType; } }
+        internal ElementDefinition n5CAD { get { return anyType; } }
+        /// <summary>A worksheet cell ("c" in the spreadsheet namespace), for cells the table layout adds.</summary>
+        internal ElementDefinition CellElementName;
+        /// <summary>A cell's unqualified style index attribute ("s", the code the workbook formatter reads).</summary>
+        internal AttributeDefinition StyleAttributeName;
 
         public CoreSchemaLoader()
         {
@@ -143,7 +155,7 @@ namespace Dalronia.Publishing
             attributeFactories.Add(2, new NodeComparer(CreateAttribute<MeasureParser>));
             attributeFactories.Add(3, new NodeComparer(CreateAttribute<SizeParser>));
             attributeFactories.Add(4, new NodeComparer(CreateAttribute<AlternateContentParser>));
-            attributeFactories.Add(5, new NodeComparer(CreateAttribute<DiagramValueAttribute>));
+            attributeFactories.Add(5, new NodeComparer(CreateAttribute<OperandAttributeParser>));
             attributeFactories.Add(6, new NodeComparer(CreateAttribute<BevelStyle>));
             attributeFactories.Add(7, new NodeComparer(CreateAttribute<BooleanValue>));
             attributeFactories.Add(8, new NodeComparer(CreateAttribute<ChartBuildType>));
@@ -169,7 +181,7 @@ namespace Dalronia.Publishing
             attributeFactories.Add(28, new NodeComparer(CreateAttribute<UnderlineType>));
             attributeFactories.Add(29, new NodeComparer(CreateAttribute<BackgroundOrShape>));
             attributeFactories.Add(30, new NodeComparer(CreateAttribute<TickMarkKind>));
-            attributeFactories.Add(31, new NodeComparer(CreateAttribute<DiagramKindAttribute>));
+            attributeFactories.Add(31, new NodeComparer(CreateAttribute<ExpressionAttributeParser>));
             attributeFactories.Add(32, new NodeComparer(CreateAttribute<GridlineAxes>));
             attributeFactories.Add(33, new NodeComparer(CreateAttribute<ColorPattern>));
             attributeFactories.Add(34, new NodeComparer(CreateAttribute<ArrowLength>));
@@ -627,6 +639,10 @@ namespace Dalronia.Publishing
             keyrefType = new ElementDefinition(primaryNamespace, tagTable.LookupTag(5633), null);
             // selectorType is the only element definition here that uses the tertiary namespace.
             selectorType = new ElementDefinition(tertiaryNamespace, tagTable.LookupTag(6036), null);
+            n5C7B = new ElementDefinition(primaryNamespace, tagTable.LookupTag(1827), null);
+            // The cell's code appears nowhere in the files, so its name is looked up instead.
+            CellElementName = new ElementDefinition(tagTable.LookupTag(184549376), tagTable.LookupTag("c"), null);
+            StyleAttributeName = new AttributeDefinition(null, tagTable.LookupTag(4556));
             // The streams are closed only after ReadSchema and the tag lookups have finished with
             // them.
             core2003Stream.Close();
