@@ -87,6 +87,8 @@ namespace Dalronia.Formatting.Contents
 			get { return dockingMode; }
 		}
 		#endregion
+		internal Anchor n211D { get { return DockingModeProperty; } }
+
 		public void CreateAlternatives()
 		{
 			alternatives = new Set<ContentRegion>();

@@ -72,6 +72,8 @@ namespace Dalronia.Formatting.Contents
 		internal Number n0FE4 { get { return pageNumber; } }
 		internal int n5CB5 { get { return pageIndex; } }
 		internal Area n550E { get { return format; } }
+		/// <summary>The page is held back (not placed) while an element on it is still incomplete.</summary>
+		internal bool n5B44 { get { return pendingFlush; } set { pendingFlush = value; } }
 		public ContentLayout Layout
 		{
 			get { return layout; }

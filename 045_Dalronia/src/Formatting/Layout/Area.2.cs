@@ -218,7 +218,7 @@ namespace Dalronia.Formatting.Layout {
 				// began is marked clipped.
 				if (length > target) {
 					for (point = firstPoint; point < state.Context.Points.Count; point++) {
-						state.Context.Points[point].sizeMode.IsClipped = true;
+						state.Context.Points[point].sizeMode.n6032 = true;
 					}
 				}
 				double free = target - length;

@@ -515,26 +515,26 @@ namespace Dalronia.Formatting.Layout
             }
             switch (box.Container)
             {
-                case AlignKind.Leading:
+                case AlignKind.None:
                     Metrics.decorations[Edges.Over].Content = FuzzyValue.Empty;
                     Metrics.decorations[Edges.Under].Content = FuzzyValue.Empty;
                     break;
-                case AlignKind.Middle:
+                case AlignKind.Center:
                     FuzzyValue.Scalar shared = CreateCenteredShape(box.Source, extent);
                     Metrics.decorations[Edges.Over].Content = shared;
                     Metrics.decorations[Edges.Under].Content = shared;
                     break;
-                case AlignKind.Before:
+                case AlignKind.Start:
                     FuzzyValue.Scalar offset = CreateOffsetShape(box.Source, extent);
                     Metrics.decorations[Edges.Over].Content = offset;
                     Metrics.decorations[Edges.Under].Content = FuzzyValue.Empty;
                     break;
-                case AlignKind.After:
+                case AlignKind.End:
                     offset = CreateOffsetShape(box.Source, extent);
                     Metrics.decorations[Edges.Over].Content = FuzzyValue.Empty;
                     Metrics.decorations[Edges.Under].Content = offset;
                     break;
-                case AlignKind.n5FDE:
+                case AlignKind.Proportional:
                     FuzzyValue.Scalar.ScalarBuilder builder = Context.Layout;
                     // When the source optimum exceeds the content extent, all extra space goes
                     // under the line; otherwise the shape is split between the edges in proportion
@@ -556,7 +556,7 @@ namespace Dalronia.Formatting.Layout
                         Metrics.decorations[Edges.Under].Content = builder.Create();
                     }
                     break;
-                case AlignKind.n5FE0:
+                case AlignKind.PreferAfter:
                     FuzzyValue.Scalar.ScalarBuilder clamped = Context.Layout;
                     // Leftover space is clamped at zero, so content taller than the source never
                     // gives a negative decoration.

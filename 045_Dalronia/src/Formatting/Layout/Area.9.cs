@@ -72,11 +72,11 @@ namespace Dalronia.Formatting.Layout
                         {
                             // A break that would leave less than the minimum width before it, or
                             // after it, is blocked by making it cost infinity.
-                            tracker.Points[i].sizeMode.contentBreak = Single.PositiveInfinity;
+                            tracker.Points[i].sizeMode.Length = Single.PositiveInfinity;
                         }
 						if (!Double.IsNaN(availableWidth) && tracker.MeasureGap(i, tracker.Points.Count - 1) + actualWidth < width)
                         {
-                            tracker.Points[i].sizeMode.contentBreak = Single.PositiveInfinity;
+                            tracker.Points[i].sizeMode.Length = Single.PositiveInfinity;
                         }
                     }
                 }

@@ -191,7 +191,7 @@ namespace Dalronia.Layout.Formatting
         {
             ParseContext doc = parent.Info;
 
-            DocumentElement2 elem = new DocumentElement2(DocumentStyles.n5CA7, parent, doc);
+            DocumentElement2 elem = new DocumentElement2(DocumentStyles.n5C7B, parent, doc);
 
             IXmlNode paragraph = null;
             foreach (IXmlNode elem2 in source.Children3)

@@ -71,15 +71,15 @@ namespace Dalronia.Layout.Formatting {
 				}
 
 				if (!hasContent) {
-					// An element with no content gets a one-space placeholder paragraph with a
-					// line height of 1.0. This is skipped when a column span blocks it, or when
+					// An element with no content gets a one-space placeholder paragraph, marked
+					// as generated. This is skipped when a column span blocks it, or when
 					// the parent has exactly one 486543138 child.
 					if (addPlaceholder == true && !singleSibling) {
 						ContentElement parent = element;
 						ContentElement placeholder = new ContentElement(new DocumentElement2(documentStyles.documentationType, node, node.Info), this, parent, new List<ContentElement>(), ElementKind.Group, ContentKind.Inline);
 						if (((DocumentElement2) parent.source).FindChild(486543359) != null && ((DocumentElement2) parent.source).FindChild(486543359).FindChild(486543774) != null)
 							((DocumentElement2) placeholder.source).ElementStyle = ((DocumentElement2) parent.source).FindChild(486543359).FindChild(486543774).ElementStyle;
-						placeholder.source.Attributes[AttributeKeys.LineHeight] = new NumberAttribute(1.0);
+						placeholder.source.Attributes[documentStyles.processContentsElement] = new NumberAttribute(1.0);
 
 						ContentElement placeholderText = new ContentElement(
 							new TextElement(documentStyles.appinfoType, placeholder.source, node.Info, " ", ContentOptions.FontType.Regular),

@@ -1038,7 +1038,7 @@ namespace Dalronia.n007A.n56D0.Formatting
         public void AddPageMarker(ICollection<ContentElement> target, ParseContext context)
         {
             var numberattr = new IdentifierAttribute(1, "page");
-            DocumentElement2 node = new DocumentElement2(AttributeKeys.PageNumber, null, context);
+            DocumentElement2 node = new DocumentElement2(documentStyles.PageNumber, null, context);
             ContentElement pagenumber = new ContentElement(node, this, rootElement, new List<ContentElement>(), ElementKind.Group, ContentKind.Block);
             StyleProperties.SetValueType(pagenumber, numberattr);
             target.Add(pagenumber);
