@@ -6,6 +6,8 @@ using LorroTia.EvriVia.UtilitiesStandard.Extensions;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic;
+
 internal partial class aw : b<LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax.File>
 {
     /// <summary>
@@ -59,6 +61,7 @@ internal partial class aw : b<LorroTia.SelneRel.Modules.BarCodeImport.Logic.Data
         {
             StartDate = startDate,
             EndDate = endDate,
+            DomicileType = domicileType,
             IsMainTaxDomicile = domicileType == IncomeDomicileType.Main,
             DomicileData = domicileData
         };

@@ -16,6 +16,8 @@ namespace LorroTia.SelneRel.Modules.DataImport.DataModel
         Securities,
         UndistributedInheritance,
         Vehicles,
-        Usufruct
+        Usufruct,
+        // The asset lines of the Vaud barcode importer's table (aw.LoadAssetsCollection).
+        Total
     }
 }

@@ -9,6 +9,9 @@ namespace LorroTia.SelneRel.Modules.DataImport.DataModel
     public enum BusinessType
     {
         SoleProprietorship,
-        CollectiveCompany
+        CollectiveCompany,
+        // The Vaud barcode importer's business entries name the amount they carry (assets or profit).
+        Assets,
+        Profit
     }
 }

@@ -9,7 +9,7 @@ using File = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class LorroTiaBarCodeImporter : BarCodeImporter<File>
+    internal partial class aw : b<File>
     {
 
         /// <summary>
@@ -37,9 +37,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     // Only the first domicile with a matching name receives the real estate; later
                     // duplicates are ignored.
-                    if (payer.Domiciles.FirstOrDefault(inc => inc.Name == acquisitionsForm.canton) != null)
+                    if (payer.Domiciles.FirstOrDefault(inc => inc.DomicileData?.Municipality == acquisitionsForm.canton) != null)
                     {
-                        var currDomicile = payer.Domiciles.FirstOrDefault(dmc => dmc.Name == acquisitionsForm.canton);
+                        var currDomicile = payer.Domiciles.FirstOrDefault(dmc => dmc.DomicileData?.Municipality == acquisitionsForm.canton);
                         if (currDomicile == null) continue;
                         currDomicile.IncomeDetails.RealEstates.Add(createRealEstate(form));
                     }
@@ -75,7 +75,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         {
             DateTime cd = new DateTime(year, 1, 1);
             DateTime td = new DateTime(year, 12, 31);
-            var domicile = createIncomeDomicile(canton, cd, td, identifier, IncomeDomicileType.Permanent, iniDetailsPurchase);
+            var domicile = createIncomeDomicile(canton, cd, td, identifier, IncomeDomicileType.RealEstate, iniDetailsPurchase);
             // IncomeDetails is replaced before the real estate is added, so the form's property is
             // its only entry.
             domicile.IncomeDetails = new IncomeDetail();
@@ -93,17 +93,17 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             if ((purchasesAndSales != null)
                 && (!string.IsNullOrWhiteSpace(purchasesAndSales.field.FirstOrDefault(fld => fld.id == "8273")?.Value)))
             {
-                var currDomicile = payer.Domiciles.FirstOrDefault(u => u.DomicileType == IncomeDomicileType.Payer);
+                var currDomicile = payer.Domiciles.FirstOrDefault(u => u.DomicileType == IncomeDomicileType.Main);
                 IncomeDetailPurchase purchase = new IncomeDetailPurchase();
                 // A Payer domicile is created only when none exists, so repeated calls reuse it.
                 if (currDomicile == null)
                 {
-                    currDomicile = createIncomeDomicile(canton: null, startDate: cd, endDate: td, identifier: string.Empty, type: IncomeDomicileType.Payer, initDetailPurchase: true);
+                    currDomicile = createIncomeDomicile(canton: null, startDate: cd, endDate: td, identifier: string.Empty, type: IncomeDomicileType.Main, initDetailPurchase: true);
                     currDomicile.IncomeDetails = new IncomeDetail();
                     payer.Domiciles.Add(currDomicile);
                 }
 
-                purchase.OtherIncomeLeading = PurchaseVrsTypeConverter.Instance.ConvertValue(purchasesAndSales.field.FirstOrDefault(fld => fld.id == "8273")?.Value);
+                purchase.OtherIncomeLeading = DecimalConverter.Instance.GetDecimalValue(purchasesAndSales.field.FirstOrDefault(fld => fld.id == "8273")?.Value);
                 // Any earlier purchase on the domicile is overwritten.
                 currDomicile.IncomeDetails.Purchase = purchase;
             }

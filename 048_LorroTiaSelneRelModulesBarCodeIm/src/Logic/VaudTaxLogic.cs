@@ -8,7 +8,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
     using System.Linq;
     
     
-    internal partial class VaudTaxLogic : BarCodeLogicBase<File> {
+    internal partial class aw : b<File> {
         
         private Collection<IncomeDetailDebt> ConvertIncomeDebts(File file) {
             Line[] liste;
@@ -33,7 +33,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
                     string amountString = field?.Value;
                     field = line.fields.FirstOrDefault(p => p.ExportName == "C4");
                     string debtString = field?.Value;
-                    debt.Amount = yearString.StringToDecimal();
+                    debt.Amount = yearString.ToDecimal();
                     // Table types "1" and "3" are mortgages and get the mortgage-year label in
                     // front of the "C4" text. Every other type is a plain debt described by "C4"
                     // alone.
@@ -43,12 +43,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
                         debt.Description = Resources.MortagageYear + " " + debtString;
                     }
                     else {
-                        debt.DebtType = DebtType.Debt;
+                        debt.DebtType = DebtType.Misc;
                         debt.Description = debtString;
                     }
                     // The interest comes from "C1". A missing field leaves the string null, and it
                     // is passed to StringToDecimal unchanged.
-                    debt.Interests = amountString.StringToDecimal();
+                    debt.Interests = amountString.ToDecimal();
                     debts.Add(debt);
                 }
             }
@@ -57,7 +57,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
             // lines. It is added whenever the field exists, even if its value is empty.
             var debt1 = form.field.FirstOrDefault(p => p.ExportName == "C8");
             if (debt1 != null) {
-                IncomeDetailDebt debt = new IncomeDetailDebt { Amount = debt1.Value.StringToDecimal(), Description = Resources.Anmerkungen };
+                IncomeDetailDebt debt = new IncomeDetailDebt { Amount = debt1.Value.ToDecimal(), Description = Resources.Anmerkungen };
                 debts.Add(debt);
             }
             return debts;
@@ -77,7 +77,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
             var assetsField = form.field.FirstOrDefault(p => p.ExportName == "B7");
             var data = assetsField?.Value;
             if (!string.IsNullOrWhiteSpace(data)) {
-                listResult.Add(NewIncomeDetailBusiness(data.StringToDecimal(), BusinessType.Assets, Resources.Aktiven));
+                listResult.Add(NewIncomeDetailBusiness(data.ToDecimal(), BusinessType.Assets, Resources.Aktiven));
             }
 
             var assetsField2 = form.field.FirstOrDefault(p => p.ExportName == "B8");
@@ -87,13 +87,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
             // The entry is added when either field has content. The missing side contributes
             // whatever StringToDecimal yields for a null or blank string.
             if (!string.IsNullOrWhiteSpace(data2) || !string.IsNullOrWhiteSpace(data3)) {
-                listResult.Add(NewIncomeDetailBusiness(data2.StringToDecimal() - data3.StringToDecimal(), BusinessType.Assets, Resources.FremdkapitalUnbesteuert));
+                listResult.Add(NewIncomeDetailBusiness(data2.ToDecimal() - data3.ToDecimal(), BusinessType.Assets, Resources.FremdkapitalUnbesteuert));
             }
 
             var profit = form.field.FirstOrDefault(p => p.ExportName == "B4");
             data = profit?.Value;
             if (!string.IsNullOrWhiteSpace(data)) {
-                listResult.Add(NewIncomeDetailBusiness(data.StringToDecimal(), BusinessType.Profit, string.Empty));
+                listResult.Add(NewIncomeDetailBusiness(data.ToDecimal(), BusinessType.Profit, string.Empty));
             }
 
             var assetsField5 = form.field.FirstOrDefault(p => p.ExportName == "B6");
@@ -101,7 +101,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
             // The trailing true routes the value into Assets rather than Profit, while
             // BusinessType stays Profit.
             if (!string.IsNullOrWhiteSpace(data)) {
-                listResult.Add(NewIncomeDetailBusiness(data.StringToDecimal(), BusinessType.Profit, string.Empty, true));
+                listResult.Add(NewIncomeDetailBusiness(data.ToDecimal(), BusinessType.Profit, string.Empty, true));
             }
 
             // Carried-over balances are read only when the caller asks for them. Otherwise only
@@ -110,7 +110,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
                 var assetsField4 = form.field.FirstOrDefault(p => p.ExportName == "B5");
                 data = assetsField4?.Value;
                 if (!string.IsNullOrWhiteSpace(data)) {
-                    listResult.Add(NewIncomeDetailBusiness(data.StringToDecimal(), BusinessType.Assets, Resources.Aktiven));
+                    listResult.Add(NewIncomeDetailBusiness(data.ToDecimal(), BusinessType.Assets, Resources.Aktiven));
                 }
 
                 var assetsField8 = form.field.FirstOrDefault(p => p.ExportName == "B7");
@@ -118,13 +118,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
                 data2 = assetsField8?.Value;
                 data3 = assetsField9?.Value;
                 if (!string.IsNullOrWhiteSpace(data2) || !string.IsNullOrWhiteSpace(data3)) {
-                    listResult.Add(NewIncomeDetailBusiness(data2.StringToDecimal() - data3.StringToDecimal(), BusinessType.Assets, Resources.FremdkapitalUnbesteuert));
+                    listResult.Add(NewIncomeDetailBusiness(data2.ToDecimal() - data3.ToDecimal(), BusinessType.Assets, Resources.FremdkapitalUnbesteuert));
                 }
 
                 var assetsField6 = form.field.FirstOrDefault(p => p.ExportName == "B7");
                 data = assetsField6?.Value;
                 if (!string.IsNullOrWhiteSpace(data)) {
-                    listResult.Add(NewIncomeDetailBusiness(data.StringToDecimal(), BusinessType.Profit, string.Empty));
+                    listResult.Add(NewIncomeDetailBusiness(data.ToDecimal(), BusinessType.Profit, string.Empty));
                 }
             }
             return listResult;

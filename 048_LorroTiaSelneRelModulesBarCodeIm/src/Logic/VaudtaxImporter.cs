@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    partial class VaudtaxImporter : BaseImporter<DataStructure.VaudTax.File>
+    internal partial class aw : b<DataStructure.VaudTax.File>
     {
        
         /// <summary>

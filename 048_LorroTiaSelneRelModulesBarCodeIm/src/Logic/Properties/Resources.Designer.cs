@@ -1365,5 +1365,69 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
             }
         }
         
+        internal static string MortagageYear
+        {
+            get
+            {
+                return ResourceManager.GetString("MortagageYear", resourceCulture);
+            }
+        }
+        
+        internal static string Anmerkungen
+        {
+            get
+            {
+                return ResourceManager.GetString("Anmerkungen", resourceCulture);
+            }
+        }
+        
+        internal static string Aktiven
+        {
+            get
+            {
+                return ResourceManager.GetString("Aktiven", resourceCulture);
+            }
+        }
+        
+        internal static string FremdkapitalUnbesteuert
+        {
+            get
+            {
+                return ResourceManager.GetString("FremdkapitalUnbesteuert", resourceCulture);
+            }
+        }
+        
+        internal static string FieldValueRepayment
+        {
+            get
+            {
+                return ResourceManager.GetString("FieldValueRepayment", resourceCulture);
+            }
+        }
+        
+        internal static string FieldValueParticipation
+        {
+            get
+            {
+                return ResourceManager.GetString("FieldValueParticipation", resourceCulture);
+            }
+        }
+        
+        internal static string FieldValueParticipationExpenses
+        {
+            get
+            {
+                return ResourceManager.GetString("FieldValueParticipationExpenses", resourceCulture);
+            }
+        }
+        
+        internal static string FieldValueOrdinaryPension
+        {
+            get
+            {
+                return ResourceManager.GetString("FieldValueOrdinaryPension", resourceCulture);
+            }
+        }
+        
     }
 }

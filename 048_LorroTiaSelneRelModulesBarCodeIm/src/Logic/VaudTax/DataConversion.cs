@@ -1,14 +1,12 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using LorroTia.SelneRel.Modules.BarCodeImport.Logic.CommandParameter;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
-using SelneRel.TaxCalculation.Calculations;
 
-namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.VaudTax
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class DataConversion: BarCodeDataConversion<File>
+    internal partial class aw : b<File>
     {
         /// <summary>
         /// Builds one IncomeDetailAsset per item found on the scanned return; each page that is
@@ -39,11 +37,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.VaudTax
                     // Rule 7 marks the line as spousal only when its value is exactly "1"; a
                     // missing field or any other value counts as not spousal.
                     bool ck = string.Equals(line.fields.FirstOrDefault(w => string.Equals(w.rule, "7"))?.Value, "1");
-                    decimal fairMarketValue = this.DecimalParse(line.fields.FirstOrDefault(w => string.Equals(w.rule, "11"))?.Value);
+                    decimal fairMarketValue = this.FormatToDecimal(line.fields.FirstOrDefault(w => string.Equals(w.rule, "11"))?.Value);
                     // Rules 12 and 13 are added into one balance, so e.g. 1000 and 250 give 1250.
-                    decimal balance = this.DecimalParse(line.fields.FirstOrDefault(w => string.Equals(w.rule, "12"))?.Value) + this.DecimalParse(line.fields.FirstOrDefault(w => string.Equals(w.rule, "13"))?.Value);
+                    decimal balance = this.FormatToDecimal(line.fields.FirstOrDefault(w => string.Equals(w.rule, "12"))?.Value) + this.FormatToDecimal(line.fields.FirstOrDefault(w => string.Equals(w.rule, "13"))?.Value);
                     var desc = line.fields.FirstOrDefault(w => string.Equals(w.rule, "18"))?.Value;
-                    ret.Add(this.CreateInsuranceAsset(fairMarketValue, desc, AssetType.AnnuityOrPension, incomeAmount: null, isSpousal: ck, distributionPercentage: null, rrspLif: balance));
+                    ret.Add(this.CreateInsuranceAsset(fairMarketValue, desc, AssetType.LifeInsurance, incomeAmount: null, isSpousal: ck, distributionPercentage: null, rrspLif: balance));
 
                     counter++;
                 }
@@ -55,31 +53,31 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.VaudTax
             {
                 // Each rule on this page becomes its own record, so a page with blank fields still
                 // adds all nine records.
-                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "1"))?.Value), Resources.bcb,
-                    AssetType.Insurance));
+                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "1"))?.Value), Resources.bcb,
+                    AssetType.LifeInsurance));
 
-                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "4"))?.Value), string.Empty,
-                                                  AssetType.LongTermDeposit, null, null, null, fairMarketValue: this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "6"))?.Value)));
+                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "4"))?.Value), string.Empty,
+                                                  AssetType.Savings, null, null, null, fairMarketValue: this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "6"))?.Value)));
 
-                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "5"))?.Value), string.Empty,
-                                                  AssetType.InvestmentHoldings));
+                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "5"))?.Value), string.Empty,
+                                                  AssetType.Securities));
 
-                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "7"))?.Value), string.Empty,
-                                                  AssetType.BankAccount));
+                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "7"))?.Value), string.Empty,
+                                                  AssetType.Account));
 
-                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "9"))?.Value), Resources.bch,
-                    AssetType.Insurance));
+                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "9"))?.Value), Resources.bch,
+                    AssetType.LifeInsurance));
 
-                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "14"))?.Value), Resources.bcg,
-                                                  AssetType.Insurance, null, null, null, fairMarketValue: this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "16"))?.Value)));
-                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "19"))?.Value), Resources.bcf,
-                    AssetType.Insurance));
-                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "10"))?.Value), Resources.bbx,
-                                                  AssetType.Insurance, null, isSpousal: true));
+                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "14"))?.Value), Resources.bcg,
+                                                  AssetType.LifeInsurance, null, null, null, fairMarketValue: this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "16"))?.Value)));
+                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "19"))?.Value), Resources.bcf,
+                    AssetType.LifeInsurance));
+                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "10"))?.Value), Resources.bbx,
+                                                  AssetType.LifeInsurance, null, isSpousal: true));
 
                 // This record carries an amount only in incomeAmount; its value is fixed at zero.
                 ret.Add(this.CreateInsuranceAsset(decimal.Zero, Resources.bbw,
-                    AssetType.Insurance, incomeAmount: this.DecimalParse(page.field.FirstOrDefault(w => string.Equals(w.rule, "2"))?.Value), isSpousal: false));
+                    AssetType.LifeInsurance, incomeAmount: this.FormatToDecimal(page.field.FirstOrDefault(w => string.Equals(w.rule, "2"))?.Value), isSpousal: false));
             }
 
             // this is form 1094 PAGE CODE 357869/357870/357877/357878/357931
@@ -111,12 +109,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.VaudTax
                                 bool isSpousal = string.Equals(line1.fields.FirstOrDefault(w => w.rule == "17")?.Value, "1");
                                 // The form gives a whole-number percentage; dividing by 100 turns
                                 // e.g. 25 into 0.25.
-                                decimal incomePercent = this.DecimalParse(line1.fields.FirstOrDefault(w => w.rule == "13")?.Value) / 100;
-                                ret.Add(this.CreateInsuranceAsset(this.DecimalParse(fairMarketValue), desc,
-                                                                  AssetType.RegisteredPlan, null,
+                                decimal incomePercent = this.FormatToDecimal(line1.fields.FirstOrDefault(w => w.rule == "13")?.Value) / 100;
+                                ret.Add(this.CreateInsuranceAsset(this.FormatToDecimal(fairMarketValue), desc,
+                                                                  AssetType.Savings, null,
                                                                   isSpousal: isSpousal,
                                                                   distributionPercentage: incomePercent,
-                                                                  rrspLif: this.DecimalParse(rrspLif)));
+                                                                  rrspLif: this.FormatToDecimal(rrspLif)));
                             }
                         }
                     }

@@ -2,7 +2,7 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 using System.Linq;
 
-namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Converter.VaudTax
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     /// <summary>
     /// Lohnausweis in SelneRel:
@@ -14,7 +14,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Converter.VaudTax
     /// - Expenses
     /// - PrintData2Soul
     /// </summary>
-    internal partial class Payroll : Converter<File>
+    internal partial class aw : b<File>
     {
         /// <summary>
         /// Maps one scanned form's named fields onto an IncomeDetailVarious. The partner's amounts

@@ -1,13 +1,11 @@
 using System.Linq;
 using System.Security.Cryptography;
-using LorroTia.SelneRel.Logging.Logic;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
-using LorroTia.SelneRel.Modules.DataImport.DataModel.Extensions;
-using LorroTia.SelneRel.Modules.DataImport.DataModel.IncomeTaxes;
 
-namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class FileExtension : FileExtensionBase<File>
+    internal partial class aw : b<File>
     {
         #region Private Methods
 
@@ -18,10 +16,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
         IncomeDetailPension GetIncomeDetailPension(fileForm formular, bool isPrivat)
         {
             var ret = new IncomeDetailPension();
-            // The ?. stops before ToDecimal, so an absent field leaves the total null rather than
-            // zero.
-            ret.OasiPensionLeading = formular.field.FirstOrDefault(o => o.number == "179")?.Value.ToDecimal();
-            ret.LobPensionLeading = formular.field.FirstOrDefault(o => o.number == "182")?.Value.ToDecimal();
+            // An absent field gives zero.
+            ret.OasiPensionLeading = formular.field.FirstOrDefault(o => o.number == "179")?.Value.ToDecimal() ?? 0;
+            ret.LobPensionLeading = formular.field.FirstOrDefault(o => o.number == "182")?.Value.ToDecimal() ?? 0;
             var pensionLeadingOther_1 = formular.field.FirstOrDefault(o => o.number == "184")?.Value;
             var pensionLeadingOther_2 = formular.field.FirstOrDefault(o => o.number == "185")?.Value;
             var pensionLeadingOther_3 = formular.field.FirstOrDefault(o => o.number == "186")?.Value;
@@ -39,8 +36,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
             // Second properties keep their defaults.
             if (isPrivat != true)
             {
-                ret.OasiPensionSecond = formular.field.FirstOrDefault(o => o.number == "189")?.Value.ToDecimal();
-                ret.LobPensionSecond = formular.field.FirstOrDefault(o => o.number == "192")?.Value.ToDecimal();
+                ret.OasiPensionSecond = formular.field.FirstOrDefault(o => o.number == "189")?.Value.ToDecimal() ?? 0;
+                ret.LobPensionSecond = formular.field.FirstOrDefault(o => o.number == "192")?.Value.ToDecimal() ?? 0;
                 var sosh1 = formular.field.FirstOrDefault(o => o.number == "194")?.Value;
                 var sosh2 = formular.field.FirstOrDefault(o => o.number == "195")?.Value;
                 var sosh3 = formular.field.FirstOrDefault(o => o.number == "196")?.Value;

@@ -39,6 +39,17 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Name { get; set; }
+
+        // number, ExportName and rule, read by the Vaud importer aw's parts (FileExtension.cs, VaudTaxLogic.cs,
+        // DataConversion.cs).
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string number { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ExportName { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string rule { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.81.0")]
@@ -192,6 +203,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             get => this.codeField;
             set => this.codeField = value;
         }
+        // mainform, num and fileName, read by the Vaud importer aw's parts (VaudTaxLogic.cs, DataConversion.cs,
+        // LorroTiaBarCodeImporter.cs).
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string mainform { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string num { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string fileName { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.81.0")]
@@ -216,6 +237,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             get => this.typeField;
             set => this.typeField = value;
         }
+
+        // tableLayout and code, read by the Vaud importer aw's parts (VaudTaxLogic.cs, DataConversion.cs).
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string tableLayout { get; set; }
+
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string code { get; set; }
     }
 
     public class Line {

@@ -1,9 +1,10 @@
 using System.Linq;
+using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
-namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-  internal partial class VaudTaxImporter : BarCodeImporterBase<File>
+  internal partial class aw : b<File>
   {
     private IncomeDetailPurchase CreateIncomeDetailPurchase(fileForm form, bool isSingle)
     {
@@ -14,36 +15,36 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
       }
       IncomeDetailPurchase incomeDetailPurchase = new IncomeDetailPurchase();
       // Only the first matching field counts. A missing field passes null to the converter.
-      incomeDetailPurchase.EmploymentNetLeading = (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsEmploymentNetLeadingField)?.Value);
-      incomeDetailPurchase.OtherIncomeLeading = (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsOtherIncomeLeadingField)?.Value);
+      incomeDetailPurchase.EmploymentNetLeading = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsEmploymentNetLeadingField)?.Value);
+      incomeDetailPurchase.OtherIncomeLeading = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsOtherIncomeLeadingField)?.Value);
       // Other income also spans two fields, so this must add to the value set above, not overwrite
       // it.
-      incomeDetailPurchase.OtherIncomeLeading += (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsAdditionalOtherIncomeLeadingField)?.Value);
+      incomeDetailPurchase.OtherIncomeLeading += (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsAdditionalOtherIncomeLeadingField)?.Value);
 
       IncomeDetailOccupationalExpenses occupationalExpenses = new IncomeDetailOccupationalExpenses();
-      occupationalExpenses.TravelCostsLeading = (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsTravelCostsLeadingField)?.Value);
-      occupationalExpenses.LunchOutCostsLeading = (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsLunchOutCostsLeadingField)?.Value);
+      occupationalExpenses.TravelCostsLeading = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsTravelCostsLeadingField)?.Value);
+      occupationalExpenses.LunchOutCostsLeading = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsLunchOutCostsLeadingField)?.Value);
 
       string occupationalExpensesPartA = form.field.FirstOrDefault(IsOccupationalExpensesLeadingPartAField)?.Value;
       string occupationalExpensesPartB = form.field.FirstOrDefault(IsOccupationalExpensesLeadingPartBField)?.Value;
       // The form splits these expenses over two fields, so both parts are added: 1200 and 300 give
       // 1500.
-      incomeDetailPurchase.OccupationalExpensesLeading = AmountConverter.Instance.ToAmount(occupationalExpensesPartA) + AmountConverter.Instance.ToAmount(occupationalExpensesPartB);
-      incomeDetailPurchase.OasiContributionsNonGainfulLeading = AmountConverter.Instance.ToAmount(form.field.FirstOrDefault(IsOasiContributionsNonGainfulLeadingField)?.Value);
+      incomeDetailPurchase.OccupationalExpensesLeading = DecimalConverter.Instance.GetDecimalValue(occupationalExpensesPartA) + DecimalConverter.Instance.GetDecimalValue(occupationalExpensesPartB);
+      incomeDetailPurchase.OasiContributionsNonGainfulLeading = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsOasiContributionsNonGainfulLeadingField)?.Value);
 
       // Partner fields are read only for a joint return; for a single filer the Second properties
       // keep the values new objects start with.
       if (!isSingle)
       {
-        incomeDetailPurchase.EmploymentNetSecond = (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsEmploymentNetSecondField)?.Value);
-        incomeDetailPurchase.OtherIncomeSecond = (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsOtherIncomeSecondField)?.Value);
-        incomeDetailPurchase.OtherIncomeSecond += (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsAdditionalOtherIncomeSecondField)?.Value);
-        occupationalExpenses.TravelCostsSecond = (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsTravelCostsSecondField)?.Value);
-        occupationalExpenses.LunchOutCostsSecond = (decimal) NumberConverter.Instance.ToNumber(form.field.FirstOrDefault(IsLunchOutCostsSecondField)?.Value);
+        incomeDetailPurchase.EmploymentNetSecond = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsEmploymentNetSecondField)?.Value);
+        incomeDetailPurchase.OtherIncomeSecond = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsOtherIncomeSecondField)?.Value);
+        incomeDetailPurchase.OtherIncomeSecond += (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsAdditionalOtherIncomeSecondField)?.Value);
+        occupationalExpenses.TravelCostsSecond = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsTravelCostsSecondField)?.Value);
+        occupationalExpenses.LunchOutCostsSecond = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsLunchOutCostsSecondField)?.Value);
 
         string secondExpensesPartA = form.field.FirstOrDefault(IsOccupationalExpensesSecondPartAField)?.Value;
         string secondExpensesPartB = form.field.FirstOrDefault(IsOccupationalExpensesSecondPartBField)?.Value;
-        incomeDetailPurchase.OccupationalExpensesSecond = AmountConverter.Instance.ToAmount(secondExpensesPartA) + AmountConverter.Instance.ToAmount(secondExpensesPartB);
+        incomeDetailPurchase.OccupationalExpensesSecond = DecimalConverter.Instance.GetDecimalValue(secondExpensesPartA) + DecimalConverter.Instance.GetDecimalValue(secondExpensesPartB);
       }
       // This is attached after the partner block so both sets of travel and meal costs are filled
       // first.

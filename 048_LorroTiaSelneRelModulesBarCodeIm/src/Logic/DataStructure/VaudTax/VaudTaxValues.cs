@@ -4,7 +4,7 @@ using System.Globalization;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
 {
     /// <summary>
-    /// Reads the texts of a VaudTax file: the tax period and ISO dates.
+    /// Reads the texts of a VaudTax file: the tax period, ISO dates and amounts.
     /// </summary>
     internal static class VaudTaxValues
     {
@@ -22,6 +22,14 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
         public static DateTime? MapIsoStringOnDateTimeNullAble(this string value)
         {
             return DateTime.TryParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date) ? date : (DateTime?)null;
+        }
+
+        /// <summary>
+        /// The amount of a field's text (invariant culture); 0 when the text is empty or holds none.
+        /// </summary>
+        public static decimal ToDecimal(this string value)
+        {
+            return DecimalConverter.Instance.GetDecimalValue(value);
         }
     }
 }

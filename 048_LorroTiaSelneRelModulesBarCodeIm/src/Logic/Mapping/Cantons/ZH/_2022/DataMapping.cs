@@ -7,10 +7,10 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
 
-namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     // ReSharper disable once InconsistentNaming
-    internal class DataMapping : DorsaVikDataMapping<File>
+    internal partial class aw : b<File>
     {
         #region Methods
 

@@ -1,11 +1,11 @@
-namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Parsers.Cantons.ZH._2022
+namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     using System.Linq;
     using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
     using LorroTia.SelneRel.Modules.DataImport.DataModel;
     using File = DataStructure.VaudTax.File;
 
-    internal partial class Parser : ParserBase<File>
+    internal partial class aw : b<File>
     {
         private IncomeDetailVarious ParseInvestmentIncome(IncomeDetailVarious income, File document)
         {

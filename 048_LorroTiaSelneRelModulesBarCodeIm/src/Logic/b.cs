@@ -3,11 +3,11 @@ using System;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     /// <summary>
-    /// Base of the importers over a scanned document of type <typeparamref name="TDocument"/>
-    /// (VaudtaxImporter : BaseImporter&lt;File&gt;). Written from its caller: only the text conversions it calls,
-    /// done by the part's own converters.
+    /// Base of the Vaud barcode importer aw over a scanned document of type <typeparamref name="TDocument"/>
+    /// (aw : b&lt;File&gt;; its parts were written under other base names too). Written from its callers: only the
+    /// text conversions they call, done by the part's own converters.
     /// </summary>
-    internal abstract class BaseImporter<TDocument>
+    internal abstract class b<TDocument>
     {
         /// <summary>
         /// The date of a field's text; null when the text holds none.
