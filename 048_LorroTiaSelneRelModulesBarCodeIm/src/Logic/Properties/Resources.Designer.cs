@@ -1429,5 +1429,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
             }
         }
         
+        internal static string InvalidVersionBlock
+        {
+            get
+            {
+                return ResourceManager.GetString("InvalidVersionBlock", resourceCulture);
+            }
+        }
+        
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
 using LorroTia.EvriVia.Logging;
-using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Exceptions;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization;

@@ -1,5 +1,4 @@
 using System;
-using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.VaudTax;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
 {
