@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
-using SelneRel.Exceptions;
-using SelneRel.Modules.BarCodeImport.Logic.Mapping.Messages;
+using eCH = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH;
 
 namespace SelneRel.Modules.BarCodeImport.Logic.Mapping
 {
