@@ -9,6 +9,9 @@ namespace LorroTia.SelneRel.Modules.DataImport.DataModel
     public enum ChildrenHabitationType
     {
         Home,
-        External
+        External,
+        // Whom the children live with, as the barcode retrievers of 048 (Logic/Dossier) name it.
+        WithPersonLeading,
+        WithPersonLeadingForMarriedCouple
     }
 }

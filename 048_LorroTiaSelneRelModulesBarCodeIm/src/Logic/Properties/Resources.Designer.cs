@@ -1437,5 +1437,21 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Properties
             }
         }
         
+        internal static string barcode_type_schaffiskal
+        {
+            get
+            {
+                return ResourceManager.GetString("barcode_type_schaffiskal", resourceCulture);
+            }
+        }
+        
+        internal static string barcode_conversion_error
+        {
+            get
+            {
+                return ResourceManager.GetString("barcode_conversion_error", resourceCulture);
+            }
+        }
+        
     }
 }
