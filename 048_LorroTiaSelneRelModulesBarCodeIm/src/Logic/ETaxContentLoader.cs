@@ -83,6 +83,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     value = (int?)zipCode;
 
                     break;
+                case ETaxFormSubjectField.DateOfBirth:
+                    value = content.Subject?.dateOfBirth;
+                    break;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(fieldTypeToRead), fieldTypeToRead, null);
             }

@@ -13,6 +13,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     using LorroTia.SelneRel.Modules.DataImport.DataModel;
     using LorroTia.SelneRel.Modules.DataImport.Logic.Mapping.EnumConverter;
     using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Common;
+    using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.ScanTaxXml;
+    using LorroTia.SelneRel.Modules.BarCodeImport.Logic.Import.ScanTaxXml;
     using LorroTia.SelneRel.TaxCalculation.Calculations.Common;
 using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
@@ -22,18 +24,18 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
     /// child care before and from 2021. The instance keeps child care state between readers, so
     /// each instance is meant for a single import.
     /// </summary>
-    internal class ImporterIncomeDataFile2015 : ImporterBase<ScanTaxData>
+    internal class ImporterIncomeDataFile2015 : BarCodeReaderBase<ScanTax>
     {
         // *** FIELDS ***
         private const string ForeignCountry = "EX";
-        private readonly ScanTaxReader reader;
+        private readonly IETaxContentLoader reader;
         private readonly Int32 year;
         private decimal careCostsFederal;
         private decimal careCostsCanton;
         private readonly Dictionary<Child, decimal> thirdPartyChildCares = new Dictionary<Child, decimal>();
 
         // *** CONSTRUCTION ***
-        public ImporterIncomeDataFile2015(ScanTaxReader scanTaxReader)
+        public ImporterIncomeDataFile2015(IETaxContentLoader scanTaxReader)
         {
             // The reader is the only data source, because the ScanTaxData passed to
             // ImportBarcodeData is not used.
@@ -44,16 +46,16 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
             this.reader = scanTaxReader;
             // Every date range and every year-dependent branch below uses this value.
-            this.year = this.reader.GetValue<Int32>(ScanTaxField.TaxYear);
+            this.year = this.reader.ReadField<Int32>(ETaxFormSubjectField.Year);
         }
 
-        public override ImportDossier ImportBarcodeData(ScanTaxData barCodeData)
+        public override ImportDossier GetDossier(ScanTax barCodeData)
         {
             // The argument is ignored. All values come from the reader given to the constructor.
             return this.ImportBarcodeData();
         }
 
-        public override string GetTaxTypeToImport()
+        public override string GetStampType()
         {
             return Resources.bcv;
         }
@@ -61,14 +63,14 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
         // *** FUNCTIONS ***
         private T GetValue<T>(Int32 page, Int32 physicalCategory, Int32 physicalProperty, Int32 category)
         {
-            return this.reader.GetValue<T>(
-                new DefaultLocationSearchAdapter(page, physicalCategory, physicalProperty, category));
+            return this.reader.ReadField<T>(
+                new ETaxFormField(page, null, physicalCategory, physicalProperty, category));
         }
 
         private T GetValue<T>(Int32 page, Int32 physicalCategory, Int32 physicalProperty, Int32 category, Int32 subcategory)
         {
-            return this.reader.GetValue<T>(
-                new DefaultLocationSearchAdapter(page, physicalCategory, physicalProperty, category, subcategory));
+            return this.reader.ReadField<T>(
+                new ETaxFormField(page, physicalCategory, physicalProperty, category, subcategory));
         }
 
         // *** FUNCTIONS ***
@@ -100,14 +102,14 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
         // *** FIRST LEVEL READERS ***
         private Family ReadFamilyData()
         {
-            var family = new Family { Name = this.reader.GetValue<String>(ScanTaxField.FamilyName) };
+            var family = new Family { Name = this.reader.ReadField<String>(ETaxFormSubjectField.Name) };
 
-            var personDateOfBirth = this.reader.GetValue<DateTime>(ScanTaxField.DateOfBirth);
+            var personDateOfBirth = this.reader.ReadField<DateTime>(ETaxFormSubjectField.DateOfBirth);
             // DateTime.MinValue is read as "no date given" and stored as null.
             family.PersonLeading.DateOfBirth = personDateOfBirth == DateTime.MinValue ? (DateTime?)null : personDateOfBirth;
-            family.PersonLeading.City = this.reader.GetValue<String>(ScanTaxField.City);
+            family.PersonLeading.City = this.reader.ReadField<String>(ETaxFormSubjectField.City);
 
-            family.PersonLeading.Zip = (Int16)this.reader.GetValue<Int32>(ScanTaxField.Zip);
+            family.PersonLeading.Zip = (Int16)this.reader.ReadField<Int32>(ETaxFormSubjectField.ZipCode);
             family.PersonLeading.Denomination = null;
             CivilStateType ps;
             // The TryConvert result is not checked. If the value cannot be converted, ps keeps
@@ -120,7 +122,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             // converted partnership counts a second person as active. hasSecondIncome later
             // depends on that.
             family.Partnership = ps == CivilStateType.Single ? PartnershipType.Single :
-                 ps == CivilStateType.Divorced ? PartnershipType.Married : PartnershipType.Partnership;
+                 ps == CivilStateType.Divorced ? PartnershipType.Marriage : PartnershipType.Registered;
 
             if (CommonHelper.IsSecondPersonActive(PartnershipTypeConverter.Instance.Convert(family.Partnership)))
             {
@@ -139,7 +141,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
             // Repetition bounds are inclusive (Item1 to Item2). Each index is one child row on
             // page 2, category 102.
-            var repetitionChildren = this.reader.RepetitionAreaSortSearch(2, null, 102);
+            var repetitionChildren = this.reader.CheckFieldListIndex(2, null, 102);
             for (var index = repetitionChildren.Item1; index <= repetitionChildren.Item2; index++)
             {
                 var birthDate = this.GetValue<DateTime>(2, 102, 2, index);
@@ -160,15 +162,15 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
                     Firstname = this.GetValue<String>(2, 102, 1, index),
                     DateOfBirth = birthDate,
                     ChildrenHabitationType = habitationType
-                                            ? ChildrenHabitationType.OwnHousehold
-                                            : ChildrenHabitationType.SharedHouseHold,
+                                            ? ChildrenHabitationType.External
+                                            : ChildrenHabitationType.Home,
                     EducationUntilAge = birthDate <= DateTime.MinValue
                                             ? 18
                                             : Math.Max(18, (this.year - birthDate.Year) + 1),
-                    ParentLeadingPart = alimonyLeading ? ChildrenResponsibilityType.LeadingPart :
-                        alimonySecond ? ChildrenResponsibilityType.SecondPart : ChildrenResponsibilityType.Joint,
-                    ParentSecondPart = alimonyLeading ? ChildrenResponsibilityType.LeadingPart :
-                        ChildrenResponsibilityType.Joint,
+                    ParentLeadingPart = alimonyLeading ? ChildrenResponsibilityType.Full :
+                        alimonySecond ? ChildrenResponsibilityType.None : ChildrenResponsibilityType.Half,
+                    ParentSecondPart = alimonyLeading ? ChildrenResponsibilityType.Full :
+                        ChildrenResponsibilityType.Half,
                 };
                 result.Add(child);
                 // The dictionary is keyed by the Child instance. Every iteration creates a new
@@ -182,7 +184,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
         private void ReadIncomeVariant(IncomeVariant incomeVariant)
         {
             var incomeTaxPayer = new IncomeTaxPayer();
-            var municipality = this.reader.GetValue<String>(ScanTaxField.City);
+            var municipality = this.reader.ReadField<String>(ETaxFormSubjectField.City);
             var fromDate = new DateTime(incomeVariant.Year, 1, 1);
             var toDate = new DateTime(incomeVariant.Year, 12, 31);
 
@@ -375,7 +377,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             result.AssistanceReceived = this.GetValue<decimal>(2, 241, 1, 1);
             result.DonationsPoliticalParties = this.GetValue<decimal>(4, 401, 1, 1);
 
-            var repetitionAlimonyData = this.reader.RepetitionAreaSortSearch(5, null, 101);
+            var repetitionAlimonyData = this.reader.CheckFieldListIndex(5, null, 101);
             // Alimony and assistance are summed over all rows of the repetition area. Index 1 of
             // category 201 is read together with the alimony rows.
             for (var index = repetitionAlimonyData.Item1; index <= repetitionAlimonyData.Item2; index++)
@@ -388,7 +390,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             result.HealthExpenses = this.GetValue<decimal>(5, 402, 1, 1);
             result.HandicapExpenses = this.GetValue<decimal>(5, 501, 1, 1);
 
-            var repetition3AData = this.reader.RepetitionAreaSearch(505);
+            var repetition3AData = this.reader.CheckFieldListIndex(505);
             for (var index = repetition3AData.Item1; index <= repetition3AData.Item2; index++)
             {
                 // Each index of area 505 is one pension payment row. Empty and "0" types are
@@ -528,7 +530,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             // Each index of area 11 is one self-employment sheet. Every sheet with a canton adds
             // its own SecondaryCjp domicile, even when another domicile already has the same
             // canton.
-            var repetition11Data = this.reader.RepetitionAreaSearch(11);
+            var repetition11Data = this.reader.CheckFieldListIndex(11);
             for (var index11 = repetition11Data.Item1; index11 <= repetition11Data.Item2; index11++)
             {
                 this.ReadSelfEmploymentDomicile(incomeTaxPayer, index11);
@@ -545,7 +547,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
             CantonType? canton = null;
             // An unknown canton text still creates the domicile, with a null canton.
-            if (!CantonTypeConverter.Instance.TryConvertValue(cantonName, ref canton))
+            if (!CantonTypeConverter.Instance.TryConvertValue(cantonName, out canton))
             {
                 canton = null;
             }
@@ -553,7 +555,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             var fromDate = new DateTime(this.year, 1, 1);
             var toDate = new DateTime(this.year, 12, 31);
 
-            var incomeDomicile = this.CreateIncomeDomicile(canton, fromDate, toDate, String.Empty, IncomeDomicileType.SecondaryCjp, false);
+            var incomeDomicile = this.CreateIncomeDomicile(canton, fromDate, toDate, String.Empty, IncomeDomicileType.Business, false);
             incomeDomicile.IncomeDetails = new IncomeDetail();
 
             var profit = this.GetValue<decimal>(11, index11, 43, 1, 1);
@@ -563,7 +565,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             var businessData = new IncomeDetailBusiness
             {
                 Description = Resources.bcs,
-                BusinessType = BusinessType.Main,
+                IsMain = true,
                 Profit = profit,
                 OutsideCapital = outsideCapital,
                 Assets = assets + outsideCapital
@@ -593,13 +595,13 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
         {
             // The business type comes from one selection field per page, so every row of that page
             // gets the same type.
-            var repetition8Data = this.reader.RepetitionAreaSortSearch(8, null, pageData);
+            var repetition8Data = this.reader.CheckFieldListIndex(8, null, pageData);
             for (var index8 = repetition8Data.Item1; index8 <= repetition8Data.Item2; index8++)
             {
                 var municipality = this.GetValue<String>(8, pageData, 22, index8);
 
                 var businessData = this.ReadTaxDwellingData(incomeTaxPayer, municipality);
-                businessData.BusinessType = this.GetValue<Boolean>(8, pageSelection, 1, 1) ? BusinessType.Secondary : BusinessType.Main;
+                businessData.IsMain = !this.GetValue<Boolean>(8, pageSelection, 1, 1);
                 businessData.Description = this.GetValue<String>(8, pageData, 1, index8);
                 businessData.Profit = this.GetValue<Decimal>(8, pageData, 6, index8);
                 businessData.Assets = this.GetValue<Decimal>(8, pageData, 7, index8);
@@ -653,7 +655,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
                 // TryConvertValue is called even when no token matched and cantonName is null. The
                 // first domicile already in that canton is then reused.
-                if (CantonTypeConverter.Instance.TryConvertValue(cantonName, ref taxDwellingCantonType))
+                if (CantonTypeConverter.Instance.TryConvertValue(cantonName, out taxDwellingCantonType))
                 {
                     if (taxDwellingCantonType.HasValue)
                     {
@@ -673,7 +675,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
                     bool isForeignCountry = string.Equals(cantonName, ForeignCountry, StringComparison.InvariantCultureIgnoreCase);
                     var taxDomiceFromDate = new DateTime(this.year, 1, 1);
                     var taxDomiceToDate = new DateTime(this.year, 12, 31);
-                    incomeDomicile = this.CreateIncomeDomicile(taxDwellingCantonType, taxDomiceFromDate, taxDomiceToDate, municipality, IncomeDomicileType.SecondaryCjp, isForeignCountry);
+                    incomeDomicile = this.CreateIncomeDomicile(taxDwellingCantonType, taxDomiceFromDate, taxDomiceToDate, municipality, IncomeDomicileType.Business, isForeignCountry);
                     incomeTaxPayer.Domiciles.Add(incomeDomicile);
                 }
             }
@@ -699,7 +701,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
         private void ReadIncomeDomicile(IncomeTaxPayer incomeTaxPayer)
         {
-            var repetition7Data = this.reader.RepetitionAreaSearch(7);
+            var repetition7Data = this.reader.CheckFieldListIndex(7);
             for (var index7 = repetition7Data.Item1; index7 <= repetition7Data.Item2; index7++)
             {
                 // Each index of area 7 is one real estate. Rows without a postal code are skipped.
@@ -722,7 +724,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
                     var foundMunicipalityResult = CommonLogic.GetCantonMunicipalityFromFsoNumber(this.year, postalCodeNumber);
                     municipality = foundMunicipalityResult?.Municipality;
 
-                    if (!CantonTypeConverter.Instance.TryConvertValue(foundMunicipalityResult?.Canton, ref canton))
+                    if (!CantonTypeConverter.Instance.TryConvertValue(foundMunicipalityResult?.Canton, out canton))
                     {
                         canton = null;
                     }
@@ -745,7 +747,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
                     var toDate = new DateTime(this.year, 12, 31);
 
                     incomeDomicile = this.CreateIncomeDomicile(
-                        canton, fromDate, toDate, String.IsNullOrWhiteSpace(municipality) ? postalCode : municipality, IncomeDomicileType.Secondary, false);
+                        canton, fromDate, toDate, String.IsNullOrWhiteSpace(municipality) ? postalCode : municipality, IncomeDomicileType.RealEstate, false);
                     // A new domicile always gets its own IncomeDetail. Matched domiciles are
                     // expected to have one already.
                     incomeDomicile.IncomeDetails = new IncomeDetail();
@@ -765,7 +767,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             var result = new IncomeDetailRealEstate
             {
                 Description = this.GetValue<String>(7, index7, 2, 2, 1),
-                ConstructionYear = YearConverter.GetYear(this.GetValue<String>(7, index7, 1, 3, 1)),
+                ConstructionYear = IntConverter.Instance.GetIntValue(this.GetValue<String>(7, index7, 1, 3, 1)),
                 TaxablePropertyValue = fireInsuranceValues == 0 ?
                     this.GetValue<decimal>(7, index7, 3, 1, 1) : fireInsuranceValues,
                 NotionalRentalValueCanton = this.GetValue<decimal>(7, index7, 101, 1, 1),
@@ -790,7 +792,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             result.RentalIncome += this.GetValue<decimal>(7, index7, 109, 1, 1);
             // The owner-occupied share is derived from the summed rental income, so all rental
             // fields must be added first.
-            result.ShareOfPropertyOccupiedByOwner = result.RentalIncome.CalculateStuerwertQuote();
+            result.ShareOfPropertyOccupiedByOwner = Mapping.RealEstateHelper.GetShareOfPropertyOccupiedByOwner(result.RentalIncome);
             result.GroundRent = this.GetValue<decimal>(7, index7, 202, 1, 1);
             result.GroundRent += this.GetValue<decimal>(7, index7, 201, 1, 1);
             result.ExpensesFederal = this.GetValue<decimal>(7, index7, 203, 2, 1);
@@ -843,11 +845,11 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
                 this.CreateAsset(
                     assetValue,
                     Resources.bdi,
-                    AssetType.Cash,
+                    AssetType.Misc,
                     assetCosts,
                     interests: assetIncome));
 
-            var repetitionVehicles = this.reader.RepetitionAreaSortSearch(29, null, 100);
+            var repetitionVehicles = this.reader.CheckFieldListIndex(29, null, 100);
             for (var index = repetitionVehicles.Item1; index <= repetitionVehicles.Item2; index++)
             {
                 var assetsType = this.GetValue<String>(29, 100, 10, index);
@@ -870,7 +872,7 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
                     this.CreateAsset(
                         property,
                         assetsDescription,
-                        AssetType.Vehicle,
+                        AssetType.Vehicles,
                         null,
                         isBusinessAsset,
                         usagePercentage,
@@ -881,13 +883,13 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
                 this.CreateAsset(
                     this.GetValue<decimal>(4, 101, 1, 1),
                     Resources.bdf,
-                    AssetType.Cash));
+                    AssetType.Misc));
 
             assets.Add(
                 this.CreateAsset(
                     this.GetValue<decimal>(4, 201, 1, 1),
                     Resources.bda,
-                    AssetType.Contract));
+                    AssetType.LifeInsurance));
 
             return assets;
         }

@@ -34,7 +34,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Import.ScanTaxXml
         Year,
         Name,
         City,
-        ZipCode
+        ZipCode,
+        DateOfBirth
     }
 
     /// <summary>

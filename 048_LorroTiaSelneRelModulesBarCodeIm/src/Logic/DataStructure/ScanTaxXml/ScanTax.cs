@@ -1,3 +1,4 @@
+using System;
 using System.Xml.Serialization;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.ScanTaxXml
@@ -31,6 +32,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.ScanTaxXml
         public string city { get; set; }
 
         public ushort? zipCode { get; set; }
+
+        public DateTime? dateOfBirth { get; set; }
     }
 
     public class ScanTaxFormInfo
