@@ -266,11 +266,11 @@ namespace SelneRel.Updater
             return;
          }
 
-         // The controller is started before the state is raised. A completion event that arrives
-         // very quickly could be overwritten by CheckingForUpdate.
-         Controller.CheckForUpdateAsync();
-
+         // The state is raised before the controller starts, so a completion that arrives very
+         // quickly is not overwritten by CheckingForUpdate.
          OnStateChanged(UpdaterState.CheckingForUpdate);
+
+         Controller.CheckForUpdateAsync();
       }
 
       /// <summary>
@@ -492,9 +492,9 @@ namespace SelneRel.Updater
                {
                   Logger.DebugFormat("Async checking for update complete, downloading new updates. Current version: '{0}', update version: '{1}'", Controller.Version, Controller.CurrentUpdate == null ? new Version() : Controller.CurrentUpdate.Version);
 
-                  Controller.DownloadUpdateAsync();
-
                   OnStateChanged(UpdaterState.DownloadingUpdate);
+
+                  Controller.DownloadUpdateAsync();
                }
                else
                {
