@@ -36,5 +36,17 @@ namespace LorroTia.SelneRel.Modules.DataImport.DataModel
         /// Gets or sets the church parish of the second tax payer.
         /// </summary>
         public string ParishSecond { get; set; }
+        /// <summary>
+        /// Gets or sets the FSO number of the municipality.
+        /// </summary>
+        public short? MunicipalityFSO { get; set; }
+        /// <summary>
+        /// Gets or sets the tax scales of the domicile (income and wealth tax, of the canton and of the
+        /// municipality), as the barcode import's VaudTax retriever reads them.
+        /// </summary>
+        public string TaxScaleIncomeTax { get; set; }
+        public string TaxScaleWealthTax { get; set; }
+        public string TaxScaleIncomeTaxMunicipality { get; set; }
+        public string TaxScaleWealthTaxMunicipality { get; set; }
     }
 }

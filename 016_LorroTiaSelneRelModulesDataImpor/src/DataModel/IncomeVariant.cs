@@ -14,5 +14,9 @@ namespace LorroTia.SelneRel.Modules.DataImport.DataModel
         public Family Family { get; set; }
         public IncomeTaxPayer TaxPayerLeading { get; set; }
         public IncomeTaxPayer TaxPayerSecond { get; set; }
+        /// <summary>
+        /// The municipality whose domicile the barcode import's VaudTax retriever gives the tax scales.
+        /// </summary>
+        public string Municipality { get; set; }
     }
 }

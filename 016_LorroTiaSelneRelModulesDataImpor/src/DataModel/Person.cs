@@ -27,5 +27,10 @@ namespace LorroTia.SelneRel.Modules.DataImport.DataModel
         public string FaxBusiness { get; set; }
         public string PhoneMobile { get; set; }
         public string OasiNumber { get; set; }
+        /// <summary>
+        /// Gets or sets the person's address: its municipality and the municipality's FSO number (written by
+        /// the barcode import's VaudTax retriever).
+        /// </summary>
+        public DomicileData Address { get; set; } = new DomicileData();
     }
 }

@@ -1,9 +1,6 @@
-using LorroTia.Logging;
 using LorroTia.SelneRel.Exceptions;
-using LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
-using LorroTia.Utilities.Common;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -28,35 +25,35 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Dossier
             // field's id set. Fields with any other id give a family with all defaults.
             if (string.Equals(baseData.id, IdFamilyStatus))
             {
-                family.MaritalStatus = baseData.TranslateMaritalStatus(barCodeData.DossierSetup);
+                family.Partnership = baseData.TranslateMaritalStatus(barCodeData.DossierSetup);
                 // The marriage date is read only for married status; for every other status it
                 // stays at its default.
-                if (family.MaritalStatus == MaritalStatus.Married )
+                if (family.Partnership == PartnershipType.Marriage )
                 {
-                    family.MaritalSince = baseData.GetMaritalStatusSince();
+                    family.PartnershipSince = baseData.GetMaritalStatusSince();
                 }
             }
             if (string.Equals(baseData.id, IdMunicipalityName))
             {
-                family.PersonLeading.Address.Municipality = baseData.value;
+                family.PersonLeading.Address.Municipality = baseData.Value;
             }
             if (string.Equals(baseData.id, IdMunicipalityCode))
             {
                 // Throws on non-numeric text and on values outside the short range, for example
                 // "40000".
-                if (short.TryParse(baseData.value, out short municipalityCode))
+                if (short.TryParse(baseData.Value, out short municipalityCode))
                 {
                     family.PersonLeading.Address.MunicipalityFSO = municipalityCode;
                 }
                 else
                 {
-                    throw new SelneRelConversionException(string.Format(Properties.Resources.barcode_conversion_error, baseData.value));
+                    throw new SelneRelConversionException(string.Format(Properties.Resources.barcode_conversion_error, baseData.Value));
                 }
             }
             return family;
         }
 
-        protected Collection<Child> GetChildren(Collection<c2015.person> children)
+        protected Collection<Child> GetChildren(Collection<c2015.childDataType> children)
         {
             Collection<Child> retChildren = new Collection<DataModel.Child>();
             return retChildren;
@@ -66,7 +63,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Dossier
         {
             // The domicile is matched by municipality name. A domicile whose DomicileData is null
             // never matches, so it is never written to below.
-            var domicile = incomeVariant.IncomeDomiciles.FirstOrDefault(x => string.Equals(x.DomicileData?.Municipality, incomeVariant.Municipality));
+            var domicile = incomeVariant.TaxPayerLeading.Domiciles.FirstOrDefault(x => string.Equals(x.DomicileData?.Municipality, incomeVariant.Municipality));
 
             // If either the data or a matching domicile is missing, the income variant is left
             // unchanged.
@@ -79,19 +76,19 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Dossier
             // keeps its previous value.
             foreach (var field in barCodeData.field.Where(x => string.Equals(x.id, "826")))
             {
-                domicile.DomicileData.TaxScaleWealthTax = field.value;
+                domicile.DomicileData.TaxScaleWealthTax = field.Value;
             }
             foreach (var field in barCodeData.field.Where(x => string.Equals(x.id, "826")))
             {
-                domicile.DomicileData.TaxScaleIncomeTax = field.value;
+                domicile.DomicileData.TaxScaleIncomeTax = field.Value;
             }
             foreach (var field in barCodeData.field.Where(x => string.Equals(x.id, "826")))
             {
-                domicile.DomicileData.TaxScaleWealthTaxMunicipality = field.value;
+                domicile.DomicileData.TaxScaleWealthTaxMunicipality = field.Value;
             }
             foreach (var field in barCodeData.field.Where(x => string.Equals(x.id, "827")))
             {
-                domicile.DomicileData.TaxScaleIncomeTaxMunicipality = field.value;
+                domicile.DomicileData.TaxScaleIncomeTaxMunicipality = field.Value;
             }            
         }
 

@@ -50,6 +50,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
 
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string rule { get; set; }
+        // date, the ISO date since which a marital status holds, read by RetrieverVaudTax (GetMaritalStatusSince).
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string date { get; set; }
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.81.0")]
@@ -107,6 +110,21 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             get => this.versionField;
             set => this.versionField = value;
         }
+        // The fields of all the file's forms, in form order, and the file's dossier setup, read by RetrieverVaudTax.
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public System.Collections.Generic.IEnumerable<field> field =>
+            System.Linq.Enumerable.SelectMany(this.form ?? new fileForm[0], f => (System.Collections.Generic.IEnumerable<field>)f?.field ?? new field[0]);
+
+        [System.Xml.Serialization.XmlElementAttribute("dossierSetup", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public DossierSetup DossierSetup { get; set; }
+    }
+
+    /// <summary>
+    /// The dossier setup a VaudTax file carries; RetrieverVaudTax hands it to TranslateMaritalStatus. No file reads a
+    /// member of it.
+    /// </summary>
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true)]
+    public class DossierSetup {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.81.0")]

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
 {
@@ -30,6 +31,25 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
         public static decimal ToDecimal(this string value)
         {
             return DecimalConverter.Instance.GetDecimalValue(value);
+        }
+
+        /// <summary>
+        /// The partnership of a marital status field, its text an eCH-0011 code read by BarCodeConverter: married
+        /// gives a marriage, a registered partnership a registered one, any other code or text single (RetrieverVaudTax).
+        /// </summary>
+        public static PartnershipType TranslateMaritalStatus(this field field, DossierSetup dossierSetup)
+        {
+            BarCodeConverter.TryConvert(field.Value, out CivilStateType civilState);
+            return civilState == CivilStateType.Married ? PartnershipType.Marriage
+                : civilState == CivilStateType.Regpartnership ? PartnershipType.Registered : PartnershipType.Single;
+        }
+
+        /// <summary>
+        /// The date a marital status field gives for its status (its date attribute); null when it holds none.
+        /// </summary>
+        public static DateTime? GetMaritalStatusSince(this field field)
+        {
+            return field.date.MapIsoStringOnDateTimeNullAble();
         }
     }
 }
