@@ -54,6 +54,8 @@ namespace Dalronia.Publisher {
 				if (strm == null)
 					throw new InvalidOperationException("Resources don't contain locales.xml");
 				XmlReader reader = XmlReader.Create(strm);
+				// The catalog reads each element below the root as one language.
+				reader.MoveToContent();
 				hyphenation = HyphenationCatalog.Create(reader);
 			}
 

@@ -4,43 +4,47 @@ using Dalronia.Fonts;
 namespace Dalronia.Text
 {
     /// <summary>
-    /// Flags of one character entry of a text run. The low three bits hold the kind of break
-    /// after the character (read with BreakMask); the other bits are independent marks.
+    /// Flags of one character entry of a text run. Bits 3 to 6 (BreakMask, the 0x78 that the line
+    /// breakers clear before setting their own) hold the kind of break after the character: allowed
+    /// (LineBreak), not allowed (WordBreak), hyphenation point or mandatory; none at the run's end.
+    /// Skipped and Deleted are 4 and 1024 (TextData clears them by subtraction); bits 27 to 31 hold
+    /// the bidi level. The other bits are independent marks.
     /// </summary>
     [Flags]
     internal enum TextFlags
     {
         None = 0,
-        LineBreak = 1,
-        WordBreak = 2,
-        HyphenBreak = 3,
-        MandatoryBreak = 4,
-        HardBreak = 5,
-        BreakAllowed = 6,
-        BreakMask = 7,
-        Skipped = 1 << 3,
-        Deleted = 1 << 4,
-        WordStart = 1 << 5,
-        WordEnd = 1 << 6,
+        WordStart = 1,
+        WordEnd = 2,
+        Skipped = 4,
+        LineBreak = 0x08,
+        WordBreak = 0x10,
+        HyphenBreak = 0x20,
+        MandatoryBreak = 0x40,
+        BreakMask = 0x78,
+        BreakAllowed = LineBreak,
         Generated = 1 << 7,
         Attached = 1 << 8,
         SoftHyphen = 1 << 9,
-        Hyphen = 1 << 10,
-        Hyphenated = 1 << 11,
-        SmallCaps = 1 << 12,
-        Symbolic = 1 << 13,
-        Preset = 1 << 14,
-        Placeholder = 1 << 15,
-        Hidden = 1 << 16,
-        Continued = 1 << 17,
-        BreakClassOverride = 1 << 18,
-        n3357 = 1 << 19,
-        n3358 = 1 << 20,
-        n335A = 1 << 21,
-        n335B = 1 << 22,
-        n335C = 1 << 23,
-        n335D = 1 << 24,
-        n335E = 1 << 25,
-        n335F = 1 << 26,
+        Deleted = 1 << 10,
+        Hyphen = 1 << 11,
+        Hyphenated = 1 << 12,
+        SmallCaps = 1 << 13,
+        Symbolic = 1 << 14,
+        Preset = 1 << 15,
+        Placeholder = 1 << 16,
+        Hidden = 1 << 17,
+        Continued = 1 << 18,
+        BreakClassOverride = 1 << 19,
+        HardBreak = 1 << 20,
+        n3357 = 1 << 21,
+        n3358 = 1 << 22,
+        n335D = 1 << 23,
+        n335E = 1 << 24,
+        // the Unicode line breaker's pair-table results (mandatory, allowed, not allowed) and its hyphenation point
+        n335A = MandatoryBreak,
+        n335B = LineBreak,
+        n335C = WordBreak,
+        n335F = HyphenBreak,
     }
 }

@@ -132,6 +132,9 @@ namespace Dalronia.Xml.Css.Attributes2
         {
         }
 
+        // starts as auto; the inline boxes read its type unchecked
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
+
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, values) && !TryParseInherit(text, node))
@@ -152,6 +155,9 @@ namespace Dalronia.Xml.Css.Attributes2
         public BaselineShiftAttribute(Tag tag, Tag altTag) : base(tag, altTag)
         {
         }
+
+        // baseline-shift starts at the baseline; the inline boxes read its type unchecked
+        protected override IAttributeValue DefaultValue { get { return values["baseline"]; } }
 
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
@@ -467,6 +473,9 @@ namespace Dalronia.Xml.Css.Attributes2
         {
         }
 
+        // table-layout starts as auto; the table builders read its type unchecked
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
+
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, values) && !TryParseInherit(text, node))
@@ -635,6 +644,9 @@ namespace Dalronia.Xml.Css.Attributes2
         public BaselineResetAttribute(Tag tag, Tag altTag) : base(tag, altTag)
         {
         }
+
+        // starts as auto; the inline boxes read its type unchecked
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
 
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
