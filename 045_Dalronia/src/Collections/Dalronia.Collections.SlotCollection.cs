@@ -88,6 +88,9 @@ namespace Dalronia.Collections
 
         public int NextIndex(int index) // get the next valid index
         {
+            // -2, the position before the first item (PreviousIndex of the first), steps to the first
+            if (index == -2)
+                return FirstIndex();
             if (next == null)
             {
                 if (index < count - 1)

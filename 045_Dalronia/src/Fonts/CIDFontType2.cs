@@ -60,8 +60,13 @@ namespace Dalronia.Fonts {
         }
         public override Encoding Encoding {
             get {
-                // The encoding is built on first use from the post table and the glyph count, then
-                // reused on every later call.
+                // A file with a character map is read through it (as OpenType CFF fonts are), so
+                // character codes find their glyphs and a subset its new map.
+                if (fontFile.GetTable(CffOperator.Cmap) != null) {
+                    return fontFile.Encoding;
+                }
+                // Otherwise the encoding is built on first use from the post table and the glyph
+                // count, then reused on every later call.
                 if (encoding == null) {
                     encoding = new WrappedEncoding((PostTable)fontFile.GetTable(CffOperator.Post), GlyphCount);
                 }

@@ -535,7 +535,7 @@ namespace Dalronia.Text
 					entries.Items[i].Font = resolver.FindFont(new Dalronia.Fonts.FontDescriptor(resolver.Settings.DefaultFont), 0, out score).GetGlyph(0);
 					continue;
 				}
-				entries.Items[i].Font = font.GetGlyph(font.Encoding.MapToGlyph(codePoint));
+				entries.Items[i].Font = font.GetGlyph(font.Encoding.GlyphIndexByCode(codePoint));
 				if (font.Encoding.HasSymbolicEncoding())
 				{
 					entries.Items[i].Flags |= TextFlags.Symbolic;

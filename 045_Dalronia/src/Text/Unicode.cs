@@ -1100,7 +1100,7 @@ namespace Dalronia.Text
                 {
                     text.Entries.Items[ index ].CodePoint -= mirror;
                     GlyphMetrics font = text.Entries.Items[ index ].Font;
-                    var glyph = font.font.Encoding.MapToGlyph( text.Entries.Items[ index ].CodePoint );
+                    var glyph = font.font.Encoding.GlyphIndexByCode( text.Entries.Items[ index ].CodePoint );
                     if( glyph > 0 )
                         font.glyphIndex = glyph;
                 }

@@ -163,13 +163,12 @@ namespace Dalronia.Formatting.Contents
                 Dalronia.Text.TextCursor end = this.GetEndPointer(layout);
                 // Scans entries after start up to and including end and returns the first explicit
                 // font. Equal start and end indexes mean an empty range, so the scan is skipped.
-                // StepForward, as the text navigator steps: start is -2 before the first entry.
                 if (((start != null) && (end != null)) && (start.Index != end.Index))
                 {
                     int index = start.Index;
                     do
                     {
-                        index = start.Owner.Entries.StepForward(index);
+                        index = start.Owner.Entries.NextIndex(index);
                         if (start.Owner.Entries[index].Font != null)
                         {
                             return start.Owner.Entries[index].Font.Font;

@@ -509,7 +509,7 @@ namespace Dalronia.Xml.Css {
             Add(PaddingEndConditionality);
             // padding takes the table and is built only after all the padding-* fields above are
             // set.
-            Padding = new BorderSpacingAttribute(null, tags.RegisterTag("padding", 3876), this);
+            Padding = new MarginAttribute(null, tags.RegisterTag("padding", 3876), this);
             Add(Padding);
             MarginLeft = new ZIndexAttribute(null, tags.RegisterTag("margin-left", 3246));
             Add(MarginLeft);

@@ -6,6 +6,16 @@ using Dalronia.Xml.Collections;
 namespace Dalronia.Xml.Css.Attributes2
 {
     /// <summary>
+    /// The node flags a parsed value sets (node.Depth): the border readers read only nodes that
+    /// carry Border (Border.BorderReader tests Depth &amp; 2).
+    /// </summary>
+    internal static class ParseOptions2
+    {
+        internal const RenderOptions Default2 = 0;
+        internal const RenderOptions Border = (RenderOptions)2;
+    }
+
+    /// <summary>
     /// Base for parsers that read a value through Read and store the result on the node. A subclass
     /// supplies Read, and optionally ReadItem or ReadSlot.
     /// </summary>

@@ -40,6 +40,14 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             if (!TryParseKeyword(text, node, values) && !TryParseLength(text, node) && !TryParseInherit(text, node))
                 ReportUnknownValue(text, node, lineInfo, context);
+            else
+                OnAttach(node);
+        }
+
+        // the padding reader (Border2.BorderParser) reads only nodes that carry this flag
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x10;
         }
     }
 
@@ -59,6 +67,14 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             if (!TryParseKeyword(text, node, values) && !TryParseLength(text, node) && !TryParseInherit(text, node))
                 ReportUnknownValue(text, node, lineInfo, context);
+            else
+                OnAttach(node);
+        }
+
+        // the margin reader (LengthValue.MarginParser) reads only nodes that carry this flag
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x08;
         }
     }
 
@@ -604,7 +620,7 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             if (TryParseInherit(text, node))
                 return;
-            MultipleAttribute sides = new MultipleAttribute(4, text);
+            ListAttribute sides = new ListAttribute(4, text);
             int position = 0;
             while (sides.Children.Count < 4 && text.SkipWhitespace(ref position))
             {
@@ -618,7 +634,34 @@ namespace Dalronia.Xml.Css.Attributes2
             if (sides.Children.Count == 0 || text.SkipWhitespace(ref position))
                 ReportUnknownValue(text, node, lineInfo, context);
             else
+            {
+                // the margin and padding readers take four slots, the unwritten ones null
+                while (sides.Children.Count < 4)
+                    sides.Children.Add(null);
                 node.Attributes[this] = sides;
+                OnAttach(node);
+            }
+        }
+
+        // the margin reader (LengthValue.MarginParser) reads only nodes that carry this flag
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x08;
+        }
+    }
+
+    /// <summary>
+    /// Parser of the padding shorthand: as the margin shorthand, flagging the node for the padding reader.
+    /// </summary>
+    internal class MarginAttribute : BorderSpacingAttribute
+    {
+        public MarginAttribute(Tag tag, Tag altTag, PropertyTable properties) : base(tag, altTag, properties)
+        {
+        }
+
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x10;
         }
     }
 

@@ -15,7 +15,7 @@ namespace Dalronia.Xml.Css.Attributes2
 	{
 		public const Int32 None = 1;
         private readonly AttributeTable keywords = new AttributeTable();
-		internal NoneOrListAttribute(Tag tag, Tag alternateTag) : base(tag, alternateTag, false, 0)
+		internal NoneOrListAttribute(Tag tag, Tag alternateTag) : base(tag, alternateTag, false, ParseOptions2.Default2)
 		{
             ParsedValue = keywords.Add("none", None);
 		}
@@ -43,7 +43,7 @@ namespace Dalronia.Xml.Css.Attributes2
 	internal class BoxPartAttribute : CssValueParser2
 	{
         private readonly AttributeTable keywords = new AttributeTable();
-		internal BoxPartAttribute(Tag tag, Tag alternateTag) : base(tag, alternateTag, false, 0)
+		internal BoxPartAttribute(Tag tag, Tag alternateTag) : base(tag, alternateTag, false, ParseOptions2.Default2)
 		{
 			keywords.Add("border", 1);
 			ParsedValue = keywords.Add("padding", 2);
@@ -75,7 +75,7 @@ namespace Dalronia.Xml.Css.Attributes2
 		private readonly DisplayAlignAttribute vertical;
 
 		public PairAttribute(Tag tag, Tag alternateTag, PropertyTable properties)
-            : base(tag, alternateTag, false, 0)
+            : base(tag, alternateTag, false, ParseOptions2.Default2)
 		{
 			horizontal = (TextAlignAttribute)properties.BackgroundPositionHorizontal;
 			vertical = (DisplayAlignAttribute)properties.BackgroundPositionVertical;
@@ -176,7 +176,7 @@ namespace Dalronia.Xml.Css.Attributes2
         private readonly AttributeTable pairKeywords = new AttributeTable();
 
 		public BackgroundRepeatAttribute(Tag tag, Tag alternateTag)
-            : base(tag, alternateTag, false, 0)
+            : base(tag, alternateTag, false, ParseOptions2.Default2)
 		{
 			// Only no-repeat, repeat and space may appear as the second word of a pair. Each is
 			// added to both tables so that a pair holds the same value object that a single
@@ -246,7 +246,7 @@ namespace Dalronia.Xml.Css.Attributes2
         private readonly AttributeTable roundKeywords = new AttributeTable();
 
 		internal AutoRoundAttribute(Tag tag, Tag alternateTag)
-            : base(tag, alternateTag, false, 0)
+            : base(tag, alternateTag, false, ParseOptions2.Default2)
 		{
 			ParsedValue = autoKeywords.Add("auto", Auto);
 			roundKeywords.Add("round", Round);
@@ -295,7 +295,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 		public AlternativeAttribute(Tag tag, Tag alternateTag, PropertyTable properties)
 			: base(
-				tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+				tag, alternateTag, false, ParseOptions2.Border)
 		{
 			// These casts fail when the object is built if the table holds parsers of other types
 			// for these properties.
@@ -337,7 +337,7 @@ namespace Dalronia.Xml.Css.Attributes2
         private readonly AttributeTable keywords = new AttributeTable();
 
 		public BorderStyleAttribute(Tag tag, Tag alternateTag)
-            : base(tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+            : base(tag, alternateTag, false, ParseOptions2.Border)
 		{
 			ParsedValue = keywords.Add("none", None);
 			keywords.Add("hidden", Hidden);
@@ -362,7 +362,7 @@ namespace Dalronia.Xml.Css.Attributes2
 	internal class LengthAttribute2 : CssValueParser2
 	{
 		public LengthAttribute2(Tag tag, Tag alternateTag)
-            : base(tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+            : base(tag, alternateTag, false, ParseOptions2.Border)
 		{
 		}
 
@@ -385,7 +385,7 @@ namespace Dalronia.Xml.Css.Attributes2
         private readonly AttributeTable keywords = new AttributeTable();
 
 		public BorderWidthAttribute(Tag tag, Tag alternateTag)
-            : base(tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+            : base(tag, alternateTag, false, ParseOptions2.Border)
 		{
 			keywords.Add("thin", Thin);
 			ParsedValue = keywords.Add("medium", Medium);
@@ -441,7 +441,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 		public WidthOrLengthAttribute(Tag tag, Tag alternateTag, PropertyTable properties)
 			: base(
-				tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+				tag, alternateTag, false, ParseOptions2.Border)
 		{
 			// BorderLeftColor is cast to LengthAttribute2. This object is built before the
 			// property table entry is a LengthAttribute2, so construction throws if that entry has
@@ -484,7 +484,7 @@ namespace Dalronia.Xml.Css.Attributes2
         private readonly AttributeTable repeatKeywords = new AttributeTable();
 
 		internal BorderImageAttribute(Tag tag, Tag alternateTag, PropertyTable properties)
-			: base(tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+			: base(tag, alternateTag, false, ParseOptions2.Border)
 		{
 			ParsedValue = keywords.Add("none", None);
 			repeatKeywords.Add("stretch", Stretch);
@@ -587,7 +587,7 @@ namespace Dalronia.Xml.Css.Attributes2
 	internal class NumberOrAutoAttribute : CssValueParser2
 	{
 		internal NumberOrAutoAttribute(Tag tag, Tag alternateTag)
-			: base(tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+			: base(tag, alternateTag, false, ParseOptions2.Border)
 		{
 		}
 
@@ -650,7 +650,7 @@ namespace Dalronia.Xml.Css.Attributes2
         private readonly BorderStyleAttribute styleParser;
 
 		public BorderStyleSetAttribute(Tag tag, Tag alternateTag, PropertyTable properties)
-			: base(tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+			: base(tag, alternateTag, false, ParseOptions2.Border)
 		{
 			styleParser = (BorderStyleAttribute) properties.BorderLeftStyle;
 		}
@@ -683,7 +683,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 		public BorderWidthSetAttribute(Tag tag, Tag alternateTag, PropertyTable properties)
 			: base(
-				tag, alternateTag, false, RenderOptions.Length | RenderOptions.Color | RenderOptions.Keyword)
+				tag, alternateTag, false, ParseOptions2.Border)
 		{
 			widthParser = (BorderWidthAttribute) properties.BorderLeftWidth;
 		}
