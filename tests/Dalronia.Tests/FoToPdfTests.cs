@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Dalronia;
+using Dalronia.IO;
+using Dalronia.PDF;
+using Dalronia.Publisher;
+using Dalronia.Publisher.Output;
+using UglyToad.PdfPig;
+using UglyToad.PdfPig.Content;
+using Xunit;
+
+namespace Dalronia.Tests
+{
+    /// <summary>
+    /// The formatter's one job: an XSL-FO document formatted to PDF through its own classes, behind the
+    /// licence check (the FO and SVG readers registered as the engine does for a licence that grants them),
+    /// as examples/DalroniaFoToPdf does.
+    /// </summary>
+    public class FoToPdfTests
+    {
+        private const string Head = @"<fo:root xmlns:fo=""http://www.w3.org/1999/XSL/Format"" xmlns:svg=""http://www.w3.org/2000/svg"">
+  <fo:layout-master-set>
+    <fo:simple-page-master master-name=""A5"" page-width=""148mm"" page-height=""210mm"" margin=""20mm""><fo:region-body/></fo:simple-page-master>
+  </fo:layout-master-set>
+  <fo:page-sequence master-reference=""A5""><fo:flow flow-name=""xsl-region-body"" font-size=""11pt"">";
+        private const string Tail = "</fo:flow></fo:page-sequence></fo:root>";
+
+        private static Page Format(string flow)
+        {
+            APEngine engine = new APEngine(true);
+            InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4);
+            OutputContext document = new OutputContext(engine.renderContext, new APConfig().config);
+            Log log = new Log();
+            InputSource source = engine.OpenSourceStream(new MemoryStream(Encoding.UTF8.GetBytes(Head + flow + Tail)), AppDomain.CurrentDomain.BaseDirectory, true);
+            document.Append(source, "XSL-FO", log, 1.0, null);
+            MemoryStream pdf = new MemoryStream();
+            new PdfDocumentWriter(document).Save(pdf, log, 1.0);
+            return PdfDocument.Open(pdf.ToArray()).GetPage(1);
+        }
+
+        [Fact]
+        public void TitleParagraphTableAndImageFormatToAPdfWhoseTextReadsBack()
+        {
+            Page page = Format(@"
+<fo:block font-size=""18pt"" font-weight=""bold"">Tax summary 2024</fo:block>
+<fo:block>Income and assets of a single taxpayer.</fo:block>
+<fo:table border=""0.5pt solid black"">
+  <fo:table-column column-width=""50mm""/><fo:table-column column-width=""30mm""/>
+  <fo:table-body>
+    <fo:table-row><fo:table-cell padding=""2pt""><fo:block>Taxable income</fo:block></fo:table-cell><fo:table-cell padding=""2pt""><fo:block text-align=""end"">85000.00</fo:block></fo:table-cell></fo:table-row>
+    <fo:table-row><fo:table-cell padding=""2pt""><fo:block>Total tax</fo:block></fo:table-cell><fo:table-cell padding=""2pt""><fo:block text-align=""end"">8380.00</fo:block></fo:table-cell></fo:table-row>
+  </fo:table-body>
+</fo:table>
+<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>");
+
+            string[] words = page.GetWords().Select(w => w.Text).ToArray();
+            Assert.Equal("Tax summary 2024 Income and assets of a single taxpayer. Taxable income 85000.00 Total tax 8380.00", string.Join(" ", words));
+
+            // Inside the 20 mm page margin; the amounts end at the second column's end, in the row of their label.
+            Word title = page.GetWords().First(), amount = page.GetWords().Single(w => w.Text == "85000.00");
+            Word label = page.GetWords().Single(w => w.Text == "Taxable");
+            Assert.Equal(20 / 25.4 * 72, title.BoundingBox.Left, 1);
+            Assert.Equal(label.BoundingBox.Bottom, amount.BoundingBox.Bottom, 1);
+            Assert.InRange(amount.BoundingBox.Right, (20 + 80) / 25.4 * 72 - 4, (20 + 80) / 25.4 * 72);
+
+            // The table's border is stroked and the image's rectangle filled.
+            Assert.Contains(page.ExperimentalAccess.Paths, path => path.IsStroked);
+            Assert.Contains(page.ExperimentalAccess.Paths, path => path.IsFilled);
+        }
+    }
+}
