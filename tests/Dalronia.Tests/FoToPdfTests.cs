@@ -53,7 +53,7 @@ namespace Dalronia.Tests
     <fo:table-row><fo:table-cell padding=""2pt""><fo:block>Total tax</fo:block></fo:table-cell><fo:table-cell padding=""2pt""><fo:block text-align=""end"">8380.00</fo:block></fo:table-cell></fo:table-row>
   </fo:table-body>
 </fo:table>
-<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>");
+<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>");
 
             string[] words = page.GetWords().Select(w => w.Text).ToArray();
             Assert.Equal("Tax summary 2024 Income and assets of a single taxpayer. Taxable income 85000.00 Total tax 8380.00", string.Join(" ", words));
@@ -65,9 +65,10 @@ namespace Dalronia.Tests
             Assert.Equal(label.BoundingBox.Bottom, amount.BoundingBox.Bottom, 1);
             Assert.InRange(amount.BoundingBox.Right, (20 + 80) / 25.4 * 72 - 4, (20 + 80) / 25.4 * 72);
 
-            // The table's border is stroked and the image's rectangle filled.
+            // The table's border is stroked; the image's rectangle is filled, 20 of the viewBox's 30 units of 30 mm wide.
             Assert.Contains(page.ExperimentalAccess.Paths, path => path.IsStroked);
-            Assert.Contains(page.ExperimentalAccess.Paths, path => path.IsFilled);
+            var image = page.ExperimentalAccess.Paths.Single(path => path.IsFilled).GetBoundingRectangle().Value;
+            Assert.Equal(20 / 25.4 * 72, image.Width, 1);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Dalronia.Documents.Formatting.Attributes
                 }
                 else
                 {
-                    value.TryExpectChar(',', ref index);
+                    value.TrySkipOptional(',', ref index);
                 }
 
                 list.Children.Add(number);

@@ -100,7 +100,7 @@ namespace Dalronia.Documents.Formatting.Attributes
                 Dalronia.Xml.Attributes.LengthAttribute length;
                 // A custom pattern ends at the first token that is not a length, and the
                 // leftover-text check below then rejects the value.
-                while (value.TryExpectChar(',', ref index))
+                while (value.TrySkipOptional(',', ref index))
                 {
                     if ((length = ReadNumber(value, ref index, node)) == null)
                     {

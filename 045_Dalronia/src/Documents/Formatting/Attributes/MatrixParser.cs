@@ -61,7 +61,7 @@ namespace Dalronia.Documents.Formatting.Attributes
                 {
                     break;
                 }
-                trimmed.TryExpectChar(',', ref position);
+                trimmed.TrySkipOptional(',', ref position);
                 count = matrix.Children.Count;
             }
 

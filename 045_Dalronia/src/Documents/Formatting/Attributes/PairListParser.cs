@@ -26,7 +26,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 
             Dalronia.Xml.Attributes.ListAttribute pairs = new Dalronia.Xml.Attributes.ListAttribute();
 
-            while (value.TryExpectChar(',', ref index))
+            while (value.TrySkipOptional(',', ref index))
             {
                 position = ParseNumber(value, ref index);
                 if (position == null)
@@ -44,7 +44,7 @@ namespace Dalronia.Documents.Formatting.Attributes
                 }
                 pairs.Children.Add(color);
 
-                value.TryExpectChar(';', ref index);
+                value.TrySkipOptional(';', ref index);
             }
 
             // The result is stored only when nothing but spaces remains after the last pair.

@@ -23,7 +23,7 @@ namespace Dalronia.Documents.Formatting.Attributes
 
             Dalronia.Xml.Attributes.ListAttribute list = new Dalronia.Xml.Attributes.ListAttribute();
 
-            while (value.TryExpectChar(',', ref index))
+            while (value.TrySkipOptional(',', ref index))
             {
                 Dalronia.Xml.Attributes.LengthAttribute length;
                 if ((length = ShapeLengthAttribute.ParseSimpleLength(value, ref index)) == null)

@@ -127,7 +127,7 @@ namespace Dalronia.Xml.Css.Attributes2
 				{
 					double number;
 					List<double> components = new List<double>();
-					while( text.TryExpectChar( ',', ref position ) )
+					while( text.TrySkipOptional( ',', ref position ) )
 					{
 						text.TryParseDouble( ref position, out number );
 						if( double.IsNaN( number ) )
@@ -169,7 +169,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			text.SkipWhitespace( ref position );
 			int n = position;
 			ListAttribute v = new ListAttribute();
-			while( text.TryExpectChar( ',', ref position ) )
+			while( text.TrySkipOptional( ',', ref position ) )
 			{
 				NumberAttribute v2;
 				if( ( v2 = ParseNumber( text, ref position ) ) == null )
@@ -188,7 +188,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			text.SkipWhitespace( ref position );
 			int n = position;
 			ListAttribute v = new ListAttribute();
-			while( text.TryExpectChar( ',', ref position ) )
+			while( text.TrySkipOptional( ',', ref position ) )
 			{
 				IAttributeValue v2;
 				if( ( v2 = ReadTableValue( text, ref position, node, table ) ) == null )
@@ -443,12 +443,12 @@ namespace Dalronia.Xml.Css.Attributes2
 			{
 				position += 4;
 				LengthAttribute v;
-				if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TryExpectChar( ',', ref position ) )
+				if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TrySkipOptional( ',', ref position ) )
 				{
 					// Each channel is cast to int after GetLength with 255 as the base, which
 					// truncates fractions and lets percentage components scale against 255.
 					r = ( int ) v.GetLength( AttributeKind.None, null, 255.0 );
-					if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TryExpectChar( ',', ref position ) )
+					if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TrySkipOptional( ',', ref position ) )
 					{
 						g = ( int ) v.GetLength( AttributeKind.None, null, 255.0 );
 						if( ( v = ReadNumber( text, ref position, node ) ) != null
@@ -467,10 +467,10 @@ namespace Dalronia.Xml.Css.Attributes2
 			{
 				position += 8;
 				LengthAttribute v;
-				if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TryExpectChar( ',', ref position ) )
+				if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TrySkipOptional( ',', ref position ) )
 				{
 					r = ( int ) v.GetLength( AttributeKind.None, null, 255.0 );
-					if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TryExpectChar( ',', ref position ) )
+					if( ( v = ReadNumber( text, ref position, node ) ) != null && text.TrySkipOptional( ',', ref position ) )
 					{
 						g = ( int ) v.GetLength( AttributeKind.None, null, 255.0 );
 						if( ( v = ReadNumber( text, ref position, node ) ) != null )
@@ -484,7 +484,7 @@ namespace Dalronia.Xml.Css.Attributes2
 
 							ColorValue color = new ColorValue( SRgbColorSpace.Instance,
 									r / 255.0, g / 255.0, b / 255.0 );
-							if( text.TryExpectChar( ',', ref position ) )
+							if( text.TrySkipOptional( ',', ref position ) )
 							{
 								double tintValue = 0;
 								StringAttribute name = null;
@@ -496,11 +496,11 @@ namespace Dalronia.Xml.Css.Attributes2
 								{
 									useName = true;
 									position += 10;
-									if( text.TryExpectChar( ',', ref position ) )
+									if( text.TrySkipOptional( ',', ref position ) )
 									{
 										if( ( name = ReadString( text, ref position ) ) != null )
 										{
-											text.TryExpectChar( ',', ref position );
+											text.TrySkipOptional( ',', ref position );
 											if( !text.TryParseDouble( ref position, out tintValue ) )
 												tintValue = 1;
 										}
@@ -514,7 +514,7 @@ namespace Dalronia.Xml.Css.Attributes2
 								// components are percentages, so 50 is stored as 0.5; without it
 								// the fallback description is "#RGB" with the sRGB channels as
 								// 0..1 components.
-								if( text.TryExpectChar( ',', ref position ) && text[ position ] == '#' &&
+								if( text.TrySkipOptional( ',', ref position ) && text[ position ] == '#' &&
 									( length = text.CountIdentifierChars( position + 1 ) ) > 0 )
 								{
 									double compValue;
@@ -535,7 +535,7 @@ namespace Dalronia.Xml.Css.Attributes2
 									length = -1;
 									componenets = new List<double>();
 
-									while( text.TryExpectChar( ',', ref position ) && text.TryParseDouble( ref position, out compValue ) )
+									while( text.TrySkipOptional( ',', ref position ) && text.TryParseDouble( ref position, out compValue ) )
 									{
 										componenets.Add( compValue / 100 );
 									}
@@ -853,7 +853,7 @@ namespace Dalronia.Xml.Css.Attributes2
 			text.SkipWhitespace( ref n );
 			ListAttribute arr = new ListAttribute();
 
-			while( text.TryExpectChar( ',', ref n ) )
+			while( text.TrySkipOptional( ',', ref n ) )
 			{
 				double v;
 				if( !text.TryParseDouble( ref n, out v ) )

@@ -73,7 +73,7 @@ namespace Dalronia.Xml.Css.Attributes2
             {
                 return text.SkipWhitespace(ref pos);
             }
-            return text.TryExpectChar(separator, ref pos);
+            return text.TrySkipOptional(separator, ref pos);
         }
 
         /// <summary>

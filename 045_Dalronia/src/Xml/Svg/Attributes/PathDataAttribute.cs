@@ -23,7 +23,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             if (first) {
                 // Before the first group a comma is skipped as well as whitespace; later groups
                 // only skip whitespace.
-                text.TryExpectChar(',', ref position);
+                text.TrySkipOptional(',', ref position);
             } else {
                 text.SkipWhitespace(ref position);
             }
@@ -32,7 +32,7 @@ namespace Dalronia.Xml.Svg.Attributes {
                 if (!text.TryParseDouble(ref position, out values[read])) {
                     break;
                 }
-                text.TryExpectChar(',', ref position);
+                text.TrySkipOptional(',', ref position);
             }
             // Only the first group is mandatory; a partial later group returns false without
             // setting failed, and the next letter is then read from where reading stopped.

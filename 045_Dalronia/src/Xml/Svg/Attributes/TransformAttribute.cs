@@ -126,7 +126,7 @@ namespace Dalronia.Xml.Svg.Attributes {
         public ListAttribute ParseTransformList(NumberReader text, ref int position, IXmlNode node) {
             ListAttribute list = new ListAttribute(10, text);
             int start = position;
-            while (text.TryExpectChar(',', ref position)) {
+            while (text.TrySkipOptional(',', ref position)) {
                 IAttributeValue name = CssValueParser.ReadTableValue(text, ref position, node, functionNames);
                 if (name == null || !text.TryExpectChar('(', ref position)) {
                     break;

@@ -16,7 +16,7 @@ namespace Dalronia.Xml.Svg.Attributes {
             int position = 0;
             text.SkipWhitespace(ref position);
             ListAttribute list = new ListAttribute();
-            while (text.TryExpectChar(',', ref position)) {
+            while (text.TrySkipOptional(',', ref position)) {
                 double value;
                 if (!text.TryParseDouble(ref position, out value)) {
                     break;
