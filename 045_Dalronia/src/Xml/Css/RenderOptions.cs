@@ -14,9 +14,9 @@ namespace Dalronia.Xml.Css
     None = 0,
     /// <summary>Proportional lengths such as "2*" are accepted.</summary>
     Proportional = 131072,
-    /// <summary>Conditionality of a border width, which is discarded by default.</summary>
-    n34AC = 262144,
-    /// <summary>Conditionality of a space, which is discarded by default.</summary>
-    n260C = 524288
+    /// <summary>The node flag a border width's conditionality sets: the border reader's (Depth &amp; 2).</summary>
+    n34AC = 2,
+    /// <summary>The node flag a space's conditionality sets: the margin reader's, which reads spaces (Depth &amp; 8).</summary>
+    n260C = 8
   }
 }

@@ -651,6 +651,30 @@ namespace Dalronia.Xml.Css.Attributes2
     }
 
     /// <summary>
+    /// Parser of the space-before/-after/-start/-end lengths and their parts: a number or length, as
+    /// Css.Attributes.OffsetAttribute reads it, flagging the node for the margin reader, which reads the spaces.
+    /// </summary>
+    internal class OffsetAttribute : Dalronia.Xml.Css.Attributes.OffsetAttribute
+    {
+        public OffsetAttribute(Tag tag, Tag altTag) : base(tag, altTag)
+        {
+        }
+
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        {
+            if (!TryParseNumber(text, node))
+                ReportUnknownValue(text, node, lineInfo, context);
+            else
+                OnAttach(node);
+        }
+
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x08;
+        }
+    }
+
+    /// <summary>
     /// Parser of the padding shorthand: as the margin shorthand, flagging the node for the padding reader.
     /// </summary>
     internal class MarginAttribute : BorderSpacingAttribute
