@@ -70,5 +70,26 @@ namespace Dalronia.Tests
             var image = page.ExperimentalAccess.Paths.Single(path => path.IsFilled).GetBoundingRectangle().Value;
             Assert.Equal(20 / 25.4 * 72, image.Width, 1);
         }
+
+        [Fact]
+        public void AParagraphWiderThanTheBodyWrapsBetweenWordsWithinTheMargins()
+        {
+            const string text = "Contributions to the third pillar, professional expenses, insurance premiums and "
+                + "interest on debts are deducted from the income before the cantonal and federal tax rates apply.";
+            Page page = Format("<fo:block>" + text + "</fo:block>");
+
+            Word[] words = page.GetWords().ToArray();
+            Assert.Equal(text.Split(' '), words.Select(w => w.Text));
+            double right = (148 - 20) / 25.4 * 72;
+            Assert.All(words, w => Assert.True(w.BoundingBox.Right <= right + 0.5, w.Text + " ends at " + w.BoundingBox.Right));
+            var lines = words.GroupBy(w => Math.Round(w.BoundingBox.Bottom)).ToList();
+            Assert.InRange(lines.Count, 3, 5);
+            // Each line but the last is full: its next word would not have fitted.
+            for (int i = 0; i + 1 < lines.Count; i++)
+            {
+                Word next = lines[i + 1].First();
+                Assert.True(lines[i].Last().BoundingBox.Right + 3 + next.BoundingBox.Width > right, "line " + (i + 1) + " had room for " + next.Text);
+            }
+        }
     }
 }

@@ -1138,7 +1138,9 @@ namespace Dalronia.Formatting.Layout
 				{
 					state.Parent.Context.ForcedBreak = true;
 				}
-				return FormatResult.None | FormatResult.Placed;
+				// The run stopped part way (the first commit's Continue): the line ends, breaking at
+				// the best of the ranges recorded above, and the rest is taken up on the next one.
+				return FormatResult.Interrupted | FormatResult.Retry | FormatResult.Placed;
 			}
 		}
 		
