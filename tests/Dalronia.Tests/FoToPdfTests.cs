@@ -27,7 +27,7 @@ namespace Dalronia.Tests
   <fo:page-sequence master-reference=""A5""><fo:flow flow-name=""xsl-region-body"" font-size=""11pt"">";
         private const string Tail = "</fo:flow></fo:page-sequence></fo:root>";
 
-        private static Page Format(string flow)
+        private static PdfDocument Format(string flow)
         {
             APEngine engine = new APEngine(true);
             InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4);
@@ -37,7 +37,7 @@ namespace Dalronia.Tests
             document.Append(source, "XSL-FO", log, 1.0, null);
             MemoryStream pdf = new MemoryStream();
             new PdfDocumentWriter(document).Save(pdf, log, 1.0);
-            return PdfDocument.Open(pdf.ToArray()).GetPage(1);
+            return PdfDocument.Open(pdf.ToArray());
         }
 
         [Fact]
@@ -53,7 +53,7 @@ namespace Dalronia.Tests
     <fo:table-row><fo:table-cell padding=""2pt""><fo:block>Total tax</fo:block></fo:table-cell><fo:table-cell padding=""2pt""><fo:block text-align=""end"">8380.00</fo:block></fo:table-cell></fo:table-row>
   </fo:table-body>
 </fo:table>
-<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>");
+<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>").GetPage(1);
 
             string[] words = page.GetWords().Select(w => w.Text).ToArray();
             Assert.Equal("Tax summary 2024 Income and assets of a single taxpayer. Taxable income 85000.00 Total tax 8380.00", string.Join(" ", words));
@@ -76,7 +76,7 @@ namespace Dalronia.Tests
         {
             const string text = "Contributions to the third pillar, professional expenses, insurance premiums and "
                 + "interest on debts are deducted from the income before the cantonal and federal tax rates apply.";
-            Page page = Format("<fo:block>" + text + "</fo:block>");
+            Page page = Format("<fo:block>" + text + "</fo:block>").GetPage(1);
 
             Word[] words = page.GetWords().ToArray();
             Assert.Equal(text.Split(' '), words.Select(w => w.Text));
@@ -89,6 +89,20 @@ namespace Dalronia.Tests
             {
                 Word next = lines[i + 1].First();
                 Assert.True(lines[i].Last().BoundingBox.Right + 3 + next.BoundingBox.Width > right, "line " + (i + 1) + " had room for " + next.Text);
+            }
+        }
+
+        [Fact]
+        public void AFlowLongerThanAPageContinuesOnTheNextPages()
+        {
+            var blocks = Enumerable.Range(1, 60).Select(i => "<fo:block>Line " + i + " of the assessment.</fo:block>");
+            using (PdfDocument pdf = Format(string.Concat(blocks)))
+            {
+                Assert.InRange(pdf.NumberOfPages, 2, 3);
+                Word[] words = pdf.GetPages().SelectMany(page => page.GetWords()).ToArray();
+                Assert.Equal(Enumerable.Range(1, 60).Select(i => i.ToString()), words.Where(w => w.Text != "Line" && char.IsDigit(w.Text[0])).Select(w => w.Text));
+                // Every line lies on its page, below the top margin.
+                Assert.All(words, w => Assert.InRange(w.BoundingBox.Bottom, 0, (210 - 20) / 25.4 * 72));
             }
         }
     }

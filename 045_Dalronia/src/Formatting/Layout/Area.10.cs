@@ -1140,7 +1140,7 @@ namespace Dalronia.Formatting.Layout
 				}
 				// The run stopped part way (the first commit's Continue): the line ends, breaking at
 				// the best of the ranges recorded above, and the rest is taken up on the next one.
-				return FormatResult.Interrupted | FormatResult.Retry | FormatResult.Placed;
+				return FormatResult.Continued | FormatResult.Retry | FormatResult.Placed;
 			}
 		}
 		

@@ -787,7 +787,7 @@ namespace Dalronia.Formatting.Layout
             {
                 return FormatResult.Completed | FormatResult.Placed;
             }
-            return FormatResult.None | FormatResult.Placed;
+            return FormatResult.Continued | FormatResult.Placed;
         }
         public virtual FormatResult ApplyFormatAction([Dalronia.n1AAF.InjectAttribute] CellState context, [Dalronia.n1AAF.InjectAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition start, [Dalronia.n1AAF.ChildrenAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition end)
         {

@@ -18,14 +18,17 @@ namespace Dalronia.Formatting.Layout
         Retry = 4,
         /// <summary>A break ended the range early; the rest is left for the next pass.</summary>
         ForcedBreak = 8,
-        /// <summary>The range was laid out but a tracker asked for a new layout of it.</summary>
-        Relayout = 16,
+        /// <summary>The range was laid out but a tracker asked for a new layout of it: the same
+        /// outcome as Retry, which the callers return on the same condition (NeedsRelayout).</summary>
+        Relayout = Retry,
         /// <summary>Spreadsheet content, which the caller lays out with workbook rules.</summary>
         ExcelStyle = 32,
         /// <summary>The area produced output.</summary>
         Placed = 64,
         /// <summary>The range stopped part way and is taken up again where it stopped.</summary>
-        Interrupted = 128,
+        Continued = 128,
+        /// <summary>Any early end of a range, on which a flow stops placing its children.</summary>
+        Interrupted = Overflow | Retry | ForcedBreak | Continued,
         /// <summary>The measured range may be broken across columns or pages.</summary>
         CanBreak = 256,
         /// <summary>The measured range must not be broken.</summary>
