@@ -93,7 +93,7 @@ namespace Dalronia.Tests
         }
 
         [Fact]
-        public void AFlowLongerThanAPageContinuesOnTheNextPages()
+        public void AFlowLongerThanAPageContinuesOnTheNextPagesWithinTheMargins()
         {
             var blocks = Enumerable.Range(1, 60).Select(i => "<fo:block>Line " + i + " of the assessment.</fo:block>");
             using (PdfDocument pdf = Format(string.Concat(blocks)))
@@ -101,8 +101,8 @@ namespace Dalronia.Tests
                 Assert.InRange(pdf.NumberOfPages, 2, 3);
                 Word[] words = pdf.GetPages().SelectMany(page => page.GetWords()).ToArray();
                 Assert.Equal(Enumerable.Range(1, 60).Select(i => i.ToString()), words.Where(w => w.Text != "Line" && char.IsDigit(w.Text[0])).Select(w => w.Text));
-                // Every line lies on its page, below the top margin.
-                Assert.All(words, w => Assert.InRange(w.BoundingBox.Bottom, 0, (210 - 20) / 25.4 * 72));
+                // Every line lies between the page's top and bottom margins.
+                Assert.All(words, w => Assert.InRange(w.BoundingBox.Bottom, 20 / 25.4 * 72, (210 - 20) / 25.4 * 72));
             }
         }
     }

@@ -14,8 +14,10 @@ namespace Dalronia.Formatting.Layout
         Completed = 1,
         /// <summary>The content did not fit; the rest goes to the next column or page.</summary>
         Overflow = 2,
-        /// <summary>The caller must lay the range out again with the state set up by this pass.</summary>
-        Retry = 4,
+        /// <summary>The caller must lay the range out again from its best break: the content did not
+        /// fit (the table returns it for Overflow, the line when its tracker NeedsRelayout), so the
+        /// same outcome as Overflow.</summary>
+        Retry = Overflow,
         /// <summary>A break ended the range early; the rest is left for the next pass.</summary>
         ForcedBreak = 8,
         /// <summary>The range was laid out but a tracker asked for a new layout of it: the same
