@@ -40,6 +40,14 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             if (!TryParseKeyword(text, node, values) && !TryParseLength(text, node) && !TryParseInherit(text, node))
                 ReportUnknownValue(text, node, lineInfo, context);
+            else
+                OnAttach(node);
+        }
+
+        // the padding reader (Border2.BorderParser) reads only nodes that carry this flag
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x10;
         }
     }
 
@@ -59,6 +67,14 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             if (!TryParseKeyword(text, node, values) && !TryParseLength(text, node) && !TryParseInherit(text, node))
                 ReportUnknownValue(text, node, lineInfo, context);
+            else
+                OnAttach(node);
+        }
+
+        // the margin reader (LengthValue.MarginParser) reads only nodes that carry this flag
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x08;
         }
     }
 
@@ -132,6 +148,9 @@ namespace Dalronia.Xml.Css.Attributes2
         {
         }
 
+        // starts as auto; the inline boxes read its type unchecked
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
+
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, values) && !TryParseInherit(text, node))
@@ -152,6 +171,9 @@ namespace Dalronia.Xml.Css.Attributes2
         public BaselineShiftAttribute(Tag tag, Tag altTag) : base(tag, altTag)
         {
         }
+
+        // baseline-shift starts at the baseline; the inline boxes read its type unchecked
+        protected override IAttributeValue DefaultValue { get { return values["baseline"]; } }
 
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
@@ -467,6 +489,9 @@ namespace Dalronia.Xml.Css.Attributes2
         {
         }
 
+        // table-layout starts as auto; the table builders read its type unchecked
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
+
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             if (!TryParseKeyword(text, node, values) && !TryParseInherit(text, node))
@@ -595,7 +620,7 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             if (TryParseInherit(text, node))
                 return;
-            MultipleAttribute sides = new MultipleAttribute(4, text);
+            ListAttribute sides = new ListAttribute(4, text);
             int position = 0;
             while (sides.Children.Count < 4 && text.SkipWhitespace(ref position))
             {
@@ -609,7 +634,58 @@ namespace Dalronia.Xml.Css.Attributes2
             if (sides.Children.Count == 0 || text.SkipWhitespace(ref position))
                 ReportUnknownValue(text, node, lineInfo, context);
             else
+            {
+                // the margin and padding readers take four slots, the unwritten ones null
+                while (sides.Children.Count < 4)
+                    sides.Children.Add(null);
                 node.Attributes[this] = sides;
+                OnAttach(node);
+            }
+        }
+
+        // the margin reader (LengthValue.MarginParser) reads only nodes that carry this flag
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x08;
+        }
+    }
+
+    /// <summary>
+    /// Parser of the space-before/-after/-start/-end lengths and their parts: a number or length, as
+    /// Css.Attributes.OffsetAttribute reads it, flagging the node for the margin reader, which reads the spaces.
+    /// </summary>
+    internal class OffsetAttribute : Dalronia.Xml.Css.Attributes.OffsetAttribute
+    {
+        public OffsetAttribute(Tag tag, Tag altTag) : base(tag, altTag)
+        {
+        }
+
+        public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
+        {
+            if (!TryParseNumber(text, node))
+                ReportUnknownValue(text, node, lineInfo, context);
+            else
+                OnAttach(node);
+        }
+
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x08;
+        }
+    }
+
+    /// <summary>
+    /// Parser of the padding shorthand: as the margin shorthand, flagging the node for the padding reader.
+    /// </summary>
+    internal class MarginAttribute : BorderSpacingAttribute
+    {
+        public MarginAttribute(Tag tag, Tag altTag, PropertyTable properties) : base(tag, altTag, properties)
+        {
+        }
+
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 0x10;
         }
     }
 
@@ -635,6 +711,9 @@ namespace Dalronia.Xml.Css.Attributes2
         public BaselineResetAttribute(Tag tag, Tag altTag) : base(tag, altTag)
         {
         }
+
+        // starts as auto; the inline boxes read its type unchecked
+        protected override IAttributeValue DefaultValue { get { return values["auto"]; } }
 
         public override void Parse(NumberReader text, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
