@@ -1763,7 +1763,7 @@ namespace Dalronia.Layout.Formatting
             if (element.Kind == ElementKind.Group && element.Options.IsInline &&
                 element.ParentElement2.Options.IsBlock)
             {
-                return WritingOrientation.Create(orientation.Angle, (TextAlignment)(ContainsRightToLeft(element) ? 1 : 0));
+                return WritingOrientation.Create(orientation.Angle, ContainsRightToLeft(element) ? TextAlignment.RightToLeft : TextAlignment.LeftToRight);
             }
 
             if (element.Kind == default(ElementKind) && element.Options.IsInline)
