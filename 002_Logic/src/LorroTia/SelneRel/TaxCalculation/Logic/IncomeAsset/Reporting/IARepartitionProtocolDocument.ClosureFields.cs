@@ -1,0 +1,30 @@
+// The fields half of the closure classes in IARepartitionProtocolDocument.10.cs and .11.cs: the
+// delegate cache's lazily filled delegates and the domicile result finder's captured values.
+using System;
+using LorroTia.SelneRel.BusinessObjects;
+using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
+
+namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
+{
+    public partial class IARepartitionProtocolDocument
+    {
+        private sealed partial class DelegateCache
+        {
+            public static Func<IncomeDetailRealEstate, bool> BuyDateFilter;
+            public static Func<IncomeDetailRealEstate, bool> RealEstateBoolSelector49;
+            public static Func<IncomeDetailRealEstate, bool> BuyOrSellDateFilter;
+            public static Func<CreditPaymentResult, decimal?> CreditPaymentNullableDecimalSelector209;
+
+            internal decimal? GetTotalPaymentsWithoutFederal(CreditPaymentResult payment)
+            {
+                return payment.TotalPaymentsWithoutFederal;
+            }
+        }
+
+        private sealed partial class DomicileResultFinder
+        {
+            public IncomeTaxPayerResult TaxPayerResult;
+            public int DomicileId;
+        }
+    }
+}
