@@ -6,12 +6,7 @@ using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Capital;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.ThirdPillar;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.ThirdPillarPrivate;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.Total;
-using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Section.Base;
 using LorroTia.SelneRel.BusinessObjects.Provision.ThirdPillar;
-using LorroTia.SelneRel.Reporting.Factory.Enums.DataBlock;
-using LorroTia.SelneRel.Reporting.Interface.DataBlock;
-using LorroTia.SelneRel.Reporting.Interface.TransferObjects.DataBlock;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Section
 {

@@ -80,5 +80,23 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.ThirdPillar
         /// </summary>
         [ExportableValuePrimaryKey]
         public int Id { get; set; }
+
+        // Read by the optimal-contribution lines of the provision report (006 ProvisionAnalysisBasicDataBlock.9.cs).
+
+        public string PolicyNumber { get; set; }
+
+        public ThirdPillarPrivate.ThirdPillarPolicyBase PolicyBase { get; set; }
+
+        public int? FirstContributionYear { get; set; }
+
+        public int ActiveContributionCountToAge50 { get; set; }
+
+        public decimal? AnnualPremium { get; set; }
+
+        public decimal PayoutAge50EarnedPreserved { get; set; }
+
+        public decimal PayoutAge50TotalEarnedPreserved { get; set; }
+
+        public decimal FundTotal { get; set; }
     }
 }
