@@ -200,6 +200,19 @@ namespace VelbeVik
         Full,
         Reduced
     }
+
+    /// <summary>
+    /// Figure of the OASI calculation for non-gainfully employed persons, in the order of the wrapper's
+    /// OasiNonGainfulCalculationType: net contribution, mandatory contribution, eligible contribution,
+    /// relevant amount.
+    /// </summary>
+    public enum EnmOasiNonGainfulCalculationTarget
+    {
+        ENM_OASI_CALC_AHV_BEITRAG_NETTO,
+        ENM_OASI_CALC_AHV_PFLICHTBEITRAG,
+        ENM_OASI_CALC_BEITRAGSPFLICHT,
+        ENM_OASI_CALC_BETRAGSPFLICHT
+    }
 }
 
 namespace VelbeVik.TextLookup
