@@ -81,22 +81,46 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.ThirdPillar
         [ExportableValuePrimaryKey]
         public int Id { get; set; }
 
-        // Read by the optimal-contribution lines of the provision report (006 ProvisionAnalysisBasicDataBlock.9.cs).
+        // The members below are read by the optimal-contribution lines of the provision report.
 
+        /// <summary>
+        /// Gets or sets the policy number.
+        /// </summary>
         public string PolicyNumber { get; set; }
 
+        /// <summary>
+        /// Gets or sets the policy data the result is based on.
+        /// </summary>
         public ThirdPillarPrivate.ThirdPillarPolicyBase PolicyBase { get; set; }
 
+        /// <summary>
+        /// Gets or sets the year of the first contribution.
+        /// </summary>
         public int? FirstContributionYear { get; set; }
 
+        /// <summary>
+        /// Gets or sets the number of contributions still to be paid up to age fifty.
+        /// </summary>
         public int ActiveContributionCountToAge50 { get; set; }
 
+        /// <summary>
+        /// Gets or sets the annual premium.
+        /// </summary>
         public decimal? AnnualPremium { get; set; }
 
+        /// <summary>
+        /// Gets or sets the preserved payout at age fifty earned by this policy.
+        /// </summary>
         public decimal PayoutAge50EarnedPreserved { get; set; }
 
+        /// <summary>
+        /// Gets or sets the total preserved payout at age fifty.
+        /// </summary>
         public decimal PayoutAge50TotalEarnedPreserved { get; set; }
 
+        /// <summary>
+        /// Gets or sets the fund total.
+        /// </summary>
         public decimal FundTotal { get; set; }
     }
 }
