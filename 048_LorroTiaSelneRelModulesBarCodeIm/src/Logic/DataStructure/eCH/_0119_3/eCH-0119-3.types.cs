@@ -1,4 +1,4 @@
-// Types of the eCH-0119 (version 3) tax return, and of the eCH base standards it uses, that the
+﻿// Types of the eCH-0119 (version 3) tax return, and of the eCH base standards it uses, that the
 // generated classes of this folder refer to. The message root and the base types are written as
 // for version 4; the classes of the eCH-0119/3 schema that this folder lacks are those of the
 // same schema generated into DataStructure.eCH._2015_3.
@@ -7,6 +7,9 @@
 // where the classes differ or the serializer would meet two classes for one XML type.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3
 {
+    using benefitType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.benefitType;
+    using personIdentificationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.personIdentificationType;
+    using restBenefitType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.restBenefitType;
     using addressType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.addressType;
     using bankAccountType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.bankAccountType;
     using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
@@ -36,24 +39,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
 
         [XmlAttribute]
         public string minorVersion { get; set; }
-    }
-
-    /// <summary>
-    /// Identification of a person: names, sex, date of birth and social security number (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/4")]
-    public class personIdentificationType
-    {
-        public ulong vn { get; set; }
-        public namedPersonIdType localPersonId { get; set; }
-        [XmlElement("otherPersonId")]
-        public namedPersonIdType[] otherPersonId { get; set; }
-        public string officialName { get; set; }
-        public string firstName { get; set; }
-        public string originalName { get; set; }
-        public sexType sex { get; set; }
-        public datePartiallyKnownType dateOfBirth { get; set; }
-
     }
 
     /// <summary>
@@ -117,89 +102,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
     /// </summary>
     public class maritalDataRestrictedMarriageType : maritalDataType
     {
-    }
-
-    /// <remarks/>
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class benefitType {
-        
-        private paymentType[] paymentField;
-        
-        private restBenefitType restBenefitPaymentReceivedField;
-        
-        private restBenefitType restBenefitPaidOutField;
-        
-        private cantonExtensionType cantonExtensionField;
-        
-        private string benefitNoteField;
-        
-        private string paymentAmountTotalField;
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute("payment")]
-        public paymentType[] payment {
-            get {
-                return this.paymentField;
-            }
-            set {
-                this.paymentField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public restBenefitType restBenefitPaymentReceived {
-            get {
-                return this.restBenefitPaymentReceivedField;
-            }
-            set {
-                this.restBenefitPaymentReceivedField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public restBenefitType restBenefitPaidOut {
-            get {
-                return this.restBenefitPaidOutField;
-            }
-            set {
-                this.restBenefitPaidOutField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public cantonExtensionType cantonExtension {
-            get {
-                return this.cantonExtensionField;
-            }
-            set {
-                this.cantonExtensionField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public string benefitNote {
-            get {
-                return this.benefitNoteField;
-            }
-            set {
-                this.benefitNoteField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string paymentAmountTotal {
-            get {
-                return this.paymentAmountTotalField;
-            }
-            set {
-                this.paymentAmountTotalField = value;
-            }
-        }
     }
 
     /// <remarks/>
@@ -987,114 +889,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
             }
             set {
                 this.cantonExtensionField = value;
-            }
-        }
-    }
-
-    /// <remarks/>
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class restBenefitType {
-        
-        private personIdentificationType personidentificationField;
-        
-        private addressType adressField;
-        
-        private cantonExtensionType cantonExtensionField;
-        
-        private string relationField;
-        
-        private restBenefitTypeRestSource restSourceField;
-        
-        private bool restSourceFieldSpecified;
-        
-        private string dateField;
-        
-        private string amountField;
-        
-        /// <remarks/>
-        public personIdentificationType personidentification {
-            get {
-                return this.personidentificationField;
-            }
-            set {
-                this.personidentificationField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public addressType adress {
-            get {
-                return this.adressField;
-            }
-            set {
-                this.adressField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public cantonExtensionType cantonExtension {
-            get {
-                return this.cantonExtensionField;
-            }
-            set {
-                this.cantonExtensionField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public string relation {
-            get {
-                return this.relationField;
-            }
-            set {
-                this.relationField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public restBenefitTypeRestSource restSource {
-            get {
-                return this.restSourceField;
-            }
-            set {
-                this.restSourceField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool restSourceSpecified {
-            get {
-                return this.restSourceFieldSpecified;
-            }
-            set {
-                this.restSourceFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="gMonthDay")]
-        public string date {
-            get {
-                return this.dateField;
-            }
-            set {
-                this.dateField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="integer")]
-        public string amount {
-            get {
-                return this.amountField;
-            }
-            set {
-                this.amountField = value;
             }
         }
     }

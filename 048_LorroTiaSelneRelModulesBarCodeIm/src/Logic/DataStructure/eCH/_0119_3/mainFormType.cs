@@ -7,6 +7,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
 {
     using assetType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.assetType;
     using attachedFormsType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.attachedFormsType;
+    using benefitType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.benefitType;
     using cantonExtensionType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.cantonExtensionType;
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
