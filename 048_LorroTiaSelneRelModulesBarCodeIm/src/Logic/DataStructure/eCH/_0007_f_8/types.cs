@@ -6,107 +6,11 @@
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0007_f_8
 {
     using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
+    using swissMunicipalityType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.swissMunicipalityType;
 
     using System;
     using System.CodeDom.Compiler;
     using System.Xml.Serialization;
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0007-f/6")]
-    public partial class swissMunicipalityType {
-        
-        private int municipalityIdField;
-        
-        private bool municipalityIdFieldSpecified;
-        
-        private string municipalityNameField;
-        
-        private cantonAbbreviationType cantonAbbreviationField;
-        
-        private bool cantonAbbreviationFieldSpecified;
-        
-        private int historyMunicipalityIdField;
-        
-        private bool historyMunicipalityIdFieldSpecified;
-        
-        /// <remarks/>
-        public int municipalityId {
-            get {
-                return this.municipalityIdField;
-            }
-            set {
-                this.municipalityIdField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool municipalityIdSpecified {
-            get {
-                return this.municipalityIdFieldSpecified;
-            }
-            set {
-                this.municipalityIdFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
-        public string municipalityName {
-            get {
-                return this.municipalityNameField;
-            }
-            set {
-                this.municipalityNameField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public cantonAbbreviationType cantonAbbreviation {
-            get {
-                return this.cantonAbbreviationField;
-            }
-            set {
-                this.cantonAbbreviationField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool cantonAbbreviationSpecified {
-            get {
-                return this.cantonAbbreviationFieldSpecified;
-            }
-            set {
-                this.cantonAbbreviationFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        public int historyMunicipalityId {
-            get {
-                return this.historyMunicipalityIdField;
-            }
-            set {
-                this.historyMunicipalityIdField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool historyMunicipalityIdSpecified {
-            get {
-                return this.historyMunicipalityIdFieldSpecified;
-            }
-            set {
-                this.historyMunicipalityIdFieldSpecified = value;
-            }
-        }
-    }
 
     /// <summary>
     /// Abbreviation of a Swiss canton or of the principality of Liechtenstein (FL).

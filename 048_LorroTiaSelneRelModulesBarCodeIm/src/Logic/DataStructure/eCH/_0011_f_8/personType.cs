@@ -5,6 +5,9 @@ using System.Diagnostics;
 using System.ComponentModel;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0011_f_8
 {
+    using maritalDataType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.maritalDataType;
+    using personIdentificationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.personIdentificationType;
+
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
