@@ -17,6 +17,8 @@ using addressType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
+    using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
+
     /// <summary>
     ///     The import reader of the bar code files for canton ZH 2022.
     /// </summary>

@@ -18,6 +18,8 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
+    using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
+
     #region new
 
     internal class NewSelnerelDataStructureConverter : SelneRelDataStructureConverter<message>

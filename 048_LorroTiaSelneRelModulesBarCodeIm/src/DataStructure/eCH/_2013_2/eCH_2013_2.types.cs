@@ -3,6 +3,9 @@
 // the later versions of the schema, in the namespaces this version uses.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2
 {
+    using restBenefitTypeRestSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.restBenefitTypeRestSource;
+    using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
+
     using System;
     using System.CodeDom.Compiler;
     using System.Xml.Serialization;
@@ -310,29 +313,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2
 
 
 
-    }
-
-    /// <summary>
-    /// Where the rest of a benefit comes from.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/2013/2")]
-    public enum restBenefitTypeRestSource
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2
-    }
-
-    /// <summary>
-    /// Code of a security in the list of securities.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/2013/2")]
-    public enum securityEntryTypeCode
-    {
-        [XmlEnum("00")] Item00,
-        [XmlEnum("01")] Item01,
-        [XmlEnum("02")] Item02,
-        [XmlEnum("03")] Item03,
-        [XmlEnum("04")] Item04
     }
 
     /// <summary>

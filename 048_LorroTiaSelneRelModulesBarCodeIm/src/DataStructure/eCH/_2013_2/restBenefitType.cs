@@ -3,6 +3,8 @@ using System.Xml.Serialization;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2
 {
+    using restBenefitTypeRestSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.restBenefitTypeRestSource;
+
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -4,6 +4,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
     using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
     using documentIdentificationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.documentIdentificationType;
     using handicapExpensesType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.handicapExpensesType;
+    using headerTypeSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.headerTypeSource;
     using maritalDataType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.maritalDataType;
     using swissMunicipalityType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.swissMunicipalityType;
     using uidStructureType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4.uidStructureType;

@@ -8,8 +8,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
 {
     using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
     using concernedPersonType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.concernedPersonType;
+    using headerTypeSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.headerTypeSource;
+    using insurance100TypePartner1Insurance = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.insurance100TypePartner1Insurance;
+    using insurance100TypePartner2Insurance = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.insurance100TypePartner2Insurance;
     using maritalDataType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.maritalDataType;
     using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
+    using paymentTypePaymentReason = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.paymentTypePaymentReason;
     using separationDataType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.separationDataType;
     using swissMunicipalityType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.swissMunicipalityType;
 
@@ -386,55 +390,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         }
     }
 
-    /// <remarks/>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
-    [Serializable]
-    [GeneratedCode("xsd", "4.6.1055.0")]
-    public enum headerTypeSource
-    {
-        /// <remarks/>
-        [XmlEnum("0")]
-        Item0,
-
-        /// <remarks/>
-        [XmlEnum("1")]
-        Item1,
-
-        /// <remarks/>
-        [XmlEnum("2")]
-        Item2
-    }
-
-        /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum insurance100TypePartner1Insurance
-        {
-            /// <remarks/>
-            [XmlEnum("0")]
-            Item0,
-
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1
-        }
-
-        /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum insurance100TypePartner2Insurance
-        {
-            /// <remarks/>
-            [XmlEnum("0")]
-            Item0,
-
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1
-        }
-
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -497,37 +452,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         public string personIdCategory { get; set; }
         public string personId { get; set; }
     }
-
-        /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum paymentTypePaymentReason
-        {
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1,
-
-            /// <remarks/>
-            [XmlEnum("2")]
-            Item2,
-
-            /// <remarks/>
-            [XmlEnum("3")]
-            Item3,
-
-            /// <remarks/>
-            [XmlEnum("4")]
-            Item4,
-
-            /// <remarks/>
-            [XmlEnum("5")]
-            Item5,
-
-            /// <remarks/>
-            [XmlEnum("6")]
-            Item6
-        }
 
     /// <summary>
     /// Identification of a person: names, sex, date of birth and social security number (eCH-0044).

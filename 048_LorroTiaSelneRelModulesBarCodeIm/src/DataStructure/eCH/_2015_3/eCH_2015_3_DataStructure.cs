@@ -1,6 +1,8 @@
 #pragma warning disable 1591
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3 {
+    using paymentTypePaymentReason = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.paymentTypePaymentReason;
+
     /// <remarks/>
     [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]

@@ -1,4 +1,8 @@
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4 {
+    using mutationJournalEntryTypeMutationDescription = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.mutationJournalEntryTypeMutationDescription;
+    using mutationJournalEntryTypeMutationType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.mutationJournalEntryTypeMutationType;
+    using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
+
 	using System.Xml.Serialization;
 
 	/// <remarks/>

@@ -11,7 +11,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
     using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
     using datePartiallyKnownType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.datePartiallyKnownType;
     using documentIdentificationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.documentIdentificationType;
+    using headerTypeSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.headerTypeSource;
+    using insurance100TypePartner1Insurance = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.insurance100TypePartner1Insurance;
+    using insurance100TypePartner2Insurance = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.insurance100TypePartner2Insurance;
+    using jobExpensesTypeReasonPrivateMotorvehicle = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.jobExpensesTypeReasonPrivateMotorvehicle;
+    using mutationJournalEntryTypeMutationDescription = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.mutationJournalEntryTypeMutationDescription;
+    using mutationJournalEntryTypeMutationType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.mutationJournalEntryTypeMutationType;
     using namedPersonIdType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.namedPersonIdType;
+    using paymentTypePaymentReason = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.paymentTypePaymentReason;
+    using restBenefitTypeRestSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.restBenefitTypeRestSource;
+    using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
     using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
 
     using System;
@@ -99,62 +108,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
 
         [XmlIgnore]
         public datePartiallyKnownType DateOfBirth => this.dateOfBirth;
-    }
-
-    /// <summary>
-    /// Code of a security in the list of securities.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-    public enum securityEntryTypeCode
-    {
-        [XmlEnum("00")] Item00,
-        [XmlEnum("01")] Item01,
-        [XmlEnum("02")] Item02,
-        [XmlEnum("03")] Item03,
-        [XmlEnum("04")] Item04
-    }
-
-    /// <summary>
-    /// Where the rest of a benefit comes from.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-    public enum restBenefitTypeRestSource
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2
-    }
-
-    /// <summary>
-    /// Kind of a change recorded in the mutation journal.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-    public enum mutationJournalEntryTypeMutationType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2,
-        [XmlEnum("3")] Item3
-    }
-
-    /// <summary>
-    /// Who made a change recorded in the mutation journal.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-    public enum mutationJournalEntryTypeMutationDescription
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2
-    }
-
-    /// <summary>
-    /// Reason for using a private motor vehicle to get to work.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-    public enum jobExpensesTypeReasonPrivateMotorvehicle
-    {
-        [XmlEnum("00")] Item00,
-        [XmlEnum("01")] Item01,
-        [XmlEnum("02")] Item02,
-        [XmlEnum("03")] Item03
     }
 
     /// <summary>
@@ -814,36 +767,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
         }
 
         /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum insurance100TypePartner1Insurance
-        {
-            /// <remarks/>
-            [XmlEnum("0")]
-            Item0,
-
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1
-        }
-
-        /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum insurance100TypePartner2Insurance
-        {
-            /// <remarks/>
-            [XmlEnum("0")]
-            Item0,
-
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1
-        }
-
-        /// <remarks/>
         [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
         [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
         [System.SerializableAttribute()]
@@ -1226,37 +1149,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
             }
         }
 
-        /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum paymentTypePaymentReason
-        {
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1,
-
-            /// <remarks/>
-            [XmlEnum("2")]
-            Item2,
-
-            /// <remarks/>
-            [XmlEnum("3")]
-            Item3,
-
-            /// <remarks/>
-            [XmlEnum("4")]
-            Item4,
-
-            /// <remarks/>
-            [XmlEnum("5")]
-            Item5,
-
-            /// <remarks/>
-            [XmlEnum("6")]
-            Item6
-        }
-
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -1548,25 +1440,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_
                 this.attachedToNumberField = value;
             }
         }
-    }
-
-    /// <remarks/>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/4")]
-    [Serializable]
-    [GeneratedCode("xsd", "4.6.1055.0")]
-    public enum headerTypeSource
-    {
-        /// <remarks/>
-        [XmlEnum("0")]
-        Item0,
-
-        /// <remarks/>
-        [XmlEnum("1")]
-        Item1,
-
-        /// <remarks/>
-        [XmlEnum("2")]
-        Item2
     }
 
 }

@@ -21,6 +21,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 {
     using Dossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
     using Person = LorroTia.SelneRel.Modules.DataImport.DataModel.Person;
+    using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
 
     /// <summary>
     /// Mapping
