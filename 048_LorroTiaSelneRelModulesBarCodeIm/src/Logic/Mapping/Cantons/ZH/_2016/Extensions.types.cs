@@ -1,8 +1,11 @@
 // Classes of the Zurich extension schema (zh-taxdeclaration-it/ech3-0/4) that the generated classes of this
 // folder refer to but the folder lacks; their shape is that of the same classes of the neighbouring
 // years' extension schemas of this part; those no other year holds stay empty.
+// amount, read only as a nested element whose own elements name their namespace (eCH-0119/3), is 2017's.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2016
 {
+    using amount = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017.amount;
+
 
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
@@ -300,39 +303,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2016
             }
             set {
                 this.freeOptionField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/4")]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/4", IsNullable=false)]
-    public partial class amount {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
             }
         }
     }

@@ -1,8 +1,18 @@
 // Classes of the Zurich extension schema (zh-taxdeclaration-it/ech3-0/7) that the 2022 mapper reads; the
 // folder lacks them. Their shape is that of the same classes of the 2023 (ech3-0/8) or 2018 (ech3-0/6)
-// extension schemas of this part.
+// extension schemas of this part. A class read only as a nested element whose own elements all name their
+// namespace (eCH-0119) reads the same XML in any year: that class of 2018 or 2023 serves, by a using alias.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
 {
+    using amount = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023.amount;
+    using deductionExtensionFurtherDeductionFreeTextOther = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018.deductionExtensionFurtherDeductionFreeTextOther;
+    using deductionExtensionFurtherDeductionFreeTextSubtotal = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018.deductionExtensionFurtherDeductionFreeTextSubtotal;
+    using deductionExtensionFurtherDeductionFreeTextTotalLotteryWinningsCosts = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018.deductionExtensionFurtherDeductionFreeTextTotalLotteryWinningsCosts;
+    using deductionExtensionFurtherDeductionPoliticalPartyDeductibleAmount = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018.deductionExtensionFurtherDeductionPoliticalPartyDeductibleAmount;
+    using deductionExtensionFurtherDeductionProvisionP1buyin2column = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018.deductionExtensionFurtherDeductionProvisionP1buyin2column;
+    using deductionExtensionFurtherDeductionProvisionP1buyin2columnSelfemployed = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018.deductionExtensionFurtherDeductionProvisionP1buyin2columnSelfemployed;
+    using deductionExtensionFurtherDeductionProvisionP1regular2column = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018.deductionExtensionFurtherDeductionProvisionP1regular2column;
+
 
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
@@ -906,134 +916,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
-    public partial class deductionExtensionFurtherDeductionFreeTextOther {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
-    public partial class deductionExtensionFurtherDeductionFreeTextSubtotal {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
-    public partial class deductionExtensionFurtherDeductionFreeTextTotalLotteryWinningsCosts {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
-    public partial class deductionExtensionFurtherDeductionPoliticalPartyDeductibleAmount {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
     public partial class deductionExtensionFurtherDeductionProvisionDetail {
         
         private string kindField;
@@ -1067,138 +949,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
             }
             set {
                 this.amountField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
-    public partial class deductionExtensionFurtherDeductionProvisionP1buyin2column {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
-    public partial class deductionExtensionFurtherDeductionProvisionP1buyin2columnSelfemployed {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
-            }
-        }
-    }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
-    public partial class deductionExtensionFurtherDeductionProvisionP1regular2column {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/3")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
-            }
-        }
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.8.3928.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7")]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace="http://www.zh.ch/xmlns/zh-taxdeclaration-it/ech3-0/7", IsNullable=false)]
-    public partial class amount {
-        
-        private string cantonalTaxField;
-        
-        private string federalTaxField;
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
-        public string cantonalTax {
-            get {
-                return this.cantonalTaxField;
-            }
-            set {
-                this.cantonalTaxField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0119/4")]
-        public string federalTax {
-            get {
-                return this.federalTaxField;
-            }
-            set {
-                this.federalTaxField = value;
             }
         }
     }
