@@ -1,6 +1,8 @@
 #pragma warning disable 1591
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2 {
+    using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
+
 
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]

@@ -5,6 +5,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2
 {
     using restBenefitTypeRestSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.restBenefitTypeRestSource;
     using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
+    using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
 
     using System;
     using System.CodeDom.Compiler;
@@ -313,17 +314,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2
 
 
 
-    }
-
-    /// <summary>
-    /// Sex of a person: 1 male, 2 female, 3 unknown (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/1")]
-    public enum sexType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2,
-        [XmlEnum("3")] Item3
     }
 
     /// <remarks/>

@@ -6,44 +6,10 @@
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0007_f_8
 {
     using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
+    using cantonFlAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonFlAbbreviationType;
     using swissMunicipalityType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.swissMunicipalityType;
 
     using System;
     using System.CodeDom.Compiler;
     using System.Xml.Serialization;
-
-    /// <summary>
-    /// Abbreviation of a Swiss canton or of the principality of Liechtenstein (FL).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0007-f/6")]
-    public enum cantonFlAbbreviationType
-    {
-        ZH,
-        BE,
-        LU,
-        UR,
-        SZ,
-        OW,
-        NW,
-        GL,
-        ZG,
-        FR,
-        SO,
-        BS,
-        BL,
-        SH,
-        AR,
-        AI,
-        SG,
-        GR,
-        AG,
-        TG,
-        TI,
-        VD,
-        VS,
-        NE,
-        GE,
-        JU,
-        FL
-    }
 }

@@ -10,7 +10,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.VD._2022
 
     #region Using Directives
 
-    using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.sexType;
+    using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
 
     #endregion using Directives
 
