@@ -1,6 +1,8 @@
 // Types of the eCH-0119 (2013/2) tax return, and of the eCH base standards it uses, that the
 // generated classes of this folder refer to: the message root, and base types written as for
 // the later versions of the schema, in the namespaces this version uses.
+// headerType, swissMunicipalityType and the base types stay: the same classes elsewhere are of other namespaces
+// (eCH-0119/3 and /4, eCH-0007-f/6, eCH-0010/6, eCH-0044/4), and the serializer reads their elements in their own.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2
 {
     using restBenefitTypeRestSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.restBenefitTypeRestSource;

@@ -4,6 +4,10 @@
 // A type that another folder of this part already holds under the same XML name and namespace
 // (one class per XML type in a message) is that class, named here by a using alias; a copy stays
 // where the classes differ or the serializer would meet two classes for one XML type.
+// diseaseAndAccidentExpensesType, furtherEducationCostType and jobExpensesFormType repeat 0119_3's, whose
+// taxAmountType, partnerAmountType and jobExpensesType would meet this folder's own in one message; ItemChoiceType
+// stays because the serializer matches its values to elements of the enum's namespace (2013_2's is eCH-0044/1);
+// the others are of this version's namespaces, in which the serializer reads their elements.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
 {
     using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;

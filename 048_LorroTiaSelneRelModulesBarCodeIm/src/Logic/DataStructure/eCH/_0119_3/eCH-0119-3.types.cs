@@ -5,6 +5,9 @@
 // A type that another folder of this part already holds under the same XML name and namespace
 // (one class per XML type in a message) is that class, named here by a using alias; a copy stays
 // where the classes differ or the serializer would meet two classes for one XML type.
+// deductionType, listOfSecuritiesType, revenueCalculationType and securityEntryType repeat 2015_3's, but those
+// name 2015_3's taxAmountType, which would meet this folder's own taxAmountType in one message (the serializer
+// refuses two classes for one XML type); the restricted marital kinds derive from this folder's maritalDataType.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3
 {
     using benefitType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.benefitType;

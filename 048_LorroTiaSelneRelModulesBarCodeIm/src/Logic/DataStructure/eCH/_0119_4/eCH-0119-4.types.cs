@@ -4,6 +4,8 @@
 // A type that another folder of this part already holds under the same XML name and namespace
 // (one class per XML type in a message) is that class, named here by a using alias; a copy stays
 // where the classes differ or the serializer would meet two classes for one XML type.
+// The classes that 2013_2, 2015_3 or 0119_3 also hold stay: theirs are of another eCH-0119 namespace, and the
+// serializer reads the elements of a class in the class's own namespace (here eCH-0119/4).
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_4
 {
     using addressType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.addressType;

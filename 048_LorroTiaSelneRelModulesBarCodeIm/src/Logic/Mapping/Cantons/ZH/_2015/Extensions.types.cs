@@ -1,6 +1,7 @@
 // Classes of the Zurich extension schema (zh-taxdeclaration-it/ech2-3/2013/3) that the generated classes of this
 // folder refer to but the folder lacks; their shape is that of the same classes of the neighbouring
 // years' extension schemas of this part; those no other year holds stay empty.
+// A class that another year also holds stays: the serializer reads its elements in its year's namespace.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2015
 {
 

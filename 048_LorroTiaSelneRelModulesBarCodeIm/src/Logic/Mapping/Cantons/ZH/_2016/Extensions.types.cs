@@ -2,6 +2,7 @@
 // folder refer to but the folder lacks; their shape is that of the same classes of the neighbouring
 // years' extension schemas of this part; those no other year holds stay empty.
 // amount, read only as a nested element whose own elements name their namespace (eCH-0119/3), is 2017's.
+// A class that another year also holds stays: the serializer reads its elements in its year's namespace.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2016
 {
     using amount = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017.amount;

@@ -2,6 +2,7 @@
 // this folder refer to but the folder lacks; their shape is that of the same classes of the 2017
 // (ech3-0/5) or 2023 (ech3-0/8) extension schemas of this part; those no mapper reads and no other year
 // holds stay empty.
+// A class that another year also holds stays: the serializer reads its elements in its year's namespace.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 {
 

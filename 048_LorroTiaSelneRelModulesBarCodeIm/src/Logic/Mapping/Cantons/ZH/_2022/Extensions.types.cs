@@ -2,6 +2,7 @@
 // folder lacks them. Their shape is that of the same classes of the 2023 (ech3-0/8) or 2018 (ech3-0/6)
 // extension schemas of this part. A class read only as a nested element whose own elements all name their
 // namespace (eCH-0119) reads the same XML in any year: that class of 2018 or 2023 serves, by a using alias.
+// The others stay: the serializer reads their elements in this year's namespace.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
 {
     using amount = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023.amount;
