@@ -1,8 +1,14 @@
 // Types of the eCH-0119 (2013/2) tax return, and of the eCH base standards it uses, that the
 // generated classes of this folder refer to: the message root, and base types written as for
 // the later versions of the schema, in the namespaces this version uses.
+// headerType, swissMunicipalityType and the base types stay: the same classes elsewhere are of other namespaces
+// (eCH-0119/3 and /4, eCH-0007-f/6, eCH-0010/6, eCH-0044/4), and the serializer reads their elements in their own.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2
 {
+    using restBenefitTypeRestSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.restBenefitTypeRestSource;
+    using securityEntryTypeCode = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.securityEntryTypeCode;
+    using sexType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3.sexType;
+
     using System;
     using System.CodeDom.Compiler;
     using System.Xml.Serialization;
@@ -310,40 +316,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2
 
 
 
-    }
-
-    /// <summary>
-    /// Where the rest of a benefit comes from.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/2013/2")]
-    public enum restBenefitTypeRestSource
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2
-    }
-
-    /// <summary>
-    /// Code of a security in the list of securities.
-    /// </summary>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/2013/2")]
-    public enum securityEntryTypeCode
-    {
-        [XmlEnum("00")] Item00,
-        [XmlEnum("01")] Item01,
-        [XmlEnum("02")] Item02,
-        [XmlEnum("03")] Item03,
-        [XmlEnum("04")] Item04
-    }
-
-    /// <summary>
-    /// Sex of a person: 1 male, 2 female, 3 unknown (eCH-0044).
-    /// </summary>
-    [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0044/1")]
-    public enum sexType
-    {
-        [XmlEnum("1")] Item1,
-        [XmlEnum("2")] Item2,
-        [XmlEnum("3")] Item3
     }
 
     /// <remarks/>

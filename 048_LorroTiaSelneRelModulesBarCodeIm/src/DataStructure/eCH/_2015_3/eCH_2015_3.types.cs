@@ -4,11 +4,22 @@
 // A type that another folder of this part already holds under the same XML name and namespace
 // (one class per XML type in a message) is that class, named here by a using alias; a copy stays
 // where the classes differ or the serializer would meet two classes for one XML type.
+// diseaseAndAccidentExpensesType, furtherEducationCostType and jobExpensesFormType repeat 0119_3's, whose
+// taxAmountType, partnerAmountType and jobExpensesType would meet this folder's own in one message; ItemChoiceType
+// stays because the serializer matches its values to elements of the enum's namespace (2013_2's is eCH-0044/1);
+// the others are of this version's namespaces, in which the serializer reads their elements.
 namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
 {
     using cantonAbbreviationType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.cantonAbbreviationType;
     using concernedPersonType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.concernedPersonType;
+    using headerTypeSource = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.headerTypeSource;
+    using insurance100TypePartner1Insurance = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.insurance100TypePartner1Insurance;
+    using insurance100TypePartner2Insurance = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.insurance100TypePartner2Insurance;
+    using maritalDataType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.maritalDataType;
     using maritalStatusType = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.maritalStatusType;
+    using paymentTypePaymentReason = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2013_2.paymentTypePaymentReason;
+    using separationDataType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.separationDataType;
+    using swissMunicipalityType = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3.swissMunicipalityType;
 
     using System;
     using System.CodeDom.Compiler;
@@ -383,55 +394,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         }
     }
 
-    /// <remarks/>
-    [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
-    [Serializable]
-    [GeneratedCode("xsd", "4.6.1055.0")]
-    public enum headerTypeSource
-    {
-        /// <remarks/>
-        [XmlEnum("0")]
-        Item0,
-
-        /// <remarks/>
-        [XmlEnum("1")]
-        Item1,
-
-        /// <remarks/>
-        [XmlEnum("2")]
-        Item2
-    }
-
-        /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum insurance100TypePartner1Insurance
-        {
-            /// <remarks/>
-            [XmlEnum("0")]
-            Item0,
-
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1
-        }
-
-        /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum insurance100TypePartner2Insurance
-        {
-            /// <remarks/>
-            [XmlEnum("0")]
-            Item0,
-
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1
-        }
-
     [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
     [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -485,134 +447,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         [XmlEnum("03")] Item03
     }
 
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedMaritalStatusPartnerType))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedUndoPartnershipType))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedUndoMarriedType))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedDivorceType))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedPartnershipType))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(maritalDataRestrictedMarriageType))]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0011-f/8")]
-    public partial class maritalDataType {
-        
-        private maritalStatusType maritalStatusField;
-        
-        private bool maritalStatusFieldSpecified;
-        
-        private System.DateTime dateOfMaritalStatusField;
-        
-        private bool dateOfMaritalStatusFieldSpecified;
-        
-        private partnershipAbolitionType cancelationReasonField;
-        
-        private bool cancelationReasonFieldSpecified;
-        
-        private bool officialProofOfMaritalStatusYesNoField;
-        
-        private bool officialProofOfMaritalStatusYesNoFieldSpecified;
-        
-        private separationDataType separationDataField;
-        
-        /// <remarks/>
-        public maritalStatusType maritalStatus {
-            get {
-                return this.maritalStatusField;
-            }
-            set {
-                this.maritalStatusField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool maritalStatusSpecified {
-            get {
-                return this.maritalStatusFieldSpecified;
-            }
-            set {
-                this.maritalStatusFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
-        public System.DateTime dateOfMaritalStatus {
-            get {
-                return this.dateOfMaritalStatusField;
-            }
-            set {
-                this.dateOfMaritalStatusField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool dateOfMaritalStatusSpecified {
-            get {
-                return this.dateOfMaritalStatusFieldSpecified;
-            }
-            set {
-                this.dateOfMaritalStatusFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        public partnershipAbolitionType cancelationReason {
-            get {
-                return this.cancelationReasonField;
-            }
-            set {
-                this.cancelationReasonField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool cancelationReasonSpecified {
-            get {
-                return this.cancelationReasonFieldSpecified;
-            }
-            set {
-                this.cancelationReasonFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        public bool officialProofOfMaritalStatusYesNo {
-            get {
-                return this.officialProofOfMaritalStatusYesNoField;
-            }
-            set {
-                this.officialProofOfMaritalStatusYesNoField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool officialProofOfMaritalStatusYesNoSpecified {
-            get {
-                return this.officialProofOfMaritalStatusYesNoFieldSpecified;
-            }
-            set {
-                this.officialProofOfMaritalStatusYesNoFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        public separationDataType separationData {
-            get {
-                return this.separationDataField;
-            }
-            set {
-                this.separationDataField = value;
-            }
-        }
-    }
-
     /// <summary>
     /// A person id of a register (eCH-0044).
     /// </summary>
@@ -622,37 +456,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         public string personIdCategory { get; set; }
         public string personId { get; set; }
     }
-
-        /// <remarks/>
-        [XmlType(AnonymousType = true, Namespace = "http://www.ech.ch/xmlns/eCH-0119/3")]
-        [Serializable]
-        [GeneratedCode("xsd", "4.8.3928.0")]
-        public enum paymentTypePaymentReason
-        {
-            /// <remarks/>
-            [XmlEnum("1")]
-            Item1,
-
-            /// <remarks/>
-            [XmlEnum("2")]
-            Item2,
-
-            /// <remarks/>
-            [XmlEnum("3")]
-            Item3,
-
-            /// <remarks/>
-            [XmlEnum("4")]
-            Item4,
-
-            /// <remarks/>
-            [XmlEnum("5")]
-            Item5,
-
-            /// <remarks/>
-            [XmlEnum("6")]
-            Item6
-        }
 
     /// <summary>
     /// Identification of a person: names, sex, date of birth and social security number (eCH-0044).
@@ -704,103 +507,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         [XmlEnum("1")] Item1,
         [XmlEnum("2")] Item2,
         [XmlEnum("3")] Item3
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0007-f/6")]
-    public partial class swissMunicipalityType {
-        
-        private int municipalityIdField;
-        
-        private bool municipalityIdFieldSpecified;
-        
-        private string municipalityNameField;
-        
-        private cantonAbbreviationType cantonAbbreviationField;
-        
-        private bool cantonAbbreviationFieldSpecified;
-        
-        private int historyMunicipalityIdField;
-        
-        private bool historyMunicipalityIdFieldSpecified;
-        
-        /// <remarks/>
-        public int municipalityId {
-            get {
-                return this.municipalityIdField;
-            }
-            set {
-                this.municipalityIdField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool municipalityIdSpecified {
-            get {
-                return this.municipalityIdFieldSpecified;
-            }
-            set {
-                this.municipalityIdFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="token")]
-        public string municipalityName {
-            get {
-                return this.municipalityNameField;
-            }
-            set {
-                this.municipalityNameField = value;
-            }
-        }
-        
-        /// <remarks/>
-        public cantonAbbreviationType cantonAbbreviation {
-            get {
-                return this.cantonAbbreviationField;
-            }
-            set {
-                this.cantonAbbreviationField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool cantonAbbreviationSpecified {
-            get {
-                return this.cantonAbbreviationFieldSpecified;
-            }
-            set {
-                this.cantonAbbreviationFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        public int historyMunicipalityId {
-            get {
-                return this.historyMunicipalityIdField;
-            }
-            set {
-                this.historyMunicipalityIdField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool historyMunicipalityIdSpecified {
-            get {
-                return this.historyMunicipalityIdFieldSpecified;
-            }
-            set {
-                this.historyMunicipalityIdFieldSpecified = value;
-            }
-        }
     }
 
     /// <summary>
@@ -899,48 +605,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
         }
 
     /// <summary>
-    /// Marital data of a divorce (eCH-0011).
-    /// </summary>
-    public class maritalDataRestrictedDivorceType : maritalDataType
-    {
-    }
-
-    /// <summary>
-    /// Marital data that allows only the status and date of a partner (eCH-0011).
-    /// </summary>
-    public class maritalDataRestrictedMaritalStatusPartnerType : maritalDataType
-    {
-    }
-
-    /// <summary>
-    /// Marital data of a marriage (eCH-0011).
-    /// </summary>
-    public class maritalDataRestrictedMarriageType : maritalDataType
-    {
-    }
-
-    /// <summary>
-    /// Marital data of a registered partnership (eCH-0011).
-    /// </summary>
-    public class maritalDataRestrictedPartnershipType : maritalDataType
-    {
-    }
-
-    /// <summary>
-    /// Marital data of the end of a marriage (eCH-0011).
-    /// </summary>
-    public class maritalDataRestrictedUndoMarriedType : maritalDataType
-    {
-    }
-
-    /// <summary>
-    /// Marital data of the end of a registered partnership (eCH-0011).
-    /// </summary>
-    public class maritalDataRestrictedUndoPartnershipType : maritalDataType
-    {
-    }
-
-    /// <summary>
     /// Reason a registered partnership ended (eCH-0011).
     /// </summary>
     [XmlType(Namespace = "http://www.ech.ch/xmlns/eCH-0011/8")]
@@ -960,92 +624,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3
     public class postalAddressType
     {
         public addressInformationType addressInformation { get; set; }
-    }
-
-    /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
-    [System.SerializableAttribute()]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.ech.ch/xmlns/eCH-0011-f/8")]
-    public partial class separationDataType {
-        
-        private separationType separationField;
-        
-        private bool separationFieldSpecified;
-        
-        private System.DateTime separationValidFromField;
-        
-        private bool separationValidFromFieldSpecified;
-        
-        private System.DateTime separationValidTillField;
-        
-        private bool separationValidTillFieldSpecified;
-        
-        /// <remarks/>
-        public separationType separation {
-            get {
-                return this.separationField;
-            }
-            set {
-                this.separationField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool separationSpecified {
-            get {
-                return this.separationFieldSpecified;
-            }
-            set {
-                this.separationFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
-        public System.DateTime separationValidFrom {
-            get {
-                return this.separationValidFromField;
-            }
-            set {
-                this.separationValidFromField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool separationValidFromSpecified {
-            get {
-                return this.separationValidFromFieldSpecified;
-            }
-            set {
-                this.separationValidFromFieldSpecified = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlElementAttribute(DataType="date")]
-        public System.DateTime separationValidTill {
-            get {
-                return this.separationValidTillField;
-            }
-            set {
-                this.separationValidTillField = value;
-            }
-        }
-        
-        /// <remarks/>
-        [System.Xml.Serialization.XmlIgnoreAttribute()]
-        public bool separationValidTillSpecified {
-            get {
-                return this.separationValidTillFieldSpecified;
-            }
-            set {
-                this.separationValidTillFieldSpecified = value;
-            }
-        }
     }
 
     /// <summary>
