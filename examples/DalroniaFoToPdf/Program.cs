@@ -5,7 +5,9 @@
 // is licensed) stays behind the licence check, and the licence host grants nothing: the example shows that
 // refusal first. It then starts behind the check, as the engine does once a licence allows FO input: it
 // registers the FO and SVG readers (InputChainBuilder, feature bits 0x2 and 0x4), formats the document into
-// an output context and writes it with the PDF document writer.
+// a destination's output context and writes it with the PDF document writer. The configuration asks for the
+// 14 standard PDF fonts only (use-std-type1, use-std-type1-only; the destination's font policy applies them),
+// so the text is set in the requested Helvetica whatever fonts this machine has.
 using System;
 using System.IO;
 using System.Linq;
@@ -81,9 +83,13 @@ internal static class Program
             Console.WriteLine("FO input: refused: " + e.Message);
         }
 
-        // 2. Behind the licence check: the FO and SVG readers, one output context, the PDF writer.
+        // 2. Behind the licence check: the FO and SVG readers, one output context in the standard fonts, the PDF writer.
         InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4);
-        OutputContext document = new OutputContext(engine.renderContext, new APConfig().config);
+        APConfig config = new APConfig();
+        config.PdfOutput.UseStdType1 = config.PdfOutput.UseStdType1Only = true;
+        APDestination destination = new APDestination(engine, config);
+        destination.ApplyFontPolicy();
+        OutputContext document = destination.Document;
         Log log = new Log();
         InputSource source = engine.OpenSourceStream(new MemoryStream(Encoding.UTF8.GetBytes(Fo)), AppDomain.CurrentDomain.BaseDirectory, true);
         document.Append(source, "XSL-FO", log, 1.0, null);

@@ -16,7 +16,7 @@ namespace Dalronia.Tests
     /// <summary>
     /// The formatter's one job: an XSL-FO document formatted to PDF through its own classes, behind the
     /// licence check (the FO and SVG readers registered as the engine does for a licence that grants them),
-    /// as examples/DalroniaFoToPdf does.
+    /// in the 14 standard PDF fonts only, as examples/DalroniaFoToPdf does.
     /// </summary>
     public class FoToPdfTests
     {
@@ -31,7 +31,11 @@ namespace Dalronia.Tests
         {
             APEngine engine = new APEngine(true);
             InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4);
-            OutputContext document = new OutputContext(engine.renderContext, new APConfig().config);
+            APConfig config = new APConfig();
+            config.PdfOutput.UseStdType1 = config.PdfOutput.UseStdType1Only = true;
+            APDestination destination = new APDestination(engine, config);
+            destination.ApplyFontPolicy();
+            OutputContext document = destination.Document;
             Log log = new Log();
             InputSource source = engine.OpenSourceStream(new MemoryStream(Encoding.UTF8.GetBytes(Head + flow + Tail)), AppDomain.CurrentDomain.BaseDirectory, true);
             document.Append(source, "XSL-FO", log, 1.0, null);
@@ -69,6 +73,19 @@ namespace Dalronia.Tests
             Assert.Contains(page.ExperimentalAccess.Paths, path => path.IsStroked);
             var image = page.ExperimentalAccess.Paths.Single(path => path.IsFilled).GetBoundingRectangle().Value;
             Assert.Equal(20 / 25.4 * 72, image.Width, 1);
+        }
+
+        [Fact]
+        public void FontFamilySizeAndTheFontShorthandChooseTheStandardFontsAndTheLinePitch()
+        {
+            Page page = Format(@"<fo:block font-family=""Times"">Named family</fo:block><fo:block font-family=""'Unknown', serif"">Generic family</fo:block>
+<fo:block font=""bold 14pt Courier"">Bold text</fo:block><fo:block font-size=""9pt"">Small text</fo:block>").GetPage(1);
+
+            Letter[] letters = page.GetWords().Select(w => w.Letters[0]).ToArray();
+            Assert.Equal(new[] { "Times-Roman", "Times-Roman", "Times-Roman", "Times-Roman", "Courier-Bold", "Courier-Bold", "Helvetica", "Helvetica" }, letters.Select(l => l.FontName));
+            Assert.Equal(new[] { 11.0, 11, 11, 11, 14, 14, 9, 9 }, letters.Select(l => Math.Round(l.PointSize, 1)));
+            // Lines of one size lie a line height apart: the 11pt size, times line-height normal's 1.0.
+            Assert.Equal(11, letters[0].Location.Y - letters[2].Location.Y, 1);
         }
 
         [Fact]

@@ -563,18 +563,18 @@ namespace Dalronia.Text
                         CopyFontSettings(Parent);
                         break;
 
-                    // Type -5 is the grouped form. The font settings start from Base, not from
+                    // Type -6 is the grouped form. The font settings start from Base, not from
                     // Parent, before the six children are applied. The children must keep the
                     // order style, variant, weight, size, line-height, family.
-                    case -5:
+                    case -6:
                         CopyFontSettings(_defaultValues);
-                        ApplyFontStyle(((MultipleAttribute) attribute).Children[0]);
-                        ApplyFontVariant(((MultipleAttribute) attribute).Children[1]);
-                        ApplyFontWeight(((MultipleAttribute) attribute).Children[2]);
-                        ApplyFontSize(((MultipleAttribute) attribute).Children[3]);
+                        ApplyFontStyle(((ListAttribute) attribute).Children[0]);
+                        ApplyFontVariant(((ListAttribute) attribute).Children[1]);
+                        ApplyFontWeight(((ListAttribute) attribute).Children[2]);
+                        ApplyFontSize(((ListAttribute) attribute).Children[3]);
                         min = mid = max
-                            = ((MultipleAttribute) attribute).Children[4];
-                        ApplyFontFamilies(((MultipleAttribute) attribute).Children[5]);
+                            = ((ListAttribute) attribute).Children[4];
+                        ApplyFontFamilies(((ListAttribute) attribute).Children[5]);
                         break;
                 }
             }
@@ -752,22 +752,22 @@ namespace Dalronia.Text
             {
                 if (attribute == null) return;
                 switch (attribute.Type) {
-                    case -5:
+                    case -6:
                         // The list of families is cleared first, so the group replaces the
                         // inherited families instead of adding to them.
                         FontDescriptor.Families.Reset();
-                        MultipleAttribute group = (MultipleAttribute) attribute;
+                        ListAttribute group = (ListAttribute) attribute;
                         foreach (IAttributeValue a in group.Children) {
                             switch (a.Type) {
-                                case 3
+                                case 1
                                     : FontDescriptor.Families.Add(FontFlags.Serif); break;
-                                case 4
+                                case 2
                                     : FontDescriptor.Families.Add(FontFlags.SansSerif); break;
                                 case 5
                                     : FontDescriptor.Families.Add(FontFlags.Monospace); break;
-                                case 2
+                                case 4
                                     : FontDescriptor.Families.Add(FontFlags.Fantasy); break;
-                                case 1
+                                case 3
                                     : FontDescriptor.Families.Add(FontFlags.Cursive); break;
                                 // Type -2 is a named family, added by its text. Other types are
                                 // generic families, and unknown types are skipped.

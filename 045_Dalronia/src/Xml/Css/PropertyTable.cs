@@ -132,7 +132,7 @@ namespace Dalronia.Xml.Css {
         public readonly CssValueParser FontEmphasizePosition;
         public readonly CssValueParser FontEmphasizeStyle;
         public readonly FontFamilyProperty FontFamily;
-        public readonly Dalronia.Xml.Css.Attributes.FontSizeAttribute FontSize;
+        public readonly FontSizeAttribute FontSize;
         public readonly CssValueParser FontSizeAdjust;
         public readonly CssValueParser FontSmooth;
         public readonly CssValueParser FontStretch;
@@ -686,7 +686,7 @@ namespace Dalronia.Xml.Css {
             Add(FontEmphasizeStyle);
             FontFamily = new FontFamilyProperty((Tag)null, tags.RegisterTag("font-family", 2181));
             Add(FontFamily);
-            FontSize = new Dalronia.Xml.Css.Attributes.FontSizeAttribute((Tag)null, tags.RegisterTag("font-size", 2203));
+            FontSize = new FontSizeAttribute((Tag)null, tags.RegisterTag("font-size", 2203));
             Add(FontSize);
             FontSizeAdjust = new TextDecorationSkipAttribute(null, tags.RegisterTag("font-size-adjust", 2204));
             Add(FontSizeAdjust);

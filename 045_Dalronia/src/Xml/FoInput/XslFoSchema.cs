@@ -34,7 +34,7 @@ namespace Dalronia.Xml.FoInput {
 
         internal readonly Dalronia.Xml.Css.Attributes.OverflowWrapAttribute FontSelectionStrategy;
 
-        internal readonly Dalronia.Xml.Css.Attributes.FontSizeAttribute FontSize;
+        internal readonly FontSizeAttribute FontSize;
 
         internal readonly FontStretchAttribute FontStretch;
 
@@ -257,7 +257,7 @@ namespace Dalronia.Xml.FoInput {
             FontSelectionStrategy = new Dalronia.Xml.Css.Attributes.OverflowWrapAttribute(null, tags.RegisterTag("font-selection-strategy", 2201));
             Add(FontSelectionStrategy);
 
-            FontSize = new Dalronia.Xml.Css.Attributes.FontSizeAttribute((Tag)null, tags.RegisterTag("font-size", 2203));
+            FontSize = new Dalronia.Xml.Css.Attributes2.FontSizeAttribute((Tag)null, tags.RegisterTag("font-size", 2203));
             Add(FontSize);
 
             FontStretch = new Dalronia.Xml.Css.Attributes2.FontStretchAttribute(null, tags.RegisterTag("font-stretch", 2211));

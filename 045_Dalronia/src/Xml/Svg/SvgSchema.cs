@@ -612,7 +612,7 @@ namespace Dalronia.Xml.Svg {
             FloodColor = new Css.Attributes.ColorAttribute(null, tags.RegisterTag("flood-color", 2125), color);
             FloodOpacity = new ScalarAttribute(null, tags.RegisterTag("flood-opacity", 2126));
             FontFamily = new FontFamilyProperty(null, tags.RegisterTag("font-family", 2181));
-            FontSize = new Dalronia.Xml.Css.Attributes.FontSizeAttribute(null, tags.RegisterTag("font-size", 2203));
+            FontSize = new FontSizeAttribute(null, tags.RegisterTag("font-size", 2203));
             FontSizeAdjust = new TextDecorationSkipAttribute(null, tags.RegisterTag("font-size-adjust", 2204));
             FontStretch = new FontStretchAttribute(null, tags.RegisterTag("font-stretch", 2211));
             FontStyle = new FontStyleProperty(null, tags.RegisterTag("font-style", 2213));
