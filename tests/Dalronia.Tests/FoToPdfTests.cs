@@ -110,6 +110,16 @@ namespace Dalronia.Tests
         }
 
         [Fact]
+        public void ABlockContainerSetsItsContentInItsWidth()
+        {
+            Page page = Format(@"<fo:block-container width=""40mm""><fo:block>Contributions to the third pillar are deducted from the income.</fo:block></fo:block-container>").GetPage(1);
+
+            Word[] words = page.GetWords().ToArray();
+            Assert.InRange(words.GroupBy(w => Math.Round(w.BoundingBox.Bottom)).Count(), 3, 4);
+            Assert.All(words, w => Assert.True(w.BoundingBox.Right <= (20 + 40) / 25.4 * 72 + 0.5, w.Text + " ends at " + w.BoundingBox.Right));
+        }
+
+        [Fact]
         public void AFlowLongerThanAPageContinuesOnTheNextPagesWithinTheMargins()
         {
             var blocks = Enumerable.Range(1, 60).Select(i => "<fo:block>Line " + i + " of the assessment.</fo:block>");

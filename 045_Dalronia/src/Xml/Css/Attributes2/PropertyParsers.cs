@@ -20,6 +20,15 @@ namespace Dalronia.Xml.Css.Attributes2
         {
             if (!TryParseKeyword(text, node, values) && !TryParseLength(text, node) && !TryParseInherit(text, node))
                 ReportUnknownValue(text, node, lineInfo, context);
+            else
+                OnAttach(node);
+        }
+
+        // the size readers (FO FormatNode, HTML TableBox) read a node's sizes only when it carries this flag;
+        // the .minimum/.optimum/.maximum parts hand their node to this OnAttach
+        public override void OnAttach(IXmlNode node)
+        {
+            node.Depth |= 4096;
         }
     }
 
