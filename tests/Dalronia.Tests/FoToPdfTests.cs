@@ -29,6 +29,11 @@ namespace Dalronia.Tests
 
         private static PdfDocument Format(string flow)
         {
+            return PdfDocument.Open(Write(flow));
+        }
+
+        private static byte[] Write(string flow)
+        {
             APEngine engine = new APEngine(true);
             InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4);
             APConfig config = new APConfig();
@@ -41,7 +46,18 @@ namespace Dalronia.Tests
             document.Append(source, "XSL-FO", log, 1.0, null);
             MemoryStream pdf = new MemoryStream();
             new PdfDocumentWriter(document).Save(pdf, log, 1.0);
-            return PdfDocument.Open(pdf.ToArray());
+            return pdf.ToArray();
+        }
+
+        [Fact]
+        public void TheRgbColourSpaceCarriesTheSrgbProfileItsLengthNames()
+        {
+            string pdf = Encoding.GetEncoding("ISO-8859-1").GetString(Write("<fo:block color=\"#3366cc\">Blue</fo:block>"));
+            var stream = System.Text.RegularExpressions.Regex.Match(pdf, @"/N 3\s*/Length (\d+)>>\s*stream\r?\n");
+
+            Assert.True(stream.Success);
+            Assert.Equal("acsp", pdf.Substring(stream.Index + stream.Length + 36, 4));
+            Assert.StartsWith("endstream", pdf.Substring(stream.Index + stream.Length + int.Parse(stream.Groups[1].Value)).TrimStart());
         }
 
         [Fact]
