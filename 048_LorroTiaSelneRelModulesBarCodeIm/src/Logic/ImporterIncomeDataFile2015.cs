@@ -37,8 +37,8 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
         // *** CONSTRUCTION ***
         public ImporterIncomeDataFile2015(IETaxContentLoader scanTaxReader)
         {
-            // The reader is the only data source, because the ScanTaxData passed to
-            // ImportBarcodeData is not used.
+            // The reader is the only data source, because the ScanTax passed to
+            // GetDossier is not used.
             if (scanTaxReader == null)
             {
                 throw new ArgumentNullException("scanTaxReader");
