@@ -5,7 +5,7 @@ using LorroTia.EvriVia.Utilities.Geometry;
 namespace LorroTia.SelneRel.SwissMap.DataModel
 {
     /// <summary>
-    /// A layer of map features; it shows no tool tip of its own.
+    /// A layer of map features; its tool tip control, when set, shows the hovered feature's tool tip.
     /// </summary>
     public class SwissMapLayer : IMapLayer
     {
@@ -13,6 +13,6 @@ namespace LorroTia.SelneRel.SwissMap.DataModel
 
         public ICollection<IMapFeature> Features { get; } = new Collection<IMapFeature>();
 
-        public object ToolTipControl => null;
+        public object ToolTipControl { get; set; }
     }
 }

@@ -1,6 +1,14 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using LorroTia.EvriVia.Utilities.Geometry;
+using LorroTia.SelneRel.Controls.SwissMapControl;
+using LorroTia.SelneRel.Controls.SwissMapControl.DataModel;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Ranking;
+using LorroTia.SelneRel.TaxCalculation.Logic.Common.Ranking;
 using ResourceGraphics = LorroTia.SelneRel.Modules.TaxCalculators.Properties.Resources;
 
 namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel
@@ -22,6 +30,11 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel
 
         public ReferenceCantonMunicipality ReferenceMunicipality { get; private set; }
 
+        /// <summary>
+        /// The map of the tax year, its ranked municipalities coloured against the reference one.
+        /// </summary>
+        public SwissMapData MapData { get; private set; }
+
         public string LabelLessTaxes => ResourceGraphics.MapLabelLessTaxes;
 
         public string LabelMoreTaxes => ResourceGraphics.MapLabelMoreTaxes;
@@ -37,8 +50,10 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel
             TaxYear = GetTaxYear(parameter);
             ReferenceMunicipality = GetReferenceMunicipality(parameter);
             base.RefreshPlot(parameter, result);
+            MapData = BuildMapData();
             RaisePropertyChanged(() => TaxYear);
             RaisePropertyChanged(() => ReferenceMunicipality);
+            RaisePropertyChanged(() => MapData);
         }
 
         /// <summary>
@@ -61,6 +76,36 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel
             var viewModel = new TToolTipViewModel();
             viewModel.SetDataPreventPropertyChanged(Parameter, Result, rowResult, GetReferenceRowResult());
             return new TToolTip { DataContext = viewModel };
+        }
+
+        /// <summary>
+        /// Colours the ranked municipalities as the reports' map does; the municipality layer shows
+        /// each one's tooltip, built from GetToolTip when it first opens.
+        /// </summary>
+        private SwissMapData BuildMapData()
+        {
+            var mapData = SwissMapController.Instance.BuildMapDataStructure(TaxYear);
+            var rows = Result?.StepResults;
+            if (rows == null || rows.Count == 0)
+                return mapData;
+
+            var referenceBfs = GetReferenceRowResult()?.Bfs ?? 0;
+            var (minTax, maxTax, _, referenceTax) = rows.GetMinMaxDeltaTaxValue(referenceBfs);
+            SwissMapController.Instance.SetMapColorGradients(mapData, new HashSet<IMapFeature>(), minTax, maxTax, referenceTax,
+                referenceBfs, rows.Select(row => Tuple.Create(row.Bfs, row.TotalTax)).ToList());
+
+            foreach (var row in rows)
+            {
+                var municipality = mapData.Municipalities.GetByBfs(row.Bfs);
+                if (municipality != null)
+                    municipality.FeatureStyle.ToolTip = new Lazy<FrameworkElement>(() => GetToolTip(municipality.Bfs));
+            }
+
+            // The map sets the hovered municipality's tooltip as this control's data context.
+            var toolTipControl = new ContentControl();
+            toolTipControl.SetBinding(ContentControl.ContentProperty, new Binding(nameof(Lazy<FrameworkElement>.Value)));
+            mapData.Municipalities.ToolTipControl = toolTipControl;
+            return mapData;
         }
 
         private TRankingRowResult GetReferenceRowResult()
