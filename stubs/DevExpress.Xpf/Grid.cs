@@ -1,6 +1,6 @@
 // Stand-in for DevExpress.Xpf.Grid: the data grid (shown as the WPF DataGrid it derives from, one text
-// column per grid column, given in XAML or by a view model's ColumnsSource), its columns, table view and
-// clipboard event; written from the program's callers and views.
+// column per grid column, given in XAML or by a view model's ColumnsSource, directly or through the column
+// generator template), its columns, table view and clipboard event; written from the program's callers and views.
 using System.Collections;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -16,8 +16,11 @@ namespace DevExpress.Xpf.Grid
 {
     public class GridColumn : FrameworkContentElement
     {
-        public object Header { get; set; }
-        public string FieldName { get; set; }
+        public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(nameof(Header), typeof(object), typeof(GridColumn));
+        public static readonly DependencyProperty FieldNameProperty = DependencyProperty.Register(nameof(FieldName), typeof(string), typeof(GridColumn));
+
+        public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
+        public string FieldName { get => (string)GetValue(FieldNameProperty); set => SetValue(FieldNameProperty, value); }
         public BindingBase Binding { get; set; }
         public BaseEditSettings EditSettings { get; set; }
         public int VisibleIndex { get; set; } = -1;
@@ -99,6 +102,8 @@ namespace DevExpress.Xpf.Grid
     {
         public static readonly DependencyProperty ColumnsSourceProperty = DependencyProperty.Register(nameof(ColumnsSource), typeof(IEnumerable), typeof(GridControl),
             new PropertyMetadata(null, (d, e) => ((GridControl)d).OnColumnsSourceChanged((IEnumerable)e.OldValue, (IEnumerable)e.NewValue)));
+        public static readonly DependencyProperty ColumnGeneratorTemplateProperty = DependencyProperty.Register(nameof(ColumnGeneratorTemplate), typeof(DataTemplate), typeof(GridControl),
+            new PropertyMetadata(null, (d, e) => ((GridControl)d).OnColumnsSourceItemsChanged(null, null)));
 
         private DataViewBase view;
 
@@ -119,6 +124,10 @@ namespace DevExpress.Xpf.Grid
         /// <summary>The columns a view model hands the grid; they replace the grid's columns and follow the
         /// source's changes.</summary>
         public IEnumerable ColumnsSource { get => (IEnumerable)GetValue(ColumnsSourceProperty); set => SetValue(ColumnsSourceProperty, value); }
+
+        /// <summary>Makes the column of a ColumnsSource item that is no GridColumn: the template's GridColumn,
+        /// with the item as its data context.</summary>
+        public DataTemplate ColumnGeneratorTemplate { get => (DataTemplate)GetValue(ColumnGeneratorTemplateProperty); set => SetValue(ColumnGeneratorTemplateProperty, value); }
 
         public DataViewBase View
         {
@@ -162,7 +171,13 @@ namespace DevExpress.Xpf.Grid
         {
             Columns.CollectionChanged -= OnColumnsChanged;
             Columns.Clear();
-            foreach (var column in ColumnsSource?.OfType<GridColumn>() ?? Enumerable.Empty<GridColumn>()) Columns.Add(column);
+            foreach (var item in ColumnsSource ?? Enumerable.Empty<object>())
+            {
+                var column = item as GridColumn ?? ColumnGeneratorTemplate?.LoadContent() as GridColumn;
+                if (column == null) continue;
+                if (column != item) column.DataContext = item;
+                Columns.Add(column);
+            }
             Columns.CollectionChanged += OnColumnsChanged;
             OnColumnsChanged(Columns, null);
         }
