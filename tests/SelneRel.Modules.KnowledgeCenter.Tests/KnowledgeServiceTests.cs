@@ -8,6 +8,7 @@ using Five.Services.Knowledge.Core.Model.V1.Enums;
 using KnowledgeService.Server;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.Config.KnowledgeWebApiSettings;
+using LorroTia.SelneRel.Logic;
 using LorroTia.SelneRel.Logic.SideBar;
 using Knowledge = SelneRel.Modules.KnowledgeCenter.Service.KnowledgeService;
 using Xunit;
@@ -32,8 +33,12 @@ public class KnowledgeServiceTests
             Assert.Contains("Wegleitung NW 2024", await Knowledge.Instance.GetPreparedHtmlDocument("nw-instructions-2024"));
 
             var videos = await YoutubeVideoProvider.Instance.GetVideosAsync();
-            Assert.Equal(new[] { "Erste Schritte", "Rangliste der Gemeinden" }, videos.Select(v => v.Title));
+            Assert.Equal(new[] { "Erste Schritte", "Rangliste der Gemeinden", "Webinar: Neuerungen im Steuerjahr" }, videos.Select(v => v.Title));
             Assert.Equal(TimeSpan.FromSeconds(184), videos.First().Duration);
+            // The side bar groups them by BASIC, the active module's code (IA) and WEBINAR, and opens the info mail link
+            // of the active language.
+            Assert.Equal(new[] { "BASIC", "IA", "WEBINAR" }, videos.Select(v => v.Categories.Single()));
+            Assert.Equal("http://127.0.0.1:5086/infomail/de", (await KnowledgeServiceInstance.Default.GetLinkAsync("Infomail_de")).Link.Url);
         }
     }
 }
