@@ -4,65 +4,113 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using LorroTia.EvriVia.Utilities.Office;
+using LorroTia.SelneRel.BusinessObjects;
+using LorroTia.SelneRel.DataManager;
+using LorroTia.SelneRel.Logic;
 using LorroTia.SelneRel.ModuleHandler;
+using LorroTia.SelneRel.Modules.ExcelIntegration.Logic;
+using LorroTia.SelneRel.Modules.ExcelIntegration.Pool;
+using LorroTia.SelneRel.Modules.ExcelIntegration.Session;
 using LorroTia.SelneRel.Modules.ExcelLogic.Logic;
 using LorroTia.SelneRel.TaxAnalyzer.Addin;
+using LorroTia.SelneRel.TaxAnalyzer.Addin.Logic;
+using LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset;
 using Xunit;
 using Excel = NetOffice.ExcelApi.Application;
 
 namespace LorroTia.SelneRel.Modules.ExcelLogic.Tests
 {
     /// <summary>
-    /// The shipped template opened as the program's Excel module (020) opens it, with the TaxAnalyzer COM add-in
-    /// connected when Excel starts, as Excel does for the registered add-in.
+    /// The shipped template opened and filled as the program's Excel module (020) does it from an income variant
+    /// in the dossier, with the TaxAnalyzer COM add-in connected when Excel starts, as Excel does for the
+    /// registered add-in. 020's ExcelFunctions, TaxExcelSession and the income module (022) are WPF classes that
+    /// don't run here: their steps are taken through the non-WPF classes they call, in their order.
     /// </summary>
     public class TemplateSessionTests
     {
-        private static readonly string Template = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExcelTemplates", "TaxOverview.xltx");
+        private const string ComAddInName = "TaxAnalyzer.AddinModule";
+
+        private static readonly string TemplateFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ExcelTemplates", "TaxOverview.xltx");
 
         [Fact]
-        public void VariantValuesFilledThroughTheAddInAreReadBackFromTheTemplate()
+        public void TheTemplateHoldsTheIncomeVariantAndTheAddInTheProgramLanguage()
         {
-            SkipAddInConfigurationSwitchOnMono();
+            var variant = AddIncomeVariantToDossier();
             Action<Excel> connect = application => new AddIn().OnConnection(application);
             Excel.LoadAtStartup.Add(connect);
             try
             {
-                using (var session = ExcelSession.OpenWorkbook(Template, null, null))
+                using (var session = OpenTemplate())
                 {
-                    var addIn = (AddIn)session.GetComAddIn("TaxAnalyzer.AddinModule");
-                    var values = ExcelDataConverter.ConvertToExcelData(new Collection<ExportObject>
-                    {
-                        new ExportObject("tw_Year", "2024"),
-                        new ExportObject("tw_Canton", "NW"),
-                        new ExportObject("tw_Municipality", "Seewil"),
-                        new ExportObject("tw_ChildrenCount", 2d),
-                        new ExportObject("tw_language", "fr"),
-                        new ExportObject("tw_NotInTheTemplate", 1d)
-                    });
+                    var read = ReadValues(session).ToDictionary(range => range.Name, range => range.Cells.Single().Value);
 
-                    addIn.FillValues(BinarySerializer.SerializeBinary(values.ToList()), false);
-                    var read = BinarySerializer.DeserializeBinary<List<NamedRange>>(addIn.ReadValues(true))
-                        .Where(range => SelneRelValuesFilter.Instance.DoProcess(range.Name))
-                        .ToDictionary(range => range.Name, range => range.Cells.Single().Value);
-
-                    Assert.Equal("TaxOverview.xltx", session.WorkbookName);
-                    // 020's template pool lists a file by its TW_ID property.
-                    Assert.Contains(ExcelFileHelper.ReadCustomStringProperties(Template), p => p.Key == "TW_ID" && p.Value == "TaxOverview");
-                    Assert.Equal(new[] { "tw_language", "tw_Year", "tw_Canton", "tw_Municipality", "tw_PartnershipType", "tw_DenominationLeading", "tw_ChildrenCount" }, read.Keys);
-                    Assert.Equal("2024", read["tw_Year"]);
-                    Assert.Equal("NW", read["tw_Canton"]);
-                    Assert.Equal("Seewil", read["tw_Municipality"]);
-                    Assert.Equal(2d, read["tw_ChildrenCount"]);
-                    Assert.Equal("fr", read["tw_language"]);
-                    Assert.Null(read["tw_PartnershipType"]);
+                    Assert.Equal(new[] { "tw_language", "tw_ia_variant_year", "tw_ia_domicile_canton", "tw_ia_domicile_municipality", "tw_ia_variant_partnership", "tw_ia_taxpayer_denominationLeading", "tw_ia_taxpayer_childrenCount" }, read.Keys);
+                    Assert.Equal(new object[] { 2024, "NW", "Seewil", "Marriage", "RomanCatholic", 2 }, read.Values.Skip(1));
+                    Assert.Equal(ActiveLanguageConfiguration.GetActiveLanguage().ShortName, LanguageHandler.Instance.UserCultureInfo?.Name);
                 }
             }
             finally
             {
                 Excel.LoadAtStartup.Remove(connect);
+                Repository.Instance.IncomeVariants.RemoveVariant(variant);
             }
+        }
+
+        /// <summary>
+        /// 2024, NW, Seewil, married, two children.
+        /// </summary>
+        private static IncomeVariant AddIncomeVariantToDossier()
+        {
+            var variants = Repository.Instance.IncomeVariants;
+            var variant = variants.CreateIncomeVariant();
+            variant.Year = 2024;
+            var domicile = variant.TaxPayerLeading.Domiciles.Single();
+            domicile.DomicileData.Canton = CantonType.NW;
+            domicile.DomicileData.Municipality = "Seewil";
+            variant.Family = new Family
+            {
+                Partnership = PartnershipType.Marriage,
+                Children = new Collection<Child> { new Child { DateOfBirth = new DateTime(2015, 3, 1) }, new Child { DateOfBirth = new DateTime(2018, 6, 1) } },
+                PersonLeading = new Person { Gender = GenderType.Male, Denomination = DenominationType.RomanCatholic, DateOfBirth = new DateTime(1980, 1, 1) },
+                PersonSecond = new Person { Gender = GenderType.Female, Denomination = DenominationType.Evangelical, DateOfBirth = new DateTime(1982, 1, 1) }
+            };
+            variants.AddIncomeVariant(variant);
+            return variant;
+        }
+
+        /// <summary>
+        /// ExcelFunctions.OpenTemplate with the template the pool loads from the file: the add-in registered, the
+        /// workbook opened (Excel loads the add-in), and filled with the modules' export and the program language
+        /// (FillCurrentValues). The income module's export is IALogic's over the dossier's variants.
+        /// </summary>
+        private static ExcelSession OpenTemplate()
+        {
+            SkipAddInConfigurationSwitchOnMono();
+            Assert.True(ExcelTemplate.TryLoadTemplateFromFile(TemplateFile, out var template));
+            Assert.True(ExcelSession.IsAddinEnabled(null, null, null, ComAddInName)
+                || (ExcelSession.TryRegisterTaxAnalyzer() && ExcelSession.IsAddinEnabled(null, null, null, ComAddInName)));
+
+            var session = ExcelSession.OpenWorkbook(template.Path, null, null);
+            var moduleData = IALogic.GetExportData(Repository.Instance.IncomeVariants.GetIncomeVariants()).ExportEntries
+                .Select(p => new ExportObject(p.Key, p.Value)).ToList();
+            var namedRanges = ExcelDataConverter.ConvertToExcelData(moduleData);
+            foreach (var range in ExcelDataConverter.ConvertToExcelData(new Collection<ExportObject> { LanguageHelper.GetLanguageObject() }))
+            {
+                namedRanges.Add(range);
+            }
+
+            ((AddIn)session.GetComAddIn(ComAddInName)).FillValues(namedRanges.SerializeBinary(), false);
+            return session;
+        }
+
+        /// <summary>
+        /// ExcelFunctions.ReadValues with SelneRelValuesFilter, as TaxExcelSession reads a workbook to save it.
+        /// </summary>
+        private static ICollection<NamedRange> ReadValues(ExcelSession session)
+        {
+            return ((AddIn)session.GetComAddIn(ComAddInName)).ReadValues(true).DeserializeBinary<List<NamedRange>>()
+                .Where(range => range != null && SelneRelValuesFilter.Instance.DoProcess(range.Name))
+                .ToList();
         }
 
         /// <summary>

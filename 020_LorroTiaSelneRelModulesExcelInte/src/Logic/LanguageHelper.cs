@@ -14,11 +14,11 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.Logic
         private const string LANGUAGE_CELL_NAME = "tw_language";
 
         /// <summary>
-        /// The active program language under the add-in's language cell, as its short code (de, fr, it, en).
+        /// The active program language under the add-in's language cell, as the add-in's language code.
         /// </summary>
         public static ExportObject GetLanguageObject()
         {
-            return new ExportObject(LANGUAGE_CELL_NAME, ActiveLanguageConfiguration.GetActiveLanguage().ShortName);
+            return new ExportObject(LANGUAGE_CELL_NAME, TaxAnalyzer.Logic.LanguageHelper.ConvertTaxCultureToExcelCode(ActiveLanguageConfiguration.GetActiveLanguage().GetCultureInfo()));
         }
     }
 }
