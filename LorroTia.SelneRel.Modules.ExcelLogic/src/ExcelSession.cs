@@ -31,10 +31,14 @@ namespace LorroTia.SelneRel.Modules.ExcelLogic
 
         private Workbook workbook;
 
+        // While the session's own SaveAs saves, which has raised BeforeSave itself.
+        private bool savingAs;
+
         private ExcelSession(Application application, Workbook workbook)
         {
             this.application = application;
             this.workbook = workbook;
+            application.WorkbookBeforeSaveEvent += ApplicationWorkbookBeforeSave;
         }
 
         public event EventHandler<BeforeSaveEventArgs> BeforeSave;
@@ -145,8 +149,33 @@ namespace LorroTia.SelneRel.Modules.ExcelLogic
             }
 
             workbook.Name = Path.GetFileName(file);
-            workbook.Save();
+            savingAs = true;
+            try
+            {
+                workbook.Save();
+            }
+            finally
+            {
+                savingAs = false;
+            }
+
             AfterSave?.Invoke(this, new AfterSaveEventArgs(workbook.Saved));
+        }
+
+        /// <summary>
+        /// A save of the workbook in Excel (the user's Save or Save As) is handed to <see cref="BeforeSave"/>, whose
+        /// handlers may cancel it.
+        /// </summary>
+        private void ApplicationWorkbookBeforeSave(Workbook saved, bool saveAsUi, ref bool cancel)
+        {
+            if (savingAs || saved.Name != workbook.Name)
+            {
+                return;
+            }
+
+            var beforeSave = new BeforeSaveEventArgs(saveAsUi);
+            BeforeSave?.Invoke(this, beforeSave);
+            cancel = beforeSave.Cancel;
         }
 
         /// <summary>
@@ -203,6 +232,11 @@ namespace LorroTia.SelneRel.Modules.ExcelLogic
             BeforeSave = null;
             BeforeClose = null;
             AfterSave = null;
+            if (application != null)
+            {
+                application.WorkbookBeforeSaveEvent -= ApplicationWorkbookBeforeSave;
+            }
+
             workbook?.Dispose();
             application?.Dispose();
             workbook = null;

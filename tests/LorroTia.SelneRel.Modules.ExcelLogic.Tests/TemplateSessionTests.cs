@@ -56,6 +56,52 @@ namespace LorroTia.SelneRel.Modules.ExcelLogic.Tests
             }
         }
 
+        [Fact]
+        public void AValueChangedAndSavedInExcelIsSavedInTheDossier()
+        {
+            var variant = AddIncomeVariantToDossier();
+            Excel excel = null;
+            Action<Excel> connect = application => new AddIn().OnConnection(excel = application);
+            Excel.LoadAtStartup.Add(connect);
+            ExcelScenario scenario = null;
+            try
+            {
+                using (var session = OpenTemplate())
+                {
+                    // TaxExcelSession: the working copy is saved, then saves reach its BeforeSave handler, where
+                    // the user saves in SelneRel (SaveAsSelneRelScenario) and Excel's own save is cancelled.
+                    session.SaveAs(Path.Combine(Path.GetTempPath(), "TaxOverview.xlsm"));
+                    session.BeforeSave += (sender, e) =>
+                    {
+                        scenario = ExcelDataConverter.ConvertToExcelScenario(ReadValues(session), "Overview", null);
+                        Repository.Instance.ExcelScenarios.AddExcelScenario(scenario);
+                        session.Saved = true;
+                        e.Cancel = true;
+                    };
+
+                    // The user changes the municipality in Excel and saves there.
+                    var workbook = excel.ActiveWorkbook;
+                    workbook.Names["tw_ia_domicile_municipality"].RefersToRange.Value = "Ennetdorf";
+                    Assert.False(session.Saved);
+                    workbook.Save();
+
+                    Assert.True(session.Saved);
+                    Assert.Contains(scenario, Repository.Instance.ExcelScenarios.GetExcelScenarios());
+                    var municipality = ExcelDataConverter.ConvertToExcelData(scenario).Single(range => range.Name == "tw_ia_domicile_municipality");
+                    Assert.Equal("Ennetdorf", municipality.Cells.Single().Value);
+                }
+            }
+            finally
+            {
+                Excel.LoadAtStartup.Remove(connect);
+                Repository.Instance.IncomeVariants.RemoveVariant(variant);
+                if (scenario != null)
+                {
+                    Repository.Instance.ExcelScenarios.RemoveExcelScenario(scenario);
+                }
+            }
+        }
+
         /// <summary>
         /// 2024, NW, Seewil, married, two children.
         /// </summary>
