@@ -86,9 +86,12 @@ namespace Dalronia.Tests
             Assert.InRange(amount.BoundingBox.Right, (20 + 80) / 25.4 * 72 - 4, (20 + 80) / 25.4 * 72);
 
             // The table's border is stroked; the image's rectangle is filled, 20 of the viewBox's 30 units of 30 mm wide.
-            Assert.Contains(page.ExperimentalAccess.Paths, path => path.IsStroked);
+            var table = page.ExperimentalAccess.Paths.Where(path => path.IsStroked).Select(path => path.GetBoundingRectangle().Value).ToArray();
+            Assert.NotEmpty(table);
             var image = page.ExperimentalAccess.Paths.Single(path => path.IsFilled).GetBoundingRectangle().Value;
             Assert.Equal(20 / 25.4 * 72, image.Width, 1);
+            // The image's line is as tall as the image, so the image lies below the table, not over it.
+            Assert.True(image.Top <= table.Min(border => border.Bottom) + 0.1, "image top " + image.Top + ", table bottom " + table.Min(border => border.Bottom));
         }
 
         [Fact]

@@ -5,9 +5,11 @@ namespace Dalronia.Formatting {
 
 	/// <summary>
 	/// Auto is zero, so it is the value an uninitialized field takes by default. As an inline
-	/// box's Frame it is the line-stacking strategy: MaxHeight adds nothing to the parent line,
-	/// FontHeight (HTML's Normal, the Word layout's n5FE4) adds the child's extents as they are,
-	/// LineHeight (HTML's Centered) centres the child within its line height first.
+	/// box's Frame it is the line-stacking strategy: MaxHeight (the FO formatter's font-height)
+	/// adds nothing to the parent line, which keeps its line height; FontHeight (the FO
+	/// formatter's max-height, HTML's Normal, the Word layout's n5FE4) adds the child's extents as
+	/// they are, so the line is as tall as its tallest content; LineHeight (HTML's Centered)
+	/// centres the child within its line height first.
 	/// </summary>
 	internal enum BreakKind {
 		Auto = 0x0000,

@@ -476,7 +476,7 @@ namespace Dalronia.Formatting.Layout
             double extent = 0;
             switch (box.Frame)
             {
-                case BreakKind.FontHeight:
+                case BreakKind.MaxHeight:
                     // Scales ascent and descent so their sum equals the source optimum; e.g.
                     // optimum 12 with ascent 8 and descent 4 keeps 8 and 4, while optimum 24 gives
                     // 16 and 8.
