@@ -61,6 +61,20 @@ namespace Dalronia.Tests
         }
 
         [Fact]
+        public void EveryObjectOfAPlainPdfsCrossReferenceTableIsWritten()
+        {
+            string pdf = Encoding.GetEncoding("ISO-8859-1").GetString(Write("<fo:block>Plain</fo:block>"));
+            var entries = System.Text.RegularExpressions.Regex.Matches(pdf.Substring(pdf.LastIndexOf("xref", pdf.LastIndexOf("startxref"))), @"(-?\d+) \d{5} n");
+
+            Assert.NotEmpty(entries);
+            for (int i = 0; i < entries.Count; i++)
+            {
+                int offset = int.Parse(entries[i].Groups[1].Value);
+                Assert.True(offset >= 0 && pdf.Substring(offset).StartsWith((i + 1) + " 0 obj"), "object " + (i + 1) + " at " + offset);
+            }
+        }
+
+        [Fact]
         public void TitleParagraphTableAndImageFormatToAPdfWhoseTextReadsBack()
         {
             Page page = Format(@"

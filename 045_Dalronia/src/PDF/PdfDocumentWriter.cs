@@ -1920,7 +1920,8 @@ namespace Dalronia.PDF{
                     signder.WritePerms(GR);
                 }
             }
-            if (m_conformance.AllowsRgbColors())
+            MemoryStream metadata = m_conformance.AllowsRgbColors() ? LoadMetadata() : null;
+            if (metadata != null)
             {
                 GR.CurrentDictionary.AddReference("/Metadata", "/Metadata");
             }
@@ -1930,9 +1931,9 @@ namespace Dalronia.PDF{
             }
             GR.CurrentDictionary.Close();
             GR.EndObject();
-            if (m_conformance.AllowsRgbColors())
+            if (metadata != null)
             {
-                WriteMetadata();
+                WriteMetadata(metadata);
             }
             WriteStructTreeRoot();
         }
@@ -2000,10 +2001,10 @@ namespace Dalronia.PDF{
         /// <summary>
         /// Loads the XMP template embedded in this assembly for the active conformance and fills
         /// its placeholders with the current time, plus the part and level for PDF/A. The time is
-        /// the clock now, not docCreationTime. If no template matches, no metadata stream is
-        /// written.
+        /// the clock now, not docCreationTime. If no template matches, there is no metadata stream,
+        /// and the catalog names none.
         /// </summary>
-        private void WriteMetadata()
+        private MemoryStream LoadMetadata()
         {
             MemoryStream metadata = null;
             foreach (string name in Assembly.GetExecutingAssembly().GetManifestResourceNames())
@@ -2044,6 +2045,11 @@ namespace Dalronia.PDF{
                     }
                 }
             }
+            return metadata;
+        }
+
+        private void WriteMetadata(MemoryStream metadata)
+        {
             if (metadata != null)
             {
                 GR.BeginObject("/Metadata");
