@@ -87,10 +87,11 @@ namespace Dalronia.Tests
     <fo:table-row><fo:table-cell padding=""2pt""><fo:block>Total tax</fo:block></fo:table-cell><fo:table-cell padding=""2pt""><fo:block text-align=""end"">8380.00</fo:block></fo:table-cell></fo:table-row>
   </fo:table-body>
 </fo:table>
-<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>").GetPage(1);
+<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>
+<fo:block>Signed</fo:block>").GetPage(1);
 
             string[] words = page.GetWords().Select(w => w.Text).ToArray();
-            Assert.Equal("Tax summary 2024 Income and assets of a single taxpayer. Taxable income 85000.00 Total tax 8380.00", string.Join(" ", words));
+            Assert.Equal("Tax summary 2024 Income and assets of a single taxpayer. Taxable income 85000.00 Total tax 8380.00 Signed", string.Join(" ", words));
 
             // Inside the 20 mm page margin; the amounts end at the second column's end, in the row of their label.
             Word title = page.GetWords().First(), amount = page.GetWords().Single(w => w.Text == "85000.00");
@@ -106,6 +107,9 @@ namespace Dalronia.Tests
             Assert.Equal(20 / 25.4 * 72, image.Width, 1);
             // The image's line is as tall as the image, so the image lies below the table, not over it.
             Assert.True(image.Top <= table.Min(border => border.Bottom) + 0.1, "image top " + image.Top + ", table bottom " + table.Min(border => border.Bottom));
+            // The image lies within its line: the block after it begins below the image, not over it.
+            Word after = page.GetWords().Last();
+            Assert.True(image.Bottom >= after.BoundingBox.Top, "image bottom " + image.Bottom + ", next block's top " + after.BoundingBox.Top);
         }
 
         [Fact]

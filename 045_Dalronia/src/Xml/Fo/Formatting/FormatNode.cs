@@ -488,7 +488,7 @@ namespace Dalronia.Xml.Fo.Formatting
 					break;
 			}
 			switch (rec[grammar.nameTable.LineHeightShiftAdjustment].Type) {
-				case 1:
+				case 2:
 					result.Mode = OverflowKind.Disregard;
 					break;
 				default:
