@@ -87,8 +87,8 @@ namespace Dalronia.Tests
     <fo:table-row><fo:table-cell padding=""2pt""><fo:block>Total tax</fo:block></fo:table-cell><fo:table-cell padding=""2pt""><fo:block text-align=""end"">8380.00</fo:block></fo:table-cell></fo:table-row>
   </fo:table-body>
 </fo:table>
-<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>
-<fo:block>Signed</fo:block>").GetPage(1);
+<fo:block><fo:instream-foreign-object alignment-baseline=""middle""><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10""><svg:rect width=""20"" height=""10"" fill=""#3366cc""/></svg:svg></fo:instream-foreign-object></fo:block>
+<fo:block>Signed <fo:instream-foreign-object><svg:svg width=""5mm"" height=""5mm"" viewBox=""0 0 5 5""><svg:rect width=""5"" height=""5"" fill=""#cc3333""/></svg:svg></fo:instream-foreign-object></fo:block>").GetPage(1);
 
             string[] words = page.GetWords().Select(w => w.Text).ToArray();
             Assert.Equal("Tax summary 2024 Income and assets of a single taxpayer. Taxable income 85000.00 Total tax 8380.00 Signed", string.Join(" ", words));
@@ -103,13 +103,16 @@ namespace Dalronia.Tests
             // The table's border is stroked; the image's rectangle is filled, 20 of the viewBox's 30 units of 30 mm wide.
             var table = page.ExperimentalAccess.Paths.Where(path => path.IsStroked).Select(path => path.GetBoundingRectangle().Value).ToArray();
             Assert.NotEmpty(table);
-            var image = page.ExperimentalAccess.Paths.Single(path => path.IsFilled).GetBoundingRectangle().Value;
+            var images = page.ExperimentalAccess.Paths.Where(path => path.IsFilled).Select(path => path.GetBoundingRectangle().Value).ToArray();
+            var image = images[0];
             Assert.Equal(20 / 25.4 * 72, image.Width, 1);
             // The image's line is as tall as the image, so the image lies below the table, not over it.
             Assert.True(image.Top <= table.Min(border => border.Bottom) + 0.1, "image top " + image.Top + ", table bottom " + table.Min(border => border.Bottom));
-            // The image lies within its line: the block after it begins below the image, not over it.
+            // The image, centred on its line's middle baseline, lies within its line: the block after it begins below it.
             Word after = page.GetWords().Last();
             Assert.True(image.Bottom >= after.BoundingBox.Top, "image bottom " + image.Bottom + ", next block's top " + after.BoundingBox.Top);
+            // An image beside text stands on the text's (alphabetic) baseline.
+            Assert.Equal(after.BoundingBox.Bottom, images[1].Bottom, 1);
         }
 
         [Fact]

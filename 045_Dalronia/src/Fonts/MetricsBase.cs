@@ -93,11 +93,12 @@ namespace Dalronia.Fonts
         /// inline boxes align on: vertical text aligns on its central line, Han, kana, Hangul,
         /// Bopomofo and Yi on the ideographic (descend) line, the Indic scripts that hang from a
         /// head stroke on the hanging (ascend) line, and every other script on the alphabetic
-        /// baseline.
+        /// baseline. The flag is the callers' WritingOrientation.IsVertical, true where lines run
+        /// from left or right (the metrics along the vertical axis), so text is vertical without it.
         /// </summary>
         public GlyphKind GetAlignment(Dalronia.Text.CharWidthTable script, bool vertical)
         {
-            if (vertical)
+            if (!vertical)
                 return GlyphKind.CapHeightLine;
             switch (script)
             {
