@@ -147,6 +147,26 @@ namespace LorroTia.SelneRel.Reporting.Tests
         }
 
         [Fact]
+        public void ChoosingAnyPackedReportShowsItsTitleSubtitleAndDescription()
+        {
+            ReportPdf.UseBuiltArchives(GetType());
+            // The program's reports, each built by a data processor (the pool test's are not).
+            var headers = Directory.GetFiles(Path.Combine(AssemblyHelper.GetAssemblyPath(GetType().Assembly), "Reports"), "*" + TaxReportArchive.DefaultExtension)
+                .Select(a => new TaxReportArchive(a).Header).Where(h => h.DataProcessorId != Guid.Empty).ToList();
+            Assert.Equal(25, headers.Count);
+            foreach (var header in headers)
+            {
+                // The screen lists the module's reports and, on a choice, reads its definition.
+                var listed = ReportManager.GetReportFilesList(header.ModuleId).Single(d => d.ArchiveId == header.ReportId);
+                foreach (var language in new[] { "de-CH", "fr-CH", "it-CH", "en-US" })
+                {
+                    var (title, subtitle, description) = ScreenChoices.Descriptions(ReportManager.GetReportDefintion(listed.ArchiveId), language);
+                    Assert.False(string.IsNullOrWhiteSpace(title) || string.IsNullOrWhiteSpace(subtitle) || string.IsNullOrWhiteSpace(description), $"{listed.ArchivePath} {language}");
+                }
+            }
+        }
+
+        [Fact]
         public void ScreensRemarksDisclaimerLogoAndFooterArePrintedWithTransformedData()
         {
             var logo = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");

@@ -16,8 +16,22 @@ namespace LorroTia.SelneRel.Reporting.Tests
     /// </summary>
     internal static class ScreenChoices
     {
+        /// <summary>
+        /// MainReportingViewModel.SetDescriptionsByLanguageCode, run when a report is chosen: the
+        /// title and subtitle in the screen's language, the description in the UI's.
+        /// </summary>
+        public static (string Title, string Subtitle, string Description) Descriptions(ReportDefinition definition, string language)
+        {
+            return (definition.ReportTitle.GetText(language), definition.ReportSubtitle.GetText(language), definition.ReportDescription.GetText());
+        }
+
         public static ReportParameterContainer Defaults(ReportDefinition definition, GeneralReportParameters general)
         {
+            // The screen submits the title and subtitle it shows; a test's own stands for one the
+            // user typed over them.
+            var (title, subtitle, _) = Descriptions(definition, general.Language);
+            general.Title = general.Title ?? title;
+            general.Subtitle = general.Subtitle ?? subtitle;
             var shown = new List<(CustomReportParameterDefinition Definition, object Value)>();
             var hidden = new List<CustomReportParameterDefinition>();
             foreach (var parameter in definition.ReportParameter.OrderBy(p => p.Sequence).Where(p => p.ParameterType != ReportParameterType.Computed))
