@@ -32,35 +32,41 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
         }
 
         [Fact]
-        public void Pillar3aContractsReportPrintsTheContractOnAnA4Page()
+        public void Pillar3aContractsReportComparesTheScreensTwoVariantsOnA4Pages()
         {
             var logic = new Providence3ARoiReportingLogic();
-            var income = IncomeAssetReportPdfTests.CreateVariant(1, 85000m);
-            // Born 1960, the contract ends at 64 in 2024, the only year of the made-up tax data.
-            income.Family.PersonLeading.DateOfBirth = new DateTime(1960, 6, 1);
-            var variant = new Providence3ARoiVariant
+            Providence3ARoiVariant Variant(int id, string description, decimal payment)
             {
-                Id = 1, Description = "Variante 3a", IncomeVariant = income, IncomeTaxPayer = income.TaxPayerLeading,
-                PersonLeading = new Providence3ARoiPerson
+                var income = IncomeAssetReportPdfTests.CreateVariant(id, 85000m);
+                // Born 1960, the contract ends at 64 in 2024, the only year of the made-up tax data.
+                income.Family.PersonLeading.DateOfBirth = new DateTime(1960, 6, 1);
+                return new Providence3ARoiVariant
                 {
-                    Id = 1, PersonDescription = "Max", DateOfBirth = new DateTime(1960, 6, 1), Gender = GenderType.Male,
-                    Providence3AContracts = new Collection<Providence3ARoiContract>
+                    Id = id, Description = description, IncomeVariant = income, IncomeTaxPayer = income.TaxPayerLeading,
+                    PersonLeading = new Providence3ARoiPerson
                     {
-                        new Providence3ARoiContract
+                        Id = id, PersonDescription = "Max", DateOfBirth = new DateTime(1960, 6, 1), Gender = GenderType.Male,
+                        Providence3AContracts = new Collection<Providence3ARoiContract>
                         {
-                            Id = 1, Description = "Sparkonto", ExpirationAge = 64, YearlyPayment = 7056m, StartingCapital = 10000m,
-                            ProductA = new ThirdPillarProduct { ProductType = ThirdPillarProductType.Bank, PillarType = ThirdPillarType.ThirdPillarA, YieldMan = 0.01m, YieldWomen = 0.01m,
-                                LocalizedDescriptions = Names("Bankkonto") }
+                            new Providence3ARoiContract
+                            {
+                                Id = id, Description = "Sparkonto", ExpirationAge = 64, YearlyPayment = payment, StartingCapital = 10000m,
+                                ProductA = new ThirdPillarProduct { ProductType = ThirdPillarProductType.Bank, PillarType = ThirdPillarType.ThirdPillarA, YieldMan = 0.01m, YieldWomen = 0.01m,
+                                    LocalizedDescriptions = Names("Bankkonto") }
+                            }
                         }
                     }
-                }
-            };
-            var variants = new List<Providence3ARoiVariant> { variant };
+                };
+            }
+
+            var variants = new List<Providence3ARoiVariant> { Variant(1, "Variante 3a", 7056m), Variant(2, "Variante klein", 3000m) };
 
             var text = Render(logic.GetReportDefinition(variants, new Guid("4C0CF92F-15AE-438C-9CC7-BB823108112D")), d => logic.BuildReport(Screen(d), d, variants));
 
-            // The block's number cell keeps to its column instead of running over the block title.
-            Assert.Contains("Kantons: Berechnungsgrundlagen Variante 3a", text);
+            // The block's number cell keeps to its column instead of running over the block title;
+            // by default the screen compares the main variant with the next one.
+            Assert.Contains("Kantons: Berechnungsgrundlagen Variante 3a Variante klein", text);
+            Assert.Contains("Ansparzahlung 7,056 3,000", text);
             Assert.Contains("Vertrag 3b Sparkonto", text);
             Assert.Contains("Geburtsdatum (Person 1)", text);
             Assert.Contains("Ablaufjahr 3b 2024", text);
