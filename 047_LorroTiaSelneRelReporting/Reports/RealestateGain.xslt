@@ -1,7 +1,8 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- Turns the real estate gains tax report data (tw_rg/variant, written by 002's single domicile and
      variant comparison processors) into protocol XML: the variants side by side when there are
-     several, then gain and taxes of each sale. -->
+     several, then gain and taxes of each sale and, after a taxpayer's last one, the taxes the
+     taxpayer bears (as the chosen payer of the transfer tax decides). -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="xml" encoding="utf-8" />
   <xsl:param name="title" />
@@ -55,6 +56,9 @@
             <xsl:call-template name="row"><xsl:with-param name="label">Grundstückgewinnsteuer Kirche</xsl:with-param><xsl:with-param name="value" select="taxesGain/parishTaxTotal" /></xsl:call-template>
             <xsl:call-template name="row"><xsl:with-param name="label">Handänderungssteuer</xsl:with-param><xsl:with-param name="value" select="taxesTransfer/totalTaxes" /></xsl:call-template>
             <xsl:call-template name="row"><xsl:with-param name="label">Steuern total</xsl:with-param><xsl:with-param name="value" select="totalTaxes" /><xsl:with-param name="type">bold</xsl:with-param></xsl:call-template>
+            <xsl:if test="not(following-sibling::domicile)">
+              <xsl:call-template name="row"><xsl:with-param name="label">Steuern des Steuerpflichtigen</xsl:with-param><xsl:with-param name="value" select="../../taxpayerTotal" /><xsl:with-param name="type">bold</xsl:with-param></xsl:call-template>
+            </xsl:if>
           </table>
         </column></row></table></block>
       </xsl:for-each>

@@ -132,11 +132,15 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             };
 
             var text = Render(logic.GetReportDefinition(variants, new Guid("E1113E8B-799E-40BD-BE2F-D2F2A122F1D9")), d => logic.BuildReport(Screen(d), d, variants));
+            var seller = Render(logic.GetReportDefinition(variants, new Guid("E1113E8B-799E-40BD-BE2F-D2F2A122F1D9")), d => logic.BuildReport(Screen(d, "TransferTaxPayer", RealestateTransferTaxPayerType.Seller), d, variants));
 
             // The transfer tax is paid as the variant says (default: half each) and printed.
             Assert.Contains("Verkauf - Max - Ennetdorf (NW)", text);
             Assert.Contains("Steuerbarer Gewinn 300'000.00", text);
             Assert.Contains("Handänderungssteuer 8'000.00", text);
+            // Who pays the transfer tax decides what the taxpayer bears.
+            Assert.Contains("Steuern total 38'000.00 Steuern des Steuerpflichtigen 38'000.00", text);
+            Assert.Contains("Steuern total 38'000.00 Steuern des Steuerpflichtigen 30'000.00", seller);
         }
 
         [Fact]
@@ -217,6 +221,15 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             foreach (var code in new[] { "de-CH", "de", "fr-CH", "it-CH", "en-US", "", System.Globalization.CultureInfo.CurrentUICulture.Name }.Distinct())
                 names.LocalizedStrings.Add(new LocalizedString { LanguageCode = code, Text = text });
             return names;
+        }
+
+        /// <summary>
+        /// The screen's defaults, after the user chose the value of a parameter.
+        /// </summary>
+        private static ReportParameterContainer Screen(ReportingInterfaces.Definition.ReportDefinition definition, string key, object choice)
+        {
+            definition.ReportParameter.Single(p => p.ParameterKey == key).CurrentValue = choice;
+            return Screen(definition);
         }
 
         private static ReportParameterContainer Screen(ReportingInterfaces.Definition.ReportDefinition definition)
