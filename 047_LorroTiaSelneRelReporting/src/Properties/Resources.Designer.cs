@@ -62,7 +62,7 @@ namespace LorroTia.SelneRel.Reporting.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to the disclaimer shown to self-preparers using the tax decision aid.
+        ///   Looks up a localized string similar to These figures are estimates from the data entered and the tax rates known at the time of calculation. They are given without guarantee and do not replace the assessment of the tax authority..
         /// </summary>
         internal static string DisclaimerText {
             get {
