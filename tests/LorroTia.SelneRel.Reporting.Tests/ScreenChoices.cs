@@ -32,6 +32,12 @@ namespace LorroTia.SelneRel.Reporting.Tests
             var (title, subtitle, _) = Descriptions(definition, general.Language);
             general.Title = general.Title ?? title;
             general.Subtitle = general.Subtitle ?? subtitle;
+            // The layout, graphic style and logo lists (046 ReportSettings) hold the files shipped
+            // in the Reports folder beside the program and take the defaults its settings name.
+            var reports = Path.Combine(AssemblyHelper.GetAssemblyPath(typeof(ScreenChoices).Assembly), "Reports");
+            general.ProtocolLayoutFileName = general.ProtocolLayoutFileName ?? Directory.GetFiles(Path.Combine(reports, "Layouts"), "ProtocolStyles.xslt").Single();
+            general.GraphicsLayoutFileName = general.GraphicsLayoutFileName ?? Directory.GetFiles(Path.Combine(reports, "GraphicsLayouts"), "GraphicsStyles.xslt").Single();
+            general.LogoFileName = general.LogoFileName ?? Directory.GetFiles(Path.Combine(reports, "Images"), "*.png").First();
             var shown = new List<(CustomReportParameterDefinition Definition, object Value)>();
             var hidden = new List<CustomReportParameterDefinition>();
             foreach (var parameter in definition.ReportParameter.OrderBy(p => p.Sequence).Where(p => p.ParameterType != ReportParameterType.Computed))

@@ -35,7 +35,7 @@ namespace LorroTia.SelneRel.Logic
         private const string SHARED_SETTING_KEY_PRINT_DISCLAIMER = "ReportPrintDisclaimer";
         private const string FILE_FILTER_SVG  = "*.svg";
         private const string FILE_FILTER_PNG = "*.png";
-        private const string FILE_FILTER_XSLT_STYLES = "*styles.xslt"; // report styles
+        private const string FILE_FILTER_XSLT_STYLES = "*Styles.xslt"; // report styles
         private const string FILE_FILTER_XSLT = "*.xslt"; // styles, graphics
         private const int MIN_FOOTER_HEIGHT = 15;
 
@@ -622,8 +622,8 @@ namespace LorroTia.SelneRel.Logic
             var result = new Collection<string>();
 
             var layoutFileFilter = new[] { FILE_FILTER_XSLT_STYLES };
-            // Built-in files must end in "styles.xslt", while custom folders accept any .xslt
-            // file.
+            // Built-in files must end in "Styles.xslt", as the defaults the settings name do, while
+            // custom folders accept any .xslt file.
             var layoutFiles = LoadReportingFilesInDefaultReportingPath(graphics ? Settings.Default.GraphicsLayoutsPath : Settings.Default.LayoutPath, layoutFileFilter);
             result.AddRange(layoutFiles);
 
