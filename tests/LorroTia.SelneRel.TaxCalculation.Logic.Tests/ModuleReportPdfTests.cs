@@ -32,35 +32,41 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
         }
 
         [Fact]
-        public void Pillar3aContractsReportPrintsTheContractOnAnA4Page()
+        public void Pillar3aContractsReportComparesTheScreensTwoVariantsOnA4Pages()
         {
             var logic = new Providence3ARoiReportingLogic();
-            var income = IncomeAssetReportPdfTests.CreateVariant(1, 85000m);
-            // Born 1960, the contract ends at 64 in 2024, the only year of the made-up tax data.
-            income.Family.PersonLeading.DateOfBirth = new DateTime(1960, 6, 1);
-            var variant = new Providence3ARoiVariant
+            Providence3ARoiVariant Variant(int id, string description, decimal payment)
             {
-                Id = 1, Description = "Variante 3a", IncomeVariant = income, IncomeTaxPayer = income.TaxPayerLeading,
-                PersonLeading = new Providence3ARoiPerson
+                var income = IncomeAssetReportPdfTests.CreateVariant(id, 85000m);
+                // Born 1960, the contract ends at 64 in 2024, the only year of the made-up tax data.
+                income.Family.PersonLeading.DateOfBirth = new DateTime(1960, 6, 1);
+                return new Providence3ARoiVariant
                 {
-                    Id = 1, PersonDescription = "Max", DateOfBirth = new DateTime(1960, 6, 1), Gender = GenderType.Male,
-                    Providence3AContracts = new Collection<Providence3ARoiContract>
+                    Id = id, Description = description, IncomeVariant = income, IncomeTaxPayer = income.TaxPayerLeading,
+                    PersonLeading = new Providence3ARoiPerson
                     {
-                        new Providence3ARoiContract
+                        Id = id, PersonDescription = "Max", DateOfBirth = new DateTime(1960, 6, 1), Gender = GenderType.Male,
+                        Providence3AContracts = new Collection<Providence3ARoiContract>
                         {
-                            Id = 1, Description = "Sparkonto", ExpirationAge = 64, YearlyPayment = 7056m, StartingCapital = 10000m,
-                            ProductA = new ThirdPillarProduct { ProductType = ThirdPillarProductType.Bank, PillarType = ThirdPillarType.ThirdPillarA, YieldMan = 0.01m, YieldWomen = 0.01m,
-                                LocalizedDescriptions = Names("Bankkonto") }
+                            new Providence3ARoiContract
+                            {
+                                Id = id, Description = "Sparkonto", ExpirationAge = 64, YearlyPayment = payment, StartingCapital = 10000m,
+                                ProductA = new ThirdPillarProduct { ProductType = ThirdPillarProductType.Bank, PillarType = ThirdPillarType.ThirdPillarA, YieldMan = 0.01m, YieldWomen = 0.01m,
+                                    LocalizedDescriptions = Names("Bankkonto") }
+                            }
                         }
                     }
-                }
-            };
-            var variants = new List<Providence3ARoiVariant> { variant };
+                };
+            }
+
+            var variants = new List<Providence3ARoiVariant> { Variant(1, "Variante 3a", 7056m), Variant(2, "Variante klein", 3000m) };
 
             var text = Render(logic.GetReportDefinition(variants, new Guid("4C0CF92F-15AE-438C-9CC7-BB823108112D")), d => logic.BuildReport(Screen(d), d, variants));
 
-            // The block's number cell keeps to its column instead of running over the block title.
-            Assert.Contains("Kantons: Berechnungsgrundlagen Variante 3a", text);
+            // The block's number cell keeps to its column instead of running over the block title;
+            // by default the screen compares the main variant with the next one.
+            Assert.Contains("Kantons: Berechnungsgrundlagen Variante 3a Variante klein", text);
+            Assert.Contains("Ansparzahlung 7,056 3,000", text);
             Assert.Contains("Vertrag 3b Sparkonto", text);
             Assert.Contains("Geburtsdatum (Person 1)", text);
             Assert.Contains("Ablaufjahr 3b 2024", text);
@@ -126,11 +132,15 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             };
 
             var text = Render(logic.GetReportDefinition(variants, new Guid("E1113E8B-799E-40BD-BE2F-D2F2A122F1D9")), d => logic.BuildReport(Screen(d), d, variants));
+            var seller = Render(logic.GetReportDefinition(variants, new Guid("E1113E8B-799E-40BD-BE2F-D2F2A122F1D9")), d => logic.BuildReport(Screen(d, "TransferTaxPayer", RealestateTransferTaxPayerType.Seller), d, variants));
 
             // The transfer tax is paid as the variant says (default: half each) and printed.
             Assert.Contains("Verkauf - Max - Ennetdorf (NW)", text);
             Assert.Contains("Steuerbarer Gewinn 300'000.00", text);
             Assert.Contains("Handänderungssteuer 8'000.00", text);
+            // Who pays the transfer tax decides what the taxpayer bears.
+            Assert.Contains("Steuern total 38'000.00 Steuern des Steuerpflichtigen 38'000.00", text);
+            Assert.Contains("Steuern total 38'000.00 Steuern des Steuerpflichtigen 30'000.00", seller);
         }
 
         [Fact]
@@ -211,6 +221,15 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
             foreach (var code in new[] { "de-CH", "de", "fr-CH", "it-CH", "en-US", "", System.Globalization.CultureInfo.CurrentUICulture.Name }.Distinct())
                 names.LocalizedStrings.Add(new LocalizedString { LanguageCode = code, Text = text });
             return names;
+        }
+
+        /// <summary>
+        /// The screen's defaults, after the user chose the value of a parameter.
+        /// </summary>
+        private static ReportParameterContainer Screen(ReportingInterfaces.Definition.ReportDefinition definition, string key, object choice)
+        {
+            definition.ReportParameter.Single(p => p.ParameterKey == key).CurrentValue = choice;
+            return Screen(definition);
         }
 
         private static ReportParameterContainer Screen(ReportingInterfaces.Definition.ReportDefinition definition)
