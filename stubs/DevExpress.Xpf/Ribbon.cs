@@ -1,8 +1,8 @@
 // Stand-in for DevExpress.Xpf.Ribbon: ribbon window, control, pages, page groups, categories, backstage
 // and status bar; written from the program's callers. Pages, groups and categories are plain objects, so
 // that code passing them around (the module host) also loads where WPF is absent. The ribbon is a tab
-// control (a tab per page, a captioned row of bar items per group), the backstage a tab control shown
-// while it is open.
+// control (a tab per page, a captioned row of bar items per group; a page's IsSelected selects its tab),
+// the backstage a tab control shown while it is open.
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
@@ -33,11 +33,27 @@ namespace DevExpress.Xpf.Ribbon
     }
 
     [ContentProperty(nameof(Groups))]
-    public class RibbonPage
+    public class RibbonPage : INotifyPropertyChanged
     {
+        private bool isSelected;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
         public string Name { get; set; }
         public string Caption { get; set; }
-        public bool IsSelected { get; set; }
+
+        /// <summary>Set, the page's tab is selected in its ribbon; it follows the ribbon's selection (the tab's
+        /// IsSelected is bound to it both ways).</summary>
+        public bool IsSelected
+        {
+            get => isSelected;
+            set
+            {
+                isSelected = value;
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(IsSelected)));
+            }
+        }
+
         public RibbonPageGroupCollection Groups { get; } = new();
     }
 
@@ -72,11 +88,20 @@ namespace DevExpress.Xpf.Ribbon
     {
         private static readonly DataTemplate PageHeaderTemplate = new() { VisualTree = Text(nameof(RibbonPage.Caption)) };
         private static readonly DataTemplate PageTemplate = new() { VisualTree = PageVisualTree() };
+        private static readonly Style PageTabStyle = PageTab();
 
         public RibbonControl()
         {
             ItemTemplate = PageHeaderTemplate;
             ContentTemplate = PageTemplate;
+            ItemContainerStyle = PageTabStyle;
+        }
+
+        private static Style PageTab()
+        {
+            var style = new Style(typeof(TabItem));
+            style.Setters.Add(new Setter(TabItem.IsSelectedProperty, new Binding(nameof(RibbonPage.IsSelected)) { Mode = BindingMode.TwoWay }));
+            return style;
         }
 
         private static FrameworkElementFactory Text(string path)
