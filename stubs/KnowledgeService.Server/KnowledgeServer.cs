@@ -12,6 +12,7 @@ namespace KnowledgeService.Server
     using System.Net;
     using System.Text;
     using System.Text.Json;
+    using System.Threading;
     using System.Threading.Tasks;
     using Five.Services.Knowledge.Core.Model.V1;
     using Five.Services.Knowledge.Core.Model.V1.Document;
@@ -74,8 +75,8 @@ namespace KnowledgeService.Server
             string file = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "knowledge.json");
             using (new KnowledgeServer(prefix, file))
             {
-                Console.WriteLine("Knowledge stand-in listening on " + prefix + "; Enter stops it.");
-                Console.ReadLine();
+                Console.WriteLine("Knowledge stand-in listening on " + prefix + " until stopped (Ctrl+C or kill).");
+                Thread.Sleep(Timeout.Infinite);
             }
         }
 

@@ -6,6 +6,7 @@ namespace LicensingService.Server
 {
     using System;
     using System.ServiceModel;
+    using System.Threading;
     using LorroTia.EvriVia.Licensing.Server.ServiceContract.Licensing;
 
     public static class Program
@@ -17,9 +18,8 @@ namespace LicensingService.Server
             var host = new ServiceHost(typeof(RefusingLicensingService), new Uri(args.Length > 0 ? args[0] : DefaultAddress));
             host.AddServiceEndpoint(typeof(ILicensingServiceContract), new BasicHttpBinding(), string.Empty);
             host.Open();
-            Console.WriteLine("Refusing licence server listening on " + host.BaseAddresses[0] + "; Enter stops it.");
-            Console.ReadLine();
-            host.Close();
+            Console.WriteLine("Refusing licence server listening on " + host.BaseAddresses[0] + " until stopped (Ctrl+C or kill).");
+            Thread.Sleep(Timeout.Infinite);
         }
     }
 }

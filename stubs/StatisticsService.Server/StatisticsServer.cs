@@ -36,8 +36,8 @@ namespace StatisticsService.Server
             string folder = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "received");
             using (new StatisticsServer(prefix, folder))
             {
-                Console.WriteLine("Statistics stand-in listening on " + prefix + ", storing in " + folder + "; Enter stops it.");
-                Console.ReadLine();
+                Console.WriteLine("Statistics stand-in listening on " + prefix + ", storing in " + folder + ", until stopped (Ctrl+C or kill).");
+                Thread.Sleep(Timeout.Infinite);
             }
         }
 
