@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.DataManager;
@@ -12,7 +13,8 @@ namespace LorroTia.SelneRel.Modules.DataImport
     /// Import filter for files of the older Tax1 program: the program's Open reads a .tax file
     /// through the migration source into a cleared repository (family, income variants,
     /// real-estate-gain variants). The source fills objects in place, so the filter first makes
-    /// the detail slots that the source's counts ask for.
+    /// the detail slots that the source's counts ask for. The repository is cleared only once the
+    /// whole file has been read, so a file the source refuses leaves the open dossier as it was.
     /// </summary>
     internal class Tax1ImportFilter : IImportFilter
     {
@@ -50,7 +52,8 @@ namespace LorroTia.SelneRel.Modules.DataImport
             }
 
             var repository = Repository.Instance;
-            repository.Clear();
+            var incomeVariants = new List<IncomeVariant>();
+            var saleVariants = new List<RealestateSaleVariant>();
 
             Family family = null;
             if (this.source.HasFamily)
@@ -80,7 +83,7 @@ namespace LorroTia.SelneRel.Modules.DataImport
                 }
 
                 this.source.GetIncomeVariantData(i, variant);
-                repository.IncomeVariants.AddIncomeVariant(variant);
+                incomeVariants.Add(variant);
             }
 
             for (int i = 0; this.source.HasRealestateGain && i < this.source.RealestateGainCount; i++)
@@ -92,8 +95,12 @@ namespace LorroTia.SelneRel.Modules.DataImport
                 }
 
                 this.source.GetRealestateGainVariantData(i, variant);
-                repository.RealestateSaleVariants.AddRealestateSaleVariant(variant);
+                saleVariants.Add(variant);
             }
+
+            repository.Clear();
+            incomeVariants.ForEach(repository.IncomeVariants.AddIncomeVariant);
+            saleVariants.ForEach(repository.RealestateSaleVariants.AddRealestateSaleVariant);
         }
 
         private IncomeDetail CreateIncomeDetails(int index)
