@@ -72,9 +72,18 @@ namespace LorroTia.SelneRel.Modules.DataImport
             Type scanFilter = Type.GetType("LorroTia.SelneRel.Modules.BarCodeImport.Logic.ScanFileImportFilter, LorroTia.SelneRel.Modules.BarCodeImport");
             if (scanFilter != null)
             {
-                var askCanton = new Func<LorroTia.SelneRel.BusinessObjects.CantonType?>(UserInterface.CantonQuestion.Ask);
+                var askCanton = new Func<LorroTia.SelneRel.BusinessObjects.CantonType?>(AskCanton);
                 DataImporterExporterManager.Instance.RegisterFilter((IImportExportFilter)Activator.CreateInstance(scanFilter, askCanton));
             }
+        }
+
+        /// <summary>
+        /// The canton question is a WPF window: named only in here, it is reached when the question is
+        /// asked, so that the registration above compiles where WPF can't load.
+        /// </summary>
+        private static LorroTia.SelneRel.BusinessObjects.CantonType? AskCanton()
+        {
+            return UserInterface.CantonQuestion.Ask();
         }
     }
 }

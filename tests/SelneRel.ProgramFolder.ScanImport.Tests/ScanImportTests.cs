@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -7,31 +8,62 @@ using System.Runtime.Remoting.Proxies;
 using LorroTia.SelneRel.BusinessObjects;
 using LorroTia.SelneRel.DataManager;
 using LorroTia.SelneRel.DataManager.ImportExport;
+using LorroTia.SelneRel.ModuleHandler;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Validation;
 using Xunit;
 
 namespace SelneRel.ProgramFolder.ScanImport.Tests
 {
     /// <summary>
-    /// The scan import runs in an application domain based in SelneRel.exe's output folder with
-    /// SelneRel.exe.config, as the started program has it: the barcode import (048), the reader (062) and
-    /// the data import (016) come from that folder.
+    /// The imports run in an application domain based in SelneRel.exe's output folder with
+    /// SelneRel.exe.config, as the started program has them: the data import module (016), the
+    /// barcode import (048) and the reader (062) come from that folder, and the program's Open takes
+    /// the filters the module registers there.
     /// </summary>
     public class ScanImportTests
     {
         private static readonly string Folder = typeof(ScanImportTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == "SelneRelFolder").Value;
 
+        private static readonly string Data = AppDomain.CurrentDomain.BaseDirectory;
+
         [Fact]
-        public void AScannedZurichReturnIsImportedThroughTheScanFilterFromTheProgramFolder()
+        public void ADossierATax1FileAndAScannedZurichReturnAreOpenedThroughTheDataImportModulesFilters()
         {
-            string page = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ScannedReturnZH2023.png");
+            RunInProgramFolder(runner =>
+            {
+                Assert.Equal("2024 Muster ZH", runner.Open(Path.Combine(Data, "Dossier.txwe")));
+                Assert.Equal("2024 Odermatt NW", runner.Open(Path.Combine(Data, "Tax1NW.tax")));
+                Assert.Equal("2023 Brunner ZH", runner.Open(Path.Combine(Data, "ScannedReturnZH2023.png")));
+                Assert.Equal(new[] { Folder }, runner.FoldersOf("LorroTia.SelneRel.Modules.BarCodeImport", "LorroTia.SelneRel.Modules.BarCodeReader", "SelneRel.Modules.DataImport"));
+            });
+        }
+
+        [Fact]
+        public void ATax1FileWithAnUnknownCantonIsRefusedAndTheOpenDossierKept()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".tax");
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(Data, "Tax1NW.tax")).Replace("<Kanton>NW<", "<Kanton>XX<"));
+            try
+            {
+                RunInProgramFolder(runner =>
+                {
+                    Assert.Equal("2024 Muster ZH", runner.Open(Path.Combine(Data, "Dossier.txwe")));
+                    Assert.Equal("Tax1MigrationException; 2024 Muster ZH", runner.Open(file));
+                });
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        private static void RunInProgramFolder(Action<ImportRunner> test)
+        {
             var setup = new AppDomainSetup { ApplicationBase = Folder, ConfigurationFile = Path.Combine(Folder, "SelneRel.exe.config") };
             AppDomain domain = AppDomain.CreateDomain("SelneRel", null, setup);
             try
             {
-                var runner = (ScanImportRunner)domain.CreateInstanceFromAndUnwrap(typeof(ScanImportRunner).Assembly.Location, typeof(ScanImportRunner).FullName);
-                Assert.Equal("2023 Brunner ZH", runner.ImportScannedReturn(page));
-                Assert.Equal(new[] { Folder }, runner.FoldersOf("LorroTia.SelneRel.Modules.BarCodeImport", "LorroTia.SelneRel.Modules.BarCodeReader", "SelneRel.Modules.DataImport"));
+                test((ImportRunner)domain.CreateInstanceFromAndUnwrap(typeof(ImportRunner).Assembly.Location, typeof(ImportRunner).FullName));
             }
             finally
             {
@@ -39,8 +71,26 @@ namespace SelneRel.ProgramFolder.ScanImport.Tests
             }
         }
 
-        public sealed class ScanImportRunner : MarshalByRefObject
+        public sealed class ImportRunner : MarshalByRefObject
         {
+            /// <summary>
+            /// As the program starts its modules (TaxModuleManager.InitializeModules), 016's
+            /// DataImportModule, taken by its name from beside SelneRel.exe, registers its filters.
+            /// Two answers of the user stand in for WPF windows: the scan filter's canton question
+            /// (ZH) and its import wizard (the import goes ahead).
+            /// </summary>
+            public ImportRunner()
+            {
+                var module = (ITaxModule)Activator.CreateInstance(Type.GetType("LorroTia.SelneRel.Modules.DataImport.DataImportModule, SelneRel.Modules.DataImport", true));
+                module.InitializeStartup(TaxModuleManager.Instance, (IUserInterfaceInteractionHandler)new Answer(typeof(IUserInterfaceInteractionHandler), null).GetTransparentProxy());
+
+                IImportFilter scan = Importers().Single(f => f.GetType().Name == "ScanFileImportFilter");
+                scan.GetType().GetField("askCanton", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scan, new Func<CantonType?>(() => CantonType.ZH));
+                scan.GetType().GetField("createValidator", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(scan,
+                    new Func<string, IDossierValidator>(fileName => (IDossierValidator)new Answer(typeof(IDossierValidator), true).GetTransparentProxy()));
+                Repository.Instance.SaveDossier(); // opens the database on first use
+            }
+
             /// <summary>
             /// The folders the named assemblies were loaded from.
             /// </summary>
@@ -51,40 +101,48 @@ namespace SelneRel.ProgramFolder.ScanImport.Tests
             }
 
             /// <summary>
-            /// What the program's Open does with a scanned page: 016's DataImportModule takes the scan
-            /// filter by this name from beside SelneRel.exe (its canton question and the import wizard are
-            /// WPF windows: the canton is ZH here and the user agrees to the import), and the filter reads
-            /// the page and imports the tax return into the dossier.
+            /// What the program's Open does with a file (MainWindowViewModel.LoadData): the first
+            /// registered filter that can handle it loads it into the repository; an error is shown
+            /// (here the error's type, before the dossier). Then the income variants open.
             /// </summary>
-            public string ImportScannedReturn(string page)
+            public string Open(string file)
             {
-                Type type = Type.GetType("LorroTia.SelneRel.Modules.BarCodeImport.Logic.ScanFileImportFilter, LorroTia.SelneRel.Modules.BarCodeImport", true);
-                Func<CantonType?> askCanton = () => CantonType.ZH;
-                Func<string, IDossierValidator> agree = fileName => (IDossierValidator)new Agree().GetTransparentProxy();
-                var filter = (IImportFilter)Activator.CreateInstance(type, BindingFlags.NonPublic | BindingFlags.Instance, null, new object[] { askCanton, agree }, null);
+                string error = null;
+                try
+                {
+                    typeof(Repository).GetMethod("Load", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Repository.Instance, new object[] { file, Importers().FirstOrDefault(f => f.CanHandleFile(file)) });
+                }
+                catch (TargetInvocationException e)
+                {
+                    error = e.InnerException.GetType().Name + "; ";
+                }
 
-                Repository.Instance.SaveDossier(); // opens the database on first use
-                Assert.True(filter.CanHandleFile(page));
-                filter.LoadData(page);
+                return error + string.Join(", ", Repository.Instance.IncomeVariants.GetIncomeVariants()
+                    .Select(v => v.Year + " " + v.Family.PersonLeading.LastName + " " + v.TaxPayerLeading.Domiciles[0].DomicileData.Canton));
+            }
 
-                IncomeVariant imported = Repository.Instance.IncomeVariants.GetIncomeVariants().Single();
-                return imported.Year + " " + imported.Family.PersonLeading.LastName + " " + imported.TaxPayerLeading.Domiciles.Single().DomicileData.Canton;
+            private static IEnumerable<IImportFilter> Importers()
+            {
+                return (IEnumerable<IImportFilter>)typeof(DataImporterExporterManager).GetProperty("RegisteredImporters", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DataImporterExporterManager.Instance);
             }
 
             /// <summary>
-            /// The user's yes to the import (IDossierValidator.Validate answers true), as a proxy: a class of
-            /// this assembly implementing 016's interface would make the test runner's listing of its types
-            /// load 016 into the test's own domain, where it does not lie.
+            /// An interface of the program's libraries answering every call with one value, as a
+            /// proxy: a class of this assembly implementing it would make the test runner's listing
+            /// of its types load the library into the test's own domain, where it does not lie.
             /// </summary>
-            private sealed class Agree : RealProxy
+            private sealed class Answer : RealProxy
             {
-                public Agree() : base(typeof(IDossierValidator))
+                private readonly object value;
+
+                public Answer(Type type, object value) : base(type)
                 {
+                    this.value = value;
                 }
 
                 public override IMessage Invoke(IMessage msg)
                 {
-                    return new ReturnMessage(true, null, 0, null, (IMethodCallMessage)msg);
+                    return new ReturnMessage(this.value, null, 0, null, (IMethodCallMessage)msg);
                 }
             }
         }

@@ -69,6 +69,15 @@ public class UserGuidedValidator(string fileName) : IDossierValidator
         // errors, which already returned above.
         vm.ActivePage = vm.WizardPages.FirstOrDefault();
 
+        return AskDoImport(vm);
+    }
+
+    /// <summary>
+    /// The wizard is a WPF window: named only in here, it is reached when the user is asked, so that
+    /// a dossier with nothing to report is imported where WPF can't load.
+    /// </summary>
+    private static bool AskDoImport(ImportInformationWindowViewModel vm)
+    {
         return ImportInformationWindow.AskDoImport(vm);
     }
 
