@@ -29,7 +29,7 @@ namespace SelneRel.ProgramFolder.ScanImport.Tests
         [Fact]
         public void ADossierATax1FileAndAScannedZurichReturnAreOpenedThroughTheDataImportModulesFilters()
         {
-            RunInProgramFolder(runner =>
+            RunInProgramFolder<ImportRunner>(runner =>
             {
                 Assert.Equal("2024 Muster ZH", runner.Open(Path.Combine(Data, "Dossier.txwe")));
                 Assert.Equal("2024 Odermatt NW", runner.Open(Path.Combine(Data, "Tax1NW.tax")));
@@ -45,7 +45,7 @@ namespace SelneRel.ProgramFolder.ScanImport.Tests
             File.WriteAllText(file, File.ReadAllText(Path.Combine(Data, "Tax1NW.tax")).Replace("<Kanton>NW<", "<Kanton>XX<"));
             try
             {
-                RunInProgramFolder(runner =>
+                RunInProgramFolder<ImportRunner>(runner =>
                 {
                     Assert.Equal("2024 Muster ZH", runner.Open(Path.Combine(Data, "Dossier.txwe")));
                     Assert.Equal("Tax1MigrationException; 2024 Muster ZH", runner.Open(file));
@@ -57,13 +57,13 @@ namespace SelneRel.ProgramFolder.ScanImport.Tests
             }
         }
 
-        private static void RunInProgramFolder(Action<ImportRunner> test)
+        internal static void RunInProgramFolder<T>(Action<T> test) where T : MarshalByRefObject
         {
             var setup = new AppDomainSetup { ApplicationBase = Folder, ConfigurationFile = Path.Combine(Folder, "SelneRel.exe.config") };
             AppDomain domain = AppDomain.CreateDomain("SelneRel", null, setup);
             try
             {
-                test((ImportRunner)domain.CreateInstanceFromAndUnwrap(typeof(ImportRunner).Assembly.Location, typeof(ImportRunner).FullName));
+                test((T)domain.CreateInstanceFromAndUnwrap(typeof(T).Assembly.Location, typeof(T).FullName));
             }
             finally
             {

@@ -76,7 +76,7 @@ namespace SelneRel.ProgramFolder.Tests
             }
         }
 
-        internal static void RunInProgramFolder<T>(Action<T> test) where T : MarshalByRefObject
+        private static void RunInProgramFolder<T>(Action<T> test) where T : MarshalByRefObject
         {
             var setup = new AppDomainSetup { ApplicationBase = Folder, ConfigurationFile = Path.Combine(Folder, "SelneRel.exe.config") };
             AppDomain domain = AppDomain.CreateDomain("SelneRel", null, setup);

@@ -4,7 +4,7 @@ using System.Linq;
 using LorroTia.SelneRel.Logic;
 using Xunit;
 
-namespace SelneRel.ProgramFolder.Tests
+namespace SelneRel.ProgramFolder.ScanImport.Tests
 {
     /// <summary>
     /// The report screen's layout, graphic style and logo lists (ReportSettings), read in
@@ -15,7 +15,7 @@ namespace SelneRel.ProgramFolder.Tests
         [Fact]
         public void TheReportScreensListsHoldTheShippedLayoutsAndLogoAndTakeTheDefaults()
         {
-            ProgramFolderTests.RunInProgramFolder<ListsRunner>(runner =>
+            ScanImportTests.RunInProgramFolder<ListsRunner>(runner =>
             {
                 Assert.Equal(new[] { "ProtocolStyles.xslt", "GraphicsStyles.xslt", "Logo.png" }, runner.Lists());
                 Assert.Equal(new[] { "ProtocolStyles.xslt", "GraphicsStyles.xslt", "Logo.png" }, runner.Defaults());
