@@ -9,7 +9,8 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Addin.Help
     {
         public static string GetHelpfilePath()
         {
-            var language = LanguageHandler.Instance.CreatorCultureInfo.TwoLetterISOLanguageName;
+            // The creator language's rule: French, else German (the neutral fallback too).
+            var language = LanguageHandler.Instance.CreatorLanguage == Logic.Language.LanguageType.French ? "fr" : "de";
             return Path.Combine(ExecutingAssemblyLocation.Directory, string.Format(CultureInfo.InvariantCulture, "TaxAnalyzer_{0}.chm", language));
         }
     }
