@@ -9,8 +9,12 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Addin.Tests
     /// <summary>
     /// Help on the ribbon opens the path HelpfileHelper gives. Here no Office UI language is in the registry.
     /// </summary>
+    [Collection(UserSettings)]
     public class HelpTests
     {
+        /// <summary>The add-in's user settings file, which Mono's settings provider reads and writes from one thread at a time only.</summary>
+        public const string UserSettings = "The add-in's user settings";
+
         [Fact]
         public void HelpOpensTheGermanFileWithoutASavedChoiceAndTheFrenchOneOnceFrenchIsChosen()
         {

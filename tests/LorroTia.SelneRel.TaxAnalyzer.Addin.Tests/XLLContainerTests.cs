@@ -7,6 +7,7 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Addin.Tests
     /// The worksheet functions as Excel calls them: no licence is stored on this machine, so the licence
     /// client refuses the add-in's module and every function answers with its error value.
     /// </summary>
+    [Collection(HelpTests.UserSettings)]
     public class XLLContainerTests
     {
         [Fact]
