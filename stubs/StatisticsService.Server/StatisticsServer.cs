@@ -1,8 +1,9 @@
 // Stand-in for the statistics service's server (the vendor's service can't be had). It takes the
 // batches that LorroTia.EvriVia.Statistics.Client posts (JSON, basic authentication) on a loopback
-// address and stores each one as a numbered .json file in its folder; a post without credentials or
-// without a body is refused. Start: mono StatisticsService.Server.exe [prefix] [folder]; the default
-// prefix is the one the statistics client's setting BaseUrl names.
+// address and stores each one as a numbered .json file in its folder, named so only once it is
+// written whole; a post without credentials or without a body is refused. Start: mono
+// StatisticsService.Server.exe [prefix] [folder]; the default prefix is the one the statistics
+// client's setting BaseUrl names.
 namespace StatisticsService.Server
 {
     using System;
@@ -73,7 +74,9 @@ namespace StatisticsService.Server
                     }
                     else
                     {
-                        File.WriteAllBytes(Path.Combine(Folder, Interlocked.Increment(ref received).ToString("D4") + ".json"), body.ToArray());
+                        string batch = Path.Combine(Folder, Interlocked.Increment(ref received).ToString("D4"));
+                        File.WriteAllBytes(batch + ".part", body.ToArray());
+                        File.Move(batch + ".part", batch + ".json");
                         context.Response.StatusCode = 200;
                     }
                 }

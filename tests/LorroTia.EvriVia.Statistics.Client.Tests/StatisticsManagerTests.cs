@@ -60,7 +60,7 @@ namespace LorroTia.EvriVia.Statistics.Client.Tests
                 while (batches.Length == 0 && watch.Elapsed < TimeSpan.FromSeconds(20))
                 {
                     Thread.Sleep(50);
-                    batches = Directory.GetFiles(service.Folder);
+                    batches = Directory.GetFiles(service.Folder, "*.json");
                 }
 
                 string batch = File.ReadAllText(Assert.Single(batches));
