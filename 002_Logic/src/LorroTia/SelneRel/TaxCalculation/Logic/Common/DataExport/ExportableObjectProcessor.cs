@@ -151,7 +151,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Common.DataExport
 
             foreach (var kvLocalizableStringProperty in exportContainer.LocalizableStringProperties)
             {
-                exportList.AddRange(ProcessValueProperty(kvLocalizableStringProperty.Key, kvLocalizableStringProperty.Value, resultContainer, this.exportPrefix, suffix, isFirst, excelExportName));
+                exportList.AddRange(ProcessValueProperty(kvLocalizableStringProperty.Key, kvLocalizableStringProperty.Value, exportContainer, this.exportPrefix, suffix, isFirst, excelExportName));
             }
 
             HashSet<PropertyInfo> excludedProperties = new HashSet<PropertyInfo>();
