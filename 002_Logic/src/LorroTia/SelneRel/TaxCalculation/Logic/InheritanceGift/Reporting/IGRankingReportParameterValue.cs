@@ -40,7 +40,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.InheritanceGift.Reporting
 
             var domicile = GetIGDomicile(taxPayer, parameter.DomicileId);
             var taxpayerResult = GetIGTaxPayerResult(variantResult, taxPayer);
-            var domicileResult = GetIGDomicileResult(taxpayerResult, domicile.Id);
+            var domicileResult = GetIGDomicileResult(taxpayerResult, parameter.DomicileId);
 
             // Without a result for this domicile, only the variant description, year and donation
             // flag are filled; the taxpayer, canton and domicile values keep their defaults.
