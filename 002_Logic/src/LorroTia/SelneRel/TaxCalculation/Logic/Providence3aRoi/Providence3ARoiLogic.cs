@@ -64,9 +64,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi
             AssignedPersonsType? assignedPersonStatus = null;
 
             // Only a non-null person matching the leading or second person gets a status; any
-            // other person yields an empty string. PersonLeading and PersonSecond are dereferenced
-            // here, so whichever is compared must be set.
-            if (roiPerson != null && roiVariant.PersonLeading.Id == roiPerson.Id)
+            // other person yields an empty string. A missing PersonLeading is skipped; PersonSecond
+            // is dereferenced here, so it must be set when compared.
+            if (roiPerson != null && roiVariant.PersonLeading != null && roiVariant.PersonLeading.Id == roiPerson.Id)
             {
                 // The leading person counts as Single only when the income taxpayer is the
                 // variant's leading taxpayer; otherwise the description refers to both partners.
