@@ -100,8 +100,8 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.ProvidenceCapital
                     secondDomicile.PaymentsSecond.Clear();
                     secondDomicile.PaymentsSecond.AddRange(secondDomicile.PaymentsLeading);
                     // The moved domicile now describes the couple from the leading side, so the
-                    // second person's age takes the leading slot.
-                    secondDomicile.AgeLeading = secondDomicile.AgeSecond;
+                    // moved person's age takes the second slot.
+                    secondDomicile.AgeSecond = secondDomicile.AgeLeading;
                     secondDomicile.PaymentsLeading.ForEach(pay => pay.ForLeading = false);
                     secondDomicile.PaymentsLeading.Clear();
                 }
