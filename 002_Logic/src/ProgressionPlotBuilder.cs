@@ -201,8 +201,8 @@ abstract class ProgressionPlotBuilder
             Angle = 270,
         };
 
-        // Enumerable.Max throws on an empty sequence, so this axis needs at least one table row.
-        var maximum = result.ProgressionTableData.Max(x => x.TaxableValue);
+        // With no table rows the label distance is left at its default.
+        var maximum = result.ProgressionTableData.Select(x => x.TaxableValue).DefaultIfEmpty().Max();
         axis.StringFormat = Resources.ResourceManager.GetString(nameof(Resources.ProgressionPlotStringFormatThousands), culture);
         // This keeps at most about 40 labels. For example, 39 rows give a step of 1, 40 rows give
         // 2, and 85 rows give 3, so every third row is labelled.
@@ -210,7 +210,10 @@ abstract class ProgressionPlotBuilder
         // The label distance grows with the number of digits of the largest value, because the
         // labels are turned by 270 degrees. For example, a maximum of 250000 gives log10 ≈ 5.4,
         // which rounds to 5, plus 1 is 6, times 6 is 36.
-        axis.AxisTickToLabelDistance = Math.Round(Math.Log10((double)maximum) + 1) * 6;
+        if (result.ProgressionTableData.Count > 0)
+        {
+            axis.AxisTickToLabelDistance = Math.Round(Math.Log10((double)maximum) + 1) * 6;
+        }
         for (var index = 0; index < result.ProgressionTableData.Count; ++index)
         {
             if (index % skipSteps == 0)
