@@ -44,7 +44,7 @@ internal class RankingSeriesBuilder : RankingPlotBuilder<IARankingRowResult, IAR
 		{
 			// Each ranking entry contributes one bar to every group: the cheapest municipality in
 			// the canton, the capital and the most expensive one. FirstOrDefault yields null when
-			// a role is absent, and Value is then dereferenced below.
+			// a role is absent, and that role's bars then show zero amounts.
 			var variantLowest = new Collection<KeyValuePair<RankingPlotBarSeries, IARankingRowResult>>
 			{
 				new KeyValuePair<RankingPlotBarSeries, IARankingRowResult>(
@@ -74,7 +74,7 @@ internal class RankingSeriesBuilder : RankingPlotBuilder<IARankingRowResult, IAR
 						cultureInfo));
 
 				rankingPlotTaxTypeSeriesFederation.RankingPlotBarItems.Add(
-					new RankingPlotBarItem(variant.Value.TaxFederation));
+					new RankingPlotBarItem(variant.Value?.TaxFederation ?? 0));
 
 				var rankingPlotTaxTypeSeriesCanton = new RankingPlotTaxTypeSeries(
 					2,
@@ -84,7 +84,7 @@ internal class RankingSeriesBuilder : RankingPlotBuilder<IARankingRowResult, IAR
 						cultureInfo));
 
 				rankingPlotTaxTypeSeriesCanton.RankingPlotBarItems.Add(
-					new RankingPlotBarItem(variant.Value.TaxCanton));
+					new RankingPlotBarItem(variant.Value?.TaxCanton ?? 0));
 
 				var rankingPlotTaxTypeSeriesMunicipality = new RankingPlotTaxTypeSeries(
 					3,
@@ -94,7 +94,7 @@ internal class RankingSeriesBuilder : RankingPlotBuilder<IARankingRowResult, IAR
 						cultureInfo));
 
 				rankingPlotTaxTypeSeriesMunicipality.RankingPlotBarItems.Add(
-					new RankingPlotBarItem(variant.Value.TaxMunicipality));
+					new RankingPlotBarItem(variant.Value?.TaxMunicipality ?? 0));
 
 				var rankingPlotTaxTypeSeriesParish = new RankingPlotTaxTypeSeries(
 					4,
@@ -104,7 +104,7 @@ internal class RankingSeriesBuilder : RankingPlotBuilder<IARankingRowResult, IAR
 						cultureInfo));
 
 				rankingPlotTaxTypeSeriesParish.RankingPlotBarItems.Add(
-					new RankingPlotBarItem(variant.Value.TaxChurch));
+					new RankingPlotBarItem(variant.Value?.TaxChurch ?? 0));
 
 				// The order of these adds matches the tax-type indices and therefore the order in
 				// which the stacked segments appear.
