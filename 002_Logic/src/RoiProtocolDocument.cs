@@ -626,8 +626,8 @@ internal class RoiProtocolDocument : ProtocolDocument
         {
             var variant = variantKeyValuePair.Key;
 
-            // Only the first variant that has a result for the role decides availability. Later
-            // variants are not checked.
+            // Any variant that has a result with data for the role makes the data available.
+            // Variants without such data are skipped and the next one is checked.
             var variantResult = variantKeyValuePair.Value.TaxPayerResults.SingleOrDefault(s => s.IsLeading == isLeading);
 
             if (variantResult != null)
@@ -637,7 +637,10 @@ internal class RoiProtocolDocument : ProtocolDocument
 
                 var totalCapitalExpected = variantResult.ContractResults.Sum(c => c.TotalCapitalExpected);
 
-                return variantResult.Prime3ANewNet != decimal.Zero || totalStartingCapital != decimal.Zero || totalCapitalExpected != decimal.Zero;
+                if (variantResult.Prime3ANewNet != decimal.Zero || totalStartingCapital != decimal.Zero || totalCapitalExpected != decimal.Zero)
+                {
+                    return true;
+                }
             }
         }
 
