@@ -111,8 +111,8 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping
         }
 
         /// <summary>
-        /// Each text field goes through MappingHelper with a null default, so a missing or
-        /// unparsable value comes back as null rather than zero.
+        /// An empty or missing numeric field maps to zero, the value an unset field has; a malformed
+        /// value throws InvalidOperationException.
         /// </summary>
         private static OasiBenefitCalculatorDefinition MapOasiPerson(
             SelneRelDataAHVRechner person,
@@ -121,20 +121,20 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping
             var oasiDefinition = new OasiBenefitCalculatorDefinition
             {
                 AdditionalCreditItems =
-                    MappingHelper.ParseDecimalValue(person.zusGutschrift, default(decimal?)),
-                AgeOfRetirement = MappingHelper.ParseIntValue(person.RenteAbAlter, default(int?)),
+                    MappingHelper.ParseNullableDecimalValue(person.zusGutschrift).GetValueOrDefault(),
+                AgeOfRetirement = MappingHelper.ParseNullableIntValue(person.RenteAbAlter).GetValueOrDefault(),
                 ChildrenAnnuitiesUntilAge =
-                    MappingHelper.ParseIntValue(person.KindRenteBis, default(int?)),
+                    MappingHelper.ParseNullableIntValue(person.KindRenteBis).GetValueOrDefault(),
                 IncomeBeforeMarriage =
-                    MappingHelper.ParseDecimalValue(person.BisHeuteAusserEhe, default(decimal?)),
+                    MappingHelper.ParseNullableDecimalValue(person.BisHeuteAusserEhe).GetValueOrDefault(),
                 IncomeDuringMarriage =
-                    MappingHelper.ParseDecimalValue(person.BisHeuteInEhe, default(decimal?)),
+                    MappingHelper.ParseNullableDecimalValue(person.BisHeuteInEhe).GetValueOrDefault(),
                 IncomeUntilRetirement =
-                    MappingHelper.ParseDecimalValue(person.BisPens, default(decimal?)),
-                MissingBefore1979 = MappingHelper.ParseIntValue(person.FehlJahreVor, default(int?)),
+                    MappingHelper.ParseNullableDecimalValue(person.BisPens).GetValueOrDefault(),
+                MissingBefore1979 = MappingHelper.ParseNullableIntValue(person.FehlJahreVor).GetValueOrDefault(),
                 MissingSince1979 =
-                    MappingHelper.ParseIntValue(person.FehlJahreNach, default(int?)),
-                OasiEntryYear = MappingHelper.ParseIntValue(person.EintJahr, default(int?)),
+                    MappingHelper.ParseNullableIntValue(person.FehlJahreNach).GetValueOrDefault(),
+                OasiEntryYear = MappingHelper.ParseNullableIntValue(person.EintJahr).GetValueOrDefault(),
                 OasiCalculation = OasiCalculationMethodTypeMapper.Map(person.AHVEinkErf),
             };
 
@@ -149,9 +149,9 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping
                     var indiviualAccount = new OasiBenefitCalculatorIndividualAccount
                     {
                         AdditionalCredits =
-                            MappingHelper.ParseDecimalValue(item.ZusGutschrift, default(decimal?)),
-                        Amount = MappingHelper.ParseDecimalValue(item.Betrag, default(decimal?)),
-                        Year = MappingHelper.ParseIntValue(item.Jahr, default(int?)),
+                            MappingHelper.ParseNullableDecimalValue(item.ZusGutschrift).GetValueOrDefault(),
+                        Amount = MappingHelper.ParseNullableDecimalValue(item.Betrag).GetValueOrDefault(),
+                        Year = MappingHelper.ParseNullableIntValue(item.Jahr).GetValueOrDefault(),
                     };
 
                     oasiDefinition.IndividualAccounts.Add(indiviualAccount);
