@@ -734,7 +734,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Graphics
             var totalLow = Math.Max(needMultiplier * YEAR_TO_MONTH_INCOME_FACTOR, pillarResultLS.Item2);
 
             //Berechnung vom Maximum der Y-Achse:
-            totalLow = Math.Max(totalLow, eventSelected.Need.Max(need => need.Amount));
+            totalLow = Math.Max(totalLow, eventSelected.Need.Select(need => need.Amount).DefaultIfEmpty(decimal.Zero).Max());
 
             var totalHigh = totalLow;
             // Rounds up to the next multiple of Y_AXIS_ROUND_FACTOR, and always adds a step even
