@@ -27,13 +27,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper
             decimal benefit = 0;
 
             //validity only calculates up to 720 days since date of analysis.
-            var maxMonths = System.Math.Min(DAYS_IN_SHORTTERM, (eventStartDate.Value - dateOfAnalysis).TotalDays);
+            var maxMonths = eventStartDate.HasValue
+                ? System.Math.Min(DAYS_IN_SHORTTERM, (eventStartDate.Value - dateOfAnalysis).TotalDays)
+                : DAYS_IN_SHORTTERM;
 
             foreach (var benefitDefinition in definitionResults)
             {
                 // Days are counted from the date of analysis with a plus one offset, so a benefit
                 // starting on that date has start 1.
-                var start = (benefitDefinition.StartDate - dateOfAnalysis).TotalDays + 1;
+                var start = System.Math.Max(1, (benefitDefinition.StartDate - dateOfAnalysis).TotalDays + 1);
                 double? end = benefitDefinition.EndDate.HasValue
                     ? (benefitDefinition.EndDate.Value - dateOfAnalysis).TotalDays + 1
                     : (double?)null;
@@ -50,7 +52,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Helper
 
                 // Inclusive day count, e.g. start 1 and end 30 give 30 days, worth one monthly
                 // amount at 30 days per month.
-                var validDays = decimal.One + (decimal)end.Value - (decimal)start;
+                var validDays = System.Math.Max(decimal.Zero, decimal.One + (decimal)end.Value - (decimal)start);
                 benefit = benefit + benefitDefinition.BaseAmountMonthly / DAYS_IN_MONTH * validDays;
             }
 
