@@ -1081,10 +1081,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.ProvisionSet
             catch (Exception exception)
             {
                 Logger.Error("Failed to load the user defined itroduction items", exception);
-                // Unlike layouts and plan definitions, a corrupt stored value here falls back to
-                // an empty container. The next Save will then overwrite the stored value with that
-                // empty container.
-                return new ReportIntroductionItemDataContainer();
+                // As with layouts and plan definitions, a corrupt stored value is logged and
+                // rethrown, so no empty container is cached and written back by Save.
+                throw;
             }
         }
 
@@ -1241,10 +1240,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.ProvisionSet
         {
             get
             {
-                // An empty value counts as unset and is reloaded from the settings. Setting an
-                // empty string therefore reads back as the stored value, while Save still writes
-                // the empty string.
-                if (string.IsNullOrEmpty(this.userDefinedReportTitleImagePath))
+                // A null value counts as unset and is loaded from the settings. An empty string
+                // that was set explicitly is kept, and Save writes it.
+                if (this.userDefinedReportTitleImagePath == null)
                 {
                     this.userDefinedReportTitleImagePath = Properties.Settings.Default.UserDefinedReportTitleImagePath;
                 }
