@@ -125,13 +125,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                     if (reportTitleImage.Value == null)
                     {
                         // Falls back to the first image; with no images at all the current value
-                        // becomes an empty pair.
+                        // becomes null.
                         reportTitleImage = tmpImages.FirstOrDefault();
                     }
 
                     reportParameter.AvailableListObjects.Clear();
                     reportParameter.AvailableListObjects.AddRange(tmpImages);
-                    reportParameter.CurrentValue = reportTitleImage;
+                    reportParameter.CurrentValue = reportTitleImage.Value;
 
                     continue;
                 }
