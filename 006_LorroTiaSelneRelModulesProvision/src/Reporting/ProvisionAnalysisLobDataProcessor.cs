@@ -95,20 +95,20 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
             // The selected id is looked up in the leading person's plans first and only then in
             // the second person's, so an id present in both resolves to the leading provision.
-            // FirstOrDefault takes the first variant's result even when that is null, so a plan
-            // held by a later variant is not found here.
+            // FirstOrDefault skips variants without a match, so a plan held by a later variant
+            // is found in both lookups.
             var lobPlan = provisionVariantAndPensionConversionRates
                 .Where(d => d.Variant.ProvisionLeading.LobDetails?.LobPlans != null)
                 .Select(p => p.Variant.ProvisionLeading.LobDetails.LobPlans
                     .SingleOrDefault(lp => lp.Id == selectedLobPlanId))
-                .FirstOrDefault();
+                .FirstOrDefault(lp => lp != null);
             if (lobPlan == null)
             {
                 lobPlan = provisionVariantAndPensionConversionRates
-                    .Where(d => d.Variant.ProvisionSecond.LobDetails?.LobPlans != null)
+                    .Where(d => d.Variant.ProvisionSecond?.LobDetails?.LobPlans != null)
                     .Select(p => p.Variant.ProvisionSecond.LobDetails.LobPlans
                         .SingleOrDefault(lp => lp.Id == selectedLobPlanId))
-                    .FirstOrDefault();
+                    .FirstOrDefault(lp => lp != null);
             }
 
             if (lobPlan != null)
@@ -125,7 +125,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             if (selectedVariantAndPercentageInfo == null)
             {
                 selectedVariantAndPercentageInfo = provisionVariantAndPensionConversionRates
-                   .SingleOrDefault(d => d.Variant.ProvisionSecond.LobDetails?.LobPlans != null &&
+                   .SingleOrDefault(d => d.Variant.ProvisionSecond?.LobDetails?.LobPlans != null &&
                         d.Variant.ProvisionSecond.LobDetails.LobPlans.Any(o => o.Id == selectedLobPlanId));
             }
 
@@ -133,7 +133,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             {
                 // The same leading-before-second order as the plan lookup, so the chosen provision
                 // and the chosen plan come from the same person.
-                selectedProvision = selectedVariantAndPercentageInfo.Variant.ProvisionLeading.LobDetails?.LobPlans
+                selectedProvision = selectedVariantAndPercentageInfo.Variant.ProvisionLeading.LobDetails?.LobPlans?
                     .Any(i => i.Id == selectedLobPlanId) == true
                         ? selectedVariantAndPercentageInfo.Variant.ProvisionLeading
                         : selectedVariantAndPercentageInfo.Variant.ProvisionSecond;
