@@ -33,8 +33,10 @@ internal class
             typeof(
                 ProvisionAnalysisDataProcessor));
     /// <summary>
-    /// Static, so it is shared by all instances. PrepareReportParameter must run before
-    /// BuildDataContainer, because building the container reads it.
+    /// Static, because the reporting logic makes a new processor for each call.
+    /// PrepareReportParameter must run before BuildDataContainer, because building the container
+    /// reads it. PrepareReportParameter also marks the definition it is given, so a later
+    /// prepare of another report cannot leave this one unmarked.
     /// </summary>
     private static ReportDefinition? definition;
     public string DataProcessorName =>
@@ -63,6 +65,7 @@ internal class
         definition = reportDefinition ??
                      throw new ArgumentNullException(
                          nameof(reportDefinition));
+        reportDefinition.OmitFirstTransformation = true;
 
         if (provisionVariantAndPensionConversionRates == null)
         {
