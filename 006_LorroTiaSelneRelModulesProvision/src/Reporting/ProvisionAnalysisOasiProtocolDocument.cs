@@ -271,9 +271,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
                 itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
                 itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
                 var futureRows = itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead, ReportStrings.OasiProtocolFutureValues);
-                // The future heading spans 18 cells starting at cell 0, which is the full width of
-                // the two-person table.
-                futureRows.SetColSpan(18, 0);
+                // The future heading spans all cells starting at cell 0, which is the full width of
+                // the table.
+                futureRows.SetColSpan(columns.Count, 0);
                 futureRows.AppendBorderStyle((BorderStyleType.Left | BorderStyleType.Top | BorderStyleType.Right | BorderStyleType.Bottom), 0, 0);
                 itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
                 itemTable.AddRowWithDefaultCellStyleFillWithEmptyValuesCustomStyle(false, RowStyleType.TableHead);
