@@ -132,7 +132,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                                             eventResult.BenefitDefinitionResults?
                                             .Where(benefit => benefit.BenefitType == BenefitType.DailyAllowance &&
                                                               benefit.PeriodicBenefits.Count > 0
-                                                              ))
+                                                              ) ?? Enumerable.Empty<BenefitDefinitionResult>())
                                         .OrderBy(b => b.PillarType).ThenBy(b => b.StartDate).ToList();
             return (wageContinuationResults, dailyAllowanceResults);
         }
