@@ -136,9 +136,11 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             string taxes = variant.GeneralSettings.InclusiveTaxes ? ReportStrings.ValueYes : ReportStrings.ValueNo;
             string capitalAsPension = variant.GeneralSettings.UseCapitalAsPension ? ReportStrings.ValueYes : ReportStrings.ValueNo;
 
-            // Only column 1 gets the three-decimal percent converter. The return on capital in
-            // column 4 keeps the column's no-decimal converter.
-            table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataInflationAssumption, inflation, string.Empty, ReportStrings.ProvisionAnalysisBasicDataReturnOnCapital, interestOnCapital).SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, 1);
+            // Column 1 and the return on capital in column 4 get the three-decimal percent
+            // converter.
+            var rateRow = table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataInflationAssumption, inflation, string.Empty, ReportStrings.ProvisionAnalysisBasicDataReturnOnCapital, interestOnCapital);
+            rateRow.SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, 1);
+            rateRow.SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, 4);
 
             table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataInclIncome, income, string.Empty, ReportStrings.ProvisionAnalysisBasicDataInclShortTermDisability, disability);
             table.AddRowWithDefaultCellStyle(ReportStrings.ProvisionAnalysisBasicDataInclAssets, assets, string.Empty, ReportStrings.ProvisionAnalysisBasicDataInclOffers, offers);
