@@ -114,8 +114,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 persons.Add(variant.Family.PersonSecond is null
                     ? null
                     : BusinessObjects.Helper.PersonDescriptionGenerator.GenerateShortPersonDescription(variant.Family.PersonSecond, variant.Family.Name, false));
-                // The second person is added even when null; the Id comparisons and Denomination
-                // access in the rows below then dereference it.
+                // The second person is added even when null; the rows below tolerate a null person
+                // and show an empty value for it.
                 data.Add((variant.Family.PersonSecond, variant.DomicileData));
             }
 
@@ -128,13 +128,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
 
             table.AddRowWithDefaultCellStyle(
                 ReportStrings.ProvisionAnalysisBasicDataCantonMunicipality,
-                data.Extract(item => item.Person.Id == variant.Family.PersonLeading.Id
+                data.Extract(item => item.Person?.Id == variant.Family.PersonLeading.Id
                     ? string.Format(System.Globalization.CultureInfo.CurrentCulture, ReportStrings.ProvisionAnalysisBasicDataCantonMunicipalityFormat, CantonTypeLocalizer.GetLocalizedString(item.Item2.Canton), item.Item2.Municipality)
                     : string.Empty));
 
             table.AddRowWithDefaultCellStyle(
                 ReportStrings.ProvisionAnalysisBasicDataDenomination,
-                data.Extract(item => DenominationTypeLocalizer.GetLocalizedString(item.Person.Denomination.GetValueOrDefault())));
+                data.Extract(item => item.Person is null ? string.Empty : DenominationTypeLocalizer.GetLocalizedString(item.Person.Denomination.GetValueOrDefault())));
 
             // The parish row is shown only when at least one parish is set; data always holds the
             // leading person first, so First() never throws and its DomicileData is shared by both
@@ -144,7 +144,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             {
                 table.AddRowWithDefaultCellStyle(
                     ReportStrings.ProvisionAnalysisBasicDataParish,
-                    data.Extract(item => item.Person.Id == variant.Family.PersonLeading.Id
+                    data.Extract(item => item.Person?.Id == variant.Family.PersonLeading.Id
                         ? item.Item2.ParishLeading
                         : item.Item2.ParishSecond));
             }
