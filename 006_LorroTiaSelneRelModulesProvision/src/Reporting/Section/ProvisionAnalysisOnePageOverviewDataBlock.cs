@@ -105,15 +105,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             .OrderBy(o => o.StartDate)
             .ToList();
 
-            // The illness list is cut at the accident event's benefit start date, not the illness
-            // one, so both columns share the same short-term window.
+            // The illness list is cut at the illness event's own benefit start date, so each
+            // column uses its own short-term window.
             var benefitsIllness = eventResultIllness
             .BenefitDefinitionResults
             .Where(
     b =>
     b.BenefitType != BenefitType.Pension &&
     !b.IsCapital &&
-    b.StartDate < eventResultAccident.BenefitStartDate)
+    b.StartDate < eventResultIllness.BenefitStartDate)
             .OrderBy(o => o.StartDate)
             .ToList();
 
