@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 
 using LorroTia.SelneRel.BusinessObjects;
@@ -9,6 +10,7 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProvidenceCapital
     /// Result for one domicile of one taxpayer: payments and taxes kept apart for the leading and
     /// second person, plus their total.
     /// </summary>
+    [Serializable]
     public class ProvidenceCapitalDomicileResult
     {
         /// <summary>
