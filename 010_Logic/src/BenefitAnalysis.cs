@@ -351,7 +351,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
 
             benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementBothChildrenPension, firstPillar.DisabilityRetirementBothChildrenPensionSpouse, coupleStartDate, null,
-                firstPillar.DisabilityRetirementBothRelevantIncome, firstPillar.DisabilityRetirementBothRelevantIncomeSpouse, firstPillar.DisabilityPension, firstPillar.DisabilityRetirementBothPensionSpouse, null, null, false));
+                firstPillar.DisabilityRetirementBothRelevantIncome, firstPillar.DisabilityRetirementBothRelevantIncomeSpouse, firstPillar.DisabilityRetirementBothPension, firstPillar.DisabilityRetirementBothPensionSpouse, null, null, false));
         }
         else if (isCouple && spouse != null && spouseRetirementDate.Value < retirementDate)
         {
