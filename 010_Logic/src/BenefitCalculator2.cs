@@ -163,16 +163,16 @@ internal class BenefitCalculator2 : BenefitCalculatorBase
                 }
                 if (rateForFamily + sumOfIndividualBenefits > maxAmountForDdPlusChildren + remainingAmountOnWidowerPension)
                 {
-                    // This can come out negative when the individual benefits alone already exceed
+                    // This is held at zero when the individual benefits alone already exceed
                     // 90%.
-                    rateForFamily = (decimal)0.9 * survivorPension.Value - sumOfIndividualBenefits;
+                    rateForFamily = Math.Max(decimal.Zero, (decimal)0.9 * survivorPension.Value - sumOfIndividualBenefits);
                 }
             }
         }
 
-        // Math.Max with one means the factor is never below 1, so a positive shortage rate never
-        // reduces the amount.
-        var amountWithDepreciation = rateForFamily * Math.Max(decimal.One, decimal.One - OasiPensionCalculations.GetPensionShortageRate(legalDateOfEvent, surviver.Providence.FirstPillar.DesiredAgeOfRetirement, surviver.Providence.FirstPillar.DesiredMonthOfRetirement, surviver.Gender, surviver.DateOfBirth, survivorPension, false));
+        // Math.Max with zero means the factor is never below 0, so a shortage rate above one
+        // cannot make the amount negative.
+        var amountWithDepreciation = rateForFamily * Math.Max(decimal.Zero, decimal.One - OasiPensionCalculations.GetPensionShortageRate(legalDateOfEvent, surviver.Providence.FirstPillar.DesiredAgeOfRetirement, surviver.Providence.FirstPillar.DesiredMonthOfRetirement, surviver.Gender, surviver.DateOfBirth, survivorPension, false));
 
         // The interval ends at the next child benefit end after date, or at dateOfEndEvent if that
         // is earlier. When no end remains, min is DateTime.MinValue.
