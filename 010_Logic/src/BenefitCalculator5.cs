@@ -270,7 +270,7 @@ static class BenefitCalculator5
 				// cap.
 				decimal disabilityRate = Math.Max(0M, Math.Min(1M, disabilityPensionLimit / claimAmount));
 				claimAmount *= disabilityRate;
-				claimRate = disabilityRate;
+				claimRate *= disabilityRate;
 			}
 
 			decimal limitRate = CalculateLimitRate(maximalBenefits, claimAmount, existingAmount);
