@@ -69,6 +69,11 @@ abstract class BenefitEventCalculator : BenefitCalculatorBase
                 var acc = sorted.ToList();
                 foreach (var acci in sorted)
                 {
+                    if (toRemove.Contains(acci))
+                    {
+                        continue;
+                    }
+
                     acc.Remove(acci);
 
                     // An open end date is taken as one day before DateTime.MaxValue, so that
@@ -77,7 +82,7 @@ abstract class BenefitEventCalculator : BenefitCalculatorBase
                     // benefit's end date.
                     var temp = acc.Where(x => (acci.EndDate.HasValue ? acci.EndDate.Value : DateTime.MaxValue.AddDays(-1)).AddDays(1) == x.StartDate).ToList();
 
-                    if (temp.Any())
+                    while (temp.Any())
                     {
                         var mix = temp.First();
                         acci.EndDate = mix.EndDate;
@@ -85,6 +90,7 @@ abstract class BenefitEventCalculator : BenefitCalculatorBase
                         // A benefit that has been joined is removed from acc so that no second
                         // benefit joins with it.
                         acc.Remove(mix);
+                        temp = acc.Where(x => (acci.EndDate.HasValue ? acci.EndDate.Value : DateTime.MaxValue.AddDays(-1)).AddDays(1) == x.StartDate).ToList();
                     }
                 }
                 
