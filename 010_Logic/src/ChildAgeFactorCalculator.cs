@@ -135,7 +135,7 @@ internal static class ChildAgeFactorCalculator
 
 			// In a death case that is not an income case, a common child gives the full share from
 			// the request year on.
-			if (isCaseOfDeath.HasValue && !isCaseOfIncome && child.IsChildOfLeading && child.IsChildOfSecond)
+			if (isCaseOfDeath.HasValue && isCaseOfDeath.Value && !isCaseOfIncome && child.IsChildOfLeading && child.IsChildOfSecond)
 			{
 				if (year >= requestYear)
 				{
