@@ -19,14 +19,15 @@ class PeriodLimits
     }
 
     /// <summary>
-    /// RateLumpSum and RateBenefitEight are not copied here, so in the returned instance they stay
-    /// at 1.
+    /// All rates, including RateLumpSum and RateBenefitEight, are copied to the returned instance.
     /// </summary>
     public PeriodLimits WithDates(DateTime startDate, DateTime endDate)
     {
         return new PeriodLimits(startDate, endDate)
         {
             RateDefault = this.RateDefault,
+            RateLumpSum = this.RateLumpSum,
+            RateBenefitEight = this.RateBenefitEight,
             RateProvider30 = this.RateProvider30,
             RateProvider40 = this.RateProvider40,
             RateProvider50 = this.RateProvider50,
