@@ -360,7 +360,7 @@ internal class OasiBenefitCalculator
 				{
 					List<IndividualAccount> earlierAccounts = _firstPillarIndividualAccounts
 						.Where(o => o.Year == _firstPillarAgeDate.Year + earlierAge).ToList();
-					_accountEducationalCreditAccumulations.TryGetValue(age, out decimal credits);
+					_accountEducationalCreditAccumulations.TryGetValue(earlierAge, out decimal credits);
 
 					if (!(earlierAccounts.Sum(t => t.Amount) > 0) && !(credits > 0))
 					{
