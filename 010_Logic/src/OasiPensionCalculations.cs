@@ -478,13 +478,14 @@ internal static class OasiPensionCalculations
         bool? forDeath = null)
     {
         decimal credits = decimal.Zero;
-        // Without parameters or children there are no child credits and no individual-account
-        // contributions; zero is returned even if the method would otherwise add account
-        // contributions.
-        if (pillarParameter == null || children == null || !children.Any())
+        // Without parameters there are no credits at all. Without children there are no child
+        // credits, but individual-account contributions are still added below.
+        if (pillarParameter == null)
             return credits;
 
-        Dictionary<int, decimal> factorsByAge = ChildAgeFactorCalculator.ComputeChildFactorsByAge(children.ToList(), pillarParameter, partnerPillarParameter, retirementDate, partnerRetirementDate, dateOfBirth, partnerDateOfBirth, calculationDate, retrievalOasiBonuses, isInsured, forDeath);
+        Dictionary<int, decimal> factorsByAge = children == null || !children.Any()
+            ? new Dictionary<int, decimal>()
+            : ChildAgeFactorCalculator.ComputeChildFactorsByAge(children.ToList(), pillarParameter, partnerPillarParameter, retirementDate, partnerRetirementDate, dateOfBirth, partnerDateOfBirth, calculationDate, retrievalOasiBonuses, isInsured, forDeath);
         int age = AgeLogic.GetAgeInYear(year, dateOfBirth.Year);
         // Only the child factors keyed at ages up to the insured's age in the target year are
         // summed. The caller multiplies this sum of credit items by the credit value.
