@@ -281,7 +281,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                 bool hasChildren = family.Children != null && family.Children.Any() && ageOfYoungestChild < 100;
 
                 // Without children, the widow must be at least 45 years old and married for at least five years.
-                if (hasChildren || (AgeLogic.GetAge(dateTimeCalcFrom, person2.DateOfBirth) >= 45 && AgeLogic.GetAge(dateTimeCalcFrom, family.DateOfMarriage.Value) >= 5))
+                if (hasChildren || (AgeLogic.GetAge(dateTimeCalcFrom, person2.DateOfBirth) >= 45 && family.DateOfMarriage.HasValue && AgeLogic.GetAge(dateTimeCalcFrom, family.DateOfMarriage.Value) >= 5))
                 {
                     if (pensionDate.Year > dateTimeCalcFrom.Year)
                     {
