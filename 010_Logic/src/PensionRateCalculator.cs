@@ -29,10 +29,10 @@ internal class PensionRateCalculator
             return 0;
         }
 
-        // Only tables strictly before the token year are considered, and the newest of those is
+        // Only tables valid from the token year or earlier are considered, and the newest of those is
         // taken. calculationYear is matched against the item's Age.
         var conversion = pensionConversionTable.PensionConversionTables
-                .Where(x => x.YearValidFrom < yearOfToken)
+                .Where(x => x.YearValidFrom <= yearOfToken)
                 .OrderByDescending(x => x.YearValidFrom)
                 .FirstOrDefault()
                 ?.PensionConversionItems
