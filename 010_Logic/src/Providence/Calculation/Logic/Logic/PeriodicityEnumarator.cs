@@ -78,7 +78,7 @@ namespace Providence.Calculation.Logic.Logic
             actualPeriodDateOfAnalysisEnd = this.currentPeriodStart.AddDays(-1);
 
             // pro poslední období se použije datum konce benefitu nebo konec analýzy
-            DateTime periodEnd = DateTimeHelper.Min(this.benefitEndDate ?? this.dateOfAnalysisEndDate, actualPeriodDateOfAnalysisEnd);
+            DateTime periodEnd = DateTimeHelper.Min(DateTimeHelper.Min(this.benefitEndDate ?? this.dateOfAnalysisEndDate, this.dateOfAnalysisEndDate), actualPeriodDateOfAnalysisEnd);
 
             this.Current = new Period
             {
