@@ -81,9 +81,15 @@ namespace Providence.Calculation.Logic.Logic
             var daysInPeriod = GetDays(periodBegin, periodEnd);
             var daysInBenefits = GetDays(benefitStart, benefitEnd);
 
-            // A benefit lying wholly outside the period clips to a reversed range, and GetDays
-            // then yields zero or a negative count. Example: period Jan 1 to Dec 31 is 360 days,
-            // benefit from Jul 1 gives 180 days, so half the amount.
+            // A benefit lying wholly outside the period clips to a reversed range and prorates
+            // to zero.
+            if (benefitStart > benefitEnd)
+            {
+                return 0m;
+            }
+
+            // Example: period Jan 1 to Dec 31 is 360 days, benefit from Jul 1 gives 180 days, so
+            // half the amount.
             var total = (decimal)daysInBenefits / daysInPeriod;
             amount *= total;
 
