@@ -120,7 +120,10 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel
         private void OnMessage(FilterChangedMessage message)
         {
             // Re-evaluates the filter for the rows already bound.
-            RankingFilterView.Refresh();
+            if (RankingFilterView != null)
+            {
+                RankingFilterView.Refresh();
+            }
         }
 
         private const double STANDARDCOLUMNWIDTH = 75;
