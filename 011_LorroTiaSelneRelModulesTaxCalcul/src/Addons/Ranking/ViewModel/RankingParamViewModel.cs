@@ -64,7 +64,9 @@ namespace LorroTia.SelneRel.Modules.TaxCalculators.Addons.Ranking.ViewModel
 
                 // Only nodes tagged with a ToggleTreeDomicile trigger an update. Other nodes are
                 // stored as the selection without raising PropertyChanged.
-                var toggleTreeDomicile = ((ToggleTreeViewItem) value).Tag as ToggleTreeDomicile<TVariant, TTaxPayer, TDomicile>;
+                var toggleTreeDomicile = value != null
+                    ? ((ToggleTreeViewItem) value).Tag as ToggleTreeDomicile<TVariant, TTaxPayer, TDomicile>
+                    : null;
 
                 if (toggleTreeDomicile != null)
                 {
