@@ -84,6 +84,7 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
       // Both persons must be non-null here; LoadFamilyValues always fills both when a family is
       // read.
       family.PersonLeading.FamilyId = family.Id;
+      family.PersonSecond.LeadingPerson = false;
       // Marks the first person as leading so that it is told apart from the second one when loaded
       // again.
       family.PersonLeading.LeadingPerson = true;
