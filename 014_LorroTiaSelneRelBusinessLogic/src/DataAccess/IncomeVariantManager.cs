@@ -295,6 +295,9 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
     /// </summary>
     private void SaveRepartitionAssetsForTaxPayer(IncomeTaxPayer taxPayer)
     {
+      if (taxPayer.IncomeTaxPayerRepartitionAssets == null)
+        return;
+
       IIncomeTaxPayerRepartitionAssetsDao incomeTaxPayerRepartitionAssetsDao =
         UnitOfWork.GetIncomeTaxPayerRepartitionAssetsDao();
       var incomeTaxPayerRepartitionAssets = incomeTaxPayerRepartitionAssetsDao
@@ -314,6 +317,9 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
     /// </summary>
     private void SaveRepartitionIncomeForTaxPayer(IncomeTaxPayer taxPayer)
     {
+      if (taxPayer.IncomeTaxPayerRepartitionIncome == null)
+        return;
+
       IIncomeTaxPayerRepartitionIncomeDao incomeTaxPayerRepartitionIncomeDao =
         UnitOfWork.GetIncomeTaxPayerRepartitionIncomeDao();
       var incomeTaxPayerRepartitionIncome = incomeTaxPayerRepartitionIncomeDao
