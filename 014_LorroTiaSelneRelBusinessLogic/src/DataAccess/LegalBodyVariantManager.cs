@@ -61,6 +61,12 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
 
             foreach (var itemToDelete in profitCapitalVariant.Values)
             {
+                if (itemToDelete.Enterprise == null && itemToDelete.EnterpriseId != null)
+                {
+                    itemToDelete.Enterprise =
+                        new EnterpriseManager(UnitOfWork).GetEnterprise(itemToDelete.EnterpriseId.Value);
+                }
+
                 DeleteProfitCapitalVariant(itemToDelete);
             }
         }
