@@ -95,13 +95,19 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
 
         /// <summary>
         /// The family is deleted only when it is loaded on the object; a calculator read by dossier
-        /// id alone is not loaded, so only its row goes.
+        /// id alone is not loaded, so only its row and its plans go.
         /// </summary>
         private void DeleteCalculator(LifeAnnuityWithdrawalPlanCalculator calculator)
         {
             if (calculator == null)
             {
                 throw new ArgumentNullException(nameof(calculator));
+            }
+
+            var planDao = UnitOfWork.GetLifeAnnuityWithdrawalPlanCalculatorPlanDao();
+            foreach (var plan in planDao.GetItemsByCalculatorId(calculator.Id).ToList())
+            {
+                planDao.DeleteItem(plan);
             }
 
             UnitOfWork.GetLifeAnnuityWithdrawalPlanCalculatorDao().DeleteItem(calculator);
