@@ -73,22 +73,30 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess {
             ILobCalculatorPlanDefinitionDao planDefinitionDao = UnitOfWork.GetLobCalculatorPlanDefinitionDao();
             ILobCalculatorAgeGroupDao ageGroupDao = UnitOfWork.GetLobCalculatorAgeGroupDao();
             if (calculator.LobCalculatorDataLeading != null) {
-                // First throws if a data record has no plan definition, so every stored data
-                // record must have one.
-                LobCalculatorPlanDefinition definition = planDefinitionDao.GetItemsByLobCalculatorDataId(calculator.LobCalculatorDataLeading.Id).First();
+                // A data record without a stored plan definition is loaded with a null definition.
+                LobCalculatorPlanDefinition definition = planDefinitionDao.GetItemsByLobCalculatorDataId(calculator.LobCalculatorDataLeading.Id).FirstOrDefault();
                 calculator.LobCalculatorDataLeading.PlanDefinition = definition;
-                calculator.LobCalculatorDataLeading.PlanDefinition.AgeGroups = new Collection<LobCalculatorAgeGroup>(ageGroupDao.GetItemsByLobCalculatorDefinitionId(definition.Id).ToList());
+                if (definition != null) {
+                    calculator.LobCalculatorDataLeading.PlanDefinition.AgeGroups = new Collection<LobCalculatorAgeGroup>(ageGroupDao.GetItemsByLobCalculatorDefinitionId(definition.Id).ToList());
+                }
             }
             if (calculator.LobCalculatorDataSecond != null) {
-                LobCalculatorPlanDefinition definition = planDefinitionDao.GetItemsByLobCalculatorDataId(calculator.LobCalculatorDataSecond.Id).First();
+                LobCalculatorPlanDefinition definition = planDefinitionDao.GetItemsByLobCalculatorDataId(calculator.LobCalculatorDataSecond.Id).FirstOrDefault();
                 calculator.LobCalculatorDataSecond.PlanDefinition = definition;
-                calculator.LobCalculatorDataSecond.PlanDefinition.AgeGroups = new Collection<LobCalculatorAgeGroup>(ageGroupDao.GetItemsByLobCalculatorDefinitionId(definition.Id).ToList());
+                if (definition != null) {
+                    calculator.LobCalculatorDataSecond.PlanDefinition.AgeGroups = new Collection<LobCalculatorAgeGroup>(ageGroupDao.GetItemsByLobCalculatorDefinitionId(definition.Id).ToList());
+                }
             }
         }
 
         private void DeleteCalculator(LobCalculator calculator) {
             if (calculator == null) {
                 throw new ArgumentNullException("calculator");
+            }
+
+            ILobCalculatorDataDao dataDao = UnitOfWork.GetLobCalculatorDataDao();
+            foreach (LobCalculatorData data in dataDao.GetItemsByLobCalculatorId(calculator.Id).ToList()) {
+                DeleteData(data, dataDao);
             }
 
             UnitOfWork.GetLobCalculatorDao().DeleteItem(calculator);
@@ -120,8 +128,20 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess {
 
             // A data record is deleted when its slot is null on save.
             foreach (LobCalculatorData data in datas.Values) {
-                dataDao.DeleteItem(data);
+                DeleteData(data, dataDao);
             }
+        }
+
+        private void DeleteData(LobCalculatorData data, ILobCalculatorDataDao dataDao) {
+            ILobCalculatorPlanDefinitionDao definitionDao = UnitOfWork.GetLobCalculatorPlanDefinitionDao();
+            ILobCalculatorAgeGroupDao ageGroupDao = UnitOfWork.GetLobCalculatorAgeGroupDao();
+            foreach (LobCalculatorPlanDefinition definition in definitionDao.GetItemsByLobCalculatorDataId(data.Id).ToList()) {
+                foreach (LobCalculatorAgeGroup ageGroup in ageGroupDao.GetItemsByLobCalculatorDefinitionId(definition.Id).ToList()) {
+                    ageGroupDao.DeleteItem(ageGroup);
+                }
+                definitionDao.DeleteItem(definition);
+            }
+            dataDao.DeleteItem(data);
         }
 
         private void SaveData(LobCalculator calculator, LobCalculatorData data, ILobCalculatorDataDao definitionDao) {
