@@ -191,7 +191,7 @@ internal class ProvidencecapitalVariantManager : ManagerBase
         IProvidenceCapitalDomicileDao domicileDao = UnitOfWork.GetProvidencecapitalDomicileDao();
         Dictionary<int, ProvidenceCapitalDomicile> domiciles =
             domicileDao.GetItemsByProvidencecapitalTaxPayer(taxPayer.Id).ToDictionary(p => p.Id);
-        // Domicile data is saved for every domicile, so DomicileData must not be null here.
+        // Domicile data is saved for every domicile that has it.
         foreach (ProvidenceCapitalDomicile domicile in taxPayer.Domiciles)
         {
             domiciles.Remove(domicile.Id);
@@ -220,8 +220,11 @@ internal class ProvidencecapitalVariantManager : ManagerBase
     {
         //data
         IProvidenceCapitalDomicileDataDao domicileDataDao = UnitOfWork.GetProvidencecapitalDomicileDataDao();
-        domicile.DomicileData.DomicileId = domicile.Id;
-        domicileDataDao.SaveItem(domicile.DomicileData);
+        if (domicile.DomicileData != null)
+        {
+            domicile.DomicileData.DomicileId = domicile.Id;
+            domicileDataDao.SaveItem(domicile.DomicileData);
+        }
 
         //payments
         IProvidenceCapitalPaymentDao paymentDao = UnitOfWork.GetProvidencecapitalPaymentDao();
