@@ -226,8 +226,8 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic
                 var importTaxPayerSecond = importVariant.TaxPayerSecond;
                 // A second taxpayer is imported only for concubinage or separated partnerships.
                 // For any other partnership, TaxPayerSecond in the file is ignored.
-                var migrationHasSecondPayer = (importVariant.Family.Partnership == DataModel.PartnershipType.Concubinage
-                                              || importVariant.Family.Partnership == DataModel.PartnershipType.Separated);
+                var migrationHasSecondPayer = (importVariant.Family?.Partnership == DataModel.PartnershipType.Concubinage
+                                              || importVariant.Family?.Partnership == DataModel.PartnershipType.Separated);
                 if (importTaxPayerSecond != null && migrationHasSecondPayer)
                 {
                     // The second taxpayer object has to exist on the variant before the mapper
