@@ -118,6 +118,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Helper
             // Municipality names are compared as exact strings, so two spellings of the same place
             // form two groups.
             var domicilesGroupedByMunicipality = dossier.IncomeVariant.TaxPayerLeading.Domiciles.Where(dom => dom.DomicileData != null).GroupBy(d => d.DomicileData.Municipality).ToList();
+            var anyDomicileMoved = false;
 
             foreach (var domicilesGroup in domicilesGroupedByMunicipality)
             {
@@ -135,8 +136,13 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Helper
                 foreach (var domicileToRemove in domicilesGroup.Where(item => item != referenceDomicileForMunicipality))
                 {
                     MoveDomicile(dossier, domicileToRemove, referenceDomicileForMunicipality);
+                    anyDomicileMoved = true;
                 }
             }
+            // After all moves the whole dossier is cleaned once, which also removes other empty
+            // non-main domiciles, not only the ones just emptied.
+            if (anyDomicileMoved)
+                RemoveEmptyDomiciles(dossier);
         }
 
         private static void MoveDomicile(Dossier dossier, IncomeDomicile sourceDomicile, IncomeDomicile targetDomicile)
@@ -146,9 +152,6 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Helper
             sourceDomicile.IncomeDetails.Business.ToList().ForEach(business => MoveBusiness(business, sourceDomicile, targetDomicile));
             sourceDomicile.IncomeDetails.RealEstates.ToList().ForEach(realEstate => MoveRealestate(realEstate, sourceDomicile, targetDomicile));
             sourceDomicile.IncomeDetails.Corrections.ToList().ForEach(correction => MoveCorrection(correction, sourceDomicile, targetDomicile));
-            // After every move the whole dossier is cleaned again, which also removes other empty
-            // non-main domiciles, not only the one just emptied.
-            RemoveEmptyDomiciles(dossier);
         }
     }
 }
