@@ -6,8 +6,8 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping
 {
     /// <summary>
     /// Maps employment income and occupational expenses. Unlike the other mappers, the import
-    /// direction is not a plain copy, because it deducts training costs and expense corrections
-    /// from the correction totals already held by target.
+    /// direction is not a plain copy, because it deducts training costs from the imported
+    /// expense corrections.
     /// </summary>
     internal class IncomeDetailPurchaseMapper
     {
@@ -53,15 +53,15 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping
             target.OasiContributionsNonGainfulLeading = source.OasiContributionsNonGainfulLeading;
             target.OasiContributionsNonGainfulSecond = source.OasiContributionsNonGainfulSecond;
 
-            // Runs last because it reads and changes the correction totals target already holds,
-            // instead of overwriting them.
+            // Runs last because it sets the correction totals from the imported corrections less
+            // training costs.
             MapOccupationalExpenses(source, target);
         }
 
         /// <summary>
         /// When OccupationalExpensesLeading or OccupationalExpensesSecond is null, target keeps its
-        /// existing value. When OccupationalExpenses is null, the cost breakdowns and the
-        /// training-cost deduction are skipped, but the correction deduction still applies.
+        /// existing value. When OccupationalExpenses is null, the cost breakdowns are skipped and
+        /// no training costs are deducted, but the correction totals are still set.
         /// </summary>
         private void MapOccupationalExpenses(IncomeDetailPurchase source, LorroTia.SelneRel.BusinessObjects.IncomeDetailPurchase target)
         {
@@ -76,19 +76,13 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping
                 target.OccupationalExpensesLunchOutCostsLeading = source.OccupationalExpenses.LunchOutCostsLeading;
                 target.OccupationalExpensesWeeklyStayCostsLeading = source.OccupationalExpenses.WeeklyStayCostsLeading;
                 target.OccupationalExpensesSecondIncomeLeading = source.OccupationalExpenses.SecondIncomeLeading;
-
-                // Subtracts from the current total instead of assigning. For example, a current
-                // total of 0 with training costs of 500 leaves -500, and mapping the same source
-                // again leaves -1000.
-                target.OccupationalExpensesCorrectionCantonLeading -= source.OccupationalExpenses.TrainingCostsLeading;
-                target.OccupationalExpensesCorrectionFederalLeading -= source.OccupationalExpenses.TrainingCostsLeading;
             }
 
-            // The imported correction is subtracted as well, after training costs. For example, 0
-            // minus training costs of 500 minus a correction of 200 gives -700 for both canton and
+            // The imported correction replaces the total, less training costs. For example, a
+            // correction of 200 with training costs of 500 gives -300 for both canton and
             // federal.
-            target.OccupationalExpensesCorrectionCantonLeading -= source.OccupationalExpensesCorrectionCantonLeading;
-            target.OccupationalExpensesCorrectionFederalLeading -= source.OccupationalExpensesCorrectionFederalLeading;
+            target.OccupationalExpensesCorrectionCantonLeading = source.OccupationalExpensesCorrectionCantonLeading - (source.OccupationalExpenses?.TrainingCostsLeading ?? 0);
+            target.OccupationalExpensesCorrectionFederalLeading = source.OccupationalExpensesCorrectionFederalLeading - (source.OccupationalExpenses?.TrainingCostsLeading ?? 0);
 
             if (source.OccupationalExpensesSecond != null)
             {
@@ -101,16 +95,12 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping
                 target.OccupationalExpensesLunchOutCostsSecond = source.OccupationalExpenses.LunchOutCostsSecond;
                 target.OccupationalExpensesWeeklyStayCostsSecond = source.OccupationalExpenses.WeeklyStayCostsSecond;
                 target.OccupationalExpensesSecondIncomeSecond = source.OccupationalExpenses.SecondIncomeSecond;
-
-                // The Second person is treated the same way as Leading: training costs reduce both
-                // the cantonal and federal correction totals.
-                target.OccupationalExpensesCorrectionCantonSecond -= source.OccupationalExpenses.TrainingCostsSecond;
-                target.OccupationalExpensesCorrectionFederalSecond -= source.OccupationalExpenses.TrainingCostsSecond;
             }
 
-            // Always applied, whether or not OccupationalExpenses is present.
-            target.OccupationalExpensesCorrectionCantonSecond -= source.OccupationalExpensesCorrectionCantonSecond;
-            target.OccupationalExpensesCorrectionFederalSecond -= source.OccupationalExpensesCorrectionFederalSecond;
+            // The Second person is treated the same way as Leading: training costs reduce both
+            // the cantonal and federal correction totals.
+            target.OccupationalExpensesCorrectionCantonSecond = source.OccupationalExpensesCorrectionCantonSecond - (source.OccupationalExpenses?.TrainingCostsSecond ?? 0);
+            target.OccupationalExpensesCorrectionFederalSecond = source.OccupationalExpensesCorrectionFederalSecond - (source.OccupationalExpenses?.TrainingCostsSecond ?? 0);
         }
 
         /// <summary>
