@@ -215,10 +215,10 @@ namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels
 			foreach (var incomeDomicile in importDossier.IncomeVariant.TaxPayerLeading.Domiciles)
 			{
 				var topicDescription = incomeDomicile.Description;
-				var area = string.Empty;
+				var area = topicDescription;
 
-				// A stored description suppresses the municipality fallback, and area then stays
-				// empty.
+				// A stored description suppresses the municipality fallback, and area then holds
+				// the description.
 				if (string.IsNullOrWhiteSpace(topicDescription))
 				{
 					var municipality = incomeDomicile.DomicileData?.Municipality;
@@ -233,9 +233,9 @@ namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels
 					}
 				}
 
-				// Only area is formatted here, so a non-empty Description is not shown in the
-				// title; non-main domiciles show just the area text.
-				topicDescription = incomeDomicile.IsMainTaxDomicile ? string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.Resources.IncomeMainDomicileDescription, area) : string.Format(System.Globalization.CultureInfo.CurrentCulture, area);
+				// Only area is formatted here, so a non-empty Description is shown through area;
+				// non-main domiciles show just the area text.
+				topicDescription = incomeDomicile.IsMainTaxDomicile ? string.Format(System.Globalization.CultureInfo.CurrentCulture, Properties.Resources.IncomeMainDomicileDescription, area) : area;
 
 				var incomeDomicileTopic = new DomicileTopicViewModel(incomeDomicile, topicDescription, incomeDomicile.DomicileData?.Canton.HasValue == true ? Logic.Mapping.EnumConverter.CantonTypeConverter.Instance.Convert(incomeDomicile.DomicileData.Canton.Value) : (BusinessObjects.CantonType?)null);
 
