@@ -828,10 +828,10 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
                             ParticipationRateCantonOverridden = null;
                             ParticipationRateFederationOverridden = null;
                         } else {
-                            // Seeded from the stored override or, failing that, straight from
-                            // TaxesResult. This dereferences TaxesResult without a null check.
-                            ParticipationRateCantonOverridden = Domicile.ProfitCapitalTaxableValues.ParticipationRateCanton ?? TaxesResult.ParticipationDeductionCantonRate;
-                            ParticipationRateFederationOverridden = Domicile.ProfitCapitalTaxableValues.ParticipationRateFederation ?? TaxesResult.ParticipationDeductionFederationRate;
+                            // Seeded from the stored override or, failing that, from the computed
+                            // rate, which is zero while no result exists.
+                            ParticipationRateCantonOverridden = Domicile.ProfitCapitalTaxableValues.ParticipationRateCanton ?? ParticipationRateCanton;
+                            ParticipationRateFederationOverridden = Domicile.ProfitCapitalTaxableValues.ParticipationRateFederation ?? ParticipationRateFederation;
                         }
                         isUpdateMode = false;
                     }
@@ -854,8 +854,8 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
                             ParticipationRateCantonOverridden = null;
                             ParticipationRateCapitalOverridden = null;
                         } else {
-                            ParticipationRateCantonOverridden = Domicile.ProfitCapitalTaxableValues.ParticipationRateCanton ?? TaxesResult.ParticipationDeductionCantonRate;
-                            ParticipationRateCapitalOverridden = Domicile.ProfitCapitalTaxableValues.ParticipationRateCapital ?? TaxesResult.ParticipationDeductionCapitalRate;
+                            ParticipationRateCantonOverridden = Domicile.ProfitCapitalTaxableValues.ParticipationRateCanton ?? ParticipationRateCanton;
+                            ParticipationRateCapitalOverridden = Domicile.ProfitCapitalTaxableValues.ParticipationRateCapital ?? ParticipationRateCapital;
                         }
                         isUpdateMode = false;
                     }
@@ -1165,7 +1165,7 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
 
         private void InitializeCollections()
         {
-            ZipTownCollection = new List<ZipCityViewModel>();
+            ZipTownCollection = new ObservableCollection<ZipCityViewModel>();
             MunicipalityCollection = new ObservableCollection<string>();
             CantonCollection = new List<CantonType>();
             LossCarriedForwardViewModelCollection = new List<LossCarriedForwardViewModel>();
@@ -1249,10 +1249,10 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
 
             // The end date is set before the start date, so the period is built from the values
             // captured above rather than through the clamping property setters.
-            Domicile.EndDate = new DateTime(year, periodTo.Month, periodTo.Day);
-            Domicile.StartDate = new DateTime(year, periodFrom.Month, periodFrom.Day);
+            Domicile.EndDate = new DateTime(year, periodTo.Month, Math.Min(periodTo.Day, DateTime.DaysInMonth(year, periodTo.Month)));
+            Domicile.StartDate = new DateTime(year, periodFrom.Month, Math.Min(periodFrom.Day, DateTime.DaysInMonth(year, periodFrom.Month)));
             if (periodFrom.Year < periodTo.Year) {
-                Domicile.StartDate = new DateTime(year - 1, periodFrom.Month, periodFrom.Day);
+                Domicile.StartDate = new DateTime(year - 1, periodFrom.Month, Math.Min(periodFrom.Day, DateTime.DaysInMonth(year - 1, periodFrom.Month)));
             }
 
             RaisePropertyChanged(() => PeriodFrom);
