@@ -96,6 +96,7 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
                 typeof(TaxCalculatorViewModel), new PropertyMetadata(LayoutMode.Panel));
 
         private BackupEnterprise backupEnterprise;
+        private Action restoreTaxPayerLegalForm;
         private bool isSpecialFieldRowHidden;
 
         private bool isVariantDifferenceRowHidden;
@@ -292,6 +293,8 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
 
         public TaxCalculatorViewModel()
         {
+            Variants = new ObservableCollection<VariantViewModel>();
+
             // Register collection changed to get variant changes
             Variants.CollectionChanged += OnVariantsCollectionChanged;
 
@@ -586,6 +589,8 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
                         backupEnterprise.TaxPayerViewModel.VariantViewModel.Variant.Enterprise =
                             backupEnterprise.Enterprise;
                         backupEnterprise.TaxPayerViewModel.VariantViewModel.Enterprise = backupEnterprise.Enterprise;
+                        if (restoreTaxPayerLegalForm != null)
+                            restoreTaxPayerLegalForm();
                     }
                 }
                 else
@@ -598,6 +603,7 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
             }
             // Cleared in every path so that a later edit cannot restore a stale backup.
             backupEnterprise = null;
+            restoreTaxPayerLegalForm = null;
         }
 
         private void ResetEnterprise()
@@ -662,6 +668,7 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
                 // The backup is created even when there was no enterprise, holding null, so that
                 // cancel can return to having none.
                 backupEnterprise = new BackupEnterprise(tempEnterprise, taxPayerViewModel);
+                restoreTaxPayerLegalForm = null;
 
                 if (enterprise == null)
                 {
@@ -672,6 +679,8 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
                     // only when a new enterprise is created.
                     if (taxPayerViewModel.TaxPayer.LegalForm != null)
                     {
+                        var legalForm = taxPayerViewModel.TaxPayer.LegalForm;
+                        restoreTaxPayerLegalForm = () => taxPayerViewModel.TaxPayer.LegalForm = legalForm;
                         enterprise.LegalForm = (LegalFormType)taxPayerViewModel.TaxPayer.LegalForm;
                         taxPayerViewModel.TaxPayer.LegalForm = null;
                     }
