@@ -70,7 +70,7 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
         /// <summary>
         /// Gets the tax liability of the tax payer.
         /// </summary>
-        public decimal TaxPayerSummary => TaxPayerResult.TaxPayerTotal;
+        public decimal TaxPayerSummary => TaxPayerResult == null ? 0 : TaxPayerResult.TaxPayerTotal;
 
         /// <summary>
         /// Gets the tax payer's legal body type.
