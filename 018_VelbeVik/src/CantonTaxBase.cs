@@ -236,7 +236,8 @@ internal abstract class CantonTaxBase : ITaxCalculator
         }
 
         //Subsequent Ordinary Taxation / NonRelevantCountriesForSubsequentOrdinaryTaxation
-        var neighbouringCountryElements = this._cantonTaxParams.Element("NonRelevantCountriesForSubsequentOrdinaryTaxation").Elements("NeighbouringCountry");
+        var neighbouringCountryWrapper = this._cantonTaxParams.Element("NonRelevantCountriesForSubsequentOrdinaryTaxation");
+        var neighbouringCountryElements = neighbouringCountryWrapper == null ? null : neighbouringCountryWrapper.Elements("NeighbouringCountry");
         var neighbouringCountries = neighbouringCountryElements == null
             ? null
             : neighbouringCountryElements
@@ -248,9 +249,11 @@ internal abstract class CantonTaxBase : ITaxCalculator
         }
 
         //Tax reform and AHV/IV financing / SpecialMeasures
-        var specialMeasures = this._cantonTaxParams
-            .Element("TaxReformOasiFinancing")
-            .Elements("SpecialMeasures");
+        var taxReformElement = this._cantonTaxParams
+            .Element("TaxReformOasiFinancing");
+        var specialMeasures = taxReformElement == null
+            ? null
+            : taxReformElement.Elements("SpecialMeasures");
         var oasiParams = specialMeasures == null
             ? null
             : specialMeasures
@@ -2019,7 +2022,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         // matches, the tax stays 0.
         decimal units = Math.Floor((capital - 1.0M) / 1000.0M);
         decimal tax = 0.0M;
-        for (int i = scale.Brackets.Count - 1; i >= 0; i--)
+        for (int i = scale == null ? -1 : scale.Brackets.Count - 1; i >= 0; i--)
         {
             var point = scale.Brackets[i];
             if (units >= point.X)
