@@ -219,7 +219,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         {
             // Before 2009 the low band also grows with capital, at 0.5 times capital. The
             // threshold below is always the floor of the band.
-            limit = new decimal(5, 0, 0, isNegative: false, 2) * capital;
+            limit = new decimal(5, 0, 0, isNegative: false, 1) * capital;
         }
 
         if (limit < CantonParams.ProfitTaxLimit)
@@ -615,7 +615,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             return ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(taxableBase);
         }
 
-        return base.CalculatePartnershipAmount(partnership, income, assets, taxableBase, additional, count, 0);
+        return base.CalculatePartnershipAmount(partnership, income, incomeSpouse, assets, taxableBase, additional, count);
     }
 
     public override decimal CalculateRelationshipDeduction(EnmDegreeOfRelationship degree, bool applies = false)
