@@ -213,7 +213,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         // 10 years keeps 850. relativeBase compares the gain with that value and weighs it against
         // people and children in the child relief below. From 2023 CalculateFlaggedAmount returns
         // 1000 unchanged.
-        var reductionFactor = this.CalculateFlaggedAmount(1000, numYears, numMonths, false, true, false);
+        var reductionFactor = this.CalculateFlaggedAmount(1000, numYears, numMonths, false, false, false);
         var relativeBase = reductionFactor != 0 ? param / reductionFactor : param;
 
         // Before 2023 the rate starts at 60% (30% under minToTax) and falls 0.5 points for each
