@@ -61,7 +61,7 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
                 // The tax drops by 100/95 % for each year between the scale's start year and the
                 // tax year, counting no further than 2020. Example: scale from 2014, tax year
                 // 2016, tax 1000 gives a drop of 2 × 1.0526 % = 21.05, so 978.95.
-                dblTax = dblTax - dblTax * 0.01m * 100 / 95 * (Math.Min(2020, TaxYear) - dtiDateFrom.Year);
+                dblTax = dblTax - dblTax * 0.01m * 100 / 95 * Math.Max(0, Math.Min(2020, TaxYear) - dtiDateFrom.Year);
             }
         }
 
@@ -979,6 +979,8 @@ internal class CantonalTaxCalculator2 : CantonTaxBase
                 break;
         }
 
+        if (sngTaxable < 0)
+            sngTaxable = 0.0m;
         result += sngTaxable * sngRate;
         return result;
     }
