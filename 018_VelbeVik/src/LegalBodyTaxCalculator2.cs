@@ -245,6 +245,11 @@ internal class LegalBodyTaxCalculator2 : CantonTaxBase
     {
         capital = ApplyScaleRounding(capital, EnmScaleType.Capital);
         capitalForRate = ApplyScaleRounding(capitalForRate, EnmScaleType.Capital);
+        if (capitalForRate == 0m)
+        {
+            capitalForRate = capital;
+        }
+
         // Falls back to capital when no separate rate-determining capital was given, so the
         // exemption limit is checked against the amount that actually exists.
         if (IsWithinSecondLimit(taxParams.IdealPurpose, capitalForRate == 0m ? capital : capitalForRate))
