@@ -52,6 +52,7 @@ internal static class OrdinaryTaxMapper
 		if (ordinaryTaxData.OrdinaryTaxLeading != null)
 		{
 			incomeAssetCalculationParams.PersonLeading = CreateIncomeAssetPersonDetails(source.TaxYear, ordinaryTaxData.OrdinaryTaxLeading);
+			incomeAssetCalculationParams.PersonLeading.Denomination = source.FamilyData.PersonLeading.Denomination;
 			// Loss of earning is added to MiscIncome before the income items are processed. Lines
 			// 65 and 66 add to MiscIncome rather than assign it, so this amount is kept.
 			incomeAssetCalculationParams.MiscIncome += ordinaryTaxData.OrdinaryTaxLeading.LossOfEarning;
@@ -59,6 +60,7 @@ internal static class OrdinaryTaxMapper
 		if (flag && ordinaryTaxData.OrdinaryTaxSecond != null)
 		{
 			incomeAssetCalculationParams.PersonSecond = CreateIncomeAssetPersonDetails(source.TaxYear, ordinaryTaxData.OrdinaryTaxSecond);
+			incomeAssetCalculationParams.PersonSecond.Denomination = source.FamilyData.PersonSecond.Denomination;
 			incomeAssetCalculationParams.MiscIncome += ordinaryTaxData.OrdinaryTaxSecond.LossOfEarning;
 		}
 		incomeAssetCalculationParams.DeductionCorrectionCanton = ordinaryTaxData.DeductionCorrectionCanton;
