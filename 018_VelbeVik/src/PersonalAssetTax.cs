@@ -309,8 +309,8 @@ class PersonalAssetTax : CantonTaxBase
             return 0.0M;
         decimal capital;
         decimal rate;
-        // Without a positive NotUsedInCalculation, capital stays 0. From 2007 that value then
-        // becomes a divisor in the rate below.
+        // Without a positive NotUsedInCalculation, capital stays 0. From 2007 no tax is then
+        // due.
         capital = CantonParams.PensionCumulativeYears > 0 ? totalGrossIncome + ParseAuszahlungsParam(totalGrossIncomeText, Level.Three, 1) : 0.0M;
         if (TaxYear < 2007)
         {
@@ -347,6 +347,8 @@ class PersonalAssetTax : CantonTaxBase
         {
             // From 2007 the rate is the tax on the capital divided by 3 (before 2011) or 4, over
             // the capital, but never below MinimalPercentRate.
+            if (capital <= 0)
+                return 0.0M;
             int divisor = TaxYear < 2011 ? 3 : 4;
             rate = CalculateAdditionalIncomeC(null, scaleType, totalAccountHistoryYears, capital, 0, 0, false) / divisor / capital;
             if (rate < CantonParams.MinPensionRate)
