@@ -822,7 +822,7 @@ internal class SchwyzCalculator : CantonTaxBase
         else if (children > 0)
         {
             // Single persons use the same cap and taper on the full net income.
-            childDeduction = Math.Min(4000M, 0.2M * Math.Max(decimal.Zero, 60000M - netIncome));
+            childDeduction = children * Math.Min(4000M, 0.2M * Math.Max(decimal.Zero, 60000M - netIncome));
         }
 
         decimal lowIncomeDeduction = decimal.Zero;
