@@ -181,10 +181,9 @@ internal class SwissTaxCalculator : CantonTaxBase
             tax = 0;
 
         // In aliquot mode the result is a rate per unit of wage, rounded to 6 places, not an
-        // amount. itemWage is never zero here, because non-positive wages return early and the
-        // flooring cannot bring a positive wage down to zero.
+        // amount. A wage below 100 is floored to zero, and then the rate is zero.
         if (countAliquoteTaxation)
-            tax = Math.Round(tax / itemWage, 6, MidpointRounding.AwayFromZero);
+            tax = itemWage != 0 ? Math.Round(tax / itemWage, 6, MidpointRounding.AwayFromZero) : 0;
         else
             tax = Math.Round(tax, 2, MidpointRounding.AwayFromZero);
 
