@@ -54,10 +54,16 @@ internal class ScaleData : List<TaxScaleBase>
 
     internal decimal CalculateIncomeScale(decimal taxableIncome, int earningsMonths, EnmScaleMaritalStatus maritalStatus, string plz)
     {
-        // FindScale1 returns null when no scale matches, so this call then throws
-        // NullReferenceException instead of a tax data error. The earnings months are passed as
-        // the year argument.
-        return FindScale1(EnmScaleType.Income, plz, maritalStatus, earningsMonths, true).CalculateTax(taxableIncome, 1.0M, false);
+        // FindScale1 returns null when no scale matches, which is reported as a tax data error.
+        // The earnings months are passed as the year argument.
+        BracketScale scale = FindScale1(EnmScaleType.Income, plz, maritalStatus, earningsMonths, true);
+        if (scale == null)
+        {
+            string error = string.Format(CultureInfo.InvariantCulture, "No Scale1 found for type {0}, subtype '{1}' and marital status {2}", EnmScaleType.Income, plz, maritalStatus);
+            logger.ErrorFormat(error);
+            throw new InvalidTaxDataException(error);
+        }
+        return scale.CalculateTax(taxableIncome, 1.0M, false);
     }
 
     /// <summary>
