@@ -947,7 +947,7 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             return reduction;
         }
-        decimal cappedTax = assetsTax - (totalTax - 0.5m * investmentIncome);
+        decimal cappedTax = assetsTax - (totalTax - limit);
         // The capped tax never drops below the minimum share of the assets tax. Both terms are
         // scaled back to the taxable assets.
         cappedTax = Math.Max(CantonParams.MinIncomeFromWealth * assetsTax / ratedefAssets * (parameters.TaxableAssets + additionalAssets), cappedTax / ratedefAssets * (parameters.TaxableAssets + additionalAssets));
