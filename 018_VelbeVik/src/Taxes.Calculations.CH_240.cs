@@ -53,7 +53,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
             if ((TaxYear < 2008))
             {
                 UpperLimitZeroTax = ReducedZeroTaxLimit;
-                toZeroTax = (income * 0.6M);
+                toZeroTax = (income * 0.4M);
                 // Before 2008 the reduced tariff taxes 40 percent of the income, but the untaxed
                 // 60 percent is kept between an indexed 6000 and 30000. For example 100000 would
                 // leave 60000 untaxed, so the cap sets the taxed part to 70000 with a factor of 1.
@@ -631,7 +631,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         }
         if ((asRate))
         {
-            return taxable / income;
+            return income == 0 ? 0.0M : taxable / income;
         }
         return taxable;
     }
