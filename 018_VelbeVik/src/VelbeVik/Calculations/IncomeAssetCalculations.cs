@@ -446,7 +446,7 @@ namespace VelbeVik.Calculations
                 IncomeTaxes = result.TaxesIncome.CantonMunicipalityParishTaxTotal,
                 InvestmentIncome = assetsIncome,
                 NetIncome = cantonNetIncome,
-                NetIncomeDeducted = cantonNetIncome - deductionsCanton,
+                NetIncomeDeducted = cantonGrossIncome - deductionsCanton,
                 RatedefIncome = ratedefIncomeCanton,
                 PrivilegedDividend = parameter.PrivilegedDividends,
                 SocialDeductionsIncome = deductionsChildrenCanton.Total + deductionPersonal2Canton + modestIncomePensioners + deductionsSecondEarnerCanton,
