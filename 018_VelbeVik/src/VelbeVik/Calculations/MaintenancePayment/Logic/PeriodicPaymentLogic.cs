@@ -33,14 +33,14 @@ namespace VelbeVik.Calculations.MaintenancePayment.Logic
           if (today.Year == taxYear)
           {
             var phaseStart = GetPhaseStartInYear(taxYear, childMaintenance.StartDate);
-            var phaseEnd = GetPotentialEndOfPhase(taxYear, (DateTime?)today);
+            var phaseEnd = GetPotentialEndOfPhase(taxYear, childMaintenance.EndDate < today ? childMaintenance.EndDate : (DateTime?)today);
             var amount = CalculatePeriodAmountInYear(taxYear, phaseStart, phaseEnd, childMaintenance.MonthlyAmount);
             result.Add(new PeriodicPaymentChild(child, childMaintenance, phaseStart, phaseEnd, amount, true));
             if (childMaintenance.EndDate == null || childMaintenance.EndDate > today)
             {
               // The adult phase is added only if the maintenance runs past the end of the child
               // phase and that phase still starts within the tax year.
-              phaseStart = today.AddDays(1); // Because today is the end of the previous phase
+              phaseStart = childMaintenance.StartDate > today ? childMaintenance.StartDate : today.AddDays(1); // Because today is the end of the previous phase
               if (phaseStart.Year == taxYear)
               {
                 phaseEnd = GetPotentialEndOfPhase(taxYear, childMaintenance.EndDate);
