@@ -104,7 +104,7 @@ namespace VelbeVik.Calculations
                 // taxDifferenceValue measures only the tax caused by the grossed-up payments.
                 var incomeAssetCalculationResultNonePayment = this.CalculateIncomeAsset(year, receiverPerson, listenChildren, sonstigeEinkuenfteRecv);
                 var valueTuple = this.CalculateGrossedUpIncome(year, receiverPerson, listenChildren, incomeAssetCalculationResultNonePayment, personChildPaymentNotificationValue, sonstigeEinkuenfteRecv);
-                decimal taxDifferenceValue = valueTuple.Item1.TaxTotal - incomeAssetCalculationResultNonePayment.TaxTotal;
+                decimal taxDifferenceValue = (valueTuple.Item1?.TaxTotal ?? decimal.Zero) - (incomeAssetCalculationResultNonePayment?.TaxTotal ?? decimal.Zero);
                 decimal monthlyTaxOf12 = GetMonthlyTaxOf12(relevantPersonPayTotaleSumme, personChildPaymentNotificationValue, taxDifferenceValue);
                 var personTaxesResult = parameter.IsPersonLeadingReceiver ? maintenancePaymentCaseResult.PersonTaxesResultLeading : maintenancePaymentCaseResult.PersonTaxesResultSecond;
                 foreach (PeriodicPaymentPerson item in relevantPersonPayments)
