@@ -437,9 +437,9 @@ namespace VelbeVik.Calculations.MaintenancePayments.Calculations
         private decimal CalculateAnnualTax(decimal taxRelevantIncome, decimal monthsOfPhase, decimal netMaintenancePaymentSum, decimal sharedNetSalary)
         {
             // Distributes the adult's annual tax by this phase's share of the weighted income.
-            // Example: tax 12000, 6 months, phase income 3000, shared income 2000 gives
-            // 12000*6/12*3000 = 18,000,000, divided by 2000 = 9000, divided by 12 = 750 per month.
-            var provisionalResult = taxRelevantIncome * monthsOfPhase / 12 * netMaintenancePaymentSum;
+            // Example: tax 12000, phase income 3000, shared income 2000 gives
+            // 12000*3000 = 36,000,000, divided by 2000 = 18000, divided by 12 = 1500 per month.
+            var provisionalResult = taxRelevantIncome * netMaintenancePaymentSum;
             // With a shared income of zero the division is skipped, so the result is not scaled by
             // any share.
             if (sharedNetSalary != 0)
