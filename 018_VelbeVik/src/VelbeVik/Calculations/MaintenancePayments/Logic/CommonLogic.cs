@@ -105,7 +105,8 @@ namespace VelbeVik.Calculations.MaintenancePayments.Logic
                 var endDates = new List<DateTime?>();
                 // Takes each child's last phase by start date; its end date may be null when that
                 // phase is open-ended, and such children do not widen the range.
-                children.ForEach(n => endDates.Add(n.Phases.OrderBy(p => p.StartDate.Date).Last().EndDate?.Date));
+                children.Where(n => n.Phases != null && n.Phases.Any()).ToList()
+                    .ForEach(n => endDates.Add(n.Phases.OrderBy(p => p.StartDate.Date).Last().EndDate?.Date));
 
                 var existingEndDates = endDates.Where(n => n.HasValue);
                 if (existingEndDates.Any())
