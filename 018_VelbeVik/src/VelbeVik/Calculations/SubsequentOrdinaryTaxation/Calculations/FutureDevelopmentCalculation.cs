@@ -533,7 +533,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
                             // event amount. Other 5000 holding child care of 3000 and an event of
                             // 2000 give 5000 - 3000 + 2000 = 4000. Repeating the event in a later
                             // year subtracts the child care sum again.
-                            incomeAssetData.OtherDeductions = incomeAssetData.OtherDeductions - ordinaryTax.Children.Sum(x => x.DeductionExternalChildCare) + doubleValuePrimaryPerson.Value;
+                            incomeAssetData.OtherDeductions = incomeAssetData.OtherDeductions - (ordinaryTax.Children?.Sum(x => x.DeductionExternalChildCare) ?? 0M) + doubleValuePrimaryPerson.Value;
                         }
 
                         break;
