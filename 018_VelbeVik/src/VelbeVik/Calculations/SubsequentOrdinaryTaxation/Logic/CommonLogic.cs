@@ -159,7 +159,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Logic
         {
             // Each ValidFrom is rewritten in place so that its year becomes taxYear and only month
             // and day are kept. Callers therefore see their own list changed. A 29 February date
-            // throws when taxYear is not a leap year, because DateTime cannot hold that date.
+            // becomes 28 February when taxYear is not a leap year, because DateTime cannot hold that date.
             foreach (var taxPlace in taxPlaces)
             {
                 // anything between 2017 and the taxYear is considered as "resident" (inside the year)
@@ -167,7 +167,8 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Logic
                 // however, it suffices if anything is after 2017 (because result of zip/municipality lookup will be the same)
 
                 // correct validFrom inside taxYear
-                taxPlace.ValidFrom = new DateTime(taxYear, taxPlace.ValidFrom.Month, taxPlace.ValidFrom.Day);
+                taxPlace.ValidFrom = new DateTime(taxYear, taxPlace.ValidFrom.Month,
+                    Math.Min(taxPlace.ValidFrom.Day, DateTime.DaysInMonth(taxYear, taxPlace.ValidFrom.Month)));
 
                 if (taxPlace.ZipCity == null)
                 {
@@ -211,9 +212,8 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Logic
             // the last one added, so it needs a starting point.
             var result = new List<TaxPlaceDto> { taxPlaces.First(d => d.ValidFrom == new DateTime(taxYear, 1, 1)) };
 
-            // The loop visits months 1 to 11 only. A place starting in December is never added
-            // here.
-            for (var i = 1; i < NumberOfMonthsInYear; i++)
+            // The loop visits months 1 to 12.
+            for (var i = 1; i <= NumberOfMonthsInYear; i++)
             {
                 var monthTaxPlaces = taxPlaces.FindAll(d => d.ValidFrom.Month == i);
                 var orderedMonthTaxPlaces = monthTaxPlaces.OrderBy(d => d.ValidFrom).ToList();
