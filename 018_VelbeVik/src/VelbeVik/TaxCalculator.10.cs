@@ -49,10 +49,10 @@ namespace VelbeVik
         /// <returns>zip code</returns>
         public int ZipFromCity(int year, string nameCity)
         {
-            // Only the first Ort of each PLZ element is compared, so a city listed second or later
-            // under a zip is not found. The match is exact and case-sensitive.
+            // Every Ort of each PLZ element is compared, and the first zip listing the city is
+            // returned. The match is exact and case-sensitive.
             var xelZip =
-                zipDataRoot.Elements("PLZ").FirstOrDefault(x => (int)x.Attribute("jahr") == year && (string)x.Element("Ort")?.Attribute("bez") == nameCity);
+                zipDataRoot.Elements("PLZ").FirstOrDefault(x => (int)x.Attribute("jahr") == year && x.Elements("Ort").Any(o => (string)o.Attribute("bez") == nameCity));
             // -1 is the not-found value; a real zip is always positive, so callers can test for
             // it.
             return xelZip == null ? -1 : (int) xelZip.Attribute("plz");
