@@ -230,12 +230,11 @@ namespace VelbeVik
                     isMainEarner = hasChildren;
                     if (flag)
                     {
-                        // With shared children and no own children, isMainEarner is already false
-                        // from the assignment above. This branch therefore never changes the
-                        // outcome.
+                        // With shared children and no own children, the taxpayer is main earner
+                        // when their income is not lower than that of the other person.
                         if (!hasChildren)
-                            if (netIncomeTaxPayer < netIncomeOtherTaxPayer)
-                                isMainEarner = false;
+                            if (netIncomeTaxPayer >= netIncomeOtherTaxPayer)
+                                isMainEarner = true;
                         hasChildren = true;
                     }
 
@@ -266,11 +265,11 @@ namespace VelbeVik
             var months = endDate.Month - startDate.Month;
             var days = endDate.Day - startDate.Day;
             // When the end day is earlier than the start day, one month is borrowed. The day count
-            // is then taken against the start date shifted back one month.
+            // is then taken against the start date shifted forward by the elapsed years and months.
             if (days < 0)
             {
                 months--;
-                days = (endDate - startDate.AddMonths(-1)).Days;
+                days = (endDate - startDate.AddYears(years).AddMonths(months)).Days;
             }
 
             // A negative month difference borrows a year. For example, from 15 November to 10
