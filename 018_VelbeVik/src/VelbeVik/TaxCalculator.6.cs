@@ -302,10 +302,10 @@ namespace VelbeVik
             TaxesProvidenceCapitalTaxAtSourceParams taxParams)
         {
             decimal t7amig = (decimal) 0.0;
-            TaxesProvidenceCapitalResults[] taxesResults = new TaxesProvidenceCapitalResults[2];
+            TaxesProvidenceCapitalResults[] taxesResults = new TaxesProvidenceCapitalResults[3];
             decimal[] taxAms;
-            taxAms = new decimal[2] { 0, 0 };
-            int anz_tar = 2;
+            taxAms = new decimal[3] { 0, 0, 0 };
+            int anz_tar = 3;
             // A non-negative Ratedef overrides the capital as the rate base. A negative value
             // means the capital itself is the base.
             decimal accFederal  = taxParams.RatedefFederation >= 0M ? taxParams.RatedefFederation : taxParams.CapitalFederation;
