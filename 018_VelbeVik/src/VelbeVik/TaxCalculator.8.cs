@@ -129,7 +129,7 @@ namespace VelbeVik
 		/// <summary>
 		/// Splits on ';' and parses each part with invariant culture; a part that does not parse
 		/// becomes 0. It always returns true, so the caller's fallback is never taken. A string
-		/// with more than two parts would index past the two-element array and throw.
+		/// with more than two parts keeps only the first two.
 		/// </summary>
 		private bool TrySplitAndParseValues(string line, out decimal[] values)
 		{
@@ -137,7 +137,7 @@ namespace VelbeVik
 
 			string[] data = line.Split(';');
 			int i = 0;
-			for (i = 0; i < data.Length; i++)
+			for (i = 0; i < data.Length && i < values.Length; i++)
 			{
 				if (!Decimal.TryParse(data[i], System.Globalization.NumberStyles.Number, CultureInfo.InvariantCulture, out decimal result))
 				{
