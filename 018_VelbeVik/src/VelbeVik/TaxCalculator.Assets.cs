@@ -619,8 +619,8 @@ namespace VelbeVik
                 {
                     if (taxYear > 2010)
                     {
-                        result.Append(additionalParams.PrivilegedDividend + ";");
-                        result.Append(additionalParams.RatedefIncome);
+                        result.Append(Convert.ToString(additionalParams.PrivilegedDividend, CultureInfo.InvariantCulture) + ";");
+                        result.Append(Convert.ToString(additionalParams.RatedefIncome, CultureInfo.InvariantCulture));
                     }
                 }
                 if (shortnameCanton == "TI")
