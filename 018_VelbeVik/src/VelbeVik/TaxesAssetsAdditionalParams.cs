@@ -77,13 +77,17 @@ namespace VelbeVik
                     break;
                 case "BS":
                     // BS needs all three fields; "100;;" sets InvestmentIncome 100 and the other
-                    // two null. A fourth field, which GetAdditionalParamString writes, is not read
-                    // back.
+                    // two null. A fourth field, which GetAdditionalParamString writes, is read
+                    // into PrivilegedDividend.
                     if (strAdditionalParams.Length >= 3)
                     {
                         InvestmentIncome = strAdditionalParams[0] == string.Empty ? (decimal?)null : decimal.Parse(strAdditionalParams[0], NumberStyles.Number, ki);
                         SocialDeductionsIncome = strAdditionalParams[1] == string.Empty ? (decimal?)null : decimal.Parse(strAdditionalParams[1], NumberStyles.Number, ki);
                         RatedefIncome = strAdditionalParams[2] == string.Empty ? (decimal?)null : decimal.Parse(strAdditionalParams[2], NumberStyles.Number, ki);
+                        if (strAdditionalParams.Length >= 4)
+                        {
+                            PrivilegedDividend = strAdditionalParams[3] == string.Empty ? (decimal?)null : decimal.Parse(strAdditionalParams[3], NumberStyles.Number, ki);
+                        }
                     }
                     break;
                 case "VS":
