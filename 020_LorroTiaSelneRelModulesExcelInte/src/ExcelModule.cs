@@ -104,13 +104,16 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration
         /// <summary>
         /// Runs on the UI thread because the continuation is scheduled on the captured
         /// synchronization context. Ribbon controls may only be created and changed there. A fault
-        /// in the background load is rethrown here and no ribbon groups are added.
+        /// in the background load is logged and rethrown on the dispatcher, and no ribbon groups are added.
         /// </summary>
         private void InitializeAfterTemplatesLoaded(Task t)
         {
             if (t.Exception != null)
             {
-                throw new AsyncOperationException(t.Exception);
+                Logger.Error("Loading Excel templates failed", t.Exception);
+                var exception = new AsyncOperationException(t.Exception);
+                Application.Current.Dispatcher.BeginInvoke(new Action(() => { throw exception; }));
+                return;
             }
 
             // The four groups are inserted at fixed positions 0 to 3 so they appear first on the
