@@ -80,7 +80,11 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.Session
         /// <summary>
         /// Gets or sets the scenario, which is associated with the excel session. 
         /// </summary>
-        public ExcelScenario Scenario { get; set; }
+        public ExcelScenario Scenario
+        {
+            get { return scenario; }
+            set { scenario = value; }
+        }
 
         /// <summary>
         /// Gets the Id, which is the scenario title or, if there is none, the template title.
@@ -195,7 +199,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.Session
 
             // QuitApplication raises BeforeClose. Saved is true by then on every saving path, so
             // HandleOnBeforeCloseEvent disposes without showing another prompt.
-            if (dataSaved && closeSession)
+            if (dataSaved && closeSession && excelSession != null)
             {
                 // This will raise the ExcelSessionBeforeClose event.
                 excelSession.QuitApplication();
