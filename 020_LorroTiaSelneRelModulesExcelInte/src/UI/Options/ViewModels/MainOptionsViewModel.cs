@@ -62,6 +62,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.UI.Options.ViewModels
             SettingsHelper.Instance.ApplySharedSettingsProducts();
             
             InitializeProducts();
+            SelectedProductViewModel = ProductViewModels.FirstOrDefault();
             RaisePropertyChanged(() => IsApplySharedSettingsButtonVisible);
         }
 
@@ -81,6 +82,10 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.UI.Options.ViewModels
                 SelectedProductViewModel = index != 0
                     ? ProductViewModels.ElementAt(index = index - 1)
                     : ProductViewModels.ElementAt(index);
+            }
+            else
+            {
+                SelectedProductViewModel = null;
             }
         }
 
