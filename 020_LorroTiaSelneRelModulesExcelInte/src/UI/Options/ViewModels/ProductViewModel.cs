@@ -105,7 +105,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.UI.Options.ViewModels
             foreach (var language in sortedAvailableLanguages)
             {
                 var localizedString =
-                    Product.LocalizedDescriptions.LocalizedStrings.FirstOrDefault(l => l.LanguageCode == language.LanguageCode) ??
+                    Product.LocalizedDescriptions.LocalizedStrings.FirstOrDefault(l => string.Equals(l.LanguageCode, language.LanguageCode, StringComparison.OrdinalIgnoreCase)) ??
                     new LocalizedString
                     {
                         LanguageCode = language.LanguageCode,
