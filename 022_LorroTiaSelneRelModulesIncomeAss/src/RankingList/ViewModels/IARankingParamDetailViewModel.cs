@@ -51,6 +51,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.RankingList.ViewModels
         {
             this.logic = logic;
             this.parameter = ranRankParameter;
+            this.incomeTaxPayer = this.GetTaxPayer();
 
             Messenger.Register<DomicileChangedMessage>(this, OnMessage);
 
@@ -202,8 +203,8 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.RankingList.ViewModels
         }
 
         /// <summary>
-        /// The denomination and children properties assume incomeTaxPayer was set by a domicile
-        /// change; before the first DomicileChangedMessage it is still null.
+        /// The denomination and children properties use incomeTaxPayer, which is resolved at
+        /// construction and resolved again on every domicile change.
         /// </summary>
         public DenominationType? SelectedDenominationType
         {
