@@ -103,8 +103,8 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic
                 if (CommonHelper.IsSecondTaxPayerActive(CommonHelper.GetPartnership(variant.Family, variant.Partnership)) && variant.TaxPayerSecond == null)
                 {
                     // Cleared before cloning so the copy does not carry it; the value the second
-                    // taxpayer needs is read from TaxPayerLeading again two lines below, after it
-                    // has already been set to null.
+                    // taxpayer needs is kept in a local beforehand.
+                    var denominationSecond = leadingTaxpayer.DenominationSecond;
                     leadingTaxpayer.DenominationSecond = null;
 
                     variant.TaxPayerSecond = Repository.Instance.IncomeVariants.CloneIncomeTaxPayer(leadingTaxpayer);                    
@@ -113,7 +113,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic
                     // The clone starts as a copy of the leading taxpayer, so assignment and
                     // denominations are reset to make it stand for the second person.
                     secondTaxPayer.AssignedPersons = AssignedPersonsType.Second;
-                    secondTaxPayer.DenominationLeading = variant.TaxPayerLeading.DenominationSecond;
+                    secondTaxPayer.DenominationLeading = denominationSecond;
                     secondTaxPayer.DenominationSecond = null;
 
                     var secondTaxPayerDom = variant.TaxPayerSecond.Domiciles.FirstOrDefault(d => d.DomicileType == IncomeDomicileType.Main);
