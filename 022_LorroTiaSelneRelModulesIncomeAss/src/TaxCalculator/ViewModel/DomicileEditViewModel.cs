@@ -475,7 +475,10 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
         {
             Domicile.IncomeDetails.ThirdPartyChildCares.Remove(vm.DetailObject);
             ThirdPartyChildCareObjects.Remove(vm);
-            this.AddChildToOtherDetails(vm.Id, vm.SelectedChildVm);
+            if (vm.SelectedChildVm != null)
+            {
+                this.AddChildToOtherDetails(vm.Id, vm.SelectedChildVm);
+            }
         }
 
         /// <summary>
@@ -1295,9 +1298,10 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
         }
 
         /// <summary>
-        /// This property carries no PropertyChangedGroup attribute, so group notifications such as
-        /// the one raised in SetDomicile do not include it.
+        /// This property carries the DomicileDetails group attribute, so group notifications such as
+        /// the one raised in SetDomicile include it.
         /// </summary>
+        [PropertyChangedGroup("DomicileDetails")]
         public bool OccupationalExpensesLumpsumSecond
         {
             get { return Domicile.IncomeDetails.Purchase.OccupationalExpensesLumpsumSecond; }
