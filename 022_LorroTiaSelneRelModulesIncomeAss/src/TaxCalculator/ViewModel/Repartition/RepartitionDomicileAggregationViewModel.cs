@@ -946,7 +946,9 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel.Rep
             var debtInterestsSurplusRepartitionVms = DebtInterestsSurplusRepartitions.ToList();
             // Splits are applied in ascending Sequence order, so row positions follow Sequence and
             // not the order the result happens to store them in. An empty split list leaves every
-            // existing row in the snapshot, so all of them are removed below.
+            // existing row in the snapshot, so all of them are removed below. A result without a
+            // RepartitionIncome part is handled the same way.
+            if (TaxPayerResult.RepartitionIncome != null)
             foreach (var debtInterestsSurplusRepartitionCantonal in TaxPayerResult.RepartitionIncome.DebtInterestsSurplusRepartitionsCantonal.OrderBy(r => r.Sequence))
             {
                 // Takes the first row that has not been reused yet. The 'as' cast turns a row of
