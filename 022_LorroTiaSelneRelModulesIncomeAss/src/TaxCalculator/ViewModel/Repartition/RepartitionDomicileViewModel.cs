@@ -336,7 +336,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel.Rep
         [PropertyChangedGroup("DomicileResult")]
         public string DomicileType
         {
-            get { return TaxPayerResult.RepartitionAssets == null ? null : repartitionDomicileTypeLocalizer.GetLocalizedString(DomicileResult.DetailResult.RepartitionAssets.DomicileType); }
+            get { return DomicileResult.DetailResult.RepartitionAssets == null ? null : repartitionDomicileTypeLocalizer.GetLocalizedString(DomicileResult.DetailResult.RepartitionAssets.DomicileType); }
         }
 
         public string Canton
@@ -2312,6 +2312,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel.Rep
 
             // Ordered by Sequence, so the position of each reused view model follows the
             // calculation's order.
+            if (DomicileDetailResult.RepartitionIncome != null)
             foreach (var repartition in DomicileDetailResult.RepartitionIncome.DebtInterestsSurplusRepartitions.OrderBy(r => r.Sequence))
             {
                 // FirstOrDefault takes the next unused view model. An entry of another type yields
