@@ -30,7 +30,7 @@ namespace Api.Clients
 
         public async Task<DocumentContentResponse> GetTextDocumentAsync(string name)
         {
-            var endpoint = $"api/V1/Document/GetTextDocumentAsync?name={name}";
+            var endpoint = $"api/V1/Document/GetTextDocumentAsync?name={System.Net.WebUtility.UrlEncode(name)}";
             // The name travels twice, as the "name" query value and as the posted body, so both
             // stay in step. For example, "a" gives "...GetTextDocumentAsync?name=a" with body "a".
             return await this.PostDataAsync<DocumentContentResponse, string>(endpoint, name);
@@ -38,7 +38,7 @@ namespace Api.Clients
 
         public async Task<DocumentContentResponse> GetPreparedHtmlDocumentAsync(string name)
         {
-            var endpoint = $"api/V1/Document/GetPreparedHtmlDocumentAsync?name={name}";
+            var endpoint = $"api/V1/Document/GetPreparedHtmlDocumentAsync?name={System.Net.WebUtility.UrlEncode(name)}";
             return await this.PostDataAsync<DocumentContentResponse, string>(endpoint, name);
         }
 
@@ -55,7 +55,7 @@ namespace Api.Clients
 
         public async Task<LinkResponse> GetLinkAsync(string key)
         {
-            var endpoint = $"api/V1/Link/GetLinkAsync?key={key}";
+            var endpoint = $"api/V1/Link/GetLinkAsync?key={System.Net.WebUtility.UrlEncode(key)}";
             // The key is sent both in the query string and as the body, as with the document
             // lookups above.
             return await this.PostDataAsync<LinkResponse, string>(endpoint, key);
