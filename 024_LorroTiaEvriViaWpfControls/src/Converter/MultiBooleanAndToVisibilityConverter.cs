@@ -37,9 +37,8 @@ namespace LorroTia.EvriVia.WpfControls.Converter
             if (values != null &&
                 values.Any())
             {
-                // Cast throws InvalidCastException for any non-boolean entry, including
-                // UnsetValue.
-                if (values.Cast<bool>().Any(boolValue => !boolValue))
+                // Any non-boolean entry, including UnsetValue or null, counts as not true.
+                if (values.Any(value => !(value is bool) || !(bool)value))
                 {
                     return returnValue;
                 }
