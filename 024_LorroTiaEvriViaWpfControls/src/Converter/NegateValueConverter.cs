@@ -174,7 +174,7 @@ namespace LorroTia.EvriVia.WpfControls.Converter
             else if (targetType == typeof (int))
             {
                 int valueAsInt;
-                if (int.TryParse(valueToParse, out valueAsInt))
+                if (int.TryParse(valueToParse, NumberStyles.Number, CultureInfo.CurrentCulture, out valueAsInt))
                 {
                     result = valueAsInt*FACTOR;
                     return true;
@@ -192,7 +192,7 @@ namespace LorroTia.EvriVia.WpfControls.Converter
             else if (targetType == typeof (long))
             {
                 long valueAsLong;
-                if (long.TryParse(valueToParse, out valueAsLong))
+                if (long.TryParse(valueToParse, NumberStyles.Number, CultureInfo.CurrentCulture, out valueAsLong))
                 {
                     result = valueAsLong*FACTOR;
                     return true;
@@ -201,10 +201,10 @@ namespace LorroTia.EvriVia.WpfControls.Converter
             else if (targetType == typeof (short))
             {
                 short valueAsShort;
-                if (short.TryParse(valueToParse, out valueAsShort))
+                if (short.TryParse(valueToParse, NumberStyles.Number, CultureInfo.CurrentCulture, out valueAsShort))
                 {
-                    // Boxed as int, not short, because the multiplication widens.
-                    result = valueAsShort*FACTOR;
+                    // The multiplication widens to int, so cast back to box as short.
+                    result = (short) (valueAsShort*FACTOR);
                     return true;
                 }
             }
