@@ -166,8 +166,8 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
 
         /// <summary>
         /// Mirrors changes of ItemsSourceString into the wrapper list. Added strings are appended
-        /// at the end whatever index they were inserted at. Replace and Move throw
-        /// NotImplementedException.
+        /// at the end whatever index they were inserted at. Replace and Move act on the first
+        /// wrapper with the same text.
         /// </summary>
         private void ItemsSourceStringCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -192,6 +192,19 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                         // ObservableCollection.Clear raises Reset, so clearing the string list
                         // empties the wrapper list.
                         itemsSource.Clear();
+                        break;
+                    case NotifyCollectionChangedAction.Replace:
+                        for (var i = 0; i < e.OldItems.Count; i++)
+                        {
+                            var replacedItem = (string) e.OldItems[i];
+                            var replacedWrapper = itemsSource.First(p => p.Value == replacedItem);
+                            itemsSource[itemsSource.IndexOf(replacedWrapper)] = new EncapsulatedString((string) e.NewItems[i]);
+                        }
+                        break;
+                    case NotifyCollectionChangedAction.Move:
+                        var movedItem = (string) e.OldItems[0];
+                        var movedWrapper = itemsSource.First(p => p.Value == movedItem);
+                        itemsSource.Move(itemsSource.IndexOf(movedWrapper), e.NewStartingIndex);
                         break;
                     default:
                         throw new NotImplementedException(Properties.Resources.ExceptionTextComboboxEditStringOperationUnsupported);
