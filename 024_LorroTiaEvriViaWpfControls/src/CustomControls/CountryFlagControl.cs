@@ -979,7 +979,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                     content.Child = new Singapoore();
                     break;
                 }
-                case "Skv":
+                case "Svk":
                 {
                     content.Child = new Slovakia();
                     break;
@@ -1004,7 +1004,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                     content.Child = new SriLanka();
                     break;
                 }
-                case "Kan":
+                case "Kna":
                 {
                     content.Child = new SaintKittsAndNevis();
                     break;
