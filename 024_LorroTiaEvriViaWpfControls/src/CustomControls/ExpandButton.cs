@@ -56,7 +56,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
         /// Starts false, so a new button is collapsed until a click or a binding sets it.
         /// </summary>
         public static readonly DependencyProperty IsExpandedProperty =
-            DependencyProperty.Register("IsExpanded", typeof (bool), typeof (ExpandButton), new PropertyMetadata(false));
+            DependencyProperty.Register("IsExpanded", typeof (bool), typeof (ExpandButton), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
         public bool IsExpanded
         {
@@ -91,7 +91,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
         /// </summary>
         private void ExpandButtonClick(object sender, RoutedEventArgs e)
         {
-            IsExpanded = !IsExpanded;
+            SetCurrentValue(IsExpandedProperty, !IsExpanded);
         }
     }
 }
