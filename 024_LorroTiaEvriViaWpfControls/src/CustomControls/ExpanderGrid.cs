@@ -52,7 +52,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                             RowDefinitions[row].Height = new GridLength(0, GridUnitType.Auto);
                         }
                     }
-                    else
+                    else if (RowDefinitions.Any())
                     {
                         elementSizes[expander] = RowDefinitions[row].Height;
                     }
@@ -133,9 +133,9 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                     resettted = true;
                 }
 
-                // SingleOrDefault throws when the grid holds more than one GridSplitter; with
-                // none, this step is skipped.
-                var splitter = Children.OfType<GridSplitter>().SingleOrDefault();
+                // Only the first GridSplitter in the grid is updated; with none, this step is
+                // skipped.
+                var splitter = Children.OfType<GridSplitter>().FirstOrDefault();
                 if (splitter != null)
                 {
                     // The splitter follows whichever expander changed last, so it is hidden when
