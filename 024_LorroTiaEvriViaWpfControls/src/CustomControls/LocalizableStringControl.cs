@@ -52,7 +52,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
         }
         
         public static readonly DependencyProperty LocalizableTextProperty =
-            DependencyProperty.Register(PropertyHelper<LocalizableStringControl>.GetPropertyName(p => p.LocalizableText), typeof(LocalizableString), typeof(LocalizableStringControl), new PropertyMetadata(null));
+            DependencyProperty.Register(PropertyHelper<LocalizableStringControl>.GetPropertyName(p => p.LocalizableText), typeof(LocalizableString), typeof(LocalizableStringControl), new PropertyMetadata(null, (dependencyObject, args) => ((LocalizableStringControl)dependencyObject).RefreshDisplayText()));
         
         public LocalizableString LocalizableText
         {
@@ -169,7 +169,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
         {
             // SingleOrDefault throws if two entries share the language code ignoring case; when no
             // entry matches, the edit is not stored.
-            var displayStringLanguage = LocalizableText?.LocalizedStrings?.SingleOrDefault(l => string.Equals(l.LanguageCode, SelectedLanguage.LanguageCode, StringComparison.OrdinalIgnoreCase));
+            var displayStringLanguage = LocalizableText?.LocalizedStrings?.SingleOrDefault(l => SelectedLanguage != null && string.Equals(l.LanguageCode, SelectedLanguage.LanguageCode, StringComparison.OrdinalIgnoreCase));
             if (displayStringLanguage == null)
             {
                 return;
