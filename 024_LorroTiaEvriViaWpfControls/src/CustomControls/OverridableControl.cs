@@ -48,9 +48,8 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
 
         public OverridableControl()
         {
-            // The handler is registered per instance and never removed, so the descriptor holds a
-            // reference to the control.
-            DependencyPropertyDescriptor.FromProperty(IsKeyboardFocusWithinProperty, typeof(OverridableControl)).AddValueChanged(this, OnIsFocusChanged);
+            // The handler is registered on the control's own event, so only the control references it.
+            IsKeyboardFocusWithinChanged += (sender, e) => OnIsFocusChanged(sender, EventArgs.Empty);
         }
 
         #endregion
