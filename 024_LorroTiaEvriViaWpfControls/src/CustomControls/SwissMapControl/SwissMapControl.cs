@@ -186,8 +186,9 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.SwissMapControl {
         private void SetMapData() {
             // Add map 
             if (mapContent != null) {
-                // Redrawing replaces all polygons. Positioning happens later, on Loaded, on
-                // SizeChanged or when the boundary changes.
+                // Redrawing replaces all polygons and, with no visible boundary set, refits the map
+                // to the new data. Positioning also happens on Loaded, on SizeChanged or when the
+                // boundary changes.
                 mapContent.Children.Clear();
 
                 var minX = double.MaxValue;
@@ -213,6 +214,9 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.SwissMapControl {
 
                     // Set outer boundary used if no visible area is defined
                     outerBoudary = new Boundary(minY, maxY, minX, maxX);
+                    if (VisibleBoundary == null) {
+                        SetPosition();
+                    }
                 }
             }
 
@@ -309,8 +313,6 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.SwissMapControl {
                     UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
                 };
 
-                newPolygon.SetBinding(Shape.FillProperty, fillBinding);
-
                 var strokeBinding = new Binding(PropertyHelper<FeatureStyle>.GetPropertyName(p => p.StrokeBrush))
                 {
                     Source = customFeatureStyle,
@@ -340,6 +342,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.SwissMapControl {
 
                 // Hover
                 var hoverStyle = new Style(typeof(Polygon));
+                hoverStyle.Setters.Add(new Setter(Shape.FillProperty, fillBinding));
                 var hoverStyleTrigger = new Trigger
                 {
                     Property = IsMouseDirectlyOverProperty, Value = true
