@@ -89,7 +89,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
                 if (!this.columnNameToColumn.TryGetValue(columnName, out column))
                 {
                     //Special treatment for the minimize column
-                    if (!(columnName == this.minimizedColumn.Definition.ColumnName && (column = this.minimizedColumn) != null))
+                    if (!((column = this.minimizedColumn) != null && columnName == column.Definition.ColumnName))
                     {
                         return;
                     }
@@ -134,7 +134,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
             if (!this.columnNameToColumn.TryGetValue(columnName, out column))
             {
                 //Special treatment for the minimize column
-                if (!(columnName == this.minimizedColumn.Definition.ColumnName && (column = this.minimizedColumn) != null))
+                if (!((column = this.minimizedColumn) != null && columnName == column.Definition.ColumnName))
                 {
                     return;
                 }
