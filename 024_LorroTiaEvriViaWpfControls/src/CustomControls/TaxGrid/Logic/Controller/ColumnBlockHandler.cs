@@ -71,6 +71,12 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
                 this.blocks.Remove(block);
             }
 
+            if (complete)
+            {
+                this.activeBlock = null;
+                this.parentActiveBlock = null;
+            }
+
             this.isActiveBlockUsedByChild = false;
             this.isParentActiveBlockUsedByChild = false;
 
@@ -194,13 +200,12 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
                 }
             }
 
-            // IndexOf returns -1 for a missing or null reference, which becomes 0 here, so the -1
-            // check below never fires. A missing reference inserts at the front when
-            // referenceRight is true. For a reference at index 2, right inserts at 3 and left at
-            // 2.
+            // IndexOf returns -1 for a missing or null reference, which becomes 0 here, so the
+            // check below sends a right insert to the end and the clamp sends a left insert to the
+            // front. For a reference at index 2, right inserts at 3 and left at 2.
             int indxOfRef = this.blocks.IndexOf(reference);
             ++indxOfRef; //insert after ref, ref+1
-            if (indxOfRef == -1)
+            if (indxOfRef == 0 && referenceRight)
             {
                 indxOfRef = this.blocks.Count; //insert at end
             }
@@ -212,7 +217,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
 
             if (indxOfRef < 0)
             {
-                // Clamps the left-insert case of an unknown reference (0 - 1) to the front.
+                // Clamps the left-insert case of an unknown reference to the front.
                 indxOfRef = 0; //insert at first, index 0=null
             }
 
