@@ -54,7 +54,8 @@ new Dictionary<ContentStyleDefinition, IList<UIElement>>();
 
         private void TaxGridInitialized(object sender, System.EventArgs e)
         {
-            InitializeStructure();
+            InitializeContentSource();
+            ShowContent();
         }
 
         private void DataContextChanged(object sender, EventArgs eventArgs)
@@ -337,10 +338,11 @@ new Dictionary<ContentStyleDefinition, IList<UIElement>>();
         private void ShowContent()
         {
             // The old block is removed before the null check, so clearing the DataContext leaves
-            // the grid empty.
+            // the grid empty. Before the grid is initialized no root style is chosen yet, so
+            // nothing is shown until TaxGridInitialized runs.
             rootBlock?.Destroy(true);
 
-            if (TaxGrid.DataContext == null)
+            if (TaxGrid.DataContext == null || rootStyle == null)
             {
                 return;
             }
