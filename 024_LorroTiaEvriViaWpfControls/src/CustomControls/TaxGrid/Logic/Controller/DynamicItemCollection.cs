@@ -51,6 +51,11 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
         public List<DynamicItemCollection> ChildrenDynamicItems { get; } = new List<DynamicItemCollection>();
 
         /// <summary>
+        /// The source object each child collection was built from.
+        /// </summary>
+        private readonly Dictionary<DynamicItemCollection, object> childOwners = new Dictionary<DynamicItemCollection, object>();
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="DynamicItemCollection"/> class.
         /// </summary>
         /// <param name="rowName">
@@ -156,8 +161,8 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
             {
                 dynamicItem.Destroy();
             }
-            // Child collections are destroyed but stay in ChildrenDynamicItems, so their controls
-            // are gone while the list itself is not emptied.
+            // Child collections are destroyed and then removed from ChildrenDynamicItems, so the
+            // list is emptied as well.
             items.Clear();
 
             foreach (var dynamicItemCollection in ChildrenDynamicItems)
@@ -167,6 +172,8 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
                 // destroyed collection.
                 dynamicItemCollection.Dispose();
             }
+            ChildrenDynamicItems.Clear();
+            childOwners.Clear();
         }
 
         /// <summary>
@@ -203,6 +210,10 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
             // The row block must exist first because its UniqueName becomes part of each child
             // collection's row name.
             DynamicRowBlock rowBlock = AddDynamicItem(o, index);
+            if (rowBlock == null)
+            {
+                return;
+            }
             //first child dynamic items will get only created if a static item exists.
             //the recursion starts at the single dynamic item!
             foreach (var childRow in contentStyle.RowDefinitions.Where(rd => rd.DynamicType != null).ToList())
@@ -224,6 +235,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
                         // this collection.
                         childDynamicItem.RequestRebuild += itemBlock.NewDynamicItemCollectionRequestRebuild;
                         ChildrenDynamicItems.Add(childDynamicItem);
+                        childOwners.Add(childDynamicItem, o);
                     }
                 }
             }
@@ -318,6 +330,15 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
             DynamicItem item = items.Single(i => i.ItemObject == o);
             item.Destroy();
             items.Remove(item);
+
+            foreach (var child in ChildrenDynamicItems.Where(c => childOwners[c] == o).ToList())
+            {
+                child.Destroy();
+                child.Dispose();
+                child.RequestRebuild -= itemBlock.NewDynamicItemCollectionRequestRebuild;
+                ChildrenDynamicItems.Remove(child);
+                childOwners.Remove(child);
+            }
             
             var exDynRow = o as IExpandableDynamicRow;
             if (exDynRow != null)
@@ -352,11 +373,12 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
                     {
                         insertedAt = e.NewStartingIndex;
                     }
+                    int offset = 0;
                     foreach (object o in e.NewItems)
                     {
-                        // Every new item is inserted at the same starting index, so several items
-                        // in one event end up in reverse order.
-                        AddItem(o, e.NewStartingIndex);
+                        // Each new item is inserted after the previous one, keeping the event order;
+                        // appends are added at the end.
+                        AddItem(o, insertedAt + offset++);
                     }
                     if (insertedAt.HasValue)
                     {
