@@ -239,8 +239,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
             {
                 BindingOperations.SetBinding(taxGridRow, TaxGridRow.IsCollapsedProperty, isCollapsedBinding);
                 System.ComponentModel.DependencyPropertyDescriptor dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(TaxGridRow.IsCollapsedProperty, typeof (TaxGridRow));
-                // The value-changed handler is added for collapse, but Destroy removes only the
-                // hidden handler.
+                // The value-changed handler is added for collapse and removed again in Destroy.
                 dpd.AddValueChanged(taxGridRow, controller.TaxGridRowIsCollapsedChanged);
             }
             #endregion
@@ -317,6 +316,8 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
             {
                 System.ComponentModel.DependencyPropertyDescriptor dpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(TaxGridRow.IsHiddenProperty, typeof(TaxGridRow));
                 dpd.RemoveValueChanged(gridRow, controller.TaxGridRowIsHiddenChanged);
+                System.ComponentModel.DependencyPropertyDescriptor collapsedDpd = System.ComponentModel.DependencyPropertyDescriptor.FromProperty(TaxGridRow.IsCollapsedProperty, typeof(TaxGridRow));
+                collapsedDpd.RemoveValueChanged(gridRow, controller.TaxGridRowIsCollapsedChanged);
                 controller.TaxGrid.RemoveRow(gridRow);
                 //Too complicated if categories are deleted later, just destroy all rows by having a second remove implementation!
                 controller.CategoryHandler.RemoveRow(gridRow);
