@@ -33,6 +33,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
         private readonly List<ItemBlock> children = new List<ItemBlock>();
         private readonly Dictionary<object, ItemBlock> childrenToBlocks = new Dictionary<object, ItemBlock>();
         private readonly Dictionary<string, DynamicItemCollection> dynamicItemCollections = new Dictionary<string, DynamicItemCollection>();
+        private readonly List<INotifyCollectionChanged> observedCollections = new List<INotifyCollectionChanged>();
             
         public ItemBlock(Controller controller, ContentStyleDefinition cs, ItemBlock parent = null)
         {
@@ -271,7 +272,10 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
                     {
                         INotifyCollectionChanged noteifyObserver = nestedRowValues as INotifyCollectionChanged;
                         if (noteifyObserver != null)
+                        {
                             noteifyObserver.CollectionChanged += new NotifyCollectionChangedEventHandler(ObservableCollectionCollectionChanged);
+                            observedCollections.Add(noteifyObserver);
+                        }
 
                         foreach (object nestedValue in nestedRowValues)
                             ShowNestedItem(nestedValue, nestedContentStlye);
@@ -331,7 +335,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
                     if (children.Count(p => p.state == BlockState.Visible) == 0)
                     {
                         var firstChild = children.FirstOrDefault();
-                        if (firstChild == null) return;
+                        if (firstChild == null) break;
                         else firstChild.State = BlockState.Visible;
                     }
                     break;
@@ -386,6 +390,10 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
             foreach (UIElement overlayElement in overlayElementControls)
                 controller.TaxGrid.RemoveOverlayElement(overlayElement);
             overlayElementControls.Clear();
+
+            foreach (INotifyCollectionChanged observed in observedCollections)
+                observed.CollectionChanged -= ObservableCollectionCollectionChanged;
+            observedCollections.Clear();
 
             foreach (ItemBlock child in children)
                 child.RemoveItemBlockControls();
