@@ -147,6 +147,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid
             // Each instance gets its own list instead of sharing a default from the property
             // metadata.
             ColumnDefinitions = new List<TaxGridColumnDefinition>();
+            ContentStyleDefinitions = new ArrayList();
         }
 
         #endregion
@@ -1122,6 +1123,20 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid
             TaxGridHelper.ClearGridData(this.gridHeader);
             TaxGridHelper.ClearGridData(this.gridContent);
 
+            foreach (UIElement element in this.overlayElements.Keys)
+            {
+                this.overlayContent.Children.Remove(element);
+                this.underlayerTop.Children.Remove(element);
+                this.underlayerBottom.Children.Remove(element);
+            }
+
+            this.overlayElements.Clear();
+            this.highlightRows.Clear();
+            this.taxRowToRowDefinition.Clear();
+            this.taxColumnToColumnDefinition.Clear();
+            this.oldBorder = null;
+            this.selectedBorder = null;
+
             this.InitializeRowHighlighting();
 
             Logger.Debug("Reseted grids datas");
@@ -1716,6 +1731,28 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid
 
             this.taxRowToRowDefinition.Remove(row);
 
+            Grid headerGrid = row.IsTopRow ? this.gridTopHeader : this.gridHeader;
+            Grid contentGrid = row.IsTopRow ? this.gridTopContent : this.gridContent;
+            OverlayElement highlight = this.highlightRows.FirstOrDefault(h => contentGrid.Children.Contains(h.ReferencePointBottomRight) && Grid.GetRow(h.ReferencePointBottomRight) == index);
+            if (highlight != null)
+            {
+                UIElement highlightBorder = this.overlayElements.First(kv => kv.Value == highlight).Key;
+                headerGrid.Children.Remove(highlight.ReferencePointUpperLeft);
+                contentGrid.Children.Remove(highlight.ReferencePointBottomRight);
+                (row.IsTopRow ? this.underlayerTop : this.underlayerBottom).Children.Remove(highlightBorder);
+                this.overlayElements.Remove(highlightBorder);
+                this.highlightRows.Remove(highlight);
+                if (this.oldBorder == highlightBorder)
+                {
+                    this.oldBorder = null;
+                }
+
+                if (this.selectedBorder == highlightBorder)
+                {
+                    this.selectedBorder = null;
+                }
+            }
+
             // Children below the removed row are moved up by one. Children in the removed row
             // itself keep their row value.
             this.RearrangeRow(index, row.IsTopRow, true);
@@ -1755,9 +1792,8 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid
             RowDefinition rowDefinition;
             if (this.taxRowToRowDefinition.TryGetValue(newRow, out rowDefinition))
             {
-                // The index is taken from gridContent, so for a top-area row IndexOf returns -1
-                // and Grid.SetRow throws.
-                int rowIdx = this.gridContent.RowDefinitions.IndexOf(rowDefinition);
+                // The index is taken from the content grid of the row's area.
+                int rowIdx = (newRow.IsTopRow ? this.gridTopContent : this.gridContent).RowDefinitions.IndexOf(rowDefinition);
 
                 Grid.SetRow(control, rowIdx);
             }
@@ -2195,6 +2231,17 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid
 
         private void RearrangeColumn(Grid grid, int index, bool removed = false)
         {
+            int add = removed ? -1 : 1;
+
+            foreach (UIElement child in grid.Children)
+            {
+                int currentColumn = Grid.GetColumn(child);
+
+                if (removed ? currentColumn > index : currentColumn >= index)
+                {
+                    Grid.SetColumn(child, currentColumn + add);
+                }
+            }
             foreach (OverlayElement element in this.highlightRows)
             {
                 // New columns are inserted before the right highlight column, so it stays last.
@@ -2226,9 +2273,9 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid
             {
                 int currentRow = Grid.GetRow(element);
 
-                // Children at the changed index are shifted as well. On insert, this moves the old
-                // occupant of that row below the new row.
-                if (currentRow >= index)
+                // On insert, children at the changed index are shifted as well, which moves the
+                // old occupant of that row below the new row. On removal, only children below it move.
+                if (removed ? currentRow > index : currentRow >= index)
                 {
                     Grid.SetRow(element, currentRow + add);
                 }
