@@ -98,7 +98,33 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.Tooltips
 
             set
             {
+                if (adornerElement != null)
+                {
+                    adornerElement.MouseEnter -= adornerElement_MouseEnter;
+                    adornerElement.MouseLeave -= adornerElement_MouseLeave;
+                    BindingOperations.ClearBinding(adornerElement, VisibilityProperty);
+                    RemoveVisualChild(adornerElement);
+                }
+
                 adornerElement = value as FrameworkElement;
+                if (adornerElement != null)
+                {
+                    adornerElement.DataContext = adornedElement;
+                    var binding = new Binding
+                    {
+                        Source = adornedElement,
+                        Path = new PropertyPath(PropertyHelper<FrameworkElement>.GetPropertyName(p => p.ActualHeight)),
+                        Mode = BindingMode.OneWay,
+                        Converter = new DoubleToVisibilityConverter {}
+                    };
+
+                    BindingOperations.SetBinding(adornerElement, VisibilityProperty, binding);
+                    adornerElement.MouseEnter += adornerElement_MouseEnter;
+                    adornerElement.MouseLeave += adornerElement_MouseLeave;
+                    InitializeAdorner();
+                }
+
+                InvalidateMeasure();
                 InvalidateVisual();
             }
         }
