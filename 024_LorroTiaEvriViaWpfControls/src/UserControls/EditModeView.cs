@@ -296,10 +296,10 @@ namespace LorroTia.EvriVia.WpfControls.UserControls
 						e.Cancel = true;
 						break;
 					case MessageBoxResult.Yes:
-						OkCommand.Execute(null);
+						Ok(null);
 						break;
 					default:
-						CancelCommand.Execute(null);
+						Cancel(null);
 						break;
 				}
 			}
