@@ -136,7 +136,7 @@ namespace LorroTia.EvriVia.WpfControls.UserControls.ProgressIndicationWithWindow
         private static Location GetLocation(FrameworkElement parent)
         {
             var location = Location.Undefined;
-            if (parent != null)
+            if (parent != null && PresentationSource.FromVisual(parent) != null)
             {
                 var parentLocation = parent.PointToScreen(new Point(0, 0));
                 // Converts screen pixels to device-independent units to match ActualWidth/Height.
