@@ -50,7 +50,7 @@ namespace LorroTia.EvriVia.WpfControls.UserControls
 		{
 			ProgressIndicators.Remove(this);
 			if (ProgressIndicators.Count == 0)
-				Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() => SetMouseWaitCursor(false)), DispatcherPriority.Background);
+				Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() => { if (ProgressIndicators.Count == 0) SetMouseWaitCursor(false); }), DispatcherPriority.Background);
 		}
 		
 		public static FrameworkElement DefaultLocation
