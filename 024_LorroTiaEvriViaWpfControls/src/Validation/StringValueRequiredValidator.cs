@@ -8,9 +8,8 @@ namespace LorroTia.EvriVia.WpfControls.Validation
         {
             message = string.Empty;
 
-            // Only string values are checked; a null value does not match the pattern and passes,
-            // as does any non-string value.
-            if (value is string strVal && string.IsNullOrEmpty(strVal))
+            // A null value or an empty string fails; any non-string value passes.
+            if (value == null || value is string strVal && string.IsNullOrEmpty(strVal))
             {
                 message = Resources.ValidatorValueRequired;
                 return false;
