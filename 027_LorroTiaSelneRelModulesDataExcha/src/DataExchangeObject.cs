@@ -43,11 +43,11 @@ namespace LorroTia.SelneRel.Modules.DataExchange
             get
             {
                 // Keeps month and day but moves the date into the current year, so a year change
-                // shifts the period. A 29 February start would throw when moved into a non-leap
+                // shifts the period. A 29 February start becomes 28 February in a non-leap
                 // year.
                 if (currentPeriodeStart.Year != CurrentYear)
                 {
-                    currentPeriodeStart = new DateTime(CurrentYear, currentPeriodeStart.Month, currentPeriodeStart.Day);
+                    currentPeriodeStart = new DateTime(CurrentYear, currentPeriodeStart.Month, Math.Min(currentPeriodeStart.Day, DateTime.DaysInMonth(CurrentYear, currentPeriodeStart.Month)));
                 }
                 return currentPeriodeStart;
             }
@@ -62,7 +62,7 @@ namespace LorroTia.SelneRel.Modules.DataExchange
             {
                 if (currentPeriodeEnd.Year != CurrentYear)
                 {
-                    currentPeriodeEnd = new DateTime(CurrentYear, currentPeriodeEnd.Month, currentPeriodeEnd.Day);
+                    currentPeriodeEnd = new DateTime(CurrentYear, currentPeriodeEnd.Month, Math.Min(currentPeriodeEnd.Day, DateTime.DaysInMonth(CurrentYear, currentPeriodeEnd.Month)));
                 }
                 return currentPeriodeEnd;
             }
