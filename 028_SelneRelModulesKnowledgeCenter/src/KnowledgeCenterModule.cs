@@ -356,14 +356,14 @@ namespace SelneRel.Modules.KnowledgeCenter
             // Records the opening under statistic id 8050 before the overlay is shown.
             StatisticsManager.Instance.LogStatistic(8050, Resources.StatisticOpenKnowledgeCenter, null);
 
-            // Without a knowledge-aware active module, an empty StartParams is used. Its canton is
-            // then not set to the requested one.
-            StartParams startParams = new StartParams();
+            // Without a knowledge-aware active module, a StartParams carrying only the requested
+            // canton is used.
+            StartParams startParams = new StartParams { Canton = canton };
             if (TaxModuleManager.Instance.ActiveModule is IKnowledgeCenterStartParameter activeModule)
             {
-                // Expects the active module to offer exactly one start parameter for this canton.
-                // Single throws if there is none or more than one.
-                startParams = activeModule.GetAvailableStartParameters().Single(sp => sp.Canton == canton);
+                // Uses the active module's start parameter for this canton, if it offers one.
+                // Otherwise the canton-only start parameter is kept.
+                startParams = activeModule.GetAvailableStartParameters().FirstOrDefault(sp => sp.Canton == canton) ?? startParams;
             }
 
             KnowledgeViewModel viewModel = new KnowledgeViewModel(startParams);
