@@ -121,7 +121,7 @@ internal static class EarnedIncomeResultBuilder
         int previousRetirementAge = retirementAge;
         // Steps run from the latest start age down, so each step ends one year before the step
         // after it begins. Example: final age 65, steps from 63 and 60 give results with ages 65
-        // and 64.
+        // and 62.
         foreach (PartialRetirement partialRetirement in
             employment.PartialRetirements
                       .OrderByDescending(x => x.EmploymentFrom))
@@ -135,7 +135,7 @@ internal static class EarnedIncomeResultBuilder
                                RetirementDate = new DateTime(person.DateOfBirth.Value.Year, person.DateOfBirth.Value.Month, 1).
                                        AddMonths(1).AddDays(-1).AddYears(previousRetirementAge)
                            });
-            previousRetirementAge = result.PartialRetirementResults.Last().RetirementAge - 1;
+            previousRetirementAge = partialRetirement.EmploymentFrom - 1;
         }
 
         return result;
