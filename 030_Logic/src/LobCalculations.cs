@@ -358,9 +358,9 @@ internal static class LobCalculations
         if (lobDetailResult != null && lobDetailResult.LobPlanResults.Any())
             lobPlanCapital = lobDetailResult.LobPlanResults.Sum(x => x.DeathCapitalIllnessTotal.Capital);
 
-        // Sums the regular retirement capital of the vested benefits account results. It is null
+        // Sums the illness death capital of the vested benefits account results. It is null
         // when there are no account results.
-        var vestedBenefitsAccountCapital = CalculateDisabilityCapitalForLobCapital(lobDetailResult);
+        var vestedBenefitsAccountCapital = CalculateDeathCapitalForLobCapital(lobDetailResult);
 
         decimal? vestedBenefitsPolicyCapital = null;
         if (provision.LobDetails?.VestedBenefitsPolicies != null && provision.LobDetails.VestedBenefitsPolicies.Any())
