@@ -172,7 +172,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
                 result.ProvisionLeadingResult.LobDetailResult = null;
             }
 
-            if (variant.ProvisionSecond != null && variant.ProvisionSecond.LobDetails == null)
+            if (isSecondPersonRequired && variant.ProvisionSecond != null && variant.ProvisionSecond.LobDetails == null)
             {
                 result.ProvisionSecondResult.LobDetailResult = null;
             }
