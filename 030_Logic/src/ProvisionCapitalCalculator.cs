@@ -667,7 +667,7 @@ internal static class ProvisionCapitalCalculator
     {
         // DateOfBirth must be set; .Value throws on null. The second birth date is read only when
         // the partnership requires a second person.
-        var birthDatePerson1 = variant.Family.PersonLeading.DateOfBirth.Value;
+        var birthDatePerson1 = providenceCapitalVariant.Family.PersonLeading.DateOfBirth.Value;
         DateTime? birthDatePerson2 = null;
 
         if (ProvisionAnalysisCalculator.IsSecondPersonRequired(variant.Family.Partnership))
