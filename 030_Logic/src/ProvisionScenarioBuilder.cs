@@ -890,8 +890,8 @@ internal static class ProvisionScenarioBuilder
         if (employmentResult.WageContinuationDays > 0)
         {
             // The flag is set by an illness daily allowance insurance that covers at least 80 %
-            // but less than 100 % of the wage. A rate of exactly 1 does not count.
-            var any = dailyAllowanceInsurancesIllness.Any(x => x.DailyAllowanceInsuranceRateIllness >= 0.8m && x.DailyAllowanceInsuranceRateIllness < decimal.One);
+            // of the wage. A rate of exactly 1 also counts.
+            var any = dailyAllowanceInsurancesIllness.Any(x => x.DailyAllowanceInsuranceRateIllness >= 0.8m);
             var wageContinuation = GetWageContinuation(employment.GrossIncome, employmentResult.WageContinuationDays, isAccordingToLaw, employment.IsAccordingToLaw, any, employment.WageContinousRate);
             wageContinuations.AddRange(wageContinuation);
         }
