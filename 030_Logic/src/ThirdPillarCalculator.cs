@@ -238,16 +238,16 @@ internal static class ThirdPillarCalculator
             Id = provision.ThirdPillarDetails.Id
         };
 
-        // Accounts and policies are built here with no offer filter, and this loop throws if a
-        // list is null. The totals later pick out results by Id from the filtered lists.
-        foreach (var thirdPillarAccount in provision.ThirdPillarDetails.ThirdPillarAccounts)
+        // Accounts and policies are built here with no offer filter, and a null list counts as
+        // empty. The totals later pick out results by Id from the filtered lists.
+        foreach (var thirdPillarAccount in provision.ThirdPillarDetails.ThirdPillarAccounts ?? Enumerable.Empty<ThirdPillarAccount>())
         {
             var thirdPillarAccountResult = BuildThirdPillarAccountResult(thirdPillarAccount, fiscalYearDate, person, governmentLevel);
 
             thirdPillarDetailResult.ThirdPillarAccountResults.Add(thirdPillarAccountResult);
         }
 
-        foreach (var thirdPillarPolicy in provision.ThirdPillarDetails.ThirdPillarPolicies)
+        foreach (var thirdPillarPolicy in provision.ThirdPillarDetails.ThirdPillarPolicies ?? Enumerable.Empty<ThirdPillarPolicy>())
         {
             var thirdPillarPolicyResult = BuildPolicyResult(provisionVariant, thirdPillarPolicy, person, partnershipType, fiscalYearDate, governmentLevel);
 
