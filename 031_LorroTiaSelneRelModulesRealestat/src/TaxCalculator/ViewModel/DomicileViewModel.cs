@@ -512,12 +512,11 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
     }
 
     /// <summary>
-    /// Shows 0 instead of null while there is no result. It reads TaxesTransfer without a null
-    /// check.
+    /// Shows 0 instead of null while there is no result or the result has no transfer taxes.
     /// </summary>
     public decimal? TransferTaxParticipationSeller
     {
-      get { return Result == null ? 0.0M : Result.TaxesTransfer.TransferDueSellerTax; }
+      get { return Result == null || Result.TaxesTransfer == null ? 0.0M : Result.TaxesTransfer.TransferDueSellerTax; }
     }
 
     /// <summary>
