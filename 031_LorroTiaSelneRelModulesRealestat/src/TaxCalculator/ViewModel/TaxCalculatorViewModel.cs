@@ -70,6 +70,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
 			using (ProgressIndicator.ShowProgressIndicator())
 			{
 				// listen to changes of the variants collection and determine if there are more than one variant
+				Variants = new ObservableCollection<VariantViewModel>();
 				Variants.CollectionChanged += VariantsOnCollectionChanged;
 				LoadVariants();
 				// Subscribed after the first load; every later repository load rebuilds the whole
