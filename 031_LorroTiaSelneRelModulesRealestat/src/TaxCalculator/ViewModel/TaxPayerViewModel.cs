@@ -146,6 +146,7 @@ namespace LorroTia.SelneRel.Modules.RealestateSale.View.TaxCalculator.ViewModel
 		{
 			RaisePropertyChanged(() => Family);
 			RaisePropertyChanged(() => IsEditModeFamilyDataModified);
+			RaisePropertyChanged(() => Description);
 			// A family change can alter the description inputs and the derived values, so all
 			// dependent properties are raised again.
 			RefreshProperties();
