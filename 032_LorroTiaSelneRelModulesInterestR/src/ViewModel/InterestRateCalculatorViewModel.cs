@@ -330,6 +330,10 @@ namespace LorroTia.SelneRel.Modules.InterestRateCalculator.View.ViewModel {
             // uses, and every bound property is then announced because the model was swapped
             // without going through the setters.
             InitializeModelDefaultValues(CreateNewModel());
+            ICollectionView collectionView = CollectionViewSource.GetDefaultView(this.availablePeriodicPayments);
+            collectionView.Filter = (object item) => FilterAvailablePeriodicPayments((EnumLocalized<PeriodicPayments>)item);
+            this.AvailablePeriodicPayments = new ObservableCollection<EnumLocalized<PeriodicPayments>>(collectionView.Cast<EnumLocalized<PeriodicPayments>>());
+            RaisePropertyChanged(() => AvailablePeriodicPayments);
             OnPropertyChanged(PresentCashValuePropertyName);
             OnPropertyChanged(InterestRatePropertyName);
             OnPropertyChanged(DurationPropertyName);
