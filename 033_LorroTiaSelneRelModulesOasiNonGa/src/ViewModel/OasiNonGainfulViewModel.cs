@@ -143,9 +143,15 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.View.ViewModel
         {
             FamilyManagerViewModel editViewModel = EditViewModel;
 
+            // Without a backup no edit was ever started, so there is nothing to finalize.
+            if (backupFamily == null)
+            {
+                EditViewModel = null;
+                return;
+            }
+
             // The outer delay wraps the whole close so that the restored values, the cleared
             // EditViewModel and ManagePensionsAndAssets all feed a single recalculation.
-            // backupFamily must be set here even when no edit is open.
             using (backupFamily.VariantViewModel.RecalcDelayed())
             {
                 if (editViewModel != null)
