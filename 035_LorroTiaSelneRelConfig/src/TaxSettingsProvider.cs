@@ -201,9 +201,13 @@ namespace LorroTia.SelneRel.Config
 		private string GetValue(SettingsProperty property, string groupName)
 		{
 			XmlNode parentNode = this.IsGlobal(property) ? this.GlobalSettingsNode : this.LocalSettingsNode;
-			// Unlike SetValue, there is no "Default" fallback here. A null or blank groupName
-			// therefore finds no group node, and the property default is returned.
-			XmlNode groupNode = parentNode.SelectSingleNode(string.Format(CultureInfo.InvariantCulture, groupName, property.Name));
+			// As in SetValue, a null or blank groupName falls back to "Default".
+			if (string.IsNullOrWhiteSpace(groupName))
+			{
+				groupName = XML_DEFAULT_GROUP_NAME;
+			}
+
+			XmlNode groupNode = parentNode.SelectSingleNode(groupName);
 
 			XmlNode node = null;
 			if (groupNode != null)
