@@ -15,8 +15,8 @@ namespace LorroTia.SelneRel.Config.ThirdPillarSettings
 {
   /// <summary>
   /// Builds one Options object from stored user settings, shared settings and XML defaults. It
-  /// persists a section only when it differs from the shared value, or from the value at load time
-  /// if there is no shared value.
+  /// keeps a stored override for a section only when it differs from the shared value, or from the
+  /// value at load time if there is no shared value and no override is stored yet.
   /// </summary>
   public class SettingsHelper : SettingsWrapperBase
   {
@@ -452,12 +452,18 @@ namespace LorroTia.SelneRel.Config.ThirdPillarSettings
         // value, the comparison is against the snapshot taken at load.
         if (SerializeComparer.Equals<HouseAndLive>(sharedHouseAndLive, this.HouseAndLive))
         {
+          if (this.loadedCustomerUserSettingsOptions != null)
+          {
+            this.loadedCustomerUserSettingsOptions.HouseAndLive = null;
+            this.SaveUserSettingsOptions();
+          }
+
           return;
         }
       }
       else
       {
-        if (SerializeComparer.Equals<HouseAndLive>(this.snapshotHouseAndLive, this.HouseAndLive))
+        if (SerializeComparer.Equals<HouseAndLive>(this.snapshotHouseAndLive, this.HouseAndLive) && this.loadedCustomerUserSettingsOptions?.HouseAndLive == null)
         {
           return;
         }
@@ -482,12 +488,18 @@ namespace LorroTia.SelneRel.Config.ThirdPillarSettings
       {
         if (SerializeComparer.Equals<BankAndInsurance>(sharedBankAndInsurance, this.BankAndInsurance))
         {
+          if (this.loadedCustomerUserSettingsOptions != null)
+          {
+            this.loadedCustomerUserSettingsOptions.BankAndInsurance = null;
+            this.SaveUserSettingsOptions();
+          }
+
           return;
         }
       }
       else
       {
-        if (SerializeComparer.Equals<BankAndInsurance>(this.snapshotBankAndInsurance, this.BankAndInsurance))
+        if (SerializeComparer.Equals<BankAndInsurance>(this.snapshotBankAndInsurance, this.BankAndInsurance) && this.loadedCustomerUserSettingsOptions?.BankAndInsurance == null)
         {
           return;
         }
@@ -509,14 +521,25 @@ namespace LorroTia.SelneRel.Config.ThirdPillarSettings
       if (CustomerSettingsManager.SharedSetting.TryGetSerializedSetting(PRODUCTS, out sharedProductsDataContainer))
       {
         // When shared products exist, null products are never saved.
-        if (this.Products == null || SerializeComparer.Equals<Collection<ThirdPillarProduct>>(sharedProductsDataContainer.Products, this.Products))
+        if (this.Products == null)
         {
+          return;
+        }
+
+        if (SerializeComparer.Equals<Collection<ThirdPillarProduct>>(sharedProductsDataContainer.Products, this.Products))
+        {
+          if (this.loadedCustomerUserSettingsOptions != null)
+          {
+            this.loadedCustomerUserSettingsOptions.Products = null;
+            this.SaveUserSettingsOptions();
+          }
+
           return;
         }
       }
       else
       {
-        if (SerializeComparer.Equals<Collection<ThirdPillarProduct>>(this.snapshotProducts, this.Products))
+        if (SerializeComparer.Equals<Collection<ThirdPillarProduct>>(this.snapshotProducts, this.Products) && this.loadedCustomerUserSettingsOptions?.Products == null)
         {
           return;
         }
