@@ -123,7 +123,7 @@ namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
                           OtherPaymentsCanton,
                           OtherPaymentsFederal,
                           OtherSocialDeductionsFederal,
-                          OtherSocialDeductionsFederal,
+                          OtherSocialDeductionsCantonal,
                           OtherSocialDeductionsAssets,
                           IncomeDetailId
                     FROM IncomeDetailVariousOld;
