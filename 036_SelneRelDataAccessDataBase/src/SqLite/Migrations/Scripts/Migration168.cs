@@ -181,8 +181,7 @@ namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
                     FROM LobPlanOld;
 
 
-                    -- Drop old table with invalid structure
-                    DROP TABLE IF EXISTS LobPlanOld;
+                    -- Old table is dropped after LobPlanRetirementBenefits has been rebuilt
 
 
 
@@ -252,6 +251,9 @@ namespace SelneRel.DataAccess.DataBase.SqLite.Migrations.Scripts
 
                     -- Drop old table with invalid structure
                     DROP TABLE IF EXISTS LobPlanRetirementBenefitsOld;
+
+                    -- Drop old table with invalid structure
+                    DROP TABLE IF EXISTS LobPlanOld;
                 ";
                 // All statements go out in a single command. Whether they run as one transaction
                 // depends on the command factory and the provider. If a statement fails partway,
