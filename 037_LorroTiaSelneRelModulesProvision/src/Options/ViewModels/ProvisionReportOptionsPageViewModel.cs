@@ -339,11 +339,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
         public void DeleteReportLayout(ReportLayoutViewModel reportLayoutViewModel)
         {
             // The default is moved away before the item is removed, so the combobox never holds an
-            // item that is gone. ReportLayouts.First() throws if the list is empty, and it can
-            // return the layout being deleted when that layout is first in the list.
+            // item that is gone. The first other layout becomes the default, or null if none is left.
             if (SelectedDefaultReportLayout == reportLayoutViewModel)
             {
-                SelectedDefaultReportLayout = ReportLayouts.First();
+                SelectedDefaultReportLayout = ReportLayouts.FirstOrDefault(item => item != reportLayoutViewModel);
             }
 
             ReportLayouts.Remove(reportLayoutViewModel);
@@ -357,10 +356,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.Options.ViewModels
         public void DeleteReportIntroductionItem(ReportIntroductionItemViewModel reportIntroductionItemViewModel)
         {
             // This compares IntroductionItem references, because SelectedDefaultIntroductionItem
-            // stores the model, not its view model. The same First() caveats as for layouts apply.
+            // stores the model, not its view model. The same fallback as for layouts applies.
             if (SelectedDefaultIntroductionItem == reportIntroductionItemViewModel.IntroductionItem)
             {
-                SelectedDefaultIntroductionItem = ReportIntroductionItems.First().IntroductionItem;
+                SelectedDefaultIntroductionItem = ReportIntroductionItems.FirstOrDefault(item => item != reportIntroductionItemViewModel)?.IntroductionItem;
             }
 
             ReportIntroductionItems.Remove(reportIntroductionItemViewModel);
