@@ -369,6 +369,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             DisposeAssets();
 
             Assets.Clear();
+            SelectedAsset = null;
             MiscellaneousAssets.Clear();
             RealEstateAssets.Clear();
             SecurityAssets.Clear();
