@@ -37,6 +37,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 RaisePropertyChanged(() => HasMissingYearsBefore1979);
                 RaisePropertyChanged(() => HasMissingYearsBefore1979Second);
                 SubscribeEvents();
+                ResultLeading = editFirstPillarViewModel.ResultLeading?.OasiSimplifiedResult;
+                ResultSecond = editFirstPillarViewModel.ResultSecond?.OasiSimplifiedResult;
             }
         }
 
@@ -216,7 +218,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             get
             {
                 // Read only from the last calculation result; stays null until
-                // EditFirstPillarlResultsChanged has run.
+                // a result is available.
                 return this.ResultLeading?.AdmissionYear;
             }
         }
