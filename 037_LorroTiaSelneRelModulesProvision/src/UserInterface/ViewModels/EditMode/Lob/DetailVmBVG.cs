@@ -340,12 +340,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 		public PlanPopupViewModel PlanPopupViewModel { get; set; }
 
 		bool isRemovePopupOpen;
+		bool isPopupOpen;
 		public bool IsPopupOpen
 		{
-			get { return isRemovePopupOpen; }
+			get { return isPopupOpen; }
 			set
 			{
-				isRemovePopupOpen = value;
+				isPopupOpen = value;
 				RaisePropertyChanged("IsPopupOpen");
 			}
 		}
