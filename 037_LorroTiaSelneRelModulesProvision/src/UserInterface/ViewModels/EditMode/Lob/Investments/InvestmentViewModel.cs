@@ -38,6 +38,8 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
             PotentialPlans = new ObservableCollection<PotentialInvestmentsViewModel>();
             PlanedInvestments = new ObservableCollection<PlanedInvestmentsViewModel>();
+
+            SubscribeEvents();
         }
 
         public static readonly DependencyProperty ResultProperty = DependencyProperty.Register(PropertyHelper<InvestmentViewModel>.GetPropertyName(p => p.Result), typeof(LobDetailResult), typeof(InvestmentViewModel), new PropertyMetadata(null));
@@ -295,6 +297,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
         public void Dispose()
         {
+            UnsubscribeEvents();
         }
     }
 }
