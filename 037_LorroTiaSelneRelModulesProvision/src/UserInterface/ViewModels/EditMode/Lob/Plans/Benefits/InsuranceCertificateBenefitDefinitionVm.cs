@@ -1127,9 +1127,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
         #region Pension Children Total
         /// <summary>
-        /// Without a group attribute, this value is not refreshed by
+        /// The group attribute lets this value be refreshed by
         /// RaisePropertyChangedForGroup(RESULT_GROUP) when the result changes.
         /// </summary>
+        [PropertyChangedGroup(RESULT_GROUP)]
         public decimal? RetirementChildrenPensionTotal
         {
             get
