@@ -181,10 +181,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
             foreach (Language language in LanguageConfiguration.GetAvailableLanguages())
             {
-                // Language codes are compared exactly here, but case-insensitively when building
-                // the editors; a code differing only in case is treated as missing here and added
-                // again.
-                if (LobPlanDefinitionToSave.Description.LocalizedStrings.All(desc => desc.LanguageCode != language.LanguageCode))
+                // Language codes are compared case-insensitively here, as when building the
+                // editors.
+                if (LobPlanDefinitionToSave.Description.LocalizedStrings.All(desc => !string.Equals(desc.LanguageCode, language.LanguageCode, StringComparison.OrdinalIgnoreCase)))
                 {
                     LocalizedString locDesription = new LocalizedString
                                                     {
@@ -216,15 +215,15 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
             foreach (Language language in availableLanguages)
             {
-                // SingleOrDefault throws if two strings share a language code ignoring case, which
-                // can follow from the case-sensitive check above.
+                // SingleOrDefault throws if two strings share a language code ignoring case.
                 LocalizedString currentDescription = LobPlanDefinitionToSave.Description.LocalizedStrings.SingleOrDefault(desc => string.Equals(language.LanguageCode, desc.LanguageCode, StringComparison.OrdinalIgnoreCase));
-                // Fallback entries are created with the language name as code and are not added to
-                // the description, so text typed into them is not saved.
+                // Fallback entries are created with the language code and added to the
+                // description, so text typed into them is saved.
                 if (currentDescription == null)
                 {
                     currentDescription = new LocalizedString();
-                    currentDescription.LanguageCode = language.Name;
+                    currentDescription.LanguageCode = language.LanguageCode;
+                    LobPlanDefinitionToSave.Description.LocalizedStrings.Add(currentDescription);
                 }
 
                 LocalizedDescriptionViewModels.Add(new LocalizableStringViewModel(currentDescription, availableLanguages));
