@@ -185,6 +185,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         private void CleanUpValues() {
             // Runs before the collection resync, so the suggested age is still taken from the rows
             // as they were before the new row was added. That can suggest the age just used.
+            IsSpecialRateAfterRegularRetirement = false;
             SetNextAvailableFromAge();
             MandatoryPart = decimal.Zero;
             SupplementaryPart = decimal.Zero;
