@@ -136,7 +136,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             // Single throws if the result holds zero or several entries for this Id. Every row
             // must therefore have exactly one result once a plan definition result exists. A null
             // definition result clears Result.
-            Result = parent.Result.PlanDefinitionResult?.SavingContributionResults.Single(scr => scr.Id == DataObject.Id);
+            Result = parent.Result?.PlanDefinitionResult?.SavingContributionResults.Single(scr => scr.Id == DataObject.Id);
             RaisePropertyChangedForGroup(RESULT_GROUP);
         }
     }
