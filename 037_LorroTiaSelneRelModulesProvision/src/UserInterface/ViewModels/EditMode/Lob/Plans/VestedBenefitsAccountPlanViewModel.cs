@@ -148,7 +148,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         public int? ClosureAge => Result?.ExpirationAgeRegular;
 
         [PropertyChangedGroup(RESULT_GROUP)]
-        public decimal? ExpirationCapital => Result?.RetirementCapital.Capital;
+        public decimal? ExpirationCapital => Result?.RetirementCapital?.Capital;
 
         [PropertyChangedGroup(RESULT_GROUP)]
         public decimal? Taxes => Result?.RetirementCapital?.Taxes;
