@@ -261,6 +261,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
 
         public void Dispose()
         {
+            UnsubscribeEvents();
         }
 
         /// <summary>
@@ -310,10 +311,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             {
                 // Matching is by id because the refreshed list holds new instances; a removed
                 // variant clears the selection.
-                if (AvailableIncomeVariants.All(variant => variant.Id != SelectedVariant.Id))
-                {
-                    SelectedVariant = null;
-                }
+                SelectedVariant = AvailableIncomeVariants.FirstOrDefault(variant => variant.Id == SelectedVariant.Id);
             }
             else
             {
