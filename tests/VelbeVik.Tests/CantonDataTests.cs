@@ -51,5 +51,20 @@ namespace VelbeVik.Tests
                 EnmTariffIncomeAssets.Normal, EnmTariffIncomeAssets.Normal, 200000m, 200000m, 0, false, -1m, -1m, true));
             Assert.Equal(3500m, capital.FederalTax);
         }
+
+        [Fact]
+        public void PensionCapitalAtSourceGivesTheTaxOfTheDifferenceAmount()
+        {
+            var calculator = TaxCalculator.Default;
+            TaxesProvidenceCapitalResults Tax(decimal capital, decimal diffAmount) => calculator.TaxesProvidenceCapitalTas(
+                new TaxesProvidenceCapitalParams(2024, "NW", 1, EnmTariffIncomeAssets.Normal, EnmTariffIncomeAssets.Normal,
+                    capital, capital, diffAmount, false, -1m, -1m, true));
+
+            // A difference of 50,000 on 200,000 costs what 250,000 costs more than 200,000; the
+            // federal part alone is 2 % of 50,000 = 1,000.
+            decimal expected = Tax(250000m, 0).TaxTotal - Tax(200000m, 0).TaxTotal;
+            Assert.True(expected >= 1000m);
+            Assert.Equal(expected, Tax(200000m, 50000m).TaxDifference);
+        }
     }
 }
