@@ -66,5 +66,13 @@ namespace VelbeVik.Tests
             Assert.True(expected >= 1000m);
             Assert.Equal(expected, Tax(200000m, 50000m).TaxDifference);
         }
+
+        [Fact]
+        public void ZipOfACityListedSecondUnderItsZipIsFound()
+        {
+            // PLZdaten lists Ennetdorf and then Ennetdorf-Berg under 6399.
+            Assert.Equal(6399, TaxCalculator.Default.ZipFromCity(2024, "Ennetdorf-Berg"));
+            Assert.Equal(-1, TaxCalculator.Default.ZipFromCity(2024, "Nirgendwo"));
+        }
     }
 }
