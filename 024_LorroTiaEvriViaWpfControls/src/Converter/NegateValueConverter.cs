@@ -130,8 +130,8 @@ namespace LorroTia.EvriVia.WpfControls.Converter
             }
             if (value is short)
             {
-                // The result is boxed as int, not short.
-                return (short) value*FACTOR;
+                // The multiplication widens to int, so cast back to box as short.
+                return (short) ((short) value*FACTOR);
             }
 
             return null;
