@@ -68,7 +68,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                             ColumnDefinitions[column].Width = new GridLength(0, GridUnitType.Auto);
                         }
                     }
-                    else
+                    else if (ColumnDefinitions.Any())
                     {
                         elementSizes[expander] = ColumnDefinitions[column].Width;
                     }
@@ -103,11 +103,11 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                         gridLength = new GridLength(1, GridUnitType.Star);
                     }
 
-                    if (isVertical)
+                    if (isVertical && RowDefinitions.Any())
                     {
                         RowDefinitions[row].Height = gridLength;
                     }
-                    else
+                    else if (!isVertical && ColumnDefinitions.Any())
                     {
                         ColumnDefinitions[column].Width = gridLength;
                     }
@@ -117,14 +117,14 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                 else if (!resettted)
                 {
                     var size = new GridLength(0, GridUnitType.Auto);
-                    if (isVertical)
+                    if (isVertical && RowDefinitions.Any())
                     {
                         // The size is stored before being overwritten with Auto, so the value
                         // restored later is the one in use just before collapsing.
                         elementSizes[child] = RowDefinitions[row].Height;
                         RowDefinitions[row].Height = size;
                     }
-                    else
+                    else if (!isVertical && ColumnDefinitions.Any())
                     {
                         elementSizes[child] = ColumnDefinitions[column].Width;
                         ColumnDefinitions[column].Width = size;
