@@ -852,12 +852,12 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid
 
         protected override void OnInitialized(EventArgs e)
         {
-            base.OnInitialized(e);
-
-
-            // The typed list is copied once at initialization. Later changes to
+            // The typed list is copied once at initialization, before the base call raises
+            // Initialized, so a handler of that event already sees it. Later changes to
             // ContentStyleDefinitions do not reach ContentStyles.
             contentStyles = this.ContentStyleDefinitions.OfType<ContentStyleDefinition>().ToList();
+
+            base.OnInitialized(e);
         }
 
         #region KEYBOARDINTERACTION1
