@@ -323,6 +323,10 @@ new Dictionary<ContentStyleDefinition, IList<UIElement>>();
 
             if (InitializeStructure())
             {
+                // The old block removes its columns and rows while they are still in the grid;
+                // after ResetData they are no longer known there.
+                rootBlock?.Destroy(true);
+                rootBlock = null;
                 TaxGrid.ResetData();
                 BuildRows();
 
