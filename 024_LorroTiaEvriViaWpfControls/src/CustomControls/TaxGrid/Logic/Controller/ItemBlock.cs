@@ -306,14 +306,15 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls.TaxGrid.Logic.Controller
 
                     ContentStyleDefinition nestedContentStlye = null;
                     // The content style is looked up from the first new item's type and reused for
-                    // the rest of the batch. All items in one event are inserted at the same
-                    // starting index.
+                    // the rest of the batch. Each item is inserted after the previous one, keeping
+                    // the event order; without a starting index they are appended.
+                    int insertIndex = e.NewStartingIndex;
                     foreach (var newItem in e.NewItems)
                     {
                         if (nestedContentStlye == null)
                             nestedContentStlye = controller.TaxGrid.ContentStyles.SingleOrDefault(p => p.ContentType == newItem.GetType());
                         if (nestedContentStlye != null)
-                            ShowNestedItem(newItem, nestedContentStlye, e.NewStartingIndex);
+                            ShowNestedItem(newItem, nestedContentStlye, insertIndex < 0 ? (int?)null : insertIndex++);
                     }
                     break;
                 // Move and Replace change nothing here, and the layout pass below still runs.
