@@ -30,6 +30,23 @@ namespace Api.Clients.Tests
         }
 
         /// <summary>
+        /// A key or document name with reserved characters (ampersand, hash, plus, space) reaches
+        /// the service whole, not cut at the '&' or '#' nor with '+' read as a space.
+        /// </summary>
+        [Fact]
+        public async Task ReservedCharactersInKeysAndNamesAreEscaped()
+        {
+            var handler = new FakeHandler(HttpStatusCode.OK, "{}");
+            var api = new FiveKnowledgeServiceApi(NullLogger<FiveKnowledgeServiceApi>.Instance, Client(handler));
+
+            await api.GetLinkAsync("Tax & Fees #2");
+            Assert.Equal("?key=Tax+%26+Fees+%232", handler.Request.RequestUri.Query);
+
+            await api.GetTextDocumentAsync("AG+ZH 2024");
+            Assert.Equal("?name=AG%2BZH+2024", handler.Request.RequestUri.Query);
+        }
+
+        /// <summary>
         /// Lookups send the parameter's set properties as query string; unset ones are left out.
         /// </summary>
         [Fact]
