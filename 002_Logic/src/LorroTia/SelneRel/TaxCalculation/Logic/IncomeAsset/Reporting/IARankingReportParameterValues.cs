@@ -164,7 +164,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             var taxPayer = ReadTaxPayer(parameter);
             var domicile = ReadDomicile(taxPayer, parameter.DomicileId);
             var taxPayerResult = ReadTaxPayerResult(variantResult, taxPayer);
-            var domicileResult = ReadDomicileResult(taxPayerResult, domicile.Id);
+            var domicileResult = ReadDomicileResult(taxPayerResult, parameter.DomicileId);
 
             // If no result exists for this domicile, every other value keeps its default (zero,
             // null or false).

@@ -42,9 +42,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.ProvidenceCapital.Reporting
             Partnership = result.Partnership;
 
             var taxPayerResult = GetTaxPayerResult(result, taxPayer);
-            // A null domicile throws here, since its Id is read before any check; GetDomicile
-            // returns null for a null taxpayer or an unknown id.
-            var domicileResult = GetDomicileResult(taxPayerResult, domicile.Id);
+            // Without a taxpayer owning the domicile id there is no taxpayer result, and the
+            // domicile result is null as well.
+            var domicileResult = GetDomicileResult(taxPayerResult, rankingParameter.DomicileId);
             if (domicileResult == null) return;
 
             ChildrenCount = domicileResult.ChildrenCount;
@@ -185,14 +185,18 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.ProvidenceCapital.Reporting
         {
             // Returns null when nothing was calculated for the domicile, which the constructor
             // treats as "no values"; duplicate domicile ids throw.
-            return taxPayerResult.CapitalDomicileResults.SingleOrDefault(p => p.DomicileId == domicileId);
+            return taxPayerResult?.CapitalDomicileResults.SingleOrDefault(p => p.DomicileId == domicileId);
         }
 
         private ProvidenceCapitalTaxPayerResult GetTaxPayerResult(
             ProvidenceCapitalVariantResult taxPayerResults, ProvidenceCapitalTaxPayer taxPayer)
         {
-            // Dereferences taxPayer without a null check, so a variant lacking the taxpayer that
-            // owns the domicile fails here.
+            // A missing taxpayer (no one owns the domicile) gives no result.
+            if (taxPayer == null)
+            {
+                return null;
+            }
+
             return taxPayerResults.TaxPayerResults.SingleOrDefault(p => p.TaxPayerId == taxPayer.Id);
         }
     }
