@@ -48,9 +48,8 @@ internal class PCRankingPlotBuilder : RankingPlotBuilder<PCRankingRowResult, PCR
 			// order of the appends, while the output order is fixed below.
 			Collection<KeyValuePair<RankingPlotBarSeries, PCRankingRowResult>> seriesRows =
 				new Collection<KeyValuePair<RankingPlotBarSeries, PCRankingRowResult>>();
-			// FirstOrDefault yields null when a group has no flagged row, and the Value accesses
-			// below then throw a NullReferenceException, so every group must contain one row for
-			// each of the three flags.
+			// FirstOrDefault yields null when a group has no flagged row, and that row's bars then
+			// show zero amounts.
 			seriesRows.Add(new KeyValuePair<RankingPlotBarSeries, PCRankingRowResult>(
 				lowestPriceSeries,
 				rowResults.FirstOrDefault(row => row.IsLowestPriceMunicipalityInCanton)));
@@ -92,10 +91,10 @@ internal class PCRankingPlotBuilder : RankingPlotBuilder<PCRankingRowResult, PCR
 
 				// The federal part is the profit federal tax, while the other levels use their
 				// totals.
-				RankingPlotBarItem federalItem = new RankingPlotBarItem(seriesRow.Value.ProfitFederalTax);
-				RankingPlotBarItem cantonItem = new RankingPlotBarItem(seriesRow.Value.TotalTaxCanton);
-				RankingPlotBarItem municipalityItem = new RankingPlotBarItem(seriesRow.Value.TotalTaxMunicipality);
-				RankingPlotBarItem parishItem = new RankingPlotBarItem(seriesRow.Value.TotalTaxParish);
+				RankingPlotBarItem federalItem = new RankingPlotBarItem(seriesRow.Value?.ProfitFederalTax ?? 0);
+				RankingPlotBarItem cantonItem = new RankingPlotBarItem(seriesRow.Value?.TotalTaxCanton ?? 0);
+				RankingPlotBarItem municipalityItem = new RankingPlotBarItem(seriesRow.Value?.TotalTaxMunicipality ?? 0);
+				RankingPlotBarItem parishItem = new RankingPlotBarItem(seriesRow.Value?.TotalTaxParish ?? 0);
 
 				federalSeries.RankingPlotBarItems.Add(federalItem);
 				cantonSeries.RankingPlotBarItems.Add(cantonItem);

@@ -54,22 +54,22 @@ internal class ProvidenceCapitalRankingPlot : RankingPlotBuilder<ProvidenceCapit
             {
                 // Federal
                 var rankingPlotFederalSeries = new RankingPlotTaxTypeSeries(1, colorPalette.TaxFederal.ToOxyColor(), Resources.ResourceManager.GetString(PropertyHelper<Resources>.GetPropertyName(() => Resources.RankingPlotSeriesFederal), culture));
-                rankingPlotFederalSeries.RankingPlotBarItems.Add(new RankingPlotBarItem(rankingResult.Value.TaxFederation));
+                rankingPlotFederalSeries.RankingPlotBarItems.Add(new RankingPlotBarItem(rankingResult.Value?.TaxFederation ?? 0));
                 rankingResult.Key.RankingPlotTaxTypeSeries.Add(rankingPlotFederalSeries);
 
                 // Canton
                 var rankingPlotCantonSeries = new RankingPlotTaxTypeSeries(2, colorPalette.TaxCanton.ToOxyColor(), Resources.ResourceManager.GetString(PropertyHelper<Resources>.GetPropertyName(() => Resources.RankingPlotSeriesCanton), culture));
-                rankingPlotCantonSeries.RankingPlotBarItems.Add(new RankingPlotBarItem(rankingResult.Value.TaxCanton));
+                rankingPlotCantonSeries.RankingPlotBarItems.Add(new RankingPlotBarItem(rankingResult.Value?.TaxCanton ?? 0));
                 rankingResult.Key.RankingPlotTaxTypeSeries.Add(rankingPlotCantonSeries);
 
                 // Municipality
                 var rankingPlotMunicipalitySeries = new RankingPlotTaxTypeSeries(3, colorPalette.TaxMunicipality.ToOxyColor(), Resources.ResourceManager.GetString(PropertyHelper<Resources>.GetPropertyName(() => Resources.RankingPlotSeriesMunicipality), culture));
-                rankingPlotMunicipalitySeries.RankingPlotBarItems.Add(new RankingPlotBarItem(rankingResult.Value.TaxCantonMunicipality));
+                rankingPlotMunicipalitySeries.RankingPlotBarItems.Add(new RankingPlotBarItem(rankingResult.Value?.TaxCantonMunicipality ?? 0));
                 rankingResult.Key.RankingPlotTaxTypeSeries.Add(rankingPlotMunicipalitySeries);
 
                 // Parish
                 var rankingPlotParishSeries = new RankingPlotTaxTypeSeries(4, colorPalette.TaxParish.ToOxyColor(), Resources.ResourceManager.GetString(PropertyHelper<Resources>.GetPropertyName(() => Resources.RankingPlotSeriesParish), culture));
-                rankingPlotParishSeries.RankingPlotBarItems.Add(new RankingPlotBarItem(rankingResult.Value.TaxCantonParish));
+                rankingPlotParishSeries.RankingPlotBarItems.Add(new RankingPlotBarItem(rankingResult.Value?.TaxCantonParish ?? 0));
                 rankingResult.Key.RankingPlotTaxTypeSeries.Add(rankingPlotParishSeries);
             }
         }
