@@ -1,3 +1,4 @@
+using System;
 using LorroTia.SelneRel.BusinessObjects.Export;
 
 namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProvidenceCapital
@@ -5,6 +6,7 @@ namespace LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProvidenceCapital
     /// <summary>
     /// Tax figures for a single capital payment, keyed by PaymentId within its list.
     /// </summary>
+    [Serializable]
     public class ProvidenceCapitalPaymentResult
     {
         [ExportableValuePrimaryKey]
