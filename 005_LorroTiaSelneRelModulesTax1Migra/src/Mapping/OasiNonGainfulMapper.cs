@@ -42,7 +42,7 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping
                 destination.ArrivalChLeading = MappingHelper.ParseNullableDateTime(selneRelDataAhvPersonSource.Zuzug);
                 destination.DeceaseDateLeading = MappingHelper.ParseNullableDateTime(selneRelDataAhvPersonSource.Verstorben);
                 destination.DepartureChLeading = MappingHelper.ParseNullableDateTime(selneRelDataAhvPersonSource.Wegzug);
-                destination.GrossIncomeLeading = MappingHelper.ParseDecimalValue(selneRelDataAhvPersonSource.Bruttoeinkommen, default(decimal?));
+                destination.GrossIncomeLeading = MappingHelper.ParseNullableDecimalValue(selneRelDataAhvPersonSource.Bruttoeinkommen).GetValueOrDefault();
                 destination.IsFullyEmployedLeading = MappingHelper.ParseBool(selneRelDataAhvPersonSource.VollErwerbstaetig, default(bool?));
                 // Only the first WohnsitzAusserhalbCH value is read, and any further values are
                 // dropped. An empty list yields null, which gives the null default.
@@ -57,7 +57,7 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping
                 destination.ArrivalChSecond = MappingHelper.ParseNullableDateTime(selneRelDataAhvPersonSourceSecond.Zuzug);
                 destination.DeceaseDateSecond = MappingHelper.ParseNullableDateTime(selneRelDataAhvPersonSourceSecond.Verstorben);
                 destination.DepartureChSecond = MappingHelper.ParseNullableDateTime(selneRelDataAhvPersonSourceSecond.Wegzug);
-                destination.GrossIncomeSecond = MappingHelper.ParseDecimalValue(selneRelDataAhvPersonSourceSecond.Bruttoeinkommen, default(decimal?));
+                destination.GrossIncomeSecond = MappingHelper.ParseNullableDecimalValue(selneRelDataAhvPersonSourceSecond.Bruttoeinkommen).GetValueOrDefault();
                 destination.IsFullyEmployedSecond = MappingHelper.ParseBool(selneRelDataAhvPersonSourceSecond.VollErwerbstaetig, default(bool?));
                 var hasDomicilieOutsideCh = selneRelDataAhvPersonSourceSecond.WohnsitzAusserhalbCH.FirstOrDefault();
                 destination.HasDomicileOutsideChSecond = MappingHelper.ParseBool(hasDomicilieOutsideCh, default(bool?));
@@ -73,10 +73,10 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping
                 var asset = new OasiNonGainfulAsset
                 {
                     AssetsWithUsufruct = MappingHelper.ParseNullableDecimalValue(item.VermoegenValue).GetValueOrDefault(),
-                    RealEstateNetAssets = MappingHelper.ParseDecimalValue(item.Liegenschaften, default(decimal?)),
-                    SavingsAccounts = MappingHelper.ParseDecimalValue(item.Sparkonti, default(decimal?)),
-                    Securities = MappingHelper.ParseDecimalValue(item.Wertpapiere, default(decimal?)),
-                    Total = MappingHelper.ParseDecimalValue(item.Betrag, default(decimal?)),
+                    RealEstateNetAssets = MappingHelper.ParseNullableDecimalValue(item.Liegenschaften).GetValueOrDefault(),
+                    SavingsAccounts = MappingHelper.ParseNullableDecimalValue(item.Sparkonti).GetValueOrDefault(),
+                    Securities = MappingHelper.ParseNullableDecimalValue(item.Wertpapiere).GetValueOrDefault(),
+                    Total = MappingHelper.ParseNullableDecimalValue(item.Betrag),
                 };
 
                 destination.Assets.Add(asset);
@@ -88,17 +88,17 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration.Mapping
             {
                 var pension = new OasiNonGainfulPension
                 {
-                    Alimonies = MappingHelper.ParseDecimalValue(item.Unterhalt, default(decimal?)),
-                    BusinessIncomeOutsideCh = MappingHelper.ParseDecimalValue(item.ErwerbseinkommenAusland, default(decimal?)),
-                    DailyAllowancesSichnessAccident = MappingHelper.ParseDecimalValue(item.Taggelder, default(decimal?)),
-                    Pensions = MappingHelper.ParseDecimalValue(item.Renten, default(decimal?)),
-                    PensionsDependentChildren = MappingHelper.ParseDecimalValue(item.Kinderrenten, default(decimal?)),
-                    RegularAllocation = MappingHelper.ParseDecimalValue(item.Zuwendung, default(decimal?)),
-                    RentValueApptFreeOfCharge = MappingHelper.ParseDecimalValue(item.Mietwert, default(decimal?)),
-                    Scholarships = MappingHelper.ParseDecimalValue(item.Stipendien, default(decimal?)),
-                    StopGapAnnuity = MappingHelper.ParseDecimalValue(item.Ueberbrueckungsrente, default(decimal?)),
-                    UnemploymentBenefits = MappingHelper.ParseDecimalValue(item.ArbeitlosenUnterstuetzung, default(decimal?)),
-                    Total = MappingHelper.ParseDecimalValue(item.Betrag, default(decimal?)),
+                    Alimonies = MappingHelper.ParseNullableDecimalValue(item.Unterhalt).GetValueOrDefault(),
+                    BusinessIncomeOutsideCh = MappingHelper.ParseNullableDecimalValue(item.ErwerbseinkommenAusland).GetValueOrDefault(),
+                    DailyAllowancesSichnessAccident = MappingHelper.ParseNullableDecimalValue(item.Taggelder).GetValueOrDefault(),
+                    Pensions = MappingHelper.ParseNullableDecimalValue(item.Renten).GetValueOrDefault(),
+                    PensionsDependentChildren = MappingHelper.ParseNullableDecimalValue(item.Kinderrenten).GetValueOrDefault(),
+                    RegularAllocation = MappingHelper.ParseNullableDecimalValue(item.Zuwendung).GetValueOrDefault(),
+                    RentValueApptFreeOfCharge = MappingHelper.ParseNullableDecimalValue(item.Mietwert).GetValueOrDefault(),
+                    Scholarships = MappingHelper.ParseNullableDecimalValue(item.Stipendien).GetValueOrDefault(),
+                    StopGapAnnuity = MappingHelper.ParseNullableDecimalValue(item.Ueberbrueckungsrente).GetValueOrDefault(),
+                    UnemploymentBenefits = MappingHelper.ParseNullableDecimalValue(item.ArbeitlosenUnterstuetzung).GetValueOrDefault(),
+                    Total = MappingHelper.ParseNullableDecimalValue(item.Betrag),
                 };
 
                 destination.Pensions.Add(pension);
