@@ -13,7 +13,7 @@ public class Tax1MigrationDataManagerTests : IDisposable
     public void Dispose() => File.Delete(file);
 
     /// <summary>Writes a Tax1 file (Latin-1) of a married couple with one child and one declaration of 2012.</summary>
-    private void WriteTax1File(string canton)
+    private void WriteTax1File(string canton, string tools = "")
     {
         string xml = @"<?xml version=""1.0"" encoding=""ISO-8859-1""?>
 <SelneRelData>
@@ -25,7 +25,7 @@ public class Tax1MigrationDataManagerTests : IDisposable
   </Personalien>
   <Steuerdaten id=""1""><Steuerjahr>2012</Steuerjahr><Zivilstand>v</Zivilstand><Konfession>rk</Konfession><Kanton>" + canton + @"</Kanton><Gemeinde>Zürich</Gemeinde>
     <SteuerwerteErmitteln>0</SteuerwerteErmitteln><EinkommenKantonGemeinde>95000</EinkommenKantonGemeinde><EinkommenBund>98000</EinkommenBund><Vermoegen>250000</Vermoegen><AnzahlKinder>1</AnzahlKinder></Steuerdaten>
-  <Steuererklaerung id=""1"" />
+  <Steuererklaerung id=""1"" />" + tools + @"
 </SelneRelData>";
         File.WriteAllText(file, xml, Encoding.GetEncoding("ISO-8859-1"));
     }
@@ -73,6 +73,25 @@ public class Tax1MigrationDataManagerTests : IDisposable
         Assert.Equal(95000m, domicile.TaxableValues.TaxableIncomeCanton);
         Assert.Equal(98000m, domicile.TaxableValues.TaxableIncomeFederation);
         Assert.Equal(250000m, domicile.TaxableValues.TaxableAssets);
+    }
+
+    [Fact]
+    public void EmptyOasiCalculatorFieldsAreImportedAsZero()
+    {
+        WriteTax1File("ZH", @"
+  <AHVRechner id=""1""><BisHeuteAusserEhe>120000</BisHeuteAusserEhe><BisHeuteInEhe></BisHeuteInEhe><BisPens></BisPens><zusGutschrift></zusGutschrift>
+    <EintJahr>1990</EintJahr><FehlJahreVor></FehlJahreVor><FehlJahreNach></FehlJahreNach><RenteAbAlter>65</RenteAbAlter><AHVEinkErf>eink</AHVEinkErf><KindRenteBis></KindRenteBis></AHVRechner>
+  <IKErfassung id=""1""><IKEintrag Jahr=""1990"" Betrag="""" ZusGutschrift="""" /></IKErfassung>");
+        var manager = new Tax1MigrationDataManager();
+        Assert.True(manager.LoadFile(file));
+
+        OasiBenefitCalculatorDefinition leading = manager.ReadOasiBenefitCalculatorData().OasiBenefitCalculatorDefinitionLeading;
+        Assert.Equal(120000m, leading.IncomeBeforeMarriage);
+        Assert.Equal(0m, leading.IncomeDuringMarriage);
+        Assert.Equal(0, leading.MissingBefore1979);
+        Assert.Equal(65, leading.AgeOfRetirement);
+        Assert.Equal(1990, Assert.Single(leading.IndividualAccounts).Year);
+        Assert.Equal(0m, leading.IndividualAccounts[0].Amount);
     }
 
     [Fact]
