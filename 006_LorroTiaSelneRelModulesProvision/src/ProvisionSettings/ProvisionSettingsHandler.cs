@@ -1260,9 +1260,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.ProvisionSet
         {
             get
             {
-                // Behaves like UserDefinedReportTitleImagePath. An empty field is refilled from
-                // the stored settings on every read.
-                if (string.IsNullOrEmpty(this.userDefinedReportTitleImageFile))
+                // Behaves like UserDefinedReportTitleImagePath. Only a null field is loaded from
+                // the settings; an empty string that was set explicitly is kept, and Save writes it.
+                if (this.userDefinedReportTitleImageFile == null)
                 {
                     this.userDefinedReportTitleImageFile =
                         Properties.Settings.Default.UserDefinedReportTitleImageFile;
