@@ -95,6 +95,9 @@ namespace LorroTia.SelneRel.Modules.OasiNonGainful.BusinessLogic.Reporting
             // Stored before the data null check, so a call with null data still replaces the
             // shared definition.
             definition = reportDefinition ?? throw new ArgumentNullException("reportDefinition");
+            // Marked here as well, so a later prepare of another report cannot leave this one
+            // unmarked when the document is built with the shared definition.
+            reportDefinition.OmitFirstTransformation = true;
 
             if (data == null)
                 throw new ArgumentNullException("data");

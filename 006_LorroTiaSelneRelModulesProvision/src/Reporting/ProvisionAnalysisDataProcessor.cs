@@ -68,6 +68,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // Stored before the null check on the variant list, so the shared definition is
             // replaced even when that check then throws.
             definition = reportDefinition ?? throw new ArgumentNullException(nameof(reportDefinition));
+            // Marked here as well, so a later prepare of another report cannot leave this one
+            // unmarked when the document is built with the shared definition.
+            reportDefinition.OmitFirstTransformation = true;
 
             if (provisionVariantAndPensionConversionRates == null)
             {

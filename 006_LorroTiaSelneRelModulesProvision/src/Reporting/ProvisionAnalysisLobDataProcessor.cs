@@ -47,6 +47,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             // Stored in a static field and later read by BuildVariantContainer, so all instances
             // share the last prepared definition.
             definition = reportDefinition ?? throw new ArgumentNullException("reportDefinition");
+            // Marked here as well, so a later prepare of another report cannot leave this one
+            // unmarked when the document is built with the shared definition.
+            reportDefinition.OmitFirstTransformation = true;
 
             if (provisionVariantAndPensionConversionRates == null)
             {
