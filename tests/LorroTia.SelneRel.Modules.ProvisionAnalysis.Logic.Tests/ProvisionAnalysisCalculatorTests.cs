@@ -162,6 +162,39 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Tests
         }
 
         [Fact]
+        public void SingleVariantThatStillHoldsASecondProvisionIsCalculated()
+        {
+            // A couple's variant made single again keeps its second provision, which has no LOB
+            // details; only the leading person is analysed.
+            var variant = SinglePerson(new DateTime(1975, 6, 15));
+            variant.ProvisionSecond = new Provision { PersonalSettings = new ProvisionPersonalSettings() };
+
+            var result = ProvisionAnalysisCalculator.Calculate(new ProvisionVariantAndPensionConversionRates(variant, null));
+
+            Assert.Null(result.ProvisionSecondResult);
+            Assert.Equal(5, result.ProvisionLeadingResult.EventResults.Count);
+        }
+
+        [Fact]
+        public void EachPartialRetirementStepEndsTheYearBeforeTheNextOneStarts()
+        {
+            // Working 80 % from 60 and 50 % from 63 until retirement at 65: the first step runs
+            // to 62, the second to 65.
+            var variant = SinglePerson(new DateTime(1975, 6, 15));
+            var employment = new Employment { Id = 7, GrossIncome = 100000M, EmploymentType = EmploymentType.Employed };
+            employment.PartialRetirements.Add(new PartialRetirement { Id = 1, EmploymentId = 7, EmploymentFrom = 60, EmploymentRate = 0.8M });
+            employment.PartialRetirements.Add(new PartialRetirement { Id = 2, EmploymentId = 7, EmploymentFrom = 63, EmploymentRate = 0.5M });
+            variant.ProvisionLeading.EarnedIncomeDetails = new EarnedIncomeDetails();
+            variant.ProvisionLeading.EarnedIncomeDetails.Employments.Add(employment);
+
+            var result = ProvisionAnalysisCalculator.Calculate(new ProvisionVariantAndPensionConversionRates(variant, null));
+
+            var steps = result.ProvisionLeadingResult.EarnedIncomeDetailResult.EmploymentResults.Single().PartialRetirementResults;
+            Assert.Equal(62, steps.Single(s => s.Id == 1).RetirementAge);
+            Assert.Equal(65, steps.Single(s => s.Id == 2).RetirementAge);
+        }
+
+        [Fact]
         public void ResultEnumConvertersAlsoConvertBackwards()
         {
             // Each converter maps one direction; the other is the value whose conversion gives it.
