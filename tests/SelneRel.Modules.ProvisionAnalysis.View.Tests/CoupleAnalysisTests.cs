@@ -145,5 +145,27 @@ namespace SelneRel.Modules.ProvisionAnalysis.View.Tests
             Assert.Contains("Hochgerechnetes Altersguthaben 192,640 0 192,640", text);
             Assert.Contains("Altersrenten 13,100 0 13,100", text);
         }
+
+        [Fact]
+        public void PensionFundReportPrintsThePlanOfASecondVariant()
+        {
+            ReportPdf.UseBuiltArchives(GetType());
+            var logic = new ProvisionLobReportingLogic();
+            var second = NewMarriedCouple();
+            second.Family.Name = "Beispiel";
+            var data = new List<ProvisionVariantAndPensionConversionRates>
+            {
+                new ProvisionVariantAndPensionConversionRates(NewMarriedCouple(), null),
+                new ProvisionVariantAndPensionConversionRates(second, null)
+            };
+
+            // The user picks Hans's plan in the second variant of the tree.
+            var definition = logic.GetReportDefinition(data, new Guid("8DD68CA8-C2B1-4096-8666-A1D11C81DB28"));
+            var parameters = ScreenChoices.Defaults(definition, new GeneralReportParameters { Title = "BVG", Language = "de-CH", CreationDate = new DateTime(2026, 3, 1) });
+            parameters.CustomParameters.Single(p => p.ParameterKey == "Lobplan").ParameterValue = second.ProvisionLeading.LobDetails.LobPlans.Single().Id;
+            var text = ReportPdf.Text(logic.BuildReport(parameters, definition, data).Report);
+
+            Assert.Contains("Versicherte Person Hans Beispiel", text);
+        }
     }
 }
