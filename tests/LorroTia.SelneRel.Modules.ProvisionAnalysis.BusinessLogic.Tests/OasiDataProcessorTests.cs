@@ -7,6 +7,7 @@ using LorroTia.SelneRel.BusinessObjects.Provision.FirstPillar;
 using LorroTia.SelneRel.BusinessObjects.Provision.Settings;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting;
 using LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.DataModel;
+using LorroTia.SelneRel.Reporting.Tests;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;
 using LorroTia.SelneRel.ReportingInterfaces.Logic;
 using LorroTia.SelneRel.ReportingInterfaces.Parameter;
@@ -52,6 +53,25 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Tests
 
             Assert.StartsWith("<?xml", container.ReportData);
             Assert.Contains("Hans Muster", container.ReportData);
+        }
+
+        [Fact]
+        public void OasiReportPreparedBeforeAnotherOneIsStillPrinted()
+        {
+            // The screen prepares the OASI report, then another one, then prints the first; the
+            // reporting logic makes a new processor for each step.
+            ReportPdf.UseBuiltArchives(GetType());
+            var logic = new ProvisionOasiReportingLogic();
+            var data = new List<ProvisionVariantAndPensionConversionRates> { new ProvisionVariantAndPensionConversionRates(SinglePerson(), null) };
+            var first = logic.GetReportDefinition(data, new Guid("3D8E6B4C-25AD-4C26-9730-956661A197B0"));
+            logic.GetReportDefinition(data, new Guid("3D8E6B4C-25AD-4C26-9730-956661A197B0"));
+            var parameters = ScreenChoices.Defaults(first, new GeneralReportParameters { Title = "AHV", Language = "de-CH", CreationDate = new DateTime(2026, 3, 1) });
+
+            var text = ReportPdf.Text(logic.BuildReport(parameters, first, data).Report);
+
+            Assert.Contains("Hans Muster", text);
+            // The printed report's own definition skips the first transformation.
+            Assert.True(first.OmitFirstTransformation);
         }
     }
 }
