@@ -341,6 +341,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         {
             Contracts.ForEach(c => c.Dispose());
             Contracts.Clear();
+            SelectedContract = null;
         }
 
         /// <summary>

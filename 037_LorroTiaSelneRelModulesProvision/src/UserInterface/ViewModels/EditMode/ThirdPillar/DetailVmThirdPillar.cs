@@ -487,6 +487,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         {
             Contracts.ForEach(c => c.Dispose());
             Contracts.Clear();
+            SelectedContract = null;
             BankAccountContracts.Clear();
             PolicyContracts.Clear();
         }
