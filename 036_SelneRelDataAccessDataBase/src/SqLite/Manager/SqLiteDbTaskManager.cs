@@ -93,7 +93,10 @@ namespace SelneRel.DataAccess.DataBase.SqLite.Manager
   
             Logger.Debug("Start restoring a sqlite database");
 
-            using (var connection = SqLiteEfConnectionFactory.Instance.CreateConnection())
+            // Foreign keys stay off for the restore and its migrations: inside the transaction they
+            // cannot be switched off, and with them on, a migration that rebuilds a table would
+            // repoint the references to it at the renamed old table and cascade when that is dropped.
+            using (var connection = SqLiteEfConnectionFactory.Instance.CreateConnection(false))
             {
                 connection.Open();
 

@@ -197,6 +197,9 @@ namespace SelneRel.DataAccess.DataBase.SqLite.Migrations
         foreach( var migration in migrations ) {
           Logger.InfoFormat(Resources.MigrationUpdateVersion, migration.Key);
           try {
+            // Legacy renaming leaves references in other tables on the original name while a
+            // migration rebuilds a table by renaming it to ...Old and dropping that afterwards.
+            SetLegacyAlterTable(true, commandFactory);
             migration.Value.Up(commandFactory);
           }
           catch( Exception ex ) {
@@ -215,7 +218,16 @@ namespace SelneRel.DataAccess.DataBase.SqLite.Migrations
           this.SetCurrentDbVersion(migration.Key, commandFactory);
         }
 
+        SetLegacyAlterTable(false, commandFactory);
         Logger.Debug("Finished migration update");
+      }
+    }
+
+    private static void SetLegacyAlterTable(bool on, ICommandFactory commandFactory)
+    {
+      using( var cmd = commandFactory.CreateCommand() ) {
+        cmd.CommandText = on ? "PRAGMA legacy_alter_table = ON;" : "PRAGMA legacy_alter_table = OFF;";
+        cmd.ExecuteNonQuery();
       }
     }
 
