@@ -64,6 +64,72 @@ namespace LorroTia.SelneRel.BusinessLogic.Tests
             }
         }
 
+        [Fact]
+        public void SwappedPersonsAreBothBackAfterSaving()
+        {
+            FileFacade.Initialize();
+            FileFacade.Clear();
+            Dossier saved = DossierFacade.SaveDossier(NewDossier());
+            Dossier dossier = DossierFacade.GetDossier(saved.Id);
+            Family family = dossier.RealestateSaleVariants[0].Family;
+            Person formerLeading = family.PersonLeading;
+            family.PersonLeading = family.PersonSecond;
+            family.PersonSecond = formerLeading;
+
+            DossierFacade.SaveDossier(dossier);
+
+            Family loaded = DossierFacade.GetDossier(saved.Id).RealestateSaleVariants[0].Family;
+            Assert.Equal("Anna", loaded.PersonLeading.FirstName);
+            Assert.Equal("Hans", loaded.PersonSecond.FirstName);
+        }
+
+        [Fact]
+        public void SingleRecordsThatAreNullAreSkippedOnSave()
+        {
+            FileFacade.Initialize();
+            FileFacade.Clear();
+            Dossier dossier = NewDossier();
+            dossier.IncomeVariants[0].TaxPayerLeading.IncomeTaxPayerRepartitionAssets = null;
+            dossier.IncomeVariants[0].TaxPayerLeading.IncomeTaxPayerRepartitionIncome = null;
+            dossier.ProvidencecapitalVariants[0].TaxPayerLeading.Domiciles.Add(new ProvidenceCapitalDomicile());
+
+            Dossier saved = DossierFacade.SaveDossier(dossier);
+
+            Dossier loaded = DossierFacade.GetDossier(saved.Id);
+            Assert.Null(loaded.IncomeVariants[0].TaxPayerLeading.IncomeTaxPayerRepartitionAssets);
+            Assert.Null(Assert.Single(loaded.ProvidencecapitalVariants[0].TaxPayerLeading.Domiciles).DomicileData);
+        }
+
+        [Fact]
+        public void RestoringAnOlderDatabaseKeepsTheRowsOfARebuiltTablesChildren()
+        {
+            FileFacade.Initialize();
+            FileFacade.Clear();
+            var dossier = new Dossier { Name = "Muster" };
+            var calculator = new OasiNonGainful { Description = "Non-gainful", Year = 2024 };
+            calculator.Assets.Add(new OasiNonGainfulAsset { SavingsAccounts = 80000m });
+            dossier.OasiNonGainfulCalculators.Add(calculator);
+            Dossier saved = DossierFacade.SaveDossier(dossier);
+            string dump;
+            using (var unitOfWork = LorroTia.SelneRel.DataAccess.UnitOfWorkFactory.GetUnitOfWork(false, false))
+            {
+                dump = Encoding.UTF8.GetString(unitOfWork.GetDbTaskManager().Backup());
+            }
+            // Version 195 makes the restore rebuild OasiNonGainfulCalculators (migration 196),
+            // which the asset rows refer to.
+            var versionRow = new System.Text.RegularExpressions.Regex(@"INSERT INTO ""Versions"" VALUES\(\d+,");
+            Assert.Matches(versionRow, dump);
+            byte[] oldDump = Encoding.UTF8.GetBytes(versionRow.Replace(dump, @"INSERT INTO ""Versions"" VALUES(195,"));
+
+            using (var unitOfWork = LorroTia.SelneRel.DataAccess.UnitOfWorkFactory.GetUnitOfWork(false, false))
+            {
+                unitOfWork.GetDbTaskManager().Restore(oldDump);
+            }
+
+            OasiNonGainful restored = Assert.Single(DossierFacade.GetDossier(saved.Id).OasiNonGainfulCalculators);
+            Assert.Equal(80000m, Assert.Single(restored.Assets).SavingsAccounts);
+        }
+
         private static string Xml(Dossier dossier)
         {
             var text = new StringWriter();
