@@ -76,6 +76,24 @@ public class TxweRoundTripTests : IDisposable
     }
 
     [Fact]
+    public void ImportedExpenseCorrectionsAreSetLessTrainingCostsEachTime()
+    {
+        var source = new DM.IncomeDetailPurchase
+        {
+            OccupationalExpensesCorrectionCantonSecond = 200m,
+            OccupationalExpensesCorrectionFederalSecond = 200m,
+            OccupationalExpenses = new DM.IncomeDetailOccupationalExpenses { TrainingCostsSecond = 500m }
+        };
+        var target = new BO.IncomeDetailPurchase();
+
+        IncomeDetailPurchaseMapper.Instance.Map(source, target);
+        IncomeDetailPurchaseMapper.Instance.Map(source, target);
+
+        Assert.Equal(-300m, target.OccupationalExpensesCorrectionCantonSecond);
+        Assert.Equal(-300m, target.OccupationalExpensesCorrectionFederalSecond);
+    }
+
+    [Fact]
     public void AFileThatIsNoDossierCannotBeRead()
     {
         File.WriteAllText(file, "<Invoice><Total>12</Total></Invoice>");
