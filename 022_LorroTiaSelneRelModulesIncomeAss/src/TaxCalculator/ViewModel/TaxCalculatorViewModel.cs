@@ -449,6 +449,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
         /// </summary>
         public TaxCalculatorViewModel()
         {
+            Variants = new ObservableCollection<VariantViewModel>();
             Variants.CollectionChanged += OnVariantsCollectionChanged;
             LoadVariants();
             Repository.Instance.IncomeVariants.RepositoryChanged += IncomeVariantsRepositoryChanged;

@@ -139,6 +139,7 @@ namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.ViewModel
             {
                 // Subscribe before loading so the variants added by LoadVariants get their
                 // ResultChanged handlers and the summary is refreshed for each one.
+                this.Variants = new ObservableCollection<VariantViewModel>();
                 this.Variants.CollectionChanged += this.OnVariantsCollectionChanged;
                 this.LoadVariants();
                 // When the repository reloads, the whole variant list is rebuilt. The handler is
@@ -304,9 +305,8 @@ namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.ViewModel
         /// </value>
         public ObservableCollection<VariantViewModel> Variants
         {
-            // The default collection in the metadata is one shared instance for every
-            // TaxCalculatorViewModel that never sets Variants. Handlers attached to it and the
-            // items in it are shared between them.
+            // Each instance sets its own collection in the constructor; the default collection in
+            // the metadata is one shared instance and is never used.
             get { return (ObservableCollection<VariantViewModel>)this.GetValue(VariantsProperty); }
             set { this.SetValue(VariantsProperty, value); }
         }

@@ -335,6 +335,7 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
 		{
 			// The handler is attached before LoadVariants, so variants added while loading get
 			// their partnership subscription and set row visibility.
+			Variants = new ObservableCollection<VariantViewModel>();
 			Variants.CollectionChanged += VariantsOnCollectionChanged;
 
 			LoadVariants();
