@@ -1863,7 +1863,7 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
             // 2019.
             if (domicile.StartDate > domicile.EndDate)
             {
-                domicile.StartDate = new DateTime(domicile.StartDate.Year - 1, domicile.StartDate.Month, domicile.StartDate.Day);
+                domicile.StartDate = new DateTime(domicile.StartDate.Year - 1, domicile.StartDate.Month, Math.Min(domicile.StartDate.Day, DateTime.DaysInMonth(domicile.StartDate.Year - 1, domicile.StartDate.Month)));
             }
 
             domicile.IsMainTaxDomicile = true;
