@@ -387,9 +387,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 detailListItems.Clear();
             } else {
                 var variant = Parent.SelectedVariantViewModel;
-                // A null IsLeading maps to false here, so the second person's side is passed on to
+                // A null IsLeading maps to true here, so the leading person's side is passed on to
                 // the plot and the table.
-                var person = currentEventViewModel.IsLeading ?? false;
+                var person = currentEventViewModel.IsLeading ?? true;
                 var graphic = ProvisionAnalysisGraphics.CreateGraphicDetailPlot(variant.ProvisionVariant, variant.Result, currentEventViewModel.EventType, person, LanguageUtils.GetLanguage(Thread.CurrentThread.CurrentUICulture), ColorPalette.DefaultColorPalette, StylePalette.DefaultStylePalette, true, true);
                 PlotModel = graphic.PlotModel;
                 var family = variant.ProvisionVariant.Family;
