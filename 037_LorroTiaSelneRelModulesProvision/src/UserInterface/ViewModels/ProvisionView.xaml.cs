@@ -596,11 +596,14 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
                 var tmpEt = employmentTypeLocalizer.GetLocalizedEnumList().Single(et => et.Value == EmploymentType.Unknown);
                 if (Result?.EarnedIncomeTotalResult.EmploymentType == EmploymentType.Unknown)
                 {
-                    AvailableEmploymentTypes.Add(tmpEt);
+                    if (!AvailableEmploymentTypes.Any(et => et.Value == EmploymentType.Unknown))
+                    {
+                        AvailableEmploymentTypes.Add(tmpEt);
+                    }
                 }
-                else if(AvailableEmploymentTypes.Contains(tmpEt))
+                else if(AvailableEmploymentTypes.Any(et => et.Value == EmploymentType.Unknown))
                 {
-                    AvailableEmploymentTypes.Remove(tmpEt);
+                    AvailableEmploymentTypes.Remove(AvailableEmploymentTypes.First(et => et.Value == EmploymentType.Unknown));
                 }
 
                 return Result?.EarnedIncomeTotalResult.EmploymentType;
