@@ -641,6 +641,7 @@ namespace LorroTia.SelneRel.Reporting.CodeGeneratedReports.DataModel
         {
             this.fontStyle = fontStyleType;
             this.contentAlignment = contentAlignmentType;
+            this.borderStyleType = borderStyleType;
             this.objectValue = value;
 
             this.IsHead = BooleanToSpecialStringConverter.Default.Convert(isHead);
