@@ -84,7 +84,7 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
         [PropertyChangedGroup(CONTRACT)]
         public bool IsProductTypeBank
         {
-            get { return Selected3AProduct.Product != null && Selected3AProduct.Product.ProductType == ThirdPillarProductType.Bank; }
+            get { return Selected3AProduct != null && Selected3AProduct.Product != null && Selected3AProduct.Product.ProductType == ThirdPillarProductType.Bank; }
         }
 
         public ObservableCollection<ProductItemViewModel> Products3A { get; set; }
@@ -652,9 +652,9 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
                 // re-entering a value for the same contract is not counted twice.
                 decimal yearlyPayment = PersonViewModel.RoiPerson.Providence3AContracts.Where(c => c.Id != Contract.Id).Sum(c => c.YearlyPayment);
                 decimal? payment3AExisting = PersonViewModel.Result.Payment3AExisting;
-                // A null existing 3a payment makes the whole sum null, and GetValueOrDefault then
-                // counts the other contracts as 0 as well, not only the missing part.
-                decimal payment3A = (yearlyPayment + payment3AExisting).GetValueOrDefault();
+                // A null existing 3a payment counts as 0, while the other contracts are still
+                // counted in full.
+                decimal payment3A = yearlyPayment + payment3AExisting.GetValueOrDefault();
 
                 // Worked example: with a maximum of 7000, other contracts of 3000 and an entry of
                 // 5000, the sum 8000 exceeds the limit, so the result is 7000 - 3000 = 4000.
