@@ -368,10 +368,10 @@ namespace LorroTia.SelneRel.Modules.IxsaNia.View.TaxCalculator.ViewModels
                 leadingPerson = this.GetPersonFromFamily(true);
                 secondPerson = this.GetPersonFromFamily(false);
 
-                // When two taxpayers are taxed separately and the selected one is assigned to the
-                // leading person slot, the family's second person is mapped to the leading entry
+                // When two taxpayers are taxed separately and the selected one is the income
+                // variant's second taxpayer, the family's second person is mapped to the leading entry
                 // and no second person is shown.
-                if (isSecondTaxpayerActive && this.SelectedIncomeTaxpayer.AssignedPersons == AssignedPersonsType.Leading)
+                if (isSecondTaxpayerActive && this.IncomeVariant.TaxPayerSecond != null && this.IncomeVariant.TaxPayerSecond.Id == this.SelectedIncomeTaxpayer.Id)
                 {
                     leadingPerson = secondPerson;
                     secondPerson = null;
