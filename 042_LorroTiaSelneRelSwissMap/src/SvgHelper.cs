@@ -287,7 +287,7 @@ namespace LorroTia.SelneRel.SwissMap
         /// </summary>
         private static string GetViewBoxAndAspectRationString(Boundary boundary)
         {
-            return $"{PRESERVE_ASPECT_RATIO_ATTRIBUTE_KEY}=\"{PRESERVE_ASPECT_RATIO_VALUE}\" {VIEWBOX_ATTRIBUTE_KEY}=\"{boundary.MinX}, {boundary.MinY}, {boundary.MaxX - boundary.MinX}, {boundary.MaxY - boundary.MinY}\" ";
+            return FormattableString.Invariant($"{PRESERVE_ASPECT_RATIO_ATTRIBUTE_KEY}=\"{PRESERVE_ASPECT_RATIO_VALUE}\" {VIEWBOX_ATTRIBUTE_KEY}=\"{boundary.MinX}, {boundary.MinY}, {boundary.MaxX - boundary.MinX}, {boundary.MaxY - boundary.MinY}\" ");
         }
 
         private static string GetTransformationString(int x, int y)
