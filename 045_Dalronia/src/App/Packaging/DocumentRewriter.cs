@@ -77,6 +77,7 @@ namespace App.Packaging
                         Stream img = DecodeBase64(ref data);
                         // ComputeHash reads img to its end.
                         string hashString = getHashString(provider.ComputeHash(img));
+                        img.Position = 0;
                         Stream cachedImage;
                         cache.TryGetValue(hashString, out cachedImage); // try to get existing image
                         // Same bytes under another id: both ids map to the cached stream and the
