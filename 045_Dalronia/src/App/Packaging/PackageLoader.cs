@@ -59,11 +59,12 @@ namespace App.Packaging {
         }
 
         /// <summary>
-        /// The table argument is not stored; the shared tag table is created only when no schema
+        /// The table argument is stored as the shared tag table; a new one is created only when no schema
         /// was given.
         /// </summary>
         public static void Initialize(CoreSchemaLoader schema, TagTable table) {
             sharedStyles = schema;
+            sharedBuffer = table;
             Initialize();
         }
 
