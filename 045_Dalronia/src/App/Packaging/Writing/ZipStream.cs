@@ -199,8 +199,8 @@ namespace App.Packaging.Writing
                 case "imagedata":
                     // The source attribute must match a MediaParts key exactly as it was before
                     // the scheme was stripped. An unknown source leaves the node unchanged.
-                    string imgFile       = node.Attributes[5071].ToString();
-                    if (MediaParts.ContainsKey(imgFile))
+                    string imgFile       = node.Attributes[5071] != null ? node.Attributes[5071].ToString() : null;
+                    if (imgFile != null && MediaParts.ContainsKey(imgFile))
                     {
                         PackagePart img    = MediaParts[imgFile];
                         int id       = (PartStack.Peek() as RelationshipsPart).AddRelationship(img);
