@@ -50,17 +50,17 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Animate one by one.
     /// </summary>
-    public const Int32 AnimateOne = 6;
+    public const Int32 AnimateOne = 7;
 
     /// <summary>
     /// Animate by level.
     /// </summary>
-    public const Int32 AnimateLevel = 7;
+    public const Int32 AnimateLevel = 8;
 
     /// <summary>
     /// Specifies that the organization chart should have user resizeable selection handles.
     /// </summary>
-    public const Int32 ResizeHandles = 8;
+    public const Int32 ResizeHandles = 9;
 
     /// <summary>
     /// Organization chart values.
@@ -96,8 +96,8 @@ namespace Dalronia.Attributes
     #region Method(s)
 
     /// <summary>
-    /// "hierBranch" and "animOne" both store 6, so code that tests for 6 matches either keyword and
-    /// cannot tell them apart. "animLvl" stores 7 and "resizeHandles" stores 8. Any keyword added
+    /// "hierBranch" stores 6 and "animOne" stores 7, so code can tell the two keywords
+    /// apart. "animLvl" stores 8 and "resizeHandles" stores 9. Any keyword added
     /// here needs its own unused number to stay distinguishable.
     /// </summary>
     public override void Parse(
