@@ -127,11 +127,11 @@ namespace BitmapConversion
                     Rectangle area = new Rectangle(0, block * blockRows, src.Width, rows);
                     BitmapData srcData = src.LockBits(area, ImageLockMode.ReadOnly, src.PixelFormat);
                     IntPtr scan = srcData.Scan0;
-                    // Elements are counted per pixel here, not from the stride.
-                    int count = src.Width * blockRows;
+                    // Elements are counted as 32-bit words from the stride, so each row's padding is included.
+                    int count = srcData.Stride / 4 * rows;
                     if (block == blockCount)
                     {
-                        count = Math.Min(count, src.Width * (src.Height - block * blockRows));
+                        count = Math.Min(count, srcData.Stride / 4 * (src.Height - block * blockRows));
                     }
                     CopyToManaged(scan, srcBuffer, 0, count);
                     src.UnlockBits(srcData);
