@@ -190,7 +190,7 @@ namespace Dalronia {
 
         public void IncludeStroke(Vector2D start, Vector2D end, double weight) {
             // With no end point, the stroke is a square of side weight centred on start.
-            if (end.HasNaN()) {
+            if (end.HasNaN() || (end.X == start.X && end.Y == start.Y)) {
                 Include(new Vector2D(start.X + weight/2, start.Y + weight/2));
                 Include(new Vector2D(start.X - weight/2, start.Y - weight/2));
                 return;
