@@ -110,8 +110,8 @@ namespace Dalronia.Charting.Formatting
                 }
 
                 NumberAttribute pth = PS.Attributes[2103] as NumberAttribute;
-                // A fitHeight of zero is kept as it is, while fitWidth needs at least 1. Below
-                // those limits each one becomes -1, meaning not set.
+                // A fitHeight or fitWidth of zero is kept as it is. Below zero each one becomes
+                // -1, meaning not set.
                 if (pth == null || pth.Number < 0)
                 {
                     fitHeight = -1;
@@ -122,7 +122,7 @@ namespace Dalronia.Charting.Formatting
                 }
 
                 NumberAttribute ptw = PS.Attributes[2106] as NumberAttribute;
-                if (ptw == null || ptw.Number < 1)
+                if (ptw == null || ptw.Number < 0)
                 {
                     fitWidth = -1;
                 }
