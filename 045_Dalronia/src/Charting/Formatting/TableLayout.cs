@@ -842,7 +842,7 @@ namespace Dalronia.Charting.Formatting
             {
                 for (int i = columnWidths.Count; i <= column; i++)
                 {
-                    columnWidths.Add(ConvertWidth(StandardColumnWidth));
+                    columnWidths.Add(ConvertWidth(defaultColumnWidth));
                 }
             }
             columnWidths[column] = ConvertWidth(width);
