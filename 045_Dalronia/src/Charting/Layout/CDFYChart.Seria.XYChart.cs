@@ -194,7 +194,7 @@ namespace Dalronia.Charting.Layout
                 double offset = GetIntercept(ys, xs);
                 switch (renderer.Options.Kind)
                 {
-						case StyleKind.Bar2:
+						case StyleKind.Bar2: case StyleKind.Dot:
 							RadarAxis xAxis = renderer.FirstComponent as RadarAxis;
 							RadarAxis yAxis = renderer.SecondComponent as RadarAxis;
 							if ((xAxis != null) && (yAxis != null))
@@ -237,7 +237,7 @@ namespace Dalronia.Charting.Layout
 					double exponent = Slope(LogArray(ys), xs);
 					switch (renderer.Options.Kind)
 					{
-						case StyleKind.Bar2:
+						case StyleKind.Bar2: case StyleKind.Dot:
 							RadarAxis xAxis = renderer.FirstComponent as RadarAxis;
 							RadarAxis yAxis = renderer.SecondComponent as RadarAxis;
 							if ((xAxis != null) && (yAxis != null))
@@ -290,7 +290,7 @@ namespace Dalronia.Charting.Layout
                     double offset = GetIntercept(ys, LogArray(xs));
 					switch (renderer.Options.Kind)
 					{
-						case StyleKind.Bar2:
+						case StyleKind.Bar2: case StyleKind.Dot:
 							RadarAxis xAxis = renderer.FirstComponent as RadarAxis;
 							RadarAxis yAxis = renderer.SecondComponent as RadarAxis;
 							if ((xAxis != null) && (yAxis != null))
@@ -340,7 +340,7 @@ namespace Dalronia.Charting.Layout
                 double exponent = Slope(LogArray(ys), LogArray(xs));
 					switch (renderer.Options.Kind)
 					{
-						case StyleKind.Bar2:
+						case StyleKind.Bar2: case StyleKind.Dot:
 							{
 								RadarAxis xAxis = renderer.FirstComponent as RadarAxis;
 								RadarAxis yAxis = renderer.SecondComponent as RadarAxis;
@@ -387,7 +387,7 @@ namespace Dalronia.Charting.Layout
             case ShapeKind.MovingAverage:
 					switch (renderer.Options.Kind)
 					{
-						case StyleKind.Bar2:
+						case StyleKind.Bar2: case StyleKind.Dot:
 							RadarAxis xAxis = renderer.FirstComponent as RadarAxis;
 							RadarAxis yAxis = renderer.SecondComponent as RadarAxis;
 							if ((xAxis != null) && (yAxis != null))
