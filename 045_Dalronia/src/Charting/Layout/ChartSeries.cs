@@ -280,9 +280,8 @@ namespace Dalronia.Charting.Layout
                             {
                                 dataPoint = _nxml.Children3[0] as TextElement;
 
-                                // This parse uses the current culture, unlike the value parse,
-                                // which uses the invariant culture.
-                                if (dataPoint != null && dataPoint.Name2 != null && Double.TryParse(dataPoint.Name2, out dateValue))
+                                // This parse uses the invariant culture, like the value parse.
+                                if (dataPoint != null && dataPoint.Name2 != null && Double.TryParse(dataPoint.Name2, NumberStyles.Float, CultureInfo.InvariantCulture, out dateValue))
                                 {
                                     // Without a format code a numeric label is not stored at all,
                                     // so any earlier text label for that index is kept.
@@ -298,9 +297,9 @@ namespace Dalronia.Charting.Layout
                                                 var time = new DateTime(0);
                                                 // The value counts seconds from midnight; for
                                                 // example 3725 gives "1:02:05". Time-of-day
-                                                // formatting wraps past 12 hours.
+                                                // formatting wraps past 24 hours.
                                                 time = time.AddSeconds(dateValue);
-                                                text = time.ToString("h:mm:ss");
+                                                text = time.ToString("H:mm:ss");
                                                 break;
                                             case "m/d/yyyy":
                                             case "dd/mm/yyyy":
