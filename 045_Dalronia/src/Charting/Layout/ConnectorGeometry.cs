@@ -68,7 +68,7 @@ internal class ConnectorGeometry
 	}
 
 	// Normal mode treats the value as relative to the default; edge mode uses it as absolute.
-	if (xMode == EdgeMode.Normal)
+	if (xNode != null && xAttr.Attributes[0x16E0] != null && xMode == EdgeMode.Normal)
 	{
 		x += defX;
 	}
@@ -83,7 +83,7 @@ internal class ConnectorGeometry
 			System.Globalization.CultureInfo.InvariantCulture, out y);
 	}
 
-	if (yMode == EdgeMode.Normal)
+	if (yNode != null && yAttr.Attributes[0x16E0] != null && yMode == EdgeMode.Normal)
 	{
 		y += defY;
 	}
