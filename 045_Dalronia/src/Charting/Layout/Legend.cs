@@ -405,6 +405,7 @@ namespace Dalronia.Charting.Layout
             int i;
             int start;
             double step = labels.Count;
+            int drawn = 0;
 
             start = output.Save();
             // Converts the top-down layout into the output's bottom-up coordinates. y starts at
@@ -545,7 +546,7 @@ namespace Dalronia.Charting.Layout
 
                 // Advances at least one equal slot per entry, height / label count. Entries whose
                 // text is shorter still stay evenly spaced.
-                y = Math.Min(y, cliprect.Top - (i2 + 1) * height / step);
+                y = Math.Min(y, cliprect.Top - ++drawn * height / step);
             }
 
             output.RestoreTo(start);
