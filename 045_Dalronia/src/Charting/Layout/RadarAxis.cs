@@ -171,7 +171,7 @@ namespace Dalronia.Charting.Layout
 						break;
 				}
 			}
-			else
+			else if (options.Layout != ValueMode.Percent || (options.Kind != StyleKind.Bar && options.Kind != StyleKind.Line))
 			{
 				foreach (ChartSeries series in rows)
 				{
@@ -237,7 +237,7 @@ namespace Dalronia.Charting.Layout
 				lenght = dec.ToString().Length - 1;
 			}
 			else
-				lenght = Math.Round(d, -(int)Math.Log10(Math.Abs(d))).ToString().Length-2;
+				lenght = Math.Floor(Math.Log10(Math.Abs(d)));
 			majorUnit = first * Math.Pow(10, lenght);
 
 			DocumentElement2 axisXml;
