@@ -125,9 +125,9 @@ namespace Dalronia.Charting.Layout
                     if( filled == true )
                         output.FillPath();
                 }
-                // The lineStart and previousPresent flags carry over from the fill pass. After a
-                // fill, lineStart is already false, so the first point still gets MoveTo only
-                // because of the marker or gap checks.
+                // The previousPresent flag carries over from the fill pass. The lineStart flag is
+                // reset here, so the outline's first point always gets MoveTo.
+                lineStart = true;
                 if( rows[series].HasOverlay == false )
                 {
                     for( int point = 0; point < columnCount; point++ )
