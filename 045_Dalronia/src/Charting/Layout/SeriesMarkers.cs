@@ -298,9 +298,9 @@ namespace Dalronia.Charting.Layout
 			else
 				shape = "";
             // The per-point symbol always replaces the value chosen above. Without one, a shared
-            // marker uses sharedSymbol, which may be empty.
+            // marker uses sharedSymbol unless it is empty, in which case the series shape is used.
             if ((shape = GetSymbol(pointIndex)) == null)
-                shape = hasSharedMarker == true ? sharedSymbol : style.GetShapeName(seriesIndex);
+                shape = hasSharedMarker == true && sharedSymbol != "" ? sharedSymbol : style.GetShapeName(seriesIndex);
             bool fill = true, stroke = true;
             if (!sharedFill || IsFillDisabled(pointIndex))
                 fill = false;
