@@ -404,8 +404,8 @@ namespace Dalronia.Collections
         }
         bool ICollection<System.Collections.Generic.KeyValuePair<TKey, TValue>>.Remove(System.Collections.Generic.KeyValuePair<TKey, TValue> keyValuePair)
         {
-            // Removes by key alone, ignoring whether the stored value matches the pair.
-            return this.Remove(keyValuePair.Key);
+            // Removes only when the stored value matches the pair as well as the key.
+            return ((ICollection<System.Collections.Generic.KeyValuePair<TKey, TValue>>)this).Contains(keyValuePair) && this.Remove(keyValuePair.Key);
         }
         public int Count
         {
@@ -628,9 +628,9 @@ namespace Dalronia.Collections
             {
                 for (int i = 0; i < this.dictionary.UsedCount; i++)
                 {
-                    // Uses the stored value's Equals, so a null stored value of a reference type
-                    // throws here.
-                    if (this.dictionary.Entries[i].HashCode >= 0 && this.dictionary.Entries[i].value.Equals(value))
+                    // Uses object.Equals, so a null stored value of a reference type compares
+                    // without throwing.
+                    if (this.dictionary.Entries[i].HashCode >= 0 && object.Equals(this.dictionary.Entries[i].value, value))
                     {
                         return true;
                     }
