@@ -118,6 +118,8 @@ namespace Dalronia.Collections
             index = previous[index] - 2;
             if (index == -2)
                 throw new IndexOutOfRangeException("Invalid index value.");
+            if (index == -1)
+                return -2;
             return index;
         }
       
