@@ -1,10 +1,10 @@
 namespace Dalronia.Compression.Options
 {
   /// <summary>
-  /// Numbers are the ZIP compression method ids: 0 stored, 8 deflate, 9 deflate64, 12... no: BZip2
-  /// is 11 here, and 99 is the AES marker. Deflate64 takes 9 because it follows 8.
+  /// Numbers are the ZIP compression method ids: 0 stored, 8 deflate, 9 deflate64, 12 BZip2,
+  /// and 99 is the AES marker. Deflate64 takes 9 because it follows 8.
   /// </summary>
-  internal enum CompressionMethod { Stored, Deflated = 8, Deflate64, BZip2 = 11, WinZipAes = 99 }
+  internal enum CompressionMethod { Stored, Deflated = 8, Deflate64, BZip2 = 12, WinZipAes = 99 }
   [System.Flags]
   internal enum DeflateOptions
   {
