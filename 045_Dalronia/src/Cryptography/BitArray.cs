@@ -207,8 +207,8 @@ namespace Dalronia.Cryptography
 
             internal override void InternalIntegerSetter(int start, int end, int value)
             {
-                data &= -1 << (end - start);
-                value &= ~(-1 << (end - start));
+                data &= ~(unchecked((int)(uint.MaxValue >> (31 - end + start))) << start);
+                value &= unchecked((int)(uint.MaxValue >> (31 - end + start)));
                 this.data |= value << start;
             }
 
@@ -317,24 +317,24 @@ namespace Dalronia.Cryptography
 
                 if (firstIndex == lastIndex)
                 {
-                    data[firstIndex] &= -1 << (lastIntIndex - firstIntIndex);
-                    value &= ~(-1 << (lastIntIndex - firstIntIndex));
+                    data[firstIndex] &= ~(unchecked((int)(uint.MaxValue >> (31 - lastIntIndex + firstIntIndex))) << firstIntIndex);
+                    value &= unchecked((int)(uint.MaxValue >> (31 - lastIntIndex + firstIntIndex)));
                     data[firstIndex] |= value << firstIntIndex;
                 }
                 else
                 {
-                    value &= ~(-1 << (lastIntIndex - firstIntIndex));
+                    value &= unchecked((int)(uint.MaxValue >> (31 - end + start)));
                     int firstValue = value;
                     int lastValue = value;
 
                     this.data[firstIndex] &= ~(-1 << firstIntIndex);
                     firstValue <<= firstIntIndex;
 
-                    lastValue >>= (32 - firstIntIndex);
+                    lastValue = unchecked((int)((uint)lastValue >> (32 - firstIntIndex)));
 
-                    this.data[firstIndex] |= firstValue << firstIntIndex;
+                    this.data[firstIndex] |= firstValue;
 
-                    this.data[lastIndex] &= ~(-1 >> (31 - lastIntIndex));
+                    this.data[lastIndex] &= ~unchecked((int)(uint.MaxValue >> (31 - lastIntIndex)));
                     this.data[lastIndex] |= lastValue;
                 }
             }
