@@ -95,8 +95,8 @@ internal class ColorTransforms
 				if (attribute != null && attribute.Type == AttributeSizes.Length &&
 					newColor.ColorSpace.Equals(SRgbColorSpace.Instance))
 				{
-					// Angles are divided by 60000, so 5400000 becomes 90 before the truncating
-					// cast to uint below.
+					// Angles are divided by 60000, so 5400000 becomes 90 degrees, the unit of the
+					// hue below.
 					double off = (double)((LengthAttribute)attribute).GetLength(AttributeKind.None,
 						null, null) / 60000;
 
@@ -115,11 +115,10 @@ internal class ColorTransforms
 						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance,
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance, 1);
-					// A negative offset cast to uint wraps around to a huge value, so the addition
-					// can overflow; the Min against RedBits only bounds results that stay in
-					// range.
-					aRgbIn.Hue = System.Math.Max(0u, System.Math.Min(aRgbIn.Hue + (uint)off,
-						HslColorSpaceInfo.Instance.RedBits));
+					// The offset wraps around the hue circle in either direction.
+					long hueRange = HslColorSpaceInfo.Instance.RedBits;
+					long hue = ((long)aRgbIn.Hue + (long)System.Math.Round(off)) % hueRange;
+					aRgbIn.Hue = (uint)(hue < 0 ? hue + hueRange : hue);
 					HslColorSpace.Instance.ConvertToArgb(
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance,
@@ -193,8 +192,8 @@ internal class ColorTransforms
 						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance,
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance, 1);
-					aRgbIn.Saturation = System.Math.Max(0u, System.Math.Min(
-						aRgbIn.Saturation + (uint)satOff,
+					aRgbIn.Saturation = (uint)System.Math.Max(0.0, System.Math.Min(
+						aRgbIn.Saturation + System.Math.Round(satOff),
 						HslColorSpaceInfo.Instance.GreenBits));
 					HslColorSpace.Instance.ConvertToArgb(
 						new PixelData[] { aRgbIn }, 0,
@@ -232,8 +231,8 @@ internal class ColorTransforms
 						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance,
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance, 1);
-					aRgbIn.Brightness = System.Math.Max(0u, System.Math.Min(
-						aRgbIn.Brightness + (uint)lumOff,
+					aRgbIn.Brightness = (uint)System.Math.Max(0.0, System.Math.Min(
+						aRgbIn.Brightness + System.Math.Round(lumOff),
 						HslColorSpaceInfo.Instance.BlueBits));
 					HslColorSpace.Instance.ConvertToArgb(
 						new PixelData[] { aRgbIn }, 0,
