@@ -152,8 +152,6 @@ namespace Dalronia.Diagrams.Import
             }
 
             outer.Discard(skipCount);
-            // The same page is added a second time, so Pages holds it twice.
-            xdoc.Pages.Add(page);
             return xdoc;
         }
         #endregion
