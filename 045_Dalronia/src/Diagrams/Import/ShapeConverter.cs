@@ -343,7 +343,7 @@ namespace Dalronia.Diagrams.Import
                             continue;
                         }
                         IAttributeValue nodeType = mxnode.Attributes[2302];
-                        if (nodeType == null)
+                        if (nodeType == null || (nodeType.Type != 0 && nodeType.Type != 7))
                             break;
                         switch (nodeType.Type)
                         {
@@ -441,10 +441,11 @@ namespace Dalronia.Diagrams.Import
                     if (layout == null)
                         return;
 
-                    DocumentElement2 arrowType;
+                    DocumentElement2 arrowType = nmXmlMetroTemplate.FindChild(436209864);
+                    arrowType = arrowType != null ? arrowType.FindChild(436210580) : arrowType;
                     // The node shape comes from the layout's shape element. When there is no
                     // element or no type attribute, it falls back to "ellipse".
-                    if ((arrowType = nmXmlMetroTemplate.FindChild(436209864).FindChild(436210580).FindChild(436212353)) != null)
+                    if (arrowType != null && (arrowType = arrowType.FindChild(436212353)) != null)
                     {
                         IAttributeValue attr;
                         if ((attr = arrowType.Attributes[5695]) != null)
@@ -497,7 +498,7 @@ namespace Dalronia.Diagrams.Import
                     boxColor = GetGradientColor(content, 0, type);
             IAttributeValue nodeId = node.FindChild(436211818).Attributes[4137];
             if (nodeId != null)
-                if ((content = nodeShape.ElementsByName[nodeId.ToString()]) != null)
+                if (nodeShape.ElementsByName.TryGetValue(nodeId.ToString(), out content) && content != null)
                     boxColor = boxColor ?? GetGradientColor(content.FindChild(436209646), index, type);
             boxColor = boxColor ?? NodeShape.FillColor;
             boxColor = boxColor ?? ColorTable.Colors["black"];
@@ -528,7 +529,7 @@ namespace Dalronia.Diagrams.Import
             }
             IAttributeValue nodeId = node.FindChild(436211818).Attributes[4137];
             if (nodeId != null)
-                if ((content = nodeShape.ElementsByName[nodeId.ToString()]) != null)
+                if (nodeShape.ElementsByName.TryGetValue(nodeId.ToString(), out content) && content != null)
                     boxColor = boxColor ?? GetGradientColor(content.FindChild(436210661), index, type);
             boxColor = boxColor ?? NodeShape.FillColor;
             if (boxColor == null)
@@ -643,7 +644,7 @@ namespace Dalronia.Diagrams.Import
             double cx = bounds.Width;
             double cy = bounds.Height;
             double scale = Math.Min(target.Width / cx, target.Height / cy);
-            bool flag = target.Width / cx > target.Height / cy;
+            bool flag = target.Width / cx < target.Height / cy;
             if (flag)
             {
                 matrix = new AffineMatrix(scale, 0, 0, scale, target.Left - (scale * x1), target.Bottom + target.Height / 2 - (scale * (ty + cy / 2)));
