@@ -154,9 +154,9 @@ namespace Document.Formatting
 			}
 			if (bytes.Length == 2)
 			{
-				short value = BitConverter.ToInt16(bytes, 0);
-				this.ForePattern = (n66DC.n66DD)(value << 11 >> 11);
-				this.BackPattern = (n66DC.n66DD)(value << 2 >> 7);
+				ushort value = BitConverter.ToUInt16(bytes, 0);
+				this.ForePattern = (n66DC.n66DD)(value & 0x1F);
+				this.BackPattern = (n66DC.n66DD)((value >> 5) & 0x1F);
 				this.Pattern = (ShadingDescriptor.ShadingPattern)(value >> 10);
 				return;
 			}
