@@ -276,16 +276,16 @@ namespace Dalronia.Documents.Formatting.Attributes
 					// Only the second and third operands are scaled by 65536; the first is assumed
 					// to be in fixed units already. E.g. first 0, second 90, third 0 gives
 					// 5898240.
-					return first.GetLength(unit, context, state) + second.GetLength(unit, context, state) * 65536 + third.GetLength(unit, context, state) * 65536;
+					return first.GetLength(unit, context, state) + second.GetLength(unit, context, state) * 65536 - third.GetLength(unit, context, state) * 65536;
 				case  Ellipse :
 					return Math.Floor(third.GetLength(unit, context, state) *
 						Math.Sqrt(1 - Math.Pow(first.GetLength(unit, context, state) / second.GetLength(unit, context, state), 2)) + 0.5d);
 				// Ellipse evaluates third * sqrt(1 - (first/second)^2), rounded to nearest; e.g.
 				// 100, 200, 50 gives round(50 * 0.866) = 43. A ratio above 1 yields NaN.
 				case  Tan :
-					// Unlike Sin and Cos, the angle here is not divided by 65536, so the radian
-					// value is used as it stands.
-					return Math.Floor(first.GetLength(unit, context, state) * Math.Tan(second.GetLength(AttributeKind.Radian, context, LengthConverter.ShapeAxis.FullTurn)) + 0.5d);
+					// As in Sin and Cos, the angle is divided by 65536 to remove the fixed-point
+					// scaling.
+					return Math.Floor(first.GetLength(unit, context, state) * Math.Tan(second.GetLength(AttributeKind.Radian, context, LengthConverter.ShapeAxis.FullTurn) / 65536) + 0.5d);
 				// An unknown type code evaluates to NaN rather than throwing.
 				default:
 					return double.NaN;
