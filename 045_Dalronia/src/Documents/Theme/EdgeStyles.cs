@@ -202,12 +202,12 @@ namespace Dalronia.Documents.Theme
         /// </returns>
         public bool Equals(EdgeStyles other)
         {
-            // Compares the stored top, bottom, left, right, inside and base fields, not getter
+            // Compares the stored top, bottom, left, right, inside, start, end and base fields, not getter
             // results. An edge left null and an edge set to the same object as Base therefore
             // compare unequal.
             if (object.ReferenceEquals(null, other)) return false;
             if (object.ReferenceEquals(this, other)) return true;
-            return object.Equals(other._Top, _Top) && object.Equals(other._Bottom, _Bottom) && object.Equals(other._Left, _Left) && object.Equals(other._Right, _Right) && object.Equals(other._InsideHorizontal, _InsideHorizontal) && object.Equals(other._InsideVertical, _InsideVertical) && object.Equals(other._Base, _Base);
+            return object.Equals(other._Top, _Top) && object.Equals(other._Bottom, _Bottom) && object.Equals(other._Left, _Left) && object.Equals(other._Right, _Right) && object.Equals(other._InsideHorizontal, _InsideHorizontal) && object.Equals(other._InsideVertical, _InsideVertical) && object.Equals(other._Start, _Start) && object.Equals(other._End, _End) && object.Equals(other._Base, _Base);
         }
 
         /// <summary>
@@ -244,6 +244,8 @@ namespace Dalronia.Documents.Theme
                 result = (result * 397) ^ (_Right != null ? _Right.GetHashCode() : 0);
                 result = (result * 397) ^ (_InsideHorizontal != null ? _InsideHorizontal.GetHashCode() : 0);
                 result = (result * 397) ^ (_InsideVertical != null ? _InsideVertical.GetHashCode() : 0);
+                result = (result * 397) ^ (_Start != null ? _Start.GetHashCode() : 0);
+                result = (result * 397) ^ (_End != null ? _End.GetHashCode() : 0);
                 result = (result * 397) ^ (_Base != null ? _Base.GetHashCode() : 0);
                 return result;
             }
