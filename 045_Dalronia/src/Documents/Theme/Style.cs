@@ -369,9 +369,9 @@ namespace Dalronia.Documents.Theme
             List<Style> saigo = new List<Style>();
             foreach (Style s in this.Chain)
             {
-                // Locked styles of the scope's kind are dropped unless they are the scope, so a
-                // sibling locked style cannot leak in.
-                if (this.Scope != null && s.IsLocked && s.Type == this.Scope.Type && !object.ReferenceEquals(this.Scope, s))
+                // Locked styles of the scope's kind are dropped unless they are the scope or this
+                // style, so a sibling locked style cannot leak in.
+                if (this.Scope != null && s.IsLocked && s.Type == this.Scope.Type && !object.ReferenceEquals(this.Scope, s) && !object.ReferenceEquals(this, s))
                     continue;
                 // Document-kind styles go last so every other style outranks them, while the
                 // relative order within each group is kept; duplicates are dropped.
@@ -538,8 +538,10 @@ namespace Dalronia.Documents.Theme
         /// </summary>
         public int CompareTo(Style other)
         {
+            if (this.Type == SectionKind.Document)
+                return other.Type == SectionKind.Document ? 0 : 1;
             if (other.Type == SectionKind.Document)
-                return 1;
+                return -1;
             return 0;
         }
 
