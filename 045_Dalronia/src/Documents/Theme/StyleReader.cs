@@ -129,9 +129,10 @@ namespace Dalronia.Documents.Theme
                 }
 
                 // A style whose Language names itself is not scoped to itself and falls back to
-                // defaultStyle. Any other Language value must be a key in styles, or the indexer
-                // throws KeyNotFoundException.
-                if (pair.Value.Get<String>(Keys.Language) != null && pair.Value.Get<String>(Keys.Language) != pair.Key)
+                // defaultStyle. A Language value that is not a key in styles also falls back to
+                // defaultStyle.
+                if (pair.Value.Get<String>(Keys.Language) != null && pair.Value.Get<String>(Keys.Language) != pair.Key
+                    && styles.ContainsKey(pair.Value.Get<String>(Keys.Language)))
                 {
                     pair.Value.Scope = styles[pair.Value.Get<String>(Keys.Language)];
                 }
