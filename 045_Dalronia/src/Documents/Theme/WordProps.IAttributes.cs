@@ -273,9 +273,9 @@ namespace Dalronia.Documents.Theme
 
         public static implicit operator Dalronia.Formatting.Border(BorderSpec spec)
         {
-            // A null spec, or one whose identifier type is None, gives no border, while ToBorder
-            // always builds one.
-            return spec == null || spec.Type.Type == IdentifierType.None
+            // A null spec, or one with no identifier or whose identifier type is None, gives no
+            // border, while ToBorder always builds one.
+            return spec == null || spec.Type == null || spec.Type.Type == IdentifierType.None
                 ? null
                 : new Dalronia.Formatting.Border(spec.Width, spec.Color, spec.Style, false);
         }
