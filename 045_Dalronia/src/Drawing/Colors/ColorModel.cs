@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 
 namespace Dalronia.Drawing.Colors
 {
@@ -86,14 +87,14 @@ namespace Dalronia.Drawing.Colors
             var cs = other as ColorDefinition;
             // The name, values and label must all be set before this is called, otherwise the
             // member calls on them throw.
-            return cs != null && name.Equals(cs.name) && values.Equals(cs.values) && label.Equals(cs.label);
+            return cs != null && name.Equals(cs.name) && ((IStructuralEquatable)values).Equals(cs.values, StructuralComparisons.StructuralEqualityComparer) && label.Equals(cs.label);
         }
 
         public override int GetHashCode()
         {
             // Adding the three hashes together can overflow. Outside a checked context the sum
             // wraps around silently.
-            return name.GetHashCode() + values.GetHashCode() + label.GetHashCode();
+            return name.GetHashCode() + ((IStructuralEquatable)values).GetHashCode(StructuralComparisons.StructuralEqualityComparer) + label.GetHashCode();
         }
 
         #region -- Private Fields --
