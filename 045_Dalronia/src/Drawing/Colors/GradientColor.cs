@@ -267,7 +267,7 @@ namespace Dalronia.Drawing.Colors {
                                     // A stop landing on the same offset as the last one reuses it,
                                     // so two adjacent repeats meet without a duplicate key.
                                     if (current != null && current.Position == offset) {
-                                        current.Out = stop.Out;
+                                        current.Out = converter(stop.Out);
                                     } else {
                                         current = new ColorStop(offset, converter(stop.Color), converter(stop.Out));
                                         stops.Add(current);
@@ -294,7 +294,7 @@ namespace Dalronia.Drawing.Colors {
                                         stops.Add(current);
                                     }
                                     if (current != null && current.Position == offset) {
-                                        current.Out = stop.Out;
+                                        current.Out = converter(stop.Color);
                                     } else {
                                         current = new ColorStop(offset, converter(stop.Out), converter(stop.Color));
                                         stops.Add(current);
@@ -332,7 +332,7 @@ namespace Dalronia.Drawing.Colors {
                                     stops.Add(current);
                                 }
                                 if (current != null && current.Position == offset) {
-                                    current.Out = stop.Out;
+                                    current.Out = converter(stop.Out);
                                 } else {
                                     current = new ColorStop(offset, converter(stop.Color), converter(stop.Out));
                                     stops.Add(current);
