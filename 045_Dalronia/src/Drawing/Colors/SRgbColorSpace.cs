@@ -63,7 +63,7 @@ namespace Dalronia.Drawing.Colors
 				b = 0.0;
 				// Saturation pulls the two non-peak channels toward 1; at saturation 0 every
 				// channel becomes 1.
-				r = r * saturation + 1.0 - saturation;
+				g = g * saturation + 1.0 - saturation;
 				b = b * saturation + 1.0 - saturation;
 			}
 			else if (hue < (2.0 / 6))
