@@ -24,11 +24,11 @@ namespace Dalronia.Drawing.Conversion.Formats
             // the other mask.
             if (bitPosition % 32 != 0)
             {
-                pixel.Hue = (color & Component11Mask);
+                pixel.Hue = (color & Component12Mask) >> 16;
             }
             else
             {
-                pixel.Hue = (color & Component12Mask);
+                pixel.Hue = (color & Component11Mask);
             }
 
             bitPosition += BitsPerPixel;
