@@ -37,9 +37,9 @@ namespace Dalronia.Drawing.Conversion.Formats
             }
             else
             {
-                // The source maximum is multiplied by 100, so a gray of 200 with both maxima at
-                // 255 gives 200 * 255 / 25500 = 2.
-                UInt32 srcScale = (srcFormat.RedBits * 100U);
+                // The source maximum is the divisor, so a gray of 200 with maxima of 255 and
+                // 65535 gives 200 * 65535 / 255 = 51400.
+                UInt32 srcScale = (srcFormat.RedBits);
                 Int32 srcIndex = srcOffset;
                 for (Int32 index = destOffset; srcIndex < end; ++srcIndex, ++index) {
                     PixelData source = src[srcIndex];
