@@ -11,7 +11,7 @@ namespace Dalronia.Drawing.Conversion.Formats
         internal static readonly Format24bppRgbInfo Instance = new Format24bppRgbInfo();
         private Format24bppRgbInfo()
         {
-            this.RedBits = Component11Mask;
+            this.RedBits = 255U;
             this.AlphaBits = 255U;
             this.BitsPerPixel = 24;
             this.Converter = Format32bppArgbConverter.Instance;
