@@ -13,7 +13,7 @@ namespace Dalronia.Drawing.Conversion.Formats
         {
             // Alpha and red share the 255 maximum that the scaling code divides by.
             this.AlphaBits = this.RedBits = 255U;
-            this.BitsPerPixel = 16;
+            this.BitsPerPixel = 32;
             this.Converter = Format32bppArgbConverter.Instance;
         }
 
