@@ -53,7 +53,7 @@ namespace Dalronia.Drawing.Conversion
         }
 
         /// <summary>
-        /// Each row starts at a multiple of stride bytes, so padding at the end of a row is
+        /// Each row starts at offset plus a multiple of stride bytes, so padding at the end of a row is
         /// skipped. Pixels are stored densely, width per row.
         /// </summary>
         public void ReadBlocks(uint[] data, int offset, PixelData[] pixels, int pixelOffset, int width, int height, int stride)
@@ -61,7 +61,7 @@ namespace Dalronia.Drawing.Conversion
             // Example: a stride of 3000 bytes moves each row 24000 bits further on.
             int rowBits = stride * 8;
             int pixelIndex = pixelOffset;
-            int bitOffset = 0;
+            int bitOffset = offset * 32;
             for (int row = 0; row < height; row++)
             {
                 Read(data, bitOffset, pixels, pixelIndex, width);
@@ -74,7 +74,7 @@ namespace Dalronia.Drawing.Conversion
         {
             int rowBits = stride * 8;
             int pixelIndex = pixelOffset;
-            int bitOffset = 0;
+            int bitOffset = offset * 32;
             for (int row = 0; row < height; row++)
             {
                 Write(data, bitOffset, pixels, pixelIndex, width);
@@ -164,6 +164,10 @@ namespace Dalronia.Drawing.Conversion
             if (ReferenceEquals(format, Format32bppPArgb.Instance))
             {
                 return PixelFormat.Format32bppPArgb;
+            }
+            if (ReferenceEquals(format, Format32bppRgb.Instance))
+            {
+                return PixelFormat.Format32bppRgb;
             }
             throw new NotSupportedException("Unsupported pixel format.");
         }
