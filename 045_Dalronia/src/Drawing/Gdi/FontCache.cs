@@ -39,6 +39,7 @@ namespace Dalronia.Drawing.Gdi
 		}
 
 		readonly PrivateFontCollection fontCollection = new PrivateFontCollection();
+		readonly List<IntPtr> fontMemory = new List<IntPtr>();
 		readonly Dictionary<Font, FontFamily> families = new Dictionary<Font, FontFamily>();
 
 		FontFamily this[Font font]
@@ -74,7 +75,7 @@ namespace Dalronia.Drawing.Gdi
 							// copied.
 							Marshal.Copy(buffer.GetBuffer(), 0, memory, length);
 							fontCollection.AddMemoryFont(memory, length);
-							Marshal.FreeHGlobal(memory);
+							fontMemory.Add(memory);
 
 							if (font.Location.TakesOwnership)
 								input.Close();
@@ -92,7 +93,7 @@ namespace Dalronia.Drawing.Gdi
 						Marshal.Copy(converted.GetBuffer(), 0, memory, size);
 
 						fontCollection.AddMemoryFont(memory, size);
-						Marshal.FreeHGlobal(memory);
+						fontMemory.Add(memory);
 					}
 
 					foreach (var family in fontCollection.Families)
@@ -161,6 +162,9 @@ namespace Dalronia.Drawing.Gdi
 			foreach (var f in families.Values)
 				f.Dispose();
 			fontCollection.Dispose();
+			foreach (var m in fontMemory)
+				Marshal.FreeHGlobal(m);
+			fontMemory.Clear();
 		}
 	}
 }
