@@ -200,7 +200,7 @@ namespace Dalronia.Drawing.Gdi
 
                     // With more than two colours, the blend from Apply is resampled: each factor
                     // is looked up in the colour blend and linearly interpolated.
-                    if (colorBlend.Colors.Length > 2)
+                    if (colorBlend.Colors.Length > 2 && blend != null)
                     {
                         var interpolated = new Color[blend.Factors.Length];
                         var count = 0;
@@ -245,11 +245,11 @@ namespace Dalronia.Drawing.Gdi
                         // Only matched factors are kept, so count may be less than the number of
                         // factors.
                         colorBlend = new ColorBlend(count);
-                        interpolated.CopyTo(colorBlend.Colors, 0);
-                        blendPositions.CopyTo(colorBlend.Positions, 0);
+                        Array.Copy(interpolated, colorBlend.Colors, count);
+                        Array.Copy(blendPositions, colorBlend.Positions, count);
                         brush.InterpolationColors = colorBlend;
                     }
-                    else
+                    else if (blend != null)
                         brush.Blend = blend;
                     return brush;
                 }
