@@ -10,10 +10,10 @@ namespace Dalronia.Drawing.Graphics {
     public static readonly byte[] Gif87aSignature = new byte[] { 0x47, 0x49, 0x46, 0x38, 0x37, 0x61 };
     public static readonly byte[] Gif89aSignature = new byte[] { 0x47, 0x49, 0x46, 0x38, 0x39, 0x61 };
     /// <summary>
-    /// TIFF byte order is told apart by the first two bytes; both forms share the third byte.
+    /// TIFF byte order is told apart by the first two bytes; the marker that follows is stored in that byte order.
     /// </summary>
     public static readonly byte[] TiffLittleEndianSignature = new byte[] { 0x49, 0x49, 0x2A };
-    public static readonly byte[] TiffBigEndianSignature = new byte[] { 0x4D, 0x4D, 0x2A };
+    public static readonly byte[] TiffBigEndianSignature = new byte[] { 0x4D, 0x4D, 0x00, 0x2A };
     public static readonly byte[] JpegSignature = new byte[] { 0xFF, 0xD8, 0xFF };
     /// <summary>
     /// Only 4 bytes long, so it can match other data that begins the same way; compare it after the
