@@ -147,6 +147,7 @@ namespace Dalronia.Drawing.Text
                 // the pending text goes out under its own font.
                 if (!entry.Font.font.Equals(run.CurrentFont))
                 {
+                    startNewRun = true;
                     Flush();
                     run.CurrentFont = entry.Font.font;
                 }
@@ -496,7 +497,7 @@ namespace Dalronia.Drawing.Text
                 // With no earlier advance, the padding value is looked up in the owner's kerning
                 // table.
                 double fill = run.Advances.Count == 0
-                    ? navigator.Owner.Kernings[navigator.Owner.Kernings.IndexOf(navigator.KerningIndex)]
+                    ? navigator.Owner.Kernings[navigator.Owner.Kernings.PreviousIndex(navigator.KerningIndex)]
                     : run.Advances[run.Advances.Count - 1];
                 for (int i = run.Advances.Count; i < run.PendingText.Length; i++)
                 {
