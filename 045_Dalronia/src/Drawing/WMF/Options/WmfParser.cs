@@ -141,8 +141,9 @@ namespace Dalronia.Drawing.WMF.Options {
         }
 
         public void Parse(String path, GraphicsContext canvas) {
-            FileStream fs = new FileStream(path, FileMode.Open);
-            Parse(fs, canvas);
+            using (FileStream fs = new FileStream(path, FileMode.Open)) {
+                Parse(fs, canvas);
+            }
         }
 
         public void Parse(Stream stream, GraphicsContext canvas) {
@@ -240,7 +241,7 @@ namespace Dalronia.Drawing.WMF.Options {
             Reader.ReadInt16();
             Reader.ReadInt16();
             Reader.ReadInt16();
-            Reader.ReadBytes((int)((recordSize * 2) - Reader.BaseStream.Length));
+            Reader.ReadBytes((int)(recordEnd - Reader.Position));
         }
         #endregion
 
@@ -322,9 +323,6 @@ namespace Dalronia.Drawing.WMF.Options {
             // Set layout
             Reader.ReadInt16();
             Reader.ReadInt16();
-            Reader.ReadInt16();
-            Reader.ReadInt16();
-            objects.Add(new object());
         }
         #endregion
 
@@ -361,7 +359,7 @@ namespace Dalronia.Drawing.WMF.Options {
             Reader.ReadInt16();
             if (simpliest_format)
                 return;
-            Reader.ReadBytes((int)((recordSize * 2) - Reader.BaseStream.Length));
+            Reader.ReadBytes((int)(recordEnd - Reader.Position));
 
         }
         #endregion
@@ -370,8 +368,8 @@ namespace Dalronia.Drawing.WMF.Options {
         private void OnDibCreatePatternBrush() {
             // Dib create pattern brush
             Reader.ReadInt32();
-            Reader.ReadBytes((int)((recordSize * 2) - Reader.BaseStream.Length));
-            objects.Add(new object());
+            Reader.ReadBytes((int)(recordEnd - Reader.Position));
+            objects.Add(new WmfRecord());
         }
         #endregion
 
@@ -387,21 +385,21 @@ namespace Dalronia.Drawing.WMF.Options {
             Reader.ReadInt16();
             Reader.ReadInt16();
             Reader.ReadInt16();
-            Reader.ReadBytes((int)((recordSize * 2) - Reader.BaseStream.Length));
+            Reader.ReadBytes((int)(recordEnd - Reader.Position));
         }
         #endregion
 
         #region OnEllipse
         private void OnEllipse() {
             // Ellipse
-            int top = Reader.ReadInt16();
-            int left = Reader.ReadInt16();
             int bottom = Reader.ReadInt16();
             int right = Reader.ReadInt16();
+            int top = Reader.ReadInt16();
+            int left = Reader.ReadInt16();
             Canvas.Line((ToX((left + right) / 2)),
                        ToY((top + bottom) / 2),
-                       ToX(Math.Abs(left - right) / 2),
-                       ToY(Math.Abs(top - bottom) / 2));
+                       ToLength(Math.Abs(left - right) / 2),
+                       ToLength(Math.Abs(top - bottom) / 2));
             Canvas.ClosePathFill();
         }
         #endregion
@@ -457,7 +455,7 @@ namespace Dalronia.Drawing.WMF.Options {
             }
 
             int tm = Canvas.Save();
-            Canvas.SetFillColor((new ColorValue(SRgbColorSpace.Instance, new[] {0.0, 0.0, 0.0})));
+            Canvas.SetFillColor((UnitConverter.ToColor(textColor)));
             typeface = CurrentTypeface;
             TextShaper t = new TextShaper();
             TextCursor tk = t.LastNode;
@@ -517,7 +515,7 @@ namespace Dalronia.Drawing.WMF.Options {
             // Line to
             int y = Reader.ReadInt16();
             int x = Reader.ReadInt16();
-            Canvas.SetPosition(ToX(x), ToY(y));
+            Canvas.LineTo(ToPointFFromWords(x, y));
             Canvas.StrokePath();
             Canvas.MoveTo(ToX(x), ToY(y));
         }
@@ -783,7 +781,7 @@ namespace Dalronia.Drawing.WMF.Options {
             Reader.ReadInt16();
             Reader.ReadInt16();
             Reader.ReadInt16();
-            Reader.ReadBytes((int)((recordSize * 2) - Reader.BaseStream.Length));
+            Reader.ReadBytes((int)(recordEnd - Reader.Position));
         }
         #endregion
 
@@ -933,7 +931,7 @@ namespace Dalronia.Drawing.WMF.Options {
             Reader.ReadInt16();
             Reader.ReadInt16();
             Reader.ReadInt16();
-            Reader.ReadBytes((int)((recordSize * 2) - Reader.BaseStream.Length));
+            Reader.ReadBytes((int)(recordEnd - Reader.Position));
         }
         #endregion
 
@@ -950,7 +948,7 @@ namespace Dalronia.Drawing.WMF.Options {
             Reader.ReadInt16();
             Reader.ReadInt16();
             Reader.ReadInt16();
-            Reader.ReadBytes((int)((recordSize * 2) - Reader.BaseStream.Length));
+            Reader.ReadBytes((int)(recordEnd - Reader.Position));
         }
         #endregion
 
@@ -971,7 +969,7 @@ namespace Dalronia.Drawing.WMF.Options {
             t.AppendText(System.Text.Encoding.ASCII.GetString(text), typeface);
             TextCursor tk2 = t.LastNode;
             t.BuildLayout(0, false, Canvas.Document.Resources.n0046);
-            Canvas.ShowTextAt(new TextSpan(tk, tk2), ToLength(x), ToLength(y) - CurrentTypeface.FontSize, TextAlignment.n0428);
+            Canvas.ShowTextAt(new TextSpan(tk, tk2), ToX(x), ToY(y) - CurrentTypeface.FontSize, TextAlignment.n0428);
             Canvas.RestoreTo(tm);
         }
         #endregion
