@@ -303,9 +303,9 @@ namespace Dalronia.Drawing.n0221.n0223
         public const
             uint RedMask = 0x7C00;
 
-        //3F00000
+        //7E00000
         public const
-            uint GreenHighMask = 0x3F00000;
+            uint GreenHighMask = 0x7E00000;
 
         //F8000000
         public const
