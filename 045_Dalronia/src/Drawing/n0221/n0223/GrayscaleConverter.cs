@@ -39,8 +39,8 @@ namespace Dalronia.Drawing.n0221.n0223
 
                     pixelOut.Hue = GetGray(pixel.Hue, pixel.Saturation, pixel.Brightness);
                     // Alpha rescales by the ratio of the two alpha maxima, e.g. 1-bit 1 to 8-bit
-                    // gives 1*255/1 = 255; a source AlphaBits of zero makes this divide by zero.
-                    pixelOut.Alpha = pixel.Alpha * destination_alpha / source_alpha;
+                    // gives 1*255/1 = 255; a source AlphaBits of zero gives full destination alpha.
+                    pixelOut.Alpha = ScaleAlpha(pixel.Alpha, destination_alpha, source_alpha);
                     i++;
                     j++;
                 }
@@ -60,7 +60,7 @@ namespace Dalronia.Drawing.n0221.n0223
                     // Worked example: 5-bit white (31,31,31) into an 8-bit max gives 3100*255/3100
                     // = 255.
                     pixelOut.Hue = (30u * pixel.Hue + 59u * pixel.Saturation + 11u * pixel.Brightness) * max / divisor;
-                    pixelOut.Alpha = pixel.Alpha * destination_alpha / source_alpha;
+                    pixelOut.Alpha = ScaleAlpha(pixel.Alpha, destination_alpha, source_alpha);
                     i++;
                     j++;
                 }
@@ -78,7 +78,7 @@ namespace Dalronia.Drawing.n0221.n0223
                         pixel.Hue * max / source_format.RedBits,
                         pixel.Saturation * max / source_format.GreenBits,
                         pixel.Brightness * max / source_format.BlueBits);
-                    pixelOut.Alpha = pixel.Alpha * destination_alpha / source_alpha;
+                    pixelOut.Alpha = ScaleAlpha(pixel.Alpha, destination_alpha, source_alpha);
                     i++;
                     j++;
                 }
@@ -95,15 +95,14 @@ namespace Dalronia.Drawing.n0221.n0223
             bool same_max = max == source_format.GetMaxComponentBits();
             uint source_alpha = source_format.AlphaBits;
             uint destination_alpha = destination_format.AlphaBits;
-            int max_count = count + source_start;
+            int max_count = count + destination_start;
             int i = source_start;
             int j;
 
             if (same_max)
             {
-                // The loop bound max_count is counted from source_start but compared with j, which
-                // starts at destination_start, so it runs count iterations only when the two
-                // starts are equal.
+                // The loop bound max_count is counted from destination_start and compared with j,
+                // which starts there too, so it runs count iterations.
                 for (j = destination_start; j < max_count; j++)
                 {
                     PixelData color = source[i];
@@ -154,9 +153,8 @@ namespace Dalronia.Drawing.n0221.n0223
             PixelData[] source, int source_start, PixelFormatConverter source_format,
             PixelData[] argb, int argb_start, PixelFormatConverter argb_format, int count)
         {
-            // The same loop bound rule applies here: the count is measured from source_start, and
-            // j starts from argb_start.
-            int max_count = count + source_start;
+            // The loop bound is measured from argb_start, where j starts.
+            int max_count = count + argb_start;
             uint argb_alpha = argb_format.AlphaBits;
             uint source_alpha = source_format.AlphaBits;
             int i = source_start;
@@ -174,7 +172,7 @@ namespace Dalronia.Drawing.n0221.n0223
                     argb_pixel.Brightness = pixel.Brightness;
                     // Colour channels are copied as they are because the ranges match; only alpha
                     // is rescaled.
-                    argb_pixel.Alpha = pixel.Alpha * argb_alpha / source_alpha;
+                    argb_pixel.Alpha = ScaleAlpha(pixel.Alpha, argb_alpha, source_alpha);
                     i++;
                 }
                 return;
@@ -189,7 +187,7 @@ namespace Dalronia.Drawing.n0221.n0223
                 argb_pixel.Hue = pixel.Hue * argb_format.RedBits / source_format.RedBits;
                 argb_pixel.Saturation = pixel.Saturation * argb_format.GreenBits / source_format.GreenBits;
                 argb_pixel.Brightness = pixel.Brightness * argb_format.BlueBits / source_format.BlueBits;
-                argb_pixel.Alpha = pixel.Alpha * argb_alpha / source_alpha;
+                argb_pixel.Alpha = ScaleAlpha(pixel.Alpha, argb_alpha, source_alpha);
                 i++;
             }
         }
@@ -199,7 +197,7 @@ namespace Dalronia.Drawing.n0221.n0223
             PixelData[] argb, int argb_start, PixelFormatConverter argb_format,
             PixelData[] source, int source_start, PixelFormatConverter source_format, int count)
         {
-            int max_count = count + source_start;
+            int max_count = count + argb_start;
             uint argb_alpha = argb_format.AlphaBits;
             uint source_alpha = source_format.AlphaBits;
             int i = source_start;
@@ -241,6 +239,13 @@ namespace Dalronia.Drawing.n0221.n0223
             // Weighted luma with weights 30/59/11 percent; the output stays within the input range
             // since the weights total 100.
             return (30u * red + 59u * green + 11u * blue) / 100u;
+        }
+
+        //-------------------------------------------------------------------
+        private static uint ScaleAlpha(uint alpha, uint to_max, uint from_max)
+        {
+            // A format without alpha counts as fully opaque.
+            return from_max == 0u ? to_max : alpha * to_max / from_max;
         }
 
         //-------------------------------------------------------------------
