@@ -42,8 +42,8 @@ namespace Dalronia.Drawing.n0221.n0223
                     PixelData pixel = source[i];
                     PixelData pixelOut = destination[j];
 
-                    // Zero pixel alpha makes this divide by zero.
-                    pixelOut.Hue = (30u * pixel.Hue + 59u * pixel.Saturation + 11u * pixel.Brightness) * alphae / (100u * pixel.Alpha);
+                    // Zero pixel alpha gives gray 0 instead of dividing by zero.
+                    pixelOut.Hue = pixel.Alpha == 0u ? 0u : (30u * pixel.Hue + 59u * pixel.Saturation + 11u * pixel.Brightness) * alphae / (100u * pixel.Alpha);
                     if (has_alpha)
                     {
                         pixelOut.Alpha = pixel.Alpha * alphaf / alphae;
@@ -64,7 +64,7 @@ namespace Dalronia.Drawing.n0221.n0223
 
                     // Luma is scaled to the destination range first, then un-premultiplied by
                     // alphae / pixel.Alpha.
-                    pixelOut.Hue = (30u * pixel.Hue + 59u * pixel.Saturation + 11u * pixel.Brightness) * max / divisor * alphae / pixel.Alpha;
+                    pixelOut.Hue = pixel.Alpha == 0u ? 0u : (30u * pixel.Hue + 59u * pixel.Saturation + 11u * pixel.Brightness) * max / divisor * alphae / pixel.Alpha;
                     if (has_alpha)
                     {
                         pixelOut.Alpha = pixel.Alpha * alphaf / alphae;
@@ -82,7 +82,7 @@ namespace Dalronia.Drawing.n0221.n0223
 
                     // Channels are scaled one by one because the source maxima differ; truncation
                     // happens at each step.
-                    pixelOut.Hue = (30u * (pixel.Hue * max / source_format.RedBits) +
+                    pixelOut.Hue = pixel.Alpha == 0u ? 0u : (30u * (pixel.Hue * max / source_format.RedBits) +
                         59u * (pixel.Saturation * max / source_format.GreenBits) +
                         11u * (pixel.Brightness * max / source_format.BlueBits)) / 100u * alphae / pixel.Alpha;
                     if (has_alpha)
@@ -104,7 +104,7 @@ namespace Dalronia.Drawing.n0221.n0223
             bool same_max = max == source_format.GetMaxComponentBits();
             uint alphae = source_format.AlphaBits;
             uint alphaf = destination_format.AlphaBits;
-            int max_count = count + source_start;
+            int max_count = count + destination_start;
             int i = source_start;
             int j;
 
@@ -116,7 +116,7 @@ namespace Dalronia.Drawing.n0221.n0223
                     PixelData gray = destination[j];
 
                     // Alpha is computed first because the re-premultiplied colour depends on it.
-                    color.Alpha = gray.Alpha * alphae / alphaf;
+                    color.Alpha = alphaf == 0u ? alphae : gray.Alpha * alphae / alphaf;
                     // Gray is multiplied back by alpha / max alpha, e.g. gray 200 at alpha 128
                     // gives 200*128/255 = 100.
                     color.Hue = color.Saturation = color.Brightness = gray.Hue * color.Alpha / alphae;
@@ -133,8 +133,8 @@ namespace Dalronia.Drawing.n0221.n0223
                     PixelData color = source[i];
                     PixelData gray = destination[j];
 
-                    color.Hue = color.Saturation = color.Brightness = gray.Hue * scale / max;
-                    color.Alpha = gray.Alpha * alphae / alphaf;
+                    color.Alpha = alphaf == 0u ? alphae : gray.Alpha * alphae / alphaf;
+                    color.Hue = color.Saturation = color.Brightness = gray.Hue * scale / max * color.Alpha / alphae;
                     i++;
                 }
             }
@@ -145,10 +145,10 @@ namespace Dalronia.Drawing.n0221.n0223
                     PixelData color = source[i];
                     PixelData gray = destination[j];
 
-                    color.Hue = gray.Hue * source_format.RedBits / max;
-                    color.Saturation = gray.Hue * source_format.GreenBits / max;
-                    color.Brightness = gray.Hue * source_format.BlueBits / max;
-                    color.Alpha = gray.Alpha * alphae / alphaf;
+                    color.Alpha = alphaf == 0u ? alphae : gray.Alpha * alphae / alphaf;
+                    color.Hue = gray.Hue * source_format.RedBits / max * color.Alpha / alphae;
+                    color.Saturation = gray.Hue * source_format.GreenBits / max * color.Alpha / alphae;
+                    color.Brightness = gray.Hue * source_format.BlueBits / max * color.Alpha / alphae;
                     i++;
                 }
             }
@@ -159,7 +159,7 @@ namespace Dalronia.Drawing.n0221.n0223
             PixelData[] source, int source_start, PixelFormatConverter source_format,
             PixelData[] argb, int argb_start, PixelFormatConverter argb_format, int count)
         {
-            int max_count = count + source_start;
+            int max_count = count + argb_start;
             uint argb_alpha = argb_format.AlphaBits;
             uint source_alpha = source_format.AlphaBits;
             int i = source_start;
@@ -175,9 +175,9 @@ namespace Dalronia.Drawing.n0221.n0223
                     // Alpha is set before the colour channels because they are divided by it.
                     argb_pixel.Alpha = pixel.Alpha * argb_alpha / source_alpha;
                     // Un-premultiplies: channel*255/alpha, e.g. 100 at alpha 128 gives 199.
-                    argb_pixel.Hue = pixel.Hue * source_format.AlphaBits / argb_pixel.Alpha;
-                    argb_pixel.Saturation = pixel.Saturation * source_format.AlphaBits / argb_pixel.Alpha;
-                    argb_pixel.Brightness = pixel.Brightness * source_format.AlphaBits / argb_pixel.Alpha;
+                    argb_pixel.Hue = argb_pixel.Alpha == 0u ? 0u : pixel.Hue * source_format.AlphaBits / argb_pixel.Alpha;
+                    argb_pixel.Saturation = argb_pixel.Alpha == 0u ? 0u : pixel.Saturation * source_format.AlphaBits / argb_pixel.Alpha;
+                    argb_pixel.Brightness = argb_pixel.Alpha == 0u ? 0u : pixel.Brightness * source_format.AlphaBits / argb_pixel.Alpha;
                     i++;
                 }
                 return;
@@ -191,9 +191,9 @@ namespace Dalronia.Drawing.n0221.n0223
                 argb_pixel.Alpha = pixel.Alpha * argb_alpha / source_alpha;
                 // Range scaling and un-premultiplying are done in one division; the product can
                 // overflow uint for wide ranges.
-                argb_pixel.Hue = pixel.Hue * source_format.RedBits * source_format.AlphaBits / (argb_format.RedBits * argb_pixel.Alpha);
-                argb_pixel.Saturation = pixel.Saturation * source_format.GreenBits * source_format.AlphaBits / (argb_format.GreenBits * argb_pixel.Alpha);
-                argb_pixel.Brightness = pixel.Brightness * source_format.BlueBits * source_format.AlphaBits / (argb_format.BlueBits * argb_pixel.Alpha);
+                argb_pixel.Hue = argb_pixel.Alpha == 0u ? 0u : pixel.Hue * argb_format.RedBits * source_format.AlphaBits / (source_format.RedBits * argb_pixel.Alpha);
+                argb_pixel.Saturation = argb_pixel.Alpha == 0u ? 0u : pixel.Saturation * argb_format.GreenBits * source_format.AlphaBits / (source_format.GreenBits * argb_pixel.Alpha);
+                argb_pixel.Brightness = argb_pixel.Alpha == 0u ? 0u : pixel.Brightness * argb_format.BlueBits * source_format.AlphaBits / (source_format.BlueBits * argb_pixel.Alpha);
                 i++;
             }
         }
@@ -203,7 +203,7 @@ namespace Dalronia.Drawing.n0221.n0223
             PixelData[] argb, int argb_start, PixelFormatConverter argb_format,
             PixelData[] source, int source_start, PixelFormatConverter source_format, int count)
         {
-            int max_count = count + source_start;
+            int max_count = count + argb_start;
             uint argb_alpha = argb_format.AlphaBits;
             uint source_alpha = source_format.AlphaBits;
             int i = source_start;
@@ -234,11 +234,11 @@ namespace Dalronia.Drawing.n0221.n0223
                 PixelData argb_pixel = argb[j];
 
                 pixel.Alpha = argb_pixel.Alpha * source_alpha / argb_alpha;
-                // Here the divisor is argb_alpha rather than the pixel's own alpha, which differs
-                // from the branch above.
-                pixel.Hue = argb_pixel.Hue * source_format.RedBits * source_alpha / (argb_format.RedBits * argb_alpha);
-                pixel.Saturation = argb_pixel.Saturation * source_format.GreenBits * source_alpha / (argb_format.GreenBits * argb_alpha);
-                pixel.Brightness = argb_pixel.Brightness * source_format.BlueBits * source_alpha / (argb_format.BlueBits * argb_alpha);
+                // Each channel is premultiplied by the pixel's alpha over argb_alpha, while the
+                // branch above divides by source_alpha.
+                pixel.Hue = argb_pixel.Hue * source_format.RedBits * argb_pixel.Alpha / (argb_format.RedBits * argb_alpha);
+                pixel.Saturation = argb_pixel.Saturation * source_format.GreenBits * argb_pixel.Alpha / (argb_format.GreenBits * argb_alpha);
+                pixel.Brightness = argb_pixel.Brightness * source_format.BlueBits * argb_pixel.Alpha / (argb_format.BlueBits * argb_alpha);
                 i++;
             }
         }
