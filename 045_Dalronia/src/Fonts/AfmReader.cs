@@ -51,7 +51,7 @@ namespace Dalronia.Fonts
 			}
 			else
 			{
-				while (ch != -1 && ch != '\r' && ch != 32 && ch != '\t')
+				while (ch != -1 && ch != '\r' && ch != '\n' && ch != 32 && ch != '\t')
 				{
 					buffer.Append((char)ch);
 					ch = stream.ReadByte();
@@ -177,9 +177,13 @@ namespace Dalronia.Fonts
 			{
 				throw new Exception("Incorrect Array");
 			}
-			// The array must close with a standalone "]" token; end of input here loops forever.
+			// The array must close with a standalone "]" token; end of input here is an error.
 			while ((token = this.ReadToken(false)) != "]")
 			{
+				if (token == "" && atEnd)
+				{
+					throw new Exception("Incorrect Array");
+				}
 				arr.Add(token);
 			}
 			return arr;
