@@ -44,7 +44,7 @@ namespace Dalronia.Fonts {
         }
         public static long ReadInt64(byte[] data, int offset) {
             long v = 0;
-            for (int i = 56; i > 0; i -= 8) {
+            for (int i = 56; i >= 0; i -= 8) {
                 long v1 = data[offset++];
                 v1 <<= i;
                 v |= v1;
@@ -88,7 +88,7 @@ namespace Dalronia.Fonts {
         public static double ReadFixed(Stream stream) {
             lock (buffer) {
                 stream.Read(buffer, 0, 4);
-                return (short)((buffer[0] << 8) + buffer[1]) + (uint)((buffer[2] << 8) + buffer[3]) / 40960d;
+                return (short)((buffer[0] << 8) + buffer[1]) + (uint)((buffer[2] << 8) + buffer[3]) / 65536d;
             }
         }
         /// <summary>
