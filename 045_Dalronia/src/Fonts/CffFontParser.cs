@@ -208,7 +208,7 @@ namespace Dalronia.Fonts
 		/// <summary>
 		/// Gets a reference to the Type2CharStrings object.
 		/// </summary>
-		public PsDictionary CharStrings { get { return type1Font.TopDict; } }
+		public PsDictionary CharStrings { get { return type1Font.GetTopDictEntry("CharStrings") as PsDictionary; } }
 
 		/// <summary>
 		/// Gets a reference to the glyphs.
