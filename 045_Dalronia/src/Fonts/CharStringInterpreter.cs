@@ -797,7 +797,8 @@ namespace Dalronia.Fonts
 
         protected void And() // And
         {
-            if (stack.RemoveLast() != 0 && stack.RemoveLast() != 0)
+            double a = stack.RemoveLast(), b = stack.RemoveLast();
+            if (a != 0 && b != 0)
                 stack.AddLast(1);
             else
                 stack.AddLast(0);
@@ -805,7 +806,8 @@ namespace Dalronia.Fonts
 
         protected void Or() // Or
         {
-            if (stack.RemoveLast() != 0 || stack.RemoveLast() != 0)
+            double a = stack.RemoveLast(), b = stack.RemoveLast();
+            if (a != 0 || b != 0)
                 stack.AddLast(1);
             else
                 stack.AddLast(0);
@@ -848,7 +850,7 @@ namespace Dalronia.Fonts
             currentPoint.Y = (int)stack.RemoveFirst();
 
             int dy2 = (int)stack.RemoveFirst();
-            SetWidth(new System.Drawing.Point((int)stack.RemoveFirst(), dy2));
+            SetWidth(new System.Drawing.Point(dy2, (int)stack.RemoveFirst()));
 
             firstOperator = false;
             if (widthOnly)
@@ -982,7 +984,7 @@ namespace Dalronia.Fonts
         protected void Index() // Index
         {
             int index = (int)stack.RemoveLast();
-            if (index < 0) stack.AddLast(stack.Last);
+            if (index < 0) index = 0;
             if (index >= stack.Count) throw new System.Exception("Incorrect using of INDEX operation");
 
             stack.AddLast(stack[stack.Count - 1 - index]);
@@ -1007,7 +1009,8 @@ namespace Dalronia.Fonts
 
         protected void SetCurrentPoint() // SetCurrentPoint
         {
-            outline.MoveTo((int)stack.RemoveLast(), (int)stack.RemoveLast());
+            int y = (int)stack.RemoveLast();
+            outline.MoveTo((int)stack.RemoveLast(), y);
             stack.Clear();
         }
 
