@@ -42,7 +42,7 @@ namespace Dalronia.Fonts {
                         else
                             interval2 = interval + interval1;
                     }
-                    for (; interval < interval2; interval++) {
+                    for (; interval <= interval2; interval++) {
                         if ((int)BigEndianReader.ReadUInt16(data, 4 + (interval - 1) * 2) == glyph)
                             return interval - 1;
                     }
@@ -64,7 +64,7 @@ namespace Dalronia.Fonts {
                         if ((int)BigEndianReader.ReadUInt16(data, 4 + interval * 6) > glyph)
                             break;
                     }
-                    if ((int)BigEndianReader.ReadUInt16(data, 6 + (interval - 1) * 6) > glyph) {
+                    if (interval > 0 && (int)BigEndianReader.ReadUInt16(data, 6 + (interval - 1) * 6) >= glyph) {
                         return glyph - (int)BigEndianReader.ReadUInt16(data, 4 + (interval - 1) * 6)
                             + (int)BigEndianReader.ReadUInt16(data, 8 + (interval - 1) * 6);
                     } else {
