@@ -173,8 +173,9 @@ namespace Dalronia.Fonts {
 		public void Save(Stream stream) {
 			Load();
 			stream.WriteByte(0);
-			stream.WriteByte((byte)(glyphCount - 1));
-			for (int i = 1; i < glyphCount; i++)
+			int nCodes = Math.Min(glyphCount - 1, 255);
+			stream.WriteByte((byte)nCodes);
+			for (int i = 1; i <= nCodes; i++)
 				stream.WriteByte((byte)gidToCidCache[i]);
 		}
 
