@@ -95,12 +95,13 @@ namespace Dalronia.Fonts
 				{
 					for (int j = 0; j < endCodes[i] - startCodes[i] + 1; j++)
 					{
-						// When a lookup falls outside glyphIds, glyph keeps the value from the
-						// previous code.
+						// When a lookup falls outside glyphIds, or the entry is 0, the code
+						// resolves to glyph 0.
 						if (idRangeOffsets[i] != 0)
 						{
 							int glyphIndex = idRangeOffsets[i] - segCount + i + j;
-							if (glyphIndex >= 0 && glyphIndex < glyphIds.Length)
+							glyph = 0;
+							if (glyphIndex >= 0 && glyphIndex < glyphIds.Length && glyphIds[glyphIndex] != 0)
 							{
 								glyph = (ushort)(glyphIds[glyphIndex] + idDeltas[i]);
 							}
