@@ -675,13 +675,14 @@ namespace Dalronia.Fonts
 		/// </summary>
 		public static Font Create(URI location)
 		{
+			Stream stream = null;
 			try
 			{
 				if (!URI.IsLocalPath(location))
 				{
 					return null;
 				}
-				Stream stream = location.OpenRead();
+				stream = location.OpenRead();
 				byte[] array = new byte[17];
 				stream.Read(array, 0, 17);
 				// Rewinds so the chosen parser sees the file from the start of the signature.
@@ -708,6 +709,7 @@ namespace Dalronia.Fonts
 				// the opened stream.
 				if (flag3)
 				{
+					stream.Close();
 					byte[] buffer = File.ReadAllBytes(location.path);
 					return new CIDFontType0(new MemoryStream(buffer, 0, buffer.Length, writable: false, publiclyVisible: true), location);
 				}
@@ -764,10 +766,12 @@ namespace Dalronia.Fonts
 				{
 					return new Type1PfaFont(stream, location);
 				}
+				stream.Close();
 				return null;
 			}
 			catch (Exception)
 			{
+				stream?.Close();
 				return null;
 			}
 		}
@@ -874,7 +878,7 @@ namespace Dalronia.Fonts
 					bool flag4 = false;
 					// Name ID 4 (full name) always wins, and a later record overwrites an earlier
 					// one. Name ID 1 (family) is used only while no name has been set.
-					if (num12 == 4 || (num12 == 1 && fontEntry.name == null))
+					if (num12 == 4 || (num12 == 1 && name == null))
 					{
 						flag4 = true;
 					}
