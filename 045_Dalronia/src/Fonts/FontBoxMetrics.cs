@@ -27,9 +27,9 @@ namespace Dalronia.Fonts
                 anchorPositions[GlyphKind.DescendLine] = (double)descent / scale;
                 anchorPositions[GlyphKind.AscendLine] = (double)ascent / scale;
 
-                // The cap-height line is the baseline plus half the x height. Because that x
-                // height is in font units and not divided by the scale, it stays unscaled.
-                anchorPositions[GlyphKind.CapHeightLine] = anchorPositions[GlyphKind.BaseLine] + xHeight / 2;
+                // The cap-height line is the baseline plus half the x height. The x height is
+                // divided by the scale so it is in the same units as the baseline.
+                anchorPositions[GlyphKind.CapHeightLine] = anchorPositions[GlyphKind.BaseLine] + (double)xHeight / scale / 2;
             }
             // Runs after the positions are filled, so the base keeps them and only computes the
             // offsets.
