@@ -27,6 +27,7 @@ namespace Dalronia.Fonts {
 				stretch = 100;
 				variant = Hinting.Normal;
 				type = Smoothing.Normal;
+				pdf_style = false;
 			}
 
 			public FontFamilyChain.FontFamilyChainBuilder Families {
