@@ -413,8 +413,8 @@ namespace Dalronia.Fonts
 				w.CurrentDictionary.AddRawEntry("/Type", "/CMap");
 				w.CurrentDictionary.AddRawEntry("/CMapName", "/TempCMap");
 				w.CurrentDictionary.BeginDictionaryEntry("/CIDSystemInfo");
-				w.CurrentDictionary.AddString("/Registry", "/Adobe");
-				w.CurrentDictionary.AddString("/Ordering", "/Identity");
+				w.CurrentDictionary.AddString("/Registry", "Adobe");
+				w.CurrentDictionary.AddString("/Ordering", "Identity");
 				w.CurrentDictionary.AddNumber("/Supplement", 0);
 				w.CurrentDictionary.Close();
 				w.CurrentDictionary.AddNumber("/WMode", 0);
