@@ -45,9 +45,15 @@ namespace Dalronia.Fonts
             {
                 return;
             }
+            lock (loadLock)
+            {
+            if(loaded)
+            {
+                return;
+            }
             // Add is private and Load is its only caller, so once this flag is true no entry can
-            // be added or replaced for the rest of the process.
-            loaded = true;
+            // be added or replaced for the rest of the process. It is set only after every Add
+            // below has run.
             
             // The order of the calls below decides only the reverse map. When several names share
             // a code, GetName returns the name whose Add comes last. The names run as capitals in
@@ -4778,6 +4784,8 @@ namespace Dalronia.Fonts
             // on a miss. Moving this line earlier changes neither answer, because no other entry
             // uses 0 or this name.
             Add(".notdef", 0);
+            loaded = true;
+            }
         }
 
         /// <summary>
@@ -4828,7 +4836,11 @@ namespace Dalronia.Fonts
         /// Static field initializers run before the first use of the class, so both maps exist,
         /// empty, when Load first tests this flag.
         /// </summary>
-        static bool loaded = false;
+        static volatile bool loaded = false;
+        /// <summary>
+        /// Guards the one-time filling of both maps in Load.
+        /// </summary>
+        static readonly object loadLock = new object();
         /// <summary>
         /// Name-to-code map with the default ordinal, case-sensitive string comparer. It holds one
         /// entry per distinct name, so a name repeated in Load counts once.
