@@ -356,9 +356,9 @@ namespace Dalronia.Fonts
 			var startAngle = (Math.Atan2(startY - y, startX - x) * 180) / Math.PI;
 			var endAngle = (Math.Atan2(endY - y, endX - x) * 180) / Math.PI;
 
-			// Unlike AddArc, the fourth value passed here is the end angle itself rather than a
-			// sweep.
-			Segments.Add(new PathCommand(new Point((int)x, (int)y), r, startAngle, endAngle));
+			// As in AddArc, the fourth value passed here is the sweep rather than the end angle
+			// itself.
+			Segments.Add(new PathCommand(new Point((int)x, (int)y), r, startAngle, endAngle - startAngle));
 			CurrentPoint = new Point(endX, endY);
 		}
 		
