@@ -63,6 +63,11 @@ namespace Dalronia.Fonts
                 row.MaxWidth = (byte)stream.ReadByte();
                 row.Widths = new byte[this.glyphCount];
                 stream.Read(row.Widths, 0, this.glyphCount);
+                if (this.sizeDeviceRecord > this.glyphCount + 2)
+                {
+                    stream.Position += this.sizeDeviceRecord - (this.glyphCount + 2);
+                }
+
                 this.records.Add(row);
             }
         }
