@@ -50,9 +50,21 @@ namespace Dalronia.Fonts
             }
             int nTablesLength;
             int low;
+            bool longHeader = version == 1;
             for (int i = 0; i < num; i++)
             {
 
+                if (longHeader)
+                {
+                    //  The length of the subtable, in bytes, as a ULONG.
+                    BigEndianReader.ReadUInt32(stream);
+                    //  Circumstances under which this table is used.
+                    low = (int)BigEndianReader.ReadUInt16(stream);
+                    //  The tuple index.
+                    BigEndianReader.ReadUInt16(stream);
+                }
+                else
+                {
                 // The version number of the subtable.
                 version = (int)BigEndianReader.ReadUInt16(stream);
 
@@ -61,6 +73,7 @@ namespace Dalronia.Fonts
                 //  Circumstances under which this table is used.
                 //  The high byte holds the subtable format, the low byte the coverage flags.
                 low = (int)BigEndianReader.ReadUInt16(stream);
+                }
                 // The high byte must be 0 or 0x80; any other value aborts parsing of the whole
                 // table.
                 nTablesLength = low >> 8;
@@ -115,7 +128,7 @@ namespace Dalronia.Fonts
         /// </summary>
         public void Save(Stream stream, IFontInfo fontInfo)
         {
-            BigEndianWriter.WriteUInt16(stream, (uint)version);
+            BigEndianWriter.WriteUInt16(stream, 0);
             int[] rn = kerningData.GetKeys();
             int count = rn.Length;
             BigEndianWriter.WriteUInt16(stream, (uint)count);
