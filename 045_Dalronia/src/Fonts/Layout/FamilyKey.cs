@@ -479,6 +479,7 @@ namespace Dalronia.Fonts.Layout
                             case UnicodeCategory.TitlecaseLetter:
                             case UnicodeCategory.DecimalDigitNumber:
                             case UnicodeCategory.LetterNumber:
+                            case UnicodeCategory.OtherLetter:
                                 //complete last word:
                                 if (lastStart < i)
                                 {
@@ -615,7 +616,10 @@ namespace Dalronia.Fonts.Layout
         /// </summary>
         public static int GetLength(int id)
         {
-            return lengthsById[id];
+            lock (idsByWord)
+            {
+                return lengthsById[id];
+            }
         }
 
         /// <summary>
