@@ -37,18 +37,20 @@ namespace Dalronia.Fonts.Layout
 
 	    private static void SkipElement(System.Xml.XmlReader reader)
 	    {
-		    if (!reader.IsEmptyElement)
-			    reader.Skip();
-		    reader.Read();
+		    if (reader.NodeType == System.Xml.XmlNodeType.Element && !reader.IsEmptyElement)
+			    reader.ReadSubtree().Close();
 	    }
 
 	    /// <summary>
-	    /// Uses the untrimmed name, while IndexFont trims style words first, so for names with
-	    /// style words this key can differ from the keys the font was indexed under.
+	    /// Trims style words from the name first, as IndexFont does, so the keys match the keys
+	    /// the font was indexed under.
 	    /// </summary>
 	    private void RemoveFromIndex(FontEntry font)
 	    {
-		    var key = new FamilyKey(font.Name);
+		    var key = new FamilyKey(font.Name, false);
+		    var keystyle = new FamilyKey.KeyAttributes(key);
+		    if (!ReferenceEquals(key.Segments, keystyle.Segments))
+			    key.Set(keystyle.Segments);
 		    var combinations = 1 << key.Count;
 		    for (var mask = 1; mask < combinations; mask++)
 		    {
@@ -282,6 +284,7 @@ namespace Dalronia.Fonts.Layout
 			    }
 				folders.RemoveAt(found);
 				this.fontListValid = false;
+				matchCache.Clear();
 			}
         }
 
@@ -343,6 +346,7 @@ namespace Dalronia.Fonts.Layout
 		    if (changed)
 		    {
 			    index.Clear();
+			    matchCache.Clear();
 			    foreach (var folder in folders)
 			    {
 				    foreach (var font in folder.Fonts)
