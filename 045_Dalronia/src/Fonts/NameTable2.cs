@@ -296,7 +296,14 @@ namespace Dalronia.Fonts
 
                 // Platforms 0 and 3 are written as big-endian UTF-16, the reverse of the byte swap
                 // when reading.
-                if (record.PlatformId == 3 || record.PlatformId == 0)
+                if (record.PlatformId == 3 && record.EncodingId == 4 && record.LanguageId == 1028)
+                {
+                    byte[] raw = System.Text.Encoding.GetEncoding(950).GetBytes(record.value);
+                    buf = new byte[raw.Length * 2];
+                    for (length = 0; length < raw.Length; length++)
+                        buf[2 * length + 1] = raw[length];
+                }
+                else if (record.PlatformId == 3 || record.PlatformId == 0)
                 {
                     buf = encoding.GetBytes(record.value);
                     for (length = 0; length < record.value.Length; length++)
@@ -320,9 +327,9 @@ namespace Dalronia.Fonts
 
                     for (int j = k + 1; j < num; j++)
                     {
-                        // A duplicate needs equal text, platform and language; the encoding is not
-                        // compared.
-                        if (NameRecords[k].value == NameRecords[j].value && NameRecords[k].PlatformId == NameRecords[j].PlatformId && NameRecords[k].LanguageId == NameRecords[j].LanguageId)
+                        // A duplicate needs equal text, platform, encoding and language, as a
+                        // code page 950 record is stored differently from a UTF-16 one.
+                        if (NameRecords[k].value == NameRecords[j].value && NameRecords[k].PlatformId == NameRecords[j].PlatformId && NameRecords[k].EncodingId == NameRecords[j].EncodingId && NameRecords[k].LanguageId == NameRecords[j].LanguageId)
                         {
                             array[j] = array[k];
                         }
