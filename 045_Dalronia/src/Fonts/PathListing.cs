@@ -88,7 +88,7 @@ namespace Dalronia.Fonts
         {
             get
             {
-                return outline.HasFontSource;
+                return !outline.HasFontSource;
             }
         }
 
@@ -189,7 +189,11 @@ namespace Dalronia.Fonts
             NodeSet set = new NodeSet();
             for (int index = nodeRanges[node].X; index <= nodeRanges[node].Y; index++)
             {
-                set.Add(commands[indexRows[index]]);
+                int row;
+                if (indexRows.TryGetValue(index, out row))
+                {
+                    set.Add(commands[row]);
+                }
             }
             if (set.Count == 0)
             {
