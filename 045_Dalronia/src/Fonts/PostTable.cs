@@ -114,9 +114,9 @@ namespace Dalronia.Fonts
 
                 for (Int32 i = 0; i < count; i++)
                 {
-                    Int32 standardIndex = pabData[i] + i;
+                    Int32 standardIndex = (SByte)pabData[i] + i;
 
-                    if (standardIndex < StandardEncodings.MacGlyphNames.Length)
+                    if (standardIndex >= 0 && standardIndex < StandardEncodings.MacGlyphNames.Length)
                         this.names.Add(StandardEncodings.MacGlyphNames[standardIndex]);
                     else
                         this.names.Add(".notdef");
