@@ -647,8 +647,8 @@ namespace Dalronia.Fonts {
 
             AddUniquePoint(outline.CurrentPoint);
 
-            PenX = x2;
-            PenY = y2;
+            PenX = x3;
+            PenY = y3;
         }
     }
 }
