@@ -437,7 +437,7 @@ namespace Dalronia.Fonts {
         /// </summary>
         public PsDictionary CharStrings
         {
-            get { return fontFile.TopDict; }
+            get { return fontFile.GetTopDictEntry("CharStrings") as PsDictionary; }
         }
 
 		[MetricAttribute(CharsetKind.FontDescriptor, 15)]
