@@ -726,7 +726,7 @@ namespace Dalronia.Fonts {
             int endLevel = loopLevel;
             double inductVar;
             object inductObj;
-            if (begin <= end) {
+            if (step >= 0) {
                 
                 for (inductVar = begin; inductVar <= end && endLevel == loopLevel; inductVar += step) {
                     if (inductVar.Equals(Math.Floor(inductVar))) {
@@ -1579,7 +1579,7 @@ namespace Dalronia.Fonts {
          }
          
          private void SetGray() {
-            double gray = ColorMath.Clamp01(((PsReal)operandStack.Pop()).AsDouble);
+            double gray = ColorMath.Clamp01(((INumericObject)operandStack.Pop()).AsDouble);
          }
          
          private void CurrentGray() {
