@@ -115,7 +115,7 @@ namespace Dalronia.Fonts {
         /// Returns charStrings section
         /// </summary>
 		public PsDictionary CharStrings {
-		    get { return fontFile.TopDict; }
+		    get { return (PsDictionary) fontFile.GetTopDictEntry("CharStrings"); }
 		}
 
         internal override GlyphOutline GetOutline(int glyph)
