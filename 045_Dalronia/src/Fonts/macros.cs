@@ -375,14 +375,15 @@ namespace Dalronia.Fonts
                             case EOL_R: EOL_flag = true; continue;
                             case '(': ch = '('; break;
                             case ')': ch = ')'; break;
+                            case 'n': ch = '\n'; break;
+                            case 'r': ch = '\r'; break;
                             case 't': ch = '\t'; break;
                             case 'b': ch = '\b'; break;
                             case 'f': ch = '\f'; break;
                             case '\\': ch = '\\'; break;
                             default:
                                 // When no octal digit follows the backslash, val stays -1 and an
-                                // exception is thrown. Escapes such as \n and \r reach this path
-                                // too.
+                                // exception is thrown.
                                 long val = -1;
                                 int k; // number of already fetched digits
                                 // Up to three octal digits are read. The character after them is
@@ -486,8 +487,8 @@ namespace Dalronia.Fonts
                     case CharClass.DigitFlag | CharClass.PureDigitFlag | CharClass.HexDigits:
                         if (c == '#')
                         { has_radix = true; continue; }
-                        if (char.ToLower(c) == 'e')
-                        { has_exp = true; continue; }
+                        if (char.ToLower(c) == 'e' && !has_radix)
+                        { has_exp = true; pure_int = false; continue; }
                         if (pure_hex && has_radix)
                         {
                             long val;
@@ -774,9 +775,9 @@ namespace Dalronia.Fonts
                     PsString str = Source as PsString;
                     if (!str.IsBinary)
                     {
-                        // Only parentheses are escaped. Backslashes and control characters are
+                        // Backslashes and parentheses are escaped. Control characters are
                         // written as they are.
-                        writer.Write("({0})", str.Value.Replace("(", "\\(").Replace(")", "\\)"));
+                        writer.Write("({0})", str.Value.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)"));
                     }
                     else
                     {
