@@ -33,8 +33,8 @@ namespace Dalronia {
         }
 
         public void SetZero() {
-            // corner01 is left as it is.
             corner00 = ZeroSpan.corner00;
+            corner01 = ZeroSpan.corner01;
             corner10 = ZeroSpan.corner10;
             corner11 = ZeroSpan.corner11;
         }
