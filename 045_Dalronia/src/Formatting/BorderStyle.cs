@@ -98,7 +98,7 @@ namespace Dalronia.Formatting
 
             // Otherwise the given color becomes the middle shade. If this test also fails, the
             // given color becomes the darkest shade, with two lighter steps above it.
-            if (color.Components[0] >= 0.5 || color.Components[1] <= 0.5 || color.Components[2] >= 0.5)
+            if (color.Components[0] >= 0.5 || color.Components[1] >= 0.5 || color.Components[2] >= 0.5)
                 return new ColorValue[] { color.Lighter, color, color.Darker };
 
             return new ColorValue[] { color.Lighter.Lighter, color.Lighter, color };
