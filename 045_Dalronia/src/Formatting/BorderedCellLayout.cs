@@ -51,6 +51,9 @@ namespace Dalronia.Formatting
 			innerBorders = src.innerBorders.Clone(false);
 			borders = src.borders.Clone(false);
 
+			splitBorders = src.splitBorders;
+			splitInnerBorders = src.splitInnerBorders;
+
 			// When the source shares one rect between levels, the copy shares one as well, so
 			// later offset changes still reach both levels as they do in the source.
 			if (ReferenceEquals(src.edges, src.innerEdges))
