@@ -531,6 +531,10 @@ namespace Dalronia.Formatting.Contents
                 layout.Watchers.Set(wrapper.Id, start);
                 layout.Cursors.Set(wrapper.Id, end);
                 (wrapper.Children4 as List<ContentElement>).AddRange(source.Children4);
+                foreach (ContentElement child in source.Children4)
+                {
+                    child.ParentElement2 = wrapper;
+                }
                 source.Children4.Clear();
                 source.Children4.Add(wrapper);
                 this.Context.Tags.Set(wrapper.Id, direction);
