@@ -591,9 +591,9 @@ namespace Dalronia.Formatting.Contents
                     {
                         var cell = table.GetCell(r, c, ContentKind2.n5DC5);
                         // A spanning cell is written only from its origin slot, so each cell
-                        // appears once. The checks compare Row with the column index and Column
-                        // with the row index.
-                        if (cell.Row == c && cell.Column == r)
+                        // appears once. The checks compare Row with the row index and Column
+                        // with the column index.
+                        if (cell.Row == r && cell.Column == c)
                         {
                             WriteElement(cell.Element2,
                                         xml, tagAttribute, null, null);
@@ -608,7 +608,7 @@ namespace Dalronia.Formatting.Contents
                     xml.WriteAttributeString("row-type", "body");
                     for (int c = 0; c < table.ColumnCount; c++)
                     {
-                        if (table[r, c] != null && table[r, c].Row == c && table[r, c].Column == r)
+                        if (table[r, c] != null && table[r, c].Row == r && table[r, c].Column == c)
                         {
                             WriteElement(table[r, c].Element2,
                                         xml, tagAttribute, null, null);
@@ -624,7 +624,7 @@ namespace Dalronia.Formatting.Contents
                     for (int c = 0; c < table.ColumnCount; c++)
                     {
                         var cell = table.GetCell(r, c, ContentKind2.n7931);
-                        if (cell.Row == c && cell.Column == r)
+                        if (cell.Row == r && cell.Column == c)
                         {
                             WriteElement(cell.Element2,
                                         xml, tagAttribute, null, null);
