@@ -119,6 +119,7 @@ namespace Dalronia.Formatting.Contents.Positions
                     // The source must hold a part for every tag here, or the lookup fails.
                     coordPos.Value.RetreatTo(pos.parts[coordPos.Key]);
                 }
+                Modified = pos.Modified;
             }
             else
             {
@@ -127,7 +128,7 @@ namespace Dalronia.Formatting.Contents.Positions
                     coordPos.Value.RetreatTo(null);
                 }
                 // Retreating to the end also clears the modified flag; retreating to a source
-                // keeps the current flag.
+                // takes the flag of that source.
                 Modified = false;
             }
         }
