@@ -189,6 +189,10 @@ namespace Dalronia.Formatting.Contents.Positions
 						childLimit = pos.ChildPosition.Clone();
 					}
 				}
+				else if (Index == pos.Index && pos.ChildPosition != null)
+				{
+					childLimit = pos.ChildPosition.Clone();
+				}
 			}
 
 			// Null here means nothing can be laid out before the limit.
