@@ -477,9 +477,10 @@ namespace Dalronia.Formatting.Contents.Positions
                     for (var i = 0; i < table.ColumnCount; ++i)
                     {
                         var cell = table[rowIndex, i];
-                        // Here cells are not checked for null, so every slot of that row must hold
-                        // a cell.
-                        if (cell.Row == rowIndex && cell.Column == i)
+                        // Empty slots of that row get no position.
+                        if (cell == null)
+                            cellPositions[i] = null;
+                        else if (cell.Row == rowIndex && cell.Column == i)
                         {
                             cellPositions[i] = new CellPosition(cell,
                                                   cell.Element2.CreatePosition(null, null));
