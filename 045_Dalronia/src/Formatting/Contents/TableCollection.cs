@@ -722,8 +722,8 @@ namespace Dalronia.Formatting.Contents {
         /// </summary>
         bool ICollection<ContentElement>.Contains(ContentElement item)
         {
-            int p = bodyCells.Columns;
-            int q = bodyCells.Rows;
+            int p = bodyCells.Rows;
+            int q = bodyCells.Columns;
 
             for (int i = 0; i < p; i++)
             {
@@ -1413,7 +1413,7 @@ namespace Dalronia.Formatting.Contents {
                 while (MoveToNextCell())
                 {
                     TableCell next = cells[row, column];
-                    if (previous.Row != next.Row || previous.Column != next.Column)
+                    if ((previous.Row != next.Row || previous.Column != next.Column) && next.Row == row)
                     {
                         return true;
                     }
