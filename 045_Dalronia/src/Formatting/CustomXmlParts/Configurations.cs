@@ -123,8 +123,9 @@ namespace Dalronia.Formatting.CustomXmlParts
                 {
                     // Targets that do not start with the custom XML folder are cut to their text
                     // from the second slash on; a target with no slash after the first character
-                    // makes Substring throw.
-                    string partName = item.Value.Target.ToLower().StartsWith("/customxml") ? item.Value.Target : item.Value.Target.Substring(item.Value.Target.IndexOf("/", 1));
+                    // is used as it is.
+                    int slashIndex = item.Value.Target.Length > 1 ? item.Value.Target.IndexOf("/", 1) : -1;
+                    string partName = item.Value.Target.ToLower().StartsWith("/customxml") || slashIndex < 0 ? item.Value.Target : item.Value.Target.Substring(slashIndex);
                     if (string.IsNullOrEmpty(partName))
                         continue;
 
