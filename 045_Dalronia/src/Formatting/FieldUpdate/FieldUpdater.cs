@@ -159,8 +159,11 @@ namespace Dalronia.Formatting.FieldUpdate
         {
             if (node.source.Name.LocalName.Code == 5302)
             {
-                foreach (TextElement innerRun in node.source.Children3)
+                foreach (var innerChild in node.source.Children3)
                 {
+                    var innerRun = innerChild as TextElement;
+                    if (innerRun == null)
+                        continue;
                     if (innerRun.HasClass(string.Empty) && innerRun.HasClass("TOC"))
                         return false;
                 }
