@@ -164,10 +164,9 @@ namespace Dalronia.Formatting.Layout
 								fixedWidth -= ranges[col].Max;
 								if (!ranges[col].IsStar) openCount++;
 							}
-							// This break leaves the whole cell loop, so cells after the first
-							// spanned fixed-width cell that crosses a percentage column are not
-							// read.
-							if (hasPercent) break;
+							// A spanned fixed-width cell that crosses a percentage column is
+							// skipped; the cells after it are still read.
+							if (hasPercent) continue;
 							if (fixedWidth > 0)
 							{
 								if (openCount > 0)
@@ -697,11 +696,12 @@ namespace Dalronia.Formatting.Layout
 						preferredSum += preferred[i];
 						if (!(preferred[i] >= minWidths[i])) fits = false;
 					}
-					// The shortfall is spread evenly when a preferred width is below a minimum or
-					// all preferred widths are zero. Otherwise it is weighted by how far each
+					// The shortfall is spread evenly when a preferred width is below a minimum,
+					// all preferred widths are zero, or all preferred widths equal their minimums.
+					// Otherwise it is weighted by how far each
 					// preferred width sits above its minimum. Negative weights are clipped to
 					// zero.
-					if (!fits || preferredSum == 0)
+					if (!fits || preferredSum == 0 || preferredSum == minSum)
 					{
 						var delta = offsetY - maxSum;
 						if (delta > 0)
@@ -736,8 +736,8 @@ namespace Dalronia.Formatting.Layout
 						{
 							for (int i = cell.Column; i < cell.Column + cell.ColumnSpan; i++)
 							{
-								// The divisor is zero when the preferred widths equal the
-								// minimums, and the share then comes out as infinity or NaN.
+								// The divisor is positive here, as the preferred widths exceed
+								// the minimums in total.
 								maxWidths[i]
 									+=
 									Math.Max(0, (offsetY - maxSum) * (preferred[i] - minWidths[i]) / (preferredSum - minSum))
