@@ -449,7 +449,7 @@ namespace Dalronia.Formatting.Layout {
 							}
 						}
 						if (inherited.Count != 0) {
-							if (measure.Spans[column].Lines != null) {
+							if (measure.Spans[column].Lines != null && measure.Spans[column].Pending != null) {
 								foreach (int key in inherited.Keys) {
 									measure.Spans[column].Pending.AddIfAbsent(key, inherited[key]);
 								}
@@ -507,7 +507,7 @@ namespace Dalronia.Formatting.Layout {
 						// column, so they are not emitted twice.
 						for (int frame = columnArea.ChildFrames.Count - 1; frame >= 0; frame--) {
 							if (columnArea.ChildFrames[frame].Context.NeedsWrapper(columnArea.ChildFrames[frame].Content)) {
-								bool placed = best.FindAreaFor(columnArea.ChildFrames[frame]) != null;
+								bool placed = best != null && best.FindAreaFor(columnArea.ChildFrames[frame]) != null;
 								if (placed) {
 									columnArea.ChildFrames.items.RemoveAt(frame);
 								}
