@@ -586,9 +586,8 @@ namespace Dalronia.Formatting.Layout
                 }
                 else
                 {
-                    // A stored null here makes the unboxing cast throw rather than return an empty
-                    // value.
-                    return (T)PropertyStore.Entries[index].value;
+                    // A stored null here unboxes to an empty value.
+                    return (Nullable<T>)PropertyStore.Entries[index].value;
                 }
             }
         }
@@ -615,7 +614,7 @@ namespace Dalronia.Formatting.Layout
             int index = this.PropertyStore.FindEntry(key, hash);
             if (index == -1)
             {
-                // An empty nullable is stored as null, which GetNullableProperty cannot read back.
+                // An empty nullable is stored as null, which GetNullableProperty reads back as empty.
                 this.PropertyStore.Insert(hash, key, value.HasValue ? (object)value.Value : null);
             }
             else
