@@ -151,7 +151,9 @@ namespace Dalronia.Formatting.Layout
             }
             // Fallback when nothing can cut the line: one segment that spans the margins, flagged
             // as the default.
-            segments.Add(Thickness.CreateInner(root.Edges, 0.0, 0.0, margins[root.Edges.Begin], margins[root.Edges.End]));
+            segments.Add(root != null
+                ? Thickness.CreateInner(root.Edges, 0.0, 0.0, margins[root.Edges.Begin], margins[root.Edges.End])
+                : Thickness.CreateInner(Edges, 0.0, 0.0, margins[Edges.Begin], margins[Edges.End]));
             isDefault = true;
             return segments;
         }
