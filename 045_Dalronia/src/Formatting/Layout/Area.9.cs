@@ -26,18 +26,18 @@ namespace Dalronia.Formatting.Layout
         private bool IsLeadingCell(int current, int count)
         {
             // With the Right edge the first and last cells swap roles.
-            if (Edges.Over == Edges.Right && current == count - 1)
+            if (Edges.Over == Edges.Right)
             {
-                return true;
+                return current == count - 1;
             }
             return current == 0;
         }
 
         private bool IsTrailingCell(int current, int count)
         {
-            if (Edges.Over == Edges.Right && current == 0)
+            if (Edges.Over == Edges.Right)
             {
-                return true;
+                return current == 0;
             }
             return current == count - 1;
         }
@@ -593,7 +593,7 @@ namespace Dalronia.Formatting.Layout
             }
 
             ComputeCellSizes(node, false);
-            if (!Double.IsNaN(tableWidth) && !Double.IsInfinity(tableWidth))
+            if ((useContent || node.FootMode == TableCollection.CellMode.Custom) && !Double.IsNaN(tableWidth) && !Double.IsInfinity(tableWidth))
             {
                 tableWidth -= margin;
             }
