@@ -368,15 +368,14 @@ namespace Dalronia.Formatting.Layout {
             }
         }
         /// <summary>
-        /// Returns an empty Bounds with side -1 when every candidate in slots 0..4 is null. In that
-        /// case the cell candidate is never consulted.
+        /// Returns an empty Bounds with side -1 when every candidate in slots 0..5 is null.
         /// </summary>
         private Bounds PickBorder(Border[] candidates, Side side) {
             Border border = null;
             Border start = null;
             Border end = null;
             int i = 0;
-            for (; i < 5; i++) {
+            for (; i < 6; i++) {
                 if (candidates[i] != null) {
                     border = candidates[i];
                     break;
@@ -665,6 +664,10 @@ namespace Dalronia.Formatting.Layout {
                         bottom = start.Table.pageStyle.Margins[start.Table.pageStyle.Index - 1].Top/2;
                     }
                 } else {
+                    top = start.Table.pageStyle.Margins[0].Left;
+                    if (start.Table.RowSizes[0].IsSeparate) {
+                        top += start.Table.RowSizes[0].Spacing/2;
+                    }
                     bottom = start.Table.pageStyle.Margins[start.Table.pageStyle.Index - 1].Top;
                     if (start.Table.RowSizes[start.Table.RowSizes.Length - 1].IsSeparate) {
                         bottom += start.Table.RowSizes[0].Spacing/2;
