@@ -78,6 +78,8 @@ namespace Dalronia.Formatting.Layout
 				else if ((state.Measurement.Flags & Text::TextFlags.Generated) == 0)
 					switch (state.Measurement.Flags & Text::TextFlags.BreakMask)
 					{
+					case Text::TextFlags.None:
+						break;
 					case Text::TextFlags.LineBreak: // by newline
 						if (!TryRender(state))
 						{
