@@ -54,12 +54,12 @@ namespace Dalronia.Formatting.Layout.Nodes {
         protected FormattingNode FindPageAncestor() {
             FormattingNode srcRect = (FormattingNode) Parent;
 
-            // Climbs past non-breakable ancestors, Root2 ancestors and those whose content has no
-            // source, but always stops at a Marker or Page. Content is dereferenced here, so every
-            // ancestor passed must have content.
+            // Climbs past non-breakable ancestors, Root2 ancestors and those that have no content
+            // or whose content has no source, but always stops at a Marker or Page.
             while (srcRect != null && 
                           ((!srcRect.Definition.Breakable || 
                             srcRect.Definition.Type == ElementKind.Root2 || 
+                            srcRect.Content == null ||
                             srcRect.Content.source == null) && (
                               srcRect.Definition.type != ElementKind.Marker && 
                               srcRect.Definition.type != ElementKind.Page))) {
