@@ -371,6 +371,10 @@ namespace Dalronia.Formatting.Layout
                     {
                         collapseEnd = true;
                     }
+                    else if (i == children.Count - 1)
+                    {
+                        collapseEnd = originalEnd;
+                    }
                     children[i].ApplyScale(tolerance, collapseStart, collapseEnd);
                     if (i == 1)
                     {
