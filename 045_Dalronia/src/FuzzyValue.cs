@@ -708,8 +708,9 @@ namespace Dalronia
 					{
 						// Only this branch resets the builder; after a cache lookup it keeps its
 						// settings.
+						var result = new Data(this);
 						Reset();
-						return new Data(this);
+						return result;
 					}
 				}
 			}
