@@ -31,7 +31,8 @@ namespace Dalronia.IO
             {
                 bufferedLength = index + 1;
                 buffer = new byte[bufferedLength];
-                stream.Read(buffer, 0, (int)bufferedLength);
+                bufferedLength = ReadFully(buffer, 0, (int)bufferedLength);
+                Array.Resize(ref buffer, (int)bufferedLength);
             }
             else
             {
@@ -41,9 +42,29 @@ namespace Dalronia.IO
 
                 Array.Copy(buffer, 0, enlarged, 0, buffer.Length);
 
-                stream.Read(enlarged, buffer.Length, (int)bufferedLength - buffer.Length);
+                bufferedLength = buffer.Length + ReadFully(enlarged, buffer.Length, (int)bufferedLength - buffer.Length);
+                Array.Resize(ref enlarged, (int)bufferedLength);
                 buffer = enlarged;
             }
+        }
+
+        private int ReadFully(byte[] target, int offset, int count)
+        {
+            int total = 0;
+
+            while (total < count)
+            {
+                int read = stream.Read(target, offset + total, count - total);
+
+                if (read <= 0)
+                {
+                    break;
+                }
+
+                total += read;
+            }
+
+            return total;
         }
 
         public void StopBuffering()
@@ -71,6 +92,12 @@ namespace Dalronia.IO
             if (buffering)
             {
                 EnsureBuffered(position - 1);
+
+                if (position - 1 >= bufferedLength)
+                {
+                    position--;
+                    return -1;
+                }
 
                 return buffer[position - 1];
             }
@@ -148,14 +175,18 @@ namespace Dalronia.IO
 
         public override int Read(byte[] buffer, int offset, int count)
         {
-            long lastIndex = offset + count - 1;
+            long lastIndex = position + count - 1;
 
-            count = (int)(lastIndex - offset + 1);
+            count = (int)(lastIndex - position + 1);
 
             if (buffering)
             {
                 EnsureBuffered(lastIndex);
-                Array.Copy(this.buffer, position, buffer, offset, count);
+                count = (int)Math.Max(Math.Min(count, bufferedLength - position), 0);
+                if (count > 0)
+                {
+                    Array.Copy(this.buffer, position, buffer, offset, count);
+                }
             }
             else
             {
@@ -173,7 +204,7 @@ namespace Dalronia.IO
                 return read + buffered;
             }
 
-            position = lastIndex + 1;
+            position += count;
 
             return count;
         }
