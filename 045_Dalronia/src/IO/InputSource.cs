@@ -157,7 +157,7 @@ namespace Dalronia.IO
 				return new InputSource(file, uri, string.Empty, parent, string.Empty, true, true, cache);
 			}
 
-			WebRequest webRequest = WebRequest.Create(baseUri);
+			WebRequest webRequest = WebRequest.Create(uri);
 
 			WebResponse webResponse = webRequest.GetResponse();
 
