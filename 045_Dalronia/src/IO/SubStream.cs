@@ -133,8 +133,8 @@ namespace Dalronia.IO {
             Stream stream) {
             // Only when the whole range sits in the cache can it be written in one call.
             if
-             (buffer != null && length == cacheCount) {
-                stream.Write(buffer, 0, length);
+             (buffer != null && length == cacheCount - bufferStart) {
+                stream.Write(buffer, bufferStart, length);
             } else {
                 // Position is reset to 0 and then advanced a cache at a time; the setter refills
                 // when it leaves the cache.
@@ -142,9 +142,10 @@ namespace Dalronia.IO {
                 while
                  (Position < length) {
                     FillCache();
-                    stream.Write(buffer, 0, cacheCount);
+                    int chunk = cacheCount - cachePosition;
+                    stream.Write(buffer, cachePosition, chunk);
                     Position +=
-                     cacheCount;
+                     chunk;
                 }
             }
         }
@@ -313,11 +314,11 @@ int
                 cachePosition =
                  (int)offset -
                 cacheOffset; break;
-            // Here offset counts back from the end: length 50 and offset 10 give position 40.
+            // Here offset is relative to the end: length 50 and offset -10 give position 40.
             case
              SeekOrigin.End:
                 cachePosition =
-                 length - (int)offset -
+                 length + (int)offset -
                 cacheOffset; break;
             case
              SeekOrigin.Current:
@@ -334,7 +335,7 @@ int
                 // the range, the old position is restored before throwing.
                 if
                  (!
-                FillCache()) {
+                FillCache() && cacheOffset + cachePosition != length) {
                      cachePosition
                      = previous;
                     throw
