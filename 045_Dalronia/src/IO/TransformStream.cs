@@ -139,6 +139,8 @@ namespace Dalronia.IO
 
             transform.TransformBlock(buffer, offset, read, buffer, offset);
 
+            position += read;
+
             return read;
         }
 
