@@ -384,8 +384,18 @@ namespace Dalronia.IO
 				if (previousState != Pending)
 					throw new InvalidOperationException("You can set a result only once");
 
-				if (_manualResetEvent != null)
-					_manualResetEvent.Set();
+				ManualResetEvent mre = _manualResetEvent;
+				if (mre != null)
+				{
+					try
+					{
+						mre.Set();
+					}
+					catch (ObjectDisposedException)
+					{
+						// The waiter has already been released and closed the handle.
+					}
+				}
 
 				if (_callback != null)
 					_callback(this);
