@@ -85,7 +85,7 @@ namespace Imaging.Core
 
             for (int i = 0; i < bitCount; i++)
             {
-                byte bit = (byte)((value << (32 - (bitCount - i))) >> 31);
+                byte bit = (byte)(((uint)value << (32 - (bitCount - i))) >> 31);
 
                 if (!WriteBit(bit))
                 {
