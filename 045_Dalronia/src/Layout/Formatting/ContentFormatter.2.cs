@@ -396,7 +396,7 @@ namespace Dalronia.Layout.Formatting
                                 DocumentElement2 inner = graphic.FindChild(268439544);
                                 // Wrapping is cancelled under a 2296 or 2465 great-grandparent
                                 // only when attribute 4371 of the inner child has type 6.
-                                if (inner.Attributes[4371].Type == 6)
+                                if (inner != null && inner.Attributes[4371] != null && inner.Attributes[4371].Type == 6)
                                 {
                                     wrap = false;
                                 }
@@ -593,11 +593,14 @@ namespace Dalronia.Layout.Formatting
                 case 5302:
                     if (Fields.HasOpenField("TOC"))
                     {
-                        // Enumerating as TextElement casts every child. Each child must be a
-                        // TextElement.
-                        foreach (TextElement text in node.Children3)
+                        // Only text children are tagged; other children are skipped.
+                        foreach (DocumentElement2 tocChild in node.Children3)
                         {
-                            text.classes.Add("TOC");
+                            TextElement text = tocChild as TextElement;
+                            if (text != null)
+                            {
+                                text.classes.Add("TOC");
+                            }
                         }
                     }
                     isInline = true;
