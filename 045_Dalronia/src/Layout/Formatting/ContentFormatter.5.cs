@@ -348,7 +348,7 @@ namespace Dalronia.Layout.Formatting
 						}
 						// When the previous section has only a default header and no odd or even
 						// header, that default header serves as this section's odd header.
-						if (!masterPageName.elementsByTag.ContainsKey(names.LookupTag("even-header")) && !masterPageName.elementsByTag.ContainsKey(names.LookupTag("odd-header")) && masterPageName.elementsByTag.ContainsKey(names.LookupTag("default-header")))
+						if (!template.ContainsKey(names.LookupTag("odd-header")) && !masterPageName.elementsByTag.ContainsKey(names.LookupTag("even-header")) && !masterPageName.elementsByTag.ContainsKey(names.LookupTag("odd-header")) && masterPageName.elementsByTag.ContainsKey(names.LookupTag("default-header")))
 								template.Add(names.LookupTag("odd-header"), masterPageName.elementsByTag[names.LookupTag("default-header")]);
 						}
 						// Each page layout is added to the Reference in a fixed order: first page,
@@ -425,7 +425,7 @@ namespace Dalronia.Layout.Formatting
 							ContentElement header1 = header == null ? null : template[header];
 							ContentElement footer1 = footer == null ? null : template[footer];
 							ContentLayout r4 = CreatePageLayout((ContentElement)hashCache[item], tagHeader, tagFooter, header1, footer1, !textCursor.HasBorder);
-							r.Add(false, null, true, null, null, null, r4);
+							r.Add(false, null, null, null, null, null, r4);
 						}
 						else
 						if (masterPageName != null)
@@ -575,10 +575,10 @@ namespace Dalronia.Layout.Formatting
                 switch (var.Name.n3821)
                 {
                     case 0x200:
-                        insertNodes = CollectSiblings(var);
-                        if (insertNodes.Count > 0)
+                        List<DocumentElement2> nested = CollectSiblings(var);
+                        if (nested.Count > 0)
                         {
-                            return insertNodes;
+                            return nested;
                         }
                         break;
 
