@@ -422,8 +422,8 @@ namespace Dalronia.Layout.Formatting
 			xmlLayoutState.Reset();
 
 			// BuildBackgroundFragment requires an enclosing 4254 element. FindStyleSource returns
-			// null when there is none, and Get would then be called on null.
-			if (pageBorders.Get<ColorValue>(Keys.Shade) != null)
+			// null when there is none, and then no fragment is built.
+			if (pageBorders != null && pageBorders.Get<ColorValue>(Keys.Shade) != null)
 				xmlLayoutState.SetColor(pageBorders.Get<ColorValue>(Keys.Shade), 1);
 			else
 				return null;
@@ -584,9 +584,9 @@ namespace Dalronia.Layout.Formatting
 				last++;
 			}
 			mids.Clear();
-			// The children are rebuilt only when the count changed. If the same number of elements
-			// were only reordered, the original order stays.
-			if (newPageProps.Count != parent.Children3.Count)
+			// The children are rebuilt only when the count or the order changed.
+			if (newPageProps.Count != parent.Children3.Count ||
+				!newPageProps.SequenceEqual(parent.Children3.Cast<IXmlNode>()))
 			{
 				parent.Children3.Clear();
 				foreach (IXmlNode at in newPageProps)
@@ -837,13 +837,14 @@ namespace Dalronia.Layout.Formatting
 				{
 					root.Children4.Add(Context5.Entries[p]);
 					Context5.Entries[p].ParentElement2 = root;
-					// Unlike the overload above, this one does not check Children4 or source for
-					// null at any level.
+					// Children without their own children, and text without a source, are skipped.
 					foreach (ContentElement entry in Context5.Entries[p].Children4)
-						foreach (ContentElement paragraph in entry.Children4)
-							foreach (ContentElement text in paragraph.Children4)
-								if (text.source.Name.LocalNameHash == 1829)
-									entryNames.Add(text, pageNames[p]);
+						if (entry.Children4 != null)
+							foreach (ContentElement paragraph in entry.Children4)
+								if (paragraph.Children4 != null)
+									foreach (ContentElement text in paragraph.Children4)
+										if (text.source != null && text.source.Name.LocalNameHash == 1829)
+											entryNames.Add(text, pageNames[p]);
 				}
 		}
 
@@ -858,10 +859,9 @@ namespace Dalronia.Layout.Formatting
 								if (item.source != null && item.source.Name.LocalNameHash == 1830)
 								{
 									// Each 1830 item takes the next counter value. A repeated id
-									// makes pageNames.Add throw, because Add rejects duplicate
-									// keys.
+									// replaces the value stored for that id.
 									pagess.Add((int)((NumberAttribute)item.source.Attributes[486541879]).Number);
-									pageNames.Add(pagess[pagess.Count - 1], Context5.NextNumber());
+									pageNames[pagess[pagess.Count - 1]] = Context5.NextNumber();
 									entryNames.Add(item, pageNames[pagess[pagess.Count - 1]]);
 								}
 			return pagess;
