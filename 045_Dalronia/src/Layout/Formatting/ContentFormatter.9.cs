@@ -40,12 +40,12 @@ internal SideMap<Border> ResolveBorders(ContentElement element,ReportItemBox box
 if(enabled&&box.Definition.Type==ElementKind.Group&&element.source==null&&element.Options.IsWrapper){return ResolveGroupBorders(element,box);}
 if(enabled&&box.Definition.Type==ElementKind.Page){return ResolvePageBorders(element,box);}
 // A body cell inside a row gets dotted before and after borders sized by how far the previous cell
-// state differs from the current one on the over and under edges. A NaN after width falls back to
-// 0, while a NaN before width is kept as it is.
+// state differs from the current one on the over and under edges. A NaN before or after width falls
+// back to 0.
 if(box.Definition.Type==ElementKind.Body&&box.Parent.Definition.Type==ElementKind.Row&&state.Current!=null){
 // Over and under come from the parent row's writing orientation, so the result follows vertical
 // text too.
-WritingOrientation location=box.Parent.Edges;Border before=new Border(state.previous[location.Over]-state.Current[location.Over],borderColor,BorderStyle.FineDotted,false);
+WritingOrientation location=box.Parent.Edges;double beforeWidth=state.previous[location.Over]-state.Current[location.Over];Border before=new Border(!double.IsNaN(beforeWidth)?beforeWidth:0d,borderColor,BorderStyle.FineDotted,false);
 double afterWidth=state.previous[location.Under]-state.Current[location.Under];Border after=new Border(!double.IsNaN(afterWidth)?afterWidth:0d,borderColor,BorderStyle.FineDotted,false);
 return SideSet<Border>.FromPairs(location,before,after,Border.Empty,Border.Empty);}
 // Checks run in order, so image, wrapper-group and page borders take precedence over the
@@ -88,7 +88,7 @@ case 160:style=BorderStyle.ThinThickThinMediumGap;break;case 161:style=BorderSty
 break;case 107:style=BorderStyle.NoBorder;break;case 106:style=BorderStyle.Nil;break;case 6:style=BorderStyle.BasicDashes;
 break;case 7:style=BorderStyle.BasicDots;break;case 8:style=BorderStyle.BasicSquares;break;case 9:style=BorderStyle.BasicThinLines;
 break;case 109:style=BorderStyle.Outset;break;default:style=BorderStyle.Single;break;}}
-return new Border(thickness,new ColorValue(SRgbColorSpace.Instance,new double[]{1d,1d,1d}),style,false);}
+return new Border(thickness,new ColorValue(SRgbColorSpace.Instance,new double[3]),style,false);}
 private SideMap<Border> ResolvePageBorders(ContentElement element,ReportItemBox box)
 {DocumentElement2 source=(DocumentElement2)element.source;if(source!=null){IXmlNode borders=source.FindChild(486543273);if(borders!=null){Border top=null;Border bottom=null;Border left=null;Border right=null;
 foreach(IXmlNode side in borders.Children3){switch(side.Name.LocalName.Code){case 5613:top=(Border)contentBuilder.ReadBorderSide(side);break;
