@@ -217,9 +217,9 @@ namespace Dalronia.Layout.Formatting {
 						var items = new List<ContentElement>();
 						foreach (var item in child.Children4) {
 							if (item.source != null && item.source.Name.LocalNameHash == 4254) {
-								// This recurses on child rather than on item, so the items list is
-								// filled from the whole child again.
-								FlattenNodes(child, items);
+								// This recurses on the nested item, so its children are flattened
+								// into the items list.
+								FlattenNodes(item, items);
 							} else {
 								if (item.Options != null && item.Options.source is ContentElement)
 									NormalizeTree((ContentElement) item.Options.source);
@@ -293,7 +293,7 @@ namespace Dalronia.Layout.Formatting {
 					if (child.source != null && ((IXmlNode) child).Name.LocalName.Code == 3874) {
 						if (current != null) {
 							if (currentStyle != null && ((DocumentElement2) child.source).ElementStyle != null && currentStyle.HasSameBounds(((DocumentElement2) child.source).ElementStyle)) {
-								if (current.Kind == ElementKind.Group) {
+								if (current.Kind == ElementKind.Group && current.source == null) {
 									child.Attach(current);
 								} else {
 									// The first match wraps the current element in a fresh group,
@@ -441,6 +441,8 @@ namespace Dalronia.Layout.Formatting {
 				return null;
 			else {
 				IXmlNode anchor = FindAnchorNode(reference);
+				if (anchor == null)
+					return null;
 
 				// The template is taken from the first sibling of the anchor that has the same
 				// node code and type. If none matches, there is no template.
