@@ -86,6 +86,9 @@ namespace Dalronia.Layout.Formatting {
             // A label is made only the first time a number is seen, and only then does the counter
             // advance. Labels therefore follow the order of first request, not the numeric value,
             // and repeated calls for one number return the same string.
+            if (this.decorator == null)
+                return String.Empty;
+
             if (!this.labels.ContainsKey(number))
                 this.labels.Add(number, this.decorator.GetString(this.counter++));
 
