@@ -1603,13 +1603,18 @@ namespace Dalronia.Layout.Formatting
             Double defaultTab = Context4.textCursor.WidthPoints;
 
             // A non-zero horizontal offset adds a synthetic left stop unless this is the last run;
-            // a new empty collection is created when the style has none.
+            // the stop is added to a copy of the style's collection, or to a new empty one.
             if (Source2.ElementStyle.Get<Double>(Keys.OffsetX) != 0d && !Context4.IsLastRun)
             {
-                if (tabs == null)
+                TabStopCollection copy = new TabStopCollection(0);
+                if (tabs != null)
                 {
-                    tabs = new TabStopCollection(0);
+                    for (Int32 i = 0; i < tabs.Count; i++)
+                    {
+                        copy.Add(tabs[i]);
+                    }
                 }
+                tabs = copy;
                 hangingTab = new TabStop();
                 hangingTab.Alignment = Spacing.Left;
                 Double margin = Source2.ElementStyle.Get<Double>(Keys.TopMargin);
@@ -2825,13 +2830,13 @@ namespace Dalronia.Layout.Formatting
                             }
                         }
 
-                        if (Double.IsNaN(Origin.X))
+                        if (Double.IsNaN(origin.X))
                         {
-                            Origin[Edges.Left] = 0d;
+                            origin.X = 0d;
                         }
-                        if (Double.IsNaN(Origin.Y))
+                        if (Double.IsNaN(origin.Y))
                         {
-                            Origin[Edges.Top] = 0d;
+                            origin.Y = 0d;
                         }
                         return bounds;
                     }
