@@ -519,8 +519,8 @@ namespace Dalronia.Layout.Formatting
             if (headeredPageDoc_even_header != null || footeredPageDoc_even_footer != null)
             {
                 ContentLayout documentReferenced_even = new ContentLayout(sheet.Page.Page, margins, regionsByTag, entries) { XmlSource = rootElement };
-                Tag header_event_tag = tagTable.LookupTag("first-header");
-                Tag footer_event_tag = tagTable.LookupTag("first-footer");
+                Tag header_event_tag = tagTable.LookupTag("even-header");
+                Tag footer_event_tag = tagTable.LookupTag("even-footer");
                 AddHeaderFooter(entries, elementsByTag, regionsByTag, headeredPageDoc_even_header, footeredPageDoc_even_footer, header_event_tag, footer_event_tag);
                 // With even parts present, true selects the even layout and false the default one.
                 // The early return keeps the unconditional default entry below from being added a
