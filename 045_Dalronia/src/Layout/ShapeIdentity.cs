@@ -48,8 +48,8 @@ namespace Dalronia.Layout
         }
 
         /// <summary>
-        /// The hash uses the index when it is present, and otherwise the type. Both missing gives
-        /// zero.
+        /// The hash is zero for every identity, since two identities may be equal through either
+        /// the index or the type alone.
         /// </summary>
         public override int GetHashCode()
         {
@@ -62,7 +62,7 @@ namespace Dalronia.Layout
             {
                 hash += this.type.GetHashCode();
             }
-            return hash;
+            return 0;
         }
     }
 }
