@@ -542,6 +542,7 @@ namespace Dalronia.Layout.TextPaths
                     break;
                 }
 
+                var baseWidth = _canv.GraphicsState.LineWidth;
                 foreach (var empNLen in emps)
                 {
                   // Each offset is applied along sin and cos of the line's angle, so every
@@ -555,11 +556,12 @@ namespace Dalronia.Layout.TextPaths
                   gp = new Dalronia.Drawing.Graphics.PathBuilder<double>();
                   path.Transfer<double>(gp, this);
 
-                  // Each part sets its own width. The graphics state is left holding the width of
-                  // the last part.
+                  // Each part sets its own width. The original width is put back after the last
+                  // part.
                   _canv.SetLineWidth(empNLen.Value);
                   _canv.ActiveTarget.DrawPath(gp, p.ShapeId & _current.ClipFlags);
                 }
+                _canv.SetLineWidth(baseWidth);
               }
               else
               {
@@ -772,9 +774,9 @@ namespace Dalronia.Layout.TextPaths
           // The pen is read before base.SetPosition moves it, so this segment runs from the old
           // pen position to the new point in matrix space.
           Vector2D pt_0 = _current.Matrix.Transform(PenX, PenY);
-          _current.Matrix.Transform(ref x, ref y);
+          Vector2D pt_1 = _current.Matrix.Transform(x, y);
 
-          _currentPath.AddLine(pt_0.X, pt_0.Y, x, y);
+          _currentPath.AddLine(pt_0.X, pt_0.Y, pt_1.X, pt_1.Y);
           break;
       }
       base.SetPosition(x, y);
@@ -797,13 +799,13 @@ namespace Dalronia.Layout.TextPaths
           _canv.DrawMarkerAt(x2, y2, 0);
           break;
         case ElementRenderer.RenderMode.Collect:
-          _current.Matrix.Transform(ref x1, ref y1);
-          _current.Matrix.Transform(ref x2, ref y2);
-          _current.Matrix.Transform(ref x3, ref y3);
+          Vector2D pt_1 = _current.Matrix.Transform(x1, y1);
+          Vector2D pt_2 = _current.Matrix.Transform(x2, y2);
+          Vector2D pt_3 = _current.Matrix.Transform(x3, y3);
           // The start point is still the pen from before base.SetEndPoint, while the control and
           // end points are already transformed.
           Vector2D pt_0 = _current.Matrix.Transform(PenX, PenY);
-          _currentPath.AddCubic(pt_0.X, pt_0.Y, x1, y1, x2, y2, x3, y3);
+          _currentPath.AddCubic(pt_0.X, pt_0.Y, pt_1.X, pt_1.Y, pt_2.X, pt_2.Y, pt_3.X, pt_3.Y);
           break;
       }
 
