@@ -249,13 +249,14 @@ namespace Dalronia.Layout.TextPaths
                 }
                 // Round caps reach about half the width past each end of a dash, so each dash
                 // loses 0.99 × width and the following gap gains it. Example: width 2 with dash 8,
-                // gap 4 becomes 6.02, 5.98. A dash shorter than 0.99 × width turns negative.
+                // gap 4 becomes 6.02, 5.98. A dash shorter than 0.99 × width shrinks to zero instead.
                 if ((this.LineCap == 1))
                 {
                     for (int i = 0; (i < ((int)(Math.Truncate((dashes.Length / 2.0))))); i++)
                     {
-                        dashes[(2 * i)] = (dashes[(2 * i)] - (0.99 * width));
-                        dashes[((2 * i) + 1)] = (dashes[((2 * i) + 1)] + (0.99 * width));
+                        double shift = Math.Min(dashes[(2 * i)], (0.99 * width));
+                        dashes[(2 * i)] = (dashes[(2 * i)] - shift);
+                        dashes[((2 * i) + 1)] = (dashes[((2 * i) + 1)] + shift);
                     }
                 }
                 dashes[(dashes.Length - 1)] = 0;
