@@ -185,7 +185,7 @@ namespace Dalronia.Layout.TextPaths
                     // on the path by half the x-height.
                     if (baseLineZero.GetValueOrDefault() && baseLineZero != null)
                     {
-                        shiftX += Math.Sin(posAngle) * textMatrix.M11
+                        shiftX += -Math.Sin(posAngle) * textMatrix.M11
                             * ((-editableRichText.Entry.Font.Font.Descent / 2
                             + Math.Abs(editableRichText.Entry.Font.Font.FontBBox.Top))
                             * editableRichText.Size / editableRichText.Entry.Font.Font.UnitsPerEm);
@@ -255,7 +255,7 @@ namespace Dalronia.Layout.TextPaths
             while (richText.MoveNext(null, ushort.MaxValue))
             {
                 TextData.CharEntry cookie = richText.Entry;
-                if (!cookie.IsDeleted && !cookie.IsSkipped)
+                if (cookie.Font != null && !cookie.IsDeleted && !cookie.IsSkipped)
                 {
                     if (cookie.CodePoint == 32)
                     {
