@@ -228,12 +228,12 @@ namespace Dalronia.Layout.TextPaths
                 case ShapeLengthAttribute.XCenter: // x-center
                     return (Bounds.Left + (0.5 * Bounds.Width)) * width;
                 case ShapeLengthAttribute.YCenter: // y-center
-                    return (Bounds.Right + (0.5 * Bounds.Height)) * width;
+                    return (Bounds.Bottom + (0.5 * Bounds.Height)) * width;
 
                 case ShapeLengthAttribute.XLimo: // limo-x
-                    return Limits.X.GetLength(unit, context, axis);
+                    return Limits == null ? Double.NaN : Limits.X.GetLength(unit, context, axis);
                 case ShapeLengthAttribute.YLimo: // limo-y
-                    return Limits.Y.GetLength(unit, context, axis);
+                    return Limits == null ? Double.NaN : Limits.Y.GetLength(unit, context, axis);
                 case ShapeLengthAttribute.HasStroke: // has stroke (0/1)
                     return (Stroke == null || !Stroke.IsVisible) ? 0 : 1;
                 case ShapeLengthAttribute.HasFill: // has fill (0/1)
@@ -262,21 +262,21 @@ namespace Dalronia.Layout.TextPaths
                     if (attribute.index == 0)
                         return Bounds.Left * width;
                     if (attribute.index == 1)
-                        return Bounds.Right * width;
+                        return Bounds.Bottom * width;
                     break;
                 case ShapeLengthAttribute.BottomRight:
                     // bottomright
                     if (attribute.index == 0)
                         return (Bounds.Left + Bounds.Width) * width;
                     if (attribute.index == 1)
-                        return (Bounds.Right + Bounds.Height) * width;
+                        return (Bounds.Bottom + Bounds.Height) * width;
                     break;
                 case ShapeLengthAttribute.Center:
                     // center
                     if (attribute.index == 0)
                         return (Bounds.Left + (0.5 * Bounds.Width)) * width;
                     if (attribute.index == 1)
-                        return (Bounds.Right + (0.5 * Bounds.Height)) * width;
+                        return (Bounds.Bottom + (0.5 * Bounds.Height)) * width;
                     break;
             }
 
