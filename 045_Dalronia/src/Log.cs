@@ -98,9 +98,12 @@ namespace Dalronia
 			writer.WriteString(message);
 			writer.WriteEndElement();
 
-			writer.WriteStartElement("source");
-			writer.WriteString(source);
-			writer.WriteEndElement();
+			if (!string.IsNullOrEmpty(source))
+			{
+				writer.WriteStartElement("source");
+				writer.WriteString(source);
+				writer.WriteEndElement();
+			}
 
 			writer.WriteEndElement();
 		}
@@ -143,7 +146,7 @@ namespace Dalronia
 			}
 		}
 		/// <summary>
-		/// Reads the text of one child element and steps past its end tag. An empty element throws,
+		/// Reads the text of one child element and stops on its end tag. An empty element throws,
 		/// so a message written with empty text cannot be read back.
 		/// </summary>
 		private string ReadString(XmlReader reader)
@@ -158,7 +161,6 @@ namespace Dalronia
 						result = reader.Value;
 						break;
 					case XmlNodeType.EndElement:
-						reader.Read();
 						if (!string.IsNullOrEmpty(result))
 							return result;
 						throw new SerializationException("Corrupted file.");
@@ -561,9 +563,8 @@ namespace Dalronia
 		{
 			bool flag = true;
 			string result = string.Empty;
-			// The flag is tested after Read, so the loop still makes one more Read after the end
-			// tag is consumed.
-			while (reader.Read() && flag != false)
+			// The flag is tested before Read, so the loop stops once the end tag is consumed.
+			while (flag != false && reader.Read())
 			{
 				switch (reader.NodeType)
 				{
@@ -705,10 +706,11 @@ namespace Dalronia
 			else
 			{
 				logMessage = messages.Entries[index].Key;
-				logMessage.Count++;
 				messages.Entries[index].value++;
 			}
-			current.Entries.Add(logMessage);
+			logMessage.Count++;
+			if (current != null)
+				current.Entries.Add(logMessage);
 		}
 
 		/// <summary>
