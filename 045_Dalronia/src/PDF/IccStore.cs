@@ -97,13 +97,14 @@ namespace Dalronia.PDF {
                 goto default;
               }
             } else {
-              // Skip on a non-empty element leaves the reader after its end tag; the following
-              // Read then steps past one more node, which is harmless because this loop ignores
-              // any node type it does not handle.
+              // Skip on a non-empty element leaves the reader after its end tag, already on the
+              // next node, so only an empty element needs a further Read to move past it.
               if (!xml.IsEmptyElement) {
                 xml.Skip();
+                empties = !xml.EOF;
+              } else {
+                empties = xml.Read();
               }
-              empties = xml.Read();
             }
             break;
           case XmlNodeType.EndElement:
@@ -207,8 +208,10 @@ namespace Dalronia.PDF {
               } else {
                 if (!xml.IsEmptyElement) {
                   xml.Skip();
+                  empties = !xml.EOF;
+                } else {
+                  empties = xml.Read();
                 }
-                empties = xml.Read();
               }
               break;
             case XmlNodeType.EndElement:
@@ -369,8 +372,10 @@ namespace Dalronia.PDF {
                 default:
                   if (!xml.IsEmptyElement) {
                     xml.Skip();
+                    empties = !xml.EOF;
+                  } else {
+                    empties = xml.Read();
                   }
-                  empties = xml.Read();
                   break;
               }
               break;
