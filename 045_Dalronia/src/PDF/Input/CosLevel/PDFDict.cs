@@ -95,7 +95,7 @@ namespace Dalronia.PDF.Input.CosLevel
                     // does not register it.
                     case Dalronia.PDF.Input.CosLevel.CosType.Array2:
                         {
-                            if (entry.Value.AsDirect().IsIndirect == false)
+                            if (entry.Value.AsDirect() != null && entry.Value.AsDirect().IsIndirect == false)
                             {
                                 if ((entry.Value.AsDirect().Content == null))
                                 {
@@ -137,8 +137,14 @@ namespace Dalronia.PDF.Input.CosLevel
                 return false;
             }
 
-            // Only the other dictionary's keys are checked, so extra keys in this one still
-            // compare equal.
+            // Both dictionaries must hold the same keys with equal values.
+            foreach (int key in this.entries.Keys)
+            {
+                if (other.ContainsKey(key) == false)
+                {
+                    return false;
+                }
+            }
             foreach (int key in other.entries.Keys)
             {
                 if ((this.ContainsKey(key) == false)
