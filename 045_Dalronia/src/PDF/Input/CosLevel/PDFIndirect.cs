@@ -78,7 +78,8 @@ namespace Dalronia.PDF.Input.CosLevel
 		{
 		    // Only a target that resolves to a direct value is written; a chain ending in another
 		    // indirect writes nothing.
-		    if (!AsDirect().IsIndirect)
+		    PDFDirect direct = AsDirect();
+		    if (direct != null && !direct.IsIndirect)
 		    {
 		        Target.Save(writer);
 		    }
@@ -100,7 +101,8 @@ namespace Dalronia.PDF.Input.CosLevel
 			{
 				PDFIndirect objRef = document.NewIndirect();
 			    map.Add(num, objRef.ObjectNumber);
-				document.Add(objRef.ObjectNumber,Target.Clone(document,map));
+				PDFObject target = Target;
+				document.Add(objRef.ObjectNumber, target == null ? new PDFNull(document) : target.Clone(document,map));
 				return document.GetIndirect(objRef.ObjectNumber);
 			}
 		}
