@@ -132,6 +132,11 @@ namespace Dalronia.PDF.Input.CosLevel
 		{
 			return value;
 		}
+
+		public override int AsInteger()
+		{
+			return (int)value;
+		}
 		#endregion
 	}
 }
