@@ -94,19 +94,19 @@ namespace Dalronia.PDF.Input.CosLevel
             shortDict[149] = new PDFInteger((int)stm.Length, m_Dict.Document);
             PDFStream bgFormStreamObj = new PDFStream(shortDict, stm, 0, (int)stm.Length, m_Dict.Document);
             //content stream
-            if (m_Dict[50].Type() == CosType.Array2)
+            if (m_Dict[50].Type() == CosType.Array2 && m_Dict[50].AsDirect().Type() != CosType.Array)
             {
                 PDFArray tempA = new PDFArray(m_Dict.Document);
                 tempA.Add(m_Dict.Document.RegisterDirect(bgFormStreamObj));
                 tempA.Add(m_Dict[50]);
                 m_Dict[50] = tempA;
             }
-            else if (m_Dict[50].Type() == CosType.Array)
+            else if (m_Dict[50].AsDirect().Type() == CosType.Array)
             {
                 // Inserting at index 0 makes the background draw first, so the page's own content
                 // paints over it. Any other Contents type is left unchanged and the form is never
                 // drawn.
-                m_Dict[50].AsArray().Insert((PDFObject)m_Dict.Document.RegisterDirect(bgFormStreamObj), 0);
+                m_Dict[50].AsDirect().AsArray().Insert((PDFObject)m_Dict.Document.RegisterDirect(bgFormStreamObj), 0);
             }
             //======= resources
             if (!m_Dict[227].AsDictionary().ContainsKey(277))
@@ -176,12 +176,8 @@ namespace Dalronia.PDF.Input.CosLevel
             wb.SaveGraphicsState();
             wr.FlushBuffer();
             shortDict1[149] = new PDFInteger((int)stm1.Length, m_Dict.Document);
-            // iconStreamBegin is static, so the first stream built is reused for every later call.
-            // shortDict1 and stm1 are then dropped.
-            if (iconStreamBegin == null)
-            {
-                iconStreamBegin = new PDFStream(shortDict1, stm1, 0, (int)stm1.Length, m_Dict.Document);
-            }
+            // iconStreamBegin is built on each call from shortDict1 and stm1 for this page's document.
+            PDFStream iconStreamBegin = new PDFStream(shortDict1, stm1, 0, (int)stm1.Length, m_Dict.Document);
             //if absent => create Contents
             if (!m_Dict.ContainsKey(50))
             {
@@ -357,7 +353,6 @@ namespace Dalronia.PDF.Input.CosLevel
             }
         }
         private PDFDict m_Dict, m_pParentDict;
-        private static PDFStream iconStreamBegin;
         /// <summary>
         /// The document argument is not stored.
         /// </summary>
