@@ -168,7 +168,8 @@ namespace Dalronia.PDF.Input.CosLevel
 		    // first append.
 		    if(this.stream == null)
 			    this.stream = new MemoryStream();
-		    // Bytes are copied at the current position of this stream, which need not be its end.
+		    // Bytes are copied at the end of this stream.
+		    this.stream.Seek(0, SeekOrigin.End);
 		    CommonUtilities.WriteTo(stream, this.stream);
 		}
 
