@@ -286,6 +286,8 @@ namespace Dalronia.PDF.Input
                 PdfLexer next = _lexer;
                 var lnext = _tokens;
 
+                try
+                {
                 _tokens = new Collections.Deque<Token>();
 
                 _lexer = new PdfLexer(stream.GetDecodedStream());
@@ -308,8 +310,12 @@ namespace Dalronia.PDF.Input
                     _objects.Add(link_parsed[i], GetObject(null));
                 }
 
-                _tokens = lnext;
-                _lexer = next;
+                }
+                finally
+                {
+                    _tokens = lnext;
+                    _lexer = next;
+                }
             }
 
             if (stream.Dictionary[(int)TAG.Type].AsName().Equals("/XRef"))
@@ -439,8 +445,10 @@ namespace Dalronia.PDF.Input
 					{
 						continue;
 					}
-					inheritor.MergeEntries(dict);
-					BuildPageList(child, inheritor, ancestors);
+					PDFDict childInheritor = new PDFDict(this);
+					childInheritor.MergeEntries(inheritor);
+					childInheritor.MergeEntries(dict);
+					BuildPageList(child, childInheritor, ancestors);
 				}
 				ancestors.RemoveAt(ancestors.Count - 1);
 			}
@@ -615,7 +623,7 @@ namespace Dalronia.PDF.Input
 		public void AddBackground(PDFDocument source)
 		{
 			Collections.ChainedDictionary<int, int> links = new Collections.ChainedDictionary<int, int>();
-			for (int i = 0; i < Pages.Count; i++)
+			for (int i = 0; i < Pages.Count && i < source.Pages.Count; i++)
 			{
 				Pages[i].AddBackground(source.Pages[i], links);
 			}
