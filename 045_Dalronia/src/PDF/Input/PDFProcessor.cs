@@ -419,6 +419,10 @@ namespace Dalronia.PDF.Input
                     }
                     PDFDict nms = curDoc.Catalog[184].AsDictionary()[58].AsDictionary();
                     PDFArray t1 = (nms.ContainsKey(186)) ? nms[186].AsArray() : new PDFArray(curDoc);
+                    if (!nms.ContainsKey(186))
+                    {
+                        nms[186] = t1;
+                    }
 
                     nms = newDoc.Catalog[184].AsDictionary()[58].AsDictionary();
                     PDFArray t2 = (nms.ContainsKey(186)) ? nms[186].AsArray() : new PDFArray(curDoc);
@@ -429,6 +433,10 @@ namespace Dalronia.PDF.Input
 
                     nms = curDoc.Catalog[184].AsDictionary()[58].AsDictionary();
                     PDFArray t3 = (nms.ContainsKey(185)) ? nms[185].AsArray() : new PDFArray(curDoc);
+                    if (!nms.ContainsKey(185))
+                    {
+                        nms[185] = t3;
+                    }
 
                     nms = newDoc.Catalog[184].AsDictionary()[58].AsDictionary();
                     PDFArray t4 = (nms.ContainsKey(185)) ? nms[185].AsArray() : new PDFArray(curDoc);
