@@ -169,10 +169,10 @@ namespace Dalronia.PDF
                 case SeekOrigin.End:
                     // Offsets from the end are measured against the deferred content, which
                     // follows output.
-                    if (offset >= deferred.Length)
+                    if (-offset > deferred.Length)
                     {
                         deferring = false;
-                        return output.Seek(offset - deferred.Length, origin);
+                        return output.Seek(offset + deferred.Length, origin);
                     }
                     deferring = true;
                     return deferred.Seek(offset, origin);
@@ -250,6 +250,7 @@ namespace Dalronia.PDF
             {
                 output.Write(buffer, 0, read);
             }
+            deferred.SetLength(0);
             deferring = false;
         }
 
