@@ -78,7 +78,7 @@ namespace Dalronia.PDF
 		public void WritePerms(PdfContentWriter writer)
 		{
 			writer.n744C.n7477("/Perms");
-			writer.n744C.n744D("/DocMDP", this.form.Fields[0]);
+			writer.n744C.n744D("/DocMDP", writer.n7472(this.form.Fields[0].Value, true));
 			writer.n744C.Close();
 		}
 		public PDFIndirect CreateFieldReference(PdfContentWriter writer)
