@@ -8,8 +8,8 @@ namespace Dalronia.PDF
 		public const string EndText = "ET\n";
 		public const string Font = "Tf\n";
 		public const string SetTextLeading = "TL\n";
-		public const string MoveNextLineShow = "'";
-		public const string MoveNextLineShowSpaced = "''\n";
+		public const string MoveNextLineShow = "'\n";
+		public const string MoveNextLineShowSpaced = "\"\n";
 		public const string SetTextRenderMode = "Tr\n";
 		public const string SetTextRise = "Ts\n";
 		public const string SetHorizontalScale = "Tz\n";
