@@ -105,7 +105,9 @@ namespace Dalronia.PDF
 
         private static void ReadByteFrom64bppArgb(BitmapData bitmapData, ref int pos, out byte alpha)
         {
-            alpha = Marshal.ReadByte(bitmapData.Scan0, pos);
+            // Alpha is the last of four 16-bit channels. GDI+ keeps it in the range 0 to 8192.
+            int value = (ushort)Marshal.ReadInt16(bitmapData.Scan0, pos + 6);
+            alpha = (byte)(value >= 8192 ? 255 : value * 255 / 8192);
             pos = pos + 8;
         }
 
@@ -1065,7 +1067,11 @@ namespace Dalronia.PDF
             root.Normalize();
 
             writer.CurrentArray.BeginNestedArray();
-            writer.CurrentArray.AddRaw("/" + root.Operation);
+            writer.CurrentArray.AddRaw(
+                root.Operation == VisibilityExpression.VisibilityOperator.All ? "/And"
+                : root.Operation == VisibilityExpression.VisibilityOperator.Any ? "/Or"
+                : root.Operation == VisibilityExpression.VisibilityOperator.Negated ? "/Not"
+                : "/" + root.Operation);
 
             foreach (IContentVisibility obj in root.Operands)
             {
@@ -1609,7 +1615,7 @@ namespace Dalronia.PDF
 
                         pdf.CurrentDictionary.AddReference("/Mask", smask);
                     }
-                    else if (colorChanged)
+                    if (colorChanged && backupStream == null)
                     {
                         if (saveImage)
                         {
@@ -1699,6 +1705,7 @@ namespace Dalronia.PDF
                         // locked but not read.
                         for (int i = 0; i < blockHeight && !alphaMask; ++i)
                         {
+                            long_index = i * srcData.Stride;
                             for (int j = 0; j < width; ++j)
                             {
                                 handl(srcData, ref long_index, out byte alpha);
@@ -2070,15 +2077,17 @@ namespace Dalronia.PDF
             ImageEncoder backupStream,
             int height, int width, bool isCMYK, bool isBinary)
         {
+            BitmapData srcData = null;
+            int row = 0, col = 0;
             try
             {
                 // Pixels are read through the converter. ReadPixel throwing
-                // NotImplementedException sends the whole image to the slower GetPixel path below.
+                // NotImplementedException sends the remaining pixels to the slower GetPixel path below.
                 PixelFormatConverter bw = (PixelFormatConverter)aSourceImage.PixelFormat;
                 PixelData rgb = new PixelData();
                 for (int i = 0; i < height; i++)
                 {
-                    BitmapData srcData = aSourceImage.LockBits(
+                    srcData = aSourceImage.LockBits(
                         new Rectangle(0, i, aSourceImage.Width, 1),
                         ImageLockMode.ReadOnly, aSourceImage.PixelFormat);
                     byte[] data = new byte[srcData.Stride];
@@ -2087,6 +2096,8 @@ namespace Dalronia.PDF
                     int pos = 0;
                     for (int j = 0; j < width; j++)
                     {
+                        row = i;
+                        col = j;
                         bw.ReadPixel(order, ref pos, rgb);
                         // The three fields of rgb hold the samples in the same order as R, G and B
                         // in the fallback. Binary images write their average, for example (30 + 60
@@ -2112,13 +2123,16 @@ namespace Dalronia.PDF
                         }
                     }
                     aSourceImage.UnlockBits(srcData);
+                    srcData = null;
                 }
             }
             catch (NotImplementedException)
             {
-                for (int i = 0; i < height; i++)
+                if (srcData != null)
+                    aSourceImage.UnlockBits(srcData);
+                for (int i = row; i < height; i++)
                 {
-                    for (int j = 0; j < width; j++)
+                    for (int j = (i == row ? col : 0); j < width; j++)
                     {
                         Color color = aSourceImage.GetPixel(j, i);
                         if (isBinary)
