@@ -77,7 +77,7 @@ namespace Dalronia.Packaging
                     "/" + Path.GetDirectoryName(this.Name).Substring(1) +
                     "/_rels/" + Path.GetFileName(this.Name) + ".rels"];
                 } 
-                relationships = RelationshipsPart.Empty;
+                else relationships = RelationshipsPart.Empty;
             }
             return true;
         }
@@ -96,7 +96,7 @@ namespace Dalronia.Packaging
                 return IO.InputSource.CreateFromData(((Dalronia.Publishing.TextElement)context.NodesByName[uri].Children3[0]).Text,
                     mediaType, string.Format("{0}#{1}", ParentPackage.BaseUri.AbsolutePath, uri.Substring(9)), context.Source, resolver);
             }
-            else if (uri.StartsWith("/") && ParentPackage[uri].Content != null)
+            else if (uri.StartsWith("/") && ParentPackage[uri] != null && ParentPackage[uri].Content != null)
             {
                 return IO.InputSource.Create(ParentPackage[uri].Content, ParentPackage.BaseUri.AbsolutePath, mediaType, null, string.Format("{0}#{1}", ParentPackage.BaseUri.AbsolutePath, uri.Substring(1)), false, resolver);
             }
@@ -217,7 +217,7 @@ namespace Dalronia.Packaging
             {
                 if (Name != null && Name.StartsWith("/"))
                     Name = Name.Substring(1);
-                if (ParentPackage.Archive != null || this.SourceStream != null)
+                if (ParentPackage.Archive != null)
                 {
                     Stream fileStream;
                     Dalronia.Compression.Options.PackagePartName entry = ParentPackage.Archive.GetEntry(Name);
