@@ -1051,14 +1051,21 @@ namespace Dalronia.Publisher
 
 			private int waitCompletionAttemptsCount;
 
+			private readonly object waitLock = new object();
+
+			private int waiterCount;
+
 			public void MarkComplete()
 			{
 				// The flag is set before the event is signaled, so a waiter that checks
 				// IsCompleted after this line skips the wait entirely.
 				Interlocked.Exchange(ref waitCompletionAttemptsCount, WaitCompleted);
-				if (token != null)
+				lock (waitLock)
 				{
-					token.Set();
+					if (token != null)
+					{
+						token.Set();
+					}
 				}
 			}
 
@@ -1068,9 +1075,21 @@ namespace Dalronia.Publisher
 				// event.
 				if (!IsCompleted)
 				{
-					AsyncWaitHandle.WaitOne();
-					AsyncWaitHandle.Close();
-					token = null;
+					WaitHandle handle;
+					lock (waitLock)
+					{
+						handle = AsyncWaitHandle;
+						waiterCount++;
+					}
+					handle.WaitOne();
+					lock (waitLock)
+					{
+						if (--waiterCount == 0)
+						{
+							handle.Close();
+							token = null;
+						}
+					}
 				}
 			}
 
