@@ -194,11 +194,11 @@ namespace Dalronia.Publisher
         /// </summary>
         public event APLogProgressHandler OnProgress
         {
-            // Each handler is wrapped in a new delegate; removal builds an equal wrapper from the
-            // same target and method, which delegate equality matches, so unsubscribing works. The
-            // same holds for the other events.
-            add { InnerLog.OnProgress += new ProgressHandler(value.Invoke); }
-            remove { InnerLog.OnProgress -= new ProgressHandler(value.Invoke); }
+            // Each handler is rebound to the inner delegate type from its own target and method;
+            // removal builds an equal delegate the same way, which delegate equality matches, so
+            // unsubscribing works. The same holds for the other events.
+            add { InnerLog.OnProgress += (ProgressHandler)Rebind(value, typeof(ProgressHandler)); }
+            remove { InnerLog.OnProgress -= (ProgressHandler)Rebind(value, typeof(ProgressHandler)); }
         }
 
         /// <summary>
@@ -206,8 +206,8 @@ namespace Dalronia.Publisher
         /// </summary>
         public event APLogWarningHandler OnWarning
         {
-            add { InnerLog.OnWarning += new WarningHandler(value.Invoke); }
-            remove { InnerLog.OnWarning -= new WarningHandler(value.Invoke); }
+            add { InnerLog.OnWarning += (WarningHandler)Rebind(value, typeof(WarningHandler)); }
+            remove { InnerLog.OnWarning -= (WarningHandler)Rebind(value, typeof(WarningHandler)); }
         }
 
         /// <summary>
@@ -215,8 +215,8 @@ namespace Dalronia.Publisher
         /// </summary>
         public event APLogMessageHandler OnMessage
         {
-            add { InnerLog.OnMessage += new MessageHandler(value.Invoke); }
-            remove { InnerLog.OnMessage -= new MessageHandler(value.Invoke); }
+            add { InnerLog.OnMessage += (MessageHandler)Rebind(value, typeof(MessageHandler)); }
+            remove { InnerLog.OnMessage -= (MessageHandler)Rebind(value, typeof(MessageHandler)); }
         }
 
         /// <summary>
@@ -224,8 +224,8 @@ namespace Dalronia.Publisher
         /// </summary>
         public event APLogStageHandler OnStartStage
         {
-            add { InnerLog.OnStartStage += new StageHandler(value.Invoke); }
-            remove { InnerLog.OnStartStage -= new StageHandler(value.Invoke); }
+            add { InnerLog.OnStartStage += (StageHandler)Rebind(value, typeof(StageHandler)); }
+            remove { InnerLog.OnStartStage -= (StageHandler)Rebind(value, typeof(StageHandler)); }
         }
 
         /// <summary>
@@ -233,11 +233,19 @@ namespace Dalronia.Publisher
         /// </summary>
         public event APLogStageHandler OnEndStage
         {
-            add { InnerLog.OnEndStage += new StageHandler(value.Invoke); }
-            remove { InnerLog.OnEndStage -= new StageHandler(value.Invoke); }
+            add { InnerLog.OnEndStage += (StageHandler)Rebind(value, typeof(StageHandler)); }
+            remove { InnerLog.OnEndStage -= (StageHandler)Rebind(value, typeof(StageHandler)); }
         }
 
         //==================== PRIVATE MEMBERS ====================
+
+        private static Delegate Rebind(Delegate value, Type type)
+        {
+            Delegate result = null;
+            foreach (Delegate d in value.GetInvocationList())
+                result = Delegate.Combine(result, Delegate.CreateDelegate(type, d.Target, d.Method));
+            return result;
+        }
 
         #region (removed from documentation)
         XmlSchema IXmlSerializable.GetSchema()
