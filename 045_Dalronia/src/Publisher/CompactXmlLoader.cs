@@ -97,6 +97,8 @@ namespace Dalronia.Publisher {
         byte b;
         while(ReadByte(out b) && b != '\n')
           chars[count++] = (char) b;
+        if(count == 0 && _NoMoreBytes)
+          break;
         TagSet.RegisterTag(new String(chars, 0, count), ReadNumber('\n'));
       }
       _Stream.Close();
@@ -109,6 +111,8 @@ namespace Dalronia.Publisher {
         byte b;
         while(ReadByte(out b) && b != '\n')
           chars[count++] = (char) b;
+        if(count == 0 && _NoMoreBytes)
+          break;
         TagSet.RegisterTag(new String(chars, 0, count), ReadNumber('\n')<<24);
       }
       _Stream.Close();
