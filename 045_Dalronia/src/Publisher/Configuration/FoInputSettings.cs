@@ -130,6 +130,7 @@ namespace Dalronia.Publisher.Configuration
             LineHeightSetting,
             ExtendedDimensionsSetting,
             LineSpaceSetting,
+            AllowNegativeLineSpaceSetting,
             AlignRlContainersSetting, AdjustStdType1FontsSetting,
             UseLineGapSetting,
             FitTextSetting,
