@@ -654,6 +654,7 @@ namespace Dalronia.Fonts
 				Stream stream = uri.OpenRead();
 				byte[] array = new byte[StandardEncodings.CollectionSignature.Length];
 				stream.Read(array, 0, array.Length);
+				stream.Close();
 				for (int i = 0; i < array.Length; i++)
 				{
 					if (array[i] != StandardEncodings.CollectionSignature[i])
