@@ -313,11 +313,10 @@ namespace Dalronia.Fonts.Layout
 
 		private static void SkipElement(XmlReader reader)
 		{
-			if (!reader.IsEmptyElement)
+			if (reader.NodeType == XmlNodeType.Element && !reader.IsEmptyElement)
 			{
-				reader.Skip();
+				reader.ReadSubtree().Close();
 			}
-			reader.Read();
 		}
 	}
 }
