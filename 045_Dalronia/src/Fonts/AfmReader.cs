@@ -41,9 +41,8 @@ namespace Dalronia.Fonts
 			}
 			if (wholeLine)
 			{
-				// Line reads stop only at CR, so an LF-only file leaves whole-line tokens running
-				// to the end of the file.
-				while (ch != -1 && ch != '\r')
+				// Line reads stop at CR or LF.
+				while (ch != -1 && ch != '\r' && ch != '\n')
 				{
 					buffer.Append((char)ch);
 					ch = stream.ReadByte();
