@@ -131,10 +131,9 @@ namespace Dalronia
 						else
 							throw new SerializationException("Corrupted file.");
 						break;
-					// Reaching our own end tag also steps past it, so the caller's loop resumes on
-					// the next sibling.
+					// Reading stops on our own end tag; the caller's next Read moves on to the next
+					// sibling.
 					case XmlNodeType.EndElement:
-						reader.Read();
 						return;
 					case XmlNodeType.Comment:
 					case XmlNodeType.Whitespace:
@@ -293,8 +292,8 @@ namespace Dalronia
 						item.ReadXml(reader);
 						items.Add(item);
 						break;
-					// Unlike the entry readers, this does not step past its own end tag; the
-					// parent loop's next Read moves on.
+					// Like the entry readers, this does not step past its own end tag; the parent
+					// loop's next Read moves on.
 					case XmlNodeType.EndElement:
 						return;
 					case XmlNodeType.Comment:
@@ -469,7 +468,6 @@ namespace Dalronia
 							throw new SerializationException("Corrupted file.");
 						break;
 					case XmlNodeType.EndElement:
-						reader.Read();
 						return;
 					case XmlNodeType.Comment:
 					case XmlNodeType.Whitespace:
@@ -492,7 +490,6 @@ namespace Dalronia
 						result = reader.Value;
 						break;
 					case XmlNodeType.EndElement:
-						reader.Read();
 						if (!string.IsNullOrEmpty(result))
 							return result;
 						throw new SerializationException("Corrupted file.");
@@ -563,7 +560,7 @@ namespace Dalronia
 		{
 			bool flag = true;
 			string result = string.Empty;
-			// The flag is tested before Read, so the loop stops once the end tag is consumed.
+			// The flag is tested before Read, so the loop stops on the end tag.
 			while (flag != false && reader.Read())
 			{
 				switch (reader.NodeType)
@@ -572,7 +569,6 @@ namespace Dalronia
 						result = reader.Value;
 						break;
 					case XmlNodeType.EndElement:
-						reader.Read();
 						flag = false;
 						break;
 					case XmlNodeType.Comment:
