@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -105,13 +106,13 @@ namespace LorroTia.SelneRel.SwissMap
 
             // The gradient id is fixed, so every legend produced uses the same id "grad1".
             string gradient = string.Format(LEGEND_GRADIENT_STRING_FORMAT, LEGEND_GRADIENT_ID, GetRgbColorString(lessColor), GetRgbColorString(neutralColor), GetRgbColorString(moreColor));
-            string background = string.Format(LEGEND_RECT_STRING_FORMAT, backgroundX, backgroundY, backgroundWidth, backgroundHeight, GetRgbColorString(LegendBackgroundColor), LEGEND_STROKE_WIDTH, GetRgbColorString(LegendStrokeColor));
-            string rect = string.Format(LEGEND_RECT_STRING_FORMAT, legendX, legendY, legendWidth, legendHeight, string.Format(SVG_URL_REFERENCE_FORMAT, LEGEND_GRADIENT_ID), LEGEND_STROKE_WIDTH, GetRgbColorString(LegendStrokeColor));
+            string background = string.Format(CultureInfo.InvariantCulture, LEGEND_RECT_STRING_FORMAT, backgroundX, backgroundY, backgroundWidth, backgroundHeight, GetRgbColorString(LegendBackgroundColor), LEGEND_STROKE_WIDTH, GetRgbColorString(LegendStrokeColor));
+            string rect = string.Format(CultureInfo.InvariantCulture, LEGEND_RECT_STRING_FORMAT, legendX, legendY, legendWidth, legendHeight, string.Format(SVG_URL_REFERENCE_FORMAT, LEGEND_GRADIENT_ID), LEGEND_STROKE_WIDTH, GetRgbColorString(LegendStrokeColor));
             // Labels are anchored at their end and placed LEGEND_PADDING left of the bar, so they
             // grow leftward.
-            string lessText = string.Format(LEGEND_TEXT_STRING_FORMAT, legendX - LEGEND_PADDING, legendY + LEGEND_PADDING, LEGEND_FONT_SIZE, LEGEND_FONT_WEIGHT, "- " + deltaString);
-            string neutralText = string.Format(LEGEND_TEXT_STRING_FORMAT, legendX - LEGEND_PADDING, legendY + legendHeight / 2, LEGEND_FONT_SIZE, LEGEND_FONT_WEIGHT, referenceValueString ?? "" );
-            string moreText = string.Format(LEGEND_TEXT_STRING_FORMAT, legendX - LEGEND_PADDING, legendY + legendHeight - LEGEND_PADDING, LEGEND_FONT_SIZE, LEGEND_FONT_WEIGHT, "+ " + deltaString);
+            string lessText = string.Format(CultureInfo.InvariantCulture, LEGEND_TEXT_STRING_FORMAT, legendX - LEGEND_PADDING, legendY + LEGEND_PADDING, LEGEND_FONT_SIZE, LEGEND_FONT_WEIGHT, "- " + deltaString);
+            string neutralText = string.Format(CultureInfo.InvariantCulture, LEGEND_TEXT_STRING_FORMAT, legendX - LEGEND_PADDING, legendY + legendHeight / 2, LEGEND_FONT_SIZE, LEGEND_FONT_WEIGHT, referenceValueString ?? "" );
+            string moreText = string.Format(CultureInfo.InvariantCulture, LEGEND_TEXT_STRING_FORMAT, legendX - LEGEND_PADDING, legendY + legendHeight - LEGEND_PADDING, LEGEND_FONT_SIZE, LEGEND_FONT_WEIGHT, "+ " + deltaString);
             string svgContent = gradient + background + rect + lessText + neutralText + moreText;
 
             return String.Format(LEGEND_STRING_FORMAT, width, height, svgContent);
