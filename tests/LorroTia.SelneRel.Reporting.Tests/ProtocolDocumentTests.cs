@@ -89,5 +89,18 @@ namespace LorroTia.SelneRel.Reporting.Tests
             var error = Assert.Throws<ArgumentException>(() => table.AddRowWithDefaultCellStyleFillWithEmptyValues("a", "b"));
             Assert.Equal("values", error.ParamName);
         }
+
+        [Fact]
+        public void BoldOnARowWithABottomBorderKeepsTheBorder()
+        {
+            var table = new CodeGeneratedReports.DataModel.ProtocolBlock("b", TableStyleType.Main).AddRow().AddTable(TableStyleType.Main, false);
+            table.AddColumn(ContentAlignmentType.Left, FontStyleType.None, false);
+
+            // This overload gives every cell a bottom border; making the row bold must keep it.
+            var row = table.AddRowWithCustomCellStyle(false, null, null, null, "Total");
+            row.AppendFontStyle(FontStyleType.Bold);
+
+            Assert.Equal("boldleftborderbottom", row.Cells[0].Type);
+        }
     }
 }
