@@ -1493,9 +1493,9 @@ namespace Dalronia.Xml.Svg
                     this.clipPath.SetPosition(x, y);
                     break;
                 case RenderMode.PathCapture:
-                    this.current.Matrix.Transform(ref x, ref y);
+                    Vector2D end = this.current.Matrix.Transform(x, y);
                     Vector2D start = this.current.Matrix.Transform(this.PenX, this.PenY);
-                    this.capturedPath.AddLine(start.X, start.Y, x, y);
+                    this.capturedPath.AddLine(start.X, start.Y, end.X, end.Y);
                     break;
             }
             base.SetPosition(x, y);
@@ -1532,11 +1532,11 @@ namespace Dalronia.Xml.Svg
                     this.clipPath.SetEndPoint(x1, y1, x2, y2, x3, y3);
                     break;
                 case RenderMode.PathCapture:
-                    this.current.Matrix.Transform(ref x1, ref y1);
-                    this.current.Matrix.Transform(ref x2, ref y2);
-                    this.current.Matrix.Transform(ref x3, ref y3);
+                    Vector2D p1 = this.current.Matrix.Transform(x1, y1);
+                    Vector2D p2 = this.current.Matrix.Transform(x2, y2);
+                    Vector2D p3 = this.current.Matrix.Transform(x3, y3);
                     Vector2D start = this.current.Matrix.Transform(this.PenX, this.PenY);
-                    this.capturedPath.AddCubic(start.X, start.Y, x1, y1, x2, y2, x3, y3);
+                    this.capturedPath.AddCubic(start.X, start.Y, p1.X, p1.Y, p2.X, p2.Y, p3.X, p3.Y);
                     break;
             }
             base.SetEndPoint(x1, y1, x2, y2, x3, y3);
