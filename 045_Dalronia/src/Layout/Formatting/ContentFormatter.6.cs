@@ -816,7 +816,7 @@ namespace Dalronia.Layout.Formatting
 							foreach (ContentElement par in p.Children4)
 								if (par.Children4 != null)
 									foreach (ContentElement txt in par.Children4)
-										if (txt.source.Name.LocalNameHash == 1829)
+										if (txt.source != null && txt.source.Name.LocalNameHash == 1829)
 											entryNames.Add(txt, pageNames[id]);
 				}
 		}
