@@ -386,7 +386,7 @@ namespace Dalronia.Publisher.Configuration
             // is generated, so nobody can lift the restrictions later.
             if (string.IsNullOrEmpty(ownerPassword))
             {
-                if (!string.IsNullOrEmpty(userPassword) || (string.IsNullOrEmpty(userPassword) && !CanModify))
+                if (!string.IsNullOrEmpty(userPassword) || permissions != 0xFFFFFFFC)
                 {
                     byte[] ran = new byte[32];
                     using (RandomNumberGenerator rnd = RandomNumberGenerator.Create())
