@@ -746,11 +746,11 @@ namespace Dalronia.Publisher.Configuration
 					AttributeKind kind = AttributeKind.None;
 					// Requires a unit after the number; a bare number ends up as None and is
 					// rejected.
-					char ch = char.ToLower(text[position]);
+					char ch = position < text.Length ? char.ToLower(text[position]) : '\0';
 					switch (ch)
 					{
 						case 'p':
-							char x = char.ToLower(text[position + 1]);
+							char x = position + 1 < text.Length ? char.ToLower(text[position + 1]) : '\0';
 							switch (x)
 							{
 								case 't':
@@ -764,21 +764,21 @@ namespace Dalronia.Publisher.Configuration
 							}
 							break;
 						case 'm':
-							if (char.ToLower(text[position + 1]) == 'm')
+							if (position + 1 < text.Length && char.ToLower(text[position + 1]) == 'm')
 							{
 								kind = AttributeKind.Millimeter;
 								position += 2;
 							}
 							break;
 						case 'c':
-							if (char.ToLower(text[position + 1]) == 'm')
+							if (position + 1 < text.Length && char.ToLower(text[position + 1]) == 'm')
 							{
 								kind = AttributeKind.Centimeter;
 								position += 2;
 							}
 							break;
 						case 'i':
-							if (char.ToLower(text[position + 1]) == 'n')
+							if (position + 1 < text.Length && char.ToLower(text[position + 1]) == 'n')
 							{
 								kind = AttributeKind.Inch;
 								position += 2;
