@@ -99,7 +99,7 @@ namespace Dalronia.Publisher.Configuration
                 { DisplayName="Can Not Start Line", Description="Defines the Word line-break algorithm. It's the set of characters that can not start new line.", Category="Typography" };
 
         private static readonly Settings.StringSettingsProperty CanNotEndLineSetting = new Settings.StringSettingsProperty(
-            "can-not-end-line", 0, canNotEndLineDefault)
+            "can-not-end-line", 1, canNotEndLineDefault)
                 { DisplayName="Can Not End Line", Description="Defines the Word line-break algorithm. It's the set of characters after which line-break can not be done.", Category="Typography" };
 
         private static readonly Settings.StringSettingsProperty SerializeZipToFileSetting = new Settings.StringSettingsProperty(
