@@ -804,7 +804,7 @@ namespace Dalronia.Publisher.Input.Elements
                     startFont = new byte[DEFAULT_DATA_LENGTH];
                     fontUri.OpenRead().Read(startFont, 0, DEFAULT_DATA_LENGTH);
 
-                    fontDataLength = new System.IO.FileInfo(uri).Length;
+                    fontDataLength = fontUri.Length;
                 }
 
                 //let's iterate through the cache of already opened fonts - try to find
