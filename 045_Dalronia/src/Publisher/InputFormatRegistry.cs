@@ -233,14 +233,14 @@ namespace Dalronia.Publisher {
 			string charset, mimeType;
 
 			SplitMimeType(source.ContentType, out mimeType, out charset);
-			if (!string.IsNullOrEmpty(mimeType) && formatsByMimeType.TryGetValue(mimeType, out item)) {
+			if (!string.IsNullOrEmpty(mimeType) && formatsByMimeType.TryGetValue(mimeType, out item) && item != null) {
 				InputDocument r = item.Process(source, output, log, options);
 				if (r != null) return r;
 				// If the source could not be resolved, trying further detectors would only fail
 				// again, so it stops here.
 				if (!source.IsResolved) return unsupportedFormat.Process(source, output, log, options);
 			}
-			if (source.HasExtension && formatsByExtension.TryGetValue(source.Extension, out item)) {
+			if (source.HasExtension && formatsByExtension.TryGetValue(source.Extension, out item) && item != null) {
 				InputDocument r = item.Process(source, output, log, options);
 				if (r != null)
 					return r;
