@@ -309,7 +309,7 @@ namespace Dalronia.Publisher
 				int shifted = value + Offset;
 
 				// A result starting with '0' has leading zero padding and is rejected.
-				if (shifted.ToString(this.format, this.info)[0] == '0')
+				if (shifted.ToString(this.format, this.info).StartsWith("0", StringComparison.Ordinal))
 				{
 					return false;
 				}
@@ -340,10 +340,15 @@ namespace Dalronia.Publisher
 					return false;
 				}
 
-				// Sharing one info object means equal; otherwise grouping, separator and digits
-				// are compared.
+				// Sharing one info object means equal; otherwise grouping, separator, digits
+				// and pattern are compared.
 				if (!object.ReferenceEquals(info, other.info))
 				{
+					if (!object.Equals(format, other.format))
+					{
+						return false;
+					}
+
 					if (!CommonUtilities.Equals<int>(info.NumberGroupSizes, other.info.NumberGroupSizes))
 					{
 						return false;
@@ -490,11 +495,11 @@ namespace Dalronia.Publisher
 				this.uppercase = false;
 
 				// Only these two strings count as the standard alphabet and keep the style plain.
-				if (alphabet == "abcdefghigklmnopqrstuvwxyz")
+				if (alphabet == "abcdefghijklmnopqrstuvwxyz")
 				{
 					this.standardAlphabet = true;
 				}
-				else if (alphabet == "ABCDEFGHIGKLMNOPQRSTUVWXYZ")
+				else if (alphabet == "ABCDEFGHIJKLMNOPQRSTUVWXYZ")
 				{
 					this.standardAlphabet = true;
 					this.uppercase = true;
@@ -527,14 +532,13 @@ namespace Dalronia.Publisher
 
 				int length = alphabet.Length;
 
-				// Index is the place in the alphabet; the char is built from code 97 upward, not
-				// from the alphabet string.
+				// Index is the place in the alphabet; the char is taken from the alphabet string.
 				int index = (number - 1) % length;
-				char letter = Convert.ToChar(97 + index);
+				char letter = alphabet[index];
 
-				// Repeats (number - index - 1) / length times, so with 26 letters 1 to 26 give an
-				// empty string and 27 gives "a".
-				for (int repeat = (number - index - 1) / length, i = 0; i < repeat; i++)
+				// Repeats (number - index - 1) / length + 1 times, so with 26 letters 1 to 26 give
+				// one letter and 27 gives "aa".
+				for (int repeat = (number - index - 1) / length, i = 0; i < repeat + 1; i++)
 				{
 					builder.Append(letter);
 				}
@@ -599,11 +603,11 @@ namespace Dalronia.Publisher
 
 				this.uppercase = false;
 
-				if (alphabet == "abcdefghigklmnopqrstuvwxyz")
+				if (alphabet == "abcdefghijklmnopqrstuvwxyz")
 				{
 					this.standardAlphabet = true;
 				}
-				else if (alphabet == "ABCDEFGHIGKLMNOPQRSTUVWXYZ")
+				else if (alphabet == "ABCDEFGHIJKLMNOPQRSTUVWXYZ")
 				{
 					this.standardAlphabet = true;
 					this.uppercase = true;
@@ -636,9 +640,8 @@ namespace Dalronia.Publisher
 				int length = alphabet.Length;
 
 				int index = (number - 1) % length;
-				// Letters are counted from the alphabet's first character, which assumes
-				// consecutive character codes.
-				char letter = Convert.ToChar(alphabet[0] + index);
+				// Letters are taken from the alphabet by index.
+				char letter = alphabet[index];
 
 				// One more copy than full cycles passed, so the first cycle has one letter.
 				for (int repeat = (number - index - 1) / length, i = 0; i < repeat + 1; i++)
@@ -712,11 +715,11 @@ namespace Dalronia.Publisher
 
 				this.uppercase = false;
 
-				if (alphabet == "abcdefghigklmnopqrstuvwxyz")
+				if (alphabet == "abcdefghijklmnopqrstuvwxyz")
 				{
 					this.standardAlphabet = true;
 				}
-				else if (alphabet == "ABCDEFGHIGKLMNOPQRSTUVWXYZ")
+				else if (alphabet == "ABCDEFGHIJKLMNOPQRSTUVWXYZ")
 				{
 					this.standardAlphabet = true;
 					this.uppercase = true;
