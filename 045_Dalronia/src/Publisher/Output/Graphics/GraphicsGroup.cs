@@ -110,6 +110,7 @@ namespace Dalronia.Publisher.Output.Graphics
                 // Folding is done only when neither group clips, so no clip region is lost by the
                 // merge.
                 if( !ReferenceEquals( single, null ) && 
+                    ReferenceEquals( mask, null ) && 
                     PathCollection.IsNullOrEmpty( clip ) && 
                     PathCollection.IsNullOrEmpty( single.clip ) )
                 {
