@@ -71,9 +71,14 @@ namespace Dalronia.Publisher.Output.Graphics
                     throw new ObjectDisposedException("GrText");
                 return text;
             }
-            // The setter swaps the span without adjusting references, while Dispose releases the
-            // start node data of whatever span is current at that time.
-            set { text = value; }
+            // The setter moves the reference from the old span's start node data to the new one,
+            // and Dispose releases the start node data of whatever span is current at that time.
+            set
+            {
+                CommonUtilities.AddReference(value.StartNode.Owner);
+                text.StartNode.Owner.ReleaseReference();
+                text = value;
+            }
         }
 
         public FillOptions FillOptions
