@@ -381,7 +381,11 @@ namespace Dalronia.Publisher.Output
 		private void CollectResources(TextGraphic text)
 		{
 			if (!this.EmbedFonts)
+			{
+				CollectResources(text.FillOptions);
+				CollectResources(text.StrokeOptions);
 				return;
+			}
 			var span = text.Text;
 			if (span.IsEmpty) return;
 			
@@ -586,8 +590,8 @@ namespace Dalronia.Publisher.Output
 			radiusY *= this.CurrentMatrix.M11;
 			this.CurrentMatrix.Transform(ref x, ref y);
 			this.AppendPathValues("M ", x, ',', y, ' ');
-			double endX = radiusX * Math.Cos(endAngle);
-			double endY = radiusY * Math.Sin(endAngle);
+			double endX = x + radiusX * Math.Cos(endAngle);
+			double endY = y + radiusY * Math.Sin(endAngle);
 			double sweep = endAngle - startAngle;
 			int sweepFlag = 0;
 			if(sweep < 0)
@@ -745,7 +749,7 @@ namespace Dalronia.Publisher.Output
 			foreach (IPathBuilder<double> segment in path.Segments)
 				segment.Transfer(this);
 			// Drops the final character, which is the trailing space each segment writer appends.
-			return PathBuilder2.ToString(0, PathBuilder2.Length - 1);
+			return PathBuilder2.ToString(0, Math.Max(0, PathBuilder2.Length - 1));
 		}
 		
 		protected virtual void WritePath(XmlWriter writer, PathGraphic path)
