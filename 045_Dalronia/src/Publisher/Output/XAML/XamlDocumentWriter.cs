@@ -488,8 +488,8 @@ namespace Dalronia.Publisher.Output.XAML
          }
          else if (sublist[vertice] is PatternColorSpace)
          {
-            // IndexOf returns -1 when the target is not in the list. WalkGraphInVertice would then
-            // index the array with -1.
+            // IndexOf returns -1 when the target is not in the list. WalkGraphInVertice skips
+            // that index.
             list.Add(sublist.IndexOf((sublist[vertice] as PatternColorSpace).Document.ActiveTarget));
          }
          return list;
@@ -527,7 +527,7 @@ namespace Dalronia.Publisher.Output.XAML
       /// </summary>
       private void WalkGraphInVertice(int vertice, ref bool[] vertices, ref List<object> newlist, ref List<object> outlist)
       {
-         if (vertices[vertice])
+         if (vertice < 0 || vertices[vertice])
          {
             return;
          }
