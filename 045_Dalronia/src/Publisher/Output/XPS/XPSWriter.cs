@@ -573,8 +573,8 @@ namespace Dalronia.Publisher.Output.XPS
                 // Fully transparent fill: the path acts as an invisible clickable area over the
                 // link.
                 writer.WriteAttributeString("Fill", "#00000000");
-                transform.Multiply(ctm);
-                writer.WriteAttributeString("Data", GetPathData(transform.Transform(link.Position)));
+                AffineMatrix linkTransform = transform.Multiply(ctm);
+                writer.WriteAttributeString("Data", GetPathData(linkTransform.Transform(link.Position)));
                 ExternalReference reference = link.Parent as ExternalReference;
                 if (reference != null)
                 {
