@@ -429,11 +429,10 @@ namespace Dalronia.Publisher.Output.XPS
                                 {
                                     if (value == s) flag1 = true;
                                 }
-                                // A Type outside the allowed source types also ends the loop
-                                // rather than skipping one entry, so relationships after it are
-                                // dropped from the digest.
+                                // A Type outside the allowed source types skips only that entry;
+                                // relationships after it are still considered.
                                 if (!flag1)
-                                    break;
+                                    continue;
 
                                 // Sorting is by Id with ordinal comparison, so the digested order
                                 // does not depend on document order. A duplicate Id makes Add
