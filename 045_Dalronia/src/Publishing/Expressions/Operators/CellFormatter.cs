@@ -212,7 +212,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                     }
                 case 16:
                     {
-                        return dtValue.ToString("d/mmm");
+                        return dtValue.ToString("d/MMM");
                     }
                 case 17:
                     {
@@ -236,7 +236,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                     }
                 case 22:
                     {
-                        return dtValue.ToString("m/d/yy H:mm");
+                        return dtValue.ToString("M/d/yy H:mm");
                     }
                 case 37:
                     {
@@ -244,7 +244,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                     }
                 case 38:
                     {
-                        return numValue.ToString("#,##0 ;[Red](#,##0)");
+                        return numValue.ToString("#,##0 ;(#,##0)");
                     }
                 case 39:
                     {
@@ -252,7 +252,7 @@ namespace Dalronia.Publishing.Expressions.Operators
                     }
                 case 40:
                     {
-                        return numValue.ToString("#,##0.00;[Red](#,##0.00)");
+                        return numValue.ToString("#,##0.00;(#,##0.00)");
                     }
                 case 45:
                     {
