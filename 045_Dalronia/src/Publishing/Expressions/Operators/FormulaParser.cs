@@ -229,6 +229,7 @@ namespace Dalronia.Publishing.Expressions.Operators
             {
                 error += input[i];
             } while (input[i++] != '!');
+            index = i;
             return new ConstantNode(new CellValue(error), context);
         }
 
