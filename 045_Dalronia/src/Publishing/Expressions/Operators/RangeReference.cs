@@ -32,9 +32,9 @@ namespace Dalronia.Publishing.Expressions.Operators
                 TableLayout sheetLayout = FindSheet(layout.Document, sheet);
                 if (sheetLayout != null)
                 {
-                    // Cells come from sheetLayout's range, but ReadCells resolves and parses them
-                    // against the calling layout.
-                    ReadCells(sheetLayout.GetRange(range, format), layout);
+                    // Cells come from sheetLayout's range, and ReadCells resolves and parses them
+                    // against sheetLayout.
+                    ReadCells(sheetLayout.GetRange(range, format), sheetLayout);
                 }
                 else
                 {
