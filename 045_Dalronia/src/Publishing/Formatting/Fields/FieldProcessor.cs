@@ -273,7 +273,7 @@ namespace Dalronia.Publishing.Formatting.Fields {
                         if ((property.Children3.Count == 0) || (!(property.Children3[0] is TextElement))) {
                             continue;
                         }
-                        SimpleProperties[(property.Name.LocalName).Name.ToUpper()] = (property.Children3[0] as TextElement).Text;
+                        DefaultProperties[(property.Name.LocalName).Name.ToUpper()] = (property.Children3[0] as TextElement).Text;
                     }
                     break;
 
