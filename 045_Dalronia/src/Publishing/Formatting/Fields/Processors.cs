@@ -57,7 +57,7 @@ namespace Dalronia.Publishing.Formatting.Fields
 
             var text = string.IsNullOrEmpty(cultureName)
                 ? this.date.ToString("MM/dd/yyyy", culture)
-                : this.date.ToString(culture);
+                : this.date.ToString("d", culture);
             var result = this.BuildResult(new[] { text }, this.parsedArguments.Switches.ToArray());
           this.resultText = result.Text;
             return result;
