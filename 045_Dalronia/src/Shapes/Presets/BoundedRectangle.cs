@@ -81,10 +81,10 @@ namespace Dalronia.Shapes.Presets
             {
                 left = context.GetLength(context.geometry.Left, from != null ? from.ResolveX(context) : 0d) + context.GetLength(context.geometry.MarginLeft, 0d);
                 top = context.GetLength(context.geometry.Top, from != null ? from.ResolveY(context) : 0d) + context.GetLength(context.geometry.MarginTop, 0d);
-                // The fallback width is the end corner's resolved width minus left. With no end
+                // The fallback width is the end corner's resolved X minus left. With no end
                 // corner, the width falls back to 0.
-                width = context.GetLength(context.geometry.Width, to != null ? to.ResolveWidth(context) - left : 0d);
-                height = context.GetLength(context.geometry.Height, to != null ? to.ResolveHeight(context) - top : 0d);
+                width = context.GetLength(context.geometry.Width, to != null ? to.ResolveX(context) - left : 0d);
+                height = context.GetLength(context.geometry.Height, to != null ? to.ResolveY(context) - top : 0d);
             }
             else
             {
