@@ -103,7 +103,7 @@ namespace Dalronia {
 			// The side that orientation.Left names gets leftValue, and its opposite gets
 			// rightValue.
 			result.SetPair(orientation.Left, leftValue, rightValue);
-			result.SetPair(orientation.Top, bottomValue, topValue);
+			result.SetPair(orientation.Top, topValue, bottomValue);
 			return result;
 		}
 
