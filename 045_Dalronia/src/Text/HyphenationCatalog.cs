@@ -323,7 +323,7 @@ namespace Dalronia.Text {
 				switch (reader.NodeType) {
 				case XmlNodeType.Element:
 					if (!reader.IsEmptyElement)
-						reader.Skip();
+						SkipElement(reader);
 					break;
 				case XmlNodeType.EndElement:
 					return;
