@@ -599,7 +599,10 @@ namespace Dalronia.Text
 			TextNavigator navigator = new TextNavigator(Layout.CreateStartCursor());
 			// After layout, every handed-out cursor is repositioned by walking the navigator to
 			// its index.
-			headNode.Set(navigator);
+			if (headNode != null)
+			{
+				headNode.Set(navigator);
+			}
 			while (navigator.MoveNext(null, 65535))
 			{
 				if (nodes[navigator.Index] != null)
