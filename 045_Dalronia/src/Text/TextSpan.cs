@@ -12,6 +12,12 @@ namespace Dalronia.Text
 		{
 			private readonly TextCursorWrapper cursor;
 
+			private readonly TextSpan span;
+
+			private readonly bool bounded;
+
+			private int index;
+
 			public TextCursorWrapper Current => cursor;
 
 			object IEnumerator.Current => cursor;
@@ -19,6 +25,17 @@ namespace Dalronia.Text
 			internal SpanEnumerator(TextCursorWrapper cursor)
 			{
 				this.cursor = cursor;
+				this.span = default(TextSpan);
+				this.bounded = false;
+				this.index = 0;
+			}
+
+			internal SpanEnumerator(TextCursorWrapper cursor, TextSpan span)
+			{
+				this.cursor = cursor;
+				this.span = span;
+				this.bounded = true;
+				this.index = span.StartNode.Index;
 			}
 
 			void IDisposable.Dispose()
@@ -27,6 +44,10 @@ namespace Dalronia.Text
 
 			public bool MoveNext()
 			{
+				if (bounded && !span.TryAdvance(ref index))
+				{
+					return false;
+				}
 				return cursor.MoveNext();
 			}
 
@@ -36,6 +57,10 @@ namespace Dalronia.Text
 			public void Reset()
 			{
 				cursor.SetPosition(cursor.Source.StartNode);
+				if (bounded)
+				{
+					index = cursor.Source.StartNode.Index;
+				}
 			}
 		}
 
@@ -52,7 +77,7 @@ namespace Dalronia.Text
 			get
 			{
 				StartNode.Owner.Range.SetPosition(StartNode);
-				return new Dalronia.Collections.ResettableEnumerable<TextCursorWrapper>(new SpanEnumerator(StartNode.Owner.Range));
+				return new Dalronia.Collections.ResettableEnumerable<TextCursorWrapper>(new SpanEnumerator(StartNode.Owner.Range, this));
 			}
 		}
 
