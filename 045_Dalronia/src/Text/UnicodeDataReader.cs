@@ -316,6 +316,8 @@ namespace Dalronia.Text
             while (!reader.EndOfStream)
             {
                 String line = reader.ReadLine();
+                if (line.Length == 0 || CommonUtilities.HexDigitValue(line[0]) < 0)
+                    continue;
                 Int32 dot = line.IndexOf('.');
                 Int32 start = ParseHex(line, dot);
                 // Assumes the start and end hex fields have the same width: the text after ".." is
