@@ -36,8 +36,8 @@ namespace Dalronia.Xml.Attributes
             }
 
             LengthAttribute result = null;
-            // A zero or negative fixed part adds no term.
-            if (fixedPart > 0)
+            // A zero fixed part adds no term.
+            if (fixedPart != 0)
             {
                 result = new NumberAttribute(fixedPart, AttributeKind.Percent);
             }
