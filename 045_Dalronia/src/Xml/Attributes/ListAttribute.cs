@@ -69,12 +69,12 @@ namespace Dalronia.Xml.Attributes
 
 			bool wasAppended = false;
 
-			// When no text is stored the children are joined with spaces, not commas.
+			// When no text is stored the children are joined with commas.
 			for (int i = 0; i < arguments.Count; i++)
 				if (!object.ReferenceEquals(arguments[i], null))
 					{
 					if (wasAppended)
-						stream.Append(' ');
+						stream.Append(',');
 					else
 						wasAppended = true;
 
