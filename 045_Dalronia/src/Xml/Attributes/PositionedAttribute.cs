@@ -70,7 +70,7 @@ namespace Dalronia.Xml.Attributes
 
     public override bool Equals(object obj)
     {
-      return Equals(obj as PrimitiveAttribute);
+      return Equals(obj as PositionedAttribute);
     }
 
     public override int GetHashCode()
