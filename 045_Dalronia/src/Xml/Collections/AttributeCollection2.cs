@@ -148,15 +148,14 @@ namespace Dalronia.Xml.Collections
 			if (dictionary != null)
 				return new AttributeCollection2(dictionary.Clone(), node);
 
-			// A collection with no table clones to a shared empty instance, separate from Empty.
+			// A collection with no table clones to a new empty instance.
 			// The node is not carried over.
-			return empty;
+			return new AttributeCollection2((IXmlNode)null);
 			}
 
 		#endregion
 
 		public static readonly AttributeCollection2 Empty = new AttributeCollection2((IXmlNode)null);
-		private static readonly AttributeCollection2 empty = new AttributeCollection2((IXmlNode)null);
 
 		#region Class: AttributeTable
 
