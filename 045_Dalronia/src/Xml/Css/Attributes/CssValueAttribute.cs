@@ -177,11 +177,11 @@ namespace Dalronia.Xml.Css.Attributes
         public override IAttributeValue GetAttribute( IXmlNode node, IAttributeValue attribute )
 		{
             // Works like the other overload but uses an attribute the caller has already found for
-            // the first node; for parent nodes it is cleared and looked up again. Here Attributes
-            // must not be null.
+            // the first node; for parent nodes it is cleared and looked up again. A node without
+            // attributes counts as having no value.
             for( ; ; )
             {
-                if( attribute == null )
+                if( attribute == null && node.Attributes != null )
                     attribute = node.Attributes.Get( this );
 
                 if( attribute != null )
