@@ -1015,13 +1015,13 @@ namespace Dalronia.Xml.Css.Attributes2
 
 			if (secValue.Type == -3)
 			{
-				pair.Children[0] = secValue;
-				pair.Children[1] = firstValue;
+				pair.Children.Add(secValue);
+				pair.Children.Add(firstValue);
 			}
 			else
 			{
-				pair.Children[0] = firstValue;
-				pair.Children[1] = secValue;
+				pair.Children.Add(firstValue);
+				pair.Children.Add(secValue);
 			}
 
 			// Text left over after both values rejects the whole value.
