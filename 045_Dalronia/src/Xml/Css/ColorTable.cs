@@ -68,11 +68,13 @@ namespace Dalronia.Xml.Css
                                     if (name != null && color != null)
                                         colors.Add(name, color);
                                 }
-                                // Skip moves past the child's content and end tag; the following
-                                // Read then steps to the next sibling.
+                                // Skip moves past the child's content and end tag to the next
+                                // sibling; an empty child only needs a Read.
                                 if (!reader.IsEmptyElement)
                                     reader.Skip();
-                                reader.Read();
+                                else
+                                    reader.Read();
+                                next = !reader.EOF;
                                 break;
                             // The first end tag met at this level is the root's, which ends the
                             // loop.
@@ -82,7 +84,7 @@ namespace Dalronia.Xml.Css
                                 reader.Read();
                                 break;
                             default:
-                                reader.Read();
+                                next = reader.Read();
                                 break;
                         }
                     }
