@@ -213,6 +213,11 @@ namespace Dalronia.Xml.Css
                     {
                         rules.Add(builders[rules.Count]);
                     }
+                    if (rules[ind] != builders[ind])
+                    {
+                        builders[ind].Set(rules[ind]);
+                        rules[ind] = builders[ind];
+                    }
                     // count tracks the highest layer touched since the last Reset; Create only
                     // converts slots below it.
                     count = Math.Max(count, ind + 1);
@@ -233,15 +238,15 @@ namespace Dalronia.Xml.Css
             {
                 // Reset copies the parent again, trimming or reusing the rule list, and clears all
                 // priorities so the next node starts from priority 0, which any setter accepts.
+                foreach (StyleRule.StyleRuleBuilder builder in builders)
+                {
+                    builder.Reset();
+                }
                 Set(source);
                 colorPriority = 0;
                 displayPriority = 0;
                 count = 0;
                 borderPriority = 0;
-                foreach (StyleRule.StyleRuleBuilder builder in builders)
-                {
-                    builder.Reset();
-                }
             }
 
             public ComputedStyle Create()
@@ -260,7 +265,11 @@ namespace Dalronia.Xml.Css
                             // Each touched slot is replaced by an immutable rule before the
                             // snapshot, so the stored style never refers to a builder that the
                             // next Reset will change.
-                            rules[i] = ((StyleRule.StyleRuleBuilder)rules[i]).Create();
+                            StyleRule.StyleRuleBuilder builder = rules[i] as StyleRule.StyleRuleBuilder;
+                            if (builder != null)
+                            {
+                                rules[i] = builder.Create();
+                            }
                         }
                     }
                     // The new entry starts with a use count of 1, and the copy constructor
