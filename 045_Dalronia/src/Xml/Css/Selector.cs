@@ -128,8 +128,9 @@ namespace Dalronia.Xml.Css
 		/// <summary>
 		/// The specificity is recomputed on every read. Each simple selector counts once in one
 		/// bucket: ids, then class-like kinds, then types. :not adds the weight of its inner
-		/// selector and nothing for itself. Pseudo-elements, nth pseudo-classes and combinators add
-		/// nothing. For example, "div.a &gt; #x:first-child" weighs Ids=1, Classes=2, Types=1.
+		/// selector and nothing for itself. Nth pseudo-classes count as classes, pseudo-elements as
+		/// types, and combinators add nothing. For example, "div.a &gt; #x:first-child" weighs
+		/// Ids=1, Classes=2, Types=1.
 		/// </summary>
 		public Specificity Weight
 		{
@@ -148,9 +149,11 @@ namespace Dalronia.Xml.Css
 					case TokenKind.Class:
 					case TokenKind.PseudoClass:
 					case TokenKind.Lang:
+					case TokenKind.NthPseudoClass:
 							weight.Classes++;
 							break;
 
+					case TokenKind.PseudoElement:
 					case TokenKind.Type:
                             weight.Types++;
 							break;
@@ -166,6 +169,7 @@ namespace Dalronia.Xml.Css
 						case TokenKind.Class:
 						case TokenKind.PseudoClass:
 						case TokenKind.Lang:
+						case TokenKind.NthPseudoClass:
 							weight.Classes++;
 							break;
 
@@ -382,7 +386,7 @@ namespace Dalronia.Xml.Css
 				// node's namespace to be the same instance as namespaceUri. RangeKind.Any places
 				// no constraint.
 				case RangeKind.None:
-					if (!string.IsNullOrEmpty(node.Name.Namespace.ToString()))
+					if (!object.ReferenceEquals(node.Name.Namespace, null) && !string.IsNullOrEmpty(node.Name.Namespace.ToString()))
 						return false;
 					break;
 
@@ -468,9 +472,9 @@ namespace Dalronia.Xml.Css
 			switch (matchType)
 			{
 				case StringMatch.DashMatch:
-					// The value followed by a hyphen must start the attribute value. A value equal
-					// to the bare prefix, with no hyphen, does not match here.
-					if (v.StartsWith(string.Format("{0}-", value)))
+					// The attribute value must equal the value, or start with the value followed
+					// by a hyphen.
+					if (v == value || v.StartsWith(string.Format("{0}-", value)))
 						return true;
 
 					return false;
@@ -981,9 +985,8 @@ namespace Dalronia.Xml.Css
 
 		/// <summary>
 		/// Tests whether index equals step*n + offset for some integer n. With step 0, only index
-		/// == offset fits. C# % keeps the sign of the dividend, so 2n+1 fits 1, 3 and 5 and also
-		/// -1, which is never a valid index. n is not limited to be non-negative, so 2n+5 also fits
-		/// 1 and 3.
+		/// == offset fits. n must be non-negative, so 2n+1 fits 1, 3 and 5 but not -1, and 2n+5
+		/// does not fit 1 or 3.
 		/// </summary>
 		public bool Fits(int index)
 		{
@@ -991,6 +994,9 @@ namespace Dalronia.Xml.Css
 				return index == offset;
 
 			if ((index - offset) % step != 0) 
+				return false;
+
+			if ((index - offset) / step < 0)
 				return false;
 
 			return true;
@@ -1282,10 +1288,15 @@ namespace Dalronia.Xml.Css
 			{
 				if(kv.Key.LocalName.Code == 2909)
 				{
-					// Every hyphen-separated part of the attribute value must appear as a
-					// hyphen-delimited part of the selector's language. The parts are inserted
-					// into the pattern without escaping. String.Split never returns an empty
-					// array, so the Length check cannot succeed.
+					// An attribute value equal to the language, or starting with it followed by a
+					// hyphen, matches. Otherwise every hyphen-separated part of the attribute value
+					// must appear as a hyphen-delimited part of the selector's language. The parts
+					// are inserted into the pattern without escaping. String.Split never returns
+					// an empty array, so the Length check cannot succeed.
+					string langValue = kv.Value.ToString();
+					if(langValue == language || langValue.StartsWith(language + "-"))
+						return true;
+
 					string[] parts = kv.Value.ToString().Split(new char[]{'-'});
 					if(parts.Length == 0)
 						return false;
