@@ -173,16 +173,16 @@ namespace Dalronia.Xml.Fo.Formatting
 					foreach (KeyValuePair<Int32, IntDictionary<PageReference>> row in rowEntries)
 						foreach (KeyValuePair<Int32, PageReference> entry in row.Value)
 							if (IsInScope(entry.Key, pageNumber, row.Key, rowId, boundary))
-								scopeEntry.Add(entry.Key, entry.Value);
+								scopeEntry[entry.Key] = entry.Value;
 					break;
 				case 2:
 					rowEntries.TryGetValue(rowId, out scopeEntry);
 					break;
 			}
 
-			// If the current row holds no markers, the result is null even when other rows in
-			// scope have matching markers.
-			if (rowEntry == null)
+			// If the current row holds no markers, positions 1 and 2 yield null; positions 3 and 4
+			// still search the wider scope.
+			if (rowEntry == null && (position == 1 || position == 2))
 				return null;
 
 			List<PageReference> rowCandidates = FilterByName(rowEntry, name);
