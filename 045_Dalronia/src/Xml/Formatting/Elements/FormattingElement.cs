@@ -30,7 +30,9 @@ namespace Dalronia.Xml.Formatting.Elements {
 		public override void WriteTo(XmlWriter xml, IDictionary<string, string> prefixes) {
 			string prefix;
 			// Falls back to the prefix "fo" when its namespace is not in the prefix map.
-			if (!prefixes.TryGetValue(name.Namespace.Name, out prefix))
+			if (name.Namespace == null)
+				prefix= null;
+			else if (!prefixes.TryGetValue(name.Namespace.Name, out prefix))
 				prefix= "fo";
 			
 			xml.WriteStartElement(prefix, name.LocalName.Name, name.Namespace==null ? null : name.Namespace.Name);
