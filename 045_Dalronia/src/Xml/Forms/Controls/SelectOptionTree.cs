@@ -242,7 +242,15 @@ namespace Dalronia.Xml.Forms.Controls
                 foreach (IXmlNode child in node.Children3)
                 {
                     index++;
-                    this.children.Add(SelectOptionFactory.Create(child, ref index));
+                    SelectOption option = SelectOptionFactory.Create(child, ref index);
+                    if (option != null)
+                    {
+                        this.children.Add(option);
+                    }
+                    else
+                    {
+                        index--;
+                    }
                 }
             }
 
@@ -266,7 +274,7 @@ namespace Dalronia.Xml.Forms.Controls
         private static class SelectOptionFactory
         {
             /// <summary>
-            /// Unknown children return null and are still added to the group's list.
+            /// Unknown children return null and are not added to the group's list.
             /// </summary>
             public static SelectOptionTree.SelectOption Create(IXmlNode node, ref int index)
             {
