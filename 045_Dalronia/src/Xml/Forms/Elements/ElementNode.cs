@@ -239,9 +239,9 @@ namespace Dalronia.Xml.Forms.Elements {
 					node = node.Parent;
 				}
 				ValueKind kind;
-				if (listStyleType != null) {
+				if (listStyleType != null && listStyleType.Type != 0 /* default */) {
 					kind = (ValueKind)listStyleType.Type;
-				} else if (listStyle != null && ((ListAttribute)listStyle).Children[0] != null) {
+				} else if (listStyle != null && listStyle.Type != 0 /* default */ && ((ListAttribute)listStyle).Children[0] != null) {
 					kind = (ValueKind)((ListAttribute)listStyle).Children[0].Type;
 				} else {
 					kind = ValueKind.Disc;
@@ -281,7 +281,7 @@ namespace Dalronia.Xml.Forms.Elements {
 					Attributes[schema.ListItemLabelAttribute] = new StringAttribute(label.ToString());
 					// The marker is placed outside unless the nearest non-default
 					// list-style-position, searched from this element upwards, says inside.
-					if (position == null || position.Type == 1 /* outside */) {
+					if (position == null || position.Type == 0 /* default */ || position.Type == 1 /* outside */) {
 						Attributes[schema.ListStylePositionAttribute] = new IdentifierAttribute(1, "outside");
 					} else {
 						Attributes[schema.ListStylePositionAttribute] = new IdentifierAttribute(2, "inside");
