@@ -415,11 +415,11 @@ namespace Dalronia.Xml.Html.Formatting {
                     maxDescent = 0;
                 }
 
-                // Over receives the descent and Under the ascent, and IncludeExtent gets them in
+                // Over receives the ascent and Under the descent, and IncludeExtent gets them in
                 // the same order.
-                Metrics[Edges.Over] = maxDescent;
-                Metrics[Edges.Under] = maxAscent;
-                parent.IncludeExtent(maxDescent, maxAscent);
+                Metrics[Edges.Over] = maxAscent;
+                Metrics[Edges.Under] = maxDescent;
+                parent.IncludeExtent(maxAscent, maxDescent);
 
                 break;
             }
@@ -453,7 +453,7 @@ namespace Dalronia.Xml.Html.Formatting {
                 break;
 
             case ElementKind.Group:
-                foreach(TableBox elem in ChildFrames) {
+                foreach(Area elem in ChildFrames) {
                     elem.Finish(ov, text);
                 }
 
@@ -1548,10 +1548,6 @@ namespace Dalronia.Xml.Html.Formatting {
 
             r.Columns[Edges.Left].Length = widthScale;
             r.Columns[Edges.Top].Length = heightScale;
-
-            // The height scale is replaced with the default factor after being set.
-            r.Columns[Edges.Top].Length =
-                new FuzzyNumber(Double.NaN, 1, Double.NaN);
 
             return r;
         }
