@@ -116,7 +116,7 @@ namespace Dalronia.Xml.Layout {
 		/// </summary>
 		public Dalronia.Text.TextStyle.TextStyleBuilder Builder {
 			get {
-				while (builder == null && this.Parent is LayoutElement) {
+				if (builder == null && this.Parent is LayoutElement) {
 					builder = ((LayoutElement)(this.Parent)).Builder;
 				}
 				return builder;
