@@ -870,9 +870,9 @@ namespace Dalronia.Xml.Layout
                 MAlignGroup, MAlignMark, MAction
             };
 
-            // This list omits several relation and set elements that semanticsChildren and
-            // annotationXmlChildren include, such as Eq, Gt, Lt, Geq, Leq, Approx, Equivalent,
-            // Subset and PrSubset. Elements built from this list accept only what is listed here.
+            // This list includes the relation and set elements Eq, Gt, Lt, Geq, Leq, Approx,
+            // Equivalent, Subset and PrSubset, so apply and similar containers accept them.
+            // Elements built from this list accept only what is listed here.
             NodeFactory[] contentChildren =
             {
                 Abs, And, Annotation, AnnotationXml, Apply, ArcCos, ArcCosh, ArcCot, ArcCoth, ArcCsc, ArcCsch,
@@ -887,7 +887,7 @@ namespace Dalronia.Xml.Layout
                 OuterProduct, PartialDiff, Pi, Piecewise, Plus, Power, Primes, Product, Quotient, Rationals,
                 Real, Reals, Reln, Rem, Root, ScalarProduct, Sdev, Sec, Sech, Selector, Semantics, Sep, Set,
                 SetDiff, Sin, Sinh, Sum, Tan, Tanh, TendsTo, Times, Transpose, True, Union, UpLimit, Variance,
-                Vector, VectorProduct, Xor
+                Vector, VectorProduct, Xor, Eq, Gt, Lt, Geq, Leq, Approx, Equivalent, Subset, PrSubset
             };
 
             // Semantics accepts the content list plus the presentation elements, so a semantics
