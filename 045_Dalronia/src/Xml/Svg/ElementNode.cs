@@ -186,9 +186,9 @@ namespace Dalronia.Xml.Svg
 		{
 			String lnNamespace;
 
-			// Here name.Namespace is used without a null check, while the next call allows it to
+			// A null name.Namespace gets an empty prefix, as the next call allows it to
 			// be null.
-			if(!prefixes.TryGetValue(name.Namespace.Name, out lnNamespace))
+			if(name.Namespace == null || !prefixes.TryGetValue(name.Namespace.Name, out lnNamespace))
 			{
 				lnNamespace = "";
 			}
