@@ -54,8 +54,6 @@ namespace Dalronia.Xml.SVG.Paths
 			#region Path
 			public override void MoveTo(Double x, Double y)
 			{
-				closed = false;
-
 				OriginX = PenX = x;
 				OriginY = PenY = y;
 
@@ -65,10 +63,12 @@ namespace Dalronia.Xml.SVG.Paths
 
 				// The pending vertex is kept on a new move only if a segment reached it; a bare
 				// move with no drawing leaves no vertex.
-				if ((current != null) && current.inAngle.HasValue)
+				if (!closed && (current != null) && current.inAngle.HasValue)
 				{
 					segments.Add(current);
 				}
+
+				closed = false;
 
 				current = new PathSegment(p);
 			}
