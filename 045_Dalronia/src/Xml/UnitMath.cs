@@ -36,10 +36,10 @@ namespace Dalronia.Xml
 				factors[i][i]=1.0;
 				for(int j=i+1;j<11;j++)
 				{
-					if(j!=3)
+					if(j!=3 && j!=9)
 					{
 						// Two length kinds divide their column-3 factors, e.g. kind 2 to kind 1 is
-						// 28.35/2.83 = 10. Any pair touching index 8 or higher divides column-8
+						// 28.35/2.83 = 10. Any pair touching index 8 or higher divides column-9
 						// entries, and NaN results propagate through the reciprocal.
 						if(i<8 && j<8)
 						{
@@ -47,7 +47,7 @@ namespace Dalronia.Xml
 						}
 						else
 						{
-							factors[i][j]=factors[i][8]/factors[j][8];
+							factors[i][j]=factors[i][9]/factors[j][9];
 						}
 					}
 					factors[j][i]=1.0/factors[i][j];
