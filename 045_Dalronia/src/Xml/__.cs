@@ -243,7 +243,7 @@ namespace Dalronia.Xml {
               // parent's scope.
               bool savedHasDefault = hasDefaultNamespace;
               Tag savedNamespace = currentNamespace;
-              if (hasDefaultNamespace) {
+              if (hasDefaultNamespace || defaultNamespaces != null) {
                 childNamespace = ResolveNamespace(childName, childNamespace);
               }
 
