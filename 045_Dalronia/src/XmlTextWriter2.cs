@@ -57,6 +57,9 @@ namespace Dalronia {
             int offset = 0;
             while (true) {
                 int chunk = Math.Min(57, count - offset);
+                if (!final && !lineBreaks) {
+                    chunk -= chunk % 3;
+                }
                 // With line breaks, a partial group waits for more data until the final flush so
                 // every line but the last is full.
                 if (!final && lineBreaks && chunk < 57 || chunk == 0) {
@@ -402,17 +405,16 @@ namespace Dalronia {
         }
 
         /// <summary>
-        /// Reserves before PrepareContent, which may itself add "&gt;" or indentation.
+        /// Reserves after PrepareContent, which may itself add "&gt;" or indentation.
         /// </summary>
         public void WriteUnescaped(string value) {
-            Reserve(value.Length);
             PrepareContent();
+            Reserve(value.Length);
             Put(value);
         }
 
         /// <summary>
-        /// Quotes are left as is, so attribute values must not contain the double quote used as
-        /// delimiter.
+        /// Inside attribute values the double quote used as delimiter is written as an entity.
         /// </summary>
         private void AppendEscaped(char value) {
             switch (value) {
@@ -427,6 +429,15 @@ namespace Dalronia {
                 case '&':
                     Reserve(5);
                     Put("&amp;");
+                    break;
+                case '"':
+                    if (writerState == WriterState.Attribute) {
+                        Reserve(6);
+                        Put("&quot;");
+                    } else {
+                        Reserve(1);
+                        Put(value);
+                    }
                     break;
                 default:
                     Reserve(1);
