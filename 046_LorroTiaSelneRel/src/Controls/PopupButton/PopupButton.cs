@@ -22,10 +22,9 @@ namespace LorroTia.SelneRel.Controls.PopupButton
         private static readonly DependencyProperty AcceptCommandProperty = DependencyProperty.Register(PropertyHelper<PopupButton>.GetPropertyName(p => p.AcceptCommand), typeof(RelayCommand), typeof(PopupButton));
 
         /// <summary>
-        /// Registered as RelayCommand while the CancelCommand accessor casts to RoutedCommand, so
-        /// the stored value has to satisfy both types.
+        /// Registered as ICommand so both relay and routed commands can be stored and read back.
         /// </summary>
-        private static readonly DependencyProperty CancelCommandProperty = DependencyProperty.Register(PropertyHelper<PopupButton>.GetPropertyName(p => p.CancelCommand), typeof(RelayCommand), typeof(PopupButton));
+        private static readonly DependencyProperty CancelCommandProperty = DependencyProperty.Register(PropertyHelper<PopupButton>.GetPropertyName(p => p.CancelCommand), typeof(ICommand), typeof(PopupButton));
 
         /// <summary>
         /// Two-way by default with immediate update so a bound view model sees the popup open and
@@ -66,9 +65,9 @@ namespace LorroTia.SelneRel.Controls.PopupButton
         /// Gets or sets the command bound to icon cancel button.
         /// </summary>
         /// <value>The command bound to icon cancel button.</value>
-        public RoutedCommand CancelCommand
+        public ICommand CancelCommand
         {
-            get { return (RoutedCommand)GetValue(CancelCommandProperty); }
+            get { return (ICommand)GetValue(CancelCommandProperty); }
             set { SetValue(CancelCommandProperty, value); }
         }
 
