@@ -729,9 +729,9 @@ namespace LorroTia.SelneRel.DataManager
 
             foreach (var provisionEmployment in employments)
             {                
-                // Only the daily allowance insurances under each employment get new Ids. The
-                // Employment objects keep the Ids copied from the source variant. Every employment
-                // in the list must be non-null, because it is dereferenced without a check.
+                // Each employment and the daily allowance insurances under it get new Ids. Every
+                // employment in the list must be non-null, because it is dereferenced without a check.
+                provisionEmployment.Id = IdGenerator.Instance.GetNewId();
                 ResetProvisionEmploymentsDailyAllowanceInsurance(provisionEmployment.DailyAllowanceInsurances);
             }
         }
