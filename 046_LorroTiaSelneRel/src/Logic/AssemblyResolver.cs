@@ -117,9 +117,15 @@ namespace LorroTia.SelneRel.Logic
                 {
                     var assemblyFileName = Path.GetFileName(filePath);
                     assemblyFileName = Path.ChangeExtension(assemblyFileName, null);
-                    // Two files that differ only in extension or case give the same key, and Add
-                    // throws.
-                    this.availableFiles.Add(assemblyFileName, filePath);
+                    // Two files that differ only in extension or case give the same key; a .dll or
+                    // .exe file takes precedence over other files with that key.
+                    var extension = Path.GetExtension(filePath);
+                    if (!this.availableFiles.ContainsKey(assemblyFileName)
+                        || string.Equals(extension, ".dll", StringComparison.OrdinalIgnoreCase)
+                        || string.Equals(extension, ".exe", StringComparison.OrdinalIgnoreCase))
+                    {
+                        this.availableFiles[assemblyFileName] = filePath;
+                    }
                 }
             }
             else
