@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using LorroTia.SelneRel.Config;
 
 namespace LorroTia.SelneRel.Logic
@@ -11,15 +12,17 @@ namespace LorroTia.SelneRel.Logic
         {
             if (UseDefaultCredentials && !string.IsNullOrEmpty(NoWebProxyForUris))
             {
-                // Null proxy address with bypass-on-local true; each semicolon-separated entry
+                // System proxy with local addresses bypassed; each semicolon-separated entry
                 // becomes a bypass pattern.
-                WebRequest.DefaultWebProxy = new WebProxy((Uri)null, true, NoWebProxyForUris.Split(';'), CredentialCache.DefaultCredentials);
+                WebRequest.DefaultWebProxy = new SystemProxyWithBypassList(NoWebProxyForUris.Split(';'), CredentialCache.DefaultCredentials);
             }
             else if (UseDefaultCredentials)
             {
                 // Default credentials are attached to the proxy even when no bypass list is
                 // configured.
-                WebRequest.DefaultWebProxy = new WebProxy((Uri)null, false, null, CredentialCache.DefaultCredentials);
+                IWebProxy systemProxy = WebRequest.GetSystemWebProxy();
+                systemProxy.Credentials = CredentialCache.DefaultCredentials;
+                WebRequest.DefaultWebProxy = systemProxy;
             }
             else
             {
@@ -27,7 +30,7 @@ namespace LorroTia.SelneRel.Logic
                 // is left unchanged.
                 if (!string.IsNullOrEmpty(NoWebProxyForUris))
                 {
-                    WebRequest.DefaultWebProxy = new WebProxy((Uri)null, true, NoWebProxyForUris.Split(';'));
+                    WebRequest.DefaultWebProxy = new SystemProxyWithBypassList(NoWebProxyForUris.Split(';'), null);
                 }
             }
         }
@@ -59,5 +62,47 @@ namespace LorroTia.SelneRel.Logic
         /// A missing setting yields null, which the callers treat the same as an empty list.
         /// </summary>
         private static string NoWebProxyForUris => CustomerSettingsManager.ApplicationSetting.TryGetSetting("NoWebProxyForUris", out string value) ? value : null;
+
+        private sealed class SystemProxyWithBypassList : IWebProxy
+        {
+            private readonly IWebProxy _systemProxy = WebRequest.GetSystemWebProxy();
+            private readonly string[] _bypassList;
+
+            internal SystemProxyWithBypassList(string[] bypassList, ICredentials credentials)
+            {
+                _bypassList = bypassList;
+                if (credentials != null)
+                {
+                    _systemProxy.Credentials = credentials;
+                }
+            }
+
+            public ICredentials Credentials
+            {
+                get => _systemProxy.Credentials;
+                set => _systemProxy.Credentials = value;
+            }
+
+            public Uri GetProxy(Uri destination) => IsBypassed(destination) ? destination : _systemProxy.GetProxy(destination);
+
+            public bool IsBypassed(Uri host)
+            {
+                if (host.IsLoopback || host.Host.IndexOf('.') < 0)
+                {
+                    return true;
+                }
+
+                string target = host.Scheme + "://" + host.Host + (host.IsDefaultPort ? string.Empty : ":" + host.Port);
+                foreach (string pattern in _bypassList)
+                {
+                    if (pattern.Length > 0 && Regex.IsMatch(target, pattern, RegexOptions.IgnoreCase))
+                    {
+                        return true;
+                    }
+                }
+
+                return _systemProxy.IsBypassed(host);
+            }
+        }
     }
 }
