@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LorroTia.SelneRel.ReportingInterfaces.Definition;
 using System.ComponentModel;
 using LorroTia.EvriVia.UtilitiesStandard.Serialization;
@@ -100,8 +101,8 @@ namespace LorroTia.SelneRel.Logic
             var valueType = parameter.ParameterValue?.GetType();
             if (valueType != null)
             {
-                // FullName without the assembly can only be resolved again by Type.GetType for
-                // types in mscorlib or in the calling assembly.
+                // FullName without the assembly; ConvertFromString looks it up in the loaded
+                // assemblies.
                 savedCustomReportParameter.ValueType = valueType.FullName;
 
                 // Value types go through their TypeConverter with invariant culture, so numbers
@@ -133,7 +134,7 @@ namespace LorroTia.SelneRel.Logic
                     return null;
                 }
 
-                var type = Type.GetType(param.ValueType);
+                var type = Type.GetType(param.ValueType) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(param.ValueType)).FirstOrDefault(t => t != null);
                 if (type == null || param.Value == null)
                 {
                     return null;
