@@ -155,10 +155,16 @@ namespace LorroTia.SelneRel.Notification
         {
             var mainWindowViewModel = ViewModelLocator.MainWindow;
             var notificationViewModel = mainWindowViewModel.Notifications?.FirstOrDefault(n => ReferenceEquals(n.Notification, notification));
+            NotificationContainer.Notifications.Remove(notification);
             if (notificationViewModel != null)
             {
-                NotificationContainer.Notifications.Remove(notification);
                 mainWindowViewModel.Notifications.Remove(notificationViewModel);
+            }
+
+            var temporaryViewModel = mainWindowViewModel.TemporaryNotifications?.OfType<TemporaryNotificationViewModel>().FirstOrDefault(tn => ReferenceEquals(tn.Notification, notification));
+            if (temporaryViewModel != null)
+            {
+                Remove(temporaryViewModel);
             }
         }
 

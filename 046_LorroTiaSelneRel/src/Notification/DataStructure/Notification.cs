@@ -49,8 +49,8 @@ namespace LorroTia.SelneRel.Notification.DataStructure
         public bool Persists { get; set; }
 
         /// <summary>
-        /// Disposing removes the notification from the container and from the window list, but only
-        /// while a matching view model is shown in Notifications.
+        /// Disposing removes the notification from the container and from the window lists,
+        /// whether or not a matching view model is shown.
         /// </summary>
         public void Dispose()
         {
