@@ -299,7 +299,14 @@ namespace LorroTia.SelneRel.ViewModel.Feedback
             bool? result = dialog.ShowDialog();
             if (result.HasValue && result.Value)
             {
-                AddAttachments(dialog.FileNames);
+                try
+                {
+                    AddAttachments(dialog.FileNames);
+                }
+                catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+                {
+                    DXMessageBox.Show(ex.Message, Resources.FeedbackSendTitle, MessageBoxButton.OK, MessageBoxImage.Error);
+                }
             }
         }
 
