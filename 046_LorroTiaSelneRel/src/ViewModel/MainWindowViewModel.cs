@@ -1297,6 +1297,7 @@ namespace LorroTia.SelneRel.ViewModel
 
                 Logger.Info(Resources.ReadOnlyFileText);
                 MessageBoxTaxHelper.Show(Resources.ReadOnlyFileTitle, Resources.ReadOnlyFileText, MessageBoxButton.OK, MessageBoxImage.Warning);
+                this.isSaveUnderCancled = true;
                 return;
             }
 
@@ -1322,9 +1323,12 @@ namespace LorroTia.SelneRel.ViewModel
                 }
 
                 this.SetTitleText(fName);
-                // The snapshot is taken after writing, so HasChangedSinceLastSnapshot reports no
-                // changes until the next edit. Exports take a snapshot too.
-                Repository.Instance.TakeSnapshot();
+                // The snapshot is taken after a native write, so HasChangedSinceLastSnapshot reports no
+                // changes until the next edit. Exports take no snapshot.
+                if (selectedExporter == null)
+                {
+                    Repository.Instance.TakeSnapshot();
+                }
                 this.IsApplicationMenuOpen = false;
             }
         }
