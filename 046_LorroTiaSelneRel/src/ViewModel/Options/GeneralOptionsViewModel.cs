@@ -170,8 +170,8 @@ namespace LorroTia.SelneRel.ViewModel.Options
 				HandleButtonVisibility();
 				RaisePropertyChanged(nameof(SelectedLanguage));
 				// This runs after the property change is raised, so a restart prompt appears on
-				// every assignment that differs from the active language, including the first one
-				// made by Load in the constructor.
+				// every assignment through this setter that differs from the active language. Load
+				// sets the field directly and does not prompt.
 				HandleLanguageChange();
 			}
 		}
@@ -268,7 +268,8 @@ namespace LorroTia.SelneRel.ViewModel.Options
 			var language = LanguageConfiguration.GetLanguageFromKey(SelneRelSettings.Instance.Language);
 			// If the stored key resolves to no known language, the active language is used, so
 			// SelectedLanguage is never left null.
-			SelectedLanguage = language ?? ActiveLanguageConfiguration.GetActiveLanguage();
+			selectedLanguage = language ?? ActiveLanguageConfiguration.GetActiveLanguage();
+			RaisePropertyChanged(nameof(SelectedLanguage));
 
 			SelectedStartupModuleId = SelneRelSettings.Instance.StartupModuleId;
 			OverrideCantonTaxableValueFromFederalTaxableValue = SelneRelSettings.Instance.OverwriteCantonValueFromFederal;
@@ -346,6 +347,7 @@ namespace LorroTia.SelneRel.ViewModel.Options
 			SelneRelSettings.Instance.ResetUserSettingOverwriteCantonalFromFederal();
 			SelneRelSettings.Instance.ResetUserSettingsDefaultSaveDirectory();
 			Load();
+			HandleLanguageChange();
 		}
 
 		/// <summary>
