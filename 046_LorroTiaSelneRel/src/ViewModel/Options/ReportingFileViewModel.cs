@@ -57,8 +57,8 @@ namespace LorroTia.SelneRel.ViewModel.Options
 
             try
             {
-                // Only FileLoadException is caught, so malformed XML or a missing file propagates
-                // to the caller.
+                // IO and XML errors are caught, so malformed XML or a missing file falls back to
+                // the default name.
                 var doc = new XmlDocument();
                 
                 // Use FileStream because Load(string) often leads to "file-in-use-error",
@@ -106,7 +106,11 @@ namespace LorroTia.SelneRel.ViewModel.Options
                     fileName = string.Format(CultureInfo.CurrentCulture, Resources.ReportFileDisplayNameTemplate, childNode.InnerText, fileDefaultName);
                 }
             }
-            catch (FileLoadException)
+            catch (IOException)
+            {
+                Logger.WarnFormat("Reading reporting layout/style name from xslt file '{0}' failed", filePath);
+            }
+            catch (XmlException)
             {
                 Logger.WarnFormat("Reading reporting layout/style name from xslt file '{0}' failed", filePath);
             }
