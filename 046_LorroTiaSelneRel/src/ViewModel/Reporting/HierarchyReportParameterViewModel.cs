@@ -231,7 +231,8 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
 			// "42" both look up the object tagged 42; anything else yields no selection.
 			if (int.TryParse(valueObject.ToString(), out var valueId))
 			{
-				return FindTreeItem(FindSelectedObject(valueId, Parameter.AvailableListObjects));
+				var foundObject = FindSelectedObject(valueId, Parameter.AvailableListObjects);
+				return foundObject != null ? FindTreeItem(foundObject) : null;
 			}
 			return null;
 		}
