@@ -1141,6 +1141,15 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
             catch (OperationCanceledException)
             {
             }
+            catch (Exception exception)
+            {
+                Logger.Error("Print preview could not be rendered", exception);
+                if (!cancellationToken.IsCancellationRequested)
+                {
+                    this.IsLoading = false;
+                    this.SetNewPreviewPage(newIndex);
+                }
+            }
         }
 
         /// <summary>
@@ -1227,7 +1236,7 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
         /// <summary>
         /// Turns a PDF report into one Image per page, using default rendering settings. Any other
         /// report type throws ArgumentOutOfRangeException. Inside the preview task that exception
-        /// faults the awaited task, and the catch in ShowPrintPreview does not handle it.
+        /// faults the awaited task, and ShowPrintPreview logs it and keeps the previous pages.
         /// </summary>
         private List<Image> GetImages(IReportResult reportResult)
         {
