@@ -88,7 +88,7 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
         }
 
         /// <summary>
-        /// Replaces the options and tries to keep the previous selection by key. If that fails it
+        /// Replaces the options and tries to keep the previous selection by value. If that fails it
         /// falls back to the first option, or to null when the list is empty.
         /// </summary>
         public void SetSelectableValues(IEnumerable<KeyValuePair<string, object>> newValues)
@@ -105,12 +105,11 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
             this.Selectables.Clear();
             this.Selectables.AddRange(newValues);
 
-            // Matching by key runs only when the stored value is itself a KeyValuePair of the same
-            // type as the options. First then throws if no option has that key.
-            if (oldValue != null && this.Selectables.Any() && this.Selectables.First().GetType() == oldValue.GetType())
+            // The stored value is the option's inner value, so the previous selection is kept
+            // when some option still carries an equal value.
+            if (oldValue != null && this.Selectables.Any(sel => Equals(sel.Value, oldValue)))
             {
-                KeyValuePair<string, object> kvp = (KeyValuePair<string, object>)oldValue;
-                newValue = this.Selectables.First(sel => sel.Key.Equals(kvp.Key, StringComparison.Ordinal));
+                newValue = this.Selectables.First(sel => Equals(sel.Value, oldValue));
             }
 
 
