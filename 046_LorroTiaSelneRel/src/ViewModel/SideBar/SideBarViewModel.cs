@@ -303,7 +303,7 @@ public class SideBarViewModel:ViewModelBase
                                  HasNewVideos = NewItemsCount > 0;
                                  // Runs on the captured UI context, so the collections bound to
                                  // the view are changed on the UI thread.
-                                 ReArangeVideosByRelatedTopic();
+                                 ReArangeVideosByRelatedTopic( onlyWebinaire: SelectedVideoCategory?.VideoCategory == VideoCategoryType.Webinaire );
                              }, CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion, TaskScheduler.FromCurrentSynchronizationContext() )
                             .ContinueWith( t =>
                              {
