@@ -49,6 +49,8 @@ namespace LorroTia.SelneRel {
         
         private static readonly LorroTia.EvriVia.Logging.ILogger Logger = LorroTia.EvriVia.Logging.LogManager.GetLogger(typeof(App));
         
+        private bool _initializationCompleted;
+        
         private bool _contentLoaded;
         
         public static LorroTia.SelneRel.Startup.ISplashStatus SplashScreen { get; private set; }
@@ -71,6 +73,9 @@ namespace LorroTia.SelneRel {
             intializeApplicationTask.ContinueWith(t => {
                 SplashScreen.ChangeStatusMessage(LorroTia.SelneRel.Startup.StatusMessage.ConfigureEnd);
                 SplashScreen.CloseSplashScreen();
+                if (t.IsFaulted || !this._initializationCompleted) {
+                    return;
+                }
                 this.MainWindow.Activate();
 
                 ShowIntroWindow();
@@ -153,6 +158,7 @@ namespace LorroTia.SelneRel {
             this.Dispatcher.BeginInvoke(new System.Action(this.LoadFileFromCommandLineArgument));
             this.Dispatcher.Invoke(()=>{
             }, System.Windows.Threading.DispatcherPriority.ApplicationIdle);
+            this._initializationCompleted = true;
         }
         
         private void RethrowExceptionInMainThread(System.Threading.Tasks.Task task) {
