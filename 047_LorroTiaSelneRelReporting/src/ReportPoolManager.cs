@@ -242,8 +242,17 @@ namespace LorroTia.SelneRel.Reporting
 
 				if (fileInfo != null)
 				{
-					// add to available archives
-					reportArchivesList.Add(fileInfo.Header.ReportId, fileInfo);
+					// add to available archives; with a repeated report id the first archive is kept
+					// and the other one is not listed
+					if (!reportArchivesList.ContainsKey(fileInfo.Header.ReportId))
+					{
+						reportArchivesList.Add(fileInfo.Header.ReportId, fileInfo);
+					}
+					else
+					{
+						Logger.ErrorFormat("Report id '{0}' of archive '{1}' is already used by another archive", fileInfo.Header.ReportId, archive);
+						continue;
+					}
 
 					// build cached info
 					newFilesList.Add(new ReportArchiveDescriptor
