@@ -70,8 +70,8 @@ namespace LorroTia.SelneRel.Reporting
 			// header, so changing it in place would leak into every later caller. Every type in
 			// the graph must be serializable.
 			var definitionClone = BinarySerializer.DeserializeBinary<ReportDefinition>(BinarySerializer.SerializeBinary(definition), LoadedAssembliesBinder.Instance);
-			// This throws DataProcessorNotFoundException when DataProcessorId is Guid.Empty,
-			// because GetDataProcessor returns null and this method calls it without a check.
+			// When DataProcessorId is Guid.Empty, GetDataProcessor returns null and the
+			// parameters are left as they are.
 			PrepareParameters(data, definitionClone);
 			return definitionClone;
 		}
@@ -150,7 +150,7 @@ namespace LorroTia.SelneRel.Reporting
 			var dataProcessor = GetDataProcessor(reportDefinition.DataProcessorId, LanguageHelper.GetText(reportDefinition.ReportName));
 			// The processor fills in parameters on the cloned definition only, never on the cached
 			// one.
-			dataProcessor.PrepareReportParameter(reportDefinition, data);
+			dataProcessor?.PrepareReportParameter(reportDefinition, data);
 		}
 
 		#endregion
