@@ -1018,11 +1018,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var children = new List<Child>();
             foreach (var parentChildDataType in childDataTypes)
             {
-                if (parentChildDataType.homeOrExternal)
-                {
-                    continue;
-                }
-
                 var child = new Child
                 {
                     Firstname = parentChildDataType.personIdentification.firstName,
