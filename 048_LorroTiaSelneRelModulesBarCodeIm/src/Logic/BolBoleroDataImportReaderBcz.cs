@@ -1261,11 +1261,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             bool hasValue = int.TryParse(property?.fiscalValue, out int value);
             bool hasBusinessPortion = int.TryParse(property?.businessPortion, out int businessPortion);
 
-            // With a value, one asset holds the value and the income. Without a value but with an
-            // income, an income-only asset is created. With neither, no private asset is created.
+            // With a value, one asset holds the value less any business portion, and the income.
+            // Without a value but with an income, an income-only asset is created. With neither,
+            // no private asset is created.
             if (hasValue)
             {
-                IncomeDetailAsset valueAsset = CreateAsset(assetType, description, value, income, null, null, false);
+                IncomeDetailAsset valueAsset = CreateAsset(assetType, description, value - businessPortion, income, null, null, false);
                 incomeDomicile.IncomeDetails.Assets.Add(valueAsset);
             }
             else if (income.HasValue)
@@ -1284,7 +1285,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             IncomeDetailAsset businessAsset = CreateAsset(
                 assetType,
                 description,
-                value - businessPortion,
+                businessPortion,
                 null,
                 null,
                 null,
@@ -1570,17 +1571,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             {
                 foreach (var debt in privateDebts)
                 {
-                    // Liabilities and interest must parse as whole numbers. A failing entry ends
-                    // the whole method, so later private entries and all business liabilities are
-                    // not added.
+                    // Liabilities and interest must parse as whole numbers. A failing entry is
+                    // skipped, and the remaining entries are still added.
                     if (!int.TryParse(debt.liability, out var amount))
                     {
-                        return;
+                        continue;
                     }
 
                     if (!int.TryParse(debt.liabilityInterest, out var interest))
                     {
-                        return;
+                        continue;
                     }
 
                     // Every private liability becomes a personal debt, with its interest.
