@@ -544,6 +544,7 @@ internal class DossierFactoryBcr101 : DossierFactoryBase<object>
           new()
           {
             Description = descriptionPart,
+            IsLeading = leading,
             Profit = profit,
             Assets = income,
             BusinessType = BusinessType.SoleProprietorship
