@@ -117,10 +117,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             if (formInfo?.Items == null)
                 return (1, 0);
 
-            dynamic container = new List<dynamic>(formInfo.Items).SingleOrDefault(item => item.bref == fieldNumber);
+            dynamic container = new List<dynamic>(formInfo.Items).Where(item => item.bref == fieldNumber).ToList();
 
-            // The matching item is itself a list of entries. The cast throws at runtime if the
-            // item with this field number is not a List<dynamic>.
+            // The matching items are the entries of the field, which differ only in sequence.
             if (container == null || !((List<dynamic>)container).Any())
                 return (1, 0);
 
