@@ -1056,17 +1056,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 {
                     foreach (var liabilitiesListingType in liabilitiesListings)
                     {
-                        // A liability or interest that does not parse ends the whole method, not
-                        // just this entry. Later private entries and all business liabilities are
-                        // then left unmapped.
+                        // A liability or interest that does not parse skips just this entry;
+                        // later private entries and all business liabilities are still mapped.
                         if (!int.TryParse(liabilitiesListingType.liability, out int liability))
                         {
-                            return;
+                            continue;
                         }
 
                         if (!int.TryParse(liabilitiesListingType.liabilityInterest, out int interest))
                         {
-                            return;
+                            continue;
                         }
 
                         var details = new IncomeDetailDebt
@@ -1089,7 +1088,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 {
                     foreach (var liabilitiesListingType in businessLiabilities)
                     {
-                        // Same rule as for private liabilities: the first unparseable amount stops
+                        // Unlike private liabilities, the first unparseable amount stops
                         // mapping of the remaining business liabilities.
                         if (!int.TryParse(liabilitiesListingType.liability, out int liability))
                         {
@@ -1157,9 +1156,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 {
                     childDatum = childDataTypes[x];
 
-                    // Only children whose homeOrExternal flag is false are mapped, so inside this
-                    // branch the ternary below always yields ChildrenHabitationType.External.
-                    if (!childDatum.homeOrExternal)
+                    // Every child is mapped; the ternary below sets the habitation type from the
+                    // homeOrExternal flag.
                     {
                         var child = new Child
                         {
