@@ -1020,16 +1020,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                 for (int index = 0; index < privateLiabilities.Length; index++)
                 {
                     liabilitiesListingType entry = privateLiabilities[index];
-                    // A liability or interest that is not an int ends the whole method. Later
-                    // private entries and all business liabilities are then not mapped.
+                    // A liability or interest that is not an int skips that entry. Later
+                    // private entries and the business liabilities are still mapped.
                     if (!int.TryParse(entry.liability, out var openAmount))
                     {
-                        return;
+                        continue;
                     }
 
                     if (!int.TryParse(entry.liabilityInterest, out var interest))
                     {
-                        return;
+                        continue;
                     }
 
                     var debtPrivate = new IncomeDetailDebt
@@ -1109,13 +1109,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             for (int i = 0; i < childData.Length; i++)
             {
                 var child = childData[i];
-                // Children marked homeOrExternal are skipped, so every mapped child gets
-                // InHousehold below.
-                if (child.homeOrExternal)
-                {
-                    continue;
-                }
-
+                // Children marked homeOrExternal get OutsideHousehold below, all others
+                // InHousehold.
                 var childDbEntry = new Child
                 {
                     Firstname = child.personIdentification.firstName,
@@ -1196,8 +1191,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             person.Denomination = DenominationConverter.Instance.GetDenominationType(personData.religion);
             person.OasiNumber = identification.vn.ToString(CultureInfo.CurrentCulture);
             person.Gender = _2022.GenderTypeConverter.Instance.ToGenderType(identification.sex);
-            // Unlike partner 1, a missing date of birth throws here instead of yielding null.
-            person.DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(identification.dateOfBirth.Item, identification.dateOfBirth.ItemElementName);
+            // As for partner 1, a missing date of birth yields null.
+            person.DateOfBirth = DatePartiallyKnownConverter.Instance.Convert(identification?.dateOfBirth?.Item, identification?.dateOfBirth?.ItemElementName);
             return person;
         }
 
