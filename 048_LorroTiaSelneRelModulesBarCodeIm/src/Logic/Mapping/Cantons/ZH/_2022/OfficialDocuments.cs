@@ -54,7 +54,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
 
             if (!DateTime.TryParse(objValue.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None, out var dtmExpiry))
             {
-                return dtmExpiry;
+                return null;
             }
 
             if (itemType == null)
