@@ -60,6 +60,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2022
                 foreach (Match stam in regexStam.Matches(ls))
                 {
 
+                    if (string.IsNullOrWhiteSpace(stam.Groups[1].Value))
+                    {
+                        continue;
+                    }
                     var other=stam.Groups[1].Value.Split(';');
                     
                     TaxCodeBasedAdditionalField dr = new TaxCodeBasedAdditionalField();
