@@ -1230,15 +1230,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
                         if (!int.TryParse(liability.liability, out var debtAmount))
                         {
-                            // An entry whose amount or interest is not an integer ends the whole
-                            // method. Later private entries are skipped, and so are all business
-                            // liabilities.
-                            return;
+                            // An entry whose amount or interest is not an integer is skipped.
+                            // Later private entries and all business liabilities are still mapped.
+                            index++;
+                            continue;
                         }
 
                         if (!int.TryParse(liability.liabilityInterest, out var debtInterest))
                         {
-                            return;
+                            index++;
+                            continue;
                         }
 
                         IncomeDetailDebt incomeDetail = new IncomeDetailDebt()
@@ -1270,14 +1271,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
                         if (!int.TryParse(liability.liability, out var debtAmount))
                         {
-                            // The same early return applies here: one unparsable business
-                            // liability drops this entry and every entry after it.
-                            return;
+                            // The same rule applies here: an unparsable business liability is
+                            // skipped, and the entries after it are still mapped.
+                            index++;
+                            continue;
                         }
 
                         if (!int.TryParse(liability.liabilityInterest, out var debtInterest))
                         {
-                            return;
+                            index++;
+                            continue;
                         }
 
                         // Business liabilities become business entries of type Agriculture that
@@ -1334,13 +1337,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             foreach (DataStructure.eCH._0119_4.childDataType child in children)
             {
-                // Children marked homeOrExternal are skipped entirely. Every mapped child
-                // therefore ends up with habitation type Home.
-                if (child.homeOrExternal)
-                {
-                    continue;
-                }
-
+                // Children marked homeOrExternal are mapped with habitation type External, all
+                // others with habitation type Home.
                 Child newChild = new Child()
                 {
                     Firstname = child.personIdentification.firstName,
