@@ -146,7 +146,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Transformationru
 
             if (!DateTime.TryParse(objValue.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None, out var dtmExpiry))
             {
-                return dtmExpiry;
+                return null;
             }
 
             if (itemType == null)
