@@ -230,7 +230,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     decimal.Zero,
                     sidelineRevenueLeadingPartnerAmount.Value,
                     decimal.Zero,
-                    true,
+                    false,
                     true,
                     BusinessType.SoleProprietorship,
                     descriptionSideline);
@@ -271,7 +271,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     decimal.Zero,
                     sidelineRevenueSecondPartnerAmount.Value,
                     decimal.Zero,
-                    true,
+                    false,
                     false,
                     BusinessType.SoleProprietorship,
                     descriptionSideline);
@@ -547,17 +547,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     var liabilities = listOfLiabilitiesTypes[i];
 
-                    // A liability or interest that is not an integer ends the whole method with
-                    // return, not continue. The remaining private liabilities and all business
-                    // liabilities are then skipped.
+                    // A liability or interest that is not an integer skips only that entry. The
+                    // remaining private liabilities and all business liabilities are still read.
                     if (int.TryParse(liabilities.liability, out int liability) == false)
                     {
-                        return;
+                        continue;
                     }
 
                     if (int.TryParse(liabilities.liabilityInterest, out int liabilityInterest) == false)
                     {
-                        return;
+                        continue;
                     }
 
                     var incomeDetailDebt = new IncomeDetailDebt
@@ -586,16 +585,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     var liability = businessLiabilitiesArray[i];
 
-                    // As with private debts, one unparsable value stops the loop and ends the
-                    // method, so later business liabilities are not added.
+                    // As with private debts, one unparsable value skips only that liability, so
+                    // later business liabilities are still added.
                     if (int.TryParse(liability.liability, out int businessLiability) == false)
                     {
-                        return;
+                        continue;
                     }
 
                     if (int.TryParse(liability.liabilityInterest, out int businessLiabilityInterest) == false)
                     {
-                        return;
+                        continue;
                     }
 
                     // Business liabilities are stored as business entries with
