@@ -116,6 +116,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     decimal otherValue47 =
     ca.bfa.avw(other.field.FirstOrDefault(now => now.code.Equals("47"))?.Value);
     sum = formValue46 + otherValue46 + otherValue47;
+    if (target46 != null)
     target46.Value = sum.ToString(CultureInfo.InvariantCulture);
     }
     // The merged form takes the code of the form being dropped.
