@@ -61,7 +61,7 @@ namespace SelneRel.Modules.BarCodeImport.Logic.Mapping
 
                     // More than one non-empty differing value cannot be resolved and is reported
                     // as an error.
-                    if (field.Count > 1)
+                    if (field.Select(f => f.Value).Distinct(StringComparer.Ordinal).Count() > 1)
                         throw new InvalidOperationException(string.Format("Multiple values in form {0}", fieldToRead.FormKey));
                 }
 
