@@ -324,13 +324,12 @@ namespace Providence.Calculation.Data
             var rates = scheme?.TransitionRates.SingleOrDefault(r => r.Month == earlierRetirementMonths);
 
             // No scheme gives null for every height type.
-            if (scheme == null)
+            if (scheme == null || rates == null)
                 return null;
 
             switch (pensionShortageRateHeight)
             {
-                // rates is null when no row matches the month, so these member reads throw
-                // NullReferenceException in that case.
+                // rates is null when no row matches the month; that case returns null above.
                 case PensionShortageRateHeightType.LowIncomeRate:
                     return rates.AmountLow;
                 case PensionShortageRateHeightType.MiddleIncomeRate:
