@@ -511,10 +511,10 @@ namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.ViewModel
         }
 
         /// <summary>
-        /// The inherited amount can be edited only when the donator pays; otherwise the net amount
-        /// is the editable figure.
+        /// The inherited amount can be edited only when the donator does not pay; otherwise the net
+        /// amount is the editable figure.
         /// </summary>
-        public bool IsInheritedAmountOverridden => DonatorPaysTaxes;
+        public bool IsInheritedAmountOverridden => !DonatorPaysTaxes;
         #endregion InheritedAmount
 
         #region Allowance
@@ -748,7 +748,7 @@ namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.ViewModel
             }
         }
 
-        public bool IsNetAmountAfterTaxesOverridden => !DonatorPaysTaxes;
+        public bool IsNetAmountAfterTaxesOverridden => DonatorPaysTaxes;
         #endregion NetAmountAfterTaxes
 
         #region TotalTaxes
@@ -836,8 +836,8 @@ namespace LorroTia.SelneRel.Modules.InheritanceGift.View.TaxCalculator.ViewModel
         {
             get
             {
-                // The text is returned when municipality tax is calculated and is empty otherwise.
-                return IsMunicipalityTaxCalculated ? Resources.InheritanceTaxNotCalculated : "";
+                // The text is returned when municipality tax is not calculated and is empty otherwise.
+                return !IsMunicipalityTaxCalculated ? Resources.InheritanceTaxNotCalculated : "";
             }
         }
 
