@@ -99,7 +99,7 @@ namespace ObroVik.Extensions
       {
         // Exceptions are logged with the message values in hex and the result is set to zero, so
         // no error leaves the window procedure.
-        string strMethod = String.Format("OBDELIXContainerPaneWD.WndProc({0:x}; {1:x}; {2:x})", m.Msg, (int)m.WParam, (int)m.LParam);
+        string strMethod = String.Format("OBDELIXContainerPaneWD.WndProc({0:x}; {1:x}; {2:x})", m.Msg, m.WParam.ToInt64(), m.LParam.ToInt64());
         Log.AddException(ex.Message, strMethod);
         m.Result = IntPtr.Zero;
         ExceptionManager.ProcessError(ex, this, "WndProc");
