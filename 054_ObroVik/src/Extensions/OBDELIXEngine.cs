@@ -387,9 +387,9 @@ namespace ObroVik.Extensions
                     // When re-enabled, this hook gets IntPtr.Zero instead of the host handle.
                     case OBDELIXEnabledHooks.callWndProc: if (messageHook == null) messageHook = new ADXXLMessageHook(IntPtr.Zero, this); break;
                     case OBDELIXEnabledHooks.retWndProc: if (messageRetHook == null) messageRetHook = new ADXXLMessageRetHook(this); break;
-                    // When re-enabled, the plain base get-message hook is created instead of
-                    // ADXXLGetMessageHook, so the IME handling does not come back.
-                    case OBDELIXEnabledHooks.getMessage: if (getMessageHook == null) getMessageHook = new OBDELIXGetMessageHook(); break;
+                    // When re-enabled, ADXXLGetMessageHook is created again, so the IME handling
+                    // comes back.
+                    case OBDELIXEnabledHooks.getMessage: if (getMessageHook == null) getMessageHook = new ADXXLGetMessageHook(this); break;
                 }
             else
                 base.EnableHooks(hookID, enable);
