@@ -98,8 +98,8 @@ namespace ObroVik.Extensions
 			string handlePath = Utils.GetWindowPath(fHostHandle, handle);
 			if (handlePath == fClassPath)
 			{
-				// The style is read from the previous fHandle, not from the new handle.
-				int style = (int) WindowsAPI.GetWindowLongCheckUnicode(fHandle, WindowsAPI.GWL_STYLE);
+				// The style is read from the new handle.
+				int style = (int) WindowsAPI.GetWindowLongCheckUnicode(handle, WindowsAPI.GWL_STYLE);
 				bool isVisible = (style & WindowsAPI.WS_VISIBLE) > 0;
 				if (handle != Handle)
 				{
