@@ -1,6 +1,7 @@
 using System;
 
 using System.Resources;
+using System.Runtime.InteropServices;
 
 namespace ObroVik.Extensions
 {
@@ -20,6 +21,9 @@ namespace ObroVik.Extensions
 		// add-in parent
 		private ADXWDHook fParent = null;
 
+		[DllImport("user32.dll")]
+		private static extern bool ScreenToClient(IntPtr hWnd, ref System.Drawing.Point lpPoint);
+
 		public ADXWDMessageRetHook(ADXWDHook parent)
 		{
 			fParent = parent;
@@ -35,11 +39,9 @@ namespace ObroVik.Extensions
 				if(msg.result == 2)
 				{
 					System.Drawing.Point p = System.Windows.Forms.Control.MousePosition;
-					WindowsAPI.RECT rect;
-					WindowsAPI.GetWindowRect(msg.hWnd, out rect);
-					// The cursor is made relative to the window's top-left corner, as lParam
+					// The cursor is made relative to the window's client area, as lParam
 					// needs.
-					p.Offset(-rect.Left, -rect.Top);
+					ScreenToClient(msg.hWnd, ref p);
 					// left mouse button clicked
 					WindowsAPI.PostMessage(msg.hWnd, WindowsAPI.WM_LBUTTONDOWN, (IntPtr) WindowsAPI.MK_LBUTTON, (IntPtr) (p.X + (p.Y << 16)));
 				}
