@@ -30,6 +30,7 @@ namespace ObroVik.Extensions
         internal bool IsUpdating(Rectangle URect)
         {
             Rectangle r = new Rectangle(originalPos.x, originalPos.y, originalPos.cx, originalPos.cy);
+            if (r.IsEmpty) return false;
             return URect.Left <= r.Left + 8 && URect.Right >= r.Right && URect.Top <= r.Top && URect.Bottom >= r.Bottom;
         }
 
