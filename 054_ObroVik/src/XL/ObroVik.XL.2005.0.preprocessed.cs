@@ -397,7 +397,7 @@ public class OBDELIXExcelTaskPane : OBDELIXForm
 							// unchanged keeps the keystroke here; any other action makes this
 							// method return false and the message is left to the host.
 							arg.Action = OBDELIXKeyFilterAction.SendToTaskPane;
-							keyFilterHandler(this, arg);
+							OnOBDELIXKeyFilterEvent(arg);
 							result = arg.Action == OBDELIXKeyFilterAction.SendToTaskPane;
 						}
 					}
