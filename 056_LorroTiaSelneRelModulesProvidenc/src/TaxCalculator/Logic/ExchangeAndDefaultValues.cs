@@ -206,7 +206,7 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.Logic
                 domicile.ChildrenResponsibility = forLeading ? exchanger.CurrentChildrenResponsibilityLeading : exchanger.CurrentChildrenResponsibilitySecond;
                 domicile.DomicileData.Canton = exchanger.CurrentCanton;
                 domicile.DomicileData.Municipality = exchanger.CurrentMunicipality;
-                domicile.DomicileData.ParishLeading = exchanger.CurrentParishLeading;
+                domicile.DomicileData.ParishLeading = forLeading ? exchanger.CurrentParishLeading : exchanger.CurrentParishSecond;
                 domicile.DomicileData.ParishSecond = exchanger.CurrentParishSecond;
             }
         }
