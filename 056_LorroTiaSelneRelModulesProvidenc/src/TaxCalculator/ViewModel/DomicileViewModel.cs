@@ -209,6 +209,7 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
                 {
                     var oldYear = this.Domicile.Year;
                     this.Domicile.Year = value;
+                    this.HasUnitaryTariff = CommonLogic.HasUnitaryTariff(this.Year, this.Domicile.DomicileData.Canton);
                     this.ReloadMunicipalities(oldYear);
                     this.ReloadZipCities(false);
                     this.RaisePropertyChanged(() => this.Year);
@@ -1251,9 +1252,9 @@ namespace LorroTia.SelneRel.Modules.ProvidenceCapital.View.TaxCalculator.ViewMod
             if (firstPaymentVm != null)
             {
                 var firstPayment = firstPaymentVm.Payment;
-                // Passing false keeps these payments in backupPaymentSecond, even though they are
-                // removed from the domicile and the view.
-                this.PaymentSecondViewModels.Where(paymentVm => paymentVm.Payment.Id != firstPayment.Id).ToList().ForEach(item => this.RemovePayment(item, false));
+                // Passing true also removes these payments from backupPaymentSecond, so the backup
+                // matches the domicile and the view.
+                this.PaymentSecondViewModels.Where(paymentVm => paymentVm.Payment.Id != firstPayment.Id).ToList().ForEach(item => this.RemovePayment(item, true));
             }
 
             // When a second person is active, this guarantees that the second partner ends up with
