@@ -470,9 +470,10 @@ namespace LorroTia.EvriVia.UtilitiesStandard.Serialization.FaultTolerantXmlSeria
                 else
                 {
                     // An optional property with an unreadable value falls back to the default of
-                    // its type, for example 0 for int or null for a reference type, and the value
-                    // is still assigned.
-                    propertyValue = property.Property.PropertyType.GetDefault();
+                    // its type (the item type for a primitive list), for example 0 for int or null
+                    // for a reference type, and the value is still assigned.
+                    Type listItemType;
+                    propertyValue = property.PropertyType == PropertyType.PrimitiveChildList && this.TryGetGenericTypeOfListType(property.Property.PropertyType, out listItemType) ? listItemType.GetDefault() : property.Property.PropertyType.GetDefault();
                     errorHandler.Warn(result, property, errorMessage, "Cannot convert value '{0}' of property '{1}' with type '{2}'", propertyValueToConvert, property.PropertyName, property.Property.PropertyType.Name);
                 }
             }
