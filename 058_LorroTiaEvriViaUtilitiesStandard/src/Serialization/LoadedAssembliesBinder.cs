@@ -38,8 +38,10 @@ namespace LorroTia.EvriVia.UtilitiesStandard.Serialization {
         }
 
         private void CurrentDomainAssemblyLoad(object sender, AssemblyLoadEventArgs args) {
-            if (!this.loadedAssemblies.ContainsKey(args.LoadedAssembly.FullName)) {
-                this.loadedAssemblies.Add(args.LoadedAssembly.FullName, args.LoadedAssembly);
+            lock (this.loadedAssemblies) {
+                if (!this.loadedAssemblies.ContainsKey(args.LoadedAssembly.FullName)) {
+                    this.loadedAssemblies.Add(args.LoadedAssembly.FullName, args.LoadedAssembly);
+                }
             }
         }
 
@@ -49,7 +51,13 @@ namespace LorroTia.EvriVia.UtilitiesStandard.Serialization {
         /// </summary>
         public override Type BindToType(string assemblyName, string typeName) {
             Type typeToDeserialize = null;
-            if (this.loadedAssemblies.TryGetValue(assemblyName, out Assembly assemblyToBind)) {
+            Assembly assemblyToBind;
+            bool found;
+            lock (this.loadedAssemblies) {
+                found = this.loadedAssemblies.TryGetValue(assemblyName, out assemblyToBind);
+            }
+
+            if (found) {
                 typeToDeserialize = assemblyToBind.GetType(typeName);
             }
 
