@@ -93,6 +93,7 @@ namespace LorroTia.EvriVia.Utilities.FileArchive
             catch (IOException e)
             {
                 Logger.Debug("Cannot write backup file", e);
+                throw;
             }
         }
 
