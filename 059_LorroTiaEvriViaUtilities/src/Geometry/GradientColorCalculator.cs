@@ -44,11 +44,13 @@ namespace LorroTia.EvriVia.Utilities.Geometry
             }
 
 
-            // A NaN x, for example from min == max == value, gives firstColor.
-            if (double.IsNaN(x))
+            // A NaN or infinite x, for example from min == max, gives firstColor.
+            if (double.IsNaN(x) || double.IsInfinity(x))
             {
                 return firstColor;
             }
+
+            x = Math.Max(0.0, Math.Min(1.0, x));
 
             var r = maxR - Convert.ToByte(xR * (1.0 - x));
             var g = maxG - Convert.ToByte(xG * (1.0 - x));
