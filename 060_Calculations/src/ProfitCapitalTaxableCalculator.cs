@@ -65,11 +65,11 @@ internal class ProfitCapitalTaxableCalculator {
             daysFactor = yearlyEnumeratedDays / days;
         }
 
-        // An entered override is scaled by the same factor as the derived value, so both are
-        // treated as partial-period amounts.
-        result.RatedefProfitFederation = GetValueFromOverriddenOrDefaultValue(domicile.ProfitCapitalTaxableValues.RatedefProfitFederation * daysFactor, result.TaxableProfitFederalTotal * daysFactor);
-        result.RatedefProfitCanton = GetValueFromOverriddenOrDefaultValue(domicile.ProfitCapitalTaxableValues.RatedefProfitCanton * daysFactor, result.TaxableProfitCantonTotal * daysFactor);
-        result.RatedefProfitCantonRegular = GetValueFromOverriddenOrDefaultValue(domicile.ProfitCapitalTaxableValues.RatedefProfitCantonRegular * daysFactor, result.TaxableProfitCantonRegular * daysFactor);
+        // An entered override is already rate-defining and taken as is; only the derived value
+        // is scaled by the factor.
+        result.RatedefProfitFederation = GetValueFromOverriddenOrDefaultValue(domicile.ProfitCapitalTaxableValues.RatedefProfitFederation, result.TaxableProfitFederalTotal * daysFactor);
+        result.RatedefProfitCanton = GetValueFromOverriddenOrDefaultValue(domicile.ProfitCapitalTaxableValues.RatedefProfitCanton, result.TaxableProfitCantonTotal * daysFactor);
+        result.RatedefProfitCantonRegular = GetValueFromOverriddenOrDefaultValue(domicile.ProfitCapitalTaxableValues.RatedefProfitCantonRegular, result.TaxableProfitCantonRegular * daysFactor);
         // Capital is never scaled by days; the override or total is taken as is.
         result.RatedefCapital = GetValueFromOverriddenOrDefaultValue(domicile.ProfitCapitalTaxableValues.RatedefCapital, result.TaxableCapitalTotal);
     }
