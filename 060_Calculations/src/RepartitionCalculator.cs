@@ -82,7 +82,7 @@ internal class RepartitionCalculator
                 // Each call adds to the taxpayer totals for RepartitionValueTwo, AssetsTotal and
                 // AssetsWithoutRepartitionTotal; these must be complete before
                 // CalculateTaxableAssets divides by them.
-                AllocateTaxableAssetAdjusted(pair.Value, pair.Key, incomeTaxPayerResult, netAssetPerspectivCanton, mainDomicile.DomicileData.Canton);
+                AllocateTaxableAssetAdjusted(pair.Value, pair.Key, incomeTaxPayerResult, netAssetPerspectivCanton, perspectiveOfCanton);
             }
             
             // DebtsTotal has to be summed over all domiciles before CalculateTaxableAssets spreads
@@ -395,10 +395,9 @@ internal class RepartitionCalculator
     /// </summary>
     private void AllocateAssetAdjustment(IncomeDomicileResult primaryDomicileResult, IncomeDomicileResult mainDomicileResult)
     {
-        // The total includes the main domicile, whose sale is the negated sum of the others', so
-        // without rounding it is close to zero. Rounding to 4 places lets the zero check catch
-        // leftover decimal noise.
-        var totalAllocationSaleForAdjusting = _domicileResults.Sum(d => d.Value.DetailResult.RepartitionAssets.AllocationSale);
+        // The total leaves out the main domicile, whose sale is the negated sum of the others'.
+        // Rounding to 4 places lets the zero check catch leftover decimal noise.
+        var totalAllocationSaleForAdjusting = _domicileResults.Where(d => !d.Key.IsMainTaxDomicile).Sum(d => d.Value.DetailResult.RepartitionAssets.AllocationSale);
         totalAllocationSaleForAdjusting = Math.Round(totalAllocationSaleForAdjusting, 4);
 
         if (totalAllocationSaleForAdjusting != 0) {
@@ -553,11 +552,10 @@ internal class RepartitionCalculator
                 var possession = FinancialCalculator.GetPossessionDurationFactor(taxYear, incomeDomicile.DomicileData.Canton, incomeDomicile.StartDate, incomeDomicile.EndDate, null, incomeDetailRealEstate.SellDate);
 
                 if (realEstateResult.RepartitionAssets.SellValue != null) {
-                    // This field is overwritten for each sold property, so after the loop only the
-                    // last one remains; AllocationSale itself accumulates.
-                    incomeDomicileResult.DetailResult.RepartitionAssets.AllocationSaleWithoutRepartition = realEstateResult.RepartitionAssets.SellValue.Value * possession;
+                    // Both fields accumulate over every sold property.
+                    incomeDomicileResult.DetailResult.RepartitionAssets.AllocationSaleWithoutRepartition += realEstateResult.RepartitionAssets.SellValue.Value * possession;
 
-                    incomeDomicileResult.DetailResult.RepartitionAssets.AllocationSale +=
+                    incomeDomicileResult.DetailResult.RepartitionAssets.AllocationSale =
                         incomeDomicileResult.DetailResult.RepartitionAssets.AllocationSaleWithoutRepartition *
                         incomeDomicileResult.DetailResult.RepartitionAssets.RepartitionFactor;
                 }
@@ -727,10 +725,8 @@ internal class RepartitionCalculator
 
                 incomeDomicileResult.DetailResult.RepartitionAssets.BusinessAllocationCommencement -= detailBusinessResult.RepartitionAssets.BusinessAllocationCommencement;
 
-                // The running domicile sum is subtracted from the taxpayer total on every pass, so
-                // when there are several businesses the earlier amounts are counted more than
-                // once.
-                incomeTaxPayerResult.RepartitionAssets.BusinessAllocationCommencement -= incomeDomicileResult.DetailResult.RepartitionAssets.BusinessAllocationCommencement;
+                // Only this business's amount is carried into the taxpayer total on each pass.
+                incomeTaxPayerResult.RepartitionAssets.BusinessAllocationCommencement += detailBusinessResult.RepartitionAssets.BusinessAllocationCommencement;
             }
 
             if (businessDetails.EndDate != null && businessDetails.EndDate >= incomeDomicile.StartDate && businessDetails.EndDate <= incomeDomicile.EndDate) {
@@ -740,7 +736,7 @@ internal class RepartitionCalculator
 
                 incomeDomicileResult.DetailResult.RepartitionAssets.BusinessAllocationClosure += detailBusinessResult.RepartitionAssets.BusinessAllocationClosure;
 
-                incomeTaxPayerResult.RepartitionAssets.BusinessAllocationClosure -= incomeDomicileResult.DetailResult.RepartitionAssets.BusinessAllocationClosure;
+                incomeTaxPayerResult.RepartitionAssets.BusinessAllocationClosure -= detailBusinessResult.RepartitionAssets.BusinessAllocationClosure;
             }
         }
     }
