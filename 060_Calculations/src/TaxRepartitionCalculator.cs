@@ -100,9 +100,8 @@ class TaxRepartitionCalculator {
 	public static decimal CalculateDomicileTaxableAssets(IncomeDomicileResult domicileResult, IncomeDomicile domicile, IncomeTaxPayerResult taxPayerResult)
 	{
 		int differenceFlag;
-		// This guard covers only a factor equal to RepartitionValueTwo. A zero factor with a
-		// non-zero RepartitionValueTwo still reaches the division and throws.
-		if ((domicileResult.DetailResult.RepartitionAssets.RepartitionFactor - domicileResult.DetailResult.RepartitionAssets.RepartitionValueTwo) == decimal.Zero) {
+		// This guard covers a zero repartition factor, which would otherwise reach the division.
+		if (domicileResult.DetailResult.RepartitionAssets.RepartitionFactor == decimal.Zero) {
 			differenceFlag = 0;
 		} else {
 			differenceFlag = 1;
