@@ -102,7 +102,7 @@ internal class BarcodeSetParser
 		// header.
 		String dataLengthString = sortedData.Substring(31, 3);
 		Int32 dataLength;
-		if (!Int32.TryParse(dataLengthString, out dataLength))
+		if (!Int32.TryParse(dataLengthString, out dataLength) || dataLength < 0 || dataLength > barCodeData.Length - 34)
 		{
 			log.ErrorFormat("Found barcode but cannot determine data length. Indexdata:'{0}', Metadata:'{1}'", dataLengthString, sortedData);
 			throw new InvalidTaxBarcodeException(Resources.BarcodeInvalidHeaderMessage);
