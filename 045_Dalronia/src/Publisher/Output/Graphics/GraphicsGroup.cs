@@ -175,6 +175,7 @@ namespace Dalronia.Publisher.Output.Graphics
                 var single = children[0] as GraphicsGroup;
 
                 if( !ReferenceEquals( single, null ) && 
+                    ReferenceEquals( mask, null ) && 
                     PathCollection.IsNullOrEmpty( clip ) && 
                     PathCollection.IsNullOrEmpty( single.clip ) )
                 {
