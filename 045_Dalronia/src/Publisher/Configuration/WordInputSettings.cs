@@ -103,7 +103,7 @@ namespace Dalronia.Publisher.Configuration
                 { DisplayName="Can Not End Line", Description="Defines the Word line-break algorithm. It's the set of characters after which line-break can not be done.", Category="Typography" };
 
         private static readonly Settings.StringSettingsProperty SerializeZipToFileSetting = new Settings.StringSettingsProperty(
-            "serializeToZip", 0, serializeToZipDefault)
+            "serializeToZip", 4, serializeToZipDefault)
                 { DisplayName = "Serialize package to stream", Description = "Define path where stream should be serialized.", Category = "Debug" };
 
         private static readonly Settings.BooleanSettingsProperty UpdateFieldsSetting = new Settings.BooleanSettingsProperty(
