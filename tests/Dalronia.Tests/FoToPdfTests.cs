@@ -61,6 +61,17 @@ namespace Dalronia.Tests
         }
 
         [Fact]
+        public void AnSvgMaskOverAGroupHoldingOneGroupIsWrittenAsASoftMask()
+        {
+            string pdf = Encoding.GetEncoding("ISO-8859-1").GetString(Write(@"<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""30mm"" viewBox=""0 0 30 30"">
+<svg:defs><svg:mask id=""m""><svg:rect width=""15"" height=""30"" fill=""white""/></svg:mask></svg:defs>
+<svg:g mask=""url(#m)""><svg:g transform=""translate(1,1)""><svg:rect width=""20"" height=""20"" fill=""#cc3333""/></svg:g></svg:g></svg:svg></fo:instream-foreign-object></fo:block>"));
+
+            // The masked group folds its only child in, and the mask goes with it.
+            Assert.Contains("/SMask", pdf);
+        }
+
+        [Fact]
         public void EveryObjectOfAPlainPdfsCrossReferenceTableIsWritten()
         {
             string pdf = Encoding.GetEncoding("ISO-8859-1").GetString(Write("<fo:block>Plain</fo:block>"));
