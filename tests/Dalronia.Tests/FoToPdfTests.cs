@@ -171,6 +171,16 @@ namespace Dalronia.Tests
         }
 
         [Fact]
+        public void ARightToLeftBlockContainerSetsItsTextAgainstTheRightMargin()
+        {
+            Page page = Format(@"<fo:block-container writing-mode=""rl-tb""><fo:block>Right to left</fo:block></fo:block-container>").GetPage(1);
+
+            Word[] words = page.GetWords().ToArray();
+            Assert.Equal(new[] { "Right", "to", "left" }, words.Select(w => w.Text));
+            Assert.Equal((148 - 20) / 25.4 * 72, words.Last().BoundingBox.Right, 0);
+        }
+
+        [Fact]
         public void AFlowLongerThanAPageContinuesOnTheNextPagesWithinTheMargins()
         {
             var blocks = Enumerable.Range(1, 60).Select(i => "<fo:block>Line " + i + " of the assessment.</fo:block>");
