@@ -729,9 +729,11 @@ namespace LorroTia.SelneRel.DataManager
 
             foreach (var provisionEmployment in employments)
             {                
-                // Each employment and the daily allowance insurances under it get new Ids. Every
-                // employment in the list must be non-null, because it is dereferenced without a check.
+                // Each employment and the partial retirements and daily allowance insurances under
+                // it get new Ids. Every employment in the list must be non-null, because it is
+                // dereferenced without a check.
                 provisionEmployment.Id = IdGenerator.Instance.GetNewId();
+                provisionEmployment.PartialRetirements?.ForEach(partialRetirement => partialRetirement.Id = IdGenerator.Instance.GetNewId());
                 ResetProvisionEmploymentsDailyAllowanceInsurance(provisionEmployment.DailyAllowanceInsurances);
             }
         }
