@@ -274,11 +274,11 @@ public class SideBarViewModel:ViewModelBase
     }
 
     /// <summary>
-    /// Always rebuilds the mixed view, even while the webinar category is selected.
+    /// Rebuilds the view of the selected category for the newly active module.
     /// </summary>
     private void OnAfterActivateModule( object sender, TaxModuleEventArgs e )
     {
-        ReArangeVideosByRelatedTopic( e.Module );
+        ReArangeVideosByRelatedTopic( e.Module, SelectedVideoCategory?.VideoCategory == VideoCategoryType.Webinaire );
     }
 
     private void LoadVideos()
