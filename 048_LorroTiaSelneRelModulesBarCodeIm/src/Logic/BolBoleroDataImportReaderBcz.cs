@@ -1608,12 +1608,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 {
                     if (!int.TryParse(debt.liability, out var amount))
                     {
-                        return;
+                        continue;
                     }
 
                     if (!int.TryParse(debt.liabilityInterest, out var interest))
                     {
-                        return;
+                        continue;
                     }
 
                     // Each business liability becomes its own business entry, holding only outside
