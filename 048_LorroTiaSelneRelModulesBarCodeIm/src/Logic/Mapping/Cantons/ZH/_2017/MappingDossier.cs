@@ -1088,16 +1088,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 {
                     foreach (var liabilitiesListingType in businessLiabilities)
                     {
-                        // Unlike private liabilities, the first unparseable amount stops
-                        // mapping of the remaining business liabilities.
+                        // Same rule as for private liabilities: an unparseable entry is skipped,
+                        // and the remaining business liabilities are still mapped.
                         if (!int.TryParse(liabilitiesListingType.liability, out int liability))
                         {
-                            return;
+                            continue;
                         }
 
                         if (!int.TryParse(liabilitiesListingType.liabilityInterest, out int interest))
                         {
-                            return;
+                            continue;
                         }
 
                         var incomeDetailBusiness = new IncomeDetailBusiness
