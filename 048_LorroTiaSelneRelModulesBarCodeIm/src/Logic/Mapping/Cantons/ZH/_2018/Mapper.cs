@@ -1052,12 +1052,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                     liabilitiesListingType entry = businessLiabilities[index];
                     if (!int.TryParse(entry.liability, out var openAmount))
                     {
-                        return;
+                        continue;
                     }
 
                     if (!int.TryParse(entry.liabilityInterest, out var interest))
                     {
-                        return;
+                        continue;
                     }
 
                     // Business liabilities become business entries of type OutsideCapital with
