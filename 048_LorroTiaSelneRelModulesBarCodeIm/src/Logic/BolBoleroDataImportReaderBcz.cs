@@ -1683,13 +1683,6 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             for (int i = 0; i < dataChildren.Length; i++)
             {
                 var currentChild = dataChildren[i];
-                // Children flagged home-or-external are skipped, so every child that is added maps
-                // to the Outside habitation type.
-                if (currentChild.homeOrExternal)
-                {
-                    continue;
-                }
-
                 Child family = new Child
                 {
                     Firstname = currentChild.personIdentification.firstName,
