@@ -721,9 +721,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             var selfEmployedSidelineRevenue = DecimalNullConverter.Instance.GetDecimalValue(message.content?.mainForm?.revenue?.selfemployedSidelineRevenue?.partnerAmount1);
             if (selfEmployedSidelineRevenue != null)
             {
-                // Partner 1's sideline business uses the same leading flags and business type as
-                // the main business. It differs only by its description.
-                var business = CreateBusiness(decimal.Zero, selfEmployedSidelineRevenue.Value, decimal.Zero, true, true, BusinessType.SoleProprietorship, sidelineDescription);
+                // Partner 1's sideline business uses the same leading flag and business type as
+                // the main business, but is not marked as main and has its own description.
+                var business = CreateBusiness(decimal.Zero, selfEmployedSidelineRevenue.Value, decimal.Zero, false, true, BusinessType.SoleProprietorship, sidelineDescription);
                 leadingDomicile.IncomeDetails.Business.Add(business);
             }
 
@@ -744,7 +744,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 var selfEmployedSidelineRevenuePartner2 = DecimalNullConverter.Instance.GetDecimalValue(message.content?.mainForm?.revenue?.selfemployedSidelineRevenue?.partnerAmount2);
                 if (selfEmployedSidelineRevenuePartner2 != null)
                 {
-                    var business = CreateBusiness(decimal.Zero, selfEmployedSidelineRevenuePartner2.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, sidelineDescriptionPartner);
+                    var business = CreateBusiness(decimal.Zero, selfEmployedSidelineRevenuePartner2.Value, decimal.Zero, false, false, BusinessType.SoleProprietorship, sidelineDescriptionPartner);
                     leadingDomicile.IncomeDetails.Business.Add(business);
                 }
             }
