@@ -988,7 +988,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                     decimal.Zero,
                     sidelineRevenueLeading.Value,
                     decimal.Zero,
-                    true,
+                    false,
                     true,
                     BusinessType.SoleProprietorship,
                     descriptionSidelineLeading);
@@ -1037,7 +1037,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                         decimal.Zero,
                         sidelineRevenueSecond.Value,
                         decimal.Zero,
-                        true,
+                        false,
                         false,
                         BusinessType.SoleProprietorship,
                         descriptionSidelineSecond);
