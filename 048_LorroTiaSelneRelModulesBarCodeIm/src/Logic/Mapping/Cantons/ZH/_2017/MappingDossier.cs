@@ -620,7 +620,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
             if (sidelineRevenueLeading.HasValue)
             {
-                var sidelineBusinessLeading = MapIncomeDetailBusiness(decimal.Zero, sidelineRevenueLeading.Value, decimal.Zero, true, true, BusinessType.SoleProprietorship, sidelineDescriptionLeading);
+                var sidelineBusinessLeading = MapIncomeDetailBusiness(decimal.Zero, sidelineRevenueLeading.Value, decimal.Zero, false, true, BusinessType.SoleProprietorship, sidelineDescriptionLeading);
                 mainDomicile.IncomeDetails.Business.Add(sidelineBusinessLeading);
             }
 
@@ -645,7 +645,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
 
                 if (sidelineRevenueSecond.HasValue)
                 {
-                    var sidelineBusinessSecond = MapIncomeDetailBusiness(decimal.Zero, sidelineRevenueSecond.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, sidelineDescriptionSecond);
+                    var sidelineBusinessSecond = MapIncomeDetailBusiness(decimal.Zero, sidelineRevenueSecond.Value, decimal.Zero, false, false, BusinessType.SoleProprietorship, sidelineDescriptionSecond);
                     mainDomicile.IncomeDetails.Business.Add(sidelineBusinessSecond);
                 }
             }
