@@ -604,7 +604,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
             {
                 // Sideline and partner-2 entries never carry assets or outside capital, only
                 // profit.
-                var businessDetailRevenue = GetIncomeDetailBusiness(decimal.Zero, businessRevenue2.Value, decimal.Zero, true, true, BusinessType.SoleProprietorship, sidelineDescription);
+                var businessDetailRevenue = GetIncomeDetailBusiness(decimal.Zero, businessRevenue2.Value, decimal.Zero, false, true, BusinessType.SoleProprietorship, sidelineDescription);
                 leadingDomicile.IncomeDetails.Business.Add(businessDetailRevenue);
             }
 
@@ -625,7 +625,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
                 if (incomeDetailBusinessSecond.HasValue)
                 {
-                    var businessDetailSecond = GetIncomeDetailBusiness(decimal.Zero, incomeDetailBusinessSecond.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, sidelineDescriptionSecond);
+                    var businessDetailSecond = GetIncomeDetailBusiness(decimal.Zero, incomeDetailBusinessSecond.Value, decimal.Zero, false, false, BusinessType.SoleProprietorship, sidelineDescriptionSecond);
                     leadingDomicile.IncomeDetails.Business.Add(businessDetailSecond);
                 }
             }
