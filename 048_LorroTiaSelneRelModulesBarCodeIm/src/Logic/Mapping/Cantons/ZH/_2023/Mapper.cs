@@ -719,7 +719,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
             {
                 // Sideline income becomes a separate business entry with no assets or debt, using
                 // the municipality description.
-                IncomeDetailBusiness businessLeadingSidelineIncome = CreateIncomeDetailBusiness(decimal.Zero, businessSidelineLeading.Value, decimal.Zero, true, true, BusinessType.SoleProprietorship, descriptionLeadingMunicipality);
+                IncomeDetailBusiness businessLeadingSidelineIncome = CreateIncomeDetailBusiness(decimal.Zero, businessSidelineLeading.Value, decimal.Zero, false, true, BusinessType.SoleProprietorship, descriptionLeadingMunicipality);
                 incomeDomicile.IncomeDetails.Business.Add(businessLeadingSidelineIncome);
             }
 
@@ -746,7 +746,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             if (businessSidelineSecond != null)
             {
-                IncomeDetailBusiness businessSecondSidelineIncome = CreateIncomeDetailBusiness(decimal.Zero, businessSidelineSecond.Value, decimal.Zero, true, false, BusinessType.SoleProprietorship, descriptionSecondMunicipality);
+                IncomeDetailBusiness businessSecondSidelineIncome = CreateIncomeDetailBusiness(decimal.Zero, businessSidelineSecond.Value, decimal.Zero, false, false, BusinessType.SoleProprietorship, descriptionSecondMunicipality);
                 incomeDomicile.IncomeDetails.Business.Add(businessSecondSidelineIncome);
             }
         }
