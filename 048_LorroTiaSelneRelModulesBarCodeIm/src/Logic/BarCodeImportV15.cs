@@ -799,7 +799,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             bool businessPortionRead = int.TryParse(privateBusinessType?.businessPortion, out businessPortion);
             if (taxValueRead)
             {
-                var assetIncomeCash = CreateAsset(assetType, description, taxValue, income, default, default, false);
+                var assetIncomeCash = CreateAsset(assetType, description, taxValue - businessPortion, income, default, default, false);
                 leadingDomicile.IncomeDetails.Assets.Add(assetIncomeCash);
             }
             else
@@ -815,9 +815,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             }
 
             if (!businessPortionRead) return;
-            // The private part is the tax value minus the business portion. For example, 10000 -
-            // 4000 gives 6000. An unreadable tax value counts as 0 here.
-            var assetOutsideBusiness = CreateAsset(assetType, description, taxValue - businessPortion, default, default, default, true);
+            // The business part is the business portion; the private asset above holds the tax
+            // value less it. For example, 10000 with 4000 gives 6000 private and 4000 business.
+            var assetOutsideBusiness = CreateAsset(assetType, description, businessPortion, default, default, default, true);
             leadingDomicile.IncomeDetails.Assets.Add(assetOutsideBusiness);
         }
 
