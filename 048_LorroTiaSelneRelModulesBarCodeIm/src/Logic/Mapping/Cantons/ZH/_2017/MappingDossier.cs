@@ -957,7 +957,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             // an income amount is supplied, so inherited income without a value still shows up.
             if (isFiscalValue)
             {
-                var incomeDetailAsset = MapIncomeDetailAsset(assetType, description, fiscalValue, otherPersonProvision, null, null, false);
+                var incomeDetailAsset = MapIncomeDetailAsset(assetType, description, fiscalValue - businessPortion, otherPersonProvision, null, null, false);
                 mainDomicile.IncomeDetails.Assets.Add(incomeDetailAsset);
             }
             else if (otherPersonProvision.HasValue)
@@ -971,10 +971,10 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 return;
             }
 
-            // The business part is recorded as fiscal value minus business portion. If fiscalValue
-            // did not parse, it is 0 here and the value becomes negative. Example: fiscal 10000,
-            // portion 4000 gives a business asset of 6000.
-            var incomeDetailAsset1 = MapIncomeDetailAsset(assetType, description, (fiscalValue - businessPortion), null, null, null, true);
+            // The business part is recorded as the business portion; the private asset above holds
+            // the fiscal value less it. Example: fiscal 10000, portion 4000 gives a private asset
+            // of 6000 and a business asset of 4000.
+            var incomeDetailAsset1 = MapIncomeDetailAsset(assetType, description, businessPortion, null, null, null, true);
             mainDomicile.IncomeDetails.Assets.Add(incomeDetailAsset1);
         }
 
