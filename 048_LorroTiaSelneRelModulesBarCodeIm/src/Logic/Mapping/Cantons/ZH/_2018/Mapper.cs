@@ -774,9 +774,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
 
             if (incomeTaxable)
             {
-                // A parsed fiscal value creates a private asset with the given income. Without
-                // one, income alone can still create it.
-                var detailAsset = GetIncomeDetailAsset(assetType, description, Convert.ToDecimal(incomeAssessed), income, null, null, false);
+                // A parsed fiscal value creates a private asset, less any business portion, with
+                // the given income. Without one, income alone can still create it.
+                var detailAsset = GetIncomeDetailAsset(assetType, description, Convert.ToDecimal(incomeAssessed - businessPortion), income, null, null, false);
                 incomeDomicile.IncomeDetails.Assets.Add(detailAsset);
             }
             else if (income.HasValue)
@@ -785,12 +785,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2018
                 incomeDomicile.IncomeDetails.Assets.Add(detailAsset);
             }
 
-            // A parsed business portion adds a second, business asset worth fiscal value minus
-            // portion. For example, 30000 - 10000 = 20000. If the fiscal value did not parse, it
-            // counts as 0, giving a negative value.
+            // A parsed business portion adds a second, business asset worth the portion. For
+            // example, 30000 with a portion of 10000 gives 20000 private and 10000 business.
             if (businessPortionParsed)
             {
-                var incomeDetailAsset = GetIncomeDetailAsset(assetType, description, Convert.ToDecimal(incomeAssessed - businessPortion), null, null, null, true);
+                var incomeDetailAsset = GetIncomeDetailAsset(assetType, description, Convert.ToDecimal(businessPortion), null, null, null, true);
                 incomeDomicile.IncomeDetails.Assets.Add(incomeDetailAsset);
             }
         }
