@@ -933,7 +933,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
                 IncomeDetailAsset incomeDetailAsset = CreateIncomeDetailAsset(
                     assetType,
                     description,
-                    privateAssetValue,
+                    privateAssetValue - businessAssetsValue,
                     incomeO,
                     null,
                     null);
@@ -955,14 +955,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2023
 
             if (businessConverted)
             {
-                // The business asset entry gets the fiscal value minus the business portion. For
-                // example, a fiscal value of 50000 with a business portion of 20000 gives 30000.
-                // When the fiscal value does not parse, privateAssetValue is 0, so the result is
-                // the negated business portion.
+                // The business asset entry gets the business portion, and the private entry above
+                // the fiscal value less it. For example, a fiscal value of 50000 with a business
+                // portion of 20000 gives 30000 private and 20000 business.
                 businessAssetDetailAsset = CreateIncomeDetailAsset(
                     assetType,
                     description,
-                    privateAssetValue - businessAssetsValue,
+                    businessAssetsValue,
                     null,
                     null,
                     null,
