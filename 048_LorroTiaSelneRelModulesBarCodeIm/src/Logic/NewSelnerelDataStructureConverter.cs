@@ -1323,17 +1323,15 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         /// <param name="description">The <see cref="string"/></param>
         private void AddAssetDetail(privateBusinessType privateBusinessType, IncomeDomicile incomeDomicile, AssetType assetType, decimal? income = null, string description = null)
         {
-            // When businessPortion parses but fiscalValue does not, fiscalValue is zero. The
-            // business entry then gets a negative value. Example: portion 5000 with no fiscal
-            // value gives -5000.
             bool isInt32Fiscal = Int32.TryParse(privateBusinessType?.fiscalValue, out int fiscalValue);
             bool isInt32Business = Int32.TryParse(privateBusinessType?.businessPortion, out int businessPortion);
 
             if (isInt32Fiscal)
             {
-                // The private entry carries the full fiscal value together with the income. When
-                // income is present without a fiscal value, the entry carries the income only.
-                var incomeDetailAsset = this.ConvertIncomeDetailAsset(assetType, description, fiscalValue, income, null, null, false);
+                // The private entry carries the fiscal value less any business portion, together
+                // with the income. When income is present without a fiscal value, the entry carries
+                // the income only.
+                var incomeDetailAsset = this.ConvertIncomeDetailAsset(assetType, description, fiscalValue - businessPortion, income, null, null, false);
 
                 incomeDomicile.IncomeDetails.Assets.Add(incomeDetailAsset);
             }
@@ -1346,9 +1344,9 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 
             if (isInt32Business)
             {
-                // The business-flagged entry stores fiscal value minus business portion. Example:
-                // fiscal 20000 and portion 5000 gives 15000.
-                var incomeDetailAssetForBusiness = this.ConvertIncomeDetailAsset(assetType, description, fiscalValue - businessPortion, null, null, null, true);
+                // The business-flagged entry stores the business portion. Example: fiscal 20000 and
+                // portion 5000 gives 15000 private and 5000 business.
+                var incomeDetailAssetForBusiness = this.ConvertIncomeDetailAsset(assetType, description, businessPortion, null, null, null, true);
 
                 incomeDomicile.IncomeDetails.Assets.Add(incomeDetailAssetForBusiness);
             }
