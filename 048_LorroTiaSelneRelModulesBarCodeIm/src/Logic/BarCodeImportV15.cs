@@ -1100,7 +1100,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 Denomination = DenominationConverter.Instance.GetDenominationType(personDataPartner2Type.religion),
                 OasiNumber = personIdentification.vn.ToString(CultureInfo.CurrentCulture),
                 Gender = GenderTypeConverter_2015_3.Instance.ToGenderType(personIdentification.sex),
-                DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(personIdentification.dateOfBirth.Item, personIdentification.dateOfBirth.ItemElementName),
+                DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(personIdentification?.dateOfBirth?.Item, personIdentification?.dateOfBirth?.ItemElementName),
 
 
             };
