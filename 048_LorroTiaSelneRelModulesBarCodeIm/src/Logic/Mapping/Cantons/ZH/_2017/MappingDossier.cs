@@ -1241,7 +1241,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
                 EmployerCity = personDataPartner2Type.placeOfWork,
                 OasiNumber = partnerPersonIdentificationType.vn.ToString(CultureInfo.CurrentCulture),
                 Gender = GenderTypeConverter_2015_3.Instance.ToGenderType(partnerPersonIdentificationType.sex),
-                DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(partnerPersonIdentificationType.dateOfBirth.Item, partnerPersonIdentificationType.dateOfBirth.ItemElementName)
+                DateOfBirth = OfficialDocumentExpiryConverter_2015_3.Instance.GetOfficialDocumentExpiry(partnerPersonIdentificationType?.dateOfBirth?.Item, partnerPersonIdentificationType?.dateOfBirth?.ItemElementName)
             };
 
             return second;
