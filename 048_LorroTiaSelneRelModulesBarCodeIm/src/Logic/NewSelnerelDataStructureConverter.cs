@@ -1507,7 +1507,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
                 Denomination = DenominationConverter.Instance.GetDenominationType(partner2.religion),
                 OasiNumber = person2Identification.vn.ToString(CultureInfo.CurrentCulture),
                 Gender = Mapping.VD._2022.VisitorAnswerConverter.Instance.ToGenderType(person2Identification.sex),
-                DateOfBirth = VisitorAnswerConverter.Instance.ToDateTime(person2Identification.dateOfBirth.Item, person2Identification.dateOfBirth.ItemElementName)
+                DateOfBirth = VisitorAnswerConverter.Instance.ToDateTime(person2Identification?.dateOfBirth?.Item, person2Identification?.dateOfBirth?.ItemElementName)
             };
 
             return person;
