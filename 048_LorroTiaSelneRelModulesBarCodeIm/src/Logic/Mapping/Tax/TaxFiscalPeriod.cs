@@ -49,7 +49,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Tax
         #region methods
 
         /// <summary>
-        /// Returns null only when the input is null; every other input gives a date.
+        /// Returns null when the input is null or cannot be parsed as a date; otherwise gives a date.
         /// </summary>
         public System.Nullable<DateTime> importtaxFiscalPeriod(object taxFiscalPeriod, System.Nullable<ItemChoiceType> taxFiscalPeriodItemElementName)
         {
@@ -58,12 +58,12 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Tax
                 return default(System.Nullable<DateTime>);
             }
 
-            // When parsing fails this keeps its default, so an unparseable value comes back as
-            // DateTime.MinValue, not null.
+            // When parsing fails an unparseable value comes back as null.
             DateTime dateValue;
             // Parsing uses the current culture, so the same text can give a different date, or
             // fail, on machines with other regional settings.
-            if (DateTime.TryParse(taxFiscalPeriod.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None, out dateValue) && taxFiscalPeriodItemElementName.HasValue)
+            bool parsed = DateTime.TryParse(taxFiscalPeriod.ToString(), CultureInfo.CurrentCulture, DateTimeStyles.None, out dateValue);
+            if (parsed && taxFiscalPeriodItemElementName.HasValue)
             {
                 switch (taxFiscalPeriodItemElementName.Value)
                 {
@@ -74,7 +74,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Tax
                 }
             }
 
-            return dateValue;
+            return parsed ? dateValue : default(System.Nullable<DateTime>);
         }
 
         #endregion
