@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing.Imaging;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
 using LorroTia.SelneRel.BusinessObjects;
@@ -162,6 +163,33 @@ public class EchBarcodeReadTests : IDisposable
         Assert.Equal(DM.CantonType.ZH, main.DomicileData.Canton);
         Assert.Equal("Uster", main.DomicileData.Municipality);
         Assert.Equal(7056m, main.IncomeDetails.Various.Payment3ALeading);
+    }
+
+    [Fact]
+    public void AZurichReturnOf2023KeepsAChildWhoLivesAwayFromHome()
+    {
+        var partner1 = new personDataPartner1Type
+        {
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Huber", firstName = "Eva", vn = 7562223334445, sex = E15.sexType.Item2, sexSpecified = true },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Seestrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
+        };
+        var children = new[]
+        {
+            new childDataType { personIdentification = new personIdentificationType { officialName = "Huber", firstName = "Nina" }, homeOrExternal = false, homeOrExternalSpecified = true },
+            new childDataType { personIdentification = new personIdentificationType { officialName = "Huber", firstName = "Tim" }, homeOrExternal = true, homeOrExternalSpecified = true }
+        };
+        var tax = new message
+        {
+            header = new headerType { periodFrom = new DateTime(2023, 1, 1), periodFromSpecified = true },
+            content = new contentType { mainForm = new mainFormType { personDataPartner1 = partner1, childData = children } }
+        };
+
+        DM.Family family = new TaxReturnMapper<message>(new Zuerich23(), tax).Read().Dossier.IncomeVariant.Family;
+
+        Assert.Equal(new[] { "Nina", "Tim" }, family.Children.Select(c => c.Firstname));
+        Assert.Equal(DM.ChildrenHabitationType.External, family.Children[1].ChildrenHabitationType);
     }
 
     [Fact]
