@@ -193,6 +193,37 @@ public class EchBarcodeReadTests : IDisposable
     }
 
     [Fact]
+    public void AZurichReturnOf2023KeepsTheLiabilitiesAfterAnInterestFreeLoan()
+    {
+        var partner1 = new personDataPartner1Type
+        {
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Huber", firstName = "Eva", vn = 7562223334445, sex = E15.sexType.Item2, sexSpecified = true },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Seestrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
+        };
+        var liabilities = new listOfLiabilitiesType
+        {
+            privateLiabilities = new[]
+            {
+                new liabilitiesListingType { identification = "Loan from a parent", liability = "20000" },
+                new liabilitiesListingType { identification = "Mortgage", liability = "400000", liabilityInterest = "6000" }
+            },
+            businessLiabilities = new[] { new liabilitiesListingType { identification = "Bank credit", liability = "50000", liabilityInterest = "900" } }
+        };
+        var tax = new message
+        {
+            header = new headerType { periodFrom = new DateTime(2023, 1, 1), periodFromSpecified = true },
+            content = new contentType { mainForm = new mainFormType { personDataPartner1 = partner1 }, listOfLiabilities = liabilities }
+        };
+
+        DM.IncomeDetail details = Assert.Single(new TaxReturnMapper<message>(new Zuerich23(), tax).Read().Dossier.IncomeVariant.TaxPayerLeading.Domiciles).IncomeDetails;
+
+        Assert.Contains(details.Debts, d => d.Amount == 400000m && d.Interests == 6000m);
+        Assert.Contains(details.Business, b => b.OutsideCapital == 50000m && b.InterestsOnDebts == 900m);
+    }
+
+    [Fact]
     public void ABarcodeThatHoldsNoTaxReturnIsRefused()
     {
         BarcodeData barcode = new TaxImportBarCodeReader().ReadBarcode(new List<string> { PrintZurichBarcode(2023, "<invoice><total>12</total></invoice>") }, CantonType.ZH);
