@@ -112,6 +112,16 @@ namespace LorroTia.EvriVia.UtilitiesStandard.Tests
         }
 
         [Fact]
+        public void UnreadableItemOfAnOptionalNumberListBecomesZero()
+        {
+            const string xml = "<TestDossier><Version>3</Version><Name>Muster</Name><Years><Int32>2019</Int32><Int32>x</Int32></Years></TestDossier>";
+
+            TestDossier read = Serializer.Deserialize(xml);
+
+            Assert.Equal(new[] { 2019, 0 }, read.Years);
+        }
+
+        [Fact]
         public void MissingRequiredElementFailsTheRead()
         {
             const string xml = "<TestDossier><Version>3</Version><Count>1</Count></TestDossier>";
