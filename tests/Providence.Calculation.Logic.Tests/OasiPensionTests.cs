@@ -50,6 +50,27 @@ namespace Providence.Calculation.Logic.Tests
         }
 
         [Fact]
+        public void WomanOfTheTransitionGenerationCanDrawSixMonthsEarly()
+        {
+            // Born 15.5.1962, her reference age is 64 and 6 months; she draws at 64, a month count
+            // the transition table has no row for.
+            var parameter = new FirstPillarParameter
+            {
+                OasiCalculation = ProvisionOasiCalculationMethodType.AverageIncome,
+                IncomeBeforeMarriage = 88200m,
+                IncomeDuringMarriage = 88200m,
+                IncomeUntilRetirement = 88200m,
+                OasiEntryYear = 1983,
+                DesiredAgeOfRetirement = 64,
+                DesiredMonthOfRetirement = 0
+            };
+            FirstPillar firstPillar = ProvidenceAnalysis.OasiBasicPensionCalculation(parameter, null, PartnershipType.Single, null, new List<Child>(), new DateTime(2024, 1, 1),
+                new DateTime(2060, 1, 1), 0, new DateTime(1962, 5, 15), new DateTime(1962, 5, 15), GenderType.Female, GenderType.Male, false).FirstPillarLeading;
+
+            Assert.Equal(new DateTime(2026, 6, 1), firstPillar.RetirementPensions[0].StartDate);
+        }
+
+        [Fact]
         public void AnalysisWithoutScenarioIsRejected()
         {
             Assert.Throws<NotSupportedException>(() => ProvidenceAnalysis.Calculate(null, new ProvidenceSettings()));
