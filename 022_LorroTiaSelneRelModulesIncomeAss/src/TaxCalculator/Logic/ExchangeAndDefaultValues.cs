@@ -130,6 +130,7 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.Logic
 
                     // Throws ArgumentNullException if the clone has no Backrest domicile.
                     LoadDefaultDomicileValues(secondTaxPayerDom);
+                    secondTaxPayerDom.DomicileData.ParishLeading = exchanger.CurrentParishSecond;
                 }
             }
         }
