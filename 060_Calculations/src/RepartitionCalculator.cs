@@ -241,10 +241,14 @@ internal class RepartitionCalculator
     /// <summary>
     /// Share of the net assets as seen from this domicile's canton: repartition values are
     /// converted back through the factor and only the part above the raw value is kept. Example: a
-    /// value of 120 with factor 1.2 adds 100 - 120 = -20. The result is 0 when the denominator is
-    /// zero.
+    /// value of 120 with factor 1.2 adds 100 - 120 = -20. The result is 0 when the factor or the
+    /// denominator is zero.
     /// </summary>
     private decimal CalculateNetAssetsTwoQuotaDomicileView(IncomeDomicileResult domicileData, IncomeDomicile domicile, IncomeTaxPayerResult incomeTaxPayerResult) {
+        if (domicileData.DetailResult.RepartitionAssets.RepartitionFactor == decimal.Zero)
+        {
+            return 0;
+        }
         // The taxpayer-wide repartition value is divided by this domicile's factor, not by a
         // factor for each domicile.
         var value = incomeTaxPayerResult.RepartitionAssets.RepartitionValueTwo / domicileData.DetailResult.RepartitionAssets.RepartitionFactor - incomeTaxPayerResult.RepartitionAssets.RepartitionValueTwo;
