@@ -93,7 +93,10 @@ class TaxRepartitionCalculator {
 	public static decimal CalculateTaxableAssets(IncomeDomicileResult domicileResult, IncomeDomicile domicile, IncomeTaxPayerResult taxPayerResult)
 	{
 		// Subtracting a social deduction times minus one adds it, so its sign carries through as
-		// stored. The repartition factor must be non-zero, because the division comes first.
+		// stored. A zero repartition factor, which the division cannot take, gives zero.
+		if (domicileResult.DetailResult.RepartitionAssets.RepartitionFactor == decimal.Zero) {
+			return decimal.Zero;
+		}
 		return Math.Max(decimal.Zero, taxPayerResult.RepartitionAssets.NetAssetsOne + (taxPayerResult.RepartitionAssets.RepartitionValueTwo / domicileResult.DetailResult.RepartitionAssets.RepartitionFactor - taxPayerResult.RepartitionAssets.RepartitionValueTwo) - domicileResult.DetailResult.RepartitionAssets.SocialDeductionsForCanton * decimal.MinusOne + domicileResult.DetailResult.RepartitionAssets.ReductionsForQualifiedParticipations + domicile.IncomeDetails.Various.OtherSocialDeductionsAssets + taxPayerResult.RepartitionAssets.SeparateAssetsCollective + taxPayerResult.RepartitionAssets.ManualAllocationTaxableAssets + taxPayerResult.RepartitionAssets.ManualAllocationNetAssets);
 	}
 
