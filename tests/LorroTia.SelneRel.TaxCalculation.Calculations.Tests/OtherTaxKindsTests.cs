@@ -50,6 +50,31 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
         }
 
         [Fact]
+        public void AnEnteredRateDefiningProfitOfAHalfYearDomicileIsTakenAsEntered()
+        {
+            var domicile = new ProfitCapitalDomicile
+            {
+                Id = 1,
+                IsMainTaxDomicile = true,
+                StartDate = new DateTime(2024, 7, 1),
+                EndDate = new DateTime(2024, 12, 31),
+                DomicileData = new DomicileData { Canton = CantonType.NW, Municipality = "Ennetdorf" }
+            };
+            domicile.ProfitCapitalTaxableValues.TaxableProfitFederation = 50000m;
+            domicile.ProfitCapitalTaxableValues.TaxableProfitCanton = 50000m;
+            domicile.ProfitCapitalTaxableValues.RatedefProfitCanton = 100000m;
+            var taxPayer = new ProfitCapitalTaxPayer { Id = 1, LegalForm = LegalFormType.CorporateEntity };
+            taxPayer.Domiciles.Add(domicile);
+            var variant = new ProfitCapitalVariant { Year = 2024 };
+            variant.TaxPayers.Add(taxPayer);
+
+            var taxableValues = PCCalculator.Calculate(variant).TaxPayerResults.Single().DomicileResults.Single().TaxableValueResult;
+
+            // The entered figure already is rate-defining and is not scaled to the whole year again.
+            Assert.Equal(100000m, taxableValues.RatedefProfitCanton);
+        }
+
+        [Fact]
         public void SaleAfterFourYearsPaysTheShortHoldingGainRateAndTransferTax()
         {
             var variant = new RealestateSaleVariant
