@@ -168,23 +168,12 @@ public class EchBarcodeReadTests : IDisposable
     [Fact]
     public void AZurichReturnOf2023KeepsAChildWhoLivesAwayFromHome()
     {
-        var partner1 = new personDataPartner1Type
-        {
-            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Huber", firstName = "Eva", vn = 7562223334445, sex = E15.sexType.Item2, sexSpecified = true },
-            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Seestrasse" } } },
-            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
-            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
-        };
         var children = new[]
         {
             new childDataType { personIdentification = new personIdentificationType { officialName = "Huber", firstName = "Nina" }, homeOrExternal = false, homeOrExternalSpecified = true },
             new childDataType { personIdentification = new personIdentificationType { officialName = "Huber", firstName = "Tim" }, homeOrExternal = true, homeOrExternalSpecified = true }
         };
-        var tax = new message
-        {
-            header = new headerType { periodFrom = new DateTime(2023, 1, 1), periodFromSpecified = true },
-            content = new contentType { mainForm = new mainFormType { personDataPartner1 = partner1, childData = children } }
-        };
+        message tax = AZurichReturnOf2023(new mainFormType { childData = children }, null);
 
         DM.Family family = new TaxReturnMapper<message>(new Zuerich23(), tax).Read().Dossier.IncomeVariant.Family;
 
@@ -195,13 +184,6 @@ public class EchBarcodeReadTests : IDisposable
     [Fact]
     public void AZurichReturnOf2023KeepsTheLiabilitiesAfterAnInterestFreeLoan()
     {
-        var partner1 = new personDataPartner1Type
-        {
-            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Huber", firstName = "Eva", vn = 7562223334445, sex = E15.sexType.Item2, sexSpecified = true },
-            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Seestrasse" } } },
-            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
-            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
-        };
         var liabilities = new listOfLiabilitiesType
         {
             privateLiabilities = new[]
@@ -211,16 +193,28 @@ public class EchBarcodeReadTests : IDisposable
             },
             businessLiabilities = new[] { new liabilitiesListingType { identification = "Bank credit", liability = "50000", liabilityInterest = "900" } }
         };
-        var tax = new message
-        {
-            header = new headerType { periodFrom = new DateTime(2023, 1, 1), periodFromSpecified = true },
-            content = new contentType { mainForm = new mainFormType { personDataPartner1 = partner1 }, listOfLiabilities = liabilities }
-        };
+        message tax = AZurichReturnOf2023(new mainFormType(), liabilities);
 
         DM.IncomeDetail details = Assert.Single(new TaxReturnMapper<message>(new Zuerich23(), tax).Read().Dossier.IncomeVariant.TaxPayerLeading.Domiciles).IncomeDetails;
 
         Assert.Contains(details.Debts, d => d.Amount == 400000m && d.Interests == 6000m);
         Assert.Contains(details.Business, b => b.OutsideCapital == 50000m && b.InterestsOnDebts == 900m);
+    }
+
+    private static message AZurichReturnOf2023(mainFormType mainForm, listOfLiabilitiesType liabilities)
+    {
+        mainForm.personDataPartner1 = new personDataPartner1Type
+        {
+            partnerPersonIdentification = new partnerPersonIdentificationType { officialName = "Huber", firstName = "Eva", vn = 7562223334445, sex = E15.sexType.Item2, sexSpecified = true },
+            addressInformation = new E15.addressType { postalAddress = new E15.postalAddressType { addressInformation = new E15.addressInformationType { street = "Seestrasse" } } },
+            maritalStatusTax = new maritalDataType { maritalStatus = E13.maritalStatusType.Item1, maritalStatusSpecified = true },
+            taxMunicipality = new swissMunicipalityType { municipalityName = "Uster", cantonAbbreviation = E13.cantonAbbreviationType.ZH, cantonAbbreviationSpecified = true }
+        };
+        return new message
+        {
+            header = new headerType { periodFrom = new DateTime(2023, 1, 1), periodFromSpecified = true },
+            content = new contentType { mainForm = mainForm, listOfLiabilities = liabilities }
+        };
     }
 
     [Fact]
