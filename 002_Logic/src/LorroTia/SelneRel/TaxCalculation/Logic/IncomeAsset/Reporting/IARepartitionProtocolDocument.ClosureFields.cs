@@ -1,4 +1,4 @@
-// The fields half of the closure classes in IARepartitionProtocolDocument.10.cs and .11.cs: the
+// The fields half of the closure classes in IARepartitionProtocolDocument.DelegateCache.cs and .Closures.cs: the
 // delegate cache's lazily filled delegates and the domicile result finder's captured values.
 using System;
 using LorroTia.SelneRel.BusinessObjects;
