@@ -37,7 +37,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi {
 		}
 
 		protected override IList<IReportDataProcessor<IList<Providence3ARoiVariant>>> GetAvailableDataProcessors() {
-			return new List<IReportDataProcessor<IList<Providence3ARoiVariant>>> {new Providence3ARoiSingleVariantDataProcessor(), new Providence3ARoiSingleVariantDataProcessor2()};
+			return new List<IReportDataProcessor<IList<Providence3ARoiVariant>>> {new Providence3ARoiSingleVariantDataProcessor(), new Providence3ARoiVariantCompareDataProcessor()};
 		}
 
 	}

@@ -13,11 +13,11 @@ using LorroTia.SelneRel.TaxCalculation.Logic.Common;
 using LorroTia.SelneRel.TaxCalculation.Logic.Common.Reporting;
 using LorroTia.SelneRel.BusinessObjects;
 
-internal class Providence3ARoiSingleVariantDataProcessor2
+internal class Providence3ARoiVariantCompareDataProcessor
     : ReportVariantProcessor<Providence3ARoiVariant, Providence3ARoiVariantResult, BasicGraphicBlockData>
 {
     private const string SingleVariantGraphicId = "1";
-    private static readonly ILogger _log = LogManager.GetLogger(typeof(Providence3ARoiSingleVariantDataProcessor2));
+    private static readonly ILogger _log = LogManager.GetLogger(typeof(Providence3ARoiVariantCompareDataProcessor));
     /// <summary>
     /// A fixed id that identifies this processor; changing it changes how the processor is
     /// identified.
@@ -26,14 +26,14 @@ internal class Providence3ARoiSingleVariantDataProcessor2
 
     #region - Constructors -
 
-    public Providence3ARoiSingleVariantDataProcessor2(
+    public Providence3ARoiVariantCompareDataProcessor(
         ProcessorDataSource<WrappedBusinessObject<Providence3ARoiVariant>, VariantResultWrapper<Providence3ARoiVariantResult>> dependecies)
         : base(dependecies)
     {
         //Nothing here
     }
 
-    internal Providence3ARoiSingleVariantDataProcessor2() : base(RoiReportKind.Instance)
+    internal Providence3ARoiVariantCompareDataProcessor() : base(RoiReportKind.Instance)
     {
         //Nothing here
     }
