@@ -93,23 +93,23 @@ public partial class IARepartitionProtocolDocument : ProtocolDocument
             if (objIncomeTaxPayer != null && IACalculator.HasRepartition(objIncomeTaxPayer))
             {
                 IncomeTaxPayerResult objTaxPayer = this.VariantResult.TaxPayerResults.First((IncomeTaxPayerResult p) => p.TaxPayerId == objIncomeTaxPayer.Id);
-                List<IncomeDomicile> list = new List<IncomeDomicile>(objIncomeTaxPayer.Domiciles).OrderBy((IncomeDomicile p) => p.Sequence).ToList();
+                List<IncomeDomicile> domiciles = new List<IncomeDomicile>(objIncomeTaxPayer.Domiciles).OrderBy((IncomeDomicile p) => p.Sequence).ToList();
                 // One result per domicile, in the same OrderIndex order as the domicile list;
                 // First throws if a domicile has no result.
-                List<IncomeDomicileResult> objDomicileResults = list.Select((IncomeDomicile p) => objTaxPayer.DomicileResults.First((IncomeDomicileResult q) => q.DomicileId == p.Id)).ToList();
+                List<IncomeDomicileResult> objDomicileResults = domiciles.Select((IncomeDomicile p) => objTaxPayer.DomicileResults.First((IncomeDomicileResult q) => q.DomicileId == p.Id)).ToList();
                 // Tax factors on every page are based on the main domicile's result, so the
                 // leading taxpayer must have exactly one domicile flagged as main, or First
                 // throws.
-                int domicileId = list.First((IncomeDomicile p) => p.IsMainTaxDomicile).Id;
+                int domicileId = domiciles.First((IncomeDomicile p) => p.IsMainTaxDomicile).Id;
                 IncomeDomicileResult objDomicileResult = objDomicileResults.First((IncomeDomicileResult q) => q.DomicileId == domicileId);
                 PageSizeType pageSizeType = this.GetPageSize();
                 bool isLandscape = this.GetIsLandscape(pageSizeType);
                 int columnCount = this.GetMaxColumnsForPageSize(pageSizeType, isLandscape);
                 // Number of domicile pages, rounded up: 7 domiciles with 3 columns per page gives
                 // 3 pages (3, 3, 1). With no domiciles the count is 0 and no blocks are written.
-                decimal num = Math.Ceiling((decimal)list.Count / (decimal)columnCount);
-                Guid str;
-                for (int i = 0; (decimal)i < num; i++)
+                decimal pageCount = Math.Ceiling((decimal)domiciles.Count / (decimal)columnCount);
+                Guid groupId;
+                for (int i = 0; (decimal)i < pageCount; i++)
                 {
                     // A page break goes before every group after the first, which gives one page
                     // per column group.
@@ -117,39 +117,39 @@ public partial class IARepartitionProtocolDocument : ProtocolDocument
                     {
                         base.Protocol.AddPageBreak();
                     }
-                    List<IncomeDomicile> i1 = list.Take(columnCount).ToList();
-                    List<IncomeDomicileResult> j = objDomicileResults.Take(columnCount).ToList();
+                    List<IncomeDomicile> pageDomiciles = domiciles.Take(columnCount).ToList();
+                    List<IncomeDomicileResult> pageDomicileResults = objDomicileResults.Take(columnCount).ToList();
                     // Each page gets a fresh group id, which ties the partnership, taxpayer,
                     // apportionment, tax factor and parameter blocks of that page to one column
                     // layout.
-                    str = Guid.NewGuid();
-                    string columns = str.ToString();
-                    this.AddPartnershipBlock(columns, canton, i1, 1);
-                    this.AddTaxPayerBlock(columns, i1, objIncomeTaxPayer, objTaxPayer, 2);
-                    this.BuildRepartitionBlock(columns, canton, i1, j, objTaxPayer, 3);
+                    groupId = Guid.NewGuid();
+                    string columns = groupId.ToString();
+                    this.AddPartnershipBlock(columns, canton, pageDomiciles, 1);
+                    this.AddTaxPayerBlock(columns, pageDomiciles, objIncomeTaxPayer, objTaxPayer, 2);
+                    this.BuildRepartitionBlock(columns, canton, pageDomiciles, pageDomicileResults, objTaxPayer, 3);
                     // Only the first page passes true here, so whatever this flag controls appears
                     // once and is not repeated on later pages.
-                    this.AddRepartitionBlock(columns, canton, i1, j, objTaxPayer, objIncomeTaxPayer, 4, i == 0);
-                    this.AddIncomeRepartitionBlock(columns, canton, i1, j, objIncomeTaxPayer, objTaxPayer, 5);
-                    this.AddRepartitionTaxFactorsBlock(columns, i1, j, objDomicileResult, objIncomeTaxPayer, 6);
-                    this.BuildRepartitionTable(columns, i1, j, objDomicileResult, objTaxPayer, 7);
-                    this.AddRepartitionBlock(columns, canton, i1, j, objIncomeTaxPayer, objTaxPayer, 8);
-                    this.AddParametersBlock(columns, i1.Count);
+                    this.AddRepartitionBlock(columns, canton, pageDomiciles, pageDomicileResults, objTaxPayer, objIncomeTaxPayer, 4, i == 0);
+                    this.AddIncomeRepartitionBlock(columns, canton, pageDomiciles, pageDomicileResults, objIncomeTaxPayer, objTaxPayer, 5);
+                    this.AddRepartitionTaxFactorsBlock(columns, pageDomiciles, pageDomicileResults, objDomicileResult, objIncomeTaxPayer, 6);
+                    this.BuildRepartitionTable(columns, pageDomiciles, pageDomicileResults, objDomicileResult, objTaxPayer, 7);
+                    this.AddRepartitionBlock(columns, canton, pageDomiciles, pageDomicileResults, objIncomeTaxPayer, objTaxPayer, 8);
+                    this.AddParametersBlock(columns, pageDomiciles.Count);
                     // Removing the rendered domiciles and results is what advances the loop; Take
                     // at the top of the next pass then reads the following page's group. Both
                     // lists must shrink in step so that column positions keep matching.
-                    list.RemoveRange(i1);
-                    objDomicileResults.RemoveRange(j);
+                    domiciles.RemoveRange(pageDomiciles);
+                    objDomicileResults.RemoveRange(pageDomicileResults);
                 }
                 if (!string.IsNullOrWhiteSpace(this.parameterContainer.GeneralParameters.RemarksText))
                 {
-                    str = Guid.NewGuid();
-                    this.CreateRemarksBlock(str.ToString());
+                    groupId = Guid.NewGuid();
+                    this.CreateRemarksBlock(groupId.ToString());
                 }
                 if (this.parameterContainer.GeneralParameters.WithDisclaimer)
                 {
-                    str = Guid.NewGuid();
-                    this.CreateDisclaimerBlock(str.ToString());
+                    groupId = Guid.NewGuid();
+                    this.CreateDisclaimerBlock(groupId.ToString());
                 }
             }
         }
@@ -161,30 +161,30 @@ public partial class IARepartitionProtocolDocument : ProtocolDocument
             decimal mainTableWidth = this.GetMainTableWidth();
             // The first 35% of the table width holds the labels, split into a fixed 5-unit column
             // and the rest. For example, a width of 180 gives 5 and 58.
-            string text = ProtocolHelper.GetMeasurementString(mainTableWidth * 0.35m - 5m);
-            string value = ProtocolHelper.GetMeasurementString(5m);
+            string labelColumnWidth = ProtocolHelper.GetMeasurementString(mainTableWidth * 0.35m - 5m);
+            string numberColumnWidth = ProtocolHelper.GetMeasurementString(5m);
             objParameterBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth
             {
                 Id = 0,
-                Value = value
+                Value = numberColumnWidth
             });
             objParameterBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth
             {
                 Id = 1,
-                Value = text
+                Value = labelColumnWidth
             });
-            int num = objParameterBlock.Type.Widths.Count;
+            int leadingColumnCount = objParameterBlock.Type.Widths.Count;
             // The other 65% is shared evenly by the page's domicile columns plus two extra
             // columns. With a width of 180 and 3 domiciles, that is 117 / 5 = 23.4 each.
-            decimal num2 = mainTableWidth * 0.65m;
-            int num3 = columnCount + 2;
-            string value2 = ProtocolHelper.GetMeasurementString(num2 / (decimal)num3);
-            while (index < num3)
+            decimal valueColumnsWidth = mainTableWidth * 0.65m;
+            int valueColumnCount = columnCount + 2;
+            string valueColumnWidth = ProtocolHelper.GetMeasurementString(valueColumnsWidth / (decimal)valueColumnCount);
+            while (index < valueColumnCount)
             {
                 objParameterBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth
                 {
-                    Id = index + num,
-                    Value = value2
+                    Id = index + leadingColumnCount,
+                    Value = valueColumnWidth
                 });
                 index++;
             }
