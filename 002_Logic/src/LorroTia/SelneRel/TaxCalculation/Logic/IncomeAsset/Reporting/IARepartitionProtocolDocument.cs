@@ -107,9 +107,9 @@ public partial class IARepartitionProtocolDocument : ProtocolDocument
                 int columnCount = this.GetMaxColumnsForPageSize(pageSizeType, isLandscape);
                 // Number of domicile pages, rounded up: 7 domiciles with 3 columns per page gives
                 // 3 pages (3, 3, 1). With no domiciles the count is 0 and no blocks are written.
-                decimal pageCount = Math.Ceiling((decimal)domiciles.Count / (decimal)columnCount);
+                decimal pageCount = Math.Ceiling((decimal)domiciles.Count / columnCount);
                 Guid groupId;
-                for (int i = 0; (decimal)i < pageCount; i++)
+                for (int i = 0; i < pageCount; i++)
                 {
                     // A page break goes before every group after the first, which gives one page
                     // per column group.
@@ -178,7 +178,7 @@ public partial class IARepartitionProtocolDocument : ProtocolDocument
             // columns. With a width of 180 and 3 domiciles, that is 117 / 5 = 23.4 each.
             decimal valueColumnsWidth = mainTableWidth * 0.65m;
             int valueColumnCount = columnCount + 2;
-            string valueColumnWidth = ProtocolHelper.GetMeasurementString(valueColumnsWidth / (decimal)valueColumnCount);
+            string valueColumnWidth = ProtocolHelper.GetMeasurementString(valueColumnsWidth / valueColumnCount);
             while (index < valueColumnCount)
             {
                 objParameterBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth
