@@ -11,9 +11,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         private sealed partial class DelegateCache
         {
             public static Func<IncomeDetailRealEstate, bool> BuyDateFilter;
-            public static Func<IncomeDetailRealEstate, bool> RealEstateBoolSelector49;
+            public static Func<IncomeDetailRealEstate, bool> SellDateFilter;
             public static Func<IncomeDetailRealEstate, bool> BuyOrSellDateFilter;
-            public static Func<CreditPaymentResult, decimal?> CreditPaymentNullableDecimalSelector209;
+            public static Func<CreditPaymentResult, decimal?> TotalPaymentsWithoutFederalSelector;
 
             internal decimal? GetTotalPaymentsWithoutFederal(CreditPaymentResult payment)
             {

@@ -265,11 +265,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
                 }
                 IEnumerable<CreditPaymentResult> matchingPayments = result.CreditPaymentResults.Where(CreditTypePredicate);
 
-                Func<CreditPaymentResult, decimal?> selector = DelegateCache.CreditPaymentNullableDecimalSelector209;
+                Func<CreditPaymentResult, decimal?> selector = DelegateCache.TotalPaymentsWithoutFederalSelector;
                 if (selector == null)
                 {
                     selector = DelegateCache.Instance.GetTotalPaymentsWithoutFederal;
-                    DelegateCache.CreditPaymentNullableDecimalSelector209 = selector;
+                    DelegateCache.TotalPaymentsWithoutFederalSelector = selector;
                 }
                 return matchingPayments.Sum(selector);
             }

@@ -182,11 +182,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// variant's year: the field of the special-value row the report prints for it (asked under
         /// the names the engine and the calculation use).
         /// </summary>
-        private bool HasSpecialFieldTypeTen(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.MovablePropertyIncome);
-        private bool HasSpecialFieldTypeOne(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.InvestmentIncome);
-        private bool HasSpecialFieldTypeFour(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.PureIncome);
-        private bool HasSpecialFieldTypeFive(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.RebateGe);
-        private bool HasSpecialFieldTypeThree(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.SecondaryIncome);
-        private bool HasSpecialFieldTypeTwo(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.SocialDeductions);
+        private bool HasMovablePropertyIncomeField(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.MovablePropertyIncome);
+        private bool HasInvestmentIncomeField(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.InvestmentIncome);
+        private bool HasPureIncomeField(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.PureIncome);
+        private bool HasRebateGeField(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.RebateGe);
+        private bool HasSecondaryIncomeField(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.SecondaryIncome);
+        private bool HasSocialDeductionsField(IncomeDomicile md) => IALogic.HasSpecialField(Variant.Year, md.DomicileData.Canton, SpecialFieldType.SocialDeductions);
     }
 }

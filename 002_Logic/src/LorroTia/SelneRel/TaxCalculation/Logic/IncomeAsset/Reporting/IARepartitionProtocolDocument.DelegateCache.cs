@@ -489,11 +489,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             /// </summary>
             internal bool AnyRealEstateSold(IncomeDomicile domicile)
             {
-                Func<IncomeDetailRealEstate, bool> filter = RealEstateBoolSelector49;
+                Func<IncomeDetailRealEstate, bool> filter = SellDateFilter;
                 if (filter == null)
                 {
                     filter = Instance.HasSellDate;
-                    RealEstateBoolSelector49 = filter;
+                    SellDateFilter = filter;
                 }
 
                 return domicile.IncomeDetails.RealEstates.Any(filter);

@@ -12,7 +12,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         /// <summary>
         /// <para>Gets the protocol cell containing the domicile country name or, without a country, the canton</para>
         /// </summary>
-        private ProtocolCell CreateDomicileCell2(IncomeDomicile domicile)
+        private ProtocolCell CreateBorderedDomicileCell(IncomeDomicile domicile)
         {
             // Country wins over canton whenever it has a value, so a domicile with both set shows
             // only the localized country name; the canton is used only when Country is null.
@@ -20,7 +20,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
         }
 
         /// <summary>
-        /// Builds the same centred, normal-weight, thin-bordered cell as CreateDomicileCell2, with
+        /// Builds the same centred, normal-weight, thin-bordered cell as CreateBorderedDomicileCell, with
         /// identical text; changing the layout of one of these cells does not change the others.
         /// </summary>
         private ProtocolCell CreateDomicileLabelCell(IncomeDomicile domicile)

@@ -88,7 +88,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
 
             // Any domicile of the taxpayer using special field type ten adds a whole
             // special-values group; a domicile without it still gets a cell in that row.
-            if (taxPayer.Domiciles.Any(HasSpecialFieldTypeTen))
+            if (taxPayer.Domiciles.Any(HasMovablePropertyIncomeField))
             {
                 table.AddRowWithDefaultCellStyleFillWithEmptyValues(
                        null, ReportStrings.IARepartitionTaxFactorsSpecialValues)
@@ -116,11 +116,11 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
             // Each flag is computed once over all of the taxpayer's domiciles, so a special-value
             // row appears for every domicile column as soon as any one domicile uses that field
             // type.
-            bool hasInvestmentIncome = taxPayer.Domiciles.Any(HasSpecialFieldTypeOne);
-            bool hasNetIncome = taxPayer.Domiciles.Any(HasSpecialFieldTypeFour);
-            bool hasRebate = taxPayer.Domiciles.Any(HasSpecialFieldTypeFive);
-            bool hasSecondIncome = taxPayer.Domiciles.Any(HasSpecialFieldTypeThree);
-            bool hasSocialDeduction = taxPayer.Domiciles.Any(HasSpecialFieldTypeTwo);
+            bool hasInvestmentIncome = taxPayer.Domiciles.Any(HasInvestmentIncomeField);
+            bool hasNetIncome = taxPayer.Domiciles.Any(HasPureIncomeField);
+            bool hasRebate = taxPayer.Domiciles.Any(HasRebateGeField);
+            bool hasSecondIncome = taxPayer.Domiciles.Any(HasSecondaryIncomeField);
+            bool hasSocialDeduction = taxPayer.Domiciles.Any(HasSocialDeductionsField);
 
             // The special-values heading is only added when at least one of the rows below will
             // follow it, so the group never shows a heading without rows.

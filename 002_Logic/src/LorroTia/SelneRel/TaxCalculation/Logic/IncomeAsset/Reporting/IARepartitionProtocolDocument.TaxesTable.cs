@@ -56,7 +56,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.IncomeAsset.Reporting
 			// Header cells for the domiciles follow the order of incomeDomiciles. The per-domicile
 			// values in later rows come from incomeDomicileResults, so both lists need the same
 			// count and order for the values to sit under the right heading.
-			headerCells.AddRange(incomeDomiciles.Select(this.CreateDomicileCell2));
+			headerCells.AddRange(incomeDomiciles.Select(this.CreateBorderedDomicileCell));
 			headerCells.Add(new ProtocolCell(ContentAlignmentType.Right, FontStyleType.None, true, ReportStrings.IARepartitionTotalFederalColumn));
 			protocolTable.AddRow(headerCells, true, RowStyleType.Neutral);
 
