@@ -17,7 +17,7 @@ using LorroTia.SelneRel.TaxCalculation.Logic.Properties;
 internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceCapitalVariant, ProvidenceCapitalVariantResult>
 {
   private readonly Guid guid = new Guid("{1EF2FCC0-AFA2-4293-B6EC-36190A4EF559}");
-  private static readonly ILogger log = (ILogger) LogManager.GetLogger(typeof (DomicileReportProcessor));
+  private static readonly ILogger log = LogManager.GetLogger(typeof (DomicileReportProcessor));
 
   public override Guid DataProcessorId
   {
@@ -28,17 +28,17 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
 
   protected override ProvidenceCapitalVariant SelectDataItem(IList<ProvidenceCapitalVariant> data, int selection)
   {
-    DomicileReportProcessor.log.DebugFormat("Get the variant of the domicile with id {0}", (object) selection);
+    DomicileReportProcessor.log.DebugFormat("Get the variant of the domicile with id {0}", selection);
     // SingleOrDefault throws if more than one variant contains a domicile with the selected Id.
     // This means domicile Ids must be unique across variants. The leading taxpayer is searched
     // first, and the second taxpayer only when that search finds nothing.
-    ProvidenceCapitalVariant providenceCapitalVariant = data.SingleOrDefault<ProvidenceCapitalVariant>((Func<ProvidenceCapitalVariant, bool>) (v => v.TaxPayerLeading.Domiciles.Any<ProvidenceCapitalDomicile>((Func<ProvidenceCapitalDomicile, bool>) (d => d.Id == selection))));
+    ProvidenceCapitalVariant providenceCapitalVariant = data.SingleOrDefault(v => v.TaxPayerLeading.Domiciles.Any(d => d.Id == selection));
     if (providenceCapitalVariant == null)
-      providenceCapitalVariant = data.SingleOrDefault<ProvidenceCapitalVariant>((Func<ProvidenceCapitalVariant, bool>) (v => v.TaxPayerSecond != null && v.TaxPayerSecond.Domiciles.Any<ProvidenceCapitalDomicile>((Func<ProvidenceCapitalDomicile, bool>) (d => d.Id == selection))));
+      providenceCapitalVariant = data.SingleOrDefault(v => v.TaxPayerSecond != null && v.TaxPayerSecond.Domiciles.Any(d => d.Id == selection));
     // Null is returned rather than thrown, so callers must handle a selection that matches no
     // variant.
     if (providenceCapitalVariant == null)
-      DomicileReportProcessor.log.WarnFormat("Variant for domiclie {0} not found!", (object) selection);
+      DomicileReportProcessor.log.WarnFormat("Variant for domiclie {0} not found!", selection);
     return providenceCapitalVariant;
   }
 
@@ -50,7 +50,7 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
   {
     if (variant == null)
       throw new ArgumentNullException(nameof (variant));
-    DomicileReportProcessor.log.DebugFormat("calulate result for variant {0} with id {1}", (object) variant.Description, (object) variant.Id);
+    DomicileReportProcessor.log.DebugFormat("calulate result for variant {0} with id {1}", variant.Description, variant.Id);
     return ProvidenceCapitalCalculator.Calculate(variant);
   }
 
@@ -60,20 +60,20 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
       throw new ArgumentNullException(nameof (variant));
     if (variantResult == null)
       throw new ArgumentNullException(nameof (variantResult));
-    DomicileReportProcessor.log.DebugFormat("Building report data container for domicile {0}", (object) selection);
+    DomicileReportProcessor.log.DebugFormat("Building report data container for domicile {0}", selection);
     // Each domicile Id is expected to belong to exactly one taxpayer. If the leading taxpayer does
     // not own the selection, the second one is taken. If neither owns it, the code below fails on
     // a null taxpayer or inside Single.
-    ProvidenceCapitalTaxPayer providenceCapitalTaxPayer = variant.TaxPayerLeading.Domiciles.Any<ProvidenceCapitalDomicile>((Func<ProvidenceCapitalDomicile, bool>) (d => d.Id == selection)) ? variant.TaxPayerLeading : variant.TaxPayerSecond;
+    ProvidenceCapitalTaxPayer providenceCapitalTaxPayer = variant.TaxPayerLeading.Domiciles.Any(d => d.Id == selection) ? variant.TaxPayerLeading : variant.TaxPayerSecond;
     providenceCapitalTaxPayer.Description = this.GetTaxPayerDescription(variant.Family, providenceCapitalTaxPayer, variantResult.Partnership);
     // This mutates the variant passed in, so the selected taxpayer becomes the leading one and the
     // second is dropped. Callers must not reuse this variant for another domicile afterwards. The
     // graphic builder clones its variant for this reason.
     variant.TaxPayerLeading = providenceCapitalTaxPayer;
-    variant.TaxPayerSecond = (ProvidenceCapitalTaxPayer) null;
+    variant.TaxPayerSecond = null;
     // Single throws unless exactly one result matches the taxpayer Id. This must run before the
     // list is cleared below, so the matching result is captured first.
-    ProvidenceCapitalTaxPayerResult providenceCapitalTaxPayerResult = variantResult.TaxPayerResults.Single<ProvidenceCapitalTaxPayerResult>((Func<ProvidenceCapitalTaxPayerResult, bool>) (r => r.TaxPayerId == providenceCapitalTaxPayer.Id));
+    ProvidenceCapitalTaxPayerResult providenceCapitalTaxPayerResult = variantResult.TaxPayerResults.Single(r => r.TaxPayerId == providenceCapitalTaxPayer.Id);
     // The result list is trimmed to that one taxpayer so the report shows only the chosen person.
     // With a single entry it is already in this state and is left as is.
     if (variantResult.TaxPayerResults.Count > 1)
@@ -86,9 +86,9 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
     // selection and is kept untouched.
     if (providenceCapitalTaxPayer.Domiciles.Count > 1)
     {
-      ProvidenceCapitalDomicile providenceCapitalDomicile = providenceCapitalTaxPayer.Domiciles.Single<ProvidenceCapitalDomicile>((Func<ProvidenceCapitalDomicile, bool>) (d => d.Id == selection));
+      ProvidenceCapitalDomicile providenceCapitalDomicile = providenceCapitalTaxPayer.Domiciles.Single(d => d.Id == selection);
       providenceCapitalTaxPayer.Domiciles.Clear();
-      ProvidenceCapitalDomicileResult capitalDomicileResult = providenceCapitalTaxPayerResult.CapitalDomicileResults.Single<ProvidenceCapitalDomicileResult>((Func<ProvidenceCapitalDomicileResult, bool>) (dr => dr.DomicileId == selection));
+      ProvidenceCapitalDomicileResult capitalDomicileResult = providenceCapitalTaxPayerResult.CapitalDomicileResults.Single(dr => dr.DomicileId == selection);
       providenceCapitalTaxPayerResult.CapitalDomicileResults.Clear();
       providenceCapitalTaxPayer.Domiciles.Add(providenceCapitalDomicile);
       providenceCapitalTaxPayerResult.CapitalDomicileResults.Add(capitalDomicileResult);
@@ -109,7 +109,7 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
         Variant = variantResult
       }
     };
-    return (ReportDataContainer) new ProvidenceCapitalVariantContainer()
+    return new ProvidenceCapitalVariantContainer()
     {
       ReportData = ProvidenceCapitalVariantRepository.Instance.BuildDataContainer(reportVariantData, reportTaxData)
     };
@@ -120,10 +120,10 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
     ProvidenceCapitalVariantResult variantResult,
     int selection)
   {
-    DomicileReportProcessor.log.DebugFormat("Get graphics data for the domicile {0}", (object) selection);
+    DomicileReportProcessor.log.DebugFormat("Get graphics data for the domicile {0}", selection);
     return ProvidenceCapitalVariantRepository.Instance.SetGraphicData("providenceCapitalGraphicData", new List<GraphicData>()
     {
-      (GraphicData) DomicileReportProcessor.BuildSingleDomicileGraphicData(variant, variantResult, selection)
+      DomicileReportProcessor.BuildSingleDomicileGraphicData(variant, variantResult, selection)
     });
   }
 
@@ -136,9 +136,9 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
     // This works on a clone, so the lookup here sees both taxpayers even if
     // CreateItemDataContainer has already trimmed the caller's variant.
     ProvidenceCapitalVariant providenceCapitalVariant = variant.Clone<ProvidenceCapitalVariant>();
-    ProvidenceCapitalTaxPayer taxPayer = providenceCapitalVariant.TaxPayerLeading.Domiciles.Any<ProvidenceCapitalDomicile>((Func<ProvidenceCapitalDomicile, bool>) (d => d.Id == selection)) ? providenceCapitalVariant.TaxPayerLeading : providenceCapitalVariant.TaxPayerSecond;
-    ProvidenceCapitalDomicile providenceCapitalDomicile = taxPayer.Domiciles.FirstOrDefault<ProvidenceCapitalDomicile>((Func<ProvidenceCapitalDomicile, bool>) (d => d.Id == selection));
-    ProvidenceCapitalDomicileResult capitalDomicileResult = variantResult.TaxPayerResults.Single<ProvidenceCapitalTaxPayerResult>((Func<ProvidenceCapitalTaxPayerResult, bool>) (tp => tp.TaxPayerId == taxPayer.Id)).CapitalDomicileResults.FirstOrDefault<ProvidenceCapitalDomicileResult>((Func<ProvidenceCapitalDomicileResult, bool>) (d => d.DomicileId == selection));
+    ProvidenceCapitalTaxPayer taxPayer = providenceCapitalVariant.TaxPayerLeading.Domiciles.Any(d => d.Id == selection) ? providenceCapitalVariant.TaxPayerLeading : providenceCapitalVariant.TaxPayerSecond;
+    ProvidenceCapitalDomicile providenceCapitalDomicile = taxPayer.Domiciles.FirstOrDefault(d => d.Id == selection);
+    ProvidenceCapitalDomicileResult capitalDomicileResult = variantResult.TaxPayerResults.Single(tp => tp.TaxPayerId == taxPayer.Id).CapitalDomicileResults.FirstOrDefault(d => d.DomicileId == selection);
     // A missing domicile, missing taxable value or missing result yields an empty graphic object
     // instead of an exception. Its chart figures then stay at their defaults.
     if (providenceCapitalDomicile == null || providenceCapitalDomicile.TaxableValue == null || capitalDomicileResult == null)
@@ -161,19 +161,19 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
   {
     if (data == null)
       throw new ArgumentNullException(nameof (data));
-    DomicileReportProcessor.log.DebugFormat("Build the hierarchical tree for {0} variants", (object) data.Count);
+    DomicileReportProcessor.log.DebugFormat("Build the hierarchical tree for {0} variants", data.Count);
     List<KeyValuePair<string, object>> keyValuePairList = new List<KeyValuePair<string, object>>();
     foreach (ProvidenceCapitalVariant capitalVariant in data)
     {
       // Variant and taxpayer nodes are passed false and domicile nodes true. Only a domicile Id is
       // a valid selection, which matches the Id lookups in SelectDataItem.
-      ReportParameterHierarchyObject hierarchyObject = new ReportParameterHierarchyObject(capitalVariant.Description, false, (object) capitalVariant.Id);
-      hierarchyObject.Children.AddRange((IEnumerable<ReportParameterHierarchyObject>) DomicileReportProcessor.GetTaxPayerChildren(capitalVariant));
+      ReportParameterHierarchyObject hierarchyObject = new ReportParameterHierarchyObject(capitalVariant.Description, false, capitalVariant.Id);
+      hierarchyObject.Children.AddRange(DomicileReportProcessor.GetTaxPayerChildren(capitalVariant));
       // The variant description is used as the key, so two variants with the same description
       // produce duplicate keys in this list.
-      keyValuePairList.Add(new KeyValuePair<string, object>(capitalVariant.Description, (object) hierarchyObject));
+      keyValuePairList.Add(new KeyValuePair<string, object>(capitalVariant.Description, hierarchyObject));
     }
-    return (IEnumerable<KeyValuePair<string, object>>) keyValuePairList;
+    return keyValuePairList;
   }
 
   private static Collection<ReportParameterHierarchyObject> GetTaxPayerChildren(
@@ -185,17 +185,17 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
     {
       // An empty description falls back to the default resource name so the tree node is never
       // blank.
-      ReportParameterHierarchyObject hierarchyObject = new ReportParameterHierarchyObject(string.IsNullOrEmpty(data.TaxPayerLeading.Description) ? Resources.TaxPayerLeadingDefaultName : data.TaxPayerLeading.Description, false, (object) data.TaxPayerLeading.Id);
+      ReportParameterHierarchyObject hierarchyObject = new ReportParameterHierarchyObject(string.IsNullOrEmpty(data.TaxPayerLeading.Description) ? Resources.TaxPayerLeadingDefaultName : data.TaxPayerLeading.Description, false, data.TaxPayerLeading.Id);
       taxPayerChildren.Add(hierarchyObject);
-      hierarchyObject.Children.AddRange((IEnumerable<ReportParameterHierarchyObject>) DomicileReportProcessor.GetDomicileChildren(data.TaxPayerLeading));
+      hierarchyObject.Children.AddRange(DomicileReportProcessor.GetDomicileChildren(data.TaxPayerLeading));
     }
     // The second taxpayer is listed only when the partnership type marks it active. An inactive
     // second taxpayer is therefore never offered for selection.
     if (data.TaxPayerSecond != null && CommonHelper.IsSecondTaxPayerActive(partnership))
     {
-      ReportParameterHierarchyObject hierarchyObject = new ReportParameterHierarchyObject(string.IsNullOrEmpty(data.TaxPayerSecond.Description) ? Resources.TaxPayerSecondDefaultName : data.TaxPayerSecond.Description, false, (object) data.TaxPayerSecond.Id);
+      ReportParameterHierarchyObject hierarchyObject = new ReportParameterHierarchyObject(string.IsNullOrEmpty(data.TaxPayerSecond.Description) ? Resources.TaxPayerSecondDefaultName : data.TaxPayerSecond.Description, false, data.TaxPayerSecond.Id);
       taxPayerChildren.Add(hierarchyObject);
-      hierarchyObject.Children.AddRange((IEnumerable<ReportParameterHierarchyObject>) DomicileReportProcessor.GetDomicileChildren(data.TaxPayerSecond));
+      hierarchyObject.Children.AddRange(DomicileReportProcessor.GetDomicileChildren(data.TaxPayerSecond));
     }
     return taxPayerChildren;
   }
@@ -205,7 +205,7 @@ internal class DomicileReportProcessor : DomicileReportDataProcessor<ProvidenceC
   {
     Collection<ReportParameterHierarchyObject> domicileChildren = new Collection<ReportParameterHierarchyObject>();
     foreach (ProvidenceCapitalDomicile domicile in taxPayer.Domiciles)
-      domicileChildren.Add(new ReportParameterHierarchyObject(domicile.DomicileData.Municipality, true, (object) domicile.Id));
+      domicileChildren.Add(new ReportParameterHierarchyObject(domicile.DomicileData.Municipality, true, domicile.Id));
     return domicileChildren;
   }
 
