@@ -487,12 +487,12 @@ internal class RoiProtocolDocument : ProtocolDocument
         protocolParameterCssBlock.Type.Name = ProtocolFormatTypeHelper.GetProtocolFormatString(ProtocolFormatType.None);
 
         var mainWidth = GetMainTableWidth();
-        var captionWidth = ProtocolHelper.GetMeasurementString(new decimal(5));
+        var captionWidth = ProtocolHelper.GetMeasurementString(5m);
         // The caption column takes the reduced share of the main width minus the fixed first
         // column. The numbered columns then split the remaining share evenly. For example, with a
         // main width of 20 the second column is 20 * 0.35 - 5 = 2 and the numbered columns share
         // 20 * 0.65 = 13.
-        var remainingWidth = ProtocolHelper.GetMeasurementString(mainWidth * ReductionOfDefaultMainTableWidth - new decimal(5));
+        var remainingWidth = ProtocolHelper.GetMeasurementString(mainWidth * ReductionOfDefaultMainTableWidth - 5m);
 
         protocolParameterCssBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth
         {
@@ -542,7 +542,7 @@ internal class RoiProtocolDocument : ProtocolDocument
         protocolParameterAdditionalDataBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth
         {
             Id = 0,
-            Value = ProtocolHelper.GetMeasurementString(new decimal(5))
+            Value = ProtocolHelper.GetMeasurementString(5m)
         });
 
         protocolParameterAdditionalDataBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth

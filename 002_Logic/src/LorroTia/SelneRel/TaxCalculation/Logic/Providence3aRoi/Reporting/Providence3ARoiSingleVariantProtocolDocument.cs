@@ -543,7 +543,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 
 			var protocolParametersBlock = new ProtocolParametersBlock { Name = blockName };
 			var labelWidth = ProtocolHelper.GetMeasurementString((mainTableWidth * labelWidthPercentage) - 5);
-			var mandatoryValueWidth = ProtocolHelper.GetMeasurementString(new decimal(5));
+			var mandatoryValueWidth = ProtocolHelper.GetMeasurementString(5m);
 			protocolParametersBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth() { Id = mandatoryLabelsDataColumIndex, Value = mandatoryValueWidth });
 			protocolParametersBlock.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth() { Id = mandatoryValuesColumnIndex, Value = labelWidth });
 			var startUserColumnsIndex = protocolParametersBlock.Type.Widths.Count;
