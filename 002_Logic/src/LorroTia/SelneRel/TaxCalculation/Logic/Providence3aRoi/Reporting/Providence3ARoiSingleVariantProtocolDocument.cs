@@ -111,25 +111,25 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			bool isLandscape = this.GetIsLandscape(this.GetPageSize());
 			int columnCount = this.GetMaxColumns(this.GetPageSize(), isLandscape);
 			var columns = new List<RoiPersonRow>();
-			var colums2 = new List<RoiPersonRow>();
+			var secondPersonColumns = new List<RoiPersonRow>();
 			// Each list holds one row per contract the person keeps; a missing second person gives
 			// an empty list.
 			columns = this.GetPersonRows(this.variant.PersonLeading, true).ToList();
-			colums2 = this.GetPersonRows(this.variant.PersonSecond, false).ToList();
+			secondPersonColumns = this.GetPersonRows(this.variant.PersonSecond, false).ToList();
 
 			var personGroups = new List<List<RoiPersonRow>>();
 			// If both people's contracts fit on one page they share a group. Example with four
 			// columns: 2 + 2 share one page, while 3 + 2 give each person a separate group
 			// starting on its own page.
-			if (colums2.Count + columns.Count <= columnCount)
+			if (secondPersonColumns.Count + columns.Count <= columnCount)
 			{
-				columns.AddRange(colums2);
+				columns.AddRange(secondPersonColumns);
 				personGroups.Add(columns);
 			}
 			else
 			{
 				personGroups.Add(columns);
-				personGroups.Add(colums2);
+				personGroups.Add(secondPersonColumns);
 			}
 
 			string cultureInfo = Thread.CurrentThread.CurrentUICulture.Name;
@@ -487,13 +487,13 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			// Explanation texts span the label column plus all blank columns, so each value lands
 			// in the last column. Example: 4 columns give a span of 4.
 			int columnCountPlusOne = columnCount + 1;
-			var text1 = string.Format(
+			var netInvestmentExplanation = string.Format(
 				CultureInfo.CurrentCulture,
 				ReportStrings.ROINetInvestmentExplain,
 				DecimalConverter.CurrentCultureNoDecimalPlaces.Convert(this.variantResult.TaxPayerResults.Sum(a => a.ContractResults.Sum(c => c.NetPaymentPerYear.GetValueOrDefault()))),
 				DecimalConverter.CurrentCultureNoDecimalPlaces.Convert(this.variantResult.TaxPayerResults.Max(a => a.ContractResults.Max(c => c.Duration))));
 
-			table.AddRowWithDefaultCellStyle(null, text1, variantResult.NetCapitalAfterTaxes).SetColSpan(columnCountPlusOne, 1);
+			table.AddRowWithDefaultCellStyle(null, netInvestmentExplanation, variantResult.NetCapitalAfterTaxes).SetColSpan(columnCountPlusOne, 1);
 
 			var rowForNetROI = table.AddRowWithDefaultCellStyle(null, ReportStrings.ROINetROIExplain, variantResult.NetYieldRateAfterTaxes);
 			rowForNetROI.SetColSpan(columnCountPlusOne, 1);
@@ -513,18 +513,18 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			// explanations.
 			table.AddRowWithDefaultCellStyleFillWithEmptyValues();
 			table.AddRowWithDefaultCellStyle(null, ReportStrings.ROINetKindReinvestmentExplain, null).SetColSpan(columnCountPlusOne, 1);
-			var text2 = string.Format(
+			var maturityCapitalExplanation = string.Format(
 				CultureInfo.CurrentCulture,
 				ReportStrings.ROINetMaturityCapitalExplain,
 				DecimalConverter.CurrentCultureNoDecimalPlaces.Convert(this.variantResult.TaxPayerResults.Sum(a => a.Prime3ANewNet)));
 
-			table.AddRowWithDefaultCellStyle(null, text2, variantResult.VariantTotal).SetColSpan(columnCountPlusOne, 1);
+			table.AddRowWithDefaultCellStyle(null, maturityCapitalExplanation, variantResult.VariantTotal).SetColSpan(columnCountPlusOne, 1);
 			var rowForROIExplain = table.AddRowWithDefaultCellStyle(null, ReportStrings.ROINetROIExplain, variantResult.NetYieldRateAfterReinvestment);
 			rowForROIExplain.SetColSpan(columnCountPlusOne, 1);
 			rowForROIExplain.SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, 1);
-			var row1 = table.AddRowWithDefaultCellStyle(null, ReportStrings.RONetConventionalReinvestmentExplain, variantResult.GrossYieldRateConventionalIncludingInvestments);
-			row1.SetColSpan(columnCountPlusOne, 1);
-			row1.SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, 1);
+			var rowForConventionalReinvestment = table.AddRowWithDefaultCellStyle(null, ReportStrings.RONetConventionalReinvestmentExplain, variantResult.GrossYieldRateConventionalIncludingInvestments);
+			rowForConventionalReinvestment.SetColSpan(columnCountPlusOne, 1);
+			rowForConventionalReinvestment.SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, 1);
 		}
 
 		/// <summary>
