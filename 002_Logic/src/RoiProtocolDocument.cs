@@ -125,7 +125,7 @@ internal class RoiProtocolDocument : ProtocolDocument
         // Decimal division followed by Math.Ceiling rounds up to whole pages, for example 13
         // columns with 6 per page give 13 / 6 = 2.17, so 3 pages. With no columns the loop never
         // runs and only the closing blocks are written.
-        var tablesToAdd = (decimal)maxInputCount / (decimal)tablesPerPage;
+        var tablesToAdd = (decimal)maxInputCount / tablesPerPage;
 
         var loopNumberOfTablesToAdd = Math.Ceiling(tablesToAdd);
 

@@ -550,8 +550,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Providence3aRoi.Reporting
 			// The remaining 65 % is split evenly over the value columns. Example with a width of
 			// 100 and 4 columns: 5, 30, then 16.25 for each value column.
 			decimal variableWidth = mainTableWidth * 0.65m;
-			var x = (decimal)columnCount;
-			var valueWidth = ProtocolHelper.GetMeasurementString(variableWidth / x);
+			var valueWidth = ProtocolHelper.GetMeasurementString(variableWidth / columnCount);
 			{
 				int index = 0;
 				while (index < columnCount)
