@@ -32,7 +32,7 @@ namespace LorroTia.SelneRel.Reporting.Definition
 		public static void Save(ReportDefinition header, string path)
 		{
 			var archive = ArchiveManager.CreateArchive(ArchiveType.Tax);
-			archive.AddEntry(ArchiveHelper.ConvertToByteArray((object)header), HeaderEntryPath);
+			archive.AddEntry(ArchiveHelper.ConvertToByteArray(header), HeaderEntryPath);
 			archive.Save(path, true);
 		}
 	}
