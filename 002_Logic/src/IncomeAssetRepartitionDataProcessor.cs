@@ -197,7 +197,7 @@ internal class IncomeAssetRepartitionDataProcessor :
       }
 
       var hierarchyObject = new ReportParameterHierarchyObject(PersonNameFormatter.GetPartnershipDisplayName(variant.Family, variant.Partnership, taxpayer.Description, taxpayer.AssignedPersons, false), true, taxpayer.Id);
-      ((List<KeyValuePair<string, object>>)hierarchyObject.DependantValues).AddRange(CreateTaxPayerCantons(taxpayer));
+      hierarchyObject.DependantValues.AddRange(CreateTaxPayerCantons(taxpayer));
 
       return hierarchyObject;
    }
