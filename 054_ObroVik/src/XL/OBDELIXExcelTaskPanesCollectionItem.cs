@@ -238,12 +238,12 @@ using ObroVik.Extensions;
 		/// otherwise appWindowProperty is left untouched.
 		/// </summary>
 		internal void SetAppWindowProperty(ExcelContextArgs ContextArguments, ref AppWindowProperty appWindowProperty) {
-			ObdelixItemType nOffset = FormsManager.GetObdelixItemType(this);
-			if((int)nOffset > 0) {
+			ObdelixItemType itemType = FormsManager.GetObdelixItemType(this);
+			if((int)itemType > 0) {
 				appWindowProperty.HostHandle = ContextArguments.HostHandle;
-				appWindowProperty.ItemType = (int)nOffset;
+				appWindowProperty.ItemType = (int)itemType;
 				
-				appWindowProperty.WindowHandle = Utils.GetAppWindowHandle((int)FormsManager.ExcelVersion,nOffset,ContextArguments.HostHandle);
+				appWindowProperty.WindowHandle = Utils.GetAppWindowHandle((int)FormsManager.ExcelVersion,itemType,ContextArguments.HostHandle);
 				appWindowProperty.Offset = 0;
 				appWindowProperty.Layout = (int)FormsManager.GetObdelixLayout(this, (ObdelixItemType)appWindowProperty.ItemType);
 				appWindowProperty.ContainerType = (int)0;
