@@ -136,7 +136,7 @@ namespace ObroVik.Extensions
 			switch (msg.message)
 			{
 				// for Excel 2007
-				case 0x0046: // WM_WINDOWPOSCHANGING
+				case WindowsAPI.WM_WINDOWPOSCHANGING:
 					// The cast to int relies on later host versions having larger enum values.
 					if ((int) fParent.HostVersion >= (int) OBDELIXHostVersion.v2007)
 					{
@@ -146,7 +146,7 @@ namespace ObroVik.Extensions
 							// 0x0040 is SWP_SHOWWINDOW and 0x0020 is SWP_FRAMECHANGED; a plain
 							// show sends 1 to the receiver windows, and a show that also changes
 							// the frame is ignored.
-							if ((pos.flags & 0x0040) > 0 && (pos.flags & 0x0020) == 0) Utils.SendMessageFindWindows(WindowsAPI.GetDesktopWindow(), IntPtr.Zero, Utils.OBDELIXXlReceiverWindowCaption, "", (int) SubclassMessages.msgHostVisibleChanging, new IntPtr(1), msg.hWnd, true);
+							if ((pos.flags & WindowsAPI.SWP_SHOWWINDOW) > 0 && (pos.flags & 0x0020) == 0) Utils.SendMessageFindWindows(WindowsAPI.GetDesktopWindow(), IntPtr.Zero, Utils.OBDELIXXlReceiverWindowCaption, "", (int) SubclassMessages.msgHostVisibleChanging, new IntPtr(1), msg.hWnd, true);
 							// 0x0080 is SWP_HIDEWINDOW; the receiver windows get 0 as the hide
 							// notice.
 							if ((pos.flags & 0x0080) > 0) Utils.SendMessageFindWindows(WindowsAPI.GetDesktopWindow(), IntPtr.Zero, Utils.OBDELIXXlReceiverWindowCaption, "", (int) SubclassMessages.msgHostVisibleChanging, IntPtr.Zero, msg.hWnd, false);
@@ -170,7 +170,7 @@ namespace ObroVik.Extensions
 								fParent.MenuActive = true;
 					}
 					break;
-				case 0x0215: // WM_CAPTURECHANGED
+				case WindowsAPI.WM_CAPTURECHANGED:
 					if (fParent.HostVersion == OBDELIXHostVersion.v2000 || fParent.HostVersion == OBDELIXHostVersion.v2002 || fParent.HostVersion == OBDELIXHostVersion.v2003)
 					{
 						// A null lParam means capture went to no window, which is read here as the
@@ -183,7 +183,7 @@ namespace ObroVik.Extensions
 						}
 					}
 					break;
-				case 0x0007: // WM_SETFOCUS
+				case WindowsAPI.WM_SETFOCUS:
                     ActiveFocus = msg.hWnd;
 
 					// ActiveFormHandle is reset to zero when focus goes to any window outside an
@@ -203,7 +203,7 @@ namespace ObroVik.Extensions
 						}
 					}
 					break;
-				case 0x0008: // WM_KILLFOCUS
+				case WindowsAPI.WM_KILLFOCUS:
 					if (fParent.HostVersion == OBDELIXHostVersion.v2007 || fParent.HostVersion == OBDELIXHostVersion.v2010)
 					{
 						if (WindowsAPI.GetClassName(msg.hWnd) == "NetUIHWND")

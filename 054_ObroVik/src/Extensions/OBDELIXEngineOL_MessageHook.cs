@@ -76,7 +76,7 @@ namespace ObroVik.Extensions
             switch (message)
             {
                 case 0x0002: // WM_DESTROY
-                case 0x000B: // WM_SETREDRAW
+                case WindowsAPI.WM_SETREDRAW:
                 case 0x0010: // WM_CLOSE
                 case 0x0018: // WM_SHOWWINDOW
                 case 0x0047: // WM_WINDOWPOSCHANGED
@@ -118,7 +118,7 @@ namespace ObroVik.Extensions
             switch (msg.message)
             {
                 // WM_SETFOCUS
-                case 0x0007:
+                case WindowsAPI.WM_SETFOCUS:
                     if (!Utils.IsObdelixFormHandle(msg.hWnd, ref hWnd))
                     {
                         fParent.ActiveFormHandle = IntPtr.Zero;
@@ -126,7 +126,7 @@ namespace ObroVik.Extensions
                     else fParent.ActiveFormHandle = hWnd;
                     break;
                 // WM_KILLFOCUS
-                case 0x0008: // WM_KILLFOCUS
+                case WindowsAPI.WM_KILLFOCUS:
                     if (!Utils.IsObdelixFormHandle(msg.wParam, ref hWnd))
                     {
                         fParent.ActiveFormHandle = IntPtr.Zero;
@@ -156,11 +156,11 @@ namespace ObroVik.Extensions
                     }
                     break;
                     // WM_WINDOWPOSCHANGING
-                case 0x0046:
+                case WindowsAPI.WM_WINDOWPOSCHANGING:
                     if ((int) fParent.HostVersion >= (int) OBDELIXHostVersion.v2010 && msg.lParam != IntPtr.Zero)
                     {
                         WindowsAPI.WINDOWPOS pos = (WindowsAPI.WINDOWPOS) Marshal.PtrToStructure(msg.lParam, typeof(WindowsAPI.WINDOWPOS));
-                        if ((pos.flags & 0x0040) > 0)
+                        if ((pos.flags & WindowsAPI.SWP_SHOWWINDOW) > 0)
                         {
                             if (WindowsAPI.GetClassName(msg.hWnd) == "rctrl_renwnd32")
                             {
@@ -199,7 +199,7 @@ namespace ObroVik.Extensions
                         fParent.UpdateOLExplorerParam(msg.hWnd, msg.lParam);
                     }
                     break;
-                case 0x000B: // WM_SETREDRAW
+                case WindowsAPI.WM_SETREDRAW:
                     if ((int) fParent.HostVersion >= (int) OBDELIXHostVersion.v2010)
                     {
                         if (Utils.GetWindowClassName(msg.hWnd) == "NUIScrollbar") fParent.UpdateOLScrollBar(msg.hWnd);
