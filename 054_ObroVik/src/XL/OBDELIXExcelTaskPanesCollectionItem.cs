@@ -246,7 +246,7 @@ using ObroVik.Extensions;
 				appWindowProperty.WindowHandle = Utils.GetAppWindowHandle((int)FormsManager.ExcelVersion,itemType,ContextArguments.HostHandle);
 				appWindowProperty.Offset = 0;
 				appWindowProperty.Layout = (int)FormsManager.GetObdelixLayout(this, (ObdelixItemType)appWindowProperty.ItemType);
-				appWindowProperty.ContainerType = (int)0;
+				appWindowProperty.ContainerType = 0;
 				appWindowProperty.HostVersion = (int)FormsManager.ExcelVersion;
 				appWindowProperty.Splitter = (int)Splitter;
 				appWindowProperty.AlwaysShowHeader = this.AlwaysShowHeader;
