@@ -69,17 +69,17 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic.Converter
             {
                 // Exponent forms whose result falls outside decimal's range, or that decimal
                 // rejects for other reasons, are parsed again as double.
-                if (double.TryParse(value, NumberStyles.Any, currentCulture, out var oldMoney))
+                if (double.TryParse(value, NumberStyles.Any, currentCulture, out var doubleValue))
                 {
                     // Values outside the decimal range cannot be converted.
-                    if (oldMoney > 7.922816251426434e+28 || oldMoney < -7.922816251426434e+28)
+                    if (doubleValue > 7.922816251426434e+28 || doubleValue < -7.922816251426434e+28)
                     {
                         Logger.DebugFormat("Can not convert value from '{0}' to type '{1}'", value, typeof(decimal));
                         throw new InvalidCastException(string.Format(CultureInfo.CurrentCulture, Properties.Resources.ExceptionTextCannotConvertValueFromToType, value, typeof(string), typeof(decimal)));
                     }
 
                     // This cast rounds to decimal's precision, so very small doubles become 0.
-                    converted = (decimal)oldMoney;
+                    converted = (decimal)doubleValue;
                 }
                 else
                 {
