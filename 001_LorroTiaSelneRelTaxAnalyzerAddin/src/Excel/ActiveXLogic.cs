@@ -75,7 +75,7 @@ internal static class ActiveXLogic
                     }
 
                     comboBox.FontName = "Verdana";
-                    comboBox.FontSize = new decimal(8);
+                    comboBox.FontSize = 8m;
 
                     return comboBox;
                 }
