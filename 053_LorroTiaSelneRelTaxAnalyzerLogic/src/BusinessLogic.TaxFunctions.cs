@@ -1850,10 +1850,10 @@ namespace LorroTia.SelneRel.TaxAnalyzer.Logic
             bool isSimplified = BooleanConverter.Instance.Convert(vereinfacht);
             // A country code is converted only for cross-border commuters; otherwise the default
             // enum value is passed and the code string is ignored.
-            EnmCrossBorderCummuterOrigin doubletaxwayhead = iscrossborder ? CountryCodeConverter.Instance.Convert(laendercode) : default(EnmCrossBorderCummuterOrigin);
+            EnmCrossBorderCummuterOrigin crossBorderCommuterCountry = iscrossborder ? CountryCodeConverter.Instance.Convert(laendercode) : default(EnmCrossBorderCummuterOrigin);
 
             var result = TaxCalculator.Instance.TaxesWithholdingTariff(year, canton,
-                partnership, kidsCount, denomination, isdpc, ismainpartner, iscrossborder, issecondemployed, isSimplified, doubletaxwayhead);
+                partnership, kidsCount, denomination, isdpc, ismainpartner, iscrossborder, issecondemployed, isSimplified, crossBorderCommuterCountry);
 
             return result;
         }
