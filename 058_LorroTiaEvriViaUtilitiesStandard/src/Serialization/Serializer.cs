@@ -104,13 +104,13 @@ namespace LorroTia.EvriVia.UtilitiesStandard.Serialization {
                         // Additionally validation of arbitrary Xml type would be
                         // difficult as XmlReaders don't seek back.
 
-                        XmlSerializer serializer1 = new XmlSerializer(type);
+                        XmlSerializer serializer = new XmlSerializer(type);
 
                         // CanDeserialize checks that the root element matches T; on a mismatch
                         // this logs and throws SerializeException instead of an
                         // InvalidOperationException from XmlSerializer.
-                        if (serializer1.CanDeserialize(xmlReader)) {
-                            return (T)serializer1.Deserialize(xmlReader);
+                        if (serializer.CanDeserialize(xmlReader)) {
+                            return (T)serializer.Deserialize(xmlReader);
                         }
 
                         Logger.ErrorFormat(Resources.ExceptionTextPersistenceDeserialize, type);
@@ -159,9 +159,9 @@ namespace LorroTia.EvriVia.UtilitiesStandard.Serialization {
                         // Additionally validation of arbitrary Xml type would be
                         // difficult as XmlReaders don't seek back.
 
-                        XmlSerializer serializer1 = new XmlSerializer(type);
+                        XmlSerializer serializer = new XmlSerializer(type);
 
-                        return serializer1.CanDeserialize(xmlReader);
+                        return serializer.CanDeserialize(xmlReader);
                     }
                 }
             } finally {
