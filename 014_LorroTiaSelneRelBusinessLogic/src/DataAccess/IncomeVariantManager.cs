@@ -330,8 +330,8 @@ namespace LorroTia.SelneRel.BusinessLogic.DataAccess
       taxPayer.IncomeTaxPayerRepartitionIncome.IncomeTaxPayerId = taxPayer.Id;
       incomeTaxPayerRepartitionIncomeDao.SaveItem(taxPayer.IncomeTaxPayerRepartitionIncome);
 
-      foreach (var incomeTaxPayerRepartitionIncome1 in incomeTaxPayerRepartitionIncome.Values)
-        incomeTaxPayerRepartitionIncomeDao.DeleteItem(incomeTaxPayerRepartitionIncome1);
+      foreach (var repartitionIncome in incomeTaxPayerRepartitionIncome.Values)
+        incomeTaxPayerRepartitionIncomeDao.DeleteItem(repartitionIncome);
     }
 
     /// <summary>
