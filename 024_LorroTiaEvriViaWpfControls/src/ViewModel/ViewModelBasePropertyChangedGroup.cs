@@ -29,25 +29,25 @@ namespace LorroTia.EvriVia.WpfControls.ViewModel
                     // listed under each one.
                     foreach (var attribute in propertyInfo.GetCustomAttributes(typeof(PropertyChangedGroupAttribute), true).Cast<PropertyChangedGroupAttribute>())
                     {
-                        List<string> properties2;
-                        if (!this.groupNameToProperties.TryGetValue(attribute.Groupname, out properties2))
+                        List<string> groupProperties;
+                        if (!this.groupNameToProperties.TryGetValue(attribute.Groupname, out groupProperties))
                         {
-                            properties2 = new List<string>();
-                            this.groupNameToProperties.Add(attribute.Groupname, properties2);
+                            groupProperties = new List<string>();
+                            this.groupNameToProperties.Add(attribute.Groupname, groupProperties);
                         }
 
-                        properties2.Add(propertyInfo.Name);
+                        groupProperties.Add(propertyInfo.Name);
                     }
                 }
             }
 
-            List<string> properties3;
+            List<string> propertyNames;
             // An unknown group name raises nothing.
-            if (this.groupNameToProperties.TryGetValue(groupName, out properties3))
+            if (this.groupNameToProperties.TryGetValue(groupName, out propertyNames))
             {
                 // Raises one notice per property, in the order the properties were found by
                 // reflection.
-                properties3.ForEach(this.OnPropertyChanged);
+                propertyNames.ForEach(this.OnPropertyChanged);
             }
         }
     }
