@@ -92,11 +92,11 @@ namespace LorroTia.SelneRel.ViewModel.Options
                 var childNode =
                     xmlElement.ChildNodes.OfType<XmlNode>()
                               .FirstOrDefault(
-                                  childNode1 =>
-                                  childNode1.Attributes != null
-                                  && childNode1.Attributes.GetNamedItem(NameAttribute) != null
-                                  && childNode1.Attributes[NameAttribute].Value != null
-                                  && childNode1.Attributes[NameAttribute].Value.Equals(
+                                  node =>
+                                  node.Attributes != null
+                                  && node.Attributes.GetNamedItem(NameAttribute) != null
+                                  && node.Attributes[NameAttribute].Value != null
+                                  && node.Attributes[NameAttribute].Value.Equals(
                                       currentCultureLanguage, StringComparison.OrdinalIgnoreCase));
 
                 if (childNode != null)

@@ -697,9 +697,9 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
             // Parameters whose display type is Report are skipped, and so are list parameters with
             // AvailableListObjects, which are never restored from the saved values.
             var paramsWithoutType = this.definition.ReportParameter.Where(param => param.DisplayType != ReportParameterDisplayType.Report);
-            foreach (var reportParam2 in paramsWithoutType)
+            foreach (var definitionParameter in paramsWithoutType)
             {
-                if (reportParam2.AvailableListObjects.Any())
+                if (definitionParameter.AvailableListObjects.Any())
                 {
                     continue;
                 }
@@ -708,7 +708,7 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
                 // already been used is not matched again. When several definition parameters share
                 // a key, they therefore take successive saved entries with that key, in order.
                 var firstOrDefault = reportParam.CustomReportParameters
-                   .FirstOrDefault(param => string.Equals(param.Key, reportParam2.ParameterKey, StringComparison.CurrentCultureIgnoreCase) && usedParameters.Contains(param) == false);
+                   .FirstOrDefault(param => string.Equals(param.Key, definitionParameter.ParameterKey, StringComparison.CurrentCultureIgnoreCase) && usedParameters.Contains(param) == false);
 
                 if (firstOrDefault == null)
                 {
@@ -720,7 +720,7 @@ namespace LorroTia.SelneRel.ViewModel.Reporting
                 // but the saved entry is still marked as used.
                 if (objectValue != null)
                 {
-                    reportParam2.CurrentValue = objectValue;
+                    definitionParameter.CurrentValue = objectValue;
                 }
 
                 usedParameters.Add(firstOrDefault);
