@@ -418,14 +418,14 @@ namespace SelneRel.Updater
             {
                controllerInstance = new UpdateController();
 
-               bool x;
+               bool enableTestUpdates;
 
                 // Test updates are only enabled when the customer setting exists. It is applied
                 // before InitializeController, and the instance is already assigned, so the
                 // recursive Controller access here does not create a second one.
-                if (CustomerSettingsManager.ApplicationSetting.TryGetSetting("EnableTestUpdates", out x))
+                if (CustomerSettingsManager.ApplicationSetting.TryGetSetting("EnableTestUpdates", out enableTestUpdates))
                 {
-                    Controller.EnableTestUpdates = x;
+                    Controller.EnableTestUpdates = enableTestUpdates;
                 }
 
                // initialize controller
