@@ -79,7 +79,7 @@ namespace LorroTia.SelneRel.Controls.PopupButton
 
         public object ButtonContent
         {
-            get { return (object)GetValue(ButtonContentProperty); }
+            get { return GetValue(ButtonContentProperty); }
             set { SetValue(ButtonContentProperty, value); }
         }
 
@@ -88,13 +88,13 @@ namespace LorroTia.SelneRel.Controls.PopupButton
         /// </summary>
         public object AddPopupHeader
         {
-            get { return (object)GetValue(AddPopupHeaderProperty); }
+            get { return GetValue(AddPopupHeaderProperty); }
             set { SetValue(AddPopupHeaderProperty, value); }
         }
 
         public object PopupContent
         {
-            get { return (object)GetValue(PopupContentProperty); }
+            get { return GetValue(PopupContentProperty); }
             set { SetValue(PopupContentProperty, value); }
         }
 
@@ -104,8 +104,7 @@ namespace LorroTia.SelneRel.Controls.PopupButton
             // The template may omit PART_BUTTON; the click handler is then never attached and the
             // popup only opens through IsPopupOpen.
             this.button = (base.GetTemplateChild("PART_BUTTON") as Button);
-            bool flag = this.button != null;
-            if (flag)
+            if (this.button != null)
             {
                 this.button.Click += new RoutedEventHandler(this.OnButtonClicked);
             }
