@@ -31,7 +31,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
         private readonly Button
             toggleButtonCollapsed = new Button(); // Button showed in above the collapsed group to expand it again
 
-        private ICommand cp;
+        private ICommand toggleCommand;
 
         #endregion variables
 
@@ -111,7 +111,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
 
         private ICommand ToggleCommandImplementation
         {
-            get { return cp ?? (cp = new RelayCommand(Toggle, null)); }
+            get { return toggleCommand ?? (toggleCommand = new RelayCommand(Toggle, null)); }
         }
 
         #endregion public properties
