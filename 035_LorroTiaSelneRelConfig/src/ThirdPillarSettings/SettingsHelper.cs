@@ -51,7 +51,7 @@ namespace LorroTia.SelneRel.Config.ThirdPillarSettings
     private BankAndInsurance snapshotBankAndInsurance;
     private Collection<ThirdPillarProduct> snapshotProducts;
 
-    private Options o;
+    private Options mergedOptions;
     /// <summary>
     /// Holds only the sections the user has changed. This is what gets serialized into
     /// ProductsOptions.
@@ -78,13 +78,13 @@ namespace LorroTia.SelneRel.Config.ThirdPillarSettings
       get
       {
         // Builds the merged options and their snapshots exactly once. The property reads below
-        // call this getter again inside the lock. The lock is reentrant and o is already set, so
-        // this does not recurse.
+        // call this getter again inside the lock. The lock is reentrant and mergedOptions is
+        // already set, so this does not recurse.
         lock (this.optionsLock)
         {
-          if (this.o == null)
+          if (this.mergedOptions == null)
           {
-            this.o = this.LoadOptionsData();
+            this.mergedOptions = this.LoadOptionsData();
 
             // Snapshots are taken right after load. They are the baseline the Save methods use
             // when no shared setting exists. They are not updated after a save.
@@ -98,7 +98,7 @@ namespace LorroTia.SelneRel.Config.ThirdPillarSettings
           }
         }
 
-        return this.o;
+        return this.mergedOptions;
       }
     }
 
