@@ -20,7 +20,7 @@ namespace SelneRel.Updater
     /// </summary>
     public class ApplicationUpdateController : UpdateControllerBase
    {
-      private static ApplicationUpdateController c;
+      private static ApplicationUpdateController instance;
       private static readonly ILogger Logger = LogManager.GetLogger(typeof(ApplicationUpdateController));
 
       private ApplicationUpdateController()
@@ -36,7 +36,7 @@ namespace SelneRel.Updater
          {
             // Lazy creation is not locked, so two threads reaching this at once could each build
             // an instance. The first access should come from one thread.
-            return c ?? (c = new ApplicationUpdateController());
+            return instance ?? (instance = new ApplicationUpdateController());
          }
       }
 
