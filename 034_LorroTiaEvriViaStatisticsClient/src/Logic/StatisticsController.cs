@@ -22,7 +22,7 @@ namespace LorroTia.EvriVia.Statistics.Client.Logic
         /// Only after a failed send with more entries than this is the cache trimmed, which stops
         /// it from growing without limit.
         /// </summary>
-        private const int MAX_LOG_ENTRIES_ = 5000;
+        private const int MAX_LOG_ENTRIES = 5000;
 
         private readonly object fileCacheInUseLock = new object();
         private readonly object logCheckCounterLock = new object();
@@ -145,7 +145,7 @@ namespace LorroTia.EvriVia.Statistics.Client.Logic
                             Logger.Error("Couldn't send the statistic messages");
                             // logEntriesCount is set only when checkIfCacheIsFull is true.
                             // Otherwise it stays 0 and no trimming happens.
-                            if (logEntriesCount > MAX_LOG_ENTRIES_)
+                            if (logEntriesCount > MAX_LOG_ENTRIES)
                             {
                                 deleteCacheBackup.DeleteOldValuesFromCache(CACHE_FILE_MAX_ENTRIES_THRESHOLD);
                             }
