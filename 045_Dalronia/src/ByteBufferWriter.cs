@@ -14,7 +14,7 @@ namespace Dalronia {
 
 		public delegate void BufferFullHandler(ByteBufferWriter writer);
 
-        [n1AAF.Inject]
+        [Annotations.Inject]
 		private byte[] buffer;
 
         private int length;

@@ -293,8 +293,8 @@ namespace Dalronia
             return obj.Clone();
         }
 
-        [Dalronia.n1AAF.Children]
-        public static ChainedDictionary<K, V> Clone<K, V>([Dalronia.n1AAF.Children] ChainedDictionary<K, V> src) where V : ICloneable
+        [Dalronia.Annotations.Children]
+        public static ChainedDictionary<K, V> Clone<K, V>([Dalronia.Annotations.Children] ChainedDictionary<K, V> src) where V : ICloneable
         {
             if (src == null)
                 return null;
@@ -306,8 +306,8 @@ namespace Dalronia
             return dst;
         }
 
-        [Dalronia.n1AAF.Children]
-        public static Dalronia.Collections.Set<T> Clone<T>([Dalronia.n1AAF.Children] Dalronia.Collections.Set<T> src)
+        [Dalronia.Annotations.Children]
+        public static Dalronia.Collections.Set<T> Clone<T>([Dalronia.Annotations.Children] Dalronia.Collections.Set<T> src)
         {
             if (src == null)
                 return null;

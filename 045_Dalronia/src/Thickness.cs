@@ -151,8 +151,8 @@ namespace Dalronia
         /// <param name="point">ТОчка, но которую надо построить дополнение.</param>
         /// <param name="flow">Направление письма.</param>
         /// <returns>Дополненная фигура.</returns>
-        [Dalronia.n1AAF.Inject]
-        public BoundingRect InflateRect(Vector2D point, [Dalronia.n1AAF.Inject]WritingOrientation flow)
+        [Dalronia.Annotations.Inject]
+        public BoundingRect InflateRect(Vector2D point, [Dalronia.Annotations.Inject]WritingOrientation flow)
         {
             // Grows the point into a rectangle by the thickness on each flow side. For example,
             // point (10, 10) with left 2, bottom 1, right 3 and top 4 gives (8, 9, 13, 14) when

@@ -121,7 +121,7 @@ namespace Dalronia.Publisher
 				/// Equality allowing a shift: this offset plus offsetDelta must match the other's
 				/// offset.
 				/// </summary>
-				public virtual bool Equals([Dalronia.n1AAF.InjectAttribute] NumberStyle style, int offsetDelta)
+				public virtual bool Equals([Dalronia.Annotations.InjectAttribute] NumberStyle style, int offsetDelta)
 				{
 					if (this.Offset + offsetDelta != style.Offset)
 					{
@@ -326,7 +326,7 @@ namespace Dalronia.Publisher
 				return true;
 			}
 
-			public override bool Equals([Dalronia.n1AAF.InjectAttribute] NumberStyle style, int offsetDelta)
+			public override bool Equals([Dalronia.Annotations.InjectAttribute] NumberStyle style, int offsetDelta)
 			{
 				DecimalStyle other = style as DecimalStyle;
 

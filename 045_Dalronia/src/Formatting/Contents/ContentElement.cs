@@ -19,11 +19,11 @@ namespace Dalronia.Formatting.Contents
         private Dalronia.Text.TextStyle style;
         private bool layoutBuilt;
         public readonly int Id;
-        [Dalronia.n1AAF.ChildrenAttribute]
+        [Dalronia.Annotations.ChildrenAttribute]
         public Dalronia.Xml.IXmlNode source;
-        [Dalronia.n1AAF.InjectAttribute]
+        [Dalronia.Annotations.InjectAttribute]
         public readonly FlowContentBuilder Context;
-        [Dalronia.n1AAF.ChildrenAttribute]
+        [Dalronia.Annotations.ChildrenAttribute]
         public ContentElement ParentElement2;
         public ICollection<ContentElement> Children4;
         public readonly ElementKind Kind;
@@ -68,7 +68,7 @@ namespace Dalronia.Formatting.Contents
             }
         }
 
-        public ContentElement(Dalronia.Xml.IXmlNode source, [Dalronia.n1AAF.InjectAttribute] FlowContentBuilder context, ContentElement parent, ICollection<ContentElement> children, ElementKind kind, ContentKind options)
+        public ContentElement(Dalronia.Xml.IXmlNode source, [Dalronia.Annotations.InjectAttribute] FlowContentBuilder context, ContentElement parent, ICollection<ContentElement> children, ElementKind kind, ContentKind options)
         {
             this.source = source;
             this.Context = context;
@@ -93,7 +93,7 @@ namespace Dalronia.Formatting.Contents
         {
         }
 
-        [Dalronia.n1AAF.InjectAttribute]
+        [Dalronia.Annotations.InjectAttribute]
         public Dalronia.Formatting.Contents.Positions.ContentPosition CreatePosition(Dalronia.Formatting.Contents.Positions.ContentPosition previous, CellState flowContext)
         {
             switch (this.Kind)
@@ -329,7 +329,7 @@ namespace Dalronia.Formatting.Contents
         public int LinePosition =>
             ((this.source == null) ? -1 : this.source.LinePosition);
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never), Dalronia.n1AAF.InjectAttribute]
+        [DebuggerBrowsable(DebuggerBrowsableState.Never), Dalronia.Annotations.InjectAttribute]
         public Dalronia.Text.TextStyle Style
         {
             get
@@ -448,7 +448,7 @@ namespace Dalronia.Formatting.Contents
         /// reaches past the range, it is narrowed by grouping its children or by splitting it among
         /// its siblings so that one node carries the direction tag.
         /// </summary>
-        private void ApplyDirection([Dalronia.n1AAF.InjectAttribute] Dalronia.Text.TextCursor start, [Dalronia.n1AAF.InjectAttribute] Dalronia.Text.TextCursor end, int level, Dalronia.Text.TextData layout)
+        private void ApplyDirection([Dalronia.Annotations.InjectAttribute] Dalronia.Text.TextCursor start, [Dalronia.Annotations.InjectAttribute] Dalronia.Text.TextCursor end, int level, Dalronia.Text.TextData layout)
         {
             ContentElement source = this;
             bool flag = true;
@@ -545,8 +545,8 @@ namespace Dalronia.Formatting.Contents
             }
         }
 
-        [Dalronia.n1AAF.InjectAttribute]
-        private ContentElement Split([Dalronia.n1AAF.InjectAttribute] Dalronia.Text.TextCursor cursor)
+        [Dalronia.Annotations.InjectAttribute]
+        private ContentElement Split([Dalronia.Annotations.InjectAttribute] Dalronia.Text.TextCursor cursor)
         {
             ContentElement copy = this.Context.CloneNode(this);
             if (this.Kind == ElementKind.Text)
@@ -583,7 +583,7 @@ namespace Dalronia.Formatting.Contents
         /// Moves every child ending after cursor to target, splitting a child that straddles it.
         /// Both child lists must be Lists, otherwise this throws.
         /// </summary>
-        private void MoveChildrenAfter([Dalronia.n1AAF.InjectAttribute] Dalronia.Text.TextCursor cursor, [Dalronia.n1AAF.InjectAttribute] ContentElement target)
+        private void MoveChildrenAfter([Dalronia.Annotations.InjectAttribute] Dalronia.Text.TextCursor cursor, [Dalronia.Annotations.InjectAttribute] ContentElement target)
         {
             List<ContentElement> list = this.Children4 as List<ContentElement>;
             List<ContentElement> list2 = target.Children4 as List<ContentElement>;

@@ -1,7 +1,7 @@
 using System;
 using Dalronia.Collections;
 using Side = Dalronia.Side;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using IXmlNode = Dalronia.Xml.IXmlNode;
 
 namespace Dalronia.Formatting.Contents

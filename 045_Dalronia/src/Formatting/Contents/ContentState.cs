@@ -1,5 +1,5 @@
 using IXmlNode = Dalronia.Xml.IXmlNode;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Collections;
 using Dalronia.Formatting.Contents.Positions;
 using Dalronia.Publisher;

@@ -7,7 +7,7 @@ using Dalronia.Configuration;
 using Dalronia.Formatting.Contents.Positions;
 using Dalronia.Formatting.Layout;
 using Dalronia.IO;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Publisher;
 using Dalronia.Publisher.Configuration;
 using Dalronia.Publisher.Input;

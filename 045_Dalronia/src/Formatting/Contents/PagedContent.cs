@@ -1,7 +1,7 @@
 using Dalronia.Publisher;
 using Dalronia.Publisher.Input;
 using Dalronia.Formatting.Layout;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 
 namespace Dalronia.Formatting.Contents
 {

@@ -10,7 +10,7 @@ namespace Dalronia.Formatting.Layout
 	using Dalronia.Fonts;
 	using Dalronia.Formatting;
 	using Dalronia.Formatting.Contents;
-	using Dalronia.n1AAF;
+	using Dalronia.Annotations;
 
 	internal partial class Area
 		: SplitStage.IStageOwner

@@ -137,7 +137,7 @@ namespace Dalronia.Formatting.Layout {
 			return overlap;
 		}
 
-		[Dalronia.n1AAF.Children] protected virtual InlineBox CurrentLayout {
+		[Dalronia.Annotations.Children] protected virtual InlineBox CurrentLayout {
 			get {
 				return this.GetProperty<InlineBox>(PropertyKey.Background, null);
 			}
@@ -151,7 +151,7 @@ namespace Dalronia.Formatting.Layout {
 			return null;
 		}
 
-		protected virtual void PrepareFormat([Dalronia.n1AAF.Inject] CellState state) {
+		protected virtual void PrepareFormat([Dalronia.Annotations.Inject] CellState state) {
 			if (Definition.collapsible == false) {
 				throw new System.InvalidOperationException();
 			}
@@ -164,7 +164,7 @@ namespace Dalronia.Formatting.Layout {
 			return -1;
 		}
 
-		public FormatResult Format([Dalronia.n1AAF.Inject] CellState state, [Dalronia.n1AAF.Inject] Dalronia.Formatting.Contents.Positions.ContentPosition start, [Dalronia.n1AAF.Children] Dalronia.Formatting.Contents.Positions.ContentPosition end) {
+		public FormatResult Format([Dalronia.Annotations.Inject] CellState state, [Dalronia.Annotations.Inject] Dalronia.Formatting.Contents.Positions.ContentPosition start, [Dalronia.Annotations.Children] Dalronia.Formatting.Contents.Positions.ContentPosition end) {
 			if (Definition.collapsible == false) {
 				throw new System.InvalidOperationException();
 			}
@@ -269,7 +269,7 @@ namespace Dalronia.Formatting.Layout {
 			return result;
 		}
 
-		protected virtual FormatResult FormatContent([Dalronia.n1AAF.Inject] CellState state, [Dalronia.n1AAF.Inject] Dalronia.Formatting.Contents.Positions.ContentPosition start, [Dalronia.n1AAF.Children] Dalronia.Formatting.Contents.Positions.ContentPosition end) {
+		protected virtual FormatResult FormatContent([Dalronia.Annotations.Inject] CellState state, [Dalronia.Annotations.Inject] Dalronia.Formatting.Contents.Positions.ContentPosition start, [Dalronia.Annotations.Children] Dalronia.Formatting.Contents.Positions.ContentPosition end) {
 			if (Definition.collapsible == false) {
 				throw new System.InvalidOperationException();
 			}
@@ -289,7 +289,7 @@ namespace Dalronia.Formatting.Layout {
 			}
 		}
 
-		[Dalronia.n1AAF.Inject] protected internal virtual Area CreateContinuation([Dalronia.n1AAF.Inject] CellRange range) {
+		[Dalronia.Annotations.Inject] protected internal virtual Area CreateContinuation([Dalronia.Annotations.Inject] CellRange range) {
 			if (Definition.type == ElementKind.Root2) {
 				return SplitAt(range);
 			}
@@ -373,11 +373,11 @@ namespace Dalronia.Formatting.Layout {
 			}
 		}
 
-		protected virtual FormatResult CreateMeasureInfo([Dalronia.n1AAF.Inject] Dalronia.Formatting.Contents.Positions.TablePartPosition start, [Dalronia.n1AAF.Children] Dalronia.Formatting.Contents.Positions.TablePartPosition end) {
+		protected virtual FormatResult CreateMeasureInfo([Dalronia.Annotations.Inject] Dalronia.Formatting.Contents.Positions.TablePartPosition start, [Dalronia.Annotations.Children] Dalronia.Formatting.Contents.Positions.TablePartPosition end) {
 			return CreateMeasureInfo(start, end, null);
 		}
 
-		protected virtual FormatResult CreateMeasureInfo([Dalronia.n1AAF.Inject] Dalronia.Formatting.Contents.Positions.TablePartPosition start, [Dalronia.n1AAF.Children] Dalronia.Formatting.Contents.Positions.TablePartPosition end, StageTracker tracker) {
+		protected virtual FormatResult CreateMeasureInfo([Dalronia.Annotations.Inject] Dalronia.Formatting.Contents.Positions.TablePartPosition start, [Dalronia.Annotations.Children] Dalronia.Formatting.Contents.Positions.TablePartPosition end, StageTracker tracker) {
 			if (Definition.type != ElementKind.FieldEnd) {
 				throw new System.InvalidOperationException();
 			}

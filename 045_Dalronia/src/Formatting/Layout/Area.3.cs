@@ -17,7 +17,7 @@ namespace Dalronia.Formatting.Layout
         /// parent (collapsible, nested, or with a different Under edge) are broken in their own
         /// tracker and then sized; the rest flow straight into the parent's state.
         /// </summary>
-        public FormatResult Layout([Dalronia.n1AAF.Inject] CellState state, [Dalronia.n1AAF.Inject] SequentialPosition start, [Dalronia.n1AAF.Children] SequentialPosition end)
+        public FormatResult Layout([Dalronia.Annotations.Inject] CellState state, [Dalronia.Annotations.Inject] SequentialPosition start, [Dalronia.Annotations.Children] SequentialPosition end)
         {
             // Row heights stored on the enclosing Field2 area are keyed by content id, so a
             // re-laid-out area picks up the heights recorded the last time it was laid out.
@@ -307,7 +307,7 @@ namespace Dalronia.Formatting.Layout
             return new Area(this);
         }
 
-        [Dalronia.n1AAF.Inject]
+        [Dalronia.Annotations.Inject]
         internal SideSet<bool> BreakFlags = new SideSet<bool>();
 
         protected double LengthTolerance = -1f;
@@ -317,7 +317,7 @@ namespace Dalronia.Formatting.Layout
         private readonly SideSet<BorderDrawing.BorderSegment> EmptyResult = new SideSet<BorderDrawing.BorderSegment>();
 
         /// <summary>Clone method used when a new area must be created</summary>
-        protected internal Area([Dalronia.n1AAF.Inject] Area src)
+        protected internal Area([Dalronia.Annotations.Inject] Area src)
         {
             this.Definition = src.Definition;
             this.Context = src.Context;
@@ -353,7 +353,7 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Constructor</summary>
-        protected internal Area([Dalronia.n1AAF.Inject] Dalronia.Formatting.Contents.FlowContentBuilder context, [Dalronia.n1AAF.Inject] ContentBase definition, [Dalronia.n1AAF.Children] Area parent, [Dalronia.n1AAF.Inject] Dalronia.Formatting.Contents.ContentElement content, [Dalronia.n1AAF.Inject] Dalronia.Xml.IXmlNode source, [Dalronia.n1AAF.Inject] WritingOrientation edges, [Dalronia.n1AAF.Inject] CellState state)
+        protected internal Area([Dalronia.Annotations.Inject] Dalronia.Formatting.Contents.FlowContentBuilder context, [Dalronia.Annotations.Inject] ContentBase definition, [Dalronia.Annotations.Children] Area parent, [Dalronia.Annotations.Inject] Dalronia.Formatting.Contents.ContentElement content, [Dalronia.Annotations.Inject] Dalronia.Xml.IXmlNode source, [Dalronia.Annotations.Inject] WritingOrientation edges, [Dalronia.Annotations.Inject] CellState state)
         {
             this.Context = context;
             this.Definition = definition;
@@ -435,10 +435,10 @@ namespace Dalronia.Formatting.Layout
             return false;
         }
 
-        [Dalronia.n1AAF.Inject]
+        [Dalronia.Annotations.Inject]
         public EmptyEnumerable Kids => Children;
 
-        [Dalronia.n1AAF.Inject]
+        [Dalronia.Annotations.Inject]
         public Area Owner => GetParent(ElementKind.Page);
 
         /// <summary>
@@ -541,7 +541,7 @@ namespace Dalronia.Formatting.Layout
             return position;
         }
 
-        protected void ClearProperty([Dalronia.n1AAF.Inject] PropertyKey key)
+        protected void ClearProperty([Dalronia.Annotations.Inject] PropertyKey key)
         {
             // Clearing sets the value to null instead of removing the entry, so later lookups
             // return the caller's default.
@@ -554,8 +554,8 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Method that gets access to all the local variables of the object. In case the requested type is invalid, the code crashes, but this calls for redesign</summary>
-        [Dalronia.n1AAF.Children]
-        public T GetProperty<T>([Dalronia.n1AAF.Inject] PropertyKey.Key<T> key, [Dalronia.n1AAF.Children] T defaultValue)
+        [Dalronia.Annotations.Children]
+        public T GetProperty<T>([Dalronia.Annotations.Inject] PropertyKey.Key<T> key, [Dalronia.Annotations.Children] T defaultValue)
         {
             {
                 int hash = this.PropertyStore.GetHashCode(key);
@@ -574,8 +574,8 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Method that gets access to all the local variables of the object. In case the requested type is invalid, the code crashes, but this calls for redesign</summary>
-        [Dalronia.n1AAF.Children]
-        protected System.Nullable<T> GetNullableProperty<T>([Dalronia.n1AAF.Inject] PropertyKey.Key<T> key) where T : struct
+        [Dalronia.Annotations.Children]
+        protected System.Nullable<T> GetNullableProperty<T>([Dalronia.Annotations.Inject] PropertyKey.Key<T> key) where T : struct
         {
             {
                 int hash = this.PropertyStore.GetHashCode(key);
@@ -593,7 +593,7 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Method that sets access to all the local variables of the object. In case the requested type is invalid, the code crashes, but this calls for redesign</summary>
-        public void SetProperty<T>([Dalronia.n1AAF.Inject] PropertyKey.Key<T> key, [Dalronia.n1AAF.Children] T value)
+        public void SetProperty<T>([Dalronia.Annotations.Inject] PropertyKey.Key<T> key, [Dalronia.Annotations.Children] T value)
         {
             int hash = this.PropertyStore.GetHashCode(key);
             int index = this.PropertyStore.FindEntry(key, hash);
@@ -608,7 +608,7 @@ namespace Dalronia.Formatting.Layout
         }
 
         /// <summary>Method that sets access to all the local variables of the object. In case the requested type is invalid, the code crashes, but this calls for redesign</summary>
-        protected void SetNullableProperty<T>([Dalronia.n1AAF.Inject] PropertyKey.Key<T> key, [Dalronia.n1AAF.Children] System.Nullable<T> value) where T : struct
+        protected void SetNullableProperty<T>([Dalronia.Annotations.Inject] PropertyKey.Key<T> key, [Dalronia.Annotations.Children] System.Nullable<T> value) where T : struct
         {
             int hash = this.PropertyStore.GetHashCode(key);
             int index = this.PropertyStore.FindEntry(key, hash);
@@ -643,7 +643,7 @@ namespace Dalronia.Formatting.Layout
             dict[index] = value;
         }
 
-        [Dalronia.n1AAF.Inject]
+        [Dalronia.Annotations.Inject]
         public virtual SideMap<FuzzyNumber> BorderLines
         {
             get

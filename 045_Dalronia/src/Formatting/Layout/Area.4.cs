@@ -4,7 +4,7 @@ using Dalronia.Drawing.Graphics;
 using Dalronia.Formatting.Contents;
 using Dalronia.Formatting.Contents.Positions;
 using Dalronia.IO;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Publisher.Input;
 using Dalronia.Publisher.Logs;
 using Dalronia.Publisher.Output;

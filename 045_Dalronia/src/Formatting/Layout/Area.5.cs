@@ -20,8 +20,8 @@ namespace Dalronia.Formatting.Layout
     {
         #region 格式
 
-        [Dalronia.n1AAF.InjectAttribute]
-        protected virtual System.Collections.Generic.List<Thickness> GetAvailableSegments([Dalronia.n1AAF.InjectAttribute] CellState context, double extent, out bool isDefault, Thickness margins)
+        [Dalronia.Annotations.InjectAttribute]
+        protected virtual System.Collections.Generic.List<Thickness> GetAvailableSegments([Dalronia.Annotations.InjectAttribute] CellState context, double extent, out bool isDefault, Thickness margins)
         {
             System.Collections.Generic.List<Thickness> segments = new System.Collections.Generic.List<Thickness>();
             Area root = context.Context.RootStage.owner as Area;
@@ -587,7 +587,7 @@ namespace Dalronia.Formatting.Layout
         /// widest run between break points plus indent, and widens the current flow when it is too
         /// narrow.
         /// </summary>
-        public FormatResult MeasureWidth([Dalronia.n1AAF.InjectAttribute] CellState context, [Dalronia.n1AAF.InjectAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition start, [Dalronia.n1AAF.ChildrenAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition end)
+        public FormatResult MeasureWidth([Dalronia.Annotations.InjectAttribute] CellState context, [Dalronia.Annotations.InjectAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition start, [Dalronia.Annotations.ChildrenAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition end)
         {
             CellState measure = new CellState()
             {
@@ -663,7 +663,7 @@ namespace Dalronia.Formatting.Layout
             }
             return true;
         }
-        public FormatResult FormatContent([Dalronia.n1AAF.InjectAttribute] CellState context, [Dalronia.n1AAF.InjectAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition start, [Dalronia.n1AAF.ChildrenAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition end)
+        public FormatResult FormatContent([Dalronia.Annotations.InjectAttribute] CellState context, [Dalronia.Annotations.InjectAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition start, [Dalronia.Annotations.ChildrenAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition end)
         {
             LineContentPosition restart = (LineContentPosition)start.Clone();
             Metrics[Edges.Begin] = context.Current[Edges.Begin];
@@ -791,7 +791,7 @@ namespace Dalronia.Formatting.Layout
             }
             return FormatResult.Continued | FormatResult.Placed;
         }
-        public virtual FormatResult ApplyFormatAction([Dalronia.n1AAF.InjectAttribute] CellState context, [Dalronia.n1AAF.InjectAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition start, [Dalronia.n1AAF.ChildrenAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition end)
+        public virtual FormatResult ApplyFormatAction([Dalronia.Annotations.InjectAttribute] CellState context, [Dalronia.Annotations.InjectAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition start, [Dalronia.Annotations.ChildrenAttribute] Dalronia.Formatting.Contents.Positions.LineContentPosition end)
         {
             switch (context.referenceMode)
             {
@@ -831,7 +831,7 @@ namespace Dalronia.Formatting.Layout
                 renderer.Draw(Output.Dest, Origin + DockingHelper.GetOffset(Edges.Begin, Metrics[Edges.Begin]), Edges);
             }
         }
-        [Dalronia.n1AAF.InjectAttribute]
+        [Dalronia.Annotations.InjectAttribute]
         public TagFormatCollection PageContainer { get { if (Definition.type != ElementKind.Page) { throw new InvalidOperationException("Current area is not page."); } return (TagFormatCollection)Children; } }
         public System.Nullable<Dalronia.Publisher.Number> PageNumber
         { get { return GetNullableProperty<Dalronia.Publisher.Number>(PropertyKey.Counter); } set { SetNullableProperty<Dalronia.Publisher.Number>(PropertyKey.Counter, value); } }
@@ -855,7 +855,7 @@ namespace Dalronia.Formatting.Layout
         /// Formats table parts step by step and keeps its state between calls; the first call sets
         /// up a tracker that spans the area's Under extent.
         /// </summary>
-        protected internal virtual void ProcessElement([Dalronia.n1AAF.InjectAttribute] Dalronia.Formatting.Contents.ContentRegion region, [Dalronia.n1AAF.InjectAttribute] TablePartPosition start, [Dalronia.n1AAF.ChildrenAttribute] TablePartPosition end)
+        protected internal virtual void ProcessElement([Dalronia.Annotations.InjectAttribute] Dalronia.Formatting.Contents.ContentRegion region, [Dalronia.Annotations.InjectAttribute] TablePartPosition start, [Dalronia.Annotations.ChildrenAttribute] TablePartPosition end)
         {
             Area.TableState state = (Area.TableState)State;
             if (state == null)

@@ -5,7 +5,7 @@ using System.Linq;
 using Dalronia.Fonts;
 using Dalronia.Formatting.Contents;
 using Dalronia.Formatting.Contents.Positions;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Text;
 
 namespace Dalronia.Formatting.Layout

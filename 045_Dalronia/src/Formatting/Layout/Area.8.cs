@@ -13,7 +13,7 @@ namespace Dalronia.Formatting.Layout
 		/// baselines, fixes each row height and, when breaks are allowed, records the split points
 		/// between rows and inside rows with the tracker.
 		/// </summary>
-		public FormatResult ArrangeCells([Dalronia.n1AAF.Inject] CellState context, TablePosition startPosition, TablePosition endPosition)
+		public FormatResult ArrangeCells([Dalronia.Annotations.Inject] CellState context, TablePosition startPosition, TablePosition endPosition)
 		{
 			int firstRow = startPosition.RowIndex;
 			int lastRow = startPosition.RowIndex;

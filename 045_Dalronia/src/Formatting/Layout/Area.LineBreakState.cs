@@ -1,5 +1,5 @@
 using Dalronia.Formatting.Contents.Positions;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Text;
 
 namespace Dalronia.Formatting.Layout

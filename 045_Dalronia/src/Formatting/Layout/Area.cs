@@ -3,7 +3,7 @@ namespace Dalronia.Formatting.Layout {
 	using System.Collections.Generic;
 	using Dalronia.Formatting.Contents;
 	using Dalronia.Formatting.Contents.Positions;
-	using Dalronia.n1AAF;
+	using Dalronia.Annotations;
 	using Dalronia.Collections;
 	using Dalronia.Xml;
 	using Dalronia.Formatting;

@@ -24,8 +24,8 @@ namespace Dalronia.Formatting.Layout
 		/// Text and image content gets the shared empty list, Page a tag collection and Row null.
 		/// Any other kind throws, so a new ElementKind needs a case here.
 		/// </summary>
-		[Dalronia.n1AAF.Inject]
-		protected internal virtual EmptyEnumerable CreateContent([Dalronia.n1AAF.Inject] Area area)
+		[Dalronia.Annotations.Inject]
+		protected internal virtual EmptyEnumerable CreateContent([Dalronia.Annotations.Inject] Area area)
 		{
 			switch (type)
 			{

@@ -1,5 +1,5 @@
 using System;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Collections;
 using Dalronia.Formatting.Contents;
 using Dalronia.Formatting.Contents.Positions;

@@ -19,7 +19,7 @@ namespace Dalronia.Formatting.Layout
 	{
 		// Adds drawing commands to the layout buffer according to the specified
 		// stage/format parameters.
-		protected internal virtual FormatResult FormatContent([Dalronia.n1AAF.Inject] CellState context, [Dalronia.n1AAF.Inject] TextPosition position, [Dalronia.n1AAF.Children] TextPosition limit)
+		protected internal virtual FormatResult FormatContent([Dalronia.Annotations.Inject] CellState context, [Dalronia.Annotations.Inject] TextPosition position, [Dalronia.Annotations.Children] TextPosition limit)
 		{
 			// Generated text is spliced in only when the owner has annotations, the owner's tag is
 			// not the current page, and the context reports spacing for this content; all four
@@ -119,7 +119,7 @@ namespace Dalronia.Formatting.Layout
 		}
 
 		// Determines the layout boundary for the specified format parameters.
-		protected internal virtual FormatResult ScanLines([Dalronia.n1AAF.Inject] CellState context, [Dalronia.n1AAF.Inject] TextPosition position, [Dalronia.n1AAF.Children] TextPosition limit)
+		protected internal virtual FormatResult ScanLines([Dalronia.Annotations.Inject] CellState context, [Dalronia.Annotations.Inject] TextPosition position, [Dalronia.Annotations.Children] TextPosition limit)
 		{
 			var state = new LineBreakState(this, context, position, limit);
 			state.AtLineEnd = true;
@@ -179,7 +179,7 @@ namespace Dalronia.Formatting.Layout
 
 		// Determines the minimal box width that is required for the layout
 		// process.
-		protected internal virtual FormatResult MeasureMaxWidth([Dalronia.n1AAF.Inject] CellState context, [Dalronia.n1AAF.Inject] TextPosition position, [Dalronia.n1AAF.Children] TextPosition limit)
+		protected internal virtual FormatResult MeasureMaxWidth([Dalronia.Annotations.Inject] CellState context, [Dalronia.Annotations.Inject] TextPosition position, [Dalronia.Annotations.Children] TextPosition limit)
 		{
 			var state = new LineBreakState(this, context, position, limit);
 			while (state.IsActive &&
@@ -216,7 +216,7 @@ namespace Dalronia.Formatting.Layout
 		/// Determines the proper action (layouting, boundary and min width computing,
 		/// etc.) for the specified format parameters.
 		/// </summary>
-		public virtual FormatResult Execute([Dalronia.n1AAF.Inject] CellState context, [Dalronia.n1AAF.Inject] TextPosition position, [Dalronia.n1AAF.Children] TextPosition limit)
+		public virtual FormatResult Execute([Dalronia.Annotations.Inject] CellState context, [Dalronia.Annotations.Inject] TextPosition position, [Dalronia.Annotations.Children] TextPosition limit)
 		{
 			// Only these three modes are valid; any other referenceMode throws.
 			switch (context.referenceMode)
@@ -1032,16 +1032,16 @@ namespace Dalronia.Formatting.Layout
 		/// </summary>
 		protected internal class TextRange : SplitStage.IStageOwner, ICloneable
 		{
-			[Dalronia.n1AAF.Inject]
+			[Dalronia.Annotations.Inject]
 			public Text::TextCursor Start;
-			[Dalronia.n1AAF.Inject]
+			[Dalronia.Annotations.Inject]
 			public Text::TextCursor End3;
 			public QuadSpan Metrics;
 			/// <summary>Start and End3 under the hidden names the Word leader reads them by.</summary>
 			internal Text::TextCursor n0137 { get { return Start; } }
 			internal Text::TextCursor n0138 { get { return End3; } }
 
-			public TextRange([Dalronia.n1AAF.Inject] Text::TextCursor start, [Dalronia.n1AAF.Inject] Text::TextCursor end)
+			public TextRange([Dalronia.Annotations.Inject] Text::TextCursor start, [Dalronia.Annotations.Inject] Text::TextCursor end)
 			{
 				this.Start = start;
 				this.End3 = end;

@@ -844,7 +844,7 @@ namespace Dalronia {
 		
 		double GetSpan(Side side);
 		
-		BoundingRect InflateRect(Vector2D origin, [Dalronia.n1AAF.InjectAttribute] WritingOrientation flow);
+		BoundingRect InflateRect(Vector2D origin, [Dalronia.Annotations.InjectAttribute] WritingOrientation flow);
 		
 		Thickness Duplicate();
 	}

@@ -14,7 +14,7 @@ namespace Dalronia.Formatting.Layout
         internal SplitStage.IStageOwner owner;
         internal SplitStage parent;
         internal readonly int depth;
-        [Dalronia.n1AAF.Children]
+        [Dalronia.Annotations.Children]
         internal List<SplitStage> children;
 
         internal Nullable<SizeSpec> resolvedMode;

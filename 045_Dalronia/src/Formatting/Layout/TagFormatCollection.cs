@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Collections;
 
 namespace Dalronia.Formatting.Layout

@@ -23,7 +23,7 @@ using Dalronia.Drawing.Links.Targets;
 using Dalronia.Publishing;
 using Dalronia.Documents.Theme;
 using Dalronia.Documents.Formatting.Attributes;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using ElementKind = Dalronia.Formatting.Layout.ElementKind;
 using GlyphKind = Dalronia.Fonts.GlyphKind;
 using BorderStyle = Dalronia.Formatting.BorderStyle;

@@ -2,31 +2,31 @@ namespace Dalronia.Publisher.Input
 {
     internal interface IDocumentSource : IInputNode
     {
-        [Dalronia.n1AAF.Children]
+        [Dalronia.Annotations.Children]
         Dalronia.Collections.ChainedDictionary<Tag, Tag> Tags { get; }
 
-        [Dalronia.n1AAF.Inject]
+        [Dalronia.Annotations.Inject]
         Dalronia.Xml.ElementDefinition[] Nodes { get; }
 
-        [Dalronia.n1AAF.Children]
+        [Dalronia.Annotations.Children]
         InputDocument Process(
-            [Dalronia.n1AAF.Inject] Dalronia.Xml.IXmlNode node,
-            [Dalronia.n1AAF.Children] Dalronia.Xml.Css.StyleSheet styleSheet,
-            [Dalronia.n1AAF.Inject] Dalronia.Publisher.Output.IOutputContext output,
-            [Dalronia.n1AAF.Inject] Log log,
-            [Dalronia.n1AAF.Children] BoundingRect bounds);
+            [Dalronia.Annotations.Inject] Dalronia.Xml.IXmlNode node,
+            [Dalronia.Annotations.Children] Dalronia.Xml.Css.StyleSheet styleSheet,
+            [Dalronia.Annotations.Inject] Dalronia.Publisher.Output.IOutputContext output,
+            [Dalronia.Annotations.Inject] Log log,
+            [Dalronia.Annotations.Children] BoundingRect bounds);
     }
 
     internal interface IStreamSource : IInputNode
     {
         string[] SupportedTypes { get; }
 
-        [Dalronia.n1AAF.Children]
+        [Dalronia.Annotations.Children]
         InputDocument Process(
-            [Dalronia.n1AAF.Inject] Dalronia.IO.InputSource source,
-            [Dalronia.n1AAF.Inject] Dalronia.Publisher.Output.IOutputContext output,
-            [Dalronia.n1AAF.Inject] Log log,
-            [Dalronia.n1AAF.Children] BoundingRect bounds);
+            [Dalronia.Annotations.Inject] Dalronia.IO.InputSource source,
+            [Dalronia.Annotations.Inject] Dalronia.Publisher.Output.IOutputContext output,
+            [Dalronia.Annotations.Inject] Log log,
+            [Dalronia.Annotations.Children] BoundingRect bounds);
     }
 
     /// <summary>
@@ -61,7 +61,7 @@ namespace Dalronia.Publisher.Input
 
     internal interface IInputNode
     {
-        [Dalronia.n1AAF.Inject]
+        [Dalronia.Annotations.Inject]
         string Name { get; }
 
         bool IsVisible { get; }

@@ -10,7 +10,7 @@ using Dalronia.Xml.Fo.Formatting;
 using Dalronia.Publisher.Output;
 using Dalronia.Publisher.Configuration;
 using Dalronia.Configuration;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 
 namespace Dalronia.Xml.FoInput {
     /// <summary>

@@ -7,7 +7,7 @@ namespace Dalronia.Xml.FoInput
         readonly Dalronia.Publisher.InputFormatRegistry registry;
         readonly string[] extensions = new string[] { ".swf" };
         readonly string[] mediaTypes = new string[] { "application/x-shockwave-flash" };
-        public SwfInput([Dalronia.n1AAF.Inject]Dalronia.Publisher.InputFormatRegistry registry)
+        public SwfInput([Dalronia.Annotations.Inject]Dalronia.Publisher.InputFormatRegistry registry)
         {
             this.registry = registry;
         }

@@ -7,9 +7,9 @@ namespace Dalronia.Formatting.Contents.Positions
 	/// </summary>
 	internal class TextPosition : ContentPosition
 	{
-		[n1AAF.Inject] internal readonly TextCursor StartText;
-		[n1AAF.Inject] internal readonly TextCursor EndText;
-		[n1AAF.Inject] internal readonly TextNavigator Cursor;
+		[Annotations.Inject] internal readonly TextCursor StartText;
+		[Annotations.Inject] internal readonly TextCursor EndText;
+		[Annotations.Inject] internal readonly TextNavigator Cursor;
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="TextPosition"/> class.
@@ -18,8 +18,8 @@ namespace Dalronia.Formatting.Contents.Positions
 		/// <param name="start">Text content where start position has to be.</param>
 		/// <param name="end">Text content where end position has to be.</param>
 		/// <param name="source">Source text content for this position. It can be null.</param>
-		public TextPosition([n1AAF.Inject] ContentElement element, [n1AAF.Inject] TextCursor start, 
-                       [n1AAF.Inject] TextCursor end, [n1AAF.Children] TextCursor source)
+		public TextPosition([Annotations.Inject] ContentElement element, [Annotations.Inject] TextCursor start, 
+                       [Annotations.Inject] TextCursor end, [Annotations.Children] TextCursor source)
 			: base(element)
 		{
 			StartText = start;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Dalronia;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Collections;
 using Dalronia.Drawing.Colors;
 using Dalronia.Fonts;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Dalronia.n1AAF;
+using Dalronia.Annotations;
 using Dalronia.Drawing.Colors;
 using Dalronia.Drawing.Graphics;
 using Dalronia.Drawing.Links;

@@ -1,4 +1,4 @@
-namespace Dalronia.n1AAF
+namespace Dalronia.Annotations
 {
   internal enum ImageFormat2 { Png, Jpeg, Gif, Bmp }
 }

@@ -1,15 +1,12 @@
 using System;
 
-namespace Dalronia.n1AAF
+namespace Dalronia.Annotations
 {
 	/// <summary>
-	/// Marker with no data; fits methods, members, parameters and delegates, once each.
+	/// Marker with no data; fits methods, members, parameters and delegates.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Parameter | AttributeTargets.Delegate, AllowMultiple = false, Inherited = true)]
-	class AdobeXmpRdfTypeAttribute : Attribute
+	class InjectAttribute : Attribute
 	{
-		public AdobeXmpRdfTypeAttribute()
-		{
-		}
 	}
 }

@@ -1,12 +1,15 @@
 using System;
 
-namespace Dalronia.n1AAF
+namespace Dalronia.Annotations
 {
 	/// <summary>
-	/// Marker with no data; fits methods, members, parameters and delegates.
+	/// Marker with no data; fits methods, members, parameters and delegates, once each.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Parameter | AttributeTargets.Delegate, AllowMultiple = false, Inherited = true)]
-	class ChildrenAttribute : Attribute
+	class AdobeXmpRdfTypeAttribute : Attribute
 	{
+		public AdobeXmpRdfTypeAttribute()
+		{
+		}
 	}
 }

@@ -1,14 +1,14 @@
 using System;
 
-namespace Dalronia.n1AAF
+namespace Dalronia.Annotations
 {
 	/// <summary>
 	/// Marker with no data; one per method, inherited by overrides.
 	/// </summary>
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = false, Inherited = true)]
-	class AddManyFoAttributesAttribute : Attribute
+	class AddFoAttributesAttribute : Attribute
 	{
-		public AddManyFoAttributesAttribute()
+		public AddFoAttributesAttribute()
 		{
 		}
 	}

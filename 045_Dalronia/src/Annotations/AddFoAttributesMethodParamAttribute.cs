@@ -1,6 +1,6 @@
 using System;
 
-namespace Dalronia.n1AAF
+namespace Dalronia.Annotations
 {
 	[AttributeUsage(AttributeTargets.Parameter, AllowMultiple = false, Inherited = true)]
 	class AddFoAttributesMethodParamAttribute : Attribute

@@ -1,6 +1,6 @@
 using System;
 
-namespace Dalronia.n1AAF
+namespace Dalronia.Annotations
 {
 	/// <summary>
 	/// May be repeated on one class; each use carries its own type list.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Dalronia.n1AAF
+namespace Dalronia.Annotations
 {
 	/// <summary>
 	/// Marker with no data; fits methods, members, parameters and delegates.

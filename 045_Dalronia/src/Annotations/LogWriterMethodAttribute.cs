@@ -1,6 +1,6 @@
 using System;
 
-namespace Dalronia.n1AAF
+namespace Dalronia.Annotations
 {
 	/// <summary>
 	/// Marker with no data for the methods that write to the log (written from its use on
