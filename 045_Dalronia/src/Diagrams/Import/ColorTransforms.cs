@@ -112,7 +112,7 @@ internal class ColorTransforms
 					aRgbOut.Brightness = (uint)(255 * newColor.Components[2]);
 					HslColorSpace.Instance.FromArgb(
 						new PixelData[] { aRgbOut }, 0,
-						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance,
+						Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance,
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance, 1);
 					// The offset wraps around the hue circle in either direction.
@@ -123,7 +123,7 @@ internal class ColorTransforms
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance,
 						new PixelData[] { aRgbOut }, 0,
-						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance, 1);
+						Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance, 1);
 					// The HSL round trip works in 0..255 steps, so each component is quantized to
 					// a multiple of 1/255 here.
 					newColor.Components[0] = aRgbOut.Hue / 255.0;
@@ -189,7 +189,7 @@ internal class ColorTransforms
 					aRgbOut.Brightness = (uint)(255 * newColor.Components[2]);
 					HslColorSpace.Instance.FromArgb(
 						new PixelData[] { aRgbOut }, 0,
-						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance,
+						Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance,
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance, 1);
 					aRgbIn.Saturation = (uint)System.Math.Max(0.0, System.Math.Min(
@@ -199,7 +199,7 @@ internal class ColorTransforms
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance,
 						new PixelData[] { aRgbOut }, 0,
-						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance, 1);
+						Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance, 1);
 					newColor.Components[0] = aRgbOut.Hue / 255.0;
 					newColor.Components[1] = aRgbOut.Saturation / 255.0;
 					newColor.Components[2] = aRgbOut.Brightness / 255.0;
@@ -228,7 +228,7 @@ internal class ColorTransforms
 					aRgbOut.Brightness = (uint)(255 * newColor.Components[2]);
 					HslColorSpace.Instance.FromArgb(
 						new PixelData[] { aRgbOut }, 0,
-						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance,
+						Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance,
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance, 1);
 					aRgbIn.Brightness = (uint)System.Math.Max(0.0, System.Math.Min(
@@ -238,7 +238,7 @@ internal class ColorTransforms
 						new PixelData[] { aRgbIn }, 0,
 						HslColorSpaceInfo.Instance,
 						new PixelData[] { aRgbOut }, 0,
-						Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance, 1);
+						Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance, 1);
 					newColor.Components[0] = aRgbOut.Hue / 255.0;
 					newColor.Components[1] = aRgbOut.Saturation / 255.0;
 					newColor.Components[2] = aRgbOut.Brightness / 255.0;
@@ -392,7 +392,7 @@ internal class ColorTransforms
 	aRgbOut.Brightness = (uint)(255 * color.Components[2]);
 	HslColorSpace.Instance.FromArgb(
 		new PixelData[] { aRgbOut }, 0,
-		Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance,
+		Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance,
 		new PixelData[] { aRgbIn }, 0,
 		HslColorSpaceInfo.Instance, 1);
 
@@ -420,7 +420,7 @@ internal class ColorTransforms
 		new PixelData[] { aRgbIn }, 0,
 		HslColorSpaceInfo.Instance,
 		new PixelData[] { aRgbOut }, 0,
-		Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance, 1);
+		Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance, 1);
 
 	return new ColorValue(color.Alpha, color.ColorSpace,
 		new double[] { aRgbOut.Hue / 255.0, aRgbOut.Saturation / 255.0, aRgbOut.Brightness / 255.0 });

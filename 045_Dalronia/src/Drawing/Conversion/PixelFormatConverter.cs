@@ -3,7 +3,6 @@ namespace Dalronia.Drawing.Conversion
     using System;
     using System.Drawing.Imaging;
     using Dalronia.Drawing.Conversion.Formats;
-    using Dalronia.Drawing.n0221.n0223;
 
     /// <summary>
     /// Reads and writes packed pixels as bit streams over uint words. Each concrete format is a

@@ -116,7 +116,7 @@ namespace Dalronia.OpenXml.Utilities
       input.Brightness = (uint)(255 * color.Components[2]);
       // Converts a single pixel, the count argument of 1, into the HSL space so that its
       // brightness can be scaled directly.
-      HslColorSpace.Instance.FromArgb(new PixelData[] { input }, 0, Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance, new PixelData[] { output }, 0, HslColorSpaceInfo.Instance, 1);
+      HslColorSpace.Instance.FromArgb(new PixelData[] { input }, 0, Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance, new PixelData[] { output }, 0, HslColorSpaceInfo.Instance, 1);
 
       // Positive tint moves brightness toward the maximum: b*(1-t) + max*t. With max 255, b = 100
       // and t = 0.5, this gives 50 + 127.5 = 177.5, truncated to 177.
@@ -135,7 +135,7 @@ namespace Dalronia.OpenXml.Utilities
 
       // The converted pixel is written back into the input array. The original input values are
       // overwritten at this point, so they cannot be read after this call.
-      HslColorSpace.Instance.ConvertToArgb(new PixelData[] { output }, 0, HslColorSpaceInfo.Instance, new PixelData[] { input }, 0, Dalronia.Drawing.n0221.n0223.Format32bppArgb.Instance, 1);
+      HslColorSpace.Instance.ConvertToArgb(new PixelData[] { output }, 0, HslColorSpaceInfo.Instance, new PixelData[] { input }, 0, Dalronia.Drawing.Conversion.Formats.Format32bppArgb.Instance, 1);
 
       // Channels are divided by 255.0 to return to the 0..1 range. Together with the truncation on
       // the way in, a round trip with tint 0 can lower each component by up to 1/255.

@@ -1,7 +1,7 @@
 namespace Dalronia.Drawing.Conversion.Effects
 {
     using System;
-    using Dalronia.Drawing.n0221.n0223;
+    using Dalronia.Drawing.Conversion.Formats;
 
     /// <summary>
     /// Brightness change from -100 to +100 percent, applied in ARGB.

@@ -1,7 +1,7 @@
 namespace Dalronia.Drawing.Conversion.Effects
 {
     using System.Drawing;
-    using Dalronia.Drawing.n0221.n0223;
+    using Dalronia.Drawing.Conversion.Formats;
 
     /// <summary>
     /// Replaces colours using the two given colours. The work is always done in 32bpp ARGB,

@@ -1,7 +1,7 @@
 namespace Dalronia.Drawing.Conversion.Effects
 {
     using System;
-    using Dalronia.Drawing.n0221.n0223;
+    using Dalronia.Drawing.Conversion.Formats;
 
     /// <summary>
     /// Holds a percentage from 0 to 100, default 50, passed to GrayscaleConverter.Threshold.

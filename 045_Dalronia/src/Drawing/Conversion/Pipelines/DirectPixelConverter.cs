@@ -1,5 +1,5 @@
 using System;
-using Dalronia.Drawing.n0221.n0223;
+using Dalronia.Drawing.Conversion.Formats;
 
 namespace Dalronia.Drawing.Conversion.Pipelines
 {

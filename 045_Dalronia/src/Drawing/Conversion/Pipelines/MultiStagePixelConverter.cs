@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Dalronia.Drawing.n0221.n0223;
+using Dalronia.Drawing.Conversion.Formats;
 
 namespace Dalronia.Drawing.Conversion.Pipelines
 {

@@ -1,4 +1,4 @@
-namespace Dalronia.Drawing.n0221.n0223
+namespace Dalronia.Drawing.Conversion.Formats
 {
     /// <summary>
     /// A singleton marker for the gray colour space. Instances are reached only through Instance.

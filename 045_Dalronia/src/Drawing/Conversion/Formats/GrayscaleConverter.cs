@@ -1,6 +1,6 @@
 using Dalronia.Drawing.Conversion;
 
-namespace Dalronia.Drawing.n0221.n0223
+namespace Dalronia.Drawing.Conversion.Formats
 {
     //-----------------------------------------------------------------------
     internal class GrayscaleConverter : ColorConverter

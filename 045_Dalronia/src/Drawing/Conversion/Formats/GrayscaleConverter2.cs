@@ -1,6 +1,6 @@
 using System;
 
-namespace Dalronia.Drawing.n0221.n0223
+namespace Dalronia.Drawing.Conversion.Formats
 {
     /// <summary>
     /// Converts rows of pixels between a colour format and a grayscale format. Each component is
