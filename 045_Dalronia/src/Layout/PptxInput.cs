@@ -11,7 +11,7 @@ using Dalronia.Documents.Theme;
 using Dalronia.Drawing.Colors;
 using Dalronia.Publisher.Input;
 using Dalronia.Publisher.Output;
-using Dalronia.n007A.n56D0.Formatting;
+using Dalronia.Presentation.Formatting;
 
 using System.Drawing;
 using Dalronia.Collections;

@@ -6,7 +6,7 @@ using Dalronia.Drawing.Colors;
 using Dalronia.Xml.Attributes;
 using Dalronia.Xml;
 using Dalronia.Diagrams.Import;
-using Dalronia.n007A.n56D0.Formatting;
+using Dalronia.Presentation.Formatting;
 using Dalronia.OpenXml.Utilities;
 using Dalronia.Publishing;
 using Dalronia.Layout;

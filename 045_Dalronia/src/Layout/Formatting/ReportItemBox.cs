@@ -3724,7 +3724,7 @@ namespace Dalronia.Layout.Formatting
 
         protected override FormatResult CreateMeasureInfo(TablePartPosition start, TablePartPosition end)
         {
-            if (Context is Dalronia.n007A.n56D0.Formatting.WordPageFormatter)
+            if (Context is Dalronia.Presentation.Formatting.WordPageFormatter)
                 return base.CreateMeasureInfo(start, end, new StageTracker(Double.PositiveInfinity, false)
                 {
                     Closed = false,

@@ -24,7 +24,7 @@ using Dalronia.Formatting.Styles;
 using ElementKind = Dalronia.Formatting.Layout.ElementKind;
 using StyleReader = Dalronia.Formatting.Styles.StyleReader;
 
-namespace Dalronia.n007A.n56D0.Formatting
+namespace Dalronia.Presentation.Formatting
 {
     class WordPageFormatter : WordContentFormatter
     {
