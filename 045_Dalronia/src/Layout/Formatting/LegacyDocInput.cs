@@ -63,7 +63,7 @@ namespace Dalronia.Layout.Formatting
 			try
 			{
 				List<KeyValuePair<string, Stream>> pictures = new List<KeyValuePair<string, Stream>>();
-				Dalronia.Elements.Names.n60F0.n60F1.n60F0.Convert(source.GetStream(), ref pictures);
+				Dalronia.Elements.Names.Doc.DocToDocxConverter.Convert(source.GetStream(), ref pictures);
 				package = Package.CreateFromParts(pictures, format, application.ItemTable, source.Owner, application);
 			}
 			catch (Exception)

@@ -1,4 +1,4 @@
-// Written for the binary Word converter (Dalronia.Elements.Names.n60F0.n60F1.n60F0), which reads
+// Written for the binary Word converter (Dalronia.Elements.Names.Doc.DocToDocxConverter), which reads
 // the streams of a compound file (MS-CFB): the header, the FAT and the mini FAT, the directory, and
 // each stream by following its sector chain (SectorChainResolver.BuildChain).
 using System;

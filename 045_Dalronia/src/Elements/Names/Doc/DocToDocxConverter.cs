@@ -12,9 +12,9 @@ using App.Packaging.CompoundFile;
 using Document.Formatting;
 using n6166.n6167.n6530.n036C;
 
-namespace Dalronia.Elements.Names.n60F0.n60F1
+namespace Dalronia.Elements.Names.Doc
 {
-	internal static class n60F0
+	internal static class DocToDocxConverter
 	{
 		private const string WordNamespace = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
 
