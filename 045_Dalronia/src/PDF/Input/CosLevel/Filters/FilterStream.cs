@@ -1,7 +1,7 @@
 using System.IO;
 using Dalronia.Drawing.Colors;
 
-namespace Dalronia.PDF.Input.CosLevel.n0287 {
+namespace Dalronia.PDF.Input.CosLevel.Filters {
   internal class ImageInfo {
     private int width, height;
 
