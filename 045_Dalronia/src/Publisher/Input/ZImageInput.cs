@@ -17,7 +17,7 @@ namespace Dalronia.Publisher.Input
             // The whole unpacked image is kept in memory. It is rewound to position zero so the
             // next reader starts at its first byte.
             Stream stream2 = new MemoryStream();
-            using (Stream stream = new Toolkit.Support.n19C1.WrapperStream(compressed) { n19C7 = false })
+            using (Stream stream = new Toolkit.Support.Compression.WrapperStream(compressed) { HeaderRead = false })
             {
                 CommonUtilities.WriteTo(stream, stream2);
             }

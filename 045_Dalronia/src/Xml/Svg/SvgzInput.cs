@@ -52,7 +52,7 @@ namespace Dalronia.Xml.Svg
 		private static Stream Decompress(Stream input)
 		{
 			Stream result = new MemoryStream();
-			Stream reader = new Toolkit.Support.n19C1.WrapperStream(input) { n19C7 = false };
+			Stream reader = new Toolkit.Support.Compression.WrapperStream(input) { HeaderRead = false };
 			try
 			{
 				CommonUtilities.WriteTo(reader, result);

@@ -57,7 +57,7 @@ namespace Toolkit.Support.Compression
 	}
 }
 
-namespace Toolkit.Support.n19C1
+namespace Toolkit.Support.Compression
 {
 	// The zlib reader as the zipped-image input (ZImageInput) names it: its hidden flag is whether
 	// the zlib header has been read.
@@ -67,7 +67,7 @@ namespace Toolkit.Support.n19C1
 		{
 		}
 
-		internal bool n19C7
+		internal bool HeaderRead
 		{
 			get { return bIsReads; }
 			set { bIsReads = value; }
