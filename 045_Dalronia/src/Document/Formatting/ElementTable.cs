@@ -3,14 +3,14 @@ namespace Document.Formatting
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using n6166.n6167.n6530.n036C;
+	using Document.Binary.IO;
 using System.Reflection;
 
 	internal class ElementTable
 	{
 		public List<int> Offsets;
 
-		public List<n6680> Elements;
+		public List<FixedSizeRecord> Elements;
 
 		protected const int HeaderSize = 4;
 
@@ -34,18 +34,18 @@ using System.Reflection;
 			}
 			if (elementType != null && elementSize > 0)
 			{
-				Elements = new List<n6680>();
+				Elements = new List<FixedSizeRecord>();
 				for (int i = 0; i < count; i++)
 				{
 					System.Type[] parameterTypes = { typeof(BinaryDataReader), typeof(int) };
 					ConstructorInfo constructor = elementType.GetConstructor(parameterTypes);
-					n6680 element = (n6680)constructor.Invoke(new object[] { reader, elementSize });
+					FixedSizeRecord element = (FixedSizeRecord)constructor.Invoke(new object[] { reader, elementSize });
 					Elements.Add(element);
 				}
 			}
 		}
 
-		public n6680 GetElement(int offset)
+		public FixedSizeRecord GetElement(int offset)
 		{
 			int index = -1;
 			for (int i = 0; i < Offsets.Count; i++)

@@ -3,11 +3,11 @@ namespace Document.Formatting
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
-	using n6166.n6167.n616E;
-	using n6166.n6167.n6168;
-	using n6166.n6167.n6530.n036C;
+	using Document.Binary.Drawing;
+	using Document.Binary.Records;
+	using Document.Binary.IO;
 
-	internal class LinkedRecord : n6779
+	internal class LinkedRecord : PropertyList
 	{
 		public ushort StyleIndex;
 
@@ -24,26 +24,26 @@ namespace Document.Formatting
 				StyleIndex = System.BitConverter.ToUInt16(bytes, 0);
 			}
 
-			foreach (n677A entry in n677C)
+			foreach (PropertyEntry entry in Entries)
 			{
-				if (entry.n677D == n677A.n677E.n6C7E || entry.n677D == n677A.n677E.n6A94)
+				if (entry.Code == PropertyEntry.OperationCode.n6C7E || entry.Code == PropertyEntry.OperationCode.n6A94)
 				{
 					ReaderBase reader = new BinaryDataReader(stream);
-					uint offset = System.BitConverter.ToUInt32(entry.n6780, 0);
+					uint offset = System.BitConverter.ToUInt32(entry.Arguments, 0);
 					byte[] lengthBytes = new byte[2];
 					stream.Read(lengthBytes, 0, 2, (System.Int64)(int)offset);
 					ushort length = System.BitConverter.ToUInt16(lengthBytes, 0);
 					byte[] data = reader.ReadBytes(length);
-					n6779 record = new n6779(data);
-					n677C = record.n677C;
-					n677C.Remove(entry);
+					PropertyList record = new PropertyList(data);
+					Entries = record.Entries;
+					Entries.Remove(entry);
 				}
 			}
 		}
 
 		public override void Convert<T>(T visitor)
 		{
-			((n6166.n6167.n6168.IVisitor<LinkedRecord>)(object)visitor).n5F1B(this);
+			((Document.Binary.Records.IVisitor<LinkedRecord>)(object)visitor).Visit(this);
 		}
 	}
 }

@@ -1,7 +1,7 @@
 namespace Document.Formatting
 {
 	using System;
-	using n6166.n6167.n61AE;
+	using Document.Binary.Exceptions;
 
 	internal class PbiHeader
 	{
@@ -30,7 +30,7 @@ namespace Document.Formatting
 				Offset = BitConverter.ToInt32(bytes, 2);
 				return;
 			}
-			throw new n669E("Cannot parse the struct PBI, the length of the struct doesn't match");
+			throw new StructureParseException("Cannot parse the struct PBI, the length of the struct doesn't match");
 		}
 	}
 }

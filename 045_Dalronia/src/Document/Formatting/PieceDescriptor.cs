@@ -2,7 +2,7 @@ namespace Document.Formatting
 {
 	using System;
 	using System.Text;
-	using n6166.n6167.n61AE;
+	using Document.Binary.Exceptions;
 
 	internal class PieceDescriptor
 	{
@@ -31,7 +31,7 @@ namespace Document.Formatting
 				Offset = value;
 				return;
 			}
-			throw new n669E("Cannot parse the struct PCD, the length of the struct doesn't match");
+			throw new StructureParseException("Cannot parse the struct PCD, the length of the struct doesn't match");
 		}
 	}
 }

@@ -3,7 +3,7 @@ namespace Document.Formatting
 	using System;
 	using System.Collections.Generic;
 	using System.Text;
-	using n6166.n6167.n6530.n036C;
+	using Document.Binary.IO;
 
 	internal class PieceTable
 	{
@@ -13,10 +13,10 @@ namespace Document.Formatting
 
 		public Dictionary<int, int> CpToChar;
 
-		public PieceTable(n667B fileInfo, DataStream stream)
+		public PieceTable(FileInformation fileInfo, DataStream stream)
 		{
-			byte[] table = new byte[fileInfo.n691F];
-			stream.Read(table, 0, (System.Int32)(fileInfo.n691F), (System.Int64)(int)(fileInfo.n691E));
+			byte[] table = new byte[fileInfo.PieceTableLength];
+			stream.Read(table, 0, (System.Int32)(fileInfo.PieceTableLength), (System.Int64)(int)(fileInfo.PieceTableOffset));
 			Pieces = new List<PieceDescriptor>();
 			CharToCp = new Dictionary<int, int>();
 			CpToChar = new Dictionary<int, int>();
@@ -72,8 +72,8 @@ namespace Document.Formatting
 							}
 						}
 						int total = CharToCp.Count;
-						CharToCp.Add(total, fileInfo.n68D9);
-						CpToChar.Add(fileInfo.n68D9, total);
+						CharToCp.Add(total, fileInfo.TextEnd);
+						CpToChar.Add(fileInfo.TextEnd, total);
 						reading = false;
 					}
 					else if (type == 1)

@@ -1,10 +1,10 @@
 namespace Document.Formatting
 {
 	using System;
-	using n6166.n6167.n6168;
-	using n6166.n6167.n6530.n036C;
+	using Document.Binary.Records;
+	using Document.Binary.IO;
 
-	internal class RawRecord : n6779
+	internal class RawRecord : PropertyList
 	{
 		public RawRecord(byte[] bytes) : base(bytes)
 		{
@@ -13,7 +13,7 @@ namespace Document.Formatting
 
 		public override void Convert<T>(T visitor)
 		{
-			((n6166.n6167.n6168.IVisitor<RawRecord>)(object)visitor).n5F1B(this);
+			((Document.Binary.Records.IVisitor<RawRecord>)(object)visitor).Visit(this);
 		}
 	}
 }

@@ -2,10 +2,10 @@ namespace Document.Formatting
 {
 	using System;
 	using System.Collections;
-	using n6166.n6167.n61AE;
-	using n6166.n6167.n6168;
+	using Document.Binary.Exceptions;
+	using Document.Binary.Records;
 
-	internal class ShadingDescriptor : n6166.n6167.n6168.StructureBase
+	internal class ShadingDescriptor : Document.Binary.Records.StructureBase
 	{
 		public enum ShadingPattern
 		{
@@ -120,11 +120,11 @@ namespace Document.Formatting
 
 		public UInt32 ForeColor;
 
-		public n66DC.n66DD ForePattern;
+		public ShadingColor.ColorIndex ForePattern;
 
 		public UInt32 BackColor;
 
-		public n66DC.n66DD BackPattern;
+		public ShadingColor.ColorIndex BackPattern;
 
 		public ShadingDescriptor.ShadingPattern Pattern;
 
@@ -155,26 +155,26 @@ namespace Document.Formatting
 			if (bytes.Length == 2)
 			{
 				ushort value = BitConverter.ToUInt16(bytes, 0);
-				this.ForePattern = (n66DC.n66DD)(value & 0x1F);
-				this.BackPattern = (n66DC.n66DD)((value >> 5) & 0x1F);
+				this.ForePattern = (ShadingColor.ColorIndex)(value & 0x1F);
+				this.BackPattern = (ShadingColor.ColorIndex)((value >> 5) & 0x1F);
 				this.Pattern = (ShadingDescriptor.ShadingPattern)(value >> 10);
 				return;
 			}
-			throw new n669E("SHD");
+			throw new StructureParseException("SHD");
 		}
 
 		private void SetDefaults()
 		{
 			this.BackColor = 0u;
 			this.ForeColor = 0u;
-			this.BackPattern = n66DC.n66DD.n3943;
-			this.ForePattern = n66DC.n66DD.n3943;
+			this.BackPattern = ShadingColor.ColorIndex.n3943;
+			this.ForePattern = ShadingColor.ColorIndex.n3943;
 			this.Pattern = ShadingDescriptor.ShadingPattern.Clear;
 		}
 
 		public void Convert<T>(T visitor)
 		{
-			((n6166.n6167.n6168.IVisitor<ShadingDescriptor>)(object)visitor).n5F1B(this);
+			((Document.Binary.Records.IVisitor<ShadingDescriptor>)(object)visitor).Visit(this);
 		}
 	}
 }

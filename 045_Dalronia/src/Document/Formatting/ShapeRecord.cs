@@ -3,12 +3,12 @@ namespace Document.Formatting
 	using System;
 	using System.Drawing;
 	using System.IO;
-	using n6166.n6167;
-	using n6166.n6167.n616E;
-	using n6166.n6167.n6168;
-	using n6166.n6167.n6530.n036C;
+	using Document.Binary;
+	using Document.Binary.Drawing;
+	using Document.Binary.Records;
+	using Document.Binary.IO;
 
-	internal class ShapeRecord : n6166.n6167.n6168.StructureBase
+	internal class ShapeRecord : Document.Binary.Records.StructureBase
 	{
 		public enum ShapeKind
 		{
@@ -59,19 +59,19 @@ namespace Document.Formatting
 
 		public short Skew;
 
-		public n6166.n6167.n616E.TextData TextData;
+		public Document.Binary.Drawing.TextData TextData;
 
-		public n6166.n6167.n616E.ImageData ImageData;
+		public Document.Binary.Drawing.ImageData ImageData;
 
-		public n66C1 Origin;
+		public ShapeMeasure Origin;
 
-		public n66C1 Start;
+		public ShapeMeasure Start;
 
-		public n66C1 End;
+		public ShapeMeasure End;
 
-		public n66C1 Extent;
+		public ShapeMeasure Extent;
 
-		public ShapeRecord(n6771 record, DataStream stream)
+		public ShapeRecord(ShapeProperties record, DataStream stream)
 		{
 			int offset = FindShapeOffset(record);
 			if (offset >= 0)
@@ -106,41 +106,41 @@ namespace Document.Formatting
 					RightInset = reader.ReadInt16();
 					BottomInset = reader.ReadInt16();
 					reader.ReadInt16();
-					Origin = new n66C1(reader.ReadBytes(4));
-					Start = new n66C1(reader.ReadBytes(4));
-					End = new n66C1(reader.ReadBytes(4));
-					Extent = new n66C1(reader.ReadBytes(4));
+					Origin = new ShapeMeasure(reader.ReadBytes(4));
+					Start = new ShapeMeasure(reader.ReadBytes(4));
+					End = new ShapeMeasure(reader.ReadBytes(4));
+					Extent = new ShapeMeasure(reader.ReadBytes(4));
 					Flip = reader.ReadInt16();
 					Scale = reader.ReadInt16();
 					Skew = reader.ReadInt16();
-					TextData = (n6166.n6167.n616E.TextData)BinaryEntry.n1E54(reader, 0u);
+					TextData = (Document.Binary.Drawing.TextData)BinaryEntry.Read(reader, 0u);
 					long position = (System.Int64)(reader.BaseStream.Position);
 					if (position < offset + size)
 					{
-						BinaryEntry entry = BinaryEntry.n1E54(reader, 0u);
-						if (entry.GetType() == typeof(n6166.n6167.n616E.ImageData))
+						BinaryEntry entry = BinaryEntry.Read(reader, 0u);
+						if (entry.GetType() == typeof(Document.Binary.Drawing.ImageData))
 						{
-							ImageData = (n6166.n6167.n616E.ImageData)entry;
+							ImageData = (Document.Binary.Drawing.ImageData)entry;
 						}
 					}
 				}
 			}
 		}
 
-		public static int FindShapeOffset(n6771 record)
+		public static int FindShapeOffset(ShapeProperties record)
 		{
 			int result = -1;
-			foreach (n677A entry in record.n677C)
+			foreach (PropertyEntry entry in record.Entries)
 			{
-				switch (entry.n677D)
+				switch (entry.Code)
 				{
-					case n677A.n677E.n6C1D:
-						result = BitConverter.ToInt32(entry.n6780, 0);
+					case PropertyEntry.OperationCode.n6C1D:
+						result = BitConverter.ToInt32(entry.Arguments, 0);
 						break;
-					case n677A.n677E.n6C9C:
-						result = BitConverter.ToInt32(entry.n6780, 0);
+					case PropertyEntry.OperationCode.n6C9C:
+						result = BitConverter.ToInt32(entry.Arguments, 0);
 						break;
-					case n677A.n677E.n6C9D:
+					case PropertyEntry.OperationCode.n6C9D:
 						break;
 				}
 			}
@@ -149,7 +149,7 @@ namespace Document.Formatting
 
 		public virtual void Convert<T>(T visitor)
 		{
-			((n6166.n6167.n6168.IVisitor<ShapeRecord>)((object)visitor)).n5F1B(this);
+			((Document.Binary.Records.IVisitor<ShapeRecord>)((object)visitor)).Visit(this);
 		}
 	}
 }

@@ -1,9 +1,9 @@
 namespace Document.Formatting
 {
 	using System;
-	using n6166.n6167.n6530.n036C;
+	using Document.Binary.IO;
 
-	internal class StyleRecord : n6680
+	internal class StyleRecord : FixedSizeRecord
 	{
 		private const int RecordSize = 12;
 
@@ -17,10 +17,10 @@ namespace Document.Formatting
 
 		public StyleRecord(BinaryDataReader reader, int size) : base(reader, size)
 		{
-			Kind = n6176.ReadInt16();
-			Height = n6176.ReadInt32();
-			Flags = n6176.ReadInt16();
-			Width = n6176.ReadInt32();
+			Kind = Reader.ReadInt16();
+			Height = Reader.ReadInt32();
+			Flags = Reader.ReadInt16();
+			Width = Reader.ReadInt32();
 		}
 	}
 }

@@ -3,7 +3,7 @@ namespace Document.Formatting
 	using System;
 	using System.Collections.Generic;
 
-	internal class ViewState : n6166.n6167.n6168.StructureBase
+	internal class ViewState : Document.Binary.Records.StructureBase
 	{
 		public ushort StyleIndex;
 
@@ -153,33 +153,33 @@ namespace Document.Formatting
 
 		public bool IsInline;
 
-		public n66C1 Origin;
+		public ShapeMeasure Origin;
 
-		public n66C1 Start;
+		public ShapeMeasure Start;
 
-		public n66C1 End;
+		public ShapeMeasure End;
 
-		public n66C1 Extent;
+		public ShapeMeasure Extent;
 
-		public n66C1 Anchor;
+		public ShapeMeasure Anchor;
 
-		public n66C1 Pivot;
+		public ShapeMeasure Pivot;
 
-		public n6BC5 Settings;
+		public ViewSettings Settings;
 
-		public n68C0 Palette;
+		public ViewColorTable Palette;
 
 		public ShadingDescriptor Shading;
 
-		public n6694 Borders;
+		public ViewBorders Borders;
 
-		public n6A62 Styles;
+		public ViewStyles Styles;
 
-		public n6685 Paragraphs;
+		public ViewParagraphs Paragraphs;
 
-		public List<n6C76> Items;
+		public List<ViewItem> Items;
 
-		public n6BF5 Characters;
+		public ViewCharacters Characters;
 
 		public bool IsDirty;
 
@@ -190,18 +190,18 @@ namespace Document.Formatting
 			this.Reset();
 		}
 
-		public ViewState(int offset, List<n6A5E> records)
+		public ViewState(int offset, List<FormattingRecordTable> records)
 		{
 			this.Reset();
-			foreach (n6A5E entry in records)
+			foreach (FormattingRecordTable entry in records)
 			{
 				int index = 0;
-				while (index < entry.n6A61.Length)
+				while (index < entry.Records.Length)
 				{
-					if (entry.n6A57[index] == offset)
+					if (entry.Offsets[index] == offset)
 					{
-						this.StyleIndex = entry.n6A61[index].StyleIndex;
-						foreach (n677A property in entry.n6A61[index].n677C)
+						this.StyleIndex = entry.Records[index].StyleIndex;
+						foreach (PropertyEntry property in entry.Records[index].Entries)
 						{
 							this.AddEntry(property);
 						}
@@ -287,35 +287,35 @@ namespace Document.Formatting
 			this.ShadeIndex = 0;
 			this.ColumnCount = 0;
 			this.OutlineLevel = 0;
-			this.Borders = new n6694();
+			this.Borders = new ViewBorders();
 			this.Pivot = null;
 			this.Anchor = null;
 			this.End = null;
 			this.Start = null;
 			this.Extent = null;
 			this.Origin = null;
-			this.Palette = new n68C0();
-			this.Paragraphs = new n6685();
-			this.Characters = new n6BF5();
-			this.Styles = new n6A62();
+			this.Palette = new ViewColorTable();
+			this.Paragraphs = new ViewParagraphs();
+			this.Characters = new ViewCharacters();
+			this.Styles = new ViewStyles();
 			this.Codes = null;
 			this.Items = null;
 			this.Shading = null;
 			this.IsDefault = true;
 			this.Version = 9;
-			n6BC5 settings = new n6BC5();
+			ViewSettings settings = new ViewSettings();
 			settings.n6BC7 = true;
 			settings.n6BC6 = 240;
 			this.Settings = settings;
 		}
 
-		public void AddEntry(n677A entry)
+		public void AddEntry(PropertyEntry entry)
 		{
 		}
 
 		public void Convert<T>(T visitor)
 		{
-			((n6166.n6167.n6168.IVisitor<ViewState>)((object)visitor)).n5F1B(this);
+			((Document.Binary.Records.IVisitor<ViewState>)((object)visitor)).Visit(this);
 		}
 
 		public enum ViewKind

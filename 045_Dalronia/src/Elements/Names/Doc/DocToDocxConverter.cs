@@ -10,7 +10,7 @@ using System.Text;
 using System.Xml;
 using App.Packaging.CompoundFile;
 using Document.Formatting;
-using n6166.n6167.n6530.n036C;
+using Document.Binary.IO;
 
 namespace Dalronia.Elements.Names.Doc
 {
@@ -31,11 +31,11 @@ namespace Dalronia.Elements.Names.Doc
 			if ((flags & 0x0100) != 0)
 				throw new InvalidDataException("The document is encrypted.");
 			byte[] table = file.ReadStream((flags & 0x0200) != 0 ? "1Table" : "0Table");
-			n667B fileInfo = new n667B();
-			fileInfo.n68D9 = BitConverter.ToInt32(word, 0x40);
+			FileInformation fileInfo = new FileInformation();
+			fileInfo.TextEnd = BitConverter.ToInt32(word, 0x40);
 			int textLength = BitConverter.ToInt32(word, 0x4C);
-			fileInfo.n691E = BitConverter.ToUInt32(word, 0x1A2);
-			fileInfo.n691F = BitConverter.ToUInt32(word, 0x1A6);
+			fileInfo.PieceTableOffset = BitConverter.ToUInt32(word, 0x1A2);
+			fileInfo.PieceTableLength = BitConverter.ToUInt32(word, 0x1A6);
 
 			PieceTable pieces = new PieceTable(fileInfo, new DataStream(new MemoryStream(table)));
 			List<char> text = pieces.GetAllChars(new DataStream(new MemoryStream(word)));

@@ -1,13 +1,13 @@
-namespace n6166.n6167.n61AE
+namespace Document.Binary.Exceptions
 {
 	using System;
 
 	/// <summary>
 	/// Thrown when a binary structure of a Word document (PBI, PCD, SHD ...) cannot be parsed.
 	/// </summary>
-	internal class n669E : Exception
+	internal class StructureParseException : Exception
 	{
-		public n669E(string message) : base(message)
+		public StructureParseException(string message) : base(message)
 		{
 		}
 	}
