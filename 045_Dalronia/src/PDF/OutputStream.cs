@@ -232,9 +232,6 @@ namespace Dalronia.PDF
             deferring = true;
         }
 
-        // The signature writer starts the held-back part under this hidden name.
-        internal void n7574() { StartDeferring(); }
-
         /// <summary>
         /// Copies the content kept in memory to the output stream and leaves the deferred mode.
         /// </summary>

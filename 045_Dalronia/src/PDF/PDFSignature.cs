@@ -63,27 +63,27 @@ namespace Dalronia.PDF
 		}
 		public void WriteAcroForm(PdfContentWriter writer)
 		{
-			writer.n744C.n7477("/AcroForm");
-			writer.n744C.n744F("/SigFlags", this.form.SigFlags);
-			writer.n744C.n747C("/Fields");
+			writer.CurrentDictionary.BeginDictionaryEntry("/AcroForm");
+			writer.CurrentDictionary.AddNumber("/SigFlags", this.form.SigFlags);
+			writer.CurrentDictionary.BeginArrayEntry("/Fields");
 			int count = this.form.Fields.Count;
 			for (int i = 0; i < count; i++)
 			{
-				writer.n7472(this.form.Fields[i]).Saving += new ObjectWriteHandler(PdfSignature.SignatureField.WriteField);
-				writer.n747D.n744D(this.form.Fields[i]);
+				writer.GetIndirect(this.form.Fields[i]).Saving += new ObjectWriteHandler(PdfSignature.SignatureField.WriteField);
+				writer.CurrentArray.AddReference(this.form.Fields[i]);
 			}
-			writer.n747D.Close();
-			writer.n744C.Close();
+			writer.CurrentArray.Close();
+			writer.CurrentDictionary.Close();
 		}
 		public void WritePerms(PdfContentWriter writer)
 		{
-			writer.n744C.n7477("/Perms");
-			writer.n744C.n744D("/DocMDP", writer.n7472(this.form.Fields[0].Value, true));
-			writer.n744C.Close();
+			writer.CurrentDictionary.BeginDictionaryEntry("/Perms");
+			writer.CurrentDictionary.AddReference("/DocMDP", writer.GetIndirect(this.form.Fields[0].Value, true));
+			writer.CurrentDictionary.Close();
 		}
 		public PDFIndirect CreateFieldReference(PdfContentWriter writer)
 		{
-			PDFIndirect reference = writer.n7472(this.field);
+			PDFIndirect reference = writer.GetIndirect(this.field);
 			reference.Saving += new ObjectWriteHandler(PdfSignature.SignatureField.WriteField);
 			return reference;
 		}
@@ -158,7 +158,7 @@ namespace Dalronia.PDF
 		}
 		public void SetSignatureData(PdfContentWriter writer, object data)
 		{
-			this.field.Value.Reference.Data = writer.n7472(data);
+			this.field.Value.Reference.Data = writer.GetIndirect(data);
 		}
 		public bool HasSignature
 		{
@@ -417,26 +417,26 @@ namespace Dalronia.PDF
 			public static void WriteField(PdfContentWriter writer, object target)
 			{
 				PdfSignature.SignatureField signatureField = (PdfSignature.SignatureField)target;
-				writer.n744B();
-				writer.n744C.n059B("/FT", signatureField.FieldType);
-				writer.n744C.AddString("/T", signatureField.FieldName);
-				writer.n744C.n059B("/Type", signatureField.Type);
-				writer.n744C.n059B("/Subtype", signatureField.Subtype);
-				writer.n744C.n744F("/F", signatureField.Flags);
-				writer.n744C.n746A("/Rect", signatureField.Rect);
+				writer.BeginDictionary();
+				writer.CurrentDictionary.AddRawEntry("/FT", signatureField.FieldType);
+				writer.CurrentDictionary.AddString("/T", signatureField.FieldName);
+				writer.CurrentDictionary.AddRawEntry("/Type", signatureField.Type);
+				writer.CurrentDictionary.AddRawEntry("/Subtype", signatureField.Subtype);
+				writer.CurrentDictionary.AddNumber("/F", signatureField.Flags);
+				writer.CurrentDictionary.AddRectangle("/Rect", signatureField.Rect);
 				if (signatureField.Value != null)
 				{
-					writer.n75B3 = writer.n7472(signatureField.Value, true);
-					writer.n75B3.Saving += new ObjectWriteHandler(PdfSignature.SignatureDictionary.WriteSignatureDictionary);
-					writer.n75B3.Skipped = true;
-					writer.n744C.n744D("/V", signatureField.Value);
+					writer.currentIndirect = writer.GetIndirect(signatureField.Value, true);
+					writer.currentIndirect.Saving += new ObjectWriteHandler(PdfSignature.SignatureDictionary.WriteSignatureDictionary);
+					writer.currentIndirect.Skipped = true;
+					writer.CurrentDictionary.AddReference("/V", signatureField.Value);
 				}
 				if (signatureField.Page != null)
 				{
-					writer.n744C.n744D("/P", signatureField.Page);
+					writer.CurrentDictionary.AddReference("/P", signatureField.Page);
 				}
-				writer.n744C.Close();
-				writer.n744E();
+				writer.CurrentDictionary.Close();
+				writer.EndObject();
 			}
 		}
 		public enum CertificationType
@@ -511,40 +511,40 @@ namespace Dalronia.PDF
 			{
 				PdfSignature.SignatureDictionary dictionary = (PdfSignature.SignatureDictionary)target;
 				PdfSignature signature = dictionary.field.owner;
-				writer.n744B();
-				writer.n744C.n059B("/Type", dictionary.Type);
-				writer.n744C.n059B("/Filter", dictionary.Filter);
-				writer.n744C.n059B("/SubFilter", dictionary.SubFilter);
+				writer.BeginDictionary();
+				writer.CurrentDictionary.AddRawEntry("/Type", dictionary.Type);
+				writer.CurrentDictionary.AddRawEntry("/Filter", dictionary.Filter);
+				writer.CurrentDictionary.AddRawEntry("/SubFilter", dictionary.SubFilter);
 				if (dictionary.Name != null)
 				{
-					writer.n744C.AddString("/Name", dictionary.Name);
+					writer.CurrentDictionary.AddString("/Name", dictionary.Name);
 				}
 				if (dictionary.Location != null)
 				{
-					writer.n744C.AddString("/Location", dictionary.Location);
+					writer.CurrentDictionary.AddString("/Location", dictionary.Location);
 				}
 				if (dictionary.Reason != null)
 				{
-					writer.n744C.AddString("/Reason", dictionary.Reason);
+					writer.CurrentDictionary.AddString("/Reason", dictionary.Reason);
 				}
 				if (dictionary.ContactInfo != null)
 				{
-					writer.n744C.AddString("/ContactInfo", dictionary.ContactInfo);
+					writer.CurrentDictionary.AddString("/ContactInfo", dictionary.ContactInfo);
 				}
 				if (dictionary.SigningTime != DateTime.MinValue)
 				{
-					writer.n744C.n758C("/M", dictionary.SigningTime);
+					writer.CurrentDictionary.AddDate("/M", dictionary.SigningTime);
 				}
 				if (signature.settings.CertificationLevel == PdfSignature.CertificationType.DocMDP)
 				{
-					writer.n744C.n747C("/Reference");
+					writer.CurrentDictionary.BeginArrayEntry("/Reference");
 					PdfSignature.SignatureReference.WriteSignatureReference(writer, dictionary.Reference);
-					writer.n747D.Close();
+					writer.CurrentArray.Close();
 				}
 				OutputStream outputStream = (OutputStream)writer.stream;
-				writer.n75C4();
-				outputStream.n7574();
-				signature.contentsOffset = (int)outputStream.Position + writer.n0120.Length;
+				writer.FlushBuffer();
+				outputStream.StartDeferring();
+				signature.contentsOffset = (int)outputStream.Position + writer.buffer.Length;
 				signature.contentsLength = "/Contents".Length + signature.SignatureLength * 2 + 3;
 				dictionary.ByteRange = new int[4];
 				dictionary.ByteRange[0] = 0;
@@ -552,22 +552,22 @@ namespace Dalronia.PDF
 				dictionary.ByteRange[2] = signature.contentsOffset + signature.contentsLength;
 				for (int i = 0; i < signature.contentsLength; i++)
 				{
-					writer.n0120.Append(' ');
+					writer.buffer.Append(' ');
 				}
-				writer.n744C.n747C("/ByteRange");
+				writer.CurrentDictionary.BeginArrayEntry("/ByteRange");
 				for (int j = 0; j < 3; j++)
 				{
-					writer.n747D.n744F(dictionary.ByteRange[j]);
+					writer.CurrentArray.AddNumber(dictionary.ByteRange[j]);
 				}
-				signature.lengthOffset = (int)outputStream.Position + writer.n0120.Length;
+				signature.lengthOffset = (int)outputStream.Position + writer.buffer.Length;
 				signature.lengthPadding = 10;
 				for (int k = 0; k < signature.lengthPadding; k++)
 				{
-					writer.n0120.Append(' ');
+					writer.buffer.Append(' ');
 				}
-				writer.n747D.Close();
-				writer.n744C.Close();
-				writer.n744E();
+				writer.CurrentArray.Close();
+				writer.CurrentDictionary.Close();
+				writer.EndObject();
 			}
 		}
 		private class TransformParameters
@@ -585,10 +585,10 @@ namespace Dalronia.PDF
 			public static void WriteTransformParams(string name, PdfContentWriter writer, object target)
 			{
 				PdfSignature.TransformParameters parameters = (PdfSignature.TransformParameters)target;
-				writer.n744C.n7477(name);
-				writer.n744C.n059B("/Type", parameters.Type);
-				writer.n744C.n744F("/P", parameters.PermittedChanges);
-				writer.n744C.Close();
+				writer.CurrentDictionary.BeginDictionaryEntry(name);
+				writer.CurrentDictionary.AddRawEntry("/Type", parameters.Type);
+				writer.CurrentDictionary.AddNumber("/P", parameters.PermittedChanges);
+				writer.CurrentDictionary.Close();
 			}
 		}
 		private class SignatureReference
@@ -623,8 +623,8 @@ namespace Dalronia.PDF
 			public static void WriteSignatureReference(PdfContentWriter writer, object target)
 			{
 				PdfSignature.SignatureReference reference = (PdfSignature.SignatureReference)target;
-				writer.n744B();
-				writer.n744C.n059B("/Type", reference.Type);
+				writer.BeginDictionary();
+				writer.CurrentDictionary.AddRawEntry("/Type", reference.Type);
 				PdfSignature.TransformMethod2 transformMethod = reference.TransformMethod;
 				string value;
 				if (transformMethod != PdfSignature.TransformMethod2.DocMDP)
@@ -632,12 +632,12 @@ namespace Dalronia.PDF
 					throw new ApplicationException("Unsupported transform method");
 				}
 				value = "/DocMDP";
-				writer.n744C.n059B("/TransformMethod", value);
+				writer.CurrentDictionary.AddRawEntry("/TransformMethod", value);
 				PdfSignature.TransformParameters.WriteTransformParams("/TransformParams", writer, reference.TransformParams);
-				writer.n744C.n744D("/Data", reference.Data);
-				writer.n744C.n059B("/DigestMethod", (reference.DigestMethod == PdfSignature.DigestMethod2.MD5) ? "/MD5" : "/SHA1");
+				writer.CurrentDictionary.AddReference("/Data", reference.Data);
+				writer.CurrentDictionary.AddRawEntry("/DigestMethod", (reference.DigestMethod == PdfSignature.DigestMethod2.MD5) ? "/MD5" : "/SHA1");
 				reference.digestLocation = new int[2];
-				reference.digestLocation[0] = (int)writer.stream.Position + writer.n0120.Length;
+				reference.digestLocation[0] = (int)writer.stream.Position + writer.buffer.Length;
 				HashAlgorithm hashAlgorithm;
 				if (reference.DigestMethod != PdfSignature.DigestMethod2.MD5)
 				{
@@ -650,13 +650,13 @@ namespace Dalronia.PDF
 				HashAlgorithm hashAlgorithm2 = hashAlgorithm;
 				hashAlgorithm2.Initialize();
 				reference.digestValue = hashAlgorithm2.ComputeHash(new byte[1]);
-				writer.n744C.n758E("/DigestValue", reference.digestValue, false);
-				reference.digestLocation[1] = (int)writer.stream.Position + writer.n0120.Length;
-				writer.n744C.n747C("/DigestLocation");
-				writer.n747D.n744F(reference.digestLocation[0]);
-				writer.n747D.n744F(reference.digestLocation[1]);
-				writer.n747D.Close();
-				writer.n744C.Close();
+				writer.CurrentDictionary.AddHexString("/DigestValue", reference.digestValue, false);
+				reference.digestLocation[1] = (int)writer.stream.Position + writer.buffer.Length;
+				writer.CurrentDictionary.BeginArrayEntry("/DigestLocation");
+				writer.CurrentArray.AddNumber(reference.digestLocation[0]);
+				writer.CurrentArray.AddNumber(reference.digestLocation[1]);
+				writer.CurrentArray.Close();
+				writer.CurrentDictionary.Close();
 			}
 		}
 		public enum TransformMethod2

@@ -542,16 +542,6 @@ namespace Dalronia.PDF
                 EndEntry();
             }
 
-            // The entry writers below are the ones the signature writer calls under their hidden names.
-            internal void n7477(string key) { BeginDictionaryEntry(key); }
-            internal void n747C(string key) { BeginArrayEntry(key); }
-            internal void n744F(string key, int value) { AddNumber(key, value); }
-            internal void n744D(string key, object value) { AddReference(key, value); }
-            internal void n059B(string key, string value) { AddRawEntry(key, value); }
-            internal void n746A(string key, BoundingRect value) { AddRectangle(key, value); }
-            internal void n758C(string key, DateTime value) { AddDate(key, value); }
-            internal void n758E(string key, byte[] value, bool encrypted) { AddHexString(key, value, encrypted); }
-
             public void AddReference(string key, object value)
             {
                 WriteKey(key);
@@ -638,10 +628,6 @@ namespace Dalronia.PDF
                 owner.buffer.Append(value);
                 itemCount++;
             }
-
-            // The item writers the signature writer calls under their hidden names.
-            internal void n744D(object value) { AddReference(value); }
-            internal void n744F(int value) { AddNumber(value); }
 
             public void AddReference(object value)
             {
@@ -846,20 +832,6 @@ namespace Dalronia.PDF
             return length;
         }
         
-        // The members below are the ones the signature writer and the PDF object model call under
-        // their hidden names: the open dictionary and array, the buffer, object references, the
-        // object being held back for the signature, and the object and buffer steps.
-        internal DictionaryWriter n744C { get { return CurrentDictionary; } }
-        internal ArrayWriter n747D { get { return CurrentArray; } }
-        internal ByteBufferWriter n0120 { get { return buffer; } }
-        internal PDFIndirect n75B3 { get { return currentIndirect; } set { currentIndirect = value; } }
-        internal PDFIndirect n7472(object value) { return GetIndirect(value); }
-        internal PDFIndirect n7472(object value, bool deferred) { return GetIndirect(value, deferred); }
-        internal void n744B() { BeginDictionary(); }
-        internal void n744E() { EndObject(); }
-        internal void n75C4() { FlushBuffer(); }
-        internal void n7507(string text) { Write(text); }
-
         /// <summary>
         /// A new list is built on every call.
         /// </summary>

@@ -52,7 +52,5 @@ namespace Dalronia.PDF.Input.CosLevel
         Array2 = 7,
         Null = 8,
         HexString = 9,
-        // The PDF null object's kind, as PDFNull reports it under its hidden name.
-        n2E5A = Null,
     }
 }

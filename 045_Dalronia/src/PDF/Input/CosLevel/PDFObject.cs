@@ -90,7 +90,7 @@ namespace Dalronia.PDF.Input.CosLevel {
     }
 
     /// <summary>
-    /// Non-PDFObject values write nothing of their own; n744E on the writer is always called
+    /// Non-PDFObject values write nothing of their own; EndObject on the writer is always called
     /// afterwards, whatever the value.
     /// </summary>
     public static void Save(PdfContentWriter writer, object value) {
@@ -98,7 +98,7 @@ namespace Dalronia.PDF.Input.CosLevel {
         ((PDFObject) value).Save(writer);
       }
 
-      writer.n744E();
+      writer.EndObject();
     }
 
     public override PDFDirect AsDirect() {
@@ -144,7 +144,7 @@ namespace Dalronia.PDF.Input.CosLevel {
     public PDFNull(PDFDocument document) : base(document) {}
 
     public override CosType Type() {
-      return CosType.n2E5A;
+      return CosType.Null;
     }
 
     public override bool Equals(object value) {
@@ -158,7 +158,7 @@ namespace Dalronia.PDF.Input.CosLevel {
     }
 
     public override void Save(PdfContentWriter writer) {
-      writer.n7507("null");
+      writer.Write("null");
     }
 
     public override PDFObject Clone(PDFDocument document, Collections.ChainedDictionary<int, int> idMap) {
