@@ -292,16 +292,8 @@ namespace Dalronia {
             Append(length, inverted);
         }
 
-        public void n1AD7(double length, bool inverted) {
-            Append(length, inverted);
-        }
-
         /// <summary>Prepend of a length under the names the area and table layout call it by: the length goes after the span's end.</summary>
         public void Extend(double length, bool inverted) {
-            Prepend(length, inverted);
-        }
-
-        public void n1AD4(double length, bool inverted) {
             Prepend(length, inverted);
         }
 

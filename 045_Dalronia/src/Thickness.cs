@@ -203,12 +203,6 @@ namespace Dalronia
             }
         }
 
-        /// <summary>GetSpan under the hidden name the area layout and decoration painter call it by.</summary>
-        public double n1AB2(Side side)
-        {
-            return GetSpan(side);
-        }
-
         /// <summary>
         /// Глубокая копия.
         /// </summary>

@@ -13,8 +13,6 @@ namespace Dalronia.Collections
         #region Data members
 
         public T[] Items;        
-        /// <summary>The item array under the hidden name the layout code writes entries through.</summary>
-        internal T[] n0115 { get { return Items; } }
 
         private int count;
 

@@ -151,23 +151,6 @@ namespace Dalronia.Formatting
 			}
 		}
 
-		/// <summary>ReleaseSpacing under the hidden name the area layout calls it by (Area.ArrangePositions).</summary>
-		internal void n7DEC(CellState state, Side side)
-		{
-			ReleaseSpacing(state, side);
-		}
-
-		// Members above under the hidden names the layout calls them by: the content edges (the page
-		// builder sets them, the font metrics, region sizing and decoration painter read them), the
-		// border edges (font metrics), the decorations and the two border levels (region sizing).
-		internal Thickness n34CD { get { return Edges; } set { Edges = value; } }
-		internal Thickness n58EB { get { return Edges; } }
-		internal Thickness n608E { get { return Edges; } }
-		internal BoundsBase n34CE { get { return BorderEdges; } }
-		internal SideMap<LengthValue> n5800 { get { return Decorations; } }
-		internal Border n5A05(Side side) { return GetBorder(side); }
-		internal Border2 n7E36(Side side) { return GetCornerRadius(side); }
-
 		public virtual QuadSpan GetOffsetBox(Side side, bool isFirst, bool isLast)
 		{
 			StackableLength stackable = this.decorations[side] as StackableLength;

@@ -33,24 +33,6 @@ namespace Dalronia.Formatting
 		/// </summary>
 		public bool lineThroughContinuous;
 		
-		// The settings above under the hidden names the painters and readers use (Area.DecorationPainter,
-		// Area.PaintUnderline, ReportItemBox.CreateListStyle).
-		public bool n6035 { get { return underline; } set { underline = value; } }
-		public BorderStyle n0391 { get { return underlineStyle; } set { underlineStyle = value; } }
-		public ColorValue n6046 { get { return underlineColor; } set { underlineColor = value; } }
-		public double n05EF { get { return underlineWidth; } set { underlineWidth = value; } }
-		public bool n6038 { get { return underlineContinuous; } set { underlineContinuous = value; } }
-		public bool n807C { get { return overline; } set { overline = value; } }
-		public BorderStyle n8079 { get { return overlineStyle; } set { overlineStyle = value; } }
-		public ColorValue n8076 { get { return overlineColor; } set { overlineColor = value; } }
-		public double n8077 { get { return overlineWidth; } set { overlineWidth = value; } }
-		public bool n7870 { get { return overlineContinuous; } set { overlineContinuous = value; } }
-		public bool n6048 { get { return lineThrough; } set { lineThrough = value; } }
-		public BorderStyle n6049 { get { return lineThroughStyle; } set { lineThroughStyle = value; } }
-		public ColorValue n8073 { get { return lineThroughColor; } set { lineThroughColor = value; } }
-		public double n8074 { get { return lineThroughWidth; } set { lineThroughWidth = value; } }
-		public bool n7871 { get { return lineThroughContinuous; } set { lineThroughContinuous = value; } }
-
 		public bool IsDecorated()
 		{
 			return underline || overline || lineThrough;
@@ -64,11 +46,5 @@ namespace Dalronia.Formatting
 		{
 			return (underline && !underlineContinuous) || (overline && !overlineContinuous) || (lineThrough && !lineThroughContinuous);
 		}
-
-		/// <summary>NeedsSplitting under the hidden name the decoration painter calls it by.</summary>
-		public bool n807E()
-		{
-			return NeedsSplitting();
-		}		
 	}
 }

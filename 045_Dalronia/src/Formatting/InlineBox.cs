@@ -22,8 +22,6 @@ namespace Dalronia.Formatting
 		public double Descent;
 		public double Ascent;
 		public double BaseOffset;
-		/// <summary>The baseline offset under the hidden name the text decorations read it by.</summary>
-		internal double n5FF9 { get { return BaseOffset; } }
 		public double Offset;
 
 		public OverflowKind Mode;
@@ -41,7 +39,7 @@ namespace Dalronia.Formatting
 		public void Initialize(Dalronia.Fonts.Font font, WritingOrientation orientation, CharWidthTable table, double size)
 		{
 			this.Style = new ScaledFontMetrics(font.CharMap.n2A07(table, orientation.IsVertical), size, orientation, font);
-			this.Alignment = Style.n8097;
+			this.Alignment = Style.Kind;
 
 			// Font units are scaled to the point size; Descent is negated so both extents come out
 			// as positive distances from the baseline, e.g. descent -200 at 1000 units per em and
@@ -149,14 +147,14 @@ namespace Dalronia.Formatting
 		public static InlineBox CreateTight(Area area, InlineBox parent, PropertyTable properties, TextData text)
 		{
 			InlineBox bbox = CreateBase(area, parent, properties, text);
-			bbox.Style = new ScaledFontMetrics.AlternateFontMetrics(area, bbox.Style.n8097);
+			bbox.Style = new ScaledFontMetrics.AlternateFontMetrics(area, bbox.Style.Kind);
 			return bbox;
 		}
 
 		public static InlineBox CreateLoose(Area area, InlineBox parent, PropertyTable properties, TextData text)
 		{
 			InlineBox bbox = CreateBase(area, parent, properties, text);
-			bbox.Style = new ScaledFontMetrics.ShiftedFontMetrics(area, bbox.Style.n8097);
+			bbox.Style = new ScaledFontMetrics.ShiftedFontMetrics(area, bbox.Style.Kind);
 			return bbox;
 		}
 
@@ -248,14 +246,14 @@ namespace Dalronia.Formatting
 			bbox.Source = parent.Source;
 			WritingOrientation orientation = WritingOrientation.Create(0, area.Edges.Mode);
 			bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.Mid, en.FontSize, properties, text);
-			GlyphKind kind = parent.Style.n8097;
+			GlyphKind kind = parent.Style.Kind;
 
 			switch (en[properties.DominantBaseline].Type)
 			{
 				case 1:
 					// The parent's metrics are reused unless the box is shifted and its font size
 					// differs.
-					if (bbox.Offset != 0 && en.FontSize != parent.Style.n03CD)
+					if (bbox.Offset != 0 && en.FontSize != parent.Style.Scale)
 					{
 						bbox.Style = new ScaledFontMetrics(parent.Style, en.FontSize);
 					}
@@ -279,10 +277,10 @@ namespace Dalronia.Formatting
 					bbox.Style = parent.Style;
 					// This case recomputes the shift against the parent's font size instead of the
 					// element's.
-					bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.Mid, parent.Style.n03CD, properties, text);
+					bbox.Offset = GetBaselineShift(en, orientation, parent.Source.Data.Mid, parent.Style.Scale, properties, text);
 					break;
 				case 4:
-					bbox.Style = en.FontSize != parent.Style.n03CD ? new ScaledFontMetrics(parent.Style, en.FontSize) : parent.Style;
+					bbox.Style = en.FontSize != parent.Style.Scale ? new ScaledFontMetrics(parent.Style, en.FontSize) : parent.Style;
 					break;
 				case 5:
 					bbox.Style = SelectMetrics(en, parent, GlyphKind.DescendLine, en.GetFont(text), orientation);
@@ -324,14 +322,14 @@ namespace Dalronia.Formatting
 					// gets no extra offset.
 					if (en.FontInfo.n2811 == CharWidthTable.Zzzz || font == null)
 					{
-						bbox.Alignment = parent.Style.n8097;
+						bbox.Alignment = parent.Style.Kind;
 						break;
 					}
 					bbox.Alignment = font.CharMap.n2A07(en.FontInfo.n2811, orientation.IsVertical);
 					bbox.Offset += parent.Style[bbox.Alignment];
 					break;
 				case 2:
-					bbox.Alignment = parent.Style.n8097;
+					bbox.Alignment = parent.Style.Kind;
 					break;
 				case 3:
 				case 13:
@@ -376,7 +374,7 @@ namespace Dalronia.Formatting
 					bbox.Offset += parent.Style[GlyphKind.StrikeoutLine];
 					break;
 				default:
-					bbox.Alignment = parent.Style.n8097;
+					bbox.Alignment = parent.Style.Kind;
 					break;
 			}
 			return bbox;
@@ -388,11 +386,11 @@ namespace Dalronia.Formatting
 		/// </summary>
 		private static ScaledFontMetrics SelectMetrics(ContentElement en, InlineBox parent, GlyphKind kind, Dalronia.Fonts.Font cFont, WritingOrientation orientation)
 		{
-			if (kind == parent.Style.n8097)
+			if (kind == parent.Style.Kind)
 			{
 				if (cFont == null || object.ReferenceEquals(cFont, parent.Style.Font))
 				{
-					if (en.FontSize == parent.Style.n03CD && orientation.IsVertical == parent.Style.Orientation.IsVertical)
+					if (en.FontSize == parent.Style.Scale && orientation.IsVertical == parent.Style.Orientation.IsVertical)
 					{
 						return parent.Style;
 					}

@@ -121,11 +121,6 @@ namespace Dalronia.Formatting
 				secondary.Add(segment);
 		}
 		
-		/// <summary>The three line kinds under the hidden names the decoration painter calls: underline, line-through, overline.</summary>
-		internal void n7F27(double start, double end, double shift, BorderStyle style, double thickness, ColorValue color, bool join) { AddPrimary(start, end, shift, style, thickness, color, join); }
-		internal void n807B(double start, double end, double shift, BorderStyle style, double thickness, ColorValue color, bool join) { AddTertiary(start, end, shift, style, thickness, color, join); }
-		internal void n807D(double start, double end, double shift, BorderStyle style, double thickness, ColorValue color, bool join) { AddSecondary(start, end, shift, style, thickness, color, join); }
-
 		#endregion
 
 		#region Inner class

@@ -65,17 +65,11 @@ namespace Dalronia.Formatting
 			get { return glyphKind; }
 		}
 
-		/// <summary>The glyph kind under the hidden name the inline boxes read.</summary>
-		internal GlyphKind n8097 => glyphKind;
-		
 		public double Scale
 		{
 			get { return scale; }
 		}
 
-		/// <summary>The scale (the font size) under the hidden name the inline boxes compare.</summary>
-		internal double n03CD => scale;
-		
 		public Font Font
 		{
 			get { return font; }
@@ -153,14 +147,14 @@ namespace Dalronia.Formatting
 				{
 					// Over values are positive and Under values are negated, so descent comes out
 					// as a positive distance below the baseline.
-					BoundsBase bounds = area.Metrics.n34CE;
+					BoundsBase bounds = area.Metrics.BorderEdges;
 					WritingOrientation orientation = area.Parent.Edges;
 					switch (kind)
 					{
 						case GlyphKind.Ascending:
 							return bounds[orientation.Over];
 						case GlyphKind.AscendLine:
-							return area.Metrics.n34CD[orientation.Over];
+							return area.Metrics.Edges[orientation.Over];
 						case GlyphKind.MiddleLine:
 							// Half of the over-minus-under distance, for example over 10 and under
 							// -4 gives 7.
@@ -168,7 +162,7 @@ namespace Dalronia.Formatting
 						case GlyphKind.Descending:
 							return -bounds[orientation.Under];
 						case GlyphKind.DescendLine:
-							return -area.Metrics.n34CD[orientation.Under];
+							return -area.Metrics.Edges[orientation.Under];
 						case GlyphKind.SubscriptLine:
 							// A weighted blend of over and under, for example over 10 and under -4
 							// gives 3 + 2.8 = 5.8.
@@ -206,20 +200,20 @@ namespace Dalronia.Formatting
 			{
 				get
 				{
-					BoundsBase bounds = area.Metrics.n34CE;
+					BoundsBase bounds = area.Metrics.BorderEdges;
 					WritingOrientation orientation = area.Parent.Edges;
 					switch (kind)
 					{
 						case GlyphKind.Ascending:
 							return bounds[orientation.Over];
 						case GlyphKind.AscendLine:
-							return area.Metrics.n34CD[orientation.Over];
+							return area.Metrics.Edges[orientation.Over];
 						case GlyphKind.MiddleLine:
 							return 0.5 * (bounds[orientation.Over] - bounds[orientation.Under]);
 						case GlyphKind.Descending:
 							return -bounds[orientation.Under];
 						case GlyphKind.DescendLine:
-							return -area.Metrics.n34CD[orientation.Under];							
+							return -area.Metrics.Edges[orientation.Under];							
 						case GlyphKind.StrikeoutLine:
 						case GlyphKind.CapHeightLine:
 							return 0.5 * bounds[orientation.Over] - 0.5 * bounds[orientation.Under];

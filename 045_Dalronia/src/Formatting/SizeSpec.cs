@@ -58,21 +58,6 @@ namespace Dalronia.Formatting {
         }
 
         /// <summary>
-        /// A break at this point is forbidden, under the names the callers use: a point kept by
-        /// the widow and orphan limits (n7F1B) or inside content that overruns its aligned
-        /// block (n6032).
-        /// </summary>
-        public bool n7F1B {
-            get { return suppressed; }
-            set { suppressed = value; }
-        }
-
-        public bool n6032 {
-            get { return suppressed; }
-            set { suppressed = value; }
-        }
-
-        /// <summary>
         /// True when no line may break inside: a keep within the line of always, or a suppressed
         /// spec.
         /// </summary>

@@ -145,10 +145,6 @@ namespace Dalronia.Formatting.Contents
         public double FontSize =>
             this.Style.FontSize;
 
-        /// <summary>GetFont and FontSize under the hidden names the text decorations read them by.</summary>
-        internal Dalronia.Fonts.Font n5FD5(Dalronia.Text.TextData layout) => this.GetFont(layout);
-        internal double n29E8 => this.FontSize;
-
         public string RawText =>
             string.Concat(this.Attributes.Get(2615));
 

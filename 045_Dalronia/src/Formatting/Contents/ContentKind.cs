@@ -19,8 +19,6 @@ namespace Dalronia.Formatting.Contents
 		internal bool IsSealed;
 		
 		internal IXmlNode source;
-		/// <summary>The source node under the hidden name the Word layout reads.</summary>
-		internal IXmlNode n5CCB { get { return source; } }
 
 		/// <summary>
 		/// A wrapper that PlaceNodes sealed when it split it around blocks: the group draws the

@@ -87,7 +87,6 @@ namespace Dalronia.Formatting.Contents
 			get { return dockingMode; }
 		}
 		#endregion
-		internal Anchor n211D { get { return DockingModeProperty; } }
 
 		public void CreateAlternatives()
 		{

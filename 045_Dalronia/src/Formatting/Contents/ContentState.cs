@@ -53,8 +53,6 @@ namespace Dalronia.Formatting.Contents
 			set { xmlSource = value; }
 		}
 
-		internal IXmlNode n5CD4 { get { return xmlSource; } }
-
 		public bool IsClosed
 		{
 			get { return closed; }

@@ -1029,7 +1029,7 @@ namespace Dalronia.Formatting.Contents
 
                 page.format = CreateBox(position.Owner, layout);
                 page.format.PageNumber = position.Owner.pageNumberStyle[pageCursor];
-                page.format.Metrics.n34CD = layout.ComputeEndDelta(layout.StartOffsets);
+                page.format.Metrics.Edges = layout.ComputeEndDelta(layout.StartOffsets);
             }
             else
             {
@@ -1062,19 +1062,19 @@ namespace Dalronia.Formatting.Contents
             if (!box.PageContainer.TryGetValue(region.Name, out ActiveBox))
             {
                 ActiveBox = CreateBoxFor(box, region);
-                var offsets = region.ComputeOffsets(box.Metrics.n58EB);
+                var offsets = region.ComputeOffsets(box.Metrics.Edges);
                 foreach (var side in DockingHelper.ClockwiseSides)
                 {
-                    ActiveBox.Metrics[side] = offsets[side] - ((FixedLength)ActiveBox.Metrics.n5800[side]).Length
-                                        - ActiveBox.Metrics.n5A05(side).Length - ActiveBox.Metrics.n7E36(side).Length;
+                    ActiveBox.Metrics[side] = offsets[side] - ((FixedLength)ActiveBox.Metrics.Decorations[side]).Length
+                                        - ActiveBox.Metrics.GetBorder(side).Length - ActiveBox.Metrics.GetCornerRadius(side).Length;
                 }
                 box.PageContainer.Add(region.Name, ActiveBox);
             }
-            else if (ActiveBox.RuntimeState.n1A38 || ActiveBox.RuntimeState.n5FB3)
+            else if (ActiveBox.RuntimeState.IsFinal || ActiveBox.RuntimeState.IsInitialized)
                 return;
 
-            ActiveBox.RuntimeState.n602A = section;
-            ActiveBox.RuntimeState.n0004 = page;
+            ActiveBox.RuntimeState.Rows = section;
+            ActiveBox.RuntimeState.Table = page;
             ActiveBox.ProcessElement(region, start, previous);
             // ActiveBox is only meaningful during this call.
             ActiveBox = null;
@@ -1088,7 +1088,7 @@ namespace Dalronia.Formatting.Contents
         public virtual List<Area.SpanMetrics> GetFlowPoints(Area area, TablePartPosition position)
         {
             return new List<Area.SpanMetrics>() { new Area.SpanMetrics(0.0,
-                area.Parent.Metrics.n58EB.GetSpan(area.Edges.End)) };
+                area.Parent.Metrics.Edges.GetSpan(area.Edges.End)) };
         }
 
         public virtual TextShaper CreateTextWriter()

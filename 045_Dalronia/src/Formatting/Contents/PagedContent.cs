@@ -68,12 +68,6 @@ namespace Dalronia.Formatting.Contents
 			get { return pageIndex; }
 		}
 
-		/// <summary>The page number, page index and page box under the names the Word fields read them by.</summary>
-		internal Number n0FE4 { get { return pageNumber; } }
-		internal int n5CB5 { get { return pageIndex; } }
-		internal Area n550E { get { return format; } }
-		/// <summary>The page is held back (not placed) while an element on it is still incomplete.</summary>
-		internal bool n5B44 { get { return pendingFlush; } set { pendingFlush = value; } }
 		public ContentLayout Layout
 		{
 			get { return layout; }

@@ -1239,14 +1239,11 @@ namespace Dalronia.Formatting.Contents {
             // The readers hand the border spacing in as Height (across, between columns) and
             // MinHeight (down, between rows); both stay NaN when the cells share collapsed borders.
             // The layout reads them, and the separate-borders flag, under these names.
-            public bool n7F6A { get { return HasMinHeight; } }
             public bool IsSeparate { get { return HasMinHeight; } }
             public bool HasGap { get { return HasMinHeight; } }
             public bool IsCollapsed { get { return HasMinHeight; } }
-            public double n7F6B { get { return m_minHeight; } }
             public double Spacing { get { return m_minHeight; } }
             public double CollapsedHeight { get { return m_minHeight; } }
-            public double n7F6E { get { return m_height; } }
             public double Gap { get { return m_height; } }
             public double CollapsedWidth { get { return m_height; } }
             // The row's keeps as the table split reads them: with next, with previous, together.

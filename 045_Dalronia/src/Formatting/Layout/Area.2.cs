@@ -218,7 +218,7 @@ namespace Dalronia.Formatting.Layout {
 				// began is marked clipped.
 				if (length > target) {
 					for (point = firstPoint; point < state.Context.Points.Count; point++) {
-						state.Context.Points[point].sizeMode.n6032 = true;
+						state.Context.Points[point].sizeMode.IsSuppressed = true;
 					}
 				}
 				double free = target - length;
@@ -336,16 +336,6 @@ namespace Dalronia.Formatting.Layout {
 				return FormatAnchored(state, start, end);
 			}
 			throw new System.InvalidOperationException();
-		}
-
-		/// <summary>CollectLinkedAreas under the hidden name the root area's layout calls it by (Area.Render).</summary>
-		internal void n7E15(System.Collections.Generic.List<Area> areas) {
-			CollectLinkedAreas(areas);
-		}
-
-		/// <summary>FormatLinkedContent under the hidden name the root area's layout calls it by for each linked area.</summary>
-		internal void n7E16(CellState state) {
-			FormatLinkedContent(state);
 		}
 
 		private void FormatLinkedContent(CellState state) {

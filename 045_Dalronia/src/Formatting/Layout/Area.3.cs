@@ -371,8 +371,6 @@ namespace Dalronia.Formatting.Layout
         /// Walks up parents to the first area with content. The loop has no exit condition, so some
         /// ancestor must have content or a NullReferenceException follows.
         /// </summary>
-        /// <summary>The content under the hidden name the Word fields read a page box's section by.</summary>
-        internal ContentElement n5892 { get { return Content; } }
 
         public ContentElement ContentOwner
         {

@@ -34,7 +34,7 @@ namespace Dalronia.Formatting.Layout
 			{
 				// The offset is the free space left under the content. For example, an extent of
 				// 100 with 60 used gives 40, which centring halves to 20.
-				var offset = Metrics.edges.n1AB2 ( Edges.Under ) - state.Action.Context.RootStage.current[ true, true ].GetLength ( 0d ) ;
+				var offset = Metrics.edges.GetSpan ( Edges.Under ) - state.Action.Context.RootStage.current[ true, true ].GetLength ( 0d ) ;
 				switch ( align )
 				{
 				case 1:
@@ -144,11 +144,11 @@ namespace Dalronia.Formatting.Layout
 			{
 				if ( i < first + options.LeadingLines || i > count - options.TrailingLines )
 				{
-					context.Context.Points [ i ].sizeMode.n7F1B = true ;
+					context.Context.Points [ i ].sizeMode.IsSuppressed = true ;
 				}
 				else
 				{
-					context.Context.Points [ i ].sizeMode.n7F1B = false ;
+					context.Context.Points [ i ].sizeMode.IsSuppressed = false ;
 				}
 			}
 			// True only when there are more lines than both limits together. In the example above,
@@ -320,7 +320,7 @@ namespace Dalronia.Formatting.Layout
 					}
 				}
 				// Nothing is drawn unless at least one full repetition fits before the end edge.
-				if ( position + step - start < Metrics.edges.n1AB2 ( Edges.End ) )
+				if ( position + step - start < Metrics.edges.GetSpan ( Edges.End ) )
 				{
 					// A single-character leader is emitted as one text run of repeated glyphs. Any
 					// other content is rendered once per step.
@@ -329,7 +329,7 @@ namespace Dalronia.Formatting.Layout
 						char symbol = ChildFrames [ 0 ].Leader.ToString ( ) [ 0 ] ;
 						Vector2D location = Origin + DockingHelper.GetOffset ( Edges.Begin, Metrics [ Edges.Begin ] - ( position - start ) ) ;
 						var text = new System.Text.StringBuilder ( ) ;
-						for ( ; position + step - start < Metrics.edges.n1AB2 ( Edges.End ) ; position += step )
+						for ( ; position + step - start < Metrics.edges.GetSpan ( Edges.End ) ; position += step )
 						{
 							text.Append ( symbol ) ;
 						}
@@ -358,7 +358,7 @@ namespace Dalronia.Formatting.Layout
 							child.Shift += position - start ;
 						}
 						var axis = WritingOrientation.Create ( 0, Edges.Mode ) ;
-						for ( ; position + step - start < Metrics.edges.n1AB2 ( Edges.End ) ; position += step )
+						for ( ; position + step - start < Metrics.edges.GetSpan ( Edges.End ) ; position += step )
 						{
 							foreach ( Area child in Children )
 							{
@@ -389,8 +389,8 @@ namespace Dalronia.Formatting.Layout
 				// The underline span is expressed relative to the container's content start,
 				// because the container's painter draws it.
 				var startOffset = container.Metrics [ container.Edges.Begin ] + container.Origin [ container.Edges.Begin ] - Metrics [ container.Edges.Begin ] - Origin [ container.Edges.Begin ] ;
-				var endOffset = startOffset + Metrics.edges.n1AB2 ( container.Edges.End ) ;
-				if ( style.n6035 )
+				var endOffset = startOffset + Metrics.edges.GetSpan ( container.Edges.End ) ;
+				if ( style.underline )
 				{
 					double fontSize = Content.FontSize, scale ;
 					Font font = null ;
@@ -414,8 +414,8 @@ namespace Dalronia.Formatting.Layout
 					// 1000 units per em at size 12 gives -1.2.
 					var underlinePosition = ( ( double ) ( font.UnderlinePosition ) / ( double ) ( font.UnitsPerEm ) ) * fontSize ;
 					var underlineThickness = ( ( double ) ( font.UnderlineThickness ) / ( double ) ( font.UnitsPerEm ) ) * fontSize ;
-					var color = style.n6046 ?? Output.Dest.n3274.n2CBF ;
-					painter.n7F27 ( startOffset, endOffset, underlinePosition, style.n0391, underlineThickness, color, true ) ;
+					var color = style.underlineColor ?? Output.Dest.n3274.n2CBF ;
+					painter.AddPrimary ( startOffset, endOffset, underlinePosition, style.underlineStyle, underlineThickness, color, true ) ;
 				}
 			}
 		}
@@ -498,7 +498,7 @@ namespace Dalronia.Formatting.Layout
 			var rowStart = topLeft ;
 			// The first row's edge is pushed down by half of the outer border, plus half of the
 			// row spacing when it is the table's first row.
-			if ( table.FootMode == TableCollection.CellMode.Default && table.RowSizes [ sourceRows [ 0 ] ].n7F6A )
+			if ( table.FootMode == TableCollection.CellMode.Default && table.RowSizes [ sourceRows [ 0 ] ].HasMinHeight )
 			{
 				if ( table.Borders [ Edges.Over ] != null )
 				{
@@ -506,7 +506,7 @@ namespace Dalronia.Formatting.Layout
 				}
 				if ( sourceRows [ 0 ] == 0 )
 				{
-					rowStart.Move ( axis.Over, table.RowSizes [ sourceRows [ 0 ] ].n7F6B / 2.0d ) ;
+					rowStart.Move ( axis.Over, table.RowSizes [ sourceRows [ 0 ] ].MinHeight / 2.0d ) ;
 				}
 			}
 			double leftInset = 0.0d ;
@@ -515,16 +515,16 @@ namespace Dalronia.Formatting.Layout
 				leftInset = table.pageStyle.Spacing / 2.0d ;
 			}
 			double rightInset = 0.0d ;
-			if ( table.RowSizes [ 0 ].n7F6A )
+			if ( table.RowSizes [ 0 ].HasMinHeight )
 			{
 				if ( table.HeadMode == TableCollection.CellMode.Default )
 				{
 					rightInset = table.pageStyle.Padding / 2.0d ;
-					rightInset += table.RowSizes [ 0 ].n7F6E / 2.0d ;
+					rightInset += table.RowSizes [ 0 ].Height / 2.0d ;
 				}
 				else
 				{
-					rightInset += table.RowSizes [ 0 ].n7F6E / 2.0d ;
+					rightInset += table.RowSizes [ 0 ].Height / 2.0d ;
 				}
 			}
 			// Points are built row by row, left to right. Each resolver takes its left neighbour's
@@ -571,11 +571,11 @@ namespace Dalronia.Formatting.Layout
 			linePoint.Move ( axis.Under, heights [ heights.Length - 1 ] ) ;
 			// The bottom edge gets the same half-border treatment as the top edge. The extra row
 			// spacing is applied only when this segment ends on the table's last row.
-			if ( table.RowSizes [ sourceRows [ sourceRows.Length - 1 ] ].n7F6A )
+			if ( table.RowSizes [ sourceRows [ sourceRows.Length - 1 ] ].HasMinHeight )
 			{
 				if ( sourceRows [ sourceRows.Length - 1 ] == table.pageStyle.Index - 1 )
 				{
-					linePoint.Move ( axis.Under, table.RowSizes [ table.pageStyle.Index - 1 ].n7F6B / 2.0d ) ;
+					linePoint.Move ( axis.Under, table.RowSizes [ table.pageStyle.Index - 1 ].MinHeight / 2.0d ) ;
 				}
 				if ( table.Borders [ Edges.Under ] != null )
 				{

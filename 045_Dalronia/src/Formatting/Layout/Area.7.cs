@@ -8,30 +8,30 @@ namespace Dalronia.Formatting.Layout {
         /// EdgeResolver.ResolveGrid. rowOffset shifts cell.Row into table row indices, but grid is
         /// always read by cell.Row without the offset. A single-row cell gets one rectangle. A
         /// multi-row cell is painted in two independent parts, and each part is drawn only when its
-        /// own row's n7F6A is set.
+        /// own row's HasMinHeight is set.
         /// </summary>
         private void PaintBordersWithSpan(TableCollection.TableCell cell, int rowOffset, CellGrid grid, Vector2D origin) {
             TableCollection table = (TableCollection)Content.Children4;
             if(cell.RowSpan == 1) {
-                // Nothing is drawn for a row whose n7F6A is false, so later steps can assume the
+                // Nothing is drawn for a row whose HasMinHeight is false, so later steps can assume the
                 // row is painted.
-                if(!table.RowSizes[cell.Row + rowOffset].n7F6A)
+                if(!table.RowSizes[cell.Row + rowOffset].HasMinHeight)
                     return;
                 EdgeResolver[,] corners = new EdgeResolver[2, 2];
                 Vector2D topLeft = origin, bottomRight = origin;
                 Border topBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Over];
                 BorderDrawing.BorderSegment topSegment = null;
                 if(!object.ReferenceEquals(topBorder, Border.Empty)) {
-                    // The top corner moves down by half of n7F6B and by the row's Margins.Left,
+                    // The top corner moves down by half of MinHeight and by the row's Margins.Left,
                     // then back up by half the border length so the line is centred on that
-                    // position. For example, n7F6B 4, margin 2 and length 6 give 2 + 2 − 3, a net
+                    // position. For example, MinHeight 4, margin 2 and length 6 give 2 + 2 − 3, a net
                     // move of 1 down.
-                    topLeft.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset].n7F6B / 2);
+                    topLeft.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset].MinHeight / 2);
                     topLeft.Move(Edges.Under, table.pageStyle.Margins[cell.Row + rowOffset].Left);
                     topLeft.Move(Edges.Over, topBorder.Length / 2);
                     topSegment = new BorderDrawing.BorderSegment(topBorder, 0, Edges.Over, Edges, Edges.Over);
                 } else if(cell.Row + rowOffset == 0) {
-                    topLeft.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].n7F6B / 2);
+                    topLeft.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].MinHeight / 2);
                     if(table.Borders[Edges.Over] != null)
                         topLeft.Move(Edges.Over, table.Borders[Edges.Over].Length / 2);
                 }
@@ -39,26 +39,26 @@ namespace Dalronia.Formatting.Layout {
                 Border bottomBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Under];
                 BorderDrawing.BorderSegment bottomSegment = null;
                 if(!object.ReferenceEquals(bottomBorder, Border.Empty)) {
-                    // The page's last row (pageStyle.Index − 1) takes the full n7F6B instead of
+                    // The page's last row (pageStyle.Index − 1) takes the full MinHeight instead of
                     // half, because no row below shares that spacing.
                     if(cell.Row + rowOffset == table.pageStyle.Index - 1)
-                        bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].n7F6B);
+                        bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].MinHeight);
                     else
-                        bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].n7F6B / 2);
+                        bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].MinHeight / 2);
                     bottomRight.Move(Edges.Over, table.pageStyle.Margins[cell.Row + rowOffset].Top);
                     bottomRight.Move(Edges.Under, bottomBorder.Length / 2);
                     bottomSegment = new BorderDrawing.BorderSegment(bottomBorder, 0, Edges.Under, Edges, Edges.Under);
                 } else if(cell.Row + rowOffset + cell.RowSpan == table.pageStyle.Index) {
-                    bottomRight.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset + cell.RowSpan - 1].n7F6B / 2);
+                    bottomRight.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset + cell.RowSpan - 1].MinHeight / 2);
                     if(table.Borders[Edges.Under] != null)
                         bottomRight.Move(Edges.Under, table.Borders[Edges.Under].Length / 2);
                 }
-                // The first column takes the full n7F6E while inner columns take half, since an
+                // The first column takes the full Height while inner columns take half, since an
                 // inner gap is split between two neighbouring cells.
                 if(cell.Column == 0)
-                    topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].n7F6E);
+                    topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height);
                 else
-                    topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].n7F6E / 2);
+                    topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height / 2);
                 BorderDrawing.BorderSegment startSegment = null;
                 Border startBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Begin];
                 if(!object.ReferenceEquals(startBorder, Border.Empty)) {
@@ -69,9 +69,9 @@ namespace Dalronia.Formatting.Layout {
                 // The same full-versus-half rule applies on the end side. It keys on the column
                 // where the span ends, so a cell spanning into the last column counts as last.
                 if(cell.Column + cell.ColumnSpan == table.ColumnCount)
-                    bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].n7F6E);
+                    bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].Height);
                 else
-                    bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].n7F6E / 2);
+                    bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].Height / 2);
                 Border endBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.End];
                 BorderDrawing.BorderSegment endSegment = null;
                 if(!object.ReferenceEquals(endBorder, Border.Empty)) {
@@ -92,26 +92,26 @@ namespace Dalronia.Formatting.Layout {
                 // skipped, so the upper and lower parts are resolved separately, each with its own
                 // corner grid.
                 EdgeResolver[,] spanCorners = new EdgeResolver[2, 2];
-                if(table.RowSizes[cell.Row + rowOffset].n7F6A) {
+                if(table.RowSizes[cell.Row + rowOffset].HasMinHeight) {
                     // рисуем левую верхнюю часть
                     Vector2D topLeft = origin, bottomRight = origin;
                     Border topBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Over];
                     BorderDrawing.BorderSegment topSegment = null;
                     if(!object.ReferenceEquals(topBorder, Border.Empty)) {
-                        topLeft.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset].n7F6B / 2);
+                        topLeft.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset].MinHeight / 2);
                         topLeft.Move(Edges.Under, table.pageStyle.Margins[cell.Row + rowOffset].Left);
                         topLeft.Move(Edges.Over, topBorder.Length / 2);
                         topSegment = new BorderDrawing.BorderSegment(topBorder, 0, Edges.Over, Edges, Edges.Over);
                     } else if(cell.Row + rowOffset == 0) {
-                        topLeft.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].n7F6B / 2);
+                        topLeft.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].MinHeight / 2);
                         if(table.Borders[Edges.Over] != null)
                             topLeft.Move(Edges.Over, table.Borders[Edges.Over].Length / 2);
                     }
                     bottomRight.Move(Edges.Over, grid.GetWidth(cell.Row));
                     if(cell.Column == 0)
-                        topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].n7F6E);
+                        topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height);
                     else
-                        topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].n7F6E / 2);
+                        topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height / 2);
                     Border startBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Begin];
                     BorderDrawing.BorderSegment startSegment = null;
                     if(!object.ReferenceEquals(startBorder, Border.Empty)) {
@@ -120,9 +120,9 @@ namespace Dalronia.Formatting.Layout {
                     }
                     bottomRight.Move(Edges.End, table.pageStyle.Offsets[cell.Column + cell.ColumnSpan]);
                     if(cell.Column + cell.ColumnSpan == table.ColumnCount)
-                        bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].n7F6E);
+                        bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].Height);
                     else
-                        bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].n7F6E / 2);
+                        bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].Height / 2);
                     Border endBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.End];
                     BorderDrawing.BorderSegment endSegment = null;
                     if(!object.ReferenceEquals(endBorder, Border.Empty)) {
@@ -138,7 +138,7 @@ namespace Dalronia.Formatting.Layout {
                     EdgeResolver.ResolveGrid(spanCorners, Edges, Output.Dest);
                 }
                 // The lower part is tested with the flag of the span's last row, not the first.
-                if(table.RowSizes[cell.Row + rowOffset + cell.RowSpan - 1].n7F6A) {
+                if(table.RowSizes[cell.Row + rowOffset + cell.RowSpan - 1].HasMinHeight) {
                     // рисуем нижнюю правую
                     Vector2D topLeft = origin, bottomRight = origin;
                     // This moves the lower part's top corner past every spanned row except the
@@ -150,21 +150,21 @@ namespace Dalronia.Formatting.Layout {
                     BorderDrawing.BorderSegment bottomSegment = null;
                     if(!object.ReferenceEquals(bottomBorder, Border.Empty)) {
                         if(cell.Row + rowOffset == table.pageStyle.Index - 1)
-                            bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].n7F6B);
+                            bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].MinHeight);
                         else
-                            bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].n7F6B / 2);
+                            bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset].MinHeight / 2);
                         bottomRight.Move(Edges.Over, table.pageStyle.Margins[cell.Row + rowOffset].Top);
                         bottomRight.Move(Edges.Under, bottomBorder.Length / 2);
                         bottomSegment = new BorderDrawing.BorderSegment(bottomBorder, 0, Edges.Under, Edges, Edges.Under);
                     } else if(cell.Row + rowOffset + cell.RowSpan == table.pageStyle.Index) {
-                        bottomRight.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset + cell.RowSpan - 1].n7F6B / 2);
+                        bottomRight.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset + cell.RowSpan - 1].MinHeight / 2);
                         if(table.Borders[Edges.Under] != null)
                             bottomRight.Move(Edges.Under, table.Borders[Edges.Under].Length / 2);
                     }
                     if(cell.Column == 0)
-                        topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].n7F6E);
+                        topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height);
                     else
-                        topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].n7F6E / 2);
+                        topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height / 2);
                     Border startBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Begin];
                     BorderDrawing.BorderSegment startSegment = null;
                     if(!object.ReferenceEquals(startBorder, Border.Empty)) {
@@ -173,9 +173,9 @@ namespace Dalronia.Formatting.Layout {
                     }
                     bottomRight.Move(Edges.End, table.pageStyle.Offsets[cell.Column + cell.ColumnSpan]);
                     if(cell.Column == table.ColumnCount - 1)
-                        bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].n7F6E);
+                        bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].Height);
                     else
-                        bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].n7F6E / 2);
+                        bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].Height / 2);
                     Border endBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.End];
                     BorderDrawing.BorderSegment endSegment = null;
                     if(!object.ReferenceEquals(endBorder, Border.Empty)) {
@@ -195,16 +195,16 @@ namespace Dalronia.Formatting.Layout {
 
         /// <summary>
         /// Paints a cell as a single rectangle covering all of its spanned rows. It returns early
-        /// when the row's n7F6A is false or the cell has no CellBorders entry. Here half border
+        /// when the row's HasMinHeight is false or the cell has no CellBorders entry. Here half border
         /// lengths shift the corners inward, toward the cell interior, unlike PaintBordersWithSpan.
         /// </summary>
         private void PaintBordersForColumn(TableCollection.TableCell cell, int rowOffset, CellGrid grid, Vector2D origin) {
             TableCollection table = (TableCollection)Content.Children4;
-            if(!table.RowSizes[cell.Row + rowOffset].n7F6A || table.CellBorders[cell.Row + rowOffset, cell.Column] == null)
+            if(!table.RowSizes[cell.Row + rowOffset].HasMinHeight || table.CellBorders[cell.Row + rowOffset, cell.Column] == null)
                 return;
             EdgeResolver[,] spanCorners = new EdgeResolver[2, 2];
             Vector2D topLeft = origin, bottomRight = origin;
-            topLeft.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset].n7F6B / 2);
+            topLeft.Move(Edges.Under, table.RowSizes[cell.Row + rowOffset].MinHeight / 2);
             Border topBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Over];
             BorderDrawing.BorderSegment topSegment = null;
             if(!object.ReferenceEquals(topBorder, Border.Empty)) {
@@ -212,10 +212,10 @@ namespace Dalronia.Formatting.Layout {
                 topSegment = new BorderDrawing.BorderSegment(topBorder, 0, Edges.Over, Edges, Edges.Over);
             }
             // The bottom corner sums the heights of every spanned row, then moves back up by half
-            // of the last row's n7F6B.
+            // of the last row's MinHeight.
             for(int row = cell.Row; row < cell.Row + cell.RowSpan; row++)
                 bottomRight.Move(Edges.Under, grid.GetWidth(row));
-            bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset + cell.RowSpan - 1].n7F6B / 2);
+            bottomRight.Move(Edges.Over, table.RowSizes[cell.Row + rowOffset + cell.RowSpan - 1].MinHeight / 2);
             Border bottomBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Under];
             BorderDrawing.BorderSegment bottomSegment = null;
             if(!object.ReferenceEquals(bottomBorder, Border.Empty)) {
@@ -223,14 +223,14 @@ namespace Dalronia.Formatting.Layout {
                 bottomSegment = new BorderDrawing.BorderSegment(bottomBorder, 0, Edges.Under, Edges, Edges.Under);
             }
             topLeft.Move(Edges.End, table.pageStyle.Offsets[cell.Column]);
-            // In the first column, the start corner also clears the full n7F6E and the full width
+            // In the first column, the start corner also clears the full Height and the full width
             // of the table's start border, not half.
             if(cell.Column == 0) {
-                topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].n7F6E);
+                topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height);
                 if(table.Borders[Edges.Begin] != null)
                     topLeft.Move(Edges.End, table.Borders[Edges.Begin].Length);
             } else
-                topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].n7F6E / 2);
+                topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height / 2);
             Border startBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Begin];
             BorderDrawing.BorderSegment startSegment = null;
             if(!object.ReferenceEquals(startBorder, Border.Empty)) {
@@ -238,8 +238,8 @@ namespace Dalronia.Formatting.Layout {
                 startSegment = new BorderDrawing.BorderSegment(startBorder, 0, Edges.Begin, Edges, Edges.Begin);
             }
             bottomRight.Move(Edges.End, table.pageStyle.Offsets[cell.Column + cell.ColumnSpan]);
-            // Only half of n7F6E is taken on the end side, whatever the column.
-            bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].n7F6E / 2);
+            // Only half of Height is taken on the end side, whatever the column.
+            bottomRight.Move(Edges.Begin, table.RowSizes[cell.Row + rowOffset].Height / 2);
             Border endBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.End];
             BorderDrawing.BorderSegment endSegment = null;
             if(!object.ReferenceEquals(endBorder, Border.Empty)) {

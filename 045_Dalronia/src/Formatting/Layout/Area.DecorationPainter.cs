@@ -37,21 +37,21 @@ namespace Dalronia.Formatting.Layout
 
             public void PaintDecorations(TextData text)
             {
-                baseY = owner.Parent.CurrentLayout.n5FF9;
+                baseY = owner.Parent.CurrentLayout.BaseOffset;
 
-                var font = owner.Content.n5FD5(text);
-                var fontSize = owner.Content.n29E8;
+                var font = owner.Content.GetFont(text);
+                var fontSize = owner.Content.FontSize;
 
                 var container = owner.GetContainer();
                 painter = container.GetProperty(PropertyKey.Placement, (RuleRenderer)null);
                 // Horizontal start of the decorations relative to this area, measured from the
                 // container's begin edge.
-                startX = container.Metrics[container.Edges.Begin] + container.Origin[container.Edges.Begin] - owner.Metrics.n608E[container.Edges.Begin] - owner.Origin[container.Edges.Begin];
+                startX = container.Metrics[container.Edges.Begin] + container.Origin[container.Edges.Begin] - owner.Metrics.Edges[container.Edges.Begin] - owner.Origin[container.Edges.Begin];
 
-                if(options.n6035)
+                if(options.underline)
                 {
-                    underlinePattern = options.n0391 ?? BorderStyle.Solid;
-                    underlineThickness = options.n05EF;
+                    underlinePattern = options.underlineStyle ?? BorderStyle.Solid;
+                    underlineThickness = options.underlineWidth;
                     // Written as a negated comparison so zero, negative and NaN thicknesses all
                     // fall back to the font's underline thickness.
                     if(!(underlineThickness > 0))
@@ -61,20 +61,20 @@ namespace Dalronia.Formatting.Layout
                     // Font units scale by fontSize / UnitsPerEm; e.g. size 12, position -100, 1000
                     // units per em gives an offset of -1.2.
                     underlineOffset = fontSize * font.UnderlinePosition / font.UnitsPerEm;
-                    underlineColor = options.n6046 ?? owner.Output.Dest.n3274.n2CBF;
+                    underlineColor = options.underlineColor ?? owner.Output.Dest.n3274.n2CBF;
 
                     // When this flag is set the underline is drawn once across the full width;
                     // otherwise PaintSpan draws it span by span.
-                    if(options.n6038)
+                    if(options.underlineContinuous)
                     {
-                        painter.n7F27(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.Begin), baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
+                        painter.AddPrimary(startX, startX + owner.Metrics.Edges.GetSpan(owner.Edges.Begin), baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
                     }
                 }
 
-                if(options.n6048)
+                if(options.lineThrough)
                 {
-                    strikePattern = options.n6049 ?? BorderStyle.Solid;
-                    strikeThickness = options.n8074;
+                    strikePattern = options.lineThroughStyle ?? BorderStyle.Solid;
+                    strikeThickness = options.lineThroughWidth;
                     if(!(strikeThickness > 0))
                     {
                         // Strike-through has no font thickness of its own and reuses the underline
@@ -84,33 +84,33 @@ namespace Dalronia.Formatting.Layout
                     // Places the line at half the x-height; e.g. size 10, x-height 500, 1000 units
                     // per em gives 2.5.
                     strikeOffset = fontSize * font.XHeight / (2 * font.UnitsPerEm);
-                    strikeColor = options.n8073 ?? owner.Output.Dest.n3274.n2CBF;
+                    strikeColor = options.lineThroughColor ?? owner.Output.Dest.n3274.n2CBF;
 
-                    if(options.n7871)
+                    if(options.lineThroughContinuous)
                     {
-                        painter.n807B(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.End), baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
+                        painter.AddTertiary(startX, startX + owner.Metrics.Edges.GetSpan(owner.Edges.End), baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
                     }
                 }
 
-                if(options.n807C)
+                if(options.overline)
                 {
-                    overlinePattern = options.n8079 ?? BorderStyle.Solid;
-                    overlineThickness = options.n8077;
+                    overlinePattern = options.overlineStyle ?? BorderStyle.Solid;
+                    overlineThickness = options.overlineWidth;
                     if(!(overlineThickness > 0))
                     {
                         overlineThickness = overlinePattern.ToOuterWidth(fontSize * font.UnderlineThickness / font.UnitsPerEm);
                     }
                     // Overline sits at the cap height, scaled the same way as the other offsets.
                     overlineOffset = fontSize * font.CapHeight / font.UnitsPerEm;
-                    overlineColor = options.n8076 ?? owner.Output.Dest.n3274.n2CBF;
+                    overlineColor = options.overlineColor ?? owner.Output.Dest.n3274.n2CBF;
 
-                    if(options.n7870)
+                    if(options.overlineContinuous)
                     {
-                        painter.n807D(startX, startX + owner.Metrics.n608E.n1AB2(owner.Edges.End), baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
+                        painter.AddSecondary(startX, startX + owner.Metrics.Edges.GetSpan(owner.Edges.End), baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
                     }
                 }
 
-                if(options.n807E())
+                if(options.NeedsSplitting())
                 {
                     owner.EnumerateSpaceWidths(PaintSpan);
                 }
@@ -122,19 +122,19 @@ namespace Dalronia.Formatting.Layout
             /// </summary>
             private void PaintSpan(double start, double end, bool skip)
             {
-                if(options.n6035 && !options.n6038 && !skip)
+                if(options.underline && !options.underlineContinuous && !skip)
                 {
-                    painter.n7F27(startX + start, startX + end, baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
+                    painter.AddPrimary(startX + start, startX + end, baseY + underlineOffset, underlinePattern, underlineThickness, underlineColor, true);
                 }
 
-                if(options.n6048 && !options.n7871 && !skip)
+                if(options.lineThrough && !options.lineThroughContinuous && !skip)
                 {
-                    painter.n807B(startX + start, startX + end, baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
+                    painter.AddTertiary(startX + start, startX + end, baseY + strikeOffset, strikePattern, strikeThickness, strikeColor, true);
                 }
 
-                if(options.n807C && !options.n7870 && !skip)
+                if(options.overline && !options.overlineContinuous && !skip)
                 {
-                    painter.n807D(startX + start, startX + end, baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
+                    painter.AddSecondary(startX + start, startX + end, baseY + overlineOffset, overlinePattern, overlineThickness, overlineColor, true);
                 }
             }
         }

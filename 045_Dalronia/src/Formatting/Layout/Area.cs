@@ -64,8 +64,8 @@ namespace Dalronia.Formatting.Layout {
 			WritingOrientation dection = Parent.Edges;
 			var immediateCoords = BorderLines;
 
-			Metrics.n7DEC(state, dection.Begin);
-			Metrics.n7DEC(state, dection.End);
+			Metrics.ReleaseSpacing(state, dection.Begin);
+			Metrics.ReleaseSpacing(state, dection.End);
 
 			if(Definition.type == ElementKind.Body)
 				ClampEdgeLimits(immediateCoords);
@@ -207,7 +207,7 @@ namespace Dalronia.Formatting.Layout {
 					else {
 						var beginEmpty = new Area.ContinuationStage();
 						state.Context.Begin(beginEmpty, Parent.Edges.Under);
-						state.Context.current.current.n1AD4(emptyOffset, false);
+						state.Context.current.current.Extend(emptyOffset, false);
 						state.Context.End(beginEmpty);
 					}
 				}
@@ -235,10 +235,10 @@ namespace Dalronia.Formatting.Layout {
 					state.Context.Closed = true;
 					// All four sides of the parent stage are reset before the content is laid out,
 					// so the measured length covers only this area's content.
-					oldParent.GetForWrite(coordsOfParentBlock, true).n1AD7(0, false);
-					oldParent.GetForWrite(coordsOfParentBlock, false).n1AD7(0, false);
-					oldParent.GetForWrite(DockingHelper.Opposite(coordsOfParentBlock), true).n1AD7(0, false);
-					oldParent.GetForWrite(DockingHelper.Opposite(coordsOfParentBlock), false).n1AD7(0, false);
+					oldParent.GetForWrite(coordsOfParentBlock, true).Shift(0, false);
+					oldParent.GetForWrite(coordsOfParentBlock, false).Shift(0, false);
+					oldParent.GetForWrite(DockingHelper.Opposite(coordsOfParentBlock), true).Shift(0, false);
+					oldParent.GetForWrite(DockingHelper.Opposite(coordsOfParentBlock), false).Shift(0, false);
 				}
 			} else {
 				if(state.Current.GetSpan(Edges.End) < 0)
@@ -264,7 +264,7 @@ namespace Dalronia.Formatting.Layout {
 						IsContinued = true
 					};
 					state.Context.Begin(endEmpty, Parent.Edges.Under);
-					state.Context.current.current.n1AD4(remainingOffset, false);
+					state.Context.current.current.Extend(remainingOffset, false);
 					state.Context.End(endEmpty);
 				}
 
@@ -286,7 +286,7 @@ namespace Dalronia.Formatting.Layout {
 					// clamped size.
 					if(realSize > targetSize) {
 						for(var i = oldPoints; i < state.Context.Points.Count; ++i)
-							state.Context.Points[i].sizeMode.n6032 = true;
+							state.Context.Points[i].sizeMode.IsSuppressed = true;
 					}
 
 					var difference = targetSize - realSize;
@@ -319,13 +319,13 @@ namespace Dalronia.Formatting.Layout {
 					// positions consistent.
 					if(!double.IsNaN(beginGap)) {
 						var leftIndent = new SplitStage(null, oldParent, Edges.Under);
-						leftIndent.current.n1AD4(beginGap, false);
-						leftIndent.mergedValue.n1AD4(beginGap, false);
+						leftIndent.current.Extend(beginGap, false);
+						leftIndent.mergedValue.Extend(beginGap, false);
 						if(oldParent.children == null) oldParent.children = new List<SplitStage>();
 						oldParent.children.Insert(0, leftIndent);
-						oldParent.current.n1AD7(beginGap, false);
+						oldParent.current.Shift(beginGap, false);
 						for(var i = 1; i < oldParent.children.Count; ++i)
-							oldParent.children[i].leadingValue.n1AD7(beginGap, false);
+							oldParent.children[i].leadingValue.Shift(beginGap, false);
 					}
 
 					// A trailing gap is added only when positive; a negative difference shrinks
@@ -336,10 +336,10 @@ namespace Dalronia.Formatting.Layout {
 							var lineEnd = new CellRange(null, oldParent.LastChild, end, oldParent.Mode);
 							state.Context.Points.Add(lineEnd);
 						}
-						end.current.n1AD4(endGap, false);
-						end.mergedValue.n1AD4(endGap, false);
+						end.current.Extend(endGap, false);
+						end.mergedValue.Extend(endGap, false);
 						oldParent.Add(end);
-						oldParent.current.n1AD4(endGap, false);
+						oldParent.current.Extend(endGap, false);
 					}
 
 					// The Closed flag is restored to the value saved at entry; it is set to true
@@ -357,15 +357,15 @@ namespace Dalronia.Formatting.Layout {
 				if(Definition.type == ElementKind.Root2) {
 					var allSvgs = new List<Area>();
 					foreach(Area fo in ChildAreas) {
-						fo.n7E15(allSvgs);
+						fo.CollectLinkedAreas(allSvgs);
 					}
 					foreach(Area oneSvg in allSvgs) {
-						oneSvg.n7E16(state);
+						oneSvg.FormatLinkedContent(state);
 					}
 				}
 
 				if(Content != null && Content.Options.source != null) {
-					n7E16(state);
+					FormatLinkedContent(state);
 				}
 			}
 

@@ -111,12 +111,6 @@ namespace Dalronia.Formatting.Layout
 		}
 
 
-		/// <summary>GetNext under the hidden name the Word layout calls it by.</summary>
-		public Area n5FC1(Area item)
-		{
-			return GetNext(item);
-		}
-
 		public Area this[int index]
 		{
 			get
@@ -131,7 +125,5 @@ namespace Dalronia.Formatting.Layout
 		}
 
 		internal readonly List<Area> items = new List<Area>();
-		/// <summary>The item list under the hidden name the Word layout reads (as SlotCollection.n0115 is its items).</summary>
-		internal List<Area> n0115 { get { return items; } }
 	}
 }

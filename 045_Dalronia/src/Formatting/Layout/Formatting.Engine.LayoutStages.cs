@@ -589,8 +589,6 @@ namespace Dalronia.Formatting.Layout
 		{
 			public List<Area.SpanMetrics> Spans;
 			public double Width;
-			/// <summary>The width under the hidden name the Word layout sums it by.</summary>
-			internal double n5FB5 { get { return Width; } }
 			public double? Limit;
 			public bool IsComplete;
 			public TablePartPosition Bounds;
@@ -687,15 +685,6 @@ namespace Dalronia.Formatting.Layout
 			public Contents::PagedContent Table;
 			public List<Area> Boxes;
 			public double Remaining = double.NaN;
-			// The page builder and the report boxes read the state under these names.
-			public CellState n345E { get { return Action; } set { Action = value; } }
-			public bool n5FB3 { get { return IsInitialized; } set { IsInitialized = value; } }
-			public bool n1A38 { get { return IsFinal; } set { IsFinal = value; } }
-			public Contents::ContentRegion n0053 { get { return Grid; } set { Grid = value; } }
-			public Contents::ContentState n602A { get { return Rows; } set { Rows = value; } }
-			public Contents::PagedContent n0004 { get { return Table; } set { Table = value; } }
-			public List<Area> n5FB0 { get { return Boxes; } set { Boxes = value; } }
-			public double n5FB1 { get { return Remaining; } set { Remaining = value; } }
 		}
 
 		public class SplitOptions
@@ -1037,9 +1026,6 @@ namespace Dalronia.Formatting.Layout
 			[Dalronia.Annotations.Inject]
 			public Text::TextCursor End3;
 			public QuadSpan Metrics;
-			/// <summary>Start and End3 under the hidden names the Word leader reads them by.</summary>
-			internal Text::TextCursor n0137 { get { return Start; } }
-			internal Text::TextCursor n0138 { get { return End3; } }
 
 			public TextRange([Dalronia.Annotations.Inject] Text::TextCursor start, [Dalronia.Annotations.Inject] Text::TextCursor end)
 			{

@@ -376,7 +376,7 @@ namespace Dalronia.Layout.Formatting
                 {
                     // The start-number attribute read from the current page's section decides how
                     // page numbers are derived. -100 means the attribute is absent.
-                    int offset = ReadNumberingOffset(((ContentElement)this.CurrentPage.n550E.n5892).source);
+                    int offset = ReadNumberingOffset(((ContentElement)this.CurrentPage.format.Content).source);
                     // When a first pass is followed by a non-second pass, the saved PAGE anchor is
                     // reset. isFirstPass then records the current pass for the next call.
                     if (isFirstPass && !this.IsSecondPass)
@@ -392,24 +392,24 @@ namespace Dalronia.Layout.Formatting
                     if (offset == -100)
                     {
                         if (pageNumberBase != -1)
-                            s = ((CurrentPage.n0FE4.Value - pageNumberBase) + endIndex).ToString();
+                            s = ((CurrentPage.NumberFormat.Value - pageNumberBase) + endIndex).ToString();
                         else
                         {
-                            s = (CurrentPage.n0FE4.Value + 1).ToString();
+                            s = (CurrentPage.NumberFormat.Value + 1).ToString();
                             pageNumberBase = -1;
                             endIndex = -1;
                         }
                     }
                     else
                     {
-                        // With an explicit start number, the number is n5CB5 plus that offset. A
+                        // With an explicit start number, the number is PageIndex plus that offset. A
                         // PAGE field stores this index and value as the anchor for later pages
                         // without one.
-                        s = (CurrentPage.n5CB5 + offset).ToString();
+                        s = (CurrentPage.PageIndex + offset).ToString();
                         if (text.HasClass("PAGE"))
                         {
-                            pageNumberBase = CurrentPage.n0FE4.Value;
-                            endIndex = CurrentPage.n5CB5 + offset;
+                            pageNumberBase = CurrentPage.NumberFormat.Value;
+                            endIndex = CurrentPage.PageIndex + offset;
                         }
                     }
 
@@ -487,14 +487,14 @@ namespace Dalronia.Layout.Formatting
                         {
                             if (this.FlowsByName.ContainsKey(fieldStr))
                             {
-                                fieldStr = valueStr + (this.FlowsByName[fieldStr.Trim()].n0FE4.Value + 1).ToString();
+                                fieldStr = valueStr + (this.FlowsByName[fieldStr.Trim()].NumberFormat.Value + 1).ToString();
                             }
                         }
                         else
                         {
                             if (this.FlowsByName.ContainsKey(fieldStr.Substring(0, index)))
                             {
-                                fieldStr = valueStr + (this.FlowsByName[fieldStr.Substring(0, index).Trim()].n0FE4.Value + 1).ToString() + fieldStr.Substring(index);
+                                fieldStr = valueStr + (this.FlowsByName[fieldStr.Substring(0, index).Trim()].NumberFormat.Value + 1).ToString() + fieldStr.Substring(index);
                             }
                         }
 
@@ -628,11 +628,11 @@ namespace Dalronia.Layout.Formatting
         {
             if (element != null)
             {
-                // The kind of the parent's n5CCB element overrides the box choice for hash 1700
+                // The kind of the parent's source element overrides the box choice for hash 1700
                 // and hash 2230, before this element's own type is considered.
-                if (element.ParentElement2 != null && element.ParentElement2.Options.n5CCB != null)
+                if (element.ParentElement2 != null && element.ParentElement2.Options.source != null)
                 {
-                    switch (((ContentElement)element.ParentElement2.Options.n5CCB).source.Name.LocalNameHash)
+                    switch (((ContentElement)element.ParentElement2.Options.source).source.Name.LocalNameHash)
                     {
                         case 1700:
                             return new ReportItemBox(this, ContentFactory.ImageAnchored, area, element, (IXmlNode)element, this.GetPlacement(area.Edges, element, state), state);

@@ -131,9 +131,9 @@ namespace Dalronia.Layout.Formatting
                             Double shift = Metrics[Parent.Edges.Over];
                             Metrics[Parent.Edges.Over] = -box.Metrics[Parent.Edges.Under];
                             shift -= Metrics[Parent.Edges.Over];
-                            if (box.RuntimeState.n5FB0 != null && box.RuntimeState.n5FB0.Count > 0)
+                            if (box.RuntimeState.Boxes != null && box.RuntimeState.Boxes.Count > 0)
                             {
-                                RuntimeState.n5FB1 = shift;
+                                RuntimeState.Remaining = shift;
                             }
                         }
                     }
@@ -148,7 +148,7 @@ namespace Dalronia.Layout.Formatting
 
             if (start != null && !start.IsComplete)
             {
-                RuntimeState.n0004.n5B44 = !RuntimeState.n1A38 && !RuntimeState.n5FB3;
+                RuntimeState.Table.pendingFlush = !RuntimeState.IsFinal && !RuntimeState.IsInitialized;
             }
 
             // After layout, grows the element to cover the cursor heights of its children and the
@@ -156,16 +156,16 @@ namespace Dalronia.Layout.Formatting
             // docking grows the over edge.
             if (start != null && start.IsComplete)
             {
-                CellState state = RuntimeState.n345E;
+                CellState state = RuntimeState.Action;
                 if (state != null)
                 {
                     Double height = 0d;
                     foreach (Area child in ChildFrames)
                     {
-                        height += child.Cursor.n5FB5;
+                        height += child.Cursor.Width;
                     }
 
-                    List<Area> anchored = RuntimeState.n5FB0;
+                    List<Area> anchored = RuntimeState.Boxes;
                     if (anchored != null)
                     {
                         foreach (Area item in anchored)
@@ -286,7 +286,7 @@ namespace Dalronia.Layout.Formatting
                     {
                         // The frame that follows this one in its group, not yet rendered: the two
                         // share the border between them.
-                        ReportItemBox previous = (ReportItemBox)Parent.ChildFrames.n5FC1(this);
+                        ReportItemBox previous = (ReportItemBox)Parent.ChildFrames.GetNext(this);
 
                         if (previous != null)
                         {
@@ -397,7 +397,7 @@ namespace Dalronia.Layout.Formatting
 
                                             BoundingRect rect = Metrics.BorderEdges.InflateRect(Origin, current);
 
-                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.n0004, Output.Dest.Document.n19D3.n257D(anchorText, null, true, Content.Context), null));
+                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.n19D3.n257D(anchorText, null, true, Content.Context), null));
                                         }
 
                                         IAttributeValue bookmarkName = Content.source.Parent.Attributes[486539426];
@@ -413,7 +413,7 @@ namespace Dalronia.Layout.Formatting
 
                                             BoundingRect rect = Metrics.BorderEdges.InflateRect(Origin, current);
 
-                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.n0004, Output.Dest.Document.n19D3.n2580(bookmarkText, (InputDocument)Context), null));
+                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.n19D3.n2580(bookmarkText, (InputDocument)Context), null));
                                         }
                                         return;
                                     case 2527:
@@ -429,7 +429,7 @@ namespace Dalronia.Layout.Formatting
 
                                             BoundingRect rect = Metrics.BorderEdges.InflateRect(Origin, current);
 
-                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.n0004, Output.Dest.Document.n19D3.n257D(linkText, null, true, Context), null));
+                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.n19D3.n257D(linkText, null, true, Context), null));
                                         }
                                         return;
                                 }
@@ -494,7 +494,7 @@ namespace Dalronia.Layout.Formatting
                 }
 
                 BoundingRect rect = Metrics.BorderEdges.InflateRect(Origin, current);
-                Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.n0004, Output.Dest.Document.n19D3.n257D(target, null, true, Context), null));
+                Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.n19D3.n257D(target, null, true, Context), null));
             }
         }
 
@@ -593,7 +593,7 @@ namespace Dalronia.Layout.Formatting
 
             // Children of such a breakable group draw nothing here because the parent already drew
             // the grid.
-            if (Content != null && Content.ParentElement2 != null && Content.ParentElement2.source == null && Parent.Definition.Type == ElementKind.Group && Content.ParentElement2.Options.breakable && Content.ParentElement2.Options.n5CCB == null)
+            if (Content != null && Content.ParentElement2 != null && Content.ParentElement2.source == null && Parent.Definition.Type == ElementKind.Group && Content.ParentElement2.Options.breakable && Content.ParentElement2.Options.source == null)
             {
                 return;
             }
@@ -997,8 +997,8 @@ namespace Dalronia.Layout.Formatting
 
         private Boolean IsWhitespaceOnly(TextData text)
         {
-            TextNavigator start = new TextNavigator(Leader.n0137.Clone());
-            TextNavigator end = new TextNavigator(Leader.n0138.Clone());
+            TextNavigator start = new TextNavigator(Leader.Start.Clone());
+            TextNavigator end = new TextNavigator(Leader.End3.Clone());
             while (start.MoveNext(end, 65535))
             {
                 TextData.CharEntry entry = start.Owner.Entries[start.Index];
@@ -1258,7 +1258,7 @@ namespace Dalronia.Layout.Formatting
                         ReportItemBox body = (ReportItemBox)GetParent(ElementKind.Body);
                         // A borderless frame that is not the last in its body is kept with the
                         // next one.
-                        if (body.ChildFrames.n0115.IndexOf(this) != body.ChildFrames.n0115.Count - 1 && Style.Get<Boolean>(Keys.IsBorderless))
+                        if (body.ChildFrames.items.IndexOf(this) != body.ChildFrames.items.Count - 1 && Style.Get<Boolean>(Keys.IsBorderless))
                         {
                             keep = true;
                         }
@@ -1300,7 +1300,7 @@ namespace Dalronia.Layout.Formatting
                     {
                         if (Source2.Name.LocalName.Code == 6036 || Source2.Name.LocalName.Code == 4654)
                         {
-                            DocumentElement2 section = (DocumentElement2)GetParent(ElementKind.Marker).RuntimeState.n602A.n5CD4;
+                            DocumentElement2 section = (DocumentElement2)GetParent(ElementKind.Marker).RuntimeState.Rows.XmlSourceProperty;
                             DocumentElement2 sectionType = section.SelectSingleNode(new int[] { 486544959 });
                             if (sectionType != null && sectionType.Attributes[486545120] != null)
                             {
@@ -1345,7 +1345,7 @@ namespace Dalronia.Layout.Formatting
                 spec.IsParagraph = true;
             }
 
-            if (Definition.Type == ElementKind.Group && Content.source == null && IsPageWideFrame(Content.Options.n5CCB))
+            if (Definition.Type == ElementKind.Group && Content.source == null && IsPageWideFrame(Content.Options.source))
             {
                 spec.IsParagraph = true;
             }
@@ -1416,57 +1416,57 @@ namespace Dalronia.Layout.Formatting
                 // Underlines are skipped for elements whose first child has the TOC class.
                 if (Source2 != null && (Source2.Children3.Count == 0 || !(Source2.Children3[0] is TextElement) || !((TextElement)Source2.Children3[0]).HasClass("TOC")))
                 {
-                    decoration.n6035 = true;
+                    decoration.underline = true;
                     switch (style.Get<ColorPalette2>(Keys.TextAlign))
                     {
                         case ColorPalette2.None:
-                            decoration.n6035 = false;
+                            decoration.underline = false;
                             break;
                         case ColorPalette2.Single:
-                            decoration.n0391 = BorderStyle.Single;
+                            decoration.underlineStyle = BorderStyle.Single;
                             break;
                         case ColorPalette2.Double:
-                            decoration.n0391 = BorderStyle.WideDouble;
+                            decoration.underlineStyle = BorderStyle.WideDouble;
                             break;
                         case ColorPalette2.Thick:
-                            decoration.n0391 = BorderStyle.Thick;
+                            decoration.underlineStyle = BorderStyle.Thick;
                             break;
                         case ColorPalette2.Words:
-                            decoration.n0391 = BorderStyle.Single;
-                            decoration.n6038 = false;
+                            decoration.underlineStyle = BorderStyle.Single;
+                            decoration.underlineContinuous = false;
                             break;
                         case ColorPalette2.Dotted:
-                            decoration.n0391 = BorderStyle.ThinDotted;
+                            decoration.underlineStyle = BorderStyle.ThinDotted;
                             break;
                         case ColorPalette2.DottedHeavy:
-                            decoration.n0391 = BorderStyle.HeavyDotted;
+                            decoration.underlineStyle = BorderStyle.HeavyDotted;
                             break;
                         case ColorPalette2.Dash:
-                            decoration.n0391 = BorderStyle.Dash;
+                            decoration.underlineStyle = BorderStyle.Dash;
                             break;
                         case ColorPalette2.DashedHeavy:
-                            decoration.n0391 = BorderStyle.HeavyDash;
+                            decoration.underlineStyle = BorderStyle.HeavyDash;
                             break;
                         case ColorPalette2.DashLong:
-                            decoration.n0391 = BorderStyle.LongDash;
+                            decoration.underlineStyle = BorderStyle.LongDash;
                             break;
                         case ColorPalette2.DashLongHeavy:
-                            decoration.n0391 = BorderStyle.HeavyLongDash;
+                            decoration.underlineStyle = BorderStyle.HeavyLongDash;
                             break;
                         case ColorPalette2.DotDash:
-                            decoration.n0391 = BorderStyle.DashDot;
+                            decoration.underlineStyle = BorderStyle.DashDot;
                             break;
                         case ColorPalette2.DashDotHeavy:
-                            decoration.n0391 = BorderStyle.HeavyDashDot;
+                            decoration.underlineStyle = BorderStyle.HeavyDashDot;
                             break;
                         case ColorPalette2.DotDotDash:
-                            decoration.n0391 = BorderStyle.NarrowDotDotDash;
+                            decoration.underlineStyle = BorderStyle.NarrowDotDotDash;
                             break;
                         case ColorPalette2.DashDotDotHeavy:
-                            decoration.n0391 = BorderStyle.HeavyDashDotDot;
+                            decoration.underlineStyle = BorderStyle.HeavyDashDotDot;
                             break;
                         default:
-                            decoration.n0391 = BorderStyle.LargeDashed;
+                            decoration.underlineStyle = BorderStyle.LargeDashed;
                             break;
                     }
 
@@ -1475,19 +1475,19 @@ namespace Dalronia.Layout.Formatting
                     {
                         color = ((ContrastColor)color).GetContrastColor(Source2.ElementStyle);
                     }
-                    decoration.n6046 = style.Get<ColorValue>(Keys.Accent) ?? color;
+                    decoration.underlineColor = style.Get<ColorValue>(Keys.Accent) ?? color;
                 }
 
                 if (style.Get<Boolean>(Keys.IsBlock))
                 {
-                    decoration.n6048 = true;
-                    decoration.n6049 = BorderStyle.Single;
+                    decoration.lineThrough = true;
+                    decoration.lineThroughStyle = BorderStyle.Single;
                 }
 
                 if (style.Get<Boolean>(Keys.IsInline))
                 {
-                    decoration.n6048 = true;
-                    decoration.n6049 = BorderStyle.DoubleGap;
+                    decoration.lineThrough = true;
+                    decoration.lineThroughStyle = BorderStyle.DoubleGap;
                 }
 
                 return decoration;
@@ -1697,8 +1697,8 @@ namespace Dalronia.Layout.Formatting
                             ContentElement first = ((List<ContentElement>)Content.Children4)[0];
                             Int32 index = first.GetEndPointer(state.Text).Index;
                             TextData text = state.Text;
-                            text.Entries.n0115[index].CodePoint = leader;
-                            text.Entries.n0115[index].Font = text.Entries.n0115[index].Font.Font.GetGlyph(text.Entries.n0115[index].Font.Font.Encoding.GlyphIndexByCode((Int32)leader));
+                            text.Entries.Items[index].CodePoint = leader;
+                            text.Entries.Items[index].Font = text.Entries.Items[index].Font.Font.GetGlyph(text.Entries.Items[index].Font.Font.Encoding.GlyphIndexByCode((Int32)leader));
                             info.Mode = Anchor2.Middle;
                             break;
                         }
@@ -1845,8 +1845,8 @@ namespace Dalronia.Layout.Formatting
                 ContentElement first = ((List<ContentElement>)Content.Children4)[0];
                 Int32 index = first.GetEndPointer(state.Text).Index;
                 TextData text = state.Text;
-                text.Entries.n0115[index].CodePoint = leader;
-                text.Entries.n0115[index].Font = text.Entries.n0115[index].Font.Font.GetGlyph(text.Entries.n0115[index].Font.Font.Encoding.GlyphIndexByCode((Int32)leader));
+                text.Entries.Items[index].CodePoint = leader;
+                text.Entries.Items[index].Font = text.Entries.Items[index].Font.Font.GetGlyph(text.Entries.Items[index].Font.Font.Encoding.GlyphIndexByCode((Int32)leader));
                 info.Mode = Anchor2.Middle;
             }
 
@@ -2221,7 +2221,7 @@ namespace Dalronia.Layout.Formatting
                                 if (properties.MsoPositionVertical.GetAttribute(Source2) == null)
                                 {
                                     vertical = GetParent(ElementKind.Marker);
-                                    if (vertical.RuntimeState.n0053.n211D == Dalronia.Anchor.Top && !Double.IsNaN(offsets[Side.Top]))
+                                    if (vertical.RuntimeState.Grid.DockingModeProperty == Dalronia.Anchor.Top && !Double.IsNaN(offsets[Side.Top]))
                                     {
                                         vertical = GetParent(ElementKind.Marker);
                                         bounds[Side.Top] = vertical.Metrics.Edges[Side.Top];
@@ -2335,7 +2335,7 @@ namespace Dalronia.Layout.Formatting
                     // the correction is not applied twice.
                     Area marker = GetParent(ElementKind.Marker);
                     Area frame = GetParent(ElementKind.Frame);
-                    Double shift = marker.RuntimeState.n5FB1;
+                    Double shift = marker.RuntimeState.Remaining;
                     if (!Double.IsNaN(shift) && marker.Metrics[Edges.Top] < frame.Origin.Y - frame.Metrics[Edges.Bottom] + shift)
                     {
                         offsets[Side.Top] -= shift;
@@ -3129,12 +3129,12 @@ namespace Dalronia.Layout.Formatting
                     this.ArrangeContent(state);
 
                     Area marker = this.GetParent(ElementKind.Marker);
-                    if (marker.RuntimeState.n5FB0 == null)
-                        marker.RuntimeState.n5FB0 = new List<Area>();
+                    if (marker.RuntimeState.Boxes == null)
+                        marker.RuntimeState.Boxes = new List<Area>();
 
-                    if (!marker.RuntimeState.n5FB0.Contains(this))
+                    if (!marker.RuntimeState.Boxes.Contains(this))
                     {
-                        marker.RuntimeState.n5FB0.Add(this);
+                        marker.RuntimeState.Boxes.Add(this);
                     }
                 }
             }
@@ -3479,7 +3479,7 @@ namespace Dalronia.Layout.Formatting
 
             if (Definition.type == ElementKind.Marker)
             {
-                Dalronia.Anchor docking = RuntimeState.n0053.n211D;
+                Dalronia.Anchor docking = RuntimeState.Grid.DockingModeProperty;
                 if (docking == Dalronia.Anchor.Bottom)
                 {
                     return 2;
