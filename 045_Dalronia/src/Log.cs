@@ -981,12 +981,6 @@ namespace Dalronia
 		}
 
 
-		/// <summary>AdvanceProgress under the hidden name the SVG and VML elements report their share through.</summary>
-		internal void n0336(double used)
-		{
-			AdvanceProgress(used);
-		}
-
 		/// <summary>
 		/// Used is a fraction of the current stage. With FullWeight 0.2 and used 0.5, overall
 		/// progress gains 0.1. Both totals are capped at 1. Needs an open current stage.

@@ -32,12 +32,6 @@ namespace Dalronia
             get { return code; }
         }
 
-        /// <summary>The tag code under the hidden name the style, chart and layout code read.</summary>
-        internal int n1908
-        {
-            get { return code; }
-        }
-
         /// <summary>
         /// Tag name
         /// </summary>

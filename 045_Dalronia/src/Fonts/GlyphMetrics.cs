@@ -40,12 +40,6 @@ namespace Dalronia.Fonts
 			}
 		}
 
-		/// <summary>The glyph's font under the hidden name the Word layout reads.</summary>
-		internal Font n005F
-		{
-			get { return font; }
-		}
-		
 		public Thickness BBox
 		{
 			get

@@ -264,7 +264,7 @@ namespace Dalronia.Formatting
 					break;
 				case 2:
 					Dalronia.Fonts.Font cFont = en.GetFont(text);
-					CharWidthTable lang = en.FontInfo.n2811;
+					CharWidthTable lang = en.FontInfo.Script;
 					// The glyph kind comes from the element's font only when it has both a font
 					// and a width table; otherwise the parent's kind is kept.
 					if (cFont != null && lang != CharWidthTable.Zzzz)
@@ -320,12 +320,12 @@ namespace Dalronia.Formatting
 					Dalronia.Fonts.Font font = en.GetFont(text);
 					// With no width table or no font, the box takes the parent's alignment and
 					// gets no extra offset.
-					if (en.FontInfo.n2811 == CharWidthTable.Zzzz || font == null)
+					if (en.FontInfo.Script == CharWidthTable.Zzzz || font == null)
 					{
 						bbox.Alignment = parent.Style.Kind;
 						break;
 					}
-					bbox.Alignment = font.CharMap.n2A07(en.FontInfo.n2811, orientation.IsVertical);
+					bbox.Alignment = font.CharMap.n2A07(en.FontInfo.Script, orientation.IsVertical);
 					bbox.Offset += parent.Style[bbox.Alignment];
 					break;
 				case 2:
@@ -410,7 +410,7 @@ namespace Dalronia.Formatting
 			{
 				return 0;
 			}
-			IAttributeValue shift = properties.BaselineShift.n25E5((IXmlNode)en);
+			IAttributeValue shift = properties.BaselineShift.GetAttribute((IXmlNode)en);
 			switch (shift.Type)
 			{
 				case 1:

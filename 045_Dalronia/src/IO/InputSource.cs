@@ -322,12 +322,6 @@ namespace Dalronia.IO
 			}
 		}
 
-		/// <summary>Location under the hidden name the MathML layout reads for an element's base URI.</summary>
-		internal string n19CC
-		{
-			get { return Location; }
-		}
-
 		public string ContentType
 		{
 			get

@@ -91,20 +91,6 @@ namespace Dalronia.Publisher {
 			get { return xmlIndex; }
 		}
 
-		// The property table, tag table and URI resolver as the layout code reads them under their
-		// hidden names.
-		internal PropertyTable n1841 {
-			get { return xmlIndex; }
-		}
-
-		internal TagTable n1843 {
-			get { return tagTable; }
-		}
-
-		internal UriResolver n0083 {
-			get { return streams; }
-		}
-
 		public HyphenationCatalog Hyphenation {
 			get { return hyphenation; }
 		}

@@ -32,11 +32,6 @@ namespace Dalronia.Publisher {
 			get { return fontManager; }
 		}
 
-		// The font resolver, as the text layout and shape code call it under its hidden name.
-		internal FontResolver n0046 {
-			get { return fontManager; }
-		}
-
 		public InputDocument LoadDocument(InputSource source, Log log, BoundingRect options) {
 			if (disposed)
 				throw new InvalidOperationException("Object have been already disposed");
@@ -52,15 +47,6 @@ namespace Dalronia.Publisher {
 			if (source != null && !string.IsNullOrEmpty(source.SourceId) && source.IsMarked)
 				documents[source.SourceId] = result;
 			return result;
-		}
-
-		/// <summary>LoadDocument and LoadXmlElement under the hidden name the Word layout calls.</summary>
-		internal InputDocument n2806(InputSource source, Log log, BoundingRect options) {
-			return LoadDocument(source, log, options);
-		}
-
-		internal InputDocument n2806(IXmlNode node, StyleSheet styles, Log log, BoundingRect options, InputDocument parent) {
-			return LoadXmlElement(node, styles, log, options, parent);
 		}
 
 		public InputDocument LoadXmlElement(IXmlNode node, StyleSheet styles, Log log, BoundingRect options, InputDocument parent) {

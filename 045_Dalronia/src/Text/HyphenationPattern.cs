@@ -43,9 +43,6 @@ namespace Dalronia.Text {
 			get { return script; }
 		}
 
-		/// <summary>The script under the hidden name the inline boxes read.</summary>
-		internal CharWidthTable n2811 => script;
-
 		public string ResourceName {
 			get { return resourceName; }
 		}

@@ -71,12 +71,6 @@ namespace Dalronia.Text
             get { return _partiationHyphens; }
         }
 
-        /// <summary>The hyphenation pattern under the hidden name the Word layout reads.</summary>
-        internal HyphenationPattern n280E
-        {
-            get { return _partiationHyphens; }
-        }
-
         public LineFlags Flags
         {
             get { return _flags; }

@@ -8,7 +8,7 @@ namespace Dalronia.Xml
   {
     IXmlNode Parse(System.Xml.XmlReader xml);
   }
-  internal enum NodeKind { Unknown, Element, Text, Comment, Document, HtmlSchema = 5, InputFormatRegistry = 6, PropertyTable = 7, n0087 = InputFormatRegistry, n1841 = PropertyTable, n4D02 = 10, n4D03 = 11 }
+  internal enum NodeKind { Unknown, Element, Text, Comment, Document, HtmlSchema = 5, InputFormatRegistry = 6, PropertyTable = 7, n4D02 = 10, SvgSchema = 11 }
   /// <summary>
   /// Lets a caller see or replace the attribute definition chosen for a child under a given parent.
   /// The caller uses the returned definition.

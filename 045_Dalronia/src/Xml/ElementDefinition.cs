@@ -70,12 +70,6 @@ namespace Dalronia.Xml
             get { return localNameTag.Code; }
         }
 
-        /// <summary>The local name's code under the hidden name the style, page and layout code read.</summary>
-        internal int n3821
-        {
-            get { return localNameTag.Code; }
-        }
-
         public static bool operator ==(ElementDefinition a, ElementDefinition b)
         {
             return CommonUtilities.Equals(a, b);

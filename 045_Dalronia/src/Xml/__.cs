@@ -570,10 +570,6 @@ namespace Dalronia.Xml {
       get { return textState; }
       set { textState = value; }
     }
-    /// <summary>The style sheet under the hidden name the Word layout passes to the session.</summary>
-    internal StyleSheet n2755 {
-      get { return textState; }
-    }
 
     public InputSource Source {
       get { return source; }

@@ -448,7 +448,7 @@ namespace Dalronia.Charting.Formatting
 
             foreach (IXmlNode node in Parent.Children3)
             {
-                if (node.Name.n3821 == 633)
+                if (node.Name.LocalNameHash == 633)
                 {
                     NumberAttribute id = node.Attributes[2615] as NumberAttribute;
                     var attr = node.Attributes[3228];

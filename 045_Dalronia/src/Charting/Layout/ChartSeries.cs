@@ -156,7 +156,7 @@ namespace Dalronia.Charting.Layout
             double value;
             foreach (IXmlNode _nod in cache.Children3)
             {
-                if (_nod.Name.LocalName.n1908 == 4212)
+                if (_nod.Name.LocalName.Code == 4212)
                 {
                     _numPt = (_nod as DocumentElement2);
 
@@ -239,7 +239,7 @@ namespace Dalronia.Charting.Layout
                 HasLabels = true;
                 foreach (IXmlNode _nod in _ptCounted.Children3)
                 {
-                    if (_nod.Name.LocalName.n1908 == 4212)
+                    if (_nod.Name.LocalName.Code == 4212)
                     {
                         _numPt = (_nod as DocumentElement2);
                         if (Int32.TryParse(_nod.Attributes[2627].ToString(), out idx) && _numPt != null)
@@ -269,7 +269,7 @@ namespace Dalronia.Charting.Layout
                 HasLabels = true;
                 foreach (IXmlNode _nod in _pts.Children3)
                 {
-                    if (_nod.Name.LocalName.n1908 == 4212)
+                    if (_nod.Name.LocalName.Code == 4212)
                     {
                         _numPt = (_nod as DocumentElement2);
                         if (Int32.TryParse(_nod.Attributes[2627].ToString(), out idx) && _numPt != null)
@@ -363,7 +363,7 @@ namespace Dalronia.Charting.Layout
                 {
                     // Only per-point override children are read; each needs a parseable index
                     // child, otherwise it is skipped as a whole.
-                    if (_xmlNode.Name.LocalName.n1908 == 1689)
+                    if (_xmlNode.Name.LocalName.Code == 1689)
                     {
                         indexNode = _xmlNode.FindChild(318769731);
                         if (indexNode != null)

@@ -332,10 +332,10 @@ namespace Dalronia.Documents.Theme
             // Element-parent inheritance is skipped for these element name codes and for root
             // nodes.
             if (Node != null && 
-                Node.Name.LocalName.n1908 != 1626 && 
-                Node.Name.LocalName.n1908 != 5683 && 
-                Node.Name.LocalName.n1908 != 2465 &&
-                Node.Name.LocalName.n1908 != 2296 &&
+                Node.Name.LocalName.Code != 1626 && 
+                Node.Name.LocalName.Code != 5683 && 
+                Node.Name.LocalName.Code != 2465 &&
+                Node.Name.LocalName.Code != 2296 &&
                 Node.Parent != null)
             {
                 ((DocumentElement2)Node.Parent).ElementStyle.Resolve();
@@ -449,7 +449,7 @@ namespace Dalronia.Documents.Theme
             {
                 // Once an element with this name code appears in the chain, IncludeMask values
                 // from that point on are ignored; the last accepted one wins.
-                if (candidate.Element != null && candidate.Element.Name.n3821 == 5407)
+                if (candidate.Element != null && candidate.Element.Name.LocalNameHash == 5407)
                     flag = true;
                 if (!flag && candidate.Values.TryGetValue(Keys.IncludeMask.Id, out value))
                     css2 = (int)value;
@@ -475,7 +475,7 @@ namespace Dalronia.Documents.Theme
                         }
                     // For keys bound to an element code, only values up to and including the first
                     // matching element are used; after a second match, values are ignored.
-                    if ((key.ElementCode != 0) && (candidate.Node != null) && ((candidate.Node.Name.n3821) == key.ElementCode))
+                    if ((key.ElementCode != 0) && (candidate.Node != null) && ((candidate.Node.Name.LocalNameHash) == key.ElementCode))
                     {
                         if (!elementMatch.HasValue)
                             elementMatch = true;
@@ -594,7 +594,7 @@ namespace Dalronia.Documents.Theme
             }
             foreach (Style candidate in chain)
             {
-                if ((key.ElementCode != 0) && (candidate.Node != null) && ((candidate.Node.Name.n3821) == key.ElementCode))
+                if ((key.ElementCode != 0) && (candidate.Node != null) && ((candidate.Node.Name.LocalNameHash) == key.ElementCode))
                 {
                     if (!elementMatch.HasValue)
                         elementMatch = true;

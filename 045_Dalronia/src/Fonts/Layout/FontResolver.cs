@@ -285,12 +285,6 @@ namespace Dalronia.Fonts.Layout
 			return font.Kind == CidFontKind.StandardFont;
 		}
 
-		/// <summary>FindFont under the hidden name the layout code calls.</summary>
-		internal Font n2228(FontDescriptor descriptor, int code, out double rank)
-		{
-			return FindFont(descriptor, code, out rank);
-		}
-
 		/// <summary>
 		/// Each family is tried in order; when none gives an early match, the best overall
 		/// candidate that covers the code is taken.

@@ -337,14 +337,14 @@ namespace Dalronia.Formatting.Layout
 						var first = shaper.LastNode ;
 						shaper.AppendText ( text.ToString ( ), ChildFrames [ 0 ].Content.Style ) ;
 						var last = shaper.LastNode ;
-						shaper.BuildLayout ( 0, false, Output.Resources.Resources.n0046 ) ;
-						Context.Output.Dest.n3280 = true ;
+						shaper.BuildLayout ( 0, false, Output.Resources.Resources.FontManager ) ;
+						Context.Output.Dest.IsRecording = true ;
 						ChildFrames [ 0 ].FillBlack ( ) ;
 						double width = last.Size * last.Entry.Font.Width ( WritingOrientation.Default ) * last.Position ;
 						// The gap between glyphs is set so that each glyph occupies exactly one
 						// step, even when the glyph width differs.
 						TextCursor.AssignSpacing ( step - width, first, last ) ;
-						var graphic = Context.Output.Dest.n03CB ( new TextSpan ( first, last ), location.X, location.Y, Edges.Mode ) ;
+						var graphic = Context.Output.Dest.ShowTextAt ( new TextSpan ( first, last ), location.X, location.Y, Edges.Mode ) ;
 						// The graphic width covers every repetition. For example, step 6 with 10
 						// characters gives 60.
 						graphic.Width = step * text.Length ;
@@ -402,19 +402,19 @@ namespace Dalronia.Formatting.Layout
 						{
 							// Take just first element
 							fontSize = element.FontSize ;
-							font = Context.Output.Resources.Resources.n0046.n2228 ( element.Style.FontDescriptor, 9, out scale ) ;
+							font = Context.Output.Resources.Resources.FontManager.FindFont ( element.Style.FontDescriptor, 9, out scale ) ;
 							break ;
 						}
 					}
 					if ( font == null )
 					{
-						font = Context.Output.Resources.Resources.n0046.n2228 ( Content.Style.FontDescriptor, 9, out scale ) ;
+						font = Context.Output.Resources.Resources.FontManager.FindFont ( Content.Style.FontDescriptor, 9, out scale ) ;
 					}
 					// Font units are scaled to the font size. For example, a position of -100 in
 					// 1000 units per em at size 12 gives -1.2.
 					var underlinePosition = ( ( double ) ( font.UnderlinePosition ) / ( double ) ( font.UnitsPerEm ) ) * fontSize ;
 					var underlineThickness = ( ( double ) ( font.UnderlineThickness ) / ( double ) ( font.UnitsPerEm ) ) * fontSize ;
-					var color = style.underlineColor ?? Output.Dest.n3274.n2CBF ;
+					var color = style.underlineColor ?? Output.Dest.GraphicsState.FillColor ;
 					painter.AddPrimary ( startOffset, endOffset, underlinePosition, style.underlineStyle, underlineThickness, color, true ) ;
 				}
 			}

@@ -61,7 +61,7 @@ namespace Dalronia.Formatting.Layout
                     // Font units scale by fontSize / UnitsPerEm; e.g. size 12, position -100, 1000
                     // units per em gives an offset of -1.2.
                     underlineOffset = fontSize * font.UnderlinePosition / font.UnitsPerEm;
-                    underlineColor = options.underlineColor ?? owner.Output.Dest.n3274.n2CBF;
+                    underlineColor = options.underlineColor ?? owner.Output.Dest.GraphicsState.FillColor;
 
                     // When this flag is set the underline is drawn once across the full width;
                     // otherwise PaintSpan draws it span by span.
@@ -84,7 +84,7 @@ namespace Dalronia.Formatting.Layout
                     // Places the line at half the x-height; e.g. size 10, x-height 500, 1000 units
                     // per em gives 2.5.
                     strikeOffset = fontSize * font.XHeight / (2 * font.UnitsPerEm);
-                    strikeColor = options.lineThroughColor ?? owner.Output.Dest.n3274.n2CBF;
+                    strikeColor = options.lineThroughColor ?? owner.Output.Dest.GraphicsState.FillColor;
 
                     if(options.lineThroughContinuous)
                     {
@@ -102,7 +102,7 @@ namespace Dalronia.Formatting.Layout
                     }
                     // Overline sits at the cap height, scaled the same way as the other offsets.
                     overlineOffset = fontSize * font.CapHeight / font.UnitsPerEm;
-                    overlineColor = options.overlineColor ?? owner.Output.Dest.n3274.n2CBF;
+                    overlineColor = options.overlineColor ?? owner.Output.Dest.GraphicsState.FillColor;
 
                     if(options.overlineContinuous)
                     {

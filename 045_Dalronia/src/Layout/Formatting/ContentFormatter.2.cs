@@ -23,7 +23,7 @@ namespace Dalronia.Layout.Formatting
         {
             handled = false;
 
-            switch (node.Name.LocalName.n1908)
+            switch (node.Name.LocalName.Code)
             {
                 case 143:
                     ProcessField(node);
@@ -93,7 +93,7 @@ namespace Dalronia.Layout.Formatting
                         if (((DocumentElement2)node).SelectSingleNode(new int[] { 486543359, 486543774, 486545141 }) != null)
                         {
                             int index = node.Parent.Children3.IndexOf(node);
-                            if (index < node.Parent.Children3.Count - 1 && node.Parent.Children3[index + 1].Name.n3821 == 5407)
+                            if (index < node.Parent.Children3.Count - 1 && node.Parent.Children3[index + 1].Name.LocalNameHash == 5407)
                             {
                                 return;
                             }
@@ -263,7 +263,7 @@ namespace Dalronia.Layout.Formatting
                         }
 
                         bool skipLoad = false;
-                        if (node.Name.LocalName.n1908 == 4305)
+                        if (node.Name.LocalName.Code == 4305)
                         {
                             // Loading is skipped only for name 4305 when attribute 520096256 is of
                             // type 2. Within that, it is skipped if the resolved length is exactly
@@ -271,7 +271,7 @@ namespace Dalronia.Layout.Formatting
                             IAttributeValue heightAttribute = node.Attributes[520096256];
                             if (heightAttribute != null && heightAttribute.Type == 2)
                             {
-                                IAttributeValue length = PublisherSettings.n1841.Width.n25E5(node);
+                                IAttributeValue length = PublisherSettings.XmlIndex.Width.GetAttribute(node);
                                 if (((LengthAttribute)length).GetLength(AttributeKind.None, null, null) == 0d)
                                 {
                                     skipLoad = true;
@@ -288,9 +288,9 @@ namespace Dalronia.Layout.Formatting
                         // content, and each item is replaced in place.
                         if (!skipLoad && !elementMap.ContainsKey(node))
                         {
-                            InputDocument document = Output.n03CA.Resources.n2806(node, node.Info.n2755, Output.Log, (BoundingRect)null, (InputDocument)this);
+                            InputDocument document = Output.Resources.Resources.LoadXmlElement(node, node.Info.TextState, Output.Log, (BoundingRect)null, (InputDocument)this);
                             elementMap.Add(node, document);
-                            foreach (PositionedItem item in document.Pages[0].n27BC)
+                            foreach (PositionedItem item in document.Pages[0].Items)
                             {
                                 DocumentElement2 element = item.Item as DocumentElement2;
                                 if (element != null)
@@ -326,7 +326,7 @@ namespace Dalronia.Layout.Formatting
                         // Reads three levels of parents with no null checks. Wrapping is switched
                         // off when the great-grandparent is named 2296 or 2465, even if the anchor
                         // asked for it.
-                        if (node.Parent.Parent.Parent.Name.n3821 == 2296 || node.Parent.Parent.Parent.Name.n3821 == 2465)
+                        if (node.Parent.Parent.Parent.Name.LocalNameHash == 2296 || node.Parent.Parent.Parent.Name.LocalNameHash == 2465)
                         {
                             wrap = false;
                         }
@@ -378,7 +378,7 @@ namespace Dalronia.Layout.Formatting
                             // children never turn it back off.
                             foreach (DocumentElement2 child in graphic.Children3)
                             {
-                                switch (child.Name.n3821)
+                                switch (child.Name.LocalNameHash)
                                 {
                                     case 6041:
                                     case 6044:
@@ -389,7 +389,7 @@ namespace Dalronia.Layout.Formatting
                                 }
                             }
                         }
-                        if (node.Parent.Parent.Parent.Name.n3821 == 2296 || node.Parent.Parent.Parent.Name.n3821 == 2465)
+                        if (node.Parent.Parent.Parent.Name.LocalNameHash == 2296 || node.Parent.Parent.Parent.Name.LocalNameHash == 2465)
                         {
                             if (graphic != null)
                             {
@@ -790,7 +790,7 @@ namespace Dalronia.Layout.Formatting
             {
                 if ((source = (DocumentElement2)node.Parent.Parent) != null)
                 {
-                    if (node.Parent.Parent.Name.n3821 == 3874)
+                    if (node.Parent.Parent.Name.LocalNameHash == 3874)
                     {
                         if ((source = source.FindChild(486543359)) != null)
                         {
@@ -820,7 +820,7 @@ namespace Dalronia.Layout.Formatting
             {
                 if (((DocumentElement2)node).SelectSingleNode(new int[] { 486543359, 486543918 }) == null)
                 {
-                    if (node.Parent.Name.n3821 == 5436)
+                    if (node.Parent.Name.LocalNameHash == 5436)
                     {
                         return false;
                     }

@@ -50,8 +50,8 @@ namespace Dalronia.Layout.Formatting
                     case Dalronia.Packaging.ContentType.XHTML:
                         // HTML parts (text/html) are parsed as HTML. The embedded stylesheet is applied
                         // before Parse. The styled result is cached and attached under this node.
-                        InputSource reference = InputSource.Create(action.Content, action.Name, null, this.n00B0, oDataAtt.ToString(), false, new UriResolver(false));
-                        HtmlParser parser = new HtmlParser(DocumentStyles.Resolver.Context.RootElement, this.PublisherSettings.n1843, DocumentStyles.Resolver.Context.TopLevelElements, this.PublisherSettings.n1841.Entries);
+                        InputSource reference = InputSource.Create(action.Content, action.Name, null, this.Source, oDataAtt.ToString(), false, new UriResolver(false));
+                        HtmlParser parser = new HtmlParser(DocumentStyles.Resolver.Context.RootElement, this.PublisherSettings.ItemTable, DocumentStyles.Resolver.Context.TopLevelElements, this.PublisherSettings.XmlIndex.Entries);
                         // With no stream, nothing is cached and nothing is attached. The field
                         // then stays empty for this call.
                         if (reference.GetStream() != null)
@@ -98,7 +98,7 @@ namespace Dalronia.Layout.Formatting
                         Stream scriptStream = ToSeekableStream(action.Content);
                         if (scriptStream == null)
                             return;
-                        var docBinary = Package.Open(scriptStream, false, DocumentStyles, PublisherSettings.n1843, PublisherSettings.n0083, PublisherSettings, documentStyles.CoreTypes);
+                        var docBinary = Package.Open(scriptStream, false, DocumentStyles, PublisherSettings.ItemTable, PublisherSettings.Streams, PublisherSettings, documentStyles.CoreTypes);
                         if (docBinary == null)
                             return;
 
@@ -336,7 +336,7 @@ namespace Dalronia.Layout.Formatting
         /// </summary>
         public override bool TryGetSpacing(ContentElement element, out bool isSpacing)
         {
-            if (element.source.Name.LocalName.n1908 == 5302 && element.source.Children3.Count != 0)
+            if (element.source.Name.LocalName.Code == 5302 && element.source.Children3.Count != 0)
             {
                 var text = element.source.Children3[0] as TextElement;
                 if (text != null && text.HasClass(string.Empty))
@@ -368,7 +368,7 @@ namespace Dalronia.Layout.Formatting
         }
         public override string GetNodeName(ContentElement element)
         {
-            if (element.source.Name.LocalName.n1908 == 5302 && element.source.Children3.Count != 0)
+            if (element.source.Name.LocalName.Code == 5302 && element.source.Children3.Count != 0)
             {
                 // UserData picks which child field this element shows. Null means the first child.
                 var text = element.source.Children3[(int)(element.UserData ?? 0)] as TextElement;
@@ -541,7 +541,7 @@ namespace Dalronia.Layout.Formatting
             {
                 return ((FormattedTextElement)(source.source)).Text;
             }
-            switch (source.source.Name.LocalName.n1908)
+            switch (source.source.Name.LocalName.Code)
             {
                 case 1:
                     return ((TextElement)(source.source)).Text;
@@ -601,7 +601,7 @@ namespace Dalronia.Layout.Formatting
             if (element == null || element.Kind != ElementKind.Image)
                 return false;
 
-            switch (element.source.Name.LocalName.n1908)
+            switch (element.source.Name.LocalName.Code)
             {
                 case 1213:
                 case 2384:
@@ -612,8 +612,8 @@ namespace Dalronia.Layout.Formatting
                 case 4305:
                 case 4482:
                 case 4737:
-                    PropertyTable validResults = PublisherSettings.n1841;
-                    if (validResults.Position.n25E5(element.source) != null && validResults.Position.n25E5(element.source).Type == 3)
+                    PropertyTable validResults = PublisherSettings.XmlIndex;
+                    if (validResults.Position.GetAttribute(element.source) != null && validResults.Position.GetAttribute(element.source).Type == 3)
                         return false;
                     return true;
                 case 1700:
@@ -660,7 +660,7 @@ namespace Dalronia.Layout.Formatting
                     case ElementKind.Frame:
                         return new ReportItemBox(this, ContentFactory.FrameFactory, area, element, this.GetPlacement(area.Edges, element, state), state);
                     case ElementKind.Image:
-                        switch (element.source.Name.LocalName.n1908)
+                        switch (element.source.Name.LocalName.Code)
                         {
                             case 1213:
                             case 2384:
@@ -744,7 +744,7 @@ namespace Dalronia.Layout.Formatting
 
             if (element != null && element.source != null)
             {
-                switch (element.source.Name.LocalName.n1908)
+                switch (element.source.Name.LocalName.Code)
                 {
                     case 5436:
                         Style style = ((DocumentElement2)(element.source)).ElementStyle;
@@ -758,13 +758,13 @@ namespace Dalronia.Layout.Formatting
                         break;
                     case 5683:
                         DocumentElement2 parent = (DocumentElement2)(element.source.Parent);
-                        PropertyTable valid = PublisherSettings.n1841;
+                        PropertyTable valid = PublisherSettings.XmlIndex;
                         // Rotation applies only when the parent has hash 5468 and its LayoutFlow
                         // Type is 1. The alternate flow with Type 2 picks +90; anything else picks
                         // −90.
-                        if (parent.Name.LocalName.n1908 == 5468 && valid.LayoutFlow.n25E5(parent) != null && valid.LayoutFlow.n25E5(parent).Type == 1)
+                        if (parent.Name.LocalName.Code == 5468 && valid.LayoutFlow.GetAttribute(parent) != null && valid.LayoutFlow.GetAttribute(parent).Type == 1)
                         {
-                            if (valid.MsoLayoutFlowAlt.n25E5(parent) != null && valid.MsoLayoutFlowAlt.n25E5(parent).Type == 2)
+                            if (valid.MsoLayoutFlowAlt.GetAttribute(parent) != null && valid.MsoLayoutFlowAlt.GetAttribute(parent).Type == 2)
                                 return WritingOrientation.Create(orientation.Angle + 90, valign);
                             else
                                 return WritingOrientation.Create(orientation.Angle - 90, valign);
@@ -841,7 +841,7 @@ namespace Dalronia.Layout.Formatting
             ContentElement target = null;
             if (((IXmlNode)element).Name != null)
             {
-                if (((IXmlNode)element).Name.LocalName.n1908 == 4654)
+                if (((IXmlNode)element).Name.LocalName.Code == 4654)
                     return FindTrailingMarker(element);
             }
 
@@ -854,7 +854,7 @@ namespace Dalronia.Layout.Formatting
                     target = StripEmptyMarkers(child);
                 // Children with no source are always kept. The recursion above still visits
                 // children that get removed.
-                if (child.source == null || ((IXmlNode)child).Name.LocalName.n1908 != 4654)
+                if (child.source == null || ((IXmlNode)child).Name.LocalName.Code != 4654)
                     list.Add(child);
             }
             // The collection is rebuilt only when something was removed, which keeps the original

@@ -118,7 +118,7 @@ namespace Dalronia.Layout.Formatting {
             if (stream == null) return;
 
             Package doc = Package.Open(
-                stream, false, DocumentStyles, PublisherSettings.n1843, PublisherSettings.n0083, PublisherSettings, documentStyles.CoreTypes);
+                stream, false, DocumentStyles, PublisherSettings.ItemTable, PublisherSettings.Streams, PublisherSettings, documentStyles.CoreTypes);
             if (doc != null) {
                 PackagePart documentSheet = null;
                 // Only the first document-sheet relationship is followed.

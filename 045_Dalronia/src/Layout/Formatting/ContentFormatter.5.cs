@@ -119,11 +119,11 @@ namespace Dalronia.Layout.Formatting
                     // only grows.
                     foreach (IXmlNode var in sheet.Children3)
                     {
-                        if (var.Name.n3821 == 0x122E)
+                        if (var.Name.LocalNameHash == 0x122E)
                         {
                             foreach (IXmlNode inner in var.Children3)
                             {
-                                if (inner.Name.n3821 == 0x8f)
+                                if (inner.Name.LocalNameHash == 0x8f)
                                 {
                                     childrenTemp.Add(inner);
                                 }
@@ -572,7 +572,7 @@ namespace Dalronia.Layout.Formatting
             bool next = false;
             foreach (DocumentElement2 var in from.Children3)
             {
-                switch (var.Name.n3821)
+                switch (var.Name.LocalNameHash)
                 {
                     case 0x200:
                         List<DocumentElement2> nested = CollectSiblings(var);
@@ -607,7 +607,7 @@ namespace Dalronia.Layout.Formatting
             DocumentElement2 result = null;
             foreach (DocumentElement2 var in from.Children3)
             {
-                switch (var.Name.n3821)
+                switch (var.Name.LocalNameHash)
                 {
                     case 0x200:
                         result = FindTargetNode(var);
@@ -634,7 +634,7 @@ namespace Dalronia.Layout.Formatting
             foreach (DocumentElement2 var in variableXdmNodes)
             {
                 prepare = true;
-                switch (var.Name.n3821)
+                switch (var.Name.LocalNameHash)
                 {
                     case 0x840:
                     case 0x109E:
@@ -707,7 +707,7 @@ namespace Dalronia.Layout.Formatting
         {
             foreach (Dalronia.Xml.IXmlNode var in node.Children3)
             {
-                switch (var.Name.n3821)
+                switch (var.Name.LocalNameHash)
                 {
                     case 0xf22:
                         MergeSiblingPairs((DocumentElement2)var);
@@ -732,10 +732,10 @@ namespace Dalronia.Layout.Formatting
                 if (i == 0)
                     return;
                 DocumentElement2 current = (DocumentElement2)tableNode.Children3[i];
-                if (current.Name.n3821 != 0x109E)
+                if (current.Name.LocalNameHash != 0x109E)
                     return;
                 DocumentElement2 next = (DocumentElement2)tableNode.Children3[i + 1];
-                if (next.Name.n3821 != 0x109E)
+                if (next.Name.LocalNameHash != 0x109E)
                     return;
                 if (IsWordBoundary(next, current))
                 {
@@ -755,7 +755,7 @@ namespace Dalronia.Layout.Formatting
 
             foreach (DocumentElement2 var in oldTableRow.Children3)
             {
-                if (var.Name.n3821 == 0x14B6)
+                if (var.Name.LocalNameHash == 0x14B6)
                 {
                     foreach (TextElement var2 in var.Children3)
                     {

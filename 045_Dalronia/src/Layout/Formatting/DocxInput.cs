@@ -95,7 +95,7 @@ namespace Dalronia.Layout.Formatting
 			{
 				ContentFormatter formatter = new ContentFormatter(source, application, output, hs, bounds);
 				formatter.Finish();
-				formatter.WriteOutput(output.Resources, output.Resources.n0073);
+				formatter.WriteOutput(output.Resources, output.Resources.Annotations);
 				formatter.Run();
 				result = formatter;
 			}

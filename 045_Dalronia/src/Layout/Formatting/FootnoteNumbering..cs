@@ -51,13 +51,13 @@ namespace Dalronia.Layout.Formatting {
         public String GetLabel(Dalronia.Xml.IXmlNode node) {
             Int32 number = 0;
 
-            switch (node.Name.LocalName.n1908) {
+            switch (node.Name.LocalName.Code) {
                 case 2235:
                     // find the enclosing content element
                     Dalronia.Xml.IXmlNode element = node;
                     // This walks up to the nearest ancestor-or-self with this name, so a marker
                     // nested at any depth is resolved to its containing element.
-                    while (element.Name.LocalName.n1908 != 2230)
+                    while (element.Name.LocalName.Code != 2230)
                         element = element.Parent;
 
                     // Elements without a number attribute get a number from their Id. Ids are
@@ -149,7 +149,7 @@ namespace Dalronia.Layout.Formatting {
                 return;
 
             foreach (DocumentElement2 element in node.Children3) {
-                switch (element.Name.n3821) {
+                switch (element.Name.LocalNameHash) {
                     case 3680:
                         this.Style = (StringTable) element.Attributes[0x1D0016E0].Type;
                         break;

@@ -239,11 +239,11 @@ namespace Dalronia.Layout.Formatting
                             {
                                 // The depth counter is incremented here; the lookup below uses
                                 // depth - 1 to read the same key back.
-                                this.Context.Output.n03CA.n0077[name.ToString() + (this.Context4.depth++).ToString(), Context].AddPosition(view, view.GraphicsState.StrokeTransformField.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
+                                this.Context.Output.Resources.NamedRegistry[name.ToString() + (this.Context4.depth++).ToString(), Context].AddPosition(view, view.GraphicsState.StrokeTransformField.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
                                 if (this.Context4.inputSettings.BookmarksSource == "Bookmarks")
                                 {
-                                    NavigationItem target = Context.Output.n03CA.n0077[name.ToString() + (this.Context4.depth - 1).ToString(), Context];
-                                    Context.Output.n03CA.n0073.Add(name.ToString(), (InputDocument)Context, new GotoStatement(target, Context));
+                                    NavigationItem target = Context.Output.Resources.NamedRegistry[name.ToString() + (this.Context4.depth - 1).ToString(), Context];
+                                    Context.Output.Resources.Annotations.Add(name.ToString(), (InputDocument)Context, new GotoStatement(target, Context));
                                 }
                             }
                         }
@@ -313,13 +313,13 @@ namespace Dalronia.Layout.Formatting
                             PageView view = this.Context.Output.Dest as PageView;
                             if (view != null)
                             {
-                                OutlineAnchor anchor = Context.Output.n03CA.n0077[text + (Context4.depth++).ToString(), Context];
+                                OutlineAnchor anchor = Context.Output.Resources.NamedRegistry[text + (Context4.depth++).ToString(), Context];
                                 anchor.AddPosition(view, view.GraphicsState.StrokeTransformField.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
                                 GotoStatement target = new GotoStatement(anchor, Context);
 
                                 if (Context4.levelStack.Count == 0)
                                 {
-                                    Bookmark bookmark = Context.Output.n03CA.n0073.Add(text, (InputDocument)Context, target);
+                                    Bookmark bookmark = Context.Output.Resources.Annotations.Add(text, (InputDocument)Context, target);
 
                                     Context4.levelStack.Push(level);
                                     Context4.colorStack.Push(bookmark);
@@ -348,7 +348,7 @@ namespace Dalronia.Layout.Formatting
                                     }
                                     else
                                     {
-                                        parentBookmark = Context.Output.n03CA.n0073.Add(text, (InputDocument)Context, target);
+                                        parentBookmark = Context.Output.Resources.Annotations.Add(text, (InputDocument)Context, target);
                                     }
 
                                     Context4.levelStack.Push(level);
@@ -397,7 +397,7 @@ namespace Dalronia.Layout.Formatting
 
                                             BoundingRect rect = Metrics.BorderEdges.InflateRect(Origin, current);
 
-                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.n19D3.n257D(anchorText, null, true, Content.Context), null));
+                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.Registry.AddTextStyle(anchorText, null, true, Content.Context), null));
                                         }
 
                                         IAttributeValue bookmarkName = Content.source.Parent.Attributes[486539426];
@@ -413,7 +413,7 @@ namespace Dalronia.Layout.Formatting
 
                                             BoundingRect rect = Metrics.BorderEdges.InflateRect(Origin, current);
 
-                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.n19D3.n2580(bookmarkText, (InputDocument)Context), null));
+                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.Registry.AddFont(bookmarkText, (InputDocument)Context), null));
                                         }
                                         return;
                                     case 2527:
@@ -429,7 +429,7 @@ namespace Dalronia.Layout.Formatting
 
                                             BoundingRect rect = Metrics.BorderEdges.InflateRect(Origin, current);
 
-                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.n19D3.n257D(linkText, null, true, Context), null));
+                                            Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.Registry.AddTextStyle(linkText, null, true, Context), null));
                                         }
                                         return;
                                 }
@@ -472,7 +472,7 @@ namespace Dalronia.Layout.Formatting
                         {
                             PageView view = this.Context.Output.Dest as PageView;
                             if (view != null)
-                                this.Context.Output.n03CA.n0077[name.ToString(), Context].AddPosition(view, view.GraphicsState.StrokeTransformField.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
+                                this.Context.Output.Resources.NamedRegistry[name.ToString(), Context].AddPosition(view, view.GraphicsState.StrokeTransformField.Transform(Metrics.BorderEdges.InflateRect(Origin, current)).BBox);
                         }
                     }
                 }
@@ -494,7 +494,7 @@ namespace Dalronia.Layout.Formatting
                 }
 
                 BoundingRect rect = Metrics.BorderEdges.InflateRect(Origin, current);
-                Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.n19D3.n257D(target, null, true, Context), null));
+                Output.Dest.Paths.Add(new Link(rect, GetParent(ElementKind.Marker).RuntimeState.Table, Output.Dest.Document.Registry.AddTextStyle(target, null, true, Context), null));
             }
         }
 
@@ -937,7 +937,7 @@ namespace Dalronia.Layout.Formatting
                     {
                         if (navigator.Entry.Font != null)
                         {
-                            font = navigator.Entry.Font.n005F;
+                            font = navigator.Entry.Font.Font;
                             fontSize = navigator.Size;
                             break;
                         }
@@ -946,7 +946,7 @@ namespace Dalronia.Layout.Formatting
                     if (font == null)
                     {
                         Double scale;
-                        font = Output.n03CA.Resources.n0046.n2228(Content.Style.FontDescriptor, 46, out scale);
+                        font = Output.Resources.Resources.FontManager.FindFont(Content.Style.FontDescriptor, 46, out scale);
                         fontSize = Content.FontSize;
                     }
 
@@ -1532,7 +1532,7 @@ namespace Dalronia.Layout.Formatting
             CharSpan span = Glyph;
             if (span == null)
             {
-                HyphenationPattern pattern = Content.Style.n280E;
+                HyphenationPattern pattern = Content.Style.Shadow;
                 Glyph = span = new CharSpan(2, 2, pattern);
             }
             return span;
@@ -1872,7 +1872,7 @@ namespace Dalronia.Layout.Formatting
             ColumnSet columns = this.GetProperty<ColumnSet>(PropertyKey.Decoration, null);
             if (columns.Input.BBox.Width > 0d && columns.Input.BBox.Height > 0d)
             {
-                foreach (PositionedItem item in columns.Input.n27BC)
+                foreach (PositionedItem item in columns.Input.Items)
                 {
                     ContentElement element = item.Item as ContentElement;
                     if (element != null)
@@ -1898,7 +1898,7 @@ namespace Dalronia.Layout.Formatting
                         Boolean fitShape = false;
                         if (element.source != null && element.source.Parent != null)
                         {
-                            IAttributeValue fit = Context.PublisherSettings.n1841.MsoFitShapeToText.GetAttribute(element.source.Parent);
+                            IAttributeValue fit = Context.PublisherSettings.XmlIndex.MsoFitShapeToText.GetAttribute(element.source.Parent);
                             if (fit != null && fit.Type == 1)
                             {
                                 fitShape = true;
@@ -1981,24 +1981,24 @@ namespace Dalronia.Layout.Formatting
                     IAttributeValue relative = node.Attributes[520096256];
                     if (relative != null && relative.Type == 2)
                     {
-                        IAttributeValue width = Context.PublisherSettings.n1841.Width.GetAttribute(node);
+                        IAttributeValue width = Context.PublisherSettings.XmlIndex.Width.GetAttribute(node);
                         LengthAttribute percent = (LengthAttribute)node.Attributes[520096264];
                         if (percent != null)
                         {
                             // A relative percent width is stored in thousandths: width 600 and
                             // value 500 gives 300.
-                            node.Attributes[(AttributeDefinition)Context.PublisherSettings.n1841.WidthReal] = new NumberAttribute(GetParent(ElementKind.Root2).Metrics.edges.GetSpan(Edges.End) * percent.GetLength(AttributeKind.None, null, null) / 1000d, AttributeKind.Percent);
+                            node.Attributes[(AttributeDefinition)Context.PublisherSettings.XmlIndex.WidthReal] = new NumberAttribute(GetParent(ElementKind.Root2).Metrics.edges.GetSpan(Edges.End) * percent.GetLength(AttributeKind.None, null, null) / 1000d, AttributeKind.Percent);
                         }
                         else if (((LengthAttribute)width).GetLength(AttributeKind.None, null, null) == 0d)
                         {
-                            node.Attributes[(AttributeDefinition)Context.PublisherSettings.n1841.WidthReal] = new NumberAttribute(GetParent(ElementKind.Root2).Metrics.edges.GetSpan(Edges.End), AttributeKind.Percent);
+                            node.Attributes[(AttributeDefinition)Context.PublisherSettings.XmlIndex.WidthReal] = new NumberAttribute(GetParent(ElementKind.Root2).Metrics.edges.GetSpan(Edges.End), AttributeKind.Percent);
                         }
                     }
                 }
 
                 if (!Context4.elementMap.ContainsKey(node))
                 {
-                    set.Input = Output.n03CA.Resources.n2806(node, node.Info.n2755, Output.Log, (BoundingRect)null, (InputDocument)Context).Pages[0];
+                    set.Input = Output.Resources.Resources.LoadXmlElement(node, node.Info.TextState, Output.Log, (BoundingRect)null, (InputDocument)Context).Pages[0];
                 }
                 else
                 {
@@ -2008,7 +2008,7 @@ namespace Dalronia.Layout.Formatting
 
             if (set.Input == null)
             {
-                set.Input = Output.n03CA.Resources.n2806((InputSource)null, Output.Log, (BoundingRect)null).Pages[0];
+                set.Input = Output.Resources.Resources.LoadDocument((InputSource)null, Output.Log, (BoundingRect)null).Pages[0];
             }
 
             if (node != null && node.Name.LocalName.Code == 3724)
@@ -2048,7 +2048,7 @@ namespace Dalronia.Layout.Formatting
             offsets = new Thickness(Double.NaN);
             Thickness bounds = new Thickness(Double.NaN);
             origin = default(Vector2D);
-            PropertyTable properties = Context.PublisherSettings.n1841;
+            PropertyTable properties = Context.PublisherSettings.XmlIndex;
             Area horizontal, vertical;
 
             switch (Source2.Name.LocalName.Code)
@@ -2896,7 +2896,7 @@ namespace Dalronia.Layout.Formatting
             if (Content != null && Content.source != null)
             {
                 DocumentElement2 properties = ((DocumentElement2)Content.source).FindChild(117445980);
-                if (properties != null && Context.PublisherSettings.n1841.LayoutFlow.GetAttribute(properties) != null)
+                if (properties != null && Context.PublisherSettings.XmlIndex.LayoutFlow.GetAttribute(properties) != null)
                 {
                     return false;
                 }
@@ -2923,7 +2923,7 @@ namespace Dalronia.Layout.Formatting
         {
             base.SetupLayoutBounds(info);
             Double left, right, top, bottom;
-            PropertyTable properties = Context.PublisherSettings.n1841;
+            PropertyTable properties = Context.PublisherSettings.XmlIndex;
 
             if (this.Definition.Type == ElementKind.Row)
             {
@@ -3058,7 +3058,7 @@ namespace Dalronia.Layout.Formatting
             if (Content == null)
                 return null;
 
-            PropertyTable properties = Context.PublisherSettings.n1841;
+            PropertyTable properties = Context.PublisherSettings.XmlIndex;
 
             Double offset = 0d;
             if (Definition.Transparent)
@@ -3475,7 +3475,7 @@ namespace Dalronia.Layout.Formatting
 
         protected internal override Int32 GetDisplayAlign()
         {
-            PropertyTable properties = Context.PublisherSettings.n1841;
+            PropertyTable properties = Context.PublisherSettings.XmlIndex;
 
             if (Definition.type == ElementKind.Marker)
             {

@@ -120,7 +120,7 @@ namespace Dalronia.Layout.TextPaths
             this.Geometry.Children.Add(new ColorAttribute(this.StrokeColor, null));
             this.AddStops(space, amount, reversed, this.Geometry, context);
             GradientColor gradient = new GradientColor(space, 1);
-            return gradient.Apply(context.Output.GraphicsState.n3276.Transform((IQuadrilateral)bounds), new GradientColor.ColorTransform(KeepColor));
+            return gradient.Apply(context.Output.GraphicsState.FillTransform.Transform((IQuadrilateral)bounds), new GradientColor.ColorTransform(KeepColor));
         }
         
         /// <summary>

@@ -78,11 +78,11 @@ namespace Dalronia.Layout.TextPaths
             cascade.ApplyStylesRecursive(node, PrintFlags.Default, true);
             // The index is added only if absent, so processing the same node twice does not add a
             // duplicate key.
-            if (!node.Info.Extensions.Keys.Contains(NodeKind.n1841))
+            if (!node.Info.Extensions.Keys.Contains(NodeKind.PropertyTable))
             {
-                node.Info.Extensions.Add(NodeKind.n1841, this.registry.XmlIndex);
+                node.Info.Extensions.Add(NodeKind.PropertyTable, this.registry.XmlIndex);
             }
-            ElementRenderer renderer = new ElementRenderer(node.Info, bounds, this.schemaLoader, this.uriResolver, output.Resources.n0001, output.Log);
+            ElementRenderer renderer = new ElementRenderer(node.Info, bounds, this.schemaLoader, this.uriResolver, output.Resources.Configuration, output.Log);
             // The page starts with inverted bounds so that drawing can grow them. The caller's
             // bounds have already been handed to the renderer above.
             bounds = BoundingRect.CreateInverted();

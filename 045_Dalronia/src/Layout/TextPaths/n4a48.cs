@@ -78,7 +78,7 @@ namespace Dalronia.Layout.TextPaths
                 int n = FindRoot(this).GroupSize;
                 // Each member reports its share of the root group. For example, GroupSize 4 logs
                 // 0.25. GroupSize 0 logs 0 and avoids dividing by zero.
-                context.Log.n0336(n == 0 ? 0.0 : 1.0 / n);
+                context.Log.AdvanceProgress(n == 0 ? 0.0 : 1.0 / n);
             }
         }
 

@@ -25,9 +25,6 @@ namespace Dalronia.Publisher.Input
 		/// </summary>
 		public List<PositionedItem> Items = new List<PositionedItem>();
 
-		// The same list, as the layout code reads it under its hidden name.
-		internal List<PositionedItem> n27BC { get { return Items; } }
-
 		#region DrawingContext Members
 
 		public DrawingContext(InputDocument document, BoundingRect bounds)

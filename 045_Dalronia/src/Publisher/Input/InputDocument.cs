@@ -36,10 +36,5 @@ namespace Dalronia.Publisher.Input
                 return source;
             }
         }
-
-        /// <summary>The document's source under the hidden name the Word layout passes as a parent source.</summary>
-        internal InputSource n00B0 {
-            get { return source; }
-        }
     }
 }

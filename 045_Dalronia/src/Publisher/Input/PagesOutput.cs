@@ -78,11 +78,6 @@ namespace Dalronia.Publisher.Input
 			get { return this.context; }
 		}
 
-		public OutputContext n03CA
-		{
-			get { return this.context; }
-		}
-
 		public Log Log
 		{
 			get { return this.log; }

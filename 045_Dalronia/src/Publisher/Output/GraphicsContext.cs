@@ -61,13 +61,6 @@ namespace Dalronia.Publisher.Output
 			get { return context; }
 		}
 
-		// The output context, graphics state, text flag and text drawing as the layout code calls
-		// them under their hidden names.
-		internal OutputContext n03CA { get { return context; } }
-		internal Dalronia.Publisher.Output.Graphics.GraphicsStyle n3274 { get { return GraphicsState; } }
-		internal bool n3280 { get { return IsRecording; } set { IsRecording = value; } }
-		internal TextGraphic n03CB(TextSpan text, double x, double y, TextAlignment alignment) { return ShowTextAt(text, x, y, alignment); }
-
 		public virtual InputSession Resources
 		{
 			get { return context.resourceManager; }

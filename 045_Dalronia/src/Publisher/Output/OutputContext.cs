@@ -191,12 +191,6 @@ namespace Dalronia.Publisher.Output
             get { return namedRegistry; }
         }
 
-        // The registries, bookmarks and settings as the layout and input code read them under
-        // their hidden names.
-        internal ResourceRegistry n19D3 { get { return registry; } }
-        internal DestinationRegistry n0077 { get { return namedRegistry; } }
-        internal AnnotationCollection n0073 { get { return Annotations; } }
-        internal SettingsCollection n0001 { get { return Configuration; } }
         public InputSession Resources
         {
             get { return resourceManager; }

@@ -33,9 +33,6 @@ namespace Dalronia.Publisher.Output
 
         OutputContext Resources { get; }
 
-        // The same output context, as the layout code reads it under its hidden name.
-        OutputContext n03CA { get; }
-
         Log Log { get; }
 
         Dalronia.Publisher.Input.InputDocument Parent { get; set; }

@@ -404,7 +404,7 @@ namespace Dalronia.Publisher.Output
             StrokePath();
 
             // The layout is built after both spans are shown, using the default resource context.
-            shaper.BuildLayout(0, false, Resources.n0046);
+            shaper.BuildLayout(0, false, Resources.FontManager);
             BoundingRect linkBounds = new BoundingRect(linkLeft, linkBottom, linkLeft + underlineWidth, linkBottom + linkHeight);
             Link messageLink = new Link(linkBounds, null, Document.Registry.AddTextStyle("http://www.vendor.example/", null, true, null), null);
             Paths.Add(messageLink);

@@ -94,11 +94,6 @@ namespace Dalronia.Publisher.Output
 			get { return this.context; }
 		}
 
-		public OutputContext n03CA
-		{
-			get { return this.context; }
-		}
-
 		public Log Log
 		{
 			get { return this.log; }

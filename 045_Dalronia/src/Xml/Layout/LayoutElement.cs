@@ -192,7 +192,7 @@ namespace Dalronia.Xml.Layout {
 		#region Public Properties
 		public string BaseURI {
 			get {
-				return this.Info.Source.n19CC;
+				return this.Info.Source.Location;
 			}
 		}
 

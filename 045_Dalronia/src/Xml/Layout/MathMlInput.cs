@@ -108,10 +108,10 @@ namespace Dalronia.Xml.Layout {
 				// Assumes the root is a LayoutElement; any other root gives null and the next line
 				// throws.
 				LayoutElement style = root as LayoutElement;
-                style.Initialize(output.Resources.n0001);
+                style.Initialize(output.Resources.Configuration);
 				Dalronia.Text.TextShaper doc = new Dalronia.Text.TextShaper();
 				style.Measure(doc);
-				doc.BuildLayout(0, false, output.Resources.Resources.n0046);
+				doc.BuildLayout(0, false, output.Resources.Resources.FontManager);
 				HorizontalRowLayout render = new HorizontalRowLayout(style, null, null);
 				render.Settings = schema;
 				render.Format();

@@ -55,14 +55,14 @@ namespace Dalronia.Xml.Svg
 
 			// The schema is fetched from the input format registry only once per parse context and
 			// cached under this key, so later elements reuse the same instance.
-			if(!parseContext.Extensions.ContainsKey(NodeKind.n4D03))
+			if(!parseContext.Extensions.ContainsKey(NodeKind.SvgSchema))
 			{
-				Dalronia.Publisher.InputFormatRegistry registry = (Dalronia.Publisher.InputFormatRegistry) parseContext.Extensions[NodeKind.n0087];
+				Dalronia.Publisher.InputFormatRegistry registry = (Dalronia.Publisher.InputFormatRegistry) parseContext.Extensions[NodeKind.InputFormatRegistry];
 				SvgInput template = (SvgInput) registry.GetFormat(SvgInput.DisplayName);
-				parseContext.Extensions.Add(NodeKind.n4D03, template.StyleResolver);
+				parseContext.Extensions.Add(NodeKind.SvgSchema, template.StyleResolver);
 			}
 
-			Schema = (SvgSchema) parseContext.Extensions[NodeKind.n4D03];
+			Schema = (SvgSchema) parseContext.Extensions[NodeKind.SvgSchema];
 		}
 		#endregion
 

@@ -461,7 +461,7 @@ namespace Dalronia.Drawing.WMF.Options {
             TextCursor tk = t.LastNode;
             t.AppendText(System.Text.Encoding.ASCII.GetString(text), typeface);
             TextCursor tk2 = t.LastNode;
-            t.BuildLayout(0, false, Canvas.Document.Resources.n0046);
+            t.BuildLayout(0, false, Canvas.Document.Resources.FontManager);
             Canvas.ShowTextAt(new TextSpan(tk, tk2), ToX(x), ToY(y) - CurrentTypeface.FontSize, TextAlignment.n03CF);
             Canvas.RestoreTo(tm);
         }
@@ -968,7 +968,7 @@ namespace Dalronia.Drawing.WMF.Options {
             TextCursor tk = t.LastNode;
             t.AppendText(System.Text.Encoding.ASCII.GetString(text), typeface);
             TextCursor tk2 = t.LastNode;
-            t.BuildLayout(0, false, Canvas.Document.Resources.n0046);
+            t.BuildLayout(0, false, Canvas.Document.Resources.FontManager);
             Canvas.ShowTextAt(new TextSpan(tk, tk2), ToX(x), ToY(y) - CurrentTypeface.FontSize, TextAlignment.n0428);
             Canvas.RestoreTo(tm);
         }

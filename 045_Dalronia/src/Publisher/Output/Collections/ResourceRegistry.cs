@@ -48,16 +48,6 @@ namespace Dalronia.Publisher.Output.Collections
 			return gotoLinks.Entries[index].Key;
 		}
 
-		// The link makers as the layout and SVG code call them under their hidden names.
-		internal ExternalReference n257D(string url,NavigationItem element,bool newWindow,InputDocument source)
-		{
-			return AddTextStyle(url,element,newWindow,source);
-		}
-		internal GotoStatement n2580(string name,InputDocument source)
-		{
-			return AddFont(name,source);
-		}
-
 		public ExternalReference AddTextStyle(string url,NavigationItem element,bool newWindow,InputDocument source)
 		{
 			return Add(new ExternalReference(element,newWindow,url,source));

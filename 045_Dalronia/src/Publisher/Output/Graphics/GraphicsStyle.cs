@@ -165,10 +165,6 @@ namespace Dalronia.Publisher.Output.Graphics
             get { return FillTransformField; }
         }
 
-        // The fill colour and fill transform as the layout code reads them under their hidden names.
-        internal ColorValue n2CBF { get { return FillColor; } }
-        internal AffineMatrix n3276 { get { return FillTransform; } }
-
         public AffineMatrix StrokeTransform
         {
             get { return StrokeTransformField; }

@@ -995,12 +995,6 @@ namespace Dalronia.Xml.Css.Attributes2
 			node.Attributes[this] = new StringAttribute( text.ToString() );
 		}
 
-		/// <summary>GetAttribute under the hidden name the layout code calls.</summary>
-		internal IAttributeValue n25E5( IXmlNode node )
-		{
-			return GetAttribute( node );
-		}
-
 		/// <summary>
 		/// Same lookup as above but along Parent, starting from a given attribute when one is
 		/// supplied; it is cleared before each parent is read.

@@ -76,7 +76,7 @@ namespace Dalronia.Xml.Svg.Elements
 				progressReported = true;
 				// Each element reports 1/count only once; with 4 graphic elements each reports
 				// 0.25.
-				renderer.Log.n0336(1d / GetRoot(this).depth);
+				renderer.Log.AdvanceProgress(1d / GetRoot(this).depth);
 			}
 		}
 

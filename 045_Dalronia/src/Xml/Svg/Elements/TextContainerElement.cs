@@ -94,7 +94,7 @@ namespace Dalronia.Xml.Svg.Elements
         BindText(shaper);
 
         // Так как шрифт не использовался в документе, его можно и не выводить.
-        if (null == shaper.BuildLayout(0, false, renderer.Output.n03CA.Resources.n0046))
+        if (null == shaper.BuildLayout(0, false, renderer.Output.Document.Resources.FontManager))
         {
           return;
         }

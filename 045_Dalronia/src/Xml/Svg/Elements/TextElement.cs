@@ -43,7 +43,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 				BindText(shaper);
 
-				if(shaper.BuildLayout(0, false, renderer.Output.n03CA.Resources.n0046) == null)
+				if(shaper.BuildLayout(0, false, renderer.Output.Document.Resources.FontManager) == null)
 				{
 					return;
 				}
@@ -129,7 +129,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 					if(!String.IsNullOrEmpty(lnHRef))
 					{
-						link = renderer.Output.n03CA.n19D3.n257D(lnHRef, null, true, renderer.Input);
+						link = renderer.Output.Document.Registry.AddTextStyle(lnHRef, null, true, renderer.Input);
 					}
 				}
 			}
