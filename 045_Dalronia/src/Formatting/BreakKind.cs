@@ -7,7 +7,7 @@ namespace Dalronia.Formatting {
 	/// Auto is zero, so it is the value an uninitialized field takes by default. As an inline
 	/// box's Frame it is the line-stacking strategy: MaxHeight (the FO formatter's font-height)
 	/// adds nothing to the parent line, which keeps its line height; FontHeight (the FO
-	/// formatter's max-height, HTML's Normal, the Word layout's n5FE4) adds the child's extents as
+	/// formatter's max-height, HTML's Normal, and what the Word layout uses) adds the child's extents as
 	/// they are, so the line is as tall as its tallest content; LineHeight (HTML's Centered)
 	/// centres the child within its line height first.
 	/// </summary>
@@ -19,7 +19,6 @@ namespace Dalronia.Formatting {
 		FontHeight = 0x0004,
 		LineHeight = 0x0005,
 		Normal = FontHeight,
-		Centered = LineHeight,
-		n5FE4 = FontHeight
+		Centered = LineHeight
 	}
 }

@@ -20,8 +20,8 @@ namespace Dalronia.Formatting
 
     /// <summary>
     /// As an inline box's Mode it is the line-height shift adjustment: Consider (HTML's Visible,
-    /// the Word layout's n5FE7) lets a child's baseline shift move the line's extents, Disregard
-    /// (n7781) ignores it.
+    /// and what the Word layout uses) lets a child's baseline shift move the line's extents, Disregard
+    /// (HTML's Hidden) ignores it.
     /// </summary>
     internal enum OverflowKind : int
     {
@@ -29,8 +29,6 @@ namespace Dalronia.Formatting
         Hidden = 1,
         Consider = Visible,
         Disregard = Hidden,
-        n5FE7 = Consider,
-        n7781 = Disregard,
     }
 
     [System.Flags]

@@ -68,7 +68,7 @@ namespace Dalronia.Formatting
 		}
 
 		/// <summary>
-		/// A null child counts as having no base offset. In the n7781 mode child shifts are ignored
+		/// A null child counts as having no base offset. In the Disregard mode child shifts are ignored
 		/// and extents are taken as given.
 		/// </summary>
 		public void ExpandBounds(InlineBox childBBox, double ascentOffset, double descentOffset)
@@ -79,7 +79,7 @@ namespace Dalronia.Formatting
 				mb = childBBox.BaseOffset;
 			}
 
-			if (Mode == OverflowKind.n7781)
+			if (Mode == OverflowKind.Disregard)
 			{
 				mb = 0;
 			}
@@ -95,7 +95,7 @@ namespace Dalronia.Formatting
 		public void IncludeChild(InlineBox childBBox, double ascentOffset, double descentOffset)
 		{
 			double mb = childBBox.Offset;
-			if (Mode == OverflowKind.n7781)
+			if (Mode == OverflowKind.Disregard)
 			{
 				mb = 0;
 			}
@@ -222,8 +222,8 @@ namespace Dalronia.Formatting
 					box.Offset -= box.Style[GlyphKind.StrikeoutLine];
 					break;
 				case -1:
-					// Percentages resolve against n26A5; a NaN result leaves the offset unchanged.
-					double length = ((LengthAttribute)adjust).GetLength(AttributeKind.Percent, node, BorderFlags.n26A5);
+					// Percentages resolve against LineHeight; a NaN result leaves the offset unchanged.
+					double length = ((LengthAttribute)adjust).GetLength(AttributeKind.Percent, node, BorderFlags.LineHeight);
 					if (!double.IsNaN(length))
 					{
 						box.Offset += length;

@@ -41,10 +41,5 @@ namespace Dalronia.Text
         n3358 = 1 << 22,
         n335D = 1 << 23,
         n335E = 1 << 24,
-        // the Unicode line breaker's pair-table results (mandatory, allowed, not allowed) and its hyphenation point
-        n335A = MandatoryBreak,
-        n335B = LineBreak,
-        n335C = WordBreak,
-        n335F = HyphenBreak,
     }
 }

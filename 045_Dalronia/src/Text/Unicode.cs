@@ -478,12 +478,12 @@ namespace Dalronia.Text
                             case BreakMode.Ignore:
                                 ref TextData.CharEntry currentEntry = ref entries.Items[ current ];
                                 currentEntry.Flags &= ~BreakFlagsMask;
-                                currentEntry.Flags |= TextFlags.n335C;
+                                currentEntry.Flags |= TextFlags.WordBreak;
                                 break;
                             case BreakMode.Allow:
                                 ref TextData.CharEntry previousEntry = ref entries.Items[ previous ];
                                 previousEntry.Flags &= ~BreakFlagsMask;
-                                previousEntry.Flags |= TextFlags.n335C;
+                                previousEntry.Flags |= TextFlags.WordBreak;
                                 break;
                         }
 
@@ -504,9 +504,9 @@ namespace Dalronia.Text
             var state = wordStates[ GetLineClass( previous, list ) ][ GetLineClass( next, list ) ];
             switch( state )
             {
-                case 0: return TextFlags.n335B;
-                case 1: return TextFlags.n335C;
-                case 2: return TextFlags.n335A;
+                case 0: return TextFlags.LineBreak;
+                case 1: return TextFlags.WordBreak;
+                case 2: return TextFlags.MandatoryBreak;
 
                 // State 3 looks back past class-7 characters for a partner class (17, 35 or 18 for
                 // next class 20). If it finds one, the break is suppressed.
@@ -523,11 +523,11 @@ namespace Dalronia.Text
                                 index = list.PreviousIndex( index );
                                 lineClass = GetLineClass( index, list );
                                 if( lineClass == 17 )
-                                    return TextFlags.n335C;
+                                    return TextFlags.WordBreak;
                             }
                             while( lineClass == 7 );
 
-                            return TextFlags.n335B;
+                            return TextFlags.LineBreak;
                         }
                         case 35:
                         {
@@ -538,11 +538,11 @@ namespace Dalronia.Text
                                 index = list.PreviousIndex( index );
                                 lineClass = GetLineClass( index, list );
                                 if( lineClass == 35 )
-                                    return TextFlags.n335C;
+                                    return TextFlags.WordBreak;
                             }
                             while( lineClass == 7 );
 
-                            return TextFlags.n335B;
+                            return TextFlags.LineBreak;
                         }
                         case 20:
                         {
@@ -553,11 +553,11 @@ namespace Dalronia.Text
                                 index = list.PreviousIndex( index );
                                 lineClass = GetLineClass( index, list );
                                 if( lineClass == 18 )
-                                    return TextFlags.n335C;
+                                    return TextFlags.WordBreak;
                             }
                             while( lineClass == 7 );
 
-                            return TextFlags.n335B;
+                            return TextFlags.LineBreak;
                         }
                         default:
                         {
@@ -568,11 +568,11 @@ namespace Dalronia.Text
                                 index = list.PreviousIndex( index );
                                 lineClass = GetLineClass( index, list );
                                 if( lineClass == 17 )
-                                    return TextFlags.n335C;
+                                    return TextFlags.WordBreak;
                             }
                             while( lineClass == 7 );
 
-                            return TextFlags.n335B;
+                            return TextFlags.LineBreak;
                         }
                     }
                 }
@@ -597,13 +597,13 @@ namespace Dalronia.Text
                                 switch( wordStates[ 27 ][ GetLineClass( next, list ) ] )
                                 {
                                     case 0:
-                                        return TextFlags.n335B;
+                                        return TextFlags.LineBreak;
                                     case 1:
-                                        return TextFlags.n335C;
+                                        return TextFlags.WordBreak;
                                     case 2:
-                                        return TextFlags.n335A;
+                                        return TextFlags.MandatoryBreak;
                                     default:
-                                        return TextFlags.n335B;
+                                        return TextFlags.LineBreak;
                                 }
                             case 3:
                                 --index;
@@ -614,7 +614,7 @@ namespace Dalronia.Text
                     }
                 }
                 default:
-                    return TextFlags.n335B;
+                    return TextFlags.LineBreak;
             }
         }
 
@@ -1222,7 +1222,7 @@ namespace Dalronia.Text
                         // The other break-class bits are cleared so that the hyphenation flag
                         // alone marks this point.
                         entry.Flags &= ~BreakFlagsMask;
-                        entry.Flags |= TextFlags.n335F;
+                        entry.Flags |= TextFlags.HyphenBreak;
                     }
                 }
                 else

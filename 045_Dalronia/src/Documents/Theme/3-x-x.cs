@@ -25,16 +25,15 @@ namespace Dalronia.Documents.Theme
   }
   /// <summary>
   /// A height or line-spacing rule as its reader stores the keyword's number: atLeast 1 (Visible),
-  /// auto 2, exact 3 (Hidden). Default, 0, is a style that sets no rule. n5024 and n3765 are the
-  /// hidden names the line and row layout use for atLeast and exact.
+  /// auto 2, exact 3 (Hidden). Default, 0, is a style that sets no rule. AtLeast and Exact are the
+  /// names the line and row layout use for atLeast and exact.
   /// </summary>
-  internal enum Visibility { Default = 0, Auto = 2, Visible = 1, Hidden = 3, n5024 = Visible, n3765 = Hidden }
+  internal enum Visibility { Default = 0, Auto = 2, Visible = 1, Hidden = 3, AtLeast = Visible, Exact = Hidden }
   internal enum Anchor { Auto = 1, Baseline = 2, Bottom = 3, Center = 4, Top = 5 }
   /// <summary>
-  /// A tab stop's kind as its reader stores the keyword's number; n4EE6 is the hidden name the tab
-  /// layout uses for the list (num) tab.
+  /// A tab stop's kind as its reader stores the keyword's number; Num is the list tab.
   /// </summary>
-  internal enum Spacing { Bar = 1, Center = 2, Clear = 3, Decimal = 4, Left = 5, Num = 6, Right = 7, n4EE6 = Num }
+  internal enum Spacing { Bar = 1, Center = 2, Clear = 3, Decimal = 4, Left = 5, Num = 6, Right = 7 }
   internal enum Justification { Dot = 1, Heavy = 2, Hyphen = 3, MiddleDot = 4, None = 5, Underscore = 6 }
   /// <summary>
   /// Starts at 1, so a default 0 never matches a glyph kind.

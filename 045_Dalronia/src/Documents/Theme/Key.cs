@@ -322,7 +322,7 @@ namespace Dalronia.Documents.Theme
         public static Key<BorderSpec> RightOffset = new Key<BorderSpec>();
         public static Key<BorderSpec> TopOffset = new Key<BorderSpec>();
         public static Key<BorderSpec> BottomOffset = new Key<BorderSpec>();
-        public static Key<Visibility> Direction = new Key<Visibility>(Visibility.n5024);
+        public static Key<Visibility> Direction = new Key<Visibility>(Visibility.AtLeast);
         public static Key<int> ListLevel = new Key<int>();
         public static Key<int> ListStart = new Key<int>();
         public static Key<int> IncludeMask = new Key<int>();

@@ -28,12 +28,12 @@ namespace Dalronia.Formatting.Contents
         Outer = 2,
         Both = 3,
         All = 4,
-        // A page's stage under the hidden names the page builder uses: waiting to be resolved,
+        // A page's stage under the names the page builder uses: waiting to be resolved,
         // resolved, queued behind an emitted page, printed.
-        n5B49 = Inner,
-        n1CE9 = Outer,
-        n5B48 = Both,
-        n818F = All,
+        Pending = Inner,
+        Resolved = Outer,
+        Queued = Both,
+        Printed = All,
     }
 
     internal enum SpacingKind : int

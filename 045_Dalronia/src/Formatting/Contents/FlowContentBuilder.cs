@@ -728,13 +728,13 @@ namespace Dalronia.Formatting.Contents
                     page.AllowsBreak(final);
                     switch (page.pageStage)
                     {
-                        case BorderKind.n1CE9:
+                        case BorderKind.Resolved:
                             Output.EndElement((int)page.payload, page);
                             printed = true;
                             PrintPage(page);
 
                             break;
-                        case BorderKind.n5B49:
+                        case BorderKind.Pending:
                             if (final)
                             {
                                 throw new InvalidOperationException("Page must be resolved");
@@ -742,7 +742,7 @@ namespace Dalronia.Formatting.Contents
 
                             unresolved.Add(page);
                             break;
-                        case BorderKind.n818F:
+                        case BorderKind.Printed:
                         default:
                             throw new InvalidOperationException("Invalid state of page after resolve.");
                     }
@@ -833,17 +833,17 @@ namespace Dalronia.Formatting.Contents
             // stage, so the pages keep their order.
             if (this.HasEmittedPage)
             {
-                page.pageStage = BorderKind.n5B48;
+                page.pageStage = BorderKind.Queued;
             }
 
             switch (page.pageStage)
             {
                 default:
                     return;
-                case BorderKind.n1CE9:
+                case BorderKind.Resolved:
                     PrintPage(page);
                     return;
-                case BorderKind.n5B49:
+                case BorderKind.Pending:
                     // With no page handler, and before any page has gone to the resolve queue, an
                     // unresolved page waits in QueuedPages for FlushPrintedPages.
                     if (!UsesPageHandler && !HasEmittedPage)
@@ -852,9 +852,9 @@ namespace Dalronia.Formatting.Contents
                         return;
                     }
                     break;
-                case BorderKind.n5B48:
+                case BorderKind.Queued:
                     break;
-                case BorderKind.n818F:
+                case BorderKind.Printed:
                     return;
             }
 
@@ -874,7 +874,7 @@ namespace Dalronia.Formatting.Contents
             if (IsSecondPass)
             {
                 page.format.Render(new Vector2D(0.0, 0.0), WritingOrientation.Default);
-                page.pageStage = BorderKind.n818F;
+                page.pageStage = BorderKind.Printed;
                 page.ClearFormat();
             }
             else
@@ -883,7 +883,7 @@ namespace Dalronia.Formatting.Contents
                 {
                     page.format.Render(new Vector2D(0.0, 0.0), WritingOrientation.Default);
 
-                    page.pageStage = BorderKind.n818F;
+                    page.pageStage = BorderKind.Printed;
                 }
 
                 Output.Discard((int)page.payload);
@@ -936,7 +936,7 @@ namespace Dalronia.Formatting.Contents
                 {
                     notFilled = true;
                     bodyPosition.Modified = false;
-                    page.pageStage = BorderKind.n1CE9;
+                    page.pageStage = BorderKind.Resolved;
                     CurrentPage = null;
                     return true;
                 }
@@ -975,7 +975,7 @@ namespace Dalronia.Formatting.Contents
                 throw new System.InvalidOperationException("Invalid file: no flow associations.");
             }
 
-            page.pageStage = BorderKind.n1CE9;
+            page.pageStage = BorderKind.Resolved;
             CurrentPage = null;
 
             return hasContent;

@@ -693,13 +693,13 @@ namespace Dalronia.Layout.Formatting
                     Style style = ParentSource.ElementStyle;
                     switch (style.Get<Visibility>(Keys.Orientation))
                     {
-                        case Visibility.n5024:
+                        case Visibility.AtLeast:
                             box.Container = AlignKind.PreferAfter;
                             // Both line-spacing styles scale the spacing by one minus the style
                             // fraction; they differ only in container alignment.
                             box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.BaseOffset)), Int32.MaxValue, false);
                             break;
-                        case Visibility.n3765:
+                        case Visibility.Exact:
                             box.Container = AlignKind.Proportional;
                             box.Source = (FuzzyValue.Scalar)FuzzyValue.Create(Context4.GetLineSpacing(Parent.Content, ChildAreas) * (1d - style.Get<Double>(LegacyKeys.BaseOffset)), Int32.MaxValue, false);
                             break;
@@ -707,8 +707,8 @@ namespace Dalronia.Layout.Formatting
                 }
             }
 
-            box.Frame = BreakKind.n5FE4;
-            box.Mode = OverflowKind.n5FE7;
+            box.Frame = BreakKind.FontHeight;
+            box.Mode = OverflowKind.Consider;
             return box;
         }
 
@@ -1098,7 +1098,7 @@ namespace Dalronia.Layout.Formatting
 
                     // Bounds are expanded into the container only for this break kind; otherwise
                     // the element keeps its own metrics only.
-                    if (container.Frame != BreakKind.n5FE4)
+                    if (container.Frame != BreakKind.FontHeight)
                     {
                         return;
                     }
@@ -1648,7 +1648,7 @@ namespace Dalronia.Layout.Formatting
                     {
                         if (tabs[i].Alignment != Spacing.Clear)
                         {
-                            if (printable && tabs[i].Alignment == Spacing.n4EE6 && hangingTab != null && tabs[i].Position < hangingTab.Position)
+                            if (printable && tabs[i].Alignment == Spacing.Num && hangingTab != null && tabs[i].Position < hangingTab.Position)
                             {
                                 continue;
                             }

@@ -14,7 +14,7 @@ namespace Dalronia.Xml.Css
     /// Inherited sits above Mask, so it can be OR-ed onto any category code without changing it.
     /// </summary>
     Position = 0xC00, Mask = 0xF00, Inherited = 0x1000,
-    /// <summary>Line height, under the hidden name a baseline shift passes as its percentage base.</summary>
-    n26A5 = Color
+    /// <summary>Line height, under the name a baseline shift passes as its percentage base.</summary>
+    LineHeight = Color
   }
 }

@@ -1592,12 +1592,7 @@ namespace Dalronia.Xml.Svg
             Normal,
             BBox,
             PathCapture,
-            ClipBuild,
-            /// <summary>
-            /// The drawing pass under the name the element renderers test it by (beside BBox, as
-            /// SvgTextNode tests Normal).
-            /// </summary>
-            n0179 = Normal
+            ClipBuild
         }
 
         private class RenderState

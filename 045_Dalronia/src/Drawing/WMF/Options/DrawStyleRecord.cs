@@ -20,11 +20,11 @@ namespace Dalronia.Drawing.WMF.Options {
             parser.Canvas.SetLineWidth(UnitConverter.ToPoints(Index, parser.LogicalInch));
             Colors.ColorValue tmpColor = UnitConverter.ToColor(color);
             switch (style) {
-                case WmfFlags.n04C6: {
+                case WmfFlags.Solid: {
                         tmpColor.Alpha = 1.0;
                         break;
                     }
-                case WmfFlags.n04CE: {
+                case WmfFlags.Hollow: {
                         tmpColor.Alpha = 0.0;
                         break;
                     }

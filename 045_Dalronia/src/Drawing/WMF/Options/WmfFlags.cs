@@ -25,8 +25,5 @@ namespace Dalronia.Drawing.WMF.Options
         Flag512 = 512,
         Flag4096 = 4096,
         Flag8192 = 8192,
-        // Pen styles as the pen record compares them under their hidden names: solid and null.
-        n04C6 = Solid,
-        n04CE = Hollow,
     }
 }

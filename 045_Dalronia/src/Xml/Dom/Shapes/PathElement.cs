@@ -36,7 +36,7 @@ namespace Dalronia.Xml.Dom.Shapes
 
 			// In these two modes an element whose display attribute has type 17 draws nothing and
 			// reports no progress.
-			if(((renderer.CurrentRenderMode == SvgRenderer.RenderMode.n0179) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox)) &&
+			if(((renderer.CurrentRenderMode == SvgRenderer.RenderMode.Normal) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox)) &&
 				((ln = Attributes[renderer.attributeNames.Display]) != null) && (ln.Type == 17))
 			{
 				return;

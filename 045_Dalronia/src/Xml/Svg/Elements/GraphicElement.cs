@@ -71,7 +71,7 @@ namespace Dalronia.Xml.Svg.Elements
 
 		protected void ReportProgress(SvgRenderer renderer)
 		{
-			if((renderer.CurrentRenderMode == SvgRenderer.RenderMode.n0179) && !progressReported)
+			if((renderer.CurrentRenderMode == SvgRenderer.RenderMode.Normal) && !progressReported)
 			{
 				progressReported = true;
 				// Each element reports 1/count only once; with 4 graphic elements each reports

@@ -24,7 +24,7 @@ namespace Dalronia.Xml.Svg.Elements
 			IAttributeValue ln;
 
 			// Hidden groups skip their whole subtree in draw and bounding-box modes.
-			if((renderer.CurrentRenderMode == SvgRenderer.RenderMode.n0179) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox))
+			if((renderer.CurrentRenderMode == SvgRenderer.RenderMode.Normal) || (renderer.CurrentRenderMode == SvgRenderer.RenderMode.BBox))
 			{
 				ln = Attributes[renderer.attributeNames.Display];
 

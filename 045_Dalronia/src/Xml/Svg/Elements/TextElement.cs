@@ -111,7 +111,7 @@ namespace Dalronia.Xml.Svg.Elements
 			renderer.ApplyMask();
 			renderer.ApplyClipPath();
 
-			if(renderer.CurrentRenderMode == SvgRenderer.RenderMode.n0179)
+			if(renderer.CurrentRenderMode == SvgRenderer.RenderMode.Normal)
 			{
 				String lnHRef = null;
 				IAttributeValue ln = Attributes.Get(renderer.attributeNames.Href);
