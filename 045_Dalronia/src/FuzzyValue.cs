@@ -560,9 +560,6 @@ namespace Dalronia
 					}
 				}
 
-				/// <summary>SetPriority under the hidden name the margin builders call.</summary>
-				internal void n213D(int value, int priority) => SetPriority(value, priority);
-
 				/// <summary>
 				/// Gets the default value of the gap.
 				/// </summary>

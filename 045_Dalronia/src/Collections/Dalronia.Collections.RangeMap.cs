@@ -81,16 +81,6 @@ namespace Dalronia.Collections
             get { return missing; }
         }
 
-        /// <summary>GetRangeLength and IsMissing under the hidden names the page builder reads them by.</summary>
-        internal int n1A79(int index, bool useLast)
-        {
-            return GetRangeLength(index, useLast);
-        }
-
-        internal bool n1A7A
-        {
-            get { return missing; }
-        }
         #endregion
 
         /// <summary>

@@ -122,9 +122,6 @@ namespace Dalronia.Fonts
             }
         }
 
-        /// <summary>GetAlignment under the hidden name the inline boxes call.</summary>
-        internal GlyphKind n2A07(Dalronia.Text.CharWidthTable script, bool vertical) => GetAlignment(script, vertical);
-
         public int Ascent
         {
             get { return ascent; }

@@ -38,7 +38,7 @@ namespace Dalronia.Formatting
 
 		public void Initialize(Dalronia.Fonts.Font font, WritingOrientation orientation, CharWidthTable table, double size)
 		{
-			this.Style = new ScaledFontMetrics(font.CharMap.n2A07(table, orientation.IsVertical), size, orientation, font);
+			this.Style = new ScaledFontMetrics(font.CharMap.GetAlignment(table, orientation.IsVertical), size, orientation, font);
 			this.Alignment = Style.Kind;
 
 			// Font units are scaled to the point size; Descent is negated so both extents come out
@@ -269,7 +269,7 @@ namespace Dalronia.Formatting
 					// and a width table; otherwise the parent's kind is kept.
 					if (cFont != null && lang != CharWidthTable.Zzzz)
 					{
-						kind = cFont.CharMap.n2A07(lang, orientation.IsVertical);
+						kind = cFont.CharMap.GetAlignment(lang, orientation.IsVertical);
 					}
 					bbox.Style = SelectMetrics(en, parent, kind, cFont, orientation);
 					break;
@@ -325,7 +325,7 @@ namespace Dalronia.Formatting
 						bbox.Alignment = parent.Style.Kind;
 						break;
 					}
-					bbox.Alignment = font.CharMap.n2A07(en.FontInfo.Script, orientation.IsVertical);
+					bbox.Alignment = font.CharMap.GetAlignment(en.FontInfo.Script, orientation.IsVertical);
 					bbox.Offset += parent.Style[bbox.Alignment];
 					break;
 				case 2:

@@ -38,7 +38,7 @@ namespace Dalronia.Formatting {
 					scalar.SetInverted(false, priority);
 				}
 				scalar.Data.Set(value, true, true, true, priority);
-				scalar.Data.n213D(1, priority);
+				scalar.Data.SetPriority(1, priority);
 			}
 			private int dataPriority, valuePriority;
 			/// <summary>
@@ -49,27 +49,27 @@ namespace Dalronia.Formatting {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
 				scalar.SetInverted(true, priority);
 				scalar.Data.Set(0, true, true, true, priority);
-				scalar.Data.n213D(FuzzyValue.EmptyData.Priority, priority);
+				scalar.Data.SetPriority(FuzzyValue.EmptyData.Priority, priority);
 			}
 			public void SetExact(double value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
 				scalar.Data.Set(value, true, true, true, priority);
-				scalar.Data.n213D(0, priority);
+				scalar.Data.SetPriority(0, priority);
 			}
 			public void SetWeighted(double value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
 				scalar.Data.SetMin(value, priority);
-				scalar.Data.n213D(0, priority);
+				scalar.Data.SetPriority(0, priority);
 			}
 			public void SetProportional(double value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
 				scalar.Data.SetMid(value, priority);
-				scalar.Data.n213D(0, priority);
+				scalar.Data.SetPriority(0, priority);
 			}
 			public void SetRelative(double value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
 				scalar.Data.SetMax(value, priority);
-				scalar.Data.n213D(0, priority);
+				scalar.Data.SetPriority(0, priority);
 			}
 			/// <summary>
 			/// Unlike the other data setters this writes only the integer field and leaves the
@@ -77,7 +77,7 @@ namespace Dalronia.Formatting {
 			/// </summary>
 			public void SetInteger(int value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);
-				scalar.Data.n213D(value, priority);
+				scalar.Data.SetPriority(value, priority);
 			}
 			public void SetFlag(bool value, int priority) {
 				this.dataPriority = Math.Max(this.dataPriority, priority);

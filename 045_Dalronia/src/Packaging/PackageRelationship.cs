@@ -62,8 +62,6 @@ namespace Dalronia.Packaging
 
         public bool IsExternal { get { return isExternal; } }
         public string Target { get { return targetPath; } }
-        // The target, as the layout code reads it under its hidden name.
-        internal string n2472 { get { return targetPath; } }
 
         public Uri ToUri()
         {

@@ -6,7 +6,7 @@ namespace Dalronia.Publishing
     {
         /// <summary>Set once the DOCX reader has read a document (DocxInput.Process); a static option, so it
         /// holds for everything formatted afterwards.</summary>
-        internal static bool n59D8;
+        internal static bool HasReadDocx;
 
         /// <summary>Which font of a run's font set a text run is set in, or what kind of text it is.</summary>
         internal enum FontType

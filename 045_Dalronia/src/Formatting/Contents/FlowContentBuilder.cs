@@ -1045,12 +1045,12 @@ namespace Dalronia.Formatting.Contents
 
         protected int GetPageIndex(int index, int pageIndex, bool blank, bool last, ContentState section)
         {
-            return section.references.n1A79(index, true);
+            return section.references.GetRangeLength(index, true);
         }
 
         protected bool IsLastSection(ContentState section)
         {
-            return section.references.n1A7A;
+            return section.references.IsMissing;
         }
 
         protected virtual void ArrangeRegion([Inject] ContentRegion region, [Inject] Area box, ContentState section,

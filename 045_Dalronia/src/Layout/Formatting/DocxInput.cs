@@ -76,7 +76,7 @@ namespace Dalronia.Layout.Formatting
 			// sees a single flattened package.
 			streams = AltChunkFlattener.ResolveAltChunks(streams, format, log);
 			// Sets a static option, so the change applies beyond this call.
-			ContentOptions.n59D8 = true;
+			ContentOptions.HasReadDocx = true;
 			PackagePart hs = null;
 			foreach (KeyValuePair<string, PackageRelationship> ms in streams.Relationships)
 			{

@@ -487,7 +487,7 @@ namespace Dalronia.Layout.Formatting
             RelationshipsPart relationships = Source2.ResolveStyle(Context4.contentCollection.ParentPackage).Relationships;
             if (relationships[id] != null)
             {
-                String target = relationships[id].n2472;
+                String target = relationships[id].Target;
                 if (target.StartsWith("/"))
                 {
                     target = target.Substring(1);
@@ -671,7 +671,7 @@ namespace Dalronia.Layout.Formatting
             Font font = parentContent.GetFont(text);
             box.Initialize(font, WritingOrientation.Default, CharWidthTable.Zyyy, parentContent.FontSize);
             WritingOrientation orientation = WritingOrientation.Create(0, Edges.Mode);
-            box.Alignment = font.CharMap.n2A07(CharWidthTable.Zyyy, orientation.IsVertical);
+            box.Alignment = font.CharMap.GetAlignment(CharWidthTable.Zyyy, orientation.IsVertical);
             box.Style = new ScaledFontMetrics(box.Alignment, parentContent.FontSize, orientation, font);
             box.Descent = -font.Descent * parentContent.FontSize / font.UnitsPerEm;
             box.Ascent = font.Ascent * parentContent.FontSize / font.UnitsPerEm;
