@@ -103,15 +103,15 @@ namespace Dalronia.Publishing
         /// The block group the content formatter wraps a framed paragraph in, and closes a
         /// rows-only worksheet group with; its code is the one the formatter gives a block group.
         /// </summary>
-        internal ElementDefinition n5C7B;
+        internal ElementDefinition BlockGroupElement;
         /// <summary>The text element (tag 5302) and the character data in it (tag 1), as the content formatter names them.</summary>
-        internal ElementDefinition n5B19 { get { return annotationType; } }
-        internal ElementDefinition n5CAD { get { return anyType; } }
+        internal ElementDefinition TextElementName { get { return annotationType; } }
+        internal ElementDefinition CharacterDataName { get { return anyType; } }
         /// <summary>The paragraph (tag 3874) and the run (tag 4254) under the names the HTML-to-Word builder uses.</summary>
-        internal ElementDefinition n5B3D { get { return documentationType; } }
-        internal ElementDefinition n4C62 { get { return appinfoType; } }
+        internal ElementDefinition ParagraphElementName { get { return documentationType; } }
+        internal ElementDefinition RunElementName { get { return appinfoType; } }
         /// <summary>The mark a generated node carries (as StyleReader sets it on the nodes it adds).</summary>
-        internal AttributeDefinition n5C9E { get { return processContentsElement; } }
+        internal AttributeDefinition GeneratedMark { get { return processContentsElement; } }
         /// <summary>A hidden string of the original whose text is not in the project; it is not decoded and reads empty.</summary>
         internal string getname_7C224160_84B8ED4F32 { get { return string.Empty; } }
         /// <summary>The break element (tag 627) a page marker is built as, like a Word page break.</summary>
@@ -648,7 +648,7 @@ namespace Dalronia.Publishing
             keyrefType = new ElementDefinition(primaryNamespace, tagTable.LookupTag(5633), null);
             // selectorType is the only element definition here that uses the tertiary namespace.
             selectorType = new ElementDefinition(tertiaryNamespace, tagTable.LookupTag(6036), null);
-            n5C7B = new ElementDefinition(primaryNamespace, tagTable.LookupTag(1827), null);
+            BlockGroupElement = new ElementDefinition(primaryNamespace, tagTable.LookupTag(1827), null);
             PageNumber = new ElementDefinition(primaryNamespace, tagTable.LookupTag(627), null);
             // The cell's code appears nowhere in the files, so its name is looked up instead.
             CellElementName = new ElementDefinition(tagTable.LookupTag(184549376), tagTable.LookupTag("c"), null);

@@ -73,7 +73,7 @@ namespace Dalronia.Layout.Formatting
                                 elementKind = ElementKind.Group;
                                 terminal = true;
                                 transparent = false;
-                                DocumentElement2 wrapper = new DocumentElement2(DocumentStyles.n5C7B, null, node.Info);
+                                DocumentElement2 wrapper = new DocumentElement2(DocumentStyles.BlockGroupElement, null, node.Info);
                                 wrapper.Children3.Add(node);
                                 contentKind = new ContentKind(wrapper, true, false, false);
                                 return;
@@ -161,7 +161,7 @@ namespace Dalronia.Layout.Formatting
                     // Appends a one-character text child after the inherited styles are copied.
                     // The copy has to come first, so the node's style is already populated when
                     // the child is added.
-                    node.Children3.Add(new TextElement(DocumentStyles.n5B19, node, node.Info, new string('·', 1), ContentOptions.FontType.Regular));
+                    node.Children3.Add(new TextElement(DocumentStyles.TextElementName, node, node.Info, new string('·', 1), ContentOptions.FontType.Regular));
                     break;
 
                 case 4510:
@@ -443,7 +443,7 @@ namespace Dalronia.Layout.Formatting
                         {
                             break;
                         }
-                        TextElement marker = new TextElement(DocumentStyles.n5B19, node.Parent, node.Info, "", ContentOptions.FontType.Regular);
+                        TextElement marker = new TextElement(DocumentStyles.TextElementName, node.Parent, node.Info, "", ContentOptions.FontType.Regular);
                         marker.Attributes[documentStyles.processContentsElement] = new NumberAttribute(1d);
                         node.Parent.Children3.Add(marker);
                         break;
@@ -863,7 +863,7 @@ namespace Dalronia.Layout.Formatting
                         return true;
                     }
 
-                    node.Attributes[DocumentStyles.n5C9E] = new StringAttribute(DocumentStyles.getname_7C224160_84B8ED4F32);
+                    node.Attributes[DocumentStyles.GeneratedMark] = new StringAttribute(DocumentStyles.getname_7C224160_84B8ED4F32);
                 }
             }
 

@@ -191,7 +191,7 @@ namespace Dalronia.Layout.Formatting
         {
             ParseContext doc = parent.Info;
 
-            DocumentElement2 elem = new DocumentElement2(DocumentStyles.n5C7B, parent, doc);
+            DocumentElement2 elem = new DocumentElement2(DocumentStyles.BlockGroupElement, parent, doc);
 
             IXmlNode paragraph = null;
             foreach (IXmlNode elem2 in source.Children3)
@@ -243,13 +243,13 @@ namespace Dalronia.Layout.Formatting
                             // opens a new paragraph only when the flag asks for one.
                             if (needNewParagraph == true)
                             {
-                                para = new DocumentElement2(DocumentStyles.n5B3D, target, doc);
+                                para = new DocumentElement2(DocumentStyles.ParagraphElementName, target, doc);
                                 target.Children3.Add(para);
                                 needNewParagraph = false;
                             }
-                            span = new DocumentElement2(DocumentStyles.n4C62, para, doc);
+                            span = new DocumentElement2(DocumentStyles.RunElementName, para, doc);
                             para.Children3.Add(span);
-                            str = new DocumentElement2(DocumentStyles.n5B19, span, doc);
+                            str = new DocumentElement2(DocumentStyles.TextElementName, span, doc);
                             span.Children3.Add(str);
                             str.Children3.Add(this.BuildRun(child, str));
                         }
@@ -259,7 +259,7 @@ namespace Dalronia.Layout.Formatting
                     case 5197:
                         if (needNewParagraph)
                         {
-                            para = new DocumentElement2(DocumentStyles.n5B3D, target, doc);
+                            para = new DocumentElement2(DocumentStyles.ParagraphElementName, target, doc);
                             target.Children3.Add(para);
                             needNewParagraph = false;
                         }
@@ -299,19 +299,19 @@ namespace Dalronia.Layout.Formatting
 
                         // This cast to TextNode holds only when the condition above passed because
                         // IsEnabled is false. A non-TextNode reaching this line fails the cast.
-                        TextElement text = new TextElement(DocumentStyles.n5CAD, parent, doc, ((Dalronia.Xml.Forms.Elements.TextNode)source).Name2, ContentOptions.FontType.Regular);
+                        TextElement text = new TextElement(DocumentStyles.CharacterDataName, parent, doc, ((Dalronia.Xml.Forms.Elements.TextNode)source).Name2, ContentOptions.FontType.Regular);
                         node = text;
                         bodyElement = text;
                     }
                     break;
                 case 5197:
-                    bodyElement = node = new DocumentElement2(DocumentStyles.n4C62, parent, doc);
+                    bodyElement = node = new DocumentElement2(DocumentStyles.RunElementName, parent, doc);
 
                     node.ElementStyle.Set<bool>(Keys.Bold, true);
                     break;
                 case 3874:
-                    node = new DocumentElement2(DocumentStyles.n5B3D, parent, doc);
-                    bodyElement = new DocumentElement2(DocumentStyles.n4C62, node, doc);
+                    node = new DocumentElement2(DocumentStyles.ParagraphElementName, parent, doc);
+                    bodyElement = new DocumentElement2(DocumentStyles.RunElementName, node, doc);
                     node.Children3.Add(bodyElement);
                     break;
             }

@@ -175,7 +175,7 @@ namespace Dalronia.Layout.Formatting
 								// A rows-only group closes with an empty group element appended
 								// after its rows, so it always holds one element more than its
 								// rows.
-								concatRows.Add(new ContentElement(new DocumentElement2(DocumentStyles.n5C7B, worksheet.source, worksheet.source.Info), this, worksheet.ParentElement2, new List<ContentElement>(), ElementKind.Group, ContentKind.Block));
+								concatRows.Add(new ContentElement(new DocumentElement2(DocumentStyles.BlockGroupElement, worksheet.source, worksheet.source.Info), this, worksheet.ParentElement2, new List<ContentElement>(), ElementKind.Group, ContentKind.Block));
 								ContentElement table = new ContentElement(worksheet.source, this, worksheet.ParentElement2, concatRows, worksheet.Kind, worksheet.Options);
 								wrkTables.Add(table);
 								
@@ -205,7 +205,7 @@ namespace Dalronia.Layout.Formatting
 									// already exists. The first section gets no leading group, and
 									// each later one gets it at index 0.
 									if (hashCache.Count > 0)
-										concatRows.Insert(0, new ContentElement(new DocumentElement2(DocumentStyles.n5C7B, worksheet.source, worksheet.source.Info), this, worksheet.ParentElement2, new List<ContentElement>(), ElementKind.Group, ContentKind.Block));
+										concatRows.Insert(0, new ContentElement(new DocumentElement2(DocumentStyles.BlockGroupElement, worksheet.source, worksheet.source.Info), this, worksheet.ParentElement2, new List<ContentElement>(), ElementKind.Group, ContentKind.Block));
 									ContentElement table = new ContentElement(worksheet.source, this, worksheet.ParentElement2, concatRows, worksheet.Kind, worksheet.Options);
 									wrkTables.Add(table);
 									
@@ -224,7 +224,7 @@ namespace Dalronia.Layout.Formatting
 								if (tab != null)
 								{
 									if (hashCache.Count > 0)
-										concatRows.Insert(0, new ContentElement(new DocumentElement2(DocumentStyles.n5C7B, worksheet.source, worksheet.source.Info), this, worksheet.ParentElement2, new List<ContentElement>(), ElementKind.Group, ContentKind.Block));
+										concatRows.Insert(0, new ContentElement(new DocumentElement2(DocumentStyles.BlockGroupElement, worksheet.source, worksheet.source.Info), this, worksheet.ParentElement2, new List<ContentElement>(), ElementKind.Group, ContentKind.Block));
 									ContentElement table = new ContentElement(worksheet.source, this, worksheet.ParentElement2, concatRows, worksheet.Kind, worksheet.Options);
 									wrkTables.Add(table);
 									MergeChildren(var.source);
@@ -770,8 +770,8 @@ namespace Dalronia.Layout.Formatting
 
         private void AppendSectionBlock(DocumentElement2 current)
         {
-            DocumentElement2 clonedCell = new DocumentElement2(DocumentStyles.n5B19, current, current.Info);
-            TextElement data = new TextElement(documentStyles.n5CAD, clonedCell, clonedCell.Info, "ʛ", ContentOptions.FontType.Regular);
+            DocumentElement2 clonedCell = new DocumentElement2(DocumentStyles.TextElementName, current, current.Info);
+            TextElement data = new TextElement(documentStyles.CharacterDataName, clonedCell, clonedCell.Info, "ʛ", ContentOptions.FontType.Regular);
             clonedCell.Children3.Add(data);
             current.Children3.Add(clonedCell);
         }
