@@ -22,8 +22,8 @@ namespace Dalronia.Layout.Formatting
 
 		private class WordmlSourceResolver
 		{
-			private n60ED package;
-			public WordmlSourceResolver(n60ED package)
+			private WordmlPackage package;
+			public WordmlSourceResolver(WordmlPackage package)
 			{
 				this.package = package;
 			}
@@ -40,7 +40,7 @@ namespace Dalronia.Layout.Formatting
 				if (uri.StartsWith("wordml:"))
 				{
 					Stream stream;
-					package.n5C96.TryGetValue(uri, out stream);
+					package.Parts.TryGetValue(uri, out stream);
 					if (stream == null)
 						return null;
 
@@ -109,7 +109,7 @@ namespace Dalronia.Layout.Formatting
 
 		public InputDocument Process(IXmlNode node, StyleSheet styles, IOutputContext output, Log log, BoundingRect bounds)
 		{
-			n60ED package = new n60ED(node.Info, format);
+			WordmlPackage package = new WordmlPackage(node.Info, format);
 			System.GC.Collect();
 
 			PropertyTable properties = application.XmlIndex;
