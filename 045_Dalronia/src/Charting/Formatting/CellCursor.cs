@@ -188,22 +188,22 @@ namespace Dalronia.Charting.Formatting {
         /// A single address is used as both ends. The range is valid only when both ends are the
         /// same kind: both cells, both rows or both columns.
         /// </summary>
-        public static bool TryParseRange( string src, out CellAddress n0167, out CellAddress n0168 ) {
+        public static bool TryParseRange( string src, out CellAddress start, out CellAddress end ) {
             if (src == null) {
-                n0167 = new CellAddress {
+                start = new CellAddress {
                     Column = -1,
                     Row = -1
                 };
-                n0168 = new CellAddress {
+                end = new CellAddress {
                     Column = -1,
                     Row = -1
                 };
                 return false;
             }
             string[] parts = src.Split( new char[] { ':' } );
-            n0167 = ParseAddress( parts[0] );
-            n0168 = parts.Length == 1 ? n0167 : ParseAddress( parts[1] );
-            if (( n0167.IsCell && n0168.IsCell ) || ( n0167.IsRowOnly && n0168.IsRowOnly ) || ( n0167.IsColumnOnly && n0168.IsColumnOnly )) {
+            start = ParseAddress( parts[0] );
+            end = parts.Length == 1 ? start : ParseAddress( parts[1] );
+            if (( start.IsCell && end.IsCell ) || ( start.IsRowOnly && end.IsRowOnly ) || ( start.IsColumnOnly && end.IsColumnOnly )) {
                 return true;
             }
 

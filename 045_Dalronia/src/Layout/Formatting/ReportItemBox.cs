@@ -3044,7 +3044,7 @@ namespace Dalronia.Layout.Formatting
                 Double shift = 0d;
                 foreach (Thickness segment in segments.Values)
                 {
-                    shift = n60A3(segment, info.Lengths, info.Box.Edges, shift);
+                    shift = ShiftBelowSegment(segment, info.Lengths, info.Box.Edges, shift);
                 }
 
                 info.Lengths[Edges.Top] -= shift;
@@ -3613,7 +3613,7 @@ namespace Dalronia.Layout.Formatting
         /// returns the new shift; otherwise returns shift. Over and Begin are stored negated, as
         /// in the line segments of Area, so rect's over edge sits at shift - rect[Over].
         /// </summary>
-        private static Double n60A3(Thickness segment, Thickness rect, WritingOrientation edges, Double shift)
+        private static Double ShiftBelowSegment(Thickness segment, Thickness rect, WritingOrientation edges, Double shift)
         {
             Double over = shift - rect[edges.Over];
             Double under = shift + rect[edges.Under];
@@ -3640,7 +3640,7 @@ namespace Dalronia.Layout.Formatting
             {
                 foreach (Thickness segment in segments.Values)
                 {
-                    offset = n60A3(segment, cell, box.Edges, offset);
+                    offset = ShiftBelowSegment(segment, cell, box.Edges, offset);
                 }
             }
 

@@ -14,13 +14,13 @@ namespace Dalronia.Xml.Svg
     internal class SvgNodeFactory : ElementDefinition
     {
         private readonly ElementHandler createNode;
-        public SvgNodeFactory(Tag n19AC, Tag n19AD, ElementHandler nodeCreator) : base(n19AC, n19AD, null)
+        public SvgNodeFactory(Tag namespaceTag, Tag localNameTag, ElementHandler nodeCreator) : base(namespaceTag, localNameTag, null)
         {
             // When no handler is given, a plain ElementNode is created.
             createNode = nodeCreator ?? ((name, parent, context) => new ElementNode(name, parent, context));
         }
 
-        public SvgNodeFactory(Tag n19AC, Tag n19AD) : this(n19AC, n19AD, null) { }
+        public SvgNodeFactory(Tag namespaceTag, Tag localNameTag) : this(namespaceTag, localNameTag, null) { }
 
         #region Member
 
@@ -609,10 +609,10 @@ namespace Dalronia.Xml.Svg
         /// Spacing values are scaled by glyphScale/spacingScale, and the size is set to 1/glyphScale. The loops
         /// above divide by scale to match this.
         /// </summary>
-        protected override void ApplyScale(Double n7CF0, Double n7CF1, SvgRenderer renderer)
+        protected override void ApplyScale(Double glyphFactor, Double spacingFactor, SvgRenderer renderer)
         {
-            glyphScale = n7CF0;
-            spacingScale = n7CF1;
+            glyphScale = glyphFactor;
+            spacingScale = spacingFactor;
             TextCursor.AssignSpacing(GetLetterSpacing(renderer) * glyphScale / spacingScale, start, end);
             TextCursor.AssignSize(1.0d / glyphScale, start, end);
             TextCursor.AssignAdvance(GetWordSpacing(renderer) * glyphScale / spacingScale, start, end);
