@@ -183,8 +183,8 @@ namespace Dalronia.Formatting
 		}
 		
 		/// <summary>
-		/// Like ShiftedFontMetrics but with fewer kinds; n2613 shares the half-and-half blend with
-		/// n2619.
+		/// Like ShiftedFontMetrics but with fewer kinds; CapHeightLine shares the half-and-half blend with
+		/// StrikeoutLine.
 		/// </summary>
 		public class AlternateFontMetrics : ScaledFontMetrics
 		{

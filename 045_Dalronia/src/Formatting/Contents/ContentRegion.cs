@@ -46,7 +46,7 @@ namespace Dalronia.Formatting.Contents
 
 		/// <summary>
 		/// On sides other than the docking side the offset is subtracted; on the docking side the
-		/// value becomes the negated offset minus the bound from the side given by n1C95.
+		/// value becomes the negated offset minus the bound from the opposite side.
 		/// </summary>
 		public Thickness ComputeOffsets(Thickness bounds)
 		{

@@ -226,7 +226,7 @@ namespace Dalronia.Formatting.Layout
 					info.Owner = measureContext.Context ;
 				}
 				container.ActiveStage = this ;
-				// A pending relayout is reported with the n7E13 flag instead of plain completion.
+				// A pending relayout is reported with the Relayout flag instead of plain completion.
 				if ( context.Context.NeedsRelayout )
 				{
 					return FormatResult.Relayout | FormatResult.Placed ;

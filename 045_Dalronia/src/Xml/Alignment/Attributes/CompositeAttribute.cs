@@ -40,7 +40,7 @@ namespace Dalronia.Xml.Alignment.Attributes
                 // Цикл по всем значениям сложного параметра.
                 NumberAttribute number = ParseNumber(values, ref position);
                 // A null result means no number could be read at this position. The loop stops,
-                // and whatever is left goes to the n1926 check.
+                // and whatever is left goes to the SkipWhitespace check.
                 if (number == null)
                 {
                     break;
@@ -49,7 +49,7 @@ namespace Dalronia.Xml.Alignment.Attributes
                 value.Children.Add(number);
             }
             // With empty input the loop never runs and position stays 0, so the result depends
-            // only on n1926 at the start.
+            // only on SkipWhitespace at the start.
             if (values.SkipWhitespace(ref position))
             {
                 // Параметр есть, но значение сложное.

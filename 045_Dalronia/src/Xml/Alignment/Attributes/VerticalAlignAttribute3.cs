@@ -56,7 +56,7 @@ namespace Dalronia.Xml.Alignment.Attributes
             // The list is read from position 0, and position is left where reading stopped. The
             // check below continues from that point.
             ListAttribute value = this.ReadAttributeList(values, ref position, node, valueTable);
-            // If values.n1926 is true after the read, the attribute is reported as unknown and
+            // If values.SkipWhitespace is true after the read, the attribute is reported as unknown and
             // nothing is stored on the node. A partly valid value is dropped, not kept.
             if (values.SkipWhitespace(ref position))
             {

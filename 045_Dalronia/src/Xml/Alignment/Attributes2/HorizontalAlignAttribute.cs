@@ -31,7 +31,7 @@ namespace Dalronia.Xml.Alignment.Attributes2
         public override void Parse(NumberReader buffer, IXmlNode node, IXmlLineInfo lineInfo, ParseContext context)
         {
             // Two attempts are made: first on the raw buffer, then on a new buffer built from
-            // buffer.n2150(). Only when both fail is the original buffer reported as unknown.
+            // buffer.ToLowerCase(). Only when both fail is the original buffer reported as unknown.
             if (!TryParseKeyword(buffer, node, valueTable) &&
                 !TryParseKeyword(NumberReader.Create(buffer.ToLowerCase()), node, valueTable))
                 ReportUnknownValue(buffer, node, lineInfo, context);
