@@ -37,9 +37,9 @@ namespace Dalronia.Text
         Continued = 1 << 18,
         BreakClassOverride = 1 << 19,
         HardBreak = 1 << 20,
-        n3357 = 1 << 21,
-        n3358 = 1 << 22,
-        n335D = 1 << 23,
-        n335E = 1 << 24,
+        SentenceBoundary = 1 << 21,
+        WordBoundary = 1 << 22,
+        KeepBreakFlags = 1 << 23,
+        SpecialCharacter = 1 << 24,
     }
 }

@@ -303,7 +303,7 @@ namespace Dalronia.Text
 
             previous = current = entries.FirstIndex();
 
-            entries.Items[ previous ].Flags |= TextFlags.n3357;
+            entries.Items[ previous ].Flags |= TextFlags.SentenceBoundary;
 
             while( ( current = entries.NextIndex( current ) ) != -1 )
             {
@@ -311,7 +311,7 @@ namespace Dalronia.Text
                 // characters. A true entry sets the primary boundary flag on the current
                 // character. The first character is always flagged.
                 if( primaryPairs[ ( int )entries.Items[ previous ].Category.SentenceBreakClass ][ ( int )entries.Items[ current ].Category.SentenceBreakClass ] )
-                    entries.Items[ current ].Flags |= TextFlags.n3357;
+                    entries.Items[ current ].Flags |= TextFlags.SentenceBoundary;
 
                 previous = current;
             }
@@ -323,12 +323,12 @@ namespace Dalronia.Text
 
             previous = current = entries.FirstIndex();
 
-            entries.Items[ previous ].Flags |= TextFlags.n3358;
+            entries.Items[ previous ].Flags |= TextFlags.WordBoundary;
 
             while( ( current = entries.NextIndex( current ) ) != -1 )
             {
                 if( IsSecondaryBreak( previous, current, entries ) )
-                    entries.Items[ current ].Flags |= TextFlags.n3358;
+                    entries.Items[ current ].Flags |= TextFlags.WordBoundary;
 
                 previous = current;
             }
@@ -469,7 +469,7 @@ namespace Dalronia.Text
                 while( ( current = entries.NextIndex( current ) ) != -1 )
                 {
                     // Characters that already carry this flag keep their preset break flags.
-                    if( ( entries.Items[ previous ].Flags & TextFlags.n335D ) == 0 )
+                    if( ( entries.Items[ previous ].Flags & TextFlags.KeepBreakFlags ) == 0 )
                         entries.Items[ previous ].Flags |= GetWordBreakFlags( previous, current, entries );
 
                     if( tailoring.TryGetValue( entries.Items[ current ].CodePoint, out BreakMode mode ) )
@@ -492,7 +492,7 @@ namespace Dalronia.Text
             else
                 while( ( current = entries.NextIndex( current ) ) != -1 )
                 {
-                    if( ( entries.Items[ previous ].Flags & TextFlags.n335D ) == 0 )
+                    if( ( entries.Items[ previous ].Flags & TextFlags.KeepBreakFlags ) == 0 )
                         entries.Items[ previous ].Flags |= GetWordBreakFlags( previous, current, entries );
 
                     previous = current;
@@ -1136,11 +1136,11 @@ namespace Dalronia.Text
                 {
                     case 3:
                     case 4:
-                        text.Entries.Items[ index ].Flags |= TextFlags.n335E;
+                        text.Entries.Items[ index ].Flags |= TextFlags.SpecialCharacter;
                         break;
                     case 1:
                         if( includeOptional )
-                            text.Entries.Items[ index ].Flags |= TextFlags.n335E;
+                            text.Entries.Items[ index ].Flags |= TextFlags.SpecialCharacter;
                         break;
                 }
         }
@@ -1166,7 +1166,7 @@ namespace Dalronia.Text
             int position = list.StepForward( span.Start.Index );
             // This steps back to the first character of the word holding the span start, so a
             // partly covered word is still treated whole.
-            while( ( list.Items[ position ].Flags & TextFlags.n3358 ) == 0 )
+            while( ( list.Items[ position ].Flags & TextFlags.WordBoundary ) == 0 )
                 position = list.StepBackward( position );
 
             int end = span.End.Index;
@@ -1176,13 +1176,13 @@ namespace Dalronia.Text
                 // boundary, so the final word is not cut short.
                 do
                     end = list.StepForward( end );
-                while( end != -1 && ( list.Items[ end ].Flags & TextFlags.n3358 ) == 0 );
+                while( end != -1 && ( list.Items[ end ].Flags & TextFlags.WordBoundary ) == 0 );
                 end = list.StepBackward( end );
             }
 
             while( position != end )
                 // Обработка одного слова
-                if( ( list.Items[ position ].Flags & TextFlags.n3358 ) != 0 )
+                if( ( list.Items[ position ].Flags & TextFlags.WordBoundary ) != 0 )
                 {
                     work.Reset();
 
@@ -1199,7 +1199,7 @@ namespace Dalronia.Text
                             work.Word.Append( ( char )( list.Items[ position ].CodePoint ) );
                         count++;
                     }
-                    while( MoveNext( ref position, end, list ) && ( ( list.Items[ position ].Flags & TextFlags.n3358 ) == 0 ) );
+                    while( MoveNext( ref position, end, list ) && ( ( list.Items[ position ].Flags & TextFlags.WordBoundary ) == 0 ) );
 
                     work.Word.Append( "." );
 

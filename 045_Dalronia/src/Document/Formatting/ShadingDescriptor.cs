@@ -167,8 +167,8 @@ namespace Document.Formatting
 		{
 			this.BackColor = 0u;
 			this.ForeColor = 0u;
-			this.BackPattern = ShadingColor.ColorIndex.n3943;
-			this.ForePattern = ShadingColor.ColorIndex.n3943;
+			this.BackPattern = ShadingColor.ColorIndex.Auto;
+			this.ForePattern = ShadingColor.ColorIndex.Auto;
 			this.Pattern = ShadingDescriptor.ShadingPattern.Clear;
 		}
 

@@ -2016,8 +2016,8 @@ namespace Dalronia.Drawing.WMF.Options {
 		LogicalColorSpace,
 		
 		GlobalFlags,
-		// Brush styles as the brush record casts them here under their hidden names: solid (0) and null (1).
-		n04B9 = 0,
-		n04BA = 1,
+		// Brush styles as the brush record casts them here: solid (0) and null (1).
+		SolidBrush = 0,
+		NullBrush = 1,
 	}
 }

@@ -407,7 +407,7 @@ namespace Dalronia.Xml.Css {
             Add(BorderBeforeWidthLength);
             // The conditionality components of the border widths all pass false and the same
             // render option.
-            BorderBeforeWidthConditionality = new DiscardAttribute(null, tags.RegisterTag("border-before-width.conditionality", 553), false, RenderOptions.n34AC);
+            BorderBeforeWidthConditionality = new DiscardAttribute(null, tags.RegisterTag("border-before-width.conditionality", 553), false, RenderOptions.BorderConditionality);
             Add(BorderBeforeWidthConditionality);
             // The before/after/start/end shorthands follow their color, style, width, .length and
             // .conditionality fields for the same reason.
@@ -421,7 +421,7 @@ namespace Dalronia.Xml.Css {
             Add(BorderAfterWidth);
             BorderAfterWidthLength = new BorderWidthAttribute(null, tags.RegisterTag("border-after-width.length", 547));
             Add(BorderAfterWidthLength);
-            BorderAfterWidthConditionality = new DiscardAttribute(null, tags.RegisterTag("border-after-width.conditionality", 546), false, RenderOptions.n34AC);
+            BorderAfterWidthConditionality = new DiscardAttribute(null, tags.RegisterTag("border-after-width.conditionality", 546), false, RenderOptions.BorderConditionality);
             Add(BorderAfterWidthConditionality);
             BorderAfter = new AlternativeAttribute(null, tags.RegisterTag("border-after", 541), this);
             Add(BorderAfter);
@@ -433,7 +433,7 @@ namespace Dalronia.Xml.Css {
             Add(BorderStartWidth);
             BorderStartWidthLength = new BorderWidthAttribute(null, tags.RegisterTag("border-start-width.length", 609));
             Add(BorderStartWidthLength);
-            BorderStartWidthConditionality = new DiscardAttribute(null, tags.RegisterTag("border-start-width.conditionality", 608), false, RenderOptions.n34AC);
+            BorderStartWidthConditionality = new DiscardAttribute(null, tags.RegisterTag("border-start-width.conditionality", 608), false, RenderOptions.BorderConditionality);
             Add(BorderStartWidthConditionality);
             BorderStart = new AlternativeAttribute(null, tags.RegisterTag("border-start", 603), this);
             Add(BorderStart);
@@ -445,7 +445,7 @@ namespace Dalronia.Xml.Css {
             Add(BorderEndWidth);
             BorderEndWidthLength = new BorderWidthAttribute(null, tags.RegisterTag("border-end-width.length", 572));
             Add(BorderEndWidthLength);
-            BorderEndWidthConditionality = new DiscardAttribute(null, tags.RegisterTag("border-end-width.conditionality", 571), false, RenderOptions.n34AC);
+            BorderEndWidthConditionality = new DiscardAttribute(null, tags.RegisterTag("border-end-width.conditionality", 571), false, RenderOptions.BorderConditionality);
             Add(BorderEndWidthConditionality);
             BorderEnd = new AlternativeAttribute(null, tags.RegisterTag("border-end", 566), this);
             Add(BorderEnd);
@@ -543,7 +543,7 @@ namespace Dalronia.Xml.Css {
             Add(SpaceBeforePrecedence);
             // The space conditionality components pass false and a render option that differs from
             // the one used for the border-width components.
-            SpaceBeforeConditionality = new DiscardAttribute(null, tags.RegisterTag("space-before.conditionality", 4998), false, RenderOptions.n260C);
+            SpaceBeforeConditionality = new DiscardAttribute(null, tags.RegisterTag("space-before.conditionality", 4998), false, RenderOptions.SpaceConditionality);
             Add(SpaceBeforeConditionality);
             SpaceAfter = new OffsetAttribute(null, tags.RegisterTag("space-after", 4991));
             Add(SpaceAfter);
@@ -555,7 +555,7 @@ namespace Dalronia.Xml.Css {
             Add(SpaceAfterMaximum);
             SpaceAfterPrecedence = new ForceAttribute(null, tags.RegisterTag("space-after.precedence", 4996));
             Add(SpaceAfterPrecedence);
-            SpaceAfterConditionality = new DiscardAttribute(null, tags.RegisterTag("space-after.conditionality", 4992), false, RenderOptions.n260C);
+            SpaceAfterConditionality = new DiscardAttribute(null, tags.RegisterTag("space-after.conditionality", 4992), false, RenderOptions.SpaceConditionality);
             Add(SpaceAfterConditionality);
             SpaceStart = new OffsetAttribute(null, tags.RegisterTag("space-start", 5010));
             Add(SpaceStart);
@@ -567,7 +567,7 @@ namespace Dalronia.Xml.Css {
             Add(SpaceStartMaximum);
             SpaceStartPrecedence = new ForceAttribute(null, tags.RegisterTag("space-start.precedence", 5015));
             Add(SpaceStartPrecedence);
-            SpaceStartConditionality = new DiscardAttribute(null, tags.RegisterTag("space-start.conditionality", 5011), false, RenderOptions.n260C);
+            SpaceStartConditionality = new DiscardAttribute(null, tags.RegisterTag("space-start.conditionality", 5011), false, RenderOptions.SpaceConditionality);
             Add(SpaceStartConditionality);
             SpaceEnd = new OffsetAttribute(null, tags.RegisterTag("space-end", 5003));
             Add(SpaceEnd);
@@ -579,7 +579,7 @@ namespace Dalronia.Xml.Css {
             Add(SpaceEndMaximum);
             SpaceEndPrecedence = new ForceAttribute(null, tags.RegisterTag("space-end.precedence", 5008));
             Add(SpaceEndPrecedence);
-            SpaceEndConditionality = new DiscardAttribute(null, tags.RegisterTag("space-end.conditionality", 5004), false, RenderOptions.n260C);
+            SpaceEndConditionality = new DiscardAttribute(null, tags.RegisterTag("space-end.conditionality", 5004), false, RenderOptions.SpaceConditionality);
             Add(SpaceEndConditionality);
             Bottom = new ClearAttribute(null, tags.RegisterTag("bottom", 618));
             Add(Bottom);

@@ -15,8 +15,8 @@ namespace Dalronia.Xml.Css
     /// <summary>Proportional lengths such as "2*" are accepted.</summary>
     Proportional = 131072,
     /// <summary>The node flag a border width's conditionality sets: the border reader's (Depth &amp; 2).</summary>
-    n34AC = 2,
+    BorderConditionality = 2,
     /// <summary>The node flag a space's conditionality sets: the margin reader's, which reads spaces (Depth &amp; 8).</summary>
-    n260C = 8
+    SpaceConditionality = 8
   }
 }

@@ -18,11 +18,11 @@ namespace Dalronia.Drawing.WMF.Options {
             // Select brush
             Colors.ColorValue tmpColor = UnitConverter.ToColor(color);
             switch (style) {
-                case WmfRecordKind.n04B9: {
+                case WmfRecordKind.SolidBrush: {
                         tmpColor.Alpha = 1.0;
                         break;
                     }
-                case WmfRecordKind.n04BA: {
+                case WmfRecordKind.NullBrush: {
                         tmpColor.Alpha = 0.0;
                         break;
                     }
