@@ -1190,28 +1190,28 @@ namespace LorroTia.EvriVia.Math
             {
                 ++i;
                 // Bisection method approximation end
-                decimal pmOmega = (upperBound + lowerBound) / FACTOR_2;
+                decimal midpoint = (upperBound + lowerBound) / FACTOR_2;
 
-                decimal endAmounPmOmega = calculateEndAmount(pmOmega);
+                decimal endAmountAtMidpoint = calculateEndAmount(midpoint);
                 // Accuracy is checked on the end amount before the bounds change, so an exact
                 // midpoint is returned at once.
-                if (CheckIfAccuracyIsReached(desiredEndAmount, endAmounPmOmega, relativeTolerance))
+                if (CheckIfAccuracyIsReached(desiredEndAmount, endAmountAtMidpoint, relativeTolerance))
                 {
-                    return pmOmega;
+                    return midpoint;
                 }
 
-                if (shouldMoveUpperBound(endAmounPmOmega))
+                if (shouldMoveUpperBound(endAmountAtMidpoint))
                 {
-                    upperBound = pmOmega;
+                    upperBound = midpoint;
                 }
                 else
                 {
-                    lowerBound = pmOmega;
+                    lowerBound = midpoint;
                 }
 
                 // The bound tolerance is measured at the new midpoint, so the callers can scale it
                 // with the size of the rate or payment.
-                decimal boundsTolerance = calculateBoundsTolerance(pmOmega);
+                decimal boundsTolerance = calculateBoundsTolerance(midpoint);
                 if (Math.Abs(upperBound - lowerBound) < boundsTolerance)
                 {
                     if (returnMidpointIfBoundsAreTooClose)
