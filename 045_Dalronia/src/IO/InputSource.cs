@@ -32,7 +32,7 @@ namespace Dalronia.IO
 		private ImageLoader _sharedState;
 		private bool _isMarked;
 		private string _extension;
-		public event UriResolver2 ResolveRequested;
+		public event UriResolveHandler ResolveRequested;
 		bool _disposed;
 
 		internal InputSource(Stream stream, Uri baseUri, string contentType, InputSource parent, string id, bool takesOwnership, bool hasExtension, UriResolver cache)
@@ -412,7 +412,7 @@ namespace Dalronia.IO
 
 		public bool TryResolve(string uri, InputSource parent, out InputSource result)
 		{
-			UriResolver2 handler = ResolveRequested;
+			UriResolveHandler handler = ResolveRequested;
 			if (handler != null)
 				return handler(uri, parent, out result);
 

@@ -4,5 +4,5 @@ namespace Dalronia.IO
     /// Returns false when the uri cannot be resolved; the result is an out parameter that may be
     /// given a value relative to the parent source.
     /// </summary>
-    internal delegate bool UriResolver2(string uri, InputSource parent, out InputSource result);
+    internal delegate bool UriResolveHandler(string uri, InputSource parent, out InputSource result);
 }
