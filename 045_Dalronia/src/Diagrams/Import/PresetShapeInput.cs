@@ -318,14 +318,14 @@ namespace Dalronia.Diagrams.Import
                                     // at the same resolution, since the blend needs alpha; the
                                     // source is disposed afterwards.
                                     if (image.PixelFormat == System.Drawing.Imaging.PixelFormat.Format32bppArgb)
-                                        new BitmapConversion.BitmapConverter().Convert((Bitmap)image, (Bitmap)image, new Dalronia.Drawing.Conversion.Effects.ColorBlend2(color1, color2));
+                                        new BitmapConversion.BitmapConverter().Convert((Bitmap)image, (Bitmap)image, new Dalronia.Drawing.Conversion.Effects.ColorReplace(color1, color2));
                                     else
                                     {
                                         Bitmap source = (Bitmap)image;
                                         image = new Bitmap(source.Width, source.Height, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                                         ((Bitmap)image).SetResolution(source.HorizontalResolution, source.VerticalResolution);
 
-                                        new BitmapConversion.BitmapConverter().Convert(source, (Bitmap)image, new Dalronia.Drawing.Conversion.Effects.ColorBlend2(color1, color2));
+                                        new BitmapConversion.BitmapConverter().Convert(source, (Bitmap)image, new Dalronia.Drawing.Conversion.Effects.ColorReplace(color1, color2));
                                         source.Dispose();
                                     }
                                 }

@@ -7,12 +7,12 @@ namespace Dalronia.Drawing.Conversion.Effects
     /// Replaces colours using the two given colours. The work is always done in 32bpp ARGB,
     /// converting in and out when needed.
     /// </summary>
-    internal class ColorBlend2 : PixelTransform
+    internal class ColorReplace : PixelTransform
     {
         private readonly Color firstColor;
         private readonly Color secondColor;
 
-        public ColorBlend2(Color firstColor, Color secondColor) : base(2)
+        public ColorReplace(Color firstColor, Color secondColor) : base(2)
         {
             this.firstColor = firstColor;
             this.secondColor = secondColor;
