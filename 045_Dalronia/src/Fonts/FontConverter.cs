@@ -237,23 +237,23 @@ namespace Dalronia.Fonts
         /// Adds the same string three times, once under each of three platform, encoding and
         /// language triples.
         /// </summary>
-        static void AddName(NameTable2 name, NameTable2.NameId id, String value) {
-            name.NameRecords.Add(new NameTable2.NameRecord(0, 3, 0, id, value));
-            name.NameRecords.Add(new NameTable2.NameRecord(1, 0, 0, id, value));
-            name.NameRecords.Add(new NameTable2.NameRecord(3, 1, 1033, id, value));
+        static void AddName(NamingTable name, NamingTable.NameId id, String value) {
+            name.NameRecords.Add(new NamingTable.NameRecord(0, 3, 0, id, value));
+            name.NameRecords.Add(new NamingTable.NameRecord(1, 0, 0, id, value));
+            name.NameRecords.Add(new NamingTable.NameRecord(3, 1, 1033, id, value));
         }
         
-        static NameTable2 BuildNameTable(Font font) {
-            NameTable2 table = new NameTable2();
+        static NamingTable BuildNameTable(Font font) {
+            NamingTable table = new NamingTable();
             table.Version = 0.0;
-            AddName(table, NameTable2.NameId.Copyright, font.Notice);
+            AddName(table, NamingTable.NameId.Copyright, font.Notice);
 
             String family = font.FontFamily;
             // The family name is cut to 31 characters before it is stored.
             if (family.Length > 31) {
                 family = family.Substring(0, 31);
             }
-            AddName(table, NameTable2.NameId.FontFamily, family);
+            AddName(table, NamingTable.NameId.FontFamily, family);
 
             String subfamily = null;
             // Weight 300 or less is Light, 800 or more is Black, 600 to 799 is Bold, and anything
@@ -278,12 +278,12 @@ namespace Dalronia.Fonts
             if (subfamily == null) {
                 subfamily = "Regular";
             }
-            AddName(table, NameTable2.NameId.SubfamilyName, subfamily);
-            AddName(table, NameTable2.NameId.UniqueId, "1.01 : " + font.FontName);
-            AddName(table, NameTable2.NameId.FullName, font.FontName);
-            AddName(table, NameTable2.NameId.Version, font.Version);
-            AddName(table, NameTable2.NameId.PostScriptName, font.PostScriptName);
-            AddName(table, NameTable2.NameId.Trademark, FontConverter.TrademarkNotice);
+            AddName(table, NamingTable.NameId.SubfamilyName, subfamily);
+            AddName(table, NamingTable.NameId.UniqueId, "1.01 : " + font.FontName);
+            AddName(table, NamingTable.NameId.FullName, font.FontName);
+            AddName(table, NamingTable.NameId.Version, font.Version);
+            AddName(table, NamingTable.NameId.PostScriptName, font.PostScriptName);
+            AddName(table, NamingTable.NameId.Trademark, FontConverter.TrademarkNotice);
             return table;
         }
 

@@ -174,7 +174,7 @@ namespace Dalronia.Fonts {
         underlineThickness = post.UnderlineThickness;
       }
 
-      NameTable2 names = (NameTable2)GetTable(CffOperator.Name);
+      NamingTable names = (NamingTable)GetTable(CffOperator.Name);
       if (names != null) {
         fullName = names.FontName;
         familyName = names.FontFamily;
@@ -472,7 +472,7 @@ namespace Dalronia.Fonts {
       postScriptName = prefix + postScriptName;
 
       // Модификация имени
-      NameTable2 names = GetTable(CffOperator.Name) as NameTable2;
+      NamingTable names = GetTable(CffOperator.Name) as NamingTable;
       if (names != null) {
         names.PrefixNames(prefix);
       }
@@ -507,7 +507,7 @@ namespace Dalronia.Fonts {
       if (hmtx != null) {
         horizontalMetricCount = hmtx.ReorderGlyphsAndCount(oldIds);
       }
-      GlyphTable2 vmtx = GetTable(CffOperator.VMTX) as GlyphTable2;
+      VerticalMetricsTable vmtx = GetTable(CffOperator.VMTX) as VerticalMetricsTable;
       if (vmtx != null) {
         verticalMetricCount = vmtx.ReorderGlyphsAndCount(oldIds);
       }

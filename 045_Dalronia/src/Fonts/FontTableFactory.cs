@@ -37,7 +37,7 @@ namespace Dalronia.Fonts {
                 case CffOperator.Bdat:
                     return new ResourceTable(stream);
                 case CffOperator.Name:
-                    return new NameTable2(stream);
+                    return new NamingTable(stream);
                 case CffOperator.Os_2:
                     return new FontHeader(stream);
                 case CffOperator.PCLT:
@@ -59,7 +59,7 @@ namespace Dalronia.Fonts {
                 case CffOperator.HMTX:
                     return new MetricsTable(stream, metricsCount, glyphCount);
                 case CffOperator.VMTX:
-                    return new GlyphTable2(stream, metricsCount, glyphCount);
+                    return new VerticalMetricsTable(stream, metricsCount, glyphCount);
             }
             throw new Exception("Unknown font table type");
         }

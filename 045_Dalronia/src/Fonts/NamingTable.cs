@@ -4,7 +4,7 @@ using System.IO;
 using System.Text;
 namespace Dalronia.Fonts
 {
-    class NameTable2 : IFontWriter
+    class NamingTable : IFontWriter
     {
         private double format;
         private int storageOffset;
@@ -18,7 +18,7 @@ namespace Dalronia.Fonts
         /// Accepts only format 0; each 12-byte record points into string storage at storageOffset
         /// plus its own offset.
         /// </summary>
-        public NameTable2(Stream stream)
+        public NamingTable(Stream stream)
         {
             format = BigEndianReader.ReadUInt16(stream);
             if (format != 0.0)
@@ -37,7 +37,7 @@ namespace Dalronia.Fonts
                 record.PlatformId = (int)BigEndianReader.ReadUInt16(us);
                 record.EncodingId = (int)BigEndianReader.ReadUInt16(us, 2);
                 record.LanguageId = (int)BigEndianReader.ReadUInt16(us, 4);
-                record.NameId = (NameTable2.NameId)((int)BigEndianReader.ReadUInt16(us, 6));
+                record.NameId = (NamingTable.NameId)((int)BigEndianReader.ReadUInt16(us, 6));
                 nLength = (int)BigEndianReader.ReadUInt16(us, 8);
                 nOffset = (int)BigEndianReader.ReadUInt16(us, 10);
                 // Position of the next record header, restored after reading this record's string.
@@ -90,7 +90,7 @@ namespace Dalronia.Fonts
                     {
                         copyright = record.value;
                     }
-                    if (versionString == null && record.NameId == NameTable2.NameId.Version)
+                    if (versionString == null && record.NameId == NamingTable.NameId.Version)
                     {
                         versionString = record.value;
                     }
@@ -99,7 +99,7 @@ namespace Dalronia.Fonts
             }
 
         }
-        public NameTable2()
+        public NamingTable()
         {
         }
         /// <summary>
@@ -112,19 +112,19 @@ namespace Dalronia.Fonts
             {
                 return;
             }
-            foreach (NameTable2.NameRecord record in NameRecords)
+            foreach (NamingTable.NameRecord record in NameRecords)
             {
                 if (record.PlatformId == 3 && record.LanguageId == 1028 || (record.PlatformId == 3 && record.LanguageId == 1033 || (record.PlatformId == 1 && record.EncodingId == 0 && record.LanguageId == 0)))
                 {
-                    if (record.NameId == NameTable2.NameId.FontFamily)
+                    if (record.NameId == NamingTable.NameId.FontFamily)
                     {
                         fontFamily = record.value;
                     }
-                    if (record.NameId == NameTable2.NameId.FullName)
+                    if (record.NameId == NamingTable.NameId.FullName)
                     {
                         fontName = record.value;
                     }
-                    if (record.NameId == NameTable2.NameId.PostScriptName || record.NameId == NameTable2.NameId.PostScriptCidName)
+                    if (record.NameId == NamingTable.NameId.PostScriptName || record.NameId == NamingTable.NameId.PostScriptCidName)
                     {
                         postScriptName = record.value;
                     }
@@ -156,9 +156,9 @@ namespace Dalronia.Fonts
             fontName = "";
             postScriptName = "";
             fontFamily = "";
-            foreach (NameTable2.NameRecord record in NameRecords)
+            foreach (NamingTable.NameRecord record in NameRecords)
             {
-                if (record.NameId == NameTable2.NameId.FullName || record.NameId == NameTable2.NameId.PostScriptName || record.NameId == NameTable2.NameId.PostScriptCidName)
+                if (record.NameId == NamingTable.NameId.FullName || record.NameId == NamingTable.NameId.PostScriptName || record.NameId == NamingTable.NameId.PostScriptCidName)
                 {
                     record.value = prefix + record.value;
                 }
@@ -225,7 +225,7 @@ namespace Dalronia.Fonts
             }
         }
         [SinceVersion]
-        public List<NameTable2.NameRecord> NameRecords
+        public List<NamingTable.NameRecord> NameRecords
         {
             get
             {
@@ -241,7 +241,7 @@ namespace Dalronia.Fonts
             BigEndianWriter.WriteInt16(stream, 0);
             BigEndianWriter.WriteUInt16(stream, (uint)num);
             BigEndianWriter.WriteUInt16(stream, (uint)(6 + 12 * num));
-            NameTable2.NameRecord temp;
+            NamingTable.NameRecord temp;
             // Bubble sort by platform, encoding, name ID, then language, giving the record order
             // written out; it reorders NameRecords itself.
             for (int i = 0; i < num - 1; i++)
@@ -274,7 +274,7 @@ namespace Dalronia.Fonts
                     }
                 }
             }
-            NameTable2.NameRecord record;
+            NamingTable.NameRecord record;
             MemoryStream memoryStream = new MemoryStream();
             int[] array = new int[num];
             int m;
@@ -379,12 +379,12 @@ namespace Dalronia.Fonts
             public int PlatformId;
             public int EncodingId;
             public int LanguageId;
-            public NameTable2.NameId NameId;
+            public NamingTable.NameId NameId;
             public string value;
             public NameRecord()
             {
             }
-            public NameRecord(int platformId, int encodingId, int languageId, NameTable2.NameId nameId, string value)
+            public NameRecord(int platformId, int encodingId, int languageId, NamingTable.NameId nameId, string value)
             {
                 PlatformId = platformId;
                 EncodingId = encodingId;

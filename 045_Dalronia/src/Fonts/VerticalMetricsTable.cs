@@ -6,12 +6,12 @@ namespace Dalronia.Fonts
     /// <summary>
     ///     A class that represents a metrics table.
     /// </summary>
-    class GlyphTable2 : MetricsTableBase
+    class VerticalMetricsTable : MetricsTableBase
     {
         /// <summary>
-        ///     Initializes a new instance of the <see cref="GlyphTable2"/> class.
+        ///     Initializes a new instance of the <see cref="VerticalMetricsTable"/> class.
         /// </summary>
-        public GlyphTable2(Stream stream, int metricsCount, int glyphCount) : base(stream, metricsCount, glyphCount)
+        public VerticalMetricsTable(Stream stream, int metricsCount, int glyphCount) : base(stream, metricsCount, glyphCount)
         {
         }
 
