@@ -20,7 +20,7 @@ namespace Dalronia.Layout.TextPaths
   /// <summary>
   /// Walks a shape tree with a stack of per-element states and writes to the GraphicsContext in
   /// Output. The RenderMode in kind decides whether a path call draws, only grows the bounding box
-  /// through markers, or is gathered into Path2 outlines.
+  /// through markers, or is gathered into MeasuredPath outlines.
   /// </summary>
   class ElementRenderer : LengthConverter
   {
@@ -31,8 +31,8 @@ namespace Dalronia.Layout.TextPaths
     readonly Stack<RenderState> _state;
     RenderState _current;
     ShapeElement _cr;
-    Path2 _currentPath;
-    List<Path2> _paths;
+    MeasuredPath _currentPath;
+    List<MeasuredPath> _paths;
     public Dictionary<string, IXmlNode> Resources;
     DrawingContext _data;
     ElementRenderer.RenderMode kind;
@@ -590,14 +590,14 @@ namespace Dalronia.Layout.TextPaths
       return new NumberAttribute(len, AttributeKind.Percent);
     }
 
-    public List<Path2> CollectPaths()
+    public List<MeasuredPath> CollectPaths()
     {
       // This returns null outside Measure.
       if (kind != ElementRenderer.RenderMode.Measure)
         return null;
 
-      _paths = new List<Path2>();
-      _currentPath = new Path2();
+      _paths = new List<MeasuredPath>();
+      _currentPath = new MeasuredPath();
       var vp = kind;
       kind = ElementRenderer.RenderMode.Collect;
       DrawPath();
@@ -752,7 +752,7 @@ namespace Dalronia.Layout.TextPaths
           if (_currentPath.Length > 0)
           {
             _paths.Add(_currentPath);
-            _currentPath = new Path2();
+            _currentPath = new MeasuredPath();
           }
           break;
       }

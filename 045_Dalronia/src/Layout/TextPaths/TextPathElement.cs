@@ -81,13 +81,13 @@ namespace Dalronia.Layout.TextPaths
             TextNavigator editableRichText = new TextNavigator(bulletBuilderCookie);
             TextNavigator editableRichText1 = new TextNavigator(bulletBuilderCookie);
 
-            System.Collections.Generic.List<Path2> Paths = context.CollectPaths();
+            System.Collections.Generic.List<MeasuredPath> Paths = context.CollectPaths();
             if (Paths == null || Paths.Count < 1)
             {
                 return;
             }
 
-            Path2 path = Paths[0];
+            MeasuredPath path = Paths[0];
 
             double relPosition = 0;
 

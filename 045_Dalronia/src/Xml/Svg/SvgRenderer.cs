@@ -27,7 +27,7 @@ namespace Dalronia.Xml.Svg
         BoundingRect bounds;
 
         Dalronia.Drawing.Graphics.PathBuilder<double> clipPath;
-        Path2 capturedPath;
+        MeasuredPath capturedPath;
         SvgInputSettings svgSettings;
         bool objectBoundingBoxUnits;
         RenderMode mode;
@@ -1389,11 +1389,11 @@ namespace Dalronia.Xml.Svg
                 ((MatrixMapper)mapper).FlipHeight = output.BBox.Bottom + output.BBox.Top;
         }
 
-        public Path2 CollectPath(PathDataElement pathData)
+        public MeasuredPath CollectPath(PathDataElement pathData)
         {
             if (mode != RenderMode.Normal)
                 return null;
-            capturedPath = new Path2();
+            capturedPath = new MeasuredPath();
             RenderMode savedMode = this.mode;
             mode = RenderMode.PathCapture;
             pathData.Render(this);

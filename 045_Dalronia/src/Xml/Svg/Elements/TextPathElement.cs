@@ -90,7 +90,7 @@ namespace Dalronia.Xml.Svg.Elements
       }
 
       TextNavigator navigator = new TextNavigator(this.start);
-      Path2 path = renderer.CollectPath(this.PathReference);
+      MeasuredPath path = renderer.CollectPath(this.PathReference);
       double startOffset =
           renderer.GetLength(renderer.attributeNames.StartOffset, path.Length, 0);
 

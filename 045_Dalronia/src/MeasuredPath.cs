@@ -6,7 +6,7 @@ namespace Dalronia
     /// Holds line and curve pieces in order. Each piece records its Offset, the total length of the
     /// pieces before it.
     /// </summary>
-    internal class Path2
+    internal class MeasuredPath
     {
         private PathSegment[] segments;
         private int count;
