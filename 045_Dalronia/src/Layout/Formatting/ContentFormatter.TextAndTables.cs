@@ -98,12 +98,12 @@ namespace Dalronia.Layout.Formatting
                         // branch even when there are no children.
                         if (content.source.Children3.Count > 0 && (content.source.Children3[(int)(content.UserData ?? 0)] is TextElement && ((TextElement)content.source.Children3[(int)(content.UserData ?? 0)]).type == ContentOptions.FontType.CS) || style.Get<bool>(Keys.IsHyphenated))
                         {
-                            var staticGenericFont = FontStyle2.Normal;
+                            var staticGenericFont = EmbeddedFontStyle.Normal;
                             this.ContentBuilder.FontDescriptor.Weight = style.Get<bool>(Keys.Strikethrough) ? 700 : 400;
 
                             if (this.ContentBuilder.FontDescriptor.Weight == 700)
                             {
-                                staticGenericFont |= FontStyle2.Bold;
+                                staticGenericFont |= EmbeddedFontStyle.Bold;
                             }
 
                             if (style.Get<double>(Keys.Kerning) > 0)
@@ -117,14 +117,14 @@ namespace Dalronia.Layout.Formatting
 
                             if (this.ContentBuilder.FontDescriptor.Style == Dalronia.Fonts.FontStyle.Italic)
                             {
-                                staticGenericFont |= FontStyle2.Italic;
+                                staticGenericFont |= EmbeddedFontStyle.Italic;
                             }
 
                             var val = style.Get<string>(Keys.Note);
 
-                            if (this.FontFaces.ContainsKey(new KeyValuePair<string, FontStyle2>(val, staticGenericFont)))
+                            if (this.FontFaces.ContainsKey(new KeyValuePair<string, EmbeddedFontStyle>(val, staticGenericFont)))
                             {
-                                this.ContentBuilder.FontDescriptor.Families.Add(this.FontFaces[new KeyValuePair<string, FontStyle2>(val, staticGenericFont)]);
+                                this.ContentBuilder.FontDescriptor.Families.Add(this.FontFaces[new KeyValuePair<string, EmbeddedFontStyle>(val, staticGenericFont)]);
                             }
                             else
                             {
@@ -135,13 +135,13 @@ namespace Dalronia.Layout.Formatting
                         }
                         else
                         {
-                            var staticGenericFont = FontStyle2.Normal;
+                            var staticGenericFont = EmbeddedFontStyle.Normal;
 
                             if (style.Get<bool>(Keys.Bold))
                                 this.ContentBuilder.FontDescriptor.Weight = 700;
 
                             if (this.ContentBuilder.FontDescriptor.Weight == 700)
-                                staticGenericFont |= FontStyle2.Bold;
+                                staticGenericFont |= EmbeddedFontStyle.Bold;
 
                             if ((content.source is TextElement && content.source.Children3.Count > 0 && content.source.Children3[0] is FormattedTextElement) || content.source.Name.LocalName.Code == 5283)
                                 this.ContentBuilder.FontDescriptor.IsSymbolic = true;
@@ -165,7 +165,7 @@ namespace Dalronia.Layout.Formatting
                             this.ContentBuilder.FontDescriptor.Style = style.Get<bool>(Keys.Italic) ? Dalronia.Fonts.FontStyle.Italic : Dalronia.Fonts.FontStyle.Normal;
 
                             if (this.ContentBuilder.FontDescriptor.Style == Dalronia.Fonts.FontStyle.Italic)
-                                staticGenericFont |= FontStyle2.Italic;
+                                staticGenericFont |= EmbeddedFontStyle.Italic;
 
                             string val = null;
 
@@ -189,9 +189,9 @@ namespace Dalronia.Layout.Formatting
                                 // The family list is reset only when a name was found. A null name
                                 // keeps the families inherited from the base style.
                                 this.ContentBuilder.FontDescriptor.Families.Reset();
-                                if (this.FontFaces.ContainsKey(new KeyValuePair<string, FontStyle2>(val, staticGenericFont)))
+                                if (this.FontFaces.ContainsKey(new KeyValuePair<string, EmbeddedFontStyle>(val, staticGenericFont)))
                                 {
-                                    this.ContentBuilder.FontDescriptor.Families.Add(this.FontFaces[new KeyValuePair<string, FontStyle2>(val, staticGenericFont)]);
+                                    this.ContentBuilder.FontDescriptor.Families.Add(this.FontFaces[new KeyValuePair<string, EmbeddedFontStyle>(val, staticGenericFont)]);
                                 }
                                 else
                                 {

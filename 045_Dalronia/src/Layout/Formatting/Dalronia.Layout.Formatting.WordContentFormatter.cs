@@ -68,8 +68,8 @@ namespace Dalronia.Layout.Formatting
         protected bool isInTable;
         protected bool isFieldOpen;
 
-        internal Dictionary<KeyValuePair<string, FontStyle2>, EmbeddedFontProvider> fontFaces
-            = new Dictionary<KeyValuePair<string, FontStyle2>, EmbeddedFontProvider>();
+        internal Dictionary<KeyValuePair<string, EmbeddedFontStyle>, EmbeddedFontProvider> fontFaces
+            = new Dictionary<KeyValuePair<string, EmbeddedFontStyle>, EmbeddedFontProvider>();
 
         internal Dictionary<string, string> fontAlternateNames = new Dictionary<string, string>();
 
@@ -188,7 +188,7 @@ namespace Dalronia.Layout.Formatting
                 return;
 
             string familyName;
-            FontStyle2 fontStyle;
+            EmbeddedFontStyle fontStyle;
             string fontKey, fontId;
             EmbeddedFontProvider provider;
 
@@ -200,34 +200,34 @@ namespace Dalronia.Layout.Formatting
                     switch (entryNode.Name.LocalName.Code)
                     {
                         case 0x06F9:
-                            fontStyle = FontStyle2.BoldItalic;
+                            fontStyle = EmbeddedFontStyle.BoldItalic;
                             fontKey = entryNode.Attributes[0x11000A37].ToString();
                             fontId = entryNode.Attributes[0x1D00088D].ToString();
                             provider = new EmbeddedFontProvider(familyName, fontId, fontKey, fontStyle, font);
                             // Dictionary.Add throws if the same family and style appear twice in
                             // the table.
-                            FontFaces.Add(new KeyValuePair<string, FontStyle2>(familyName, fontStyle), provider);
+                            FontFaces.Add(new KeyValuePair<string, EmbeddedFontStyle>(familyName, fontStyle), provider);
                             break;
                         case 0x06F1:
-                            fontStyle = FontStyle2.Bold;
+                            fontStyle = EmbeddedFontStyle.Bold;
                             fontKey = entryNode.Attributes[0x11000A37].ToString();
                             fontId = entryNode.Attributes[0x1D00088D].ToString();
                             provider = new EmbeddedFontProvider(familyName, fontId, fontKey, fontStyle, font);
-                            FontFaces.Add(new KeyValuePair<string, FontStyle2>(familyName, fontStyle), provider);
+                            FontFaces.Add(new KeyValuePair<string, EmbeddedFontStyle>(familyName, fontStyle), provider);
                             break;
                         case 0x06F8:
-                            fontStyle = FontStyle2.Italic;
+                            fontStyle = EmbeddedFontStyle.Italic;
                             fontKey = entryNode.Attributes[0x11000A37].ToString();
                             fontId = entryNode.Attributes[0x1D00088D].ToString();
                             provider = new EmbeddedFontProvider(familyName, fontId, fontKey, fontStyle, font);
-                            FontFaces.Add(new KeyValuePair<string, FontStyle2>(familyName, fontStyle), provider);
+                            FontFaces.Add(new KeyValuePair<string, EmbeddedFontStyle>(familyName, fontStyle), provider);
                             break;
                         case 0x06F2:
-                            fontStyle = FontStyle2.Normal;
+                            fontStyle = EmbeddedFontStyle.Normal;
                             fontKey = entryNode.Attributes[0x11000A37].ToString();
                             fontId = entryNode.Attributes[0x1D00088D].ToString();
                             provider = new EmbeddedFontProvider(familyName, fontId, fontKey, fontStyle, font);
-                            FontFaces.Add(new KeyValuePair<string, FontStyle2>(familyName, fontStyle), provider);
+                            FontFaces.Add(new KeyValuePair<string, EmbeddedFontStyle>(familyName, fontStyle), provider);
                             break;
                         case 0x0099:
                             // Only the first alternate name seen for a family is kept; later ones
@@ -336,7 +336,7 @@ namespace Dalronia.Layout.Formatting
             }
         }
 
-        public Dictionary<KeyValuePair<string, FontStyle2>, EmbeddedFontProvider> FontFaces
+        public Dictionary<KeyValuePair<string, EmbeddedFontStyle>, EmbeddedFontProvider> FontFaces
         {
             get { return fontFaces; }
         }

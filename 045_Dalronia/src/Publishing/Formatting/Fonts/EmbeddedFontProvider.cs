@@ -10,8 +10,8 @@ namespace Dalronia.Publishing.Formatting.Fonts
         private string guidString;
         private string relationshipId;
         private PackagePart part;
-        private FontStyle2 fontStyle;
-        public EmbeddedFontProvider(string name,  string guidString, string relationshipId, FontStyle2 fontStyle, PackagePart part) : base(name)
+        private EmbeddedFontStyle fontStyle;
+        public EmbeddedFontProvider(string name,  string guidString, string relationshipId, EmbeddedFontStyle fontStyle, PackagePart part) : base(name)
         {
             this.guidString = guidString;
             this.fontStyle = fontStyle;

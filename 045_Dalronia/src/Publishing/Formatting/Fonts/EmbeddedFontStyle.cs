@@ -1,7 +1,7 @@
 namespace Dalronia.Publishing.Formatting.Fonts
 {
   [System.Flags]
-  internal enum FontStyle2
+  internal enum EmbeddedFontStyle
   {
     /// <summary>
     /// BoldItalic equals Bold | Italic (3), so testing either bit works on it.
