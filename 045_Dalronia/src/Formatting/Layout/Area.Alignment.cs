@@ -212,7 +212,7 @@ namespace Dalronia.Formatting.Layout
 				}
 				// The whole range is consumed in one step, because an aligned item is not split.
 				start.RetreatTo ( end ) ;
-				if ( info.Mode == Anchor2.Middle && context.referenceMode == 0 )
+				if ( info.Mode == AxisAlignment.Middle && context.referenceMode == 0 )
 				{
 					var sequence = new SequentialPosition ( Content, ( List<ContentElement> ) ( object ) Content.Children4 ) ;
 					var measureContext = context.Clone ( false ) ;
@@ -298,7 +298,7 @@ namespace Dalronia.Formatting.Layout
 			var info = GetProperty<StageState> ( PropertyKey.Alignment, default(StageState) ) ;
 			switch ( info.Mode )
 			{
-			case Anchor2.Middle:
+			case AxisAlignment.Middle:
 				double position = 0.0d ;
 				// The repeat step is the measured pattern length unless an explicit baseline is
 				// set. NaN means no baseline was set.
@@ -369,7 +369,7 @@ namespace Dalronia.Formatting.Layout
 					}
 				}
 				break ;
-			case Anchor2.Finish:
+			case AxisAlignment.Finish:
 				// A rule is a single row of two grid points, at the begin edge and the end edge,
 				// sharing one border segment.
 				var rule = new EdgeResolver [ 1, 2 ] ;

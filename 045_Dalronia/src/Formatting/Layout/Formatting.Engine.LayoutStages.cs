@@ -705,7 +705,7 @@ namespace Dalronia.Formatting.Layout
 			public double Right;
 			public bool IsLast;
 			public SplitStage stage;
-			public Area.Anchor2 Mode;
+			public Area.AxisAlignment Mode;
 			public BorderStyle Fill;
 			public double Height4;
 			public Drawing::Colors.ColorValue Color;

@@ -1677,7 +1677,7 @@ namespace Dalronia.Layout.Formatting
                                     break;
                                 case Justification.Heavy:
                                     leader = '\0';
-                                    info.Mode = Anchor2.Finish;
+                                    info.Mode = AxisAlignment.Finish;
                                     info.Fill = BorderStyle.Single;
                                     info.Color = new ColorValue(SRgbColorSpace.Instance, new Double[3]);
                                     break;
@@ -1699,7 +1699,7 @@ namespace Dalronia.Layout.Formatting
                             TextData text = state.Text;
                             text.Entries.Items[index].CodePoint = leader;
                             text.Entries.Items[index].Font = text.Entries.Items[index].Font.Font.GetGlyph(text.Entries.Items[index].Font.Font.Encoding.GlyphIndexByCode((Int32)leader));
-                            info.Mode = Anchor2.Middle;
+                            info.Mode = AxisAlignment.Middle;
                             break;
                         }
                     }
@@ -1743,7 +1743,7 @@ namespace Dalronia.Layout.Formatting
 
                     info.Left = stop - offset;
                     info.Alignment = Edge.Begin;
-                    info.Mode = Anchor2.Start;
+                    info.Mode = AxisAlignment.Start;
                 }
             }
             else
@@ -1815,13 +1815,13 @@ namespace Dalronia.Layout.Formatting
                     break;
             }
 
-            info.Mode = Anchor2.Finish;
+            info.Mode = AxisAlignment.Finish;
             Char leader = '\0';
 
             switch (leaderType)
             {
                 case 3:
-                    info.Mode = Anchor2.Start;
+                    info.Mode = AxisAlignment.Start;
                     info.Fill = BorderStyle.None;
                     break;
                 case 5:
@@ -1847,7 +1847,7 @@ namespace Dalronia.Layout.Formatting
                 TextData text = state.Text;
                 text.Entries.Items[index].CodePoint = leader;
                 text.Entries.Items[index].Font = text.Entries.Items[index].Font.Font.GetGlyph(text.Entries.Items[index].Font.Font.Encoding.GlyphIndexByCode((Int32)leader));
-                info.Mode = Anchor2.Middle;
+                info.Mode = AxisAlignment.Middle;
             }
 
             return info;

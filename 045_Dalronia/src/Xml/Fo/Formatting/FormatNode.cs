@@ -116,10 +116,10 @@ namespace Dalronia.Xml.Fo.Formatting
 				double length;
 				switch (grammar.nameTable.LeaderPattern.GetAttribute((IXmlNode)Content).Type) {
 					case 3:
-						result.Mode = Anchor2.Middle;
+						result.Mode = AxisAlignment.Middle;
 						break;
 					case 2:
-						result.Mode = Anchor2.Finish;
+						result.Mode = AxisAlignment.Finish;
 						switch (grammar.nameTable.RuleStyle.GetAttribute((IXmlNode)Content).Type) {
 							case 3:
 								result.Fill = BorderStyle.Dashed;
@@ -155,7 +155,7 @@ namespace Dalronia.Xml.Fo.Formatting
 									: new ColorValue((ColorModel)SRgbColorSpace.Instance, new double[3]));
 						break;
 					case 4:
-						result.Mode = Anchor2.Middle;
+						result.Mode = AxisAlignment.Middle;
 						break;
 				}
 				attribute = grammar.nameTable.LeaderPatternWidth.GetAttribute((IXmlNode)Content);

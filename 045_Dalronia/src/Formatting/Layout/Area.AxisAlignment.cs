@@ -5,7 +5,7 @@ namespace Dalronia.Formatting.Layout
         /// <summary>
         /// Three-way alignment along an axis: start, middle or finish.
         /// </summary>
-        public enum Anchor2
+        public enum AxisAlignment
         {
             Start,
             Middle,
