@@ -88,15 +88,15 @@ namespace Dalronia.Publisher
 					// any other entry is treated as a folder path.
 					if (string.Equals(fontFolder, "%SystemFonts%"))
 					{
-						fontCache.AddFolder(FontFactory2.CreateSystemFolder(resourceLoader, fontCache));
+						fontCache.AddFolder(FontFolder.CreateSystemFolder(resourceLoader, fontCache));
 					}
 					else if (string.Equals(fontFolder, "%StdPDFType1Fonts%"))
 					{
-						fontCache.AddFolder(FontFactory2.GetStandardFonts(fontCache));
+						fontCache.AddFolder(FontFolder.GetStandardFonts(fontCache));
 					}
 					else
 					{
-						fontCache.AddFolder(FontFactory2.Create(fontFolder, resourceLoader, fontCache));
+						fontCache.AddFolder(FontFolder.Create(fontFolder, resourceLoader, fontCache));
 					}
 				}
 			}
@@ -118,7 +118,7 @@ namespace Dalronia.Publisher
 			{
 				try
 				{
-					renderContext.Fonts.AddFolder(FontFactory2.Create(path, resourceLoader, renderContext.Fonts));
+					renderContext.Fonts.AddFolder(FontFolder.Create(path, resourceLoader, renderContext.Fonts));
 					fontsLoaded = true;
 				}
 				catch (Exception)

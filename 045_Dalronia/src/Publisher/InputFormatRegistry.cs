@@ -65,8 +65,8 @@ namespace Dalronia.Publisher {
 				fonts = new FontCache();
 				// This passes the streams argument, not the field, so a null argument reaches the
 				// factory as null.
-				fonts.AddFolder(FontFactory2.CreateSystemFolder(streams, fonts));
-				fonts.AddFolder(FontFactory2.GetStandardFonts(fonts));
+				fonts.AddFolder(FontFolder.CreateSystemFolder(streams, fonts));
+				fonts.AddFolder(FontFolder.GetStandardFonts(fonts));
 			}
 			this.fontCache = fonts;
 		}

@@ -13,7 +13,7 @@ namespace Dalronia.Fonts.Layout
     internal class FontCache : ICloneable<FontCache>, ICloneable
     {
 	    private bool fontListValid;
-	    private readonly List<FontFactory2> folders = new List<FontFactory2>();
+	    private readonly List<FontFolder> folders = new List<FontFolder>();
 	    private List<FontEntry> fonts = new List<FontEntry>();
         private readonly Dictionary<FamilyKey, List<FontMatch>> index = new Dictionary<FamilyKey, List<FontMatch>>();
 	    internal int IdCounter;
@@ -183,7 +183,7 @@ namespace Dalronia.Fonts.Layout
 
 	    /* folders */
 
-	    internal List<FontFactory2> Folders
+	    internal List<FontFolder> Folders
 	    {
 		    get { return folders; }
 	    }
@@ -226,7 +226,7 @@ namespace Dalronia.Fonts.Layout
 				    case System.Xml.XmlNodeType.Element:
 					    if (xml.LocalName == "fonts-folder")
 					    {
-                            var folder = FontFactory2.Create(xml, resolver, cache);
+                            var folder = FontFolder.Create(xml, resolver, cache);
 						    if (folder != null)
 							    cache.folders.Add(folder);
 					    }
@@ -251,7 +251,7 @@ namespace Dalronia.Fonts.Layout
 	    /// <summary>
 	    /// Adding a folder marks the sorted font list as stale and indexes the new fonts at once.
 	    /// </summary>
-	    public void AddFolder(FontFactory2 folder)
+	    public void AddFolder(FontFolder folder)
 	    {
 		    if (folder == null)
 			    return;

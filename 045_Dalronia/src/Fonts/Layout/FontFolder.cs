@@ -10,7 +10,7 @@ namespace Dalronia.Fonts.Layout
 	/// One indexed font folder: system fonts, the 14 standard PDF fonts, or a directory read from
 	/// disk or from the XML cache.
 	/// </summary>
-	internal class FontFactory2 : IEquatable<FontFactory2>
+	internal class FontFolder : IEquatable<FontFolder>
 	{
 		private const string SystemFontsPath = "System Fonts";
 
@@ -20,7 +20,7 @@ namespace Dalronia.Fonts.Layout
 
 		private const string StandardFontPrefix = "PDF Type1 Font ";
 
-		private static FontFactory2 standardFonts;
+		private static FontFolder standardFonts;
 
 		private Dictionary<string, FontEntry> fonts = new Dictionary<string, FontEntry>();
 
@@ -34,7 +34,7 @@ namespace Dalronia.Fonts.Layout
 
 		internal ICollection<FontEntry> Fonts => fonts.Values;
 
-		private FontFactory2()
+		private FontFolder()
 		{
 		}
 
@@ -62,9 +62,9 @@ namespace Dalronia.Fonts.Layout
 			}
 		}
 
-		public static FontFactory2 CreateSystemFolder(UriResolver resolver, FontCache cache)
+		public static FontFolder CreateSystemFolder(UriResolver resolver, FontCache cache)
 		{
-			FontFactory2 folder = new FontFactory2();
+			FontFolder folder = new FontFolder();
 			folder.path = "System Fonts";
 			folder.lastUpdate = DateTime.Now;
 			ICollection<string> keys = InstalledFontLocator.GetInstalledFontFiles().Keys;
@@ -92,13 +92,13 @@ namespace Dalronia.Fonts.Layout
 			return folder;
 		}
 
-		public static FontFactory2 GetStandardFonts(FontCache cache)
+		public static FontFolder GetStandardFonts(FontCache cache)
 		{
 			// Built lazily and without locking; calls from several threads may build it more than
 			// once.
 			if (standardFonts == null)
 			{
-				standardFonts = new FontFactory2();
+				standardFonts = new FontFolder();
 				standardFonts.path = "PDF Type1 Fonts";
 				standardFonts.lastUpdate = DateTime.Now;
 				// Fourteen standard PDF Type 1 fonts, created by casting each index to
@@ -115,9 +115,9 @@ namespace Dalronia.Fonts.Layout
 		/// Reads a fonts-folder element from the cache; returns null when the path is missing or
 		/// the folder no longer exists.
 		/// </summary>
-		public static FontFactory2 Create(XmlReader reader, UriResolver resolver, FontCache cache)
+		public static FontFolder Create(XmlReader reader, UriResolver resolver, FontCache cache)
 		{
-			FontFactory2 folder = new FontFactory2();
+			FontFolder folder = new FontFolder();
 			if (reader.MoveToFirstAttribute())
 			{
 				do
@@ -174,9 +174,9 @@ namespace Dalronia.Fonts.Layout
 			return folder;
 		}
 
-		public static FontFactory2 Create(string directory, UriResolver resolver, FontCache cache)
+		public static FontFolder Create(string directory, UriResolver resolver, FontCache cache)
 		{
-			FontFactory2 folder = new FontFactory2();
+			FontFolder folder = new FontFolder();
 			folder.lastUpdate = DateTime.Now;
 			folder.path = directory;
 			FontEntry entry;
@@ -203,7 +203,7 @@ namespace Dalronia.Fonts.Layout
 			return folder;
 		}
 
-		public bool Equals(FontFactory2 other)
+		public bool Equals(FontFolder other)
 		{
 			// Folders are equal by path alone; other must not be null.
 			return path == other.path;
