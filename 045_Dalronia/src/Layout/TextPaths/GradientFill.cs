@@ -18,33 +18,33 @@ namespace Dalronia.Layout.TextPaths
     /// Fill settings read from a shape's fill child element. Type 1 produces a linear gradient
     /// built from the fill and stroke colors plus any extra stops.
     /// </summary>
-    internal class GradientFill : Style2
+    internal class GradientFill : ShapeStyle
     {
 
         public override void Load(ElementRenderer context, DocumentElement2 element)
         {
             DocumentElement2 fill = element.FindChild(117442541);
-            this.ShowStroke = Style2.ReadBool(fill, 3777);
+            this.ShowStroke = ShapeStyle.ReadBool(fill, 3777);
             if ((!this.ShowStroke.HasValue))
             {
-                this.ShowStroke = Style2.ReadBool(element, 2034);
+                this.ShowStroke = ShapeStyle.ReadBool(element, 2034);
             }
-            this.ShowFill = Style2.ReadBool(element.FindChild(117444484), 2047);
+            this.ShowFill = ShapeStyle.ReadBool(element.FindChild(117444484), 2047);
             if ((fill != null))
             {
-                this.type = Style2.ReadInt(fill, 5695);
-                this.OpacityValue = Style2.ReadDoubleWithoutUnits(fill, 3815);
-                this.FillPaint = Style2.ReadColor(fill, 940);
-                this.StrokePaint = Style2.ReadColor(fill, 941);
+                this.type = ShapeStyle.ReadInt(fill, 5695);
+                this.OpacityValue = ShapeStyle.ReadDoubleWithoutUnits(fill, 3815);
+                this.FillPaint = ShapeStyle.ReadColor(fill, 940);
+                this.StrokePaint = ShapeStyle.ReadColor(fill, 941);
                 this.Geometry = fill.Attributes.Get(956) as MultipleAttribute;
-                this.AmountPercent = Style2.ReadDoubleWithoutUnits(fill, 2155);
+                this.AmountPercent = ShapeStyle.ReadDoubleWithoutUnits(fill, 2155);
                 LengthAttribute angle = fill.Attributes.Get(174) as LengthAttribute;
                 if ((angle != null))
                 {
                     this.Margin = angle.GetLength(AttributeKind.Radian, context, LengthConverter.ShapeAxis.FullTurn);
                 }
             }
-            this.FillPaint = (this.FillPaint ?? Style2.ReadColor(element, 2031));
+            this.FillPaint = (this.FillPaint ?? ShapeStyle.ReadColor(element, 2031));
         }
         
         /// <summary>

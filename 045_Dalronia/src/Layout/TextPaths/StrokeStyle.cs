@@ -19,7 +19,7 @@ namespace Dalronia.Layout.TextPaths
     /// attributes on the shape itself. Each value stays null until set, so a later merge can tell
     /// "unset" from "set to the default".
     /// </summary>
-    internal class StrokeStyle : Style2
+    internal class StrokeStyle : ShapeStyle
     {
         
         protected MultipleAttribute DashArray;
@@ -120,26 +120,26 @@ namespace Dalronia.Layout.TextPaths
         public override void Load(ElementRenderer context, DocumentElement2 element)
         {
             DocumentElement2 stroke = element.FindChild(117445688);
-            this.ShowStroke = Style2.ReadBool(stroke, 3777);
+            this.ShowStroke = ShapeStyle.ReadBool(stroke, 3777);
             if ((!this.ShowStroke.HasValue))
             {
-                this.ShowStroke = Style2.ReadBool(element, 5180);
+                this.ShowStroke = ShapeStyle.ReadBool(element, 5180);
             }
-            this.ShowFill = Style2.ReadBool(element.FindChild(117444484), 5193);
+            this.ShowFill = ShapeStyle.ReadBool(element.FindChild(117444484), 5193);
             // These fields are read only when a stroke child exists; without one they stay null so
             // that MergeFrom can fill them.
             if ((stroke != null))
             {
-                this.weight = Style2.ReadDouble(stroke, 5986, context);
-                this.MiterLimitValue = Style2.ReadDouble(stroke, 3441, context);
-                this.LineJoinValue = Style2.ReadInt(stroke, 2840);
-                this.PatternValue = Style2.ReadInt(stroke, 3074);
-                this.LineCapValue = Style2.ReadInt(stroke, 1812);
+                this.weight = ShapeStyle.ReadDouble(stroke, 5986, context);
+                this.MiterLimitValue = ShapeStyle.ReadDouble(stroke, 3441, context);
+                this.LineJoinValue = ShapeStyle.ReadInt(stroke, 2840);
+                this.PatternValue = ShapeStyle.ReadInt(stroke, 3074);
+                this.LineCapValue = ShapeStyle.ReadInt(stroke, 1812);
                 this.DashArray = stroke.Attributes.Get(1286) as MultipleAttribute;
-                this.type = Style2.ReadInt(stroke, 5695);
-                this.OpacityValue = Style2.ReadDoubleWithoutUnits(stroke, 3815);
-                this.FillPaint = Style2.ReadColor(stroke, 940);
-                this.StrokePaint = Style2.ReadColor(stroke, 941);
+                this.type = ShapeStyle.ReadInt(stroke, 5695);
+                this.OpacityValue = ShapeStyle.ReadDoubleWithoutUnits(stroke, 3815);
+                this.FillPaint = ShapeStyle.ReadColor(stroke, 940);
+                this.StrokePaint = ShapeStyle.ReadColor(stroke, 941);
                 this.Geometry = stroke.Attributes.Get(956) as MultipleAttribute;
                 LengthAttribute angle = stroke.Attributes.Get(174) as LengthAttribute;
                 if ((angle != null))
@@ -149,10 +149,10 @@ namespace Dalronia.Layout.TextPaths
             }
             // Fill paint and weight fall back to shape attributes only after the child has been
             // read, so the child's values take precedence.
-            this.FillPaint = (this.FillPaint ?? Style2.ReadColor(element, 5178));
+            this.FillPaint = (this.FillPaint ?? ShapeStyle.ReadColor(element, 5178));
             if ((this.weight == null))
             {
-                this.weight = Style2.ReadDouble(element, 5195, context);
+                this.weight = ShapeStyle.ReadDouble(element, 5195, context);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Dalronia.Layout.TextPaths
         /// overwritten. A source of another style type is ignored completely, and the base merge is
         /// skipped for it too.
         /// </summary>
-        public override void MergeFrom(ElementRenderer context, Style2 other)
+        public override void MergeFrom(ElementRenderer context, ShapeStyle other)
         {
             StrokeStyle source = (other as StrokeStyle);
             if ((source == null))

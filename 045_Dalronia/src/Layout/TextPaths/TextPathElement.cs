@@ -38,10 +38,10 @@ namespace Dalronia.Layout.TextPaths
 
         public void Load(ElementRenderer context)
         {
-            useStrutBottom = Style2.ReadBool(this, 3777);
-            useStrutTop = Style2.ReadBool(Parent as DocumentElement2, 5512);
-            useFixedStruts = Style2.ReadBool(this, 2098);
-            baseLineZero = Style2.ReadBool(this, 2100);
+            useStrutBottom = ShapeStyle.ReadBool(this, 3777);
+            useStrutTop = ShapeStyle.ReadBool(Parent as DocumentElement2, 5512);
+            useFixedStruts = ShapeStyle.ReadBool(this, 2098);
+            baseLineZero = ShapeStyle.ReadBool(this, 2100);
             StringAttribute bulletValue = this.Attributes.Get(5167) as StringAttribute;
             bullet = bulletValue != null ? bulletValue.ToString() : null;
         }

@@ -9,7 +9,7 @@ namespace Dalronia.Layout.TextPaths
     /// <summary>
     /// Описывает набор параметров оформления фигуры.
     /// </summary>
-    internal class Style2
+    internal class ShapeStyle
     {
         /// <summary>
         /// Nullable fields mean "not set", which lets MergeFrom tell an unset value apart from one
@@ -96,7 +96,7 @@ namespace Dalronia.Layout.TextPaths
         /// <summary>
         /// Дополняет незаданные параметры значениями другого набора.
         /// </summary>
-        public virtual void MergeFrom(ElementRenderer context, Style2 parent)
+        public virtual void MergeFrom(ElementRenderer context, ShapeStyle parent)
         {
             // Only unset values take the parent's value; values that are set, including false and
             // 0, are kept. The parent must not be null.
@@ -197,7 +197,7 @@ namespace Dalronia.Layout.TextPaths
             return null;
         }
 
-        public Style2()
+        public ShapeStyle()
         {
         }
     }
