@@ -64,9 +64,9 @@ namespace Dalronia.Layout.Formatting
 
 		private SideSet<LengthValue> ComputeFloatPosition(ContentElement element, ReportItemBox box, CellState state)
 		{
-			bool flag = (state == null || state.referenceMode == FormatOption.Standard) && ((DocumentElement2)element.source).ElementStyle.Get<bool>(Keys.IsDefaulted);
+			bool isDefaulted = (state == null || state.referenceMode == FormatOption.Standard) && ((DocumentElement2)element.source).ElementStyle.Get<bool>(Keys.IsDefaulted);
 			WritingOrientation edges = box.Parent.Edges;
-			return SideSet<LengthValue>.FromPairs(edges, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0.0, flag, true), new FixedLength(0.0, flag, true));
+			return SideSet<LengthValue>.FromPairs(edges, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(0.0, isDefaulted, true), new FixedLength(0.0, isDefaulted, true));
 		}
 
 		private SideSet<LengthValue> ComputeInlinePosition(ContentElement element, ReportItemBox box)
@@ -99,21 +99,21 @@ namespace Dalronia.Layout.Formatting
 		}
 
 		/// <summary>
-		/// Computes the inline offsets for an anchored element. num and num2 are this element's
-		/// padding, which applies only outside a Body. num3 and num4 start as their negatives, so
+		/// Computes the inline offsets for an anchored element. startPadding and endPadding are this element's
+		/// padding, which applies only outside a Body. startOffset and endOffset start as their negatives, so
 		/// the padding is cancelled before any alignment shift is added.
 		/// </summary>
 		private SideSet<LengthValue> ComputeOffsetPosition(ContentElement element, ReportItemBox box)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
+			double startPadding = 0.0;
+			double endPadding = 0.0;
 			if (box.GetParent(ElementKind.Body) == null)
 			{
-				num = ((DocumentElement2)element.source).ElementStyle.Get<double>(Keys.PaddingTop);
-				num2 = ((DocumentElement2)element.source).ElementStyle.Get<double>(Keys.PaddingRight);
+				startPadding = ((DocumentElement2)element.source).ElementStyle.Get<double>(Keys.PaddingTop);
+				endPadding = ((DocumentElement2)element.source).ElementStyle.Get<double>(Keys.PaddingRight);
 			}
-			double num3 = -num;
-			double num4 = -num2;
+			double startOffset = -startPadding;
+			double endOffset = -endPadding;
 			CellAlign align = CellAlign.Left;
 			if (((DocumentElement2)element.source).ElementStyle.ContainsKey<CellAlign>(Keys.Anchor))
 			{
@@ -141,8 +141,8 @@ namespace Dalronia.Layout.Formatting
 							// Centring adds half the free space to both sides. For example,
 							// available 400 and width 100 give a shift of 150 on each side.
 							double shift = (available - width) / 2.0;
-							num4 += shift;
-							num3 += shift;
+							endOffset += shift;
+							startOffset += shift;
 						}
 					}
 				}
@@ -164,7 +164,7 @@ namespace Dalronia.Layout.Formatting
 							double available = box.Parent.Metrics.edges[box.Parent.Edges.Begin];
 							// Right alignment moves only the start side by the whole free space.
 							// For example, 400 - 100 = 300.
-							num3 += available - width;
+							startOffset += available - width;
 						}
 					}
 				}
@@ -180,10 +180,10 @@ namespace Dalronia.Layout.Formatting
 							// When the first column's top margin is smaller than the padding, the
 							// start moves in by the difference and the end moves back by the same
 							// amount. The total extent stays unchanged.
-							if (topMargin < num)
+							if (topMargin < startPadding)
 							{
-								num3 += num - topMargin;
-								num4 -= num - topMargin;
+								startOffset += startPadding - topMargin;
+								endOffset -= startPadding - topMargin;
 							}
 						}
 					}
@@ -193,7 +193,7 @@ namespace Dalronia.Layout.Formatting
 						486544679
 					}) != null)
 					{
-						num3 += this.contentBuilder.ReadMeasure(((DocumentElement2)element.source).SelectSingleNode(new int[]
+						startOffset += this.contentBuilder.ReadMeasure(((DocumentElement2)element.source).SelectSingleNode(new int[]
 						{
 							486544684,
 							486544679
@@ -212,11 +212,11 @@ namespace Dalronia.Layout.Formatting
 							// Sizes the end side so that start + width + end fills the parent. A
 							// NaN width falls through to the zero-number case only when its raw
 							// number is 0.
-							num4 += -num3 - widthAttribute.ConvertedNumber + available;
+							endOffset += -startOffset - widthAttribute.ConvertedNumber + available;
 						}
 						else if (widthAttribute.Number == 0.0)
 						{
-							num4 = -num3 - num - num2;
+							endOffset = -startOffset - startPadding - endPadding;
 						}
 					}
 				}
@@ -226,10 +226,10 @@ namespace Dalronia.Layout.Formatting
 			if (box.Definition.Collapsible)
 			{
 				WritingOrientation edges = box.Parent.Edges;
-				return SideSet<LengthValue>.FromPairs(edges, new FixedLength(0.0, true, true), new FixedLength(0.0, true, true), new FixedLength(num3, false, true), new FixedLength(num4, false, true));
+				return SideSet<LengthValue>.FromPairs(edges, new FixedLength(0.0, true, true), new FixedLength(0.0, true, true), new FixedLength(startOffset, false, true), new FixedLength(endOffset, false, true));
 			}
 			WritingOrientation edges2 = box.Parent.Edges;
-			return SideSet<LengthValue>.FromPairs(edges2, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(num3, false, true), new FixedLength(num4, false, true));
+			return SideSet<LengthValue>.FromPairs(edges2, new StackableLength(FuzzyValue.Empty), new StackableLength(FuzzyValue.Empty), new FixedLength(startOffset, false, true), new FixedLength(endOffset, false, true));
 		}
 
 		/// <summary>
@@ -253,39 +253,39 @@ namespace Dalronia.Layout.Formatting
 						// (110,120).
 						if (columns.Attributes[486541125] != null && columns.Attributes[486541125].Type == 3)
 						{
-							double num = 0.0;
-							double num2 = 0.0;
+							double start = 0.0;
+							double width = 0.0;
 							foreach (DocumentElement2 column in columns.Children3)
 							{
-								// num2 holds this column's width. It is read before the start
+								// width holds this column's width. It is read before the start
 								// advances, because the next start needs it.
-								num2 = column.GetLength(486545234) / 20.0;
-								list.Add(new Area.SpanMetrics(num, num2));
-								num = num + column.GetLength(486544254) / 20.0 + num2;
+								width = column.GetLength(486545234) / 20.0;
+								list.Add(new Area.SpanMetrics(start, width));
+								start = start + column.GetLength(486544254) / 20.0 + width;
 							}
 							return list;
 						}
 						// A missing count (NaN) becomes 0. Any count of 1 or less then uses the
 						// base layout, so there is never a division by zero below.
-						int num4 = (int)(double.IsNaN(columns.GetLength(486542923)) ? 0.0 : columns.GetLength(486542923));
-						if (num4 > 1)
+						int count = (int)(double.IsNaN(columns.GetLength(486542923)) ? 0.0 : columns.GetLength(486542923));
+						if (count > 1)
 						{
-							double num5 = columns.GetLength(486544254) / 20.0;
+							double gap = columns.GetLength(486544254) / 20.0;
 							// Fallback gap used when the columns element gives no spacing.
-							if (double.IsNaN(num5))
+							if (double.IsNaN(gap))
 							{
-								num5 = 28.3;
+								gap = 28.3;
 							}
-							double num6 = area.Metrics.edges[area.Edges.Begin];
+							double available = area.Metrics.edges[area.Edges.Begin];
 							// Equal columns share the width left after the gaps. For example,
 							// available 500, 3 columns and gap 25 give (500 - 50) / 3 = 150, with
 							// starts at 0, 175 and 350.
-							double num7 = (num6 - (num4 - 1) * num5) / num4;
-							double num8 = 0.0;
-							for (int i = 0; i < num4; i++)
+							double columnWidth = (available - (count - 1) * gap) / count;
+							double columnStart = 0.0;
+							for (int i = 0; i < count; i++)
 							{
-								list.Add(new Area.SpanMetrics(num8, num7));
-								num8 += num7 + num5;
+								list.Add(new Area.SpanMetrics(columnStart, columnWidth));
+								columnStart += columnWidth + gap;
 							}
 							return list;
 						}
@@ -303,10 +303,10 @@ namespace Dalronia.Layout.Formatting
 		/// </summary>
 		private SideSet<LengthValue> ComputeSizedPosition(ContentElement element, ReportItemBox box)
 		{
-			double num = 0.0;
-			double num2 = 0.0;
-			double num3 = 0.0;
-			double num4 = 0.0;
+			double beginLength = 0.0;
+			double beginOppositeLength = 0.0;
+			double overLength = 0.0;
+			double overOppositeLength = 0.0;
 			WritingOrientation edges = box.Parent.Edges;
 			IXmlNode node = element.source;
 			IXmlNode found = null;
@@ -343,31 +343,31 @@ namespace Dalronia.Layout.Formatting
 			node = found;
 			if (node.Attributes[2895] != null)
 			{
-				num = ((LengthAttribute)node.Attributes[2895]).GetLength(AttributeKind.None, null, null) / 12700.0;
+				beginLength = ((LengthAttribute)node.Attributes[2895]).GetLength(AttributeKind.None, null, null) / 12700.0;
 			}
 			if (node.Attributes[4254] != null)
 			{
-				num2 = ((LengthAttribute)node.Attributes[4254]).GetLength(AttributeKind.None, null, null) / 12700.0;
+				beginOppositeLength = ((LengthAttribute)node.Attributes[4254]).GetLength(AttributeKind.None, null, null) / 12700.0;
 			}
 			if (node.Attributes[5302] != null)
 			{
-				num3 = ((LengthAttribute)node.Attributes[5302]).GetLength(AttributeKind.None, null, null) / 12700.0;
+				overLength = ((LengthAttribute)node.Attributes[5302]).GetLength(AttributeKind.None, null, null) / 12700.0;
 			}
 			if (node.Attributes[361] != null)
 			{
-				num4 = ((LengthAttribute)node.Attributes[361]).GetLength(AttributeKind.None, null, null) / 12700.0;
+				overOppositeLength = ((LengthAttribute)node.Attributes[361]).GetLength(AttributeKind.None, null, null) / 12700.0;
 			}
 			if (box.Definition.IsAbsolute)
 			{
-				return SideSet<LengthValue>.FromPairs(edges, new FixedLength(num3, false, true), new FixedLength(num4, false, true), new FixedLength(num, false, true), new FixedLength(num2, false, true));
+				return SideSet<LengthValue>.FromPairs(edges, new FixedLength(overLength, false, true), new FixedLength(overOppositeLength, false, true), new FixedLength(beginLength, false, true), new FixedLength(beginOppositeLength, false, true));
 			}
 			if (box.Definition.Collapsible)
 			{
 				// Inline boxes make the block-side values stackable at int.MaxValue and keep the
 				// other pair fixed. Non-inline boxes swap which pair stacks.
-				return SideSet<LengthValue>.FromPairs(edges, new StackableLength(FuzzyValue.Create(num3, int.MaxValue, false)), new StackableLength(FuzzyValue.Create(num4, int.MaxValue, false)), new FixedLength(num, false, true), new FixedLength(num2, false, true));
+				return SideSet<LengthValue>.FromPairs(edges, new StackableLength(FuzzyValue.Create(overLength, int.MaxValue, false)), new StackableLength(FuzzyValue.Create(overOppositeLength, int.MaxValue, false)), new FixedLength(beginLength, false, true), new FixedLength(beginOppositeLength, false, true));
 			}
-			return SideSet<LengthValue>.FromPairs(edges, new FixedLength(num3, false, true), new FixedLength(num4, false, true), new StackableLength(FuzzyValue.Create(num, int.MaxValue, false)), new StackableLength(FuzzyValue.Create(num2, int.MaxValue, false)));
+			return SideSet<LengthValue>.FromPairs(edges, new FixedLength(overLength, false, true), new FixedLength(overOppositeLength, false, true), new StackableLength(FuzzyValue.Create(beginLength, int.MaxValue, false)), new StackableLength(FuzzyValue.Create(beginOppositeLength, int.MaxValue, false)));
 		}
 
 		/// <summary>
@@ -406,7 +406,7 @@ namespace Dalronia.Layout.Formatting
 		private SideSet<LengthValue> ComputeBorderPosition(ContentElement element, ReportItemBox box, CellState state)
 		{
 			Style style = ((DocumentElement2)element.source).ElementStyle;
-			bool flag = false;
+			bool inColumnWrapper = false;
 			if (((DocumentElement2)element.source).FindChild(486543518) == null && ((DocumentElement2)element.source).SelectSingleNode(new int[]
 			{
 				486543359,
@@ -417,7 +417,7 @@ namespace Dalronia.Layout.Formatting
 			}
 			if (this.IsSingleWrapper(element.source) && element.source.Parent.Name.LocalNameHash == 486544700)
 			{
-				flag = true;
+				inColumnWrapper = true;
 			}
 			// Neighbours count only if they are spacer elements. Because IsSpacerElement treats
 			// null as a spacer, a missing neighbour stays null.
@@ -432,13 +432,13 @@ namespace Dalronia.Layout.Formatting
 				next = null;
 			}
 			// The first child of its parent, or a struck-through style, never sets the leading
-			// flag.
-			bool flag2 = ((List<ContentElement>)element.ParentElement2.Children4).IndexOf(element) != 0 && !style.Get<bool>(Keys.IsStrikethrough);
-			bool flag3 = true;
-			bool flag4 = state == null || state.referenceMode != FormatOption.Standard || style.Get<double>(Keys.Spacing) == 0.0 || (box.GetParent(ElementKind.Row) != null && box.GetParent(ElementKind.Row).GetParent(ElementKind.Row) != null) || this.HasChildOfKind(element, ElementKind.Row);
+			// inColumnWrapper.
+			bool invertLeading = ((List<ContentElement>)element.ParentElement2.Children4).IndexOf(element) != 0 && !style.Get<bool>(Keys.IsStrikethrough);
+			bool isStar = true;
+			bool isMeasured = state == null || state.referenceMode != FormatOption.Standard || style.Get<double>(Keys.Spacing) == 0.0 || (box.GetParent(ElementKind.Row) != null && box.GetParent(ElementKind.Row).GetParent(ElementKind.Row) != null) || this.HasChildOfKind(element, ElementKind.Row);
 			LengthValue before;
 			LengthValue after;
-			if (flag)
+			if (inColumnWrapper)
 			{
 				before = new FixedLength(0.0, true, false);
 				after = new FixedLength(0.0, true, false);
@@ -447,44 +447,44 @@ namespace Dalronia.Layout.Formatting
 			{
 				// On odd pages, underlined styles swap the two offsets, so OffsetY goes before and
 				// OffsetX goes after.
-				before = new FixedLength(style.Get<double>(Keys.OffsetY), flag3, false, true);
-				after = new FixedLength(style.Get<double>(Keys.OffsetX), flag3, false, style.Get<double>(Keys.OffsetX) == 0.0 || flag4);
+				before = new FixedLength(style.Get<double>(Keys.OffsetY), isStar, false, true);
+				after = new FixedLength(style.Get<double>(Keys.OffsetX), isStar, false, style.Get<double>(Keys.OffsetX) == 0.0 || isMeasured);
 			}
 			else
 			{
-				before = new FixedLength(style.Get<double>(Keys.OffsetX), flag3, false, style.Get<double>(Keys.OffsetX) == 0.0 || flag4);
-				after = new FixedLength(style.Get<double>(Keys.OffsetY), flag3, false, style.Get<double>(Keys.OffsetY) == 0.0 || flag4);
+				before = new FixedLength(style.Get<double>(Keys.OffsetX), isStar, false, style.Get<double>(Keys.OffsetX) == 0.0 || isMeasured);
+				after = new FixedLength(style.Get<double>(Keys.OffsetY), isStar, false, style.Get<double>(Keys.OffsetY) == 0.0 || isMeasured);
 			}
 			FuzzyValue leading;
 			if (((DocumentElement2)element.source).ElementStyle.Get<bool>(Keys.IsPrintable))
 			{
 				if (!this.IsNotHidden((DocumentElement2)element.source) || previous == null)
 				{
-					leading = FuzzyValue.Create(0.0, 1, flag2);
+					leading = FuzzyValue.Create(0.0, 1, invertLeading);
 				}
 				else
 				{
-					leading = FuzzyValue.Create(14.0, 1, flag2);
+					leading = FuzzyValue.Create(14.0, 1, invertLeading);
 				}
 			}
 			else if (previous == null || ((DocumentElement2)element.source).ElementStyle.Get<string>(Keys.Language) != ((DocumentElement2)previous).ElementStyle.Get<string>(Keys.Language) || !((DocumentElement2)element.source).ElementStyle.Get<bool>(Keys.IsBreakBefore))
 			{
 				// A MinHeight of -1 means "unset", so Height is used instead. Either value is
 				// divided by 20. For example, 240 gives 12.
-				leading = FuzzyValue.Create((style.Get<double>(Keys.MinHeight) == -1.0) ? (style.Get<double>(Keys.Height) / 20.0) : (style.Get<double>(Keys.MinHeight) / 20.0), 1, flag2);
+				leading = FuzzyValue.Create((style.Get<double>(Keys.MinHeight) == -1.0) ? (style.Get<double>(Keys.Height) / 20.0) : (style.Get<double>(Keys.MinHeight) / 20.0), 1, invertLeading);
 			}
 			else
 			{
-				leading = FuzzyValue.Create(0.0, 1, flag2);
+				leading = FuzzyValue.Create(0.0, 1, invertLeading);
 			}
 			FuzzyValue trailing;
-			bool flag5 = true;
-			// Any of the following clears the trailing flag: the marker parent does not align at
+			bool invertTrailing = true;
+			// Any of the following clears the trailing inColumnWrapper: the marker parent does not align at
 			// Start, a marker lacks the 486544959 child or has a type-5 attribute on it, or the
 			// sibling two places ahead has TypeCode 512.
 			if (((ReportItemBox)box.GetParent(ElementKind.Marker)).VerticalAlignment != Anchor.Start)
 			{
-				flag5 = false;
+				invertTrailing = false;
 			}
 			DocumentElement2 marker = ((DocumentElement2)element.source).SelectSingleNode(new int[]
 			{
@@ -499,33 +499,33 @@ namespace Dalronia.Layout.Formatting
 				486544959
 			}).Attributes[486545120].Type == 5))
 			{
-				flag5 = false;
+				invertTrailing = false;
 			}
 			IXmlNode afterNext = this.GetSiblingAt((DocumentElement2)element.source, 2);
 			if (afterNext != null && afterNext.Name.LocalNameHash == 512)
 			{
-				flag5 = false;
+				invertTrailing = false;
 			}
 			if (((DocumentElement2)element.source).ElementStyle.Get<bool>(Keys.IsEditable))
 			{
 				if (!this.IsNotHidden((DocumentElement2)element.source) || next == null)
 				{
-					trailing = FuzzyValue.Create(0.0, 1, flag5);
+					trailing = FuzzyValue.Create(0.0, 1, invertTrailing);
 				}
 				else
 				{
-					trailing = FuzzyValue.Create(14.0, 1, flag5);
+					trailing = FuzzyValue.Create(14.0, 1, invertTrailing);
 				}
 			}
 			else if (next == null || ((DocumentElement2)element.source).ElementStyle.Get<string>(Keys.Language) != ((DocumentElement2)next).ElementStyle.Get<string>(Keys.Language) || !((DocumentElement2)element.source).ElementStyle.Get<bool>(Keys.IsBreakBefore))
 			{
 				// Mirrors the leading rule with LineHeight and Width. The same -1 sentinel and /20
 				// scaling apply.
-				trailing = FuzzyValue.Create((style.Get<double>(Keys.LineHeight) == -1.0) ? (style.Get<double>(Keys.Width) / 20.0) : (style.Get<double>(Keys.LineHeight) / 20.0), 1, flag5);
+				trailing = FuzzyValue.Create((style.Get<double>(Keys.LineHeight) == -1.0) ? (style.Get<double>(Keys.Width) / 20.0) : (style.Get<double>(Keys.LineHeight) / 20.0), 1, invertTrailing);
 			}
 			else
 			{
-				trailing = FuzzyValue.Create(0.0, 1, flag5);
+				trailing = FuzzyValue.Create(0.0, 1, invertTrailing);
 			}
 			return SideSet<LengthValue>.FromPairs(box.Edges, new StackableLength(leading), new StackableLength(trailing), before, after);
 		}
@@ -575,11 +575,11 @@ namespace Dalronia.Layout.Formatting
 		/// </summary>
 		private DocumentElement2 GetSiblingAt(DocumentElement2 element, int offset)
 		{
-			int num = element.Parent.Children3.IndexOf(element) + offset;
+			int index = element.Parent.Children3.IndexOf(element) + offset;
 			DocumentElement2 sibling = null;
-			if (0 <= num && num < element.Parent.Children3.Count)
+			if (0 <= index && index < element.Parent.Children3.Count)
 			{
-				sibling = (DocumentElement2)element.Parent.Children3[num];
+				sibling = (DocumentElement2)element.Parent.Children3[index];
 			}
 			if (sibling == null && element.Parent.Name is Dalronia.Elements.Names.AnonymousName)
 			{
@@ -616,22 +616,22 @@ namespace Dalronia.Layout.Formatting
 		/// </summary>
 		private double GetRowHeight(ContentElement row)
 		{
-			double num = 0.0;
+			double height = 0.0;
 			foreach (ContentElement child in row.Children4)
 			{
 				if (child.source != null && this.IsMeasuredElement(child.source))
 				{
 					DocumentElement2 node = (DocumentElement2)child.source;
-					double num2 = node.ElementStyle.Get<double>(Keys.LineWidth);
-					if (num2 > num)
+					double lineWidth = node.ElementStyle.Get<double>(Keys.LineWidth);
+					if (lineWidth > height)
 					{
-						num = num2;
+						height = lineWidth;
 					}
 				}
 			}
-			if (num == 0.0)
+			if (height == 0.0)
 			{
-				double num3;
+				double rowLineWidth;
 				if (((DocumentElement2)row.source).SelectSingleNode(new int[]
 				{
 					486543359
@@ -641,15 +641,15 @@ namespace Dalronia.Layout.Formatting
 					{
 						486543359
 					});
-					num3 = node2.ElementStyle.Get<double>(Keys.LineWidth);
+					rowLineWidth = node2.ElementStyle.Get<double>(Keys.LineWidth);
 				}
 				else
 				{
-					num3 = 22.0;
+					rowLineWidth = 22.0;
 				}
-				num = num3;
+				height = rowLineWidth;
 			}
-			return this.HalveSize((num == 0.0) ? 22.0 : num);
+			return this.HalveSize((height == 0.0) ? 22.0 : height);
 		}
 
 		/// <summary>
@@ -725,25 +725,25 @@ namespace Dalronia.Layout.Formatting
 			{
 				return;
 			}
-			double num = parent.ElementStyle.Get<double>(Keys.PaddingBottom);
-			double num2 = parent.ElementStyle.Get<double>(Keys.PaddingLeft);
+			double leftMargin = parent.ElementStyle.Get<double>(Keys.PaddingBottom);
+			double rightMargin = parent.ElementStyle.Get<double>(Keys.PaddingLeft);
 			foreach (DocumentElement2 child in parent.Children3)
 			{
 				int nameId = child.NameId;
 				if (nameId == 5436)
 				{
-					if (child.ElementStyle.Values.ContainsKey(Keys.LeftMargin.Id) && (double)child.ElementStyle.Values.Get(Keys.LeftMargin.Id) > num)
+					if (child.ElementStyle.Values.ContainsKey(Keys.LeftMargin.Id) && (double)child.ElementStyle.Values.Get(Keys.LeftMargin.Id) > leftMargin)
 					{
-						num = (double)child.ElementStyle.Values.Get(Keys.LeftMargin.Id);
+						leftMargin = (double)child.ElementStyle.Values.Get(Keys.LeftMargin.Id);
 					}
-					if (child.ElementStyle.Values.ContainsKey(Keys.RightMargin.Id) && (double)child.ElementStyle.Values.Get(Keys.RightMargin.Id) > num2)
+					if (child.ElementStyle.Values.ContainsKey(Keys.RightMargin.Id) && (double)child.ElementStyle.Values.Get(Keys.RightMargin.Id) > rightMargin)
 					{
-						num2 = (double)child.ElementStyle.Values.Get(Keys.RightMargin.Id);
+						rightMargin = (double)child.ElementStyle.Values.Get(Keys.RightMargin.Id);
 					}
 				}
 			}
-			parent.ElementStyle.Set<double>(Keys.LeftMargin, num);
-			parent.ElementStyle.Set<double>(Keys.RightMargin, num2);
+			parent.ElementStyle.Set<double>(Keys.LeftMargin, leftMargin);
+			parent.ElementStyle.Set<double>(Keys.RightMargin, rightMargin);
 			parent.ElementStyle.IsFrozen = true;
 		}
 	}
