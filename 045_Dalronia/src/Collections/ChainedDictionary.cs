@@ -72,14 +72,14 @@ namespace Dalronia.Collections
             // hash must already be non-negative (from GetHashCode); a negative value would give a
             // negative index.
             int index = hash % this.Buckets.Length;
-            int num = this.Buckets[index];
-            while (num >= 0)
+            int entry = this.Buckets[index];
+            while (entry >= 0)
             {
-                if (hash == this.Entries[num].HashCode && this.Equals(key, this.Entries[num].Key))
+                if (hash == this.Entries[entry].HashCode && this.Equals(key, this.Entries[entry].Key))
                 {
-                    return num;
+                    return entry;
                 }
-                num = this.Entries[num].Next;
+                entry = this.Entries[entry].Next;
             }
             return -1;
         }
@@ -134,37 +134,37 @@ namespace Dalronia.Collections
         private void Rehash()
         {
             CommonUtilities.Fill<int>(this.Buckets, -1);
-            int num = this.Buckets.Length;
+            int bucketCount = this.Buckets.Length;
             // Index of the next free slot for compaction; stays -1 until the first removed entry
             // is seen.
-            int num2 = -1;
+            int freeSlot = -1;
             for (int i = 0; i < this.UsedCount; i++)
             {
                 int hashCode = this.Entries[i].HashCode;
                 if (hashCode >= 0)
                 {
-                    int num3 = i;
-                    if (num2 != -1)
+                    int target = i;
+                    if (freeSlot != -1)
                     {
                         // Moves the live entry down to the compaction slot; copying the whole
                         // struct keeps key, value and hash together before Next is relinked.
-                        this.Entries[num3 = num2] = this.Entries[i];
-                        num2++;
+                        this.Entries[target = freeSlot] = this.Entries[i];
+                        freeSlot++;
                     }
-                    hashCode %= num;
-                    this.Entries[num3].Next = this.Buckets[hashCode];
-                    this.Buckets[hashCode] = num3;
+                    hashCode %= bucketCount;
+                    this.Entries[target].Next = this.Buckets[hashCode];
+                    this.Buckets[hashCode] = target;
                 }
-                else if (num2 == -1)
+                else if (freeSlot == -1)
                 {
-                    num2 = i;
+                    freeSlot = i;
                 }
             }
-            if (num2 != -1)
+            if (freeSlot != -1)
             {
                 // After compaction only the packed prefix counts as used. When there were no holes
                 // UsedCount is left as is.
-                this.UsedCount = num2;
+                this.UsedCount = freeSlot;
             }
         }
         public bool ContainsKey(TKey key)
@@ -188,8 +188,8 @@ namespace Dalronia.Collections
             // Version changes even if the key turns out to be a duplicate and the call throws.
             this.Version++;
             int customHashCode = this.GetHashCode(key);
-            int num = this.FindEntry(key, customHashCode);
-            if (num == -1)
+            int entry = this.FindEntry(key, customHashCode);
+            if (entry == -1)
             {
                 this.Insert(customHashCode, key, value);
                 return;
@@ -207,40 +207,40 @@ namespace Dalronia.Collections
             {
                 throw new NotSupportedException("The dictionary is read-only.");
             }
-            int num = this.GetHashCode(key);
-            int num2 = num % this.Buckets.Length;
+            int hashCode = this.GetHashCode(key);
+            int bucket = hashCode % this.Buckets.Length;
             // Previous entry in the chain, -1 while at the head, needed to unlink a middle entry.
-            int num3 = -1;
-            int num4 = this.Buckets[num2];
-            while (num4 >= 0)
+            int previous = -1;
+            int entry = this.Buckets[bucket];
+            while (entry >= 0)
             {
-                if (num == this.Entries[num4].HashCode && this.Equals(key, this.Entries[num4].Key))
+                if (hashCode == this.Entries[entry].HashCode && this.Equals(key, this.Entries[entry].Key))
                 {
                     this.Version++;
-                    if (num3 == -1)
+                    if (previous == -1)
                     {
-                        this.Buckets[num2] = this.Entries[num4].Next;
+                        this.Buckets[bucket] = this.Entries[entry].Next;
                     }
                     else
                     {
-                        this.Entries[num3].Next = this.Entries[num4].Next;
+                        this.Entries[previous].Next = this.Entries[entry].Next;
                     }
                     // Clears key and value so the dead slot holds no references; HashCode -1 marks
                     // it as a hole for enumerators, CopyTo and Rehash.
-                    this.Entries[num4].Key = default(TKey);
-                    this.Entries[num4].value = default(TValue);
-                    this.Entries[num4].HashCode = -1;
+                    this.Entries[entry].Key = default(TKey);
+                    this.Entries[entry].value = default(TValue);
+                    this.Entries[entry].HashCode = -1;
                     this.size--;
                     // Only a removal at the very end can shrink UsedCount; holes elsewhere stay
                     // until the next Rehash.
-                    if (num4 == this.UsedCount - 1)
+                    if (entry == this.UsedCount - 1)
                     {
                         this.UsedCount--;
                     }
                     return true;
                 }
-                num3 = num4;
-                num4 = this.Entries[num4].Next;
+                previous = entry;
+                entry = this.Entries[entry].Next;
             }
             return false;
         }
@@ -251,13 +251,13 @@ namespace Dalronia.Collections
                 throw new ArgumentNullException("key");
             }
             int customHashCode = this.GetHashCode(key);
-            int num = this.FindEntry(key, customHashCode);
-            if (num == -1)
+            int entry = this.FindEntry(key, customHashCode);
+            if (entry == -1)
             {
                 value = default(TValue);
                 return false;
             }
-            value = this.Entries[num].value;
+            value = this.Entries[entry].value;
             return true;
         }
         /// <summary>
@@ -270,12 +270,12 @@ namespace Dalronia.Collections
                 throw new ArgumentNullException("key");
             }
             int customHashCode = this.GetHashCode(key);
-            int num = this.FindEntry(key, customHashCode);
-            if (num == -1)
+            int entry = this.FindEntry(key, customHashCode);
+            if (entry == -1)
             {
                 return default(TValue);
             }
-            return this.Entries[num].value;
+            return this.Entries[entry].value;
         }
         /// <summary>
         /// Returns the instance stored in the table, which can differ from an equal key passed in;
@@ -288,12 +288,12 @@ namespace Dalronia.Collections
                 throw new ArgumentNullException("key");
             }
             int customHashCode = this.GetHashCode(key);
-            int num = this.FindEntry(key, customHashCode);
-            if (num == -1)
+            int entry = this.FindEntry(key, customHashCode);
+            if (entry == -1)
             {
                 return default(TKey);
             }
-            return this.Entries[num].Key;
+            return this.Entries[entry].Key;
         }
         public TValue this[TKey key]
         {
@@ -304,12 +304,12 @@ namespace Dalronia.Collections
                     throw new ArgumentNullException("key");
                 }
                 int customHashCode = this.GetHashCode(key);
-                int num = this.FindEntry(key, customHashCode);
-                if (num == -1)
+                int entry = this.FindEntry(key, customHashCode);
+                if (entry == -1)
                 {
                     throw new KeyNotFoundException();
                 }
-                return this.Entries[num].value;
+                return this.Entries[entry].value;
             }
             set
             {
@@ -325,13 +325,13 @@ namespace Dalronia.Collections
                 // enumerators fail on the next use.
                 this.Version++;
                 int customHashCode = this.GetHashCode(key);
-                int num = this.FindEntry(key, customHashCode);
-                if (num == -1)
+                int entry = this.FindEntry(key, customHashCode);
+                if (entry == -1)
                 {
                     this.Insert(customHashCode, key, value);
                     return;
                 }
-                this.Entries[num].value = value;
+                this.Entries[entry].value = value;
             }
         }
         public ICollection<TKey> Keys

@@ -17,32 +17,32 @@ namespace Dalronia.Collections
         {
             // Same hash as the base GetHashCode for int keys, since an int hashes to itself; both
             // paths must agree or lookups would miss entries.
-            int num = key & 2147483647;
-            int num2 = num % this.Buckets.Length;
-            int num3 = this.Buckets[num2];
-            while (num3 >= 0)
+            int hashCode = key & int.MaxValue;
+            int bucket = hashCode % this.Buckets.Length;
+            int entry = this.Buckets[bucket];
+            while (entry >= 0)
             {
-                if (key == this.Entries[num3].Key)
+                if (key == this.Entries[entry].Key)
                 {
                     return true;
                 }
-                num3 = this.Entries[num3].Next;
+                entry = this.Entries[entry].Next;
             }
             return false;
         }
         public bool TryGetValue(int key, out TValue value)
         {
-            int num = key & 2147483647;
-            int num2 = num % this.Buckets.Length;
-            int num3 = this.Buckets[num2];
-            while (num3 >= 0)
+            int hashCode = key & int.MaxValue;
+            int bucket = hashCode % this.Buckets.Length;
+            int entry = this.Buckets[bucket];
+            while (entry >= 0)
             {
-                if (key == this.Entries[num3].Key)
+                if (key == this.Entries[entry].Key)
                 {
-                    value = this.Entries[num3].value;
+                    value = this.Entries[entry].value;
                     return true;
                 }
-                num3 = this.Entries[num3].Next;
+                entry = this.Entries[entry].Next;
             }
             value = default(TValue);
             return false;
@@ -52,37 +52,37 @@ namespace Dalronia.Collections
         /// </summary>
         public void Set(int key, TValue value)
         {
-            int num = key & 2147483647;
-            int num2 = num % this.Buckets.Length;
-            int num3 = this.Buckets[num2];
-            while (num3 >= 0)
+            int hashCode = key & int.MaxValue;
+            int bucket = hashCode % this.Buckets.Length;
+            int entry = this.Buckets[bucket];
+            while (entry >= 0)
             {
-                if (key == this.Entries[num3].Key)
+                if (key == this.Entries[entry].Key)
                 {
-                    this.Entries[num3].value = value;
+                    this.Entries[entry].value = value;
                     return;
                 }
-                num3 = this.Entries[num3].Next;
+                entry = this.Entries[entry].Next;
             }
             // Insert can resize, so the bucket index computed above is not reused.
-            this.Insert(num, key, value);
+            this.Insert(hashCode, key, value);
         }
         public void AddIfAbsent(int key, TValue value)
         {
-            int num = key & 2147483647;
-            int num2 = num % this.Buckets.Length;
-            int num3 = this.Buckets[num2];
-            while (num3 >= 0)
+            int hashCode = key & int.MaxValue;
+            int bucket = hashCode % this.Buckets.Length;
+            int entry = this.Buckets[bucket];
+            while (entry >= 0)
             {
-                if (key == this.Entries[num3].Key)
+                if (key == this.Entries[entry].Key)
                 {
                     // Key exists, don't overwrite value (this is not hashtable semantic)
                     return;
                 }
-                num3 = this.Entries[num3].Next;
+                entry = this.Entries[entry].Next;
             }
             // Key does not exist, Add the value
-            this.Insert(num, key, value);
+            this.Insert(hashCode, key, value);
         }
     }
 }
