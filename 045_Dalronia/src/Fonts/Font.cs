@@ -328,10 +328,10 @@ namespace Dalronia.Fonts
 				{
 					// Measures the glyph for code 88 ('X'). Index 0 or an index past the glyph
 					// count means the glyph is absent.
-					int num = Encoding.GlyphIndexByCode(88);
-					if (num < GlyphTotal && num > 0)
+					int glyphIndex = Encoding.GlyphIndexByCode(88);
+					if (glyphIndex < GlyphTotal && glyphIndex > 0)
 					{
-						capHeight = BBox(num).Height;
+						capHeight = BBox(glyphIndex).Height;
 					}
 					// Standalone fonts fall back to two thirds of the font box height when the
 					// measured value is missing or outside 1/3..7/8 of that height. For example, a
@@ -354,10 +354,10 @@ namespace Dalronia.Fonts
 				if (xHeight == -1)
 				{
 					// Same scheme as CapHeight, using code 120 ('x').
-					int num = Encoding.GlyphIndexByCode(120);
-					if (num < GlyphTotal && num > 0)
+					int glyphIndex = Encoding.GlyphIndexByCode(120);
+					if (glyphIndex < GlyphTotal && glyphIndex > 0)
 					{
-						xHeight = BBox(num).Height;
+						xHeight = BBox(glyphIndex).Height;
 					}
 					// Accepted range is 1/6..1/2 of the box height, with a fallback of one third.
 					// For example, a box height of 1200 gives a range of 200..600 and a fallback
@@ -482,10 +482,10 @@ namespace Dalronia.Fonts
 		/// </summary>
 		public virtual int MapCode(int code)
 		{
-			int num = UsedCodes.IndexOf(code);
-			if (num != -1)
+			int index = UsedCodes.IndexOf(code);
+			if (index != -1)
 			{
-				return num;
+				return index;
 			}
 			if (UsedCodes.Count == 0)
 			{
@@ -575,37 +575,37 @@ namespace Dalronia.Fonts
 				{
 					stream.Close();
 				}
-				bool flag = true;
-				bool flag2 = true;
-				bool flag3 = true;
+				bool isTrueTypeTag = true;
+				bool isTrueTypeVersion = true;
+				bool isOpenType = true;
 				for (int i = 0; i < 4; i++)
 				{
 					if (array[i] != StandardEncodings.TrueTypeVersionSignature[i])
 					{
-						flag2 = false;
+						isTrueTypeVersion = false;
 					}
 					if (array[i] != StandardEncodings.TrueTypeTagSignature[i])
 					{
-						flag = false;
+						isTrueTypeTag = false;
 					}
 					if (array[i] != StandardEncodings.OpenTypeSignature[i])
 					{
-						flag3 = false;
+						isOpenType = false;
 					}
 				}
-				if (flag3 || flag2 || flag)
+				if (isOpenType || isTrueTypeVersion || isTrueTypeTag)
 				{
 					return true;
 				}
-				bool flag4 = true;
+				bool isCff = true;
 				for (int j = 0; j < 2; j++)
 				{
 					if (array[j] != StandardEncodings.CffSignature[j])
 					{
-						flag4 = false;
+						isCff = false;
 					}
 				}
-				if (flag4)
+				if (isCff)
 				{
 					return true;
 				}
@@ -613,15 +613,15 @@ namespace Dalronia.Fonts
 				{
 					return true;
 				}
-				bool flag5 = true;
+				bool isPfb = true;
 				for (int k = 0; k < 2; k++)
 				{
 					if (array[k] != StandardEncodings.PfbSignature[k])
 					{
-						flag5 = false;
+						isPfb = false;
 					}
 				}
-				if (flag5)
+				if (isPfb)
 				{
 					return true;
 				}
@@ -688,33 +688,33 @@ namespace Dalronia.Fonts
 				stream.Read(array, 0, 17);
 				// Rewinds so the chosen parser sees the file from the start of the signature.
 				stream.Seek(-17L, SeekOrigin.Current);
-				bool flag = true;
-				bool flag2 = true;
-				bool flag3 = true;
+				bool isTrueTypeTag = true;
+				bool isTrueTypeVersion = true;
+				bool isOpenType = true;
 				for (int i = 0; i < 4; i++)
 				{
 					if (array[i] != StandardEncodings.TrueTypeVersionSignature[i])
 					{
-						flag2 = false;
+						isTrueTypeVersion = false;
 					}
 					if (array[i] != StandardEncodings.TrueTypeTagSignature[i])
 					{
-						flag = false;
+						isTrueTypeTag = false;
 					}
 					if (array[i] != StandardEncodings.OpenTypeSignature[i])
 					{
-						flag3 = false;
+						isOpenType = false;
 					}
 				}
 				// This branch reads the whole file into a read-only memory buffer instead of using
 				// the opened stream.
-				if (flag3)
+				if (isOpenType)
 				{
 					stream.Close();
 					byte[] buffer = File.ReadAllBytes(location.path);
 					return new CIDFontType0(new MemoryStream(buffer, 0, buffer.Length, writable: false, publiclyVisible: true), location);
 				}
-				if (flag || flag2)
+				if (isTrueTypeTag || isTrueTypeVersion)
 				{
 					FontFile fontFile = new FontFile(stream);
 					// A TrueType-signature file that contains a CFF table is loaded as OpenType
@@ -725,15 +725,15 @@ namespace Dalronia.Fonts
 					}
 					return new OpenTypeCffFont(fontFile, location);
 				}
-				bool flag4 = true;
+				bool isCff = true;
 				for (int j = 0; j < 2; j++)
 				{
 					if (array[j] != StandardEncodings.CffSignature[j])
 					{
-						flag4 = false;
+						isCff = false;
 					}
 				}
-				if (flag4)
+				if (isCff)
 				{
 					return new CompactFontFormatFont(stream, location);
 				}
@@ -741,15 +741,15 @@ namespace Dalronia.Fonts
 				{
 					return new CffFontParser(stream, location);
 				}
-				bool flag5 = true;
+				bool isPfb = true;
 				for (int k = 0; k < 2; k++)
 				{
 					if (array[k] != StandardEncodings.PfbSignature[k])
 					{
-						flag5 = false;
+						isPfb = false;
 					}
 				}
-				if (flag5)
+				if (isPfb)
 				{
 					return new Type1Font(stream, location);
 				}
@@ -786,71 +786,71 @@ namespace Dalronia.Fonts
 		{
 			FontEntry fontEntry = new FontEntry(cache);
 			fontEntry.LocationUri = url;
-			bool flag = true;
-			bool flag2 = true;
-			bool flag3 = true;
+			bool isTrueTypeTag = true;
+			bool isTrueTypeVersion = true;
+			bool isOpenType = true;
 			byte[] array = new byte[4];
 			stream.Read(array, 0, 4);
 			for (int i = 0; i < 4; i++)
 			{
 				if (array[i] != StandardEncodings.TrueTypeTagSignature[i])
 				{
-					flag = false;
+					isTrueTypeTag = false;
 				}
 				if (array[i] != StandardEncodings.TrueTypeVersionSignature[i])
 				{
-					flag2 = false;
+					isTrueTypeVersion = false;
 				}
 				if (array[i] != StandardEncodings.OpenTypeSignature[i])
 				{
-					flag3 = false;
+					isOpenType = false;
 				}
 			}
-			if (flag || flag2 || flag3)
+			if (isTrueTypeTag || isTrueTypeVersion || isOpenType)
 			{
 				// The table count follows the 4-byte tag, and 6 bytes are skipped to reach the
 				// 16-byte table records. Each record holds a tag at +0 and an offset at +8.
-				int num = (int)BigEndianReader.ReadUInt16(stream);
+				int tableCount = (int)BigEndianReader.ReadUInt16(stream);
 				stream.Seek(6L, SeekOrigin.Current);
-				array = new byte[16 * num];
-				stream.Read(array, 0, 16 * num);
-				int num2 = 0;
-				int num3 = 0;
-				int num4 = 0;
-				for (int j = 0; j < num; j++)
+				array = new byte[16 * tableCount];
+				stream.Read(array, 0, 16 * tableCount);
+				int nameOffset = 0;
+				int os2Offset = 0;
+				int postOffset = 0;
+				for (int j = 0; j < tableCount; j++)
 				{
-					string @string = System.Text.Encoding.ASCII.GetString(array, 16 * j, 4);
-					int num5 = (int)BigEndianReader.ReadUInt32(array, 16 * j + 8);
-					switch (@string)
+					string tag = System.Text.Encoding.ASCII.GetString(array, 16 * j, 4);
+					int tableOffset = (int)BigEndianReader.ReadUInt32(array, 16 * j + 8);
+					switch (tag)
 					{
 					case "name":
-						num2 = num5;
+						nameOffset = tableOffset;
 						break;
 					case "OS/2":
-						num3 = num5;
+						os2Offset = tableOffset;
 						break;
 					case "post":
-						num4 = num5;
+						postOffset = tableOffset;
 						break;
 					}
 				}
-				if (num2 == 0 || num3 == 0)
+				if (nameOffset == 0 || os2Offset == 0)
 				{
 					return null;
 				}
-				double num6 = 0.0;
-				if (num4 != 0)
+				double italicAngle = 0.0;
+				if (postOffset != 0)
 				{
 					// Reads the post table's italic angle at offset 4. The sign sets the style: 0
 					// means Normal, negative means Italic and positive means Backslant.
-					stream.Seek(num4 + 4, SeekOrigin.Begin);
-					num6 = BigEndianReader.ReadFixed(stream);
+					stream.Seek(postOffset + 4, SeekOrigin.Begin);
+					italicAngle = BigEndianReader.ReadFixed(stream);
 				}
-				if (num6 == 0.0)
+				if (italicAngle == 0.0)
 				{
 					fontEntry.StyleValue = FontStyle.Normal;
 				}
-				else if (num6 < 0.0)
+				else if (italicAngle < 0.0)
 				{
 					fontEntry.StyleValue = FontStyle.Italic;
 				}
@@ -861,65 +861,65 @@ namespace Dalronia.Fonts
 				string name = null;
 				// Skips the name-table format field. Next come the record count and the offset to
 				// string storage.
-				stream.Seek(num2 + 2, SeekOrigin.Begin);
-				int num7 = (int)BigEndianReader.ReadUInt16(stream);
-				int num8 = (int)BigEndianReader.ReadUInt16(stream);
+				stream.Seek(nameOffset + 2, SeekOrigin.Begin);
+				int recordCount = (int)BigEndianReader.ReadUInt16(stream);
+				int storageOffset = (int)BigEndianReader.ReadUInt16(stream);
 				array = new byte[12];
-				for (int k = 0; k < num7; k++)
+				for (int k = 0; k < recordCount; k++)
 				{
 					stream.Read(array, 0, 12);
-					int num9 = (int)BigEndianReader.ReadUInt16(array);
-					int num10 = (int)BigEndianReader.ReadUInt16(array, 2);
-					int num11 = (int)BigEndianReader.ReadUInt16(array, 4);
-					int num12 = (int)BigEndianReader.ReadUInt16(array, 6);
-					if ((num9 != 3 || num10 != 4 || num11 != 1028) && (num9 != 3 || num11 != 1033) && (num9 != 1 || num10 != 0 || num11 != 0))
+					int platformId = (int)BigEndianReader.ReadUInt16(array);
+					int encodingId = (int)BigEndianReader.ReadUInt16(array, 2);
+					int languageId = (int)BigEndianReader.ReadUInt16(array, 4);
+					int nameId = (int)BigEndianReader.ReadUInt16(array, 6);
+					if ((platformId != 3 || encodingId != 4 || languageId != 1028) && (platformId != 3 || languageId != 1033) && (platformId != 1 || encodingId != 0 || languageId != 0))
 					{
 						continue;
 					}
-					bool flag4 = false;
+					bool useRecord = false;
 					// Name ID 4 (full name) always wins, and a later record overwrites an earlier
 					// one. Name ID 1 (family) is used only while no name has been set.
-					if (num12 == 4 || (num12 == 1 && name == null))
+					if (nameId == 4 || (nameId == 1 && name == null))
 					{
-						flag4 = true;
+						useRecord = true;
 					}
-					if (!flag4)
+					if (!useRecord)
 					{
 						continue;
 					}
-					int num13 = (int)BigEndianReader.ReadUInt16(array, 8);
-					int num14 = (int)BigEndianReader.ReadUInt16(array, 10);
+					int length = (int)BigEndianReader.ReadUInt16(array, 8);
+					int stringOffset = (int)BigEndianReader.ReadUInt16(array, 10);
 					long position = stream.Position;
 					// String offsets are relative to the storage area, which starts at the
 					// name-table offset plus the storage offset.
-					stream.Position = num2 + num8 + num14;
-					byte[] array2 = new byte[num13];
-					stream.Read(array2, 0, num13);
-					if (num9 == 3 && num10 == 4 && num11 == 1028)
+					stream.Position = nameOffset + storageOffset + stringOffset;
+					byte[] nameBytes = new byte[length];
+					stream.Read(nameBytes, 0, length);
+					if (platformId == 3 && encodingId == 4 && languageId == 1028)
 					{
 						System.Text.Encoding encoding = System.Text.Encoding.GetEncoding(950);
-						for (int l = 0; l < num13 / 2; l++)
+						for (int l = 0; l < length / 2; l++)
 						{
 							// Keeps only the odd bytes of each UTF-16BE pair and decodes them with
 							// code page 950. Only the first half of the buffer is used.
-							array2[l] = array2[2 * l + 1];
+							nameBytes[l] = nameBytes[2 * l + 1];
 						}
-						name = encoding.GetString(array2, 0, num13 / 2);
+						name = encoding.GetString(nameBytes, 0, length / 2);
 					}
-					else if (num9 == 0 || num9 == 3)
+					else if (platformId == 0 || platformId == 3)
 					{
 						System.Text.Encoding unicode = System.Text.Encoding.Unicode;
-						for (int m = 0; m < num13 / 2; m++)
+						for (int m = 0; m < length / 2; m++)
 						{
-							byte b = array2[2 * m];
-							array2[2 * m] = array2[2 * m + 1];
-							array2[2 * m + 1] = b;
+							byte b = nameBytes[2 * m];
+							nameBytes[2 * m] = nameBytes[2 * m + 1];
+							nameBytes[2 * m + 1] = b;
 						}
-						name = unicode.GetString(array2);
+						name = unicode.GetString(nameBytes);
 					}
 					else
 					{
-						name = CommonUtilities.BytesToString(array2, 0, num13);
+						name = CommonUtilities.BytesToString(nameBytes, 0, length);
 					}
 					// Restores the position so the next 12-byte record is read from the record
 					// list.
@@ -933,7 +933,7 @@ namespace Dalronia.Fonts
 				{
 					return null;
 				}
-				stream.Seek(num3, SeekOrigin.Begin);
+				stream.Seek(os2Offset, SeekOrigin.Begin);
 				array = new byte[32];
 				stream.Read(array, 0, 32);
 				// Within OS/2: weight class at +4, width class at +6 and embedding type at +8. The
@@ -946,7 +946,7 @@ namespace Dalronia.Fonts
 				array = new byte[10];
 				stream.Read(array, 0, 10);
 				PanoseData panose = new PanoseData(array);
-				fontEntry.GenericSet = FontFeatureSet.Create(panose, fontEntry.Name, num6);
+				fontEntry.GenericSet = FontFeatureSet.Create(panose, fontEntry.Name, italicAngle);
 				// Name-derived attributes are applied last, so they override the table values.
 				FamilyKey.ApplyAttributes(new FamilyKey(fontEntry.name), ref fontEntry.weight, ref fontEntry.StyleValue, ref fontEntry.StretchValue);
 			}
@@ -998,10 +998,10 @@ namespace Dalronia.Fonts
 				}
 			}
 			List<FontEntry> list = new List<FontEntry>();
-			int num = (int)BigEndianReader.ReadUInt32(array, 8);
+			int fontCount = (int)BigEndianReader.ReadUInt32(array, 8);
 			// Rejects counts whose offset table would not fit in the rest of the stream, which
 			// also guards the array allocation.
-			if (num < 0 || 4L * num > stream.Length - stream.Position)
+			if (fontCount < 0 || 4L * fontCount > stream.Length - stream.Position)
 			{
 				if (location.TakesOwnership)
 				{
@@ -1009,16 +1009,16 @@ namespace Dalronia.Fonts
 				}
 				return null;
 			}
-			array = new byte[4 * num];
+			array = new byte[4 * fontCount];
 			stream.Read(array, 0, array.Length);
-			for (int j = 0; j < num; j++)
+			for (int j = 0; j < fontCount; j++)
 			{
-				int num2 = (int)BigEndianReader.ReadUInt32(array, 4 * j);
-				if (num2 < 0 || num2 >= stream.Length)
+				int fontOffset = (int)BigEndianReader.ReadUInt32(array, 4 * j);
+				if (fontOffset < 0 || fontOffset >= stream.Length)
 				{
 					continue;
 				}
-				stream.Seek(num2, SeekOrigin.Begin);
+				stream.Seek(fontOffset, SeekOrigin.Begin);
 				FontEntry fontEntry = CreateFontEntry(stream, location, cache);
 				if (fontEntry != null)
 				{

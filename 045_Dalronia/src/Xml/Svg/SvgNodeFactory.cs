@@ -433,47 +433,47 @@ namespace Dalronia.Xml.Svg
         {
             var reference = GetReferenceCursor(cursor);
             var metrics = reference.Entry.Font.Font.CharMap;
-            Double num;
+            Double lineOffset;
             switch (baseline.Type)
             {
                 case 6:
-                    num = metrics[GlyphKind.BaseLine, true];
+                    lineOffset = metrics[GlyphKind.BaseLine, true];
                     break;
 
                 case 12:
-                    num = metrics[GlyphKind.AscendLine, true];
+                    lineOffset = metrics[GlyphKind.AscendLine, true];
                     break;
 
                 case 11:
-                    num = metrics[GlyphKind.DescendLine, true];
+                    lineOffset = metrics[GlyphKind.DescendLine, true];
                     break;
 
                 case 9:
-                    num = metrics[GlyphKind.MiddleLine, true];
+                    lineOffset = metrics[GlyphKind.MiddleLine, true];
                     break;
 
                 case 7:
-                    num = metrics[GlyphKind.AscendLine, true];
+                    lineOffset = metrics[GlyphKind.AscendLine, true];
                     break;
 
                 case 5:
-                    num = metrics[GlyphKind.DescendLine, true];
+                    lineOffset = metrics[GlyphKind.DescendLine, true];
                     break;
 
                 case 8:
-                    num = metrics[GlyphKind.StrikeoutLine, true];
+                    lineOffset = metrics[GlyphKind.StrikeoutLine, true];
                     break;
 
                 case 10:
-                    num = metrics[GlyphKind.CapHeightLine, true];
+                    lineOffset = metrics[GlyphKind.CapHeightLine, true];
                     break;
 
                 default:
-                    num = 0.0d;
-                    return num;
+                    lineOffset = 0.0d;
+                    return lineOffset;
             }
             // The metric is scaled by font size. The default case returns zero before any scaling.
-            return num * reference.Size;
+            return lineOffset * reference.Size;
         }
 
         /// <summary>
@@ -481,11 +481,11 @@ namespace Dalronia.Xml.Svg
         /// </summary>
         private static Int32 FindNextPlainIndex(TextNavigator cursor)
         {
-            var num = cursor.Index;
-            while ((num = cursor.Owner.Entries.NextIndex(num)) != -1)
-                if (cursor.Owner.Entries[num].IsPlain)
-                    return num;
-            return num;
+            var index = cursor.Index;
+            while ((index = cursor.Owner.Entries.NextIndex(index)) != -1)
+                if (cursor.Owner.Entries[index].IsPlain)
+                    return index;
+            return index;
         }
 
         /// <summary>
@@ -575,8 +575,8 @@ namespace Dalronia.Xml.Svg
 
         protected override void MeasureSize(ref double advance, ref double spacing, ref double depth, SvgRenderer renderer)
         {
-            var num = Double.NaN;
-            var num2 = GetLetterSpacing(renderer);
+            var wordSpacing = Double.NaN;
+            var letterSpacing = GetLetterSpacing(renderer);
             var orientation = WritingOrientation.Default;
             var item = new TextNavigator(start);
             while (item.MoveNext(end, 65535))
@@ -587,19 +587,19 @@ namespace Dalronia.Xml.Svg
                 {
                     if (entry.CodePoint == 32)
                     {
-                        if (double.IsNaN(num))
+                        if (double.IsNaN(wordSpacing))
                         {
-                            num = GetWordSpacing(renderer);
+                            wordSpacing = GetWordSpacing(renderer);
                         }
                         // Word spacing is read once, at the first space, and is added together
                         // with letter spacing.
-                        spacing += (num + num2);
+                        spacing += (wordSpacing + letterSpacing);
                         advance += item.Size * entry.Font.Width(orientation);
                     }
                     else
                     {
                         advance += item.Size * (entry.Font.Width(orientation) + item.Kerning);
-                        spacing += num2;
+                        spacing += letterSpacing;
                     }
                 }
             }
