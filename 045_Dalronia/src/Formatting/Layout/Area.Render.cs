@@ -238,7 +238,7 @@ namespace Dalronia.Formatting.Layout
 				Context.Output.Dest.GraphicsState.Reset();
 				Context.Output.Dest.GraphicsState.Current.Layer = null;
 			}
-			bool flag = this.IsVisible;
+			bool isVisible = this.IsVisible;
 
 			WritingOrientation custom = Parent == null ? WritingOrientation.Default : Parent.Edges;
 			if (Definition.Nested)
@@ -249,7 +249,7 @@ namespace Dalronia.Formatting.Layout
 			// When a position callback is set, it overrides the origin computed above.
 			if (PositionCallback != null) Origin = PositionCallback(this, position, current);
 
-			int? num=null;
+			int? rotationSave=null;
 			if (!Context.IsSecondPass)
 			{
 				// The rotation is relative to the parent's angle, so a child already at its
@@ -257,7 +257,7 @@ namespace Dalronia.Formatting.Layout
 				WritingOrientation angle = WritingOrientation.Create(Edges.Angle - custom.Angle, Edges.Mode);
 				if (angle.Angle != 0)
 				{
-					if (num == null) num = Context.Output.Dest.Save();
+					if (rotationSave == null) rotationSave = Context.Output.Dest.Save();
 					// translate to  point, rotate by negative angle, translate back to original point
 					var matrix = AffineMatrix.CreateRotation(-Math.PI * angle.Angle / 180, Origin.X, Origin.Y);
 					Context.Output.Dest.ConcatMatrix(matrix);
@@ -272,14 +272,14 @@ namespace Dalronia.Formatting.Layout
 					Render2(Origin, WritingOrientation.Create(0, Edges.Mode));
 				}
 			}
-			int? num2 = null;
+			int? clipSave = null;
 			PathCollection g = null;
 			if (!Context.IsSecondPass)
 			{
 				g = CreateGraphic(Origin);
 				if (null != g)
 				{
-					if (num2 == null) num2 = Context.Output.Dest.Save();
+					if (clipSave == null) clipSave = Context.Output.Dest.Save();
 					foreach (PathBuilder<double> geometry in g.Paths)
 						Context.Output.Dest.IntersectClip(geometry);
 				}
@@ -380,7 +380,7 @@ namespace Dalronia.Formatting.Layout
 					RenderImage();
 					break;
 				case ElementKind.Text:
-					AdjustSpacing(flag);
+					AdjustSpacing(isVisible);
 					break;
 				case ElementKind.Break:
 					DrawDecorations();
@@ -389,25 +389,25 @@ namespace Dalronia.Formatting.Layout
 
 			if (!Context.IsSecondPass)
 			{
-				RenderDecoration(Origin, flag, current, custom);
+				RenderDecoration(Origin, isVisible, current, custom);
 			}
 			if(markerState != null) {
 				Context.Output.Dest.RestoreTo(markerState.Value);
 			}
 
-			if(num2 != null) {
-				Context.Output.Dest.RestoreTo(num2.Value);
+			if(clipSave != null) {
+				Context.Output.Dest.RestoreTo(clipSave.Value);
 			}
-			if (num != null) {
-				Context.Output.Dest.RestoreTo(num.Value);
+			if (rotationSave != null) {
+				Context.Output.Dest.RestoreTo(rotationSave.Value);
 			}
 			if(old != null && !Context.IsSecondPass)
 				old = Context.Output.Dest.SwapState(old);
 		}
 
-		protected virtual void RenderDecoration(Vector2D position, bool flag, WritingOrientation current, WritingOrientation parentEdges)
+		protected virtual void RenderDecoration(Vector2D position, bool isVisible, WritingOrientation current, WritingOrientation parentEdges)
 		{
-			if (flag)
+			if (isVisible)
 			{
 				// Borders are drawn only once, for visible areas not yet rendered, and never for
 				// cells inside a row.
@@ -420,7 +420,7 @@ namespace Dalronia.Formatting.Layout
 					}
 				}
 			}
-			if (flag && Definition.type == ElementKind.Row)
+			if (isVisible && Definition.type == ElementKind.Row)
 			{
 				LayoutGrid(position, current, parentEdges);
 			}
@@ -559,15 +559,15 @@ namespace Dalronia.Formatting.Layout
 				if (next == null) {
 					break;
 				}
-				bool flag = false;
+				bool useCurrentAsReference = false;
 				switch (Definition.type) {
 					case ElementKind.Body:
 					case ElementKind.Marker:
-						flag = true;
+						useCurrentAsReference = true;
 						break;
 				}
-				CellState childState = state.Clone(flag);
-				if (state.referenceMode == FormatOption.Standard && flag && GetParent(ElementKind.Body) == null) {
+				CellState childState = state.Clone(useCurrentAsReference);
+				if (state.referenceMode == FormatOption.Standard && useCurrentAsReference && GetParent(ElementKind.Body) == null) {
 					childState.Current = state.Current;
 				}
 				Area child = next.ApplyFormat(this, childState);
@@ -612,18 +612,18 @@ namespace Dalronia.Formatting.Layout
 			result.IsCloned = false;
 			this.HasTrailingSpace = false;
 			ItemList frames = this.ChildFrames;
-			int num = frames.items.IndexOf((Area)range.start.owner);
-			if (num == -1)
+			int index = frames.items.IndexOf((Area)range.start.owner);
+			if (index == -1)
 				throw new InvalidOperationException();
-			if (num == frames.items.Count - 1 || (object)frames.items[num + 1] != (object)range.end.owner)
+			if (index == frames.items.Count - 1 || (object)frames.items[index + 1] != (object)range.end.owner)
 			{
 				if (range.end.owner is Area)
 					((Area)range.end.owner).AttachTo(result);
 			}
-			for (int i = num + 1; i < frames.items.Count; i++)
+			for (int i = index + 1; i < frames.items.Count; i++)
 				frames[i].AttachTo(result);
-			if (num + 1 < frames.items.Count)
-				frames.items.RemoveRange(num + 1, frames.items.Count - num - 1);
+			if (index + 1 < frames.items.Count)
+				frames.items.RemoveRange(index + 1, frames.items.Count - index - 1);
 			return result;
 		}
 
@@ -649,11 +649,11 @@ namespace Dalronia.Formatting.Layout
 			columns.Columns[Edges.Top].Length.Combine(sizes[Edges.Top].min / columns.Columns[Edges.Top].Size, sizes[Edges.Top].max / columns.Columns[Edges.Top].Size);
 			if (columns.IsFixed)
 				columns.Columns[Edges.Left].Length.Combine(columns.Columns[Edges.Top].Length);
-			double num = columns.Columns[Edges.Left].ResolveLength();
-			double num2 = columns.Columns[Edges.Top].ResolveLength();
+			double leftLength = columns.Columns[Edges.Left].ResolveLength();
+			double topLength = columns.Columns[Edges.Top].ResolveLength();
 			if (columns.IsFixed)
-				num2 = num = Math.Min(num2, num);
-			columns.Offsets = Thickness.CreateOuter(Edges, 0, 0, num * columns.Columns[Edges.Left].Size, num2 * columns.Columns[Edges.Top].Size);
+				topLength = leftLength = Math.Min(topLength, leftLength);
+			columns.Offsets = Thickness.CreateOuter(Edges, 0, 0, leftLength * columns.Columns[Edges.Left].Size, topLength * columns.Columns[Edges.Top].Size);
 		}
 
 		public virtual FormatResult GridLayout([Inject] CellState state, [Inject] LeafPosition start, [Children] LeafPosition end)

@@ -1945,12 +1945,12 @@ namespace Dalronia.Xml.Html {
         currentChar = reader.ReadChar();
 
         int code = 0;
-        bool flag;
+        bool inDigits;
         if (currentChar == 'x' || currentChar == 'X') {
           entityBuffer.Append(currentChar);
 
-          flag = true;
-          while (flag) {
+          inDigits = true;
+          while (inDigits) {
             // Parsing stops once the value exceeds 0xffff, since the result is cast to a single
             // char. Example: "&#x41;" gives 4*16+1 = 65, which is 'A'.
             if (code > 0xffff) {
@@ -1994,7 +1994,7 @@ namespace Dalronia.Xml.Html {
               if (currentChar != ';') {
                 entityBuffer.Append(currentChar);
               }
-              flag = false;
+              inDigits = false;
               break;
             }
           }
@@ -2009,7 +2009,7 @@ namespace Dalronia.Xml.Html {
           return false;
         }
 
-        flag = true;
+        inDigits = true;
         while (true) {
           switch (currentChar) {
           case '0':
@@ -2031,11 +2031,11 @@ namespace Dalronia.Xml.Html {
               entityBuffer.Append(currentChar);
             }
 
-            flag = false;
+            inDigits = false;
             break;
           }
 
-          if (code > 0xffff || flag == false) {
+          if (code > 0xffff || inDigits == false) {
             break;
           }
           ReadChar(false);
@@ -2869,19 +2869,19 @@ namespace Dalronia.Xml.Html {
       /// starting at the index the detector returned, and only then is the stream read.
       /// </summary>
       public char ReadChar() {
-        int num = 0;
-        while (num == 0) {
+        int charCount = 0;
+        while (charCount == 0) {
           // headerIndex above 3 means the header bytes are used up. Bytes the detector skipped at
           // the start are never decoded.
           if (this.headerIndex > 3) {
-            int num2 = this.stream.ReadByte();
-            if (num2 == -1) {
+            int nextByte = this.stream.ReadByte();
+            if (nextByte == -1) {
               return '\0';
             }
-            this.byteBuffer[0] = (byte)num2;
-            num = this.decoder.GetChars(this.byteBuffer, 0, 1, this.charBuffer, 0);
+            this.byteBuffer[0] = (byte)nextByte;
+            charCount = this.decoder.GetChars(this.byteBuffer, 0, 1, this.charBuffer, 0);
           } else {
-            num = this.decoder.GetChars(this.header, this.headerIndex, 1, this.charBuffer, 0);
+            charCount = this.decoder.GetChars(this.header, this.headerIndex, 1, this.charBuffer, 0);
             this.headerIndex++;
           }
         }
@@ -2926,19 +2926,19 @@ namespace Dalronia.Xml.Html {
       }
 
       public override int Read(char[] buffer, int index, int count) {
-        int num = 0;
+        int readCount = 0;
         if (this.stream == null) {
           throw new ObjectDisposedException("HtmlStreamReader");
         }
-        while (num < count) {
+        while (readCount < count) {
           char c = this.ReadChar();
           if (c == '\0') {
             break;
           }
-          buffer[index + num] = c;
-          num++;
+          buffer[index + readCount] = c;
+          readCount++;
         }
-        return num;
+        return readCount;
       }
 
       public override string ReadToEnd() {
