@@ -91,7 +91,7 @@ namespace Dalronia.Fonts
 
             // The first block follows the 8-byte table header and a 12-byte header per record; two
             // records put it at 32.
-            int num = 8 + (recordCount * 12);
+            int signatureOffset = 8 + (recordCount * 12);
             // recordCount, not records.Count, decides how many records are written, so the list
             // must hold at least that many.
             for (int i = 0; i < recordCount; i++)
@@ -99,15 +99,15 @@ namespace Dalronia.Fonts
                 SignatureRecord record = records[i];
                 // Each block is its 8-byte header plus the signature bytes, and the running offset
                 // advances by that amount.
-                int num3 = record.Sign.Length + 8;
+                int signatureLength = record.Sign.Length + 8;
 
                 //Format of the signature record table. Currently, the only valid value is 1.
                 BigEndianWriter.WriteUInt32(stream, (uint)record.Format);
                 //Length (in bytes) of the signature table.
-                BigEndianWriter.WriteUInt32(stream, (uint)num3);
+                BigEndianWriter.WriteUInt32(stream, (uint)signatureLength);
                 //Offset (in bytes) from the beginning of the DSIG table to the signature block for this record.
-                BigEndianWriter.WriteUInt32(stream, (uint)num);
-                num += num3;
+                BigEndianWriter.WriteUInt32(stream, (uint)signatureOffset);
+                signatureOffset += signatureLength;
 
             }
 

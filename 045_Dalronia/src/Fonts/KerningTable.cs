@@ -22,12 +22,12 @@ namespace Dalronia.Fonts
             // Table version: a USHORT 0, otherwise a Fixed 1.0 followed by a ULONG table count.
             version = BigEndianReader.ReadUInt16(us);
             
-            int num;
+            int subtableCount;
             // A leading USHORT 0 means the short header, where the table count sits in bytes 2-3
             // of the same 4-byte read.
             if (version == 0)
             {
-                num = (int)BigEndianReader.ReadUInt16(us, 2);
+                subtableCount = (int)BigEndianReader.ReadUInt16(us, 2);
             }
             else
             {
@@ -36,7 +36,7 @@ namespace Dalronia.Fonts
                 version = BigEndianReader.ReadFixed(us);
                 if (version == 1)
                 {
-                    num = (int)BigEndianReader.ReadUInt32(stream);
+                    subtableCount = (int)BigEndianReader.ReadUInt32(stream);
                 }
                 else
                 {
@@ -51,7 +51,7 @@ namespace Dalronia.Fonts
             int nTablesLength;
             int low;
             bool longHeader = version == 1;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < subtableCount; i++)
             {
 
                 if (longHeader)
@@ -138,24 +138,24 @@ namespace Dalronia.Fonts
 
                 PlaneMap subTable = kerningData.GetPlane(rn[i]);
 
-                int num = subTable.Count;
+                int pairCount = subTable.Count;
                 // Subtable length is the 14-byte header plus 6 bytes per pair; 10 pairs give 74.
-                int paires = 14 + num * 6;
+                int paires = 14 + pairCount * 6;
 
                 BigEndianWriter.WriteUInt16(stream, (uint)paires);
                 //  coverage
                 BigEndianWriter.WriteUInt16(stream, (uint)rn[i]);
                 //  The number of kerning pairs in this subtable
-                BigEndianWriter.WriteUInt16(stream, (uint)num);
+                BigEndianWriter.WriteUInt16(stream, (uint)pairCount);
 
                 // Binary-search fields: for 10 pairs entrySelector is 3, searchRange 6*8=48 and
                 // rangeShift 60-48=12.
-                int num4 = (int)(Math.Log((double)num) / Math.Log(2.0));
-                int nCount = (int)(6.0 * Math.Pow(2.0, (double)num4));
-                int num6 = (num * 6) - nCount;
+                int entrySelector = (int)(Math.Log((double)pairCount) / Math.Log(2.0));
+                int nCount = (int)(6.0 * Math.Pow(2.0, (double)entrySelector));
+                int rangeShift = (pairCount * 6) - nCount;
                 BigEndianWriter.WriteUInt16(stream, (uint)nCount);
-                BigEndianWriter.WriteUInt16(stream, (uint)num4);
-                BigEndianWriter.WriteUInt16(stream, (uint)num6);
+                BigEndianWriter.WriteUInt16(stream, (uint)entrySelector);
+                BigEndianWriter.WriteUInt16(stream, (uint)rangeShift);
 
                 // Pairs are written in key order, as the binary search over this subtable
                 // requires.

@@ -25,12 +25,12 @@ namespace Dalronia.Fonts
             {
                 throw new Exception("Unknown NAME table format");
             }
-            int num = (int)BigEndianReader.ReadUInt16(stream);
+            int recordCount = (int)BigEndianReader.ReadUInt16(stream);
             storageOffset = (int)BigEndianReader.ReadUInt16(stream);
-            int num2, nLength, nOffset;
+            int nextRecordPosition, nLength, nOffset;
             byte[] us = new byte[12];
             var encoding = System.Text.Encoding.Unicode;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < recordCount; i++)
             {
                 NameRecord record = new NameRecord();
                 stream.Read(us, 0, 12);
@@ -41,7 +41,7 @@ namespace Dalronia.Fonts
                 nLength = (int)BigEndianReader.ReadUInt16(us, 8);
                 nOffset = (int)BigEndianReader.ReadUInt16(us, 10);
                 // Position of the next record header, restored after reading this record's string.
-                num2 = (int)stream.Position;
+                nextRecordPosition = (int)stream.Position;
 
 
                 // The string must lie inside the stream, which is taken to start at the name
@@ -95,7 +95,7 @@ namespace Dalronia.Fonts
                         versionString = record.value;
                     }
                 }
-                stream.Position = num2;
+                stream.Position = nextRecordPosition;
             }
 
         }
@@ -237,16 +237,16 @@ namespace Dalronia.Fonts
         /// </summary>
         public void Save(Stream stream, IFontInfo fontInfo)
         {
-            int num = NameRecords.Count;
+            int recordCount = NameRecords.Count;
             BigEndianWriter.WriteInt16(stream, 0);
-            BigEndianWriter.WriteUInt16(stream, (uint)num);
-            BigEndianWriter.WriteUInt16(stream, (uint)(6 + 12 * num));
+            BigEndianWriter.WriteUInt16(stream, (uint)recordCount);
+            BigEndianWriter.WriteUInt16(stream, (uint)(6 + 12 * recordCount));
             NamingTable.NameRecord temp;
             // Bubble sort by platform, encoding, name ID, then language, giving the record order
             // written out; it reorders NameRecords itself.
-            for (int i = 0; i < num - 1; i++)
+            for (int i = 0; i < recordCount - 1; i++)
             {
-                for (int j = 0; j < num - 1 - i; j++)
+                for (int j = 0; j < recordCount - 1 - i; j++)
                 {
                     if (NameRecords[j].PlatformId > NameRecords[j + 1].PlatformId)
                     {
@@ -276,9 +276,9 @@ namespace Dalronia.Fonts
             }
             NamingTable.NameRecord record;
             MemoryStream memoryStream = new MemoryStream();
-            int[] array = new int[num];
+            int[] array = new int[recordCount];
             int m;
-            for (m = 0; m < num; m++)
+            for (m = 0; m < recordCount; m++)
             {
                 array[m] = -1;
             }
@@ -286,7 +286,7 @@ namespace Dalronia.Fonts
             System.Text.Encoding encoding = System.Text.Encoding.Unicode;
             byte[] buf = null;
             int k, length;
-            for (k = 0; k < num; k++)
+            for (k = 0; k < recordCount; k++)
             {
                 record = NameRecords[k];
                 BigEndianWriter.WriteInt16(stream, record.PlatformId);
@@ -325,7 +325,7 @@ namespace Dalronia.Fonts
                     array[k] = (int)memoryStream.Length;
                     memoryStream.Write(buf, 0, buf.Length);
 
-                    for (int j = k + 1; j < num; j++)
+                    for (int j = k + 1; j < recordCount; j++)
                     {
                         // A duplicate needs equal text, platform, encoding and language, as a
                         // code page 950 record is stored differently from a UTF-16 one.
@@ -343,10 +343,10 @@ namespace Dalronia.Fonts
             }
 
             int nLength = (int)memoryStream.Length;
-            byte[] array5 = new byte[nLength];
+            byte[] storage = new byte[nLength];
             memoryStream.Position = 0L;
-            memoryStream.Read(array5, 0, nLength);
-            stream.Write(array5, 0, nLength);
+            memoryStream.Read(storage, 0, nLength);
+            stream.Write(storage, 0, nLength);
         }
         /// <summary>
         /// Values match the standard name IDs; 15 is skipped, so numbering restarts at 16.

@@ -138,14 +138,14 @@ namespace Dalronia.Fonts
 		public override void DrawText(Dalronia.Publisher.Output.GraphicsContext context, double x, double y, double size, Dalronia.Text.TextSpan text)
 		{
 			Dalronia.Drawing.AffineMatrix transform = GetTransform();
-			int num = context.Save();
+			int savedState = context.Save();
 			context.ConcatMatrix(transform);
 			// The outline is stroked at extraWeight to thicken the glyphs; with a weight of 0 no
 			// thickening is added.
 			context.SetLineWidth(extraWeight);
 			Dalronia.Drawing.AffineMatrix position = new Dalronia.Drawing.AffineMatrix(1.0, 0.0, 0.0, 1.0, x, y);
 			context.ShowText(text, position, TextAlignment.Left, Dalronia.Drawing.LineOptions.NoPaint);
-			context.RestoreTo(num);
+			context.RestoreTo(savedState);
 		}
 
 		public Dalronia.Drawing.AffineMatrix GetTransform()
@@ -188,11 +188,11 @@ namespace Dalronia.Fonts
 		public override System.Drawing.Rectangle BBox(int glyph)
 		{
 			System.Drawing.Rectangle result = parent.BBox(glyph);
-			double num = (double)result.Left + extraWidth;
-			double num2 = (double)result.Right + extraWidth;
-			num *= horizontalScale;
-			num2 *= horizontalScale;
-			result = new System.Drawing.Rectangle((int)num, result.Top, (int)(num2 - num), result.Height);
+			double left = (double)result.Left + extraWidth;
+			double right = (double)result.Right + extraWidth;
+			left *= horizontalScale;
+			right *= horizontalScale;
+			result = new System.Drawing.Rectangle((int)left, result.Top, (int)(right - left), result.Height);
 			return result;
 		}
 
@@ -237,10 +237,10 @@ namespace Dalronia.Fonts
 			{
 				return false;
 			}
-			double num = 1E-05;
-			if (Math.Abs(horizontalScale - other.horizontalScale) < num)
+			double tolerance = 1E-05;
+			if (Math.Abs(horizontalScale - other.horizontalScale) < tolerance)
 			{
-				if (Math.Abs(slant - other.slant) < num && Math.Abs(extraWeight - other.extraWeight) < num)
+				if (Math.Abs(slant - other.slant) < tolerance && Math.Abs(extraWeight - other.extraWeight) < tolerance)
 				{
 					return parent.Equals(other.parent);
 				}

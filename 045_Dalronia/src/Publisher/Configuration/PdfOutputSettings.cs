@@ -384,25 +384,25 @@ namespace Dalronia.Publisher.Configuration
 		{
 			if (image.Width * image.HorizontalResolution / 72f * (image.Height * image.VerticalResolution / 72f) > 1E+08f)
 			{
-				double num = horizontalDpi;
-				double num2 = verticalDpi;
+				double newHorizontal = horizontalDpi;
+				double newVertical = verticalDpi;
 				if (this.output.MakeDownsampling)
 				{
-					num = Math.Min((double)this.output.DPI, num);
-					num2 = Math.Min((double)this.output.DPI, num2);
+					newHorizontal = Math.Min((double)this.output.DPI, newHorizontal);
+					newVertical = Math.Min((double)this.output.DPI, newVertical);
 				}
-				bool result = num != horizontalDpi || num2 != verticalDpi;
-				horizontalDpi = num;
-				verticalDpi = num2;
+				bool result = newHorizontal != horizontalDpi || newVertical != verticalDpi;
+				horizontalDpi = newHorizontal;
+				verticalDpi = newVertical;
 				return result;
 			}
 			if (this.output.MakeDownsampling)
 			{
-				double num3 = Math.Min((double)this.output.DPI, horizontalDpi);
-				double num4 = Math.Min((double)this.output.DPI, verticalDpi);
-				bool result2 = num3 != horizontalDpi || num4 != verticalDpi;
-				horizontalDpi = num3;
-				verticalDpi = num4;
+				double clampedHorizontal = Math.Min((double)this.output.DPI, horizontalDpi);
+				double clampedVertical = Math.Min((double)this.output.DPI, verticalDpi);
+				bool result2 = clampedHorizontal != horizontalDpi || clampedVertical != verticalDpi;
+				horizontalDpi = clampedHorizontal;
+				verticalDpi = clampedVertical;
 				return result2;
 			}
 			return false;
