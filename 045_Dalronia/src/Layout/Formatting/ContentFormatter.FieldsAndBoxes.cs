@@ -529,9 +529,9 @@ namespace Dalronia.Layout.Formatting
         {
             StringBuilder text = new StringBuilder();
             // Every child must be a TextElement. Any other child makes the foreach cast throw.
-            foreach (TextElement text2 in node.Children3)
+            foreach (TextElement textElement in node.Children3)
             {
-                text.Append(text2.Text);
+                text.Append(textElement.Text);
             }
             return text.ToString();
         }

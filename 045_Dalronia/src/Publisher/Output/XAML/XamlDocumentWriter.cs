@@ -420,11 +420,11 @@ namespace Dalronia.Publisher.Output.XAML
          // Gradient brushes have no dependencies and are written at once. Patterns and forms can
          // refer to one another, so they are gathered here and sorted before writing.
          List<object> patternShadingIterator = new List<object>();
-         foreach (object obj2 in ResourceStack)
+         foreach (object resource in ResourceStack)
          {
-            if (obj2 is ColorModel)
+            if (resource is ColorModel)
             {
-               ColorModel color = obj2 as ColorModel;
+               ColorModel color = resource as ColorModel;
                if (color.Type == ColorSpaceKind.Shading)
                {
                      WriteGradientBrush(writer, (color as GradientColorSpace));

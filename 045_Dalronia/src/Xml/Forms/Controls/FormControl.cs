@@ -128,10 +128,10 @@ namespace Dalronia.Xml.Forms.Controls
         private void ReadAttributes(IXmlNode node)
         {
             this.elementCode = node.Name.LocalName.Code;
-            IAttributeValue obj2 = node.Attributes.Get(0x163f);
+            IAttributeValue typeAttribute = node.Attributes.Get(0x163f);
             // With no type attribute the control is treated as type 10, which the rest of the
             // class handles as a plain text box.
-            this.type = (obj2 != null) ? obj2.Type : 10;
+            this.type = (typeAttribute != null) ? typeAttribute.Type : 10;
             IAttributeValue attribute2 = node.Attributes.Get(0x341);
             this.isChecked = attribute2 != null;
             IAttributeValue attribute3 = node.Attributes.Get(0x1321);

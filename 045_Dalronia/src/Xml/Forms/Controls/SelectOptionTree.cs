@@ -176,11 +176,11 @@ namespace Dalronia.Xml.Forms.Controls
                 }
                 if (node.Name.LocalName.Code == 0xeee)
                 {
-                    IAttributeValue obj2 = node.Attributes.Get(0xb51);
-                    if (obj2 != null)
+                    IAttributeValue labelAttribute = node.Attributes.Get(0xb51);
+                    if (labelAttribute != null)
                     {
                         // Throws if the label attribute is not a string attribute.
-                        this.labelText = (obj2 as StringAttribute).Value;
+                        this.labelText = (labelAttribute as StringAttribute).Value;
                     }
                     this.isDisabled = false;
                 }

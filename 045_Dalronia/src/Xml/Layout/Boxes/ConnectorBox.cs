@@ -97,10 +97,10 @@ namespace Dalronia.Xml.Layout.Boxes
             double fillFactor = 3.7;
             double top = this.upper.bounds.GetSpan(Side.Top) + (this.lineThickness / 2.0);
             double bottom = this.lower.bounds.GetSpan(Side.Top) + (this.lineThickness / 2.0);
-            double num3 = this.upper.bounds.GetSpan(Side.Left);
-            double num4 = this.lower.bounds.GetSpan(Side.Left);
-            double split = (num3 < num4) ? (this.lower.bounds.GetSpan(Side.Top) / fillFactor) : num3;
-            double right = (num3 < num4) ? (split + num4) : (split + (this.upper.bounds.GetSpan(Side.Top) / fillFactor));
+            double upperLeft = this.upper.bounds.GetSpan(Side.Left);
+            double lowerLeft = this.lower.bounds.GetSpan(Side.Left);
+            double split = (upperLeft < lowerLeft) ? (this.lower.bounds.GetSpan(Side.Top) / fillFactor) : upperLeft;
+            double right = (upperLeft < lowerLeft) ? (split + lowerLeft) : (split + (this.upper.bounds.GetSpan(Side.Top) / fillFactor));
             this.bounds = new Thickness(0.0, bottom, right, top);
             this.upper.offset[Side.Top] = top - this.upper.bounds[Side.Top];
             this.lower.offset[Side.Bottom] = bottom - this.lower.bounds[Side.Bottom];
