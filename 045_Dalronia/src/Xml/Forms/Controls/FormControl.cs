@@ -51,8 +51,7 @@ namespace Dalronia.Xml.Forms.Controls
             {
                 if ((this.elementCode == 0xaac) && (this.size == -1))
                 {
-                    int num = this.type;
-                    switch (num)
+                    switch (this.type)
                     {
                         case 3:
                         case 6:
