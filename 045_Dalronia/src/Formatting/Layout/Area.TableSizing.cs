@@ -370,7 +370,7 @@ namespace Dalronia.Formatting.Layout
             if (node.Width2 != null && !Double.IsNaN(node.Width2.GetUnitLength(AttributeKind.Percent2)))
             {
                 node.Width2 = position.referenceMode == 0
-                    ? new NumberAttribute(node.Width2.GetLength(AttributeKind.Percent, null, (object)availableWidth), AttributeKind.Percent)
+                    ? new NumberAttribute(node.Width2.GetLength(AttributeKind.Percent, null, availableWidth), AttributeKind.Percent)
                     : null;
             }
             // Column widths are worked out again only when there are none yet or the available
@@ -429,7 +429,7 @@ namespace Dalronia.Formatting.Layout
             double tableWidth = Double.NaN;
             if (node.Width2 != null)
             {
-                tableWidth = node.Width2.GetLength(AttributeKind.Percent, null, (object)availableWidth);
+                tableWidth = node.Width2.GetLength(AttributeKind.Percent, null, availableWidth);
                 // The table is never wider than the available width.
                 if (tableWidth > availableWidth)
                 {
@@ -777,7 +777,7 @@ namespace Dalronia.Formatting.Layout
                             double constraint = Double.NaN;
                             if (cell.Width != null)
                             {
-                                constraint = cell.Width.GetLength(AttributeKind.Percent, null, (object)availableWidth);
+                                constraint = cell.Width.GetLength(AttributeKind.Percent, null, availableWidth);
                             }
                             if (!Double.IsNaN(constraint))
                             {
