@@ -558,10 +558,10 @@ namespace Dalronia
 
 		public void ReadXml(XmlReader reader)
 		{
-			bool flag = true;
+			bool reading = true;
 			string result = string.Empty;
-			// The flag is tested before Read, so the loop stops on the end tag.
-			while (flag != false && reader.Read())
+			// reading is tested before Read, so the loop stops on the end tag.
+			while (reading != false && reader.Read())
 			{
 				switch (reader.NodeType)
 				{
@@ -569,7 +569,7 @@ namespace Dalronia
 						result = reader.Value;
 						break;
 					case XmlNodeType.EndElement:
-						flag = false;
+						reading = false;
 						break;
 					case XmlNodeType.Comment:
 					case XmlNodeType.Whitespace:

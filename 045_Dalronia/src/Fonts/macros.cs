@@ -302,7 +302,7 @@ namespace Dalronia.Fonts
             char ch;
             StringBuilder str = new StringBuilder("");
             byte code = 0;
-            bool flag = true;
+            bool highNibble = true;
             while (this.GetChar(out ch))
                 switch (this.GetType(ch))
                 {
@@ -317,12 +317,12 @@ namespace Dalronia.Fonts
                             code *= 0x10;
                             this.GetNumber(ch, 0x10, out val);
                             code += (byte)val;
-                            if (!flag)
+                            if (!highNibble)
                             {
                                 str.Append((char)code);
                                 code = 0;
                             }
-                            flag = !flag;
+                            highNibble = !highNibble;
                             continue;
                         }
                     default: 
@@ -330,7 +330,7 @@ namespace Dalronia.Fonts
                         {
                             // A trailing odd digit is padded with a zero nibble, so "<4>" gives
                             // 0x40.
-                            if (!flag)
+                            if (!highNibble)
                                 str.Append((char)(0x10 * code));
                             return new PsString(str.ToString(), true);
                         }

@@ -325,22 +325,22 @@ namespace Dalronia.Publishing {
         /// Walks up through owners looking for attribute 0x100137E whose Type is not zero.
         /// </summary>
         public IAttributeValue FindInheritedAttribute() {
-            bool flag = true;
+            bool walkToRoot = true;
             IXmlNode node = this;
             do {
                 AttributeCollection2 collection = node.Attributes;
                 IAttributeValue attribute = (collection == null) ? null : collection.Get(0x100137E);
                 if (attribute == null) {
-                    // flag is never cleared, so this break never runs and the walk continues to
+                    // walkToRoot is never cleared, so this break never runs and the walk continues to
                     // the root.
-                    if (!flag) {
+                    if (!walkToRoot) {
                         break;
                     }
                 } else {
                     if (attribute.Type != 0) {
                         return attribute;
                     }
-                    flag = true;
+                    walkToRoot = true;
                 }
                 node = node.Owner;
             }

@@ -644,8 +644,8 @@ namespace Dalronia.Diagrams.Import
             double cx = bounds.Width;
             double cy = bounds.Height;
             double scale = Math.Min(target.Width / cx, target.Height / cy);
-            bool flag = target.Width / cx < target.Height / cy;
-            if (flag)
+            bool widthLimits = target.Width / cx < target.Height / cy;
+            if (widthLimits)
             {
                 matrix = new AffineMatrix(scale, 0, 0, scale, target.Left - (scale * x1), target.Bottom + target.Height / 2 - (scale * (ty + cy / 2)));
             }

@@ -442,7 +442,7 @@ namespace Dalronia.Documents.Theme
             int css1 = 0;
             int serial = 255;
             int css2 = 0;
-            bool flag = false;
+            bool maskLocked = false;
             object value;
 
             foreach (Style candidate in chain)
@@ -450,8 +450,8 @@ namespace Dalronia.Documents.Theme
                 // Once an element with this name code appears in the chain, IncludeMask values
                 // from that point on are ignored; the last accepted one wins.
                 if (candidate.Element != null && candidate.Element.Name.LocalNameHash == 5407)
-                    flag = true;
-                if (!flag && candidate.Values.TryGetValue(Keys.IncludeMask.Id, out value))
+                    maskLocked = true;
+                if (!maskLocked && candidate.Values.TryGetValue(Keys.IncludeMask.Id, out value))
                     css2 = (int)value;
                 if (candidate.Values.TryGetValue(Keys.SpecificityMask.Id, out value))
                     serial = (int)value;

@@ -86,7 +86,7 @@ namespace Dalronia.Fonts.Layout
 			int weight = descriptor.Weight;
 			FontStyle style = descriptor.Style;
 			double stretch = descriptor.Stretch;
-			bool flag = descriptor.Families.Count == 1;
+			bool singleFamily = descriptor.Families.Count == 1;
 			double times;
 			int count;
 			if (!fontFamily.IsGeneric)
@@ -131,7 +131,7 @@ namespace Dalronia.Fonts.Layout
 				}
 				// When the descriptor has a single family, the fallback is decided here, since no
 				// other family could compete.
-				if (flag)
+				if (singleFamily)
 				{
 					list2.Sort();
 					{
@@ -168,7 +168,7 @@ namespace Dalronia.Fonts.Layout
 					FontMatch match = new FontMatch(value, item4, weights, weight, style, stretch, true);
 					// With a single family, the first font ranked above -0.1 that covers the code
 					// is returned.
-					if (flag && match.Rank > -0.1 && CanUse(match.Font, false, code))
+					if (singleFamily && match.Rank > -0.1 && CanUse(match.Font, false, code))
 					{
 						rank = match.Rank;
 						return CreateFont(weight, style, stretch, match);

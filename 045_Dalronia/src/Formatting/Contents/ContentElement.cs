@@ -447,10 +447,10 @@ namespace Dalronia.Formatting.Contents
         private void ApplyDirection([Dalronia.Annotations.InjectAttribute] Dalronia.Text.TextCursor start, [Dalronia.Annotations.InjectAttribute] Dalronia.Text.TextCursor end, int level, Dalronia.Text.TextData layout)
         {
             ContentElement source = this;
-            bool flag = true;
-            while (flag)
+            bool descend = true;
+            while (descend)
             {
-                flag = false;
+                descend = false;
                 List<ContentElement> list = source.Children4 as List<ContentElement>;
                 switch (source.Kind)
                 {
@@ -469,7 +469,7 @@ namespace Dalronia.Formatting.Contents
                         if ((list[i].GetStartPointer(layout).Index <= start.Index) && (list[i].GetEndPointer(layout).Index >= end.Index))
                         {
                             source = list[i];
-                            flag = true;
+                            descend = true;
                             break;
                         }
                     }

@@ -127,22 +127,22 @@ namespace Dalronia.Publisher.Output.SVG
             }
             else
             {
-                // The flag marks a colour whose components are all zero in a gray or RGB-like
+                // isBlack marks a colour whose components are all zero in a gray or RGB-like
                 // space. For such a colour no fill attribute is written, so the SVG default fill,
                 // black, applies.
-                bool flag = false;
+                bool isBlack = false;
                 switch (fill.color.ColorSpace.Type)
                 {
                     case ColorSpaceKind.DeviceGray:
                     case ColorSpaceKind.DeviceRGB:
                     case ColorSpaceKind.CalRgb:
                     case ColorSpaceKind.IccBased:
-                        flag = true;
-                        foreach (double num in fill.Color.Components)
+                        isBlack = true;
+                        foreach (double component in fill.Color.Components)
                         {
-                            if (num != 0.0)
+                            if (component != 0.0)
                             {
-                                flag = false;
+                                isBlack = false;
                             }
                         }
                         break;
@@ -150,7 +150,7 @@ namespace Dalronia.Publisher.Output.SVG
                     case ColorSpaceKind.Lab2:
                         break;
                 }
-                if (!flag)
+                if (!isBlack)
                 {
                     writer.WriteAttributeString("fill", base[fill.Color]);
                     // Fully opaque colours leave out fill-opacity. For example, an alpha of 0.5
