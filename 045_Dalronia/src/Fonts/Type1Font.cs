@@ -38,9 +38,9 @@ namespace Dalronia.Fonts {
 			// at (0,-200) of size 1000 by 1000.
 			FontBoxRect = new Rectangle(l.AsInt, t.AsInt, r.AsInt - l.AsInt, b.AsInt - t.AsInt);
 
-			ICloneableFontItem obj = fontFile.GetTopDictEntry("FontName");
-			if (obj != null) {
-				BaseName = ((PsName) obj).Value;
+			ICloneableFontItem entry = fontFile.GetTopDictEntry("FontName");
+			if (entry != null) {
+				BaseName = ((PsName) entry).Value;
 			}
 			// When FontName is missing or empty, the name falls back in turn to the subset state,
 			// then FullName, then FamilyName.
@@ -49,40 +49,40 @@ namespace Dalronia.Fonts {
 			}
 
 			if (BaseName == "") {
-				obj = fontFile.GetFontInfoEntry("FullName");
-				if (obj != null) {
-					BaseName = ((PsString) obj).Value;
+				entry = fontFile.GetFontInfoEntry("FullName");
+				if (entry != null) {
+					BaseName = ((PsString) entry).Value;
 				}
 			}
 			FamilyName = BaseName;
-			obj = fontFile.GetFontInfoEntry("FamilyName");
-			if (obj != null) {
-				FamilyName = ((PsString) obj).Value;
+			entry = fontFile.GetFontInfoEntry("FamilyName");
+			if (entry != null) {
+				FamilyName = ((PsString) entry).Value;
 			}
 			if (BaseName == "") {
 				BaseName = FamilyName;
 			}
-			obj = fontFile.GetFontInfoEntry("Weight");
-			if (obj != null) {
-				this.weight = FontWeight.Parse(((PsString) obj).Value);
+			entry = fontFile.GetFontInfoEntry("Weight");
+			if (entry != null) {
+				this.weight = FontWeight.Parse(((PsString) entry).Value);
 			}
-			obj = fontFile.GetFontInfoEntry("ItalicAngle");
-			if (obj != null) {
-				SlantAngle = ((INumericObject) obj).AsDouble;
+			entry = fontFile.GetFontInfoEntry("ItalicAngle");
+			if (entry != null) {
+				SlantAngle = ((INumericObject) entry).AsDouble;
 			}
-			obj = fontFile.GetFontInfoEntry("UnderlinePosition");
-            if (obj != null)
+			entry = fontFile.GetFontInfoEntry("UnderlinePosition");
+            if (entry != null)
             {
-                UnderlineOffset = ((INumericObject)obj).AsInt;
+                UnderlineOffset = ((INumericObject)entry).AsInt;
 			}
-			obj = fontFile.GetFontInfoEntry("UnderlineThickness");
-            if (obj != null)
+			entry = fontFile.GetFontInfoEntry("UnderlineThickness");
+            if (entry != null)
             {
-                UnderlineSize = ((INumericObject)obj).AsInt;
+                UnderlineSize = ((INumericObject)entry).AsInt;
 			}
-			obj = fontFile.GetFontInfoEntry("FontMatrix");
-			if (obj != null) {
-				PsArray arr = (PsArray) obj;
+			entry = fontFile.GetFontInfoEntry("FontMatrix");
+			if (entry != null) {
+				PsArray arr = (PsArray) entry;
 				double dx = ((INumericObject) arr[0]).AsDouble;
 				double dy = ((INumericObject) arr[3]).AsDouble;
 				// The stretch is the horizontal-to-vertical scale ratio in percent; 0.001 over
@@ -95,12 +95,12 @@ namespace Dalronia.Fonts {
 			else {
 				EmUnits = 1000;
 			}
-			obj = fontFile.GetPrivateEntry("lenIV");
-            if (obj != null)
+			entry = fontFile.GetPrivateEntry("lenIV");
+            if (entry != null)
             {
                 // lenIV is the number of leading random bytes dropped after charstring decryption;
                 // the field keeps 4 when Private omits it.
-                lenIV = ((PsInteger)obj).AsInt;
+                lenIV = ((PsInteger)entry).AsInt;
 			}
             subrs = (PsArray)fontFile.GetPrivateEntry("Subrs");
 
@@ -111,20 +111,20 @@ namespace Dalronia.Fonts {
 			FlagBits = fontFile.FsType;
 
             PsArray kids;
-			obj = fontFile.GetPrivateEntry("StdHW");
-            if (obj != null)
+			entry = fontFile.GetPrivateEntry("StdHW");
+            if (entry != null)
             {
-				kids = obj as PsArray;
+				kids = entry as PsArray;
 				// Only the first StdHW entry is used; an empty array leaves stemH at zero.
 				if (kids.Count != 0) {
 					stemH = (kids[0] as INumericObject).AsDouble;
 				}
 			}
 
-			obj = fontFile.GetPrivateEntry("StdVW");
-            if (obj != null)
+			entry = fontFile.GetPrivateEntry("StdVW");
+            if (entry != null)
             {
-				kids = obj as PsArray;
+				kids = entry as PsArray;
 				// Only the first StdVW entry is used; an empty array leaves stemV at zero.
 				if (kids.Count != 0) {
 					stemV = (kids[0] as INumericObject).AsDouble;
@@ -184,11 +184,11 @@ namespace Dalronia.Fonts {
 			byte[] data;
 			// Decrypted charstring bytes are cached by name so each one is decrypted only once.
 			if(charStringCache[name] == null) {
-				PsString obj = fontFile.GetCharString( name );
+				PsString charString = fontFile.GetCharString( name );
 				// A name with no charstring throws rather than yielding an empty glyph.
-				if( obj == null )
+				if( charString == null )
 					throw new Exception("Incorrect CharString");
-				data = Type1FontDecoder.DecryptCharString( obj.Value, LenIV );
+				data = Type1FontDecoder.DecryptCharString( charString.Value, LenIV );
 				charStringCache[name] = data;
 			}else
 				data = (byte[]) charStringCache[name];

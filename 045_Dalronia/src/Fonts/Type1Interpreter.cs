@@ -658,8 +658,8 @@ namespace Dalronia.Fonts {
          private void ClearToMark() {
             bool isContinue = true;
             while (isContinue) {
-                ICloneableFontItem obj = operandStack.Pop();
-                if (obj.Type == PdfObjectType.Name && (obj as PsName).Value == StandardEncodings.Operators.Mark) {
+                ICloneableFontItem item = operandStack.Pop();
+                if (item.Type == PdfObjectType.Name && (item as PsName).Value == StandardEncodings.Operators.Mark) {
                     isContinue = false;
                 }
             }

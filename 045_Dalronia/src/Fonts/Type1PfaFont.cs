@@ -27,36 +27,36 @@ namespace Dalronia.Fonts {
 			// FontBBox is llx lly urx ury, so width is urx minus llx and height is ury minus lly.
 			FontBoxRect = new Rectangle(l.AsInt, t.AsInt, r.AsInt - l.AsInt, b.AsInt - t.AsInt);
 
-			ICloneableFontItem obj = fontFile.GetTopDictEntry("FontName");
-			if (obj != null) {
-				BaseName = ((PsName) obj).Value;
+			ICloneableFontItem entry = fontFile.GetTopDictEntry("FontName");
+			if (entry != null) {
+				BaseName = ((PsName) entry).Value;
 			}
 			// A missing or empty FontName falls back to FullName and then to FamilyName.
 			if (BaseName == "") {
-				obj = fontFile.GetFontInfoEntry("FullName");
-				if (obj != null) {
-					BaseName = ((PsString) obj).Value;
+				entry = fontFile.GetFontInfoEntry("FullName");
+				if (entry != null) {
+					BaseName = ((PsString) entry).Value;
 				}
 			}
 			FamilyName = BaseName;
-			obj = fontFile.GetFontInfoEntry("FamilyName");
-			if (obj != null) {
-				FamilyName = ((PsString) obj).Value;
+			entry = fontFile.GetFontInfoEntry("FamilyName");
+			if (entry != null) {
+				FamilyName = ((PsString) entry).Value;
 			}
 			if (BaseName == "") {
 				BaseName = FamilyName;
 			}
-			obj = fontFile.GetFontInfoEntry("Weight");
-			if (obj != null) {
-				this.weight = FontWeight.Parse(((PsString) obj).Value);
+			entry = fontFile.GetFontInfoEntry("Weight");
+			if (entry != null) {
+				this.weight = FontWeight.Parse(((PsString) entry).Value);
 			}
-			obj = fontFile.GetFontInfoEntry("ItalicAngle");
-			if (obj != null) {
-				SlantAngle = ((INumericObject) obj).AsDouble;
+			entry = fontFile.GetFontInfoEntry("ItalicAngle");
+			if (entry != null) {
+				SlantAngle = ((INumericObject) entry).AsDouble;
 			}
-			obj = fontFile.GetFontInfoEntry("FontMatrix");
-			if (obj != null) {
-				PsArray arr = (PsArray) obj;
+			entry = fontFile.GetFontInfoEntry("FontMatrix");
+			if (entry != null) {
+				PsArray arr = (PsArray) entry;
 				double dx = ((INumericObject) arr[0]).AsDouble;
 				double dy = ((INumericObject) arr[3]).AsDouble;
 				StretchValue = ((dx / dy) * 100.0);

@@ -41,11 +41,11 @@ namespace Dalronia.PDF
                         return null;
                     }
                     converter.Initialize();
-                    object obj = output.Clientdata();
+                    object clientData = output.Clientdata();
                     BitMiracle.LibTiff.Classic.TiffStream stream = output.GetStream();
                     // The output is rewound to the start before conversion so the data begins at
                     // offset zero.
-                    stream.Seek(obj, 0L, SeekOrigin.Begin);
+                    stream.Seek(clientData, 0L, SeekOrigin.Begin);
                     if (!converter.Convert(tifFile, output))
                     {
                         return null;

@@ -868,14 +868,14 @@ namespace Dalronia.Documents.Theme
         /// </summary>
         public void ReadBorderEdges(IXmlNode node, Style style)
         {
-            object obj = null;
+            object caption = null;
             Placement marginType = Placement.Centre;
 
-            if (style.Values.TryGetValue(Keys.Caption.Id, out obj))
+            if (style.Values.TryGetValue(Keys.Caption.Id, out caption))
             {
                 // The stored Caption value is a boxed enum and is unboxed to its underlying int
                 // here.
-                marginType = ClassifyEdge((int)obj);  
+                marginType = ClassifyEdge((int)caption);  
             }
 
             BorderSpec top = null;

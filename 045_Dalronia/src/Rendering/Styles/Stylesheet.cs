@@ -97,11 +97,11 @@ namespace Dalronia.Rendering.Styles
 		/// </summary>
 		public Font GetFont(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.Fonts.TryGetValue(index, out obj))
+			if (this.Fonts.TryGetValue(index, out value))
 			{
-				return (Font)obj;
+				return (Font)value;
 			}
 
 			return null;
@@ -109,11 +109,11 @@ namespace Dalronia.Rendering.Styles
 
 		public EmptyElement GetDifferentialFormat(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.DifferentialFormats.TryGetValue(index, out obj))
+			if (this.DifferentialFormats.TryGetValue(index, out value))
 			{
-				return (EmptyElement)obj;
+				return (EmptyElement)value;
 			}
 
 			return null;
@@ -121,11 +121,11 @@ namespace Dalronia.Rendering.Styles
 
 		public NumberFormat GetNumberFormat(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.NumberFormats.TryGetValue(index, out obj))
+			if (this.NumberFormats.TryGetValue(index, out value))
 			{
-				return (NumberFormat)obj;
+				return (NumberFormat)value;
 			}
 
 			return null;
@@ -133,11 +133,11 @@ namespace Dalronia.Rendering.Styles
 
 		public RenderOptions GetCellStyleFormat(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.CellStyleFormats.TryGetValue(index, out obj))
+			if (this.CellStyleFormats.TryGetValue(index, out value))
 			{
-				return (RenderOptions)obj;
+				return (RenderOptions)value;
 			}
 
 			return null;
@@ -145,11 +145,11 @@ namespace Dalronia.Rendering.Styles
 
 		public RenderOptions GetCellFormat(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.CellFormats.TryGetValue(index, out obj))
+			if (this.CellFormats.TryGetValue(index, out value))
 			{
-				return (RenderOptions)obj;
+				return (RenderOptions)value;
 			}
 
 			return null;
@@ -157,11 +157,11 @@ namespace Dalronia.Rendering.Styles
 
 		public RenderOptions GetCellStyle(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.CellStyles.TryGetValue(index, out obj))
+			if (this.CellStyles.TryGetValue(index, out value))
 			{
-				return (RenderOptions)obj;
+				return (RenderOptions)value;
 			}
 
 			return null;
@@ -169,11 +169,11 @@ namespace Dalronia.Rendering.Styles
 
 		public Dalronia.Drawing.Colors.ColorValue GetColor(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.Colors.TryGetValue(index, out obj))
+			if (this.Colors.TryGetValue(index, out value))
 			{
-				return (Dalronia.Drawing.Colors.ColorValue)obj;
+				return (Dalronia.Drawing.Colors.ColorValue)value;
 			}
 
 			return null;
@@ -185,11 +185,11 @@ namespace Dalronia.Rendering.Styles
 		/// </summary>
 		public Dalronia.Drawing.Colors.ColorValue GetFill(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.Fills.TryGetValue(index, out obj))
+			if (this.Fills.TryGetValue(index, out value))
 			{
-				return (Dalronia.Drawing.Colors.ColorValue)obj;
+				return (Dalronia.Drawing.Colors.ColorValue)value;
 			}
 
 			return null;
@@ -197,11 +197,11 @@ namespace Dalronia.Rendering.Styles
 
 		public Border GetBorder(int index)
 		{
-			object obj = null;
+			object value = null;
 
-			if (this.Borders.TryGetValue(index, out obj))
+			if (this.Borders.TryGetValue(index, out value))
 			{
-				return (Border)obj;
+				return (Border)value;
 			}
 
 			return null;
