@@ -18,10 +18,10 @@ namespace Dalronia.Fonts
 		{
 			string text = weight.Replace(" ", "").ToLower();
 			// A numeric string is returned unclamped; -1 signals that the text is not a number.
-			int num = CommonUtilities.ParseIntOrDefault(text, -1);
-			if (num != -1)
+			int numericWeight = CommonUtilities.ParseIntOrDefault(text, -1);
+			if (numericWeight != -1)
 			{
-				return num;
+				return numericWeight;
 			}
 			switch (text)
 			{

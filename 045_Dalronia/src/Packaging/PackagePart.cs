@@ -351,12 +351,12 @@ namespace Dalronia.Packaging
             byte[] buffer = new byte[32768];
             while (true)
             {
-                int num = source.Read(buffer, 0, buffer.Length);
-                if (num <= 0)
+                int read = source.Read(buffer, 0, buffer.Length);
+                if (read <= 0)
                 {
                     return;
                 }
-                destination.Write(buffer, 0, num);
+                destination.Write(buffer, 0, read);
             }
         }
     }

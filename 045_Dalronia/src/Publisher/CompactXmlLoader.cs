@@ -68,19 +68,19 @@ namespace Dalronia.Publisher {
     /// </summary>
     private int ReadNumber(char Delimiter) {
       byte b;
-      int num = 0;
+      int value = 0;
       while(ReadByte(out b) && b != Delimiter)
-        num = num * 10 + (b - '0');
-      return num;
+        value = value * 10 + (b - '0');
+      return value;
     }
 
     private int ReadNumber(char Delimiter1, char Delimiter2) {
       byte b;
-      int num = 0;
+      int value = 0;
       while(ReadByte(out b) && b != Delimiter1 && b != Delimiter2) {
-        num = num * 10 + (b - '0');
+        value = value * 10 + (b - '0');
       }
-      return num;
+      return value;
     }
 
     /// <summary>

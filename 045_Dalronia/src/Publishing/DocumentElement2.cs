@@ -292,8 +292,8 @@ namespace Dalronia.Publishing {
         /// </summary>
         public DocumentElement2 SelectSingleNode(params int[] path) {
             DocumentElement2 element = this;
-            foreach (int num in path) {
-                element = element.FindChild(num);
+            foreach (int key in path) {
+                element = element.FindChild(key);
                 if (element == null) {
                     return null;
                 }

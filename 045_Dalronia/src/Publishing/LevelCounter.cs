@@ -16,9 +16,9 @@ namespace Dalronia.Publishing {
         }
 
         public void AdvanceLevel(int level) {
-            int num;
+            int index;
             // Fills skipped shallower levels with zero.
-            for (num = this.counters.Count; num < level; num++) {
+            for (index = this.counters.Count; index < level; index++) {
                 this.counters.Add(0);
             }
             if (this.counters.Count == level) {
@@ -26,9 +26,9 @@ namespace Dalronia.Publishing {
                 this.counters.Add(-1);
             }
             this.counters[level] = this.counters[level] + 1;
-            for (num = level + 1; num < this.counters.Count; num++) {
+            for (index = level + 1; index < this.counters.Count; index++) {
                 // Deeper levels are set to -1 so their next advance starts at 0.
-                this.counters[num] = -1;
+                this.counters[index] = -1;
             }
         }
 

@@ -148,7 +148,7 @@ namespace Dalronia.Charting.Formatting {
                     }
                 } while (i++ < src.Length - 1);
             }
-            int num = 0;
+            int row = 0;
             // Letters with no digits give a column-only address, such as "C".
             if (i == src.Length) {
                 return new CellAddress {
@@ -172,12 +172,12 @@ namespace Dalronia.Charting.Formatting {
                             Row = -1
                         };
                     }
-                    num = num * 10 + src[i] - '0';
+                    row = row * 10 + src[i] - '0';
                 } while (i++ < src.Length - 1);
             }
             return new CellAddress {
                 Column = alpha,
-                Row = num - 1,
+                Row = row - 1,
 
                 ColumnAbsolute = bAlphaAbs,
                 RowAbsolute = bNumAbs

@@ -22,14 +22,14 @@ namespace Dalronia.Elements.Names {
             if (value == "") {
                 return value;
             }
-            int num = 0;
+            int afterHyphen = 0;
             StringBuilder builder = new StringBuilder(value[0].ToString().ToLower());
             for (int i = 1; i < value.Length; i++) {
                 if (value[i] == '-') {
-                    num = 1;
-                } else if (num == 1) {
+                    afterHyphen = 1;
+                } else if (afterHyphen == 1) {
                     builder.Append(char.ToUpper(value[i]));
-                    num = 0;
+                    afterHyphen = 0;
                 } else {
                     builder.Append(value[i]);
                 }

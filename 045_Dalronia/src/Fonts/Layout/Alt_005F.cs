@@ -94,14 +94,14 @@ namespace Dalronia.Fonts.Layout
 			}
 			// Stretch mismatch as a ratio between 0 and 1; 75 against 100 gives 1 - 0.75 = 0.25. A
 			// stored stretch of 0 makes the ratio infinite or NaN.
-			double num = 1.0 - Math.Min(info.Stretch / stretch, stretch / info.Stretch);
+			double stretchMismatch = 1.0 - Math.Min(info.Stretch / stretch, stretch / info.Stretch);
 			if (info.Stretch == 100.0)
 			{
-				penalty += num * (double)weights.ExactSizePenalty;
+				penalty += stretchMismatch * (double)weights.ExactSizePenalty;
 			}
 			else
 			{
-				penalty += num * (double)weights.InexactSizePenalty;
+				penalty += stretchMismatch * (double)weights.InexactSizePenalty;
 			}
 		}
 

@@ -68,12 +68,12 @@ namespace App.Packaging.Writing {
         /// Returns the number of entries written, counting each part and each relationships file.
         /// </summary>
         public int WriteParts() {
-            int num = 0;
+            int count = 0;
             foreach (PackagePart part in this.parts) {
                 this.writer = this.BeginXmlPart(part.Name.Substring(1), null);
                 part.WriteTo(this.writer);
                 this.EndPart();
-                num++;
+                count++;
                 // Root relationships and parts with no relationships get no separate rels file.
                 if ((part as RelationshipsPart != null) && (((RelationshipsPart) part).RelationshipCount > 0) && !(part is RootRelationshipsPart)) {
                     // For "/word/document.xml" this gives "/word/_rels/document.xml.rels"; the
@@ -82,13 +82,13 @@ namespace App.Packaging.Writing {
                     this.writer = this.BeginXmlPart(str.Substring(1), null);
                     ((RelationshipsPart) part).WriteRelationships(this.writer);
                     this.EndPart();
-                    num++;
+                    count++;
                 }
             }
             // The listing is written last, after all parts, and the package is closed.
             this.WriteContentTypes();
             base.Close();
-            return num;
+            return count;
         }
     }
 }

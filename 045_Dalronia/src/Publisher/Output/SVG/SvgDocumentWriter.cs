@@ -273,7 +273,7 @@ namespace Dalronia.Publisher.Output.SVG
 
         protected override string ColorName(ColorValue color)
         {
-            int num;
+            int component;
             StringBuilder builder = new StringBuilder();
             ColorSpaceKind type = color.ColorSpace.Type;
             // Pattern colours are written as a reference to the pattern's definition by id instead
@@ -287,11 +287,11 @@ namespace Dalronia.Publisher.Output.SVG
             }
             // Other colours are converted to sRGB and written as #rrggbb, with only the first
             // three components used.
-            ColorValue color2 = this.colorConverter.Convert(color);
+            ColorValue srgbColor = this.colorConverter.Convert(color);
             builder.Append('#');
-            for (num = 0; num < 3; num++)
+            for (component = 0; component < 3; component++)
             {
-                builder.Append(this.FormatHex(color2.Components[num]));
+                builder.Append(this.FormatHex(srgbColor.Components[component]));
             }
             return builder.ToString();
         }

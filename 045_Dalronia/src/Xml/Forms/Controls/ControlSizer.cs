@@ -56,8 +56,8 @@ namespace Dalronia.Xml.Forms.Controls
             double height = (control.Height != 0.0) ? control.Height : 12.0;
             if (width == 0.0)
             {
-                int num = (control.DisplayText != null) ? control.DisplayText.Length : 0;
-                width = (5 * num) + 20;
+                int textLength = (control.DisplayText != null) ? control.DisplayText.Length : 0;
+                width = (5 * textLength) + 20;
             }
             return new BoundingRect(0.0, 0.0, width, height);
         }
@@ -83,8 +83,8 @@ namespace Dalronia.Xml.Forms.Controls
             if (height == 0.0)
             {
                 // A size below 1 (including the -1 "absent" value) counts as one row.
-                int num = (control.Size < 1) ? 1 : control.Size;
-                height = ((num - 1) * 10) + 12;
+                int rows = (control.Size < 1) ? 1 : control.Size;
+                height = ((rows - 1) * 10) + 12;
             }
             return new BoundingRect(0.0, 0.0, width, height);
         }
