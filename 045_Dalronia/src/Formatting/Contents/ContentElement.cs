@@ -46,8 +46,7 @@ namespace Dalronia.Formatting.Contents
             this.Options = src.Options;
             // Post-increment: the new node gets the current counter value and the counter moves
             // on, so Ids are never reused within one builder.
-            int num = this.Context.PageCount++;
-            this.Id = num;
+            this.Id = this.Context.PageCount++;
             object data = null;
             // User data is copied under the new Id so the copy answers UserData the same way as
             // the original.
@@ -76,8 +75,7 @@ namespace Dalronia.Formatting.Contents
             this.Children4 = children;
             this.Kind = kind;
             this.Options = options;
-            int num = context.PageCount++;
-            this.Id = num;
+            this.Id = context.PageCount++;
             if ((kind == ElementKind.Text) && !context.IsWhiteSpace(this))
             {
                 context.LineCount++;

@@ -1580,9 +1580,8 @@ namespace Dalronia.Xml.Svg
             this.output.SetStrokeColor(this.output.GraphicsState.FillColor);
             foreach (double value in positions)
             {
-                double num = value;
-                this.output.MoveTo(this.mapper.TransformX(x), this.mapper.TransformY(num));
-                this.output.SetPosition(this.mapper.TransformX(x + length), this.mapper.TransformY(num));
+                this.output.MoveTo(this.mapper.TransformX(x), this.mapper.TransformY(value));
+                this.output.SetPosition(this.mapper.TransformX(x + length), this.mapper.TransformY(value));
                 this.output.PaintPath(LineOptions.StrokeFlag);
             }
         }
