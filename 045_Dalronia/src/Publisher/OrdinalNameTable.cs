@@ -6,7 +6,7 @@ namespace Dalronia.Publisher
   /// Maps numbers to English ordinal words. Only 1 to 20, the tens and the powers of a thousand are
   /// listed, so other numbers have to be made up from these parts.
   /// </summary>
-  internal class OrdinalNameTable : NameTable2
+  internal class OrdinalNameTable : OrdinalWordTable
 	{
     protected override void FillNames()
 		{

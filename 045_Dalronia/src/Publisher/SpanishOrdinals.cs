@@ -4,7 +4,7 @@ namespace Dalronia.Publisher
     /// Spanish ordinal words. Only 1 to 20, the tens up to 90, and 100 have entries; other numbers
     /// must be composed from these by the base table.
     /// </summary>
-    class SpanishOrdinals: NameTable2
+    class SpanishOrdinals: OrdinalWordTable
     {
         protected override void FillNames()
         {

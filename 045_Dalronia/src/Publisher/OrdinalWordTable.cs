@@ -7,11 +7,11 @@ namespace Dalronia.Publisher
     /// entry below 100 is written as its tens word followed by its units word; larger numbers
     /// without an entry fall back to digits.
     /// </summary>
-    internal abstract class NameTable2 : ITextResolver
+    internal abstract class OrdinalWordTable : ITextResolver
     {
         protected readonly Dictionary<int, string> Names = new Dictionary<int, string>();
 
-        protected NameTable2()
+        protected OrdinalWordTable()
         {
             FillNames();
         }
