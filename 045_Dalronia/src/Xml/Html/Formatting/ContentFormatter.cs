@@ -594,7 +594,7 @@ namespace Dalronia.Xml.Html.Formatting
 						grandParent.Children4.Add(new ContentElement(null, this, grandParent, null, ElementKind.Group, new ContentKind(null, true, false, false)));
 					}
 
-					return new TableBox(this, new ContentFormatter2(true, false, element.Kind) { Transparent = true }, area, element, element, area.Edges, state);
+					return new TableBox(this, new HtmlContentFactory(true, false, element.Kind) { Transparent = true }, area, element, element, area.Edges, state);
 				}
 
 				int cellKind = this.GetCellKind(element);
@@ -602,43 +602,43 @@ namespace Dalronia.Xml.Html.Formatting
 				// their own nested box, ahead of the kind switch.
 				if (cellKind != 1 && cellKind != 2 && !element.Options.IsInline)
 				{
-					return new TableBox(this, new ContentFormatter2(element.Options.IsBlock, element.Options.IsInline, element.Kind) { Nested = true }, area, element, element, area.Edges, state);
+					return new TableBox(this, new HtmlContentFactory(element.Options.IsBlock, element.Options.IsInline, element.Kind) { Nested = true }, area, element, element, area.Edges, state);
 				}
 
 				switch (type)
 				{
 					case ElementKind.Section:
-						return new TableBox(this, ContentFormatter2.GroupInline, area, element, area.Edges, state);
+						return new TableBox(this, HtmlContentFactory.GroupInline, area, element, area.Edges, state);
 					case ElementKind.Field2:
-						return new TableBox(this, ContentFormatter2.DetachedFormatter, area, element, element, area.Edges, state);
+						return new TableBox(this, HtmlContentFactory.DetachedFormatter, area, element, element, area.Edges, state);
 					case ElementKind.FieldEnd:
-						return new TableBox(this, ContentFormatter2.DetachedInlineFormatter, area, element, element, area.Edges, state);
+						return new TableBox(this, HtmlContentFactory.DetachedInlineFormatter, area, element, element, area.Edges, state);
 					case ElementKind.Group:
 						if (element.Options.IsInline)
 						{
-							return new TableBox(this, ContentFormatter2.GroupBlock, area, element, this.GetOrientation(element, area, state), state);
+							return new TableBox(this, HtmlContentFactory.GroupBlock, area, element, this.GetOrientation(element, area, state), state);
 						}
 						else
 						{
-							return new TableBox(this, ContentFormatter2.GroupInline, area, element, area.Edges, state);
+							return new TableBox(this, HtmlContentFactory.GroupInline, area, element, area.Edges, state);
 						}
 					case ElementKind.Frame:
-						return new TableBox(this, ContentFormatter2.SpanFormatter, area, element, area.Edges, state);
+						return new TableBox(this, HtmlContentFactory.SpanFormatter, area, element, area.Edges, state);
 					case ElementKind.Image:
-						return new TableBox(this, element.Options.IsInline ? ContentFormatter2.ImageBlock : ContentFormatter2.ImageInline, area, element, area.Edges, state);
+						return new TableBox(this, element.Options.IsInline ? HtmlContentFactory.ImageBlock : HtmlContentFactory.ImageInline, area, element, area.Edges, state);
 					case ElementKind.Text:
-						return new TableBox(this, ContentFormatter2.Text, area, element, this.GetOrientation(element, area, state), state);
+						return new TableBox(this, HtmlContentFactory.Text, area, element, this.GetOrientation(element, area, state), state);
 					case ElementKind.Row:
-						return new TableBox(this, ContentFormatter2.TrailingFormatter, area, element, area.Edges, state);
+						return new TableBox(this, HtmlContentFactory.TrailingFormatter, area, element, area.Edges, state);
 					case ElementKind.Body:
-						return new TableBox(this, element.Options.IsBlock ? ContentFormatter2.TableCellInline : ContentFormatter2.TableCellBlock, area, element, area.Edges, state);
+						return new TableBox(this, element.Options.IsBlock ? HtmlContentFactory.TableCellInline : HtmlContentFactory.TableCellBlock, area, element, area.Edges, state);
 				}
 			}
 
 			// With no element, only a line position can produce a box. Anything else is an error.
 			if (position is LineContentPosition)
 			{
-				return new TableBox(this, ContentFormatter2.LeadingFormatter, area, element, area.Edges, state);
+				return new TableBox(this, HtmlContentFactory.LeadingFormatter, area, element, area.Edges, state);
 			}
 
 			throw new System.InvalidOperationException();
@@ -1842,12 +1842,12 @@ namespace Dalronia.Xml.Html.Formatting
 
 		protected override Area CreateBox(ContentState state, ContentLayout layout)
 		{
-			return new TableBox(this, ContentFormatter2.Page, null, state.Element, layout.Span, null);
+			return new TableBox(this, HtmlContentFactory.Page, null, state.Element, layout.Span, null);
 		}
 
 		protected override Area CreateBoxFor(Area page, ContentRegion region)
 		{
-			return new TableBox(this, ContentFormatter2.PlainFormatter, page, page.Content, region.XmlSource, region.Span, null);
+			return new TableBox(this, HtmlContentFactory.PlainFormatter, page, page.Content, region.XmlSource, region.Span, null);
 		}
 
 		/// <summary>

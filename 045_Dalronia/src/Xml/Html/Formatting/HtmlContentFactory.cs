@@ -10,8 +10,8 @@ namespace Dalronia.Xml.Html.Formatting {
 	/// collapse, and which split flags it passes to FormatElement; the shared instances below cover
 	/// each combination in use.
 	/// </summary>
-	internal class ContentFormatter2 : ContentBase {
-		protected internal ContentFormatter2(bool breakable, bool collapsible, ElementKind type) : base(breakable, collapsible, type) { }
+	internal class HtmlContentFactory : ContentBase {
+		protected internal HtmlContentFactory(bool breakable, bool collapsible, ElementKind type) : base(breakable, collapsible, type) { }
 
 		protected internal override BoxProperties CreateLayout(Area context, CellState options) {
 
@@ -61,19 +61,19 @@ namespace Dalronia.Xml.Html.Formatting {
 		/// <summary>
 		/// Block and inline pairs differ only in their flags: block collapses, inline breaks.
 		/// </summary>
-		public static ContentFormatter2 ImageBlock = new ContentFormatter2(false, true, ElementKind.Image);
-		public static ContentFormatter2 ImageInline = new ContentFormatter2(true, false, ElementKind.Image);
-		public static ContentFormatter2 Text = new ContentFormatter2(false, true, ElementKind.Text);
-		public static ContentFormatter2 SpanFormatter = new ContentFormatter2(true, false, ElementKind.Frame);
-		public static ContentFormatter2 GroupInline = new ContentFormatter2(true, false, ElementKind.Group);
-		public static ContentFormatter2 GroupBlock = new ContentFormatter2(false, true, ElementKind.Group);
-		public static ContentFormatter2 PlainFormatter = new ContentFormatter2(false, false, ElementKind.Marker);
-		public static ContentFormatter2 DetachedFormatter = new ContentFormatter2(false, false, ElementKind.Field2);
-		public static ContentFormatter2 DetachedInlineFormatter = new ContentFormatter2(true, false, ElementKind.FieldEnd);
-		public static ContentFormatter2 Page = new ContentFormatter2(false, false, ElementKind.Page);
-		public static ContentFormatter2 LeadingFormatter = new ContentFormatter2(true, false, ElementKind.Root2);
-		public static ContentFormatter2 TrailingFormatter = new ContentFormatter2(true, false, ElementKind.Row);
-		public static ContentFormatter2 TableCellInline = new ContentFormatter2(true, false, ElementKind.Body);
-		public static ContentFormatter2 TableCellBlock = new ContentFormatter2(false, true, ElementKind.Body);
+		public static HtmlContentFactory ImageBlock = new HtmlContentFactory(false, true, ElementKind.Image);
+		public static HtmlContentFactory ImageInline = new HtmlContentFactory(true, false, ElementKind.Image);
+		public static HtmlContentFactory Text = new HtmlContentFactory(false, true, ElementKind.Text);
+		public static HtmlContentFactory SpanFormatter = new HtmlContentFactory(true, false, ElementKind.Frame);
+		public static HtmlContentFactory GroupInline = new HtmlContentFactory(true, false, ElementKind.Group);
+		public static HtmlContentFactory GroupBlock = new HtmlContentFactory(false, true, ElementKind.Group);
+		public static HtmlContentFactory PlainFormatter = new HtmlContentFactory(false, false, ElementKind.Marker);
+		public static HtmlContentFactory DetachedFormatter = new HtmlContentFactory(false, false, ElementKind.Field2);
+		public static HtmlContentFactory DetachedInlineFormatter = new HtmlContentFactory(true, false, ElementKind.FieldEnd);
+		public static HtmlContentFactory Page = new HtmlContentFactory(false, false, ElementKind.Page);
+		public static HtmlContentFactory LeadingFormatter = new HtmlContentFactory(true, false, ElementKind.Root2);
+		public static HtmlContentFactory TrailingFormatter = new HtmlContentFactory(true, false, ElementKind.Row);
+		public static HtmlContentFactory TableCellInline = new HtmlContentFactory(true, false, ElementKind.Body);
+		public static HtmlContentFactory TableCellBlock = new HtmlContentFactory(false, true, ElementKind.Body);
 	}
 }
