@@ -327,7 +327,7 @@ namespace Dalronia.Charting.Formatting
                 first = attrName.Type == 1;
             }
 
-            XmlTextWriter2 writer = new XmlTextWriter2();
+            XmlTextBuilder writer = new XmlTextBuilder();
             string str1 = "headerFooter";
             writer.WriteStartElement(str1);
             writer.WriteAttribute("xmlns", "http://schemas.openxmlformats.org/spreadsheetml/2006/main");
@@ -473,12 +473,12 @@ namespace Dalronia.Charting.Formatting
         /// code appears are written out. For example, "&amp;LPage&amp;RDraft" yields a left si
         /// holding "Page" and a right si holding "Draft".
         /// </summary>
-        static XmlTextWriter2 ParseFormat(string Format, int type)
+        static XmlTextBuilder ParseFormat(string Format, int type)
         {
-            XmlTextWriter2[] H = new XmlTextWriter2[3];
+            XmlTextBuilder[] H = new XmlTextBuilder[3];
             for (int i = 0; i < 3; i++)
             {
-                H[i] = new XmlTextWriter2();
+                H[i] = new XmlTextBuilder();
                 H[i].WriteStartElement("si");
             }
             H[0].WriteAttribute("horizontal", "left");
@@ -569,7 +569,7 @@ namespace Dalronia.Charting.Formatting
             {
                 H[i].WriteEndElement("si");
             }
-            XmlTextWriter2 fin = new XmlTextWriter2();
+            XmlTextBuilder fin = new XmlTextBuilder();
             string m = null;
             // The type numbers are the same ones RecordHeaderFooter passes in for each element
             // name. A type that is not listed leaves m null.
@@ -611,7 +611,7 @@ namespace Dalronia.Charting.Formatting
         /// children come out in a fixed order: font, style, size, colour, underline, strike and
         /// then vertical alignment.
         /// </summary>
-        static void RecordFormat(string str, string FontName, string Style, int pt, string color, int underline, bool shadow, bool superscript, bool subscript, XmlTextWriter2 end)
+        static void RecordFormat(string str, string FontName, string Style, int pt, string color, int underline, bool shadow, bool superscript, bool subscript, XmlTextBuilder end)
         {
             if (str.Length > 0)
             {

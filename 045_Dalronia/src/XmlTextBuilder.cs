@@ -6,7 +6,7 @@ namespace Dalronia {
 	/// Streams XML text into the TextBuilder buffer, tracking state so start tags close and
 	/// indentation happens automatically.
 	/// </summary>
-	internal class XmlTextWriter2 : TextBuilder {
+	internal class XmlTextBuilder : TextBuilder {
         private int depth;
 
         private WriterState writerState;
@@ -25,10 +25,10 @@ namespace Dalronia {
         /// </summary>
         private bool textWritten;
 
-        public XmlTextWriter2() {
+        public XmlTextBuilder() {
         }
 
-        public XmlTextWriter2(int capacity)
+        public XmlTextBuilder(int capacity)
             : base(capacity) {
         }
 
