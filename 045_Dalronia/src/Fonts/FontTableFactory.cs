@@ -47,7 +47,7 @@ namespace Dalronia.Fonts {
                 case CffOperator.Prep:
                     return new CffFontTable(stream);
                 case CffOperator.VDMX:
-                    return new KerningTable2(stream);
+                    return new VerticalDeviceMetricsTable(stream);
                 case CffOperator.VHEA:
                     return new VerticalHeader(stream);
                 default:

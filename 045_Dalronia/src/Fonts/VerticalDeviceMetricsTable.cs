@@ -4,7 +4,7 @@ namespace Dalronia.Fonts
     using System.Collections.Generic;
     using System.IO;
 
-    internal class KerningTable2 : IFontWriter
+    internal class VerticalDeviceMetricsTable : IFontWriter
     {
         public struct KerningSubtable
         {
@@ -30,7 +30,7 @@ namespace Dalronia.Fonts
         private int tablesCount;
         private List<KerningSubtable> tables = new List<KerningSubtable>();
 
-        public KerningTable2(Stream stream)
+        public VerticalDeviceMetricsTable(Stream stream)
         {
             if (stream == null || stream.Length == 0L)
             {
