@@ -65,7 +65,7 @@ namespace Dalronia.Collections
         {
             // Clearing the sign bit keeps hashes non-negative, which matters because a negative
             // HashCode marks a removed slot and because hash % length must be a valid index.
-            return key.GetHashCode() & 2147483647;
+            return key.GetHashCode() & int.MaxValue;
         }
         public int FindEntry(TKey key, int hash)
         {

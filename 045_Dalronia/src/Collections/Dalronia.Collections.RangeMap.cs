@@ -24,7 +24,7 @@ namespace Dalronia.Collections
         /// defaultValue.
         /// </summary>
         public RangeMap(int start, T defaultValue) :
-            this(start, 2147483647)
+            this(start, int.MaxValue)
         {
             // 2147483646 - start keeps nextStart + length one below int.MaxValue, so the sum
             // cannot overflow.
