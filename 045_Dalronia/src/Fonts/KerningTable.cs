@@ -150,8 +150,8 @@ namespace Dalronia.Fonts
 
                 // Binary-search fields: for 10 pairs entrySelector is 3, searchRange 6*8=48 and
                 // rangeShift 60-48=12.
-                int entrySelector = (int)(Math.Log((double)pairCount) / Math.Log(2.0));
-                int nCount = (int)(6.0 * Math.Pow(2.0, (double)entrySelector));
+                int entrySelector = (int)(Math.Log(pairCount) / Math.Log(2.0));
+                int nCount = (int)(6.0 * Math.Pow(2.0, entrySelector));
                 int rangeShift = (pairCount * 6) - nCount;
                 BigEndianWriter.WriteUInt16(stream, (uint)nCount);
                 BigEndianWriter.WriteUInt16(stream, (uint)entrySelector);

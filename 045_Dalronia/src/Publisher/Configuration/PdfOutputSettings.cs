@@ -388,8 +388,8 @@ namespace Dalronia.Publisher.Configuration
 				double newVertical = verticalDpi;
 				if (this.output.MakeDownsampling)
 				{
-					newHorizontal = Math.Min((double)this.output.DPI, newHorizontal);
-					newVertical = Math.Min((double)this.output.DPI, newVertical);
+					newHorizontal = Math.Min(this.output.DPI, newHorizontal);
+					newVertical = Math.Min(this.output.DPI, newVertical);
 				}
 				bool result = newHorizontal != horizontalDpi || newVertical != verticalDpi;
 				horizontalDpi = newHorizontal;
@@ -398,8 +398,8 @@ namespace Dalronia.Publisher.Configuration
 			}
 			if (this.output.MakeDownsampling)
 			{
-				double clampedHorizontal = Math.Min((double)this.output.DPI, horizontalDpi);
-				double clampedVertical = Math.Min((double)this.output.DPI, verticalDpi);
+				double clampedHorizontal = Math.Min(this.output.DPI, horizontalDpi);
+				double clampedVertical = Math.Min(this.output.DPI, verticalDpi);
 				bool result2 = clampedHorizontal != horizontalDpi || clampedVertical != verticalDpi;
 				horizontalDpi = clampedHorizontal;
 				verticalDpi = clampedVertical;
