@@ -188,8 +188,8 @@ namespace Dalronia.Fonts
 		public override System.Drawing.Rectangle BBox(int glyph)
 		{
 			System.Drawing.Rectangle result = parent.BBox(glyph);
-			double left = (double)result.Left + extraWidth;
-			double right = (double)result.Right + extraWidth;
+			double left = result.Left + extraWidth;
+			double right = result.Right + extraWidth;
 			left *= horizontalScale;
 			right *= horizontalScale;
 			result = new System.Drawing.Rectangle((int)left, result.Top, (int)(right - left), result.Height);

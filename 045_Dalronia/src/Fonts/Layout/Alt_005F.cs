@@ -97,11 +97,11 @@ namespace Dalronia.Fonts.Layout
 			double stretchMismatch = 1.0 - Math.Min(info.Stretch / stretch, stretch / info.Stretch);
 			if (info.Stretch == 100.0)
 			{
-				penalty += stretchMismatch * (double)weights.ExactSizePenalty;
+				penalty += stretchMismatch * weights.ExactSizePenalty;
 			}
 			else
 			{
-				penalty += stretchMismatch * (double)weights.InexactSizePenalty;
+				penalty += stretchMismatch * weights.InexactSizePenalty;
 			}
 		}
 
