@@ -244,7 +244,7 @@ namespace Dalronia.Documents.Theme
         public static ToggleKey Underline = new ToggleKey();
         public static Key<ColorValue> Color = new Key<ColorValue>(new ContrastColor());
         public static Key<ColorValue> Shade = new Key<ColorValue>();
-        public static Key<ColorPalette2> TextAlign = new Key<ColorPalette2>(ColorPalette2.None);
+        public static Key<UnderlineStyle> TextAlign = new Key<UnderlineStyle>(UnderlineStyle.None);
         public static Key<ColorValue> Accent = new Key<ColorValue>();
         public static ToggleKey Strikethrough = new ToggleKey();
         public static ToggleKey SmallCaps = new ToggleKey();

@@ -1553,7 +1553,7 @@ namespace Dalronia.Documents.Theme
                     case 5701:
                         // A missing value counts as 12. A missing color stores null, so Accent is
                         // always written by this child.
-                        style.Set<ColorPalette2>(Keys.TextAlign, (ColorPalette2)(pis.Attributes[486545120] == null ? 12 : ((IdentifierAttribute)pis.Attributes[486545120]).Type));
+                        style.Set<UnderlineStyle>(Keys.TextAlign, (UnderlineStyle)(pis.Attributes[486545120] == null ? 12 : ((IdentifierAttribute)pis.Attributes[486545120]).Type));
                         style.Set<ColorValue>(Keys.Accent, pis.Attributes[486540204] == null ? null : ((ColorAttribute)pis.Attributes[486540204]).Color);
                         break;
 
@@ -1975,7 +1975,7 @@ namespace Dalronia.Documents.Theme
             if (((DocumentElement2)node).SelectSingleNode(new int[] { 486543359, 486543774 }) != null)
             {
                 ((DocumentElement2)templateContent).ElementStyle = ((DocumentElement2)node).SelectSingleNode(new int[] { 486543359, 486543774 }).ElementStyle;
-                ((DocumentElement2)templateContent).ElementStyle.Set<ColorPalette2>(Keys.TextAlign, ColorPalette2.None);
+                ((DocumentElement2)templateContent).ElementStyle.Set<UnderlineStyle>(Keys.TextAlign, UnderlineStyle.None);
             }
 
             // The label text must be resolved before the check below, which reads the text of the

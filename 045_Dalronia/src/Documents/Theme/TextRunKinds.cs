@@ -4,7 +4,7 @@ namespace Dalronia.Documents.Theme
   /// Explicit values interleave with implicit ones. DashDotDotHeavy is 1 through DashLongHeavy 5,
   /// then DotDash 6, Dotted 8, Double 10, None 11, Wave 14, WavyHeavy 16, Words 17 and Dash 18.
   /// </summary>
-  internal enum ColorPalette2
+  internal enum UnderlineStyle
   {
     Dash = 18, DashDotDotHeavy = 1, DashDotHeavy, DashedHeavy, DashLong, DashLongHeavy,
     DotDash = 6, DotDotDash, Dotted = 8, DottedHeavy, Double = 10, None = 11, Single, Thick, Wave = 14,

@@ -15,31 +15,31 @@ namespace Dalronia.Formatting.Styles
 	internal class StyleReader:AttributeHelpers
 	{
 		public const int Unset=-1;
-		private static Dictionary<string,ColorPalette2>underlineStyles;
+		private static Dictionary<string,UnderlineStyle>underlineStyles;
 		private WordPageFormatter report;
 		private Dalronia.Documents.Theme.ThemeColorScheme colorScheme;
 		private PageElement localColors;
 		static StyleReader()
 		{
-			underlineStyles=new Dictionary<string,ColorPalette2>(StringComparer.OrdinalIgnoreCase);
-			underlineStyles.Add("dash",ColorPalette2.Dash);
-			underlineStyles.Add("dashHeavy",ColorPalette2.DashedHeavy);
-			underlineStyles.Add("dashLong",ColorPalette2.DashLong);
-			underlineStyles.Add("dashLongHeavy",ColorPalette2.DashLongHeavy);
-			underlineStyles.Add("dotDash",ColorPalette2.DotDash);
-			underlineStyles.Add("dashDotHeavy",ColorPalette2.DashDotHeavy);
-			underlineStyles.Add("dotDotDash",ColorPalette2.DotDotDash);
-			underlineStyles.Add("dotDotDashHeavy",ColorPalette2.DashDotDotHeavy);
-			underlineStyles.Add("dotted",ColorPalette2.Dotted);
-			underlineStyles.Add("dottedHeavy",ColorPalette2.DottedHeavy);
-			underlineStyles.Add("heavy",ColorPalette2.Thick);
-			underlineStyles.Add("none",ColorPalette2.None);
-			underlineStyles.Add("sng",ColorPalette2.Single);
-			underlineStyles.Add("wavy",ColorPalette2.Wave);
-			underlineStyles.Add("wavyDbl",ColorPalette2.WavyDouble);
-			underlineStyles.Add("wavyHeavy",ColorPalette2.WavyHeavy);
-			underlineStyles.Add("words",ColorPalette2.Words);
-			underlineStyles.Add("dbl",ColorPalette2.Double);
+			underlineStyles=new Dictionary<string,UnderlineStyle>(StringComparer.OrdinalIgnoreCase);
+			underlineStyles.Add("dash",UnderlineStyle.Dash);
+			underlineStyles.Add("dashHeavy",UnderlineStyle.DashedHeavy);
+			underlineStyles.Add("dashLong",UnderlineStyle.DashLong);
+			underlineStyles.Add("dashLongHeavy",UnderlineStyle.DashLongHeavy);
+			underlineStyles.Add("dotDash",UnderlineStyle.DotDash);
+			underlineStyles.Add("dashDotHeavy",UnderlineStyle.DashDotHeavy);
+			underlineStyles.Add("dotDotDash",UnderlineStyle.DotDotDash);
+			underlineStyles.Add("dotDotDashHeavy",UnderlineStyle.DashDotDotHeavy);
+			underlineStyles.Add("dotted",UnderlineStyle.Dotted);
+			underlineStyles.Add("dottedHeavy",UnderlineStyle.DottedHeavy);
+			underlineStyles.Add("heavy",UnderlineStyle.Thick);
+			underlineStyles.Add("none",UnderlineStyle.None);
+			underlineStyles.Add("sng",UnderlineStyle.Single);
+			underlineStyles.Add("wavy",UnderlineStyle.Wave);
+			underlineStyles.Add("wavyDbl",UnderlineStyle.WavyDouble);
+			underlineStyles.Add("wavyHeavy",UnderlineStyle.WavyHeavy);
+			underlineStyles.Add("words",UnderlineStyle.Words);
+			underlineStyles.Add("dbl",UnderlineStyle.Double);
 		}
 		public StyleReader(WordPageFormatter report)
 		{
@@ -89,7 +89,7 @@ namespace Dalronia.Formatting.Styles
 					string underline=element.Attributes[5701].ToString();
 					// The lookup ignores case, so ToLower does not affect matching. An underline
 					// value that is not in the table throws KeyNotFoundException.
-					style.Set<ColorPalette2>(Keys.TextAlign,underlineStyles[underline.ToLower()]);
+					style.Set<UnderlineStyle>(Keys.TextAlign,underlineStyles[underline.ToLower()]);
 					break;
 					case 711:
 					string caps=element.Attributes[711].ToString();

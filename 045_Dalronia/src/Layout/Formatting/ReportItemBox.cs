@@ -1417,52 +1417,52 @@ namespace Dalronia.Layout.Formatting
                 if (Source2 != null && (Source2.Children3.Count == 0 || !(Source2.Children3[0] is TextElement) || !((TextElement)Source2.Children3[0]).HasClass("TOC")))
                 {
                     decoration.underline = true;
-                    switch (style.Get<ColorPalette2>(Keys.TextAlign))
+                    switch (style.Get<UnderlineStyle>(Keys.TextAlign))
                     {
-                        case ColorPalette2.None:
+                        case UnderlineStyle.None:
                             decoration.underline = false;
                             break;
-                        case ColorPalette2.Single:
+                        case UnderlineStyle.Single:
                             decoration.underlineStyle = BorderStyle.Single;
                             break;
-                        case ColorPalette2.Double:
+                        case UnderlineStyle.Double:
                             decoration.underlineStyle = BorderStyle.WideDouble;
                             break;
-                        case ColorPalette2.Thick:
+                        case UnderlineStyle.Thick:
                             decoration.underlineStyle = BorderStyle.Thick;
                             break;
-                        case ColorPalette2.Words:
+                        case UnderlineStyle.Words:
                             decoration.underlineStyle = BorderStyle.Single;
                             decoration.underlineContinuous = false;
                             break;
-                        case ColorPalette2.Dotted:
+                        case UnderlineStyle.Dotted:
                             decoration.underlineStyle = BorderStyle.ThinDotted;
                             break;
-                        case ColorPalette2.DottedHeavy:
+                        case UnderlineStyle.DottedHeavy:
                             decoration.underlineStyle = BorderStyle.HeavyDotted;
                             break;
-                        case ColorPalette2.Dash:
+                        case UnderlineStyle.Dash:
                             decoration.underlineStyle = BorderStyle.Dash;
                             break;
-                        case ColorPalette2.DashedHeavy:
+                        case UnderlineStyle.DashedHeavy:
                             decoration.underlineStyle = BorderStyle.HeavyDash;
                             break;
-                        case ColorPalette2.DashLong:
+                        case UnderlineStyle.DashLong:
                             decoration.underlineStyle = BorderStyle.LongDash;
                             break;
-                        case ColorPalette2.DashLongHeavy:
+                        case UnderlineStyle.DashLongHeavy:
                             decoration.underlineStyle = BorderStyle.HeavyLongDash;
                             break;
-                        case ColorPalette2.DotDash:
+                        case UnderlineStyle.DotDash:
                             decoration.underlineStyle = BorderStyle.DashDot;
                             break;
-                        case ColorPalette2.DashDotHeavy:
+                        case UnderlineStyle.DashDotHeavy:
                             decoration.underlineStyle = BorderStyle.HeavyDashDot;
                             break;
-                        case ColorPalette2.DotDotDash:
+                        case UnderlineStyle.DotDotDash:
                             decoration.underlineStyle = BorderStyle.NarrowDotDotDash;
                             break;
-                        case ColorPalette2.DashDotDotHeavy:
+                        case UnderlineStyle.DashDotDotHeavy:
                             decoration.underlineStyle = BorderStyle.HeavyDashDotDot;
                             break;
                         default:

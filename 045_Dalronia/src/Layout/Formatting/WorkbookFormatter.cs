@@ -1081,18 +1081,18 @@ namespace Dalronia.Layout.Formatting
         }
 
         //*****[]*****************************************************************
-        static ColorPalette2 GetUnderline(int style)
+        static UnderlineStyle GetUnderline(int style)
         {
             // Unlisted type codes map to None.
             switch (style)
             {
-                case 5: return ColorPalette2.Double;
-                case 1: return ColorPalette2.Double;
-                case 2: return ColorPalette2.None;
-                case 3: return ColorPalette2.Single;
-                case 4: return ColorPalette2.Single;
+                case 5: return UnderlineStyle.Double;
+                case 1: return UnderlineStyle.Double;
+                case 2: return UnderlineStyle.None;
+                case 3: return UnderlineStyle.Single;
+                case 4: return UnderlineStyle.Single;
                 default:
-                    return ColorPalette2.None;
+                    return UnderlineStyle.None;
             }
         }
 
@@ -1546,7 +1546,7 @@ namespace Dalronia.Layout.Formatting
                     }
                     if (font.Scheme != null)
                     {
-                        style.Set<ColorPalette2>(Keys.TextAlign, GetUnderline(font.Scheme.Type));
+                        style.Set<UnderlineStyle>(Keys.TextAlign, GetUnderline(font.Scheme.Type));
                     }
 
                 }
