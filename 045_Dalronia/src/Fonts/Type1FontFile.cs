@@ -204,7 +204,7 @@ namespace Dalronia.Fonts
 			writer.WriteType1Font(this, flags, ref length1, ref length2, ref length3);
 		}
 		
-		public FontHeader2 SubsetState
+		public Type1FontHeader SubsetState
 		{
 			get
 			{

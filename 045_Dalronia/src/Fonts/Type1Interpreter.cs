@@ -23,7 +23,7 @@ namespace Dalronia.Fonts {
          List<PsDictionary> dictionaryStack = new List<PsDictionary>();
          Hashtable operators = new Hashtable();
 
-         FontHeader2 header;
+         Type1FontHeader header;
          PsDictionary resources = new PsDictionary();
 
          PostScriptLexer lexer;
@@ -1637,10 +1637,10 @@ namespace Dalronia.Fonts {
             this.graphics = graphics;
          }
          
-         public FontHeader2 Comments {
+         public Type1FontHeader Comments {
             get {
                 if (header == null) {
-                    header = new FontHeader2(comments);
+                    header = new Type1FontHeader(comments);
                 }
                 return header;
             }

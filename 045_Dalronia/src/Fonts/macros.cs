@@ -6,7 +6,7 @@ namespace Dalronia.Fonts
     using System.IO;
     using System.Text;
 
-    internal class FontHeader2
+    internal class Type1FontHeader
     {
         private bool has_valid_name;
         private string prefix;
@@ -21,7 +21,7 @@ namespace Dalronia.Fonts
         /// between the first ':' and the last space. When there is no space, the index goes out of
         /// range and is caught, which marks the name as not valid.
         /// </summary>
-        public FontHeader2(List<string> source_lines)
+        public Type1FontHeader(List<string> source_lines)
         {
             this.source_lines = source_lines;
             if( source_lines.Count == 0)
@@ -1008,7 +1008,7 @@ namespace Dalronia.Fonts
             l3 = ((int)(stream.Length) - l1 - l2);
         }
 
-        public void WriteFontHeader(FontHeader2 fdir)
+        public void WriteFontHeader(Type1FontHeader fdir)
         {
             // Each stored line gets its leading "%" back, since the lines are kept without it.
             foreach (string str in fdir.Lines)
