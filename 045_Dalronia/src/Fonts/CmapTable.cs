@@ -116,22 +116,22 @@ namespace Dalronia.Fonts {
             BigEndianWriter.WriteUInt16(stream, (uint)count);
 
             long offset;
-            MemoryStream stream2 = new MemoryStream();
+            MemoryStream subtableData = new MemoryStream();
 
             subtables.Sort();
             // Store subtables
             for (int i = 0; i < count; i++) {
-                offset = 4 + 8 * count + stream2.Length;
-                subtables[i].Save(stream2);
+                offset = 4 + 8 * count + subtableData.Length;
+                subtables[i].Save(subtableData);
 
                 BigEndianWriter.WriteUInt16(stream, (uint)subtables[i].PlatformId);     // platformID
                 BigEndianWriter.WriteUInt16(stream, (uint)subtables[i].EncodingId);     // encodingID
                 BigEndianWriter.WriteUInt32(stream, (uint)offset);
             }
 
-            byte[] b = new byte[stream2.Length];
-            stream2.Seek(0, SeekOrigin.Begin);
-            stream2.Read(b, 0, b.Length);
+            byte[] b = new byte[subtableData.Length];
+            subtableData.Seek(0, SeekOrigin.Begin);
+            subtableData.Read(b, 0, b.Length);
             stream.Write(b, 0, b.Length);
         }
 

@@ -65,15 +65,15 @@ namespace Dalronia.Fonts
         {
             this.glyphCount = oldFormatNewFormat.Count;
             var list = new List<int>();
-            var list2 = new List<int>();
+            var bearings = new List<int>();
             for (int i = 0; i < this.glyphCount; i++)
             {
                 list.Add(this.advanceWidths[oldFormatNewFormat[i]]);
-                list2.Add(this.leftSideBearings[oldFormatNewFormat[i]]);
+                bearings.Add(this.leftSideBearings[oldFormatNewFormat[i]]);
             }
 
             this.advanceWidths = list;
-            this.leftSideBearings = list2;
+            this.leftSideBearings = bearings;
             this.TrimEnd();
             return this.tablesCount;
         }

@@ -71,10 +71,10 @@ namespace Dalronia.Publishing {
         private void ReadColorMap(IXmlNode element) {
             foreach (KeyValuePair<AttributeDefinition, IAttributeValue> pair in element.Attributes) {
                 string key = pair.Key.LocalName.Name;
-                string str2 = pair.Value.ToString();
+                string colorName = pair.Value.ToString();
                 // Pairs with an empty key or value are skipped; later duplicates overwrite earlier
                 // ones.
-                if (((key != null) && (str2 != null)) && (!(key == "") && !(str2 == ""))) {
+                if (((key != null) && (colorName != null)) && (!(key == "") && !(colorName == ""))) {
                     if (key == "followedHyperlink") {
                         key = "folHlink";
                     }
@@ -87,19 +87,19 @@ namespace Dalronia.Publishing {
                     if (key == "t2") {
                         key = "tx2";
                     }
-                    if ((str2 == "dark1") || (str2 == "dark2")) {
-                        str2 = str2.Replace("dark", "dk");
+                    if ((colorName == "dark1") || (colorName == "dark2")) {
+                        colorName = colorName.Replace("dark", "dk");
                     }
-                    if ((str2 == "light1") || (str2 == "light2")) {
-                        str2 = str2.Replace("light", "lt");
+                    if ((colorName == "light1") || (colorName == "light2")) {
+                        colorName = colorName.Replace("light", "lt");
                     }
-                    if (str2 == "followedHyperlink") {
-                        str2 = "folHlink";
+                    if (colorName == "followedHyperlink") {
+                        colorName = "folHlink";
                     }
-                    if (str2 == "hyperlink") {
-                        str2 = "hlink";
+                    if (colorName == "hyperlink") {
+                        colorName = "hlink";
                     }
-                    this.colorMap[key] = str2;
+                    this.colorMap[key] = colorName;
                 }
             }
         }

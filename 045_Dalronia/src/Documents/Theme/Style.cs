@@ -406,11 +406,11 @@ namespace Dalronia.Documents.Theme
                 {
                     builder.Append(value);
                 }
-                object value2;
+                object caption;
 
-                if (this.Values.TryGetValue(Keys.Caption.Id, out value2))
+                if (this.Values.TryGetValue(Keys.Caption.Id, out caption))
                 {
-                    builder.Append(value2);
+                    builder.Append(caption);
                 }
             }
             return builder.ToString();
@@ -468,9 +468,9 @@ namespace Dalronia.Documents.Theme
                         {
                             if ((all & serial & (1 << (12 - pair.Key))) == 1 << (12 - pair.Key))
                             {
-                                T value2;
-                                if (candidate.TryGetLevel(key, pair.Key, out value2))
-                                    return value2;
+                                T levelValue;
+                                if (candidate.TryGetLevel(key, pair.Key, out levelValue))
+                                    return levelValue;
                             }
                         }
                     // For keys bound to an element code, only values up to and including the first

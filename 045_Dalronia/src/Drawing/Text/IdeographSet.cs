@@ -18,7 +18,7 @@ namespace Dalronia.Drawing.Text {
 
     public IdeographSet(string path) {  
       List<int> list1 = new List<int>();
-      List<Range> list2 = new List<Range>();
+      List<Range> rangeList = new List<Range>();
 
       // Each line holds one number, or two separated by whitespace; an "x" prefix means
       // hexadecimal, e.g. "x4E00 x9FFF" or "19968".
@@ -46,7 +46,7 @@ namespace Dalronia.Drawing.Text {
                 int second = m.Groups["second"].Value.StartsWith("x", StringComparison.InvariantCultureIgnoreCase) ? Convert.ToInt32(m.Groups["second"].Value.Substring(1), 16) : Convert.ToInt32(m.Groups["second"].Value, 10);
 
                 // Start and End are kept as written; a range with Start above End never matches.
-                list2.Add(new Range { Start = first, End = second });
+                rangeList.Add(new Range { Start = first, End = second });
               } else {
                 list1.Add(first);
               }
@@ -61,7 +61,7 @@ namespace Dalronia.Drawing.Text {
       }
 
       singles = list1.ToArray();
-      ranges = list2.ToArray();
+      ranges = rangeList.ToArray();
     }
 
     /// <summary>

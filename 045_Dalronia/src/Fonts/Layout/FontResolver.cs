@@ -99,18 +99,18 @@ namespace Dalronia.Fonts.Layout
 				count = 0;
 				List<FontMatch> list = cache.GetMatches(familyKey);
 				FontMatch best = null;
-				List<FontMatch> list2 = new List<FontMatch>();
+				List<FontMatch> matches = new List<FontMatch>();
 				Dictionary<FontEntry, double> dictionary = new Dictionary<FontEntry, double>();
-				foreach (FontMatch item2 in list)
+				foreach (FontMatch cached in list)
 				{
-					dictionary[item2.Entry] = item2.Score;
-					FontEntry entry = item2.Entry;
-					if (item2.Font == null || (!Settings.UsePostScriptFonts && !(item2.Font.Kind != CidFontKind.Type1Font && item2.Font.Kind != CidFontKind.CffFontParser && item2.Font.Kind != CidFontKind.StandardFont)))
+					dictionary[cached.Entry] = cached.Score;
+					FontEntry entry = cached.Entry;
+					if (cached.Font == null || (!Settings.UsePostScriptFonts && !(cached.Font.Kind != CidFontKind.Type1Font && cached.Font.Kind != CidFontKind.CffFontParser && cached.Font.Kind != CidFontKind.StandardFont)))
 					{
 						continue;
 					}
-					double value = 1000.0 * item2.Rank / times - (double)offset;
-					FontMatch match = new FontMatch(value, entry, weights, weight, style, stretch, fontFamily.Name.ToLower() == item2.Font.FontFamily.ToLower());
+					double value = 1000.0 * cached.Rank / times - (double)offset;
+					FontMatch match = new FontMatch(value, entry, weights, weight, style, stretch, fontFamily.Name.ToLower() == cached.Font.FontFamily.ToLower());
 					if (best == null || match.Rank > best.Rank)
 					{
 						best = match;
@@ -127,28 +127,28 @@ namespace Dalronia.Fonts.Layout
 							best.Demote();
 						}
 					}
-					list2.Add(match);
+					matches.Add(match);
 				}
 				// When the descriptor has a single family, the fallback is decided here, since no
 				// other family could compete.
 				if (singleFamily)
 				{
-					list2.Sort();
+					matches.Sort();
 					{
-						foreach (FontMatch item3 in list2)
+						foreach (FontMatch candidate in matches)
 						{
-							if (!(item3.Rank > 0.0))
+							if (!(candidate.Rank > 0.0))
 							{
 								break;
 							}
-							if (CanUse(item3.Font, descriptor.IsSymbolic, code))
+							if (CanUse(candidate.Font, descriptor.IsSymbolic, code))
 							{
-								rank = item3.Rank;
-								return CreateFont(weight, style, stretch, item3);
+								rank = candidate.Rank;
+								return CreateFont(weight, style, stretch, candidate);
 							}
 						}
 					}
-					list2.Clear();
+					matches.Clear();
 				}
 				if (best != null)
 				{

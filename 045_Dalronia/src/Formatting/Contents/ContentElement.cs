@@ -580,8 +580,8 @@ namespace Dalronia.Formatting.Contents
         private void MoveChildrenAfter([Dalronia.Annotations.InjectAttribute] Dalronia.Text.TextCursor cursor, [Dalronia.Annotations.InjectAttribute] ContentElement target)
         {
             List<ContentElement> list = this.Children4 as List<ContentElement>;
-            List<ContentElement> list2 = target.Children4 as List<ContentElement>;
-            if ((list != null) && (list2 != null))
+            List<ContentElement> targetChildren = target.Children4 as List<ContentElement>;
+            if ((list != null) && (targetChildren != null))
             {
                 for (int i = 0; i < list.Count; i++)
                 {
@@ -591,7 +591,7 @@ namespace Dalronia.Formatting.Contents
                         {
                             ContentElement item = list[i].Split(cursor);
                             item.ParentElement2 = target;
-                            list2.Add(item);
+                            targetChildren.Add(item);
                             // Skips the head part of a split child, which stays here. Children
                             // from the next one on move.
                             i++;
@@ -599,7 +599,7 @@ namespace Dalronia.Formatting.Contents
                         for (int j = i; j < list.Count; j++)
                         {
                             list[j].ParentElement2 = target;
-                            list2.Add(list[j]);
+                            targetChildren.Add(list[j]);
                         }
                         list.RemoveRange(i, list.Count - i);
                         break;
@@ -686,10 +686,10 @@ namespace Dalronia.Formatting.Contents
                 case ElementKind.Frame:
                 case ElementKind.Group:
                 {
-                    List<ContentElement> list2 = this.Children4 as List<ContentElement>;
-                    if (list2 != null)
+                    List<ContentElement> children = this.Children4 as List<ContentElement>;
+                    if (children != null)
                     {
-                        foreach (ContentElement child2 in list2)
+                        foreach (ContentElement child2 in children)
                         {
                             child2.AppendContent(shaper);
                         }

@@ -637,11 +637,11 @@ namespace Dalronia.Layout.Formatting
 					486543359
 				}) != null)
 				{
-					DocumentElement2 node2 = ((DocumentElement2)row.source).SelectSingleNode(new int[]
+					DocumentElement2 rowNode = ((DocumentElement2)row.source).SelectSingleNode(new int[]
 					{
 						486543359
 					});
-					rowLineWidth = node2.ElementStyle.Get<double>(Keys.LineWidth);
+					rowLineWidth = rowNode.ElementStyle.Get<double>(Keys.LineWidth);
 				}
 				else
 				{

@@ -16,13 +16,13 @@ namespace Dalronia.Publisher.Input
         {
             // The whole unpacked image is kept in memory. It is rewound to position zero so the
             // next reader starts at its first byte.
-            Stream stream2 = new MemoryStream();
+            Stream copy = new MemoryStream();
             using (Stream stream = new Toolkit.Support.Compression.WrapperStream(compressed) { HeaderRead = false })
             {
-                CommonUtilities.WriteTo(stream, stream2);
+                CommonUtilities.WriteTo(stream, copy);
             }
-            stream2.Position = 0L;
-            return stream2;
+            copy.Position = 0L;
+            return copy;
         }
 
         public InputDocument Process(Dalronia.IO.InputSource source, Publisher.Output.IOutputContext output, Log log, BoundingRect options)

@@ -166,7 +166,7 @@ namespace Dalronia.Publisher.Output.SVG
         protected override void WritePageAttributes(XmlWriter writer, PageView page)
         {
             string attribute = CommonUtilities.FormatDouble(page.BBox.Width, this.Precision);
-            string str2 = CommonUtilities.FormatDouble(page.BBox.Height, this.Precision);
+            string height = CommonUtilities.FormatDouble(page.BBox.Height, this.Precision);
             // The xlink namespace is declared only if it is not already in scope, which avoids a
             // duplicate xmlns attribute.
             if (writer.LookupPrefix("http://www.w3.org/1999/xlink") != "xlink")
@@ -174,8 +174,8 @@ namespace Dalronia.Publisher.Output.SVG
                 writer.WriteAttributeString("xmlns:xlink", "http://www.w3.org/1999/xlink");
             }
             writer.WriteAttributeString("width", attribute + "pt");
-            writer.WriteAttributeString("height", str2 + "pt");
-            writer.WriteAttributeString("viewBox", "0 0 " + attribute + " " + str2);
+            writer.WriteAttributeString("height", height + "pt");
+            writer.WriteAttributeString("viewBox", "0 0 " + attribute + " " + height);
         }
 
         protected override AffineMatrix GetPageMatrix(PageView page)

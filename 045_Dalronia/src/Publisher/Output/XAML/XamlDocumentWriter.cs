@@ -343,17 +343,17 @@ namespace Dalronia.Publisher.Output.XAML
          {
             writer.WriteStartElement( "LinearGradientBrush.GradientStops" ); 
          }
-         ColorValue color2; 
+         ColorValue stopColor; 
          foreach (ColorStop range in shading.Stops)
          {
             writer.WriteStartElement("GradientStop");
-            color2 = range.Color;
+            stopColor = range.Color;
             // A stop with no Color falls back to its Out color.
-            if( color2 == null )
+            if( stopColor == null )
             {
-               color2 = range.Out;
+               stopColor = range.Out;
             }
-            writer.WriteAttributeString("Color", ColorName( color2 ) );
+            writer.WriteAttributeString("Color", ColorName( stopColor ) );
             writer.WriteAttributeString("Offset", CommonUtilities.FormatDouble(range.Position, Precision));
             writer.WriteEndElement();
          }
@@ -441,16 +441,16 @@ namespace Dalronia.Publisher.Output.XAML
          }
          // StaticResource lookups only see keys defined earlier, so each resource has to come
          // after everything it uses.
-         List<object> list2 = SortResourceOrder(patternShadingIterator);
-         for (int i = 0; i < list2.Count; i++)
+         List<object> sortedResources = SortResourceOrder(patternShadingIterator);
+         for (int i = 0; i < sortedResources.Count; i++)
          {
-            if (list2[i] is PatternColorSpace)
+            if (sortedResources[i] is PatternColorSpace)
             {
-               WriteTilingBrush(writer, (list2[i] as PatternColorSpace));
+               WriteTilingBrush(writer, (sortedResources[i] as PatternColorSpace));
             }
             else
             {
-               WriteFormBrush(writer, (list2[i] as PathRecorder));
+               WriteFormBrush(writer, (sortedResources[i] as PathRecorder));
             }
          }
          writer.WriteEndElement();
@@ -466,15 +466,15 @@ namespace Dalronia.Publisher.Output.XAML
       private List<object> SortResourceOrder(List<object> sublist)
       {
          bool[] markArr = new bool[sublist.Count];
-         List<object> list2 = new List<object>();
+         List<object> ordered = new List<object>();
          for (int i = 0; i < sublist.Count; i++)
          {
             if (!markArr[i])
             {
-               WalkGraphInVertice(i, ref markArr, ref sublist, ref list2);
+               WalkGraphInVertice(i, ref markArr, ref sublist, ref ordered);
             }
          }
-         return list2;
+         return ordered;
       }
       private List<int> BuildAdjacentVerticeList(int vertice, ref List<object> sublist)
       {
