@@ -256,7 +256,7 @@ namespace Dalronia.Publishing
             attributeFactories.Add(94, new NodeComparer(CreateAttribute<RelationshipKind>));
             attributeFactories.Add(95, new NodeComparer(CreateAttribute<Orientation>));
             attributeFactories.Add(96, new NodeComparer(CreateAttribute<RotationDirection>));
-            attributeFactories.Add(97, new NodeComparer(CreateAttribute<FillMode2>));
+            attributeFactories.Add(97, new NodeComparer(CreateAttribute<FillMode>));
             attributeFactories.Add(98, new NodeComparer(CreateAttribute<AxisParser>));
             attributeFactories.Add(99, new NodeComparer(CreateAttribute<DefaultSwitchKind>));
             attributeFactories.Add(100, new NodeComparer(CreateAttribute<NamedValueParser>));

@@ -8,7 +8,7 @@ namespace Dalronia.Attributes
     /// <summary>
     /// Parser for a fill mode keyword. "cycle", "repeat" and "span" map to codes 0, 1 and 2.
     /// </summary>
-    internal class FillMode2 : Dalronia.Xml.Css.Attributes2.CssValueParser
+    internal class FillMode : Dalronia.Xml.Css.Attributes2.CssValueParser
     {
         public const int Cycle = 0;
         public const int Repeat = 1;
@@ -20,11 +20,11 @@ namespace Dalronia.Attributes
         private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> values = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(new object[] {0, "cycle", 
 			1, "repeat", 
 			2, "span"});
-        public FillMode2()
+        public FillMode()
         {
         }
 
-        internal FillMode2(Tag elementTag, Tag attributeTag)
+        internal FillMode(Tag elementTag, Tag attributeTag)
             : base(elementTag, attributeTag)
         {
         }
