@@ -17,7 +17,7 @@ namespace LorroTia.SelneRel.Modules.DataImport.DataModel
         UndistributedInheritance,
         Vehicles,
         Usufruct,
-        // The asset lines of the Vaud barcode importer's table (aw.LoadAssetsCollection).
+        // The asset lines of the Vaud barcode importer's table (VaudTaxImporter.LoadAssetsCollection).
         Total
     }
 }

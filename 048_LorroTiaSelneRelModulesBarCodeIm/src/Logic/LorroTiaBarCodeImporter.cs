@@ -9,7 +9,7 @@ using File = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class aw : b<File>
+    internal partial class VaudTaxImporter : BaseImporter<File>
     {
 
         /// <summary>

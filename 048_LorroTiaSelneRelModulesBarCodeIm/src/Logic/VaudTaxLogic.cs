@@ -8,7 +8,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic {
     using System.Linq;
     
     
-    internal partial class aw : b<File> {
+    internal partial class VaudTaxImporter : BaseImporter<File> {
         
         private Collection<IncomeDetailDebt> ConvertIncomeDebts(File file) {
             Line[] liste;

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class aw : b<DataStructure.VaudTax.File>
+    internal partial class VaudTaxImporter : BaseImporter<DataStructure.VaudTax.File>
     {
        
         /// <summary>

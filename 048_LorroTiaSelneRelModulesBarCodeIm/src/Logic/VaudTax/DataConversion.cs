@@ -6,7 +6,7 @@ using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class aw : b<File>
+    internal partial class VaudTaxImporter : BaseImporter<File>
     {
         /// <summary>
         /// Builds one IncomeDetailAsset per item found on the scanned return; each page that is

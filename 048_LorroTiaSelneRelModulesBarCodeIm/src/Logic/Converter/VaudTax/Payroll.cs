@@ -14,7 +14,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     /// - Expenses
     /// - PrintData2Soul
     /// </summary>
-    internal partial class aw : b<File>
+    internal partial class VaudTaxImporter : BaseImporter<File>
     {
         /// <summary>
         /// Maps one scanned form's named fields onto an IncomeDetailVarious. The partner's amounts

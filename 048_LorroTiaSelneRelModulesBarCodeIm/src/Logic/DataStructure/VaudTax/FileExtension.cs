@@ -5,7 +5,7 @@ using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class aw : b<File>
+    internal partial class VaudTaxImporter : BaseImporter<File>
     {
         #region Private Methods
 

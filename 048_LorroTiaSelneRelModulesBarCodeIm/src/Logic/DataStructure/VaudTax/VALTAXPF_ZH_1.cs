@@ -40,7 +40,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Name { get; set; }
 
-        // number, ExportName and rule, read by the Vaud importer aw's parts (FileExtension.cs, VaudTaxLogic.cs,
+        // number, ExportName and rule, read by the Vaud importer's parts (FileExtension.cs, VaudTaxLogic.cs,
         // DataConversion.cs).
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string number { get; set; }
@@ -221,7 +221,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             get => this.codeField;
             set => this.codeField = value;
         }
-        // mainform, num and fileName, read by the Vaud importer aw's parts (VaudTaxLogic.cs, DataConversion.cs,
+        // mainform, num and fileName, read by the Vaud importer's parts (VaudTaxLogic.cs, DataConversion.cs,
         // LorroTiaBarCodeImporter.cs).
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string mainform { get; set; }
@@ -256,7 +256,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             set => this.typeField = value;
         }
 
-        // tableLayout and code, read by the Vaud importer aw's parts (VaudTaxLogic.cs, DataConversion.cs).
+        // tableLayout and code, read by the Vaud importer's parts (VaudTaxLogic.cs, DataConversion.cs).
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string tableLayout { get; set; }
 

@@ -4,7 +4,7 @@ using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-  internal partial class aw : b<File>
+  internal partial class VaudTaxImporter : BaseImporter<File>
   {
     private IncomeDetailPurchase CreateIncomeDetailPurchase(fileForm form, bool isSingle)
     {

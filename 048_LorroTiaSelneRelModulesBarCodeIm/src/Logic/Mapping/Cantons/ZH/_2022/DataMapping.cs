@@ -10,7 +10,7 @@ using LorroTia.SelneRel.Modules.DataImport.DataModel;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     // ReSharper disable once InconsistentNaming
-    internal partial class aw : b<File>
+    internal partial class VaudTaxImporter : BaseImporter<File>
     {
         #region Methods
 

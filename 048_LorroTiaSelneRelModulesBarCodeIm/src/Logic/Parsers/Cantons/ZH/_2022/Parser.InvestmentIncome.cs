@@ -5,7 +5,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     using LorroTia.SelneRel.Modules.DataImport.DataModel;
     using File = DataStructure.VaudTax.File;
 
-    internal partial class aw : b<File>
+    internal partial class VaudTaxImporter : BaseImporter<File>
     {
         private IncomeDetailVarious ParseInvestmentIncome(IncomeDetailVarious income, File document)
         {

@@ -8,7 +8,7 @@ using LorroTia.SelneRel.Modules.DataImport.DataModel;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic;
 
-internal partial class aw : b<LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax.File>
+internal partial class VaudTaxImporter : BaseImporter<LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax.File>
 {
     /// <summary>
     /// Builds one taxpayer for variant.Year; the main domicile always spans 1 January to 31
@@ -27,25 +27,25 @@ internal partial class aw : b<LorroTia.SelneRel.Modules.BarCodeImport.Logic.Data
         string text = fileTax?.city;
         IncomeDomicile domicile = CreateDomicile(cantonType, startDate, endDate, text, IncomeDomicileType.Main, false);
 
-        fileForm fileForm = file.form.FirstOrDefault(aw.ax.yj.agi);
-        // Stays null when no form matches agi; MapIncomeDetails then adds no real estate and yf is
-        // not called.
+        fileForm fileForm = file.form.FirstOrDefault(FormFilters.Instance.IsRealEstateForm);
+        // Stays null when no form is a real-estate form; MapIncomeDetails then adds no real estate
+        // and processAcquisitions is not called.
         IEnumerable<fileForm> forms = null;
         if (fileForm != null)
         {
-            forms = file.form.Where(aw.ax.yj.agj);
-            forms = yi(forms.ToList());
+            forms = file.form.Where(FormFilters.Instance.IsRealEstateForm);
+            forms = MergeMatchingForms(forms.ToList());
         }
 
-        // Must run before yf, which reads the municipality from this main domicile.
+        // Must run before processAcquisitions, which reads the municipality from this main domicile.
         MapIncomeDetails(domicile, file, forms, flag);
         incomeTaxPayer.Domiciles.Add(domicile);
         if (fileForm != null)
         {
-            yf(forms, domicile.DomicileData.Municipality, incomeTaxPayer, year);
+            processAcquisitions(forms, domicile.DomicileData.Municipality, incomeTaxPayer, year);
         }
 
-        yh(file, incomeTaxPayer, startDate, endDate);
+        processPurchasesAndSales(file, incomeTaxPayer, startDate, endDate);
         return incomeTaxPayer;
     }
 
@@ -80,33 +80,34 @@ internal partial class aw : b<LorroTia.SelneRel.Modules.BarCodeImport.Logic.Data
         {
             // Only the first matching form feeds purchases, various, pensions, corrections and
             // business; later matches are ignored.
-            List<fileForm> source = file.form.Where(aw.ax.yj.agk).ToList();
+            List<fileForm> source = file.form.Where(FormFilters.Instance.IsMainForm).ToList();
 
-            incomeDetail.Purchase = xr(source.FirstOrDefault(), flag);
-            incomeDetail.Various = xs(source.FirstOrDefault(), flag);
-            // xt receives the result of xs, so these two calls must stay in this order.
-            incomeDetail.Various = xt(incomeDetail.Various, file);
-            incomeDetail.Pensions = xu(source.FirstOrDefault(), flag);
-            incomeDetail.Assets.AddRange(xv(file));
+            incomeDetail.Purchase = CreateIncomeDetailPurchase(source.FirstOrDefault(), flag);
+            incomeDetail.Various = ConvertPayroll(source.FirstOrDefault(), flag);
+            // ParseInvestmentIncome receives the result of ConvertPayroll, so these two calls must
+            // stay in this order.
+            incomeDetail.Various = ParseInvestmentIncome(incomeDetail.Various, file);
+            incomeDetail.Pensions = GetIncomeDetailPension(source.FirstOrDefault(), flag);
+            incomeDetail.Assets.AddRange(GetRecords(file));
 
-            Collection<IncomeDetailCorrection> corrections = xy(source.FirstOrDefault());
-            // xy and ya may return null; a null result adds nothing.
+            Collection<IncomeDetailCorrection> corrections = LoadCorrections(source.FirstOrDefault());
+            // LoadCorrections and ConvertIncomeDebts may return null; a null result adds nothing.
             if (corrections != null)
             {
                 incomeDetail.Corrections.AddRange(corrections);
             }
 
-            Collection<IncomeDetailDebt> debts = ya(file);
+            Collection<IncomeDetailDebt> debts = ConvertIncomeDebts(file);
             if (debts != null)
             {
                 incomeDetail.Debts.AddRange(debts);
             }
 
-            incomeDetail.Business.AddRange(yb(source.FirstOrDefault(), flag));
+            incomeDetail.Business.AddRange(ConvertIncomeDetailBusinesses(source.FirstOrDefault(), flag));
 
             if (forms != null)
             {
-                incomeDetail.RealEstates.AddRange(yd(forms, domicile));
+                incomeDetail.RealEstates.AddRange(ConvertIncomeDetailRealEstates(forms, domicile));
             }
         }
 

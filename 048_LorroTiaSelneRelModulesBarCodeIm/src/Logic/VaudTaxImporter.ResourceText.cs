@@ -4,7 +4,7 @@ using File = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class aw : b<File>
+    internal partial class VaudTaxImporter : BaseImporter<File>
     {
         /// <summary>
         /// Returns display text from the resource table, not a literal, so wording changes need no

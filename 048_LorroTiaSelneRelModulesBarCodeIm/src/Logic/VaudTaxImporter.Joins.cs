@@ -1,62 +1,36 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 using LorroTia.SelneRel.Modules.DataImport.DataModel;
-using File = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax.File;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     /// <summary>
-    /// The members the Vaud importer's parts call and that no part holds under the name called. aw's parts
+    /// The members the Vaud importer's parts call and that no part holds under the name called. VaudTaxImporter's parts
     /// were written under several class names (VaudTaxLogic, DataConversion, FileExtension, VaudTaxImporter,
-    /// LorroTiaBarCodeImporter, DataMapping, Payroll, Parser, VaudtaxImporter); the calls of aw.cs name the
-    /// members those parts hold under others, with the same parameters and results, so each forwards to its part.
+    /// LorroTiaBarCodeImporter, DataMapping, Payroll, Parser, VaudtaxImporter); the calls of those parts name
+    /// members the parts hold under others, with the same parameters and results, so each forwards to its part.
     /// </summary>
-    internal partial class aw
+    internal partial class VaudTaxImporter
     {
         // CreateIncomeTaxPayer's form filters: the main form (mainform "1", as ConvertIncomeDebts reads it)
         // and the real-estate forms, the ones carrying the municipality that ConvertIncomeDetailRealEstates matches (A3).
-        private sealed class ax
+        private sealed class FormFilters
         {
-            internal static readonly ax yj = new ax();
+            internal static readonly FormFilters Instance = new FormFilters();
 
-            internal bool agi(fileForm form) => agj(form);
+            internal bool IsRealEstateForm(fileForm form) => form.field?.Any(f => f?.ExportName == "A3") == true;
 
-            internal bool agj(fileForm form) => form.field?.Any(f => f?.ExportName == "A3") == true;
-
-            internal bool agk(fileForm form) => form.mainform == "1";
+            internal bool IsMainForm(fileForm form) => form.mainform == "1";
         }
-
-        private IncomeDetailPurchase xr(fileForm form, bool isSingle) => CreateIncomeDetailPurchase(form, isSingle);
-
-        private IncomeDetailVarious xs(fileForm form, bool includeSecond) => ConvertPayroll(form, includeSecond);
-
-        private IncomeDetailVarious xt(IncomeDetailVarious income, File file) => ParseInvestmentIncome(income, file);
-
-        private IncomeDetailPension xu(fileForm form, bool isSingle) => GetIncomeDetailPension(form, isSingle);
-
-        private Collection<IncomeDetailAsset> xv(File file) => GetRecords(file);
-
-        private Collection<IncomeDetailCorrection> xy(fileForm form) => LoadCorrections(form);
-
-        private Collection<IncomeDetailDebt> ya(File file) => ConvertIncomeDebts(file);
-
-        private Collection<IncomeDetailBusiness> yb(fileForm form, bool transferBalance) => ConvertIncomeDetailBusinesses(form, transferBalance);
-
-        private Collection<IncomeDetailRealEstate> yd(IEnumerable<fileForm> forms, IncomeDomicile domicile) => ConvertIncomeDetailRealEstates(forms, domicile);
-
-        private void yf(IEnumerable<fileForm> forms, string municipality, IncomeTaxPayer payer, int year) => processAcquisitions(forms, municipality, payer, year);
-
-        private void yh(File file, IncomeTaxPayer payer, DateTime startDate, DateTime endDate) => processPurchasesAndSales(file, payer, startDate, endDate);
 
         // One real estate of a form: GetIncome (VaudtaxImporter.cs).
         private IncomeDetailRealEstate NewRealEstateData(fileForm form) => GetIncome(form);
 
         private IncomeDetailRealEstate createRealEstate(fileForm form) => GetIncome(form);
 
-        // A domicile over the given dates: CreateDomicile (aw.cs).
+        // A domicile over the given dates: CreateDomicile (VaudTaxImporter.TaxPayer.cs).
         private IncomeDomicile createIncomeDomicile(CantonType? canton, DateTime startDate, DateTime endDate, string identifier, IncomeDomicileType type, bool initDetailPurchase = false)
             => CreateDomicile(canton, startDate, endDate, identifier, type, initDetailPurchase);
 
@@ -85,16 +59,5 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         private static bool IsOccupationalExpensesLeadingPartBField(field f) => f?.name == "other_professional_cost";
         private static bool IsOccupationalExpensesSecondPartBField(field f) => f?.name == "other_professional_cost2";
         private static bool IsOasiContributionsNonGainfulLeadingField(field f) => f?.name == "avs_contribution";
-    }
-
-    /// <summary>
-    /// The amount of a field's text as aw reads it when it merges forms (invariant culture; blank gives 0).
-    /// Written from its callers (aw.yi).
-    /// </summary>
-    internal sealed class ca
-    {
-        internal static readonly ca bfa = new ca();
-
-        internal decimal avw(string value) => DecimalConverter.Instance.GetDecimalValue(value);
     }
 }

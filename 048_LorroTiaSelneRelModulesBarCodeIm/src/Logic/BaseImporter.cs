@@ -3,11 +3,11 @@ using System;
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
     /// <summary>
-    /// Base of the Vaud barcode importer aw over a scanned document of type <typeparamref name="TDocument"/>
-    /// (aw : b&lt;File&gt;; its parts were written under other base names too). Written from its callers: only the
+    /// Base of the Vaud barcode importer VaudTaxImporter over a scanned document of type <typeparamref name="TDocument"/>
+    /// (VaudTaxImporter : BaseImporter&lt;File&gt;; its parts were written under other base names too). Written from its callers: only the
     /// text conversions they call, done by the part's own converters.
     /// </summary>
-    internal abstract class b<TDocument>
+    internal abstract class BaseImporter<TDocument>
     {
         /// <summary>
         /// The date of a field's text; null when the text holds none.

@@ -6,14 +6,14 @@ using LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax;
 
 namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
 {
-    internal partial class aw : b<File>
+    internal partial class VaudTaxImporter : BaseImporter<File>
     { 
     /// <summary>
     /// Merges forms that match on all eleven identifying codes into one form, repeating until no
     /// pair matches. It changes the list passed in and returns that same list. It returns null for
     /// a null list.
     /// </summary>
-    private List<fileForm> yi (List<fileForm> forms) {
+    private List<fileForm> MergeMatchingForms (List<fileForm> forms) {
     if ((forms == null ? 0 : 1) == 0)
     return null;
     bool merged = true;
@@ -67,8 +67,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     if (!string.IsNullOrWhiteSpace(form.field.FirstOrDefault(now => now.code.Equals("43"))?.Value))
     {
     field target43 = form.field.FirstOrDefault (now => now.code.Equals("43"));
-    decimal value = ca.bfa.avw(form.field.FirstOrDefault (now => now.code.Equals("43"))?.Value);
-    sum = value + ca.bfa.avw(other.field.FirstOrDefault (now => now.code.Equals("43"))?.Value);
+    decimal value = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault (now => now.code.Equals("43"))?.Value);
+    sum = value + DecimalConverter.Instance.GetDecimalValue(other.field.FirstOrDefault (now => now.code.Equals("43"))?.Value);
     target43.Value = sum.ToString(CultureInfo.InvariantCulture);
     }
     else
@@ -88,8 +88,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     if (!string.IsNullOrWhiteSpace(field44Value))
     {
     field target44 = form.field.FirstOrDefault (now => now.code.Equals ("44"));
-    decimal value = ca.bfa.avw(form.field.FirstOrDefault (now => now.code.Equals ("44"))?.Value);
-    sum = value + ca.bfa.avw(other.field.FirstOrDefault (now => now.code.Equals ("44"))?.Value);
+    decimal value = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault (now => now.code.Equals ("44"))?.Value);
+    sum = value + DecimalConverter.Instance.GetDecimalValue(other.field.FirstOrDefault (now => now.code.Equals ("44"))?.Value);
     target44.Value = sum.ToString(CultureInfo.InvariantCulture);
     }
     else
@@ -110,11 +110,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
     field target46 =
     form.field.FirstOrDefault(now => now.code.Equals("46"));
     decimal formValue46 =
-    ca.bfa.avw(form.field.FirstOrDefault(now => now.code.Equals("46"))?.Value);
+    DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(now => now.code.Equals("46"))?.Value);
     decimal otherValue46 =
-    ca.bfa.avw(other.field.FirstOrDefault(now => now.code.Equals("46"))?.Value);
+    DecimalConverter.Instance.GetDecimalValue(other.field.FirstOrDefault(now => now.code.Equals("46"))?.Value);
     decimal otherValue47 =
-    ca.bfa.avw(other.field.FirstOrDefault(now => now.code.Equals("47"))?.Value);
+    DecimalConverter.Instance.GetDecimalValue(other.field.FirstOrDefault(now => now.code.Equals("47"))?.Value);
     sum = formValue46 + otherValue46 + otherValue47;
     if (target46 != null)
     target46.Value = sum.ToString(CultureInfo.InvariantCulture);
