@@ -25,7 +25,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             internal bool IsMainForm(fileForm form) => form.mainform == "1";
         }
 
-        // One real estate of a form: GetIncome (VaudtaxImporter.cs).
+        // One real estate of a form: GetIncome (VaudTaxImporter.RealEstateIncome.cs).
         private IncomeDetailRealEstate NewRealEstateData(fileForm form) => GetIncome(form);
 
         private IncomeDetailRealEstate createRealEstate(fileForm form) => GetIncome(form);
@@ -34,16 +34,16 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
         private IncomeDomicile createIncomeDomicile(CantonType? canton, DateTime startDate, DateTime endDate, string identifier, IncomeDomicileType type, bool initDetailPurchase = false)
             => CreateDomicile(canton, startDate, endDate, identifier, type, initDetailPurchase);
 
-        // An asset record: CreateAsset (DataMapping.cs), whose optional amounts stand in the same places.
+        // An asset record: CreateAsset (VaudTaxImporter.AssetsAndCorrections.cs), whose optional amounts stand in the same places.
         private IncomeDetailAsset CreateInsuranceAsset(decimal value, string description, AssetType type, decimal? incomeAmount = null, bool? isSpousal = null,
             decimal? distributionPercentage = null, decimal? fairMarketValue = null, decimal? rrspLif = null)
             => CreateAsset(value, description, type, incomeAmount, isSpousal, distributionPercentage, fairMarketValue ?? rrspLif);
 
-        // The asset lines of a table: LoadAssetsCollection (DataMapping.cs).
+        // The asset lines of a table: LoadAssetsCollection (VaudTaxImporter.AssetsAndCorrections.cs).
         private void ParseTableRecords(Collection<IncomeDetailAsset> assets, fileFormTable table) => LoadAssetsCollection(assets, table);
 
         // The purchase fields that CreateIncomeDetailPurchase reads, by the field's name in the convention of the
-        // payroll fields (Payroll.cs: the partner's field ends in "2"). The names are made up from the callers.
+        // payroll fields (VaudTaxImporter.Payroll.cs: the partner's field ends in "2"). The names are made up from the callers.
         private static bool IsEmploymentNetLeadingField(field f) => f?.name == "net_income";
         private static bool IsEmploymentNetSecondField(field f) => f?.name == "net_income2";
         private static bool IsOtherIncomeLeadingField(field f) => f?.name == "other_income";

@@ -26,7 +26,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             set => this.valueField = value;
         }
 
-        // The field's code and name attributes, read by the ZH 2022 parser (Parser.InvestmentIncome.cs) and VaudTax Payroll;
+        // The field's code and name attributes, read by the Vaud importer's parts (VaudTaxImporter.InvestmentIncome.cs, .Payroll.cs);
         // uniqueID and Name, read by VaudtaxImporter.
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string code { get; set; }
@@ -40,8 +40,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Name { get; set; }
 
-        // number, ExportName and rule, read by the Vaud importer's parts (FileExtension.cs, VaudTaxLogic.cs,
-        // DataConversion.cs).
+        // number, ExportName and rule, read by the Vaud importer's parts (VaudTaxImporter.Pensions.cs,
+        // .DebtsBusinessesRealEstates.cs, .AssetRecords.cs).
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string number { get; set; }
 
@@ -221,8 +221,8 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             get => this.codeField;
             set => this.codeField = value;
         }
-        // mainform, num and fileName, read by the Vaud importer's parts (VaudTaxLogic.cs, DataConversion.cs,
-        // LorroTiaBarCodeImporter.cs).
+        // mainform, num and fileName, read by the Vaud importer's parts (VaudTaxImporter.DebtsBusinessesRealEstates.cs,
+        // .AssetRecords.cs, .AcquisitionsAndSales.cs).
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string mainform { get; set; }
 
@@ -256,7 +256,7 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.VaudTax {
             set => this.typeField = value;
         }
 
-        // tableLayout and code, read by the Vaud importer's parts (VaudTaxLogic.cs, DataConversion.cs).
+        // tableLayout and code, read by the Vaud importer's parts (VaudTaxImporter.DebtsBusinessesRealEstates.cs, .AssetRecords.cs).
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string tableLayout { get; set; }
 
