@@ -15,15 +15,15 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
       }
       IncomeDetailPurchase incomeDetailPurchase = new IncomeDetailPurchase();
       // Only the first matching field counts. A missing field passes null to the converter.
-      incomeDetailPurchase.EmploymentNetLeading = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsEmploymentNetLeadingField)?.Value);
-      incomeDetailPurchase.OtherIncomeLeading = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsOtherIncomeLeadingField)?.Value);
+      incomeDetailPurchase.EmploymentNetLeading = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsEmploymentNetLeadingField)?.Value);
+      incomeDetailPurchase.OtherIncomeLeading = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsOtherIncomeLeadingField)?.Value);
       // Other income also spans two fields, so this must add to the value set above, not overwrite
       // it.
-      incomeDetailPurchase.OtherIncomeLeading += (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsAdditionalOtherIncomeLeadingField)?.Value);
+      incomeDetailPurchase.OtherIncomeLeading += DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsAdditionalOtherIncomeLeadingField)?.Value);
 
       IncomeDetailOccupationalExpenses occupationalExpenses = new IncomeDetailOccupationalExpenses();
-      occupationalExpenses.TravelCostsLeading = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsTravelCostsLeadingField)?.Value);
-      occupationalExpenses.LunchOutCostsLeading = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsLunchOutCostsLeadingField)?.Value);
+      occupationalExpenses.TravelCostsLeading = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsTravelCostsLeadingField)?.Value);
+      occupationalExpenses.LunchOutCostsLeading = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsLunchOutCostsLeadingField)?.Value);
 
       string occupationalExpensesPartA = form.field.FirstOrDefault(IsOccupationalExpensesLeadingPartAField)?.Value;
       string occupationalExpensesPartB = form.field.FirstOrDefault(IsOccupationalExpensesLeadingPartBField)?.Value;
@@ -36,11 +36,11 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
       // keep the values new objects start with.
       if (!isSingle)
       {
-        incomeDetailPurchase.EmploymentNetSecond = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsEmploymentNetSecondField)?.Value);
-        incomeDetailPurchase.OtherIncomeSecond = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsOtherIncomeSecondField)?.Value);
-        incomeDetailPurchase.OtherIncomeSecond += (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsAdditionalOtherIncomeSecondField)?.Value);
-        occupationalExpenses.TravelCostsSecond = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsTravelCostsSecondField)?.Value);
-        occupationalExpenses.LunchOutCostsSecond = (decimal) DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsLunchOutCostsSecondField)?.Value);
+        incomeDetailPurchase.EmploymentNetSecond = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsEmploymentNetSecondField)?.Value);
+        incomeDetailPurchase.OtherIncomeSecond = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsOtherIncomeSecondField)?.Value);
+        incomeDetailPurchase.OtherIncomeSecond += DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsAdditionalOtherIncomeSecondField)?.Value);
+        occupationalExpenses.TravelCostsSecond = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsTravelCostsSecondField)?.Value);
+        occupationalExpenses.LunchOutCostsSecond = DecimalConverter.Instance.GetDecimalValue(form.field.FirstOrDefault(IsLunchOutCostsSecondField)?.Value);
 
         string secondExpensesPartA = form.field.FirstOrDefault(IsOccupationalExpensesSecondPartAField)?.Value;
         string secondExpensesPartB = form.field.FirstOrDefault(IsOccupationalExpensesSecondPartBField)?.Value;
