@@ -99,8 +99,8 @@ namespace LorroTia.SelneRel.Modules.DataImport.Logic.Mapping
             targetVarious.OtherPaymentsFederal = dataModelVarious.OtherPaymentsFederal;
 
             // Social Deductions
-            targetVarious.SocialDeductionsCorrectionsFederal = dataModelVarious.SocialDeductionsCorrectionsFederal + (decimal)dataModelVarious.EducationCostsForChildrenInSchoolorTraining;
-            targetVarious.SocialDeductionsCorrectionsCantonal = dataModelVarious.SocialDeductionsCorrectionsCantonal + (decimal)dataModelVarious.EducationCostsForChildrenInSchoolorTraining;
+            targetVarious.SocialDeductionsCorrectionsFederal = dataModelVarious.SocialDeductionsCorrectionsFederal + dataModelVarious.EducationCostsForChildrenInSchoolorTraining;
+            targetVarious.SocialDeductionsCorrectionsCantonal = dataModelVarious.SocialDeductionsCorrectionsCantonal + dataModelVarious.EducationCostsForChildrenInSchoolorTraining;
             targetVarious.OtherSocialDeductionsAssets = dataModelVarious.OtherSocialDeductionsAssets;
 
             // Purchase
