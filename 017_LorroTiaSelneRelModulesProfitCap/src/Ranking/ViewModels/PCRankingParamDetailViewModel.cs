@@ -36,7 +36,7 @@ namespace LorroTia.SelneRel.Modules.ProfitCapitalTaxCalculator.View.TaxCalculato
       this.parameter = ranRankParameter;
       // A domicile change can move the ranked domicile to another tax payer, so OnMessage finds
       // the tax payer again and reloads its legal form.
-      this.Messenger.Register<DomicileChangedMessage>((object) this, new System.Action<DomicileChangedMessage>(this.OnMessage));
+      this.Messenger.Register<DomicileChangedMessage>(this, this.OnMessage);
       this.Initialize();
     }
 
