@@ -744,8 +744,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
             DateTime dateOfBirth = leading ? personLeading.DateOfBirth ?? SelectedVariantViewModel.ProvisionVariant.DateOfAnalysis : 
                 personSecond.DateOfBirth ?? SelectedVariantViewModel.ProvisionVariant.DateOfAnalysis;
             int age = ProvisionAnalysisCalculator.GetAge(SelectedVariantViewModel.ProvisionVariant.DateOfAnalysis, dateOfBirth);
-            string text = string.Format(CultureInfo.CurrentCulture, Resources.DateOfBirthAge, dateOfBirth.ToShortDateString(), age);
-            return text;
+            return string.Format(CultureInfo.CurrentCulture, Resources.DateOfBirthAge, dateOfBirth.ToShortDateString(), age);
         }
 
         private void Initialize()
