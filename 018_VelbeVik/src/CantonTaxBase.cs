@@ -398,17 +398,17 @@ internal abstract class CantonTaxBase : ITaxCalculator
             case "GE":
                 return new GenevaTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "GL":
-                return new LegalBodyTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+                return new GlTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "GR":
                 return new GraubundenTaxCalculation(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "JU":
-                return new CantonalTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+                return new JuTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "LU":
                 return new LucerneTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "NE":
                 return new NeuchatelCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "NW":
-                return new CantonTaxCalculator2(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
+                return new NwTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "OW":
                 return new LocalTaxCalculator(cantonYear, xeCanton, usesExtendedDateRange, taxCalculator);
             case "SG":

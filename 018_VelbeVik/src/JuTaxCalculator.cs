@@ -7,9 +7,9 @@ using VelbeVik.Models;
 /// Tax calculator for canton "JU". Each tax is computed on the canton's scales and then scaled by
 /// the cantonal multiplier and the municipal or denomination coefficient.
 /// </summary>
-internal class CantonalTaxCalculator2 : CantonTaxBase
+internal class JuTaxCalculator : CantonTaxBase
 {
-    public CantonalTaxCalculator2(int vintYear, XElement xTables, bool intLogErrors, VelbeVik.TaxCalculator CallingCalculator)
+    public JuTaxCalculator(int vintYear, XElement xTables, bool intLogErrors, VelbeVik.TaxCalculator CallingCalculator)
         : base("JU", vintYear, xTables, intLogErrors, CallingCalculator)
     {
     }

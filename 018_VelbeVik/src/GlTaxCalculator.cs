@@ -4,9 +4,9 @@ using System.Xml.Linq;
 using VelbeVik;
 using VelbeVik.Models;
 
-internal class LegalBodyTaxCalculator2 : CantonTaxBase
+internal class GlTaxCalculator : CantonTaxBase
 {
-    public LegalBodyTaxCalculator2(int taxYear, XElement taxRateData, bool is_test, TaxCalculator taxCalculator)
+    public GlTaxCalculator(int taxYear, XElement taxRateData, bool is_test, TaxCalculator taxCalculator)
         : base("GL", taxYear, taxRateData, is_test, taxCalculator)
     {
     }

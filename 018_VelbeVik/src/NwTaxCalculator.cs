@@ -4,8 +4,8 @@ using System.Linq;
 using System.Threading.Tasks; using VelbeVik; using VelbeVik.Models;
 using System.Xml.Linq;
 
-internal class CantonTaxCalculator2 : CantonTaxBase {
-    public CantonTaxCalculator2(int year, XElement incomeXml, bool option, VelbeVik.TaxCalculator calculator) : base("NW", year, incomeXml, option, calculator) { }
+internal class NwTaxCalculator : CantonTaxBase {
+    public NwTaxCalculator(int year, XElement incomeXml, bool option, VelbeVik.TaxCalculator calculator) : base("NW", year, incomeXml, option, calculator) { }
 
     public override decimal CalculateAdditionalIncomeC(TaxesIncomeAdditionalParams additionalParams, EnmTariffIncomeAssets tariff, int numPersons, decimal income, int children, int days, bool returnRate) {
         income = ApplyScaleRounding(income, EnmScaleType.Income);
