@@ -312,7 +312,7 @@ internal class IncomeCalculator
             Ordinal = year,
             Detail2 = incomeDetail
         };
-        return new IncomeAssetCalculator2().BuildPurchaseResult(parameter, isForeign);
+        return new PurchaseResultCalculator().BuildPurchaseResult(parameter, isForeign);
     }
 
     private DetailPensionResult CalculatePensions(IncomeDetailPension detail, bool isForeign)

@@ -167,7 +167,7 @@ internal class InheritanceGiftCalculator
         }
 
         var taxablVal = new InheritanceGiftTaxableValueCalculator();
-        var variantResultMapper = new VariantResultMapper2();
+        var variantResultMapper = new InheritanceGiftVariantResultMapper();
         // A missing net amount is treated as a target of 0.
         var targetNetAmount = domicile.TaxableValue.NetAmountAfterTaxes ?? 0M;
 
@@ -202,7 +202,7 @@ internal class InheritanceGiftCalculator
         return inheritanceGiftTaxes;
     }
 
-    private static InheritanceGiftTaxesResult DoModificationAttempt(InheritanceGiftVariant variant, InheritanceGiftVariantResult variantResult, InheritanceGiftTaxPayer taxPayer, InheritanceGiftTaxPayerResult taxPayerResult, InheritanceGiftDomicile domicile, InheritanceGiftDomicileResult domicileResult, InheritanceGiftTaxableValueCalculator taxablVal, VariantResultMapper2 variantResultMapper, decimal nextEstimationInheritedAmount)
+    private static InheritanceGiftTaxesResult DoModificationAttempt(InheritanceGiftVariant variant, InheritanceGiftVariantResult variantResult, InheritanceGiftTaxPayer taxPayer, InheritanceGiftTaxPayerResult taxPayerResult, InheritanceGiftDomicile domicile, InheritanceGiftDomicileResult domicileResult, InheritanceGiftTaxableValueCalculator taxablVal, InheritanceGiftVariantResultMapper variantResultMapper, decimal nextEstimationInheritedAmount)
     {
         domicileResult.TaxableValueResult.InheritedAmount = nextEstimationInheritedAmount;
         domicileResult.TaxableValueResult.TaxableValue = taxablVal.ComputeTaxableValue(domicile, domicileResult, domicileResult.TaxableValueResult, taxPayerResult.DomicileResults);

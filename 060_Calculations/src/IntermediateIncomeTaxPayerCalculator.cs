@@ -18,7 +18,7 @@ class IntermediateIncomeTaxPayerCalculator
    /// <param name="parameter">Parameter</param>
    /// <returns>IntermediateResult</returns>
    /// <exception cref="ArgumentNullException">Throws if the parameter is null.</exception>
-   public IntermediateIncomeTaxPayerResult BuildIntermediateResult(FamilyTaxPayerInfo2 parameter)
+   public IntermediateIncomeTaxPayerResult BuildIntermediateResult(FamilyIncomeTaxPayerInfo parameter)
    {
       if (parameter == null) { throw new ArgumentNullException("parameter"); }
 

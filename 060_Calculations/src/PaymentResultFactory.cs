@@ -3,11 +3,11 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.ProvidenceCapital;
 
 internal class PaymentResultFactory
 {
-    public ProvidenceCapitalPayment2 CreatePaymentResult(ProvidenceCapitalPayment item)
+    public ProvidenceCapitalPaymentData CreatePaymentResult(ProvidenceCapitalPayment item)
     {
         // A rate-defining-only payment keeps its full amount in Tax and Balance but contributes
         // zero to Amount and Interest.
-        var result = new ProvidenceCapitalPayment2
+        var result = new ProvidenceCapitalPaymentData
         {
             Amount = item.OnlyRatedefining ? 0 : item.Amount,
             Tax = item.Amount,

@@ -64,7 +64,7 @@ internal class ProfitCapitalCalculator
 					// Before-tax figures must exist first: the reform calculation reads them and
 					// the after-tax step later copies its effective rates from this result.
 					CalculateBeforeTaxes(domicileResult, domicile, variant, detailBuilder, taxableCalculator, taxPayerHolder);
-					profitCapitalTaxReformOasiFinancingResult = new ProfitCapitalCalculator2().CalculateProfitCapitalTaxReform(domicile, variant, taxPayerHolder, domicileResult.PeriodLength);
+					profitCapitalTaxReformOasiFinancingResult = new ProfitCapitalTaxReformCalculator().CalculateProfitCapitalTaxReform(domicile, variant, taxPayerHolder, domicileResult.PeriodLength);
 					nullable = profitCapitalTaxReformOasiFinancingResult.TotalDeductions;
 					// A reform result without total deductions falls back to the ordinary detail
 					// calculation, which recomputes the before-tax step; the reform result stays

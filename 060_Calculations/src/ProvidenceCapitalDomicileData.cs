@@ -13,8 +13,8 @@ internal class ProvidenceCapitalDomicileData {
     /// Both collections start empty so callers can add to them without null checks.
     /// </summary>
     public ProvidenceCapitalDomicileData() {
-        this.Payments = new Collection<ProvidenceCapitalPayment2>();
-        this.Distributions = new Collection<ProvidenceCapitalPayment2>();
+        this.Payments = new Collection<ProvidenceCapitalPaymentData>();
+        this.Distributions = new Collection<ProvidenceCapitalPaymentData>();
     }
     #endregion Constructors
     
@@ -32,7 +32,7 @@ internal class ProvidenceCapitalDomicileData {
     /// <summary>
     /// The setter is private, so the list instance is fixed and only its contents change.
     /// </summary>
-    public Collection<ProvidenceCapitalPayment2> Payments {
+    public Collection<ProvidenceCapitalPaymentData> Payments {
         get;
         private set;
     }
@@ -40,7 +40,7 @@ internal class ProvidenceCapitalDomicileData {
     /// <summary>
     /// Distributions use the same payment type as Payments but are kept in a separate list.
     /// </summary>
-    public Collection<ProvidenceCapitalPayment2> Distributions {
+    public Collection<ProvidenceCapitalPaymentData> Distributions {
         get;
         private set;
     } 

@@ -165,9 +165,9 @@ internal class ProvidenceCapitalResultBuilder
     /// Creates one result per payment in input order, so the results line up with the input
     /// payments.
     /// </summary>
-    private Collection<ProvidenceCapitalPayment2> GetPaymentResults(IEnumerable<ProvidenceCapitalPayment> payments)
+    private Collection<ProvidenceCapitalPaymentData> GetPaymentResults(IEnumerable<ProvidenceCapitalPayment> payments)
     {
-        var items = new Collection<ProvidenceCapitalPayment2>();
+        var items = new Collection<ProvidenceCapitalPaymentData>();
         var factory = new PaymentResultFactory();
         foreach (var payment in payments)
         {

@@ -417,12 +417,12 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset
             // iterate in this order.
             var taxPayerAggregation = new Collection<IntermediateIncomeTaxPayerResult>();
 
-            var aggregationTaxPayerLeading = new IntermediateIncomeTaxPayerCalculator().BuildIntermediateResult(new FamilyTaxPayerInfo2 { Family = variant.Family, TaxPayer = variant.TaxPayerLeading, Year = variant.Year });
+            var aggregationTaxPayerLeading = new IntermediateIncomeTaxPayerCalculator().BuildIntermediateResult(new FamilyIncomeTaxPayerInfo { Family = variant.Family, TaxPayer = variant.TaxPayerLeading, Year = variant.Year });
 
             IntermediateIncomeTaxPayerResult aggregationTaxPayerSecond = null;
             if (Common.CommonHelper.IsSecondTaxPayerActive(iaVariantResult.Partnership))
             {
-                aggregationTaxPayerSecond = new IntermediateIncomeTaxPayerCalculator().BuildIntermediateResult(new FamilyTaxPayerInfo2 { Family = variant.Family, TaxPayer = variant.TaxPayerSecond, Year = variant.Year });
+                aggregationTaxPayerSecond = new IntermediateIncomeTaxPayerCalculator().BuildIntermediateResult(new FamilyIncomeTaxPayerInfo { Family = variant.Family, TaxPayer = variant.TaxPayerSecond, Year = variant.Year });
             }
 
             taxPayerAggregation.Add(aggregationTaxPayerLeading);

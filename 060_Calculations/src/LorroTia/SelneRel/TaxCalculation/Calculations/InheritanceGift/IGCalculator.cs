@@ -31,7 +31,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.InheritanceGift
 
             try
             {
-                var variantCalculator = new VariantResultMapper2();
+                var variantCalculator = new InheritanceGiftVariantResultMapper();
 
                 BusinessObjects.InheritanceGift.InheritanceGiftVariantResult result =
                     variantCalculator.CreateVariantResult(variant);

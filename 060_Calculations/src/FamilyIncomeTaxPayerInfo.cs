@@ -4,7 +4,7 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
 /// <summary>
 /// Groups the family, the taxpayer and the year that family defaults are resolved for.
 /// </summary>
-internal class FamilyTaxPayerInfo2
+internal class FamilyIncomeTaxPayerInfo
 {
     public Family Family { get; set; }
     public IncomeTaxPayer TaxPayer { get; set; }

@@ -6,7 +6,7 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.InheritanceGift;
 /// <summary>
 /// Calculation of InheritanceGift Variant
 /// </summary>
-internal class VariantResultMapper2
+internal class InheritanceGiftVariantResultMapper
 {
 
     /// <summary>

@@ -5,7 +5,7 @@ using LorroTia.SelneRel.TaxCalculation.BusinessObjects.Enums;
 using LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset;
 using LorroTia.SelneRel.TaxCalculation.Wrapper;
 
-internal class IncomeAssetCalculator2
+internal class PurchaseResultCalculator
 {
     /// <summary>
     /// Builds the income result for one purchase case; when p_fTaxCalculation is true the federal

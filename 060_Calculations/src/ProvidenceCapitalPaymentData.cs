@@ -4,7 +4,7 @@ using TaxCBOsProvidenceCapital = LorroTia.SelneRel.TaxCalculation.BusinessObject
 /// <summary>
 /// Represents a payment for a Providence Capital calculation.
 /// </summary>
-internal class ProvidenceCapitalPayment2 {
+internal class ProvidenceCapitalPaymentData {
     #region Properties
     /// <summary>
     /// Links this working figure to the result object it populates; it may be null until assigned.
@@ -34,4 +34,4 @@ internal class ProvidenceCapitalPayment2 {
         set;
     }
     #endregion Properties
-} // end class ProvidenceCapitalPayment2
+} // end class ProvidenceCapitalPaymentData

@@ -10,7 +10,7 @@ using System.Linq;
 /// entry tax and the deduction limit, iterating because taxes reduce the taxable base that
 /// determines them.
 /// </summary>
-internal class ProfitCapitalCalculator2
+internal class ProfitCapitalTaxReformCalculator
 {
     /// <summary>
     /// Upper bound on recalculations after the first pass; the loop stops here even if taxable
