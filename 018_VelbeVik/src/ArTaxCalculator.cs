@@ -531,7 +531,7 @@ internal class ArTaxCalculator : CantonTaxBase
         }
 
         // An unknown municipality gives an empty text rather than an error.
-        Municipality2 foundMunicipality = CantonData.FindByName(municipality);
+        MunicipalityData foundMunicipality = CantonData.FindByName(municipality);
         if (foundMunicipality == null)
         {
             return string.Empty;

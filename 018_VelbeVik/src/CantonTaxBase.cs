@@ -946,7 +946,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         string leadingpersontypearg = "",
         string technicalLogicSection = "")
     {
-        Municipality2 thisGemeinde = null;
+        MunicipalityData thisGemeinde = null;
         var taxCoeff = new TaxCoefficientsIncomeAsset();
         var percent = this.CantonParams.RateInPercent;
         var status = EnmCoefficientStatus.Actual;
@@ -1600,7 +1600,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         return this.CantonParams.LgsRateLegal;
     }
 
-    public AmountRange CalculateRealEstateTaxForEntry(Municipality2 municipality, TaxableEntityType entityType, RealEstateUsageType usageType, decimal valueAtStart, decimal valueAtEnd, bool isCombined)
+    public AmountRange CalculateRealEstateTaxForEntry(MunicipalityData municipality, TaxableEntityType entityType, RealEstateUsageType usageType, decimal valueAtStart, decimal valueAtEnd, bool isCombined)
     {
         if (this.TaxYear < 2017)
         {
@@ -1610,7 +1610,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         return this.CalculateRealEstateTaxForEntryInternal(municipality, entityType, usageType, valueAtStart, valueAtEnd, isCombined);
     }
 
-    internal virtual AmountRange CalculateRealEstateTaxForEntryInternal(Municipality2 municipality, TaxableEntityType entityType, RealEstateUsageType usageType, decimal valueAtStart, decimal valueAtEnd, bool isCombined)
+    internal virtual AmountRange CalculateRealEstateTaxForEntryInternal(MunicipalityData municipality, TaxableEntityType entityType, RealEstateUsageType usageType, decimal valueAtStart, decimal valueAtEnd, bool isCombined)
     {
         decimal taxableValue = this.GetTaxableValue(valueAtStart, valueAtEnd);
         if (taxableValue.Equals(decimal.Zero))
@@ -1622,7 +1622,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
         return new AmountRange(taxableValue * rate, rate);
     }
 
-    internal virtual decimal GetRealEstateEntryRate(TaxableEntityType entityType, RealEstateUsageType usageType, Municipality2 municipality, bool isCombined)
+    internal virtual decimal GetRealEstateEntryRate(TaxableEntityType entityType, RealEstateUsageType usageType, MunicipalityData municipality, bool isCombined)
     {
         if (this.CantonParams.LgsOnlyCapitalInvestment && !usageType.Equals(RealEstateUsageType.InvestmentProperty))
         {
@@ -3048,7 +3048,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
             "myList");
     }
 
-    protected string FormatCoefficientLabel(Municipality2 municipality, int year)
+    protected string FormatCoefficientLabel(MunicipalityData municipality, int year)
     {
         if (municipality == null)
         {

@@ -284,7 +284,7 @@ internal class FrTaxCalculator : CantonTaxBase
 	public override decimal CalculateNamedAmount(string municipalityName, decimal amount, bool firstOption, bool secondOption)
 	{
 		decimal adjustedAmount = this.CalculateAdjustedAmount(amount, firstOption, secondOption);
-		Municipality2 municipality = this.CantonData.FindByName(municipalityName);
+		MunicipalityData municipality = this.CantonData.FindByName(municipalityName);
 		if (municipality == null)
 		{
 			return 0.0m;
@@ -583,7 +583,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override string FormatText(string municipalityName, bool alternative = false)
 	{
-		Municipality2 municipality = this.CantonData.FindByName(municipalityName);
+		MunicipalityData municipality = this.CantonData.FindByName(municipalityName);
 		if (municipality == null)
 		{
 			return string.Empty;
@@ -1124,7 +1124,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 			if (taxPayee.HasFlag(EnmTaxPayee.Municipality) && isGiftOrHeritage)
 			{
-				Municipality2 municipality = this.CantonData.FindByName(municipalityName);
+				MunicipalityData municipality = this.CantonData.FindByName(municipalityName);
 				factor += municipality.TaxRates.EstateTax;
 			}
 
@@ -1191,7 +1191,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 		if (taxPayee.HasFlag(EnmTaxPayee.Municipality) && isGiftOrHeritage)
 		{
-			Municipality2 municipality = this.CantonData.FindByName(municipalityName);
+			MunicipalityData municipality = this.CantonData.FindByName(municipalityName);
 			factor += municipality.TaxRates.EstateTax * (this.TaxYear == 2008 ? 0.7m : 1.0m);
 		}
 

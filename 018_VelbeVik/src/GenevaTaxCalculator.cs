@@ -607,7 +607,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         {
             return NumberStringExtensions.TrimTrailingZeros((GetLegalBodyRate(typeOfCommunity, EnmTaxKindLegal.Profits, EnmLegalBodyType.CorporateEntity) * dfact).ToString(CultureInfo.InvariantCulture));
         }
-        Municipality2 communityData = CantonData.FindByName(typeOfCommunity);
+        MunicipalityData communityData = CantonData.FindByName(typeOfCommunity);
         if (communityData == null)
         {
             return string.Empty;

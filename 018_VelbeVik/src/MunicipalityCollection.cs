@@ -7,12 +7,12 @@ using System.Xml.Linq;
 /// <summary>
 /// Holds the municipalities valid for one year, keyed by name with case ignored.
 /// </summary>
-internal class MunicipalityCollection : IEnumerable<Municipality2>
+internal class MunicipalityCollection : IEnumerable<MunicipalityData>
 {
     /// <summary>
     /// Municipalities by name
     /// </summary>
-    private readonly ConcurrentDictionary<string, Municipality2> cachedLocalFactorsDictionaryByCode = new ConcurrentDictionary<string, Municipality2>(StringComparer.OrdinalIgnoreCase);
+    private readonly ConcurrentDictionary<string, MunicipalityData> cachedLocalFactorsDictionaryByCode = new ConcurrentDictionary<string, MunicipalityData>(StringComparer.OrdinalIgnoreCase);
 
     #region Constructors
     /// <summary>
@@ -37,7 +37,7 @@ internal class MunicipalityCollection : IEnumerable<Municipality2>
 
         foreach (XElement LocalFactorElement in GdeLocalFactorsElements)
         {
-            var localFactor = new Municipality2(LocalFactorElement, year, eapfa, eaapap, extraOption);
+            var localFactor = new MunicipalityData(LocalFactorElement, year, eapfa, eaapap, extraOption);
             // TryAdd keeps the first municipality under a name. A later one whose name differs
             // only in case is dropped without notice.
             cachedLocalFactorsDictionaryByCode.TryAdd(localFactor.Name, localFactor);
@@ -45,7 +45,7 @@ internal class MunicipalityCollection : IEnumerable<Municipality2>
     }
     #endregion Constructors
 
-    public Municipality2 FindByName(string communityKey)
+    public MunicipalityData FindByName(string communityKey)
     {
         // Null and empty keys return null, and so do keys that are not found; callers have to
         // check for null.
@@ -54,7 +54,7 @@ internal class MunicipalityCollection : IEnumerable<Municipality2>
             return null;
         }
 
-        if (cachedLocalFactorsDictionaryByCode.TryGetValue(communityKey, out Municipality2 factor))
+        if (cachedLocalFactorsDictionaryByCode.TryGetValue(communityKey, out MunicipalityData factor))
         {
             return factor;
         }
@@ -71,14 +71,14 @@ internal class MunicipalityCollection : IEnumerable<Municipality2>
     /// <summary>
     /// Gets all municipalities
     /// </summary>
-    public ICollection<Municipality2> Values { get => cachedLocalFactorsDictionaryByCode.Values; }
+    public ICollection<MunicipalityData> Values { get => cachedLocalFactorsDictionaryByCode.Values; }
     #endregion Properties
 
     #region IEnumerable
     /// <summary>
     /// Return iterator for list of municipalities
     /// </summary>
-    public IEnumerator<Municipality2> GetEnumerator()
+    public IEnumerator<MunicipalityData> GetEnumerator()
     {
         // The order of the values follows the dictionary, not the order in the XML.
         return cachedLocalFactorsDictionaryByCode.Values.GetEnumerator();

@@ -415,7 +415,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             return strProfits + "/" + NumberStringExtensions.TrimTrailingZeros(decRate.ToString(CultureInfo.InvariantCulture));
         }
 
-        Municipality2 objMunicipality = CantonData.FindByName(p_strPlace);
+        MunicipalityData objMunicipality = CantonData.FindByName(p_strPlace);
 
         if (objMunicipality == null)
             return null;
@@ -682,7 +682,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
               + "/" + NumberStringExtensions.TrimTrailingZeros((GetLegalBodyRate(p_strPlace, EnmTaxKindLegal.Capital, EnmLegalBodyType.CorporateEntity) * decFactor).ToString(CultureInfo.InvariantCulture));
         }
 
-        Municipality2 objMunicipality = CantonData.FindByName(p_strPlace);
+        MunicipalityData objMunicipality = CantonData.FindByName(p_strPlace);
 
         if (objMunicipality == null)
             return string.Empty;
@@ -912,7 +912,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             return 0.0m;
 
         // This is not checked for null. An unknown place fails once a branch reads TaxRates.
-        Municipality2 objMunicipality = CantonData.FindByName(p_strPlace);
+        MunicipalityData objMunicipality = CantonData.FindByName(p_strPlace);
 
         decimal decCollect = default(decimal);
 

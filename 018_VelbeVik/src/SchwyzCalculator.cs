@@ -754,7 +754,7 @@ internal class SchwyzCalculator : CantonTaxBase
     /// <returns>Returns the formatted rate, or an empty string if the municipality is unknown.</returns>
     public override string FormatText(string municipalityName, bool useSecondaryRate = false)
     {
-        Municipality2 municipality = CantonData.FindByName(municipalityName);
+        MunicipalityData municipality = CantonData.FindByName(municipalityName);
 
         if (municipality == null)
         {

@@ -360,7 +360,7 @@ class ShTaxCalculator : CantonTaxBase
     {
         string sOut;
         decimal dRate;
-        Municipality2 municipality = CantonData.FindByName(strValName);
+        MunicipalityData municipality = CantonData.FindByName(strValName);
         if (municipality == null) { return string.Empty; }
 
         // Rates are shown in percent when RatesInPercent is set. TrimTrailingZeros keeps the

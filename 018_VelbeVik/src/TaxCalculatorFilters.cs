@@ -35,7 +35,7 @@ internal class CodeFilter
 {
     public int Code { get; set; }
 
-    public bool HasCode(Municipality2 municipality)
+    public bool HasCode(MunicipalityData municipality)
     {
         return municipality.StatisticalId == Code;
     }

@@ -612,7 +612,7 @@ internal class TaxRuleSet : CantonTaxBase
 		return reduction;
 	}
 
-	internal override decimal GetRealEstateEntryRate(TaxableEntityType entityType, RealEstateUsageType usageType, Municipality2 municipality, bool IsPersonallyUsedProperty)
+	internal override decimal GetRealEstateEntryRate(TaxableEntityType entityType, RealEstateUsageType usageType, MunicipalityData municipality, bool IsPersonallyUsedProperty)
 	{
 		// Non-personal use pays emy when the ena switch is off, or when the property is held as an
 		// investment.

@@ -305,7 +305,7 @@ internal class TaxTariffCalculator : CantonTaxBase
 
     public override string FormatText(string sNBS, bool bAlternative = false)
     {
-        Municipality2 oMunicipality = CantonData.FindByName(sNBS);
+        MunicipalityData oMunicipality = CantonData.FindByName(sNBS);
         if (oMunicipality == null)
             return string.Empty;
 
@@ -333,7 +333,7 @@ internal class TaxTariffCalculator : CantonTaxBase
     {
         decimal result = CalculateAdditionalIncomeC(oParams, nTariffType, iYear, dAmount, iPeriodBegin, iPeriodEnd, false);
         decimal dFactor = CalculateTaxByKind(sNBS, EnmTaxKind.Income);
-        Municipality2 oMunicipality = CantonData.FindByName(sNBS);
+        MunicipalityData oMunicipality = CantonData.FindByName(sNBS);
         decimal dSurcharge = oMunicipality == null ? 0.0m : oMunicipality.TaxRates.FixedAmount;
         // The surcharge is added as a fixed amount after the municipal factor, not multiplied by
         // it.
@@ -342,7 +342,7 @@ internal class TaxTariffCalculator : CantonTaxBase
 
     public override decimal CalculateLookupAmount(string sNBS, int iTariff)
     {
-        Municipality2 oMunicipality = CantonData.FindByName(sNBS);
+        MunicipalityData oMunicipality = CantonData.FindByName(sNBS);
         if (oMunicipality == null)
             return decimal.Zero;
         // From 2017 on, tariff 2 doubles the municipal surcharge.

@@ -515,7 +515,7 @@ internal class VaudCalculator : CantonTaxBase
 		{
 			return 0.0m;
 		}
-		Municipality2 municipality = CantonData.FindByName(municipalityName);
+		MunicipalityData municipality = CantonData.FindByName(municipalityName);
 		if (municipality == null)
 		{
 			return 0.0m;
@@ -936,7 +936,7 @@ internal class VaudCalculator : CantonTaxBase
 			// relationship. Spouses and partners pay nothing.
 			if (taxKind.HasFlag(EnmTaxKind.Gift) || taxKind.HasFlag(EnmTaxKind.Heritage))
 			{
-				Municipality2 municipality = CantonData.FindByName(municipalityName);
+				MunicipalityData municipality = CantonData.FindByName(municipalityName);
 				switch (relationship)
 				{
 					case EnmDegreeOfRelationship.Spouse:
@@ -989,7 +989,7 @@ internal class VaudCalculator : CantonTaxBase
 	public override decimal CalculateNamedAmount(string municipalityName, decimal amount, bool option1, bool option2)
 	{
 		decimal num = CalculateAdjustedAmount(amount, option1, option2);
-		Municipality2 municipality = CantonData.FindByName(municipalityName);
+		MunicipalityData municipality = CantonData.FindByName(municipalityName);
 		if (municipality == null)
 		{
 			return 0.0m;
@@ -1023,7 +1023,7 @@ internal class VaudCalculator : CantonTaxBase
 		return text;
 	}
 
-	internal override decimal GetRealEstateEntryRate(TaxableEntityType entityType, RealEstateUsageType usageType, Municipality2 municipality, bool isEntry)
+	internal override decimal GetRealEstateEntryRate(TaxableEntityType entityType, RealEstateUsageType usageType, MunicipalityData municipality, bool isEntry)
 	{
 		// A corporate entity entering commercial or production property pays nothing. Other usage
 		// types pay ege times emx.
@@ -1051,7 +1051,7 @@ internal class VaudCalculator : CantonTaxBase
 		return municipality.TaxRates.RealEstateRate;
 	}
 
-	internal override AmountRange CalculateRealEstateTaxForEntryInternal(Municipality2 municipality, TaxableEntityType entityType, RealEstateUsageType usageType, decimal value, decimal share, bool isEntry)
+	internal override AmountRange CalculateRealEstateTaxForEntryInternal(MunicipalityData municipality, TaxableEntityType entityType, RealEstateUsageType usageType, decimal value, decimal share, bool isEntry)
 	{
 		decimal num = GetTaxableValue(value, share);
 		if (num.Equals(decimal.Zero))

@@ -208,7 +208,7 @@ internal class VsTaxCalculator : CantonTaxBase
     public override decimal CalculateNamedAmount(string municipality, decimal price, bool firstOption, bool secondOption)
     {
         decimal tax = CalculateAdjustedAmount(price, firstOption, secondOption);
-        Municipality2 location = CantonData.FindByName(municipality);
+        MunicipalityData location = CantonData.FindByName(municipality);
         if (location == null)
         {
             return 0.0m;
@@ -466,7 +466,7 @@ internal class VsTaxCalculator : CantonTaxBase
     public override decimal CalculateIncomeTariffA(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, int numChildren)
     {
         decimal indexFactor = GetIndexationFactor(GetMunicipalityIndex(municipality));
-        Municipality2 location = CantonData.FindByName(municipality);
+        MunicipalityData location = CantonData.FindByName(municipality);
         if (location == null)
         {
             throw new InvalidMunicipalityException(municipality, "VS");
@@ -540,7 +540,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateAdditionalIncomeB(TaxesIncomeAdditionalParams additionalParams, EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, int numChildren, int numChildrenHalf, bool option)
     {
-        Municipality2 location = CantonData.FindByName(municipality);
+        MunicipalityData location = CantonData.FindByName(municipality);
         if (location == null)
         {
             throw new InvalidMunicipalityException(municipality, "VS");
@@ -573,7 +573,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateIncomeTariffD(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipality, int numChildren)
     {
-        Municipality2 location = CantonData.FindByName(municipality);
+        MunicipalityData location = CantonData.FindByName(municipality);
         if (location == null)
         {
             throw new InvalidMunicipalityException(municipality, "VS");
@@ -715,7 +715,7 @@ internal class VsTaxCalculator : CantonTaxBase
         }
         else
         {
-            Municipality2 location = CantonData.FindByName(municipality);
+            MunicipalityData location = CantonData.FindByName(municipality);
             if (location == null)
             {
                 throw new InvalidMunicipalityException(municipality, "VS");
@@ -992,7 +992,7 @@ internal class VsTaxCalculator : CantonTaxBase
         }
     }
 
-    internal override decimal GetRealEstateEntryRate(TaxableEntityType entityType, RealEstateUsageType usageType, Municipality2 municipality, bool isExempt)
+    internal override decimal GetRealEstateEntryRate(TaxableEntityType entityType, RealEstateUsageType usageType, MunicipalityData municipality, bool isExempt)
     {
         // Own-use or exempt property has rate 0. Otherwise physical persons and legal entities
         // each get their own rate.
@@ -1027,7 +1027,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     private decimal GetMunicipalityIndex(string municipality)
     {
-        Municipality2 location = CantonData.FindByName(municipality);
+        MunicipalityData location = CantonData.FindByName(municipality);
         if (location != null)
         {
             return location.TaxRates.Industry;

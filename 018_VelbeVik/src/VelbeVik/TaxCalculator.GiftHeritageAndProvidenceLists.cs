@@ -10,7 +10,7 @@ namespace VelbeVik
       public TaxesGiftHeritageResults TaxesGiftHeritage ( TaxesGiftHeritageParams taxParams )
       {
          CantonTaxBase canton       = null;
-         Municipality2 municipality = null;
+         MunicipalityData municipality = null;
          decimal years             = 0m;
          TaxesGiftHeritageResults results     = new TaxesGiftHeritageResults();
             
@@ -158,7 +158,7 @@ namespace VelbeVik
          foreach ( TaxesIncomeAssetsParams taxParams in taxesParamsList )
          {
             CantonTaxBase canton = GetCantonData( taxParams.TaxesIncome.Year , taxParams.TaxesIncome.ShortnameCanton );
-            foreach ( Municipality2 municipality in canton.CantonData )
+            foreach ( MunicipalityData municipality in canton.CantonData )
             {
                TaxesIncomeAssetsResults taxesIncomeAssetsResults = new TaxesIncomeAssetsResults()
                {
@@ -210,7 +210,7 @@ namespace VelbeVik
          foreach ( TaxesGiftHeritageRealEstateParams taxesParams in taxesParamsList )
          {
             CantonTaxBase canton = GetCantonData( taxesParams.TaxesGiftHeritage.Year , taxesParams.TaxesGiftHeritage.ShortnameCanton );
-            foreach ( Municipality2 municipality in canton.CantonData )
+            foreach ( MunicipalityData municipality in canton.CantonData )
             {
                taxesParams.TaxesGiftHeritage.NameMunicipality = municipality.Name;
                // Real estate transfer is optional; without it the zeroed default result adds
@@ -297,7 +297,7 @@ namespace VelbeVik
             taxParamsSpouseClone                 = SwapSpouseParams( taxesParams );
             taxParamsSpouseClone.ShortnameCanton = shortnameCanton;
             TaxesProvidenceCapitalResults spouseResult;
-            foreach ( Municipality2 municipality in canton.CantonData )
+            foreach ( MunicipalityData municipality in canton.CantonData )
             {
                taxParamsClone.NameMunicipality       = municipality.Name;
                TaxesProvidenceCapitalListResults providenceResult = new TaxesProvidenceCapitalListResults()

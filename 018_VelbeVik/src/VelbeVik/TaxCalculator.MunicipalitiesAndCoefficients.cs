@@ -308,7 +308,7 @@ namespace VelbeVik
         }
 
 
-        internal CoefficientsMunicipality BuildMunicipalityCoefficients(CantonTaxBase instData, Municipality2 gdeData)
+        internal CoefficientsMunicipality BuildMunicipalityCoefficients(CantonTaxBase instData, MunicipalityData gdeData)
         {
             var muniCoeffData = new CoefficientsMunicipality
             {
@@ -332,7 +332,7 @@ namespace VelbeVik
             return muniCoeffData;
         }
 
-        private List<CoefficientParish> BuildParishCoefficients(CantonTaxBase instData, Municipality2 gdeData, EnmDenomination enmDenom)
+        private List<CoefficientParish> BuildParishCoefficients(CantonTaxBase instData, MunicipalityData gdeData, EnmDenomination enmDenom)
         {
             // ChurchFor may give null, and FindPeriod may give null for the year. In either case
             // no parishes are listed for this denomination.

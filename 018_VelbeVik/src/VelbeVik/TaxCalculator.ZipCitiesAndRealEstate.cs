@@ -165,7 +165,7 @@ namespace VelbeVik
 
             #region Local Variables
             CantonTaxBase realEstate = null;
-            Municipality2 municipality = null;
+            MunicipalityData municipality = null;
             AmountRange shortTaxCanton;
             AmountRange shortTaxCantonAddition;
             AmountRange shortTaxMunicipality;

@@ -1,4 +1,4 @@
-internal static class TaxConstants2
+internal static class TaxConstants
 {
     /// <summary>
     /// Age in years from which a person counts as an adult.

@@ -3,11 +3,11 @@ using System.Linq;
 using System.Xml.Linq;
 using VelbeVik.Models;
 
-internal class Municipality2
+internal class MunicipalityData
 {
-    private static readonly LorroTia.EvriVia.Logging.ILogger Log = LorroTia.EvriVia.Logging.LogManager.GetLogger(typeof(Municipality2));
+    private static readonly LorroTia.EvriVia.Logging.ILogger Log = LorroTia.EvriVia.Logging.LogManager.GetLogger(typeof(MunicipalityData));
 
-    internal Municipality2(XElement element, int year, bool ratesInPercent, bool churchRatesInPercent, bool useNearestPeriod)
+    internal MunicipalityData(XElement element, int year, bool ratesInPercent, bool churchRatesInPercent, bool useNearestPeriod)
     {
         Name = AttributeReader.GetRequiredAttribute(element, "bez");
         // Missing validity bounds default to 2000 and 2100; 0 marks an absent new statistical
