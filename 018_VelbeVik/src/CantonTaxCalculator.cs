@@ -104,7 +104,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             // Under the reduced tariff the scale is read at half the base and the result is scaled
             // back up. For example, a base of 80000 is looked up at 40000, and the amount found is
             // multiplied by 80000/40000.
-            aux = aux / new decimal(2);
+            aux = aux / 2m;
         }
 
         decimal deductione = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(aux, 1.0m, false);
@@ -144,7 +144,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         // the division by taxableProfit further down.
         if (taxableProfit <= decimal.Zero || ratedefProfit <= decimal.Zero)
         {
-            return new decimal(0, 0, 0, isNegative: false, 1);
+            return 0.0m;
         }
 
         decimal result;
@@ -173,7 +173,7 @@ internal class CantonTaxCalculator : CantonTaxBase
                 break;
             }
 
-            result = new decimal(0, 0, 0, isNegative: false, 1);
+            result = 0.0m;
 
             break;
             case EnmLegalBodyType.OtherLegalBody:
@@ -181,10 +181,10 @@ internal class CantonTaxCalculator : CantonTaxBase
             result = taxableProfit * CantonParams.ProfitTaxRateAssociation;
             break;
             case EnmLegalBodyType.HoldingCompany:
-            result = new decimal(0, 0, 0, isNegative: false, 1);
+            result = 0.0m;
             break;
             default:
-            result = new decimal(0, 0, 0, isNegative: false, 1);
+            result = 0.0m;
             break;
         }
 
@@ -214,12 +214,12 @@ internal class CantonTaxCalculator : CantonTaxBase
     private decimal GetCuotaIntegra(decimal income, decimal deductableIncome, decimal capital)
     {
         decimal tributeBase;
-        decimal limit = new decimal(0, 0, 0, isNegative: false, 1);
+        decimal limit = 0.0m;
         if (TaxYear < 2009)
         {
             // Before 2009 the low band also grows with capital, at 0.5 times capital. The
             // threshold below is always the floor of the band.
-            limit = new decimal(5, 0, 0, isNegative: false, 1) * capital;
+            limit = 0.5m * capital;
         }
 
         if (limit < CantonParams.ProfitTaxLimit)
@@ -243,9 +243,9 @@ internal class CantonTaxCalculator : CantonTaxBase
     public override decimal CalculateScaledAmountWithFlag(decimal amount, int months, int amortizationMonths = 0, bool amortizationsCase = false, int periodsNotAlienated = 0, decimal localRevaluationCoefficient = decimal.One, decimal revaluationMax = decimal.One, bool rateOnly = false)
     {
         // Non-positive amounts yield zero even when only the rate is asked for.
-        if (amount <= new decimal(0, 0, 0, isNegative: false, 1))
+        if (amount <= 0.0m)
         {
-            return new decimal(0, 0, 0, isNegative: false, 1);
+            return 0.0m;
         }
 
         decimal result;
@@ -280,7 +280,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         // When no rate-determining capital is given, the exemption is tested on taxable capital.
         if (IsWithinSecondLimit(taxesLegalBody.IdealPurpose, (ratedefCapital == decimal.Zero) ? taxableCapital : ratedefCapital))
         {
-            return new decimal(0, 0, 0, isNegative: false, 1);
+            return 0.0m;
         }
 
         decimal minimumTax = default;
@@ -340,13 +340,13 @@ internal class CantonTaxCalculator : CantonTaxBase
         {
             // In rate mode, return the rate on rate-determining capital; zero capital gives rate
             // zero and avoids dividing by zero.
-            if (ratedefCapital != new decimal(0, 0, 0, isNegative: false, 1))
+            if (ratedefCapital != 0.0m)
             {
                 result /= ratedefCapital;
             }
             else
             {
-                result = new decimal(0, 0, 0, isNegative: false, 1);
+                result = 0.0m;
             }
 
             return result;
@@ -389,7 +389,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             result -= profitTax;
             if (result < decimal.Zero)
             {
-                result = new decimal(0, 0, 0, isNegative: false, 1);
+                result = 0.0m;
             }
         }
 
@@ -405,11 +405,11 @@ internal class CantonTaxCalculator : CantonTaxBase
 
     public override decimal CalculateTariffWithOption(EnmTariffIncomeAssets tariff, int maritalStatus, decimal valuation, int year, bool round = false)
     {
-        decimal num = new decimal(0, 0, 0, isNegative: false, 1);
+        decimal num = 0.0m;
         valuation = ApplyScaleRounding(valuation, EnmScaleType.Assets);
-        if (valuation <= new decimal(0, 0, 0, isNegative: false, 1))
+        if (valuation <= 0.0m)
         {
-            return new decimal(0, 0, 0, isNegative: false, 1);
+            return 0.0m;
         }
 
         BracketScale list = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
@@ -419,7 +419,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         // give 0.1 + 0.3.
         foreach (ScalePoint item in list.Brackets)
         {
-            if (num2 >= item.X && item.X > new decimal(0, 0, 0, isNegative: false, 1))
+            if (num2 >= item.X && item.X > 0.0m)
             {
                 num += item.X * item.Y;
                 num2 -= item.X;
@@ -443,20 +443,20 @@ internal class CantonTaxCalculator : CantonTaxBase
         // 30%.
         if (TaxYear < 2014)
         {
-            factor = new decimal(4, 0, 0, isNegative: false, 1);
+            factor = 0.4m;
         }
         else
         {
-            factor = new decimal(3, 0, 0, isNegative: false, 1);
+            factor = 0.3m;
         }
 
         if (capital <= decimal.Zero)
         {
-            return new decimal(0, 0, 0, isNegative: false, 1);
+            return 0.0m;
         }
 
         decimal rateBase = capital;
-        if (CantonParams.PensionQuotient > new decimal(0, 0, 0, isNegative: false, 1))
+        if (CantonParams.PensionQuotient > 0.0m)
         {
             // When the canton adds income to the base, the first person's payout income raises
             // only the rate base; the tax is still charged on the capital alone.
@@ -507,7 +507,7 @@ internal class CantonTaxCalculator : CantonTaxBase
 
         decimal coefficientSpouse = CalculateKindedAmount(nameMunicipality, denominationSpouse, nameParishSpouse, EnmTaxKind.Income);
         // For couples, the average of both spouses' multipliers is applied.
-        return CalculateAdditionalIncomeC(taxesAdditionalParams, tariff, numPersons, taxableBase, numChildrenHalf, numChildrenFull, false) * ((coefficient + coefficientSpouse) / new decimal(2));
+        return CalculateAdditionalIncomeC(taxesAdditionalParams, tariff, numPersons, taxableBase, numChildrenHalf, numChildrenFull, false) * ((coefficient + coefficientSpouse) / 2m);
     }
 
     public override decimal GetFixedTax(int numPersons)
@@ -515,7 +515,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         decimal deduction = CantonParams.FixedTax;
         if (numPersons == 2 && CantonParams.FixedTaxPerPerson)
         {
-            deduction *= new decimal(2);
+            deduction *= 2m;
         }
 
         return deduction;
@@ -526,7 +526,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         // The stored rate is shown scaled by 100 as a percentage or by 1 otherwise; the factors
         // are written with one decimal place.
         decimal value = (extended ? CantonParams.LegalPersonRate : CantonParams.NaturalPersonRate)
-            * (CantonParams.RateInPercent ? new decimal(1000, 0, 0, isNegative: false, 1) : new decimal(10, 0, 0, isNegative: false, 1));
+            * (CantonParams.RateInPercent ? 100.0m : 1.0m);
         string text = NumberStringExtensions.TrimTrailingZeros(value.ToString(CultureInfo.InvariantCulture));
         // A trailing "*" marks a rate whose validity has ended before the tax year; "**" marks the
         // rate when the canton flags it.
@@ -571,8 +571,8 @@ internal class CantonTaxCalculator : CantonTaxBase
 
         // From 2013 the first bracket whose upper bound in thousands reaches the amount applies,
         // or the last one; its rate applies to the whole amount.
-        decimal thousands = amount / new decimal(1000);
-        tax = new decimal(0, 0, 0, isNegative: false, 1);
+        decimal thousands = amount / 1000m;
+        tax = 0.0m;
         if (TaxYear >= 2013)
         {
             for (int i = 0; i < scale.Brackets.Count; i++)
@@ -589,7 +589,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         {
             // Before 2013, full thousands below the amount are matched against lower bounds,
             // searching from the top.
-            thousands = Math.Floor((amount - decimal.One) / new decimal(1000));
+            thousands = Math.Floor((amount - decimal.One) / 1000m);
             for (int i = scale.Brackets.Count - 1; i >= 0; i--)
             {
                 ScalePoint point = scale.Brackets[i];
@@ -636,7 +636,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         EnmDegreeOfRelationship degree,
         decimal baseTaxReduction = 0m)
     {
-        decimal result = new decimal(0, 0, 0, isNegative: false, 1);
+        decimal result = 0.0m;
         if (payee.HasFlag(EnmTaxPayee.Canton) && (taxKind.HasFlag(EnmTaxKind.Gift) || taxKind.HasFlag(EnmTaxKind.Heritage)))
         {
             int step;
@@ -678,13 +678,13 @@ internal class CantonTaxCalculator : CantonTaxBase
             // inheritance scale, with bands filled as for assets.
             if (step > 0)
             {
-                decimal preLimit = new decimal(0, 0, 0, isNegative: false, 1);
+                decimal preLimit = 0.0m;
                 decimal remainder = baseDeductionInheritance;
                 foreach (MultiRateScalePoint element in
                          ScaleData.FindScale3(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody)
                              .Items)
                 {
-                    if (remainder >= element.X && element.X > new decimal(0, 0, 0, isNegative: false, 1))
+                    if (remainder >= element.X && element.X > 0.0m)
                     {
                         preLimit += element.X * element.GetYValue(step);
                         remainder -= element.X;
@@ -700,7 +700,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         }
 
         // Results under 50 are not charged.
-        if (result < new decimal(50))
+        if (result < 50m)
         {
             return decimal.Zero;
         }
@@ -746,7 +746,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         decimal incomeTaxes;
         if (!@params.AdditionalParams.IncomeTaxes.HasValue)
         {
-            var incomeParams = new TaxesIncomeParams(@params.Year, @params.ShortnameCanton, @params.NameMunicipality, @params.NumPersons, @params.Tariff, @params.Tariff, decimal.Zero, @params.AdditionalParams.TaxableIncome.Value, @params.NumChildrenHalf, @params.Denomination, @params.DenominationSpouse, @params.NameParish, @params.NameParishSpouse, @params.NumChildren, new decimal(0, 0, 0, isNegative: false, 1), null, false, decimal.Zero, @params.AdditionalParams.RatedefIncome.Value, decimal.Zero, decimal.Zero, true, null, false, false, false, false, EnmTaxPayee.All);
+            var incomeParams = new TaxesIncomeParams(@params.Year, @params.ShortnameCanton, @params.NameMunicipality, @params.NumPersons, @params.Tariff, @params.Tariff, decimal.Zero, @params.AdditionalParams.TaxableIncome.Value, @params.NumChildrenHalf, @params.Denomination, @params.DenominationSpouse, @params.NameParish, @params.NameParishSpouse, @params.NumChildren, 0.0m, null, false, decimal.Zero, @params.AdditionalParams.RatedefIncome.Value, decimal.Zero, decimal.Zero, true, null, false, false, false, false, EnmTaxPayee.All);
             incomeTaxes = TaxCalculator.TaxesIncome(incomeParams).CantonMunicipalityParishTaxTotal;
         }
         else
@@ -761,10 +761,10 @@ internal class CantonTaxCalculator : CantonTaxBase
         }
 
         // The cap is 70% of net income, but never below 50% of the wealth tax.
-        decimal limit = @params.AdditionalParams.NetIncome.Value * new decimal(7, 0, 0, isNegative: false, 1);
-        if (limit < ratedefAssetsTaxes * new decimal(5, 0, 0, isNegative: false, 1))
+        decimal limit = @params.AdditionalParams.NetIncome.Value * 0.7m;
+        if (limit < ratedefAssetsTaxes * 0.5m)
         {
-            limit = ratedefAssetsTaxes * new decimal(5, 0, 0, isNegative: false, 1);
+            limit = ratedefAssetsTaxes * 0.5m;
         }
 
         if (limit > ratedefAssetsTaxes + ratedefIncomeTaxes || limit < decimal.Zero)
@@ -789,7 +789,7 @@ internal class CantonTaxCalculator : CantonTaxBase
 
     public override decimal CalculateIncomeDeduction(TaxesIncomeParams @params, TaxesIncomeResults results, decimal estateBasis)
     {
-        decimal result = new decimal(0, 0, 0, isNegative: false, 1);
+        decimal result = 0.0m;
         // The income smoothing applies only when taxable and rate-determining income are equal.
         if (@params.TaxableIncomeCanton != @params.RatedefIncomeCanton)
         {
@@ -801,7 +801,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         number2 += parishCoefficient;
         // The base is rounded down to a multiple of 100 before the low-income deduction band is
         // located.
-        TaxBaseRange range = CalculateEstateTaxBase(Math.Floor((@params.TaxableIncomeCanton + estateBasis) / new decimal(100)) * new decimal(100), false);
+        TaxBaseRange range = CalculateEstateTaxBase(Math.Floor((@params.TaxableIncomeCanton + estateBasis) / 100m) * 100m, false);
         TaxBaseRange upperRange = CalculateEstateTaxBase(range.Upper, true);
         if (upperRange.Lower >= range.Lower || range.Upper == decimal.Zero || upperRange.Upper == decimal.Zero)
         {
@@ -845,7 +845,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         {
             if (isUpward)
             {
-                result.Lower = Math.Floor(cNulleableData.X / new decimal(100)) * new decimal(100);
+                result.Lower = Math.Floor(cNulleableData.X / 100m) * 100m;
                 result.Upper = result.Lower - cNulleableData.Y;
             }
             else

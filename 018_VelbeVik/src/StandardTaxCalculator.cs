@@ -174,7 +174,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 			return 0m;
 		}
 		// The base factor is 0.4.
-		decimal num = new decimal(4, 0, 0, false, 1);
+		decimal num = 0.4m;
 		decimal d = default(decimal);
 		// Beyond age 5 the factor drops 4% per year. For example, age 10 gives d = 0.2 and a
 		// factor of 0.32. Once d exceeds 0.75, it is set to 0.72.

@@ -11,8 +11,7 @@ internal class TaxParameters
 	/// <summary>
 	/// Attributes read with GetRequired* have no fallback here. Attributes read with *OrDefault
 	/// fall back to the value given in the call when they are absent. Decimal defaults written as
-	/// new decimal(0, 0, 0, false, 1) are 0.0, and new decimal(10, 0, 0, false, 1) is 1.0. Both are
-	/// numerically equal to 0 and 1 and differ only in scale.
+	/// 0.0m and 1.0m are numerically equal to 0 and 1 and differ only in scale.
 	/// </summary>
 	public TaxParameters (XElement n)
 	{
@@ -26,7 +25,7 @@ internal class TaxParameters
 		// rates in percent, 1.0 (10 at scale 1) otherwise. For example, satzNP = 98 with
 		// satzInProz true is stored as 0.98. This must come after RateInPercent is read at line
 		// 14, because it depends on that value.
-		decimal rateFactor = this.RateInPercent ? new decimal (1, 0, 0, false, 2) : new decimal (10, 0, 0, false, 1);
+		decimal rateFactor = this.RateInPercent ? 0.01m : 1.0m;
 
 		this.provisionRateApplies = AttributeReader.GetRequiredBool (n, "satzProv");
 		this.calculateProvision = AttributeReader.GetRequiredBool (n, "calcProv");
@@ -36,18 +35,18 @@ internal class TaxParameters
 		// constructor is stored exactly as read.
 		this.naturalPersonRate = AttributeReader.GetRequiredDecimal (n, "satzNP") * rateFactor;
 		// An absent attribute gives 0.0 * rateFactor, which is still 0.
-		this.municipalProfitTaxRate = AttributeReader.GetDecimalOrDefault (n, "satzGGSt", new decimal (0, 0, 0, false, 1)) * rateFactor;
-		this.legalPersonRate = AttributeReader.GetDecimalOrDefault (n, "satzJP", new decimal (0, 0, 0, false, 1)) * rateFactor;
-		this.legalPersonCapitalRate = AttributeReader.GetDecimalOrDefault (n, "satzJPKap", new decimal (0, 0, 0, false, 1)) * rateFactor;
+		this.municipalProfitTaxRate = AttributeReader.GetDecimalOrDefault (n, "satzGGSt", 0.0m) * rateFactor;
+		this.legalPersonRate = AttributeReader.GetDecimalOrDefault (n, "satzJP", 0.0m) * rateFactor;
+		this.legalPersonCapitalRate = AttributeReader.GetDecimalOrDefault (n, "satzJPKap", 0.0m) * rateFactor;
 
-		this.legalPersonMunicipalRate = AttributeReader.GetDecimalOrDefault (n, "satzJPGde", new decimal (0, 0, 0, false, 1)) * rateFactor;
-		this.legalPersonChurchRate = AttributeReader.GetDecimalOrDefault (n, "satzJPKi", new decimal (0, 0, 0, false, 1)) * rateFactor;
+		this.legalPersonMunicipalRate = AttributeReader.GetDecimalOrDefault (n, "satzJPGde", 0.0m) * rateFactor;
+		this.legalPersonChurchRate = AttributeReader.GetDecimalOrDefault (n, "satzJPKi", 0.0m) * rateFactor;
 		this.legalPersonRateIndividual = AttributeReader.GetRequiredBool (n, "satzJPIndividuell");
 		// The fixed taxes are amounts, not rates, so rateFactor is not applied.
-		this.fixedTax = AttributeReader.GetDecimalOrDefault (n, "fixsteuer", new decimal (0, 0, 0, false, 1));
+		this.fixedTax = AttributeReader.GetDecimalOrDefault (n, "fixsteuer", 0.0m);
 		// The default is true, unlike most flags here, which default to false.
 		this.fixedTaxPerPerson = AttributeReader.GetBoolOrDefault (n, "fixsteuerProPerson", true);
-		this.fixedChurchTax = AttributeReader.GetDecimalOrDefault (n, "fixsteuerKirche", new decimal (0, 0, 0, false, 1));
+		this.fixedChurchTax = AttributeReader.GetDecimalOrDefault (n, "fixsteuerKirche", 0.0m);
 		this.withChurchCommunities = AttributeReader.GetRequiredBool (n, "mitKirchgemeinden");
 
 		this.pensionRateEnabled = AttributeReader.GetRequiredBool (n, "vorsorgeRentensatz");
@@ -74,12 +73,12 @@ internal class TaxParameters
 		this.pensionCumulativeYears = AttributeReader.GetRequiredInt (n, "vorsorgeKumJahre");
 		this.pensionCumulativeCouple = AttributeReader.GetRequiredBool (n, "vorsorgeKumEhep");
 
-		this.minPensionRate = AttributeReader.GetDecimalOrDefault (n, "minSatzVorsorge", new decimal (0, 0, 0, false, 1));
-		this.minPensionRateSingle = AttributeReader.GetDecimalOrDefault (n, "minSatzVorsorgeLedig", new decimal (0, 0, 0, false, 1));
+		this.minPensionRate = AttributeReader.GetDecimalOrDefault (n, "minSatzVorsorge", 0.0m);
+		this.minPensionRateSingle = AttributeReader.GetDecimalOrDefault (n, "minSatzVorsorgeLedig", 0.0m);
 		// Maximum rates default to 1.0 rather than 0, so a tariff that omits them gets a factor of
 		// one instead of a cap of zero.
-		this.maxPensionRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzVorsorge", new decimal (10, 0, 0, false, 1));
-		this.maxPensionRateSingle = AttributeReader.GetDecimalOrDefault (n, "maxSatzVorsorgeLedig", new decimal (10, 0, 0, false, 1));
+		this.maxPensionRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzVorsorge", 1.0m);
+		this.maxPensionRateSingle = AttributeReader.GetDecimalOrDefault (n, "maxSatzVorsorgeLedig", 1.0m);
 		this.wealthExemptionLimit = AttributeReader.GetIntOrDefault (n, "freigrenzeVerm", 0);
 		this.capitalExemptionLimit = AttributeReader.GetIntOrDefault (n, "freigrenzeKap", 0);
 		// The default is -1, not 0, so a missing upper limit can be told apart from an explicit
@@ -89,22 +88,22 @@ internal class TaxParameters
 		// This defaults to decimal.One, which has scale 0, unlike the 1.0 defaults elsewhere. The
 		// numeric value is the same.
 		this.maxWealthRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzVerm", decimal.One);
-		this.ceilingMin = AttributeReader.GetDecimalOrDefault (n, "plafondMin", new decimal (0, 0, 0, false, 1));
-		this.ceilingMax = AttributeReader.GetDecimalOrDefault (n, "plafondMax", new decimal (10, 0, 0, false, 1));
-		this.minIncomeRate = AttributeReader.GetDecimalOrDefault (n, "minSatzEink", new decimal (0, 0, 0, false, 1));
-		this.maxIncomeRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzEink", new decimal (10, 0, 0, false, 1));
-		this.maxIncomeRatioRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzEinkVerh", new decimal (10, 0, 0, false, 1));
-		this.incomeTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuerSatzEinkommen", new decimal (0, 0, 0, false, 1));
+		this.ceilingMin = AttributeReader.GetDecimalOrDefault (n, "plafondMin", 0.0m);
+		this.ceilingMax = AttributeReader.GetDecimalOrDefault (n, "plafondMax", 1.0m);
+		this.minIncomeRate = AttributeReader.GetDecimalOrDefault (n, "minSatzEink", 0.0m);
+		this.maxIncomeRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzEink", 1.0m);
+		this.maxIncomeRatioRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzEinkVerh", 1.0m);
+		this.incomeTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuerSatzEinkommen", 0.0m);
 
-		this.wealthTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuerSatzVermoegen", new decimal (0, 0, 0, false, 1));
-		this.churchIncomeTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuerSatzEinkommenKirche", new decimal (0, 0, 0, false, 1));
-		this.churchWealthTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuerSatzVermoegenKirche", new decimal (0, 0, 0, false, 1));
-		this.minIncomeFromWealth = AttributeReader.GetDecimalOrDefault (n, "minEinkommenAusVermoegen", new decimal (0, 0, 0, false, 1));
+		this.wealthTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuerSatzVermoegen", 0.0m);
+		this.churchIncomeTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuerSatzEinkommenKirche", 0.0m);
+		this.churchWealthTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuerSatzVermoegenKirche", 0.0m);
+		this.minIncomeFromWealth = AttributeReader.GetDecimalOrDefault (n, "minEinkommenAusVermoegen", 0.0m);
 		this.childReduction = AttributeReader.GetIntOrDefault (n, "kinderReduktion", 0);
 		this.minTax = AttributeReader.GetIntOrDefault (n, "minSteuer", 0);
 		// The index defaults to 1.0, so a missing attribute leaves values multiplied by it
 		// unchanged.
-		this.index = AttributeReader.GetDecimalOrDefault (n, "index", new decimal (10, 0, 0, false, 1));
+		this.index = AttributeReader.GetDecimalOrDefault (n, "index", 1.0m);
 
 		this.discountSingle = AttributeReader.GetIntOrDefault (n, "rabLedig", 0);
 		this.discountOneParent = AttributeReader.GetIntOrDefault (n, "rab1Eltern", 0);
@@ -121,34 +120,34 @@ internal class TaxParameters
 		// The splitting divisor and factor default to 1.0. With the defaults, dividing or
 		// multiplying by them leaves income unchanged, and a missing divisor never yields division
 		// by zero.
-		this.splittingDivisor = AttributeReader.GetDecimalOrDefault (n, "splittingDivisor", new decimal (10, 0, 0, false, 1));
-		this.splittingFactor = AttributeReader.GetDecimalOrDefault (n, "splittingFaktor", new decimal (10, 0, 0, false, 1));
+		this.splittingDivisor = AttributeReader.GetDecimalOrDefault (n, "splittingDivisor", 1.0m);
+		this.splittingFactor = AttributeReader.GetDecimalOrDefault (n, "splittingFaktor", 1.0m);
 		this.splittingLimit = AttributeReader.GetIntOrDefault (n, "splittingLimite", 0);
 		this.normalTariffSingleParent = AttributeReader.GetBoolOrDefault (n, "NormalTarifAlleinerz", false);
 		this.normalTariffCohabitingChildren = AttributeReader.GetBoolOrDefault (n, "NormaltarifKonkubinatKinder", false);
 
 		this.unitaryTariff = AttributeReader.GetBoolOrDefault (n, "Einheitstarif", false);
 		// The quotient defaults to 1.0, like the other factors.
-		this.pensionQuotient = AttributeReader.GetDecimalOrDefault (n, "quotientVorsorge", new decimal (10, 0, 0, false, 1));
+		this.pensionQuotient = AttributeReader.GetDecimalOrDefault (n, "quotientVorsorge", 1.0m);
 		// This is scaled by rateFactor, unlike wealthTaxRate at line 74, which is read from a
 		// different attribute and stored unscaled.
-		this.wealthTaxRateAlt = AttributeReader.GetDecimalOrDefault (n, "steuersatzVerm", new decimal (0, 0, 0, false, 1)) * rateFactor;
-		this.pensionTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuersatzVors", new decimal (0, 0, 0, false, 1)) * rateFactor;
-		this.pensionSourceRate = AttributeReader.GetDecimalOrDefault (n, "satzQuelleVors", new decimal (0, 0, 0, false, 1));
-		this.pensionSourceIndex = AttributeReader.GetDecimalOrDefault (n, "indexQuelleVors", new decimal (0, 0, 0, false, 1));
-		this.maxPensionSourceRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzVorsorgeQuelle", new decimal (0, 0, 0, false, 1));
+		this.wealthTaxRateAlt = AttributeReader.GetDecimalOrDefault (n, "steuersatzVerm", 0.0m) * rateFactor;
+		this.pensionTaxRate = AttributeReader.GetDecimalOrDefault (n, "steuersatzVors", 0.0m) * rateFactor;
+		this.pensionSourceRate = AttributeReader.GetDecimalOrDefault (n, "satzQuelleVors", 0.0m);
+		this.pensionSourceIndex = AttributeReader.GetDecimalOrDefault (n, "indexQuelleVors", 0.0m);
+		this.maxPensionSourceRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzVorsorgeQuelle", 0.0m);
 
-		this.maxPensionSourceRateFrom = AttributeReader.GetDecimalOrDefault (n, "maxSatzVorsorgeQuelleAb", new decimal (0, 0, 0, false, 1));
-		this.discountRate = AttributeReader.GetDecimalOrDefault (n, "rabattSatz", new decimal (0, 0, 0, false, 1));
+		this.maxPensionSourceRateFrom = AttributeReader.GetDecimalOrDefault (n, "maxSatzVorsorgeQuelleAb", 0.0m);
+		this.discountRate = AttributeReader.GetDecimalOrDefault (n, "rabattSatz", 0.0m);
 		this.discountMin = AttributeReader.GetIntOrDefault (n, "rabattMin", 0);
 		this.discountMax = AttributeReader.GetIntOrDefault (n, "rabattMax", 0);
 		this.discountChildren = AttributeReader.GetIntOrDefault (n, "rabattKinder", 0);
-		this.inheritanceBaseTax = AttributeReader.GetDecimalOrDefault (n, "bausteuerErb", new decimal (0, 0, 0, false, 1));
-		this.incomeFactor = AttributeReader.GetDecimalOrDefault (n, "faktorEinkommen", new decimal (0, 0, 0, false, 1));
+		this.inheritanceBaseTax = AttributeReader.GetDecimalOrDefault (n, "bausteuerErb", 0.0m);
+		this.incomeFactor = AttributeReader.GetDecimalOrDefault (n, "faktorEinkommen", 0.0m);
 
 		this.secondEarnerLimit = AttributeReader.GetIntOrDefault (n, "grenzeZweitverdiener", 0);
-		this.repartitionValue = AttributeReader.GetDecimalOrDefault (n, "repartitionswert", new decimal (0, 0, 0, false, 1));
-		this.repartitionValueLw = AttributeReader.GetDecimalOrDefault (n, "repartitionswertLW", new decimal (0, 0, 0, false, 1));
+		this.repartitionValue = AttributeReader.GetDecimalOrDefault (n, "repartitionswert", 0.0m);
+		this.repartitionValueLw = AttributeReader.GetDecimalOrDefault (n, "repartitionswertLW", 0.0m);
 		this.takeOverForeignLosses = AttributeReader.GetBoolOrDefault (n, "uebernahmeAuslandverluste", false);
 		// The liquidity values are required decimals with no fallback, unlike most rates in this
 		// element.
@@ -171,28 +170,28 @@ internal class TaxParameters
 		this.realEstateTaxMin = AttributeReader.GetDecimalOrDefault (n, "HAMin", Decimal.Zero);
 		this.realEstateTaxMax = AttributeReader.GetDecimalOrDefault (n, "HAMax", Decimal.Zero);
 		this.municipalityRelevantForRealEstate = AttributeReader.GetBoolOrDefault (n, "gdeRelevantFuerHA", false);
-		this.profitTaxRate = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuer", new decimal (0, 0, 0, false, 1));
+		this.profitTaxRate = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuer", 0.0m);
 
-		this.profitTaxRateHigh = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuerHoch", new decimal (0, 0, 0, false, 1));
+		this.profitTaxRateHigh = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuerHoch", 0.0m);
 		this.profitTaxLimit = AttributeReader.GetIntOrDefault (n, "satzGewinnsteuerGrenze", 0);
-		this.profitTaxRateHolding = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuerHolding", new decimal (0, 0, 0, false, 1));
-		this.profitTaxRateAssociation = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuerVerein", new decimal (0, 0, 0, false, 1));
-		this.profitTaxRateKkdg = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuerKKDG", new decimal (0, 0, 0, false, 1));
-		this.maxProfitTaxRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzGewinnsteuer", new decimal (0, 0, 0, false, 1));
+		this.profitTaxRateHolding = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuerHolding", 0.0m);
+		this.profitTaxRateAssociation = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuerVerein", 0.0m);
+		this.profitTaxRateKkdg = AttributeReader.GetDecimalOrDefault (n, "satzGewinnsteuerKKDG", 0.0m);
+		this.maxProfitTaxRate = AttributeReader.GetDecimalOrDefault (n, "maxSatzGewinnsteuer", 0.0m);
 		this.minProfitAssociation = AttributeReader.GetIntOrDefault (n, "minGewinnVerein", 0);
 
-		this.profitTaxSpecialRate = AttributeReader.GetDecimalOrDefault (n, "gewinnsteuerSondersatz", new decimal (0, 0, 0, false, 1));
-		this.capitalTaxRate = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuer", new decimal (0, 0, 0, false, 1));
-		this.capitalTaxRateHigh = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerHoch", new decimal (0, 0, 0, false, 1));
+		this.profitTaxSpecialRate = AttributeReader.GetDecimalOrDefault (n, "gewinnsteuerSondersatz", 0.0m);
+		this.capitalTaxRate = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuer", 0.0m);
+		this.capitalTaxRateHigh = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerHoch", 0.0m);
 		this.capitalTaxLimit = AttributeReader.GetIntOrDefault (n, "satzKapitalsteuerGrenze", 0);
-		this.capitalRateWithoutProfit = AttributeReader.GetDecimalOrDefault (n, "satzKapOhneGewinn", new decimal (0, 0, 0, false, 1));
-		this.capitalTaxRateHolding = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerHolding", new decimal (0, 0, 0, false, 1));
-		this.capitalTaxRateDomicile = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerDomizil", new decimal (0, 0, 0, false, 1));
+		this.capitalRateWithoutProfit = AttributeReader.GetDecimalOrDefault (n, "satzKapOhneGewinn", 0.0m);
+		this.capitalTaxRateHolding = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerHolding", 0.0m);
+		this.capitalTaxRateDomicile = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerDomizil", 0.0m);
 
-		this.capitalTaxRateMixed = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerGemischt", new decimal (0, 0, 0, false, 1));
-		this.capitalTaxRateAssociation = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerVerein", new decimal (0, 0, 0, false, 1));
-		this.capitalTaxRateKkdg = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerKKDG", new decimal (0, 0, 0, false, 1));
-		this.capitalParticipationDeduction = AttributeReader.GetDecimalOrDefault (n, "beteiligungsAbzugKapital", new decimal (0, 0, 0, false, 1));
+		this.capitalTaxRateMixed = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerGemischt", 0.0m);
+		this.capitalTaxRateAssociation = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerVerein", 0.0m);
+		this.capitalTaxRateKkdg = AttributeReader.GetDecimalOrDefault (n, "satzKapitalsteuerKKDG", 0.0m);
+		this.capitalParticipationDeduction = AttributeReader.GetDecimalOrDefault (n, "beteiligungsAbzugKapital", 0.0m);
 		this.minCapital = AttributeReader.GetIntOrDefault (n, "minKapital", 0);
 		this.minCapitalAssociation = AttributeReader.GetIntOrDefault (n, "minKapitalVerein", 0);
 		this.creditProfitAgainstCapitalTax = AttributeReader.GetBoolOrDefault (n, "AnrechnungGewinnAnKapitalsteuer", false);
@@ -211,31 +210,31 @@ internal class TaxParameters
 		this.grossRevenueFactory = AttributeReader.GetDecimalOrDefault (n, "satzBruttoeinnahmenFabrik", Decimal.Zero);
 		this.grossRevenueOther = AttributeReader.GetDecimalOrDefault (n, "satzBruttoeinnahmenUebrig", Decimal.Zero);
 		this.capitalInvested = AttributeReader.GetDecimalOrDefault (n, "satzKapitalInvestiert", Decimal.Zero);
-		this.municipalAllowance = AttributeReader.GetDecimalOrDefault (n, "GGSFreibetrag", new decimal (0, 0, 0, false, 1));
-		this.municipalRounding = AttributeReader.GetDecimalOrDefault (n, "GGSRundung", new decimal (0, 0, 0, false, 1));
+		this.municipalAllowance = AttributeReader.GetDecimalOrDefault (n, "GGSFreibetrag", 0.0m);
+		this.municipalRounding = AttributeReader.GetDecimalOrDefault (n, "GGSRundung", 0.0m);
 
-		this.municipalDeduction = AttributeReader.GetDecimalOrDefault (n, "GGSAbzug", new decimal (0, 0, 0, false, 1));
+		this.municipalDeduction = AttributeReader.GetDecimalOrDefault (n, "GGSAbzug", 0.0m);
 		this.churchRatePerMunicipality = AttributeReader.GetBoolOrDefault (n, "satzJPKiPerGemeinde", false);
-		this.inheritanceAllowance = AttributeReader.GetDecimalOrDefault (n, "erbSchFreibetrag", new decimal (0, 0, 0, false, 1));
+		this.inheritanceAllowance = AttributeReader.GetDecimalOrDefault (n, "erbSchFreibetrag", 0.0m);
 		// This is written through the settable property. The municipal and church percent flags
 		// only record the unit; no factor is applied to any rate here because of them.
 		this.MunicipalRateInPercent = AttributeReader.GetBoolOrDefault (n, "SatzGemeindeInProzent", false);
 		this.churchRateInPercent = AttributeReader.GetBoolOrDefault (n, "SatzKirchgemeindeInProzent", false);
-		this.lgsRateNatural = AttributeReader.GetDecimalOrDefault (n, "satzLgsNP", new decimal (0, 0, 0, false, 1));
-		this.lgsRateLegal = AttributeReader.GetDecimalOrDefault (n, "satzLgsJP", new decimal (0, 0, 0, false, 1));
+		this.lgsRateNatural = AttributeReader.GetDecimalOrDefault (n, "satzLgsNP", 0.0m);
+		this.lgsRateLegal = AttributeReader.GetDecimalOrDefault (n, "satzLgsJP", 0.0m);
 
-		this.lgsRateAssociation = AttributeReader.GetDecimalOrDefault (n, "satzLgsVerein", new decimal (0, 0, 0, false, 1));
-		this.lgsRateCombined = AttributeReader.GetDecimalOrDefault (n, "satzLgsZus", new decimal (0, 0, 0, false, 1));
-		this.lgsMunicipalRateNatural = AttributeReader.GetDecimalOrDefault (n, "satzLgsGdeNP", new decimal (0, 0, 0, false, 1));
-		this.lgsMunicipalRateLegal = AttributeReader.GetDecimalOrDefault (n, "satzLgsGdeJP", new decimal (0, 0, 0, false, 1));
+		this.lgsRateAssociation = AttributeReader.GetDecimalOrDefault (n, "satzLgsVerein", 0.0m);
+		this.lgsRateCombined = AttributeReader.GetDecimalOrDefault (n, "satzLgsZus", 0.0m);
+		this.lgsMunicipalRateNatural = AttributeReader.GetDecimalOrDefault (n, "satzLgsGdeNP", 0.0m);
+		this.lgsMunicipalRateLegal = AttributeReader.GetDecimalOrDefault (n, "satzLgsGdeJP", 0.0m);
 		this.lgsOnlyCapitalInvestment = AttributeReader.GetBoolOrDefault (n, "lgsNurKapitalAnlage", false);
 		this.lgsReferenceDateStartOfYear = AttributeReader.GetBoolOrDefault (n, "lgsStichtagAnfangJahr", false);
-		this.idealProfitLimit = AttributeReader.GetDecimalOrDefault (n, "ideellFreigrenzeGewinn", new decimal (0, 0, 0, false, 1));
+		this.idealProfitLimit = AttributeReader.GetDecimalOrDefault (n, "ideellFreigrenzeGewinn", 0.0m);
 
-		this.idealCapitalLimit = AttributeReader.GetDecimalOrDefault (n, "ideellFreigrenzeKapital", new decimal (0, 0, 0, false, 1));
-		this.idealCapitalAllowance = AttributeReader.GetDecimalOrDefault (n, "ideellFreibetragKapital", new decimal (0, 0, 0, false, 1));
+		this.idealCapitalLimit = AttributeReader.GetDecimalOrDefault (n, "ideellFreigrenzeKapital", 0.0m);
+		this.idealCapitalAllowance = AttributeReader.GetDecimalOrDefault (n, "ideellFreibetragKapital", 0.0m);
 		this.TauxEffectifMaximumEstDependent = AttributeReader.GetBoolOrDefault (n, "tauxEffectifMaxDependant", false);
-		this.MunicipalityTaxAddOtherMunicipality = AttributeReader.GetDecimalOrDefault (n, "satzAndereGemeinden", new decimal (0, 0, 0, false, 1)) * rateFactor;
+		this.MunicipalityTaxAddOtherMunicipality = AttributeReader.GetDecimalOrDefault (n, "satzAndereGemeinden", 0.0m) * rateFactor;
 	}
 
 	private readonly int validFromYear;
