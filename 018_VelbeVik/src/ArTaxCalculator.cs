@@ -303,7 +303,7 @@ internal class ArTaxCalculator : CantonTaxBase
         decimal minimumTax;
         if (TaxYear >= 2024)
         {
-            minimumTax = (decimal)CantonParams.MinTaxCompany;
+            minimumTax = CantonParams.MinTaxCompany;
         }
         else
         {
@@ -611,7 +611,7 @@ internal class ArTaxCalculator : CantonTaxBase
 
         // Ideal-purpose bodies have no minimum tax. Here the minimum applies only before 2024,
         // while CalculateLegalBodyTaxH applies it from 2024.
-        decimal minimumTax = taxesLegalBodiesParams.IdealPurpose ? 0.0m : TaxYear < 2024 ? (decimal)CantonParams.MinTaxCompany : 0m;
+        decimal minimumTax = taxesLegalBodiesParams.IdealPurpose ? 0.0m : TaxYear < 2024 ? CantonParams.MinTaxCompany : 0m;
         if (days >= 0)
         {
             minimumTax = minimumTax / GetDaysInFiscalYear() * days;
@@ -686,7 +686,7 @@ internal class ArTaxCalculator : CantonTaxBase
                 return 0;
         }
 
-        decimal minimumTax = taxesLegalBodiesParams.IdealPurpose ? 0.0m : TaxYear < 2024 ? (decimal)CantonParams.MinTaxCompany : 0m;
+        decimal minimumTax = taxesLegalBodiesParams.IdealPurpose ? 0.0m : TaxYear < 2024 ? CantonParams.MinTaxCompany : 0m;
         if (days >= 0)
         {
             minimumTax = minimumTax / GetDaysInFiscalYear() * days;

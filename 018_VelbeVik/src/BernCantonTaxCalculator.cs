@@ -120,7 +120,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.OtherLegalBody:
                 // Associations, foundations and other bodies pay a single rate on profit, but only
                 // once profitSection2_37 reaches the canton threshold. Below it they pay nothing.
-                if (profitSection2_37 >= (decimal)CantonParams.MinProfitAssociation)
+                if (profitSection2_37 >= CantonParams.MinProfitAssociation)
                     taxLegalBody = profit * CantonParams.ProfitTaxRateAssociation;
                 else
                     taxLegalBody = 0.0M;
@@ -289,7 +289,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // Collective investments and non-profit types are taxed only from the capital
                 // threshold upward. Below it, the rate is zero.
-                if (equitygEuroBuilding >= (decimal)CantonParams.CapitalTaxLimit)
+                if (equitygEuroBuilding >= CantonParams.CapitalTaxLimit)
                     taxRate = equitygEuroBuilding * CantonParams.CapitalTaxRate;
                 else
                     taxRate = 0.0M;
@@ -355,7 +355,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
 
         // Below the assets threshold, no tax is due, yet the amount still goes through rounding.
         // With baseOnNull, it then returns a zero rate.
-        if (assetsBalance >= (decimal)CantonParams.WealthExemptionLimit)
+        if (assetsBalance >= CantonParams.WealthExemptionLimit)
         {
             foreach (var bracket in ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
             {
@@ -451,7 +451,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         var annuityAvalue = __annuityAvalue;
         decimal taxAmmount = 0.0M;
         // Combined amounts below the taxable limit give zero tax, and therefore a zero rate.
-        if (annuityAvalue >= (decimal)CantonParams.CapitalExemptionLimit)
+        if (annuityAvalue >= CantonParams.CapitalExemptionLimit)
         {
             var taxRates = factorValue == EnmTariffIncomeAssets.Reduced
                 ? ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true)

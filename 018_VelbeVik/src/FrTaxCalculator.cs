@@ -128,9 +128,9 @@ internal class FrTaxCalculator : CantonTaxBase
 		}
 
 		decimal tax = Math.Round(income * rate, 1, MidpointRounding.AwayFromZero);
-		if (tax < (decimal)this.CantonParams.MinTax)
+		if (tax < this.CantonParams.MinTax)
 		{
-			tax = (decimal)this.CantonParams.MinTax;
+			tax = this.CantonParams.MinTax;
 		}
 
 		return tax;
@@ -348,14 +348,14 @@ internal class FrTaxCalculator : CantonTaxBase
 					tax = taxableCapital * holdingRate;
 				}
 
-				minimumTax = (decimal)this.CantonParams.MinTaxHolding;
+				minimumTax = this.CantonParams.MinTaxHolding;
 				break;
 
 			case EnmLegalBodyType.Association:
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
-				if (taxableCapital >= (decimal)this.CantonParams.MinCapitalAssociation)
+				if (taxableCapital >= this.CantonParams.MinCapitalAssociation)
 				{
 					tax = taxableCapital * this.CantonParams.CapitalTaxRateAssociation;
 				}
@@ -439,7 +439,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateTariffWithOption(EnmTariffIncomeAssets tariff, int personCount, decimal amount, int option, bool returnRate = false)
 	{
-		if (tariff == EnmTariffIncomeAssets.Reduced && amount < (decimal)this.CantonParams.WealthExemptionLimit)
+		if (tariff == EnmTariffIncomeAssets.Reduced && amount < this.CantonParams.WealthExemptionLimit)
 		{
 			return 0.0m;
 		}

@@ -291,7 +291,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
                 dCapitalTax = capitalForRate * CantonParams.CapitalTaxRateHolding;
-                dMinimum = (decimal)CantonParams.MinTaxHolding;
+                dMinimum = CantonParams.MinTaxHolding;
                 break;
 
             case EnmLegalBodyType.Association:

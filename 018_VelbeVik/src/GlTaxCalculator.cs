@@ -149,7 +149,7 @@ internal class GlTaxCalculator : CantonTaxBase
                 // Non-profit bodies pay the flat rate on the whole profit once the
                 // rate-determining profit reaches the limit. Below it they pay nothing, so there
                 // is a step at the limit.
-                if (profitForRate >= (decimal)CantonParams.MinProfitAssociation)
+                if (profitForRate >= CantonParams.MinProfitAssociation)
                 {
                     tax = profit * CantonParams.ProfitTaxRate;
                 }
@@ -183,7 +183,7 @@ internal class GlTaxCalculator : CantonTaxBase
 
     private decimal CalculateProgressiveProfitTax(decimal profit, decimal profitForRate)
     {
-        if (profitForRate > (decimal)CantonParams.ProfitTaxLimit)
+        if (profitForRate > CantonParams.ProfitTaxLimit)
         {
             // Two-step rate: the part of profitForRate up to ProfitRateLimit at the lower rate,
             // the rest at the upper rate. The resulting average rate is then applied to profit.
@@ -272,13 +272,13 @@ internal class GlTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
                 tax = capitalForRate * CantonParams.CapitalTaxRateMixed;
-                minimumTax = (decimal)CantonParams.MinTaxCompany;
+                minimumTax = CantonParams.MinTaxCompany;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (capitalForRate >= (decimal)CantonParams.MinCapitalAssociation)
+                if (capitalForRate >= CantonParams.MinCapitalAssociation)
                 {
                     tax = capitalForRate * CantonParams.CapitalTaxRate;
                 }

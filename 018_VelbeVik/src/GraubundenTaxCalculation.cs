@@ -302,14 +302,14 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                         capitalTax = taxCapital * CantonParams.CapitalTaxRateDomicile;
                         if ((!parameter.IdealPurpose))
                         {
-                            minimumTax = (decimal)CantonParams.MinTaxCompany;
+                            minimumTax = CantonParams.MinTaxCompany;
                         }
                         break;
                     }
                     capitalTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.Capital, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital, indexationFactor, false);
                     if ((!parameter.IdealPurpose))
                     {
-                        minimumTax = (decimal)CantonParams.MinTaxCompany;
+                        minimumTax = CantonParams.MinTaxCompany;
                     }
                     break;
                 }
@@ -320,7 +320,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                     capitalTax = taxCapital * CantonParams.CapitalTaxRateMixed;
                     if ((!parameter.IdealPurpose))
                     {
-                        minimumTax = (decimal)CantonParams.MinTaxCompany;
+                        minimumTax = CantonParams.MinTaxCompany;
                     }
                     break;
                 }
@@ -506,7 +506,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             // The tax-free limit is checked on the payout including additions, but the tax is
             // charged on the payout alone.
-            if ((totalPayout >= (decimal)CantonParams.CapitalExemptionLimit))
+            if ((totalPayout >= CantonParams.CapitalExemptionLimit))
             {
                 return Math.Round(payout * rateOfTax, 2, MidpointRounding.AwayFromZero);
             }

@@ -253,7 +253,7 @@ internal class JuTaxCalculator : CantonTaxBase
                 else
                     sngBase = (sngCapitalTotal - sngDeduction) * 0.15m / 1000;
                 if (!objCalcData.IdealPurpose)
-                    sngMinimum = (decimal)CantonParams.MinTaxCompany;
+                    sngMinimum = CantonParams.MinTaxCompany;
                 break;
 
             case EnmLegalBodyType.Association:
@@ -331,7 +331,7 @@ internal class JuTaxCalculator : CantonTaxBase
         sngBaseAfterExemptions = 0.0m;
         // Below the threshold no asset tax is due. At or above it the whole base runs through the
         // bands from the first one, not just the part over the threshold.
-        if (sngBase < (decimal)CantonParams.WealthExemptionLimit)
+        if (sngBase < CantonParams.WealthExemptionLimit)
         {
             sngBaseAfterExemptions = 0.0m;
         }

@@ -118,7 +118,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		case EnmLegalBodyType.OtherLegalBody:
 			// Associations, foundations and similar bodies pay the ordinary profit rate only once
 			// total profit reaches the threshold; below it they pay nothing.
-			tax = (profit >= (decimal)CantonParams.MinProfitAssociation) ? (amount * CantonParams.ProfitTaxRate) : decimal.Zero;
+			tax = (profit >= CantonParams.MinProfitAssociation) ? (amount * CantonParams.ProfitTaxRate) : decimal.Zero;
 			break;
 		case EnmLegalBodyType.CollectiveCapitalInvestments:
 			tax = amount * CantonParams.ProfitTaxRateKkdg;
@@ -195,11 +195,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		decimal result = 0m;
 		if (legalBodyType == EnmLegalBodyType.CorporateEntity || legalBodyType == EnmLegalBodyType.InvestmentCompany)
 		{
-			result = (decimal)CantonParams.MinTaxCompany;
+			result = CantonParams.MinTaxCompany;
 		}
 		if (legalBodyType == EnmLegalBodyType.Cooperative)
 		{
-			result = (decimal)CantonParams.MinTaxCooperative;
+			result = CantonParams.MinTaxCooperative;
 		}
 		return result;
 	}
@@ -229,22 +229,22 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		case EnmLegalBodyType.InvestmentCompany:
 			// Two-step tariff: the lower rate applies up to the bracket limit and the upper rate
 			// only to the excess.
-			tax = ((capital > (decimal)CantonParams.CapitalTaxLimit) ? ((decimal)CantonParams.CapitalTaxLimit * CantonParams.CapitalTaxRate + (capital - (decimal)CantonParams.CapitalTaxLimit) * CantonParams.CapitalTaxRateHigh) : (capital * CantonParams.CapitalTaxRate));
+			tax = ((capital > CantonParams.CapitalTaxLimit) ? ((decimal)CantonParams.CapitalTaxLimit * CantonParams.CapitalTaxRate + (capital - (decimal)CantonParams.CapitalTaxLimit) * CantonParams.CapitalTaxRateHigh) : (capital * CantonParams.CapitalTaxRate));
 			break;
 		case EnmLegalBodyType.DomiciliaryCompany:
 		case EnmLegalBodyType.HoldingCompany:
 		case EnmLegalBodyType.ManagementCompany:
 			tax = capital * CantonParams.CapitalTaxRateMixed;
-			minimumTax = (decimal)CantonParams.MinTaxCompany;
+			minimumTax = CantonParams.MinTaxCompany;
 			break;
 		case EnmLegalBodyType.Association:
 		case EnmLegalBodyType.Foundation:
 		case EnmLegalBodyType.OtherLegalBody:
-			if (capital >= (decimal)CantonParams.MinCapitalAssociation)
+			if (capital >= CantonParams.MinCapitalAssociation)
 			{
 				// Unlike the two-step tariff above, non-profit bodies above the limit pay the
 				// upper rate on their whole capital.
-				tax = ((capital > (decimal)CantonParams.CapitalTaxLimit) ? (capital * CantonParams.CapitalTaxRateHigh) : (capital * CantonParams.CapitalTaxRate));
+				tax = ((capital > CantonParams.CapitalTaxLimit) ? (capital * CantonParams.CapitalTaxRateHigh) : (capital * CantonParams.CapitalTaxRate));
 			}
 			else
 			{

@@ -74,7 +74,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 objScale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 
                 if (p_objParams != null && p_objParams.IncomeSecondEarner.HasValue
-                    && p_objParams.IncomeSecondEarner.Value >= (decimal)CantonParams.DiscountTwoParentsIncomeLimit)
+                    && p_objParams.IncomeSecondEarner.Value >= CantonParams.DiscountTwoParentsIncomeLimit)
                     decTaxable -= p_objParams.IncomeSecondEarner.Value * 0.35m;
 
                 // decRemaining must be restarted from the reduced base. Otherwise the bracket walk
@@ -473,7 +473,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                p_decMinorAmountCollect -= (decimal)CantonParams.MinProfitAssociation;
+                p_decMinorAmountCollect -= CantonParams.MinProfitAssociation;
                 break;
             case EnmLegalBodyType.HoldingCompany:
                 p_decMinorAmountCollect = decimal.Zero;
@@ -555,7 +555,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                decResult = (decimal)CantonParams.MinTaxCompany;
+                decResult = CantonParams.MinTaxCompany;
                 break;
         }
 
@@ -633,13 +633,13 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 decCollect = p_decCapitalBase * CantonParams.CapitalTaxRateHolding;
 
                 if (!p_objParams.IdealPurpose)
-                    decMinimum = (decimal)CantonParams.MinTaxHolding;
+                    decMinimum = CantonParams.MinTaxHolding;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (p_decCapitalBase >= (decimal)CantonParams.CapitalTaxLimit && TaxYear < 2009)
+                if (p_decCapitalBase >= CantonParams.CapitalTaxLimit && TaxYear < 2009)
                     decCollect = CalculateIncomeTariffC(EnmTariffIncomeAssets.Normal, 1, p_decCapitalBase, "", 0);
                 break;
             default:
@@ -878,7 +878,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 // Before 2009, associations and similar bodies with profit at or above the
                 // allowance are taxed on the whole amount through the income tariff. The allowance
                 // is not deducted.
-                if (p_decMinorAmountCollect >= (decimal)CantonParams.MinProfitAssociation)
+                if (p_decMinorAmountCollect >= CantonParams.MinProfitAssociation)
                     return CalculateAdditionalIncomeB(null, EnmTariffIncomeAssets.Normal, 1, p_decMinorAmountCollect, p_strPlace, 0, 0, false);
 
                 return 0.0m;
@@ -934,12 +934,12 @@ internal class ScaleTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 if (TaxYear < 2009)
                 {
-                    if (p_decCapitalBase >= (decimal)CantonParams.CapitalTaxLimit)
+                    if (p_decCapitalBase >= CantonParams.CapitalTaxLimit)
                         decCollect = CalculateIncomeTariffD(EnmTariffIncomeAssets.Normal, 1, p_decCapital, p_strPlace, 0);
                 }
                 else
                 {
-                    if (p_decCapitalBase >= (decimal)CantonParams.CapitalTaxLimit)
+                    if (p_decCapitalBase >= CantonParams.CapitalTaxLimit)
                         decCollect = p_decCapital * objMunicipality.TaxRates.CapitalRate * 100 * (1.0m - p_decOwnershipPercentage);
                 }
                 break;

@@ -385,7 +385,7 @@ internal class SchwyzCalculator : CantonTaxBase
             case EnmLegalBodyType.Association:
                 tax = (taxableCapital - CantonParams.MinCapitalAssociation) * CantonParams.CapitalTaxRateAssociation;
                 // Associations have a minimum tax only before 2018.
-                minimumTax = TaxYear < 2018 ? (decimal)CantonParams.MinTaxAssociation : 0.0M;
+                minimumTax = TaxYear < 2018 ? CantonParams.MinTaxAssociation : 0.0M;
 
                 // For associations the year decides the rule. Before 2010 the whole capital is
                 // taxed once it reaches the exemption, and nothing below it. From 2010 only the

@@ -143,7 +143,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		case EnmLegalBodyType.CollectiveCapitalInvestments:
 			// The exemption threshold is tested on investitionalCost, but the rate applies to
 			// price.
-			result = ((investitionalCost < (decimal)CantonParams.MinProfitAssociation) ? 0m : (price * CantonParams.ProfitTaxRateAssociation));
+			result = ((investitionalCost < CantonParams.MinProfitAssociation) ? 0m : (price * CantonParams.ProfitTaxRateAssociation));
 			break;
 		default:
 			result = 0m;
@@ -239,7 +239,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		case EnmLegalBodyType.Foundation:
 		case EnmLegalBodyType.OtherLegalBody:
 		case EnmLegalBodyType.CollectiveCapitalInvestments:
-			num = ((costs < (decimal)CantonParams.MinCapitalAssociation) ? 0m : (costs * CantonParams.CapitalTaxRateAssociation));
+			num = ((costs < CantonParams.MinCapitalAssociation) ? 0m : (costs * CantonParams.CapitalTaxRateAssociation));
 			num2 = 0m;
 			break;
 		case EnmLegalBodyType.HoldingRegular:
@@ -317,7 +317,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		}
 		// Before 2008, assets above the limit skip the scale entirely and take one flat rate on
 		// the whole amount.
-		if (price > (decimal)CantonParams.WealthExemptionLimit && TaxYear < 2008)
+		if (price > CantonParams.WealthExemptionLimit && TaxYear < 2008)
 		{
 			result = price * CantonParams.WealthTaxRateAlt;
 		}

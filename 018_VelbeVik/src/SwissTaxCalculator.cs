@@ -55,7 +55,7 @@ internal class SwissTaxCalculator : CantonTaxBase
         {
             // A tax below the ejj threshold is dropped entirely. Otherwise it is rounded to one
             // decimal place.
-            if (tax < (decimal)CantonParams.MinTax)
+            if (tax < CantonParams.MinTax)
                 tax = 0.0M;
             else
                 tax = Math.Round(tax, 1, MidpointRounding.AwayFromZero);
@@ -104,7 +104,7 @@ internal class SwissTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // These body types are taxed only when the rounded period count reaches elo. Below
                 // that, the rate is zero.
-                if (periodsCount >= (decimal)CantonParams.MinProfitAssociation)
+                if (periodsCount >= CantonParams.MinProfitAssociation)
                     rate = CantonParams.ProfitTaxRateAssociation;
                 else
                     rate = 0.0M;

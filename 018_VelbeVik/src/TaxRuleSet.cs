@@ -96,12 +96,12 @@ internal class TaxRuleSet : CantonTaxBase
 			case EnmLegalBodyType.Association:
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
-				if (taxableProfitPeriod >= (decimal)CantonParams.MinProfitAssociation) profitTax = taxableProfit * CantonParams.ProfitTaxRateAssociation;
+				if (taxableProfitPeriod >= CantonParams.MinProfitAssociation) profitTax = taxableProfit * CantonParams.ProfitTaxRateAssociation;
 				else profitTax = 0.0M;
 				break;
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
 				// Before 2018 this is taxed regardless of the elo threshold.
-				if (taxableProfitPeriod >= (decimal)CantonParams.MinProfitAssociation || TaxYear < 2018) profitTax = taxableProfit * CantonParams.ProfitTaxRateKkdg;
+				if (taxableProfitPeriod >= CantonParams.MinProfitAssociation || TaxYear < 2018) profitTax = taxableProfit * CantonParams.ProfitTaxRateKkdg;
 				else profitTax = 0.0M;
 				break;
 			default:
@@ -163,13 +163,13 @@ internal class TaxRuleSet : CantonTaxBase
 			case EnmLegalBodyType.DomiciliaryCompany:
 			case EnmLegalBodyType.ManagementCompany:
 				capitalTax = taxableCapitalPeriod * CantonParams.CapitalTaxRateHolding;
-				minimumTax = (decimal)CantonParams.MinTaxHolding;
+				minimumTax = CantonParams.MinTaxHolding;
 				break;
 			case EnmLegalBodyType.Association:
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
-				if (taxableCapitalPeriod >= (decimal)CantonParams.MinCapitalAssociation) capitalTax = taxableCapitalPeriod * CantonParams.CapitalTaxRateAssociation;
+				if (taxableCapitalPeriod >= CantonParams.MinCapitalAssociation) capitalTax = taxableCapitalPeriod * CantonParams.CapitalTaxRateAssociation;
 				else capitalTax = 0.0M;
 				minimumTax = 0.0M;
 				break;

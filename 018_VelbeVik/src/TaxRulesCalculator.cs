@@ -100,7 +100,7 @@ class TaxRulesCalculator : CantonTaxBase
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
 				// Associations, foundations and similar bodies pay only once vt reaches elo. The
 				// full ab is then taxed at ell, with no deduction of the threshold.
-				if (vt >= (decimal) CantonParams.MinProfitAssociation)
+				if (vt >= CantonParams.MinProfitAssociation)
 				{
 					quE = ab * CantonParams.ProfitTaxRateAssociation;
 				}
@@ -134,7 +134,7 @@ class TaxRulesCalculator : CantonTaxBase
 	      (decimal ab, decimal aa)
 	{
 		decimal quE;
-		if (aa <= (decimal) CantonParams.ProfitTaxLimit)
+		if (aa <= CantonParams.ProfitTaxLimit)
 		{
 			// Up to the elj threshold, all of ab is taxed at elh.
 			quE = ab * CantonParams.ProfitTaxRate;
@@ -271,7 +271,7 @@ class TaxRulesCalculator : CantonTaxBase
 			case EnmLegalBodyType.Foundation:
 			case EnmLegalBodyType.OtherLegalBody:
 			case EnmLegalBodyType.CollectiveCapitalInvestments:
-				if (finanz >= (decimal) CantonParams.MinCapitalAssociation)
+				if (finanz >= CantonParams.MinCapitalAssociation)
 				{
 					betrag1 = (finanz - (decimal) CantonParams.MinCapitalAssociation) *
 					          CantonParams.CapitalTaxRateAssociation;
@@ -284,7 +284,7 @@ class TaxRulesCalculator : CantonTaxBase
 				betrag3 = add.IdealPurpose ?
 				          0m :
 				          art == EnmLegalBodyType.Foundation ?
-				          (decimal) CantonParams.MinTaxCompany :
+				          CantonParams.MinTaxCompany :
 				          0.0m;
 
 				break;

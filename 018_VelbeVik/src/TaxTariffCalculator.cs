@@ -92,7 +92,7 @@ internal class TaxTariffCalculator : CantonTaxBase
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
-                if (dBase > (decimal)CantonParams.ProfitTaxLimit)
+                if (dBase > CantonParams.ProfitTaxLimit)
                 {
                     // Two-tier blended rate. The part of dBase up to the threshold is taxed at the
                     // lower rate and the rest at the higher rate. Line 87 then applies the
@@ -115,7 +115,7 @@ internal class TaxTariffCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (dBase >= (decimal)CantonParams.MinProfitAssociation)
+                if (dBase >= CantonParams.MinProfitAssociation)
                     dValue = dProfit * CantonParams.ProfitTaxRateAssociation;
                 else
                     dValue = 0.0m;
@@ -163,19 +163,19 @@ internal class TaxTariffCalculator : CantonTaxBase
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
                 dPrice = dInterests * CantonParams.CapitalTaxRate;
-                dMinimum = (decimal)CantonParams.MinTaxCompany;
+                dMinimum = CantonParams.MinTaxCompany;
                 break;
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
                 dPrice = ScaleData.FindScale1(EnmScaleType.CapitalHolding, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dInterests, 1.0m, false);
-                dMinimum = (decimal)CantonParams.MinTaxHolding;
+                dMinimum = CantonParams.MinTaxHolding;
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (dInterests >= (decimal)CantonParams.MinCapitalAssociation)
+                if (dInterests >= CantonParams.MinCapitalAssociation)
                     dPrice = dInterests * CantonParams.CapitalTaxRateAssociation;
                 else
                     dPrice = 0.0m;

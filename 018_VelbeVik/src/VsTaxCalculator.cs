@@ -123,7 +123,7 @@ internal class VsTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 // These body types pay a flat rate on the taxable profit, and only once the
                 // rate-determining profit reaches the minimum. Below that the tax stays 0.
-                if (ratedefProfit >= (decimal)CantonParams.MinProfitAssociation)
+                if (ratedefProfit >= CantonParams.MinProfitAssociation)
                 {
                     tax = taxableProfit * CantonParams.ProfitTaxRateAssociation;
                 }
@@ -228,7 +228,7 @@ internal class VsTaxCalculator : CantonTaxBase
         {
             if (legalBodyType == EnmLegalBodyType.Cooperative || legalBodyType == EnmLegalBodyType.CorporateEntity || legalBodyType == EnmLegalBodyType.DomiciliaryCompany || legalBodyType == EnmLegalBodyType.HoldingCompany || legalBodyType == EnmLegalBodyType.InvestmentCompany || legalBodyType == EnmLegalBodyType.ManagementCompany)
             {
-                minimumTax = (decimal)CantonParams.MinTaxCompany;
+                minimumTax = CantonParams.MinTaxCompany;
             }
         }
         return Math.Max(tax, minimumTax);
@@ -259,7 +259,7 @@ internal class VsTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CorporateEntity:
             case EnmLegalBodyType.Cooperative:
             case EnmLegalBodyType.InvestmentCompany:
-                if (ratedefCapital > (decimal)CantonParams.CapitalTaxLimit)
+                if (ratedefCapital > CantonParams.CapitalTaxLimit)
                 {
                     // Two-step capital rate: the lower rate up to the threshold and the upper rate
                     // on the excess. Example: threshold 1,000,000, lower rate 0.001, upper rate
@@ -280,7 +280,7 @@ internal class VsTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                if (ratedefCapital >= (decimal)CantonParams.MinCapitalAssociation)
+                if (ratedefCapital >= CantonParams.MinCapitalAssociation)
                 {
                     // Associations and similar bodies at or above the exemption are taxed on the
                     // assets scale as one person with no children.
@@ -518,13 +518,13 @@ internal class VsTaxCalculator : CantonTaxBase
             // Reduced tariff: when the proportional reduction would fall below the minimum, the
             // minimum is deducted instead; when it would exceed the maximum, the maximum is
             // deducted.
-            if (tax * CantonParams.DiscountRate < (decimal)CantonParams.DiscountMin)
+            if (tax * CantonParams.DiscountRate < CantonParams.DiscountMin)
             {
-                tax -= (decimal)CantonParams.DiscountMin;
+                tax -= CantonParams.DiscountMin;
             }
-            else if (tax * CantonParams.DiscountRate > (decimal)CantonParams.DiscountMax)
+            else if (tax * CantonParams.DiscountRate > CantonParams.DiscountMax)
             {
-                tax -= (decimal)CantonParams.DiscountMax;
+                tax -= CantonParams.DiscountMax;
             }
             else
             {
@@ -549,13 +549,13 @@ internal class VsTaxCalculator : CantonTaxBase
         decimal tax = ComputeBracketedTax(tariff, numPersons, amount, numChildren, false, indexFactor, false) * location.TaxRates.IncomeRate;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            if (tax * CantonParams.DiscountRate < (decimal)CantonParams.DiscountMin)
+            if (tax * CantonParams.DiscountRate < CantonParams.DiscountMin)
             {
-                tax -= (decimal)CantonParams.DiscountMin;
+                tax -= CantonParams.DiscountMin;
             }
-            else if (tax * CantonParams.DiscountRate > (decimal)CantonParams.DiscountMax)
+            else if (tax * CantonParams.DiscountRate > CantonParams.DiscountMax)
             {
-                tax -= (decimal)CantonParams.DiscountMax;
+                tax -= CantonParams.DiscountMax;
             }
             else
             {
@@ -564,9 +564,9 @@ internal class VsTaxCalculator : CantonTaxBase
         }
         // Municipal variant: it has no child credit, but it has the same floor at the minimum
         // income tax.
-        if (tax < (decimal)CantonParams.MinTax)
+        if (tax < CantonParams.MinTax)
         {
-            tax = (decimal)CantonParams.MinTax;
+            tax = CantonParams.MinTax;
         }
         return tax;
     }
@@ -808,9 +808,9 @@ internal class VsTaxCalculator : CantonTaxBase
         // CalculateAdditionalIncomeB, and with no minimum-reduction branch.
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            if (tax * CantonParams.DiscountRate > (decimal)CantonParams.DiscountMax)
+            if (tax * CantonParams.DiscountRate > CantonParams.DiscountMax)
             {
-                tax -= (decimal)CantonParams.DiscountMax;
+                tax -= CantonParams.DiscountMax;
             }
             else
             {
