@@ -30,7 +30,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateAdditionalIncomeC(TaxesIncomeAdditionalParams itp, EnmTariffIncomeAssets tia, int month, decimal price, int noOfPersons, int noOfChildren, bool isHalfYearDivide)
 	{
-		decimal num = 0m;
+		decimal rateBase = 0m;
 		price = ApplyScaleRounding(price, EnmScaleType.Income);
 		if (price <= 0m)
 		{
@@ -42,7 +42,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 			if (TaxYear < 2005)
 			{
 				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
-				num = price;
+				rateBase = price;
 			}
 			else
 			{
@@ -50,7 +50,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 				// From 2005, a reduced-tariff rate is looked up on the price divided by the
 				// splitting divisor. The final result applies that average rate back to the full
 				// price.
-				num = ApplyScaleRounding(price / CantonParams.SplittingDivisor, EnmScaleType.Income);
+				rateBase = ApplyScaleRounding(price / CantonParams.SplittingDivisor, EnmScaleType.Income);
 			}
 		}
 		else
@@ -63,14 +63,14 @@ internal class StandardTaxCalculator : CantonTaxBase
 			{
 				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 			}
-			num = price;
+			rateBase = price;
 		}
-		if (num <= 0m)
+		if (rateBase <= 0m)
 		{
 			return 0m;
 		}
 		decimal result = default(decimal);
-		decimal d = num;
+		decimal remaining = rateBase;
 		System.Collections.Generic.List<ScalePoint>.Enumerator enumerator = list.Brackets.GetEnumerator();
 		try
 		{
@@ -81,13 +81,13 @@ internal class StandardTaxCalculator : CantonTaxBase
 				// bound, and an X of zero or less marks the open top bracket. For example, with
 				// brackets (10000, 0.01), (20000, 0.02), (0, 0.03) and a value of 35000, the
 				// result is 100 + 400 + 5000 * 0.03 = 650.
-				if (d < current.X || current.X <= 0m)
+				if (remaining < current.X || current.X <= 0m)
 				{
-					result += d * current.Y;
+					result += remaining * current.Y;
 					break;
 				}
 				result += current.X * current.Y;
-				d -= current.X;
+				remaining -= current.X;
 			}
 		}
 		finally
@@ -97,13 +97,13 @@ internal class StandardTaxCalculator : CantonTaxBase
 		if (isHalfYearDivide)
 		{
 			// In half-year mode, the average rate is returned, not an amount.
-			return System.Math.Round(result / num, 6, System.MidpointRounding.AwayFromZero);
+			return System.Math.Round(result / rateBase, 6, System.MidpointRounding.AwayFromZero);
 		}
-		if (tia == EnmTariffIncomeAssets.Reduced && num > 0m)
+		if (tia == EnmTariffIncomeAssets.Reduced && rateBase > 0m)
 		{
 			// The average rate of the divided amount times the undivided price gives the splitting
-			// result. Before 2005, num equals price, so this reduces to the plain result.
-			return System.Math.Round(result / num * price, 1, System.MidpointRounding.AwayFromZero);
+			// result. Before 2005, rateBase equals price, so this reduces to the plain result.
+			return System.Math.Round(result / rateBase * price, 1, System.MidpointRounding.AwayFromZero);
 		}
 		return System.Math.Round(result, 1, System.MidpointRounding.AwayFromZero);
 	}
@@ -174,40 +174,40 @@ internal class StandardTaxCalculator : CantonTaxBase
 			return 0m;
 		}
 		// The base factor is 0.4.
-		decimal num = 0.4m;
-		decimal d = default(decimal);
-		// Beyond age 5 the factor drops 4% per year. For example, age 10 gives d = 0.2 and a
-		// factor of 0.32. Once d exceeds 0.75, it is set to 0.72.
+		decimal factor = 0.4m;
+		decimal ageReduction = default(decimal);
+		// Beyond age 5 the factor drops 4% per year. For example, age 10 gives ageReduction = 0.2 and a
+		// factor of 0.32. Once ageReduction exceeds 0.75, it is set to 0.72.
 		if (age > 5)
 		{
-			d = (decimal)(age - 5) * 0.04m;
-			if (d > 0.75m)
+			ageReduction = (decimal)(age - 5) * 0.04m;
+			if (ageReduction > 0.75m)
 			{
-				d = 72m / 100m;
+				ageReduction = 72m / 100m;
 			}
 		}
 		else
 		{
-			d = 0m;
+			ageReduction = 0m;
 		}
-		decimal num2;
+		decimal surcharge;
 		// Below age 3, a surcharge of (36 - age * 12 - month)% applies. For example, age 1 and
 		// month 6 give 18%, so the factor is 0.4 * 1.18 = 0.472.
 		if (age < 3)
 		{
-			num2 = (decimal)(36 - age * 12 - month) * 0.01m;
+			surcharge = (decimal)(36 - age * 12 - month) * 0.01m;
 		}
 		else
 		{
-			num2 = 0m;
+			surcharge = 0m;
 		}
-		num = num * (1m - d) * (1m + num2);
+		factor = factor * (1m - ageReduction) * (1m + surcharge);
 		// In half-year mode, the factor is returned unapplied.
 		if (!halfYearDivide)
 		{
-			return num * price;
+			return factor * price;
 		}
-		return num;
+		return factor;
 	}
 
 	public override decimal CalculateLegalBodyTaxH(TaxesLegalBodiesParams ttlb, EnmLegalBodyType elbt, decimal price, decimal capital, decimal taxRate = 0m, decimal investitionalCost = 0m, decimal costs = 0m, decimal indemnity = 0m, decimal taxCorporateEntity = 0m, int lineRatio = -1, bool halfYearDivide = false)
@@ -219,86 +219,86 @@ internal class StandardTaxCalculator : CantonTaxBase
 		}
 		capital = ApplyScaleRounding(capital, EnmScaleType.Capital);
 		costs = ApplyScaleRounding(costs, EnmScaleType.Capital);
-		decimal num;
-		decimal num2;
+		decimal capitalTax;
+		decimal minimumTax;
 		switch (elbt)
 		{
 		case EnmLegalBodyType.CorporateEntity:
 		case EnmLegalBodyType.Cooperative:
 		case EnmLegalBodyType.InvestmentCompany:
-			num = costs * CantonParams.CapitalTaxRate;
-			num2 = ((!ttlb.IdealPurpose) ? CantonParams.MinTaxCompany : 0);
+			capitalTax = costs * CantonParams.CapitalTaxRate;
+			minimumTax = ((!ttlb.IdealPurpose) ? CantonParams.MinTaxCompany : 0);
 			break;
 		case EnmLegalBodyType.HoldingCompany:
 		case EnmLegalBodyType.DomiciliaryCompany:
 		case EnmLegalBodyType.ManagementCompany:
-			num = costs * CantonParams.CapitalTaxRateHolding;
-			num2 = ((!ttlb.IdealPurpose) ? CantonParams.MinTaxHolding : 0);
+			capitalTax = costs * CantonParams.CapitalTaxRateHolding;
+			minimumTax = ((!ttlb.IdealPurpose) ? CantonParams.MinTaxHolding : 0);
 			break;
 		case EnmLegalBodyType.Association:
 		case EnmLegalBodyType.Foundation:
 		case EnmLegalBodyType.OtherLegalBody:
 		case EnmLegalBodyType.CollectiveCapitalInvestments:
-			num = ((costs < CantonParams.MinCapitalAssociation) ? 0m : (costs * CantonParams.CapitalTaxRateAssociation));
-			num2 = 0m;
+			capitalTax = ((costs < CantonParams.MinCapitalAssociation) ? 0m : (costs * CantonParams.CapitalTaxRateAssociation));
+			minimumTax = 0m;
 			break;
 		case EnmLegalBodyType.HoldingRegular:
 		case EnmLegalBodyType.LegalBodyAtSpecialRate:
-			num = 0m;
-			num2 = 0m;
+			capitalTax = 0m;
+			minimumTax = 0m;
 			break;
 		default:
-			num = 0m;
-			num2 = 0m;
+			capitalTax = 0m;
+			minimumTax = 0m;
 			break;
 		}
 		if (halfYearDivide)
 		{
 			// In half-year mode, the average rate on costs is returned. Zero costs give zero to
 			// avoid dividing by zero.
-			return (costs != 0m) ? (num / costs) : 0m;
+			return (costs != 0m) ? (capitalTax / costs) : 0m;
 		}
 		// The share taxCorporateEntity of the tax is reduced by BaseRateValue. The remaining share
 		// is unchanged.
 		if (BaseRateValue > 0m)
 		{
-			num = num * (1m - taxCorporateEntity) + num * taxCorporateEntity * (1m - BaseRateValue);
+			capitalTax = capitalTax * (1m - taxCorporateEntity) + capitalTax * taxCorporateEntity * (1m - BaseRateValue);
 		}
 		// A non-negative lineRatio prorates both the tax and the minimum tax to that many days of
 		// the fiscal year.
 		if (lineRatio >= 0)
 		{
-			decimal num3 = num;
-			decimal d = num2;
-			decimal d2 = GetDaysInFiscalYear();
-			num = num3 / d2 * (decimal)lineRatio;
-			num2 = d / d2 * (decimal)lineRatio;
+			decimal taxBeforeProration = capitalTax;
+			decimal minimumTaxBeforeProration = minimumTax;
+			decimal daysInFiscalYear = GetDaysInFiscalYear();
+			capitalTax = taxBeforeProration / daysInFiscalYear * (decimal)lineRatio;
+			minimumTax = minimumTaxBeforeProration / daysInFiscalYear * (decimal)lineRatio;
 		}
-		decimal num4 = CalculateLegalBodyTaxG(ttlb, elbt, price, capital, investitionalCost, costs, indemnity, taxCorporateEntity, false);
-		num4 += CalculateLegalBodyTaxG(ttlb, EnmLegalBodyType.LegalBodyAtSpecialRate, taxRate, capital, taxRate, costs, indemnity, taxCorporateEntity, false);
-		// The rate derived from the rounded costs is applied to capital. When costs is zero, num
+		decimal profitTax = CalculateLegalBodyTaxG(ttlb, elbt, price, capital, investitionalCost, costs, indemnity, taxCorporateEntity, false);
+		profitTax += CalculateLegalBodyTaxG(ttlb, EnmLegalBodyType.LegalBodyAtSpecialRate, taxRate, capital, taxRate, costs, indemnity, taxCorporateEntity, false);
+		// The rate derived from the rounded costs is applied to capital. When costs is zero, capitalTax
 		// is already zero.
 		if (costs != 0m)
 		{
-			num = num / costs * capital;
+			capitalTax = capitalTax / costs * capital;
 		}
 		// The minimum tax is a floor on the capital tax. It is applied after scaling to capital
 		// and before any profit-tax deduction.
-		if (num < num2)
+		if (capitalTax < minimumTax)
 		{
-			num = num2;
+			capitalTax = minimumTax;
 		}
 		// Profit tax, both regular and at special rate, is offset against the capital or minimum
 		// tax, and the result is clamped at zero.
 		if (CantonParams.CreditProfitAgainstCapitalTax)
 		{
-			num -= num4;
-			if (num < 0m)
+			capitalTax -= profitTax;
+			if (capitalTax < 0m)
 			{
-				num = 0m;
+				capitalTax = 0m;
 			}
 		}
-		return num;
+		return capitalTax;
 	}
 
 	public override decimal CalculateLegalBodyAmount(decimal amount, string municipality, EnmLegalBodyType legalBodyType)
@@ -324,7 +324,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		else
 		{
 			BracketScale source = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
-			decimal num = price;
+			decimal remaining = price;
 			result = 0m;
 			using (List<ScalePoint>.Enumerator enumerator = source.Brackets.GetEnumerator())
 			{
@@ -333,13 +333,13 @@ internal class StandardTaxCalculator : CantonTaxBase
 					// This uses the same slice walk as the income scale: X is a bracket width, and
 					// zero or less means the open top bracket.
 					ScalePoint current = enumerator.Current;
-					if (num < current.X || current.X <= 0m)
+					if (remaining < current.X || current.X <= 0m)
 					{
-						result += num * current.Y;
+						result += remaining * current.Y;
 						break;
 					}
 					result += current.X * current.Y;
-					num -= current.X;
+					remaining -= current.X;
 				}
 			}
 		}
@@ -352,59 +352,59 @@ internal class StandardTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tia, int personCount, decimal tariff, string age, bool halfYear = false)
 	{
-		decimal num = default(decimal);
+		decimal rate = default(decimal);
 		if (tariff <= 0m)
 		{
 			return 0m;
 		}
-		decimal num2;
+		decimal cumulatedIncome;
 		if (TaxYear < 2008)
 		{
-			num2 = tariff;
+			cumulatedIncome = tariff;
 			if (CantonParams.PensionCumulativeYears > 0)
 			{
-				num2 += ParseAuszahlungsParam(age, Level.Three, 1);
+				cumulatedIncome += ParseAuszahlungsParam(age, Level.Three, 1);
 			}
 			if (personCount == 2 && CantonParams.PensionCumulativeCouple)
 			{
-				num2 += ParseAuszahlungsParam(age, Level.Three, 2);
+				cumulatedIncome += ParseAuszahlungsParam(age, Level.Three, 2);
 			}
 			// Before 2008, the rate is determined on the summed incomes divided by the divisor and
 			// then floored at the tariff's minimum rate. From 2008 the minimum rate is used
 			// directly.
-			num = ApplyScaleRounding(num2 / CantonParams.SplittingDivisor, EnmScaleType.Income);
+			rate = ApplyScaleRounding(cumulatedIncome / CantonParams.SplittingDivisor, EnmScaleType.Income);
 			// A zero base would divide by zero, so it yields a zero rate.
-			num = ((num > 0m) ? (CalculateAdditionalIncomeC(null, tia, personCount, num, 0, 0, false) / num) : 0m);
-			if (tia == EnmTariffIncomeAssets.Reduced && num < CantonParams.MinPensionRate)
+			rate = ((rate > 0m) ? (CalculateAdditionalIncomeC(null, tia, personCount, rate, 0, 0, false) / rate) : 0m);
+			if (tia == EnmTariffIncomeAssets.Reduced && rate < CantonParams.MinPensionRate)
 			{
-				num = CantonParams.MinPensionRate;
+				rate = CantonParams.MinPensionRate;
 			}
-			if (tia == EnmTariffIncomeAssets.Normal && num < CantonParams.MinPensionRateSingle)
+			if (tia == EnmTariffIncomeAssets.Normal && rate < CantonParams.MinPensionRateSingle)
 			{
-				num = CantonParams.MinPensionRateSingle;
+				rate = CantonParams.MinPensionRateSingle;
 			}
 		}
 		else
 		{
-			num = ((tia == EnmTariffIncomeAssets.Reduced) ? CantonParams.MinPensionRate : CantonParams.MinPensionRateSingle);
+			rate = ((tia == EnmTariffIncomeAssets.Reduced) ? CantonParams.MinPensionRate : CantonParams.MinPensionRateSingle);
 		}
 		if (!halfYear)
 		{
-			return System.Math.Round(tariff * num, 2, System.MidpointRounding.AwayFromZero);
+			return System.Math.Round(tariff * rate, 2, System.MidpointRounding.AwayFromZero);
 		}
-		return System.Math.Round(num, 6, System.MidpointRounding.AwayFromZero);
+		return System.Math.Round(rate, 6, System.MidpointRounding.AwayFromZero);
 	}
 
 	public override decimal CalculateAdditionalIncomeA(TaxesIncomeAdditionalParams itp, EnmTariffIncomeAssets tia, int month, decimal price, string tariffType, int noOfChildren, int noOfPersons, bool isHalfYearDivide)
 	{
-		decimal num = base.CalculateAdditionalIncomeA(itp, tia, month, price, tariffType, noOfChildren, noOfPersons, isHalfYearDivide);
+		decimal amount = base.CalculateAdditionalIncomeA(itp, tia, month, price, tariffType, noOfChildren, noOfPersons, isHalfYearDivide);
 		// A fixed reduction per child is subtracted. The result never goes below zero.
-		num -= (decimal)(noOfChildren * CantonParams.ChildReduction);
-		if (num < 0m)
+		amount -= (decimal)(noOfChildren * CantonParams.ChildReduction);
+		if (amount < 0m)
 		{
-			num = 0m;
+			amount = 0m;
 		}
-		return num;
+		return amount;
 	}
 
 	public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets tia, decimal price)
@@ -419,40 +419,40 @@ internal class StandardTaxCalculator : CantonTaxBase
 
 	public override decimal CalculatePartnershipAmount(EnmPartnership partnership, decimal grossIncome, decimal assets, decimal netIncome, decimal deductions, decimal additionalAmount = 0m, int numberOfChildren = 0)
 	{
-		decimal num = 0m;
+		decimal childDeduction = 0m;
 		if (numberOfChildren == 0)
 		{
 			return 0m;
 		}
-		decimal num2 = netIncome;
+		decimal net = netIncome;
 		// Before 2013 the deduction is 4000 regardless of the child count. From 2013 it is per
 		// child.
 		if (TaxYear < 2013)
 		{
-			num = 4000m;
+			childDeduction = 4000m;
 		}
 		else if (TaxYear < 2023)
 		{
-			num = (decimal)numberOfChildren * 4000m;
+			childDeduction = (decimal)numberOfChildren * 4000m;
 		}
 		else if (TaxYear < 2024)
 		{
-			num = (decimal)numberOfChildren * 4100m;
+			childDeduction = (decimal)numberOfChildren * 4100m;
 		}
 		else
 		{
-			num = (decimal)numberOfChildren * 4200m;
+			childDeduction = (decimal)numberOfChildren * 4200m;
 		}
-		decimal num3 = GetIncomeThreshold(partnership);
-		decimal num4 = num;
+		decimal incomeThreshold = GetIncomeThreshold(partnership);
+		decimal deduction = childDeduction;
 		// The deduction shrinks by 200 per full 1000 of net income above the threshold and never
 		// goes below zero. For example, two children in 2024 give 8400. With a threshold of 17400
 		// and net income of 20500, floor(3.1) = 3, so 600 comes off, leaving 7800.
-		if (num2 > num3)
+		if (net > incomeThreshold)
 		{
-			num4 = Math.Max(num4 - Math.Floor((num2 - num3) / 1000m) * 200m, 0m);
+			deduction = Math.Max(deduction - Math.Floor((net - incomeThreshold) / 1000m) * 200m, 0m);
 		}
-		return num4;
+		return deduction;
 	}
 
 	public override decimal CalculateRelationshipDeduction(EnmDegreeOfRelationship relationship, bool isGift = false)
@@ -467,16 +467,16 @@ internal class StandardTaxCalculator : CantonTaxBase
 
 	public override decimal CalculatePayeeTax(EnmTaxKind taxKind, EnmTaxPayee payee, string municipality, decimal amount, EnmDegreeOfRelationship relationship, decimal previousAmount = 0m)
 	{
-		decimal num = 0m;
+		decimal tax = 0m;
 		// Only the canton share of gift or inheritance tax is computed here. Every other case
 		// returns zero.
 		if (!payee.HasFlag(EnmTaxPayee.Canton))
 		{
-			return num;
+			return tax;
 		}
 		if (!taxKind.HasFlag(EnmTaxKind.Gift) && !taxKind.HasFlag(EnmTaxKind.Heritage))
 		{
-			return num;
+			return tax;
 		}
 		decimal rate;
 		switch (relationship)
@@ -517,11 +517,11 @@ internal class StandardTaxCalculator : CantonTaxBase
 		}
 		else
 		{
-			decimal num2 = Math.Floor((amount + 1m) / 1000m) * 0.005m;
-			rate *= 1m + num2;
+			decimal rateIncrease = Math.Floor((amount + 1m) / 1000m) * 0.005m;
+			rate *= 1m + rateIncrease;
 		}
-		num += amount * rate;
-		return num;
+		tax += amount * rate;
+		return tax;
 	}
 
 	private decimal GetIncomeThreshold(EnmPartnership partnership)
