@@ -251,14 +251,14 @@ internal class CantonTaxCalculator : CantonTaxBase
         decimal result;
         // The property-gain rate depends only on the holding period in months; the other
         // parameters are ignored here.
-        decimal num = ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(months);
+        decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(months);
         if (rateOnly)
         {
-            result = num;
+            result = rate;
         }
         else
         {
-            result = num * amount;
+            result = rate * amount;
         }
 
         return result;
@@ -405,7 +405,7 @@ internal class CantonTaxCalculator : CantonTaxBase
 
     public override decimal CalculateTariffWithOption(EnmTariffIncomeAssets tariff, int maritalStatus, decimal valuation, int year, bool round = false)
     {
-        decimal num = 0.0m;
+        decimal tax = 0.0m;
         valuation = ApplyScaleRounding(valuation, EnmScaleType.Assets);
         if (valuation <= 0.0m)
         {
@@ -413,27 +413,27 @@ internal class CantonTaxCalculator : CantonTaxBase
         }
 
         BracketScale list = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
-        decimal num2 = valuation;
+        decimal remaining = valuation;
         // Progressive brackets: each X is a band width taxed at rate Y, and a zero-width bracket
         // takes the whole remainder. Example: bands 100 at 0.001 and 200 at 0.002, with value 250,
         // give 0.1 + 0.3.
         foreach (ScalePoint item in list.Brackets)
         {
-            if (num2 >= item.X && item.X > 0.0m)
+            if (remaining >= item.X && item.X > 0.0m)
             {
-                num += item.X * item.Y;
-                num2 -= item.X;
+                tax += item.X * item.Y;
+                remaining -= item.X;
                 continue;
             }
 
-            num += num2 * item.Y;
+            tax += remaining * item.Y;
             break;
         }
 
-        num = round
-            ? Math.Round(num / valuation, 7, MidpointRounding.AwayFromZero)
-            : Math.Round(num, 1, MidpointRounding.AwayFromZero);
-        return num;
+        tax = round
+            ? Math.Round(tax / valuation, 7, MidpointRounding.AwayFromZero)
+            : Math.Round(tax, 1, MidpointRounding.AwayFromZero);
+        return tax;
     }
 
     public override decimal CalculateTariffByCode(EnmTariffIncomeAssets tariff, int numPersons, decimal capital, string payoutParams, bool round = false)

@@ -22,11 +22,11 @@ internal static class OrdinaryTaxMapper
 {
 	internal static IncomeAssetCalculationParams BuildIncomeAssetParams(OrdinaryTaxParameter source, TaxPlaceDto taxPlaceDto)
 	{
-		decimal num = 0m;
-		decimal num2 = 0m;
+		decimal privateRentalIncome = 0m;
+		decimal sublettedIncome = 0m;
 		// This flag decides whether a second person is added to the calculation. The same flag
 		// also guards reading the second person's tax data further down.
-		bool flag = CommonLogic.IsSingleStatus(source.FamilyData.Partnership);
+		bool isPartnership = CommonLogic.IsSingleStatus(source.FamilyData.Partnership);
 		// The canton and municipality are resolved from the zip code and city for the tax year.
 		// This happens before any amounts are mapped, because the calculation parameters need
 		// them.
@@ -41,7 +41,7 @@ internal static class OrdinaryTaxMapper
 				Denomination = source.FamilyData.PersonLeading.Denomination
 			}
 		};
-		if (flag)
+		if (isPartnership)
 		{
 			incomeAssetCalculationParams.PersonSecond = new IncomeAssetPersonDetails
 			{
@@ -57,7 +57,7 @@ internal static class OrdinaryTaxMapper
 			// 65 and 66 add to MiscIncome rather than assign it, so this amount is kept.
 			incomeAssetCalculationParams.MiscIncome += ordinaryTaxData.OrdinaryTaxLeading.LossOfEarning;
 		}
-		if (flag && ordinaryTaxData.OrdinaryTaxSecond != null)
+		if (isPartnership && ordinaryTaxData.OrdinaryTaxSecond != null)
 		{
 			incomeAssetCalculationParams.PersonSecond = CreateIncomeAssetPersonDetails(source.TaxYear, ordinaryTaxData.OrdinaryTaxSecond);
 			incomeAssetCalculationParams.PersonSecond.Denomination = source.FamilyData.PersonSecond.Denomination;
@@ -80,10 +80,10 @@ internal static class OrdinaryTaxMapper
 			incomeAssetCalculationParams.MiscIncome = incomeAssetCalculationParams.MiscIncome + ordinaryTaxData.Incomes.Where((IncomeItemDto x) => x.IncomeType.Equals(SubsequentOrdinaryTaxationIncomeType.Compensation)).Sum((IncomeItemDto x) => x.Amount);
 			incomeAssetCalculationParams.IncomeCantonalOnlyRatedef = incomeAssetCalculationParams.IncomeCantonalOnlyRatedef + ordinaryTaxData.Incomes.Where((IncomeItemDto x) => x.IncomeType.Equals(SubsequentOrdinaryTaxationIncomeType.RatedefCantonal)).Sum((IncomeItemDto x) => x.Amount);
 			incomeAssetCalculationParams.IncomeFederalOnlyRatedef = incomeAssetCalculationParams.IncomeFederalOnlyRatedef + ordinaryTaxData.Incomes.Where((IncomeItemDto x) => x.IncomeType.Equals(SubsequentOrdinaryTaxationIncomeType.RatedefCantonal)).Sum((IncomeItemDto x) => x.Amount);
-			num2 = ordinaryTaxData.Incomes.Where((IncomeItemDto x) => x.IncomeType.Equals(SubsequentOrdinaryTaxationIncomeType.Subletted)).Sum((IncomeItemDto x) => x.Amount);
-			num = ordinaryTaxData.Incomes.Where((IncomeItemDto x) => x.IncomeType.Equals(SubsequentOrdinaryTaxationIncomeType.RealestatePrivate)).Sum((IncomeItemDto x) => x.Amount);
+			sublettedIncome = ordinaryTaxData.Incomes.Where((IncomeItemDto x) => x.IncomeType.Equals(SubsequentOrdinaryTaxationIncomeType.Subletted)).Sum((IncomeItemDto x) => x.Amount);
+			privateRentalIncome = ordinaryTaxData.Incomes.Where((IncomeItemDto x) => x.IncomeType.Equals(SubsequentOrdinaryTaxationIncomeType.RealestatePrivate)).Sum((IncomeItemDto x) => x.Amount);
 		}
-		decimal num3 = 0m;
+		decimal realEstateValue = 0m;
 		if (ordinaryTaxData.Assets != null && ordinaryTaxData.Assets.Any())
 		{
 			// Ordinary assets leave out real estate, bullion and both decrease types. Real estate
@@ -94,18 +94,18 @@ internal static class OrdinaryTaxMapper
 			// with a 20000 decrease gives Assets of 80000. The result can be negative if the
 			// decreases are larger.
 			incomeAssetCalculationParams.Assets = incomeAssetCalculationParams.Assets - ordinaryTaxData.Assets.Where((AssetItemDto x) => x.AssetType.Equals(SubsequentOrdinaryTaxationAssetType.Decrease) || x.AssetType.Equals(SubsequentOrdinaryTaxationAssetType.DecreaseSamePeriod)).Sum((AssetItemDto x) => x.Amount);
-			num3 = ordinaryTaxData.Assets.Where((AssetItemDto x) => x.AssetType.Equals(SubsequentOrdinaryTaxationAssetType.Realestate)).Sum((AssetItemDto x) => x.Amount);
+			realEstateValue = ordinaryTaxData.Assets.Where((AssetItemDto x) => x.AssetType.Equals(SubsequentOrdinaryTaxationAssetType.Realestate)).Sum((AssetItemDto x) => x.Amount);
 			incomeAssetCalculationParams.AssetsOnlyRatedef = ordinaryTaxData.Assets.Where((AssetItemDto x) => x.AssetType.Equals(SubsequentOrdinaryTaxationAssetType.Bullion)).Sum((AssetItemDto x) => x.Amount);
 		}
 		// All real estate is sent as one combined entry. Rental income is private plus sublet
 		// income, so 12000 and 3000 give a RentalIncome of 15000. No entry is created when every
 		// amount is zero.
-		if (num != decimal.Zero || num2 != decimal.Zero || num3 != decimal.Zero)
+		if (privateRentalIncome != decimal.Zero || sublettedIncome != decimal.Zero || realEstateValue != decimal.Zero)
 		{
 			IncomeAssetRealestate item = new IncomeAssetRealestate
 			{
-				RentalIncome = num + num2,
-				TaxableValue = num3
+				RentalIncome = privateRentalIncome + sublettedIncome,
+				TaxableValue = realEstateValue
 			};
 			if (item.RentalIncome != decimal.Zero || item.TaxableValue != decimal.Zero)
 			{

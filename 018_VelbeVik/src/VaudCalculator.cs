@@ -525,26 +525,26 @@ internal class VaudCalculator : CantonTaxBase
 
 	public override decimal CalculateIncomeTariffB(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipalityName, int numChildren)
 	{
-		decimal num = base.CalculateIncomeTariffB(tariff, numPersons, amount, municipalityName, numChildren);
-		decimal num2 = base.CalculateIncomeTariffA(tariff, numPersons, amount, municipalityName, numChildren);
+		decimal tariffB = base.CalculateIncomeTariffB(tariff, numPersons, amount, municipalityName, numChildren);
+		decimal tariffA = base.CalculateIncomeTariffA(tariff, numPersons, amount, municipalityName, numChildren);
 		// Tariffs A and B together are capped at 30% of the amount, shared out in proportion.
 		// Example: 40 + 20 against a cap of 30 gives B = 40/60 × 30 = 20.
-		if (!(num + num2 > 0.3m * amount))
+		if (!(tariffB + tariffA > 0.3m * amount))
 		{
-			return num;
+			return tariffB;
 		}
-		return num / (num + num2) * 0.3m * amount;
+		return tariffB / (tariffB + tariffA) * 0.3m * amount;
 	}
 
 	public override decimal CalculateIncomeTariffA(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipalityName, int numChildren)
 	{
-		decimal num = base.CalculateIncomeTariffB(tariff, numPersons, amount, municipalityName, numChildren);
-		decimal num2 = base.CalculateIncomeTariffA(tariff, numPersons, amount, municipalityName, numChildren);
-		if (!(num + num2 > 0.3m * amount))
+		decimal tariffB = base.CalculateIncomeTariffB(tariff, numPersons, amount, municipalityName, numChildren);
+		decimal tariffA = base.CalculateIncomeTariffA(tariff, numPersons, amount, municipalityName, numChildren);
+		if (!(tariffB + tariffA > 0.3m * amount))
 		{
-			return num2;
+			return tariffA;
 		}
-		return num2 / (num + num2) * 0.3m * amount;
+		return tariffA / (tariffB + tariffA) * 0.3m * amount;
 	}
 
 	public override decimal CalculateIncomeDeduction(TaxesIncomeParams parameters, TaxesIncomeResults results, decimal additionalIncome)
@@ -648,8 +648,8 @@ internal class VaudCalculator : CantonTaxBase
 	public override decimal CalculateIncomeTariffC(EnmTariffIncomeAssets tariff, int numPersons, decimal assets, string municipalityName, int numChildren)
 	{
 		// ekb is used when it is positive, otherwise ehf.
-		decimal num = ((CantonParams.WealthTaxRateAlt > 0m) ? CantonParams.WealthTaxRateAlt : CantonParams.NaturalPersonRate);
-		return CalculateTariffWithOption(tariff, numPersons, assets, numChildren, false) * num;
+		decimal rate = ((CantonParams.WealthTaxRateAlt > 0m) ? CantonParams.WealthTaxRateAlt : CantonParams.NaturalPersonRate);
+		return CalculateTariffWithOption(tariff, numPersons, assets, numChildren, false) * rate;
 	}
 
 	public override decimal CalculateIncomeTariffWithDenominationsByOption(EnmTariffIncomeAssets tariff, int numPersons, decimal amount, string municipalityName, EnmDenomination denomination, EnmDenomination denominationSpouse, int numChildren, string parishName = null, string parishNameSpouse = null)
@@ -718,7 +718,7 @@ internal class VaudCalculator : CantonTaxBase
 
 	public override decimal CalculateDeductionAmount(EnmDeductionKind kind, EnmPartnership partnership, int count, decimal amount1, decimal amount2, decimal amount3, decimal income = default(decimal), decimal amount5 = default(decimal))
 	{
-		decimal num = base.CalculateDeductionAmount(kind, partnership, count, amount1, amount2, amount3, income, amount5);
+		decimal deduction = base.CalculateDeductionAmount(kind, partnership, count, amount1, amount2, amount3, income, amount5);
 		if (kind == EnmDeductionKind.Personal && TaxYear >= 2009)
 		{
 			decimal step = (TaxYear >= 2023) ? 2100m : 2000m;
@@ -740,13 +740,13 @@ internal class VaudCalculator : CantonTaxBase
 			{
 				reduction = 0.0m;
 			}
-			num -= reduction;
-			if (num < 0m)
+			deduction -= reduction;
+			if (deduction < 0m)
 			{
-				num = default(decimal);
+				deduction = default(decimal);
 			}
 		}
-		return num;
+		return deduction;
 	}
 
 	public override DeductionInsurance CalculateInsuranceDeduction(EnmPartnership partnership, EnmWithSecondPillar secondPillar, bool unlimited, decimal amount1, decimal amount2, decimal amount3, decimal amount4, decimal interestsLimit, decimal amount6, decimal amount7, decimal count1, decimal count2, decimal count3)
@@ -988,13 +988,13 @@ internal class VaudCalculator : CantonTaxBase
 
 	public override decimal CalculateNamedAmount(string municipalityName, decimal amount, bool option1, bool option2)
 	{
-		decimal num = CalculateAdjustedAmount(amount, option1, option2);
+		decimal adjustedAmount = CalculateAdjustedAmount(amount, option1, option2);
 		MunicipalityData municipality = CantonData.FindByName(municipalityName);
 		if (municipality == null)
 		{
 			return 0.0m;
 		}
-		return num * municipality.TaxRates.MainShare;
+		return adjustedAmount * municipality.TaxRates.MainShare;
 	}
 
 	public override string FormatDefaultText(bool plain = false)
@@ -1053,17 +1053,17 @@ internal class VaudCalculator : CantonTaxBase
 
 	internal override AmountRange CalculateRealEstateTaxForEntryInternal(MunicipalityData municipality, TaxableEntityType entityType, RealEstateUsageType usageType, decimal value, decimal share, bool isEntry)
 	{
-		decimal num = GetTaxableValue(value, share);
-		if (num.Equals(decimal.Zero))
+		decimal taxableValue = GetTaxableValue(value, share);
+		if (taxableValue.Equals(decimal.Zero))
 		{
 			return new AmountRange(decimal.Zero, decimal.Zero);
 		}
-		decimal num2 = GetRealEstateEntryRate(entityType, usageType, municipality, isEntry);
+		decimal rate = GetRealEstateEntryRate(entityType, usageType, municipality, isEntry);
 		if (isEntry)
 		{
 			if (entityType.Equals(TaxableEntityType.CorporateEntity))
 			{
-				return new AmountRange(num * num2, num2);
+				return new AmountRange(taxableValue * rate, rate);
 			}
 		}
 		// On entry, only corporate entities are charged, so all other cases return zero.
@@ -1071,6 +1071,6 @@ internal class VaudCalculator : CantonTaxBase
 		{
 			return new AmountRange(decimal.Zero, decimal.Zero);
 		}
-		return new AmountRange(num * num2, num2);
+		return new AmountRange(taxableValue * rate, rate);
 	}
 }

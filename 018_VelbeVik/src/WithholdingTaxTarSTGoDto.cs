@@ -178,28 +178,28 @@ public sealed class WithholdingTaxTarSTGoDto : IMessage<WithholdingTaxTarSTGoDto
 	[GeneratedCode("protoc", null)]
 	public override int GetHashCode()
 	{
-		int num = 1;
+		int hash = 1;
 		if (TaxableAmountFrom != 0.0)
 		{
-			num ^= ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(TaxableAmountFrom);
+			hash ^= ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(TaxableAmountFrom);
 		}
 		if (TariffStep != 0.0)
 		{
-			num ^= ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(TariffStep);
+			hash ^= ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(TariffStep);
 		}
 		if (MinimalTaxAmount != 0.0)
 		{
-			num ^= ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(MinimalTaxAmount);
+			hash ^= ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(MinimalTaxAmount);
 		}
 		if (TaxRate != 0.0)
 		{
-			num ^= ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(TaxRate);
+			hash ^= ProtobufEqualityComparers.BitwiseDoubleEqualityComparer.GetHashCode(TaxRate);
 		}
 		if (_unknownFields != null)
 		{
-			num ^= _unknownFields.GetHashCode();
+			hash ^= _unknownFields.GetHashCode();
 		}
-		return num;
+		return hash;
 	}
 
 	[DebuggerNonUserCode]
@@ -250,28 +250,28 @@ public sealed class WithholdingTaxTarSTGoDto : IMessage<WithholdingTaxTarSTGoDto
 	[GeneratedCode("protoc", null)]
 	public int CalculateSize()
 	{
-		int num = 0;
+		int size = 0;
 		if (TaxableAmountFrom != 0.0)
 		{
-			num += 9;
+			size += 9;
 		}
 		if (TariffStep != 0.0)
 		{
-			num += 9;
+			size += 9;
 		}
 		if (MinimalTaxAmount != 0.0)
 		{
-			num += 9;
+			size += 9;
 		}
 		if (TaxRate != 0.0)
 		{
-			num += 9;
+			size += 9;
 		}
 		if (_unknownFields != null)
 		{
-			num += _unknownFields.CalculateSize();
+			size += _unknownFields.CalculateSize();
 		}
-		return num;
+		return size;
 	}
 
 	[DebuggerNonUserCode]
