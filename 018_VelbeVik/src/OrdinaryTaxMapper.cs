@@ -26,7 +26,7 @@ internal static class OrdinaryTaxMapper
 		decimal sublettedIncome = 0m;
 		// This flag decides whether a second person is added to the calculation. The same flag
 		// also guards reading the second person's tax data further down.
-		bool isPartnership = CommonLogic.IsSingleStatus(source.FamilyData.Partnership);
+		bool isPartnership = CommonLogic.IsPartnershipStatus(source.FamilyData.Partnership);
 		// The canton and municipality are resolved from the zip code and city for the tax year.
 		// This happens before any amounts are mapped, because the calculation parameters need
 		// them.

@@ -131,7 +131,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
 
             result.FutureDevelopmentResult.GrossWagesAndSocialDeductionsLeading = GetGrossWagesAndSocialDeductionsResult(annualGrossWagesLeadingNotNull, hasThirteenthMonthsWagesLeadingNotNull, percentageOfSocialDeductionsLeading);
 
-            bool isPartnership = CommonLogic.IsSingleStatus(parameter.FamilyData.Partnership);
+            bool isPartnership = CommonLogic.IsPartnershipStatus(parameter.FamilyData.Partnership);
             var annualGrossWagesSecondNotNull = 0M;
             var hasThirteenthMonthsWagesSecondNotNull = false;
             decimal percentageOfSocialDeductionsSecond = DefaultPercentageOfSocialDeductions;

@@ -54,7 +54,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
                 SocialDeduction = socialDeduction,
             };
 
-            if (CommonLogic.IsSingleStatus(parameter.Partnership))
+            if (CommonLogic.IsPartnershipStatus(parameter.Partnership))
             {
                 result.Amount = parameter.AssetsLimit.AmountMarried;
             }

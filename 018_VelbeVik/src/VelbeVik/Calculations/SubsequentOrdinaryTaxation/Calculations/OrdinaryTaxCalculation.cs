@@ -61,7 +61,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
             CommonLogic.ValidateFamilyData(parameter.FamilyData);
 
             // calculate incomes and assets and get further data
-            var partnership = CommonLogic.IsSingleStatus(parameter.FamilyData.Partnership);
+            var partnership = CommonLogic.IsPartnershipStatus(parameter.FamilyData.Partnership);
 
             CommonLogic.ValidateWorkAndResidencePlaces(parameter.FamilyData, partnership);
 

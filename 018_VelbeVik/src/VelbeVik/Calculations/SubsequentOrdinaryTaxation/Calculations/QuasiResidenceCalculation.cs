@@ -66,7 +66,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
                 throw new InconsistentDataException(nameof(parameter.FamilyData) + " is null");
             }
 
-            var partnership = CommonLogic.IsSingleStatus(parameter.FamilyData.Partnership);
+            var partnership = CommonLogic.IsPartnershipStatus(parameter.FamilyData.Partnership);
 
             if (parameter.QuasiResidenceData.IncomesSwitzerlandChfLeading != null)
             {

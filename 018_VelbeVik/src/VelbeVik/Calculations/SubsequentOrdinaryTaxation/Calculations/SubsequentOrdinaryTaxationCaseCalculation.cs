@@ -51,7 +51,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
 
             // This flag is true when the partnership counts as single status; the second person's
             // relevance is computed only in that case.
-            bool partnership = CommonLogic.IsSingleStatus(parameter.FamilyData.Partnership);
+            bool partnership = CommonLogic.IsPartnershipStatus(parameter.FamilyData.Partnership);
 
             var result = new SubsequentOrdinaryTaxationCaseResult
             {

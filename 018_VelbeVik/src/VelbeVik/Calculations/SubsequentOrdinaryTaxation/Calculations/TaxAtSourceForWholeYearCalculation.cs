@@ -100,7 +100,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
             // lookup must use it, while period splitting uses parameter.TaxYear.
             int yearForTaxesWithholdingTaxData = CommonLogic.GetYearForLookingUpTaxDataTaxesWithholding(parameter.TaxYear);
 
-            bool hasPartnership = CommonLogic.IsSingleStatus(parameter.FamilyData.Partnership);
+            bool hasPartnership = CommonLogic.IsPartnershipStatus(parameter.FamilyData.Partnership);
             CommonLogic.ValidateWorkAndResidencePlaces(parameter.FamilyData, hasPartnership);
 
             var taxPlaces = new TaxPlaces();

@@ -44,7 +44,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Logic
             return result;
         }
 
-        internal static bool IsSingleStatus(EnmPartnership partnership)
+        internal static bool IsPartnershipStatus(EnmPartnership partnership)
         {
             // True only for M or R.
             return partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership;
@@ -57,9 +57,9 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Logic
                 throw new InconsistentDataException("No leading person available");
             }
 
-            // A second person is required only when IsSingleStatus returns true. For all other
+            // A second person is required only when IsPartnershipStatus returns true. For all other
             // values the check ends here.
-            if (!IsSingleStatus(familyData.Partnership))
+            if (!IsPartnershipStatus(familyData.Partnership))
             {
                 return;
             }
