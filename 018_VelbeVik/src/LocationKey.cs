@@ -59,16 +59,16 @@ internal class LocationKey
         // name case hash alike.
         int hashCode = this.Number.GetHashCode() ^ this.Code.GetHashCode();
         string name = this.Name;
-        int num;
+        int nameHash;
         if (name == null)
         {
             // A fixed value stands in for a null name so null names still hash consistently.
-            num = 535484652;
+            nameHash = 535484652;
         }
         else
         {
-            num = StringComparer.InvariantCultureIgnoreCase.GetHashCode(name);
+            nameHash = StringComparer.InvariantCultureIgnoreCase.GetHashCode(name);
         }
-        return hashCode ^ num;
+        return hashCode ^ nameHash;
     }
 }

@@ -413,7 +413,7 @@ namespace VelbeVik
         /// </summary>
         public TaxesProvidenceCapitalResults TaxesProvidenceCapitalTas(TaxesProvidenceCapitalParams taxParams)
         {
-            var tmp = new TaxesProvidenceCapitalTaxAtSourceParams()
+            var taxAtSourceParams = new TaxesProvidenceCapitalTaxAtSourceParams()
             {
                 CapitalCanton = taxParams.CapitalCanton,
                 CapitalFederation = taxParams.CapitalFederation,
@@ -427,7 +427,7 @@ namespace VelbeVik
                 Year = taxParams.Year
             };
 
-            return TaxesProvidenceCapitalTas(tmp);
+            return TaxesProvidenceCapitalTas(taxAtSourceParams);
         }
 
         public TaxesLiquidationBenefitResults TaxesLiquidationBenefit(TaxesLiquidationBenefitParams taxParams)

@@ -226,9 +226,9 @@ namespace VelbeVik
                     hasChildren = numberOfOwnChildren > 0;
                     // Children shared with the other person always count as children. When the
                     // taxpayer has no own children, being main earner is still decided as follows.
-                    var flag = numberOfChildrenTogether > 0;
+                    var hasChildrenTogether = numberOfChildrenTogether > 0;
                     isMainEarner = hasChildren;
-                    if (flag)
+                    if (hasChildrenTogether)
                     {
                         // With shared children and no own children, the taxpayer is main earner
                         // when their income is not lower than that of the other person.

@@ -94,9 +94,9 @@ namespace VelbeVik.Calculations
                 decimal sonstigeEinkuenfteRecv = source.Sum((PeriodicPaymentPerson n) => n.PeriodTotalAdditionalNetIncome);
                 source = relevantPersonPayments;
                 var relevantPersonPayTotaleSumme = source.Sum((PeriodicPaymentPerson n) => ((PeriodicPayment)n).PeriodTotalAmount);
-                var list2 = VelbeVik.Calculations.MaintenancePayment.Logic.PeriodicPaymentLogic.GetRelevantChildrenPayments(year, listenChildren);
-                var nonRelevantForReceiverChildrenPayment = list2.Where((PeriodicPaymentChild n) => !n.IsTaxRelevantForReceiver).Sum((PeriodicPaymentChild n) => ((PeriodicPayment)n).PeriodTotalAmount);
-                var relevantForReceiverChildPayment = list2.Where((PeriodicPaymentChild n) => n.IsTaxRelevantForReceiver).Sum((PeriodicPaymentChild n) => ((PeriodicPayment)n).PeriodTotalAmount);
+                var relevantChildPayments = VelbeVik.Calculations.MaintenancePayment.Logic.PeriodicPaymentLogic.GetRelevantChildrenPayments(year, listenChildren);
+                var nonRelevantForReceiverChildrenPayment = relevantChildPayments.Where((PeriodicPaymentChild n) => !n.IsTaxRelevantForReceiver).Sum((PeriodicPaymentChild n) => ((PeriodicPayment)n).PeriodTotalAmount);
+                var relevantForReceiverChildPayment = relevantChildPayments.Where((PeriodicPaymentChild n) => n.IsTaxRelevantForReceiver).Sum((PeriodicPaymentChild n) => ((PeriodicPayment)n).PeriodTotalAmount);
                 // Only child payments that are tax relevant for the receiver are added to the
                 // amount that is grossed up.
                 var personChildPaymentNotificationValue = relevantPersonPayTotaleSumme + relevantForReceiverChildPayment;
@@ -155,7 +155,7 @@ namespace VelbeVik.Calculations
                     TaxBurdenWithoutChildren = taxDataResult.TaxesTotal - totalProzent
                 };
                 personTaxesResult.AfterMaintenancePaymentsTaxes.Add(afterMaintenancePaymentsTaxDataResult);
-                foreach (PeriodicPaymentChild chHelpcontainer in list2)
+                foreach (PeriodicPaymentChild chHelpcontainer in relevantChildPayments)
                 {
                     // Child payments that are not tax relevant for the receiver carry zero tax but
                     // still get part payments.
