@@ -143,12 +143,12 @@ internal class ProfitCapitalCalculator
 	/// </summary>
 	private static void CalculateBeforeTaxes(ProfitCapitalDomicileResult domicileResult, ProfitCapitalDomicile domicile, ProfitCapitalVariant variant, ProfitCapitalDetailBuilder detailBuilder, ProfitCapitalTaxableCalculator taxableCalculator, TaxPayerHolder taxPayerHolder)
 	{
-		decimal num;
-		decimal num2;
+		decimal taxableProfitCantonRegular;
+		decimal taxableProfitSpecialRateCanton;
 		domicileResult.DetailResult = detailBuilder.GetDetailResult(domicile, variant.Year);
-		domicileResult.TaxesResult = GetTaxesBeforeTaxes(variant, domicile, taxPayerHolder.TaxPayer, taxPayerHolder.TaxPayerResult, domicileResult, out num, out num2);
+		domicileResult.TaxesResult = GetTaxesBeforeTaxes(variant, domicile, taxPayerHolder.TaxPayer, taxPayerHolder.TaxPayerResult, domicileResult, out taxableProfitCantonRegular, out taxableProfitSpecialRateCanton);
 		domicileResult.DetailResult = detailBuilder.ApplyTaxProvisions(domicile, domicileResult.TaxesResult, domicileResult.DetailResult);
-		domicileResult.TaxableValueResult = taxableCalculator.CalculateTaxableValuesFromDetail(domicile, domicileResult.DetailResult, variant, num, num2);
+		domicileResult.TaxableValueResult = taxableCalculator.CalculateTaxableValuesFromDetail(domicile, domicileResult.DetailResult, variant, taxableProfitCantonRegular, taxableProfitSpecialRateCanton);
 		domicileResult.TaxableValueResult.ParticipationRateFederation = domicileResult.TaxesResult.ParticipationDeductionFederationRate;
 		domicileResult.TaxableValueResult.ParticipationRateCanton = domicileResult.TaxesResult.ParticipationDeductionCantonRate;
 		domicileResult.TaxableValueResult.ParticipationRateCapital = domicileResult.TaxesResult.ParticipationDeductionCapitalRate;
@@ -188,11 +188,11 @@ internal class ProfitCapitalCalculator
 		return taxesResult;
 	}
 
-	private static ProfitCapitalTaxesResult GetTaxesBeforeTaxes(ProfitCapitalVariant variant, ProfitCapitalDomicile domicile, ProfitCapitalTaxPayer taxPayer, ProfitCapitalTaxPayerResult taxPayerResult, ProfitCapitalDomicileResult domicileResult, out decimal firstValue, out decimal secondValue)
+	private static ProfitCapitalTaxesResult GetTaxesBeforeTaxes(ProfitCapitalVariant variant, ProfitCapitalDomicile domicile, ProfitCapitalTaxPayer taxPayer, ProfitCapitalTaxPayerResult taxPayerResult, ProfitCapitalDomicileResult domicileResult, out decimal taxableProfitCantonRegular, out decimal taxableProfitSpecialRateCanton)
 	{
 		// The dividend defaults to the profit appropriation from the details when no next-year
 		// dividend was entered. Unset rate-determining values are passed as zero here, while the
 		// after-tax call falls back to computed values instead.
-		return TaxWrapper.Instance.GetTaxesLegalBodiesBeforeTaxes(variant.Year, domicile.DomicileData.Canton, domicile.DomicileData.Municipality, taxPayerResult.LegalFormType, domicileResult.DetailResult.BeforeTaxesFederalTotal, domicileResult.DetailResult.BeforeTaxesCantonTotal, domicile.ProfitCapitalDetails.ProfitRealestatesFederation, domicile.ProfitCapitalDetails.ProfitRealestatesCanton, domicile.ProfitCapitalDetails.CapitalRealestates, domicileResult.DetailResult.BeforeTaxesCapitalTotal, domicile.ProfitCapitalDetails.NetParticipationFederation, domicile.ProfitCapitalDetails.NetParticipationCanton, domicile.ProfitCapitalDetails.NetParticipationCapital, domicile.ProfitCapitalTaxableValues.ProportionalCapital, domicile.ProfitCapitalTaxableValues.DividendNextYear ?? domicile.ProfitCapitalDetails.ProfitAppropriation, decimal.Zero, true, domicile.ProfitCapitalTaxableValues.RatedefProfitFederation.GetValueOrDefault(), domicile.ProfitCapitalTaxableValues.RatedefProfitCanton.GetValueOrDefault(), domicile.ProfitCapitalTaxableValues.RatedefProfitCantonRegular.GetValueOrDefault(), domicile.ProfitCapitalTaxableValues.RatedefCapital.GetValueOrDefault(), domicileResult.PeriodLength, domicile.ProfitCapitalTaxableValues.RealEstatesValue, decimal.Zero, decimal.Zero, decimal.Zero, domicile.ProfitCapitalDetails.CapitalPaidIn, domicile.ProfitCapitalDetails.ProfitSpecialRateCanton, taxPayer.IsIdealPurpose, out firstValue, out secondValue);
+		return TaxWrapper.Instance.GetTaxesLegalBodiesBeforeTaxes(variant.Year, domicile.DomicileData.Canton, domicile.DomicileData.Municipality, taxPayerResult.LegalFormType, domicileResult.DetailResult.BeforeTaxesFederalTotal, domicileResult.DetailResult.BeforeTaxesCantonTotal, domicile.ProfitCapitalDetails.ProfitRealestatesFederation, domicile.ProfitCapitalDetails.ProfitRealestatesCanton, domicile.ProfitCapitalDetails.CapitalRealestates, domicileResult.DetailResult.BeforeTaxesCapitalTotal, domicile.ProfitCapitalDetails.NetParticipationFederation, domicile.ProfitCapitalDetails.NetParticipationCanton, domicile.ProfitCapitalDetails.NetParticipationCapital, domicile.ProfitCapitalTaxableValues.ProportionalCapital, domicile.ProfitCapitalTaxableValues.DividendNextYear ?? domicile.ProfitCapitalDetails.ProfitAppropriation, decimal.Zero, true, domicile.ProfitCapitalTaxableValues.RatedefProfitFederation.GetValueOrDefault(), domicile.ProfitCapitalTaxableValues.RatedefProfitCanton.GetValueOrDefault(), domicile.ProfitCapitalTaxableValues.RatedefProfitCantonRegular.GetValueOrDefault(), domicile.ProfitCapitalTaxableValues.RatedefCapital.GetValueOrDefault(), domicileResult.PeriodLength, domicile.ProfitCapitalTaxableValues.RealEstatesValue, decimal.Zero, decimal.Zero, decimal.Zero, domicile.ProfitCapitalDetails.CapitalPaidIn, domicile.ProfitCapitalDetails.ProfitSpecialRateCanton, taxPayer.IsIdealPurpose, out taxableProfitCantonRegular, out taxableProfitSpecialRateCanton);
 	}
 }

@@ -33,10 +33,10 @@ internal partial class RepartitionIncomeCalculator
 		result.RepartitionIncome.PriviledgedDividendsCantonal = domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends.Value;
 		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> priviledgedAssetsFederal = collection2.Where(participation.IsParticipationAtLeastMinimum).ToList();
 		result.RepartitionIncome.PriviledgedDividendsFederal = priviledgedAssetsFederal.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeForSum(_));
-		decimal num = collection.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeForTotal(_));
+		decimal securitiesYieldTotal = collection.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeForTotal(_));
 		// Cantonal securities yield is the total of non-business primary assets minus the
 		// privileged dividends. Example: a total of 10000 with 3000 privileged leaves 7000.
-		domicileResult.DetailResult.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividends = num - domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends;
+		domicileResult.DetailResult.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividends = securitiesYieldTotal - domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends;
 		result.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividendsCantonal = domicileResult.DetailResult.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividends.Value;
 		// The part-rate procedure must be set on the other domiciles before the federal yield is
 		// derived and before their deductions are applied further down.
@@ -44,7 +44,7 @@ internal partial class RepartitionIncomeCalculator
 		// The federal figure uses the same total but subtracts the federal privileged amount,
 		// which rests on the looser minimum-participation test rather than the cantonal
 		// thresholds.
-		result.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividendsFederal = num - result.RepartitionIncome.PriviledgedDividendsFederal;
+		result.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividendsFederal = securitiesYieldTotal - result.RepartitionIncome.PriviledgedDividendsFederal;
 		domicileResult.DetailResult.RepartitionIncome.AssetManagementCosts = AssetsResults.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetCostsCanton(_));
 		result.RepartitionIncome.AssetManagementCostsCantonal = domicileResult.DetailResult.RepartitionIncome.AssetManagementCosts.Value;
 		result.RepartitionIncome.AssetManagementCostsFederal = AssetsResults.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetCostsFederalOrZero(_));
@@ -95,24 +95,24 @@ internal partial class RepartitionIncomeCalculator
 					decimal possessionDurationFactor = LorroTia.SelneRel.TaxCalculation.Calculations.Common.FinancialCalculator.GetPossessionDurationFactor(taxYear, key.DomicileData.Canton, key.StartDate, key.EndDate, startYear, endYear);
 					assets *= possessionDurationFactor;
 				}
-				decimal num2 = assets * businessResult.RateOfReturnOnEquity;
+				decimal equityYield = assets * businessResult.RateOfReturnOnEquity;
 				// A negative yield is floored at zero, so a business never lowers the equity
 				// yield.
-				value.DetailResult.RepartitionIncome.YieldEquityCapital += Math.Max(0m, num2);
+				value.DetailResult.RepartitionIncome.YieldEquityCapital += Math.Max(0m, equityYield);
 			}
 			// The cantonal total picks up the domicile's whole accumulated equity yield. This
 			// value is still being added to here.
 			result.RepartitionIncome.YieldEquityCapitalCantonal += value.DetailResult.RepartitionIncome.YieldEquityCapital;
 			IncomeDomicileRepartitionIncomeResult repartitionIncome = value.DetailResult.RepartitionIncome;
 			// Missing amounts count as zero, so a domicile with no assets still gets a net yield.
-			decimal num4 = repartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividends.GetValueOrDefault();
-			decimal num5 = repartitionIncome.PriviledgedDividends.GetValueOrDefault();
-			decimal num7 = repartitionIncome.AssetManagementCosts.GetValueOrDefault();
-			decimal num9 = repartitionIncome.UndistributedInheritances.GetValueOrDefault();
-			decimal num11 = repartitionIncome.OtherYieldAssets.GetValueOrDefault();
+			decimal securitiesYield = repartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividends.GetValueOrDefault();
+			decimal privilegedDividends = repartitionIncome.PriviledgedDividends.GetValueOrDefault();
+			decimal assetManagementCosts = repartitionIncome.AssetManagementCosts.GetValueOrDefault();
+			decimal undistributedInheritances = repartitionIncome.UndistributedInheritances.GetValueOrDefault();
+			decimal otherYieldAssets = repartitionIncome.OtherYieldAssets.GetValueOrDefault();
 			// Net yield adds costs and deductions rather than subtracting them, so those amounts
 			// are expected to be stored with their sign already applied.
-			repartitionIncome.NetYieldMovableAssets = num4 + num5 + num7 + num9 + num11 + repartitionIncome.FurtherObjectRelatedDeductions + repartitionIncome.YieldEquityCapital;
+			repartitionIncome.NetYieldMovableAssets = securitiesYield + privilegedDividends + assetManagementCosts + undistributedInheritances + otherYieldAssets + repartitionIncome.FurtherObjectRelatedDeductions + repartitionIncome.YieldEquityCapital;
 			result.RepartitionIncome.NetYieldMovableAssetsCantonal += value.DetailResult.RepartitionIncome.NetYieldMovableAssets;
 		}
 		// The federal net yield leaves out the return on business equity, while the cantonal sum

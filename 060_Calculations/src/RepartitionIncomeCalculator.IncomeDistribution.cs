@@ -202,11 +202,11 @@ internal partial class RepartitionIncomeCalculator
       taxPayerResult.RepartitionIncome.DividendsOnBusinessAssetPriviledgedCantonal += incomeDomicileResult.DetailResult.RepartitionIncome.DividendsOnBusinessAssetPriviledged;
       if (DelegateCache.DetailAssetDecimalSelector11 == null)
         DelegateCache.DetailAssetDecimalSelector11 = new Func<IncomeDetailAsset, Decimal>(DelegateCache.Instance.GetAssetIncomeSecond);
-      Decimal num4 = list.Where<IncomeDetailAsset>(new Func<IncomeDetailAsset, bool>(context.MeetsParticipationFloor)).Sum<IncomeDetailAsset>(DelegateCache.DetailAssetDecimalSelector11);
+      Decimal privilegedDividendsFederal = list.Where<IncomeDetailAsset>(new Func<IncomeDetailAsset, bool>(context.MeetsParticipationFloor)).Sum<IncomeDetailAsset>(DelegateCache.DetailAssetDecimalSelector11);
       // Federal qualifying dividends are collected only for domiciles without a country. Foreign
       // domiciles still add to the cantonal dividend totals.
       if (!key.DomicileData.Country.HasValue)
-        taxPayerResult.RepartitionIncome.DividendsOnBusinessAssetPriviledgedFederal += num4;
+        taxPayerResult.RepartitionIncome.DividendsOnBusinessAssetPriviledgedFederal += privilegedDividendsFederal;
       if (DelegateCache.DetailAssetDecimalSelector12 == null)
         DelegateCache.DetailAssetDecimalSelector12 = new Func<IncomeDetailAsset, Decimal>(DelegateCache.Instance.GetAssetIncomeThird);
       // The non-privileged part is the total from the third selector minus the privileged part.
@@ -218,10 +218,10 @@ internal partial class RepartitionIncomeCalculator
       {
         if (DelegateCache.DetailAssetDecimalSelector13 == null)
           DelegateCache.DetailAssetDecimalSelector13 = new Func<IncomeDetailAsset, Decimal>(DelegateCache.Instance.GetAssetIncomeFourth);
-        // The federal non-privileged part subtracts num4, the federal privileged sum from the
+        // The federal non-privileged part subtracts privilegedDividendsFederal, the federal privileged sum from the
         // floor test, not the cantonal privileged value. Both sides of the subtraction must stay
         // on the federal basis.
-        taxPayerResult.RepartitionIncome.DividendsOnBusinessAssetNonPriviledgedFederal += list.Sum<IncomeDetailAsset>(DelegateCache.DetailAssetDecimalSelector13) - num4;
+        taxPayerResult.RepartitionIncome.DividendsOnBusinessAssetNonPriviledgedFederal += list.Sum<IncomeDetailAsset>(DelegateCache.DetailAssetDecimalSelector13) - privilegedDividendsFederal;
       }
       // The per-domicile business figure sums the two profit groups, the real-estate gain and both
       // dividend parts, with no clamping.
@@ -240,20 +240,20 @@ internal partial class RepartitionIncomeCalculator
       // NetIncomeLeading, NetIncomeSecond and OccupationalExpensesTotalCanton are set above only
       // on domicileResult. For other domiciles they keep whatever they held before, and null
       // counts as zero.
-      Decimal num5 = nullable1.GetValueOrDefault();
+      Decimal netIncomeLeading = nullable1.GetValueOrDefault();
       nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.NetIncomeSecond;
-      Decimal num7 = num5 + nullable1.GetValueOrDefault();
+      Decimal netIncomeBoth = netIncomeLeading + nullable1.GetValueOrDefault();
       nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.OccupationalExpensesTotalCanton;
-      Decimal num9 = num7 + nullable1.GetValueOrDefault();
+      Decimal withOccupationalExpenses = netIncomeBoth + nullable1.GetValueOrDefault();
       nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.PensionsTotal;
-      Decimal num11 = num9 + nullable1.GetValueOrDefault();
+      Decimal withPensions = withOccupationalExpenses + nullable1.GetValueOrDefault();
       nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.Alimony;
-      Decimal num13 = num11 + nullable1.GetValueOrDefault();
+      Decimal withAlimony = withPensions + nullable1.GetValueOrDefault();
       nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.OtherIncome;
-      Decimal num15 = num13 + nullable1.GetValueOrDefault();
+      Decimal gainfulEmploymentTotal = withAlimony + nullable1.GetValueOrDefault();
       // Only the employment part is clamped at zero per domicile. The earned-income total on the
       // next line is not clamped, so negative business profits can make it negative.
-      incomeDomicileResult.DetailResult.RepartitionIncome.GainfulEmploymentTotal = Math.Max(Decimal.Zero, num15);
+      incomeDomicileResult.DetailResult.RepartitionIncome.GainfulEmploymentTotal = Math.Max(Decimal.Zero, gainfulEmploymentTotal);
       incomeDomicileResult.DetailResult.RepartitionIncome.EarnedIncomeTotal = incomeDomicileResult.DetailResult.RepartitionIncome.GainfulEmploymentTotal + incomeDomicileResult.DetailResult.RepartitionIncome.ProfitBusinessDebtInterestsExcludedWithParticipations + incomeDomicileResult.DetailResult.RepartitionIncome.SecondPillarBuyIn + incomeDomicileResult.DetailResult.RepartitionIncome.ThirdPillarContribution;
     }
 

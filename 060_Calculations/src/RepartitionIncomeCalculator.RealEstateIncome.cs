@@ -33,24 +33,24 @@ internal partial class RepartitionIncomeCalculator
             decimal realEstateNotionalRentalValueFederal = repartitionIncome.RealEstateNotionalRentalValueFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
             Func<DetailRealEstateResult, decimal> selector = v => v.NotionalRentalValueFederal.GetValueOrDefault();
-            decimal num1 = realEstateResults.Sum(selector);
-            repartitionIncome.RealEstateNotionalRentalValueFederal = realEstateNotionalRentalValueFederal + num1;
+            decimal notionalRentalValueFederalSum = realEstateResults.Sum(selector);
+            repartitionIncome.RealEstateNotionalRentalValueFederal = realEstateNotionalRentalValueFederal + notionalRentalValueFederalSum;
             incomeDomicileRepartitionIncomeResult.RealEstateRentalIncome = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.RentalIncomeCanton);
             incomeTaxPayerResult.RepartitionIncome.RealEstateRentalIncomeCantonal += incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateRentalIncome;
             IncomeTaxPayerRepartitionIncomeResult repartitionIncome1 = incomeTaxPayerResult.RepartitionIncome;
             decimal rentalIncomeFederal = repartitionIncome1.RealEstateRentalIncomeFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults1 = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
             Func<DetailRealEstateResult, decimal> func1 = v => v.RentalIncomeFederal.GetValueOrDefault();
-            decimal num2 = realEstateResults1.Sum(func1);
-            repartitionIncome1.RealEstateRentalIncomeFederal = rentalIncomeFederal + num2;
+            decimal rentalIncomeFederalSum = realEstateResults1.Sum(func1);
+            repartitionIncome1.RealEstateRentalIncomeFederal = rentalIncomeFederal + rentalIncomeFederalSum;
             incomeDomicileRepartitionIncomeResult.RealEstateMaintenance = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.ExpensesCanton);
             incomeTaxPayerResult.RepartitionIncome.RealEstateMaintenanceCantonal += incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateMaintenance;
             IncomeTaxPayerRepartitionIncomeResult repartitionIncome2 = incomeTaxPayerResult.RepartitionIncome;
             decimal maintenanceFederal = repartitionIncome2.RealEstateMaintenanceFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults2 = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
             Func<DetailRealEstateResult, decimal> func2 = v => v.ExpensesFederal.GetValueOrDefault();
-            decimal num3 = realEstateResults2.Sum(func2);
-            repartitionIncome2.RealEstateMaintenanceFederal = maintenanceFederal + num3;
+            decimal maintenanceFederalSum = realEstateResults2.Sum(func2);
+            repartitionIncome2.RealEstateMaintenanceFederal = maintenanceFederal + maintenanceFederalSum;
             // Maintenance is added, not subtracted: the expenses are stored as negative amounts. Example:
             // 12000 notional value, 6000 rent and -3000 maintenance give 15000.
             incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateIncomeNet = incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateNotionalRentalValue + incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateRentalIncome + incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateMaintenance;
