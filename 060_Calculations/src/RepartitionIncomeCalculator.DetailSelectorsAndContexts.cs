@@ -613,7 +613,7 @@ internal partial class RepartitionIncomeCalculator
 		}
 	}
 
-	private sealed partial class DomicileContext2
+	private sealed partial class DomicileParticipationContext
 	{
 		public IEnumerable<int> PrimaryResultIds;
 

@@ -7,7 +7,7 @@ using LorroTia.SelneRel.TaxCalculation.Wrapper;
 
 partial class RepartitionIncomeCalculator
 {
-    private sealed partial class DomicileContext2
+    private sealed partial class DomicileParticipationContext
     {
         internal bool MatchesParticipationAndValue(IncomeDetailAsset asset)
         {

@@ -102,7 +102,7 @@ internal partial class RepartitionIncomeCalculator
     {
       // A fresh context per domicile carries the id lists and thresholds that the predicates below
       // read.
-      DomicileContext2 context = new DomicileContext2();
+      DomicileParticipationContext context = new DomicileParticipationContext();
       IncomeDomicile key = keyValuePair.Key;
       IncomeDomicileResult incomeDomicileResult = keyValuePair.Value;
       // Pensions and other income are collected only for the main tax domicile and for domiciles
