@@ -44,9 +44,9 @@ internal class CodeFilter
 /// <summary>
 /// Validity of a dated tax data element: "von"/"bis" years, both inclusive, or a single "jahr".
 /// </summary>
-internal static class VgroVerify
+internal static class TaxDataValidity
 {
-    public static bool VerifyGde(System.Xml.Linq.XElement element, short year)
+    public static bool IsValidInYear(System.Xml.Linq.XElement element, short year)
     {
         var single = (int?)element.Attribute("jahr");
         if (single.HasValue)

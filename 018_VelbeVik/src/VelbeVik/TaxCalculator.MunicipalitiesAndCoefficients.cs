@@ -76,7 +76,7 @@ namespace VelbeVik
                 {
                     var muns = xKanton.Elements("Gemeinden")
                         .Elements("Gde")
-                        .Where(x => VgroVerify.VerifyGde(x, (short)year));
+                        .Where(x => TaxDataValidity.IsValidInYear(x, (short)year));
                     foreach (var xGemMut in muns)
                     {
                         var fsoNr = (int)xGemMut.Attribute("bfs");
@@ -110,7 +110,7 @@ namespace VelbeVik
             var xMunicipality = TaxDataRoot.Elements("Kanton")
                 .Elements("Gemeinden")
                 .Elements("Gde")
-                .FirstOrDefault(x => (int)x.Attribute("bfs") == fsoNumber && VgroVerify.VerifyGde(x, (short)year));
+                .FirstOrDefault(x => (int)x.Attribute("bfs") == fsoNumber && TaxDataValidity.IsValidInYear(x, (short)year));
             if (xMunicipality == null)
                 return null;
 
@@ -130,7 +130,7 @@ namespace VelbeVik
             var xCanton = TaxDataRoot.Elements("Kanton")
                 .FirstOrDefault(x => x.Elements("Gemeinden")
                     .Elements("Gde")
-                    .Any(g => (int)g.Attribute("bfs") == fsoNumber && VgroVerify.VerifyGde(g, (short)year)));
+                    .Any(g => (int)g.Attribute("bfs") == fsoNumber && TaxDataValidity.IsValidInYear(g, (short)year)));
             if (xCanton == null)
                 return null;
 
@@ -145,10 +145,10 @@ namespace VelbeVik
         /// <returns></returns>
         public string City(int year, short zipCode)
         {
-            // The zip and the year must both match. The year is cast to short, and VerifyGde
+            // The zip and the year must both match. The year is cast to short, and IsValidInYear
             // decides whether the entry is valid for it.
             var xZip = zipDataRoot.Elements("PLZ")
-                .FirstOrDefault(x => (int)x.Attribute("plz") == zipCode && VgroVerify.VerifyGde(x, (short)year));
+                .FirstOrDefault(x => (int)x.Attribute("plz") == zipCode && TaxDataValidity.IsValidInYear(x, (short)year));
             if (xZip == null)
                 return null;
 
