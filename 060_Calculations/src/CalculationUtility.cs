@@ -29,7 +29,7 @@ internal class CalculationUtility
         // by the one before, so reordering the list changes how the deduction is spread.
         foreach (var realEstate in domicilePeriod.IncomeDetails.RealEstates)
         {
-            var detailCalculation = new TaxInputBase<IncomeDetailRealEstate> { Detail = realEstate, Partnership = dualisticType, Ordinal = declaration.Year };
+            var detailCalculation = new TaxInputBase<IncomeDetailRealEstate> { Detail = realEstate, Partnership = dualisticType, Year = declaration.Year };
             var periodResult = this.CalculateRealEstateTaxResultForDomicilePeriod(
                 detailCalculation,
                 domicilePeriod,
@@ -89,7 +89,7 @@ internal class CalculationUtility
         this.AssetProperty(detailRealEstateResult, realEstateObject, period);
         // The period length is worked out from the buy and sell dates clipped to the period, using
         // the year and canton of the input.
-        detailRealEstateResult.PeriodLength = CommonLogic.CalculateDifferenceInDaysBetweenToAndFromDateInPeriod(realEstateObject.Ordinal, realEstateObject.Canton, realEstate.BuyDate, realEstate.SellDate, period.StartDate, period.EndDate);
+        detailRealEstateResult.PeriodLength = CommonLogic.CalculateDifferenceInDaysBetweenToAndFromDateInPeriod(realEstateObject.Year, realEstateObject.Canton, realEstate.BuyDate, realEstate.SellDate, period.StartDate, period.EndDate);
 
         // A person only takes part in the extra mortgage interest step when they hold a positive
         // share and still have deduction left; a null share compares as false, so it counts as no
@@ -140,17 +140,17 @@ internal class CalculationUtility
         {
             // The federal lumpsum factor is looked up without a canton, which is why null is
             // passed; the result is negated into a deduction.
-            detailRealEstateResult.ExpensesFederal = this.CalculateMaintenanceLumpsum(realEstate.ExpensesFederalLumpsum, notionalRentalValueFederal, realEstate.ExpensesFederal, realEstateObject.Ordinal, realEstate.ConstructionYear, null, realEstate.RentalIncome) * decimal.MinusOne;
+            detailRealEstateResult.ExpensesFederal = this.CalculateMaintenanceLumpsum(realEstate.ExpensesFederalLumpsum, notionalRentalValueFederal, realEstate.ExpensesFederal, realEstateObject.Year, realEstate.ConstructionYear, null, realEstate.RentalIncome) * decimal.MinusOne;
             // The interest is scaled by daysInCalendarYear and negated, so it is stored as a
             // deduction. The same figure is used for both federal and cantonal amounts.
             var mortgageInterests = realEstate.MortgageInterests * -daysInCalendarYear;
             detailRealEstateResult.MortgageInterestsFederal = mortgageInterests;
             detailRealEstateResult.GroundRentFederal = realEstate.GroundRent * decimal.MinusOne;
-            detailRealEstateResult.ExpensesCanton = this.CalculateMaintenanceLumpsum(realEstate.ExpensesCantonLumpsum, notionalRentalValueCanton, realEstate.ExpensesCanton, realEstateObject.Ordinal, realEstate.ConstructionYear, period.DomicileData.Canton, realEstate.RentalIncome) * decimal.MinusOne;
+            detailRealEstateResult.ExpensesCanton = this.CalculateMaintenanceLumpsum(realEstate.ExpensesCantonLumpsum, notionalRentalValueCanton, realEstate.ExpensesCanton, realEstateObject.Year, realEstate.ConstructionYear, period.DomicileData.Canton, realEstate.RentalIncome) * decimal.MinusOne;
             detailRealEstateResult.MortgageInterestsCanton = mortgageInterests;
             detailRealEstateResult.GroundRentCanton = realEstate.GroundRent * decimal.MinusOne;
 
-            bool isRealEstateGainDualistic = TaxWrapper.Instance.IsRealEstateGainDualistic(realEstateObject.Ordinal, period.DomicileData.Canton);
+            bool isRealEstateGainDualistic = TaxWrapper.Instance.IsRealEstateGainDualistic(realEstateObject.Year, period.DomicileData.Canton);
             bool isSoldInPeriod = sellDate.HasValue && sellDate.Value >= startDate && sellDate.Value <= endDate;
             // The value-gain correction applies only to business property sold within this period,
             // and only where the canton does not tax real estate gains dualistically. The stored

@@ -50,8 +50,8 @@ internal class IncomeAssetCalculator
 
         // Both lookups use the item's canton and tax year, and no federal variant is used for
         // reduced taxation.
-        var isReducedTaxationPossible = TaxWrapper.Instance.HasAssetIncomeReducedTaxation(detailNotUsed.Canton, detailNotUsed.Ordinal);
-        var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(detailNotUsed.Ordinal, detailNotUsed.Canton);
+        var isReducedTaxationPossible = TaxWrapper.Instance.HasAssetIncomeReducedTaxation(detailNotUsed.Canton, detailNotUsed.Year);
+        var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(detailNotUsed.Year, detailNotUsed.Canton);
 
         // For a participation, this flag is true only below the canton minimum part, so a
         // qualifying participation never also gets this reduction. Life insurance assets never
@@ -121,8 +121,8 @@ internal class IncomeAssetCalculator
             return;
         }
 
-        var hasReductionIncome = HasParticipationReductionIncome(detailNotUsed.Ordinal, detailNotUsed.Canton);
-        decimal participationTaxationIncome = GetParticipationTaxationIncome(detailNotUsed.Ordinal, detailNotUsed.Canton, detailNotUsed.Detail.IsBusinessAsset);
+        var hasReductionIncome = HasParticipationReductionIncome(detailNotUsed.Year, detailNotUsed.Canton);
+        decimal participationTaxationIncome = GetParticipationTaxationIncome(detailNotUsed.Year, detailNotUsed.Canton, detailNotUsed.Detail.IsBusinessAsset);
 
         // When the canton has a reduction on income and the taxation factor is below 1, the full
         // income is kept and flagged for partial taxation instead of being scaled down.
@@ -154,7 +154,7 @@ internal class IncomeAssetCalculator
         ParticipationAssetResult participationAssetResult = default;
         Participation participationFactory = new Participation
         {
-            TaxYear = detailNotUsed.Ordinal,
+            TaxYear = detailNotUsed.Year,
             Canton = detailNotUsed.Canton,
             IsAssetTypeParticipation = detailNotUsed.Detail.AssetType == AssetType.Participation,
             AmountAsset = detailNotUsed.Detail.Value,
@@ -211,7 +211,7 @@ internal class IncomeAssetCalculator
             return;
         }
 
-        decimal participationTaxationIncome = GetParticipationTaxationIncome(detailNotUsed.Ordinal, null, detailNotUsed.Detail.IsBusinessAsset);
+        decimal participationTaxationIncome = GetParticipationTaxationIncome(detailNotUsed.Year, null, detailNotUsed.Detail.IsBusinessAsset);
 
         // Federal income has no reduced-income branch and is always scaled by the factor.
         result.IncomeFederal = detailNotUsed.Detail.Income * participationTaxationIncome;
@@ -225,8 +225,8 @@ internal class IncomeAssetCalculator
     /// <returns>True if there is valid participation asset.</returns>
     private bool IsValidParticipationAsset(TaxInputBase<IncomeDetailAsset> detailNotUsed, CantonType? canton)
     {
-        var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(detailNotUsed.Ordinal, canton);
-        var qualParticipationMinValue = TaxWrapper.Instance.QualParticipationMinValue(detailNotUsed.Ordinal, canton);
+        var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(detailNotUsed.Year, canton);
+        var qualParticipationMinValue = TaxWrapper.Instance.QualParticipationMinValue(detailNotUsed.Year, canton);
 
         // Reaching either threshold is enough. The minimum part is compared inclusively.
         return detailNotUsed.Detail.ParticipationPart >= qualParticipationMinPart ||
@@ -252,7 +252,7 @@ internal class IncomeAssetCalculator
     /// <returns><see cref="decimal"/> for taxation assets.</returns>
     private decimal GetTaxationAssets(TaxInputBase<IncomeDetailAsset> detailNotUsed)
     {
-        return TaxWrapper.Instance.QualParticipationTaxationAssets(detailNotUsed.Ordinal, detailNotUsed.Canton, detailNotUsed.Detail.IsBusinessAsset);
+        return TaxWrapper.Instance.QualParticipationTaxationAssets(detailNotUsed.Year, detailNotUsed.Canton, detailNotUsed.Detail.IsBusinessAsset);
     }
 
     /// <summary>
@@ -277,6 +277,6 @@ internal class IncomeAssetCalculator
     private bool HasParticipationReductionAsset(TaxInputBase<IncomeDetailAsset> detailNotUsed)
     {
         // The wrapper's flag is inverted here in the same way.
-        return !TaxWrapper.Instance.QualParticipationReductionAssets(detailNotUsed.Ordinal, detailNotUsed.Canton);
+        return !TaxWrapper.Instance.QualParticipationReductionAssets(detailNotUsed.Year, detailNotUsed.Canton);
     }
 }

@@ -44,13 +44,13 @@ internal class IncomeBusinessCalculator
         CalculateAsset(existingCantonDomicile, detailParam, result);
 
         result.PeriodLength = CommonLogic.CalculateDifferenceInDaysBetweenToAndFromDateInPeriod(
-                   detailParam.Ordinal, detailParam.Canton,
+                   detailParam.Year, detailParam.Canton,
                    detailParam.Detail.StartDate, detailParam.Detail.EndDate,
                    existingCantonDomicile.StartDate, existingCantonDomicile.EndDate);
 
         // The rate comes from the domicile canton, not the item's own canton. An overriding value
         // on the item takes precedence.
-        rateOfReturnEquity = TaxWrapper.Instance.GetRateOfReturnOnEquity(detailParam.Ordinal, existingCantonDomicile.DomicileData.Canton);
+        rateOfReturnEquity = TaxWrapper.Instance.GetRateOfReturnOnEquity(detailParam.Year, existingCantonDomicile.DomicileData.Canton);
 
         result.RateOfReturnOnEquity = Utilities.GetValueFromOverriddenOrDefaultValue(detailParam.Detail.RateOfReturnOnEquity, rateOfReturnEquity);
 

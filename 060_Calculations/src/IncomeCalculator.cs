@@ -142,7 +142,7 @@ internal class IncomeCalculator
             Detail = domicile.IncomeDetails,
             Canton = canton,
             TaxYear = oasiPensionCount,
-            Ordinal = incomeVariant.Year,
+            Year = incomeVariant.Year,
             AssetsResults = assetsResult,
             CorrectionResults = correctionResult,
             DebtResults = debtResult,
@@ -309,7 +309,7 @@ internal class IncomeCalculator
             Partnership = partnership,
             Canton = canton,
             Detail = detail,
-            Ordinal = year,
+            Year = year,
             Detail2 = incomeDetail
         };
         return new PurchaseResultCalculator().BuildPurchaseResult(parameter, isForeign);
@@ -341,7 +341,7 @@ internal class IncomeCalculator
             Detail = domicile.IncomeDetails.Various,
             PurchaseDetail = domicile.IncomeDetails.Purchase,
             PurchaseResult = detailPurchaseResult,
-            Ordinal = year,
+            Year = year,
             TaxPayer = taxPayer,
             SecondPurchaseResult = mainDetailPurchaseResult
         };
@@ -353,7 +353,7 @@ internal class IncomeCalculator
         if (detail == null)
             throw new ArgumentNullException("detail");
 
-        var parameter = new TaxInputBase<IncomeDetailAsset> { Canton = canton, Ordinal = year, Detail = detail };
+        var parameter = new TaxInputBase<IncomeDetailAsset> { Canton = canton, Year = year, Detail = detail };
         return new IncomeAssetCalculator().CalculateAssetResult(parameter, isForeign);
     }
 
@@ -415,7 +415,7 @@ internal class IncomeCalculator
         if (detail == null)
             throw new ArgumentNullException("detail");
 
-        var parameter = new TaxInputBase<IncomeDetailBusiness> { Detail = detail, Ordinal = incomeVariant.Year };
+        var parameter = new TaxInputBase<IncomeDetailBusiness> { Detail = detail, Year = incomeVariant.Year };
         return new IncomeBusinessCalculator().CalculateBusinessResult(parameter, domicile, isForeign);
     }
 

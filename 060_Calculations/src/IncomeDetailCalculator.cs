@@ -65,10 +65,10 @@ internal class IncomeDetailCalculator
                                     new System.Collections.ObjectModel.Collection<ExIA.DetailBusinessResult>(parameter.BusinessResults.ToList()),
                                 SurchargeDebtInterestsCanton =
                                     this.CalculateSurchargeDebtInterestsCanton(parameter.Detail, parameter.DebtResults.ToList(), parameter.RealEstateResults.ToList(),
-                                                                               parameter.Ordinal),
+                                                                               parameter.Year),
                                 SurchargeDebtInterestsFederal =
                                     this.CalculateSurchargeDebtInterestsFederal(parameter.Detail, parameter.DebtResults.ToList(), parameter.RealEstateResults.ToList(),
-                                                                                parameter.Ordinal, bePartialTaxFederal)
+                                                                                parameter.Year, bePartialTaxFederal)
                             };
 
         // Saving interests must be summed before CalculateHealthExpenses runs, because the
@@ -92,9 +92,9 @@ internal class IncomeDetailCalculator
 
             // The cantonal health cost deduction is based on Amount02 and the federal one on
             // Amount03, with the same declared health expenses for both.
-            decimal healthCareCanton = Wrapper.TaxWrapper.Instance.DeductionHealthCareCosts(parameter.Ordinal, new CantonType?(parameter.Canton), totalParameter.Amount02,
+            decimal healthCareCanton = Wrapper.TaxWrapper.Instance.DeductionHealthCareCosts(parameter.Year, new CantonType?(parameter.Canton), totalParameter.Amount02,
                                                                                             parameter.Detail.Various.HealthExpenses);
-            decimal healthCareFederal = Wrapper.TaxWrapper.Instance.DeductionHealthCareCosts(parameter.Ordinal, new CantonType?(parameter.Canton), totalParameter.Amount03,
+            decimal healthCareFederal = Wrapper.TaxWrapper.Instance.DeductionHealthCareCosts(parameter.Year, new CantonType?(parameter.Canton), totalParameter.Amount03,
                                                                                              parameter.Detail.Various.HealthExpenses);
 
             var variousCalculator = new VariousIncomeCalculator();
@@ -138,9 +138,9 @@ internal class IncomeDetailCalculator
             incomeResult.DeductionLowIncomesCanton = this.DeterminateDeductionModestIncomesCanton(totalParameter, parameter, incomeResult);
             incomeResult.DeductionLowIncomesFederal = this.DeterminateDeductionModestIncomesFederal(totalParameter, parameter, incomeResult, false);
 
-            incomeResult.DeductionsDualIncomeCanton = this.CalculateDeductionsDualIncomeCanton(purchaseResult, parameter.Ordinal, parameter.Partnership, totalParameter,
+            incomeResult.DeductionsDualIncomeCanton = this.CalculateDeductionsDualIncomeCanton(purchaseResult, parameter.Year, parameter.Partnership, totalParameter,
                                                                                                new CantonType?(parameter.Canton));
-            incomeResult.DeductionsDualIncomeFederal = this.CalculateDeductionsDualIncomeFederal(parameterIncomeDetailPurchase, purchaseResult, parameter.Ordinal,
+            incomeResult.DeductionsDualIncomeFederal = this.CalculateDeductionsDualIncomeFederal(parameterIncomeDetailPurchase, purchaseResult, parameter.Year,
                                                                                                  parameter.Partnership, totalParameter, null, false);
 
             // Each part is already negative, as the helper methods flip the sign, so this sum is
@@ -221,7 +221,7 @@ internal class IncomeDetailCalculator
         // A null canton selects the federal rules. Pillar 3b payments of both partners are passed
         // as one sum.
         Wrapper.ExchangeObjects.DeductionInsurance primes = IncomeTaxCalculator.CreateInsuranceDeduction(
-            dd.Ordinal,
+            dd.Year,
             isCanton ? new CantonType?(dd.Canton) : null,
             dd.Partnership,
             dd.VariousResult.WithSocialDeduction,
@@ -452,9 +452,9 @@ internal class IncomeDetailCalculator
         if (parameter.IntermediateResult.ChildParameters != null)
         {
             // Amount02 is used here for both the cantonal and the federal personal deduction.
-            return Wrapper.TaxWrapper.Instance.DeductionPersonal(parameter.Ordinal, cantonType, parameter.Partnership, parameter.IntermediateResult.ChildParameters, taxParameter.Amount02, parameter.CalculationDate);
+            return Wrapper.TaxWrapper.Instance.DeductionPersonal(parameter.Year, cantonType, parameter.Partnership, parameter.IntermediateResult.ChildParameters, taxParameter.Amount02, parameter.CalculationDate);
         }
-        return Wrapper.TaxWrapper.Instance.DeductionPersonal(parameter.Ordinal, cantonType, parameter.Partnership, parameter.IntermediateResult.TaxPayerResult.ChildrenCount, taxParameter.Amount02);
+        return Wrapper.TaxWrapper.Instance.DeductionPersonal(parameter.Year, cantonType, parameter.Partnership, parameter.IntermediateResult.TaxPayerResult.ChildrenCount, taxParameter.Amount02);
     }
 
     /// <summary>
@@ -528,10 +528,10 @@ internal class IncomeDetailCalculator
     {
         if (parameter.IntermediateResult.ChildParameters != null)
         {
-            return Wrapper.TaxWrapper.Instance.DeductionModestIncomesPensioners(parameter.Ordinal, canton, parameter.Partnership, parameter.IntermediateResult.ChildParameters,
+            return Wrapper.TaxWrapper.Instance.DeductionModestIncomesPensioners(parameter.Year, canton, parameter.Partnership, parameter.IntermediateResult.ChildParameters,
                                                                                profit, allowance, income, assets, parameter.TaxYear, parameter.CalculationDate);
         }
-        return Wrapper.TaxWrapper.Instance.DeductionModestIncomesPensioners(parameter.Ordinal, canton, parameter.Partnership, parameter.IntermediateResult.TaxPayerResult.ChildrenCount,
+        return Wrapper.TaxWrapper.Instance.DeductionModestIncomesPensioners(parameter.Year, canton, parameter.Partnership, parameter.IntermediateResult.TaxPayerResult.ChildrenCount,
                                                                            profit, allowance, income, assets, parameter.TaxYear);
     }
 
@@ -562,7 +562,7 @@ internal class IncomeDetailCalculator
         // A half count is passed when the children deduction is split, for example when each
         // parent gets one half.
         decimal count = (parameter.IntermediateResult.ChildrenHalf ? 0.5M : 1M);
-        return Wrapper.TaxWrapper.Instance.DeductionIncomeChildren(parameter.Ordinal, canton, parameter.IntermediateResult.TaxPayerResult.ChildrenCount, count, childAllowance);
+        return Wrapper.TaxWrapper.Instance.DeductionIncomeChildren(parameter.Year, canton, parameter.IntermediateResult.TaxPayerResult.ChildrenCount, count, childAllowance);
     }
 
     /// <summary>
@@ -588,11 +588,11 @@ internal class IncomeDetailCalculator
         {
             // Unlike the other deductions, the asset deduction is always computed for the canton,
             // even for the federal figures, and uses Amount02 and Amount06.
-            return Wrapper.TaxWrapper.Instance.DeductionAssets(parameter.Ordinal, parameter.Canton, parameter.Partnership,
+            return Wrapper.TaxWrapper.Instance.DeductionAssets(parameter.Year, parameter.Canton, parameter.Partnership,
                                                                parameter.IntermediateResult.ChildParameters,
                                                                totalParameter.Amount02, totalParameter.Amount06, parameter.CalculationDate);
         }
-        return Wrapper.TaxWrapper.Instance.DeductionAssets(parameter.Ordinal, parameter.Canton,
+        return Wrapper.TaxWrapper.Instance.DeductionAssets(parameter.Year, parameter.Canton,
                                                            parameter.Partnership, parameter.IntermediateResult.TaxPayerResult.ChildrenCount,
                                                            parameter.IntermediateResult.ChildrenHalf, totalParameter.Amount02, totalParameter.Amount06);
     }

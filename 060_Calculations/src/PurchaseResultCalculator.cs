@@ -64,14 +64,14 @@ internal class PurchaseResultCalculator
 
         // The wrapper returns the allowed travel deduction as a positive amount; it is negated to
         // match the sign convention of the other expenses.
-        oResult.OccupationalExpensesTravelCostsCantonLeading = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Ordinal, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsLeading) * (-1);
+        oResult.OccupationalExpensesTravelCostsCantonLeading = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsLeading) * (-1);
         {
-            oResult.OccupationalExpensesTravelCostsCantonSecond = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Ordinal, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsSecond) * (-1);
+            oResult.OccupationalExpensesTravelCostsCantonSecond = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsSecond) * (-1);
             if (!p_fTaxCalculation)
             {
                 // A null canton asks the wrapper for the federal rule instead of a cantonal one.
-                oResult.OccupationalExpensesTravelCostsFederalLeading = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Ordinal, null, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsLeading) * (-1);
-                oResult.OccupationalExpensesTravelCostsFederalSecond = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Ordinal, null, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsSecond) * (-1);
+                oResult.OccupationalExpensesTravelCostsFederalLeading = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, null, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsLeading) * (-1);
+                oResult.OccupationalExpensesTravelCostsFederalSecond = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, null, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsSecond) * (-1);
             }
             oResult.OccupationalExpensesLunchOutCostsCantonLeading = p_oApplication.Detail2.Purchase.OccupationalExpensesLunchOutCostsLeading * (-1);
             oResult.OccupationalExpensesLunchOutCostsCantonSecond = p_oApplication.Detail2.Purchase.OccupationalExpensesLunchOutCostsSecond * (-1);
@@ -99,18 +99,18 @@ internal class PurchaseResultCalculator
             // The secondary income deduction applies only when its flag is set, otherwise it is
             // zero.
             oResult.OccupationalExpensesSecondIncomeCantonLeading = (p_oApplication.Detail2.Purchase.OccupationalExpensesSecondIncomeLeading
-                ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Ordinal, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OtherIncomeLeading)
+                ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OtherIncomeLeading)
                 : 0M) * (-1);
             oResult.OccupationalExpensesSecondIncomeCantonSecond = (p_oApplication.Detail2.Purchase.OccupationalExpensesSecondIncomeSecond
-                ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Ordinal, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OtherIncomeSecond)
+                ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OtherIncomeSecond)
                 : 0M) * (-1);
             if (!p_fTaxCalculation)
             {
                 oResult.OccupationalExpensesSecondIncomeFederalLeading = (p_oApplication.Detail2.Purchase.OccupationalExpensesSecondIncomeLeading
-                    ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Ordinal, null, p_oApplication.Detail2.Purchase.OtherIncomeLeading)
+                    ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, null, p_oApplication.Detail2.Purchase.OtherIncomeLeading)
                     : 0M) * (-1);
                 oResult.OccupationalExpensesSecondIncomeFederalSecond = (p_oApplication.Detail2.Purchase.OccupationalExpensesSecondIncomeSecond
-                    ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Ordinal, null, p_oApplication.Detail2.Purchase.OtherIncomeSecond)
+                    ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, null, p_oApplication.Detail2.Purchase.OtherIncomeSecond)
                     : 0M) * (-1);
             }
 
@@ -250,7 +250,7 @@ internal class PurchaseResultCalculator
             // any per-case choice.
             ContributionType types = this.ConvertContributionTypes();
             ContributorType contributor = this.ConvertContributorType();
-            return TaxWrapper.Instance.CalculateDeduction(p_oApplication.Ordinal, p_decimalIncome, types, contributor);
+            return TaxWrapper.Instance.CalculateDeduction(p_oApplication.Year, p_decimalIncome, types, contributor);
         }
     }
 
@@ -326,7 +326,7 @@ internal class PurchaseResultCalculator
 
     private decimal ProofExpenses(PurchaseCalculationInput p_oApplication, CantonType? p_cCanton, decimal p_decIncomeLeading, decimal p_decIncomeSecond, TargetPersonType p_eIsLeading)
     {
-        return TaxWrapper.Instance.DeductionOccupationsExpenses(p_oApplication.Ordinal, p_cCanton, p_oApplication.Partnership, p_decIncomeLeading, p_decIncomeSecond, p_eIsLeading);
+        return TaxWrapper.Instance.DeductionOccupationsExpenses(p_oApplication.Year, p_cCanton, p_oApplication.Partnership, p_decIncomeLeading, p_decIncomeSecond, p_eIsLeading);
     }
 
     private decimal GetTotalIncomeCanton(DetailPurchaseResult p_oResult)

@@ -19,9 +19,9 @@ internal class TaxInputBase<T>
     private PartnershipType partnershipType;
 
     /// <summary>
-    /// The ordinal.
+    /// The tax year.
     /// </summary>
-    private int ordinal;
+    private int year;
 
     /// <summary>
     /// The detail object.
@@ -72,22 +72,22 @@ internal class TaxInputBase<T>
     }
 
     /// <summary>
-    /// Gets or sets the ordinal.
+    /// Gets or sets the tax year.
     /// </summary>
     /// <value>
-    /// The ordinal.
+    /// The tax year.
     /// </value>
-    public int Ordinal
+    public int Year
     {
         // Stored as given; no range or uniqueness is enforced here.
         get
         {
-            return this.ordinal;
+            return this.year;
         }
 
         set
         {
-            this.ordinal = value;
+            this.year = value;
         }
     }
 

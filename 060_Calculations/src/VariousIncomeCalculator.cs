@@ -26,8 +26,8 @@ internal class VariousIncomeCalculator {
         result.AlimoniesPayedCanton = taxableIncomeDataIntern.Detail.AlimoniesPayed * -1;
         result.AssistancePayedCanton = taxableIncomeDataIntern.Detail.AssistancePayed * -1;
 
-        decimal deductionInstruction = TaxWrapper.Instance.DeductionInstruction(taxableIncomeDataIntern.Ordinal, taxableIncomeDataIntern.Canton);
-        decimal minimalDeductionInstruction = TaxWrapper.Instance.MinimalDeductionInstruction(taxableIncomeDataIntern.Ordinal, taxableIncomeDataIntern.Canton);
+        decimal deductionInstruction = TaxWrapper.Instance.DeductionInstruction(taxableIncomeDataIntern.Year, taxableIncomeDataIntern.Canton);
+        decimal minimalDeductionInstruction = TaxWrapper.Instance.MinimalDeductionInstruction(taxableIncomeDataIntern.Year, taxableIncomeDataIntern.Canton);
         bool showLeadingPersonLessProfessionalExpenses = taxableIncomeDataIntern.PurchaseResult.NetIncomeLeading > 0 || taxableIncomeDataIntern.PurchaseDetail.EmploymentNetLeading > 0;
         bool showSecondPersonLessProfessionalExpenses = taxableIncomeDataIntern.PurchaseResult.NetIncomeSecond > 0 || taxableIncomeDataIntern.PurchaseDetail.EmploymentNetSecond > 0;
         // The training cost is raised to the minimal deduction only if the person has net income
@@ -47,8 +47,8 @@ internal class VariousIncomeCalculator {
             result.AssistanceReceivedFederal = result.AssistanceReceivedCanton;
 
             // A null canton asks the wrapper for the federal limits.
-            decimal deductionInstructionFederal = TaxWrapper.Instance.DeductionInstruction(taxableIncomeDataIntern.Ordinal, null);
-            decimal minimalDeductionInstructionFederal = TaxWrapper.Instance.MinimalDeductionInstruction(taxableIncomeDataIntern.Ordinal, null);
+            decimal deductionInstructionFederal = TaxWrapper.Instance.DeductionInstruction(taxableIncomeDataIntern.Year, null);
+            decimal minimalDeductionInstructionFederal = TaxWrapper.Instance.MinimalDeductionInstruction(taxableIncomeDataIntern.Year, null);
             // Unlike the cantonal rule, the federal minimum applies regardless of whether the
             // person has income.
             decimal trainingCostLeadingFederal = Math.Min(deductionInstructionFederal, Math.Max(taxableIncomeDataIntern.Detail.TrainingCostsLeading, minimalDeductionInstructionFederal)) * -1;
