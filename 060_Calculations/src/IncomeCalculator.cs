@@ -310,7 +310,7 @@ internal class IncomeCalculator
             Canton = canton,
             Detail = detail,
             Year = year,
-            Detail2 = incomeDetail
+            ParentDetail = incomeDetail
         };
         return new PurchaseResultCalculator().BuildPurchaseResult(parameter, isForeign);
     }

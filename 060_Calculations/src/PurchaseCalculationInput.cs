@@ -14,7 +14,7 @@ internal class PurchaseCalculationInput : TaxInputBase<LorroTia.SelneRel.Busines
     /// <value>
     /// The parent detail.
     /// </value>
-    public LorroTia.SelneRel.BusinessObjects.IncomeDetail Detail2
+    public LorroTia.SelneRel.BusinessObjects.IncomeDetail ParentDetail
     {
         // Holds the enclosing income detail, separate from the inherited Detail, which holds the
         // purchase itself.

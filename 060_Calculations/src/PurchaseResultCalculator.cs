@@ -64,28 +64,28 @@ internal class PurchaseResultCalculator
 
         // The wrapper returns the allowed travel deduction as a positive amount; it is negated to
         // match the sign convention of the other expenses.
-        oResult.OccupationalExpensesTravelCostsCantonLeading = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsLeading) * (-1);
+        oResult.OccupationalExpensesTravelCostsCantonLeading = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, p_oApplication.Canton, p_oApplication.ParentDetail.Purchase.OccupationalExpensesTravelCostsLeading) * (-1);
         {
-            oResult.OccupationalExpensesTravelCostsCantonSecond = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsSecond) * (-1);
+            oResult.OccupationalExpensesTravelCostsCantonSecond = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, p_oApplication.Canton, p_oApplication.ParentDetail.Purchase.OccupationalExpensesTravelCostsSecond) * (-1);
             if (!p_fTaxCalculation)
             {
                 // A null canton asks the wrapper for the federal rule instead of a cantonal one.
-                oResult.OccupationalExpensesTravelCostsFederalLeading = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, null, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsLeading) * (-1);
-                oResult.OccupationalExpensesTravelCostsFederalSecond = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, null, p_oApplication.Detail2.Purchase.OccupationalExpensesTravelCostsSecond) * (-1);
+                oResult.OccupationalExpensesTravelCostsFederalLeading = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, null, p_oApplication.ParentDetail.Purchase.OccupationalExpensesTravelCostsLeading) * (-1);
+                oResult.OccupationalExpensesTravelCostsFederalSecond = TaxWrapper.Instance.DeductionTravelCosts(p_oApplication.Year, null, p_oApplication.ParentDetail.Purchase.OccupationalExpensesTravelCostsSecond) * (-1);
             }
-            oResult.OccupationalExpensesLunchOutCostsCantonLeading = p_oApplication.Detail2.Purchase.OccupationalExpensesLunchOutCostsLeading * (-1);
-            oResult.OccupationalExpensesLunchOutCostsCantonSecond = p_oApplication.Detail2.Purchase.OccupationalExpensesLunchOutCostsSecond * (-1);
+            oResult.OccupationalExpensesLunchOutCostsCantonLeading = p_oApplication.ParentDetail.Purchase.OccupationalExpensesLunchOutCostsLeading * (-1);
+            oResult.OccupationalExpensesLunchOutCostsCantonSecond = p_oApplication.ParentDetail.Purchase.OccupationalExpensesLunchOutCostsSecond * (-1);
             if (!p_fTaxCalculation)
             {
-                oResult.OccupationalExpensesLunchOutCostsFederalLeading = p_oApplication.Detail2.Purchase.OccupationalExpensesLunchOutCostsLeading * (-1);
-                oResult.OccupationalExpensesLunchOutCostsFederalSecond = p_oApplication.Detail2.Purchase.OccupationalExpensesLunchOutCostsSecond * (-1);
+                oResult.OccupationalExpensesLunchOutCostsFederalLeading = p_oApplication.ParentDetail.Purchase.OccupationalExpensesLunchOutCostsLeading * (-1);
+                oResult.OccupationalExpensesLunchOutCostsFederalSecond = p_oApplication.ParentDetail.Purchase.OccupationalExpensesLunchOutCostsSecond * (-1);
             }
-            oResult.OccupationalExpensesWeeklyStayCostsCantonLeading = p_oApplication.Detail2.Purchase.OccupationalExpensesWeeklyStayCostsLeading * (-1);
-            oResult.OccupationalExpensesWeeklyStayCostsCantonSecond = p_oApplication.Detail2.Purchase.OccupationalExpensesWeeklyStayCostsSecond * (-1);
+            oResult.OccupationalExpensesWeeklyStayCostsCantonLeading = p_oApplication.ParentDetail.Purchase.OccupationalExpensesWeeklyStayCostsLeading * (-1);
+            oResult.OccupationalExpensesWeeklyStayCostsCantonSecond = p_oApplication.ParentDetail.Purchase.OccupationalExpensesWeeklyStayCostsSecond * (-1);
             if (!p_fTaxCalculation)
             {
-                oResult.OccupationalExpensesWeeklyStayCostsFederalLeading = p_oApplication.Detail2.Purchase.OccupationalExpensesWeeklyStayCostsLeading * (-1);
-                oResult.OccupationalExpensesWeeklyStayCostsFederalSecond = p_oApplication.Detail2.Purchase.OccupationalExpensesWeeklyStayCostsSecond * (-1);
+                oResult.OccupationalExpensesWeeklyStayCostsFederalLeading = p_oApplication.ParentDetail.Purchase.OccupationalExpensesWeeklyStayCostsLeading * (-1);
+                oResult.OccupationalExpensesWeeklyStayCostsFederalSecond = p_oApplication.ParentDetail.Purchase.OccupationalExpensesWeeklyStayCostsSecond * (-1);
             }
             // Runs after all net incomes are set; the lump sum depends on both earners' incomes
             // and the partnership status.
@@ -98,27 +98,27 @@ internal class PurchaseResultCalculator
             }
             // The secondary income deduction applies only when its flag is set, otherwise it is
             // zero.
-            oResult.OccupationalExpensesSecondIncomeCantonLeading = (p_oApplication.Detail2.Purchase.OccupationalExpensesSecondIncomeLeading
-                ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OtherIncomeLeading)
+            oResult.OccupationalExpensesSecondIncomeCantonLeading = (p_oApplication.ParentDetail.Purchase.OccupationalExpensesSecondIncomeLeading
+                ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, p_oApplication.Canton, p_oApplication.ParentDetail.Purchase.OtherIncomeLeading)
                 : 0M) * (-1);
-            oResult.OccupationalExpensesSecondIncomeCantonSecond = (p_oApplication.Detail2.Purchase.OccupationalExpensesSecondIncomeSecond
-                ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, p_oApplication.Canton, p_oApplication.Detail2.Purchase.OtherIncomeSecond)
+            oResult.OccupationalExpensesSecondIncomeCantonSecond = (p_oApplication.ParentDetail.Purchase.OccupationalExpensesSecondIncomeSecond
+                ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, p_oApplication.Canton, p_oApplication.ParentDetail.Purchase.OtherIncomeSecond)
                 : 0M) * (-1);
             if (!p_fTaxCalculation)
             {
-                oResult.OccupationalExpensesSecondIncomeFederalLeading = (p_oApplication.Detail2.Purchase.OccupationalExpensesSecondIncomeLeading
-                    ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, null, p_oApplication.Detail2.Purchase.OtherIncomeLeading)
+                oResult.OccupationalExpensesSecondIncomeFederalLeading = (p_oApplication.ParentDetail.Purchase.OccupationalExpensesSecondIncomeLeading
+                    ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, null, p_oApplication.ParentDetail.Purchase.OtherIncomeLeading)
                     : 0M) * (-1);
-                oResult.OccupationalExpensesSecondIncomeFederalSecond = (p_oApplication.Detail2.Purchase.OccupationalExpensesSecondIncomeSecond
-                    ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, null, p_oApplication.Detail2.Purchase.OtherIncomeSecond)
+                oResult.OccupationalExpensesSecondIncomeFederalSecond = (p_oApplication.ParentDetail.Purchase.OccupationalExpensesSecondIncomeSecond
+                    ? TaxWrapper.Instance.DeductionSecondaryIncome(p_oApplication.Year, null, p_oApplication.ParentDetail.Purchase.OtherIncomeSecond)
                     : 0M) * (-1);
             }
 
 
             // The correction is added unchanged, so its sign is whatever the input holds, unlike
             // the negated components.
-            decimal leading = oResult.OccupationalExpensesTravelCostsCantonLeading + oResult.OccupationalExpensesLunchOutCostsCantonLeading + oResult.OccupationalExpensesWeeklyStayCostsCantonLeading + oResult.OccupationalExpensesCantonLeading + oResult.OccupationalExpensesSecondIncomeCantonLeading + p_oApplication.Detail2.Purchase.OccupationalExpensesCorrectionCantonLeading;
-            decimal second = oResult.OccupationalExpensesTravelCostsCantonSecond + oResult.OccupationalExpensesLunchOutCostsCantonSecond + oResult.OccupationalExpensesWeeklyStayCostsCantonSecond + oResult.OccupationalExpensesCantonSecond + oResult.OccupationalExpensesSecondIncomeCantonSecond + p_oApplication.Detail2.Purchase.OccupationalExpensesCorrectionCantonSecond;
+            decimal leading = oResult.OccupationalExpensesTravelCostsCantonLeading + oResult.OccupationalExpensesLunchOutCostsCantonLeading + oResult.OccupationalExpensesWeeklyStayCostsCantonLeading + oResult.OccupationalExpensesCantonLeading + oResult.OccupationalExpensesSecondIncomeCantonLeading + p_oApplication.ParentDetail.Purchase.OccupationalExpensesCorrectionCantonLeading;
+            decimal second = oResult.OccupationalExpensesTravelCostsCantonSecond + oResult.OccupationalExpensesLunchOutCostsCantonSecond + oResult.OccupationalExpensesWeeklyStayCostsCantonSecond + oResult.OccupationalExpensesCantonSecond + oResult.OccupationalExpensesSecondIncomeCantonSecond + p_oApplication.ParentDetail.Purchase.OccupationalExpensesCorrectionCantonSecond;
 
             oResult.OccupationalExpensesTotalCantonLeading = leading;
             oResult.OccupationalExpensesTotalCantonSecond = second;
@@ -129,8 +129,8 @@ internal class PurchaseResultCalculator
             {
                 // Each per-earner total adds the travel, lunch, weekly stay, general, secondary
                 // income and correction amounts.
-                decimal? federalLeading = oResult.OccupationalExpensesTravelCostsFederalLeading + oResult.OccupationalExpensesLunchOutCostsFederalLeading + oResult.OccupationalExpensesWeeklyStayCostsFederalLeading + oResult.OccupationalExpensesFederalLeading + oResult.OccupationalExpensesSecondIncomeFederalLeading + p_oApplication.Detail2.Purchase.OccupationalExpensesCorrectionFederalLeading;
-                decimal? federalSecond = oResult.OccupationalExpensesTravelCostsFederalSecond + oResult.OccupationalExpensesLunchOutCostsFederalSecond + oResult.OccupationalExpensesWeeklyStayCostsFederalSecond + oResult.OccupationalExpensesFederalSecond + oResult.OccupationalExpensesSecondIncomeFederalSecond + p_oApplication.Detail2.Purchase.OccupationalExpensesCorrectionFederalSecond;
+                decimal? federalLeading = oResult.OccupationalExpensesTravelCostsFederalLeading + oResult.OccupationalExpensesLunchOutCostsFederalLeading + oResult.OccupationalExpensesWeeklyStayCostsFederalLeading + oResult.OccupationalExpensesFederalLeading + oResult.OccupationalExpensesSecondIncomeFederalLeading + p_oApplication.ParentDetail.Purchase.OccupationalExpensesCorrectionFederalLeading;
+                decimal? federalSecond = oResult.OccupationalExpensesTravelCostsFederalSecond + oResult.OccupationalExpensesLunchOutCostsFederalSecond + oResult.OccupationalExpensesWeeklyStayCostsFederalSecond + oResult.OccupationalExpensesFederalSecond + oResult.OccupationalExpensesSecondIncomeFederalSecond + p_oApplication.ParentDetail.Purchase.OccupationalExpensesCorrectionFederalSecond;
 
                 oResult.OccupationalExpensesTotalFederalLeading = federalLeading;
                 oResult.OccupationalExpensesTotalFederalSecond = federalSecond;
