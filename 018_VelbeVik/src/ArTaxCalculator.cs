@@ -49,11 +49,11 @@ internal class ArTaxCalculator : CantonTaxBase
         BracketScale scale;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            scale = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true);
         }
         else
         {
-            scale = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
         }
 
         decimal tax = 0.0m;
@@ -221,7 +221,7 @@ internal class ArTaxCalculator : CantonTaxBase
         if (ownershipYears < 4)
         {
             // The surcharge scale is keyed by months, so 3 years and 5 months looks up 41.
-            increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(ownershipYears * 12 + ownershipMonths);
+            increment = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(ownershipYears * 12 + ownershipMonths);
         }
         else
         {
@@ -380,7 +380,7 @@ internal class ArTaxCalculator : CantonTaxBase
             return 0.0m;
         }
 
-        decimal tax = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(assets, 1.0m, false);
+        decimal tax = ScaleData.FindBracketScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(assets, 1.0m, false);
 
         if (!returnCoefficient)
         {
@@ -403,11 +403,11 @@ internal class ArTaxCalculator : CantonTaxBase
         BracketScale scale;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            scale = ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true);
         }
         else
         {
-            scale = ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
         }
 
         if (TaxYear < 2008)

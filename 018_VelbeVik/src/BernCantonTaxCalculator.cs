@@ -54,8 +54,8 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // A Reduced tariff uses the married income scale. Every other tariff uses the unmarried
         // scale.
         var taxRates = tariffId == EnmTariffIncomeAssets.Reduced
-            ? ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true)
-            : ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            ? ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true)
+            : ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         decimal tax = 0.0M;
 
@@ -223,7 +223,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
     {
         if (propertyGain <= 0.0M) return 0.0M;
 
-        var taxRates = ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        var taxRates = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true);
 
         // The scale result is turned into an average rate so that the holding-period increment can
         // multiply it.
@@ -234,7 +234,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // permanent. For example, a rate of 0.10 with an increment of 0.2 becomes 0.12.
         if (yearsSinceAcquisition < 5 && !isMinimumExemptYearsPermanent)
         {
-            dailyRate = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsSinceAcquisition);
+            dailyRate = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsSinceAcquisition);
         }
         else
         {
@@ -281,7 +281,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.ManagementCompany:
                 // Holding, domiciliary and management companies use their own capital scale
                 // instead of the flat corporate share rate.
-                taxRate = ScaleData.FindScale1(EnmScaleType.CapitalHolding, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(equitygEuroBuilding, 1.0M, false);
+                taxRate = ScaleData.FindBracketScale(EnmScaleType.CapitalHolding, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(equitygEuroBuilding, 1.0M, false);
                 break;
             case EnmLegalBodyType.Association:
             case EnmLegalBodyType.Foundation:
@@ -357,7 +357,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // With baseOnNull, it then returns a zero rate.
         if (assetsBalance >= CantonParams.WealthExemptionLimit)
         {
-            foreach (var bracket in ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+            foreach (var bracket in ScaleData.FindBracketScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
             {
                 if (assetsValue >= bracket.X && bracket.X > 0.0M)
                 {
@@ -454,8 +454,8 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         if (annuityAvalue >= CantonParams.CapitalExemptionLimit)
         {
             var taxRates = factorValue == EnmTariffIncomeAssets.Reduced
-                ? ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true)
-                : ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+                ? ScaleData.FindBracketScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Married, TaxYear, true)
+                : ScaleData.FindBracketScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
             foreach (var r in taxRates.Brackets)
             {
@@ -488,7 +488,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
         // An increment exists only for tax year 2008. All other years return zero.
         if (TaxYear != 2008) return 0.0M;
 
-        return ScaleData.FindScale2(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, false).CalculateProgressiveAmount(taxableAmount);
+        return ScaleData.FindStepScale(EnmScaleType.PropertyGainIncrement, null, EnmScaleMaritalStatus.All, TaxYear, false).CalculateProgressiveAmount(taxableAmount);
     }
 
     public override bool ShouldUseFlatCoefficients() => true;
@@ -770,7 +770,7 @@ internal class BernCantonTaxCalculator : CantonTaxBase
                 var taxableValueWork = taxableValue;
                 // The inheritance scale yields a base amount, which the relationship rate then
                 // multiplies.
-                foreach (var r in ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).Brackets)
+                foreach (var r in ScaleData.FindBracketScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).Brackets)
                 {
                     if (taxableValueWork >= r.X && r.X > 0.0M)
                     {

@@ -1507,7 +1507,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
     public virtual decimal CalculateAgeBasedAmount(int yearsOfOwnership, bool isBusiness)
     {
         decimal factor = decimal.One;
-        var scale = this.ScaleData.FindScale1(EnmScaleType.PropertyGainIndex, string.Empty, EnmScaleMaritalStatus.All, this.TaxYear, true);
+        var scale = this.ScaleData.FindBracketScale(EnmScaleType.PropertyGainIndex, string.Empty, EnmScaleMaritalStatus.All, this.TaxYear, true);
         if (scale != null)
         {
             factor = scale.FindRate(yearsOfOwnership);
@@ -2009,11 +2009,11 @@ internal abstract class CantonTaxBase : ITaxCalculator
         BracketScale scale;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            scale = this.ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Married, this.TaxYear, this.IsLegalBody);
+            scale = this.ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Married, this.TaxYear, this.IsLegalBody);
         }
         else
         {
-            scale = this.ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Unmarried, this.TaxYear, this.IsLegalBody);
+            scale = this.ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Unmarried, this.TaxYear, this.IsLegalBody);
         }
 
         // The capital is counted in whole thousands below its value: 50,000 gives floor(49,999 /

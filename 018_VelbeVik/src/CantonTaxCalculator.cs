@@ -107,7 +107,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             aux = aux / 2m;
         }
 
-        decimal deductione = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(aux, 1.0m, false);
+        decimal deductione = ScaleData.FindBracketScale(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(aux, 1.0m, false);
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
             deductione = deductione / aux * taxableBase;
@@ -251,7 +251,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         decimal result;
         // The property-gain rate depends only on the holding period in months; the other
         // parameters are ignored here.
-        decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(months);
+        decimal rate = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(months);
         if (rateOnly)
         {
             result = rate;
@@ -412,7 +412,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             return 0.0m;
         }
 
-        BracketScale list = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale list = ScaleData.FindBracketScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal remaining = valuation;
         // Progressive brackets: each X is a band width taxed at rate Y, and a zero-width bracket
         // takes the whole remainder. Example: bands 100 at 0.001 and 200 at 0.002, with value 250,
@@ -556,11 +556,11 @@ internal class CantonTaxCalculator : CantonTaxBase
         BracketScale scale;
         if (tariff == EnmTariffIncomeAssets.Reduced)
         {
-            scale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody);
+            scale = ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody);
         }
         else
         {
-            scale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody);
+            scale = ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody);
         }
 
         if (scale == null)
@@ -612,7 +612,7 @@ internal class CantonTaxCalculator : CantonTaxBase
         if (TaxYear >= 2007)
         {
             // From 2007 the low-income deduction is read from a scale keyed on the taxable base.
-            return ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(taxableBase);
+            return ScaleData.FindBracketScale(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(taxableBase);
         }
 
         return base.CalculatePartnershipAmount(partnership, income, incomeSpouse, assets, taxableBase, additional, count);
@@ -681,7 +681,7 @@ internal class CantonTaxCalculator : CantonTaxBase
                 decimal preLimit = 0.0m;
                 decimal remainder = baseDeductionInheritance;
                 foreach (MultiRateScalePoint element in
-                         ScaleData.FindScale3(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody)
+                         ScaleData.FindItemScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody)
                              .Items)
                 {
                     if (remainder >= element.X && element.X > 0.0m)
@@ -835,7 +835,7 @@ internal class CantonTaxCalculator : CantonTaxBase
             return result;
         }
 
-        BracketScale list = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale list = ScaleData.FindBracketScale(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
         // Brackets match where the amount plus the deduction Y crosses bound X. If none match,
         // both ends equal the amount, and the caller then returns no reduction.
         ScalePoint cNulleableData = isUpward

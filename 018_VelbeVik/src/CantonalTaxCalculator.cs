@@ -52,9 +52,9 @@ internal class CantonalTaxCalculator : CantonTaxBase
         // The Reduced tariff uses the married scale and all other tariffs the unmarried one; the
         // child count and period count are not used here.
         if (taxType == EnmTariffIncomeAssets.Reduced)
-            scale = this.ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, this.TaxYear, true);
+            scale = this.ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, this.TaxYear, true);
         else
-            scale = this.ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
+            scale = this.ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
 
         // The scale gives simple tax, which is then raised by the canton multiplier.
         var ret = scale.CalculateTax(baseValue, 1.0m, false) * this.CantonParams.NaturalPersonRate;
@@ -426,9 +426,9 @@ internal class CantonalTaxCalculator : CantonTaxBase
 
         BracketScale scale;
         if (taxType == EnmTariffIncomeAssets.Reduced)
-            scale = this.ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.Married, this.TaxYear, true);
+            scale = this.ScaleData.FindBracketScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.Married, this.TaxYear, true);
         else
-            scale = this.ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
+            scale = this.ScaleData.FindBracketScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.Unmarried, this.TaxYear, true);
 
         var ret = scale.CalculateTax(baseValue, 1.0m, false);
 
@@ -565,7 +565,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
         if (index == 2 && this.CantonParams.PensionCumulativeCouple)
             total += ParseAuszahlungsParam(payoutParam, Level.Three, 2);
 
-        var scale = this.ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
+        var scale = this.ScaleData.FindBracketScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
 
         var remaining = total;
         decimal ret = 0;
@@ -735,7 +735,7 @@ internal class CantonalTaxCalculator : CantonTaxBase
 
     public override decimal CalculatePensionCapitalSource(EnmTariffIncomeAssets taxType, decimal baseValue)
     {
-        return this.ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All,
+        return this.ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All,
             this.TaxYear, this.IsLegalBody).CalculateTax(baseValue, 1.0m, false);
     }
 

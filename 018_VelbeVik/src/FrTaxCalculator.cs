@@ -77,7 +77,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 	public override decimal CalculateAdditionalIncomeC(TaxesIncomeAdditionalParams parameters, EnmTariffIncomeAssets tariff, int personCount, decimal income, int periodStart, int periodEnd, bool returnRate)
 	{
-		StepScale scale = this.ScaleData.FindScale2(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
+		StepScale scale = this.ScaleData.FindStepScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, this.TaxYear, true);
 		decimal rateIncome = income;
 
 		if (tariff == EnmTariffIncomeAssets.Reduced)
@@ -258,7 +258,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			return 0.0m;
 		}
 
-		decimal rate = this.ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, this.TaxYear, true).FindRate((decimal)holdingYears);
+		decimal rate = this.ScaleData.FindBracketScale(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, this.TaxYear, true).FindRate((decimal)holdingYears);
 		if (holdingYears < 5 && gain > 400000m)
 		{
 			rate = (400000m * rate + (gain - 400000m) * rate * 1.4m) / gain;
@@ -450,7 +450,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			return 0.0m;
 		}
 
-		decimal tax = this.ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, this.TaxYear, true).CalculateTax(amount, 1.0m, false);
+		decimal tax = this.ScaleData.FindBracketScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, this.TaxYear, true).CalculateTax(amount, 1.0m, false);
 		if (!returnRate)
 		{
 			return tax;
@@ -516,7 +516,7 @@ internal class FrTaxCalculator : CantonTaxBase
 
 		decimal remaining = total;
 		decimal tax = 0.0m;
-		foreach (ScalePoint point in this.ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true).Brackets)
+		foreach (ScalePoint point in this.ScaleData.FindBracketScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, this.TaxYear, true).Brackets)
 		{
 			if (remaining >= point.X && decimal.Zero < point.X)
 			{
@@ -562,7 +562,7 @@ internal class FrTaxCalculator : CantonTaxBase
 			taxableAmount = amount - (decimal)allowance;
 		}
 
-		return this.ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, this.TaxYear, this.IsLegalBody).CalculateTax(taxableAmount, 1.0m, false);
+		return this.ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, this.TaxYear, this.IsLegalBody).CalculateTax(taxableAmount, 1.0m, false);
 	}
 
 	protected override decimal CalculatePensionCapitalFromCantonCh(EnmTariffIncomeAssets tariff, decimal amount)

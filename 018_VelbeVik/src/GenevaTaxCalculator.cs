@@ -141,7 +141,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
                     return 0;
                 }
             }
-            BracketScale currentSheet = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+            BracketScale currentSheet = ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 
             DateTime dt = currentSheet.FromDate;
             if (dt.Year >= 2010)
@@ -210,7 +210,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.CollectiveCapitalInvestments:
                 if (TaxYear < 2020)
                 {
-                    result = ScaleData.FindScale1(EnmScaleType.ProfitAssociation, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).CalculateTax(profitForRate, 10m, false);
+                    result = ScaleData.FindBracketScale(EnmScaleType.ProfitAssociation, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).CalculateTax(profitForRate, 10m, false);
                     // The tariff is read at profitForRate, and the resulting average rate is
                     // applied to the taxable profit.
                     result = result / profitForRate * profit;
@@ -250,7 +250,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
             return 0;
         }
 
-        decimal dRate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(years);
+        decimal dRate = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(years);
 
         if (blnRate)
         {
@@ -298,7 +298,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
             case EnmLegalBodyType.Foundation:
             case EnmLegalBodyType.OtherLegalBody:
             case EnmLegalBodyType.CollectiveCapitalInvestments:
-                dCapitalTax = ScaleData.FindScale1(EnmScaleType.CapitalAssociation, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).CalculateTax(capitalForRate, 10m, false);
+                dCapitalTax = ScaleData.FindBracketScale(EnmScaleType.CapitalAssociation, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).CalculateTax(capitalForRate, 10m, false);
                 dMinimum = 0;
                 break;
 
@@ -401,7 +401,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         }
 
         decimal dTax = 0;
-        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Assets, "TarifVermoegen1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.Assets, "TarifVermoegen1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
         decimal dRemainder = assets;
         decimal dFactor;
         if (scale.FromDate.Year < 2010)
@@ -824,7 +824,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
                 break;
         }
 
-        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Inheritance, strScale, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, strScale, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 
         decimal dTax = 0;
         decimal dRemainder = value;
@@ -1014,11 +1014,11 @@ internal class GenevaTaxCalculator : CantonTaxBase
                 BracketScale c;
                 if (partnership == EnmPartnership.Married || partnership == EnmPartnership.RegisteredPartnership || partnership == EnmPartnership.SingleParent)
                 {
-                    c = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, (iPers == 1) ? "V1" : "V2", EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody);
+                    c = ScaleData.FindBracketScale(EnmScaleType.DeductionLowIncomes, (iPers == 1) ? "V1" : "V2", EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody);
                 }
                 else
                 {
-                    c = ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody);
+                    c = ScaleData.FindBracketScale(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody);
                 }
                 decimal dRateBase = dNetIncome;
                 return c.FindRate(dRateBase);
@@ -1148,7 +1148,7 @@ internal class GenevaTaxCalculator : CantonTaxBase
         }
 
         decimal dTax = 0;
-        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Assets, "TarifVermoegen2", EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.Assets, "TarifVermoegen2", EnmScaleMaritalStatus.All, TaxYear, true);
         decimal dRemainder = assets;
         decimal dFactor;
         if (scale.FromDate.Year < 2010)

@@ -76,11 +76,11 @@ internal class GlTaxCalculator : CantonTaxBase
         {
             // Before 2010 the normal tariff used the unmarried scale. From 2010 a single common
             // scale is used for both tariffs.
-            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, TaxYear < 2010 ? EnmScaleMaritalStatus.Unmarried : EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, TaxYear < 2010 ? EnmScaleMaritalStatus.Unmarried : EnmScaleMaritalStatus.All, TaxYear, true);
         }
         else if (TaxYear >= 2010)
         {
-            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
             // From 2010 the reduced tariff is a splitting tariff: the rate comes from income
             // divided by the splitting divisor. Example: divisor 2, income 100,000, rate taken at
             // 50,000. A result that rounds to zero returns zero before any division by it.
@@ -92,7 +92,7 @@ internal class GlTaxCalculator : CantonTaxBase
         }
         else
         {
-            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
         }
 
         decimal tax = scale.CalculateTax(incomePartTaxRated, 1.0m, false);
@@ -206,7 +206,7 @@ internal class GlTaxCalculator : CantonTaxBase
 
         // Average rate from the property-gain scale. It is taken before the holding-period
         // adjustments, so both factors scale the rate, not the gain.
-        decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0m, false) / gain;
+        decimal rate = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0m, false) / gain;
 
         decimal reduction;
         // Reduction starts at five years of holding and the increment stops at four, so a holding
@@ -217,13 +217,13 @@ internal class GlTaxCalculator : CantonTaxBase
         }
         else
         {
-            reduction = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+            reduction = ScaleData.FindBracketScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
         }
 
         decimal increment;
         if (holdingYears < 4)
         {
-            increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+            increment = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
         }
         else
         {
@@ -497,11 +497,11 @@ internal class GlTaxCalculator : CantonTaxBase
             BracketScale scale;
             if (tariff != EnmTariffIncomeAssets.Reduced)
             {
-                scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+                scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
             }
             else
             {
-                scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
             }
 
             foreach (ScalePoint point in scale.Brackets)
@@ -569,7 +569,7 @@ internal class GlTaxCalculator : CantonTaxBase
                 return 0.0m;
             }
 
-            return ScaleData.FindScale1(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(incomeSpecialYearPart3);
+            return ScaleData.FindBracketScale(EnmScaleType.DeductionLowIncomes, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).FindRate(incomeSpecialYearPart3);
         }
 
         if (partners == EnmPartnership.Married || partners == EnmPartnership.RegisteredPartnership)

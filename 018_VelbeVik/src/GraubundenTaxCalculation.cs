@@ -97,7 +97,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
             return 0.0M;
         }
         decimal income2 = toZeroTax;
-        decimal tax = ScaleData.FindScale1(VelbeVik.EnmScaleType.Income, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(income2, indexationFactor, true);
+        decimal tax = ScaleData.FindBracketScale(VelbeVik.EnmScaleType.Income, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(income2, indexationFactor, true);
         decimal centRateIncome;
         if ((asRate))
         {
@@ -135,7 +135,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             return 0.0M;
         }
-        var scale = ScaleData.FindScale1(VelbeVik.EnmScaleType.Profit, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindBracketScale(VelbeVik.EnmScaleType.Profit, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true);
         switch (bodyType) {
             case VelbeVik.EnmLegalBodyType.LegalBodyAtSpecialRate:
                 {
@@ -231,7 +231,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         }
         // The scale gives an average rate for the whole gain; the holding period adjustments below
         // scale that rate, not the gain.
-        decimal rateOfTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.PropertyGain, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, indexationFactor, false) / gain;
+        decimal rateOfTax = ScaleData.FindBracketScale(VelbeVik.EnmScaleType.PropertyGain, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, indexationFactor, false) / gain;
         decimal minusPercent;
         if ((yearsHeld < 10))
         {
@@ -306,7 +306,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                         }
                         break;
                     }
-                    capitalTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.Capital, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital, indexationFactor, false);
+                    capitalTax = ScaleData.FindBracketScale(VelbeVik.EnmScaleType.Capital, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital, indexationFactor, false);
                     if ((!parameter.IdealPurpose))
                     {
                         minimumTax = CantonParams.MinTaxCompany;
@@ -333,7 +333,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                     // association scale.
                     if ((taxCapital > indexationFactor * (decimal)CantonParams.MinCapitalAssociation))
                     {
-                        capitalTax = ScaleData.FindScale1(VelbeVik.EnmScaleType.CapitalAssociation, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital - indexationFactor * (decimal)CantonParams.MinCapitalAssociation, indexationFactor, false);
+                        capitalTax = ScaleData.FindBracketScale(VelbeVik.EnmScaleType.CapitalAssociation, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxCapital - indexationFactor * (decimal)CantonParams.MinCapitalAssociation, indexationFactor, false);
                     }
                     else
                     {
@@ -441,7 +441,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             return 0.0M;
         }
-        decimal tax = ScaleData.FindScale1(VelbeVik.EnmScaleType.Assets, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(assets, indexationFactor, false);
+        decimal tax = ScaleData.FindBracketScale(VelbeVik.EnmScaleType.Assets, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(assets, indexationFactor, false);
         if ((!asRate))
         {
             // The amount is rounded to tenths, and a rate to nine places.
@@ -1141,7 +1141,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                     }
                     decimal remaining = estate;
                     decimal estateTax = 0.0M;
-                    var scale = ScaleData.FindScale1(VelbeVik.EnmScaleType.Inheritance, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+                    var scale = ScaleData.FindBracketScale(VelbeVik.EnmScaleType.Inheritance, string.Empty, VelbeVik.EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
                     // The scale is walked as consecutive bands: each band whose width X fits in
                     // what remains is taxed in full at its rate Y and removed; the first band that
                     // does not fit taxes only the remainder, and the method returns early once
@@ -1332,7 +1332,7 @@ internal class GraubundenTaxCalculation : CantonTaxBase
         {
             return 0.0M;
         }
-        var scale = ScaleData.FindScale1(VelbeVik.EnmScaleType.Assets, "Additional", VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindBracketScale(VelbeVik.EnmScaleType.Assets, "Additional", VelbeVik.EnmScaleMaritalStatus.All, TaxYear, true);
         // The brackets are searched from the highest threshold down, so the first indexed
         // threshold reached gives one rate for the whole amount, not a progressive sum.
         for (int i = scale.Brackets.Count - 1; i >= 0; i--)

@@ -30,9 +30,9 @@ internal class JuTaxCalculator : CantonTaxBase
         // The reduced tariff reads the married scale; every other tariff reads the unmarried
         // scale.
         if (enmTariff == EnmTariffIncomeAssets.Reduced)
-            xTaxBase = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+            xTaxBase = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
         else
-            xTaxBase = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            xTaxBase = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         dblTax = 0.0m;
         foreach (ScalePoint q in xTaxBase.Brackets)
@@ -152,7 +152,7 @@ internal class JuTaxCalculator : CantonTaxBase
 
         // The rate is read once from the full gain and then applied to the whole base, not band by
         // band.
-        decimal sngRate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(sngBase);
+        decimal sngRate = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(sngBase);
 
         // Holdings under 10 years get no reduction.
         if (intHoldingYears < 10)
@@ -182,7 +182,7 @@ internal class JuTaxCalculator : CantonTaxBase
         // A surcharge applies only to holdings under 5 years, read by holding years from its own
         // scale. It never applies between relatives.
         if (intHoldingYears < 5 && !blnRelatives)
-            sngIncrement = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(intHoldingYears);
+            sngIncrement = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(intHoldingYears);
         else
             sngIncrement = 0.0m;
 
@@ -207,7 +207,7 @@ internal class JuTaxCalculator : CantonTaxBase
         }
         else
         {
-            sngTax = ScaleData.FindScale1(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(sngBase, 1.0m, false);
+            sngTax = ScaleData.FindBracketScale(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(sngBase, 1.0m, false);
         }
 
         decimal sngMinimum = CantonParams.RealEstateTaxMin;
@@ -337,7 +337,7 @@ internal class JuTaxCalculator : CantonTaxBase
         }
         else
         {
-            var xBanding = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            var xBanding = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
             foreach (ScalePoint q in xBanding.Brackets)
             {
                 if (dblEarnings >= q.X && 0 < q.X)
@@ -377,9 +377,9 @@ internal class JuTaxCalculator : CantonTaxBase
 
         var dblRemaining = dblEarnings;
         if (enmTariff == EnmTariffIncomeAssets.Reduced)
-            xBanding = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+            xBanding = ScaleData.FindBracketScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
         else
-            xBanding = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            xBanding = ScaleData.FindBracketScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         var uq = 0.0m;
         foreach (ScalePoint q in xBanding.Brackets)
@@ -456,7 +456,7 @@ internal class JuTaxCalculator : CantonTaxBase
     {
         var eqIndexes = decimal.One;
 
-        BracketScale eqScales = ScaleData.FindScale1(EnmScaleType.PropertyGainIndex, string.Empty, EnmScaleMaritalStatus.All, TaxYear, false);
+        BracketScale eqScales = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIndex, string.Empty, EnmScaleMaritalStatus.All, TaxYear, false);
         if (eqScales != null)
         {
             decimal n = eqScales.FindRate(intPayYear);
@@ -557,7 +557,7 @@ internal class JuTaxCalculator : CantonTaxBase
             return -1.0m;
         }
 
-        BracketScale xCapitalScale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale xCapitalScale = ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
         var n = sngBase;
         var amount = 0.0m;
         foreach (ScalePoint q in xCapitalScale.Brackets)

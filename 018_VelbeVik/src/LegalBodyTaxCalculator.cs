@@ -81,7 +81,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     )
                     maxIncome -= input.IncomeSecondEarner.Value;
 
-                partnerForFlatTaxRate = ScaleData.FindScale2(
+                partnerForFlatTaxRate = ScaleData.FindStepScale(
                     EnmScaleType.Income,
                     null,
                     EnmScaleMaritalStatus.Married,
@@ -89,7 +89,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                     true);
             }
             else
-                partnerForFlatTaxRate = ScaleData.FindScale2(
+                partnerForFlatTaxRate = ScaleData.FindStepScale(
                     EnmScaleType.Income,
                     null,
                     EnmScaleMaritalStatus.Unmarried,
@@ -169,7 +169,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             {
                 return 0.0m;
             }
-            var scaleRow = ScaleData.FindScale3(
+            var scaleRow = ScaleData.FindItemScale(
                 EnmScaleType.Income,
                 null,
                 EnmScaleMaritalStatus.All,
@@ -416,7 +416,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
         }
 
         var propertyGainTax = 0.0m;
-        var scaleRow = ScaleData.FindScale2(
+        var scaleRow = ScaleData.FindStepScale(
             EnmScaleType.PropertyGain,
             null,
             EnmScaleMaritalStatus.All,
@@ -627,7 +627,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             return 0.0m;
         }
         decimal wealthTax = 0.0m;
-        var assetsTaxRow = ScaleData.FindScale1(
+        var assetsTaxRow = ScaleData.FindBracketScale(
             EnmScaleType.Assets,
             null,
             EnmScaleMaritalStatus.All,
@@ -745,7 +745,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
                 return Math.Round(incomeTax, 6, MidpointRounding.AwayFromZero);
             }
         }
-        var capitalTax = ScaleData.FindScale1(
+        var capitalTax = ScaleData.FindBracketScale(
             EnmScaleType.PensionCapital,
             string.Empty,
             EnmScaleMaritalStatus.All,
@@ -1352,7 +1352,7 @@ internal class LegalBodyTaxCalculator : CantonTaxBase
             }
         }
         var scaleAmount =
-            ScaleData.FindScale1(
+            ScaleData.FindBracketScale(
                 EnmScaleType.PensionCapitalSource, 
                 string.Empty,
                 rateflat, 

@@ -22,7 +22,7 @@ internal class LocalTaxCalculator : CantonTaxBase
         }
 
         var maritalStatus = tariff == EnmTariffIncomeAssets.Reduced ? EnmScaleMaritalStatus.Married : EnmScaleMaritalStatus.Unmarried;
-        decimal tax = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, maritalStatus, TaxYear, true).CalculateTax(income, 1.0m, false);
+        decimal tax = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, maritalStatus, TaxYear, true).CalculateTax(income, 1.0m, false);
         return rateOnly ? Math.Round(tax / income, 6, MidpointRounding.AwayFromZero) : Math.Round(tax, 1, MidpointRounding.AwayFromZero);
     }
 
@@ -46,7 +46,7 @@ internal class LocalTaxCalculator : CantonTaxBase
             return decimal.Zero;
         }
 
-        decimal tax = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(capital, 1.0m, false);
+        decimal tax = ScaleData.FindBracketScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(capital, 1.0m, false);
         return rateOnly ? Math.Round(tax / capital, 6, MidpointRounding.AwayFromZero) : Math.Round(tax, 1, MidpointRounding.AwayFromZero);
     }
 
@@ -82,7 +82,7 @@ internal class LocalTaxCalculator : CantonTaxBase
             return decimal.Zero;
         }
 
-        decimal tax = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0m, false);
+        decimal tax = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0m, false);
         return rateOnly ? Math.Round(tax / gain, 6, MidpointRounding.AwayFromZero) : tax * factor1 * factor2;
     }
 
@@ -93,6 +93,6 @@ internal class LocalTaxCalculator : CantonTaxBase
             return decimal.Zero;
         }
 
-        return ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(amount, 1.0m, false);
+        return ScaleData.FindBracketScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(amount, 1.0m, false);
     }
 }

@@ -39,11 +39,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		// falls back to the unmarried scale.
 		if (tariff != EnmTariffIncomeAssets.Reduced)
 		{
-			scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+			scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 		}
 		else
 		{
-			scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+			scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 		}
 		decimal tax = 0m;
 		foreach (ScalePoint point in scale.Brackets)
@@ -323,7 +323,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 		{
 			return 0m;
 		}
-		BracketScale scale = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+		BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 		decimal remaining = assets;
 		decimal tax = 0m;
 		foreach (ScalePoint point in scale.Brackets)
@@ -378,11 +378,11 @@ internal class LucerneTaxCalculator : CantonTaxBase
 			BracketScale scale;
 			if (tariff != EnmTariffIncomeAssets.Reduced)
 			{
-				scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+				scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 			}
 			else
 			{
-				scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+				scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 			}
 			decimal rate = 0m;
 			decimal remaining = basis;
@@ -410,7 +410,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 			}
 			return Math.Round(rate, 6, MidpointRounding.AwayFromZero);
 		}
-		BracketScale pensionScale = ScaleData.FindScale1(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, TaxYear, true);
+		BracketScale pensionScale = ScaleData.FindBracketScale(EnmScaleType.PensionCapital, null, EnmScaleMaritalStatus.All, TaxYear, true);
 		decimal tax = pensionScale.CalculateTax(basis, 1.0m, false) / basis * capitalPayment;
 		if (!asRate)
 		{

@@ -61,7 +61,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		{
 			return 0.0m;
 		}
-		decimal tax = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxableIncome, 1.0m, false);
+		decimal tax = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(taxableIncome, 1.0m, false);
 		if (!returnRate)
 		{
 			if (tariff != EnmTariffIncomeAssets.Reduced || !(taxableIncome > 0m))
@@ -142,7 +142,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 	}
 	private decimal CalculateProfitTax(decimal profit, decimal rateDeterminingProfit)
 	{
-		return ScaleData.FindScale1(EnmScaleType.Profit, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(rateDeterminingProfit, 1.0m, false) / rateDeterminingProfit * profit;
+		return ScaleData.FindBracketScale(EnmScaleType.Profit, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(rateDeterminingProfit, 1.0m, false) / rateDeterminingProfit * profit;
 	}
 	public override decimal CalculateScaledAmountWithFlag(decimal gain, int yearsOfOwnership, int ownershipMonths = 0, bool isReinvestment = false, int saleYear = 0, decimal ownershipShare = 1m, decimal periodShare = 1m, bool returnRate = false)
 	{
@@ -152,7 +152,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		{
 			return 0.0m;
 		}
-		decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0m, false) / gain;
+		decimal rate = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0m, false) / gain;
 		// No holding-period reduction applies below five years of ownership.
 		if (yearsOfOwnership < 5)
 		{
@@ -160,14 +160,14 @@ internal class NeuchatelCalculator : CantonTaxBase
 		}
 		else
 		{
-			reduction = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsOfOwnership);
+			reduction = ScaleData.FindBracketScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsOfOwnership);
 		}
 		decimal increment;
 		// The increment applies only for ownership of under four years, so a holding of four years
 		// gets neither an increment nor a reduction.
 		if (yearsOfOwnership < 4)
 		{
-			increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsOfOwnership);
+			increment = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(yearsOfOwnership);
 		}
 		else
 		{
@@ -298,7 +298,7 @@ internal class NeuchatelCalculator : CantonTaxBase
 		// Each scale point holds a band width in X and a rate in Y; full bands are taxed in turn
 		// and the rest falls into the first band that is not fully used, or into a band whose
 		// width is zero or less.
-		foreach (ScalePoint point in ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+		foreach (ScalePoint point in ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
 		{
 			if (remaining >= point.X && 0m < point.X)
 			{
@@ -422,8 +422,8 @@ internal class NeuchatelCalculator : CantonTaxBase
 		}
 		if (TaxYear < 2006)
 		{
-			decimal singleTax = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody).CalculateTax(amount);
-			decimal marriedTax = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody).CalculateTax(amount);
+			decimal singleTax = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, IsLegalBody).CalculateTax(amount);
+			decimal marriedTax = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, IsLegalBody).CalculateTax(amount);
 			// Average of the single and married scale results, divided by five, then halved and
 			// rounded to whole units.
 			decimal averageTax = Math.Round((singleTax + marriedTax) / 5.0m / 2.0m, 0, MidpointRounding.AwayFromZero);

@@ -23,7 +23,7 @@ internal class NwTaxCalculator : CantonTaxBase {
             }
         }
 
-        var scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal tax = scale.CalculateTax(rateBasis, 1.0M, false);
 
         if (tariff == EnmTariffIncomeAssets.Reduced) {
@@ -90,7 +90,7 @@ internal class NwTaxCalculator : CantonTaxBase {
         if (amount <= 0) { return 0.0M; }
         decimal tax;
 
-        var scale = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         tax = scale.FindRate(year);
 
         if (!returnRate) {

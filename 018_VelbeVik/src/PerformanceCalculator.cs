@@ -194,7 +194,7 @@ internal static class PerformanceCalculator
     {
         decimal taxRate;
 
-        List<ScalePoint> scales = TaxCalculator.Default.GetCantonData(dateTime.Year, tarifLocation).ScaleData.FindScale1(EnmScaleType.TaxAtSourceArtists, null, EnmScaleMaritalStatus.All, dateTime.Year, true).Brackets;
+        List<ScalePoint> scales = TaxCalculator.Default.GetCantonData(dateTime.Year, tarifLocation).ScaleData.FindBracketScale(EnmScaleType.TaxAtSourceArtists, null, EnmScaleMaritalStatus.All, dateTime.Year, true).Brackets;
 
         scales = (from scale in scales 
                        where takings >= scale.X

@@ -30,7 +30,7 @@ class PersonalAssetTax : CantonTaxBase
     public override decimal CalculateAdditionalIncomeC(TaxesIncomeAdditionalParams n, EnmTariffIncomeAssets scaleType, int years, decimal income, int revenueHistoryFromSavings,
         int totalAccountHistoryYears, bool calculatePercentage)
     {
-        var scale = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, true);
         income = ApplyScaleRounding(income, EnmScaleType.Income);
         if (income <= 0.0M)
             return 0.0M;
@@ -161,9 +161,9 @@ class PersonalAssetTax : CantonTaxBase
         // Effective property-gain rate as tax over gain, so the holding-period relief below can
         // scale a rate rather than an amount. The early return keeps input away from a zero
         // divisor.
-        decimal percent = ScaleData.FindScale1(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(input, 1.0M, false) / input;
+        decimal percent = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, null, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(input, 1.0M, false) / input;
 
-        var scaleProperty = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        var scaleProperty = ScaleData.FindBracketScale(EnmScaleType.PropertyGainReduction, null, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal waterlineMovePercent = scaleProperty.FindRate(yearsInPossession);
         // Only for holdings under three years: each full year held removes 12 points and each
         // totalAccountHistoryYears unit one more, e.g. 1 year and 4 gives (36-12-4)*0.01 = 0.20,
@@ -281,7 +281,7 @@ class PersonalAssetTax : CantonTaxBase
         cost = ApplyScaleRounding(cost, EnmScaleType.Assets);
         if (cost <= 0.0m)
             return 0.0m;
-        var scale = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
+        var scale = ScaleData.FindBracketScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true);
         var income = cost;
         decimal tax = 0.0M;
         // Same band walk as the income scale, except that X of 0 is not given a flat-rate meaning:
@@ -328,7 +328,7 @@ class PersonalAssetTax : CantonTaxBase
             if (amount <= 0)
                 return 0.0M;
             var remaining = amount;
-            foreach (var scaleItem in ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+            foreach (var scaleItem in ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
             {
                 if (remaining >= scaleItem.X && scaleItem.X > 0)
                 {

@@ -54,9 +54,9 @@ internal class ScaleData : List<TaxScaleBase>
 
     internal decimal CalculateIncomeScale(decimal taxableIncome, int earningsMonths, EnmScaleMaritalStatus maritalStatus, string plz)
     {
-        // FindScale1 returns null when no scale matches, which is reported as a tax data error.
+        // FindBracketScale returns null when no scale matches, which is reported as a tax data error.
         // The earnings months are passed as the year argument.
-        BracketScale scale = FindScale1(EnmScaleType.Income, plz, maritalStatus, earningsMonths, true);
+        BracketScale scale = FindBracketScale(EnmScaleType.Income, plz, maritalStatus, earningsMonths, true);
         if (scale == null)
         {
             string error = string.Format(CultureInfo.InvariantCulture, "No Scale1 found for type {0}, subtype '{1}' and marital status {2}", EnmScaleType.Income, plz, maritalStatus);
@@ -128,7 +128,7 @@ internal class ScaleData : List<TaxScaleBase>
     /// <param name="jahr">The year (sj).</param>
     /// <param name="warn">if set to <c>true</c> the date is moved into the date range of the defined scales.</param>
     /// <returns></returns>
-    internal BracketScale FindScale1(EnmScaleType scaleType, string plz, EnmScaleMaritalStatus maritalStatus, int jahr, bool warn)
+    internal BracketScale FindBracketScale(EnmScaleType scaleType, string plz, EnmScaleMaritalStatus maritalStatus, int jahr, bool warn)
     {
         // Unlike the other finders, this filters on the base type before narrowing to
         // BracketScale, so only bracket scales reach the count check and a matching step or item
@@ -196,7 +196,7 @@ internal class ScaleData : List<TaxScaleBase>
     /// <param name="jahr">The year (sj).</param>
     /// <param name="warn">if set to <c>true</c> the date is moved into the date range of the defined scales.</param>
     /// <returns></returns>
-    internal StepScale FindScale2(EnmScaleType scaleType, string plz, EnmScaleMaritalStatus maritalStatus, int jahr, bool warn)
+    internal StepScale FindStepScale(EnmScaleType scaleType, string plz, EnmScaleMaritalStatus maritalStatus, int jahr, bool warn)
     {
         List<StepScale> result = this
           .OfType<StepScale>()
@@ -206,7 +206,7 @@ internal class ScaleData : List<TaxScaleBase>
         // no scales were found, at all!
         if (result.Count == 0) return null;
 
-        // As in FindScale1, the year becomes January 1 and is clamped only when warn is true.
+        // As in FindBracketScale, the year becomes January 1 and is clamped only when warn is true.
         var date = new DateTime(jahr, 1, 1);
 
         // The business logic is silly: Even if the valid-from date doesn't match the calculation date,
@@ -251,7 +251,7 @@ internal class ScaleData : List<TaxScaleBase>
     /// <param name="jahr">The year (sj).</param>
     /// <param name="warn">if set to <c>true</c> the date is moved into the date range of the defined scales.</param>
     /// <returns></returns>
-    internal ItemScale FindScale3(EnmScaleType scaleType, string plz, EnmScaleMaritalStatus maritalStatus, int jahr, bool warn)
+    internal ItemScale FindItemScale(EnmScaleType scaleType, string plz, EnmScaleMaritalStatus maritalStatus, int jahr, bool warn)
     {
         var result = this
           .OfType<ItemScale>()
@@ -261,7 +261,7 @@ internal class ScaleData : List<TaxScaleBase>
         // no scales were found, at all!
         if (result.Count == 0) return null;
 
-        // Same selection rule as FindScale1 and FindScale2, applied to item scales.
+        // Same selection rule as FindBracketScale and FindStepScale, applied to item scales.
         var date = new DateTime(jahr, 1, 1);
 
         // The business logic is silly: Even if the valid-from date doesn't match the calculation date,

@@ -71,7 +71,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
             // threshold removes 7'000.
             if (p_eOption == EnmTariffIncomeAssets.Reduced)
             {
-                objScale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                objScale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 
                 if (p_objParams != null && p_objParams.IncomeSecondEarner.HasValue
                     && p_objParams.IncomeSecondEarner.Value >= CantonParams.DiscountTwoParentsIncomeLimit)
@@ -82,7 +82,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 decRemaining = decTaxable;
             }
             else
-                objScale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+                objScale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
             // A large second-earner deduction can push the base to zero or below. Returning here
             // also prevents a division by zero further down.
@@ -235,7 +235,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
         // divisor further down.
         p_decAssets = ApplyScaleRounding(p_decAssets, EnmScaleType.PropertyGain);
 
-        BracketScale objScale = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale objScale = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 
         if (TaxYear >= 2011)
         {
@@ -255,7 +255,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 decReduction = 0.0m;
             else
             {
-                objScale = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+                objScale = ScaleData.FindBracketScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
                 decReduction = objScale.FindRate(p_intTariff);
             }
 
@@ -263,7 +263,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
 
             if (p_intTariff < 5)
             {
-                objScale = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+                objScale = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
                 decRefactor = objScale.FindRate(p_intTariff);
             }
             else
@@ -301,7 +301,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
 
         if (TaxYear < 2009)
         {
-            BracketScale objScale = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            BracketScale objScale = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
             decimal decRemaining = p_decAssets;
             decimal decTax = 0.0m;
 
@@ -368,9 +368,9 @@ internal class ScaleTaxCalculator : CantonTaxBase
                 BracketScale objScale;
 
                 if (p_eOption == EnmTariffIncomeAssets.Reduced)
-                    objScale = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                    objScale = ScaleData.FindBracketScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
                 else
-                    objScale = ScaleData.FindScale1(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+                    objScale = ScaleData.FindBracketScale(EnmScaleType.PensionCapital, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
                 // From 2007 to 2008 a dedicated pension scale is used, married for Reduced and
                 // unmarried otherwise, with the same proportioning to this payout.
@@ -1064,7 +1064,7 @@ internal class ScaleTaxCalculator : CantonTaxBase
         else
         {
             decimal decRemaining = p_decAmount;
-            BracketScale objScale = ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+            BracketScale objScale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 
             // The slice walk as above, but here the last bracket, rather than X = 0, applies its
             // rate to the whole amount and replaces the accumulated total.

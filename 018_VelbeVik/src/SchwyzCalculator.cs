@@ -91,11 +91,11 @@ internal class SchwyzCalculator : CantonTaxBase
         // years one scale serves both, so isCantonal has no effect there.
         if (TaxYear >= 2015)
         {
-            scale = ScaleData.FindScale1(EnmScaleType.Income, isCantonal ? "Kanton" : "Gemeinde", EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, isCantonal ? "Kanton" : "Gemeinde", EnmScaleMaritalStatus.All, TaxYear, true);
         }
         else
         {
-            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         }
 
         // Each point is one bracket: X is its width and Y its marginal rate. Full brackets are
@@ -290,7 +290,7 @@ internal class SchwyzCalculator : CantonTaxBase
         }
 
         // Average rate of the scale over the whole gain.
-        decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0M, false) / gain;
+        decimal rate = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(gain, 1.0M, false) / gain;
         decimal reduction;
         decimal increment;
 
@@ -302,12 +302,12 @@ internal class SchwyzCalculator : CantonTaxBase
         }
         else
         {
-            reduction = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+            reduction = ScaleData.FindBracketScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
         }
 
         if (holdingYears < 4)
         {
-            increment = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+            increment = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
         }
         else
         {

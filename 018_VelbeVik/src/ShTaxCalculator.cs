@@ -34,7 +34,7 @@ class ShTaxCalculator : CantonTaxBase
         {
             if (TaxYear >= 2006)
             {
-                taResolver = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+                taResolver = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
                 // From 2006 on, low incomes in the reduced tariff set their rate on the base
                 // divided by LowIncomeDivisor. The rate is still applied to the full, undivided
                 // base.
@@ -45,16 +45,16 @@ class ShTaxCalculator : CantonTaxBase
             }
             else
             {
-                taResolver = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                taResolver = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
             }
         }
         else if (TaxYear < 2006)
         {
-            taResolver = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true); // Tariff for unmarried taxpayers
+            taResolver = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true); // Tariff for unmarried taxpayers
         }
         else
         {
-            taResolver = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            taResolver = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         }
 
         // Dividing by LowIncomeDivisor and rounding can bring a small positive base down to zero,
@@ -133,7 +133,7 @@ class ShTaxCalculator : CantonTaxBase
 
     private decimal FTariffProfitSch(decimal dValTaxBase, decimal dValTaxBaseTotal)
     {
-        var taResolver = ScaleData.FindScale1(EnmScaleType.Profit, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true); // Tariff for profit scale
+        var taResolver = ScaleData.FindBracketScale(EnmScaleType.Profit, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true); // Tariff for profit scale
         decimal dTax = taResolver.CalculateTax(dValTaxBaseTotal, 1.0M, false);
         // The rate comes from the total profit and is applied to the taxable part. Callers must
         // keep dValTaxBaseTotal above zero.
@@ -260,7 +260,7 @@ class ShTaxCalculator : CantonTaxBase
         dValTaxBase = ApplyScaleRounding(dValTaxBase, EnmScaleType.Assets);
         if (dValTaxBase <= 0) { return 0.0m; }
 
-        decimal dTax = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dValTaxBase, 1.0m, false);
+        decimal dTax = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dValTaxBase, 1.0m, false);
 
         if (!bValIsSurtax)
         {
@@ -306,7 +306,7 @@ class ShTaxCalculator : CantonTaxBase
 
         // The tax is kept as a rate on the sale price, so that holding-period factors can scale it
         // before it is multiplied back.
-        decimal dTax = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dValSalesPrice, 1.0M, false) / dValSalesPrice;
+        decimal dTax = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dValSalesPrice, 1.0M, false) / dValSalesPrice;
         decimal dDecrement0 = 0; // Increase of tax for a short period of ownership
         decimal dDecrement1 = 0; // Reduction of tax for a long period of ownership
 
@@ -318,7 +318,7 @@ class ShTaxCalculator : CantonTaxBase
         }
         else
         {
-            dDecrement1 = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(inttValNumberOfYears);
+            dDecrement1 = ScaleData.FindBracketScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(inttValNumberOfYears);
         }
         if (inttValNumberOfYears >= 5)
         {
@@ -326,7 +326,7 @@ class ShTaxCalculator : CantonTaxBase
         }
         else
         {
-            dDecrement0 = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(inttValNumberOfYears * 12 + inttValNumberOfMonths);
+            dDecrement0 = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(inttValNumberOfYears * 12 + inttValNumberOfMonths);
         }
         // Example: a reduction of 0.1 and no increase turn a 20% rate into 18%.
         dTax = dTax * (1 - dDecrement1) * (1 + dDecrement0);
@@ -531,7 +531,7 @@ class ShTaxCalculator : CantonTaxBase
         {
             if (valTaxKind.HasFlag(EnmTaxKind.Gift) || valTaxKind.HasFlag(EnmTaxKind.Heritage))
             {
-                BracketScale taResolver = ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+                BracketScale taResolver = ScaleData.FindBracketScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
                 decimal dTax = taResolver.CalculateTax(dValMoney, 1.0m, false);
                 decimal relate4tax;
 

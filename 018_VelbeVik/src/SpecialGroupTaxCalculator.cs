@@ -59,7 +59,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         // The income brackets are walked in order, each X being a bracket width taxed at rate Y.
         // An entry with X equal to zero is a flat rate for the whole amount and replaces
         // everything summed so far.
-        foreach (var grt in ScaleData.FindScale1(EnmScaleType.Income, "", EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+        foreach (var grt in ScaleData.FindBracketScale(EnmScaleType.Income, "", EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
         {
             if (tax_minim >= grt.X && 0M < grt.X)
             {
@@ -182,7 +182,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         {
             return 0.0M;
         }
-        var grls = ScaleData.FindScale1(EnmScaleType.PropertyGain, "", EnmScaleMaritalStatus.All, TaxYear, true);
+        var grls = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, "", EnmScaleMaritalStatus.All, TaxYear, true);
         Decimal min = 500000.0M;
         Decimal rat, rat_max;
         Decimal res = grls.CalculateTax(amt, 1.0M, false);
@@ -392,7 +392,7 @@ internal class SpecialGroupTaxCalculator : CantonTaxBase
         Decimal grt_sum = 0.0M;
         // This walk uses the same bracket rules as income, except that a zero-width flat entry
         // continues instead of ending the walk, so later brackets can still add to the sum.
-        foreach (var grt in ScaleData.FindScale1(EnmScaleType.Assets, "", EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+        foreach (var grt in ScaleData.FindBracketScale(EnmScaleType.Assets, "", EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
         {
             if (act_min >= grt.X && 0M < grt.X)
             {

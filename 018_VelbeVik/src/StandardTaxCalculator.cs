@@ -41,12 +41,12 @@ internal class StandardTaxCalculator : CantonTaxBase
 		{
 			if (TaxYear < 2005)
 			{
-				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+				list = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
 				rateBase = price;
 			}
 			else
 			{
-				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+				list = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 				// From 2005, a reduced-tariff rate is looked up on the price divided by the
 				// splitting divisor. The final result applies that average rate back to the full
 				// price.
@@ -57,11 +57,11 @@ internal class StandardTaxCalculator : CantonTaxBase
 		{
 			if (TaxYear < 2005)
 			{
-				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+				list = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 			}
 			else
 			{
-				list = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+				list = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 			}
 			rateBase = price;
 		}
@@ -323,7 +323,7 @@ internal class StandardTaxCalculator : CantonTaxBase
 		}
 		else
 		{
-			BracketScale source = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+			BracketScale source = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 			decimal remaining = price;
 			result = 0m;
 			using (List<ScalePoint>.Enumerator enumerator = source.Brackets.GetEnumerator())

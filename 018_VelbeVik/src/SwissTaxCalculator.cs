@@ -41,9 +41,9 @@ internal class SwissTaxCalculator : CantonTaxBase
         BracketScale tariffs;
         // The Reduced tariff uses the married table. Every other tariff uses the unmarried table.
         if (tariffSaving == EnmTariffIncomeAssets.Reduced)
-            tariffs = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true);
+            tariffs = ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Married, TaxYear, true);
         else
-            tariffs = ScaleData.FindScale1(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            tariffs = ScaleData.FindBracketScale(EnmScaleType.Income, null, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         var tax = tariffs.CalculateTax(taxPerMonthItem, 1.0M, false);
 
@@ -153,10 +153,10 @@ internal class SwissTaxCalculator : CantonTaxBase
 
         BracketScale tariffs;
         if (tariffEgf == EnmTariffIncomeAssets.Reduced)
-            tariffs = ScaleData.FindScale1(TaxYear < 2012 ? EnmScaleType.Income : EnmScaleType.MonthlyIncomeSmallFarmer, null,
+            tariffs = ScaleData.FindBracketScale(TaxYear < 2012 ? EnmScaleType.Income : EnmScaleType.MonthlyIncomeSmallFarmer, null,
                 EnmScaleMaritalStatus.Married, TaxYear, true);
         else
-            tariffs = ScaleData.FindScale1(TaxYear < 2012 ? EnmScaleType.Income : EnmScaleType.MonthlyIncomeSmallFarmer, null,
+            tariffs = ScaleData.FindBracketScale(TaxYear < 2012 ? EnmScaleType.Income : EnmScaleType.MonthlyIncomeSmallFarmer, null,
                 EnmScaleMaritalStatus.Unmarried, TaxYear, true);
 
         // The wage is floored to a multiple of 100 using the PensionCapital rule, even though this
@@ -339,7 +339,7 @@ internal class SwissTaxCalculator : CantonTaxBase
         // Looks up the pension-capital source scale by year and the chosen marital status. The
         // wage is passed to the scale unrounded, since this method does not call
         // ApplyScaleRounding.
-        return ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, childCountType, TaxYear, IsLegalBody).CalculateTax(itemWage, 1.0M, false);
+        return ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, childCountType, TaxYear, IsLegalBody).CalculateTax(itemWage, 1.0M, false);
     }
 
     protected override decimal CalculatePensionCapitalFromCantonCh(EnmTariffIncomeAssets tariffEgf, decimal itemWage)

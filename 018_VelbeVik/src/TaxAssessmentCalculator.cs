@@ -32,7 +32,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
 
         // The scale tax is turned into a rate per unit of income and cut down (not rounded) to
         // five decimals, e.g. 12345 tax on 150000 gives 0.0823 exactly, 0.08230 after truncation.
-        decimal nTaxes = Math.Floor(ScaleData.FindScale1(EnmScaleType.Income, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Married : EnmScaleMaritalStatus.Unmarried, TaxYear, true)
+        decimal nTaxes = Math.Floor(ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Married : EnmScaleMaritalStatus.Unmarried, TaxYear, true)
                                .CalculateTax(nLiableIncome, 1.0m, false) / nLiableIncome * 1000 * 100) / 1000 / 100;
 
         // When bRoundIncome is false the truncated rate is applied back to the income, so the
@@ -148,14 +148,14 @@ internal class TaxAssessmentCalculator : CantonTaxBase
 
         // The property-gain scale result is first turned into a rate per unit of gain so the
         // holding-period adjustments can scale it.
-        decimal nTax = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
+        decimal nTax = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
                                 .CalculateTax(nTotalProfit, 1.0m, false) / nTotalProfit;
 
         decimal fYearForReduceProfit;
         // A reduction applies only from five years of ownership; below that the rate is untouched.
         if (nYearsOfOwnership >= 5)
         {
-            fYearForReduceProfit = ScaleData.FindScale1(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
+            fYearForReduceProfit = ScaleData.FindBracketScale(EnmScaleType.PropertyGainReduction, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
                                             .FindRate(nYearsOfOwnership);
         }
         else
@@ -168,7 +168,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // apply together.
         if (nYearsOfOwnership < 2)
         {
-            fIncreasedProfit = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
+            fIncreasedProfit = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true)
                                         .FindRate(nYearsOfOwnership);
         }
         else
@@ -339,7 +339,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // Same scheme as the income factor but truncated to six decimals, e.g. 0.00123456 becomes
         // 0.001234.
         decimal nFactor = Math.Floor(
-            ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Married : EnmScaleMaritalStatus.Unmarried, TaxYear, true)
+            ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, (eNotionalRent == EnmTariffIncomeAssets.Reduced) ? EnmScaleMaritalStatus.Married : EnmScaleMaritalStatus.Unmarried, TaxYear, true)
                   .CalculateTax(nTaxableAmount, 1.0m, false) / nTaxableAmount * 1000 * 1000) / 1000 / 1000;
 
         if (!bCorrectedTaxableAmount)
@@ -491,7 +491,7 @@ internal class TaxAssessmentCalculator : CantonTaxBase
         // Calculate scale
         decimal nScaleValue = 0.0m;
         decimal nRemaining = nPartialTotal;
-        BracketScale oScale = ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+        BracketScale oScale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
         // Brackets are consumed in order: each full width X is taxed at its rate Y until the
         // remainder no longer fills one, which is taxed at its own rate.
         foreach (ScalePoint oRow in oScale.Brackets)

@@ -37,7 +37,7 @@ internal class TaxRuleSet : CantonTaxBase
 		else scaleMaritalStatus = EnmScaleMaritalStatus.Unmarried;
 
 		//Skala holen
-		BracketScale period = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, scaleMaritalStatus, TaxYear, true);
+		BracketScale period = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, scaleMaritalStatus, TaxYear, true);
 		foreach (ScalePoint split in period.Brackets)
 		{
 			// A bracket is used whole while the remainder covers its width. The rest goes at the
@@ -127,7 +127,7 @@ internal class TaxRuleSet : CantonTaxBase
 	decimal factorCanton = 1m, decimal factorMunicipality = 1m, bool returnRate = false)
 	{
 		if (taxable <= 0) return 0.0M;
-		decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+		decimal rate = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
 		if (!returnRate) return rate * taxable;
 		return rate;
 	}
@@ -136,7 +136,7 @@ internal class TaxRuleSet : CantonTaxBase
 	{
 		if (TaxYear < 2024) return base.CalculateAdjustedAmount(percentlTotal, isOwner, forMunLoss);
 		// From 2024 the transfer rate comes from the scale. Earlier years use the base rule.
-		return ScaleData.FindScale1(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(percentlTotal, 1.0M, false);
+		return ScaleData.FindBracketScale(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(percentlTotal, 1.0M, false);
 	}
 
 	public override decimal CalculateLegalBodyTaxH(TaxesLegalBodiesParams conditionParams, EnmLegalBodyType legalBodyType, decimal taxableProfit, decimal taxableCapital,
@@ -244,7 +244,7 @@ internal class TaxRuleSet : CantonTaxBase
 		decimal taxableTMP = 0.0M;
 
 		//Skala holen
-		BracketScale period = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+		BracketScale period = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 		foreach (ScalePoint split in period.Brackets)
 		{
 			if (taxableIter >= split.X && 0 < split.X)
@@ -397,7 +397,7 @@ internal class TaxRuleSet : CantonTaxBase
 				decimal taxableIter = taxable;
 
 				//Skala holen
-				foreach (ScalePoint split in ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).Brackets)
+				foreach (ScalePoint split in ScaleData.FindBracketScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody).Brackets)
 				{
 					if (taxableIter >= split.X && split.X > 0.0M)
 					{

@@ -28,14 +28,14 @@ class TaxRulesCalculator : CantonTaxBase
 		BracketScale dkvst;
 		if (eta == EnmTariffIncomeAssets.Reduced)
 		{
-			dkvst = ScaleData.FindScale1
+			dkvst = ScaleData.FindBracketScale
 			                  (EnmScaleType.Income, String.Empty,
 			                   EnmScaleMaritalStatus.Married,
 			                   TaxYear, true);
 		}
 		else
 		{
-			dkvst = ScaleData.FindScale1
+			dkvst = ScaleData.FindBracketScale
 			                  (EnmScaleType.Income, String.Empty,
 			                   EnmScaleMaritalStatus.Unmarried,
 			                   TaxYear, true);
@@ -370,7 +370,7 @@ class TaxRulesCalculator : CantonTaxBase
 		betr = ApplyScaleRounding (betr, EnmScaleType.Assets);
 		if (betr <= 0m) { return 0.0m; }
 
-		BracketScale dkvst = ScaleData.FindScale1
+		BracketScale dkvst = ScaleData.FindBracketScale
 		                     (EnmScaleType.Assets,
 		                      string.Empty,
 		                      EnmScaleMaritalStatus.All,
@@ -695,7 +695,7 @@ class TaxRulesCalculator : CantonTaxBase
 
 			// The scale tax is computed band by band, the same way as for assets, before the
 			// kinship multiplier is applied.
-			foreach (ScalePoint dq in ScaleData.FindScale1
+			foreach (ScalePoint dq in ScaleData.FindBracketScale
 			                            (EnmScaleType
 			                                  .Inheritance,
 			                             string.Empty,

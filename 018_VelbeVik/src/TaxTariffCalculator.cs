@@ -39,11 +39,11 @@ internal class TaxTariffCalculator : CantonTaxBase
         {
             if (TaxYear < 2008)
             {
-                scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
+                scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Married, TaxYear, true);
             }
             else
             {
-                scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+                scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
                 // Only the rate lookup uses the divided base; the rate is then applied to the full
                 // dAmount. With a divisor of 2, 100000 is taxed at the average rate the scale
                 // gives for 50000.
@@ -52,11 +52,11 @@ internal class TaxTariffCalculator : CantonTaxBase
         }
         else if (TaxYear < 2008)
         {
-            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.Unmarried, TaxYear, true);
         }
         else
         {
-            scale = ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         }
 
         // This is the average rate of the scale at dBase, not the marginal rate. It is rounded to
@@ -168,7 +168,7 @@ internal class TaxTariffCalculator : CantonTaxBase
             case EnmLegalBodyType.HoldingCompany:
             case EnmLegalBodyType.DomiciliaryCompany:
             case EnmLegalBodyType.ManagementCompany:
-                dPrice = ScaleData.FindScale1(EnmScaleType.CapitalHolding, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dInterests, 1.0m, false);
+                dPrice = ScaleData.FindBracketScale(EnmScaleType.CapitalHolding, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(dInterests, 1.0m, false);
                 dMinimum = CantonParams.MinTaxHolding;
                 break;
             case EnmLegalBodyType.Association:
@@ -241,7 +241,7 @@ internal class TaxTariffCalculator : CantonTaxBase
             return 0.0m;
 
         decimal dRemaining = dAmount;
-        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal dTax = 0.0m;
         foreach (ScalePoint point in scale.Brackets)
         {
@@ -375,7 +375,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         else
             nStatus = EnmScaleMaritalStatus.Unmarried;
 
-        BracketScale scale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, nStatus, TaxYear, IsLegalBody);
+        BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, nStatus, TaxYear, IsLegalBody);
         CantonTaxBase oFederal = TaxCalculator.GetCantonData(TaxYear, "CH");
         // The federal payout tax is subtracted from the canton scale result. The federal part is
         // computed on the unrounded amount, and the result can be negative.
@@ -487,7 +487,7 @@ internal class TaxTariffCalculator : CantonTaxBase
 
             decimal dRemaining = dEstate;
             decimal dTax = 0.0m;
-            BracketScale estateScale = ScaleData.FindScale1(EnmScaleType.Inheritance, "Nachlass", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+            BracketScale estateScale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, "Nachlass", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
             foreach (ScalePoint point in estateScale.Brackets)
             {
                 if (dRemaining >= point.X && point.X > 0.0m)
@@ -515,7 +515,7 @@ internal class TaxTariffCalculator : CantonTaxBase
         {
             decimal dRemaining = dAmount;
             decimal dTax = 0.0m;
-            BracketScale scale = ScaleData.FindScale1(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+            BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
             foreach (ScalePoint point in scale.Brackets)
             {
                 if (dRemaining >= point.X && point.X > 0.0m)

@@ -154,7 +154,7 @@ internal class VaudCalculator : CantonTaxBase
 		decimal tax = 0.0m;
 		// Progressive scale: each bracket's width X is taxed at its rate Y until the remainder
 		// falls inside a bracket. A bracket with X of zero or less takes the whole remainder.
-		foreach (ScalePoint point in ScaleData.FindScale1(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
+		foreach (ScalePoint point in ScaleData.FindBracketScale(EnmScaleType.Income, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).Brackets)
 		{
 			if (remaining >= point.X && 0m < point.X)
 			{
@@ -279,7 +279,7 @@ internal class VaudCalculator : CantonTaxBase
 	private decimal CalculateProfitTaxFromScale(decimal taxableProfit, decimal rateDeterminingProfit)
 	{
 		// Divides by rateDeterminingProfit. The caller has already made sure it is positive.
-		return ScaleData.FindScale1(EnmScaleType.Profit, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(rateDeterminingProfit, 1.0m, false) / rateDeterminingProfit * taxableProfit;
+		return ScaleData.FindBracketScale(EnmScaleType.Profit, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(rateDeterminingProfit, 1.0m, false) / rateDeterminingProfit * taxableProfit;
 	}
 
 	public override decimal CalculateScaledAmountWithFlag(decimal amount, int holdingYears, int startYear = 0, bool option = false, int doubleCountedYears = 0, decimal quota = 1m, decimal factor = 1m, bool returnRate = false)
@@ -298,7 +298,7 @@ internal class VaudCalculator : CantonTaxBase
 			}
 			holdingYears = holdingYears - doubleCountedYears + doubleCountedYears * 2;
 		}
-		decimal rate = ScaleData.FindScale1(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
+		decimal rate = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).FindRate(holdingYears);
 		if (!returnRate)
 		{
 			return rate * amount;
@@ -435,11 +435,11 @@ internal class VaudCalculator : CantonTaxBase
 		// plus Y2 per thousand above the highest step reached.
 		if (TaxYear >= 2006)
 		{
-			tax = Math.Round(ScaleData.FindScale1(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(roundedAssets, 1.0m, false), 1, MidpointRounding.AwayFromZero);
+			tax = Math.Round(ScaleData.FindBracketScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(roundedAssets, 1.0m, false), 1, MidpointRounding.AwayFromZero);
 		}
 		else
 		{
-			StepScale scale = ScaleData.FindScale2(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+			StepScale scale = ScaleData.FindStepScale(EnmScaleType.Assets, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 			for (int index = scale.Steps.Count - 1; index >= 0; index--)
 			{
 				TwoRateScalePoint step = scale.Steps[index];
@@ -691,7 +691,7 @@ internal class VaudCalculator : CantonTaxBase
 		}
 		else
 		{
-			BracketScale scale = ScaleData.FindScale1(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+			BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.PensionCapitalSource, string.Empty, EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 			tax = 0.0m;
 			foreach (ScalePoint point in scale.Brackets)
 			{
@@ -832,7 +832,7 @@ internal class VaudCalculator : CantonTaxBase
 				case EnmDegreeOfRelationship.Child:
 				case EnmDegreeOfRelationship.Grandchild:
 				case EnmDegreeOfRelationship.GreatGrandchild:
-					scale = ScaleData.FindScale1(EnmScaleType.Inheritance, "2", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+					scale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, "2", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 					// From 2025, inheritances to spouses, partners and descendants below 1001000
 					// are untaxed. Up to 1100000 a sliding rate is used instead of a scale.
 					if (taxKind.HasFlag(EnmTaxKind.Heritage) && TaxYear >= 2025)
@@ -841,7 +841,7 @@ internal class VaudCalculator : CantonTaxBase
 						{
 							return 0.0m;
 						}
-						scale = ScaleData.FindScale1(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+						scale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 						if (amount < 1100000m)
 						{
 							// The rate climbs linearly from zero at 1000000 to the full scale rate
@@ -853,13 +853,13 @@ internal class VaudCalculator : CantonTaxBase
 					}
 					break;
 				default:
-					scale = ScaleData.FindScale1(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+					scale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 					break;
 			}
 			// Gifts always use scale "1", whatever the relationship.
 			if (taxKind.HasFlag(EnmTaxKind.Gift))
 			{
-				scale = ScaleData.FindScale1(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
+				scale = ScaleData.FindBracketScale(EnmScaleType.Inheritance, "1", EnmScaleMaritalStatus.All, TaxYear, IsLegalBody);
 			}
 			amount = ApplyScaleRounding(amount, EnmScaleType.Inheritance);
 			if (amount <= 0.0m)

@@ -56,7 +56,7 @@ internal class VsTaxCalculator : CantonTaxBase
         string scaleName = isCanton ? "Kanton" : "Gemeinde";
         // The scale names used here are "Kanton" and "Gemeinde", while the profit scale uses
         // "Canton" and "Municipality". The lookup depends on these exact strings.
-        BracketScale scale = ScaleData.FindScale1(EnmScaleType.Income, scaleName, EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.Income, scaleName, EnmScaleMaritalStatus.All, TaxYear, true);
         decimal tax = 0.0m;
         // Walks the brackets from the second-to-last one downward and stops at the first whose
         // indexed lower bound is below the amount. A bracket with X of zero is never chosen, so an
@@ -147,7 +147,7 @@ internal class VsTaxCalculator : CantonTaxBase
         // Runs the scale on the rate-determining profit and then scales the result to the taxable
         // profit. Example: a tax of 9000 on a rate basis of 100000, with a taxable profit of
         // 60000, gives 5400.
-        decimal tax = ScaleData.FindScale1(EnmScaleType.Profit, isCanton ? "Canton" : "Municipality", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(ratedefProfit, 1.0m, false);
+        decimal tax = ScaleData.FindBracketScale(EnmScaleType.Profit, isCanton ? "Canton" : "Municipality", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(ratedefProfit, 1.0m, false);
         // Guards the division in the next step. The scale lookup above has already run by this
         // point.
         if (ratedefProfit == 0m || taxableProfit == 0m)
@@ -165,14 +165,14 @@ internal class VsTaxCalculator : CantonTaxBase
             return 0.0m;
         }
         decimal rate;
-        BracketScale scale = ScaleData.FindScale1(EnmScaleType.PropertyGain, "TarifGGS", EnmScaleMaritalStatus.All, TaxYear, true);
+        BracketScale scale = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, "TarifGGS", EnmScaleMaritalStatus.All, TaxYear, true);
         rate = scale.CalculateTax(gain, 1.0m, false) / gain;
         // From 25 years of ownership on, a separate scale replaces the base rate entirely. From 6
         // to 24 years, the base rate drops by 4% for each year above 5. Example: 10 years gives 1
         // - 0.20 = 0.80 of the rate.
         if (yearsOfOwnership >= 25)
         {
-            scale = ScaleData.FindScale1(EnmScaleType.PropertyGain, "TarifGGS25", EnmScaleMaritalStatus.All, TaxYear, true);
+            scale = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, "TarifGGS25", EnmScaleMaritalStatus.All, TaxYear, true);
             rate = scale.CalculateTax(gain, 1.0m, false) / gain;
         }
         else if (yearsOfOwnership >= 6)
@@ -180,7 +180,7 @@ internal class VsTaxCalculator : CantonTaxBase
             decimal reduction = (yearsOfOwnership - 5) * 0.04m;
             rate *= 1m - reduction;
         }
-        scale = ScaleData.FindScale1(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
+        scale = ScaleData.FindBracketScale(EnmScaleType.PropertyGainIncrement, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
         // A holding-period surcharge from the increment scale applies only for fewer than 5 years.
         // At 5 years and above it is 0.
         decimal increment = yearsOfOwnership < 5 ? scale.FindRate(yearsOfOwnership) : 0.0m;
@@ -200,7 +200,7 @@ internal class VsTaxCalculator : CantonTaxBase
 
     public override decimal CalculateAdjustedAmount(decimal price, bool firstOption, bool secondOption)
     {
-        decimal tax = ScaleData.FindScale1(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(price, 1.0m, false);
+        decimal tax = ScaleData.FindBracketScale(EnmScaleType.RealestateTransfer, "", EnmScaleMaritalStatus.All, TaxYear, true).CalculateTax(price, 1.0m, false);
         // When the scale yields no transfer tax, a fixed 20 is charged instead.
         return tax + (tax == 0m ? 20 : 0);
     }
@@ -352,7 +352,7 @@ internal class VsTaxCalculator : CantonTaxBase
         // Uses the rate of the last bracket point whose X is at or below the assets, which is a
         // stepped rate rather than an interpolated one. With no matching point, FindLast returns
         // null and the next line throws.
-        ScalePoint point = ScaleData.FindScale1(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets.FindLast(p => assets >= p.X);
+        ScalePoint point = ScaleData.FindBracketScale(EnmScaleType.Assets, null, EnmScaleMaritalStatus.All, TaxYear, true).Brackets.FindLast(p => assets >= p.X);
         if (!returnRate)
         {
             return Math.Round(point.Y * assets, 1, MidpointRounding.AwayFromZero);
