@@ -198,9 +198,9 @@ internal class DomicileTaxCalculator
     /// </summary>
     private decimal CalculateTaxesTotal(LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset.IncomeDomicileResult domicileResult)
     {
-        decimal taxTotal = domicileResult.IncomeTaxesResult.TaxTotal;
-        decimal taxTotal2 = domicileResult.AssetTaxesResult.TaxTotal;
-        return taxTotal + taxTotal2;
+        decimal incomeTaxTotal = domicileResult.IncomeTaxesResult.TaxTotal;
+        decimal assetTaxTotal = domicileResult.AssetTaxesResult.TaxTotal;
+        return incomeTaxTotal + assetTaxTotal;
     }
 
     private LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset.IncomeTaxesResult CalculateIncomeTaxes(LorroTia.SelneRel.BusinessObjects.IncomeVariant variant, LorroTia.SelneRel.TaxCalculation.Calculations.IncomeAsset.DetailCalculation.IntermediateResults.IntermediateIncomeTaxPayerResult taxPayerResult, LorroTia.SelneRel.BusinessObjects.IncomeDomicile domicile, LorroTia.SelneRel.TaxCalculation.BusinessObjects.IncomeAsset.IncomeDomicileResult domicileResult, TaxableValueHolder taxableValues, bool firstOption, bool secondOption, bool thirdOption, bool fourthOption)

@@ -330,14 +330,14 @@ internal class RealestateSaleGainCalculator
         // First pass taxes the plain net gain; its total tax gives the starting distance from the
         // target. Example: net gain 100000 and tax 20000 give 80000 after tax, so the loop raises
         // the taxable value by 100000, then by 50000, and so on.
-        var base0 = CalculateTaxesForBuyer(taxPayerEntry, realestateSaleDomicile, realEstateSaleDomicileResult, acquisitionDate,
+        var buyerTaxesResult = CalculateTaxesForBuyer(taxPayerEntry, realestateSaleDomicile, realEstateSaleDomicileResult, acquisitionDate,
             acquisitionPrice, applySurcharge);
 
         decimal baseValue;
 
         currentTaxableValue = realEstateSaleDomicileResult.TaxableValueResult.NetGain;
         var max = realEstateSaleDomicileResult.TaxableValueResult.NetGain * 2;
-        var netGainAfterTax = realEstateSaleDomicileResult.TaxableValueResult.NetGain - base0.TotalTax;
+        var netGainAfterTax = realEstateSaleDomicileResult.TaxableValueResult.NetGain - buyerTaxesResult.TotalTax;
 
         baseValue = realEstateSaleDomicileResult.TaxableValueResult.NetGain;
 
@@ -372,14 +372,14 @@ internal class RealestateSaleGainCalculator
             // for again; CalculateTaxesForBuyer reads them from the same TaxableValueResult, so
             // this order matters.
             taxableCalculation.CalculateGainComponents(realestateSaleDomicile, realEstateSaleDomicileResult.TaxableValueResult, capitalGainInSeller, currentTaxableValue);
-            base0 = CalculateTaxesForBuyer(taxPayerEntry, realestateSaleDomicile, realEstateSaleDomicileResult, acquisitionDate,
+            buyerTaxesResult = CalculateTaxesForBuyer(taxPayerEntry, realestateSaleDomicile, realEstateSaleDomicileResult, acquisitionDate,
                 acquisitionPrice, applySurcharge);
-            netGainAfterTax = realEstateSaleDomicileResult.TaxableValueResult.NetGain - base0.TotalTax;
+            netGainAfterTax = realEstateSaleDomicileResult.TaxableValueResult.NetGain - buyerTaxesResult.TotalTax;
         }
 
         // Stores the tax from the last round, the one that met the tolerance, as the sale total.
-        taxableCalculation.SetSaleTotal(realestateSaleDomicile, realEstateSaleDomicileResult.TaxableValueResult, base0.TotalTax);
-        return base0;
+        taxableCalculation.SetSaleTotal(realestateSaleDomicile, realEstateSaleDomicileResult.TaxableValueResult, buyerTaxesResult.TotalTax);
+        return buyerTaxesResult;
     }
 
 	private RealestateSaleTransferTaxesResult GetTaxeRealestateTransfer(RealestateSaleDomicile realestateSaleDomicile)

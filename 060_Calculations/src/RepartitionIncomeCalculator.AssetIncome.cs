@@ -23,17 +23,17 @@ internal partial class RepartitionIncomeCalculator
 		// line above gives the canton's own threshold.
 		participation.ParticipationMinimum = TaxWrapper.Instance.QualParticipationMinPart(taxYear, null);
 		participation.ValueThreshold = TaxWrapper.Instance.QualParticipationMinValue(taxYear, domicile.DomicileData.Canton);
-		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> collection = AssetsResults.Where(DelegateCache.Instance.IsNonBusinessPrimaryAsset).ToList();
+		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> nonBusinessPrimaryAssets = AssetsResults.Where(DelegateCache.Instance.IsNonBusinessPrimaryAsset).ToList();
 
-		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> collection2 = collection.Where(DelegateCache.Instance.IsAssetTypeOne).ToList();
+		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> participationAssets = nonBusinessPrimaryAssets.Where(DelegateCache.Instance.IsParticipationAsset).ToList();
 		// Cantonal privilege requires an asset to pass every participation threshold. Only
 		// type-one assets qualify.
-		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> priviledgedAssets = collection2.Where(participation.IsAboveThresholds).ToList();
+		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> priviledgedAssets = participationAssets.Where(participation.IsAboveThresholds).ToList();
 		domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends = priviledgedAssets.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncome(_));
 		result.RepartitionIncome.PriviledgedDividendsCantonal = domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends.Value;
-		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> priviledgedAssetsFederal = collection2.Where(participation.IsParticipationAtLeastMinimum).ToList();
+		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> priviledgedAssetsFederal = participationAssets.Where(participation.IsParticipationAtLeastMinimum).ToList();
 		result.RepartitionIncome.PriviledgedDividendsFederal = priviledgedAssetsFederal.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeForSum(_));
-		decimal securitiesYieldTotal = collection.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeForTotal(_));
+		decimal securitiesYieldTotal = nonBusinessPrimaryAssets.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeForTotal(_));
 		// Cantonal securities yield is the total of non-business primary assets minus the
 		// privileged dividends. Example: a total of 10000 with 3000 privileged leaves 7000.
 		domicileResult.DetailResult.RepartitionIncome.YieldOnSecuritiesWithoutPrivateQualifiedDividends = securitiesYieldTotal - domicileResult.DetailResult.RepartitionIncome.PriviledgedDividends;
@@ -48,9 +48,9 @@ internal partial class RepartitionIncomeCalculator
 		domicileResult.DetailResult.RepartitionIncome.AssetManagementCosts = AssetsResults.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetCostsCanton(_));
 		result.RepartitionIncome.AssetManagementCostsCantonal = domicileResult.DetailResult.RepartitionIncome.AssetManagementCosts.Value;
 		result.RepartitionIncome.AssetManagementCostsFederal = AssetsResults.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetCostsFederalOrZero(_));
-		domicileResult.DetailResult.RepartitionIncome.UndistributedInheritances = AssetsResults.Where(DelegateCache.Instance.IsAssetTypeSix).Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeCanton(_));
+		domicileResult.DetailResult.RepartitionIncome.UndistributedInheritances = AssetsResults.Where(DelegateCache.Instance.IsUndistributedInheritanceAsset).Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeCanton(_));
 		result.RepartitionIncome.UndistributedInheritancesCantonal = domicileResult.DetailResult.RepartitionIncome.UndistributedInheritances.Value;
-		result.RepartitionIncome.UndistributedInheritancesFederal = AssetsResults.Where(DelegateCache.Instance.IsAssetTypeSixCheck).Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeFederalForSum(_));
+		result.RepartitionIncome.UndistributedInheritancesFederal = AssetsResults.Where(DelegateCache.Instance.IsUndistributedInheritanceAssetFederal).Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeFederalForSum(_));
 		List<KeyValuePair<IncomeDetailAsset, DetailAssetsResult>> list = AssetsResults.Where(DelegateCache.Instance.IsExcludedAssetKind).ToList();
 		domicileResult.DetailResult.RepartitionIncome.OtherYieldAssets = list.Sum((KeyValuePair<IncomeDetailAsset, DetailAssetsResult> _) => DelegateCache.Instance.GetAssetIncomeCantonAmount(_));
 		result.RepartitionIncome.OtherYieldAssetsCantonal = domicileResult.DetailResult.RepartitionIncome.OtherYieldAssets.Value;

@@ -184,8 +184,8 @@ internal partial class RepartitionIncomeCalculator
     /// Works out an insurance-premium deduction as a non-positive amount when the combined
     /// deduction and the optional parts are non-negative.
     /// </summary>
-    private static decimal CalculateInsuranceDeduction( IncomeDomicile incomeDomicile1, IncomeDomicileResult incomeDomicileResult1,
-                                                        IncomeDomicile incomeDomicile2, IncomeDomicileResult incomeDomicileResult2,
+    private static decimal CalculateInsuranceDeduction( IncomeDomicile incomeDomicile, IncomeDomicileResult incomeDomicileResult,
+                                                        IncomeDomicile incomeDomicileCanton, IncomeDomicileResult incomeDomicileResultCanton,
                                                         int liveYear, PartnershipType partnershipType,
                                                         IEnumerable<ChildParameter> childPrams, int age,
                                                         bool isPartnershipDenominatorOneHalf, DateTime? dateOfBirthLeading, DateTime? dateOfBirthSecond, bool detailFederal = false )
@@ -193,20 +193,20 @@ internal partial class RepartitionIncomeCalculator
         // A canton is passed only when detailFederal is true, that is, for a domestic domicile's
         // own detail result. Otherwise the canton is null, which is how the taxpayer-level federal
         // insurance deduction is requested.
-        CantonType? canton = detailFederal ? (CantonType?)incomeDomicile1.DomicileData.Canton : (CantonType?)null;
+        CantonType? canton = detailFederal ? (CantonType?)incomeDomicile.DomicileData.Canton : (CantonType?)null;
 
         // Premiums, lump sums, 3b payments, savings interest and the social-deduction flag always
         // come from the second domicile. Only the canton (when detailFederal is set) and the end
         // date come from the first one.
         var value = IncomeTaxCalculator.CreateInsuranceDeduction( liveYear, canton, partnershipType
-                                                                , incomeDomicileResult2.DetailResult.VariousResult.WithSocialDeduction
-                                                                , incomeDomicile2.IncomeDetails.Various.InsuranceDeductionsLumpsum
-                                                                , incomeDomicile2.IncomeDetails.Various.Payment3BLeading +
-                                                                  incomeDomicile2.IncomeDetails.Various.Payment3BSecond
-                                                                , incomeDomicile2.IncomeDetails.Various.OtherInsurancePrimes
-                                                                , incomeDomicile2.IncomeDetails.Various.HealthInsurancePrimes, incomeDomicile2.IncomeDetails.Various.HealthInsurancePrimesReduction
-                                                                , incomeDomicileResult2.DetailResult.SavingInterests, dateOfBirthLeading
-                                                                , dateOfBirthSecond, childPrams, incomeDomicile1.EndDate, age, isPartnershipDenominatorOneHalf );
+                                                                , incomeDomicileResultCanton.DetailResult.VariousResult.WithSocialDeduction
+                                                                , incomeDomicileCanton.IncomeDetails.Various.InsuranceDeductionsLumpsum
+                                                                , incomeDomicileCanton.IncomeDetails.Various.Payment3BLeading +
+                                                                  incomeDomicileCanton.IncomeDetails.Various.Payment3BSecond
+                                                                , incomeDomicileCanton.IncomeDetails.Various.OtherInsurancePrimes
+                                                                , incomeDomicileCanton.IncomeDetails.Various.HealthInsurancePrimes, incomeDomicileCanton.IncomeDetails.Various.HealthInsurancePrimesReduction
+                                                                , incomeDomicileResultCanton.DetailResult.SavingInterests, dateOfBirthLeading
+                                                                , dateOfBirthSecond, childPrams, incomeDomicile.EndDate, age, isPartnershipDenominatorOneHalf );
         // Sums the combined deduction and the optional savings-interest, 3b and health-insurance
         // parts (a null part counts as zero) and flips the sign. For example, 2000 + 300 + 0 +
         // 1500 = 3800 becomes -3800, so deductions are carried as negative amounts.

@@ -60,7 +60,7 @@ internal partial class RepartitionIncomeCalculator
 			return false;
 		}
 
-		internal bool IsAssetTypeOne(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
+		internal bool IsParticipationAsset(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
 		{
 			return asset.Key.AssetType == AssetType.Participation;
 		}
@@ -97,7 +97,7 @@ internal partial class RepartitionIncomeCalculator
 			return asset.Value.CostsFederal.Value;
 		}
 
-		internal bool IsAssetTypeSix(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
+		internal bool IsUndistributedInheritanceAsset(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
 		{
 			return asset.Key.AssetType == AssetType.UndistributedInheritance;
 		}
@@ -107,7 +107,7 @@ internal partial class RepartitionIncomeCalculator
 			return asset.Value.IncomeCanton;
 		}
 
-		internal bool IsAssetTypeSixCheck(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
+		internal bool IsUndistributedInheritanceAssetFederal(KeyValuePair<IncomeDetailAsset, DetailAssetsResult> asset)
 		{
 			return asset.Key.AssetType == AssetType.UndistributedInheritance;
 		}

@@ -236,21 +236,21 @@ internal partial class RepartitionIncomeCalculator
       taxPayerResult.RepartitionIncome.ThirdPillarContributionCantonal += incomeDomicileResult.DetailResult.RepartitionIncome.ThirdPillarContribution;
       if (!key.DomicileData.Country.HasValue)
         taxPayerResult.RepartitionIncome.ThirdPillarContributionFederal += incomeDomicileResult.DetailResult.VariousResult.Payment3AFederal ?? Decimal.Zero;
-      Decimal? nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.NetIncomeLeading;
+      Decimal? amount = incomeDomicileResult.DetailResult.RepartitionIncome.NetIncomeLeading;
       // NetIncomeLeading, NetIncomeSecond and OccupationalExpensesTotalCanton are set above only
       // on domicileResult. For other domiciles they keep whatever they held before, and null
       // counts as zero.
-      Decimal netIncomeLeading = nullable1.GetValueOrDefault();
-      nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.NetIncomeSecond;
-      Decimal netIncomeBoth = netIncomeLeading + nullable1.GetValueOrDefault();
-      nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.OccupationalExpensesTotalCanton;
-      Decimal withOccupationalExpenses = netIncomeBoth + nullable1.GetValueOrDefault();
-      nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.PensionsTotal;
-      Decimal withPensions = withOccupationalExpenses + nullable1.GetValueOrDefault();
-      nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.Alimony;
-      Decimal withAlimony = withPensions + nullable1.GetValueOrDefault();
-      nullable1 = incomeDomicileResult.DetailResult.RepartitionIncome.OtherIncome;
-      Decimal gainfulEmploymentTotal = withAlimony + nullable1.GetValueOrDefault();
+      Decimal netIncomeLeading = amount.GetValueOrDefault();
+      amount = incomeDomicileResult.DetailResult.RepartitionIncome.NetIncomeSecond;
+      Decimal netIncomeBoth = netIncomeLeading + amount.GetValueOrDefault();
+      amount = incomeDomicileResult.DetailResult.RepartitionIncome.OccupationalExpensesTotalCanton;
+      Decimal withOccupationalExpenses = netIncomeBoth + amount.GetValueOrDefault();
+      amount = incomeDomicileResult.DetailResult.RepartitionIncome.PensionsTotal;
+      Decimal withPensions = withOccupationalExpenses + amount.GetValueOrDefault();
+      amount = incomeDomicileResult.DetailResult.RepartitionIncome.Alimony;
+      Decimal withAlimony = withPensions + amount.GetValueOrDefault();
+      amount = incomeDomicileResult.DetailResult.RepartitionIncome.OtherIncome;
+      Decimal gainfulEmploymentTotal = withAlimony + amount.GetValueOrDefault();
       // Only the employment part is clamped at zero per domicile. The earned-income total on the
       // next line is not clamped, so negative business profits can make it negative.
       incomeDomicileResult.DetailResult.RepartitionIncome.GainfulEmploymentTotal = Math.Max(Decimal.Zero, gainfulEmploymentTotal);

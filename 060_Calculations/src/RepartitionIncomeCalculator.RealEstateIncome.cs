@@ -32,24 +32,24 @@ internal partial class RepartitionIncomeCalculator
             IncomeTaxPayerRepartitionIncomeResult repartitionIncome = incomeTaxPayerResult.RepartitionIncome;
             decimal realEstateNotionalRentalValueFederal = repartitionIncome.RealEstateNotionalRentalValueFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
-            Func<DetailRealEstateResult, decimal> selector = v => v.NotionalRentalValueFederal.GetValueOrDefault();
-            decimal notionalRentalValueFederalSum = realEstateResults.Sum(selector);
+            Func<DetailRealEstateResult, decimal> notionalRentalValueFederalSelector = v => v.NotionalRentalValueFederal.GetValueOrDefault();
+            decimal notionalRentalValueFederalSum = realEstateResults.Sum(notionalRentalValueFederalSelector);
             repartitionIncome.RealEstateNotionalRentalValueFederal = realEstateNotionalRentalValueFederal + notionalRentalValueFederalSum;
             incomeDomicileRepartitionIncomeResult.RealEstateRentalIncome = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.RentalIncomeCanton);
             incomeTaxPayerResult.RepartitionIncome.RealEstateRentalIncomeCantonal += incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateRentalIncome;
             IncomeTaxPayerRepartitionIncomeResult repartitionIncome1 = incomeTaxPayerResult.RepartitionIncome;
             decimal rentalIncomeFederal = repartitionIncome1.RealEstateRentalIncomeFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults1 = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
-            Func<DetailRealEstateResult, decimal> func1 = v => v.RentalIncomeFederal.GetValueOrDefault();
-            decimal rentalIncomeFederalSum = realEstateResults1.Sum(func1);
+            Func<DetailRealEstateResult, decimal> rentalIncomeFederalSelector = v => v.RentalIncomeFederal.GetValueOrDefault();
+            decimal rentalIncomeFederalSum = realEstateResults1.Sum(rentalIncomeFederalSelector);
             repartitionIncome1.RealEstateRentalIncomeFederal = rentalIncomeFederal + rentalIncomeFederalSum;
             incomeDomicileRepartitionIncomeResult.RealEstateMaintenance = incomeDomicileResultAmounts.DetailResult.RealEstateResults.Sum(v => v.ExpensesCanton);
             incomeTaxPayerResult.RepartitionIncome.RealEstateMaintenanceCantonal += incomeDomicileResultAmounts.DetailResult.RepartitionIncome.RealEstateMaintenance;
             IncomeTaxPayerRepartitionIncomeResult repartitionIncome2 = incomeTaxPayerResult.RepartitionIncome;
             decimal maintenanceFederal = repartitionIncome2.RealEstateMaintenanceFederal;
             IEnumerable<DetailRealEstateResult> realEstateResults2 = incomeDomicileResultAmounts.DetailResult.RealEstateResults;
-            Func<DetailRealEstateResult, decimal> func2 = v => v.ExpensesFederal.GetValueOrDefault();
-            decimal maintenanceFederalSum = realEstateResults2.Sum(func2);
+            Func<DetailRealEstateResult, decimal> maintenanceFederalSelector = v => v.ExpensesFederal.GetValueOrDefault();
+            decimal maintenanceFederalSum = realEstateResults2.Sum(maintenanceFederalSelector);
             repartitionIncome2.RealEstateMaintenanceFederal = maintenanceFederal + maintenanceFederalSum;
             // Maintenance is added, not subtracted: the expenses are stored as negative amounts. Example:
             // 12000 notional value, 6000 rent and -3000 maintenance give 15000.

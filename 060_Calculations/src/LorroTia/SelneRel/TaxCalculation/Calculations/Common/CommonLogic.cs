@@ -219,26 +219,26 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Common
             {
                 // we have to do this calculation per canton ...
                 var sum = cantonToDomicilesGroup.Sum(x => -Math.Min(0, x.Value.DetailResult.RepartitionIncome.PureIncome)); // the sum of all losses as a positive amount
-                // A canton without losses gets no adjustment at all, and that also keeps canton5
+                // A canton without losses gets no adjustment at all, and that also keeps positivePureIncomeInCanton
                 // and sum from being used as divisors when they are zero.
                 if (sum != 0)
                 {
                     // Sum of all positive incomes in the canton. It is the divisor below and is
                     // only used when it is at least sum, which is nonzero here.
-                    var canton5 = cantonToDomicilesGroup.Sum(x => Math.Max(0,x.Value.DetailResult.RepartitionIncome.PureIncome));
+                    var positivePureIncomeInCanton = cantonToDomicilesGroup.Sum(x => Math.Max(0,x.Value.DetailResult.RepartitionIncome.PureIncome));
                     // The amount that can be offset is capped by the gains. Example: gains 100,
                     // losses 30 give 30; gains 20, losses 30 give 20.
-                    var absAdjustmentForTheCanton = Math.Min(canton5, sum);
+                    var absAdjustmentForTheCanton = Math.Min(positivePureIncomeInCanton, sum);
                     foreach (var x in cantonToDomicilesGroup)
                     {
                         var purecantonincome = x.Value.DetailResult.RepartitionIncome.PureIncome;
                         // Gains cover all losses: each gain is cut in proportion to its size and
                         // each loss is brought to zero. Example: gains 60 and 40, loss 30 give
                         // -18, -12 and +30.
-                        if (canton5 >= sum)
+                        if (positivePureIncomeInCanton >= sum)
                         {
                             if (purecantonincome > 0)// not losses
-                                x.Value.DetailResult.RepartitionIncome.LossAdjustmentInCanton = -absAdjustmentForTheCanton / canton5 * purecantonincome;
+                                x.Value.DetailResult.RepartitionIncome.LossAdjustmentInCanton = -absAdjustmentForTheCanton / positivePureIncomeInCanton * purecantonincome;
                             else // a loss domicile in a canton with a total positive tax basis
                                 x.Value.DetailResult.RepartitionIncome.LossAdjustmentInCanton = -purecantonincome;
                         }
