@@ -229,13 +229,13 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
 
             // The language conversion runs after the switch, so it only happens for fields that
             // have a text type. A failure here is outside the try.
-            var language2 = LanguageTypeConverter.Instance.Convert(language);
+            var engineLanguage = LanguageTypeConverter.Instance.Convert(language);
 
             try
             {
                 // An empty argument list is passed, so the engine receives no values to substitute
                 // into the canton text.
-                var result = TaxLogic.Instance.CantonText(year, cantonText, selneRelSpecialFieldType, new List<object>(), language2);
+                var result = TaxLogic.Instance.CantonText(year, cantonText, selneRelSpecialFieldType, new List<object>(), engineLanguage);
                 return result;
             }
             catch (Exception ex)

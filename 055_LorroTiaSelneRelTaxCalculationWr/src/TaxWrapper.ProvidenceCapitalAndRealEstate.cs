@@ -272,9 +272,9 @@ namespace LorroTia.SelneRel.TaxCalculation.Wrapper
                     taxesParamsProgression.AgeSpouse = ageSecond.Value;
                 }
 
-                TaxesProvidenceCapitalResults taxesProvidenceCapitalResults2 = TaxLogic.Instance.TaxesProvidenceCapital(taxesParamsProgression);
+                TaxesProvidenceCapitalResults progressionResults = TaxLogic.Instance.TaxesProvidenceCapital(taxesParamsProgression);
 
-                result = ProgressionProvidenceCapitalMapper.Instance.Map(taxesProvidenceCapitalResults2);
+                result = ProgressionProvidenceCapitalMapper.Instance.Map(progressionResults);
                 return result;
             }
             catch (Exception exception)
