@@ -580,8 +580,8 @@ internal class NeuchatelCalculator : CantonTaxBase
 					case EnmDegreeOfRelationship.Sibling:
 					case EnmDegreeOfRelationship.HalfSibling:
 					case EnmDegreeOfRelationship.ChildInLaw:
-					case (EnmDegreeOfRelationship)61:
-					case (EnmDegreeOfRelationship)62:
+					case EnmDegreeOfRelationship.Stepchild:
+					case EnmDegreeOfRelationship.Stepparent:
 					{
 						tax += amount * 0.15m;
 						break;

@@ -645,8 +645,8 @@ class TaxRulesCalculator : CantonTaxBase
 				// partnership kinds 0 and 1 or when WP1 is positive; otherwise the GSchu limit
 				// applies.
 				if (
-				      fa == (EnmPartnership) 0 ||
-				      fa == (EnmPartnership) 1 ||
+				      fa == EnmPartnership.Single ||
+				      fa == EnmPartnership.Married ||
 				      WP1 > 0m)
 				{
 					if (WP3 <= Freibe) { return BetragGross; }
@@ -667,8 +667,8 @@ class TaxRulesCalculator : CantonTaxBase
 		// Foster children and the relationships coded 91 and 92 get the larger deduction. The
 		// values are negative, so they subtract when added.
 		return vernis == EnmDegreeOfRelationship.FosterChild
-		       || vernis == (EnmDegreeOfRelationship) 91
-		       || vernis == (EnmDegreeOfRelationship) 92 ?
+		       || vernis == EnmDegreeOfRelationship.Employee
+		       || vernis == EnmDegreeOfRelationship.Godchild ?
 		       -10000.0m :
 		       -5000.0m;
 	}
