@@ -2422,7 +2422,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
             // age when MinorChildrenOnly is false. The part must be above 0. The age must also
             // fall below at least one age limit, unless AgeLimit1 is 0.
             if (age >= 0
-                && (age < 18 || (age < educationUntilAge && !assetsDeduction.ChildUnder18))
+                && (age < TaxConstants.AdultAge || (age < educationUntilAge && !assetsDeduction.ChildUnder18))
                 && part > decimal.Zero
                 && (childrenDeduction.StandardAge == decimal.Zero
                     || age < childrenDeduction.StandardAge
@@ -2492,7 +2492,7 @@ internal abstract class CantonTaxBase : ITaxCalculator
             // Children are skipped when the age is negative (born after the reference date), when
             // they are at least 18 and at least their education age, or when their part is 0. A
             // child without a birth date counts as age 0 with education age 18.
-            if (age < 0 || !(age < 18 || age < educationUntilAge) || part <= decimal.Zero)
+            if (age < 0 || !(age < TaxConstants.AdultAge || age < educationUntilAge) || part <= decimal.Zero)
             {
                 continue;
             }

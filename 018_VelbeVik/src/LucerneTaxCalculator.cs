@@ -856,7 +856,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 				educationAge = child.EducationUntilAge;
 				habitationType = child.HabitationType;
 			}
-			if (years >= 0 && (years < 18 || years < educationAge) && part > decimal.Zero)
+			if (years >= 0 && (years < TaxConstants.AdultAge || years < educationAge) && part > decimal.Zero)
 			{
 				// Without age tiers, or without child data, the base deduction is used, subject
 				// only to its own age limit; a zero limit means no limit.

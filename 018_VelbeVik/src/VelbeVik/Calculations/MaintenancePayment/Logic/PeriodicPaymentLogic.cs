@@ -20,7 +20,7 @@ namespace VelbeVik.Calculations.MaintenancePayment.Logic
       var result = new List<PeriodicPaymentChild>();
       foreach (var child in children)
       {
-        var childBecomeAnAdult = child.DateOfBirth.AddYears(18);
+        var childBecomeAnAdult = child.DateOfBirth.AddYears(TaxConstants.AdultAge);
         // Last day of the month the child turns 18, so the month of the birthday is still paid as
         // child maintenance.
         var today = new DateTime(childBecomeAnAdult.Year, childBecomeAnAdult.Month, 1).AddMonths(1).AddDays(-1);
