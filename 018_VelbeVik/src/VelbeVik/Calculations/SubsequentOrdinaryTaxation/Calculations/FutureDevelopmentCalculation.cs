@@ -569,7 +569,7 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Calculations
             personIncomeAssetsDetails.NetWages = netWages;
             // A yearly gross wage above 120000 ends the projection in this year, and that year
             // gets no tax results.
-            if (grossWagesYearly > 120000M)
+            if (grossWagesYearly > TaxCalculator.GROSS_INCOME_LIMIT_FOR_MANDATORY_ORDINARY_TAXATION)
             {
                 futureYearParameter.DoesListEndAlreadyInThisYearWithoutTaxResults = true;
             }
