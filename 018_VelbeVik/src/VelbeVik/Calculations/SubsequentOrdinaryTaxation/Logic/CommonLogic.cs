@@ -75,10 +75,10 @@ namespace VelbeVik.Calculations.SubsequentOrdinaryTaxation.Logic
             var result = taxYear;
             // Years before 2021 are raised to 2021, for example 2019 gives 2021. Later years are
             // returned unchanged.
-            if (taxYear < 2021)
+            if (taxYear < TaxCalculator.MIN_TAX_YEAR_SUBSEQUENT_ORDINARY_TAXATION)
             {
                 // actually "2021" because employment tax is only done by ELM from 2021 on
-                result = 2021;
+                result = TaxCalculator.MIN_TAX_YEAR_SUBSEQUENT_ORDINARY_TAXATION;
             }
 
             return result;
