@@ -522,7 +522,7 @@ namespace VelbeVik
         /// </returns>
         public IList<int> GetAvailableYearsTaxesWithholding()
         {
-            return MissingYearRegistry.Instance.GetMissingYears();
+            return TaxAtSourceMemoryStorage.Instance.GetAvailableTaxYears();
         }
 
         /// <summary>
@@ -644,7 +644,7 @@ namespace VelbeVik
 
             string withholdingTable;
 
-            withholdingList = MissingYearRegistry.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton);
+            withholdingList = TaxAtSourceMemoryStorage.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton);
             // The child count is capped at the canton's MaxChildren, so codes are only built for
             // child counts the canton publishes.
             numberOfChildrenToConsider = Math.Min(numChildren, withholdingList.MaxChildren);
@@ -1010,7 +1010,7 @@ namespace VelbeVik
                 }
             }
 
-            var list = MissingYearRegistry.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton);
+            var list = TaxAtSourceMemoryStorage.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton);
             var withholdingTaxTariff = n != enmTasGenderType.all
                 ? list.FindTariffByCodeAndGender(tariff, n)
                 : list.FindTariffByCode(tariff);
@@ -1039,7 +1039,7 @@ namespace VelbeVik
         /// </returns>
         public string TaxesWithholdingTariffList(int year, string shortnameCanton, int n)
         {
-            var list = MissingYearRegistry.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton);
+            var list = TaxAtSourceMemoryStorage.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton);
             if (n < 0)
                 return string.Join(";",
                            list.Tariffs.Select(
@@ -1065,7 +1065,7 @@ namespace VelbeVik
         public List<string> AllTaxesWithholdingTariffs(int year, string shortnameCanton)
         {
             // Unnamed tariffs are skipped here, unlike in TaxesWithholdingTariffList.
-            return MissingYearRegistry.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton)
+            return TaxAtSourceMemoryStorage.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton)
                 .Tariffs
                 .Where(x =>
                     !string.IsNullOrWhiteSpace(x.CantonName))
@@ -1087,7 +1087,7 @@ namespace VelbeVik
         /// </returns>
         public bool TaxesWithholdingAnnualAdjustment(int year, string shortnameCanton)
         {
-            return MissingYearRegistry.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton)
+            return TaxAtSourceMemoryStorage.Instance.GetOrAddEntry(year).GetCanton(shortnameCanton)
                 .YearBalancing;
         }
 

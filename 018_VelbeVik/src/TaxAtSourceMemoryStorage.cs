@@ -5,21 +5,21 @@ using System.Globalization;
 using System.Linq;
 using VelbeVik.Models;
 
-internal class MissingYearRegistry
+internal class TaxAtSourceMemoryStorage
 {
     private readonly ConcurrentBag<QstTable> _dataByYears;
     private readonly object _createNewYearLock;
     private readonly Lazy<List<int>> _availableYears;
-    private MissingYearRegistry()
+    private TaxAtSourceMemoryStorage()
     {
         _createNewYearLock = new object();
         _availableYears = new Lazy<List<int>>(GetAvailableYears, System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
         _dataByYears = new ConcurrentBag<QstTable>();
     }
 
-    public static MissingYearRegistry Instance => _lazy.Value;
+    public static TaxAtSourceMemoryStorage Instance => _lazy.Value;
 
-    public List<int> GetMissingYears()
+    public List<int> GetAvailableTaxYears()
     {
         return _availableYears.Value;
     }
@@ -63,7 +63,7 @@ internal class MissingYearRegistry
         return current;
     }
 
-    private static readonly Lazy<MissingYearRegistry> _lazy = new Lazy<MissingYearRegistry>(() => new MissingYearRegistry(), System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
+    private static readonly Lazy<TaxAtSourceMemoryStorage> _lazy = new Lazy<TaxAtSourceMemoryStorage>(() => new TaxAtSourceMemoryStorage(), System.Threading.LazyThreadSafetyMode.ExecutionAndPublication);
 
 }
 
