@@ -12,57 +12,57 @@ internal class IncomeAssetCalculator
     /// <summary>
     ///  Calculates canton and optional federal profit given income detail asset.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset to calculate.</param>
+    /// <param name="assetInput">Income detail asset to calculate.</param>
     /// <param name="isCantonOnly">If true only canton values are calculated. Otherwise federal values are calculated as well.</param>
     /// <returns><see cref="DetailAssetsResult"/>.</returns>
-    public DetailAssetsResult CalculateAssetResult(TaxInputBase<IncomeDetailAsset> detailNotUsed, bool isCantonOnly)
+    public DetailAssetsResult CalculateAssetResult(TaxInputBase<IncomeDetailAsset> assetInput, bool isCantonOnly)
     {
         // Costs are negated so that adding them to income gives the net total. For example, costs
         // of 200 and income of 1000 give a total of 800.
         var result = new DetailAssetsResult
         {
-            Id = detailNotUsed.Detail.Id,
+            Id = assetInput.Detail.Id,
 
             // always set initial values for cost here...
-            CostsCanton = detailNotUsed.Detail.Costs * -1,
-            CostsFederal = isCantonOnly ? (decimal?)null : detailNotUsed.Detail.Costs * -1,
+            CostsCanton = assetInput.Detail.Costs * -1,
+            CostsFederal = isCantonOnly ? (decimal?)null : assetInput.Detail.Costs * -1,
         };
 
         // The order matters because federal income is set after canton income. The privileged
         // dividend re-checks validity against the canton thresholds only.
-        if (detailNotUsed.Detail.AssetType == AssetType.Participation)
+        if (assetInput.Detail.AssetType == AssetType.Participation)
         {
-            CalculateIncomeCantonLogic(detailNotUsed, result);
-            CalculateIncomeFederal(detailNotUsed, result, isCantonOnly);
-            CalculatePrivilegedDividendsAssetLogic(detailNotUsed, result);
-            CalculatePrivilegedDividend(detailNotUsed, result);
+            CalculateIncomeCantonLogic(assetInput, result);
+            CalculateIncomeFederal(assetInput, result, isCantonOnly);
+            CalculatePrivilegedDividendsAssetLogic(assetInput, result);
+            CalculatePrivilegedDividend(assetInput, result);
         }
         else
         {
-            result.IncomeCanton = detailNotUsed.Detail.Income;
+            result.IncomeCanton = assetInput.Detail.Income;
             if (!isCantonOnly)
             {
-                result.IncomeFederal = detailNotUsed.Detail.Income;
+                result.IncomeFederal = assetInput.Detail.Income;
             }
 
-            result.Asset = detailNotUsed.Detail.Value;
+            result.Asset = assetInput.Detail.Value;
         }
 
         // Both lookups use the item's canton and tax year, and no federal variant is used for
         // reduced taxation.
-        var isReducedTaxationPossible = TaxWrapper.Instance.HasAssetIncomeReducedTaxation(detailNotUsed.Canton, detailNotUsed.Year);
-        var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(detailNotUsed.Year, detailNotUsed.Canton);
+        var isReducedTaxationPossible = TaxWrapper.Instance.HasAssetIncomeReducedTaxation(assetInput.Canton, assetInput.Year);
+        var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(assetInput.Year, assetInput.Canton);
 
         // For a participation, this flag is true only below the canton minimum part, so a
         // qualifying participation never also gets this reduction. Life insurance assets never
         // get it.
         result.AssetIncomeReducedTaxation =
             isReducedTaxationPossible &&
-            detailNotUsed.Detail.AssetType != AssetType.LifeInsurance &&
-            (detailNotUsed.Detail.AssetType != AssetType.Participation ||
-                detailNotUsed.Detail.ParticipationPart < qualParticipationMinPart);
+            assetInput.Detail.AssetType != AssetType.LifeInsurance &&
+            (assetInput.Detail.AssetType != AssetType.Participation ||
+                assetInput.Detail.ParticipationPart < qualParticipationMinPart);
 
-        result.SavingInterests = CalculateSavingInterestsLogic(detailNotUsed);
+        result.SavingInterests = CalculateSavingInterestsLogic(assetInput);
 
         // IncomeCanton is always set by this point, by one branch or the other, so the sum never
         // depends on an unset value.
@@ -84,17 +84,17 @@ internal class IncomeAssetCalculator
     /// <summary>
     /// Calculate savings interest logic.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset.</param>
+    /// <param name="assetInput">Income detail asset.</param>
     /// <returns>Income for given AssetType.</returns>
-    private decimal CalculateSavingInterestsLogic(TaxInputBase<IncomeDetailAsset> detailNotUsed)
+    private decimal CalculateSavingInterestsLogic(TaxInputBase<IncomeDetailAsset> assetInput)
     {
         // Only savings accounts and other foreign money count as savings interest. All other types
         // give zero.
-        switch (detailNotUsed.Detail.AssetType)
+        switch (assetInput.Detail.AssetType)
         {
             case AssetType.Savings:
             case AssetType.Account:
-                return detailNotUsed.Detail.Income;
+                return assetInput.Detail.Income;
             default:
                 return decimal.Zero;
         }
@@ -103,9 +103,9 @@ internal class IncomeAssetCalculator
     /// <summary>
     /// Calculates canton income logic.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset parameter.</param>
+    /// <param name="assetInput">Income detail asset parameter.</param>
     /// <param name="result">Detail asset result which is updated.</param>
-    private void CalculateIncomeCantonLogic(TaxInputBase<IncomeDetailAsset> detailNotUsed, DetailAssetsResult result)
+    private void CalculateIncomeCantonLogic(TaxInputBase<IncomeDetailAsset> assetInput, DetailAssetsResult result)
     {
         // Reset first so a non-qualifying item leaves the reduced figure at zero.
         result.IncomeCanton = decimal.Zero;
@@ -114,39 +114,39 @@ internal class IncomeAssetCalculator
         // A participation qualifies if either the part reaches the canton minimum part, or a
         // positive minimum value is configured and the item value reaches it. A minimum value of
         // zero disables the value test.
-        if (!IsValidParticipationAsset(detailNotUsed, detailNotUsed.Canton))
+        if (!IsValidParticipationAsset(assetInput, assetInput.Canton))
         {
-            result.IncomeCanton = detailNotUsed.Detail.Income;
+            result.IncomeCanton = assetInput.Detail.Income;
 
             return;
         }
 
-        var hasReductionIncome = HasParticipationReductionIncome(detailNotUsed.Year, detailNotUsed.Canton);
-        decimal participationTaxationIncome = GetParticipationTaxationIncome(detailNotUsed.Year, detailNotUsed.Canton, detailNotUsed.Detail.IsBusinessAsset);
+        var hasReductionIncome = HasParticipationReductionIncome(assetInput.Year, assetInput.Canton);
+        decimal participationTaxationIncome = GetParticipationTaxationIncome(assetInput.Year, assetInput.Canton, assetInput.Detail.IsBusinessAsset);
 
         // When the canton has a reduction on income and the taxation factor is below 1, the full
         // income is kept and flagged for partial taxation instead of being scaled down.
         if (hasReductionIncome && participationTaxationIncome < 1M)
         {
-            result.IncomeReducedCanton = detailNotUsed.Detail.Income;
-            result.IncomeCanton = detailNotUsed.Detail.Income;
+            result.IncomeReducedCanton = assetInput.Detail.Income;
+            result.IncomeCanton = assetInput.Detail.Income;
             result.PartialTaxationIncome = true;
         }
         else
         {
             // Otherwise income is scaled by the factor. For example, income of 1000 with a factor
             // of 0.6 gives 600.
-            result.IncomeCanton = detailNotUsed.Detail.Income * participationTaxationIncome;
+            result.IncomeCanton = assetInput.Detail.Income * participationTaxationIncome;
         }
     }
 
     /// <summary>
     /// Calculates participation asset logic.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset parameter.</param>
+    /// <param name="assetInput">Income detail asset parameter.</param>
     /// <param name="result">Result detail asset which is updated based on logic.</param>
     private void CalculatePrivilegedDividendsAssetLogic(
-        TaxInputBase<IncomeDetailAsset> detailNotUsed,
+        TaxInputBase<IncomeDetailAsset> assetInput,
         DetailAssetsResult result)
     {
         // The asset figures and the partial-taxation flag for assets come wholly from the wrapper
@@ -154,14 +154,14 @@ internal class IncomeAssetCalculator
         ParticipationAssetResult participationAssetResult = default;
         Participation participationFactory = new Participation
         {
-            TaxYear = detailNotUsed.Year,
-            Canton = detailNotUsed.Canton,
-            IsAssetTypeParticipation = detailNotUsed.Detail.AssetType == AssetType.Participation,
-            AmountAsset = detailNotUsed.Detail.Value,
-            AmountIncome = detailNotUsed.Detail.Income,
-            IsBusiness = detailNotUsed.Detail.IsBusinessAsset,
-            ParticipationPart = detailNotUsed.Detail.ParticipationPart,
-            IsCH = detailNotUsed.Detail.IsCH,
+            TaxYear = assetInput.Year,
+            Canton = assetInput.Canton,
+            IsAssetTypeParticipation = assetInput.Detail.AssetType == AssetType.Participation,
+            AmountAsset = assetInput.Detail.Value,
+            AmountIncome = assetInput.Detail.Income,
+            IsBusiness = assetInput.Detail.IsBusinessAsset,
+            ParticipationPart = assetInput.Detail.ParticipationPart,
+            IsCH = assetInput.Detail.IsCH,
         };
 
         participationAssetResult = TaxWrapper.Instance.GetParticipationAsset(participationFactory);
@@ -173,26 +173,26 @@ internal class IncomeAssetCalculator
     /// <summary>
     /// Sets the privileged dividend for a valid participation asset.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset parameter.</param>
+    /// <param name="assetInput">Income detail asset parameter.</param>
     /// <param name="result">Detail asset result which should be updated.</param>
-    private void CalculatePrivilegedDividend(TaxInputBase<IncomeDetailAsset> detailNotUsed, DetailAssetsResult result)
+    private void CalculatePrivilegedDividend(TaxInputBase<IncomeDetailAsset> assetInput, DetailAssetsResult result)
     {
         // The same canton thresholds as in the canton income calculation apply, so the privileged
         // dividend is set exactly when the canton treats the item as qualifying.
-        if (detailNotUsed.Detail.AssetType == AssetType.Participation &&
-            IsValidParticipationAsset(detailNotUsed, detailNotUsed.Canton))
+        if (assetInput.Detail.AssetType == AssetType.Participation &&
+            IsValidParticipationAsset(assetInput, assetInput.Canton))
         {
-            result.PrivilegedDividend = detailNotUsed.Detail.Income;
+            result.PrivilegedDividend = assetInput.Detail.Income;
         }
     }
 
     /// <summary>
     /// Calculates federal income logic. Should be called after <see cref="CalculateIncomeCantonLogic"/>.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset parameter.</param>
+    /// <param name="assetInput">Income detail asset parameter.</param>
     /// <param name="result">Detail asset result which should be updated.</param>
     /// <param name="isCantonOnly">If true federal income is not calculated.</param>
-    private void CalculateIncomeFederal(TaxInputBase<IncomeDetailAsset> detailNotUsed, DetailAssetsResult result, bool isCantonOnly)
+    private void CalculateIncomeFederal(TaxInputBase<IncomeDetailAsset> assetInput, DetailAssetsResult result, bool isCantonOnly)
     {
         // Federal fields stay null when only canton values are requested.
         if (isCantonOnly)
@@ -204,33 +204,33 @@ internal class IncomeAssetCalculator
         result.IncomeReducedFederal = decimal.Zero;
 
         // A null canton selects the federal thresholds, which can differ from the canton ones.
-        if (!IsValidParticipationAsset(detailNotUsed, null))
+        if (!IsValidParticipationAsset(assetInput, null))
         {
-            result.IncomeFederal = detailNotUsed.Detail.Income;
+            result.IncomeFederal = assetInput.Detail.Income;
 
             return;
         }
 
-        decimal participationTaxationIncome = GetParticipationTaxationIncome(detailNotUsed.Year, null, detailNotUsed.Detail.IsBusinessAsset);
+        decimal participationTaxationIncome = GetParticipationTaxationIncome(assetInput.Year, null, assetInput.Detail.IsBusinessAsset);
 
         // Federal income has no reduced-income branch and is always scaled by the factor.
-        result.IncomeFederal = detailNotUsed.Detail.Income * participationTaxationIncome;
+        result.IncomeFederal = assetInput.Detail.Income * participationTaxationIncome;
     }
 
     /// <summary>
     /// Checks whether asset is valid participation asset.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset to filter.</param>
+    /// <param name="assetInput">Income detail asset to filter.</param>
     /// <param name="canton">Canton, or null for federal.</param>
     /// <returns>True if there is valid participation asset.</returns>
-    private bool IsValidParticipationAsset(TaxInputBase<IncomeDetailAsset> detailNotUsed, CantonType? canton)
+    private bool IsValidParticipationAsset(TaxInputBase<IncomeDetailAsset> assetInput, CantonType? canton)
     {
-        var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(detailNotUsed.Year, canton);
-        var qualParticipationMinValue = TaxWrapper.Instance.QualParticipationMinValue(detailNotUsed.Year, canton);
+        var qualParticipationMinPart = TaxWrapper.Instance.QualParticipationMinPart(assetInput.Year, canton);
+        var qualParticipationMinValue = TaxWrapper.Instance.QualParticipationMinValue(assetInput.Year, canton);
 
         // Reaching either threshold is enough. The minimum part is compared inclusively.
-        return detailNotUsed.Detail.ParticipationPart >= qualParticipationMinPart ||
-            (qualParticipationMinValue > decimal.Zero && detailNotUsed.Detail.Value >= qualParticipationMinValue);
+        return assetInput.Detail.ParticipationPart >= qualParticipationMinPart ||
+            (qualParticipationMinValue > decimal.Zero && assetInput.Detail.Value >= qualParticipationMinValue);
     }
 
     /// <summary>
@@ -248,11 +248,11 @@ internal class IncomeAssetCalculator
     /// <summary>
     /// Gets taxation assets <see cref="TaxWrapper.QualParticipationTaxationAssets(int, CantonType, bool)"/>.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset parameter.</param>
+    /// <param name="assetInput">Income detail asset parameter.</param>
     /// <returns><see cref="decimal"/> for taxation assets.</returns>
-    private decimal GetTaxationAssets(TaxInputBase<IncomeDetailAsset> detailNotUsed)
+    private decimal GetTaxationAssets(TaxInputBase<IncomeDetailAsset> assetInput)
     {
-        return TaxWrapper.Instance.QualParticipationTaxationAssets(detailNotUsed.Year, detailNotUsed.Canton, detailNotUsed.Detail.IsBusinessAsset);
+        return TaxWrapper.Instance.QualParticipationTaxationAssets(assetInput.Year, assetInput.Canton, assetInput.Detail.IsBusinessAsset);
     }
 
     /// <summary>
@@ -272,11 +272,11 @@ internal class IncomeAssetCalculator
     /// Whether reduction on asset is possible <see cref="TaxWrapper.QualParticipationReductionAssets(int, CantonType)"/>.
     /// The logic is opposite, in that way we avoid additional negation.
     /// </summary>
-    /// <param name="detailNotUsed">Income detail asset parameter.</param>
+    /// <param name="assetInput">Income detail asset parameter.</param>
     /// <returns>True if reduction on given year and domicile is possible.</returns>
-    private bool HasParticipationReductionAsset(TaxInputBase<IncomeDetailAsset> detailNotUsed)
+    private bool HasParticipationReductionAsset(TaxInputBase<IncomeDetailAsset> assetInput)
     {
         // The wrapper's flag is inverted here in the same way.
-        return !TaxWrapper.Instance.QualParticipationReductionAssets(detailNotUsed.Year, detailNotUsed.Canton);
+        return !TaxWrapper.Instance.QualParticipationReductionAssets(assetInput.Year, assetInput.Canton);
     }
 }

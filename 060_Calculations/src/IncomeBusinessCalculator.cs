@@ -62,15 +62,15 @@ internal class IncomeBusinessCalculator
     /// </summary>
     /// <param name="existingCantonDomicile">Canton domicile.</param>
     /// <param name="result">Result detail business.</param>
-    /// <param name="detailNotUsed">Income detail business to calculate.</param>
+    /// <param name="businessInput">Income detail business to calculate.</param>
     /// <param name="isCantonOnly">If true calculates only canton profit, otherwise also federal.</param>
     private void CalculateProfit(IncomeDomicile existingCantonDomicile,
         DetailBusinessResult result,
-        TaxInputBase<IncomeDetailBusiness> detailNotUsed,
+        TaxInputBase<IncomeDetailBusiness> businessInput,
         bool isCantonOnly)
     {
-        var existedFrom = detailNotUsed.Detail.StartDate;
-        var existedUntil = detailNotUsed.Detail.EndDate;
+        var existedFrom = businessInput.Detail.StartDate;
+        var existedUntil = businessInput.Detail.EndDate;
 
         if (CommonLogic.IsInPeriod(existingCantonDomicile.StartDate, existingCantonDomicile.EndDate, existedFrom, existedUntil))
         {
@@ -98,12 +98,12 @@ internal class IncomeBusinessCalculator
     /// Calculates total income asset and set it in result detail business.
     /// </summary>
     /// <param name="existingCantonDomicile">Canton domicile..</param>
-    /// <param name="detailNotUsed">Income detail business to calculate.</param>
+    /// <param name="businessInput">Income detail business to calculate.</param>
     /// <param name="result">Result detail business which should be assigned.</param>
-    private void CalculateAsset(IncomeDomicile existingCantonDomicile, TaxInputBase<IncomeDetailBusiness> detailNotUsed, DetailBusinessResult result)
+    private void CalculateAsset(IncomeDomicile existingCantonDomicile, TaxInputBase<IncomeDetailBusiness> businessInput, DetailBusinessResult result)
     {
-        DateTime? detailFrom = detailNotUsed.Detail.StartDate;
-        DateTime? detailUntil = detailNotUsed.Detail.EndDate;
+        DateTime? detailFrom = businessInput.Detail.StartDate;
+        DateTime? detailUntil = businessInput.Detail.EndDate;
         var cantonUntil = existingCantonDomicile.EndDate;
 
         // Assets are counted when the business is still running at the end of the domicile period.
