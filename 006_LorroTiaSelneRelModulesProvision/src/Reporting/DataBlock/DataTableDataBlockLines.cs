@@ -1,5 +1,5 @@
 // Lines of a data-table data block, written from the one method that builds them, the optimal-contribution
-// lines of ProvisionAnalysisBasicDataBlock.9.cs: each typed line turns into a line of cell values in column order.
+// lines of ProvisionAnalysisBasicDataBlock.OptimalContributionEstimation.cs: each typed line turns into a line of cell values in column order.
 using System.Collections.Generic;
 
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.DataBlock

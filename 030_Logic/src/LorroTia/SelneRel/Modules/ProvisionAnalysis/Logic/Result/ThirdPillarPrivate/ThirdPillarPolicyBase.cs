@@ -1,5 +1,5 @@
 // Written from its one reader, the optimal-contribution lines of the provision report
-// (006 ProvisionAnalysisBasicDataBlock.9.cs): the policy data a third pillar policy result is based on.
+// (006 ProvisionAnalysisBasicDataBlock.OptimalContributionEstimation.cs): the policy data a third pillar policy result is based on.
 namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic.Result.ThirdPillarPrivate
 {
     using System;
