@@ -14,7 +14,7 @@ static class OasiCalculations
         int intFirstEntryYear = GetOasiEntryYear(p_dtmCalcDate, p_objProvisionOasiFirstParameter.OasiEntryYear, p_dtmFirstBirthDate.Year);
         // Without a second parameter the second entry year is 0. It is then kept out of the
         // last-year calculation below.
-        int intSecondEntryYear = ((object)p_objProvisionOasiSecondParameter != null ? GetOasiEntryYear(p_dtmCalcDate, p_objProvisionOasiSecondParameter.OasiEntryYear, p_dtmSecondBirthDate.Year) : 0);
+        int intSecondEntryYear = (p_objProvisionOasiSecondParameter != null ? GetOasiEntryYear(p_dtmCalcDate, p_objProvisionOasiSecondParameter.OasiEntryYear, p_dtmSecondBirthDate.Year) : 0);
 
         decimal decIncomeBeforeMarriage = pseudorentRelevantIncome(p_objFirstCalculator, p_dtmCalcDate, p_objProvisionOasiFirstParameter);
         decimal decIncomeDuringMarriage = maximalRelevantIncome(p_objFirstCalculator, p_dtmCalcDate, p_objProvisionOasiFirstParameter);
