@@ -777,7 +777,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.ProvisionSet
                 return new LobPlanDefinitionList();
             }
 
-            // crm 63095 remove error definitions, which are Lob Plans without id. In old versions the  the user could have saved lob plans without ids
+            // Remove error definitions, which are Lob Plans without id. In old versions the user could have saved lob plans without ids
             foreach (var definitionItem in sharedLobPlanDefinitions.DefinitionItems.ToList())
             {
                 // Items with an empty Id cannot be referenced by Id, so they are dropped after a
@@ -948,7 +948,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.ProvisionSet
                 return new ReportLayoutDataContainer();
             }
 
-            // crm 63199 remove error definitions, which are report layouts without id.
+            // Remove error definitions, which are report layouts without id.
             foreach (var layoutItem in sharedReportLayoutDefinitions.LayoutItems.ToList())
             {
                 if (layoutItem.Id.Equals(Guid.Empty))
@@ -1032,7 +1032,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.ProvisionSet
                 return new ReportIntroductionItemDataContainer();
             }
 
-            // crm 63199 remove error definitions, which are introduction items without id.
+            // Remove error definitions, which are introduction items without id.
             foreach (var layoutItem in sharedReportIntroductionItemDefinitions.IntroductionItems.ToList())
             {
                 if (layoutItem.Id.Equals(Guid.Empty))
