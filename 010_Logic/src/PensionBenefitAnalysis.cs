@@ -26,22 +26,22 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
     /// The order of the steps is the order in which benefits reach the base class. The first pillar
     /// goes first because its list is also passed on to BenefitCalculator3.
     /// </summary>
-    protected override void AddBenefitsForEvent(EventType eventType, DateTime dateOfBirth, DateTime yearOfCalculation, Family family, Person person, Person person2)
+    protected override void AddBenefitsForEvent(EventType eventType, DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, Family family, Person person, Person spouse)
     {
-        var firstPillarBenefits = GetBenefits(dateOfBirth, yearOfCalculation, family, person, person2);
+        var firstPillarBenefits = GetBenefits(dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse);
 
         // Add first pillar event.
         ApplyPillar(firstPillarBenefits, EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar);
-        AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, dateOfBirth, yearOfCalculation, family, person, person2, firstPillarBenefits, EventCategoryType.Death, Settings));
+        AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, firstPillarBenefits, EventCategoryType.Death, Settings));
 
         // Partner benefits are only collected when a partner exists. The
         // AnalysePartnerRegularBenefit setting chooses between the standard and the alternate
         // collection.
-        if(person2 != null)
+        if(spouse != null)
         {
             var partnerBenefits = Settings.AnalysePartnerRegularBenefit
-                ? BenefitCalculator3.CollectStandardBenefits(eventType, dateOfBirth, yearOfCalculation, family, person2, Settings)
-                : BenefitCalculator3.CollectAlternateBenefits(eventType, dateOfBirth, yearOfCalculation, family, person2, Settings);
+                ? BenefitCalculator3.CollectStandardBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, spouse, Settings)
+                : BenefitCalculator3.CollectAlternateBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, spouse, Settings);
             this.AddValidBenefits(partnerBenefits);
         }
 
@@ -57,8 +57,8 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
 
                 // & binds tighter than |, so this keeps only the two death flags of the benefit.
                 // For example, DeathIllness | Retirement becomes DeathIllness. The account balance is dated from
-                // dateOfBirth with no end date.
-                this.AddBenefit(vestedBenefitAccountBenefit.EventType & EventType.DeathIllness | vestedBenefitAccountBenefit.EventType & EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, vestedBenefitAccountBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, true);
+                // dateTimeCalcFrom with no end date.
+                this.AddBenefit(vestedBenefitAccountBenefit.EventType & EventType.DeathIllness | vestedBenefitAccountBenefit.EventType & EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, vestedBenefitAccountBenefit.AmountAtWithdrawalDate, true, dateTimeCalcFrom, null, 0, person, true);
             }
         }
 
@@ -75,25 +75,25 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                 if (!vestedBenefitPolicyBenefit.IsCapital)
                     continue;
 
-                AddBenefit(vestedBenefitPolicyBenefit.EventType & EventType.DeathIllness | vestedBenefitPolicyBenefit.EventType & EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DeathCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person, true);
+                AddBenefit(vestedBenefitPolicyBenefit.EventType & EventType.DeathIllness | vestedBenefitPolicyBenefit.EventType & EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.SecondPillar, ProviderType.Policy, BenefitType.DeathCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person, true);
             }
         }
 
         // Add third pillar event (Vested Benefit Insurance Policies).
-        AnalyzeInsurance(person, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers);
+        AnalyzeInsurance(person, dateTimeCalcFrom, dateTimeCalcTo, Settings.AnalyseIncludingOffers);
 
         // Add third pillarEvent (Vested Benefit Account).
-        AnalyzeBankAccount(person, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, Person);
+        AnalyzeBankAccount(person, dateTimeCalcFrom, dateTimeCalcTo, Settings.AnalyseIncludingOffers, family, Person);
 
         // Add partner's retirement assets.
-        if (person2 != null)
+        if (spouse != null)
         {
             // The partner's holdings are read only when Providence is set. Below that,
             // SecondPillar and PensionFund are dereferenced without checks.
-            if (person2.Providence != null)
+            if (spouse.Providence != null)
             {
                 // Add second pillar event (Vested Benefit Policies).
-                foreach (VestedBenefitPolicy vestedBenefitPolicy in person2.Providence.SecondPillar.PensionFund.VestedBenefitPolicies.Where(m => m.IncludeInAnalysis))
+                foreach (VestedBenefitPolicy vestedBenefitPolicy in spouse.Providence.SecondPillar.PensionFund.VestedBenefitPolicies.Where(m => m.IncludeInAnalysis))
                 {
                     foreach (VestedBenefitPolicyBenefit vestedBenefitPolicyBenefit in vestedBenefitPolicy.VestedBenefitPolicyBenefits)
                     {
@@ -103,12 +103,12 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                         if (!vestedBenefitPolicyBenefit.EventType.HasFlag(EventType.Retirement)) continue;
                         if (!vestedBenefitPolicyBenefit.IsCapital) continue;
 
-                        AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Policy, BenefitType.RetirementCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, person2, true);
+                        AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.SecondPillar, ProviderType.Policy, BenefitType.RetirementCapital, vestedBenefitPolicy.Description, vestedBenefitPolicyBenefit.Amount, true, vestedBenefitPolicyBenefit.StartDate, vestedBenefitPolicyBenefit.EndDate, 0, spouse, true);
                     }
                 }
 
                 // Add second pillar event (Vested Benefit Accounts).
-                foreach (VestedBenefitAccount vestedBenefitAccount in person2.Providence.SecondPillar.PensionFund.VestedBenefitAccounts)
+                foreach (VestedBenefitAccount vestedBenefitAccount in spouse.Providence.SecondPillar.PensionFund.VestedBenefitAccounts)
                 {
                     foreach (VestedBenefitAccountBenefit vestedBenefitAccountBenefit in vestedBenefitAccount.Benefits)
                     {
@@ -116,29 +116,29 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                         if (!vestedBenefitAccountBenefit.EventType.HasFlag(EventType.Retirement)) continue;
 
                         // The partner's account balance starts at its withdrawal date, not at
-                        // dateOfBirth as it does for the person's own accounts.
+                        // dateTimeCalcFrom as it does for the person's own accounts.
                         DateTime dateOfWithdraw = vestedBenefitAccountBenefit.WithdrawalDate;
                         decimal amount = vestedBenefitAccountBenefit.AmountAtWithdrawalDate;
-                        AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, amount, true, dateOfWithdraw, null, 0, person2, true);
+                        AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.SecondPillar, ProviderType.Bank, BenefitType.BankAccount, vestedBenefitAccount.Description, amount, true, dateOfWithdraw, null, 0, spouse, true);
                     }
                 }
 
                 // Add third pillar event (Vested Benefit Insurance Policies).
-                AnalyzeInsurance(person2, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers);
+                AnalyzeInsurance(spouse, dateTimeCalcFrom, dateTimeCalcTo, Settings.AnalyseIncludingOffers);
 
                 // Add third pillarEvent (Vested Benefit Account).
-                AnalyzeBankAccount(person2, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, Person);
+                AnalyzeBankAccount(spouse, dateTimeCalcFrom, dateTimeCalcTo, Settings.AnalyseIncludingOffers, family, Person);
             }
         }
 
         // Add partner's income.
-        this.AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.Death, dateOfBirth, yearOfCalculation, family, person2, Settings));
+        this.AddValidBenefits(new IncomeBenefitCalculator().CalculateIncomeBenefits(EventCategoryType.Death, dateTimeCalcFrom, dateTimeCalcTo, family, spouse, Settings));
 
         // Add assets of the person.
-        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Death, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person, Settings, null));
+        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Death, dateTimeCalcFrom, dateTimeCalcTo, Settings.AnalyseIncludingOffers, family, person, Settings, null));
 
         // Add assets of the partner.
-        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Retirement, dateOfBirth, yearOfCalculation, Settings.AnalyseIncludingOffers, family, person2, Settings, EventType.DeathAccident | EventType.DeathIllness));
+        this.AddValidBenefits(new AssetBenefitCalculator().CalculateAssetBenefits(EventCategoryType.Retirement, dateTimeCalcFrom, dateTimeCalcTo, Settings.AnalyseIncludingOffers, family, spouse, Settings, EventType.DeathAccident | EventType.DeathIllness));
     }
 
     /// <summary>
@@ -146,7 +146,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
     /// by accident separately. A partner's accounts count only through their Pension benefits, which apply to
     /// both events.
     /// </summary>
-    private void AnalyzeBankAccount(Person person, DateTime dateOfBirth, DateTime yearOfCalculation, bool analyseIncludingOffers, Family family, Person person2)
+    private void AnalyzeBankAccount(Person person, DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, bool analyseIncludingOffers, Family family, Person affectedPerson)
     {
         if (person is null || person.Providence is null || person.Providence.ThirdPillar is null || person.Providence.ThirdPillar.BankAccounts is null)
             return;
@@ -171,7 +171,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     {
                         if (IsSamePerson(person))
                         {
-                            this.AddBenefit(EventType.DeathIllness, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
+                            this.AddBenefit(EventType.DeathIllness, dateTimeCalcFrom, dateTimeCalcTo, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateTimeCalcFrom, null, 0, person, bankAccount.IsExisting);
                         }
                     }
                 }
@@ -183,7 +183,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     {
                         if (IsSamePerson(person))
                         {
-                            this.AddBenefit(EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateOfBirth, null, 0, person, bankAccount.IsExisting);
+                            this.AddBenefit(EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, bankBenefit.AmountAtWithdrawalDate, true, dateTimeCalcFrom, null, 0, person, bankAccount.IsExisting);
                         }
                     }
                 }
@@ -194,7 +194,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                     DateTime dateOfWithdraw = bankBenefit.WithdrawalDate;
                     decimal amount = bankBenefit.AmountAtWithdrawalDate;
 
-                    this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, amount, true, dateOfWithdraw, null, 0, person, bankAccount.IsExisting);
+                    this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.ThirdPillar, ProviderType.Bank, BenefitType.BankAccount, bankAccount.Description, amount, true, dateOfWithdraw, null, 0, person, bankAccount.IsExisting);
                 }
             }
         }
@@ -209,18 +209,18 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
 
     /// <summary>
     /// Returns the state (OASI) survivor benefits: widow pension, the partner's own retirement
-    /// pension and orphan pensions. Widow and retirement entries exist only when person2 is set.
+    /// pension and orphan pensions. Widow and retirement entries exist only when spouse is set.
     /// The orphan entries at the end are always calculated.
     /// </summary>
-    public override List<Benefit> GetBenefits(DateTime dateTimeCalcFrom, DateTime yearOfCalculation, Family family, Person person, Person person2)
+    public override List<Benefit> GetBenefits(DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, Family family, Person person, Person spouse)
     {
         List<Benefit> benefits = new List<Benefit>();
 
-        if (person2 != null)
+        if (spouse != null)
         {
             // The partner's OASI retirement date caps the widow pension. The widow pension is
             // added only if that date falls in a later year than the calculation start.
-            DateTime pensionDate = RetirementDateLogic.GetOasiRetirementDate(person2.Gender, person2.DateOfBirth, dateTimeCalcFrom.Year);
+            DateTime pensionDate = RetirementDateLogic.GetOasiRetirementDate(spouse.Gender, spouse.DateOfBirth, dateTimeCalcFrom.Year);
 
             // Up to 2022 the rule depends on the youngest child and its benefit end date. From
             // 2023 any child is enough and the pension runs until the retirement date.
@@ -230,7 +230,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
 
                 // && binds tighter than ||, so a regular cohabitation qualifies for either gender.
                 // A regular marriage qualifies here only with a male partner.
-                if (family.Partnership == PartnershipType.Marriage && person2.Gender == GenderType.Male || family.Partnership == PartnershipType.Concubinage)
+                if (family.Partnership == PartnershipType.Marriage && spouse.Gender == GenderType.Male || family.Partnership == PartnershipType.Concubinage)
                 {
                     if (child != null)
                     {
@@ -243,7 +243,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                             // on 2028-02-29.
                             DateTime endDate = pensionDate > finalDate ? finalDate : pensionDate.AddDays(-1);
 
-                            benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                            benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                         }
                     }
                 }
@@ -252,7 +252,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             {
                 ICollection<Child> children = family.Children;
 
-                if (family.Partnership == PartnershipType.Marriage && person2.Gender == GenderType.Male || family.Partnership == PartnershipType.Concubinage)
+                if (family.Partnership == PartnershipType.Marriage && spouse.Gender == GenderType.Male || family.Partnership == PartnershipType.Concubinage)
                 {
                     if (children != null)
                     {
@@ -262,7 +262,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                             {
                                 DateTime endDate = pensionDate.AddDays(-1);
 
-                                benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                                benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                             }
                         }
                     }
@@ -276,36 +276,36 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             // widow rule.
             int ageOfYoungestChild = ageOfLatestChild >= ageOfLatestChildOfAll ? ageOfLatestChild : ageOfLatestChildOfAll;
 
-            if (family.Partnership == PartnershipType.Marriage && person2.Gender == GenderType.Female)
+            if (family.Partnership == PartnershipType.Marriage && spouse.Gender == GenderType.Female)
             {
                 bool hasChildren = family.Children != null && family.Children.Any() && ageOfYoungestChild < 100;
 
                 // Without children, the widow must be at least 45 years old and married for at least five years.
-                if (hasChildren || (AgeLogic.GetAge(dateTimeCalcFrom, person2.DateOfBirth) >= 45 && family.DateOfMarriage.HasValue && AgeLogic.GetAge(dateTimeCalcFrom, family.DateOfMarriage.Value) >= 5))
+                if (hasChildren || (AgeLogic.GetAge(dateTimeCalcFrom, spouse.DateOfBirth) >= 45 && family.DateOfMarriage.HasValue && AgeLogic.GetAge(dateTimeCalcFrom, family.DateOfMarriage.Value) >= 5))
                 {
                     if (pensionDate.Year > dateTimeCalcFrom.Year)
                     {
                         DateTime endDate = pensionDate.AddDays(-1);
-                        benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
+                        benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.SurvivorPension, string.Empty, person.Providence.FirstPillar.SurvivorsPension, false, dateTimeCalcFrom, endDate, 0, person.Id, true));
                     }
                 }
             }
 
             // The partner's own retirement pension starts at their OASI retirement date and has no
             // end date.
-            benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, yearOfCalculation, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, person.Providence.FirstPillar.DeathRetirementPensionSpouse, false, pensionDate, null, 0, person2.Id, true));
+            benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, person.Providence.FirstPillar.DeathRetirementPensionSpouse, false, pensionDate, null, 0, spouse.Id, true));
             // Orphan pensions from retirement onward start at pensionDate. This complements the
             // call below, which covers the period before retirement.
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
+            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
         }
 
         // Orphan pensions before retirement end the day before the partner's retirement date.
         // Without a partner, the end date is null.
-        DateTime? orphansPensionEndDate = person2 == null
+        DateTime? orphansPensionEndDate = spouse == null
             ? default(DateTime?)
-            : RetirementDateLogic.GetOasiRetirementDate(person2.Gender, person2.DateOfBirth, dateTimeCalcFrom.Year).AddDays(-1);
+            : RetirementDateLogic.GetOasiRetirementDate(spouse.Gender, spouse.DateOfBirth, dateTimeCalcFrom.Year).AddDays(-1);
 
-        benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, yearOfCalculation, family, person, person2, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, person2?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, person2?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
+        benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, spouse?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, spouse?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
 
         return benefits;
     }
@@ -315,7 +315,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
     /// are added as capital or as pension. For a partner's policies, Pension benefits are added as
     /// retirement capital or as an indexed pension for both events.
     /// </summary>
-    private void AnalyzeInsurance(Person person, DateTime dateOfBirth, DateTime yearOfCalculation, bool analyseIncludingOffers)
+    private void AnalyzeInsurance(Person person, DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, bool analyseIncludingOffers)
     {
         if (person is null || person.Providence is null || person.Providence.ThirdPillar is null || person.Providence.ThirdPillar.Policies is null)
             return;
@@ -336,12 +336,12 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                 {
                     if (insuranceBenefit.IsCapital)
                     {
-                        this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
+                        this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
                     }
                     else
                     {
                         decimal amountRelevant = insuranceBenefit.Amount;
-                        this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementPension, insurancePolicy.Description, amountRelevant, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
+                        this.AddBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.RetirementPension, insurancePolicy.Description, amountRelevant, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
                     }
                 }
                 else if (IsSamePerson(person))
@@ -365,20 +365,20 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
                             if (insuranceBenefit.IsCapital)
                             {
                                 DateTime startDate = insuranceBenefit.StartDate;
-                                // A capital benefit whose start year lies after dateOfBirth's year
+                                // A capital benefit whose start year lies after dateTimeCalcFrom's year
                                 // is skipped entirely for this benefit.
-                                if (startDate.Year > dateOfBirth.Year)
+                                if (startDate.Year > dateTimeCalcFrom.Year)
                                 {
                                     continue;
                                 }
 
-                                this.AddBenefit(analyseDeath, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.DeathCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
+                                this.AddBenefit(analyseDeath, dateTimeCalcFrom, dateTimeCalcTo, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.DeathCapital, insurancePolicy.Description, insuranceBenefit.Amount, true, insuranceBenefit.StartDate, null, 0, person, insurancePolicy.IsExisting);
                             }
                             else
                             {
                                 // Non-capital own benefits are recorded as widow pensions, indexed
                                 // by IndexRate, or by 0 when it is unset.
-                                this.AddBenefit(analyseDeath, dateOfBirth, yearOfCalculation, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.SurvivorPension, insurancePolicy.Description, insuranceBenefit.Amount, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
+                                this.AddBenefit(analyseDeath, dateTimeCalcFrom, dateTimeCalcTo, PillarType.ThirdPillar, ProviderType.Policy, BenefitType.SurvivorPension, insurancePolicy.Description, insuranceBenefit.Amount, false, insuranceBenefit.StartDate, insuranceBenefit.EndDate, insuranceBenefit.IndexRate.GetValueOrDefault(), person, insurancePolicy.IsExisting);
                             }
                         }
                     }
