@@ -266,7 +266,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
 
             benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityPension, string.Empty, firstPillar.DisabilityPension, false, disabilityStartDate, disabilityEndDate, decimal.Zero, person.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityChildrenPension, decimal.Zero, disabilityStartDate, firstRetirementDate.AddDays(-1), firstPillar.RiskRelevantIncome, decimal.Zero, decimal.Zero, decimal.Zero, null, null, false));
         }
 
@@ -280,7 +280,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
 
             if (family.Partnership == PartnershipType.Single)
             {
-                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, null, eventDate, planDate, family, person, null, false, false,
+                benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, null, eventDate, planDate, family, person, null, false, false,
                     firstPillar.DisabilityRetirementChildrenPension, decimal.Zero, retirementDate, null, firstPillar.DisabilityRetirementRelevantIncome, decimal.Zero, decimal.Zero, decimal.Zero, null, null, false));
             }
         }
@@ -295,7 +295,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
 
             if (spouseRetirementDate.HasValue && spouseRetirementDate.Value < retirementDate)
             {
-                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.DisabilityChildrenPension, eventDate, planDate, family, spouse, person, false, false,
+                benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.DisabilityChildrenPension, eventDate, planDate, family, spouse, person, false, false,
                     firstPillar.DisabilityRetirementChildrenPensionSpouse, firstPillar.DisabilityChildrenPension, spouseStartDate, retirementDate.AddDays(-1), firstPillar.DisabilityRetirementRelevantIncomeSpouse, decimal.Zero, firstPillar.DisabilityRetirementPensionSpouse, decimal.Zero, null, null, false));
 
                 // After the spouse-first phase ends the day before the person's retirement, the
@@ -308,11 +308,11 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 // This else branch reads spouseRetirementDate.Value, so it also needs a spouse. It
                 // covers the person retiring first or on the same day, from the person's
                 // retirement up to the day before the spouse's.
-                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, null, eventDate, planDate, family, person, null, false, false,
+                benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, null, eventDate, planDate, family, person, null, false, false,
                     firstPillar.DisabilityRetirementChildrenPension, decimal.Zero, retirementDate, spouseRetirementDate.Value.AddDays(-1), firstPillar.DisabilityRetirementRelevantIncome, decimal.Zero, decimal.Zero, decimal.Zero, null, null, false));
             }
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, spouse, person, false, false,
+            benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, spouse, person, false, false,
                 firstPillar.DisabilityRetirementChildrenPensionSpouse, firstPillar.DisabilityRetirementChildrenPension, spouseStartDate, null, firstPillar.DisabilityRetirementRelevantIncomeSpouse, decimal.Zero, firstPillar.DisabilityRetirementPensionSpouse, decimal.Zero, null, null, false));
         }
         else if (isCouple && spouse != null && retirementDate == spouseRetirementDate.Value)
@@ -324,7 +324,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
             // the children's pensions start on that same shared date.
             benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, spouseRetirementDate.Value, null, decimal.Zero, spouse.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementBothChildrenPension, firstPillar.DisabilityRetirementBothChildrenPensionSpouse, spouseRetirementDate.Value, null,
                 firstPillar.DisabilityRetirementRelevantIncome, firstPillar.DisabilityRetirementRelevantIncomeSpouse, firstPillar.DisabilityRetirementBothPension, firstPillar.DisabilityRetirementBothPensionSpouse, null, null, false));
         }
@@ -338,7 +338,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
             // the spouse retires. After that, the two couple shares replace it.
             benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementPension, false, retirementDate, singlePhaseEndDate, decimal.Zero, person.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementChildrenPension, decimal.Zero, retirementDate, singlePhaseEndDate,
                 firstPillar.DisabilityRetirementRelevantIncome, firstPillar.DisabilityRetirementRelevantIncomeSpouse, firstPillar.DisabilityPension, decimal.Zero, null, null, false));
 
@@ -349,7 +349,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
             benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPension, false, coupleStartDate, null, decimal.Zero, person.Id, true));
             benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, coupleStartDate, null, decimal.Zero, spouse.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementBothChildrenPension, firstPillar.DisabilityRetirementBothChildrenPensionSpouse, coupleStartDate, null,
                 firstPillar.DisabilityRetirementBothRelevantIncome, firstPillar.DisabilityRetirementBothRelevantIncomeSpouse, firstPillar.DisabilityRetirementBothPension, firstPillar.DisabilityRetirementBothPensionSpouse, null, null, false));
         }
@@ -376,7 +376,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
             // child amounts passed for both persons.
             if (spouseRetirementDate.Value < disabilityStartDate)
             {
-                benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
+                benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                     decimal.Zero, decimal.Zero, childrenStartDate, disabilityStartDate.AddDays(-1),
                     firstPillar.DisabilityRetirementRelevantIncome, firstPillar.DisabilityRetirementRelevantIncomeSpouse, firstPillar.DisabilityRetirementPension, firstPillar.DisabilityRetirementPensionSpouse, null, null, false));
 
@@ -385,7 +385,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
                 childrenStartDate = disabilityStartDate;
             }
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.DisabilityChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementChildrenPension, firstPillar.DisabilityRetirementChildrenPensionSpouse, childrenStartDate, singlePhaseEndDate,
                 firstPillar.DisabilityRetirementBothRelevantIncome, firstPillar.DisabilityRetirementBothRelevantIncomeSpouse, firstPillar.DisabilityRetirementPension, firstPillar.DisabilityRetirementPensionSpouse, null, null, false));
 
@@ -393,7 +393,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
             benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPension, false, retirementDate, null, decimal.Zero, person.Id, true));
             benefits.Add(CreateBenefit(EventType.Disability, eventDate, planDate, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, firstPillar.DisabilityRetirementBothPensionSpouse, false, retirementDate, null, decimal.Zero, spouse.Id, true));
 
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
+            benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Disability, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, BenefitType.RetirementChildrenPension, eventDate, planDate, family, person, spouse, false, false,
                 firstPillar.DisabilityRetirementBothChildrenPension, firstPillar.DisabilityRetirementBothChildrenPensionSpouse, retirementDate, null,
                 firstPillar.DisabilityRetirementBothRelevantIncome, firstPillar.DisabilityRetirementBothRelevantIncomeSpouse, firstPillar.DisabilityRetirementBothPension, firstPillar.DisabilityRetirementBothPensionSpouse, null, null, false));
         }

@@ -172,7 +172,7 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 			decimal spouseIncome = spousePension != null ? spousePension.RelevantIncome : decimal.Zero;
 			// Without a partner or a risk base pension this falls back to 0.
 			decimal partnerRiskBasePension = (partner?.Providence?.FirstPillar?.RiskBasePension).GetValueOrDefault();
-			benefitList.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.Retirement, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, new BenefitType?(BenefitType.RetirementChildrenPension), from, to, family, person, partner, false, false, ownAmount, spouseAmount, startDate, endDate, new decimal?(ownIncome), new decimal?(spouseIncome), person.Providence.FirstPillar.RiskBasePension, partnerRiskBasePension, null, null, false));
+			benefitList.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.Retirement, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementChildrenPension, new BenefitType?(BenefitType.RetirementChildrenPension), from, to, family, person, partner, false, false, ownAmount, spouseAmount, startDate, endDate, new decimal?(ownIncome), new decimal?(spouseIncome), person.Providence.FirstPillar.RiskBasePension, partnerRiskBasePension, null, null, false));
 		}
 		return benefitList;
 	}

@@ -222,7 +222,7 @@ internal static class BenefitCalculator3
                 decimal baseWagePartner = default(decimal);
                 var earnedWage = 0;
                 var quota = 0;
-                var orphanBenefits = new BenefitCalculator2().CalculateBenefits(EventType.DeathAccident, PillarType.FirstPillar, ProviderType.AccidentInsurance,
+                var orphanBenefits = new ChildrenPensionCalculator().CalculateBenefits(EventType.DeathAccident, PillarType.FirstPillar, ProviderType.AccidentInsurance,
                                                                                 BenefitType.OrphanPension, BenefitType.OrphanPension,
                                                                                 eventDate, expirationDate, family, person, survivor, true, false,
                                                                                 baseWageChildren, baseWagePartner, eventDate, null, earnedWage, quota,

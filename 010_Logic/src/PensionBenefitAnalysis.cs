@@ -296,7 +296,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             benefits.Add(this.CreateBenefit(EventType.DeathIllness | EventType.DeathAccident, dateTimeCalcFrom, dateTimeCalcTo, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.RetirementPension, string.Empty, person.Providence.FirstPillar.DeathRetirementPensionSpouse, false, pensionDate, null, 0, spouse.Id, true));
             // Orphan pensions from retirement onward start at pensionDate. This complements the
             // call below, which covers the period before retirement.
-            benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
+            benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, false, false, person.Providence.FirstPillar.DeathRetirementOrphanPension, person.Providence.FirstPillar.DeathRetirementChildrenPensionSpouse, pensionDate, null, person.Providence.FirstPillar.RiskRelevantIncome, 0, person.Providence.FirstPillar.SurvivorsPension, 0, null, null, false));
         }
 
         // Orphan pensions before retirement end the day before the partner's retirement date.
@@ -305,7 +305,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
             ? default(DateTime?)
             : RetirementDateLogic.GetOasiRetirementDate(spouse.Gender, spouse.DateOfBirth, dateTimeCalcFrom.Year).AddDays(-1);
 
-        benefits.AddRange(new BenefitCalculator2().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, spouse?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, spouse?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
+        benefits.AddRange(new ChildrenPensionCalculator().CalculateBenefits(EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar, ProviderType.Oasi, BenefitType.OrphanPension, BenefitType.OrphanPension, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, false, false, person.Providence.FirstPillar.OrphansPension, 0, dateTimeCalcFrom, orphansPensionEndDate, person.Providence.FirstPillar.RiskRelevantIncome, spouse?.Providence?.FirstPillar?.RiskRelevantIncome, person.Providence.FirstPillar.SurvivorsPension, spouse?.Providence?.FirstPillar?.SurvivorsPension ?? 0, person.Providence.FirstPillar.FullOrphansPension, 0, true));
 
         return benefits;
     }

@@ -10,7 +10,7 @@ using System.Linq;
 /// Splits children's pensions into date intervals, starting at each child's benefit end and capped
 /// by family limits, then returns one benefit per parent per interval.
 /// </summary>
-internal class BenefitCalculator2 : BenefitCalculatorBase
+internal class ChildrenPensionCalculator : BenefitCalculatorBase
 {
     public List<Benefit> CalculateBenefits(EventType eventType, PillarType pillarType, ProviderType providerType
         , BenefitType benefitType, BenefitType? parentbenefitType, DateTime legalDateOfEvent
