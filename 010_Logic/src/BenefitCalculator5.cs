@@ -39,7 +39,7 @@ static class BenefitCalculator5
 			.Union(economicBenefits.Select(e => e.Benefit))
 			.ToList();
 
-		var periods = BenefitCalculator6.BuildPeriods(person, rehabilitationBenefits, dateOfEvent, retirementDate, startDate);
+		var periods = BenefitPeriodSplitter.BuildPeriods(person, rehabilitationBenefits, dateOfEvent, retirementDate, startDate);
 
 		// Retirement events return the claims unchanged, with no limits applied.
 		if (eventCategoryType == EventCategoryType.Retirement)
@@ -51,7 +51,7 @@ static class BenefitCalculator5
 		var limits = CalculateEventLimits(eventType, dateOfEvent, person, eventCategoryType, incomeBeforeEvent, accidentInsuranceInjuryPercentage,
 			rehabilitationPeriods, incapacityForWorkClaims, dailyInsuranceAllowanceClaims, oasiPreliminaryBenefitClaims, incapacityForWorkClaimsFromOiv,
 			temporalPension, periods);
-		var splitBenefits = BenefitCalculator6.SplitBenefitsByPeriod(allBenefits, periods, limits);
+		var splitBenefits = BenefitPeriodSplitter.SplitBenefitsByPeriod(allBenefits, periods, limits);
 
 		// The result holds the original claims followed by the split ones, minus duplicates.
 		return allBenefits.Union(splitBenefits).ToList();
@@ -76,7 +76,7 @@ static class BenefitCalculator5
 			.Union(economicBenefits.Select(e => e.Benefit))
 			.ToList();
 
-		var periods = BenefitCalculator6.BuildPeriods(person, rehabilitationBenefits, dateOfEvent, retirementDate, startDate);
+		var periods = BenefitPeriodSplitter.BuildPeriods(person, rehabilitationBenefits, dateOfEvent, retirementDate, startDate);
 
 		// Retirement events return only the pension claims, unsplit.
 		if (eventCategoryType == EventCategoryType.Retirement)
@@ -86,7 +86,7 @@ static class BenefitCalculator5
 
 		var limits = CalculateEmploymentLimits(dateOfEvent, employment, accidentInsuranceInjuryPercentage, rehabilitationPeriods,
 			incapacityForWorkClaims, pensionClaims, periods);
-		var splitBenefits = BenefitCalculator6.SplitBenefitsByPeriod(economicBenefits, periods, limits);
+		var splitBenefits = BenefitPeriodSplitter.SplitBenefitsByPeriod(economicBenefits, periods, limits);
 
 		// Incapacity claims come back only in their split form.
 		return pensionClaims.Union(splitBenefits).ToList();
@@ -109,10 +109,10 @@ static class BenefitCalculator5
 
 		// Here startTime and deathDate are passed where the other callers pass the retirement date
 		// and the start date.
-		var periods = BenefitCalculator6.BuildPeriods(deceased, rehabilitationBenefits, dateOfEvent, startTime, deathDate);
+		var periods = BenefitPeriodSplitter.BuildPeriods(deceased, rehabilitationBenefits, dateOfEvent, startTime, deathDate);
 		var limits = CalculateFamilyLimits(dateOfEvent, family, deceased, incomeBeforeEvent, eventType, rehabilitationPeriods, survivorPensionClaims, periods);
 
-		return BenefitCalculator6.SplitBenefitsByPeriod(survivorPensionClaims, periods, limits).ToList();
+		return BenefitPeriodSplitter.SplitBenefitsByPeriod(survivorPensionClaims, periods, limits).ToList();
 	}
 
 	static LimitTables CalculateEventLimits(

@@ -11,7 +11,7 @@ using System.Linq;
 /// Splits benefits at period boundaries where accident or illness limit rates change, and rescales
 /// their amounts by those rates.
 /// </summary>
-static class BenefitCalculator6
+static class BenefitPeriodSplitter
 {
     /// <summary>
     /// Only the extra pieces created by splitting go into the result. The originals stay in the
