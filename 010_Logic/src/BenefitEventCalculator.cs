@@ -134,7 +134,7 @@ abstract class BenefitEventCalculator : BenefitCalculatorBase
 
         eventResult.Need.AddRange(needs.Values);
 
-        var pensionTotals = BenefitCalculator7.CalculateBenefitTotals(this.startDate, this.endDate, this.Settings.InflationIndex, this.Settings, this.eventCategoryType, this.Person, person, this.family, pensions, needs);
+        var pensionTotals = BenefitTotalsCalculator.CalculateBenefitTotals(this.startDate, this.endDate, this.Settings.InflationIndex, this.Settings, this.eventCategoryType, this.Person, person, this.family, pensions, needs);
         eventResult.FundingGap = FundingGapCalculator.CalculateFundingGap(this.startDate, this.endDate, this.Settings, this.eventCategoryType, this.Person, person, this.family, needs, pensionTotals);
         eventResult.Totals = TotalBuilder.BuildTotals(this.Settings, this.startDate, this.family, this.eventCategoryType, benefitList, needs, this.Person, person, includeDetails);
 

@@ -10,7 +10,7 @@ using Providence.Calculation.Logic;
 using Providence.Calculation.Data;
 using Providence.Calculation.Logic.Logic;
 
-internal static class BenefitCalculator7
+internal static class BenefitTotalsCalculator
 {
 	#region Methodes
 
