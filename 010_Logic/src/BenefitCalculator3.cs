@@ -87,7 +87,7 @@ internal static class BenefitCalculator3
             // Matches by reference, so only benefits built from this same Employment instance are
             // taken.
             var employmentBenefits = collectedBenefits.Where(b => b.Employment == employment).ToList();
-            var eventBenefits = BenefitCalculator4.GetEventBenefits(eventCategoryType, event_type, employment, eventDate, expirationDate,
+            var eventBenefits = LobBenefitGenerator.GetEventBenefits(eventCategoryType, event_type, employment, eventDate, expirationDate,
                                                                     analysisSettings, family, person, survivor);
             var pensionFundPortion = GetPercentOfFrankfurter(eventDate, employment, extEmp => extEmp.PensionFundPolicies.Any(),
                                                              frankfurterPuff);
@@ -111,7 +111,7 @@ internal static class BenefitCalculator3
         var result = new List<Benefit>();
         foreach (var emp in person.Employments)
         {
-            var benefits = BenefitCalculator4.GetPensionBenefits(
+            var benefits = LobBenefitGenerator.GetPensionBenefits(
                 event_type, emp, eventDate, expirationDate, analysisSettings, family, person);
             result.AddRange(benefits);
         }
@@ -127,7 +127,7 @@ internal static class BenefitCalculator3
         var result = new List<Benefit>();
         foreach (var emp in person.Employments)
         {
-            var benefits = BenefitCalculator4.GetRetirementPlanBenefits(
+            var benefits = LobBenefitGenerator.GetRetirementPlanBenefits(
                 event_type, emp, eventDate, expirationDate, analysisSettings, family, person);
             result.AddRange(benefits);
         }

@@ -18,7 +18,7 @@ using EventType = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Ev
 
 // ReSharper disable TooManyDependencies
 
-internal static class BenefitCalculator4
+internal static class LobBenefitGenerator
 {
     #region Generate benefit that meets an event
 
