@@ -61,7 +61,7 @@ internal static class BenefitCalculator3
             // zero when the employment has no accident insurance or the total is missing or zero.
             var frankfurterPortion = GetPercentOfFrankfurter(eventDate, emp, extEmp => extEmp.AccidentInsurance != null,
                                                              previousIncome);
-            var employeeFix = BenefitCalculator5.CalculateEventBenefits(event_type, eventCategoryType, person, emp, multiplierFactor,
+            var employeeFix = BenefitLimitCalculator.CalculateEventBenefits(event_type, eventCategoryType, person, emp, multiplierFactor,
                                                                         frankfurterPortion, eventDate, benefitStartDate, expirationDate,
                                                                         existingFixedBenefits, benefitsDisabilityPension,
                                                                         benefitsWageCont.Item1, benefitsWageCont.Item2,
@@ -76,7 +76,7 @@ internal static class BenefitCalculator3
         // cannot exceed one maximal insured salary; with no insured employment the fixed base is
         // zero.
         var fixedBenefitByEmployees = selfEmployedWages.Any() ? GetDynamicAccidentInsurance(eventDate, selfEmployedWages.Sum()) : decimal.Zero;
-        var fixedSelfEmployed = BenefitCalculator5.CalculateFamilyBenefits(event_type, family, person, fixedBenefitByEmployees, eventDate,
+        var fixedSelfEmployed = BenefitLimitCalculator.CalculateFamilyBenefits(event_type, family, person, fixedBenefitByEmployees, eventDate,
                                                                            benefitStartDate, expirationDate, existingFixedBenefits, selfEmployed);
         result.AddRange(fixedSelfEmployed);
         // Snapshot before the second loop, because result keeps growing inside it and employment
@@ -91,7 +91,7 @@ internal static class BenefitCalculator3
                                                                     analysisSettings, family, person, survivor);
             var pensionFundPortion = GetPercentOfFrankfurter(eventDate, employment, extEmp => extEmp.PensionFundPolicies.Any(),
                                                              frankfurterPuff);
-            var employmentFix = BenefitCalculator5.CalculateEmploymentBenefits(event_type, eventCategoryType, person, employment,
+            var employmentFix = BenefitLimitCalculator.CalculateEmploymentBenefits(event_type, eventCategoryType, person, employment,
                                                                                pensionFundPortion, eventDate, benefitStartDate, expirationDate,
                                                                                existingFixedBenefits, employmentBenefits, eventBenefits);
             result.AddRange(employmentFix);

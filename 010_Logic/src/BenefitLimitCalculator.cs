@@ -8,7 +8,7 @@ using Providence.Calculation.Logic;
 using Providence.Calculation.Logic.Helper;
 using Providence.Calculation.Logic.Logic;
 
-static class BenefitCalculator5
+static class BenefitLimitCalculator
 {
 	public static List<EmploymentBenefit> CalculateEventBenefits(
 		EventType eventType,
