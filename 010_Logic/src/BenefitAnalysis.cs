@@ -36,7 +36,7 @@ internal class BenefitAnalysis : BenefitEventCalculator
         // to the derived calculation, which takes them as input.
         ApplyPillar(firstPillarBenefits, EventType.Disability, PillarType.FirstPillar);
 
-        List<Benefit> benefits = BenefitCalculator3.CalculateBenefits(eventType, eventDate, planDate, family, person, spouse, firstPillarBenefits, EventCategoryType.Disability, Settings);
+        List<Benefit> benefits = EmploymentBenefitCalculator.CalculateBenefits(eventType, eventDate, planDate, family, person, spouse, firstPillarBenefits, EventCategoryType.Disability, Settings);
         AddValidBenefits(benefits);
 
         if (spouse != null)
@@ -46,11 +46,11 @@ internal class BenefitAnalysis : BenefitEventCalculator
             // counted. Exactly one of the two sets is added.
             if (Settings.AnalysePartnerRegularBenefit)
             {
-                spouseBenefits = BenefitCalculator3.CollectStandardBenefits(eventType, eventDate, planDate, family, spouse, Settings);
+                spouseBenefits = EmploymentBenefitCalculator.CollectStandardBenefits(eventType, eventDate, planDate, family, spouse, Settings);
             }
             else
             {
-                spouseBenefits = BenefitCalculator3.CollectAlternateBenefits(eventType, eventDate, planDate, family, spouse, Settings);
+                spouseBenefits = EmploymentBenefitCalculator.CollectAlternateBenefits(eventType, eventDate, planDate, family, spouse, Settings);
             }
             AddValidBenefits(spouseBenefits);
         }

@@ -21,13 +21,13 @@ internal class BenefitCalculator(EventCategoryType eventCategoryType, EventType 
 		// These incomes are tagged as first pillar before they are passed on, so they reach the
 		// per-person calculation already classified.
 		ApplyPillar(partnershipIncomes, EventType.Retirement, PillarType.FirstPillar);
-		benefits = BenefitCalculator3.CalculateBenefits(eventType, from, to, family, person, partner, partnershipIncomes, EventCategoryType.Retirement, Settings);
+		benefits = EmploymentBenefitCalculator.CalculateBenefits(eventType, from, to, family, person, partner, partnershipIncomes, EventCategoryType.Retirement, Settings);
 		AddValidBenefits(benefits);
 		if (partner != null)
 		{
 			// Same calculation with the roles swapped; the shared incomes are not recomputed from
 			// the partner's side.
-			AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, from, to, family, partner, person, partnershipIncomes, EventCategoryType.Retirement, Settings));
+			AddValidBenefits(EmploymentBenefitCalculator.CalculateBenefits(eventType, from, to, family, partner, person, partnershipIncomes, EventCategoryType.Retirement, Settings));
 		}
 		AddVestedBenefitPolicyBenefits(from, to, person);
 		AddVestedBenefitPolicyBenefits(from, to, partner);

@@ -798,7 +798,7 @@ internal static class LobBenefitGenerator
                     && pensionFundPolicy.PensionFundPolicyType != PensionFundPolicyType.Regular
                     && pensionFundPolicy.GrossSalary >
                     ProvidenceDataProvider.Instance.GetAccidentInsuranceMaximalInsuredSalary(fromDate.Year)
-                    && BenefitCalculator3.SumCappedIncome(fromDate, personLeading) > 0m)
+                    && EmploymentBenefitCalculator.SumCappedIncome(fromDate, personLeading) > 0m)
                 {
                     // Get the conversion rate from an annuity to a lump-sum
                     var conversionRate =

@@ -24,7 +24,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
 
     /// <summary>
     /// The order of the steps is the order in which benefits reach the base class. The first pillar
-    /// goes first because its list is also passed on to BenefitCalculator3.
+    /// goes first because its list is also passed on to EmploymentBenefitCalculator.
     /// </summary>
     protected override void AddBenefitsForEvent(EventType eventType, DateTime dateTimeCalcFrom, DateTime dateTimeCalcTo, Family family, Person person, Person spouse)
     {
@@ -32,7 +32,7 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
 
         // Add first pillar event.
         ApplyPillar(firstPillarBenefits, EventType.DeathIllness | EventType.DeathAccident, PillarType.FirstPillar);
-        AddValidBenefits(BenefitCalculator3.CalculateBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, firstPillarBenefits, EventCategoryType.Death, Settings));
+        AddValidBenefits(EmploymentBenefitCalculator.CalculateBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, person, spouse, firstPillarBenefits, EventCategoryType.Death, Settings));
 
         // Partner benefits are only collected when a partner exists. The
         // AnalysePartnerRegularBenefit setting chooses between the standard and the alternate
@@ -40,8 +40,8 @@ internal class PensionBenefitAnalysis : BenefitEventCalculator
         if(spouse != null)
         {
             var partnerBenefits = Settings.AnalysePartnerRegularBenefit
-                ? BenefitCalculator3.CollectStandardBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, spouse, Settings)
-                : BenefitCalculator3.CollectAlternateBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, spouse, Settings);
+                ? EmploymentBenefitCalculator.CollectStandardBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, spouse, Settings)
+                : EmploymentBenefitCalculator.CollectAlternateBenefits(eventType, dateTimeCalcFrom, dateTimeCalcTo, family, spouse, Settings);
             this.AddValidBenefits(partnerBenefits);
         }
 

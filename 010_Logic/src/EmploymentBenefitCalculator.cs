@@ -16,7 +16,7 @@ using Providence.Calculation.Logic.Helper;
 using BenefitType = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.BenefitType;
 using ProviderType = LorroTia.SelneRel.TaxCalculation.BusinessObjects.Providence.Result.ProviderType;
 
-internal static class BenefitCalculator3
+internal static class EmploymentBenefitCalculator
 {
     public static decimal SumCappedIncome(DateTime analysisDate, Person person)
     {
