@@ -514,10 +514,9 @@ internal static class ProvisionScenarioBuilder
         // A missing duration gives an end equal to the execution date. After the one-day step back
         // below, the last day then falls before the start.
         var endDate = executionDate.AddDays(input.DailyAllowanceDurationInDays ?? 0);
-        var temp = input.DailyAllowanceExpirationDate;
         // The allowance ends at the earlier of its duration end and its own expiration date. When
         // no expiration date is given, the retirement capital expiration date is used instead.
-        var endDateDailyAllowance = DateTimeHelper.Min(endDate, temp.HasValue ? temp.GetValueOrDefault() : result.RetirementCapital.ExpirationDate);
+        var endDateDailyAllowance = DateTimeHelper.Min(endDate, input.DailyAllowanceExpirationDate ?? result.RetirementCapital.ExpirationDate);
 
         // The engine expects an inclusive last day, so the exclusive end date is moved back one
         // day. For example, an end of 1 March gives 28 or 29 February.
@@ -622,8 +621,7 @@ internal static class ProvisionScenarioBuilder
         // Survivor pensions start on the execution date and have no waiting period.
         var startDate = executionDate;
 
-        var temp = input.SurvivorPensionExpirationDate;
-        var endDate = DateTimeHelper.Min(temp.HasValue ? temp.GetValueOrDefault() : result.RetirementCapital.ExpirationDate, result.RetirementCapital.ExpirationDate);
+        var endDate = DateTimeHelper.Min(input.SurvivorPensionExpirationDate ?? result.RetirementCapital.ExpirationDate, result.RetirementCapital.ExpirationDate);
 
         var lastDay = endDate.AddDays(-1);
 

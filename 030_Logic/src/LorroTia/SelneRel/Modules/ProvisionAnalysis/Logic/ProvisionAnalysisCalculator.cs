@@ -518,8 +518,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.Logic
                 return Math.Max(0M, tempEmploymentRate - 0.01M);
             }
 
-            const decimal temp = 0M;
-            return Math.Max(temp, partialRetirement.EmploymentRate.Value);
+            return Math.Max(0M, partialRetirement.EmploymentRate.Value);
         }
 
         public static int GetFinalLobRetirementAge(
