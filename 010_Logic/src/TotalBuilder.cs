@@ -88,7 +88,7 @@ internal static class TotalBuilder
 
     private static Total GetTotalOasi(DateTime date, EventCategoryType categoryType, ProvidenceSettings providenceSettings)
     {
-        var temp = new Total
+        var oasiTotal = new Total
         {
             TotalType = TotalType.Oasi
         };
@@ -96,10 +96,10 @@ internal static class TotalBuilder
         switch (categoryType)
         {
             case EventCategoryType.Death:
-                temp.DueDate = date;
+                oasiTotal.DueDate = date;
                 break;
             case EventCategoryType.Orphan:
-                temp.DueDate = CommonHelper.GetEventBenefitStartDate(EventCategoryType.Orphan, date,
+                oasiTotal.DueDate = CommonHelper.GetEventBenefitStartDate(EventCategoryType.Orphan, date,
                     providenceSettings);
                 break;
             default:
@@ -107,7 +107,7 @@ internal static class TotalBuilder
                 return null;
         }
 
-        return temp;
+        return oasiTotal;
     }
 
     private static Total GetTotalOasiWm(ProvidenceSettings providenceSettings, DateTime effectiveDate, Family family, EventCategoryType categoryType, bool isSalaryDefinedBenefit)
