@@ -80,17 +80,17 @@ abstract class BenefitEventCalculator : BenefitCalculatorBase
                     // adding a day cannot overflow. A benefit ending on 31 March is joined to one
                     // starting on 1 April with the same amounts, and then takes over that
                     // benefit's end date.
-                    var temp = acc.Where(x => (acci.EndDate.HasValue ? acci.EndDate.Value : DateTime.MaxValue.AddDays(-1)).AddDays(1) == x.StartDate).ToList();
+                    var adjoiningBenefits = acc.Where(x => (acci.EndDate.HasValue ? acci.EndDate.Value : DateTime.MaxValue.AddDays(-1)).AddDays(1) == x.StartDate).ToList();
 
-                    while (temp.Any())
+                    while (adjoiningBenefits.Any())
                     {
-                        var mix = temp.First();
-                        acci.EndDate = mix.EndDate;
-                        toRemove.Add(mix);
+                        var adjoiningBenefit = adjoiningBenefits.First();
+                        acci.EndDate = adjoiningBenefit.EndDate;
+                        toRemove.Add(adjoiningBenefit);
                         // A benefit that has been joined is removed from acc so that no second
                         // benefit joins with it.
-                        acc.Remove(mix);
-                        temp = acc.Where(x => (acci.EndDate.HasValue ? acci.EndDate.Value : DateTime.MaxValue.AddDays(-1)).AddDays(1) == x.StartDate).ToList();
+                        acc.Remove(adjoiningBenefit);
+                        adjoiningBenefits = acc.Where(x => (acci.EndDate.HasValue ? acci.EndDate.Value : DateTime.MaxValue.AddDays(-1)).AddDays(1) == x.StartDate).ToList();
                     }
                 }
                 
