@@ -107,8 +107,8 @@ internal class ChildrenPensionCalculator : BenefitCalculatorBase
         {
             return benefits;
         }
-        var rateForFamily = default(decimal);
-        var childrenProcessed = default(int);
+        var rateForFamily = 0m;
+        var childrenProcessed = 0;
         bool useFlatRate = (benefitType == BenefitType.SurvivorPension
                 && (eventType.HasFlag(EventType.DisabilityAccident) || eventType.HasFlag(EventType.DisabilityIllness))
                 && providerType == ProviderType.AccidentInsurance)

@@ -219,7 +219,7 @@ internal static class EmploymentBenefitCalculator
                 var baseWageChildrenDouble = multiplierFactor * ProvidenceDataProvider.Instance.GetAccidentInsuranceChildrenDoublePensionMultiplier(eventDate.Year);
                 // Partner base, earned wage and quota are zero so the orphan calculator does not
                 // add partner amounts here.
-                decimal baseWagePartner = default(decimal);
+                decimal baseWagePartner = 0m;
                 var earnedWage = 0;
                 var quota = 0;
                 var orphanBenefits = new ChildrenPensionCalculator().CalculateBenefits(EventType.DeathAccident, PillarType.FirstPillar, ProviderType.AccidentInsurance,
