@@ -182,7 +182,7 @@ internal static class EmploymentBenefitCalculator
                     var isOwner = family.PersonLeading.Id == person.Id;
                     // A survivor either gets a pension or, failing the pension rules, may get a
                     // lump sum, never both.
-                    if (IsEligibleForRorphransLogic(eventDate, family.Partnership, family.Children, survivor.Gender, survivor.DateOfBirth, isOwner))
+                    if (IsEligibleForSurvivorPension(eventDate, family.Partnership, family.Children, survivor.Gender, survivor.DateOfBirth, isOwner))
                     {
                         var baseWage = multiplierFactor * ProvidenceDataProvider.Instance.GetAccidentInsuranceSurvivorPensionMultiplier(eventDate.Year);
                         BenefitExtensions.AddEmploymentBenefit(result, employment, EventType.DeathAccident, eventDate, expirationDate, PillarType.FirstPillar,
@@ -388,7 +388,7 @@ internal static class EmploymentBenefitCalculator
     /// child benefit still runs on the event date, or, for a married female survivor, when she has
     /// reached the minimal age or there are children of the deceased.
     /// </summary>
-    private static bool IsEligibleForRorphransLogic(DateTime date, PartnershipType partnership, ICollection<Child> children, GenderType gender, DateTime dateOfBirthdate, bool isOwner)
+    private static bool IsEligibleForSurvivorPension(DateTime date, PartnershipType partnership, ICollection<Child> children, GenderType gender, DateTime dateOfBirthdate, bool isOwner)
     {
         // The child benefit end is looked up before the partnership check because both are needed
         // below; the lookup itself is made even when partnership rules already exclude the
