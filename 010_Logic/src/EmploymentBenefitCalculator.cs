@@ -39,7 +39,7 @@ internal static class EmploymentBenefitCalculator
         var previousIncome = person.GetIncomeAtSpecifiedDate(eventDate, emp => emp.AccidentInsurance != null);
         // Same idea for pension fund policies; kept apart because the set of employments covered
         // can differ from the accident insurance set.
-        var frankfurterPuff = person.GetIncomeAtSpecifiedDate(eventDate, emp => emp.PensionFundPolicies.Any());
+        var pensionFundIncome = person.GetIncomeAtSpecifiedDate(eventDate, emp => emp.PensionFundPolicies.Any());
         var benefitStartDate = CommonHelper.GetEventBenefitStartDate(eventCategoryType, eventDate, analysisSettings);
         // Only fixed benefits owned by this person are passed on, so a partner's entries never
         // change this person's figures.
@@ -59,10 +59,10 @@ internal static class EmploymentBenefitCalculator
                                                                          person, survivor, analysisSettings, emp, benefitStartDate);
             // Share of this employment in previousIncome, e.g. 60,000 of 100,000 gives 0.6; it is
             // zero when the employment has no accident insurance or the total is missing or zero.
-            var frankfurterPortion = GetPercentOfFrankfurter(eventDate, emp, extEmp => extEmp.AccidentInsurance != null,
+            var accidentInsurancePortion = GetShareOfIncome(eventDate, emp, extEmp => extEmp.AccidentInsurance != null,
                                                              previousIncome);
             var employeeFix = BenefitLimitCalculator.CalculateEventBenefits(event_type, eventCategoryType, person, emp, multiplierFactor,
-                                                                        frankfurterPortion, eventDate, benefitStartDate, expirationDate,
+                                                                        accidentInsurancePortion, eventDate, benefitStartDate, expirationDate,
                                                                         existingFixedBenefits, benefitsDisabilityPension,
                                                                         benefitsWageCont.Item1, benefitsWageCont.Item2,
                                                                         benefitsAdditionalPension.Item1, benefitsAdditionalPension.Item2);
@@ -89,8 +89,8 @@ internal static class EmploymentBenefitCalculator
             var employmentBenefits = collectedBenefits.Where(b => b.Employment == employment).ToList();
             var eventBenefits = LobBenefitGenerator.GetEventBenefits(eventCategoryType, event_type, employment, eventDate, expirationDate,
                                                                     analysisSettings, family, person, survivor);
-            var pensionFundPortion = GetPercentOfFrankfurter(eventDate, employment, extEmp => extEmp.PensionFundPolicies.Any(),
-                                                             frankfurterPuff);
+            var pensionFundPortion = GetShareOfIncome(eventDate, employment, extEmp => extEmp.PensionFundPolicies.Any(),
+                                                             pensionFundIncome);
             var employmentFix = BenefitLimitCalculator.CalculateEmploymentBenefits(event_type, eventCategoryType, person, employment,
                                                                                pensionFundPortion, eventDate, benefitStartDate, expirationDate,
                                                                                existingFixedBenefits, employmentBenefits, eventBenefits);
@@ -440,13 +440,13 @@ internal static class EmploymentBenefitCalculator
     /// Share of this employment in the given total; zero when the total is null or zero, to avoid
     /// dividing by zero, or when the employment fails the filter.
     /// </summary>
-    private static decimal GetPercentOfFrankfurter(DateTime date, Employment employment, Func<Employment, bool> calcFunction, decimal? frankfurterWithoutDecrease)
+    private static decimal GetShareOfIncome(DateTime date, Employment employment, Func<Employment, bool> calcFunction, decimal? totalIncome)
     {
-        if (!frankfurterWithoutDecrease.HasValue || frankfurterWithoutDecrease.Value == decimal.Zero || !calcFunction.Invoke(employment))
+        if (!totalIncome.HasValue || totalIncome.Value == decimal.Zero || !calcFunction.Invoke(employment))
         {
             return decimal.Zero;
         }
         // A missing income counts as zero, so the share is then zero rather than null.
-        return employment.GetIncomeAtSpecifiedDate(date).GetValueOrDefault() / frankfurterWithoutDecrease.Value;
+        return employment.GetIncomeAtSpecifiedDate(date).GetValueOrDefault() / totalIncome.Value;
     }
 }
