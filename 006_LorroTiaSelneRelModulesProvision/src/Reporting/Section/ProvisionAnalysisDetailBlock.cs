@@ -59,7 +59,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             ProvisionPersonalSettings provisionPersonalSettings, ProvisionGeneralSettings provisionGeneralSettings,
             DateTime dateOfAnalsis, DateTime endOfAnalysis, Family family)
         {
-            ProtocolBlock heatherBlock = CreateHeaderBlock(detailBlockname, pageTitle, personName);
+            ProtocolBlock headerBlock = CreateHeaderBlock(detailBlockname, pageTitle, personName);
             // The legend note must match the gap variant chosen in
             // AddFundingGapEntriesToProtokolBlock, since both follow UseCapitalAsPension.
             var legendNote = provisionGeneralSettings.UseCapitalAsPension ? Properties.ReportStrings.ProvisionAnalysisAdditionLegendNoteLifetimePension : Properties.ReportStrings.ProvisionAnalysisAdditionLegendNoteNeedFilling;
@@ -75,7 +75,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // their fixed order.
             var result = new List<ProtocolBlock>
             {
-                heatherBlock,
+                headerBlock,
                 graphicProtocolBlock
             };
             result.AddRange(protocolBlocks);
