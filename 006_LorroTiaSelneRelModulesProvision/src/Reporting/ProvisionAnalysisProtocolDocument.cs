@@ -1108,13 +1108,13 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
             var secondLabelCellWidthStringFundingGap = ProtocolHelper.GetMeasurementString(secondLabelCellWidthFundingGap);
             detailBlockParameterFundingGap.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth() { Id = 1, Value = secondLabelCellWidthStringFundingGap });
 
-            var DETAIL_GRAPHIC_MARGIN_12 = mainTableWidth * (decimal)0.20;
-            var DETAIL_GRAPHIC_MARGIN_WIDTH_12_STRING = ProtocolHelper.GetMeasurementString(DETAIL_GRAPHIC_MARGIN_12);
-            detailBlockParameterFundingGap.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth() { Id = 2, Value = DETAIL_GRAPHIC_MARGIN_WIDTH_12_STRING });
+            var thirdCellWidthFundingGap = mainTableWidth * (decimal)0.20;
+            var thirdCellWidthStringFundingGap = ProtocolHelper.GetMeasurementString(thirdCellWidthFundingGap);
+            detailBlockParameterFundingGap.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth() { Id = 2, Value = thirdCellWidthStringFundingGap });
 
-            var DETAIL_GRAPHIC_MARGIN_WIDTH_13 = mainTableWidth * SECOND_LABEL_AREA_WIDTH_IN_PERCENT;
-            var DETAIL_GRAPHIC_MARGIN_WIDTH_13_STRING = ProtocolHelper.GetMeasurementString(DETAIL_GRAPHIC_MARGIN_WIDTH_13);
-            detailBlockParameterFundingGap.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth() { Id = 3, Value = DETAIL_GRAPHIC_MARGIN_WIDTH_13_STRING });
+            var fourthCellWidthFundingGap = mainTableWidth * SECOND_LABEL_AREA_WIDTH_IN_PERCENT;
+            var fourthCellWidthStringFundingGap = ProtocolHelper.GetMeasurementString(fourthCellWidthFundingGap);
+            detailBlockParameterFundingGap.Type.Widths.Add(new ProtocolParametersBlockTypeTdWidth() { Id = 3, Value = fourthCellWidthStringFundingGap });
 
             Protocol.Parameters.Blocks.Add(detailBlockParameterFundingGap);
         }
