@@ -9,7 +9,7 @@ internal abstract class BenefitCalculatorBase
     /// <summary>
     /// Creates a benefit based with given parameters.
     /// </summary>
-    protected virtual Benefit CreateBenefit(EventType eventType, DateTime StaringDate, DateTime EndDate
+    protected virtual Benefit CreateBenefit(EventType eventType, DateTime StartingDate, DateTime EndDate
         , PillarType pillarType, ProviderType providerType, BenefitType benefitType, string description
         , decimal amount, bool isCapital, DateTime dateOfEvent, DateTime? legalDateOfEvent, decimal indexRate
         , Guid? ownerId, bool isExisting)
@@ -17,7 +17,7 @@ internal abstract class BenefitCalculatorBase
         // Forwards every argument unchanged to BenefitExtensions.CreateBenefit; an override can
         // change how benefits are built for a whole calculator without touching the shared
         // factory.
-        return BenefitExtensions.CreateBenefit(eventType, StaringDate, EndDate, pillarType, providerType
+        return BenefitExtensions.CreateBenefit(eventType, StartingDate, EndDate, pillarType, providerType
             , benefitType, description, amount, isCapital, dateOfEvent, legalDateOfEvent, indexRate, ownerId, isExisting);
     }
 
@@ -39,14 +39,14 @@ internal static class BenefitExtensions
     /// <summary>
     /// Creates a <see cref="Benefit"/> based on given parameters and adds it to the collection of benefits.
     /// </summary>
-    public static void AddBenefit(this ICollection<Benefit> @this, EventType eventType, DateTime StaringDate, DateTime EndDate
+    public static void AddBenefit(this ICollection<Benefit> @this, EventType eventType, DateTime StartingDate, DateTime EndDate
         , PillarType pillarType, ProviderType providerType, BenefitType benefitType, string description
         , decimal amount, bool isCapital, DateTime dateOfEvent, DateTime? legalDateOfEvent, decimal indexRate
         , Guid? ownerId, bool isExisting)
     {
-        // The StaringDate and EndDate parameters are passed through, but the factory uses
+        // The StartingDate and EndDate parameters are passed through, but the factory uses
         // dateOfEvent and legalDateOfEvent as the dates it stores.
-        var benefit = CreateBenefit(eventType, StaringDate, EndDate, pillarType, providerType, benefitType
+        var benefit = CreateBenefit(eventType, StartingDate, EndDate, pillarType, providerType, benefitType
             , description, amount, isCapital, dateOfEvent, legalDateOfEvent, indexRate, ownerId, isExisting);
         @this.Add(benefit);
     }
@@ -54,12 +54,12 @@ internal static class BenefitExtensions
     /// <summary>
     /// Creates a <see cref="EmploymentBenefit"/> based on given parameters and adds it to the collection of benefits.
     /// </summary>
-    public static void AddEmploymentBenefit(this ICollection<EmploymentBenefit> @this, Employment employment, EventType eventType, DateTime StaringDate, DateTime EndDate
+    public static void AddEmploymentBenefit(this ICollection<EmploymentBenefit> @this, Employment employment, EventType eventType, DateTime StartingDate, DateTime EndDate
         , PillarType pillarType, ProviderType providerType, BenefitType benefitType, string description
         , decimal amount, bool isCapital, DateTime dateOfEvent, DateTime? legalDateOfEvent, decimal indexRate
         , Guid? ownerId, bool isExisting)
     {
-        var benefit = CreateBenefit(eventType, StaringDate, EndDate, pillarType, providerType, benefitType
+        var benefit = CreateBenefit(eventType, StartingDate, EndDate, pillarType, providerType, benefitType
             , description, amount, isCapital, dateOfEvent, legalDateOfEvent, indexRate, ownerId, isExisting);
         // Every added entry wraps a fresh Benefit, so no two employment entries share one Benefit
         // instance.
@@ -91,12 +91,12 @@ internal static class BenefitExtensions
     /// <summary>
     /// Creates a new instance of type <see cref="Benefit"/>.
     /// </summary>
-    public static Benefit CreateBenefit(EventType eventType, DateTime StaringDate, DateTime EndDate
+    public static Benefit CreateBenefit(EventType eventType, DateTime StartingDate, DateTime EndDate
         , PillarType pillarType, ProviderType providerType, BenefitType benefitType, string description
         , decimal amount, bool isCapital, DateTime dateOfEvent, DateTime? legalDateOfEvent, decimal indexRate
         , Guid? ownerId, bool isExisting)
     {
-        // StartDate comes from dateOfEvent and EndDate from legalDateOfEvent; StaringDate and
+        // StartDate comes from dateOfEvent and EndDate from legalDateOfEvent; StartingDate and
         // EndDate are not read. Amount is rounded with banker's rounding, so 2.5 becomes 2.
         var benefit = new Benefit
         {

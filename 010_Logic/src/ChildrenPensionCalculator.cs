@@ -179,7 +179,7 @@ internal class ChildrenPensionCalculator : BenefitCalculatorBase
         var min = family.Children.Select(_ => _.GetChildBenefitEndDate(legalDateOfEvent.Year)).Where(_ => _ > date).OrderBy(_ => _).FirstOrDefault();
         var earliestEndDate = LorroTia.EvriVia.UtilitiesStandard.Extensions.DateTimeHelper.Min(min, dateOfEndEvent ?? min);
 
-        // The date arguments reach the ignored StaringDate/EndDate slots; the stored period comes
+        // The date arguments reach the ignored StartingDate/EndDate slots; the stored period comes
         // from date and earliestEndDate.
         benefits.Add(this.CreateBenefit(eventType, legalDateOfEvent, dateOfEvent, pillarType, providerType, benefitType, string.Empty, amountWithDepreciation
             , isCapital, date, earliestEndDate, decimal.Zero, surviver.Id, true));
