@@ -48,7 +48,7 @@ internal static class EarnedIncomeResultBuilder
             // The legal minimum employment period is added to the start date; with no start date
             // the analysis date is used, so the comparison below fails and the days stay 0.
             DateTime lawFromDate = employmentSince == null
-                ? (DateTime) provisionVariant.DateOfAnalysis
+                ? provisionVariant.DateOfAnalysis
                 : employmentSince.Value.AddMonths(ProvidenceDataProvider.Instance.GetWageContinuationEmploymentMinimumMonths(provisionVariant.DateOfAnalysis.Year));
 
             if (lawFromDate < provisionVariant.DateOfAnalysis
