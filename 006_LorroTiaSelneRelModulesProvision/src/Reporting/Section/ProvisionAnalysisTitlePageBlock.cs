@@ -45,21 +45,21 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // Returns three blocks in order: title and subtitle, an empty spacer block, and the
             // family and consultant table.
             var result = new List<ProtocolBlock>();
-            var protocolBlock1 = new ProtocolBlock(blockname, TableStyleType.Main);
-            protocolBlock1.AddRow(false, false, false, title, ROW_TYPE_FRONT_TITLE);
-            protocolBlock1.AddRow(false, false, false, subTitle,
+            var titleBlock = new ProtocolBlock(blockname, TableStyleType.Main);
+            titleBlock.AddRow(false, false, false, title, ROW_TYPE_FRONT_TITLE);
+            titleBlock.AddRow(false, false, false, subTitle,
                                   ROW_TYPE_TITLE);
-            result.Add(protocolBlock1);
+            result.Add(titleBlock);
 
-            var protocolBlock2 = new ProtocolBlock(blockname, TableStyleType.Main);
-            protocolBlock2.AddRow(false, false, false, string.Empty, string.Empty);
-            result.Add(protocolBlock2);
+            var spacerBlock = new ProtocolBlock(blockname, TableStyleType.Main);
+            spacerBlock.AddRow(false, false, false, string.Empty, string.Empty);
+            result.Add(spacerBlock);
 
-            var protocolBlock3 = new ProtocolBlock(blockname, TableStyleType.Main);
+            var familyAndConsultantBlock = new ProtocolBlock(blockname, TableStyleType.Main);
 
             // Inner table has five columns; rows either span all five or split into two spans of
             // two with an empty middle column between them.
-            var td = protocolBlock3.AddRow(false, false, false, string.Empty, string.Empty).AddTable(TableStyleType.Main);
+            var td = familyAndConsultantBlock.AddRow(false, false, false, string.Empty, string.Empty).AddTable(TableStyleType.Main);
             td.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             td.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
             td.AddColumn(ContentAlignmentType.Left, FontStyleType.None, true);
@@ -160,16 +160,16 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
             // Without consultant name, description or company the consultant section is left out
             // entirely.
             if (!relevantInformationAvailable) {
-                result.Add(protocolBlock3);
+                result.Add(familyAndConsultantBlock);
                 return result;
             }
 
-            var td3 = td.AddRowWithDefaultCellStyleCustomStyle(
+            var rowConsultant = td.AddRowWithDefaultCellStyleCustomStyle(
                 false,
                 RowStyleType.Neutral,
                 ReportStrings.ProvisionAnalysisYourConsultant);
-            td3.AppendFontStyle(FontStyleType.Bold);
-            td3.SetColSpan(5);
+            rowConsultant.AppendFontStyle(FontStyleType.Bold);
+            rowConsultant.SetColSpan(5);
 
             // Rows are keyed by position starting at 1; the left column (consultant) and right
             // column (company) are filled separately and merged per key.
@@ -344,7 +344,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 }
             }
 
-            result.Add(protocolBlock3);
+            result.Add(familyAndConsultantBlock);
             return result;
         }
 
