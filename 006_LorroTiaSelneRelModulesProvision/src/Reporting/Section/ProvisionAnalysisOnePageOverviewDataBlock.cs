@@ -139,32 +139,32 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting.Se
                 var payoutAccident = ShortTermBenefitCalculator.GetMonthlyBaseAmountForShortTerm(dateAccident, benefitsAccident);
                 var payoutIllness = ShortTermBenefitCalculator.GetMonthlyBaseAmountForShortTerm(dateIllness, benefitsIllness);
 
-                string row1 = null;
+                string rowTitle = null;
                 // The row title is only written on the first line so the benefit rows read as one
                 // group.
                 if (i == 0)
                 {
-                    row1 = ReportStrings.OnePageOverviewDisabilityShortTermRowTitleBenefitsMonthly;
+                    rowTitle = ReportStrings.OnePageOverviewDisabilityShortTermRowTitleBenefitsMonthly;
                 }
 
-                string row2 = null;
+                string fromDayAccident = null;
                 if (dateAccident.HasValue)
                 {
                     // Day number is counted from the analysis date, not from the benefit start: a
                     // benefit starting on the analysis date shows as day 1, one starting 30 days
                     // later as day 31.
                     var day = dateAccident.Value.Subtract(variant.DateOfAnalysis).TotalDays + 1; // +1 to start counting at 1 and not with 0
-                    row2 = string.Format(CultureInfo.CurrentUICulture, ReportStrings.OnePageOverviewDisabilityShortTermFromDay, day);
+                    fromDayAccident = string.Format(CultureInfo.CurrentUICulture, ReportStrings.OnePageOverviewDisabilityShortTermFromDay, day);
                 }
 
-                string row3 = null;
+                string fromDayIllness = null;
                 if (dateIllness.HasValue)
                 {
                     var day = dateIllness.Value.Subtract(variant.DateOfAnalysis).TotalDays + 1; // +1 to start counting at 1 and not with 0
-                    row3 = string.Format(CultureInfo.CurrentUICulture, ReportStrings.OnePageOverviewDisabilityShortTermFromDay, day);
+                    fromDayIllness = string.Format(CultureInfo.CurrentUICulture, ReportStrings.OnePageOverviewDisabilityShortTermFromDay, day);
                 }
 
-                table.AddRowWithDefaultCellStyle(row1, row2, payoutAccident, row3, payoutIllness);
+                table.AddRowWithDefaultCellStyle(rowTitle, fromDayAccident, payoutAccident, fromDayIllness, payoutIllness);
             }
 
             // Totals and gaps are computed per cause from the full benefit lists, independently of
