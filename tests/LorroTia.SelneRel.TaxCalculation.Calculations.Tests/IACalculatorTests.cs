@@ -9,7 +9,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
 {
     /// <summary>
     /// Income and asset taxes through IACalculator, as the income and asset module calls it, on the
-    /// engine's made-up data (018_VelbeVik/TaxData): canton NW 2024, municipality Ennetdorf
+    /// engine's made-up data (VelbeVik/TaxData): canton NW 2024, municipality Ennetdorf
     /// (municipal multiplier 120 %, Protestant church 10 %); NW income scale 0 % up to 10,000, 2 % on
     /// the next 20,000, 4 % on the next 30,000, 6 % above, married couples at the rate of half their
     /// income; assets 2.5 per mille; federal scales for single and married persons, 250 off per child.

@@ -11,7 +11,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Calculations.Tests
 {
     /// <summary>
     /// Profit/capital, real-estate gain, inheritance/gift and pension capital taxes through 060's
-    /// calculators on the engine's made-up data (018_VelbeVik/TaxData, canton NW 2024, Ennetdorf).
+    /// calculators on the engine's made-up data (VelbeVik/TaxData, canton NW 2024, Ennetdorf).
     /// </summary>
     public class OtherTaxKindsTests
     {

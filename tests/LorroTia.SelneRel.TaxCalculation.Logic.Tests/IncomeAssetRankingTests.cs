@@ -10,7 +10,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
 {
     /// <summary>
     /// The income and asset ranking over all of Switzerland on the engine's made-up data
-    /// (018_VelbeVik/TaxData), 26 cantons with two municipalities each.
+    /// (VelbeVik/TaxData), 26 cantons with two municipalities each.
     /// </summary>
     public class IncomeAssetRankingTests
     {

@@ -9,7 +9,7 @@ namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
 {
     /// <summary>
     /// Income and assets of a taxpayer living in NW (Ennetdorf) who owns a house in LU (Seetalwil),
-    /// on the engine's made-up data (018_VelbeVik/TaxData).
+    /// on the engine's made-up data (VelbeVik/TaxData).
     /// </summary>
     public class IncomeAssetRepartitionTests
     {

@@ -17,7 +17,7 @@ using Xunit;
 namespace LorroTia.SelneRel.TaxCalculation.Logic.Tests
 {
     /// <summary>
-    /// Income and asset reports on the engine's made-up data (018_VelbeVik/TaxData): canton NW 2024,
+    /// Income and asset reports on the engine's made-up data (VelbeVik/TaxData): canton NW 2024,
     /// Ennetdorf (municipality 120 %, church 10 %); NW income 0 % up to 10,000, 2 % on the next
     /// 20,000, 4 % on the next 30,000, 6 % above; assets 2.5 per mille; federal single scale 0 % up
     /// to 30,000, 1 % on the next 20,000, 3 % on the next 50,000, 8 % above.

@@ -8,7 +8,7 @@ using Xunit;
 namespace VelbeVik.Tests
 {
     /// <summary>
-    /// Lookups and withholding tax on the made-up data of 018_VelbeVik/TaxData: 26 cantons with an
+    /// Lookups and withholding tax on the made-up data of VelbeVik/TaxData: 26 cantons with an
     /// invented principal town and one more municipality each, valid from 2024 on; withholding tariffs
     /// in Qst/Qst2024-2026.qstx (written by TaxData/qst.py).
     /// </summary>

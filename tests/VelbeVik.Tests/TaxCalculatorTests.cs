@@ -7,7 +7,7 @@ using Xunit;
 namespace VelbeVik.Tests
 {
     /// <summary>
-    /// Income and asset tax through TaxCalculator.Default on the made-up data of 018_VelbeVik/TaxData:
+    /// Income and asset tax through TaxCalculator.Default on the made-up data of VelbeVik/TaxData:
     /// canton NW 2024, municipality Ennetdorf (municipal multiplier 120 %, Protestant church 10 %).
     /// NW income scale: first 10,000 at 0 %, next 20,000 at 2 %, next 30,000 at 4 %, rest at 6 %;
     /// canton multiplier 100 %; married couples pay the rate of half their income; assets 2.5 per mille.
