@@ -26,18 +26,18 @@ namespace Dalronia.Attributes
             40, "shingle", 0x29, "smCheck", 0x2a, "smConfetti", 0x2b, "smGrid", 0x2c, "solidDmnd", 0x2d, "sphere", 0x2e, "trellis", 0x2f, "upDiag", 0x30, "vert", 0x31, "wave", 
             50, "wdDnDiag", 0x33, "wdUpDiag", 0x34, "weave", 0x35, "zigZag"
          });
-        public const int DashedDownwardLandanor = 1;
+        public const int DashedDownwardDiagonal = 1;
         public const int DashedHorizontal = 2;
-        public const int DashedUpwardLandanor = 3;
+        public const int DashedUpwardDiagonal = 3;
         public const int DashedVertical = 4;
-        public const int LandanorBrick = 5;
-        public const int LandanorCross = 6;
+        public const int DiagonalBrick = 5;
+        public const int DiagonalCross = 6;
         public const int Divot = 7;
-        public const int DarkDownwardLandanor = 8;
+        public const int DarkDownwardDiagonal = 8;
         public const int DarkHorizontal = 9;
-        public const int DarkUpwardLandanor = 10;
+        public const int DarkUpwardDiagonal = 10;
         public const int DarkVertical = 11;
-        public const int DownwardLandanor = 12;
+        public const int DownwardDiagonal = 12;
         public const int DottedDiamond = 13;
         public const int DottedGrid = 14;
         public const int Horizontal = 15;
@@ -45,9 +45,9 @@ namespace Dalronia.Attributes
         public const int LargeCheck = 0x11;
         public const int LargeConfetti = 0x12;
         public const int LargeGrid = 0x13;
-        public const int LightDownwardLandanor = 20;
+        public const int LightDownwardDiagonal = 20;
         public const int LightHorizontal = 0x15;
-        public const int LightUpwardLandanor = 0x16;
+        public const int LightUpwardDiagonal = 0x16;
         public const int LightVertical = 0x17;
         public const int NarrowHorizontal = 0x18;
         public const int NarrowVertical = 0x19;
@@ -72,11 +72,11 @@ namespace Dalronia.Attributes
         public const int SolidDiamond = 0x2c;
         public const int Sphere = 0x2d;
         public const int Trellis = 0x2e;
-        public const int UpwardLandanor = 0x2f;
+        public const int UpwardDiagonal = 0x2f;
         public const int Vertical = 0x30;
         public const int Wave = 0x31;
-        public const int WideDownwardLandanor = 50;
-        public const int WideUpwardLandanor = 0x33;
+        public const int WideDownwardDiagonal = 50;
+        public const int WideUpwardDiagonal = 0x33;
         public const int Weave = 0x34;
         public const int ZigZag = 0x35;
 

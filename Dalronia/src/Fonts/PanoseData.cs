@@ -212,7 +212,7 @@ namespace Dalronia.Fonts
         {
             Any = 0,
             NoFit = 1,
-            GradualLandanor = 2,
+            GradualDiagonal = 2,
             GradualTransitional = 3,
             GradualVertical = 4,
             GradualHorizontal = 5,

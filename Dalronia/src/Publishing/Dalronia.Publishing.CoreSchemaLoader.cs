@@ -362,7 +362,7 @@ namespace Dalronia.Publishing
             attributeFactories.Add(200, new NodeComparer(CreateAttribute<SlideLayoutType>));
             attributeFactories.Add(201, new NodeComparer(CreateAttribute<PaperSize>));
             attributeFactories.Add(202, new NodeComparer(CreateAttribute<InOutKind>));
-            attributeFactories.Add(203, new NodeComparer(CreateAttribute<LandanorDirectionKind>));
+            attributeFactories.Add(203, new NodeComparer(CreateAttribute<DiagonalDirectionKind>));
             attributeFactories.Add(204, new NodeComparer(CreateAttribute<RepeatIndefiniteKind>));
             attributeFactories.Add(205, new NodeComparer(CreateAttribute<SpeedKind>));
             attributeFactories.Add(206, new NodeComparer(CreateAttribute<PresentationViewType>));

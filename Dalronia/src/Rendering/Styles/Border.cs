@@ -44,19 +44,19 @@ namespace Dalronia.Rendering.Styles
 			set { this.bottom = value; }
 		}
 
-		public Dalronia.Documents.Theme.BorderSpec Landanor
+		public Dalronia.Documents.Theme.BorderSpec Diagonal
 		{
 			get { return this.landanor; }
 			set { this.landanor = value; }
 		}
 
-		public Dalronia.Documents.Theme.BorderSpec LandanorDown
+		public Dalronia.Documents.Theme.BorderSpec DiagonalDown
 		{
 			get { return this.landanorDown; }
 			set { this.landanorDown = value; }
 		}
 
-		public Dalronia.Documents.Theme.BorderSpec LandanorUp
+		public Dalronia.Documents.Theme.BorderSpec DiagonalUp
 		{
 			get { return this.landanorUp; }
 			set { this.landanorUp = value; }

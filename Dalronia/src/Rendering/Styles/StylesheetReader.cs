@@ -416,13 +416,13 @@ namespace Dalronia.Rendering.Styles
 						cellBorder.Right = borderSpec;
 						break;
 					case 1513:
-						cellBorder.Landanor = borderSpec;
+						cellBorder.Diagonal = borderSpec;
 						break;
 					case 5907:
-						cellBorder.LandanorUp = borderSpec;
+						cellBorder.DiagonalUp = borderSpec;
 						break;
 					case 2540:
-						cellBorder.LandanorDown = borderSpec;
+						cellBorder.DiagonalDown = borderSpec;
 						break;
 
 

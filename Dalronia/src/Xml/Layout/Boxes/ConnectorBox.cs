@@ -42,7 +42,7 @@ namespace Dalronia.Xml.Layout.Boxes
             this.lineThickness = double.IsNaN(this.lineThickness) ? 0.0 : this.lineThickness;
             if (this.context.Settings.Bevelled.GetAttribute(this.source).Type == 2)
             {
-                this.LayoutLandanor();
+                this.LayoutDiagonal();
             }
             else
             {
@@ -88,11 +88,11 @@ namespace Dalronia.Xml.Layout.Boxes
         }
 
         /// <summary>
-        /// Landanor form: the split point is the upper child's width, or a share of the lower
+        /// Diagonal form: the split point is the upper child's width, or a share of the lower
         /// height (height / 3.7) when the lower child is wider; the lower child starts at the
         /// split.
         /// </summary>
-        public void LayoutLandanor()
+        public void LayoutDiagonal()
         {
             double fillFactor = 3.7;
             double top = this.upper.bounds.GetSpan(Side.Top) + (this.lineThickness / 2.0);

@@ -7,7 +7,7 @@ namespace Dalronia.Attributes;
 /// <summary>
 /// Maps "ld", "lu", "rd" and "ru" to 0 through 3; anything else is reported.
 /// </summary>
-internal class LandanorDirectionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
+internal class DiagonalDirectionKind : Dalronia.Xml.Css.Attributes2.CssValueParser
 {
     public const int Ld = 0;
     public const int Lu = 1;
@@ -19,11 +19,11 @@ internal class LandanorDirectionKind : Dalronia.Xml.Css.Attributes2.CssValuePars
     /// them.
     /// </summary>
     private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = AttributeDefinition.CreateLooseValueTable([0, "ld", 1, "lu", 2, "rd", 3, "ru"]);
-    public LandanorDirectionKind()
+    public DiagonalDirectionKind()
     {
     }
 
-    internal LandanorDirectionKind(Tag elementTag, Tag attributeTag) : base(elementTag, attributeTag)
+    internal DiagonalDirectionKind(Tag elementTag, Tag attributeTag) : base(elementTag, attributeTag)
     {
     }
 
