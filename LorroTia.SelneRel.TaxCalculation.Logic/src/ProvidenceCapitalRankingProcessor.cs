@@ -38,7 +38,7 @@ internal class ProvidenceCapitalRankingProcessor :
 
     public override string DataProcessorName => Resources.PrCRankingReportProcessorName;
 
-    protected override string ExportModuleName => "tw_ia";
+    protected override string ExportModuleName => "tw_prc";
 
     protected override ProvidenceCapitalRankingResult CalculateRanking(ProvidenceCapitalRankingParameter rankingParameter)
     {
