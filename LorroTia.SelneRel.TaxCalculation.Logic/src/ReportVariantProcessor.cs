@@ -248,7 +248,6 @@ internal abstract class ReportVariantProcessor<T0, T1, T2> :
         foreach (T0 variant in variants.Select(variant => variant.Clone()))
         {
             T1 resPart = this.CreateResultData(variant);
-            this.ResetVariant(variant);
             // The difference is always taken against the main variant's result, not against the
             // previous variant.
             VariantResultWrapper<T1> defRes = new VariantResultWrapper<T1> { Variant = resPart, VariantDifference = this.CalculateDifference(defResBase.Variant, resPart) };
@@ -260,6 +259,7 @@ internal abstract class ReportVariantProcessor<T0, T1, T2> :
                 BasicGraphicBlockData block = this.CreateGraphicBlock(variant, resPart);
                 graphBlocks.Add(block);
             }
+            this.ResetVariant(variant);
         }
 
         container = new ReportDataContainer
