@@ -136,9 +136,9 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
             get
             {
                 bool result = false;
-                // True as soon as one declaration id has income data. Each id is looked up in the
-                // tax data list.
-                foreach (var key in this.erklaerungen.Keys)
+                // True as soon as one tax data record has income data. Declarations are matched to
+                // tax data by position where their ids differ (see GetIncomeVariantData).
+                foreach (var key in this.steuerdaten.Keys)
                 {
                     result |= this.HasIncomeData(key);
                 }
@@ -1157,8 +1157,8 @@ namespace LorroTia.SelneRel.Modules.Tax1Migration
         private int IncomeDeclarationsCountData()
         {
             Logger.Debug("IncomeDeclarationsCountData");
-            // The count is all declarations as soon as any of them has income data. Otherwise it
-            // is 0.
+            // The count is all declarations as soon as any tax data record has income data.
+            // Otherwise it is 0.
             if (!this.HasIncomeAssets)
             {
                 return 0;

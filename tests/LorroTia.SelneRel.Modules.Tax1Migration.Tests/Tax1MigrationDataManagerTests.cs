@@ -13,7 +13,7 @@ public class Tax1MigrationDataManagerTests : IDisposable
     public void Dispose() => File.Delete(file);
 
     /// <summary>Writes a Tax1 file (Latin-1) of a married couple with one child and one declaration of 2012.</summary>
-    private void WriteTax1File(string canton, string tools = "")
+    private void WriteTax1File(string canton, string tools = "", string declarationId = "1")
     {
         string xml = @"<?xml version=""1.0"" encoding=""ISO-8859-1""?>
 <SelneRelData>
@@ -25,7 +25,7 @@ public class Tax1MigrationDataManagerTests : IDisposable
   </Personalien>
   <Steuerdaten id=""1""><Steuerjahr>2012</Steuerjahr><Zivilstand>v</Zivilstand><Konfession>rk</Konfession><Kanton>" + canton + @"</Kanton><Gemeinde>Zürich</Gemeinde>
     <SteuerwerteErmitteln>0</SteuerwerteErmitteln><EinkommenKantonGemeinde>95000</EinkommenKantonGemeinde><EinkommenBund>98000</EinkommenBund><Vermoegen>250000</Vermoegen><AnzahlKinder>1</AnzahlKinder></Steuerdaten>
-  <Steuererklaerung id=""1"" />" + tools + @"
+  <Steuererklaerung id=""" + declarationId + @""" />" + tools + @"
 </SelneRelData>";
         File.WriteAllText(file, xml, Encoding.GetEncoding("ISO-8859-1"));
     }
@@ -73,6 +73,17 @@ public class Tax1MigrationDataManagerTests : IDisposable
         Assert.Equal(95000m, domicile.TaxableValues.TaxableIncomeCanton);
         Assert.Equal(98000m, domicile.TaxableValues.TaxableIncomeFederation);
         Assert.Equal(250000m, domicile.TaxableValues.TaxableAssets);
+    }
+
+    [Fact]
+    public void ADeclarationWithoutTaxDataOfTheSameIdCountsAsIncome()
+    {
+        WriteTax1File("ZH", declarationId: "2");
+        var manager = new Tax1MigrationDataManager();
+        Assert.True(manager.LoadFile(file));
+
+        Assert.True(manager.HasIncomeAssets);
+        Assert.Equal(1, manager.IncomeAssetsCount);
     }
 
     [Fact]
