@@ -471,7 +471,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The excel template was registered in TaxAnalyzer..
+        ///   Looks up a localized string similar to The excel template could not be registered in TaxAnalyzer..
         /// </summary>
         internal static string RegisterTaxAnalyzerFailed {
             get {
@@ -624,7 +624,7 @@ namespace LorroTia.SelneRel.Modules.ExcelIntegration.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The excel template was registered due to an unexpected error. Please try to register the template manualy..
+        ///   Looks up a localized string similar to The excel template was not registered due to an unexpected error. Please try to register the template manualy..
         /// </summary>
         internal static string UnableToRegisterTaxAnalyzerText {
             get {
