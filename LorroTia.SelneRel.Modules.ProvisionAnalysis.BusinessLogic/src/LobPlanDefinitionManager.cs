@@ -132,8 +132,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic
         }
 
         /// <summary>
-        /// Only the own plans are searched. The removal is not saved here, so it lasts only until
-        /// the settings are reloaded unless something else calls Save.
+        /// Only the own plans are searched. A removal is persisted in a single Save.
         /// </summary>
         public bool DeletePlanDefinion(Guid planDefinitionId)
         {
@@ -142,6 +141,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic
             if (toDelete != null)
             {
                 isDeleted = ProvisionSettingsHandler.Instance.LobPlanDefinitions.DefinitionItems.Remove(toDelete);
+                ProvisionSettingsHandler.Instance.Save();
             }
 
             return isDeleted;
