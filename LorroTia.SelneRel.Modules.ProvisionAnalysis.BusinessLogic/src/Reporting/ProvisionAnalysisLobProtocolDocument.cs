@@ -517,7 +517,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
                 if (lobPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
                 {
-                    table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolConversionRate.Indent(LEVEL_ONE), null, lobPlanResult.PensionConversionRateMandatoryAtRegularRetirement, lobPlanResult.PensionConversionRateSupplementaryAtRegularRetirement)
+                    table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolConversionRate.Indent(LEVEL_ONE), null, lobPlanResult.PensionConversionRateMandatoryAtFirstDesiredRetirement, lobPlanResult.PensionConversionRateSupplementaryAtFirstDesiredRetirement)
                     .SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, null, null);
                 }
 
@@ -550,7 +550,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.BusinessLogic.Reporting
 
                 if (lobPlan.LobRegistrationType == LobRegistrationType.InsuranceCertificate)
                 {
-                    table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolConversionRate.Indent(LEVEL_ONE), null, lobPlanResult.PensionConversionRateMandatoryAtRegularRetirement, lobPlanResult.PensionConversionRateSupplementaryAtRegularRetirement)
+                    table.AddRowWithDefaultCellStyleFillWithEmptyValues(null, ReportStrings.LobProtocolConversionRate.Indent(LEVEL_ONE), null, lobPlanResult.PensionConversionRateMandatoryAtFinalDesiredRetirementAge, lobPlanResult.PensionConversionRateSupplementaryAtFinalDesiredRetirementAge)
                     .SetCustomConverter(DecimalConverter.CurrentCulturePercentThreeDecimals, null, null);
                 }
 
