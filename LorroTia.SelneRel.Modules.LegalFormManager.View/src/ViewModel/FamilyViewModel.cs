@@ -418,7 +418,7 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel
             switch (SelectedPartnership)
             {
                 case PartnershipType.Marriage:
-                case PartnershipType.Registered:
+                case PartnershipType.Concubinage:
                     // Once one side has been set, or the partner already has a gender, the flag is
                     // set and the method returns without changing the partner, which keeps two
                     // partners from flipping each other's gender back and forth.
@@ -442,8 +442,8 @@ namespace LorroTia.SelneRel.Modules.LegalFormManager.View.ViewModel
                     suppressGenderChange = otherPersonViewModel.SelectedGender != null;
                     break;
 
-                case PartnershipType.Concubinage:
-                    // With mutual children the partner's gender is copied as it is, null included,
+                case PartnershipType.Registered:
+                    // Same-sex partners: the partner's gender is copied as it is, null included,
                     // and the flag is reset.
                     otherPersonViewModel.SelectedGender = selectedGender;
                     suppressGenderChange = false;
