@@ -301,7 +301,7 @@ internal static class FundingGapCalculator
                     return null;
                 }
 
-                res.EndDate = RetirementDateLogic.GetRetirementDateWithoutValidation(spouse.Gender, spouse.DateOfBirth, insuredPerson.Providence.FundingGapRetirementUntilAge, null, dateOfAnalysis.Year).AddDays(-1);
+                res.EndDate = RetirementDateLogic.GetRetirementDateWithoutValidation(spouse.Gender, spouse.DateOfBirth, insuredPerson.Providence.FundingGapRetirementUntilAgeSpouse, null, dateOfAnalysis.Year).AddDays(-1);
                 break;
             default:
                 throw new NotImplementedException($"{insuredPerson.Providence.FundingGapTypeRetirement} is not implemented");
