@@ -35,6 +35,7 @@ using CantonType = LorroTia.SelneRel.BusinessObjects.CantonType;
             domicile.DomicileData.ParishSecond = null;
             domicile.DomicileData.ZipCode = null;
 
+            var importedCanton = domicile.DomicileData.Canton;
             domicile.DomicileData.Canton = null;
 
             // Valid options? Only those need validation, as rest is invalid anyway
@@ -59,7 +60,7 @@ using CantonType = LorroTia.SelneRel.BusinessObjects.CantonType;
             domicile.DomicileData.IsForeignCountry = false;
 
             // try switzerland, use default if there is no canton
-            var canton = domicile.DomicileData?.Canton != null ? (CantonType)domicile.DomicileData.Canton.Value : CantonType.AG;
+            var canton = importedCanton != null ? (CantonType)importedCanton.Value : CantonType.AG;
 
             domicile.DomicileData.Canton = CantonTypeConverter.Instance.Convert(canton);
 
