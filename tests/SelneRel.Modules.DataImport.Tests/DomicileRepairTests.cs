@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using LorroTia.SelneRel.Modules.DataImport.Logic.Validation.BusinessValidator;
+using LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels;
 using global::SelneRel.Modules.Utilities.Calculation;
 using Xunit;
 using BO = LorroTia.SelneRel.BusinessObjects;
@@ -20,4 +22,13 @@ public class DomicileRepairTests
         Assert.Equal(DomicileLogic.Instance.GetPrincipalCity(BO.CantonType.ZH, 2024), domicile.DomicileData.Municipality);
     }
 
+    [Fact]
+    public void ADomicileWithACantonListsEachOfItsMunicipalitiesOnce()
+    {
+        var domicile = new DM.IncomeDomicile { DomicileData = new DM.DomicileData { Canton = DM.CantonType.ZH, Municipality = "Winterthur" } };
+
+        var item = new ExpertErrorsItemViewModel("Muster", new DM.IncomeVariant { Year = 2024 }, domicile, new List<string>(), new List<string>());
+
+        Assert.Equal(DomicileLogic.Instance.GetAvailableMunicipalitiesInCanton(BO.CantonType.ZH, 2024), item.AvailableMunicipalities);
+    }
 }

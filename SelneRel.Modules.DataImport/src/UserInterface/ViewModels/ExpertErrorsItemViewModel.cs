@@ -349,10 +349,10 @@ namespace LorroTia.SelneRel.Modules.DataImport.UserInterface.ViewModels
             var cantonTypeLocalizer = new CantonTypeLocalizer();
             availableCantonTypes.AddRange(cantonTypeLocalizer.GetLocalizedEnumList());
             SelectedCanton = (CantonType?)Canton;
-            if (SelectedCanton != null)
+            if (SelectedCanton != null && AvailableMunicipalities.Count == 0)
             {
-                // The canton setter already filled this list, so this adds the canton's
-                // municipalities a second time.
+                // The canton setter already filled this list, so it is filled here only when that
+                // left it empty.
                 AvailableMunicipalities.AddRange(DomicileLogic.Instance.GetAvailableMunicipalitiesInCanton((CantonType)SelectedCanton, SelectedTaxYear));
             }
 
