@@ -911,14 +911,14 @@ internal class GenevaTaxCalculator : CantonTaxBase
             return 0;
         }
 
-        decimal dRate = GetChurchRate(municipalityName, den, "");
+        decimal dRate = GetChurchRate(municipalityName, den, mun);
 
         if (iPayroll != 2)
         {
             return CalculateTariffWithOption(tax, iPayroll, assets, iChildren, false) * dRate;
         }
 
-        decimal dRateSpouse = GetChurchRate(municipalityName, denspouse, "");
+        decimal dRateSpouse = GetChurchRate(municipalityName, denspouse, alias);
         return CalculateTariffWithOption(tax, iPayroll, assets, iChildren, false) * (dRate + dRateSpouse) / 20;
     }
 
