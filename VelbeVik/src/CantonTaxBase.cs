@@ -2543,9 +2543,9 @@ internal abstract class CantonTaxBase : ITaxCalculator
             {
                 deductionChild.SocialDeduction += childrenDeduction.Kind3Deduction * part;
                 // With ThirdChildAppliesToAll, the first two accepted children receive the
-                // third-child supplement again for every accepted child from the third on. Each of
-                // them is weighted by its own part.
-                if (childrenDeduction.Kind3ForAll)
+                // third-child supplement once, when the third is accepted. Each of them is
+                // weighted by its own part.
+                if (childrenDeduction.Kind3ForAll && result.DeductionChildList.Count == 2)
                 {
                     result.DeductionChildList[0].SocialDeduction += childrenDeduction.Kind3Deduction * result.DeductionChildList[0].DeductionPart;
                     result.DeductionChildList[1].SocialDeduction += childrenDeduction.Kind3Deduction * result.DeductionChildList[1].DeductionPart;

@@ -913,7 +913,7 @@ internal class LucerneTaxCalculator : CantonTaxBase
 						if (childrenDeduction.DeductionChildList.Count >= 2 && DeductionData.Children.Kind3Deduction > decimal.Zero)
 						{
 							deductionChild.SocialDeduction += DeductionData.Children.Kind3Deduction * part;
-							if (DeductionData.Children.Kind3ForAll)
+							if (DeductionData.Children.Kind3ForAll && childrenDeduction.DeductionChildList.Count == 2)
 							{
 								childrenDeduction.DeductionChildList[0].SocialDeduction += DeductionData.Children.Kind3Deduction * childrenDeduction.DeductionChildList[0].DeductionPart;
 								childrenDeduction.DeductionChildList[1].SocialDeduction += DeductionData.Children.Kind3Deduction * childrenDeduction.DeductionChildList[1].DeductionPart;
