@@ -227,13 +227,12 @@ internal class ScaleTaxCalculator : CantonTaxBase
     {
         decimal decCollect;
 
+        // Uses the property-gain rounding, which floors to hundreds. An amount below 100 becomes
+        // zero here, so the check below returns before that zero is used as a divisor.
+        p_decAssets = ApplyScaleRounding(p_decAssets, EnmScaleType.PropertyGain);
+
         if (p_decAssets <= 0m)
             return 0.0m;
-
-        // Uses the property-gain rounding, which floors to hundreds. An amount below 100 becomes
-        // zero here even though the positive check above passed, and that zero is then used as a
-        // divisor further down.
-        p_decAssets = ApplyScaleRounding(p_decAssets, EnmScaleType.PropertyGain);
 
         BracketScale objScale = ScaleData.FindBracketScale(EnmScaleType.PropertyGain, string.Empty, EnmScaleMaritalStatus.All, TaxYear, true);
 
