@@ -351,7 +351,7 @@ namespace VelbeVik
                         FIXTAX = taxParams.IgnoreFixTaxParishLeading ? 0 : currCanton.CalculateDenominatedAmountA(taxParams.NameMunicipality, taxParams.NumPersons,
                             taxParams.Denomination, taxParams.NameParish);
                         decimal KirSpo = taxParams.IgnoreFixTaxParisSecond ? 0 : currCanton.CalculateDenominatedAmountB(taxParams.NameMunicipality, taxParams.NumPersons,
-                             taxParams.DenominationSpouse, taxParams.NameParish); //EQ-KND-1050
+                             taxParams.DenominationSpouse, taxParams.NameParishSpouse); //EQ-KND-1050
                         TaxTotal = currCanton.CalculateAdditionalIncomeFull(taxParams.AdditionalParams, taxParams.Tariff, taxParams.NumPersons, CantonIncomeTaxable + DiffAmount,
                                  taxParams.NameMunicipality, taxParams.Denomination, taxParams.DenominationSpouse, taxParams.NumChildren,
                                  taxParams.NumChildrenHalf, false, false, taxParams.NameParish, taxParams.NameParishSpouse) * percentage;
