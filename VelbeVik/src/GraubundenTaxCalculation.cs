@@ -977,10 +977,10 @@ internal class GraubundenTaxCalculation : CantonTaxBase
                                 }
                                 tax += taxable * rate * (1.0M + progression);
                                 // The tax is capped so that at least 6000 of the amount is left
-                                // over. For an amount below 6000 this makes the tax negative.
+                                // over. For an amount below 6000 this leaves no tax.
                                 if ((amount - tax < 6000.0M))
                                 {
-                                    tax = amount - 6000.0M;
+                                    tax = Math.Max(amount - 6000.0M, 0.0M);
                                 }
                                 break;
                             }
