@@ -131,7 +131,7 @@ namespace VelbeVik.Calculations.MaintenancePayment.Logic
                     AmountCanton = calculationResult.TotalDeductionsCanton,
                     AmountFederal = calculationResult.TotalDeductionsFederal
                 },
-                TotalAssetCanton = calculationResult.TaxesAssets.TaxTotal,
+                TotalAssetCanton = calculationResult.TotalGrossAssets,
                 DeductionAssets = calculationResult.DeductionAssets,
                 TotalIncomeCantonFederal = new CantonFederal
                 {
