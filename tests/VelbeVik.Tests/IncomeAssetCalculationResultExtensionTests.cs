@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using VelbeVik.Calculations;
-using VelbeVik.Calculations.MaintenancePayments.Calculations;
-using VelbeVik.Calculations.MaintenancePayments.Model;
+using VelbeVik.Calculations.IncomeAsset;
+using VelbeVik.Calculations.MaintenancePayments.Logic;
 using V1 = VelbeVik.Models.MaintenancePayments.V1.Dto;
 using V2 = VelbeVik.Models.MaintenancePayments.V2.Dto;
 using Xunit;
@@ -26,6 +26,22 @@ namespace VelbeVik.Tests
             };
 
             var taxes = MaintenancePaymentCaseCalculation.Instance.Calculate(parameter).PersonTaxesResultLeading.BeforeMaintenancePaymentTaxes;
+
+            Assert.Equal(300000m, taxes.TotalAssetCanton);
+        }
+
+        [Fact]
+        public void AdultTaxesBeforeMaintenancePaymentsReportTheTotalAssetsBesideTheAssetTax()
+        {
+            // The V2 steps build the adult as married without a second person, which the income and
+            // asset calculation does not take; so the adult's result is made here as a single person's.
+            var incomeAsset = IncomeAssetCalculations.Instance.Calculate(new IncomeAssetCalculationParams
+            {
+                Year = 2024, CantonMunicipality = TaxCalculator.Default.GetCantonMunicipality(2024, 6399, "Ennetdorf"),
+                PersonLeading = new IncomeAssetPersonDetails(), Assets = 300000m
+            });
+
+            var taxes = new V2.AdultDto { TaxData = new V2.TaxDataDto() }.CreateAdultTaxesResult(incomeAsset, 2024).Taxes;
 
             Assert.Equal(300000m, taxes.TotalAssetCanton);
         }

@@ -126,7 +126,7 @@ namespace VelbeVik.Calculations.MaintenancePayments.Logic
                     AmountCanton = calculationResult.TotalDeductionsCanton,
                     AmountFederal = calculationResult.TotalDeductionsFederal,
                 },
-                TotalAssetCanton = calculationResult.TaxesAssets.TaxTotal,
+                TotalAssetCanton = calculationResult.TotalGrossAssets,
                 DeductionAssets = calculationResult.DeductionAssets,
                 TotalIncomeCantonFederal = new VelbeVik.Models.Common.CantonFederal
                 {
