@@ -380,8 +380,8 @@ namespace VelbeVik
         #endregion
 
         /// <summary>
-        /// Results are computed per person from the leading person's view. For Single and
-        /// SingleParent, a second result is computed with the two persons swapped. Other
+        /// Results are computed per person from the leading person's view. For Married and
+        /// RegisteredPartnership, a second result is computed with the two persons swapped. Other
         /// partnerships leave PersonSecondResult null.
         /// </summary>
         public OasiNonGainfulResult OasiNonGainful(OasiNonGainfulParams param)
