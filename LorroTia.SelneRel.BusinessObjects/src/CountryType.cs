@@ -324,11 +324,7 @@ namespace LorroTia.SelneRel.BusinessObjects
         Stp,
         [ExportableCode("sau")]
         Sau,
-        /// <summary>
-        /// This code is the only one with a capital letter, "Che", while every other entry is
-        /// lowercase.
-        /// </summary>
-        [ExportableCode("Che")]
+        [ExportableCode("che")]
         Che,
         [ExportableCode("sen")]
         Sen,
