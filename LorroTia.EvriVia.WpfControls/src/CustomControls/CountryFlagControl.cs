@@ -1081,7 +1081,7 @@ namespace LorroTia.EvriVia.WpfControls.CustomControls
                 }
                 case "Tto":
                 {
-                    content.Child = new Transnistria();
+                    content.Child = new TrinidatAndTobago();
                     break;
                 }
                 case "Tcd":
