@@ -16,10 +16,13 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
 
             LeadingTaxPayerDenominationLeading = variant.TaxPayerLeading.DenominationLeading;
             LeadingTaxPayerDenominationSecond = variant.TaxPayerLeading.DenominationSecond;
-            // There is no second taxpayer when the variant has none, so this value stays null.
+            // There is no second taxpayer when the variant has none, so these values stay null.
             SecondTaxPayerDenominationLeading = variant.TaxPayerSecond == null
                                                     ? (DenominationType?)null
                                                     : variant.TaxPayerSecond.DenominationLeading;
+            SecondTaxPayerChildrenCount = variant.TaxPayerSecond == null
+                                              ? (int?)null
+                                              : variant.TaxPayerSecond.ChildrenCount;
             Partnership = variant.Partnership;
 
             ChildrenCount = variant.TaxPayerLeading.ChildrenCount;
@@ -34,6 +37,8 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
         public DenominationType? LeadingTaxPayerDenominationSecond { get; private set; }
 
         public DenominationType? SecondTaxPayerDenominationLeading { get; private set; }
+
+        public int? SecondTaxPayerChildrenCount { get; private set; }
 
         public PartnershipType? Partnership { get; private set; }
 

@@ -913,6 +913,8 @@ namespace LorroTia.SelneRel.Modules.IncomeAsset.View.TaxCalculator.ViewModel
                             {
                                 taxpayerSecond.DenominationLeading =
                                     backupFamily.SecondTaxPayerDenominationLeading;
+                                taxpayerSecond.ChildrenCount =
+                                    backupFamily.SecondTaxPayerChildrenCount;
                             }
 
                         }
