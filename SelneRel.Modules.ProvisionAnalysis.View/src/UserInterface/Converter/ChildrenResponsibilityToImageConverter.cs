@@ -40,15 +40,17 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Convert
 				throw new ArgumentException();
 			}
 
-			// Full and Half are treated alike: both Full or both Half gives the normal icon.
+			// Full and Half are treated alike: Full or Half on both sides, in any pairing such as
+			// Full and Half, gives the normal icon.
 			if (child1Mode == ChildrenResponsibilityType.Full
 				&& child2Mode == ChildrenResponsibilityType.Full)
 			{
 				return Icons.IconChildFamilyRelationNormal;
 			}
 
-			if (child1Mode == ChildrenResponsibilityType.Half
-				&& child2Mode == ChildrenResponsibilityType.Half)
+			if ((child1Mode == ChildrenResponsibilityType.Half
+				&& (child2Mode == ChildrenResponsibilityType.Full || child2Mode == ChildrenResponsibilityType.Half))
+				|| (child1Mode == ChildrenResponsibilityType.Full && child2Mode == ChildrenResponsibilityType.Half))
 			{
 				return Icons.IconChildFamilyRelationNormal;
 			}
@@ -79,8 +81,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.Convert
 				return Icons.IconChildFamilyRelationNone;
 			}
 
-			// Reached for mixed Full/Half pairs, e.g. child 1 Full and child 2 Half, and for any
-			// other mode value.
+			// Reached for any other mode value, such as Mixed.
 			throw new InvalidOperationException();
 		}
 
