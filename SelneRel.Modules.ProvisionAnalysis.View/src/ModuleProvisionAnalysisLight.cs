@@ -95,10 +95,9 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View
             // read the same files; the full provision report is then removed here.
             var reportArchiveDescriptors = LoadValidReportFiles(ModuleProvisionAnalysisPro.ModuleId);
             var provisionReportingLogic = new ProvisionReportingLogic().ReportingLogicId;
-            // Single throws unless the archive list holds exactly one provision report; when
-            // LoadValidReportFiles returns an empty list for invalid data, this removal throws as
-            // well.
-            reportArchiveDescriptors.Remove(reportArchiveDescriptors.Single(rep =>
+            // When LoadValidReportFiles returns an empty list for invalid data, or the archive holds
+            // no provision report, nothing is removed and the remaining reports are returned.
+            reportArchiveDescriptors.Remove(reportArchiveDescriptors.SingleOrDefault(rep =>
                 rep.ProcessingLogicId == provisionReportingLogic));
 
             return reportArchiveDescriptors;
