@@ -199,7 +199,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         /// </summary>
         public List<ThirdPillarProductItemViewModel> ProductList => this.productList ??
                                                                     (this.productList = SettingsHelper.Instance.Products
-                                                                        .Where(p => p.ProductType == ThirdPillarProductType.LifeInsurance)
+                                                                        .Where(p => p.ProductType == ThirdPillarProductType.Bank)
                                                                         .Select(p => new ThirdPillarProductItemViewModel(p))
                                                                         .ToList());
 
