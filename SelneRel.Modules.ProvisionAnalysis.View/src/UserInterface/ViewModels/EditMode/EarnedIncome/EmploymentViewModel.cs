@@ -627,7 +627,7 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View.UserInterface.ViewMod
         private void Initialize()
         {
             linkedDetails.Add(new LinkedData{ PillarType = PillarType.FirstPillar, Title = Resources.DetailUVGZTitle});
-            linkedDetails.Add(new LinkedData{ PillarType = PillarType.FirstPillar, Title = Resources.DetailBvgTitle});
+            linkedDetails.Add(new LinkedData{ PillarType = PillarType.SecondPillar, Title = Resources.DetailBvgTitle});
 
             // A leading null entry lets the canton be left unselected.
             AvailableCantons.Add(new EnumLocalized<CantonType?>(null, string.Empty));
