@@ -43,7 +43,7 @@ namespace SelneRel.DataAccess.DataBase.DataBaseModel.Mapper
       if (target == null)
         throw new ArgumentNullException(nameof(target));
 
-      // The write direction assigns Id through IsPillar3a in the same order as the read direction.
+      // The write direction assigns Id through ProductDescription in the same order as the read direction.
       target.Id = source.Id;
       target.ThirdPillarDetailsId = source.ThirdPillarDetailsId;
       target.Description = source.Description;
@@ -55,6 +55,7 @@ namespace SelneRel.DataAccess.DataBase.DataBaseModel.Mapper
       target.InterestRate = source.InterestRate;
       target.LiquidationDate = source.LiquidationDate;
       target.IsPillar3a = source.IsPillar3a;
+      target.ProductDescription = source.ProductDescription;
     }
   }
 }
