@@ -98,9 +98,6 @@ namespace Dalronia.Documents.Theme
                                 list.Add(((TabStopCollection)val)[i]);
                         }
             }
-            // Caches the merged list in the queried style's own values; later calls still remerge,
-            // reading that cached list too.
-            style.Set(Keys.Items, list);
             return list;
         }
     }

@@ -1999,6 +1999,7 @@ namespace Dalronia.Documents.Theme
                 if (sty.ContainsKey<TabStopCollection>(Keys.Items))
                 {
                     tabs = sty.Get<TabStopCollection>(Keys.Items);
+                    sty.Set<TabStopCollection>(Keys.Items, tabs);
                 }
                 else
                 {

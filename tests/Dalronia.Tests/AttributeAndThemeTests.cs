@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using System.Linq;
+using Dalronia.Attributes;
+using Dalronia.Documents.Theme;
+using Dalronia.Publishing;
+using Dalronia.Xml;
+using Dalronia.Xml.Attributes;
+using Xunit;
+
+namespace Dalronia.Tests
+{
+    /// <summary>
+    /// Attribute values of the document markup read through their parsers, and a style's tab stops
+    /// read through the style chain.
+    /// </summary>
+    public class AttributeAndThemeTests
+    {
+        private static DocumentElement2 Element(Log log)
+        {
+            return new DocumentElement2(new ElementDefinition(new Tag(1, "main"), new Tag(2, "shape"), null), null, new ParseContext(null, log, null));
+        }
+
+        [Fact]
+        public void AStylesTabStopsReadTwiceAreTheSameStops()
+        {
+            Style parent = new Style(), style = new Style { Parent = parent };
+            TabStopCollection inherited = new TabStopCollection(1), own = new TabStopCollection(1);
+            inherited.PrependTab(720, Spacing.Left);
+            inherited[0].IsDefault = true;
+            own.PrependTab(360, Spacing.Right);
+            parent.Set(Keys.Items, inherited);
+            style.Set(Keys.Items, own);
+
+            TabStopCollection first = style.Get(Keys.Items), second = style.Get(Keys.Items);
+
+            Assert.Equal(new[] { 18.0, 36.0 }, Enumerable.Range(0, first.Count).Select(i => first[i].Position));
+            Assert.Equal(new[] { 18.0, 36.0 }, Enumerable.Range(0, second.Count).Select(i => second[i].Position));
+            // The style's own stops stay its own: read alone, without the parent, they are the one stop.
+            style.Parent = null;
+            style.Resolve();
+            Assert.Equal(1, style.Get(Keys.Items).Count);
+        }
+    }
+}
