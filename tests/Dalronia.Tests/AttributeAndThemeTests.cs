@@ -21,6 +21,23 @@ namespace Dalronia.Tests
         }
 
         [Fact]
+        public void AShapeKeywordIsStoredAsItsNumberAndAnUnknownShapeIsReported()
+        {
+            ShapeGeometry parser = new ShapeGeometry(new Tag(4, "prst"), new Tag(1, "main"));
+            Log log = new Log();
+            List<string> warnings = new List<string>();
+            log.OnWarning += (type, message, source) => warnings.Add(message);
+            DocumentElement2 shape = Element(log), unknown = Element(log);
+
+            parser.Parse("rect", shape, null, shape.Info);
+            parser.Parse("rectangle", unknown, null, unknown.Info);
+
+            Assert.Equal(ShapeGeometry.Rect, ((IdentifierAttribute)shape.Attributes[parser]).Type);
+            Assert.Null(unknown.Attributes.Get(parser));
+            Assert.Equal(new[] { "Unknown attribute value" }, warnings);
+        }
+
+        [Fact]
         public void AStylesTabStopsReadTwiceAreTheSameStops()
         {
             Style parent = new Style(), style = new Style { Parent = parent };

@@ -407,14 +407,14 @@ namespace Dalronia.Attributes
         }
 
         /// <summary>
-        /// Reads the shape kind. A hex form is tried first, then a plain string form, and the value
+        /// Reads the shape kind. A hex form is tried first, then the shape keywords, and the value
         /// is reported as unknown only when both fail.
         /// </summary>
         public override void Parse(NumberReader context, Dalronia.Xml.IXmlNode node, System.Xml.IXmlLineInfo lineInfo, Dalronia.Xml.ParseContext xmlContext)
         {
-            // The && short-circuits, so when the hex form succeeds the string form is never tried
+            // The && short-circuits, so when the hex form succeeds the keywords are never tried
             // and nothing is reported.
-            if (!TryParseHex(context, node) && !TryParseString(context, node))
+            if (!TryParseHex(context, node) && !TryParseKeyword(context, node, _values))
             {
                 // Reached only after both forms have failed. The source position is passed on so
                 // the report can point at the offending attribute.
