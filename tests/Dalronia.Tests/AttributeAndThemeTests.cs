@@ -21,6 +21,23 @@ namespace Dalronia.Tests
         }
 
         [Fact]
+        public void EachConnectorDirectionKeywordIsStoredAsItsOwnDirection()
+        {
+            ConnectorDirection parser = new ConnectorDirection(new Tag(3, "dir"), new Tag(1, "main"));
+            List<int> directions = new List<int>();
+            foreach (string keyword in new[] { "l", "u", "r", "d", "lu", "ru", "ld", "rd" })
+            {
+                DocumentElement2 node = Element(new Log());
+                parser.Parse(keyword, node, null, node.Info);
+                directions.Add(((IdentifierAttribute)node.Attributes[parser]).Type);
+            }
+
+            Assert.Equal(new[] { ConnectorDirection.Left, ConnectorDirection.Up, ConnectorDirection.Right, ConnectorDirection.Down,
+                ConnectorDirection.LeftUp, ConnectorDirection.RightUp, ConnectorDirection.LeftDown, ConnectorDirection.RightDown }, directions);
+            Assert.Equal(8, directions.Distinct().Count());
+        }
+
+        [Fact]
         public void AShapeKeywordIsStoredAsItsNumberAndAnUnknownShapeIsReported()
         {
             ShapeGeometry parser = new ShapeGeometry(new Tag(4, "prst"), new Tag(1, "main"));

@@ -396,31 +396,31 @@ namespace Dalronia.Attributes
     internal class ConnectorDirection : Dalronia.Publishing.AttributeValueParser
     {
         /// <summary>
-        /// Every direction constant here is 0, the same value each keyword below maps to, so after
-        /// parsing "l", "u", "r", "d" and the four landanor words cannot be told apart by value.
+        /// Each direction has its own number, the one its keyword below maps to, so "l", "u", "r",
+        /// "d" and the four two-letter words are told apart by value after parsing.
         /// </summary>
         public const int Left = 0;
-        public const int Up = 0;
-        public const int Right = 0;
-        public const int Down = 0;
-        public const int LeftUp = 0;
-        public const int RightUp = 0;
-        public const int LeftDown = 0;
-        public const int RightDown = 0;
+        public const int Up = 1;
+        public const int Right = 2;
+        public const int Down = 3;
+        public const int LeftUp = 4;
+        public const int RightUp = 5;
+        public const int LeftDown = 6;
+        public const int RightDown = 7;
 
         /// <summary>
-        /// All eight keywords share the value 0, matching the constants above; giving one a
-        /// distinct number means changing both the constant and its entry here together.
+        /// Each keyword's number equals the constant of its direction above; changing one means
+        /// changing both the constant and its entry here together.
         /// </summary>
         private readonly StringSegmentTable<Dalronia.Xml.Attributes.IAttributeValue> keywords = Dalronia.Xml.AttributeDefinition.CreateLooseValueTable(
             0, "l",
-            0, "u",
-            0, "r",
-            0, "d",
-            0, "lu",
-            0, "ru",
-            0, "ld",
-            0, "rd"
+            1, "u",
+            2, "r",
+            3, "d",
+            4, "lu",
+            5, "ru",
+            6, "ld",
+            7, "rd"
         );
 
         public ConnectorDirection() { }
