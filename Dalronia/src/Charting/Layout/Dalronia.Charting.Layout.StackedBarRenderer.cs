@@ -93,8 +93,8 @@ namespace Dalronia.Charting.Layout
 				stroke = false;
 		}
 		/// <summary>
-		/// Paints the stacked rectangles from stored corners; every non-NaN point must have an
-		/// entry in both dictionaries.
+		/// Paints the stacked rectangles from stored corners; a point with no corners stored (a
+		/// missing value, a skipped point or an all-zero percent group) is not painted.
 		/// </summary>
 		void drawRectAndConnect( Dictionary<KeyValuePair<Int32, Int32>, Vector2D> lowerCorners, 
 			Dictionary<KeyValuePair<Int32, Int32>, Vector2D> upperCorners )
@@ -103,7 +103,7 @@ namespace Dalronia.Charting.Layout
 			{
 				for( Int32 row = 0; row < rowCount; row++ )
 				{
-					if( !Double.IsNaN( rows[ row ][ column ] ) )
+					if( lowerCorners.ContainsKey( new KeyValuePair<Int32, Int32>( row, column ) ) )
 					{
 						//column is gap id, row id of element in the gap
 
@@ -147,7 +147,7 @@ namespace Dalronia.Charting.Layout
 					column >= 0 && column < columnCount;
 					column++ )
 				{
-					if( !double.IsNaN( rows[ row ][ column ] ) )
+					if( lowerCorners.ContainsKey( new KeyValuePair<int, int>( row, column ) ) )
 					{
 						var cords = new KeyValuePair<int, int>( row, column ); //current cords
 
