@@ -16,7 +16,8 @@ namespace Dalronia.Tests
     /// <summary>
     /// Charts drawn by the chart builder from a chart part's elements, built here under the element
     /// codes the chart readers look up (the tag tables the Office readers map names to codes with
-    /// are not in the checkout), into an output page of the formatter's own destination.
+    /// are not in the checkout), and chart titles, laid out on an output page of the formatter's own
+    /// destination.
     /// </summary>
     public class ChartLayoutTests
     {
@@ -96,6 +97,16 @@ namespace Dalronia.Tests
 
             // The middle category's zero values take no room; the series lines run past it.
             Assert.Null(Record.Exception(() => Build(chart, Page())));
+        }
+
+        [Fact]
+        public void ATitleWithoutAChartNodeIsShownWithTheDefaultText()
+        {
+            var title = new Title(null, null, Page());
+
+            // The default text "Title", measured and centred near the top of the box.
+            Assert.True(title.HasTitle);
+            Assert.True(title.Width > 0 && title.Left > 0);
         }
     }
 }

@@ -34,9 +34,9 @@ namespace Dalronia.Charting.Layout
             // depend on the measured text.
             LoadText(node);
             MeasureDefaults();
-            DocumentElement2 visibilityNode = node.FindChild(318770972);
+            DocumentElement2 visibilityNode = node?.FindChild(318770972);
             LoadVisibility(visibilityNode);
-            DocumentElement2 layoutNode = node.FindChild(318770049);
+            DocumentElement2 layoutNode = node?.FindChild(318770049);
             LoadLayout(layoutNode);
             ScaleLayout();
             // Because hidden is always reset to false, Draw never skips the title; visibility is
@@ -51,7 +51,7 @@ namespace Dalronia.Charting.Layout
         private void LoadText(DocumentElement2 node)
         {
             text = null;
-            DocumentElement2 textRoot = node.FindChild(318772781);
+            DocumentElement2 textRoot = node?.FindChild(318772781);
             if (textRoot != null)
             {
                 DocumentElement2 textNode = textRoot.FindChild(318772406);
