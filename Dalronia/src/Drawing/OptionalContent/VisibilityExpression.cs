@@ -70,14 +70,29 @@ namespace Dalronia.Drawing.OptionalContent
 
 		public bool IsVisible(ViewContext context)
 		{
+			int visible = 0;
 			foreach (var i in m_Operands)
 			{
-				if (!i.IsVisible(context))
+				if (i.IsVisible(context))
 				{
-					return false;
+					visible++;
 				}
 			}
-			return true;
+			switch (m_Operation)
+			{
+				case VisibilityOperator.All:
+				case VisibilityOperator.AllOn:
+				default:
+					return visible == m_Operands.Count;
+				case VisibilityOperator.Any:
+				case VisibilityOperator.AnyOn:
+					return visible > 0;
+				case VisibilityOperator.AllOff:
+					return visible == 0;
+				case VisibilityOperator.AnyOff:
+				case VisibilityOperator.Negated:
+					return visible < m_Operands.Count;
+			}
 		}
 		public bool Equals(VisibilityExpression other)
 		{
