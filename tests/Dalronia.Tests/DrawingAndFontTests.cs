@@ -38,5 +38,28 @@ namespace Dalronia.Tests
             Assert.True(document.OptionalContent.InverseOf(hidden).IsVisible(view));
             Assert.False(document.OptionalContent.InverseOf(shown).IsVisible(view));
         }
+
+        [Theory]
+        [InlineData(240)]
+        [InlineData(-240)]
+        public void AMetafileFontOf240TwipsIsTwelvePoints(short height)
+        {
+            MemoryStream wmf = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(wmf);
+            w.Write((ushort)1); w.Write((ushort)9); w.Write((ushort)0x300); w.Write(0); w.Write((ushort)1); w.Write(0); w.Write((ushort)0);
+            // CreateFontIndirect: height, width, escapement, orientation, weight, eight flag bytes, "Arial"
+            w.Write(15); w.Write((ushort)0x2fb); w.Write(height); w.Write((short)0); w.Write((short)0); w.Write((short)0); w.Write((short)400);
+            w.Write(new byte[8]); w.Write(new byte[] { (byte)'A', (byte)'r', (byte)'i', (byte)'a', (byte)'l', 0 });
+            // SelectObject 0, then the end record
+            w.Write(4); w.Write((ushort)0x12d); w.Write((ushort)0);
+            w.Write(3); w.Write((ushort)0);
+            wmf.Position = 0;
+            OutputContext document = NewDocument();
+            WmfParser parser = new WmfParser();
+
+            parser.Parse(wmf, new GraphicsContext(document, new BoundingRect(0, 0, 100, 100), document.CreateGraphicsState()));
+
+            Assert.Equal(12.0, parser.CurrentTypeface.FontSize, 6);
+        }
     }
 }

@@ -82,7 +82,7 @@ namespace Dalronia.Drawing.WMF.Options
             // Weight goes through as stored; only italic is mapped, to Italic or Normal, and the
             // stored width is converted to points here.
             Fonts.FontDescriptor descriptor = new Dalronia.Fonts.FontDescriptor(new Dalronia.Fonts.FontFamilyChain(faceName), weight, italic ? Dalronia.Fonts.FontStyle.Italic : Dalronia.Fonts.FontStyle.Normal, parser.ToLength(width), Dalronia.Fonts.Hinting.Normal, Dalronia.Fonts.Smoothing.Normal, false);
-            parser.CurrentTypeface = new Dalronia.Text.TextStyle(descriptor, parser.ToLength(height - 40));
+            parser.CurrentTypeface = new Dalronia.Text.TextStyle(descriptor, parser.ToLength(Math.Abs(height)));
         }
     }
 }
