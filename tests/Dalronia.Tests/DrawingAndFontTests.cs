@@ -61,5 +61,24 @@ namespace Dalronia.Tests
 
             Assert.Equal(12.0, parser.CurrentTypeface.FontSize, 6);
         }
+
+        private static string InstalledTrueTypeFile()
+        {
+            var files = InstalledFontLocator.GetInstalledFontFiles()
+                .Where(f => f.Value.EndsWith(".ttf", StringComparison.OrdinalIgnoreCase))
+                .OrderBy(f => f.Value == "DejaVuSans.ttf" ? 0 : 1).ThenBy(f => f.Key, StringComparer.Ordinal)
+                .Select(f => f.Key);
+            return files.First(f => File.ReadAllBytes(f).Take(4).SequenceEqual(new byte[] { 0, 1, 0, 0 }));
+        }
+
+        [Fact]
+        public void ATrueTypeFontsNoticeIsItsCopyrightNotItsVersion()
+        {
+            Font font = Font.Create(new UriResolver(false).Create(InstalledTrueTypeFile()));
+
+            Assert.Equal(CidFontKind.CIDFontType2, font.Kind);
+            Assert.Contains("Copyright", font.Notice, StringComparison.OrdinalIgnoreCase);
+            Assert.NotEqual(font.Version, font.Notice);
+        }
     }
 }

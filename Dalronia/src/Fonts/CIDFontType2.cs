@@ -28,7 +28,7 @@ namespace Dalronia.Fonts {
             FlagBits = fontFile.Panose;
             UnderlineOffset = fontFile.UnderlinePosition;
             UnderlineSize = fontFile.UnderlineThickness;
-            NoticeText = fontFile.Version;
+            NoticeText = fontFile.StyleName;
             VersionText = fontFile.Version;
             MetricTable = fontFile.UnicodeRangeInfo;
         }
