@@ -80,5 +80,30 @@ namespace Dalronia.Tests
             Assert.Contains("Copyright", font.Notice, StringComparison.OrdinalIgnoreCase);
             Assert.NotEqual(font.Version, font.Notice);
         }
+
+        [Fact]
+        public void ATrueTypeEntryOfACollectionReadsAsTheLoneFile()
+        {
+            string path = InstalledTrueTypeFile();
+            byte[] ttf = File.ReadAllBytes(path);
+            // A collection of one: 'ttcf', version 1.0, one font at offset 16, whose table offsets move by 16.
+            byte[] ttc = new byte[16 + ttf.Length];
+            new byte[] { (byte)'t', (byte)'t', (byte)'c', (byte)'f', 0, 1, 0, 0, 0, 0, 0, 1, 0, 0, 0, 16 }.CopyTo(ttc, 0);
+            ttf.CopyTo(ttc, 16);
+            int tables = (ttf[4] << 8) | ttf[5];
+            for (int i = 0; i < tables; i++)
+            {
+                int at = 16 + 12 + 16 * i + 8;
+                uint offset = (uint)((ttc[at] << 24) | (ttc[at + 1] << 16) | (ttc[at + 2] << 8) | ttc[at + 3]) + 16;
+                ttc[at] = (byte)(offset >> 24); ttc[at + 1] = (byte)(offset >> 16); ttc[at + 2] = (byte)(offset >> 8); ttc[at + 3] = (byte)offset;
+            }
+            Font lone = Font.Create(new UriResolver(false).Create(path));
+
+            Font entry = FontCollectionReader.OpenFont(new UriResolver(false).Create(new MemoryStream(ttc, 0, ttc.Length, false, true)), 0);
+
+            Assert.Equal(lone.Kind, entry.Kind);
+            Assert.Equal(lone.Width(36), entry.Width(36));
+            Assert.Equal(lone.BBox(36), entry.BBox(36));
+        }
     }
 }

@@ -89,7 +89,7 @@ namespace Dalronia.Fonts
             Font font;
             if (ttf)
             {
-                font = new CIDFontType0(fontFile, uri);
+                font = new CIDFontType2(fontFile, uri);
             }
             else
             {
