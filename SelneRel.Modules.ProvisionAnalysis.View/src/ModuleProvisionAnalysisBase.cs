@@ -154,11 +154,10 @@ namespace LorroTia.SelneRel.Modules.ProvisionAnalysis.View
                                && va.ProvisionSecond.LobDetails.LobPlans.Any());
 
                 // The LOB report is only offered when at least one variant has a LOB plan in its
-                // leading or second provision; Single throws if the archive list lacks exactly one
-                // LOB report descriptor.
+                // leading or second provision; an archive without a LOB report loses nothing here.
                 if (!containsLobProductsLeading && !containsLobProductsSecond)
                 {
-                    reportArchiveDescriptors.Remove(reportArchiveDescriptors.Single(rep =>
+                    reportArchiveDescriptors.Remove(reportArchiveDescriptors.SingleOrDefault(rep =>
                         rep.ProcessingLogicId == lobReportingLogic));
                 }
 
