@@ -68,7 +68,7 @@ namespace Dalronia.Fonts {
             if (cffFont.Copyright != "<Not Specified>") {
                 NoticeText = cffFont.Copyright;
             } else {
-                VersionText = fontFile.Version;
+                NoticeText = fontFile.StyleName;
             }
             if (cffFont.Version != "<Not Specified>") {
                 VersionText = "Version " + cffFont.Version;
