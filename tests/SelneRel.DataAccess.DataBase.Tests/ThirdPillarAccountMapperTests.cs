@@ -12,9 +12,9 @@ namespace SelneRel.DataAccess.DataBase.Tests
     /// Stores business objects through UnitOfWorkFactory and reads them back, so each value goes
     /// through the DAO's mapper in both directions.
     /// </summary>
-    public class MapperAndMigrationTests
+    public class ThirdPillarAccountMapperTests
     {
-        public MapperAndMigrationTests()
+        public ThirdPillarAccountMapperTests()
         {
             using (IUnitOfWork unitOfWork = UnitOfWorkFactory.GetUnitOfWork(false, false))
             {
