@@ -120,7 +120,7 @@ namespace Dalronia.Fonts
             stream.Write(buffer, 0, 4);
             BigEndianWriter.WriteUInt16(stream, (uint)this.flags.Value);
             BigEndianWriter.WriteUInt16(stream, (uint)this.unitsPerEm);
-            long epochTicks = new DateTime(0x76c, 1, 1, 11, 0, 0, 0).Ticks;
+            long epochTicks = new DateTime(0x770, 1, 1, 11, 0, 0, 0).Ticks;
             long ticks;
             if (fontInfo != null)
             {
