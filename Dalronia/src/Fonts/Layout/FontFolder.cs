@@ -223,11 +223,20 @@ namespace Dalronia.Fonts.Layout
 				{
 					foreach (string item in keys)
 					{
-						// Files unchanged since the last scan reuse their stored entry, which must
-						// already be keyed by the same path.
+						// Files unchanged since the last scan reuse their stored entries, keyed by the
+						// path or, for the faces of a collection, by the path and index; a file that
+						// was never added has none.
 						if (System.IO.File.GetLastWriteTime(item) < lastUpdate)
 						{
-							dictionary.Add(item, fonts[item]);
+							FontEntry stored;
+							if (fonts.TryGetValue(item, out stored))
+							{
+								dictionary.Add(item, stored);
+							}
+							for (int i = 0; fonts.TryGetValue(item + CollectionIndexPrefix + i, out stored); i++)
+							{
+								dictionary.Add(item + CollectionIndexPrefix + i, stored);
+							}
 							continue;
 						}
 						FontEntry font = FontEntry.Create(resolver.Create(item), cache);
@@ -273,7 +282,15 @@ namespace Dalronia.Fonts.Layout
 						}
 						if (file.LastWriteTime < lastUpdate)
 						{
-							dictionary.Add(file.Path, fonts[file.Path]);
+							FontEntry stored;
+							if (fonts.TryGetValue(file.Path, out stored))
+							{
+								dictionary.Add(file.Path, stored);
+							}
+							for (int i = 0; fonts.TryGetValue(file.Path + CollectionIndexPrefix + i, out stored); i++)
+							{
+								dictionary.Add(file.Path + CollectionIndexPrefix + i, stored);
+							}
 							continue;
 						}
 						FontEntry font = FontEntry.Create(file, cache);
