@@ -11,7 +11,8 @@ using Xunit;
 namespace Dalronia.Tests
 {
     /// <summary>
-    /// A saved font cache read back after its folder changed.
+    /// A saved font cache read back after its folder changed, and the hint-zone metrics of a bare CFF font
+    /// built in memory.
     /// </summary>
     public class FontFolderAndCffMetricsTests
     {
@@ -44,6 +45,40 @@ namespace Dalronia.Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        // CFF operands as 16-bit integers (prefix 28), each dictionary entry ending with its operator.
+        private static List<byte> Dict(params int[][] entries)
+        {
+            List<byte> bytes = new List<byte>();
+            foreach (int[] entry in entries)
+            {
+                for (int i = 0; i < entry.Length - 1; i++)
+                    bytes.AddRange(new byte[] { 28, (byte)(entry[i] >> 8), (byte)entry[i] });
+                bytes.Add((byte)entry[entry.Length - 1]);
+            }
+            return bytes;
+        }
+
+        private static Font CffFontWithZones()
+        {
+            // Blue zones as the file stores them, each value a delta from the one before:
+            // BlueValues -12 0 700 712 450 460, FamilyBlues -20 0 680 690 430 440.
+            List<byte> priv = Dict(new[] { -12, 12, 700, 12, -262, 10, 6 }, new[] { -20, 20, 680, 10, -260, 10, 8 });
+            List<byte> top = Dict(new[] { 0, -200, 1000, 900, 5 }, new[] { priv.Count, 0, 18 });
+            List<byte> cff = new List<byte> { 1, 0, 4, 1, 0, 1, 1, 1, 2, (byte)'A', 0, 1, 1, 1, (byte)(1 + top.Count) };
+            int privateAt = cff.Count + top.Count + 4;
+            top = Dict(new[] { 0, -200, 1000, 900, 5 }, new[] { priv.Count, privateAt, 18 });
+            cff.AddRange(top);
+            cff.AddRange(new byte[] { 0, 0, 0, 0 });
+            cff.AddRange(priv);
+            return new CompactFontFormatFont(new MemoryStream(cff.ToArray(), 0, cff.Count, false, true), new UriResolver(false).Create("zones.cff"));
+        }
+
+        [Fact]
+        public void ACffFontsCapHeightComesFromItsBlueValues()
+        {
+            Assert.Equal(700, CffFontWithZones().CapHeight);
         }
     }
 }

@@ -31,12 +31,10 @@ namespace Dalronia.Fonts
 			this.fontBox = fontBox;
 			this.scale = scale;
 
-			// For CFF fonts the family blues fill the blue values and the stem snaps fill the
-			// family slots. Search reads only the blue values.
-			this.GetVal(font.FamilyBlues, ref this.BlueVal);
-			this.GetVal(font.FamilyOtherBlues, ref this.OthBlues);
-			this.GetVal(font.StemSnapH, ref this.FamiBlues);
-			this.GetVal(font.StemSnapV, ref this.FamiOthBlues);
+			this.GetVal(font.BlueValues, ref this.BlueVal);
+			this.GetVal(font.OtherBlues, ref this.OthBlues);
+			this.GetVal(font.FamilyBlues, ref this.FamiBlues);
+			this.GetVal(font.FamilyOtherBlues, ref this.FamiOthBlues);
 			this.Search();
         }
 
