@@ -80,5 +80,15 @@ namespace Dalronia.Tests
         {
             Assert.Equal(700, CffFontWithZones().CapHeight);
         }
+
+        [Fact]
+        public void ACffFontsXHeightAndAscentAreTheSummedBlueValues()
+        {
+            Font font = CffFontWithZones();
+
+            Assert.Equal(450, font.XHeight);
+            Assert.Equal(900, font.Ascent);
+            Assert.Equal(-200, font.Descent);
+        }
     }
 }

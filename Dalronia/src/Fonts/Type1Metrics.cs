@@ -42,10 +42,13 @@ namespace Dalronia.Fonts
         {
             if (arr == null) return;
             val = new int[arr.Length];
+            double sum = 0;
             for (int i = 0; i < arr.Length; i++)
             {
-                // Fractions are cut off toward zero when the values are cast to int.
-                val[i] = (int)arr[i];
+                // CFF stores each value as its difference from the one before, so the values are
+                // summed. Fractions are cut off toward zero when the sums are cast to int.
+                sum += arr[i];
+                val[i] = (int)sum;
             }
         }
 
