@@ -114,7 +114,7 @@ namespace Dalronia.Fonts {
             PostScriptLexer previous = this.lexer;
             this.lexer = lexer;
             ICloneableFontItem item;
-            while ((item = lexer.ReadObject()).Type != PdfObjectType.EndOfFile) {
+            while ((item = lexer.ReadObject()).Type != PdfObjectType.Mark) {
                 if (readingComments && item.Type == PdfObjectType.Comment) {
                     comments.Add(((PsComment)item).Value);
                 } else {

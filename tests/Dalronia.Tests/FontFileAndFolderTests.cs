@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Xml;
 using Dalronia.Fonts;
 using Dalronia.Fonts.Layout;
@@ -11,10 +12,10 @@ using Xunit;
 namespace Dalronia.Tests
 {
     /// <summary>
-    /// A saved font cache read back after its folder changed, and the hint-zone metrics of a bare CFF font
-    /// built in memory.
+    /// A saved font cache read back after its folder changed, the hint-zone metrics of a bare CFF font
+    /// built in memory, and a plain-text Type 1 font.
     /// </summary>
-    public class FontFolderAndCffMetricsTests
+    public class FontFileAndFolderTests
     {
         [Fact]
         public void ACachedFolderWithANonFontFileRefreshesAfterTheFolderChanged()
@@ -89,6 +90,20 @@ namespace Dalronia.Tests
             Assert.Equal(450, font.XHeight);
             Assert.Equal(900, font.Ascent);
             Assert.Equal(-200, font.Descent);
+        }
+
+        [Fact]
+        public void APlainTextType1FontIsReadToItsEnd()
+        {
+            byte[] pfa = System.Text.Encoding.ASCII.GetBytes("%!PS-AdobeFont-1.0: Test 001.000\n10 dict begin\n/FontName /Test def\n" +
+                "/FontType 1 def\n/FontMatrix [0.001 0 0 0.001 0 0] readonly def\n/FontBBox {0 -200 1000 900} readonly def\n" +
+                "/Encoding StandardEncoding def\n/Private 1 dict def\n/CharStrings 1 dict def\ncurrentdict end\n/Test exch definefont pop\n");
+
+            // The constructor Font.Create picks for a file that starts with %!PS-AdobeFont.
+            Task<Type1Font> load = Task.Run(() => new Type1Font(new MemoryStream(pfa, 0, pfa.Length, false, true), new UriResolver(false).Create("test.pfa")));
+
+            Assert.True(load.Wait(10000));
+            Assert.Equal("Test", load.Result.PostScriptName);
         }
     }
 }
