@@ -390,8 +390,11 @@ namespace Dalronia.Formatting.Layout
             Get(side, false).Collapse(tolerance, originalStart, originalEnd);
             Get(DockingHelper.Opposite(side), true).Collapse(tolerance, originalStart, originalEnd);
             Get(DockingHelper.Opposite(side), false).Collapse(tolerance, originalStart, originalEnd);
-            // The owner is scaled after all spans; a stage with no owner throws here.
-            owner.ApplyScale(tolerance);
+            // The owner is scaled after all spans; a filler stage with no owner has none.
+            if (owner != null)
+            {
+                owner.ApplyScale(tolerance);
+            }
         }
 
         internal SplitStage Find(IStageOwner owner)
