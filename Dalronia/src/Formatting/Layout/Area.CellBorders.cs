@@ -107,7 +107,7 @@ namespace Dalronia.Formatting.Layout {
                         if(table.Borders[Edges.Over] != null)
                             topLeft.Move(Edges.Over, table.Borders[Edges.Over].Length / 2);
                     }
-                    bottomRight.Move(Edges.Over, grid.GetWidth(cell.Row));
+                    bottomRight.Move(Edges.Under, grid.GetWidth(cell.Row));
                     if(cell.Column == 0)
                         topLeft.Move(Edges.End, table.RowSizes[cell.Row + rowOffset].Height);
                     else
@@ -145,7 +145,8 @@ namespace Dalronia.Formatting.Layout {
                     // last. For example, rows of 10, 12 and 8 with a span of 3 move it down 22.
                     for(int row = cell.Row; row < cell.Row + cell.RowSpan - 1; row++)
                         topLeft.Move(Edges.Under, grid.GetWidth(row));
-                    bottomRight.Move(Edges.Under, grid.GetWidth(cell.Row));
+                    bottomRight = topLeft;
+                    bottomRight.Move(Edges.Under, grid.GetWidth(cell.Row + cell.RowSpan - 1));
                     Border bottomBorder = table.CellBorders[cell.Row + rowOffset, cell.Column].Border[Edges.Under];
                     BorderDrawing.BorderSegment bottomSegment = null;
                     if(!object.ReferenceEquals(bottomBorder, Border.Empty)) {
