@@ -108,17 +108,18 @@ namespace Dalronia.Layout.TextPaths
                 amount = (1 + amount);
                 reversed = (!reversed);
             }
-            if ((this.Geometry == null))
+            MultipleAttribute stopList = new MultipleAttribute();
+            if ((this.Geometry != null))
             {
-                this.Geometry = new MultipleAttribute();
+                stopList.Children.AddRange(this.Geometry.Children);
             }
-            // Each call inserts 0/fill at the front and 1/stroke at the end of the stored Geometry
-            // list, so the list grows every time a gradient is built from the same style.
-            this.Geometry.Children.Insert(0, new NumberAttribute(0));
-            this.Geometry.Children.Insert(1, new ColorAttribute(this.FillColor, null));
-            this.Geometry.Children.Add(new NumberAttribute(1));
-            this.Geometry.Children.Add(new ColorAttribute(this.StrokeColor, null));
-            this.AddStops(space, amount, reversed, this.Geometry, context);
+            // Each call puts 0/fill at the front and 1/stroke at the end of a copy of the stored
+            // Geometry list, so the stored list, which may be shared, stays as it was read.
+            stopList.Children.Insert(0, new NumberAttribute(0));
+            stopList.Children.Insert(1, new ColorAttribute(this.FillColor, null));
+            stopList.Children.Add(new NumberAttribute(1));
+            stopList.Children.Add(new ColorAttribute(this.StrokeColor, null));
+            this.AddStops(space, amount, reversed, stopList, context);
             GradientColor gradient = new GradientColor(space, 1);
             return gradient.Apply(context.Output.GraphicsState.FillTransform.Transform((IQuadrilateral)bounds), new GradientColor.ColorTransform(KeepColor));
         }
