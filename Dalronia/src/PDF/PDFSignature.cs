@@ -121,6 +121,8 @@ namespace Dalronia.PDF
 			{
 				builder.Append(this.field.Value.Contents[j].ToString("X2"));
 			}
+			// A signature shorter than the space reserved is padded with zeros to fill it.
+			builder.Append('0', this.contentsLength - builder.Length - 1);
 			builder.Append(">");
 			streamWriter.Write(builder.ToString());
 		}
@@ -128,7 +130,9 @@ namespace Dalronia.PDF
 		{
 			get
 			{
-				return PdfSignature.CreateSignature(this.settings.Certificate, SHA1.Create()).Length;
+				// A DSA signature's length varies from one signing to the next, so room is left for
+				// a few more bytes than this trial signature takes.
+				return PdfSignature.CreateSignature(this.settings.Certificate, SHA1.Create()).Length + 8;
 			}
 		}
 		public void HashData(byte[] data, int offset, int count)
