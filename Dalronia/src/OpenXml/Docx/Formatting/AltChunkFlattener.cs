@@ -441,6 +441,7 @@ namespace Dalronia.OpenXml.Docx.Formatting
             /// </summary>
             private string MergeHeaderFooter(PackagePart part, string prefix, bool isMain) {
                 string path = PrefixFileName(part.Name, prefix);
+                overrideContentTypes[path] = part.Type.MediaType;
                 XmlTextReader reader = new XmlTextReader(part.ArchiveStream);
                 reader.XmlResolver = null;
                 NamespaceAwareWriter writer = new NamespaceAwareWriter(CreatePartWriter(path));
