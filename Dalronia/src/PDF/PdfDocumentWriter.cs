@@ -574,10 +574,10 @@ namespace Dalronia.PDF{
                 {
                     GR.ContentStream.ConcatenateMatrix(group.Transform);
                     GR.ContentStream.PaintXObject(m_resourceList.GetName(group as PDFGrCustomObj));
-                    // Custom objects are drawn as a single XObject and the method returns here, so
-                    // none of the closing Q, EMC or stack pop below run for them.
-                    return;
+                    // Custom objects are drawn as a single XObject, so their children are not
+                    // written; the closing Q, EMC and stack pop below still run for them.
                 }
+                else
                 foreach (IGraphicsItem child in group.Children)
                 {
                     // BT/ET are opened lazily: a text object starts at the first text child and
