@@ -11,6 +11,10 @@ using UglyToad.PdfPig;
 using UglyToad.PdfPig.Content;
 using Xunit;
 
+// The formatter builds its shared font folders and metrics without locking, as one document at a time
+// needs, so its tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Dalronia.Tests
 {
     /// <summary>

@@ -15,9 +15,7 @@ namespace Dalronia.Tests
 {
     /// <summary>
     /// A table-of-contents line (a title, a dotted leader and a page number) formatted from XSL-FO to PDF.
-    /// It runs in FoToPdfTests' collection, not beside it: the engine builds its standard fonts without locking.
     /// </summary>
-    [Collection("Test collection for Dalronia.Tests.FoToPdfTests")]
     public class TocLeaderLineTests
     {
         private const string Head = @"<fo:root xmlns:fo=""http://www.w3.org/1999/XSL/Format"">
