@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Dalronia;
@@ -15,7 +16,8 @@ namespace Dalronia.Tests
 {
     /// <summary>
     /// Optional-content visibility, metafile fonts and TrueType fonts (an installed TrueType file, read
-    /// alone and as the one entry of a collection built from it in memory), through the formatter's own classes.
+    /// alone, as the one entry of a collection built from it in memory, and subset and saved), through the
+    /// formatter's own classes.
     /// </summary>
     public class DrawingAndFontTests
     {
@@ -104,6 +106,30 @@ namespace Dalronia.Tests
             Assert.Equal(lone.Kind, entry.Kind);
             Assert.Equal(lone.Width(36), entry.Width(36));
             Assert.Equal(lone.BBox(36), entry.BBox(36));
+        }
+
+        private class FontInfo : IFontInfo
+        {
+            public string GetFontName() { return "ABCDEF+Test"; }
+
+            public DateTime CreationTime { get { return new DateTime(2020, 5, 17, 10, 30, 0); } }
+        }
+
+        [Fact]
+        public void ASubsetFontsModifiedTimeIsTheDocumentsCreationTime()
+        {
+            MemoryStream saved = new MemoryStream();
+            using (FileStream file = File.OpenRead(InstalledTrueTypeFile()))
+            {
+                FontFile font = new FontFile(file);
+                font.Subset(new List<int> { 0, 1, 2 }, new FontInfo());
+                font.Save(saved, new FontInfo());
+            }
+            saved.Seek(0, SeekOrigin.Begin);
+
+            HeadTable head = (HeadTable)new FontFile(saved).GetTable("head");
+
+            Assert.Equal(new FontInfo().CreationTime, head.Modified);
         }
     }
 }

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using Dalronia;
 using Dalronia.IO;
@@ -20,7 +22,7 @@ namespace Dalronia.Tests
     /// <summary>
     /// The formatter's one job: an XSL-FO document formatted to PDF through its own classes, behind the
     /// licence check (the FO and SVG readers registered as the engine does for a licence that grants them),
-    /// in the 14 standard PDF fonts only, as examples/DalroniaFoToPdf does.
+    /// in the 14 standard PDF fonts only, as examples/DalroniaFoToPdf does; and such a PDF taken in again.
     /// </summary>
     public class FoToPdfTests
     {
@@ -38,6 +40,13 @@ namespace Dalronia.Tests
 
         private static byte[] Write(string flow)
         {
+            MemoryStream pdf = new MemoryStream();
+            Save(Encoding.UTF8.GetBytes(Head + flow + Tail), "XSL-FO", pdf);
+            return pdf.ToArray();
+        }
+
+        private static PdfDocumentWriter Save(byte[] input, string format, MemoryStream pdf)
+        {
             APEngine engine = new APEngine(true);
             InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4);
             APConfig config = new APConfig();
@@ -46,11 +55,11 @@ namespace Dalronia.Tests
             destination.ApplyFontPolicy();
             OutputContext document = destination.Document;
             Log log = new Log();
-            InputSource source = engine.OpenSourceStream(new MemoryStream(Encoding.UTF8.GetBytes(Head + flow + Tail)), AppDomain.CurrentDomain.BaseDirectory, true);
-            document.Append(source, "XSL-FO", log, 1.0, null);
-            MemoryStream pdf = new MemoryStream();
-            new PdfDocumentWriter(document).Save(pdf, log, 1.0);
-            return pdf.ToArray();
+            InputSource source = engine.OpenSourceStream(new MemoryStream(input), AppDomain.CurrentDomain.BaseDirectory, true);
+            document.Append(source, format, log, 1.0, null);
+            PdfDocumentWriter writer = new PdfDocumentWriter(document);
+            writer.Save(pdf, log, 1.0);
+            return writer;
         }
 
         [Fact]
@@ -196,6 +205,30 @@ namespace Dalronia.Tests
                 // Every line lies between the page's top and bottom margins.
                 Assert.All(words, w => Assert.InRange(w.BoundingBox.Bottom, 20 / 25.4 * 72, (210 - 20) / 25.4 * 72));
             }
+        }
+
+        [Fact]
+        public void ALeaderBeforeAFixedWidthPageNumberFillsTheLineUpToIt()
+        {
+            Page page = Format(@"<fo:block font-family=""Helvetica"" text-align-last=""justify"">Chapter one<fo:leader leader-pattern=""dots""/><fo:inline inline-progression-dimension=""30mm"">5</fo:inline></fo:block>").GetPage(1);
+
+            Letter[] dots = page.Letters.Where(l => l.Value == ".").ToArray();
+            Letter number = page.Letters.Single(l => l.Value == "5");
+            Assert.Equal("Chapter one" + new string('.', dots.Length) + "5", string.Concat(page.Letters.Select(l => l.Value)));
+            // The dots run from the title up to the number, which starts within two dot steps of the last dot.
+            double step = dots[1].GlyphRectangle.Left - dots[0].GlyphRectangle.Left;
+            Assert.InRange(number.GlyphRectangle.Left - dots.Last().GlyphRectangle.Left, step, 2 * step);
+            Assert.Equal(dots.Last().StartBaseLine.Y, number.StartBaseLine.Y, 1);
+        }
+
+        [Fact]
+        public void WritingAnImportedPageLeavesNoGraphicsStateBehind()
+        {
+            PdfDocumentWriter writer = Save(Write("<fo:block>Imported</fo:block>"), "PDF", new MemoryStream());
+
+            // Only the document's base state is left once every group has been written.
+            FieldInfo stack = typeof(PdfDocumentWriter).GetField("graphicStacks", BindingFlags.NonPublic | BindingFlags.Instance);
+            Assert.Equal(1, ((ICollection)stack.GetValue(writer)).Count);
         }
     }
 }
