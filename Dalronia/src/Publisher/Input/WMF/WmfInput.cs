@@ -55,8 +55,8 @@ namespace Dalronia.Publisher.Input.WMF
                 // The metafile is drawn straight into the output destination, not into the page
                 // object.
                 parser.Parse(source.GetStream(), output.Dest);
+                page.BBox = output.Dest.BBox;
             }
-            page.BBox = output.Dest.BBox;
             document.Pages.Add(page);
             output.Discard(element);
             return document;
