@@ -26,14 +26,14 @@ namespace Dalronia.Tests
     /// </summary>
     public class FoToPdfTests
     {
-        private const string Head = @"<fo:root xmlns:fo=""http://www.w3.org/1999/XSL/Format"" xmlns:svg=""http://www.w3.org/2000/svg"">
+        internal const string Head = @"<fo:root xmlns:fo=""http://www.w3.org/1999/XSL/Format"" xmlns:svg=""http://www.w3.org/2000/svg"">
   <fo:layout-master-set>
     <fo:simple-page-master master-name=""A5"" page-width=""148mm"" page-height=""210mm"" margin=""20mm""><fo:region-body/></fo:simple-page-master>
   </fo:layout-master-set>
   <fo:page-sequence master-reference=""A5""><fo:flow flow-name=""xsl-region-body"" font-size=""11pt"">";
-        private const string Tail = "</fo:flow></fo:page-sequence></fo:root>";
+        internal const string Tail = "</fo:flow></fo:page-sequence></fo:root>";
 
-        private static PdfDocument Format(string flow)
+        internal static PdfDocument Format(string flow)
         {
             return PdfDocument.Open(Write(flow));
         }

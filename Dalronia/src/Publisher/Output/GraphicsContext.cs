@@ -322,15 +322,15 @@ namespace Dalronia.Publisher.Output
 
 		/// <summary>
 		/// Each layer of the other context is drawn into a layer keyed by combining the current
-		/// depth key with that layer's key. The current key is saved first and restored at the end,
-		/// because SwapState moves the active target on every pass.
+		/// depth key with that layer's key. The current key is saved first, combined on every pass
+		/// and restored at the end, because SwapState moves the active target on every pass.
 		/// </summary>
 		public virtual void AppendContext(GraphicsContext other, BoundingRect bounds)
 		{
 			var saved = activeTarget.DepthKey;
 			foreach (var e1 in other.stateCache)
 			{
-				SwapState(LayerPath.Create(activeTarget.DepthKey, e1.DepthKey));
+				SwapState(LayerPath.Create(saved, e1.DepthKey));
 				activeTarget.DrawChildGraphics(e1, bounds);
 			}
 			SwapState(saved);
