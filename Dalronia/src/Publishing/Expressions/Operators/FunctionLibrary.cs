@@ -291,12 +291,12 @@ namespace Dalronia.Publishing.Expressions.Operators
             // The 1-based rank becomes a 0-based index, and any fraction is cut off: a rank of 2.7
             // becomes index 1.
             int posVal = (int)pos.ToDouble() - 1;
-            // The rank argument is also in Arguments, so when it is numeric it joins the
-            // candidates as well. For example, LARGE(5,9,2) ranks over {5,9,2} and returns 5.
+            // The rank argument is also in Arguments and is skipped, so only the values are
+            // ranked. For example, LARGE(5,9,2) ranks over {5,9} and returns 5.
             foreach (IExpressionNode exp in param.Arguments)
             {
                 CellValue temp = exp.Result;
-                if (temp.Type == CellType.Number)
+                if (temp.Type == CellType.Number && exp != param.RawArguments[param.RawArguments.Count - 1])
                 {
                     nums.Add(temp.ToDouble());
                 }
