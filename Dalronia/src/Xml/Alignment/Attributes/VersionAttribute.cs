@@ -929,7 +929,7 @@ namespace Dalronia.Xml.Alignment.Attributes
                 ReportUnknownValue(buffer, node, lineInfo, context);
         }
 
-        protected override IAttributeValue DefaultValue { get { return values["false"]; } }
+        protected override IAttributeValue DefaultValue { get { return values["normal"]; } }
     }
 
     internal class InfinityAttribute : CssValueParser
