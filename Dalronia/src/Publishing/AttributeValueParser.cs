@@ -151,8 +151,8 @@ namespace Dalronia.Publishing
 			{
 				position=pos;
 				// After a failed second triple, position is rewound to just after the third digit,
-				// so the kept text is the last 4 characters, including '#' when present.
-				return new ColorAttribute(new ColorValue(SRgbColorSpace.Instance, new double[]{c1/15.0, c2/15.0, c3/15.0}), text.ToString(position-4, 4));
+				// so the kept text is those 3 digits, as the full form keeps its 6.
+				return new ColorAttribute(new ColorValue(SRgbColorSpace.Instance, new double[]{c1/15.0, c2/15.0, c3/15.0}), text.ToString(position-3, 3));
 			}
 			return new ColorAttribute(new ColorValue(SRgbColorSpace.Instance, new double[]{(c1*16+c2)/255.0, (c3*16+c4)/255.0, (c5*16+c6)/255.0}), text.ToString(position-6, 6));
 		}
