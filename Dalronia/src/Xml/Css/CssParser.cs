@@ -1544,6 +1544,11 @@ namespace Dalronia.Xml.Css
         {
             step = 0;
             start = 0;
+            if (this.buffer[index] != '(')
+                return false;
+            ++index;
+            if (!this.buffer.SkipWhitespace(ref index))
+                return false;
             if (char.IsDigit(this.buffer[index]) || this.buffer[index] == '-' || this.buffer[index] == '+') {
                 if (!this.buffer.TryParseInt(ref index, out step))
                     return false;
@@ -1552,12 +1557,12 @@ namespace Dalronia.Xml.Css
                 if (keyword == "odd") {
                     step = 2;
                     start = 1;
-                    return true;
+                    return this.buffer.SkipWhitespace(ref index) && this.buffer[index++] == ')';
                 }
                 if (keyword == "even") {
                     step = 2;
                     start = 0;
-                    return true;
+                    return this.buffer.SkipWhitespace(ref index) && this.buffer[index++] == ')';
                 }
                 return false;
             }
@@ -1568,6 +1573,7 @@ namespace Dalronia.Xml.Css
                 start = 0;
                 return false;
             }
+            ++index;
             if (!this.buffer.SkipWhitespace(ref index))
                 return false;
             if (this.buffer[index] == '+') {
@@ -1578,7 +1584,7 @@ namespace Dalronia.Xml.Css
             if (char.IsDigit(this.buffer[index]) || this.buffer[index] == '-') {
                 if (!this.buffer.TryParseInt(ref index, out start))
                     return false;
-                return true;
+                return this.buffer.SkipWhitespace(ref index) && this.buffer[index++] == ')';
             }
             return false;
         }
