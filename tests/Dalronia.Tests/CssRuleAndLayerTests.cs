@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text;
 using UglyToad.PdfPig;
@@ -22,6 +23,22 @@ namespace Dalronia.Tests
                 var fills = page.ExperimentalAccess.Paths.Where(path => path.IsFilled).OrderBy(path => path.GetBoundingRectangle().Value.Left).Select(path => path.FillColor.ToRGBValues()).ToArray();
                 Assert.Equal(new[] { 0.8, 0.2, 0.8 }, fills.Select(c => System.Math.Round(c.r, 1)));
             }
+        }
+
+        [Fact]
+        public void EachZIndexLayerKeepsItsOwnVisibility()
+        {
+            MemoryStream pdf = new MemoryStream();
+            FoToPdfTests.Save(Encoding.UTF8.GetBytes(@"<fo:root xmlns:fo=""http://www.w3.org/1999/XSL/Format"" xmlns:alt=""http://www.alt-soft.com/schemas/alt"">
+  <fo:layout-master-set><fo:simple-page-master master-name=""A5"" page-width=""148mm"" page-height=""210mm"" margin=""20mm""><fo:region-body/></fo:simple-page-master></fo:layout-master-set>
+  <fo:declarations><alt:z-index-to-layer-assignment z-index-level=""1"" level-name=""Shown"" show-state=""true""/><alt:z-index-to-layer-assignment z-index-level=""2"" level-name=""Hidden"" show-state=""false""/></fo:declarations>
+  <fo:page-sequence master-reference=""A5""><fo:flow flow-name=""xsl-region-body""><fo:block z-index=""1"">Shown</fo:block><fo:block z-index=""2"">Hidden</fo:block></fo:flow></fo:page-sequence></fo:root>"), "XSL-FO", pdf);
+            string text = Encoding.GetEncoding("ISO-8859-1").GetString(pdf.ToArray());
+            // The document shows its layers but the one whose show-state is false.
+            var groups = System.Text.RegularExpressions.Regex.Match(text, @"/OCGs \[(\d+) 0 R\s+(\d+) 0 R\s*\]");
+            Assert.True(groups.Success);
+            Assert.DoesNotContain("/BaseState /OFF", text);
+            Assert.Matches(@"/OFF \[" + groups.Groups[2].Value + @" 0 R\s*\]", text);
         }
     }
 }

@@ -45,7 +45,7 @@ namespace Dalronia.Tests
             return pdf.ToArray();
         }
 
-        private static PdfDocumentWriter Save(byte[] input, string format, MemoryStream pdf)
+        internal static PdfDocumentWriter Save(byte[] input, string format, MemoryStream pdf)
         {
             APEngine engine = new APEngine(true);
             InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4);

@@ -945,7 +945,7 @@ namespace Dalronia.Xml.Fo.Formatting
 				string layerName = ((FoLayoutBuilder)(Context)).counterNames[layer];
 				bool layerVisible = ((FoLayoutBuilder)(Context)).counterFlags[layer];
 				ContentGroup group = Context.Output.Resources.OptionalContent.Add(layerName, layerName);
-				Context.Output.Resources.OptionalContent.Default.DefaultVisibility = layerVisible;
+				Context.Output.Resources.OptionalContent.Default.groupOverrides[group] = layerVisible;
 				Context.Output.Resources.OptionalContent.Default.Order.Add(group, layerName);
 				depth = Context.Output.Dest.BeginOptionalContent(group);
 			}
