@@ -1,6 +1,10 @@
 using System.IO;
 using System.Linq;
 using System.Text;
+using Dalronia.Publisher;
+using Dalronia.Publishing;
+using Dalronia.Xml;
+using Dalronia.Xml.Attributes;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Content;
 using Xunit;
@@ -39,6 +43,19 @@ namespace Dalronia.Tests
             Assert.True(groups.Success);
             Assert.DoesNotContain("/BaseState /OFF", text);
             Assert.Matches(@"/OFF \[" + groups.Groups[2].Value + @" 0 R\s*\]", text);
+        }
+
+        [Fact]
+        public void AListOfValuesKeepsOnlyTheTextOfItsGoodItems()
+        {
+            var attachment = new APEngine(true).renderContext.XmlIndex.BackgroundAttachment;
+            DocumentElement2 node = new DocumentElement2(new ElementDefinition(null, new Tag(1, "div"), null), null, new ParseContext(null, new Log(), null));
+
+            attachment.Parse("scroll, fixed, bogus", node, null, node.Info);
+
+            MultipleAttribute value = (MultipleAttribute)node.Attributes[attachment];
+            Assert.Equal(2, value.Children.Count);
+            Assert.Equal("scroll, fixed", value.Text);
         }
     }
 }

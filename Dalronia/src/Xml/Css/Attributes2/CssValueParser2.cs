@@ -118,16 +118,15 @@ namespace Dalronia.Xml.Css.Attributes2
                 lastTokenLength = tokenLength;
             } while (SkipSeparator(text, ref pos, separator));
 
+            pos = lastEnd;
+            tokenLength = lastTokenLength;
             if (items.Count > 0)
             {
-                // The raw text covers everything up to pos, which may include a trailing separator
-                // already skipped.
+                // The raw text ends with the last good item.
                 value = new MultipleAttribute(items, text.Substring(start, pos - start));
                 return true;
             }
 
-            pos = lastEnd;
-            tokenLength = lastTokenLength;
             // With no items read, the whole sequence may itself be wrapped in parentheses, so it
             // is read again one level deeper.
             if (text[pos] == '(')
