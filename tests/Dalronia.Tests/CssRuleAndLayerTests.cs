@@ -5,6 +5,7 @@ using Dalronia.Publisher;
 using Dalronia.Publishing;
 using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
+using Dalronia.Xml.Css;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Content;
 using Xunit;
@@ -56,6 +57,22 @@ namespace Dalronia.Tests
             MultipleAttribute value = (MultipleAttribute)node.Attributes[attachment];
             Assert.Equal(2, value.Children.Count);
             Assert.Equal("scroll, fixed", value.Text);
+        }
+
+        [Fact]
+        public void TwoStylesWithTheirBackgroundImagesSwappedKeepTheirOwnOrder()
+        {
+            // As the style builder reads a list of background images: one layer for each.
+            ComputedStyle.StyleBuilder builder = new ComputedStyle.StyleBuilder(null, null, null, null);
+            builder[0].SetImage("red.svg", 0);
+            builder[1].SetImage("blue.svg", 0);
+            ComputedStyle first = builder.Create();
+            builder[0].SetImage("blue.svg", 0);
+            builder[1].SetImage("red.svg", 0);
+            ComputedStyle second = builder.Create();
+
+            Assert.Equal(new[] { "red.svg", "blue.svg" }, new[] { first[0].Image, first[1].Image });
+            Assert.Equal(new[] { "blue.svg", "red.svg" }, new[] { second[0].Image, second[1].Image });
         }
     }
 }

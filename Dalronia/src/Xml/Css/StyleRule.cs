@@ -293,6 +293,8 @@ namespace Dalronia.Xml.Css
     public bool Equals(StyleRule other)
     {
       return other != null
+             && image == other.image
+             && CommonUtilities.Equals<Dalronia.Drawing.Colors.ColorValue>(paint, other.paint)
              && repeatX == other.repeatX
              && repeatY == other.repeatY
              && CommonUtilities.Equals<IAttributeValue>(positionX, other.positionX)
