@@ -22,7 +22,7 @@ namespace Dalronia.Xml.Svg.Elements
     /// </summary>
     public override void ResolvePath()
     {
-      MultipleAttribute attr = (MultipleAttribute)Attributes[Schema.Points];
+      ListAttribute attr = (ListAttribute)Attributes[Schema.Points];
       if (null == attr) return;
       int count = attr.Children.Count / 2;
 

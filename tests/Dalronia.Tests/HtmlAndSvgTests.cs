@@ -1,0 +1,39 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using UglyToad.PdfPig;
+using UglyToad.PdfPig.Content;
+using Xunit;
+
+namespace Dalronia.Tests
+{
+    /// <summary>
+    /// SVG shapes and markers, and HTML, formatted to PDF through FoToPdfTests' steps.
+    /// </summary>
+    public class HtmlAndSvgTests
+    {
+        private static Page Format(string input, string format)
+        {
+            MemoryStream pdf = new MemoryStream();
+            FoToPdfTests.Save(Encoding.UTF8.GetBytes(input), format, pdf);
+            return PdfDocument.Open(pdf.ToArray()).GetPage(1);
+        }
+
+        // 30 mm square, one user unit a millimetre.
+        private static Page Svg(string content)
+        {
+            return Format(@"<svg xmlns=""http://www.w3.org/2000/svg"" width=""30mm"" height=""30mm"" viewBox=""0 0 30 30"">" + content + "</svg>", "SVG");
+        }
+
+        [Fact]
+        public void APolygonIsStrokedClosedAndAPolylineOpen()
+        {
+            Page page = Svg(@"<polygon points=""2,22 10,22 10,28"" fill=""none"" stroke=""red""/><polyline points=""2,2 20,2 20,20"" fill=""none"" stroke=""black""/>");
+
+            var strokes = page.ExperimentalAccess.Paths.Where(path => path.IsStroked).ToArray();
+            Assert.Equal(2, strokes.Length);
+            Assert.True(strokes[0].Single().IsClosed());
+            Assert.False(strokes[1].Single().IsClosed());
+        }
+    }
+}
