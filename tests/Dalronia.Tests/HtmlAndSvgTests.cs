@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using UglyToad.PdfPig;
 using UglyToad.PdfPig.Content;
+using UglyToad.PdfPig.Core;
 using Xunit;
 
 namespace Dalronia.Tests
@@ -34,6 +35,24 @@ namespace Dalronia.Tests
             Assert.Equal(2, strokes.Length);
             Assert.True(strokes[0].Single().IsClosed());
             Assert.False(strokes[1].Single().IsClosed());
+        }
+
+        // A bar 8 units long along the marker's x axis, turned with the path.
+        private const string Marker = @"<defs><marker id=""m"" orient=""auto"" markerUnits=""userSpaceOnUse"" markerWidth=""10"" markerHeight=""10""><rect width=""8"" height=""0.2"" fill=""red""/></marker></defs>";
+
+        private static PdfRectangle MarkerBox(Page page)
+        {
+            return page.ExperimentalAccess.Paths.Single(path => path.IsFilled).GetBoundingRectangle().Value;
+        }
+
+        [Fact]
+        public void AMarkerIsDrawnAtThePathsEnd()
+        {
+            PdfRectangle bar = MarkerBox(Svg(Marker + @"<path d=""M5,15 L25,15"" fill=""none"" stroke=""black"" marker-end=""url(#m)""/>"));
+
+            // From the end (25,15) onwards, to the right.
+            Assert.Equal(25 / 25.4 * 72, bar.Left, 1);
+            Assert.Equal(33 / 25.4 * 72, bar.Right, 1);
         }
     }
 }

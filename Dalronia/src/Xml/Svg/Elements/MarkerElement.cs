@@ -50,8 +50,8 @@ namespace Dalronia.Xml.Svg.Elements
 
       double x, y, width1, height1;
 
-      MultipleAttribute viewBox =
-          (MultipleAttribute)Attributes[renderer.attributeNames.ViewBox];
+      ListAttribute viewBox =
+          (ListAttribute)Attributes[renderer.attributeNames.ViewBox];
       // With no viewBox the content space equals the viewport, so the transform below reduces to
       // the identity scaled by one.
       if (null == viewBox)
@@ -68,8 +68,8 @@ namespace Dalronia.Xml.Svg.Elements
         height1 = ((NumberAttribute)viewBox.Children[3]).GetLength(AttributeKind.Percent, renderer, LengthConverter.ShapeAxis.Height);
       }
 
-      MultipleAttribute preserveAspectRatio =
-          (MultipleAttribute)Attributes[renderer.attributeNames.PreserveAspectRatio];
+      ListAttribute preserveAspectRatio =
+          (ListAttribute)Attributes[renderer.attributeNames.PreserveAspectRatio];
       // Type 1 stretches each axis on its own; width1 or height1 of zero gives an infinite scale
       // here.
       if (preserveAspectRatio.Children[1].Type == 1)
