@@ -54,5 +54,15 @@ namespace Dalronia.Tests
             Assert.Equal(25 / 25.4 * 72, bar.Left, 1);
             Assert.Equal(33 / 25.4 * 72, bar.Right, 1);
         }
+
+        [Fact]
+        public void AMiddleMarkerOnAPathRunningUpAndLeftPointsAlongIt()
+        {
+            PdfRectangle bar = MarkerBox(Svg(Marker + @"<path d=""M25,25 L15,15 L5,5"" fill=""none"" stroke=""black"" marker-mid=""url(#m)""/>"));
+
+            // From the vertex (15,15) towards (5,5): left of it, and above it on the page.
+            Assert.True(bar.Right <= 15.5 / 25.4 * 72, "marker right " + bar.Right);
+            Assert.True(bar.Bottom >= 14.5 / 25.4 * 72, "marker bottom " + bar.Bottom);
+        }
     }
 }

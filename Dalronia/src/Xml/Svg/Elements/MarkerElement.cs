@@ -166,7 +166,8 @@ namespace Dalronia.Xml.Svg.Elements
       // Set rotate angle.
       double angle = -orientation;
       // Automatic orientation: start and end use the incoming or outgoing segment angle, middle
-      // uses their average, turned by half a turn when the first angle exceeds a quarter turn.
+      // uses their average, turned by half a turn when the two angles lie more than half a turn
+      // apart.
       if (double.IsNaN(angle))
       {
         switch (type)
@@ -176,7 +177,7 @@ namespace Dalronia.Xml.Svg.Elements
             break;
           case Type.Middle:
             angle = (PathInfo.OutAngle.Value + PathInfo.InAngle.Value) / 2.0;
-            if (PathInfo.OutAngle.Value > Math.PI / 2.0)
+            if (Math.Abs(PathInfo.OutAngle.Value - PathInfo.InAngle.Value) > Math.PI)
             {
               angle += Math.PI;
             }
