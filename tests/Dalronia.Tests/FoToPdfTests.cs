@@ -21,7 +21,7 @@ namespace Dalronia.Tests
 {
     /// <summary>
     /// The formatter's one job: an XSL-FO document formatted to PDF through its own classes, behind the
-    /// licence check (the FO and SVG readers registered as the engine does for a licence that grants them),
+    /// licence check (the FO, SVG, HTML and MathML readers registered as the engine does for a licence that grants them),
     /// in the 14 standard PDF fonts only, as examples/DalroniaFoToPdf does; and such a PDF taken in again.
     /// </summary>
     public class FoToPdfTests
@@ -48,7 +48,7 @@ namespace Dalronia.Tests
         internal static PdfDocumentWriter Save(byte[] input, string format, MemoryStream pdf)
         {
             APEngine engine = new APEngine(true);
-            InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4);
+            InputChainBuilder.RegisterInputs(engine, 0x2 | 0x4 | 0x8 | 0x8000);
             APConfig config = new APConfig();
             config.PdfOutput.UseStdType1 = config.PdfOutput.UseStdType1Only = true;
             APDestination destination = new APDestination(engine, config);

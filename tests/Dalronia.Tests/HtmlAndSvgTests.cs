@@ -64,5 +64,14 @@ namespace Dalronia.Tests
             Assert.True(bar.Right <= 15.5 / 25.4 * 72, "marker right " + bar.Right);
             Assert.True(bar.Bottom >= 14.5 / 25.4 * 72, "marker bottom " + bar.Bottom);
         }
+
+        [Fact]
+        public void AnElementNamedWithAPrefixInHtmlIsSetAsTheOneWithout()
+        {
+            Page page = Format(@"<html><body><p>Sum <m:math xmlns:m=""http://www.w3.org/1998/Math/MathML""><m:mi>xq</m:mi></m:math> <math xmlns=""http://www.w3.org/1998/Math/MathML""><mi>yq</mi></math></p></body></html>", "HTML");
+
+            // The prefixed formula is a formula too, not plain text: its x sits where the other's y does.
+            Assert.Equal(page.Letters.Single(l => l.Value == "y").GlyphRectangle.Bottom, page.Letters.Single(l => l.Value == "x").GlyphRectangle.Bottom, 1);
+        }
     }
 }

@@ -1152,7 +1152,6 @@ namespace Dalronia.Xml.Html {
         //Sometimes the reader need to return back, that why it has flag pendingState.
         if (pendingState > 0) {
           if (pendingState == 1) { //flag was setted.
-            Dictionary<string, Tag> savedNamespaces = namespaces;
             UpdateNamespaces();
             pendingState = 0;
 
@@ -1168,7 +1167,7 @@ namespace Dalronia.Xml.Html {
               }
 
               if (isEmptyElement == false) {
-                openElements.Push(new OpenElement(child, savedNamespaces, defaultNamespace));
+                openElements.Push(new OpenElement(child, namespaces, defaultNamespace));
               }
 
               return true;
@@ -1450,9 +1449,8 @@ namespace Dalronia.Xml.Html {
                 continue;
               }
 
-              // The scope in force before this tag's xmlns attributes is kept, so that closing the
-              // element restores it.
-              Dictionary<string, Tag> savedNamespaces = namespaces;
+              // The scope kept for an element includes its own xmlns attributes, as its children
+              // see it; closing a child restores its parent's scope.
               UpdateNamespaces();
               currentNamespace = (name.PrefixStart != -1) ? namespaces[tagBuffer.ToString(name.PrefixStart, name.PrefixLength)]
                                                : defaultNamespace;
@@ -1467,7 +1465,7 @@ namespace Dalronia.Xml.Html {
                 }
 
                 if (isEmptyElement == false) {
-                  openElements.Push(new OpenElement(child, savedNamespaces, defaultNamespace));
+                  openElements.Push(new OpenElement(child, namespaces, defaultNamespace));
                 }
 
                 return true;
@@ -1528,7 +1526,7 @@ namespace Dalronia.Xml.Html {
                     }
 
                     if (isEmptyElement == false) {
-                      openElements.Push(new OpenElement(child, savedNamespaces, defaultNamespace));
+                      openElements.Push(new OpenElement(child, namespaces, defaultNamespace));
                     }
                     return true;
                   }
@@ -2122,9 +2120,9 @@ namespace Dalronia.Xml.Html {
           }
         } else if (Char.IsWhiteSpace(currentChar) || currentChar == '>' || currentChar == '/') {
           if (hasPrefix) {
-            // With a prefix, name.LocalStart holds the start offset, and this subtracts it from
-            // the buffer length.
-            name.LocalStart = tagBuffer.Length - name.LocalStart;
+            // With a prefix, name.LocalStart holds the start offset, and the local name runs from
+            // there to the end of the buffer.
+            name.LocalLength = tagBuffer.Length - name.LocalStart;
             tagBuffer.Append(Char.ToLower(currentChar));
           } else {
             name.PrefixStart = -1;
@@ -2369,7 +2367,7 @@ namespace Dalronia.Xml.Html {
           }
         } else if (currentChar == ' ' || currentChar == '>') {
           if (hasPrefix) {
-            name.LocalStart = tagBuffer.Length - name.LocalStart;
+            name.LocalLength = tagBuffer.Length - name.LocalStart;
             tagBuffer.Append(currentChar);
           } else {
             name.PrefixStart = -1;
@@ -2796,8 +2794,8 @@ namespace Dalronia.Xml.Html {
     }
 
     /// <summary>
-    /// The snapshot stored for an open element: its definition and the namespace scope to restore
-    /// when it closes.
+    /// The snapshot stored for an open element: its definition and the namespace scope in force
+    /// inside it, restored when a child closes.
     /// </summary>
     private struct OpenElement {
       public readonly ElementDefinition Name;
