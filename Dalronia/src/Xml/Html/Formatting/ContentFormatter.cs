@@ -1983,7 +1983,7 @@ namespace Dalronia.Xml.Html.Formatting
 				foreach (var pending in pendingCells)
 				{
 					pending.RowSpan += 1;
-					for (int column = pending.Column; column < pending.ColumnSpan; column++)
+					for (int column = pending.Column; column < pending.Column + pending.ColumnSpan; column++)
 					{
 						collection[column] = pending;
 					}
