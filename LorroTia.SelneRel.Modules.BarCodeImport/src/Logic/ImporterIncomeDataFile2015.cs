@@ -117,12 +117,12 @@ using ImportDossier = LorroTia.SelneRel.Modules.DataImport.DataModel.Dossier;
             BarCodeConverter.TryConvert(this.GetValue<String>(1, 201, 1, 1), out ps);
             family.PersonLeading.CivilState = ps;
 
-            // Maps the civil state to the partnership: Single gives Single, Divorced gives
-            // Married, and every other state gives Partnership. PersonSecond exists only when the
+            // Maps the civil state to the partnership: Married gives Marriage, Regpartnership gives
+            // Registered, and every other state gives Single. PersonSecond exists only when the
             // converted partnership counts a second person as active. hasSecondIncome later
             // depends on that.
-            family.Partnership = ps == CivilStateType.Single ? PartnershipType.Single :
-                 ps == CivilStateType.Divorced ? PartnershipType.Marriage : PartnershipType.Registered;
+            family.Partnership = ps == CivilStateType.Married ? PartnershipType.Marriage :
+                 ps == CivilStateType.Regpartnership ? PartnershipType.Registered : PartnershipType.Single;
 
             if (CommonHelper.IsSecondPersonActive(PartnershipTypeConverter.Instance.Convert(family.Partnership)))
             {
