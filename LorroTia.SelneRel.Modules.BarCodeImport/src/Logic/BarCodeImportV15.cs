@@ -429,12 +429,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic
             
             if (deductionType != null)
             {
-                var politicalPartyDonations = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
-                var furtherDeductionPostCharges = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
+                var politicalPartyDonations = deductionExtension?.furtherDeductionPoliticalPartyDeductibleAmount?.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.cantonalTax)) ?? DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
+                var furtherDeductionPostCharges = deductionExtension?.furtherDeductionPoliticalPartyDeductibleAmount?.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.federalTax)) ?? politicalPartyDonations;
                 
                 leadingDomicile.IncomeDetails.Various.DonationsPoliticalParties = politicalPartyDonations;
-                // The canton value is stored in Various, and only a non-zero canton-minus-federal
-                // difference is recorded as a federal correction.
+                // The deductible amounts give the canton and federal values; without them both are
+                // the effective amount. The canton value is stored in Various, and only a non-zero
+                // canton-minus-federal difference is recorded as a federal correction.
                 AddCorrectionFederal(leadingDomicile, politicalPartyDonations, furtherDeductionPostCharges, Resources.tx_asset__political_parties);
                 
                 var alimoniesCantonal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionType.paymentAlimony?.cantonalTax);
