@@ -11,6 +11,7 @@ using E15 = LorroTia.SelneRel.Modules.BarCodeImport.DataStructure.eCH._2015_3;
 using V3 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.DataStructure.eCH._0119_3;
 using DM = LorroTia.SelneRel.Modules.DataImport.DataModel;
 using ZH16 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2016;
+using ZH17 = LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017;
 
 public class ZurichImportTests
 {
@@ -54,6 +55,20 @@ public class ZurichImportTests
         Assert.Contains(details.Corrections, c => c.ValueIncomeCanton == 0m && c.ValueIncomeFederal == -100m);
     }
 
+    [Fact]
+    public void AZurichReturnOf2017KeepsTheFederalAmountOfPartyDonations()
+    {
+        var extension = new ZH17.deductionExtension
+        {
+            furtherDeductionPoliticalPartyEffectiveAmount = "12000",
+            furtherDeductionPoliticalPartyDeductibleAmount = new[] { new ZH17.deductionExtensionFurtherDeductionPoliticalPartyDeductibleAmount { cantonalTax = "10000", federalTax = "10100" } }
+        };
+
+        DM.IncomeDetail details = Assert.Single(new TaxReturnMapper<E15.message>(new Zuerich17(), AZurichReturn(2017, extension)).Read().Dossier.IncomeVariant.TaxPayerLeading.Domiciles).IncomeDetails;
+
+        Assert.Equal(10000m, details.Various.DonationsPoliticalParties);
+        Assert.Contains(details.Corrections, c => c.ValueIncomeCanton == 0m && c.ValueIncomeFederal == -100m);
+    }
 
     /// <summary>The fields of a scanned return: the year, and the values given by form, field, sub field and row.</summary>
     private sealed class ScannedReturn(int year, Dictionary<(int, int, int, int), string> values) : IETaxContentLoader

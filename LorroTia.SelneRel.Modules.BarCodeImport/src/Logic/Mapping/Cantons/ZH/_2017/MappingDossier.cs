@@ -434,13 +434,13 @@ namespace LorroTia.SelneRel.Modules.BarCodeImport.Logic.Mapping.Cantons.ZH._2017
             var mainDeduction = message.content?.mainForm?.deduction;
             if (mainDeduction != null)
             {
-                var amountDonationPolParty = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
-                var amountDonationPolPartyFederal = DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
+                var amountDonationPolParty = deductionExtension?.furtherDeductionPoliticalPartyDeductibleAmount?.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.cantonalTax)) ?? DecimalNullConverter.Instance.GetDecimalValueOrZero(deductionExtension?.furtherDeductionPoliticalPartyEffectiveAmount);
+                var amountDonationPolPartyFederal = deductionExtension?.furtherDeductionPoliticalPartyDeductibleAmount?.Sum(x => DecimalNullConverter.Instance.GetDecimalValueOrZero(x.federalTax)) ?? amountDonationPolParty;
 
                 mainDomicile.IncomeDetails.Various.DonationsPoliticalParties = amountDonationPolParty;
 
-                // Political-party donations are read twice from the same extension field, so
-                // canton and federal are equal and MapCorrection adds nothing.
+                // Political-party donations come from the deductible amounts of each level; without
+                // them both are the effective amount, and MapCorrection adds nothing.
                 MapCorrection(mainDomicile, amountDonationPolParty, amountDonationPolPartyFederal, Resources.bbp);
 
                 var amountAlimonyPayerCanton = DecimalNullConverter.Instance.GetDecimalValueOrZero(mainDeduction.paymentAlimony?.cantonalTax);
