@@ -34,7 +34,7 @@ namespace Dalronia.Tests
         public void EachZIndexLayerKeepsItsOwnVisibility()
         {
             MemoryStream pdf = new MemoryStream();
-            FoToPdfTests.Save(Encoding.UTF8.GetBytes(@"<fo:root xmlns:fo=""http://www.w3.org/1999/XSL/Format"" xmlns:alt=""http://www.alt-soft.com/schemas/alt"">
+            FoToPdfTests.Save(Encoding.UTF8.GetBytes(@"<fo:root xmlns:fo=""http://www.w3.org/1999/XSL/Format"" xmlns:alt=""" + Dalronia.Publisher.Input.Elements.AltDocumentReader.AltNamespace + @""">
   <fo:layout-master-set><fo:simple-page-master master-name=""A5"" page-width=""148mm"" page-height=""210mm"" margin=""20mm""><fo:region-body/></fo:simple-page-master></fo:layout-master-set>
   <fo:declarations><alt:z-index-to-layer-assignment z-index-level=""1"" level-name=""Shown"" show-state=""true""/><alt:z-index-to-layer-assignment z-index-level=""2"" level-name=""Hidden"" show-state=""false""/></fo:declarations>
   <fo:page-sequence master-reference=""A5""><fo:flow flow-name=""xsl-region-body""><fo:block z-index=""1"">Shown</fo:block><fo:block z-index=""2"">Hidden</fo:block></fo:flow></fo:page-sequence></fo:root>"), "XSL-FO", pdf);
