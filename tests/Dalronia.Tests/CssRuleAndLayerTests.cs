@@ -6,7 +6,6 @@ using Dalronia.Publishing;
 using Dalronia.Xml;
 using Dalronia.Xml.Attributes;
 using Dalronia.Xml.Css;
-using UglyToad.PdfPig;
 using UglyToad.PdfPig.Content;
 using Xunit;
 
@@ -20,14 +19,11 @@ namespace Dalronia.Tests
         [Fact]
         public void AnNthChildRuleFillsEveryOtherShape()
         {
-            Page page;
-            using (PdfDocument pdf = PdfDocument.Open(FoToPdfTests.Write(@"<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10"">
-<svg:style>rect { fill: #3366cc } rect:nth-child(2n+1) { fill: #cc3333 }</svg:style><svg:g><svg:rect width=""10"" height=""10""/><svg:rect x=""10"" width=""10"" height=""10""/><svg:rect x=""20"" width=""10"" height=""10""/></svg:g></svg:svg></fo:instream-foreign-object></fo:block>")))
-            {
-                page = pdf.GetPage(1);
-                var fills = page.ExperimentalAccess.Paths.Where(path => path.IsFilled).OrderBy(path => path.GetBoundingRectangle().Value.Left).Select(path => path.FillColor.ToRGBValues()).ToArray();
-                Assert.Equal(new[] { 0.8, 0.2, 0.8 }, fills.Select(c => System.Math.Round(c.r, 1)));
-            }
+            Page page = FoToPdfTests.Format(@"<fo:block><fo:instream-foreign-object><svg:svg width=""30mm"" height=""10mm"" viewBox=""0 0 30 10"">
+<svg:style>rect { fill: #3366cc } rect:nth-child(2n+1) { fill: #cc3333 }</svg:style><svg:g><svg:rect width=""10"" height=""10""/><svg:rect x=""10"" width=""10"" height=""10""/><svg:rect x=""20"" width=""10"" height=""10""/></svg:g></svg:svg></fo:instream-foreign-object></fo:block>").GetPage(1);
+
+            var fills = page.ExperimentalAccess.Paths.Where(path => path.IsFilled).OrderBy(path => path.GetBoundingRectangle().Value.Left).Select(path => path.FillColor.ToRGBValues()).ToArray();
+            Assert.Equal(new[] { 0.8, 0.2, 0.8 }, fills.Select(c => System.Math.Round(c.r, 1)));
         }
 
         [Fact]

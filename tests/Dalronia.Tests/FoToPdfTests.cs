@@ -38,7 +38,7 @@ namespace Dalronia.Tests
             return PdfDocument.Open(Write(flow));
         }
 
-        internal static byte[] Write(string flow)
+        private static byte[] Write(string flow)
         {
             MemoryStream pdf = new MemoryStream();
             Save(Encoding.UTF8.GetBytes(Head + flow + Tail), "XSL-FO", pdf);
